@@ -6,6 +6,8 @@ using EvraTo.DataServices.Shared.Contracts.Accounts;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.CrewAttendance;
+using EvraTo.Framework.Common.Model.Finance;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -24,9 +26,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/AccountServiceOMNI/DeleteLegalEntity", request, cancellationToken);
         }
 
-        public Task<object> GetAccCompanyDetails(List<string> coyIds, CancellationToken cancellationToken)
+        public Task<List<AccountingCompanyDetails>> GetAccCompanyDetails(List<string> coyIds, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, List<string>>("api/v1/AccountServiceOMNI/GetAccCompanyDetails", coyIds, cancellationToken);
+            return this.PostAsJSon<List<AccountingCompanyDetails>, List<string>>("api/v1/AccountServiceOMNI/GetAccCompanyDetails", coyIds, cancellationToken);
         }
 
         public Task<object> GetCoyAuxDetails(string coyId, CancellationToken cancellationToken)
@@ -34,14 +36,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/AccountServiceOMNI/GetCoyAuxDetails?coyId={0}", cancellationToken, QueryString.Value(coyId));
         }
 
-        public Task<object> GetCoyDetailsByCoyIds(object request, CancellationToken cancellationToken)
+        public Task<List<CoyDetailsResponse>> GetCoyDetailsByCoyIds(CoyDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountServiceOMNI/GetCoyDetailsByCoyIds", request, cancellationToken);
+            return this.PostAsJSon<List<CoyDetailsResponse>, CoyDetailsRequest>("api/v1/AccountServiceOMNI/GetCoyDetailsByCoyIds", request, cancellationToken);
         }
 
-        public Task<object> GetDepartmentDetailsByDeptId(object request, CancellationToken cancellationToken)
+        public Task<List<DepartmentDetailsResponse>> GetDepartmentDetailsByDeptId(DepartmentDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountServiceOMNI/GetDepartmentDetailsByDeptId", request, cancellationToken);
+            return this.PostAsJSon<List<DepartmentDetailsResponse>, DepartmentDetailsRequest>("api/v1/AccountServiceOMNI/GetDepartmentDetailsByDeptId", request, cancellationToken);
         }
 
         public Task<object> GetEntityChargeBearerTypeEnum(CancellationToken cancellationToken)
@@ -69,9 +71,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/AccountServiceOMNI/SaveMappedLegalEntitiesDetails", request, cancellationToken);
         }
 
-        public Task<object> getAccountCompany(object request, CancellationToken cancellationToken)
+        public Task<List<VesselOwnerResponse>> getAccountCompany(AccountCompanyDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountServiceOMNI/getAccountCompany", request, cancellationToken);
+            return this.PostAsJSon<List<VesselOwnerResponse>, AccountCompanyDetailsRequest>("api/v1/AccountServiceOMNI/getAccountCompany", request, cancellationToken);
         }
     }
 }

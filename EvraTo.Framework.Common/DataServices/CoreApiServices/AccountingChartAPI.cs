@@ -1,9 +1,11 @@
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Finance;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -17,9 +19,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<object> GetAccountDetails(object request, CancellationToken cancellationToken)
+        public Task<List<AccountDetailsResponse>> GetAccountDetails(AccountDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountingChartAPI/GetAccountDetails", request, cancellationToken);
+            return this.PostAsJSon<List<AccountDetailsResponse>, AccountDetailsRequest>("api/v1/AccountingChartAPI/GetAccountDetails", request, cancellationToken);
         }
     }
 }

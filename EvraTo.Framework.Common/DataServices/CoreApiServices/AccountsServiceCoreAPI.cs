@@ -3,15 +3,46 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.CommonServices;
+using EvraTo.Contracts.Custom.Accounts;
+using EvraTo.Contracts.Custom.Accounts.V2;
+using EvraTo.Contracts.Custom.Budget;
+using EvraTo.Contracts.Custom.Common;
+using EvraTo.Contracts.Custom.Crew;
+using EvraTo.Contracts.Custom.Document;
+using EvraTo.Contracts.Custom.EntityPurchasing;
+using EvraTo.Contracts.Custom.ExternalRequest;
+using EvraTo.Contracts.Custom.GrossPayroll;
+using EvraTo.Contracts.Custom.InvoicingDocument;
+using EvraTo.Contracts.Custom.Security;
+using EvraTo.Contracts.DtoClasses;
 using EvraTo.DataServices.Shared;
+using EvraTo.DataServices.Shared.Common.Search;
 using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.Shared.Contracts.Abstraction;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
 using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.DataServices.Shared.Contracts.Fleet;
+using EvraTo.DataServices.Shared.Contracts.FormsEditors;
+using EvraTo.DataServices.Shared.Contracts.Modules.Accounts;
 using EvraTo.DataServices.Shared.Contracts.Purchasing;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
+using EvraTo.DataServices.Shared.ViewModel;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Accounts;
+using EvraTo.Framework.Common.Model.Common;
+using EvraTo.Framework.Common.Model.CrewExpenses;
+using EvraTo.Framework.Common.Model.CrewNotifications;
+using EvraTo.Framework.Common.Model.Dashboards.FinanceDashboard;
+using EvraTo.Framework.Common.Model.DocumentAPI;
+using EvraTo.Framework.Common.Model.Finance;
+using EvraTo.Framework.Common.Model.GlobalSettings;
+using EvraTo.Framework.Common.Model.Lookups;
+using EvraTo.Framework.Common.Model.Marine.Account;
+using EvraTo.Framework.Common.Model.Purchasing;
+using EvraTo.Framework.Common.Model.SalesOrder;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -35,14 +66,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/AccountsAPI/AddUpdateStatementGroup", request, cancellationToken);
         }
 
-        public Task<object> ApproveInvoices(object request, CancellationToken cancellationToken)
+        public Task<List<InvoiceApprovalResult>> ApproveInvoices(ApproveInvoicesRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/ApproveInvoices", request, cancellationToken);
+            return this.PostAsJSon<List<InvoiceApprovalResult>, ApproveInvoicesRequest>("api/v1/AccountsAPI/ApproveInvoices", request, cancellationToken);
         }
 
-        public Task<object> ApproveInvoicesEntity(object request, CancellationToken cancellationToken)
+        public Task<DeleteInvoiceResponse> ApproveInvoicesEntity(ApproveInvoicesRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/ApproveInvoicesEntity", request, cancellationToken);
+            return this.PostAsJSon<DeleteInvoiceResponse, ApproveInvoicesRequest>("api/v1/AccountsAPI/ApproveInvoicesEntity", request, cancellationToken);
         }
 
         public Task<bool> AuthoriseComparatorInvoice(UpdateComparatorInvoiceRequest request, CancellationToken cancellationToken)
@@ -65,9 +96,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/AccountsAPI/ChangeInvoiceRoutingForEntity", global, cancellationToken);
         }
 
-        public Task<UpdateResponse<string>> ChangePartInvoiceStatus(object updatePartInvoiceReq, CancellationToken cancellationToken)
+        public Task<UpdateResponse<string>> ChangePartInvoiceStatus(UpdatePartInvoiceReq updatePartInvoiceReq, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<string>, object>("api/v1/AccountsAPI/ChangePartInvoiceStatus", updatePartInvoiceReq, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<string>, UpdatePartInvoiceReq>("api/v1/AccountsAPI/ChangePartInvoiceStatus", updatePartInvoiceReq, cancellationToken);
         }
 
         public Task<object> ChangeSalesInvoiceAtrribute(object request, CancellationToken cancellationToken)
@@ -75,44 +106,44 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/AccountsAPI/ChangeSalesInvoiceAtrribute", request, cancellationToken);
         }
 
-        public Task<Dictionary<string, List<string>>> ChangeVesselSalesInvoiceAttribute(object request, CancellationToken cancellationToken)
+        public Task<Dictionary<string, List<string>>> ChangeVesselSalesInvoiceAttribute(ChangeAttributesForSalesRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<Dictionary<string, List<string>>, object>("api/v1/AccountsAPI/ChangeVesselSalesInvoiceAttribute", request, cancellationToken);
+            return this.PostAsJSon<Dictionary<string, List<string>>, ChangeAttributesForSalesRequest>("api/v1/AccountsAPI/ChangeVesselSalesInvoiceAttribute", request, cancellationToken);
         }
 
-        public Task<bool> CheckCreditNoteExistsForPO(object request, CancellationToken cancellationToken)
+        public Task<bool> CheckCreditNoteExistsForPO(DuplicateInvoiceSearchRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/AccountsAPI/CheckCreditNoteExistsForPO", request, cancellationToken);
+            return this.PostAsJSon<bool, DuplicateInvoiceSearchRequest>("api/v1/AccountsAPI/CheckCreditNoteExistsForPO", request, cancellationToken);
         }
 
-        public Task<string> CheckDuplicateInvoiceNumber(object request, CancellationToken cancellationToken)
+        public Task<string> CheckDuplicateInvoiceNumber(CheckDuplicateInvoiceNumberRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<string, object>("api/v1/AccountsAPI/CheckDuplicateInvoiceNumber", request, cancellationToken);
+            return this.PostAsJSon<string, CheckDuplicateInvoiceNumberRequest>("api/v1/AccountsAPI/CheckDuplicateInvoiceNumber", request, cancellationToken);
         }
 
-        public Task<bool> CheckEntityCreditNoteExistsForPO(object request, CancellationToken cancellationToken)
+        public Task<bool> CheckEntityCreditNoteExistsForPO(DuplicateEntityInvoiceSearchRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/AccountsAPI/CheckEntityCreditNoteExistsForPO", request, cancellationToken);
+            return this.PostAsJSon<bool, DuplicateEntityInvoiceSearchRequest>("api/v1/AccountsAPI/CheckEntityCreditNoteExistsForPO", request, cancellationToken);
         }
 
-        public Task<bool> CheckEntityInvoiceExistsForPO(object request, CancellationToken cancellationToken)
+        public Task<bool> CheckEntityInvoiceExistsForPO(DuplicateEntityInvoiceSearchRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/AccountsAPI/CheckEntityInvoiceExistsForPO", request, cancellationToken);
+            return this.PostAsJSon<bool, DuplicateEntityInvoiceSearchRequest>("api/v1/AccountsAPI/CheckEntityInvoiceExistsForPO", request, cancellationToken);
         }
 
-        public Task<bool> CheckFixedAssetAccountExist(object request, CancellationToken cancellationToken)
+        public Task<bool> CheckFixedAssetAccountExist(InfoByCoyAndVoucherRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/AccountsAPI/CheckFixedAssetAccountExist", request, cancellationToken);
+            return this.PostAsJSon<bool, InfoByCoyAndVoucherRequest>("api/v1/AccountsAPI/CheckFixedAssetAccountExist", request, cancellationToken);
         }
 
-        public Task<bool> CheckInvoiceExistsForPO(object request, CancellationToken cancellationToken)
+        public Task<bool> CheckInvoiceExistsForPO(DuplicateInvoiceSearchRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/AccountsAPI/CheckInvoiceExistsForPO", request, cancellationToken);
+            return this.PostAsJSon<bool, DuplicateInvoiceSearchRequest>("api/v1/AccountsAPI/CheckInvoiceExistsForPO", request, cancellationToken);
         }
 
-        public Task<bool> CheckOrderHasPrepaymentInvoice(object request, CancellationToken cancellationToken)
+        public Task<bool> CheckOrderHasPrepaymentInvoice(OrderPrePaymentInvoiceRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/AccountsAPI/CheckOrderHasPrepaymentInvoice", request, cancellationToken);
+            return this.PostAsJSon<bool, OrderPrePaymentInvoiceRequest>("api/v1/AccountsAPI/CheckOrderHasPrepaymentInvoice", request, cancellationToken);
         }
 
         public Task<bool> CheckVesselShortNameExist(string vccShortCode, CancellationToken cancellationToken)
@@ -125,9 +156,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, List<JournalType>>(string.Format("api/v1/AccountsAPI/CheckVoucherExist?coyId={0}&linkVoucher={1}", QueryString.Value(coyId), QueryString.Value(linkVoucher)), journalTypes, cancellationToken);
         }
 
-        public Task<object> CopyCustomerHOBInvoiceGroup(object request, CancellationToken cancellationToken)
+        public Task<List<GroupAccountMappingResponse>> CopyCustomerHOBInvoiceGroup(CopyCustomerHOBInvoiceGroupRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/CopyCustomerHOBInvoiceGroup", request, cancellationToken);
+            return this.PostAsJSon<List<GroupAccountMappingResponse>, CopyCustomerHOBInvoiceGroupRequest>("api/v1/AccountsAPI/CopyCustomerHOBInvoiceGroup", request, cancellationToken);
         }
 
         public Task<string> CopyEntityPrepaymentVoucherDocProcess(object entPrepaymentVoucherDetail, CancellationToken cancellationToken)
@@ -155,9 +186,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/AccountsAPI/CreateVesselSalesInvoiceMemo", request, cancellationToken);
         }
 
-        public Task<object> DeleteBasicServiceItem(object request, CancellationToken cancellationToken)
+        public Task<ShipSureDocumentDownloadResponse> DeleteBasicServiceItem(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/DeleteBasicServiceItem", request, cancellationToken);
+            return this.PostAsJSon<ShipSureDocumentDownloadResponse, object>("api/v1/AccountsAPI/DeleteBasicServiceItem", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> DeleteComparatorInvoice(object invoiceId, CancellationToken cancellationToken)
@@ -170,24 +201,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, List<string>>("api/v1/AccountsAPI/DeleteCustGroupAccMapping", gchIdList, cancellationToken);
         }
 
-        public Task<string> DeleteDraftVoucher(VoucherRequest request, CancellationToken cancellationToken)
+        public Task<List<AccCompanyApplicableRateRes>> DeleteDraftVoucher(VoucherRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<string, VoucherRequest>("api/v1/AccountsAPI/DeleteDraftVoucher", request, cancellationToken);
+            return this.PostAsJSon<List<AccCompanyApplicableRateRes>, VoucherRequest>("api/v1/AccountsAPI/DeleteDraftVoucher", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> DeleteEntityComparatorInvoice(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> DeleteEntityComparatorInvoice(DeleteEntityComparatorInvoiceRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/AccountsAPI/DeleteEntityComparatorInvoice", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, DeleteEntityComparatorInvoiceRequest>("api/v1/AccountsAPI/DeleteEntityComparatorInvoice", request, cancellationToken);
         }
 
-        public Task<bool> DeleteIndirectInvoiceRelations(object request, CancellationToken cancellationToken)
+        public Task<bool> DeleteIndirectInvoiceRelations(DeleteIndirectInvoiceRelationRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/AccountsAPI/DeleteIndirectInvoiceRelations", request, cancellationToken);
+            return this.PostAsJSon<bool, DeleteIndirectInvoiceRelationRequest>("api/v1/AccountsAPI/DeleteIndirectInvoiceRelations", request, cancellationToken);
         }
 
-        public Task<bool> DeleteInvSchRateDetByRowGuID(object invSchRateDetReq, CancellationToken cancellationToken)
+        public Task<bool> DeleteInvSchRateDetByRowGuID(InvSchRateDetReq invSchRateDetReq, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/AccountsAPI/DeleteInvSchRateDetByRowGuID", invSchRateDetReq, cancellationToken);
+            return this.PostAsJSon<bool, InvSchRateDetReq>("api/v1/AccountsAPI/DeleteInvSchRateDetByRowGuID", invSchRateDetReq, cancellationToken);
         }
 
         public Task<bool> DeleteInvScheduleRateDetail(object request, CancellationToken cancellationToken)
@@ -200,9 +231,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/AccountsAPI/DeleteInvoiceComparator?accountInvoicingServicesId={0}", QueryString.Value(accountInvoicingServicesId));
         }
 
-        public Task<bool> DeleteInvoiceDetails(object request, CancellationToken cancellationToken)
+        public Task<List<AccCompanyApplicableRateRes>> DeleteInvoiceDetails(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/AccountsAPI/DeleteInvoiceDetails", request, cancellationToken);
+            return this.PostAsJSon<List<AccCompanyApplicableRateRes>, object>("api/v1/AccountsAPI/DeleteInvoiceDetails", request, cancellationToken);
         }
 
         public Task<bool> DeleteInvoiceSupportingDoc(string cloudDocumentIdentifier, CancellationToken cancellationToken)
@@ -220,19 +251,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<string>, object>("api/v1/AccountsAPI/DeleteSalesInvoices", salesInvoiceList, cancellationToken);
         }
 
-        public Task<object> DeleteStatementGroup(object identifier, CancellationToken cancellationToken)
+        public Task<OCRDocumentResponse> DeleteStatementGroup(object identifier, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/AccountsAPI/DeleteStatementGroup?identifier={0}", cancellationToken, QueryString.Value(identifier));
+            return this.Get<OCRDocumentResponse>("api/v1/AccountsAPI/DeleteStatementGroup?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
-        public Task<object> DeleteUnmatchedPoInvoice(object umiId, CancellationToken cancellationToken)
+        public Task<ShipSureDocumentDownloadResponse> DeleteUnmatchedPoInvoice(object umiId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/AccountsAPI/DeleteUnmatchedPoInvoice?umiId={0}", cancellationToken, QueryString.Value(umiId));
+            return this.Get<ShipSureDocumentDownloadResponse>("api/v1/AccountsAPI/DeleteUnmatchedPoInvoice?umiId={0}", cancellationToken, QueryString.Value(umiId));
         }
 
-        public Task<bool> DeleteVesselBasicServiceItem(object request, CancellationToken cancellationToken)
+        public Task<bool> DeleteVesselBasicServiceItem(DeleteVesselBasicServiceItemRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/AccountsAPI/DeleteVesselBasicServiceItem", request, cancellationToken);
+            return this.PostAsJSon<bool, DeleteVesselBasicServiceItemRequest>("api/v1/AccountsAPI/DeleteVesselBasicServiceItem", request, cancellationToken);
         }
 
         public Task<UpdateResponse<List<string>>> DeleteVesselSalesInvoices(object request1, CancellationToken cancellationToken)
@@ -240,19 +271,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<UpdateResponse<List<string>>>("api/v1/AccountsAPI/DeleteVesselSalesInvoices?request1={0}", cancellationToken, QueryString.Value(request1));
         }
 
-        public Task<string> DownloadCashAccountDocByVoucherAndCoy(object cashAccountHeaderReq, CancellationToken cancellationToken)
+        public Task<string> DownloadCashAccountDocByVoucherAndCoy(CashAccountHeaderReq cashAccountHeaderReq, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<string, object>("api/v1/AccountsAPI/DownloadCashAccountDocByVoucherAndCoy", cashAccountHeaderReq, cancellationToken);
+            return this.PostAsJSon<string, CashAccountHeaderReq>("api/v1/AccountsAPI/DownloadCashAccountDocByVoucherAndCoy", cashAccountHeaderReq, cancellationToken);
         }
 
-        public Task<List<string>> EditSalesInvoiceDate(object request, CancellationToken cancellationToken)
+        public Task<List<string>> EditSalesInvoiceDate(EditSalesInvoiceDateRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<string>, object>("api/v1/AccountsAPI/EditSalesInvoiceDate", request, cancellationToken);
+            return this.PostAsJSon<List<string>, EditSalesInvoiceDateRequest>("api/v1/AccountsAPI/EditSalesInvoiceDate", request, cancellationToken);
         }
 
-        public Task<bool> EditVesselSalesInvoiceDate(object request, CancellationToken cancellationToken)
+        public Task<bool> EditVesselSalesInvoiceDate(EditVesselSalesInvoiceDateRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/AccountsAPI/EditVesselSalesInvoiceDate", request, cancellationToken);
+            return this.PostAsJSon<bool, EditVesselSalesInvoiceDateRequest>("api/v1/AccountsAPI/EditVesselSalesInvoiceDate", request, cancellationToken);
         }
 
         public Task<bool> EntityDisputeOrResolveDisputeInv(object disputeInvoiceRequest, CancellationToken cancellationToken)
@@ -260,14 +291,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/AccountsAPI/EntityDisputeOrResolveDisputeInv", disputeInvoiceRequest, cancellationToken);
         }
 
-        public Task<object> EntityInvoiceMatchOrDelete(object request, CancellationToken cancellationToken)
+        public Task<DeleteInvoiceResponse> EntityInvoiceMatchOrDelete(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/EntityInvoiceMatchOrDelete", request, cancellationToken);
+            return this.PostAsJSon<DeleteInvoiceResponse, object>("api/v1/AccountsAPI/EntityInvoiceMatchOrDelete", request, cancellationToken);
         }
 
-        public Task<string> EntitySalesInvoicingAttachToEmail(object request, CancellationToken cancellationToken)
+        public Task<string> EntitySalesInvoicingAttachToEmail(SalesInvoicingEmailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<string, object>("api/v1/AccountsAPI/EntitySalesInvoicingAttachToEmail", request, cancellationToken);
+            return this.PostAsJSon<string, SalesInvoicingEmailRequest>("api/v1/AccountsAPI/EntitySalesInvoicingAttachToEmail", request, cancellationToken);
         }
 
         public Task<string> ExportTransactionDetailsWithRecoveriesReport(object request, CancellationToken cancellationToken)
@@ -275,9 +306,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<string, object>("api/v1/AccountsAPI/ExportTransactionDetailsWithRecoveriesReport", request, cancellationToken);
         }
 
-        public Task<object> FetchEntityAccrualDetailsOverview(object request, CancellationToken cancellationToken)
+        public Task<List<PendingActivitiesOverviewDetails>> FetchEntityAccrualDetailsOverview(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/FetchEntityAccrualDetailsOverview", request, cancellationToken);
+            return this.PostAsJSon<List<PendingActivitiesOverviewDetails>, object>("api/v1/AccountsAPI/FetchEntityAccrualDetailsOverview", request, cancellationToken);
         }
 
         public Task<object> GenerateCutomerStatementReport(object request, CancellationToken cancellationToken)
@@ -290,34 +321,34 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/AccountsAPI/GenerateEntPrepaymentVouchers?prepayment={0}", cancellationToken, QueryString.Value(prepayment));
         }
 
-        public Task<object> GetAPCostApprovalOverview(object request, CancellationToken cancellationToken)
+        public Task<List<APCostApprovalLandingPageResponse>> GetAPCostApprovalOverview(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetAPCostApprovalOverview", request, cancellationToken);
+            return this.PostAsJSon<List<APCostApprovalLandingPageResponse>, object>("api/v1/AccountsAPI/GetAPCostApprovalOverview", request, cancellationToken);
         }
 
-        public Task<object> GetAPPendingInvCountDeptwise(object menuItem, CancellationToken cancellationToken)
+        public Task<List<APPendingInvCountDeptwiseLandingPageResponse>> GetAPPendingInvCountDeptwise(object menuItem, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/AccountsAPI/GetAPPendingInvCountDeptwise?menuItem={0}", cancellationToken, QueryString.Value(menuItem));
+            return this.Get<List<APPendingInvCountDeptwiseLandingPageResponse>>("api/v1/AccountsAPI/GetAPPendingInvCountDeptwise?menuItem={0}", cancellationToken, QueryString.Value(menuItem));
         }
 
-        public Task<object> GetAccCompanyAdditionalInfo(string coyId, CancellationToken cancellationToken)
+        public Task<AccountingCompanyDetail> GetAccCompanyAdditionalInfo(string coyId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/AccountsAPI/GetAccCompanyAdditionalInfo?coyId={0}", cancellationToken, QueryString.Value(coyId));
+            return this.Get<AccountingCompanyDetail>("api/v1/AccountsAPI/GetAccCompanyAdditionalInfo?coyId={0}", cancellationToken, QueryString.Value(coyId));
         }
 
-        public Task<object> GetAccCompanyBasicInfoById(object accountingCompanyId, CancellationToken cancellationToken)
+        public Task<AccCompanyDetail> GetAccCompanyBasicInfoById(object accountingCompanyId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/AccountsAPI/GetAccCompanyBasicInfoById?accountingCompanyId={0}", cancellationToken, QueryString.Value(accountingCompanyId));
+            return this.Get<AccCompanyDetail>("api/v1/AccountsAPI/GetAccCompanyBasicInfoById?accountingCompanyId={0}", cancellationToken, QueryString.Value(accountingCompanyId));
         }
 
-        public Task<object> GetAccCompanyEntityAuxDetail(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<AcccompanyAuxMain>>> GetAccCompanyEntityAuxDetail(CorePagedRequest<AcccompanyAuxSearchRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetAccCompanyEntityAuxDetail", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<AcccompanyAuxMain>>, CorePagedRequest<AcccompanyAuxSearchRequest>>("api/v1/AccountsAPI/GetAccCompanyEntityAuxDetail", request, cancellationToken);
         }
 
-        public Task<object> GetAccCompanySettingsById(object accountingCompanyID, CancellationToken cancellationToken)
+        public Task<AccCompanyDetail> GetAccCompanySettingsById(object accountingCompanyID, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/AccountsAPI/GetAccCompanySettingsById?accountingCompanyID={0}", cancellationToken, QueryString.Value(accountingCompanyID));
+            return this.Get<AccCompanyDetail>("api/v1/AccountsAPI/GetAccCompanySettingsById?accountingCompanyID={0}", cancellationToken, QueryString.Value(accountingCompanyID));
         }
 
         public Task<object> GetAccSourceTypes(object isForEntityAccountingCompany, CancellationToken cancellationToken)
@@ -325,14 +356,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/AccountsAPI/GetAccSourceTypes?isForEntityAccountingCompany={0}", cancellationToken, QueryString.Value(isForEntityAccountingCompany));
         }
 
-        public Task<object> GetAccountBalanceForAccCompany(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<AccountBalanceDetail>>> GetAccountBalanceForAccCompany(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetAccountBalanceForAccCompany", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<AccountBalanceDetail>>, object>("api/v1/AccountsAPI/GetAccountBalanceForAccCompany", request, cancellationToken);
         }
 
-        public Task<List<Lookup>> GetAccountCodesForVessel(object accountCodeRequest, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetAccountCodesForVessel(SearchAccountCodeRequest accountCodeRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<Lookup>, object>("api/v1/AccountsAPI/GetAccountCodesForVessel", accountCodeRequest, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, SearchAccountCodeRequest>("api/v1/AccountsAPI/GetAccountCodesForVessel", accountCodeRequest, cancellationToken);
         }
 
         public Task<List<Lookup>> GetAccountDescription(object req, CancellationToken cancellationToken)
@@ -345,49 +376,49 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/AccountsAPI/GetAccountInfoByVoucher?coyId={0}&voucherNumber={1}", cancellationToken, QueryString.Value(coyId), QueryString.Value(voucherNumber));
         }
 
-        public Task<object> GetAccountMasterPaged(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<AccountMasterReposonse>>> GetAccountMasterPaged(CorePagedRequest<AccountMasterRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetAccountMasterPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<AccountMasterReposonse>>, CorePagedRequest<AccountMasterRequest>>("api/v1/AccountsAPI/GetAccountMasterPaged", request, cancellationToken);
         }
 
-        public Task<AccountingCompanyPreview> GetAccountingCompanyByCoyId(object request, CancellationToken cancellationToken)
+        public Task<AccountingCompanyPreview> GetAccountingCompanyByCoyId(GetAccountingCompanyByCoyIdRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<AccountingCompanyPreview, object>("api/v1/AccountsAPI/GetAccountingCompanyByCoyId", request, cancellationToken);
+            return this.PostAsJSon<AccountingCompanyPreview, GetAccountingCompanyByCoyIdRequest>("api/v1/AccountsAPI/GetAccountingCompanyByCoyId", request, cancellationToken);
         }
 
-        public Task<object> GetAccountingCompanyById(string accountingCompanyId, CancellationToken cancellationToken)
+        public Task<AccCompanyDetail> GetAccountingCompanyById(string accountingCompanyId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/AccountsAPI/GetAccountingCompanyById?accountingCompanyId={0}", cancellationToken, QueryString.Value(accountingCompanyId));
+            return this.Get<AccCompanyDetail>("api/v1/AccountsAPI/GetAccountingCompanyById?accountingCompanyId={0}", cancellationToken, QueryString.Value(accountingCompanyId));
         }
 
-        public Task<object> GetAccountingCompanyMemoTypes(CancellationToken cancellationToken)
+        public Task<List<MemoNoteTypeResponse>> GetAccountingCompanyMemoTypes(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/AccountsAPI/GetAccountingCompanyMemoTypes", cancellationToken);
+            return this.Get<List<MemoNoteTypeResponse>>("api/v1/AccountsAPI/GetAccountingCompanyMemoTypes", cancellationToken);
         }
 
-        public Task<AccountsPayableAccountingCompanyPreview> GetAccountsPayableAccCompany(object request, CancellationToken cancellationToken)
+        public Task<AccountsPayableAccountingCompanyPreview> GetAccountsPayableAccCompany(GetAccountsPayableAccCompanyRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<AccountsPayableAccountingCompanyPreview, object>("api/v1/AccountsAPI/GetAccountsPayableAccCompany", request, cancellationToken);
+            return this.PostAsJSon<AccountsPayableAccountingCompanyPreview, GetAccountsPayableAccCompanyRequest>("api/v1/AccountsAPI/GetAccountsPayableAccCompany", request, cancellationToken);
         }
 
-        public Task<PagedResponse<List<AccountingCompanyPreview>>> GetActiveAccCompanyByRolePaged(object req, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<AccountingCompanyPreview>>> GetActiveAccCompanyByRolePaged(CorePagedRequest<GetActiveAccCompanyByRolePagedRequest> req, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PagedResponse<List<AccountingCompanyPreview>>, object>("api/v1/AccountsAPI/GetActiveAccCompanyByRolePaged", req, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<AccountingCompanyPreview>>, CorePagedRequest<GetActiveAccCompanyByRolePagedRequest>>("api/v1/AccountsAPI/GetActiveAccCompanyByRolePaged", req, cancellationToken);
         }
 
-        public Task<PagedResponse<List<InvoiceHeader>>> GetAgentAdvanceInvoices(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<InvoiceHeader>>> GetAgentAdvanceInvoices(CorePagedRequest<InvoiceLookupRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PagedResponse<List<InvoiceHeader>>, object>("api/v1/AccountsAPI/GetAgentAdvanceInvoices", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<InvoiceHeader>>, CorePagedRequest<InvoiceLookupRequest>>("api/v1/AccountsAPI/GetAgentAdvanceInvoices", request, cancellationToken);
         }
 
-        public Task<PagedResponse<List<AccountingCompanyPreview>>> GetAllEntityAccCompanyPaged(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<AccountingCompanyPreview>>> GetAllEntityAccCompanyPaged(CorePagedRequest<AccountingCompanySearchRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PagedResponse<List<AccountingCompanyPreview>>, object>("api/v1/AccountsAPI/GetAllEntityAccCompanyPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<AccountingCompanyPreview>>, CorePagedRequest<AccountingCompanySearchRequest>>("api/v1/AccountsAPI/GetAllEntityAccCompanyPaged", request, cancellationToken);
         }
 
-        public Task<PagedResponse<List<Lookup>>> GetAllPostingAccountCode(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<Lookup>>> GetAllPostingAccountCode(CorePagedRequest<GetAllPostingAccountCodeRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PagedResponse<List<Lookup>>, object>("api/v1/AccountsAPI/GetAllPostingAccountCode", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<Lookup>>, CorePagedRequest<GetAllPostingAccountCodeRequest>>("api/v1/AccountsAPI/GetAllPostingAccountCode", request, cancellationToken);
         }
 
         public Task<object> GetApplicableAuxiliaries(string invoiceId, CancellationToken cancellationToken)
@@ -395,14 +426,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/AccountsAPI/GetApplicableAuxiliaries?invoiceId={0}", cancellationToken, QueryString.Value(invoiceId));
         }
 
-        public Task<object> GetApplicableForDetailsRateSchedule(object isrId, CancellationToken cancellationToken)
+        public Task<List<ApplicableForRateScheduleResponse>> GetApplicableForDetailsRateSchedule(object isrId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/AccountsAPI/GetApplicableForDetailsRateSchedule?isrId={0}", cancellationToken, QueryString.Value(isrId));
+            return this.Get<List<ApplicableForRateScheduleResponse>>("api/v1/AccountsAPI/GetApplicableForDetailsRateSchedule?isrId={0}", cancellationToken, QueryString.Value(isrId));
         }
 
-        public Task<object> GetAtcCodeDetails(object searchRequest, CancellationToken cancellationToken)
+        public Task<List<AtcCodeDetail>> GetAtcCodeDetails(AtcCodeSearchReq searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetAtcCodeDetails", searchRequest, cancellationToken);
+            return this.PostAsJSon<List<AtcCodeDetail>, AtcCodeSearchReq>("api/v1/AccountsAPI/GetAtcCodeDetails", searchRequest, cancellationToken);
         }
 
         public Task<List<int>> GetAuthLevelOfUser(CancellationToken cancellationToken)
@@ -410,14 +441,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<int>>("api/v1/AccountsAPI/GetAuthLevelOfUser", cancellationToken);
         }
 
-        public Task<object> GetAuthorisationReasons(object request, CancellationToken cancellationToken)
+        public Task<List<AuthorisationReasonsResponse>> GetAuthorisationReasons(List<AuthorisationReasonsRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetAuthorisationReasons", request, cancellationToken);
+            return this.PostAsJSon<List<AuthorisationReasonsResponse>, List<AuthorisationReasonsRequest>>("api/v1/AccountsAPI/GetAuthorisationReasons", request, cancellationToken);
         }
 
-        public Task<object> GetAuxByGlrIDGltIDAndIdrId(object request, CancellationToken cancellationToken)
+        public Task<List<HOBBillingLinesByHBIIdResponse>> GetAuxByGlrIDGltIDAndIdrId(GetAuxByGlrIDGltIDAndIdrIdRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetAuxByGlrIDGltIDAndIdrId", request, cancellationToken);
+            return this.PostAsJSon<List<HOBBillingLinesByHBIIdResponse>, GetAuxByGlrIDGltIDAndIdrIdRequest>("api/v1/AccountsAPI/GetAuxByGlrIDGltIDAndIdrId", request, cancellationToken);
         }
 
         public Task<List<AccountBalanceAuxDetailResponse>> GetAuxDetailbyAuxType(AuxDetailRequest auxRequest, CancellationToken cancellationToken)
@@ -430,14 +461,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<AuxiliaryResponse>>("api/v1/AccountsAPI/GetAuxValuesByGLTransFilters?filters={0}", cancellationToken, QueryString.Value(filters));
         }
 
-        public Task<object> GetAuxiliaryByAccountCode(object auxRequest, CancellationToken cancellationToken = default)
+        public Task<ApplicableAccountAuxiliaries> GetAuxiliaryByAccountCode(AuxiliarySearchRequest auxRequest, CancellationToken cancellationToken = default)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetAuxiliaryByAccountCode", auxRequest, cancellationToken);
+            return this.PostAsJSon<ApplicableAccountAuxiliaries, AuxiliarySearchRequest>("api/v1/AccountsAPI/GetAuxiliaryByAccountCode", auxRequest, cancellationToken);
         }
 
-        public Task<object> GetAuxiliaryByAccountCodes(object auxRequest, CancellationToken cancellationToken)
+        public Task<List<ApplicableAccountAuxiliaries>> GetAuxiliaryByAccountCodes(AuxiliarySearchRequest auxRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetAuxiliaryByAccountCodes", auxRequest, cancellationToken);
+            return this.PostAsJSon<List<ApplicableAccountAuxiliaries>, AuxiliarySearchRequest>("api/v1/AccountsAPI/GetAuxiliaryByAccountCodes", auxRequest, cancellationToken);
         }
 
         public Task<object> GetAuxiliaryDetailByGltId(string gltId, CancellationToken cancellationToken)
@@ -450,19 +481,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<AuxiliaryDetail>("api/v1/AccountsAPI/GetAuxiliaryDetails?request={0}", cancellationToken, QueryString.Value(request));
         }
 
-        public Task<object> GetBankDetailByCoyIdAndAccID(object request, CancellationToken cancellationToken)
+        public Task<CrewAllotmentBankDetails> GetBankDetailByCoyIdAndAccID(GetBankDetailByCoyIdAndAccIDRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetBankDetailByCoyIdAndAccID", request, cancellationToken);
+            return this.PostAsJSon<CrewAllotmentBankDetails, GetBankDetailByCoyIdAndAccIDRequest>("api/v1/AccountsAPI/GetBankDetailByCoyIdAndAccID", request, cancellationToken);
         }
 
-        public Task<List<AccountingCompanyBankDetail>> GetBankDetailByCoyIdAndPayType(object request, CancellationToken cancellationToken)
+        public Task<List<AccountingCompanyBankDetail>> GetBankDetailByCoyIdAndPayType(GetBankDetailByCoyIdAndPayTypeRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<AccountingCompanyBankDetail>, object>("api/v1/AccountsAPI/GetBankDetailByCoyIdAndPayType", request, cancellationToken);
+            return this.PostAsJSon<List<AccountingCompanyBankDetail>, GetBankDetailByCoyIdAndPayTypeRequest>("api/v1/AccountsAPI/GetBankDetailByCoyIdAndPayType", request, cancellationToken);
         }
 
-        public Task<object> GetBatchInvIssueDetailByTaskId(object batchId, CancellationToken cancellationToken)
+        public Task<List<BatchSalesInvoiceIssueDetail>> GetBatchInvIssueDetailByTaskId(object batchId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/AccountsAPI/GetBatchInvIssueDetailByTaskId?batchId={0}", cancellationToken, QueryString.Value(batchId));
+            return this.Get<List<BatchSalesInvoiceIssueDetail>>("api/v1/AccountsAPI/GetBatchInvIssueDetailByTaskId?batchId={0}", cancellationToken, QueryString.Value(batchId));
         }
 
         public Task<object> GetBudIdFromBgdId(string budgetDetailId, CancellationToken cancellationToken)
@@ -470,24 +501,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/AccountsAPI/GetBudIdFromBgdId?budgetDetailId={0}", cancellationToken, QueryString.Value(budgetDetailId));
         }
 
-        public Task<PagedResponse<List<Lookup>>> GetBudgetCrewTrainingCostItems(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<Lookup>>> GetBudgetCrewTrainingCostItems(CorePagedRequest<GetBudgetCrewTrainingCostItemsRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PagedResponse<List<Lookup>>, object>("api/v1/AccountsAPI/GetBudgetCrewTrainingCostItems", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<Lookup>>, CorePagedRequest<GetBudgetCrewTrainingCostItemsRequest>>("api/v1/AccountsAPI/GetBudgetCrewTrainingCostItems", request, cancellationToken);
         }
 
-        public Task<object> GetBudgetDistributionDetails(object budgetDistributionDetailRequest, CancellationToken cancellationToken)
+        public Task<object> GetBudgetDistributionDetails(BudgetDistributionDetailRequest budgetDistributionDetailRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetBudgetDistributionDetails", budgetDistributionDetailRequest, cancellationToken);
+            return this.PostAsJSon<object, BudgetDistributionDetailRequest>("api/v1/AccountsAPI/GetBudgetDistributionDetails", budgetDistributionDetailRequest, cancellationToken);
         }
 
-        public Task<object> GetBudgetMasterDetailsByType(object req, CancellationToken cancellationToken)
+        public Task<List<MasterTableMappingResponse>> GetBudgetMasterDetailsByType(MasterTableMappingRequest req, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetBudgetMasterDetailsByType", req, cancellationToken);
+            return this.PostAsJSon<List<MasterTableMappingResponse>, MasterTableMappingRequest>("api/v1/AccountsAPI/GetBudgetMasterDetailsByType", req, cancellationToken);
         }
 
-        public Task<object> GetBulkEffectiveCurrRateByDate(List<CurrencyRateRequest> distinctrequest, CancellationToken cancellationToken)
+        public Task<List<CurrencyHistoryDetail>> GetBulkEffectiveCurrRateByDate(List<CurrencyRateRequest> distinctrequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, List<CurrencyRateRequest>>("api/v1/AccountsAPI/GetBulkEffectiveCurrRateByDate", distinctrequest, cancellationToken);
+            return this.PostAsJSon<List<CurrencyHistoryDetail>, List<CurrencyRateRequest>>("api/v1/AccountsAPI/GetBulkEffectiveCurrRateByDate", distinctrequest, cancellationToken);
         }
 
         public Task<object> GetCanEditGLUndoneVoucher(VoucherRequest request, CancellationToken cancellationToken)
@@ -495,34 +526,34 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, VoucherRequest>("api/v1/AccountsAPI/GetCanEditGLUndoneVoucher", request, cancellationToken);
         }
 
-        public Task<object> GetCashAccountDocByVoucherAndCoy(object apiRequestPayload, CancellationToken cancellationToken)
+        public Task<List<CashAccountHeaderDocumentRes>> GetCashAccountDocByVoucherAndCoy(List<CashAccountHeaderReq> apiRequestPayload, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetCashAccountDocByVoucherAndCoy", apiRequestPayload, cancellationToken);
+            return this.PostAsJSon<List<CashAccountHeaderDocumentRes>, List<CashAccountHeaderReq>>("api/v1/AccountsAPI/GetCashAccountDocByVoucherAndCoy", apiRequestPayload, cancellationToken);
         }
 
-        public Task<object> GetChartAccountDetailListPaged(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<ChartAccountDetailResponse>>> GetChartAccountDetailListPaged(CorePagedRequest<ChartAccountDetailRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetChartAccountDetailListPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<ChartAccountDetailResponse>>, CorePagedRequest<ChartAccountDetailRequest>>("api/v1/AccountsAPI/GetChartAccountDetailListPaged", request, cancellationToken);
         }
 
-        public Task<object> GetChartAccountDetailListPagedV2(object pagedRequest, CancellationToken cancellationToken)
+        public Task<object> GetChartAccountDetailListPagedV2(CorePagedRequest<ChartAccountDetailRequestV2> pagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetChartAccountDetailListPagedV2", pagedRequest, cancellationToken);
+            return this.PostAsJSon<object, CorePagedRequest<ChartAccountDetailRequestV2>>("api/v1/AccountsAPI/GetChartAccountDetailListPagedV2", pagedRequest, cancellationToken);
         }
 
-        public Task<object> GetChartHeader(object chartHeaderId, CancellationToken cancellationToken)
+        public Task<ChartHeader> GetChartHeader(object chartHeaderId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/AccountsAPI/GetChartHeader?chartHeaderId={0}", cancellationToken, QueryString.Value(chartHeaderId));
+            return this.Get<ChartHeader>("api/v1/AccountsAPI/GetChartHeader?chartHeaderId={0}", cancellationToken, QueryString.Value(chartHeaderId));
         }
 
-        public Task<Lookup> GetChartHeaderForAccCompany(object request, CancellationToken cancellationToken)
+        public Task<Lookup> GetChartHeaderForAccCompany(GetChartHeaderForAccCompanyRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<Lookup, object>("api/v1/AccountsAPI/GetChartHeaderForAccCompany", request, cancellationToken);
+            return this.PostAsJSon<Lookup, GetChartHeaderForAccCompanyRequest>("api/v1/AccountsAPI/GetChartHeaderForAccCompany", request, cancellationToken);
         }
 
-        public Task<object> GetClientChartAccountsPaged(object corePagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<ClientChartAccountDetailResponse>>> GetClientChartAccountsPaged(CorePagedRequest<ClientChartAccountDetailRequest> corePagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetClientChartAccountsPaged", corePagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<ClientChartAccountDetailResponse>>, CorePagedRequest<ClientChartAccountDetailRequest>>("api/v1/AccountsAPI/GetClientChartAccountsPaged", corePagedRequest, cancellationToken);
         }
 
         public Task<object> GetClientUnderfundingDetail(string parameter)
@@ -530,9 +561,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/AccountsAPI/GetClientUnderfundingDetail?parameter={0}", QueryString.Value(parameter));
         }
 
-        public Task<List<AccountingCompanyBankDetail>> GetCompanyBankDetails(object req, CancellationToken cancellationToken)
+        public Task<List<AccountingCompanyBankDetail>> GetCompanyBankDetails(GetCompanyBankDetailsRequest req, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<AccountingCompanyBankDetail>, object>("api/v1/AccountsAPI/GetCompanyBankDetails", req, cancellationToken);
+            return this.PostAsJSon<List<AccountingCompanyBankDetail>, GetCompanyBankDetailsRequest>("api/v1/AccountsAPI/GetCompanyBankDetails", req, cancellationToken);
         }
 
         public Task<AccountingCompanyBankDetail> GetCompanyBankDetailsByBankID(object bankId, CancellationToken cancellationToken)
@@ -545,9 +576,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<string>("api/v1/AccountsAPI/GetCompanyEmailByCmpId?companyId={0}", cancellationToken, QueryString.Value(companyId));
         }
 
-        public Task<object> GetComparatorDetailForProcess(string invoiceId, CancellationToken cancellationToken)
+        public Task<InvoiceProcessDetail> GetComparatorDetailForProcess(string invoiceId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/AccountsAPI/GetComparatorDetailForProcess?invoiceId={0}", cancellationToken, QueryString.Value(invoiceId));
+            return this.Get<InvoiceProcessDetail>("api/v1/AccountsAPI/GetComparatorDetailForProcess?invoiceId={0}", cancellationToken, QueryString.Value(invoiceId));
         }
 
         public Task<OrderInvoiceComparatorDetail> GetComparatorDetails(object accountingCompanyId, object orderNumber, object invoiceId, object isAccountingCompanyRateApplicable, CancellationToken cancellationToken)
@@ -560,14 +591,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<EditInvoiceDetail>("api/v1/AccountsAPI/GetComparatorInvoiceDetail?invoiceComparatorId={0}", cancellationToken, QueryString.Value(invoiceComparatorId));
         }
 
-        public Task<PagedResponse<List<ComparatorInvoiceSearchResponse>>> GetComparatorInvoiceSearchList(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<ComparatorInvoiceSearchResponse>>> GetComparatorInvoiceSearchList(CorePagedRequest<InvoiceSearchRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PagedResponse<List<ComparatorInvoiceSearchResponse>>, object>("api/v1/AccountsAPI/GetComparatorInvoiceSearchList", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<ComparatorInvoiceSearchResponse>>, CorePagedRequest<InvoiceSearchRequest>>("api/v1/AccountsAPI/GetComparatorInvoiceSearchList", request, cancellationToken);
         }
 
-        public Task<object> GetCostApprovalInvoiceCountHeader(object request, CancellationToken cancellationToken)
+        public Task<InvoiceSummaryForApproval> GetCostApprovalInvoiceCountHeader(InvoiceForApprovalRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetCostApprovalInvoiceCountHeader", request, cancellationToken);
+            return this.PostAsJSon<InvoiceSummaryForApproval, InvoiceForApprovalRequest>("api/v1/AccountsAPI/GetCostApprovalInvoiceCountHeader", request, cancellationToken);
         }
 
         public Task<object> GetCrewComplementDetailForRank(object objDetails, CancellationToken cancellationToken)
@@ -575,14 +606,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetCrewComplementDetailForRank", objDetails, cancellationToken);
         }
 
-        public Task<object> GetCrewInvoiceSearchList(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<CrewInvoiceSearchResponse>>> GetCrewInvoiceSearchList(CorePagedRequest<InvoiceSearchRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetCrewInvoiceSearchList", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<CrewInvoiceSearchResponse>>, CorePagedRequest<InvoiceSearchRequest>>("api/v1/AccountsAPI/GetCrewInvoiceSearchList", request, cancellationToken);
         }
 
-        public Task<PagedResponse<List<AuxiliaryResponse>>> GetCrewRankListForAuxPaged(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<AuxiliaryResponse>>> GetCrewRankListForAuxPaged(CorePagedRequest<GetCrewRankListForAuxRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PagedResponse<List<AuxiliaryResponse>>, object>("api/v1/AccountsAPI/GetCrewRankListForAuxPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<AuxiliaryResponse>>, CorePagedRequest<GetCrewRankListForAuxRequest>>("api/v1/AccountsAPI/GetCrewRankListForAuxPaged", request, cancellationToken);
         }
 
         public Task<object> GetCrewServiceDetailBySetIds(List<string> setIds, CancellationToken cancellationToken)
@@ -595,9 +626,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/AccountsAPI/GetCurrenciesForLookup", cancellationToken);
         }
 
-        public Task<List<string>> GetCurrencyListForSupplier(List<string> items, CancellationToken cancellationToken)
+        public Task<List<CmpCurrDetail>> GetCurrencyListForSupplier(object items, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<string>, List<string>>("api/v1/AccountsAPI/GetCurrencyListForSupplier", items, cancellationToken);
+            return this.Get<List<CmpCurrDetail>>("api/v1/AccountsAPI/GetCurrencyListForSupplier?items={0}", cancellationToken, QueryString.Value(items));
         }
 
         public Task<object> GetCustGroupAccMappingList(object request, CancellationToken cancellationToken)
@@ -620,9 +651,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetDisputeDetailsFromLogs", request, cancellationToken);
         }
 
-        public Task<bool> GetDocumentDataForInvoiceAuditLog(object request, CancellationToken cancellationToken)
+        public Task<bool> GetDocumentDataForInvoiceAuditLog(GetDocumentDataForInvoiceAuditLogRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/AccountsAPI/GetDocumentDataForInvoiceAuditLog", request, cancellationToken);
+            return this.PostAsJSon<bool, GetDocumentDataForInvoiceAuditLogRequest>("api/v1/AccountsAPI/GetDocumentDataForInvoiceAuditLog", request, cancellationToken);
         }
 
         public Task<bool> GetDocumentDataForPurchaseLedgerLog(object request, CancellationToken cancellationToken)
@@ -630,19 +661,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/AccountsAPI/GetDocumentDataForPurchaseLedgerLog", request, cancellationToken);
         }
 
-        public Task<object> GetDocumentsForRechargeRecoveryIds(object request, CancellationToken cancellationToken)
+        public Task<List<RechargeRecoveryDocumentResponse>> GetDocumentsForRechargeRecoveryIds(RechargeRecoveryDocumentRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetDocumentsForRechargeRecoveryIds", request, cancellationToken);
+            return this.PostAsJSon<List<RechargeRecoveryDocumentResponse>, RechargeRecoveryDocumentRequest>("api/v1/AccountsAPI/GetDocumentsForRechargeRecoveryIds", request, cancellationToken);
         }
 
-        public Task<object> GetEFDBAccCompanyByUser(PeriodEndProcessOverviewPeriod period, CancellationToken cancellationToken)
+        public Task<List<PendingActivitiesOverviewDetails>> GetEFDBAccCompanyByUser(PeriodEndProcessOverviewPeriod period, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/AccountsAPI/GetEFDBAccCompanyByUser?period={0}", cancellationToken, QueryString.Value(period));
+            return this.Get<List<PendingActivitiesOverviewDetails>>("api/v1/AccountsAPI/GetEFDBAccCompanyByUser?period={0}", cancellationToken, QueryString.Value(period));
         }
 
-        public Task<object> GetEffectiveCurrHistoryByDate(object currencyIds, DateTime now, CancellationToken cancellationToken = default)
+        public Task<List<CurrencyHistoryDetail>> GetEffectiveCurrHistoryByDate(object currencyIds, DateTime now, CancellationToken cancellationToken = default)
         {
-            return this.Get<object>("api/v1/AccountsAPI/GetEffectiveCurrHistoryByDate?currencyIds={0}&now={1}", cancellationToken, QueryString.Value(currencyIds), QueryString.Value(now));
+            return this.Get<List<CurrencyHistoryDetail>>("api/v1/AccountsAPI/GetEffectiveCurrHistoryByDate?currencyIds={0}&now={1}", cancellationToken, QueryString.Value(currencyIds), QueryString.Value(now));
         }
 
         public Task<object> GetEntInvRecoveryLinesByIedId(string iedId, CancellationToken cancellationToken)
@@ -650,9 +681,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/AccountsAPI/GetEntInvRecoveryLinesByIedId?iedId={0}", cancellationToken, QueryString.Value(iedId));
         }
 
-        public Task<object> GetEntNonPoInvoiceByProjectId(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<EntProjectNonPoInvoiceResponse>>> GetEntNonPoInvoiceByProjectId(CorePagedRequest<EntProjectSalesOrderRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetEntNonPoInvoiceByProjectId", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<EntProjectNonPoInvoiceResponse>>, CorePagedRequest<EntProjectSalesOrderRequest>>("api/v1/AccountsAPI/GetEntNonPoInvoiceByProjectId", request, cancellationToken);
         }
 
         public Task<object> GetEntityARInvoiceAuditLogsPaged(object request, CancellationToken cancellationToken)
@@ -665,29 +696,29 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/AccountsAPI/GetEntityARInvoiceMemoList?invoiceHeaderId={0}", cancellationToken, QueryString.Value(invoiceHeaderId));
         }
 
-        public Task<List<AccountingCompanyPreview>> GetEntityAccCompanyByUser(object request, CancellationToken cancellationToken)
+        public Task<List<AccountingCompanyPreview>> GetEntityAccCompanyByUser(AccountingCompanySearchRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<AccountingCompanyPreview>, object>("api/v1/AccountsAPI/GetEntityAccCompanyByUser", request, cancellationToken);
+            return this.PostAsJSon<List<AccountingCompanyPreview>, AccountingCompanySearchRequest>("api/v1/AccountsAPI/GetEntityAccCompanyByUser", request, cancellationToken);
         }
 
-        public Task<PagedResponse<List<AccountingCompanyPreview>>> GetEntityAccCompanyByUserPaged(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<AccountingCompanyPreview>>> GetEntityAccCompanyByUserPaged(CorePagedRequest<AccountingCompanySearchRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PagedResponse<List<AccountingCompanyPreview>>, object>("api/v1/AccountsAPI/GetEntityAccCompanyByUserPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<AccountingCompanyPreview>>, CorePagedRequest<AccountingCompanySearchRequest>>("api/v1/AccountsAPI/GetEntityAccCompanyByUserPaged", request, cancellationToken);
         }
 
-        public Task<List<TableAttribute>> GetEntityAccCompanyByUserV2(object accountingCompanySearchRequestV2, CancellationToken cancellationToken)
+        public Task<List<TableAttribute>> GetEntityAccCompanyByUserV2(AccountingCompanySearchRequestV2 accountingCompanySearchRequestV2, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<TableAttribute>, object>("api/v1/AccountsAPI/GetEntityAccCompanyByUserV2", accountingCompanySearchRequestV2, cancellationToken);
+            return this.PostAsJSon<List<TableAttribute>, AccountingCompanySearchRequestV2>("api/v1/AccountsAPI/GetEntityAccCompanyByUserV2", accountingCompanySearchRequestV2, cancellationToken);
         }
 
-        public Task<object> GetEntityAccCompanyPaged(object corePagedRequest, CancellationToken cancellationToken)
+        public Task<object> GetEntityAccCompanyPaged(CorePagedRequest<AccountingCompanySearchRequest> corePagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetEntityAccCompanyPaged", corePagedRequest, cancellationToken);
+            return this.PostAsJSon<object, CorePagedRequest<AccountingCompanySearchRequest>>("api/v1/AccountsAPI/GetEntityAccCompanyPaged", corePagedRequest, cancellationToken);
         }
 
-        public Task<AccountingCompanyPreview> GetEntityAccountingCompanyByCoyId(string coyId, CancellationToken cancellationToken)
+        public Task<AccountingCompanySearchRequest> GetEntityAccountingCompanyByCoyId(string coyId, CancellationToken cancellationToken)
         {
-            return this.Get<AccountingCompanyPreview>("api/v1/AccountsAPI/GetEntityAccountingCompanyByCoyId?coyId={0}", cancellationToken, QueryString.Value(coyId));
+            return this.Get<AccountingCompanySearchRequest>("api/v1/AccountsAPI/GetEntityAccountingCompanyByCoyId?coyId={0}", cancellationToken, QueryString.Value(coyId));
         }
 
         public Task<AccountingCompanyExtraInfoResponse> GetEntityAccountingCompanyExtraInfo(object coyId, CancellationToken cancellationToken)
@@ -695,14 +726,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<AccountingCompanyExtraInfoResponse>("api/v1/AccountsAPI/GetEntityAccountingCompanyExtraInfo?coyId={0}", cancellationToken, QueryString.Value(coyId));
         }
 
-        public Task<object> GetEntityApplicableAuxPaged(object accCompanyEntityAuxDetailPagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<AcccompanyAuxMain>>> GetEntityApplicableAuxPaged(CorePagedRequest<AccCompanyEntityAuxDetailRequest> accCompanyEntityAuxDetailPagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetEntityApplicableAuxPaged", accCompanyEntityAuxDetailPagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<AcccompanyAuxMain>>, CorePagedRequest<AccCompanyEntityAuxDetailRequest>>("api/v1/AccountsAPI/GetEntityApplicableAuxPaged", accCompanyEntityAuxDetailPagedRequest, cancellationToken);
         }
 
-        public Task<object> GetEntityAuthorisationDetails(string coyId, CancellationToken cancellationToken)
+        public Task<AcccompanyextraInfoResponse> GetEntityAuthorisationDetails(string coyId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/AccountsAPI/GetEntityAuthorisationDetails?coyId={0}", cancellationToken, QueryString.Value(coyId));
+            return this.Get<AcccompanyextraInfoResponse>("api/v1/AccountsAPI/GetEntityAuthorisationDetails?coyId={0}", cancellationToken, QueryString.Value(coyId));
         }
 
         public Task<object> GetEntityAuxDetailByIdrId(string idrId, CancellationToken cancellationToken)
@@ -730,9 +761,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/AccountsAPI/GetEntityAuxiliaryType", cancellationToken);
         }
 
-        public Task<object> GetEntityComparatorDetails(object request, CancellationToken cancellationToken)
+        public Task<EntityOrderInvoiceComparatorDetail> GetEntityComparatorDetails(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetEntityComparatorDetails", request, cancellationToken);
+            return this.PostAsJSon<EntityOrderInvoiceComparatorDetail, object>("api/v1/AccountsAPI/GetEntityComparatorDetails", request, cancellationToken);
         }
 
         public Task<EntityEditInvoiceDetail> GetEntityComparatorInvoiceDetail(string invoiceComparatorId, CancellationToken cancellationToken)
@@ -740,14 +771,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<EntityEditInvoiceDetail>("api/v1/AccountsAPI/GetEntityComparatorInvoiceDetail?invoiceComparatorId={0}", cancellationToken, QueryString.Value(invoiceComparatorId));
         }
 
-        public Task<PagedResponse<List<EntityComparatorInvoiceSearchResponse>>> GetEntityComparatorInvoiceSearchList(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<EntityComparatorInvoiceSearchResponse>>> GetEntityComparatorInvoiceSearchList(CorePagedRequest<EntityInvoiceSearchRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PagedResponse<List<EntityComparatorInvoiceSearchResponse>>, object>("api/v1/AccountsAPI/GetEntityComparatorInvoiceSearchList", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<EntityComparatorInvoiceSearchResponse>>, CorePagedRequest<EntityInvoiceSearchRequest>>("api/v1/AccountsAPI/GetEntityComparatorInvoiceSearchList", request, cancellationToken);
         }
 
-        public Task<object> GetEntityCostApprovalSummary(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<EntityCostApprovalSummaryResult>>> GetEntityCostApprovalSummary(CorePagedRequest<GetEntityCostApprovalSummaryRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetEntityCostApprovalSummary", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<EntityCostApprovalSummaryResult>>, CorePagedRequest<GetEntityCostApprovalSummaryRequest>>("api/v1/AccountsAPI/GetEntityCostApprovalSummary", request, cancellationToken);
         }
 
         public Task<UserSearchResponse> GetEntityDisputeInvRecipient(string invoiceHeaderId, CancellationToken cancellationToken)
@@ -755,39 +786,39 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<UserSearchResponse>("api/v1/AccountsAPI/GetEntityDisputeInvRecipient?invoiceHeaderId={0}", cancellationToken, QueryString.Value(invoiceHeaderId));
         }
 
-        public Task<object> GetEntityHOBBillingDetailAuditLogs(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<EntityHOBInvoiceGroupAuditLogsDetail>>> GetEntityHOBBillingDetailAuditLogs(CorePagedRequest<RNRAndHOBDetailsPagedRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetEntityHOBBillingDetailAuditLogs", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<EntityHOBInvoiceGroupAuditLogsDetail>>, CorePagedRequest<RNRAndHOBDetailsPagedRequest>>("api/v1/AccountsAPI/GetEntityHOBBillingDetailAuditLogs", request, cancellationToken);
         }
 
-        public Task<object> GetEntityHOBInvoiceGroupAuditLogs(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<EntityHOBInvoiceGroupAuditLogsDetail>>> GetEntityHOBInvoiceGroupAuditLogs(CorePagedRequest<GetHOBGroupAuditLogsPagedRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetEntityHOBInvoiceGroupAuditLogs", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<EntityHOBInvoiceGroupAuditLogsDetail>>, CorePagedRequest<GetHOBGroupAuditLogsPagedRequest>>("api/v1/AccountsAPI/GetEntityHOBInvoiceGroupAuditLogs", request, cancellationToken);
         }
 
-        public Task<object> GetEntityInvoiceByCoyAndVoucher(object request, CancellationToken cancellationToken)
+        public Task<InvoiceHeaderEditEntityResponse> GetEntityInvoiceByCoyAndVoucher(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetEntityInvoiceByCoyAndVoucher", request, cancellationToken);
+            return this.PostAsJSon<InvoiceHeaderEditEntityResponse, object>("api/v1/AccountsAPI/GetEntityInvoiceByCoyAndVoucher", request, cancellationToken);
         }
 
-        public Task<object> GetEntityInvoiceComparatorList(object invoiceListRequest, CancellationToken cancellationToken)
+        public Task<List<EntityInvoiceComparatorDetail>> GetEntityInvoiceComparatorList(EntityComparatorInvoiceListRequest invoiceListRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetEntityInvoiceComparatorList", invoiceListRequest, cancellationToken);
+            return this.PostAsJSon<List<EntityInvoiceComparatorDetail>, EntityComparatorInvoiceListRequest>("api/v1/AccountsAPI/GetEntityInvoiceComparatorList", invoiceListRequest, cancellationToken);
         }
 
-        public Task<object> GetEntityInvoiceComparatorListForDashboard(object invoiceListRequest, CancellationToken cancellationToken)
+        public Task<List<EntityInvoiceComparatorDetail>> GetEntityInvoiceComparatorListForDashboard(EntityComparatorInvoiceListRequestForDashboard invoiceListRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetEntityInvoiceComparatorListForDashboard", invoiceListRequest, cancellationToken);
+            return this.PostAsJSon<List<EntityInvoiceComparatorDetail>, EntityComparatorInvoiceListRequestForDashboard>("api/v1/AccountsAPI/GetEntityInvoiceComparatorListForDashboard", invoiceListRequest, cancellationToken);
         }
 
-        public Task<object> GetEntityInvoiceComparatorSummary(UserMenuItem selectedItem, CancellationToken cancellationToken)
+        public Task<EntityInvoiceComparatorSummary> GetEntityInvoiceComparatorSummary(UserMenuItem selectedItem, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, UserMenuItem>("api/v1/AccountsAPI/GetEntityInvoiceComparatorSummary", selectedItem, cancellationToken);
+            return this.PostAsJSon<EntityInvoiceComparatorSummary, UserMenuItem>("api/v1/AccountsAPI/GetEntityInvoiceComparatorSummary", selectedItem, cancellationToken);
         }
 
-        public Task<object> GetEntityInvoiceCreditNoteComparatorListForDashboard(object invoiceListRequest, CancellationToken cancellationToken)
+        public Task<List<EntityInvoiceComparatorDetail>> GetEntityInvoiceCreditNoteComparatorListForDashboard(EntityComparatorInvoiceListRequestForDashboard invoiceListRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetEntityInvoiceCreditNoteComparatorListForDashboard", invoiceListRequest, cancellationToken);
+            return this.PostAsJSon<List<EntityInvoiceComparatorDetail>, EntityComparatorInvoiceListRequestForDashboard>("api/v1/AccountsAPI/GetEntityInvoiceCreditNoteComparatorListForDashboard", invoiceListRequest, cancellationToken);
         }
 
         public Task<object> GetEntityInvoiceDetail(object invoiceHeaderId, CancellationToken cancellationToken)
@@ -805,14 +836,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetEntityInvoiceDetailsPaged", request, cancellationToken);
         }
 
-        public Task<object> GetEntityInvoiceDisputeReasons(CancellationToken cancellationToken)
+        public Task<List<InvoiceDisputeReasonDetail>> GetEntityInvoiceDisputeReasons(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/AccountsAPI/GetEntityInvoiceDisputeReasons", cancellationToken);
+            return this.Get<List<InvoiceDisputeReasonDetail>>("api/v1/AccountsAPI/GetEntityInvoiceDisputeReasons", cancellationToken);
         }
 
-        public Task<EntityInvoiceHeader> GetEntityInvoiceHeader(object request, CancellationToken cancellationToken)
+        public Task<EntityInvoiceHeader> GetEntityInvoiceHeader(GetEntityInvoiceHeaderRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<EntityInvoiceHeader, object>("api/v1/AccountsAPI/GetEntityInvoiceHeader", request, cancellationToken);
+            return this.PostAsJSon<EntityInvoiceHeader, GetEntityInvoiceHeaderRequest>("api/v1/AccountsAPI/GetEntityInvoiceHeader", request, cancellationToken);
         }
 
         public Task<UserSearchResponse> GetEntityInvoiceMemoRecipientDetail(InvoiceMemoRecipientRequest request, CancellationToken cancellationToken)
@@ -825,34 +856,34 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<RecoveryEditEntityResponse>>("api/v1/AccountsAPI/GetEntityInvoiceRecoveryLinesByIndId?indId={0}", cancellationToken, QueryString.Value(indId));
         }
 
-        public Task<PagedResponse<List<EntityInvoiceSearchResponse>>> GetEntityInvoiceSearchList(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<EntityInvoiceSearchResponse>>> GetEntityInvoiceSearchList(CorePagedRequest<EntityInvoiceSearchRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PagedResponse<List<EntityInvoiceSearchResponse>>, object>("api/v1/AccountsAPI/GetEntityInvoiceSearchList", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<EntityInvoiceSearchResponse>>, CorePagedRequest<EntityInvoiceSearchRequest>>("api/v1/AccountsAPI/GetEntityInvoiceSearchList", request, cancellationToken);
         }
 
-        public Task<object> GetEntityLedgerRecoveryLines(string gltId, CancellationToken cancellationToken)
+        public Task<List<GeneralLedgerTransactionDetailRecoveryMain>> GetEntityLedgerRecoveryLines(string gltId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/AccountsAPI/GetEntityLedgerRecoveryLines?gltId={0}", cancellationToken, QueryString.Value(gltId));
+            return this.Get<List<GeneralLedgerTransactionDetailRecoveryMain>>("api/v1/AccountsAPI/GetEntityLedgerRecoveryLines?gltId={0}", cancellationToken, QueryString.Value(gltId));
         }
 
-        public Task<object> GetEntityLedgerTransactionDetailById(string gltId, CancellationToken cancellationToken)
+        public Task<GeneralLedgerTransactionResponse> GetEntityLedgerTransactionDetailById(string gltId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/AccountsAPI/GetEntityLedgerTransactionDetailById?gltId={0}", cancellationToken, QueryString.Value(gltId));
+            return this.Get<GeneralLedgerTransactionResponse>("api/v1/AccountsAPI/GetEntityLedgerTransactionDetailById?gltId={0}", cancellationToken, QueryString.Value(gltId));
         }
 
-        public Task<object> GetEntityMultiVesselAuxList(object request, CancellationToken cancellationToken)
+        public Task<object> GetEntityMultiVesselAuxList(MultiAuxiliarySearchReq request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetEntityMultiVesselAuxList", request, cancellationToken);
+            return this.PostAsJSon<object, MultiAuxiliarySearchReq>("api/v1/AccountsAPI/GetEntityMultiVesselAuxList", request, cancellationToken);
         }
 
-        public Task<object> GetEntityOrderDetailForInvComparator(string invoiceId, CancellationToken cancellationToken)
+        public Task<EntityInvoiceOrderDetails> GetEntityOrderDetailForInvComparator(string invoiceId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/AccountsAPI/GetEntityOrderDetailForInvComparator?invoiceId={0}", cancellationToken, QueryString.Value(invoiceId));
+            return this.Get<EntityInvoiceOrderDetails>("api/v1/AccountsAPI/GetEntityOrderDetailForInvComparator?invoiceId={0}", cancellationToken, QueryString.Value(invoiceId));
         }
 
-        public Task<object> GetEntityOrderDetailForInvUnmatched(string invoiceId, CancellationToken cancellationToken)
+        public Task<EntityInvoiceOrderDetails> GetEntityOrderDetailForInvUnmatched(string invoiceId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/AccountsAPI/GetEntityOrderDetailForInvUnmatched?invoiceId={0}", cancellationToken, QueryString.Value(invoiceId));
+            return this.Get<EntityInvoiceOrderDetails>("api/v1/AccountsAPI/GetEntityOrderDetailForInvUnmatched?invoiceId={0}", cancellationToken, QueryString.Value(invoiceId));
         }
 
         public Task<object> GetEntityPrepaymentsCount(object accountingCompanyId, CancellationToken cancellationToken)
@@ -860,19 +891,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/AccountsAPI/GetEntityPrepaymentsCount?accountingCompanyId={0}", cancellationToken, QueryString.Value(accountingCompanyId));
         }
 
-        public Task<object> GetEntityPrepaymentsPaged(object request, CancellationToken cancellationToken)
+        public Task<object> GetEntityPrepaymentsPaged(CorePagedRequest<EntityPrepaymentLineDetailRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetEntityPrepaymentsPaged", request, cancellationToken);
+            return this.PostAsJSon<object, CorePagedRequest<EntityPrepaymentLineDetailRequest>>("api/v1/AccountsAPI/GetEntityPrepaymentsPaged", request, cancellationToken);
         }
 
-        public Task<object> GetEntityPurchComparatorInvoicesByProjectId(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<EntProjectPurchInvComparatorResponse>>> GetEntityPurchComparatorInvoicesByProjectId(CorePagedRequest<EntProjectSalesOrderRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetEntityPurchComparatorInvoicesByProjectId", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<EntProjectPurchInvComparatorResponse>>, CorePagedRequest<EntProjectSalesOrderRequest>>("api/v1/AccountsAPI/GetEntityPurchComparatorInvoicesByProjectId", request, cancellationToken);
         }
 
-        public Task<object> GetEntityPurchInvoicesByProjectId(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<EntProjectPurchInvoiceResponse>>> GetEntityPurchInvoicesByProjectId(CorePagedRequest<EntProjectSalesOrderRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetEntityPurchInvoicesByProjectId", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<EntProjectPurchInvoiceResponse>>, CorePagedRequest<EntProjectSalesOrderRequest>>("api/v1/AccountsAPI/GetEntityPurchInvoicesByProjectId", request, cancellationToken);
         }
 
         public Task<List<Lookup>> GetEntitySalesAuxDetailByInvRowguid(Guid invDetRowGuid, CancellationToken cancellationToken)
@@ -885,9 +916,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetEntitySalesInvoiceDetailsByInvIdAndCoyIdPaged", request, cancellationToken);
         }
 
-        public Task<object> GetEntitySalesInvoiceHeader(string invoiceId, CancellationToken cancellationToken)
+        public Task<InvoiceHeaderTemporaryMain> GetEntitySalesInvoiceHeader(string invoiceId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/AccountsAPI/GetEntitySalesInvoiceHeader?invoiceId={0}", cancellationToken, QueryString.Value(invoiceId));
+            return this.Get<InvoiceHeaderTemporaryMain>("api/v1/AccountsAPI/GetEntitySalesInvoiceHeader?invoiceId={0}", cancellationToken, QueryString.Value(invoiceId));
         }
 
         public Task<object> GetEntitySalesInvoiceHeaderByInvId(object invoiceId, CancellationToken cancellationToken)
@@ -910,19 +941,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetEntitySalesOrderInvoicesList", request, cancellationToken);
         }
 
-        public Task<object> GetEntityUnmatchedInvoiceSummary(UserMenuItem selectedMenu, CancellationToken cancellationToken)
+        public Task<EntityInvoiceComparatorSummary> GetEntityUnmatchedInvoiceSummary(UserMenuItem selectedMenu, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, UserMenuItem>("api/v1/AccountsAPI/GetEntityUnmatchedInvoiceSummary", selectedMenu, cancellationToken);
+            return this.PostAsJSon<EntityInvoiceComparatorSummary, UserMenuItem>("api/v1/AccountsAPI/GetEntityUnmatchedInvoiceSummary", selectedMenu, cancellationToken);
         }
 
-        public Task<PagedResponse<List<AuxiliaryResponse>>> GetEntityVesselAuxListPaged(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<AuxiliaryResponse>>> GetEntityVesselAuxListPaged(CorePagedRequest<AuxiliarySearchRequestForLookUp> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PagedResponse<List<AuxiliaryResponse>>, object>("api/v1/AccountsAPI/GetEntityVesselAuxListPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<AuxiliaryResponse>>, CorePagedRequest<AuxiliarySearchRequestForLookUp>>("api/v1/AccountsAPI/GetEntityVesselAuxListPaged", request, cancellationToken);
         }
 
-        public Task<List<TableAttribute>> GetFinanceAttributeByLookupCode(object request, CancellationToken cancellationToken)
+        public Task<List<FNAttributeLookupCodeDetails>> GetFinanceAttributeByLookupCode(GetFinanceAttributeByLookupCodeRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<TableAttribute>, object>("api/v1/AccountsAPI/GetFinanceAttributeByLookupCode", request, cancellationToken);
+            return this.PostAsJSon<List<FNAttributeLookupCodeDetails>, GetFinanceAttributeByLookupCodeRequest>("api/v1/AccountsAPI/GetFinanceAttributeByLookupCode", request, cancellationToken);
         }
 
         public Task<List<Lookup>> GetFixedAssetClassList(object value, CancellationToken cancellationToken)
@@ -930,19 +961,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/AccountsAPI/GetFixedAssetClassList?value={0}", cancellationToken, QueryString.Value(value));
         }
 
-        public Task<List<Lookup>> GetFixedAssetSubclass(object request, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetFixedAssetSubclass(GetFixedAssetSubclassRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<Lookup>, object>("api/v1/AccountsAPI/GetFixedAssetSubclass", request, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, GetFixedAssetSubclassRequest>("api/v1/AccountsAPI/GetFixedAssetSubclass", request, cancellationToken);
         }
 
-        public Task<object> GetFundReqValidationByFleet(object fundRequest, CancellationToken cancellationToken)
+        public Task<FundingReportResponse> GetFundReqValidationByFleet(FundingReportRequest fundRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetFundReqValidationByFleet", fundRequest, cancellationToken);
+            return this.PostAsJSon<FundingReportResponse, FundingReportRequest>("api/v1/AccountsAPI/GetFundReqValidationByFleet", fundRequest, cancellationToken);
         }
 
-        public Task<object> GetGLTransByCoyIdAndVoucherNo(VoucherRequest requestParameters, CancellationToken cancellationToken)
+        public Task<GeneralLedgerVoucher> GetGLTransByCoyIdAndVoucherNo(VoucherRequest requestParameters, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, VoucherRequest>("api/v1/AccountsAPI/GetGLTransByCoyIdAndVoucherNo", requestParameters, cancellationToken);
+            return this.PostAsJSon<GeneralLedgerVoucher, VoucherRequest>("api/v1/AccountsAPI/GetGLTransByCoyIdAndVoucherNo", requestParameters, cancellationToken);
         }
 
         public Task<object> GetGLTransactionMemoRecipient(object request, CancellationToken cancellationToken)
@@ -950,19 +981,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetGLTransactionMemoRecipient", request, cancellationToken);
         }
 
-        public Task<object> GetGLVoucherCountByStatus(object coyId, DateTime value, object entity, CancellationToken cancellationToken)
+        public Task<GLVoucherCountDetail> GetGLVoucherCountByStatus(object coyId, DateTime value, object entity, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/AccountsAPI/GetGLVoucherCountByStatus?coyId={0}&value={1}&entity={2}", cancellationToken, QueryString.Value(coyId), QueryString.Value(value), QueryString.Value(entity));
+            return this.Get<GLVoucherCountDetail>("api/v1/AccountsAPI/GetGLVoucherCountByStatus?coyId={0}&value={1}&entity={2}", cancellationToken, QueryString.Value(coyId), QueryString.Value(value), QueryString.Value(entity));
         }
 
-        public Task<PagedResponse<List<VoyageCostCenter>>> GetGLVoyBalance(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<VoyageCostCenter>>> GetGLVoyBalance(CorePagedRequest<VoyageBalanceRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PagedResponse<List<VoyageCostCenter>>, object>("api/v1/AccountsAPI/GetGLVoyBalance", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<VoyageCostCenter>>, CorePagedRequest<VoyageBalanceRequest>>("api/v1/AccountsAPI/GetGLVoyBalance", request, cancellationToken);
         }
 
-        public Task<PagedResponse<List<AuxiliaryResponse>>> GetGeneralAuxListByTypePaged(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<AuxiliaryResponse>>> GetGeneralAuxListByTypePaged(CorePagedRequest<GetGeneralAuxListByTypePagedRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PagedResponse<List<AuxiliaryResponse>>, object>("api/v1/AccountsAPI/GetGeneralAuxListByTypePaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<AuxiliaryResponse>>, CorePagedRequest<GetGeneralAuxListByTypePagedRequest>>("api/v1/AccountsAPI/GetGeneralAuxListByTypePaged", request, cancellationToken);
         }
 
         public Task<object> GetGeneralLedgerMemosByCoyId(object request, CancellationToken cancellationToken)
@@ -970,39 +1001,39 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetGeneralLedgerMemosByCoyId", request, cancellationToken);
         }
 
-        public Task<object> GetGlTranByCoyIdVoucherNoPaged(object request, CancellationToken cancellationToken)
+        public Task<object> GetGlTranByCoyIdVoucherNoPaged(CorePagedRequest<VoucherRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetGlTranByCoyIdVoucherNoPaged", request, cancellationToken);
+            return this.PostAsJSon<object, CorePagedRequest<VoucherRequest>>("api/v1/AccountsAPI/GetGlTranByCoyIdVoucherNoPaged", request, cancellationToken);
         }
 
-        public Task<object> GetGltransactionAutoVoucherLineLevelDocs(string accoutingCompanyId, DateTime? transactionDate, JournalType? journalType, CancellationToken cancellationToken)
+        public Task<List<GltransactionLineLevelDocument>> GetGltransactionAutoVoucherLineLevelDocs(string accoutingCompanyId, DateTime? transactionDate, JournalType? journalType, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/AccountsAPI/GetGltransactionAutoVoucherLineLevelDocs?accoutingCompanyId={0}&transactionDate={1}&journalType={2}", cancellationToken, QueryString.Value(accoutingCompanyId), QueryString.Value(transactionDate), QueryString.Value(journalType));
+            return this.Get<List<GltransactionLineLevelDocument>>("api/v1/AccountsAPI/GetGltransactionAutoVoucherLineLevelDocs?accoutingCompanyId={0}&transactionDate={1}&journalType={2}", cancellationToken, QueryString.Value(accoutingCompanyId), QueryString.Value(transactionDate), QueryString.Value(journalType));
         }
 
-        public Task<object> GetGltransactionLineLevelDoc(string coyId, string voucherId, CancellationToken cancellationToken)
+        public Task<List<GltransactionLineLevelDocument>> GetGltransactionLineLevelDoc(string coyId, string voucherId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/AccountsAPI/GetGltransactionLineLevelDoc?coyId={0}&voucherId={1}", cancellationToken, QueryString.Value(coyId), QueryString.Value(voucherId));
+            return this.Get<List<GltransactionLineLevelDocument>>("api/v1/AccountsAPI/GetGltransactionLineLevelDoc?coyId={0}&voucherId={1}", cancellationToken, QueryString.Value(coyId), QueryString.Value(voucherId));
         }
 
-        public Task<int> GetGroupInterCompanyTotals(object request, CancellationToken cancellationToken)
+        public Task<List<PendingActivitiesOverviewDetails>> GetGroupInterCompanyTotals(GetGroupInterCompanyTotalsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<int, object>("api/v1/AccountsAPI/GetGroupInterCompanyTotals", request, cancellationToken);
+            return this.PostAsJSon<List<PendingActivitiesOverviewDetails>, GetGroupInterCompanyTotalsRequest>("api/v1/AccountsAPI/GetGroupInterCompanyTotals", request, cancellationToken);
         }
 
-        public Task<object> GetHOBDefaultScheduleDateForCust(string coyId, CancellationToken cancellationToken)
+        public Task<List<FNHOBDefaultCustomersDetails>> GetHOBDefaultScheduleDateForCust(string coyId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/AccountsAPI/GetHOBDefaultScheduleDateForCust?coyId={0}", cancellationToken, QueryString.Value(coyId));
+            return this.Get<List<FNHOBDefaultCustomersDetails>>("api/v1/AccountsAPI/GetHOBDefaultScheduleDateForCust?coyId={0}", cancellationToken, QueryString.Value(coyId));
         }
 
-        public Task<PagedResponse<List<AuxiliaryResponse>>> GetInsuranceClaimsByCoyIdPaged(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<AuxiliaryResponse>>> GetInsuranceClaimsByCoyIdPaged(CorePagedRequest<GetInsuranceClaimsByCoyIdRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PagedResponse<List<AuxiliaryResponse>>, object>("api/v1/AccountsAPI/GetInsuranceClaimsByCoyIdPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<AuxiliaryResponse>>, CorePagedRequest<GetInsuranceClaimsByCoyIdRequest>>("api/v1/AccountsAPI/GetInsuranceClaimsByCoyIdPaged", request, cancellationToken);
         }
 
-        public Task<object> GetInvComparatorListByMenuItem(object request, CancellationToken cancellationToken)
+        public Task<object> GetInvComparatorListByMenuItem(CorePagedRequest<InvoiceComparatorSearchRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetInvComparatorListByMenuItem", request, cancellationToken);
+            return this.PostAsJSon<object, CorePagedRequest<InvoiceComparatorSearchRequest>>("api/v1/AccountsAPI/GetInvComparatorListByMenuItem", request, cancellationToken);
         }
 
         public Task<object> GetInvDocByCoyIdAndVoucherNo(object request, CancellationToken cancellationToken)
@@ -1010,34 +1041,34 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetInvDocByCoyIdAndVoucherNo", request, cancellationToken);
         }
 
-        public Task<object> GetInvHeaderMemoByInvoiceId(object request, CancellationToken cancellationToken)
+        public Task<List<InvoiceMemoResponse>> GetInvHeaderMemoByInvoiceId(GetInvHeaderMemoByInvoiceIdRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetInvHeaderMemoByInvoiceId", request, cancellationToken);
+            return this.PostAsJSon<List<InvoiceMemoResponse>, GetInvHeaderMemoByInvoiceIdRequest>("api/v1/AccountsAPI/GetInvHeaderMemoByInvoiceId", request, cancellationToken);
         }
 
-        public Task<object> GetInvoiceAPOriginByCoy(string coyId, CancellationToken cancellationToken)
+        public Task<InvoiceAccCompanyApinhOriginMain> GetInvoiceAPOriginByCoy(string coyId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/AccountsAPI/GetInvoiceAPOriginByCoy?coyId={0}", cancellationToken, QueryString.Value(coyId));
+            return this.Get<InvoiceAccCompanyApinhOriginMain>("api/v1/AccountsAPI/GetInvoiceAPOriginByCoy?coyId={0}", cancellationToken, QueryString.Value(coyId));
         }
 
-        public Task<object> GetInvoiceAuditLog(object request, CancellationToken cancellationToken)
+        public Task<List<InvoiceAuditLogDetail>> GetInvoiceAuditLog(GetInvoiceAuditLogRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetInvoiceAuditLog", request, cancellationToken);
+            return this.PostAsJSon<List<InvoiceAuditLogDetail>, GetInvoiceAuditLogRequest>("api/v1/AccountsAPI/GetInvoiceAuditLog", request, cancellationToken);
         }
 
-        public Task<object> GetInvoiceBasicServiceItemByRowIdentifier(Guid? selectedBasicLineRowIdentifier, CancellationToken cancellationToken)
+        public Task<InvoiceBasicServiceItemMain> GetInvoiceBasicServiceItemByRowIdentifier(Guid? selectedBasicLineRowIdentifier, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/AccountsAPI/GetInvoiceBasicServiceItemByRowIdentifier?selectedBasicLineRowIdentifier={0}", cancellationToken, QueryString.Value(selectedBasicLineRowIdentifier));
+            return this.Get<InvoiceBasicServiceItemMain>("api/v1/AccountsAPI/GetInvoiceBasicServiceItemByRowIdentifier?selectedBasicLineRowIdentifier={0}", cancellationToken, QueryString.Value(selectedBasicLineRowIdentifier));
         }
 
-        public Task<PurchaseLedgerInvoiceDetail> GetInvoiceByCoyAndVoucher(string accountingCompanyId, string voucherNumber, CancellationToken cancellationToken)
+        public Task<InvoiceHeaderEntityDetail> GetInvoiceByCoyAndVoucher(string accountingCompanyId, string voucherNumber, CancellationToken cancellationToken)
         {
-            return this.Get<PurchaseLedgerInvoiceDetail>("api/v1/AccountsAPI/GetInvoiceByCoyAndVoucher?accountingCompanyId={0}&voucherNumber={1}", cancellationToken, QueryString.Value(accountingCompanyId), QueryString.Value(voucherNumber));
+            return this.Get<InvoiceHeaderEntityDetail>("api/v1/AccountsAPI/GetInvoiceByCoyAndVoucher?accountingCompanyId={0}&voucherNumber={1}", cancellationToken, QueryString.Value(accountingCompanyId), QueryString.Value(voucherNumber));
         }
 
-        public Task<object> GetInvoiceCompanyLogoDetails(string coyId, CancellationToken cancellationToken)
+        public Task<List<InvoiceCompanyLogoMain>> GetInvoiceCompanyLogoDetails(string coyId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/AccountsAPI/GetInvoiceCompanyLogoDetails?coyId={0}", cancellationToken, QueryString.Value(coyId));
+            return this.Get<List<InvoiceCompanyLogoMain>>("api/v1/AccountsAPI/GetInvoiceCompanyLogoDetails?coyId={0}", cancellationToken, QueryString.Value(coyId));
         }
 
         public Task<List<InvoiceComparatorDetail>> GetInvoiceComparatorList(InvoiceListForComparatorRequest invoiceListRequest, CancellationToken cancellationToken)
@@ -1055,9 +1086,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<InvoiceDetail>("api/v1/AccountsAPI/GetInvoiceDetail?invoiceHeaderId={0}", cancellationToken, QueryString.Value(invoiceHeaderId));
         }
 
-        public Task<object> GetInvoiceDisputeReasons(CancellationToken cancellationToken)
+        public Task<List<InvoiceDisputeReasonDetail>> GetInvoiceDisputeReasons(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/AccountsAPI/GetInvoiceDisputeReasons", cancellationToken);
+            return this.Get<List<InvoiceDisputeReasonDetail>>("api/v1/AccountsAPI/GetInvoiceDisputeReasons", cancellationToken);
         }
 
         public Task<List<Lookup>> GetInvoiceDisputedReasons(bool value, CancellationToken cancellationToken)
@@ -1080,44 +1111,44 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<InvoiceHeader>("api/v1/AccountsAPI/GetInvoiceHeaderWithDetails?accountingCompanyID={0}&voucherNumber={1}", cancellationToken, QueryString.Value(accountingCompanyID), QueryString.Value(voucherNumber));
         }
 
-        public Task<object> GetInvoiceLedgerStatusCode(CancellationToken cancellationToken)
+        public Task<List<InvoiceLedgerStatusCode>> GetInvoiceLedgerStatusCode(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/AccountsAPI/GetInvoiceLedgerStatusCode", cancellationToken);
+            return this.Get<List<InvoiceLedgerStatusCode>>("api/v1/AccountsAPI/GetInvoiceLedgerStatusCode", cancellationToken);
         }
 
-        public Task<object> GetInvoiceListByAuxAndCoy(object request, CancellationToken cancellationToken)
+        public Task<List<ClaimInvoiceSummary>> GetInvoiceListByAuxAndCoy(GetInvoiceListByAuxAndCoyRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetInvoiceListByAuxAndCoy", request, cancellationToken);
+            return this.PostAsJSon<List<ClaimInvoiceSummary>, GetInvoiceListByAuxAndCoyRequest>("api/v1/AccountsAPI/GetInvoiceListByAuxAndCoy", request, cancellationToken);
         }
 
-        public Task<object> GetInvoiceMemoByHeaderId(string invoiceHeaderId, CancellationToken cancellationToken)
+        public Task<List<InvoiceMemoResponse>> GetInvoiceMemoByHeaderId(string invoiceHeaderId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/AccountsAPI/GetInvoiceMemoByHeaderId?invoiceHeaderId={0}", cancellationToken, QueryString.Value(invoiceHeaderId));
+            return this.Get<List<InvoiceMemoResponse>>("api/v1/AccountsAPI/GetInvoiceMemoByHeaderId?invoiceHeaderId={0}", cancellationToken, QueryString.Value(invoiceHeaderId));
         }
 
-        public Task<UserSearchResponse> GetInvoiceMemoRecipientDetail(object request, CancellationToken cancellationToken)
+        public Task<UserSearchResponse> GetInvoiceMemoRecipientDetail(GetInvoiceMemoRecipientDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UserSearchResponse, object>("api/v1/AccountsAPI/GetInvoiceMemoRecipientDetail", request, cancellationToken);
+            return this.PostAsJSon<UserSearchResponse, GetInvoiceMemoRecipientDetailRequest>("api/v1/AccountsAPI/GetInvoiceMemoRecipientDetail", request, cancellationToken);
         }
 
-        public Task<object> GetInvoiceReasonCategory(CancellationToken cancellationToken)
+        public Task<List<InvoiceReasonCategoryResponse>> GetInvoiceReasonCategory(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/AccountsAPI/GetInvoiceReasonCategory", cancellationToken);
+            return this.Get<List<InvoiceReasonCategoryResponse>>("api/v1/AccountsAPI/GetInvoiceReasonCategory", cancellationToken);
         }
 
-        public Task<object> GetInvoiceScheduleList(CancellationToken cancellationToken)
+        public Task<List<ScheduleTimingMain>> GetInvoiceScheduleList(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/AccountsAPI/GetInvoiceScheduleList", cancellationToken);
+            return this.Get<List<ScheduleTimingMain>>("api/v1/AccountsAPI/GetInvoiceScheduleList", cancellationToken);
         }
 
-        public Task<object> GetInvoiceScheduleRateDetails(object request, CancellationToken cancellationToken)
+        public Task<List<InvoiceScheduleRateDetailsMain>> GetInvoiceScheduleRateDetails(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetInvoiceScheduleRateDetails", request, cancellationToken);
+            return this.PostAsJSon<List<InvoiceScheduleRateDetailsMain>, object>("api/v1/AccountsAPI/GetInvoiceScheduleRateDetails", request, cancellationToken);
         }
 
-        public Task<PagedResponse<List<InvoiceSearchResponse>>> GetInvoiceSearchList(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<InvoiceSearchResponse>>> GetInvoiceSearchList(CorePagedRequest<InvoiceSearchRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PagedResponse<List<InvoiceSearchResponse>>, object>("api/v1/AccountsAPI/GetInvoiceSearchList", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<InvoiceSearchResponse>>, CorePagedRequest<InvoiceSearchRequest>>("api/v1/AccountsAPI/GetInvoiceSearchList", request, cancellationToken);
         }
 
         public Task<List<Lookup>> GetInvoiceStatusCodeList(CancellationToken cancellationToken)
@@ -1125,39 +1156,39 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/AccountsAPI/GetInvoiceStatusCodeList", cancellationToken);
         }
 
-        public Task<object> GetInvoiceSupportingDocuments(String invoiceHeaderId, CancellationToken cancellationToken)
+        public Task<List<RechargeRecoveryDocumentResponse>> GetInvoiceSupportingDocuments(String invoiceHeaderId, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, String>("api/v1/AccountsAPI/GetInvoiceSupportingDocuments", invoiceHeaderId, cancellationToken);
+            return this.PostAsJSon<List<RechargeRecoveryDocumentResponse>, String>("api/v1/AccountsAPI/GetInvoiceSupportingDocuments", invoiceHeaderId, cancellationToken);
         }
 
-        public Task<object> GetInvoiceTaskBatchByCoyId(object batchSearchRequest, CancellationToken cancellationToken)
+        public Task<List<InvoiceTaskBatchResponse>> GetInvoiceTaskBatchByCoyId(TaskBatchSearchRequest batchSearchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetInvoiceTaskBatchByCoyId", batchSearchRequest, cancellationToken);
+            return this.PostAsJSon<List<InvoiceTaskBatchResponse>, TaskBatchSearchRequest>("api/v1/AccountsAPI/GetInvoiceTaskBatchByCoyId", batchSearchRequest, cancellationToken);
         }
 
-        public Task<object> GetInvoiceTemplateStringDetail(string coyId, CancellationToken cancellationToken)
+        public Task<InvoiceTemplateStringMain> GetInvoiceTemplateStringDetail(string coyId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/AccountsAPI/GetInvoiceTemplateStringDetail?coyId={0}", cancellationToken, QueryString.Value(coyId));
+            return this.Get<InvoiceTemplateStringMain>("api/v1/AccountsAPI/GetInvoiceTemplateStringDetail?coyId={0}", cancellationToken, QueryString.Value(coyId));
         }
 
-        public Task<object> GetInvoiceTemporaryAuditLog(object invoiceId, CancellationToken cancellationToken)
+        public Task<List<InvoiceAuditLogDetail>> GetInvoiceTemporaryAuditLog(object invoiceId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/AccountsAPI/GetInvoiceTemporaryAuditLog?invoiceId={0}", cancellationToken, QueryString.Value(invoiceId));
+            return this.Get<List<InvoiceAuditLogDetail>>("api/v1/AccountsAPI/GetInvoiceTemporaryAuditLog?invoiceId={0}", cancellationToken, QueryString.Value(invoiceId));
         }
 
-        public Task<object> GetInvoicesForApprovalPaged(object request, CancellationToken cancellationToken)
+        public Task<object> GetInvoicesForApprovalPaged(CorePagedRequest<InvoiceForApprovalRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetInvoicesForApprovalPaged", request, cancellationToken);
+            return this.PostAsJSon<object, CorePagedRequest<InvoiceForApprovalRequest>>("api/v1/AccountsAPI/GetInvoicesForApprovalPaged", request, cancellationToken);
         }
 
-        public Task<object> GetIssueInvoiceSRDetails(object request, CancellationToken cancellationToken)
+        public Task<IndirectInvoiceDetails> GetIssueInvoiceSRDetails(InvoiceIssuerSRDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetIssueInvoiceSRDetails", request, cancellationToken);
+            return this.PostAsJSon<IndirectInvoiceDetails, InvoiceIssuerSRDetailsRequest>("api/v1/AccountsAPI/GetIssueInvoiceSRDetails", request, cancellationToken);
         }
 
-        public Task<object> GetJournalApprovalQuestion(CancellationToken cancellationToken)
+        public Task<List<JournalApprovalQuestionDetail>> GetJournalApprovalQuestion(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/AccountsAPI/GetJournalApprovalQuestion", cancellationToken);
+            return this.Get<List<JournalApprovalQuestionDetail>>("api/v1/AccountsAPI/GetJournalApprovalQuestion", cancellationToken);
         }
 
         public Task<bool> GetLedgerDocumentAuditLog(object request, CancellationToken cancellationToken)
@@ -1165,9 +1196,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/AccountsAPI/GetLedgerDocumentAuditLog", request, cancellationToken);
         }
 
-        public Task<object> GetLedgerLogs(object coyId, object voucherNumber, CancellationToken cancellationToken)
+        public Task<List<LedgerAuditLog>> GetLedgerLogs(object coyId, object voucherNumber, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/AccountsAPI/GetLedgerLogs?coyId={0}&voucherNumber={1}", cancellationToken, QueryString.Value(coyId), QueryString.Value(voucherNumber));
+            return this.Get<List<LedgerAuditLog>>("api/v1/AccountsAPI/GetLedgerLogs?coyId={0}&voucherNumber={1}", cancellationToken, QueryString.Value(coyId), QueryString.Value(voucherNumber));
         }
 
         public Task<object> GetLedgerNotes(object request, CancellationToken cancellationToken)
@@ -1175,14 +1206,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetLedgerNotes", request, cancellationToken);
         }
 
-        public Task<object> GetLedgerRecoveryLines(string gltId, CancellationToken cancellationToken)
+        public Task<List<GeneralLedgerTransactionDetailRecoveryMain>> GetLedgerRecoveryLines(string gltId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/AccountsAPI/GetLedgerRecoveryLines?gltId={0}", cancellationToken, QueryString.Value(gltId));
+            return this.Get<List<GeneralLedgerTransactionDetailRecoveryMain>>("api/v1/AccountsAPI/GetLedgerRecoveryLines?gltId={0}", cancellationToken, QueryString.Value(gltId));
         }
 
-        public Task<object> GetLedgerTransactionDetailById(object gltId, CancellationToken cancellationToken)
+        public Task<AccountingCompanyDetail> GetLedgerTransactionDetailById(object gltId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/AccountsAPI/GetLedgerTransactionDetailById?gltId={0}", cancellationToken, QueryString.Value(gltId));
+            return this.Get<AccountingCompanyDetail>("api/v1/AccountsAPI/GetLedgerTransactionDetailById?gltId={0}", cancellationToken, QueryString.Value(gltId));
         }
 
         public Task<List<EntityInvoiceDetails>> GetLineDetailsByInvoiceDetailIds(List<string> indIds, CancellationToken cancellationToken)
@@ -1200,9 +1231,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetLinkedInvoicesForCreditNote", linkedInvoiceRequest, cancellationToken);
         }
 
-        public Task<object> GetLinkedRechargeRecoveryDocuments(String invoiceHeaderId, CancellationToken cancellationToken)
+        public Task<List<RechargeRecoveryDocumentResponse>> GetLinkedRechargeRecoveryDocuments(String invoiceHeaderId, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, String>("api/v1/AccountsAPI/GetLinkedRechargeRecoveryDocuments", invoiceHeaderId, cancellationToken);
+            return this.PostAsJSon<List<RechargeRecoveryDocumentResponse>, String>("api/v1/AccountsAPI/GetLinkedRechargeRecoveryDocuments", invoiceHeaderId, cancellationToken);
         }
 
         public Task<object> GetListTransactionByVoyage(object request, CancellationToken cancellationToken)
@@ -1215,14 +1246,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<string>, object>("api/v1/AccountsAPI/GetMappedPrepaymentGLVoucher", request, cancellationToken);
         }
 
-        public Task<object> GetMultipleAuxByCodes(object request, CancellationToken cancellationToken)
+        public Task<object> GetMultipleAuxByCodes(MultiAuxiliarySearchReq request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetMultipleAuxByCodes", request, cancellationToken);
+            return this.PostAsJSon<object, MultiAuxiliarySearchReq>("api/v1/AccountsAPI/GetMultipleAuxByCodes", request, cancellationToken);
         }
 
-        public Task<object> GetNationalityLookup(object searchRequest, CancellationToken cancellationToken)
+        public Task<object> GetNationalityLookup(AuxiliarySearchRequestForLookUp searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetNationalityLookup", searchRequest, cancellationToken);
+            return this.PostAsJSon<object, AuxiliarySearchRequestForLookUp>("api/v1/AccountsAPI/GetNationalityLookup", searchRequest, cancellationToken);
         }
 
         public Task<object> GetOrderDetailForInvComparator(string invoiceId, CancellationToken cancellationToken)
@@ -1235,9 +1266,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/AccountsAPI/GetPFFleetTree", cancellationToken);
         }
 
-        public Task<object> GetPayScaleYear(CancellationToken cancellationToken)
+        public Task<List<PayRollPayScaleItemDetail>> GetPayScaleYear(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/AccountsAPI/GetPayScaleYear", cancellationToken);
+            return this.Get<List<PayRollPayScaleItemDetail>>("api/v1/AccountsAPI/GetPayScaleYear", cancellationToken);
         }
 
         public Task<object> GetPrepaymentGLVoucherDetails(object request, CancellationToken cancellationToken)
@@ -1245,19 +1276,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetPrepaymentGLVoucherDetails", request, cancellationToken);
         }
 
-        public Task<object> GetRateSchedules(object request, CancellationToken cancellationToken)
+        public Task<List<InvoiceRateScheduleMain>> GetRateSchedules(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetRateSchedules", request, cancellationToken);
+            return this.PostAsJSon<List<InvoiceRateScheduleMain>, object>("api/v1/AccountsAPI/GetRateSchedules", request, cancellationToken);
         }
 
-        public Task<object> GetRechargeDetailsFromChartHdr(string chhId, CancellationToken cancellationToken)
+        public Task<RechargeDetailsFromChartHeaderResponse> GetRechargeDetailsFromChartHdr(string chhId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/AccountsAPI/GetRechargeDetailsFromChartHdr?chhId={0}", cancellationToken, QueryString.Value(chhId));
+            return this.Get<RechargeDetailsFromChartHeaderResponse>("api/v1/AccountsAPI/GetRechargeDetailsFromChartHdr?chhId={0}", cancellationToken, QueryString.Value(chhId));
         }
 
-        public Task<object> GetRechargeDetailsFromChartHdrs(List<string> request, CancellationToken cancellationToken)
+        public Task<List<RechargeDetailsFromChartHeaderResponse>> GetRechargeDetailsFromChartHdrs(List<string> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, List<string>>("api/v1/AccountsAPI/GetRechargeDetailsFromChartHdrs", request, cancellationToken);
+            return this.PostAsJSon<List<RechargeDetailsFromChartHeaderResponse>, List<string>>("api/v1/AccountsAPI/GetRechargeDetailsFromChartHdrs", request, cancellationToken);
         }
 
         public Task<object> GetRecoveryLines(string indId, CancellationToken cancellationToken)
@@ -1280,29 +1311,29 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<decimal?>("api/v1/AccountsAPI/GetReverseInvoiceTotal?invoiceId={0}", cancellationToken, QueryString.Value(invoiceId));
         }
 
-        public Task<AmountConversionDetail> GetRoundedCurrencyExchangeAmounts(object request, CancellationToken cancellationToken)
+        public Task<CrewExpenseResult<List<CrewExpenseError>>> GetRoundedCurrencyExchangeAmounts(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<AmountConversionDetail, object>("api/v1/AccountsAPI/GetRoundedCurrencyExchangeAmounts", request, cancellationToken);
+            return this.PostAsJSon<CrewExpenseResult<List<CrewExpenseError>>, object>("api/v1/AccountsAPI/GetRoundedCurrencyExchangeAmounts", request, cancellationToken);
         }
 
-        public Task<object> GetRunningBalanceUptoTransLine(object request, CancellationToken cancellationToken)
+        public Task<RunningBalanceResponse> GetRunningBalanceUptoTransLine(RunningBalanceRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetRunningBalanceUptoTransLine", request, cancellationToken);
+            return this.PostAsJSon<RunningBalanceResponse, RunningBalanceRequest>("api/v1/AccountsAPI/GetRunningBalanceUptoTransLine", request, cancellationToken);
         }
 
-        public Task<object> GetSalesInvoiceDetailByInvId(object invoiceId, CancellationToken cancellationToken)
+        public Task<InvoiceTemporaryHeader> GetSalesInvoiceDetailByInvId(object invoiceId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/AccountsAPI/GetSalesInvoiceDetailByInvId?invoiceId={0}", cancellationToken, QueryString.Value(invoiceId));
+            return this.Get<InvoiceTemporaryHeader>("api/v1/AccountsAPI/GetSalesInvoiceDetailByInvId?invoiceId={0}", cancellationToken, QueryString.Value(invoiceId));
         }
 
-        public Task<object> GetSalesInvoiceDetailPaged(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<SalesInvoiceDetail>>> GetSalesInvoiceDetailPaged(CorePagedRequest<SalesInvoiceRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetSalesInvoiceDetailPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<SalesInvoiceDetail>>, CorePagedRequest<SalesInvoiceRequest>>("api/v1/AccountsAPI/GetSalesInvoiceDetailPaged", request, cancellationToken);
         }
 
-        public Task<List<string>> GetSalesInvoiceHeaderDetail(string parentInvoiceId, CancellationToken cancellationToken)
+        public Task<SalesInvoiceHeaderDetail> GetSalesInvoiceHeaderDetail(string parentInvoiceId, CancellationToken cancellationToken)
         {
-            return this.Get<List<string>>("api/v1/AccountsAPI/GetSalesInvoiceHeaderDetail?parentInvoiceId={0}", cancellationToken, QueryString.Value(parentInvoiceId));
+            return this.Get<SalesInvoiceHeaderDetail>("api/v1/AccountsAPI/GetSalesInvoiceHeaderDetail?parentInvoiceId={0}", cancellationToken, QueryString.Value(parentInvoiceId));
         }
 
         public Task<List<Lookup>> GetSalesInvoiceLogoList(CancellationToken cancellationToken)
@@ -1320,9 +1351,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetSalesOrderInvDashboardDetByStatus", request, cancellationToken);
         }
 
-        public Task<object> GetSalesOrderInvoicesByProjectId(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<EntProjectSalesInvoiceResponse>>> GetSalesOrderInvoicesByProjectId(CorePagedRequest<EntProjectSalesOrderRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetSalesOrderInvoicesByProjectId", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<EntProjectSalesInvoiceResponse>>, CorePagedRequest<EntProjectSalesOrderRequest>>("api/v1/AccountsAPI/GetSalesOrderInvoicesByProjectId", request, cancellationToken);
         }
 
         public Task<object> GetSalesQuoteOrderInvStatusCount(object request, CancellationToken cancellationToken)
@@ -1330,9 +1361,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetSalesQuoteOrderInvStatusCount", request, cancellationToken);
         }
 
-        public Task<object> GetSalesTemplateSideList(bool? isActiveStatus, CancellationToken cancellationToken)
+        public Task<List<SalesInvoiceTemplateData>> GetSalesTemplateSideList(bool? isActiveStatus, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/AccountsAPI/GetSalesTemplateSideList?isActiveStatus={0}", cancellationToken, QueryString.Value(isActiveStatus));
+            return this.Get<List<SalesInvoiceTemplateData>>("api/v1/AccountsAPI/GetSalesTemplateSideList?isActiveStatus={0}", cancellationToken, QueryString.Value(isActiveStatus));
         }
 
         public Task<object> GetSplitDetailByGltId(object gLTId, CancellationToken cancellationToken)
@@ -1345,14 +1376,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/AccountsAPI/GetStatementGroupListByCoyId?coyId={0}", cancellationToken, QueryString.Value(coyId));
         }
 
-        public Task<object> GetTaxCodesAndRates(string countryId, CancellationToken cancellationToken)
+        public Task<List<TaxCodeAndRate>> GetTaxCodesAndRates(string countryId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/AccountsAPI/GetTaxCodesAndRates?countryId={0}", cancellationToken, QueryString.Value(countryId));
+            return this.Get<List<TaxCodeAndRate>>("api/v1/AccountsAPI/GetTaxCodesAndRates?countryId={0}", cancellationToken, QueryString.Value(countryId));
         }
 
-        public Task<object> GetTechCostSplitupsByBudget(object request, CancellationToken cancellationToken)
+        public Task<List<TechnicalCostSplitUp>> GetTechCostSplitupsByBudget(TechnicalCostSplitUpRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetTechCostSplitupsByBudget", request, cancellationToken);
+            return this.PostAsJSon<List<TechnicalCostSplitUp>, TechnicalCostSplitUpRequest>("api/v1/AccountsAPI/GetTechCostSplitupsByBudget", request, cancellationToken);
         }
 
         public Task<object> GetTransactionsByAccountCodePaged(object request, CancellationToken cancellationToken)
@@ -1360,14 +1391,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetTransactionsByAccountCodePaged", request, cancellationToken);
         }
 
-        public Task<object> GetUnitOfMeasureList(CancellationToken cancellationToken)
+        public Task<List<UnitOfMeasureMain>> GetUnitOfMeasureList(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/AccountsAPI/GetUnitOfMeasureList", cancellationToken);
+            return this.Get<List<UnitOfMeasureMain>>("api/v1/AccountsAPI/GetUnitOfMeasureList", cancellationToken);
         }
 
-        public Task<object> GetUnmatchedComparatorInvoiceDetails(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<EntityInvoiceComparatorDetail>>> GetUnmatchedComparatorInvoiceDetails(CorePagedRequest<EntityComparatorInvoiceListRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetUnmatchedComparatorInvoiceDetails", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<EntityInvoiceComparatorDetail>>, CorePagedRequest<EntityComparatorInvoiceListRequest>>("api/v1/AccountsAPI/GetUnmatchedComparatorInvoiceDetails", request, cancellationToken);
         }
 
         public Task<List<string>> GetUserIdsFromUserAccountingCompanyByCoyId(string coyId, CancellationToken cancellationToken)
@@ -1380,14 +1411,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<decimal?>("api/v1/AccountsAPI/GetVesReverseInvoiceTotal?invoiceId={0}", cancellationToken, QueryString.Value(invoiceId));
         }
 
-        public Task<object> GetVesSalesInvBatchDetailsByBatchId(object batchId, CancellationToken cancellationToken)
+        public Task<List<BatchSalesInvoiceIssueDetail>> GetVesSalesInvBatchDetailsByBatchId(object batchId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/AccountsAPI/GetVesSalesInvBatchDetailsByBatchId?batchId={0}", cancellationToken, QueryString.Value(batchId));
+            return this.Get<List<BatchSalesInvoiceIssueDetail>>("api/v1/AccountsAPI/GetVesSalesInvBatchDetailsByBatchId?batchId={0}", cancellationToken, QueryString.Value(batchId));
         }
 
-        public Task<object> GetVesSalesInvBatchRequestByCoyId(object batchSearchRequest, CancellationToken cancellationToken)
+        public Task<List<InvoiceTaskBatchResponse>> GetVesSalesInvBatchRequestByCoyId(TaskBatchSearchRequest batchSearchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetVesSalesInvBatchRequestByCoyId", batchSearchRequest, cancellationToken);
+            return this.PostAsJSon<List<InvoiceTaskBatchResponse>, TaskBatchSearchRequest>("api/v1/AccountsAPI/GetVesSalesInvBatchRequestByCoyId", batchSearchRequest, cancellationToken);
         }
 
         public Task<List<Lookup>> GetVesselAuxDetailByIndId(string indId, CancellationToken cancellationToken)
@@ -1395,29 +1426,29 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/AccountsAPI/GetVesselAuxDetailByIndId?indId={0}", cancellationToken, QueryString.Value(indId));
         }
 
-        public Task<PagedResponse<List<AuxiliaryResponse>>> GetVesselAuxListPaged(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<AuxiliaryResponse>>> GetVesselAuxListPaged(CorePagedRequest<AuxiliarySearchRequestForLookUp> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PagedResponse<List<AuxiliaryResponse>>, object>("api/v1/AccountsAPI/GetVesselAuxListPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<AuxiliaryResponse>>, CorePagedRequest<AuxiliarySearchRequestForLookUp>>("api/v1/AccountsAPI/GetVesselAuxListPaged", request, cancellationToken);
         }
 
-        public Task<object> GetVesselBasicServiceItem(string vbsId, CancellationToken cancellationToken)
+        public Task<VesselBasicServiceItemDetail> GetVesselBasicServiceItem(string vbsId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/AccountsAPI/GetVesselBasicServiceItem?vbsId={0}", cancellationToken, QueryString.Value(vbsId));
+            return this.Get<VesselBasicServiceItemDetail>("api/v1/AccountsAPI/GetVesselBasicServiceItem?vbsId={0}", cancellationToken, QueryString.Value(vbsId));
         }
 
-        public Task<object> GetVesselBasicServiceItemList(object accountingCompanyId, CancellationToken cancellationToken)
+        public Task<List<VesselBasicServiceItemDetail>> GetVesselBasicServiceItemList(object accountingCompanyId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/AccountsAPI/GetVesselBasicServiceItemList?accountingCompanyId={0}", cancellationToken, QueryString.Value(accountingCompanyId));
+            return this.Get<List<VesselBasicServiceItemDetail>>("api/v1/AccountsAPI/GetVesselBasicServiceItemList?accountingCompanyId={0}", cancellationToken, QueryString.Value(accountingCompanyId));
         }
 
-        public Task<object> GetVesselChartInfoByFleet(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<VesselChartInfo>>> GetVesselChartInfoByFleet(CorePagedRequest<GetVesselChartInfoByFleetRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetVesselChartInfoByFleet", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<VesselChartInfo>>, CorePagedRequest<GetVesselChartInfoByFleetRequest>>("api/v1/AccountsAPI/GetVesselChartInfoByFleet", request, cancellationToken);
         }
 
-        public Task<object> GetVesselDetailsForNRSReport(string value, CancellationToken cancellationToken)
+        public Task<List<VesselChartInfo>> GetVesselDetailsForNRSReport(string value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/AccountsAPI/GetVesselDetailsForNRSReport?value={0}", cancellationToken, QueryString.Value(value));
+            return this.Get<List<VesselChartInfo>>("api/v1/AccountsAPI/GetVesselDetailsForNRSReport?value={0}", cancellationToken, QueryString.Value(value));
         }
 
         public Task<PagedResponse<List<VoucherDocumentCount>>> GetVesselGeneralLedgerTransactionsDocIds(object request, CancellationToken cancellationToken)
@@ -1425,14 +1456,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<VoucherDocumentCount>>, object>("api/v1/AccountsAPI/GetVesselGeneralLedgerTransactionsDocIds", request, cancellationToken);
         }
 
-        public Task<object> GetVesselInvHeaderMemoByInvoiceId(object invoiceId, CancellationToken cancellationToken)
+        public Task<List<InvoiceMemoResponse>> GetVesselInvHeaderMemoByInvoiceId(object invoiceId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/AccountsAPI/GetVesselInvHeaderMemoByInvoiceId?invoiceId={0}", cancellationToken, QueryString.Value(invoiceId));
+            return this.Get<List<InvoiceMemoResponse>>("api/v1/AccountsAPI/GetVesselInvHeaderMemoByInvoiceId?invoiceId={0}", cancellationToken, QueryString.Value(invoiceId));
         }
 
-        public Task<object> GetVesselManagementByAccId(string coyId, CancellationToken cancellationToken)
+        public Task<List<AccountVesselManagementDetail>> GetVesselManagementByAccId(string coyId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/AccountsAPI/GetVesselManagementByAccId?coyId={0}", cancellationToken, QueryString.Value(coyId));
+            return this.Get<List<AccountVesselManagementDetail>>("api/v1/AccountsAPI/GetVesselManagementByAccId?coyId={0}", cancellationToken, QueryString.Value(coyId));
         }
 
         public Task<object> GetVesselPurchaseInvoicesForPayrun(object request, CancellationToken cancellationToken)
@@ -1440,24 +1471,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetVesselPurchaseInvoicesForPayrun", request, cancellationToken);
         }
 
-        public Task<object> GetVesselSalesInvoiceAuditLog(object invoiceId, CancellationToken cancellationToken)
+        public Task<List<InvoiceAuditLogDetail>> GetVesselSalesInvoiceAuditLog(object invoiceId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/AccountsAPI/GetVesselSalesInvoiceAuditLog?invoiceId={0}", cancellationToken, QueryString.Value(invoiceId));
+            return this.Get<List<InvoiceAuditLogDetail>>("api/v1/AccountsAPI/GetVesselSalesInvoiceAuditLog?invoiceId={0}", cancellationToken, QueryString.Value(invoiceId));
         }
 
-        public Task<object> GetVesselSalesInvoiceById(object request, CancellationToken cancellationToken)
+        public Task<VessInvoiceHeaderTemporaryMain> GetVesselSalesInvoiceById(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetVesselSalesInvoiceById", request, cancellationToken);
+            return this.PostAsJSon<VessInvoiceHeaderTemporaryMain, object>("api/v1/AccountsAPI/GetVesselSalesInvoiceById", request, cancellationToken);
         }
 
-        public Task<object> GetVesselSalesInvoiceDetailByInvId(object invoiceId, CancellationToken cancellationToken)
+        public Task<InvoiceTemporaryHeader> GetVesselSalesInvoiceDetailByInvId(object invoiceId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/AccountsAPI/GetVesselSalesInvoiceDetailByInvId?invoiceId={0}", cancellationToken, QueryString.Value(invoiceId));
+            return this.Get<InvoiceTemporaryHeader>("api/v1/AccountsAPI/GetVesselSalesInvoiceDetailByInvId?invoiceId={0}", cancellationToken, QueryString.Value(invoiceId));
         }
 
-        public Task<object> GetVesselSalesInvoiceFooterType(CancellationToken cancellationToken)
+        public Task<List<VesselSalesInvoiceFooterType>> GetVesselSalesInvoiceFooterType(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/AccountsAPI/GetVesselSalesInvoiceFooterType", cancellationToken);
+            return this.Get<List<VesselSalesInvoiceFooterType>>("api/v1/AccountsAPI/GetVesselSalesInvoiceFooterType", cancellationToken);
         }
 
         public Task<object> GetVesselSalesInvoiceMemoRecipient(object request, CancellationToken cancellationToken)
@@ -1465,14 +1496,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetVesselSalesInvoiceMemoRecipient", request, cancellationToken);
         }
 
-        public Task<object> GetVesselSalesInvoicePagedList(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<SalesInvoiceDetail>>> GetVesselSalesInvoicePagedList(CorePagedRequest<SalesInvoiceRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetVesselSalesInvoicePagedList", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<SalesInvoiceDetail>>, CorePagedRequest<SalesInvoiceRequest>>("api/v1/AccountsAPI/GetVesselSalesInvoicePagedList", request, cancellationToken);
         }
 
-        public Task<object> GetVesselSalesInvoiceTemplateType(CancellationToken cancellationToken)
+        public Task<List<VesselSalesInvoiceTemplateType>> GetVesselSalesInvoiceTemplateType(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/AccountsAPI/GetVesselSalesInvoiceTemplateType", cancellationToken);
+            return this.Get<List<VesselSalesInvoiceTemplateType>>("api/v1/AccountsAPI/GetVesselSalesInvoiceTemplateType", cancellationToken);
         }
 
         public Task<object> GetVesselSalesInvoicesForPayrun(object request, CancellationToken cancellationToken)
@@ -1485,19 +1516,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/AccountsAPI/GetVesselSalesTemplateDetail?invoiceTemplateID={0}", cancellationToken, QueryString.Value(invoiceTemplateID));
         }
 
-        public Task<object> GetViewPurchaseInvoiceDetail(object request, CancellationToken cancellationToken)
+        public Task<object> GetViewPurchaseInvoiceDetail(CorePagedRequest<ViewSalesInvoiceRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetViewPurchaseInvoiceDetail", request, cancellationToken);
+            return this.PostAsJSon<object, CorePagedRequest<ViewSalesInvoiceRequest>>("api/v1/AccountsAPI/GetViewPurchaseInvoiceDetail", request, cancellationToken);
         }
 
-        public Task<object> GetViewSalesInvoiceDetail(object request, CancellationToken cancellationToken)
+        public Task<object> GetViewSalesInvoiceDetail(CorePagedRequest<ViewSalesInvoiceRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetViewSalesInvoiceDetail", request, cancellationToken);
+            return this.PostAsJSon<object, CorePagedRequest<ViewSalesInvoiceRequest>>("api/v1/AccountsAPI/GetViewSalesInvoiceDetail", request, cancellationToken);
         }
 
-        public Task<PagedResponse<List<VoucherSummary>>> GetVoucherSummaryListPaged(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<VoucherSummary>>> GetVoucherSummaryListPaged(CorePagedRequest<SearchVoucherRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PagedResponse<List<VoucherSummary>>, object>("api/v1/AccountsAPI/GetVoucherSummaryListPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<VoucherSummary>>, CorePagedRequest<SearchVoucherRequest>>("api/v1/AccountsAPI/GetVoucherSummaryListPaged", request, cancellationToken);
         }
 
         public Task<object> GetWebWorkerBatchDetails(object batchSearchRequest, CancellationToken cancellationToken)
@@ -1510,44 +1541,44 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/AccountsAPI/IncludeLinkedRechargeRecoveryDocument", request, cancellationToken);
         }
 
-        public Task<object> IsAccountingCompanyRateApplicable(List<string> distinct, CancellationToken cancellationToken)
+        public Task<List<AccCompanyApplicableRateRes>> IsAccountingCompanyRateApplicable(List<string> distinct, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, List<string>>("api/v1/AccountsAPI/IsAccountingCompanyRateApplicable", distinct, cancellationToken);
+            return this.PostAsJSon<List<AccCompanyApplicableRateRes>, List<string>>("api/v1/AccountsAPI/IsAccountingCompanyRateApplicable", distinct, cancellationToken);
         }
 
-        public Task<List<TableAttribute>> IsValidForWithholdingTax(object request, CancellationToken cancellationToken)
+        public Task<List<TableAttribute>> IsValidForWithholdingTax(WithholdingValidationRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<TableAttribute>, object>("api/v1/AccountsAPI/IsValidForWithholdingTax", request, cancellationToken);
+            return this.PostAsJSon<List<TableAttribute>, WithholdingValidationRequest>("api/v1/AccountsAPI/IsValidForWithholdingTax", request, cancellationToken);
         }
 
-        public Task<bool> IssueSalesInvoiceBatch(object issueRequest, CancellationToken cancellationToken)
+        public Task<bool> IssueSalesInvoiceBatch(IssueSalesInvoiceBatchRequest issueRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/AccountsAPI/IssueSalesInvoiceBatch", issueRequest, cancellationToken);
+            return this.PostAsJSon<bool, IssueSalesInvoiceBatchRequest>("api/v1/AccountsAPI/IssueSalesInvoiceBatch", issueRequest, cancellationToken);
         }
 
-        public Task<object> MapCustomerToStatementGroup(object request, CancellationToken cancellationToken)
+        public Task<OCRDocumentResponse> MapCustomerToStatementGroup(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/MapCustomerToStatementGroup", request, cancellationToken);
+            return this.PostAsJSon<OCRDocumentResponse, object>("api/v1/AccountsAPI/MapCustomerToStatementGroup", request, cancellationToken);
         }
 
-        public Task<object> MatchEntityARPayments(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<MatchEntityARDetail>> MatchEntityARPayments(MatchEntityARPaymentRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/MatchEntityARPayments", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<MatchEntityARDetail>, MatchEntityARPaymentRequest>("api/v1/AccountsAPI/MatchEntityARPayments", request, cancellationToken);
         }
 
-        public Task<object> MatchOrDeleteInvoice(object req, CancellationToken cancellationToken)
+        public Task<object> MatchOrDeleteInvoice(PFDeleteInvoiceRequest req, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/MatchOrDeleteInvoice", req, cancellationToken);
+            return this.PostAsJSon<object, PFDeleteInvoiceRequest>("api/v1/AccountsAPI/MatchOrDeleteInvoice", req, cancellationToken);
         }
 
-        public Task<object> MatchVesARConsPayments(object req, CancellationToken cancellationToken)
+        public Task<UpdateResponse<MatchEntityARDetail>> MatchVesARConsPayments(MatchEntityARDetail req, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/MatchVesARConsPayments", req, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<MatchEntityARDetail>, MatchEntityARDetail>("api/v1/AccountsAPI/MatchVesARConsPayments", req, cancellationToken);
         }
 
-        public Task<object> PFSearchVoyageCodeForLookupPaged(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<VoyageSearchResponse>>> PFSearchVoyageCodeForLookupPaged(CorePagedRequest<VoyageCodeMaintainerRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/PFSearchVoyageCodeForLookupPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<VoyageSearchResponse>>, CorePagedRequest<VoyageCodeMaintainerRequest>>("api/v1/AccountsAPI/PFSearchVoyageCodeForLookupPaged", request, cancellationToken);
         }
 
         public Task<string> PrintEntitySalesInvoiceRequest(object request, CancellationToken cancellationToken)
@@ -1555,14 +1586,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<string, object>("api/v1/AccountsAPI/PrintEntitySalesInvoiceRequest", request, cancellationToken);
         }
 
-        public Task<string> PrintSalesInvoiceRequest(object request, CancellationToken cancellationToken)
+        public Task<string> PrintSalesInvoiceRequest(InvoiceDocumentRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<string, object>("api/v1/AccountsAPI/PrintSalesInvoiceRequest", request, cancellationToken);
+            return this.PostAsJSon<string, InvoiceDocumentRequest>("api/v1/AccountsAPI/PrintSalesInvoiceRequest", request, cancellationToken);
         }
 
-        public Task<string> ProcessBotLedgerTemplate(object req, CancellationToken cancellationToken)
+        public Task<string> ProcessBotLedgerTemplate(ProcessBotLedgerTemplateRequest req, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<string, object>("api/v1/AccountsAPI/ProcessBotLedgerTemplate", req, cancellationToken);
+            return this.PostAsJSon<string, ProcessBotLedgerTemplateRequest>("api/v1/AccountsAPI/ProcessBotLedgerTemplate", req, cancellationToken);
         }
 
         public Task<object> ProcessBotNonPoInvoiceTemplate(object req, CancellationToken cancellationToken)
@@ -1570,9 +1601,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/AccountsAPI/ProcessBotNonPoInvoiceTemplate", req, cancellationToken);
         }
 
-        public Task<object> ProcessEntityInvoiceFromComparator(object request, CancellationToken cancellationToken)
+        public Task<SaveEntityInvoiceResponse> ProcessEntityInvoiceFromComparator(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/ProcessEntityInvoiceFromComparator", request, cancellationToken);
+            return this.PostAsJSon<SaveEntityInvoiceResponse, object>("api/v1/AccountsAPI/ProcessEntityInvoiceFromComparator", request, cancellationToken);
         }
 
         public Task<string> ProcessInterCompanySettlementBatch(DateTime settleDate, bool isCommit, CancellationToken cancellationToken)
@@ -1590,14 +1621,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<string>("api/v1/AccountsAPI/ProcessRateScheduleExcelExport?selectedAccountingCompany={0}", cancellationToken, QueryString.Value(selectedAccountingCompany));
         }
 
-        public Task<string> RegenerateConsolidatedSalesDocument(object issueRequest, CancellationToken cancellationToken)
+        public Task<string> RegenerateConsolidatedSalesDocument(IssueSalesInvoiceBatchRequest issueRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<string, object>("api/v1/AccountsAPI/RegenerateConsolidatedSalesDocument", issueRequest, cancellationToken);
+            return this.PostAsJSon<string, IssueSalesInvoiceBatchRequest>("api/v1/AccountsAPI/RegenerateConsolidatedSalesDocument", issueRequest, cancellationToken);
         }
 
-        public Task<int?> RegenerateEntSalesDocument(object regenerateRequest, CancellationToken cancellationToken)
+        public Task<int?> RegenerateEntSalesDocument(RegenerateSalesInvoiceDocumentRequest regenerateRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<int?, object>("api/v1/AccountsAPI/RegenerateEntSalesDocument", regenerateRequest, cancellationToken);
+            return this.PostAsJSon<int?, RegenerateSalesInvoiceDocumentRequest>("api/v1/AccountsAPI/RegenerateEntSalesDocument", regenerateRequest, cancellationToken);
         }
 
         public Task<bool> RollbackPrepaymentVoucher(object request, CancellationToken cancellationToken)
@@ -1605,24 +1636,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/AccountsAPI/RollbackPrepaymentVoucher", request, cancellationToken);
         }
 
-        public Task<string> SalesQuoteAndOrderSendEmail(object request, CancellationToken cancellationToken)
+        public Task<string> SalesQuoteAndOrderSendEmail(SalesOrderSendEmailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<string, object>("api/v1/AccountsAPI/SalesQuoteAndOrderSendEmail", request, cancellationToken);
+            return this.PostAsJSon<string, SalesOrderSendEmailRequest>("api/v1/AccountsAPI/SalesQuoteAndOrderSendEmail", request, cancellationToken);
         }
 
-        public Task<string> SaveAddEditSalesTemplateDetails(object req, CancellationToken cancellationToken)
+        public Task<string> SaveAddEditSalesTemplateDetails(SalesInvoiceTemplateData req, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<string, object>("api/v1/AccountsAPI/SaveAddEditSalesTemplateDetails", req, cancellationToken);
+            return this.PostAsJSon<string, SalesInvoiceTemplateData>("api/v1/AccountsAPI/SaveAddEditSalesTemplateDetails", req, cancellationToken);
         }
 
-        public Task<PostingResult> SaveAgentAdvance(object saveInvoiceReq, CancellationToken cancellationToken)
+        public Task<PostingResult> SaveAgentAdvance(SaveInvoiceReq saveInvoiceReq, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PostingResult, object>("api/v1/AccountsAPI/SaveAgentAdvance", saveInvoiceReq, cancellationToken);
+            return this.PostAsJSon<PostingResult, SaveInvoiceReq>("api/v1/AccountsAPI/SaveAgentAdvance", saveInvoiceReq, cancellationToken);
         }
 
-        public Task<List<string>> SaveBasicServiceItem(object entity, CancellationToken cancellationToken)
+        public Task<List<string>> SaveBasicServiceItem(InvoiceBasicServiceItemMain entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<string>, object>("api/v1/AccountsAPI/SaveBasicServiceItem", entity, cancellationToken);
+            return this.PostAsJSon<List<string>, InvoiceBasicServiceItemMain>("api/v1/AccountsAPI/SaveBasicServiceItem", entity, cancellationToken);
         }
 
         public Task<SaveInvoiceResponse> SaveComparatorInvoice(SaveInvoiceRequest invoiceRequest, CancellationToken cancellationToken)
@@ -1640,9 +1671,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/AccountsAPI/SaveCustCoyGroupMappingDetails", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<List<string>>> SaveCustGroupAccMappingDetails(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<List<string>>> SaveCustGroupAccMappingDetails(CustGroupAccMappingRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<List<string>>, object>("api/v1/AccountsAPI/SaveCustGroupAccMappingDetails", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<List<string>>, CustGroupAccMappingRequest>("api/v1/AccountsAPI/SaveCustGroupAccMappingDetails", request, cancellationToken);
         }
 
         public Task<bool> SaveDisputedComparatorInvoice(UpdateComparatorInvoiceRequest request, CancellationToken cancellationToken)
@@ -1655,14 +1686,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/AccountsAPI/SaveEntityGLTransaction", entity, cancellationToken);
         }
 
-        public Task<object> SaveEntityGeneralLedgerVoucher(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<GeneralLedgerVoucher>> SaveEntityGeneralLedgerVoucher(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/SaveEntityGeneralLedgerVoucher", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<GeneralLedgerVoucher>, object>("api/v1/AccountsAPI/SaveEntityGeneralLedgerVoucher", entity, cancellationToken);
         }
 
-        public Task<object> SaveEntityInvoice(object entity, CancellationToken cancellationToken)
+        public Task<object> SaveEntityInvoice(InvoiceHeaderEditEntityResponse entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/SaveEntityInvoice", entity, cancellationToken);
+            return this.PostAsJSon<object, InvoiceHeaderEditEntityResponse>("api/v1/AccountsAPI/SaveEntityInvoice", entity, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> SaveGeneralLedgerMemo(object request, CancellationToken cancellationToken)
@@ -1670,14 +1701,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/AccountsAPI/SaveGeneralLedgerMemo", request, cancellationToken);
         }
 
-        public Task<object> SaveGeneralLedgerVoucher(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<GeneralLedgerVoucher>> SaveGeneralLedgerVoucher(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/SaveGeneralLedgerVoucher", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<GeneralLedgerVoucher>, object>("api/v1/AccountsAPI/SaveGeneralLedgerVoucher", entity, cancellationToken);
         }
 
-        public Task<bool> SaveGenerateBillingInvScheduleDate(object request, CancellationToken cancellationToken)
+        public Task<bool> SaveGenerateBillingInvScheduleDate(List<FNHOBDefaultCustomersDetails> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/AccountsAPI/SaveGenerateBillingInvScheduleDate", request, cancellationToken);
+            return this.PostAsJSon<bool, List<FNHOBDefaultCustomersDetails>>("api/v1/AccountsAPI/SaveGenerateBillingInvScheduleDate", request, cancellationToken);
         }
 
         public Task<bool> SaveIndirectInvoiceRelations(object request, CancellationToken cancellationToken)
@@ -1695,9 +1726,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<string>, object>("api/v1/AccountsAPI/SaveInvScheduleRateDetails", request, cancellationToken);
         }
 
-        public Task<PostingResult> SaveInvoice(object saveInvoiceReq, CancellationToken cancellationToken)
+        public Task<PostingResult> SaveInvoice(SaveInvoiceReq saveInvoiceReq, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PostingResult, object>("api/v1/AccountsAPI/SaveInvoice", saveInvoiceReq, cancellationToken);
+            return this.PostAsJSon<PostingResult, SaveInvoiceReq>("api/v1/AccountsAPI/SaveInvoice", saveInvoiceReq, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> SaveInvoiceHeaderExtraInfoPromisedDate(object entity, CancellationToken cancellationToken)
@@ -1705,14 +1736,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/AccountsAPI/SaveInvoiceHeaderExtraInfoPromisedDate", entity, cancellationToken);
         }
 
-        public Task<bool> SaveInvoiceMemo(object request, CancellationToken cancellationToken)
+        public Task<bool> SaveInvoiceMemo(SaveInvoiceMemoRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/AccountsAPI/SaveInvoiceMemo", request, cancellationToken);
+            return this.PostAsJSon<bool, SaveInvoiceMemoRequest>("api/v1/AccountsAPI/SaveInvoiceMemo", request, cancellationToken);
         }
 
-        public Task<List<string>> SaveInvoiceSchedule(object entity, CancellationToken cancellationToken)
+        public Task<List<string>> SaveInvoiceSchedule(ScheduleTimingMain entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<string>, object>("api/v1/AccountsAPI/SaveInvoiceSchedule", entity, cancellationToken);
+            return this.PostAsJSon<List<string>, ScheduleTimingMain>("api/v1/AccountsAPI/SaveInvoiceSchedule", entity, cancellationToken);
         }
 
         public Task<bool> SaveInvoiceTemplateByCoyId(object entity, CancellationToken cancellationToken)
@@ -1735,9 +1766,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/AccountsAPI/SavePeriodDescriptionHOBInvoiceGroup", request, cancellationToken);
         }
 
-        public Task<GlobalSettings> SaveSalesInvoice(object saveRequest, CancellationToken cancellationToken)
+        public Task<GlobalSettings> SaveSalesInvoice(SalesInvoiceSaveRequest saveRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<GlobalSettings, object>("api/v1/AccountsAPI/SaveSalesInvoice", saveRequest, cancellationToken);
+            return this.PostAsJSon<GlobalSettings, SalesInvoiceSaveRequest>("api/v1/AccountsAPI/SaveSalesInvoice", saveRequest, cancellationToken);
         }
 
         public Task<UpdateResponse<string>> SaveVesselBasicServiceItem(object entity, CancellationToken cancellationToken)
@@ -1765,54 +1796,54 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/AccountsAPI/SearchAccountMasterCode", request, cancellationToken);
         }
 
-        public Task<object> SearchFixedAssetProjectPaged(object request, CancellationToken cancellationToken)
+        public Task<object> SearchFixedAssetProjectPaged(CorePagedRequest<FixedAssetProjectLookupSearchRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/SearchFixedAssetProjectPaged", request, cancellationToken);
+            return this.PostAsJSon<object, CorePagedRequest<FixedAssetProjectLookupSearchRequest>>("api/v1/AccountsAPI/SearchFixedAssetProjectPaged", request, cancellationToken);
         }
 
-        public Task<object> SearchInvoiceBasicServiceItemsPaged(object request, CancellationToken cancellationToken)
+        public Task<object> SearchInvoiceBasicServiceItemsPaged(CorePagedRequest<BasicLineItemSearchRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/SearchInvoiceBasicServiceItemsPaged", request, cancellationToken);
+            return this.PostAsJSon<object, CorePagedRequest<BasicLineItemSearchRequest>>("api/v1/AccountsAPI/SearchInvoiceBasicServiceItemsPaged", request, cancellationToken);
         }
 
-        public Task<object> SearchInvoicesPaged(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<InvoiceLookupResponse>>> SearchInvoicesPaged(CorePagedRequest<InvoiceLookupRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/SearchInvoicesPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<InvoiceLookupResponse>>, CorePagedRequest<InvoiceLookupRequest>>("api/v1/AccountsAPI/SearchInvoicesPaged", request, cancellationToken);
         }
 
-        public Task<object> SearchTransactionsByVoucher(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<GeneralLedgerTransactionDetail>>> SearchTransactionsByVoucher(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/SearchTransactionsByVoucher", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<GeneralLedgerTransactionDetail>>, object>("api/v1/AccountsAPI/SearchTransactionsByVoucher", request, cancellationToken);
         }
 
-        public Task<object> SearchVesselCompaniesPaged(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<VesselCompanySearchResponse>>> SearchVesselCompaniesPaged(CorePagedRequest<VesselCompanySearchRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/SearchVesselCompaniesPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<VesselCompanySearchResponse>>, CorePagedRequest<VesselCompanySearchRequest>>("api/v1/AccountsAPI/SearchVesselCompaniesPaged", request, cancellationToken);
         }
 
-        public Task<object> SearchVesselInvoiceBasicServiceItems(object request, CancellationToken cancellationToken)
+        public Task<List<VesselBasicServiceItemDetail>> SearchVesselInvoiceBasicServiceItems(BasicLineItemSearchRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/SearchVesselInvoiceBasicServiceItems", request, cancellationToken);
+            return this.PostAsJSon<List<VesselBasicServiceItemDetail>, BasicLineItemSearchRequest>("api/v1/AccountsAPI/SearchVesselInvoiceBasicServiceItems", request, cancellationToken);
         }
 
-        public Task<object> SearchVesselSalesLedgerInvoicePaged(object request, CancellationToken cancellationToken)
+        public Task<object> SearchVesselSalesLedgerInvoicePaged(CorePagedRequest<VesselSalesLedgerInvoiceSearchRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/SearchVesselSalesLedgerInvoicePaged", request, cancellationToken);
+            return this.PostAsJSon<object, CorePagedRequest<VesselSalesLedgerInvoiceSearchRequest>>("api/v1/AccountsAPI/SearchVesselSalesLedgerInvoicePaged", request, cancellationToken);
         }
 
-        public Task<object> SetDocumentLogsForEntitySalesInvoice(object request, CancellationToken cancellationToken)
+        public Task<object> SetDocumentLogsForEntitySalesInvoice(DocumentLoggerRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/SetDocumentLogsForEntitySalesInvoice", request, cancellationToken);
+            return this.PostAsJSon<object, DocumentLoggerRequest>("api/v1/AccountsAPI/SetDocumentLogsForEntitySalesInvoice", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> SetDocumentLogsForSalesInvoice(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SetDocumentLogsForSalesInvoice(DocumentLoggerRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/AccountsAPI/SetDocumentLogsForSalesInvoice", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, DocumentLoggerRequest>("api/v1/AccountsAPI/SetDocumentLogsForSalesInvoice", request, cancellationToken);
         }
 
-        public Task<object> UndoEntityVoucher(object request, CancellationToken cancellationToken)
+        public Task<object> UndoEntityVoucher(UndoVoucherRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/UndoEntityVoucher", request, cancellationToken);
+            return this.PostAsJSon<object, UndoVoucherRequest>("api/v1/AccountsAPI/UndoEntityVoucher", request, cancellationToken);
         }
 
         public Task<string> UndoEntityVoucherCopyDocProcess(object copyRequest, CancellationToken cancellationToken)
@@ -1820,9 +1851,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<string, object>("api/v1/AccountsAPI/UndoEntityVoucherCopyDocProcess", copyRequest, cancellationToken);
         }
 
-        public Task<object> UndoVoucher(object request, CancellationToken cancellationToken)
+        public Task<object> UndoVoucher(UndoVoucherRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/UndoVoucher", request, cancellationToken);
+            return this.PostAsJSon<object, UndoVoucherRequest>("api/v1/AccountsAPI/UndoVoucher", request, cancellationToken);
         }
 
         public Task<UpdateResponse<string>> UnlockProcessRecord(object request, CancellationToken cancellationToken)
@@ -1860,19 +1891,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/AccountsAPI/UpdateEntityGLTransactionState", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> UpdateGLTransactionState(object updGlTransactionStateReq, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> UpdateGLTransactionState(UpdGlTransactionStateReq updGlTransactionStateReq, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/AccountsAPI/UpdateGLTransactionState", updGlTransactionStateReq, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, UpdGlTransactionStateReq>("api/v1/AccountsAPI/UpdateGLTransactionState", updGlTransactionStateReq, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> UpdateGLTransactions(object items, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> UpdateGLTransactions(List<GeneralLedgerTransactionDetail> items, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/AccountsAPI/UpdateGLTransactions", items, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, List<GeneralLedgerTransactionDetail>>("api/v1/AccountsAPI/UpdateGLTransactions", items, cancellationToken);
         }
 
-        public Task<bool> UpdateInvoiceHdrDocumentId(object updateInvoiceHdrReq, CancellationToken cancellationToken)
+        public Task<bool> UpdateInvoiceHdrDocumentId(InvoiceHdrReq updateInvoiceHdrReq, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/AccountsAPI/UpdateInvoiceHdrDocumentId", updateInvoiceHdrReq, cancellationToken);
+            return this.PostAsJSon<bool, InvoiceHdrReq>("api/v1/AccountsAPI/UpdateInvoiceHdrDocumentId", updateInvoiceHdrReq, cancellationToken);
         }
 
         public Task<bool> UpdateMultiAllocateAccount(object request, CancellationToken cancellationToken)
@@ -1885,14 +1916,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/AccountsAPI/UpdateVesselInactiveInvoices", inactiveInvoiceResponseList, cancellationToken);
         }
 
-        public Task<object> ValidateEntityRecoveryDetails(object validateEntityRecoveryRequest, CancellationToken cancellationToken)
+        public Task<ValidateInterCoVoucherImportDetailsResponse> ValidateEntityRecoveryDetails(ValidateEntityRecoveryDetailsRequest validateEntityRecoveryRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/ValidateEntityRecoveryDetails", validateEntityRecoveryRequest, cancellationToken);
+            return this.PostAsJSon<ValidateInterCoVoucherImportDetailsResponse, ValidateEntityRecoveryDetailsRequest>("api/v1/AccountsAPI/ValidateEntityRecoveryDetails", validateEntityRecoveryRequest, cancellationToken);
         }
 
-        public Task<object> ValidateEntityTransactionVoucherDetails(object validateEntityTransactionRequest, CancellationToken cancellationToken)
+        public Task<ValidateInterCoVoucherImportDetailsResponse> ValidateEntityTransactionVoucherDetails(ValidateEntityTransactionVoucherDetailsRequest validateEntityTransactionRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/ValidateEntityTransactionVoucherDetails", validateEntityTransactionRequest, cancellationToken);
+            return this.PostAsJSon<ValidateInterCoVoucherImportDetailsResponse, ValidateEntityTransactionVoucherDetailsRequest>("api/v1/AccountsAPI/ValidateEntityTransactionVoucherDetails", validateEntityTransactionRequest, cancellationToken);
         }
 
         public Task<UpdateResponse<string>> ValidatePrepaymentRollback(object prepaymentGLVoucherDetailsRequest, CancellationToken cancellationToken)
@@ -1900,14 +1931,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<string>, object>("api/v1/AccountsAPI/ValidatePrepaymentRollback", prepaymentGLVoucherDetailsRequest, cancellationToken);
         }
 
-        public Task<string> VesselSalesInvoiceIssueBatch(object issueRequest, CancellationToken cancellationToken)
+        public Task<string> VesselSalesInvoiceIssueBatch(IssueSalesInvoiceBatchRequest issueRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<string, object>("api/v1/AccountsAPI/VesselSalesInvoiceIssueBatch", issueRequest, cancellationToken);
+            return this.PostAsJSon<string, IssueSalesInvoiceBatchRequest>("api/v1/AccountsAPI/VesselSalesInvoiceIssueBatch", issueRequest, cancellationToken);
         }
 
-        public Task<string> VesselSalesInvoicingAttachToEmail(object request, CancellationToken cancellationToken)
+        public Task<string> VesselSalesInvoicingAttachToEmail(SalesInvoicingEmailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<string, object>("api/v1/AccountsAPI/VesselSalesInvoicingAttachToEmail", request, cancellationToken);
+            return this.PostAsJSon<string, SalesInvoicingEmailRequest>("api/v1/AccountsAPI/VesselSalesInvoicingAttachToEmail", request, cancellationToken);
         }
     }
 }

@@ -1,10 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Analysis;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -18,49 +20,49 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<object> GetFleetVisitationCargoVesselData(CancellationToken cancellationToken, DateTime fromDate, DateTime toDate, string userId, object value)
+        public Task<List<InsFleetVisitationSummaryForCargoVessel>> GetFleetVisitationCargoVesselData(CancellationToken cancellationToken, DateTime fromDate, DateTime toDate, string userId, object value)
         {
-            return this.Get<object>("api/v1/AnalysisAPI/GetFleetVisitationCargoVesselData?fromDate={0}&toDate={1}&userId={2}&value={3}", cancellationToken, QueryString.Value(fromDate), QueryString.Value(toDate), QueryString.Value(userId), QueryString.Value(value));
+            return this.Get<List<InsFleetVisitationSummaryForCargoVessel>>("api/v1/AnalysisAPI/GetFleetVisitationCargoVesselData?fromDate={0}&toDate={1}&userId={2}&value={3}", cancellationToken, QueryString.Value(fromDate), QueryString.Value(toDate), QueryString.Value(userId), QueryString.Value(value));
         }
 
-        public Task<object> GetHazOccAnalysisIncClassInfo(CancellationToken cancellationToken, DateTime fromDate, DateTime toDate, string value)
+        public Task<List<HazOccIncClass>> GetHazOccAnalysisIncClassInfo(CancellationToken cancellationToken, DateTime fromDate, DateTime toDate, string value)
         {
-            return this.Get<object>("api/v1/AnalysisAPI/GetHazOccAnalysisIncClassInfo?fromDate={0}&toDate={1}&value={2}", cancellationToken, QueryString.Value(fromDate), QueryString.Value(toDate), QueryString.Value(value));
+            return this.Get<List<HazOccIncClass>>("api/v1/AnalysisAPI/GetHazOccAnalysisIncClassInfo?fromDate={0}&toDate={1}&value={2}", cancellationToken, QueryString.Value(fromDate), QueryString.Value(toDate), QueryString.Value(value));
         }
 
-        public Task<object> GetHazOccAnalysisInfo(CancellationToken cancellationToken, DateTime fromDate, DateTime toDate, string userid, string fltType)
+        public Task<List<HazOccRpts>> GetHazOccAnalysisInfo(CancellationToken cancellationToken, DateTime fromDate, DateTime toDate, string userid, string fltType)
         {
-            return this.Get<object>("api/v1/AnalysisAPI/GetHazOccAnalysisInfo?fromDate={0}&toDate={1}&userid={2}&fltType={3}", cancellationToken, QueryString.Value(fromDate), QueryString.Value(toDate), QueryString.Value(userid), QueryString.Value(fltType));
+            return this.Get<List<HazOccRpts>>("api/v1/AnalysisAPI/GetHazOccAnalysisInfo?fromDate={0}&toDate={1}&userid={2}&fltType={3}", cancellationToken, QueryString.Value(fromDate), QueryString.Value(toDate), QueryString.Value(userid), QueryString.Value(fltType));
         }
 
-        public Task<object> GetHazOccAnalysisPollutionInfo(object incClasses)
+        public Task<List<HazOccIncPoll>> GetHazOccAnalysisPollutionInfo(List<HazOccIncClass> incClasses)
         {
-            return this.Get<object>("api/v1/AnalysisAPI/GetHazOccAnalysisPollutionInfo?incClasses={0}", QueryString.Value(incClasses));
+            return this.PostAsJSon<List<HazOccIncPoll>, List<HazOccIncClass>>("api/v1/AnalysisAPI/GetHazOccAnalysisPollutionInfo", incClasses);
         }
 
-        public Task<object> GetInspPSCAnalysisBreakdowns(CancellationToken cancellationToken, DateTime fromDate, DateTime toDate, String userId, string fltType, string value)
+        public Task<List<PSCAnalBreakdown>> GetInspPSCAnalysisBreakdowns(CancellationToken cancellationToken, DateTime fromDate, DateTime toDate, String userId, string fltType, string value)
         {
-            return this.PostAsJSon<object, String>(string.Format("api/v1/AnalysisAPI/GetInspPSCAnalysisBreakdowns?fromDate={0}&toDate={1}&fltType={2}&value={3}", QueryString.Value(fromDate), QueryString.Value(toDate), QueryString.Value(fltType), QueryString.Value(value)), userId, cancellationToken);
+            return this.PostAsJSon<List<PSCAnalBreakdown>, String>(string.Format("api/v1/AnalysisAPI/GetInspPSCAnalysisBreakdowns?fromDate={0}&toDate={1}&fltType={2}&value={3}", QueryString.Value(fromDate), QueryString.Value(toDate), QueryString.Value(fltType), QueryString.Value(value)), userId, cancellationToken);
         }
 
-        public Task<object> GetInspPSCAnalysisCauses(CancellationToken cancellationToken, DateTime fromDate, DateTime toDate, String userId, string fltType)
+        public Task<List<PSCCausations>> GetInspPSCAnalysisCauses(CancellationToken cancellationToken, DateTime fromDate, DateTime toDate, String userId, string fltType)
         {
-            return this.PostAsJSon<object, String>(string.Format("api/v1/AnalysisAPI/GetInspPSCAnalysisCauses?fromDate={0}&toDate={1}&fltType={2}", QueryString.Value(fromDate), QueryString.Value(toDate), QueryString.Value(fltType)), userId, cancellationToken);
+            return this.PostAsJSon<List<PSCCausations>, String>(string.Format("api/v1/AnalysisAPI/GetInspPSCAnalysisCauses?fromDate={0}&toDate={1}&fltType={2}", QueryString.Value(fromDate), QueryString.Value(toDate), QueryString.Value(fltType)), userId, cancellationToken);
         }
 
-        public Task<object> GetInspPSCAnalysisInfo(CancellationToken cancellationToken, DateTime fromDate, DateTime toDate, String userId, string fltType)
+        public Task<List<PSCInspection>> GetInspPSCAnalysisInfo(CancellationToken cancellationToken, DateTime fromDate, DateTime toDate, String userId, string fltType)
         {
-            return this.PostAsJSon<object, String>(string.Format("api/v1/AnalysisAPI/GetInspPSCAnalysisInfo?fromDate={0}&toDate={1}&fltType={2}", QueryString.Value(fromDate), QueryString.Value(toDate), QueryString.Value(fltType)), userId, cancellationToken);
+            return this.PostAsJSon<List<PSCInspection>, String>(string.Format("api/v1/AnalysisAPI/GetInspPSCAnalysisInfo?fromDate={0}&toDate={1}&fltType={2}", QueryString.Value(fromDate), QueryString.Value(toDate), QueryString.Value(fltType)), userId, cancellationToken);
         }
 
-        public Task<object> GetInspPSCRiskAnalysis(CancellationToken cancellationToken, string userId, string fltType, object value = null)
+        public Task<List<PSCRisk>> GetInspPSCRiskAnalysis(CancellationToken cancellationToken, string userId, string fltType, object value = null)
         {
-            return this.Get<object>("api/v1/AnalysisAPI/GetInspPSCRiskAnalysis?userId={0}&fltType={1}&value={2}", cancellationToken, QueryString.Value(userId), QueryString.Value(fltType), QueryString.Value(value));
+            return this.Get<List<PSCRisk>>("api/v1/AnalysisAPI/GetInspPSCRiskAnalysis?userId={0}&fltType={1}&value={2}", cancellationToken, QueryString.Value(userId), QueryString.Value(fltType), QueryString.Value(value));
         }
 
-        public Task<object> GetInspSireAnalysisInfo(DateTime fromDate, DateTime toDate, string value, string value2)
+        public Task<List<SireInspection>> GetInspSireAnalysisInfo(DateTime fromDate, DateTime toDate, string value, string value2)
         {
-            return this.Get<object>("api/v1/AnalysisAPI/GetInspSireAnalysisInfo?fromDate={0}&toDate={1}&value={2}&value2={3}", QueryString.Value(fromDate), QueryString.Value(toDate), QueryString.Value(value), QueryString.Value(value2));
+            return this.Get<List<SireInspection>>("api/v1/AnalysisAPI/GetInspSireAnalysisInfo?fromDate={0}&toDate={1}&value={2}&value2={3}", QueryString.Value(fromDate), QueryString.Value(toDate), QueryString.Value(value), QueryString.Value(value2));
         }
 
         public Task<object> GetInspSummaryRiskAnalysis(CancellationToken cancellationToken, DateTime fromDate, DateTime toDate, string userId, string fleetType, object identifier, string vesselId)

@@ -1,9 +1,13 @@
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts.ShipCoreSetup;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Company;
+using EvraTo.Framework.Common.Model.Company.NodeJs;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -17,9 +21,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<object> GetCompanyDetails(object request, CancellationToken cancellationToken)
+        public Task<List<CompanyDetailsResponse>> GetCompanyDetails(CompanyDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CompanyAPI/GetCompanyDetails", request, cancellationToken);
+            return this.PostAsJSon<List<CompanyDetailsResponse>, CompanyDetailsRequest>("api/v1/CompanyAPI/GetCompanyDetails", request, cancellationToken);
         }
 
         public Task<object> GetCompanyDetailsByAuxCodes(object vesManagementDetailsLocal, CancellationToken cancellationToken)
@@ -27,29 +31,29 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/CompanyAPI/GetCompanyDetailsByAuxCodes?vesManagementDetailsLocal={0}", cancellationToken, QueryString.Value(vesManagementDetailsLocal));
         }
 
-        public Task<object> GetCompanyDetailsByCoyId(object vesselCoyId, CancellationToken cancellationToken)
+        public Task<List<CompanyAuxCodeDetailsResponse>> GetCompanyDetailsByCoyId(object vesselCoyId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CompanyAPI/GetCompanyDetailsByCoyId?vesselCoyId={0}", cancellationToken, QueryString.Value(vesselCoyId));
+            return this.Get<List<CompanyAuxCodeDetailsResponse>>("api/v1/CompanyAPI/GetCompanyDetailsByCoyId?vesselCoyId={0}", cancellationToken, QueryString.Value(vesselCoyId));
         }
 
-        public Task<object> GetCompanyDetailsByCoyIdV2(object companyDetailsByCoyIdRequestV2, CancellationToken cancellationToken)
+        public Task<List<CompanyAuxDetailsV2>> GetCompanyDetailsByCoyIdV2(CompanyDetailsByCoyIdRequestV2 companyDetailsByCoyIdRequestV2, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CompanyAPI/GetCompanyDetailsByCoyIdV2", companyDetailsByCoyIdRequestV2, cancellationToken);
+            return this.PostAsJSon<List<CompanyAuxDetailsV2>, CompanyDetailsByCoyIdRequestV2>("api/v1/CompanyAPI/GetCompanyDetailsByCoyIdV2", companyDetailsByCoyIdRequestV2, cancellationToken);
         }
 
-        public Task<object> GetCompanyServiceDetails(object companyDetailsResponses, CancellationToken cancellationToken)
+        public Task<List<CompanyServiceDetailsResponse>> GetCompanyServiceDetails(object companyDetailsResponses, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CompanyAPI/GetCompanyServiceDetails?companyDetailsResponses={0}", cancellationToken, QueryString.Value(companyDetailsResponses));
+            return this.Get<List<CompanyServiceDetailsResponse>>("api/v1/CompanyAPI/GetCompanyServiceDetails?companyDetailsResponses={0}", cancellationToken, QueryString.Value(companyDetailsResponses));
         }
 
-        public Task<bool> GetOcrSettingDetails(object companyOcrRequest, CancellationToken cancellationToken)
+        public Task<bool> GetOcrSettingDetails(CompanyOcrRequest companyOcrRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/CompanyAPI/GetOcrSettingDetails", companyOcrRequest, cancellationToken);
+            return this.PostAsJSon<bool, CompanyOcrRequest>("api/v1/CompanyAPI/GetOcrSettingDetails", companyOcrRequest, cancellationToken);
         }
 
-        public Task<object> GetPurposeCodes(object request, CancellationToken cancellationToken)
+        public Task<List<PurposeCodeResponse>> GetPurposeCodes(PurposeCodeRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CompanyAPI/GetPurposeCodes", request, cancellationToken);
+            return this.PostAsJSon<List<PurposeCodeResponse>, PurposeCodeRequest>("api/v1/CompanyAPI/GetPurposeCodes", request, cancellationToken);
         }
 
         public Task<bool> UpdateCompanyOcrSettings(object items, CancellationToken cancellationToken)

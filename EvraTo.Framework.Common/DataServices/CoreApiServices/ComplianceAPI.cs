@@ -1,9 +1,11 @@
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.CrewCompliance;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -22,24 +24,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<string>("api/v1/ComplianceAPI/CopyTemplateDetails?value={0}", cancellationToken, QueryString.Value(value));
         }
 
-        public Task<object> GetActiveRules(object isGrouped, object token, CancellationToken cancellationToken = default)
+        public Task<List<RuleMasterResponse>> GetActiveRules(object isGrouped, object token, CancellationToken cancellationToken = default)
         {
-            return this.Get<object>("api/v1/ComplianceAPI/GetActiveRules?isGrouped={0}&token={1}", cancellationToken, QueryString.Value(isGrouped), QueryString.Value(token));
+            return this.Get<List<RuleMasterResponse>>("api/v1/ComplianceAPI/GetActiveRules?isGrouped={0}&token={1}", cancellationToken, QueryString.Value(isGrouped), QueryString.Value(token));
         }
 
-        public Task<object> GetComplianceRulesTypeCodes(CancellationToken cancellationToken)
+        public Task<RuleMasterResponse> GetComplianceRulesTypeCodes(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/ComplianceAPI/GetComplianceRulesTypeCodes", cancellationToken);
+            return this.Get<RuleMasterResponse>("api/v1/ComplianceAPI/GetComplianceRulesTypeCodes", cancellationToken);
         }
 
-        public Task<object> GetRuleTemplateUsage(object id, CancellationToken cancellationToken)
+        public Task<RuleMasterResponse> GetRuleTemplateUsage(object id, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/ComplianceAPI/GetRuleTemplateUsage?id={0}", cancellationToken, QueryString.Value(id));
+            return this.Get<RuleMasterResponse>("api/v1/ComplianceAPI/GetRuleTemplateUsage?id={0}", cancellationToken, QueryString.Value(id));
         }
 
-        public Task<object> GetSubstitutions(CancellationToken cancellationToken)
+        public Task<List<CrewTrainingMatrixItemSubstitutionDetailsResponse>> GetSubstitutions(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/ComplianceAPI/GetSubstitutions", cancellationToken);
+            return this.Get<List<CrewTrainingMatrixItemSubstitutionDetailsResponse>>("api/v1/ComplianceAPI/GetSubstitutions", cancellationToken);
         }
 
         public Task<object> GetTemplateCompleteById(object request, CancellationToken cancellationToken)
@@ -47,19 +49,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/ComplianceAPI/GetTemplateCompleteById", request, cancellationToken);
         }
 
-        public Task<object> GetTemplateDetailsById(string templateId, CancellationToken cancellationToken)
+        public Task<ComplianceTemplateMaintainerDetails> GetTemplateDetailsById(string templateId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/ComplianceAPI/GetTemplateDetailsById?templateId={0}", cancellationToken, QueryString.Value(templateId));
+            return this.Get<ComplianceTemplateMaintainerDetails>("api/v1/ComplianceAPI/GetTemplateDetailsById?templateId={0}", cancellationToken, QueryString.Value(templateId));
         }
 
-        public Task<object> GetTemplatesByIds(object templateRequest, CancellationToken cancellationToken)
+        public Task<List<CrewTrainingMatrixTemplateDetailsResponse>> GetTemplatesByIds(CrewTrainingMatrixTemplateRequest templateRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/ComplianceAPI/GetTemplatesByIds", templateRequest, cancellationToken);
+            return this.PostAsJSon<List<CrewTrainingMatrixTemplateDetailsResponse>, CrewTrainingMatrixTemplateRequest>("api/v1/ComplianceAPI/GetTemplatesByIds", templateRequest, cancellationToken);
         }
 
-        public Task<object> SaveRule(object value, CancellationToken cancellationToken)
+        public Task<RuleMasterResponse> SaveRule(object value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/ComplianceAPI/SaveRule?value={0}", cancellationToken, QueryString.Value(value));
+            return this.Get<RuleMasterResponse>("api/v1/ComplianceAPI/SaveRule?value={0}", cancellationToken, QueryString.Value(value));
         }
 
         public Task<bool> SaveSubstitutions(object request, CancellationToken cancellationToken)
@@ -67,19 +69,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/ComplianceAPI/SaveSubstitutions", request, cancellationToken);
         }
 
-        public Task<string> SaveTemplateAsync(object details, CancellationToken cancellationToken)
+        public Task<string> SaveTemplateAsync(ComplianceTemplateMaintainerDetailsForSave details, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<string, object>("api/v1/ComplianceAPI/SaveTemplateAsync", details, cancellationToken);
+            return this.PostAsJSon<string, ComplianceTemplateMaintainerDetailsForSave>("api/v1/ComplianceAPI/SaveTemplateAsync", details, cancellationToken);
         }
 
-        public Task<object> SearchTemplates(object searchRequest, CancellationToken cancellationToken)
+        public Task<ComplianceTemplateSummary> SearchTemplates(object searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/ComplianceAPI/SearchTemplates", searchRequest, cancellationToken);
+            return this.PostAsJSon<ComplianceTemplateSummary, object>("api/v1/ComplianceAPI/SearchTemplates", searchRequest, cancellationToken);
         }
 
-        public Task<object> TemplateRuleMappingDetails(object request, CancellationToken cancellationToken)
+        public Task<List<CrewTrainingMatrixItemDetailsResponse>> TemplateRuleMappingDetails(CrewTemplateMatrixItemDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/ComplianceAPI/TemplateRuleMappingDetails", request, cancellationToken);
+            return this.PostAsJSon<List<CrewTrainingMatrixItemDetailsResponse>, CrewTemplateMatrixItemDetailsRequest>("api/v1/ComplianceAPI/TemplateRuleMappingDetails", request, cancellationToken);
         }
     }
 }

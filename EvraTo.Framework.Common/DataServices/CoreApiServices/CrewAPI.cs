@@ -1,9 +1,13 @@
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Crew;
+using EvraTo.Framework.Common.Model.CrewCompliance;
+using EvraTo.Framework.Common.Model.Security;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -17,14 +21,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<object> GetCrewMasterDocumentDetail(object request, CancellationToken cancellationToken)
+        public Task<List<CrewMasterDocumentDetailResponse>> GetCrewMasterDocumentDetail(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewAPI/GetCrewMasterDocumentDetail", request, cancellationToken);
+            return this.PostAsJSon<List<CrewMasterDocumentDetailResponse>, object>("api/v1/CrewAPI/GetCrewMasterDocumentDetail", request, cancellationToken);
         }
 
-        public Task<object> GetCrewPersonalDetails(object request, CancellationToken cancellationToken)
+        public Task<List<CrewPersonalDetailsResponse>> GetCrewPersonalDetails(CrewPersonalDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewAPI/GetCrewPersonalDetails", request, cancellationToken);
+            return this.PostAsJSon<List<CrewPersonalDetailsResponse>, CrewPersonalDetailsRequest>("api/v1/CrewAPI/GetCrewPersonalDetails", request, cancellationToken);
         }
 
         public Task<object> GetCrewRankCategoryDetails(object request, CancellationToken cancellationToken)
@@ -32,19 +36,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/CrewAPI/GetCrewRankCategoryDetails", request, cancellationToken);
         }
 
-        public Task<bool> GetCrewRanks(object request, CancellationToken cancellationToken)
+        public Task<List<CrewRanksDetailsResponse>> GetCrewRanks(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/CrewAPI/GetCrewRanks", request, cancellationToken);
+            return this.PostAsJSon<List<CrewRanksDetailsResponse>, object>("api/v1/CrewAPI/GetCrewRanks", request, cancellationToken);
         }
 
-        public Task<object> GetMasterCrewRanks(object request, CancellationToken cancellationToken)
+        public Task<object> GetMasterCrewRanks(CrewRanksDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewAPI/GetMasterCrewRanks", request, cancellationToken);
+            return this.PostAsJSon<object, CrewRanksDetailsRequest>("api/v1/CrewAPI/GetMasterCrewRanks", request, cancellationToken);
         }
 
-        public Task<object> GetTempCrewPersonalDetails(object crewRequest, CancellationToken cancellationToken)
+        public Task<List<RoleDetailResponse>> GetTempCrewPersonalDetails(TempCrewPersonalDetailsRequest crewRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewAPI/GetTempCrewPersonalDetails", crewRequest, cancellationToken);
+            return this.PostAsJSon<List<RoleDetailResponse>, TempCrewPersonalDetailsRequest>("api/v1/CrewAPI/GetTempCrewPersonalDetails", crewRequest, cancellationToken);
         }
 
         public Task<object> GetUnrestrictedCrewDetails(object request, CancellationToken cancellationToken)

@@ -1,9 +1,11 @@
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.CrewAttendance;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -17,14 +19,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<object> GetAttendanceSessionTimesheetDetails(object timesheetDetailRequest, CancellationToken cancellationToken)
+        public Task<List<AttendanceSessionTimesheetDetailResponse>> GetAttendanceSessionTimesheetDetails(AttendanceSessionTimesheetDetailRequest timesheetDetailRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewAttendanceAPI/GetAttendanceSessionTimesheetDetails", timesheetDetailRequest, cancellationToken);
+            return this.PostAsJSon<List<AttendanceSessionTimesheetDetailResponse>, AttendanceSessionTimesheetDetailRequest>("api/v1/CrewAttendanceAPI/GetAttendanceSessionTimesheetDetails", timesheetDetailRequest, cancellationToken);
         }
 
-        public Task<object> GetAttendanceSessionTimesheets(object timesheetRequest, CancellationToken cancellationToken)
+        public Task<List<AttendanceSessionTimesheetResponse>> GetAttendanceSessionTimesheets(AttendanceSessionTimesheetRequest timesheetRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewAttendanceAPI/GetAttendanceSessionTimesheets", timesheetRequest, cancellationToken);
+            return this.PostAsJSon<List<AttendanceSessionTimesheetResponse>, AttendanceSessionTimesheetRequest>("api/v1/CrewAttendanceAPI/GetAttendanceSessionTimesheets", timesheetRequest, cancellationToken);
         }
     }
 }

@@ -1,9 +1,11 @@
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.CrewCompliance;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -17,29 +19,29 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<object> GetCRWTrainingMatrixComplianceDetails(CancellationToken cancellationToken)
+        public Task<List<CrewTrainingMatrixComplianceDetailsResponse>> GetCRWTrainingMatrixComplianceDetails(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewComplianceAPI/GetCRWTrainingMatrixComplianceDetails", cancellationToken);
+            return this.Get<List<CrewTrainingMatrixComplianceDetailsResponse>>("api/v1/CrewComplianceAPI/GetCRWTrainingMatrixComplianceDetails", cancellationToken);
         }
 
-        public Task<object> GetCRWTrainingMatrixItemSubstitutionDetails(CancellationToken cancellationToken)
+        public Task<List<CrewTrainingMatrixItemSubstitutionDetailsResponse>> GetCRWTrainingMatrixItemSubstitutionDetails(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewComplianceAPI/GetCRWTrainingMatrixItemSubstitutionDetails", cancellationToken);
+            return this.Get<List<CrewTrainingMatrixItemSubstitutionDetailsResponse>>("api/v1/CrewComplianceAPI/GetCRWTrainingMatrixItemSubstitutionDetails", cancellationToken);
         }
 
-        public Task<object> GetCrewTrainingMatrixItemDetails(object request, CancellationToken cancellationToken)
+        public Task<List<CrewTrainingMatrixItemDetailsResponse>> GetCrewTrainingMatrixItemDetails(CrewTemplateMatrixItemDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewComplianceAPI/GetCrewTrainingMatrixItemDetails", request, cancellationToken);
+            return this.PostAsJSon<List<CrewTrainingMatrixItemDetailsResponse>, CrewTemplateMatrixItemDetailsRequest>("api/v1/CrewComplianceAPI/GetCrewTrainingMatrixItemDetails", request, cancellationToken);
         }
 
-        public Task<object> GetCrewTrainingMatrixTemplateDetails(object templateRequest, CancellationToken cancellationToken)
+        public Task<List<CrewTrainingMatrixTemplateDetailsResponse>> GetCrewTrainingMatrixTemplateDetails(CrewTrainingMatrixTemplateRequest templateRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewComplianceAPI/GetCrewTrainingMatrixTemplateDetails", templateRequest, cancellationToken);
+            return this.PostAsJSon<List<CrewTrainingMatrixTemplateDetailsResponse>, CrewTrainingMatrixTemplateRequest>("api/v1/CrewComplianceAPI/GetCrewTrainingMatrixTemplateDetails", templateRequest, cancellationToken);
         }
 
-        public Task<bool> SaveCRWTrainingMatrixItemSubstitutionDetails(object request, CancellationToken cancellationToken)
+        public Task<bool> SaveCRWTrainingMatrixItemSubstitutionDetails(List<CrewTrainingMatrixItemSubstitutionDetailsResponse> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/CrewComplianceAPI/SaveCRWTrainingMatrixItemSubstitutionDetails", request, cancellationToken);
+            return this.PostAsJSon<bool, List<CrewTrainingMatrixItemSubstitutionDetailsResponse>>("api/v1/CrewComplianceAPI/SaveCRWTrainingMatrixItemSubstitutionDetails", request, cancellationToken);
         }
     }
 }

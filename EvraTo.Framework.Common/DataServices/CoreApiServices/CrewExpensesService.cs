@@ -2,10 +2,15 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.Crew;
+using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Crew;
+using EvraTo.Framework.Common.Model.CrewExpenses;
+using EvraTo.Framework.Common.Model.CrewNotifications;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -19,24 +24,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<object> AddExpense(object saveRequest, CancellationToken cancellationToken)
+        public Task<List<CrewAssignmentDetails>> AddExpense(CrewExpenseHeaderRequest saveRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewExpensesAPI/AddExpense", saveRequest, cancellationToken);
+            return this.PostAsJSon<List<CrewAssignmentDetails>, CrewExpenseHeaderRequest>("api/v1/CrewExpensesAPI/AddExpense", saveRequest, cancellationToken);
         }
 
-        public Task<object> AddExpenseCategoryMappingDetails(object entity, CancellationToken cancellationToken)
+        public Task<SaveAccountCodeMappingResponse> AddExpenseCategoryMappingDetails(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewExpensesAPI/AddExpenseCategoryMappingDetails", entity, cancellationToken);
+            return this.PostAsJSon<SaveAccountCodeMappingResponse, object>("api/v1/CrewExpensesAPI/AddExpenseCategoryMappingDetails", entity, cancellationToken);
         }
 
-        public Task<object> AddImages(object document, CancellationToken cancellationToken)
+        public Task<CrewExpenseDetailsAttachments> AddImages(CrewExpenseDetailsAttachments document, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewExpensesAPI/AddImages?document={0}", cancellationToken, QueryString.Value(document));
+            return this.PostAsJSon<CrewExpenseDetailsAttachments, CrewExpenseDetailsAttachments>("api/v1/CrewExpensesAPI/AddImages", document, cancellationToken);
         }
 
-        public Task<object> ApproveCrewExpenseLineDetails(object requests, CancellationToken cancellationToken)
+        public Task<CrewExpenseResult<List<CrewExpenseError>>> ApproveCrewExpenseLineDetails(object requests, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewExpensesAPI/ApproveCrewExpenseLineDetails?requests={0}", cancellationToken, QueryString.Value(requests));
+            return this.Get<CrewExpenseResult<List<CrewExpenseError>>>("api/v1/CrewExpensesAPI/ApproveCrewExpenseLineDetails?requests={0}", cancellationToken, QueryString.Value(requests));
         }
 
         public Task<object> CorrectionRequiredExpenseDetails(object request, CancellationToken cancellationToken)
@@ -44,19 +49,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/CrewExpensesAPI/CorrectionRequiredExpenseDetails", request, cancellationToken);
         }
 
-        public Task<object> DeleteCrewExpenseDetails(int expenseHeaderId, CancellationToken cancellationToken)
+        public Task<CrewExpenseResult<CrewExpenseHeaderRequest>> DeleteCrewExpenseDetails(int expenseHeaderId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewExpensesAPI/DeleteCrewExpenseDetails?expenseHeaderId={0}", cancellationToken, QueryString.Value(expenseHeaderId));
+            return this.Get<CrewExpenseResult<CrewExpenseHeaderRequest>>("api/v1/CrewExpensesAPI/DeleteCrewExpenseDetails?expenseHeaderId={0}", cancellationToken, QueryString.Value(expenseHeaderId));
         }
 
-        public Task<object> DeleteImage(object entity, CancellationToken cancellationToken)
+        public Task<CrewExpenseDetailsAttachments> DeleteImage(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewExpensesAPI/DeleteImage", entity, cancellationToken);
+            return this.PostAsJSon<CrewExpenseDetailsAttachments, object>("api/v1/CrewExpensesAPI/DeleteImage", entity, cancellationToken);
         }
 
-        public Task<object> DownloadImageFromCloudStorageByExpenseImageId(int imageId, CancellationToken cancellationToken)
+        public Task<CrewExpenseDocumentDownloadResponse> DownloadImageFromCloudStorageByExpenseImageId(int imageId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewExpensesAPI/DownloadImageFromCloudStorageByExpenseImageId?imageId={0}", cancellationToken, QueryString.Value(imageId));
+            return this.Get<CrewExpenseDocumentDownloadResponse>("api/v1/CrewExpensesAPI/DownloadImageFromCloudStorageByExpenseImageId?imageId={0}", cancellationToken, QueryString.Value(imageId));
         }
 
         public Task<object> GetCorrectionRequiredReasons(CancellationToken cancellationToken)
@@ -64,44 +69,44 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/CrewExpensesAPI/GetCorrectionRequiredReasons", cancellationToken);
         }
 
-        public Task<object> GetCrewExpenseHeaderDetailsByHeaderId(int crewExpenseHeaderId, CancellationToken cancellationToken)
+        public Task<List<CrewAssignmentDetails>> GetCrewExpenseHeaderDetailsByHeaderId(int crewExpenseHeaderId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewExpensesAPI/GetCrewExpenseHeaderDetailsByHeaderId?crewExpenseHeaderId={0}", cancellationToken, QueryString.Value(crewExpenseHeaderId));
+            return this.Get<List<CrewAssignmentDetails>>("api/v1/CrewExpensesAPI/GetCrewExpenseHeaderDetailsByHeaderId?crewExpenseHeaderId={0}", cancellationToken, QueryString.Value(crewExpenseHeaderId));
         }
 
-        public Task<object> GetCrewExpenseLineDetailsByHeaderId(object expenseHeaderId, CancellationToken cancellationToken)
+        public Task<List<MappedAccountCodeDetailsResponse>> GetCrewExpenseLineDetailsByHeaderId(object expenseHeaderId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewExpensesAPI/GetCrewExpenseLineDetailsByHeaderId?expenseHeaderId={0}", cancellationToken, QueryString.Value(expenseHeaderId));
+            return this.Get<List<MappedAccountCodeDetailsResponse>>("api/v1/CrewExpensesAPI/GetCrewExpenseLineDetailsByHeaderId?expenseHeaderId={0}", cancellationToken, QueryString.Value(expenseHeaderId));
         }
 
-        public Task<object> GetExpenseCategory(CancellationToken cancellationToken)
+        public Task<List<CrewExpenseCategory>> GetExpenseCategory(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewExpensesAPI/GetExpenseCategory", cancellationToken);
+            return this.Get<List<CrewExpenseCategory>>("api/v1/CrewExpensesAPI/GetExpenseCategory", cancellationToken);
         }
 
-        public Task<object> GetExpenseCategoryActivityMappingDetailsPaged(object req, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<ExpenseCategoryMappingDetails>>> GetExpenseCategoryActivityMappingDetailsPaged(object req, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewExpensesAPI/GetExpenseCategoryActivityMappingDetailsPaged", req, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<ExpenseCategoryMappingDetails>>, object>("api/v1/CrewExpensesAPI/GetExpenseCategoryActivityMappingDetailsPaged", req, cancellationToken);
         }
 
-        public Task<object> GetExpenseDetailsPaged(PagedRequest request, List<int> requestHeaderIds, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<ExpenseDetail>>> GetExpenseDetailsPaged(PagedRequest request, List<int> requestHeaderIds, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewExpensesAPI/GetExpenseDetailsPaged", new { request, requestHeaderIds }, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<ExpenseDetail>>, object>("api/v1/CrewExpensesAPI/GetExpenseDetailsPaged", new { request, requestHeaderIds }, cancellationToken);
         }
 
-        public Task<object> GetExpenseHeadersPaged(PagedRequest request, object searchParameters, CancellationToken cancellationToken)
+        public Task<CrewExpenseResult<CrewExpenseHeaderRequest>> GetExpenseHeadersPaged(PagedRequest request, object searchParameters, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewExpensesAPI/GetExpenseHeadersPaged", new { request, searchParameters }, cancellationToken);
+            return this.PostAsJSon<CrewExpenseResult<CrewExpenseHeaderRequest>, object>("api/v1/CrewExpensesAPI/GetExpenseHeadersPaged", new { request, searchParameters }, cancellationToken);
         }
 
-        public Task<object> GetExpenseImagesByDetailId(int expenseDetailsId, CancellationToken cancellationToken)
+        public Task<List<CrewExpenseDetailsAttachments>> GetExpenseImagesByDetailId(int expenseDetailsId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewExpensesAPI/GetExpenseImagesByDetailId?expenseDetailsId={0}", cancellationToken, QueryString.Value(expenseDetailsId));
+            return this.Get<List<CrewExpenseDetailsAttachments>>("api/v1/CrewExpensesAPI/GetExpenseImagesByDetailId?expenseDetailsId={0}", cancellationToken, QueryString.Value(expenseDetailsId));
         }
 
-        public Task<object> GetExpenseLinkedCrewsPaged(PagedRequest request, object request2, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<ExpenseLinkedCrewsResponse>>> GetExpenseLinkedCrewsPaged(PagedRequest request, object request2, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewExpensesAPI/GetExpenseLinkedCrewsPaged", new { request, request2 }, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<ExpenseLinkedCrewsResponse>>, object>("api/v1/CrewExpensesAPI/GetExpenseLinkedCrewsPaged", new { request, request2 }, cancellationToken);
         }
 
         public Task<object> GetExpenseStatus(CancellationToken cancellationToken)
@@ -109,14 +114,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/CrewExpensesAPI/GetExpenseStatus", cancellationToken);
         }
 
-        public Task<object> GetExpensesAuditLogDetails(object sourceId, CancellationToken cancellationToken)
+        public Task<List<ExpensesAuditLogResponse>> GetExpensesAuditLogDetails(object sourceId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewExpensesAPI/GetExpensesAuditLogDetails?sourceId={0}", cancellationToken, QueryString.Value(sourceId));
+            return this.Get<List<ExpensesAuditLogResponse>>("api/v1/CrewExpensesAPI/GetExpensesAuditLogDetails?sourceId={0}", cancellationToken, QueryString.Value(sourceId));
         }
 
-        public Task<object> GetMappedAccountCodeDetails(object request, CancellationToken cancellationToken)
+        public Task<List<MappedAccountCodeDetailsResponse>> GetMappedAccountCodeDetails(AccountCodeMappingSearchRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewExpensesAPI/GetMappedAccountCodeDetails", request, cancellationToken);
+            return this.PostAsJSon<List<MappedAccountCodeDetailsResponse>, AccountCodeMappingSearchRequest>("api/v1/CrewExpensesAPI/GetMappedAccountCodeDetails", request, cancellationToken);
         }
 
         public Task<object> GetRejectionReasons(CancellationToken cancellationToken)
@@ -129,9 +134,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/CrewExpensesAPI/PaidExpenses", request, cancellationToken);
         }
 
-        public Task<object> ProcessExpenseSendForPaymentAction(List<int> headerIds, CancellationToken cancellationToken)
+        public Task<List<UserAssignedCoyDetails>> ProcessExpenseSendForPaymentAction(List<int> headerIds, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, List<int>>("api/v1/CrewExpensesAPI/ProcessExpenseSendForPaymentAction", headerIds, cancellationToken);
+            return this.PostAsJSon<List<UserAssignedCoyDetails>, List<int>>("api/v1/CrewExpensesAPI/ProcessExpenseSendForPaymentAction", headerIds, cancellationToken);
         }
 
         public Task<object> RejectExpenseDetails(object request, CancellationToken cancellationToken)
@@ -139,34 +144,34 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/CrewExpensesAPI/RejectExpenseDetails", request, cancellationToken);
         }
 
-        public Task<object> SplitExpense(object saveRequest, CancellationToken cancellationToken)
+        public Task<List<CrewAssignmentDetails>> SplitExpense(CrewExpenseHeaderRequest saveRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewExpensesAPI/SplitExpense", saveRequest, cancellationToken);
+            return this.PostAsJSon<List<CrewAssignmentDetails>, CrewExpenseHeaderRequest>("api/v1/CrewExpensesAPI/SplitExpense", saveRequest, cancellationToken);
         }
 
-        public Task<object> UpdateExpenseCategoryMappingDetails(object entity, CancellationToken cancellationToken)
+        public Task<SaveAccountCodeMappingResponse> UpdateExpenseCategoryMappingDetails(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewExpensesAPI/UpdateExpenseCategoryMappingDetails", entity, cancellationToken);
+            return this.PostAsJSon<SaveAccountCodeMappingResponse, object>("api/v1/CrewExpensesAPI/UpdateExpenseCategoryMappingDetails", entity, cancellationToken);
         }
 
-        public Task<object> UpdateExpenseDetails(object details, CancellationToken cancellationToken)
+        public Task<CrewExpenseResult<List<CrewExpenseError>>> UpdateExpenseDetails(List<CrewExpenseDetails> details, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewExpensesAPI/UpdateExpenseDetails", details, cancellationToken);
+            return this.PostAsJSon<CrewExpenseResult<List<CrewExpenseError>>, List<CrewExpenseDetails>>("api/v1/CrewExpensesAPI/UpdateExpenseDetails", details, cancellationToken);
         }
 
-        public Task<object> UpdateExpenseHeader(object saveRequest, CancellationToken cancellationToken)
+        public Task<List<CrewAssignmentDetails>> UpdateExpenseHeader(CrewExpenseHeaderRequest saveRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewExpensesAPI/UpdateExpenseHeader", saveRequest, cancellationToken);
+            return this.PostAsJSon<List<CrewAssignmentDetails>, CrewExpenseHeaderRequest>("api/v1/CrewExpensesAPI/UpdateExpenseHeader", saveRequest, cancellationToken);
         }
 
-        public Task<object> UpdateImage(object crewExpenseDetailsAttachments, CancellationToken cancellationToken)
+        public Task<CrewExpenseDetailsAttachments> UpdateImage(CrewExpenseDetailsAttachments crewExpenseDetailsAttachments, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewExpensesAPI/UpdateImage", crewExpenseDetailsAttachments, cancellationToken);
+            return this.PostAsJSon<CrewExpenseDetailsAttachments, CrewExpenseDetailsAttachments>("api/v1/CrewExpensesAPI/UpdateImage", crewExpenseDetailsAttachments, cancellationToken);
         }
 
-        public Task<object> ValidateCrewExpenseLineDetails(object requests, CancellationToken cancellationToken)
+        public Task<CrewExpenseResult<List<CrewExpenseError>>> ValidateCrewExpenseLineDetails(object requests, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewExpensesAPI/ValidateCrewExpenseLineDetails?requests={0}", cancellationToken, QueryString.Value(requests));
+            return this.Get<CrewExpenseResult<List<CrewExpenseError>>>("api/v1/CrewExpensesAPI/ValidateCrewExpenseLineDetails?requests={0}", cancellationToken, QueryString.Value(requests));
         }
     }
 }

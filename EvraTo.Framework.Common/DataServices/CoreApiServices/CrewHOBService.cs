@@ -1,9 +1,16 @@
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.Crew;
+using EvraTo.DataServices.Shared;
+using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.Shared.Contracts.CrewSS;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.CrewHOB;
+using EvraTo.Framework.Common.Model.Marine.DaughterCraft;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -17,9 +24,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<object> DeleteHobGroupVesselDetails(object request, CancellationToken cancellationToken)
+        public Task<List<HobReportsVesselDetailsResponse>> DeleteHobGroupVesselDetails(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewHOBAPI/DeleteHobGroupVesselDetails", request, cancellationToken);
+            return this.PostAsJSon<List<HobReportsVesselDetailsResponse>, object>("api/v1/CrewHOBAPI/DeleteHobGroupVesselDetails", request, cancellationToken);
         }
 
         public Task<object> GetAllHobGroupReportsDetails(object request, CancellationToken cancellationToken)
@@ -27,24 +34,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/CrewHOBAPI/GetAllHobGroupReportsDetails", request, cancellationToken);
         }
 
-        public Task<object> GetAllHobReportsVesselDetails(object req, CancellationToken cancellationToken)
+        public Task<object> GetAllHobReportsVesselDetails(HobReportsVesselDetailsRequest req, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewHOBAPI/GetAllHobReportsVesselDetails", req, cancellationToken);
+            return this.PostAsJSon<object, HobReportsVesselDetailsRequest>("api/v1/CrewHOBAPI/GetAllHobReportsVesselDetails", req, cancellationToken);
         }
 
-        public Task<object> GetCrewDataDetails(object request, CancellationToken cancellationToken)
+        public Task<CrewHobCrewReportResponse> GetCrewDataDetails(CrewHobCrewReportRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewHOBAPI/GetCrewDataDetails", request, cancellationToken);
+            return this.PostAsJSon<CrewHobCrewReportResponse, CrewHobCrewReportRequest>("api/v1/CrewHOBAPI/GetCrewDataDetails", request, cancellationToken);
         }
 
-        public Task<object> GetHOBGroupVesselsLookup(object vesselFilter, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<HOBGroupVesselSearchResponse>>> GetHOBGroupVesselsLookup(HOBGroupVesselSearchRequest vesselFilter, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewHOBAPI/GetHOBGroupVesselsLookup", vesselFilter, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<HOBGroupVesselSearchResponse>>, HOBGroupVesselSearchRequest>("api/v1/CrewHOBAPI/GetHOBGroupVesselsLookup", vesselFilter, cancellationToken);
         }
 
-        public Task<object> GetHOBGroupsTreeLevel(object entity, CancellationToken cancellationToken)
+        public Task<DaughterCraftTreeResponse> GetHOBGroupsTreeLevel(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewHOBAPI/GetHOBGroupsTreeLevel", entity, cancellationToken);
+            return this.PostAsJSon<DaughterCraftTreeResponse, object>("api/v1/CrewHOBAPI/GetHOBGroupsTreeLevel", entity, cancellationToken);
         }
 
         public Task<string> GetHOBReportStatusList(CancellationToken cancellationToken)
@@ -67,9 +74,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/CrewHOBAPI/GetVesselCrewForHobReportData", request, cancellationToken);
         }
 
-        public Task<object> GetVesselIdsForOverlapHobReport(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<HobReportDetails>> GetVesselIdsForOverlapHobReport(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewHOBAPI/GetVesselIdsForOverlapHobReport", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<HobReportDetails>, object>("api/v1/CrewHOBAPI/GetVesselIdsForOverlapHobReport", request, cancellationToken);
         }
 
         public Task<bool> RefreshUnconfirmedCrewDetails(object request, CancellationToken cancellationToken)

@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.CrewNotifications;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -17,9 +18,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<bool> AddSeafarerNotification(object updateDetails, CancellationToken cancellationToken)
+        public Task<bool> AddSeafarerNotification(UpdateCrewSeafarerNotification updateDetails, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/CrewNotificationAPI/AddSeafarerNotification", updateDetails, cancellationToken);
+            return this.PostAsJSon<bool, UpdateCrewSeafarerNotification>("api/v1/CrewNotificationAPI/AddSeafarerNotification", updateDetails, cancellationToken);
         }
 
         public Task<bool> CancelRunway(object deletedSetIds, CancellationToken cancellationToken)

@@ -2,11 +2,14 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.AppraisalManagement;
+using EvraTo.Contracts.Models.CrewOnboard;
 using EvraTo.DataServices.Shared.Contracts;
-using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Login;
+using EvraTo.Framework.Common.Model.Marine.OnboardCrewing;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -20,59 +23,59 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<UpdateResponse<string>> ApproveOnboardCashAccountHeader(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<string>> ApproveOnboardCashAccountHeader(ApproveCashAccountHeaderRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<string>, object>("api/v1/CrewOnboardAPI/ApproveOnboardCashAccountHeader", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<string>, ApproveCashAccountHeaderRequest>("api/v1/CrewOnboardAPI/ApproveOnboardCashAccountHeader", request, cancellationToken);
         }
 
-        public Task<object> GetAppraisalMaintainerForm(object afmId, CancellationToken cancellationToken)
+        public Task<List<AppraisalScaleFactor>> GetAppraisalMaintainerForm(object afmId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewOnboardAPI/GetAppraisalMaintainerForm?afmId={0}", cancellationToken, QueryString.Value(afmId));
+            return this.Get<List<AppraisalScaleFactor>>("api/v1/CrewOnboardAPI/GetAppraisalMaintainerForm?afmId={0}", cancellationToken, QueryString.Value(afmId));
         }
 
-        public Task<object> GetCrewGender(CancellationToken cancellationToken)
+        public Task<List<MarineLookup>> GetCrewGender(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewOnboardAPI/GetCrewGender", cancellationToken);
+            return this.Get<List<MarineLookup>>("api/v1/CrewOnboardAPI/GetCrewGender", cancellationToken);
         }
 
-        public Task<object> GetCrewMartialStatus(CancellationToken cancellationToken)
+        public Task<List<MarineLookup>> GetCrewMartialStatus(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewOnboardAPI/GetCrewMartialStatus", cancellationToken);
+            return this.Get<List<MarineLookup>>("api/v1/CrewOnboardAPI/GetCrewMartialStatus", cancellationToken);
         }
 
-        public Task<List<Lookup>> GetNationalities(CancellationToken cancellationToken)
+        public Task<List<MarineLookup>> GetNationalities(CancellationToken cancellationToken)
         {
-            return this.Get<List<Lookup>>("api/v1/CrewOnboardAPI/GetNationalities", cancellationToken);
+            return this.Get<List<MarineLookup>>("api/v1/CrewOnboardAPI/GetNationalities", cancellationToken);
         }
 
-        public Task<object> GetOBCrewDocumentType(object request, CancellationToken cancellationToken)
+        public Task<List<OBCrewDocumentTypeLookup>> GetOBCrewDocumentType(OBCrewDocumentTypeRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewOnboardAPI/GetOBCrewDocumentType", request, cancellationToken);
+            return this.PostAsJSon<List<OBCrewDocumentTypeLookup>, OBCrewDocumentTypeRequest>("api/v1/CrewOnboardAPI/GetOBCrewDocumentType", request, cancellationToken);
         }
 
-        public Task<object> GetOnboardCrewPersonalDetails(object crewId, CancellationToken cancellationToken)
+        public Task<OnboardCrewPersonalDetails> GetOnboardCrewPersonalDetails(object crewId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewOnboardAPI/GetOnboardCrewPersonalDetails?crewId={0}", cancellationToken, QueryString.Value(crewId));
+            return this.Get<OnboardCrewPersonalDetails>("api/v1/CrewOnboardAPI/GetOnboardCrewPersonalDetails?crewId={0}", cancellationToken, QueryString.Value(crewId));
         }
 
-        public Task<object> GetOnboardPayrollHeaderDetails(object headerDetailsRequest, CancellationToken cancellationToken)
+        public Task<OBCrewVesselSummary> GetOnboardPayrollHeaderDetails(object headerDetailsRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewOnboardAPI/GetOnboardPayrollHeaderDetails", headerDetailsRequest, cancellationToken);
+            return this.PostAsJSon<OBCrewVesselSummary, object>("api/v1/CrewOnboardAPI/GetOnboardPayrollHeaderDetails", headerDetailsRequest, cancellationToken);
         }
 
-        public Task<object> OBSavePaymentTransaction(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<OBTransaction>> OBSavePaymentTransaction(OBTransaction entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewOnboardAPI/OBSavePaymentTransaction", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<OBTransaction>, OBTransaction>("api/v1/CrewOnboardAPI/OBSavePaymentTransaction", entity, cancellationToken);
         }
 
-        public Task<object> OBSaveReceiptTransaction(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<OBTransaction>> OBSaveReceiptTransaction(OBTransaction entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewOnboardAPI/OBSaveReceiptTransaction", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<OBTransaction>, OBTransaction>("api/v1/CrewOnboardAPI/OBSaveReceiptTransaction", entity, cancellationToken);
         }
 
-        public Task<object> ResetUserPin(object request, CancellationToken cancellationToken)
+        public Task<ResetUserPinResponse> ResetUserPin(ResetUserPinRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewOnboardAPI/ResetUserPin", request, cancellationToken);
+            return this.PostAsJSon<ResetUserPinResponse, ResetUserPinRequest>("api/v1/CrewOnboardAPI/ResetUserPin", request, cancellationToken);
         }
 
         public Task<object> UpdateAppraisalFormMaintainer(object entity, CancellationToken cancellationToken)

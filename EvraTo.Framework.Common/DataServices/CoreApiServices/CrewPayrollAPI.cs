@@ -1,9 +1,12 @@
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.CrewAttendance;
+using EvraTo.Framework.Common.Model.GrossPayroll;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -17,9 +20,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<object> GetCrewPayscaleItemNames(object request, CancellationToken cancellationToken)
+        public Task<List<CrewPayscaleItemNamesResponse>> GetCrewPayscaleItemNames(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewPayrollAPI/GetCrewPayscaleItemNames", request, cancellationToken);
+            return this.PostAsJSon<List<CrewPayscaleItemNamesResponse>, object>("api/v1/CrewPayrollAPI/GetCrewPayscaleItemNames", request, cancellationToken);
         }
 
         public Task<object> GetCrewPayscaleItemNamesV2(object request, CancellationToken cancellationToken)
@@ -52,9 +55,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/CrewPayrollAPI/GetPayrollSeniorityRates", request, cancellationToken);
         }
 
-        public Task<bool> SyncTimeAndAttendanceOTHoursToPayroll(object request, CancellationToken cancellationToken)
+        public Task<bool> SyncTimeAndAttendanceOTHoursToPayroll(SyncTimeAttendanceOTHoursPayrollRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/CrewPayrollAPI/SyncTimeAndAttendanceOTHoursToPayroll", request, cancellationToken);
+            return this.PostAsJSon<bool, SyncTimeAttendanceOTHoursPayrollRequest>("api/v1/CrewPayrollAPI/SyncTimeAndAttendanceOTHoursToPayroll", request, cancellationToken);
         }
     }
 }

@@ -1,9 +1,11 @@
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Crew;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -22,14 +24,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/CrewPlanningAPI/GetCrewContractDetails", request, cancellationToken);
         }
 
-        public Task<object> GetCrewMovementTypesDetails(object request, CancellationToken cancellationToken)
+        public Task<List<CrewMovementTypesResponse>> GetCrewMovementTypesDetails(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewPlanningAPI/GetCrewMovementTypesDetails", request, cancellationToken);
+            return this.PostAsJSon<List<CrewMovementTypesResponse>, object>("api/v1/CrewPlanningAPI/GetCrewMovementTypesDetails", request, cancellationToken);
         }
 
-        public Task<object> GetCrewServiceDetails(object request, CancellationToken cancellationToken)
+        public Task<List<CrewServiceDetailResponse>> GetCrewServiceDetails(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewPlanningAPI/GetCrewServiceDetails", request, cancellationToken);
+            return this.PostAsJSon<List<CrewServiceDetailResponse>, object>("api/v1/CrewPlanningAPI/GetCrewServiceDetails", request, cancellationToken);
         }
     }
 }

@@ -1,9 +1,11 @@
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Crew;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -22,9 +24,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/CrewTravelAPI/GetDestinationCountriesForTravelCost?sourceCntId={0}", cancellationToken, QueryString.Value(sourceCntId));
         }
 
-        public Task<object> GetHeaderDetailsForTravelCost(object request, CancellationToken cancellationToken)
+        public Task<List<TravelCostHeaderResponse>> GetHeaderDetailsForTravelCost(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewTravelAPI/GetHeaderDetailsForTravelCost", request, cancellationToken);
+            return this.PostAsJSon<List<TravelCostHeaderResponse>, object>("api/v1/CrewTravelAPI/GetHeaderDetailsForTravelCost", request, cancellationToken);
         }
 
         public Task<object> GetSourceCountriesForTravelCost(CancellationToken cancellationToken)
@@ -32,9 +34,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/CrewTravelAPI/GetSourceCountriesForTravelCost", cancellationToken);
         }
 
-        public Task<bool> SaveTravelCostDetails(object items, CancellationToken cancellationToken)
+        public Task<bool> SaveTravelCostDetails(List<TravelCostHeaderResponse> items, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/CrewTravelAPI/SaveTravelCostDetails", items, cancellationToken);
+            return this.PostAsJSon<bool, List<TravelCostHeaderResponse>>("api/v1/CrewTravelAPI/SaveTravelCostDetails", items, cancellationToken);
         }
     }
 }

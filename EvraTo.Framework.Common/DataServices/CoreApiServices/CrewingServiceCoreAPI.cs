@@ -4,15 +4,34 @@ using System.Configuration;
 using System.IO;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.AppraisalManagement;
+using EvraTo.Contracts.Custom.CMPDashboard;
 using EvraTo.Contracts.Custom.Crew;
+using EvraTo.Contracts.Custom.CrewOnBoard;
+using EvraTo.Contracts.Custom.Document;
+using EvraTo.Contracts.Custom.GrossPayroll;
+using EvraTo.Contracts.Custom.OfficeSafetyAnalysis;
+using EvraTo.Contracts.Custom.Risk_Assessment;
+using EvraTo.Contracts.DtoClasses;
+using EvraTo.Contracts.DtoClasses.CrewAppraisalMainTypes;
+using EvraTo.Contracts.DtoClasses.FleetTypes;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.DataServices.Shared.Contracts.Crew;
+using EvraTo.DataServices.Shared.Contracts.Purchasing;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
+using EvraTo.DataServices.Shared.Definitions;
 using EvraTo.DataServices.Shared.Enumerations.Crew;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Common;
+using EvraTo.Framework.Common.Model.Crew;
+using EvraTo.Framework.Common.Model.CrewFly2c;
+using EvraTo.Framework.Common.Model.Dashboards.TechnicalManager;
+using EvraTo.Framework.Common.Model.GrossPayroll;
+using EvraTo.Framework.Common.Model.Lookups.Common;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -26,9 +45,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<bool> AddCrewInWorkingList(object crewWList, CancellationToken cancellationToken)
+        public Task<bool> AddCrewInWorkingList(List<SaveCrewWorkingListDetails> crewWList, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/CrewingAPI/AddCrewInWorkingList", crewWList, cancellationToken);
+            return this.PostAsJSon<bool, List<SaveCrewWorkingListDetails>>("api/v1/CrewingAPI/AddCrewInWorkingList", crewWList, cancellationToken);
         }
 
         public Task<bool> CanPublishOptimiser(object optimiserResultRequest, CancellationToken cancellationToken)
@@ -36,19 +55,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/CrewingAPI/CanPublishOptimiser", optimiserResultRequest, cancellationToken);
         }
 
-        public Task<bool> CheckContractDescriptionExists(object request, CancellationToken cancellationToken)
+        public Task<bool> CheckContractDescriptionExists(CheckContractDescriptionExistsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/CrewingAPI/CheckContractDescriptionExists", request, cancellationToken);
+            return this.PostAsJSon<bool, CheckContractDescriptionExistsRequest>("api/v1/CrewingAPI/CheckContractDescriptionExists", request, cancellationToken);
         }
 
-        public Task<object> CheckCrewApprovalPermissions(object request, CancellationToken cancellationToken)
+        public Task<CheckCrewApprovalPermissionResponse> CheckCrewApprovalPermissions(CheckCrewApprovalPermissionRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/CheckCrewApprovalPermissions", request, cancellationToken);
+            return this.PostAsJSon<CheckCrewApprovalPermissionResponse, CheckCrewApprovalPermissionRequest>("api/v1/CrewingAPI/CheckCrewApprovalPermissions", request, cancellationToken);
         }
 
-        public Task<object> CheckCrewPlanningOverlap(object crewServicePlanned)
+        public Task<List<CrewPlanningPreview>> CheckCrewPlanningOverlap(CrewServicePlanned crewServicePlanned)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/CheckCrewPlanningOverlap", crewServicePlanned);
+            return this.PostAsJSon<List<CrewPlanningPreview>, CrewServicePlanned>("api/v1/CrewingAPI/CheckCrewPlanningOverlap", crewServicePlanned);
         }
 
         public Task<bool> CheckIfRelieverNotRequiredOnBerth(string berthId, CancellationToken cancellationToken)
@@ -91,9 +110,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/CrewingAPI/DeleteCrewBankAllotment?allotmentId={0}", cancellationToken, QueryString.Value(allotmentId));
         }
 
-        public Task<bool> DeleteCrewDocumentScanned(object request, CancellationToken cancellationToken)
+        public Task<bool> DeleteCrewDocumentScanned(DeleteCrewDocumentScannedRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/CrewingAPI/DeleteCrewDocumentScanned", request, cancellationToken);
+            return this.PostAsJSon<bool, DeleteCrewDocumentScannedRequest>("api/v1/CrewingAPI/DeleteCrewDocumentScanned", request, cancellationToken);
         }
 
         public Task<bool> DeleteCrewFormalWarning(object formalWarningId, CancellationToken cancellationToken)
@@ -106,9 +125,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/CrewingAPI/DeleteCrewMarlinsTestDetail?marlinsId={0}", cancellationToken, QueryString.Value(marlinsId));
         }
 
-        public Task<object> DeleteScheduledContact(object scheduledActivityList, CancellationToken cancellationToken)
+        public Task<List<CrewPoolDetails>> DeleteScheduledContact(object scheduledActivityList, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/DeleteScheduledContact", scheduledActivityList, cancellationToken);
+            return this.PostAsJSon<List<CrewPoolDetails>, object>("api/v1/CrewingAPI/DeleteScheduledContact", scheduledActivityList, cancellationToken);
         }
 
         public Task<bool> DeleteTorvalixJobDetails(string torvalixJobId, CancellationToken cancellationToken)
@@ -126,24 +145,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/CrewingAPI/DiscardOptimiserResult", optimiserResultRequest, cancellationToken);
         }
 
-        public Task<object> GetAllotmentDetailsByCrewId(object request, CancellationToken cancellationToken)
+        public Task<List<CrewAllotmentPreview>> GetAllotmentDetailsByCrewId(CrewAllotmentPreviewRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/GetAllotmentDetailsByCrewId", request, cancellationToken);
+            return this.PostAsJSon<List<CrewAllotmentPreview>, CrewAllotmentPreviewRequest>("api/v1/CrewingAPI/GetAllotmentDetailsByCrewId", request, cancellationToken);
         }
 
-        public Task<object> GetAppraisalDueOverDueDetailsByCrewPoolId(object identifier, CRWMOAppraisalDueOverDueType assignmentType, CancellationToken cancellationToken)
+        public Task<List<AppraisalDueOverDueDetails>> GetAppraisalDueOverDueDetailsByCrewPoolId(object identifier, CRWMOAppraisalDueOverDueType assignmentType, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetAppraisalDueOverDueDetailsByCrewPoolId?identifier={0}&assignmentType={1}", cancellationToken, QueryString.Value(identifier), QueryString.Value(assignmentType));
+            return this.Get<List<AppraisalDueOverDueDetails>>("api/v1/CrewingAPI/GetAppraisalDueOverDueDetailsByCrewPoolId?identifier={0}&assignmentType={1}", cancellationToken, QueryString.Value(identifier), QueryString.Value(assignmentType));
         }
 
-        public Task<object> GetAppraisalFormMappedQuestionLibrary(object request, CancellationToken cancellationToken)
+        public Task<List<CrewAppraisalQuestionAnswerResponse>> GetAppraisalFormMappedQuestionLibrary(CrewAppraisalQuestionAnswerRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/GetAppraisalFormMappedQuestionLibrary", request, cancellationToken);
+            return this.PostAsJSon<List<CrewAppraisalQuestionAnswerResponse>, CrewAppraisalQuestionAnswerRequest>("api/v1/CrewingAPI/GetAppraisalFormMappedQuestionLibrary", request, cancellationToken);
         }
 
-        public Task<object> GetAssignedContractsByPoolId(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<CrewPlanningDetails>>> GetAssignedContractsByPoolId(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/GetAssignedContractsByPoolId", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<CrewPlanningDetails>>, object>("api/v1/CrewingAPI/GetAssignedContractsByPoolId", request, cancellationToken);
         }
 
         public Task<object> GetAvailablePayrollsById(string crewId, object crewServiceId, CancellationToken cancellationToken)
@@ -161,34 +180,34 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<BerthAttributeDetail>>("api/v1/CrewingAPI/GetBerthAttributeDetails?value={0}&value2={1}", cancellationToken, QueryString.Value(value), QueryString.Value(value2));
         }
 
-        public Task<object> GetBerthListForRunOptimiser(object entity, CancellationToken cancellationToken)
+        public Task<OptimiserConfiguration> GetBerthListForRunOptimiser(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/GetBerthListForRunOptimiser", entity, cancellationToken);
+            return this.PostAsJSon<OptimiserConfiguration, object>("api/v1/CrewingAPI/GetBerthListForRunOptimiser", entity, cancellationToken);
         }
 
-        public Task<object> GetBerthSummaryDetails(string vesselId, object value, CancellationToken cancellationToken)
+        public Task<List<BerthSummaryDetail>> GetBerthSummaryDetails(string vesselId, object value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetBerthSummaryDetails?vesselId={0}&value={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(value));
+            return this.Get<List<BerthSummaryDetail>>("api/v1/CrewingAPI/GetBerthSummaryDetails?vesselId={0}&value={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(value));
         }
 
-        public Task<object> GetCBADocsByFkID(string contractId, object value, CancellationToken cancellationToken)
+        public Task<List<CBADocDetails>> GetCBADocsByFkID(string contractId, object value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetCBADocsByFkID?contractId={0}&value={1}", cancellationToken, QueryString.Value(contractId), QueryString.Value(value));
+            return this.Get<List<CBADocDetails>>("api/v1/CrewingAPI/GetCBADocsByFkID?contractId={0}&value={1}", cancellationToken, QueryString.Value(contractId), QueryString.Value(value));
         }
 
-        public Task<object> GetCRMemoDetailsByServiceId(object serviceId, CancellationToken cancellationToken)
+        public Task<List<CrewCRMemoDetails>> GetCRMemoDetailsByServiceId(object serviceId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetCRMemoDetailsByServiceId?serviceId={0}", cancellationToken, QueryString.Value(serviceId));
+            return this.Get<List<CrewCRMemoDetails>>("api/v1/CrewingAPI/GetCRMemoDetailsByServiceId?serviceId={0}", cancellationToken, QueryString.Value(serviceId));
         }
 
-        public Task<object> GetCellDetailsByVesselId(object vesselId, CancellationToken cancellationToken)
+        public Task<List<CrewPoolSummary>> GetCellDetailsByVesselId(object vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetCellDetailsByVesselId?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<List<CrewPoolSummary>>("api/v1/CrewingAPI/GetCellDetailsByVesselId?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> GetCellMaintainerDetailsByType(List<CrewPoolType> items, CancellationToken cancellationToken, CancellationToken cancellationToken2 = default)
+        public Task<List<CrewPoolDetails>> GetCellMaintainerDetailsByType(List<CrewPoolType> items, CancellationToken cancellationToken, CancellationToken cancellationToken2 = default)
         {
-            return this.PostAsJSon<object, List<CrewPoolType>>("api/v1/CrewingAPI/GetCellMaintainerDetailsByType", items, cancellationToken);
+            return this.PostAsJSon<List<CrewPoolDetails>, List<CrewPoolType>>("api/v1/CrewingAPI/GetCellMaintainerDetailsByType", items, cancellationToken);
         }
 
         public Task<object> GetCentralisedRequestDetailsById(string fkMatchId, CancellationToken cancellationToken)
@@ -196,39 +215,39 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/CrewingAPI/GetCentralisedRequestDetailsById?fkMatchId={0}", cancellationToken, QueryString.Value(fkMatchId));
         }
 
-        public Task<object> GetClientDetailByCompanyId(List<string> items, CancellationToken cancellationToken)
+        public Task<List<CMPClientDetail>> GetClientDetailByCompanyId(List<string> items, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, List<string>>("api/v1/CrewingAPI/GetClientDetailByCompanyId", items, cancellationToken);
+            return this.PostAsJSon<List<CMPClientDetail>, List<string>>("api/v1/CrewingAPI/GetClientDetailByCompanyId", items, cancellationToken);
         }
 
-        public Task<object> GetCombineExpTemplateDetails(string templateId, CancellationToken cancellationToken)
+        public Task<CrewCombineExpTemplateResponse> GetCombineExpTemplateDetails(string templateId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetCombineExpTemplateDetails?templateId={0}", cancellationToken, QueryString.Value(templateId));
+            return this.Get<CrewCombineExpTemplateResponse>("api/v1/CrewingAPI/GetCombineExpTemplateDetails?templateId={0}", cancellationToken, QueryString.Value(templateId));
         }
 
-        public Task<object> GetContractFormFields(string searchText, CancellationToken cancellationToken)
+        public Task<List<ContractFormField>> GetContractFormFields(string searchText, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetContractFormFields?searchText={0}", cancellationToken, QueryString.Value(searchText));
+            return this.Get<List<ContractFormField>>("api/v1/CrewingAPI/GetContractFormFields?searchText={0}", cancellationToken, QueryString.Value(searchText));
         }
 
-        public Task<object> GetContractTemplateDetailsById(string templateId, CancellationToken cancellationToken)
+        public Task<CrewContractTemplateMain> GetContractTemplateDetailsById(string templateId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetContractTemplateDetailsById?templateId={0}", cancellationToken, QueryString.Value(templateId));
+            return this.Get<CrewContractTemplateMain>("api/v1/CrewingAPI/GetContractTemplateDetailsById?templateId={0}", cancellationToken, QueryString.Value(templateId));
         }
 
-        public Task<object> GetCovidVaccineDetails(string crewId, CancellationToken cancellationToken)
+        public Task<List<CrewExperienceResponse>> GetCovidVaccineDetails(string crewId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetCovidVaccineDetails?crewId={0}", cancellationToken, QueryString.Value(crewId));
+            return this.Get<List<CrewExperienceResponse>>("api/v1/CrewingAPI/GetCovidVaccineDetails?crewId={0}", cancellationToken, QueryString.Value(crewId));
         }
 
-        public Task<PagedResponse<List<Lookup>>> GetCrewAllotmentBanksPaged(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<Lookup>>> GetCrewAllotmentBanksPaged(CorePagedRequest<BankSearchRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PagedResponse<List<Lookup>>, object>("api/v1/CrewingAPI/GetCrewAllotmentBanksPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<Lookup>>, CorePagedRequest<BankSearchRequest>>("api/v1/CrewingAPI/GetCrewAllotmentBanksPaged", request, cancellationToken);
         }
 
-        public Task<object> GetCrewAppraisalDetailsByMobilisation(object identifier, CrewAppraisalMissingType summaryType, CancellationToken cancellationToken)
+        public Task<List<AppraisalDueOverDueDetails>> GetCrewAppraisalDetailsByMobilisation(object identifier, CrewAppraisalMissingType summaryType, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetCrewAppraisalDetailsByMobilisation?identifier={0}&summaryType={1}", cancellationToken, QueryString.Value(identifier), QueryString.Value(summaryType));
+            return this.Get<List<AppraisalDueOverDueDetails>>("api/v1/CrewingAPI/GetCrewAppraisalDetailsByMobilisation?identifier={0}&summaryType={1}", cancellationToken, QueryString.Value(identifier), QueryString.Value(summaryType));
         }
 
         public Task<object> GetCrewAppraisalQuestionsByRnk(string rankId, CancellationToken cancellationToken)
@@ -241,9 +260,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/CrewingAPI/GetCrewAppraisalsCountByMobillisation?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
-        public Task<object> GetCrewApprovalMemoDetails(object memoRequest, CancellationToken cancellationToken)
+        public Task<List<CrewApprovalMemoDetail>> GetCrewApprovalMemoDetails(object memoRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/GetCrewApprovalMemoDetails", memoRequest, cancellationToken);
+            return this.PostAsJSon<List<CrewApprovalMemoDetail>, object>("api/v1/CrewingAPI/GetCrewApprovalMemoDetails", memoRequest, cancellationToken);
         }
 
         public Task<decimal> GetCrewBalanceLeave(string crewId, CancellationToken cancellationToken)
@@ -261,24 +280,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/CrewingAPI/GetCrewBudgetActualAccountSummary?selectedVesselId={0}&selectedYear={1}", cancellationToken, QueryString.Value(selectedVesselId), QueryString.Value(selectedYear));
         }
 
-        public Task<object> GetCrewChecklistSummary(object crewChecklistSummaryRequest, CancellationToken cancellationToken)
+        public Task<object> GetCrewChecklistSummary(CrewChecklistSummaryRequest crewChecklistSummaryRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/GetCrewChecklistSummary", crewChecklistSummaryRequest, cancellationToken);
+            return this.PostAsJSon<object, CrewChecklistSummaryRequest>("api/v1/CrewingAPI/GetCrewChecklistSummary", crewChecklistSummaryRequest, cancellationToken);
         }
 
-        public Task<object> GetCrewChecklistSummaryDetails(object request, CancellationToken cancellationToken)
+        public Task<object> GetCrewChecklistSummaryDetails(CorePagedRequest<CrewChecklistSummaryRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/GetCrewChecklistSummaryDetails", request, cancellationToken);
+            return this.PostAsJSon<object, CorePagedRequest<CrewChecklistSummaryRequest>>("api/v1/CrewingAPI/GetCrewChecklistSummaryDetails", request, cancellationToken);
         }
 
-        public Task<object> GetCrewCloudDocumentDetailForLineup(object request, CancellationToken cancellationToken)
+        public Task<List<CrewCloudDocumentForLineupDetail>> GetCrewCloudDocumentDetailForLineup(GetCrewCloudDocumentDetailForLineupRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/GetCrewCloudDocumentDetailForLineup", request, cancellationToken);
+            return this.PostAsJSon<List<CrewCloudDocumentForLineupDetail>, GetCrewCloudDocumentDetailForLineupRequest>("api/v1/CrewingAPI/GetCrewCloudDocumentDetailForLineup", request, cancellationToken);
         }
 
-        public Task<object> GetCrewComplianceCoverageDocument(string documentId, CancellationToken cancellationToken)
+        public Task<List<ComplianceCoverageDocumentResponse>> GetCrewComplianceCoverageDocument(string documentId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetCrewComplianceCoverageDocument?documentId={0}", cancellationToken, QueryString.Value(documentId));
+            return this.Get<List<ComplianceCoverageDocumentResponse>>("api/v1/CrewingAPI/GetCrewComplianceCoverageDocument?documentId={0}", cancellationToken, QueryString.Value(documentId));
         }
 
         public Task<object> GetCrewComplianceEquivalenceDocument(string documentId, CancellationToken cancellationToken)
@@ -296,14 +315,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/CrewingAPI/GetCrewDebriefingSummaryByCplId?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
-        public Task<object> GetCrewDetailForCMPDashboard(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<CMPCrewDetail>>> GetCrewDetailForCMPDashboard(CorePagedRequest<CMPDashboardRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/GetCrewDetailForCMPDashboard", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<CMPCrewDetail>>, CorePagedRequest<CMPDashboardRequest>>("api/v1/CrewingAPI/GetCrewDetailForCMPDashboard", request, cancellationToken);
         }
 
-        public Task<object> GetCrewDetailsPaged(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<CrewSearchResult>>> GetCrewDetailsPaged(CorePagedRequest<GetCrewDetailsPagedRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/GetCrewDetailsPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<CrewSearchResult>>, CorePagedRequest<GetCrewDetailsPagedRequest>>("api/v1/CrewingAPI/GetCrewDetailsPaged", request, cancellationToken);
         }
 
         public Task<List<Lookup>> GetCrewDocTypeGroupDetails(bool value, CancellationToken cancellationToken)
@@ -311,9 +330,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/CrewingAPI/GetCrewDocTypeGroupDetails?value={0}", cancellationToken, QueryString.Value(value));
         }
 
-        public Task<object> GetCrewDocumentScannedGroups(object value, CancellationToken cancellationToken)
+        public Task<List<CrewScannedGroup>> GetCrewDocumentScannedGroups(object value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetCrewDocumentScannedGroups?value={0}", cancellationToken, QueryString.Value(value));
+            return this.Get<List<CrewScannedGroup>>("api/v1/CrewingAPI/GetCrewDocumentScannedGroups?value={0}", cancellationToken, QueryString.Value(value));
         }
 
         public Task<object> GetCrewEmploymentTypeDetail(object request, CancellationToken cancellationToken)
@@ -331,29 +350,29 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/CrewingAPI/GetCrewExpTypeLookups", cancellationToken);
         }
 
-        public Task<object> GetCrewExperience(object request, CancellationToken cancellationToken)
+        public Task<List<CrewExperienceDetail>> GetCrewExperience(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/GetCrewExperience", request, cancellationToken);
+            return this.PostAsJSon<List<CrewExperienceDetail>, object>("api/v1/CrewingAPI/GetCrewExperience", request, cancellationToken);
         }
 
-        public Task<object> GetCrewExperienceDetails(object request, CancellationToken cancellationToken)
+        public Task<List<CrewExperienceResponse>> GetCrewExperienceDetails(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/GetCrewExperienceDetails", request, cancellationToken);
+            return this.PostAsJSon<List<CrewExperienceResponse>, object>("api/v1/CrewingAPI/GetCrewExperienceDetails", request, cancellationToken);
         }
 
-        public Task<object> GetCrewFirstAvailability(string crewId, CancellationToken cancellationToken)
+        public Task<CrewAvailabilityNotificationMain> GetCrewFirstAvailability(string crewId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetCrewFirstAvailability?crewId={0}", cancellationToken, QueryString.Value(crewId));
+            return this.Get<CrewAvailabilityNotificationMain>("api/v1/CrewingAPI/GetCrewFirstAvailability?crewId={0}", cancellationToken, QueryString.Value(crewId));
         }
 
-        public Task<object> GetCrewHazardAnswerSummaryByHazardId(string hazardDetailId, CancellationToken cancellationToken)
+        public Task<List<TorvalixCrewHazardAnswerSummary>> GetCrewHazardAnswerSummaryByHazardId(string hazardDetailId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetCrewHazardAnswerSummaryByHazardId?hazardDetailId={0}", cancellationToken, QueryString.Value(hazardDetailId));
+            return this.Get<List<TorvalixCrewHazardAnswerSummary>>("api/v1/CrewingAPI/GetCrewHazardAnswerSummaryByHazardId?hazardDetailId={0}", cancellationToken, QueryString.Value(hazardDetailId));
         }
 
-        public Task<Stream> GetCrewImage(object request, CancellationToken cancellationToken)
+        public Task<Stream> GetCrewImage(ShipSureDocumentDownloadRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<Stream, object>("api/v1/CrewingAPI/GetCrewImage", request, cancellationToken);
+            return this.PostAsJSon<Stream, ShipSureDocumentDownloadRequest>("api/v1/CrewingAPI/GetCrewImage", request, cancellationToken);
         }
 
         public Task<List<Lookup>> GetCrewLOIRejectReason(CancellationToken cancellationToken)
@@ -361,24 +380,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/CrewingAPI/GetCrewLOIRejectReason", cancellationToken);
         }
 
-        public Task<List<string>> GetCrewListDetailsForExportToKronos(object request, CancellationToken cancellationToken)
+        public Task<List<string>> GetCrewListDetailsForExportToKronos(CrewListRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<string>, object>("api/v1/CrewingAPI/GetCrewListDetailsForExportToKronos", request, cancellationToken);
+            return this.PostAsJSon<List<string>, CrewListRequest>("api/v1/CrewingAPI/GetCrewListDetailsForExportToKronos", request, cancellationToken);
         }
 
-        public Task<object> GetCrewListVacancy(string vesselId, CancellationToken cancellationToken)
+        public Task<List<CrewListDetail>> GetCrewListVacancy(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetCrewListVacancy?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<List<CrewListDetail>>("api/v1/CrewingAPI/GetCrewListVacancy?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> GetCrewMODebriefingDetailsByCplId(object identifier, object type, CancellationToken cancellationToken)
+        public Task<List<CrewDebriefingPreview>> GetCrewMODebriefingDetailsByCplId(object identifier, object type, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetCrewMODebriefingDetailsByCplId?identifier={0}&type={1}", cancellationToken, QueryString.Value(identifier), QueryString.Value(type));
+            return this.Get<List<CrewDebriefingPreview>>("api/v1/CrewingAPI/GetCrewMODebriefingDetailsByCplId?identifier={0}&type={1}", cancellationToken, QueryString.Value(identifier), QueryString.Value(type));
         }
 
-        public Task<object> GetCrewMOTrainingNeedsDetails(object request, CancellationToken cancellationToken)
+        public Task<List<AppraisalDueOverDueDetails>> GetCrewMOTrainingNeedsDetails(CrewDashboardTrainingNeedsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/GetCrewMOTrainingNeedsDetails", request, cancellationToken);
+            return this.PostAsJSon<List<AppraisalDueOverDueDetails>, CrewDashboardTrainingNeedsRequest>("api/v1/CrewingAPI/GetCrewMOTrainingNeedsDetails", request, cancellationToken);
         }
 
         public Task<List<Lookup>> GetCrewMarlinsInterviewers(string searchText, CancellationToken cancellationToken)
@@ -386,34 +405,34 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/CrewingAPI/GetCrewMarlinsInterviewers?searchText={0}", cancellationToken, QueryString.Value(searchText));
         }
 
-        public Task<object> GetCrewNextVesselDetails(object request, CancellationToken cancellationToken)
+        public Task<List<CrewPlanningPreview>> GetCrewNextVesselDetails(CrewNextAssignmentRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/GetCrewNextVesselDetails", request, cancellationToken);
+            return this.PostAsJSon<List<CrewPlanningPreview>, CrewNextAssignmentRequest>("api/v1/CrewingAPI/GetCrewNextVesselDetails", request, cancellationToken);
         }
 
-        public Task<object> GetCrewObjectiveReviewerList(object request, CancellationToken cancellationToken)
+        public Task<List<CrewReviewerDetail>> GetCrewObjectiveReviewerList(GetCrewObjectiveReviewerListRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/GetCrewObjectiveReviewerList", request, cancellationToken);
+            return this.PostAsJSon<List<CrewReviewerDetail>, GetCrewObjectiveReviewerListRequest>("api/v1/CrewingAPI/GetCrewObjectiveReviewerList", request, cancellationToken);
         }
 
-        public Task<List<Lookup>> GetCrewOfficesByType(object data, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetCrewOfficesByType(CrewOfficeSearchRequest data, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<Lookup>, object>("api/v1/CrewingAPI/GetCrewOfficesByType", data, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, CrewOfficeSearchRequest>("api/v1/CrewingAPI/GetCrewOfficesByType", data, cancellationToken);
         }
 
-        public Task<object> GetCrewOptimiserRequestLogs(string requestId, CancellationToken cancellationToken)
+        public Task<List<CrewOptimiserRequestLog>> GetCrewOptimiserRequestLogs(string requestId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetCrewOptimiserRequestLogs?requestId={0}", cancellationToken, QueryString.Value(requestId));
+            return this.Get<List<CrewOptimiserRequestLog>>("api/v1/CrewingAPI/GetCrewOptimiserRequestLogs?requestId={0}", cancellationToken, QueryString.Value(requestId));
         }
 
-        public Task<object> GetCrewOptimiserResultPlanningCellSummary(string requestId, CancellationToken cancellationToken)
+        public Task<List<CrewOptimiserResultPlanningCellSummary>> GetCrewOptimiserResultPlanningCellSummary(string requestId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetCrewOptimiserResultPlanningCellSummary?requestId={0}", cancellationToken, QueryString.Value(requestId));
+            return this.Get<List<CrewOptimiserResultPlanningCellSummary>>("api/v1/CrewingAPI/GetCrewOptimiserResultPlanningCellSummary?requestId={0}", cancellationToken, QueryString.Value(requestId));
         }
 
-        public Task<object> GetCrewPaymentsCardDetails(string crewId, CancellationToken cancellationToken)
+        public Task<IEnumerable<CrewPaymentsCardDetails>> GetCrewPaymentsCardDetails(string crewId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetCrewPaymentsCardDetails?crewId={0}", cancellationToken, QueryString.Value(crewId));
+            return this.Get<IEnumerable<CrewPaymentsCardDetails>>("api/v1/CrewingAPI/GetCrewPaymentsCardDetails?crewId={0}", cancellationToken, QueryString.Value(crewId));
         }
 
         public Task<object> GetCrewPersonalLeavesDetailCount(string crewId, CancellationToken cancellationToken)
@@ -426,9 +445,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/CrewingAPI/GetCrewPersonalLeavesDetailsPaged", request, cancellationToken);
         }
 
-        public Task<object> GetCrewPlanningShortDetails(object request, CancellationToken cancellationToken)
+        public Task<List<CrewPlanningPreview>> GetCrewPlanningShortDetails(GetCrewPlanningShortDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/GetCrewPlanningShortDetails", request, cancellationToken);
+            return this.PostAsJSon<List<CrewPlanningPreview>, GetCrewPlanningShortDetailsRequest>("api/v1/CrewingAPI/GetCrewPlanningShortDetails", request, cancellationToken);
         }
 
         public Task<List<Lookup>> GetCrewPoolByType(object planningCell, bool isPlanningCellRestrict, CancellationToken cancellationToken)
@@ -436,9 +455,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/CrewingAPI/GetCrewPoolByType?planningCell={0}&isPlanningCellRestrict={1}", cancellationToken, QueryString.Value(planningCell), QueryString.Value(isPlanningCellRestrict));
         }
 
-        public Task<bool> GetCrewPoolDetail(string hobGroupDetailId, CancellationToken cancellationToken)
+        public Task<CrewPoolDetail> GetCrewPoolDetail(string hobGroupDetailId, CancellationToken cancellationToken)
         {
-            return this.Get<bool>("api/v1/CrewingAPI/GetCrewPoolDetail?hobGroupDetailId={0}", cancellationToken, QueryString.Value(hobGroupDetailId));
+            return this.Get<CrewPoolDetail>("api/v1/CrewingAPI/GetCrewPoolDetail?hobGroupDetailId={0}", cancellationToken, QueryString.Value(hobGroupDetailId));
         }
 
         public Task<List<Lookup>> GetCrewPoolMembersByPoolID(object identifier, CancellationToken cancellationToken)
@@ -451,9 +470,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/CrewingAPI/GetCrewPoolType", cancellationToken);
         }
 
-        public Task<object> GetCrewPoolUserDetailsByCplId(string crewPoolId, CancellationToken cancellationToken)
+        public Task<List<CrewPoolUserDetail>> GetCrewPoolUserDetailsByCplId(string crewPoolId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetCrewPoolUserDetailsByCplId?crewPoolId={0}", cancellationToken, QueryString.Value(crewPoolId));
+            return this.Get<List<CrewPoolUserDetail>>("api/v1/CrewingAPI/GetCrewPoolUserDetailsByCplId?crewPoolId={0}", cancellationToken, QueryString.Value(crewPoolId));
         }
 
         public Task<object> GetCrewPromotionDetailsById(string fkMatchId, bool value, CancellationToken cancellationToken)
@@ -466,14 +485,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/CrewingAPI/GetCrewRank", cancellationToken);
         }
 
-        public Task<object> GetCrewRankDetailsByDepartmentId(object identifier, CancellationToken cancellationToken)
+        public Task<List<CrewRank>> GetCrewRankDetailsByDepartmentId(object identifier, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetCrewRankDetailsByDepartmentId?identifier={0}", cancellationToken, QueryString.Value(identifier));
+            return this.Get<List<CrewRank>>("api/v1/CrewingAPI/GetCrewRankDetailsByDepartmentId?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
-        public Task<object> GetCrewRanksByCategory(object request, CancellationToken cancellationToken)
+        public Task<List<CrewRank>> GetCrewRanksByCategory(GetCrewRanksByCategoryRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/GetCrewRanksByCategory", request, cancellationToken);
+            return this.PostAsJSon<List<CrewRank>, GetCrewRanksByCategoryRequest>("api/v1/CrewingAPI/GetCrewRanksByCategory", request, cancellationToken);
         }
 
         public Task<List<Lookup>> GetCrewRanksForSeagull(string requiredSeagullRankId, CancellationToken cancellationToken)
@@ -486,64 +505,64 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<string>, object>("api/v1/CrewingAPI/GetCrewRegisteredMobileUserIds", request, cancellationToken);
         }
 
-        public Task<object> GetCrewServiceDetailForExpense(string crewId, CancellationToken cancellationToken)
+        public Task<List<CrewAssignmentDetails>> GetCrewServiceDetailForExpense(string crewId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetCrewServiceDetailForExpense?crewId={0}", cancellationToken, QueryString.Value(crewId));
+            return this.Get<List<CrewAssignmentDetails>>("api/v1/CrewingAPI/GetCrewServiceDetailForExpense?crewId={0}", cancellationToken, QueryString.Value(crewId));
         }
 
-        public Task<object> GetCrewServiceOnboardDetail(string onSignerServiceId, CancellationToken cancellationToken)
+        public Task<CrewServiceOnBoard> GetCrewServiceOnboardDetail(string onSignerServiceId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetCrewServiceOnboardDetail?onSignerServiceId={0}", cancellationToken, QueryString.Value(onSignerServiceId));
+            return this.Get<CrewServiceOnBoard>("api/v1/CrewingAPI/GetCrewServiceOnboardDetail?onSignerServiceId={0}", cancellationToken, QueryString.Value(onSignerServiceId));
         }
 
-        public Task<object> GetCrewStatusColorCodes(List<string> items, CancellationToken cancellationToken)
+        public Task<List<CrewStatusColorDetail>> GetCrewStatusColorCodes(List<string> items, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, List<string>>("api/v1/CrewingAPI/GetCrewStatusColorCodes", items, cancellationToken);
+            return this.PostAsJSon<List<CrewStatusColorDetail>, List<string>>("api/v1/CrewingAPI/GetCrewStatusColorCodes", items, cancellationToken);
         }
 
-        public Task<object> GetCrewTravelCostDetail(object identifier, CancellationToken cancellationToken)
+        public Task<List<CrewTravelCostDetail>> GetCrewTravelCostDetail(object identifier, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetCrewTravelCostDetail?identifier={0}", cancellationToken, QueryString.Value(identifier));
+            return this.Get<List<CrewTravelCostDetail>>("api/v1/CrewingAPI/GetCrewTravelCostDetail?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
-        public Task<object> GetCrewVesselDetails(object filter, CancellationToken cancellationToken)
+        public Task<List<CrewVesselDetail>> GetCrewVesselDetails(CrewVesselRequest filter, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/GetCrewVesselDetails", filter, cancellationToken);
+            return this.PostAsJSon<List<CrewVesselDetail>, CrewVesselRequest>("api/v1/CrewingAPI/GetCrewVesselDetails", filter, cancellationToken);
         }
 
-        public Task<object> GetCrewWorkingListPaged(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<CrewWorkingList>>> GetCrewWorkingListPaged(CorePagedRequest<CrewSearchRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/GetCrewWorkingListPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<CrewWorkingList>>, CorePagedRequest<CrewSearchRequest>>("api/v1/CrewingAPI/GetCrewWorkingListPaged", request, cancellationToken);
         }
 
-        public Task<object> GetCrewingLogDetails(object request, CancellationToken cancellationToken)
+        public Task<List<CrewingLogDetailsResponse>> GetCrewingLogDetails(CrewingLogDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/GetCrewingLogDetails", request, cancellationToken);
+            return this.PostAsJSon<List<CrewingLogDetailsResponse>, CrewingLogDetailsRequest>("api/v1/CrewingAPI/GetCrewingLogDetails", request, cancellationToken);
         }
 
-        public Task<object> GetCrwCombinedExpDetByTemplateId(object request, CancellationToken cancellationToken)
+        public Task<List<CrewReqCombinedExperienceDet>> GetCrwCombinedExpDetByTemplateId(CrewMaintainerTemplateResponse request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/GetCrwCombinedExpDetByTemplateId", request, cancellationToken);
+            return this.PostAsJSon<List<CrewReqCombinedExperienceDet>, CrewMaintainerTemplateResponse>("api/v1/CrewingAPI/GetCrwCombinedExpDetByTemplateId", request, cancellationToken);
         }
 
-        public Task<object> GetCrwCombinedExpTemplates(bool value, object value2, CancellationToken cancellationToken)
+        public Task<List<CrewMaintainerTemplateResponse>> GetCrwCombinedExpTemplates(bool value, object value2, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetCrwCombinedExpTemplates?value={0}&value2={1}", cancellationToken, QueryString.Value(value), QueryString.Value(value2));
+            return this.Get<List<CrewMaintainerTemplateResponse>>("api/v1/CrewingAPI/GetCrwCombinedExpTemplates?value={0}&value2={1}", cancellationToken, QueryString.Value(value), QueryString.Value(value2));
         }
 
-        public Task<object> GetCrwReliefRulesByTemplateId(object request, CancellationToken cancellationToken)
+        public Task<List<CrewReliefRulesDetail>> GetCrwReliefRulesByTemplateId(CrewMaintainerTemplateResponse request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/GetCrwReliefRulesByTemplateId", request, cancellationToken);
+            return this.PostAsJSon<List<CrewReliefRulesDetail>, CrewMaintainerTemplateResponse>("api/v1/CrewingAPI/GetCrwReliefRulesByTemplateId", request, cancellationToken);
         }
 
-        public Task<object> GetCrwReliefRulesHdrTemplates(bool value, object value2, CancellationToken cancellationToken)
+        public Task<List<CrewMaintainerTemplateResponse>> GetCrwReliefRulesHdrTemplates(bool value, object value2, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetCrwReliefRulesHdrTemplates?value={0}&value2={1}", cancellationToken, QueryString.Value(value), QueryString.Value(value2));
+            return this.Get<List<CrewMaintainerTemplateResponse>>("api/v1/CrewingAPI/GetCrwReliefRulesHdrTemplates?value={0}&value2={1}", cancellationToken, QueryString.Value(value), QueryString.Value(value2));
         }
 
-        public Task<object> GetDepartmentById(string departmentId, CancellationToken cancellationToken)
+        public Task<DepartmentLight> GetDepartmentById(string departmentId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetDepartmentById?departmentId={0}", cancellationToken, QueryString.Value(departmentId));
+            return this.Get<DepartmentLight>("api/v1/CrewingAPI/GetDepartmentById?departmentId={0}", cancellationToken, QueryString.Value(departmentId));
         }
 
         public Task<object> GetDespensationsSummaryByPoolId(object request, CancellationToken cancellationToken)
@@ -551,14 +570,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/CrewingAPI/GetDespensationsSummaryByPoolId", request, cancellationToken);
         }
 
-        public Task<object> GetDocTypeDetailsByGroupId(object identifier, CancellationToken cancellationToken)
+        public Task<List<CrewDocumentTypeLight>> GetDocTypeDetailsByGroupId(object identifier, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetDocTypeDetailsByGroupId?identifier={0}", cancellationToken, QueryString.Value(identifier));
+            return this.Get<List<CrewDocumentTypeLight>>("api/v1/CrewingAPI/GetDocTypeDetailsByGroupId?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
-        public Task<object> GetEmbarkDisEmbarkSummaryById(object identifier, CancellationToken cancellationToken)
+        public Task<MOEmbarkDisEmbarkSummary> GetEmbarkDisEmbarkSummaryById(object identifier, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetEmbarkDisEmbarkSummaryById?identifier={0}", cancellationToken, QueryString.Value(identifier));
+            return this.Get<MOEmbarkDisEmbarkSummary>("api/v1/CrewingAPI/GetEmbarkDisEmbarkSummaryById?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
         public Task<String> GetEngineCategoryByMmcId(string selectedType, CancellationToken cancellationToken)
@@ -571,9 +590,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/CrewingAPI/GetEngineCategoryDetails", cancellationToken);
         }
 
-        public Task<object> GetExpectedWagesDetails(object request, CancellationToken cancellationToken)
+        public Task<List<CrewExpectedWagesResponse>> GetExpectedWagesDetails(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/GetExpectedWagesDetails", request, cancellationToken);
+            return this.PostAsJSon<List<CrewExpectedWagesResponse>, object>("api/v1/CrewingAPI/GetExpectedWagesDetails", request, cancellationToken);
         }
 
         public Task<Dictionary<string, string>> GetGlobalSettingsInKeyValuePair(List<string> items, CancellationToken cancellationToken)
@@ -581,19 +600,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<Dictionary<string, string>, List<string>>("api/v1/CrewingAPI/GetGlobalSettingsInKeyValuePair", items, cancellationToken);
         }
 
-        public Task<object> GetGlobalSiteOffices(object value, CancellationToken cancellationToken)
+        public Task<List<CompanySearchResponse>> GetGlobalSiteOffices(object value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetGlobalSiteOffices?value={0}", cancellationToken, QueryString.Value(value));
+            return this.Get<List<CompanySearchResponse>>("api/v1/CrewingAPI/GetGlobalSiteOffices?value={0}", cancellationToken, QueryString.Value(value));
         }
 
-        public Task<object> GetHobGroupNationalitiesByCplId(object crewPoolId, CancellationToken cancellationToken)
+        public Task<List<CrewPoolNationalityDetails>> GetHobGroupNationalitiesByCplId(object crewPoolId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetHobGroupNationalitiesByCplId?crewPoolId={0}", cancellationToken, QueryString.Value(crewPoolId));
+            return this.Get<List<CrewPoolNationalityDetails>>("api/v1/CrewingAPI/GetHobGroupNationalitiesByCplId?crewPoolId={0}", cancellationToken, QueryString.Value(crewPoolId));
         }
 
-        public Task<object> GetHobGroupReportDetailsById(string hobReportId, CancellationToken cancellationToken)
+        public Task<HobReportDetails> GetHobGroupReportDetailsById(string hobReportId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetHobGroupReportDetailsById?hobReportId={0}", cancellationToken, QueryString.Value(hobReportId));
+            return this.Get<HobReportDetails>("api/v1/CrewingAPI/GetHobGroupReportDetailsById?hobReportId={0}", cancellationToken, QueryString.Value(hobReportId));
         }
 
         public Task<List<Lookup>> GetHobGroupReportStatusList(CancellationToken cancellationToken)
@@ -601,24 +620,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/CrewingAPI/GetHobGroupReportStatusList", cancellationToken);
         }
 
-        public Task<object> GetHobGroupReportsList(string hobGroupId, CancellationToken cancellationToken)
+        public Task<List<HobReportDetails>> GetHobGroupReportsList(string hobGroupId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetHobGroupReportsList?hobGroupId={0}", cancellationToken, QueryString.Value(hobGroupId));
+            return this.Get<List<HobReportDetails>>("api/v1/CrewingAPI/GetHobGroupReportsList?hobGroupId={0}", cancellationToken, QueryString.Value(hobGroupId));
         }
 
-        public Task<object> GetHobGroupVesselMappedRules(object crewPoolId, CancellationToken cancellationToken)
+        public Task<List<HobGroupReportRuleDetails>> GetHobGroupVesselMappedRules(object crewPoolId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetHobGroupVesselMappedRules?crewPoolId={0}", cancellationToken, QueryString.Value(crewPoolId));
+            return this.Get<List<HobGroupReportRuleDetails>>("api/v1/CrewingAPI/GetHobGroupVesselMappedRules?crewPoolId={0}", cancellationToken, QueryString.Value(crewPoolId));
         }
 
-        public Task<object> GetHobReportMasterRuleDetailsById(string hmrId, CancellationToken cancellationToken)
+        public Task<HobReportMasterRuleDetails> GetHobReportMasterRuleDetailsById(string hmrId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetHobReportMasterRuleDetailsById?hmrId={0}", cancellationToken, QueryString.Value(hmrId));
+            return this.Get<HobReportMasterRuleDetails>("api/v1/CrewingAPI/GetHobReportMasterRuleDetailsById?hmrId={0}", cancellationToken, QueryString.Value(hmrId));
         }
 
-        public Task<object> GetHobReportMasterRuleDetailsList(bool? masterRuleActiveStatus, CancellationToken cancellationToken)
+        public Task<List<HobReportMasterRuleDetails>> GetHobReportMasterRuleDetailsList(bool? masterRuleActiveStatus, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetHobReportMasterRuleDetailsList?masterRuleActiveStatus={0}", cancellationToken, QueryString.Value(masterRuleActiveStatus));
+            return this.Get<List<HobReportMasterRuleDetails>>("api/v1/CrewingAPI/GetHobReportMasterRuleDetailsList?masterRuleActiveStatus={0}", cancellationToken, QueryString.Value(masterRuleActiveStatus));
         }
 
         public Task<string> GetHobUserRolesById(string userId, CancellationToken cancellationToken)
@@ -636,14 +655,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/CrewingAPI/GetLineupMemoHeaderById?fkMatchId={0}", cancellationToken, QueryString.Value(fkMatchId));
         }
 
-        public Task<object> GetMOActionDetailsByPoolId(object request, CancellationToken cancellationToken)
+        public Task<List<AppraisalDueOverDueDetails>> GetMOActionDetailsByPoolId(GetMOActionDetailsByPoolIdRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/GetMOActionDetailsByPoolId", request, cancellationToken);
+            return this.PostAsJSon<List<AppraisalDueOverDueDetails>, GetMOActionDetailsByPoolIdRequest>("api/v1/CrewingAPI/GetMOActionDetailsByPoolId", request, cancellationToken);
         }
 
-        public Task<object> GetMOContractODDetailsByPoolId(object request, CancellationToken cancellationToken)
+        public Task<List<MOOverdueContractDetails>> GetMOContractODDetailsByPoolId(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/GetMOContractODDetailsByPoolId", request, cancellationToken);
+            return this.PostAsJSon<List<MOOverdueContractDetails>, object>("api/v1/CrewingAPI/GetMOContractODDetailsByPoolId", request, cancellationToken);
         }
 
         public Task<object> GetMOContractODSummaryByPoolId(object identifier, CancellationToken cancellationToken)
@@ -651,9 +670,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/CrewingAPI/GetMOContractODSummaryByPoolId?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
-        public Task<object> GetMOCrewPoolPlanSummary(object identifier, CancellationToken cancellationToken)
+        public Task<List<MOCrewPoolPlanSummary>> GetMOCrewPoolPlanSummary(object identifier, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetMOCrewPoolPlanSummary?identifier={0}", cancellationToken, QueryString.Value(identifier));
+            return this.Get<List<MOCrewPoolPlanSummary>>("api/v1/CrewingAPI/GetMOCrewPoolPlanSummary?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
         public Task<object> GetMOCrewSignOnOffCountByCplId(object request, CancellationToken cancellationToken)
@@ -661,19 +680,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/CrewingAPI/GetMOCrewSignOnOffCountByCplId", request, cancellationToken);
         }
 
-        public Task<object> GetMOCrewTravelDetailsByCplId(object request, CancellationToken cancellationToken)
+        public Task<List<MoCrewTravelDetails>> GetMOCrewTravelDetailsByCplId(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/GetMOCrewTravelDetailsByCplId", request, cancellationToken);
+            return this.PostAsJSon<List<MoCrewTravelDetails>, object>("api/v1/CrewingAPI/GetMOCrewTravelDetailsByCplId", request, cancellationToken);
         }
 
-        public Task<object> GetMODataQualitySummary(object identifier, bool value, CancellationToken cancellationToken)
+        public Task<CrewMODataQualitySummary> GetMODataQualitySummary(object identifier, bool value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetMODataQualitySummary?identifier={0}&value={1}", cancellationToken, QueryString.Value(identifier), QueryString.Value(value));
+            return this.Get<CrewMODataQualitySummary>("api/v1/CrewingAPI/GetMODataQualitySummary?identifier={0}&value={1}", cancellationToken, QueryString.Value(identifier), QueryString.Value(value));
         }
 
-        public Task<object> GetMODigitalPresenceDetails(object identifier, bool fetchCrewWithMobileApp, CancellationToken cancellationToken)
+        public Task<List<MODigitalPresenceDetail>> GetMODigitalPresenceDetails(object identifier, bool fetchCrewWithMobileApp, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetMODigitalPresenceDetails?identifier={0}&fetchCrewWithMobileApp={1}", cancellationToken, QueryString.Value(identifier), QueryString.Value(fetchCrewWithMobileApp));
+            return this.Get<List<MODigitalPresenceDetail>>("api/v1/CrewingAPI/GetMODigitalPresenceDetails?identifier={0}&fetchCrewWithMobileApp={1}", cancellationToken, QueryString.Value(identifier), QueryString.Value(fetchCrewWithMobileApp));
         }
 
         public Task<object> GetMODigitalPresenceSummary(object identifier, CancellationToken cancellationToken)
@@ -681,49 +700,49 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/CrewingAPI/GetMODigitalPresenceSummary?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
-        public Task<object> GetMODispensationDetailsByCplId(object request, CancellationToken cancellationToken)
+        public Task<List<CrewMoDispensationDetail>> GetMODispensationDetailsByCplId(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/GetMODispensationDetailsByCplId", request, cancellationToken);
+            return this.PostAsJSon<List<CrewMoDispensationDetail>, object>("api/v1/CrewingAPI/GetMODispensationDetailsByCplId", request, cancellationToken);
         }
 
-        public Task<object> GetMODocVerificationCountById(object identifier, CancellationToken cancellationToken)
+        public Task<MODocVerificationSummary> GetMODocVerificationCountById(object identifier, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetMODocVerificationCountById?identifier={0}", cancellationToken, QueryString.Value(identifier));
+            return this.Get<MODocVerificationSummary>("api/v1/CrewingAPI/GetMODocVerificationCountById?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
-        public Task<object> GetMOEmbarkingDetailsByPoolId(object request, CancellationToken cancellationToken)
+        public Task<CrewOfficeSearchRequest> GetMOEmbarkingDetailsByPoolId(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/GetMOEmbarkingDetailsByPoolId", request, cancellationToken);
+            return this.PostAsJSon<CrewOfficeSearchRequest, object>("api/v1/CrewingAPI/GetMOEmbarkingDetailsByPoolId", request, cancellationToken);
         }
 
-        public Task<object> GetMOEmbarkingDetailsByPoolIdV2(object request, CancellationToken cancellationToken)
+        public Task<List<CrewMoDispensationDetail>> GetMOEmbarkingDetailsByPoolIdV2(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/GetMOEmbarkingDetailsByPoolIdV2", request, cancellationToken);
+            return this.PostAsJSon<List<CrewMoDispensationDetail>, object>("api/v1/CrewingAPI/GetMOEmbarkingDetailsByPoolIdV2", request, cancellationToken);
         }
 
-        public Task<object> GetMOManFactorSummaryByPoolId(object identifier, CancellationToken cancellationToken)
+        public Task<List<MOManningFactorSummary>> GetMOManFactorSummaryByPoolId(object identifier, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetMOManFactorSummaryByPoolId?identifier={0}", cancellationToken, QueryString.Value(identifier));
+            return this.Get<List<MOManningFactorSummary>>("api/v1/CrewingAPI/GetMOManFactorSummaryByPoolId?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
-        public Task<object> GetMOMissingCrewDataQualityDetails(object identifier, bool isActiveCrew, object value, CancellationToken cancellationToken)
+        public Task<List<AppraisalDueOverDueDetails>> GetMOMissingCrewDataQualityDetails(object identifier, bool isActiveCrew, object value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetMOMissingCrewDataQualityDetails?identifier={0}&isActiveCrew={1}&value={2}", cancellationToken, QueryString.Value(identifier), QueryString.Value(isActiveCrew), QueryString.Value(value));
+            return this.Get<List<AppraisalDueOverDueDetails>>("api/v1/CrewingAPI/GetMOMissingCrewDataQualityDetails?identifier={0}&isActiveCrew={1}&value={2}", cancellationToken, QueryString.Value(identifier), QueryString.Value(isActiveCrew), QueryString.Value(value));
         }
 
-        public Task<object> GetMOMissingNOKCrewDetails(object identifier, bool isActiveCrew, CancellationToken cancellationToken)
+        public Task<List<CrewMOMissingNOKCrewDetails>> GetMOMissingNOKCrewDetails(object identifier, bool isActiveCrew, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetMOMissingNOKCrewDetails?identifier={0}&isActiveCrew={1}", cancellationToken, QueryString.Value(identifier), QueryString.Value(isActiveCrew));
+            return this.Get<List<CrewMOMissingNOKCrewDetails>>("api/v1/CrewingAPI/GetMOMissingNOKCrewDetails?identifier={0}&isActiveCrew={1}", cancellationToken, QueryString.Value(identifier), QueryString.Value(isActiveCrew));
         }
 
-        public Task<object> GetMOOffsignerDetailsByPoolId(object mOOffSeignerRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<CrewMOOffSignerDetailResponse>>> GetMOOffsignerDetailsByPoolId(object mOOffSeignerRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/GetMOOffsignerDetailsByPoolId", mOOffSeignerRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<CrewMOOffSignerDetailResponse>>, object>("api/v1/CrewingAPI/GetMOOffsignerDetailsByPoolId", mOOffSeignerRequest, cancellationToken);
         }
 
-        public Task<object> GetMOOnshoreTypeSummary(object identifier, CancellationToken cancellationToken)
+        public Task<List<MOOnshoreTypeSummary>> GetMOOnshoreTypeSummary(object identifier, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetMOOnshoreTypeSummary?identifier={0}", cancellationToken, QueryString.Value(identifier));
+            return this.Get<List<MOOnshoreTypeSummary>>("api/v1/CrewingAPI/GetMOOnshoreTypeSummary?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
         public Task<int> GetMOPendingApprovalsAllotmentsCount(object identifier, CancellationToken cancellationToken)
@@ -731,24 +750,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<int>("api/v1/CrewingAPI/GetMOPendingApprovalsAllotmentsCount?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
-        public Task<object> GetMOPendingApprovalsAllotmentsDetails(object identifier, CancellationToken cancellationToken)
+        public Task<List<AppraisalDueOverDueDetails>> GetMOPendingApprovalsAllotmentsDetails(object identifier, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetMOPendingApprovalsAllotmentsDetails?identifier={0}", cancellationToken, QueryString.Value(identifier));
+            return this.Get<List<AppraisalDueOverDueDetails>>("api/v1/CrewingAPI/GetMOPendingApprovalsAllotmentsDetails?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
-        public Task<object> GetMOPlanningDetailByPoolId(object request, CancellationToken cancellationToken)
+        public Task<List<CrewPlanningDetails>> GetMOPlanningDetailByPoolId(CrewMOPlanningDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/GetMOPlanningDetailByPoolId", request, cancellationToken);
+            return this.PostAsJSon<List<CrewPlanningDetails>, CrewMOPlanningDetailRequest>("api/v1/CrewingAPI/GetMOPlanningDetailByPoolId", request, cancellationToken);
         }
 
-        public Task<object> GetMOPlanningSummaryByCplId(object identifier, CancellationToken cancellationToken)
+        public Task<MOPlanningSummary> GetMOPlanningSummaryByCplId(object identifier, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetMOPlanningSummaryByCplId?identifier={0}", cancellationToken, QueryString.Value(identifier));
+            return this.Get<MOPlanningSummary>("api/v1/CrewingAPI/GetMOPlanningSummaryByCplId?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
-        public Task<object> GetMORankCategorySummary(object identifier, CancellationToken cancellationToken)
+        public Task<List<MORankCategorySummary>> GetMORankCategorySummary(object identifier, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetMORankCategorySummary?identifier={0}", cancellationToken, QueryString.Value(identifier));
+            return this.Get<List<MORankCategorySummary>>("api/v1/CrewingAPI/GetMORankCategorySummary?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
         public Task<object> GetMOScheduledContactSummary(object identifier, CancellationToken cancellationToken)
@@ -756,14 +775,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/CrewingAPI/GetMOScheduledContactSummary?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
-        public Task<object> GetMOScheduledContactSummaryDetail(object contactRequest, CancellationToken cancellationToken)
+        public Task<List<MOScheduledContactSummaryDetail>> GetMOScheduledContactSummaryDetail(object contactRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/GetMOScheduledContactSummaryDetail", contactRequest, cancellationToken);
+            return this.PostAsJSon<List<MOScheduledContactSummaryDetail>, object>("api/v1/CrewingAPI/GetMOScheduledContactSummaryDetail", contactRequest, cancellationToken);
         }
 
-        public Task<object> GetMOTaskDetails(object identifier, CRWMOTaskAssignmentType assignmentType, CancellationToken cancellationToken)
+        public Task<List<UserTaskDetails>> GetMOTaskDetails(object identifier, CRWMOTaskAssignmentType assignmentType, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetMOTaskDetails?identifier={0}&assignmentType={1}", cancellationToken, QueryString.Value(identifier), QueryString.Value(assignmentType));
+            return this.Get<List<UserTaskDetails>>("api/v1/CrewingAPI/GetMOTaskDetails?identifier={0}&assignmentType={1}", cancellationToken, QueryString.Value(identifier), QueryString.Value(assignmentType));
         }
 
         public Task<object> GetMOTasksSummary(object identifier, CancellationToken cancellationToken)
@@ -771,9 +790,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/CrewingAPI/GetMOTasksSummary?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
-        public Task<object> GetMOTrainingNeedSummaryByPool(object request, CancellationToken cancellationToken)
+        public Task<object> GetMOTrainingNeedSummaryByPool(CrewDashboardTrainingNeedsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/GetMOTrainingNeedSummaryByPool", request, cancellationToken);
+            return this.PostAsJSon<object, CrewDashboardTrainingNeedsRequest>("api/v1/CrewingAPI/GetMOTrainingNeedSummaryByPool", request, cancellationToken);
         }
 
         public Task<object> GetMOTravelDetailsSummaryByCplId(object request, CancellationToken cancellationToken)
@@ -781,14 +800,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/CrewingAPI/GetMOTravelDetailsSummaryByCplId", request, cancellationToken);
         }
 
-        public Task<object> GetMOVesselDetailsByPoolId(string selectedCrewPoolId, CancellationToken cancellationToken)
+        public Task<List<CrewMOVesselDetails>> GetMOVesselDetailsByPoolId(string selectedCrewPoolId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetMOVesselDetailsByPoolId?selectedCrewPoolId={0}", cancellationToken, QueryString.Value(selectedCrewPoolId));
+            return this.Get<List<CrewMOVesselDetails>>("api/v1/CrewingAPI/GetMOVesselDetailsByPoolId?selectedCrewPoolId={0}", cancellationToken, QueryString.Value(selectedCrewPoolId));
         }
 
-        public Task<object> GetMPDUnplannedBerthDetails(object request, CancellationToken cancellationToken)
+        public Task<List<CRWMPDUnplannedBerthDetail>> GetMPDUnplannedBerthDetails(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/GetMPDUnplannedBerthDetails", request, cancellationToken);
+            return this.PostAsJSon<List<CRWMPDUnplannedBerthDetail>, object>("api/v1/CrewingAPI/GetMPDUnplannedBerthDetails", request, cancellationToken);
         }
 
         public Task<object> GetMPDVesselSummaryByVesselIds(List<string> vesselIds, CancellationToken cancellationToken)
@@ -801,9 +820,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/CrewingAPI/GetMainEngineDetails?vesselPartDesignId={0}", cancellationToken, QueryString.Value(vesselPartDesignId));
         }
 
-        public Task<object> GetMemoDetailsById(string fkMatchId, int memotype, CancellationToken cancellationToken)
+        public Task<List<MemoDetail>> GetMemoDetailsById(string fkMatchId, int memotype, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetMemoDetailsById?fkMatchId={0}&memotype={1}", cancellationToken, QueryString.Value(fkMatchId), QueryString.Value(memotype));
+            return this.Get<List<MemoDetail>>("api/v1/CrewingAPI/GetMemoDetailsById?fkMatchId={0}&memotype={1}", cancellationToken, QueryString.Value(fkMatchId), QueryString.Value(memotype));
         }
 
         public Task<List<Lookup>> GetMobilisationManagersByVesselId(string vesId, CancellationToken cancellationToken)
@@ -811,9 +830,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/CrewingAPI/GetMobilisationManagersByVesselId?vesId={0}", cancellationToken, QueryString.Value(vesId));
         }
 
-        public Task<object> GetMobilisationSummaryByCplId(object identifier, CancellationToken cancellationToken)
+        public Task<MOPlanningSummary> GetMobilisationSummaryByCplId(object identifier, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetMobilisationSummaryByCplId?identifier={0}", cancellationToken, QueryString.Value(identifier));
+            return this.Get<MOPlanningSummary>("api/v1/CrewingAPI/GetMobilisationSummaryByCplId?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
         public Task<List<Lookup>> GetNationalities(CancellationToken cancellationToken)
@@ -826,44 +845,44 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/CrewingAPI/GetNationality", cancellationToken);
         }
 
-        public Task<object> GetOfficeGenericRiskAssessment(object request, CancellationToken cancellationToken)
+        public Task<List<GenericRiskAssessmentDetail>> GetOfficeGenericRiskAssessment(GenericRiskAssessmentRequestParameter request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/GetOfficeGenericRiskAssessment", request, cancellationToken);
+            return this.PostAsJSon<List<GenericRiskAssessmentDetail>, GenericRiskAssessmentRequestParameter>("api/v1/CrewingAPI/GetOfficeGenericRiskAssessment", request, cancellationToken);
         }
 
-        public Task<object> GetOfficeHazardDetailList(object ragId, CancellationToken cancellationToken)
+        public Task<List<GenericHazardsDetail>> GetOfficeHazardDetailList(object ragId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetOfficeHazardDetailList?ragId={0}", cancellationToken, QueryString.Value(ragId));
+            return this.Get<List<GenericHazardsDetail>>("api/v1/CrewingAPI/GetOfficeHazardDetailList?ragId={0}", cancellationToken, QueryString.Value(ragId));
         }
 
-        public Task<object> GetOptResponseByRequestId(object request, CancellationToken cancellationToken)
+        public Task<List<OptimiserResponseBerthDetail>> GetOptResponseByRequestId(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/GetOptResponseByRequestId", request, cancellationToken);
+            return this.PostAsJSon<List<OptimiserResponseBerthDetail>, object>("api/v1/CrewingAPI/GetOptResponseByRequestId", request, cancellationToken);
         }
 
-        public Task<object> GetOptResultCostFactorSummary(string requestId, List<string> planningCellIds, CancellationToken cancellationToken)
+        public Task<List<OptResultCostFactorSummary>> GetOptResultCostFactorSummary(string requestId, List<string> planningCellIds, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, List<string>>(string.Format("api/v1/CrewingAPI/GetOptResultCostFactorSummary?requestId={0}", QueryString.Value(requestId)), planningCellIds, cancellationToken);
+            return this.PostAsJSon<List<OptResultCostFactorSummary>, List<string>>(string.Format("api/v1/CrewingAPI/GetOptResultCostFactorSummary?requestId={0}", QueryString.Value(requestId)), planningCellIds, cancellationToken);
         }
 
-        public Task<object> GetOptResultVesselSummary(object requestId, string planningCellId, CancellationToken cancellationToken)
+        public Task<List<OptResultVesselSummary>> GetOptResultVesselSummary(object requestId, string planningCellId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetOptResultVesselSummary?requestId={0}&planningCellId={1}", cancellationToken, QueryString.Value(requestId), QueryString.Value(planningCellId));
+            return this.Get<List<OptResultVesselSummary>>("api/v1/CrewingAPI/GetOptResultVesselSummary?requestId={0}&planningCellId={1}", cancellationToken, QueryString.Value(requestId), QueryString.Value(planningCellId));
         }
 
-        public Task<object> GetOptRunDetailByRequestId(string requestId, CancellationToken cancellationToken)
+        public Task<List<OptimiserRunPlanningCellDetail>> GetOptRunDetailByRequestId(string requestId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetOptRunDetailByRequestId?requestId={0}", cancellationToken, QueryString.Value(requestId));
+            return this.Get<List<OptimiserRunPlanningCellDetail>>("api/v1/CrewingAPI/GetOptRunDetailByRequestId?requestId={0}", cancellationToken, QueryString.Value(requestId));
         }
 
-        public Task<object> GetOptUnplannedBerthsHierarchy(object tempItem, CancellationToken cancellationToken)
+        public Task<UnplannedBerthHierarchyItem> GetOptUnplannedBerthsHierarchy(object tempItem, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetOptUnplannedBerthsHierarchy?tempItem={0}", cancellationToken, QueryString.Value(tempItem));
+            return this.Get<UnplannedBerthHierarchyItem>("api/v1/CrewingAPI/GetOptUnplannedBerthsHierarchy?tempItem={0}", cancellationToken, QueryString.Value(tempItem));
         }
 
-        public Task<object> GetOptVesselDetailByCrewpoolId(object searchRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<OptimiserVesselDetailResponse>>> GetOptVesselDetailByCrewpoolId(object searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/GetOptVesselDetailByCrewpoolId", searchRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<OptimiserVesselDetailResponse>>, object>("api/v1/CrewingAPI/GetOptVesselDetailByCrewpoolId", searchRequest, cancellationToken);
         }
 
         public Task<List<Lookup>> GetOptimiserRequestStatus(CancellationToken cancellationToken)
@@ -871,29 +890,29 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/CrewingAPI/GetOptimiserRequestStatus", cancellationToken);
         }
 
-        public Task<object> GetOptimiserRunDetail(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<OptimiserRunDetail>>> GetOptimiserRunDetail(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/GetOptimiserRunDetail", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<OptimiserRunDetail>>, object>("api/v1/CrewingAPI/GetOptimiserRunDetail", request, cancellationToken);
         }
 
-        public Task<object> GetPayRollPayScaleHeaders(object request, CancellationToken cancellationToken)
+        public Task<List<PayrollPayScaleHeader>> GetPayRollPayScaleHeaders(CrewPayScaleHeadersRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/GetPayRollPayScaleHeaders", request, cancellationToken);
+            return this.PostAsJSon<List<PayrollPayScaleHeader>, CrewPayScaleHeadersRequest>("api/v1/CrewingAPI/GetPayRollPayScaleHeaders", request, cancellationToken);
         }
 
-        public Task<object> GetPayScaleHeaderDetails(string payScaleHeaderId, CancellationToken cancellationToken)
+        public Task<PayscaleHeaderDetails> GetPayScaleHeaderDetails(string payScaleHeaderId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetPayScaleHeaderDetails?payScaleHeaderId={0}", cancellationToken, QueryString.Value(payScaleHeaderId));
+            return this.Get<PayscaleHeaderDetails>("api/v1/CrewingAPI/GetPayScaleHeaderDetails?payScaleHeaderId={0}", cancellationToken, QueryString.Value(payScaleHeaderId));
         }
 
-        public Task<object> GetPayScaleItemNames(object token, CancellationToken cancellationToken = default)
+        public Task<List<PayRollPayScaleItemDetail>> GetPayScaleItemNames(object token, CancellationToken cancellationToken = default)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetPayScaleItemNames?token={0}", cancellationToken, QueryString.Value(token));
+            return this.Get<List<PayRollPayScaleItemDetail>>("api/v1/CrewingAPI/GetPayScaleItemNames?token={0}", cancellationToken, QueryString.Value(token));
         }
 
-        public Task<object> GetPayrollContractDetailById(object identifier, CancellationToken cancellationToken)
+        public Task<PayrollContractMain> GetPayrollContractDetailById(object identifier, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetPayrollContractDetailById?identifier={0}", cancellationToken, QueryString.Value(identifier));
+            return this.Get<PayrollContractMain>("api/v1/CrewingAPI/GetPayrollContractDetailById?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
         public Task<List<Lookup>> GetPayrollContractItemNames(CancellationToken cancellationToken)
@@ -906,9 +925,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/CrewingAPI/GetPayrollContracts?all={0}", cancellationToken, QueryString.Value(all));
         }
 
-        public Task<object> GetPayrollNavigationParameters(string payId, CancellationToken cancellationToken)
+        public Task<PayrollNavigationParameters> GetPayrollNavigationParameters(string payId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetPayrollNavigationParameters?payId={0}", cancellationToken, QueryString.Value(payId));
+            return this.Get<PayrollNavigationParameters>("api/v1/CrewingAPI/GetPayrollNavigationParameters?payId={0}", cancellationToken, QueryString.Value(payId));
         }
 
         public Task<bool> GetPayscaleRankEquivalentDetails(object request, CancellationToken cancellationToken)
@@ -926,14 +945,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/CrewingAPI/GetPayscaleTemplates?all={0}", cancellationToken, QueryString.Value(all));
         }
 
-        public Task<object> GetPlanningDetailsByCrewId(string crewId, CancellationToken cancellationToken)
+        public Task<List<CrewPlanningPreview>> GetPlanningDetailsByCrewId(string crewId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetPlanningDetailsByCrewId?crewId={0}", cancellationToken, QueryString.Value(crewId));
+            return this.Get<List<CrewPlanningPreview>>("api/v1/CrewingAPI/GetPlanningDetailsByCrewId?crewId={0}", cancellationToken, QueryString.Value(crewId));
         }
 
-        public Task<object> GetPortCrewChangeCostDetails(object identifier, CancellationToken cancellationToken)
+        public Task<List<PortCrewChangeCostDetail>> GetPortCrewChangeCostDetails(object identifier, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetPortCrewChangeCostDetails?identifier={0}", cancellationToken, QueryString.Value(identifier));
+            return this.Get<List<PortCrewChangeCostDetail>>("api/v1/CrewingAPI/GetPortCrewChangeCostDetails?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
         public Task<List<Lookup>> GetRankCategory(CancellationToken cancellationToken)
@@ -941,9 +960,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/CrewingAPI/GetRankCategory", cancellationToken);
         }
 
-        public Task<object> GetRecruitmentRequestMemoHeaderDetails(string fkMatchId, CancellationToken cancellationToken)
+        public Task<RecruitmentMemoHeaderDetails> GetRecruitmentRequestMemoHeaderDetails(string fkMatchId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetRecruitmentRequestMemoHeaderDetails?fkMatchId={0}", cancellationToken, QueryString.Value(fkMatchId));
+            return this.Get<RecruitmentMemoHeaderDetails>("api/v1/CrewingAPI/GetRecruitmentRequestMemoHeaderDetails?fkMatchId={0}", cancellationToken, QueryString.Value(fkMatchId));
         }
 
         public Task<object> GetRecruitmentTrackingDetailsById(string fkMatchId, object value, CancellationToken cancellationToken)
@@ -951,14 +970,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/CrewingAPI/GetRecruitmentTrackingDetailsById?fkMatchId={0}&value={1}", cancellationToken, QueryString.Value(fkMatchId), QueryString.Value(value));
         }
 
-        public Task<object> GetReliefRuleTemplateDetails(string templateId, CancellationToken cancellationToken)
+        public Task<CrewReliefRuleTemplateResponse> GetReliefRuleTemplateDetails(string templateId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetReliefRuleTemplateDetails?templateId={0}", cancellationToken, QueryString.Value(templateId));
+            return this.Get<CrewReliefRuleTemplateResponse>("api/v1/CrewingAPI/GetReliefRuleTemplateDetails?templateId={0}", cancellationToken, QueryString.Value(templateId));
         }
 
-        public Task<object> GetRelieverByPoolId(object request, CancellationToken cancellationToken)
+        public Task<object> GetRelieverByPoolId(CorePagedRequest<CrewPoolPlanningRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/GetRelieverByPoolId", request, cancellationToken);
+            return this.PostAsJSon<object, CorePagedRequest<CrewPoolPlanningRequest>>("api/v1/CrewingAPI/GetRelieverByPoolId", request, cancellationToken);
         }
 
         public Task<string> GetReportControlCrewList(object searchRequest, CancellationToken cancellationToken)
@@ -966,24 +985,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<string, object>("api/v1/CrewingAPI/GetReportControlCrewList", searchRequest, cancellationToken);
         }
 
-        public Task<object> GetRequestParametersDetailsById(string requestId, CancellationToken cancellationToken)
+        public Task<OptimiserRequestParameterDetails> GetRequestParametersDetailsById(string requestId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetRequestParametersDetailsById?requestId={0}", cancellationToken, QueryString.Value(requestId));
+            return this.Get<OptimiserRequestParameterDetails>("api/v1/CrewingAPI/GetRequestParametersDetailsById?requestId={0}", cancellationToken, QueryString.Value(requestId));
         }
 
-        public Task<object> GetRequirementCrewDetailsById(string reqId, bool value, CancellationToken cancellationToken)
+        public Task<List<CrewRecruitmentDetails>> GetRequirementCrewDetailsById(string reqId, bool value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetRequirementCrewDetailsById?reqId={0}&value={1}", cancellationToken, QueryString.Value(reqId), QueryString.Value(value));
+            return this.Get<List<CrewRecruitmentDetails>>("api/v1/CrewingAPI/GetRequirementCrewDetailsById?reqId={0}&value={1}", cancellationToken, QueryString.Value(reqId), QueryString.Value(value));
         }
 
-        public Task<object> GetRunOptimiserDefaultValueDetails(CancellationToken cancellationToken)
+        public Task<List<RunOptimiserDefaultValueDetail>> GetRunOptimiserDefaultValueDetails(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetRunOptimiserDefaultValueDetails", cancellationToken);
+            return this.Get<List<RunOptimiserDefaultValueDetail>>("api/v1/CrewingAPI/GetRunOptimiserDefaultValueDetails", cancellationToken);
         }
 
-        public Task<object> GetSalaryTransferLetters(object request, CancellationToken cancellationToken)
+        public Task<object> GetSalaryTransferLetters(CorePagedRequest<SalaryTransferLatterRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/GetSalaryTransferLetters", request, cancellationToken);
+            return this.PostAsJSon<object, CorePagedRequest<SalaryTransferLatterRequest>>("api/v1/CrewingAPI/GetSalaryTransferLetters", request, cancellationToken);
         }
 
         public Task<object> GetSeniorityBandingsDetails(object request, CancellationToken cancellationToken)
@@ -996,49 +1015,49 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/CrewingAPI/GetServiceContractType?value={0}", cancellationToken, QueryString.Value(value));
         }
 
-        public Task<object> GetStaticPayscales(CancellationToken cancellationToken)
+        public Task<List<PayScaleItemResponse>> GetStaticPayscales(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetStaticPayscales", cancellationToken);
+            return this.Get<List<PayScaleItemResponse>>("api/v1/CrewingAPI/GetStaticPayscales", cancellationToken);
         }
 
-        public Task<object> GetTMDBVesselCountEnviromentalCompliance(object request, CancellationToken cancellationToken)
+        public Task<object> GetTMDBVesselCountEnviromentalCompliance(EnvironmentalTrainingComplianceRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/GetTMDBVesselCountEnviromentalCompliance", request, cancellationToken);
+            return this.PostAsJSon<object, EnvironmentalTrainingComplianceRequest>("api/v1/CrewingAPI/GetTMDBVesselCountEnviromentalCompliance", request, cancellationToken);
         }
 
-        public Task<object> GetTMDBVesselDetailEnviromentalCompliance(object request, CancellationToken cancellationToken)
+        public Task<object> GetTMDBVesselDetailEnviromentalCompliance(EnvironmentalTrainingComplianceRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/GetTMDBVesselDetailEnviromentalCompliance", request, cancellationToken);
+            return this.PostAsJSon<object, EnvironmentalTrainingComplianceRequest>("api/v1/CrewingAPI/GetTMDBVesselDetailEnviromentalCompliance", request, cancellationToken);
         }
 
-        public Task<object> GetTORVALIXJobDetailById(string jobId, CancellationToken cancellationToken)
+        public Task<TorvalixJobDetail> GetTORVALIXJobDetailById(string jobId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetTORVALIXJobDetailById?jobId={0}", cancellationToken, QueryString.Value(jobId));
+            return this.Get<TorvalixJobDetail>("api/v1/CrewingAPI/GetTORVALIXJobDetailById?jobId={0}", cancellationToken, QueryString.Value(jobId));
         }
 
-        public Task<object> GetTORVALIXRiskTypeDetails(CancellationToken cancellationToken)
+        public Task<List<RiskTypeDetail>> GetTORVALIXRiskTypeDetails(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetTORVALIXRiskTypeDetails", cancellationToken);
+            return this.Get<List<RiskTypeDetail>>("api/v1/CrewingAPI/GetTORVALIXRiskTypeDetails", cancellationToken);
         }
 
-        public Task<object> GetTORVALIXUnassignedCrewList(string lineUpId, string vesselId, CancellationToken cancellationToken)
+        public Task<List<TorvalixCrewDetail>> GetTORVALIXUnassignedCrewList(string lineUpId, string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetTORVALIXUnassignedCrewList?lineUpId={0}&vesselId={1}", cancellationToken, QueryString.Value(lineUpId), QueryString.Value(vesselId));
+            return this.Get<List<TorvalixCrewDetail>>("api/v1/CrewingAPI/GetTORVALIXUnassignedCrewList?lineUpId={0}&vesselId={1}", cancellationToken, QueryString.Value(lineUpId), QueryString.Value(vesselId));
         }
 
-        public Task<object> GetTORVALIXVesselManagementDetails(string vesselId, CancellationToken cancellationToken)
+        public Task<TORVALIXVesselManagementDetails> GetTORVALIXVesselManagementDetails(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetTORVALIXVesselManagementDetails?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<TORVALIXVesselManagementDetails>("api/v1/CrewingAPI/GetTORVALIXVesselManagementDetails?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> GetTechinalOfficeAndFleetDetail(bool value, CancellationToken cancellationToken)
+        public Task<List<CMPTechnicalOfficeFleetDetail>> GetTechinalOfficeAndFleetDetail(bool value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetTechinalOfficeAndFleetDetail?value={0}", cancellationToken, QueryString.Value(value));
+            return this.Get<List<CMPTechnicalOfficeFleetDetail>>("api/v1/CrewingAPI/GetTechinalOfficeAndFleetDetail?value={0}", cancellationToken, QueryString.Value(value));
         }
 
-        public Task<object> GetTorvalixApplicableApproversDetails(string vesselId, string jsaJobDetailId, CancellationToken cancellationToken)
+        public Task<List<TorvalixJobApproverDetails>> GetTorvalixApplicableApproversDetails(string vesselId, string jsaJobDetailId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetTorvalixApplicableApproversDetails?vesselId={0}&jsaJobDetailId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(jsaJobDetailId));
+            return this.Get<List<TorvalixJobApproverDetails>>("api/v1/CrewingAPI/GetTorvalixApplicableApproversDetails?vesselId={0}&jsaJobDetailId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(jsaJobDetailId));
         }
 
         public Task<object> GetTorvalixJobDetailPaged(object request, CancellationToken cancellationToken)
@@ -1046,9 +1065,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/CrewingAPI/GetTorvalixJobDetailPaged", request, cancellationToken);
         }
 
-        public Task<object> GetTrainingNeedListByCrewId(string onSignerCrewId, object allTrainings, CancellationToken cancellationToken)
+        public Task<List<CrewTrainingNeedDetail>> GetTrainingNeedListByCrewId(string onSignerCrewId, object allTrainings, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetTrainingNeedListByCrewId?onSignerCrewId={0}&allTrainings={1}", cancellationToken, QueryString.Value(onSignerCrewId), QueryString.Value(allTrainings));
+            return this.Get<List<CrewTrainingNeedDetail>>("api/v1/CrewingAPI/GetTrainingNeedListByCrewId?onSignerCrewId={0}&allTrainings={1}", cancellationToken, QueryString.Value(onSignerCrewId), QueryString.Value(allTrainings));
         }
 
         public Task<bool> GetUTAssignedServiceDetails(string serviceId, CancellationToken cancellationToken)
@@ -1066,9 +1085,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UserMenuItem, UserMenuItem>("api/v1/CrewingAPI/GetUserVesselTreeLevel", entity, cancellationToken);
         }
 
-        public Task<PagedResponse<List<VesselDetails>>> GetUserVesselsLookup(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<VesselDetails>>> GetUserVesselsLookup(CorePagedRequest<VesselSearchItem> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PagedResponse<List<VesselDetails>>, object>("api/v1/CrewingAPI/GetUserVesselsLookup", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<VesselDetails>>, CorePagedRequest<VesselSearchItem>>("api/v1/CrewingAPI/GetUserVesselsLookup", request, cancellationToken);
         }
 
         public Task<List<Lookup>> GetVesselActiveBerthRanks(string vesselId, CancellationToken cancellationToken)
@@ -1076,14 +1095,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/CrewingAPI/GetVesselActiveBerthRanks?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> GetVesselAppraisersForRank(object request, CancellationToken cancellationToken)
+        public Task<object> GetVesselAppraisersForRank(GetVesselAppraisersForRankRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/GetVesselAppraisersForRank", request, cancellationToken);
+            return this.PostAsJSon<object, GetVesselAppraisersForRankRequest>("api/v1/CrewingAPI/GetVesselAppraisersForRank", request, cancellationToken);
         }
 
-        public Task<object> GetVesselDetailForCrewList(string vesId, CancellationToken cancellationToken, CancellationToken cancellationToken2 = default)
+        public Task<CrewListVesselSummary> GetVesselDetailForCrewList(string vesId, CancellationToken cancellationToken, CancellationToken cancellationToken2 = default)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetVesselDetailForCrewList?vesId={0}", cancellationToken, QueryString.Value(vesId));
+            return this.Get<CrewListVesselSummary>("api/v1/CrewingAPI/GetVesselDetailForCrewList?vesId={0}", cancellationToken, QueryString.Value(vesId));
         }
 
         public Task<List<Lookup>> GetVesselGroupsforMyGroups(object planning, object filterText, CancellationToken cancellationToken)
@@ -1091,24 +1110,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/CrewingAPI/GetVesselGroupsforMyGroups?planning={0}&filterText={1}", cancellationToken, QueryString.Value(planning), QueryString.Value(filterText));
         }
 
-        public Task<PagedResponse<List<VesselDetails>>> GetVesselLookupPaged(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<VesselDetails>>> GetVesselLookupPaged(CorePagedRequest<VesselSearchItem> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PagedResponse<List<VesselDetails>>, object>("api/v1/CrewingAPI/GetVesselLookupPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<VesselDetails>>, CorePagedRequest<VesselSearchItem>>("api/v1/CrewingAPI/GetVesselLookupPaged", request, cancellationToken);
         }
 
-        public Task<object> GetVesselMappedContractTemplates(object request, CancellationToken cancellationToken)
+        public Task<List<VesselContractTemplateDetails>> GetVesselMappedContractTemplates(GetVesselMappedContractTemplatesRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/GetVesselMappedContractTemplates", request, cancellationToken);
+            return this.PostAsJSon<List<VesselContractTemplateDetails>, GetVesselMappedContractTemplatesRequest>("api/v1/CrewingAPI/GetVesselMappedContractTemplates", request, cancellationToken);
         }
 
-        public Task<object> GetVesselMobilisationCells(object vesselId, object value, CancellationToken cancellationToken)
+        public Task<List<CrewPoolSummary>> GetVesselMobilisationCells(object vesselId, object value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetVesselMobilisationCells?vesselId={0}&value={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(value));
+            return this.Get<List<CrewPoolSummary>>("api/v1/CrewingAPI/GetVesselMobilisationCells?vesselId={0}&value={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(value));
         }
 
-        public Task<object> GetVesselPartDesignDetails(CancellationToken cancellationToken)
+        public Task<List<VesselPartDesignDetail>> GetVesselPartDesignDetails(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetVesselPartDesignDetails", cancellationToken);
+            return this.Get<List<VesselPartDesignDetail>>("api/v1/CrewingAPI/GetVesselPartDesignDetails", cancellationToken);
         }
 
         public Task<List<Lookup>> GetVesselTypeByGenGroupType(object value, CancellationToken cancellationToken)
@@ -1141,9 +1160,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/CrewingAPI/PublishOptimiserResult", optimiserResultRequest, cancellationToken);
         }
 
-        public Task<bool> ReOpenedTorvalixJobDetails(object request, CancellationToken cancellationToken)
+        public Task<bool> ReOpenedTorvalixJobDetails(ReOpenedTorvalixJobDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/CrewingAPI/ReOpenedTorvalixJobDetails", request, cancellationToken);
+            return this.PostAsJSon<bool, ReOpenedTorvalixJobDetailsRequest>("api/v1/CrewingAPI/ReOpenedTorvalixJobDetails", request, cancellationToken);
         }
 
         public Task<bool> ReleasedCrewAcknowledgement(List<string> cphIds, CancellationToken cancellationToken)
@@ -1156,24 +1175,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, List<string>>(string.Format("api/v1/CrewingAPI/RemoveCrewFromWorkingList?flag={0}", QueryString.Value(flag)), crewToDeleteFromWorkingList, cancellationToken);
         }
 
-        public Task<string> RunPlanningOptimisation(object tempResult, CancellationToken cancellationToken)
+        public Task<string> RunPlanningOptimisation(OptimiserConfiguration tempResult, CancellationToken cancellationToken)
         {
-            return this.Get<string>("api/v1/CrewingAPI/RunPlanningOptimisation?tempResult={0}", cancellationToken, QueryString.Value(tempResult));
+            return this.PostAsJSon<string, OptimiserConfiguration>("api/v1/CrewingAPI/RunPlanningOptimisation", tempResult, cancellationToken);
         }
 
-        public Task<object> SaveApprovedTorvalixDetail(object torvalixJobApproverDetails, CancellationToken cancellationToken)
+        public Task<TorvalixJobApproverDetails> SaveApprovedTorvalixDetail(TorvalixJobApproverDetails torvalixJobApproverDetails, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/SaveApprovedTorvalixDetail", torvalixJobApproverDetails, cancellationToken);
+            return this.PostAsJSon<TorvalixJobApproverDetails, TorvalixJobApproverDetails>("api/v1/CrewingAPI/SaveApprovedTorvalixDetail", torvalixJobApproverDetails, cancellationToken);
         }
 
-        public Task<object> SaveCombineExpTemplateDetails(object entity, CancellationToken cancellationToken)
+        public Task<object> SaveCombineExpTemplateDetails(CrewCombineExpTemplateResponse entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/SaveCombineExpTemplateDetails", entity, cancellationToken);
+            return this.PostAsJSon<object, CrewCombineExpTemplateResponse>("api/v1/CrewingAPI/SaveCombineExpTemplateDetails", entity, cancellationToken);
         }
 
-        public Task<object> SaveCovidVaccineDetail(object entity, CancellationToken cancellationToken)
+        public Task<object> SaveCovidVaccineDetail(CovidVaccineDetail entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/SaveCovidVaccineDetail", entity, cancellationToken);
+            return this.PostAsJSon<object, CovidVaccineDetail>("api/v1/CrewingAPI/SaveCovidVaccineDetail", entity, cancellationToken);
         }
 
         public Task<bool> SaveCrewAddress(object entity, CancellationToken cancellationToken)
@@ -1196,14 +1215,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/CrewingAPI/SaveCrewApprovalMemoDetails?memos={0}", cancellationToken, QueryString.Value(memos));
         }
 
-        public Task<object> SaveCrewAttributeValue(object entity, CancellationToken cancellationToken)
+        public Task<object> SaveCrewAttributeValue(CrewAttributeValueMain entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/SaveCrewAttributeValue", entity, cancellationToken);
+            return this.PostAsJSon<object, CrewAttributeValueMain>("api/v1/CrewingAPI/SaveCrewAttributeValue", entity, cancellationToken);
         }
 
-        public Task<object> SaveCrewAvailability(object crewAvailabilityNotificationMain, CancellationToken cancellationToken)
+        public Task<object> SaveCrewAvailability(CrewAvailabilityNotificationMain crewAvailabilityNotificationMain, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/SaveCrewAvailability?crewAvailabilityNotificationMain={0}", cancellationToken, QueryString.Value(crewAvailabilityNotificationMain));
+            return this.PostAsJSon<object, CrewAvailabilityNotificationMain>("api/v1/CrewingAPI/SaveCrewAvailability", crewAvailabilityNotificationMain, cancellationToken);
         }
 
         public Task<object> SaveCrewCentralisedRequestDetail(object entityForSave, CancellationToken cancellationToken)
@@ -1211,9 +1230,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/CrewingAPI/SaveCrewCentralisedRequestDetail?entityForSave={0}", cancellationToken, QueryString.Value(entityForSave));
         }
 
-        public Task<bool> SaveCrewCloudDocumentDetailForLineup(object documentForLineupDetail, CancellationToken cancellationToken)
+        public Task<bool> SaveCrewCloudDocumentDetailForLineup(CrewCloudDocumentForLineupDetail documentForLineupDetail, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/CrewingAPI/SaveCrewCloudDocumentDetailForLineup", documentForLineupDetail, cancellationToken);
+            return this.PostAsJSon<bool, CrewCloudDocumentForLineupDetail>("api/v1/CrewingAPI/SaveCrewCloudDocumentDetailForLineup", documentForLineupDetail, cancellationToken);
         }
 
         public Task<object> SaveCrewContact(object entity, CancellationToken cancellationToken)
@@ -1226,14 +1245,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>(string.Format("api/v1/CrewingAPI/SaveCrewContractDetails?value={0}", QueryString.Value(value)), crewContractDetail, cancellationToken);
         }
 
-        public Task<object> SaveCrewContractTemplateDetail(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<CrewContractTemplateMain>> SaveCrewContractTemplateDetail(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/SaveCrewContractTemplateDetail", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<CrewContractTemplateMain>, object>("api/v1/CrewingAPI/SaveCrewContractTemplateDetail", entity, cancellationToken);
         }
 
-        public Task<object> SaveCrewDispensationDetails(object entity, CancellationToken cancellationToken)
+        public Task<object> SaveCrewDispensationDetails(CrewDispensationDetail entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/SaveCrewDispensationDetails", entity, cancellationToken);
+            return this.PostAsJSon<object, CrewDispensationDetail>("api/v1/CrewingAPI/SaveCrewDispensationDetails", entity, cancellationToken);
         }
 
         public Task<object> SaveCrewDocument(object entity, bool? archiveExpiredDocuments, bool value, CancellationToken cancellationToken)
@@ -1241,19 +1260,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>(string.Format("api/v1/CrewingAPI/SaveCrewDocument?archiveExpiredDocuments={0}&value={1}", QueryString.Value(archiveExpiredDocuments), QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveCrewDocumentType(object entity, CancellationToken cancellationToken)
+        public Task<object> SaveCrewDocumentType(CrewDocumentTypeLight entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/SaveCrewDocumentType", entity, cancellationToken);
+            return this.PostAsJSon<object, CrewDocumentTypeLight>("api/v1/CrewingAPI/SaveCrewDocumentType", entity, cancellationToken);
         }
 
-        public Task<object> SaveCrewDocumentTypeGroup(object entity, CancellationToken cancellationToken)
+        public Task<object> SaveCrewDocumentTypeGroup(CrewDocumentTypeGroup entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/SaveCrewDocumentTypeGroup", entity, cancellationToken);
+            return this.PostAsJSon<object, CrewDocumentTypeGroup>("api/v1/CrewingAPI/SaveCrewDocumentTypeGroup", entity, cancellationToken);
         }
 
-        public Task<object> SaveCrewFormalWarning(object entity, CancellationToken cancellationToken)
+        public Task<object> SaveCrewFormalWarning(CrewFormalWarningMain entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/SaveCrewFormalWarning", entity, cancellationToken);
+            return this.PostAsJSon<object, CrewFormalWarningMain>("api/v1/CrewingAPI/SaveCrewFormalWarning", entity, cancellationToken);
         }
 
         public Task<object> SaveCrewGenericAppraisalDetail(object entity, CancellationToken cancellationToken)
@@ -1261,14 +1280,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/CrewingAPI/SaveCrewGenericAppraisalDetail", entity, cancellationToken);
         }
 
-        public Task<object> SaveCrewInterviewDetail(object entity, CancellationToken cancellationToken)
+        public Task<object> SaveCrewInterviewDetail(CrewInterviewDetail entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/SaveCrewInterviewDetail", entity, cancellationToken);
+            return this.PostAsJSon<object, CrewInterviewDetail>("api/v1/CrewingAPI/SaveCrewInterviewDetail", entity, cancellationToken);
         }
 
-        public Task<object> SaveCrewLOIDetail(object listUpdateLoiDetailsRequest, bool value, CancellationToken cancellationToken)
+        public Task<List<SaveCrewServicePlannedResponse>> SaveCrewLOIDetail(List<CrewAssignmentNotificationMain> listUpdateLoiDetailsRequest, bool value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/SaveCrewLOIDetail?listUpdateLoiDetailsRequest={0}&value={1}", cancellationToken, QueryString.Value(listUpdateLoiDetailsRequest), QueryString.Value(value));
+            return this.PostAsJSon<List<SaveCrewServicePlannedResponse>, List<CrewAssignmentNotificationMain>>(string.Format("api/v1/CrewingAPI/SaveCrewLOIDetail?value={0}", QueryString.Value(value)), listUpdateLoiDetailsRequest, cancellationToken);
         }
 
         public Task<string> SaveCrewLineup(object entity, CancellationToken cancellationToken)
@@ -1276,49 +1295,49 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<string, object>("api/v1/CrewingAPI/SaveCrewLineup", entity, cancellationToken);
         }
 
-        public Task<bool> SaveCrewMarlinsTestDetails(object entity, CancellationToken cancellationToken)
+        public Task<bool> SaveCrewMarlinsTestDetails(CrewDocumentMarlinsMain entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/CrewingAPI/SaveCrewMarlinsTestDetails", entity, cancellationToken);
+            return this.PostAsJSon<bool, CrewDocumentMarlinsMain>("api/v1/CrewingAPI/SaveCrewMarlinsTestDetails", entity, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> SaveCrewMedicalHistoryDetail(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveCrewMedicalHistoryDetail(CrewMedicalHistoryMain entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/CrewingAPI/SaveCrewMedicalHistoryDetail", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, CrewMedicalHistoryMain>("api/v1/CrewingAPI/SaveCrewMedicalHistoryDetail", entity, cancellationToken);
         }
 
-        public Task<bool> SaveCrewMemoDetails(object saveRequest, CancellationToken cancellationToken)
+        public Task<bool> SaveCrewMemoDetails(List<SaveCrewMemoDetailsRequest> saveRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/CrewingAPI/SaveCrewMemoDetails", saveRequest, cancellationToken);
+            return this.PostAsJSon<bool, List<SaveCrewMemoDetailsRequest>>("api/v1/CrewingAPI/SaveCrewMemoDetails", saveRequest, cancellationToken);
         }
 
-        public Task<object> SaveCrewPaymentCardDetails(object entity, CancellationToken cancellationToken)
+        public Task<object> SaveCrewPaymentCardDetails(CrewPaymentsCardDetails entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/SaveCrewPaymentCardDetails", entity, cancellationToken);
+            return this.PostAsJSon<object, CrewPaymentsCardDetails>("api/v1/CrewingAPI/SaveCrewPaymentCardDetails", entity, cancellationToken);
         }
 
-        public Task<object> SaveCrewPersonalNote(object entity, CancellationToken cancellationToken)
+        public Task<object> SaveCrewPersonalNote(CrewPersonalNoteMain entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/SaveCrewPersonalNote", entity, cancellationToken);
+            return this.PostAsJSon<object, CrewPersonalNoteMain>("api/v1/CrewingAPI/SaveCrewPersonalNote", entity, cancellationToken);
         }
 
-        public Task<object> SaveCrewPoolDetail(object portDetail, CancellationToken cancellationToken)
+        public Task<UpdateResponse<CrewPoolDetail>> SaveCrewPoolDetail(CrewPoolDetail portDetail, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/SaveCrewPoolDetail?portDetail={0}", cancellationToken, QueryString.Value(portDetail));
+            return this.PostAsJSon<UpdateResponse<CrewPoolDetail>, CrewPoolDetail>("api/v1/CrewingAPI/SaveCrewPoolDetail", portDetail, cancellationToken);
         }
 
-        public Task<object> SaveCrewRank(object entity, CancellationToken cancellationToken)
+        public Task<object> SaveCrewRank(CrewRank entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/SaveCrewRank", entity, cancellationToken);
+            return this.PostAsJSon<object, CrewRank>("api/v1/CrewingAPI/SaveCrewRank", entity, cancellationToken);
         }
 
-        public Task<bool> SaveCrewRequirement(object crewRequirementMain, bool updateReleivernotRequired, CancellationToken cancellationToken)
+        public Task<bool> SaveCrewRequirement(CrewRequirementMain crewRequirementMain, bool updateReleivernotRequired, CancellationToken cancellationToken)
         {
-            return this.Get<bool>("api/v1/CrewingAPI/SaveCrewRequirement?crewRequirementMain={0}&updateReleivernotRequired={1}", cancellationToken, QueryString.Value(crewRequirementMain), QueryString.Value(updateReleivernotRequired));
+            return this.PostAsJSon<bool, CrewRequirementMain>(string.Format("api/v1/CrewingAPI/SaveCrewRequirement?updateReleivernotRequired={0}", QueryString.Value(updateReleivernotRequired)), crewRequirementMain, cancellationToken);
         }
 
-        public Task<object> SaveCrewSalaryTransferLetterDetail(object entity, CancellationToken cancellationToken)
+        public Task<object> SaveCrewSalaryTransferLetterDetail(CrewSalaryTransferLetterDetail entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/SaveCrewSalaryTransferLetterDetail", entity, cancellationToken);
+            return this.PostAsJSon<object, CrewSalaryTransferLetterDetail>("api/v1/CrewingAPI/SaveCrewSalaryTransferLetterDetail", entity, cancellationToken);
         }
 
         public Task<object> SaveCrewSeagullTest(object entity, CancellationToken cancellationToken)
@@ -1336,89 +1355,89 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/CrewingAPI/SaveCrewServiceEvent?crewServiceEventMain={0}", cancellationToken, QueryString.Value(crewServiceEventMain));
         }
 
-        public Task<object> SaveCrewServiceNotes(object request, CancellationToken cancellationToken)
+        public Task<UpdateCrewServiceDetailResponse> SaveCrewServiceNotes(SaveCrewServiceNotesRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/SaveCrewServiceNotes", request, cancellationToken);
+            return this.PostAsJSon<UpdateCrewServiceDetailResponse, SaveCrewServiceNotesRequest>("api/v1/CrewingAPI/SaveCrewServiceNotes", request, cancellationToken);
         }
 
-        public Task<bool> SaveCrewServiceOnboardDetail(object entity, CancellationToken cancellationToken)
+        public Task<bool> SaveCrewServiceOnboardDetail(CrewServiceOnBoard entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/CrewingAPI/SaveCrewServiceOnboardDetail", entity, cancellationToken);
+            return this.PostAsJSon<bool, CrewServiceOnBoard>("api/v1/CrewingAPI/SaveCrewServiceOnboardDetail", entity, cancellationToken);
         }
 
-        public Task<object> SaveCrewServicePlannedDetail(object items, object recruitmentCellId, CancellationToken cancellationToken)
+        public Task<object> SaveCrewServicePlannedDetail(List<CrewServicePlanned> items, object recruitmentCellId, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/CrewingAPI/SaveCrewServicePlannedDetail?recruitmentCellId={0}", QueryString.Value(recruitmentCellId)), items, cancellationToken);
+            return this.PostAsJSon<object, List<CrewServicePlanned>>(string.Format("api/v1/CrewingAPI/SaveCrewServicePlannedDetail?recruitmentCellId={0}", QueryString.Value(recruitmentCellId)), items, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> SaveCrewTrainingNeedDetail(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveCrewTrainingNeedDetail(CrewTrainingNeedMain entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/CrewingAPI/SaveCrewTrainingNeedDetail", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, CrewTrainingNeedMain>("api/v1/CrewingAPI/SaveCrewTrainingNeedDetail", entity, cancellationToken);
         }
 
-        public Task<bool> SaveCrewTravelCostDetails(object changedCrewTravelCosts, CancellationToken cancellationToken)
+        public Task<bool> SaveCrewTravelCostDetails(List<CrewTravelCostDetail> changedCrewTravelCosts, CancellationToken cancellationToken)
         {
-            return this.Get<bool>("api/v1/CrewingAPI/SaveCrewTravelCostDetails?changedCrewTravelCosts={0}", cancellationToken, QueryString.Value(changedCrewTravelCosts));
+            return this.PostAsJSon<bool, List<CrewTravelCostDetail>>("api/v1/CrewingAPI/SaveCrewTravelCostDetails", changedCrewTravelCosts, cancellationToken);
         }
 
-        public Task<object> SaveCrewTravelEvent(object crewTravel, CancellationToken cancellationToken)
+        public Task<UpdateResponse<CrewTravelDetailResponse>> SaveCrewTravelEvent(CrewTravelEventDetail crewTravel, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/SaveCrewTravelEvent?crewTravel={0}", cancellationToken, QueryString.Value(crewTravel));
+            return this.PostAsJSon<UpdateResponse<CrewTravelDetailResponse>, CrewTravelEventDetail>("api/v1/CrewingAPI/SaveCrewTravelEvent", crewTravel, cancellationToken);
         }
 
-        public Task<object> SaveCrwCombinedExpMaintainData(object crewReliefRulesDetails, CancellationToken cancellationToken)
+        public Task<UpdateResponse<List<CrewReqCombinedExperienceDet>>> SaveCrwCombinedExpMaintainData(List<CrewReqCombinedExperienceDet> crewReliefRulesDetails, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/SaveCrwCombinedExpMaintainData", crewReliefRulesDetails, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<List<CrewReqCombinedExperienceDet>>, List<CrewReqCombinedExperienceDet>>("api/v1/CrewingAPI/SaveCrwCombinedExpMaintainData", crewReliefRulesDetails, cancellationToken);
         }
 
-        public Task<object> SaveCrwReliefRulesMaintainerData(object crewReliefRulesDetails, CancellationToken cancellationToken)
+        public Task<UpdateResponse<List<CrewReliefRulesDetail>>> SaveCrwReliefRulesMaintainerData(List<CrewReliefRulesDetail> crewReliefRulesDetails, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/SaveCrwReliefRulesMaintainerData", crewReliefRulesDetails, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<List<CrewReliefRulesDetail>>, List<CrewReliefRulesDetail>>("api/v1/CrewingAPI/SaveCrwReliefRulesMaintainerData", crewReliefRulesDetails, cancellationToken);
         }
 
-        public Task<bool> SaveDepartment(object entity, CancellationToken cancellationToken)
+        public Task<bool> SaveDepartment(DepartmentLight entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/CrewingAPI/SaveDepartment", entity, cancellationToken);
+            return this.PostAsJSon<bool, DepartmentLight>("api/v1/CrewingAPI/SaveDepartment", entity, cancellationToken);
         }
 
-        public Task<bool> SaveExpectedWageDetails(object changedCrewExpectedWagesCost, CancellationToken cancellationToken)
+        public Task<bool> SaveExpectedWageDetails(List<CrewExpectedWagesResponse> changedCrewExpectedWagesCost, CancellationToken cancellationToken)
         {
-            return this.Get<bool>("api/v1/CrewingAPI/SaveExpectedWageDetails?changedCrewExpectedWagesCost={0}", cancellationToken, QueryString.Value(changedCrewExpectedWagesCost));
+            return this.PostAsJSon<bool, List<CrewExpectedWagesResponse>>("api/v1/CrewingAPI/SaveExpectedWageDetails", changedCrewExpectedWagesCost, cancellationToken);
         }
 
-        public Task<bool> SaveFleetDetail(object saveFleet, CancellationToken cancellationToken)
+        public Task<bool> SaveFleetDetail(SaveFleetRequest saveFleet, CancellationToken cancellationToken)
         {
-            return this.Get<bool>("api/v1/CrewingAPI/SaveFleetDetail?saveFleet={0}", cancellationToken, QueryString.Value(saveFleet));
+            return this.PostAsJSon<bool, SaveFleetRequest>("api/v1/CrewingAPI/SaveFleetDetail", saveFleet, cancellationToken);
         }
 
-        public Task<object> SaveForCrewDetail(object entity, object value, bool value2, CancellationToken cancellationToken)
+        public Task<UpdateResponse<CrewDetailResponse>> SaveForCrewDetail(CrewPersonalDetailsEntityResponse entity, object value, bool value2, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/CrewingAPI/SaveForCrewDetail?value={0}&value2={1}", QueryString.Value(value), QueryString.Value(value2)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<CrewDetailResponse>, CrewPersonalDetailsEntityResponse>(string.Format("api/v1/CrewingAPI/SaveForCrewDetail?value={0}&value2={1}", QueryString.Value(value), QueryString.Value(value2)), entity, cancellationToken);
         }
 
-        public Task<bool> SaveForCrewNextOfKin(object entity, CancellationToken cancellationToken)
+        public Task<bool> SaveForCrewNextOfKin(CrewNextOfKinDetailsResponse entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/CrewingAPI/SaveForCrewNextOfKin", entity, cancellationToken);
+            return this.PostAsJSon<bool, CrewNextOfKinDetailsResponse>("api/v1/CrewingAPI/SaveForCrewNextOfKin", entity, cancellationToken);
         }
 
-        public Task<object> SaveForeignDetails(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<CrewForeignDetails>> SaveForeignDetails(CrewForeignDetails entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/CrewingAPI/SaveForeignDetails?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<CrewForeignDetails>, CrewForeignDetails>(string.Format("api/v1/CrewingAPI/SaveForeignDetails?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveHobGroupDetails(object crewPoolDetail, CancellationToken cancellationToken)
+        public Task<UpdateResponse<CrewPoolDetail>> SaveHobGroupDetails(CrewPoolDetail crewPoolDetail, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/SaveHobGroupDetails", crewPoolDetail, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<CrewPoolDetail>, CrewPoolDetail>("api/v1/CrewingAPI/SaveHobGroupDetails", crewPoolDetail, cancellationToken);
         }
 
-        public Task<object> SaveHobGroupReportDetails(object hobReportDetails, CancellationToken cancellationToken)
+        public Task<UpdateResponse<HobReportDetails>> SaveHobGroupReportDetails(HobReportDetails hobReportDetails, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/SaveHobGroupReportDetails", hobReportDetails, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<HobReportDetails>, HobReportDetails>("api/v1/CrewingAPI/SaveHobGroupReportDetails", hobReportDetails, cancellationToken);
         }
 
-        public Task<object> SaveHobReportMasterRule(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<HobReportMasterRuleDetails>> SaveHobReportMasterRule(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/SaveHobReportMasterRule", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<HobReportMasterRuleDetails>, object>("api/v1/CrewingAPI/SaveHobReportMasterRule", entity, cancellationToken);
         }
 
         public Task<object> SaveLineupDetail(object lineupData, CancellationToken cancellationToken)
@@ -1426,9 +1445,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/CrewingAPI/SaveLineupDetail", lineupData, cancellationToken);
         }
 
-        public Task<bool> SaveMOAcceptanceDetails(object request, CancellationToken cancellationToken)
+        public Task<bool> SaveMOAcceptanceDetails(SaveMOAcceptanceDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/CrewingAPI/SaveMOAcceptanceDetails", request, cancellationToken);
+            return this.PostAsJSon<bool, SaveMOAcceptanceDetailsRequest>("api/v1/CrewingAPI/SaveMOAcceptanceDetails", request, cancellationToken);
         }
 
         public Task<bool> SaveMainEngineDetails(object crewMainEngineDetails, CancellationToken cancellationToken)
@@ -1436,9 +1455,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/CrewingAPI/SaveMainEngineDetails", crewMainEngineDetails, cancellationToken);
         }
 
-        public Task<object> SavePayrollContractDetails(object entity, CancellationToken cancellationToken)
+        public Task<object> SavePayrollContractDetails(PayrollContractMain entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/SavePayrollContractDetails", entity, cancellationToken);
+            return this.PostAsJSon<object, PayrollContractMain>("api/v1/CrewingAPI/SavePayrollContractDetails", entity, cancellationToken);
         }
 
         public Task<bool> SavePayscaleRankEquivalentDetails(object request, CancellationToken cancellationToken)
@@ -1451,14 +1470,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/CrewingAPI/SavePayscaleTemplateDetails", entity, cancellationToken);
         }
 
-        public Task<bool> SavePortCrewChangeCostDetails(object changedPortCrewCosts, CancellationToken cancellationToken)
+        public Task<bool> SavePortCrewChangeCostDetails(List<PortCrewChangeCostDetail> changedPortCrewCosts, CancellationToken cancellationToken)
         {
-            return this.Get<bool>("api/v1/CrewingAPI/SavePortCrewChangeCostDetails?changedPortCrewCosts={0}", cancellationToken, QueryString.Value(changedPortCrewCosts));
+            return this.PostAsJSon<bool, List<PortCrewChangeCostDetail>>("api/v1/CrewingAPI/SavePortCrewChangeCostDetails", changedPortCrewCosts, cancellationToken);
         }
 
-        public Task<bool> SaveReliefRuleTemplateDetails(object entity, CancellationToken cancellationToken)
+        public Task<bool> SaveReliefRuleTemplateDetails(CrewReliefRuleTemplateResponse entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/CrewingAPI/SaveReliefRuleTemplateDetails", entity, cancellationToken);
+            return this.PostAsJSon<bool, CrewReliefRuleTemplateResponse>("api/v1/CrewingAPI/SaveReliefRuleTemplateDetails", entity, cancellationToken);
         }
 
         public Task<bool> SaveRunOptimiserDefaultValueDetails(object defaultValueDetails, CancellationToken cancellationToken)
@@ -1471,59 +1490,59 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/CrewingAPI/SaveSeniorityBandingDetails", request, cancellationToken);
         }
 
-        public Task<object> SaveTORVALIXRiskAssessmentDetails(object torvalixJobDetail, CancellationToken cancellationToken)
+        public Task<object> SaveTORVALIXRiskAssessmentDetails(TorvalixJobDetail torvalixJobDetail, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/SaveTORVALIXRiskAssessmentDetails", torvalixJobDetail, cancellationToken);
+            return this.PostAsJSon<object, TorvalixJobDetail>("api/v1/CrewingAPI/SaveTORVALIXRiskAssessmentDetails", torvalixJobDetail, cancellationToken);
         }
 
-        public Task<object> SaveTorvalixJobDetail(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<TorvalixJobDetail>> SaveTorvalixJobDetail(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/SaveTorvalixJobDetail", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<TorvalixJobDetail>, object>("api/v1/CrewingAPI/SaveTorvalixJobDetail", entity, cancellationToken);
         }
 
-        public Task<object> SaveUTRecipientNote(object entity, CancellationToken cancellationToken)
+        public Task<object> SaveUTRecipientNote(UserTaskRecipientNoteDetail entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/SaveUTRecipientNote", entity, cancellationToken);
+            return this.PostAsJSon<object, UserTaskRecipientNoteDetail>("api/v1/CrewingAPI/SaveUTRecipientNote", entity, cancellationToken);
         }
 
-        public Task<bool> SaveWagescaleHeaderAndPayItemDetails(object request, CancellationToken cancellationToken)
+        public Task<bool> SaveWagescaleHeaderAndPayItemDetails(PayscaleHeaderDetails request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/CrewingAPI/SaveWagescaleHeaderAndPayItemDetails", request, cancellationToken);
+            return this.PostAsJSon<bool, PayscaleHeaderDetails>("api/v1/CrewingAPI/SaveWagescaleHeaderAndPayItemDetails", request, cancellationToken);
         }
 
-        public Task<object> SearchAirportsPaged(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<SearchAirportResponse>>> SearchAirportsPaged(CorePagedRequest<SearchAirportsInput> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/SearchAirportsPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<SearchAirportResponse>>, CorePagedRequest<SearchAirportsInput>>("api/v1/CrewingAPI/SearchAirportsPaged", request, cancellationToken);
         }
 
-        public Task<object> SearchCrewByVesselPaged(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<CrewSearchResult>>> SearchCrewByVesselPaged(CorePagedRequest<CrewSearchRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/SearchCrewByVesselPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<CrewSearchResult>>, CorePagedRequest<CrewSearchRequest>>("api/v1/CrewingAPI/SearchCrewByVesselPaged", request, cancellationToken);
         }
 
-        public Task<object> SearchCrewNANDetailsPaged(object request, CancellationToken cancellationToken)
+        public Task<List<SaveCrewServicePlannedResponse>> SearchCrewNANDetailsPaged(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/SearchCrewNANDetailsPaged", request, cancellationToken);
+            return this.PostAsJSon<List<SaveCrewServicePlannedResponse>, object>("api/v1/CrewingAPI/SearchCrewNANDetailsPaged", request, cancellationToken);
         }
 
-        public Task<object> SearchCrewPool(object searchCrewPoolRequest, CancellationToken cancellationToken)
+        public Task<List<CrewPoolSummary>> SearchCrewPool(SearchCrewPoolRequest searchCrewPoolRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/SearchCrewPool", searchCrewPoolRequest, cancellationToken);
+            return this.PostAsJSon<List<CrewPoolSummary>, SearchCrewPoolRequest>("api/v1/CrewingAPI/SearchCrewPool", searchCrewPoolRequest, cancellationToken);
         }
 
-        public Task<object> SearchCrewRankPaged(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<SearchCrewRankResponse>>> SearchCrewRankPaged(CorePagedRequest<SearchCrewRankRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/SearchCrewRankPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<SearchCrewRankResponse>>, CorePagedRequest<SearchCrewRankRequest>>("api/v1/CrewingAPI/SearchCrewRankPaged", request, cancellationToken);
         }
 
-        public Task<object> SearchCrewWithPlanningPaged(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<CrewSearchResult>>> SearchCrewWithPlanningPaged(CorePagedRequest<CrewSearchRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/SearchCrewWithPlanningPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<CrewSearchResult>>, CorePagedRequest<CrewSearchRequest>>("api/v1/CrewingAPI/SearchCrewWithPlanningPaged", request, cancellationToken);
         }
 
-        public Task<object> SearchUserTaskDetails(object taskSearchRequest, CancellationToken cancellationToken)
+        public Task<List<UserTaskDetails>> SearchUserTaskDetails(TaskSearchRequest taskSearchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/SearchUserTaskDetails", taskSearchRequest, cancellationToken);
+            return this.PostAsJSon<List<UserTaskDetails>, TaskSearchRequest>("api/v1/CrewingAPI/SearchUserTaskDetails", taskSearchRequest, cancellationToken);
         }
 
         public Task<bool> SubmitTorvalixJobDetailsForApproval(object request, CancellationToken cancellationToken)
@@ -1541,9 +1560,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/CrewingAPI/UnArchiveCrewDocument?crewDocumentId={0}", cancellationToken, QueryString.Value(crewDocumentId));
         }
 
-        public Task<object> UpdateCBADoc(object editAttachmentEntity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<CBADocDetails>> UpdateCBADoc(CBADocDetails editAttachmentEntity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/UpdateCBADoc", editAttachmentEntity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<CBADocDetails>, CBADocDetails>("api/v1/CrewingAPI/UpdateCBADoc", editAttachmentEntity, cancellationToken);
         }
 
         public Task<bool> UpdateChecklistConfirmationDetails(object request, CancellationToken cancellationToken)
@@ -1556,14 +1575,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/CrewingAPI/UpdateCrewMemoReadHistoryDetails?crqId={0}", cancellationToken, QueryString.Value(crqId));
         }
 
-        public Task<object> UpdateCrewServiceDetail(object serviceDetailsToSave, CancellationToken cancellationToken)
+        public Task<UpdateCrewServiceDetailResponse> UpdateCrewServiceDetail(CrewListDetail serviceDetailsToSave, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/UpdateCrewServiceDetail?serviceDetailsToSave={0}", cancellationToken, QueryString.Value(serviceDetailsToSave));
+            return this.PostAsJSon<UpdateCrewServiceDetailResponse, CrewListDetail>("api/v1/CrewingAPI/UpdateCrewServiceDetail", serviceDetailsToSave, cancellationToken);
         }
 
-        public Task<bool> UpdateUserTaskDetails(object userDetail, CancellationToken cancellationToken)
+        public Task<bool> UpdateUserTaskDetails(UserTaskDetailMain userDetail, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/CrewingAPI/UpdateUserTaskDetails", userDetail, cancellationToken);
+            return this.PostAsJSon<bool, UserTaskDetailMain>("api/v1/CrewingAPI/UpdateUserTaskDetails", userDetail, cancellationToken);
         }
     }
 }

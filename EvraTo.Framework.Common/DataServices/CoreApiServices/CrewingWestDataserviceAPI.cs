@@ -1,9 +1,11 @@
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts.Crew;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.CrewFly2c;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -17,9 +19,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<object> CheckIfRecordLockedInOptimiser(object lockRequest, CancellationToken cancellationToken = default)
+        public Task<CheckCrewApprovalPermissionResponse> CheckIfRecordLockedInOptimiser(OptimisedRecordLockRequest lockRequest, CancellationToken cancellationToken = default)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingWestAPI/CheckIfRecordLockedInOptimiser", lockRequest, cancellationToken);
+            return this.PostAsJSon<CheckCrewApprovalPermissionResponse, OptimisedRecordLockRequest>("api/v1/CrewingWestAPI/CheckIfRecordLockedInOptimiser", lockRequest, cancellationToken);
         }
     }
 }

@@ -1,9 +1,13 @@
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.Common;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.DocumentManager;
+using EvraTo.Framework.Common.Model.Marine.Filters.DocumentManager;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -22,24 +26,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/DocumentManagerAPI/GetDocManFilesLinkedModulesCount", request, cancellationToken);
         }
 
-        public Task<object> GetEttIdsForDocumentSearch(object requestEttIds, CancellationToken cancellationToken)
+        public Task<List<DocumentManagerSearchResponse>> GetEttIdsForDocumentSearch(DocumentManagerSearchRequest requestEttIds, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/DocumentManagerAPI/GetEttIdsForDocumentSearch?requestEttIds={0}", cancellationToken, QueryString.Value(requestEttIds));
+            return this.PostAsJSon<List<DocumentManagerSearchResponse>, DocumentManagerSearchRequest>("api/v1/DocumentManagerAPI/GetEttIdsForDocumentSearch", requestEttIds, cancellationToken);
         }
 
-        public Task<object> GetLinkedDocumentManagerDetails(object linkedModuleRequest, CancellationToken cancellationToken)
+        public Task<List<LinkedDocumentManagerResponse>> GetLinkedDocumentManagerDetails(LinkedModuleDetailRequest linkedModuleRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/DocumentManagerAPI/GetLinkedDocumentManagerDetails", linkedModuleRequest, cancellationToken);
+            return this.PostAsJSon<List<LinkedDocumentManagerResponse>, LinkedModuleDetailRequest>("api/v1/DocumentManagerAPI/GetLinkedDocumentManagerDetails", linkedModuleRequest, cancellationToken);
         }
 
-        public Task<object> GetPublishedDocumentAndFolders(object fileRequest, CancellationToken cancellationToken)
+        public Task<object> GetPublishedDocumentAndFolders(DocManFolderGetRequest fileRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/DocumentManagerAPI/GetPublishedDocumentAndFolders", fileRequest, cancellationToken);
+            return this.PostAsJSon<object, DocManFolderGetRequest>("api/v1/DocumentManagerAPI/GetPublishedDocumentAndFolders", fileRequest, cancellationToken);
         }
 
-        public Task<object> GetSearchedDocumentDetails(object request, CancellationToken cancellationToken)
+        public Task<object> GetSearchedDocumentDetails(SearchedDocumentDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/DocumentManagerAPI/GetSearchedDocumentDetails", request, cancellationToken);
+            return this.PostAsJSon<object, SearchedDocumentDetailRequest>("api/v1/DocumentManagerAPI/GetSearchedDocumentDetails", request, cancellationToken);
         }
 
         public Task<string> GetWebAddressByDatId(object datId, CancellationToken cancellationToken)

@@ -4,6 +4,7 @@ using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Media;
+using EvraTo.Contracts.Custom.Document;
 using EvraTo.DataServices.Shared.Enumerations.Document;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
@@ -22,14 +23,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<object> CloudDocumentSearch(object value, List<string> items, List<DocumentCategory> items2, CancellationToken cancellationToken)
+        public Task<List<CloudDocumentSearchResponse>> CloudDocumentSearch(object value, List<string> items, List<DocumentCategory> items2, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/DocumentAPI/CloudDocumentSearch?value={0}", QueryString.Value(value)), new { items, items2 }, cancellationToken);
+            return this.PostAsJSon<List<CloudDocumentSearchResponse>, object>(string.Format("api/v1/DocumentAPI/CloudDocumentSearch?value={0}", QueryString.Value(value)), new { items, items2 }, cancellationToken);
         }
 
-        public Task<object> DeleteCloudEntityDocument(object request, CancellationToken cancellationToken)
+        public Task<CloudDocumentDeleteResponse> DeleteCloudEntityDocument(CloudDocumentDeleteRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/DocumentAPI/DeleteCloudEntityDocument", request, cancellationToken);
+            return this.PostAsJSon<CloudDocumentDeleteResponse, CloudDocumentDeleteRequest>("api/v1/DocumentAPI/DeleteCloudEntityDocument", request, cancellationToken);
         }
 
         public Task<string> DownloadCloudDocument(string ettId, string datId, object category, ProgressIndicator progress, CancellationToken cancellationToken)
@@ -42,29 +43,29 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/DocumentAPI/DownloadDocumentsFromCloud", documentDownloadParameters);
         }
 
-        public Task<string> DownloadMOCCloudDocument(object ettId, object datId, DocumentCategory documentCategory, ProgressIndicator progressIndicator, CancellationToken cancellationToken, object request)
+        public Task<string> DownloadMOCCloudDocument(object ettId, object datId, DocumentCategory documentCategory, ProgressIndicator progressIndicator, CancellationToken cancellationToken, CustomQueueRequest request)
         {
             return this.PostAsJSon<string, object>(string.Format("api/v1/DocumentAPI/DownloadMOCCloudDocument?ettId={0}&datId={1}&documentCategory={2}", QueryString.Value(ettId), QueryString.Value(datId), QueryString.Value(documentCategory)), new { progressIndicator, request }, cancellationToken);
         }
 
-        public Task<object> GetCloudDocumentData(object request, CancellationToken cancellationToken)
+        public Task<CloudFile> GetCloudDocumentData(CloudDocumentDownloadRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/DocumentAPI/GetCloudDocumentData", request, cancellationToken);
+            return this.PostAsJSon<CloudFile, CloudDocumentDownloadRequest>("api/v1/DocumentAPI/GetCloudDocumentData", request, cancellationToken);
         }
 
-        public Task<string> GetCloudDocumentDownloadedPath(object downloadRequest, ProgressIndicator progressIndicator, object customQueue, CancellationToken cancellationToken)
+        public Task<string> GetCloudDocumentDownloadedPath(CloudDocumentDownloadRequest downloadRequest, ProgressIndicator progressIndicator, CustomQueueRequest customQueue, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<string, object>(string.Format("api/v1/DocumentAPI/GetCloudDocumentDownloadedPath?customQueue={0}", QueryString.Value(customQueue)), new { downloadRequest, progressIndicator }, cancellationToken);
+            return this.PostAsJSon<string, object>("api/v1/DocumentAPI/GetCloudDocumentDownloadedPath", new { downloadRequest, progressIndicator, customQueue }, cancellationToken);
         }
 
-        public Task<string> GetCloudEntityDocument(object request, ProgressIndicator progress, CancellationToken cancellationToken)
+        public Task<string> GetCloudEntityDocument(CloudDocumentDownloadRequest request, ProgressIndicator progress, CancellationToken cancellationToken)
         {
             return this.PostAsJSon<string, object>("api/v1/DocumentAPI/GetCloudEntityDocument", new { request, progress }, cancellationToken);
         }
 
-        public Task<ImageSource> GetCloudImageEntityDocument(object request, CancellationToken cancellationToken)
+        public Task<ImageSource> GetCloudImageEntityDocument(CloudDocumentDownloadRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<ImageSource, object>("api/v1/DocumentAPI/GetCloudImageEntityDocument", request, cancellationToken);
+            return this.PostAsJSon<ImageSource, CloudDocumentDownloadRequest>("api/v1/DocumentAPI/GetCloudImageEntityDocument", request, cancellationToken);
         }
 
         public Task<string> GetCompanyDocument(string ettId, object value, object progress, CancellationToken cancellationToken)
@@ -92,7 +93,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<string, ProgressIndicator>(string.Format("api/v1/DocumentAPI/GetTechnicalDocument?documentIdentifier={0}", QueryString.Value(documentIdentifier)), progress, cancellationToken);
         }
 
-        public Task<string> ProcessDocumentDownload(object response, ProgressIndicator progressIndicator, object request)
+        public Task<string> ProcessDocumentDownload(ShipSureDocumentDownloadResponse response, ProgressIndicator progressIndicator, CustomQueueRequest request)
         {
             return this.PostAsJSon<string, object>("api/v1/DocumentAPI/ProcessDocumentDownload", new { response, progressIndicator, request });
         }
@@ -102,9 +103,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/DocumentAPI/UploadCompanyMaintainerLogo?companyId={0}&logoFilePath={1}&value={2}&progressBar={3}", cancellationToken, QueryString.Value(companyId), QueryString.Value(logoFilePath), QueryString.Value(value), QueryString.Value(progressBar));
         }
 
-        public Task<bool> UploadQrCodes(object qrCodes, CancellationToken cancellationToken)
+        public Task<bool> UploadQrCodes(List<QrCodeUploadRequest> qrCodes, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/DocumentAPI/UploadQrCodes", qrCodes, cancellationToken);
+            return this.PostAsJSon<bool, List<QrCodeUploadRequest>>("api/v1/DocumentAPI/UploadQrCodes", qrCodes, cancellationToken);
         }
 
         public Task<bool> UploadRenteviaEquipmentImage(object rENTEVIAEquipmentDetailID, object filePath, object value, ProgressIndicator progressBar, CancellationToken cancellationToken)

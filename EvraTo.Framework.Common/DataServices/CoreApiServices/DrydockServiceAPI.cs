@@ -1,6 +1,9 @@
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.Common;
+using EvraTo.Contracts.Custom.Drydock;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
@@ -17,34 +20,34 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<object> GetDefectDetailsForDrydock(object request, CancellationToken cancellationToken)
+        public Task<List<DefectWorkOrderDetailResponse>> GetDefectDetailsForDrydock(DefectWorkOrderDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/DrydockAPI/GetDefectDetailsForDrydock", request, cancellationToken);
+            return this.PostAsJSon<List<DefectWorkOrderDetailResponse>, DefectWorkOrderDetailRequest>("api/v1/DrydockAPI/GetDefectDetailsForDrydock", request, cancellationToken);
         }
 
-        public Task<object> GetDrydockDetailById(object request, CancellationToken cancellationToken)
+        public Task<DrydockDetailResponse> GetDrydockDetailById(DrydockDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/DrydockAPI/GetDrydockDetailById", request, cancellationToken);
+            return this.PostAsJSon<DrydockDetailResponse, DrydockDetailRequest>("api/v1/DrydockAPI/GetDrydockDetailById", request, cancellationToken);
         }
 
-        public Task<object> GetExpectedOrderDeliveriesForDrydock(object request, CancellationToken cancellationToken)
+        public Task<List<OrderDeliveryDetailResponse>> GetExpectedOrderDeliveriesForDrydock(OrderDeliveryDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/DrydockAPI/GetExpectedOrderDeliveriesForDrydock", request, cancellationToken);
+            return this.PostAsJSon<List<OrderDeliveryDetailResponse>, OrderDeliveryDetailRequest>("api/v1/DrydockAPI/GetExpectedOrderDeliveriesForDrydock", request, cancellationToken);
         }
 
-        public Task<object> GetLatestDrydockOnVessel(object request, CancellationToken cancellationToken)
+        public Task<DrydockDetailResponse> GetLatestDrydockOnVessel(DrydockDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/DrydockAPI/GetLatestDrydockOnVessel", request, cancellationToken);
+            return this.PostAsJSon<DrydockDetailResponse, DrydockDetailRequest>("api/v1/DrydockAPI/GetLatestDrydockOnVessel", request, cancellationToken);
         }
 
-        public Task<object> GetLinkedDryDockDetails(object request, CancellationToken cancellationToken)
+        public Task<List<LinkedDryDockReponse>> GetLinkedDryDockDetails(LinkedModuleDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/DrydockAPI/GetLinkedDryDockDetails", request, cancellationToken);
+            return this.PostAsJSon<List<LinkedDryDockReponse>, LinkedModuleDetailRequest>("api/v1/DrydockAPI/GetLinkedDryDockDetails", request, cancellationToken);
         }
 
-        public Task<object> SaveDrydockVarianceDetail(object entity, CancellationToken cancellationToken)
+        public Task<object> SaveDrydockVarianceDetail(DrydockVarianceDetail entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/DrydockAPI/SaveDrydockVarianceDetail", entity, cancellationToken);
+            return this.PostAsJSon<object, DrydockVarianceDetail>("api/v1/DrydockAPI/SaveDrydockVarianceDetail", entity, cancellationToken);
         }
     }
 }

@@ -1,6 +1,9 @@
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.Eform;
+using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
@@ -22,14 +25,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<string>("api/v1/EformVesselAPI/GetLatestReportEFormId?parentReportEformEtpId={0}", cancellationToken, QueryString.Value(parentReportEformEtpId));
         }
 
-        public Task<object> GetReportEFormsToMap(CancellationToken cancellationToken)
+        public Task<List<ReportEFormDetailResponse>> GetReportEFormsToMap(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/EformVesselAPI/GetReportEFormsToMap", cancellationToken);
+            return this.Get<List<ReportEFormDetailResponse>>("api/v1/EformVesselAPI/GetReportEFormsToMap", cancellationToken);
         }
 
-        public Task<object> SavePmsReportEformHistory(object eformDetail, CancellationToken cancellationToken)
+        public Task<UpdateResponse<PmsReportEformHistoryDetail>> SavePmsReportEformHistory(PmsReportEformHistoryDetail eformDetail, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/EformVesselAPI/SavePmsReportEformHistory", eformDetail, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<PmsReportEformHistoryDetail>, PmsReportEformHistoryDetail>("api/v1/EformVesselAPI/SavePmsReportEformHistory", eformDetail, cancellationToken);
         }
     }
 }

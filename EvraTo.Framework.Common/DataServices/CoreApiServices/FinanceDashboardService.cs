@@ -1,9 +1,12 @@
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Dashboards.EntitySeniorManagement;
+using EvraTo.Framework.Common.Model.Dashboards.FinanceDashboard;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -27,39 +30,39 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/FinanceDashboardAPI/GetAwaitingApprovalSalesInvoiceDetails", request, cancellationToken);
         }
 
-        public Task<object> GetEntityFixedAssetDetail(object pendingActivitiesRequestParameter, CancellationToken cancellationToken)
+        public Task<List<PendingActivitiesOverviewDetails>> GetEntityFixedAssetDetail(object pendingActivitiesRequestParameter, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/FinanceDashboardAPI/GetEntityFixedAssetDetail?pendingActivitiesRequestParameter={0}", cancellationToken, QueryString.Value(pendingActivitiesRequestParameter));
+            return this.Get<List<PendingActivitiesOverviewDetails>>("api/v1/FinanceDashboardAPI/GetEntityFixedAssetDetail?pendingActivitiesRequestParameter={0}", cancellationToken, QueryString.Value(pendingActivitiesRequestParameter));
         }
 
-        public Task<object> GetEntityGeneralLedgerAwaitingApprovalVoucherList(object invoiceRequestParameters, CancellationToken cancellationToken)
+        public Task<List<PendingActivitiesOverviewDetails>> GetEntityGeneralLedgerAwaitingApprovalVoucherList(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/FinanceDashboardAPI/GetEntityGeneralLedgerAwaitingApprovalVoucherList", invoiceRequestParameters, cancellationToken);
+            return this.PostAsJSon<List<PendingActivitiesOverviewDetails>, InvoiceRequestParameters>("api/v1/FinanceDashboardAPI/GetEntityGeneralLedgerAwaitingApprovalVoucherList", invoiceRequestParameters, cancellationToken);
         }
 
-        public Task<object> GetEntityInvoiceDetailsByStatus(object invoiceDetailsRequestParameters, CancellationToken cancellationToken)
+        public Task<object> GetEntityInvoiceDetailsByStatus(InvoiceRequestParameters invoiceDetailsRequestParameters, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/FinanceDashboardAPI/GetEntityInvoiceDetailsByStatus", invoiceDetailsRequestParameters, cancellationToken);
+            return this.PostAsJSon<object, InvoiceRequestParameters>("api/v1/FinanceDashboardAPI/GetEntityInvoiceDetailsByStatus", invoiceDetailsRequestParameters, cancellationToken);
         }
 
-        public Task<object> GetEntityInvoiceOverviewCount(object invoiceRequestParameters, CancellationToken cancellationToken)
+        public Task<List<PendingActivitiesOverviewDetails>> GetEntityInvoiceOverviewCount(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/FinanceDashboardAPI/GetEntityInvoiceOverviewCount", invoiceRequestParameters, cancellationToken);
+            return this.PostAsJSon<List<PendingActivitiesOverviewDetails>, InvoiceRequestParameters>("api/v1/FinanceDashboardAPI/GetEntityInvoiceOverviewCount", invoiceRequestParameters, cancellationToken);
         }
 
-        public Task<object> GetEntityO2CCountSummary(object invoiceRequestParameters, CancellationToken cancellationToken)
+        public Task<object> GetEntityO2CCountSummary(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/FinanceDashboardAPI/GetEntityO2CCountSummary", invoiceRequestParameters, cancellationToken);
+            return this.PostAsJSon<object, InvoiceRequestParameters>("api/v1/FinanceDashboardAPI/GetEntityO2CCountSummary", invoiceRequestParameters, cancellationToken);
         }
 
-        public Task<object> GetEntityPendingActivitiesOverviewCount(object pendingActivitiesRequestParameter, CancellationToken cancellationToken)
+        public Task<List<PendingActivitiesOverviewDetails>> GetEntityPendingActivitiesOverviewCount(object pendingActivitiesRequestParameter, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/FinanceDashboardAPI/GetEntityPendingActivitiesOverviewCount?pendingActivitiesRequestParameter={0}", cancellationToken, QueryString.Value(pendingActivitiesRequestParameter));
+            return this.Get<List<PendingActivitiesOverviewDetails>>("api/v1/FinanceDashboardAPI/GetEntityPendingActivitiesOverviewCount?pendingActivitiesRequestParameter={0}", cancellationToken, QueryString.Value(pendingActivitiesRequestParameter));
         }
 
-        public Task<object> GetEntityPendingActivitiesOverviewDetailsByType(object pendingActivitiesRequestParameter, CancellationToken cancellationToken)
+        public Task<List<PendingActivitiesOverviewDetails>> GetEntityPendingActivitiesOverviewDetailsByType(object pendingActivitiesRequestParameter, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/FinanceDashboardAPI/GetEntityPendingActivitiesOverviewDetailsByType?pendingActivitiesRequestParameter={0}", cancellationToken, QueryString.Value(pendingActivitiesRequestParameter));
+            return this.Get<List<PendingActivitiesOverviewDetails>>("api/v1/FinanceDashboardAPI/GetEntityPendingActivitiesOverviewDetailsByType?pendingActivitiesRequestParameter={0}", cancellationToken, QueryString.Value(pendingActivitiesRequestParameter));
         }
 
         public Task<object> GetGeneralLedgerAwaitingApprovalVoucherDetails(string coyId, CancellationToken cancellationToken)
@@ -67,49 +70,49 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/FinanceDashboardAPI/GetGeneralLedgerAwaitingApprovalVoucherDetails?coyId={0}", cancellationToken, QueryString.Value(coyId));
         }
 
-        public Task<object> GetO2CEntityDisputedInvoiceDetail(object invoiceRequestParameters, CancellationToken cancellationToken)
+        public Task<object> GetO2CEntityDisputedInvoiceDetail(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/FinanceDashboardAPI/GetO2CEntityDisputedInvoiceDetail", invoiceRequestParameters, cancellationToken);
+            return this.PostAsJSon<object, InvoiceRequestParameters>("api/v1/FinanceDashboardAPI/GetO2CEntityDisputedInvoiceDetail", invoiceRequestParameters, cancellationToken);
         }
 
-        public Task<object> GetO2CEntitySalesInvoiceCreditNoteApprovedDetail(object invoiceRequestParameters, CancellationToken cancellationToken)
+        public Task<object> GetO2CEntitySalesInvoiceCreditNoteApprovedDetail(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/FinanceDashboardAPI/GetO2CEntitySalesInvoiceCreditNoteApprovedDetail", invoiceRequestParameters, cancellationToken);
+            return this.PostAsJSon<object, InvoiceRequestParameters>("api/v1/FinanceDashboardAPI/GetO2CEntitySalesInvoiceCreditNoteApprovedDetail", invoiceRequestParameters, cancellationToken);
         }
 
-        public Task<object> GetO2CUnallocatedPaymentDetail(object invoiceRequestParameters, CancellationToken cancellationToken)
+        public Task<object> GetO2CUnallocatedPaymentDetail(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/FinanceDashboardAPI/GetO2CUnallocatedPaymentDetail", invoiceRequestParameters, cancellationToken);
+            return this.PostAsJSon<object, InvoiceRequestParameters>("api/v1/FinanceDashboardAPI/GetO2CUnallocatedPaymentDetail", invoiceRequestParameters, cancellationToken);
         }
 
-        public Task<object> GetSrMgmtEntityCountSummary(object invoiceRequestParameters, CancellationToken cancellationToken)
+        public Task<SeniorMgmtEntityInvoiceCountResponse> GetSrMgmtEntityCountSummary(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/FinanceDashboardAPI/GetSrMgmtEntityCountSummary", invoiceRequestParameters, cancellationToken);
+            return this.PostAsJSon<SeniorMgmtEntityInvoiceCountResponse, InvoiceRequestParameters>("api/v1/FinanceDashboardAPI/GetSrMgmtEntityCountSummary", invoiceRequestParameters, cancellationToken);
         }
 
-        public Task<object> GetSrMgmtEntityJournalDetail(object invoiceRequestParameters, CancellationToken cancellationToken)
+        public Task<object> GetSrMgmtEntityJournalDetail(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/FinanceDashboardAPI/GetSrMgmtEntityJournalDetail", invoiceRequestParameters, cancellationToken);
+            return this.PostAsJSon<object, InvoiceRequestParameters>("api/v1/FinanceDashboardAPI/GetSrMgmtEntityJournalDetail", invoiceRequestParameters, cancellationToken);
         }
 
-        public Task<object> GetSrMgmtEntityNonPOInvoiceDetail(object invoiceRequestParameters, CancellationToken cancellationToken)
+        public Task<object> GetSrMgmtEntityNonPOInvoiceDetail(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/FinanceDashboardAPI/GetSrMgmtEntityNonPOInvoiceDetail", invoiceRequestParameters, cancellationToken);
+            return this.PostAsJSon<object, InvoiceRequestParameters>("api/v1/FinanceDashboardAPI/GetSrMgmtEntityNonPOInvoiceDetail", invoiceRequestParameters, cancellationToken);
         }
 
-        public Task<object> GetSrMgmtEntityPurchaseOrderDetail(object invoiceRequestParameters, CancellationToken cancellationToken)
+        public Task<object> GetSrMgmtEntityPurchaseOrderDetail(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/FinanceDashboardAPI/GetSrMgmtEntityPurchaseOrderDetail", invoiceRequestParameters, cancellationToken);
+            return this.PostAsJSon<object, InvoiceRequestParameters>("api/v1/FinanceDashboardAPI/GetSrMgmtEntityPurchaseOrderDetail", invoiceRequestParameters, cancellationToken);
         }
 
-        public Task<object> GetSrMgmtEntitySalesInvoiceDetail(object invoiceRequestParameters, CancellationToken cancellationToken)
+        public Task<object> GetSrMgmtEntitySalesInvoiceDetail(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/FinanceDashboardAPI/GetSrMgmtEntitySalesInvoiceDetail", invoiceRequestParameters, cancellationToken);
+            return this.PostAsJSon<object, InvoiceRequestParameters>("api/v1/FinanceDashboardAPI/GetSrMgmtEntitySalesInvoiceDetail", invoiceRequestParameters, cancellationToken);
         }
 
-        public Task<object> GetSystemAdminActivitiesCount(object pendingActivitiesRequestParameter, CancellationToken cancellationToken)
+        public Task<List<PendingActivitiesOverviewDetails>> GetSystemAdminActivitiesCount(object pendingActivitiesRequestParameter, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/FinanceDashboardAPI/GetSystemAdminActivitiesCount?pendingActivitiesRequestParameter={0}", cancellationToken, QueryString.Value(pendingActivitiesRequestParameter));
+            return this.Get<List<PendingActivitiesOverviewDetails>>("api/v1/FinanceDashboardAPI/GetSystemAdminActivitiesCount?pendingActivitiesRequestParameter={0}", cancellationToken, QueryString.Value(pendingActivitiesRequestParameter));
         }
     }
 }

@@ -1,6 +1,8 @@
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Common;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
@@ -17,9 +19,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<object> GetVesFleetDetails(object fleetRequest, CancellationToken cancellationToken)
+        public Task<List<VesFleetDetailResponseV2>> GetVesFleetDetails(VesFleetDetailRequestV2 fleetRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/FleetAPI/GetVesFleetDetails", fleetRequest, cancellationToken);
+            return this.PostAsJSon<List<VesFleetDetailResponseV2>, VesFleetDetailRequestV2>("api/v1/FleetAPI/GetVesFleetDetails", fleetRequest, cancellationToken);
         }
     }
 }

@@ -3,15 +3,24 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.Crew;
+using EvraTo.Contracts.Custom.CrewOnBoard;
+using EvraTo.Contracts.Custom.GrossPayroll;
+using EvraTo.Contracts.Custom.ZENNOZA;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
 using EvraTo.DataServices.Shared.Enumerations.Crew;
 using EvraTo.DataServices.Shared.Enumerations.GrossPayroll;
+using EvraTo.DataServices.Shared.Utility;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Common;
+using EvraTo.Framework.Common.Model.DocumentAPI;
+using EvraTo.Framework.Common.Model.GrossPayroll;
+using EvraTo.Framework.Common.Model.SharedAPI;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -25,14 +34,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<bool> AddEditCrewAccumulators(object entityList, bool value, bool isFromCrewOffsignerScreen, CancellationToken cancellationToken)
+        public Task<bool> AddEditCrewAccumulators(List<PayrollPeriodTransactionDetail> entityList, bool value, bool isFromCrewOffsignerScreen, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>(string.Format("api/v1/GrossPayrollAPI/AddEditCrewAccumulators?value={0}&isFromCrewOffsignerScreen={1}", QueryString.Value(value), QueryString.Value(isFromCrewOffsignerScreen)), entityList, cancellationToken);
+            return this.PostAsJSon<bool, List<PayrollPeriodTransactionDetail>>(string.Format("api/v1/GrossPayrollAPI/AddEditCrewAccumulators?value={0}&isFromCrewOffsignerScreen={1}", QueryString.Value(value), QueryString.Value(isFromCrewOffsignerScreen)), entityList, cancellationToken);
         }
 
-        public Task<bool> AddEditCrewAccumulators_MV(object entityList, bool value, bool isFromCrewOffsignerScreen, CancellationToken cancellationToken)
+        public Task<bool> AddEditCrewAccumulators_MV(List<PayrollPeriodTransactionDetail> entityList, bool value, bool isFromCrewOffsignerScreen, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>(string.Format("api/v1/GrossPayrollAPI/AddEditCrewAccumulators_MV?value={0}&isFromCrewOffsignerScreen={1}", QueryString.Value(value), QueryString.Value(isFromCrewOffsignerScreen)), entityList, cancellationToken);
+            return this.PostAsJSon<bool, List<PayrollPeriodTransactionDetail>>(string.Format("api/v1/GrossPayrollAPI/AddEditCrewAccumulators_MV?value={0}&isFromCrewOffsignerScreen={1}", QueryString.Value(value), QueryString.Value(isFromCrewOffsignerScreen)), entityList, cancellationToken);
         }
 
         public Task<bool> ApprovePeriodTransaction(List<string> requestedPayIds, CancellationToken cancellationToken)
@@ -60,19 +69,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/GrossPayrollAPI/CheckInitialBalancesNotSubmittedByMaster?payId={0}", cancellationToken, QueryString.Value(payId));
         }
 
-        public Task<object> CheckPreviousPayPeriodClosed(object payIds, CancellationToken cancellationToken)
+        public Task<List<PreviousPayPeriodResponse>> CheckPreviousPayPeriodClosed(object payIds, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/CheckPreviousPayPeriodClosed?payIds={0}", cancellationToken, QueryString.Value(payIds));
+            return this.Get<List<PreviousPayPeriodResponse>>("api/v1/GrossPayrollAPI/CheckPreviousPayPeriodClosed?payIds={0}", cancellationToken, QueryString.Value(payIds));
         }
 
-        public Task<List<Lookup>> ClosePayrollPeriodsBatch(object closeRequest, bool value, CancellationToken cancellationToken)
+        public Task<List<Lookup>> ClosePayrollPeriodsBatch(List<PayrollPeriodRequest> closeRequest, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<Lookup>, object>(string.Format("api/v1/GrossPayrollAPI/ClosePayrollPeriodsBatch?value={0}", QueryString.Value(value)), closeRequest, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, List<PayrollPeriodRequest>>(string.Format("api/v1/GrossPayrollAPI/ClosePayrollPeriodsBatch?value={0}", QueryString.Value(value)), closeRequest, cancellationToken);
         }
 
-        public Task<List<Lookup>> ClosePayrollPeriodsBatch_MV(object closeRequest, bool value, CancellationToken cancellationToken)
+        public Task<List<Lookup>> ClosePayrollPeriodsBatch_MV(List<PayrollPeriodRequest> closeRequest, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<Lookup>, object>(string.Format("api/v1/GrossPayrollAPI/ClosePayrollPeriodsBatch_MV?value={0}", QueryString.Value(value)), closeRequest, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, List<PayrollPeriodRequest>>(string.Format("api/v1/GrossPayrollAPI/ClosePayrollPeriodsBatch_MV?value={0}", QueryString.Value(value)), closeRequest, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> ContributionSave(object entity, CancellationToken cancellationToken)
@@ -80,9 +89,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/GrossPayrollAPI/ContributionSave", entity, cancellationToken);
         }
 
-        public Task<object> CreateFundRequestsProcess(object fundRequests, CancellationToken cancellationToken)
+        public Task<object> CreateFundRequestsProcess(List<FundRequestDetail> fundRequests, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/CreateFundRequestsProcess?fundRequests={0}", cancellationToken, QueryString.Value(fundRequests));
+            return this.PostAsJSon<object, List<FundRequestDetail>>("api/v1/GrossPayrollAPI/CreateFundRequestsProcess", fundRequests, cancellationToken);
         }
 
         public Task<object> CreateInvoiceFromCrewAllotments(object request, CancellationToken cancellationToken)
@@ -90,9 +99,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/CreateInvoiceFromCrewAllotments", request, cancellationToken);
         }
 
-        public Task<object> DeleteCrewFromTimesheet(List<string> timesheetIds, CancellationToken cancellationToken)
+        public Task<UpdateResponse<List<CrewTimesheetTrackerDetails>>> DeleteCrewFromTimesheet(List<string> timesheetIds, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, List<string>>("api/v1/GrossPayrollAPI/DeleteCrewFromTimesheet", timesheetIds, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<List<CrewTimesheetTrackerDetails>>, List<string>>("api/v1/GrossPayrollAPI/DeleteCrewFromTimesheet", timesheetIds, cancellationToken);
         }
 
         public Task<bool> DeleteFundRequestDetail(List<string> ptaIdsList, CancellationToken cancellationToken)
@@ -135,9 +144,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<string>("api/v1/GrossPayrollAPI/ExportPayrollBulkAdjustmentTemplateBatch_MV?payId={0}&payScaleItemId={1}", cancellationToken, QueryString.Value(payId), QueryString.Value(payScaleItemId));
         }
 
-        public Task<string> GenerateBankFileBatch(object request, CancellationToken cancellationToken)
+        public Task<string> GenerateBankFileBatch(List<GenerateBankFileRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<string, object>("api/v1/GrossPayrollAPI/GenerateBankFileBatch", request, cancellationToken);
+            return this.PostAsJSon<string, List<GenerateBankFileRequest>>("api/v1/GrossPayrollAPI/GenerateBankFileBatch", request, cancellationToken);
         }
 
         public Task<string> GenerateGuernseyReport(string payId, CancellationToken cancellationToken)
@@ -145,9 +154,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<string>("api/v1/GrossPayrollAPI/GenerateGuernseyReport?payId={0}", cancellationToken, QueryString.Value(payId));
         }
 
-        public Task<List<string>> GeneratePaySlip(object request, CancellationToken cancellationToken)
+        public Task<List<string>> GeneratePaySlip(List<PayrollPayslipRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<string>, object>("api/v1/GrossPayrollAPI/GeneratePaySlip", request, cancellationToken);
+            return this.PostAsJSon<List<string>, List<PayrollPayslipRequest>>("api/v1/GrossPayrollAPI/GeneratePaySlip", request, cancellationToken);
         }
 
         public Task<List<string>> GeneratePaySlip_MV(object request, CancellationToken cancellationToken)
@@ -155,9 +164,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<string>, object>("api/v1/GrossPayrollAPI/GeneratePaySlip_MV", request, cancellationToken);
         }
 
-        public Task<List<Lookup>> GeneratePayrollAllotmentsExcelBatch(object allotmentRequests, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GeneratePayrollAllotmentsExcelBatch(List<AllotmentRequest> allotmentRequests, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<Lookup>, object>("api/v1/GrossPayrollAPI/GeneratePayrollAllotmentsExcelBatch", allotmentRequests, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, List<AllotmentRequest>>("api/v1/GrossPayrollAPI/GeneratePayrollAllotmentsExcelBatch", allotmentRequests, cancellationToken);
         }
 
         public Task<string> GeneratePayrollExcelTemplateBatch(object payrollExcelRequest, CancellationToken cancellationToken)
@@ -165,14 +174,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<string, object>("api/v1/GrossPayrollAPI/GeneratePayrollExcelTemplateBatch", payrollExcelRequest, cancellationToken);
         }
 
-        public Task<List<Lookup>> GeneratePayrollPortageExcelBatch(object payrollExcelRequest, bool sendToMaster, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GeneratePayrollPortageExcelBatch(List<PayrollPeriodRequest> payrollExcelRequest, bool sendToMaster, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<Lookup>, object>(string.Format("api/v1/GrossPayrollAPI/GeneratePayrollPortageExcelBatch?sendToMaster={0}", QueryString.Value(sendToMaster)), payrollExcelRequest, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, List<PayrollPeriodRequest>>(string.Format("api/v1/GrossPayrollAPI/GeneratePayrollPortageExcelBatch?sendToMaster={0}", QueryString.Value(sendToMaster)), payrollExcelRequest, cancellationToken);
         }
 
-        public Task<List<Lookup>> GeneratePayrollPortageExcelBatch_MV(object payrollExcelRequest, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GeneratePayrollPortageExcelBatch_MV(List<PayrollPeriodRequest> payrollExcelRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<Lookup>, object>("api/v1/GrossPayrollAPI/GeneratePayrollPortageExcelBatch_MV", payrollExcelRequest, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, List<PayrollPeriodRequest>>("api/v1/GrossPayrollAPI/GeneratePayrollPortageExcelBatch_MV", payrollExcelRequest, cancellationToken);
         }
 
         public Task<string> GeneratePayrollSummaryReport_MV(object payId, CancellationToken cancellationToken)
@@ -185,9 +194,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<string, object>("api/v1/GrossPayrollAPI/GeneratePayrollTransactionExcelByPayPeriodBatch", payrollTransactionSummaryExportRequest, cancellationToken);
         }
 
-        public Task<string> GeneratePayrollTransactionExcelByVesselBatch(object request, CancellationToken cancellationToken)
+        public Task<string> GeneratePayrollTransactionExcelByVesselBatch(MonthlyPayrollTransactionSummaryExportRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<string, object>("api/v1/GrossPayrollAPI/GeneratePayrollTransactionExcelByVesselBatch", request, cancellationToken);
+            return this.PostAsJSon<string, MonthlyPayrollTransactionSummaryExportRequest>("api/v1/GrossPayrollAPI/GeneratePayrollTransactionExcelByVesselBatch", request, cancellationToken);
         }
 
         public Task<object> GenerateReportMonthAnalysisBatch(object reportRequest, CancellationToken cancellationToken)
@@ -205,14 +214,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<string, object>("api/v1/GrossPayrollAPI/GenerateTimesheetExcelTemplate", request, cancellationToken);
         }
 
-        public Task<object> GetAccumulatorHistoryForCrew(object request, CancellationToken cancellationToken)
+        public Task<List<AccumulatorHistoryResponse>> GetAccumulatorHistoryForCrew(AccumulationHistoryRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetAccumulatorHistoryForCrew", request, cancellationToken);
+            return this.PostAsJSon<List<AccumulatorHistoryResponse>, AccumulationHistoryRequest>("api/v1/GrossPayrollAPI/GetAccumulatorHistoryForCrew", request, cancellationToken);
         }
 
-        public Task<object> GetAccumulatorHistoryForCrew_MV(object request, CancellationToken cancellationToken)
+        public Task<List<AccumulatorHistoryResponse>> GetAccumulatorHistoryForCrew_MV(AccumulationHistoryRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetAccumulatorHistoryForCrew_MV", request, cancellationToken);
+            return this.PostAsJSon<List<AccumulatorHistoryResponse>, AccumulationHistoryRequest>("api/v1/GrossPayrollAPI/GetAccumulatorHistoryForCrew_MV", request, cancellationToken);
         }
 
         public Task<List<Lookup>> GetActivityScheduleTemplate(CancellationToken cancellationToken)
@@ -225,24 +234,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/GrossPayrollAPI/GetAdjustmentPayscaleItems?empty={0}", cancellationToken, QueryString.Value(empty));
         }
 
-        public Task<object> GetAdjustmentsByClientId(string clientId, bool value, CancellationToken cancellationToken)
+        public Task<List<ManualAdjustmentResponse>> GetAdjustmentsByClientId(string clientId, bool value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/GetAdjustmentsByClientId?clientId={0}&value={1}", cancellationToken, QueryString.Value(clientId), QueryString.Value(value));
+            return this.Get<List<ManualAdjustmentResponse>>("api/v1/GrossPayrollAPI/GetAdjustmentsByClientId?clientId={0}&value={1}", cancellationToken, QueryString.Value(clientId), QueryString.Value(value));
         }
 
-        public Task<PagedResponse<List<VesselDetails>>> GetAllVesselsLookup(object searchRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<VesselDetails>>> GetAllVesselsLookup(CorePagedRequest<VesselSearchItem> searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PagedResponse<List<VesselDetails>>, object>("api/v1/GrossPayrollAPI/GetAllVesselsLookup", searchRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<VesselDetails>>, CorePagedRequest<VesselSearchItem>>("api/v1/GrossPayrollAPI/GetAllVesselsLookup", searchRequest, cancellationToken);
         }
 
-        public Task<object> GetAllotmentDetailsForPayCenter(object corePagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<CrewPostAllotmentDetails>>> GetAllotmentDetailsForPayCenter(CorePagedRequest<SearchAllotmentDetailsForPayCenterRequest> corePagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetAllotmentDetailsForPayCenter", corePagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<CrewPostAllotmentDetails>>, CorePagedRequest<SearchAllotmentDetailsForPayCenterRequest>>("api/v1/GrossPayrollAPI/GetAllotmentDetailsForPayCenter", corePagedRequest, cancellationToken);
         }
 
-        public Task<object> GetAllotmentDetailsForPost(PagedRequest request, string payId, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<CrewPostAllotmentDetails>>> GetAllotmentDetailsForPost(PagedRequest request, string payId, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, PagedRequest>(string.Format("api/v1/GrossPayrollAPI/GetAllotmentDetailsForPost?payId={0}", QueryString.Value(payId)), request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<CrewPostAllotmentDetails>>, PagedRequest>(string.Format("api/v1/GrossPayrollAPI/GetAllotmentDetailsForPost?payId={0}", QueryString.Value(payId)), request, cancellationToken);
         }
 
         public Task<List<Lookup>> GetAllowancePayScaleLookup(CancellationToken cancellationToken)
@@ -255,19 +264,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/GrossPayrollAPI/GetAllowanceTemplateDetailsByAlhId?allowanceHeaderId={0}", cancellationToken, QueryString.Value(allowanceHeaderId));
         }
 
-        public Task<object> GetAllowanceTemplateHeader(string allowanceDescription, StatusFilter? fetchStatus, string allowanceHeaderIdForEdit, CancellationToken cancellationToken)
+        public Task<List<PayAllowanceTemplateHeader>> GetAllowanceTemplateHeader(string allowanceDescription, StatusFilter? fetchStatus, string allowanceHeaderIdForEdit, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/GetAllowanceTemplateHeader?allowanceDescription={0}&fetchStatus={1}&allowanceHeaderIdForEdit={2}", cancellationToken, QueryString.Value(allowanceDescription), QueryString.Value(fetchStatus), QueryString.Value(allowanceHeaderIdForEdit));
+            return this.Get<List<PayAllowanceTemplateHeader>>("api/v1/GrossPayrollAPI/GetAllowanceTemplateHeader?allowanceDescription={0}&fetchStatus={1}&allowanceHeaderIdForEdit={2}", cancellationToken, QueryString.Value(allowanceDescription), QueryString.Value(fetchStatus), QueryString.Value(allowanceHeaderIdForEdit));
         }
 
-        public Task<object> GetAvailableSigningCompaniesDetail(CancellationToken cancellationToken)
+        public Task<List<PayCenterSignCompanyDetail>> GetAvailableSigningCompaniesDetail(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/GetAvailableSigningCompaniesDetail", cancellationToken);
+            return this.Get<List<PayCenterSignCompanyDetail>>("api/v1/GrossPayrollAPI/GetAvailableSigningCompaniesDetail", cancellationToken);
         }
 
-        public Task<object> GetBackDateDetails(object request, CancellationToken cancellationToken)
+        public Task<BackDateDetailsResponse> GetBackDateDetails(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetBackDateDetails", request, cancellationToken);
+            return this.PostAsJSon<BackDateDetailsResponse, object>("api/v1/GrossPayrollAPI/GetBackDateDetails", request, cancellationToken);
         }
 
         public Task<object> GetBulkAdjustmentConfig(CancellationToken cancellationToken)
@@ -275,24 +284,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/GrossPayrollAPI/GetBulkAdjustmentConfig", cancellationToken);
         }
 
-        public Task<object> GetChartDetailAccountList(object request, CancellationToken cancellationToken)
+        public Task<List<ChartDetailAccountResponse>> GetChartDetailAccountList(ChartDetailAccountRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetChartDetailAccountList", request, cancellationToken);
+            return this.PostAsJSon<List<ChartDetailAccountResponse>, ChartDetailAccountRequest>("api/v1/GrossPayrollAPI/GetChartDetailAccountList", request, cancellationToken);
         }
 
-        public Task<object> GetChartDetailAccountListPaged(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<ChartDetailAccountResponse>>> GetChartDetailAccountListPaged(CorePagedRequest<ChartDetailAccountRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetChartDetailAccountListPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<ChartDetailAccountResponse>>, CorePagedRequest<ChartDetailAccountRequest>>("api/v1/GrossPayrollAPI/GetChartDetailAccountListPaged", request, cancellationToken);
         }
 
-        public Task<object> GetClientAccumulatorMappingById(object clientId, CancellationToken cancellationToken)
+        public Task<List<ClientAccumulatorMappingDetail>> GetClientAccumulatorMappingById(object clientId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/GetClientAccumulatorMappingById?clientId={0}", cancellationToken, QueryString.Value(clientId));
+            return this.Get<List<ClientAccumulatorMappingDetail>>("api/v1/GrossPayrollAPI/GetClientAccumulatorMappingById?clientId={0}", cancellationToken, QueryString.Value(clientId));
         }
 
-        public Task<object> GetClientContributionDetails(string clientId, CancellationToken cancellationToken)
+        public Task<ClientContributionDetails> GetClientContributionDetails(string clientId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/GetClientContributionDetails?clientId={0}", cancellationToken, QueryString.Value(clientId));
+            return this.Get<ClientContributionDetails>("api/v1/GrossPayrollAPI/GetClientContributionDetails?clientId={0}", cancellationToken, QueryString.Value(clientId));
         }
 
         public Task<List<Lookup>> GetClientSetUpDetail(string clientIdentifier, CancellationToken cancellationToken)
@@ -300,34 +309,34 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/GrossPayrollAPI/GetClientSetUpDetail?clientIdentifier={0}", cancellationToken, QueryString.Value(clientIdentifier));
         }
 
-        public Task<object> GetClientSetUpListPaged(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<ClientSetUpResponse>>> GetClientSetUpListPaged(CorePagedRequest<ClientSetUpListFilter> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetClientSetUpListPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<ClientSetUpResponse>>, CorePagedRequest<ClientSetUpListFilter>>("api/v1/GrossPayrollAPI/GetClientSetUpListPaged", request, cancellationToken);
         }
 
-        public Task<object> GetClientVesselDetailsByClientId(string clientId, CancellationToken cancellationToken)
+        public Task<List<ClientVesselDetail>> GetClientVesselDetailsByClientId(string clientId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/GetClientVesselDetailsByClientId?clientId={0}", cancellationToken, QueryString.Value(clientId));
+            return this.Get<List<ClientVesselDetail>>("api/v1/GrossPayrollAPI/GetClientVesselDetailsByClientId?clientId={0}", cancellationToken, QueryString.Value(clientId));
         }
 
-        public Task<object> GetContractualDetailsById(string pPCId, CancellationToken cancellationToken)
+        public Task<List<CrewContractualEarningDetails>> GetContractualDetailsById(string pPCId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/GetContractualDetailsById?pPCId={0}", cancellationToken, QueryString.Value(pPCId));
+            return this.Get<List<CrewContractualEarningDetails>>("api/v1/GrossPayrollAPI/GetContractualDetailsById?pPCId={0}", cancellationToken, QueryString.Value(pPCId));
         }
 
-        public Task<object> GetContributionPayscaleItems(CancellationToken cancellationToken)
+        public Task<List<ContributionTypeResponse>> GetContributionPayscaleItems(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/GetContributionPayscaleItems", cancellationToken);
+            return this.Get<List<ContributionTypeResponse>>("api/v1/GrossPayrollAPI/GetContributionPayscaleItems", cancellationToken);
         }
 
-        public Task<object> GetCostCenterDetailById(string cenId, CancellationToken cancellationToken)
+        public Task<CostCenterDetail> GetCostCenterDetailById(string cenId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/GetCostCenterDetailById?cenId={0}", cancellationToken, QueryString.Value(cenId));
+            return this.Get<CostCenterDetail>("api/v1/GrossPayrollAPI/GetCostCenterDetailById?cenId={0}", cancellationToken, QueryString.Value(cenId));
         }
 
-        public Task<object> GetCostCenterHeaderDetails(string cenId, CancellationToken cancellationToken)
+        public Task<CostCenterDetail> GetCostCenterHeaderDetails(string cenId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/GetCostCenterHeaderDetails?cenId={0}", cancellationToken, QueryString.Value(cenId));
+            return this.Get<CostCenterDetail>("api/v1/GrossPayrollAPI/GetCostCenterHeaderDetails?cenId={0}", cancellationToken, QueryString.Value(cenId));
         }
 
         public Task<int> GetCostCenterNextSequenceNo(CancellationToken cancellationToken)
@@ -335,34 +344,34 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<int>("api/v1/GrossPayrollAPI/GetCostCenterNextSequenceNo", cancellationToken);
         }
 
-        public Task<object> GetCostCenterSideDetailsList(object searchFilter, CancellationToken cancellationToken)
+        public Task<List<CostCenterDetail>> GetCostCenterSideDetailsList(ClientSetUpListFilter searchFilter, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetCostCenterSideDetailsList", searchFilter, cancellationToken);
+            return this.PostAsJSon<List<CostCenterDetail>, ClientSetUpListFilter>("api/v1/GrossPayrollAPI/GetCostCenterSideDetailsList", searchFilter, cancellationToken);
         }
 
-        public Task<object> GetCrewAccumulatorDetails(object request, CancellationToken cancellationToken)
+        public Task<List<PayrollAuditLogResponse>> GetCrewAccumulatorDetails(PayrollCrewDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetCrewAccumulatorDetails", request, cancellationToken);
+            return this.PostAsJSon<List<PayrollAuditLogResponse>, PayrollCrewDetailRequest>("api/v1/GrossPayrollAPI/GetCrewAccumulatorDetails", request, cancellationToken);
         }
 
-        public Task<object> GetCrewAccumulatorDetails_MV(object request, CancellationToken cancellationToken)
+        public Task<List<CrewAccumulatorDetail>> GetCrewAccumulatorDetails_MV(PayrollCrewDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetCrewAccumulatorDetails_MV", request, cancellationToken);
+            return this.PostAsJSon<List<CrewAccumulatorDetail>, PayrollCrewDetailRequest>("api/v1/GrossPayrollAPI/GetCrewAccumulatorDetails_MV", request, cancellationToken);
         }
 
-        public Task<object> GetCrewAllotmentDetail(string ptaId, CancellationToken cancellationToken)
+        public Task<CrewAllotmentBankDetails> GetCrewAllotmentDetail(string ptaId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/GetCrewAllotmentDetail?ptaId={0}", cancellationToken, QueryString.Value(ptaId));
+            return this.Get<CrewAllotmentBankDetails>("api/v1/GrossPayrollAPI/GetCrewAllotmentDetail?ptaId={0}", cancellationToken, QueryString.Value(ptaId));
         }
 
-        public Task<object> GetCrewAllotmentDetailList(List<string> allotmentIds, CancellationToken cancellationToken)
+        public Task<List<CrewAllotmentBankDetails>> GetCrewAllotmentDetailList(List<string> allotmentIds, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, List<string>>("api/v1/GrossPayrollAPI/GetCrewAllotmentDetailList", allotmentIds, cancellationToken);
+            return this.PostAsJSon<List<CrewAllotmentBankDetails>, List<string>>("api/v1/GrossPayrollAPI/GetCrewAllotmentDetailList", allotmentIds, cancellationToken);
         }
 
-        public Task<object> GetCrewAllotmentHeaderDetails(object request, CancellationToken cancellationToken)
+        public Task<CrewAllotmentDetailsResponse> GetCrewAllotmentHeaderDetails(AllotmentSummaryRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetCrewAllotmentHeaderDetails", request, cancellationToken);
+            return this.PostAsJSon<CrewAllotmentDetailsResponse, AllotmentSummaryRequest>("api/v1/GrossPayrollAPI/GetCrewAllotmentHeaderDetails", request, cancellationToken);
         }
 
         public Task<object> GetCrewAllowanceSummaryTrackingDetails(object searchRequest, CancellationToken cancellationToken)
@@ -375,19 +384,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetCrewAllowanceTrackerEarningsDeductionDetails", searchRequest, cancellationToken);
         }
 
-        public Task<object> GetCrewAllowanceTrackerEarningsDeductionsPayscaleColumns(object searchRequest, CancellationToken cancellationToken)
+        public Task<List<CrewAllowanceTrackerPayscaleColumns>> GetCrewAllowanceTrackerEarningsDeductionsPayscaleColumns(object searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetCrewAllowanceTrackerEarningsDeductionsPayscaleColumns", searchRequest, cancellationToken);
+            return this.PostAsJSon<List<CrewAllowanceTrackerPayscaleColumns>, object>("api/v1/GrossPayrollAPI/GetCrewAllowanceTrackerEarningsDeductionsPayscaleColumns", searchRequest, cancellationToken);
         }
 
-        public Task<object> GetCrewAllowanceTrackerPayscaleColumns(object searchRequest, CancellationToken cancellationToken)
+        public Task<List<CrewAllowanceTrackerPayscaleColumns>> GetCrewAllowanceTrackerPayscaleColumns(object searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetCrewAllowanceTrackerPayscaleColumns", searchRequest, cancellationToken);
+            return this.PostAsJSon<List<CrewAllowanceTrackerPayscaleColumns>, object>("api/v1/GrossPayrollAPI/GetCrewAllowanceTrackerPayscaleColumns", searchRequest, cancellationToken);
         }
 
-        public Task<object> GetCrewAllowanceTrackerSummary(object searchRequest, CancellationToken cancellationToken)
+        public Task<List<CrewAllowanceTrackerSummary>> GetCrewAllowanceTrackerSummary(object searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetCrewAllowanceTrackerSummary", searchRequest, cancellationToken);
+            return this.PostAsJSon<List<CrewAllowanceTrackerSummary>, object>("api/v1/GrossPayrollAPI/GetCrewAllowanceTrackerSummary", searchRequest, cancellationToken);
         }
 
         public Task<object> GetCrewAllowanceTrackingDetails(object searchRequest, CancellationToken cancellationToken)
@@ -395,84 +404,84 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetCrewAllowanceTrackingDetails", searchRequest, cancellationToken);
         }
 
-        public Task<object> GetCrewAwaitingForReviewListPaged(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<CrewEarningDeductionSummaryResponse>>> GetCrewAwaitingForReviewListPaged(CorePagedRequest<PayrollSummaryRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetCrewAwaitingForReviewListPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<CrewEarningDeductionSummaryResponse>>, CorePagedRequest<PayrollSummaryRequest>>("api/v1/GrossPayrollAPI/GetCrewAwaitingForReviewListPaged", request, cancellationToken);
         }
 
-        public Task<object> GetCrewAwaitingForReviewList_MV(object requestObject, CancellationToken cancellationToken)
+        public Task<List<CrewEarningDeductionSummaryResponse>> GetCrewAwaitingForReviewList_MV(object requestObject, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/GetCrewAwaitingForReviewList_MV?requestObject={0}", cancellationToken, QueryString.Value(requestObject));
+            return this.Get<List<CrewEarningDeductionSummaryResponse>>("api/v1/GrossPayrollAPI/GetCrewAwaitingForReviewList_MV?requestObject={0}", cancellationToken, QueryString.Value(requestObject));
         }
 
-        public Task<object> GetCrewBalanceSummaryDetails(object request, CancellationToken cancellationToken)
+        public Task<CrewBalanceSummaryDetails> GetCrewBalanceSummaryDetails(PayrollCrewDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetCrewBalanceSummaryDetails", request, cancellationToken);
+            return this.PostAsJSon<CrewBalanceSummaryDetails, PayrollCrewDetailRequest>("api/v1/GrossPayrollAPI/GetCrewBalanceSummaryDetails", request, cancellationToken);
         }
 
-        public Task<object> GetCrewBalanceSummaryDetails_MV(object request, CancellationToken cancellationToken)
+        public Task<List<CrewAccumulatorDetail>> GetCrewBalanceSummaryDetails_MV(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetCrewBalanceSummaryDetails_MV", request, cancellationToken);
+            return this.PostAsJSon<List<CrewAccumulatorDetail>, object>("api/v1/GrossPayrollAPI/GetCrewBalanceSummaryDetails_MV", request, cancellationToken);
         }
 
-        public Task<object> GetCrewContractPayScaleDetails(object request, CancellationToken cancellationToken)
+        public Task<List<CrewAccumulatorDetail>> GetCrewContractPayScaleDetails(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetCrewContractPayScaleDetails", request, cancellationToken);
+            return this.PostAsJSon<List<CrewAccumulatorDetail>, object>("api/v1/GrossPayrollAPI/GetCrewContractPayScaleDetails", request, cancellationToken);
         }
 
-        public Task<object> GetCrewEarningDetailList(object requset, CancellationToken cancellationToken)
+        public Task<List<CrewPayscaleTransactionDetail>> GetCrewEarningDetailList(PayrollSummaryRequest requset, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/GetCrewEarningDetailList?requset={0}", cancellationToken, QueryString.Value(requset));
+            return this.PostAsJSon<List<CrewPayscaleTransactionDetail>, PayrollSummaryRequest>("api/v1/GrossPayrollAPI/GetCrewEarningDetailList", requset, cancellationToken);
         }
 
-        public Task<object> GetCrewForBulkAdjustment(object requestParameter, CancellationToken cancellationToken)
+        public Task<object> GetCrewForBulkAdjustment(PayrollSummaryRequest requestParameter, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/GetCrewForBulkAdjustment?requestParameter={0}", cancellationToken, QueryString.Value(requestParameter));
+            return this.PostAsJSon<object, PayrollSummaryRequest>("api/v1/GrossPayrollAPI/GetCrewForBulkAdjustment", requestParameter, cancellationToken);
         }
 
-        public Task<object> GetCrewForEditOpeningBalance(object requestObject, string ppcId, CancellationToken cancellationToken)
+        public Task<List<CrewEarningDeductionSummaryResponse>> GetCrewForEditOpeningBalance(PayrollSummaryRequest requestObject, string ppcId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/GetCrewForEditOpeningBalance?requestObject={0}&ppcId={1}", cancellationToken, QueryString.Value(requestObject), QueryString.Value(ppcId));
+            return this.PostAsJSon<List<CrewEarningDeductionSummaryResponse>, PayrollSummaryRequest>(string.Format("api/v1/GrossPayrollAPI/GetCrewForEditOpeningBalance?ppcId={0}", QueryString.Value(ppcId)), requestObject, cancellationToken);
         }
 
-        public Task<object> GetCrewForEditOpeningBalanceByCrewId_MV(object requestObject, string ppcId, CancellationToken cancellationToken)
+        public Task<List<CrewEarningDeductionSummaryResponse>> GetCrewForEditOpeningBalanceByCrewId_MV(PayrollSummaryRequest requestObject, string ppcId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/GetCrewForEditOpeningBalanceByCrewId_MV?requestObject={0}&ppcId={1}", cancellationToken, QueryString.Value(requestObject), QueryString.Value(ppcId));
+            return this.PostAsJSon<List<CrewEarningDeductionSummaryResponse>, PayrollSummaryRequest>(string.Format("api/v1/GrossPayrollAPI/GetCrewForEditOpeningBalanceByCrewId_MV?ppcId={0}", QueryString.Value(ppcId)), requestObject, cancellationToken);
         }
 
-        public Task<object> GetCrewForEditOpeningBalance_MV(object requestObject, string ppcId, CancellationToken cancellationToken)
+        public Task<object> GetCrewForEditOpeningBalance_MV(PayrollSummaryRequest requestObject, string ppcId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/GetCrewForEditOpeningBalance_MV?requestObject={0}&ppcId={1}", cancellationToken, QueryString.Value(requestObject), QueryString.Value(ppcId));
+            return this.PostAsJSon<object, PayrollSummaryRequest>(string.Format("api/v1/GrossPayrollAPI/GetCrewForEditOpeningBalance_MV?ppcId={0}", QueryString.Value(ppcId)), requestObject, cancellationToken);
         }
 
-        public Task<object> GetCrewForEditStaticInput(object requestObject, CancellationToken cancellationToken)
+        public Task<List<CrewEarningDeductionSummaryResponse>> GetCrewForEditStaticInput(PayrollSummaryRequest requestObject, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/GetCrewForEditStaticInput?requestObject={0}", cancellationToken, QueryString.Value(requestObject));
+            return this.PostAsJSon<List<CrewEarningDeductionSummaryResponse>, PayrollSummaryRequest>("api/v1/GrossPayrollAPI/GetCrewForEditStaticInput", requestObject, cancellationToken);
         }
 
-        public Task<object> GetCrewForEditStaticInput_MV(object requestObject, string ppcId, CancellationToken cancellationToken)
+        public Task<List<CrewEarningDeductionSummaryResponse>> GetCrewForEditStaticInput_MV(PayrollSummaryRequest requestObject, string ppcId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/GetCrewForEditStaticInput_MV?requestObject={0}&ppcId={1}", cancellationToken, QueryString.Value(requestObject), QueryString.Value(ppcId));
+            return this.PostAsJSon<List<CrewEarningDeductionSummaryResponse>, PayrollSummaryRequest>(string.Format("api/v1/GrossPayrollAPI/GetCrewForEditStaticInput_MV?ppcId={0}", QueryString.Value(ppcId)), requestObject, cancellationToken);
         }
 
-        public Task<object> GetCrewInitialBalanceByCrewIdList_MV(object parameter, CancellationToken cancellationToken)
+        public Task<List<CrewEarningDeductionSummaryResponse>> GetCrewInitialBalanceByCrewIdList_MV(PayrollSummaryRequest parameter, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/GetCrewInitialBalanceByCrewIdList_MV?parameter={0}", cancellationToken, QueryString.Value(parameter));
+            return this.PostAsJSon<List<CrewEarningDeductionSummaryResponse>, PayrollSummaryRequest>("api/v1/GrossPayrollAPI/GetCrewInitialBalanceByCrewIdList_MV", parameter, cancellationToken);
         }
 
-        public Task<object> GetCrewInitialBalanceList(object parameter, CancellationToken cancellationToken)
+        public Task<List<CrewEarningDeductionSummaryResponse>> GetCrewInitialBalanceList(PayrollSummaryRequest parameter, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/GetCrewInitialBalanceList?parameter={0}", cancellationToken, QueryString.Value(parameter));
+            return this.PostAsJSon<List<CrewEarningDeductionSummaryResponse>, PayrollSummaryRequest>("api/v1/GrossPayrollAPI/GetCrewInitialBalanceList", parameter, cancellationToken);
         }
 
-        public Task<object> GetCrewInitialBalanceList_MV(object parameter, CancellationToken cancellationToken)
+        public Task<List<ClientAccumulatorMappingDetail>> GetCrewInitialBalanceList_MV(PayrollSummaryRequest parameter, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/GetCrewInitialBalanceList_MV?parameter={0}", cancellationToken, QueryString.Value(parameter));
+            return this.PostAsJSon<List<ClientAccumulatorMappingDetail>, PayrollSummaryRequest>("api/v1/GrossPayrollAPI/GetCrewInitialBalanceList_MV", parameter, cancellationToken);
         }
 
-        public Task<object> GetCrewInvalidAllotment(string payId, CancellationToken cancellationToken)
+        public Task<List<CrewInvalidAllotmentDetail>> GetCrewInvalidAllotment(string payId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/GetCrewInvalidAllotment?payId={0}", cancellationToken, QueryString.Value(payId));
+            return this.Get<List<CrewInvalidAllotmentDetail>>("api/v1/GrossPayrollAPI/GetCrewInvalidAllotment?payId={0}", cancellationToken, QueryString.Value(payId));
         }
 
         public Task<object> GetCrewLeaveSummaryPaged(object request, CancellationToken cancellationToken)
@@ -480,74 +489,74 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetCrewLeaveSummaryPaged", request, cancellationToken);
         }
 
-        public Task<object> GetCrewMissingContractList(string payId, CancellationToken cancellationToken)
+        public Task<List<CrewProfileDetailResponse>> GetCrewMissingContractList(string payId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/GetCrewMissingContractList?payId={0}", cancellationToken, QueryString.Value(payId));
+            return this.Get<List<CrewProfileDetailResponse>>("api/v1/GrossPayrollAPI/GetCrewMissingContractList?payId={0}", cancellationToken, QueryString.Value(payId));
         }
 
-        public Task<object> GetCrewMultiServicePayrollDetail(object request, CancellationToken cancellationToken)
+        public Task<List<CrewMultiServicePayrollDetail>> GetCrewMultiServicePayrollDetail(SearchCrewMultiServicePayrollDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetCrewMultiServicePayrollDetail", request, cancellationToken);
+            return this.PostAsJSon<List<CrewMultiServicePayrollDetail>, SearchCrewMultiServicePayrollDetailRequest>("api/v1/GrossPayrollAPI/GetCrewMultiServicePayrollDetail", request, cancellationToken);
         }
 
-        public Task<object> GetCrewPayrollPeriodInputsDetails(object request, CancellationToken cancellationToken)
+        public Task<List<CrewPayrollPeriodInputsDetail>> GetCrewPayrollPeriodInputsDetails(SearchCrewPayrollPeriodInputsDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetCrewPayrollPeriodInputsDetails", request, cancellationToken);
+            return this.PostAsJSon<List<CrewPayrollPeriodInputsDetail>, SearchCrewPayrollPeriodInputsDetailsRequest>("api/v1/GrossPayrollAPI/GetCrewPayrollPeriodInputsDetails", request, cancellationToken);
         }
 
-        public Task<object> GetCrewPayrollSummaryListPaged(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<PayrollCrewSummaryResponse>>> GetCrewPayrollSummaryListPaged(CorePagedRequest<PayrollSummaryRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetCrewPayrollSummaryListPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<PayrollCrewSummaryResponse>>, CorePagedRequest<PayrollSummaryRequest>>("api/v1/GrossPayrollAPI/GetCrewPayrollSummaryListPaged", request, cancellationToken);
         }
 
-        public Task<object> GetCrewPayrollSummaryList_MV(object request, CancellationToken cancellationToken)
+        public Task<List<PayrollCrewSummaryResponse>> GetCrewPayrollSummaryList_MV(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetCrewPayrollSummaryList_MV", request, cancellationToken);
+            return this.PostAsJSon<List<PayrollCrewSummaryResponse>, object>("api/v1/GrossPayrollAPI/GetCrewPayrollSummaryList_MV", request, cancellationToken);
         }
 
-        public Task<object> GetCrewPayrollSummaryList_NS(object request, CancellationToken cancellationToken)
+        public Task<List<PayrollCrewSummaryResponse>> GetCrewPayrollSummaryList_NS(PayrollSummaryRequest_NS request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetCrewPayrollSummaryList_NS", request, cancellationToken);
+            return this.PostAsJSon<List<PayrollCrewSummaryResponse>, PayrollSummaryRequest_NS>("api/v1/GrossPayrollAPI/GetCrewPayrollSummaryList_NS", request, cancellationToken);
         }
 
-        public Task<object> GetCrewTimesheetTrackerDetails(string ptkId, CancellationToken cancellationToken)
+        public Task<List<CrewStatusColorDetail>> GetCrewTimesheetTrackerDetails(string ptkId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/GetCrewTimesheetTrackerDetails?ptkId={0}", cancellationToken, QueryString.Value(ptkId));
+            return this.Get<List<CrewStatusColorDetail>>("api/v1/GrossPayrollAPI/GetCrewTimesheetTrackerDetails?ptkId={0}", cancellationToken, QueryString.Value(ptkId));
         }
 
-        public Task<object> GetCrewTransaction(object request, bool isopen, CancellationToken cancellationToken)
+        public Task<List<CrewTransactionResponse>> GetCrewTransaction(CrewTransactionRequest request, bool isopen, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/GrossPayrollAPI/GetCrewTransaction?isopen={0}", QueryString.Value(isopen)), request, cancellationToken);
+            return this.PostAsJSon<List<CrewTransactionResponse>, CrewTransactionRequest>(string.Format("api/v1/GrossPayrollAPI/GetCrewTransaction?isopen={0}", QueryString.Value(isopen)), request, cancellationToken);
         }
 
-        public Task<object> GetDetailsForPostToAccount(string payId, CancellationToken cancellationToken)
+        public Task<List<SummaryOfAccountsResponse>> GetDetailsForPostToAccount(string payId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/GetDetailsForPostToAccount?payId={0}", cancellationToken, QueryString.Value(payId));
+            return this.Get<List<SummaryOfAccountsResponse>>("api/v1/GrossPayrollAPI/GetDetailsForPostToAccount?payId={0}", cancellationToken, QueryString.Value(payId));
         }
 
-        public Task<object> GetDuplicateAllotmentsWhileImport(object importAllotmentFile, CancellationToken cancellationToken)
+        public Task<List<AllotmentValidationResponse>> GetDuplicateAllotmentsWhileImport(ImportCrewAllotmentRequest importAllotmentFile, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/GetDuplicateAllotmentsWhileImport?importAllotmentFile={0}", cancellationToken, QueryString.Value(importAllotmentFile));
+            return this.PostAsJSon<List<AllotmentValidationResponse>, ImportCrewAllotmentRequest>("api/v1/GrossPayrollAPI/GetDuplicateAllotmentsWhileImport", importAllotmentFile, cancellationToken);
         }
 
-        public Task<object> GetDuplicteTransactionDetailsForImport_MV(object crewDetailList, CancellationToken cancellationToken)
+        public Task<List<BulkAdjustmentMultiTypeTransactionDetails>> GetDuplicteTransactionDetailsForImport_MV(List<BulkAdjustmentMultiTypeTransactionDetails> crewDetailList, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetDuplicteTransactionDetailsForImport_MV", crewDetailList, cancellationToken);
+            return this.PostAsJSon<List<BulkAdjustmentMultiTypeTransactionDetails>, List<BulkAdjustmentMultiTypeTransactionDetails>>("api/v1/GrossPayrollAPI/GetDuplicteTransactionDetailsForImport_MV", crewDetailList, cancellationToken);
         }
 
-        public Task<object> GetDynamicTimesheetPayscale(object request, CancellationToken cancellationToken)
+        public Task<List<CrewTimesheetPayscaleDetail>> GetDynamicTimesheetPayscale(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetDynamicTimesheetPayscale", request, cancellationToken);
+            return this.PostAsJSon<List<CrewTimesheetPayscaleDetail>, object>("api/v1/GrossPayrollAPI/GetDynamicTimesheetPayscale", request, cancellationToken);
         }
 
-        public Task<object> GetEarningsAndContributionByWagescaleId(object wagescaleId, CancellationToken cancellationToken)
+        public Task<List<PayRollPayScaleItemDetail>> GetEarningsAndContributionByWagescaleId(object wagescaleId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/GetEarningsAndContributionByWagescaleId?wagescaleId={0}", cancellationToken, QueryString.Value(wagescaleId));
+            return this.Get<List<PayRollPayScaleItemDetail>>("api/v1/GrossPayrollAPI/GetEarningsAndContributionByWagescaleId?wagescaleId={0}", cancellationToken, QueryString.Value(wagescaleId));
         }
 
-        public Task<object> GetExportAllotmentValidationErrors(object request, CancellationToken cancellationToken)
+        public Task<List<AllotmentValidationResponse>> GetExportAllotmentValidationErrors(ExportCrewAllotmentRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetExportAllotmentValidationErrors", request, cancellationToken);
+            return this.PostAsJSon<List<AllotmentValidationResponse>, ExportCrewAllotmentRequest>("api/v1/GrossPayrollAPI/GetExportAllotmentValidationErrors", request, cancellationToken);
         }
 
         public Task<object> GetExtraCrewAuditLogById(string pecId, CancellationToken cancellationToken)
@@ -560,14 +569,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetExtraCrewAuditLogById_MV", request, cancellationToken);
         }
 
-        public Task<object> GetExtraCrewColumnHeaders(object payId, CancellationToken cancellationToken)
+        public Task<List<PayrollColumnHeader>> GetExtraCrewColumnHeaders(object payId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/GetExtraCrewColumnHeaders?payId={0}", cancellationToken, QueryString.Value(payId));
+            return this.Get<List<PayrollColumnHeader>>("api/v1/GrossPayrollAPI/GetExtraCrewColumnHeaders?payId={0}", cancellationToken, QueryString.Value(payId));
         }
 
-        public Task<object> GetExtraCrewForEditStaticInput_MV(object requestObject, CancellationToken cancellationToken)
+        public Task<List<ExtraCrewTransactionSummaryResponse>> GetExtraCrewForEditStaticInput_MV(ExtraCrewSummaryRequest requestObject, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/GetExtraCrewForEditStaticInput_MV?requestObject={0}", cancellationToken, QueryString.Value(requestObject));
+            return this.PostAsJSon<List<ExtraCrewTransactionSummaryResponse>, ExtraCrewSummaryRequest>("api/v1/GrossPayrollAPI/GetExtraCrewForEditStaticInput_MV", requestObject, cancellationToken);
         }
 
         public Task<object> GetExtraCrewInputsDetailsById(object request, CancellationToken cancellationToken)
@@ -580,19 +589,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetExtraCrewInputsDetailsById_MV", request, cancellationToken);
         }
 
-        public Task<object> GetExtraCrewPayrollSummaryList_MV(object fetchExtraCrewSummaryRequest, CancellationToken cancellationToken)
+        public Task<List<PayrollExtraCrewSummaryResponse>> GetExtraCrewPayrollSummaryList_MV(ExtraCrewSummaryRequest fetchExtraCrewSummaryRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetExtraCrewPayrollSummaryList_MV", fetchExtraCrewSummaryRequest, cancellationToken);
+            return this.PostAsJSon<List<PayrollExtraCrewSummaryResponse>, ExtraCrewSummaryRequest>("api/v1/GrossPayrollAPI/GetExtraCrewPayrollSummaryList_MV", fetchExtraCrewSummaryRequest, cancellationToken);
         }
 
-        public Task<object> GetExtraCrewTransactionById(object request, CancellationToken cancellationToken)
+        public Task<List<PayrollCrewTransactionDetail>> GetExtraCrewTransactionById(ExtraCrewSummaryRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetExtraCrewTransactionById", request, cancellationToken);
+            return this.PostAsJSon<List<PayrollCrewTransactionDetail>, ExtraCrewSummaryRequest>("api/v1/GrossPayrollAPI/GetExtraCrewTransactionById", request, cancellationToken);
         }
 
-        public Task<object> GetExtraCrewTransactionById_MV(object request, CancellationToken cancellationToken)
+        public Task<List<PayrollCrewTransactionDetail>> GetExtraCrewTransactionById_MV(ExtraCrewSummaryRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetExtraCrewTransactionById_MV", request, cancellationToken);
+            return this.PostAsJSon<List<PayrollCrewTransactionDetail>, ExtraCrewSummaryRequest>("api/v1/GrossPayrollAPI/GetExtraCrewTransactionById_MV", request, cancellationToken);
         }
 
         public Task<List<Lookup>> GetFrequency(CancellationToken cancellationToken)
@@ -600,29 +609,29 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/GrossPayrollAPI/GetFrequency", cancellationToken);
         }
 
-        public Task<object> GetFundRequestStatuses(CancellationToken cancellationToken)
+        public Task<List<FundRequestStatus>> GetFundRequestStatuses(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/GetFundRequestStatuses", cancellationToken);
+            return this.Get<List<FundRequestStatus>>("api/v1/GrossPayrollAPI/GetFundRequestStatuses", cancellationToken);
         }
 
-        public Task<object> GetImportAllotmentValidationErrors(object importAllotmentFile, CancellationToken cancellationToken)
+        public Task<List<AllotmentValidationResponse>> GetImportAllotmentValidationErrors(ImportCrewAllotmentRequest importAllotmentFile, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/GetImportAllotmentValidationErrors?importAllotmentFile={0}", cancellationToken, QueryString.Value(importAllotmentFile));
+            return this.PostAsJSon<List<AllotmentValidationResponse>, ImportCrewAllotmentRequest>("api/v1/GrossPayrollAPI/GetImportAllotmentValidationErrors", importAllotmentFile, cancellationToken);
         }
 
-        public Task<object> GetInvalidCrewContractDetails(object items, CancellationToken cancellationToken)
+        public Task<List<InvalidCrewContractResponse>> GetInvalidCrewContractDetails(object items, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetInvalidCrewContractDetails", items, cancellationToken);
+            return this.PostAsJSon<List<InvalidCrewContractResponse>, object>("api/v1/GrossPayrollAPI/GetInvalidCrewContractDetails", items, cancellationToken);
         }
 
-        public Task<object> GetInvalidCrewContractDetails_MV(object items, CancellationToken cancellationToken)
+        public Task<List<InvalidCrewContractResponse>> GetInvalidCrewContractDetails_MV(object items, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetInvalidCrewContractDetails_MV", items, cancellationToken);
+            return this.PostAsJSon<List<InvalidCrewContractResponse>, object>("api/v1/GrossPayrollAPI/GetInvalidCrewContractDetails_MV", items, cancellationToken);
         }
 
-        public Task<object> GetMappedSigningCompaniesDetail(string cenId, CancellationToken cancellationToken)
+        public Task<List<PayCenterSignCompanyDetail>> GetMappedSigningCompaniesDetail(string cenId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/GetMappedSigningCompaniesDetail?cenId={0}", cancellationToken, QueryString.Value(cenId));
+            return this.Get<List<PayCenterSignCompanyDetail>>("api/v1/GrossPayrollAPI/GetMappedSigningCompaniesDetail?cenId={0}", cancellationToken, QueryString.Value(cenId));
         }
 
         public Task<PagedResponse<List<Lookup>>> GetMappedVesselsByUserIdPaged(PagedRequest request, CancellationToken cancellationToken)
@@ -630,9 +639,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<Lookup>>, PagedRequest>("api/v1/GrossPayrollAPI/GetMappedVesselsByUserIdPaged", request, cancellationToken);
         }
 
-        public Task<object> GetMismatchedCrewDetails(object request, CancellationToken cancellationToken)
+        public Task<List<MismatchedCrewDetails>> GetMismatchedCrewDetails(PayrollCrewCountRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetMismatchedCrewDetails", request, cancellationToken);
+            return this.PostAsJSon<List<MismatchedCrewDetails>, PayrollCrewCountRequest>("api/v1/GrossPayrollAPI/GetMismatchedCrewDetails", request, cancellationToken);
         }
 
         public Task<string> GetMismatchedCrewDetails_MV(string payPeriodId, CancellationToken cancellationToken)
@@ -640,9 +649,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<string>("api/v1/GrossPayrollAPI/GetMismatchedCrewDetails_MV?payPeriodId={0}", cancellationToken, QueryString.Value(payPeriodId));
         }
 
-        public Task<string> GetMismatchedCrewDetails_NS(object request, CancellationToken cancellationToken)
+        public Task<string> GetMismatchedCrewDetails_NS(PayrollCrewCountRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<string, object>("api/v1/GrossPayrollAPI/GetMismatchedCrewDetails_NS", request, cancellationToken);
+            return this.PostAsJSon<string, PayrollCrewCountRequest>("api/v1/GrossPayrollAPI/GetMismatchedCrewDetails_NS", request, cancellationToken);
         }
 
         public Task<List<Lookup>> GetMovementTypes(bool isActiveOnly, CancellationToken cancellationToken)
@@ -650,9 +659,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/GrossPayrollAPI/GetMovementTypes?isActiveOnly={0}", cancellationToken, QueryString.Value(isActiveOnly));
         }
 
-        public Task<object> GetNonApprovedCrewDetails(object payId, List<string> crewList, CancellationToken cancellationToken)
+        public Task<List<NonApprovedCrewDetailResponse>> GetNonApprovedCrewDetails(object payId, List<string> crewList, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, List<string>>(string.Format("api/v1/GrossPayrollAPI/GetNonApprovedCrewDetails?payId={0}", QueryString.Value(payId)), crewList, cancellationToken);
+            return this.PostAsJSon<List<NonApprovedCrewDetailResponse>, List<string>>(string.Format("api/v1/GrossPayrollAPI/GetNonApprovedCrewDetails?payId={0}", QueryString.Value(payId)), crewList, cancellationToken);
         }
 
         public Task<List<Lookup>> GetObAttributeType(object transactionType, CancellationToken cancellationToken)
@@ -660,57 +669,57 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/GrossPayrollAPI/GetObAttributeType?transactionType={0}", cancellationToken, QueryString.Value(transactionType));
         }
 
-        public Task<object> GetOffSignerCrewListPaged(object searchRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<OffSignerCrewDetailResponse>>> GetOffSignerCrewListPaged(CorePagedRequest<PayrollSummaryRequest> searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetOffSignerCrewListPaged", searchRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<OffSignerCrewDetailResponse>>, CorePagedRequest<PayrollSummaryRequest>>("api/v1/GrossPayrollAPI/GetOffSignerCrewListPaged", searchRequest, cancellationToken);
         }
 
-        public Task<object> GetOnboardTransactionsList(object selectedMenu, object selectedMonth, PayrollOBTransactionStatus? selectedTransactionStatus, CancellationToken cancellationToken)
+        public Task<List<OnboardTransactionDetails>> GetOnboardTransactionsList(PayrollMenuHierarchyItem selectedMenu, object selectedMonth, PayrollOBTransactionStatus? selectedTransactionStatus, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/GetOnboardTransactionsList?selectedMenu={0}&selectedMonth={1}&selectedTransactionStatus={2}", cancellationToken, QueryString.Value(selectedMenu), QueryString.Value(selectedMonth), QueryString.Value(selectedTransactionStatus));
+            return this.PostAsJSon<List<OnboardTransactionDetails>, PayrollMenuHierarchyItem>(string.Format("api/v1/GrossPayrollAPI/GetOnboardTransactionsList?selectedMonth={0}&selectedTransactionStatus={1}", QueryString.Value(selectedMonth), QueryString.Value(selectedTransactionStatus)), selectedMenu, cancellationToken);
         }
 
-        public Task<object> GetOpenPayrollCrewEarningDeductionSummaryPaged(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<CrewEarningDeductionSummaryResponse>>> GetOpenPayrollCrewEarningDeductionSummaryPaged(CorePagedRequest<PayrollSummaryRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetOpenPayrollCrewEarningDeductionSummaryPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<CrewEarningDeductionSummaryResponse>>, CorePagedRequest<PayrollSummaryRequest>>("api/v1/GrossPayrollAPI/GetOpenPayrollCrewEarningDeductionSummaryPaged", request, cancellationToken);
         }
 
-        public Task<object> GetOpenPayrollCrewEarningDeductionSummary_MV(object requestObject, CancellationToken cancellationToken)
+        public Task<List<CrewEarningDeductionSummaryResponse>> GetOpenPayrollCrewEarningDeductionSummary_MV(object requestObject, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/GetOpenPayrollCrewEarningDeductionSummary_MV?requestObject={0}", cancellationToken, QueryString.Value(requestObject));
+            return this.Get<List<CrewEarningDeductionSummaryResponse>>("api/v1/GrossPayrollAPI/GetOpenPayrollCrewEarningDeductionSummary_MV?requestObject={0}", cancellationToken, QueryString.Value(requestObject));
         }
 
-        public Task<object> GetOpenPayrollExtraCrewEarningDeductionSummary_MV(object fetchExtraCrewSummaryRequest, CancellationToken cancellationToken)
+        public Task<List<ExtraCrewTransactionSummaryResponse>> GetOpenPayrollExtraCrewEarningDeductionSummary_MV(ExtraCrewSummaryRequest fetchExtraCrewSummaryRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetOpenPayrollExtraCrewEarningDeductionSummary_MV", fetchExtraCrewSummaryRequest, cancellationToken);
+            return this.PostAsJSon<List<ExtraCrewTransactionSummaryResponse>, ExtraCrewSummaryRequest>("api/v1/GrossPayrollAPI/GetOpenPayrollExtraCrewEarningDeductionSummary_MV", fetchExtraCrewSummaryRequest, cancellationToken);
         }
 
-        public Task<object> GetOpenPayrollPeriod(string clientId, CancellationToken cancellationToken)
+        public Task<OpenPayrollRequest> GetOpenPayrollPeriod(string clientId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/GetOpenPayrollPeriod?clientId={0}", cancellationToken, QueryString.Value(clientId));
+            return this.Get<OpenPayrollRequest>("api/v1/GrossPayrollAPI/GetOpenPayrollPeriod?clientId={0}", cancellationToken, QueryString.Value(clientId));
         }
 
-        public Task<object> GetOverallPayCenterAllotmentCount(object selectedMenu, DateTime selectedMonth, CancellationToken cancellationToken)
+        public Task<object> GetOverallPayCenterAllotmentCount(PayrollMenuHierarchyItem selectedMenu, DateTime selectedMonth, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/GetOverallPayCenterAllotmentCount?selectedMenu={0}&selectedMonth={1}", cancellationToken, QueryString.Value(selectedMenu), QueryString.Value(selectedMonth));
+            return this.PostAsJSon<object, PayrollMenuHierarchyItem>(string.Format("api/v1/GrossPayrollAPI/GetOverallPayCenterAllotmentCount?selectedMonth={0}", QueryString.Value(selectedMonth)), selectedMenu, cancellationToken);
         }
 
-        public Task<object> GetOverallPayCenterAllotmentDetails(PagedRequest request, object payrollMenuHierarchyItem, object fromDate, string fundRequestStatus, CancellationToken cancellationToken)
+        public Task<object> GetOverallPayCenterAllotmentDetails(PagedRequest request, PayrollMenuHierarchyItem payrollMenuHierarchyItem, object fromDate, string fundRequestStatus, CancellationToken cancellationToken)
         {
             return this.PostAsJSon<object, object>(string.Format("api/v1/GrossPayrollAPI/GetOverallPayCenterAllotmentDetails?fromDate={0}&fundRequestStatus={1}", QueryString.Value(fromDate), QueryString.Value(fundRequestStatus)), new { request, payrollMenuHierarchyItem }, cancellationToken);
         }
 
-        public Task<object> GetOverallPayrollStatusVesselCount(object selectedMenu, DateTime seletedMonth, CancellationToken cancellationToken)
+        public Task<OverallPayrollStatusVesselCount> GetOverallPayrollStatusVesselCount(PayrollMenuHierarchyItem selectedMenu, DateTime seletedMonth, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/GetOverallPayrollStatusVesselCount?selectedMenu={0}&seletedMonth={1}", cancellationToken, QueryString.Value(selectedMenu), QueryString.Value(seletedMonth));
+            return this.PostAsJSon<OverallPayrollStatusVesselCount, PayrollMenuHierarchyItem>(string.Format("api/v1/GrossPayrollAPI/GetOverallPayrollStatusVesselCount?seletedMonth={0}", QueryString.Value(seletedMonth)), selectedMenu, cancellationToken);
         }
 
-        public Task<object> GetOverallShipManOfficeAllotmentCount(object selectedMenu, DateTime selectedMonth, CancellationToken cancellationToken)
+        public Task<object> GetOverallShipManOfficeAllotmentCount(PayrollMenuHierarchyItem selectedMenu, DateTime selectedMonth, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/GetOverallShipManOfficeAllotmentCount?selectedMenu={0}&selectedMonth={1}", cancellationToken, QueryString.Value(selectedMenu), QueryString.Value(selectedMonth));
+            return this.PostAsJSon<object, PayrollMenuHierarchyItem>(string.Format("api/v1/GrossPayrollAPI/GetOverallShipManOfficeAllotmentCount?selectedMonth={0}", QueryString.Value(selectedMonth)), selectedMenu, cancellationToken);
         }
 
-        public Task<object> GetOverallShipManOfficeAllotmentDetails(PagedRequest request, object payrollMenuHierarchyItem, object fromDate, DashboardAllotmentStatusTracker allotmentStage, CancellationToken cancellationToken)
+        public Task<object> GetOverallShipManOfficeAllotmentDetails(PagedRequest request, PayrollMenuHierarchyItem payrollMenuHierarchyItem, object fromDate, DashboardAllotmentStatusTracker allotmentStage, CancellationToken cancellationToken)
         {
             return this.PostAsJSon<object, object>(string.Format("api/v1/GrossPayrollAPI/GetOverallShipManOfficeAllotmentDetails?fromDate={0}&allotmentStage={1}", QueryString.Value(fromDate), QueryString.Value(allotmentStage)), new { request, payrollMenuHierarchyItem }, cancellationToken);
         }
@@ -720,39 +729,39 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<CustomQueueResponse>("api/v1/GrossPayrollAPI/GetOverdueContractDetails?payIdsRequestObject={0}", cancellationToken, QueryString.Value(payIdsRequestObject));
         }
 
-        public Task<object> GetPRIncludeExcludeCrewList(object request, CancellationToken cancellationToken)
+        public Task<List<PayrollCrewIncludeExcludeDetail>> GetPRIncludeExcludeCrewList(PayrollSummaryRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetPRIncludeExcludeCrewList", request, cancellationToken);
+            return this.PostAsJSon<List<PayrollCrewIncludeExcludeDetail>, PayrollSummaryRequest>("api/v1/GrossPayrollAPI/GetPRIncludeExcludeCrewList", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> GetPRIncludeExcludeCrewList_MV(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> GetPRIncludeExcludeCrewList_MV(PayrollSummaryRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/GrossPayrollAPI/GetPRIncludeExcludeCrewList_MV", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, PayrollSummaryRequest>("api/v1/GrossPayrollAPI/GetPRIncludeExcludeCrewList_MV", request, cancellationToken);
         }
 
-        public Task<object> GetPRIncludeExcludeCrewSummary(object countRequest, CancellationToken cancellationToken)
+        public Task<IncludeExcludeCrewSummaryDetail> GetPRIncludeExcludeCrewSummary(PayrollCrewCountRequest countRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetPRIncludeExcludeCrewSummary", countRequest, cancellationToken);
+            return this.PostAsJSon<IncludeExcludeCrewSummaryDetail, PayrollCrewCountRequest>("api/v1/GrossPayrollAPI/GetPRIncludeExcludeCrewSummary", countRequest, cancellationToken);
         }
 
-        public Task<object> GetPRIncludeExcludeCrewSummary_NS(object countRequest, CancellationToken cancellationToken)
+        public Task<List<PayrollTrackerDetail>> GetPRIncludeExcludeCrewSummary_NS(PayrollCrewCountRequest countRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetPRIncludeExcludeCrewSummary_NS", countRequest, cancellationToken);
+            return this.PostAsJSon<List<PayrollTrackerDetail>, PayrollCrewCountRequest>("api/v1/GrossPayrollAPI/GetPRIncludeExcludeCrewSummary_NS", countRequest, cancellationToken);
         }
 
-        public Task<object> GetPRIncludeExcludePpcIdList(string payId, bool? @default, CancellationToken cancellationToken)
+        public Task<List<PayrollCrewIncludeExcludeDetail>> GetPRIncludeExcludePpcIdList(string payId, bool? @default, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/GetPRIncludeExcludePpcIdList?payId={0}&default={1}", cancellationToken, QueryString.Value(payId), QueryString.Value(@default));
+            return this.Get<List<PayrollCrewIncludeExcludeDetail>>("api/v1/GrossPayrollAPI/GetPRIncludeExcludePpcIdList?payId={0}&default={1}", cancellationToken, QueryString.Value(payId), QueryString.Value(@default));
         }
 
-        public Task<object> GetPRLIncludeExcludeCrewSummary_MV(object payId, CancellationToken cancellationToken)
+        public Task<IncludeExcludeCrewSummaryDetail?> GetPRLIncludeExcludeCrewSummary_MV(object payId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/GetPRLIncludeExcludeCrewSummary_MV?payId={0}", cancellationToken, QueryString.Value(payId));
+            return this.Get<IncludeExcludeCrewSummaryDetail?>("api/v1/GrossPayrollAPI/GetPRLIncludeExcludeCrewSummary_MV?payId={0}", cancellationToken, QueryString.Value(payId));
         }
 
-        public Task<object> GetPRLPermanentlyExcludeCrewList(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<PayrollCrewIncludeExcludeDetail>>> GetPRLPermanentlyExcludeCrewList(CorePagedRequest<PayrollSummaryRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetPRLPermanentlyExcludeCrewList", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<PayrollCrewIncludeExcludeDetail>>, CorePagedRequest<PayrollSummaryRequest>>("api/v1/GrossPayrollAPI/GetPRLPermanentlyExcludeCrewList", request, cancellationToken);
         }
 
         public Task<object> GetPayNameForOffsignedCrewByContractId(string contractId, CancellationToken cancellationToken)
@@ -760,9 +769,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/GrossPayrollAPI/GetPayNameForOffsignedCrewByContractId?contractId={0}", cancellationToken, QueryString.Value(contractId));
         }
 
-        public Task<object> GetPayPeriodDetails(object request, CancellationToken cancellationToken)
+        public Task<List<PayPeriodDetails>> GetPayPeriodDetails(PayPeriodDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetPayPeriodDetails", request, cancellationToken);
+            return this.PostAsJSon<List<PayPeriodDetails>, PayPeriodDetailRequest>("api/v1/GrossPayrollAPI/GetPayPeriodDetails", request, cancellationToken);
         }
 
         public Task<List<string>> GetPayScaleFormulaItems(CancellationToken cancellationToken)
@@ -775,19 +784,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/GrossPayrollAPI/GetPayScaleItems", cancellationToken);
         }
 
-        public Task<List<Lookup>> GetPayScaleItemsBySearch(object request, CancellationToken cancellationToken)
+        public Task<List<PayScaleItemResponse>> GetPayScaleItemsBySearch(PayScaleItemRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<Lookup>, object>("api/v1/GrossPayrollAPI/GetPayScaleItemsBySearch", request, cancellationToken);
+            return this.PostAsJSon<List<PayScaleItemResponse>, PayScaleItemRequest>("api/v1/GrossPayrollAPI/GetPayScaleItemsBySearch", request, cancellationToken);
         }
 
-        public Task<object> GetPayScalesForAccountMapping(CancellationToken cancellationToken)
+        public Task<List<ManualAdjustmentResponse>> GetPayScalesForAccountMapping(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/GetPayScalesForAccountMapping", cancellationToken);
+            return this.Get<List<ManualAdjustmentResponse>>("api/v1/GrossPayrollAPI/GetPayScalesForAccountMapping", cancellationToken);
         }
 
-        public Task<object> GetPayrollAuditLogById(object request, CancellationToken cancellationToken)
+        public Task<List<PayrollAuditLogResponse>> GetPayrollAuditLogById(PayrollAuditLogByIdRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetPayrollAuditLogById", request, cancellationToken);
+            return this.PostAsJSon<List<PayrollAuditLogResponse>, PayrollAuditLogByIdRequest>("api/v1/GrossPayrollAPI/GetPayrollAuditLogById", request, cancellationToken);
         }
 
         public Task<List<Lookup>> GetPayrollBankTemplate(CancellationToken cancellationToken)
@@ -800,9 +809,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/GrossPayrollAPI/GetPayrollBulkAdjustmentExcelConfiguration?clientId={0}", cancellationToken, QueryString.Value(clientId));
         }
 
-        public Task<object> GetPayrollBulkAdjustmentMVExcelConfiguration(string clientId, CancellationToken cancellationToken)
+        public Task<BulkAdjustmentTemplateMV> GetPayrollBulkAdjustmentMVExcelConfiguration(string clientId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/GetPayrollBulkAdjustmentMVExcelConfiguration?clientId={0}", cancellationToken, QueryString.Value(clientId));
+            return this.Get<BulkAdjustmentTemplateMV>("api/v1/GrossPayrollAPI/GetPayrollBulkAdjustmentMVExcelConfiguration?clientId={0}", cancellationToken, QueryString.Value(clientId));
         }
 
         public Task<object> GetPayrollBulkAdjustmentMVMultiTypeExcelConfiguration(string clientId, CancellationToken cancellationToken)
@@ -810,29 +819,29 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/GrossPayrollAPI/GetPayrollBulkAdjustmentMVMultiTypeExcelConfiguration?clientId={0}", cancellationToken, QueryString.Value(clientId));
         }
 
-        public Task<object> GetPayrollBulkAdjustmentMultiTypeExcelConfiguration(string clientId, CancellationToken cancellationToken)
+        public Task<SeniorityRateFile> GetPayrollBulkAdjustmentMultiTypeExcelConfiguration(string clientId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/GetPayrollBulkAdjustmentMultiTypeExcelConfiguration?clientId={0}", cancellationToken, QueryString.Value(clientId));
+            return this.Get<SeniorityRateFile>("api/v1/GrossPayrollAPI/GetPayrollBulkAdjustmentMultiTypeExcelConfiguration?clientId={0}", cancellationToken, QueryString.Value(clientId));
         }
 
-        public Task<object> GetPayrollCALNEVIOSeniorityRateExcelConfiguration(string clientId, CancellationToken cancellationToken)
+        public Task<SeniorityRateFile> GetPayrollCALNEVIOSeniorityRateExcelConfiguration(string clientId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/GetPayrollCALNEVIOSeniorityRateExcelConfiguration?clientId={0}", cancellationToken, QueryString.Value(clientId));
+            return this.Get<SeniorityRateFile>("api/v1/GrossPayrollAPI/GetPayrollCALNEVIOSeniorityRateExcelConfiguration?clientId={0}", cancellationToken, QueryString.Value(clientId));
         }
 
-        public Task<object> GetPayrollClientByUser(object searchRequest, CancellationToken cancellationToken)
+        public Task<List<PayrollClientLookupResponse>> GetPayrollClientByUser(object searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetPayrollClientByUser", searchRequest, cancellationToken);
+            return this.PostAsJSon<List<PayrollClientLookupResponse>, object>("api/v1/GrossPayrollAPI/GetPayrollClientByUser", searchRequest, cancellationToken);
         }
 
-        public Task<object> GetPayrollClientHeaderDetail(object request, CancellationToken cancellationToken)
+        public Task<ClientSetUpResponse> GetPayrollClientHeaderDetail(PayrollClientHeaderRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetPayrollClientHeaderDetail", request, cancellationToken);
+            return this.PostAsJSon<ClientSetUpResponse, PayrollClientHeaderRequest>("api/v1/GrossPayrollAPI/GetPayrollClientHeaderDetail", request, cancellationToken);
         }
 
-        public Task<object> GetPayrollClientHeaderDetail_MV(string clientId, CancellationToken cancellationToken)
+        public Task<ClientSetUpResponse> GetPayrollClientHeaderDetail_MV(string clientId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/GetPayrollClientHeaderDetail_MV?clientId={0}", cancellationToken, QueryString.Value(clientId));
+            return this.Get<ClientSetUpResponse>("api/v1/GrossPayrollAPI/GetPayrollClientHeaderDetail_MV?clientId={0}", cancellationToken, QueryString.Value(clientId));
         }
 
         public Task<object> GetPayrollClientList(CancellationToken cancellationToken)
@@ -840,19 +849,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/GrossPayrollAPI/GetPayrollClientList", cancellationToken);
         }
 
-        public Task<object> GetPayrollClientPagedList(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<ClientSetUpResponse>>> GetPayrollClientPagedList(CorePagedRequest<PayrollMenuHierarchyItem> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetPayrollClientPagedList", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<ClientSetUpResponse>>, CorePagedRequest<PayrollMenuHierarchyItem>>("api/v1/GrossPayrollAPI/GetPayrollClientPagedList", request, cancellationToken);
         }
 
-        public Task<object> GetPayrollClientVessels(object filter, PagedRequest pageRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<ClientVesselLookupDetail>>> GetPayrollClientVessels(PayrollClientVesselSearchFilter filter, PagedRequest pageRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetPayrollClientVessels", new { filter, pageRequest }, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<ClientVesselLookupDetail>>, object>("api/v1/GrossPayrollAPI/GetPayrollClientVessels", new { filter, pageRequest }, cancellationToken);
         }
 
-        public Task<object> GetPayrollColumnHeaders(object request, CancellationToken cancellationToken)
+        public Task<List<PayrollColumnHeader>> GetPayrollColumnHeaders(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetPayrollColumnHeaders", request, cancellationToken);
+            return this.PostAsJSon<List<PayrollColumnHeader>, object>("api/v1/GrossPayrollAPI/GetPayrollColumnHeaders", request, cancellationToken);
         }
 
         public Task<List<Lookup>> GetPayrollConfigurableStatuses(CancellationToken cancellationToken)
@@ -860,109 +869,109 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/GrossPayrollAPI/GetPayrollConfigurableStatuses", cancellationToken);
         }
 
-        public Task<object> GetPayrollCrewAllotmentSummary(string ppcId, CancellationToken cancellationToken)
+        public Task<List<CrewPayrollAllotmentDetails>> GetPayrollCrewAllotmentSummary(string ppcId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/GetPayrollCrewAllotmentSummary?ppcId={0}", cancellationToken, QueryString.Value(ppcId));
+            return this.Get<List<CrewPayrollAllotmentDetails>>("api/v1/GrossPayrollAPI/GetPayrollCrewAllotmentSummary?ppcId={0}", cancellationToken, QueryString.Value(ppcId));
         }
 
-        public Task<object> GetPayrollCrewAllowanceDetailsByCrewId(object request, CancellationToken cancellationToken)
+        public Task<List<PayrollCrewAllowanceResponse>> GetPayrollCrewAllowanceDetailsByCrewId(SearchCrewMultiServicePayrollDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetPayrollCrewAllowanceDetailsByCrewId", request, cancellationToken);
+            return this.PostAsJSon<List<PayrollCrewAllowanceResponse>, SearchCrewMultiServicePayrollDetailRequest>("api/v1/GrossPayrollAPI/GetPayrollCrewAllowanceDetailsByCrewId", request, cancellationToken);
         }
 
-        public Task<object> GetPayrollCrewContractDetails(string contractId, CancellationToken cancellationToken)
+        public Task<PayrollCrewContractDetails> GetPayrollCrewContractDetails(string contractId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/GetPayrollCrewContractDetails?contractId={0}", cancellationToken, QueryString.Value(contractId));
+            return this.Get<PayrollCrewContractDetails>("api/v1/GrossPayrollAPI/GetPayrollCrewContractDetails?contractId={0}", cancellationToken, QueryString.Value(contractId));
         }
 
-        public Task<object> GetPayrollCrewServiceById(object request, CancellationToken cancellationToken)
+        public Task<List<PayrollCrewTransactionDetail>> GetPayrollCrewServiceById(PayrollCrewDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetPayrollCrewServiceById", request, cancellationToken);
+            return this.PostAsJSon<List<PayrollCrewTransactionDetail>, PayrollCrewDetailRequest>("api/v1/GrossPayrollAPI/GetPayrollCrewServiceById", request, cancellationToken);
         }
 
-        public Task<object> GetPayrollCrewTransactionById(object request, CancellationToken cancellationToken)
+        public Task<List<PayrollCrewTransactionDetail>> GetPayrollCrewTransactionById(PayrollCrewDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetPayrollCrewTransactionById", request, cancellationToken);
+            return this.PostAsJSon<List<PayrollCrewTransactionDetail>, PayrollCrewDetailRequest>("api/v1/GrossPayrollAPI/GetPayrollCrewTransactionById", request, cancellationToken);
         }
 
-        public Task<object> GetPayrollCrewTransactionById_MV(object request, CancellationToken cancellationToken)
+        public Task<List<PayrollCrewTransactionDetail>> GetPayrollCrewTransactionById_MV(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetPayrollCrewTransactionById_MV", request, cancellationToken);
+            return this.PostAsJSon<List<PayrollCrewTransactionDetail>, object>("api/v1/GrossPayrollAPI/GetPayrollCrewTransactionById_MV", request, cancellationToken);
         }
 
-        public Task<object> GetPayrollCrewTransactionByPayScaleId(object request, CancellationToken cancellationToken)
+        public Task<List<PayrollCrewTransactionDetail>> GetPayrollCrewTransactionByPayScaleId(PayrollCrewDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetPayrollCrewTransactionByPayScaleId", request, cancellationToken);
+            return this.PostAsJSon<List<PayrollCrewTransactionDetail>, PayrollCrewDetailRequest>("api/v1/GrossPayrollAPI/GetPayrollCrewTransactionByPayScaleId", request, cancellationToken);
         }
 
-        public Task<object> GetPayrollCrewValidationDetails(object searchRequest, CancellationToken cancellationToken)
+        public Task<List<PayrollCrewValidationDetails>> GetPayrollCrewValidationDetails(object searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetPayrollCrewValidationDetails", searchRequest, cancellationToken);
+            return this.PostAsJSon<List<PayrollCrewValidationDetails>, object>("api/v1/GrossPayrollAPI/GetPayrollCrewValidationDetails", searchRequest, cancellationToken);
         }
 
-        public Task<object> GetPayrollExcelConfiguration(string clientId, CancellationToken cancellationToken)
+        public Task<EarningDeductionTemplate> GetPayrollExcelConfiguration(string clientId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/GetPayrollExcelConfiguration?clientId={0}", cancellationToken, QueryString.Value(clientId));
+            return this.Get<EarningDeductionTemplate>("api/v1/GrossPayrollAPI/GetPayrollExcelConfiguration?clientId={0}", cancellationToken, QueryString.Value(clientId));
         }
 
-        public Task<object> GetPayrollExportTemplateDetails(ExportTemplateTypes exportTemplateType, CancellationToken cancellationToken)
+        public Task<List<PayrollExportTemplateDetail>> GetPayrollExportTemplateDetails(ExportTemplateTypes exportTemplateType, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/GetPayrollExportTemplateDetails?exportTemplateType={0}", cancellationToken, QueryString.Value(exportTemplateType));
+            return this.Get<List<PayrollExportTemplateDetail>>("api/v1/GrossPayrollAPI/GetPayrollExportTemplateDetails?exportTemplateType={0}", cancellationToken, QueryString.Value(exportTemplateType));
         }
 
-        public Task<object> GetPayrollMenuTree(object entity, CancellationToken cancellationToken)
+        public Task<List<PayrollMenuHierarchyItem>> GetPayrollMenuTree(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetPayrollMenuTree", entity, cancellationToken);
+            return this.PostAsJSon<List<PayrollMenuHierarchyItem>, object>("api/v1/GrossPayrollAPI/GetPayrollMenuTree", entity, cancellationToken);
         }
 
-        public Task<object> GetPayrollOnboardPendingTransactionPaged(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<PayrollSummaryResponse>>> GetPayrollOnboardPendingTransactionPaged(CorePagedRequest<PayrollSummaryRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetPayrollOnboardPendingTransactionPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<PayrollSummaryResponse>>, CorePagedRequest<PayrollSummaryRequest>>("api/v1/GrossPayrollAPI/GetPayrollOnboardPendingTransactionPaged", request, cancellationToken);
         }
 
-        public Task<List<int>> GetPayrollPeriodHeader(string clientId, object year, CancellationToken cancellationToken)
+        public Task<List<PayrollPeriodHeader>> GetPayrollPeriodHeader(string clientId, object year, CancellationToken cancellationToken)
         {
-            return this.Get<List<int>>("api/v1/GrossPayrollAPI/GetPayrollPeriodHeader?clientId={0}&year={1}", cancellationToken, QueryString.Value(clientId), QueryString.Value(year));
+            return this.Get<List<PayrollPeriodHeader>>("api/v1/GrossPayrollAPI/GetPayrollPeriodHeader?clientId={0}&year={1}", cancellationToken, QueryString.Value(clientId), QueryString.Value(year));
         }
 
-        public Task<object> GetPayrollProcessHistory(string payId, CancellationToken cancellationToken)
+        public Task<List<PayrollAuditLogResponse>> GetPayrollProcessHistory(string payId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/GetPayrollProcessHistory?payId={0}", cancellationToken, QueryString.Value(payId));
+            return this.Get<List<PayrollAuditLogResponse>>("api/v1/GrossPayrollAPI/GetPayrollProcessHistory?payId={0}", cancellationToken, QueryString.Value(payId));
         }
 
-        public Task<object> GetPayrollStatusOffSignerCount(object selectedMenu, DateTime selectedMonth, CancellationToken cancellationToken)
+        public Task<OverallPayrollStatusVesselCount> GetPayrollStatusOffSignerCount(PayrollMenuHierarchyItem selectedMenu, DateTime selectedMonth, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/GetPayrollStatusOffSignerCount?selectedMenu={0}&selectedMonth={1}", cancellationToken, QueryString.Value(selectedMenu), QueryString.Value(selectedMonth));
+            return this.PostAsJSon<OverallPayrollStatusVesselCount, PayrollMenuHierarchyItem>(string.Format("api/v1/GrossPayrollAPI/GetPayrollStatusOffSignerCount?selectedMonth={0}", QueryString.Value(selectedMonth)), selectedMenu, cancellationToken);
         }
 
-        public Task<object> GetPayrollSummaryPagedList(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<PayrollSummaryResponse>>> GetPayrollSummaryPagedList(CorePagedRequest<PayrollSummaryRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetPayrollSummaryPagedList", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<PayrollSummaryResponse>>, CorePagedRequest<PayrollSummaryRequest>>("api/v1/GrossPayrollAPI/GetPayrollSummaryPagedList", request, cancellationToken);
         }
 
-        public Task<object> GetPayrollTracker(object payId, CancellationToken cancellationToken)
+        public Task<List<PayrollTrackerDetail>> GetPayrollTracker(object payId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/GetPayrollTracker?payId={0}", cancellationToken, QueryString.Value(payId));
+            return this.Get<List<PayrollTrackerDetail>>("api/v1/GrossPayrollAPI/GetPayrollTracker?payId={0}", cancellationToken, QueryString.Value(payId));
         }
 
-        public Task<object> GetPayrollTracker_MV(object payId, CancellationToken cancellationToken)
+        public Task<List<PayrollTrackerDetail>> GetPayrollTracker_MV(object payId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/GetPayrollTracker_MV?payId={0}", cancellationToken, QueryString.Value(payId));
+            return this.Get<List<PayrollTrackerDetail>>("api/v1/GrossPayrollAPI/GetPayrollTracker_MV?payId={0}", cancellationToken, QueryString.Value(payId));
         }
 
-        public Task<object> GetPayrollValidations(string cliId, CancellationToken cancellationToken)
+        public Task<List<PayrollCrewValidationDetails>> GetPayrollValidations(string cliId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/GetPayrollValidations?cliId={0}", cancellationToken, QueryString.Value(cliId));
+            return this.Get<List<PayrollCrewValidationDetails>>("api/v1/GrossPayrollAPI/GetPayrollValidations?cliId={0}", cancellationToken, QueryString.Value(cliId));
         }
 
-        public Task<List<int>> GetPayrollYearsById(string clientId, CancellationToken cancellationToken)
+        public Task<IncludeExcludeCrewSummaryDetail> GetPayrollYearsById(string clientId, CancellationToken cancellationToken)
         {
-            return this.Get<List<int>>("api/v1/GrossPayrollAPI/GetPayrollYearsById?clientId={0}", cancellationToken, QueryString.Value(clientId));
+            return this.Get<IncludeExcludeCrewSummaryDetail>("api/v1/GrossPayrollAPI/GetPayrollYearsById?clientId={0}", cancellationToken, QueryString.Value(clientId));
         }
 
-        public Task<object> GetPayscaleAccountCodeMapping(object request, CancellationToken cancellationToken)
+        public Task<List<PayScaleAccountMappingDetail>> GetPayscaleAccountCodeMapping(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetPayscaleAccountCodeMapping", request, cancellationToken);
+            return this.PostAsJSon<List<PayScaleAccountMappingDetail>, object>("api/v1/GrossPayrollAPI/GetPayscaleAccountCodeMapping", request, cancellationToken);
         }
 
         public Task<object> GetPayscaleAccountMapping(string clientId, CancellationToken cancellationToken)
@@ -970,19 +979,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/GrossPayrollAPI/GetPayscaleAccountMapping?clientId={0}", cancellationToken, QueryString.Value(clientId));
         }
 
-        public Task<object> GetPayscaleAccountMappingByClientId(string clientId, CancellationToken cancellationToken)
+        public Task<List<PayScaleAccountMappingDetail>> GetPayscaleAccountMappingByClientId(string clientId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/GetPayscaleAccountMappingByClientId?clientId={0}", cancellationToken, QueryString.Value(clientId));
+            return this.Get<List<PayScaleAccountMappingDetail>>("api/v1/GrossPayrollAPI/GetPayscaleAccountMappingByClientId?clientId={0}", cancellationToken, QueryString.Value(clientId));
         }
 
-        public Task<object> GetPayscaleItemDetailById(string psnId, CancellationToken cancellationToken)
+        public Task<PayScaleItemDetail> GetPayscaleItemDetailById(string psnId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/GetPayscaleItemDetailById?psnId={0}", cancellationToken, QueryString.Value(psnId));
+            return this.Get<PayScaleItemDetail>("api/v1/GrossPayrollAPI/GetPayscaleItemDetailById?psnId={0}", cancellationToken, QueryString.Value(psnId));
         }
 
-        public Task<object> GetPendingAllotmentsPushToAPSHeader(string clientId, CancellationToken cancellationToken)
+        public Task<List<CrewPendingPushToAPSAllotmentDetails>> GetPendingAllotmentsPushToAPSHeader(string clientId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/GetPendingAllotmentsPushToAPSHeader?clientId={0}", cancellationToken, QueryString.Value(clientId));
+            return this.Get<List<CrewPendingPushToAPSAllotmentDetails>>("api/v1/GrossPayrollAPI/GetPendingAllotmentsPushToAPSHeader?clientId={0}", cancellationToken, QueryString.Value(clientId));
         }
 
         public Task<object> GetPendingAllotmentsPushToAPSPaged(object x, string clientId, CancellationToken cancellationToken)
@@ -990,24 +999,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/GrossPayrollAPI/GetPendingAllotmentsPushToAPSPaged?x={0}&clientId={1}", cancellationToken, QueryString.Value(x), QueryString.Value(clientId));
         }
 
-        public Task<object> GetPendingBankFileForNonAPS(object corePagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<BankFileDetail>>> GetPendingBankFileForNonAPS(CorePagedRequest<SearchPendingBankFileForNonAPSRequest> corePagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetPendingBankFileForNonAPS", corePagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<BankFileDetail>>, CorePagedRequest<SearchPendingBankFileForNonAPSRequest>>("api/v1/GrossPayrollAPI/GetPendingBankFileForNonAPS", corePagedRequest, cancellationToken);
         }
 
-        public Task<object> GetPendingCrewForSync(string vesselId, string payId, string serviceIds, CancellationToken cancellationToken)
+        public Task<List<PendingSyncOnboardCrew>> GetPendingCrewForSync(string vesselId, string payId, string serviceIds, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/GetPendingCrewForSync?vesselId={0}&payId={1}&serviceIds={2}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(payId), QueryString.Value(serviceIds));
+            return this.Get<List<PendingSyncOnboardCrew>>("api/v1/GrossPayrollAPI/GetPendingCrewForSync?vesselId={0}&payId={1}&serviceIds={2}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(payId), QueryString.Value(serviceIds));
         }
 
-        public Task<object> GetPermanentEmploymentCrewSummaryListPaged(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<CrewEarningDeductionSummaryResponse>>> GetPermanentEmploymentCrewSummaryListPaged(CorePagedRequest<PayrollSummaryRequest_NS> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetPermanentEmploymentCrewSummaryListPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<CrewEarningDeductionSummaryResponse>>, CorePagedRequest<PayrollSummaryRequest_NS>>("api/v1/GrossPayrollAPI/GetPermanentEmploymentCrewSummaryListPaged", request, cancellationToken);
         }
 
-        public Task<object> GetPermanentEmploymentPayrollListPaged(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<CrewEarningDeductionSummaryResponse>>> GetPermanentEmploymentPayrollListPaged(CorePagedRequest<PayrollSummaryRequest_NS> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetPermanentEmploymentPayrollListPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<CrewEarningDeductionSummaryResponse>>, CorePagedRequest<PayrollSummaryRequest_NS>>("api/v1/GrossPayrollAPI/GetPermanentEmploymentPayrollListPaged", request, cancellationToken);
         }
 
         public Task<List<Lookup>> GetPortageTemplate(CancellationToken cancellationToken)
@@ -1015,9 +1024,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/GrossPayrollAPI/GetPortageTemplate", cancellationToken);
         }
 
-        public Task<object> GetPreviewPayslipDetailsPaged(object pagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<PreviewPayslipDetailsResponse>>> GetPreviewPayslipDetailsPaged(CorePagedRequest<PreviewPayslipDetailsRequest> pagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetPreviewPayslipDetailsPaged", pagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<PreviewPayslipDetailsResponse>>, CorePagedRequest<PreviewPayslipDetailsRequest>>("api/v1/GrossPayrollAPI/GetPreviewPayslipDetailsPaged", pagedRequest, cancellationToken);
         }
 
         public Task<object> GetPreviewPayslipHeader(object payId, CancellationToken cancellationToken)
@@ -1035,14 +1044,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/GrossPayrollAPI/GetPrlAttributeLookupTypeList?emailFeatureLookup={0}", cancellationToken, QueryString.Value(emailFeatureLookup));
         }
 
-        public Task<object> GetPrlClientDetailsByInhId(string invoiceHeaderId, CancellationToken cancellationToken)
+        public Task<ClientDetailReponse> GetPrlClientDetailsByInhId(string invoiceHeaderId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/GetPrlClientDetailsByInhId?invoiceHeaderId={0}", cancellationToken, QueryString.Value(invoiceHeaderId));
+            return this.Get<ClientDetailReponse>("api/v1/GrossPayrollAPI/GetPrlClientDetailsByInhId?invoiceHeaderId={0}", cancellationToken, QueryString.Value(invoiceHeaderId));
         }
 
-        public Task<object> GetProcessedPayrollCrewSummaryList(object request, CancellationToken cancellationToken)
+        public Task<List<PayrollCrewSummaryResponse>> GetProcessedPayrollCrewSummaryList(PayrollSummaryRequest_NS request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetProcessedPayrollCrewSummaryList", request, cancellationToken);
+            return this.PostAsJSon<List<PayrollCrewSummaryResponse>, PayrollSummaryRequest_NS>("api/v1/GrossPayrollAPI/GetProcessedPayrollCrewSummaryList", request, cancellationToken);
         }
 
         public Task<object> GetScheduleActivitiesDetail(object activityScheduleTemplateId, CancellationToken cancellationToken)
@@ -1050,24 +1059,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/GrossPayrollAPI/GetScheduleActivitiesDetail?activityScheduleTemplateId={0}", cancellationToken, QueryString.Value(activityScheduleTemplateId));
         }
 
-        public Task<object> GetServiceValidationErrorCount(object request, CancellationToken cancellationToken)
+        public Task<List<PayrollTrackerDetail>> GetServiceValidationErrorCount(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetServiceValidationErrorCount", request, cancellationToken);
+            return this.PostAsJSon<List<PayrollTrackerDetail>, object>("api/v1/GrossPayrollAPI/GetServiceValidationErrorCount", request, cancellationToken);
         }
 
-        public Task<object> GetServiceValidationErrors(object validationRequest, PagedRequest request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<ServiceValidationResponse>>> GetServiceValidationErrors(object validationRequest, PagedRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetServiceValidationErrors", new { validationRequest, request }, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<ServiceValidationResponse>>, object>("api/v1/GrossPayrollAPI/GetServiceValidationErrors", new { validationRequest, request }, cancellationToken);
         }
 
-        public Task<object> GetSummaryOfAccountsList(object requset, CancellationToken cancellationToken)
+        public Task<List<SummaryOfAccountsResponse>> GetSummaryOfAccountsList(PayrollSummaryRequest requset, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/GetSummaryOfAccountsList?requset={0}", cancellationToken, QueryString.Value(requset));
+            return this.PostAsJSon<List<SummaryOfAccountsResponse>, PayrollSummaryRequest>("api/v1/GrossPayrollAPI/GetSummaryOfAccountsList", requset, cancellationToken);
         }
 
-        public Task<object> GetSummaryOfEarningsList(object requset, CancellationToken cancellationToken)
+        public Task<List<SummaryOfEarningsResponse>> GetSummaryOfEarningsList(PayrollSummaryRequest requset, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/GetSummaryOfEarningsList?requset={0}", cancellationToken, QueryString.Value(requset));
+            return this.PostAsJSon<List<SummaryOfEarningsResponse>, PayrollSummaryRequest>("api/v1/GrossPayrollAPI/GetSummaryOfEarningsList", requset, cancellationToken);
         }
 
         public Task<object> GetSupplierDetails(string coyId, CancellationToken cancellationToken)
@@ -1080,19 +1089,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/GrossPayrollAPI/GetTimesheetApprovalPendingSummary?searchRequst={0}", cancellationToken, QueryString.Value(searchRequst));
         }
 
-        public Task<object> GetTimesheetTrackerMissingCrew(object ptkId, CancellationToken cancellationToken)
+        public Task<List<TimesheetTrackerMissingCrewDetails>> GetTimesheetTrackerMissingCrew(object ptkId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/GetTimesheetTrackerMissingCrew?ptkId={0}", cancellationToken, QueryString.Value(ptkId));
+            return this.Get<List<TimesheetTrackerMissingCrewDetails>>("api/v1/GrossPayrollAPI/GetTimesheetTrackerMissingCrew?ptkId={0}", cancellationToken, QueryString.Value(ptkId));
         }
 
-        public Task<object> GetTimesheetTrackerVesselDetails(object searchRequest, CancellationToken cancellationToken)
+        public Task<List<TimesheetTrackerSearchResponse>> GetTimesheetTrackerVesselDetails(object searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetTimesheetTrackerVesselDetails", searchRequest, cancellationToken);
+            return this.PostAsJSon<List<TimesheetTrackerSearchResponse>, object>("api/v1/GrossPayrollAPI/GetTimesheetTrackerVesselDetails", searchRequest, cancellationToken);
         }
 
-        public Task<object> GetTimesheetTrackerVesselSummary(object searchRequest, CancellationToken cancellationToken)
+        public Task<List<TimesheetTrackerVesselSummary>> GetTimesheetTrackerVesselSummary(object searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetTimesheetTrackerVesselSummary", searchRequest, cancellationToken);
+            return this.PostAsJSon<List<TimesheetTrackerVesselSummary>, object>("api/v1/GrossPayrollAPI/GetTimesheetTrackerVesselSummary", searchRequest, cancellationToken);
         }
 
         public Task<object> GetTravelPayLookupList(CancellationToken cancellationToken)
@@ -1100,14 +1109,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/GrossPayrollAPI/GetTravelPayLookupList", cancellationToken);
         }
 
-        public Task<object> GetVesEarningDeductionSummary(object payPeriodId, CancellationToken cancellationToken)
+        public Task<List<PayrollCrewTransactionDetail>> GetVesEarningDeductionSummary(object payPeriodId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/GetVesEarningDeductionSummary?payPeriodId={0}", cancellationToken, QueryString.Value(payPeriodId));
+            return this.Get<List<PayrollCrewTransactionDetail>>("api/v1/GrossPayrollAPI/GetVesEarningDeductionSummary?payPeriodId={0}", cancellationToken, QueryString.Value(payPeriodId));
         }
 
-        public Task<object> GetVesselDetailForClientSetup(object vesselManagementId, CancellationToken cancellationToken)
+        public Task<VesselManagementDetailForClient> GetVesselDetailForClientSetup(object vesselManagementId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/GetVesselDetailForClientSetup?vesselManagementId={0}", cancellationToken, QueryString.Value(vesselManagementId));
+            return this.Get<VesselManagementDetailForClient>("api/v1/GrossPayrollAPI/GetVesselDetailForClientSetup?vesselManagementId={0}", cancellationToken, QueryString.Value(vesselManagementId));
         }
 
         public Task<object> GetVesselDetailsByClientId(object clientIdentifier, CancellationToken cancellationToken)
@@ -1115,9 +1124,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/GrossPayrollAPI/GetVesselDetailsByClientId?clientIdentifier={0}", cancellationToken, QueryString.Value(clientIdentifier));
         }
 
-        public Task<object> GetVesselMasterAndSignedDate(string payId, CancellationToken cancellationToken = default)
+        public Task<PortageSignedStampDetails> GetVesselMasterAndSignedDate(string payId, CancellationToken cancellationToken = default)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/GetVesselMasterAndSignedDate?payId={0}", cancellationToken, QueryString.Value(payId));
+            return this.Get<PortageSignedStampDetails>("api/v1/GrossPayrollAPI/GetVesselMasterAndSignedDate?payId={0}", cancellationToken, QueryString.Value(payId));
         }
 
         public Task<List<Lookup>> GetVesselNamesByAllowanceId(object allowanceHeaderId, CancellationToken cancellationToken)
@@ -1130,14 +1139,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<string>("api/v1/GrossPayrollAPI/ImportCALNEVIOSeniorityRateFileTemplateBatch?importFile={0}", cancellationToken, QueryString.Value(importFile));
         }
 
-        public Task<string> ImportCrewAllotmentDetailsBatch(object importFile, CancellationToken cancellationToken)
+        public Task<string> ImportCrewAllotmentDetailsBatch(ImportCrewAllotmentRequest importFile, CancellationToken cancellationToken)
         {
-            return this.Get<string>("api/v1/GrossPayrollAPI/ImportCrewAllotmentDetailsBatch?importFile={0}", cancellationToken, QueryString.Value(importFile));
+            return this.PostAsJSon<string, ImportCrewAllotmentRequest>("api/v1/GrossPayrollAPI/ImportCrewAllotmentDetailsBatch", importFile, cancellationToken);
         }
 
-        public Task<string> ImportCrewPayrollDetailsBatch(object importFile, CancellationToken cancellationToken)
+        public Task<string> ImportCrewPayrollDetailsBatch(ImportPayrollTemplate importFile, CancellationToken cancellationToken)
         {
-            return this.Get<string>("api/v1/GrossPayrollAPI/ImportCrewPayrollDetailsBatch?importFile={0}", cancellationToken, QueryString.Value(importFile));
+            return this.PostAsJSon<string, ImportPayrollTemplate>("api/v1/GrossPayrollAPI/ImportCrewPayrollDetailsBatch", importFile, cancellationToken);
         }
 
         public Task<string> ImportExternalAdjustmentTransactionsBatch(object queuingRequest, CancellationToken cancellationToken)
@@ -1145,69 +1154,69 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<string, object>("api/v1/GrossPayrollAPI/ImportExternalAdjustmentTransactionsBatch", queuingRequest, cancellationToken);
         }
 
-        public Task<string> ImportInitialPayrollBalanceBatch(object importBalanceFile, CancellationToken cancellationToken)
+        public Task<string> ImportInitialPayrollBalanceBatch(InitialPayrollBalanceDetails importBalanceFile, CancellationToken cancellationToken)
         {
-            return this.Get<string>("api/v1/GrossPayrollAPI/ImportInitialPayrollBalanceBatch?importBalanceFile={0}", cancellationToken, QueryString.Value(importBalanceFile));
+            return this.PostAsJSon<string, InitialPayrollBalanceDetails>("api/v1/GrossPayrollAPI/ImportInitialPayrollBalanceBatch", importBalanceFile, cancellationToken);
         }
 
-        public Task<string> ImportPayrollBulkAdjustmentBatch(object importFile, CancellationToken cancellationToken)
+        public Task<string> ImportPayrollBulkAdjustmentBatch(ImportBulkAdjustmentRequest importFile, CancellationToken cancellationToken)
         {
-            return this.Get<string>("api/v1/GrossPayrollAPI/ImportPayrollBulkAdjustmentBatch?importFile={0}", cancellationToken, QueryString.Value(importFile));
+            return this.PostAsJSon<string, ImportBulkAdjustmentRequest>("api/v1/GrossPayrollAPI/ImportPayrollBulkAdjustmentBatch", importFile, cancellationToken);
         }
 
-        public Task<string> ImportPayrollBulkAdjustmentBatch_MV(object importFile, CancellationToken cancellationToken)
+        public Task<string> ImportPayrollBulkAdjustmentBatch_MV(ImportBulkAdjustmentRequest importFile, CancellationToken cancellationToken)
         {
-            return this.Get<string>("api/v1/GrossPayrollAPI/ImportPayrollBulkAdjustmentBatch_MV?importFile={0}", cancellationToken, QueryString.Value(importFile));
+            return this.PostAsJSon<string, ImportBulkAdjustmentRequest>("api/v1/GrossPayrollAPI/ImportPayrollBulkAdjustmentBatch_MV", importFile, cancellationToken);
         }
 
-        public Task<string> ImportPayrollBulkAdjustmentMultiTypeBatch(object importFile, CancellationToken cancellationToken)
+        public Task<string> ImportPayrollBulkAdjustmentMultiTypeBatch(ImportBulkAdjustmentMultiTypeRequest importFile, CancellationToken cancellationToken)
         {
-            return this.Get<string>("api/v1/GrossPayrollAPI/ImportPayrollBulkAdjustmentMultiTypeBatch?importFile={0}", cancellationToken, QueryString.Value(importFile));
+            return this.PostAsJSon<string, ImportBulkAdjustmentMultiTypeRequest>("api/v1/GrossPayrollAPI/ImportPayrollBulkAdjustmentMultiTypeBatch", importFile, cancellationToken);
         }
 
-        public Task<string> ImportPayrollBulkAdjustmentMultiTypeBatch_MV(object importFile, CancellationToken cancellationToken)
+        public Task<string> ImportPayrollBulkAdjustmentMultiTypeBatch_MV(ImportBulkAdjustmentMultiTypeRequest importFile, CancellationToken cancellationToken)
         {
-            return this.Get<string>("api/v1/GrossPayrollAPI/ImportPayrollBulkAdjustmentMultiTypeBatch_MV?importFile={0}", cancellationToken, QueryString.Value(importFile));
+            return this.PostAsJSon<string, ImportBulkAdjustmentMultiTypeRequest>("api/v1/GrossPayrollAPI/ImportPayrollBulkAdjustmentMultiTypeBatch_MV", importFile, cancellationToken);
         }
 
-        public Task<object> ImportTimesheetDetails(object listToImport, CancellationToken cancellationToken)
+        public Task<UpdateResponse<List<CrewTimesheetTrackerDetails>>> ImportTimesheetDetails(List<CrewTimesheetTrackerDetails> listToImport, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/ImportTimesheetDetails?listToImport={0}", cancellationToken, QueryString.Value(listToImport));
+            return this.PostAsJSon<UpdateResponse<List<CrewTimesheetTrackerDetails>>, List<CrewTimesheetTrackerDetails>>("api/v1/GrossPayrollAPI/ImportTimesheetDetails", listToImport, cancellationToken);
         }
 
-        public Task<bool> IncludeAndExcludeTimesheetCrewFromPayroll(object request, string payId, CancellationToken cancellationToken)
+        public Task<bool> IncludeAndExcludeTimesheetCrewFromPayroll(List<MismatchedCrewDetails> request, string payId, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>(string.Format("api/v1/GrossPayrollAPI/IncludeAndExcludeTimesheetCrewFromPayroll?payId={0}", QueryString.Value(payId)), request, cancellationToken);
+            return this.PostAsJSon<bool, List<MismatchedCrewDetails>>(string.Format("api/v1/GrossPayrollAPI/IncludeAndExcludeTimesheetCrewFromPayroll?payId={0}", QueryString.Value(payId)), request, cancellationToken);
         }
 
-        public Task<object> OpenPayrollPeriod(object entity, CancellationToken cancellationToken)
+        public Task<OpenPayrollRequest> OpenPayrollPeriod(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/OpenPayrollPeriod", entity, cancellationToken);
+            return this.PostAsJSon<OpenPayrollRequest, object>("api/v1/GrossPayrollAPI/OpenPayrollPeriod", entity, cancellationToken);
         }
 
-        public Task<object> OpenPayrollPeriod_MV(object entity, CancellationToken cancellationToken)
+        public Task<OpenPayrollRequest> OpenPayrollPeriod_MV(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/OpenPayrollPeriod_MV", entity, cancellationToken);
+            return this.PostAsJSon<OpenPayrollRequest, object>("api/v1/GrossPayrollAPI/OpenPayrollPeriod_MV", entity, cancellationToken);
         }
 
-        public Task<UpdateResponse<Lookup>> PostToAccount(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<Lookup>> PostToAccount(PostToAccountRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<Lookup>, object>("api/v1/GrossPayrollAPI/PostToAccount", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<Lookup>, PostToAccountRequest>("api/v1/GrossPayrollAPI/PostToAccount", request, cancellationToken);
         }
 
-        public Task<List<string>> PreviewBankFileBatch(object request, CancellationToken cancellationToken)
+        public Task<List<string>> PreviewBankFileBatch(List<GenerateBankFileRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<string>, object>("api/v1/GrossPayrollAPI/PreviewBankFileBatch", request, cancellationToken);
+            return this.PostAsJSon<List<string>, List<GenerateBankFileRequest>>("api/v1/GrossPayrollAPI/PreviewBankFileBatch", request, cancellationToken);
         }
 
-        public Task<List<Lookup>> ProcessPayrollBatch(object request, CancellationToken cancellationToken)
+        public Task<List<Lookup>> ProcessPayrollBatch(PayrollProcessRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<Lookup>, object>("api/v1/GrossPayrollAPI/ProcessPayrollBatch", request, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, PayrollProcessRequest>("api/v1/GrossPayrollAPI/ProcessPayrollBatch", request, cancellationToken);
         }
 
-        public Task<List<Lookup>> ProcessPayrollBatch_MV(object request, CancellationToken cancellationToken)
+        public Task<List<Lookup>> ProcessPayrollBatch_MV(PayrollProcessRequest_MV request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<Lookup>, object>("api/v1/GrossPayrollAPI/ProcessPayrollBatch_MV", request, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, PayrollProcessRequest_MV>("api/v1/GrossPayrollAPI/ProcessPayrollBatch_MV", request, cancellationToken);
         }
 
         public Task<string> PushAllotmentToAPSBatch(List<string> ptaIdsList, CancellationToken cancellationToken)
@@ -1215,14 +1224,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<string, List<string>>("api/v1/GrossPayrollAPI/PushAllotmentToAPSBatch", ptaIdsList, cancellationToken);
         }
 
-        public Task<object> RemoveExtraCrewFromPayroll(object ppcId, CancellationToken cancellationToken)
+        public Task<UpdateResponse<SaveExtraCrewResponse>> RemoveExtraCrewFromPayroll(object ppcId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/RemoveExtraCrewFromPayroll?ppcId={0}", cancellationToken, QueryString.Value(ppcId));
+            return this.Get<UpdateResponse<SaveExtraCrewResponse>>("api/v1/GrossPayrollAPI/RemoveExtraCrewFromPayroll?ppcId={0}", cancellationToken, QueryString.Value(ppcId));
         }
 
-        public Task<object> RemoveExtraCrewFromPayroll_MV(string pecId, CancellationToken cancellationToken)
+        public Task<UpdateResponse<SaveExtraCrewResponse>> RemoveExtraCrewFromPayroll_MV(string pecId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/RemoveExtraCrewFromPayroll_MV?pecId={0}", cancellationToken, QueryString.Value(pecId));
+            return this.Get<UpdateResponse<SaveExtraCrewResponse>>("api/v1/GrossPayrollAPI/RemoveExtraCrewFromPayroll_MV?pecId={0}", cancellationToken, QueryString.Value(pecId));
         }
 
         public Task<bool> RequestForRevisionOfCrewAllowances(object requests, CancellationToken cancellationToken)
@@ -1230,7 +1239,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/GrossPayrollAPI/RequestForRevisionOfCrewAllowances?requests={0}", cancellationToken, QueryString.Value(requests));
         }
 
-        public Task<string> ResetCrewInPayrollBatch(object payId, object crewList, List<string> excludeCrewPpcIdList, object resetPayPeriod, CancellationToken cancellationToken)
+        public Task<string> ResetCrewInPayrollBatch(object payId, List<CrewServiceDetails> crewList, List<string> excludeCrewPpcIdList, object resetPayPeriod, CancellationToken cancellationToken)
         {
             return this.PostAsJSon<string, object>(string.Format("api/v1/GrossPayrollAPI/ResetCrewInPayrollBatch?payId={0}&resetPayPeriod={1}", QueryString.Value(payId), QueryString.Value(resetPayPeriod)), new { crewList, excludeCrewPpcIdList }, cancellationToken);
         }
@@ -1245,14 +1254,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, List<string>>("api/v1/GrossPayrollAPI/RollBackCrewByTranHeaderIds_MV", offsignerPPCIds, cancellationToken);
         }
 
-        public Task<object> RollbackTimesheet(object ptkId, CancellationToken cancellationToken)
+        public Task<List<CrewTimesheetTrackerDetails>> RollbackTimesheet(object ptkId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/RollbackTimesheet?ptkId={0}", cancellationToken, QueryString.Value(ptkId));
+            return this.Get<List<CrewTimesheetTrackerDetails>>("api/v1/GrossPayrollAPI/RollbackTimesheet?ptkId={0}", cancellationToken, QueryString.Value(ptkId));
         }
 
-        public Task<object> SaveClientSetUpDetail(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<ClientSetUpDetail>> SaveClientSetUpDetail(ClientSetUpDetail entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/GrossPayrollAPI/SaveClientSetUpDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<ClientSetUpDetail>, ClientSetUpDetail>(string.Format("api/v1/GrossPayrollAPI/SaveClientSetUpDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> SaveClientVesselDetail(object request, CancellationToken cancellationToken)
@@ -1260,19 +1269,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/GrossPayrollAPI/SaveClientVesselDetail", request, cancellationToken);
         }
 
-        public Task<object> SaveCrewAdjustments(object request, CancellationToken cancellationToken)
+        public Task<List<PayrollPeriodTransactionDetail>> SaveCrewAdjustments(SaveCrewAdjustmentsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/SaveCrewAdjustments", request, cancellationToken);
+            return this.PostAsJSon<List<PayrollPeriodTransactionDetail>, SaveCrewAdjustmentsRequest>("api/v1/GrossPayrollAPI/SaveCrewAdjustments", request, cancellationToken);
         }
 
-        public Task<object> SaveCrewAdjustments_MV(object request, CancellationToken cancellationToken)
+        public Task<List<PayrollPeriodTransactionDetail>> SaveCrewAdjustments_MV(SaveCrewAdjustmentsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/SaveCrewAdjustments_MV", request, cancellationToken);
+            return this.PostAsJSon<List<PayrollPeriodTransactionDetail>, SaveCrewAdjustmentsRequest>("api/v1/GrossPayrollAPI/SaveCrewAdjustments_MV", request, cancellationToken);
         }
 
-        public Task<bool> SaveCrewAllotmentDetail(object request, CancellationToken cancellationToken)
+        public Task<bool> SaveCrewAllotmentDetail(CrewAllotmentDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/GrossPayrollAPI/SaveCrewAllotmentDetail", request, cancellationToken);
+            return this.PostAsJSon<bool, CrewAllotmentDetailRequest>("api/v1/GrossPayrollAPI/SaveCrewAllotmentDetail", request, cancellationToken);
         }
 
         public Task<object> SaveCrewAllowanceTrackingDetails(object crewdetails, AllowanceTrackerType selectedTab, CancellationToken cancellationToken)
@@ -1290,29 +1299,29 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/GrossPayrollAPI/SaveCrewInitialBalanceList", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> SaveCrewOpeningBalance(object crewList, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveCrewOpeningBalance(List<CrewOpeningBalanceDetail> crewList, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/GrossPayrollAPI/SaveCrewOpeningBalance", crewList, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, List<CrewOpeningBalanceDetail>>("api/v1/GrossPayrollAPI/SaveCrewOpeningBalance", crewList, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> SaveCrewOpeningBalanceAtCrewLevel(object crewList, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveCrewOpeningBalanceAtCrewLevel(List<CrewOpeningBalanceDetail> crewList, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/GrossPayrollAPI/SaveCrewOpeningBalanceAtCrewLevel", crewList, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, List<CrewOpeningBalanceDetail>>("api/v1/GrossPayrollAPI/SaveCrewOpeningBalanceAtCrewLevel", crewList, cancellationToken);
         }
 
-        public Task<object> SaveCrewTimesheetTrackerDetails(object list, CancellationToken cancellationToken)
+        public Task<UpdateResponse<List<CrewTimesheetTrackerDetails>>> SaveCrewTimesheetTrackerDetails(List<CrewTimesheetTrackerDetails> list, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/SaveCrewTimesheetTrackerDetails", list, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<List<CrewTimesheetTrackerDetails>>, List<CrewTimesheetTrackerDetails>>("api/v1/GrossPayrollAPI/SaveCrewTimesheetTrackerDetails", list, cancellationToken);
         }
 
-        public Task<object> SaveExtraCrewAdjustments(object request, CancellationToken cancellationToken)
+        public Task<object> SaveExtraCrewAdjustments(ExtraCrewAdjustmentDetails request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/SaveExtraCrewAdjustments", request, cancellationToken);
+            return this.PostAsJSon<object, ExtraCrewAdjustmentDetails>("api/v1/GrossPayrollAPI/SaveExtraCrewAdjustments", request, cancellationToken);
         }
 
-        public Task<object> SaveExtraCrewAdjustments_MV(object request, CancellationToken cancellationToken)
+        public Task<object> SaveExtraCrewAdjustments_MV(ExtraCrewAdjustmentDetails request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/SaveExtraCrewAdjustments_MV", request, cancellationToken);
+            return this.PostAsJSon<object, ExtraCrewAdjustmentDetails>("api/v1/GrossPayrollAPI/SaveExtraCrewAdjustments_MV", request, cancellationToken);
         }
 
         public Task<object> SaveExtraCrewInPayoll(object entity, CancellationToken cancellationToken)
@@ -1320,14 +1329,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/SaveExtraCrewInPayoll", entity, cancellationToken);
         }
 
-        public Task<object> SaveExtraCrewInPayoll_MV(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<SaveExtraCrewResponse>> SaveExtraCrewInPayoll_MV(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/SaveExtraCrewInPayoll_MV", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<SaveExtraCrewResponse>, object>("api/v1/GrossPayrollAPI/SaveExtraCrewInPayoll_MV", entity, cancellationToken);
         }
 
-        public Task<object> SaveExtraCrewInputs_MV(object request, CancellationToken cancellationToken)
+        public Task<object> SaveExtraCrewInputs_MV(ExtraCrewAdjustmentDetails request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/SaveExtraCrewInputs_MV", request, cancellationToken);
+            return this.PostAsJSon<object, ExtraCrewAdjustmentDetails>("api/v1/GrossPayrollAPI/SaveExtraCrewInputs_MV", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> SaveExtraCrewStaticInputs_MV(object crewList, object clientIdentifier, CancellationToken cancellationToken)
@@ -1335,9 +1344,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/GrossPayrollAPI/SaveExtraCrewStaticInputs_MV?clientIdentifier={0}", QueryString.Value(clientIdentifier)), crewList, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> SavePRIncludeExcludeCrewList(object includeExcludeCrewList, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SavePRIncludeExcludeCrewList(List<PayrollCrewIncludeExcludeDetail> includeExcludeCrewList, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/GrossPayrollAPI/SavePRIncludeExcludeCrewList", includeExcludeCrewList, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, List<PayrollCrewIncludeExcludeDetail>>("api/v1/GrossPayrollAPI/SavePRIncludeExcludeCrewList", includeExcludeCrewList, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> SavePRLPermanentExcludeCrewList(object request, CancellationToken cancellationToken)
@@ -1350,9 +1359,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/GrossPayrollAPI/SavePayAllowanceTemplateDetails", allowanceDetail, cancellationToken);
         }
 
-        public Task<object> SavePayAllowanceTemplateHeader(object entity, CancellationToken cancellationToken)
+        public Task<PayAllowanceHeaderResponse> SavePayAllowanceTemplateHeader(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/SavePayAllowanceTemplateHeader", entity, cancellationToken);
+            return this.PostAsJSon<PayAllowanceHeaderResponse, object>("api/v1/GrossPayrollAPI/SavePayAllowanceTemplateHeader", entity, cancellationToken);
         }
 
         public Task<object> SavePayCenterDetail(object entity, bool value, CancellationToken cancellationToken)
@@ -1370,19 +1379,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/GrossPayrollAPI/SavePayrollStaticInputs_MV?clientIdentifier={0}", QueryString.Value(clientIdentifier)), crewList, cancellationToken);
         }
 
-        public Task<object> SavePayscaleAccountMappingDetails(object entityList, CancellationToken cancellationToken)
+        public Task<List<PayScaleAccountMappingDetail>> SavePayscaleAccountMappingDetails(object entityList, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/SavePayscaleAccountMappingDetails", entityList, cancellationToken);
+            return this.PostAsJSon<List<PayScaleAccountMappingDetail>, object>("api/v1/GrossPayrollAPI/SavePayscaleAccountMappingDetails", entityList, cancellationToken);
         }
 
-        public Task<object> SavePayscaleItemDetail(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<PayScaleItemDetail>> SavePayscaleItemDetail(PayScaleItemDetail entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/GrossPayrollAPI/SavePayscaleItemDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<PayScaleItemDetail>, PayScaleItemDetail>(string.Format("api/v1/GrossPayrollAPI/SavePayscaleItemDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> SaveSigningCompanyDetail(object companiesForSave, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveSigningCompanyDetail(List<PayCenterSignCompanyDetail> companiesForSave, CancellationToken cancellationToken)
         {
-            return this.Get<UpdateResponse<bool>>("api/v1/GrossPayrollAPI/SaveSigningCompanyDetail?companiesForSave={0}", cancellationToken, QueryString.Value(companiesForSave));
+            return this.PostAsJSon<UpdateResponse<bool>, List<PayCenterSignCompanyDetail>>("api/v1/GrossPayrollAPI/SaveSigningCompanyDetail", companiesForSave, cancellationToken);
         }
 
         public Task<bool> SaveTimesheetRequestForRevision(object requests, CancellationToken cancellationToken)
@@ -1390,14 +1399,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/GrossPayrollAPI/SaveTimesheetRequestForRevision?requests={0}", cancellationToken, QueryString.Value(requests));
         }
 
-        public Task<bool> SaveTimesheetTrackerMissingCrew(object ptkId, object crewDetails, CancellationToken cancellationToken)
+        public Task<bool> SaveTimesheetTrackerMissingCrew(object ptkId, List<TimesheetTrackerMissingCrewDetails> crewDetails, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>(string.Format("api/v1/GrossPayrollAPI/SaveTimesheetTrackerMissingCrew?ptkId={0}", QueryString.Value(ptkId)), crewDetails, cancellationToken);
+            return this.PostAsJSon<bool, List<TimesheetTrackerMissingCrewDetails>>(string.Format("api/v1/GrossPayrollAPI/SaveTimesheetTrackerMissingCrew?ptkId={0}", QueryString.Value(ptkId)), crewDetails, cancellationToken);
         }
 
-        public Task<string> SyncCrewDataToPayrollBatch_MV(object request, CancellationToken cancellationToken)
+        public Task<string> SyncCrewDataToPayrollBatch_MV(SyncCrewDataRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<string, object>("api/v1/GrossPayrollAPI/SyncCrewDataToPayrollBatch_MV", request, cancellationToken);
+            return this.PostAsJSon<string, SyncCrewDataRequest>("api/v1/GrossPayrollAPI/SyncCrewDataToPayrollBatch_MV", request, cancellationToken);
         }
 
         public Task<CustomQueueResponse> SyncCrewDataToPayrollForMultiplePayPeriods(object inputPayids, CancellationToken cancellationToken)
@@ -1410,24 +1419,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<string>("api/v1/GrossPayrollAPI/SyncInvalidAllotmentsForPayId?payId={0}", cancellationToken, QueryString.Value(payId));
         }
 
-        public Task<string> SyncMismatchCrewToPayroll(string payPeriodId, object mismatchCrewListForSave, CancellationToken cancellationToken)
+        public Task<string> SyncMismatchCrewToPayroll(string payPeriodId, List<MismatchedCrewDetails> mismatchCrewListForSave, CancellationToken cancellationToken)
         {
-            return this.Get<string>("api/v1/GrossPayrollAPI/SyncMismatchCrewToPayroll?payPeriodId={0}&mismatchCrewListForSave={1}", cancellationToken, QueryString.Value(payPeriodId), QueryString.Value(mismatchCrewListForSave));
+            return this.PostAsJSon<string, List<MismatchedCrewDetails>>(string.Format("api/v1/GrossPayrollAPI/SyncMismatchCrewToPayroll?payPeriodId={0}", QueryString.Value(payPeriodId)), mismatchCrewListForSave, cancellationToken);
         }
 
-        public Task<string> SyncMismatchCrewToPayroll_MV(string payPeriodId, object mismatchCrewListForSave, CancellationToken cancellationToken)
+        public Task<string> SyncMismatchCrewToPayroll_MV(string payPeriodId, List<MismatchedCrewDetails> mismatchCrewListForSave, CancellationToken cancellationToken)
         {
-            return this.Get<string>("api/v1/GrossPayrollAPI/SyncMismatchCrewToPayroll_MV?payPeriodId={0}&mismatchCrewListForSave={1}", cancellationToken, QueryString.Value(payPeriodId), QueryString.Value(mismatchCrewListForSave));
+            return this.PostAsJSon<string, List<MismatchedCrewDetails>>(string.Format("api/v1/GrossPayrollAPI/SyncMismatchCrewToPayroll_MV?payPeriodId={0}", QueryString.Value(payPeriodId)), mismatchCrewListForSave, cancellationToken);
         }
 
-        public Task<string> SyncPayrollCrewDataBatch(object request, CancellationToken cancellationToken)
+        public Task<string> SyncPayrollCrewDataBatch(SyncCrewDataRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<string, object>("api/v1/GrossPayrollAPI/SyncPayrollCrewDataBatch", request, cancellationToken);
+            return this.PostAsJSon<string, SyncCrewDataRequest>("api/v1/GrossPayrollAPI/SyncPayrollCrewDataBatch", request, cancellationToken);
         }
 
-        public Task<bool> SyncTransactionsToPayroll(object request, CancellationToken cancellationToken)
+        public Task<bool> SyncTransactionsToPayroll(SyncTransactionsToPayrollRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/GrossPayrollAPI/SyncTransactionsToPayroll", request, cancellationToken);
+            return this.PostAsJSon<bool, SyncTransactionsToPayrollRequest>("api/v1/GrossPayrollAPI/SyncTransactionsToPayroll", request, cancellationToken);
         }
 
         public Task<object> UnlockPayrollPeriods(List<Lookup> requestedPayIds, CancellationToken cancellationToken)
@@ -1435,9 +1444,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, List<Lookup>>("api/v1/GrossPayrollAPI/UnlockPayrollPeriods", requestedPayIds, cancellationToken);
         }
 
-        public Task<object> ValidateCrewSalaryPaymentModes(object closePayrollRequest, CancellationToken cancellationToken)
+        public Task<List<ValidateConfirmedPaymentModesResponse>> ValidateCrewSalaryPaymentModes(ClosePayrollPeriodsRequest closePayrollRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/ValidateCrewSalaryPaymentModes", closePayrollRequest, cancellationToken);
+            return this.PostAsJSon<List<ValidateConfirmedPaymentModesResponse>, ClosePayrollPeriodsRequest>("api/v1/GrossPayrollAPI/ValidateCrewSalaryPaymentModes", closePayrollRequest, cancellationToken);
         }
 
         public Task<object> ValidateExternalAdjustments(object request, CancellationToken cancellationToken)
@@ -1445,34 +1454,34 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/ValidateExternalAdjustments", request, cancellationToken);
         }
 
-        public Task<object> ValidateImportedTimesheets(object timesheetsRequests, CancellationToken cancellationToken)
+        public Task<List<CrewTimesheetTrackerDetails>> ValidateImportedTimesheets(object timesheetsRequests, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/ValidateImportedTimesheets?timesheetsRequests={0}", cancellationToken, QueryString.Value(timesheetsRequests));
+            return this.Get<List<CrewTimesheetTrackerDetails>>("api/v1/GrossPayrollAPI/ValidateImportedTimesheets?timesheetsRequests={0}", cancellationToken, QueryString.Value(timesheetsRequests));
         }
 
-        public Task<object> ValidatePayrollBulkAdjustments(object request, CancellationToken cancellationToken)
+        public Task<List<BulkAdjustmentExcelDetails>> ValidatePayrollBulkAdjustments(ValidateCrewBulkAdjustmentRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/ValidatePayrollBulkAdjustments", request, cancellationToken);
+            return this.PostAsJSon<List<BulkAdjustmentExcelDetails>, ValidateCrewBulkAdjustmentRequest>("api/v1/GrossPayrollAPI/ValidatePayrollBulkAdjustments", request, cancellationToken);
         }
 
-        public Task<object> ValidatePayrollBulkAdjustmentsPaged_MV(object adjustmentRequest, PagedRequest request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<BulkAdjustmentExcelDetails>>> ValidatePayrollBulkAdjustmentsPaged_MV(ValidateCrewBulkAdjustmentRequest adjustmentRequest, PagedRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/ValidatePayrollBulkAdjustmentsPaged_MV", new { adjustmentRequest, request }, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<BulkAdjustmentExcelDetails>>, object>("api/v1/GrossPayrollAPI/ValidatePayrollBulkAdjustmentsPaged_MV", new { adjustmentRequest, request }, cancellationToken);
         }
 
-        public Task<object> ValidatePayrollPeriodForReset(object payId, CancellationToken cancellationToken)
+        public Task<UpdateResponse<List<PayrollPeriodResetCrewDetails>>> ValidatePayrollPeriodForReset(object payId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/ValidatePayrollPeriodForReset?payId={0}", cancellationToken, QueryString.Value(payId));
+            return this.Get<UpdateResponse<List<PayrollPeriodResetCrewDetails>>>("api/v1/GrossPayrollAPI/ValidatePayrollPeriodForReset?payId={0}", cancellationToken, QueryString.Value(payId));
         }
 
-        public Task<object> ValidateZENNOZAMultiTypeBulkAdjustment(object request, CancellationToken cancellationToken)
+        public Task<List<ValidateZENNOZAMultiTypeBulkAdjustmentResponse>> ValidateZENNOZAMultiTypeBulkAdjustment(ValidateBulkAdjustmentRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/ValidateZENNOZAMultiTypeBulkAdjustment", request, cancellationToken);
+            return this.PostAsJSon<List<ValidateZENNOZAMultiTypeBulkAdjustmentResponse>, ValidateBulkAdjustmentRequest>("api/v1/GrossPayrollAPI/ValidateZENNOZAMultiTypeBulkAdjustment", request, cancellationToken);
         }
 
-        public Task<object> ValidationForApproveCrewTimesheetTrackerDetails(DateTime fromDate, DateTime todate, object selectedCrew, CancellationToken cancellationToken)
+        public Task<List<CrewTimesheetTrackerDetails>> ValidationForApproveCrewTimesheetTrackerDetails(DateTime fromDate, DateTime todate, List<CrewTimesheetTrackerDetails> selectedCrew, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/ValidationForApproveCrewTimesheetTrackerDetails?fromDate={0}&todate={1}&selectedCrew={2}", cancellationToken, QueryString.Value(fromDate), QueryString.Value(todate), QueryString.Value(selectedCrew));
+            return this.PostAsJSon<List<CrewTimesheetTrackerDetails>, List<CrewTimesheetTrackerDetails>>(string.Format("api/v1/GrossPayrollAPI/ValidationForApproveCrewTimesheetTrackerDetails?fromDate={0}&todate={1}", QueryString.Value(fromDate), QueryString.Value(todate)), selectedCrew, cancellationToken);
         }
     }
 }

@@ -1,9 +1,11 @@
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Dashboards.HSEQManager;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -32,14 +34,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/HSEQManagerDashboardAPI/GetJobSafetAnalysis?selectedFleetId={0}", cancellationToken, QueryString.Value(selectedFleetId));
         }
 
-        public Task<object> GetOilMajorVetting(string selectedVesselId, CancellationToken cancellationToken)
+        public Task<List<OilMajorVetting>> GetOilMajorVetting(string selectedVesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/HSEQManagerDashboardAPI/GetOilMajorVetting?selectedVesselId={0}", cancellationToken, QueryString.Value(selectedVesselId));
+            return this.Get<List<OilMajorVetting>>("api/v1/HSEQManagerDashboardAPI/GetOilMajorVetting?selectedVesselId={0}", cancellationToken, QueryString.Value(selectedVesselId));
         }
 
-        public Task<object> GetPortStateControl(string selectedVesselId, CancellationToken cancellationToken)
+        public Task<List<PortStateControl>> GetPortStateControl(string selectedVesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/HSEQManagerDashboardAPI/GetPortStateControl?selectedVesselId={0}", cancellationToken, QueryString.Value(selectedVesselId));
+            return this.Get<List<PortStateControl>>("api/v1/HSEQManagerDashboardAPI/GetPortStateControl?selectedVesselId={0}", cancellationToken, QueryString.Value(selectedVesselId));
         }
 
         public Task<object> GetThirdPartyInspections(object fleets, CancellationToken cancellationToken)

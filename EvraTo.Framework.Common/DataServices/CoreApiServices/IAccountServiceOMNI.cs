@@ -2,6 +2,8 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
+using EvraTo.Framework.Common.Model.CrewAttendance;
+using EvraTo.Framework.Common.Model.Finance;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -18,7 +20,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountServiceOMNI/GetAccCompanyDetails
         /// </summary>
-        Task<object> GetAccCompanyDetails(List<string> coyIds, CancellationToken cancellationToken);
+        Task<List<AccountingCompanyDetails>> GetAccCompanyDetails(List<string> coyIds, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountServiceOMNI/GetCoyAuxDetails
@@ -28,12 +30,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountServiceOMNI/GetCoyDetailsByCoyIds
         /// </summary>
-        Task<object> GetCoyDetailsByCoyIds(object request, CancellationToken cancellationToken);
+        Task<List<CoyDetailsResponse>> GetCoyDetailsByCoyIds(CoyDetailsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountServiceOMNI/GetDepartmentDetailsByDeptId
         /// </summary>
-        Task<object> GetDepartmentDetailsByDeptId(object request, CancellationToken cancellationToken);
+        Task<List<DepartmentDetailsResponse>> GetDepartmentDetailsByDeptId(DepartmentDetailsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountServiceOMNI/GetEntityChargeBearerTypeEnum
@@ -63,6 +65,6 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountServiceOMNI/getAccountCompany
         /// </summary>
-        Task<object> getAccountCompany(object request, CancellationToken cancellationToken);
+        Task<List<VesselOwnerResponse>> getAccountCompany(AccountCompanyDetailsRequest request, CancellationToken cancellationToken);
     }
 }

@@ -1,5 +1,7 @@
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Framework.Common.Model.Finance;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -11,6 +13,6 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountingChartAPI/GetAccountDetails
         /// </summary>
-        Task<object> GetAccountDetails(object request, CancellationToken cancellationToken);
+        Task<List<AccountDetailsResponse>> GetAccountDetails(AccountDetailsRequest request, CancellationToken cancellationToken);
     }
 }

@@ -2,12 +2,43 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.CommonServices;
+using EvraTo.Contracts.Custom.Accounts;
+using EvraTo.Contracts.Custom.Accounts.V2;
+using EvraTo.Contracts.Custom.Budget;
+using EvraTo.Contracts.Custom.Common;
+using EvraTo.Contracts.Custom.Crew;
+using EvraTo.Contracts.Custom.Document;
+using EvraTo.Contracts.Custom.EntityPurchasing;
+using EvraTo.Contracts.Custom.ExternalRequest;
+using EvraTo.Contracts.Custom.GrossPayroll;
+using EvraTo.Contracts.Custom.InvoicingDocument;
+using EvraTo.Contracts.Custom.Security;
+using EvraTo.Contracts.DtoClasses;
 using EvraTo.DataServices.Shared;
+using EvraTo.DataServices.Shared.Common.Search;
 using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.Shared.Contracts.Abstraction;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
 using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.DataServices.Shared.Contracts.Fleet;
+using EvraTo.DataServices.Shared.Contracts.FormsEditors;
+using EvraTo.DataServices.Shared.Contracts.Modules.Accounts;
 using EvraTo.DataServices.Shared.Contracts.Purchasing;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
+using EvraTo.DataServices.Shared.ViewModel;
+using EvraTo.Framework.Common.Model.Accounts;
+using EvraTo.Framework.Common.Model.Common;
+using EvraTo.Framework.Common.Model.CrewExpenses;
+using EvraTo.Framework.Common.Model.CrewNotifications;
+using EvraTo.Framework.Common.Model.Dashboards.FinanceDashboard;
+using EvraTo.Framework.Common.Model.DocumentAPI;
+using EvraTo.Framework.Common.Model.Finance;
+using EvraTo.Framework.Common.Model.GlobalSettings;
+using EvraTo.Framework.Common.Model.Lookups;
+using EvraTo.Framework.Common.Model.Marine.Account;
+using EvraTo.Framework.Common.Model.Purchasing;
+using EvraTo.Framework.Common.Model.SalesOrder;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -29,12 +60,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/ApproveInvoices
         /// </summary>
-        Task<object> ApproveInvoices(object request, CancellationToken cancellationToken);
+        Task<List<InvoiceApprovalResult>> ApproveInvoices(ApproveInvoicesRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/ApproveInvoicesEntity
         /// </summary>
-        Task<object> ApproveInvoicesEntity(object request, CancellationToken cancellationToken);
+        Task<DeleteInvoiceResponse> ApproveInvoicesEntity(ApproveInvoicesRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/AuthoriseComparatorInvoice
@@ -59,7 +90,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/ChangePartInvoiceStatus
         /// </summary>
-        Task<UpdateResponse<string>> ChangePartInvoiceStatus(object updatePartInvoiceReq, CancellationToken cancellationToken);
+        Task<UpdateResponse<string>> ChangePartInvoiceStatus(UpdatePartInvoiceReq updatePartInvoiceReq, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/ChangeSalesInvoiceAtrribute
@@ -69,42 +100,42 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/ChangeVesselSalesInvoiceAttribute
         /// </summary>
-        Task<Dictionary<string, List<string>>> ChangeVesselSalesInvoiceAttribute(object request, CancellationToken cancellationToken);
+        Task<Dictionary<string, List<string>>> ChangeVesselSalesInvoiceAttribute(ChangeAttributesForSalesRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/CheckCreditNoteExistsForPO
         /// </summary>
-        Task<bool> CheckCreditNoteExistsForPO(object request, CancellationToken cancellationToken);
+        Task<bool> CheckCreditNoteExistsForPO(DuplicateInvoiceSearchRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/CheckDuplicateInvoiceNumber
         /// </summary>
-        Task<string> CheckDuplicateInvoiceNumber(object request, CancellationToken cancellationToken);
+        Task<string> CheckDuplicateInvoiceNumber(CheckDuplicateInvoiceNumberRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/CheckEntityCreditNoteExistsForPO
         /// </summary>
-        Task<bool> CheckEntityCreditNoteExistsForPO(object request, CancellationToken cancellationToken);
+        Task<bool> CheckEntityCreditNoteExistsForPO(DuplicateEntityInvoiceSearchRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/CheckEntityInvoiceExistsForPO
         /// </summary>
-        Task<bool> CheckEntityInvoiceExistsForPO(object request, CancellationToken cancellationToken);
+        Task<bool> CheckEntityInvoiceExistsForPO(DuplicateEntityInvoiceSearchRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/CheckFixedAssetAccountExist
         /// </summary>
-        Task<bool> CheckFixedAssetAccountExist(object request, CancellationToken cancellationToken);
+        Task<bool> CheckFixedAssetAccountExist(InfoByCoyAndVoucherRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/CheckInvoiceExistsForPO
         /// </summary>
-        Task<bool> CheckInvoiceExistsForPO(object request, CancellationToken cancellationToken);
+        Task<bool> CheckInvoiceExistsForPO(DuplicateInvoiceSearchRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/CheckOrderHasPrepaymentInvoice
         /// </summary>
-        Task<bool> CheckOrderHasPrepaymentInvoice(object request, CancellationToken cancellationToken);
+        Task<bool> CheckOrderHasPrepaymentInvoice(OrderPrePaymentInvoiceRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/CheckVesselShortNameExist
@@ -119,7 +150,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/CopyCustomerHOBInvoiceGroup
         /// </summary>
-        Task<object> CopyCustomerHOBInvoiceGroup(object request, CancellationToken cancellationToken);
+        Task<List<GroupAccountMappingResponse>> CopyCustomerHOBInvoiceGroup(CopyCustomerHOBInvoiceGroupRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/CopyEntityPrepaymentVoucherDocProcess
@@ -149,7 +180,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/DeleteBasicServiceItem
         /// </summary>
-        Task<object> DeleteBasicServiceItem(object request, CancellationToken cancellationToken);
+        Task<ShipSureDocumentDownloadResponse> DeleteBasicServiceItem(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/DeleteComparatorInvoice
@@ -164,22 +195,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/DeleteDraftVoucher
         /// </summary>
-        Task<string> DeleteDraftVoucher(VoucherRequest request, CancellationToken cancellationToken);
+        Task<List<AccCompanyApplicableRateRes>> DeleteDraftVoucher(VoucherRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/DeleteEntityComparatorInvoice
         /// </summary>
-        Task<UpdateResponse<bool>> DeleteEntityComparatorInvoice(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> DeleteEntityComparatorInvoice(DeleteEntityComparatorInvoiceRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/DeleteIndirectInvoiceRelations
         /// </summary>
-        Task<bool> DeleteIndirectInvoiceRelations(object request, CancellationToken cancellationToken);
+        Task<bool> DeleteIndirectInvoiceRelations(DeleteIndirectInvoiceRelationRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/DeleteInvSchRateDetByRowGuID
         /// </summary>
-        Task<bool> DeleteInvSchRateDetByRowGuID(object invSchRateDetReq, CancellationToken cancellationToken);
+        Task<bool> DeleteInvSchRateDetByRowGuID(InvSchRateDetReq invSchRateDetReq, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/DeleteInvScheduleRateDetail
@@ -194,7 +225,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/DeleteInvoiceDetails
         /// </summary>
-        Task<bool> DeleteInvoiceDetails(object request, CancellationToken cancellationToken);
+        Task<List<AccCompanyApplicableRateRes>> DeleteInvoiceDetails(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/DeleteInvoiceSupportingDoc
@@ -214,17 +245,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/AccountsAPI/DeleteStatementGroup
         /// </summary>
-        Task<object> DeleteStatementGroup(object identifier, CancellationToken cancellationToken);
+        Task<OCRDocumentResponse> DeleteStatementGroup(object identifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/DeleteUnmatchedPoInvoice
         /// </summary>
-        Task<object> DeleteUnmatchedPoInvoice(object umiId, CancellationToken cancellationToken);
+        Task<ShipSureDocumentDownloadResponse> DeleteUnmatchedPoInvoice(object umiId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/DeleteVesselBasicServiceItem
         /// </summary>
-        Task<bool> DeleteVesselBasicServiceItem(object request, CancellationToken cancellationToken);
+        Task<bool> DeleteVesselBasicServiceItem(DeleteVesselBasicServiceItemRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/DeleteVesselSalesInvoices
@@ -234,17 +265,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/DownloadCashAccountDocByVoucherAndCoy
         /// </summary>
-        Task<string> DownloadCashAccountDocByVoucherAndCoy(object cashAccountHeaderReq, CancellationToken cancellationToken);
+        Task<string> DownloadCashAccountDocByVoucherAndCoy(CashAccountHeaderReq cashAccountHeaderReq, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/EditSalesInvoiceDate
         /// </summary>
-        Task<List<string>> EditSalesInvoiceDate(object request, CancellationToken cancellationToken);
+        Task<List<string>> EditSalesInvoiceDate(EditSalesInvoiceDateRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/EditVesselSalesInvoiceDate
         /// </summary>
-        Task<bool> EditVesselSalesInvoiceDate(object request, CancellationToken cancellationToken);
+        Task<bool> EditVesselSalesInvoiceDate(EditVesselSalesInvoiceDateRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/EntityDisputeOrResolveDisputeInv
@@ -254,12 +285,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/EntityInvoiceMatchOrDelete
         /// </summary>
-        Task<object> EntityInvoiceMatchOrDelete(object request, CancellationToken cancellationToken);
+        Task<DeleteInvoiceResponse> EntityInvoiceMatchOrDelete(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/EntitySalesInvoicingAttachToEmail
         /// </summary>
-        Task<string> EntitySalesInvoicingAttachToEmail(object request, CancellationToken cancellationToken);
+        Task<string> EntitySalesInvoicingAttachToEmail(SalesInvoicingEmailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/ExportTransactionDetailsWithRecoveriesReport
@@ -269,7 +300,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/FetchEntityAccrualDetailsOverview
         /// </summary>
-        Task<object> FetchEntityAccrualDetailsOverview(object request, CancellationToken cancellationToken);
+        Task<List<PendingActivitiesOverviewDetails>> FetchEntityAccrualDetailsOverview(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GenerateCutomerStatementReport
@@ -284,32 +315,32 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetAPCostApprovalOverview
         /// </summary>
-        Task<object> GetAPCostApprovalOverview(object request, CancellationToken cancellationToken);
+        Task<List<APCostApprovalLandingPageResponse>> GetAPCostApprovalOverview(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetAPPendingInvCountDeptwise
         /// </summary>
-        Task<object> GetAPPendingInvCountDeptwise(object menuItem, CancellationToken cancellationToken);
+        Task<List<APPendingInvCountDeptwiseLandingPageResponse>> GetAPPendingInvCountDeptwise(object menuItem, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetAccCompanyAdditionalInfo
         /// </summary>
-        Task<object> GetAccCompanyAdditionalInfo(string coyId, CancellationToken cancellationToken);
+        Task<AccountingCompanyDetail> GetAccCompanyAdditionalInfo(string coyId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetAccCompanyBasicInfoById
         /// </summary>
-        Task<object> GetAccCompanyBasicInfoById(object accountingCompanyId, CancellationToken cancellationToken);
+        Task<AccCompanyDetail> GetAccCompanyBasicInfoById(object accountingCompanyId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetAccCompanyEntityAuxDetail
         /// </summary>
-        Task<object> GetAccCompanyEntityAuxDetail(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<AcccompanyAuxMain>>> GetAccCompanyEntityAuxDetail(CorePagedRequest<AcccompanyAuxSearchRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetAccCompanySettingsById
         /// </summary>
-        Task<object> GetAccCompanySettingsById(object accountingCompanyID, CancellationToken cancellationToken);
+        Task<AccCompanyDetail> GetAccCompanySettingsById(object accountingCompanyID, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetAccSourceTypes
@@ -319,12 +350,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetAccountBalanceForAccCompany
         /// </summary>
-        Task<object> GetAccountBalanceForAccCompany(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<AccountBalanceDetail>>> GetAccountBalanceForAccCompany(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetAccountCodesForVessel
         /// </summary>
-        Task<List<Lookup>> GetAccountCodesForVessel(object accountCodeRequest, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetAccountCodesForVessel(SearchAccountCodeRequest accountCodeRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetAccountDescription
@@ -339,47 +370,47 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetAccountMasterPaged
         /// </summary>
-        Task<object> GetAccountMasterPaged(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<AccountMasterReposonse>>> GetAccountMasterPaged(CorePagedRequest<AccountMasterRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetAccountingCompanyByCoyId
         /// </summary>
-        Task<AccountingCompanyPreview> GetAccountingCompanyByCoyId(object request, CancellationToken cancellationToken);
+        Task<AccountingCompanyPreview> GetAccountingCompanyByCoyId(GetAccountingCompanyByCoyIdRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetAccountingCompanyById
         /// </summary>
-        Task<object> GetAccountingCompanyById(string accountingCompanyId, CancellationToken cancellationToken);
+        Task<AccCompanyDetail> GetAccountingCompanyById(string accountingCompanyId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetAccountingCompanyMemoTypes
         /// </summary>
-        Task<object> GetAccountingCompanyMemoTypes(CancellationToken cancellationToken);
+        Task<List<MemoNoteTypeResponse>> GetAccountingCompanyMemoTypes(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetAccountsPayableAccCompany
         /// </summary>
-        Task<AccountsPayableAccountingCompanyPreview> GetAccountsPayableAccCompany(object request, CancellationToken cancellationToken);
+        Task<AccountsPayableAccountingCompanyPreview> GetAccountsPayableAccCompany(GetAccountsPayableAccCompanyRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetActiveAccCompanyByRolePaged
         /// </summary>
-        Task<PagedResponse<List<AccountingCompanyPreview>>> GetActiveAccCompanyByRolePaged(object req, CancellationToken cancellationToken);
+        Task<PagedResponse<List<AccountingCompanyPreview>>> GetActiveAccCompanyByRolePaged(CorePagedRequest<GetActiveAccCompanyByRolePagedRequest> req, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetAgentAdvanceInvoices
         /// </summary>
-        Task<PagedResponse<List<InvoiceHeader>>> GetAgentAdvanceInvoices(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<InvoiceHeader>>> GetAgentAdvanceInvoices(CorePagedRequest<InvoiceLookupRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetAllEntityAccCompanyPaged
         /// </summary>
-        Task<PagedResponse<List<AccountingCompanyPreview>>> GetAllEntityAccCompanyPaged(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<AccountingCompanyPreview>>> GetAllEntityAccCompanyPaged(CorePagedRequest<AccountingCompanySearchRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetAllPostingAccountCode
         /// </summary>
-        Task<PagedResponse<List<Lookup>>> GetAllPostingAccountCode(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<Lookup>>> GetAllPostingAccountCode(CorePagedRequest<GetAllPostingAccountCodeRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetApplicableAuxiliaries
@@ -389,12 +420,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/AccountsAPI/GetApplicableForDetailsRateSchedule
         /// </summary>
-        Task<object> GetApplicableForDetailsRateSchedule(object isrId, CancellationToken cancellationToken);
+        Task<List<ApplicableForRateScheduleResponse>> GetApplicableForDetailsRateSchedule(object isrId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetAtcCodeDetails
         /// </summary>
-        Task<object> GetAtcCodeDetails(object searchRequest, CancellationToken cancellationToken);
+        Task<List<AtcCodeDetail>> GetAtcCodeDetails(AtcCodeSearchReq searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetAuthLevelOfUser
@@ -404,12 +435,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetAuthorisationReasons
         /// </summary>
-        Task<object> GetAuthorisationReasons(object request, CancellationToken cancellationToken);
+        Task<List<AuthorisationReasonsResponse>> GetAuthorisationReasons(List<AuthorisationReasonsRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetAuxByGlrIDGltIDAndIdrId
         /// </summary>
-        Task<object> GetAuxByGlrIDGltIDAndIdrId(object request, CancellationToken cancellationToken);
+        Task<List<HOBBillingLinesByHBIIdResponse>> GetAuxByGlrIDGltIDAndIdrId(GetAuxByGlrIDGltIDAndIdrIdRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetAuxDetailbyAuxType
@@ -424,12 +455,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetAuxiliaryByAccountCode
         /// </summary>
-        Task<object> GetAuxiliaryByAccountCode(object auxRequest, CancellationToken cancellationToken = default);
+        Task<ApplicableAccountAuxiliaries> GetAuxiliaryByAccountCode(AuxiliarySearchRequest auxRequest, CancellationToken cancellationToken = default);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetAuxiliaryByAccountCodes
         /// </summary>
-        Task<object> GetAuxiliaryByAccountCodes(object auxRequest, CancellationToken cancellationToken);
+        Task<List<ApplicableAccountAuxiliaries>> GetAuxiliaryByAccountCodes(AuxiliarySearchRequest auxRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetAuxiliaryDetailByGltId
@@ -444,17 +475,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetBankDetailByCoyIdAndAccID
         /// </summary>
-        Task<object> GetBankDetailByCoyIdAndAccID(object request, CancellationToken cancellationToken);
+        Task<CrewAllotmentBankDetails> GetBankDetailByCoyIdAndAccID(GetBankDetailByCoyIdAndAccIDRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetBankDetailByCoyIdAndPayType
         /// </summary>
-        Task<List<AccountingCompanyBankDetail>> GetBankDetailByCoyIdAndPayType(object request, CancellationToken cancellationToken);
+        Task<List<AccountingCompanyBankDetail>> GetBankDetailByCoyIdAndPayType(GetBankDetailByCoyIdAndPayTypeRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetBatchInvIssueDetailByTaskId
         /// </summary>
-        Task<object> GetBatchInvIssueDetailByTaskId(object batchId, CancellationToken cancellationToken);
+        Task<List<BatchSalesInvoiceIssueDetail>> GetBatchInvIssueDetailByTaskId(object batchId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetBudIdFromBgdId
@@ -464,22 +495,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetBudgetCrewTrainingCostItems
         /// </summary>
-        Task<PagedResponse<List<Lookup>>> GetBudgetCrewTrainingCostItems(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<Lookup>>> GetBudgetCrewTrainingCostItems(CorePagedRequest<GetBudgetCrewTrainingCostItemsRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetBudgetDistributionDetails
         /// </summary>
-        Task<object> GetBudgetDistributionDetails(object budgetDistributionDetailRequest, CancellationToken cancellationToken);
+        Task<object> GetBudgetDistributionDetails(BudgetDistributionDetailRequest budgetDistributionDetailRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetBudgetMasterDetailsByType
         /// </summary>
-        Task<object> GetBudgetMasterDetailsByType(object req, CancellationToken cancellationToken);
+        Task<List<MasterTableMappingResponse>> GetBudgetMasterDetailsByType(MasterTableMappingRequest req, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetBulkEffectiveCurrRateByDate
         /// </summary>
-        Task<object> GetBulkEffectiveCurrRateByDate(List<CurrencyRateRequest> distinctrequest, CancellationToken cancellationToken);
+        Task<List<CurrencyHistoryDetail>> GetBulkEffectiveCurrRateByDate(List<CurrencyRateRequest> distinctrequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetCanEditGLUndoneVoucher
@@ -489,32 +520,32 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetCashAccountDocByVoucherAndCoy
         /// </summary>
-        Task<object> GetCashAccountDocByVoucherAndCoy(object apiRequestPayload, CancellationToken cancellationToken);
+        Task<List<CashAccountHeaderDocumentRes>> GetCashAccountDocByVoucherAndCoy(List<CashAccountHeaderReq> apiRequestPayload, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetChartAccountDetailListPaged
         /// </summary>
-        Task<object> GetChartAccountDetailListPaged(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<ChartAccountDetailResponse>>> GetChartAccountDetailListPaged(CorePagedRequest<ChartAccountDetailRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetChartAccountDetailListPagedV2
         /// </summary>
-        Task<object> GetChartAccountDetailListPagedV2(object pagedRequest, CancellationToken cancellationToken);
+        Task<object> GetChartAccountDetailListPagedV2(CorePagedRequest<ChartAccountDetailRequestV2> pagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetChartHeader
         /// </summary>
-        Task<object> GetChartHeader(object chartHeaderId, CancellationToken cancellationToken);
+        Task<ChartHeader> GetChartHeader(object chartHeaderId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetChartHeaderForAccCompany
         /// </summary>
-        Task<Lookup> GetChartHeaderForAccCompany(object request, CancellationToken cancellationToken);
+        Task<Lookup> GetChartHeaderForAccCompany(GetChartHeaderForAccCompanyRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetClientChartAccountsPaged
         /// </summary>
-        Task<object> GetClientChartAccountsPaged(object corePagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<ClientChartAccountDetailResponse>>> GetClientChartAccountsPaged(CorePagedRequest<ClientChartAccountDetailRequest> corePagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetClientUnderfundingDetail
@@ -524,7 +555,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetCompanyBankDetails
         /// </summary>
-        Task<List<AccountingCompanyBankDetail>> GetCompanyBankDetails(object req, CancellationToken cancellationToken);
+        Task<List<AccountingCompanyBankDetail>> GetCompanyBankDetails(GetCompanyBankDetailsRequest req, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetCompanyBankDetailsByBankID
@@ -539,7 +570,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/AccountsAPI/GetComparatorDetailForProcess
         /// </summary>
-        Task<object> GetComparatorDetailForProcess(string invoiceId, CancellationToken cancellationToken);
+        Task<InvoiceProcessDetail> GetComparatorDetailForProcess(string invoiceId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetComparatorDetails
@@ -554,12 +585,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetComparatorInvoiceSearchList
         /// </summary>
-        Task<PagedResponse<List<ComparatorInvoiceSearchResponse>>> GetComparatorInvoiceSearchList(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<ComparatorInvoiceSearchResponse>>> GetComparatorInvoiceSearchList(CorePagedRequest<InvoiceSearchRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetCostApprovalInvoiceCountHeader
         /// </summary>
-        Task<object> GetCostApprovalInvoiceCountHeader(object request, CancellationToken cancellationToken);
+        Task<InvoiceSummaryForApproval> GetCostApprovalInvoiceCountHeader(InvoiceForApprovalRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetCrewComplementDetailForRank
@@ -569,12 +600,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetCrewInvoiceSearchList
         /// </summary>
-        Task<object> GetCrewInvoiceSearchList(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<CrewInvoiceSearchResponse>>> GetCrewInvoiceSearchList(CorePagedRequest<InvoiceSearchRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetCrewRankListForAuxPaged
         /// </summary>
-        Task<PagedResponse<List<AuxiliaryResponse>>> GetCrewRankListForAuxPaged(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<AuxiliaryResponse>>> GetCrewRankListForAuxPaged(CorePagedRequest<GetCrewRankListForAuxRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetCrewServiceDetailBySetIds
@@ -587,9 +618,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<List<Lookup>> GetCurrenciesForLookup(CancellationToken cancellationToken);
 
         /// <summary>
-        /// POST api/v1/AccountsAPI/GetCurrencyListForSupplier
+        /// GET api/v1/AccountsAPI/GetCurrencyListForSupplier
         /// </summary>
-        Task<List<string>> GetCurrencyListForSupplier(List<string> items, CancellationToken cancellationToken);
+        Task<List<CmpCurrDetail>> GetCurrencyListForSupplier(object items, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetCustGroupAccMappingList
@@ -614,7 +645,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetDocumentDataForInvoiceAuditLog
         /// </summary>
-        Task<bool> GetDocumentDataForInvoiceAuditLog(object request, CancellationToken cancellationToken);
+        Task<bool> GetDocumentDataForInvoiceAuditLog(GetDocumentDataForInvoiceAuditLogRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetDocumentDataForPurchaseLedgerLog
@@ -624,17 +655,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetDocumentsForRechargeRecoveryIds
         /// </summary>
-        Task<object> GetDocumentsForRechargeRecoveryIds(object request, CancellationToken cancellationToken);
+        Task<List<RechargeRecoveryDocumentResponse>> GetDocumentsForRechargeRecoveryIds(RechargeRecoveryDocumentRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetEFDBAccCompanyByUser
         /// </summary>
-        Task<object> GetEFDBAccCompanyByUser(PeriodEndProcessOverviewPeriod period, CancellationToken cancellationToken);
+        Task<List<PendingActivitiesOverviewDetails>> GetEFDBAccCompanyByUser(PeriodEndProcessOverviewPeriod period, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetEffectiveCurrHistoryByDate
         /// </summary>
-        Task<object> GetEffectiveCurrHistoryByDate(object currencyIds, DateTime now, CancellationToken cancellationToken = default);
+        Task<List<CurrencyHistoryDetail>> GetEffectiveCurrHistoryByDate(object currencyIds, DateTime now, CancellationToken cancellationToken = default);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetEntInvRecoveryLinesByIedId
@@ -644,7 +675,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetEntNonPoInvoiceByProjectId
         /// </summary>
-        Task<object> GetEntNonPoInvoiceByProjectId(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<EntProjectNonPoInvoiceResponse>>> GetEntNonPoInvoiceByProjectId(CorePagedRequest<EntProjectSalesOrderRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetEntityARInvoiceAuditLogsPaged
@@ -659,27 +690,27 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetEntityAccCompanyByUser
         /// </summary>
-        Task<List<AccountingCompanyPreview>> GetEntityAccCompanyByUser(object request, CancellationToken cancellationToken);
+        Task<List<AccountingCompanyPreview>> GetEntityAccCompanyByUser(AccountingCompanySearchRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetEntityAccCompanyByUserPaged
         /// </summary>
-        Task<PagedResponse<List<AccountingCompanyPreview>>> GetEntityAccCompanyByUserPaged(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<AccountingCompanyPreview>>> GetEntityAccCompanyByUserPaged(CorePagedRequest<AccountingCompanySearchRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetEntityAccCompanyByUserV2
         /// </summary>
-        Task<List<TableAttribute>> GetEntityAccCompanyByUserV2(object accountingCompanySearchRequestV2, CancellationToken cancellationToken);
+        Task<List<TableAttribute>> GetEntityAccCompanyByUserV2(AccountingCompanySearchRequestV2 accountingCompanySearchRequestV2, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetEntityAccCompanyPaged
         /// </summary>
-        Task<object> GetEntityAccCompanyPaged(object corePagedRequest, CancellationToken cancellationToken);
+        Task<object> GetEntityAccCompanyPaged(CorePagedRequest<AccountingCompanySearchRequest> corePagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetEntityAccountingCompanyByCoyId
         /// </summary>
-        Task<AccountingCompanyPreview> GetEntityAccountingCompanyByCoyId(string coyId, CancellationToken cancellationToken);
+        Task<AccountingCompanySearchRequest> GetEntityAccountingCompanyByCoyId(string coyId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetEntityAccountingCompanyExtraInfo
@@ -689,12 +720,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetEntityApplicableAuxPaged
         /// </summary>
-        Task<object> GetEntityApplicableAuxPaged(object accCompanyEntityAuxDetailPagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<AcccompanyAuxMain>>> GetEntityApplicableAuxPaged(CorePagedRequest<AccCompanyEntityAuxDetailRequest> accCompanyEntityAuxDetailPagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetEntityAuthorisationDetails
         /// </summary>
-        Task<object> GetEntityAuthorisationDetails(string coyId, CancellationToken cancellationToken);
+        Task<AcccompanyextraInfoResponse> GetEntityAuthorisationDetails(string coyId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetEntityAuxDetailByIdrId
@@ -724,7 +755,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetEntityComparatorDetails
         /// </summary>
-        Task<object> GetEntityComparatorDetails(object request, CancellationToken cancellationToken);
+        Task<EntityOrderInvoiceComparatorDetail> GetEntityComparatorDetails(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetEntityComparatorInvoiceDetail
@@ -734,12 +765,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetEntityComparatorInvoiceSearchList
         /// </summary>
-        Task<PagedResponse<List<EntityComparatorInvoiceSearchResponse>>> GetEntityComparatorInvoiceSearchList(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<EntityComparatorInvoiceSearchResponse>>> GetEntityComparatorInvoiceSearchList(CorePagedRequest<EntityInvoiceSearchRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetEntityCostApprovalSummary
         /// </summary>
-        Task<object> GetEntityCostApprovalSummary(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<EntityCostApprovalSummaryResult>>> GetEntityCostApprovalSummary(CorePagedRequest<GetEntityCostApprovalSummaryRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetEntityDisputeInvRecipient
@@ -749,37 +780,37 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetEntityHOBBillingDetailAuditLogs
         /// </summary>
-        Task<object> GetEntityHOBBillingDetailAuditLogs(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<EntityHOBInvoiceGroupAuditLogsDetail>>> GetEntityHOBBillingDetailAuditLogs(CorePagedRequest<RNRAndHOBDetailsPagedRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetEntityHOBInvoiceGroupAuditLogs
         /// </summary>
-        Task<object> GetEntityHOBInvoiceGroupAuditLogs(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<EntityHOBInvoiceGroupAuditLogsDetail>>> GetEntityHOBInvoiceGroupAuditLogs(CorePagedRequest<GetHOBGroupAuditLogsPagedRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetEntityInvoiceByCoyAndVoucher
         /// </summary>
-        Task<object> GetEntityInvoiceByCoyAndVoucher(object request, CancellationToken cancellationToken);
+        Task<InvoiceHeaderEditEntityResponse> GetEntityInvoiceByCoyAndVoucher(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetEntityInvoiceComparatorList
         /// </summary>
-        Task<object> GetEntityInvoiceComparatorList(object invoiceListRequest, CancellationToken cancellationToken);
+        Task<List<EntityInvoiceComparatorDetail>> GetEntityInvoiceComparatorList(EntityComparatorInvoiceListRequest invoiceListRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetEntityInvoiceComparatorListForDashboard
         /// </summary>
-        Task<object> GetEntityInvoiceComparatorListForDashboard(object invoiceListRequest, CancellationToken cancellationToken);
+        Task<List<EntityInvoiceComparatorDetail>> GetEntityInvoiceComparatorListForDashboard(EntityComparatorInvoiceListRequestForDashboard invoiceListRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetEntityInvoiceComparatorSummary
         /// </summary>
-        Task<object> GetEntityInvoiceComparatorSummary(UserMenuItem selectedItem, CancellationToken cancellationToken);
+        Task<EntityInvoiceComparatorSummary> GetEntityInvoiceComparatorSummary(UserMenuItem selectedItem, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetEntityInvoiceCreditNoteComparatorListForDashboard
         /// </summary>
-        Task<object> GetEntityInvoiceCreditNoteComparatorListForDashboard(object invoiceListRequest, CancellationToken cancellationToken);
+        Task<List<EntityInvoiceComparatorDetail>> GetEntityInvoiceCreditNoteComparatorListForDashboard(EntityComparatorInvoiceListRequestForDashboard invoiceListRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetEntityInvoiceDetail
@@ -799,12 +830,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/AccountsAPI/GetEntityInvoiceDisputeReasons
         /// </summary>
-        Task<object> GetEntityInvoiceDisputeReasons(CancellationToken cancellationToken);
+        Task<List<InvoiceDisputeReasonDetail>> GetEntityInvoiceDisputeReasons(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetEntityInvoiceHeader
         /// </summary>
-        Task<EntityInvoiceHeader> GetEntityInvoiceHeader(object request, CancellationToken cancellationToken);
+        Task<EntityInvoiceHeader> GetEntityInvoiceHeader(GetEntityInvoiceHeaderRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetEntityInvoiceMemoRecipientDetail
@@ -819,32 +850,32 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetEntityInvoiceSearchList
         /// </summary>
-        Task<PagedResponse<List<EntityInvoiceSearchResponse>>> GetEntityInvoiceSearchList(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<EntityInvoiceSearchResponse>>> GetEntityInvoiceSearchList(CorePagedRequest<EntityInvoiceSearchRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetEntityLedgerRecoveryLines
         /// </summary>
-        Task<object> GetEntityLedgerRecoveryLines(string gltId, CancellationToken cancellationToken);
+        Task<List<GeneralLedgerTransactionDetailRecoveryMain>> GetEntityLedgerRecoveryLines(string gltId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetEntityLedgerTransactionDetailById
         /// </summary>
-        Task<object> GetEntityLedgerTransactionDetailById(string gltId, CancellationToken cancellationToken);
+        Task<GeneralLedgerTransactionResponse> GetEntityLedgerTransactionDetailById(string gltId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetEntityMultiVesselAuxList
         /// </summary>
-        Task<object> GetEntityMultiVesselAuxList(object request, CancellationToken cancellationToken);
+        Task<object> GetEntityMultiVesselAuxList(MultiAuxiliarySearchReq request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetEntityOrderDetailForInvComparator
         /// </summary>
-        Task<object> GetEntityOrderDetailForInvComparator(string invoiceId, CancellationToken cancellationToken);
+        Task<EntityInvoiceOrderDetails> GetEntityOrderDetailForInvComparator(string invoiceId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetEntityOrderDetailForInvUnmatched
         /// </summary>
-        Task<object> GetEntityOrderDetailForInvUnmatched(string invoiceId, CancellationToken cancellationToken);
+        Task<EntityInvoiceOrderDetails> GetEntityOrderDetailForInvUnmatched(string invoiceId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetEntityPrepaymentsCount
@@ -854,17 +885,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetEntityPrepaymentsPaged
         /// </summary>
-        Task<object> GetEntityPrepaymentsPaged(object request, CancellationToken cancellationToken);
+        Task<object> GetEntityPrepaymentsPaged(CorePagedRequest<EntityPrepaymentLineDetailRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetEntityPurchComparatorInvoicesByProjectId
         /// </summary>
-        Task<object> GetEntityPurchComparatorInvoicesByProjectId(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<EntProjectPurchInvComparatorResponse>>> GetEntityPurchComparatorInvoicesByProjectId(CorePagedRequest<EntProjectSalesOrderRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetEntityPurchInvoicesByProjectId
         /// </summary>
-        Task<object> GetEntityPurchInvoicesByProjectId(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<EntProjectPurchInvoiceResponse>>> GetEntityPurchInvoicesByProjectId(CorePagedRequest<EntProjectSalesOrderRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetEntitySalesAuxDetailByInvRowguid
@@ -879,7 +910,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/AccountsAPI/GetEntitySalesInvoiceHeader
         /// </summary>
-        Task<object> GetEntitySalesInvoiceHeader(string invoiceId, CancellationToken cancellationToken);
+        Task<InvoiceHeaderTemporaryMain> GetEntitySalesInvoiceHeader(string invoiceId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetEntitySalesInvoiceHeaderByInvId
@@ -904,17 +935,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetEntityUnmatchedInvoiceSummary
         /// </summary>
-        Task<object> GetEntityUnmatchedInvoiceSummary(UserMenuItem selectedMenu, CancellationToken cancellationToken);
+        Task<EntityInvoiceComparatorSummary> GetEntityUnmatchedInvoiceSummary(UserMenuItem selectedMenu, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetEntityVesselAuxListPaged
         /// </summary>
-        Task<PagedResponse<List<AuxiliaryResponse>>> GetEntityVesselAuxListPaged(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<AuxiliaryResponse>>> GetEntityVesselAuxListPaged(CorePagedRequest<AuxiliarySearchRequestForLookUp> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetFinanceAttributeByLookupCode
         /// </summary>
-        Task<List<TableAttribute>> GetFinanceAttributeByLookupCode(object request, CancellationToken cancellationToken);
+        Task<List<FNAttributeLookupCodeDetails>> GetFinanceAttributeByLookupCode(GetFinanceAttributeByLookupCodeRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetFixedAssetClassList
@@ -924,17 +955,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetFixedAssetSubclass
         /// </summary>
-        Task<List<Lookup>> GetFixedAssetSubclass(object request, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetFixedAssetSubclass(GetFixedAssetSubclassRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetFundReqValidationByFleet
         /// </summary>
-        Task<object> GetFundReqValidationByFleet(object fundRequest, CancellationToken cancellationToken);
+        Task<FundingReportResponse> GetFundReqValidationByFleet(FundingReportRequest fundRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetGLTransByCoyIdAndVoucherNo
         /// </summary>
-        Task<object> GetGLTransByCoyIdAndVoucherNo(VoucherRequest requestParameters, CancellationToken cancellationToken);
+        Task<GeneralLedgerVoucher> GetGLTransByCoyIdAndVoucherNo(VoucherRequest requestParameters, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetGLTransactionMemoRecipient
@@ -944,17 +975,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/AccountsAPI/GetGLVoucherCountByStatus
         /// </summary>
-        Task<object> GetGLVoucherCountByStatus(object coyId, DateTime value, object entity, CancellationToken cancellationToken);
+        Task<GLVoucherCountDetail> GetGLVoucherCountByStatus(object coyId, DateTime value, object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetGLVoyBalance
         /// </summary>
-        Task<PagedResponse<List<VoyageCostCenter>>> GetGLVoyBalance(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<VoyageCostCenter>>> GetGLVoyBalance(CorePagedRequest<VoyageBalanceRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetGeneralAuxListByTypePaged
         /// </summary>
-        Task<PagedResponse<List<AuxiliaryResponse>>> GetGeneralAuxListByTypePaged(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<AuxiliaryResponse>>> GetGeneralAuxListByTypePaged(CorePagedRequest<GetGeneralAuxListByTypePagedRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetGeneralLedgerMemosByCoyId
@@ -964,37 +995,37 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetGlTranByCoyIdVoucherNoPaged
         /// </summary>
-        Task<object> GetGlTranByCoyIdVoucherNoPaged(object request, CancellationToken cancellationToken);
+        Task<object> GetGlTranByCoyIdVoucherNoPaged(CorePagedRequest<VoucherRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetGltransactionAutoVoucherLineLevelDocs
         /// </summary>
-        Task<object> GetGltransactionAutoVoucherLineLevelDocs(string accoutingCompanyId, DateTime? transactionDate, JournalType? journalType, CancellationToken cancellationToken);
+        Task<List<GltransactionLineLevelDocument>> GetGltransactionAutoVoucherLineLevelDocs(string accoutingCompanyId, DateTime? transactionDate, JournalType? journalType, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetGltransactionLineLevelDoc
         /// </summary>
-        Task<object> GetGltransactionLineLevelDoc(string coyId, string voucherId, CancellationToken cancellationToken);
+        Task<List<GltransactionLineLevelDocument>> GetGltransactionLineLevelDoc(string coyId, string voucherId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetGroupInterCompanyTotals
         /// </summary>
-        Task<int> GetGroupInterCompanyTotals(object request, CancellationToken cancellationToken);
+        Task<List<PendingActivitiesOverviewDetails>> GetGroupInterCompanyTotals(GetGroupInterCompanyTotalsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetHOBDefaultScheduleDateForCust
         /// </summary>
-        Task<object> GetHOBDefaultScheduleDateForCust(string coyId, CancellationToken cancellationToken);
+        Task<List<FNHOBDefaultCustomersDetails>> GetHOBDefaultScheduleDateForCust(string coyId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetInsuranceClaimsByCoyIdPaged
         /// </summary>
-        Task<PagedResponse<List<AuxiliaryResponse>>> GetInsuranceClaimsByCoyIdPaged(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<AuxiliaryResponse>>> GetInsuranceClaimsByCoyIdPaged(CorePagedRequest<GetInsuranceClaimsByCoyIdRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetInvComparatorListByMenuItem
         /// </summary>
-        Task<object> GetInvComparatorListByMenuItem(object request, CancellationToken cancellationToken);
+        Task<object> GetInvComparatorListByMenuItem(CorePagedRequest<InvoiceComparatorSearchRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetInvDocByCoyIdAndVoucherNo
@@ -1004,32 +1035,32 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetInvHeaderMemoByInvoiceId
         /// </summary>
-        Task<object> GetInvHeaderMemoByInvoiceId(object request, CancellationToken cancellationToken);
+        Task<List<InvoiceMemoResponse>> GetInvHeaderMemoByInvoiceId(GetInvHeaderMemoByInvoiceIdRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetInvoiceAPOriginByCoy
         /// </summary>
-        Task<object> GetInvoiceAPOriginByCoy(string coyId, CancellationToken cancellationToken);
+        Task<InvoiceAccCompanyApinhOriginMain> GetInvoiceAPOriginByCoy(string coyId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetInvoiceAuditLog
         /// </summary>
-        Task<object> GetInvoiceAuditLog(object request, CancellationToken cancellationToken);
+        Task<List<InvoiceAuditLogDetail>> GetInvoiceAuditLog(GetInvoiceAuditLogRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetInvoiceBasicServiceItemByRowIdentifier
         /// </summary>
-        Task<object> GetInvoiceBasicServiceItemByRowIdentifier(Guid? selectedBasicLineRowIdentifier, CancellationToken cancellationToken);
+        Task<InvoiceBasicServiceItemMain> GetInvoiceBasicServiceItemByRowIdentifier(Guid? selectedBasicLineRowIdentifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetInvoiceByCoyAndVoucher
         /// </summary>
-        Task<PurchaseLedgerInvoiceDetail> GetInvoiceByCoyAndVoucher(string accountingCompanyId, string voucherNumber, CancellationToken cancellationToken);
+        Task<InvoiceHeaderEntityDetail> GetInvoiceByCoyAndVoucher(string accountingCompanyId, string voucherNumber, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetInvoiceCompanyLogoDetails
         /// </summary>
-        Task<object> GetInvoiceCompanyLogoDetails(string coyId, CancellationToken cancellationToken);
+        Task<List<InvoiceCompanyLogoMain>> GetInvoiceCompanyLogoDetails(string coyId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetInvoiceComparatorList
@@ -1049,7 +1080,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/AccountsAPI/GetInvoiceDisputeReasons
         /// </summary>
-        Task<object> GetInvoiceDisputeReasons(CancellationToken cancellationToken);
+        Task<List<InvoiceDisputeReasonDetail>> GetInvoiceDisputeReasons(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetInvoiceDisputedReasons
@@ -1074,42 +1105,42 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/AccountsAPI/GetInvoiceLedgerStatusCode
         /// </summary>
-        Task<object> GetInvoiceLedgerStatusCode(CancellationToken cancellationToken);
+        Task<List<InvoiceLedgerStatusCode>> GetInvoiceLedgerStatusCode(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetInvoiceListByAuxAndCoy
         /// </summary>
-        Task<object> GetInvoiceListByAuxAndCoy(object request, CancellationToken cancellationToken);
+        Task<List<ClaimInvoiceSummary>> GetInvoiceListByAuxAndCoy(GetInvoiceListByAuxAndCoyRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetInvoiceMemoByHeaderId
         /// </summary>
-        Task<object> GetInvoiceMemoByHeaderId(string invoiceHeaderId, CancellationToken cancellationToken);
+        Task<List<InvoiceMemoResponse>> GetInvoiceMemoByHeaderId(string invoiceHeaderId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetInvoiceMemoRecipientDetail
         /// </summary>
-        Task<UserSearchResponse> GetInvoiceMemoRecipientDetail(object request, CancellationToken cancellationToken);
+        Task<UserSearchResponse> GetInvoiceMemoRecipientDetail(GetInvoiceMemoRecipientDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetInvoiceReasonCategory
         /// </summary>
-        Task<object> GetInvoiceReasonCategory(CancellationToken cancellationToken);
+        Task<List<InvoiceReasonCategoryResponse>> GetInvoiceReasonCategory(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetInvoiceScheduleList
         /// </summary>
-        Task<object> GetInvoiceScheduleList(CancellationToken cancellationToken);
+        Task<List<ScheduleTimingMain>> GetInvoiceScheduleList(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetInvoiceScheduleRateDetails
         /// </summary>
-        Task<object> GetInvoiceScheduleRateDetails(object request, CancellationToken cancellationToken);
+        Task<List<InvoiceScheduleRateDetailsMain>> GetInvoiceScheduleRateDetails(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetInvoiceSearchList
         /// </summary>
-        Task<PagedResponse<List<InvoiceSearchResponse>>> GetInvoiceSearchList(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<InvoiceSearchResponse>>> GetInvoiceSearchList(CorePagedRequest<InvoiceSearchRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetInvoiceStatusCodeList
@@ -1119,37 +1150,37 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetInvoiceSupportingDocuments
         /// </summary>
-        Task<object> GetInvoiceSupportingDocuments(String invoiceHeaderId, CancellationToken cancellationToken);
+        Task<List<RechargeRecoveryDocumentResponse>> GetInvoiceSupportingDocuments(String invoiceHeaderId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetInvoiceTaskBatchByCoyId
         /// </summary>
-        Task<object> GetInvoiceTaskBatchByCoyId(object batchSearchRequest, CancellationToken cancellationToken);
+        Task<List<InvoiceTaskBatchResponse>> GetInvoiceTaskBatchByCoyId(TaskBatchSearchRequest batchSearchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetInvoiceTemplateStringDetail
         /// </summary>
-        Task<object> GetInvoiceTemplateStringDetail(string coyId, CancellationToken cancellationToken);
+        Task<InvoiceTemplateStringMain> GetInvoiceTemplateStringDetail(string coyId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetInvoiceTemporaryAuditLog
         /// </summary>
-        Task<object> GetInvoiceTemporaryAuditLog(object invoiceId, CancellationToken cancellationToken);
+        Task<List<InvoiceAuditLogDetail>> GetInvoiceTemporaryAuditLog(object invoiceId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetInvoicesForApprovalPaged
         /// </summary>
-        Task<object> GetInvoicesForApprovalPaged(object request, CancellationToken cancellationToken);
+        Task<object> GetInvoicesForApprovalPaged(CorePagedRequest<InvoiceForApprovalRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetIssueInvoiceSRDetails
         /// </summary>
-        Task<object> GetIssueInvoiceSRDetails(object request, CancellationToken cancellationToken);
+        Task<IndirectInvoiceDetails> GetIssueInvoiceSRDetails(InvoiceIssuerSRDetailsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetJournalApprovalQuestion
         /// </summary>
-        Task<object> GetJournalApprovalQuestion(CancellationToken cancellationToken);
+        Task<List<JournalApprovalQuestionDetail>> GetJournalApprovalQuestion(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetLedgerDocumentAuditLog
@@ -1159,7 +1190,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/AccountsAPI/GetLedgerLogs
         /// </summary>
-        Task<object> GetLedgerLogs(object coyId, object voucherNumber, CancellationToken cancellationToken);
+        Task<List<LedgerAuditLog>> GetLedgerLogs(object coyId, object voucherNumber, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetLedgerNotes
@@ -1169,12 +1200,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/AccountsAPI/GetLedgerRecoveryLines
         /// </summary>
-        Task<object> GetLedgerRecoveryLines(string gltId, CancellationToken cancellationToken);
+        Task<List<GeneralLedgerTransactionDetailRecoveryMain>> GetLedgerRecoveryLines(string gltId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetLedgerTransactionDetailById
         /// </summary>
-        Task<object> GetLedgerTransactionDetailById(object gltId, CancellationToken cancellationToken);
+        Task<AccountingCompanyDetail> GetLedgerTransactionDetailById(object gltId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetLineDetailsByInvoiceDetailIds
@@ -1194,7 +1225,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetLinkedRechargeRecoveryDocuments
         /// </summary>
-        Task<object> GetLinkedRechargeRecoveryDocuments(String invoiceHeaderId, CancellationToken cancellationToken);
+        Task<List<RechargeRecoveryDocumentResponse>> GetLinkedRechargeRecoveryDocuments(String invoiceHeaderId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetListTransactionByVoyage
@@ -1209,12 +1240,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetMultipleAuxByCodes
         /// </summary>
-        Task<object> GetMultipleAuxByCodes(object request, CancellationToken cancellationToken);
+        Task<object> GetMultipleAuxByCodes(MultiAuxiliarySearchReq request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetNationalityLookup
         /// </summary>
-        Task<object> GetNationalityLookup(object searchRequest, CancellationToken cancellationToken);
+        Task<object> GetNationalityLookup(AuxiliarySearchRequestForLookUp searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetOrderDetailForInvComparator
@@ -1229,7 +1260,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/AccountsAPI/GetPayScaleYear
         /// </summary>
-        Task<object> GetPayScaleYear(CancellationToken cancellationToken);
+        Task<List<PayRollPayScaleItemDetail>> GetPayScaleYear(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetPrepaymentGLVoucherDetails
@@ -1239,17 +1270,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetRateSchedules
         /// </summary>
-        Task<object> GetRateSchedules(object request, CancellationToken cancellationToken);
+        Task<List<InvoiceRateScheduleMain>> GetRateSchedules(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetRechargeDetailsFromChartHdr
         /// </summary>
-        Task<object> GetRechargeDetailsFromChartHdr(string chhId, CancellationToken cancellationToken);
+        Task<RechargeDetailsFromChartHeaderResponse> GetRechargeDetailsFromChartHdr(string chhId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetRechargeDetailsFromChartHdrs
         /// </summary>
-        Task<object> GetRechargeDetailsFromChartHdrs(List<string> request, CancellationToken cancellationToken);
+        Task<List<RechargeDetailsFromChartHeaderResponse>> GetRechargeDetailsFromChartHdrs(List<string> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetRecoveryLines
@@ -1274,27 +1305,27 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetRoundedCurrencyExchangeAmounts
         /// </summary>
-        Task<AmountConversionDetail> GetRoundedCurrencyExchangeAmounts(object request, CancellationToken cancellationToken);
+        Task<CrewExpenseResult<List<CrewExpenseError>>> GetRoundedCurrencyExchangeAmounts(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetRunningBalanceUptoTransLine
         /// </summary>
-        Task<object> GetRunningBalanceUptoTransLine(object request, CancellationToken cancellationToken);
+        Task<RunningBalanceResponse> GetRunningBalanceUptoTransLine(RunningBalanceRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetSalesInvoiceDetailByInvId
         /// </summary>
-        Task<object> GetSalesInvoiceDetailByInvId(object invoiceId, CancellationToken cancellationToken);
+        Task<InvoiceTemporaryHeader> GetSalesInvoiceDetailByInvId(object invoiceId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetSalesInvoiceDetailPaged
         /// </summary>
-        Task<object> GetSalesInvoiceDetailPaged(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<SalesInvoiceDetail>>> GetSalesInvoiceDetailPaged(CorePagedRequest<SalesInvoiceRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetSalesInvoiceHeaderDetail
         /// </summary>
-        Task<List<string>> GetSalesInvoiceHeaderDetail(string parentInvoiceId, CancellationToken cancellationToken);
+        Task<SalesInvoiceHeaderDetail> GetSalesInvoiceHeaderDetail(string parentInvoiceId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetSalesInvoiceLogoList
@@ -1314,7 +1345,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetSalesOrderInvoicesByProjectId
         /// </summary>
-        Task<object> GetSalesOrderInvoicesByProjectId(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<EntProjectSalesInvoiceResponse>>> GetSalesOrderInvoicesByProjectId(CorePagedRequest<EntProjectSalesOrderRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetSalesQuoteOrderInvStatusCount
@@ -1324,7 +1355,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/AccountsAPI/GetSalesTemplateSideList
         /// </summary>
-        Task<object> GetSalesTemplateSideList(bool? isActiveStatus, CancellationToken cancellationToken);
+        Task<List<SalesInvoiceTemplateData>> GetSalesTemplateSideList(bool? isActiveStatus, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetSplitDetailByGltId
@@ -1339,12 +1370,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/AccountsAPI/GetTaxCodesAndRates
         /// </summary>
-        Task<object> GetTaxCodesAndRates(string countryId, CancellationToken cancellationToken);
+        Task<List<TaxCodeAndRate>> GetTaxCodesAndRates(string countryId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetTechCostSplitupsByBudget
         /// </summary>
-        Task<object> GetTechCostSplitupsByBudget(object request, CancellationToken cancellationToken);
+        Task<List<TechnicalCostSplitUp>> GetTechCostSplitupsByBudget(TechnicalCostSplitUpRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetTransactionsByAccountCodePaged
@@ -1354,12 +1385,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/AccountsAPI/GetUnitOfMeasureList
         /// </summary>
-        Task<object> GetUnitOfMeasureList(CancellationToken cancellationToken);
+        Task<List<UnitOfMeasureMain>> GetUnitOfMeasureList(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetUnmatchedComparatorInvoiceDetails
         /// </summary>
-        Task<object> GetUnmatchedComparatorInvoiceDetails(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<EntityInvoiceComparatorDetail>>> GetUnmatchedComparatorInvoiceDetails(CorePagedRequest<EntityComparatorInvoiceListRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetUserIdsFromUserAccountingCompanyByCoyId
@@ -1374,12 +1405,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/AccountsAPI/GetVesSalesInvBatchDetailsByBatchId
         /// </summary>
-        Task<object> GetVesSalesInvBatchDetailsByBatchId(object batchId, CancellationToken cancellationToken);
+        Task<List<BatchSalesInvoiceIssueDetail>> GetVesSalesInvBatchDetailsByBatchId(object batchId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetVesSalesInvBatchRequestByCoyId
         /// </summary>
-        Task<object> GetVesSalesInvBatchRequestByCoyId(object batchSearchRequest, CancellationToken cancellationToken);
+        Task<List<InvoiceTaskBatchResponse>> GetVesSalesInvBatchRequestByCoyId(TaskBatchSearchRequest batchSearchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetVesselAuxDetailByIndId
@@ -1389,27 +1420,27 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetVesselAuxListPaged
         /// </summary>
-        Task<PagedResponse<List<AuxiliaryResponse>>> GetVesselAuxListPaged(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<AuxiliaryResponse>>> GetVesselAuxListPaged(CorePagedRequest<AuxiliarySearchRequestForLookUp> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetVesselBasicServiceItem
         /// </summary>
-        Task<object> GetVesselBasicServiceItem(string vbsId, CancellationToken cancellationToken);
+        Task<VesselBasicServiceItemDetail> GetVesselBasicServiceItem(string vbsId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetVesselBasicServiceItemList
         /// </summary>
-        Task<object> GetVesselBasicServiceItemList(object accountingCompanyId, CancellationToken cancellationToken);
+        Task<List<VesselBasicServiceItemDetail>> GetVesselBasicServiceItemList(object accountingCompanyId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetVesselChartInfoByFleet
         /// </summary>
-        Task<object> GetVesselChartInfoByFleet(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<VesselChartInfo>>> GetVesselChartInfoByFleet(CorePagedRequest<GetVesselChartInfoByFleetRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetVesselDetailsForNRSReport
         /// </summary>
-        Task<object> GetVesselDetailsForNRSReport(string value, CancellationToken cancellationToken);
+        Task<List<VesselChartInfo>> GetVesselDetailsForNRSReport(string value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetVesselGeneralLedgerTransactionsDocIds
@@ -1419,12 +1450,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/AccountsAPI/GetVesselInvHeaderMemoByInvoiceId
         /// </summary>
-        Task<object> GetVesselInvHeaderMemoByInvoiceId(object invoiceId, CancellationToken cancellationToken);
+        Task<List<InvoiceMemoResponse>> GetVesselInvHeaderMemoByInvoiceId(object invoiceId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetVesselManagementByAccId
         /// </summary>
-        Task<object> GetVesselManagementByAccId(string coyId, CancellationToken cancellationToken);
+        Task<List<AccountVesselManagementDetail>> GetVesselManagementByAccId(string coyId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetVesselPurchaseInvoicesForPayrun
@@ -1434,22 +1465,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/AccountsAPI/GetVesselSalesInvoiceAuditLog
         /// </summary>
-        Task<object> GetVesselSalesInvoiceAuditLog(object invoiceId, CancellationToken cancellationToken);
+        Task<List<InvoiceAuditLogDetail>> GetVesselSalesInvoiceAuditLog(object invoiceId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetVesselSalesInvoiceById
         /// </summary>
-        Task<object> GetVesselSalesInvoiceById(object request, CancellationToken cancellationToken);
+        Task<VessInvoiceHeaderTemporaryMain> GetVesselSalesInvoiceById(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetVesselSalesInvoiceDetailByInvId
         /// </summary>
-        Task<object> GetVesselSalesInvoiceDetailByInvId(object invoiceId, CancellationToken cancellationToken);
+        Task<InvoiceTemporaryHeader> GetVesselSalesInvoiceDetailByInvId(object invoiceId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetVesselSalesInvoiceFooterType
         /// </summary>
-        Task<object> GetVesselSalesInvoiceFooterType(CancellationToken cancellationToken);
+        Task<List<VesselSalesInvoiceFooterType>> GetVesselSalesInvoiceFooterType(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetVesselSalesInvoiceMemoRecipient
@@ -1459,12 +1490,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetVesselSalesInvoicePagedList
         /// </summary>
-        Task<object> GetVesselSalesInvoicePagedList(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<SalesInvoiceDetail>>> GetVesselSalesInvoicePagedList(CorePagedRequest<SalesInvoiceRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetVesselSalesInvoiceTemplateType
         /// </summary>
-        Task<object> GetVesselSalesInvoiceTemplateType(CancellationToken cancellationToken);
+        Task<List<VesselSalesInvoiceTemplateType>> GetVesselSalesInvoiceTemplateType(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetVesselSalesInvoicesForPayrun
@@ -1479,17 +1510,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetViewPurchaseInvoiceDetail
         /// </summary>
-        Task<object> GetViewPurchaseInvoiceDetail(object request, CancellationToken cancellationToken);
+        Task<object> GetViewPurchaseInvoiceDetail(CorePagedRequest<ViewSalesInvoiceRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetViewSalesInvoiceDetail
         /// </summary>
-        Task<object> GetViewSalesInvoiceDetail(object request, CancellationToken cancellationToken);
+        Task<object> GetViewSalesInvoiceDetail(CorePagedRequest<ViewSalesInvoiceRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetVoucherSummaryListPaged
         /// </summary>
-        Task<PagedResponse<List<VoucherSummary>>> GetVoucherSummaryListPaged(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<VoucherSummary>>> GetVoucherSummaryListPaged(CorePagedRequest<SearchVoucherRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetWebWorkerBatchDetails
@@ -1504,42 +1535,42 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/IsAccountingCompanyRateApplicable
         /// </summary>
-        Task<object> IsAccountingCompanyRateApplicable(List<string> distinct, CancellationToken cancellationToken);
+        Task<List<AccCompanyApplicableRateRes>> IsAccountingCompanyRateApplicable(List<string> distinct, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/IsValidForWithholdingTax
         /// </summary>
-        Task<List<TableAttribute>> IsValidForWithholdingTax(object request, CancellationToken cancellationToken);
+        Task<List<TableAttribute>> IsValidForWithholdingTax(WithholdingValidationRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/IssueSalesInvoiceBatch
         /// </summary>
-        Task<bool> IssueSalesInvoiceBatch(object issueRequest, CancellationToken cancellationToken);
+        Task<bool> IssueSalesInvoiceBatch(IssueSalesInvoiceBatchRequest issueRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/MapCustomerToStatementGroup
         /// </summary>
-        Task<object> MapCustomerToStatementGroup(object request, CancellationToken cancellationToken);
+        Task<OCRDocumentResponse> MapCustomerToStatementGroup(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/MatchEntityARPayments
         /// </summary>
-        Task<object> MatchEntityARPayments(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<MatchEntityARDetail>> MatchEntityARPayments(MatchEntityARPaymentRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/MatchOrDeleteInvoice
         /// </summary>
-        Task<object> MatchOrDeleteInvoice(object req, CancellationToken cancellationToken);
+        Task<object> MatchOrDeleteInvoice(PFDeleteInvoiceRequest req, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/MatchVesARConsPayments
         /// </summary>
-        Task<object> MatchVesARConsPayments(object req, CancellationToken cancellationToken);
+        Task<UpdateResponse<MatchEntityARDetail>> MatchVesARConsPayments(MatchEntityARDetail req, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/PFSearchVoyageCodeForLookupPaged
         /// </summary>
-        Task<object> PFSearchVoyageCodeForLookupPaged(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<VoyageSearchResponse>>> PFSearchVoyageCodeForLookupPaged(CorePagedRequest<VoyageCodeMaintainerRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/PrintEntitySalesInvoiceRequest
@@ -1549,12 +1580,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/PrintSalesInvoiceRequest
         /// </summary>
-        Task<string> PrintSalesInvoiceRequest(object request, CancellationToken cancellationToken);
+        Task<string> PrintSalesInvoiceRequest(InvoiceDocumentRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/ProcessBotLedgerTemplate
         /// </summary>
-        Task<string> ProcessBotLedgerTemplate(object req, CancellationToken cancellationToken);
+        Task<string> ProcessBotLedgerTemplate(ProcessBotLedgerTemplateRequest req, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/ProcessBotNonPoInvoiceTemplate
@@ -1564,7 +1595,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/ProcessEntityInvoiceFromComparator
         /// </summary>
-        Task<object> ProcessEntityInvoiceFromComparator(object request, CancellationToken cancellationToken);
+        Task<SaveEntityInvoiceResponse> ProcessEntityInvoiceFromComparator(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/ProcessInterCompanySettlementBatch
@@ -1584,12 +1615,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/RegenerateConsolidatedSalesDocument
         /// </summary>
-        Task<string> RegenerateConsolidatedSalesDocument(object issueRequest, CancellationToken cancellationToken);
+        Task<string> RegenerateConsolidatedSalesDocument(IssueSalesInvoiceBatchRequest issueRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/RegenerateEntSalesDocument
         /// </summary>
-        Task<int?> RegenerateEntSalesDocument(object regenerateRequest, CancellationToken cancellationToken);
+        Task<int?> RegenerateEntSalesDocument(RegenerateSalesInvoiceDocumentRequest regenerateRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/RollbackPrepaymentVoucher
@@ -1599,22 +1630,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/SalesQuoteAndOrderSendEmail
         /// </summary>
-        Task<string> SalesQuoteAndOrderSendEmail(object request, CancellationToken cancellationToken);
+        Task<string> SalesQuoteAndOrderSendEmail(SalesOrderSendEmailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/SaveAddEditSalesTemplateDetails
         /// </summary>
-        Task<string> SaveAddEditSalesTemplateDetails(object req, CancellationToken cancellationToken);
+        Task<string> SaveAddEditSalesTemplateDetails(SalesInvoiceTemplateData req, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/SaveAgentAdvance
         /// </summary>
-        Task<PostingResult> SaveAgentAdvance(object saveInvoiceReq, CancellationToken cancellationToken);
+        Task<PostingResult> SaveAgentAdvance(SaveInvoiceReq saveInvoiceReq, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/SaveBasicServiceItem
         /// </summary>
-        Task<List<string>> SaveBasicServiceItem(object entity, CancellationToken cancellationToken);
+        Task<List<string>> SaveBasicServiceItem(InvoiceBasicServiceItemMain entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/SaveComparatorInvoice
@@ -1634,7 +1665,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/SaveCustGroupAccMappingDetails
         /// </summary>
-        Task<UpdateResponse<List<string>>> SaveCustGroupAccMappingDetails(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<List<string>>> SaveCustGroupAccMappingDetails(CustGroupAccMappingRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/SaveDisputedComparatorInvoice
@@ -1649,12 +1680,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/SaveEntityGeneralLedgerVoucher
         /// </summary>
-        Task<object> SaveEntityGeneralLedgerVoucher(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<GeneralLedgerVoucher>> SaveEntityGeneralLedgerVoucher(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/SaveEntityInvoice
         /// </summary>
-        Task<object> SaveEntityInvoice(object entity, CancellationToken cancellationToken);
+        Task<object> SaveEntityInvoice(InvoiceHeaderEditEntityResponse entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/SaveGeneralLedgerMemo
@@ -1664,12 +1695,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/SaveGeneralLedgerVoucher
         /// </summary>
-        Task<object> SaveGeneralLedgerVoucher(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<GeneralLedgerVoucher>> SaveGeneralLedgerVoucher(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/SaveGenerateBillingInvScheduleDate
         /// </summary>
-        Task<bool> SaveGenerateBillingInvScheduleDate(object request, CancellationToken cancellationToken);
+        Task<bool> SaveGenerateBillingInvScheduleDate(List<FNHOBDefaultCustomersDetails> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/SaveIndirectInvoiceRelations
@@ -1689,7 +1720,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/SaveInvoice
         /// </summary>
-        Task<PostingResult> SaveInvoice(object saveInvoiceReq, CancellationToken cancellationToken);
+        Task<PostingResult> SaveInvoice(SaveInvoiceReq saveInvoiceReq, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/SaveInvoiceHeaderExtraInfoPromisedDate
@@ -1699,12 +1730,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/SaveInvoiceMemo
         /// </summary>
-        Task<bool> SaveInvoiceMemo(object request, CancellationToken cancellationToken);
+        Task<bool> SaveInvoiceMemo(SaveInvoiceMemoRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/SaveInvoiceSchedule
         /// </summary>
-        Task<List<string>> SaveInvoiceSchedule(object entity, CancellationToken cancellationToken);
+        Task<List<string>> SaveInvoiceSchedule(ScheduleTimingMain entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/SaveInvoiceTemplateByCoyId
@@ -1729,7 +1760,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/SaveSalesInvoice
         /// </summary>
-        Task<GlobalSettings> SaveSalesInvoice(object saveRequest, CancellationToken cancellationToken);
+        Task<GlobalSettings> SaveSalesInvoice(SalesInvoiceSaveRequest saveRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/SaveVesselBasicServiceItem
@@ -1759,52 +1790,52 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/SearchFixedAssetProjectPaged
         /// </summary>
-        Task<object> SearchFixedAssetProjectPaged(object request, CancellationToken cancellationToken);
+        Task<object> SearchFixedAssetProjectPaged(CorePagedRequest<FixedAssetProjectLookupSearchRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/SearchInvoiceBasicServiceItemsPaged
         /// </summary>
-        Task<object> SearchInvoiceBasicServiceItemsPaged(object request, CancellationToken cancellationToken);
+        Task<object> SearchInvoiceBasicServiceItemsPaged(CorePagedRequest<BasicLineItemSearchRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/SearchInvoicesPaged
         /// </summary>
-        Task<object> SearchInvoicesPaged(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<InvoiceLookupResponse>>> SearchInvoicesPaged(CorePagedRequest<InvoiceLookupRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/SearchTransactionsByVoucher
         /// </summary>
-        Task<object> SearchTransactionsByVoucher(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<GeneralLedgerTransactionDetail>>> SearchTransactionsByVoucher(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/SearchVesselCompaniesPaged
         /// </summary>
-        Task<object> SearchVesselCompaniesPaged(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<VesselCompanySearchResponse>>> SearchVesselCompaniesPaged(CorePagedRequest<VesselCompanySearchRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/SearchVesselInvoiceBasicServiceItems
         /// </summary>
-        Task<object> SearchVesselInvoiceBasicServiceItems(object request, CancellationToken cancellationToken);
+        Task<List<VesselBasicServiceItemDetail>> SearchVesselInvoiceBasicServiceItems(BasicLineItemSearchRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/SearchVesselSalesLedgerInvoicePaged
         /// </summary>
-        Task<object> SearchVesselSalesLedgerInvoicePaged(object request, CancellationToken cancellationToken);
+        Task<object> SearchVesselSalesLedgerInvoicePaged(CorePagedRequest<VesselSalesLedgerInvoiceSearchRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/SetDocumentLogsForEntitySalesInvoice
         /// </summary>
-        Task<object> SetDocumentLogsForEntitySalesInvoice(object request, CancellationToken cancellationToken);
+        Task<object> SetDocumentLogsForEntitySalesInvoice(DocumentLoggerRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/SetDocumentLogsForSalesInvoice
         /// </summary>
-        Task<UpdateResponse<bool>> SetDocumentLogsForSalesInvoice(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SetDocumentLogsForSalesInvoice(DocumentLoggerRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/UndoEntityVoucher
         /// </summary>
-        Task<object> UndoEntityVoucher(object request, CancellationToken cancellationToken);
+        Task<object> UndoEntityVoucher(UndoVoucherRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/UndoEntityVoucherCopyDocProcess
@@ -1814,7 +1845,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/UndoVoucher
         /// </summary>
-        Task<object> UndoVoucher(object request, CancellationToken cancellationToken);
+        Task<object> UndoVoucher(UndoVoucherRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/UnlockProcessRecord
@@ -1854,17 +1885,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/UpdateGLTransactionState
         /// </summary>
-        Task<UpdateResponse<bool>> UpdateGLTransactionState(object updGlTransactionStateReq, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> UpdateGLTransactionState(UpdGlTransactionStateReq updGlTransactionStateReq, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/UpdateGLTransactions
         /// </summary>
-        Task<UpdateResponse<bool>> UpdateGLTransactions(object items, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> UpdateGLTransactions(List<GeneralLedgerTransactionDetail> items, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/UpdateInvoiceHdrDocumentId
         /// </summary>
-        Task<bool> UpdateInvoiceHdrDocumentId(object updateInvoiceHdrReq, CancellationToken cancellationToken);
+        Task<bool> UpdateInvoiceHdrDocumentId(InvoiceHdrReq updateInvoiceHdrReq, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/UpdateMultiAllocateAccount
@@ -1879,12 +1910,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/ValidateEntityRecoveryDetails
         /// </summary>
-        Task<object> ValidateEntityRecoveryDetails(object validateEntityRecoveryRequest, CancellationToken cancellationToken);
+        Task<ValidateInterCoVoucherImportDetailsResponse> ValidateEntityRecoveryDetails(ValidateEntityRecoveryDetailsRequest validateEntityRecoveryRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/ValidateEntityTransactionVoucherDetails
         /// </summary>
-        Task<object> ValidateEntityTransactionVoucherDetails(object validateEntityTransactionRequest, CancellationToken cancellationToken);
+        Task<ValidateInterCoVoucherImportDetailsResponse> ValidateEntityTransactionVoucherDetails(ValidateEntityTransactionVoucherDetailsRequest validateEntityTransactionRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/ValidatePrepaymentRollback
@@ -1894,11 +1925,11 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/VesselSalesInvoiceIssueBatch
         /// </summary>
-        Task<string> VesselSalesInvoiceIssueBatch(object issueRequest, CancellationToken cancellationToken);
+        Task<string> VesselSalesInvoiceIssueBatch(IssueSalesInvoiceBatchRequest issueRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/VesselSalesInvoicingAttachToEmail
         /// </summary>
-        Task<string> VesselSalesInvoicingAttachToEmail(object request, CancellationToken cancellationToken);
+        Task<string> VesselSalesInvoicingAttachToEmail(SalesInvoicingEmailRequest request, CancellationToken cancellationToken);
     }
 }

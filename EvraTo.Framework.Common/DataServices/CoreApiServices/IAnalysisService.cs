@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Framework.Common.Model.Analysis;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -12,47 +14,47 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/AnalysisAPI/GetFleetVisitationCargoVesselData
         /// </summary>
-        Task<object> GetFleetVisitationCargoVesselData(CancellationToken cancellationToken, DateTime fromDate, DateTime toDate, string userId, object value);
+        Task<List<InsFleetVisitationSummaryForCargoVessel>> GetFleetVisitationCargoVesselData(CancellationToken cancellationToken, DateTime fromDate, DateTime toDate, string userId, object value);
 
         /// <summary>
         /// GET api/v1/AnalysisAPI/GetHazOccAnalysisIncClassInfo
         /// </summary>
-        Task<object> GetHazOccAnalysisIncClassInfo(CancellationToken cancellationToken, DateTime fromDate, DateTime toDate, string value);
+        Task<List<HazOccIncClass>> GetHazOccAnalysisIncClassInfo(CancellationToken cancellationToken, DateTime fromDate, DateTime toDate, string value);
 
         /// <summary>
         /// GET api/v1/AnalysisAPI/GetHazOccAnalysisInfo
         /// </summary>
-        Task<object> GetHazOccAnalysisInfo(CancellationToken cancellationToken, DateTime fromDate, DateTime toDate, string userid, string fltType);
+        Task<List<HazOccRpts>> GetHazOccAnalysisInfo(CancellationToken cancellationToken, DateTime fromDate, DateTime toDate, string userid, string fltType);
 
         /// <summary>
-        /// GET api/v1/AnalysisAPI/GetHazOccAnalysisPollutionInfo
+        /// POST api/v1/AnalysisAPI/GetHazOccAnalysisPollutionInfo
         /// </summary>
-        Task<object> GetHazOccAnalysisPollutionInfo(object incClasses);
+        Task<List<HazOccIncPoll>> GetHazOccAnalysisPollutionInfo(List<HazOccIncClass> incClasses);
 
         /// <summary>
         /// POST api/v1/AnalysisAPI/GetInspPSCAnalysisBreakdowns
         /// </summary>
-        Task<object> GetInspPSCAnalysisBreakdowns(CancellationToken cancellationToken, DateTime fromDate, DateTime toDate, String userId, string fltType, string value);
+        Task<List<PSCAnalBreakdown>> GetInspPSCAnalysisBreakdowns(CancellationToken cancellationToken, DateTime fromDate, DateTime toDate, String userId, string fltType, string value);
 
         /// <summary>
         /// POST api/v1/AnalysisAPI/GetInspPSCAnalysisCauses
         /// </summary>
-        Task<object> GetInspPSCAnalysisCauses(CancellationToken cancellationToken, DateTime fromDate, DateTime toDate, String userId, string fltType);
+        Task<List<PSCCausations>> GetInspPSCAnalysisCauses(CancellationToken cancellationToken, DateTime fromDate, DateTime toDate, String userId, string fltType);
 
         /// <summary>
         /// POST api/v1/AnalysisAPI/GetInspPSCAnalysisInfo
         /// </summary>
-        Task<object> GetInspPSCAnalysisInfo(CancellationToken cancellationToken, DateTime fromDate, DateTime toDate, String userId, string fltType);
+        Task<List<PSCInspection>> GetInspPSCAnalysisInfo(CancellationToken cancellationToken, DateTime fromDate, DateTime toDate, String userId, string fltType);
 
         /// <summary>
         /// GET api/v1/AnalysisAPI/GetInspPSCRiskAnalysis
         /// </summary>
-        Task<object> GetInspPSCRiskAnalysis(CancellationToken cancellationToken, string userId, string fltType, object value = null);
+        Task<List<PSCRisk>> GetInspPSCRiskAnalysis(CancellationToken cancellationToken, string userId, string fltType, object value = null);
 
         /// <summary>
         /// GET api/v1/AnalysisAPI/GetInspSireAnalysisInfo
         /// </summary>
-        Task<object> GetInspSireAnalysisInfo(DateTime fromDate, DateTime toDate, string value, string value2);
+        Task<List<SireInspection>> GetInspSireAnalysisInfo(DateTime fromDate, DateTime toDate, string value, string value2);
 
         /// <summary>
         /// GET api/v1/AnalysisAPI/GetInspSummaryRiskAnalysis

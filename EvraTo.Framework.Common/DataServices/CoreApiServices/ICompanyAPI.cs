@@ -1,5 +1,9 @@
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts.ShipCoreSetup;
+using EvraTo.Framework.Common.Model.Company;
+using EvraTo.Framework.Common.Model.Company.NodeJs;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -11,7 +15,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CompanyAPI/GetCompanyDetails
         /// </summary>
-        Task<object> GetCompanyDetails(object request, CancellationToken cancellationToken);
+        Task<List<CompanyDetailsResponse>> GetCompanyDetails(CompanyDetailsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CompanyAPI/GetCompanyDetailsByAuxCodes
@@ -21,27 +25,27 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CompanyAPI/GetCompanyDetailsByCoyId
         /// </summary>
-        Task<object> GetCompanyDetailsByCoyId(object vesselCoyId, CancellationToken cancellationToken);
+        Task<List<CompanyAuxCodeDetailsResponse>> GetCompanyDetailsByCoyId(object vesselCoyId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CompanyAPI/GetCompanyDetailsByCoyIdV2
         /// </summary>
-        Task<object> GetCompanyDetailsByCoyIdV2(object companyDetailsByCoyIdRequestV2, CancellationToken cancellationToken);
+        Task<List<CompanyAuxDetailsV2>> GetCompanyDetailsByCoyIdV2(CompanyDetailsByCoyIdRequestV2 companyDetailsByCoyIdRequestV2, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CompanyAPI/GetCompanyServiceDetails
         /// </summary>
-        Task<object> GetCompanyServiceDetails(object companyDetailsResponses, CancellationToken cancellationToken);
+        Task<List<CompanyServiceDetailsResponse>> GetCompanyServiceDetails(object companyDetailsResponses, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CompanyAPI/GetOcrSettingDetails
         /// </summary>
-        Task<bool> GetOcrSettingDetails(object companyOcrRequest, CancellationToken cancellationToken);
+        Task<bool> GetOcrSettingDetails(CompanyOcrRequest companyOcrRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CompanyAPI/GetPurposeCodes
         /// </summary>
-        Task<object> GetPurposeCodes(object request, CancellationToken cancellationToken);
+        Task<List<PurposeCodeResponse>> GetPurposeCodes(PurposeCodeRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CompanyAPI/UpdateCompanyOcrSettings

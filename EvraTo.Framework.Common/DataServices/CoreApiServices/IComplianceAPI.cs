@@ -1,5 +1,7 @@
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Framework.Common.Model.CrewCompliance;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -16,22 +18,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/ComplianceAPI/GetActiveRules
         /// </summary>
-        Task<object> GetActiveRules(object isGrouped, object token, CancellationToken cancellationToken = default);
+        Task<List<RuleMasterResponse>> GetActiveRules(object isGrouped, object token, CancellationToken cancellationToken = default);
 
         /// <summary>
         /// GET api/v1/ComplianceAPI/GetComplianceRulesTypeCodes
         /// </summary>
-        Task<object> GetComplianceRulesTypeCodes(CancellationToken cancellationToken);
+        Task<RuleMasterResponse> GetComplianceRulesTypeCodes(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ComplianceAPI/GetRuleTemplateUsage
         /// </summary>
-        Task<object> GetRuleTemplateUsage(object id, CancellationToken cancellationToken);
+        Task<RuleMasterResponse> GetRuleTemplateUsage(object id, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ComplianceAPI/GetSubstitutions
         /// </summary>
-        Task<object> GetSubstitutions(CancellationToken cancellationToken);
+        Task<List<CrewTrainingMatrixItemSubstitutionDetailsResponse>> GetSubstitutions(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ComplianceAPI/GetTemplateCompleteById
@@ -41,17 +43,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/ComplianceAPI/GetTemplateDetailsById
         /// </summary>
-        Task<object> GetTemplateDetailsById(string templateId, CancellationToken cancellationToken);
+        Task<ComplianceTemplateMaintainerDetails> GetTemplateDetailsById(string templateId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ComplianceAPI/GetTemplatesByIds
         /// </summary>
-        Task<object> GetTemplatesByIds(object templateRequest, CancellationToken cancellationToken);
+        Task<List<CrewTrainingMatrixTemplateDetailsResponse>> GetTemplatesByIds(CrewTrainingMatrixTemplateRequest templateRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ComplianceAPI/SaveRule
         /// </summary>
-        Task<object> SaveRule(object value, CancellationToken cancellationToken);
+        Task<RuleMasterResponse> SaveRule(object value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ComplianceAPI/SaveSubstitutions
@@ -61,16 +63,16 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ComplianceAPI/SaveTemplateAsync
         /// </summary>
-        Task<string> SaveTemplateAsync(object details, CancellationToken cancellationToken);
+        Task<string> SaveTemplateAsync(ComplianceTemplateMaintainerDetailsForSave details, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ComplianceAPI/SearchTemplates
         /// </summary>
-        Task<object> SearchTemplates(object searchRequest, CancellationToken cancellationToken);
+        Task<ComplianceTemplateSummary> SearchTemplates(object searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ComplianceAPI/TemplateRuleMappingDetails
         /// </summary>
-        Task<object> TemplateRuleMappingDetails(object request, CancellationToken cancellationToken);
+        Task<List<CrewTrainingMatrixItemDetailsResponse>> TemplateRuleMappingDetails(CrewTemplateMatrixItemDetailsRequest request, CancellationToken cancellationToken);
     }
 }

@@ -1,5 +1,9 @@
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Framework.Common.Model.Crew;
+using EvraTo.Framework.Common.Model.CrewCompliance;
+using EvraTo.Framework.Common.Model.Security;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -11,12 +15,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewAPI/GetCrewMasterDocumentDetail
         /// </summary>
-        Task<object> GetCrewMasterDocumentDetail(object request, CancellationToken cancellationToken);
+        Task<List<CrewMasterDocumentDetailResponse>> GetCrewMasterDocumentDetail(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewAPI/GetCrewPersonalDetails
         /// </summary>
-        Task<object> GetCrewPersonalDetails(object request, CancellationToken cancellationToken);
+        Task<List<CrewPersonalDetailsResponse>> GetCrewPersonalDetails(CrewPersonalDetailsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewAPI/GetCrewRankCategoryDetails
@@ -26,17 +30,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewAPI/GetCrewRanks
         /// </summary>
-        Task<bool> GetCrewRanks(object request, CancellationToken cancellationToken);
+        Task<List<CrewRanksDetailsResponse>> GetCrewRanks(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewAPI/GetMasterCrewRanks
         /// </summary>
-        Task<object> GetMasterCrewRanks(object request, CancellationToken cancellationToken);
+        Task<object> GetMasterCrewRanks(CrewRanksDetailsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewAPI/GetTempCrewPersonalDetails
         /// </summary>
-        Task<object> GetTempCrewPersonalDetails(object crewRequest, CancellationToken cancellationToken);
+        Task<List<RoleDetailResponse>> GetTempCrewPersonalDetails(TempCrewPersonalDetailsRequest crewRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewAPI/GetUnrestrictedCrewDetails

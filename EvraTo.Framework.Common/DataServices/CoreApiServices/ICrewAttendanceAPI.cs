@@ -1,5 +1,7 @@
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Framework.Common.Model.CrewAttendance;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -11,11 +13,11 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewAttendanceAPI/GetAttendanceSessionTimesheetDetails
         /// </summary>
-        Task<object> GetAttendanceSessionTimesheetDetails(object timesheetDetailRequest, CancellationToken cancellationToken);
+        Task<List<AttendanceSessionTimesheetDetailResponse>> GetAttendanceSessionTimesheetDetails(AttendanceSessionTimesheetDetailRequest timesheetDetailRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewAttendanceAPI/GetAttendanceSessionTimesheets
         /// </summary>
-        Task<object> GetAttendanceSessionTimesheets(object timesheetRequest, CancellationToken cancellationToken);
+        Task<List<AttendanceSessionTimesheetResponse>> GetAttendanceSessionTimesheets(AttendanceSessionTimesheetRequest timesheetRequest, CancellationToken cancellationToken);
     }
 }

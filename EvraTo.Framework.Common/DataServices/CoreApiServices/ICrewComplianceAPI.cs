@@ -1,5 +1,7 @@
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Framework.Common.Model.CrewCompliance;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -11,26 +13,26 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewComplianceAPI/GetCRWTrainingMatrixComplianceDetails
         /// </summary>
-        Task<object> GetCRWTrainingMatrixComplianceDetails(CancellationToken cancellationToken);
+        Task<List<CrewTrainingMatrixComplianceDetailsResponse>> GetCRWTrainingMatrixComplianceDetails(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewComplianceAPI/GetCRWTrainingMatrixItemSubstitutionDetails
         /// </summary>
-        Task<object> GetCRWTrainingMatrixItemSubstitutionDetails(CancellationToken cancellationToken);
+        Task<List<CrewTrainingMatrixItemSubstitutionDetailsResponse>> GetCRWTrainingMatrixItemSubstitutionDetails(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewComplianceAPI/GetCrewTrainingMatrixItemDetails
         /// </summary>
-        Task<object> GetCrewTrainingMatrixItemDetails(object request, CancellationToken cancellationToken);
+        Task<List<CrewTrainingMatrixItemDetailsResponse>> GetCrewTrainingMatrixItemDetails(CrewTemplateMatrixItemDetailsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewComplianceAPI/GetCrewTrainingMatrixTemplateDetails
         /// </summary>
-        Task<object> GetCrewTrainingMatrixTemplateDetails(object templateRequest, CancellationToken cancellationToken);
+        Task<List<CrewTrainingMatrixTemplateDetailsResponse>> GetCrewTrainingMatrixTemplateDetails(CrewTrainingMatrixTemplateRequest templateRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewComplianceAPI/SaveCRWTrainingMatrixItemSubstitutionDetails
         /// </summary>
-        Task<bool> SaveCRWTrainingMatrixItemSubstitutionDetails(object request, CancellationToken cancellationToken);
+        Task<bool> SaveCRWTrainingMatrixItemSubstitutionDetails(List<CrewTrainingMatrixItemSubstitutionDetailsResponse> request, CancellationToken cancellationToken);
     }
 }

@@ -1,7 +1,12 @@
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.Crew;
+using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.Framework.Common.Model.Crew;
+using EvraTo.Framework.Common.Model.CrewExpenses;
+using EvraTo.Framework.Common.Model.CrewNotifications;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -13,22 +18,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewExpensesAPI/AddExpense
         /// </summary>
-        Task<object> AddExpense(object saveRequest, CancellationToken cancellationToken);
+        Task<List<CrewAssignmentDetails>> AddExpense(CrewExpenseHeaderRequest saveRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewExpensesAPI/AddExpenseCategoryMappingDetails
         /// </summary>
-        Task<object> AddExpenseCategoryMappingDetails(object entity, CancellationToken cancellationToken);
+        Task<SaveAccountCodeMappingResponse> AddExpenseCategoryMappingDetails(object entity, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/CrewExpensesAPI/AddImages
+        /// POST api/v1/CrewExpensesAPI/AddImages
         /// </summary>
-        Task<object> AddImages(object document, CancellationToken cancellationToken);
+        Task<CrewExpenseDetailsAttachments> AddImages(CrewExpenseDetailsAttachments document, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewExpensesAPI/ApproveCrewExpenseLineDetails
         /// </summary>
-        Task<object> ApproveCrewExpenseLineDetails(object requests, CancellationToken cancellationToken);
+        Task<CrewExpenseResult<List<CrewExpenseError>>> ApproveCrewExpenseLineDetails(object requests, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewExpensesAPI/CorrectionRequiredExpenseDetails
@@ -38,17 +43,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewExpensesAPI/DeleteCrewExpenseDetails
         /// </summary>
-        Task<object> DeleteCrewExpenseDetails(int expenseHeaderId, CancellationToken cancellationToken);
+        Task<CrewExpenseResult<CrewExpenseHeaderRequest>> DeleteCrewExpenseDetails(int expenseHeaderId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewExpensesAPI/DeleteImage
         /// </summary>
-        Task<object> DeleteImage(object entity, CancellationToken cancellationToken);
+        Task<CrewExpenseDetailsAttachments> DeleteImage(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewExpensesAPI/DownloadImageFromCloudStorageByExpenseImageId
         /// </summary>
-        Task<object> DownloadImageFromCloudStorageByExpenseImageId(int imageId, CancellationToken cancellationToken);
+        Task<CrewExpenseDocumentDownloadResponse> DownloadImageFromCloudStorageByExpenseImageId(int imageId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewExpensesAPI/GetCorrectionRequiredReasons
@@ -58,42 +63,42 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewExpensesAPI/GetCrewExpenseHeaderDetailsByHeaderId
         /// </summary>
-        Task<object> GetCrewExpenseHeaderDetailsByHeaderId(int crewExpenseHeaderId, CancellationToken cancellationToken);
+        Task<List<CrewAssignmentDetails>> GetCrewExpenseHeaderDetailsByHeaderId(int crewExpenseHeaderId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewExpensesAPI/GetCrewExpenseLineDetailsByHeaderId
         /// </summary>
-        Task<object> GetCrewExpenseLineDetailsByHeaderId(object expenseHeaderId, CancellationToken cancellationToken);
+        Task<List<MappedAccountCodeDetailsResponse>> GetCrewExpenseLineDetailsByHeaderId(object expenseHeaderId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewExpensesAPI/GetExpenseCategory
         /// </summary>
-        Task<object> GetExpenseCategory(CancellationToken cancellationToken);
+        Task<List<CrewExpenseCategory>> GetExpenseCategory(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewExpensesAPI/GetExpenseCategoryActivityMappingDetailsPaged
         /// </summary>
-        Task<object> GetExpenseCategoryActivityMappingDetailsPaged(object req, CancellationToken cancellationToken);
+        Task<PagedResponse<List<ExpenseCategoryMappingDetails>>> GetExpenseCategoryActivityMappingDetailsPaged(object req, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewExpensesAPI/GetExpenseDetailsPaged
         /// </summary>
-        Task<object> GetExpenseDetailsPaged(PagedRequest request, List<int> requestHeaderIds, CancellationToken cancellationToken);
+        Task<PagedResponse<List<ExpenseDetail>>> GetExpenseDetailsPaged(PagedRequest request, List<int> requestHeaderIds, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewExpensesAPI/GetExpenseHeadersPaged
         /// </summary>
-        Task<object> GetExpenseHeadersPaged(PagedRequest request, object searchParameters, CancellationToken cancellationToken);
+        Task<CrewExpenseResult<CrewExpenseHeaderRequest>> GetExpenseHeadersPaged(PagedRequest request, object searchParameters, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewExpensesAPI/GetExpenseImagesByDetailId
         /// </summary>
-        Task<object> GetExpenseImagesByDetailId(int expenseDetailsId, CancellationToken cancellationToken);
+        Task<List<CrewExpenseDetailsAttachments>> GetExpenseImagesByDetailId(int expenseDetailsId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewExpensesAPI/GetExpenseLinkedCrewsPaged
         /// </summary>
-        Task<object> GetExpenseLinkedCrewsPaged(PagedRequest request, object request2, CancellationToken cancellationToken);
+        Task<PagedResponse<List<ExpenseLinkedCrewsResponse>>> GetExpenseLinkedCrewsPaged(PagedRequest request, object request2, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewExpensesAPI/GetExpenseStatus
@@ -103,12 +108,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewExpensesAPI/GetExpensesAuditLogDetails
         /// </summary>
-        Task<object> GetExpensesAuditLogDetails(object sourceId, CancellationToken cancellationToken);
+        Task<List<ExpensesAuditLogResponse>> GetExpensesAuditLogDetails(object sourceId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewExpensesAPI/GetMappedAccountCodeDetails
         /// </summary>
-        Task<object> GetMappedAccountCodeDetails(object request, CancellationToken cancellationToken);
+        Task<List<MappedAccountCodeDetailsResponse>> GetMappedAccountCodeDetails(AccountCodeMappingSearchRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewExpensesAPI/GetRejectionReasons
@@ -123,7 +128,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewExpensesAPI/ProcessExpenseSendForPaymentAction
         /// </summary>
-        Task<object> ProcessExpenseSendForPaymentAction(List<int> headerIds, CancellationToken cancellationToken);
+        Task<List<UserAssignedCoyDetails>> ProcessExpenseSendForPaymentAction(List<int> headerIds, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewExpensesAPI/RejectExpenseDetails
@@ -133,31 +138,31 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewExpensesAPI/SplitExpense
         /// </summary>
-        Task<object> SplitExpense(object saveRequest, CancellationToken cancellationToken);
+        Task<List<CrewAssignmentDetails>> SplitExpense(CrewExpenseHeaderRequest saveRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewExpensesAPI/UpdateExpenseCategoryMappingDetails
         /// </summary>
-        Task<object> UpdateExpenseCategoryMappingDetails(object entity, CancellationToken cancellationToken);
+        Task<SaveAccountCodeMappingResponse> UpdateExpenseCategoryMappingDetails(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewExpensesAPI/UpdateExpenseDetails
         /// </summary>
-        Task<object> UpdateExpenseDetails(object details, CancellationToken cancellationToken);
+        Task<CrewExpenseResult<List<CrewExpenseError>>> UpdateExpenseDetails(List<CrewExpenseDetails> details, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewExpensesAPI/UpdateExpenseHeader
         /// </summary>
-        Task<object> UpdateExpenseHeader(object saveRequest, CancellationToken cancellationToken);
+        Task<List<CrewAssignmentDetails>> UpdateExpenseHeader(CrewExpenseHeaderRequest saveRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewExpensesAPI/UpdateImage
         /// </summary>
-        Task<object> UpdateImage(object crewExpenseDetailsAttachments, CancellationToken cancellationToken);
+        Task<CrewExpenseDetailsAttachments> UpdateImage(CrewExpenseDetailsAttachments crewExpenseDetailsAttachments, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewExpensesAPI/ValidateCrewExpenseLineDetails
         /// </summary>
-        Task<object> ValidateCrewExpenseLineDetails(object requests, CancellationToken cancellationToken);
+        Task<CrewExpenseResult<List<CrewExpenseError>>> ValidateCrewExpenseLineDetails(object requests, CancellationToken cancellationToken);
     }
 }

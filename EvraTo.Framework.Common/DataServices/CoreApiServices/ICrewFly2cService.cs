@@ -1,5 +1,7 @@
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Framework.Common.Model.CrewFly2c;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -11,6 +13,6 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewFly2cAPI/GetCrewFlightBookingDetailsAsync
         /// </summary>
-        Task<object> GetCrewFlightBookingDetailsAsync(object request, CancellationToken cancellationToken);
+        Task<List<CrewFlightBookingDetails>> GetCrewFlightBookingDetailsAsync(CrewFlightBookingRequest request, CancellationToken cancellationToken);
     }
 }

@@ -1,5 +1,12 @@
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.Crew;
+using EvraTo.DataServices.Shared;
+using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.Shared.Contracts.CrewSS;
+using EvraTo.Framework.Common.Model.CrewHOB;
+using EvraTo.Framework.Common.Model.Marine.DaughterCraft;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -11,7 +18,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewHOBAPI/DeleteHobGroupVesselDetails
         /// </summary>
-        Task<object> DeleteHobGroupVesselDetails(object request, CancellationToken cancellationToken);
+        Task<List<HobReportsVesselDetailsResponse>> DeleteHobGroupVesselDetails(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewHOBAPI/GetAllHobGroupReportsDetails
@@ -21,22 +28,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewHOBAPI/GetAllHobReportsVesselDetails
         /// </summary>
-        Task<object> GetAllHobReportsVesselDetails(object req, CancellationToken cancellationToken);
+        Task<object> GetAllHobReportsVesselDetails(HobReportsVesselDetailsRequest req, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewHOBAPI/GetCrewDataDetails
         /// </summary>
-        Task<object> GetCrewDataDetails(object request, CancellationToken cancellationToken);
+        Task<CrewHobCrewReportResponse> GetCrewDataDetails(CrewHobCrewReportRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewHOBAPI/GetHOBGroupVesselsLookup
         /// </summary>
-        Task<object> GetHOBGroupVesselsLookup(object vesselFilter, CancellationToken cancellationToken);
+        Task<PagedResponse<List<HOBGroupVesselSearchResponse>>> GetHOBGroupVesselsLookup(HOBGroupVesselSearchRequest vesselFilter, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewHOBAPI/GetHOBGroupsTreeLevel
         /// </summary>
-        Task<object> GetHOBGroupsTreeLevel(object entity, CancellationToken cancellationToken);
+        Task<DaughterCraftTreeResponse> GetHOBGroupsTreeLevel(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewHOBAPI/GetHOBReportStatusList
@@ -61,7 +68,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewHOBAPI/GetVesselIdsForOverlapHobReport
         /// </summary>
-        Task<object> GetVesselIdsForOverlapHobReport(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<HobReportDetails>> GetVesselIdsForOverlapHobReport(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewHOBAPI/RefreshUnconfirmedCrewDetails

@@ -1,5 +1,6 @@
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Framework.Common.Model.CrewNotifications;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -11,7 +12,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewNotificationAPI/AddSeafarerNotification
         /// </summary>
-        Task<bool> AddSeafarerNotification(object updateDetails, CancellationToken cancellationToken);
+        Task<bool> AddSeafarerNotification(UpdateCrewSeafarerNotification updateDetails, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewNotificationAPI/CancelRunway

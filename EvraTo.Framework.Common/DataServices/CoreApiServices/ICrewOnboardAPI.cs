@@ -1,8 +1,11 @@
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.AppraisalManagement;
+using EvraTo.Contracts.Models.CrewOnboard;
 using EvraTo.DataServices.Shared.Contracts;
-using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.Framework.Common.Model.Login;
+using EvraTo.Framework.Common.Model.Marine.OnboardCrewing;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -14,57 +17,57 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewOnboardAPI/ApproveOnboardCashAccountHeader
         /// </summary>
-        Task<UpdateResponse<string>> ApproveOnboardCashAccountHeader(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<string>> ApproveOnboardCashAccountHeader(ApproveCashAccountHeaderRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewOnboardAPI/GetAppraisalMaintainerForm
         /// </summary>
-        Task<object> GetAppraisalMaintainerForm(object afmId, CancellationToken cancellationToken);
+        Task<List<AppraisalScaleFactor>> GetAppraisalMaintainerForm(object afmId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewOnboardAPI/GetCrewGender
         /// </summary>
-        Task<object> GetCrewGender(CancellationToken cancellationToken);
+        Task<List<EvraTo.Framework.Common.Model.MarineLookup>> GetCrewGender(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewOnboardAPI/GetCrewMartialStatus
         /// </summary>
-        Task<object> GetCrewMartialStatus(CancellationToken cancellationToken);
+        Task<List<EvraTo.Framework.Common.Model.MarineLookup>> GetCrewMartialStatus(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewOnboardAPI/GetNationalities
         /// </summary>
-        Task<List<Lookup>> GetNationalities(CancellationToken cancellationToken);
+        Task<List<EvraTo.Framework.Common.Model.MarineLookup>> GetNationalities(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewOnboardAPI/GetOBCrewDocumentType
         /// </summary>
-        Task<object> GetOBCrewDocumentType(object request, CancellationToken cancellationToken);
+        Task<List<OBCrewDocumentTypeLookup>> GetOBCrewDocumentType(OBCrewDocumentTypeRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewOnboardAPI/GetOnboardCrewPersonalDetails
         /// </summary>
-        Task<object> GetOnboardCrewPersonalDetails(object crewId, CancellationToken cancellationToken);
+        Task<OnboardCrewPersonalDetails> GetOnboardCrewPersonalDetails(object crewId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewOnboardAPI/GetOnboardPayrollHeaderDetails
         /// </summary>
-        Task<object> GetOnboardPayrollHeaderDetails(object headerDetailsRequest, CancellationToken cancellationToken);
+        Task<EvraTo.Framework.Common.Model.OBCrewVesselSummary> GetOnboardPayrollHeaderDetails(object headerDetailsRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewOnboardAPI/OBSavePaymentTransaction
         /// </summary>
-        Task<object> OBSavePaymentTransaction(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<OBTransaction>> OBSavePaymentTransaction(OBTransaction entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewOnboardAPI/OBSaveReceiptTransaction
         /// </summary>
-        Task<object> OBSaveReceiptTransaction(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<OBTransaction>> OBSaveReceiptTransaction(OBTransaction entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewOnboardAPI/ResetUserPin
         /// </summary>
-        Task<object> ResetUserPin(object request, CancellationToken cancellationToken);
+        Task<ResetUserPinResponse> ResetUserPin(ResetUserPinRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewOnboardAPI/UpdateAppraisalFormMaintainer

@@ -1,5 +1,8 @@
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Framework.Common.Model.CrewAttendance;
+using EvraTo.Framework.Common.Model.GrossPayroll;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -11,7 +14,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewPayrollAPI/GetCrewPayscaleItemNames
         /// </summary>
-        Task<object> GetCrewPayscaleItemNames(object request, CancellationToken cancellationToken);
+        Task<List<CrewPayscaleItemNamesResponse>> GetCrewPayscaleItemNames(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewPayrollAPI/GetCrewPayscaleItemNamesV2
@@ -46,6 +49,6 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewPayrollAPI/SyncTimeAndAttendanceOTHoursToPayroll
         /// </summary>
-        Task<bool> SyncTimeAndAttendanceOTHoursToPayroll(object request, CancellationToken cancellationToken);
+        Task<bool> SyncTimeAndAttendanceOTHoursToPayroll(SyncTimeAttendanceOTHoursPayrollRequest request, CancellationToken cancellationToken);
     }
 }

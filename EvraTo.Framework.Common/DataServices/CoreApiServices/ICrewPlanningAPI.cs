@@ -1,5 +1,7 @@
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Framework.Common.Model.Crew;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -16,11 +18,11 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewPlanningAPI/GetCrewMovementTypesDetails
         /// </summary>
-        Task<object> GetCrewMovementTypesDetails(object request, CancellationToken cancellationToken);
+        Task<List<CrewMovementTypesResponse>> GetCrewMovementTypesDetails(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewPlanningAPI/GetCrewServiceDetails
         /// </summary>
-        Task<object> GetCrewServiceDetails(object request, CancellationToken cancellationToken);
+        Task<List<CrewServiceDetailResponse>> GetCrewServiceDetails(object request, CancellationToken cancellationToken);
     }
 }

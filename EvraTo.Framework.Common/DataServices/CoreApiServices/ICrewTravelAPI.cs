@@ -1,5 +1,7 @@
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Framework.Common.Model.Crew;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -16,7 +18,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewTravelAPI/GetHeaderDetailsForTravelCost
         /// </summary>
-        Task<object> GetHeaderDetailsForTravelCost(object request, CancellationToken cancellationToken);
+        Task<List<TravelCostHeaderResponse>> GetHeaderDetailsForTravelCost(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewTravelAPI/GetSourceCountriesForTravelCost
@@ -26,6 +28,6 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewTravelAPI/SaveTravelCostDetails
         /// </summary>
-        Task<bool> SaveTravelCostDetails(object items, CancellationToken cancellationToken);
+        Task<bool> SaveTravelCostDetails(List<TravelCostHeaderResponse> items, CancellationToken cancellationToken);
     }
 }

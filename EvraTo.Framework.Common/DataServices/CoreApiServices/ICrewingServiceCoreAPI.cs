@@ -3,12 +3,31 @@ using System.Collections.Generic;
 using System.IO;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.AppraisalManagement;
+using EvraTo.Contracts.Custom.CMPDashboard;
 using EvraTo.Contracts.Custom.Crew;
+using EvraTo.Contracts.Custom.CrewOnBoard;
+using EvraTo.Contracts.Custom.Document;
+using EvraTo.Contracts.Custom.GrossPayroll;
+using EvraTo.Contracts.Custom.OfficeSafetyAnalysis;
+using EvraTo.Contracts.Custom.Risk_Assessment;
+using EvraTo.Contracts.DtoClasses;
+using EvraTo.Contracts.DtoClasses.CrewAppraisalMainTypes;
+using EvraTo.Contracts.DtoClasses.FleetTypes;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.DataServices.Shared.Contracts.Crew;
+using EvraTo.DataServices.Shared.Contracts.Purchasing;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
+using EvraTo.DataServices.Shared.Definitions;
 using EvraTo.DataServices.Shared.Enumerations.Crew;
+using EvraTo.Framework.Common.Model.Common;
+using EvraTo.Framework.Common.Model.Crew;
+using EvraTo.Framework.Common.Model.CrewFly2c;
+using EvraTo.Framework.Common.Model.Dashboards.TechnicalManager;
+using EvraTo.Framework.Common.Model.GrossPayroll;
+using EvraTo.Framework.Common.Model.Lookups.Common;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -20,7 +39,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/AddCrewInWorkingList
         /// </summary>
-        Task<bool> AddCrewInWorkingList(object crewWList, CancellationToken cancellationToken);
+        Task<bool> AddCrewInWorkingList(List<SaveCrewWorkingListDetails> crewWList, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/CanPublishOptimiser
@@ -30,17 +49,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/CheckContractDescriptionExists
         /// </summary>
-        Task<bool> CheckContractDescriptionExists(object request, CancellationToken cancellationToken);
+        Task<bool> CheckContractDescriptionExists(CheckContractDescriptionExistsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/CheckCrewApprovalPermissions
         /// </summary>
-        Task<object> CheckCrewApprovalPermissions(object request, CancellationToken cancellationToken);
+        Task<CheckCrewApprovalPermissionResponse> CheckCrewApprovalPermissions(CheckCrewApprovalPermissionRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/CheckCrewPlanningOverlap
         /// </summary>
-        Task<object> CheckCrewPlanningOverlap(object crewServicePlanned);
+        Task<List<CrewPlanningPreview>> CheckCrewPlanningOverlap(CrewServicePlanned crewServicePlanned);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/CheckIfRelieverNotRequiredOnBerth
@@ -85,7 +104,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/DeleteCrewDocumentScanned
         /// </summary>
-        Task<bool> DeleteCrewDocumentScanned(object request, CancellationToken cancellationToken);
+        Task<bool> DeleteCrewDocumentScanned(DeleteCrewDocumentScannedRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/DeleteCrewFormalWarning
@@ -100,7 +119,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/DeleteScheduledContact
         /// </summary>
-        Task<object> DeleteScheduledContact(object scheduledActivityList, CancellationToken cancellationToken);
+        Task<List<CrewPoolDetails>> DeleteScheduledContact(object scheduledActivityList, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/DeleteTorvalixJobDetails
@@ -120,22 +139,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/GetAllotmentDetailsByCrewId
         /// </summary>
-        Task<object> GetAllotmentDetailsByCrewId(object request, CancellationToken cancellationToken);
+        Task<List<CrewAllotmentPreview>> GetAllotmentDetailsByCrewId(CrewAllotmentPreviewRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetAppraisalDueOverDueDetailsByCrewPoolId
         /// </summary>
-        Task<object> GetAppraisalDueOverDueDetailsByCrewPoolId(object identifier, CRWMOAppraisalDueOverDueType assignmentType, CancellationToken cancellationToken);
+        Task<List<AppraisalDueOverDueDetails>> GetAppraisalDueOverDueDetailsByCrewPoolId(object identifier, CRWMOAppraisalDueOverDueType assignmentType, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetAppraisalFormMappedQuestionLibrary
         /// </summary>
-        Task<object> GetAppraisalFormMappedQuestionLibrary(object request, CancellationToken cancellationToken);
+        Task<List<CrewAppraisalQuestionAnswerResponse>> GetAppraisalFormMappedQuestionLibrary(CrewAppraisalQuestionAnswerRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetAssignedContractsByPoolId
         /// </summary>
-        Task<object> GetAssignedContractsByPoolId(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<CrewPlanningDetails>>> GetAssignedContractsByPoolId(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetAvailablePayrollsById
@@ -155,32 +174,32 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/GetBerthListForRunOptimiser
         /// </summary>
-        Task<object> GetBerthListForRunOptimiser(object entity, CancellationToken cancellationToken);
+        Task<OptimiserConfiguration> GetBerthListForRunOptimiser(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetBerthSummaryDetails
         /// </summary>
-        Task<object> GetBerthSummaryDetails(string vesselId, object value, CancellationToken cancellationToken);
+        Task<List<BerthSummaryDetail>> GetBerthSummaryDetails(string vesselId, object value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCBADocsByFkID
         /// </summary>
-        Task<object> GetCBADocsByFkID(string contractId, object value, CancellationToken cancellationToken);
+        Task<List<CBADocDetails>> GetCBADocsByFkID(string contractId, object value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCRMemoDetailsByServiceId
         /// </summary>
-        Task<object> GetCRMemoDetailsByServiceId(object serviceId, CancellationToken cancellationToken);
+        Task<List<CrewCRMemoDetails>> GetCRMemoDetailsByServiceId(object serviceId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCellDetailsByVesselId
         /// </summary>
-        Task<object> GetCellDetailsByVesselId(object vesselId, CancellationToken cancellationToken);
+        Task<List<CrewPoolSummary>> GetCellDetailsByVesselId(object vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetCellMaintainerDetailsByType
         /// </summary>
-        Task<object> GetCellMaintainerDetailsByType(List<CrewPoolType> items, CancellationToken cancellationToken, CancellationToken cancellationToken2 = default);
+        Task<List<CrewPoolDetails>> GetCellMaintainerDetailsByType(List<CrewPoolType> items, CancellationToken cancellationToken, CancellationToken cancellationToken2 = default);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCentralisedRequestDetailsById
@@ -190,37 +209,37 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/GetClientDetailByCompanyId
         /// </summary>
-        Task<object> GetClientDetailByCompanyId(List<string> items, CancellationToken cancellationToken);
+        Task<List<CMPClientDetail>> GetClientDetailByCompanyId(List<string> items, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCombineExpTemplateDetails
         /// </summary>
-        Task<object> GetCombineExpTemplateDetails(string templateId, CancellationToken cancellationToken);
+        Task<CrewCombineExpTemplateResponse> GetCombineExpTemplateDetails(string templateId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetContractFormFields
         /// </summary>
-        Task<object> GetContractFormFields(string searchText, CancellationToken cancellationToken);
+        Task<List<ContractFormField>> GetContractFormFields(string searchText, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetContractTemplateDetailsById
         /// </summary>
-        Task<object> GetContractTemplateDetailsById(string templateId, CancellationToken cancellationToken);
+        Task<CrewContractTemplateMain> GetContractTemplateDetailsById(string templateId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCovidVaccineDetails
         /// </summary>
-        Task<object> GetCovidVaccineDetails(string crewId, CancellationToken cancellationToken);
+        Task<List<CrewExperienceResponse>> GetCovidVaccineDetails(string crewId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetCrewAllotmentBanksPaged
         /// </summary>
-        Task<PagedResponse<List<Lookup>>> GetCrewAllotmentBanksPaged(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<Lookup>>> GetCrewAllotmentBanksPaged(CorePagedRequest<BankSearchRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCrewAppraisalDetailsByMobilisation
         /// </summary>
-        Task<object> GetCrewAppraisalDetailsByMobilisation(object identifier, CrewAppraisalMissingType summaryType, CancellationToken cancellationToken);
+        Task<List<AppraisalDueOverDueDetails>> GetCrewAppraisalDetailsByMobilisation(object identifier, CrewAppraisalMissingType summaryType, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCrewAppraisalQuestionsByRnk
@@ -235,7 +254,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/GetCrewApprovalMemoDetails
         /// </summary>
-        Task<object> GetCrewApprovalMemoDetails(object memoRequest, CancellationToken cancellationToken);
+        Task<List<CrewApprovalMemoDetail>> GetCrewApprovalMemoDetails(object memoRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCrewBalanceLeave
@@ -255,22 +274,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/GetCrewChecklistSummary
         /// </summary>
-        Task<object> GetCrewChecklistSummary(object crewChecklistSummaryRequest, CancellationToken cancellationToken);
+        Task<object> GetCrewChecklistSummary(CrewChecklistSummaryRequest crewChecklistSummaryRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetCrewChecklistSummaryDetails
         /// </summary>
-        Task<object> GetCrewChecklistSummaryDetails(object request, CancellationToken cancellationToken);
+        Task<object> GetCrewChecklistSummaryDetails(CorePagedRequest<CrewChecklistSummaryRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetCrewCloudDocumentDetailForLineup
         /// </summary>
-        Task<object> GetCrewCloudDocumentDetailForLineup(object request, CancellationToken cancellationToken);
+        Task<List<CrewCloudDocumentForLineupDetail>> GetCrewCloudDocumentDetailForLineup(GetCrewCloudDocumentDetailForLineupRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCrewComplianceCoverageDocument
         /// </summary>
-        Task<object> GetCrewComplianceCoverageDocument(string documentId, CancellationToken cancellationToken);
+        Task<List<ComplianceCoverageDocumentResponse>> GetCrewComplianceCoverageDocument(string documentId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCrewComplianceEquivalenceDocument
@@ -290,12 +309,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/GetCrewDetailForCMPDashboard
         /// </summary>
-        Task<object> GetCrewDetailForCMPDashboard(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<CMPCrewDetail>>> GetCrewDetailForCMPDashboard(CorePagedRequest<CMPDashboardRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetCrewDetailsPaged
         /// </summary>
-        Task<object> GetCrewDetailsPaged(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<CrewSearchResult>>> GetCrewDetailsPaged(CorePagedRequest<GetCrewDetailsPagedRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCrewDocTypeGroupDetails
@@ -305,7 +324,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCrewDocumentScannedGroups
         /// </summary>
-        Task<object> GetCrewDocumentScannedGroups(object value, CancellationToken cancellationToken);
+        Task<List<CrewScannedGroup>> GetCrewDocumentScannedGroups(object value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetCrewEmploymentTypeDetail
@@ -325,27 +344,27 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/GetCrewExperience
         /// </summary>
-        Task<object> GetCrewExperience(object request, CancellationToken cancellationToken);
+        Task<List<CrewExperienceDetail>> GetCrewExperience(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetCrewExperienceDetails
         /// </summary>
-        Task<object> GetCrewExperienceDetails(object request, CancellationToken cancellationToken);
+        Task<List<CrewExperienceResponse>> GetCrewExperienceDetails(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCrewFirstAvailability
         /// </summary>
-        Task<object> GetCrewFirstAvailability(string crewId, CancellationToken cancellationToken);
+        Task<CrewAvailabilityNotificationMain> GetCrewFirstAvailability(string crewId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCrewHazardAnswerSummaryByHazardId
         /// </summary>
-        Task<object> GetCrewHazardAnswerSummaryByHazardId(string hazardDetailId, CancellationToken cancellationToken);
+        Task<List<TorvalixCrewHazardAnswerSummary>> GetCrewHazardAnswerSummaryByHazardId(string hazardDetailId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetCrewImage
         /// </summary>
-        Task<Stream> GetCrewImage(object request, CancellationToken cancellationToken);
+        Task<Stream> GetCrewImage(ShipSureDocumentDownloadRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCrewLOIRejectReason
@@ -355,22 +374,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/GetCrewListDetailsForExportToKronos
         /// </summary>
-        Task<List<string>> GetCrewListDetailsForExportToKronos(object request, CancellationToken cancellationToken);
+        Task<List<string>> GetCrewListDetailsForExportToKronos(CrewListRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCrewListVacancy
         /// </summary>
-        Task<object> GetCrewListVacancy(string vesselId, CancellationToken cancellationToken);
+        Task<List<CrewListDetail>> GetCrewListVacancy(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCrewMODebriefingDetailsByCplId
         /// </summary>
-        Task<object> GetCrewMODebriefingDetailsByCplId(object identifier, object type, CancellationToken cancellationToken);
+        Task<List<CrewDebriefingPreview>> GetCrewMODebriefingDetailsByCplId(object identifier, object type, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetCrewMOTrainingNeedsDetails
         /// </summary>
-        Task<object> GetCrewMOTrainingNeedsDetails(object request, CancellationToken cancellationToken);
+        Task<List<AppraisalDueOverDueDetails>> GetCrewMOTrainingNeedsDetails(CrewDashboardTrainingNeedsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCrewMarlinsInterviewers
@@ -380,32 +399,32 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/GetCrewNextVesselDetails
         /// </summary>
-        Task<object> GetCrewNextVesselDetails(object request, CancellationToken cancellationToken);
+        Task<List<CrewPlanningPreview>> GetCrewNextVesselDetails(CrewNextAssignmentRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetCrewObjectiveReviewerList
         /// </summary>
-        Task<object> GetCrewObjectiveReviewerList(object request, CancellationToken cancellationToken);
+        Task<List<CrewReviewerDetail>> GetCrewObjectiveReviewerList(GetCrewObjectiveReviewerListRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetCrewOfficesByType
         /// </summary>
-        Task<List<Lookup>> GetCrewOfficesByType(object data, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetCrewOfficesByType(CrewOfficeSearchRequest data, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCrewOptimiserRequestLogs
         /// </summary>
-        Task<object> GetCrewOptimiserRequestLogs(string requestId, CancellationToken cancellationToken);
+        Task<List<CrewOptimiserRequestLog>> GetCrewOptimiserRequestLogs(string requestId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCrewOptimiserResultPlanningCellSummary
         /// </summary>
-        Task<object> GetCrewOptimiserResultPlanningCellSummary(string requestId, CancellationToken cancellationToken);
+        Task<List<CrewOptimiserResultPlanningCellSummary>> GetCrewOptimiserResultPlanningCellSummary(string requestId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCrewPaymentsCardDetails
         /// </summary>
-        Task<object> GetCrewPaymentsCardDetails(string crewId, CancellationToken cancellationToken);
+        Task<IEnumerable<CrewPaymentsCardDetails>> GetCrewPaymentsCardDetails(string crewId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCrewPersonalLeavesDetailCount
@@ -420,7 +439,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/GetCrewPlanningShortDetails
         /// </summary>
-        Task<object> GetCrewPlanningShortDetails(object request, CancellationToken cancellationToken);
+        Task<List<CrewPlanningPreview>> GetCrewPlanningShortDetails(GetCrewPlanningShortDetailsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCrewPoolByType
@@ -430,7 +449,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCrewPoolDetail
         /// </summary>
-        Task<bool> GetCrewPoolDetail(string hobGroupDetailId, CancellationToken cancellationToken);
+        Task<CrewPoolDetail> GetCrewPoolDetail(string hobGroupDetailId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCrewPoolMembersByPoolID
@@ -445,7 +464,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCrewPoolUserDetailsByCplId
         /// </summary>
-        Task<object> GetCrewPoolUserDetailsByCplId(string crewPoolId, CancellationToken cancellationToken);
+        Task<List<CrewPoolUserDetail>> GetCrewPoolUserDetailsByCplId(string crewPoolId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCrewPromotionDetailsById
@@ -460,12 +479,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCrewRankDetailsByDepartmentId
         /// </summary>
-        Task<object> GetCrewRankDetailsByDepartmentId(object identifier, CancellationToken cancellationToken);
+        Task<List<CrewRank>> GetCrewRankDetailsByDepartmentId(object identifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetCrewRanksByCategory
         /// </summary>
-        Task<object> GetCrewRanksByCategory(object request, CancellationToken cancellationToken);
+        Task<List<CrewRank>> GetCrewRanksByCategory(GetCrewRanksByCategoryRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCrewRanksForSeagull
@@ -480,62 +499,62 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCrewServiceDetailForExpense
         /// </summary>
-        Task<object> GetCrewServiceDetailForExpense(string crewId, CancellationToken cancellationToken);
+        Task<List<CrewAssignmentDetails>> GetCrewServiceDetailForExpense(string crewId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCrewServiceOnboardDetail
         /// </summary>
-        Task<object> GetCrewServiceOnboardDetail(string onSignerServiceId, CancellationToken cancellationToken);
+        Task<CrewServiceOnBoard> GetCrewServiceOnboardDetail(string onSignerServiceId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetCrewStatusColorCodes
         /// </summary>
-        Task<object> GetCrewStatusColorCodes(List<string> items, CancellationToken cancellationToken);
+        Task<List<CrewStatusColorDetail>> GetCrewStatusColorCodes(List<string> items, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCrewTravelCostDetail
         /// </summary>
-        Task<object> GetCrewTravelCostDetail(object identifier, CancellationToken cancellationToken);
+        Task<List<CrewTravelCostDetail>> GetCrewTravelCostDetail(object identifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetCrewVesselDetails
         /// </summary>
-        Task<object> GetCrewVesselDetails(object filter, CancellationToken cancellationToken);
+        Task<List<CrewVesselDetail>> GetCrewVesselDetails(CrewVesselRequest filter, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetCrewWorkingListPaged
         /// </summary>
-        Task<object> GetCrewWorkingListPaged(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<CrewWorkingList>>> GetCrewWorkingListPaged(CorePagedRequest<CrewSearchRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetCrewingLogDetails
         /// </summary>
-        Task<object> GetCrewingLogDetails(object request, CancellationToken cancellationToken);
+        Task<List<CrewingLogDetailsResponse>> GetCrewingLogDetails(CrewingLogDetailsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetCrwCombinedExpDetByTemplateId
         /// </summary>
-        Task<object> GetCrwCombinedExpDetByTemplateId(object request, CancellationToken cancellationToken);
+        Task<List<CrewReqCombinedExperienceDet>> GetCrwCombinedExpDetByTemplateId(CrewMaintainerTemplateResponse request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCrwCombinedExpTemplates
         /// </summary>
-        Task<object> GetCrwCombinedExpTemplates(bool value, object value2, CancellationToken cancellationToken);
+        Task<List<CrewMaintainerTemplateResponse>> GetCrwCombinedExpTemplates(bool value, object value2, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetCrwReliefRulesByTemplateId
         /// </summary>
-        Task<object> GetCrwReliefRulesByTemplateId(object request, CancellationToken cancellationToken);
+        Task<List<CrewReliefRulesDetail>> GetCrwReliefRulesByTemplateId(CrewMaintainerTemplateResponse request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCrwReliefRulesHdrTemplates
         /// </summary>
-        Task<object> GetCrwReliefRulesHdrTemplates(bool value, object value2, CancellationToken cancellationToken);
+        Task<List<CrewMaintainerTemplateResponse>> GetCrwReliefRulesHdrTemplates(bool value, object value2, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetDepartmentById
         /// </summary>
-        Task<object> GetDepartmentById(string departmentId, CancellationToken cancellationToken);
+        Task<DepartmentLight> GetDepartmentById(string departmentId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetDespensationsSummaryByPoolId
@@ -545,12 +564,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetDocTypeDetailsByGroupId
         /// </summary>
-        Task<object> GetDocTypeDetailsByGroupId(object identifier, CancellationToken cancellationToken);
+        Task<List<CrewDocumentTypeLight>> GetDocTypeDetailsByGroupId(object identifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetEmbarkDisEmbarkSummaryById
         /// </summary>
-        Task<object> GetEmbarkDisEmbarkSummaryById(object identifier, CancellationToken cancellationToken);
+        Task<MOEmbarkDisEmbarkSummary> GetEmbarkDisEmbarkSummaryById(object identifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetEngineCategoryByMmcId
@@ -565,7 +584,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/GetExpectedWagesDetails
         /// </summary>
-        Task<object> GetExpectedWagesDetails(object request, CancellationToken cancellationToken);
+        Task<List<CrewExpectedWagesResponse>> GetExpectedWagesDetails(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetGlobalSettingsInKeyValuePair
@@ -575,17 +594,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetGlobalSiteOffices
         /// </summary>
-        Task<object> GetGlobalSiteOffices(object value, CancellationToken cancellationToken);
+        Task<List<CompanySearchResponse>> GetGlobalSiteOffices(object value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetHobGroupNationalitiesByCplId
         /// </summary>
-        Task<object> GetHobGroupNationalitiesByCplId(object crewPoolId, CancellationToken cancellationToken);
+        Task<List<CrewPoolNationalityDetails>> GetHobGroupNationalitiesByCplId(object crewPoolId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetHobGroupReportDetailsById
         /// </summary>
-        Task<object> GetHobGroupReportDetailsById(string hobReportId, CancellationToken cancellationToken);
+        Task<HobReportDetails> GetHobGroupReportDetailsById(string hobReportId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetHobGroupReportStatusList
@@ -595,22 +614,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetHobGroupReportsList
         /// </summary>
-        Task<object> GetHobGroupReportsList(string hobGroupId, CancellationToken cancellationToken);
+        Task<List<HobReportDetails>> GetHobGroupReportsList(string hobGroupId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetHobGroupVesselMappedRules
         /// </summary>
-        Task<object> GetHobGroupVesselMappedRules(object crewPoolId, CancellationToken cancellationToken);
+        Task<List<HobGroupReportRuleDetails>> GetHobGroupVesselMappedRules(object crewPoolId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetHobReportMasterRuleDetailsById
         /// </summary>
-        Task<object> GetHobReportMasterRuleDetailsById(string hmrId, CancellationToken cancellationToken);
+        Task<HobReportMasterRuleDetails> GetHobReportMasterRuleDetailsById(string hmrId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetHobReportMasterRuleDetailsList
         /// </summary>
-        Task<object> GetHobReportMasterRuleDetailsList(bool? masterRuleActiveStatus, CancellationToken cancellationToken);
+        Task<List<HobReportMasterRuleDetails>> GetHobReportMasterRuleDetailsList(bool? masterRuleActiveStatus, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetHobUserRolesById
@@ -630,12 +649,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/GetMOActionDetailsByPoolId
         /// </summary>
-        Task<object> GetMOActionDetailsByPoolId(object request, CancellationToken cancellationToken);
+        Task<List<AppraisalDueOverDueDetails>> GetMOActionDetailsByPoolId(GetMOActionDetailsByPoolIdRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetMOContractODDetailsByPoolId
         /// </summary>
-        Task<object> GetMOContractODDetailsByPoolId(object request, CancellationToken cancellationToken);
+        Task<List<MOOverdueContractDetails>> GetMOContractODDetailsByPoolId(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetMOContractODSummaryByPoolId
@@ -645,7 +664,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetMOCrewPoolPlanSummary
         /// </summary>
-        Task<object> GetMOCrewPoolPlanSummary(object identifier, CancellationToken cancellationToken);
+        Task<List<MOCrewPoolPlanSummary>> GetMOCrewPoolPlanSummary(object identifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetMOCrewSignOnOffCountByCplId
@@ -655,17 +674,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/GetMOCrewTravelDetailsByCplId
         /// </summary>
-        Task<object> GetMOCrewTravelDetailsByCplId(object request, CancellationToken cancellationToken);
+        Task<List<MoCrewTravelDetails>> GetMOCrewTravelDetailsByCplId(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetMODataQualitySummary
         /// </summary>
-        Task<object> GetMODataQualitySummary(object identifier, bool value, CancellationToken cancellationToken);
+        Task<CrewMODataQualitySummary> GetMODataQualitySummary(object identifier, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetMODigitalPresenceDetails
         /// </summary>
-        Task<object> GetMODigitalPresenceDetails(object identifier, bool fetchCrewWithMobileApp, CancellationToken cancellationToken);
+        Task<List<MODigitalPresenceDetail>> GetMODigitalPresenceDetails(object identifier, bool fetchCrewWithMobileApp, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetMODigitalPresenceSummary
@@ -675,47 +694,47 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/GetMODispensationDetailsByCplId
         /// </summary>
-        Task<object> GetMODispensationDetailsByCplId(object request, CancellationToken cancellationToken);
+        Task<List<CrewMoDispensationDetail>> GetMODispensationDetailsByCplId(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetMODocVerificationCountById
         /// </summary>
-        Task<object> GetMODocVerificationCountById(object identifier, CancellationToken cancellationToken);
+        Task<MODocVerificationSummary> GetMODocVerificationCountById(object identifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetMOEmbarkingDetailsByPoolId
         /// </summary>
-        Task<object> GetMOEmbarkingDetailsByPoolId(object request, CancellationToken cancellationToken);
+        Task<CrewOfficeSearchRequest> GetMOEmbarkingDetailsByPoolId(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetMOEmbarkingDetailsByPoolIdV2
         /// </summary>
-        Task<object> GetMOEmbarkingDetailsByPoolIdV2(object request, CancellationToken cancellationToken);
+        Task<List<CrewMoDispensationDetail>> GetMOEmbarkingDetailsByPoolIdV2(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetMOManFactorSummaryByPoolId
         /// </summary>
-        Task<object> GetMOManFactorSummaryByPoolId(object identifier, CancellationToken cancellationToken);
+        Task<List<MOManningFactorSummary>> GetMOManFactorSummaryByPoolId(object identifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetMOMissingCrewDataQualityDetails
         /// </summary>
-        Task<object> GetMOMissingCrewDataQualityDetails(object identifier, bool isActiveCrew, object value, CancellationToken cancellationToken);
+        Task<List<AppraisalDueOverDueDetails>> GetMOMissingCrewDataQualityDetails(object identifier, bool isActiveCrew, object value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetMOMissingNOKCrewDetails
         /// </summary>
-        Task<object> GetMOMissingNOKCrewDetails(object identifier, bool isActiveCrew, CancellationToken cancellationToken);
+        Task<List<CrewMOMissingNOKCrewDetails>> GetMOMissingNOKCrewDetails(object identifier, bool isActiveCrew, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetMOOffsignerDetailsByPoolId
         /// </summary>
-        Task<object> GetMOOffsignerDetailsByPoolId(object mOOffSeignerRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<CrewMOOffSignerDetailResponse>>> GetMOOffsignerDetailsByPoolId(object mOOffSeignerRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetMOOnshoreTypeSummary
         /// </summary>
-        Task<object> GetMOOnshoreTypeSummary(object identifier, CancellationToken cancellationToken);
+        Task<List<MOOnshoreTypeSummary>> GetMOOnshoreTypeSummary(object identifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetMOPendingApprovalsAllotmentsCount
@@ -725,22 +744,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetMOPendingApprovalsAllotmentsDetails
         /// </summary>
-        Task<object> GetMOPendingApprovalsAllotmentsDetails(object identifier, CancellationToken cancellationToken);
+        Task<List<AppraisalDueOverDueDetails>> GetMOPendingApprovalsAllotmentsDetails(object identifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetMOPlanningDetailByPoolId
         /// </summary>
-        Task<object> GetMOPlanningDetailByPoolId(object request, CancellationToken cancellationToken);
+        Task<List<CrewPlanningDetails>> GetMOPlanningDetailByPoolId(CrewMOPlanningDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetMOPlanningSummaryByCplId
         /// </summary>
-        Task<object> GetMOPlanningSummaryByCplId(object identifier, CancellationToken cancellationToken);
+        Task<MOPlanningSummary> GetMOPlanningSummaryByCplId(object identifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetMORankCategorySummary
         /// </summary>
-        Task<object> GetMORankCategorySummary(object identifier, CancellationToken cancellationToken);
+        Task<List<MORankCategorySummary>> GetMORankCategorySummary(object identifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetMOScheduledContactSummary
@@ -750,12 +769,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/GetMOScheduledContactSummaryDetail
         /// </summary>
-        Task<object> GetMOScheduledContactSummaryDetail(object contactRequest, CancellationToken cancellationToken);
+        Task<List<MOScheduledContactSummaryDetail>> GetMOScheduledContactSummaryDetail(object contactRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetMOTaskDetails
         /// </summary>
-        Task<object> GetMOTaskDetails(object identifier, CRWMOTaskAssignmentType assignmentType, CancellationToken cancellationToken);
+        Task<List<UserTaskDetails>> GetMOTaskDetails(object identifier, CRWMOTaskAssignmentType assignmentType, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetMOTasksSummary
@@ -765,7 +784,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/GetMOTrainingNeedSummaryByPool
         /// </summary>
-        Task<object> GetMOTrainingNeedSummaryByPool(object request, CancellationToken cancellationToken);
+        Task<object> GetMOTrainingNeedSummaryByPool(CrewDashboardTrainingNeedsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetMOTravelDetailsSummaryByCplId
@@ -775,12 +794,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetMOVesselDetailsByPoolId
         /// </summary>
-        Task<object> GetMOVesselDetailsByPoolId(string selectedCrewPoolId, CancellationToken cancellationToken);
+        Task<List<CrewMOVesselDetails>> GetMOVesselDetailsByPoolId(string selectedCrewPoolId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetMPDUnplannedBerthDetails
         /// </summary>
-        Task<object> GetMPDUnplannedBerthDetails(object request, CancellationToken cancellationToken);
+        Task<List<CRWMPDUnplannedBerthDetail>> GetMPDUnplannedBerthDetails(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetMPDVesselSummaryByVesselIds
@@ -795,7 +814,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetMemoDetailsById
         /// </summary>
-        Task<object> GetMemoDetailsById(string fkMatchId, int memotype, CancellationToken cancellationToken);
+        Task<List<MemoDetail>> GetMemoDetailsById(string fkMatchId, int memotype, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetMobilisationManagersByVesselId
@@ -805,7 +824,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetMobilisationSummaryByCplId
         /// </summary>
-        Task<object> GetMobilisationSummaryByCplId(object identifier, CancellationToken cancellationToken);
+        Task<MOPlanningSummary> GetMobilisationSummaryByCplId(object identifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetNationalities
@@ -820,42 +839,42 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/GetOfficeGenericRiskAssessment
         /// </summary>
-        Task<object> GetOfficeGenericRiskAssessment(object request, CancellationToken cancellationToken);
+        Task<List<GenericRiskAssessmentDetail>> GetOfficeGenericRiskAssessment(GenericRiskAssessmentRequestParameter request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetOfficeHazardDetailList
         /// </summary>
-        Task<object> GetOfficeHazardDetailList(object ragId, CancellationToken cancellationToken);
+        Task<List<GenericHazardsDetail>> GetOfficeHazardDetailList(object ragId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetOptResponseByRequestId
         /// </summary>
-        Task<object> GetOptResponseByRequestId(object request, CancellationToken cancellationToken);
+        Task<List<OptimiserResponseBerthDetail>> GetOptResponseByRequestId(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetOptResultCostFactorSummary
         /// </summary>
-        Task<object> GetOptResultCostFactorSummary(string requestId, List<string> planningCellIds, CancellationToken cancellationToken);
+        Task<List<OptResultCostFactorSummary>> GetOptResultCostFactorSummary(string requestId, List<string> planningCellIds, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetOptResultVesselSummary
         /// </summary>
-        Task<object> GetOptResultVesselSummary(object requestId, string planningCellId, CancellationToken cancellationToken);
+        Task<List<OptResultVesselSummary>> GetOptResultVesselSummary(object requestId, string planningCellId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetOptRunDetailByRequestId
         /// </summary>
-        Task<object> GetOptRunDetailByRequestId(string requestId, CancellationToken cancellationToken);
+        Task<List<OptimiserRunPlanningCellDetail>> GetOptRunDetailByRequestId(string requestId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetOptUnplannedBerthsHierarchy
         /// </summary>
-        Task<object> GetOptUnplannedBerthsHierarchy(object tempItem, CancellationToken cancellationToken);
+        Task<UnplannedBerthHierarchyItem> GetOptUnplannedBerthsHierarchy(object tempItem, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetOptVesselDetailByCrewpoolId
         /// </summary>
-        Task<object> GetOptVesselDetailByCrewpoolId(object searchRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<OptimiserVesselDetailResponse>>> GetOptVesselDetailByCrewpoolId(object searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetOptimiserRequestStatus
@@ -865,27 +884,27 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/GetOptimiserRunDetail
         /// </summary>
-        Task<object> GetOptimiserRunDetail(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<OptimiserRunDetail>>> GetOptimiserRunDetail(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetPayRollPayScaleHeaders
         /// </summary>
-        Task<object> GetPayRollPayScaleHeaders(object request, CancellationToken cancellationToken);
+        Task<List<PayrollPayScaleHeader>> GetPayRollPayScaleHeaders(CrewPayScaleHeadersRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetPayScaleHeaderDetails
         /// </summary>
-        Task<object> GetPayScaleHeaderDetails(string payScaleHeaderId, CancellationToken cancellationToken);
+        Task<PayscaleHeaderDetails> GetPayScaleHeaderDetails(string payScaleHeaderId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetPayScaleItemNames
         /// </summary>
-        Task<object> GetPayScaleItemNames(object token, CancellationToken cancellationToken = default);
+        Task<List<PayRollPayScaleItemDetail>> GetPayScaleItemNames(object token, CancellationToken cancellationToken = default);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetPayrollContractDetailById
         /// </summary>
-        Task<object> GetPayrollContractDetailById(object identifier, CancellationToken cancellationToken);
+        Task<PayrollContractMain> GetPayrollContractDetailById(object identifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetPayrollContractItemNames
@@ -900,7 +919,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetPayrollNavigationParameters
         /// </summary>
-        Task<object> GetPayrollNavigationParameters(string payId, CancellationToken cancellationToken);
+        Task<PayrollNavigationParameters> GetPayrollNavigationParameters(string payId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetPayscaleRankEquivalentDetails
@@ -920,12 +939,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetPlanningDetailsByCrewId
         /// </summary>
-        Task<object> GetPlanningDetailsByCrewId(string crewId, CancellationToken cancellationToken);
+        Task<List<CrewPlanningPreview>> GetPlanningDetailsByCrewId(string crewId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetPortCrewChangeCostDetails
         /// </summary>
-        Task<object> GetPortCrewChangeCostDetails(object identifier, CancellationToken cancellationToken);
+        Task<List<PortCrewChangeCostDetail>> GetPortCrewChangeCostDetails(object identifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetRankCategory
@@ -935,7 +954,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetRecruitmentRequestMemoHeaderDetails
         /// </summary>
-        Task<object> GetRecruitmentRequestMemoHeaderDetails(string fkMatchId, CancellationToken cancellationToken);
+        Task<RecruitmentMemoHeaderDetails> GetRecruitmentRequestMemoHeaderDetails(string fkMatchId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetRecruitmentTrackingDetailsById
@@ -945,12 +964,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetReliefRuleTemplateDetails
         /// </summary>
-        Task<object> GetReliefRuleTemplateDetails(string templateId, CancellationToken cancellationToken);
+        Task<CrewReliefRuleTemplateResponse> GetReliefRuleTemplateDetails(string templateId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetRelieverByPoolId
         /// </summary>
-        Task<object> GetRelieverByPoolId(object request, CancellationToken cancellationToken);
+        Task<object> GetRelieverByPoolId(CorePagedRequest<CrewPoolPlanningRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetReportControlCrewList
@@ -960,22 +979,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetRequestParametersDetailsById
         /// </summary>
-        Task<object> GetRequestParametersDetailsById(string requestId, CancellationToken cancellationToken);
+        Task<OptimiserRequestParameterDetails> GetRequestParametersDetailsById(string requestId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetRequirementCrewDetailsById
         /// </summary>
-        Task<object> GetRequirementCrewDetailsById(string reqId, bool value, CancellationToken cancellationToken);
+        Task<List<CrewRecruitmentDetails>> GetRequirementCrewDetailsById(string reqId, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetRunOptimiserDefaultValueDetails
         /// </summary>
-        Task<object> GetRunOptimiserDefaultValueDetails(CancellationToken cancellationToken);
+        Task<List<RunOptimiserDefaultValueDetail>> GetRunOptimiserDefaultValueDetails(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetSalaryTransferLetters
         /// </summary>
-        Task<object> GetSalaryTransferLetters(object request, CancellationToken cancellationToken);
+        Task<object> GetSalaryTransferLetters(CorePagedRequest<SalaryTransferLatterRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetSeniorityBandingsDetails
@@ -990,47 +1009,47 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetStaticPayscales
         /// </summary>
-        Task<object> GetStaticPayscales(CancellationToken cancellationToken);
+        Task<List<PayScaleItemResponse>> GetStaticPayscales(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetTMDBVesselCountEnviromentalCompliance
         /// </summary>
-        Task<object> GetTMDBVesselCountEnviromentalCompliance(object request, CancellationToken cancellationToken);
+        Task<object> GetTMDBVesselCountEnviromentalCompliance(EnvironmentalTrainingComplianceRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetTMDBVesselDetailEnviromentalCompliance
         /// </summary>
-        Task<object> GetTMDBVesselDetailEnviromentalCompliance(object request, CancellationToken cancellationToken);
+        Task<object> GetTMDBVesselDetailEnviromentalCompliance(EnvironmentalTrainingComplianceRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetTORVALIXJobDetailById
         /// </summary>
-        Task<object> GetTORVALIXJobDetailById(string jobId, CancellationToken cancellationToken);
+        Task<TorvalixJobDetail> GetTORVALIXJobDetailById(string jobId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetTORVALIXRiskTypeDetails
         /// </summary>
-        Task<object> GetTORVALIXRiskTypeDetails(CancellationToken cancellationToken);
+        Task<List<RiskTypeDetail>> GetTORVALIXRiskTypeDetails(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetTORVALIXUnassignedCrewList
         /// </summary>
-        Task<object> GetTORVALIXUnassignedCrewList(string lineUpId, string vesselId, CancellationToken cancellationToken);
+        Task<List<TorvalixCrewDetail>> GetTORVALIXUnassignedCrewList(string lineUpId, string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetTORVALIXVesselManagementDetails
         /// </summary>
-        Task<object> GetTORVALIXVesselManagementDetails(string vesselId, CancellationToken cancellationToken);
+        Task<TORVALIXVesselManagementDetails> GetTORVALIXVesselManagementDetails(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetTechinalOfficeAndFleetDetail
         /// </summary>
-        Task<object> GetTechinalOfficeAndFleetDetail(bool value, CancellationToken cancellationToken);
+        Task<List<CMPTechnicalOfficeFleetDetail>> GetTechinalOfficeAndFleetDetail(bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetTorvalixApplicableApproversDetails
         /// </summary>
-        Task<object> GetTorvalixApplicableApproversDetails(string vesselId, string jsaJobDetailId, CancellationToken cancellationToken);
+        Task<List<TorvalixJobApproverDetails>> GetTorvalixApplicableApproversDetails(string vesselId, string jsaJobDetailId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetTorvalixJobDetailPaged
@@ -1040,7 +1059,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetTrainingNeedListByCrewId
         /// </summary>
-        Task<object> GetTrainingNeedListByCrewId(string onSignerCrewId, object allTrainings, CancellationToken cancellationToken);
+        Task<List<CrewTrainingNeedDetail>> GetTrainingNeedListByCrewId(string onSignerCrewId, object allTrainings, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetUTAssignedServiceDetails
@@ -1060,7 +1079,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/GetUserVesselsLookup
         /// </summary>
-        Task<PagedResponse<List<VesselDetails>>> GetUserVesselsLookup(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<VesselDetails>>> GetUserVesselsLookup(CorePagedRequest<VesselSearchItem> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetVesselActiveBerthRanks
@@ -1070,12 +1089,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/GetVesselAppraisersForRank
         /// </summary>
-        Task<object> GetVesselAppraisersForRank(object request, CancellationToken cancellationToken);
+        Task<object> GetVesselAppraisersForRank(GetVesselAppraisersForRankRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetVesselDetailForCrewList
         /// </summary>
-        Task<object> GetVesselDetailForCrewList(string vesId, CancellationToken cancellationToken, CancellationToken cancellationToken2 = default);
+        Task<CrewListVesselSummary> GetVesselDetailForCrewList(string vesId, CancellationToken cancellationToken, CancellationToken cancellationToken2 = default);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetVesselGroupsforMyGroups
@@ -1085,22 +1104,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/GetVesselLookupPaged
         /// </summary>
-        Task<PagedResponse<List<VesselDetails>>> GetVesselLookupPaged(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<VesselDetails>>> GetVesselLookupPaged(CorePagedRequest<VesselSearchItem> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetVesselMappedContractTemplates
         /// </summary>
-        Task<object> GetVesselMappedContractTemplates(object request, CancellationToken cancellationToken);
+        Task<List<VesselContractTemplateDetails>> GetVesselMappedContractTemplates(GetVesselMappedContractTemplatesRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetVesselMobilisationCells
         /// </summary>
-        Task<object> GetVesselMobilisationCells(object vesselId, object value, CancellationToken cancellationToken);
+        Task<List<CrewPoolSummary>> GetVesselMobilisationCells(object vesselId, object value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetVesselPartDesignDetails
         /// </summary>
-        Task<object> GetVesselPartDesignDetails(CancellationToken cancellationToken);
+        Task<List<VesselPartDesignDetail>> GetVesselPartDesignDetails(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetVesselTypeByGenGroupType
@@ -1135,7 +1154,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/ReOpenedTorvalixJobDetails
         /// </summary>
-        Task<bool> ReOpenedTorvalixJobDetails(object request, CancellationToken cancellationToken);
+        Task<bool> ReOpenedTorvalixJobDetails(ReOpenedTorvalixJobDetailsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/ReleasedCrewAcknowledgement
@@ -1148,24 +1167,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<object> RemoveCrewFromWorkingList(List<string> crewToDeleteFromWorkingList, bool flag, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/CrewingAPI/RunPlanningOptimisation
+        /// POST api/v1/CrewingAPI/RunPlanningOptimisation
         /// </summary>
-        Task<string> RunPlanningOptimisation(object tempResult, CancellationToken cancellationToken);
+        Task<string> RunPlanningOptimisation(OptimiserConfiguration tempResult, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveApprovedTorvalixDetail
         /// </summary>
-        Task<object> SaveApprovedTorvalixDetail(object torvalixJobApproverDetails, CancellationToken cancellationToken);
+        Task<TorvalixJobApproverDetails> SaveApprovedTorvalixDetail(TorvalixJobApproverDetails torvalixJobApproverDetails, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCombineExpTemplateDetails
         /// </summary>
-        Task<object> SaveCombineExpTemplateDetails(object entity, CancellationToken cancellationToken);
+        Task<object> SaveCombineExpTemplateDetails(CrewCombineExpTemplateResponse entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCovidVaccineDetail
         /// </summary>
-        Task<object> SaveCovidVaccineDetail(object entity, CancellationToken cancellationToken);
+        Task<object> SaveCovidVaccineDetail(CovidVaccineDetail entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewAddress
@@ -1190,12 +1209,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewAttributeValue
         /// </summary>
-        Task<object> SaveCrewAttributeValue(object entity, CancellationToken cancellationToken);
+        Task<object> SaveCrewAttributeValue(CrewAttributeValueMain entity, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/CrewingAPI/SaveCrewAvailability
+        /// POST api/v1/CrewingAPI/SaveCrewAvailability
         /// </summary>
-        Task<object> SaveCrewAvailability(object crewAvailabilityNotificationMain, CancellationToken cancellationToken);
+        Task<object> SaveCrewAvailability(CrewAvailabilityNotificationMain crewAvailabilityNotificationMain, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/SaveCrewCentralisedRequestDetail
@@ -1205,7 +1224,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewCloudDocumentDetailForLineup
         /// </summary>
-        Task<bool> SaveCrewCloudDocumentDetailForLineup(object documentForLineupDetail, CancellationToken cancellationToken);
+        Task<bool> SaveCrewCloudDocumentDetailForLineup(CrewCloudDocumentForLineupDetail documentForLineupDetail, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewContact
@@ -1220,12 +1239,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewContractTemplateDetail
         /// </summary>
-        Task<object> SaveCrewContractTemplateDetail(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<CrewContractTemplateMain>> SaveCrewContractTemplateDetail(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewDispensationDetails
         /// </summary>
-        Task<object> SaveCrewDispensationDetails(object entity, CancellationToken cancellationToken);
+        Task<object> SaveCrewDispensationDetails(CrewDispensationDetail entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewDocument
@@ -1235,17 +1254,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewDocumentType
         /// </summary>
-        Task<object> SaveCrewDocumentType(object entity, CancellationToken cancellationToken);
+        Task<object> SaveCrewDocumentType(CrewDocumentTypeLight entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewDocumentTypeGroup
         /// </summary>
-        Task<object> SaveCrewDocumentTypeGroup(object entity, CancellationToken cancellationToken);
+        Task<object> SaveCrewDocumentTypeGroup(CrewDocumentTypeGroup entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewFormalWarning
         /// </summary>
-        Task<object> SaveCrewFormalWarning(object entity, CancellationToken cancellationToken);
+        Task<object> SaveCrewFormalWarning(CrewFormalWarningMain entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewGenericAppraisalDetail
@@ -1255,12 +1274,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewInterviewDetail
         /// </summary>
-        Task<object> SaveCrewInterviewDetail(object entity, CancellationToken cancellationToken);
+        Task<object> SaveCrewInterviewDetail(CrewInterviewDetail entity, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/CrewingAPI/SaveCrewLOIDetail
+        /// POST api/v1/CrewingAPI/SaveCrewLOIDetail
         /// </summary>
-        Task<object> SaveCrewLOIDetail(object listUpdateLoiDetailsRequest, bool value, CancellationToken cancellationToken);
+        Task<List<SaveCrewServicePlannedResponse>> SaveCrewLOIDetail(List<CrewAssignmentNotificationMain> listUpdateLoiDetailsRequest, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewLineup
@@ -1270,47 +1289,47 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewMarlinsTestDetails
         /// </summary>
-        Task<bool> SaveCrewMarlinsTestDetails(object entity, CancellationToken cancellationToken);
+        Task<bool> SaveCrewMarlinsTestDetails(CrewDocumentMarlinsMain entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewMedicalHistoryDetail
         /// </summary>
-        Task<UpdateResponse<bool>> SaveCrewMedicalHistoryDetail(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveCrewMedicalHistoryDetail(CrewMedicalHistoryMain entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewMemoDetails
         /// </summary>
-        Task<bool> SaveCrewMemoDetails(object saveRequest, CancellationToken cancellationToken);
+        Task<bool> SaveCrewMemoDetails(List<SaveCrewMemoDetailsRequest> saveRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewPaymentCardDetails
         /// </summary>
-        Task<object> SaveCrewPaymentCardDetails(object entity, CancellationToken cancellationToken);
+        Task<object> SaveCrewPaymentCardDetails(CrewPaymentsCardDetails entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewPersonalNote
         /// </summary>
-        Task<object> SaveCrewPersonalNote(object entity, CancellationToken cancellationToken);
+        Task<object> SaveCrewPersonalNote(CrewPersonalNoteMain entity, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/CrewingAPI/SaveCrewPoolDetail
+        /// POST api/v1/CrewingAPI/SaveCrewPoolDetail
         /// </summary>
-        Task<object> SaveCrewPoolDetail(object portDetail, CancellationToken cancellationToken);
+        Task<UpdateResponse<CrewPoolDetail>> SaveCrewPoolDetail(CrewPoolDetail portDetail, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewRank
         /// </summary>
-        Task<object> SaveCrewRank(object entity, CancellationToken cancellationToken);
+        Task<object> SaveCrewRank(CrewRank entity, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/CrewingAPI/SaveCrewRequirement
+        /// POST api/v1/CrewingAPI/SaveCrewRequirement
         /// </summary>
-        Task<bool> SaveCrewRequirement(object crewRequirementMain, bool updateReleivernotRequired, CancellationToken cancellationToken);
+        Task<bool> SaveCrewRequirement(CrewRequirementMain crewRequirementMain, bool updateReleivernotRequired, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewSalaryTransferLetterDetail
         /// </summary>
-        Task<object> SaveCrewSalaryTransferLetterDetail(object entity, CancellationToken cancellationToken);
+        Task<object> SaveCrewSalaryTransferLetterDetail(CrewSalaryTransferLetterDetail entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewSeagullTest
@@ -1330,87 +1349,87 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewServiceNotes
         /// </summary>
-        Task<object> SaveCrewServiceNotes(object request, CancellationToken cancellationToken);
+        Task<UpdateCrewServiceDetailResponse> SaveCrewServiceNotes(SaveCrewServiceNotesRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewServiceOnboardDetail
         /// </summary>
-        Task<bool> SaveCrewServiceOnboardDetail(object entity, CancellationToken cancellationToken);
+        Task<bool> SaveCrewServiceOnboardDetail(CrewServiceOnBoard entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewServicePlannedDetail
         /// </summary>
-        Task<object> SaveCrewServicePlannedDetail(object items, object recruitmentCellId, CancellationToken cancellationToken);
+        Task<object> SaveCrewServicePlannedDetail(List<CrewServicePlanned> items, object recruitmentCellId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewTrainingNeedDetail
         /// </summary>
-        Task<UpdateResponse<bool>> SaveCrewTrainingNeedDetail(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveCrewTrainingNeedDetail(CrewTrainingNeedMain entity, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/CrewingAPI/SaveCrewTravelCostDetails
+        /// POST api/v1/CrewingAPI/SaveCrewTravelCostDetails
         /// </summary>
-        Task<bool> SaveCrewTravelCostDetails(object changedCrewTravelCosts, CancellationToken cancellationToken);
+        Task<bool> SaveCrewTravelCostDetails(List<CrewTravelCostDetail> changedCrewTravelCosts, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/CrewingAPI/SaveCrewTravelEvent
+        /// POST api/v1/CrewingAPI/SaveCrewTravelEvent
         /// </summary>
-        Task<object> SaveCrewTravelEvent(object crewTravel, CancellationToken cancellationToken);
+        Task<UpdateResponse<CrewTravelDetailResponse>> SaveCrewTravelEvent(CrewTravelEventDetail crewTravel, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrwCombinedExpMaintainData
         /// </summary>
-        Task<object> SaveCrwCombinedExpMaintainData(object crewReliefRulesDetails, CancellationToken cancellationToken);
+        Task<UpdateResponse<List<CrewReqCombinedExperienceDet>>> SaveCrwCombinedExpMaintainData(List<CrewReqCombinedExperienceDet> crewReliefRulesDetails, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrwReliefRulesMaintainerData
         /// </summary>
-        Task<object> SaveCrwReliefRulesMaintainerData(object crewReliefRulesDetails, CancellationToken cancellationToken);
+        Task<UpdateResponse<List<CrewReliefRulesDetail>>> SaveCrwReliefRulesMaintainerData(List<CrewReliefRulesDetail> crewReliefRulesDetails, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveDepartment
         /// </summary>
-        Task<bool> SaveDepartment(object entity, CancellationToken cancellationToken);
+        Task<bool> SaveDepartment(DepartmentLight entity, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/CrewingAPI/SaveExpectedWageDetails
+        /// POST api/v1/CrewingAPI/SaveExpectedWageDetails
         /// </summary>
-        Task<bool> SaveExpectedWageDetails(object changedCrewExpectedWagesCost, CancellationToken cancellationToken);
+        Task<bool> SaveExpectedWageDetails(List<CrewExpectedWagesResponse> changedCrewExpectedWagesCost, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/CrewingAPI/SaveFleetDetail
+        /// POST api/v1/CrewingAPI/SaveFleetDetail
         /// </summary>
-        Task<bool> SaveFleetDetail(object saveFleet, CancellationToken cancellationToken);
+        Task<bool> SaveFleetDetail(SaveFleetRequest saveFleet, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveForCrewDetail
         /// </summary>
-        Task<object> SaveForCrewDetail(object entity, object value, bool value2, CancellationToken cancellationToken);
+        Task<UpdateResponse<CrewDetailResponse>> SaveForCrewDetail(CrewPersonalDetailsEntityResponse entity, object value, bool value2, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveForCrewNextOfKin
         /// </summary>
-        Task<bool> SaveForCrewNextOfKin(object entity, CancellationToken cancellationToken);
+        Task<bool> SaveForCrewNextOfKin(CrewNextOfKinDetailsResponse entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveForeignDetails
         /// </summary>
-        Task<object> SaveForeignDetails(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<CrewForeignDetails>> SaveForeignDetails(CrewForeignDetails entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveHobGroupDetails
         /// </summary>
-        Task<object> SaveHobGroupDetails(object crewPoolDetail, CancellationToken cancellationToken);
+        Task<UpdateResponse<CrewPoolDetail>> SaveHobGroupDetails(CrewPoolDetail crewPoolDetail, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveHobGroupReportDetails
         /// </summary>
-        Task<object> SaveHobGroupReportDetails(object hobReportDetails, CancellationToken cancellationToken);
+        Task<UpdateResponse<HobReportDetails>> SaveHobGroupReportDetails(HobReportDetails hobReportDetails, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveHobReportMasterRule
         /// </summary>
-        Task<object> SaveHobReportMasterRule(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<HobReportMasterRuleDetails>> SaveHobReportMasterRule(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveLineupDetail
@@ -1420,7 +1439,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveMOAcceptanceDetails
         /// </summary>
-        Task<bool> SaveMOAcceptanceDetails(object request, CancellationToken cancellationToken);
+        Task<bool> SaveMOAcceptanceDetails(SaveMOAcceptanceDetailsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveMainEngineDetails
@@ -1430,7 +1449,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/SavePayrollContractDetails
         /// </summary>
-        Task<object> SavePayrollContractDetails(object entity, CancellationToken cancellationToken);
+        Task<object> SavePayrollContractDetails(PayrollContractMain entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SavePayscaleRankEquivalentDetails
@@ -1443,14 +1462,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<object> SavePayscaleTemplateDetails(object entity, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/CrewingAPI/SavePortCrewChangeCostDetails
+        /// POST api/v1/CrewingAPI/SavePortCrewChangeCostDetails
         /// </summary>
-        Task<bool> SavePortCrewChangeCostDetails(object changedPortCrewCosts, CancellationToken cancellationToken);
+        Task<bool> SavePortCrewChangeCostDetails(List<PortCrewChangeCostDetail> changedPortCrewCosts, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveReliefRuleTemplateDetails
         /// </summary>
-        Task<bool> SaveReliefRuleTemplateDetails(object entity, CancellationToken cancellationToken);
+        Task<bool> SaveReliefRuleTemplateDetails(CrewReliefRuleTemplateResponse entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveRunOptimiserDefaultValueDetails
@@ -1465,57 +1484,57 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveTORVALIXRiskAssessmentDetails
         /// </summary>
-        Task<object> SaveTORVALIXRiskAssessmentDetails(object torvalixJobDetail, CancellationToken cancellationToken);
+        Task<object> SaveTORVALIXRiskAssessmentDetails(TorvalixJobDetail torvalixJobDetail, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveTorvalixJobDetail
         /// </summary>
-        Task<object> SaveTorvalixJobDetail(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<TorvalixJobDetail>> SaveTorvalixJobDetail(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveUTRecipientNote
         /// </summary>
-        Task<object> SaveUTRecipientNote(object entity, CancellationToken cancellationToken);
+        Task<object> SaveUTRecipientNote(UserTaskRecipientNoteDetail entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveWagescaleHeaderAndPayItemDetails
         /// </summary>
-        Task<bool> SaveWagescaleHeaderAndPayItemDetails(object request, CancellationToken cancellationToken);
+        Task<bool> SaveWagescaleHeaderAndPayItemDetails(PayscaleHeaderDetails request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SearchAirportsPaged
         /// </summary>
-        Task<object> SearchAirportsPaged(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<SearchAirportResponse>>> SearchAirportsPaged(CorePagedRequest<SearchAirportsInput> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SearchCrewByVesselPaged
         /// </summary>
-        Task<object> SearchCrewByVesselPaged(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<CrewSearchResult>>> SearchCrewByVesselPaged(CorePagedRequest<CrewSearchRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SearchCrewNANDetailsPaged
         /// </summary>
-        Task<object> SearchCrewNANDetailsPaged(object request, CancellationToken cancellationToken);
+        Task<List<SaveCrewServicePlannedResponse>> SearchCrewNANDetailsPaged(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SearchCrewPool
         /// </summary>
-        Task<object> SearchCrewPool(object searchCrewPoolRequest, CancellationToken cancellationToken);
+        Task<List<CrewPoolSummary>> SearchCrewPool(SearchCrewPoolRequest searchCrewPoolRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SearchCrewRankPaged
         /// </summary>
-        Task<object> SearchCrewRankPaged(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<SearchCrewRankResponse>>> SearchCrewRankPaged(CorePagedRequest<SearchCrewRankRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SearchCrewWithPlanningPaged
         /// </summary>
-        Task<object> SearchCrewWithPlanningPaged(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<CrewSearchResult>>> SearchCrewWithPlanningPaged(CorePagedRequest<CrewSearchRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SearchUserTaskDetails
         /// </summary>
-        Task<object> SearchUserTaskDetails(object taskSearchRequest, CancellationToken cancellationToken);
+        Task<List<UserTaskDetails>> SearchUserTaskDetails(TaskSearchRequest taskSearchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SubmitTorvalixJobDetailsForApproval
@@ -1535,7 +1554,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/UpdateCBADoc
         /// </summary>
-        Task<object> UpdateCBADoc(object editAttachmentEntity, CancellationToken cancellationToken);
+        Task<UpdateResponse<CBADocDetails>> UpdateCBADoc(CBADocDetails editAttachmentEntity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/UpdateChecklistConfirmationDetails
@@ -1548,13 +1567,13 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<bool> UpdateCrewMemoReadHistoryDetails(string crqId, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/CrewingAPI/UpdateCrewServiceDetail
+        /// POST api/v1/CrewingAPI/UpdateCrewServiceDetail
         /// </summary>
-        Task<object> UpdateCrewServiceDetail(object serviceDetailsToSave, CancellationToken cancellationToken);
+        Task<UpdateCrewServiceDetailResponse> UpdateCrewServiceDetail(CrewListDetail serviceDetailsToSave, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/UpdateUserTaskDetails
         /// </summary>
-        Task<bool> UpdateUserTaskDetails(object userDetail, CancellationToken cancellationToken);
+        Task<bool> UpdateUserTaskDetails(UserTaskDetailMain userDetail, CancellationToken cancellationToken);
     }
 }

@@ -1,5 +1,7 @@
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts.Crew;
+using EvraTo.Framework.Common.Model.CrewFly2c;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -11,6 +13,6 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingWestAPI/CheckIfRecordLockedInOptimiser
         /// </summary>
-        Task<object> CheckIfRecordLockedInOptimiser(object lockRequest, CancellationToken cancellationToken = default);
+        Task<CheckCrewApprovalPermissionResponse> CheckIfRecordLockedInOptimiser(OptimisedRecordLockRequest lockRequest, CancellationToken cancellationToken = default);
     }
 }

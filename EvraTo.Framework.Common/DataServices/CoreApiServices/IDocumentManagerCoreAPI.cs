@@ -1,5 +1,9 @@
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.Common;
+using EvraTo.Framework.Common.Model.DocumentManager;
+using EvraTo.Framework.Common.Model.Marine.Filters.DocumentManager;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -14,24 +18,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<object> GetDocManFilesLinkedModulesCount(object request, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/DocumentManagerAPI/GetEttIdsForDocumentSearch
+        /// POST api/v1/DocumentManagerAPI/GetEttIdsForDocumentSearch
         /// </summary>
-        Task<object> GetEttIdsForDocumentSearch(object requestEttIds, CancellationToken cancellationToken);
+        Task<List<DocumentManagerSearchResponse>> GetEttIdsForDocumentSearch(DocumentManagerSearchRequest requestEttIds, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/DocumentManagerAPI/GetLinkedDocumentManagerDetails
         /// </summary>
-        Task<object> GetLinkedDocumentManagerDetails(object linkedModuleRequest, CancellationToken cancellationToken);
+        Task<List<LinkedDocumentManagerResponse>> GetLinkedDocumentManagerDetails(LinkedModuleDetailRequest linkedModuleRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/DocumentManagerAPI/GetPublishedDocumentAndFolders
         /// </summary>
-        Task<object> GetPublishedDocumentAndFolders(object fileRequest, CancellationToken cancellationToken);
+        Task<object> GetPublishedDocumentAndFolders(DocManFolderGetRequest fileRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/DocumentManagerAPI/GetSearchedDocumentDetails
         /// </summary>
-        Task<object> GetSearchedDocumentDetails(object request, CancellationToken cancellationToken);
+        Task<object> GetSearchedDocumentDetails(SearchedDocumentDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/DocumentManagerAPI/GetWebAddressByDatId

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Media;
+using EvraTo.Contracts.Custom.Document;
 using EvraTo.DataServices.Shared.Enumerations.Document;
 using EvraTo.Framework.Common.ViewModel;
 
@@ -16,12 +17,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/DocumentAPI/CloudDocumentSearch
         /// </summary>
-        Task<object> CloudDocumentSearch(object value, List<string> items, List<DocumentCategory> items2, CancellationToken cancellationToken);
+        Task<List<CloudDocumentSearchResponse>> CloudDocumentSearch(object value, List<string> items, List<DocumentCategory> items2, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/DocumentAPI/DeleteCloudEntityDocument
         /// </summary>
-        Task<object> DeleteCloudEntityDocument(object request, CancellationToken cancellationToken);
+        Task<CloudDocumentDeleteResponse> DeleteCloudEntityDocument(CloudDocumentDeleteRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/DocumentAPI/DownloadCloudDocument
@@ -36,27 +37,27 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/DocumentAPI/DownloadMOCCloudDocument
         /// </summary>
-        Task<string> DownloadMOCCloudDocument(object ettId, object datId, DocumentCategory documentCategory, ProgressIndicator progressIndicator, CancellationToken cancellationToken, object request);
+        Task<string> DownloadMOCCloudDocument(object ettId, object datId, DocumentCategory documentCategory, ProgressIndicator progressIndicator, CancellationToken cancellationToken, EvraTo.Framework.Common.Model.CustomQueueRequest request);
 
         /// <summary>
         /// POST api/v1/DocumentAPI/GetCloudDocumentData
         /// </summary>
-        Task<object> GetCloudDocumentData(object request, CancellationToken cancellationToken);
+        Task<CloudFile> GetCloudDocumentData(CloudDocumentDownloadRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/DocumentAPI/GetCloudDocumentDownloadedPath
         /// </summary>
-        Task<string> GetCloudDocumentDownloadedPath(object downloadRequest, ProgressIndicator progressIndicator, object customQueue, CancellationToken cancellationToken);
+        Task<string> GetCloudDocumentDownloadedPath(CloudDocumentDownloadRequest downloadRequest, ProgressIndicator progressIndicator, EvraTo.Framework.Common.Model.CustomQueueRequest customQueue, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/DocumentAPI/GetCloudEntityDocument
         /// </summary>
-        Task<string> GetCloudEntityDocument(object request, ProgressIndicator progress, CancellationToken cancellationToken);
+        Task<string> GetCloudEntityDocument(CloudDocumentDownloadRequest request, ProgressIndicator progress, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/DocumentAPI/GetCloudImageEntityDocument
         /// </summary>
-        Task<ImageSource> GetCloudImageEntityDocument(object request, CancellationToken cancellationToken);
+        Task<ImageSource> GetCloudImageEntityDocument(CloudDocumentDownloadRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/DocumentAPI/GetCompanyDocument
@@ -86,7 +87,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/DocumentAPI/ProcessDocumentDownload
         /// </summary>
-        Task<string> ProcessDocumentDownload(object response, ProgressIndicator progressIndicator, object request);
+        Task<string> ProcessDocumentDownload(ShipSureDocumentDownloadResponse response, ProgressIndicator progressIndicator, EvraTo.Framework.Common.Model.CustomQueueRequest request);
 
         /// <summary>
         /// GET api/v1/DocumentAPI/UploadCompanyMaintainerLogo
@@ -96,7 +97,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/DocumentAPI/UploadQrCodes
         /// </summary>
-        Task<bool> UploadQrCodes(object qrCodes, CancellationToken cancellationToken);
+        Task<bool> UploadQrCodes(List<QrCodeUploadRequest> qrCodes, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/DocumentAPI/UploadRenteviaEquipmentImage

@@ -1,5 +1,8 @@
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.Common;
+using EvraTo.Contracts.Custom.Drydock;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -11,31 +14,31 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/DrydockAPI/GetDefectDetailsForDrydock
         /// </summary>
-        Task<object> GetDefectDetailsForDrydock(object request, CancellationToken cancellationToken);
+        Task<List<DefectWorkOrderDetailResponse>> GetDefectDetailsForDrydock(DefectWorkOrderDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/DrydockAPI/GetDrydockDetailById
         /// </summary>
-        Task<object> GetDrydockDetailById(object request, CancellationToken cancellationToken);
+        Task<DrydockDetailResponse> GetDrydockDetailById(DrydockDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/DrydockAPI/GetExpectedOrderDeliveriesForDrydock
         /// </summary>
-        Task<object> GetExpectedOrderDeliveriesForDrydock(object request, CancellationToken cancellationToken);
+        Task<List<OrderDeliveryDetailResponse>> GetExpectedOrderDeliveriesForDrydock(OrderDeliveryDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/DrydockAPI/GetLatestDrydockOnVessel
         /// </summary>
-        Task<object> GetLatestDrydockOnVessel(object request, CancellationToken cancellationToken);
+        Task<DrydockDetailResponse> GetLatestDrydockOnVessel(DrydockDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/DrydockAPI/GetLinkedDryDockDetails
         /// </summary>
-        Task<object> GetLinkedDryDockDetails(object request, CancellationToken cancellationToken);
+        Task<List<LinkedDryDockReponse>> GetLinkedDryDockDetails(LinkedModuleDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/DrydockAPI/SaveDrydockVarianceDetail
         /// </summary>
-        Task<object> SaveDrydockVarianceDetail(object entity, CancellationToken cancellationToken);
+        Task<object> SaveDrydockVarianceDetail(DrydockVarianceDetail entity, CancellationToken cancellationToken);
     }
 }

@@ -1,5 +1,8 @@
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.Eform;
+using EvraTo.DataServices.Shared.Contracts;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -16,11 +19,11 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/EformVesselAPI/GetReportEFormsToMap
         /// </summary>
-        Task<object> GetReportEFormsToMap(CancellationToken cancellationToken);
+        Task<List<ReportEFormDetailResponse>> GetReportEFormsToMap(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/EformVesselAPI/SavePmsReportEformHistory
         /// </summary>
-        Task<object> SavePmsReportEformHistory(object eformDetail, CancellationToken cancellationToken);
+        Task<UpdateResponse<PmsReportEformHistoryDetail>> SavePmsReportEformHistory(PmsReportEformHistoryDetail eformDetail, CancellationToken cancellationToken);
     }
 }

@@ -1,5 +1,8 @@
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Framework.Common.Model.Dashboards.EntitySeniorManagement;
+using EvraTo.Framework.Common.Model.Dashboards.FinanceDashboard;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -21,37 +24,37 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/FinanceDashboardAPI/GetEntityFixedAssetDetail
         /// </summary>
-        Task<object> GetEntityFixedAssetDetail(object pendingActivitiesRequestParameter, CancellationToken cancellationToken);
+        Task<List<PendingActivitiesOverviewDetails>> GetEntityFixedAssetDetail(object pendingActivitiesRequestParameter, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/FinanceDashboardAPI/GetEntityGeneralLedgerAwaitingApprovalVoucherList
         /// </summary>
-        Task<object> GetEntityGeneralLedgerAwaitingApprovalVoucherList(object invoiceRequestParameters, CancellationToken cancellationToken);
+        Task<List<PendingActivitiesOverviewDetails>> GetEntityGeneralLedgerAwaitingApprovalVoucherList(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/FinanceDashboardAPI/GetEntityInvoiceDetailsByStatus
         /// </summary>
-        Task<object> GetEntityInvoiceDetailsByStatus(object invoiceDetailsRequestParameters, CancellationToken cancellationToken);
+        Task<object> GetEntityInvoiceDetailsByStatus(InvoiceRequestParameters invoiceDetailsRequestParameters, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/FinanceDashboardAPI/GetEntityInvoiceOverviewCount
         /// </summary>
-        Task<object> GetEntityInvoiceOverviewCount(object invoiceRequestParameters, CancellationToken cancellationToken);
+        Task<List<PendingActivitiesOverviewDetails>> GetEntityInvoiceOverviewCount(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/FinanceDashboardAPI/GetEntityO2CCountSummary
         /// </summary>
-        Task<object> GetEntityO2CCountSummary(object invoiceRequestParameters, CancellationToken cancellationToken);
+        Task<object> GetEntityO2CCountSummary(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/FinanceDashboardAPI/GetEntityPendingActivitiesOverviewCount
         /// </summary>
-        Task<object> GetEntityPendingActivitiesOverviewCount(object pendingActivitiesRequestParameter, CancellationToken cancellationToken);
+        Task<List<PendingActivitiesOverviewDetails>> GetEntityPendingActivitiesOverviewCount(object pendingActivitiesRequestParameter, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/FinanceDashboardAPI/GetEntityPendingActivitiesOverviewDetailsByType
         /// </summary>
-        Task<object> GetEntityPendingActivitiesOverviewDetailsByType(object pendingActivitiesRequestParameter, CancellationToken cancellationToken);
+        Task<List<PendingActivitiesOverviewDetails>> GetEntityPendingActivitiesOverviewDetailsByType(object pendingActivitiesRequestParameter, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/FinanceDashboardAPI/GetGeneralLedgerAwaitingApprovalVoucherDetails
@@ -61,46 +64,46 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/FinanceDashboardAPI/GetO2CEntityDisputedInvoiceDetail
         /// </summary>
-        Task<object> GetO2CEntityDisputedInvoiceDetail(object invoiceRequestParameters, CancellationToken cancellationToken);
+        Task<object> GetO2CEntityDisputedInvoiceDetail(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/FinanceDashboardAPI/GetO2CEntitySalesInvoiceCreditNoteApprovedDetail
         /// </summary>
-        Task<object> GetO2CEntitySalesInvoiceCreditNoteApprovedDetail(object invoiceRequestParameters, CancellationToken cancellationToken);
+        Task<object> GetO2CEntitySalesInvoiceCreditNoteApprovedDetail(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/FinanceDashboardAPI/GetO2CUnallocatedPaymentDetail
         /// </summary>
-        Task<object> GetO2CUnallocatedPaymentDetail(object invoiceRequestParameters, CancellationToken cancellationToken);
+        Task<object> GetO2CUnallocatedPaymentDetail(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/FinanceDashboardAPI/GetSrMgmtEntityCountSummary
         /// </summary>
-        Task<object> GetSrMgmtEntityCountSummary(object invoiceRequestParameters, CancellationToken cancellationToken);
+        Task<SeniorMgmtEntityInvoiceCountResponse> GetSrMgmtEntityCountSummary(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/FinanceDashboardAPI/GetSrMgmtEntityJournalDetail
         /// </summary>
-        Task<object> GetSrMgmtEntityJournalDetail(object invoiceRequestParameters, CancellationToken cancellationToken);
+        Task<object> GetSrMgmtEntityJournalDetail(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/FinanceDashboardAPI/GetSrMgmtEntityNonPOInvoiceDetail
         /// </summary>
-        Task<object> GetSrMgmtEntityNonPOInvoiceDetail(object invoiceRequestParameters, CancellationToken cancellationToken);
+        Task<object> GetSrMgmtEntityNonPOInvoiceDetail(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/FinanceDashboardAPI/GetSrMgmtEntityPurchaseOrderDetail
         /// </summary>
-        Task<object> GetSrMgmtEntityPurchaseOrderDetail(object invoiceRequestParameters, CancellationToken cancellationToken);
+        Task<object> GetSrMgmtEntityPurchaseOrderDetail(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/FinanceDashboardAPI/GetSrMgmtEntitySalesInvoiceDetail
         /// </summary>
-        Task<object> GetSrMgmtEntitySalesInvoiceDetail(object invoiceRequestParameters, CancellationToken cancellationToken);
+        Task<object> GetSrMgmtEntitySalesInvoiceDetail(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/FinanceDashboardAPI/GetSystemAdminActivitiesCount
         /// </summary>
-        Task<object> GetSystemAdminActivitiesCount(object pendingActivitiesRequestParameter, CancellationToken cancellationToken);
+        Task<List<PendingActivitiesOverviewDetails>> GetSystemAdminActivitiesCount(object pendingActivitiesRequestParameter, CancellationToken cancellationToken);
     }
 }

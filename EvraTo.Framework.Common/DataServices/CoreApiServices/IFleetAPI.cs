@@ -1,5 +1,7 @@
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Common;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -11,6 +13,6 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/FleetAPI/GetVesFleetDetails
         /// </summary>
-        Task<object> GetVesFleetDetails(object fleetRequest, CancellationToken cancellationToken);
+        Task<List<VesFleetDetailResponseV2>> GetVesFleetDetails(VesFleetDetailRequestV2 fleetRequest, CancellationToken cancellationToken);
     }
 }

@@ -2,12 +2,21 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.Crew;
+using EvraTo.Contracts.Custom.CrewOnBoard;
+using EvraTo.Contracts.Custom.GrossPayroll;
+using EvraTo.Contracts.Custom.ZENNOZA;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
 using EvraTo.DataServices.Shared.Enumerations.Crew;
 using EvraTo.DataServices.Shared.Enumerations.GrossPayroll;
+using EvraTo.DataServices.Shared.Utility;
+using EvraTo.Framework.Common.Model.Common;
+using EvraTo.Framework.Common.Model.DocumentAPI;
+using EvraTo.Framework.Common.Model.GrossPayroll;
+using EvraTo.Framework.Common.Model.SharedAPI;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -19,12 +28,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/AddEditCrewAccumulators
         /// </summary>
-        Task<bool> AddEditCrewAccumulators(object entityList, bool value, bool isFromCrewOffsignerScreen, CancellationToken cancellationToken);
+        Task<bool> AddEditCrewAccumulators(List<PayrollPeriodTransactionDetail> entityList, bool value, bool isFromCrewOffsignerScreen, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/AddEditCrewAccumulators_MV
         /// </summary>
-        Task<bool> AddEditCrewAccumulators_MV(object entityList, bool value, bool isFromCrewOffsignerScreen, CancellationToken cancellationToken);
+        Task<bool> AddEditCrewAccumulators_MV(List<PayrollPeriodTransactionDetail> entityList, bool value, bool isFromCrewOffsignerScreen, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/ApprovePeriodTransaction
@@ -54,17 +63,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/CheckPreviousPayPeriodClosed
         /// </summary>
-        Task<object> CheckPreviousPayPeriodClosed(object payIds, CancellationToken cancellationToken);
+        Task<List<PreviousPayPeriodResponse>> CheckPreviousPayPeriodClosed(object payIds, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/ClosePayrollPeriodsBatch
         /// </summary>
-        Task<List<Lookup>> ClosePayrollPeriodsBatch(object closeRequest, bool value, CancellationToken cancellationToken);
+        Task<List<Lookup>> ClosePayrollPeriodsBatch(List<PayrollPeriodRequest> closeRequest, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/ClosePayrollPeriodsBatch_MV
         /// </summary>
-        Task<List<Lookup>> ClosePayrollPeriodsBatch_MV(object closeRequest, bool value, CancellationToken cancellationToken);
+        Task<List<Lookup>> ClosePayrollPeriodsBatch_MV(List<PayrollPeriodRequest> closeRequest, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/ContributionSave
@@ -72,9 +81,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<UpdateResponse<bool>> ContributionSave(object entity, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/GrossPayrollAPI/CreateFundRequestsProcess
+        /// POST api/v1/GrossPayrollAPI/CreateFundRequestsProcess
         /// </summary>
-        Task<object> CreateFundRequestsProcess(object fundRequests, CancellationToken cancellationToken);
+        Task<object> CreateFundRequestsProcess(List<FundRequestDetail> fundRequests, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/CreateInvoiceFromCrewAllotments
@@ -84,7 +93,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/DeleteCrewFromTimesheet
         /// </summary>
-        Task<object> DeleteCrewFromTimesheet(List<string> timesheetIds, CancellationToken cancellationToken);
+        Task<UpdateResponse<List<CrewTimesheetTrackerDetails>>> DeleteCrewFromTimesheet(List<string> timesheetIds, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/DeleteFundRequestDetail
@@ -129,7 +138,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GenerateBankFileBatch
         /// </summary>
-        Task<string> GenerateBankFileBatch(object request, CancellationToken cancellationToken);
+        Task<string> GenerateBankFileBatch(List<GenerateBankFileRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GenerateGuernseyReport
@@ -139,7 +148,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GeneratePaySlip
         /// </summary>
-        Task<List<string>> GeneratePaySlip(object request, CancellationToken cancellationToken);
+        Task<List<string>> GeneratePaySlip(List<PayrollPayslipRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GeneratePaySlip_MV
@@ -149,7 +158,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GeneratePayrollAllotmentsExcelBatch
         /// </summary>
-        Task<List<Lookup>> GeneratePayrollAllotmentsExcelBatch(object allotmentRequests, CancellationToken cancellationToken);
+        Task<List<Lookup>> GeneratePayrollAllotmentsExcelBatch(List<AllotmentRequest> allotmentRequests, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GeneratePayrollExcelTemplateBatch
@@ -159,12 +168,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GeneratePayrollPortageExcelBatch
         /// </summary>
-        Task<List<Lookup>> GeneratePayrollPortageExcelBatch(object payrollExcelRequest, bool sendToMaster, CancellationToken cancellationToken);
+        Task<List<Lookup>> GeneratePayrollPortageExcelBatch(List<PayrollPeriodRequest> payrollExcelRequest, bool sendToMaster, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GeneratePayrollPortageExcelBatch_MV
         /// </summary>
-        Task<List<Lookup>> GeneratePayrollPortageExcelBatch_MV(object payrollExcelRequest, CancellationToken cancellationToken);
+        Task<List<Lookup>> GeneratePayrollPortageExcelBatch_MV(List<PayrollPeriodRequest> payrollExcelRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GeneratePayrollSummaryReport_MV
@@ -179,7 +188,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GeneratePayrollTransactionExcelByVesselBatch
         /// </summary>
-        Task<string> GeneratePayrollTransactionExcelByVesselBatch(object request, CancellationToken cancellationToken);
+        Task<string> GeneratePayrollTransactionExcelByVesselBatch(MonthlyPayrollTransactionSummaryExportRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GenerateReportMonthAnalysisBatch
@@ -199,12 +208,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetAccumulatorHistoryForCrew
         /// </summary>
-        Task<object> GetAccumulatorHistoryForCrew(object request, CancellationToken cancellationToken);
+        Task<List<AccumulatorHistoryResponse>> GetAccumulatorHistoryForCrew(AccumulationHistoryRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetAccumulatorHistoryForCrew_MV
         /// </summary>
-        Task<object> GetAccumulatorHistoryForCrew_MV(object request, CancellationToken cancellationToken);
+        Task<List<AccumulatorHistoryResponse>> GetAccumulatorHistoryForCrew_MV(AccumulationHistoryRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetActivityScheduleTemplate
@@ -219,22 +228,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetAdjustmentsByClientId
         /// </summary>
-        Task<object> GetAdjustmentsByClientId(string clientId, bool value, CancellationToken cancellationToken);
+        Task<List<ManualAdjustmentResponse>> GetAdjustmentsByClientId(string clientId, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetAllVesselsLookup
         /// </summary>
-        Task<PagedResponse<List<VesselDetails>>> GetAllVesselsLookup(object searchRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<VesselDetails>>> GetAllVesselsLookup(CorePagedRequest<VesselSearchItem> searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetAllotmentDetailsForPayCenter
         /// </summary>
-        Task<object> GetAllotmentDetailsForPayCenter(object corePagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<CrewPostAllotmentDetails>>> GetAllotmentDetailsForPayCenter(CorePagedRequest<SearchAllotmentDetailsForPayCenterRequest> corePagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetAllotmentDetailsForPost
         /// </summary>
-        Task<object> GetAllotmentDetailsForPost(PagedRequest request, string payId, CancellationToken cancellationToken);
+        Task<PagedResponse<List<CrewPostAllotmentDetails>>> GetAllotmentDetailsForPost(PagedRequest request, string payId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetAllowancePayScaleLookup
@@ -249,17 +258,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetAllowanceTemplateHeader
         /// </summary>
-        Task<object> GetAllowanceTemplateHeader(string allowanceDescription, StatusFilter? fetchStatus, string allowanceHeaderIdForEdit, CancellationToken cancellationToken);
+        Task<List<PayAllowanceTemplateHeader>> GetAllowanceTemplateHeader(string allowanceDescription, StatusFilter? fetchStatus, string allowanceHeaderIdForEdit, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetAvailableSigningCompaniesDetail
         /// </summary>
-        Task<object> GetAvailableSigningCompaniesDetail(CancellationToken cancellationToken);
+        Task<List<PayCenterSignCompanyDetail>> GetAvailableSigningCompaniesDetail(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetBackDateDetails
         /// </summary>
-        Task<object> GetBackDateDetails(object request, CancellationToken cancellationToken);
+        Task<BackDateDetailsResponse> GetBackDateDetails(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetBulkAdjustmentConfig
@@ -269,22 +278,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetChartDetailAccountList
         /// </summary>
-        Task<object> GetChartDetailAccountList(object request, CancellationToken cancellationToken);
+        Task<List<ChartDetailAccountResponse>> GetChartDetailAccountList(ChartDetailAccountRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetChartDetailAccountListPaged
         /// </summary>
-        Task<object> GetChartDetailAccountListPaged(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<ChartDetailAccountResponse>>> GetChartDetailAccountListPaged(CorePagedRequest<ChartDetailAccountRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetClientAccumulatorMappingById
         /// </summary>
-        Task<object> GetClientAccumulatorMappingById(object clientId, CancellationToken cancellationToken);
+        Task<List<ClientAccumulatorMappingDetail>> GetClientAccumulatorMappingById(object clientId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetClientContributionDetails
         /// </summary>
-        Task<object> GetClientContributionDetails(string clientId, CancellationToken cancellationToken);
+        Task<ClientContributionDetails> GetClientContributionDetails(string clientId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetClientSetUpDetail
@@ -294,32 +303,32 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetClientSetUpListPaged
         /// </summary>
-        Task<object> GetClientSetUpListPaged(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<ClientSetUpResponse>>> GetClientSetUpListPaged(CorePagedRequest<ClientSetUpListFilter> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetClientVesselDetailsByClientId
         /// </summary>
-        Task<object> GetClientVesselDetailsByClientId(string clientId, CancellationToken cancellationToken);
+        Task<List<ClientVesselDetail>> GetClientVesselDetailsByClientId(string clientId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetContractualDetailsById
         /// </summary>
-        Task<object> GetContractualDetailsById(string pPCId, CancellationToken cancellationToken);
+        Task<List<CrewContractualEarningDetails>> GetContractualDetailsById(string pPCId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetContributionPayscaleItems
         /// </summary>
-        Task<object> GetContributionPayscaleItems(CancellationToken cancellationToken);
+        Task<List<ContributionTypeResponse>> GetContributionPayscaleItems(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetCostCenterDetailById
         /// </summary>
-        Task<object> GetCostCenterDetailById(string cenId, CancellationToken cancellationToken);
+        Task<CostCenterDetail> GetCostCenterDetailById(string cenId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetCostCenterHeaderDetails
         /// </summary>
-        Task<object> GetCostCenterHeaderDetails(string cenId, CancellationToken cancellationToken);
+        Task<CostCenterDetail> GetCostCenterHeaderDetails(string cenId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetCostCenterNextSequenceNo
@@ -329,32 +338,32 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetCostCenterSideDetailsList
         /// </summary>
-        Task<object> GetCostCenterSideDetailsList(object searchFilter, CancellationToken cancellationToken);
+        Task<List<CostCenterDetail>> GetCostCenterSideDetailsList(ClientSetUpListFilter searchFilter, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetCrewAccumulatorDetails
         /// </summary>
-        Task<object> GetCrewAccumulatorDetails(object request, CancellationToken cancellationToken);
+        Task<List<PayrollAuditLogResponse>> GetCrewAccumulatorDetails(PayrollCrewDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetCrewAccumulatorDetails_MV
         /// </summary>
-        Task<object> GetCrewAccumulatorDetails_MV(object request, CancellationToken cancellationToken);
+        Task<List<CrewAccumulatorDetail>> GetCrewAccumulatorDetails_MV(PayrollCrewDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetCrewAllotmentDetail
         /// </summary>
-        Task<object> GetCrewAllotmentDetail(string ptaId, CancellationToken cancellationToken);
+        Task<CrewAllotmentBankDetails> GetCrewAllotmentDetail(string ptaId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetCrewAllotmentDetailList
         /// </summary>
-        Task<object> GetCrewAllotmentDetailList(List<string> allotmentIds, CancellationToken cancellationToken);
+        Task<List<CrewAllotmentBankDetails>> GetCrewAllotmentDetailList(List<string> allotmentIds, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetCrewAllotmentHeaderDetails
         /// </summary>
-        Task<object> GetCrewAllotmentHeaderDetails(object request, CancellationToken cancellationToken);
+        Task<CrewAllotmentDetailsResponse> GetCrewAllotmentHeaderDetails(AllotmentSummaryRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetCrewAllowanceSummaryTrackingDetails
@@ -369,17 +378,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetCrewAllowanceTrackerEarningsDeductionsPayscaleColumns
         /// </summary>
-        Task<object> GetCrewAllowanceTrackerEarningsDeductionsPayscaleColumns(object searchRequest, CancellationToken cancellationToken);
+        Task<List<CrewAllowanceTrackerPayscaleColumns>> GetCrewAllowanceTrackerEarningsDeductionsPayscaleColumns(object searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetCrewAllowanceTrackerPayscaleColumns
         /// </summary>
-        Task<object> GetCrewAllowanceTrackerPayscaleColumns(object searchRequest, CancellationToken cancellationToken);
+        Task<List<CrewAllowanceTrackerPayscaleColumns>> GetCrewAllowanceTrackerPayscaleColumns(object searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetCrewAllowanceTrackerSummary
         /// </summary>
-        Task<object> GetCrewAllowanceTrackerSummary(object searchRequest, CancellationToken cancellationToken);
+        Task<List<CrewAllowanceTrackerSummary>> GetCrewAllowanceTrackerSummary(object searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetCrewAllowanceTrackingDetails
@@ -389,82 +398,82 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetCrewAwaitingForReviewListPaged
         /// </summary>
-        Task<object> GetCrewAwaitingForReviewListPaged(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<CrewEarningDeductionSummaryResponse>>> GetCrewAwaitingForReviewListPaged(CorePagedRequest<PayrollSummaryRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetCrewAwaitingForReviewList_MV
         /// </summary>
-        Task<object> GetCrewAwaitingForReviewList_MV(object requestObject, CancellationToken cancellationToken);
+        Task<List<CrewEarningDeductionSummaryResponse>> GetCrewAwaitingForReviewList_MV(object requestObject, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetCrewBalanceSummaryDetails
         /// </summary>
-        Task<object> GetCrewBalanceSummaryDetails(object request, CancellationToken cancellationToken);
+        Task<CrewBalanceSummaryDetails> GetCrewBalanceSummaryDetails(PayrollCrewDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetCrewBalanceSummaryDetails_MV
         /// </summary>
-        Task<object> GetCrewBalanceSummaryDetails_MV(object request, CancellationToken cancellationToken);
+        Task<List<CrewAccumulatorDetail>> GetCrewBalanceSummaryDetails_MV(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetCrewContractPayScaleDetails
         /// </summary>
-        Task<object> GetCrewContractPayScaleDetails(object request, CancellationToken cancellationToken);
+        Task<List<CrewAccumulatorDetail>> GetCrewContractPayScaleDetails(object request, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/GrossPayrollAPI/GetCrewEarningDetailList
+        /// POST api/v1/GrossPayrollAPI/GetCrewEarningDetailList
         /// </summary>
-        Task<object> GetCrewEarningDetailList(object requset, CancellationToken cancellationToken);
+        Task<List<CrewPayscaleTransactionDetail>> GetCrewEarningDetailList(PayrollSummaryRequest requset, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/GrossPayrollAPI/GetCrewForBulkAdjustment
+        /// POST api/v1/GrossPayrollAPI/GetCrewForBulkAdjustment
         /// </summary>
-        Task<object> GetCrewForBulkAdjustment(object requestParameter, CancellationToken cancellationToken);
+        Task<object> GetCrewForBulkAdjustment(PayrollSummaryRequest requestParameter, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/GrossPayrollAPI/GetCrewForEditOpeningBalance
+        /// POST api/v1/GrossPayrollAPI/GetCrewForEditOpeningBalance
         /// </summary>
-        Task<object> GetCrewForEditOpeningBalance(object requestObject, string ppcId, CancellationToken cancellationToken);
+        Task<List<CrewEarningDeductionSummaryResponse>> GetCrewForEditOpeningBalance(PayrollSummaryRequest requestObject, string ppcId, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/GrossPayrollAPI/GetCrewForEditOpeningBalanceByCrewId_MV
+        /// POST api/v1/GrossPayrollAPI/GetCrewForEditOpeningBalanceByCrewId_MV
         /// </summary>
-        Task<object> GetCrewForEditOpeningBalanceByCrewId_MV(object requestObject, string ppcId, CancellationToken cancellationToken);
+        Task<List<CrewEarningDeductionSummaryResponse>> GetCrewForEditOpeningBalanceByCrewId_MV(PayrollSummaryRequest requestObject, string ppcId, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/GrossPayrollAPI/GetCrewForEditOpeningBalance_MV
+        /// POST api/v1/GrossPayrollAPI/GetCrewForEditOpeningBalance_MV
         /// </summary>
-        Task<object> GetCrewForEditOpeningBalance_MV(object requestObject, string ppcId, CancellationToken cancellationToken);
+        Task<object> GetCrewForEditOpeningBalance_MV(PayrollSummaryRequest requestObject, string ppcId, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/GrossPayrollAPI/GetCrewForEditStaticInput
+        /// POST api/v1/GrossPayrollAPI/GetCrewForEditStaticInput
         /// </summary>
-        Task<object> GetCrewForEditStaticInput(object requestObject, CancellationToken cancellationToken);
+        Task<List<CrewEarningDeductionSummaryResponse>> GetCrewForEditStaticInput(PayrollSummaryRequest requestObject, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/GrossPayrollAPI/GetCrewForEditStaticInput_MV
+        /// POST api/v1/GrossPayrollAPI/GetCrewForEditStaticInput_MV
         /// </summary>
-        Task<object> GetCrewForEditStaticInput_MV(object requestObject, string ppcId, CancellationToken cancellationToken);
+        Task<List<CrewEarningDeductionSummaryResponse>> GetCrewForEditStaticInput_MV(PayrollSummaryRequest requestObject, string ppcId, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/GrossPayrollAPI/GetCrewInitialBalanceByCrewIdList_MV
+        /// POST api/v1/GrossPayrollAPI/GetCrewInitialBalanceByCrewIdList_MV
         /// </summary>
-        Task<object> GetCrewInitialBalanceByCrewIdList_MV(object parameter, CancellationToken cancellationToken);
+        Task<List<CrewEarningDeductionSummaryResponse>> GetCrewInitialBalanceByCrewIdList_MV(PayrollSummaryRequest parameter, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/GrossPayrollAPI/GetCrewInitialBalanceList
+        /// POST api/v1/GrossPayrollAPI/GetCrewInitialBalanceList
         /// </summary>
-        Task<object> GetCrewInitialBalanceList(object parameter, CancellationToken cancellationToken);
+        Task<List<CrewEarningDeductionSummaryResponse>> GetCrewInitialBalanceList(PayrollSummaryRequest parameter, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/GrossPayrollAPI/GetCrewInitialBalanceList_MV
+        /// POST api/v1/GrossPayrollAPI/GetCrewInitialBalanceList_MV
         /// </summary>
-        Task<object> GetCrewInitialBalanceList_MV(object parameter, CancellationToken cancellationToken);
+        Task<List<ClientAccumulatorMappingDetail>> GetCrewInitialBalanceList_MV(PayrollSummaryRequest parameter, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetCrewInvalidAllotment
         /// </summary>
-        Task<object> GetCrewInvalidAllotment(string payId, CancellationToken cancellationToken);
+        Task<List<CrewInvalidAllotmentDetail>> GetCrewInvalidAllotment(string payId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetCrewLeaveSummaryPaged
@@ -474,72 +483,72 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetCrewMissingContractList
         /// </summary>
-        Task<object> GetCrewMissingContractList(string payId, CancellationToken cancellationToken);
+        Task<List<CrewProfileDetailResponse>> GetCrewMissingContractList(string payId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetCrewMultiServicePayrollDetail
         /// </summary>
-        Task<object> GetCrewMultiServicePayrollDetail(object request, CancellationToken cancellationToken);
+        Task<List<CrewMultiServicePayrollDetail>> GetCrewMultiServicePayrollDetail(SearchCrewMultiServicePayrollDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetCrewPayrollPeriodInputsDetails
         /// </summary>
-        Task<object> GetCrewPayrollPeriodInputsDetails(object request, CancellationToken cancellationToken);
+        Task<List<CrewPayrollPeriodInputsDetail>> GetCrewPayrollPeriodInputsDetails(SearchCrewPayrollPeriodInputsDetailsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetCrewPayrollSummaryListPaged
         /// </summary>
-        Task<object> GetCrewPayrollSummaryListPaged(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<PayrollCrewSummaryResponse>>> GetCrewPayrollSummaryListPaged(CorePagedRequest<PayrollSummaryRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetCrewPayrollSummaryList_MV
         /// </summary>
-        Task<object> GetCrewPayrollSummaryList_MV(object request, CancellationToken cancellationToken);
+        Task<List<PayrollCrewSummaryResponse>> GetCrewPayrollSummaryList_MV(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetCrewPayrollSummaryList_NS
         /// </summary>
-        Task<object> GetCrewPayrollSummaryList_NS(object request, CancellationToken cancellationToken);
+        Task<List<PayrollCrewSummaryResponse>> GetCrewPayrollSummaryList_NS(PayrollSummaryRequest_NS request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetCrewTimesheetTrackerDetails
         /// </summary>
-        Task<object> GetCrewTimesheetTrackerDetails(string ptkId, CancellationToken cancellationToken);
+        Task<List<CrewStatusColorDetail>> GetCrewTimesheetTrackerDetails(string ptkId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetCrewTransaction
         /// </summary>
-        Task<object> GetCrewTransaction(object request, bool isopen, CancellationToken cancellationToken);
+        Task<List<CrewTransactionResponse>> GetCrewTransaction(CrewTransactionRequest request, bool isopen, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetDetailsForPostToAccount
         /// </summary>
-        Task<object> GetDetailsForPostToAccount(string payId, CancellationToken cancellationToken);
+        Task<List<SummaryOfAccountsResponse>> GetDetailsForPostToAccount(string payId, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/GrossPayrollAPI/GetDuplicateAllotmentsWhileImport
+        /// POST api/v1/GrossPayrollAPI/GetDuplicateAllotmentsWhileImport
         /// </summary>
-        Task<object> GetDuplicateAllotmentsWhileImport(object importAllotmentFile, CancellationToken cancellationToken);
+        Task<List<AllotmentValidationResponse>> GetDuplicateAllotmentsWhileImport(ImportCrewAllotmentRequest importAllotmentFile, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetDuplicteTransactionDetailsForImport_MV
         /// </summary>
-        Task<object> GetDuplicteTransactionDetailsForImport_MV(object crewDetailList, CancellationToken cancellationToken);
+        Task<List<BulkAdjustmentMultiTypeTransactionDetails>> GetDuplicteTransactionDetailsForImport_MV(List<BulkAdjustmentMultiTypeTransactionDetails> crewDetailList, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetDynamicTimesheetPayscale
         /// </summary>
-        Task<object> GetDynamicTimesheetPayscale(object request, CancellationToken cancellationToken);
+        Task<List<CrewTimesheetPayscaleDetail>> GetDynamicTimesheetPayscale(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetEarningsAndContributionByWagescaleId
         /// </summary>
-        Task<object> GetEarningsAndContributionByWagescaleId(object wagescaleId, CancellationToken cancellationToken);
+        Task<List<PayRollPayScaleItemDetail>> GetEarningsAndContributionByWagescaleId(object wagescaleId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetExportAllotmentValidationErrors
         /// </summary>
-        Task<object> GetExportAllotmentValidationErrors(object request, CancellationToken cancellationToken);
+        Task<List<AllotmentValidationResponse>> GetExportAllotmentValidationErrors(ExportCrewAllotmentRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetExtraCrewAuditLogById
@@ -554,12 +563,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetExtraCrewColumnHeaders
         /// </summary>
-        Task<object> GetExtraCrewColumnHeaders(object payId, CancellationToken cancellationToken);
+        Task<List<PayrollColumnHeader>> GetExtraCrewColumnHeaders(object payId, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/GrossPayrollAPI/GetExtraCrewForEditStaticInput_MV
+        /// POST api/v1/GrossPayrollAPI/GetExtraCrewForEditStaticInput_MV
         /// </summary>
-        Task<object> GetExtraCrewForEditStaticInput_MV(object requestObject, CancellationToken cancellationToken);
+        Task<List<ExtraCrewTransactionSummaryResponse>> GetExtraCrewForEditStaticInput_MV(ExtraCrewSummaryRequest requestObject, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetExtraCrewInputsDetailsById
@@ -574,17 +583,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetExtraCrewPayrollSummaryList_MV
         /// </summary>
-        Task<object> GetExtraCrewPayrollSummaryList_MV(object fetchExtraCrewSummaryRequest, CancellationToken cancellationToken);
+        Task<List<PayrollExtraCrewSummaryResponse>> GetExtraCrewPayrollSummaryList_MV(ExtraCrewSummaryRequest fetchExtraCrewSummaryRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetExtraCrewTransactionById
         /// </summary>
-        Task<object> GetExtraCrewTransactionById(object request, CancellationToken cancellationToken);
+        Task<List<PayrollCrewTransactionDetail>> GetExtraCrewTransactionById(ExtraCrewSummaryRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetExtraCrewTransactionById_MV
         /// </summary>
-        Task<object> GetExtraCrewTransactionById_MV(object request, CancellationToken cancellationToken);
+        Task<List<PayrollCrewTransactionDetail>> GetExtraCrewTransactionById_MV(ExtraCrewSummaryRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetFrequency
@@ -594,27 +603,27 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetFundRequestStatuses
         /// </summary>
-        Task<object> GetFundRequestStatuses(CancellationToken cancellationToken);
+        Task<List<FundRequestStatus>> GetFundRequestStatuses(CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/GrossPayrollAPI/GetImportAllotmentValidationErrors
+        /// POST api/v1/GrossPayrollAPI/GetImportAllotmentValidationErrors
         /// </summary>
-        Task<object> GetImportAllotmentValidationErrors(object importAllotmentFile, CancellationToken cancellationToken);
+        Task<List<AllotmentValidationResponse>> GetImportAllotmentValidationErrors(ImportCrewAllotmentRequest importAllotmentFile, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetInvalidCrewContractDetails
         /// </summary>
-        Task<object> GetInvalidCrewContractDetails(object items, CancellationToken cancellationToken);
+        Task<List<InvalidCrewContractResponse>> GetInvalidCrewContractDetails(object items, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetInvalidCrewContractDetails_MV
         /// </summary>
-        Task<object> GetInvalidCrewContractDetails_MV(object items, CancellationToken cancellationToken);
+        Task<List<InvalidCrewContractResponse>> GetInvalidCrewContractDetails_MV(object items, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetMappedSigningCompaniesDetail
         /// </summary>
-        Task<object> GetMappedSigningCompaniesDetail(string cenId, CancellationToken cancellationToken);
+        Task<List<PayCenterSignCompanyDetail>> GetMappedSigningCompaniesDetail(string cenId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetMappedVesselsByUserIdPaged
@@ -624,7 +633,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetMismatchedCrewDetails
         /// </summary>
-        Task<object> GetMismatchedCrewDetails(object request, CancellationToken cancellationToken);
+        Task<List<MismatchedCrewDetails>> GetMismatchedCrewDetails(PayrollCrewCountRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetMismatchedCrewDetails_MV
@@ -634,7 +643,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetMismatchedCrewDetails_NS
         /// </summary>
-        Task<string> GetMismatchedCrewDetails_NS(object request, CancellationToken cancellationToken);
+        Task<string> GetMismatchedCrewDetails_NS(PayrollCrewCountRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetMovementTypes
@@ -644,7 +653,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetNonApprovedCrewDetails
         /// </summary>
-        Task<object> GetNonApprovedCrewDetails(object payId, List<string> crewList, CancellationToken cancellationToken);
+        Task<List<NonApprovedCrewDetailResponse>> GetNonApprovedCrewDetails(object payId, List<string> crewList, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetObAttributeType
@@ -654,57 +663,57 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetOffSignerCrewListPaged
         /// </summary>
-        Task<object> GetOffSignerCrewListPaged(object searchRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<OffSignerCrewDetailResponse>>> GetOffSignerCrewListPaged(CorePagedRequest<PayrollSummaryRequest> searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/GrossPayrollAPI/GetOnboardTransactionsList
+        /// POST api/v1/GrossPayrollAPI/GetOnboardTransactionsList
         /// </summary>
-        Task<object> GetOnboardTransactionsList(object selectedMenu, object selectedMonth, PayrollOBTransactionStatus? selectedTransactionStatus, CancellationToken cancellationToken);
+        Task<List<OnboardTransactionDetails>> GetOnboardTransactionsList(PayrollMenuHierarchyItem selectedMenu, object selectedMonth, PayrollOBTransactionStatus? selectedTransactionStatus, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetOpenPayrollCrewEarningDeductionSummaryPaged
         /// </summary>
-        Task<object> GetOpenPayrollCrewEarningDeductionSummaryPaged(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<CrewEarningDeductionSummaryResponse>>> GetOpenPayrollCrewEarningDeductionSummaryPaged(CorePagedRequest<PayrollSummaryRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetOpenPayrollCrewEarningDeductionSummary_MV
         /// </summary>
-        Task<object> GetOpenPayrollCrewEarningDeductionSummary_MV(object requestObject, CancellationToken cancellationToken);
+        Task<List<CrewEarningDeductionSummaryResponse>> GetOpenPayrollCrewEarningDeductionSummary_MV(object requestObject, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetOpenPayrollExtraCrewEarningDeductionSummary_MV
         /// </summary>
-        Task<object> GetOpenPayrollExtraCrewEarningDeductionSummary_MV(object fetchExtraCrewSummaryRequest, CancellationToken cancellationToken);
+        Task<List<ExtraCrewTransactionSummaryResponse>> GetOpenPayrollExtraCrewEarningDeductionSummary_MV(ExtraCrewSummaryRequest fetchExtraCrewSummaryRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetOpenPayrollPeriod
         /// </summary>
-        Task<object> GetOpenPayrollPeriod(string clientId, CancellationToken cancellationToken);
+        Task<OpenPayrollRequest> GetOpenPayrollPeriod(string clientId, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/GrossPayrollAPI/GetOverallPayCenterAllotmentCount
+        /// POST api/v1/GrossPayrollAPI/GetOverallPayCenterAllotmentCount
         /// </summary>
-        Task<object> GetOverallPayCenterAllotmentCount(object selectedMenu, DateTime selectedMonth, CancellationToken cancellationToken);
+        Task<object> GetOverallPayCenterAllotmentCount(PayrollMenuHierarchyItem selectedMenu, DateTime selectedMonth, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetOverallPayCenterAllotmentDetails
         /// </summary>
-        Task<object> GetOverallPayCenterAllotmentDetails(PagedRequest request, object payrollMenuHierarchyItem, object fromDate, string fundRequestStatus, CancellationToken cancellationToken);
+        Task<object> GetOverallPayCenterAllotmentDetails(PagedRequest request, PayrollMenuHierarchyItem payrollMenuHierarchyItem, object fromDate, string fundRequestStatus, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/GrossPayrollAPI/GetOverallPayrollStatusVesselCount
+        /// POST api/v1/GrossPayrollAPI/GetOverallPayrollStatusVesselCount
         /// </summary>
-        Task<object> GetOverallPayrollStatusVesselCount(object selectedMenu, DateTime seletedMonth, CancellationToken cancellationToken);
+        Task<OverallPayrollStatusVesselCount> GetOverallPayrollStatusVesselCount(PayrollMenuHierarchyItem selectedMenu, DateTime seletedMonth, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/GrossPayrollAPI/GetOverallShipManOfficeAllotmentCount
+        /// POST api/v1/GrossPayrollAPI/GetOverallShipManOfficeAllotmentCount
         /// </summary>
-        Task<object> GetOverallShipManOfficeAllotmentCount(object selectedMenu, DateTime selectedMonth, CancellationToken cancellationToken);
+        Task<object> GetOverallShipManOfficeAllotmentCount(PayrollMenuHierarchyItem selectedMenu, DateTime selectedMonth, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetOverallShipManOfficeAllotmentDetails
         /// </summary>
-        Task<object> GetOverallShipManOfficeAllotmentDetails(PagedRequest request, object payrollMenuHierarchyItem, object fromDate, DashboardAllotmentStatusTracker allotmentStage, CancellationToken cancellationToken);
+        Task<object> GetOverallShipManOfficeAllotmentDetails(PagedRequest request, PayrollMenuHierarchyItem payrollMenuHierarchyItem, object fromDate, DashboardAllotmentStatusTracker allotmentStage, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetOverdueContractDetails
@@ -714,37 +723,37 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetPRIncludeExcludeCrewList
         /// </summary>
-        Task<object> GetPRIncludeExcludeCrewList(object request, CancellationToken cancellationToken);
+        Task<List<PayrollCrewIncludeExcludeDetail>> GetPRIncludeExcludeCrewList(PayrollSummaryRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetPRIncludeExcludeCrewList_MV
         /// </summary>
-        Task<UpdateResponse<bool>> GetPRIncludeExcludeCrewList_MV(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> GetPRIncludeExcludeCrewList_MV(PayrollSummaryRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetPRIncludeExcludeCrewSummary
         /// </summary>
-        Task<object> GetPRIncludeExcludeCrewSummary(object countRequest, CancellationToken cancellationToken);
+        Task<IncludeExcludeCrewSummaryDetail> GetPRIncludeExcludeCrewSummary(PayrollCrewCountRequest countRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetPRIncludeExcludeCrewSummary_NS
         /// </summary>
-        Task<object> GetPRIncludeExcludeCrewSummary_NS(object countRequest, CancellationToken cancellationToken);
+        Task<List<PayrollTrackerDetail>> GetPRIncludeExcludeCrewSummary_NS(PayrollCrewCountRequest countRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetPRIncludeExcludePpcIdList
         /// </summary>
-        Task<object> GetPRIncludeExcludePpcIdList(string payId, bool? @default, CancellationToken cancellationToken);
+        Task<List<PayrollCrewIncludeExcludeDetail>> GetPRIncludeExcludePpcIdList(string payId, bool? @default, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetPRLIncludeExcludeCrewSummary_MV
         /// </summary>
-        Task<object> GetPRLIncludeExcludeCrewSummary_MV(object payId, CancellationToken cancellationToken);
+        Task<IncludeExcludeCrewSummaryDetail?> GetPRLIncludeExcludeCrewSummary_MV(object payId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetPRLPermanentlyExcludeCrewList
         /// </summary>
-        Task<object> GetPRLPermanentlyExcludeCrewList(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<PayrollCrewIncludeExcludeDetail>>> GetPRLPermanentlyExcludeCrewList(CorePagedRequest<PayrollSummaryRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetPayNameForOffsignedCrewByContractId
@@ -754,7 +763,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetPayPeriodDetails
         /// </summary>
-        Task<object> GetPayPeriodDetails(object request, CancellationToken cancellationToken);
+        Task<List<PayPeriodDetails>> GetPayPeriodDetails(PayPeriodDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetPayScaleFormulaItems
@@ -769,17 +778,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetPayScaleItemsBySearch
         /// </summary>
-        Task<List<Lookup>> GetPayScaleItemsBySearch(object request, CancellationToken cancellationToken);
+        Task<List<PayScaleItemResponse>> GetPayScaleItemsBySearch(PayScaleItemRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetPayScalesForAccountMapping
         /// </summary>
-        Task<object> GetPayScalesForAccountMapping(CancellationToken cancellationToken);
+        Task<List<ManualAdjustmentResponse>> GetPayScalesForAccountMapping(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetPayrollAuditLogById
         /// </summary>
-        Task<object> GetPayrollAuditLogById(object request, CancellationToken cancellationToken);
+        Task<List<PayrollAuditLogResponse>> GetPayrollAuditLogById(PayrollAuditLogByIdRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetPayrollBankTemplate
@@ -794,7 +803,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetPayrollBulkAdjustmentMVExcelConfiguration
         /// </summary>
-        Task<object> GetPayrollBulkAdjustmentMVExcelConfiguration(string clientId, CancellationToken cancellationToken);
+        Task<BulkAdjustmentTemplateMV> GetPayrollBulkAdjustmentMVExcelConfiguration(string clientId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetPayrollBulkAdjustmentMVMultiTypeExcelConfiguration
@@ -804,27 +813,27 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetPayrollBulkAdjustmentMultiTypeExcelConfiguration
         /// </summary>
-        Task<object> GetPayrollBulkAdjustmentMultiTypeExcelConfiguration(string clientId, CancellationToken cancellationToken);
+        Task<SeniorityRateFile> GetPayrollBulkAdjustmentMultiTypeExcelConfiguration(string clientId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetPayrollCALNEVIOSeniorityRateExcelConfiguration
         /// </summary>
-        Task<object> GetPayrollCALNEVIOSeniorityRateExcelConfiguration(string clientId, CancellationToken cancellationToken);
+        Task<SeniorityRateFile> GetPayrollCALNEVIOSeniorityRateExcelConfiguration(string clientId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetPayrollClientByUser
         /// </summary>
-        Task<object> GetPayrollClientByUser(object searchRequest, CancellationToken cancellationToken);
+        Task<List<PayrollClientLookupResponse>> GetPayrollClientByUser(object searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetPayrollClientHeaderDetail
         /// </summary>
-        Task<object> GetPayrollClientHeaderDetail(object request, CancellationToken cancellationToken);
+        Task<ClientSetUpResponse> GetPayrollClientHeaderDetail(PayrollClientHeaderRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetPayrollClientHeaderDetail_MV
         /// </summary>
-        Task<object> GetPayrollClientHeaderDetail_MV(string clientId, CancellationToken cancellationToken);
+        Task<ClientSetUpResponse> GetPayrollClientHeaderDetail_MV(string clientId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetPayrollClientList
@@ -834,17 +843,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetPayrollClientPagedList
         /// </summary>
-        Task<object> GetPayrollClientPagedList(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<ClientSetUpResponse>>> GetPayrollClientPagedList(CorePagedRequest<PayrollMenuHierarchyItem> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetPayrollClientVessels
         /// </summary>
-        Task<object> GetPayrollClientVessels(object filter, PagedRequest pageRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<ClientVesselLookupDetail>>> GetPayrollClientVessels(PayrollClientVesselSearchFilter filter, PagedRequest pageRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetPayrollColumnHeaders
         /// </summary>
-        Task<object> GetPayrollColumnHeaders(object request, CancellationToken cancellationToken);
+        Task<List<PayrollColumnHeader>> GetPayrollColumnHeaders(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetPayrollConfigurableStatuses
@@ -854,107 +863,107 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetPayrollCrewAllotmentSummary
         /// </summary>
-        Task<object> GetPayrollCrewAllotmentSummary(string ppcId, CancellationToken cancellationToken);
+        Task<List<CrewPayrollAllotmentDetails>> GetPayrollCrewAllotmentSummary(string ppcId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetPayrollCrewAllowanceDetailsByCrewId
         /// </summary>
-        Task<object> GetPayrollCrewAllowanceDetailsByCrewId(object request, CancellationToken cancellationToken);
+        Task<List<PayrollCrewAllowanceResponse>> GetPayrollCrewAllowanceDetailsByCrewId(SearchCrewMultiServicePayrollDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetPayrollCrewContractDetails
         /// </summary>
-        Task<object> GetPayrollCrewContractDetails(string contractId, CancellationToken cancellationToken);
+        Task<PayrollCrewContractDetails> GetPayrollCrewContractDetails(string contractId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetPayrollCrewServiceById
         /// </summary>
-        Task<object> GetPayrollCrewServiceById(object request, CancellationToken cancellationToken);
+        Task<List<PayrollCrewTransactionDetail>> GetPayrollCrewServiceById(PayrollCrewDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetPayrollCrewTransactionById
         /// </summary>
-        Task<object> GetPayrollCrewTransactionById(object request, CancellationToken cancellationToken);
+        Task<List<PayrollCrewTransactionDetail>> GetPayrollCrewTransactionById(PayrollCrewDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetPayrollCrewTransactionById_MV
         /// </summary>
-        Task<object> GetPayrollCrewTransactionById_MV(object request, CancellationToken cancellationToken);
+        Task<List<PayrollCrewTransactionDetail>> GetPayrollCrewTransactionById_MV(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetPayrollCrewTransactionByPayScaleId
         /// </summary>
-        Task<object> GetPayrollCrewTransactionByPayScaleId(object request, CancellationToken cancellationToken);
+        Task<List<PayrollCrewTransactionDetail>> GetPayrollCrewTransactionByPayScaleId(PayrollCrewDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetPayrollCrewValidationDetails
         /// </summary>
-        Task<object> GetPayrollCrewValidationDetails(object searchRequest, CancellationToken cancellationToken);
+        Task<List<PayrollCrewValidationDetails>> GetPayrollCrewValidationDetails(object searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetPayrollExcelConfiguration
         /// </summary>
-        Task<object> GetPayrollExcelConfiguration(string clientId, CancellationToken cancellationToken);
+        Task<EarningDeductionTemplate> GetPayrollExcelConfiguration(string clientId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetPayrollExportTemplateDetails
         /// </summary>
-        Task<object> GetPayrollExportTemplateDetails(ExportTemplateTypes exportTemplateType, CancellationToken cancellationToken);
+        Task<List<PayrollExportTemplateDetail>> GetPayrollExportTemplateDetails(ExportTemplateTypes exportTemplateType, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetPayrollMenuTree
         /// </summary>
-        Task<object> GetPayrollMenuTree(object entity, CancellationToken cancellationToken);
+        Task<List<PayrollMenuHierarchyItem>> GetPayrollMenuTree(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetPayrollOnboardPendingTransactionPaged
         /// </summary>
-        Task<object> GetPayrollOnboardPendingTransactionPaged(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<PayrollSummaryResponse>>> GetPayrollOnboardPendingTransactionPaged(CorePagedRequest<PayrollSummaryRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetPayrollPeriodHeader
         /// </summary>
-        Task<List<int>> GetPayrollPeriodHeader(string clientId, object year, CancellationToken cancellationToken);
+        Task<List<PayrollPeriodHeader>> GetPayrollPeriodHeader(string clientId, object year, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetPayrollProcessHistory
         /// </summary>
-        Task<object> GetPayrollProcessHistory(string payId, CancellationToken cancellationToken);
+        Task<List<PayrollAuditLogResponse>> GetPayrollProcessHistory(string payId, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/GrossPayrollAPI/GetPayrollStatusOffSignerCount
+        /// POST api/v1/GrossPayrollAPI/GetPayrollStatusOffSignerCount
         /// </summary>
-        Task<object> GetPayrollStatusOffSignerCount(object selectedMenu, DateTime selectedMonth, CancellationToken cancellationToken);
+        Task<OverallPayrollStatusVesselCount> GetPayrollStatusOffSignerCount(PayrollMenuHierarchyItem selectedMenu, DateTime selectedMonth, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetPayrollSummaryPagedList
         /// </summary>
-        Task<object> GetPayrollSummaryPagedList(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<PayrollSummaryResponse>>> GetPayrollSummaryPagedList(CorePagedRequest<PayrollSummaryRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetPayrollTracker
         /// </summary>
-        Task<object> GetPayrollTracker(object payId, CancellationToken cancellationToken);
+        Task<List<PayrollTrackerDetail>> GetPayrollTracker(object payId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetPayrollTracker_MV
         /// </summary>
-        Task<object> GetPayrollTracker_MV(object payId, CancellationToken cancellationToken);
+        Task<List<PayrollTrackerDetail>> GetPayrollTracker_MV(object payId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetPayrollValidations
         /// </summary>
-        Task<object> GetPayrollValidations(string cliId, CancellationToken cancellationToken);
+        Task<List<PayrollCrewValidationDetails>> GetPayrollValidations(string cliId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetPayrollYearsById
         /// </summary>
-        Task<List<int>> GetPayrollYearsById(string clientId, CancellationToken cancellationToken);
+        Task<IncludeExcludeCrewSummaryDetail> GetPayrollYearsById(string clientId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetPayscaleAccountCodeMapping
         /// </summary>
-        Task<object> GetPayscaleAccountCodeMapping(object request, CancellationToken cancellationToken);
+        Task<List<PayScaleAccountMappingDetail>> GetPayscaleAccountCodeMapping(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetPayscaleAccountMapping
@@ -964,17 +973,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetPayscaleAccountMappingByClientId
         /// </summary>
-        Task<object> GetPayscaleAccountMappingByClientId(string clientId, CancellationToken cancellationToken);
+        Task<List<PayScaleAccountMappingDetail>> GetPayscaleAccountMappingByClientId(string clientId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetPayscaleItemDetailById
         /// </summary>
-        Task<object> GetPayscaleItemDetailById(string psnId, CancellationToken cancellationToken);
+        Task<PayScaleItemDetail> GetPayscaleItemDetailById(string psnId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetPendingAllotmentsPushToAPSHeader
         /// </summary>
-        Task<object> GetPendingAllotmentsPushToAPSHeader(string clientId, CancellationToken cancellationToken);
+        Task<List<CrewPendingPushToAPSAllotmentDetails>> GetPendingAllotmentsPushToAPSHeader(string clientId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetPendingAllotmentsPushToAPSPaged
@@ -984,22 +993,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetPendingBankFileForNonAPS
         /// </summary>
-        Task<object> GetPendingBankFileForNonAPS(object corePagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<BankFileDetail>>> GetPendingBankFileForNonAPS(CorePagedRequest<SearchPendingBankFileForNonAPSRequest> corePagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetPendingCrewForSync
         /// </summary>
-        Task<object> GetPendingCrewForSync(string vesselId, string payId, string serviceIds, CancellationToken cancellationToken);
+        Task<List<PendingSyncOnboardCrew>> GetPendingCrewForSync(string vesselId, string payId, string serviceIds, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetPermanentEmploymentCrewSummaryListPaged
         /// </summary>
-        Task<object> GetPermanentEmploymentCrewSummaryListPaged(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<CrewEarningDeductionSummaryResponse>>> GetPermanentEmploymentCrewSummaryListPaged(CorePagedRequest<PayrollSummaryRequest_NS> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetPermanentEmploymentPayrollListPaged
         /// </summary>
-        Task<object> GetPermanentEmploymentPayrollListPaged(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<CrewEarningDeductionSummaryResponse>>> GetPermanentEmploymentPayrollListPaged(CorePagedRequest<PayrollSummaryRequest_NS> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetPortageTemplate
@@ -1009,7 +1018,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetPreviewPayslipDetailsPaged
         /// </summary>
-        Task<object> GetPreviewPayslipDetailsPaged(object pagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<PreviewPayslipDetailsResponse>>> GetPreviewPayslipDetailsPaged(CorePagedRequest<PreviewPayslipDetailsRequest> pagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetPreviewPayslipHeader
@@ -1029,12 +1038,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetPrlClientDetailsByInhId
         /// </summary>
-        Task<object> GetPrlClientDetailsByInhId(string invoiceHeaderId, CancellationToken cancellationToken);
+        Task<ClientDetailReponse> GetPrlClientDetailsByInhId(string invoiceHeaderId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetProcessedPayrollCrewSummaryList
         /// </summary>
-        Task<object> GetProcessedPayrollCrewSummaryList(object request, CancellationToken cancellationToken);
+        Task<List<PayrollCrewSummaryResponse>> GetProcessedPayrollCrewSummaryList(PayrollSummaryRequest_NS request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetScheduleActivitiesDetail
@@ -1044,22 +1053,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetServiceValidationErrorCount
         /// </summary>
-        Task<object> GetServiceValidationErrorCount(object request, CancellationToken cancellationToken);
+        Task<List<PayrollTrackerDetail>> GetServiceValidationErrorCount(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetServiceValidationErrors
         /// </summary>
-        Task<object> GetServiceValidationErrors(object validationRequest, PagedRequest request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<ServiceValidationResponse>>> GetServiceValidationErrors(object validationRequest, PagedRequest request, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/GrossPayrollAPI/GetSummaryOfAccountsList
+        /// POST api/v1/GrossPayrollAPI/GetSummaryOfAccountsList
         /// </summary>
-        Task<object> GetSummaryOfAccountsList(object requset, CancellationToken cancellationToken);
+        Task<List<SummaryOfAccountsResponse>> GetSummaryOfAccountsList(PayrollSummaryRequest requset, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/GrossPayrollAPI/GetSummaryOfEarningsList
+        /// POST api/v1/GrossPayrollAPI/GetSummaryOfEarningsList
         /// </summary>
-        Task<object> GetSummaryOfEarningsList(object requset, CancellationToken cancellationToken);
+        Task<List<SummaryOfEarningsResponse>> GetSummaryOfEarningsList(PayrollSummaryRequest requset, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetSupplierDetails
@@ -1074,17 +1083,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetTimesheetTrackerMissingCrew
         /// </summary>
-        Task<object> GetTimesheetTrackerMissingCrew(object ptkId, CancellationToken cancellationToken);
+        Task<List<TimesheetTrackerMissingCrewDetails>> GetTimesheetTrackerMissingCrew(object ptkId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetTimesheetTrackerVesselDetails
         /// </summary>
-        Task<object> GetTimesheetTrackerVesselDetails(object searchRequest, CancellationToken cancellationToken);
+        Task<List<TimesheetTrackerSearchResponse>> GetTimesheetTrackerVesselDetails(object searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetTimesheetTrackerVesselSummary
         /// </summary>
-        Task<object> GetTimesheetTrackerVesselSummary(object searchRequest, CancellationToken cancellationToken);
+        Task<List<TimesheetTrackerVesselSummary>> GetTimesheetTrackerVesselSummary(object searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetTravelPayLookupList
@@ -1094,12 +1103,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetVesEarningDeductionSummary
         /// </summary>
-        Task<object> GetVesEarningDeductionSummary(object payPeriodId, CancellationToken cancellationToken);
+        Task<List<PayrollCrewTransactionDetail>> GetVesEarningDeductionSummary(object payPeriodId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetVesselDetailForClientSetup
         /// </summary>
-        Task<object> GetVesselDetailForClientSetup(object vesselManagementId, CancellationToken cancellationToken);
+        Task<VesselManagementDetailForClient> GetVesselDetailForClientSetup(object vesselManagementId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetVesselDetailsByClientId
@@ -1109,7 +1118,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetVesselMasterAndSignedDate
         /// </summary>
-        Task<object> GetVesselMasterAndSignedDate(string payId, CancellationToken cancellationToken = default);
+        Task<PortageSignedStampDetails> GetVesselMasterAndSignedDate(string payId, CancellationToken cancellationToken = default);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetVesselNamesByAllowanceId
@@ -1122,14 +1131,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<string> ImportCALNEVIOSeniorityRateFileTemplateBatch(object importFile, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/GrossPayrollAPI/ImportCrewAllotmentDetailsBatch
+        /// POST api/v1/GrossPayrollAPI/ImportCrewAllotmentDetailsBatch
         /// </summary>
-        Task<string> ImportCrewAllotmentDetailsBatch(object importFile, CancellationToken cancellationToken);
+        Task<string> ImportCrewAllotmentDetailsBatch(ImportCrewAllotmentRequest importFile, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/GrossPayrollAPI/ImportCrewPayrollDetailsBatch
+        /// POST api/v1/GrossPayrollAPI/ImportCrewPayrollDetailsBatch
         /// </summary>
-        Task<string> ImportCrewPayrollDetailsBatch(object importFile, CancellationToken cancellationToken);
+        Task<string> ImportCrewPayrollDetailsBatch(ImportPayrollTemplate importFile, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/ImportExternalAdjustmentTransactionsBatch
@@ -1137,69 +1146,69 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<string> ImportExternalAdjustmentTransactionsBatch(object queuingRequest, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/GrossPayrollAPI/ImportInitialPayrollBalanceBatch
+        /// POST api/v1/GrossPayrollAPI/ImportInitialPayrollBalanceBatch
         /// </summary>
-        Task<string> ImportInitialPayrollBalanceBatch(object importBalanceFile, CancellationToken cancellationToken);
+        Task<string> ImportInitialPayrollBalanceBatch(InitialPayrollBalanceDetails importBalanceFile, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/GrossPayrollAPI/ImportPayrollBulkAdjustmentBatch
+        /// POST api/v1/GrossPayrollAPI/ImportPayrollBulkAdjustmentBatch
         /// </summary>
-        Task<string> ImportPayrollBulkAdjustmentBatch(object importFile, CancellationToken cancellationToken);
+        Task<string> ImportPayrollBulkAdjustmentBatch(ImportBulkAdjustmentRequest importFile, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/GrossPayrollAPI/ImportPayrollBulkAdjustmentBatch_MV
+        /// POST api/v1/GrossPayrollAPI/ImportPayrollBulkAdjustmentBatch_MV
         /// </summary>
-        Task<string> ImportPayrollBulkAdjustmentBatch_MV(object importFile, CancellationToken cancellationToken);
+        Task<string> ImportPayrollBulkAdjustmentBatch_MV(ImportBulkAdjustmentRequest importFile, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/GrossPayrollAPI/ImportPayrollBulkAdjustmentMultiTypeBatch
+        /// POST api/v1/GrossPayrollAPI/ImportPayrollBulkAdjustmentMultiTypeBatch
         /// </summary>
-        Task<string> ImportPayrollBulkAdjustmentMultiTypeBatch(object importFile, CancellationToken cancellationToken);
+        Task<string> ImportPayrollBulkAdjustmentMultiTypeBatch(ImportBulkAdjustmentMultiTypeRequest importFile, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/GrossPayrollAPI/ImportPayrollBulkAdjustmentMultiTypeBatch_MV
+        /// POST api/v1/GrossPayrollAPI/ImportPayrollBulkAdjustmentMultiTypeBatch_MV
         /// </summary>
-        Task<string> ImportPayrollBulkAdjustmentMultiTypeBatch_MV(object importFile, CancellationToken cancellationToken);
+        Task<string> ImportPayrollBulkAdjustmentMultiTypeBatch_MV(ImportBulkAdjustmentMultiTypeRequest importFile, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/GrossPayrollAPI/ImportTimesheetDetails
+        /// POST api/v1/GrossPayrollAPI/ImportTimesheetDetails
         /// </summary>
-        Task<object> ImportTimesheetDetails(object listToImport, CancellationToken cancellationToken);
+        Task<UpdateResponse<List<CrewTimesheetTrackerDetails>>> ImportTimesheetDetails(List<CrewTimesheetTrackerDetails> listToImport, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/IncludeAndExcludeTimesheetCrewFromPayroll
         /// </summary>
-        Task<bool> IncludeAndExcludeTimesheetCrewFromPayroll(object request, string payId, CancellationToken cancellationToken);
+        Task<bool> IncludeAndExcludeTimesheetCrewFromPayroll(List<MismatchedCrewDetails> request, string payId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/OpenPayrollPeriod
         /// </summary>
-        Task<object> OpenPayrollPeriod(object entity, CancellationToken cancellationToken);
+        Task<OpenPayrollRequest> OpenPayrollPeriod(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/OpenPayrollPeriod_MV
         /// </summary>
-        Task<object> OpenPayrollPeriod_MV(object entity, CancellationToken cancellationToken);
+        Task<OpenPayrollRequest> OpenPayrollPeriod_MV(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/PostToAccount
         /// </summary>
-        Task<UpdateResponse<Lookup>> PostToAccount(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<Lookup>> PostToAccount(PostToAccountRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/PreviewBankFileBatch
         /// </summary>
-        Task<List<string>> PreviewBankFileBatch(object request, CancellationToken cancellationToken);
+        Task<List<string>> PreviewBankFileBatch(List<GenerateBankFileRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/ProcessPayrollBatch
         /// </summary>
-        Task<List<Lookup>> ProcessPayrollBatch(object request, CancellationToken cancellationToken);
+        Task<List<Lookup>> ProcessPayrollBatch(PayrollProcessRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/ProcessPayrollBatch_MV
         /// </summary>
-        Task<List<Lookup>> ProcessPayrollBatch_MV(object request, CancellationToken cancellationToken);
+        Task<List<Lookup>> ProcessPayrollBatch_MV(PayrollProcessRequest_MV request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/PushAllotmentToAPSBatch
@@ -1209,12 +1218,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/RemoveExtraCrewFromPayroll
         /// </summary>
-        Task<object> RemoveExtraCrewFromPayroll(object ppcId, CancellationToken cancellationToken);
+        Task<UpdateResponse<SaveExtraCrewResponse>> RemoveExtraCrewFromPayroll(object ppcId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/RemoveExtraCrewFromPayroll_MV
         /// </summary>
-        Task<object> RemoveExtraCrewFromPayroll_MV(string pecId, CancellationToken cancellationToken);
+        Task<UpdateResponse<SaveExtraCrewResponse>> RemoveExtraCrewFromPayroll_MV(string pecId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/RequestForRevisionOfCrewAllowances
@@ -1224,7 +1233,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/ResetCrewInPayrollBatch
         /// </summary>
-        Task<string> ResetCrewInPayrollBatch(object payId, object crewList, List<string> excludeCrewPpcIdList, object resetPayPeriod, CancellationToken cancellationToken);
+        Task<string> ResetCrewInPayrollBatch(object payId, List<CrewServiceDetails> crewList, List<string> excludeCrewPpcIdList, object resetPayPeriod, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/RollBackCrewByTranHeaderId
@@ -1239,12 +1248,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/RollbackTimesheet
         /// </summary>
-        Task<object> RollbackTimesheet(object ptkId, CancellationToken cancellationToken);
+        Task<List<CrewTimesheetTrackerDetails>> RollbackTimesheet(object ptkId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/SaveClientSetUpDetail
         /// </summary>
-        Task<object> SaveClientSetUpDetail(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<ClientSetUpDetail>> SaveClientSetUpDetail(ClientSetUpDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/SaveClientVesselDetail
@@ -1254,17 +1263,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/SaveCrewAdjustments
         /// </summary>
-        Task<object> SaveCrewAdjustments(object request, CancellationToken cancellationToken);
+        Task<List<PayrollPeriodTransactionDetail>> SaveCrewAdjustments(SaveCrewAdjustmentsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/SaveCrewAdjustments_MV
         /// </summary>
-        Task<object> SaveCrewAdjustments_MV(object request, CancellationToken cancellationToken);
+        Task<List<PayrollPeriodTransactionDetail>> SaveCrewAdjustments_MV(SaveCrewAdjustmentsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/SaveCrewAllotmentDetail
         /// </summary>
-        Task<bool> SaveCrewAllotmentDetail(object request, CancellationToken cancellationToken);
+        Task<bool> SaveCrewAllotmentDetail(CrewAllotmentDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/SaveCrewAllowanceTrackingDetails
@@ -1284,27 +1293,27 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/SaveCrewOpeningBalance
         /// </summary>
-        Task<UpdateResponse<bool>> SaveCrewOpeningBalance(object crewList, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveCrewOpeningBalance(List<CrewOpeningBalanceDetail> crewList, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/SaveCrewOpeningBalanceAtCrewLevel
         /// </summary>
-        Task<UpdateResponse<bool>> SaveCrewOpeningBalanceAtCrewLevel(object crewList, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveCrewOpeningBalanceAtCrewLevel(List<CrewOpeningBalanceDetail> crewList, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/SaveCrewTimesheetTrackerDetails
         /// </summary>
-        Task<object> SaveCrewTimesheetTrackerDetails(object list, CancellationToken cancellationToken);
+        Task<UpdateResponse<List<CrewTimesheetTrackerDetails>>> SaveCrewTimesheetTrackerDetails(List<CrewTimesheetTrackerDetails> list, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/SaveExtraCrewAdjustments
         /// </summary>
-        Task<object> SaveExtraCrewAdjustments(object request, CancellationToken cancellationToken);
+        Task<object> SaveExtraCrewAdjustments(ExtraCrewAdjustmentDetails request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/SaveExtraCrewAdjustments_MV
         /// </summary>
-        Task<object> SaveExtraCrewAdjustments_MV(object request, CancellationToken cancellationToken);
+        Task<object> SaveExtraCrewAdjustments_MV(ExtraCrewAdjustmentDetails request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/SaveExtraCrewInPayoll
@@ -1314,12 +1323,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/SaveExtraCrewInPayoll_MV
         /// </summary>
-        Task<object> SaveExtraCrewInPayoll_MV(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<SaveExtraCrewResponse>> SaveExtraCrewInPayoll_MV(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/SaveExtraCrewInputs_MV
         /// </summary>
-        Task<object> SaveExtraCrewInputs_MV(object request, CancellationToken cancellationToken);
+        Task<object> SaveExtraCrewInputs_MV(ExtraCrewAdjustmentDetails request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/SaveExtraCrewStaticInputs_MV
@@ -1329,7 +1338,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/SavePRIncludeExcludeCrewList
         /// </summary>
-        Task<UpdateResponse<bool>> SavePRIncludeExcludeCrewList(object includeExcludeCrewList, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SavePRIncludeExcludeCrewList(List<PayrollCrewIncludeExcludeDetail> includeExcludeCrewList, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/SavePRLPermanentExcludeCrewList
@@ -1344,7 +1353,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/SavePayAllowanceTemplateHeader
         /// </summary>
-        Task<object> SavePayAllowanceTemplateHeader(object entity, CancellationToken cancellationToken);
+        Task<PayAllowanceHeaderResponse> SavePayAllowanceTemplateHeader(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/SavePayCenterDetail
@@ -1364,17 +1373,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/SavePayscaleAccountMappingDetails
         /// </summary>
-        Task<object> SavePayscaleAccountMappingDetails(object entityList, CancellationToken cancellationToken);
+        Task<List<PayScaleAccountMappingDetail>> SavePayscaleAccountMappingDetails(object entityList, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/SavePayscaleItemDetail
         /// </summary>
-        Task<object> SavePayscaleItemDetail(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<PayScaleItemDetail>> SavePayscaleItemDetail(PayScaleItemDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/GrossPayrollAPI/SaveSigningCompanyDetail
+        /// POST api/v1/GrossPayrollAPI/SaveSigningCompanyDetail
         /// </summary>
-        Task<UpdateResponse<bool>> SaveSigningCompanyDetail(object companiesForSave, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveSigningCompanyDetail(List<PayCenterSignCompanyDetail> companiesForSave, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/SaveTimesheetRequestForRevision
@@ -1384,12 +1393,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/SaveTimesheetTrackerMissingCrew
         /// </summary>
-        Task<bool> SaveTimesheetTrackerMissingCrew(object ptkId, object crewDetails, CancellationToken cancellationToken);
+        Task<bool> SaveTimesheetTrackerMissingCrew(object ptkId, List<TimesheetTrackerMissingCrewDetails> crewDetails, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/SyncCrewDataToPayrollBatch_MV
         /// </summary>
-        Task<string> SyncCrewDataToPayrollBatch_MV(object request, CancellationToken cancellationToken);
+        Task<string> SyncCrewDataToPayrollBatch_MV(SyncCrewDataRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/SyncCrewDataToPayrollForMultiplePayPeriods
@@ -1402,24 +1411,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<string> SyncInvalidAllotmentsForPayId(string payId, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/GrossPayrollAPI/SyncMismatchCrewToPayroll
+        /// POST api/v1/GrossPayrollAPI/SyncMismatchCrewToPayroll
         /// </summary>
-        Task<string> SyncMismatchCrewToPayroll(string payPeriodId, object mismatchCrewListForSave, CancellationToken cancellationToken);
+        Task<string> SyncMismatchCrewToPayroll(string payPeriodId, List<MismatchedCrewDetails> mismatchCrewListForSave, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/GrossPayrollAPI/SyncMismatchCrewToPayroll_MV
+        /// POST api/v1/GrossPayrollAPI/SyncMismatchCrewToPayroll_MV
         /// </summary>
-        Task<string> SyncMismatchCrewToPayroll_MV(string payPeriodId, object mismatchCrewListForSave, CancellationToken cancellationToken);
+        Task<string> SyncMismatchCrewToPayroll_MV(string payPeriodId, List<MismatchedCrewDetails> mismatchCrewListForSave, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/SyncPayrollCrewDataBatch
         /// </summary>
-        Task<string> SyncPayrollCrewDataBatch(object request, CancellationToken cancellationToken);
+        Task<string> SyncPayrollCrewDataBatch(SyncCrewDataRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/SyncTransactionsToPayroll
         /// </summary>
-        Task<bool> SyncTransactionsToPayroll(object request, CancellationToken cancellationToken);
+        Task<bool> SyncTransactionsToPayroll(SyncTransactionsToPayrollRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/UnlockPayrollPeriods
@@ -1429,7 +1438,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/ValidateCrewSalaryPaymentModes
         /// </summary>
-        Task<object> ValidateCrewSalaryPaymentModes(object closePayrollRequest, CancellationToken cancellationToken);
+        Task<List<ValidateConfirmedPaymentModesResponse>> ValidateCrewSalaryPaymentModes(ClosePayrollPeriodsRequest closePayrollRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/ValidateExternalAdjustments
@@ -1439,31 +1448,31 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/ValidateImportedTimesheets
         /// </summary>
-        Task<object> ValidateImportedTimesheets(object timesheetsRequests, CancellationToken cancellationToken);
+        Task<List<CrewTimesheetTrackerDetails>> ValidateImportedTimesheets(object timesheetsRequests, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/ValidatePayrollBulkAdjustments
         /// </summary>
-        Task<object> ValidatePayrollBulkAdjustments(object request, CancellationToken cancellationToken);
+        Task<List<BulkAdjustmentExcelDetails>> ValidatePayrollBulkAdjustments(ValidateCrewBulkAdjustmentRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/ValidatePayrollBulkAdjustmentsPaged_MV
         /// </summary>
-        Task<object> ValidatePayrollBulkAdjustmentsPaged_MV(object adjustmentRequest, PagedRequest request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<BulkAdjustmentExcelDetails>>> ValidatePayrollBulkAdjustmentsPaged_MV(ValidateCrewBulkAdjustmentRequest adjustmentRequest, PagedRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/ValidatePayrollPeriodForReset
         /// </summary>
-        Task<object> ValidatePayrollPeriodForReset(object payId, CancellationToken cancellationToken);
+        Task<UpdateResponse<List<PayrollPeriodResetCrewDetails>>> ValidatePayrollPeriodForReset(object payId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/ValidateZENNOZAMultiTypeBulkAdjustment
         /// </summary>
-        Task<object> ValidateZENNOZAMultiTypeBulkAdjustment(object request, CancellationToken cancellationToken);
+        Task<List<ValidateZENNOZAMultiTypeBulkAdjustmentResponse>> ValidateZENNOZAMultiTypeBulkAdjustment(ValidateBulkAdjustmentRequest request, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/GrossPayrollAPI/ValidationForApproveCrewTimesheetTrackerDetails
+        /// POST api/v1/GrossPayrollAPI/ValidationForApproveCrewTimesheetTrackerDetails
         /// </summary>
-        Task<object> ValidationForApproveCrewTimesheetTrackerDetails(DateTime fromDate, DateTime todate, object selectedCrew, CancellationToken cancellationToken);
+        Task<List<CrewTimesheetTrackerDetails>> ValidationForApproveCrewTimesheetTrackerDetails(DateTime fromDate, DateTime todate, List<CrewTimesheetTrackerDetails> selectedCrew, CancellationToken cancellationToken);
     }
 }

@@ -1,5 +1,7 @@
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Framework.Common.Model.Dashboards.HSEQManager;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -26,12 +28,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/HSEQManagerDashboardAPI/GetOilMajorVetting
         /// </summary>
-        Task<object> GetOilMajorVetting(string selectedVesselId, CancellationToken cancellationToken);
+        Task<List<OilMajorVetting>> GetOilMajorVetting(string selectedVesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/HSEQManagerDashboardAPI/GetPortStateControl
         /// </summary>
-        Task<object> GetPortStateControl(string selectedVesselId, CancellationToken cancellationToken);
+        Task<List<PortStateControl>> GetPortStateControl(string selectedVesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/HSEQManagerDashboardAPI/GetThirdPartyInspections

@@ -1,6 +1,10 @@
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.Framework.Common.Model.Data.Common;
+using EvraTo.Framework.Common.Model.Marine.InspectionManager;
+using EvraTo.Framework.Common.Model.Marine.PMSOrders;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -17,7 +21,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/InspectionManagerAPI/GetFindingActionReopenDetail
         /// </summary>
-        Task<object> GetFindingActionReopenDetail(object request, CancellationToken cancellationToken);
+        Task<FindingActionReopenDetailResponse> GetFindingActionReopenDetail(FindingActionReopenDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/InspectionManagerAPI/GetFindingClosureDetail
@@ -37,32 +41,32 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/InspectionManagerAPI/GetInspectionAuditLogs
         /// </summary>
-        Task<object> GetInspectionAuditLogs(object request, CancellationToken cancellationToken);
+        Task<List<InspectionAuditLogResponse>> GetInspectionAuditLogs(InspectionAuditLogRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/InspectionManagerAPI/GetInspectionFindingDetail
         /// </summary>
-        Task<object> GetInspectionFindingDetail(object request, CancellationToken cancellationToken);
+        Task<InspectionFindingDetail> GetInspectionFindingDetail(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/InspectionManagerAPI/GetInspectionOverviewCocDetail
         /// </summary>
-        Task<object> GetInspectionOverviewCocDetail(object request, CancellationToken cancellationToken);
+        Task<object> GetInspectionOverviewCocDetail(InspectionOverviewCocRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/InspectionManagerAPI/GetLinkedInspectionFindingDetails
         /// </summary>
-        Task<object> GetLinkedInspectionFindingDetails(object request, CancellationToken cancellationToken);
+        Task<List<LinkedInspectionFindingsResponse>> GetLinkedInspectionFindingDetails(LinkedInspectionFindingsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/InspectionManagerAPI/GetLinkedOrders
         /// </summary>
-        Task<object> GetLinkedOrders(object request, CancellationToken cancellationToken);
+        Task<List<LinkedOrderRequisitionDetail>> GetLinkedOrders(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/InspectionManagerAPI/GetOutstandingFindingByVesselId
         /// </summary>
-        Task<object> GetOutstandingFindingByVesselId(string vesselId, CancellationToken cancellationToken);
+        Task<List<InspOutstandingFindingDetailResponse>> GetOutstandingFindingByVesselId(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/InspectionManagerAPI/ReopenInspectionFinding
@@ -82,11 +86,11 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/InspectionManagerAPI/SaveInspectionFindingDetail
         /// </summary>
-        Task<object> SaveInspectionFindingDetail(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<InspectionFindingDetail>> SaveInspectionFindingDetail(InspectionFindingDetail request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/InspectionManagerAPI/SearchInspectionFindings
         /// </summary>
-        Task<object> SearchInspectionFindings(object request, CancellationToken cancellationToken);
+        Task<List<InspectionFindingSearchResponse>> SearchInspectionFindings(object request, CancellationToken cancellationToken);
     }
 }

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Framework.Common.Model.Finance;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -17,7 +18,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/InvoiceAPI/GetSalesInvAwaitingApprovalCount
         /// </summary>
-        Task<int?> GetSalesInvAwaitingApprovalCount(object request, CancellationToken cancellationToken);
+        Task<int?> GetSalesInvAwaitingApprovalCount(SalesInvAwaitingApprovalCountRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/InvoiceAPI/GetSalesInvoicePaymentDetails

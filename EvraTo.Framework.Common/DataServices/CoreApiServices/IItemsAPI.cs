@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.EntityPurchasing;
+using EvraTo.DataServices.Shared.API.Common;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -17,7 +19,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ItemsAPI/SaveEntPurchaseBasket
         /// </summary>
-        Task<bool> SaveEntPurchaseBasket(object request, CancellationToken cancellationToken);
+        Task<bool> SaveEntPurchaseBasket(SaveEntPurchBasketRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ItemsAPI/deleteEntPurchaseBasketParts
@@ -42,7 +44,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/ItemsAPI/getEntPurchaseBasketCount
         /// </summary>
-        Task<object> getEntPurchaseBasketCount(string accountingCompanyId, CancellationToken cancellationToken);
+        Task<EntPurchaseBasketCountResponse> getEntPurchaseBasketCount(string accountingCompanyId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ItemsAPI/getEntityPurchaseBasketDetail

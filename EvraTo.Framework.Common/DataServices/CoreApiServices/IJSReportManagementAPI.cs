@@ -11,11 +11,11 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/JSReportManagementAPI/GetReportData
         /// </summary>
-        Task<bool> GetReportData(object reportRequest, object value, CancellationToken cancellationToken);
+        Task<bool> GetReportData(EvraTo.Framework.Common.Model.JsReportRequest reportRequest, object value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/JSReportManagementAPI/GetReportFilePath
         /// </summary>
-        Task<string> GetReportFilePath(object reportRequest, object request);
+        Task<string> GetReportFilePath(EvraTo.Framework.Common.Model.JsReportRequest reportRequest, EvraTo.Framework.Common.Model.CustomQueueRequest request);
     }
 }

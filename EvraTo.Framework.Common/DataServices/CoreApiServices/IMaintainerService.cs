@@ -1,8 +1,26 @@
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.DesignerMaintainer;
+using EvraTo.Contracts.Custom.Inspections;
+using EvraTo.Contracts.Custom.Maintainer;
+using EvraTo.Contracts.Custom.MakerMaintainer;
+using EvraTo.Contracts.Custom.Marine.COWDocumentManagement;
+using EvraTo.Contracts.Custom.Marine.PrimaryCharterDetail;
+using EvraTo.Contracts.Custom.MarineDocumentMaintainer;
+using EvraTo.Contracts.Custom.PortPlanning;
+using EvraTo.Contracts.Custom.UserMangement;
+using EvraTo.Contracts.Custom.WorkFlowMaintainer;
+using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.DataServices.Shared.Contracts.Filters;
+using EvraTo.DataServices.Shared.Enumerations.Vessel;
+using EvraTo.Framework.Common.Model.Marine;
+using EvraTo.Framework.Common.Model.Marine.EPermitMaintainer;
+using EvraTo.Framework.Common.Model.Marine.Maintainer.PortOrLocationMaintainer;
+using EvraTo.Framework.Common.Model.OfficeStakeholdersSetup;
+using EvraTo.Framework.Common.Model.Port;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -54,7 +72,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/MaintainerAPI/GetAppraisalAnswerListLibraryDetail
         /// </summary>
-        Task<object> GetAppraisalAnswerListLibraryDetail(object request, CancellationToken cancellationToken);
+        Task<object> GetAppraisalAnswerListLibraryDetail(AppraisalAnswerListLibraryRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/MaintainerAPI/GetAppraisalAnswerListLibraryForEdit
@@ -64,22 +82,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/MaintainerAPI/GetAppraisalQuestionLibraryDetail
         /// </summary>
-        Task<object> GetAppraisalQuestionLibraryDetail(object entity, CancellationToken cancellationToken);
+        Task<List<AppraisalQuestionLibrary>> GetAppraisalQuestionLibraryDetail(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/MaintainerAPI/GetAppraisalQuestionLibraryForEdit
         /// </summary>
-        Task<object> GetAppraisalQuestionLibraryForEdit(string questionId, CancellationToken cancellationToken);
+        Task<AppraisalQuestionLibrary> GetAppraisalQuestionLibraryForEdit(string questionId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/MaintainerAPI/GetCompaniesAtPortByPortId
         /// </summary>
-        Task<object> GetCompaniesAtPortByPortId(object parameter, CancellationToken cancellationToken);
+        Task<List<CompanyAtPortDetails>> GetCompaniesAtPortByPortId(object parameter, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/MaintainerAPI/GetCrewMeetingGuidelines
         /// </summary>
-        Task<object> GetCrewMeetingGuidelines(CancellationToken cancellationToken);
+        Task<MarineDocumentMaintainerResponse> GetCrewMeetingGuidelines(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/MaintainerAPI/GetDocManLinkedAlertDetail
@@ -94,17 +112,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/MaintainerAPI/GetEPermitMaintainerAttributeDetails
         /// </summary>
-        Task<object> GetEPermitMaintainerAttributeDetails(string epmParentId, CancellationToken cancellationToken);
+        Task<EPermitMaintainerDetail> GetEPermitMaintainerAttributeDetails(string epmParentId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/MaintainerAPI/GetInspectionMaintainerAttribute
         /// </summary>
-        Task<object> GetInspectionMaintainerAttribute(object lookupCodes, CancellationToken cancellationToken);
+        Task<List<InspectionMaintainerAttributeDetail>> GetInspectionMaintainerAttribute(List<InspectionMaintainerAttribute> lookupCodes, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/MaintainerAPI/GetInspectionMaintainerAttributeBySearchParam
         /// </summary>
-        Task<object> GetInspectionMaintainerAttributeBySearchParam(object request, CancellationToken cancellationToken);
+        Task<List<InspectionMaintainerAttributeDetail>> GetInspectionMaintainerAttributeBySearchParam(InspectionMaintainerAttributeRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/MaintainerAPI/GetInspectionTemplateAttachmentCount
@@ -114,47 +132,47 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/MaintainerAPI/GetInspectionTemplateDetail
         /// </summary>
-        Task<object> GetInspectionTemplateDetail(string templateId, CancellationToken cancellationToken);
+        Task<ValidateInspectionReportResponse> GetInspectionTemplateDetail(string templateId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/MaintainerAPI/GetInspectionTemplateScale
         /// </summary>
-        Task<object> GetInspectionTemplateScale(string inspectionTemplateId, CancellationToken cancellationToken);
+        Task<IList<InspectionRatingQuestionDetail>> GetInspectionTemplateScale(string inspectionTemplateId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/MaintainerAPI/GetInspectionTemplateSectionDetail
         /// </summary>
-        Task<object> GetInspectionTemplateSectionDetail(string sectionId, CancellationToken cancellationToken);
+        Task<InspectionTemplateSectionDetail> GetInspectionTemplateSectionDetail(string sectionId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/MaintainerAPI/GetInspectionTypeMaintainerDetailsById
         /// </summary>
-        Task<object> GetInspectionTypeMaintainerDetailsById(string vrpId, CancellationToken cancellationToken);
+        Task<InspectionTypeMaintainerDetail> GetInspectionTypeMaintainerDetailsById(string vrpId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/MaintainerAPI/GetInsuranceAuditLogsById
         /// </summary>
-        Task<object> GetInsuranceAuditLogsById(string vesselInsuranceId, CancellationToken cancellationToken);
+        Task<List<VesselInsuranceAuditLogDetail>> GetInsuranceAuditLogsById(string vesselInsuranceId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/MaintainerAPI/GetInsuranceMaintainerDetails
         /// </summary>
-        Task<object> GetInsuranceMaintainerDetails(string pviId, CancellationToken cancellationToken);
+        Task<PurchasingVesselInsurance> GetInsuranceMaintainerDetails(string pviId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/MaintainerAPI/GetInsuranceMaintainerPreview
         /// </summary>
-        Task<object> GetInsuranceMaintainerPreview(string vesId, CancellationToken cancellationToken);
+        Task<List<InsuranceMaintainerPreview>> GetInsuranceMaintainerPreview(string vesId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/MaintainerAPI/GetMappedCompanyDetailByport
         /// </summary>
-        Task<object> GetMappedCompanyDetailByport(object value, CancellationToken cancellationToken);
+        Task<List<CompanyPortMapResponse>> GetMappedCompanyDetailByport(object value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/MaintainerAPI/GetMappedQuestionToAnswerDetail
         /// </summary>
-        Task<object> GetMappedQuestionToAnswerDetail(string answerId, CancellationToken cancellationToken);
+        Task<List<AppraisalQuestionLibrary>> GetMappedQuestionToAnswerDetail(string answerId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/MaintainerAPI/GetMappedSupplierMakerCount
@@ -164,12 +182,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/MaintainerAPI/GetMarineDocumentCategoryDataById
         /// </summary>
-        Task<object> GetMarineDocumentCategoryDataById(string documentCategoryTypeId, CancellationToken cancellationToken);
+        Task<MarineDocumentMaintainerResponse> GetMarineDocumentCategoryDataById(string documentCategoryTypeId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/MaintainerAPI/GetOfficeKeyUsers
         /// </summary>
-        Task<object> GetOfficeKeyUsers(string cmpId, CancellationToken cancellationToken);
+        Task<UpdateResponse<OfficeStakeholdersSetupResponse>> GetOfficeKeyUsers(string cmpId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/MaintainerAPI/GetOfficeKeyUsersAuditLogsByCmpId
@@ -179,17 +197,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/MaintainerAPI/GetOfficeStakeholdersSetupList
         /// </summary>
-        Task<object> GetOfficeStakeholdersSetupList(bool? isAssigned, PagedRequest request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<OfficeStakeholdersSetupResponse>>> GetOfficeStakeholdersSetupList(bool? isAssigned, PagedRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/MaintainerAPI/GetPortAgentsByPortId
         /// </summary>
-        Task<object> GetPortAgentsByPortId(object parameter, CancellationToken cancellationToken);
+        Task<List<CompanyAtPortDetails>> GetPortAgentsByPortId(object parameter, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/MaintainerAPI/GetPortAlertLogs
         /// </summary>
-        Task<object> GetPortAlertLogs(object request, CancellationToken cancellationToken);
+        Task<List<PortAlertLogDetail>> GetPortAlertLogs(AcknowledgeAlertRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/MaintainerAPI/GetPortAlertsByPortId
@@ -199,52 +217,52 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/MaintainerAPI/GetPortCallWithPortAlert
         /// </summary>
-        Task<object> GetPortCallWithPortAlert(object request, CancellationToken cancellationToken);
+        Task<List<PortCallwithPortAlert>> GetPortCallWithPortAlert(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/MaintainerAPI/GetPortHeaderDetailsByPortId
         /// </summary>
-        Task<object> GetPortHeaderDetailsByPortId(string portId, CancellationToken cancellationToken);
+        Task<PortCallHeaderDetails> GetPortHeaderDetailsByPortId(string portId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/MaintainerAPI/GetPortPositionAcknowledgedAlert
         /// </summary>
-        Task<object> GetPortPositionAcknowledgedAlert(object request, CancellationToken cancellationToken);
+        Task<object> GetPortPositionAcknowledgedAlert(AcknowledgeAlertRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/MaintainerAPI/GetPortServicesByPortId
         /// </summary>
-        Task<object> GetPortServicesByPortId(object parameter, CancellationToken cancellationToken);
+        Task<List<PortServiceDetails>> GetPortServicesByPortId(object parameter, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/MaintainerAPI/GetQuestionById
         /// </summary>
-        Task<object> GetQuestionById(string questionId, CancellationToken cancellationToken);
+        Task<QuestionLibraryResponse> GetQuestionById(string questionId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/MaintainerAPI/GetQuestionLibrary
         /// </summary>
-        Task<object> GetQuestionLibrary(object entity, PagedRequest request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<QuestionLibraryResponse>>> GetQuestionLibrary(object entity, PagedRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/MaintainerAPI/GetQuestionLibraryToMapAppraisalForm
         /// </summary>
-        Task<object> GetQuestionLibraryToMapAppraisalForm(object request, CancellationToken cancellationToken);
+        Task<List<QuestionLibraryToMapAppraisalForm>> GetQuestionLibraryToMapAppraisalForm(AppraisalQuestionLibraryRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/MaintainerAPI/GetSectionHierarchyPath
         /// </summary>
-        Task<object> GetSectionHierarchyPath(string secId, CancellationToken cancellationToken);
+        Task<List<SectionHierarchyResponse>> GetSectionHierarchyPath(string secId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/MaintainerAPI/GetShipyardCompanies
         /// </summary>
-        Task<object> GetShipyardCompanies(object companySearchRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<ShipyardCompanyDetailResponse>>> GetShipyardCompanies(ShipyardCompanyDetailRequest companySearchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/MaintainerAPI/GetTechnicalVesselListPaged
         /// </summary>
-        Task<object> GetTechnicalVesselListPaged(string searchText, string searchText2, bool value, PagedRequest request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<TechnicalVesselListDetail>>> GetTechnicalVesselListPaged(string searchText, string searchText2, bool value, PagedRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/MaintainerAPI/GetTopLevelVesselModuleNodeTree
@@ -254,32 +272,32 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/MaintainerAPI/GetUnitOfMeasure
         /// </summary>
-        Task<object> GetUnitOfMeasure(object request, CancellationToken cancellationToken);
+        Task<List<UnitOfMeasureResponse>> GetUnitOfMeasure(UnitOfMeasureRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/MaintainerAPI/GetUserDefinedListById
         /// </summary>
-        Task<object> GetUserDefinedListById(string listId, CancellationToken cancellationToken);
+        Task<UserDefinedListLibraryResponse> GetUserDefinedListById(string listId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/MaintainerAPI/GetUserDefinedListLibrary
         /// </summary>
-        Task<object> GetUserDefinedListLibrary(object request, CancellationToken cancellationToken);
+        Task<List<UserDefinedListLibraryResponse>> GetUserDefinedListLibrary(UserDefinedListLibraryRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/MaintainerAPI/GetUserDefinedListValues
         /// </summary>
-        Task<object> GetUserDefinedListValues(string qalId, CancellationToken cancellationToken);
+        Task<List<UserDefinedListLibraryResponse>> GetUserDefinedListValues(string qalId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/MaintainerAPI/GetUserDefinedListValuesBySectionId
         /// </summary>
-        Task<object> GetUserDefinedListValuesBySectionId(string ratingId, string sectionId, CancellationToken cancellationToken);
+        Task<List<UserDefinedListLibraryResponse>> GetUserDefinedListValuesBySectionId(string ratingId, string sectionId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/MaintainerAPI/GetVesselInsuranceDetailsPaged
         /// </summary>
-        Task<object> GetVesselInsuranceDetailsPaged(PagedRequest request, object insuranceDetailRequest, CancellationToken cancellationToken);
+        Task<object> GetVesselInsuranceDetailsPaged(PagedRequest request, VesselInsuranceDetailsRequest insuranceDetailRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/MaintainerAPI/GetVesselsForInsurancePaged
@@ -289,7 +307,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/MaintainerAPI/GetYardDetail
         /// </summary>
-        Task<object> GetYardDetail(string yardId, CancellationToken cancellationToken);
+        Task<YardDetail> GetYardDetail(string yardId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/MaintainerAPI/SaveAlertDetails
@@ -304,47 +322,47 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/MaintainerAPI/SaveAppraisalQuestionLibrary
         /// </summary>
-        Task<object> SaveAppraisalQuestionLibrary(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<AppraisalQuestionLibrary>> SaveAppraisalQuestionLibrary(AppraisalQuestionLibrary entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/MaintainerAPI/SaveCOWChecklistMaintainerDetail
         /// </summary>
-        Task<object> SaveCOWChecklistMaintainerDetail(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<COWChecklistMaintainerResponse>> SaveCOWChecklistMaintainerDetail(COWChecklistMaintainerResponse entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/MaintainerAPI/SaveCountryDetail
         /// </summary>
-        Task<object> SaveCountryDetail(object entity, bool updateLowLevelProperties, CancellationToken cancellationToken);
+        Task<UpdateResponse<CountryDetail>> SaveCountryDetail(CountryDetail entity, bool updateLowLevelProperties, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/MaintainerAPI/SaveDesignerDetail
         /// </summary>
-        Task<object> SaveDesignerDetail(object entity, bool updateLowLevelProperties, CancellationToken cancellationToken);
+        Task<object> SaveDesignerDetail(DesignerDetailResponse entity, bool updateLowLevelProperties, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/MaintainerAPI/SaveEPermitMaintainerDetail
         /// </summary>
-        Task<object> SaveEPermitMaintainerDetail(object entity, CancellationToken cancellationToken);
+        Task<object> SaveEPermitMaintainerDetail(EPermitMaintainerDetail entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/MaintainerAPI/SaveInspectionTemplateDetail
         /// </summary>
-        Task<object> SaveInspectionTemplateDetail(object entity, bool value, CancellationToken cancellationToken);
+        Task<object> SaveInspectionTemplateDetail(InspectionTemplateDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/MaintainerAPI/SaveInspectionTypeMaintainer
         /// </summary>
-        Task<object> SaveInspectionTypeMaintainer(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<InspectionTypeMaintainerDetail>> SaveInspectionTypeMaintainer(InspectionTypeMaintainerDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/MaintainerAPI/SaveInsuranceMaintainerDetails
         /// </summary>
-        Task<object> SaveInsuranceMaintainerDetails(object details, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<PurchasingVesselInsurance>> SaveInsuranceMaintainerDetails(PurchasingVesselInsurance details, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/MaintainerAPI/SaveMakerDetail
         /// </summary>
-        Task<object> SaveMakerDetail(object entity, bool value, CancellationToken cancellationToken);
+        Task<object> SaveMakerDetail(MakerInformation entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/MaintainerAPI/SaveModelDetail
@@ -354,36 +372,36 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/MaintainerAPI/SaveOfficeKeyUsers
         /// </summary>
-        Task<object> SaveOfficeKeyUsers(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<OfficeStakeholdersSetupResponse>> SaveOfficeKeyUsers(OfficeStakeholdersSetupResponse request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/MaintainerAPI/SavePortAlertAcknowledgementLog
         /// </summary>
-        Task<object> SavePortAlertAcknowledgementLog(object request, CancellationToken cancellationToken);
+        Task<List<PortAlertAcknowledgementLogRequest>> SavePortAlertAcknowledgementLog(List<PortAlertAcknowledgementLogRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/MaintainerAPI/SavePrimaryCharterDetails
         /// </summary>
-        Task<object> SavePrimaryCharterDetails(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<PrimaryCharterDetailsListResponse>> SavePrimaryCharterDetails(PrimaryCharterDetailsListResponse entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/MaintainerAPI/SaveQuestionLibrary
         /// </summary>
-        Task<object> SaveQuestionLibrary(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<QuestionLibraryResponse>> SaveQuestionLibrary(QuestionLibraryResponse entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/MaintainerAPI/SaveUserDefinedList
         /// </summary>
-        Task<object> SaveUserDefinedList(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<UserDefinedListLibraryResponse>> SaveUserDefinedList(UserDefinedListLibraryResponse entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/MaintainerAPI/SaveWorkFlowDetails
         /// </summary>
-        Task<object> SaveWorkFlowDetails(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<WorkFlowDetails>> SaveWorkFlowDetails(WorkFlowDetails entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/MaintainerAPI/SaveYardDetail
         /// </summary>
-        Task<object> SaveYardDetail(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<YardDetail>> SaveYardDetail(YardDetail request, CancellationToken cancellationToken);
     }
 }

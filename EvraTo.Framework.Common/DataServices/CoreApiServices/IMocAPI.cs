@@ -1,5 +1,8 @@
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Framework.Common.Model.MOC;
+using EvraTo.Framework.Common.Model.VesselDetails;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -11,7 +14,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/MocAPI/GetVesselMocCount
         /// </summary>
-        Task<object> GetVesselMocCount(object request, CancellationToken cancellationToken);
+        Task<List<DashboardMocCountStatisticResponse>> GetVesselMocCount(VesselDetailForSelectedMenuTypeReq request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/MocAPI/GetVesselMocDetails

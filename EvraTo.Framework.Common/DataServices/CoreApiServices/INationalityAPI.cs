@@ -1,5 +1,7 @@
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Framework.Common.Model.CrewAttendance;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -11,6 +13,6 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/NationalityAPI/GetNationalityDetails
         /// </summary>
-        Task<object> GetNationalityDetails(object request, CancellationToken cancellationToken);
+        Task<List<NationalityDetailsResponse>> GetNationalityDetails(CrewNationalityRequest request, CancellationToken cancellationToken);
     }
 }

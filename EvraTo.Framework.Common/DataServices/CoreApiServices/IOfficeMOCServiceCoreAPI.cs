@@ -1,5 +1,6 @@
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.OfficeManagementOfChange;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -16,22 +17,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/OfficeMOCAPI/ApproveOfficeMOC
         /// </summary>
-        Task<object> ApproveOfficeMOC(object entity, bool value, CancellationToken cancellationToken);
+        Task<object> ApproveOfficeMOC(OfficeMOCApprovalDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/OfficeMOCAPI/GetOfficeMOCTaskBreakDownDetail
         /// </summary>
-        Task<object> GetOfficeMOCTaskBreakDownDetail(string mtdId, CancellationToken cancellationToken);
+        Task<OfficeMOCTaskBreakDownDetail> GetOfficeMOCTaskBreakDownDetail(string mtdId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/OfficeMOCAPI/GetOfficeMocTaskPermits
         /// </summary>
-        Task<object> GetOfficeMocTaskPermits(string mtdId, CancellationToken cancellationToken);
+        Task<OfficeMOCTaskBreakDownDetail> GetOfficeMocTaskPermits(string mtdId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/OfficeMOCAPI/OfficeImplementChangeRequest
         /// </summary>
-        Task<object> OfficeImplementChangeRequest(object entity, bool value, CancellationToken cancellationToken);
+        Task<object> OfficeImplementChangeRequest(OfficeMocImplementationDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/OfficeMOCAPI/SaveOfficeMocDocument

@@ -1,5 +1,7 @@
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -11,7 +13,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PMSComponentAPI/GetAlternativeNumberDetail
         /// </summary>
-        Task<object> GetAlternativeNumberDetail(object request, CancellationToken cancellationToken);
+        Task<List<BreakInHeaderResponse>> GetAlternativeNumberDetail(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PMSComponentAPI/GetDefectsClosedInLast30DaysCountForComponent

@@ -1,6 +1,11 @@
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.ComponentMaintainer;
+using EvraTo.Contracts.Custom.PMSLibrary;
+using EvraTo.Contracts.Custom.PlannedMaintenance;
+using EvraTo.Contracts.Custom.SpareMaintainer;
+using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
@@ -13,32 +18,32 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PMSLibraryAPI/AddEditGenericComponent
         /// </summary>
-        Task<object> AddEditGenericComponent(object entity, bool value, CancellationToken cancellationToken);
+        Task<object> AddEditGenericComponent(GenericComponentDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PMSLibraryAPI/GetGenericJobDetail
         /// </summary>
-        Task<object> GetGenericJobDetail(string linkJobId, CancellationToken cancellationToken);
+        Task<GenericSearchJobResponse> GetGenericJobDetail(string linkJobId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PMSLibraryAPI/GetGenericJobDetailsByJobId
         /// </summary>
-        Task<object> GetGenericJobDetailsByJobId(string jobId, CancellationToken cancellationToken);
+        Task<GenericJobDetail> GetGenericJobDetailsByJobId(string jobId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PMSLibraryAPI/GetGenericSysAreaComponentTree
         /// </summary>
-        Task<object> GetGenericSysAreaComponentTree(object request, CancellationToken cancellationToken);
+        Task<List<ComponentCategoryTreeResponse>> GetGenericSysAreaComponentTree(ComponentCategoryTreeRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PMSLibraryAPI/GetGenericSystemAreaTree
         /// </summary>
-        Task<object> GetGenericSystemAreaTree(object request, CancellationToken cancellationToken);
+        Task<List<ComponentCategoryTreeResponse>> GetGenericSystemAreaTree(ComponentCategoryTreeRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PMSLibraryAPI/GetMappedGenericJobForReportForm
         /// </summary>
-        Task<object> GetMappedGenericJobForReportForm(string pjlId, CancellationToken cancellationToken);
+        Task<List<GenericMaintenanceJobDetail>> GetMappedGenericJobForReportForm(string pjlId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PMSLibraryAPI/GetMappedSystemAreaForReportForm
@@ -53,31 +58,31 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PMSLibraryAPI/InitiateCopyToVesselJob
         /// </summary>
-        Task<List<string>> InitiateCopyToVesselJob(object jobId, object request, CancellationToken cancellationToken);
+        Task<List<string>> InitiateCopyToVesselJob(object jobId, List<CopyToVesselRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PMSLibraryAPI/SaveGenericJobDetails
         /// </summary>
-        Task<object> SaveGenericJobDetails(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<GenericJobDetail>> SaveGenericJobDetails(GenericJobDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PMSLibraryAPI/SaveGenericSpareDetail
         /// </summary>
-        Task<object> SaveGenericSpareDetail(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<GenericSpareDetails>> SaveGenericSpareDetail(GenericSpareDetails entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PMSLibraryAPI/SearchGenericComponents
         /// </summary>
-        Task<object> SearchGenericComponents(object searchRequest, PagedRequest request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<GenericComponentSearchResponse>>> SearchGenericComponents(GenericComponentSearchRequest searchRequest, PagedRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PMSLibraryAPI/SearchGenericJobs
         /// </summary>
-        Task<object> SearchGenericJobs(object searchRequest, PagedRequest request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<GenericSearchJobResponse>>> SearchGenericJobs(GenericSearchJobRequest searchRequest, PagedRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PMSLibraryAPI/SearchGenericSpares
         /// </summary>
-        Task<object> SearchGenericSpares(object searchRequest, PagedRequest request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<GenericSpareSearchResponse>>> SearchGenericSpares(GenericSpareSearchRequest searchRequest, PagedRequest request, CancellationToken cancellationToken);
     }
 }

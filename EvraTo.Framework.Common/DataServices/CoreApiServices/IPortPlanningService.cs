@@ -1,6 +1,11 @@
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.Common;
+using EvraTo.Contracts.Custom.PortPlanning;
+using EvraTo.Contracts.Custom.PreArrivalPlanning;
 using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.Shared.Contracts.Common;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -22,7 +27,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/PortPlanningAPI/GetCharterDetailsByPosId
         /// </summary>
-        Task<object> GetCharterDetailsByPosId(string posId, CancellationToken cancellationToken);
+        Task<PortCharterDetail> GetCharterDetailsByPosId(string posId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PortPlanningAPI/GetCountryList
@@ -32,32 +37,32 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PortPlanningAPI/GetCrewChangeLineup
         /// </summary>
-        Task<object> GetCrewChangeLineup(object request, CancellationToken cancellationToken);
+        Task<List<PortCrewChangeLineupDetail>> GetCrewChangeLineup(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PortPlanningAPI/GetCrewListByLnpId
         /// </summary>
-        Task<object> GetCrewListByLnpId(object request, CancellationToken cancellationToken);
+        Task<List<CompletedCrewLineupDetail>> GetCrewListByLnpId(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PortPlanningAPI/GetDefectsByPosId
         /// </summary>
-        Task<object> GetDefectsByPosId(object request, CancellationToken cancellationToken);
+        Task<List<PortDefectManagerDetails>> GetDefectsByPosId(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PortPlanningAPI/GetInspectionPortActivities
         /// </summary>
-        Task<object> GetInspectionPortActivities(object request, CancellationToken cancellationToken);
+        Task<List<PortPlanningActivityDetail>> GetInspectionPortActivities(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PortPlanningAPI/GetPortActivities
         /// </summary>
-        Task<object> GetPortActivities(object request, CancellationToken cancellationToken);
+        Task<List<PortPlanningActivityDetail>> GetPortActivities(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PortPlanningAPI/GetPortActivitiesByVesselId
         /// </summary>
-        Task<object> GetPortActivitiesByVesselId(object request, CancellationToken cancellationToken);
+        Task<List<PortPlanningReport>> GetPortActivitiesByVesselId(PortPlanningReportRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PortPlanningAPI/GetPortAlertHeaderDetails
@@ -72,47 +77,47 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PortPlanningAPI/GetPortCallHeaderDetails
         /// </summary>
-        Task<object> GetPortCallHeaderDetails(object request, CancellationToken cancellationToken);
+        Task<PortCallHeaderDetails> GetPortCallHeaderDetails(PortCallHeaderRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PortPlanningAPI/GetPortHeaderDetails
         /// </summary>
-        Task<string> GetPortHeaderDetails(string posId, string vesselId, CancellationToken cancellationToken);
+        Task<PortPlanningHeaderDetail> GetPortHeaderDetails(string posId, string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PortPlanningAPI/GetPortLineupCrews
         /// </summary>
-        Task<object> GetPortLineupCrews(object request, CancellationToken cancellationToken);
+        Task<List<PortCrewLineupDetail>> GetPortLineupCrews(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PortPlanningAPI/GetPortOrders
         /// </summary>
-        Task<object> GetPortOrders(object request, CancellationToken cancellationToken);
+        Task<List<PortOrderDetail>> GetPortOrders(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PortPlanningAPI/GetPortOtherHeaderDetails
         /// </summary>
-        Task<object> GetPortOtherHeaderDetails(object request, CancellationToken cancellationToken);
+        Task<PortOtherHeaderDetails> GetPortOtherHeaderDetails(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PortPlanningAPI/GetPortPlanningActivity
         /// </summary>
-        Task<object> GetPortPlanningActivity(object ppaId, CancellationToken cancellationToken);
+        Task<PortPlanningActivityDetail> GetPortPlanningActivity(object ppaId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PortPlanningAPI/GetPortPlanningLandingFormDetails
         /// </summary>
-        Task<object> GetPortPlanningLandingFormDetails(object request, CancellationToken cancellationToken);
+        Task<List<PortLandingFormDetails>> GetPortPlanningLandingFormDetails(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PortPlanningAPI/GetPortPlanningTemplateDetail
         /// </summary>
-        Task<object> GetPortPlanningTemplateDetail(string templateId, CancellationToken cancellationToken);
+        Task<PortPlanningSearchParameters> GetPortPlanningTemplateDetail(string templateId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PortPlanningAPI/GetRenewedVesselCertificates
         /// </summary>
-        Task<object> GetRenewedVesselCertificates(object requestFilter, CancellationToken cancellationToken);
+        Task<List<CertificatePreview>> GetRenewedVesselCertificates(CertificatePreviewFilter requestFilter, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PortPlanningAPI/GetSearchTemplateCountByUser
@@ -122,12 +127,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PortPlanningAPI/GetUserPreferenceTemplate
         /// </summary>
-        Task<object> GetUserPreferenceTemplate(object request, CancellationToken cancellationToken);
+        Task<List<UserPreferenceCategoryDetailReposne>> GetUserPreferenceTemplate(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PortPlanningAPI/PortPlanningOverviewSearch
         /// </summary>
-        Task<object> PortPlanningOverviewSearch(object request, PagedRequest pageRequest, CancellationToken cancellationToken);
+        Task<object> PortPlanningOverviewSearch(PortPlanningOverviewRequest request, PagedRequest pageRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PortPlanningAPI/PostponeActivity
@@ -147,12 +152,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PortPlanningAPI/SaveFuelChangeOverDetail
         /// </summary>
-        Task<object> SaveFuelChangeOverDetail(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<FuelChangeOverDetail>> SaveFuelChangeOverDetail(FuelChangeOverDetail entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PortPlanningAPI/SaveItemInPortPlanning
         /// </summary>
-        Task<UpdateResponse<bool>> SaveItemInPortPlanning(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveItemInPortPlanning(PortCallRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PortPlanningAPI/SaveLandingFormDetailsStatus
@@ -160,19 +165,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<UpdateResponse<bool>> SaveLandingFormDetailsStatus(object request, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/PortPlanningAPI/SavePortActivities
+        /// POST api/v1/PortPlanningAPI/SavePortActivities
         /// </summary>
-        Task<UpdateResponse<bool>> SavePortActivities(object portPlanningList, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SavePortActivities(List<PortPlanningActivityDetail> portPlanningList, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PortPlanningAPI/SavePortPlanningActivity
         /// </summary>
-        Task<object> SavePortPlanningActivity(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<PortPlanningActivityDetail>> SavePortPlanningActivity(PortPlanningActivityDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PortPlanningAPI/SaveSearchTemplate
         /// </summary>
-        Task<object> SaveSearchTemplate(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<PortPlanningSearchTemplate>> SaveSearchTemplate(PortPlanningSearchTemplate entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PortPlanningAPI/UpdatePortActivityStatus

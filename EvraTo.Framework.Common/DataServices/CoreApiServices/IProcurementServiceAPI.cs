@@ -1,9 +1,12 @@
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
+using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.Framework.Common.Model.Marine;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -15,17 +18,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ProcurementAPI/GetComponentsForOrderLookup
         /// </summary>
-        Task<object> GetComponentsForOrderLookup(object requestComponent, PagedRequest request, CancellationToken cancellationToken);
+        Task<object> GetComponentsForOrderLookup(ComponentSearchRequest requestComponent, PagedRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ProcurementAPI/GetManagementVesselLookup
         /// </summary>
-        Task<object> GetManagementVesselLookup(object vesselFilter, CancellationToken cancellationToken);
+        Task<List<ManagementVesselDetail>> GetManagementVesselLookup(ManagementVesselFilter vesselFilter, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ProcurementAPI/GetProjectLookupSearch
         /// </summary>
-        Task<object> GetProjectLookupSearch(object searchRequest, CancellationToken cancellationToken);
+        Task<List<ProjectLookupSearchResponse>> GetProjectLookupSearch(object searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ProcurementAPI/GetVesselAuxListPaged

@@ -1,5 +1,7 @@
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Framework.Common.Model.Purchasing;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -16,7 +18,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchaseOrderAPI/getFOAuthoriseFlag
         /// </summary>
-        Task<object> getFOAuthoriseFlag(object request, CancellationToken cancellationToken);
+        Task<List<FoAuthoriseFlagResponse>> getFOAuthoriseFlag(PoFrightOrderDetailsReq request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchaseOrderAPI/getPurchaseOrders

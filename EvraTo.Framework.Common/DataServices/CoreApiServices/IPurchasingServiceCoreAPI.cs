@@ -2,12 +2,43 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.Belvito;
+using EvraTo.Contracts.Custom.CMPDashboard;
+using EvraTo.Contracts.Custom.Catalogue;
+using EvraTo.Contracts.Custom.Common;
+using EvraTo.Contracts.Custom.ContractBase;
+using EvraTo.Contracts.Custom.DefectManager;
+using EvraTo.Contracts.Custom.EntityCatalogue;
+using EvraTo.Contracts.Custom.EntityPurchasing;
+using EvraTo.Contracts.Custom.EnvironmentalManagement;
+using EvraTo.Contracts.Custom.PlannedMaintenance;
+using EvraTo.Contracts.Custom.Purchasing;
+using EvraTo.Contracts.DtoClasses;
+using EvraTo.Contracts.DtoClasses.CompanyProcurementDetailTypes;
+using EvraTo.Contracts.Web.CustomEntities.PurchasingControlSchema.CustomEntity;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
+using EvraTo.DataServices.Shared.Contracts.Accounts.GeneralLedger;
+using EvraTo.DataServices.Shared.Contracts.CargoOps;
 using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.DataServices.Shared.Contracts.Imo;
 using EvraTo.DataServices.Shared.Contracts.ProcurementTOM;
 using EvraTo.DataServices.Shared.Contracts.Purchasing;
+using EvraTo.DataServices.Shared.DataServicesAPI;
+using EvraTo.DataServices.Shared.Enumerations.Purchasing;
+using EvraTo.DataServices.Shared.Helpers.Purchasing;
+using EvraTo.DataServices.Shared.ManagedEnumerations.Agent.CheckIn;
+using EvraTo.DataServices.Shared.Models;
+using EvraTo.DataServices.Shared.QueryParameters;
+using EvraTo.DataServices.Shared.Requests.Purchasing;
+using EvraTo.Framework.Common.Model.Authentication;
+using EvraTo.Framework.Common.Model.Catalogue;
+using EvraTo.Framework.Common.Model.Common;
+using EvraTo.Framework.Common.Model.Marine.DefectManager;
+using EvraTo.Framework.Common.Model.Marine.PMSOrders;
+using EvraTo.Framework.Common.Model.Purchasing;
+using EvraTo.Framework.Common.Model.SalesOrder;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -19,22 +50,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/AddEditPOTextDetails
         /// </summary>
-        Task<string> AddEditPOTextDetails(object entity, CancellationToken cancellationToken);
+        Task<string> AddEditPOTextDetails(PurchaseOrderTextDetail entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/AddEditRequisitionDetail
         /// </summary>
-        Task<UpdateResponse<CreateRequisitionRequest>> AddEditRequisitionDetail(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<CreateRequisitionRequest>> AddEditRequisitionDetail(AddEditRequisitionDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/AuthoriseRequisition
         /// </summary>
-        Task<UpdateResponse<bool>> AuthoriseRequisition(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> AuthoriseRequisition(AuthoriseRequisitionRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/CancelPLOrder
         /// </summary>
-        Task<UpdateResponse<bool>> CancelPLOrder(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> CancelPLOrder(CancelPLOrderRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/ChangeAccruals
@@ -49,22 +80,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/CheckCatalogueNameExists
         /// </summary>
-        Task<object> CheckCatalogueNameExists(object request, CancellationToken cancellationToken);
+        Task<object> CheckCatalogueNameExists(CheckCatalogueNameExistsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/CheckCmpGroupAssociateExists
         /// </summary>
-        Task<bool> CheckCmpGroupAssociateExists(object companyAssociateRequest, CancellationToken cancellationToken);
+        Task<bool> CheckCmpGroupAssociateExists(CompanyAssociate companyAssociateRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/CheckEntityCatalogueNameExists
         /// </summary>
-        Task<object> CheckEntityCatalogueNameExists(object request, CancellationToken cancellationToken);
+        Task<object> CheckEntityCatalogueNameExists(CheckEntityCatalogueNameExistsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/PurchasingAPI/CheckEntityInventoryPartExist
+        /// POST api/v1/PurchasingAPI/CheckEntityInventoryPartExist
         /// </summary>
-        Task<bool> CheckEntityInventoryPartExist(object part, CancellationToken cancellationToken);
+        Task<bool> CheckEntityInventoryPartExist(EntityInventory part, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/CheckMarketPlaceForOrder
@@ -79,12 +110,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/CheckOrderCertificatesReceived
         /// </summary>
-        Task<bool> CheckOrderCertificatesReceived(object request, CancellationToken cancellationToken);
+        Task<bool> CheckOrderCertificatesReceived(CheckOrderCertificatesReceivedRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/CheckOrderLinesExist
         /// </summary>
-        Task<bool> CheckOrderLinesExist(object request, CancellationToken cancellationToken);
+        Task<bool> CheckOrderLinesExist(CheckOrderLinesExistRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/CheckPartExistsInEntComponent
@@ -99,12 +130,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/CheckProcurementB2BUserExists
         /// </summary>
-        Task<object> CheckProcurementB2BUserExists(object request, CancellationToken cancellationToken);
+        Task<object> CheckProcurementB2BUserExists(CheckProcurementB2BUserExistsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/CheckServiceOrderLinesExist
         /// </summary>
-        Task<bool> CheckServiceOrderLinesExist(object request, CancellationToken cancellationToken);
+        Task<bool> CheckServiceOrderLinesExist(CheckServiceOrderLinesExistRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/CheckSupplierExistsForCatalogue
@@ -124,22 +155,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/CloseOrder
         /// </summary>
-        Task<object> CloseOrder(object request, CancellationToken cancellationToken);
+        Task<GoodReceiptHeaderDetail> CloseOrder(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/CreateEntityInvoice
         /// </summary>
-        Task<object> CreateEntityInvoice(object entity, CancellationToken cancellationToken);
+        Task<EntityInvoiceResponse> CreateEntityInvoice(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/CreateEntityRequisition
         /// </summary>
-        Task<object> CreateEntityRequisition(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<CreateEntityRequisitionDetail>> CreateEntityRequisition(CreateEntityRequisitionRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/CreateEntitySericeRequisition
         /// </summary>
-        Task<object> CreateEntitySericeRequisition(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<CreateEntityServiceRequisitionDetail>> CreateEntitySericeRequisition(CreateEntitySericeRequisitionRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/DeleteCompanyCertificate
@@ -174,7 +205,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/DeleteEntityOrderTrackingDetail
         /// </summary>
-        Task<UpdateResponse<bool>> DeleteEntityOrderTrackingDetail(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> DeleteEntityOrderTrackingDetail(DeleteEntityOrderTrackingDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/DeleteEntityTechnicalDocument
@@ -199,12 +230,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/EntPurchGetSearchOrderPaged
         /// </summary>
-        Task<object> EntPurchGetSearchOrderPaged(object coreRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<EntPurchSearchOrderRes>>> EntPurchGetSearchOrderPaged(CorePagedRequest<EntPurchSearchOrderReq> coreRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetApplicableCatalogIds
         /// </summary>
-        Task<object> GetApplicableCatalogIds(object request, CancellationToken cancellationToken);
+        Task<List<AvailableCatalogResponse>> GetApplicableCatalogIds(AvailableCatalogRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetAssociatedCompanies
@@ -219,27 +250,27 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetAuditLogs
         /// </summary>
-        Task<List<AuditLogDetail>> GetAuditLogs(object request, CancellationToken cancellationToken);
+        Task<List<AuditLogDetail>> GetAuditLogs(GetAuditLogsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetAuthorisePendingOrderByCoy
         /// </summary>
-        Task<object> GetAuthorisePendingOrderByCoy(object request, CancellationToken cancellationToken);
+        Task<object> GetAuthorisePendingOrderByCoy(GetAuthorisePendingOrderByCoyRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetAuthorisePendingOrderByUserId
         /// </summary>
-        Task<object> GetAuthorisePendingOrderByUserId(string usrId, CancellationToken cancellationToken);
+        Task<List<OrderPreview>> GetAuthorisePendingOrderByUserId(string usrId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetAuxiliaryDetailByEinId
         /// </summary>
-        Task<object> GetAuxiliaryDetailByEinId(object request, CancellationToken cancellationToken);
+        Task<object> GetAuxiliaryDetailByEinId(GetAuxiliaryDetailByEinIdRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetAvailablePortsForCountry
         /// </summary>
-        Task<object> GetAvailablePortsForCountry(string portId, CancellationToken cancellationToken);
+        Task<List<CompanyPorts>> GetAvailablePortsForCountry(string portId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetAvailableTOMCategoryForRole
@@ -249,7 +280,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetAvailableTOMRoleForCategory
         /// </summary>
-        Task<object> GetAvailableTOMRoleForCategory(string categoryId, CancellationToken cancellationToken);
+        Task<List<PTOMRoleDetail>> GetAvailableTOMRoleForCategory(string categoryId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetAvailableUserForTOMRole
@@ -269,17 +300,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetCatalogSuppliersOfferForOrder
         /// </summary>
-        Task<object> GetCatalogSuppliersOfferForOrder(object request, CancellationToken cancellationToken);
+        Task<List<CatalogSupplierResponse>> GetCatalogSuppliersOfferForOrder(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetCatalogsByCompanyId
         /// </summary>
-        Task<object> GetCatalogsByCompanyId(object companyId, CancellationToken cancellationToken);
+        Task<List<CatalogueHeaderDetail>> GetCatalogsByCompanyId(object companyId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetCatalogueDetailById
         /// </summary>
-        Task<object> GetCatalogueDetailById(object request, CancellationToken cancellationToken);
+        Task<CatalogueHeaderDetail> GetCatalogueDetailById(GetCatalogueDetailByIdRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetCatalogueDetailsPaged
@@ -289,7 +320,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetCatalogueMappedSuppliers
         /// </summary>
-        Task<object> GetCatalogueMappedSuppliers(object request, CancellationToken cancellationToken);
+        Task<List<CatalogSupplierDetails>> GetCatalogueMappedSuppliers(GetCatalogueMappedSuppliersRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetCategoryDetailById
@@ -299,12 +330,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetCategoryList
         /// </summary>
-        Task<object> GetCategoryList(object categoryFilter, CancellationToken cancellationToken);
+        Task<object> GetCategoryList(CategoryListFilter categoryFilter, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetCategoryRoles
         /// </summary>
-        Task<object> GetCategoryRoles(string categoryId, CancellationToken cancellationToken);
+        Task<List<TOMRoleDetails>> GetCategoryRoles(string categoryId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetCmpPrimaryCategory
@@ -329,7 +360,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetCompanyCertificateList
         /// </summary>
-        Task<object> GetCompanyCertificateList(string companyId, CancellationToken cancellationToken);
+        Task<List<CompanyCertificateDocumentDetail>> GetCompanyCertificateList(string companyId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetCompanyDetailsById
@@ -339,27 +370,27 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetCompanyDiscountByCmpId
         /// </summary>
-        Task<object> GetCompanyDiscountByCmpId(string companyId, CancellationToken cancellationToken);
+        Task<List<CompanyEarlyPaymentDiscountDetail>> GetCompanyDiscountByCmpId(string companyId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetCompanyHFMAuxDetails
         /// </summary>
-        Task<object> GetCompanyHFMAuxDetails(object request, CancellationToken cancellationToken);
+        Task<CompanyHFMAuxDetails> GetCompanyHFMAuxDetails(GetCompanyHFMAuxDetailsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetCompanyPaymentTermsByCompanyId
         /// </summary>
-        Task<object> GetCompanyPaymentTermsByCompanyId(string invoiceSupplierId, CancellationToken cancellationToken);
+        Task<CompanyPaymentTerms> GetCompanyPaymentTermsByCompanyId(string invoiceSupplierId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetCompanyPorts
         /// </summary>
-        Task<object> GetCompanyPorts(string companyId, CancellationToken cancellationToken);
+        Task<List<CompanyPorts>> GetCompanyPorts(string companyId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetCompanyProcurementDetail
         /// </summary>
-        Task<object> GetCompanyProcurementDetail(string companyId, CancellationToken cancellationToken);
+        Task<CompanyProcurementDetail> GetCompanyProcurementDetail(string companyId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetCompanyProcurementStatsById
@@ -374,12 +405,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetComponentsForOrder
         /// </summary>
-        Task<object> GetComponentsForOrder(object corePagedrequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<ComponentSearchResponse>>> GetComponentsForOrder(CorePagedRequest<ComponentSearchRequest> corePagedrequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetConsumablesCatalogue
         /// </summary>
-        Task<PagedResponse<List<Lookup>>> GetConsumablesCatalogue(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<Lookup>>> GetConsumablesCatalogue(CorePagedRequest<GetConsumablesCatalogueRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetContactByContactId
@@ -404,42 +435,42 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetCreditDaysResponsibleOffices
         /// </summary>
-        Task<object> GetCreditDaysResponsibleOffices(CancellationToken cancellationToken);
+        Task<List<CompanySearchResponse>> GetCreditDaysResponsibleOffices(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetCurrencies
         /// </summary>
-        Task<object> GetCurrencies(CancellationToken cancellationToken);
+        Task<List<CompanyCurrency>> GetCurrencies(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetCurrenciesByCompanyId
         /// </summary>
-        Task<object> GetCurrenciesByCompanyId(string companyId, CancellationToken cancellationToken);
+        Task<List<CompanyCurrency>> GetCurrenciesByCompanyId(string companyId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetCurrentOrderDeliveryDetail
         /// </summary>
-        Task<object> GetCurrentOrderDeliveryDetail(object request, CancellationToken cancellationToken);
+        Task<OrderDeliveryDetails> GetCurrentOrderDeliveryDetail(GetCurrentOrderDeliveryDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetDefectiveOrdersByCoyPaged
         /// </summary>
-        Task<object> GetDefectiveOrdersByCoyPaged(object corePagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<DefectiveOrderDetailsResponse>>> GetDefectiveOrdersByCoyPaged(object corePagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetDeliveryAddressByDeaId
         /// </summary>
-        Task<object> GetDeliveryAddressByDeaId(object request, CancellationToken cancellationToken);
+        Task<CompanyDeliveryAddress> GetDeliveryAddressByDeaId(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetDeliveryAddressesByCompanyId
         /// </summary>
-        Task<object> GetDeliveryAddressesByCompanyId(object request, CancellationToken cancellationToken);
+        Task<List<CompanyDeliveryAddress>> GetDeliveryAddressesByCompanyId(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetEntCatalogueDetailsPaged
         /// </summary>
-        Task<object> GetEntCatalogueDetailsPaged(object request, CancellationToken cancellationToken);
+        Task<object> GetEntCatalogueDetailsPaged(CorePagedRequest<EntCatalogueItemRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetEntCategoryDetails
@@ -454,12 +485,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetEntInvComparatorDetail
         /// </summary>
-        Task<object> GetEntInvComparatorDetail(string invoiceId, CancellationToken cancellationToken);
+        Task<EditEntityComparatorInvoiceDetail> GetEntInvComparatorDetail(string invoiceId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetEntPurchaseOrderByProject
         /// </summary>
-        Task<object> GetEntPurchaseOrderByProject(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<EntProjectPurchaseOrderResponse>>> GetEntPurchaseOrderByProject(CorePagedRequest<EntProjectSalesOrderRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetEntSparePartsPaged
@@ -469,12 +500,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetEntSupDetailsForQuoteAuth
         /// </summary>
-        Task<object> GetEntSupDetailsForQuoteAuth(object request, CancellationToken cancellationToken);
+        Task<object> GetEntSupDetailsForQuoteAuth(GetEntSupDetailsForQuoteAuthRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetEntityAuxiliaryDetailByEolId
         /// </summary>
-        Task<List<Lookup>> GetEntityAuxiliaryDetailByEolId(object request, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetEntityAuxiliaryDetailByEolId(GetEntityAuxiliaryDetailByEolIdRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetEntityAuxiliaryDetailByIedId
@@ -484,7 +515,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetEntityCatalogueMappedSuppliers
         /// </summary>
-        Task<object> GetEntityCatalogueMappedSuppliers(string echId, CancellationToken cancellationToken);
+        Task<List<EntCatalogueSupplierDetails>> GetEntityCatalogueMappedSuppliers(string echId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetEntityCategoryHierarchyByEppId
@@ -494,17 +525,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetEntityComponentTree
         /// </summary>
-        Task<object> GetEntityComponentTree(object request, CancellationToken cancellationToken);
+        Task<List<EntityComponentTreeResponse>> GetEntityComponentTree(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetEntityOrderDetailsToCreateInvoice
         /// </summary>
-        Task<CreateEntityInvoiceOrderDetails> GetEntityOrderDetailsToCreateInvoice(object request, CancellationToken cancellationToken);
+        Task<CreateEntityInvoiceOrderDetails> GetEntityOrderDetailsToCreateInvoice(GetEntityOrderDetailsToCreateInvoiceRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetEntityOrderHeaderDetail
         /// </summary>
-        Task<object> GetEntityOrderHeaderDetail(object request, CancellationToken cancellationToken);
+        Task<EntityOrderHeaderDetail> GetEntityOrderHeaderDetail(GetEntityOrderHeaderDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetEntityOrderNoteTypes
@@ -514,12 +545,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetEntityOrderNotes
         /// </summary>
-        Task<object> GetEntityOrderNotes(object request, CancellationToken cancellationToken);
+        Task<EntityOrderHeaderDetail> GetEntityOrderNotes(GetEntityOrderNotesRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetEntityPOInvoiceDetailLines
         /// </summary>
-        Task<object> GetEntityPOInvoiceDetailLines(object request, CancellationToken cancellationToken);
+        Task<List<EntityPOInvoiceOrderLineDetail>> GetEntityPOInvoiceDetailLines(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetEntityPurchaseOrderStages
@@ -529,22 +560,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetEntityPurchaseOrderStatuses
         /// </summary>
-        Task<object> GetEntityPurchaseOrderStatuses(CancellationToken cancellationToken);
+        Task<List<EntityPurchaseOrderStatusDetail>> GetEntityPurchaseOrderStatuses(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetEntityServicesByCoyPaged
         /// </summary>
-        Task<object> GetEntityServicesByCoyPaged(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<EntityPartSearchResponse>>> GetEntityServicesByCoyPaged(CorePagedRequest<GetEntityServicesByCoyRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetEntitySparePartDetail
         /// </summary>
-        Task<object> GetEntitySparePartDetail(string selectedPartId, CancellationToken cancellationToken);
+        Task<EntitySparePartDetail> GetEntitySparePartDetail(string selectedPartId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetEntityUnmatchedDetailForEdit
         /// </summary>
-        Task<object> GetEntityUnmatchedDetailForEdit(string invoiceId, CancellationToken cancellationToken);
+        Task<EditEntityComparatorInvoiceDetail> GetEntityUnmatchedDetailForEdit(string invoiceId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetExceptionInvoiceDetailPaged
@@ -554,17 +585,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetExpectedOrderCount
         /// </summary>
-        Task<int> GetExpectedOrderCount(object request, CancellationToken cancellationToken);
+        Task<int> GetExpectedOrderCount(GetExpectedOrderCountRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetExpectedOrders
         /// </summary>
-        Task<object> GetExpectedOrders(string vesselId, CancellationToken cancellationToken);
+        Task<List<ExpectedOrderDetail>> GetExpectedOrders(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetExpectedOrdersByPosition
         /// </summary>
-        Task<object> GetExpectedOrdersByPosition(object posId, CancellationToken cancellationToken);
+        Task<List<ExpectedOrderDetail>> GetExpectedOrdersByPosition(object posId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetFilesExportedImported
@@ -574,12 +605,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetFreightOrderCargoInfoDetails
         /// </summary>
-        Task<object> GetFreightOrderCargoInfoDetails(object request, CancellationToken cancellationToken);
+        Task<List<FreightOrderCargoEntityDetails>> GetFreightOrderCargoInfoDetails(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetGoodReceipt
         /// </summary>
-        Task<object> GetGoodReceipt(object request, CancellationToken cancellationToken);
+        Task<GoodReceiptHeaderDetail> GetGoodReceipt(GoodReceiptDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetGoodReceiptAttachments
@@ -594,7 +625,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetInvoiceDetailsByEicId
         /// </summary>
-        Task<object> GetInvoiceDetailsByEicId(string eicId, CancellationToken cancellationToken);
+        Task<List<EntityPOInvoiceOrderLineDetail>> GetInvoiceDetailsByEicId(string eicId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetLandingEntityComparatorInvoiceList
@@ -634,22 +665,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetLinkedDefectsByOrderId
         /// </summary>
-        Task<object> GetLinkedDefectsByOrderId(object request, CancellationToken cancellationToken);
+        Task<List<LinkedDefectDetailsResponse>> GetLinkedDefectsByOrderId(GetLinkedDefectsByOrderIdRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetLinkedOrderLinesDetail
         /// </summary>
-        Task<UpdateResponse<bool>> GetLinkedOrderLinesDetail(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> GetLinkedOrderLinesDetail(LinkedModuleDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetLinkedOrders
         /// </summary>
-        Task<object> GetLinkedOrders(object request, CancellationToken cancellationToken);
+        Task<List<LinkedDefectCorrectiveActionResponse>> GetLinkedOrders(LinkedModuleDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetMakerDetailById
         /// </summary>
-        Task<object> GetMakerDetailById(string makerId, CancellationToken cancellationToken);
+        Task<PpmMakerDetails> GetMakerDetailById(string makerId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetMappedCatalogueDetail
@@ -659,22 +690,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetMappedComponentForService
         /// </summary>
-        Task<object> GetMappedComponentForService(string vesselInventoryId, CancellationToken cancellationToken);
+        Task<List<SearchJobMapComponentResponse>> GetMappedComponentForService(string vesselInventoryId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetMappedSystemAreaList
         /// </summary>
-        Task<object> GetMappedSystemAreaList(object request, CancellationToken cancellationToken);
+        Task<List<PTOMMappedVesselComponent>> GetMappedSystemAreaList(GetMappedSystemAreaListRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetMappedTOMCategoryForRole
         /// </summary>
-        Task<object> GetMappedTOMCategoryForRole(string roleId, CancellationToken cancellationToken);
+        Task<List<PtomcategoryDetailMain>> GetMappedTOMCategoryForRole(string roleId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetMappedTOMRoleForCategory
         /// </summary>
-        Task<object> GetMappedTOMRoleForCategory(string categoryId, CancellationToken cancellationToken);
+        Task<List<PTOMRoleDetail>> GetMappedTOMRoleForCategory(string categoryId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetMappedUserForTOMRole
@@ -699,12 +730,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetOfficeDetailByOrder
         /// </summary>
-        Task<PurchaseOrderAccrual> GetOfficeDetailByOrder(object request, CancellationToken cancellationToken);
+        Task<CMPTechnicalOfficeFleetDetail> GetOfficeDetailByOrder(GetOfficeDetailByOrderRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetOrderAccountCodeDescription
         /// </summary>
-        Task<string> GetOrderAccountCodeDescription(object request, CancellationToken cancellationToken);
+        Task<string> GetOrderAccountCodeDescription(GetOrderAccountCodeDescriptionRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetOrderAuthLimitDetail
@@ -719,12 +750,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetOrderDeliveryHistory
         /// </summary>
-        Task<object> GetOrderDeliveryHistory(object request, CancellationToken cancellationToken);
+        Task<List<OrderDeliveryDetails>> GetOrderDeliveryHistory(GetOrderDeliveryHistoryRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetOrderDetailsToCreateInvoice
         /// </summary>
-        Task<CreateInvoiceOrderDetails> GetOrderDetailsToCreateInvoice(object request, CancellationToken cancellationToken);
+        Task<CreateInvoiceOrderDetails> GetOrderDetailsToCreateInvoice(GetOrderDetailsToCreateInvoiceRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetOrderFreightHeader
@@ -734,27 +765,27 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetOrderInvoiceDeliveryDetail
         /// </summary>
-        Task<object> GetOrderInvoiceDeliveryDetail(object request, CancellationToken cancellationToken);
+        Task<OrderInvoiceDeliveryDetail> GetOrderInvoiceDeliveryDetail(GetOrderInvoiceDeliveryDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetOrderLineAttachmentList
         /// </summary>
-        Task<object> GetOrderLineAttachmentList(object request, CancellationToken cancellationToken);
+        Task<List<OrderlineAttachmentDetail>> GetOrderLineAttachmentList(GetOrderLineAttachmentListRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetOrderLineAttachments
         /// </summary>
-        Task<UpdateResponse<bool>> GetOrderLineAttachments(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> GetOrderLineAttachments(OrderlineAttachmentRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetOrderLineDetail
         /// </summary>
-        Task<object> GetOrderLineDetail(object request, CancellationToken cancellationToken);
+        Task<List<ODSGasSupplytoShipDetail>> GetOrderLineDetail(ODSSupplyPartItemRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetOrderLineDetailsForPOInvoice
         /// </summary>
-        Task<object> GetOrderLineDetailsForPOInvoice(object request, CancellationToken cancellationToken);
+        Task<List<EntityPOInvoiceOrderLineDetail>> GetOrderLineDetailsForPOInvoice(GetOrderLineDetailsForPOInvoiceRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetOrderLineHistory
@@ -764,77 +795,77 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetOrderLineHistoryByInvId
         /// </summary>
-        Task<object> GetOrderLineHistoryByInvId(object request, CancellationToken cancellationToken);
+        Task<List<OrderLineHistoryResponse>> GetOrderLineHistoryByInvId(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetOrderLineList
         /// </summary>
-        Task<object> GetOrderLineList(object corePagedRequest, CancellationToken cancellationToken);
+        Task<object> GetOrderLineList(CorePagedRequest<GetOrderLineListRequest> corePagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetOrderLineSerialNoAttachments
         /// </summary>
-        Task<UpdateResponse<bool>> GetOrderLineSerialNoAttachments(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> GetOrderLineSerialNoAttachments(OrderlineAttachmentRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetOrderLineSerialNumberDetail
         /// </summary>
-        Task<object> GetOrderLineSerialNumberDetail(object request, CancellationToken cancellationToken);
+        Task<List<OrderLineSerialNumberDetailResponse>> GetOrderLineSerialNumberDetail(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetOrderMemoDetail
         /// </summary>
-        Task<object> GetOrderMemoDetail(object request, CancellationToken cancellationToken);
+        Task<List<OrderMemoDetail>> GetOrderMemoDetail(GetOrderMemoDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetOrderMemoDetailById
         /// </summary>
-        Task<object> GetOrderMemoDetailById(object morId, CancellationToken cancellationToken);
+        Task<OrderMemoDetail> GetOrderMemoDetailById(object morId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetOrderMemos
         /// </summary>
-        Task<object> GetOrderMemos(object orderMemorequest, CancellationToken cancellationToken);
+        Task<object> GetOrderMemos(GetOrderMemoDetailRequest orderMemorequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetOrderReceiptFeedback
         /// </summary>
-        Task<object> GetOrderReceiptFeedback(string orderId, CancellationToken cancellationToken);
+        Task<List<GoodReceiptsFeedback>> GetOrderReceiptFeedback(string orderId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetOrderReceiptFeedbackRating
         /// </summary>
-        Task<object> GetOrderReceiptFeedbackRating(object request, CancellationToken cancellationToken);
+        Task<List<GoodReceiptsFeedback>> GetOrderReceiptFeedbackRating(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetOrderTrackerDetail
         /// </summary>
-        Task<object> GetOrderTrackerDetail(object request, CancellationToken cancellationToken);
+        Task<List<LinkedDefect>> GetOrderTrackerDetail(GetOrderTrackerDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetOrderlineAuditLogs
         /// </summary>
-        Task<object> GetOrderlineAuditLogs(object request, CancellationToken cancellationToken);
+        Task<List<OrderlineAuditLogResponse>> GetOrderlineAuditLogs(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetOrdersByAccountingCompanyIdAndOrderNumber
         /// </summary>
-        Task<bool> GetOrdersByAccountingCompanyIdAndOrderNumber(object request, CancellationToken cancellationToken);
+        Task<OrderPreview> GetOrdersByAccountingCompanyIdAndOrderNumber(GetOrdersByAccountingCompanyIdAndOrderNumberRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetOrdersByVesselWarehouse
         /// </summary>
-        Task<object> GetOrdersByVesselWarehouse(object request, CancellationToken cancellationToken);
+        Task<object> GetOrdersByVesselWarehouse(GetOrdersByVesselWarehouseRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetOutstandingPurchaseOrders
         /// </summary>
-        Task<object> GetOutstandingPurchaseOrders(string vesselPartId, CancellationToken cancellationToken);
+        Task<List<PurchaseOrderSearchResponse>> GetOutstandingPurchaseOrders(string vesselPartId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetPOSummaryDeliveryDetail
         /// </summary>
-        Task<PurchaseOrderSummaryDeliveryDetail> GetPOSummaryDeliveryDetail(object getPOSummaryDeliveryDetail, CancellationToken cancellationToken);
+        Task<PurchaseOrderSummaryDeliveryDetail> GetPOSummaryDeliveryDetail(GetPOSummaryDeliveryDetail getPOSummaryDeliveryDetail, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetPTOMPartListById
@@ -844,12 +875,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetPTOMSystemAreaListForLookup
         /// </summary>
-        Task<List<Lookup>> GetPTOMSystemAreaListForLookup(object request, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetPTOMSystemAreaListForLookup(GetPTOMSystemAreaListForLookupRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetPendingCertOrderLine
         /// </summary>
-        Task<object> GetPendingCertOrderLine(object corePageRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<PendingCertificateOrderLine>>> GetPendingCertOrderLine(object corePageRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetPendingCertOrderLineCount
@@ -859,62 +890,62 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetPendingCertServiceOrderLine
         /// </summary>
-        Task<object> GetPendingCertServiceOrderLine(object corePageRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<PendingCertificateOrderLine>>> GetPendingCertServiceOrderLine(object corePageRequest, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/PurchasingAPI/GetPendingCertServicesForUserMenuItem
+        /// POST api/v1/PurchasingAPI/GetPendingCertServicesForUserMenuItem
         /// </summary>
-        Task<object> GetPendingCertServicesForUserMenuItem(object pagedRequestParameter, CancellationToken cancellationToken);
+        Task<PagedResponse<List<PendingCertificateOrderLine>>> GetPendingCertServicesForUserMenuItem(CorePagedRequest<UserMenuItem> pagedRequestParameter, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/PurchasingAPI/GetPendingCertSparesForUserMenuItem
+        /// POST api/v1/PurchasingAPI/GetPendingCertSparesForUserMenuItem
         /// </summary>
-        Task<object> GetPendingCertSparesForUserMenuItem(object pagedRequestParameter, CancellationToken cancellationToken);
+        Task<PagedResponse<List<PendingCertificateOrderLine>>> GetPendingCertSparesForUserMenuItem(CorePagedRequest<UserMenuItem> pagedRequestParameter, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetPendingFreightOrderCount
         /// </summary>
-        Task<int> GetPendingFreightOrderCount(object request, CancellationToken cancellationToken);
+        Task<int> GetPendingFreightOrderCount(GetPendingFreightOrderCountRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetPendingFreightOrderDetail
         /// </summary>
-        Task<object> GetPendingFreightOrderDetail(object request, CancellationToken cancellationToken);
+        Task<List<FreightOrderDetail>> GetPendingFreightOrderDetail(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetPendingOrdersByInventoryId
         /// </summary>
-        Task<object> GetPendingOrdersByInventoryId(object pendingOrderRequest, CancellationToken cancellationToken);
+        Task<List<PendingOrderDetailResponse>> GetPendingOrdersByInventoryId(PendingOrderDetailRequest pendingOrderRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetPendingOrdersUsingCoyAndEpiId
         /// </summary>
-        Task<object> GetPendingOrdersUsingCoyAndEpiId(object request, CancellationToken cancellationToken);
+        Task<List<PendingEntityOrderSpareDetail>> GetPendingOrdersUsingCoyAndEpiId(GetPendingOrdersUsingCoyAndEpiIdRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetPickUpFromDetailsByOrder
         /// </summary>
-        Task<OrderPickUpFromDetails> GetPickUpFromDetailsByOrder(object request, CancellationToken cancellationToken);
+        Task<OrderPickUpFromDetails> GetPickUpFromDetailsByOrder(GetPickUpFromDetailsByOrderRequest request, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/PurchasingAPI/GetPurchAttributeByLookupCode
+        /// POST api/v1/PurchasingAPI/GetPurchAttributeByLookupCode
         /// </summary>
-        Task<object> GetPurchAttributeByLookupCode(object request, CancellationToken cancellationToken);
+        Task<List<PurchasingAttributeLookupCodeDetail>> GetPurchAttributeByLookupCode(GetPurchAttributeByLookupCodeRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetPurchaseOrderDetails
         /// </summary>
-        Task<object> GetPurchaseOrderDetails(object req, CancellationToken cancellationToken);
+        Task<PurchOrderDetails> GetPurchaseOrderDetails(PurchOrderDetails req, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetPurchaseOrderNotes
         /// </summary>
-        Task<string> GetPurchaseOrderNotes(object request, CancellationToken cancellationToken);
+        Task<string> GetPurchaseOrderNotes(GetPurchaseOrderNotesRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetReceiptFeedbackType
         /// </summary>
-        Task<object> GetReceiptFeedbackType(object request, CancellationToken cancellationToken);
+        Task<List<ReceiptFeedbackType>> GetReceiptFeedbackType(GetReceiptFeedbackTypeRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetRelatedCompanies
@@ -934,22 +965,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetServiceDateForComponent
         /// </summary>
-        Task<object> GetServiceDateForComponent(object request, CancellationToken cancellationToken);
+        Task<List<SearchJobMapComponentResponse>> GetServiceDateForComponent(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetServiceDetailByCoyIdOrderNo
         /// </summary>
-        Task<object> GetServiceDetailByCoyIdOrderNo(object request, CancellationToken cancellationToken);
+        Task<VesselServiceRequest> GetServiceDetailByCoyIdOrderNo(GetServiceDetailByCoyIdOrderNoRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetServiceHeaderDetailByVivId
         /// </summary>
-        Task<object> GetServiceHeaderDetailByVivId(object request, CancellationToken cancellationToken);
+        Task<VesselServiceRequest> GetServiceHeaderDetailByVivId(GetServiceHeaderDetailByVivIdRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetSparePartDetails
         /// </summary>
-        Task<List<Lookup>> GetSparePartDetails(object request, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetSparePartDetails(GetEntityInventoryLocationsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetSparePartTypeByOrdTypes
@@ -964,7 +995,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetSummaryPoDetails
         /// </summary>
-        Task<SummaryPurchaseOrderFreightCargo> GetSummaryPoDetails(object request, CancellationToken cancellationToken);
+        Task<List<LinkedDefect>> GetSummaryPoDetails(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetSummaryPoFreightCargo
@@ -974,17 +1005,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetSummaryPoFreightDetails
         /// </summary>
-        Task<object> GetSummaryPoFreightDetails(object request, CancellationToken cancellationToken);
+        Task<List<LinkedDefect>> GetSummaryPoFreightDetails(GetSummaryPoFreightDetailsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetSummaryPoSupplier
         /// </summary>
-        Task<object> GetSummaryPoSupplier(object request, CancellationToken cancellationToken);
+        Task<SummaryPurchaseOrderSupplier> GetSummaryPoSupplier(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetSupplierAssessmentDetail
         /// </summary>
-        Task<object> GetSupplierAssessmentDetail(object cmpId, CancellationToken cancellationToken);
+        Task<SupplierAssessmentDetails> GetSupplierAssessmentDetail(object cmpId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetSupplierCategory
@@ -999,22 +1030,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetSupplierDetailById
         /// </summary>
-        Task<object> GetSupplierDetailById(object request, CancellationToken cancellationToken);
+        Task<CompanyInfoDetail> GetSupplierDetailById(CompanyInfoDetail request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetSupplierListByPurchaseOrder
         /// </summary>
-        Task<object> GetSupplierListByPurchaseOrder(object request, CancellationToken cancellationToken);
+        Task<List<SupplierOrderDetail>> GetSupplierListByPurchaseOrder(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetSupplierOrderLineDetail
         /// </summary>
-        Task<object> GetSupplierOrderLineDetail(object corePagedRequest, CancellationToken cancellationToken);
+        Task<object> GetSupplierOrderLineDetail(CorePagedRequest<string> corePagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetSupplierOrderLineList
         /// </summary>
-        Task<object> GetSupplierOrderLineList(object corePagedRequest, CancellationToken cancellationToken);
+        Task<object> GetSupplierOrderLineList(CorePagedRequest<GetSupplierOrderLineListRequest> corePagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetSupplierOrderNotes
@@ -1024,67 +1055,67 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetSupplierOrderlineQuotes
         /// </summary>
-        Task<object> GetSupplierOrderlineQuotes(object corePagedRequest, CancellationToken cancellationToken);
+        Task<object> GetSupplierOrderlineQuotes(CorePagedRequest<GetSupplierOrderlineQuotesRequest> corePagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetSupplierRatingBreakdown
         /// </summary>
-        Task<object> GetSupplierRatingBreakdown(string cmpId, CancellationToken cancellationToken = default);
+        Task<SupplierRatingBreakdown> GetSupplierRatingBreakdown(string cmpId, CancellationToken cancellationToken = default);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetSupplierVesselDeliveryFeedbackPaged
         /// </summary>
-        Task<object> GetSupplierVesselDeliveryFeedbackPaged(object corePagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<VesselDeliveryFeedbackDetailResponse>>> GetSupplierVesselDeliveryFeedbackPaged(CorePagedRequest<VesselDeliveryFeedbackDetailRequest> corePagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetSystemAreaListForTree
         /// </summary>
-        Task<List<PTOMPPMVesselComponentMappingDetail>> GetSystemAreaListForTree(object request, CancellationToken cancellationToken);
+        Task<List<PTOMPPMVesselComponentMappingDetail>> GetSystemAreaListForTree(GetSystemAreaListForTreeRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetTOMCategoryList
         /// </summary>
-        Task<object> GetTOMCategoryList(object filter, CancellationToken cancellationToken);
+        Task<List<PtomcategoryDetailMain>> GetTOMCategoryList(CategoryListFilter filter, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetTOMRoleDetailById
         /// </summary>
-        Task<object> GetTOMRoleDetailById(string roleId, CancellationToken cancellationToken);
+        Task<PTOMRoleDetail> GetTOMRoleDetailById(string roleId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetTOMRoleList
         /// </summary>
-        Task<object> GetTOMRoleList(object req, CancellationToken cancellationToken);
+        Task<List<PTOMRoleDetail>> GetTOMRoleList(GetTOMRoleListRequest req, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetTOMTypeDetailById
         /// </summary>
-        Task<object> GetTOMTypeDetailById(string parameter, CancellationToken cancellationToken);
+        Task<PTOMTypeDetail> GetTOMTypeDetailById(string parameter, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetTOMTypeList
         /// </summary>
-        Task<object> GetTOMTypeList(object req, CancellationToken cancellationToken);
+        Task<List<PTOMTypeDetail>> GetTOMTypeList(GetTOMTypeListRequest req, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetTaxCodesByCoyId
         /// </summary>
-        Task<List<Lookup>> GetTaxCodesByCoyId(object request, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetTaxCodesByCoyId(GetTaxCodesByCoyIdRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetTechnicalDocumentsByCompanyAndOrder
         /// </summary>
-        Task<object> GetTechnicalDocumentsByCompanyAndOrder(object filter, CancellationToken cancellationToken);
+        Task<object> GetTechnicalDocumentsByCompanyAndOrder(TechnicalDocumentEntityDetail filter, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetTechnicalDocumentsByPurchOrder
         /// </summary>
-        Task<object> GetTechnicalDocumentsByPurchOrder(object request, CancellationToken cancellationToken);
+        Task<object> GetTechnicalDocumentsByPurchOrder(GetTechnicalDocumentsByPurchOrderRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetTrackedOrderByCoy
         /// </summary>
-        Task<object> GetTrackedOrderByCoy(object request, CancellationToken cancellationToken);
+        Task<List<TrackedOrderDetailsResponse>> GetTrackedOrderByCoy(TrackedOrderByCoyRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetTransportModes
@@ -1099,32 +1130,32 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetVesselAccountCompanyInfo
         /// </summary>
-        Task<UpdateResponse<bool>> GetVesselAccountCompanyInfo(string vesselId, CancellationToken cancellationToken = default);
+        Task<AccountCompanyInfo> GetVesselAccountCompanyInfo(string vesselId, CancellationToken cancellationToken = default);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetVesselInventoryLocation
         /// </summary>
-        Task<object> GetVesselInventoryLocation(object request, CancellationToken cancellationToken);
+        Task<List<InventoryLocation>> GetVesselInventoryLocation(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetVesselOrderLineDetail
         /// </summary>
-        Task<object> GetVesselOrderLineDetail(object request, CancellationToken cancellationToken);
+        Task<List<OrderLineDetail>> GetVesselOrderLineDetail(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetVesselOrderLineDetailForOrders
         /// </summary>
-        Task<object> GetVesselOrderLineDetailForOrders(object requestConverter, CancellationToken cancellationToken);
+        Task<PagedResponse<List<OrdersOrderLineDetail>>> GetVesselOrderLineDetailForOrders(object requestConverter, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetVesselOrderStatusStats
         /// </summary>
-        Task<bool?> GetVesselOrderStatusStats(object request, CancellationToken cancellationToken);
+        Task<bool?> GetVesselOrderStatusStats(GetVesselOrderStatusStatsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetVesselPartDetail
         /// </summary>
-        Task<object> GetVesselPartDetail(object request, CancellationToken cancellationToken);
+        Task<PartDetail> GetVesselPartDetail(GetVesselPartDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetVesselRequisitionForCopy
@@ -1139,7 +1170,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetWarehousesByVessel
         /// </summary>
-        Task<List<WarehouseDetails>> GetWarehousesByVessel(object request, CancellationToken cancellationToken);
+        Task<List<WarehouseDetails>> GetWarehousesByVessel(GetWarehousesByVesselRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/InitiateFlightItineraryEmail
@@ -1154,12 +1185,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/InsertParentCompany
         /// </summary>
-        Task<string> InsertParentCompany(object request, CancellationToken cancellationToken);
+        Task<string> InsertParentCompany(InsertParentCompanyRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/MapCatalogueItemAndInventory
         /// </summary>
-        Task<bool?> MapCatalogueItemAndInventory(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<List<ValidateCatalogueResponse>>> MapCatalogueItemAndInventory(MapCatalogueItemAndInventoryRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/MapEntPurchaseSpareComponent
@@ -1179,7 +1210,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/MapUserListToTOMRole
         /// </summary>
-        Task<bool> MapUserListToTOMRole(object request, CancellationToken cancellationToken);
+        Task<bool> MapUserListToTOMRole(MapUserListToTOMRoleRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/ProcessIHMExtractExcelExport
@@ -1194,22 +1225,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/ReceiveCertificateForOrderLine
         /// </summary>
-        Task<object> ReceiveCertificateForOrderLine(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<CertificateReceivedRequest>> ReceiveCertificateForOrderLine(ReceiveCertificateForOrderLineRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/RemoveOrderLineItems
         /// </summary>
-        Task<object> RemoveOrderLineItems(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<List<OrderLineDetail>>> RemoveOrderLineItems(RemoveOrderLineItemsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/RequestAdditionalInfo
         /// </summary>
-        Task<UpdateResponse<bool>> RequestAdditionalInfo(object req, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> RequestAdditionalInfo(RequestAdditionalInfoRequest req, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/SaveCategoryDetail
         /// </summary>
-        Task<string> SaveCategoryDetail(object request, CancellationToken cancellationToken);
+        Task<string> SaveCategoryDetail(PtomcategoryDetailMain request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/SaveChaseSetting
@@ -1219,7 +1250,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/SaveCompanyCertificate
         /// </summary>
-        Task<object> SaveCompanyCertificate(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<CompanyCertificateDocumentDetail>> SaveCompanyCertificate(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/SaveCompanyCommodities
@@ -1229,7 +1260,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/SaveCompanyCompliance
         /// </summary>
-        Task<object> SaveCompanyCompliance(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<List<CompanyComplianceDetail>>> SaveCompanyCompliance(SaveCompanyComplianceRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/SaveCompanyContact
@@ -1244,7 +1275,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/SaveCompanyCurrency
         /// </summary>
-        Task<bool> SaveCompanyCurrency(object request, CancellationToken cancellationToken);
+        Task<bool> SaveCompanyCurrency(SaveCompanyCurrencyRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/SaveCompanyDetails
@@ -1254,7 +1285,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/SaveCompanyDiscount
         /// </summary>
-        Task<object> SaveCompanyDiscount(object req, CancellationToken cancellationToken);
+        Task<UpdateResponse<List<CompanyEarlyPaymentDiscountDetail>>> SaveCompanyDiscount(object req, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/SaveCompanyPorts
@@ -1274,12 +1305,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/SaveDocumentAuditLogForEntityComparator
         /// </summary>
-        Task<bool> SaveDocumentAuditLogForEntityComparator(object request, CancellationToken cancellationToken);
+        Task<bool> SaveDocumentAuditLogForEntityComparator(EntityPODocumentLogRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/SaveEntSparePartDetail
         /// </summary>
-        Task<object> SaveEntSparePartDetail(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<ENTInventorySparepartDetails>> SaveEntSparePartDetail(SaveEntSparePartDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/SaveEntityMemoOrderNote
@@ -1289,27 +1320,27 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/SaveEntityOrderHeaderDetail
         /// </summary>
-        Task<object> SaveEntityOrderHeaderDetail(object req, CancellationToken cancellationToken);
+        Task<UpdateResponse<EntityOrderHeaderDetail>> SaveEntityOrderHeaderDetail(SaveEntityOrderHeaderDetailRequest req, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/SaveEntityOrderTrackingDetail
         /// </summary>
-        Task<object> SaveEntityOrderTrackingDetail(object request, CancellationToken cancellationToken);
+        Task<object> SaveEntityOrderTrackingDetail(SaveOrderTrackingRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/SaveEntityService
         /// </summary>
-        Task<object> SaveEntityService(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<EntityServiceRequest>> SaveEntityService(SaveEntityServiceRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/SaveEntitySparePartDetail
         /// </summary>
-        Task<object> SaveEntitySparePartDetail(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<EntityInventory>> SaveEntitySparePartDetail(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/SaveEntityTechnicalDocument
         /// </summary>
-        Task<object> SaveEntityTechnicalDocument(object request, CancellationToken cancellationToken);
+        Task<object> SaveEntityTechnicalDocument(SaveEntityTechnicalDocumentRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/SaveFreightOrderTransportDetails
@@ -1319,7 +1350,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/SaveInvoiceAddress
         /// </summary>
-        Task<object> SaveInvoiceAddress(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<InvoiceAddressDetail>> SaveInvoiceAddress(SaveInvoiceAddressRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/SaveMemoOrderNote
@@ -1334,7 +1365,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/SaveOrderMemoDetail
         /// </summary>
-        Task<object> SaveOrderMemoDetail(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<OrderMemoDetail>> SaveOrderMemoDetail(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/SavePTOMPartTypeAndCategory
@@ -1344,12 +1375,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/SaveReceiptOfOrder
         /// </summary>
-        Task<object> SaveReceiptOfOrder(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<GoodReceipt>> SaveReceiptOfOrder(GoodReceiptRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/SaveSystemAreaTypeAndCategory
         /// </summary>
-        Task<bool> SaveSystemAreaTypeAndCategory(object request, CancellationToken cancellationToken);
+        Task<bool> SaveSystemAreaTypeAndCategory(SaveSystemAreaTypeAndCategoryRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/SaveTOMRoleDetail
@@ -1359,12 +1390,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/SaveTOMTypeDetail
         /// </summary>
-        Task<object> SaveTOMTypeDetail(object entity, CancellationToken cancellationToken);
+        Task<PTOMTypeDetail> SaveTOMTypeDetail(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/SaveTechnicalDocument
         /// </summary>
-        Task<object> SaveTechnicalDocument(object request, CancellationToken cancellationToken);
+        Task<object> SaveTechnicalDocument(TechnicalDocumentEntityDetail request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/SaveTechnicalDocumentDetails
@@ -1374,32 +1405,32 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/SearchEntityComponentPaged
         /// </summary>
-        Task<object> SearchEntityComponentPaged(object corePagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<EntityComponentSearchResponse>>> SearchEntityComponentPaged(object corePagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/PurchasingAPI/SearchEntityPurchaseOrderPaged
+        /// POST api/v1/PurchasingAPI/SearchEntityPurchaseOrderPaged
         /// </summary>
-        Task<object> SearchEntityPurchaseOrderPaged(object ssp, CancellationToken cancellationToken);
+        Task<PagedResponse<List<EntityOrderSearchResponse>>> SearchEntityPurchaseOrderPaged(CorePagedRequest<EntityOrderSearchRequest> ssp, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/PurchasingAPI/SearchEntitySparePartDetail
+        /// POST api/v1/PurchasingAPI/SearchEntitySparePartDetail
         /// </summary>
-        Task<object> SearchEntitySparePartDetail(object temp, CancellationToken cancellationToken);
+        Task<PagedResponse<List<EntityInventoryResponse>>> SearchEntitySparePartDetail(CorePagedRequest<EntityInventoryRequest> temp, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/SearchPTOMPartList
         /// </summary>
-        Task<object> SearchPTOMPartList(object requestObject, CancellationToken cancellationToken);
+        Task<PagedResponse<List<PTOMPartDetails>>> SearchPTOMPartList(object requestObject, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/SearchProjectsByDescription
         /// </summary>
-        Task<List<Lookup>> SearchProjectsByDescription(object request, CancellationToken cancellationToken);
+        Task<List<Lookup>> SearchProjectsByDescription(SearchProjectsByDescriptionRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/SearchPurchaseOrdersPaged
         /// </summary>
-        Task<object> SearchPurchaseOrdersPaged(object corePagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<PurchaseOrderSearchResponse>>> SearchPurchaseOrdersPaged(CorePagedRequest<PurchaseOrderSearchRequest> corePagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/UpdateDeliverySummary
@@ -1409,12 +1440,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/UpdateEntInvComparatorDetail
         /// </summary>
-        Task<bool> UpdateEntInvComparatorDetail(object invoiceRequest, CancellationToken cancellationToken);
+        Task<bool> UpdateEntInvComparatorDetail(EntityInvoiceRequest invoiceRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/UpdateEntInvUnmatchedInvoice
         /// </summary>
-        Task<object> UpdateEntInvUnmatchedInvoice(object value, CancellationToken cancellationToken);
+        Task<EntityInvoiceResponse> UpdateEntInvUnmatchedInvoice(object value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/UpdateEntityDeliverySummary
@@ -1424,16 +1455,16 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/UpdateOrderLinesDetail
         /// </summary>
-        Task<object> UpdateOrderLinesDetail(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<List<OrderLineDetail>>> UpdateOrderLinesDetail(UpdateOrderLinesDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/UpsertCompanyAssociate
         /// </summary>
-        Task<object> UpsertCompanyAssociate(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<CompanyAssociate>?> UpsertCompanyAssociate(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/ValidateCatalogue
         /// </summary>
-        Task<object> ValidateCatalogue(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<ValidateCatalogueResponse>>> ValidateCatalogue(CorePagedRequest<ValidateCatalogueRequest> request, CancellationToken cancellationToken);
     }
 }

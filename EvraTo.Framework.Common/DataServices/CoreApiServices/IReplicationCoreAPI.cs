@@ -1,8 +1,12 @@
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.Replication;
+using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.Framework.Common.Model.Common;
+using EvraTo.Framework.Common.Model.DocumentManager;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
 
@@ -31,12 +35,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/ReplicationAPI/GenerateDBBackupNumber
         /// </summary>
-        Task<object> GenerateDBBackupNumber(object value, CancellationToken cancellationToken);
+        Task<ReplicationUpdateResponse<int?>> GenerateDBBackupNumber(object value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReplicationAPI/GenerateManualChangeLog
         /// </summary>
-        Task<object> GenerateManualChangeLog(object entity, CancellationToken cancellationToken);
+        Task<ReplicationUpdateResponse<bool>> GenerateManualChangeLog(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReplicationAPI/GenerateMultipleDocumentRequest
@@ -46,17 +50,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ReplicationAPI/GenerateNewDocumentRequest
         /// </summary>
-        Task<UpdateResponse<bool>> GenerateNewDocumentRequest(object requestDetails, CancellationToken cancellationToken);
+        Task<DocumentManagerFileCommentRequest> GenerateNewDocumentRequest(ReplicationDocumentRequest requestDetails, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReplicationAPI/GetAllFieldsByStatus
         /// </summary>
-        Task<object> GetAllFieldsByStatus(object request, CancellationToken cancellationToken);
+        Task<List<FieldDetails>> GetAllFieldsByStatus(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReplicationAPI/GetAllSites
         /// </summary>
-        Task<object> GetAllSites(object pagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<ManageSiteDetail>>> GetAllSites(object pagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ReplicationAPI/GetAllowQuickImportExpotStatus
@@ -66,27 +70,27 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ReplicationAPI/GetApplicationTrackingListPaged
         /// </summary>
-        Task<object> GetApplicationTrackingListPaged(object pagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<ApplicationTrackerDetail>>> GetApplicationTrackingListPaged(object pagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ReplicationAPI/GetAvailableTableList
         /// </summary>
-        Task<object> GetAvailableTableList(CancellationToken cancellationToken);
+        Task<List<TableDetail>> GetAvailableTableList(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReplicationAPI/GetAvailableVesselsDetail
         /// </summary>
-        Task<object> GetAvailableVesselsDetail(object pagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<ManageSiteDetail>>> GetAvailableVesselsDetail(object pagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReplicationAPI/GetChangeLogTrackingDetailsList
         /// </summary>
-        Task<object> GetChangeLogTrackingDetailsList(object pagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<ChangeLogTrackingDetails>>> GetChangeLogTrackingDetailsList(object pagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReplicationAPI/GetConflictRulesList
         /// </summary>
-        Task<object> GetConflictRulesList(object pagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<ConflictRuleDetail>>> GetConflictRulesList(object pagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReplicationAPI/GetControlRoomDetail
@@ -101,12 +105,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/ReplicationAPI/GetDatabaseBackupHistoryList
         /// </summary>
-        Task<object> GetDatabaseBackupHistoryList(int? requestNumber, CancellationToken cancellationToken);
+        Task<List<DatabaseBackupHistoryDetail>> GetDatabaseBackupHistoryList(int? requestNumber, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReplicationAPI/GetDatabaseHealthRecordList
         /// </summary>
-        Task<object> GetDatabaseHealthRecordList(object pagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<DatabaseHealthRecordDetail>>> GetDatabaseHealthRecordList(CorePagedRequest<DatabaseHealthRecordFilter> pagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ReplicationAPI/GetDocumentHistoryDetails
@@ -116,22 +120,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ReplicationAPI/GetEventLogDetailPaged
         /// </summary>
-        Task<object> GetEventLogDetailPaged(object pagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<EventLogDetail>>> GetEventLogDetailPaged(object pagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReplicationAPI/GetEventLogsRulesList
         /// </summary>
-        Task<object> GetEventLogsRulesList(object pagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<EventLogRuleDetail>>> GetEventLogsRulesList(object pagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReplicationAPI/GetExportImportRequestList
         /// </summary>
-        Task<object> GetExportImportRequestList(object pagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<ReplicationRequestListResponse>>> GetExportImportRequestList(object pagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReplicationAPI/GetExportPackageListPaged
         /// </summary>
-        Task<object> GetExportPackageListPaged(object pagedRequest, bool isRegenerate, CancellationToken cancellationToken);
+        Task<PagedResponse<List<PackageDetail>>> GetExportPackageListPaged(object pagedRequest, bool isRegenerate, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReplicationAPI/GetFailedRecordHistory
@@ -141,22 +145,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ReplicationAPI/GetFailedRecordListPaged
         /// </summary>
-        Task<object> GetFailedRecordListPaged(object pagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<FailedRecordDetail>>> GetFailedRecordListPaged(object pagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ReplicationAPI/GetFieldListByTableId
         /// </summary>
-        Task<object> GetFieldListByTableId(object tableId, CancellationToken cancellationToken);
+        Task<List<FieldDetails>> GetFieldListByTableId(object tableId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReplicationAPI/GetFieldRelationshipListPaged
         /// </summary>
-        Task<object> GetFieldRelationshipListPaged(object pagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<FieldRelationshipsDetail>>> GetFieldRelationshipListPaged(object pagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ReplicationAPI/GetHUBSetupDetail
         /// </summary>
-        Task<object> GetHUBSetupDetail(CancellationToken cancellationToken);
+        Task<HUBSetupDetail> GetHUBSetupDetail(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ReplicationAPI/GetHUBSiteId
@@ -166,12 +170,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ReplicationAPI/GetImportExportDocumentTrackingList
         /// </summary>
-        Task<object> GetImportExportDocumentTrackingList(object pagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<ImportExportDocumentDetail>>> GetImportExportDocumentTrackingList(object pagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReplicationAPI/GetImportPackageListPaged
         /// </summary>
-        Task<object> GetImportPackageListPaged(object pagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<PackageDetail>>> GetImportPackageListPaged(object pagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ReplicationAPI/GetIsArchiveApplicationExecuting
@@ -181,17 +185,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ReplicationAPI/GetLookupTableData
         /// </summary>
-        Task<List<Lookup>> GetLookupTableData(object request, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetLookupTableData(LookupTableDataRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReplicationAPI/GetNewExportImportRequest
         /// </summary>
-        Task<bool> GetNewExportImportRequest(object request, CancellationToken cancellationToken);
+        Task<ReplicationNewReqResponse> GetNewExportImportRequest(ReplicationNewRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReplicationAPI/GetNewRecordHistoryListPaged
         /// </summary>
-        Task<object> GetNewRecordHistoryListPaged(object pagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<NewRecordHistoryDetail>>> GetNewRecordHistoryListPaged(object pagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReplicationAPI/GetPackageHistory
@@ -206,17 +210,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ReplicationAPI/GetPackageListPaged
         /// </summary>
-        Task<object> GetPackageListPaged(object pagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<PackageDetailResponse>>> GetPackageListPaged(object pagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReplicationAPI/GetPackageTrackingListPaged
         /// </summary>
-        Task<object> GetPackageTrackingListPaged(object pagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<PackageTrackerDetail>>> GetPackageTrackingListPaged(object pagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ReplicationAPI/GetReleaseVersionHistoryList
         /// </summary>
-        Task<object> GetReleaseVersionHistoryList(string versionNo, bool? isActive, CancellationToken cancellationToken);
+        Task<List<ReleaseVersionHistoryDetail>> GetReleaseVersionHistoryList(string versionNo, bool? isActive, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReplicationAPI/GetReplicatingVesselDetails
@@ -226,62 +230,62 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ReplicationAPI/GetReplicationDetail
         /// </summary>
-        Task<object> GetReplicationDetail(object pagedRequest, CancellationToken cancellationToken);
+        Task<object> GetReplicationDetail(CorePagedRequest<string> pagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReplicationAPI/GetReplicationDetailForVessel
         /// </summary>
-        Task<object> GetReplicationDetailForVessel(object pagedRequest, CancellationToken cancellationToken);
+        Task<object> GetReplicationDetailForVessel(CorePagedRequest<string> pagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/ReplicationAPI/GetReplicationDetailsForDashboard
+        /// POST api/v1/ReplicationAPI/GetReplicationDetailsForDashboard
         /// </summary>
-        Task<object> GetReplicationDetailsForDashboard(object parameter, CancellationToken cancellationToken);
+        Task<List<ReplicationDetailsForDashboardResponse>> GetReplicationDetailsForDashboard(ReplicationDetailsForDashboardRequest parameter, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReplicationAPI/GetReplicationDetailsForDashboardSummary
         /// </summary>
-        Task<object> GetReplicationDetailsForDashboardSummary(object request, CancellationToken cancellationToken);
+        Task<object> GetReplicationDetailsForDashboardSummary(ReplicationDetailsForDashboardRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReplicationAPI/GetRunningProcessListPaged
         /// </summary>
-        Task<object> GetRunningProcessListPaged(object pagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<RunningProcessDetail>>> GetRunningProcessListPaged(object pagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ReplicationAPI/GetSchedulerDetailList
         /// </summary>
-        Task<object> GetSchedulerDetailList(CancellationToken cancellationToken);
+        Task<List<SchedulerDetail>> GetSchedulerDetailList(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ReplicationAPI/GetSchedulerFrequencyDetail
         /// </summary>
-        Task<object> GetSchedulerFrequencyDetail(CancellationToken cancellationToken);
+        Task<SchedulerFrequencyDetail> GetSchedulerFrequencyDetail(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ReplicationAPI/GetSharedPathForReplication
         /// </summary>
-        Task<object> GetSharedPathForReplication(object dBBackup, object hostName, CancellationToken cancellationToken);
+        Task<List<ReplicationSharedPathResult>> GetSharedPathForReplication(object dBBackup, object hostName, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ReplicationAPI/GetSiteDetailById
         /// </summary>
-        Task<object> GetSiteDetailById(string vesselId, CancellationToken cancellationToken);
+        Task<ManageSiteDetail> GetSiteDetailById(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ReplicationAPI/GetSiteDetailBySiteId
         /// </summary>
-        Task<object> GetSiteDetailBySiteId(int siteId, CancellationToken cancellationToken);
+        Task<SiteDetail> GetSiteDetailBySiteId(int siteId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReplicationAPI/GetSiteDetailListPaged
         /// </summary>
-        Task<object> GetSiteDetailListPaged(object corepagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<SiteDetail>>> GetSiteDetailListPaged(CorePagedRequest<SiteSearchRequest> corepagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReplicationAPI/GetSiteDetailWithCompanyListPaged
         /// </summary>
-        Task<object> GetSiteDetailWithCompanyListPaged(object pagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<SiteDetail>>> GetSiteDetailWithCompanyListPaged(CorePagedRequest<SiteDetailsWithCompanyRequest> pagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReplicationAPI/GetSitePackageDetailList
@@ -299,9 +303,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<object> GetSupportIssueHistory(object supportId, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/ReplicationAPI/GetSupportIssueSearch
+        /// POST api/v1/ReplicationAPI/GetSupportIssueSearch
         /// </summary>
-        Task<object> GetSupportIssueSearch(object requestParameter, CancellationToken cancellationToken);
+        Task<List<SupportRemarksSearchResponse>> GetSupportIssueSearch(SupportRemarksSearchRequest requestParameter, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ReplicationAPI/GetSupportIssueTypes
@@ -311,22 +315,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/ReplicationAPI/GetTableAndFieldDetail
         /// </summary>
-        Task<bool> GetTableAndFieldDetail(object selectedTableId, CancellationToken cancellationToken);
+        Task<TableFieldDetail> GetTableAndFieldDetail(object selectedTableId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReplicationAPI/GetTableAndFieldListPaged
         /// </summary>
-        Task<object> GetTableAndFieldListPaged(string keyword, object pagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<TableFieldDetail>>> GetTableAndFieldListPaged(string keyword, object pagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ReplicationAPI/GetTableFieldRelation
         /// </summary>
-        Task<object> GetTableFieldRelation(object fieldId, CancellationToken cancellationToken);
+        Task<List<FieldRelationshipsDetail>> GetTableFieldRelation(object fieldId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ReplicationAPI/GetTableList
         /// </summary>
-        Task<object> GetTableList(string searchText, CancellationToken cancellationToken);
+        Task<List<TableDetail>> GetTableList(string searchText, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ReplicationAPI/GetTablesWithPKForFailedRecord
@@ -336,7 +340,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ReplicationAPI/GetTechnicalOfficeListPaged
         /// </summary>
-        Task<object> GetTechnicalOfficeListPaged(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<RepCompanyDetail>>> GetTechnicalOfficeListPaged(CorePagedRequest<string> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ReplicationAPI/GetTransferToOfficeStatus
@@ -346,27 +350,27 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/ReplicationAPI/GetVesselDatabaseHealthReport
         /// </summary>
-        Task<object> GetVesselDatabaseHealthReport(CancellationToken cancellationToken);
+        Task<VesselDatabaseReport> GetVesselDatabaseHealthReport(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ReplicationAPI/GetVesselProfilerDetail
         /// </summary>
-        Task<object> GetVesselProfilerDetail(object token, CancellationToken cancellationToken = default);
+        Task<List<VesselProfilerDetail>> GetVesselProfilerDetail(object token, CancellationToken cancellationToken = default);
 
         /// <summary>
         /// GET api/v1/ReplicationAPI/GetVesselProfilerDetailById
         /// </summary>
-        Task<object> GetVesselProfilerDetailById(int? selectedProfileId, CancellationToken cancellationToken);
+        Task<VesselProfilerDetail> GetVesselProfilerDetailById(int? selectedProfileId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ReplicationAPI/GetVesselReplicationDetail
         /// </summary>
-        Task<object> GetVesselReplicationDetail(CancellationToken cancellationToken);
+        Task<SiteDetail> GetVesselReplicationDetail(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ReplicationAPI/GetVesselReplicationSummary
         /// </summary>
-        Task<object> GetVesselReplicationSummary(CancellationToken cancellationToken);
+        Task<VesselReplicationSummaryDetail> GetVesselReplicationSummary(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReplicationAPI/IgnoreDocuments
@@ -396,7 +400,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/ReplicationAPI/RequestMisssingPackage
         /// </summary>
-        Task<object> RequestMisssingPackage(object siteId, CancellationToken cancellationToken);
+        Task<ReplicationNewReqResponse> RequestMisssingPackage(object siteId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ReplicationAPI/ResolveSupportIssue
@@ -411,7 +415,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ReplicationAPI/SaveConflictRuleDetail
         /// </summary>
-        Task<bool> SaveConflictRuleDetail(object data, CancellationToken cancellationToken);
+        Task<bool> SaveConflictRuleDetail(ConflictRuleDetail data, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReplicationAPI/SaveEventLogRuleDetail
@@ -431,17 +435,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ReplicationAPI/SaveReleaseVersionHistory
         /// </summary>
-        Task<object> SaveReleaseVersionHistory(object data, CancellationToken cancellationToken);
+        Task<ReplicationNewReqResponse> SaveReleaseVersionHistory(ReleaseVersionHistoryDetail data, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReplicationAPI/SaveSiteDetail
         /// </summary>
-        Task<object> SaveSiteDetail(object entity, CancellationToken cancellationToken);
+        Task<ReplicationUpdateResponse<bool>> SaveSiteDetail(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReplicationAPI/SaveSupportIssue
         /// </summary>
-        Task<object> SaveSupportIssue(object saveObj, CancellationToken cancellationToken);
+        Task<object> SaveSupportIssue(SupportRemarksSaveRequest saveObj, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReplicationAPI/SaveTableFieldMapping
@@ -451,12 +455,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ReplicationAPI/SaveTableFieldRelation
         /// </summary>
-        Task<bool> SaveTableFieldRelation(object fieldRelationshipsDetail, CancellationToken cancellationToken);
+        Task<bool> SaveTableFieldRelation(List<FieldRelationshipsDetail> fieldRelationshipsDetail, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReplicationAPI/SaveVesselProfileDetail
         /// </summary>
-        Task<object> SaveVesselProfileDetail(object entity, CancellationToken cancellationToken);
+        Task<VesselProfilerDetail> SaveVesselProfileDetail(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ReplicationAPI/SetQuickImportExportFlag
@@ -476,7 +480,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ReplicationAPI/UpdateSiteDetail
         /// </summary>
-        Task<object> UpdateSiteDetail(object entity, CancellationToken cancellationToken);
+        Task<ReplicationUpdateResponse<bool>> UpdateSiteDetail(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReplicationAPI/UpdateTableFieldMapping

@@ -1,7 +1,10 @@
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.Reporting;
+using EvraTo.Contracts.DtoClasses;
 using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.Framework.Common.Model.ReportMaintainer;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -28,7 +31,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ReportMaintainerAPI/GetAvailableExportTypeForReport
         /// </summary>
-        Task<object> GetAvailableExportTypeForReport(object request, CancellationToken cancellationToken);
+        Task<List<ReportExportTypeFiles>> GetAvailableExportTypeForReport(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReportMaintainerAPI/GetAvailableModuleForReport
@@ -43,7 +46,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ReportMaintainerAPI/GetMappedExportTypesForReport
         /// </summary>
-        Task<object> GetMappedExportTypesForReport(object request, CancellationToken cancellationToken);
+        Task<List<ReportExportTypeFiles>> GetMappedExportTypesForReport(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReportMaintainerAPI/GetMappedModuleForReport
@@ -58,27 +61,27 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/ReportMaintainerAPI/GetMyFavouriteReportList
         /// </summary>
-        Task<object> GetMyFavouriteReportList(CancellationToken cancellationToken);
+        Task<ReportGroupLight> GetMyFavouriteReportList(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ReportMaintainerAPI/GetParameterDataSource
         /// </summary>
-        Task<object> GetParameterDataSource(string rrpId, CancellationToken cancellationToken);
+        Task<List<GeneralParameterValueResponse>> GetParameterDataSource(string rrpId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ReportMaintainerAPI/GetReportControlList
         /// </summary>
-        Task<object> GetReportControlList(CancellationToken cancellationToken);
+        Task<List<ReportStandardControl>> GetReportControlList(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReportMaintainerAPI/GetReportDetailByOffice
         /// </summary>
-        Task<ReportSetupDetail> GetReportDetailByOffice(object request, CancellationToken cancellationToken);
+        Task<ReportSetupDetail> GetReportDetailByOffice(GetReportDetailByOfficeRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReportMaintainerAPI/GetReportDetailsById
         /// </summary>
-        Task<object> GetReportDetailsById(object request, CancellationToken cancellationToken);
+        Task<object> GetReportDetailsById(GetReportDetailsByIdRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReportMaintainerAPI/GetReportExportTypeFiles
@@ -93,12 +96,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/ReportMaintainerAPI/GetReportFetchImplementation
         /// </summary>
-        Task<object> GetReportFetchImplementation(CancellationToken cancellationToken);
+        Task<List<ReportFetchFilterImplementation>> GetReportFetchImplementation(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ReportMaintainerAPI/GetReportFilterImplementation
         /// </summary>
-        Task<object> GetReportFilterImplementation(CancellationToken cancellationToken);
+        Task<List<ReportFetchFilterImplementation>> GetReportFilterImplementation(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ReportMaintainerAPI/GetReportGroupList
@@ -108,32 +111,32 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/ReportMaintainerAPI/GetReportLightByFilename
         /// </summary>
-        Task<object> GetReportLightByFilename(string reportName, CancellationToken cancellationToken);
+        Task<ReportLight> GetReportLightByFilename(string reportName, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ReportMaintainerAPI/GetReportLightById
         /// </summary>
-        Task<object> GetReportLightById(string rptId, CancellationToken cancellationToken);
+        Task<ReportLight> GetReportLightById(string rptId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReportMaintainerAPI/GetReportList
         /// </summary>
-        Task<object> GetReportList(object reportRequest, CancellationToken cancellationToken);
+        Task<object> GetReportList(ReportSearchRequest reportRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReportMaintainerAPI/GetReportLogs
         /// </summary>
-        Task<object> GetReportLogs(object request, CancellationToken cancellationToken);
+        Task<List<ReportLogDetails>> GetReportLogs(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReportMaintainerAPI/GetReportParameterDetailsByReportId
         /// </summary>
-        Task<object> GetReportParameterDetailsByReportId(object request, CancellationToken cancellationToken);
+        Task<List<ReportParameterDetails>> GetReportParameterDetailsByReportId(GetReportParameterDetailsByReportIdRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ReportMaintainerAPI/GetReportParameterTypeDetails
         /// </summary>
-        Task<object> GetReportParameterTypeDetails(CancellationToken cancellationToken);
+        Task<List<ReportParameterTypeDetails>> GetReportParameterTypeDetails(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ReportMaintainerAPI/GetReportTypeList
@@ -163,7 +166,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ReportMaintainerAPI/SaveMultiSelectParameters
         /// </summary>
-        Task<string> SaveMultiSelectParameters(object request, CancellationToken cancellationToken);
+        Task<string> SaveMultiSelectParameters(SaveMultiSelectParametersRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReportMaintainerAPI/SaveReportDetails

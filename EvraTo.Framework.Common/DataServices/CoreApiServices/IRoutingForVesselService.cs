@@ -1,6 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts.Vessel;
+using EvraTo.Framework.Common.Model.VesselRoutingInfo;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -12,7 +15,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/RoutingForVesselAPI/GetAlertData
         /// </summary>
-        Task<object> GetAlertData(object imo = null);
+        Task<List<RouteForecastAlert>> GetAlertData(object imo = null);
 
         /// <summary>
         /// GET api/v1/RoutingForVesselAPI/GetAllNoonReports
@@ -22,7 +25,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/RoutingForVesselAPI/GetCompleteJourney
         /// </summary>
-        Task<object> GetCompleteJourney(object imo);
+        Task<List<EvraTo.Framework.Common.Model.JourneyRoutesWeather>> GetCompleteJourney(object imo);
 
         /// <summary>
         /// GET api/v1/RoutingForVesselAPI/GetCurrentLocation
@@ -32,12 +35,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/RoutingForVesselAPI/GetCurrentLocationByDate
         /// </summary>
-        Task<object> GetCurrentLocationByDate(object imo, DateTime fromDate, DateTime dateTo);
+        Task<List<InsightInfo>> GetCurrentLocationByDate(object imo, DateTime fromDate, DateTime dateTo);
 
         /// <summary>
         /// GET api/v1/RoutingForVesselAPI/GetRemainingWeather
         /// </summary>
-        Task<object> GetRemainingWeather(object imo);
+        Task<List<EvraTo.Framework.Common.Model.JourneyRoutesWeather>> GetRemainingWeather(object imo);
 
         /// <summary>
         /// GET api/v1/RoutingForVesselAPI/JourneyUpdated

@@ -1,8 +1,18 @@
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.DataServices.Shared.Tokens;
+using EvraTo.Framework.Common.Model.Accounts;
+using EvraTo.Framework.Common.Model.Approval;
+using EvraTo.Framework.Common.Model.Dashboards.EntitySeniorManagement;
+using EvraTo.Framework.Common.Model.Finance;
+using EvraTo.Framework.Common.Model.PurchaseRequest;
+using EvraTo.Framework.Common.Model.SalesOrder;
+using EvraTo.Framework.Common.Model.ShipsureMaintainer;
+using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer.Request;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -14,7 +24,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/SalesOrderAPI/ConvertSalesQuoteToOrder
         /// </summary>
-        Task<UpdateResponse<bool>> ConvertSalesQuoteToOrder(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> ConvertSalesQuoteToOrder(SalesOrderRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SalesOrderAPI/CopySalesOrder
@@ -24,7 +34,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/SalesOrderAPI/CreateEntitySalesQuote
         /// </summary>
-        Task<object> CreateEntitySalesQuote(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<CreateEntitySalesQuoteDetail>> CreateEntitySalesQuote(CreateEntSalesQuoteRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SalesOrderAPI/DeleteSalesOrderLine
@@ -34,107 +44,107 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/SalesOrderAPI/GetDashboardSalesQuoteCount
         /// </summary>
-        Task<object> GetDashboardSalesQuoteCount(object request, CancellationToken cancellationToken);
+        Task<DashboardSalesQuoteCountResponse> GetDashboardSalesQuoteCount(DashboardSalesQuoteDetailsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SalesOrderAPI/GetDashboardSalesQuoteDetails
         /// </summary>
-        Task<object> GetDashboardSalesQuoteDetails(object dashboardSalesQuoteRequest, CancellationToken cancellationToken);
+        Task<object> GetDashboardSalesQuoteDetails(DashboardSalesQuoteDetailsRequest dashboardSalesQuoteRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SalesOrderAPI/GetEntityProjectAuditEventLogs
         /// </summary>
-        Task<object> GetEntityProjectAuditEventLogs(object req, CancellationToken cancellationToken);
+        Task<PagedResponse<List<EntityProjectAuditEventLogDetail>>> GetEntityProjectAuditEventLogs(GetEntityProjectAuditEventLogsPagedRequest req, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SalesOrderAPI/GetEntityProjectByCoyAndCode
         /// </summary>
-        Task<List<TableAttribute>> GetEntityProjectByCoyAndCode(object request, CancellationToken cancellationToken);
+        Task<List<TableAttribute>> GetEntityProjectByCoyAndCode(SearchMultiCompaniesPagedRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SalesOrderAPI/GetEntityProjectDetailsById
         /// </summary>
-        Task<object> GetEntityProjectDetailsById(object projectId, CancellationToken cancellationToken);
+        Task<EntProjectDetail> GetEntityProjectDetailsById(object projectId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SalesOrderAPI/GetEntityProjectLookupSearch
         /// </summary>
-        Task<object> GetEntityProjectLookupSearch(object projectLookupSearchRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<EntityProjectLookupSearchResponse>>> GetEntityProjectLookupSearch(EntityProjectLookupSearchPreviewRequest projectLookupSearchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SalesOrderAPI/GetEntityProjectsByDescription
         /// </summary>
-        Task<object> GetEntityProjectsByDescription(object projectLookupSearchRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<EntityProjectLookupSearchResponse>>> GetEntityProjectsByDescription(EntityProjectLookupSearchPreviewRequest projectLookupSearchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SalesOrderAPI/GetEntityProjectsListByCoyPaged
         /// </summary>
-        Task<object> GetEntityProjectsListByCoyPaged(object projectRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<EntityProjectDetailsResponse>>> GetEntityProjectsListByCoyPaged(EntityProjectDetailsSearchRequest projectRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SalesOrderAPI/GetEntitySalesOrderAuditLogs
         /// </summary>
-        Task<object> GetEntitySalesOrderAuditLogs(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<EntitySalesOrderAuditLogsDetail>>> GetEntitySalesOrderAuditLogs(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SalesOrderAPI/GetEntitySalesOrderByAccountingIdAndOrderNumber
         /// </summary>
-        Task<object> GetEntitySalesOrderByAccountingIdAndOrderNumber(object accountingCompanyId, object orderNumber, CancellationToken cancellationToken);
+        Task<EntitySalesOrderPreview> GetEntitySalesOrderByAccountingIdAndOrderNumber(object accountingCompanyId, object orderNumber, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SalesOrderAPI/GetEntitySalesOrderMemoList
         /// </summary>
-        Task<object> GetEntitySalesOrderMemoList(string accountingCompanyId, object orderNumber, CancellationToken cancellationToken);
+        Task<SalesOrderGeneralDetail> GetEntitySalesOrderMemoList(string accountingCompanyId, object orderNumber, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SalesOrderAPI/GetEntitySalesOrderPreviewsGroupInfo
         /// </summary>
-        Task<List<GroupedItemSummary>> GetEntitySalesOrderPreviewsGroupInfo(object request, CancellationToken cancellationToken);
+        Task<List<GroupedItemSummary>> GetEntitySalesOrderPreviewsGroupInfo(GetEntitySalesOrderPreviewsGroupInfoRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SalesOrderAPI/GetEntitySalesOrderPreviewsPaged
         /// </summary>
-        Task<object> GetEntitySalesOrderPreviewsPaged(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<EntitySalesOrderPreview>>> GetEntitySalesOrderPreviewsPaged(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SalesOrderAPI/GetProjectDetailsForEntityPaged
         /// </summary>
-        Task<object> GetProjectDetailsForEntityPaged(object projectRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<EntityProjectDetailsResponse>>> GetProjectDetailsForEntityPaged(EntityProjectDetailsSearchRequest projectRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SalesOrderAPI/GetSaleOrderLineDetails
         /// </summary>
-        Task<List<Lookup>> GetSaleOrderLineDetails(object request, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetSaleOrderLineDetails(SalesOrderRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SalesOrderAPI/GetSalesOrderCustomerDetail
         /// </summary>
-        Task<object> GetSalesOrderCustomerDetail(string coyId, object orderNo, CancellationToken cancellationToken);
+        Task<SalesOrderCustomerDetail> GetSalesOrderCustomerDetail(string coyId, object orderNo, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SalesOrderAPI/GetSalesOrderDeliveryDetail
         /// </summary>
-        Task<object> GetSalesOrderDeliveryDetail(string accountingCompanyId, string orderNumber, CancellationToken cancellationToken);
+        Task<List<SalesOrderTrackerDetailsResponse>> GetSalesOrderDeliveryDetail(string accountingCompanyId, string orderNumber, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SalesOrderAPI/GetSalesOrderDetails
         /// </summary>
-        Task<object> GetSalesOrderDetails(object request, CancellationToken cancellationToken);
+        Task<SalesOrderDetailResponse> GetSalesOrderDetails(SalesOrderRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SalesOrderAPI/GetSalesOrderGeneralDetail
         /// </summary>
-        Task<object> GetSalesOrderGeneralDetail(string coyId, object orderNumber, CancellationToken cancellationToken);
+        Task<SalesOrderGeneralDetail> GetSalesOrderGeneralDetail(string coyId, object orderNumber, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SalesOrderAPI/GetSalesOrderMemoType
         /// </summary>
-        Task<List<Lookup>> GetSalesOrderMemoType(object request, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetSalesOrderMemoType(GetSalesOrderNoteTypesRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SalesOrderAPI/GetSalesOrderStageStausMapDetails
         /// </summary>
-        Task<object> GetSalesOrderStageStausMapDetails(CancellationToken cancellationToken);
+        Task<List<SalesOrderStageStausMapResponse>> GetSalesOrderStageStausMapDetails(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SalesOrderAPI/GetSalesOrderSummaryCounts
@@ -144,52 +154,52 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/SalesOrderAPI/GetSalesOrderTrackerDetails
         /// </summary>
-        Task<object> GetSalesOrderTrackerDetails(object request, CancellationToken cancellationToken);
+        Task<List<SalesOrderTrackerDetailsResponse>> GetSalesOrderTrackerDetails(SalesOrderRequest request, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/SalesOrderAPI/GetSalesOrdersByProjectId
+        /// POST api/v1/SalesOrderAPI/GetSalesOrdersByProjectId
         /// </summary>
-        Task<object> GetSalesOrdersByProjectId(object requestSalesOrder, CancellationToken cancellationToken);
+        Task<PagedResponse<List<EntProjectSalesOrderResponse>>> GetSalesOrdersByProjectId(EntProjectSalesOrderRequest requestSalesOrder, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SalesOrderAPI/GetSalesQuoteOrderDetailsByStatus
         /// </summary>
-        Task<object> GetSalesQuoteOrderDetailsByStatus(object searchRequest, CancellationToken cancellationToken);
+        Task<object> GetSalesQuoteOrderDetailsByStatus(DashboardSalesQuoteDetailsRequest searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SalesOrderAPI/GetSalesQuoteOrderStatusCount
         /// </summary>
-        Task<object> GetSalesQuoteOrderStatusCount(object apiRequest, CancellationToken cancellationToken);
+        Task<object> GetSalesQuoteOrderStatusCount(DashboardSalesQuoteDetailsRequest apiRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SalesOrderAPI/GetSalesShipmentHeaderDetails
         /// </summary>
-        Task<object> GetSalesShipmentHeaderDetails(object accountingCompanyId, object orderNumber, CancellationToken cancellationToken);
+        Task<List<SalesShipmentHeaderDetail>> GetSalesShipmentHeaderDetails(object accountingCompanyId, object orderNumber, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SalesOrderAPI/GetSearchSalesQuotesAndOrderPaged
         /// </summary>
-        Task<object> GetSearchSalesQuotesAndOrderPaged(object searchRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<SearchSalesQuotesAndOrderResponse>>> GetSearchSalesQuotesAndOrderPaged(object searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SalesOrderAPI/GetUserIdForSalesOrderCreator
         /// </summary>
-        Task<string> GetUserIdForSalesOrderCreator(object request, CancellationToken cancellationToken);
+        Task<string> GetUserIdForSalesOrderCreator(SalesOrderRequest request, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/SalesOrderAPI/IsSalesOrderLineAvailable
+        /// POST api/v1/SalesOrderAPI/IsSalesOrderLineAvailable
         /// </summary>
-        Task<bool> IsSalesOrderLineAvailable(object loc, CancellationToken cancellationToken);
+        Task<bool> IsSalesOrderLineAvailable(SalesOrderRequest loc, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SalesOrderAPI/LinkedUnlinkedSalesPO
         /// </summary>
-        Task<UpdateResponse<string>> LinkedUnlinkedSalesPO(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<string>> LinkedUnlinkedSalesPO(LinkedUnlinkedSalesPORequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SalesOrderAPI/SalesShipmentLines
         /// </summary>
-        Task<object> SalesShipmentLines(string identifier, CancellationToken cancellationToken);
+        Task<List<SalesshipmentLineDetails>> SalesShipmentLines(string identifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SalesOrderAPI/SaveConfirmShipmentDetails
@@ -199,22 +209,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/SalesOrderAPI/SaveCustomerPoNumber
         /// </summary>
-        Task<UpdateResponse<bool>> SaveCustomerPoNumber(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveCustomerPoNumber(SaveCustomerPoNumberRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SalesOrderAPI/SaveSalesEntityOrderNotes
         /// </summary>
-        Task<object> SaveSalesEntityOrderNotes(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<SalesOrderGeneralDetail>> SaveSalesEntityOrderNotes(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SalesOrderAPI/SaveSalesOrderLines
         /// </summary>
-        Task<object> SaveSalesOrderLines(object req, CancellationToken cancellationToken);
+        Task<UpdateResponse<AddSalesOrderLinesRequest>> SaveSalesOrderLines(SaveSalesOrderLinesRequest req, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SalesOrderAPI/SaveSalesOrderMemo
         /// </summary>
-        Task<UpdateResponse<string>> SaveSalesOrderMemo(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<string>> SaveSalesOrderMemo(SaveSalesOrderMemoRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SalesOrderAPI/UpdateSalesOrderStatus

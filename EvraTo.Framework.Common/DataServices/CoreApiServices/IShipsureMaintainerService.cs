@@ -1,9 +1,17 @@
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.CompanyMaintainer;
+using EvraTo.Contracts.DtoClasses;
+using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.DataServices.Shared.Contracts.ShipCoreSetup;
 using EvraTo.DataServices.Shared.Enumerations.Common;
+using EvraTo.Framework.Common.Model.Accounts;
+using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer;
+using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer.Request;
+using EvraTo.Framework.Common.Model.ShipsureMaintainer.VesselVersionMaintainer.Request;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -40,7 +48,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ShipsureMaintainerAPI/DeleteAdministrationSupplierInvoice
         /// </summary>
-        Task<bool> DeleteAdministrationSupplierInvoice(object administrationList);
+        Task<bool> DeleteAdministrationSupplierInvoice(List<CrewAdministrationSupplierDetails> administrationList);
 
         /// <summary>
         /// POST api/v1/ShipsureMaintainerAPI/DeleteBankDetails
@@ -65,7 +73,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetAccountPayableGroupsForMap
         /// </summary>
-        Task<object> GetAccountPayableGroupsForMap(string companyId);
+        Task<List<AccountPayableGroupDetails>> GetAccountPayableGroupsForMap(string companyId);
 
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetAllAvailableClientCompanies
@@ -140,7 +148,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetCompanyAccountPayableGroups
         /// </summary>
-        Task<object> GetCompanyAccountPayableGroups(string companyId);
+        Task<List<AccountPayableGroupDetails>> GetCompanyAccountPayableGroups(string companyId);
 
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetCompanyAddressByCoyCmpId
@@ -155,7 +163,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetCompanyDetailsById
         /// </summary>
-        Task<object> GetCompanyDetailsById(string cmpId, CancellationToken cancellationToken);
+        Task<CompanyResponse> GetCompanyDetailsById(string cmpId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ShipsureMaintainerAPI/GetCompanyDocumentList
@@ -165,7 +173,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetCompanyEntityDetails
         /// </summary>
-        Task<List<Lookup>> GetCompanyEntityDetails(object selectedSupplierId, CancellationToken cancellationToken);
+        Task<CompanyEntityDetails> GetCompanyEntityDetails(object selectedSupplierId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetCompanyPrimaryDetails
@@ -180,7 +188,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetCompanySearchResponseById
         /// </summary>
-        Task<object> GetCompanySearchResponseById(string id);
+        Task<CompanySearchResponse> GetCompanySearchResponseById(string id);
 
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetCompanyServiceAndClientsMapping
@@ -190,7 +198,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetCompanyServices
         /// </summary>
-        Task<object> GetCompanyServices(object companyId, CancellationToken cancellationToken = default);
+        Task<List<CompanyService>> GetCompanyServices(object companyId, CancellationToken cancellationToken = default);
 
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetCompanyTypeDetailsByCompanyId
@@ -210,7 +218,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetCompanyWithPaths
         /// </summary>
-        Task<object> GetCompanyWithPaths(string companyId, CancellationToken cancellationToken);
+        Task<CompanyEntityDetails> GetCompanyWithPaths(string companyId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ShipsureMaintainerAPI/GetCreditControlDetailsByCompanyId
@@ -230,7 +238,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetCrewAdministrationListByCompanyId
         /// </summary>
-        Task<object> GetCrewAdministrationListByCompanyId(string companyId);
+        Task<List<CrewAdministrationSupplierDetails>> GetCrewAdministrationListByCompanyId(string companyId);
 
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetDocumentCounts
@@ -245,7 +253,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetIBANDetails
         /// </summary>
-        Task<object> GetIBANDetails(string history);
+        Task<List<PurposeCodeResponse>> GetIBANDetails(string history);
 
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetMappedCategoriesForUser
@@ -270,7 +278,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetServicesByCompanyIdV2
         /// </summary>
-        Task<object> GetServicesByCompanyIdV2(object cmpId);
+        Task<List<SearchCompanyServicesByCompanyIdResponse>> GetServicesByCompanyIdV2(object cmpId);
 
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetSubAccountPayableGroups
@@ -290,7 +298,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ShipsureMaintainerAPI/GetVesselVersionList
         /// </summary>
-        Task<object> GetVesselVersionList(object request);
+        Task<object> GetVesselVersionList(VesselVersionSearchRequest request);
 
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetVettingAttributeDetailsByType
@@ -340,7 +348,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ShipsureMaintainerAPI/SaveCompanyBankDetails
         /// </summary>
-        Task<object> SaveCompanyBankDetails(object entity);
+        Task<List<PurposeCodeResponse>> SaveCompanyBankDetails(object entity);
 
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/SaveCompanyPaymentTerms
@@ -365,7 +373,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ShipsureMaintainerAPI/SaveOcrAssignedCustomerDetails
         /// </summary>
-        Task<object> SaveOcrAssignedCustomerDetails(object request);
+        Task<object> SaveOcrAssignedCustomerDetails(SaveOcrAssignedCustomerRequest request);
 
         /// <summary>
         /// POST api/v1/ShipsureMaintainerAPI/SaveOcrCompanyEmailAddress
@@ -375,17 +383,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ShipsureMaintainerAPI/SearchCompaniesPaged
         /// </summary>
-        Task<object> SearchCompaniesPaged(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<CompanySearchResponse>>> SearchCompaniesPaged(SearchCompaniesPagedRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ShipsureMaintainerAPI/SearchMultiCompaniesPaged
         /// </summary>
-        Task<object> SearchMultiCompaniesPaged(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<CompanySearchResponse>>> SearchMultiCompaniesPaged(SearchMultiCompaniesPagedRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ShipsureMaintainerAPI/SearchRelatedCompaniesPaged
         /// </summary>
-        Task<object> SearchRelatedCompaniesPaged(object request, CancellationToken cancellationToken);
+        Task<object> SearchRelatedCompaniesPaged(SearchRelatedCompaniesPagedRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ShipsureMaintainerAPI/UploadDocument

@@ -1,7 +1,16 @@
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using Contracts.Custom;
 using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.DataServices.Shared.Contracts.Crew;
+using EvraTo.Framework.Common.Model.Dashboards.HSEQManager;
+using EvraTo.Framework.Common.Model.Dashboards.Superintendent;
+using Sdcontracts.Custom;
+using Sdcontracts.Custom.OfficeSafetyAnalysis;
+using Sdcontracts.Custom.VesselStatus;
+using Sdcontracts.DtoClasses;
+using Sdcontracts.Enums.Common;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -23,7 +32,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/SuperintendentDashboardAPI/GetAllOverviewHseqInspections
         /// </summary>
-        Task<object> GetAllOverviewHseqInspections(string selectedVesselId);
+        Task<InspectionDashboardDetails> GetAllOverviewHseqInspections(string selectedVesselId);
 
         /// <summary>
         /// GET api/v1/SuperintendentDashboardAPI/GetCertificatesDashboardHSEQManager
@@ -33,12 +42,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/SuperintendentDashboardAPI/GetCertificatesDetailsHSEQManager
         /// </summary>
-        Task<object> GetCertificatesDetailsHSEQManager(int typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedFleetId);
+        Task<List<CertificateLite>> GetCertificatesDetailsHSEQManager(int typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedFleetId);
 
         /// <summary>
         /// GET api/v1/SuperintendentDashboardAPI/GetCountForPerformanceOverview
         /// </summary>
-        Task<object> GetCountForPerformanceOverview(object value, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, object identifier);
+        Task<List<PerformanceCountSummary>> GetCountForPerformanceOverview(object value, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, object identifier);
 
         /// <summary>
         /// GET api/v1/SuperintendentDashboardAPI/GetCrewAppraisalCountSummary
@@ -58,12 +67,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/SuperintendentDashboardAPI/GetCrewPendingApprovalCount
         /// </summary>
-        Task<int> GetCrewPendingApprovalCount(object request, CancellationToken cancellationToken);
+        Task<int> GetCrewPendingApprovalCount(CrewPendingApprovalRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SuperintendentDashboardAPI/GetCrewPendingApprovalDetails
         /// </summary>
-        Task<object> GetCrewPendingApprovalDetails(object approvalsRequest, CancellationToken cancellationToken);
+        Task<UpdateCrewServiceDetailResponse> GetCrewPendingApprovalDetails(CrewPendingApprovalRequest approvalsRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SuperintendentDashboardAPI/GetDashboardVessel
@@ -78,7 +87,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/SuperintendentDashboardAPI/GetDrillAndCampaignOverViewCount
         /// </summary>
-        Task<object> GetDrillAndCampaignOverViewCount(object request);
+        Task<List<DrillsAndCampaignOverviewResponseDetails>> GetDrillAndCampaignOverViewCount(DrillAndCampaignDetailsRequestParameter request);
 
         /// <summary>
         /// GET api/v1/SuperintendentDashboardAPI/GetFleetIdBySiteId
@@ -88,27 +97,27 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/SuperintendentDashboardAPI/GetHazOcsReportsForMaxView
         /// </summary>
-        Task<object> GetHazOcsReportsForMaxView(int type, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedVesselId);
+        Task<List<HazOcsReport>> GetHazOcsReportsForMaxView(int type, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedVesselId);
 
         /// <summary>
         /// GET api/v1/SuperintendentDashboardAPI/GetHazOcsSummaryForMaxView
         /// </summary>
-        Task<object> GetHazOcsSummaryForMaxView(int type, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedVesselId);
+        Task<List<IncidentDashboardSummary>> GetHazOcsSummaryForMaxView(int type, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedVesselId);
 
         /// <summary>
         /// GET api/v1/SuperintendentDashboardAPI/GetHazOcsSummaryForMinViewNew
         /// </summary>
-        Task<object> GetHazOcsSummaryForMinViewNew(object typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId);
+        Task<IncidentDashboardSummary> GetHazOcsSummaryForMinViewNew(object typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId);
 
         /// <summary>
         /// GET api/v1/SuperintendentDashboardAPI/GetHseqManagerInspectionCountV3
         /// </summary>
-        Task<object> GetHseqManagerInspectionCountV3(object typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId, CancellationToken cancellationToken);
+        Task<InspectionDashboardDetails> GetHseqManagerInspectionCountV3(object typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SuperintendentDashboardAPI/GetJobSafetyDashboardCountV2HSEQManager
         /// </summary>
-        Task<object> GetJobSafetyDashboardCountV2HSEQManager(CancellationToken cancellationToken, object typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId);
+        Task<List<JobSafetyAnalysisCountResponse>> GetJobSafetyDashboardCountV2HSEQManager(CancellationToken cancellationToken, object typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId);
 
         /// <summary>
         /// GET api/v1/SuperintendentDashboardAPI/GetJobSafetyDashboardOverviewDetails
@@ -118,12 +127,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/SuperintendentDashboardAPI/GetJobSafetyDashboardOverviewDetailsV2
         /// </summary>
-        Task<object> GetJobSafetyDashboardOverviewDetailsV2(CancellationToken cancellationToken, int typeId, int riskType, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedFleetId);
+        Task<List<JobSafetyAnalysisDashboardDetails>> GetJobSafetyDashboardOverviewDetailsV2(CancellationToken cancellationToken, int typeId, int riskType, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedFleetId);
 
         /// <summary>
         /// GET api/v1/SuperintendentDashboardAPI/GetLTIDaysValueByParameterType
         /// </summary>
-        Task<int> GetLTIDaysValueByParameterType(object fleet, string identifier);
+        Task<int> GetLTIDaysValueByParameterType(QueryParameterType fleet, string identifier);
 
         /// <summary>
         /// GET api/v1/SuperintendentDashboardAPI/GetMissingReplicationCountData
@@ -143,27 +152,27 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/SuperintendentDashboardAPI/GetOfficeSafetyDashboardCountHSEQ
         /// </summary>
-        Task<object> GetOfficeSafetyDashboardCountHSEQ(object typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId);
+        Task<List<TORVALIXDetailCount>> GetOfficeSafetyDashboardCountHSEQ(object typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId);
 
         /// <summary>
         /// GET api/v1/SuperintendentDashboardAPI/GetOfficeSafetyDashboardDetails
         /// </summary>
-        Task<object> GetOfficeSafetyDashboardDetails(int typeId, bool isHighRiskTorvalixRequired, bool isApprovalPendingTorvalixRequired, bool isAllTorvalixRequired, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedFleetId);
+        Task<List<TORVALIXDetailSummary>> GetOfficeSafetyDashboardDetails(int typeId, bool isHighRiskTorvalixRequired, bool isApprovalPendingTorvalixRequired, bool isAllTorvalixRequired, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedFleetId);
 
         /// <summary>
         /// GET api/v1/SuperintendentDashboardAPI/GetPortPlanningDetails
         /// </summary>
-        Task<object> GetPortPlanningDetails(object typeId, bool isEnteringMgmt = default, bool isLeftMgmt = default, bool isLeavingMgmt = default, string selectedId = null);
+        Task<List<PortPlanningDetails>> GetPortPlanningDetails(object typeId, bool isEnteringMgmt = default, bool isLeftMgmt = default, bool isLeavingMgmt = default, string selectedId = null);
 
         /// <summary>
         /// GET api/v1/SuperintendentDashboardAPI/GetUnderperformanceFuelDetails
         /// </summary>
-        Task<object> GetUnderperformanceFuelDetails(object value, bool value2, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, object identifier, object @null);
+        Task<List<VesselOffHireDetails>> GetUnderperformanceFuelDetails(object value, bool value2, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, object identifier, object @null);
 
         /// <summary>
         /// GET api/v1/SuperintendentDashboardAPI/GetUnderperformanceSpeedDetails
         /// </summary>
-        Task<object> GetUnderperformanceSpeedDetails(object value, bool value2, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, object identifier, object @null);
+        Task<List<VesselOffHireDetails>> GetUnderperformanceSpeedDetails(object value, bool value2, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, object identifier, object @null);
 
         /// <summary>
         /// GET api/v1/SuperintendentDashboardAPI/GetVesselIds
@@ -173,22 +182,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/SuperintendentDashboardAPI/GetVesselOffHireDetails
         /// </summary>
-        Task<object> GetVesselOffHireDetails(object value, object identifier, object @null, bool isTechBreakDownOffHire, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt);
+        Task<List<VesselOffHireDetails>> GetVesselOffHireDetails(object value, object identifier, object @null, bool isTechBreakDownOffHire, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt);
 
         /// <summary>
         /// GET api/v1/SuperintendentDashboardAPI/GetVesselReplicationDetailsHSEQManager
         /// </summary>
-        Task<object> GetVesselReplicationDetailsHSEQManager(string selectedFleetId);
+        Task<List<ReplicationSummary>> GetVesselReplicationDetailsHSEQManager(string selectedFleetId);
 
         /// <summary>
         /// GET api/v1/SuperintendentDashboardAPI/GetVesselsForUser
         /// </summary>
-        Task<object> GetVesselsForUser();
+        Task<List<VesselResponsibilityService>> GetVesselsForUser();
 
         /// <summary>
-        /// GET api/v1/SuperintendentDashboardAPI/GetWorkAndRestVoilationDetailsList
+        /// POST api/v1/SuperintendentDashboardAPI/GetWorkAndRestVoilationDetailsList
         /// </summary>
-        Task<object> GetWorkAndRestVoilationDetailsList(object requestParameter);
+        Task<List<WorkAndRestViolationDetails>> GetWorkAndRestVoilationDetailsList(WorkAndRestRequestParameter requestParameter);
 
         /// <summary>
         /// GET api/v1/SuperintendentDashboardAPI/GetWorkRestViolationCount

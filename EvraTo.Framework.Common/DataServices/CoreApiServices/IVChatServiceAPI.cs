@@ -1,5 +1,7 @@
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Framework.Common.Model.VChat;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -11,6 +13,6 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VChatAPI/GetShipsureChannels
         /// </summary>
-        Task<object> GetShipsureChannels(object request, CancellationToken cancellationToken);
+        Task<List<VChatChannelItemResponse>> GetShipsureChannels(VChatChannelItemRequest request, CancellationToken cancellationToken);
     }
 }

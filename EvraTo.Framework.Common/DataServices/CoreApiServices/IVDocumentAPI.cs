@@ -1,5 +1,8 @@
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Framework.Common.Model.DocumentManager;
+using EvraTo.Framework.Common.Model.Marine.NodeJs.DocumentManager;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -16,11 +19,11 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VDocumentAPI/GetLabelDetailsByParentId
         /// </summary>
-        Task<object> GetLabelDetailsByParentId(string labelTypeID, CancellationToken cancellationToken);
+        Task<List<DocumentManagerBreadCrumbResponse>> GetLabelDetailsByParentId(string labelTypeID, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VDocumentAPI/OpenSearchDocument
         /// </summary>
-        Task<object> OpenSearchDocument(object searchRequest, CancellationToken cancellationToken);
+        Task<List<OpenSearchAwsDocumentResponse>> OpenSearchDocument(OpenSearchAwsDocumentRequest searchRequest, CancellationToken cancellationToken);
     }
 }

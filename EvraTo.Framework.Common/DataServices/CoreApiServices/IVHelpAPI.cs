@@ -1,5 +1,6 @@
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Framework.Common.Model.VHelp;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -11,16 +12,16 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VHelpAPI/GetHelpURL
         /// </summary>
-        Task<object> GetHelpURL(object request);
+        Task<VHelpUpdateRequest> GetHelpURL(VHelpRequest request);
 
         /// <summary>
         /// POST api/v1/VHelpAPI/MapHelpURL
         /// </summary>
-        Task<bool> MapHelpURL(object request);
+        Task<bool> MapHelpURL(VHelpRequest request);
 
         /// <summary>
         /// POST api/v1/VHelpAPI/UpdateHelpURL
         /// </summary>
-        Task<bool> UpdateHelpURL(object request);
+        Task<bool> UpdateHelpURL(VHelpUpdateRequest request);
     }
 }

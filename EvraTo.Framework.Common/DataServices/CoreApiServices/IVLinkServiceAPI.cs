@@ -1,5 +1,6 @@
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Framework.Common.Model.VLink;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -11,6 +12,6 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VLinkAPI/CreateObserverGroupByVessels
         /// </summary>
-        Task<bool> CreateObserverGroupByVessels(object request, CancellationToken cancellationToken);
+        Task<bool> CreateObserverGroupByVessels(CreateObserverGroupByVesselsRequest request, CancellationToken cancellationToken);
     }
 }

@@ -1,6 +1,9 @@
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.Framework.Common.Model.Approval;
+using EvraTo.Framework.Common.Model.Security;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -12,16 +15,16 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VSSSecurityAPI/GetRoleDetails
         /// </summary>
-        Task<UpdateResponse<string>> GetRoleDetails(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<string>> GetRoleDetails(RoleDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VSSSecurityAPI/GetUserDetails
         /// </summary>
-        Task<object> GetUserDetails(object request, CancellationToken cancellationToken);
+        Task<List<UserDetailResponse>> GetUserDetails(UserDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VSSSecurityAPI/GetUserEmailDetails
         /// </summary>
-        Task<object> GetUserEmailDetails(object request, CancellationToken cancellationToken);
+        Task<List<UserEmailDetailResponse>> GetUserEmailDetails(UserEmailDetailRequest request, CancellationToken cancellationToken);
     }
 }

@@ -1,5 +1,6 @@
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Framework.Common.Model.Security;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -11,6 +12,6 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VSecurityAPI/SyncOmniUser
         /// </summary>
-        Task<object> SyncOmniUser(object request, CancellationToken cancellationToken);
+        Task<object> SyncOmniUser(SyncOmniUserRequest request, CancellationToken cancellationToken);
     }
 }

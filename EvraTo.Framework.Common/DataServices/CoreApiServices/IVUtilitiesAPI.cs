@@ -1,5 +1,6 @@
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Framework.Common.Model.VUtilities;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -11,6 +12,6 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VUtilitiesAPI/GetShortenURL
         /// </summary>
-        Task<object> GetShortenURL(object request, CancellationToken cancellationToken);
+        Task<GenerateShortValueResponse> GetShortenURL(object request, CancellationToken cancellationToken);
     }
 }

@@ -1,5 +1,8 @@
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Common;
+using EvraTo.Framework.Common.Model.Company.NodeJs;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -11,7 +14,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetVesManagementDetailByCoyId
         /// </summary>
-        Task<object> GetVesManagementDetailByCoyId(object request, CancellationToken cancellationToken);
+        Task<List<VesManagementDetailResponse>> GetVesManagementDetailByCoyId(VesManagementDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetVesselDetails
@@ -21,7 +24,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetVesselManagementDetails
         /// </summary>
-        Task<object> GetVesselManagementDetails(object vesselManagementRequestV2, CancellationToken cancellationToken);
+        Task<List<VesWelnerenDetailsResponseV2>> GetVesselManagementDetails(VesselManagementRequestV2 vesselManagementRequestV2, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveProjectDetails

@@ -1,7 +1,14 @@
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.Common;
+using EvraTo.Contracts.Custom.DrillCampaign;
+using EvraTo.DataServices.Shared;
+using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.Framework.Common.Model.Common;
+using EvraTo.Framework.Common.Model.Marine.DrillCampaignMaintainer;
+using EvraTo.Framework.Common.Model.Marine.WorkAndRestHours;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -13,7 +20,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselDrillAndCampaignAPI/AddEditDrillCampaignDetail
         /// </summary>
-        Task<object> AddEditDrillCampaignDetail(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<DrillCampaignVesselDetail>> AddEditDrillCampaignDetail(DrillCampaignVesselDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselDrillAndCampaignAPI/AddEditDrillCampaignMaintainer
@@ -33,12 +40,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselDrillAndCampaignAPI/GetDCVesselReportedHistoryDetail
         /// </summary>
-        Task<object> GetDCVesselReportedHistoryDetail(object drillHistoryId, CancellationToken cancellationToken);
+        Task<List<WorkAndRestDrillResponse>> GetDCVesselReportedHistoryDetail(object drillHistoryId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselDrillAndCampaignAPI/GetDCVesselsByMenuType
         /// </summary>
-        Task<object> GetDCVesselsByMenuType(object pagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<DrillCampaignMaintainerVesselDetails>>> GetDCVesselsByMenuType(CorePagedRequest<string> pagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselDrillAndCampaignAPI/GetDrillCampaignCategory
@@ -48,17 +55,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselDrillAndCampaignAPI/GetDrillCampaignParticipents
         /// </summary>
-        Task<object> GetDrillCampaignParticipents(object drillHistoryId, CancellationToken cancellationToken);
+        Task<List<WorkAndRestDrillResponse>> GetDrillCampaignParticipents(object drillHistoryId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselDrillAndCampaignAPI/GetDrillCampaignVesselDetailList
         /// </summary>
-        Task<object> GetDrillCampaignVesselDetailList(object request, CancellationToken cancellationToken);
+        Task<List<DrillCampaignVesselSearchDetail>> GetDrillCampaignVesselDetailList(DrillCampaignVesselDetailFilter request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselDrillAndCampaignAPI/GetLinkedDrillCampaignDetails
         /// </summary>
-        Task<object> GetLinkedDrillCampaignDetails(object linkedModuleRequest, CancellationToken cancellationToken);
+        Task<List<LinkedDrillCampaignResponse>> GetLinkedDrillCampaignDetails(LinkedModuleDetailRequest linkedModuleRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselDrillAndCampaignAPI/GetMenuStructureByDcdId
@@ -73,7 +80,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselDrillAndCampaignAPI/ReportDrillCampaign
         /// </summary>
-        Task<object> ReportDrillCampaign(object entity, bool value, CancellationToken cancellationToken);
+        Task<object> ReportDrillCampaign(DrillCampaignHistoryDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselDrillAndCampaignAPI/RescheduleDrill

@@ -2,9 +2,16 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.Common;
+using EvraTo.Contracts.Custom.EnvironmentalManagement;
+using EvraTo.Contracts.Custom.EnvironmentalManagement.Map;
+using EvraTo.Contracts.Custom.PlannedMaintenance;
+using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
+using EvraTo.DataServices.Shared.Enumerations.Vessel;
+using EvraTo.Framework.Common.Model.Common;
+using EvraTo.Framework.Common.Model.VesselENVMAN;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -16,37 +23,37 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/ApproveEnvironmentalGarbageLogbook
         /// </summary>
-        Task<object> ApproveEnvironmentalGarbageLogbook(object request, bool value, CancellationToken cancellationToken);
+        Task<List<EnvironmentGarbageLogbookResponse>> ApproveEnvironmentalGarbageLogbook(EnvironmentGarbageLogbookDetailRequest request, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/ApproveEnvironmentalODSLogbook
         /// </summary>
-        Task<UpdateResponse<bool>> ApproveEnvironmentalODSLogbook(object request, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> ApproveEnvironmentalODSLogbook(EnvironmentODSLogbookDetailRequest request, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/ApproveEnvironmentalORBPartALogbook
         /// </summary>
-        Task<UpdateResponse<bool>> ApproveEnvironmentalORBPartALogbook(object request, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> ApproveEnvironmentalORBPartALogbook(EnvironmentORBPartALogbookDetailRequest request, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/ApproveEnvironmentalORBPartBLogbook
         /// </summary>
-        Task<UpdateResponse<bool>> ApproveEnvironmentalORBPartBLogbook(object request, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> ApproveEnvironmentalORBPartBLogbook(EnvironmentORBPartBLogbookDetailRequest request, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/ApproveEnvironmentalSewageLogbook
         /// </summary>
-        Task<UpdateResponse<Boolean>> ApproveEnvironmentalSewageLogbook(object request, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<Boolean>> ApproveEnvironmentalSewageLogbook(EnvironmentSewageLogbookDetailRequest request, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselENVMANAPI/CheckEquipmentAlreadyHasODS
         /// </summary>
-        Task<object> CheckEquipmentAlreadyHasODS(string componentId, CancellationToken cancellationToken);
+        Task<List<CategoriesDetail>> CheckEquipmentAlreadyHasODS(string componentId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/CheckRequisitionMappedAgainstODSSupplyLog
         /// </summary>
-        Task<UpdateResponse<bool>> CheckRequisitionMappedAgainstODSSupplyLog(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> CheckRequisitionMappedAgainstODSSupplyLog(ODSSupplyPartItemRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselENVMANAPI/DeleteUserDefinedList
@@ -61,7 +68,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselENVMANAPI/GetAdditionalOperationalGeneralRemark
         /// </summary>
-        Task<object> GetAdditionalOperationalGeneralRemark(string dischargeId, CancellationToken cancellationToken);
+        Task<AdditionalOperationalGeneralRemarkDetail> GetAdditionalOperationalGeneralRemark(string dischargeId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselENVMANAPI/GetAdditionalOperationalProcedureTemplateDetails
@@ -76,22 +83,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetBallastTankDetail
         /// </summary>
-        Task<object> GetBallastTankDetail(object request, CancellationToken cancellationToken);
+        Task<List<OilItems>> GetBallastTankDetail(BallastTankDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetBallastingCleaningFuelTankDetail
         /// </summary>
-        Task<object> GetBallastingCleaningFuelTankDetail(object request, CancellationToken cancellationToken);
+        Task<BallastingCleaningFuelTankDetail> GetBallastingCleaningFuelTankDetail(GetBallastingCleaningFuelTankDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselENVMANAPI/GetBallastingDedicatedCleanBallastTankDetail
         /// </summary>
-        Task<object> GetBallastingDedicatedCleanBallastTankDetail(object dischargeId, CancellationToken cancellationToken);
+        Task<BallastingDedicatedCleanBallastTankDetail> GetBallastingDedicatedCleanBallastTankDetail(object dischargeId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselENVMANAPI/GetCleaningTankAndDischargeBallastDetail
         /// </summary>
-        Task<object> GetCleaningTankAndDischargeBallastDetail(object wasteDischargeId, CancellationToken cancellationToken);
+        Task<List<EnvironmentAdditionalDetailEventMappingResponse>> GetCleaningTankAndDischargeBallastDetail(object wasteDischargeId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselENVMANAPI/GetDischargeBallastDedicatedCleanTankTemplateDetails
@@ -101,122 +108,122 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselENVMANAPI/GetDischargeOfDirtyBallast
         /// </summary>
-        Task<object> GetDischargeOfDirtyBallast(string dischargeId, CancellationToken cancellationToken);
+        Task<DischargeOfDirtyBallastDetail> GetDischargeOfDirtyBallast(string dischargeId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselENVMANAPI/GetDischargeToAtmosphereDetail
         /// </summary>
-        Task<object> GetDischargeToAtmosphereDetail(string dischargeId, CancellationToken cancellationToken);
+        Task<DischargeToAtmosphereDetail> GetDischargeToAtmosphereDetail(string dischargeId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetEnvManAdditionalDetaillsMapping
         /// </summary>
-        Task<bool> GetEnvManAdditionalDetaillsMapping(object request, CancellationToken cancellationToken);
+        Task<List<EnvironmentAdditionalDetailEventMappingResponse>> GetEnvManAdditionalDetaillsMapping(EnvironmentAdditionalDetailEventMappingRequest request, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/VesselENVMANAPI/GetEnvManAttachmentOutstandingDetail
+        /// POST api/v1/VesselENVMANAPI/GetEnvManAttachmentOutstandingDetail
         /// </summary>
-        Task<object> GetEnvManAttachmentOutstandingDetail(object request, CancellationToken cancellationToken);
+        Task<List<VesselDischargeDetailsResponse>> GetEnvManAttachmentOutstandingDetail(VesselDischargeDetailsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselENVMANAPI/GetEnvManAttributeLookupLabels
         /// </summary>
-        Task<object> GetEnvManAttributeLookupLabels(CancellationToken cancellationToken);
+        Task<List<CoordinateDetailResponse>> GetEnvManAttributeLookupLabels(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetEnvironmentGarbageLogbookReport
         /// </summary>
-        Task<object> GetEnvironmentGarbageLogbookReport(object request, CancellationToken cancellationToken);
+        Task<List<EnvironmentGarbageLogbookResponse>> GetEnvironmentGarbageLogbookReport(EnvironmentGarbageLogbookRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetEnvironmentLogbookDischargeEvent
         /// </summary>
-        Task<object> GetEnvironmentLogbookDischargeEvent(object request, CancellationToken cancellationToken);
+        Task<List<EnvironmentLogbookDischargeEvent>> GetEnvironmentLogbookDischargeEvent(EnvironmentLogbookDischargeEventRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetEnvironmentLogbookDocuments
         /// </summary>
-        Task<object> GetEnvironmentLogbookDocuments(object entity, CancellationToken cancellationToken);
+        Task<EnvironmentalLogbookDetail> GetEnvironmentLogbookDocuments(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetEnvironmentLogbookSetupDetail
         /// </summary>
-        Task<object> GetEnvironmentLogbookSetupDetail(object setupRequest, CancellationToken cancellationToken);
+        Task<List<EnvironmentVesselApplicableLogbookDetail>> GetEnvironmentLogbookSetupDetail(EnvironmentLogbookSetupDetailRequest setupRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetEnvironmentLogbookStatistics
         /// </summary>
-        Task<object> GetEnvironmentLogbookStatistics(object statisticRequest, CancellationToken cancellationToken);
+        Task<object> GetEnvironmentLogbookStatistics(EnvironmentLogbookStatisticRequest statisticRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetEnvironmentMinimumOpenEventDate
         /// </summary>
-        Task<UpdateResponse<bool>> GetEnvironmentMinimumOpenEventDate(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> GetEnvironmentMinimumOpenEventDate(EnvironmentalLogbookDetail request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetEnvironmentODSLogbookReport
         /// </summary>
-        Task<UpdateResponse<bool>> GetEnvironmentODSLogbookReport(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> GetEnvironmentODSLogbookReport(EnvironmentODSLogbookRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetEnvironmentORBPartALogbookReport
         /// </summary>
-        Task<UpdateResponse<bool>> GetEnvironmentORBPartALogbookReport(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> GetEnvironmentORBPartALogbookReport(EnvironmentORBPartALogbookReportRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetEnvironmentORBPartBLogbookReport
         /// </summary>
-        Task<UpdateResponse<bool>> GetEnvironmentORBPartBLogbookReport(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> GetEnvironmentORBPartBLogbookReport(EnvironmentORBPartBLogbookReportRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetEnvironmentOfficeLogbookSetupDetail
         /// </summary>
-        Task<object> GetEnvironmentOfficeLogbookSetupDetail(object request, CancellationToken cancellationToken);
+        Task<List<EnvironmentOfficeLogbookSetupResponse>> GetEnvironmentOfficeLogbookSetupDetail(EnvironmentOfficeLogbookSetupRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetEnvironmentOverviewLogbookDetail
         /// </summary>
-        Task<object> GetEnvironmentOverviewLogbookDetail(object request, CancellationToken cancellationToken);
+        Task<List<VesselNotificationResponse>> GetEnvironmentOverviewLogbookDetail(VesselDischargeDetailsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetEnvironmentSewageLogbookReport
         /// </summary>
-        Task<UpdateResponse<Boolean>> GetEnvironmentSewageLogbookReport(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<Boolean>> GetEnvironmentSewageLogbookReport(EnvironmentSewageLogbookRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetEnvironmentVesselApplicableLogbookDetail
         /// </summary>
-        Task<object> GetEnvironmentVesselApplicableLogbookDetail(object request, CancellationToken cancellationToken);
+        Task<List<EnvironmentVesselApplicableLogbookDetail>> GetEnvironmentVesselApplicableLogbookDetail(EnvironmentVesselApplicableLogbookDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetEnvironmentWaterBallastLogbookReport
         /// </summary>
-        Task<UpdateResponse<bool>> GetEnvironmentWaterBallastLogbookReport(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> GetEnvironmentWaterBallastLogbookReport(EnvironmentORBPartBLogbookReportRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetEnvironmentalLogbookLockDate
         /// </summary>
-        Task<UpdateResponse<bool>> GetEnvironmentalLogbookLockDate(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> GetEnvironmentalLogbookLockDate(EnvironmentalLogbookDetail request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetEnvironmentalManagerAttributeLookup
         /// </summary>
-        Task<object> GetEnvironmentalManagerAttributeLookup(object items, CancellationToken cancellationToken);
+        Task<List<EnvironmentalManagerAttributeLookup>> GetEnvironmentalManagerAttributeLookup(List<EnvironmentAttributeLookup> items, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetEquipmentContainingODSDetail
         /// </summary>
-        Task<PMSNavigationParameter> GetEquipmentContainingODSDetail(object request, CancellationToken cancellationToken);
+        Task<List<EquipmentContainingODSDetailResponse>> GetEquipmentContainingODSDetail(EquipmentContainingODSDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselENVMANAPI/GetEquipmentContainingODSDetailByVessel
         /// </summary>
-        Task<object> GetEquipmentContainingODSDetailByVessel(object id, CancellationToken cancellationToken);
+        Task<VesselEquipmentContainingODSDetail> GetEquipmentContainingODSDetailByVessel(object id, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetEquipmentContainingODSInfo
         /// </summary>
-        Task<object> GetEquipmentContainingODSInfo(object request, CancellationToken cancellationToken);
+        Task<List<CategoriesDetail>> GetEquipmentContainingODSInfo(EquipmentContainingODSDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselENVMANAPI/GetEquipmentMaintenanceLogDetail
@@ -226,17 +233,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselENVMANAPI/GetEquipmentRechargeRepairLogDetail
         /// </summary>
-        Task<object> GetEquipmentRechargeRepairLogDetail(string dischargeId, CancellationToken cancellationToken);
+        Task<EquipmentRechargeRepairLogDetail> GetEquipmentRechargeRepairLogDetail(string dischargeId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetFailureEventDetail
         /// </summary>
-        Task<object> GetFailureEventDetail(object request, CancellationToken cancellationToken);
+        Task<List<FailureEventDetail>> GetFailureEventDetail(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselENVMANAPI/GetFailureOfMonitoringControlDetail
         /// </summary>
-        Task<List<Lookup>> GetFailureOfMonitoringControlDetail(string wasteDischargeId, CancellationToken cancellationToken);
+        Task<List<EnvironmentAdditionalDetailEventMappingResponse>> GetFailureOfMonitoringControlDetail(string wasteDischargeId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselENVMANAPI/GetInternalTransferTemplateDetails
@@ -246,42 +253,42 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetLandedInventoryItemDetailForODS
         /// </summary>
-        Task<object> GetLandedInventoryItemDetailForODS(object request, CancellationToken cancellationToken);
+        Task<List<LandedInventoryItemForODSResponse>> GetLandedInventoryItemDetailForODS(LandedInventoryItemForODSRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetLastWeeklyEventReportedDate
         /// </summary>
-        Task<DateTime?> GetLastWeeklyEventReportedDate(object request, CancellationToken cancellationToken);
+        Task<DateTime?> GetLastWeeklyEventReportedDate(WasteROBTankDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselENVMANAPI/GetLoadingAndBallastingTemplateDetails
         /// </summary>
-        Task<object> GetLoadingAndBallastingTemplateDetails(string dischargeId, CancellationToken cancellationToken);
+        Task<List<EnvironmentAdditionalDetailEventMappingResponse>> GetLoadingAndBallastingTemplateDetails(string dischargeId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetLogbookDistanceRuleDetail
         /// </summary>
-        Task<object> GetLogbookDistanceRuleDetail(object request, CancellationToken cancellationToken);
+        Task<List<LogbookDistanceRuleResponse>> GetLogbookDistanceRuleDetail(LogbookDistanceRuleRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetMapLandedInventoryItemDetailForODS
         /// </summary>
-        Task<object> GetMapLandedInventoryItemDetailForODS(object corePagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<LandedInventoryItemForODSResponse>>> GetMapLandedInventoryItemDetailForODS(CorePagedRequest<LandedInventoryItemForODSRequest> corePagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetNearestCoordinateDetails
         /// </summary>
-        Task<object> GetNearestCoordinateDetails(object request, CancellationToken cancellationToken);
+        Task<List<CoordinateDetailResponse>> GetNearestCoordinateDetails(NearestCoordinateDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetNearestPolygonDetails
         /// </summary>
-        Task<object> GetNearestPolygonDetails(object request, CancellationToken cancellationToken);
+        Task<List<CoordinateDetailResponse>> GetNearestPolygonDetails(NearestCoordinateDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetODSEquipmentWorkOrderDetails
         /// </summary>
-        Task<object> GetODSEquipmentWorkOrderDetails(object request, CancellationToken cancellationToken);
+        Task<List<CategoriesDetail>> GetODSEquipmentWorkOrderDetails(ODSEquipmentWorkOrderRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselENVMANAPI/GetODSGasLandingLogDetail
@@ -291,57 +298,57 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselENVMANAPI/GetODSGasSupplyLogDetail
         /// </summary>
-        Task<object> GetODSGasSupplyLogDetail(string dischargeId, CancellationToken cancellationToken);
+        Task<ODSGasSupplyLogDetail> GetODSGasSupplyLogDetail(string dischargeId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselENVMANAPI/GetOrderLineInventoryLocationDetail
         /// </summary>
-        Task<object> GetOrderLineInventoryLocationDetail(object rodId, CancellationToken cancellationToken);
+        Task<List<VesselInventoryLocation>> GetOrderLineInventoryLocationDetail(object rodId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetPreviousWeeklyROBDetail
         /// </summary>
-        Task<List<Lookup>> GetPreviousWeeklyROBDetail(object request, CancellationToken cancellationToken);
+        Task<List<WasteROBTankDetailResponse>> GetPreviousWeeklyROBDetail(WasteROBTankDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetSeaRuleRegionwithCoordinates
         /// </summary>
-        Task<object> GetSeaRuleRegionwithCoordinates(object request, CancellationToken cancellationToken);
+        Task<List<CoordinateDetailResponse>> GetSeaRuleRegionwithCoordinates(GetSeaRuleRegionwithCoordinatesRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselENVMANAPI/GetSeaWasteCategories
         /// </summary>
-        Task<object> GetSeaWasteCategories(object value, CancellationToken cancellationToken);
+        Task<List<CoordinateDetailResponse>> GetSeaWasteCategories(object value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetSeaWasteDischargeType
         /// </summary>
-        Task<object> GetSeaWasteDischargeType(object request, CancellationToken cancellationToken);
+        Task<List<SeaWasteDischargeTypeResponse>> GetSeaWasteDischargeType(SeaWasteDischargeTypeRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselENVMANAPI/GetSewageBlackGreyWaterDetail
         /// </summary>
-        Task<object> GetSewageBlackGreyWaterDetail(string dischargeId, CancellationToken cancellationToken);
+        Task<List<SewageTankDetailResponse>> GetSewageBlackGreyWaterDetail(string dischargeId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetSewageTankDetail
         /// </summary>
-        Task<object> GetSewageTankDetail(object request, CancellationToken cancellationToken);
+        Task<List<SewageTankDetailResponse>> GetSewageTankDetail(SewageTankDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselENVMANAPI/GetSewageTreatmentPlantDetail
         /// </summary>
-        Task<object> GetSewageTreatmentPlantDetail(string identifier, CancellationToken cancellationToken);
+        Task<VesselSpecificAttribute> GetSewageTreatmentPlantDetail(string identifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetSuppliedPartItemDetail
         /// </summary>
-        Task<object> GetSuppliedPartItemDetail(object request, CancellationToken cancellationToken);
+        Task<object> GetSuppliedPartItemDetail(ODSSupplyPartItemRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetUniqueIdentifierSerialNumberDetailToLink
         /// </summary>
-        Task<object> GetUniqueIdentifierSerialNumberDetailToLink(object request, CancellationToken cancellationToken);
+        Task<List<UniqueIdentifierSerialNumberDetail>> GetUniqueIdentifierSerialNumberDetailToLink(UniqueIdentifierSerialNumberDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselENVMANAPI/GetUniqueSerialNumberSearch
@@ -366,142 +373,142 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselENVMANAPI/GetVoyageWeeklyROBReportDetail
         /// </summary>
-        Task<List<Lookup>> GetVoyageWeeklyROBReportDetail(string dischargeId, CancellationToken cancellationToken);
+        Task<List<WasteROBTankDetailResponse>> GetVoyageWeeklyROBReportDetail(string dischargeId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetWasteROBTankDetail
         /// </summary>
-        Task<List<Lookup>> GetWasteROBTankDetail(object request, CancellationToken cancellationToken);
+        Task<List<WasteROBTankDetailResponse>> GetWasteROBTankDetail(WasteROBTankDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetWasteTankDetails
         /// </summary>
-        Task<bool> GetWasteTankDetails(object request, CancellationToken cancellationToken);
+        Task<List<WasteTankDetailsResponse>> GetWasteTankDetails(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/ReopenEnvLogbookGarbage
         /// </summary>
-        Task<object> ReopenEnvLogbookGarbage(object request, bool value, CancellationToken cancellationToken);
+        Task<List<EnvironmentGarbageLogbookResponse>> ReopenEnvLogbookGarbage(EnvironmentGarbageLogbookDetailRequest request, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/ReopenEnvLogbookODS
         /// </summary>
-        Task<UpdateResponse<bool>> ReopenEnvLogbookODS(object request, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> ReopenEnvLogbookODS(EnvironmentODSLogbookDetailRequest request, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/ReopenEnvLogbookORBPartA
         /// </summary>
-        Task<UpdateResponse<bool>> ReopenEnvLogbookORBPartA(object request, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> ReopenEnvLogbookORBPartA(EnvironmentORBPartALogbookDetailRequest request, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/ReopenEnvLogbookORBPartB
         /// </summary>
-        Task<UpdateResponse<bool>> ReopenEnvLogbookORBPartB(object request, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> ReopenEnvLogbookORBPartB(EnvironmentORBPartBLogbookDetailRequest request, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/ReopenEnvLogbookSewage
         /// </summary>
-        Task<UpdateResponse<Boolean>> ReopenEnvLogbookSewage(object request, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<Boolean>> ReopenEnvLogbookSewage(EnvironmentSewageLogbookDetailRequest request, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveAccidentallyOilDischargeTemplateDetails
         /// </summary>
-        Task<object> SaveAccidentallyOilDischargeTemplateDetails(object entity, bool value, CancellationToken cancellationToken);
+        Task<object> SaveAccidentallyOilDischargeTemplateDetails(AccidentallyOilDischargeDetailsResponse entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveAdditionalOperationalGeneralRemark
         /// </summary>
-        Task<object> SaveAdditionalOperationalGeneralRemark(object entity, bool value, CancellationToken cancellationToken);
+        Task<object> SaveAdditionalOperationalGeneralRemark(AdditionalOperationalGeneralRemarkDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveAdditionalOperationalProcedureTemplateDetails
         /// </summary>
-        Task<object> SaveAdditionalOperationalProcedureTemplateDetails(object entity, bool value, CancellationToken cancellationToken);
+        Task<object> SaveAdditionalOperationalProcedureTemplateDetails(AdditionalOperationalProcedureTemplateDetailsResponse entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveBallastingCleaningFuelTankDetail
         /// </summary>
-        Task<object> SaveBallastingCleaningFuelTankDetail(object entity, bool value, CancellationToken cancellationToken);
+        Task<object> SaveBallastingCleaningFuelTankDetail(BallastingCleaningFuelTankDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveBallastingDedicatedCleanBallastTankDetail
         /// </summary>
-        Task<object> SaveBallastingDedicatedCleanBallastTankDetail(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<BallastingDedicatedCleanBallastTankDetail>> SaveBallastingDedicatedCleanBallastTankDetail(BallastingDedicatedCleanBallastTankDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveCleaningTankAndDischargeBallastDetail
         /// </summary>
-        Task<object> SaveCleaningTankAndDischargeBallastDetail(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<CleaningTankAndDischargeBallastDetail>> SaveCleaningTankAndDischargeBallastDetail(CleaningTankAndDischargeBallastDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveDischargeBallastDedicatedCleanTankTemplateDetails
         /// </summary>
-        Task<object> SaveDischargeBallastDedicatedCleanTankTemplateDetails(object entity, bool value, CancellationToken cancellationToken);
+        Task<object> SaveDischargeBallastDedicatedCleanTankTemplateDetails(DischargeBallastDedicatedCleanTankDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveDischargeOfDirtyBallast
         /// </summary>
-        Task<object> SaveDischargeOfDirtyBallast(object entity, bool value, CancellationToken cancellationToken);
+        Task<object> SaveDischargeOfDirtyBallast(DischargeOfDirtyBallastDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveDischargeToAtmosphereDetail
         /// </summary>
-        Task<object> SaveDischargeToAtmosphereDetail(object entity, bool value, CancellationToken cancellationToken);
+        Task<object> SaveDischargeToAtmosphereDetail(DischargeToAtmosphereDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveEnvironmentLogbookSetupDetail
         /// </summary>
-        Task<object> SaveEnvironmentLogbookSetupDetail(object setupDetails, bool value, CancellationToken cancellationToken);
+        Task<List<EnvironmentVesselApplicableLogbookDetail>> SaveEnvironmentLogbookSetupDetail(object setupDetails, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveEnvironmentOfficeLogbookSetup
         /// </summary>
-        Task<UpdateResponse<bool>> SaveEnvironmentOfficeLogbookSetup(object requestList, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveEnvironmentOfficeLogbookSetup(List<EnvironmentOfficeLogbookSetupResponse> requestList, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveEquipmentContainingODSDetail
         /// </summary>
-        Task<object> SaveEquipmentContainingODSDetail(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<EquipmentContainingODSDetail>> SaveEquipmentContainingODSDetail(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveEquipmentMaintenanceLogDetail
         /// </summary>
-        Task<object> SaveEquipmentMaintenanceLogDetail(object entity, bool value, CancellationToken cancellationToken);
+        Task<object> SaveEquipmentMaintenanceLogDetail(EquipmentMaintenanceLogDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveEquipmentRechargeRepairLogDetail
         /// </summary>
-        Task<object> SaveEquipmentRechargeRepairLogDetail(object entity, bool value, CancellationToken cancellationToken);
+        Task<object> SaveEquipmentRechargeRepairLogDetail(EquipmentRechargeRepairLogDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveFailureOfMonitoringControlDetail
         /// </summary>
-        Task<object> SaveFailureOfMonitoringControlDetail(object entity, bool value, CancellationToken cancellationToken);
+        Task<object> SaveFailureOfMonitoringControlDetail(FailureOfMonitoringControlDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveInternalTransferTemplateDetails
         /// </summary>
-        Task<object> SaveInternalTransferTemplateDetails(object entity, bool value, CancellationToken cancellationToken);
+        Task<object> SaveInternalTransferTemplateDetails(InternalTransferViewDetailsResponse entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveLoadingAndBallastingTemplateDetails
         /// </summary>
-        Task<object> SaveLoadingAndBallastingTemplateDetails(object entity, bool value, CancellationToken cancellationToken);
+        Task<object> SaveLoadingAndBallastingTemplateDetails(LoadingAndBallastingDetailResponse entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveODSGasLandingLogDetail
         /// </summary>
-        Task<object> SaveODSGasLandingLogDetail(object entity, bool value, CancellationToken cancellationToken);
+        Task<object> SaveODSGasLandingLogDetail(ODSGasLandingLogDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveODSGasSupplyLogDetail
         /// </summary>
-        Task<object> SaveODSGasSupplyLogDetail(object entity, bool value, CancellationToken cancellationToken);
+        Task<object> SaveODSGasSupplyLogDetail(ODSGasSupplyLogDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveSewageBlackGreyWaterDetail
         /// </summary>
-        Task<object> SaveSewageBlackGreyWaterDetail(object entity, bool value, CancellationToken cancellationToken);
+        Task<object> SaveSewageBlackGreyWaterDetail(SewageBlackGreyWaterDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveUserDefinedList
@@ -511,37 +518,37 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveVoyageWeeklyROBReportDetail
         /// </summary>
-        Task<object> SaveVoyageWeeklyROBReportDetail(object entity, bool value, CancellationToken cancellationToken);
+        Task<object> SaveVoyageWeeklyROBReportDetail(VoyageWeeklyROBReportDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SignOffEnvironmentalGarbageLogbook
         /// </summary>
-        Task<object> SignOffEnvironmentalGarbageLogbook(object request, bool value, CancellationToken cancellationToken);
+        Task<List<EnvironmentGarbageLogbookResponse>> SignOffEnvironmentalGarbageLogbook(EnvironmentGarbageLogbookDetailRequest request, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SignOffEnvironmentalODSLogbook
         /// </summary>
-        Task<UpdateResponse<bool>> SignOffEnvironmentalODSLogbook(object request, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SignOffEnvironmentalODSLogbook(EnvironmentODSLogbookDetailRequest request, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SignOffEnvironmentalORBPartALogbook
         /// </summary>
-        Task<UpdateResponse<bool>> SignOffEnvironmentalORBPartALogbook(object request, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SignOffEnvironmentalORBPartALogbook(EnvironmentORBPartALogbookDetailRequest request, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SignOffEnvironmentalORBPartBLogbook
         /// </summary>
-        Task<UpdateResponse<bool>> SignOffEnvironmentalORBPartBLogbook(object request, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SignOffEnvironmentalORBPartBLogbook(EnvironmentORBPartBLogbookDetailRequest request, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SignOffEnvironmentalSewageLogbook
         /// </summary>
-        Task<UpdateResponse<Boolean>> SignOffEnvironmentalSewageLogbook(object request, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<Boolean>> SignOffEnvironmentalSewageLogbook(EnvironmentSewageLogbookDetailRequest request, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/ValidateDischargeEventType
         /// </summary>
-        Task<List<Lookup>> ValidateDischargeEventType(object request, CancellationToken cancellationToken);
+        Task<List<Lookup>> ValidateDischargeEventType(WasteROBTankDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/ValidateLogbookSignOffVerification

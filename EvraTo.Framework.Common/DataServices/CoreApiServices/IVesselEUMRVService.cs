@@ -2,8 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.EnvironmentalManagement.EUMRV;
+using EvraTo.Contracts.DtoClasses.EUMRVVoyageTypes;
+using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
-using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.Framework.Common.Model.Common;
+using EvraTo.Framework.Common.Model.VesselEUMRV;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -15,7 +19,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselEUMRVAPI/CheckEUMRVReportExists
         /// </summary>
-        Task<bool> CheckEUMRVReportExists(object request, CancellationToken cancellationToken);
+        Task<bool> CheckEUMRVReportExists(EumrvDetailSearchRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselEUMRVAPI/DeleteEUMRVReport
@@ -25,22 +29,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselEUMRVAPI/GetEUMRVAttributeLookup
         /// </summary>
-        Task<List<TableAttribute>> GetEUMRVAttributeLookup(object items, CancellationToken cancellationToken);
+        Task<List<EumrvAttributeLookup>> GetEUMRVAttributeLookup(List<EumrvAttributeEnum> items, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselEUMRVAPI/GetEUMRVDashboardDetail
         /// </summary>
-        Task<object> GetEUMRVDashboardDetail(object request, CancellationToken cancellationToken);
+        Task<List<EUMRVDashboardResponse>> GetEUMRVDashboardDetail(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselEUMRVAPI/GetEUMRVDetailSearch
         /// </summary>
-        Task<object> GetEUMRVDetailSearch(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<EumrvDetailSearchResponse>>> GetEUMRVDetailSearch(CorePagedRequest<EumrvDetailSearchRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselEUMRVAPI/GetEUMRVPerformanceDetail
         /// </summary>
-        Task<object> GetEUMRVPerformanceDetail(object request, CancellationToken cancellationToken);
+        Task<object> GetEUMRVPerformanceDetail(EumrvPerformanceDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselEUMRVAPI/GetEUMRVReportComment
@@ -53,34 +57,34 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<UpdateResponse<bool>> GetEUMRVVoyageDetail(object request, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/VesselEUMRVAPI/GetEUMRVVoyageSummary
+        /// POST api/v1/VesselEUMRVAPI/GetEUMRVVoyageSummary
         /// </summary>
-        Task<UpdateResponse<bool>> GetEUMRVVoyageSummary(object request, CancellationToken cancellationToken);
+        Task<List<EUMRVVoyageDetail>> GetEUMRVVoyageSummary(EumrvPerformanceDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselEUMRVAPI/GetEmissionSources
         /// </summary>
-        Task<object> GetEmissionSources(string vesseld, CancellationToken cancellationToken);
+        Task<List<EmissionSourceDetails>> GetEmissionSources(string vesseld, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselEUMRVAPI/GetEumrvXmlData
         /// </summary>
-        Task<object> GetEumrvXmlData(object request, CancellationToken cancellationToken);
+        Task<List<ExportEumrvXMLResponse>> GetEumrvXmlData(ExportEumrvXMLRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselEUMRVAPI/GetFuelTypeAndEmissionFactor
         /// </summary>
-        Task<object> GetFuelTypeAndEmissionFactor(string vesselId, CancellationToken cancellationToken);
+        Task<List<FuelTypeEmissionFactor>> GetFuelTypeAndEmissionFactor(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselEUMRVAPI/GetMeasuringEquipment
         /// </summary>
-        Task<object> GetMeasuringEquipment(string vesseld, CancellationToken cancellationToken);
+        Task<List<MeasuringEquipment>> GetMeasuringEquipment(string vesseld, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselEUMRVAPI/GetMeasuringEquipmentBySource
         /// </summary>
-        Task<List<TableAttribute>> GetMeasuringEquipmentBySource(object request, CancellationToken cancellationToken);
+        Task<List<MeasuringEquipment>> GetMeasuringEquipmentBySource(GetMeasuringEquipmentBySourceRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselEUMRVAPI/GetMonitoringPlanFuelTank
@@ -90,27 +94,27 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselEUMRVAPI/GetProcedures
         /// </summary>
-        Task<object> GetProcedures(String vesselId, object lookupCodes, CancellationToken cancellationToken);
+        Task<List<ProcedureAnnexure>> GetProcedures(String vesselId, List<EumrvAttributeEnum> lookupCodes, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselEUMRVAPI/GetVerifierAndMonitoringInfo
         /// </summary>
-        Task<object> GetVerifierAndMonitoringInfo(string vesselId, CancellationToken cancellationToken);
+        Task<VerifierAndMonitoringMethods> GetVerifierAndMonitoringInfo(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselEUMRVAPI/GetVesselDetailForEUMRV
         /// </summary>
-        Task<object> GetVesselDetailForEUMRV(string vesselId, CancellationToken cancellationToken);
+        Task<ShipInformationDetail> GetVesselDetailForEUMRV(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselEUMRVAPI/GetVesselFuelTanks
         /// </summary>
-        Task<object> GetVesselFuelTanks(string vesselId, CancellationToken cancellationToken);
+        Task<List<MonitoringPlanFuelTank>> GetVesselFuelTanks(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselEUMRVAPI/SaveEUMRVReportComment
         /// </summary>
-        Task<UpdateResponse<bool>> SaveEUMRVReportComment(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveEUMRVReportComment(SaveEUMRVReportCommentRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselEUMRVAPI/SaveEUMRVVoyageDetails
@@ -125,7 +129,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselEUMRVAPI/SaveFuelTypeAndEmissionFactor
         /// </summary>
-        Task<object> SaveFuelTypeAndEmissionFactor(object entity, CancellationToken cancellationToken);
+        Task<List<FuelTypeEmissionFactor>> SaveFuelTypeAndEmissionFactor(FuelTypeEmissionFactor entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselEUMRVAPI/SaveMeasuringEquipment
@@ -135,12 +139,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselEUMRVAPI/SaveMonitoringPlanFuelTank
         /// </summary>
-        Task<UpdateResponse<bool>> SaveMonitoringPlanFuelTank(string vesselId, object fuelTankList, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveMonitoringPlanFuelTank(string vesselId, List<MonitoringPlanFuelTank> fuelTankList, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/VesselEUMRVAPI/SaveProcedures
+        /// POST api/v1/VesselEUMRVAPI/SaveProcedures
         /// </summary>
-        Task<UpdateResponse<bool>> SaveProcedures(string vesselId, object procedures, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveProcedures(string vesselId, List<ProcedureAnnexure> procedures, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselEUMRVAPI/SaveVerifierAndMonitoringInfo

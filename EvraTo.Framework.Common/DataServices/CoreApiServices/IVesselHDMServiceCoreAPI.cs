@@ -1,8 +1,16 @@
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.Common;
+using EvraTo.Contracts.Custom.HotelDefectManager;
+using EvraTo.Contracts.Custom.PlannedMaintenance;
+using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.DataServices.Shared.Contracts.Custom.HotelDefectManager;
+using EvraTo.Framework.Common.Model.Common;
+using EvraTo.Framework.Common.Model.Marine.HDM;
+using EvraTo.Framework.Common.Model.VesselHDM;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -14,22 +22,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHDMAPI/AddEditHotelDefectWorkOrder
         /// </summary>
-        Task<object> AddEditHotelDefectWorkOrder(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<HotelDefectWorkOrder>> AddEditHotelDefectWorkOrder(HotelDefectWorkOrder entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/AssignResponsibilityToDefect
         /// </summary>
-        Task<object> AssignResponsibilityToDefect(object assignResponsibilityList, bool value, CancellationToken cancellationToken);
+        Task<List<VesselSpecificAttribute>> AssignResponsibilityToDefect(List<AssignHDMResponsibility> assignResponsibilityList, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHDMAPI/CanCopyHMMComponentDetails
         /// </summary>
-        Task<object> CanCopyHMMComponentDetails(string componentId, CancellationToken cancellationToken);
+        Task<CopyComponentResponse> CanCopyHMMComponentDetails(string componentId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/CopyHMMComponentDetails
         /// </summary>
-        Task<UpdateResponse<bool>> CopyHMMComponentDetails(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> CopyHMMComponentDetails(CopyComponentRequest entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/DeleteHotelDefect
@@ -49,7 +57,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHDMAPI/GetCabins
         /// </summary>
-        Task<object> GetCabins(object request, CancellationToken cancellationToken);
+        Task<List<HDMComponentDetailResponse>> GetCabins(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/GetCompletedHMMWorkOrder
@@ -59,52 +67,52 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHDMAPI/GetComponentsBySection
         /// </summary>
-        Task<object> GetComponentsBySection(object request, CancellationToken cancellationToken);
+        Task<List<HDMComponentDetailResponse>> GetComponentsBySection(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHDMAPI/GetDeletedHotelJobs
         /// </summary>
-        Task<object> GetDeletedHotelJobs(string vesselId, CancellationToken cancellationToken);
+        Task<List<RetrieveJobDetail>> GetDeletedHotelJobs(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/GetHDMAuditLogDetail
         /// </summary>
-        Task<object> GetHDMAuditLogDetail(object request, CancellationToken cancellationToken);
+        Task<List<HotelDefectAuditLogDetail>> GetHDMAuditLogDetail(HDMAuditLogDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/GetHDMComponent
         /// </summary>
-        Task<object> GetHDMComponent(object request, CancellationToken cancellationToken);
+        Task<HDMComponentDetails> GetHDMComponent(GetHDMComponentRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHDMAPI/GetHDMJobDetails
         /// </summary>
-        Task<object> GetHDMJobDetails(object id, CancellationToken cancellationToken);
+        Task<HDMWorkOrder> GetHDMJobDetails(object id, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/GetHDMMaintenanceHistory
         /// </summary>
-        Task<object> GetHDMMaintenanceHistory(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<HotelDefectMaintenanceHistoryResponse>>> GetHDMMaintenanceHistory(CorePagedRequest<HotelDefectMaintenanceHistoryRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/GetHDMRelatedJobs
         /// </summary>
-        Task<object> GetHDMRelatedJobs(object request, CancellationToken cancellationToken);
+        Task<List<HDMRelatedJobDetail>> GetHDMRelatedJobs(RelatedJobsDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHDMAPI/GetHDMStandingWorkOrder
         /// </summary>
-        Task<object> GetHDMStandingWorkOrder(string vesselId, CancellationToken cancellationToken);
+        Task<List<TriggerStandingWorkOrder>> GetHDMStandingWorkOrder(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHDMAPI/GetHDMStatistics
         /// </summary>
-        Task<object> GetHDMStatistics(string vesselId, CancellationToken cancellationToken);
+        Task<List<HotelDefectWorkOrderStatistic>> GetHDMStatistics(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHDMAPI/GetHDMVesselResponsibleRanks
         /// </summary>
-        Task<object> GetHDMVesselResponsibleRanks(object identifier, CancellationToken cancellationToken);
+        Task<List<ResponsibleRankDetail>> GetHDMVesselResponsibleRanks(object identifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/GetHDMWorkBasketSearchResponse
@@ -114,47 +122,47 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHDMAPI/GetHDMWorkHistoryDetails
         /// </summary>
-        Task<object> GetHDMWorkHistoryDetails(object request, CancellationToken cancellationToken);
+        Task<HDMReportWorkOrder> GetHDMWorkHistoryDetails(GetHDMWorkHistoryDetailsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/GetHDMWorkOrderDetailForReport
         /// </summary>
-        Task<object> GetHDMWorkOrderDetailForReport(object request, CancellationToken cancellationToken);
+        Task<HDMReportWorkOrder> GetHDMWorkOrderDetailForReport(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/GetHMMVesselJobDescription
         /// </summary>
-        Task<string> GetHMMVesselJobDescription(object request, CancellationToken cancellationToken);
+        Task<string> GetHMMVesselJobDescription(GetHMMVesselJobDescriptionRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/GetHMMWOHeaderDetail
         /// </summary>
-        Task<object> GetHMMWOHeaderDetail(object request, CancellationToken cancellationToken);
+        Task<HotelDefectWOHeaderDetail> GetHMMWOHeaderDetail(GetHMMWOHeaderDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/GetHMMWORequiredSpares
         /// </summary>
-        Task<object> GetHMMWORequiredSpares(object request, CancellationToken cancellationToken);
+        Task<List<HDMWorkOrderMappedSpares>> GetHMMWORequiredSpares(HMMWORequiredSparesRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHDMAPI/GetHMMWORescheduleDetail
         /// </summary>
-        Task<object> GetHMMWORescheduleDetail(object hdrId, CancellationToken cancellationToken);
+        Task<RescheduleHMMWorkOrder> GetHMMWORescheduleDetail(object hdrId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/GetHMMWORescheduleHeaderDetail
         /// </summary>
-        Task<object> GetHMMWORescheduleHeaderDetail(object request, CancellationToken cancellationToken);
+        Task<HotelDefectWORescheduleHeaderDetail> GetHMMWORescheduleHeaderDetail(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/GetHMMWOResponsibilityDetails
         /// </summary>
-        Task<object> GetHMMWOResponsibilityDetails(object request, CancellationToken cancellationToken);
+        Task<HMMWorkOrderResponsibilityDetail> GetHMMWOResponsibilityDetails(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/GetHMMWorkOrderRescheduleLog
         /// </summary>
-        Task<object> GetHMMWorkOrderRescheduleLog(object request, CancellationToken cancellationToken);
+        Task<List<RescheduleHMMWorkOrder>> GetHMMWorkOrderRescheduleLog(HMMWorkOrderRescheduleLogRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/GetHierarchyByCabinId
@@ -164,7 +172,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHDMAPI/GetHotelDefectAttribute
         /// </summary>
-        Task<object> GetHotelDefectAttribute(object lookupCodes, CancellationToken cancellationToken);
+        Task<List<HotelDefectAttributeDetail>> GetHotelDefectAttribute(List<HotelDefectAttribute> lookupCodes, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/GetHotelDefectHistory
@@ -174,87 +182,87 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHDMAPI/GetHotelDefectJobDetail
         /// </summary>
-        Task<object> GetHotelDefectJobDetail(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<HotelDefectJobResponse>>> GetHotelDefectJobDetail(CorePagedRequest<HotelDefectJobRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/GetHotelDefectJobForEdit
         /// </summary>
-        Task<object> GetHotelDefectJobForEdit(object request, CancellationToken cancellationToken);
+        Task<HotelDefectJobDetail> GetHotelDefectJobForEdit(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/GetHotelDefectJobPreview
         /// </summary>
-        Task<object> GetHotelDefectJobPreview(object request, CancellationToken cancellationToken);
+        Task<HotelDefectJobPreview> GetHotelDefectJobPreview(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/GetHotelDefectRWDDetailById
         /// </summary>
-        Task<object> GetHotelDefectRWDDetailById(object request, CancellationToken cancellationToken);
+        Task<HotelDefectReportWorkOrder> GetHotelDefectRWDDetailById(HotelDefectRWDDetailByIdRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/GetHotelDefectRWDForEdit
         /// </summary>
-        Task<bool> GetHotelDefectRWDForEdit(object request, CancellationToken cancellationToken);
+        Task<bool> GetHotelDefectRWDForEdit(GetHotelDefectRWDForEditRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/GetHotelDefectWODetail
         /// </summary>
-        Task<object> GetHotelDefectWODetail(object request, CancellationToken cancellationToken);
+        Task<HotelDefectReportWorkOrder> GetHotelDefectWODetail(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/GetHotelDefectWOForEdit
         /// </summary>
-        Task<object> GetHotelDefectWOForEdit(object request, CancellationToken cancellationToken);
+        Task<HotelDefectWorkOrder> GetHotelDefectWOForEdit(GetHotelDefectWOForEditRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/GetHotelDefectWOHeaderDetail
         /// </summary>
-        Task<object> GetHotelDefectWOHeaderDetail(object request, CancellationToken cancellationToken);
+        Task<HDMWorkOrderHeaderDetail> GetHotelDefectWOHeaderDetail(GetHotelDefectWOHeaderDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/GetHotelDefectWOHistoryLog
         /// </summary>
-        Task<object> GetHotelDefectWOHistoryLog(object request, CancellationToken cancellationToken);
+        Task<List<HotelDefectWOMaintenanceHistoryDetail>> GetHotelDefectWOHistoryLog(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/GetHotelDefectWOSideDetail
         /// </summary>
-        Task<object> GetHotelDefectWOSideDetail(object request, CancellationToken cancellationToken);
+        Task<HotelDefectWorkOrderDetail> GetHotelDefectWOSideDetail(GetHotelDefectWOSideDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/GetHotelWOSpecification
         /// </summary>
-        Task<object> GetHotelWOSpecification(object request, CancellationToken cancellationToken);
+        Task<HDMReportWorkOrder> GetHotelWOSpecification(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/GetJobForCopyDescription
         /// </summary>
-        Task<object> GetJobForCopyDescription(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<HotelDefectJobDescriptionResponse>>> GetJobForCopyDescription(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/GetLinkedPMSComponentDetails
         /// </summary>
-        Task<object> GetLinkedPMSComponentDetails(object request, CancellationToken cancellationToken);
+        Task<List<HierarchyExplorerMappingDetail>> GetLinkedPMSComponentDetails(HierarchyExplorerSearchRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHDMAPI/GetMaintenanceHistoryStats
         /// </summary>
-        Task<object> GetMaintenanceHistoryStats(object identifier, CancellationToken cancellationToken);
+        Task<List<HotelDefectWorkOrderStatistic>> GetMaintenanceHistoryStats(object identifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/GetMappedComponentDefectType
         /// </summary>
-        Task<object> GetMappedComponentDefectType(object request, CancellationToken cancellationToken);
+        Task<List<MapDefectTypeToComponent>> GetMappedComponentDefectType(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/GetMappedComponentSpareDetail
         /// </summary>
-        Task<object> GetMappedComponentSpareDetail(object request, CancellationToken cancellationToken);
+        Task<List<HotelDefectComponentSpares>> GetMappedComponentSpareDetail(HotelDefectComponentSparesRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/GetMappedComponentSpares
         /// </summary>
-        Task<object> GetMappedComponentSpares(object request, CancellationToken cancellationToken);
+        Task<List<HotelDefectComponentSpares>> GetMappedComponentSpares(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/GetNewCreatedDefectCount
@@ -264,17 +272,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHDMAPI/GetRWDSpareUsedDetail
         /// </summary>
-        Task<object> GetRWDSpareUsedDetail(object request, CancellationToken cancellationToken);
+        Task<object> GetRWDSpareUsedDetail(HotelDefectComponentSparesRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHDMAPI/GetRescheduleHMMWOForEdit
         /// </summary>
-        Task<object> GetRescheduleHMMWOForEdit(string workOrderId, CancellationToken cancellationToken);
+        Task<RescheduleHMMWorkOrder> GetRescheduleHMMWOForEdit(string workOrderId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/GetRescheduleHMMWOHistory
         /// </summary>
-        Task<object> GetRescheduleHMMWOHistory(object request, CancellationToken cancellationToken);
+        Task<List<HMMWorkOrderResceduleDetail>> GetRescheduleHMMWOHistory(RescheduleHMMWOHistoryRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/GetRescheduleHMMWorkOrder
@@ -284,22 +292,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselHDMAPI/GetRescheduleHistoryByHrwId
         /// </summary>
-        Task<object> GetRescheduleHistoryByHrwId(string workOrderHistoryId, CancellationToken cancellationToken);
+        Task<List<RescheduleHMMWorkOrder>> GetRescheduleHistoryByHrwId(string workOrderHistoryId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/GetRoundHotelWOForReport
         /// </summary>
-        Task<object> GetRoundHotelWOForReport(object request, CancellationToken cancellationToken);
+        Task<RoundReportHotelWorkOrder> GetRoundHotelWOForReport(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHDMAPI/GetRoundWOHistoryDetail
         /// </summary>
-        Task<object> GetRoundWOHistoryDetail(string workOrderHistoryId, CancellationToken cancellationToken);
+        Task<HDMReportWorkOrder> GetRoundWOHistoryDetail(string workOrderHistoryId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/GetScheduledHotelWODetail
         /// </summary>
-        Task<object> GetScheduledHotelWODetail(object request, CancellationToken cancellationToken);
+        Task<ReportedScheduledHotelWODetail> GetScheduledHotelWODetail(GetScheduledHotelWODetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHDMAPI/GetWorkOrderDocumentsByHdwId
@@ -314,27 +322,27 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHDMAPI/ReportHDMWorkOrder
         /// </summary>
-        Task<object> ReportHDMWorkOrder(object entity, bool value, CancellationToken cancellationToken);
+        Task<object> ReportHDMWorkOrder(HDMReportWorkOrder entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/ReportHotelDefectWorkOrder
         /// </summary>
-        Task<object> ReportHotelDefectWorkOrder(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<HotelDefectReportWorkOrder>> ReportHotelDefectWorkOrder(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/ReportRoundHotelWO
         /// </summary>
-        Task<object> ReportRoundHotelWO(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<RoundReportHotelWorkOrder>> ReportRoundHotelWO(RoundReportHotelWorkOrder entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/RescheduleHMMWorkOrder
         /// </summary>
-        Task<object> RescheduleHMMWorkOrder(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<RescheduleHMMWorkOrder>> RescheduleHMMWorkOrder(RescheduleHMMWorkOrder entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/SaveHDMComponent
         /// </summary>
-        Task<object> SaveHDMComponent(object entity, bool value, CancellationToken cancellationToken);
+        Task<object> SaveHDMComponent(HDMComponentDetails entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/SaveHDMStandingWorkOrder
@@ -349,41 +357,41 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHDMAPI/SaveHMMWorkOrderRequiredSpares
         /// </summary>
-        Task<object> SaveHMMWorkOrderRequiredSpares(object request, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<List<HDMWorkOrderMappedSpares>>> SaveHMMWorkOrderRequiredSpares(HMMWorkOrderRequiredSpareRequest request, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/SaveHMMWorkOrderResponsibility
         /// </summary>
-        Task<object> SaveHMMWorkOrderResponsibility(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<HMMWorkOrderResponsibilityDetail>> SaveHMMWorkOrderResponsibility(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/SaveHotelDefectJob
         /// </summary>
-        Task<object> SaveHotelDefectJob(object entity, bool value, CancellationToken cancellationToken);
+        Task<object> SaveHotelDefectJob(HotelDefectJobDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/SearchHDMComponents
         /// </summary>
-        Task<object> SearchHDMComponents(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<HDMComponentSearchResponse>>> SearchHDMComponents(CorePagedRequest<HDMSearchComponentsRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/UpdateHMMReportedRoundWO
         /// </summary>
-        Task<UpdateResponse<bool>> UpdateHMMReportedRoundWO(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> UpdateHMMReportedRoundWO(UpdateHMMReportedRoundWORequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/UpdateHotelWOStatus
         /// </summary>
-        Task<UpdateResponse<bool>> UpdateHotelWOStatus(object request, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> UpdateHotelWOStatus(HotelWOStatusUpdateRequest request, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/UpdateRescheduleHMMWorkOrder
         /// </summary>
-        Task<object> UpdateRescheduleHMMWorkOrder(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<RescheduleHMMWorkOrder>> UpdateRescheduleHMMWorkOrder(RescheduleHMMWorkOrder entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/ValidateRescheduleHMMWorkOrder
         /// </summary>
-        Task<bool> ValidateRescheduleHMMWorkOrder(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<HotelDefectWorkBasketResponse>>> ValidateRescheduleHMMWorkOrder(ValidateRescheduleHMMWorkOrderRequest request, CancellationToken cancellationToken);
     }
 }

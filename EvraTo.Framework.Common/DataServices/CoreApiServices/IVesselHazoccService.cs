@@ -1,8 +1,22 @@
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.Common;
+using EvraTo.Contracts.Custom.HazardousOccurrences;
+using EvraTo.Contracts.Custom.Security;
+using EvraTo.Contracts.DtoClasses;
+using EvraTo.DataServices.Shared;
+using EvraTo.DataServices.Shared.Common;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.DataServices.Shared.Contracts.HazardousOccurrences;
+using EvraTo.DataServices.Shared.Contracts.Marine.OfficeHazOcc;
+using EvraTo.DataServices.Shared.Enumerations.Vessel;
+using EvraTo.Framework.Common.Model.Common;
+using EvraTo.Framework.Common.Model.Dashboards.TechnicalManager;
+using EvraTo.Framework.Common.Model.HazOccs;
+using EvraTo.Framework.Common.Model.Marine.HazOcc;
+using EvraTo.Framework.Common.Model.Marine.OfficeHazOcc;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -39,32 +53,32 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetAccidentEventDetails
         /// </summary>
-        Task<object> GetAccidentEventDetails(string incidentId, CancellationToken cancellationToken);
+        Task<AccidentEventDetail> GetAccidentEventDetails(string incidentId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetAccidentSummary
         /// </summary>
-        Task<object> GetAccidentSummary(string incidentId, CancellationToken cancellationToken);
+        Task<AccidentSummary> GetAccidentSummary(string incidentId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetCrewAccidentDetail
         /// </summary>
-        Task<object> GetCrewAccidentDetail(object identifier, CancellationToken cancellationToken);
+        Task<HazOccCrewAccidentDetail> GetCrewAccidentDetail(object identifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetCrewDoctorsReport
         /// </summary>
-        Task<object> GetCrewDoctorsReport(string incidentId, CancellationToken cancellationToken);
+        Task<CrewDoctorsReport> GetCrewDoctorsReport(string incidentId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetCrewIllnessDetail
         /// </summary>
-        Task<object> GetCrewIllnessDetail(object identifier, CancellationToken cancellationToken);
+        Task<CrewIllnessDetail> GetCrewIllnessDetail(object identifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetCrewTreatmentDetail
         /// </summary>
-        Task<object> GetCrewTreatmentDetail(object identifier, CancellationToken cancellationToken);
+        Task<CrewTreatmentDetail> GetCrewTreatmentDetail(object identifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/GetFilteredIncidentPreviewGroupInfo
@@ -79,37 +93,37 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetHazOccDirectCauses
         /// </summary>
-        Task<object> GetHazOccDirectCauses(object identifier, object value, CancellationToken cancellationToken);
+        Task<HazOccDirectCause> GetHazOccDirectCauses(object identifier, object value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetHazOccEnvironmentDetails
         /// </summary>
-        Task<object> GetHazOccEnvironmentDetails(string vesselId, string incidentId, CancellationToken cancellationToken);
+        Task<HazoccEnvironmentDetail> GetHazOccEnvironmentDetails(string vesselId, string incidentId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetHazOccInitialFinding
         /// </summary>
-        Task<object> GetHazOccInitialFinding(string vesselId, string incidentId, CancellationToken cancellationToken);
+        Task<HazOccInitialFinding> GetHazOccInitialFinding(string vesselId, string incidentId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetHazOccInvestigationFinding
         /// </summary>
-        Task<object> GetHazOccInvestigationFinding(string vesselId, string incidentId, CancellationToken cancellationToken);
+        Task<HazOccInvestigationFinding> GetHazOccInvestigationFinding(string vesselId, string incidentId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/GetHazOccLinkPaged
         /// </summary>
-        Task<object> GetHazOccLinkPaged(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<HazoccLinkResponse>>> GetHazOccLinkPaged(CorePagedRequest<HazoccLinkRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/GetHazOccPreviewPaged
         /// </summary>
-        Task<UpdateResponse<bool>> GetHazOccPreviewPaged(object requestParameter, PagedRequest request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<HazOccPreviewResponse>>> GetHazOccPreviewPaged(HazOccPreviewRequest requestParameter, PagedRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetHazOccQuestionnaires
         /// </summary>
-        Task<object> GetHazOccQuestionnaires(object identifier, object value, CancellationToken cancellationToken);
+        Task<HazOccQuestionnaireResponse> GetHazOccQuestionnaires(object identifier, object value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetHazOccReportDetail
@@ -119,17 +133,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/GetHazOccReports
         /// </summary>
-        Task<object> GetHazOccReports(object request, PagedRequest request2, CancellationToken cancellationToken);
+        Task<object> GetHazOccReports(HazOccPreviewRequest request, PagedRequest request2, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetHazOccRootCauses
         /// </summary>
-        Task<object> GetHazOccRootCauses(object identifier, object value, CancellationToken cancellationToken);
+        Task<HazOccRootCause> GetHazOccRootCauses(object identifier, object value, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/VesselHazoccAPI/GetHazOccStatLookup
+        /// POST api/v1/VesselHazoccAPI/GetHazOccStatLookup
         /// </summary>
-        Task<List<Lookup>> GetHazOccStatLookup(object hazOccCode, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetHazOccStatLookup(List<HazOccStatCodes> hazOccCode, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetHazOccStatistics
@@ -144,32 +158,32 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetHazoccActionDetailById
         /// </summary>
-        Task<object> GetHazoccActionDetailById(string iaeId, CancellationToken cancellationToken);
+        Task<HazoccActionDetail> GetHazoccActionDetailById(string iaeId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/GetHazoccActions
         /// </summary>
-        Task<object> GetHazoccActions(object request, CancellationToken cancellationToken);
+        Task<List<HazoccActionListResponse>> GetHazoccActions(HazoccActionListRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/GetHazoccApplicableWorkflowDetail
         /// </summary>
-        Task<object> GetHazoccApplicableWorkflowDetail(object request, CancellationToken cancellationToken);
+        Task<HazOccApplicableWorkflowDetail> GetHazoccApplicableWorkflowDetail(HazOccWorkflowRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/GetHazoccAttributeValues
         /// </summary>
-        Task<object> GetHazoccAttributeValues(object request, CancellationToken cancellationToken);
+        Task<List<HazoccAttributeDetail>> GetHazoccAttributeValues(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/GetHazoccClassifications
         /// </summary>
-        Task<object> GetHazoccClassifications(object request, CancellationToken cancellationToken);
+        Task<List<IncidentClassifications>> GetHazoccClassifications(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetHazoccClosureActionDetail
         /// </summary>
-        Task<object> GetHazoccClosureActionDetail(string iaeId, CancellationToken cancellationToken);
+        Task<HazoccClosureActionDetail> GetHazoccClosureActionDetail(string iaeId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetHazoccDetailsReportedOnJob
@@ -184,32 +198,32 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetHazoccReportCompletedByUserDetail
         /// </summary>
-        Task<object> GetHazoccReportCompletedByUserDetail(object identifier, CancellationToken cancellationToken);
+        Task<List<HazoccReportCompletedByUserDetail>> GetHazoccReportCompletedByUserDetail(object identifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetHazoccReportTypes
         /// </summary>
-        Task<object> GetHazoccReportTypes(CancellationToken cancellationToken);
+        Task<List<HazOccReport>> GetHazoccReportTypes(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetIllnessReportSummary
         /// </summary>
-        Task<object> GetIllnessReportSummary(string incidentId, CancellationToken cancellationToken);
+        Task<IllnessReportSummary> GetIllnessReportSummary(string incidentId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetIncidentById
         /// </summary>
-        Task<object> GetIncidentById(string reportId, CancellationToken cancellationToken);
+        Task<Incident> GetIncidentById(string reportId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/GetIncidentByVesselIds
         /// </summary>
-        Task<object> GetIncidentByVesselIds(List<string> items, object date, object value, object value2, CancellationToken cancellationToken);
+        Task<List<IncidentPreview>> GetIncidentByVesselIds(List<string> items, object date, object value, object value2, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetIncidentClassificationDescription
         /// </summary>
-        Task<object> GetIncidentClassificationDescription(string classificationId, CancellationToken cancellationToken);
+        Task<IncidentClassifications> GetIncidentClassificationDescription(string classificationId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetIncidentClassificationFiltered
@@ -224,7 +238,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/GetIncidentDataLightPaged
         /// </summary>
-        Task<object> GetIncidentDataLightPaged(PagedRequest request, object incidentFilter, CancellationToken cancellationToken);
+        Task<PagedResponse<List<IncidentDataLight>>> GetIncidentDataLightPaged(PagedRequest request, IncidentFilter incidentFilter, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetIncidentDetPerAccById
@@ -239,7 +253,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetIncidentEventDetails
         /// </summary>
-        Task<object> GetIncidentEventDetails(string incidentId, CancellationToken cancellationToken);
+        Task<IncidentEventDetail> GetIncidentEventDetails(string incidentId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/GetIncidentExposureHrsByVessel
@@ -249,32 +263,32 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetIncidentLogs
         /// </summary>
-        Task<object> GetIncidentLogs(object identifier, CancellationToken cancellationToken);
+        Task<List<HazOccAuditLog>> GetIncidentLogs(object identifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetIncidentNotifications
         /// </summary>
-        Task<object> GetIncidentNotifications(string incidentId, CancellationToken cancellationToken);
+        Task<IEnumerable<IncidentNotification>> GetIncidentNotifications(string incidentId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetIncidentPreviewById
         /// </summary>
-        Task<object> GetIncidentPreviewById(string parentReportId, CancellationToken cancellationToken);
+        Task<IncidentPreview> GetIncidentPreviewById(string parentReportId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetIncidentPreviewsChildren
         /// </summary>
-        Task<object> GetIncidentPreviewsChildren(string reportId, CancellationToken cancellationToken);
+        Task<PagedResponse<List<HazoccLinkResponse>>> GetIncidentPreviewsChildren(string reportId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/GetIncidentPreviewsForParent
         /// </summary>
-        Task<object> GetIncidentPreviewsForParent(object hazOccFilter, string reportID, CancellationToken cancellationToken);
+        Task<List<IncidentPreview>> GetIncidentPreviewsForParent(IncidentFilter hazOccFilter, string reportID, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/GetIncidentPreviewsPaged
         /// </summary>
-        Task<object> GetIncidentPreviewsPaged(PagedRequest request, object filter, CancellationToken cancellationToken);
+        Task<object> GetIncidentPreviewsPaged(PagedRequest request, IncidentFilter filter, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetIncidentSeverityDescription
@@ -294,12 +308,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetIncidentStatementById
         /// </summary>
-        Task<object> GetIncidentStatementById(string statementId, CancellationToken cancellationToken);
+        Task<IncidentWitness> GetIncidentStatementById(string statementId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetIncidentStatements
         /// </summary>
-        Task<object> GetIncidentStatements(string incidentId, CancellationToken cancellationToken);
+        Task<List<IncidentWitness>> GetIncidentStatements(string incidentId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetIncidentStatusByTypeLookups
@@ -314,7 +328,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetIncidentSummary
         /// </summary>
-        Task<object> GetIncidentSummary(string incidentId, CancellationToken cancellationToken);
+        Task<HazOccIncidentSummary> GetIncidentSummary(string incidentId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetIncidentTypeLookups
@@ -324,47 +338,47 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetIncidentTypes
         /// </summary>
-        Task<object> GetIncidentTypes(CancellationToken cancellationToken);
+        Task<List<IncidentType>> GetIncidentTypes(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetIncidentTypesFiltered
         /// </summary>
-        Task<object> GetIncidentTypesFiltered(string identifier, CancellationToken cancellationToken);
+        Task<List<IncidentType>> GetIncidentTypesFiltered(string identifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetIncidentWitnessById
         /// </summary>
-        Task<object> GetIncidentWitnessById(string statementId, CancellationToken cancellationToken);
+        Task<IncidentWitness> GetIncidentWitnessById(string statementId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetIncidentWitnesses
         /// </summary>
-        Task<object> GetIncidentWitnesses(string incidentId, CancellationToken cancellationToken);
+        Task<IEnumerable<IncidentWitness>> GetIncidentWitnesses(string incidentId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/GetLinkedHazoccDetails
         /// </summary>
-        Task<object> GetLinkedHazoccDetails(object linkedModuleRequest, CancellationToken cancellationToken);
+        Task<List<LinkedHazoccDetail>> GetLinkedHazoccDetails(LinkedModuleDetailRequest linkedModuleRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/GetLinkedHazoccListing
         /// </summary>
-        Task<object> GetLinkedHazoccListing(object request, CancellationToken cancellationToken);
+        Task<List<HazoccLinkResponse>> GetLinkedHazoccListing(LinkedHazoccListRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/GetLinkedHazoccReportedOnJobCount
         /// </summary>
-        Task<int> GetLinkedHazoccReportedOnJobCount(object request, object cancel);
+        Task<int> GetLinkedHazoccReportedOnJobCount(HazoccReportedOnJobRequest request, object cancel);
 
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetNearMissEventDetails
         /// </summary>
-        Task<object> GetNearMissEventDetails(string incidentId, CancellationToken cancellationToken);
+        Task<NearMissEventDetail> GetNearMissEventDetails(string incidentId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetNearMissSummary
         /// </summary>
-        Task<object> GetNearMissSummary(string incidentId, CancellationToken cancellationToken);
+        Task<NearMissSummary> GetNearMissSummary(string incidentId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetObservationSummary
@@ -374,47 +388,47 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/GetOfficeHazOccAttributeLookup
         /// </summary>
-        Task<object> GetOfficeHazOccAttributeLookup(object request, CancellationToken cancellationToken);
+        Task<List<OfficeHazOccAttributeLookupResponse>> GetOfficeHazOccAttributeLookup(OfficeHazOccAttributeLookupRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetPassengerAccidentDetail
         /// </summary>
-        Task<object> GetPassengerAccidentDetail(string identifier, CancellationToken cancellationToken);
+        Task<HazOccPassengerAccidentDetail> GetPassengerAccidentDetail(string identifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetPassengerDoctorsReport
         /// </summary>
-        Task<object> GetPassengerDoctorsReport(object identifier, CancellationToken cancellationToken);
+        Task<PassengerDoctorsReport> GetPassengerDoctorsReport(object identifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetPassengerTreatmentDetail
         /// </summary>
-        Task<object> GetPassengerTreatmentDetail(object identifier, CancellationToken cancellationToken);
+        Task<PassengerTreatmentDetail> GetPassengerTreatmentDetail(object identifier, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/VesselHazoccAPI/GetSelectedHazOccCausation
+        /// POST api/v1/VesselHazoccAPI/GetSelectedHazOccCausation
         /// </summary>
-        Task<object> GetSelectedHazOccCausation(string hazoccReportId, object lookupCodes, CancellationToken cancellationToken);
+        Task<IList<HazOccCausation>> GetSelectedHazOccCausation(string hazoccReportId, List<HazOccStatCodes> lookupCodes, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/GetTMDBLTIFigure
         /// </summary>
-        Task<int?> GetTMDBLTIFigure(object request, CancellationToken cancellationToken = default);
+        Task<int?> GetTMDBLTIFigure(GetTMDBLTIFigureRequest request, CancellationToken cancellationToken = default);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/GetTMDBSeriousIncidentAccidentDetails
         /// </summary>
-        Task<object> GetTMDBSeriousIncidentAccidentDetails(object request, CancellationToken cancellationToken = default);
+        Task<List<SeriousIncidentDetails>> GetTMDBSeriousIncidentAccidentDetails(TMDBSeriousIncidentAccidentDetailsRequest request, CancellationToken cancellationToken = default);
 
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetThirdPartyAccidentDetail
         /// </summary>
-        Task<object> GetThirdPartyAccidentDetail(string identifier, CancellationToken cancellationToken);
+        Task<HazOccThirdPartyAccidentDetail> GetThirdPartyAccidentDetail(string identifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/LinkHazoccSave
         /// </summary>
-        Task<UpdateResponse<bool>> LinkHazoccSave(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> LinkHazoccSave(LinkHazzocRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/MapParentHazOccReport
@@ -424,7 +438,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/MapUnmapHazOccDefect
         /// </summary>
-        Task<object> MapUnmapHazOccDefect(object request, bool value, CancellationToken cancellationToken);
+        Task<object> MapUnmapHazOccDefect(List<HazOccMapUnMapRequest> request, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/ReopenHazOccReport
@@ -439,112 +453,112 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveAccidentEventDetail
         /// </summary>
-        Task<object> SaveAccidentEventDetail(object entity, CancellationToken cancellationToken);
+        Task<object> SaveAccidentEventDetail(AccidentEventDetail entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveAccidentSummary
         /// </summary>
-        Task<object> SaveAccidentSummary(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<AccidentSummary>> SaveAccidentSummary(AccidentSummary entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveCrewAccidentDetail
         /// </summary>
-        Task<object> SaveCrewAccidentDetail(object entity, bool value, CancellationToken cancellationToken);
+        Task<object> SaveCrewAccidentDetail(HazOccCrewAccidentDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveCrewDoctorsReport
         /// </summary>
-        Task<object> SaveCrewDoctorsReport(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<CrewDoctorsReport>> SaveCrewDoctorsReport(CrewDoctorsReport entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveCrewIllnessDetail
         /// </summary>
-        Task<object> SaveCrewIllnessDetail(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<CrewIllnessDetail>> SaveCrewIllnessDetail(CrewIllnessDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveCrewTreatmentDetail
         /// </summary>
-        Task<object> SaveCrewTreatmentDetail(object entity, bool value, CancellationToken cancellationToken);
+        Task<object> SaveCrewTreatmentDetail(CrewTreatmentDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveHazOccDirectCauses
         /// </summary>
-        Task<object> SaveHazOccDirectCauses(string incidentId, object entity, CancellationToken cancellationToken);
+        Task<object> SaveHazOccDirectCauses(string incidentId, HazOccDirectCause entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveHazOccEnvironmentDetails
         /// </summary>
-        Task<object> SaveHazOccEnvironmentDetails(string vesselId, object entity, CancellationToken cancellationToken);
+        Task<object> SaveHazOccEnvironmentDetails(string vesselId, HazoccEnvironmentDetail entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveHazOccInitialFinding
         /// </summary>
-        Task<object> SaveHazOccInitialFinding(string vesselId, object entity, CancellationToken cancellationToken);
+        Task<object> SaveHazOccInitialFinding(string vesselId, HazOccInitialFinding entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveHazOccInvestigationFinding
         /// </summary>
-        Task<object> SaveHazOccInvestigationFinding(string vesselId, object entity, CancellationToken cancellationToken);
+        Task<object> SaveHazOccInvestigationFinding(string vesselId, HazOccInvestigationFinding entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveHazOccQuestionnaires
         /// </summary>
-        Task<object> SaveHazOccQuestionnaires(string incidentId, object entity, CancellationToken cancellationToken);
+        Task<object> SaveHazOccQuestionnaires(string incidentId, HazOccQuestionnaireResponse entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveHazOccRootCauses
         /// </summary>
-        Task<object> SaveHazOccRootCauses(string incidentId, object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<HazOccRootCause>> SaveHazOccRootCauses(string incidentId, HazOccRootCause entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveHazoccAction
         /// </summary>
-        Task<object> SaveHazoccAction(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<HazoccActionDetail>> SaveHazoccAction(HazoccActionDetail entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveHazoccReportedOnJob
         /// </summary>
-        Task<UpdateResponse<bool>> SaveHazoccReportedOnJob(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveHazoccReportedOnJob(SaveHazoccReportedOnJobRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveIllnessReport
         /// </summary>
-        Task<object> SaveIllnessReport(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<IllnessReport>> SaveIllnessReport(IllnessReport entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveIllnessReportSummary
         /// </summary>
-        Task<object> SaveIllnessReportSummary(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<IllnessReportSummary>> SaveIllnessReportSummary(IllnessReportSummary entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveIncident
         /// </summary>
-        Task<object> SaveIncident(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<Incident>> SaveIncident(Incident entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveIncidentAction
         /// </summary>
-        Task<object> SaveIncidentAction(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<IncidentAction>> SaveIncidentAction(IncidentAction entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveIncidentDetAcc
         /// </summary>
-        Task<object> SaveIncidentDetAcc(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<IncidentDetailedAcc>> SaveIncidentDetAcc(IncidentDetailedAcc entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveIncidentDetInc
         /// </summary>
-        Task<object> SaveIncidentDetInc(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<IncidentDetailedInc>> SaveIncidentDetInc(IncidentDetailedInc entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveIncidentDetPerAcc
         /// </summary>
-        Task<object> SaveIncidentDetPerAcc(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<IncidentDetailedPerAcc>> SaveIncidentDetPerAcc(IncidentDetailedPerAcc entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveIncidentEventDetail
         /// </summary>
-        Task<object> SaveIncidentEventDetail(object entity, CancellationToken cancellationToken);
+        Task<object> SaveIncidentEventDetail(IncidentEventDetail entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveIncidentLight
@@ -554,37 +568,37 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveIncidentNotification
         /// </summary>
-        Task<object> SaveIncidentNotification(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<IncidentNotification>> SaveIncidentNotification(IncidentNotification entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveIncidentPreview
         /// </summary>
-        Task<bool> SaveIncidentPreview(object entity, CancellationToken cancellationToken);
+        Task<bool> SaveIncidentPreview(IncidentPreview entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveIncidentSummary
         /// </summary>
-        Task<object> SaveIncidentSummary(object entity, CancellationToken cancellationToken);
+        Task<object> SaveIncidentSummary(HazOccIncidentSummary entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveIncidentWitness
         /// </summary>
-        Task<object> SaveIncidentWitness(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<IncidentWitness>> SaveIncidentWitness(IncidentWitness entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveNearMissEventDetail
         /// </summary>
-        Task<object> SaveNearMissEventDetail(object entity, CancellationToken cancellationToken);
+        Task<object> SaveNearMissEventDetail(NearMissEventDetail entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveNearMissSummary
         /// </summary>
-        Task<object> SaveNearMissSummary(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<NearMissSummary>> SaveNearMissSummary(NearMissSummary entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveObservationSummary
         /// </summary>
-        Task<object> SaveObservationSummary(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<ObservationSummary>> SaveObservationSummary(ObservationSummary entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveOfficeAccidentEventDetail
@@ -594,47 +608,47 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveOfficeAccidentSummary
         /// </summary>
-        Task<object> SaveOfficeAccidentSummary(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<OfficeAccidentSummary>> SaveOfficeAccidentSummary(OfficeAccidentSummary entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveOfficeAction
         /// </summary>
-        Task<object> SaveOfficeAction(object entity, CancellationToken cancellationToken);
+        Task<object> SaveOfficeAction(OfficeAction entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveOfficeHazOcc
         /// </summary>
-        Task<object> SaveOfficeHazOcc(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<OfficeHazOccDetail>> SaveOfficeHazOcc(OfficeHazOccDetail entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveOfficeHazOccDirectCauses
         /// </summary>
-        Task<object> SaveOfficeHazOccDirectCauses(object saverequest, CancellationToken cancellationToken);
+        Task<UpdateResponse<OfficeHazOccDirectCause>> SaveOfficeHazOccDirectCauses(SaveOfficeHazOccCausesRequest saverequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveOfficeHazOccInitialFinding
         /// </summary>
-        Task<object> SaveOfficeHazOccInitialFinding(object entity, CancellationToken cancellationToken);
+        Task<object> SaveOfficeHazOccInitialFinding(OfficeHazOccInitialFinding entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveOfficeHazOccInvestigationFinding
         /// </summary>
-        Task<object> SaveOfficeHazOccInvestigationFinding(object entity, CancellationToken cancellationToken);
+        Task<object> SaveOfficeHazOccInvestigationFinding(OfficeHazOccInvestigationFinding entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveOfficeHazOccNearMissSummary
         /// </summary>
-        Task<object> SaveOfficeHazOccNearMissSummary(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<OfficeHazOccNearMissSummary>> SaveOfficeHazOccNearMissSummary(OfficeHazOccNearMissSummary entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveOfficeHazOccNotification
         /// </summary>
-        Task<object> SaveOfficeHazOccNotification(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<OfficeHazOccNotification>> SaveOfficeHazOccNotification(OfficeHazOccNotification entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveOfficeHazOccObservationSummary
         /// </summary>
-        Task<object> SaveOfficeHazOccObservationSummary(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<OfficeHazOccObservationSummary>> SaveOfficeHazOccObservationSummary(OfficeHazOccObservationSummary entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveOfficeHazOccQuestionnaires
@@ -644,52 +658,52 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveOfficeHazOccRootCauses
         /// </summary>
-        Task<object> SaveOfficeHazOccRootCauses(object request, CancellationToken cancellationToken);
+        Task<object> SaveOfficeHazOccRootCauses(SaveOfficeHazOccRootCausesRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveOfficeHazOccWitness
         /// </summary>
-        Task<object> SaveOfficeHazOccWitness(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<OfficeHazOccWitness>> SaveOfficeHazOccWitness(OfficeHazOccWitness entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveOfficeNearMissEventDetail
         /// </summary>
-        Task<object> SaveOfficeNearMissEventDetail(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<OfficeHazOccNearMissEventDetail>> SaveOfficeNearMissEventDetail(OfficeHazOccNearMissEventDetail entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveOfficeThirdPartyAccidentDetail
         /// </summary>
-        Task<object> SaveOfficeThirdPartyAccidentDetail(object entity, CancellationToken cancellationToken);
+        Task<object> SaveOfficeThirdPartyAccidentDetail(OfficeThirdPartyAccidentDetail entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveOfficeUserAccidentDetail
         /// </summary>
-        Task<object> SaveOfficeUserAccidentDetail(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<OfficeUserAccidentDetail>> SaveOfficeUserAccidentDetail(OfficeUserAccidentDetail entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveOfficeUserDoctorsReport
         /// </summary>
-        Task<object> SaveOfficeUserDoctorsReport(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<OfficeUserDoctorsReport>> SaveOfficeUserDoctorsReport(OfficeUserDoctorsReport entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveOfficeUserTreatmentDetail
         /// </summary>
-        Task<object> SaveOfficeUserTreatmentDetail(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<OfficeUserTreatmentDetail>> SaveOfficeUserTreatmentDetail(OfficeUserTreatmentDetail entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SavePassengerAccidentDetail
         /// </summary>
-        Task<object> SavePassengerAccidentDetail(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<HazOccPassengerAccidentDetail>> SavePassengerAccidentDetail(HazOccPassengerAccidentDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SavePassengerTreatmentDetail
         /// </summary>
-        Task<object> SavePassengerTreatmentDetail(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<PassengerTreatmentDetail>> SavePassengerTreatmentDetail(PassengerTreatmentDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveThirdPartyAccidentDetail
         /// </summary>
-        Task<object> SaveThirdPartyAccidentDetail(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<HazOccThirdPartyAccidentDetail>> SaveThirdPartyAccidentDetail(HazOccThirdPartyAccidentDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/SendHazOccReportForReview

@@ -2,7 +2,18 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.Common;
+using EvraTo.Contracts.Custom.JSALibrary;
+using EvraTo.Contracts.Custom.JobSafetyAnalysis;
+using EvraTo.Contracts.Custom.OfficeManagementOfChange;
+using EvraTo.Contracts.Custom.PlannedMaintenance;
+using EvraTo.Contracts.DTO.Request;
+using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.Shared.Contracts.Vessel;
+using EvraTo.Framework.Common.Model.Common;
+using EvraTo.Framework.Common.Model.Marine.VesselEPermit;
+using EvraTo.Framework.Common.Model.VesselJSA;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -14,12 +25,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselJSAAPI/AddEditAdditionalHazard
         /// </summary>
-        Task<object> AddEditAdditionalHazard(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<JSAHazardDetail>> AddEditAdditionalHazard(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselJSAAPI/AddEditFurtherControlMeasure
         /// </summary>
-        Task<object> AddEditFurtherControlMeasure(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<JSAHazardDetail>> AddEditFurtherControlMeasure(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselJSAAPI/ApproveJSA
@@ -34,7 +45,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselJSAAPI/ChangeJSAStatus
         /// </summary>
-        Task<UpdateResponse<bool>> ChangeJSAStatus(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> ChangeJSAStatus(ChangeJSAStatusRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselJSAAPI/CheckEpermitApplicableOnVessel
@@ -49,7 +60,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselJSAAPI/GetCrewForJob
         /// </summary>
-        Task<object> GetCrewForJob(object request, CancellationToken cancellationToken);
+        Task<List<JSACrewDetail>> GetCrewForJob(GetCrewForJobRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselJSAAPI/GetEPermitOtherPermits
@@ -59,7 +70,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselJSAAPI/GetJSAAttributeLookup
         /// </summary>
-        Task<object> GetJSAAttributeLookup(CancellationToken cancellationToken);
+        Task<List<JSAAttributeLookup>> GetJSAAttributeLookup(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselJSAAPI/GetJSAControlRights
@@ -69,12 +80,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselJSAAPI/GetJSACrewDetail
         /// </summary>
-        Task<object> GetJSACrewDetail(string jobId, CancellationToken cancellationToken);
+        Task<List<JSACrewDetail>> GetJSACrewDetail(string jobId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselJSAAPI/GetJSADashboardDetail
         /// </summary>
-        Task<object> GetJSADashboardDetail(object request, CancellationToken cancellationToken);
+        Task<List<JobSafetyAnalysisDashboardResponse>> GetJSADashboardDetail(JobSafetyAnalysisDashboardRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselJSAAPI/GetJSAHazardAdditionalDetail
@@ -89,7 +100,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselJSAAPI/GetJSALibrarySystemAreaDetails
         /// </summary>
-        Task<object> GetJSALibrarySystemAreaDetails(List<string> vesselTypes, CancellationToken cancellationToken);
+        Task<List<RiskAssessmentFilterResponse>> GetJSALibrarySystemAreaDetails(List<string> vesselTypes, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselJSAAPI/GetJSARiskAssessmentSummary
@@ -99,12 +110,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselJSAAPI/GetJSASummary
         /// </summary>
-        Task<object> GetJSASummary(string jobId, CancellationToken cancellationToken);
+        Task<JsaLibraryJobDetail> GetJSASummary(string jobId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselJSAAPI/GetJSATaskBreakDownDetail
         /// </summary>
-        Task<object> GetJSATaskBreakDownDetail(object jobId, CancellationToken cancellationToken);
+        Task<List<JSATaskBreakdownDetail>> GetJSATaskBreakDownDetail(object jobId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselJSAAPI/GetJsaAuditLogByJobId
@@ -119,97 +130,97 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselJSAAPI/GetJsaForRescheduleWorkOrder
         /// </summary>
-        Task<object> GetJsaForRescheduleWorkOrder(object request, CancellationToken cancellationToken);
+        Task<List<JsaJobDetailResponse>> GetJsaForRescheduleWorkOrder(JsaJobDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselJSAAPI/GetJsaJobById
         /// </summary>
-        Task<object> GetJsaJobById(string jobId, CancellationToken cancellationToken);
+        Task<JsaJobDetailResponse> GetJsaJobById(string jobId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselJSAAPI/GetJsaJobDetailPaged
         /// </summary>
-        Task<UpdateResponse<bool>> GetJsaJobDetailPaged(object pagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<JsaJobDetailResponse>>> GetJsaJobDetailPaged(CorePagedRequest<JsaJobDetailRequest> pagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselJSAAPI/GetJsaLibraryDetailsByJobId
         /// </summary>
-        Task<object> GetJsaLibraryDetailsByJobId(string jsaLibraryJobId, CancellationToken cancellationToken);
+        Task<JsaLibraryJobDetail> GetJsaLibraryDetailsByJobId(string jsaLibraryJobId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselJSAAPI/GetJsaLibraryDetailsListForVesselJsa
         /// </summary>
-        Task<object> GetJsaLibraryDetailsListForVesselJsa(object request, CancellationToken cancellationToken);
+        Task<List<JsaLibraryJobDetailResponse>> GetJsaLibraryDetailsListForVesselJsa(JsaLibraryJobDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselJSAAPI/GetJsaLibraryTaskBreakdownListByJobId
         /// </summary>
-        Task<object> GetJsaLibraryTaskBreakdownListByJobId(object jobId, CancellationToken cancellationToken);
+        Task<List<JSALibraryTaskBreakdownDetail>> GetJsaLibraryTaskBreakdownListByJobId(object jobId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselJSAAPI/GetJsaPermitList
         /// </summary>
-        Task<object> GetJsaPermitList(string jobId, CancellationToken cancellationToken);
+        Task<List<JSAAttributeDetail>> GetJsaPermitList(string jobId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselJSAAPI/GetJsaSearchResult
         /// </summary>
-        Task<UpdateResponse<bool>> GetJsaSearchResult(object request, CancellationToken cancellationToken);
+        Task<List<JsaJobDetailResponse>> GetJsaSearchResult(JsaJobDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselJSAAPI/GetJsaSimultaneousJobs
         /// </summary>
-        Task<object> GetJsaSimultaneousJobs(object request, CancellationToken cancellationToken);
+        Task<List<JsaJobDetailResponse>> GetJsaSimultaneousJobs(JSASimultaneousJobRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselJSAAPI/GetLinkedJsa
         /// </summary>
-        Task<object> GetLinkedJsa(object request, CancellationToken cancellationToken);
+        Task<OfficeMOCTaskBreakDownDetail> GetLinkedJsa(LinkedModuleDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselJSAAPI/GetLinkedJsaDetails
         /// </summary>
-        Task<object> GetLinkedJsaDetails(object request, CancellationToken cancellationToken);
+        Task<List<LinkedJsaDetail>> GetLinkedJsaDetails(LinkedModuleDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselJSAAPI/GetMappedRiskAssessmentDetail
         /// </summary>
-        Task<object> GetMappedRiskAssessmentDetail(object request, CancellationToken cancellationToken);
+        Task<RiskAssessmentDetail> GetMappedRiskAssessmentDetail(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselJSAAPI/GetOverdueClosureJSADetail
         /// </summary>
-        Task<object> GetOverdueClosureJSADetail(string vesselId, CancellationToken cancellationToken);
+        Task<List<JsaJobDetailResponse>> GetOverdueClosureJSADetail(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselJSAAPI/GetRiskAssessmentFilterList
         /// </summary>
-        Task<object> GetRiskAssessmentFilterList(object request, CancellationToken cancellationToken);
+        Task<List<RiskAssessmentFilterResponse>> GetRiskAssessmentFilterList(RiskAssessmentFilterRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselJSAAPI/GetVesselEPermitHierarchy
         /// </summary>
-        Task<object> GetVesselEPermitHierarchy(object request, CancellationToken cancellationToken);
+        Task<List<VesselEPermitHierarchyResponse>> GetVesselEPermitHierarchy(VesselEPermitHierarchyRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselJSAAPI/GetVesselEPermitListing
         /// </summary>
-        Task<object> GetVesselEPermitListing(object corePagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<VesselEPermitResponse>>> GetVesselEPermitListing(CorePagedRequest<VesselEPermitRequest> corePagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselJSAAPI/GetVesselEPermits
         /// </summary>
-        Task<UpdateResponse<bool>> GetVesselEPermits(object vesselEPermitRequest, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> GetVesselEPermits(CorePagedRequest<VesselEPermitRequest> vesselEPermitRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselJSAAPI/JSACloseJob
         /// </summary>
-        Task<UpdateResponse<bool>> JSACloseJob(object closeRequest, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> JSACloseJob(JSAJobDetailCloseRequest closeRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselJSAAPI/JSAMapRiskAssessment
         /// </summary>
-        Task<object> JSAMapRiskAssessment(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<JSARiskAssessmentDetail>> JSAMapRiskAssessment(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselJSAAPI/JSARemoveRiskAssessment
@@ -229,7 +240,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselJSAAPI/SaveJSAJobDetail
         /// </summary>
-        Task<object> SaveJSAJobDetail(object request, CancellationToken cancellationToken);
+        Task<object> SaveJSAJobDetail(SaveJSAJobDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselJSAAPI/SaveJSATaskBreakdownCompletionDetails
@@ -239,12 +250,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselJSAAPI/SaveJsaCrewDetail
         /// </summary>
-        Task<object> SaveJsaCrewDetail(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<List<JSACrewDetail>>> SaveJsaCrewDetail(SaveJsaCrewDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/VesselJSAAPI/SaveJsaDocument
+        /// POST api/v1/VesselJSAAPI/SaveJsaDocument
         /// </summary>
-        Task<object> SaveJsaDocument(object newDocuments, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<List<JsaDocumentDetail>>> SaveJsaDocument(List<JsaDocumentDetail> newDocuments, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselJSAAPI/SendJSAToOffice
@@ -254,7 +265,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselJSAAPI/UpdateJSAHazardStatus
         /// </summary>
-        Task<UpdateResponse<bool>> UpdateJSAHazardStatus(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> UpdateJSAHazardStatus(UpdateJSAHazardStatusRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselJSAAPI/UpdateJSAJobDetail

@@ -1,5 +1,10 @@
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.Common;
+using EvraTo.Contracts.Custom.ManagementOfChange;
+using EvraTo.Contracts.Custom.OfficeManagementOfChange;
+using EvraTo.DataServices.Shared.Contracts;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -16,47 +21,47 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselMOCAPI/ApproveMOC
         /// </summary>
-        Task<object> ApproveMOC(object entity, bool value, CancellationToken cancellationToken);
+        Task<object> ApproveMOC(MOCApprovalDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselMOCAPI/GetLinkedDefectWorkOrdersForMOC
         /// </summary>
-        Task<object> GetLinkedDefectWorkOrdersForMOC(object request, CancellationToken cancellationToken);
+        Task<OfficeMOCTaskBreakDownDetail> GetLinkedDefectWorkOrdersForMOC(LinkedModuleDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselMOCAPI/GetLinkedOrdersForMOC
         /// </summary>
-        Task<object> GetLinkedOrdersForMOC(object request, CancellationToken cancellationToken);
+        Task<OfficeMOCTaskBreakDownDetail> GetLinkedOrdersForMOC(LinkedModuleDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselMOCAPI/GetLinkedPermits
         /// </summary>
-        Task<object> GetLinkedPermits(object request, CancellationToken cancellationToken);
+        Task<object> GetLinkedPermits(LinkedModuleDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/VesselMOCAPI/GetMOCAttributeLookup
+        /// POST api/v1/VesselMOCAPI/GetMOCAttributeLookup
         /// </summary>
-        Task<object> GetMOCAttributeLookup(object lookupCodes, CancellationToken cancellationToken);
+        Task<List<MOCAttributeLookup>> GetMOCAttributeLookup(List<MOCAttributeLookupType> lookupCodes, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselMOCAPI/GetMOCTaskBreakDownDetail
         /// </summary>
-        Task<object> GetMOCTaskBreakDownDetail(string mtdId, CancellationToken cancellationToken);
+        Task<MOCTaskBreakDownDetail> GetMOCTaskBreakDownDetail(string mtdId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselMOCAPI/GetMocTaskPermits
         /// </summary>
-        Task<object> GetMocTaskPermits(string mtdId, CancellationToken cancellationToken);
+        Task<List<MOCTaskPermit>> GetMocTaskPermits(string mtdId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselMOCAPI/ImplementChangeRequest
         /// </summary>
-        Task<object> ImplementChangeRequest(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<MocImplementationDetail>> ImplementChangeRequest(MocImplementationDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselMOCAPI/SaveMocDocument
         /// </summary>
-        Task<object> SaveMocDocument(object items, bool value, CancellationToken cancellationToken);
+        Task<object> SaveMocDocument(List<MocDocumentDetail> items, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselMOCAPI/UpdateRescheduleWorkOrderMocOnRwd

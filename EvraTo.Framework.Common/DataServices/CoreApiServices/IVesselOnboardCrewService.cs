@@ -1,8 +1,14 @@
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.AppraisalManagement;
+using EvraTo.Contracts.Custom.Crew;
+using EvraTo.Contracts.Custom.CrewOBTeamStructure;
+using EvraTo.Contracts.Custom.CrewOnBoard;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.Framework.Common.Model.Login;
+using EvraTo.Framework.Common.Model.VesselOnboardCrew;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -14,7 +20,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselOnboardCrewAPI/AddAppraisalFormMaintainer
         /// </summary>
-        Task<object> AddAppraisalFormMaintainer(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<AppraisalFormMaintainer>> AddAppraisalFormMaintainer(AppraisalFormMaintainer entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselOnboardCrewAPI/CheckDefaultAppraisalFormExist
@@ -24,7 +30,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselOnboardCrewAPI/CopyVesselCashMappedAccountCodes
         /// </summary>
-        Task<bool> CopyVesselCashMappedAccountCodes(object request, CancellationToken cancellationToken);
+        Task<bool> CopyVesselCashMappedAccountCodes(CopyVesselCashMappedAccountsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselOnboardCrewAPI/DeleteAppraisalForm
@@ -34,12 +40,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselOnboardCrewAPI/GetAccountTransactionDetail
         /// </summary>
-        Task<object> GetAccountTransactionDetail(string accountHeaderId, CancellationToken cancellationToken);
+        Task<List<AccountStatusDetail>> GetAccountTransactionDetail(string accountHeaderId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselOnboardCrewAPI/GetAccountTransactionMappingForSummary
         /// </summary>
-        Task<object> GetAccountTransactionMappingForSummary(object request, CancellationToken cancellationToken);
+        Task<List<OBAccountTransactionMapping>> GetAccountTransactionMappingForSummary(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselOnboardCrewAPI/GetAppraisalAttributeLookup
@@ -49,22 +55,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselOnboardCrewAPI/GetAppraisalFormList
         /// </summary>
-        Task<object> GetAppraisalFormList(CancellationToken cancellationToken);
+        Task<List<AppraisalFormMaintainer>> GetAppraisalFormList(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselOnboardCrewAPI/GetAppraisalFormMappedClient
         /// </summary>
-        Task<object> GetAppraisalFormMappedClient(string formId, CancellationToken cancellationToken);
+        Task<List<CrewAppraisalFormMaappedClient>> GetAppraisalFormMappedClient(string formId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselOnboardCrewAPI/GetCrewObjectiveReviewerList
         /// </summary>
-        Task<object> GetCrewObjectiveReviewerList(object request, object selectedReviewer, CancellationToken cancellationToken);
+        Task<List<CrewReviewerDetail>> GetCrewObjectiveReviewerList(OBCrewListRequest request, object selectedReviewer, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselOnboardCrewAPI/GetCrewRankGroups
         /// </summary>
-        Task<object> GetCrewRankGroups(object request, CancellationToken cancellationToken);
+        Task<List<CrewRankGroups>> GetCrewRankGroups(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselOnboardCrewAPI/GetCsvStringForCrewListFidelioExport
@@ -74,17 +80,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselOnboardCrewAPI/GetEarningDeductionHeader
         /// </summary>
-        Task<object> GetEarningDeductionHeader(object request, CancellationToken cancellationToken);
+        Task<object> GetEarningDeductionHeader(OBColumnHeaderRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselOnboardCrewAPI/GetOBAccountStatusDetail
         /// </summary>
-        Task<object> GetOBAccountStatusDetail(object request, CancellationToken cancellationToken);
+        Task<List<AccountStatusDetail>> GetOBAccountStatusDetail(AccountStatusDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselOnboardCrewAPI/GetOBAuditLogById
         /// </summary>
-        Task<object> GetOBAuditLogById(object request, CancellationToken cancellationToken);
+        Task<List<OBAuditLogDetail>> GetOBAuditLogById(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselOnboardCrewAPI/GetOBTransactionType
@@ -94,42 +100,42 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselOnboardCrewAPI/GetOnboardAttributeDetail
         /// </summary>
-        Task<object> GetOnboardAttributeDetail(object items, CancellationToken cancellationToken);
+        Task<object> GetOnboardAttributeDetail(List<OnboardAttributeLookupCode> items, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselOnboardCrewAPI/GetPrevOpeningBalanceDetail
         /// </summary>
-        Task<object> GetPrevOpeningBalanceDetail(object transactionRequest, CancellationToken cancellationToken);
+        Task<List<OBCrewAccountTransactionDetail>> GetPrevOpeningBalanceDetail(VesselAccountTransactionRequest transactionRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselOnboardCrewAPI/GetResponsibilityDetailsBasedOnSvlId
         /// </summary>
-        Task<object> GetResponsibilityDetailsBasedOnSvlId(object request, CancellationToken cancellationToken);
+        Task<List<TeamResponsibilityDetailsResponse>> GetResponsibilityDetailsBasedOnSvlId(VesselCrewTeamHierarchyRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselOnboardCrewAPI/GetScaleFactorHeader
         /// </summary>
-        Task<UpdateResponse<bool>> GetScaleFactorHeader(string formId, CancellationToken cancellationToken);
+        Task<List<AppraisalScaleFactor>> GetScaleFactorHeader(string formId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselOnboardCrewAPI/GetTransactionExtraInfo
         /// </summary>
-        Task<object> GetTransactionExtraInfo(object obaId, CancellationToken cancellationToken);
+        Task<TransactionTypeExtraDetail> GetTransactionExtraInfo(object obaId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselOnboardCrewAPI/GetVesselCashAccountMappingDetails
         /// </summary>
-        Task<object> GetVesselCashAccountMappingDetails(object request, CancellationToken cancellationToken);
+        Task<List<VesselCashAccountMappingResponse>> GetVesselCashAccountMappingDetails(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselOnboardCrewAPI/GetVesselCrewTeamHierarchy
         /// </summary>
-        Task<object> GetVesselCrewTeamHierarchy(object request, CancellationToken cancellationToken);
+        Task<List<VesselCrewTeamHierarchyResponse>> GetVesselCrewTeamHierarchy(VesselCrewTeamHierarchyRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselOnboardCrewAPI/GetWorkAndRestDetailsForOffsigner
         /// </summary>
-        Task<object> GetWorkAndRestDetailsForOffsigner(object request, CancellationToken cancellationToken);
+        Task<List<OffSignersWorkAndRestCheckResponse>> GetWorkAndRestDetailsForOffsigner(OffSignersWorkAndRestCheckRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselOnboardCrewAPI/IsClientExistForAppraisalForm
@@ -139,7 +145,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselOnboardCrewAPI/MapClientToAppraisalForm
         /// </summary>
-        Task<object> MapClientToAppraisalForm(object mappedClientList, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<List<CrewAppraisalFormMaappedClient>>> MapClientToAppraisalForm(List<CrewAppraisalFormMaappedClient> mappedClientList, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselOnboardCrewAPI/SaveCrewPhysicalDetails
@@ -154,7 +160,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselOnboardCrewAPI/SaveSlopchestSaleDetails
         /// </summary>
-        Task<object> SaveSlopchestSaleDetails(object entity, bool value, CancellationToken cancellationToken);
+        Task<object> SaveSlopchestSaleDetails(OBCrewSlopchestSalesRequest entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselOnboardCrewAPI/SaveVesselCashAccountCodeMappingDetails
@@ -174,7 +180,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselOnboardCrewAPI/UpdateAppraisalFormMaintainer
         /// </summary>
-        Task<object> UpdateAppraisalFormMaintainer(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<AppraisalMaintainerFormDetail>> UpdateAppraisalFormMaintainer(AppraisalMaintainerFormDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselOnboardCrewAPI/UpdateAppraisalScaleFactor

@@ -2,10 +2,41 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.Belvito;
+using EvraTo.Contracts.Custom.Catalogue;
+using EvraTo.Contracts.Custom.Common;
+using EvraTo.Contracts.Custom.DefectManager;
+using EvraTo.Contracts.Custom.EnvironmentalManagement;
+using EvraTo.Contracts.Custom.Job;
+using EvraTo.Contracts.Custom.LandingBasket;
+using EvraTo.Contracts.Custom.LandingForm;
+using EvraTo.Contracts.Custom.OfficeVessel;
+using EvraTo.Contracts.Custom.PlannedMaintenance;
+using EvraTo.Contracts.Custom.SpareForecast;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Belvito;
 using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.DataServices.Shared.Contracts.Custom.PMSPlan;
+using EvraTo.DataServices.Shared.Contracts.Vessel.Marine.PMS;
+using EvraTo.DataServices.Shared.Error;
+using EvraTo.DataServices.Shared.Seafarers;
+using EvraTo.Framework.Common.Model.Common;
+using EvraTo.Framework.Common.Model.Event;
+using EvraTo.Framework.Common.Model.Marine;
+using EvraTo.Framework.Common.Model.Marine.Common;
+using EvraTo.Framework.Common.Model.Marine.Data;
+using EvraTo.Framework.Common.Model.Marine.DefectManager;
+using EvraTo.Framework.Common.Model.Marine.DrillCampaignMaintainer;
+using EvraTo.Framework.Common.Model.Marine.LubeOilConsumption;
+using EvraTo.Framework.Common.Model.Marine.PMSComponent;
+using EvraTo.Framework.Common.Model.Marine.PMSInventory;
+using EvraTo.Framework.Common.Model.Marine.PMSJobs;
+using EvraTo.Framework.Common.Model.Marine.WorkPlanning;
+using EvraTo.Framework.Common.Model.Sentinel;
+using EvraTo.Framework.Common.Model.UserServiceAPI;
+using EvraTo.Framework.Common.Model.VesselDetails;
+using EvraTo.Framework.Common.Model.VesselPMS;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -22,12 +53,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/AddEditLandingFormDetail
         /// </summary>
-        Task<object> AddEditLandingFormDetail(object entity, CancellationToken cancellationToken);
+        Task<object> AddEditLandingFormDetail(LandingFormDetail entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/AddEditReceiveLandingFormDetail
         /// </summary>
-        Task<object> AddEditReceiveLandingFormDetail(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<LandingFormDetail>> AddEditReceiveLandingFormDetail(LandingFormDetail entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/ApproveMonthlyLubeOilReport
@@ -42,12 +73,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/CalibrateComponentCounter
         /// </summary>
-        Task<object> CalibrateComponentCounter(object calibrateCounterRequest, CancellationToken cancellationToken);
+        Task<UpdateResponse<CalibrateComponentCounterRequest>> CalibrateComponentCounter(CalibrateComponentCounterRequest calibrateCounterRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/CanCopyComponentDetails
         /// </summary>
-        Task<object> CanCopyComponentDetails(string componentId, string systemAreaId, CancellationToken cancellationToken);
+        Task<CopyComponentResponse> CanCopyComponentDetails(string componentId, string systemAreaId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/CanSubmitMonthlyReportForApproval
@@ -57,17 +88,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/CancelLandingForm
         /// </summary>
-        Task<object> CancelLandingForm(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<LandingFormDetail>> CancelLandingForm(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/CancelPendingWorkOrderRescheduleRequest
         /// </summary>
-        Task<UpdateResponse<bool>> CancelPendingWorkOrderRescheduleRequest(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> CancelPendingWorkOrderRescheduleRequest(CancelOfficeWorkOrderRescheduleRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/CheckAvailableMarketPlaceOffersForPort
         /// </summary>
-        Task<bool> CheckAvailableMarketPlaceOffersForPort(object request, CancellationToken cancellationToken);
+        Task<bool> CheckAvailableMarketPlaceOffersForPort(BelvitoApiRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/CheckCanExecuteDefectAction
@@ -92,17 +123,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/CheckWorkOrderHistoryMappedAgainstODS
         /// </summary>
-        Task<bool> CheckWorkOrderHistoryMappedAgainstODS(object request, CancellationToken cancellationToken);
+        Task<bool> CheckWorkOrderHistoryMappedAgainstODS(MaintenanceLogMappedHistoryRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/ConfirmLandingFormDetail
         /// </summary>
-        Task<object> ConfirmLandingFormDetail(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<LandingFormDetail>> ConfirmLandingFormDetail(LandingFormDetail entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/CopyComponentDetails
         /// </summary>
-        Task<object> CopyComponentDetails(object request, CancellationToken cancellationToken);
+        Task<ComponentMain> CopyComponentDetails(CopyComponentRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/CopySparesFromAnotherComponent
@@ -117,7 +148,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/DeletePurchaseBasketInventory
         /// </summary>
-        Task<bool?> DeletePurchaseBasketInventory(object request, CancellationToken cancellationToken);
+        Task<bool?> DeletePurchaseBasketInventory(DeletePurchaseBasketInventoryRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/DeleteSpareSerialNumber
@@ -132,37 +163,37 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetAgentDetails
         /// </summary>
-        Task<object> GetAgentDetails(object request, CancellationToken cancellationToken);
+        Task<List<AgentDetailResponse>> GetAgentDetails(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetAvailableCatalogsForVessel
         /// </summary>
-        Task<object> GetAvailableCatalogsForVessel(object request, CancellationToken cancellationToken);
+        Task<List<AvailableCatalogResponse>> GetAvailableCatalogsForVessel(AvailableCatalogRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetBelvitoCatalogue
         /// </summary>
-        Task<object> GetBelvitoCatalogue(object request, CancellationToken cancellationToken);
+        Task<List<AvailableCatalogResponse>> GetBelvitoCatalogue(BelvitoApiRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetBelvitoCategories
         /// </summary>
-        Task<object> GetBelvitoCategories(object request, CancellationToken cancellationToken);
+        Task<List<BelvitoCategoryDetail>> GetBelvitoCategories(BelvitoApiRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetBelvitoProductOffers
         /// </summary>
-        Task<List<BelvitoSupplierDetail>> GetBelvitoProductOffers(object request, CancellationToken cancellationToken);
+        Task<List<BelvitoSupplierDetail>> GetBelvitoProductOffers(BelvitoApiRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetBelvitoProducts
         /// </summary>
-        Task<object> GetBelvitoProducts(object request, CancellationToken cancellationToken);
+        Task<object> GetBelvitoProducts(BelvitoProductRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetBlockedSpareDetail
         /// </summary>
-        Task<object> GetBlockedSpareDetail(object request, CancellationToken cancellationToken);
+        Task<List<BlockedSpareDetail>> GetBlockedSpareDetail(BlockedSpareDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetCOWAwaitingAreaAuthorityApprovalCount
@@ -177,7 +208,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetCOWClosureDetails
         /// </summary>
-        Task<object> GetCOWClosureDetails(CancellationToken cancellationToken);
+        Task<List<COWClosureQuestionDetail>> GetCOWClosureDetails(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetCOWJobCancelDetails
@@ -202,7 +233,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetCOWJobReopenDetails
         /// </summary>
-        Task<object> GetCOWJobReopenDetails(object request, CancellationToken cancellationToken);
+        Task<COWJobReopenDetailResponse> GetCOWJobReopenDetails(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetCOWJobStopWorkDetails
@@ -217,12 +248,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetCOWMappedRelatedJobsDetail
         /// </summary>
-        Task<UpdateResponse<bool>> GetCOWMappedRelatedJobsDetail(object request, CancellationToken cancellationToken);
+        Task<List<COWRelatedJobsDetailResponse>> GetCOWMappedRelatedJobsDetail(COWRelatedJobsDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetCOWPendingJsaApprovalDetail
         /// </summary>
-        Task<object> GetCOWPendingJsaApprovalDetail(object request, CancellationToken cancellationToken);
+        Task<List<COWPendingJsaApprovalDetailResponse>> GetCOWPendingJsaApprovalDetail(COWPendingJsaApprovalDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetCOWPendingOfficeApprovalCount
@@ -232,12 +263,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetCOWPendingOfficeApprovalListing
         /// </summary>
-        Task<object> GetCOWPendingOfficeApprovalListing(object corePagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<WorkPlannedDetailResponse>>> GetCOWPendingOfficeApprovalListing(object corePagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetCOWPendingPermitApprovalDetail
         /// </summary>
-        Task<object> GetCOWPendingPermitApprovalDetail(object request, CancellationToken cancellationToken);
+        Task<List<COWPendingPermitApprovalDetailResponse>> GetCOWPendingPermitApprovalDetail(COWPendingPermitApprovalDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetCOWPendingToInformDutyOfficerCount
@@ -252,37 +283,37 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetCOWRelatedJobsForMapping
         /// </summary>
-        Task<object> GetCOWRelatedJobsForMapping(object request, CancellationToken cancellationToken);
+        Task<List<MappedSafetyPrecautionResponse>> GetCOWRelatedJobsForMapping(COWRelatedJobsDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetCOWRelatedJobsForMappingCount
         /// </summary>
-        Task<object> GetCOWRelatedJobsForMappingCount(object request, CancellationToken cancellationToken);
+        Task<List<MappedSafetyPrecautionResponse>> GetCOWRelatedJobsForMappingCount(COWRelatedJobsDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetCOWRequiredLinkSummary
         /// </summary>
-        Task<object> GetCOWRequiredLinkSummary(object request, CancellationToken cancellationToken);
+        Task<COWRequiredLinkSummaryResponse> GetCOWRequiredLinkSummary(COWRequiredLinkSummaryRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetCOWRiskFactorRules
         /// </summary>
-        Task<UpdateResponse<bool>> GetCOWRiskFactorRules(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> GetCOWRiskFactorRules(COWRiskFactorRulesRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetCOWStatusFilter
         /// </summary>
-        Task<object> GetCOWStatusFilter(CancellationToken cancellationToken);
+        Task<List<MaintenanceAttributeLookup>> GetCOWStatusFilter(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetCOWStatusFilterForHistory
         /// </summary>
-        Task<object> GetCOWStatusFilterForHistory(CancellationToken cancellationToken);
+        Task<List<MaintenanceAttributeLookup>> GetCOWStatusFilterForHistory(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetCOWStatusTrackerPossibleActionDetail
         /// </summary>
-        Task<object> GetCOWStatusTrackerPossibleActionDetail(object request, CancellationToken cancellationToken);
+        Task<List<COWStatusTrackerPossibleActionDetailRes>> GetCOWStatusTrackerPossibleActionDetail(COWStatusTrackerPossibleActionDetailReq request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetCheckListAndVesselMapping
@@ -292,37 +323,37 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetChildComponentsWithFuelType
         /// </summary>
-        Task<object> GetChildComponentsWithFuelType(string vesselId, string componentId, CancellationToken cancellationToken);
+        Task<List<ChildComponentFuelTypeDetail>> GetChildComponentsWithFuelType(string vesselId, string componentId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetClosedWorkOrderHistory
         /// </summary>
-        Task<object> GetClosedWorkOrderHistory(object workHistoryRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<WorkHistoryResponse>>> GetClosedWorkOrderHistory(WorkHistoryRequest workHistoryRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetCmtParameterReadingHistory
         /// </summary>
-        Task<object> GetCmtParameterReadingHistory(object request, CancellationToken cancellationToken);
+        Task<List<CmtParameterReadingHistory>> GetCmtParameterReadingHistory(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetComponentAuditLogDetail
         /// </summary>
-        Task<object> GetComponentAuditLogDetail(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<PPMAuditLogDetail>>> GetComponentAuditLogDetail(CorePagedRequest<GetComponentAuditLogDetailRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetComponentCounterDetailById
         /// </summary>
-        Task<object> GetComponentCounterDetailById(string componentRunTimeId, CancellationToken cancellationToken);
+        Task<ComponentCounterDetail> GetComponentCounterDetailById(string componentRunTimeId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetComponentCounterForGraph
         /// </summary>
-        Task<object> GetComponentCounterForGraph(string componentRunTimeId, DateTime minDate, object value, CancellationToken cancellationToken);
+        Task<List<SearchCounterHistoryResponse>> GetComponentCounterForGraph(string componentRunTimeId, DateTime minDate, object value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetComponentCountersForUpdate
         /// </summary>
-        Task<object> GetComponentCountersForUpdate(object request, CancellationToken cancellationToken);
+        Task<List<SearchCounterResponse>> GetComponentCountersForUpdate(SearchCounterRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetComponentFuelTypeReadingHistoryDetail
@@ -332,17 +363,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetComponentHeaderInfo
         /// </summary>
-        Task<object> GetComponentHeaderInfo(string componentId, CancellationToken cancellationToken);
+        Task<List<CategoriesDetail>> GetComponentHeaderInfo(string componentId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetComponentList
         /// </summary>
-        Task<UpdateResponse<bool>> GetComponentList(string vesselId, CancellationToken cancellationToken);
+        Task<List<ComponentSearchResponse>> GetComponentList(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetComponentParameterDetails
         /// </summary>
-        Task<UpdateResponse<bool>> GetComponentParameterDetails(object request, CancellationToken cancellationToken);
+        Task<List<ComponentParameterDetailResponse>> GetComponentParameterDetails(ComponentParameterDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetComponentRotationSystemAreas
@@ -352,12 +383,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetComponentRunTimeHistory
         /// </summary>
-        Task<object> GetComponentRunTimeHistory(object pagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<SearchCounterHistoryResponse>>> GetComponentRunTimeHistory(CorePagedRequest<SearchCounterHistoryRequest> pagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetComponentWorkOrders
         /// </summary>
-        Task<object> GetComponentWorkOrders(object pagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<ComponentWorkOrderResponse>>> GetComponentWorkOrders(object pagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetConsumableGradeDetailByVivId
@@ -365,39 +396,39 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<UpdateResponse<bool>> GetConsumableGradeDetailByVivId(object vivId, object identifier, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/VesselPMSAPI/GetCounterComponentTree
+        /// POST api/v1/VesselPMSAPI/GetCounterComponentTree
         /// </summary>
-        Task<object> GetCounterComponentTree(object searchParameter, CancellationToken cancellationToken);
+        Task<List<CounterComponentTreeResponse>> GetCounterComponentTree(SearchCounterRequest searchParameter, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetCounterMeterBrokenData
         /// </summary>
-        Task<object> GetCounterMeterBrokenData(string runtimeHistoryId, CancellationToken cancellationToken);
+        Task<CounterMeterBrokenResponse> GetCounterMeterBrokenData(string runtimeHistoryId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetCounterMeterCalibrationData
         /// </summary>
-        Task<object> GetCounterMeterCalibrationData(string runtimeHistoryId, CancellationToken cancellationToken);
+        Task<CounterMeterCalibrateResponse> GetCounterMeterCalibrationData(string runtimeHistoryId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetDamagedGoodsOrderLines
         /// </summary>
-        Task<object> GetDamagedGoodsOrderLines(string vesselId, CancellationToken cancellationToken);
+        Task<List<LandingFormItemDetail>> GetDamagedGoodsOrderLines(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetDashboardCOWDetails
         /// </summary>
-        Task<object> GetDashboardCOWDetails(object pagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<ControlOfWorkDashboardDetails>>?> GetDashboardCOWDetails(object pagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetDefectCOCDetailsResponse
         /// </summary>
-        Task<object> GetDefectCOCDetailsResponse(string defectWorkCatalogueId, string defectWorkOrderId, string vesselId, CancellationToken cancellationToken);
+        Task<UpdateDefectCOCDetailsResponse> GetDefectCOCDetailsResponse(string defectWorkCatalogueId, string defectWorkOrderId, string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetDefectWorkOrderRequiredParts
         /// </summary>
-        Task<object> GetDefectWorkOrderRequiredParts(string dwoId, CancellationToken cancellationToken);
+        Task<List<SearchPartResponse>> GetDefectWorkOrderRequiredParts(string dwoId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetDocManLinkedComponentsDetail
@@ -412,12 +443,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetExpectedLandedItemHistory
         /// </summary>
-        Task<object> GetExpectedLandedItemHistory(object request, CancellationToken cancellationToken);
+        Task<List<ExpectedItemHistoryResponse>> GetExpectedLandedItemHistory(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetExpectedReceiveItems
         /// </summary>
-        Task<object> GetExpectedReceiveItems(object request, CancellationToken cancellationToken);
+        Task<List<ExpectedReceiveItemResponse>> GetExpectedReceiveItems(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetExpectedReceiveItemsCount
@@ -425,54 +456,54 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<int> GetExpectedReceiveItemsCount(object request, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/VesselPMSAPI/GetFuelTypesForChildComponent
+        /// POST api/v1/VesselPMSAPI/GetFuelTypesForChildComponent
         /// </summary>
-        Task<object> GetFuelTypesForChildComponent(object filters, CancellationToken cancellationToken);
+        Task<List<ComponentAttributeDetail>> GetFuelTypesForChildComponent(ComponentAttributeDetailRequest filters, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetFuelTypesForParentComponent
         /// </summary>
-        Task<object> GetFuelTypesForParentComponent(CancellationToken cancellationToken);
+        Task<List<ComponentAttributeDetail>> GetFuelTypesForParentComponent(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetGlobalPartSearch
         /// </summary>
-        Task<object> GetGlobalPartSearch(object searchRequest, CancellationToken cancellationToken);
+        Task<List<VesselTechnicalOfficeResponse>> GetGlobalPartSearch(object searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetGlobalPartSearchForVesselPaged
         /// </summary>
-        Task<object> GetGlobalPartSearchForVesselPaged(object searchRequest, CancellationToken cancellationToken);
+        Task<List<VesselTechnicalOfficeResponse>> GetGlobalPartSearchForVesselPaged(object searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetHierarchyComponentSpareCount
         /// </summary>
-        Task<object> GetHierarchyComponentSpareCount(object request, CancellationToken cancellationToken);
+        Task<List<HierarchyComponentSpareCountResponse>> GetHierarchyComponentSpareCount(HierarchyComponentSpareCountRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetIncorrectItemsOrderLines
         /// </summary>
-        Task<object> GetIncorrectItemsOrderLines(string vesselId, CancellationToken cancellationToken);
+        Task<List<LandingFormItemDetail>> GetIncorrectItemsOrderLines(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetJobAuditLogDetail
         /// </summary>
-        Task<object> GetJobAuditLogDetail(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<PPMAuditLogDetail>>> GetJobAuditLogDetail(CorePagedRequest<GetJobAuditLogDetailRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetJobDetail
         /// </summary>
-        Task<object> GetJobDetail(object searchRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<SearchJobResponse>>> GetJobDetail(object searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetJobDetailForEdit
         /// </summary>
-        Task<object> GetJobDetailForEdit(string vesselId, string jobId, CancellationToken cancellationToken);
+        Task<MaintenanceJob> GetJobDetailForEdit(string vesselId, string jobId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetJobHeaderDetail
         /// </summary>
-        Task<object> GetJobHeaderDetail(string vesselId, string jobId, CancellationToken cancellationToken);
+        Task<JobHeaderDetail> GetJobHeaderDetail(string vesselId, string jobId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetJobIntervalsAndComponentIds
@@ -507,12 +538,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetLandedItemsHistory
         /// </summary>
-        Task<object> GetLandedItemsHistory(object request, CancellationToken cancellationToken);
+        Task<List<LandedItemHistoryResponse>> GetLandedItemsHistory(LandedItemHistoryRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetLandingBasketAuditLogs
         /// </summary>
-        Task<object> GetLandingBasketAuditLogs(string vesselId, CancellationToken cancellationToken);
+        Task<List<PPMAuditLogDetail>> GetLandingBasketAuditLogs(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetLandingBasketCount
@@ -522,22 +553,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetLandingBasketDetail
         /// </summary>
-        Task<object> GetLandingBasketDetail(object request, CancellationToken cancellationToken);
+        Task<List<LandingBasketResponse>> GetLandingBasketDetail(LandingBasketRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetLandingBasketRequestDetail
         /// </summary>
-        Task<object> GetLandingBasketRequestDetail(object request, CancellationToken cancellationToken);
+        Task<List<LandingBasketRequestedQtyDetail>> GetLandingBasketRequestDetail(LandingBasketRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetLandingFormAuditLogDetail
         /// </summary>
-        Task<object> GetLandingFormAuditLogDetail(object request, CancellationToken cancellationToken);
+        Task<List<PPMAuditLogDetail>> GetLandingFormAuditLogDetail(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetLandingFormDetail
         /// </summary>
-        Task<object> GetLandingFormDetail(object vesselId, object lfdId, CancellationToken cancellationToken);
+        Task<LandingFormDetail> GetLandingFormDetail(object vesselId, object lfdId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetLandingFormItemAvailableLocation
@@ -547,22 +578,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetLandingFormItems
         /// </summary>
-        Task<object> GetLandingFormItems(string vesselId, string lfdId, CancellationToken cancellationToken);
+        Task<List<LandingFormItemDetail>> GetLandingFormItems(string vesselId, string lfdId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetLandingFormPreviewPaged
         /// </summary>
-        Task<object> GetLandingFormPreviewPaged(object pagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<LandingFormDetailResponse>>> GetLandingFormPreviewPaged(object pagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetLandingForms
         /// </summary>
-        Task<object> GetLandingForms(object request, CancellationToken cancellationToken);
+        Task<List<LandingFormDetailResponse>> GetLandingForms(LandingFormDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetLastMeterResetReadings
         /// </summary>
-        Task<object> GetLastMeterResetReadings(object request, CancellationToken cancellationToken);
+        Task<List<ComponentLastResetMeterReading>> GetLastMeterResetReadings(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetLatestInventoryStockVerificationHistoryByLocation
@@ -577,82 +608,82 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetLatestWorkOrderAndRescheduleDataFromOffice
         /// </summary>
-        Task<UpdateResponse<bool>> GetLatestWorkOrderAndRescheduleDataFromOffice(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> GetLatestWorkOrderAndRescheduleDataFromOffice(LatestWorkOrderRescheduleOfficeDataRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetLinkedCertificateDefectCOCDetails
         /// </summary>
-        Task<object> GetLinkedCertificateDefectCOCDetails(string dwoId, string vesselId, CancellationToken cancellationToken);
+        Task<List<CertificatePreview>> GetLinkedCertificateDefectCOCDetails(string dwoId, string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetLinkedHazoccDefectDetails
         /// </summary>
-        Task<UpdateResponse<bool>> GetLinkedHazoccDefectDetails(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> GetLinkedHazoccDefectDetails(LinkedHazoccListRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetLinkedHazoccForComponent
         /// </summary>
-        Task<object> GetLinkedHazoccForComponent(object request, CancellationToken cancellationToken);
+        Task<List<LinkedHazoccForComponentResponse>> GetLinkedHazoccForComponent(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetLinkedInspectionDefectCOCDetails
         /// </summary>
-        Task<object> GetLinkedInspectionDefectCOCDetails(string dwoId, string vesselId, CancellationToken cancellationToken);
+        Task<List<CertificatePreview>> GetLinkedInspectionDefectCOCDetails(string dwoId, string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetLinkedInspectionFindingsForComponent
         /// </summary>
-        Task<object> GetLinkedInspectionFindingsForComponent(object request, CancellationToken cancellationToken);
+        Task<List<LinkedFindingForComponentResponse>> GetLinkedInspectionFindingsForComponent(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetLinkedWorkOrderHistory
         /// </summary>
-        Task<object> GetLinkedWorkOrderHistory(object request, CancellationToken cancellationToken);
+        Task<List<LinkedDefectCorrectiveActionResponse>> GetLinkedWorkOrderHistory(LinkedModuleDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetLinkedWorkOrderHistoryDetails
         /// </summary>
-        Task<object> GetLinkedWorkOrderHistoryDetails(object request, CancellationToken cancellationToken);
+        Task<object> GetLinkedWorkOrderHistoryDetails(VesModuleAssociationDetail request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetLinkedWorkOrders
         /// </summary>
-        Task<object> GetLinkedWorkOrders(object request, CancellationToken cancellationToken);
+        Task<List<LinkedDrillCampaignResponse>> GetLinkedWorkOrders(LinkedModuleDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetLinkedWorkOrdersDetail
         /// </summary>
-        Task<object> GetLinkedWorkOrdersDetail(object linkedModuleRequest, CancellationToken cancellationToken);
+        Task<List<LinkedWorkOrderDetail>> GetLinkedWorkOrdersDetail(LinkedModuleDetailRequest linkedModuleRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetLubeOilComponentGradeDetails
         /// </summary>
-        Task<object> GetLubeOilComponentGradeDetails(string ptrId, string vesselId, CancellationToken cancellationToken);
+        Task<List<ComponentParameterDetailResponse>> GetLubeOilComponentGradeDetails(string ptrId, string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetLubeOilConsumptionAuditLog
         /// </summary>
-        Task<object> GetLubeOilConsumptionAuditLog(object request, CancellationToken cancellationToken);
+        Task<List<LubeOilConsumptionAuditLogDetail>> GetLubeOilConsumptionAuditLog(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetLubeOilConsumptionDashboardResponse
         /// </summary>
-        Task<object> GetLubeOilConsumptionDashboardResponse(object request, CancellationToken cancellationToken);
+        Task<List<LubeOilConsumptionDashboardResponse>> GetLubeOilConsumptionDashboardResponse(LubeOilConsumptionDashboardRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetLubeOilDashboardGradeConsumptionDetail
         /// </summary>
-        Task<object> GetLubeOilDashboardGradeConsumptionDetail(object request, CancellationToken cancellationToken);
+        Task<List<LubeOilGradeConsumptionDetail>> GetLubeOilDashboardGradeConsumptionDetail(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetLubeOilDashboardGradeWiseDetail
         /// </summary>
-        Task<object> GetLubeOilDashboardGradeWiseDetail(object request, CancellationToken cancellationToken);
+        Task<List<LubeOilGradeConsumptionDetail>> GetLubeOilDashboardGradeWiseDetail(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetLubeOilGradeConsumptionData
         /// </summary>
-        Task<object> GetLubeOilGradeConsumptionData(object request, CancellationToken cancellationToken);
+        Task<List<LubeOilGradeConsumptionDetail>> GetLubeOilGradeConsumptionData(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetLubeOilGradeDetailsPaged
@@ -662,17 +693,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetLubeOilGradeSupplyData
         /// </summary>
-        Task<object> GetLubeOilGradeSupplyData(object request, CancellationToken cancellationToken);
+        Task<List<LubeOilGradeSupplyDetail>> GetLubeOilGradeSupplyData(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetLubeOilGradeWiseDetail
         /// </summary>
-        Task<object> GetLubeOilGradeWiseDetail(object request, CancellationToken cancellationToken);
+        Task<List<LubeOilGradeConsumptionDetail>> GetLubeOilGradeWiseDetail(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetLubeOilGradeWiseEquipmentSummary
         /// </summary>
-        Task<object> GetLubeOilGradeWiseEquipmentSummary(object request, CancellationToken cancellationToken);
+        Task<List<LubeOilGradeWiseEquipmentSummary>> GetLubeOilGradeWiseEquipmentSummary(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetLubeOilMappedComponentCount
@@ -692,27 +723,27 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetMaintenanceAttributesBySearchParam
         /// </summary>
-        Task<object> GetMaintenanceAttributesBySearchParam(object request, CancellationToken cancellationToken);
+        Task<List<MaintenanceAttributeLookup>> GetMaintenanceAttributesBySearchParam(MaintenanceAttributeRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetMappedWorkOrderByVivId
         /// </summary>
-        Task<object> GetMappedWorkOrderByVivId(object request, CancellationToken cancellationToken);
+        Task<List<MappedWorkOrderResponse>> GetMappedWorkOrderByVivId(MappedWorkOrderRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetMappedWorkOrderDetailForSpare
         /// </summary>
-        Task<object> GetMappedWorkOrderDetailForSpare(object request, CancellationToken cancellationToken);
+        Task<List<BlockedSpareDetail>> GetMappedWorkOrderDetailForSpare(BlockedSpareDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetMonthlyReportLatestSubmissionData
         /// </summary>
-        Task<object> GetMonthlyReportLatestSubmissionData(object request, CancellationToken cancellationToken);
+        Task<MonthlyReportSubmissionData> GetMonthlyReportLatestSubmissionData(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetOfficeJobDescription
         /// </summary>
-        Task<object> GetOfficeJobDescription(object request, CancellationToken cancellationToken);
+        Task<OfficeJobDescriptionResponse> GetOfficeJobDescription(OfficeJobDescriptionRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetOfficeKeyUserDetails
@@ -722,17 +753,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetOilGradeTypePagedService
         /// </summary>
-        Task<object> GetOilGradeTypePagedService(object pagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<OilGradeTypeDetail>>> GetOilGradeTypePagedService(object pagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetPMSAwatingApprovalDetail
         /// </summary>
-        Task<object> GetPMSAwatingApprovalDetail(string identifier, CancellationToken cancellationToken);
+        Task<List<PMSAwatingApprovalDetail>> GetPMSAwatingApprovalDetail(string identifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetParentCOWDetailForEditReview
         /// </summary>
-        Task<object> GetParentCOWDetailForEditReview(object request, CancellationToken cancellationToken);
+        Task<List<MappedSafetyPrecautionResponse>> GetParentCOWDetailForEditReview(EditReviewParentCOWDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetParentCOWDetailForNavigation
@@ -742,7 +773,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetParentComponentFuelTypes
         /// </summary>
-        Task<object> GetParentComponentFuelTypes(string vesselId, string componentId, CancellationToken cancellationToken);
+        Task<UpdateResponse<CalibrateComponentCounterRequest>> GetParentComponentFuelTypes(string vesselId, string componentId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetParentCounterMeterDetail
@@ -752,22 +783,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetPartsForDefectReportWorkDone
         /// </summary>
-        Task<object> GetPartsForDefectReportWorkDone(object request, CancellationToken cancellationToken);
+        Task<List<SearchPartResponse>> GetPartsForDefectReportWorkDone(DefectReportWorkDonePartsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetPartsForWorkOrderReportWorkDone
         /// </summary>
-        Task<object> GetPartsForWorkOrderReportWorkDone(object pagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<SearchPartResponse>>> GetPartsForWorkOrderReportWorkDone(object pagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetPerformanceReportWOHistory
         /// </summary>
-        Task<object> GetPerformanceReportWOHistory(string vesselId, int inLastDays, CancellationToken cancellationToken);
+        Task<List<WorkOrderResceduleDetail>> GetPerformanceReportWOHistory(string vesselId, int inLastDays, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetPreviousReportedWorkOrderJsaDetail
         /// </summary>
-        Task<object> GetPreviousReportedWorkOrderJsaDetail(object sourceId, CancellationToken cancellationToken);
+        Task<WorkOrderJsaJobDetail> GetPreviousReportedWorkOrderJsaDetail(object sourceId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetPurchaseBasketCount
@@ -777,7 +808,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetPurchaseBasketList
         /// </summary>
-        Task<object> GetPurchaseBasketList(object pagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<PurchaseBasketResponse>>> GetPurchaseBasketList(object pagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetReasonCodes
@@ -787,47 +818,47 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetReceiveFormDetail
         /// </summary>
-        Task<object> GetReceiveFormDetail(string vesselId, string lfdId, CancellationToken cancellationToken);
+        Task<LandingFormDetail> GetReceiveFormDetail(string vesselId, string lfdId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetReceiveFormItems
         /// </summary>
-        Task<object> GetReceiveFormItems(string vesselId, string lfdId, CancellationToken cancellationToken);
+        Task<List<LandingFormItemDetail>> GetReceiveFormItems(string vesselId, string lfdId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetRecentWorkOrderHistoryToUpdate
         /// </summary>
-        Task<object> GetRecentWorkOrderHistoryToUpdate(object request, CancellationToken cancellationToken);
+        Task<List<RecentWorkOrderHistoryResponse>> GetRecentWorkOrderHistoryToUpdate(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetRejectedReportWorkDoneList
         /// </summary>
-        Task<object> GetRejectedReportWorkDoneList(object identifier, CancellationToken cancellationToken);
+        Task<List<RejectedReportWorkDoneDetail>> GetRejectedReportWorkDoneList(object identifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetRejectedReportWorkDoneListToAcknowledege
         /// </summary>
-        Task<object> GetRejectedReportWorkDoneListToAcknowledege(object identifier, CancellationToken cancellationToken);
+        Task<List<RejectedReportWorkDoneDetail>> GetRejectedReportWorkDoneListToAcknowledege(object identifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetRelatedJobsDetail
         /// </summary>
-        Task<object> GetRelatedJobsDetail(object request, CancellationToken cancellationToken);
+        Task<List<RelatedJobsDetailResponse>> GetRelatedJobsDetail(RelatedJobsDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetReportPerformanceHistoryByPwhId
         /// </summary>
-        Task<object> GetReportPerformanceHistoryByPwhId(string workOrderHistoryId, CancellationToken cancellationToken);
+        Task<List<RescheduleWorkOrderDetail>> GetReportPerformanceHistoryByPwhId(string workOrderHistoryId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetReportedRoundWOForEdit
         /// </summary>
-        Task<object> GetReportedRoundWOForEdit(string vesselId, string workOrderHistoryId, CancellationToken cancellationToken);
+        Task<RoundsReportWorkOrder> GetReportedRoundWOForEdit(string vesselId, string workOrderHistoryId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetRequestedQtyDetail
         /// </summary>
-        Task<object> GetRequestedQtyDetail(object mainComponentId, string vesselInventoryId, CancellationToken cancellationToken);
+        Task<List<PendingOrderDetailResponse>> GetRequestedQtyDetail(object mainComponentId, string vesselInventoryId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetRescheduleRequestLinkedMocId
@@ -837,12 +868,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetRescheduleWorkOrderForEdit
         /// </summary>
-        Task<object> GetRescheduleWorkOrderForEdit(object request, CancellationToken cancellationToken);
+        Task<RescheduleWorkOrderDetail> GetRescheduleWorkOrderForEdit(RescheduleRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetReviseRescheduleHistory
         /// </summary>
-        Task<object> GetReviseRescheduleHistory(object porRequestId, object pwoId, CancellationToken cancellationToken);
+        Task<List<ReviseRescheduleHistory>> GetReviseRescheduleHistory(object porRequestId, object pwoId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetRoundWOPlannedForDetails
@@ -852,77 +883,77 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetRoundsWODetailForReport
         /// </summary>
-        Task<object> GetRoundsWODetailForReport(string vesselId, string workOrderId, CancellationToken cancellationToken);
+        Task<RoundsReportWorkOrder> GetRoundsWODetailForReport(string vesselId, string workOrderId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetSpareAuditLogDetail
         /// </summary>
-        Task<object> GetSpareAuditLogDetail(object request, CancellationToken cancellationToken);
+        Task<List<PPMAuditLogDetail>> GetSpareAuditLogDetail(GetSpareAuditLogDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetSpareForecastStatistic
         /// </summary>
-        Task<object> GetSpareForecastStatistic(object request, CancellationToken cancellationToken);
+        Task<List<SpareForecastStatistic>?> GetSpareForecastStatistic(SpareForecastStatisticRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetSpareForecastSummary
         /// </summary>
-        Task<object> GetSpareForecastSummary(object pagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<SpareForecastSummaryDetail>>> GetSpareForecastSummary(object pagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetSpareLocationDetail
         /// </summary>
-        Task<object> GetSpareLocationDetail(object request, CancellationToken cancellationToken);
+        Task<List<SearchPartResponse>> GetSpareLocationDetail(SearchPartRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetSparePartHeaderDetail
         /// </summary>
-        Task<object> GetSparePartHeaderDetail(string vesselInventoryId, CancellationToken cancellationToken);
+        Task<SearchPartResponse> GetSparePartHeaderDetail(string vesselInventoryId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetSparePartsPaged
         /// </summary>
-        Task<object> GetSparePartsPaged(object searchRequest, CancellationToken cancellationToken);
+        Task<object> GetSparePartsPaged(SearchSparePartRequest searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetSparePurchaseHistory
         /// </summary>
-        Task<object> GetSparePurchaseHistory(string vesselInventoryId, CancellationToken cancellationToken);
+        Task<List<SparePurchaseHistory>> GetSparePurchaseHistory(string vesselInventoryId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetSpareReconcileHistory
         /// </summary>
-        Task<object> GetSpareReconcileHistory(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<SpareReconcileConsumptionHistory>>> GetSpareReconcileHistory(SpareReconcileHistoryRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetSpareSerialNumberDetails
         /// </summary>
-        Task<object> GetSpareSerialNumberDetails(object request, CancellationToken cancellationToken);
+        Task<List<SpareSerialNumberDetailResponse>> GetSpareSerialNumberDetails(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetSpareStatistics
         /// </summary>
-        Task<object> GetSpareStatistics(string selectedSpareId, CancellationToken cancellationToken);
+        Task<SpareStatistic> GetSpareStatistics(string selectedSpareId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetSpareSummaryStats
         /// </summary>
-        Task<object> GetSpareSummaryStats(string vesselId, CancellationToken cancellationToken);
+        Task<List<SpareSummaryStatResponse>> GetSpareSummaryStats(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetSpareUniqueIdentifierDetailsBySsnId
         /// </summary>
-        Task<object> GetSpareUniqueIdentifierDetailsBySsnId(string ssnId, CancellationToken cancellationToken);
+        Task<SpareSerialNumberDetailResponse> GetSpareUniqueIdentifierDetailsBySsnId(string ssnId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetSpareUsageHistory
         /// </summary>
-        Task<object> GetSpareUsageHistory(string vesselInventoryId, CancellationToken cancellationToken);
+        Task<List<SpareUsageHistoryDetail>> GetSpareUsageHistory(string vesselInventoryId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetSupplierDetailsForLandingItem
         /// </summary>
-        Task<object> GetSupplierDetailsForLandingItem(object request, CancellationToken cancellationToken);
+        Task<List<SupplierDetailResponse>> GetSupplierDetailsForLandingItem(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetSystemAreaAttributeDetails
@@ -932,37 +963,37 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetTMDBPmsTechnical
         /// </summary>
-        Task<object> GetTMDBPmsTechnical(object request);
+        Task<List<PMSTechnicalDetails>> GetTMDBPmsTechnical(GetTMDBPmsTechnicalRequest request);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetTriggeredWorkOrders
         /// </summary>
-        Task<object> GetTriggeredWorkOrders(object pwhId, object pwoId, CancellationToken cancellationToken);
+        Task<List<JobsToTrigger>> GetTriggeredWorkOrders(object pwhId, object pwoId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetUnplannedWODetailForReport
         /// </summary>
-        Task<object> GetUnplannedWODetailForReport(string workOrderId, CancellationToken cancellationToken);
+        Task<ReportWorkOrder> GetUnplannedWODetailForReport(string workOrderId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetUnplannedWOHistoryDetail
         /// </summary>
-        Task<object> GetUnplannedWOHistoryDetail(string workOrderId, CancellationToken cancellationToken);
+        Task<WorkOrderHistoryDetail> GetUnplannedWOHistoryDetail(string workOrderId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetUnplannedWOSpecification
         /// </summary>
-        Task<object> GetUnplannedWOSpecification(string workOrderId, CancellationToken cancellationToken);
+        Task<UnplannedWorkOrderDetail> GetUnplannedWOSpecification(string workOrderId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetUnplannedWorkHeaderDetail
         /// </summary>
-        Task<object> GetUnplannedWorkHeaderDetail(string workOrderId, CancellationToken cancellationToken);
+        Task<WorkOrderHeaderDetail> GetUnplannedWorkHeaderDetail(string workOrderId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetUnplannedWorkHistoryDetail
         /// </summary>
-        Task<object> GetUnplannedWorkHistoryDetail(string workOrderHistoryId, CancellationToken cancellationToken);
+        Task<WorkOrderHistoryDetail> GetUnplannedWorkHistoryDetail(string workOrderHistoryId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetVesselJobDescription
@@ -972,22 +1003,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetVesselLubeOilGrades
         /// </summary>
-        Task<object> GetVesselLubeOilGrades(string vesselId, CancellationToken cancellationToken);
+        Task<List<VesselLubeOilGradeDetail>> GetVesselLubeOilGrades(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetVesselLubeOilSummaryDetail
         /// </summary>
-        Task<object> GetVesselLubeOilSummaryDetail(object searchRequest);
+        Task<PagedResponse<List<LubeOilSummaryDetail>>> GetVesselLubeOilSummaryDetail(object searchRequest);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetVesselWOPlannedForDetails
         /// </summary>
-        Task<object> GetVesselWOPlannedForDetails(object vesselPlannedForWODetailReq, CancellationToken cancellationToken);
+        Task<object> GetVesselWOPlannedForDetails(VesselPlannedForWODetailReq vesselPlannedForWODetailReq, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetVesselWorkBasketDetail
         /// </summary>
-        Task<object> GetVesselWorkBasketDetail(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<WorkBasketDetailResponse>>> GetVesselWorkBasketDetail(WorkBasketDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetVesselWorkOrderHistory
@@ -997,22 +1028,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetWORescheduleActualDetails
         /// </summary>
-        Task<object> GetWORescheduleActualDetails(string workOrderId, CancellationToken cancellationToken);
+        Task<RescheduleActualDetails> GetWORescheduleActualDetails(string workOrderId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetWorkHistoryDetail
         /// </summary>
-        Task<object> GetWorkHistoryDetail(object workOrderHistoryId, CancellationToken cancellationToken);
+        Task<WorkOrderHistoryDetail> GetWorkHistoryDetail(object workOrderHistoryId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetWorkOrdDetailForReportJob
         /// </summary>
-        Task<object> GetWorkOrdDetailForReportJob(object workOrderId, CancellationToken cancellationToken);
+        Task<ReportWorkOrder> GetWorkOrdDetailForReportJob(object workOrderId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetWorkOrderAuditLogDetail
         /// </summary>
-        Task<object> GetWorkOrderAuditLogDetail(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<WorkOrderAuditLogDetail>>> GetWorkOrderAuditLogDetail(CorePagedRequest<GetWorkOrderAuditLogDetailRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetWorkOrderHistoryDetailById
@@ -1022,7 +1053,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetWorkOrderHistoryDetails
         /// </summary>
-        Task<object> GetWorkOrderHistoryDetails(string workOrderId, CancellationToken cancellationToken);
+        Task<WorkOrderHistoryDetail> GetWorkOrderHistoryDetails(string workOrderId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetWorkOrderHistoryId
@@ -1032,22 +1063,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetWorkOrderHistoryRanks
         /// </summary>
-        Task<object> GetWorkOrderHistoryRanks(object identifier, CancellationToken cancellationToken);
+        Task<List<ResponsibleRankDetail>> GetWorkOrderHistoryRanks(object identifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetWorkOrderHistoryRanksByHistoryId
         /// </summary>
-        Task<object> GetWorkOrderHistoryRanksByHistoryId(string workOrderHistoryId, CancellationToken cancellationToken);
+        Task<List<WorkOrderRank>> GetWorkOrderHistoryRanksByHistoryId(string workOrderHistoryId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetWorkOrderPreviousCOWDetail
         /// </summary>
-        Task<object> GetWorkOrderPreviousCOWDetail(object request, CancellationToken cancellationToken);
+        Task<WorkOrderRequiredFlagsResponse> GetWorkOrderPreviousCOWDetail(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetWorkOrderReportPerformanceLog
         /// </summary>
-        Task<object> GetWorkOrderReportPerformanceLog(string workOrderId, bool getActiveLogs, CancellationToken cancellationToken);
+        Task<List<RescheduleWorkOrderDetail>> GetWorkOrderReportPerformanceLog(string workOrderId, bool getActiveLogs, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetWorkOrderRequiredSpares
@@ -1057,7 +1088,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetWorkOrderUpdatePendingList
         /// </summary>
-        Task<object> GetWorkOrderUpdatePendingList(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<PendingJobResponse>>> GetWorkOrderUpdatePendingList(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetWorkOrdersToPostpone
@@ -1067,7 +1098,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselPMSAPI/ImportComponentDetails
         /// </summary>
-        Task<object> ImportComponentDetails(object components, CancellationToken cancellationToken);
+        Task<UpdateResponse<List<ImportComponentDetail>>> ImportComponentDetails(object components, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/ImportJobDetails
@@ -1092,7 +1123,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/MapComponentsToJobs
         /// </summary>
-        Task<object> MapComponentsToJobs(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<List<JobComponentMappingDetail>>> MapComponentsToJobs(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/MergePurchaseBasketItem
@@ -1102,17 +1133,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/PostponeBulkWorkOrder
         /// </summary>
-        Task<UpdateResponse<bool>> PostponeBulkWorkOrder(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> PostponeBulkWorkOrder(List<PostponeWODetail> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/RejectLanding
         /// </summary>
-        Task<object> RejectLanding(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<RejectLandingRequest>> RejectLanding(RejectLandingRequest entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/RemoveComponentLubeOilMapping
         /// </summary>
-        Task<UpdateResponse<bool>> RemoveComponentLubeOilMapping(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> RemoveComponentLubeOilMapping(RemoveComponenLubeOilMappingRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/RemoveConsumableGradeMapping
@@ -1122,27 +1153,27 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/ReportPerformanceRangeWorkOrder
         /// </summary>
-        Task<object> ReportPerformanceRangeWorkOrder(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<RescheduleWorkOrderDetail>> ReportPerformanceRangeWorkOrder(RescheduleWorkOrderDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/ReportRoundWorkOrder
         /// </summary>
-        Task<object> ReportRoundWorkOrder(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<RoundsReportWorkOrder>> ReportRoundWorkOrder(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/SaveBlockedSpareDetails
         /// </summary>
-        Task<object> SaveBlockedSpareDetails(object request, CancellationToken cancellationToken);
+        Task<object> SaveBlockedSpareDetails(BlockedSpareDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/SaveCOWClosureDetails
         /// </summary>
-        Task<UpdateResponse<bool>> SaveCOWClosureDetails(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveCOWClosureDetails(COWClosureRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/SaveCOWPendingToInformDutyOfficerDetail
         /// </summary>
-        Task<UpdateResponse<bool>> SaveCOWPendingToInformDutyOfficerDetail(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveCOWPendingToInformDutyOfficerDetail(List<COWPendingToInformDutyOfficerResponse> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/SaveCheckListAndVesselMapping
@@ -1152,42 +1183,42 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/SaveDefectLinkedSpares
         /// </summary>
-        Task<object> SaveDefectLinkedSpares(object request, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<List<SearchPartResponse>>> SaveDefectLinkedSpares(RequiredSpareRequest request, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/SaveFormDetail
         /// </summary>
-        Task<object> SaveFormDetail(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<FormDetail>> SaveFormDetail(SaveFormDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/SaveJobDetail
         /// </summary>
-        Task<object> SaveJobDetail(object request, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<MaintenanceJob>> SaveJobDetail(MaintenanceJob request, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/SaveLandingBasket
         /// </summary>
-        Task<UpdateResponse<bool>> SaveLandingBasket(object landingItems, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveLandingBasket(List<LandingBasketResponse> landingItems, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/SaveLubeOilComponentGradeMapping
         /// </summary>
-        Task<UpdateResponse<bool>> SaveLubeOilComponentGradeMapping(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveLubeOilComponentGradeMapping(SaveLubeOilComponentGradeMappingReq request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/SaveLubeOilOpeningStock
         /// </summary>
-        Task<UpdateResponse<bool>> SaveLubeOilOpeningStock(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveLubeOilOpeningStock(SaveLubeOilOpeningStockRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/SaveLubeOilRobAndConsumption
         /// </summary>
-        Task<UpdateResponse<bool>> SaveLubeOilRobAndConsumption(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<SaveLubeOilRobAndConsumptionRequest>> SaveLubeOilRobAndConsumption(SaveLubeOilRobAndConsumptionRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/SaveMeterBrokenAndReplacementReading
         /// </summary>
-        Task<object> SaveMeterBrokenAndReplacementReading(object counterDetail, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<CalibrateComponentCounterRequest>> SaveMeterBrokenAndReplacementReading(object counterDetail, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/SaveRoundWOPlannedForDetails
@@ -1197,12 +1228,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/SaveRoundWorkOrderRanks
         /// </summary>
-        Task<UpdateResponse<bool>> SaveRoundWorkOrderRanks(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveRoundWorkOrderRanks(RoundWorkOrderRanksRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/SaveSpareUniqueIdentifierDetails
         /// </summary>
-        Task<object> SaveSpareUniqueIdentifierDetails(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<SpareSerialNumberDetailResponse>> SaveSpareUniqueIdentifierDetails(SpareSerialNumberDetailResponse entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/SaveSpareValidationFromMarketplaceLog
@@ -1212,57 +1243,57 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/SaveVesParticularExtraInfoDetails
         /// </summary>
-        Task<UpdateResponse<bool>> SaveVesParticularExtraInfoDetails(object request, CancellationToken cancellationToken);
+        Task<List<SaveVesParticularExtraInfoRequest>> SaveVesParticularExtraInfoDetails(List<SaveVesParticularExtraInfoRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/ScrapLandedComponent
         /// </summary>
-        Task<object> ScrapLandedComponent(object itemDetail, CancellationToken cancellationToken);
+        Task<UpdateResponse<LandingFormItemDetail>> ScrapLandedComponent(LandingFormItemDetail itemDetail, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/ScrapLandedItemPendingQuantity
         /// </summary>
-        Task<object> ScrapLandedItemPendingQuantity(object itemDetail, CancellationToken cancellationToken);
+        Task<UpdateResponse<LandingFormItemDetail>> ScrapLandedItemPendingQuantity(LandingFormItemDetail itemDetail, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/SearchComponentCounterDetails
         /// </summary>
-        Task<object> SearchComponentCounterDetails(object pagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<SearchCounterResponse>>> SearchComponentCounterDetails(object pagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/SearchDesignerPaged
         /// </summary>
-        Task<PagedResponse<List<Lookup>>> SearchDesignerPaged(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<Lookup>>> SearchDesignerPaged(CorePagedRequest<ComponentAttributeRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/SearchMakerPaged
         /// </summary>
-        Task<PagedResponse<List<Lookup>>> SearchMakerPaged(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<Lookup>>> SearchMakerPaged(CorePagedRequest<ComponentAttributeRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/SearchModelPaged
         /// </summary>
-        Task<PagedResponse<List<Lookup>>> SearchModelPaged(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<Lookup>>> SearchModelPaged(CorePagedRequest<ComponentAttributeRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/SearchOilGradeTypePaged
         /// </summary>
-        Task<PagedResponse<List<Lookup>>> SearchOilGradeTypePaged(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<Lookup>>> SearchOilGradeTypePaged(CorePagedRequest<SearchOilGradeTypePagedRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/SearchSparePartList
         /// </summary>
-        Task<object> SearchSparePartList(object pagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<SearchPartResponse>>> SearchSparePartList(object pagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/SearchSparePartWithSerialNumber
         /// </summary>
-        Task<object> SearchSparePartWithSerialNumber(object searchRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<SearchPartResponse>>> SearchSparePartWithSerialNumber(SearchPartRequest searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/SearchSparesForLanding
         /// </summary>
-        Task<object> SearchSparesForLanding(object pagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<SearchSpareForLandingResponse>>> SearchSparesForLanding(object pagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/SubmitMonthlyLubeOilReportForApproval
@@ -1282,7 +1313,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/UpdateDefectCOCDetails
         /// </summary>
-        Task<object> UpdateDefectCOCDetails(object entity, bool value, CancellationToken cancellationToken);
+        Task<object> UpdateDefectCOCDetails(UpdateDefectCOCDetailsResponse entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/UpdateHistoricalCounterReading
@@ -1292,12 +1323,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/UpdateLandingFormCompanyDetails
         /// </summary>
-        Task<UpdateResponse<bool>> UpdateLandingFormCompanyDetails(object request, CancellationToken cancellationToken);
+        Task<LandingFormDetail> UpdateLandingFormCompanyDetails(LandingFormCompanyDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/UpdateRangeWOReportedPerformanceStatus
         /// </summary>
-        Task<object> UpdateRangeWOReportedPerformanceStatus(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<RescheduleWorkOrderDetail>> UpdateRangeWOReportedPerformanceStatus(RescheduleWorkOrderDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/UpdateReportedRoundWO

@@ -1,5 +1,8 @@
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.Document;
+using EvraTo.Contracts.Custom.Reporting;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -11,16 +14,16 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselReporting/ExportVesselReport
         /// </summary>
-        Task<object> ExportVesselReport(object reportDetails, CancellationToken cancellationToken);
+        Task<VesselReport> ExportVesselReport(object reportDetails, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselReporting/ExportVesselReportForMerge
         /// </summary>
-        Task<object> ExportVesselReportForMerge(object request, CancellationToken cancellationToken);
+        Task<object> ExportVesselReportForMerge(MergeReportRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselReporting/GetReportFileParameterList
         /// </summary>
-        Task<object> GetReportFileParameterList(string fileName, CancellationToken cancellationToken);
+        Task<List<ReportFileParameters>> GetReportFileParameterList(string fileName, CancellationToken cancellationToken);
     }
 }

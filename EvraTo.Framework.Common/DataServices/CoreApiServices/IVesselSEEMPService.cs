@@ -1,7 +1,11 @@
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.EnvironmentalManagement.SEEMP;
+using EvraTo.Contracts.DtoClasses;
+using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.Framework.Common.Model.Common;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -28,12 +32,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselSEEMPAPI/GetSeempAttributeLookup
         /// </summary>
-        Task<bool> GetSeempAttributeLookup(object lookupCodes, CancellationToken cancellationToken);
+        Task<List<SeempAttributeLookup>> GetSeempAttributeLookup(List<SeempAttrbuteLookupCode> lookupCodes, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselSEEMPAPI/GetSeempAuditLogBySeempId
         /// </summary>
-        Task<object> GetSeempAuditLogBySeempId(string sphId, string vesId, CancellationToken cancellationToken);
+        Task<List<SeempAuditLogDetail>> GetSeempAuditLogBySeempId(string sphId, string vesId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselSEEMPAPI/GetSeempHeaderById
@@ -43,17 +47,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselSEEMPAPI/GetSeempHeaderPreviewsPaged
         /// </summary>
-        Task<object> GetSeempHeaderPreviewsPaged(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<SeempHeaderResponse>>> GetSeempHeaderPreviewsPaged(CorePagedRequest<SeempHeaderRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselSEEMPAPI/GetSeempVesselMasterComments
         /// </summary>
-        Task<object> GetSeempVesselMasterComments(object sphId, CancellationToken cancellationToken);
+        Task<List<SeempVesselMasterComment>> GetSeempVesselMasterComments(object sphId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselSEEMPAPI/GetSeempVesselParameters
         /// </summary>
-        Task<object> GetSeempVesselParameters(string vesselId, CancellationToken cancellationToken);
+        Task<SeempVesselParameters> GetSeempVesselParameters(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselSEEMPAPI/GetSeempVoyageDetails
@@ -63,12 +67,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselSEEMPAPI/GetSeempVoyageMissingDetails
         /// </summary>
-        Task<object> GetSeempVoyageMissingDetails(string sphId, CancellationToken cancellationToken);
+        Task<SeempVoyageMissingRecord> GetSeempVoyageMissingDetails(string sphId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselSEEMPAPI/GetSeempVoyageSummary
         /// </summary>
-        Task<object> GetSeempVoyageSummary(string sphId, CancellationToken cancellationToken);
+        Task<List<VoyageSummarySeemp>> GetSeempVoyageSummary(string sphId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselSEEMPAPI/IsVesselSetupCompleted
@@ -78,27 +82,27 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselSEEMPAPI/SaveSeempDetails
         /// </summary>
-        Task<object> SaveSeempDetails(object request, CancellationToken cancellationToken);
+        Task<SeempVoyageMissingRecord> SaveSeempDetails(object request, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/VesselSEEMPAPI/SaveSeempVesselMasterComments
+        /// POST api/v1/VesselSEEMPAPI/SaveSeempVesselMasterComments
         /// </summary>
-        Task<object> SaveSeempVesselMasterComments(object comments, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<List<SeempVesselMasterComment>>> SaveSeempVesselMasterComments(List<SeempVesselMasterComment> comments, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselSEEMPAPI/SaveSeempVesselParameters
         /// </summary>
-        Task<object> SaveSeempVesselParameters(object entity, bool value, CancellationToken cancellationToken);
+        Task<List<SeempAttributeLookup>> SaveSeempVesselParameters(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselSEEMPAPI/SaveSeempVoyageMissingDetails
         /// </summary>
-        Task<object> SaveSeempVoyageMissingDetails(object seempVoyageDetails, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<SeempVoyageMissingRecord>> SaveSeempVoyageMissingDetails(List<SEEMPVoyageDetail> seempVoyageDetails, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselSEEMPAPI/SaveSeempWithoutVoyageDetails
         /// </summary>
-        Task<object> SaveSeempWithoutVoyageDetails(object request, CancellationToken cancellationToken);
+        Task<SeempVoyageMissingRecord> SaveSeempWithoutVoyageDetails(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselSEEMPAPI/UpdateSeempStatus

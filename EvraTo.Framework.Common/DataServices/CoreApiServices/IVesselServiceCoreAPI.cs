@@ -2,12 +2,69 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.Catalogue;
+using EvraTo.Contracts.Custom.Common;
+using EvraTo.Contracts.Custom.DefectManager;
+using EvraTo.Contracts.Custom.DocumentManager;
+using EvraTo.Contracts.Custom.DrillCampaign;
+using EvraTo.Contracts.Custom.EngineLogbook;
+using EvraTo.Contracts.Custom.EnvironmentalManagement;
+using EvraTo.Contracts.Custom.EnvironmentalManagement.Map;
+using EvraTo.Contracts.Custom.EnvironmentalManagement.RENTEVIA;
+using EvraTo.Contracts.Custom.HotelDefectManager;
+using EvraTo.Contracts.Custom.InspectionComponent;
+using EvraTo.Contracts.Custom.Inspections;
+using EvraTo.Contracts.Custom.Insurance;
+using EvraTo.Contracts.Custom.Maintainer;
+using EvraTo.Contracts.Custom.Marine;
+using EvraTo.Contracts.Custom.PcInventory;
+using EvraTo.Contracts.Custom.Performance;
+using EvraTo.Contracts.Custom.PlannedMaintenance;
+using EvraTo.Contracts.Custom.Risk_Assessment;
+using EvraTo.Contracts.Custom.Security;
+using EvraTo.Contracts.Custom.Vessel;
+using EvraTo.Contracts.Custom.VesselManagement;
+using EvraTo.Contracts.Custom.Vessels;
+using EvraTo.Contracts.Custom.VoyageReporting;
+using EvraTo.Contracts.Custom.WorkAndRest;
+using EvraTo.Contracts.DtoClasses;
+using EvraTo.Contracts.DtoClasses.EngineLogBookMainTypes;
+using EvraTo.Contracts.DtoClasses.FormAssignmentTypes;
+using EvraTo.Contracts.DtoClasses.VesselCrewTabDetailTypes;
+using EvraTo.Contracts.ListRequests;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Contracts.Purchasing;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
+using EvraTo.DataServices.Shared.Contracts.Vessel.Marine.PMS;
+using EvraTo.DataServices.Shared.Datacontracts.Custom.Document;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
+using EvraTo.DataServices.Shared.Models.Common;
+using EvraTo.DataServices.Shared.QueryConfiguration;
+using EvraTo.Framework.Common.Model.Accounts;
+using EvraTo.Framework.Common.Model.Common;
+using EvraTo.Framework.Common.Model.Dashboards.TechnicalManager;
+using EvraTo.Framework.Common.Model.EngineLogBook;
+using EvraTo.Framework.Common.Model.Marine;
+using EvraTo.Framework.Common.Model.Marine.Common;
+using EvraTo.Framework.Common.Model.Marine.EngineLogBook;
+using EvraTo.Framework.Common.Model.Marine.InspectionManager;
+using EvraTo.Framework.Common.Model.Marine.PMSComponent;
+using EvraTo.Framework.Common.Model.Marine.PMSInventory;
+using EvraTo.Framework.Common.Model.Marine.PMSOrders;
+using EvraTo.Framework.Common.Model.Marine.Shared;
+using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
+using EvraTo.Framework.Common.Model.MetaData;
+using EvraTo.Framework.Common.Model.Port;
+using EvraTo.Framework.Common.Model.Purchasing;
+using EvraTo.Framework.Common.Model.SalesOrder;
+using EvraTo.Framework.Common.Model.VChat;
+using EvraTo.Framework.Common.Model.VLink;
+using EvraTo.Framework.Common.Model.VesselDetails;
+using EvraTo.Framework.Common.Model.VesselENVMAN;
+using EvraTo.Framework.Common.Model.VesselSharedService;
+using EvraTo.Framework.Common.ModuleNavigation.PCInventory;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel.Menu;
 
@@ -21,7 +78,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/AcknowledgeWorkOrderRescheduleRequest
         /// </summary>
-        Task<object> AcknowledgeWorkOrderRescheduleRequest(object request, CancellationToken cancellationToken);
+        Task<RescheduleWorkOrderDetail> AcknowledgeWorkOrderRescheduleRequest(RescheduleRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/ActivateVesselInspectionTemplate
@@ -31,32 +88,32 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/AddEditDefectTask
         /// </summary>
-        Task<object> AddEditDefectTask(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<DefectTask>> AddEditDefectTask(DefectTask entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/AddEditDefectWorkOrder
         /// </summary>
-        Task<object> AddEditDefectWorkOrder(object entity, bool sendNotification, CancellationToken cancellationToken);
+        Task<UpdateResponse<DefectWorkOrder>> AddEditDefectWorkOrder(DefectWorkOrder entity, bool sendNotification, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/AddEditDocManSubscription
         /// </summary>
-        Task<object> AddEditDocManSubscription(object request, CancellationToken cancellationToken);
+        Task<object> AddEditDocManSubscription(AddEditDocManSubscriptionRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/AddEditRAOfficeReview
         /// </summary>
-        Task<object> AddEditRAOfficeReview(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<RiskAssessmentOfficeReview>> AddEditRAOfficeReview(RiskAssessmentOfficeReview entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/AddRENTEVIAEquipmentDetail
         /// </summary>
-        Task<object> AddRENTEVIAEquipmentDetail(object equipmentList, CancellationToken cancellationToken);
+        Task<UpdateResponse<List<RENTEVIAEquipmentDetail>>> AddRENTEVIAEquipmentDetail(List<RENTEVIAEquipmentDetail> equipmentList, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/ApproveAdvancedNotification
         /// </summary>
-        Task<object> ApproveAdvancedNotification(string ennId, CancellationToken cancellationToken);
+        Task<List<AdvancedNotificationsResponse>> ApproveAdvancedNotification(string ennId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/ApproveCrewMemberDetail
@@ -71,22 +128,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/CalculateChangeOverHour
         /// </summary>
-        Task<object> CalculateChangeOverHour(object renteviaDetail, CancellationToken cancellationToken);
+        Task<List<RENTEVIAEquipmentDetail>> CalculateChangeOverHour(RENTEVIADetail renteviaDetail, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/CanCreatePortCallEvent
         /// </summary>
-        Task<object> CanCreatePortCallEvent(object request, CancellationToken cancellationToken);
+        Task<PortEventConditionResponse> CanCreatePortCallEvent(CanCreatePortCallEventRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/CancelWorkOrderRescheduleRequest
         /// </summary>
-        Task<UpdateResponse<bool>> CancelWorkOrderRescheduleRequest(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<RescheduleWorkOrderDetail>> CancelWorkOrderRescheduleRequest(RescheduleRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/ChangeEnvNotificationStatus
         /// </summary>
-        Task<UpdateResponse<bool>> ChangeEnvNotificationStatus(object request, CancellationToken cancellationToken);
+        Task<List<PortInadequacyResponse>> ChangeEnvNotificationStatus(ChangeEnvNotificationStatusRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/ChangeSpareLocation
@@ -96,12 +153,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/ChangeVesselRegime
         /// </summary>
-        Task<object> ChangeVesselRegime(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<RegimeDetail>> ChangeVesselRegime(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/ChangeWasteDischargeStatus
         /// </summary>
-        Task<UpdateResponse<bool>> ChangeWasteDischargeStatus(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> ChangeWasteDischargeStatus(ChangeWasteDischargeStatusRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/CheckCanCreateUserFleet
@@ -116,27 +173,27 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/CheckEngineLogBookCompleted
         /// </summary>
-        Task<object> CheckEngineLogBookCompleted(object request, CancellationToken cancellationToken);
+        Task<object> CheckEngineLogBookCompleted(EngineLogDetailsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/CheckEngineLogBookSaved
         /// </summary>
-        Task<bool> CheckEngineLogBookSaved(object request, CancellationToken cancellationToken);
+        Task<bool> CheckEngineLogBookSaved(EngineLogDetailsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/CheckEngineLogBookSubmitted
         /// </summary>
-        Task<object> CheckEngineLogBookSubmitted(object request, CancellationToken cancellationToken);
+        Task<object> CheckEngineLogBookSubmitted(EngineLogDetailsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/CheckEventExistAgainstActivity
         /// </summary>
-        Task<bool> CheckEventExistAgainstActivity(object request, CancellationToken cancellationToken);
+        Task<bool> CheckEventExistAgainstActivity(CheckActivityEventRequest request, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/VesselAPI/CheckFleetDoesNotExists
+        /// POST api/v1/VesselAPI/CheckFleetDoesNotExists
         /// </summary>
-        Task<bool> CheckFleetDoesNotExists(object existingFleet, CancellationToken cancellationToken);
+        Task<bool> CheckFleetDoesNotExists(Fleet existingFleet, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/CheckForExistingPlannedMaintenanceReportsByJob
@@ -146,7 +203,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/CheckForExistingPortCall
         /// </summary>
-        Task<object> CheckForExistingPortCall(object entity, CancellationToken cancellationToken);
+        Task<List<PortCallLocationDetail>> CheckForExistingPortCall(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/CheckIfChildComponentsExist
@@ -166,22 +223,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/CheckVesselCommunicationExists
         /// </summary>
-        Task<bool> CheckVesselCommunicationExists(object request, CancellationToken cancellationToken);
+        Task<bool> CheckVesselCommunicationExists(VesselCommunicationRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/CheckVesselImoExists
         /// </summary>
-        Task<object> CheckVesselImoExists(object request, CancellationToken cancellationToken);
+        Task<VesselImoDetail> CheckVesselImoExists(CheckVesselImoExistsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/CheckVoyageSetupForVessel
         /// </summary>
-        Task<bool> CheckVoyageSetupForVessel(string identifier, CancellationToken cancellationToken);
+        Task<VoyageSetupValidationDetails> CheckVoyageSetupForVessel(string identifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/CheckWorkOrderHasActiveDeleteRequest
         /// </summary>
-        Task<bool> CheckWorkOrderHasActiveDeleteRequest(object request, CancellationToken cancellationToken);
+        Task<bool> CheckWorkOrderHasActiveDeleteRequest(CheckWorkOrderHasActiveDeleteRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/ClearCrewHoursAfterSignOff
@@ -196,32 +253,32 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/CloseDeleteWorkOrderRequest
         /// </summary>
-        Task<object> CloseDeleteWorkOrderRequest(object entity, CancellationToken cancellationToken);
+        Task<WorkOrderHeaderDetail> CloseDeleteWorkOrderRequest(DeleteWorkOrderRequest entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/CombineCrewWithOffice
         /// </summary>
-        Task<object> CombineCrewWithOffice(object crewDetail, bool refetchParameter, CancellationToken cancellationToken);
+        Task<UpdateResponse<CombineCrewServiceDetail>> CombineCrewWithOffice(CombineCrewServiceDetail crewDetail, bool refetchParameter, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/CombineCrewWithOnBoard
         /// </summary>
-        Task<object> CombineCrewWithOnBoard(object crewDetail, bool refetchParameter, CancellationToken cancellationToken);
+        Task<UpdateResponse<CombineCrewServiceDetail>> CombineCrewWithOnBoard(CombineCrewServiceDetail crewDetail, bool refetchParameter, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/VesselAPI/CommitCrewDailyHours
+        /// POST api/v1/VesselAPI/CommitCrewDailyHours
         /// </summary>
-        Task<object> CommitCrewDailyHours(object dayComments, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<List<CrewMonthHistoryResponse>>> CommitCrewDailyHours(List<CrewMonthHistoryResponse> dayComments, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/CommitCrewMonthHistory
         /// </summary>
-        Task<object> CommitCrewMonthHistory(object crewHorsDetailsList, object refetchParameter, CancellationToken cancellationToken);
+        Task<UpdateResponse<SaveHoursDetail>> CommitCrewMonthHistory(SaveHoursDetail crewHorsDetailsList, object refetchParameter, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/CompleteEngineLogBook
         /// </summary>
-        Task<bool> CompleteEngineLogBook(object request, CancellationToken cancellationToken);
+        Task<bool> CompleteEngineLogBook(EngineLogDetailsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/CopyEformHistory
@@ -231,12 +288,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/CopyPreviousInspectionDetails
         /// </summary>
-        Task<UpdateResponse<bool>> CopyPreviousInspectionDetails(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> CopyPreviousInspectionDetails(CopyPreviousInspectionDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/VesselAPI/CreateUpdateEform
+        /// POST api/v1/VesselAPI/CreateUpdateEform
         /// </summary>
-        Task<UpdateResponse<bool>> CreateUpdateEform(object eformHistory, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> CreateUpdateEform(EformHistory eformHistory, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/DeactivateNonTradingPeriod
@@ -246,17 +303,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/DeleteAdvancedNotification
         /// </summary>
-        Task<object> DeleteAdvancedNotification(string ennId, CancellationToken cancellationToken);
+        Task<List<AdvancedNotificationsResponse>> DeleteAdvancedNotification(string ennId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/DeleteCoverPhotograph
         /// </summary>
-        Task<UpdateResponse<bool>> DeleteCoverPhotograph(object coverPhotographDetails, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> DeleteCoverPhotograph(InspectionSectionRatingDocument coverPhotographDetails, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/DeleteDefectTask
         /// </summary>
-        Task<UpdateResponse<bool>> DeleteDefectTask(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> DeleteDefectTask(DeleteDefectTaskRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/DeleteEformById
@@ -264,9 +321,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<UpdateResponse<bool>> DeleteEformById(object request, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/VesselAPI/DeleteFindingAction
+        /// POST api/v1/VesselAPI/DeleteFindingAction
         /// </summary>
-        Task<UpdateResponse<bool>> DeleteFindingAction(object selectedAction, CancellationToken cancellationToken);
+        Task<UpdateResponse<FindingActionLite>> DeleteFindingAction(FindingActionLite selectedAction, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/DeleteInspection
@@ -276,12 +333,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/DeleteInspectionFinding
         /// </summary>
-        Task<UpdateResponse<bool>> DeleteInspectionFinding(object findingEntity, CancellationToken cancellationToken);
+        Task<UpdateResponse<InspectionFindingLite>> DeleteInspectionFinding(InspectionFindingLite findingEntity, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/VesselAPI/DeleteInspectionOmvScreening
+        /// POST api/v1/VesselAPI/DeleteInspectionOmvScreening
         /// </summary>
-        Task<object> DeleteInspectionOmvScreening(object selectedScreening, CancellationToken cancellationToken);
+        Task<UpdateResponse<InspectionOmvScreeningLite>> DeleteInspectionOmvScreening(InspectionOmvScreeningLite selectedScreening, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/DeleteInsuranceClaim
@@ -306,7 +363,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/DeleteMappedTaskWorkOrder
         /// </summary>
-        Task<UpdateResponse<bool>> DeleteMappedTaskWorkOrder(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> DeleteMappedTaskWorkOrder(DeleteMappedTaskWorkOrderRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/DeletePcInventoryById
@@ -316,7 +373,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/DeletePortInadequacyrecord
         /// </summary>
-        Task<object> DeletePortInadequacyrecord(string enpId, CancellationToken cancellationToken);
+        Task<List<PortInadequacyResponse>> DeletePortInadequacyrecord(string enpId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/DeletePosActivity
@@ -341,7 +398,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/DeleteVesModuleAssociationLink
         /// </summary>
-        Task<UpdateResponse<bool>> DeleteVesModuleAssociationLink(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> DeleteVesModuleAssociationLink(DeleteVesModuleAssociationLinkRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/DeleteVesselAgreement
@@ -361,22 +418,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/DeleteVesselManagementDetails
         /// </summary>
-        Task<object> DeleteVesselManagementDetails(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<VesselManagementDetails>> DeleteVesselManagementDetails(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/DeleteVesselPerformance
         /// </summary>
-        Task<object> DeleteVesselPerformance(object vmpId, CancellationToken cancellationToken);
+        Task<UpdateResponse<VesselPerformance>> DeleteVesselPerformance(object vmpId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/DeleteWasteDischarge
         /// </summary>
-        Task<object> DeleteWasteDischarge(object deleteRequest, CancellationToken cancellationToken);
+        Task<BaseResponse> DeleteWasteDischarge(DeleteWasteDischargeRecordRequest deleteRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/DeleteWasteDischargeRecord
         /// </summary>
-        Task<UpdateResponse<bool>> DeleteWasteDischargeRecord(object deleteRequest, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> DeleteWasteDischargeRecord(DeleteWasteDischargeRecordRequest deleteRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/ExcludeSectionFromInspection
@@ -386,12 +443,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/FindSparePartPaged
         /// </summary>
-        Task<object> FindSparePartPaged(object corePagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<FindSpareResponse>>> FindSparePartPaged(CorePagedRequest<SearchPartRequest> corePagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/FixEquipmentCodeAndCount
         /// </summary>
-        Task<bool> FixEquipmentCodeAndCount(object request, CancellationToken cancellationToken);
+        Task<bool> FixEquipmentCodeAndCount(FixEquipmentCodeAndCountRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GenerateLogBookParameter
@@ -406,47 +463,47 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GenerateVesselInspectionPhotographReport
         /// </summary>
-        Task<string> GenerateVesselInspectionPhotographReport(object request, CancellationToken cancellationToken);
+        Task<string> GenerateVesselInspectionPhotographReport(InspectionVIRReportRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GenerateVesselInspectionQAReport
         /// </summary>
-        Task<string> GenerateVesselInspectionQAReport(object request, CancellationToken cancellationToken);
+        Task<string> GenerateVesselInspectionQAReport(InspectionVIRReportRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GenerateVesselInspectionReport
         /// </summary>
-        Task<string> GenerateVesselInspectionReport(object request, CancellationToken cancellationToken);
+        Task<string> GenerateVesselInspectionReport(InspectionVIRReportRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GenerateVesselInspectionSummaryReport
         /// </summary>
-        Task<string> GenerateVesselInspectionSummaryReport(object request, CancellationToken cancellationToken);
+        Task<string> GenerateVesselInspectionSummaryReport(InspectionVIRReportRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetAccountsFleetList
         /// </summary>
-        Task<object> GetAccountsFleetList(object request, CancellationToken cancellationToken);
+        Task<List<FleetDetail>> GetAccountsFleetList(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetActionByActionIdandClaimId
         /// </summary>
-        Task<object> GetActionByActionIdandClaimId(object request, CancellationToken cancellationToken);
+        Task<InsuranceClaimActions> GetActionByActionIdandClaimId(GetActionByActionIdandClaimIdRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetActionCodes
         /// </summary>
-        Task<object> GetActionCodes(CancellationToken cancellationToken);
+        Task<List<IncidentStatusAnalysis>> GetActionCodes(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetActivitySpecificDetailsResponses
         /// </summary>
-        Task<object> GetActivitySpecificDetailsResponses(object request, CancellationToken cancellationToken);
+        Task<List<BunkerDetail>> GetActivitySpecificDetailsResponses(GetActivitySpecificDetailsResponsesRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetAdditionalJobToMap
         /// </summary>
-        Task<object> GetAdditionalJobToMap(object corePagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<DefectAdditionalJob>>> GetAdditionalJobToMap(CorePagedRequest<DefectAdditionalJobRequest> corePagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetAdvanceNotificationLocation
@@ -456,27 +513,27 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetAdvancedNotificationDetail
         /// </summary>
-        Task<object> GetAdvancedNotificationDetail(string advanceNotificationId, CancellationToken cancellationToken);
+        Task<AdvancedNotificationDetail> GetAdvancedNotificationDetail(string advanceNotificationId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetAdvancedNotificationRecords
         /// </summary>
-        Task<object> GetAdvancedNotificationRecords(object entity, CancellationToken cancellationToken);
+        Task<List<AdvancedNotificationsResponse>> GetAdvancedNotificationRecords(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetAdvancedPortNotifications
         /// </summary>
-        Task<object> GetAdvancedPortNotifications(object request, CancellationToken cancellationToken);
+        Task<List<VesselNotificationResponse>> GetAdvancedPortNotifications(VesselNotificationRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetAgreedStandardScaleTemplateDetail
         /// </summary>
-        Task<object> GetAgreedStandardScaleTemplateDetail(object request, CancellationToken cancellationToken);
+        Task<VesselInspectionTemplateDetail> GetAgreedStandardScaleTemplateDetail(GetAgreedStandardScaleTemplateDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetAllActionsByClaimId
         /// </summary>
-        Task<object> GetAllActionsByClaimId(object id, CancellationToken cancellationToken);
+        Task<List<InsuranceClaimActions>> GetAllActionsByClaimId(object id, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetAllCertificateDetailsByVesselIds
@@ -491,7 +548,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetAllregs4ShipsFeed
         /// </summary>
-        Task<object> GetAllregs4ShipsFeed(CancellationToken cancellationToken);
+        Task<List<Regs4ShipsFeed>> GetAllregs4ShipsFeed(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetAnnexureType
@@ -501,47 +558,47 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetAssociatedJobsToReschedule
         /// </summary>
-        Task<object> GetAssociatedJobsToReschedule(object request, CancellationToken cancellationToken);
+        Task<List<RescheduleMappedWODetail>> GetAssociatedJobsToReschedule(RescheduleAssociatedJobRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetAvailableFleets
         /// </summary>
-        Task<object> GetAvailableFleets(object request, CancellationToken cancellationToken);
+        Task<List<UserFleetDetail>> GetAvailableFleets(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetAvailableFleetsByCompanyId
         /// </summary>
-        Task<object> GetAvailableFleetsByCompanyId(string cmpId, CancellationToken cancellationToken);
+        Task<List<VesselManageFleetDetail>> GetAvailableFleetsByCompanyId(string cmpId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetAvailableFleetsForManagement
         /// </summary>
-        Task<object> GetAvailableFleetsForManagement(string welnerenId, CancellationToken cancellationToken);
+        Task<List<VesselManageFleetDetail>> GetAvailableFleetsForManagement(string welnerenId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetAvailableFleetsForTechnicalOffice
         /// </summary>
-        Task<object> GetAvailableFleetsForTechnicalOffice(string companyId, CancellationToken cancellationToken);
+        Task<List<VesselManageFleetDetail>> GetAvailableFleetsForTechnicalOffice(string companyId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetAvailableInspectionTemplateById
         /// </summary>
-        Task<object> GetAvailableInspectionTemplateById(object request, CancellationToken cancellationToken);
+        Task<List<InspectionTemplateResponse>> GetAvailableInspectionTemplateById(InspectionTemplateInputRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetAvailableInspectionTemplates
         /// </summary>
-        Task<object> GetAvailableInspectionTemplates(object cancelToken, CancellationToken cancellationToken = default);
+        Task<List<InspectionTemplateResponse>> GetAvailableInspectionTemplates(object cancelToken, CancellationToken cancellationToken = default);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetAwaitingApprovalRescheduleList
         /// </summary>
-        Task<object> GetAwaitingApprovalRescheduleList(string vesselId, CancellationToken cancellationToken);
+        Task<List<WorkOrderResceduleDetail>> GetAwaitingApprovalRescheduleList(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetAwaitingReportWorkDoneList
         /// </summary>
-        Task<object> GetAwaitingReportWorkDoneList(string vesselId, CancellationToken cancellationToken);
+        Task<List<ReportWorkdoneDetailList>> GetAwaitingReportWorkDoneList(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetAwaitingRequestCount
@@ -551,42 +608,42 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetBadWeatherDetailByPosId
         /// </summary>
-        Task<object> GetBadWeatherDetailByPosId(string posId, CancellationToken cancellationToken);
+        Task<BreaksAndBadWeatherDetail> GetBadWeatherDetailByPosId(string posId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetBilgeSludgeEventDetailForELB
         /// </summary>
-        Task<object> GetBilgeSludgeEventDetailForELB(string dischargeId, CancellationToken cancellationToken);
+        Task<LinkBilgeSludgeEventDetailResponse> GetBilgeSludgeEventDetailForELB(string dischargeId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetBilgeSludgeEventDetailToLink
         /// </summary>
-        Task<object> GetBilgeSludgeEventDetailToLink(object request, CancellationToken cancellationToken);
+        Task<List<LinkBilgeSludgeEventDetailResponse>> GetBilgeSludgeEventDetailToLink(LinkBilgeSludgeEventDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetBookmarkDetail
         /// </summary>
-        Task<object> GetBookmarkDetail(object safetyCard, CancellationToken cancellationToken);
+        Task<List<BookmarkDetail>> GetBookmarkDetail(object safetyCard, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetBreaksAndBadWeatherDetail
         /// </summary>
-        Task<object> GetBreaksAndBadWeatherDetail(object request, CancellationToken cancellationToken);
+        Task<BreaksAndBadWeatherDetail> GetBreaksAndBadWeatherDetail(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetBunkerDetailById
         /// </summary>
-        Task<object> GetBunkerDetailById(string pbnId, CancellationToken cancellationToken);
+        Task<PortActivityDetails> GetBunkerDetailById(string pbnId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetBunkerDetails
         /// </summary>
-        Task<object> GetBunkerDetails(string posId, CancellationToken cancellationToken);
+        Task<List<BunkerDetail>> GetBunkerDetails(string posId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetCBMTaskParamByScheduleTask
         /// </summary>
-        Task<object> GetCBMTaskParamByScheduleTask(object pstId, CancellationToken cancellationToken);
+        Task<List<WorkOrderHistoryForCompareReponse>> GetCBMTaskParamByScheduleTask(object pstId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetCBMTaskTemplate
@@ -596,12 +653,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetCBMTasks
         /// </summary>
-        Task<object> GetCBMTasks(CancellationToken cancellationToken);
+        Task<List<CBMTask>> GetCBMTasks(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetCIICorrectionSummaryByPosId
         /// </summary>
-        Task<object> GetCIICorrectionSummaryByPosId(object request, CancellationToken cancellationToken);
+        Task<List<PosEventFuelCorrectionDetail>> GetCIICorrectionSummaryByPosId(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetCargoHoldVentilationType
@@ -611,37 +668,37 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetCargoTypesForVesselPaged
         /// </summary>
-        Task<PagedResponse<List<Lookup>>> GetCargoTypesForVesselPaged(object pagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<Lookup>>> GetCargoTypesForVesselPaged(CorePagedRequest<GetCargoTypesForVesselPagedRequest> pagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetCargoWasteDetail
         /// </summary>
-        Task<List<Lookup>> GetCargoWasteDetail(string cargoDischargeId, CancellationToken cancellationToken);
+        Task<DischargeTankSummaryResponse> GetCargoWasteDetail(string cargoDischargeId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetCargoWasteType
         /// </summary>
-        Task<bool> GetCargoWasteType(object request, CancellationToken cancellationToken);
+        Task<bool> GetCargoWasteType(GetCargoWasteTypeRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetCatalogueSectionDetail
         /// </summary>
-        Task<object> GetCatalogueSectionDetail(string catalogueId, CancellationToken cancellationToken);
+        Task<List<CatalogueSectionDetail>> GetCatalogueSectionDetail(string catalogueId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetCbmHistoryParameterDetails
         /// </summary>
-        Task<object> GetCbmHistoryParameterDetails(object request, CancellationToken cancellationToken);
+        Task<List<WorkOrderHistoryForCompareReponse>> GetCbmHistoryParameterDetails(GetCbmHistoryParameterDetailsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetCbmTaskConditionValues
         /// </summary>
-        Task<object> GetCbmTaskConditionValues(object request, CancellationToken cancellationToken);
+        Task<List<CBMTaskCondition>> GetCbmTaskConditionValues(GetCbmTaskConditionValuesRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetCbmTaskConditions
         /// </summary>
-        Task<object> GetCbmTaskConditions(string cbmTaskId, CancellationToken cancellationToken);
+        Task<List<CBMTaskCondition>> GetCbmTaskConditions(string cbmTaskId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetCbmThresholdByTask
@@ -651,12 +708,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetCertficateWODetailForReport
         /// </summary>
-        Task<object> GetCertficateWODetailForReport(object request, CancellationToken cancellationToken);
+        Task<CertificateReportWorkOrder> GetCertficateWODetailForReport(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetCertficateWorkOrderHistory
         /// </summary>
-        Task<object> GetCertficateWorkOrderHistory(object request, CancellationToken cancellationToken);
+        Task<CertificateReportWorkOrder> GetCertficateWorkOrderHistory(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetCertificatesOnVesselDetailById
@@ -666,7 +723,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetChangeOverHoursDetail
         /// </summary>
-        Task<object> GetChangeOverHoursDetail(object request, CancellationToken cancellationToken);
+        Task<RENTEVIADetail> GetChangeOverHoursDetail(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetCharterDetailByCharterId
@@ -676,62 +733,62 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetCharterDetailLookupPaged
         /// </summary>
-        Task<object> GetCharterDetailLookupPaged(object corePageRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<CharterDetailLookup>>> GetCharterDetailLookupPaged(CorePagedRequest<CharterSearchRequest> corePageRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetChartererDetail
         /// </summary>
-        Task<object> GetChartererDetail(object charterId, CancellationToken cancellationToken);
+        Task<ChartererDetail> GetChartererDetail(object charterId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetClientFleets
         /// </summary>
-        Task<object> GetClientFleets(object request, CancellationToken cancellationToken);
+        Task<List<FleetDetail>> GetClientFleets(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetCompletedDefectWorkOrder
         /// </summary>
-        Task<object> GetCompletedDefectWorkOrder(object value, CancellationToken cancellationToken);
+        Task<List<PendingDefectWorkOrderDetail>> GetCompletedDefectWorkOrder(object value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetComponentBreadcrumb
         /// </summary>
-        Task<object> GetComponentBreadcrumb(object treeRequest, CancellationToken cancellationToken);
+        Task<List<ComponentHierarchyResponse>> GetComponentBreadcrumb(ComponentCategoryTreeRequest treeRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetComponentByVesIdAndName
         /// </summary>
-        Task<ComponentDetail> GetComponentByVesIdAndName(object request, CancellationToken cancellationToken);
+        Task<List<ServicesForOrderResponse>> GetComponentByVesIdAndName(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetComponentDetailByPtrId
         /// </summary>
-        Task<object> GetComponentDetailByPtrId(string componentId, CancellationToken cancellationToken);
+        Task<VesselInventoryEquip> GetComponentDetailByPtrId(string componentId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetComponentDetailForEdit
         /// </summary>
-        Task<object> GetComponentDetailForEdit(string componentId, CancellationToken cancellationToken);
+        Task<ComponentMain> GetComponentDetailForEdit(string componentId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetComponentDetailForRoundJob
         /// </summary>
-        Task<object> GetComponentDetailForRoundJob(object request, CancellationToken cancellationToken);
+        Task<object> GetComponentDetailForRoundJob(RoundsScheduleTaskRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetComponentHeaderDetails
         /// </summary>
-        Task<object> GetComponentHeaderDetails(object componentId, CancellationToken cancellationToken);
+        Task<ComponentSearchResponse> GetComponentHeaderDetails(object componentId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetComponentHeirarchyNodeDetails
         /// </summary>
-        Task<object> GetComponentHeirarchyNodeDetails(object selectedComponentId, CancellationToken cancellationToken);
+        Task<ComponentCategoryTreeResponse> GetComponentHeirarchyNodeDetails(object selectedComponentId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetComponentHierarchy
         /// </summary>
-        Task<object> GetComponentHierarchy(object request, CancellationToken cancellationToken);
+        Task<List<ComponentHierarchyResponse>> GetComponentHierarchy(GetComponentHierarchyRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetComponentParameter
@@ -741,92 +798,92 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetComponentPurchaseDetail
         /// </summary>
-        Task<object> GetComponentPurchaseDetail(object request, CancellationToken cancellationToken);
+        Task<List<DefaultHomePortResponse>> GetComponentPurchaseDetail(ComponentPurchaseDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetComponentQRDetailPaged
         /// </summary>
-        Task<object> GetComponentQRDetailPaged(object corePagedRequest, CancellationToken cancellationToken);
+        Task<object> GetComponentQRDetailPaged(CorePagedRequest<string> corePagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetComponentRotationDetails
         /// </summary>
-        Task<object> GetComponentRotationDetails(object pvrId, CancellationToken cancellationToken);
+        Task<ComponentRotationDetails> GetComponentRotationDetails(object pvrId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetComponentRotationList
         /// </summary>
-        Task<object> GetComponentRotationList(object corePageRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<ComponentRotationResponse>>> GetComponentRotationList(CorePagedRequest<GetComponentRotationListRequest> corePageRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetComponentRunTimeDetail
         /// </summary>
-        Task<object> GetComponentRunTimeDetail(string topLevelComponentId, CancellationToken cancellationToken);
+        Task<ComponentRunTimeDetail> GetComponentRunTimeDetail(string topLevelComponentId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetComponentRunningHrsReading
         /// </summary>
-        Task<object> GetComponentRunningHrsReading(object request, CancellationToken cancellationToken);
+        Task<List<ComponentRunningHoursReadingResponse>> GetComponentRunningHrsReading(ComponentRunningHoursReadingRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetComponentsBySystemArea
         /// </summary>
-        Task<object> GetComponentsBySystemArea(object request, CancellationToken cancellationToken);
+        Task<object> GetComponentsBySystemArea(ComponentDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetComponentsForJob
         /// </summary>
-        Task<object> GetComponentsForJob(object corePagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<SearchJobMapComponentResponse>>> GetComponentsForJob(CorePagedRequest<SearchJobMapComponentRequest> corePagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/VesselAPI/GetComponentsSearch
+        /// POST api/v1/VesselAPI/GetComponentsSearch
         /// </summary>
-        Task<object> GetComponentsSearch(object corePagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<SearchComponentsResponse>>> GetComponentsSearch(CorePagedRequest<SearchComponentsRequest> corePagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetConditionValuesForTask
         /// </summary>
-        Task<object> GetConditionValuesForTask(string pstId, CancellationToken cancellationToken);
+        Task<List<CBMTaskCondition>> GetConditionValuesForTask(string pstId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetConditionalTriggeredJobs
         /// </summary>
-        Task<object> GetConditionalTriggeredJobs(object request, CancellationToken cancellationToken);
+        Task<FluidAnalysisDetails> GetConditionalTriggeredJobs(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetConsumablesRequisitionMasterSysAreaComponentTree
         /// </summary>
-        Task<object> GetConsumablesRequisitionMasterSysAreaComponentTree(object request, CancellationToken cancellationToken);
+        Task<List<ComponentCategoryTreeResponse>> GetConsumablesRequisitionMasterSysAreaComponentTree(ComponentCategoryTreeRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetConsumablesRequisitionVesselSysAreaComponentTree
         /// </summary>
-        Task<object> GetConsumablesRequisitionVesselSysAreaComponentTree(object request, CancellationToken cancellationToken);
+        Task<List<ComponentCategoryTreeResponse>> GetConsumablesRequisitionVesselSysAreaComponentTree(ComponentCategoryTreeRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetControlManagementFailures
         /// </summary>
-        Task<object> GetControlManagementFailures(CancellationToken cancellationToken);
+        Task<List<IncidentStatusAnalysis>> GetControlManagementFailures(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetCounterHistoryByPtrId
         /// </summary>
-        Task<object> GetCounterHistoryByPtrId(object request, CancellationToken cancellationToken);
+        Task<List<SearchCounterResponse>> GetCounterHistoryByPtrId(ComponentHistoryRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetCoverPhotographDetails
         /// </summary>
-        Task<object> GetCoverPhotographDetails(object request, CancellationToken cancellationToken);
+        Task<InspectionSectionRatingDocument> GetCoverPhotographDetails(InspectionRatingDocumentRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetCrewClearHoursDate
         /// </summary>
-        Task<UpdateResponse<bool>> GetCrewClearHoursDate(object crewClearHoursRequest, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> GetCrewClearHoursDate(ClearCrewHoursRequest crewClearHoursRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetCrewDailyHoursDetail
         /// </summary>
-        Task<object> GetCrewDailyHoursDetail(object corePageRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<CrewDailyHoursResponse>>> GetCrewDailyHoursDetail(CorePagedRequest<CrewWorkHistoryResquest> corePageRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetCrewDetailForCombine
@@ -841,7 +898,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetCrewMemberForEdit
         /// </summary>
-        Task<object> GetCrewMemberForEdit(string crewId, CancellationToken cancellationToken);
+        Task<VesselCrewMember> GetCrewMemberForEdit(string crewId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetCrewMemberFromHistory
@@ -851,7 +908,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetCrewMonthHistory
         /// </summary>
-        Task<object> GetCrewMonthHistory(object request, CancellationToken cancellationToken);
+        Task<CrewMonthHistory> GetCrewMonthHistory(CrewMonthHistoryRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetCrewRanks
@@ -864,14 +921,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<object> GetCrewSignOffDetail(object request, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/VesselAPI/GetCrewVarianceReport
+        /// POST api/v1/VesselAPI/GetCrewVarianceReport
         /// </summary>
-        Task<object> GetCrewVarianceReport(object selectedCrew, CancellationToken cancellationToken);
+        Task<List<VarianceReportResponse>> GetCrewVarianceReport(CrewMonthHistoryRequest selectedCrew, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetCrewWorkHistoryDetail
         /// </summary>
-        Task<object> GetCrewWorkHistoryDetail(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<CrewWorkHistoryResponse>>> GetCrewWorkHistoryDetail(CorePagedRequest<CrewWorkHistoryResquest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetCurrentMappedFleetByVesId
@@ -881,12 +938,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetCurrentNonTradingPeriodDetail
         /// </summary>
-        Task<object> GetCurrentNonTradingPeriodDetail(object id, CancellationToken cancellationToken);
+        Task<VesselNonTradingPeriodDetail> GetCurrentNonTradingPeriodDetail(object id, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetCustomerContactDetails
         /// </summary>
-        Task<object> GetCustomerContactDetails(object request, CancellationToken cancellationToken);
+        Task<List<SalesOrderTrackerDetailsResponse>> GetCustomerContactDetails(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetDangerousGoodsType
@@ -901,7 +958,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetDefaultRiskAssesmentDetail
         /// </summary>
-        Task<object> GetDefaultRiskAssesmentDetail(object request, CancellationToken cancellationToken);
+        Task<List<RiskAssessmentDetail>> GetDefaultRiskAssesmentDetail(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetDefaultVESAttributeVlkId
@@ -911,137 +968,137 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetDefectAuditLogDetail
         /// </summary>
-        Task<object> GetDefectAuditLogDetail(object request, CancellationToken cancellationToken);
+        Task<List<DefectAuditLogDetail>> GetDefectAuditLogDetail(DefectAuditLogRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetDefectIncludedInDamageForm
         /// </summary>
-        Task<object> GetDefectIncludedInDamageForm(object request, CancellationToken cancellationToken);
+        Task<List<DefectWorkBasketResponse>> GetDefectIncludedInDamageForm(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetDefectMappedTaskWorkOrder
         /// </summary>
-        Task<object> GetDefectMappedTaskWorkOrder(object dtlId, CancellationToken cancellationToken);
+        Task<List<DefectTaskMappedWorkOrder>> GetDefectMappedTaskWorkOrder(object dtlId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetDefectMasterSysAreaComponentTree
         /// </summary>
-        Task<object> GetDefectMasterSysAreaComponentTree(object request, CancellationToken cancellationToken);
+        Task<List<ComponentCategoryTreeResponse>> GetDefectMasterSysAreaComponentTree(ComponentCategoryTreeRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetDefectMasterSysAreaTree
         /// </summary>
-        Task<object> GetDefectMasterSysAreaTree(object request, CancellationToken cancellationToken);
+        Task<List<ComponentCategoryTreeResponse>> GetDefectMasterSysAreaTree(ComponentCategoryTreeRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetDefectReportWOForEdit
         /// </summary>
-        Task<object> GetDefectReportWOForEdit(string defectWorkOrderId, CancellationToken cancellationToken);
+        Task<DefectReportWorkOrder> GetDefectReportWOForEdit(string defectWorkOrderId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetDefectReportWOSummary
         /// </summary>
-        Task<object> GetDefectReportWOSummary(string defectWorkOrderId, CancellationToken cancellationToken);
+        Task<DefectReportWorkOrderSummary> GetDefectReportWOSummary(string defectWorkOrderId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetDefectRescheduleDetail
         /// </summary>
-        Task<object> GetDefectRescheduleDetail(object request, CancellationToken cancellationToken);
+        Task<List<DefectWorkBasketResponse>> GetDefectRescheduleDetail(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetDefectTask
         /// </summary>
-        Task<object> GetDefectTask(string vesselId, CancellationToken cancellationToken);
+        Task<List<DefectTask>> GetDefectTask(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetDefectVesselSysAreaComponentTree
         /// </summary>
-        Task<object> GetDefectVesselSysAreaComponentTree(object request, CancellationToken cancellationToken);
+        Task<List<ComponentCategoryTreeResponse>> GetDefectVesselSysAreaComponentTree(ComponentCategoryTreeRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetDefectVesselSysAreaTree
         /// </summary>
-        Task<object> GetDefectVesselSysAreaTree(object request, CancellationToken cancellationToken);
+        Task<List<ComponentCategoryTreeResponse>> GetDefectVesselSysAreaTree(ComponentCategoryTreeRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetDefectWORescheduleComment
         /// </summary>
-        Task<object> GetDefectWORescheduleComment(object dorId, CancellationToken cancellationToken);
+        Task<RescheduleDefectWorkOrder> GetDefectWORescheduleComment(object dorId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetDefectWORescheduleForEdit
         /// </summary>
-        Task<object> GetDefectWORescheduleForEdit(string defectWorkOrderId, CancellationToken cancellationToken);
+        Task<RescheduleDefectWorkOrder> GetDefectWORescheduleForEdit(string defectWorkOrderId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetDefectWORescheduleLog
         /// </summary>
-        Task<object> GetDefectWORescheduleLog(string defectWorkOrderId, CancellationToken cancellationToken);
+        Task<List<RescheduleDefectWorkOrder>> GetDefectWORescheduleLog(string defectWorkOrderId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetDefectWithOutstandingOrder
         /// </summary>
-        Task<object> GetDefectWithOutstandingOrder(string vesselId, CancellationToken cancellationToken);
+        Task<List<DefectWorkBasketResponse>> GetDefectWithOutstandingOrder(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetDefectWorkBasket
         /// </summary>
-        Task<bool> GetDefectWorkBasket(object corePagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<DefectWorkBasketResponse>>> GetDefectWorkBasket(CorePagedRequest<DefectWorkBasketResquest> corePagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetDefectWorkOrderAttribute
         /// </summary>
-        Task<object> GetDefectWorkOrderAttribute(object filterRequest, CancellationToken cancellationToken);
+        Task<List<DefectWorkOrderAttribute>> GetDefectWorkOrderAttribute(List<DefectAttribute> filterRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetDefectWorkOrderDetail
         /// </summary>
-        Task<object> GetDefectWorkOrderDetail(object dwoId, CancellationToken cancellationToken);
+        Task<DefectWorkOrder> GetDefectWorkOrderDetail(object dwoId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetDefectWorkOrderDocument
         /// </summary>
-        Task<object> GetDefectWorkOrderDocument(object request, CancellationToken cancellationToken);
+        Task<List<DefectDocument>> GetDefectWorkOrderDocument(GetDefectWorkOrderDocumentRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetDefectWorkOrderForEdit
         /// </summary>
-        Task<List<Lookup>> GetDefectWorkOrderForEdit(string defectWorkOrderId, CancellationToken cancellationToken);
+        Task<DefectWorkOrder> GetDefectWorkOrderForEdit(string defectWorkOrderId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetDeleteWorkOrderRequestDetails
         /// </summary>
-        Task<object> GetDeleteWorkOrderRequestDetails(object request, CancellationToken cancellationToken);
+        Task<ComponentSearchResponse> GetDeleteWorkOrderRequestDetails(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetDeletedComponents
         /// </summary>
-        Task<object> GetDeletedComponents(object request, CancellationToken cancellationToken);
+        Task<List<RetrieveComponentDetail>> GetDeletedComponents(RetrieveComponentDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetDeletedJobs
         /// </summary>
-        Task<object> GetDeletedJobs(string vesselId, CancellationToken cancellationToken);
+        Task<List<RetrieveJobDetail>> GetDeletedJobs(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetDeletedSpares
         /// </summary>
-        Task<object> GetDeletedSpares(string vesselId, CancellationToken cancellationToken);
+        Task<List<RetrieveSpareDetail>> GetDeletedSpares(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetDirectionLookup
         /// </summary>
-        Task<object> GetDirectionLookup(CancellationToken cancellationToken);
+        Task<List<VesselDirection>> GetDirectionLookup(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetDischargeTankSummary
         /// </summary>
-        Task<object> GetDischargeTankSummary(object request, CancellationToken cancellationToken);
+        Task<DischargeTankSummaryResponse> GetDischargeTankSummary(DischargeTankSummaryRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetDischargeTanksCapacity
         /// </summary>
-        Task<object> GetDischargeTanksCapacity(string vesselId, CancellationToken cancellationToken);
+        Task<DischargeTanksCapacity> GetDischargeTanksCapacity(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetDocManFileDetails
@@ -1056,22 +1113,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetDocumentsByPwoId
         /// </summary>
-        Task<object> GetDocumentsByPwoId(object request, CancellationToken cancellationToken);
+        Task<List<WorkOrderHistoryDocument>> GetDocumentsByPwoId(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetDrillDetailToMapForELBRemark
         /// </summary>
-        Task<object> GetDrillDetailToMapForELBRemark(object request, CancellationToken cancellationToken);
+        Task<List<DrillCampaignHistoryDetail>> GetDrillDetailToMapForELBRemark(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetDueAndOverdueDefects
         /// </summary>
-        Task<object> GetDueAndOverdueDefects(object coreRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<DefectWorkBasketResponse>>> GetDueAndOverdueDefects(CorePagedRequest<DefectWorkBasketResquest> coreRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetDueInspectionsByVesselIds
         /// </summary>
-        Task<object> GetDueInspectionsByVesselIds(object request, CancellationToken cancellationToken);
+        Task<List<InspectionsDueSummary>> GetDueInspectionsByVesselIds(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetDuplicateSpareDetail
@@ -1081,57 +1138,57 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetELBAuditLogs
         /// </summary>
-        Task<object> GetELBAuditLogs(object request, CancellationToken cancellationToken);
+        Task<List<ELBAuditLogResponse>> GetELBAuditLogs(ELBAuditLogRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetELBConsumptionsByGroupId
         /// </summary>
-        Task<object> GetELBConsumptionsByGroupId(object request, CancellationToken cancellationToken);
+        Task<List<ELBFuelAttributeDetail>> GetELBConsumptionsByGroupId(GetELBParameterByGroupIdRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetELBEventHeaderDetail
         /// </summary>
-        Task<object> GetELBEventHeaderDetail(object request, CancellationToken cancellationToken);
+        Task<EngineLogbookEventHeaderResponse> GetELBEventHeaderDetail(GetELBEventHeaderDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetELBLinkedDrillCampaignDetail
         /// </summary>
-        Task<object> GetELBLinkedDrillCampaignDetail(object request, CancellationToken cancellationToken);
+        Task<object> GetELBLinkedDrillCampaignDetail(EngineLogbookLogDateRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetELBLinkedEnvManEventDetail
         /// </summary>
-        Task<object> GetELBLinkedEnvManEventDetail(object request, CancellationToken cancellationToken);
+        Task<object> GetELBLinkedEnvManEventDetail(EngineLogbookLogDateRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetELBParameterByGroupId
         /// </summary>
-        Task<object> GetELBParameterByGroupId(object request, CancellationToken cancellationToken);
+        Task<List<EngineLogBookParameter>> GetELBParameterByGroupId(GetELBParameterByGroupIdRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetELBReportedTestByName
         /// </summary>
-        Task<object> GetELBReportedTestByName(object request, CancellationToken cancellationToken);
+        Task<ELBReportedTestDetailResponse> GetELBReportedTestByName(ELBReportedTestDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetELBTabSetupList
         /// </summary>
-        Task<object> GetELBTabSetupList(string vesId, CancellationToken cancellationToken);
+        Task<List<EngineLogBookVesselSetupResponse>> GetELBTabSetupList(string vesId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetELBVesselParameter
         /// </summary>
-        Task<object> GetELBVesselParameter(object request, CancellationToken cancellationToken);
+        Task<List<EngineLogBookVesselParameter>> GetELBVesselParameter(GetELBVesselParameterRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetEditComponentRequest
         /// </summary>
-        Task<object> GetEditComponentRequest(object pendingRequest, CancellationToken cancellationToken);
+        Task<PMSComponentRequest> GetEditComponentRequest(PendingComponentRequest pendingRequest, CancellationToken cancellationToken);
 
         /// <summary>
-        /// POST api/v1/VesselAPI/GetEditWorkOrderRequest
+        /// GET api/v1/VesselAPI/GetEditWorkOrderRequest
         /// </summary>
-        Task<object> GetEditWorkOrderRequest(object requestParameter, CancellationToken cancellationToken);
+        Task<PMSRequest> GetEditWorkOrderRequest(object requestParameter, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetEformHistoryFormData
@@ -1146,12 +1203,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetEformTemplatePaged
         /// </summary>
-        Task<object> GetEformTemplatePaged(object request, CancellationToken cancellationToken);
+        Task<object> GetEformTemplatePaged(CorePagedRequest<EformTemplatesRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetEformTypes
         /// </summary>
-        Task<object> GetEformTypes(object eformTypeReq, CancellationToken cancellationToken);
+        Task<List<EformType>> GetEformTypes(EformTemplatesRequest eformTypeReq, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetElbMeasurementUnitList
@@ -1161,37 +1218,37 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetEmissionDetails
         /// </summary>
-        Task<object> GetEmissionDetails(object request, CancellationToken cancellationToken);
+        Task<List<VesselNotificationResponse>> GetEmissionDetails(EmissionDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetEngineLogBookDefaultRemarks
         /// </summary>
-        Task<object> GetEngineLogBookDefaultRemarks(object request, CancellationToken cancellationToken);
+        Task<object> GetEngineLogBookDefaultRemarks(EngineLogDetailsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetEngineLogBookDetail
         /// </summary>
-        Task<object> GetEngineLogBookDetail(string elbId, CancellationToken cancellationToken);
+        Task<EngineLogBookResponse> GetEngineLogBookDetail(string elbId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetEngineLogBookHeader
         /// </summary>
-        Task<object> GetEngineLogBookHeader(object request, CancellationToken cancellationToken);
+        Task<EngineLogBookHeader> GetEngineLogBookHeader(EngineLogDetailsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetEngineLogBookInitiatedDate
         /// </summary>
-        Task<object> GetEngineLogBookInitiatedDate(string vesId, CancellationToken cancellationToken);
+        Task<EngineLogBookPrerequisites> GetEngineLogBookInitiatedDate(string vesId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetEngineLogBookParameter
         /// </summary>
-        Task<object> GetEngineLogBookParameter(object request, CancellationToken cancellationToken);
+        Task<List<EngineLogBookParameter>> GetEngineLogBookParameter(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetEngineLogBookRemark
         /// </summary>
-        Task<object> GetEngineLogBookRemark(object request, CancellationToken cancellationToken);
+        Task<List<EngineLogBookRemark>> GetEngineLogBookRemark(EngineLogDetailsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetEngineLogBookSetupDetail
@@ -1201,57 +1258,57 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetEngineLogBookTab
         /// </summary>
-        Task<object> GetEngineLogBookTab(object request, CancellationToken cancellationToken);
+        Task<List<EngineLogBookTab>> GetEngineLogBookTab(EngineLogDetailsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetEngineLogbookApprovedDocuments
         /// </summary>
-        Task<object> GetEngineLogbookApprovedDocuments(object entity, CancellationToken cancellationToken);
+        Task<List<EngineLogbookDocumentResponse>> GetEngineLogbookApprovedDocuments(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetEngineLogbookByLogDate
         /// </summary>
-        Task<object> GetEngineLogbookByLogDate(object request, CancellationToken cancellationToken);
+        Task<EngineLogbookLogDateResponse> GetEngineLogbookByLogDate(EngineLogbookLogDateRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetEngineLogbookLinkedReportedTest
         /// </summary>
-        Task<object> GetEngineLogbookLinkedReportedTest(object request, CancellationToken cancellationToken);
+        Task<List<ELBReportedTestDetailResponse>> GetEngineLogbookLinkedReportedTest(ELBReportedTestDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetEngineLogbookReportedTest
         /// </summary>
-        Task<object> GetEngineLogbookReportedTest(object request, CancellationToken cancellationToken);
+        Task<List<ELBReportedTestDetailResponse>> GetEngineLogbookReportedTest(ELBReportedTestDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetEnvManagerControlRights
         /// </summary>
-        Task<List<string>> GetEnvManagerControlRights(object request, CancellationToken cancellationToken);
+        Task<List<string>> GetEnvManagerControlRights(GetEnvManagerControlRightsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetEnvironmentAuditLogs
         /// </summary>
-        Task<object> GetEnvironmentAuditLogs(object request, CancellationToken cancellationToken);
+        Task<List<PosAuditLogDetail>> GetEnvironmentAuditLogs(EnvironmentLogRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetEnvironmentDocument
         /// </summary>
-        Task<object> GetEnvironmentDocument(object request, CancellationToken cancellationToken);
+        Task<List<EnvironmentDocumentDetail>> GetEnvironmentDocument(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetEnvironmentalCategories
         /// </summary>
-        Task<bool> GetEnvironmentalCategories(object request, CancellationToken cancellationToken);
+        Task<List<CategoriesDetail>> GetEnvironmentalCategories(EnvironmentCategoryRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetEquipmentChangeOverDetail
         /// </summary>
-        Task<object> GetEquipmentChangeOverDetail(object request, CancellationToken cancellationToken);
+        Task<List<RENTEVIAEquipmentDetail>> GetEquipmentChangeOverDetail(GetEquipmentChangeOverDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetExistingMappedLocations
         /// </summary>
-        Task<object> GetExistingMappedLocations(object request, CancellationToken cancellationToken);
+        Task<List<VesselInventoryLocationDetail>> GetExistingMappedLocations(GetExistingMappedLocationsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetFairplayVesselDetail
@@ -1261,17 +1318,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetFindingActionById
         /// </summary>
-        Task<object> GetFindingActionById(string actionId, CancellationToken cancellationToken);
+        Task<FindingActionLite> GetFindingActionById(string actionId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetFindingActionsByFindingId
         /// </summary>
-        Task<object> GetFindingActionsByFindingId(string defId, CancellationToken cancellationToken);
+        Task<UpdateResponse<InspectionFindingLite>> GetFindingActionsByFindingId(string defId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetFindingActionsByVesselIds
         /// </summary>
-        Task<object> GetFindingActionsByVesselIds(object request, CancellationToken cancellationToken);
+        Task<List<FindingActionSummary>> GetFindingActionsByVesselIds(GetFindingActionsByVesselIdsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetFindingDescription
@@ -1281,7 +1338,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetFindingVesselReference
         /// </summary>
-        Task<string> GetFindingVesselReference(object request, CancellationToken cancellationToken);
+        Task<string> GetFindingVesselReference(GetFindingVesselReferenceRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetFleetAvailableVessels
@@ -1291,22 +1348,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetFleetById
         /// </summary>
-        Task<object> GetFleetById(string selectedFleetId, CancellationToken cancellationToken);
+        Task<Fleet> GetFleetById(string selectedFleetId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetFleetDetailById
         /// </summary>
-        Task<object> GetFleetDetailById(string selectedId, CancellationToken cancellationToken);
+        Task<FleetDetail> GetFleetDetailById(string selectedId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetFleetList
         /// </summary>
-        Task<object> GetFleetList(object request, CancellationToken cancellationToken);
+        Task<List<FleetDetail>> GetFleetList(FleetSearchRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetFleetLookup
         /// </summary>
-        Task<IEnumerable<Lookup>> GetFleetLookup(object searchRequest, CancellationToken cancellationToken);
+        Task<IEnumerable<Lookup>> GetFleetLookup(SearchFleetRequest searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetFleetTypes
@@ -1316,12 +1373,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetFleetsBySiteAndType
         /// </summary>
-        Task<List<Lookup>> GetFleetsBySiteAndType(object request, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetFleetsBySiteAndType(GetFleetsBySiteAndTypeRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetFleetsByTypeAndDept
         /// </summary>
-        Task<object> GetFleetsByTypeAndDept(object request, CancellationToken cancellationToken);
+        Task<object> GetFleetsByTypeAndDept(GetFleetsByTypeAndDeptRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetFluidAnalysisCompanies
@@ -1331,22 +1388,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetFluidAnalysisDetails
         /// </summary>
-        Task<object> GetFluidAnalysisDetails(string pstId, CancellationToken cancellationToken);
+        Task<FluidAnalysisDetails> GetFluidAnalysisDetails(string pstId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetFluidAnalysisHistoricalData
         /// </summary>
-        Task<object> GetFluidAnalysisHistoricalData(object request, CancellationToken cancellationToken);
+        Task<List<WorkOrderHistoryForCompareReponse>> GetFluidAnalysisHistoricalData(GetFluidAnalysisHistoricalDataRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetFluidAnalysisParameters
         /// </summary>
-        Task<object> GetFluidAnalysisParameters(object paraRequest, CancellationToken cancellationToken);
+        Task<List<CBMTaskParameterValue>> GetFluidAnalysisParameters(CBMTaskParameterRequest paraRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetFuelCategory
         /// </summary>
-        Task<object> GetFuelCategory(CancellationToken cancellationToken);
+        Task<List<RENTEVIAOilCategory>> GetFuelCategory(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetGarbageDescriptionDetail
@@ -1356,97 +1413,97 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetGarbageDischargeDetail
         /// </summary>
-        Task<object> GetGarbageDischargeDetail(string dischargeId, CancellationToken cancellationToken);
+        Task<List<CategoriesDetail>> GetGarbageDischargeDetail(string dischargeId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetGenericHazardAnswerTypes
         /// </summary>
-        Task<object> GetGenericHazardAnswerTypes(bool value, CancellationToken cancellationToken);
+        Task<List<GenericHazardAnswerType>> GetGenericHazardAnswerTypes(bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetGroupsVisibilityByTabId
         /// </summary>
-        Task<object> GetGroupsVisibilityByTabId(object request, CancellationToken cancellationToken);
+        Task<List<ELBTabGroupResponse>> GetGroupsVisibilityByTabId(GetELBVesselParameterRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetGuaranteeClaimApprovalData
         /// </summary>
-        Task<object> GetGuaranteeClaimApprovalData(string defectWorkOrderId, CancellationToken cancellationToken);
+        Task<GuaranteeClaimApproval> GetGuaranteeClaimApprovalData(string defectWorkOrderId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetHDMMasterSysAreaComponentTree
         /// </summary>
-        Task<object> GetHDMMasterSysAreaComponentTree(object request, CancellationToken cancellationToken);
+        Task<List<ComponentCategoryTreeResponse>> GetHDMMasterSysAreaComponentTree(ComponentCategoryTreeRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetHDMVesselAttributeHierarchy
         /// </summary>
-        Task<object> GetHDMVesselAttributeHierarchy(string vesselId, CancellationToken cancellationToken);
+        Task<List<VesselSpecificAttributeHierarchy>> GetHDMVesselAttributeHierarchy(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetHDMVesselSysAreaComponentTree
         /// </summary>
-        Task<object> GetHDMVesselSysAreaComponentTree(object request, CancellationToken cancellationToken);
+        Task<List<ComponentCategoryTreeResponse>> GetHDMVesselSysAreaComponentTree(ComponentCategoryTreeRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetHSETypes
         /// </summary>
-        Task<object> GetHSETypes(CancellationToken cancellationToken);
+        Task<List<HseRiskType>> GetHSETypes(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetHazardsDetail
         /// </summary>
-        Task<object> GetHazardsDetail(string workActivityId, CancellationToken cancellationToken);
+        Task<List<HazardsDetail>> GetHazardsDetail(string workActivityId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetHazzocMasterSysAreaComponentTree
         /// </summary>
-        Task<object> GetHazzocMasterSysAreaComponentTree(object request, CancellationToken cancellationToken);
+        Task<List<ComponentCategoryTreeResponse>> GetHazzocMasterSysAreaComponentTree(ComponentCategoryTreeRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetHazzocMasterSysAreaTree
         /// </summary>
-        Task<object> GetHazzocMasterSysAreaTree(object request, CancellationToken cancellationToken);
+        Task<List<ComponentCategoryTreeResponse>> GetHazzocMasterSysAreaTree(ComponentCategoryTreeRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetHazzocVesselSysAreaComponentTree
         /// </summary>
-        Task<object> GetHazzocVesselSysAreaComponentTree(object request, CancellationToken cancellationToken);
+        Task<List<ComponentCategoryTreeResponse>> GetHazzocVesselSysAreaComponentTree(ComponentCategoryTreeRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetHazzocVesselSysAreaTree
         /// </summary>
-        Task<object> GetHazzocVesselSysAreaTree(object request, CancellationToken cancellationToken);
+        Task<List<ComponentCategoryTreeResponse>> GetHazzocVesselSysAreaTree(ComponentCategoryTreeRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetHierarchyExplorerMapping
         /// </summary>
-        Task<object> GetHierarchyExplorerMapping(object request, CancellationToken cancellationToken);
+        Task<List<HierarchyExplorerMappingDetail>> GetHierarchyExplorerMapping(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetHistoricalInspectionReport
         /// </summary>
-        Task<object> GetHistoricalInspectionReport(object request, CancellationToken cancellationToken);
+        Task<List<HistoricalInspectionReportResponse>> GetHistoricalInspectionReport(InspectionReportRatingRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetHistoricalRatings
         /// </summary>
-        Task<object> GetHistoricalRatings(object request, CancellationToken cancellationToken);
+        Task<List<HistoricalInspectionReportResponse>> GetHistoricalRatings(HistoricalRatingsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetHumanFactors
         /// </summary>
-        Task<object> GetHumanFactors(CancellationToken cancellationToken);
+        Task<List<IncidentStatusAnalysis>> GetHumanFactors(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetIMOverviewPendingClosureDetail
         /// </summary>
-        Task<object> GetIMOverviewPendingClosureDetail(object request, CancellationToken cancellationToken);
+        Task<List<InspectionOverviewPendingClosureResponse>> GetIMOverviewPendingClosureDetail(InspectionOverviewPendingClosureRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetInspectionAuditLogsByInspectionId
         /// </summary>
-        Task<object> GetInspectionAuditLogsByInspectionId(string inspectionId, CancellationToken cancellationToken);
+        Task<List<InspectionAuditLogLight>> GetInspectionAuditLogsByInspectionId(string inspectionId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetInspectionByInspectionId
@@ -1456,77 +1513,77 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetInspectionFindingById
         /// </summary>
-        Task<object> GetInspectionFindingById(string findingId, CancellationToken cancellationToken);
+        Task<InspectionFindingLite> GetInspectionFindingById(string findingId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetInspectionFindingOtherDetail
         /// </summary>
-        Task<object> GetInspectionFindingOtherDetail(object inspectionId, CancellationToken cancellationToken);
+        Task<List<InspectionFindingLite>> GetInspectionFindingOtherDetail(object inspectionId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetInspectionFindingTypeDetail
         /// </summary>
-        Task<object> GetInspectionFindingTypeDetail(CancellationToken cancellationToken);
+        Task<List<InspectionFindingTypeDetail>> GetInspectionFindingTypeDetail(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetInspectionFindingsAndDefectDetails
         /// </summary>
-        Task<object> GetInspectionFindingsAndDefectDetails(object request, CancellationToken cancellationToken);
+        Task<List<InspectionFindingsDefectDetail>> GetInspectionFindingsAndDefectDetails(InspectionDefectRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetInspectionFindingsByInspectionId
         /// </summary>
-        Task<object> GetInspectionFindingsByInspectionId(string inspectionId, CancellationToken cancellationToken);
+        Task<List<InspectionFindingLite>> GetInspectionFindingsByInspectionId(string inspectionId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetInspectionFindingsByVesselIds
         /// </summary>
-        Task<object> GetInspectionFindingsByVesselIds(object request, CancellationToken cancellationToken);
+        Task<List<InspectionFindingSummary>> GetInspectionFindingsByVesselIds(GetInspectionFindingsByVesselIdsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetInspectionIsmCodeByViqId
         /// </summary>
-        Task<object> GetInspectionIsmCodeByViqId(string viqId, CancellationToken cancellationToken);
+        Task<List<InspectionMaintainerAttributeDetail>> GetInspectionIsmCodeByViqId(string viqId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetInspectionLandingPageSummariesForFleetsPaged
         /// </summary>
-        Task<object> GetInspectionLandingPageSummariesForFleetsPaged(object request, CancellationToken cancellationToken);
+        Task<List<InspectionsDueSummary>> GetInspectionLandingPageSummariesForFleetsPaged(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetInspectionLandingPageSummariesForOfficesPaged
         /// </summary>
-        Task<object> GetInspectionLandingPageSummariesForOfficesPaged(object request, CancellationToken cancellationToken);
+        Task<List<InspectionsDueSummary>> GetInspectionLandingPageSummariesForOfficesPaged(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetInspectionLandingPageSummariesForResponsibilitiesPaged
         /// </summary>
-        Task<object> GetInspectionLandingPageSummariesForResponsibilitiesPaged(object request, CancellationToken cancellationToken);
+        Task<List<InspectionsDueSummary>> GetInspectionLandingPageSummariesForResponsibilitiesPaged(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetInspectionLandingPageSummariesForVesselsPaged
         /// </summary>
-        Task<object> GetInspectionLandingPageSummariesForVesselsPaged(object request, CancellationToken cancellationToken);
+        Task<List<InspectionsDueSummary>> GetInspectionLandingPageSummariesForVesselsPaged(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetInspectionMasterSysAreaComponentTree
         /// </summary>
-        Task<object> GetInspectionMasterSysAreaComponentTree(object request, CancellationToken cancellationToken);
+        Task<List<ComponentCategoryTreeResponse>> GetInspectionMasterSysAreaComponentTree(ComponentCategoryTreeRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetInspectionMasterSysAreaTree
         /// </summary>
-        Task<object> GetInspectionMasterSysAreaTree(object request, CancellationToken cancellationToken);
+        Task<List<ComponentCategoryTreeResponse>> GetInspectionMasterSysAreaTree(ComponentCategoryTreeRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetInspectionMenuList
         /// </summary>
-        Task<object> GetInspectionMenuList(object searchParameters, CancellationToken cancellationToken);
+        Task<object> GetInspectionMenuList(InspectionsOverviewForVesselsRequest searchParameters, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetInspectionOmvScreeningById
         /// </summary>
-        Task<object> GetInspectionOmvScreeningById(string screeningId, CancellationToken cancellationToken);
+        Task<InspectionOmvScreeningLite> GetInspectionOmvScreeningById(string screeningId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetInspectionOmvScreeningTypes
@@ -1536,42 +1593,42 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetInspectionOmvScreeningsByInspectionId
         /// </summary>
-        Task<object> GetInspectionOmvScreeningsByInspectionId(object inspectionId, CancellationToken cancellationToken);
+        Task<List<InspectionOmvScreeningLite>> GetInspectionOmvScreeningsByInspectionId(object inspectionId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetInspectionOverviewDueFilter
         /// </summary>
-        Task<object> GetInspectionOverviewDueFilter(object dateDue, CancellationToken cancellationToken);
+        Task<List<InspectionOverviewFilterResponse>> GetInspectionOverviewDueFilter(object dateDue, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetInspectionOverviewPlanningDetail
         /// </summary>
-        Task<object> GetInspectionOverviewPlanningDetail(object request, CancellationToken cancellationToken);
+        Task<List<InspectionOverviewPlanningResponse>> GetInspectionOverviewPlanningDetail(InspectionOverviewPlanningRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetInspectionOverviewStatisticDetail
         /// </summary>
-        Task<object> GetInspectionOverviewStatisticDetail(object request, CancellationToken cancellationToken);
+        Task<IEnumerable<InspectionOverviewStatisticResponse>> GetInspectionOverviewStatisticDetail(InspectionOverviewStatisticRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetInspectionQuestionAnswerDetails
         /// </summary>
-        Task<object> GetInspectionQuestionAnswerDetails(object request, CancellationToken cancellationToken);
+        Task<List<MarineQuestionAnswerDetailResponse>> GetInspectionQuestionAnswerDetails(InspectionQuestionAnswerDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetInspectionRatingHistory
         /// </summary>
-        Task<object> GetInspectionRatingHistory(object historyRequest, CancellationToken cancellationToken);
+        Task<List<InspectionRatingHistoryDetail>> GetInspectionRatingHistory(HistoricalInspectionReportRequest historyRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetInspectionRatingStatistics
         /// </summary>
-        Task<object> GetInspectionRatingStatistics(object request, CancellationToken cancellationToken);
+        Task<InspectionRatingStatistic> GetInspectionRatingStatistics(InspectionRatingFindingRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetInspectionReportCopyDetail
         /// </summary>
-        Task<object> GetInspectionReportCopyDetail(string inspectionId, CancellationToken cancellationToken);
+        Task<InspectionAuditLogLight> GetInspectionReportCopyDetail(string inspectionId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetInspectionReportExecutiveSummary
@@ -1581,37 +1638,37 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetInspectionReportRatingOverview
         /// </summary>
-        Task<object> GetInspectionReportRatingOverview(object request, CancellationToken cancellationToken);
+        Task<List<InspectionReportRatingDetail>> GetInspectionReportRatingOverview(InspectionReportRatingRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetInspectionScheduleDetails
         /// </summary>
-        Task<object> GetInspectionScheduleDetails(object request, CancellationToken cancellationToken);
+        Task<List<InspectionScheduleDetail>> GetInspectionScheduleDetails(InspectionScheduleRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetInspectionSectionRatingDocument
         /// </summary>
-        Task<object> GetInspectionSectionRatingDocument(object request, CancellationToken cancellationToken);
+        Task<List<InspectionSectionRatingDocument>> GetInspectionSectionRatingDocument(InspectionRatingDocumentRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetInspectionSectionRatingDocumentPaged
         /// </summary>
-        Task<object> GetInspectionSectionRatingDocumentPaged(object request, CancellationToken cancellationToken);
+        Task<object> GetInspectionSectionRatingDocumentPaged(CorePagedRequest<InspectionRatingDocumentRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetInspectionSystemAreas
         /// </summary>
-        Task<object> GetInspectionSystemAreas(object request, CancellationToken cancellationToken);
+        Task<List<InspectionSystemAreaResponse>> GetInspectionSystemAreas(InspectionSystemAreaRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetInspectionTemplateSectionHierarchyForVessel
         /// </summary>
-        Task<object> GetInspectionTemplateSectionHierarchyForVessel(object request, CancellationToken cancellationToken);
+        Task<object> GetInspectionTemplateSectionHierarchyForVessel(InspectionTemplateSectionRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetInspectionTypeAttributes
         /// </summary>
-        Task<object> GetInspectionTypeAttributes(string inspectionTypeId, CancellationToken cancellationToken);
+        Task<InspectionTypeDetail> GetInspectionTypeAttributes(string inspectionTypeId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetInspectionTypeByName
@@ -1621,52 +1678,52 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetInspectionTypeDetailResponse
         /// </summary>
-        Task<object> GetInspectionTypeDetailResponse(object request, CancellationToken cancellationToken);
+        Task<List<InspectionTypeDetailResponse>> GetInspectionTypeDetailResponse(InspectionTypeDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetInspectionTypeFilterWithVesselType
         /// </summary>
-        Task<object> GetInspectionTypeFilterWithVesselType(object request, CancellationToken cancellationToken);
+        Task<List<InspectionTypeDetail>> GetInspectionTypeFilterWithVesselType(InspectionTypeDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetInspectionVesselSysAreaComponentTree
         /// </summary>
-        Task<object> GetInspectionVesselSysAreaComponentTree(object request, CancellationToken cancellationToken);
+        Task<List<ComponentCategoryTreeResponse>> GetInspectionVesselSysAreaComponentTree(ComponentCategoryTreeRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetInspectionVesselSysAreaTree
         /// </summary>
-        Task<object> GetInspectionVesselSysAreaTree(object request, CancellationToken cancellationToken);
+        Task<List<ComponentCategoryTreeResponse>> GetInspectionVesselSysAreaTree(ComponentCategoryTreeRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetInspectionsByVesselIds
         /// </summary>
-        Task<object> GetInspectionsByVesselIds(object request, CancellationToken cancellationToken);
+        Task<List<InspectionSummary>> GetInspectionsByVesselIds(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetInspectionsWithOutstandingFindingsByVesselIds
         /// </summary>
-        Task<object> GetInspectionsWithOutstandingFindingsByVesselIds(object request, CancellationToken cancellationToken);
+        Task<List<InspectionSummary>> GetInspectionsWithOutstandingFindingsByVesselIds(GetInspectionsWithOutstandingFindingsByVesselIdsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetInspectionsWithOverdueFindingsByVesselIds
         /// </summary>
-        Task<object> GetInspectionsWithOverdueFindingsByVesselIds(object request, CancellationToken cancellationToken);
+        Task<List<InspectionSummary>> GetInspectionsWithOverdueFindingsByVesselIds(GetInspectionsWithOverdueFindingsByVesselIdsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetInsuranceClaimById
         /// </summary>
-        Task<object> GetInsuranceClaimById(string insuranceClaimId, CancellationToken cancellationToken);
+        Task<InsuranceClaim> GetInsuranceClaimById(string insuranceClaimId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetInsuranceClaimByIdForEdit
         /// </summary>
-        Task<object> GetInsuranceClaimByIdForEdit(string insuranceClaimId, CancellationToken cancellationToken);
+        Task<InsuranceClaim> GetInsuranceClaimByIdForEdit(string insuranceClaimId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetInsuranceClaimLogsByClaimId
         /// </summary>
-        Task<object> GetInsuranceClaimLogsByClaimId(string claimId, CancellationToken cancellationToken);
+        Task<List<InsuranceClaimLogs>> GetInsuranceClaimLogsByClaimId(string claimId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetInsuranceClaimsByVesselsPaged
@@ -1676,32 +1733,32 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetInsuranceLinkOrders
         /// </summary>
-        Task<object> GetInsuranceLinkOrders(object request, CancellationToken cancellationToken);
+        Task<List<InsuranceRequisitionLinkResponse>> GetInsuranceLinkOrders(InsuranceRequisitionLinkRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetInsuranceTypeLookup
         /// </summary>
-        Task<object> GetInsuranceTypeLookup(CancellationToken cancellationToken);
+        Task<List<InsuranceType>> GetInsuranceTypeLookup(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetInvStockDetailByComponent
         /// </summary>
-        Task<object> GetInvStockDetailByComponent(object request, CancellationToken cancellationToken);
+        Task<object> GetInvStockDetailByComponent(CorePagedRequest<InventoryDetailRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetInvStockDetailByLocation
         /// </summary>
-        Task<object> GetInvStockDetailByLocation(object request, CancellationToken cancellationToken);
+        Task<object> GetInvStockDetailByLocation(CorePagedRequest<InventoryDetailRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetInventoryAttributes
         /// </summary>
-        Task<object> GetInventoryAttributes(object request, CancellationToken cancellationToken);
+        Task<List<InventoryAttributeDetail>> GetInventoryAttributes(GetInventoryAttributesRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetInventoryByLocationId
         /// </summary>
-        Task<object> GetInventoryByLocationId(string pltId, CancellationToken cancellationToken);
+        Task<List<LocationPartDetail>> GetInventoryByLocationId(string pltId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetInventoryDetail
@@ -1716,67 +1773,67 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetInventoryForLocation
         /// </summary>
-        Task<object> GetInventoryForLocation(object corePagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<MoveSpareSearchResponse>>> GetInventoryForLocation(CorePagedRequest<MoveSpareSearchRequest> corePagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetInventoryLocationById
         /// </summary>
-        Task<object> GetInventoryLocationById(String locationId, CancellationToken cancellationToken);
+        Task<InventoryLocationDetail> GetInventoryLocationById(String locationId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetInventoryMasterSysAreaComponentTree
         /// </summary>
-        Task<object> GetInventoryMasterSysAreaComponentTree(object request, CancellationToken cancellationToken);
+        Task<List<ComponentCategoryTreeResponse>> GetInventoryMasterSysAreaComponentTree(ComponentCategoryTreeRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetInventoryMasterSysAreaTree
         /// </summary>
-        Task<object> GetInventoryMasterSysAreaTree(object request, CancellationToken cancellationToken);
+        Task<List<ComponentCategoryTreeResponse>> GetInventoryMasterSysAreaTree(ComponentCategoryTreeRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetInventoryStockDetails
         /// </summary>
-        Task<object> GetInventoryStockDetails(string vivId, CancellationToken cancellationToken);
+        Task<List<VesselInventoryLocation>> GetInventoryStockDetails(string vivId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetInventoryVesselSysAreaComponentTree
         /// </summary>
-        Task<object> GetInventoryVesselSysAreaComponentTree(object request, CancellationToken cancellationToken);
+        Task<List<ComponentCategoryTreeResponse>> GetInventoryVesselSysAreaComponentTree(ComponentCategoryTreeRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetInventoryVesselSysAreaTree
         /// </summary>
-        Task<object> GetInventoryVesselSysAreaTree(object request, CancellationToken cancellationToken);
+        Task<List<ComponentCategoryTreeResponse>> GetInventoryVesselSysAreaTree(ComponentCategoryTreeRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetJSAMasterSysAreaComponentTree
         /// </summary>
-        Task<object> GetJSAMasterSysAreaComponentTree(object request, CancellationToken cancellationToken);
+        Task<List<ComponentCategoryTreeResponse>> GetJSAMasterSysAreaComponentTree(ComponentCategoryTreeRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetJSAMasterSysAreaTree
         /// </summary>
-        Task<object> GetJSAMasterSysAreaTree(object request, CancellationToken cancellationToken);
+        Task<List<ComponentCategoryTreeResponse>> GetJSAMasterSysAreaTree(ComponentCategoryTreeRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetJSAVesselSysAreaComponentTree
         /// </summary>
-        Task<object> GetJSAVesselSysAreaComponentTree(object request, CancellationToken cancellationToken);
+        Task<List<ComponentCategoryTreeResponse>> GetJSAVesselSysAreaComponentTree(ComponentCategoryTreeRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetJSAVesselSysAreaTree
         /// </summary>
-        Task<object> GetJSAVesselSysAreaTree(object request, CancellationToken cancellationToken);
+        Task<List<ComponentCategoryTreeResponse>> GetJSAVesselSysAreaTree(ComponentCategoryTreeRequest request, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/VesselAPI/GetJobAttributes
+        /// POST api/v1/VesselAPI/GetJobAttributes
         /// </summary>
-        Task<object> GetJobAttributes(object lookupCodes, CancellationToken cancellationToken);
+        Task<List<MaintenanceAttributeLookup>> GetJobAttributes(List<JobAttributeEnum> lookupCodes, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetJobDescription
         /// </summary>
-        Task<object> GetJobDescription(object cpRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<JobDescriptionResponse>>> GetJobDescription(CorePagedRequest<JobDescriptionRequest> cpRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetJobDescriptionGuideline
@@ -1786,17 +1843,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetJobDetailForEdit
         /// </summary>
-        Task<object> GetJobDetailForEdit(string jobId, CancellationToken cancellationToken);
+        Task<MaintenanceJob> GetJobDetailForEdit(string jobId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetJobDetails
         /// </summary>
-        Task<object> GetJobDetails(object id, CancellationToken cancellationToken);
+        Task<ComponentScheduleTask> GetJobDetails(object id, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetJobFactors
         /// </summary>
-        Task<object> GetJobFactors(CancellationToken cancellationToken);
+        Task<List<IncidentStatusAnalysis>> GetJobFactors(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetJobIntervalTypes
@@ -1811,7 +1868,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetJobSafetyAnalysisLookup
         /// </summary>
-        Task<object> GetJobSafetyAnalysisLookup(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<JobSafetyAnalysisLookup>>> GetJobSafetyAnalysisLookup(CorePagedRequest<GetJobSafetyAnalysisLookupRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetJobType
@@ -1821,12 +1878,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetJsaDetailForWorkOrder
         /// </summary>
-        Task<object> GetJsaDetailForWorkOrder(object request, CancellationToken cancellationToken);
+        Task<WorkOrderJsaJobDetail> GetJsaDetailForWorkOrder(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetLatestEformHistoriesPaged
         /// </summary>
-        Task<object> GetLatestEformHistoriesPaged(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<EformHistory>>> GetLatestEformHistoriesPaged(CorePagedRequest<EformHistoryRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetLeftManagmentReasons
@@ -1836,12 +1893,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetLinkedDefectForRequisition
         /// </summary>
-        Task<object> GetLinkedDefectForRequisition(object request, CancellationToken cancellationToken);
+        Task<List<LinkedDefect>> GetLinkedDefectForRequisition(GetLinkedDefectForRequisitionRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetLinkedDefectWorkOrders
         /// </summary>
-        Task<object> GetLinkedDefectWorkOrders(object request, CancellationToken cancellationToken);
+        Task<List<LinkedDefectWorkOrderDetail>> GetLinkedDefectWorkOrders(LinkedModuleDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetLinkedDrillCampaignDetailToELB
@@ -1851,32 +1908,32 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetLinkedDryDockDetails
         /// </summary>
-        Task<bool> GetLinkedDryDockDetails(object request, CancellationToken cancellationToken);
+        Task<bool> GetLinkedDryDockDetails(LinkedModuleDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetLinkedEFormDetails
         /// </summary>
-        Task<UpdateResponse<bool>> GetLinkedEFormDetails(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> GetLinkedEFormDetails(LinkedEFormRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetLinkedInspectionFindingDetails
         /// </summary>
-        Task<object> GetLinkedInspectionFindingDetails(object linkedModuleRequest, CancellationToken cancellationToken);
+        Task<List<LinkedInspectionFindingsResponse>> GetLinkedInspectionFindingDetails(LinkedModuleDetailRequest linkedModuleRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetLinkedInsuranceClaims
         /// </summary>
-        Task<object> GetLinkedInsuranceClaims(object request, CancellationToken cancellationToken);
+        Task<List<LinkedInsuranceClaimsResponse>> GetLinkedInsuranceClaims(LinkedModuleDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetLinkedInsuranceClaimsPaged
         /// </summary>
-        Task<object> GetLinkedInsuranceClaimsPaged(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<LinkedInsuranceClaimResponse>>> GetLinkedInsuranceClaimsPaged(CorePagedRequest<LinkedInsuranceClaimRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetLinkedRequisitions
         /// </summary>
-        Task<object> GetLinkedRequisitions(object linkedModuleRequest, CancellationToken cancellationToken);
+        Task<List<LinkedOrderRequisitionDetail>> GetLinkedRequisitions(LinkedModuleDetailRequest linkedModuleRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetLinkedSludgeBilgeEventDetailToELB
@@ -1886,22 +1943,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetLinketalteFenBreakInPassage
         /// </summary>
-        Task<object> GetLinketalteFenBreakInPassage(object linkedModuleRequest, CancellationToken cancellationToken);
+        Task<List<LinketalteFenBreakInPassageDetail>> GetLinketalteFenBreakInPassage(LinkedModuleDetailRequest linkedModuleRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetLocationAuditLog
         /// </summary>
-        Task<object> GetLocationAuditLog(object corePagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<PPMAuditLogDetail>>> GetLocationAuditLog(CorePagedRequest<string> corePagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetLogBookWatchDetail
         /// </summary>
-        Task<object> GetLogBookWatchDetail(object request, CancellationToken cancellationToken);
+        Task<List<LogBookWatchDetail>> GetLogBookWatchDetail(EngineLogDetailsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetLoggedInCrewDetail
         /// </summary>
-        Task<object> GetLoggedInCrewDetail(object request, CancellationToken cancellationToken);
+        Task<OnboardCrewMemberDetail> GetLoggedInCrewDetail(OnboardCrewMemberDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetLubeOilGradeTypeSpecs
@@ -1911,57 +1968,57 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetMachineryWasteDetail
         /// </summary>
-        Task<object> GetMachineryWasteDetail(string dischargeId, CancellationToken cancellationToken);
+        Task<DischargeTankSummaryResponse> GetMachineryWasteDetail(string dischargeId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetMachineryWasteType
         /// </summary>
-        Task<object> GetMachineryWasteType(object request, CancellationToken cancellationToken);
+        Task<List<OilItems>> GetMachineryWasteType(MachineryWasteTypeRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetMaintenanceAttributes
         /// </summary>
-        Task<object> GetMaintenanceAttributes(List<MaintenanceAttributeLookupCode> items, CancellationToken cancellationToken);
+        Task<List<MaintenanceAttributeLookup>> GetMaintenanceAttributes(List<MaintenanceAttributeLookupCode> items, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetMakerDetailsById
         /// </summary>
-        Task<object> GetMakerDetailsById(string cmpId, CancellationToken cancellationToken);
+        Task<MakerDetail> GetMakerDetailsById(string cmpId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetManagementOfChangeLookup
         /// </summary>
-        Task<object> GetManagementOfChangeLookup(object corePagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<ManagementOfChangeLookup>>> GetManagementOfChangeLookup(CorePagedRequest<ManagementOfChangeLookupRequest> corePagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetManagementOfficeService
         /// </summary>
-        Task<object> GetManagementOfficeService(CancellationToken cancellationToken);
+        Task<List<VesselManagementOfficeService>> GetManagementOfficeService(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetManagementResponsibilityType
         /// </summary>
-        Task<object> GetManagementResponsibilityType(CancellationToken cancellationToken);
+        Task<List<VesselManagementResponsibilityService>> GetManagementResponsibilityType(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetManagementType
         /// </summary>
-        Task<object> GetManagementType(CancellationToken cancellationToken);
+        Task<List<VesselManagementType>> GetManagementType(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetManagementVesselLookup
         /// </summary>
-        Task<List<MenuItem>> GetManagementVesselLookup(object vesselFilter, CancellationToken cancellationToken);
+        Task<List<ManagementVesselDetail>> GetManagementVesselLookup(ManagementVesselFilter vesselFilter, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetMappedDefectDetail
         /// </summary>
-        Task<object> GetMappedDefectDetail(object request, CancellationToken cancellationToken);
+        Task<List<LinkedDefect>> GetMappedDefectDetail(GetMappedDefectDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetMappedFleetsForManagement
         /// </summary>
-        Task<object> GetMappedFleetsForManagement(object request, CancellationToken cancellationToken);
+        Task<List<VesselManageFleetDetail>> GetMappedFleetsForManagement(GetMappedFleetsForManagementRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetMappedInventoryIds
@@ -1976,97 +2033,97 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetMappedJobsForComponent
         /// </summary>
-        Task<object> GetMappedJobsForComponent(string componentId, CancellationToken cancellationToken);
+        Task<List<ComponentScheduleTask>> GetMappedJobsForComponent(string componentId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetMappedReportForm
         /// </summary>
-        Task<object> GetMappedReportForm(object mappedReportFormRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<ReportFormDetail>>> GetMappedReportForm(CorePagedRequest<MappedReportFormRequest> mappedReportFormRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetMappedRequisition
         /// </summary>
-        Task<object> GetMappedRequisition(string dwoId, CancellationToken cancellationToken);
+        Task<List<DefectRequisition>> GetMappedRequisition(string dwoId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetMappedSafetyPrecaution
         /// </summary>
-        Task<object> GetMappedSafetyPrecaution(object request, CancellationToken cancellationToken);
+        Task<List<MappedSafetyPrecautionResponse>> GetMappedSafetyPrecaution(MappedSafetyPrecautionRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetMappedSparesForComponent
         /// </summary>
-        Task<object> GetMappedSparesForComponent(object pagedSearchRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<SearchSparePartResponse>>> GetMappedSparesForComponent(CorePagedRequest<SearchSparePartRequest> pagedSearchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetMappedUsersForFleet
         /// </summary>
-        Task<PagedResponse<List<UserDetails>>> GetMappedUsersForFleet(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<UserDetails>>> GetMappedUsersForFleet(CorePagedRequest<string> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetMappedVesselForUserFleet
         /// </summary>
-        Task<object> GetMappedVesselForUserFleet(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<VesselManagementDetailForUserFleet>>> GetMappedVesselForUserFleet(CorePagedRequest<string> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetMappedVesselsByFleetId
         /// </summary>
-        Task<object> GetMappedVesselsByFleetId(string selectedFleetId, CancellationToken cancellationToken);
+        Task<List<ManagementVesselDetail>> GetMappedVesselsByFleetId(string selectedFleetId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetMappedVesselsForFRFleet
         /// </summary>
-        Task<object> GetMappedVesselsForFRFleet(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<ManagementVesselDetail>>> GetMappedVesselsForFRFleet(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetMappedVesselsForPayrollFleet
         /// </summary>
-        Task<object> GetMappedVesselsForPayrollFleet(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<ManagementVesselDetail>>> GetMappedVesselsForPayrollFleet(CorePagedRequest<string> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetMappedVesselsForTechFleet
         /// </summary>
-        Task<object> GetMappedVesselsForTechFleet(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<ManagementVesselDetail>>> GetMappedVesselsForTechFleet(CorePagedRequest<string> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetMarineFleetLookupPaged
         /// </summary>
-        Task<PagedResponse<List<Lookup>>> GetMarineFleetLookupPaged(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<Lookup>>> GetMarineFleetLookupPaged(CorePagedRequest<SearchFleetRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetMasterSysAreaComponentTree
         /// </summary>
-        Task<object> GetMasterSysAreaComponentTree(object request, CancellationToken cancellationToken);
+        Task<List<ComponentCategoryTreeResponse>> GetMasterSysAreaComponentTree(ComponentCategoryTreeRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetMaxRiskAndSafetyForHeader
         /// </summary>
-        Task<bool?> GetMaxRiskAndSafetyForHeader(object request, CancellationToken cancellationToken);
+        Task<bool?> GetMaxRiskAndSafetyForHeader(MaxRiskAndSafetyHeaderRequest request, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/VesselAPI/GetMonthlyCommentHistory
+        /// POST api/v1/VesselAPI/GetMonthlyCommentHistory
         /// </summary>
-        Task<object> GetMonthlyCommentHistory(object selectedcell, CancellationToken cancellationToken);
+        Task<object> GetMonthlyCommentHistory(CrewMonthHistoryRequest selectedcell, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetMyResponsibleVessels
         /// </summary>
-        Task<object> GetMyResponsibleVessels(CancellationToken cancellationToken);
+        Task<List<VesselPreview>> GetMyResponsibleVessels(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetNavigationTreeLevel
         /// </summary>
-        Task<UserMenuItem> GetNavigationTreeLevel(object request, CancellationToken cancellationToken);
+        Task<UserMenuItem> GetNavigationTreeLevel(GetNavigationTreeLevelRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetNavigationTreeTopLevel
         /// </summary>
-        Task<List<UserMenuItem>> GetNavigationTreeTopLevel(object request, CancellationToken cancellationToken);
+        Task<List<UserMenuItem>> GetNavigationTreeTopLevel(GetNavigationTreeTopLevelRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetNextDryDockIWSDetail
         /// </summary>
-        Task<object> GetNextDryDockIWSDetail(object request, CancellationToken cancellationToken);
+        Task<VesselNonTradingPeriodDetail> GetNextDryDockIWSDetail(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetNextInspectionFindingRefNumber
@@ -2076,12 +2133,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetNonTradingPeriodForEdit
         /// </summary>
-        Task<object> GetNonTradingPeriodForEdit(object request, CancellationToken cancellationToken);
+        Task<VesselNonTradingPeriodDetail> GetNonTradingPeriodForEdit(GetNonTradingPeriodForEditRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetNonUpdatedCounterComponent
         /// </summary>
-        Task<object> GetNonUpdatedCounterComponent(object request, CancellationToken cancellationToken);
+        Task<List<NonUpdatedCounterComponentResponse>> GetNonUpdatedCounterComponent(NonUpdatedCounterComponentRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetNoonCommentCategoryReasons
@@ -2096,7 +2153,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetOfficeFleets
         /// </summary>
-        Task<object> GetOfficeFleets(object request, CancellationToken cancellationToken);
+        Task<List<FleetDetail>> GetOfficeFleets(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetOilGradeType
@@ -2111,27 +2168,27 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetOilItemSubCode
         /// </summary>
-        Task<bool> GetOilItemSubCode(object request, CancellationToken cancellationToken);
+        Task<bool> GetOilItemSubCode(GetOilItemSubCodeRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetOnboardCrewDetailById
         /// </summary>
-        Task<object> GetOnboardCrewDetailById(object request, CancellationToken cancellationToken);
+        Task<VesselCrewMember> GetOnboardCrewDetailById(GetOnboardCrewDetailByIdRequest request, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/VesselAPI/GetOnboardCrewMemberDetail
+        /// POST api/v1/VesselAPI/GetOnboardCrewMemberDetail
         /// </summary>
-        Task<object> GetOnboardCrewMemberDetail(object requestParameter, CancellationToken cancellationToken);
+        Task<List<OnboardCrewMemberDetail>> GetOnboardCrewMemberDetail(CrewWorkHistoryResquest requestParameter, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetOnboardCrewMemberList
         /// </summary>
-        Task<object> GetOnboardCrewMemberList(object corePagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<OnboardCrewMemberDetail>>> GetOnboardCrewMemberList(CorePagedRequest<CrewWorkHistoryResquest> corePagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetOnboardCrewMembers
         /// </summary>
-        Task<object> GetOnboardCrewMembers(object vesselId, CancellationToken cancellationToken);
+        Task<List<VesselCrewMember>> GetOnboardCrewMembers(object vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetOnboardDepartmentDetail
@@ -2141,27 +2198,27 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetOutstandingFindingsByVesselIds
         /// </summary>
-        Task<object> GetOutstandingFindingsByVesselIds(object request, CancellationToken cancellationToken);
+        Task<List<InspectionFindingSummary>> GetOutstandingFindingsByVesselIds(GetOutstandingFindingsByVesselIdsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetOverdueFindingsByVesselIds
         /// </summary>
-        Task<object> GetOverdueFindingsByVesselIds(object request, CancellationToken cancellationToken);
+        Task<List<InspectionFindingSummary>> GetOverdueFindingsByVesselIds(GetOverdueFindingsByVesselIdsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetOverdueInspectionsByVesselIds
         /// </summary>
-        Task<object> GetOverdueInspectionsByVesselIds(object request, CancellationToken cancellationToken);
+        Task<List<InspectionsDueSummary>> GetOverdueInspectionsByVesselIds(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetOverhaulJobDetail
         /// </summary>
-        Task<object> GetOverhaulJobDetail(object request, CancellationToken cancellationToken);
+        Task<OverhaulJobDetail> GetOverhaulJobDetail(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetOzoneDischargeDetail
         /// </summary>
-        Task<object> GetOzoneDischargeDetail(string ozoneDischargeId, CancellationToken cancellationToken);
+        Task<OzoneDischargeDetail> GetOzoneDischargeDetail(string ozoneDischargeId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetPCInventoryAntivirusSoftwares
@@ -2171,62 +2228,62 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetPCInventoryListByVesselsPaged
         /// </summary>
-        Task<object> GetPCInventoryListByVesselsPaged(object corePagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<PcInventorySummary>>> GetPCInventoryListByVesselsPaged(CorePagedRequest<PcInventoryRequest> corePagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetPMSMasterSysAreaComponentTree
         /// </summary>
-        Task<object> GetPMSMasterSysAreaComponentTree(object request, CancellationToken cancellationToken);
+        Task<List<ComponentCategoryTreeResponse>> GetPMSMasterSysAreaComponentTree(ComponentCategoryTreeRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetPMSMasterSysAreaTree
         /// </summary>
-        Task<object> GetPMSMasterSysAreaTree(object request, CancellationToken cancellationToken);
+        Task<List<ComponentCategoryTreeResponse>> GetPMSMasterSysAreaTree(ComponentCategoryTreeRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetPMSVesselSysAreaComponentTree
         /// </summary>
-        Task<object> GetPMSVesselSysAreaComponentTree(object request, CancellationToken cancellationToken);
+        Task<List<ComponentCategoryTreeResponse>> GetPMSVesselSysAreaComponentTree(ComponentCategoryTreeRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetPMSVesselSysAreaTree
         /// </summary>
-        Task<object> GetPMSVesselSysAreaTree(object request, CancellationToken cancellationToken);
+        Task<List<ComponentCategoryTreeResponse>> GetPMSVesselSysAreaTree(ComponentCategoryTreeRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetPOSBunkeringFuelDetail
         /// </summary>
-        Task<object> GetPOSBunkeringFuelDetail(object tankRequest, CancellationToken cancellationToken);
+        Task<List<POSBunkeringFuelDetailResponse>> GetPOSBunkeringFuelDetail(POSBunkeringFuelDetailRequest tankRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetParentCompanyById
         /// </summary>
-        Task<object> GetParentCompanyById(string parentCompanyId, CancellationToken cancellationToken);
+        Task<List<CompanySearchResponse>> GetParentCompanyById(string parentCompanyId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetPartsForReportWorkOrder
         /// </summary>
-        Task<object> GetPartsForReportWorkOrder(object corePageRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<SearchPartResponse>>> GetPartsForReportWorkOrder(CorePagedRequest<SearchPartRequest> corePageRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetPayrollFleetList
         /// </summary>
-        Task<object> GetPayrollFleetList(object request, CancellationToken cancellationToken);
+        Task<List<FleetDetail>> GetPayrollFleetList(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetPcInventoryDetailByPciId
         /// </summary>
-        Task<object> GetPcInventoryDetailByPciId(object request, CancellationToken cancellationToken);
+        Task<PCInventoryNavParameter> GetPcInventoryDetailByPciId(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetPcInventoryDetails
         /// </summary>
-        Task<object> GetPcInventoryDetails(object request, CancellationToken cancellationToken);
+        Task<PcInventoryDetails> GetPcInventoryDetails(GetPcInventoryDetailsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetPendingComponentRequestList
         /// </summary>
-        Task<object> GetPendingComponentRequestList(object request, CancellationToken cancellationToken);
+        Task<List<PendingComponentResponse>> GetPendingComponentRequestList(PendingComponentRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetPendingRequestCount
@@ -2236,7 +2293,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetPerformanceDataForCompare
         /// </summary>
-        Task<object> GetPerformanceDataForCompare(object request, CancellationToken cancellationToken);
+        Task<CompareVesPerformanceResponse> GetPerformanceDataForCompare(CompareVesPerformanceRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetPhotograhsToDownload
@@ -2246,17 +2303,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetPortAgentDetail
         /// </summary>
-        Task<object> GetPortAgentDetail(string posId, CancellationToken cancellationToken);
+        Task<PortCallAgentDetail> GetPortAgentDetail(string posId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetPortCallDelay
         /// </summary>
-        Task<object> GetPortCallDelay(string posId, CancellationToken cancellationToken);
+        Task<BreaksAndBadWeatherDetail> GetPortCallDelay(string posId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetPortCallHeaderDetail
         /// </summary>
-        Task<object> GetPortCallHeaderDetail(object request, CancellationToken cancellationToken);
+        Task<PortCallHeaderDetail> GetPortCallHeaderDetail(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetPortCallPendingAlertDetails
@@ -2266,27 +2323,27 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetPortDetailById
         /// </summary>
-        Task<object> GetPortDetailById(string id, CancellationToken cancellationToken);
+        Task<PortDetail> GetPortDetailById(string id, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetPortInadequacies
         /// </summary>
-        Task<object> GetPortInadequacies(object request, CancellationToken cancellationToken);
+        Task<List<VesselNotificationResponse>> GetPortInadequacies(VesselNotificationRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetPortInadequacyDetail
         /// </summary>
-        Task<object> GetPortInadequacyDetail(string inadequacyId, CancellationToken cancellationToken);
+        Task<PortInadequacies> GetPortInadequacyDetail(string inadequacyId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetPortInadequacyRecords
         /// </summary>
-        Task<object> GetPortInadequacyRecords(object entity, CancellationToken cancellationToken);
+        Task<List<PortInadequacyResponse>> GetPortInadequacyRecords(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetPosActivityType
         /// </summary>
-        Task<object> GetPosActivityType(object portCall, CancellationToken cancellationToken);
+        Task<List<PosActivityType>> GetPosActivityType(object portCall, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetPosAttributeLookup
@@ -2301,7 +2358,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetPostponeWorkOrderDetail
         /// </summary>
-        Task<object> GetPostponeWorkOrderDetail(object request, CancellationToken cancellationToken);
+        Task<WorkOrderHeaderDetail> GetPostponeWorkOrderDetail(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetPostponementSetupDetails
@@ -2311,37 +2368,37 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetPreviousInspectionsForSelectedTemplateSection
         /// </summary>
-        Task<object> GetPreviousInspectionsForSelectedTemplateSection(object request, CancellationToken cancellationToken);
+        Task<List<SelectedSectionInspectionDetail>> GetPreviousInspectionsForSelectedTemplateSection(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetProjectLookupSearch
         /// </summary>
-        Task<object> GetProjectLookupSearch(object searchRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<ProjectLookupSearchResponse>>> GetProjectLookupSearch(object searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetPscGroupCodes
         /// </summary>
-        Task<object> GetPscGroupCodes(CancellationToken cancellationToken);
+        Task<List<IncidentStatusAnalysis>> GetPscGroupCodes(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetPscSubCodes
         /// </summary>
-        Task<object> GetPscSubCodes(object abbreviation, CancellationToken cancellationToken);
+        Task<List<IncidentStatusAnalysis>> GetPscSubCodes(object abbreviation, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetPurchaseHistoryByPtrId
         /// </summary>
-        Task<object> GetPurchaseHistoryByPtrId(object corePagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<ComponentPurchaseHistoryResponse>>> GetPurchaseHistoryByPtrId(CorePagedRequest<ComponentHistoryRequest> corePagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetPurchaseHistoryGroupInfo
         /// </summary>
-        Task<List<GroupedItemSummary>> GetPurchaseHistoryGroupInfo(object request, CancellationToken cancellationToken);
+        Task<List<GroupedItemSummary>> GetPurchaseHistoryGroupInfo(GetPurchaseHistoryGroupInfoRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetQRCodeSummaryStats
         /// </summary>
-        Task<object> GetQRCodeSummaryStats(object request, CancellationToken cancellationToken);
+        Task<QRCodeStatResponse> GetQRCodeSummaryStats(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetQuestionUserListDetails
@@ -2351,27 +2408,27 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetRALookupList
         /// </summary>
-        Task<List<Lookup>> GetRALookupList(object items, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetRALookupList(List<RAAttributeLookupCodes> items, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetRENTEVIADetailById
         /// </summary>
-        Task<object> GetRENTEVIADetailById(string renteviaId, CancellationToken cancellationToken);
+        Task<RENTEVIADetailResponse> GetRENTEVIADetailById(string renteviaId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetRENTEVIADetailsPaged
         /// </summary>
-        Task<UpdateResponse<bool>> GetRENTEVIADetailsPaged(object coreRequest, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> GetRENTEVIADetailsPaged(CorePagedRequest<RENTEVIADetailRequest> coreRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetRENTEVIAEquimentDetail
         /// </summary>
-        Task<object> GetRENTEVIAEquimentDetail(string vesselId, CancellationToken cancellationToken);
+        Task<List<RENTEVIAEquipmentDetail>> GetRENTEVIAEquimentDetail(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetRENTEVIAFuelChangeOverDetail
         /// </summary>
-        Task<object> GetRENTEVIAFuelChangeOverDetail(object request, CancellationToken cancellationToken);
+        Task<List<RENTEVIAFuelChangeOver>> GetRENTEVIAFuelChangeOverDetail(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetRankDefaultHourDetail
@@ -2381,27 +2438,27 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetRatingFindingList
         /// </summary>
-        Task<object> GetRatingFindingList(object request, CancellationToken cancellationToken);
+        Task<object> GetRatingFindingList(InspectionRatingFindingRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetRatingHeaderDetail
         /// </summary>
-        Task<object> GetRatingHeaderDetail(object request, CancellationToken cancellationToken);
+        Task<InspectionRatingHeaderDetail> GetRatingHeaderDetail(InspectionRatingHeaderRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetRatingPresentDetails
         /// </summary>
-        Task<object> GetRatingPresentDetails(object request, CancellationToken cancellationToken);
+        Task<List<InspectionRatingQuestionDetail>> GetRatingPresentDetails(InspectionRatingPresentRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetRatingQuestionList
         /// </summary>
-        Task<object> GetRatingQuestionList(object request, CancellationToken cancellationToken);
+        Task<List<InspectionRatingQuestionDetail>> GetRatingQuestionList(InspectionRatingQuestionRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetReactivationWorkOrders
         /// </summary>
-        Task<object> GetReactivationWorkOrders(object request, CancellationToken cancellationToken);
+        Task<List<PostponementDetail>> GetReactivationWorkOrders(PostponementRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetReasonsToRescheduleWorkOrder
@@ -2411,7 +2468,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetRegimeDetail
         /// </summary>
-        Task<object> GetRegimeDetail(string vesselId, CancellationToken cancellationToken);
+        Task<RegimeDetail> GetRegimeDetail(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetRegimes
@@ -2421,7 +2478,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetRelatedJobDetailForDefect
         /// </summary>
-        Task<object> GetRelatedJobDetailForDefect(string defectWorkOrderId, CancellationToken cancellationToken);
+        Task<List<RelatedJobsDetailResponse>> GetRelatedJobDetailForDefect(string defectWorkOrderId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetRenteviaRegion
@@ -2436,12 +2493,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetRenteviaStageCoordinates
         /// </summary>
-        Task<object> GetRenteviaStageCoordinates(string edlId, CancellationToken cancellationToken);
+        Task<List<RENTEVIAStageCoordinatesDetail>> GetRenteviaStageCoordinates(string edlId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetRenteviaTankCapacityDetail
         /// </summary>
-        Task<object> GetRenteviaTankCapacityDetail(string vesselID, CancellationToken cancellationToken);
+        Task<List<RenteviaTankCapacityDetail>> GetRenteviaTankCapacityDetail(string vesselID, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetReportFormMappedJobs
@@ -2451,27 +2508,27 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetReportForms
         /// </summary>
-        Task<object> GetReportForms(object reportFormRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<ReportFormDetail>>> GetReportForms(CorePagedRequest<ReportFormRequest> reportFormRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetReportFormsForJob
         /// </summary>
-        Task<object> GetReportFormsForJob(object request, CancellationToken cancellationToken);
+        Task<List<ReportFormDetail>> GetReportFormsForJob(GetReportFormsForJobRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetReportRatingList
         /// </summary>
-        Task<object> GetReportRatingList(object request, CancellationToken cancellationToken);
+        Task<List<InspectionReportRatingDetail>> GetReportRatingList(InspectionReportRatingRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetReportSummaryList
         /// </summary>
-        Task<object> GetReportSummaryList(object request, CancellationToken cancellationToken);
+        Task<List<InspectionReportSummaryDetail>> GetReportSummaryList(InspectionReportRatingRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetReportWorkDoneList
         /// </summary>
-        Task<object> GetReportWorkDoneList(string vesselId, CancellationToken cancellationToken);
+        Task<List<ReportWorkdoneDetailList>> GetReportWorkDoneList(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetReportedDefectWOForPreview
@@ -2481,12 +2538,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetReportedWODetail
         /// </summary>
-        Task<object> GetReportedWODetail(object request, CancellationToken cancellationToken);
+        Task<ReportedWorkOrderDetail> GetReportedWODetail(GetReportedWODetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetRequiredSparesDetail
         /// </summary>
-        Task<object> GetRequiredSparesDetail(string scheduleTaskId, CancellationToken cancellationToken);
+        Task<List<SearchPartResponse>> GetRequiredSparesDetail(string scheduleTaskId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetRequisitionToMap
@@ -2496,77 +2553,77 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetRescheduleHistoryByPwhId
         /// </summary>
-        Task<object> GetRescheduleHistoryByPwhId(string workOrderHistoryId, CancellationToken cancellationToken);
+        Task<List<RescheduleWorkOrderDetail>> GetRescheduleHistoryByPwhId(string workOrderHistoryId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetRescheduleRequestList
         /// </summary>
-        Task<object> GetRescheduleRequestList(string vesselId, CancellationToken cancellationToken);
+        Task<List<WorkOrderResceduleDetail>> GetRescheduleRequestList(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetRescheduleWOForEdit
         /// </summary>
-        Task<object> GetRescheduleWOForEdit(object request, CancellationToken cancellationToken);
+        Task<RescheduleWorkOrderDetail> GetRescheduleWOForEdit(RescheduleRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetRescheduleWOHistory
         /// </summary>
-        Task<object> GetRescheduleWOHistory(object request, CancellationToken cancellationToken);
+        Task<List<WorkOrderResceduleDetail>> GetRescheduleWOHistory(GetRescheduleWOHistoryRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetRescheduleWorkOrderRules
         /// </summary>
-        Task<bool?> GetRescheduleWorkOrderRules(object request, CancellationToken cancellationToken);
+        Task<PMSRescheduleRulesResponse> GetRescheduleWorkOrderRules(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetRescheduledDefectWorkOrder
         /// </summary>
-        Task<object> GetRescheduledDefectWorkOrder(object value, CancellationToken cancellationToken);
+        Task<List<PendingDefectWorkOrderDetail>> GetRescheduledDefectWorkOrder(object value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetRiskAssessmentAreas
         /// </summary>
-        Task<object> GetRiskAssessmentAreas(string vesselId, CancellationToken cancellationToken);
+        Task<List<RiskAssessmentAreaLite>> GetRiskAssessmentAreas(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetRiskAssessmentCategories
         /// </summary>
-        Task<object> GetRiskAssessmentCategories(string vesselId, CancellationToken cancellationToken);
+        Task<List<RiskAssessmentCategoryLite>> GetRiskAssessmentCategories(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetRiskAssessmentHazardDetail
         /// </summary>
-        Task<object> GetRiskAssessmentHazardDetail(string riskAssessmentVesselId, CancellationToken cancellationToken);
+        Task<List<HazardsDetail>> GetRiskAssessmentHazardDetail(string riskAssessmentVesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetRiskRatingDetail
         /// </summary>
-        Task<object> GetRiskRatingDetail(object req, CancellationToken cancellationToken);
+        Task<List<RiskRatingDetail>> GetRiskRatingDetail(object req, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetRiskTypeDetail
         /// </summary>
-        Task<object> GetRiskTypeDetail(CancellationToken cancellationToken);
+        Task<List<RiskTypeDetail>> GetRiskTypeDetail(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetRoundJobHistoryParameter
         /// </summary>
-        Task<object> GetRoundJobHistoryParameter(object request, CancellationToken cancellationToken);
+        Task<List<RoundsJobParameter>> GetRoundJobHistoryParameter(RoundsScheduleTaskRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetRoundJobHistorySWO
         /// </summary>
-        Task<object> GetRoundJobHistorySWO(object request, CancellationToken cancellationToken);
+        Task<List<UnplannedWorkOrderDetail>> GetRoundJobHistorySWO(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetRoundJobParameter
         /// </summary>
-        Task<object> GetRoundJobParameter(object request, CancellationToken cancellationToken);
+        Task<List<RoundsJobParameter>> GetRoundJobParameter(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetRoundScheduleTaskHistoryDetail
         /// </summary>
-        Task<object> GetRoundScheduleTaskHistoryDetail(object corePagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<RoundScheduleTaskHistoryResponse>>> GetRoundScheduleTaskHistoryDetail(CorePagedRequest<RoundScheduleTaskHistoryRequest> corePagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetRoundWorkOrdersToPostpone
@@ -2576,37 +2633,37 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetScheduleTaskByComponent
         /// </summary>
-        Task<object> GetScheduleTaskByComponent(object request, CancellationToken cancellationToken);
+        Task<List<JobsToTrigger>> GetScheduleTaskByComponent(GetScheduleTaskByComponentRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetScheduleTaskDetails
         /// </summary>
-        Task<object> GetScheduleTaskDetails(object pstId, CancellationToken cancellationToken);
+        Task<ComponentScheduleTask> GetScheduleTaskDetails(object pstId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetScheduleTaskDocuments
         /// </summary>
-        Task<object> GetScheduleTaskDocuments(object pstId, CancellationToken cancellationToken);
+        Task<List<ScheduleTaskDocument>> GetScheduleTaskDocuments(object pstId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetScheduleTaskHSERisks
         /// </summary>
-        Task<bool> GetScheduleTaskHSERisks(string scheduleTaskId, CancellationToken cancellationToken);
+        Task<List<ScheduleTaskHSERisk>> GetScheduleTaskHSERisks(string scheduleTaskId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetScheduleTasksToTrigger
         /// </summary>
-        Task<object> GetScheduleTasksToTrigger(object request, CancellationToken cancellationToken);
+        Task<List<JobsToTrigger>> GetScheduleTasksToTrigger(GetScheduleTasksToTriggerRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetScheduledJobByInvId
         /// </summary>
-        Task<object> GetScheduledJobByInvId(string inventoryId, CancellationToken cancellationToken);
+        Task<List<InventoryRequiredInJobDetail>> GetScheduledJobByInvId(string inventoryId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetScreeningDetailForOmvInspection
         /// </summary>
-        Task<object> GetScreeningDetailForOmvInspection(string inspectionId, CancellationToken cancellationToken);
+        Task<InspectionOmvScreeningLite> GetScreeningDetailForOmvInspection(string inspectionId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetSeaPassages
@@ -2616,12 +2673,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetSectionDetailForAddVesselTemplate
         /// </summary>
-        Task<object> GetSectionDetailForAddVesselTemplate(string templateId, CancellationToken cancellationToken);
+        Task<VesselInspectionTemplateDetail> GetSectionDetailForAddVesselTemplate(string templateId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetSectionDetailForEditVesselTemplate
         /// </summary>
-        Task<object> GetSectionDetailForEditVesselTemplate(object request, CancellationToken cancellationToken);
+        Task<VesselInspectionTemplateDetail> GetSectionDetailForEditVesselTemplate(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetSectionHierarchyList
@@ -2636,12 +2693,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetSelectedPortCallDetail
         /// </summary>
-        Task<object> GetSelectedPortCallDetail(object posId, CancellationToken cancellationToken);
+        Task<PortActivityDetails> GetSelectedPortCallDetail(object posId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetServicesByVesselPaged
         /// </summary>
-        Task<PagedResponse<List<PartSearchResponse>>> GetServicesByVesselPaged(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<PartSearchResponse>>> GetServicesByVesselPaged(CorePagedRequest<GetServicesByVesselPagedRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetSettings
@@ -2651,77 +2708,77 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetSewageDischargeDetail
         /// </summary>
-        Task<object> GetSewageDischargeDetail(string sewageDetailId, CancellationToken cancellationToken);
+        Task<SewageDischargeDetail> GetSewageDischargeDetail(string sewageDetailId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetShipsureChannels
         /// </summary>
-        Task<object> GetShipsureChannels(object request, CancellationToken cancellationToken);
+        Task<InternetResponse<List<VChatChannelItemResponse>>> GetShipsureChannels(VChatChannelItemRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetSparePartByComponentId
         /// </summary>
-        Task<object> GetSparePartByComponentId(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<SearchSparePartResponse>>> GetSparePartByComponentId(CorePagedRequest<string> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetSparePartDetail
         /// </summary>
-        Task<object> GetSparePartDetail(object vivId, CancellationToken cancellationToken);
+        Task<SparePartDetail> GetSparePartDetail(object vivId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetSparePartDetailLight
         /// </summary>
-        Task<object> GetSparePartDetailLight(object vesselInventoryId, CancellationToken cancellationToken);
+        Task<SparePartDetail> GetSparePartDetailLight(object vesselInventoryId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetSparePartDetailsByVivId
         /// </summary>
-        Task<object> GetSparePartDetailsByVivId(string vesselInventoryId, CancellationToken cancellationToken);
+        Task<VesselInventory> GetSparePartDetailsByVivId(string vesselInventoryId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetSpareParts
         /// </summary>
-        Task<object> GetSpareParts(object corePagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<SearchPartResponse>>> GetSpareParts(CorePagedRequest<SearchPartRequest> corePagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetSparePartsQRDetailPaged
         /// </summary>
-        Task<object> GetSparePartsQRDetailPaged(object corePagedRequest, CancellationToken cancellationToken);
+        Task<object> GetSparePartsQRDetailPaged(CorePagedRequest<string> corePagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetSparesRequisitionMasterSysAreaComponentTree
         /// </summary>
-        Task<object> GetSparesRequisitionMasterSysAreaComponentTree(object request, CancellationToken cancellationToken);
+        Task<List<ComponentCategoryTreeResponse>> GetSparesRequisitionMasterSysAreaComponentTree(ComponentCategoryTreeRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetSparesRequisitionVesselSysAreaComponentTree
         /// </summary>
-        Task<object> GetSparesRequisitionVesselSysAreaComponentTree(object request, CancellationToken cancellationToken);
+        Task<List<ComponentCategoryTreeResponse>> GetSparesRequisitionVesselSysAreaComponentTree(ComponentCategoryTreeRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetStandingWorkOrder
         /// </summary>
-        Task<object> GetStandingWorkOrder(string vesselId, CancellationToken cancellationToken);
+        Task<List<TriggerStandingWorkOrder>> GetStandingWorkOrder(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetStandingWorkOrderDetail
         /// </summary>
-        Task<object> GetStandingWorkOrderDetail(string scheduleTaskId, CancellationToken cancellationToken);
+        Task<WorkOrderDetail> GetStandingWorkOrderDetail(string scheduleTaskId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetStockAgingReport
         /// </summary>
-        Task<object> GetStockAgingReport(object vivId, CancellationToken cancellationToken);
+        Task<List<SpareStockAgingReport>> GetStockAgingReport(object vivId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetStockDetailsByVivId
         /// </summary>
-        Task<object> GetStockDetailsByVivId(string vesselInventoryId, CancellationToken cancellationToken);
+        Task<List<InventoryStockDetails>> GetStockDetailsByVivId(string vesselInventoryId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetSubComponents
         /// </summary>
-        Task<object> GetSubComponents(object request, CancellationToken cancellationToken);
+        Task<List<ComponentCategoryTreeResponse>> GetSubComponents(ComponentCategoryTreeRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetSubSystemArea
@@ -2731,42 +2788,42 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetSubstandardActs
         /// </summary>
-        Task<object> GetSubstandardActs(CancellationToken cancellationToken);
+        Task<List<IncidentStatusAnalysis>> GetSubstandardActs(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetSubstandardConditions
         /// </summary>
-        Task<object> GetSubstandardConditions(CancellationToken cancellationToken);
+        Task<List<IncidentStatusAnalysis>> GetSubstandardConditions(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetSupportingJobHistory
         /// </summary>
-        Task<object> GetSupportingJobHistory(object corePageRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<RescheduleLinkedWorkOrder>>> GetSupportingJobHistory(CorePagedRequest<SupportingJobHistoryRequest> corePageRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetSupportingNotesDetail
         /// </summary>
-        Task<object> GetSupportingNotesDetail(string scheduleTaskId, CancellationToken cancellationToken);
+        Task<List<ScheduleTaskSupportingNotes>> GetSupportingNotesDetail(string scheduleTaskId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetSupportingShipsWODetail
         /// </summary>
-        Task<object> GetSupportingShipsWODetail(object request, CancellationToken cancellationToken);
+        Task<List<UnplannedWorkOrderDetail>> GetSupportingShipsWODetail(GetSupportingShipsWODetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetSurveyAndServiceDetailsById
         /// </summary>
-        Task<object> GetSurveyAndServiceDetailsById(string vdiId, CancellationToken cancellationToken);
+        Task<UpdateResponse<YardDetail>> GetSurveyAndServiceDetailsById(string vdiId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetSwellHeightLookup
         /// </summary>
-        Task<object> GetSwellHeightLookup(CancellationToken cancellationToken);
+        Task<List<SwellHeight>> GetSwellHeightLookup(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetSwellLengthLookup
         /// </summary>
-        Task<object> GetSwellLengthLookup(CancellationToken cancellationToken);
+        Task<List<SwellLength>> GetSwellLengthLookup(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetSystemArea
@@ -2781,17 +2838,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetSystemAreaForReportForm
         /// </summary>
-        Task<List<string>> GetSystemAreaForReportForm(object request, CancellationToken cancellationToken);
+        Task<List<string>> GetSystemAreaForReportForm(GetSystemAreaForReportFormRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetSystemAreaHierarchy
         /// </summary>
-        Task<object> GetSystemAreaHierarchy(object systemAreaId, CancellationToken cancellationToken);
+        Task<List<SystemAreaHierarchyResponse>> GetSystemAreaHierarchy(object systemAreaId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetTBDBInspectionVettingFindings
         /// </summary>
-        Task<object> GetTBDBInspectionVettingFindings(object request, CancellationToken cancellationToken);
+        Task<List<InspectionAndVettingDetails>> GetTBDBInspectionVettingFindings(TBDBInspectionVettingFindingsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetTMDBFuelAndSpeedConsumption
@@ -2811,12 +2868,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetTMDBPmsTechnicalDryDock
         /// </summary>
-        Task<object> GetTMDBPmsTechnicalDryDock(object request, CancellationToken cancellationToken);
+        Task<List<PMSTechnicalDryDockDetails>> GetTMDBPmsTechnicalDryDock(TMDBPmsTechnicalDryDockRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetTMDBPmstechnicalAndInspectionOverdueDefects
         /// </summary>
-        Task<object> GetTMDBPmstechnicalAndInspectionOverdueDefects(object request, CancellationToken cancellationToken);
+        Task<List<PMSTechAndInspOverdueDefectsDetails>> GetTMDBPmstechnicalAndInspectionOverdueDefects(TMDBPMSTechnicalAndInspectionOverdueDefectsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetTMDBTechnicalManagementVessels
@@ -2826,17 +2883,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetTMDBVesselCountCommercialAndBusiness
         /// </summary>
-        Task<object> GetTMDBVesselCountCommercialAndBusiness(object request, CancellationToken cancellationToken);
+        Task<object> GetTMDBVesselCountCommercialAndBusiness(TMDBCommercialAndBusinessVesselCountRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetTMDBVesselCountInspectionAndVetting
         /// </summary>
-        Task<object> GetTMDBVesselCountInspectionAndVetting(object request, CancellationToken cancellationToken);
+        Task<object> GetTMDBVesselCountInspectionAndVetting(TMDBInspectionAndVettingVesselCountRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetTMDBVesselCountPMSAndTechnical
         /// </summary>
-        Task<object> GetTMDBVesselCountPMSAndTechnical(object request, CancellationToken cancellationToken);
+        Task<object> GetTMDBVesselCountPMSAndTechnical(TMDBPMSAndTechnicalVesselCountRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetTankCargoType
@@ -2856,17 +2913,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetTankTypeByRENTEVIADetailId
         /// </summary>
-        Task<object> GetTankTypeByRENTEVIADetailId(string renteviaDetailID, CancellationToken cancellationToken);
+        Task<RENTEVIADetail> GetTankTypeByRENTEVIADetailId(string renteviaDetailID, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetTechnicalFleetList
         /// </summary>
-        Task<object> GetTechnicalFleetList(object request, CancellationToken cancellationToken);
+        Task<List<FleetDetail>> GetTechnicalFleetList(GetTechnicalFleetListRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetTechnicalManagerVesselCountList
         /// </summary>
-        Task<object> GetTechnicalManagerVesselCountList(object request, CancellationToken cancellationToken);
+        Task<object> GetTechnicalManagerVesselCountList(TechnicalManagerVesselCountListRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetTechnicalOfficeForManagement
@@ -2876,72 +2933,72 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetThermographicHistoricalData
         /// </summary>
-        Task<object> GetThermographicHistoricalData(object request, CancellationToken cancellationToken);
+        Task<List<ThermographicHistoricalData>> GetThermographicHistoricalData(GetThermographicHistoricalDataRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetTopParentComponent
         /// </summary>
-        Task<string> GetTopParentComponent(object request, CancellationToken cancellationToken);
+        Task<string> GetTopParentComponent(GetTopParentComponentRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetTransactionComments
         /// </summary>
-        Task<object> GetTransactionComments(object wktId, CancellationToken cancellationToken);
+        Task<List<TransactionComments>> GetTransactionComments(object wktId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetTransactionErrors
         /// </summary>
-        Task<object> GetTransactionErrors(object wktId, CancellationToken cancellationToken);
+        Task<List<CrewErrors>> GetTransactionErrors(object wktId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetTrialPreviousPerformance
         /// </summary>
-        Task<object> GetTrialPreviousPerformance(object request, CancellationToken cancellationToken);
+        Task<List<TrialGraphDetail>> GetTrialPreviousPerformance(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetTypeWiseSystemAreaDetail
         /// </summary>
-        Task<object> GetTypeWiseSystemAreaDetail(CancellationToken cancellationToken);
+        Task<List<RiskAssessmentSystemAreaDetail>> GetTypeWiseSystemAreaDetail(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetUnAssignedSpares
         /// </summary>
-        Task<object> GetUnAssignedSpares(object corePagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<RetrieveSpareDetail>>> GetUnAssignedSpares(CorePagedRequest<string> corePagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetUnMapVesselForPayrollFleet
         /// </summary>
-        Task<object> GetUnMapVesselForPayrollFleet(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<ManagementVesselDetail>>> GetUnMapVesselForPayrollFleet(CorePagedRequest<string> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetUnMappedVesselForAccountsFleet
         /// </summary>
-        Task<object> GetUnMappedVesselForAccountsFleet(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<ManagementVesselDetail>>> GetUnMappedVesselForAccountsFleet(CorePagedRequest<string> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetUnMappedVesselForFRFleet
         /// </summary>
-        Task<object> GetUnMappedVesselForFRFleet(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<ManagementVesselDetail>>> GetUnMappedVesselForFRFleet(CorePagedRequest<string> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetUnMappedVesselForUserFleet
         /// </summary>
-        Task<object> GetUnMappedVesselForUserFleet(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<VesselManagementDetailForUserFleet>>> GetUnMappedVesselForUserFleet(CorePagedRequest<string> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetUnMappedVesselsForClientFlt
         /// </summary>
-        Task<object> GetUnMappedVesselsForClientFlt(object request, CancellationToken cancellationToken);
+        Task<List<ManagementVesselDetail>> GetUnMappedVesselsForClientFlt(GetUnMappedVesselsForClientFltRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetUnMappedVesselsForOfficeFlt
         /// </summary>
-        Task<object> GetUnMappedVesselsForOfficeFlt(object request, CancellationToken cancellationToken);
+        Task<List<ManagementVesselDetail>> GetUnMappedVesselsForOfficeFlt(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetUnMappedVesselsForTechFleet
         /// </summary>
-        Task<object> GetUnMappedVesselsForTechFleet(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<ManagementVesselDetail>>> GetUnMappedVesselsForTechFleet(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetUnmappedInvLocationCount
@@ -2951,12 +3008,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetUnplannedWOHeaderDetail
         /// </summary>
-        Task<object> GetUnplannedWOHeaderDetail(string componentId, CancellationToken cancellationToken);
+        Task<UnplannedWorkOrderDetail> GetUnplannedWOHeaderDetail(string componentId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetUnsyncedCertificateDetail
         /// </summary>
-        Task<object> GetUnsyncedCertificateDetail(string vesselCertificateId, CancellationToken cancellationToken);
+        Task<List<UnsyncedCertificateCategories>> GetUnsyncedCertificateDetail(string vesselCertificateId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetUpcomingPorts
@@ -2971,7 +3028,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetUserFleets
         /// </summary>
-        Task<object> GetUserFleets(object request, CancellationToken cancellationToken);
+        Task<List<FleetDetail>> GetUserFleets(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetUserFleetsForDashboard
@@ -2991,7 +3048,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesAccomodationAndCategory
         /// </summary>
-        Task<object> GetVesAccomodationAndCategory(object id, CancellationToken cancellationToken);
+        Task<List<VesselAccomodationAndCategory>> GetVesAccomodationAndCategory(object id, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesAttributeLookUp
@@ -3001,47 +3058,47 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetVesAttributeLookupDetails
         /// </summary>
-        Task<object> GetVesAttributeLookupDetails(object request, CancellationToken cancellationToken);
+        Task<List<VesAttributeLookupDetailResponse>> GetVesAttributeLookupDetails(VesAttributeLookupDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetVesInventoryValuesByVivId
         /// </summary>
-        Task<object> GetVesInventoryValuesByVivId(object corePagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<VesselInventoryValueDetail>>> GetVesInventoryValuesByVivId(CorePagedRequest<string> corePagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesParticularSpecificDetail
         /// </summary>
-        Task<object> GetVesParticularSpecificDetail(object ptrId, CancellationToken cancellationToken);
+        Task<List<VesselParticularSpecificDetail>> GetVesParticularSpecificDetail(object ptrId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesPerformanceTrialAttr
         /// </summary>
-        Task<object> GetVesPerformanceTrialAttr(CancellationToken cancellationToken);
+        Task<List<PerformanceTrialAttribute>> GetVesPerformanceTrialAttr(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesPerformanceTrialForRpt
         /// </summary>
-        Task<object> GetVesPerformanceTrialForRpt(string trailId, CancellationToken cancellationToken);
+        Task<VesselPerformanceTrialDetail> GetVesPerformanceTrialForRpt(string trailId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetVesPosListRangePaged
         /// </summary>
-        Task<PagedResponse<List<VesselPosition>>> GetVesPosListRangePaged(object corePagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<VesselPosition>>> GetVesPosListRangePaged(CorePagedRequest<GetVesPosListRangePagedRequest> corePagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetVesPositionForRequisition
         /// </summary>
-        Task<object> GetVesPositionForRequisition(object request, CancellationToken cancellationToken);
+        Task<List<VesselPositionLookup>> GetVesPositionForRequisition(GetVesPositionForRequisitionRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetVesPositionListForReceipt
         /// </summary>
-        Task<object> GetVesPositionListForReceipt(object request, CancellationToken cancellationToken);
+        Task<List<VesselPositionLookup>> GetVesPositionListForReceipt(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetVesselAgentsByPositionList
         /// </summary>
-        Task<object> GetVesselAgentsByPositionList(object request, CancellationToken cancellationToken);
+        Task<List<VesselAgent>> GetVesselAgentsByPositionList(GetVesselAgentsByPositionListRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesselAgreementType
@@ -3051,42 +3108,42 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesselAgreements
         /// </summary>
-        Task<object> GetVesselAgreements(string vesselId, CancellationToken cancellationToken);
+        Task<List<VesselAgreementUnionAndSubscription>> GetVesselAgreements(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetVesselAttributeDetail
         /// </summary>
-        Task<object> GetVesselAttributeDetail(object request, CancellationToken cancellationToken);
+        Task<List<VesselAttributeDetail>> GetVesselAttributeDetail(GetVesselAttributeDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetVesselAttributeLookup
         /// </summary>
-        Task<bool> GetVesselAttributeLookup(object request, CancellationToken cancellationToken);
+        Task<List<VesselAttributeLookupResponse>> GetVesselAttributeLookup(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetVesselAuditLogDetail
         /// </summary>
-        Task<object> GetVesselAuditLogDetail(object request, CancellationToken cancellationToken);
+        Task<List<VesselAuditLogDetail>> GetVesselAuditLogDetail(VesselAuditLogRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesselCapacityById
         /// </summary>
-        Task<object> GetVesselCapacityById(object id, CancellationToken cancellationToken);
+        Task<List<VesselOilCapacity>> GetVesselCapacityById(object id, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesselCargoCraneByVesselId
         /// </summary>
-        Task<object> GetVesselCargoCraneByVesselId(string vesselId, CancellationToken cancellationToken);
+        Task<List<VesselCargoCrane>> GetVesselCargoCraneByVesselId(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetVesselCargoDetail
         /// </summary>
-        Task<object> GetVesselCargoDetail(object request, CancellationToken cancellationToken);
+        Task<VesselCargoDetail> GetVesselCargoDetail(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesselCargoHoldByVesselId
         /// </summary>
-        Task<object> GetVesselCargoHoldByVesselId(string vesselId, CancellationToken cancellationToken);
+        Task<List<VesselCargoContainerHoldsAndCapacityDimension>> GetVesselCargoHoldByVesselId(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesselCargoSpecification
@@ -3096,12 +3153,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetVesselCertificatesPaged
         /// </summary>
-        Task<object> GetVesselCertificatesPaged(object corepageRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<CertificatePreview>>> GetVesselCertificatesPaged(CorePagedRequest<CertificatePreviewFilter> corepageRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetVesselClientOwner
         /// </summary>
-        Task<object> GetVesselClientOwner(PagedRequest request, CancellationToken cancellationToken);
+        Task<List<VesselTechnicalOfficeResponse>> GetVesselClientOwner(PagedRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesselClientPortfolio
@@ -3111,27 +3168,27 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesselClientPortfolioByCOY
         /// </summary>
-        Task<object> GetVesselClientPortfolioByCOY(object accountingCompanyId, CancellationToken cancellationToken);
+        Task<VesselClientPortfolioDetail> GetVesselClientPortfolioByCOY(object accountingCompanyId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesselConfigurationDetailsByVesselId
         /// </summary>
-        Task<object> GetVesselConfigurationDetailsByVesselId(string vesselId, CancellationToken cancellationToken);
+        Task<VesselConfigurationDetails> GetVesselConfigurationDetailsByVesselId(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetVesselContractSupplierDetail
         /// </summary>
-        Task<object> GetVesselContractSupplierDetail(object request, CancellationToken cancellationToken);
+        Task<List<ContractSupplierTypeResponse>> GetVesselContractSupplierDetail(ContractSupplierTypeRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesselContractSupplierDetailForEdit
         /// </summary>
-        Task<object> GetVesselContractSupplierDetailForEdit(string value, CancellationToken cancellationToken);
+        Task<VesselContractSupplierDetail> GetVesselContractSupplierDetailForEdit(string value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesselCrewMembers
         /// </summary>
-        Task<object> GetVesselCrewMembers(string vesselId, CancellationToken cancellationToken);
+        Task<List<VesselCrewMember>> GetVesselCrewMembers(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesselCrewRanks
@@ -3151,7 +3208,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesselCrewTabDetail
         /// </summary>
-        Task<object> GetVesselCrewTabDetail(object id, CancellationToken cancellationToken);
+        Task<VesselCrewTabDetail> GetVesselCrewTabDetail(object id, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetVesselCurrentPositions
@@ -3161,32 +3218,32 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetVesselDischargeDetailsPaged
         /// </summary>
-        Task<object> GetVesselDischargeDetailsPaged(object corePageRequest, CancellationToken cancellationToken);
+        Task<object> GetVesselDischargeDetailsPaged(CorePagedRequest<VesselDischargeDetailsRequest> corePageRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetVesselDischargeTanks
         /// </summary>
-        Task<List<Lookup>> GetVesselDischargeTanks(object request, CancellationToken cancellationToken);
+        Task<List<OilItems>> GetVesselDischargeTanks(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesselDryDockIwsdetail
         /// </summary>
-        Task<object> GetVesselDryDockIwsdetail(string vesselId, CancellationToken cancellationToken);
+        Task<List<VesselDryDockIwsdetail>> GetVesselDryDockIwsdetail(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesselEformStatistics
         /// </summary>
-        Task<object> GetVesselEformStatistics(object identifier, CancellationToken cancellationToken);
+        Task<VesselEformStatisticsDetail> GetVesselEformStatistics(object identifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetVesselEnginePerformance
         /// </summary>
-        Task<object> GetVesselEnginePerformance(object request, CancellationToken cancellationToken);
+        Task<VesselEnginePerformanceResponse> GetVesselEnginePerformance(VesselEnginePerformanceRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetVesselEquipmentListByPgrId
         /// </summary>
-        Task<object> GetVesselEquipmentListByPgrId(object request, CancellationToken cancellationToken);
+        Task<List<SearchComponentsResponse>> GetVesselEquipmentListByPgrId(GetVesselEquipmentListByPgrIdRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesselEthnicGroup
@@ -3196,17 +3253,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetVesselGenericRiskAssessment
         /// </summary>
-        Task<object> GetVesselGenericRiskAssessment(object request, CancellationToken cancellationToken);
+        Task<List<GenericRiskAssessmentDetail>> GetVesselGenericRiskAssessment(GenericRiskAssessmentRequestParameter request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesselHazardDetailList
         /// </summary>
-        Task<object> GetVesselHazardDetailList(object ragId, CancellationToken cancellationToken);
+        Task<List<GenericHazardsDetail>> GetVesselHazardDetailList(object ragId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesselHeaderDetail
         /// </summary>
-        Task<object> GetVesselHeaderDetail(object vesselId, CancellationToken cancellationToken);
+        Task<VesselPreview> GetVesselHeaderDetail(object vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesselHullType
@@ -3216,17 +3273,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesselInsepctionTemplateList
         /// </summary>
-        Task<object> GetVesselInsepctionTemplateList(string vesselId, CancellationToken cancellationToken);
+        Task<List<VesselInspectionTemplateResponse>> GetVesselInsepctionTemplateList(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetVesselInspectionDetailList
         /// </summary>
-        Task<object> GetVesselInspectionDetailList(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<VesselInspectionMenuItem>>> GetVesselInspectionDetailList(CorePagedRequest<InspectionsOverviewForVesselsRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetVesselInspectionOfficeReviewerDetail
         /// </summary>
-        Task<object> GetVesselInspectionOfficeReviewerDetail(String inspectionId, CancellationToken cancellationToken);
+        Task<List<VesselInspectionOfficeReviewerDetail>> GetVesselInspectionOfficeReviewerDetail(String inspectionId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetVesselInventoryLocations
@@ -3251,12 +3308,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetVesselList
         /// </summary>
-        Task<object> GetVesselList(object request, CancellationToken cancellationToken);
+        Task<object> GetVesselList(SearchVesselRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetVesselListPaged
         /// </summary>
-        Task<MenuItem> GetVesselListPaged(object corePagedRequest, CancellationToken cancellationToken);
+        Task<MenuItem> GetVesselListPaged(CorePagedRequest<SearchVesselRequest> corePagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesselMEPropulsionType
@@ -3266,17 +3323,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesselMachinerySummary
         /// </summary>
-        Task<object> GetVesselMachinerySummary(string vesselId, CancellationToken cancellationToken);
+        Task<List<VesselMachinery>> GetVesselMachinerySummary(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesselManagementCompanyDetails
         /// </summary>
-        Task<object> GetVesselManagementCompanyDetails(string managementId, CancellationToken cancellationToken);
+        Task<VesselManagementCompanyDetail> GetVesselManagementCompanyDetails(string managementId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetVesselManagementDetail
         /// </summary>
-        Task<object> GetVesselManagementDetail(object request, CancellationToken cancellationToken);
+        Task<ManagementVesselDetail> GetVesselManagementDetail(GetVesselManagementDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesselManagementDetailById
@@ -3286,47 +3343,47 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesselManagementDetails
         /// </summary>
-        Task<object> GetVesselManagementDetails(string vesselManagementId, CancellationToken cancellationToken);
+        Task<VesselManagementDetails> GetVesselManagementDetails(string vesselManagementId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesselManagementMappedOfficeServices
         /// </summary>
-        Task<object> GetVesselManagementMappedOfficeServices(string welnerenId, CancellationToken cancellationToken);
+        Task<List<VesselManagementOfficeService>> GetVesselManagementMappedOfficeServices(string welnerenId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesselManagementMappedResponsibilityServices
         /// </summary>
-        Task<object> GetVesselManagementMappedResponsibilityServices(string vesselManagementId, CancellationToken cancellationToken);
+        Task<List<VesselManagementResponsibilityService>> GetVesselManagementMappedResponsibilityServices(string vesselManagementId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesselManagementSummary
         /// </summary>
-        Task<object> GetVesselManagementSummary(string id, CancellationToken cancellationToken);
+        Task<List<VesselManagementTypeDetail>> GetVesselManagementSummary(string id, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesselNonTradingPeriodDetails
         /// </summary>
-        Task<object> GetVesselNonTradingPeriodDetails(string vesselId, CancellationToken cancellationToken);
+        Task<List<VesselNonTradingPeriodDetail>> GetVesselNonTradingPeriodDetails(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetVesselPositionList
         /// </summary>
-        Task<object> GetVesselPositionList(object request, CancellationToken cancellationToken);
+        Task<object> GetVesselPositionList(GetVesselPositionListRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesselPreviewById
         /// </summary>
-        Task<object> GetVesselPreviewById(object vesselId, CancellationToken cancellationToken);
+        Task<PortActivityDetails> GetVesselPreviewById(object vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetVesselPreviewsPaged
         /// </summary>
-        Task<object> GetVesselPreviewsPaged(object corePageRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<VesselPreview>>> GetVesselPreviewsPaged(CorePagedRequest<VesselPreviewFilter> corePageRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesselPropellerPitch
         /// </summary>
-        Task<object> GetVesselPropellerPitch(string vesselId, CancellationToken cancellationToken);
+        Task<VesselPropellerPitch> GetVesselPropellerPitch(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesselPropulsionType
@@ -3336,42 +3393,42 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesselRegimeLog
         /// </summary>
-        Task<object> GetVesselRegimeLog(string vesselId, CancellationToken cancellationToken);
+        Task<List<RegimeDetail>> GetVesselRegimeLog(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesselResponsibleRanks
         /// </summary>
-        Task<object> GetVesselResponsibleRanks(object identifier, CancellationToken cancellationToken);
+        Task<List<ResponsibleRankDetail>> GetVesselResponsibleRanks(object identifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetVesselSeniorCrewInPeriod
         /// </summary>
-        Task<object> GetVesselSeniorCrewInPeriod(object request, CancellationToken cancellationToken);
+        Task<List<OnboardSeniorOfficer>> GetVesselSeniorCrewInPeriod(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesselSeniorOfficer
         /// </summary>
-        Task<object> GetVesselSeniorOfficer(object vesselId, CancellationToken cancellationToken);
+        Task<List<OnboardSeniorOfficer>> GetVesselSeniorOfficer(object vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesselSewageHoldingTank
         /// </summary>
-        Task<object> GetVesselSewageHoldingTank(string vesselId, CancellationToken cancellationToken);
+        Task<List<VesselSewageHoldingTank>> GetVesselSewageHoldingTank(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetVesselSpecificAttributeValues
         /// </summary>
-        Task<object> GetVesselSpecificAttributeValues(object request, CancellationToken cancellationToken);
+        Task<List<VesselAttributeSpecificValue>> GetVesselSpecificAttributeValues(GetVesselSpecificAttributeValuesRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetVesselSpecificAttributes
         /// </summary>
-        Task<List<Lookup>> GetVesselSpecificAttributes(object request, CancellationToken cancellationToken);
+        Task<List<VesselSpecificAttribute>> GetVesselSpecificAttributes(GetVesselSpecificAttributesRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetVesselSpecificAttributesV2
         /// </summary>
-        Task<object> GetVesselSpecificAttributesV2(object request, CancellationToken cancellationToken);
+        Task<object> GetVesselSpecificAttributesV2(GetVesselSpecificAttributesRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesselStatus
@@ -3381,22 +3438,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetVesselSysAreaComponentTree
         /// </summary>
-        Task<object> GetVesselSysAreaComponentTree(object request, CancellationToken cancellationToken);
+        Task<List<ComponentCategoryTreeResponse>> GetVesselSysAreaComponentTree(ComponentCategoryTreeRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetVesselSystemAreaParamDetl
         /// </summary>
-        Task<object> GetVesselSystemAreaParamDetl(object request, CancellationToken cancellationToken);
+        Task<List<VesselEngineDetail>> GetVesselSystemAreaParamDetl(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetVesselSystemAreaTree
         /// </summary>
-        Task<object> GetVesselSystemAreaTree(object request, CancellationToken cancellationToken);
+        Task<List<ComponentCategoryTreeResponse>> GetVesselSystemAreaTree(ComponentCategoryTreeRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetVesselTechnicalOffice
         /// </summary>
-        Task<object> GetVesselTechnicalOffice(object request, CancellationToken cancellationToken);
+        Task<List<VesselTechnicalOfficeResponse>> GetVesselTechnicalOffice(VesselTechnicalOfficeRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesselType
@@ -3411,22 +3468,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetVesselVoyageDetailByDate
         /// </summary>
-        Task<object> GetVesselVoyageDetailByDate(object request, CancellationToken cancellationToken);
+        Task<List<CoordinateDetailResponse>> GetVesselVoyageDetailByDate(GetVesselVoyageDetailByDateRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetVoyageActivityDetails
         /// </summary>
-        Task<object> GetVoyageActivityDetails(string posId, CancellationToken cancellationToken);
+        Task<VoyageActivityReport> GetVoyageActivityDetails(string posId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetVoyageCharterCruiseListPaged
         /// </summary>
-        Task<object> GetVoyageCharterCruiseListPaged(object request, CancellationToken cancellationToken);
+        Task<object> GetVoyageCharterCruiseListPaged(CorePagedRequest<CharterCruiseRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetVoyageDetailByDate
         /// </summary>
-        Task<object> GetVoyageDetailByDate(object request, CancellationToken cancellationToken);
+        Task<RENTEVIADetail> GetVoyageDetailByDate(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetVoyageDetails
@@ -3441,12 +3498,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetVoyageEventAuditLog
         /// </summary>
-        Task<object> GetVoyageEventAuditLog(object request, CancellationToken cancellationToken);
+        Task<List<PosAuditLogDetail>> GetVoyageEventAuditLog(PosAuditLogDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetVoyageLandingPageDetail
         /// </summary>
-        Task<object> GetVoyageLandingPageDetail(object request, CancellationToken cancellationToken);
+        Task<object> GetVoyageLandingPageDetail(GetVoyageLandingPageDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetVoyageReportingControlRights
@@ -3456,17 +3513,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetWODetailForReportDefect
         /// </summary>
-        Task<object> GetWODetailForReportDefect(string defectWorkOrderId, CancellationToken cancellationToken);
+        Task<DefectDetail> GetWODetailForReportDefect(string defectWorkOrderId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetWORequiredSparePartDetail
         /// </summary>
-        Task<object> GetWORequiredSparePartDetail(object vivId, CancellationToken cancellationToken);
+        Task<RequiredSparePartDetail> GetWORequiredSparePartDetail(object vivId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetWORescheduleHeaderDetail
         /// </summary>
-        Task<object> GetWORescheduleHeaderDetail(string workOrderId, CancellationToken cancellationToken);
+        Task<WorkOrderRescheduleHeaderDetail> GetWORescheduleHeaderDetail(string workOrderId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetWOResponsibilityDetails
@@ -3476,17 +3533,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetWOSparePartDetail
         /// </summary>
-        Task<object> GetWOSparePartDetail(object vivId, CancellationToken cancellationToken);
+        Task<WorkOrderSparePartDetail> GetWOSparePartDetail(object vivId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetWasteCount
         /// </summary>
-        Task<object> GetWasteCount(object request, CancellationToken cancellationToken);
+        Task<BaseResponse> GetWasteCount(VesselDischargeDetailsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetWasteDischarge
         /// </summary>
-        Task<object> GetWasteDischarge(object request, CancellationToken cancellationToken);
+        Task<BaseResponse> GetWasteDischarge(WasteROBTankDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetWavePositionLookup
@@ -3496,7 +3553,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetWindForceLookup
         /// </summary>
-        Task<object> GetWindForceLookup(CancellationToken cancellationToken);
+        Task<List<WindForce>> GetWindForceLookup(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetWorkOrderConditions
@@ -3506,37 +3563,37 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetWorkOrderDetail
         /// </summary>
-        Task<object> GetWorkOrderDetail(string workOrderId, CancellationToken cancellationToken);
+        Task<WorkOrderDetail> GetWorkOrderDetail(string workOrderId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetWorkOrderDetailForEditRequest
         /// </summary>
-        Task<object> GetWorkOrderDetailForEditRequest(object requestParameter, CancellationToken cancellationToken);
+        Task<PMSRequest> GetWorkOrderDetailForEditRequest(object requestParameter, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetWorkOrderHeaderDetail
         /// </summary>
-        Task<object> GetWorkOrderHeaderDetail(string workOrderId, CancellationToken cancellationToken);
+        Task<WorkOrderHeaderDetail> GetWorkOrderHeaderDetail(string workOrderId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetWorkOrderHistory
         /// </summary>
-        Task<object> GetWorkOrderHistory(object request, CancellationToken cancellationToken);
+        Task<List<WorkOrderHistoryLog>> GetWorkOrderHistory(GetWorkOrderHistoryRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetWorkOrderHistoryLog
         /// </summary>
-        Task<object> GetWorkOrderHistoryLog(object request, CancellationToken cancellationToken);
+        Task<List<WorkOrderHistoryLog>> GetWorkOrderHistoryLog(GetWorkOrderHistoryLogRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetWorkOrderHistoryforCompare
         /// </summary>
-        Task<object> GetWorkOrderHistoryforCompare(object request, CancellationToken cancellationToken);
+        Task<List<WorkOrderHistoryForCompareReponse>> GetWorkOrderHistoryforCompare(WorkOrderHistoryForCompareRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetWorkOrderPlannedForRules
         /// </summary>
-        Task<bool?> GetWorkOrderPlannedForRules(object request, CancellationToken cancellationToken);
+        Task<bool?> GetWorkOrderPlannedForRules(PMSRescheduleRulesRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetWorkOrderReasons
@@ -3546,27 +3603,27 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetWorkOrderRecommendedPermit
         /// </summary>
-        Task<UpdateResponse<bool>> GetWorkOrderRecommendedPermit(string workOrderId, CancellationToken cancellationToken);
+        Task<List<PPMJobParameterMap>> GetWorkOrderRecommendedPermit(string workOrderId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetWorkOrderRequiredParts
         /// </summary>
-        Task<object> GetWorkOrderRequiredParts(string scheduleTaskId, CancellationToken cancellationToken);
+        Task<List<SearchPartResponse>> GetWorkOrderRequiredParts(string scheduleTaskId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetWorkOrderRescheduleDetail
         /// </summary>
-        Task<object> GetWorkOrderRescheduleDetail(object porId, CancellationToken cancellationToken);
+        Task<RescheduleWorkOrderDetail> GetWorkOrderRescheduleDetail(object porId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetWorkOrderRescheduleLog
         /// </summary>
-        Task<object> GetWorkOrderRescheduleLog(object request, CancellationToken cancellationToken);
+        Task<List<RescheduleWorkOrderDetail>> GetWorkOrderRescheduleLog(GetWorkOrderRescheduleLogRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetWorkOrderSpecification
         /// </summary>
-        Task<object> GetWorkOrderSpecification(string workOrderId, object cancel);
+        Task<ReportWorkOrder> GetWorkOrderSpecification(string workOrderId, object cancel);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetWorkOrderStatusList
@@ -3581,7 +3638,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GuaranteeClaimApprovalStatus
         /// </summary>
-        Task<object> GuaranteeClaimApprovalStatus(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<GuaranteeClaimApproval>> GuaranteeClaimApprovalStatus(GuaranteeClaimApproval entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/ImportSpareParts
@@ -3591,7 +3648,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/IncludeAttachmentInReport
         /// </summary>
-        Task<object> IncludeAttachmentInReport(object value, CancellationToken cancellationToken);
+        Task<UpdateResponse<InspectionSectionRatingDocument>> IncludeAttachmentInReport(object value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/IncludeSectionForInspection
@@ -3611,22 +3668,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/MapInventoryLocations
         /// </summary>
-        Task<UpdateResponse<List<string>>> MapInventoryLocations(object request, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<List<string>>> MapInventoryLocations(MapLocationRequest request, bool value, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/VesselAPI/MapReportFormsToSystemArea
+        /// POST api/v1/VesselAPI/MapReportFormsToSystemArea
         /// </summary>
-        Task<object> MapReportFormsToSystemArea(object reportFormParentMapping, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<ReportFormMapRequest>> MapReportFormsToSystemArea(ReportFormMapRequest reportFormParentMapping, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/MapRequisitionToDefect
         /// </summary>
-        Task<object> MapRequisitionToDefect(object request, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<DefectRequisition>> MapRequisitionToDefect(DefectRequisition request, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/MapSpareComponent
         /// </summary>
-        Task<UpdateResponse<bool>> MapSpareComponent(object request, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<List<MapSpareComponent>>> MapSpareComponent(List<MapSpareComponent> request, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/MapTaskWorkOrder
@@ -3656,12 +3713,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/MoveReportForm
         /// </summary>
-        Task<object> MoveReportForm(object request, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<ReportFormDetail>> MoveReportForm(ReportFormDetail request, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/PlannedForWorkOrder
         /// </summary>
-        Task<object> PlannedForWorkOrder(object entity, bool value, CancellationToken cancellationToken);
+        Task<object> PlannedForWorkOrder(PlannedForWODetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/PostponeRoundWorkorder
@@ -3671,17 +3728,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/PostponeWorkorder
         /// </summary>
-        Task<object> PostponeWorkorder(object entity, bool value, CancellationToken cancellationToken);
+        Task<object> PostponeWorkorder(PostponeWODetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/ProcessEditWorkRequest
         /// </summary>
-        Task<UpdateResponse<bool>> ProcessEditWorkRequest(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> ProcessEditWorkRequest(PMSRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/ReactivatePostponedWorkOrders
         /// </summary>
-        Task<UpdateResponse<bool>> ReactivatePostponedWorkOrders(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> ReactivatePostponedWorkOrders(ReactivationDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/RemoveVesselFromFleet
@@ -3691,7 +3748,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/RenteviaEntryAuditLog
         /// </summary>
-        Task<object> RenteviaEntryAuditLog(string rENTEVIADetailId, CancellationToken cancellationToken);
+        Task<List<RenteviaAuditLogResponse>> RenteviaEntryAuditLog(string rENTEVIADetailId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/RenteviaSetupAuditLog
@@ -3706,27 +3763,27 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/ReopenVesselInspectionReport
         /// </summary>
-        Task<UpdateResponse<bool>> ReopenVesselInspectionReport(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> ReopenVesselInspectionReport(ReopenInspectionReportRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/ReportCertificateWorkOrder
         /// </summary>
-        Task<object> ReportCertificateWorkOrder(object entity, bool value, CancellationToken cancellationToken);
+        Task<object> ReportCertificateWorkOrder(CertificateReportWorkOrder entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/ReportWorkOrder
         /// </summary>
-        Task<object> ReportWorkOrder(object entity, bool value, CancellationToken cancellationToken);
+        Task<object> ReportWorkOrder(ReportWorkOrder entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/RescheduleDefectWorkOrder
         /// </summary>
-        Task<object> RescheduleDefectWorkOrder(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<RescheduleDefectWorkOrder>> RescheduleDefectWorkOrder(RescheduleDefectWorkOrder entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/RescheduleWorkOrder
         /// </summary>
-        Task<object> RescheduleWorkOrder(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<RescheduleWorkOrderDetail>> RescheduleWorkOrder(RescheduleWorkOrderDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/RetrieveComponent
@@ -3746,112 +3803,112 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/RetrieveSireInspectionImportLogs
         /// </summary>
-        Task<object> RetrieveSireInspectionImportLogs(object request, CancellationToken cancellationToken);
+        Task<List<SireImportLogLight>> RetrieveSireInspectionImportLogs(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/RetrieveSireInspections
         /// </summary>
-        Task<object> RetrieveSireInspections(object request, CancellationToken cancellationToken);
+        Task<List<SireInspectionDetails>> RetrieveSireInspections(object request, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/VesselAPI/RollBackSireInspection
+        /// POST api/v1/VesselAPI/RollBackSireInspection
         /// </summary>
-        Task<object> RollBackSireInspection(object inspection, CancellationToken cancellationToken);
+        Task<object> RollBackSireInspection(SireInspectionSaveParameters inspection, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveAccountsFleet
         /// </summary>
-        Task<bool> SaveAccountsFleet(object request, CancellationToken cancellationToken);
+        Task<bool> SaveAccountsFleet(SaveAccountsFleetRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveAdvancedNotificationDetail
         /// </summary>
-        Task<object> SaveAdvancedNotificationDetail(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<AdvancedNotificationDetail>> SaveAdvancedNotificationDetail(AdvancedNotificationDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveBreakInPassage
         /// </summary>
-        Task<object> SaveBreakInPassage(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<SeaPassageBreak>> SaveBreakInPassage(SeaPassageBreak entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveCIICorrectionDetail
         /// </summary>
-        Task<object> SaveCIICorrectionDetail(object entity, bool value, CancellationToken cancellationToken);
+        Task<object> SaveCIICorrectionDetail(PosEventFuelCorrectionDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveCargoEventDetail
         /// </summary>
-        Task<object> SaveCargoEventDetail(object entity, bool value, CancellationToken cancellationToken);
+        Task<object> SaveCargoEventDetail(CargoEventDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveCargoType
         /// </summary>
-        Task<object> SaveCargoType(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<PosCargoTypeDetail>> SaveCargoType(PosCargoTypeDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveCargoWasteDetail
         /// </summary>
-        Task<object> SaveCargoWasteDetail(object entity, bool value, CancellationToken cancellationToken);
+        Task<object> SaveCargoWasteDetail(CargoDischargeDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveChangeInDestination
         /// </summary>
-        Task<object> SaveChangeInDestination(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<ChangeInDestination>> SaveChangeInDestination(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveChangeOverHoursDetail
         /// </summary>
-        Task<UpdateResponse<String>> SaveChangeOverHoursDetail(object renteviaDetail, CancellationToken cancellationToken);
+        Task<UpdateResponse<String>> SaveChangeOverHoursDetail(RENTEVIADetail renteviaDetail, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveCharterCruiseDetail
         /// </summary>
-        Task<object> SaveCharterCruiseDetail(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<CharterCruiseDetail>> SaveCharterCruiseDetail(CharterCruiseDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveClientFleet
         /// </summary>
-        Task<bool> SaveClientFleet(object request, CancellationToken cancellationToken);
+        Task<bool> SaveClientFleet(SaveClientFleetRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveComponentCounterReading
         /// </summary>
-        Task<object> SaveComponentCounterReading(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<ComponentCounterReading>> SaveComponentCounterReading(ComponentCounterReading entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveComponentDetail
         /// </summary>
-        Task<object> SaveComponentDetail(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<ComponentMain>> SaveComponentDetail(ComponentMain entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveComponentRotation
         /// </summary>
-        Task<object> SaveComponentRotation(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<ComponentRotationResponse>> SaveComponentRotation(ComponentRotationResponse entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveCoverPhotograph
         /// </summary>
-        Task<EvraTo.Framework.Common.Model.FileDialogParameters> SaveCoverPhotograph(object request, CancellationToken cancellationToken);
+        Task<EvraTo.Framework.Common.Model.FileDialogParameters> SaveCoverPhotograph(InspectionSectionRatingDocument request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveCrewDailyHours
         /// </summary>
-        Task<object> SaveCrewDailyHours(object batchlist, bool refetchParameter, CancellationToken cancellationToken);
+        Task<UpdateResponse<List<CrewMonthHistoryResponse>>> SaveCrewDailyHours(object batchlist, bool refetchParameter, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveCrewMemberDetail
         /// </summary>
-        Task<object> SaveCrewMemberDetail(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<VesselCrewMember>> SaveCrewMemberDetail(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/VesselAPI/SaveCrewMonthHistory
+        /// POST api/v1/VesselAPI/SaveCrewMonthHistory
         /// </summary>
-        Task<object> SaveCrewMonthHistory(object crewHorsDetailsList, object refetchParameter, CancellationToken cancellationToken);
+        Task<UpdateResponse<SaveHoursDetail>> SaveCrewMonthHistory(SaveHoursDetail crewHorsDetailsList, object refetchParameter, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveCrewScheduleDetail
         /// </summary>
-        Task<object> SaveCrewScheduleDetail(object crewScheduleRecord, bool refetchParameter, CancellationToken cancellationToken);
+        Task<UpdateResponse<SaveHoursDetail>> SaveCrewScheduleDetail(CrewSchedule crewScheduleRecord, bool refetchParameter, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/SaveCrewServiceDetail
@@ -3866,7 +3923,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveDefectInvestigationFinding
         /// </summary>
-        Task<object> SaveDefectInvestigationFinding(object request, CancellationToken cancellationToken);
+        Task<object> SaveDefectInvestigationFinding(DefectInvestigationFinding request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveDeleteWorkOrderRequest
@@ -3881,7 +3938,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveEditComponentRequest
         /// </summary>
-        Task<UpdateResponse<bool>> SaveEditComponentRequest(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveEditComponentRequest(PMSComponentRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveEditWorkOrderRequest
@@ -3891,7 +3948,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveEngineLogBook
         /// </summary>
-        Task<object> SaveEngineLogBook(object listOfEngineLogBook, CancellationToken cancellationToken);
+        Task<UpdateResponse<List<EngineLogBookMain>>> SaveEngineLogBook(List<EngineLogBookMain> listOfEngineLogBook, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/SaveEngineLogBookDetail
@@ -3901,17 +3958,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveEngineLogBookSetup
         /// </summary>
-        Task<bool> SaveEngineLogBookSetup(object entityCollectionToSave, CancellationToken cancellationToken);
+        Task<bool> SaveEngineLogBookSetup(List<EngineLogBookVesselSetupResponse> entityCollectionToSave, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveEnvironmentDocument
         /// </summary>
-        Task<UpdateResponse<bool>> SaveEnvironmentDocument(object docList, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveEnvironmentDocument(List<EnvironmentDocumentDetail> docList, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveErrorComments
         /// </summary>
-        Task<object> SaveErrorComments(object commentlist, bool refetchParameter, CancellationToken cancellationToken);
+        Task<UpdateResponse<List<TransactionComments>>> SaveErrorComments(List<TransactionComments> commentlist, bool refetchParameter, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveFairplayVesselDetail
@@ -3921,27 +3978,27 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveFaopDetail
         /// </summary>
-        Task<object> SaveFaopDetail(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<SeaPassageDetail>> SaveFaopDetail(SeaPassageDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/VesselAPI/SaveFindingAction
+        /// POST api/v1/VesselAPI/SaveFindingAction
         /// </summary>
-        Task<UpdateResponse<bool>> SaveFindingAction(object action, CancellationToken cancellationToken);
+        Task<UpdateResponse<FindingActionLite>> SaveFindingAction(FindingActionLite action, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveFleetDetails
         /// </summary>
-        Task<bool> SaveFleetDetails(object request, CancellationToken cancellationToken);
+        Task<bool> SaveFleetDetails(SaveFleetDetailsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveFleetMaintenance
         /// </summary>
-        Task<object> SaveFleetMaintenance(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<Fleet>> SaveFleetMaintenance(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveGarbageDischargeDetail
         /// </summary>
-        Task<object> SaveGarbageDischargeDetail(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<GarbageDischargeDetail>> SaveGarbageDischargeDetail(GarbageDischargeDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveGarbageDischargeInBulk
@@ -3951,22 +4008,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveGenericActivity
         /// </summary>
-        Task<object> SaveGenericActivity(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<GenericActivityDetail>> SaveGenericActivity(GenericActivityDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/VesselAPI/SaveInspectionAuditLog
+        /// POST api/v1/VesselAPI/SaveInspectionAuditLog
         /// </summary>
-        Task<bool> SaveInspectionAuditLog(object log, CancellationToken cancellationToken);
+        Task<bool> SaveInspectionAuditLog(InspectionAuditLogLight log, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/VesselAPI/SaveInspectionComponentMapping
+        /// POST api/v1/VesselAPI/SaveInspectionComponentMapping
         /// </summary>
-        Task<UpdateResponse<bool>> SaveInspectionComponentMapping(object mappedComponents, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveInspectionComponentMapping(List<InspectionComponentMapping> mappedComponents, bool value, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/VesselAPI/SaveInspectionFinding
+        /// POST api/v1/VesselAPI/SaveInspectionFinding
         /// </summary>
-        Task<UpdateResponse<bool>> SaveInspectionFinding(object findingEntity, CancellationToken cancellationToken);
+        Task<UpdateResponse<InspectionFindingLite>> SaveInspectionFinding(InspectionFindingLite findingEntity, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/SaveInspectionNew
@@ -3974,9 +4031,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<object> SaveInspectionNew(object entity, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/VesselAPI/SaveInspectionOmvScreening
+        /// POST api/v1/VesselAPI/SaveInspectionOmvScreening
         /// </summary>
-        Task<UpdateResponse<bool>> SaveInspectionOmvScreening(object screening, CancellationToken cancellationToken);
+        Task<UpdateResponse<InspectionOmvScreeningLite>> SaveInspectionOmvScreening(InspectionOmvScreeningLite screening, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveInspectionRatingComment
@@ -3986,12 +4043,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveInspectionRatingDetails
         /// </summary>
-        Task<UpdateResponse<bool>> SaveInspectionRatingDetails(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveInspectionRatingDetails(InspectionRatingDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveInspectionRatingImageDetails
         /// </summary>
-        Task<UpdateResponse<string>> SaveInspectionRatingImageDetails(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<string>> SaveInspectionRatingImageDetails(InspectionRatingDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveInspectionReportExecutiveSummary
@@ -4001,32 +4058,32 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveInsuranceClaim
         /// </summary>
-        Task<object> SaveInsuranceClaim(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<InsuranceClaim>> SaveInsuranceClaim(InsuranceClaim entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/VesselAPI/SaveInsuranceClaimAction
+        /// POST api/v1/VesselAPI/SaveInsuranceClaimAction
         /// </summary>
-        Task<object> SaveInsuranceClaimAction(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<InsuranceClaimActions>> SaveInsuranceClaimAction(InsuranceClaimActions entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveMachineryWasteDetail
         /// </summary>
-        Task<UpdateResponse<bool>> SaveMachineryWasteDetail(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveMachineryWasteDetail(MachineryDischargeDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveManagementFleet
         /// </summary>
-        Task<bool> SaveManagementFleet(object requestList, CancellationToken cancellationToken);
+        Task<bool> SaveManagementFleet(List<VesselManageFleetDetail> requestList, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveMappedSafetyPrecaution
         /// </summary>
-        Task<UpdateResponse<bool>> SaveMappedSafetyPrecaution(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveMappedSafetyPrecaution(MappedSafetyPrecautionRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveNoonReportDetails
         /// </summary>
-        Task<object> SaveNoonReportDetails(object entity, bool value, CancellationToken cancellationToken);
+        Task<object> SaveNoonReportDetails(NoonReportDetails entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveOfficeFleet
@@ -4036,22 +4093,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveOzoneDischargeDetail
         /// </summary>
-        Task<object> SaveOzoneDischargeDetail(object entity, bool value, CancellationToken cancellationToken);
+        Task<object> SaveOzoneDischargeDetail(OzoneDischargeDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SavePayrollFleet
         /// </summary>
-        Task<bool> SavePayrollFleet(object request, CancellationToken cancellationToken);
+        Task<bool> SavePayrollFleet(SavePayrollFleetRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SavePcInventoryDetails
         /// </summary>
-        Task<object> SavePcInventoryDetails(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<PcInventoryDetails>> SavePcInventoryDetails(PcInventoryDetails entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SavePortCallLocationDetail
         /// </summary>
-        Task<object> SavePortCallLocationDetail(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<PortCallLocationDetail>> SavePortCallLocationDetail(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SavePortEvent
@@ -4066,12 +4123,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SavePortInadequaciesDetails
         /// </summary>
-        Task<object> SavePortInadequaciesDetails(object entity, bool value, CancellationToken cancellationToken);
+        Task<object> SavePortInadequaciesDetails(PortInadequacies entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveRAGeneralDetail
         /// </summary>
-        Task<object> SaveRAGeneralDetail(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<RiskAssessmentGeneralDetail>> SaveRAGeneralDetail(RiskAssessmentGeneralDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveRankDefaultHourDetail
@@ -4079,14 +4136,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<object> SaveRankDefaultHourDetail(object workAndRestDetailsList, bool refetchParameter, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/VesselAPI/SaveRiskAssessmentDetail
+        /// POST api/v1/VesselAPI/SaveRiskAssessmentDetail
         /// </summary>
-        Task<UpdateResponse<bool>> SaveRiskAssessmentDetail(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveRiskAssessmentDetail(SaveRiskAssessmentDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveSTSparePartDetail
         /// </summary>
-        Task<object> SaveSTSparePartDetail(object request, object _cancelationToken, CancellationToken cancellationToken = default);
+        Task<UpdateResponse<List<SearchPartResponse>>> SaveSTSparePartDetail(RequiredSpareRequest request, object _cancelationToken, CancellationToken cancellationToken = default);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveSeaPassageActivity
@@ -4096,7 +4153,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveSewageDischargeDetail
         /// </summary>
-        Task<object> SaveSewageDischargeDetail(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<SewageDischargeDetail>> SaveSewageDischargeDetail(SewageDischargeDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveShipsureVesselCertificateDetail
@@ -4104,24 +4161,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<object> SaveShipsureVesselCertificateDetail(object request, bool value, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/VesselAPI/SaveSireInspection
+        /// POST api/v1/VesselAPI/SaveSireInspection
         /// </summary>
-        Task<object> SaveSireInspection(object inspection, CancellationToken cancellationToken);
+        Task<object> SaveSireInspection(SireInspectionSaveParameters inspection, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveSparePartDetail
         /// </summary>
-        Task<object> SaveSparePartDetail(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<VesselInventory>> SaveSparePartDetail(VesselInventory entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveSparePurchaseBasket
         /// </summary>
-        Task<UpdateResponse<bool>> SaveSparePurchaseBasket(object request, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveSparePurchaseBasket(SparePurchaseBasketRequest request, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveStageWiseChangeOverDetail
         /// </summary>
-        Task<UpdateResponse<string>> SaveStageWiseChangeOverDetail(object renteviaChangeOverDetail, CancellationToken cancellationToken);
+        Task<UpdateResponse<string>> SaveStageWiseChangeOverDetail(RENTEVIAChangeOverDetail renteviaChangeOverDetail, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/SaveStandingWorkOrder
@@ -4131,77 +4188,77 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveSupportingNotes
         /// </summary>
-        Task<object> SaveSupportingNotes(object entity, object value, CancellationToken cancellationToken);
+        Task<UpdateResponse<ScheduleTaskSupportingNotes>> SaveSupportingNotes(ScheduleTaskSupportingNotes entity, object value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveTechnicalFleet
         /// </summary>
-        Task<bool> SaveTechnicalFleet(object request, CancellationToken cancellationToken);
+        Task<bool> SaveTechnicalFleet(SaveTechnicalFleetRequest request, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/VesselAPI/SaveTransactionComment
+        /// POST api/v1/VesselAPI/SaveTransactionComment
         /// </summary>
-        Task<object> SaveTransactionComment(object comment, bool refetchParameter, CancellationToken cancellationToken);
+        Task<UpdateResponse<TransactionComments>> SaveTransactionComment(TransactionComments comment, bool refetchParameter, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveUnplannedWorkOrder
         /// </summary>
-        Task<object> SaveUnplannedWorkOrder(object entity, bool value, CancellationToken cancellationToken);
+        Task<object> SaveUnplannedWorkOrder(UnplannedWorkOrderDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveUserFleet
         /// </summary>
-        Task<object> SaveUserFleet(object request, CancellationToken cancellationToken);
+        Task<FleetDetail> SaveUserFleet(SaveUserFleetRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesInventoryStockDetails
         /// </summary>
-        Task<object> SaveVesInventoryStockDetails(object request, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<List<VesselInventoryLocation>>> SaveVesInventoryStockDetails(InventoryDetailRequest request, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselAgreement
         /// </summary>
-        Task<object> SaveVesselAgreement(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<VesselAgreementUnionAndSubscription>> SaveVesselAgreement(VesselAgreementUnionAndSubscription entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselAssessment
         /// </summary>
-        Task<object> SaveVesselAssessment(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<VesselAssessment>> SaveVesselAssessment(VesselAssessment entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselCargoCraneDetail
         /// </summary>
-        Task<object> SaveVesselCargoCraneDetail(object craneDetailsCollection, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<List<VesselCargoCrane>>> SaveVesselCargoCraneDetail(object craneDetailsCollection, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselCargoDetail
         /// </summary>
-        Task<object> SaveVesselCargoDetail(object cargoDetails, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<VesselCargoDetail>> SaveVesselCargoDetail(VesselCargoDetail cargoDetails, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/SaveVesselCargoHoldDetail
         /// </summary>
-        Task<object> SaveVesselCargoHoldDetail(object carDeckLoadAndDeckAreaCollection, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<List<VesselCargoContainerHoldsAndCapacityDimension>>> SaveVesselCargoHoldDetail(object carDeckLoadAndDeckAreaCollection, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselCargoTankDetail
         /// </summary>
-        Task<object> SaveVesselCargoTankDetail(object cargoTankCollection, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<List<VesselCargoTankCapacity>>> SaveVesselCargoTankDetail(object cargoTankCollection, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselConfigurationDetails
         /// </summary>
-        Task<object> SaveVesselConfigurationDetails(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<VesselConfigurationDetails>> SaveVesselConfigurationDetails(VesselConfigurationDetails entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselContractSupplierDetail
         /// </summary>
-        Task<object> SaveVesselContractSupplierDetail(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<VesselContractSupplierDetail>> SaveVesselContractSupplierDetail(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselCrewTabDetail
         /// </summary>
-        Task<object> SaveVesselCrewTabDetail(object entity, bool value, CancellationToken cancellationToken);
+        Task<object> SaveVesselCrewTabDetail(VesselCrewTabDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselDetail
@@ -4209,49 +4266,49 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<object> SaveVesselDetail(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/VesselAPI/SaveVesselDocument
+        /// POST api/v1/VesselAPI/SaveVesselDocument
         /// </summary>
-        Task<object> SaveVesselDocument(object newDocuments, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<List<VesselDocument>>> SaveVesselDocument(List<VesselDocument> newDocuments, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselDryDockIwsdetail
         /// </summary>
-        Task<object> SaveVesselDryDockIwsdetail(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<List<VesselDryDockIwsdetail>>> SaveVesselDryDockIwsdetail(VesselDryDockIwsdetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselInspectionTemplate
         /// </summary>
-        Task<object> SaveVesselInspectionTemplate(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<VesselInspectionTemplateDetail>> SaveVesselInspectionTemplate(VesselInspectionTemplateDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselInventoryLocation
         /// </summary>
-        Task<object> SaveVesselInventoryLocation(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<InventoryLocationDetail>> SaveVesselInventoryLocation(InventoryLocationDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselJobDescription
         /// </summary>
-        Task<UpdateResponse<bool>> SaveVesselJobDescription(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveVesselJobDescription(SaveVesselJobDescriptionRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselMETypeByVesselId
         /// </summary>
-        Task<bool> SaveVesselMETypeByVesselId(object request, CancellationToken cancellationToken);
+        Task<bool> SaveVesselMETypeByVesselId(SaveVesselMETypeByVesselIdRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselManagementDetails
         /// </summary>
-        Task<object> SaveVesselManagementDetails(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<VesselManagementDetails>> SaveVesselManagementDetails(VesselManagementDetails entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselNonTradingPeriodDetail
         /// </summary>
-        Task<object> SaveVesselNonTradingPeriodDetail(object entity, bool value, CancellationToken cancellationToken);
+        Task<object> SaveVesselNonTradingPeriodDetail(VesselNonTradingPeriodDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselPerformance
         /// </summary>
-        Task<object> SaveVesselPerformance(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<VesselPerformance>> SaveVesselPerformance(VesselPerformance entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselPerformanceTrial
@@ -4261,27 +4318,27 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselPropellerPitch
         /// </summary>
-        Task<object> SaveVesselPropellerPitch(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<VesselPropellerPitch>> SaveVesselPropellerPitch(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselService
         /// </summary>
-        Task<object> SaveVesselService(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<VesselServiceRequest>> SaveVesselService(VesselServiceRequest entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselSewageHoldingTank
         /// </summary>
-        Task<object> SaveVesselSewageHoldingTank(object items, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<List<VesselSewageHoldingTank>>> SaveVesselSewageHoldingTank(List<VesselSewageHoldingTank> items, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselSpecificAttributeDetail
         /// </summary>
-        Task<object> SaveVesselSpecificAttributeDetail(object attributeList, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<List<VesselSpecificAttribute>>> SaveVesselSpecificAttributeDetail(List<VesselSpecificAttribute> attributeList, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselSpecificAttributes
         /// </summary>
-        Task<object> SaveVesselSpecificAttributes(object specificsList, bool value, CancellationToken cancellationToken);
+        Task<object> SaveVesselSpecificAttributes(List<VesselSpecificAttribute> specificsList, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselSpecificAttributesV2
@@ -4306,57 +4363,57 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SearchCertificates
         /// </summary>
-        Task<object> SearchCertificates(object request, CancellationToken cancellationToken);
+        Task<object> SearchCertificates(SearchCertificatesRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SearchComponent
         /// </summary>
-        Task<object> SearchComponent(object corePgedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<HierarchyExplorerSearchResponse>>> SearchComponent(CorePagedRequest<HierarchyExplorerSearchRequest> corePgedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SearchInspectionChapterReference
         /// </summary>
-        Task<object> SearchInspectionChapterReference(object corePagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<InspectionChapterReferenceResponse>>> SearchInspectionChapterReference(CorePagedRequest<InspectionChapterReferenceRequest> corePagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SearchInspectionComponent
         /// </summary>
-        Task<object> SearchInspectionComponent(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<InspectionComponentSearchResponse>>> SearchInspectionComponent(CorePagedRequest<InspectionComponentSearchRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SearchInspectionFindingDetail
         /// </summary>
-        Task<object> SearchInspectionFindingDetail(object request, CancellationToken cancellationToken);
+        Task<List<InspectionFindingDetailSearchResponse>> SearchInspectionFindingDetail(InspectionFindingDetailSearchRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SearchInspectionQuestionDetail
         /// </summary>
-        Task<object> SearchInspectionQuestionDetail(object corePagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<InspectionReferenceQuestionResponse>>> SearchInspectionQuestionDetail(CorePagedRequest<InspectionReferenceQuestionRequest> corePagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SearchPortsPaged
         /// </summary>
-        Task<object> SearchPortsPaged(object request, CancellationToken cancellationToken);
+        Task<object> SearchPortsPaged(CorePagedRequest<SearchPortRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SearchVesselCrewPaged
         /// </summary>
-        Task<object> SearchVesselCrewPaged(object corePagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<OnboardCrewSearchResponse>>> SearchVesselCrewPaged(CorePagedRequest<OnboardCrewSearchRequest> corePagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SearchVesselParticularPaged
         /// </summary>
-        Task<object> SearchVesselParticularPaged(object corePageRequest, CancellationToken cancellationToken);
+        Task<object> SearchVesselParticularPaged(CorePagedRequest<SearchComponentRequest> corePageRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SearchVoyageForLookupPaged
         /// </summary>
-        Task<object> SearchVoyageForLookupPaged(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<VoyageSearchResponse>>> SearchVoyageForLookupPaged(CorePagedRequest<VoyageSearchRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SearchVoyagesPaged
         /// </summary>
-        Task<object> SearchVoyagesPaged(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<VoyageSearchResponse>>> SearchVoyagesPaged(CorePagedRequest<VoyageSearchRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/SendVesselInspectionReportToOffice
@@ -4366,17 +4423,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/SetupVesselManagementDetailContract
         /// </summary>
-        Task<object> SetupVesselManagementDetailContract(CancellationToken cancellationToken);
+        Task<VesselManagementContractDetailsResponse> SetupVesselManagementDetailContract(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SubmitEngineLogBook
         /// </summary>
-        Task<bool> SubmitEngineLogBook(object request, CancellationToken cancellationToken);
+        Task<bool> SubmitEngineLogBook(EngineLogDetailsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/TransferManagementOfficeService
         /// </summary>
-        Task<object> TransferManagementOfficeService(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<TransferManagementOfficeServiceRequest>> TransferManagementOfficeService(TransferManagementOfficeServiceRequest entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/UnapproveCrewMemberDetail
@@ -4391,22 +4448,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/UnmapWorkOrderFromJsa
         /// </summary>
-        Task<UpdateResponse<bool>> UnmapWorkOrderFromJsa(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> UnmapWorkOrderFromJsa(MapWorkOrderJSARequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/UpdateAddEditComponentRequest
         /// </summary>
-        Task<UpdateResponse<bool>> UpdateAddEditComponentRequest(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> UpdateAddEditComponentRequest(ApproveComponentRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/UpdateAddEditJobRequest
         /// </summary>
-        Task<UpdateResponse<bool>> UpdateAddEditJobRequest(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> UpdateAddEditJobRequest(ApproveJobRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/UpdateDefectDueDate
         /// </summary>
-        Task<object> UpdateDefectDueDate(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<ChangeDefectDueDate>> UpdateDefectDueDate(ChangeDefectDueDate entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/UpdateFutureEventsForPortCall
@@ -4416,22 +4473,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/UpdateJobSystemArea
         /// </summary>
-        Task<object> UpdateJobSystemArea(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<MaintenanceJob>> UpdateJobSystemArea(UpdateJobSystemAreaRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/UpdateRescheduleDefectWO
         /// </summary>
-        Task<object> UpdateRescheduleDefectWO(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<RescheduleDefectWorkOrder>> UpdateRescheduleDefectWO(RescheduleDefectWorkOrder entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/UpdateWORescheduleStatus
         /// </summary>
-        Task<object> UpdateWORescheduleStatus(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<RescheduleWorkOrderDetail>> UpdateWORescheduleStatus(RescheduleWorkOrderDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/UpdateWorkOrderStatus
         /// </summary>
-        Task<UpdateResponse<bool>> UpdateWorkOrderStatus(object request, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> UpdateWorkOrderStatus(WorkOrderStatusUpdateRequest request, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/ValidateCanDeleteFinding
@@ -4446,27 +4503,27 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/ValidateEngineLogbookOnComplete
         /// </summary>
-        Task<object> ValidateEngineLogbookOnComplete(object validateRequest, CancellationToken cancellationToken);
+        Task<List<ValidateELBOnCompleteResponse>> ValidateEngineLogbookOnComplete(ValidateELBOnCompleteRequest validateRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/ValidateInspectionTemplateAgreedScalePeriod
         /// </summary>
-        Task<object> ValidateInspectionTemplateAgreedScalePeriod(object request, CancellationToken cancellationToken);
+        Task<List<VesselInspectionTemplateDetail>> ValidateInspectionTemplateAgreedScalePeriod(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/ValidatePlannedForWorkOrder
         /// </summary>
-        Task<bool> ValidatePlannedForWorkOrder(object request, CancellationToken cancellationToken);
+        Task<bool> ValidatePlannedForWorkOrder(ValidatePlannedForRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/ValidateRescheduleWorkOrder
         /// </summary>
-        Task<bool?> ValidateRescheduleWorkOrder(object request, CancellationToken cancellationToken);
+        Task<bool?> ValidateRescheduleWorkOrder(ValidateRescheduleWorkOrderRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/ValidateVesselInspectionReport
         /// </summary>
-        Task<object> ValidateVesselInspectionReport(object reportRequest, CancellationToken cancellationToken);
+        Task<ValidateInspectionReportResponse> ValidateVesselInspectionReport(ValidateInspectionReportRequest reportRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/VesselMEMaker

@@ -1,6 +1,8 @@
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
-using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.Framework.Common.Model.Accounts;
+using EvraTo.Framework.Common.Model.Finance;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -17,11 +19,11 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselServiceOMNI/GetVesselDetails
         /// </summary>
-        Task<object> GetVesselDetails(object request, CancellationToken cancellationToken);
+        Task<List<VesselOwnerResponse>> GetVesselDetails(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselServiceOMNI/GetVesselReponsibility2
         /// </summary>
-        Task<GlobalSettings> GetVesselReponsibility2(object request, CancellationToken cancellationToken);
+        Task<List<AccCompanyApplicableRateRes>> GetVesselReponsibility2(VesselResponsibilityRequest request, CancellationToken cancellationToken);
     }
 }

@@ -1,5 +1,8 @@
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.WeeklyMinutes;
+using EvraTo.DataServices.Shared.Contracts;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -11,11 +14,11 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselWeeklyMinuteAPI/GetWeeklyMinutesAuditlLogs
         /// </summary>
-        Task<object> GetWeeklyMinutesAuditlLogs(string wmnId, CancellationToken cancellationToken);
+        Task<List<WeeklyMinuteAuditLog>> GetWeeklyMinutesAuditlLogs(string wmnId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselWeeklyMinuteAPI/SaveVesselWeeklyMinutes
         /// </summary>
-        Task<object> SaveVesselWeeklyMinutes(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<WeeklyMinutesDetails>> SaveVesselWeeklyMinutes(WeeklyMinutesDetails entity, CancellationToken cancellationToken);
     }
 }

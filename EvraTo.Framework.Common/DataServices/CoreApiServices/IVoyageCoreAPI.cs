@@ -1,6 +1,12 @@
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.Common;
+using EvraTo.Contracts.Custom.VoyageReporting;
 using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.Shared.Contracts.VoyageReporting;
+using EvraTo.Framework.Common.Model.Marine.DaughterCraft;
+using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -17,7 +23,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VoyageAPI/GetAwaitingConfirmationsOnPortCallForVessel
         /// </summary>
-        Task<object> GetAwaitingConfirmationsOnPortCallForVessel(string vesselId, CancellationToken cancellationToken);
+        Task<VoyageSetupValidationDetails> GetAwaitingConfirmationsOnPortCallForVessel(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VoyageAPI/GetBreakInPassagesList
@@ -27,21 +33,21 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VoyageAPI/GetLinkedPortCallBreakDetails
         /// </summary>
-        Task<UpdateResponse<bool>> GetLinkedPortCallBreakDetails(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> GetLinkedPortCallBreakDetails(LinkedModuleDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VoyageAPI/GetLinkedPortCallHeaderDetails
         /// </summary>
-        Task<UpdateResponse<bool>> GetLinkedPortCallHeaderDetails(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> GetLinkedPortCallHeaderDetails(LinkedModuleDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VoyageAPI/GetOffHireVoyageReportList
         /// </summary>
-        Task<object> GetOffHireVoyageReportList(object request, CancellationToken cancellationToken);
+        Task<List<GetOffHireVoyageReportRespose>> GetOffHireVoyageReportList(GetOffHireVoyageReportRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VoyageAPI/GetVoyageDashboardExtraInfoDetails
         /// </summary>
-        Task<object> GetVoyageDashboardExtraInfoDetails(object request, CancellationToken cancellationToken);
+        Task<List<DaughterCraftDetailsResponse>> GetVoyageDashboardExtraInfoDetails(object request, CancellationToken cancellationToken);
     }
 }

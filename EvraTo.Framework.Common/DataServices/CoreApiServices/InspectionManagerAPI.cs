@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
@@ -5,6 +6,9 @@ using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Data.Common;
+using EvraTo.Framework.Common.Model.Marine.InspectionManager;
+using EvraTo.Framework.Common.Model.Marine.PMSOrders;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -23,9 +27,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/InspectionManagerAPI/DeleteInspectionFindingDetail", request, cancellationToken);
         }
 
-        public Task<object> GetFindingActionReopenDetail(object request, CancellationToken cancellationToken)
+        public Task<FindingActionReopenDetailResponse> GetFindingActionReopenDetail(FindingActionReopenDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/InspectionManagerAPI/GetFindingActionReopenDetail", request, cancellationToken);
+            return this.PostAsJSon<FindingActionReopenDetailResponse, FindingActionReopenDetailRequest>("api/v1/InspectionManagerAPI/GetFindingActionReopenDetail", request, cancellationToken);
         }
 
         public Task<object> GetFindingClosureDetail(object request, CancellationToken cancellationToken)
@@ -43,34 +47,34 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/InspectionManagerAPI/GetFindingReopenDetail", request, cancellationToken);
         }
 
-        public Task<object> GetInspectionAuditLogs(object request, CancellationToken cancellationToken)
+        public Task<List<InspectionAuditLogResponse>> GetInspectionAuditLogs(InspectionAuditLogRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/InspectionManagerAPI/GetInspectionAuditLogs", request, cancellationToken);
+            return this.PostAsJSon<List<InspectionAuditLogResponse>, InspectionAuditLogRequest>("api/v1/InspectionManagerAPI/GetInspectionAuditLogs", request, cancellationToken);
         }
 
-        public Task<object> GetInspectionFindingDetail(object request, CancellationToken cancellationToken)
+        public Task<InspectionFindingDetail> GetInspectionFindingDetail(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/InspectionManagerAPI/GetInspectionFindingDetail", request, cancellationToken);
+            return this.PostAsJSon<InspectionFindingDetail, object>("api/v1/InspectionManagerAPI/GetInspectionFindingDetail", request, cancellationToken);
         }
 
-        public Task<object> GetInspectionOverviewCocDetail(object request, CancellationToken cancellationToken)
+        public Task<object> GetInspectionOverviewCocDetail(InspectionOverviewCocRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/InspectionManagerAPI/GetInspectionOverviewCocDetail", request, cancellationToken);
+            return this.PostAsJSon<object, InspectionOverviewCocRequest>("api/v1/InspectionManagerAPI/GetInspectionOverviewCocDetail", request, cancellationToken);
         }
 
-        public Task<object> GetLinkedInspectionFindingDetails(object request, CancellationToken cancellationToken)
+        public Task<List<LinkedInspectionFindingsResponse>> GetLinkedInspectionFindingDetails(LinkedInspectionFindingsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/InspectionManagerAPI/GetLinkedInspectionFindingDetails", request, cancellationToken);
+            return this.PostAsJSon<List<LinkedInspectionFindingsResponse>, LinkedInspectionFindingsRequest>("api/v1/InspectionManagerAPI/GetLinkedInspectionFindingDetails", request, cancellationToken);
         }
 
-        public Task<object> GetLinkedOrders(object request, CancellationToken cancellationToken)
+        public Task<List<LinkedOrderRequisitionDetail>> GetLinkedOrders(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/InspectionManagerAPI/GetLinkedOrders", request, cancellationToken);
+            return this.PostAsJSon<List<LinkedOrderRequisitionDetail>, object>("api/v1/InspectionManagerAPI/GetLinkedOrders", request, cancellationToken);
         }
 
-        public Task<object> GetOutstandingFindingByVesselId(string vesselId, CancellationToken cancellationToken)
+        public Task<List<InspOutstandingFindingDetailResponse>> GetOutstandingFindingByVesselId(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/InspectionManagerAPI/GetOutstandingFindingByVesselId?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<List<InspOutstandingFindingDetailResponse>>("api/v1/InspectionManagerAPI/GetOutstandingFindingByVesselId?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
         public Task<UpdateResponse<bool>> ReopenInspectionFinding(object request, CancellationToken cancellationToken)
@@ -88,14 +92,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/InspectionManagerAPI/SaveInspectionDetentionDetail", request, cancellationToken);
         }
 
-        public Task<object> SaveInspectionFindingDetail(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<InspectionFindingDetail>> SaveInspectionFindingDetail(InspectionFindingDetail request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/InspectionManagerAPI/SaveInspectionFindingDetail", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<InspectionFindingDetail>, InspectionFindingDetail>("api/v1/InspectionManagerAPI/SaveInspectionFindingDetail", request, cancellationToken);
         }
 
-        public Task<object> SearchInspectionFindings(object request, CancellationToken cancellationToken)
+        public Task<List<InspectionFindingSearchResponse>> SearchInspectionFindings(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/InspectionManagerAPI/SearchInspectionFindings", request, cancellationToken);
+            return this.PostAsJSon<List<InspectionFindingSearchResponse>, object>("api/v1/InspectionManagerAPI/SearchInspectionFindings", request, cancellationToken);
         }
     }
 }

@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Finance;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -23,9 +24,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/InvoiceAPI/GetInvoiceHeaderDetails?coyId={0}&voucherNo={1}", cancellationToken, QueryString.Value(coyId), QueryString.Value(voucherNo));
         }
 
-        public Task<int?> GetSalesInvAwaitingApprovalCount(object request, CancellationToken cancellationToken)
+        public Task<int?> GetSalesInvAwaitingApprovalCount(SalesInvAwaitingApprovalCountRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<int?, object>("api/v1/InvoiceAPI/GetSalesInvAwaitingApprovalCount", request, cancellationToken);
+            return this.PostAsJSon<int?, SalesInvAwaitingApprovalCountRequest>("api/v1/InvoiceAPI/GetSalesInvAwaitingApprovalCount", request, cancellationToken);
         }
 
         public Task<object> GetSalesInvoicePaymentDetails(string coyId, string voucherNo, CancellationToken cancellationToken)

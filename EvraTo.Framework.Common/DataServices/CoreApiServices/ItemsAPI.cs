@@ -2,6 +2,8 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.EntityPurchasing;
+using EvraTo.DataServices.Shared.API.Common;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
@@ -23,9 +25,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/ItemsAPI/GetEntityProductDetails", productRequest, cancellationToken);
         }
 
-        public Task<bool> SaveEntPurchaseBasket(object request, CancellationToken cancellationToken)
+        public Task<bool> SaveEntPurchaseBasket(SaveEntPurchBasketRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/ItemsAPI/SaveEntPurchaseBasket", request, cancellationToken);
+            return this.PostAsJSon<bool, SaveEntPurchBasketRequest>("api/v1/ItemsAPI/SaveEntPurchaseBasket", request, cancellationToken);
         }
 
         public Task<bool> deleteEntPurchaseBasketParts(object request, CancellationToken cancellationToken)
@@ -48,9 +50,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/ItemsAPI/getEntPurchBasketProductCategory?coyId={0}", cancellationToken, QueryString.Value(coyId));
         }
 
-        public Task<object> getEntPurchaseBasketCount(string accountingCompanyId, CancellationToken cancellationToken)
+        public Task<EntPurchaseBasketCountResponse> getEntPurchaseBasketCount(string accountingCompanyId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/ItemsAPI/getEntPurchaseBasketCount?accountingCompanyId={0}", cancellationToken, QueryString.Value(accountingCompanyId));
+            return this.Get<EntPurchaseBasketCountResponse>("api/v1/ItemsAPI/getEntPurchaseBasketCount?accountingCompanyId={0}", cancellationToken, QueryString.Value(accountingCompanyId));
         }
 
         public Task<object> getEntityPurchaseBasketDetail(object request, CancellationToken cancellationToken)

@@ -17,12 +17,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<bool> GetReportData(object reportRequest, object value, CancellationToken cancellationToken)
+        public Task<bool> GetReportData(JsReportRequest reportRequest, object value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>(string.Format("api/v1/JSReportManagementAPI/GetReportData?value={0}", QueryString.Value(value)), reportRequest, cancellationToken);
+            return this.PostAsJSon<bool, JsReportRequest>(string.Format("api/v1/JSReportManagementAPI/GetReportData?value={0}", QueryString.Value(value)), reportRequest, cancellationToken);
         }
 
-        public Task<string> GetReportFilePath(object reportRequest, object request)
+        public Task<string> GetReportFilePath(JsReportRequest reportRequest, CustomQueueRequest request)
         {
             return this.PostAsJSon<string, object>("api/v1/JSReportManagementAPI/GetReportFilePath", new { reportRequest, request });
         }

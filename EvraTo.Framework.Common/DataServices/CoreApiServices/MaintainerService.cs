@@ -2,11 +2,29 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.DesignerMaintainer;
+using EvraTo.Contracts.Custom.Inspections;
+using EvraTo.Contracts.Custom.Maintainer;
+using EvraTo.Contracts.Custom.MakerMaintainer;
+using EvraTo.Contracts.Custom.Marine.COWDocumentManagement;
+using EvraTo.Contracts.Custom.Marine.PrimaryCharterDetail;
+using EvraTo.Contracts.Custom.MarineDocumentMaintainer;
+using EvraTo.Contracts.Custom.PortPlanning;
+using EvraTo.Contracts.Custom.UserMangement;
+using EvraTo.Contracts.Custom.WorkFlowMaintainer;
+using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.DataServices.Shared.Contracts.Filters;
+using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Marine;
+using EvraTo.Framework.Common.Model.Marine.EPermitMaintainer;
+using EvraTo.Framework.Common.Model.Marine.Maintainer.PortOrLocationMaintainer;
+using EvraTo.Framework.Common.Model.OfficeStakeholdersSetup;
+using EvraTo.Framework.Common.Model.Port;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -60,9 +78,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/MaintainerAPI/GetAnswerTypeByQalId?qalId={0}", cancellationToken, QueryString.Value(qalId));
         }
 
-        public Task<object> GetAppraisalAnswerListLibraryDetail(object request, CancellationToken cancellationToken)
+        public Task<object> GetAppraisalAnswerListLibraryDetail(AppraisalAnswerListLibraryRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/MaintainerAPI/GetAppraisalAnswerListLibraryDetail", request, cancellationToken);
+            return this.PostAsJSon<object, AppraisalAnswerListLibraryRequest>("api/v1/MaintainerAPI/GetAppraisalAnswerListLibraryDetail", request, cancellationToken);
         }
 
         public Task<object> GetAppraisalAnswerListLibraryForEdit(string listId, CancellationToken cancellationToken)
@@ -70,24 +88,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/MaintainerAPI/GetAppraisalAnswerListLibraryForEdit?listId={0}", cancellationToken, QueryString.Value(listId));
         }
 
-        public Task<object> GetAppraisalQuestionLibraryDetail(object entity, CancellationToken cancellationToken)
+        public Task<List<AppraisalQuestionLibrary>> GetAppraisalQuestionLibraryDetail(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/MaintainerAPI/GetAppraisalQuestionLibraryDetail", entity, cancellationToken);
+            return this.PostAsJSon<List<AppraisalQuestionLibrary>, object>("api/v1/MaintainerAPI/GetAppraisalQuestionLibraryDetail", entity, cancellationToken);
         }
 
-        public Task<object> GetAppraisalQuestionLibraryForEdit(string questionId, CancellationToken cancellationToken)
+        public Task<AppraisalQuestionLibrary> GetAppraisalQuestionLibraryForEdit(string questionId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/MaintainerAPI/GetAppraisalQuestionLibraryForEdit?questionId={0}", cancellationToken, QueryString.Value(questionId));
+            return this.Get<AppraisalQuestionLibrary>("api/v1/MaintainerAPI/GetAppraisalQuestionLibraryForEdit?questionId={0}", cancellationToken, QueryString.Value(questionId));
         }
 
-        public Task<object> GetCompaniesAtPortByPortId(object parameter, CancellationToken cancellationToken)
+        public Task<List<CompanyAtPortDetails>> GetCompaniesAtPortByPortId(object parameter, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/MaintainerAPI/GetCompaniesAtPortByPortId", parameter, cancellationToken);
+            return this.PostAsJSon<List<CompanyAtPortDetails>, object>("api/v1/MaintainerAPI/GetCompaniesAtPortByPortId", parameter, cancellationToken);
         }
 
-        public Task<object> GetCrewMeetingGuidelines(CancellationToken cancellationToken)
+        public Task<MarineDocumentMaintainerResponse> GetCrewMeetingGuidelines(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/MaintainerAPI/GetCrewMeetingGuidelines", cancellationToken);
+            return this.Get<MarineDocumentMaintainerResponse>("api/v1/MaintainerAPI/GetCrewMeetingGuidelines", cancellationToken);
         }
 
         public Task<object> GetDocManLinkedAlertDetail(string dmfId, CancellationToken cancellationToken)
@@ -100,19 +118,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/MaintainerAPI/GetDocManLinkedGuidanceDocsDetail?dmfId={0}", cancellationToken, QueryString.Value(dmfId));
         }
 
-        public Task<object> GetEPermitMaintainerAttributeDetails(string epmParentId, CancellationToken cancellationToken)
+        public Task<EPermitMaintainerDetail> GetEPermitMaintainerAttributeDetails(string epmParentId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/MaintainerAPI/GetEPermitMaintainerAttributeDetails?epmParentId={0}", cancellationToken, QueryString.Value(epmParentId));
+            return this.Get<EPermitMaintainerDetail>("api/v1/MaintainerAPI/GetEPermitMaintainerAttributeDetails?epmParentId={0}", cancellationToken, QueryString.Value(epmParentId));
         }
 
-        public Task<object> GetInspectionMaintainerAttribute(object lookupCodes, CancellationToken cancellationToken)
+        public Task<List<InspectionMaintainerAttributeDetail>> GetInspectionMaintainerAttribute(List<InspectionMaintainerAttribute> lookupCodes, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/MaintainerAPI/GetInspectionMaintainerAttribute", lookupCodes, cancellationToken);
+            return this.PostAsJSon<List<InspectionMaintainerAttributeDetail>, List<InspectionMaintainerAttribute>>("api/v1/MaintainerAPI/GetInspectionMaintainerAttribute", lookupCodes, cancellationToken);
         }
 
-        public Task<object> GetInspectionMaintainerAttributeBySearchParam(object request, CancellationToken cancellationToken)
+        public Task<List<InspectionMaintainerAttributeDetail>> GetInspectionMaintainerAttributeBySearchParam(InspectionMaintainerAttributeRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/MaintainerAPI/GetInspectionMaintainerAttributeBySearchParam", request, cancellationToken);
+            return this.PostAsJSon<List<InspectionMaintainerAttributeDetail>, InspectionMaintainerAttributeRequest>("api/v1/MaintainerAPI/GetInspectionMaintainerAttributeBySearchParam", request, cancellationToken);
         }
 
         public Task<int> GetInspectionTemplateAttachmentCount(string tplId, CancellationToken cancellationToken)
@@ -120,49 +138,49 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<int>("api/v1/MaintainerAPI/GetInspectionTemplateAttachmentCount?tplId={0}", cancellationToken, QueryString.Value(tplId));
         }
 
-        public Task<object> GetInspectionTemplateDetail(string templateId, CancellationToken cancellationToken)
+        public Task<ValidateInspectionReportResponse> GetInspectionTemplateDetail(string templateId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/MaintainerAPI/GetInspectionTemplateDetail?templateId={0}", cancellationToken, QueryString.Value(templateId));
+            return this.Get<ValidateInspectionReportResponse>("api/v1/MaintainerAPI/GetInspectionTemplateDetail?templateId={0}", cancellationToken, QueryString.Value(templateId));
         }
 
-        public Task<object> GetInspectionTemplateScale(string inspectionTemplateId, CancellationToken cancellationToken)
+        public Task<IList<InspectionRatingQuestionDetail>> GetInspectionTemplateScale(string inspectionTemplateId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/MaintainerAPI/GetInspectionTemplateScale?inspectionTemplateId={0}", cancellationToken, QueryString.Value(inspectionTemplateId));
+            return this.Get<IList<InspectionRatingQuestionDetail>>("api/v1/MaintainerAPI/GetInspectionTemplateScale?inspectionTemplateId={0}", cancellationToken, QueryString.Value(inspectionTemplateId));
         }
 
-        public Task<object> GetInspectionTemplateSectionDetail(string sectionId, CancellationToken cancellationToken)
+        public Task<InspectionTemplateSectionDetail> GetInspectionTemplateSectionDetail(string sectionId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/MaintainerAPI/GetInspectionTemplateSectionDetail?sectionId={0}", cancellationToken, QueryString.Value(sectionId));
+            return this.Get<InspectionTemplateSectionDetail>("api/v1/MaintainerAPI/GetInspectionTemplateSectionDetail?sectionId={0}", cancellationToken, QueryString.Value(sectionId));
         }
 
-        public Task<object> GetInspectionTypeMaintainerDetailsById(string vrpId, CancellationToken cancellationToken)
+        public Task<InspectionTypeMaintainerDetail> GetInspectionTypeMaintainerDetailsById(string vrpId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/MaintainerAPI/GetInspectionTypeMaintainerDetailsById?vrpId={0}", cancellationToken, QueryString.Value(vrpId));
+            return this.Get<InspectionTypeMaintainerDetail>("api/v1/MaintainerAPI/GetInspectionTypeMaintainerDetailsById?vrpId={0}", cancellationToken, QueryString.Value(vrpId));
         }
 
-        public Task<object> GetInsuranceAuditLogsById(string vesselInsuranceId, CancellationToken cancellationToken)
+        public Task<List<VesselInsuranceAuditLogDetail>> GetInsuranceAuditLogsById(string vesselInsuranceId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/MaintainerAPI/GetInsuranceAuditLogsById?vesselInsuranceId={0}", cancellationToken, QueryString.Value(vesselInsuranceId));
+            return this.Get<List<VesselInsuranceAuditLogDetail>>("api/v1/MaintainerAPI/GetInsuranceAuditLogsById?vesselInsuranceId={0}", cancellationToken, QueryString.Value(vesselInsuranceId));
         }
 
-        public Task<object> GetInsuranceMaintainerDetails(string pviId, CancellationToken cancellationToken)
+        public Task<PurchasingVesselInsurance> GetInsuranceMaintainerDetails(string pviId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/MaintainerAPI/GetInsuranceMaintainerDetails?pviId={0}", cancellationToken, QueryString.Value(pviId));
+            return this.Get<PurchasingVesselInsurance>("api/v1/MaintainerAPI/GetInsuranceMaintainerDetails?pviId={0}", cancellationToken, QueryString.Value(pviId));
         }
 
-        public Task<object> GetInsuranceMaintainerPreview(string vesId, CancellationToken cancellationToken)
+        public Task<List<InsuranceMaintainerPreview>> GetInsuranceMaintainerPreview(string vesId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/MaintainerAPI/GetInsuranceMaintainerPreview?vesId={0}", cancellationToken, QueryString.Value(vesId));
+            return this.Get<List<InsuranceMaintainerPreview>>("api/v1/MaintainerAPI/GetInsuranceMaintainerPreview?vesId={0}", cancellationToken, QueryString.Value(vesId));
         }
 
-        public Task<object> GetMappedCompanyDetailByport(object value, CancellationToken cancellationToken)
+        public Task<List<CompanyPortMapResponse>> GetMappedCompanyDetailByport(object value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/MaintainerAPI/GetMappedCompanyDetailByport?value={0}", cancellationToken, QueryString.Value(value));
+            return this.Get<List<CompanyPortMapResponse>>("api/v1/MaintainerAPI/GetMappedCompanyDetailByport?value={0}", cancellationToken, QueryString.Value(value));
         }
 
-        public Task<object> GetMappedQuestionToAnswerDetail(string answerId, CancellationToken cancellationToken)
+        public Task<List<AppraisalQuestionLibrary>> GetMappedQuestionToAnswerDetail(string answerId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/MaintainerAPI/GetMappedQuestionToAnswerDetail?answerId={0}", cancellationToken, QueryString.Value(answerId));
+            return this.Get<List<AppraisalQuestionLibrary>>("api/v1/MaintainerAPI/GetMappedQuestionToAnswerDetail?answerId={0}", cancellationToken, QueryString.Value(answerId));
         }
 
         public Task<int> GetMappedSupplierMakerCount(object companyId, CancellationToken cancellationToken)
@@ -170,14 +188,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<int>("api/v1/MaintainerAPI/GetMappedSupplierMakerCount?companyId={0}", cancellationToken, QueryString.Value(companyId));
         }
 
-        public Task<object> GetMarineDocumentCategoryDataById(string documentCategoryTypeId, CancellationToken cancellationToken)
+        public Task<MarineDocumentMaintainerResponse> GetMarineDocumentCategoryDataById(string documentCategoryTypeId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/MaintainerAPI/GetMarineDocumentCategoryDataById?documentCategoryTypeId={0}", cancellationToken, QueryString.Value(documentCategoryTypeId));
+            return this.Get<MarineDocumentMaintainerResponse>("api/v1/MaintainerAPI/GetMarineDocumentCategoryDataById?documentCategoryTypeId={0}", cancellationToken, QueryString.Value(documentCategoryTypeId));
         }
 
-        public Task<object> GetOfficeKeyUsers(string cmpId, CancellationToken cancellationToken)
+        public Task<UpdateResponse<OfficeStakeholdersSetupResponse>> GetOfficeKeyUsers(string cmpId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/MaintainerAPI/GetOfficeKeyUsers?cmpId={0}", cancellationToken, QueryString.Value(cmpId));
+            return this.Get<UpdateResponse<OfficeStakeholdersSetupResponse>>("api/v1/MaintainerAPI/GetOfficeKeyUsers?cmpId={0}", cancellationToken, QueryString.Value(cmpId));
         }
 
         public Task<object> GetOfficeKeyUsersAuditLogsByCmpId(string cmpId, CancellationToken cancellationToken)
@@ -185,19 +203,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/MaintainerAPI/GetOfficeKeyUsersAuditLogsByCmpId?cmpId={0}", cancellationToken, QueryString.Value(cmpId));
         }
 
-        public Task<object> GetOfficeStakeholdersSetupList(bool? isAssigned, PagedRequest request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<OfficeStakeholdersSetupResponse>>> GetOfficeStakeholdersSetupList(bool? isAssigned, PagedRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, PagedRequest>(string.Format("api/v1/MaintainerAPI/GetOfficeStakeholdersSetupList?isAssigned={0}", QueryString.Value(isAssigned)), request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<OfficeStakeholdersSetupResponse>>, PagedRequest>(string.Format("api/v1/MaintainerAPI/GetOfficeStakeholdersSetupList?isAssigned={0}", QueryString.Value(isAssigned)), request, cancellationToken);
         }
 
-        public Task<object> GetPortAgentsByPortId(object parameter, CancellationToken cancellationToken)
+        public Task<List<CompanyAtPortDetails>> GetPortAgentsByPortId(object parameter, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/MaintainerAPI/GetPortAgentsByPortId", parameter, cancellationToken);
+            return this.PostAsJSon<List<CompanyAtPortDetails>, object>("api/v1/MaintainerAPI/GetPortAgentsByPortId", parameter, cancellationToken);
         }
 
-        public Task<object> GetPortAlertLogs(object request, CancellationToken cancellationToken)
+        public Task<List<PortAlertLogDetail>> GetPortAlertLogs(AcknowledgeAlertRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/MaintainerAPI/GetPortAlertLogs", request, cancellationToken);
+            return this.PostAsJSon<List<PortAlertLogDetail>, AcknowledgeAlertRequest>("api/v1/MaintainerAPI/GetPortAlertLogs", request, cancellationToken);
         }
 
         public Task<object> GetPortAlertsByPortId(object requests, CancellationToken cancellationToken)
@@ -205,54 +223,54 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/MaintainerAPI/GetPortAlertsByPortId?requests={0}", cancellationToken, QueryString.Value(requests));
         }
 
-        public Task<object> GetPortCallWithPortAlert(object request, CancellationToken cancellationToken)
+        public Task<List<PortCallwithPortAlert>> GetPortCallWithPortAlert(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/MaintainerAPI/GetPortCallWithPortAlert", request, cancellationToken);
+            return this.PostAsJSon<List<PortCallwithPortAlert>, object>("api/v1/MaintainerAPI/GetPortCallWithPortAlert", request, cancellationToken);
         }
 
-        public Task<object> GetPortHeaderDetailsByPortId(string portId, CancellationToken cancellationToken)
+        public Task<PortCallHeaderDetails> GetPortHeaderDetailsByPortId(string portId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/MaintainerAPI/GetPortHeaderDetailsByPortId?portId={0}", cancellationToken, QueryString.Value(portId));
+            return this.Get<PortCallHeaderDetails>("api/v1/MaintainerAPI/GetPortHeaderDetailsByPortId?portId={0}", cancellationToken, QueryString.Value(portId));
         }
 
-        public Task<object> GetPortPositionAcknowledgedAlert(object request, CancellationToken cancellationToken)
+        public Task<object> GetPortPositionAcknowledgedAlert(AcknowledgeAlertRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/MaintainerAPI/GetPortPositionAcknowledgedAlert", request, cancellationToken);
+            return this.PostAsJSon<object, AcknowledgeAlertRequest>("api/v1/MaintainerAPI/GetPortPositionAcknowledgedAlert", request, cancellationToken);
         }
 
-        public Task<object> GetPortServicesByPortId(object parameter, CancellationToken cancellationToken)
+        public Task<List<PortServiceDetails>> GetPortServicesByPortId(object parameter, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/MaintainerAPI/GetPortServicesByPortId", parameter, cancellationToken);
+            return this.PostAsJSon<List<PortServiceDetails>, object>("api/v1/MaintainerAPI/GetPortServicesByPortId", parameter, cancellationToken);
         }
 
-        public Task<object> GetQuestionById(string questionId, CancellationToken cancellationToken)
+        public Task<QuestionLibraryResponse> GetQuestionById(string questionId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/MaintainerAPI/GetQuestionById?questionId={0}", cancellationToken, QueryString.Value(questionId));
+            return this.Get<QuestionLibraryResponse>("api/v1/MaintainerAPI/GetQuestionById?questionId={0}", cancellationToken, QueryString.Value(questionId));
         }
 
-        public Task<object> GetQuestionLibrary(object entity, PagedRequest request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<QuestionLibraryResponse>>> GetQuestionLibrary(object entity, PagedRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/MaintainerAPI/GetQuestionLibrary", new { entity, request }, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<QuestionLibraryResponse>>, object>("api/v1/MaintainerAPI/GetQuestionLibrary", new { entity, request }, cancellationToken);
         }
 
-        public Task<object> GetQuestionLibraryToMapAppraisalForm(object request, CancellationToken cancellationToken)
+        public Task<List<QuestionLibraryToMapAppraisalForm>> GetQuestionLibraryToMapAppraisalForm(AppraisalQuestionLibraryRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/MaintainerAPI/GetQuestionLibraryToMapAppraisalForm", request, cancellationToken);
+            return this.PostAsJSon<List<QuestionLibraryToMapAppraisalForm>, AppraisalQuestionLibraryRequest>("api/v1/MaintainerAPI/GetQuestionLibraryToMapAppraisalForm", request, cancellationToken);
         }
 
-        public Task<object> GetSectionHierarchyPath(string secId, CancellationToken cancellationToken)
+        public Task<List<SectionHierarchyResponse>> GetSectionHierarchyPath(string secId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/MaintainerAPI/GetSectionHierarchyPath?secId={0}", cancellationToken, QueryString.Value(secId));
+            return this.Get<List<SectionHierarchyResponse>>("api/v1/MaintainerAPI/GetSectionHierarchyPath?secId={0}", cancellationToken, QueryString.Value(secId));
         }
 
-        public Task<object> GetShipyardCompanies(object companySearchRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<ShipyardCompanyDetailResponse>>> GetShipyardCompanies(ShipyardCompanyDetailRequest companySearchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/MaintainerAPI/GetShipyardCompanies", companySearchRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<ShipyardCompanyDetailResponse>>, ShipyardCompanyDetailRequest>("api/v1/MaintainerAPI/GetShipyardCompanies", companySearchRequest, cancellationToken);
         }
 
-        public Task<object> GetTechnicalVesselListPaged(string searchText, string searchText2, bool value, PagedRequest request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<TechnicalVesselListDetail>>> GetTechnicalVesselListPaged(string searchText, string searchText2, bool value, PagedRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, PagedRequest>(string.Format("api/v1/MaintainerAPI/GetTechnicalVesselListPaged?searchText={0}&searchText2={1}&value={2}", QueryString.Value(searchText), QueryString.Value(searchText2), QueryString.Value(value)), request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<TechnicalVesselListDetail>>, PagedRequest>(string.Format("api/v1/MaintainerAPI/GetTechnicalVesselListPaged?searchText={0}&searchText2={1}&value={2}", QueryString.Value(searchText), QueryString.Value(searchText2), QueryString.Value(value)), request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> GetTopLevelVesselModuleNodeTree(CancellationToken cancellationToken)
@@ -260,32 +278,32 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<UpdateResponse<bool>>("api/v1/MaintainerAPI/GetTopLevelVesselModuleNodeTree", cancellationToken);
         }
 
-        public Task<object> GetUnitOfMeasure(object request, CancellationToken cancellationToken)
+        public Task<List<UnitOfMeasureResponse>> GetUnitOfMeasure(UnitOfMeasureRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/MaintainerAPI/GetUnitOfMeasure", request, cancellationToken);
+            return this.PostAsJSon<List<UnitOfMeasureResponse>, UnitOfMeasureRequest>("api/v1/MaintainerAPI/GetUnitOfMeasure", request, cancellationToken);
         }
 
-        public Task<object> GetUserDefinedListById(string listId, CancellationToken cancellationToken)
+        public Task<UserDefinedListLibraryResponse> GetUserDefinedListById(string listId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/MaintainerAPI/GetUserDefinedListById?listId={0}", cancellationToken, QueryString.Value(listId));
+            return this.Get<UserDefinedListLibraryResponse>("api/v1/MaintainerAPI/GetUserDefinedListById?listId={0}", cancellationToken, QueryString.Value(listId));
         }
 
-        public Task<object> GetUserDefinedListLibrary(object request, CancellationToken cancellationToken)
+        public Task<List<UserDefinedListLibraryResponse>> GetUserDefinedListLibrary(UserDefinedListLibraryRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/MaintainerAPI/GetUserDefinedListLibrary", request, cancellationToken);
+            return this.PostAsJSon<List<UserDefinedListLibraryResponse>, UserDefinedListLibraryRequest>("api/v1/MaintainerAPI/GetUserDefinedListLibrary", request, cancellationToken);
         }
 
-        public Task<object> GetUserDefinedListValues(string qalId, CancellationToken cancellationToken)
+        public Task<List<UserDefinedListLibraryResponse>> GetUserDefinedListValues(string qalId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/MaintainerAPI/GetUserDefinedListValues?qalId={0}", cancellationToken, QueryString.Value(qalId));
+            return this.Get<List<UserDefinedListLibraryResponse>>("api/v1/MaintainerAPI/GetUserDefinedListValues?qalId={0}", cancellationToken, QueryString.Value(qalId));
         }
 
-        public Task<object> GetUserDefinedListValuesBySectionId(string ratingId, string sectionId, CancellationToken cancellationToken)
+        public Task<List<UserDefinedListLibraryResponse>> GetUserDefinedListValuesBySectionId(string ratingId, string sectionId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/MaintainerAPI/GetUserDefinedListValuesBySectionId?ratingId={0}&sectionId={1}", cancellationToken, QueryString.Value(ratingId), QueryString.Value(sectionId));
+            return this.Get<List<UserDefinedListLibraryResponse>>("api/v1/MaintainerAPI/GetUserDefinedListValuesBySectionId?ratingId={0}&sectionId={1}", cancellationToken, QueryString.Value(ratingId), QueryString.Value(sectionId));
         }
 
-        public Task<object> GetVesselInsuranceDetailsPaged(PagedRequest request, object insuranceDetailRequest, CancellationToken cancellationToken)
+        public Task<object> GetVesselInsuranceDetailsPaged(PagedRequest request, VesselInsuranceDetailsRequest insuranceDetailRequest, CancellationToken cancellationToken)
         {
             return this.PostAsJSon<object, object>("api/v1/MaintainerAPI/GetVesselInsuranceDetailsPaged", new { request, insuranceDetailRequest }, cancellationToken);
         }
@@ -295,9 +313,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/MaintainerAPI/GetVesselsForInsurancePaged", new { request, searchDetails }, cancellationToken);
         }
 
-        public Task<object> GetYardDetail(string yardId, CancellationToken cancellationToken)
+        public Task<YardDetail> GetYardDetail(string yardId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/MaintainerAPI/GetYardDetail?yardId={0}", cancellationToken, QueryString.Value(yardId));
+            return this.Get<YardDetail>("api/v1/MaintainerAPI/GetYardDetail?yardId={0}", cancellationToken, QueryString.Value(yardId));
         }
 
         public Task<object> SaveAlertDetails(object entity, CancellationToken cancellationToken)
@@ -310,49 +328,49 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>(string.Format("api/v1/MaintainerAPI/SaveAppraisalAnswerListLibrary?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveAppraisalQuestionLibrary(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<AppraisalQuestionLibrary>> SaveAppraisalQuestionLibrary(AppraisalQuestionLibrary entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/MaintainerAPI/SaveAppraisalQuestionLibrary?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<AppraisalQuestionLibrary>, AppraisalQuestionLibrary>(string.Format("api/v1/MaintainerAPI/SaveAppraisalQuestionLibrary?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveCOWChecklistMaintainerDetail(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<COWChecklistMaintainerResponse>> SaveCOWChecklistMaintainerDetail(COWChecklistMaintainerResponse entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/MaintainerAPI/SaveCOWChecklistMaintainerDetail", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<COWChecklistMaintainerResponse>, COWChecklistMaintainerResponse>("api/v1/MaintainerAPI/SaveCOWChecklistMaintainerDetail", entity, cancellationToken);
         }
 
-        public Task<object> SaveCountryDetail(object entity, bool updateLowLevelProperties, CancellationToken cancellationToken)
+        public Task<UpdateResponse<CountryDetail>> SaveCountryDetail(CountryDetail entity, bool updateLowLevelProperties, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/MaintainerAPI/SaveCountryDetail?updateLowLevelProperties={0}", QueryString.Value(updateLowLevelProperties)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<CountryDetail>, CountryDetail>(string.Format("api/v1/MaintainerAPI/SaveCountryDetail?updateLowLevelProperties={0}", QueryString.Value(updateLowLevelProperties)), entity, cancellationToken);
         }
 
-        public Task<object> SaveDesignerDetail(object entity, bool updateLowLevelProperties, CancellationToken cancellationToken)
+        public Task<object> SaveDesignerDetail(DesignerDetailResponse entity, bool updateLowLevelProperties, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/MaintainerAPI/SaveDesignerDetail?updateLowLevelProperties={0}", QueryString.Value(updateLowLevelProperties)), entity, cancellationToken);
+            return this.PostAsJSon<object, DesignerDetailResponse>(string.Format("api/v1/MaintainerAPI/SaveDesignerDetail?updateLowLevelProperties={0}", QueryString.Value(updateLowLevelProperties)), entity, cancellationToken);
         }
 
-        public Task<object> SaveEPermitMaintainerDetail(object entity, CancellationToken cancellationToken)
+        public Task<object> SaveEPermitMaintainerDetail(EPermitMaintainerDetail entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/MaintainerAPI/SaveEPermitMaintainerDetail", entity, cancellationToken);
+            return this.PostAsJSon<object, EPermitMaintainerDetail>("api/v1/MaintainerAPI/SaveEPermitMaintainerDetail", entity, cancellationToken);
         }
 
-        public Task<object> SaveInspectionTemplateDetail(object entity, bool value, CancellationToken cancellationToken)
+        public Task<object> SaveInspectionTemplateDetail(InspectionTemplateDetail entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/MaintainerAPI/SaveInspectionTemplateDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<object, InspectionTemplateDetail>(string.Format("api/v1/MaintainerAPI/SaveInspectionTemplateDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveInspectionTypeMaintainer(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<InspectionTypeMaintainerDetail>> SaveInspectionTypeMaintainer(InspectionTypeMaintainerDetail entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/MaintainerAPI/SaveInspectionTypeMaintainer?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<InspectionTypeMaintainerDetail>, InspectionTypeMaintainerDetail>(string.Format("api/v1/MaintainerAPI/SaveInspectionTypeMaintainer?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveInsuranceMaintainerDetails(object details, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<PurchasingVesselInsurance>> SaveInsuranceMaintainerDetails(PurchasingVesselInsurance details, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/MaintainerAPI/SaveInsuranceMaintainerDetails?value={0}", QueryString.Value(value)), details, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<PurchasingVesselInsurance>, PurchasingVesselInsurance>(string.Format("api/v1/MaintainerAPI/SaveInsuranceMaintainerDetails?value={0}", QueryString.Value(value)), details, cancellationToken);
         }
 
-        public Task<object> SaveMakerDetail(object entity, bool value, CancellationToken cancellationToken)
+        public Task<object> SaveMakerDetail(MakerInformation entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/MaintainerAPI/SaveMakerDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<object, MakerInformation>(string.Format("api/v1/MaintainerAPI/SaveMakerDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<object> SaveModelDetail(object entity, bool value, CancellationToken cancellationToken)
@@ -360,39 +378,39 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>(string.Format("api/v1/MaintainerAPI/SaveModelDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveOfficeKeyUsers(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<OfficeStakeholdersSetupResponse>> SaveOfficeKeyUsers(OfficeStakeholdersSetupResponse request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/MaintainerAPI/SaveOfficeKeyUsers", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<OfficeStakeholdersSetupResponse>, OfficeStakeholdersSetupResponse>("api/v1/MaintainerAPI/SaveOfficeKeyUsers", request, cancellationToken);
         }
 
-        public Task<object> SavePortAlertAcknowledgementLog(object request, CancellationToken cancellationToken)
+        public Task<List<PortAlertAcknowledgementLogRequest>> SavePortAlertAcknowledgementLog(List<PortAlertAcknowledgementLogRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/MaintainerAPI/SavePortAlertAcknowledgementLog", request, cancellationToken);
+            return this.PostAsJSon<List<PortAlertAcknowledgementLogRequest>, List<PortAlertAcknowledgementLogRequest>>("api/v1/MaintainerAPI/SavePortAlertAcknowledgementLog", request, cancellationToken);
         }
 
-        public Task<object> SavePrimaryCharterDetails(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<PrimaryCharterDetailsListResponse>> SavePrimaryCharterDetails(PrimaryCharterDetailsListResponse entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/MaintainerAPI/SavePrimaryCharterDetails", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<PrimaryCharterDetailsListResponse>, PrimaryCharterDetailsListResponse>("api/v1/MaintainerAPI/SavePrimaryCharterDetails", entity, cancellationToken);
         }
 
-        public Task<object> SaveQuestionLibrary(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<QuestionLibraryResponse>> SaveQuestionLibrary(QuestionLibraryResponse entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/MaintainerAPI/SaveQuestionLibrary?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<QuestionLibraryResponse>, QuestionLibraryResponse>(string.Format("api/v1/MaintainerAPI/SaveQuestionLibrary?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveUserDefinedList(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<UserDefinedListLibraryResponse>> SaveUserDefinedList(UserDefinedListLibraryResponse entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/MaintainerAPI/SaveUserDefinedList?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<UserDefinedListLibraryResponse>, UserDefinedListLibraryResponse>(string.Format("api/v1/MaintainerAPI/SaveUserDefinedList?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveWorkFlowDetails(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<WorkFlowDetails>> SaveWorkFlowDetails(WorkFlowDetails entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/MaintainerAPI/SaveWorkFlowDetails?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<WorkFlowDetails>, WorkFlowDetails>(string.Format("api/v1/MaintainerAPI/SaveWorkFlowDetails?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveYardDetail(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<YardDetail>> SaveYardDetail(YardDetail request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/MaintainerAPI/SaveYardDetail", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<YardDetail>, YardDetail>("api/v1/MaintainerAPI/SaveYardDetail", request, cancellationToken);
         }
     }
 }

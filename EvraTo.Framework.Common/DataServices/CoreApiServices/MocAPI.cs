@@ -1,9 +1,12 @@
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.MOC;
+using EvraTo.Framework.Common.Model.VesselDetails;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -17,9 +20,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<object> GetVesselMocCount(object request, CancellationToken cancellationToken)
+        public Task<List<DashboardMocCountStatisticResponse>> GetVesselMocCount(VesselDetailForSelectedMenuTypeReq request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/MocAPI/GetVesselMocCount", request, cancellationToken);
+            return this.PostAsJSon<List<DashboardMocCountStatisticResponse>, VesselDetailForSelectedMenuTypeReq>("api/v1/MocAPI/GetVesselMocCount", request, cancellationToken);
         }
 
         public Task<object> GetVesselMocDetails(object vesselDetailForSelectedMenuTypeReq, CancellationToken cancellationToken)

@@ -1,9 +1,11 @@
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -17,9 +19,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<object> GetAlternativeNumberDetail(object request, CancellationToken cancellationToken)
+        public Task<List<BreakInHeaderResponse>> GetAlternativeNumberDetail(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PMSComponentAPI/GetAlternativeNumberDetail", request, cancellationToken);
+            return this.PostAsJSon<List<BreakInHeaderResponse>, object>("api/v1/PMSComponentAPI/GetAlternativeNumberDetail", request, cancellationToken);
         }
 
         public Task<int> GetDefectsClosedInLast30DaysCountForComponent(string componentId, string vesselId, CancellationToken cancellationToken)

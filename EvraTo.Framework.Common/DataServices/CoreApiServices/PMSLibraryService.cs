@@ -2,6 +2,11 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.ComponentMaintainer;
+using EvraTo.Contracts.Custom.PMSLibrary;
+using EvraTo.Contracts.Custom.PlannedMaintenance;
+using EvraTo.Contracts.Custom.SpareMaintainer;
+using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
@@ -19,34 +24,34 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<object> AddEditGenericComponent(object entity, bool value, CancellationToken cancellationToken)
+        public Task<object> AddEditGenericComponent(GenericComponentDetail entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/PMSLibraryAPI/AddEditGenericComponent?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<object, GenericComponentDetail>(string.Format("api/v1/PMSLibraryAPI/AddEditGenericComponent?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> GetGenericJobDetail(string linkJobId, CancellationToken cancellationToken)
+        public Task<GenericSearchJobResponse> GetGenericJobDetail(string linkJobId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/PMSLibraryAPI/GetGenericJobDetail?linkJobId={0}", cancellationToken, QueryString.Value(linkJobId));
+            return this.Get<GenericSearchJobResponse>("api/v1/PMSLibraryAPI/GetGenericJobDetail?linkJobId={0}", cancellationToken, QueryString.Value(linkJobId));
         }
 
-        public Task<object> GetGenericJobDetailsByJobId(string jobId, CancellationToken cancellationToken)
+        public Task<GenericJobDetail> GetGenericJobDetailsByJobId(string jobId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/PMSLibraryAPI/GetGenericJobDetailsByJobId?jobId={0}", cancellationToken, QueryString.Value(jobId));
+            return this.Get<GenericJobDetail>("api/v1/PMSLibraryAPI/GetGenericJobDetailsByJobId?jobId={0}", cancellationToken, QueryString.Value(jobId));
         }
 
-        public Task<object> GetGenericSysAreaComponentTree(object request, CancellationToken cancellationToken)
+        public Task<List<ComponentCategoryTreeResponse>> GetGenericSysAreaComponentTree(ComponentCategoryTreeRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PMSLibraryAPI/GetGenericSysAreaComponentTree", request, cancellationToken);
+            return this.PostAsJSon<List<ComponentCategoryTreeResponse>, ComponentCategoryTreeRequest>("api/v1/PMSLibraryAPI/GetGenericSysAreaComponentTree", request, cancellationToken);
         }
 
-        public Task<object> GetGenericSystemAreaTree(object request, CancellationToken cancellationToken)
+        public Task<List<ComponentCategoryTreeResponse>> GetGenericSystemAreaTree(ComponentCategoryTreeRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PMSLibraryAPI/GetGenericSystemAreaTree", request, cancellationToken);
+            return this.PostAsJSon<List<ComponentCategoryTreeResponse>, ComponentCategoryTreeRequest>("api/v1/PMSLibraryAPI/GetGenericSystemAreaTree", request, cancellationToken);
         }
 
-        public Task<object> GetMappedGenericJobForReportForm(string pjlId, CancellationToken cancellationToken)
+        public Task<List<GenericMaintenanceJobDetail>> GetMappedGenericJobForReportForm(string pjlId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/PMSLibraryAPI/GetMappedGenericJobForReportForm?pjlId={0}", cancellationToken, QueryString.Value(pjlId));
+            return this.Get<List<GenericMaintenanceJobDetail>>("api/v1/PMSLibraryAPI/GetMappedGenericJobForReportForm?pjlId={0}", cancellationToken, QueryString.Value(pjlId));
         }
 
         public Task<List<string>> GetMappedSystemAreaForReportForm(string formId, CancellationToken cancellationToken)
@@ -59,34 +64,34 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, PagedRequest>("api/v1/PMSLibraryAPI/GetVesselMappingDetialsList", pageRequest, cancellationToken);
         }
 
-        public Task<List<string>> InitiateCopyToVesselJob(object jobId, object request, CancellationToken cancellationToken)
+        public Task<List<string>> InitiateCopyToVesselJob(object jobId, List<CopyToVesselRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<string>, object>(string.Format("api/v1/PMSLibraryAPI/InitiateCopyToVesselJob?jobId={0}", QueryString.Value(jobId)), request, cancellationToken);
+            return this.PostAsJSon<List<string>, List<CopyToVesselRequest>>(string.Format("api/v1/PMSLibraryAPI/InitiateCopyToVesselJob?jobId={0}", QueryString.Value(jobId)), request, cancellationToken);
         }
 
-        public Task<object> SaveGenericJobDetails(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<GenericJobDetail>> SaveGenericJobDetails(GenericJobDetail entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/PMSLibraryAPI/SaveGenericJobDetails?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<GenericJobDetail>, GenericJobDetail>(string.Format("api/v1/PMSLibraryAPI/SaveGenericJobDetails?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveGenericSpareDetail(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<GenericSpareDetails>> SaveGenericSpareDetail(GenericSpareDetails entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/PMSLibraryAPI/SaveGenericSpareDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<GenericSpareDetails>, GenericSpareDetails>(string.Format("api/v1/PMSLibraryAPI/SaveGenericSpareDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SearchGenericComponents(object searchRequest, PagedRequest request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<GenericComponentSearchResponse>>> SearchGenericComponents(GenericComponentSearchRequest searchRequest, PagedRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PMSLibraryAPI/SearchGenericComponents", new { searchRequest, request }, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<GenericComponentSearchResponse>>, object>("api/v1/PMSLibraryAPI/SearchGenericComponents", new { searchRequest, request }, cancellationToken);
         }
 
-        public Task<object> SearchGenericJobs(object searchRequest, PagedRequest request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<GenericSearchJobResponse>>> SearchGenericJobs(GenericSearchJobRequest searchRequest, PagedRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PMSLibraryAPI/SearchGenericJobs", new { searchRequest, request }, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<GenericSearchJobResponse>>, object>("api/v1/PMSLibraryAPI/SearchGenericJobs", new { searchRequest, request }, cancellationToken);
         }
 
-        public Task<object> SearchGenericSpares(object searchRequest, PagedRequest request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<GenericSpareSearchResponse>>> SearchGenericSpares(GenericSpareSearchRequest searchRequest, PagedRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PMSLibraryAPI/SearchGenericSpares", new { searchRequest, request }, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<GenericSpareSearchResponse>>, object>("api/v1/PMSLibraryAPI/SearchGenericSpares", new { searchRequest, request }, cancellationToken);
         }
     }
 }

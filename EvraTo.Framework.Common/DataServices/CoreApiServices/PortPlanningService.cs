@@ -1,7 +1,12 @@
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.Common;
+using EvraTo.Contracts.Custom.PortPlanning;
+using EvraTo.Contracts.Custom.PreArrivalPlanning;
 using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
@@ -28,9 +33,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/PortPlanningAPI/DeletePortPlanningActivity?ppaId={0}", cancellationToken, QueryString.Value(ppaId));
         }
 
-        public Task<object> GetCharterDetailsByPosId(string posId, CancellationToken cancellationToken)
+        public Task<PortCharterDetail> GetCharterDetailsByPosId(string posId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/PortPlanningAPI/GetCharterDetailsByPosId?posId={0}", cancellationToken, QueryString.Value(posId));
+            return this.Get<PortCharterDetail>("api/v1/PortPlanningAPI/GetCharterDetailsByPosId?posId={0}", cancellationToken, QueryString.Value(posId));
         }
 
         public Task<object> GetCountryList(CancellationToken cancellationToken)
@@ -38,34 +43,34 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/PortPlanningAPI/GetCountryList", cancellationToken);
         }
 
-        public Task<object> GetCrewChangeLineup(object request, CancellationToken cancellationToken)
+        public Task<List<PortCrewChangeLineupDetail>> GetCrewChangeLineup(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PortPlanningAPI/GetCrewChangeLineup", request, cancellationToken);
+            return this.PostAsJSon<List<PortCrewChangeLineupDetail>, object>("api/v1/PortPlanningAPI/GetCrewChangeLineup", request, cancellationToken);
         }
 
-        public Task<object> GetCrewListByLnpId(object request, CancellationToken cancellationToken)
+        public Task<List<CompletedCrewLineupDetail>> GetCrewListByLnpId(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PortPlanningAPI/GetCrewListByLnpId", request, cancellationToken);
+            return this.PostAsJSon<List<CompletedCrewLineupDetail>, object>("api/v1/PortPlanningAPI/GetCrewListByLnpId", request, cancellationToken);
         }
 
-        public Task<object> GetDefectsByPosId(object request, CancellationToken cancellationToken)
+        public Task<List<PortDefectManagerDetails>> GetDefectsByPosId(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PortPlanningAPI/GetDefectsByPosId", request, cancellationToken);
+            return this.PostAsJSon<List<PortDefectManagerDetails>, object>("api/v1/PortPlanningAPI/GetDefectsByPosId", request, cancellationToken);
         }
 
-        public Task<object> GetInspectionPortActivities(object request, CancellationToken cancellationToken)
+        public Task<List<PortPlanningActivityDetail>> GetInspectionPortActivities(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PortPlanningAPI/GetInspectionPortActivities", request, cancellationToken);
+            return this.PostAsJSon<List<PortPlanningActivityDetail>, object>("api/v1/PortPlanningAPI/GetInspectionPortActivities", request, cancellationToken);
         }
 
-        public Task<object> GetPortActivities(object request, CancellationToken cancellationToken)
+        public Task<List<PortPlanningActivityDetail>> GetPortActivities(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PortPlanningAPI/GetPortActivities", request, cancellationToken);
+            return this.PostAsJSon<List<PortPlanningActivityDetail>, object>("api/v1/PortPlanningAPI/GetPortActivities", request, cancellationToken);
         }
 
-        public Task<object> GetPortActivitiesByVesselId(object request, CancellationToken cancellationToken)
+        public Task<List<PortPlanningReport>> GetPortActivitiesByVesselId(PortPlanningReportRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PortPlanningAPI/GetPortActivitiesByVesselId", request, cancellationToken);
+            return this.PostAsJSon<List<PortPlanningReport>, PortPlanningReportRequest>("api/v1/PortPlanningAPI/GetPortActivitiesByVesselId", request, cancellationToken);
         }
 
         public Task<object> GetPortAlertHeaderDetails(object request, CancellationToken cancellationToken)
@@ -78,49 +83,49 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/PortPlanningAPI/GetPortAlertPositionAcknowledgementList", request, cancellationToken);
         }
 
-        public Task<object> GetPortCallHeaderDetails(object request, CancellationToken cancellationToken)
+        public Task<PortCallHeaderDetails> GetPortCallHeaderDetails(PortCallHeaderRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PortPlanningAPI/GetPortCallHeaderDetails", request, cancellationToken);
+            return this.PostAsJSon<PortCallHeaderDetails, PortCallHeaderRequest>("api/v1/PortPlanningAPI/GetPortCallHeaderDetails", request, cancellationToken);
         }
 
-        public Task<string> GetPortHeaderDetails(string posId, string vesselId, CancellationToken cancellationToken)
+        public Task<PortPlanningHeaderDetail> GetPortHeaderDetails(string posId, string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<string>("api/v1/PortPlanningAPI/GetPortHeaderDetails?posId={0}&vesselId={1}", cancellationToken, QueryString.Value(posId), QueryString.Value(vesselId));
+            return this.Get<PortPlanningHeaderDetail>("api/v1/PortPlanningAPI/GetPortHeaderDetails?posId={0}&vesselId={1}", cancellationToken, QueryString.Value(posId), QueryString.Value(vesselId));
         }
 
-        public Task<object> GetPortLineupCrews(object request, CancellationToken cancellationToken)
+        public Task<List<PortCrewLineupDetail>> GetPortLineupCrews(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PortPlanningAPI/GetPortLineupCrews", request, cancellationToken);
+            return this.PostAsJSon<List<PortCrewLineupDetail>, object>("api/v1/PortPlanningAPI/GetPortLineupCrews", request, cancellationToken);
         }
 
-        public Task<object> GetPortOrders(object request, CancellationToken cancellationToken)
+        public Task<List<PortOrderDetail>> GetPortOrders(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PortPlanningAPI/GetPortOrders", request, cancellationToken);
+            return this.PostAsJSon<List<PortOrderDetail>, object>("api/v1/PortPlanningAPI/GetPortOrders", request, cancellationToken);
         }
 
-        public Task<object> GetPortOtherHeaderDetails(object request, CancellationToken cancellationToken)
+        public Task<PortOtherHeaderDetails> GetPortOtherHeaderDetails(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PortPlanningAPI/GetPortOtherHeaderDetails", request, cancellationToken);
+            return this.PostAsJSon<PortOtherHeaderDetails, object>("api/v1/PortPlanningAPI/GetPortOtherHeaderDetails", request, cancellationToken);
         }
 
-        public Task<object> GetPortPlanningActivity(object ppaId, CancellationToken cancellationToken)
+        public Task<PortPlanningActivityDetail> GetPortPlanningActivity(object ppaId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/PortPlanningAPI/GetPortPlanningActivity?ppaId={0}", cancellationToken, QueryString.Value(ppaId));
+            return this.Get<PortPlanningActivityDetail>("api/v1/PortPlanningAPI/GetPortPlanningActivity?ppaId={0}", cancellationToken, QueryString.Value(ppaId));
         }
 
-        public Task<object> GetPortPlanningLandingFormDetails(object request, CancellationToken cancellationToken)
+        public Task<List<PortLandingFormDetails>> GetPortPlanningLandingFormDetails(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PortPlanningAPI/GetPortPlanningLandingFormDetails", request, cancellationToken);
+            return this.PostAsJSon<List<PortLandingFormDetails>, object>("api/v1/PortPlanningAPI/GetPortPlanningLandingFormDetails", request, cancellationToken);
         }
 
-        public Task<object> GetPortPlanningTemplateDetail(string templateId, CancellationToken cancellationToken)
+        public Task<PortPlanningSearchParameters> GetPortPlanningTemplateDetail(string templateId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/PortPlanningAPI/GetPortPlanningTemplateDetail?templateId={0}", cancellationToken, QueryString.Value(templateId));
+            return this.Get<PortPlanningSearchParameters>("api/v1/PortPlanningAPI/GetPortPlanningTemplateDetail?templateId={0}", cancellationToken, QueryString.Value(templateId));
         }
 
-        public Task<object> GetRenewedVesselCertificates(object requestFilter, CancellationToken cancellationToken)
+        public Task<List<CertificatePreview>> GetRenewedVesselCertificates(CertificatePreviewFilter requestFilter, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PortPlanningAPI/GetRenewedVesselCertificates", requestFilter, cancellationToken);
+            return this.PostAsJSon<List<CertificatePreview>, CertificatePreviewFilter>("api/v1/PortPlanningAPI/GetRenewedVesselCertificates", requestFilter, cancellationToken);
         }
 
         public Task<int> GetSearchTemplateCountByUser(string userId, CancellationToken cancellationToken)
@@ -128,12 +133,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<int>("api/v1/PortPlanningAPI/GetSearchTemplateCountByUser?userId={0}", cancellationToken, QueryString.Value(userId));
         }
 
-        public Task<object> GetUserPreferenceTemplate(object request, CancellationToken cancellationToken)
+        public Task<List<UserPreferenceCategoryDetailReposne>> GetUserPreferenceTemplate(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PortPlanningAPI/GetUserPreferenceTemplate", request, cancellationToken);
+            return this.PostAsJSon<List<UserPreferenceCategoryDetailReposne>, object>("api/v1/PortPlanningAPI/GetUserPreferenceTemplate", request, cancellationToken);
         }
 
-        public Task<object> PortPlanningOverviewSearch(object request, PagedRequest pageRequest, CancellationToken cancellationToken)
+        public Task<object> PortPlanningOverviewSearch(PortPlanningOverviewRequest request, PagedRequest pageRequest, CancellationToken cancellationToken)
         {
             return this.PostAsJSon<object, object>("api/v1/PortPlanningAPI/PortPlanningOverviewSearch", new { request, pageRequest }, cancellationToken);
         }
@@ -153,14 +158,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/PortPlanningAPI/SaveDefectManagerInPortPlanning", request, cancellationToken);
         }
 
-        public Task<object> SaveFuelChangeOverDetail(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<FuelChangeOverDetail>> SaveFuelChangeOverDetail(FuelChangeOverDetail entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PortPlanningAPI/SaveFuelChangeOverDetail", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<FuelChangeOverDetail>, FuelChangeOverDetail>("api/v1/PortPlanningAPI/SaveFuelChangeOverDetail", entity, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> SaveItemInPortPlanning(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveItemInPortPlanning(PortCallRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/PortPlanningAPI/SaveItemInPortPlanning", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, PortCallRequest>("api/v1/PortPlanningAPI/SaveItemInPortPlanning", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> SaveLandingFormDetailsStatus(object request, CancellationToken cancellationToken)
@@ -168,19 +173,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/PortPlanningAPI/SaveLandingFormDetailsStatus", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> SavePortActivities(object portPlanningList, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SavePortActivities(List<PortPlanningActivityDetail> portPlanningList, bool value, CancellationToken cancellationToken)
         {
-            return this.Get<UpdateResponse<bool>>("api/v1/PortPlanningAPI/SavePortActivities?portPlanningList={0}&value={1}", cancellationToken, QueryString.Value(portPlanningList), QueryString.Value(value));
+            return this.PostAsJSon<UpdateResponse<bool>, List<PortPlanningActivityDetail>>(string.Format("api/v1/PortPlanningAPI/SavePortActivities?value={0}", QueryString.Value(value)), portPlanningList, cancellationToken);
         }
 
-        public Task<object> SavePortPlanningActivity(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<PortPlanningActivityDetail>> SavePortPlanningActivity(PortPlanningActivityDetail entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/PortPlanningAPI/SavePortPlanningActivity?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<PortPlanningActivityDetail>, PortPlanningActivityDetail>(string.Format("api/v1/PortPlanningAPI/SavePortPlanningActivity?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveSearchTemplate(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<PortPlanningSearchTemplate>> SaveSearchTemplate(PortPlanningSearchTemplate entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/PortPlanningAPI/SaveSearchTemplate?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<PortPlanningSearchTemplate>, PortPlanningSearchTemplate>(string.Format("api/v1/PortPlanningAPI/SaveSearchTemplate?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> UpdatePortActivityStatus(object request, CancellationToken cancellationToken)

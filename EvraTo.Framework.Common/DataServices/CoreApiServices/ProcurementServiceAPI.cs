@@ -2,12 +2,15 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
+using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Marine;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -21,19 +24,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<object> GetComponentsForOrderLookup(object requestComponent, PagedRequest request, CancellationToken cancellationToken)
+        public Task<object> GetComponentsForOrderLookup(ComponentSearchRequest requestComponent, PagedRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, PagedRequest>(string.Format("api/v1/ProcurementAPI/GetComponentsForOrderLookup?requestComponent={0}", QueryString.Value(requestComponent)), request, cancellationToken);
+            return this.PostAsJSon<object, object>("api/v1/ProcurementAPI/GetComponentsForOrderLookup", new { requestComponent, request }, cancellationToken);
         }
 
-        public Task<object> GetManagementVesselLookup(object vesselFilter, CancellationToken cancellationToken)
+        public Task<List<ManagementVesselDetail>> GetManagementVesselLookup(ManagementVesselFilter vesselFilter, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/ProcurementAPI/GetManagementVesselLookup", vesselFilter, cancellationToken);
+            return this.PostAsJSon<List<ManagementVesselDetail>, ManagementVesselFilter>("api/v1/ProcurementAPI/GetManagementVesselLookup", vesselFilter, cancellationToken);
         }
 
-        public Task<object> GetProjectLookupSearch(object searchRequest, CancellationToken cancellationToken)
+        public Task<List<ProjectLookupSearchResponse>> GetProjectLookupSearch(object searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/ProcurementAPI/GetProjectLookupSearch", searchRequest, cancellationToken);
+            return this.PostAsJSon<List<ProjectLookupSearchResponse>, object>("api/v1/ProcurementAPI/GetProjectLookupSearch", searchRequest, cancellationToken);
         }
 
         public Task<PagedResponse<List<AuxiliaryResponse>>> GetVesselAuxListPaged(PagedRequest request, object searchText, CancellationToken cancellationToken)

@@ -1,9 +1,11 @@
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Purchasing;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -22,9 +24,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/PurchaseOrderAPI/getEntPendingOrdCount", pendingCountRequest, cancellationToken);
         }
 
-        public Task<object> getFOAuthoriseFlag(object request, CancellationToken cancellationToken)
+        public Task<List<FoAuthoriseFlagResponse>> getFOAuthoriseFlag(PoFrightOrderDetailsReq request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchaseOrderAPI/getFOAuthoriseFlag", request, cancellationToken);
+            return this.PostAsJSon<List<FoAuthoriseFlagResponse>, PoFrightOrderDetailsReq>("api/v1/PurchaseOrderAPI/getFOAuthoriseFlag", request, cancellationToken);
         }
 
         public Task<object> getPurchaseOrders(object request, CancellationToken cancellationToken)

@@ -3,15 +3,46 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.Belvito;
+using EvraTo.Contracts.Custom.CMPDashboard;
+using EvraTo.Contracts.Custom.Catalogue;
+using EvraTo.Contracts.Custom.Common;
+using EvraTo.Contracts.Custom.ContractBase;
+using EvraTo.Contracts.Custom.DefectManager;
+using EvraTo.Contracts.Custom.EntityCatalogue;
+using EvraTo.Contracts.Custom.EntityPurchasing;
+using EvraTo.Contracts.Custom.EnvironmentalManagement;
+using EvraTo.Contracts.Custom.PlannedMaintenance;
+using EvraTo.Contracts.Custom.Purchasing;
+using EvraTo.Contracts.DtoClasses;
+using EvraTo.Contracts.DtoClasses.CompanyProcurementDetailTypes;
+using EvraTo.Contracts.Web.CustomEntities.PurchasingControlSchema.CustomEntity;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
+using EvraTo.DataServices.Shared.Contracts.Accounts.GeneralLedger;
+using EvraTo.DataServices.Shared.Contracts.CargoOps;
 using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.DataServices.Shared.Contracts.Imo;
 using EvraTo.DataServices.Shared.Contracts.ProcurementTOM;
 using EvraTo.DataServices.Shared.Contracts.Purchasing;
+using EvraTo.DataServices.Shared.DataServicesAPI;
+using EvraTo.DataServices.Shared.Enumerations.Purchasing;
+using EvraTo.DataServices.Shared.Helpers.Purchasing;
+using EvraTo.DataServices.Shared.ManagedEnumerations.Agent.CheckIn;
+using EvraTo.DataServices.Shared.Models;
+using EvraTo.DataServices.Shared.QueryParameters;
+using EvraTo.DataServices.Shared.Requests.Purchasing;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Authentication;
+using EvraTo.Framework.Common.Model.Catalogue;
+using EvraTo.Framework.Common.Model.Common;
+using EvraTo.Framework.Common.Model.Marine.DefectManager;
+using EvraTo.Framework.Common.Model.Marine.PMSOrders;
+using EvraTo.Framework.Common.Model.Purchasing;
+using EvraTo.Framework.Common.Model.SalesOrder;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -25,24 +56,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<string> AddEditPOTextDetails(object entity, CancellationToken cancellationToken)
+        public Task<string> AddEditPOTextDetails(PurchaseOrderTextDetail entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<string, object>("api/v1/PurchasingAPI/AddEditPOTextDetails", entity, cancellationToken);
+            return this.PostAsJSon<string, PurchaseOrderTextDetail>("api/v1/PurchasingAPI/AddEditPOTextDetails", entity, cancellationToken);
         }
 
-        public Task<UpdateResponse<CreateRequisitionRequest>> AddEditRequisitionDetail(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<CreateRequisitionRequest>> AddEditRequisitionDetail(AddEditRequisitionDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<CreateRequisitionRequest>, object>("api/v1/PurchasingAPI/AddEditRequisitionDetail", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<CreateRequisitionRequest>, AddEditRequisitionDetailRequest>("api/v1/PurchasingAPI/AddEditRequisitionDetail", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> AuthoriseRequisition(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> AuthoriseRequisition(AuthoriseRequisitionRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/PurchasingAPI/AuthoriseRequisition", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, AuthoriseRequisitionRequest>("api/v1/PurchasingAPI/AuthoriseRequisition", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> CancelPLOrder(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> CancelPLOrder(CancelPLOrderRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/PurchasingAPI/CancelPLOrder", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, CancelPLOrderRequest>("api/v1/PurchasingAPI/CancelPLOrder", request, cancellationToken);
         }
 
         public Task<OrderAccrualDetail> ChangeAccruals(ChangeAccrualRequest accrualDetails, CancellationToken cancellationToken)
@@ -55,24 +86,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, ChangeEntityAccrualRequest>("api/v1/PurchasingAPI/ChangeEntityAccruals", entity, cancellationToken);
         }
 
-        public Task<object> CheckCatalogueNameExists(object request, CancellationToken cancellationToken)
+        public Task<object> CheckCatalogueNameExists(CheckCatalogueNameExistsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/CheckCatalogueNameExists", request, cancellationToken);
+            return this.PostAsJSon<object, CheckCatalogueNameExistsRequest>("api/v1/PurchasingAPI/CheckCatalogueNameExists", request, cancellationToken);
         }
 
-        public Task<bool> CheckCmpGroupAssociateExists(object companyAssociateRequest, CancellationToken cancellationToken)
+        public Task<bool> CheckCmpGroupAssociateExists(CompanyAssociate companyAssociateRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/PurchasingAPI/CheckCmpGroupAssociateExists", companyAssociateRequest, cancellationToken);
+            return this.PostAsJSon<bool, CompanyAssociate>("api/v1/PurchasingAPI/CheckCmpGroupAssociateExists", companyAssociateRequest, cancellationToken);
         }
 
-        public Task<object> CheckEntityCatalogueNameExists(object request, CancellationToken cancellationToken)
+        public Task<object> CheckEntityCatalogueNameExists(CheckEntityCatalogueNameExistsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/CheckEntityCatalogueNameExists", request, cancellationToken);
+            return this.PostAsJSon<object, CheckEntityCatalogueNameExistsRequest>("api/v1/PurchasingAPI/CheckEntityCatalogueNameExists", request, cancellationToken);
         }
 
-        public Task<bool> CheckEntityInventoryPartExist(object part, CancellationToken cancellationToken)
+        public Task<bool> CheckEntityInventoryPartExist(EntityInventory part, CancellationToken cancellationToken)
         {
-            return this.Get<bool>("api/v1/PurchasingAPI/CheckEntityInventoryPartExist?part={0}", cancellationToken, QueryString.Value(part));
+            return this.PostAsJSon<bool, EntityInventory>("api/v1/PurchasingAPI/CheckEntityInventoryPartExist", part, cancellationToken);
         }
 
         public Task<bool> CheckMarketPlaceForOrder(PurchaseOrderIdentifier purchaseOrderIdentifier, CancellationToken cancellationToken)
@@ -85,14 +116,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PendingOrderAuthorisationDetail, object>("api/v1/PurchasingAPI/CheckOrderAuthorisationPending", request, cancellationToken);
         }
 
-        public Task<bool> CheckOrderCertificatesReceived(object request, CancellationToken cancellationToken)
+        public Task<bool> CheckOrderCertificatesReceived(CheckOrderCertificatesReceivedRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/PurchasingAPI/CheckOrderCertificatesReceived", request, cancellationToken);
+            return this.PostAsJSon<bool, CheckOrderCertificatesReceivedRequest>("api/v1/PurchasingAPI/CheckOrderCertificatesReceived", request, cancellationToken);
         }
 
-        public Task<bool> CheckOrderLinesExist(object request, CancellationToken cancellationToken)
+        public Task<bool> CheckOrderLinesExist(CheckOrderLinesExistRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/PurchasingAPI/CheckOrderLinesExist", request, cancellationToken);
+            return this.PostAsJSon<bool, CheckOrderLinesExistRequest>("api/v1/PurchasingAPI/CheckOrderLinesExist", request, cancellationToken);
         }
 
         public Task<bool> CheckPartExistsInEntComponent(object request, CancellationToken cancellationToken)
@@ -105,14 +136,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/PurchasingAPI/CheckPortRequiredForSupplier?companyId={0}", cancellationToken, QueryString.Value(companyId));
         }
 
-        public Task<object> CheckProcurementB2BUserExists(object request, CancellationToken cancellationToken)
+        public Task<object> CheckProcurementB2BUserExists(CheckProcurementB2BUserExistsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/CheckProcurementB2BUserExists", request, cancellationToken);
+            return this.PostAsJSon<object, CheckProcurementB2BUserExistsRequest>("api/v1/PurchasingAPI/CheckProcurementB2BUserExists", request, cancellationToken);
         }
 
-        public Task<bool> CheckServiceOrderLinesExist(object request, CancellationToken cancellationToken)
+        public Task<bool> CheckServiceOrderLinesExist(CheckServiceOrderLinesExistRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/PurchasingAPI/CheckServiceOrderLinesExist", request, cancellationToken);
+            return this.PostAsJSon<bool, CheckServiceOrderLinesExistRequest>("api/v1/PurchasingAPI/CheckServiceOrderLinesExist", request, cancellationToken);
         }
 
         public Task<object> CheckSupplierExistsForCatalogue(object checkSupplierExistsForCatalogRequest, CancellationToken cancellationToken)
@@ -130,24 +161,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/CloseEntityOrder", request, cancellationToken);
         }
 
-        public Task<object> CloseOrder(object request, CancellationToken cancellationToken)
+        public Task<GoodReceiptHeaderDetail> CloseOrder(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/CloseOrder", request, cancellationToken);
+            return this.PostAsJSon<GoodReceiptHeaderDetail, object>("api/v1/PurchasingAPI/CloseOrder", request, cancellationToken);
         }
 
-        public Task<object> CreateEntityInvoice(object entity, CancellationToken cancellationToken)
+        public Task<EntityInvoiceResponse> CreateEntityInvoice(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/CreateEntityInvoice", entity, cancellationToken);
+            return this.PostAsJSon<EntityInvoiceResponse, object>("api/v1/PurchasingAPI/CreateEntityInvoice", entity, cancellationToken);
         }
 
-        public Task<object> CreateEntityRequisition(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<CreateEntityRequisitionDetail>> CreateEntityRequisition(CreateEntityRequisitionRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/CreateEntityRequisition", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<CreateEntityRequisitionDetail>, CreateEntityRequisitionRequest>("api/v1/PurchasingAPI/CreateEntityRequisition", request, cancellationToken);
         }
 
-        public Task<object> CreateEntitySericeRequisition(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<CreateEntityServiceRequisitionDetail>> CreateEntitySericeRequisition(CreateEntitySericeRequisitionRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/CreateEntitySericeRequisition", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<CreateEntityServiceRequisitionDetail>, CreateEntitySericeRequisitionRequest>("api/v1/PurchasingAPI/CreateEntitySericeRequisition", request, cancellationToken);
         }
 
         public Task<bool> DeleteCompanyCertificate(object cceId, CancellationToken cancellationToken)
@@ -180,9 +211,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/PurchasingAPI/DeleteDeliveryAddress?deaId={0}", cancellationToken, QueryString.Value(deaId));
         }
 
-        public Task<UpdateResponse<bool>> DeleteEntityOrderTrackingDetail(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> DeleteEntityOrderTrackingDetail(DeleteEntityOrderTrackingDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/PurchasingAPI/DeleteEntityOrderTrackingDetail", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, DeleteEntityOrderTrackingDetailRequest>("api/v1/PurchasingAPI/DeleteEntityOrderTrackingDetail", request, cancellationToken);
         }
 
         public Task<bool> DeleteEntityTechnicalDocument(object technicalDocumentId, CancellationToken cancellationToken)
@@ -205,14 +236,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<Boolean>, object>("api/v1/PurchasingAPI/DisputeEntityComparatorInvoice", request, cancellationToken);
         }
 
-        public Task<object> EntPurchGetSearchOrderPaged(object coreRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<EntPurchSearchOrderRes>>> EntPurchGetSearchOrderPaged(CorePagedRequest<EntPurchSearchOrderReq> coreRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/EntPurchGetSearchOrderPaged", coreRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<EntPurchSearchOrderRes>>, CorePagedRequest<EntPurchSearchOrderReq>>("api/v1/PurchasingAPI/EntPurchGetSearchOrderPaged", coreRequest, cancellationToken);
         }
 
-        public Task<object> GetApplicableCatalogIds(object request, CancellationToken cancellationToken)
+        public Task<List<AvailableCatalogResponse>> GetApplicableCatalogIds(AvailableCatalogRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetApplicableCatalogIds", request, cancellationToken);
+            return this.PostAsJSon<List<AvailableCatalogResponse>, AvailableCatalogRequest>("api/v1/PurchasingAPI/GetApplicableCatalogIds", request, cancellationToken);
         }
 
         public Task<object> GetAssociatedCompanies(string companyId, CancellationToken cancellationToken)
@@ -225,29 +256,29 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetAttachableRelatedSuppliers", attachCompanySearchRequest, cancellationToken);
         }
 
-        public Task<List<AuditLogDetail>> GetAuditLogs(object request, CancellationToken cancellationToken)
+        public Task<List<AuditLogDetail>> GetAuditLogs(GetAuditLogsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<AuditLogDetail>, object>("api/v1/PurchasingAPI/GetAuditLogs", request, cancellationToken);
+            return this.PostAsJSon<List<AuditLogDetail>, GetAuditLogsRequest>("api/v1/PurchasingAPI/GetAuditLogs", request, cancellationToken);
         }
 
-        public Task<object> GetAuthorisePendingOrderByCoy(object request, CancellationToken cancellationToken)
+        public Task<object> GetAuthorisePendingOrderByCoy(GetAuthorisePendingOrderByCoyRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetAuthorisePendingOrderByCoy", request, cancellationToken);
+            return this.PostAsJSon<object, GetAuthorisePendingOrderByCoyRequest>("api/v1/PurchasingAPI/GetAuthorisePendingOrderByCoy", request, cancellationToken);
         }
 
-        public Task<object> GetAuthorisePendingOrderByUserId(string usrId, CancellationToken cancellationToken)
+        public Task<List<OrderPreview>> GetAuthorisePendingOrderByUserId(string usrId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/PurchasingAPI/GetAuthorisePendingOrderByUserId?usrId={0}", cancellationToken, QueryString.Value(usrId));
+            return this.Get<List<OrderPreview>>("api/v1/PurchasingAPI/GetAuthorisePendingOrderByUserId?usrId={0}", cancellationToken, QueryString.Value(usrId));
         }
 
-        public Task<object> GetAuxiliaryDetailByEinId(object request, CancellationToken cancellationToken)
+        public Task<object> GetAuxiliaryDetailByEinId(GetAuxiliaryDetailByEinIdRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetAuxiliaryDetailByEinId", request, cancellationToken);
+            return this.PostAsJSon<object, GetAuxiliaryDetailByEinIdRequest>("api/v1/PurchasingAPI/GetAuxiliaryDetailByEinId", request, cancellationToken);
         }
 
-        public Task<object> GetAvailablePortsForCountry(string portId, CancellationToken cancellationToken)
+        public Task<List<CompanyPorts>> GetAvailablePortsForCountry(string portId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/PurchasingAPI/GetAvailablePortsForCountry?portId={0}", cancellationToken, QueryString.Value(portId));
+            return this.Get<List<CompanyPorts>>("api/v1/PurchasingAPI/GetAvailablePortsForCountry?portId={0}", cancellationToken, QueryString.Value(portId));
         }
 
         public Task<object> GetAvailableTOMCategoryForRole(string roleId, CancellationToken cancellationToken)
@@ -255,9 +286,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/PurchasingAPI/GetAvailableTOMCategoryForRole?roleId={0}", cancellationToken, QueryString.Value(roleId));
         }
 
-        public Task<object> GetAvailableTOMRoleForCategory(string categoryId, CancellationToken cancellationToken)
+        public Task<List<PTOMRoleDetail>> GetAvailableTOMRoleForCategory(string categoryId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/PurchasingAPI/GetAvailableTOMRoleForCategory?categoryId={0}", cancellationToken, QueryString.Value(categoryId));
+            return this.Get<List<PTOMRoleDetail>>("api/v1/PurchasingAPI/GetAvailableTOMRoleForCategory?categoryId={0}", cancellationToken, QueryString.Value(categoryId));
         }
 
         public Task<PagedResponse<List<UserDetails>>> GetAvailableUserForTOMRole(object getUnmappedCrewToRoleRequest, CancellationToken cancellationToken)
@@ -275,19 +306,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, String>("api/v1/PurchasingAPI/GetCatalogItemDetail", catalogItemId, cancellationToken);
         }
 
-        public Task<object> GetCatalogSuppliersOfferForOrder(object request, CancellationToken cancellationToken)
+        public Task<List<CatalogSupplierResponse>> GetCatalogSuppliersOfferForOrder(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetCatalogSuppliersOfferForOrder", request, cancellationToken);
+            return this.PostAsJSon<List<CatalogSupplierResponse>, object>("api/v1/PurchasingAPI/GetCatalogSuppliersOfferForOrder", request, cancellationToken);
         }
 
-        public Task<object> GetCatalogsByCompanyId(object companyId, CancellationToken cancellationToken)
+        public Task<List<CatalogueHeaderDetail>> GetCatalogsByCompanyId(object companyId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/PurchasingAPI/GetCatalogsByCompanyId?companyId={0}", cancellationToken, QueryString.Value(companyId));
+            return this.Get<List<CatalogueHeaderDetail>>("api/v1/PurchasingAPI/GetCatalogsByCompanyId?companyId={0}", cancellationToken, QueryString.Value(companyId));
         }
 
-        public Task<object> GetCatalogueDetailById(object request, CancellationToken cancellationToken)
+        public Task<CatalogueHeaderDetail> GetCatalogueDetailById(GetCatalogueDetailByIdRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetCatalogueDetailById", request, cancellationToken);
+            return this.PostAsJSon<CatalogueHeaderDetail, GetCatalogueDetailByIdRequest>("api/v1/PurchasingAPI/GetCatalogueDetailById", request, cancellationToken);
         }
 
         public Task<object> GetCatalogueDetailsPaged(object request, CancellationToken cancellationToken)
@@ -295,9 +326,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetCatalogueDetailsPaged", request, cancellationToken);
         }
 
-        public Task<object> GetCatalogueMappedSuppliers(object request, CancellationToken cancellationToken)
+        public Task<List<CatalogSupplierDetails>> GetCatalogueMappedSuppliers(GetCatalogueMappedSuppliersRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetCatalogueMappedSuppliers", request, cancellationToken);
+            return this.PostAsJSon<List<CatalogSupplierDetails>, GetCatalogueMappedSuppliersRequest>("api/v1/PurchasingAPI/GetCatalogueMappedSuppliers", request, cancellationToken);
         }
 
         public Task<object> GetCategoryDetailById(string categoryId, CancellationToken cancellationToken)
@@ -305,14 +336,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/PurchasingAPI/GetCategoryDetailById?categoryId={0}", cancellationToken, QueryString.Value(categoryId));
         }
 
-        public Task<object> GetCategoryList(object categoryFilter, CancellationToken cancellationToken)
+        public Task<object> GetCategoryList(CategoryListFilter categoryFilter, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetCategoryList", categoryFilter, cancellationToken);
+            return this.PostAsJSon<object, CategoryListFilter>("api/v1/PurchasingAPI/GetCategoryList", categoryFilter, cancellationToken);
         }
 
-        public Task<object> GetCategoryRoles(string categoryId, CancellationToken cancellationToken)
+        public Task<List<TOMRoleDetails>> GetCategoryRoles(string categoryId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/PurchasingAPI/GetCategoryRoles?categoryId={0}", cancellationToken, QueryString.Value(categoryId));
+            return this.Get<List<TOMRoleDetails>>("api/v1/PurchasingAPI/GetCategoryRoles?categoryId={0}", cancellationToken, QueryString.Value(categoryId));
         }
 
         public Task<Lookup> GetCmpPrimaryCategory(string companyId, CancellationToken cancellationToken)
@@ -335,9 +366,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/PurchasingAPI/GetCompanyCertificateForEdit?value={0}", cancellationToken, QueryString.Value(value));
         }
 
-        public Task<object> GetCompanyCertificateList(string companyId, CancellationToken cancellationToken)
+        public Task<List<CompanyCertificateDocumentDetail>> GetCompanyCertificateList(string companyId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/PurchasingAPI/GetCompanyCertificateList?companyId={0}", cancellationToken, QueryString.Value(companyId));
+            return this.Get<List<CompanyCertificateDocumentDetail>>("api/v1/PurchasingAPI/GetCompanyCertificateList?companyId={0}", cancellationToken, QueryString.Value(companyId));
         }
 
         public Task<object> GetCompanyDetailsById(string companyId, CancellationToken cancellationToken)
@@ -345,29 +376,29 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/PurchasingAPI/GetCompanyDetailsById?companyId={0}", cancellationToken, QueryString.Value(companyId));
         }
 
-        public Task<object> GetCompanyDiscountByCmpId(string companyId, CancellationToken cancellationToken)
+        public Task<List<CompanyEarlyPaymentDiscountDetail>> GetCompanyDiscountByCmpId(string companyId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/PurchasingAPI/GetCompanyDiscountByCmpId?companyId={0}", cancellationToken, QueryString.Value(companyId));
+            return this.Get<List<CompanyEarlyPaymentDiscountDetail>>("api/v1/PurchasingAPI/GetCompanyDiscountByCmpId?companyId={0}", cancellationToken, QueryString.Value(companyId));
         }
 
-        public Task<object> GetCompanyHFMAuxDetails(object request, CancellationToken cancellationToken)
+        public Task<CompanyHFMAuxDetails> GetCompanyHFMAuxDetails(GetCompanyHFMAuxDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetCompanyHFMAuxDetails", request, cancellationToken);
+            return this.PostAsJSon<CompanyHFMAuxDetails, GetCompanyHFMAuxDetailsRequest>("api/v1/PurchasingAPI/GetCompanyHFMAuxDetails", request, cancellationToken);
         }
 
-        public Task<object> GetCompanyPaymentTermsByCompanyId(string invoiceSupplierId, CancellationToken cancellationToken)
+        public Task<CompanyPaymentTerms> GetCompanyPaymentTermsByCompanyId(string invoiceSupplierId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/PurchasingAPI/GetCompanyPaymentTermsByCompanyId?invoiceSupplierId={0}", cancellationToken, QueryString.Value(invoiceSupplierId));
+            return this.Get<CompanyPaymentTerms>("api/v1/PurchasingAPI/GetCompanyPaymentTermsByCompanyId?invoiceSupplierId={0}", cancellationToken, QueryString.Value(invoiceSupplierId));
         }
 
-        public Task<object> GetCompanyPorts(string companyId, CancellationToken cancellationToken)
+        public Task<List<CompanyPorts>> GetCompanyPorts(string companyId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/PurchasingAPI/GetCompanyPorts?companyId={0}", cancellationToken, QueryString.Value(companyId));
+            return this.Get<List<CompanyPorts>>("api/v1/PurchasingAPI/GetCompanyPorts?companyId={0}", cancellationToken, QueryString.Value(companyId));
         }
 
-        public Task<object> GetCompanyProcurementDetail(string companyId, CancellationToken cancellationToken)
+        public Task<CompanyProcurementDetail> GetCompanyProcurementDetail(string companyId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/PurchasingAPI/GetCompanyProcurementDetail?companyId={0}", cancellationToken, QueryString.Value(companyId));
+            return this.Get<CompanyProcurementDetail>("api/v1/PurchasingAPI/GetCompanyProcurementDetail?companyId={0}", cancellationToken, QueryString.Value(companyId));
         }
 
         public Task<object> GetCompanyProcurementStatsById(object request, CancellationToken cancellationToken)
@@ -380,14 +411,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<Lookup, object>("api/v1/PurchasingAPI/GetComponentAccountCode", request, cancellationToken);
         }
 
-        public Task<object> GetComponentsForOrder(object corePagedrequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<ComponentSearchResponse>>> GetComponentsForOrder(CorePagedRequest<ComponentSearchRequest> corePagedrequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetComponentsForOrder", corePagedrequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<ComponentSearchResponse>>, CorePagedRequest<ComponentSearchRequest>>("api/v1/PurchasingAPI/GetComponentsForOrder", corePagedrequest, cancellationToken);
         }
 
-        public Task<PagedResponse<List<Lookup>>> GetConsumablesCatalogue(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<Lookup>>> GetConsumablesCatalogue(CorePagedRequest<GetConsumablesCatalogueRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PagedResponse<List<Lookup>>, object>("api/v1/PurchasingAPI/GetConsumablesCatalogue", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<Lookup>>, CorePagedRequest<GetConsumablesCatalogueRequest>>("api/v1/PurchasingAPI/GetConsumablesCatalogue", request, cancellationToken);
         }
 
         public Task<object> GetContactByContactId(object ccoId, CancellationToken cancellationToken)
@@ -410,44 +441,44 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetContractsByCompanyId", request, cancellationToken);
         }
 
-        public Task<object> GetCreditDaysResponsibleOffices(CancellationToken cancellationToken)
+        public Task<List<CompanySearchResponse>> GetCreditDaysResponsibleOffices(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/PurchasingAPI/GetCreditDaysResponsibleOffices", cancellationToken);
+            return this.Get<List<CompanySearchResponse>>("api/v1/PurchasingAPI/GetCreditDaysResponsibleOffices", cancellationToken);
         }
 
-        public Task<object> GetCurrencies(CancellationToken cancellationToken)
+        public Task<List<CompanyCurrency>> GetCurrencies(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/PurchasingAPI/GetCurrencies", cancellationToken);
+            return this.Get<List<CompanyCurrency>>("api/v1/PurchasingAPI/GetCurrencies", cancellationToken);
         }
 
-        public Task<object> GetCurrenciesByCompanyId(string companyId, CancellationToken cancellationToken)
+        public Task<List<CompanyCurrency>> GetCurrenciesByCompanyId(string companyId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/PurchasingAPI/GetCurrenciesByCompanyId?companyId={0}", cancellationToken, QueryString.Value(companyId));
+            return this.Get<List<CompanyCurrency>>("api/v1/PurchasingAPI/GetCurrenciesByCompanyId?companyId={0}", cancellationToken, QueryString.Value(companyId));
         }
 
-        public Task<object> GetCurrentOrderDeliveryDetail(object request, CancellationToken cancellationToken)
+        public Task<OrderDeliveryDetails> GetCurrentOrderDeliveryDetail(GetCurrentOrderDeliveryDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetCurrentOrderDeliveryDetail", request, cancellationToken);
+            return this.PostAsJSon<OrderDeliveryDetails, GetCurrentOrderDeliveryDetailRequest>("api/v1/PurchasingAPI/GetCurrentOrderDeliveryDetail", request, cancellationToken);
         }
 
-        public Task<object> GetDefectiveOrdersByCoyPaged(object corePagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<DefectiveOrderDetailsResponse>>> GetDefectiveOrdersByCoyPaged(object corePagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetDefectiveOrdersByCoyPaged", corePagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<DefectiveOrderDetailsResponse>>, object>("api/v1/PurchasingAPI/GetDefectiveOrdersByCoyPaged", corePagedRequest, cancellationToken);
         }
 
-        public Task<object> GetDeliveryAddressByDeaId(object request, CancellationToken cancellationToken)
+        public Task<CompanyDeliveryAddress> GetDeliveryAddressByDeaId(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetDeliveryAddressByDeaId", request, cancellationToken);
+            return this.PostAsJSon<CompanyDeliveryAddress, object>("api/v1/PurchasingAPI/GetDeliveryAddressByDeaId", request, cancellationToken);
         }
 
-        public Task<object> GetDeliveryAddressesByCompanyId(object request, CancellationToken cancellationToken)
+        public Task<List<CompanyDeliveryAddress>> GetDeliveryAddressesByCompanyId(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetDeliveryAddressesByCompanyId", request, cancellationToken);
+            return this.PostAsJSon<List<CompanyDeliveryAddress>, object>("api/v1/PurchasingAPI/GetDeliveryAddressesByCompanyId", request, cancellationToken);
         }
 
-        public Task<object> GetEntCatalogueDetailsPaged(object request, CancellationToken cancellationToken)
+        public Task<object> GetEntCatalogueDetailsPaged(CorePagedRequest<EntCatalogueItemRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetEntCatalogueDetailsPaged", request, cancellationToken);
+            return this.PostAsJSon<object, CorePagedRequest<EntCatalogueItemRequest>>("api/v1/PurchasingAPI/GetEntCatalogueDetailsPaged", request, cancellationToken);
         }
 
         public Task<List<Lookup>> GetEntCategoryDetails(object request, CancellationToken cancellationToken)
@@ -460,14 +491,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetEntCompRecoveryAuxDetailByErdId", request, cancellationToken);
         }
 
-        public Task<object> GetEntInvComparatorDetail(string invoiceId, CancellationToken cancellationToken)
+        public Task<EditEntityComparatorInvoiceDetail> GetEntInvComparatorDetail(string invoiceId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/PurchasingAPI/GetEntInvComparatorDetail?invoiceId={0}", cancellationToken, QueryString.Value(invoiceId));
+            return this.Get<EditEntityComparatorInvoiceDetail>("api/v1/PurchasingAPI/GetEntInvComparatorDetail?invoiceId={0}", cancellationToken, QueryString.Value(invoiceId));
         }
 
-        public Task<object> GetEntPurchaseOrderByProject(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<EntProjectPurchaseOrderResponse>>> GetEntPurchaseOrderByProject(CorePagedRequest<EntProjectSalesOrderRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetEntPurchaseOrderByProject", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<EntProjectPurchaseOrderResponse>>, CorePagedRequest<EntProjectSalesOrderRequest>>("api/v1/PurchasingAPI/GetEntPurchaseOrderByProject", request, cancellationToken);
         }
 
         public Task<object> GetEntSparePartsPaged(object entity, CancellationToken cancellationToken)
@@ -475,14 +506,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetEntSparePartsPaged", entity, cancellationToken);
         }
 
-        public Task<object> GetEntSupDetailsForQuoteAuth(object request, CancellationToken cancellationToken)
+        public Task<object> GetEntSupDetailsForQuoteAuth(GetEntSupDetailsForQuoteAuthRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetEntSupDetailsForQuoteAuth", request, cancellationToken);
+            return this.PostAsJSon<object, GetEntSupDetailsForQuoteAuthRequest>("api/v1/PurchasingAPI/GetEntSupDetailsForQuoteAuth", request, cancellationToken);
         }
 
-        public Task<List<Lookup>> GetEntityAuxiliaryDetailByEolId(object request, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetEntityAuxiliaryDetailByEolId(GetEntityAuxiliaryDetailByEolIdRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<Lookup>, object>("api/v1/PurchasingAPI/GetEntityAuxiliaryDetailByEolId", request, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, GetEntityAuxiliaryDetailByEolIdRequest>("api/v1/PurchasingAPI/GetEntityAuxiliaryDetailByEolId", request, cancellationToken);
         }
 
         public Task<object> GetEntityAuxiliaryDetailByIedId(object request, CancellationToken cancellationToken)
@@ -490,9 +521,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetEntityAuxiliaryDetailByIedId", request, cancellationToken);
         }
 
-        public Task<object> GetEntityCatalogueMappedSuppliers(string echId, CancellationToken cancellationToken)
+        public Task<List<EntCatalogueSupplierDetails>> GetEntityCatalogueMappedSuppliers(string echId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/PurchasingAPI/GetEntityCatalogueMappedSuppliers?echId={0}", cancellationToken, QueryString.Value(echId));
+            return this.Get<List<EntCatalogueSupplierDetails>>("api/v1/PurchasingAPI/GetEntityCatalogueMappedSuppliers?echId={0}", cancellationToken, QueryString.Value(echId));
         }
 
         public Task<object> GetEntityCategoryHierarchyByEppId(object request, CancellationToken cancellationToken)
@@ -500,19 +531,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetEntityCategoryHierarchyByEppId", request, cancellationToken);
         }
 
-        public Task<object> GetEntityComponentTree(object request, CancellationToken cancellationToken)
+        public Task<List<EntityComponentTreeResponse>> GetEntityComponentTree(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetEntityComponentTree", request, cancellationToken);
+            return this.PostAsJSon<List<EntityComponentTreeResponse>, object>("api/v1/PurchasingAPI/GetEntityComponentTree", request, cancellationToken);
         }
 
-        public Task<CreateEntityInvoiceOrderDetails> GetEntityOrderDetailsToCreateInvoice(object request, CancellationToken cancellationToken)
+        public Task<CreateEntityInvoiceOrderDetails> GetEntityOrderDetailsToCreateInvoice(GetEntityOrderDetailsToCreateInvoiceRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<CreateEntityInvoiceOrderDetails, object>("api/v1/PurchasingAPI/GetEntityOrderDetailsToCreateInvoice", request, cancellationToken);
+            return this.PostAsJSon<CreateEntityInvoiceOrderDetails, GetEntityOrderDetailsToCreateInvoiceRequest>("api/v1/PurchasingAPI/GetEntityOrderDetailsToCreateInvoice", request, cancellationToken);
         }
 
-        public Task<object> GetEntityOrderHeaderDetail(object request, CancellationToken cancellationToken)
+        public Task<EntityOrderHeaderDetail> GetEntityOrderHeaderDetail(GetEntityOrderHeaderDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetEntityOrderHeaderDetail", request, cancellationToken);
+            return this.PostAsJSon<EntityOrderHeaderDetail, GetEntityOrderHeaderDetailRequest>("api/v1/PurchasingAPI/GetEntityOrderHeaderDetail", request, cancellationToken);
         }
 
         public Task<List<Lookup>> GetEntityOrderNoteTypes(object request, CancellationToken cancellationToken)
@@ -520,14 +551,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<Lookup>, object>("api/v1/PurchasingAPI/GetEntityOrderNoteTypes", request, cancellationToken);
         }
 
-        public Task<object> GetEntityOrderNotes(object request, CancellationToken cancellationToken)
+        public Task<EntityOrderHeaderDetail> GetEntityOrderNotes(GetEntityOrderNotesRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetEntityOrderNotes", request, cancellationToken);
+            return this.PostAsJSon<EntityOrderHeaderDetail, GetEntityOrderNotesRequest>("api/v1/PurchasingAPI/GetEntityOrderNotes", request, cancellationToken);
         }
 
-        public Task<object> GetEntityPOInvoiceDetailLines(object request, CancellationToken cancellationToken)
+        public Task<List<EntityPOInvoiceOrderLineDetail>> GetEntityPOInvoiceDetailLines(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetEntityPOInvoiceDetailLines", request, cancellationToken);
+            return this.PostAsJSon<List<EntityPOInvoiceOrderLineDetail>, object>("api/v1/PurchasingAPI/GetEntityPOInvoiceDetailLines", request, cancellationToken);
         }
 
         public Task<object> GetEntityPurchaseOrderStages(CancellationToken cancellationToken)
@@ -535,24 +566,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/PurchasingAPI/GetEntityPurchaseOrderStages", cancellationToken);
         }
 
-        public Task<object> GetEntityPurchaseOrderStatuses(CancellationToken cancellationToken)
+        public Task<List<EntityPurchaseOrderStatusDetail>> GetEntityPurchaseOrderStatuses(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/PurchasingAPI/GetEntityPurchaseOrderStatuses", cancellationToken);
+            return this.Get<List<EntityPurchaseOrderStatusDetail>>("api/v1/PurchasingAPI/GetEntityPurchaseOrderStatuses", cancellationToken);
         }
 
-        public Task<object> GetEntityServicesByCoyPaged(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<EntityPartSearchResponse>>> GetEntityServicesByCoyPaged(CorePagedRequest<GetEntityServicesByCoyRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetEntityServicesByCoyPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<EntityPartSearchResponse>>, CorePagedRequest<GetEntityServicesByCoyRequest>>("api/v1/PurchasingAPI/GetEntityServicesByCoyPaged", request, cancellationToken);
         }
 
-        public Task<object> GetEntitySparePartDetail(string selectedPartId, CancellationToken cancellationToken)
+        public Task<EntitySparePartDetail> GetEntitySparePartDetail(string selectedPartId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/PurchasingAPI/GetEntitySparePartDetail?selectedPartId={0}", cancellationToken, QueryString.Value(selectedPartId));
+            return this.Get<EntitySparePartDetail>("api/v1/PurchasingAPI/GetEntitySparePartDetail?selectedPartId={0}", cancellationToken, QueryString.Value(selectedPartId));
         }
 
-        public Task<object> GetEntityUnmatchedDetailForEdit(string invoiceId, CancellationToken cancellationToken)
+        public Task<EditEntityComparatorInvoiceDetail> GetEntityUnmatchedDetailForEdit(string invoiceId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/PurchasingAPI/GetEntityUnmatchedDetailForEdit?invoiceId={0}", cancellationToken, QueryString.Value(invoiceId));
+            return this.Get<EditEntityComparatorInvoiceDetail>("api/v1/PurchasingAPI/GetEntityUnmatchedDetailForEdit?invoiceId={0}", cancellationToken, QueryString.Value(invoiceId));
         }
 
         public Task<UpdateResponse<bool>> GetExceptionInvoiceDetailPaged(object corePagedRequest, CancellationToken cancellationToken)
@@ -560,19 +591,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/PurchasingAPI/GetExceptionInvoiceDetailPaged", corePagedRequest, cancellationToken);
         }
 
-        public Task<int> GetExpectedOrderCount(object request, CancellationToken cancellationToken)
+        public Task<int> GetExpectedOrderCount(GetExpectedOrderCountRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<int, object>("api/v1/PurchasingAPI/GetExpectedOrderCount", request, cancellationToken);
+            return this.PostAsJSon<int, GetExpectedOrderCountRequest>("api/v1/PurchasingAPI/GetExpectedOrderCount", request, cancellationToken);
         }
 
-        public Task<object> GetExpectedOrders(string vesselId, CancellationToken cancellationToken)
+        public Task<List<ExpectedOrderDetail>> GetExpectedOrders(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/PurchasingAPI/GetExpectedOrders?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<List<ExpectedOrderDetail>>("api/v1/PurchasingAPI/GetExpectedOrders?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> GetExpectedOrdersByPosition(object posId, CancellationToken cancellationToken)
+        public Task<List<ExpectedOrderDetail>> GetExpectedOrdersByPosition(object posId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/PurchasingAPI/GetExpectedOrdersByPosition?posId={0}", cancellationToken, QueryString.Value(posId));
+            return this.Get<List<ExpectedOrderDetail>>("api/v1/PurchasingAPI/GetExpectedOrdersByPosition?posId={0}", cancellationToken, QueryString.Value(posId));
         }
 
         public Task<object> GetFilesExportedImported(bool includeDate, bool includeRFQSent, bool includeFreightSent, bool includeQuotesReceived, bool includeFreightReceived, DateTime date, string filename, string coy_id, string orderno, CancellationToken cancellationToken)
@@ -580,14 +611,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/PurchasingAPI/GetFilesExportedImported?includeDate={0}&includeRFQSent={1}&includeFreightSent={2}&includeQuotesReceived={3}&includeFreightReceived={4}&date={5}&filename={6}&coy_id={7}&orderno={8}", cancellationToken, QueryString.Value(includeDate), QueryString.Value(includeRFQSent), QueryString.Value(includeFreightSent), QueryString.Value(includeQuotesReceived), QueryString.Value(includeFreightReceived), QueryString.Value(date), QueryString.Value(filename), QueryString.Value(coy_id), QueryString.Value(orderno));
         }
 
-        public Task<object> GetFreightOrderCargoInfoDetails(object request, CancellationToken cancellationToken)
+        public Task<List<FreightOrderCargoEntityDetails>> GetFreightOrderCargoInfoDetails(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetFreightOrderCargoInfoDetails", request, cancellationToken);
+            return this.PostAsJSon<List<FreightOrderCargoEntityDetails>, object>("api/v1/PurchasingAPI/GetFreightOrderCargoInfoDetails", request, cancellationToken);
         }
 
-        public Task<object> GetGoodReceipt(object request, CancellationToken cancellationToken)
+        public Task<GoodReceiptHeaderDetail> GetGoodReceipt(GoodReceiptDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetGoodReceipt", request, cancellationToken);
+            return this.PostAsJSon<GoodReceiptHeaderDetail, GoodReceiptDetailRequest>("api/v1/PurchasingAPI/GetGoodReceipt", request, cancellationToken);
         }
 
         public Task<object> GetGoodReceiptAttachments(object request, CancellationToken cancellationToken)
@@ -600,9 +631,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<string>("api/v1/PurchasingAPI/GetIHMProviders", cancellationToken);
         }
 
-        public Task<object> GetInvoiceDetailsByEicId(string eicId, CancellationToken cancellationToken)
+        public Task<List<EntityPOInvoiceOrderLineDetail>> GetInvoiceDetailsByEicId(string eicId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/PurchasingAPI/GetInvoiceDetailsByEicId?eicId={0}", cancellationToken, QueryString.Value(eicId));
+            return this.Get<List<EntityPOInvoiceOrderLineDetail>>("api/v1/PurchasingAPI/GetInvoiceDetailsByEicId?eicId={0}", cancellationToken, QueryString.Value(eicId));
         }
 
         public Task<PagedResponse<List<EntityComparatorInvoiceSearchResponse>>> GetLandingEntityComparatorInvoiceList(object coreRequest, CancellationToken cancellationToken)
@@ -640,24 +671,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/PurchasingAPI/GetLastShipServFileImported", cancellationToken);
         }
 
-        public Task<object> GetLinkedDefectsByOrderId(object request, CancellationToken cancellationToken)
+        public Task<List<LinkedDefectDetailsResponse>> GetLinkedDefectsByOrderId(GetLinkedDefectsByOrderIdRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetLinkedDefectsByOrderId", request, cancellationToken);
+            return this.PostAsJSon<List<LinkedDefectDetailsResponse>, GetLinkedDefectsByOrderIdRequest>("api/v1/PurchasingAPI/GetLinkedDefectsByOrderId", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> GetLinkedOrderLinesDetail(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> GetLinkedOrderLinesDetail(LinkedModuleDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/PurchasingAPI/GetLinkedOrderLinesDetail", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, LinkedModuleDetailRequest>("api/v1/PurchasingAPI/GetLinkedOrderLinesDetail", request, cancellationToken);
         }
 
-        public Task<object> GetLinkedOrders(object request, CancellationToken cancellationToken)
+        public Task<List<LinkedDefectCorrectiveActionResponse>> GetLinkedOrders(LinkedModuleDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetLinkedOrders", request, cancellationToken);
+            return this.PostAsJSon<List<LinkedDefectCorrectiveActionResponse>, LinkedModuleDetailRequest>("api/v1/PurchasingAPI/GetLinkedOrders", request, cancellationToken);
         }
 
-        public Task<object> GetMakerDetailById(string makerId, CancellationToken cancellationToken)
+        public Task<PpmMakerDetails> GetMakerDetailById(string makerId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/PurchasingAPI/GetMakerDetailById?makerId={0}", cancellationToken, QueryString.Value(makerId));
+            return this.Get<PpmMakerDetails>("api/v1/PurchasingAPI/GetMakerDetailById?makerId={0}", cancellationToken, QueryString.Value(makerId));
         }
 
         public Task<object> GetMappedCatalogueDetail(object request, CancellationToken cancellationToken)
@@ -665,24 +696,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetMappedCatalogueDetail", request, cancellationToken);
         }
 
-        public Task<object> GetMappedComponentForService(string vesselInventoryId, CancellationToken cancellationToken)
+        public Task<List<SearchJobMapComponentResponse>> GetMappedComponentForService(string vesselInventoryId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/PurchasingAPI/GetMappedComponentForService?vesselInventoryId={0}", cancellationToken, QueryString.Value(vesselInventoryId));
+            return this.Get<List<SearchJobMapComponentResponse>>("api/v1/PurchasingAPI/GetMappedComponentForService?vesselInventoryId={0}", cancellationToken, QueryString.Value(vesselInventoryId));
         }
 
-        public Task<object> GetMappedSystemAreaList(object request, CancellationToken cancellationToken)
+        public Task<List<PTOMMappedVesselComponent>> GetMappedSystemAreaList(GetMappedSystemAreaListRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetMappedSystemAreaList", request, cancellationToken);
+            return this.PostAsJSon<List<PTOMMappedVesselComponent>, GetMappedSystemAreaListRequest>("api/v1/PurchasingAPI/GetMappedSystemAreaList", request, cancellationToken);
         }
 
-        public Task<object> GetMappedTOMCategoryForRole(string roleId, CancellationToken cancellationToken)
+        public Task<List<PtomcategoryDetailMain>> GetMappedTOMCategoryForRole(string roleId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/PurchasingAPI/GetMappedTOMCategoryForRole?roleId={0}", cancellationToken, QueryString.Value(roleId));
+            return this.Get<List<PtomcategoryDetailMain>>("api/v1/PurchasingAPI/GetMappedTOMCategoryForRole?roleId={0}", cancellationToken, QueryString.Value(roleId));
         }
 
-        public Task<object> GetMappedTOMRoleForCategory(string categoryId, CancellationToken cancellationToken)
+        public Task<List<PTOMRoleDetail>> GetMappedTOMRoleForCategory(string categoryId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/PurchasingAPI/GetMappedTOMRoleForCategory?categoryId={0}", cancellationToken, QueryString.Value(categoryId));
+            return this.Get<List<PTOMRoleDetail>>("api/v1/PurchasingAPI/GetMappedTOMRoleForCategory?categoryId={0}", cancellationToken, QueryString.Value(categoryId));
         }
 
         public Task<PagedResponse<List<UserDetails>>> GetMappedUserForTOMRole(object corePagedRequest, CancellationToken cancellationToken)
@@ -705,14 +736,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<MemoRecipientDetail, object>("api/v1/PurchasingAPI/GetMemoRecipientDetails", request, cancellationToken);
         }
 
-        public Task<PurchaseOrderAccrual> GetOfficeDetailByOrder(object request, CancellationToken cancellationToken)
+        public Task<CMPTechnicalOfficeFleetDetail> GetOfficeDetailByOrder(GetOfficeDetailByOrderRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PurchaseOrderAccrual, object>("api/v1/PurchasingAPI/GetOfficeDetailByOrder", request, cancellationToken);
+            return this.PostAsJSon<CMPTechnicalOfficeFleetDetail, GetOfficeDetailByOrderRequest>("api/v1/PurchasingAPI/GetOfficeDetailByOrder", request, cancellationToken);
         }
 
-        public Task<string> GetOrderAccountCodeDescription(object request, CancellationToken cancellationToken)
+        public Task<string> GetOrderAccountCodeDescription(GetOrderAccountCodeDescriptionRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<string, object>("api/v1/PurchasingAPI/GetOrderAccountCodeDescription", request, cancellationToken);
+            return this.PostAsJSon<string, GetOrderAccountCodeDescriptionRequest>("api/v1/PurchasingAPI/GetOrderAccountCodeDescription", request, cancellationToken);
         }
 
         public Task<object> GetOrderAuthLimitDetail(object request, CancellationToken cancellationToken)
@@ -725,14 +756,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetOrderAuthorisers", request, cancellationToken);
         }
 
-        public Task<object> GetOrderDeliveryHistory(object request, CancellationToken cancellationToken)
+        public Task<List<OrderDeliveryDetails>> GetOrderDeliveryHistory(GetOrderDeliveryHistoryRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetOrderDeliveryHistory", request, cancellationToken);
+            return this.PostAsJSon<List<OrderDeliveryDetails>, GetOrderDeliveryHistoryRequest>("api/v1/PurchasingAPI/GetOrderDeliveryHistory", request, cancellationToken);
         }
 
-        public Task<CreateInvoiceOrderDetails> GetOrderDetailsToCreateInvoice(object request, CancellationToken cancellationToken)
+        public Task<CreateInvoiceOrderDetails> GetOrderDetailsToCreateInvoice(GetOrderDetailsToCreateInvoiceRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<CreateInvoiceOrderDetails, object>("api/v1/PurchasingAPI/GetOrderDetailsToCreateInvoice", request, cancellationToken);
+            return this.PostAsJSon<CreateInvoiceOrderDetails, GetOrderDetailsToCreateInvoiceRequest>("api/v1/PurchasingAPI/GetOrderDetailsToCreateInvoice", request, cancellationToken);
         }
 
         public Task<object> GetOrderFreightHeader(object request, CancellationToken cancellationToken)
@@ -740,29 +771,29 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetOrderFreightHeader", request, cancellationToken);
         }
 
-        public Task<object> GetOrderInvoiceDeliveryDetail(object request, CancellationToken cancellationToken)
+        public Task<OrderInvoiceDeliveryDetail> GetOrderInvoiceDeliveryDetail(GetOrderInvoiceDeliveryDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetOrderInvoiceDeliveryDetail", request, cancellationToken);
+            return this.PostAsJSon<OrderInvoiceDeliveryDetail, GetOrderInvoiceDeliveryDetailRequest>("api/v1/PurchasingAPI/GetOrderInvoiceDeliveryDetail", request, cancellationToken);
         }
 
-        public Task<object> GetOrderLineAttachmentList(object request, CancellationToken cancellationToken)
+        public Task<List<OrderlineAttachmentDetail>> GetOrderLineAttachmentList(GetOrderLineAttachmentListRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetOrderLineAttachmentList", request, cancellationToken);
+            return this.PostAsJSon<List<OrderlineAttachmentDetail>, GetOrderLineAttachmentListRequest>("api/v1/PurchasingAPI/GetOrderLineAttachmentList", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> GetOrderLineAttachments(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> GetOrderLineAttachments(OrderlineAttachmentRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/PurchasingAPI/GetOrderLineAttachments", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, OrderlineAttachmentRequest>("api/v1/PurchasingAPI/GetOrderLineAttachments", request, cancellationToken);
         }
 
-        public Task<object> GetOrderLineDetail(object request, CancellationToken cancellationToken)
+        public Task<List<ODSGasSupplytoShipDetail>> GetOrderLineDetail(ODSSupplyPartItemRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetOrderLineDetail", request, cancellationToken);
+            return this.PostAsJSon<List<ODSGasSupplytoShipDetail>, ODSSupplyPartItemRequest>("api/v1/PurchasingAPI/GetOrderLineDetail", request, cancellationToken);
         }
 
-        public Task<object> GetOrderLineDetailsForPOInvoice(object request, CancellationToken cancellationToken)
+        public Task<List<EntityPOInvoiceOrderLineDetail>> GetOrderLineDetailsForPOInvoice(GetOrderLineDetailsForPOInvoiceRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetOrderLineDetailsForPOInvoice", request, cancellationToken);
+            return this.PostAsJSon<List<EntityPOInvoiceOrderLineDetail>, GetOrderLineDetailsForPOInvoiceRequest>("api/v1/PurchasingAPI/GetOrderLineDetailsForPOInvoice", request, cancellationToken);
         }
 
         public Task<List<OrderLineHistory>> GetOrderLineHistory(object request, CancellationToken cancellationToken)
@@ -770,79 +801,79 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<OrderLineHistory>, object>("api/v1/PurchasingAPI/GetOrderLineHistory", request, cancellationToken);
         }
 
-        public Task<object> GetOrderLineHistoryByInvId(object request, CancellationToken cancellationToken)
+        public Task<List<OrderLineHistoryResponse>> GetOrderLineHistoryByInvId(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetOrderLineHistoryByInvId", request, cancellationToken);
+            return this.PostAsJSon<List<OrderLineHistoryResponse>, object>("api/v1/PurchasingAPI/GetOrderLineHistoryByInvId", request, cancellationToken);
         }
 
-        public Task<object> GetOrderLineList(object corePagedRequest, CancellationToken cancellationToken)
+        public Task<object> GetOrderLineList(CorePagedRequest<GetOrderLineListRequest> corePagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetOrderLineList", corePagedRequest, cancellationToken);
+            return this.PostAsJSon<object, CorePagedRequest<GetOrderLineListRequest>>("api/v1/PurchasingAPI/GetOrderLineList", corePagedRequest, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> GetOrderLineSerialNoAttachments(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> GetOrderLineSerialNoAttachments(OrderlineAttachmentRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/PurchasingAPI/GetOrderLineSerialNoAttachments", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, OrderlineAttachmentRequest>("api/v1/PurchasingAPI/GetOrderLineSerialNoAttachments", request, cancellationToken);
         }
 
-        public Task<object> GetOrderLineSerialNumberDetail(object request, CancellationToken cancellationToken)
+        public Task<List<OrderLineSerialNumberDetailResponse>> GetOrderLineSerialNumberDetail(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetOrderLineSerialNumberDetail", request, cancellationToken);
+            return this.PostAsJSon<List<OrderLineSerialNumberDetailResponse>, object>("api/v1/PurchasingAPI/GetOrderLineSerialNumberDetail", request, cancellationToken);
         }
 
-        public Task<object> GetOrderMemoDetail(object request, CancellationToken cancellationToken)
+        public Task<List<OrderMemoDetail>> GetOrderMemoDetail(GetOrderMemoDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetOrderMemoDetail", request, cancellationToken);
+            return this.PostAsJSon<List<OrderMemoDetail>, GetOrderMemoDetailRequest>("api/v1/PurchasingAPI/GetOrderMemoDetail", request, cancellationToken);
         }
 
-        public Task<object> GetOrderMemoDetailById(object morId, CancellationToken cancellationToken)
+        public Task<OrderMemoDetail> GetOrderMemoDetailById(object morId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/PurchasingAPI/GetOrderMemoDetailById?morId={0}", cancellationToken, QueryString.Value(morId));
+            return this.Get<OrderMemoDetail>("api/v1/PurchasingAPI/GetOrderMemoDetailById?morId={0}", cancellationToken, QueryString.Value(morId));
         }
 
-        public Task<object> GetOrderMemos(object orderMemorequest, CancellationToken cancellationToken)
+        public Task<object> GetOrderMemos(GetOrderMemoDetailRequest orderMemorequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetOrderMemos", orderMemorequest, cancellationToken);
+            return this.PostAsJSon<object, GetOrderMemoDetailRequest>("api/v1/PurchasingAPI/GetOrderMemos", orderMemorequest, cancellationToken);
         }
 
-        public Task<object> GetOrderReceiptFeedback(string orderId, CancellationToken cancellationToken)
+        public Task<List<GoodReceiptsFeedback>> GetOrderReceiptFeedback(string orderId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/PurchasingAPI/GetOrderReceiptFeedback?orderId={0}", cancellationToken, QueryString.Value(orderId));
+            return this.Get<List<GoodReceiptsFeedback>>("api/v1/PurchasingAPI/GetOrderReceiptFeedback?orderId={0}", cancellationToken, QueryString.Value(orderId));
         }
 
-        public Task<object> GetOrderReceiptFeedbackRating(object request, CancellationToken cancellationToken)
+        public Task<List<GoodReceiptsFeedback>> GetOrderReceiptFeedbackRating(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetOrderReceiptFeedbackRating", request, cancellationToken);
+            return this.PostAsJSon<List<GoodReceiptsFeedback>, object>("api/v1/PurchasingAPI/GetOrderReceiptFeedbackRating", request, cancellationToken);
         }
 
-        public Task<object> GetOrderTrackerDetail(object request, CancellationToken cancellationToken)
+        public Task<List<LinkedDefect>> GetOrderTrackerDetail(GetOrderTrackerDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetOrderTrackerDetail", request, cancellationToken);
+            return this.PostAsJSon<List<LinkedDefect>, GetOrderTrackerDetailRequest>("api/v1/PurchasingAPI/GetOrderTrackerDetail", request, cancellationToken);
         }
 
-        public Task<object> GetOrderlineAuditLogs(object request, CancellationToken cancellationToken)
+        public Task<List<OrderlineAuditLogResponse>> GetOrderlineAuditLogs(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetOrderlineAuditLogs", request, cancellationToken);
+            return this.PostAsJSon<List<OrderlineAuditLogResponse>, object>("api/v1/PurchasingAPI/GetOrderlineAuditLogs", request, cancellationToken);
         }
 
-        public Task<bool> GetOrdersByAccountingCompanyIdAndOrderNumber(object request, CancellationToken cancellationToken)
+        public Task<OrderPreview> GetOrdersByAccountingCompanyIdAndOrderNumber(GetOrdersByAccountingCompanyIdAndOrderNumberRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/PurchasingAPI/GetOrdersByAccountingCompanyIdAndOrderNumber", request, cancellationToken);
+            return this.PostAsJSon<OrderPreview, GetOrdersByAccountingCompanyIdAndOrderNumberRequest>("api/v1/PurchasingAPI/GetOrdersByAccountingCompanyIdAndOrderNumber", request, cancellationToken);
         }
 
-        public Task<object> GetOrdersByVesselWarehouse(object request, CancellationToken cancellationToken)
+        public Task<object> GetOrdersByVesselWarehouse(GetOrdersByVesselWarehouseRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetOrdersByVesselWarehouse", request, cancellationToken);
+            return this.PostAsJSon<object, GetOrdersByVesselWarehouseRequest>("api/v1/PurchasingAPI/GetOrdersByVesselWarehouse", request, cancellationToken);
         }
 
-        public Task<object> GetOutstandingPurchaseOrders(string vesselPartId, CancellationToken cancellationToken)
+        public Task<List<PurchaseOrderSearchResponse>> GetOutstandingPurchaseOrders(string vesselPartId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/PurchasingAPI/GetOutstandingPurchaseOrders?vesselPartId={0}", cancellationToken, QueryString.Value(vesselPartId));
+            return this.Get<List<PurchaseOrderSearchResponse>>("api/v1/PurchasingAPI/GetOutstandingPurchaseOrders?vesselPartId={0}", cancellationToken, QueryString.Value(vesselPartId));
         }
 
-        public Task<PurchaseOrderSummaryDeliveryDetail> GetPOSummaryDeliveryDetail(object getPOSummaryDeliveryDetail, CancellationToken cancellationToken)
+        public Task<PurchaseOrderSummaryDeliveryDetail> GetPOSummaryDeliveryDetail(GetPOSummaryDeliveryDetail getPOSummaryDeliveryDetail, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PurchaseOrderSummaryDeliveryDetail, object>("api/v1/PurchasingAPI/GetPOSummaryDeliveryDetail", getPOSummaryDeliveryDetail, cancellationToken);
+            return this.PostAsJSon<PurchaseOrderSummaryDeliveryDetail, GetPOSummaryDeliveryDetail>("api/v1/PurchasingAPI/GetPOSummaryDeliveryDetail", getPOSummaryDeliveryDetail, cancellationToken);
         }
 
         public Task<object> GetPTOMPartListById(List<string> inventoryIdList, CancellationToken cancellationToken)
@@ -850,14 +881,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, List<string>>("api/v1/PurchasingAPI/GetPTOMPartListById", inventoryIdList, cancellationToken);
         }
 
-        public Task<List<Lookup>> GetPTOMSystemAreaListForLookup(object request, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetPTOMSystemAreaListForLookup(GetPTOMSystemAreaListForLookupRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<Lookup>, object>("api/v1/PurchasingAPI/GetPTOMSystemAreaListForLookup", request, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, GetPTOMSystemAreaListForLookupRequest>("api/v1/PurchasingAPI/GetPTOMSystemAreaListForLookup", request, cancellationToken);
         }
 
-        public Task<object> GetPendingCertOrderLine(object corePageRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<PendingCertificateOrderLine>>> GetPendingCertOrderLine(object corePageRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetPendingCertOrderLine", corePageRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<PendingCertificateOrderLine>>, object>("api/v1/PurchasingAPI/GetPendingCertOrderLine", corePageRequest, cancellationToken);
         }
 
         public Task<int> GetPendingCertOrderLineCount(string vesselId, CancellationToken cancellationToken)
@@ -865,64 +896,64 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<int>("api/v1/PurchasingAPI/GetPendingCertOrderLineCount?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> GetPendingCertServiceOrderLine(object corePageRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<PendingCertificateOrderLine>>> GetPendingCertServiceOrderLine(object corePageRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetPendingCertServiceOrderLine", corePageRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<PendingCertificateOrderLine>>, object>("api/v1/PurchasingAPI/GetPendingCertServiceOrderLine", corePageRequest, cancellationToken);
         }
 
-        public Task<object> GetPendingCertServicesForUserMenuItem(object pagedRequestParameter, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<PendingCertificateOrderLine>>> GetPendingCertServicesForUserMenuItem(CorePagedRequest<UserMenuItem> pagedRequestParameter, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/PurchasingAPI/GetPendingCertServicesForUserMenuItem?pagedRequestParameter={0}", cancellationToken, QueryString.Value(pagedRequestParameter));
+            return this.PostAsJSon<PagedResponse<List<PendingCertificateOrderLine>>, CorePagedRequest<UserMenuItem>>("api/v1/PurchasingAPI/GetPendingCertServicesForUserMenuItem", pagedRequestParameter, cancellationToken);
         }
 
-        public Task<object> GetPendingCertSparesForUserMenuItem(object pagedRequestParameter, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<PendingCertificateOrderLine>>> GetPendingCertSparesForUserMenuItem(CorePagedRequest<UserMenuItem> pagedRequestParameter, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/PurchasingAPI/GetPendingCertSparesForUserMenuItem?pagedRequestParameter={0}", cancellationToken, QueryString.Value(pagedRequestParameter));
+            return this.PostAsJSon<PagedResponse<List<PendingCertificateOrderLine>>, CorePagedRequest<UserMenuItem>>("api/v1/PurchasingAPI/GetPendingCertSparesForUserMenuItem", pagedRequestParameter, cancellationToken);
         }
 
-        public Task<int> GetPendingFreightOrderCount(object request, CancellationToken cancellationToken)
+        public Task<int> GetPendingFreightOrderCount(GetPendingFreightOrderCountRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<int, object>("api/v1/PurchasingAPI/GetPendingFreightOrderCount", request, cancellationToken);
+            return this.PostAsJSon<int, GetPendingFreightOrderCountRequest>("api/v1/PurchasingAPI/GetPendingFreightOrderCount", request, cancellationToken);
         }
 
-        public Task<object> GetPendingFreightOrderDetail(object request, CancellationToken cancellationToken)
+        public Task<List<FreightOrderDetail>> GetPendingFreightOrderDetail(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetPendingFreightOrderDetail", request, cancellationToken);
+            return this.PostAsJSon<List<FreightOrderDetail>, object>("api/v1/PurchasingAPI/GetPendingFreightOrderDetail", request, cancellationToken);
         }
 
-        public Task<object> GetPendingOrdersByInventoryId(object pendingOrderRequest, CancellationToken cancellationToken)
+        public Task<List<PendingOrderDetailResponse>> GetPendingOrdersByInventoryId(PendingOrderDetailRequest pendingOrderRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetPendingOrdersByInventoryId", pendingOrderRequest, cancellationToken);
+            return this.PostAsJSon<List<PendingOrderDetailResponse>, PendingOrderDetailRequest>("api/v1/PurchasingAPI/GetPendingOrdersByInventoryId", pendingOrderRequest, cancellationToken);
         }
 
-        public Task<object> GetPendingOrdersUsingCoyAndEpiId(object request, CancellationToken cancellationToken)
+        public Task<List<PendingEntityOrderSpareDetail>> GetPendingOrdersUsingCoyAndEpiId(GetPendingOrdersUsingCoyAndEpiIdRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetPendingOrdersUsingCoyAndEpiId", request, cancellationToken);
+            return this.PostAsJSon<List<PendingEntityOrderSpareDetail>, GetPendingOrdersUsingCoyAndEpiIdRequest>("api/v1/PurchasingAPI/GetPendingOrdersUsingCoyAndEpiId", request, cancellationToken);
         }
 
-        public Task<OrderPickUpFromDetails> GetPickUpFromDetailsByOrder(object request, CancellationToken cancellationToken)
+        public Task<OrderPickUpFromDetails> GetPickUpFromDetailsByOrder(GetPickUpFromDetailsByOrderRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<OrderPickUpFromDetails, object>("api/v1/PurchasingAPI/GetPickUpFromDetailsByOrder", request, cancellationToken);
+            return this.PostAsJSon<OrderPickUpFromDetails, GetPickUpFromDetailsByOrderRequest>("api/v1/PurchasingAPI/GetPickUpFromDetailsByOrder", request, cancellationToken);
         }
 
-        public Task<object> GetPurchAttributeByLookupCode(object request, CancellationToken cancellationToken)
+        public Task<List<PurchasingAttributeLookupCodeDetail>> GetPurchAttributeByLookupCode(GetPurchAttributeByLookupCodeRequest request, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/PurchasingAPI/GetPurchAttributeByLookupCode?request={0}", cancellationToken, QueryString.Value(request));
+            return this.PostAsJSon<List<PurchasingAttributeLookupCodeDetail>, GetPurchAttributeByLookupCodeRequest>("api/v1/PurchasingAPI/GetPurchAttributeByLookupCode", request, cancellationToken);
         }
 
-        public Task<object> GetPurchaseOrderDetails(object req, CancellationToken cancellationToken)
+        public Task<PurchOrderDetails> GetPurchaseOrderDetails(PurchOrderDetails req, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetPurchaseOrderDetails", req, cancellationToken);
+            return this.PostAsJSon<PurchOrderDetails, PurchOrderDetails>("api/v1/PurchasingAPI/GetPurchaseOrderDetails", req, cancellationToken);
         }
 
-        public Task<string> GetPurchaseOrderNotes(object request, CancellationToken cancellationToken)
+        public Task<string> GetPurchaseOrderNotes(GetPurchaseOrderNotesRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<string, object>("api/v1/PurchasingAPI/GetPurchaseOrderNotes", request, cancellationToken);
+            return this.PostAsJSon<string, GetPurchaseOrderNotesRequest>("api/v1/PurchasingAPI/GetPurchaseOrderNotes", request, cancellationToken);
         }
 
-        public Task<object> GetReceiptFeedbackType(object request, CancellationToken cancellationToken)
+        public Task<List<ReceiptFeedbackType>> GetReceiptFeedbackType(GetReceiptFeedbackTypeRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetReceiptFeedbackType", request, cancellationToken);
+            return this.PostAsJSon<List<ReceiptFeedbackType>, GetReceiptFeedbackTypeRequest>("api/v1/PurchasingAPI/GetReceiptFeedbackType", request, cancellationToken);
         }
 
         public Task<object> GetRelatedCompanies(string selectedCompanyId, CancellationToken cancellationToken = default)
@@ -940,24 +971,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/PurchasingAPI/GetSalesLinkedPODetails?accountingCompanyId={0}&orderNumber={1}", cancellationToken, QueryString.Value(accountingCompanyId), QueryString.Value(orderNumber));
         }
 
-        public Task<object> GetServiceDateForComponent(object request, CancellationToken cancellationToken)
+        public Task<List<SearchJobMapComponentResponse>> GetServiceDateForComponent(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetServiceDateForComponent", request, cancellationToken);
+            return this.PostAsJSon<List<SearchJobMapComponentResponse>, object>("api/v1/PurchasingAPI/GetServiceDateForComponent", request, cancellationToken);
         }
 
-        public Task<object> GetServiceDetailByCoyIdOrderNo(object request, CancellationToken cancellationToken)
+        public Task<VesselServiceRequest> GetServiceDetailByCoyIdOrderNo(GetServiceDetailByCoyIdOrderNoRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetServiceDetailByCoyIdOrderNo", request, cancellationToken);
+            return this.PostAsJSon<VesselServiceRequest, GetServiceDetailByCoyIdOrderNoRequest>("api/v1/PurchasingAPI/GetServiceDetailByCoyIdOrderNo", request, cancellationToken);
         }
 
-        public Task<object> GetServiceHeaderDetailByVivId(object request, CancellationToken cancellationToken)
+        public Task<VesselServiceRequest> GetServiceHeaderDetailByVivId(GetServiceHeaderDetailByVivIdRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetServiceHeaderDetailByVivId", request, cancellationToken);
+            return this.PostAsJSon<VesselServiceRequest, GetServiceHeaderDetailByVivIdRequest>("api/v1/PurchasingAPI/GetServiceHeaderDetailByVivId", request, cancellationToken);
         }
 
-        public Task<List<Lookup>> GetSparePartDetails(object request, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetSparePartDetails(GetEntityInventoryLocationsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<Lookup>, object>("api/v1/PurchasingAPI/GetSparePartDetails", request, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, GetEntityInventoryLocationsRequest>("api/v1/PurchasingAPI/GetSparePartDetails", request, cancellationToken);
         }
 
         public Task<object> GetSparePartTypeByOrdTypes(object request, CancellationToken cancellationToken)
@@ -970,9 +1001,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/PurchasingAPI/GetSparePartTypes", cancellationToken);
         }
 
-        public Task<SummaryPurchaseOrderFreightCargo> GetSummaryPoDetails(object request, CancellationToken cancellationToken)
+        public Task<List<LinkedDefect>> GetSummaryPoDetails(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<SummaryPurchaseOrderFreightCargo, object>("api/v1/PurchasingAPI/GetSummaryPoDetails", request, cancellationToken);
+            return this.PostAsJSon<List<LinkedDefect>, object>("api/v1/PurchasingAPI/GetSummaryPoDetails", request, cancellationToken);
         }
 
         public Task<SummaryPurchaseOrderFreightCargo> GetSummaryPoFreightCargo(object request, CancellationToken cancellationToken)
@@ -980,19 +1011,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<SummaryPurchaseOrderFreightCargo, object>("api/v1/PurchasingAPI/GetSummaryPoFreightCargo", request, cancellationToken);
         }
 
-        public Task<object> GetSummaryPoFreightDetails(object request, CancellationToken cancellationToken)
+        public Task<List<LinkedDefect>> GetSummaryPoFreightDetails(GetSummaryPoFreightDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetSummaryPoFreightDetails", request, cancellationToken);
+            return this.PostAsJSon<List<LinkedDefect>, GetSummaryPoFreightDetailsRequest>("api/v1/PurchasingAPI/GetSummaryPoFreightDetails", request, cancellationToken);
         }
 
-        public Task<object> GetSummaryPoSupplier(object request, CancellationToken cancellationToken)
+        public Task<SummaryPurchaseOrderSupplier> GetSummaryPoSupplier(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetSummaryPoSupplier", request, cancellationToken);
+            return this.PostAsJSon<SummaryPurchaseOrderSupplier, object>("api/v1/PurchasingAPI/GetSummaryPoSupplier", request, cancellationToken);
         }
 
-        public Task<object> GetSupplierAssessmentDetail(object cmpId, CancellationToken cancellationToken)
+        public Task<SupplierAssessmentDetails> GetSupplierAssessmentDetail(object cmpId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/PurchasingAPI/GetSupplierAssessmentDetail?cmpId={0}", cancellationToken, QueryString.Value(cmpId));
+            return this.Get<SupplierAssessmentDetails>("api/v1/PurchasingAPI/GetSupplierAssessmentDetail?cmpId={0}", cancellationToken, QueryString.Value(cmpId));
         }
 
         public Task<List<Lookup>> GetSupplierCategory(CancellationToken cancellationToken)
@@ -1005,24 +1036,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/PurchasingAPI/GetSupplierCommodityTypes", cancellationToken);
         }
 
-        public Task<object> GetSupplierDetailById(object request, CancellationToken cancellationToken)
+        public Task<CompanyInfoDetail> GetSupplierDetailById(CompanyInfoDetail request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetSupplierDetailById", request, cancellationToken);
+            return this.PostAsJSon<CompanyInfoDetail, CompanyInfoDetail>("api/v1/PurchasingAPI/GetSupplierDetailById", request, cancellationToken);
         }
 
-        public Task<object> GetSupplierListByPurchaseOrder(object request, CancellationToken cancellationToken)
+        public Task<List<SupplierOrderDetail>> GetSupplierListByPurchaseOrder(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetSupplierListByPurchaseOrder", request, cancellationToken);
+            return this.PostAsJSon<List<SupplierOrderDetail>, object>("api/v1/PurchasingAPI/GetSupplierListByPurchaseOrder", request, cancellationToken);
         }
 
-        public Task<object> GetSupplierOrderLineDetail(object corePagedRequest, CancellationToken cancellationToken)
+        public Task<object> GetSupplierOrderLineDetail(CorePagedRequest<string> corePagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetSupplierOrderLineDetail", corePagedRequest, cancellationToken);
+            return this.PostAsJSon<object, CorePagedRequest<string>>("api/v1/PurchasingAPI/GetSupplierOrderLineDetail", corePagedRequest, cancellationToken);
         }
 
-        public Task<object> GetSupplierOrderLineList(object corePagedRequest, CancellationToken cancellationToken)
+        public Task<object> GetSupplierOrderLineList(CorePagedRequest<GetSupplierOrderLineListRequest> corePagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetSupplierOrderLineList", corePagedRequest, cancellationToken);
+            return this.PostAsJSon<object, CorePagedRequest<GetSupplierOrderLineListRequest>>("api/v1/PurchasingAPI/GetSupplierOrderLineList", corePagedRequest, cancellationToken);
         }
 
         public Task<string> GetSupplierOrderNotes(object request, CancellationToken cancellationToken)
@@ -1030,69 +1061,69 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<string, object>("api/v1/PurchasingAPI/GetSupplierOrderNotes", request, cancellationToken);
         }
 
-        public Task<object> GetSupplierOrderlineQuotes(object corePagedRequest, CancellationToken cancellationToken)
+        public Task<object> GetSupplierOrderlineQuotes(CorePagedRequest<GetSupplierOrderlineQuotesRequest> corePagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetSupplierOrderlineQuotes", corePagedRequest, cancellationToken);
+            return this.PostAsJSon<object, CorePagedRequest<GetSupplierOrderlineQuotesRequest>>("api/v1/PurchasingAPI/GetSupplierOrderlineQuotes", corePagedRequest, cancellationToken);
         }
 
-        public Task<object> GetSupplierRatingBreakdown(string cmpId, CancellationToken cancellationToken = default)
+        public Task<SupplierRatingBreakdown> GetSupplierRatingBreakdown(string cmpId, CancellationToken cancellationToken = default)
         {
-            return this.Get<object>("api/v1/PurchasingAPI/GetSupplierRatingBreakdown?cmpId={0}", cancellationToken, QueryString.Value(cmpId));
+            return this.Get<SupplierRatingBreakdown>("api/v1/PurchasingAPI/GetSupplierRatingBreakdown?cmpId={0}", cancellationToken, QueryString.Value(cmpId));
         }
 
-        public Task<object> GetSupplierVesselDeliveryFeedbackPaged(object corePagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<VesselDeliveryFeedbackDetailResponse>>> GetSupplierVesselDeliveryFeedbackPaged(CorePagedRequest<VesselDeliveryFeedbackDetailRequest> corePagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetSupplierVesselDeliveryFeedbackPaged", corePagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<VesselDeliveryFeedbackDetailResponse>>, CorePagedRequest<VesselDeliveryFeedbackDetailRequest>>("api/v1/PurchasingAPI/GetSupplierVesselDeliveryFeedbackPaged", corePagedRequest, cancellationToken);
         }
 
-        public Task<List<PTOMPPMVesselComponentMappingDetail>> GetSystemAreaListForTree(object request, CancellationToken cancellationToken)
+        public Task<List<PTOMPPMVesselComponentMappingDetail>> GetSystemAreaListForTree(GetSystemAreaListForTreeRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<PTOMPPMVesselComponentMappingDetail>, object>("api/v1/PurchasingAPI/GetSystemAreaListForTree", request, cancellationToken);
+            return this.PostAsJSon<List<PTOMPPMVesselComponentMappingDetail>, GetSystemAreaListForTreeRequest>("api/v1/PurchasingAPI/GetSystemAreaListForTree", request, cancellationToken);
         }
 
-        public Task<object> GetTOMCategoryList(object filter, CancellationToken cancellationToken)
+        public Task<List<PtomcategoryDetailMain>> GetTOMCategoryList(CategoryListFilter filter, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetTOMCategoryList", filter, cancellationToken);
+            return this.PostAsJSon<List<PtomcategoryDetailMain>, CategoryListFilter>("api/v1/PurchasingAPI/GetTOMCategoryList", filter, cancellationToken);
         }
 
-        public Task<object> GetTOMRoleDetailById(string roleId, CancellationToken cancellationToken)
+        public Task<PTOMRoleDetail> GetTOMRoleDetailById(string roleId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/PurchasingAPI/GetTOMRoleDetailById?roleId={0}", cancellationToken, QueryString.Value(roleId));
+            return this.Get<PTOMRoleDetail>("api/v1/PurchasingAPI/GetTOMRoleDetailById?roleId={0}", cancellationToken, QueryString.Value(roleId));
         }
 
-        public Task<object> GetTOMRoleList(object req, CancellationToken cancellationToken)
+        public Task<List<PTOMRoleDetail>> GetTOMRoleList(GetTOMRoleListRequest req, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetTOMRoleList", req, cancellationToken);
+            return this.PostAsJSon<List<PTOMRoleDetail>, GetTOMRoleListRequest>("api/v1/PurchasingAPI/GetTOMRoleList", req, cancellationToken);
         }
 
-        public Task<object> GetTOMTypeDetailById(string parameter, CancellationToken cancellationToken)
+        public Task<PTOMTypeDetail> GetTOMTypeDetailById(string parameter, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/PurchasingAPI/GetTOMTypeDetailById?parameter={0}", cancellationToken, QueryString.Value(parameter));
+            return this.Get<PTOMTypeDetail>("api/v1/PurchasingAPI/GetTOMTypeDetailById?parameter={0}", cancellationToken, QueryString.Value(parameter));
         }
 
-        public Task<object> GetTOMTypeList(object req, CancellationToken cancellationToken)
+        public Task<List<PTOMTypeDetail>> GetTOMTypeList(GetTOMTypeListRequest req, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetTOMTypeList", req, cancellationToken);
+            return this.PostAsJSon<List<PTOMTypeDetail>, GetTOMTypeListRequest>("api/v1/PurchasingAPI/GetTOMTypeList", req, cancellationToken);
         }
 
-        public Task<List<Lookup>> GetTaxCodesByCoyId(object request, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetTaxCodesByCoyId(GetTaxCodesByCoyIdRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<Lookup>, object>("api/v1/PurchasingAPI/GetTaxCodesByCoyId", request, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, GetTaxCodesByCoyIdRequest>("api/v1/PurchasingAPI/GetTaxCodesByCoyId", request, cancellationToken);
         }
 
-        public Task<object> GetTechnicalDocumentsByCompanyAndOrder(object filter, CancellationToken cancellationToken)
+        public Task<object> GetTechnicalDocumentsByCompanyAndOrder(TechnicalDocumentEntityDetail filter, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetTechnicalDocumentsByCompanyAndOrder", filter, cancellationToken);
+            return this.PostAsJSon<object, TechnicalDocumentEntityDetail>("api/v1/PurchasingAPI/GetTechnicalDocumentsByCompanyAndOrder", filter, cancellationToken);
         }
 
-        public Task<object> GetTechnicalDocumentsByPurchOrder(object request, CancellationToken cancellationToken)
+        public Task<object> GetTechnicalDocumentsByPurchOrder(GetTechnicalDocumentsByPurchOrderRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetTechnicalDocumentsByPurchOrder", request, cancellationToken);
+            return this.PostAsJSon<object, GetTechnicalDocumentsByPurchOrderRequest>("api/v1/PurchasingAPI/GetTechnicalDocumentsByPurchOrder", request, cancellationToken);
         }
 
-        public Task<object> GetTrackedOrderByCoy(object request, CancellationToken cancellationToken)
+        public Task<List<TrackedOrderDetailsResponse>> GetTrackedOrderByCoy(TrackedOrderByCoyRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetTrackedOrderByCoy", request, cancellationToken);
+            return this.PostAsJSon<List<TrackedOrderDetailsResponse>, TrackedOrderByCoyRequest>("api/v1/PurchasingAPI/GetTrackedOrderByCoy", request, cancellationToken);
         }
 
         public Task<List<Lookup>> GetTransportModes(CancellationToken cancellationToken)
@@ -1105,34 +1136,34 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, EntityOrderAuthorizationDetail>("api/v1/PurchasingAPI/GetUserEmailForEntityOrderAuthorization", authorizationDetail, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> GetVesselAccountCompanyInfo(string vesselId, CancellationToken cancellationToken = default)
+        public Task<AccountCompanyInfo> GetVesselAccountCompanyInfo(string vesselId, CancellationToken cancellationToken = default)
         {
-            return this.Get<UpdateResponse<bool>>("api/v1/PurchasingAPI/GetVesselAccountCompanyInfo?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<AccountCompanyInfo>("api/v1/PurchasingAPI/GetVesselAccountCompanyInfo?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> GetVesselInventoryLocation(object request, CancellationToken cancellationToken)
+        public Task<List<InventoryLocation>> GetVesselInventoryLocation(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetVesselInventoryLocation", request, cancellationToken);
+            return this.PostAsJSon<List<InventoryLocation>, object>("api/v1/PurchasingAPI/GetVesselInventoryLocation", request, cancellationToken);
         }
 
-        public Task<object> GetVesselOrderLineDetail(object request, CancellationToken cancellationToken)
+        public Task<List<OrderLineDetail>> GetVesselOrderLineDetail(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetVesselOrderLineDetail", request, cancellationToken);
+            return this.PostAsJSon<List<OrderLineDetail>, object>("api/v1/PurchasingAPI/GetVesselOrderLineDetail", request, cancellationToken);
         }
 
-        public Task<object> GetVesselOrderLineDetailForOrders(object requestConverter, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<OrdersOrderLineDetail>>> GetVesselOrderLineDetailForOrders(object requestConverter, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/PurchasingAPI/GetVesselOrderLineDetailForOrders?requestConverter={0}", cancellationToken, QueryString.Value(requestConverter));
+            return this.Get<PagedResponse<List<OrdersOrderLineDetail>>>("api/v1/PurchasingAPI/GetVesselOrderLineDetailForOrders?requestConverter={0}", cancellationToken, QueryString.Value(requestConverter));
         }
 
-        public Task<bool?> GetVesselOrderStatusStats(object request, CancellationToken cancellationToken)
+        public Task<bool?> GetVesselOrderStatusStats(GetVesselOrderStatusStatsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool?, object>("api/v1/PurchasingAPI/GetVesselOrderStatusStats", request, cancellationToken);
+            return this.PostAsJSon<bool?, GetVesselOrderStatusStatsRequest>("api/v1/PurchasingAPI/GetVesselOrderStatusStats", request, cancellationToken);
         }
 
-        public Task<object> GetVesselPartDetail(object request, CancellationToken cancellationToken)
+        public Task<PartDetail> GetVesselPartDetail(GetVesselPartDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetVesselPartDetail", request, cancellationToken);
+            return this.PostAsJSon<PartDetail, GetVesselPartDetailRequest>("api/v1/PurchasingAPI/GetVesselPartDetail", request, cancellationToken);
         }
 
         public Task<CreateRequisitionRequest> GetVesselRequisitionForCopy(object request, CancellationToken cancellationToken)
@@ -1145,9 +1176,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<CreateRequisitionRequest, object>("api/v1/PurchasingAPI/GetVesselRequisitionForEdit", request, cancellationToken);
         }
 
-        public Task<List<WarehouseDetails>> GetWarehousesByVessel(object request, CancellationToken cancellationToken)
+        public Task<List<WarehouseDetails>> GetWarehousesByVessel(GetWarehousesByVesselRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<WarehouseDetails>, object>("api/v1/PurchasingAPI/GetWarehousesByVessel", request, cancellationToken);
+            return this.PostAsJSon<List<WarehouseDetails>, GetWarehousesByVesselRequest>("api/v1/PurchasingAPI/GetWarehousesByVessel", request, cancellationToken);
         }
 
         public Task<object> InitiateFlightItineraryEmail(object parameters, CancellationToken cancellationToken)
@@ -1160,14 +1191,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<string, object>("api/v1/PurchasingAPI/InsertChildCompanies", request, cancellationToken);
         }
 
-        public Task<string> InsertParentCompany(object request, CancellationToken cancellationToken)
+        public Task<string> InsertParentCompany(InsertParentCompanyRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<string, object>("api/v1/PurchasingAPI/InsertParentCompany", request, cancellationToken);
+            return this.PostAsJSon<string, InsertParentCompanyRequest>("api/v1/PurchasingAPI/InsertParentCompany", request, cancellationToken);
         }
 
-        public Task<bool?> MapCatalogueItemAndInventory(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<List<ValidateCatalogueResponse>>> MapCatalogueItemAndInventory(MapCatalogueItemAndInventoryRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool?, object>("api/v1/PurchasingAPI/MapCatalogueItemAndInventory", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<List<ValidateCatalogueResponse>>, MapCatalogueItemAndInventoryRequest>("api/v1/PurchasingAPI/MapCatalogueItemAndInventory", request, cancellationToken);
         }
 
         public Task<object> MapEntPurchaseSpareComponent(object req, CancellationToken cancellationToken)
@@ -1185,9 +1216,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/PurchasingAPI/MapTOMRoleListToCategory", request, cancellationToken);
         }
 
-        public Task<bool> MapUserListToTOMRole(object request, CancellationToken cancellationToken)
+        public Task<bool> MapUserListToTOMRole(MapUserListToTOMRoleRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/PurchasingAPI/MapUserListToTOMRole", request, cancellationToken);
+            return this.PostAsJSon<bool, MapUserListToTOMRoleRequest>("api/v1/PurchasingAPI/MapUserListToTOMRole", request, cancellationToken);
         }
 
         public Task<string> ProcessIHMExtractExcelExport(object request, CancellationToken cancellationToken)
@@ -1200,24 +1231,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/ReceiveCertForServiceOrders", request, cancellationToken);
         }
 
-        public Task<object> ReceiveCertificateForOrderLine(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<CertificateReceivedRequest>> ReceiveCertificateForOrderLine(ReceiveCertificateForOrderLineRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/ReceiveCertificateForOrderLine", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<CertificateReceivedRequest>, ReceiveCertificateForOrderLineRequest>("api/v1/PurchasingAPI/ReceiveCertificateForOrderLine", request, cancellationToken);
         }
 
-        public Task<object> RemoveOrderLineItems(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<List<OrderLineDetail>>> RemoveOrderLineItems(RemoveOrderLineItemsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/RemoveOrderLineItems", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<List<OrderLineDetail>>, RemoveOrderLineItemsRequest>("api/v1/PurchasingAPI/RemoveOrderLineItems", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> RequestAdditionalInfo(object req, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> RequestAdditionalInfo(RequestAdditionalInfoRequest req, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/PurchasingAPI/RequestAdditionalInfo", req, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, RequestAdditionalInfoRequest>("api/v1/PurchasingAPI/RequestAdditionalInfo", req, cancellationToken);
         }
 
-        public Task<string> SaveCategoryDetail(object request, CancellationToken cancellationToken)
+        public Task<string> SaveCategoryDetail(PtomcategoryDetailMain request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<string, object>("api/v1/PurchasingAPI/SaveCategoryDetail", request, cancellationToken);
+            return this.PostAsJSon<string, PtomcategoryDetailMain>("api/v1/PurchasingAPI/SaveCategoryDetail", request, cancellationToken);
         }
 
         public Task<object> SaveChaseSetting(object entity, CancellationToken cancellationToken)
@@ -1225,9 +1256,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/SaveChaseSetting", entity, cancellationToken);
         }
 
-        public Task<object> SaveCompanyCertificate(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<CompanyCertificateDocumentDetail>> SaveCompanyCertificate(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/SaveCompanyCertificate", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<CompanyCertificateDocumentDetail>, object>("api/v1/PurchasingAPI/SaveCompanyCertificate", request, cancellationToken);
         }
 
         public Task<bool> SaveCompanyCommodities(object request, CancellationToken cancellationToken)
@@ -1235,9 +1266,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/PurchasingAPI/SaveCompanyCommodities", request, cancellationToken);
         }
 
-        public Task<object> SaveCompanyCompliance(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<List<CompanyComplianceDetail>>> SaveCompanyCompliance(SaveCompanyComplianceRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/SaveCompanyCompliance", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<List<CompanyComplianceDetail>>, SaveCompanyComplianceRequest>("api/v1/PurchasingAPI/SaveCompanyCompliance", request, cancellationToken);
         }
 
         public Task<bool> SaveCompanyContact(object entity, CancellationToken cancellationToken)
@@ -1250,9 +1281,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/PurchasingAPI/SaveCompanyContracts", request, cancellationToken);
         }
 
-        public Task<bool> SaveCompanyCurrency(object request, CancellationToken cancellationToken)
+        public Task<bool> SaveCompanyCurrency(SaveCompanyCurrencyRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/PurchasingAPI/SaveCompanyCurrency", request, cancellationToken);
+            return this.PostAsJSon<bool, SaveCompanyCurrencyRequest>("api/v1/PurchasingAPI/SaveCompanyCurrency", request, cancellationToken);
         }
 
         public Task<List<Lookup>> SaveCompanyDetails(object entity, CancellationToken cancellationToken)
@@ -1260,9 +1291,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<Lookup>, object>("api/v1/PurchasingAPI/SaveCompanyDetails", entity, cancellationToken);
         }
 
-        public Task<object> SaveCompanyDiscount(object req, CancellationToken cancellationToken)
+        public Task<UpdateResponse<List<CompanyEarlyPaymentDiscountDetail>>> SaveCompanyDiscount(object req, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/SaveCompanyDiscount", req, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<List<CompanyEarlyPaymentDiscountDetail>>, object>("api/v1/PurchasingAPI/SaveCompanyDiscount", req, cancellationToken);
         }
 
         public Task<bool> SaveCompanyPorts(object request, CancellationToken cancellationToken)
@@ -1280,14 +1311,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/PurchasingAPI/SaveDeliveryAddress", entity, cancellationToken);
         }
 
-        public Task<bool> SaveDocumentAuditLogForEntityComparator(object request, CancellationToken cancellationToken)
+        public Task<bool> SaveDocumentAuditLogForEntityComparator(EntityPODocumentLogRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/PurchasingAPI/SaveDocumentAuditLogForEntityComparator", request, cancellationToken);
+            return this.PostAsJSon<bool, EntityPODocumentLogRequest>("api/v1/PurchasingAPI/SaveDocumentAuditLogForEntityComparator", request, cancellationToken);
         }
 
-        public Task<object> SaveEntSparePartDetail(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<ENTInventorySparepartDetails>> SaveEntSparePartDetail(SaveEntSparePartDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/SaveEntSparePartDetail", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<ENTInventorySparepartDetails>, SaveEntSparePartDetailRequest>("api/v1/PurchasingAPI/SaveEntSparePartDetail", request, cancellationToken);
         }
 
         public Task<object> SaveEntityMemoOrderNote(object request, CancellationToken cancellationToken)
@@ -1295,29 +1326,29 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/SaveEntityMemoOrderNote", request, cancellationToken);
         }
 
-        public Task<object> SaveEntityOrderHeaderDetail(object req, CancellationToken cancellationToken)
+        public Task<UpdateResponse<EntityOrderHeaderDetail>> SaveEntityOrderHeaderDetail(SaveEntityOrderHeaderDetailRequest req, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/SaveEntityOrderHeaderDetail", req, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<EntityOrderHeaderDetail>, SaveEntityOrderHeaderDetailRequest>("api/v1/PurchasingAPI/SaveEntityOrderHeaderDetail", req, cancellationToken);
         }
 
-        public Task<object> SaveEntityOrderTrackingDetail(object request, CancellationToken cancellationToken)
+        public Task<object> SaveEntityOrderTrackingDetail(SaveOrderTrackingRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/SaveEntityOrderTrackingDetail", request, cancellationToken);
+            return this.PostAsJSon<object, SaveOrderTrackingRequest>("api/v1/PurchasingAPI/SaveEntityOrderTrackingDetail", request, cancellationToken);
         }
 
-        public Task<object> SaveEntityService(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<EntityServiceRequest>> SaveEntityService(SaveEntityServiceRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/SaveEntityService", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<EntityServiceRequest>, SaveEntityServiceRequest>("api/v1/PurchasingAPI/SaveEntityService", request, cancellationToken);
         }
 
-        public Task<object> SaveEntitySparePartDetail(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<EntityInventory>> SaveEntitySparePartDetail(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/SaveEntitySparePartDetail", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<EntityInventory>, object>("api/v1/PurchasingAPI/SaveEntitySparePartDetail", request, cancellationToken);
         }
 
-        public Task<object> SaveEntityTechnicalDocument(object request, CancellationToken cancellationToken)
+        public Task<object> SaveEntityTechnicalDocument(SaveEntityTechnicalDocumentRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/SaveEntityTechnicalDocument", request, cancellationToken);
+            return this.PostAsJSon<object, SaveEntityTechnicalDocumentRequest>("api/v1/PurchasingAPI/SaveEntityTechnicalDocument", request, cancellationToken);
         }
 
         public Task<object> SaveFreightOrderTransportDetails(object entity, CancellationToken cancellationToken)
@@ -1325,9 +1356,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/SaveFreightOrderTransportDetails", entity, cancellationToken);
         }
 
-        public Task<object> SaveInvoiceAddress(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<InvoiceAddressDetail>> SaveInvoiceAddress(SaveInvoiceAddressRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/SaveInvoiceAddress", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<InvoiceAddressDetail>, SaveInvoiceAddressRequest>("api/v1/PurchasingAPI/SaveInvoiceAddress", request, cancellationToken);
         }
 
         public Task<bool> SaveMemoOrderNote(object memo, CancellationToken cancellationToken)
@@ -1340,9 +1371,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/PurchasingAPI/SaveOrderHeaderDetail", entity, cancellationToken);
         }
 
-        public Task<object> SaveOrderMemoDetail(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<OrderMemoDetail>> SaveOrderMemoDetail(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/SaveOrderMemoDetail", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<OrderMemoDetail>, object>("api/v1/PurchasingAPI/SaveOrderMemoDetail", request, cancellationToken);
         }
 
         public Task<bool> SavePTOMPartTypeAndCategory(object parts, CancellationToken cancellationToken)
@@ -1350,14 +1381,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/PurchasingAPI/SavePTOMPartTypeAndCategory?parts={0}", cancellationToken, QueryString.Value(parts));
         }
 
-        public Task<object> SaveReceiptOfOrder(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<GoodReceipt>> SaveReceiptOfOrder(GoodReceiptRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/SaveReceiptOfOrder", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<GoodReceipt>, GoodReceiptRequest>("api/v1/PurchasingAPI/SaveReceiptOfOrder", request, cancellationToken);
         }
 
-        public Task<bool> SaveSystemAreaTypeAndCategory(object request, CancellationToken cancellationToken)
+        public Task<bool> SaveSystemAreaTypeAndCategory(SaveSystemAreaTypeAndCategoryRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/PurchasingAPI/SaveSystemAreaTypeAndCategory", request, cancellationToken);
+            return this.PostAsJSon<bool, SaveSystemAreaTypeAndCategoryRequest>("api/v1/PurchasingAPI/SaveSystemAreaTypeAndCategory", request, cancellationToken);
         }
 
         public Task<string> SaveTOMRoleDetail(object entity, CancellationToken cancellationToken)
@@ -1365,14 +1396,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<string, object>("api/v1/PurchasingAPI/SaveTOMRoleDetail", entity, cancellationToken);
         }
 
-        public Task<object> SaveTOMTypeDetail(object entity, CancellationToken cancellationToken)
+        public Task<PTOMTypeDetail> SaveTOMTypeDetail(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/SaveTOMTypeDetail", entity, cancellationToken);
+            return this.PostAsJSon<PTOMTypeDetail, object>("api/v1/PurchasingAPI/SaveTOMTypeDetail", entity, cancellationToken);
         }
 
-        public Task<object> SaveTechnicalDocument(object request, CancellationToken cancellationToken)
+        public Task<object> SaveTechnicalDocument(TechnicalDocumentEntityDetail request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/SaveTechnicalDocument", request, cancellationToken);
+            return this.PostAsJSon<object, TechnicalDocumentEntityDetail>("api/v1/PurchasingAPI/SaveTechnicalDocument", request, cancellationToken);
         }
 
         public Task<UpdateResponse<TechnicalDocument>> SaveTechnicalDocumentDetails(object request, CancellationToken cancellationToken)
@@ -1380,34 +1411,34 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<TechnicalDocument>, object>("api/v1/PurchasingAPI/SaveTechnicalDocumentDetails", request, cancellationToken);
         }
 
-        public Task<object> SearchEntityComponentPaged(object corePagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<EntityComponentSearchResponse>>> SearchEntityComponentPaged(object corePagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/SearchEntityComponentPaged", corePagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<EntityComponentSearchResponse>>, object>("api/v1/PurchasingAPI/SearchEntityComponentPaged", corePagedRequest, cancellationToken);
         }
 
-        public Task<object> SearchEntityPurchaseOrderPaged(object ssp, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<EntityOrderSearchResponse>>> SearchEntityPurchaseOrderPaged(CorePagedRequest<EntityOrderSearchRequest> ssp, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/PurchasingAPI/SearchEntityPurchaseOrderPaged?ssp={0}", cancellationToken, QueryString.Value(ssp));
+            return this.PostAsJSon<PagedResponse<List<EntityOrderSearchResponse>>, CorePagedRequest<EntityOrderSearchRequest>>("api/v1/PurchasingAPI/SearchEntityPurchaseOrderPaged", ssp, cancellationToken);
         }
 
-        public Task<object> SearchEntitySparePartDetail(object temp, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<EntityInventoryResponse>>> SearchEntitySparePartDetail(CorePagedRequest<EntityInventoryRequest> temp, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/PurchasingAPI/SearchEntitySparePartDetail?temp={0}", cancellationToken, QueryString.Value(temp));
+            return this.PostAsJSon<PagedResponse<List<EntityInventoryResponse>>, CorePagedRequest<EntityInventoryRequest>>("api/v1/PurchasingAPI/SearchEntitySparePartDetail", temp, cancellationToken);
         }
 
-        public Task<object> SearchPTOMPartList(object requestObject, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<PTOMPartDetails>>> SearchPTOMPartList(object requestObject, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/PurchasingAPI/SearchPTOMPartList?requestObject={0}", cancellationToken, QueryString.Value(requestObject));
+            return this.Get<PagedResponse<List<PTOMPartDetails>>>("api/v1/PurchasingAPI/SearchPTOMPartList?requestObject={0}", cancellationToken, QueryString.Value(requestObject));
         }
 
-        public Task<List<Lookup>> SearchProjectsByDescription(object request, CancellationToken cancellationToken)
+        public Task<List<Lookup>> SearchProjectsByDescription(SearchProjectsByDescriptionRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<Lookup>, object>("api/v1/PurchasingAPI/SearchProjectsByDescription", request, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, SearchProjectsByDescriptionRequest>("api/v1/PurchasingAPI/SearchProjectsByDescription", request, cancellationToken);
         }
 
-        public Task<object> SearchPurchaseOrdersPaged(object corePagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<PurchaseOrderSearchResponse>>> SearchPurchaseOrdersPaged(CorePagedRequest<PurchaseOrderSearchRequest> corePagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/SearchPurchaseOrdersPaged", corePagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<PurchaseOrderSearchResponse>>, CorePagedRequest<PurchaseOrderSearchRequest>>("api/v1/PurchasingAPI/SearchPurchaseOrdersPaged", corePagedRequest, cancellationToken);
         }
 
         public Task<bool> UpdateDeliverySummary(object entity, CancellationToken cancellationToken)
@@ -1415,14 +1446,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/PurchasingAPI/UpdateDeliverySummary", entity, cancellationToken);
         }
 
-        public Task<bool> UpdateEntInvComparatorDetail(object invoiceRequest, CancellationToken cancellationToken)
+        public Task<bool> UpdateEntInvComparatorDetail(EntityInvoiceRequest invoiceRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/PurchasingAPI/UpdateEntInvComparatorDetail", invoiceRequest, cancellationToken);
+            return this.PostAsJSon<bool, EntityInvoiceRequest>("api/v1/PurchasingAPI/UpdateEntInvComparatorDetail", invoiceRequest, cancellationToken);
         }
 
-        public Task<object> UpdateEntInvUnmatchedInvoice(object value, CancellationToken cancellationToken)
+        public Task<EntityInvoiceResponse> UpdateEntInvUnmatchedInvoice(object value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/PurchasingAPI/UpdateEntInvUnmatchedInvoice?value={0}", cancellationToken, QueryString.Value(value));
+            return this.Get<EntityInvoiceResponse>("api/v1/PurchasingAPI/UpdateEntInvUnmatchedInvoice?value={0}", cancellationToken, QueryString.Value(value));
         }
 
         public Task<object> UpdateEntityDeliverySummary(object entity, CancellationToken cancellationToken)
@@ -1430,19 +1461,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/UpdateEntityDeliverySummary", entity, cancellationToken);
         }
 
-        public Task<object> UpdateOrderLinesDetail(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<List<OrderLineDetail>>> UpdateOrderLinesDetail(UpdateOrderLinesDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/UpdateOrderLinesDetail", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<List<OrderLineDetail>>, UpdateOrderLinesDetailRequest>("api/v1/PurchasingAPI/UpdateOrderLinesDetail", request, cancellationToken);
         }
 
-        public Task<object> UpsertCompanyAssociate(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<CompanyAssociate>?> UpsertCompanyAssociate(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/UpsertCompanyAssociate", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<CompanyAssociate>?, object>("api/v1/PurchasingAPI/UpsertCompanyAssociate", request, cancellationToken);
         }
 
-        public Task<object> ValidateCatalogue(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<ValidateCatalogueResponse>>> ValidateCatalogue(CorePagedRequest<ValidateCatalogueRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/ValidateCatalogue", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<ValidateCatalogueResponse>>, CorePagedRequest<ValidateCatalogueRequest>>("api/v1/PurchasingAPI/ValidateCatalogue", request, cancellationToken);
         }
     }
 }

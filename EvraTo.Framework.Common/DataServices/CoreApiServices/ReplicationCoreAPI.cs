@@ -2,11 +2,15 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.Replication;
+using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Common;
+using EvraTo.Framework.Common.Model.DocumentManager;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
 
@@ -37,14 +41,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<SpecialisedObservableCollection<MenuItem>, object>("api/v1/ReplicationAPI/ForceFailedRecordsRequest", failedRecordTablesInfo, cancellationToken);
         }
 
-        public Task<object> GenerateDBBackupNumber(object value, CancellationToken cancellationToken)
+        public Task<ReplicationUpdateResponse<int?>> GenerateDBBackupNumber(object value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/ReplicationAPI/GenerateDBBackupNumber?value={0}", cancellationToken, QueryString.Value(value));
+            return this.Get<ReplicationUpdateResponse<int?>>("api/v1/ReplicationAPI/GenerateDBBackupNumber?value={0}", cancellationToken, QueryString.Value(value));
         }
 
-        public Task<object> GenerateManualChangeLog(object entity, CancellationToken cancellationToken)
+        public Task<ReplicationUpdateResponse<bool>> GenerateManualChangeLog(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/GenerateManualChangeLog", entity, cancellationToken);
+            return this.PostAsJSon<ReplicationUpdateResponse<bool>, object>("api/v1/ReplicationAPI/GenerateManualChangeLog", entity, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> GenerateMultipleDocumentRequest(object requestDetails, CancellationToken cancellationToken)
@@ -52,19 +56,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/ReplicationAPI/GenerateMultipleDocumentRequest", requestDetails, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> GenerateNewDocumentRequest(object requestDetails, CancellationToken cancellationToken)
+        public Task<DocumentManagerFileCommentRequest> GenerateNewDocumentRequest(ReplicationDocumentRequest requestDetails, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/ReplicationAPI/GenerateNewDocumentRequest", requestDetails, cancellationToken);
+            return this.PostAsJSon<DocumentManagerFileCommentRequest, ReplicationDocumentRequest>("api/v1/ReplicationAPI/GenerateNewDocumentRequest", requestDetails, cancellationToken);
         }
 
-        public Task<object> GetAllFieldsByStatus(object request, CancellationToken cancellationToken)
+        public Task<List<FieldDetails>> GetAllFieldsByStatus(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/GetAllFieldsByStatus", request, cancellationToken);
+            return this.PostAsJSon<List<FieldDetails>, object>("api/v1/ReplicationAPI/GetAllFieldsByStatus", request, cancellationToken);
         }
 
-        public Task<object> GetAllSites(object pagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<ManageSiteDetail>>> GetAllSites(object pagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/GetAllSites", pagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<ManageSiteDetail>>, object>("api/v1/ReplicationAPI/GetAllSites", pagedRequest, cancellationToken);
         }
 
         public Task<bool> GetAllowQuickImportExpotStatus(CancellationToken cancellationToken)
@@ -72,29 +76,29 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/ReplicationAPI/GetAllowQuickImportExpotStatus", cancellationToken);
         }
 
-        public Task<object> GetApplicationTrackingListPaged(object pagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<ApplicationTrackerDetail>>> GetApplicationTrackingListPaged(object pagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/GetApplicationTrackingListPaged", pagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<ApplicationTrackerDetail>>, object>("api/v1/ReplicationAPI/GetApplicationTrackingListPaged", pagedRequest, cancellationToken);
         }
 
-        public Task<object> GetAvailableTableList(CancellationToken cancellationToken)
+        public Task<List<TableDetail>> GetAvailableTableList(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/ReplicationAPI/GetAvailableTableList", cancellationToken);
+            return this.Get<List<TableDetail>>("api/v1/ReplicationAPI/GetAvailableTableList", cancellationToken);
         }
 
-        public Task<object> GetAvailableVesselsDetail(object pagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<ManageSiteDetail>>> GetAvailableVesselsDetail(object pagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/GetAvailableVesselsDetail", pagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<ManageSiteDetail>>, object>("api/v1/ReplicationAPI/GetAvailableVesselsDetail", pagedRequest, cancellationToken);
         }
 
-        public Task<object> GetChangeLogTrackingDetailsList(object pagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<ChangeLogTrackingDetails>>> GetChangeLogTrackingDetailsList(object pagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/GetChangeLogTrackingDetailsList", pagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<ChangeLogTrackingDetails>>, object>("api/v1/ReplicationAPI/GetChangeLogTrackingDetailsList", pagedRequest, cancellationToken);
         }
 
-        public Task<object> GetConflictRulesList(object pagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<ConflictRuleDetail>>> GetConflictRulesList(object pagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/GetConflictRulesList", pagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<ConflictRuleDetail>>, object>("api/v1/ReplicationAPI/GetConflictRulesList", pagedRequest, cancellationToken);
         }
 
         public Task<object> GetControlRoomDetail(object pagedRequest, CancellationToken cancellationToken)
@@ -107,14 +111,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<decimal?, object>("api/v1/ReplicationAPI/GetControlRoomRptFltrViewValue", reportViewFilter, cancellationToken);
         }
 
-        public Task<object> GetDatabaseBackupHistoryList(int? requestNumber, CancellationToken cancellationToken)
+        public Task<List<DatabaseBackupHistoryDetail>> GetDatabaseBackupHistoryList(int? requestNumber, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/ReplicationAPI/GetDatabaseBackupHistoryList?requestNumber={0}", cancellationToken, QueryString.Value(requestNumber));
+            return this.Get<List<DatabaseBackupHistoryDetail>>("api/v1/ReplicationAPI/GetDatabaseBackupHistoryList?requestNumber={0}", cancellationToken, QueryString.Value(requestNumber));
         }
 
-        public Task<object> GetDatabaseHealthRecordList(object pagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<DatabaseHealthRecordDetail>>> GetDatabaseHealthRecordList(CorePagedRequest<DatabaseHealthRecordFilter> pagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/GetDatabaseHealthRecordList", pagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<DatabaseHealthRecordDetail>>, CorePagedRequest<DatabaseHealthRecordFilter>>("api/v1/ReplicationAPI/GetDatabaseHealthRecordList", pagedRequest, cancellationToken);
         }
 
         public Task<object> GetDocumentHistoryDetails(string documentId, CancellationToken cancellationToken)
@@ -122,24 +126,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/ReplicationAPI/GetDocumentHistoryDetails?documentId={0}", cancellationToken, QueryString.Value(documentId));
         }
 
-        public Task<object> GetEventLogDetailPaged(object pagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<EventLogDetail>>> GetEventLogDetailPaged(object pagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/GetEventLogDetailPaged", pagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<EventLogDetail>>, object>("api/v1/ReplicationAPI/GetEventLogDetailPaged", pagedRequest, cancellationToken);
         }
 
-        public Task<object> GetEventLogsRulesList(object pagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<EventLogRuleDetail>>> GetEventLogsRulesList(object pagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/GetEventLogsRulesList", pagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<EventLogRuleDetail>>, object>("api/v1/ReplicationAPI/GetEventLogsRulesList", pagedRequest, cancellationToken);
         }
 
-        public Task<object> GetExportImportRequestList(object pagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<ReplicationRequestListResponse>>> GetExportImportRequestList(object pagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/GetExportImportRequestList", pagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<ReplicationRequestListResponse>>, object>("api/v1/ReplicationAPI/GetExportImportRequestList", pagedRequest, cancellationToken);
         }
 
-        public Task<object> GetExportPackageListPaged(object pagedRequest, bool isRegenerate, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<PackageDetail>>> GetExportPackageListPaged(object pagedRequest, bool isRegenerate, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/ReplicationAPI/GetExportPackageListPaged?isRegenerate={0}", QueryString.Value(isRegenerate)), pagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<PackageDetail>>, object>(string.Format("api/v1/ReplicationAPI/GetExportPackageListPaged?isRegenerate={0}", QueryString.Value(isRegenerate)), pagedRequest, cancellationToken);
         }
 
         public Task<object> GetFailedRecordHistory(object failedRecordsRequest, CancellationToken cancellationToken)
@@ -147,24 +151,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/GetFailedRecordHistory", failedRecordsRequest, cancellationToken);
         }
 
-        public Task<object> GetFailedRecordListPaged(object pagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<FailedRecordDetail>>> GetFailedRecordListPaged(object pagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/GetFailedRecordListPaged", pagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<FailedRecordDetail>>, object>("api/v1/ReplicationAPI/GetFailedRecordListPaged", pagedRequest, cancellationToken);
         }
 
-        public Task<object> GetFieldListByTableId(object tableId, CancellationToken cancellationToken)
+        public Task<List<FieldDetails>> GetFieldListByTableId(object tableId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/ReplicationAPI/GetFieldListByTableId?tableId={0}", cancellationToken, QueryString.Value(tableId));
+            return this.Get<List<FieldDetails>>("api/v1/ReplicationAPI/GetFieldListByTableId?tableId={0}", cancellationToken, QueryString.Value(tableId));
         }
 
-        public Task<object> GetFieldRelationshipListPaged(object pagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<FieldRelationshipsDetail>>> GetFieldRelationshipListPaged(object pagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/GetFieldRelationshipListPaged", pagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<FieldRelationshipsDetail>>, object>("api/v1/ReplicationAPI/GetFieldRelationshipListPaged", pagedRequest, cancellationToken);
         }
 
-        public Task<object> GetHUBSetupDetail(CancellationToken cancellationToken)
+        public Task<HUBSetupDetail> GetHUBSetupDetail(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/ReplicationAPI/GetHUBSetupDetail", cancellationToken);
+            return this.Get<HUBSetupDetail>("api/v1/ReplicationAPI/GetHUBSetupDetail", cancellationToken);
         }
 
         public Task<object> GetHUBSiteId(CancellationToken cancellationToken)
@@ -172,14 +176,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/ReplicationAPI/GetHUBSiteId", cancellationToken);
         }
 
-        public Task<object> GetImportExportDocumentTrackingList(object pagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<ImportExportDocumentDetail>>> GetImportExportDocumentTrackingList(object pagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/GetImportExportDocumentTrackingList", pagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<ImportExportDocumentDetail>>, object>("api/v1/ReplicationAPI/GetImportExportDocumentTrackingList", pagedRequest, cancellationToken);
         }
 
-        public Task<object> GetImportPackageListPaged(object pagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<PackageDetail>>> GetImportPackageListPaged(object pagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/GetImportPackageListPaged", pagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<PackageDetail>>, object>("api/v1/ReplicationAPI/GetImportPackageListPaged", pagedRequest, cancellationToken);
         }
 
         public Task<bool> GetIsArchiveApplicationExecuting(CancellationToken cancellationToken)
@@ -187,19 +191,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/ReplicationAPI/GetIsArchiveApplicationExecuting", cancellationToken);
         }
 
-        public Task<List<Lookup>> GetLookupTableData(object request, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetLookupTableData(LookupTableDataRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<Lookup>, object>("api/v1/ReplicationAPI/GetLookupTableData", request, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, LookupTableDataRequest>("api/v1/ReplicationAPI/GetLookupTableData", request, cancellationToken);
         }
 
-        public Task<bool> GetNewExportImportRequest(object request, CancellationToken cancellationToken)
+        public Task<ReplicationNewReqResponse> GetNewExportImportRequest(ReplicationNewRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/ReplicationAPI/GetNewExportImportRequest", request, cancellationToken);
+            return this.PostAsJSon<ReplicationNewReqResponse, ReplicationNewRequest>("api/v1/ReplicationAPI/GetNewExportImportRequest", request, cancellationToken);
         }
 
-        public Task<object> GetNewRecordHistoryListPaged(object pagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<NewRecordHistoryDetail>>> GetNewRecordHistoryListPaged(object pagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/GetNewRecordHistoryListPaged", pagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<NewRecordHistoryDetail>>, object>("api/v1/ReplicationAPI/GetNewRecordHistoryListPaged", pagedRequest, cancellationToken);
         }
 
         public Task<object> GetPackageHistory(object packageRequest, CancellationToken cancellationToken)
@@ -212,19 +216,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/ReplicationAPI/GetPackageList", filter, cancellationToken);
         }
 
-        public Task<object> GetPackageListPaged(object pagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<PackageDetailResponse>>> GetPackageListPaged(object pagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/GetPackageListPaged", pagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<PackageDetailResponse>>, object>("api/v1/ReplicationAPI/GetPackageListPaged", pagedRequest, cancellationToken);
         }
 
-        public Task<object> GetPackageTrackingListPaged(object pagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<PackageTrackerDetail>>> GetPackageTrackingListPaged(object pagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/GetPackageTrackingListPaged", pagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<PackageTrackerDetail>>, object>("api/v1/ReplicationAPI/GetPackageTrackingListPaged", pagedRequest, cancellationToken);
         }
 
-        public Task<object> GetReleaseVersionHistoryList(string versionNo, bool? isActive, CancellationToken cancellationToken)
+        public Task<List<ReleaseVersionHistoryDetail>> GetReleaseVersionHistoryList(string versionNo, bool? isActive, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/ReplicationAPI/GetReleaseVersionHistoryList?versionNo={0}&isActive={1}", cancellationToken, QueryString.Value(versionNo), QueryString.Value(isActive));
+            return this.Get<List<ReleaseVersionHistoryDetail>>("api/v1/ReplicationAPI/GetReleaseVersionHistoryList?versionNo={0}&isActive={1}", cancellationToken, QueryString.Value(versionNo), QueryString.Value(isActive));
         }
 
         public Task<object> GetReplicatingVesselDetails(object request, CancellationToken cancellationToken)
@@ -232,64 +236,64 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/GetReplicatingVesselDetails", request, cancellationToken);
         }
 
-        public Task<object> GetReplicationDetail(object pagedRequest, CancellationToken cancellationToken)
+        public Task<object> GetReplicationDetail(CorePagedRequest<string> pagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/GetReplicationDetail", pagedRequest, cancellationToken);
+            return this.PostAsJSon<object, CorePagedRequest<string>>("api/v1/ReplicationAPI/GetReplicationDetail", pagedRequest, cancellationToken);
         }
 
-        public Task<object> GetReplicationDetailForVessel(object pagedRequest, CancellationToken cancellationToken)
+        public Task<object> GetReplicationDetailForVessel(CorePagedRequest<string> pagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/GetReplicationDetailForVessel", pagedRequest, cancellationToken);
+            return this.PostAsJSon<object, CorePagedRequest<string>>("api/v1/ReplicationAPI/GetReplicationDetailForVessel", pagedRequest, cancellationToken);
         }
 
-        public Task<object> GetReplicationDetailsForDashboard(object parameter, CancellationToken cancellationToken)
+        public Task<List<ReplicationDetailsForDashboardResponse>> GetReplicationDetailsForDashboard(ReplicationDetailsForDashboardRequest parameter, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/ReplicationAPI/GetReplicationDetailsForDashboard?parameter={0}", cancellationToken, QueryString.Value(parameter));
+            return this.PostAsJSon<List<ReplicationDetailsForDashboardResponse>, ReplicationDetailsForDashboardRequest>("api/v1/ReplicationAPI/GetReplicationDetailsForDashboard", parameter, cancellationToken);
         }
 
-        public Task<object> GetReplicationDetailsForDashboardSummary(object request, CancellationToken cancellationToken)
+        public Task<object> GetReplicationDetailsForDashboardSummary(ReplicationDetailsForDashboardRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/GetReplicationDetailsForDashboardSummary", request, cancellationToken);
+            return this.PostAsJSon<object, ReplicationDetailsForDashboardRequest>("api/v1/ReplicationAPI/GetReplicationDetailsForDashboardSummary", request, cancellationToken);
         }
 
-        public Task<object> GetRunningProcessListPaged(object pagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<RunningProcessDetail>>> GetRunningProcessListPaged(object pagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/GetRunningProcessListPaged", pagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<RunningProcessDetail>>, object>("api/v1/ReplicationAPI/GetRunningProcessListPaged", pagedRequest, cancellationToken);
         }
 
-        public Task<object> GetSchedulerDetailList(CancellationToken cancellationToken)
+        public Task<List<SchedulerDetail>> GetSchedulerDetailList(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/ReplicationAPI/GetSchedulerDetailList", cancellationToken);
+            return this.Get<List<SchedulerDetail>>("api/v1/ReplicationAPI/GetSchedulerDetailList", cancellationToken);
         }
 
-        public Task<object> GetSchedulerFrequencyDetail(CancellationToken cancellationToken)
+        public Task<SchedulerFrequencyDetail> GetSchedulerFrequencyDetail(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/ReplicationAPI/GetSchedulerFrequencyDetail", cancellationToken);
+            return this.Get<SchedulerFrequencyDetail>("api/v1/ReplicationAPI/GetSchedulerFrequencyDetail", cancellationToken);
         }
 
-        public Task<object> GetSharedPathForReplication(object dBBackup, object hostName, CancellationToken cancellationToken)
+        public Task<List<ReplicationSharedPathResult>> GetSharedPathForReplication(object dBBackup, object hostName, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/ReplicationAPI/GetSharedPathForReplication?dBBackup={0}&hostName={1}", cancellationToken, QueryString.Value(dBBackup), QueryString.Value(hostName));
+            return this.Get<List<ReplicationSharedPathResult>>("api/v1/ReplicationAPI/GetSharedPathForReplication?dBBackup={0}&hostName={1}", cancellationToken, QueryString.Value(dBBackup), QueryString.Value(hostName));
         }
 
-        public Task<object> GetSiteDetailById(string vesselId, CancellationToken cancellationToken)
+        public Task<ManageSiteDetail> GetSiteDetailById(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/ReplicationAPI/GetSiteDetailById?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<ManageSiteDetail>("api/v1/ReplicationAPI/GetSiteDetailById?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> GetSiteDetailBySiteId(int siteId, CancellationToken cancellationToken)
+        public Task<SiteDetail> GetSiteDetailBySiteId(int siteId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/ReplicationAPI/GetSiteDetailBySiteId?siteId={0}", cancellationToken, QueryString.Value(siteId));
+            return this.Get<SiteDetail>("api/v1/ReplicationAPI/GetSiteDetailBySiteId?siteId={0}", cancellationToken, QueryString.Value(siteId));
         }
 
-        public Task<object> GetSiteDetailListPaged(object corepagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<SiteDetail>>> GetSiteDetailListPaged(CorePagedRequest<SiteSearchRequest> corepagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/GetSiteDetailListPaged", corepagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<SiteDetail>>, CorePagedRequest<SiteSearchRequest>>("api/v1/ReplicationAPI/GetSiteDetailListPaged", corepagedRequest, cancellationToken);
         }
 
-        public Task<object> GetSiteDetailWithCompanyListPaged(object pagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<SiteDetail>>> GetSiteDetailWithCompanyListPaged(CorePagedRequest<SiteDetailsWithCompanyRequest> pagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/GetSiteDetailWithCompanyListPaged", pagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<SiteDetail>>, CorePagedRequest<SiteDetailsWithCompanyRequest>>("api/v1/ReplicationAPI/GetSiteDetailWithCompanyListPaged", pagedRequest, cancellationToken);
         }
 
         public Task<object> GetSitePackageDetailList(object pagedRequest, CancellationToken cancellationToken)
@@ -307,9 +311,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/ReplicationAPI/GetSupportIssueHistory?supportId={0}", cancellationToken, QueryString.Value(supportId));
         }
 
-        public Task<object> GetSupportIssueSearch(object requestParameter, CancellationToken cancellationToken)
+        public Task<List<SupportRemarksSearchResponse>> GetSupportIssueSearch(SupportRemarksSearchRequest requestParameter, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/ReplicationAPI/GetSupportIssueSearch?requestParameter={0}", cancellationToken, QueryString.Value(requestParameter));
+            return this.PostAsJSon<List<SupportRemarksSearchResponse>, SupportRemarksSearchRequest>("api/v1/ReplicationAPI/GetSupportIssueSearch", requestParameter, cancellationToken);
         }
 
         public Task<List<Lookup>> GetSupportIssueTypes(int supportCategoryId, CancellationToken cancellationToken)
@@ -317,24 +321,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/ReplicationAPI/GetSupportIssueTypes?supportCategoryId={0}", cancellationToken, QueryString.Value(supportCategoryId));
         }
 
-        public Task<bool> GetTableAndFieldDetail(object selectedTableId, CancellationToken cancellationToken)
+        public Task<TableFieldDetail> GetTableAndFieldDetail(object selectedTableId, CancellationToken cancellationToken)
         {
-            return this.Get<bool>("api/v1/ReplicationAPI/GetTableAndFieldDetail?selectedTableId={0}", cancellationToken, QueryString.Value(selectedTableId));
+            return this.Get<TableFieldDetail>("api/v1/ReplicationAPI/GetTableAndFieldDetail?selectedTableId={0}", cancellationToken, QueryString.Value(selectedTableId));
         }
 
-        public Task<object> GetTableAndFieldListPaged(string keyword, object pagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<TableFieldDetail>>> GetTableAndFieldListPaged(string keyword, object pagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/ReplicationAPI/GetTableAndFieldListPaged?keyword={0}", QueryString.Value(keyword)), pagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<TableFieldDetail>>, object>(string.Format("api/v1/ReplicationAPI/GetTableAndFieldListPaged?keyword={0}", QueryString.Value(keyword)), pagedRequest, cancellationToken);
         }
 
-        public Task<object> GetTableFieldRelation(object fieldId, CancellationToken cancellationToken)
+        public Task<List<FieldRelationshipsDetail>> GetTableFieldRelation(object fieldId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/ReplicationAPI/GetTableFieldRelation?fieldId={0}", cancellationToken, QueryString.Value(fieldId));
+            return this.Get<List<FieldRelationshipsDetail>>("api/v1/ReplicationAPI/GetTableFieldRelation?fieldId={0}", cancellationToken, QueryString.Value(fieldId));
         }
 
-        public Task<object> GetTableList(string searchText, CancellationToken cancellationToken)
+        public Task<List<TableDetail>> GetTableList(string searchText, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/ReplicationAPI/GetTableList?searchText={0}", cancellationToken, QueryString.Value(searchText));
+            return this.Get<List<TableDetail>>("api/v1/ReplicationAPI/GetTableList?searchText={0}", cancellationToken, QueryString.Value(searchText));
         }
 
         public Task<object> GetTablesWithPKForFailedRecord(string failedRecordIds, CancellationToken cancellationToken)
@@ -342,9 +346,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/ReplicationAPI/GetTablesWithPKForFailedRecord?failedRecordIds={0}", cancellationToken, QueryString.Value(failedRecordIds));
         }
 
-        public Task<object> GetTechnicalOfficeListPaged(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<RepCompanyDetail>>> GetTechnicalOfficeListPaged(CorePagedRequest<string> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/GetTechnicalOfficeListPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<RepCompanyDetail>>, CorePagedRequest<string>>("api/v1/ReplicationAPI/GetTechnicalOfficeListPaged", request, cancellationToken);
         }
 
         public Task<int?> GetTransferToOfficeStatus(CancellationToken cancellationToken)
@@ -352,29 +356,29 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<int?>("api/v1/ReplicationAPI/GetTransferToOfficeStatus", cancellationToken);
         }
 
-        public Task<object> GetVesselDatabaseHealthReport(CancellationToken cancellationToken)
+        public Task<VesselDatabaseReport> GetVesselDatabaseHealthReport(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/ReplicationAPI/GetVesselDatabaseHealthReport", cancellationToken);
+            return this.Get<VesselDatabaseReport>("api/v1/ReplicationAPI/GetVesselDatabaseHealthReport", cancellationToken);
         }
 
-        public Task<object> GetVesselProfilerDetail(object token, CancellationToken cancellationToken = default)
+        public Task<List<VesselProfilerDetail>> GetVesselProfilerDetail(object token, CancellationToken cancellationToken = default)
         {
-            return this.Get<object>("api/v1/ReplicationAPI/GetVesselProfilerDetail?token={0}", cancellationToken, QueryString.Value(token));
+            return this.Get<List<VesselProfilerDetail>>("api/v1/ReplicationAPI/GetVesselProfilerDetail?token={0}", cancellationToken, QueryString.Value(token));
         }
 
-        public Task<object> GetVesselProfilerDetailById(int? selectedProfileId, CancellationToken cancellationToken)
+        public Task<VesselProfilerDetail> GetVesselProfilerDetailById(int? selectedProfileId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/ReplicationAPI/GetVesselProfilerDetailById?selectedProfileId={0}", cancellationToken, QueryString.Value(selectedProfileId));
+            return this.Get<VesselProfilerDetail>("api/v1/ReplicationAPI/GetVesselProfilerDetailById?selectedProfileId={0}", cancellationToken, QueryString.Value(selectedProfileId));
         }
 
-        public Task<object> GetVesselReplicationDetail(CancellationToken cancellationToken)
+        public Task<SiteDetail> GetVesselReplicationDetail(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/ReplicationAPI/GetVesselReplicationDetail", cancellationToken);
+            return this.Get<SiteDetail>("api/v1/ReplicationAPI/GetVesselReplicationDetail", cancellationToken);
         }
 
-        public Task<object> GetVesselReplicationSummary(CancellationToken cancellationToken)
+        public Task<VesselReplicationSummaryDetail> GetVesselReplicationSummary(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/ReplicationAPI/GetVesselReplicationSummary", cancellationToken);
+            return this.Get<VesselReplicationSummaryDetail>("api/v1/ReplicationAPI/GetVesselReplicationSummary", cancellationToken);
         }
 
         public Task<bool> IgnoreDocuments(bool isvessel, object documentToIgnoreList, CancellationToken cancellationToken)
@@ -402,9 +406,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/ReplicationAPI/RemoveTableFieldRelation", selectedItems, cancellationToken);
         }
 
-        public Task<object> RequestMisssingPackage(object siteId, CancellationToken cancellationToken)
+        public Task<ReplicationNewReqResponse> RequestMisssingPackage(object siteId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/ReplicationAPI/RequestMisssingPackage?siteId={0}", cancellationToken, QueryString.Value(siteId));
+            return this.Get<ReplicationNewReqResponse>("api/v1/ReplicationAPI/RequestMisssingPackage?siteId={0}", cancellationToken, QueryString.Value(siteId));
         }
 
         public Task<bool> ResolveSupportIssue(object supportId, string resolveRemarks, CancellationToken cancellationToken)
@@ -417,9 +421,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/ReplicationAPI/SaveColumnsMapping?selectedTableId={0}&allMapUnmapColumns={1}", cancellationToken, QueryString.Value(selectedTableId), QueryString.Value(allMapUnmapColumns));
         }
 
-        public Task<bool> SaveConflictRuleDetail(object data, CancellationToken cancellationToken)
+        public Task<bool> SaveConflictRuleDetail(ConflictRuleDetail data, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/ReplicationAPI/SaveConflictRuleDetail", data, cancellationToken);
+            return this.PostAsJSon<bool, ConflictRuleDetail>("api/v1/ReplicationAPI/SaveConflictRuleDetail", data, cancellationToken);
         }
 
         public Task<bool> SaveEventLogRuleDetail(object data, CancellationToken cancellationToken)
@@ -437,19 +441,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/ReplicationAPI/SavePackageGeneration?packageId={0}&value={1}", cancellationToken, QueryString.Value(packageId), QueryString.Value(value));
         }
 
-        public Task<object> SaveReleaseVersionHistory(object data, CancellationToken cancellationToken)
+        public Task<ReplicationNewReqResponse> SaveReleaseVersionHistory(ReleaseVersionHistoryDetail data, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/SaveReleaseVersionHistory", data, cancellationToken);
+            return this.PostAsJSon<ReplicationNewReqResponse, ReleaseVersionHistoryDetail>("api/v1/ReplicationAPI/SaveReleaseVersionHistory", data, cancellationToken);
         }
 
-        public Task<object> SaveSiteDetail(object entity, CancellationToken cancellationToken)
+        public Task<ReplicationUpdateResponse<bool>> SaveSiteDetail(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/SaveSiteDetail", entity, cancellationToken);
+            return this.PostAsJSon<ReplicationUpdateResponse<bool>, object>("api/v1/ReplicationAPI/SaveSiteDetail", entity, cancellationToken);
         }
 
-        public Task<object> SaveSupportIssue(object saveObj, CancellationToken cancellationToken)
+        public Task<object> SaveSupportIssue(SupportRemarksSaveRequest saveObj, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/SaveSupportIssue", saveObj, cancellationToken);
+            return this.PostAsJSon<object, SupportRemarksSaveRequest>("api/v1/ReplicationAPI/SaveSupportIssue", saveObj, cancellationToken);
         }
 
         public Task<object> SaveTableFieldMapping(object entity, CancellationToken cancellationToken)
@@ -457,14 +461,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/SaveTableFieldMapping", entity, cancellationToken);
         }
 
-        public Task<bool> SaveTableFieldRelation(object fieldRelationshipsDetail, CancellationToken cancellationToken)
+        public Task<bool> SaveTableFieldRelation(List<FieldRelationshipsDetail> fieldRelationshipsDetail, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/ReplicationAPI/SaveTableFieldRelation", fieldRelationshipsDetail, cancellationToken);
+            return this.PostAsJSon<bool, List<FieldRelationshipsDetail>>("api/v1/ReplicationAPI/SaveTableFieldRelation", fieldRelationshipsDetail, cancellationToken);
         }
 
-        public Task<object> SaveVesselProfileDetail(object entity, CancellationToken cancellationToken)
+        public Task<VesselProfilerDetail> SaveVesselProfileDetail(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/SaveVesselProfileDetail", entity, cancellationToken);
+            return this.PostAsJSon<VesselProfilerDetail, object>("api/v1/ReplicationAPI/SaveVesselProfileDetail", entity, cancellationToken);
         }
 
         public Task<bool> SetQuickImportExportFlag(bool isAllowImportExport, CancellationToken cancellationToken)
@@ -482,9 +486,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<SpecialisedObservableCollection<MenuItem>, object>("api/v1/ReplicationAPI/UpdateFailedRecordStatus", updateFailedRecordInfo, cancellationToken);
         }
 
-        public Task<object> UpdateSiteDetail(object entity, CancellationToken cancellationToken)
+        public Task<ReplicationUpdateResponse<bool>> UpdateSiteDetail(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/UpdateSiteDetail", entity, cancellationToken);
+            return this.PostAsJSon<ReplicationUpdateResponse<bool>, object>("api/v1/ReplicationAPI/UpdateSiteDetail", entity, cancellationToken);
         }
 
         public Task<object> UpdateTableFieldMapping(object entity, CancellationToken cancellationToken)

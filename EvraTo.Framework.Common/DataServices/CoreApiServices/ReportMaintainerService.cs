@@ -2,10 +2,13 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.Reporting;
+using EvraTo.Contracts.DtoClasses;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.ReportMaintainer;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -34,9 +37,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/ReportMaintainerAPI/CheckIfReportExistsInMyFavourites?rptId={0}", cancellationToken, QueryString.Value(rptId));
         }
 
-        public Task<object> GetAvailableExportTypeForReport(object request, CancellationToken cancellationToken)
+        public Task<List<ReportExportTypeFiles>> GetAvailableExportTypeForReport(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/ReportMaintainerAPI/GetAvailableExportTypeForReport", request, cancellationToken);
+            return this.PostAsJSon<List<ReportExportTypeFiles>, object>("api/v1/ReportMaintainerAPI/GetAvailableExportTypeForReport", request, cancellationToken);
         }
 
         public Task<List<Lookup>> GetAvailableModuleForReport(object request, CancellationToken cancellationToken)
@@ -49,9 +52,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<Lookup>, object>("api/v1/ReportMaintainerAPI/GetAvailableRoleForReport", request, cancellationToken);
         }
 
-        public Task<object> GetMappedExportTypesForReport(object request, CancellationToken cancellationToken)
+        public Task<List<ReportExportTypeFiles>> GetMappedExportTypesForReport(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/ReportMaintainerAPI/GetMappedExportTypesForReport", request, cancellationToken);
+            return this.PostAsJSon<List<ReportExportTypeFiles>, object>("api/v1/ReportMaintainerAPI/GetMappedExportTypesForReport", request, cancellationToken);
         }
 
         public Task<List<Lookup>> GetMappedModuleForReport(object request, CancellationToken cancellationToken)
@@ -64,29 +67,29 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<Lookup>, object>("api/v1/ReportMaintainerAPI/GetMappedRoleForReport", request, cancellationToken);
         }
 
-        public Task<object> GetMyFavouriteReportList(CancellationToken cancellationToken)
+        public Task<ReportGroupLight> GetMyFavouriteReportList(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/ReportMaintainerAPI/GetMyFavouriteReportList", cancellationToken);
+            return this.Get<ReportGroupLight>("api/v1/ReportMaintainerAPI/GetMyFavouriteReportList", cancellationToken);
         }
 
-        public Task<object> GetParameterDataSource(string rrpId, CancellationToken cancellationToken)
+        public Task<List<GeneralParameterValueResponse>> GetParameterDataSource(string rrpId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/ReportMaintainerAPI/GetParameterDataSource?rrpId={0}", cancellationToken, QueryString.Value(rrpId));
+            return this.Get<List<GeneralParameterValueResponse>>("api/v1/ReportMaintainerAPI/GetParameterDataSource?rrpId={0}", cancellationToken, QueryString.Value(rrpId));
         }
 
-        public Task<object> GetReportControlList(CancellationToken cancellationToken)
+        public Task<List<ReportStandardControl>> GetReportControlList(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/ReportMaintainerAPI/GetReportControlList", cancellationToken);
+            return this.Get<List<ReportStandardControl>>("api/v1/ReportMaintainerAPI/GetReportControlList", cancellationToken);
         }
 
-        public Task<ReportSetupDetail> GetReportDetailByOffice(object request, CancellationToken cancellationToken)
+        public Task<ReportSetupDetail> GetReportDetailByOffice(GetReportDetailByOfficeRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<ReportSetupDetail, object>("api/v1/ReportMaintainerAPI/GetReportDetailByOffice", request, cancellationToken);
+            return this.PostAsJSon<ReportSetupDetail, GetReportDetailByOfficeRequest>("api/v1/ReportMaintainerAPI/GetReportDetailByOffice", request, cancellationToken);
         }
 
-        public Task<object> GetReportDetailsById(object request, CancellationToken cancellationToken)
+        public Task<object> GetReportDetailsById(GetReportDetailsByIdRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/ReportMaintainerAPI/GetReportDetailsById", request, cancellationToken);
+            return this.PostAsJSon<object, GetReportDetailsByIdRequest>("api/v1/ReportMaintainerAPI/GetReportDetailsById", request, cancellationToken);
         }
 
         public Task<object> GetReportExportTypeFiles(object request, CancellationToken cancellationToken)
@@ -99,14 +102,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/ReportMaintainerAPI/GetReportExportTypeList", cancellationToken);
         }
 
-        public Task<object> GetReportFetchImplementation(CancellationToken cancellationToken)
+        public Task<List<ReportFetchFilterImplementation>> GetReportFetchImplementation(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/ReportMaintainerAPI/GetReportFetchImplementation", cancellationToken);
+            return this.Get<List<ReportFetchFilterImplementation>>("api/v1/ReportMaintainerAPI/GetReportFetchImplementation", cancellationToken);
         }
 
-        public Task<object> GetReportFilterImplementation(CancellationToken cancellationToken)
+        public Task<List<ReportFetchFilterImplementation>> GetReportFilterImplementation(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/ReportMaintainerAPI/GetReportFilterImplementation", cancellationToken);
+            return this.Get<List<ReportFetchFilterImplementation>>("api/v1/ReportMaintainerAPI/GetReportFilterImplementation", cancellationToken);
         }
 
         public Task<object> GetReportGroupList(CancellationToken cancellationToken)
@@ -114,34 +117,34 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/ReportMaintainerAPI/GetReportGroupList", cancellationToken);
         }
 
-        public Task<object> GetReportLightByFilename(string reportName, CancellationToken cancellationToken)
+        public Task<ReportLight> GetReportLightByFilename(string reportName, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/ReportMaintainerAPI/GetReportLightByFilename?reportName={0}", cancellationToken, QueryString.Value(reportName));
+            return this.Get<ReportLight>("api/v1/ReportMaintainerAPI/GetReportLightByFilename?reportName={0}", cancellationToken, QueryString.Value(reportName));
         }
 
-        public Task<object> GetReportLightById(string rptId, CancellationToken cancellationToken)
+        public Task<ReportLight> GetReportLightById(string rptId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/ReportMaintainerAPI/GetReportLightById?rptId={0}", cancellationToken, QueryString.Value(rptId));
+            return this.Get<ReportLight>("api/v1/ReportMaintainerAPI/GetReportLightById?rptId={0}", cancellationToken, QueryString.Value(rptId));
         }
 
-        public Task<object> GetReportList(object reportRequest, CancellationToken cancellationToken)
+        public Task<object> GetReportList(ReportSearchRequest reportRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/ReportMaintainerAPI/GetReportList", reportRequest, cancellationToken);
+            return this.PostAsJSon<object, ReportSearchRequest>("api/v1/ReportMaintainerAPI/GetReportList", reportRequest, cancellationToken);
         }
 
-        public Task<object> GetReportLogs(object request, CancellationToken cancellationToken)
+        public Task<List<ReportLogDetails>> GetReportLogs(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/ReportMaintainerAPI/GetReportLogs", request, cancellationToken);
+            return this.PostAsJSon<List<ReportLogDetails>, object>("api/v1/ReportMaintainerAPI/GetReportLogs", request, cancellationToken);
         }
 
-        public Task<object> GetReportParameterDetailsByReportId(object request, CancellationToken cancellationToken)
+        public Task<List<ReportParameterDetails>> GetReportParameterDetailsByReportId(GetReportParameterDetailsByReportIdRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/ReportMaintainerAPI/GetReportParameterDetailsByReportId", request, cancellationToken);
+            return this.PostAsJSon<List<ReportParameterDetails>, GetReportParameterDetailsByReportIdRequest>("api/v1/ReportMaintainerAPI/GetReportParameterDetailsByReportId", request, cancellationToken);
         }
 
-        public Task<object> GetReportParameterTypeDetails(CancellationToken cancellationToken)
+        public Task<List<ReportParameterTypeDetails>> GetReportParameterTypeDetails(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/ReportMaintainerAPI/GetReportParameterTypeDetails", cancellationToken);
+            return this.Get<List<ReportParameterTypeDetails>>("api/v1/ReportMaintainerAPI/GetReportParameterTypeDetails", cancellationToken);
         }
 
         public Task<List<Lookup>> GetReportTypeList(CancellationToken cancellationToken)
@@ -169,9 +172,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/ReportMaintainerAPI/RemoveReportFromMyFavouriteList?rptId={0}", cancellationToken, QueryString.Value(rptId));
         }
 
-        public Task<string> SaveMultiSelectParameters(object request, CancellationToken cancellationToken)
+        public Task<string> SaveMultiSelectParameters(SaveMultiSelectParametersRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<string, object>("api/v1/ReportMaintainerAPI/SaveMultiSelectParameters", request, cancellationToken);
+            return this.PostAsJSon<string, SaveMultiSelectParametersRequest>("api/v1/ReportMaintainerAPI/SaveMultiSelectParameters", request, cancellationToken);
         }
 
         public Task<object> SaveReportDetails(object request, CancellationToken cancellationToken)

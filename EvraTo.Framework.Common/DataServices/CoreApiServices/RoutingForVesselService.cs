@@ -1,10 +1,13 @@
 using System;
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts.Vessel;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.VesselRoutingInfo;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -18,9 +21,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<object> GetAlertData(object imo = null)
+        public Task<List<RouteForecastAlert>> GetAlertData(object imo = null)
         {
-            return this.Get<object>("api/v1/RoutingForVesselAPI/GetAlertData?imo={0}", QueryString.Value(imo));
+            return this.Get<List<RouteForecastAlert>>("api/v1/RoutingForVesselAPI/GetAlertData?imo={0}", QueryString.Value(imo));
         }
 
         public Task<object> GetAllNoonReports(object imo)
@@ -28,9 +31,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/RoutingForVesselAPI/GetAllNoonReports?imo={0}", QueryString.Value(imo));
         }
 
-        public Task<object> GetCompleteJourney(object imo)
+        public Task<List<JourneyRoutesWeather>> GetCompleteJourney(object imo)
         {
-            return this.Get<object>("api/v1/RoutingForVesselAPI/GetCompleteJourney?imo={0}", QueryString.Value(imo));
+            return this.Get<List<JourneyRoutesWeather>>("api/v1/RoutingForVesselAPI/GetCompleteJourney?imo={0}", QueryString.Value(imo));
         }
 
         public Task<object> GetCurrentLocation(object imo)
@@ -38,14 +41,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/RoutingForVesselAPI/GetCurrentLocation?imo={0}", QueryString.Value(imo));
         }
 
-        public Task<object> GetCurrentLocationByDate(object imo, DateTime fromDate, DateTime dateTo)
+        public Task<List<InsightInfo>> GetCurrentLocationByDate(object imo, DateTime fromDate, DateTime dateTo)
         {
-            return this.Get<object>("api/v1/RoutingForVesselAPI/GetCurrentLocationByDate?imo={0}&fromDate={1}&dateTo={2}", QueryString.Value(imo), QueryString.Value(fromDate), QueryString.Value(dateTo));
+            return this.Get<List<InsightInfo>>("api/v1/RoutingForVesselAPI/GetCurrentLocationByDate?imo={0}&fromDate={1}&dateTo={2}", QueryString.Value(imo), QueryString.Value(fromDate), QueryString.Value(dateTo));
         }
 
-        public Task<object> GetRemainingWeather(object imo)
+        public Task<List<JourneyRoutesWeather>> GetRemainingWeather(object imo)
         {
-            return this.Get<object>("api/v1/RoutingForVesselAPI/GetRemainingWeather?imo={0}", QueryString.Value(imo));
+            return this.Get<List<JourneyRoutesWeather>>("api/v1/RoutingForVesselAPI/GetRemainingWeather?imo={0}", QueryString.Value(imo));
         }
 
         public Task<bool> JourneyUpdated(object pOS_ID)

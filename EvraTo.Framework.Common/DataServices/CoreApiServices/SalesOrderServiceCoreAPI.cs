@@ -2,11 +2,21 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.DataServices.Shared.Tokens;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Accounts;
+using EvraTo.Framework.Common.Model.Approval;
+using EvraTo.Framework.Common.Model.Dashboards.EntitySeniorManagement;
+using EvraTo.Framework.Common.Model.Finance;
+using EvraTo.Framework.Common.Model.PurchaseRequest;
+using EvraTo.Framework.Common.Model.SalesOrder;
+using EvraTo.Framework.Common.Model.ShipsureMaintainer;
+using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer.Request;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -20,9 +30,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<UpdateResponse<bool>> ConvertSalesQuoteToOrder(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> ConvertSalesQuoteToOrder(SalesOrderRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SalesOrderAPI/ConvertSalesQuoteToOrder", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, SalesOrderRequest>("api/v1/SalesOrderAPI/ConvertSalesQuoteToOrder", request, cancellationToken);
         }
 
         public Task<object> CopySalesOrder(object entity, CancellationToken cancellationToken)
@@ -30,9 +40,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/SalesOrderAPI/CopySalesOrder", entity, cancellationToken);
         }
 
-        public Task<object> CreateEntitySalesQuote(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<CreateEntitySalesQuoteDetail>> CreateEntitySalesQuote(CreateEntSalesQuoteRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SalesOrderAPI/CreateEntitySalesQuote", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<CreateEntitySalesQuoteDetail>, CreateEntSalesQuoteRequest>("api/v1/SalesOrderAPI/CreateEntitySalesQuote", request, cancellationToken);
         }
 
         public Task<object> DeleteSalesOrderLine(object sorId, CancellationToken cancellationToken)
@@ -40,109 +50,109 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/SalesOrderAPI/DeleteSalesOrderLine?sorId={0}", cancellationToken, QueryString.Value(sorId));
         }
 
-        public Task<object> GetDashboardSalesQuoteCount(object request, CancellationToken cancellationToken)
+        public Task<DashboardSalesQuoteCountResponse> GetDashboardSalesQuoteCount(DashboardSalesQuoteDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SalesOrderAPI/GetDashboardSalesQuoteCount", request, cancellationToken);
+            return this.PostAsJSon<DashboardSalesQuoteCountResponse, DashboardSalesQuoteDetailsRequest>("api/v1/SalesOrderAPI/GetDashboardSalesQuoteCount", request, cancellationToken);
         }
 
-        public Task<object> GetDashboardSalesQuoteDetails(object dashboardSalesQuoteRequest, CancellationToken cancellationToken)
+        public Task<object> GetDashboardSalesQuoteDetails(DashboardSalesQuoteDetailsRequest dashboardSalesQuoteRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SalesOrderAPI/GetDashboardSalesQuoteDetails", dashboardSalesQuoteRequest, cancellationToken);
+            return this.PostAsJSon<object, DashboardSalesQuoteDetailsRequest>("api/v1/SalesOrderAPI/GetDashboardSalesQuoteDetails", dashboardSalesQuoteRequest, cancellationToken);
         }
 
-        public Task<object> GetEntityProjectAuditEventLogs(object req, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<EntityProjectAuditEventLogDetail>>> GetEntityProjectAuditEventLogs(GetEntityProjectAuditEventLogsPagedRequest req, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SalesOrderAPI/GetEntityProjectAuditEventLogs", req, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<EntityProjectAuditEventLogDetail>>, GetEntityProjectAuditEventLogsPagedRequest>("api/v1/SalesOrderAPI/GetEntityProjectAuditEventLogs", req, cancellationToken);
         }
 
-        public Task<List<TableAttribute>> GetEntityProjectByCoyAndCode(object request, CancellationToken cancellationToken)
+        public Task<List<TableAttribute>> GetEntityProjectByCoyAndCode(SearchMultiCompaniesPagedRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<TableAttribute>, object>("api/v1/SalesOrderAPI/GetEntityProjectByCoyAndCode", request, cancellationToken);
+            return this.PostAsJSon<List<TableAttribute>, SearchMultiCompaniesPagedRequest>("api/v1/SalesOrderAPI/GetEntityProjectByCoyAndCode", request, cancellationToken);
         }
 
-        public Task<object> GetEntityProjectDetailsById(object projectId, CancellationToken cancellationToken)
+        public Task<EntProjectDetail> GetEntityProjectDetailsById(object projectId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SalesOrderAPI/GetEntityProjectDetailsById?projectId={0}", cancellationToken, QueryString.Value(projectId));
+            return this.Get<EntProjectDetail>("api/v1/SalesOrderAPI/GetEntityProjectDetailsById?projectId={0}", cancellationToken, QueryString.Value(projectId));
         }
 
-        public Task<object> GetEntityProjectLookupSearch(object projectLookupSearchRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<EntityProjectLookupSearchResponse>>> GetEntityProjectLookupSearch(EntityProjectLookupSearchPreviewRequest projectLookupSearchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SalesOrderAPI/GetEntityProjectLookupSearch", projectLookupSearchRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<EntityProjectLookupSearchResponse>>, EntityProjectLookupSearchPreviewRequest>("api/v1/SalesOrderAPI/GetEntityProjectLookupSearch", projectLookupSearchRequest, cancellationToken);
         }
 
-        public Task<object> GetEntityProjectsByDescription(object projectLookupSearchRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<EntityProjectLookupSearchResponse>>> GetEntityProjectsByDescription(EntityProjectLookupSearchPreviewRequest projectLookupSearchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SalesOrderAPI/GetEntityProjectsByDescription", projectLookupSearchRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<EntityProjectLookupSearchResponse>>, EntityProjectLookupSearchPreviewRequest>("api/v1/SalesOrderAPI/GetEntityProjectsByDescription", projectLookupSearchRequest, cancellationToken);
         }
 
-        public Task<object> GetEntityProjectsListByCoyPaged(object projectRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<EntityProjectDetailsResponse>>> GetEntityProjectsListByCoyPaged(EntityProjectDetailsSearchRequest projectRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SalesOrderAPI/GetEntityProjectsListByCoyPaged", projectRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<EntityProjectDetailsResponse>>, EntityProjectDetailsSearchRequest>("api/v1/SalesOrderAPI/GetEntityProjectsListByCoyPaged", projectRequest, cancellationToken);
         }
 
-        public Task<object> GetEntitySalesOrderAuditLogs(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<EntitySalesOrderAuditLogsDetail>>> GetEntitySalesOrderAuditLogs(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SalesOrderAPI/GetEntitySalesOrderAuditLogs", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<EntitySalesOrderAuditLogsDetail>>, object>("api/v1/SalesOrderAPI/GetEntitySalesOrderAuditLogs", request, cancellationToken);
         }
 
-        public Task<object> GetEntitySalesOrderByAccountingIdAndOrderNumber(object accountingCompanyId, object orderNumber, CancellationToken cancellationToken)
+        public Task<EntitySalesOrderPreview> GetEntitySalesOrderByAccountingIdAndOrderNumber(object accountingCompanyId, object orderNumber, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SalesOrderAPI/GetEntitySalesOrderByAccountingIdAndOrderNumber?accountingCompanyId={0}&orderNumber={1}", cancellationToken, QueryString.Value(accountingCompanyId), QueryString.Value(orderNumber));
+            return this.Get<EntitySalesOrderPreview>("api/v1/SalesOrderAPI/GetEntitySalesOrderByAccountingIdAndOrderNumber?accountingCompanyId={0}&orderNumber={1}", cancellationToken, QueryString.Value(accountingCompanyId), QueryString.Value(orderNumber));
         }
 
-        public Task<object> GetEntitySalesOrderMemoList(string accountingCompanyId, object orderNumber, CancellationToken cancellationToken)
+        public Task<SalesOrderGeneralDetail> GetEntitySalesOrderMemoList(string accountingCompanyId, object orderNumber, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SalesOrderAPI/GetEntitySalesOrderMemoList?accountingCompanyId={0}&orderNumber={1}", cancellationToken, QueryString.Value(accountingCompanyId), QueryString.Value(orderNumber));
+            return this.Get<SalesOrderGeneralDetail>("api/v1/SalesOrderAPI/GetEntitySalesOrderMemoList?accountingCompanyId={0}&orderNumber={1}", cancellationToken, QueryString.Value(accountingCompanyId), QueryString.Value(orderNumber));
         }
 
-        public Task<List<GroupedItemSummary>> GetEntitySalesOrderPreviewsGroupInfo(object request, CancellationToken cancellationToken)
+        public Task<List<GroupedItemSummary>> GetEntitySalesOrderPreviewsGroupInfo(GetEntitySalesOrderPreviewsGroupInfoRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<GroupedItemSummary>, object>("api/v1/SalesOrderAPI/GetEntitySalesOrderPreviewsGroupInfo", request, cancellationToken);
+            return this.PostAsJSon<List<GroupedItemSummary>, GetEntitySalesOrderPreviewsGroupInfoRequest>("api/v1/SalesOrderAPI/GetEntitySalesOrderPreviewsGroupInfo", request, cancellationToken);
         }
 
-        public Task<object> GetEntitySalesOrderPreviewsPaged(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<EntitySalesOrderPreview>>> GetEntitySalesOrderPreviewsPaged(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SalesOrderAPI/GetEntitySalesOrderPreviewsPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<EntitySalesOrderPreview>>, object>("api/v1/SalesOrderAPI/GetEntitySalesOrderPreviewsPaged", request, cancellationToken);
         }
 
-        public Task<object> GetProjectDetailsForEntityPaged(object projectRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<EntityProjectDetailsResponse>>> GetProjectDetailsForEntityPaged(EntityProjectDetailsSearchRequest projectRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SalesOrderAPI/GetProjectDetailsForEntityPaged", projectRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<EntityProjectDetailsResponse>>, EntityProjectDetailsSearchRequest>("api/v1/SalesOrderAPI/GetProjectDetailsForEntityPaged", projectRequest, cancellationToken);
         }
 
-        public Task<List<Lookup>> GetSaleOrderLineDetails(object request, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetSaleOrderLineDetails(SalesOrderRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<Lookup>, object>("api/v1/SalesOrderAPI/GetSaleOrderLineDetails", request, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, SalesOrderRequest>("api/v1/SalesOrderAPI/GetSaleOrderLineDetails", request, cancellationToken);
         }
 
-        public Task<object> GetSalesOrderCustomerDetail(string coyId, object orderNo, CancellationToken cancellationToken)
+        public Task<SalesOrderCustomerDetail> GetSalesOrderCustomerDetail(string coyId, object orderNo, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SalesOrderAPI/GetSalesOrderCustomerDetail?coyId={0}&orderNo={1}", cancellationToken, QueryString.Value(coyId), QueryString.Value(orderNo));
+            return this.Get<SalesOrderCustomerDetail>("api/v1/SalesOrderAPI/GetSalesOrderCustomerDetail?coyId={0}&orderNo={1}", cancellationToken, QueryString.Value(coyId), QueryString.Value(orderNo));
         }
 
-        public Task<object> GetSalesOrderDeliveryDetail(string accountingCompanyId, string orderNumber, CancellationToken cancellationToken)
+        public Task<List<SalesOrderTrackerDetailsResponse>> GetSalesOrderDeliveryDetail(string accountingCompanyId, string orderNumber, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SalesOrderAPI/GetSalesOrderDeliveryDetail?accountingCompanyId={0}&orderNumber={1}", cancellationToken, QueryString.Value(accountingCompanyId), QueryString.Value(orderNumber));
+            return this.Get<List<SalesOrderTrackerDetailsResponse>>("api/v1/SalesOrderAPI/GetSalesOrderDeliveryDetail?accountingCompanyId={0}&orderNumber={1}", cancellationToken, QueryString.Value(accountingCompanyId), QueryString.Value(orderNumber));
         }
 
-        public Task<object> GetSalesOrderDetails(object request, CancellationToken cancellationToken)
+        public Task<SalesOrderDetailResponse> GetSalesOrderDetails(SalesOrderRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SalesOrderAPI/GetSalesOrderDetails", request, cancellationToken);
+            return this.PostAsJSon<SalesOrderDetailResponse, SalesOrderRequest>("api/v1/SalesOrderAPI/GetSalesOrderDetails", request, cancellationToken);
         }
 
-        public Task<object> GetSalesOrderGeneralDetail(string coyId, object orderNumber, CancellationToken cancellationToken)
+        public Task<SalesOrderGeneralDetail> GetSalesOrderGeneralDetail(string coyId, object orderNumber, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SalesOrderAPI/GetSalesOrderGeneralDetail?coyId={0}&orderNumber={1}", cancellationToken, QueryString.Value(coyId), QueryString.Value(orderNumber));
+            return this.Get<SalesOrderGeneralDetail>("api/v1/SalesOrderAPI/GetSalesOrderGeneralDetail?coyId={0}&orderNumber={1}", cancellationToken, QueryString.Value(coyId), QueryString.Value(orderNumber));
         }
 
-        public Task<List<Lookup>> GetSalesOrderMemoType(object request, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetSalesOrderMemoType(GetSalesOrderNoteTypesRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<Lookup>, object>("api/v1/SalesOrderAPI/GetSalesOrderMemoType", request, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, GetSalesOrderNoteTypesRequest>("api/v1/SalesOrderAPI/GetSalesOrderMemoType", request, cancellationToken);
         }
 
-        public Task<object> GetSalesOrderStageStausMapDetails(CancellationToken cancellationToken)
+        public Task<List<SalesOrderStageStausMapResponse>> GetSalesOrderStageStausMapDetails(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SalesOrderAPI/GetSalesOrderStageStausMapDetails", cancellationToken);
+            return this.Get<List<SalesOrderStageStausMapResponse>>("api/v1/SalesOrderAPI/GetSalesOrderStageStausMapDetails", cancellationToken);
         }
 
         public Task<object> GetSalesOrderSummaryCounts(object accountingCompanyId, object orderNumber, CancellationToken cancellationToken)
@@ -150,54 +160,54 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/SalesOrderAPI/GetSalesOrderSummaryCounts?accountingCompanyId={0}&orderNumber={1}", cancellationToken, QueryString.Value(accountingCompanyId), QueryString.Value(orderNumber));
         }
 
-        public Task<object> GetSalesOrderTrackerDetails(object request, CancellationToken cancellationToken)
+        public Task<List<SalesOrderTrackerDetailsResponse>> GetSalesOrderTrackerDetails(SalesOrderRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SalesOrderAPI/GetSalesOrderTrackerDetails", request, cancellationToken);
+            return this.PostAsJSon<List<SalesOrderTrackerDetailsResponse>, SalesOrderRequest>("api/v1/SalesOrderAPI/GetSalesOrderTrackerDetails", request, cancellationToken);
         }
 
-        public Task<object> GetSalesOrdersByProjectId(object requestSalesOrder, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<EntProjectSalesOrderResponse>>> GetSalesOrdersByProjectId(EntProjectSalesOrderRequest requestSalesOrder, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SalesOrderAPI/GetSalesOrdersByProjectId?requestSalesOrder={0}", cancellationToken, QueryString.Value(requestSalesOrder));
+            return this.PostAsJSon<PagedResponse<List<EntProjectSalesOrderResponse>>, EntProjectSalesOrderRequest>("api/v1/SalesOrderAPI/GetSalesOrdersByProjectId", requestSalesOrder, cancellationToken);
         }
 
-        public Task<object> GetSalesQuoteOrderDetailsByStatus(object searchRequest, CancellationToken cancellationToken)
+        public Task<object> GetSalesQuoteOrderDetailsByStatus(DashboardSalesQuoteDetailsRequest searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SalesOrderAPI/GetSalesQuoteOrderDetailsByStatus", searchRequest, cancellationToken);
+            return this.PostAsJSon<object, DashboardSalesQuoteDetailsRequest>("api/v1/SalesOrderAPI/GetSalesQuoteOrderDetailsByStatus", searchRequest, cancellationToken);
         }
 
-        public Task<object> GetSalesQuoteOrderStatusCount(object apiRequest, CancellationToken cancellationToken)
+        public Task<object> GetSalesQuoteOrderStatusCount(DashboardSalesQuoteDetailsRequest apiRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SalesOrderAPI/GetSalesQuoteOrderStatusCount", apiRequest, cancellationToken);
+            return this.PostAsJSon<object, DashboardSalesQuoteDetailsRequest>("api/v1/SalesOrderAPI/GetSalesQuoteOrderStatusCount", apiRequest, cancellationToken);
         }
 
-        public Task<object> GetSalesShipmentHeaderDetails(object accountingCompanyId, object orderNumber, CancellationToken cancellationToken)
+        public Task<List<SalesShipmentHeaderDetail>> GetSalesShipmentHeaderDetails(object accountingCompanyId, object orderNumber, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SalesOrderAPI/GetSalesShipmentHeaderDetails?accountingCompanyId={0}&orderNumber={1}", cancellationToken, QueryString.Value(accountingCompanyId), QueryString.Value(orderNumber));
+            return this.Get<List<SalesShipmentHeaderDetail>>("api/v1/SalesOrderAPI/GetSalesShipmentHeaderDetails?accountingCompanyId={0}&orderNumber={1}", cancellationToken, QueryString.Value(accountingCompanyId), QueryString.Value(orderNumber));
         }
 
-        public Task<object> GetSearchSalesQuotesAndOrderPaged(object searchRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<SearchSalesQuotesAndOrderResponse>>> GetSearchSalesQuotesAndOrderPaged(object searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SalesOrderAPI/GetSearchSalesQuotesAndOrderPaged", searchRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<SearchSalesQuotesAndOrderResponse>>, object>("api/v1/SalesOrderAPI/GetSearchSalesQuotesAndOrderPaged", searchRequest, cancellationToken);
         }
 
-        public Task<string> GetUserIdForSalesOrderCreator(object request, CancellationToken cancellationToken)
+        public Task<string> GetUserIdForSalesOrderCreator(SalesOrderRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<string, object>("api/v1/SalesOrderAPI/GetUserIdForSalesOrderCreator", request, cancellationToken);
+            return this.PostAsJSon<string, SalesOrderRequest>("api/v1/SalesOrderAPI/GetUserIdForSalesOrderCreator", request, cancellationToken);
         }
 
-        public Task<bool> IsSalesOrderLineAvailable(object loc, CancellationToken cancellationToken)
+        public Task<bool> IsSalesOrderLineAvailable(SalesOrderRequest loc, CancellationToken cancellationToken)
         {
-            return this.Get<bool>("api/v1/SalesOrderAPI/IsSalesOrderLineAvailable?loc={0}", cancellationToken, QueryString.Value(loc));
+            return this.PostAsJSon<bool, SalesOrderRequest>("api/v1/SalesOrderAPI/IsSalesOrderLineAvailable", loc, cancellationToken);
         }
 
-        public Task<UpdateResponse<string>> LinkedUnlinkedSalesPO(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<string>> LinkedUnlinkedSalesPO(LinkedUnlinkedSalesPORequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<string>, object>("api/v1/SalesOrderAPI/LinkedUnlinkedSalesPO", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<string>, LinkedUnlinkedSalesPORequest>("api/v1/SalesOrderAPI/LinkedUnlinkedSalesPO", request, cancellationToken);
         }
 
-        public Task<object> SalesShipmentLines(string identifier, CancellationToken cancellationToken)
+        public Task<List<SalesshipmentLineDetails>> SalesShipmentLines(string identifier, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SalesOrderAPI/SalesShipmentLines?identifier={0}", cancellationToken, QueryString.Value(identifier));
+            return this.Get<List<SalesshipmentLineDetails>>("api/v1/SalesOrderAPI/SalesShipmentLines?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
         public Task<UpdateResponse<string>> SaveConfirmShipmentDetails(object entity, CancellationToken cancellationToken)
@@ -205,24 +215,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<string>, object>("api/v1/SalesOrderAPI/SaveConfirmShipmentDetails", entity, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> SaveCustomerPoNumber(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveCustomerPoNumber(SaveCustomerPoNumberRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SalesOrderAPI/SaveCustomerPoNumber", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, SaveCustomerPoNumberRequest>("api/v1/SalesOrderAPI/SaveCustomerPoNumber", request, cancellationToken);
         }
 
-        public Task<object> SaveSalesEntityOrderNotes(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<SalesOrderGeneralDetail>> SaveSalesEntityOrderNotes(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SalesOrderAPI/SaveSalesEntityOrderNotes", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<SalesOrderGeneralDetail>, object>("api/v1/SalesOrderAPI/SaveSalesEntityOrderNotes", request, cancellationToken);
         }
 
-        public Task<object> SaveSalesOrderLines(object req, CancellationToken cancellationToken)
+        public Task<UpdateResponse<AddSalesOrderLinesRequest>> SaveSalesOrderLines(SaveSalesOrderLinesRequest req, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SalesOrderAPI/SaveSalesOrderLines", req, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<AddSalesOrderLinesRequest>, SaveSalesOrderLinesRequest>("api/v1/SalesOrderAPI/SaveSalesOrderLines", req, cancellationToken);
         }
 
-        public Task<UpdateResponse<string>> SaveSalesOrderMemo(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<string>> SaveSalesOrderMemo(SaveSalesOrderMemoRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<string>, object>("api/v1/SalesOrderAPI/SaveSalesOrderMemo", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<string>, SaveSalesOrderMemoRequest>("api/v1/SalesOrderAPI/SaveSalesOrderMemo", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> UpdateSalesOrderStatus(object request, CancellationToken cancellationToken)

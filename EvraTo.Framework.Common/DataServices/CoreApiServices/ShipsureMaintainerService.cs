@@ -2,12 +2,20 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.CompanyMaintainer;
+using EvraTo.Contracts.DtoClasses;
+using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.DataServices.Shared.Contracts.ShipCoreSetup;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Accounts;
+using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer;
+using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer.Request;
+using EvraTo.Framework.Common.Model.ShipsureMaintainer.VesselVersionMaintainer.Request;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -46,9 +54,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/ShipsureMaintainerAPI/DeleteAccountPayableGroups", entity);
         }
 
-        public Task<bool> DeleteAdministrationSupplierInvoice(object administrationList)
+        public Task<bool> DeleteAdministrationSupplierInvoice(List<CrewAdministrationSupplierDetails> administrationList)
         {
-            return this.PostAsJSon<bool, object>("api/v1/ShipsureMaintainerAPI/DeleteAdministrationSupplierInvoice", administrationList);
+            return this.PostAsJSon<bool, List<CrewAdministrationSupplierDetails>>("api/v1/ShipsureMaintainerAPI/DeleteAdministrationSupplierInvoice", administrationList);
         }
 
         public Task<object> DeleteBankDetails(object entity)
@@ -71,9 +79,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetAccountPayableGroups");
         }
 
-        public Task<object> GetAccountPayableGroupsForMap(string companyId)
+        public Task<List<AccountPayableGroupDetails>> GetAccountPayableGroupsForMap(string companyId)
         {
-            return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetAccountPayableGroupsForMap?companyId={0}", QueryString.Value(companyId));
+            return this.Get<List<AccountPayableGroupDetails>>("api/v1/ShipsureMaintainerAPI/GetAccountPayableGroupsForMap?companyId={0}", QueryString.Value(companyId));
         }
 
         public Task<List<Lookup>> GetAllAvailableClientCompanies(object value, CancellationToken cancellationToken)
@@ -146,9 +154,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetCmpNotesByCmpId?cmpId={0}", QueryString.Value(cmpId));
         }
 
-        public Task<object> GetCompanyAccountPayableGroups(string companyId)
+        public Task<List<AccountPayableGroupDetails>> GetCompanyAccountPayableGroups(string companyId)
         {
-            return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetCompanyAccountPayableGroups?companyId={0}", QueryString.Value(companyId));
+            return this.Get<List<AccountPayableGroupDetails>>("api/v1/ShipsureMaintainerAPI/GetCompanyAccountPayableGroups?companyId={0}", QueryString.Value(companyId));
         }
 
         public Task<object> GetCompanyAddressByCoyCmpId(string cmpCoyId, string companyId, CancellationToken cancellationToken)
@@ -161,9 +169,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<string>>("api/v1/ShipsureMaintainerAPI/GetCompanyCurrencyListByCoyId?accountingCompanyId={0}", cancellationToken, QueryString.Value(accountingCompanyId));
         }
 
-        public Task<object> GetCompanyDetailsById(string cmpId, CancellationToken cancellationToken)
+        public Task<CompanyResponse> GetCompanyDetailsById(string cmpId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetCompanyDetailsById?cmpId={0}", cancellationToken, QueryString.Value(cmpId));
+            return this.Get<CompanyResponse>("api/v1/ShipsureMaintainerAPI/GetCompanyDetailsById?cmpId={0}", cancellationToken, QueryString.Value(cmpId));
         }
 
         public Task<object> GetCompanyDocumentList(object request, CancellationToken cancellationToken)
@@ -171,9 +179,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/GetCompanyDocumentList", request, cancellationToken);
         }
 
-        public Task<List<Lookup>> GetCompanyEntityDetails(object selectedSupplierId, CancellationToken cancellationToken)
+        public Task<CompanyEntityDetails> GetCompanyEntityDetails(object selectedSupplierId, CancellationToken cancellationToken)
         {
-            return this.Get<List<Lookup>>("api/v1/ShipsureMaintainerAPI/GetCompanyEntityDetails?selectedSupplierId={0}", cancellationToken, QueryString.Value(selectedSupplierId));
+            return this.Get<CompanyEntityDetails>("api/v1/ShipsureMaintainerAPI/GetCompanyEntityDetails?selectedSupplierId={0}", cancellationToken, QueryString.Value(selectedSupplierId));
         }
 
         public Task<object> GetCompanyPrimaryDetails(string companyId)
@@ -186,9 +194,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<Lookup>, List<string>>("api/v1/ShipsureMaintainerAPI/GetCompanyRejectionReasons", items, cancellationToken);
         }
 
-        public Task<object> GetCompanySearchResponseById(string id)
+        public Task<CompanySearchResponse> GetCompanySearchResponseById(string id)
         {
-            return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetCompanySearchResponseById?id={0}", QueryString.Value(id));
+            return this.Get<CompanySearchResponse>("api/v1/ShipsureMaintainerAPI/GetCompanySearchResponseById?id={0}", QueryString.Value(id));
         }
 
         public Task<List<Lookup>> GetCompanyServiceAndClientsMapping(string companyId, CancellationToken cancellationToken)
@@ -196,9 +204,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/ShipsureMaintainerAPI/GetCompanyServiceAndClientsMapping?companyId={0}", cancellationToken, QueryString.Value(companyId));
         }
 
-        public Task<object> GetCompanyServices(object companyId, CancellationToken cancellationToken = default)
+        public Task<List<CompanyService>> GetCompanyServices(object companyId, CancellationToken cancellationToken = default)
         {
-            return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetCompanyServices?companyId={0}", cancellationToken, QueryString.Value(companyId));
+            return this.Get<List<CompanyService>>("api/v1/ShipsureMaintainerAPI/GetCompanyServices?companyId={0}", cancellationToken, QueryString.Value(companyId));
         }
 
         public Task<object> GetCompanyTypeDetailsByCompanyId(string companyId)
@@ -216,9 +224,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetCompanyTypes");
         }
 
-        public Task<object> GetCompanyWithPaths(string companyId, CancellationToken cancellationToken)
+        public Task<CompanyEntityDetails> GetCompanyWithPaths(string companyId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetCompanyWithPaths?companyId={0}", cancellationToken, QueryString.Value(companyId));
+            return this.Get<CompanyEntityDetails>("api/v1/ShipsureMaintainerAPI/GetCompanyWithPaths?companyId={0}", cancellationToken, QueryString.Value(companyId));
         }
 
         public Task<object> GetCreditControlDetailsByCompanyId(object request)
@@ -236,9 +244,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/GetCreditControlRequestDetailsByCompanyId", creditControlRequestDetails);
         }
 
-        public Task<object> GetCrewAdministrationListByCompanyId(string companyId)
+        public Task<List<CrewAdministrationSupplierDetails>> GetCrewAdministrationListByCompanyId(string companyId)
         {
-            return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetCrewAdministrationListByCompanyId?companyId={0}", QueryString.Value(companyId));
+            return this.Get<List<CrewAdministrationSupplierDetails>>("api/v1/ShipsureMaintainerAPI/GetCrewAdministrationListByCompanyId?companyId={0}", QueryString.Value(companyId));
         }
 
         public Task<object> GetDocumentCounts(object value, CancellationToken cancellationToken)
@@ -251,9 +259,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetFNCrewTypes");
         }
 
-        public Task<object> GetIBANDetails(string history)
+        public Task<List<PurposeCodeResponse>> GetIBANDetails(string history)
         {
-            return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetIBANDetails?history={0}", QueryString.Value(history));
+            return this.Get<List<PurposeCodeResponse>>("api/v1/ShipsureMaintainerAPI/GetIBANDetails?history={0}", QueryString.Value(history));
         }
 
         public Task<List<Lookup>> GetMappedCategoriesForUser(string selectedUserId, CancellationToken cancellationToken)
@@ -276,9 +284,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<Lookup>, List<CompanyTypeEnum>>("api/v1/ShipsureMaintainerAPI/GetOfficeListByType", items, cancellationToken);
         }
 
-        public Task<object> GetServicesByCompanyIdV2(object cmpId)
+        public Task<List<SearchCompanyServicesByCompanyIdResponse>> GetServicesByCompanyIdV2(object cmpId)
         {
-            return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetServicesByCompanyIdV2?cmpId={0}", QueryString.Value(cmpId));
+            return this.Get<List<SearchCompanyServicesByCompanyIdResponse>>("api/v1/ShipsureMaintainerAPI/GetServicesByCompanyIdV2?cmpId={0}", QueryString.Value(cmpId));
         }
 
         public Task<object> GetSubAccountPayableGroups(string parentAccountPayableGroupId)
@@ -296,9 +304,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetTemplateListByCategoryId?categoryId={0}", QueryString.Value(categoryId));
         }
 
-        public Task<object> GetVesselVersionList(object request)
+        public Task<object> GetVesselVersionList(VesselVersionSearchRequest request)
         {
-            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/GetVesselVersionList", request);
+            return this.PostAsJSon<object, VesselVersionSearchRequest>("api/v1/ShipsureMaintainerAPI/GetVesselVersionList", request);
         }
 
         public Task<object> GetVettingAttributeDetailsByType(string value)
@@ -346,9 +354,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/ShipsureMaintainerAPI/SaveCompanyAccountPayableGroup", request);
         }
 
-        public Task<object> SaveCompanyBankDetails(object entity)
+        public Task<List<PurposeCodeResponse>> SaveCompanyBankDetails(object entity)
         {
-            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/SaveCompanyBankDetails", entity);
+            return this.PostAsJSon<List<PurposeCodeResponse>, object>("api/v1/ShipsureMaintainerAPI/SaveCompanyBankDetails", entity);
         }
 
         public Task<object> SaveCompanyPaymentTerms(object companyPayment)
@@ -371,9 +379,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/SaveCrewAdministrationDetails", entity);
         }
 
-        public Task<object> SaveOcrAssignedCustomerDetails(object request)
+        public Task<object> SaveOcrAssignedCustomerDetails(SaveOcrAssignedCustomerRequest request)
         {
-            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/SaveOcrAssignedCustomerDetails", request);
+            return this.PostAsJSon<object, SaveOcrAssignedCustomerRequest>("api/v1/ShipsureMaintainerAPI/SaveOcrAssignedCustomerDetails", request);
         }
 
         public Task<object> SaveOcrCompanyEmailAddress(object request)
@@ -381,19 +389,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/SaveOcrCompanyEmailAddress", request);
         }
 
-        public Task<object> SearchCompaniesPaged(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<CompanySearchResponse>>> SearchCompaniesPaged(SearchCompaniesPagedRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/SearchCompaniesPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<CompanySearchResponse>>, SearchCompaniesPagedRequest>("api/v1/ShipsureMaintainerAPI/SearchCompaniesPaged", request, cancellationToken);
         }
 
-        public Task<object> SearchMultiCompaniesPaged(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<CompanySearchResponse>>> SearchMultiCompaniesPaged(SearchMultiCompaniesPagedRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/SearchMultiCompaniesPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<CompanySearchResponse>>, SearchMultiCompaniesPagedRequest>("api/v1/ShipsureMaintainerAPI/SearchMultiCompaniesPaged", request, cancellationToken);
         }
 
-        public Task<object> SearchRelatedCompaniesPaged(object request, CancellationToken cancellationToken)
+        public Task<object> SearchRelatedCompaniesPaged(SearchRelatedCompaniesPagedRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/SearchRelatedCompaniesPaged", request, cancellationToken);
+            return this.PostAsJSon<object, SearchRelatedCompaniesPagedRequest>("api/v1/ShipsureMaintainerAPI/SearchRelatedCompaniesPaged", request, cancellationToken);
         }
 
         public Task<object> UploadDocument(object request)

@@ -2,10 +2,19 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using Contracts.Custom;
 using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.DataServices.Shared.Contracts.Crew;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Dashboards.HSEQManager;
+using EvraTo.Framework.Common.Model.Dashboards.Superintendent;
+using Sdcontracts.Custom;
+using Sdcontracts.Custom.OfficeSafetyAnalysis;
+using Sdcontracts.Custom.VesselStatus;
+using Sdcontracts.DtoClasses;
+using Sdcontracts.Enums.Common;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -29,9 +38,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/SuperintendentDashboardAPI/GetActivitiesOverviewCrew?typeId={0}&isEnteringMgmt={1}&isLeftMgmt={2}&isLeavingMgmt={3}&selectedId={4}", QueryString.Value(typeId), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(selectedId));
         }
 
-        public Task<object> GetAllOverviewHseqInspections(string selectedVesselId)
+        public Task<InspectionDashboardDetails> GetAllOverviewHseqInspections(string selectedVesselId)
         {
-            return this.Get<object>("api/v1/SuperintendentDashboardAPI/GetAllOverviewHseqInspections?selectedVesselId={0}", QueryString.Value(selectedVesselId));
+            return this.Get<InspectionDashboardDetails>("api/v1/SuperintendentDashboardAPI/GetAllOverviewHseqInspections?selectedVesselId={0}", QueryString.Value(selectedVesselId));
         }
 
         public Task<object> GetCertificatesDashboardHSEQManager(object typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId)
@@ -39,14 +48,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/SuperintendentDashboardAPI/GetCertificatesDashboardHSEQManager?typeId={0}&isEnteringMgmt={1}&isLeftMgmt={2}&isLeavingMgmt={3}&selectedId={4}", QueryString.Value(typeId), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(selectedId));
         }
 
-        public Task<object> GetCertificatesDetailsHSEQManager(int typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedFleetId)
+        public Task<List<CertificateLite>> GetCertificatesDetailsHSEQManager(int typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedFleetId)
         {
-            return this.Get<object>("api/v1/SuperintendentDashboardAPI/GetCertificatesDetailsHSEQManager?typeId={0}&isEnteringMgmt={1}&isLeftMgmt={2}&isLeavingMgmt={3}&selectedFleetId={4}", QueryString.Value(typeId), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(selectedFleetId));
+            return this.Get<List<CertificateLite>>("api/v1/SuperintendentDashboardAPI/GetCertificatesDetailsHSEQManager?typeId={0}&isEnteringMgmt={1}&isLeftMgmt={2}&isLeavingMgmt={3}&selectedFleetId={4}", QueryString.Value(typeId), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(selectedFleetId));
         }
 
-        public Task<object> GetCountForPerformanceOverview(object value, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, object identifier)
+        public Task<List<PerformanceCountSummary>> GetCountForPerformanceOverview(object value, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, object identifier)
         {
-            return this.Get<object>("api/v1/SuperintendentDashboardAPI/GetCountForPerformanceOverview?value={0}&isEnteringMgmt={1}&isLeftMgmt={2}&isLeavingMgmt={3}&identifier={4}", QueryString.Value(value), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(identifier));
+            return this.Get<List<PerformanceCountSummary>>("api/v1/SuperintendentDashboardAPI/GetCountForPerformanceOverview?value={0}&isEnteringMgmt={1}&isLeftMgmt={2}&isLeavingMgmt={3}&identifier={4}", QueryString.Value(value), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(identifier));
         }
 
         public Task<int> GetCrewAppraisalCountSummary(object value, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId, string coyId)
@@ -64,14 +73,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/SuperintendentDashboardAPI/GetCrewOverviewDetailsHSEQManager?typeId={0}&isEnteringMgmt={1}&isLeftMgmt={2}&isLeavingMgmt={3}&selectedFleetId={4}", QueryString.Value(typeId), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(selectedFleetId));
         }
 
-        public Task<int> GetCrewPendingApprovalCount(object request, CancellationToken cancellationToken)
+        public Task<int> GetCrewPendingApprovalCount(CrewPendingApprovalRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<int, object>("api/v1/SuperintendentDashboardAPI/GetCrewPendingApprovalCount", request, cancellationToken);
+            return this.PostAsJSon<int, CrewPendingApprovalRequest>("api/v1/SuperintendentDashboardAPI/GetCrewPendingApprovalCount", request, cancellationToken);
         }
 
-        public Task<object> GetCrewPendingApprovalDetails(object approvalsRequest, CancellationToken cancellationToken)
+        public Task<UpdateCrewServiceDetailResponse> GetCrewPendingApprovalDetails(CrewPendingApprovalRequest approvalsRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SuperintendentDashboardAPI/GetCrewPendingApprovalDetails", approvalsRequest, cancellationToken);
+            return this.PostAsJSon<UpdateCrewServiceDetailResponse, CrewPendingApprovalRequest>("api/v1/SuperintendentDashboardAPI/GetCrewPendingApprovalDetails", approvalsRequest, cancellationToken);
         }
 
         public Task<object> GetDashboardVessel(object value, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId)
@@ -84,9 +93,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/SuperintendentDashboardAPI/GetDashboardVesselDetail?typeId={0}&isEnteringMgmt={1}&isLeftMgmt={2}&isLeavingMgmt={3}&selectedId={4}", QueryString.Value(typeId), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(selectedId));
         }
 
-        public Task<object> GetDrillAndCampaignOverViewCount(object request)
+        public Task<List<DrillsAndCampaignOverviewResponseDetails>> GetDrillAndCampaignOverViewCount(DrillAndCampaignDetailsRequestParameter request)
         {
-            return this.PostAsJSon<object, object>("api/v1/SuperintendentDashboardAPI/GetDrillAndCampaignOverViewCount", request);
+            return this.PostAsJSon<List<DrillsAndCampaignOverviewResponseDetails>, DrillAndCampaignDetailsRequestParameter>("api/v1/SuperintendentDashboardAPI/GetDrillAndCampaignOverViewCount", request);
         }
 
         public Task<string> GetFleetIdBySiteId(string identifier)
@@ -94,29 +103,29 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<string>("api/v1/SuperintendentDashboardAPI/GetFleetIdBySiteId?identifier={0}", QueryString.Value(identifier));
         }
 
-        public Task<object> GetHazOcsReportsForMaxView(int type, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedVesselId)
+        public Task<List<HazOcsReport>> GetHazOcsReportsForMaxView(int type, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedVesselId)
         {
-            return this.Get<object>("api/v1/SuperintendentDashboardAPI/GetHazOcsReportsForMaxView?type={0}&isEnteringMgmt={1}&isLeftMgmt={2}&isLeavingMgmt={3}&selectedVesselId={4}", QueryString.Value(type), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(selectedVesselId));
+            return this.Get<List<HazOcsReport>>("api/v1/SuperintendentDashboardAPI/GetHazOcsReportsForMaxView?type={0}&isEnteringMgmt={1}&isLeftMgmt={2}&isLeavingMgmt={3}&selectedVesselId={4}", QueryString.Value(type), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(selectedVesselId));
         }
 
-        public Task<object> GetHazOcsSummaryForMaxView(int type, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedVesselId)
+        public Task<List<IncidentDashboardSummary>> GetHazOcsSummaryForMaxView(int type, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedVesselId)
         {
-            return this.Get<object>("api/v1/SuperintendentDashboardAPI/GetHazOcsSummaryForMaxView?type={0}&isEnteringMgmt={1}&isLeftMgmt={2}&isLeavingMgmt={3}&selectedVesselId={4}", QueryString.Value(type), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(selectedVesselId));
+            return this.Get<List<IncidentDashboardSummary>>("api/v1/SuperintendentDashboardAPI/GetHazOcsSummaryForMaxView?type={0}&isEnteringMgmt={1}&isLeftMgmt={2}&isLeavingMgmt={3}&selectedVesselId={4}", QueryString.Value(type), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(selectedVesselId));
         }
 
-        public Task<object> GetHazOcsSummaryForMinViewNew(object typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId)
+        public Task<IncidentDashboardSummary> GetHazOcsSummaryForMinViewNew(object typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId)
         {
-            return this.Get<object>("api/v1/SuperintendentDashboardAPI/GetHazOcsSummaryForMinViewNew?typeId={0}&isEnteringMgmt={1}&isLeftMgmt={2}&isLeavingMgmt={3}&selectedId={4}", QueryString.Value(typeId), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(selectedId));
+            return this.Get<IncidentDashboardSummary>("api/v1/SuperintendentDashboardAPI/GetHazOcsSummaryForMinViewNew?typeId={0}&isEnteringMgmt={1}&isLeftMgmt={2}&isLeavingMgmt={3}&selectedId={4}", QueryString.Value(typeId), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(selectedId));
         }
 
-        public Task<object> GetHseqManagerInspectionCountV3(object typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId, CancellationToken cancellationToken)
+        public Task<InspectionDashboardDetails> GetHseqManagerInspectionCountV3(object typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SuperintendentDashboardAPI/GetHseqManagerInspectionCountV3?typeId={0}&isEnteringMgmt={1}&isLeftMgmt={2}&isLeavingMgmt={3}&selectedId={4}", cancellationToken, QueryString.Value(typeId), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(selectedId));
+            return this.Get<InspectionDashboardDetails>("api/v1/SuperintendentDashboardAPI/GetHseqManagerInspectionCountV3?typeId={0}&isEnteringMgmt={1}&isLeftMgmt={2}&isLeavingMgmt={3}&selectedId={4}", cancellationToken, QueryString.Value(typeId), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(selectedId));
         }
 
-        public Task<object> GetJobSafetyDashboardCountV2HSEQManager(CancellationToken cancellationToken, object typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId)
+        public Task<List<JobSafetyAnalysisCountResponse>> GetJobSafetyDashboardCountV2HSEQManager(CancellationToken cancellationToken, object typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId)
         {
-            return this.Get<object>("api/v1/SuperintendentDashboardAPI/GetJobSafetyDashboardCountV2HSEQManager?typeId={0}&isEnteringMgmt={1}&isLeftMgmt={2}&isLeavingMgmt={3}&selectedId={4}", cancellationToken, QueryString.Value(typeId), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(selectedId));
+            return this.Get<List<JobSafetyAnalysisCountResponse>>("api/v1/SuperintendentDashboardAPI/GetJobSafetyDashboardCountV2HSEQManager?typeId={0}&isEnteringMgmt={1}&isLeftMgmt={2}&isLeavingMgmt={3}&selectedId={4}", cancellationToken, QueryString.Value(typeId), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(selectedId));
         }
 
         public Task<object> GetJobSafetyDashboardOverviewDetails(object typeId, int value, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId)
@@ -124,12 +133,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/SuperintendentDashboardAPI/GetJobSafetyDashboardOverviewDetails?typeId={0}&value={1}&isEnteringMgmt={2}&isLeftMgmt={3}&isLeavingMgmt={4}&selectedId={5}", QueryString.Value(typeId), QueryString.Value(value), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(selectedId));
         }
 
-        public Task<object> GetJobSafetyDashboardOverviewDetailsV2(CancellationToken cancellationToken, int typeId, int riskType, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedFleetId)
+        public Task<List<JobSafetyAnalysisDashboardDetails>> GetJobSafetyDashboardOverviewDetailsV2(CancellationToken cancellationToken, int typeId, int riskType, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedFleetId)
         {
-            return this.Get<object>("api/v1/SuperintendentDashboardAPI/GetJobSafetyDashboardOverviewDetailsV2?typeId={0}&riskType={1}&isEnteringMgmt={2}&isLeftMgmt={3}&isLeavingMgmt={4}&selectedFleetId={5}", cancellationToken, QueryString.Value(typeId), QueryString.Value(riskType), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(selectedFleetId));
+            return this.Get<List<JobSafetyAnalysisDashboardDetails>>("api/v1/SuperintendentDashboardAPI/GetJobSafetyDashboardOverviewDetailsV2?typeId={0}&riskType={1}&isEnteringMgmt={2}&isLeftMgmt={3}&isLeavingMgmt={4}&selectedFleetId={5}", cancellationToken, QueryString.Value(typeId), QueryString.Value(riskType), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(selectedFleetId));
         }
 
-        public Task<int> GetLTIDaysValueByParameterType(object fleet, string identifier)
+        public Task<int> GetLTIDaysValueByParameterType(QueryParameterType fleet, string identifier)
         {
             return this.Get<int>("api/v1/SuperintendentDashboardAPI/GetLTIDaysValueByParameterType?fleet={0}&identifier={1}", QueryString.Value(fleet), QueryString.Value(identifier));
         }
@@ -149,29 +158,29 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/SuperintendentDashboardAPI/GetOfficeInspectionsOverdueCount");
         }
 
-        public Task<object> GetOfficeSafetyDashboardCountHSEQ(object typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId)
+        public Task<List<TORVALIXDetailCount>> GetOfficeSafetyDashboardCountHSEQ(object typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId)
         {
-            return this.Get<object>("api/v1/SuperintendentDashboardAPI/GetOfficeSafetyDashboardCountHSEQ?typeId={0}&isEnteringMgmt={1}&isLeftMgmt={2}&isLeavingMgmt={3}&selectedId={4}", QueryString.Value(typeId), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(selectedId));
+            return this.Get<List<TORVALIXDetailCount>>("api/v1/SuperintendentDashboardAPI/GetOfficeSafetyDashboardCountHSEQ?typeId={0}&isEnteringMgmt={1}&isLeftMgmt={2}&isLeavingMgmt={3}&selectedId={4}", QueryString.Value(typeId), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(selectedId));
         }
 
-        public Task<object> GetOfficeSafetyDashboardDetails(int typeId, bool isHighRiskTorvalixRequired, bool isApprovalPendingTorvalixRequired, bool isAllTorvalixRequired, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedFleetId)
+        public Task<List<TORVALIXDetailSummary>> GetOfficeSafetyDashboardDetails(int typeId, bool isHighRiskTorvalixRequired, bool isApprovalPendingTorvalixRequired, bool isAllTorvalixRequired, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedFleetId)
         {
-            return this.Get<object>("api/v1/SuperintendentDashboardAPI/GetOfficeSafetyDashboardDetails?typeId={0}&isHighRiskTorvalixRequired={1}&isApprovalPendingTorvalixRequired={2}&isAllTorvalixRequired={3}&isEnteringMgmt={4}&isLeftMgmt={5}&isLeavingMgmt={6}&selectedFleetId={7}", QueryString.Value(typeId), QueryString.Value(isHighRiskTorvalixRequired), QueryString.Value(isApprovalPendingTorvalixRequired), QueryString.Value(isAllTorvalixRequired), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(selectedFleetId));
+            return this.Get<List<TORVALIXDetailSummary>>("api/v1/SuperintendentDashboardAPI/GetOfficeSafetyDashboardDetails?typeId={0}&isHighRiskTorvalixRequired={1}&isApprovalPendingTorvalixRequired={2}&isAllTorvalixRequired={3}&isEnteringMgmt={4}&isLeftMgmt={5}&isLeavingMgmt={6}&selectedFleetId={7}", QueryString.Value(typeId), QueryString.Value(isHighRiskTorvalixRequired), QueryString.Value(isApprovalPendingTorvalixRequired), QueryString.Value(isAllTorvalixRequired), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(selectedFleetId));
         }
 
-        public Task<object> GetPortPlanningDetails(object typeId, bool isEnteringMgmt = default, bool isLeftMgmt = default, bool isLeavingMgmt = default, string selectedId = null)
+        public Task<List<PortPlanningDetails>> GetPortPlanningDetails(object typeId, bool isEnteringMgmt = default, bool isLeftMgmt = default, bool isLeavingMgmt = default, string selectedId = null)
         {
-            return this.Get<object>("api/v1/SuperintendentDashboardAPI/GetPortPlanningDetails?typeId={0}&isEnteringMgmt={1}&isLeftMgmt={2}&isLeavingMgmt={3}&selectedId={4}", QueryString.Value(typeId), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(selectedId));
+            return this.Get<List<PortPlanningDetails>>("api/v1/SuperintendentDashboardAPI/GetPortPlanningDetails?typeId={0}&isEnteringMgmt={1}&isLeftMgmt={2}&isLeavingMgmt={3}&selectedId={4}", QueryString.Value(typeId), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(selectedId));
         }
 
-        public Task<object> GetUnderperformanceFuelDetails(object value, bool value2, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, object identifier, object @null)
+        public Task<List<VesselOffHireDetails>> GetUnderperformanceFuelDetails(object value, bool value2, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, object identifier, object @null)
         {
-            return this.Get<object>("api/v1/SuperintendentDashboardAPI/GetUnderperformanceFuelDetails?value={0}&value2={1}&isEnteringMgmt={2}&isLeftMgmt={3}&isLeavingMgmt={4}&identifier={5}&null={6}", QueryString.Value(value), QueryString.Value(value2), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(identifier), QueryString.Value(@null));
+            return this.Get<List<VesselOffHireDetails>>("api/v1/SuperintendentDashboardAPI/GetUnderperformanceFuelDetails?value={0}&value2={1}&isEnteringMgmt={2}&isLeftMgmt={3}&isLeavingMgmt={4}&identifier={5}&null={6}", QueryString.Value(value), QueryString.Value(value2), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(identifier), QueryString.Value(@null));
         }
 
-        public Task<object> GetUnderperformanceSpeedDetails(object value, bool value2, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, object identifier, object @null)
+        public Task<List<VesselOffHireDetails>> GetUnderperformanceSpeedDetails(object value, bool value2, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, object identifier, object @null)
         {
-            return this.Get<object>("api/v1/SuperintendentDashboardAPI/GetUnderperformanceSpeedDetails?value={0}&value2={1}&isEnteringMgmt={2}&isLeftMgmt={3}&isLeavingMgmt={4}&identifier={5}&null={6}", QueryString.Value(value), QueryString.Value(value2), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(identifier), QueryString.Value(@null));
+            return this.Get<List<VesselOffHireDetails>>("api/v1/SuperintendentDashboardAPI/GetUnderperformanceSpeedDetails?value={0}&value2={1}&isEnteringMgmt={2}&isLeftMgmt={3}&isLeavingMgmt={4}&identifier={5}&null={6}", QueryString.Value(value), QueryString.Value(value2), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(identifier), QueryString.Value(@null));
         }
 
         public Task<object> GetVesselIds(int typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId)
@@ -179,24 +188,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/SuperintendentDashboardAPI/GetVesselIds?typeId={0}&isEnteringMgmt={1}&isLeftMgmt={2}&isLeavingMgmt={3}&selectedId={4}", QueryString.Value(typeId), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(selectedId));
         }
 
-        public Task<object> GetVesselOffHireDetails(object value, object identifier, object @null, bool isTechBreakDownOffHire, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt)
+        public Task<List<VesselOffHireDetails>> GetVesselOffHireDetails(object value, object identifier, object @null, bool isTechBreakDownOffHire, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt)
         {
-            return this.Get<object>("api/v1/SuperintendentDashboardAPI/GetVesselOffHireDetails?value={0}&identifier={1}&null={2}&isTechBreakDownOffHire={3}&isEnteringMgmt={4}&isLeftMgmt={5}&isLeavingMgmt={6}", QueryString.Value(value), QueryString.Value(identifier), QueryString.Value(@null), QueryString.Value(isTechBreakDownOffHire), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt));
+            return this.Get<List<VesselOffHireDetails>>("api/v1/SuperintendentDashboardAPI/GetVesselOffHireDetails?value={0}&identifier={1}&null={2}&isTechBreakDownOffHire={3}&isEnteringMgmt={4}&isLeftMgmt={5}&isLeavingMgmt={6}", QueryString.Value(value), QueryString.Value(identifier), QueryString.Value(@null), QueryString.Value(isTechBreakDownOffHire), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt));
         }
 
-        public Task<object> GetVesselReplicationDetailsHSEQManager(string selectedFleetId)
+        public Task<List<ReplicationSummary>> GetVesselReplicationDetailsHSEQManager(string selectedFleetId)
         {
-            return this.Get<object>("api/v1/SuperintendentDashboardAPI/GetVesselReplicationDetailsHSEQManager?selectedFleetId={0}", QueryString.Value(selectedFleetId));
+            return this.Get<List<ReplicationSummary>>("api/v1/SuperintendentDashboardAPI/GetVesselReplicationDetailsHSEQManager?selectedFleetId={0}", QueryString.Value(selectedFleetId));
         }
 
-        public Task<object> GetVesselsForUser()
+        public Task<List<VesselResponsibilityService>> GetVesselsForUser()
         {
-            return this.Get<object>("api/v1/SuperintendentDashboardAPI/GetVesselsForUser");
+            return this.Get<List<VesselResponsibilityService>>("api/v1/SuperintendentDashboardAPI/GetVesselsForUser");
         }
 
-        public Task<object> GetWorkAndRestVoilationDetailsList(object requestParameter)
+        public Task<List<WorkAndRestViolationDetails>> GetWorkAndRestVoilationDetailsList(WorkAndRestRequestParameter requestParameter)
         {
-            return this.Get<object>("api/v1/SuperintendentDashboardAPI/GetWorkAndRestVoilationDetailsList?requestParameter={0}", QueryString.Value(requestParameter));
+            return this.PostAsJSon<List<WorkAndRestViolationDetails>, WorkAndRestRequestParameter>("api/v1/SuperintendentDashboardAPI/GetWorkAndRestVoilationDetailsList", requestParameter);
         }
 
         public Task<int> GetWorkRestViolationCount(object value, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId)

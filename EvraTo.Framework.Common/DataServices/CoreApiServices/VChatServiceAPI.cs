@@ -1,9 +1,11 @@
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.VChat;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -17,9 +19,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<object> GetShipsureChannels(object request, CancellationToken cancellationToken)
+        public Task<List<VChatChannelItemResponse>> GetShipsureChannels(VChatChannelItemRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VChatAPI/GetShipsureChannels", request, cancellationToken);
+            return this.PostAsJSon<List<VChatChannelItemResponse>, VChatChannelItemRequest>("api/v1/VChatAPI/GetShipsureChannels", request, cancellationToken);
         }
     }
 }

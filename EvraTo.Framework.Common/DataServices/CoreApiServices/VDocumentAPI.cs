@@ -1,9 +1,12 @@
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.DocumentManager;
+using EvraTo.Framework.Common.Model.Marine.NodeJs.DocumentManager;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -22,14 +25,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VDocumentAPI/GetDocumentMetaData", metaDataRequest, cancellationToken);
         }
 
-        public Task<object> GetLabelDetailsByParentId(string labelTypeID, CancellationToken cancellationToken)
+        public Task<List<DocumentManagerBreadCrumbResponse>> GetLabelDetailsByParentId(string labelTypeID, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VDocumentAPI/GetLabelDetailsByParentId?labelTypeID={0}", cancellationToken, QueryString.Value(labelTypeID));
+            return this.Get<List<DocumentManagerBreadCrumbResponse>>("api/v1/VDocumentAPI/GetLabelDetailsByParentId?labelTypeID={0}", cancellationToken, QueryString.Value(labelTypeID));
         }
 
-        public Task<object> OpenSearchDocument(object searchRequest, CancellationToken cancellationToken)
+        public Task<List<OpenSearchAwsDocumentResponse>> OpenSearchDocument(OpenSearchAwsDocumentRequest searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VDocumentAPI/OpenSearchDocument", searchRequest, cancellationToken);
+            return this.PostAsJSon<List<OpenSearchAwsDocumentResponse>, OpenSearchAwsDocumentRequest>("api/v1/VDocumentAPI/OpenSearchDocument", searchRequest, cancellationToken);
         }
     }
 }

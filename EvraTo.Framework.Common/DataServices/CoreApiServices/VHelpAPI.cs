@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.VHelp;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -17,19 +18,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<object> GetHelpURL(object request)
+        public Task<VHelpUpdateRequest> GetHelpURL(VHelpRequest request)
         {
-            return this.PostAsJSon<object, object>("api/v1/VHelpAPI/GetHelpURL", request);
+            return this.PostAsJSon<VHelpUpdateRequest, VHelpRequest>("api/v1/VHelpAPI/GetHelpURL", request);
         }
 
-        public Task<bool> MapHelpURL(object request)
+        public Task<bool> MapHelpURL(VHelpRequest request)
         {
-            return this.PostAsJSon<bool, object>("api/v1/VHelpAPI/MapHelpURL", request);
+            return this.PostAsJSon<bool, VHelpRequest>("api/v1/VHelpAPI/MapHelpURL", request);
         }
 
-        public Task<bool> UpdateHelpURL(object request)
+        public Task<bool> UpdateHelpURL(VHelpUpdateRequest request)
         {
-            return this.PostAsJSon<bool, object>("api/v1/VHelpAPI/UpdateHelpURL", request);
+            return this.PostAsJSon<bool, VHelpUpdateRequest>("api/v1/VHelpAPI/UpdateHelpURL", request);
         }
     }
 }

@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.VLink;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -17,9 +18,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<bool> CreateObserverGroupByVessels(object request, CancellationToken cancellationToken)
+        public Task<bool> CreateObserverGroupByVessels(CreateObserverGroupByVesselsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/VLinkAPI/CreateObserverGroupByVessels", request, cancellationToken);
+            return this.PostAsJSon<bool, CreateObserverGroupByVesselsRequest>("api/v1/VLinkAPI/CreateObserverGroupByVessels", request, cancellationToken);
         }
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
@@ -5,6 +6,8 @@ using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Approval;
+using EvraTo.Framework.Common.Model.Security;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -18,19 +21,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<UpdateResponse<string>> GetRoleDetails(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<string>> GetRoleDetails(RoleDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<string>, object>("api/v1/VSSSecurityAPI/GetRoleDetails", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<string>, RoleDetailRequest>("api/v1/VSSSecurityAPI/GetRoleDetails", request, cancellationToken);
         }
 
-        public Task<object> GetUserDetails(object request, CancellationToken cancellationToken)
+        public Task<List<UserDetailResponse>> GetUserDetails(UserDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VSSSecurityAPI/GetUserDetails", request, cancellationToken);
+            return this.PostAsJSon<List<UserDetailResponse>, UserDetailRequest>("api/v1/VSSSecurityAPI/GetUserDetails", request, cancellationToken);
         }
 
-        public Task<object> GetUserEmailDetails(object request, CancellationToken cancellationToken)
+        public Task<List<UserEmailDetailResponse>> GetUserEmailDetails(UserEmailDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VSSSecurityAPI/GetUserEmailDetails", request, cancellationToken);
+            return this.PostAsJSon<List<UserEmailDetailResponse>, UserEmailDetailRequest>("api/v1/VSSSecurityAPI/GetUserEmailDetails", request, cancellationToken);
         }
     }
 }

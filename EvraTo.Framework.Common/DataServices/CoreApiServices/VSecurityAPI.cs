@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Security;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -17,9 +18,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<object> SyncOmniUser(object request, CancellationToken cancellationToken)
+        public Task<object> SyncOmniUser(SyncOmniUserRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VSecurityAPI/SyncOmniUser", request, cancellationToken);
+            return this.PostAsJSon<object, SyncOmniUserRequest>("api/v1/VSecurityAPI/SyncOmniUser", request, cancellationToken);
         }
     }
 }

@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.VUtilities;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -17,9 +18,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<object> GetShortenURL(object request, CancellationToken cancellationToken)
+        public Task<GenerateShortValueResponse> GetShortenURL(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VUtilitiesAPI/GetShortenURL", request, cancellationToken);
+            return this.PostAsJSon<GenerateShortValueResponse, object>("api/v1/VUtilitiesAPI/GetShortenURL", request, cancellationToken);
         }
     }
 }

@@ -1,9 +1,12 @@
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Common;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Company.NodeJs;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -17,9 +20,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<object> GetVesManagementDetailByCoyId(object request, CancellationToken cancellationToken)
+        public Task<List<VesManagementDetailResponse>> GetVesManagementDetailByCoyId(VesManagementDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetVesManagementDetailByCoyId", request, cancellationToken);
+            return this.PostAsJSon<List<VesManagementDetailResponse>, VesManagementDetailRequest>("api/v1/VesselAPI/GetVesManagementDetailByCoyId", request, cancellationToken);
         }
 
         public Task<object> GetVesselDetails(object request, CancellationToken cancellationToken)
@@ -27,9 +30,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetVesselDetails", request, cancellationToken);
         }
 
-        public Task<object> GetVesselManagementDetails(object vesselManagementRequestV2, CancellationToken cancellationToken)
+        public Task<List<VesWelnerenDetailsResponseV2>> GetVesselManagementDetails(VesselManagementRequestV2 vesselManagementRequestV2, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetVesselManagementDetails", vesselManagementRequestV2, cancellationToken);
+            return this.PostAsJSon<List<VesWelnerenDetailsResponseV2>, VesselManagementRequestV2>("api/v1/VesselAPI/GetVesselManagementDetails", vesselManagementRequestV2, cancellationToken);
         }
 
         public Task<object> SaveProjectDetails(object entity, CancellationToken cancellationToken)

@@ -2,10 +2,17 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.Common;
+using EvraTo.Contracts.Custom.DrillCampaign;
+using EvraTo.DataServices.Shared;
+using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Common;
+using EvraTo.Framework.Common.Model.Marine.DrillCampaignMaintainer;
+using EvraTo.Framework.Common.Model.Marine.WorkAndRestHours;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -19,9 +26,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<object> AddEditDrillCampaignDetail(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<DrillCampaignVesselDetail>> AddEditDrillCampaignDetail(DrillCampaignVesselDetail entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselDrillAndCampaignAPI/AddEditDrillCampaignDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<DrillCampaignVesselDetail>, DrillCampaignVesselDetail>(string.Format("api/v1/VesselDrillAndCampaignAPI/AddEditDrillCampaignDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<object> AddEditDrillCampaignMaintainer(object entity, bool value, CancellationToken cancellationToken)
@@ -39,14 +46,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<UserMenuItem>>("api/v1/VesselDrillAndCampaignAPI/GetDCTopLevelVesselNodeTree", cancellationToken);
         }
 
-        public Task<object> GetDCVesselReportedHistoryDetail(object drillHistoryId, CancellationToken cancellationToken)
+        public Task<List<WorkAndRestDrillResponse>> GetDCVesselReportedHistoryDetail(object drillHistoryId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselDrillAndCampaignAPI/GetDCVesselReportedHistoryDetail?drillHistoryId={0}", cancellationToken, QueryString.Value(drillHistoryId));
+            return this.Get<List<WorkAndRestDrillResponse>>("api/v1/VesselDrillAndCampaignAPI/GetDCVesselReportedHistoryDetail?drillHistoryId={0}", cancellationToken, QueryString.Value(drillHistoryId));
         }
 
-        public Task<object> GetDCVesselsByMenuType(object pagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<DrillCampaignMaintainerVesselDetails>>> GetDCVesselsByMenuType(CorePagedRequest<string> pagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselDrillAndCampaignAPI/GetDCVesselsByMenuType", pagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<DrillCampaignMaintainerVesselDetails>>, CorePagedRequest<string>>("api/v1/VesselDrillAndCampaignAPI/GetDCVesselsByMenuType", pagedRequest, cancellationToken);
         }
 
         public Task<List<Lookup>> GetDrillCampaignCategory(object request, CancellationToken cancellationToken)
@@ -54,19 +61,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<Lookup>, object>("api/v1/VesselDrillAndCampaignAPI/GetDrillCampaignCategory", request, cancellationToken);
         }
 
-        public Task<object> GetDrillCampaignParticipents(object drillHistoryId, CancellationToken cancellationToken)
+        public Task<List<WorkAndRestDrillResponse>> GetDrillCampaignParticipents(object drillHistoryId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselDrillAndCampaignAPI/GetDrillCampaignParticipents?drillHistoryId={0}", cancellationToken, QueryString.Value(drillHistoryId));
+            return this.Get<List<WorkAndRestDrillResponse>>("api/v1/VesselDrillAndCampaignAPI/GetDrillCampaignParticipents?drillHistoryId={0}", cancellationToken, QueryString.Value(drillHistoryId));
         }
 
-        public Task<object> GetDrillCampaignVesselDetailList(object request, CancellationToken cancellationToken)
+        public Task<List<DrillCampaignVesselSearchDetail>> GetDrillCampaignVesselDetailList(DrillCampaignVesselDetailFilter request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselDrillAndCampaignAPI/GetDrillCampaignVesselDetailList", request, cancellationToken);
+            return this.PostAsJSon<List<DrillCampaignVesselSearchDetail>, DrillCampaignVesselDetailFilter>("api/v1/VesselDrillAndCampaignAPI/GetDrillCampaignVesselDetailList", request, cancellationToken);
         }
 
-        public Task<object> GetLinkedDrillCampaignDetails(object linkedModuleRequest, CancellationToken cancellationToken)
+        public Task<List<LinkedDrillCampaignResponse>> GetLinkedDrillCampaignDetails(LinkedModuleDetailRequest linkedModuleRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselDrillAndCampaignAPI/GetLinkedDrillCampaignDetails", linkedModuleRequest, cancellationToken);
+            return this.PostAsJSon<List<LinkedDrillCampaignResponse>, LinkedModuleDetailRequest>("api/v1/VesselDrillAndCampaignAPI/GetLinkedDrillCampaignDetails", linkedModuleRequest, cancellationToken);
         }
 
         public Task<List<UserMenuItem>> GetMenuStructureByDcdId(string dcdId, CancellationToken cancellationToken)
@@ -79,9 +86,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<UserMenuItem>, UserMenuItem>("api/v1/VesselDrillAndCampaignAPI/GetVesselTreeNodeSubLevel", userMenu, cancellationToken);
         }
 
-        public Task<object> ReportDrillCampaign(object entity, bool value, CancellationToken cancellationToken)
+        public Task<object> ReportDrillCampaign(DrillCampaignHistoryDetail entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselDrillAndCampaignAPI/ReportDrillCampaign?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<object, DrillCampaignHistoryDetail>(string.Format("api/v1/VesselDrillAndCampaignAPI/ReportDrillCampaign?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<object> RescheduleDrill(object saveRequest, CancellationToken cancellationToken)

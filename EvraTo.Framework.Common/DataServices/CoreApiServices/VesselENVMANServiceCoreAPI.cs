@@ -3,12 +3,19 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.Common;
+using EvraTo.Contracts.Custom.EnvironmentalManagement;
+using EvraTo.Contracts.Custom.EnvironmentalManagement.Map;
+using EvraTo.Contracts.Custom.PlannedMaintenance;
+using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
+using EvraTo.Framework.Common.Model.Common;
+using EvraTo.Framework.Common.Model.VesselENVMAN;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -22,39 +29,39 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<object> ApproveEnvironmentalGarbageLogbook(object request, bool value, CancellationToken cancellationToken)
+        public Task<List<EnvironmentGarbageLogbookResponse>> ApproveEnvironmentalGarbageLogbook(EnvironmentGarbageLogbookDetailRequest request, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/ApproveEnvironmentalGarbageLogbook?value={0}", QueryString.Value(value)), request, cancellationToken);
+            return this.PostAsJSon<List<EnvironmentGarbageLogbookResponse>, EnvironmentGarbageLogbookDetailRequest>(string.Format("api/v1/VesselENVMANAPI/ApproveEnvironmentalGarbageLogbook?value={0}", QueryString.Value(value)), request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> ApproveEnvironmentalODSLogbook(object request, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> ApproveEnvironmentalODSLogbook(EnvironmentODSLogbookDetailRequest request, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/VesselENVMANAPI/ApproveEnvironmentalODSLogbook?value={0}", QueryString.Value(value)), request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, EnvironmentODSLogbookDetailRequest>(string.Format("api/v1/VesselENVMANAPI/ApproveEnvironmentalODSLogbook?value={0}", QueryString.Value(value)), request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> ApproveEnvironmentalORBPartALogbook(object request, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> ApproveEnvironmentalORBPartALogbook(EnvironmentORBPartALogbookDetailRequest request, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/VesselENVMANAPI/ApproveEnvironmentalORBPartALogbook?value={0}", QueryString.Value(value)), request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, EnvironmentORBPartALogbookDetailRequest>(string.Format("api/v1/VesselENVMANAPI/ApproveEnvironmentalORBPartALogbook?value={0}", QueryString.Value(value)), request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> ApproveEnvironmentalORBPartBLogbook(object request, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> ApproveEnvironmentalORBPartBLogbook(EnvironmentORBPartBLogbookDetailRequest request, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/VesselENVMANAPI/ApproveEnvironmentalORBPartBLogbook?value={0}", QueryString.Value(value)), request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, EnvironmentORBPartBLogbookDetailRequest>(string.Format("api/v1/VesselENVMANAPI/ApproveEnvironmentalORBPartBLogbook?value={0}", QueryString.Value(value)), request, cancellationToken);
         }
 
-        public Task<UpdateResponse<Boolean>> ApproveEnvironmentalSewageLogbook(object request, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<Boolean>> ApproveEnvironmentalSewageLogbook(EnvironmentSewageLogbookDetailRequest request, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<Boolean>, object>(string.Format("api/v1/VesselENVMANAPI/ApproveEnvironmentalSewageLogbook?value={0}", QueryString.Value(value)), request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<Boolean>, EnvironmentSewageLogbookDetailRequest>(string.Format("api/v1/VesselENVMANAPI/ApproveEnvironmentalSewageLogbook?value={0}", QueryString.Value(value)), request, cancellationToken);
         }
 
-        public Task<object> CheckEquipmentAlreadyHasODS(string componentId, CancellationToken cancellationToken)
+        public Task<List<CategoriesDetail>> CheckEquipmentAlreadyHasODS(string componentId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselENVMANAPI/CheckEquipmentAlreadyHasODS?componentId={0}", cancellationToken, QueryString.Value(componentId));
+            return this.Get<List<CategoriesDetail>>("api/v1/VesselENVMANAPI/CheckEquipmentAlreadyHasODS?componentId={0}", cancellationToken, QueryString.Value(componentId));
         }
 
-        public Task<UpdateResponse<bool>> CheckRequisitionMappedAgainstODSSupplyLog(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> CheckRequisitionMappedAgainstODSSupplyLog(ODSSupplyPartItemRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselENVMANAPI/CheckRequisitionMappedAgainstODSSupplyLog", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, ODSSupplyPartItemRequest>("api/v1/VesselENVMANAPI/CheckRequisitionMappedAgainstODSSupplyLog", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> DeleteUserDefinedList(object ellId, CancellationToken cancellationToken)
@@ -67,9 +74,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/VesselENVMANAPI/GetAccidentallyOilDischargeTemplateDetails?dischargeId={0}", cancellationToken, QueryString.Value(dischargeId));
         }
 
-        public Task<object> GetAdditionalOperationalGeneralRemark(string dischargeId, CancellationToken cancellationToken)
+        public Task<AdditionalOperationalGeneralRemarkDetail> GetAdditionalOperationalGeneralRemark(string dischargeId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselENVMANAPI/GetAdditionalOperationalGeneralRemark?dischargeId={0}", cancellationToken, QueryString.Value(dischargeId));
+            return this.Get<AdditionalOperationalGeneralRemarkDetail>("api/v1/VesselENVMANAPI/GetAdditionalOperationalGeneralRemark?dischargeId={0}", cancellationToken, QueryString.Value(dischargeId));
         }
 
         public Task<bool> GetAdditionalOperationalProcedureTemplateDetails(string dischargeId, CancellationToken cancellationToken)
@@ -82,24 +89,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/VesselENVMANAPI/GetAttributesByItemCodeId?enoId={0}", cancellationToken, QueryString.Value(enoId));
         }
 
-        public Task<object> GetBallastTankDetail(object request, CancellationToken cancellationToken)
+        public Task<List<OilItems>> GetBallastTankDetail(BallastTankDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselENVMANAPI/GetBallastTankDetail", request, cancellationToken);
+            return this.PostAsJSon<List<OilItems>, BallastTankDetailRequest>("api/v1/VesselENVMANAPI/GetBallastTankDetail", request, cancellationToken);
         }
 
-        public Task<object> GetBallastingCleaningFuelTankDetail(object request, CancellationToken cancellationToken)
+        public Task<BallastingCleaningFuelTankDetail> GetBallastingCleaningFuelTankDetail(GetBallastingCleaningFuelTankDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselENVMANAPI/GetBallastingCleaningFuelTankDetail", request, cancellationToken);
+            return this.PostAsJSon<BallastingCleaningFuelTankDetail, GetBallastingCleaningFuelTankDetailRequest>("api/v1/VesselENVMANAPI/GetBallastingCleaningFuelTankDetail", request, cancellationToken);
         }
 
-        public Task<object> GetBallastingDedicatedCleanBallastTankDetail(object dischargeId, CancellationToken cancellationToken)
+        public Task<BallastingDedicatedCleanBallastTankDetail> GetBallastingDedicatedCleanBallastTankDetail(object dischargeId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselENVMANAPI/GetBallastingDedicatedCleanBallastTankDetail?dischargeId={0}", cancellationToken, QueryString.Value(dischargeId));
+            return this.Get<BallastingDedicatedCleanBallastTankDetail>("api/v1/VesselENVMANAPI/GetBallastingDedicatedCleanBallastTankDetail?dischargeId={0}", cancellationToken, QueryString.Value(dischargeId));
         }
 
-        public Task<object> GetCleaningTankAndDischargeBallastDetail(object wasteDischargeId, CancellationToken cancellationToken)
+        public Task<List<EnvironmentAdditionalDetailEventMappingResponse>> GetCleaningTankAndDischargeBallastDetail(object wasteDischargeId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselENVMANAPI/GetCleaningTankAndDischargeBallastDetail?wasteDischargeId={0}", cancellationToken, QueryString.Value(wasteDischargeId));
+            return this.Get<List<EnvironmentAdditionalDetailEventMappingResponse>>("api/v1/VesselENVMANAPI/GetCleaningTankAndDischargeBallastDetail?wasteDischargeId={0}", cancellationToken, QueryString.Value(wasteDischargeId));
         }
 
         public Task<bool> GetDischargeBallastDedicatedCleanTankTemplateDetails(string dischargeId, CancellationToken cancellationToken)
@@ -107,124 +114,124 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/VesselENVMANAPI/GetDischargeBallastDedicatedCleanTankTemplateDetails?dischargeId={0}", cancellationToken, QueryString.Value(dischargeId));
         }
 
-        public Task<object> GetDischargeOfDirtyBallast(string dischargeId, CancellationToken cancellationToken)
+        public Task<DischargeOfDirtyBallastDetail> GetDischargeOfDirtyBallast(string dischargeId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselENVMANAPI/GetDischargeOfDirtyBallast?dischargeId={0}", cancellationToken, QueryString.Value(dischargeId));
+            return this.Get<DischargeOfDirtyBallastDetail>("api/v1/VesselENVMANAPI/GetDischargeOfDirtyBallast?dischargeId={0}", cancellationToken, QueryString.Value(dischargeId));
         }
 
-        public Task<object> GetDischargeToAtmosphereDetail(string dischargeId, CancellationToken cancellationToken)
+        public Task<DischargeToAtmosphereDetail> GetDischargeToAtmosphereDetail(string dischargeId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselENVMANAPI/GetDischargeToAtmosphereDetail?dischargeId={0}", cancellationToken, QueryString.Value(dischargeId));
+            return this.Get<DischargeToAtmosphereDetail>("api/v1/VesselENVMANAPI/GetDischargeToAtmosphereDetail?dischargeId={0}", cancellationToken, QueryString.Value(dischargeId));
         }
 
-        public Task<bool> GetEnvManAdditionalDetaillsMapping(object request, CancellationToken cancellationToken)
+        public Task<List<EnvironmentAdditionalDetailEventMappingResponse>> GetEnvManAdditionalDetaillsMapping(EnvironmentAdditionalDetailEventMappingRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/VesselENVMANAPI/GetEnvManAdditionalDetaillsMapping", request, cancellationToken);
+            return this.PostAsJSon<List<EnvironmentAdditionalDetailEventMappingResponse>, EnvironmentAdditionalDetailEventMappingRequest>("api/v1/VesselENVMANAPI/GetEnvManAdditionalDetaillsMapping", request, cancellationToken);
         }
 
-        public Task<object> GetEnvManAttachmentOutstandingDetail(object request, CancellationToken cancellationToken)
+        public Task<List<VesselDischargeDetailsResponse>> GetEnvManAttachmentOutstandingDetail(VesselDischargeDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselENVMANAPI/GetEnvManAttachmentOutstandingDetail?request={0}", cancellationToken, QueryString.Value(request));
+            return this.PostAsJSon<List<VesselDischargeDetailsResponse>, VesselDischargeDetailsRequest>("api/v1/VesselENVMANAPI/GetEnvManAttachmentOutstandingDetail", request, cancellationToken);
         }
 
-        public Task<object> GetEnvManAttributeLookupLabels(CancellationToken cancellationToken)
+        public Task<List<CoordinateDetailResponse>> GetEnvManAttributeLookupLabels(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselENVMANAPI/GetEnvManAttributeLookupLabels", cancellationToken);
+            return this.Get<List<CoordinateDetailResponse>>("api/v1/VesselENVMANAPI/GetEnvManAttributeLookupLabels", cancellationToken);
         }
 
-        public Task<object> GetEnvironmentGarbageLogbookReport(object request, CancellationToken cancellationToken)
+        public Task<List<EnvironmentGarbageLogbookResponse>> GetEnvironmentGarbageLogbookReport(EnvironmentGarbageLogbookRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselENVMANAPI/GetEnvironmentGarbageLogbookReport", request, cancellationToken);
+            return this.PostAsJSon<List<EnvironmentGarbageLogbookResponse>, EnvironmentGarbageLogbookRequest>("api/v1/VesselENVMANAPI/GetEnvironmentGarbageLogbookReport", request, cancellationToken);
         }
 
-        public Task<object> GetEnvironmentLogbookDischargeEvent(object request, CancellationToken cancellationToken)
+        public Task<List<EnvironmentLogbookDischargeEvent>> GetEnvironmentLogbookDischargeEvent(EnvironmentLogbookDischargeEventRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselENVMANAPI/GetEnvironmentLogbookDischargeEvent", request, cancellationToken);
+            return this.PostAsJSon<List<EnvironmentLogbookDischargeEvent>, EnvironmentLogbookDischargeEventRequest>("api/v1/VesselENVMANAPI/GetEnvironmentLogbookDischargeEvent", request, cancellationToken);
         }
 
-        public Task<object> GetEnvironmentLogbookDocuments(object entity, CancellationToken cancellationToken)
+        public Task<EnvironmentalLogbookDetail> GetEnvironmentLogbookDocuments(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselENVMANAPI/GetEnvironmentLogbookDocuments", entity, cancellationToken);
+            return this.PostAsJSon<EnvironmentalLogbookDetail, object>("api/v1/VesselENVMANAPI/GetEnvironmentLogbookDocuments", entity, cancellationToken);
         }
 
-        public Task<object> GetEnvironmentLogbookSetupDetail(object setupRequest, CancellationToken cancellationToken)
+        public Task<List<EnvironmentVesselApplicableLogbookDetail>> GetEnvironmentLogbookSetupDetail(EnvironmentLogbookSetupDetailRequest setupRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselENVMANAPI/GetEnvironmentLogbookSetupDetail", setupRequest, cancellationToken);
+            return this.PostAsJSon<List<EnvironmentVesselApplicableLogbookDetail>, EnvironmentLogbookSetupDetailRequest>("api/v1/VesselENVMANAPI/GetEnvironmentLogbookSetupDetail", setupRequest, cancellationToken);
         }
 
-        public Task<object> GetEnvironmentLogbookStatistics(object statisticRequest, CancellationToken cancellationToken)
+        public Task<object> GetEnvironmentLogbookStatistics(EnvironmentLogbookStatisticRequest statisticRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselENVMANAPI/GetEnvironmentLogbookStatistics", statisticRequest, cancellationToken);
+            return this.PostAsJSon<object, EnvironmentLogbookStatisticRequest>("api/v1/VesselENVMANAPI/GetEnvironmentLogbookStatistics", statisticRequest, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> GetEnvironmentMinimumOpenEventDate(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> GetEnvironmentMinimumOpenEventDate(EnvironmentalLogbookDetail request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselENVMANAPI/GetEnvironmentMinimumOpenEventDate", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, EnvironmentalLogbookDetail>("api/v1/VesselENVMANAPI/GetEnvironmentMinimumOpenEventDate", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> GetEnvironmentODSLogbookReport(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> GetEnvironmentODSLogbookReport(EnvironmentODSLogbookRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselENVMANAPI/GetEnvironmentODSLogbookReport", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, EnvironmentODSLogbookRequest>("api/v1/VesselENVMANAPI/GetEnvironmentODSLogbookReport", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> GetEnvironmentORBPartALogbookReport(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> GetEnvironmentORBPartALogbookReport(EnvironmentORBPartALogbookReportRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselENVMANAPI/GetEnvironmentORBPartALogbookReport", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, EnvironmentORBPartALogbookReportRequest>("api/v1/VesselENVMANAPI/GetEnvironmentORBPartALogbookReport", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> GetEnvironmentORBPartBLogbookReport(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> GetEnvironmentORBPartBLogbookReport(EnvironmentORBPartBLogbookReportRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselENVMANAPI/GetEnvironmentORBPartBLogbookReport", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, EnvironmentORBPartBLogbookReportRequest>("api/v1/VesselENVMANAPI/GetEnvironmentORBPartBLogbookReport", request, cancellationToken);
         }
 
-        public Task<object> GetEnvironmentOfficeLogbookSetupDetail(object request, CancellationToken cancellationToken)
+        public Task<List<EnvironmentOfficeLogbookSetupResponse>> GetEnvironmentOfficeLogbookSetupDetail(EnvironmentOfficeLogbookSetupRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselENVMANAPI/GetEnvironmentOfficeLogbookSetupDetail", request, cancellationToken);
+            return this.PostAsJSon<List<EnvironmentOfficeLogbookSetupResponse>, EnvironmentOfficeLogbookSetupRequest>("api/v1/VesselENVMANAPI/GetEnvironmentOfficeLogbookSetupDetail", request, cancellationToken);
         }
 
-        public Task<object> GetEnvironmentOverviewLogbookDetail(object request, CancellationToken cancellationToken)
+        public Task<List<VesselNotificationResponse>> GetEnvironmentOverviewLogbookDetail(VesselDischargeDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselENVMANAPI/GetEnvironmentOverviewLogbookDetail", request, cancellationToken);
+            return this.PostAsJSon<List<VesselNotificationResponse>, VesselDischargeDetailsRequest>("api/v1/VesselENVMANAPI/GetEnvironmentOverviewLogbookDetail", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<Boolean>> GetEnvironmentSewageLogbookReport(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<Boolean>> GetEnvironmentSewageLogbookReport(EnvironmentSewageLogbookRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<Boolean>, object>("api/v1/VesselENVMANAPI/GetEnvironmentSewageLogbookReport", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<Boolean>, EnvironmentSewageLogbookRequest>("api/v1/VesselENVMANAPI/GetEnvironmentSewageLogbookReport", request, cancellationToken);
         }
 
-        public Task<object> GetEnvironmentVesselApplicableLogbookDetail(object request, CancellationToken cancellationToken)
+        public Task<List<EnvironmentVesselApplicableLogbookDetail>> GetEnvironmentVesselApplicableLogbookDetail(EnvironmentVesselApplicableLogbookDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselENVMANAPI/GetEnvironmentVesselApplicableLogbookDetail", request, cancellationToken);
+            return this.PostAsJSon<List<EnvironmentVesselApplicableLogbookDetail>, EnvironmentVesselApplicableLogbookDetailRequest>("api/v1/VesselENVMANAPI/GetEnvironmentVesselApplicableLogbookDetail", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> GetEnvironmentWaterBallastLogbookReport(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> GetEnvironmentWaterBallastLogbookReport(EnvironmentORBPartBLogbookReportRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselENVMANAPI/GetEnvironmentWaterBallastLogbookReport", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, EnvironmentORBPartBLogbookReportRequest>("api/v1/VesselENVMANAPI/GetEnvironmentWaterBallastLogbookReport", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> GetEnvironmentalLogbookLockDate(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> GetEnvironmentalLogbookLockDate(EnvironmentalLogbookDetail request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselENVMANAPI/GetEnvironmentalLogbookLockDate", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, EnvironmentalLogbookDetail>("api/v1/VesselENVMANAPI/GetEnvironmentalLogbookLockDate", request, cancellationToken);
         }
 
-        public Task<object> GetEnvironmentalManagerAttributeLookup(object items, CancellationToken cancellationToken)
+        public Task<List<EnvironmentalManagerAttributeLookup>> GetEnvironmentalManagerAttributeLookup(List<EnvironmentAttributeLookup> items, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselENVMANAPI/GetEnvironmentalManagerAttributeLookup", items, cancellationToken);
+            return this.PostAsJSon<List<EnvironmentalManagerAttributeLookup>, List<EnvironmentAttributeLookup>>("api/v1/VesselENVMANAPI/GetEnvironmentalManagerAttributeLookup", items, cancellationToken);
         }
 
-        public Task<PMSNavigationParameter> GetEquipmentContainingODSDetail(object request, CancellationToken cancellationToken)
+        public Task<List<EquipmentContainingODSDetailResponse>> GetEquipmentContainingODSDetail(EquipmentContainingODSDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PMSNavigationParameter, object>("api/v1/VesselENVMANAPI/GetEquipmentContainingODSDetail", request, cancellationToken);
+            return this.PostAsJSon<List<EquipmentContainingODSDetailResponse>, EquipmentContainingODSDetailRequest>("api/v1/VesselENVMANAPI/GetEquipmentContainingODSDetail", request, cancellationToken);
         }
 
-        public Task<object> GetEquipmentContainingODSDetailByVessel(object id, CancellationToken cancellationToken)
+        public Task<VesselEquipmentContainingODSDetail> GetEquipmentContainingODSDetailByVessel(object id, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselENVMANAPI/GetEquipmentContainingODSDetailByVessel?id={0}", cancellationToken, QueryString.Value(id));
+            return this.Get<VesselEquipmentContainingODSDetail>("api/v1/VesselENVMANAPI/GetEquipmentContainingODSDetailByVessel?id={0}", cancellationToken, QueryString.Value(id));
         }
 
-        public Task<object> GetEquipmentContainingODSInfo(object request, CancellationToken cancellationToken)
+        public Task<List<CategoriesDetail>> GetEquipmentContainingODSInfo(EquipmentContainingODSDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselENVMANAPI/GetEquipmentContainingODSInfo", request, cancellationToken);
+            return this.PostAsJSon<List<CategoriesDetail>, EquipmentContainingODSDetailRequest>("api/v1/VesselENVMANAPI/GetEquipmentContainingODSInfo", request, cancellationToken);
         }
 
         public Task<bool> GetEquipmentMaintenanceLogDetail(string dischargeId, CancellationToken cancellationToken)
@@ -232,19 +239,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/VesselENVMANAPI/GetEquipmentMaintenanceLogDetail?dischargeId={0}", cancellationToken, QueryString.Value(dischargeId));
         }
 
-        public Task<object> GetEquipmentRechargeRepairLogDetail(string dischargeId, CancellationToken cancellationToken)
+        public Task<EquipmentRechargeRepairLogDetail> GetEquipmentRechargeRepairLogDetail(string dischargeId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselENVMANAPI/GetEquipmentRechargeRepairLogDetail?dischargeId={0}", cancellationToken, QueryString.Value(dischargeId));
+            return this.Get<EquipmentRechargeRepairLogDetail>("api/v1/VesselENVMANAPI/GetEquipmentRechargeRepairLogDetail?dischargeId={0}", cancellationToken, QueryString.Value(dischargeId));
         }
 
-        public Task<object> GetFailureEventDetail(object request, CancellationToken cancellationToken)
+        public Task<List<FailureEventDetail>> GetFailureEventDetail(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselENVMANAPI/GetFailureEventDetail", request, cancellationToken);
+            return this.PostAsJSon<List<FailureEventDetail>, object>("api/v1/VesselENVMANAPI/GetFailureEventDetail", request, cancellationToken);
         }
 
-        public Task<List<Lookup>> GetFailureOfMonitoringControlDetail(string wasteDischargeId, CancellationToken cancellationToken)
+        public Task<List<EnvironmentAdditionalDetailEventMappingResponse>> GetFailureOfMonitoringControlDetail(string wasteDischargeId, CancellationToken cancellationToken)
         {
-            return this.Get<List<Lookup>>("api/v1/VesselENVMANAPI/GetFailureOfMonitoringControlDetail?wasteDischargeId={0}", cancellationToken, QueryString.Value(wasteDischargeId));
+            return this.Get<List<EnvironmentAdditionalDetailEventMappingResponse>>("api/v1/VesselENVMANAPI/GetFailureOfMonitoringControlDetail?wasteDischargeId={0}", cancellationToken, QueryString.Value(wasteDischargeId));
         }
 
         public Task<bool> GetInternalTransferTemplateDetails(string dischargeId, CancellationToken cancellationToken)
@@ -252,44 +259,44 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/VesselENVMANAPI/GetInternalTransferTemplateDetails?dischargeId={0}", cancellationToken, QueryString.Value(dischargeId));
         }
 
-        public Task<object> GetLandedInventoryItemDetailForODS(object request, CancellationToken cancellationToken)
+        public Task<List<LandedInventoryItemForODSResponse>> GetLandedInventoryItemDetailForODS(LandedInventoryItemForODSRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselENVMANAPI/GetLandedInventoryItemDetailForODS", request, cancellationToken);
+            return this.PostAsJSon<List<LandedInventoryItemForODSResponse>, LandedInventoryItemForODSRequest>("api/v1/VesselENVMANAPI/GetLandedInventoryItemDetailForODS", request, cancellationToken);
         }
 
-        public Task<DateTime?> GetLastWeeklyEventReportedDate(object request, CancellationToken cancellationToken)
+        public Task<DateTime?> GetLastWeeklyEventReportedDate(WasteROBTankDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<DateTime?, object>("api/v1/VesselENVMANAPI/GetLastWeeklyEventReportedDate", request, cancellationToken);
+            return this.PostAsJSon<DateTime?, WasteROBTankDetailRequest>("api/v1/VesselENVMANAPI/GetLastWeeklyEventReportedDate", request, cancellationToken);
         }
 
-        public Task<object> GetLoadingAndBallastingTemplateDetails(string dischargeId, CancellationToken cancellationToken)
+        public Task<List<EnvironmentAdditionalDetailEventMappingResponse>> GetLoadingAndBallastingTemplateDetails(string dischargeId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselENVMANAPI/GetLoadingAndBallastingTemplateDetails?dischargeId={0}", cancellationToken, QueryString.Value(dischargeId));
+            return this.Get<List<EnvironmentAdditionalDetailEventMappingResponse>>("api/v1/VesselENVMANAPI/GetLoadingAndBallastingTemplateDetails?dischargeId={0}", cancellationToken, QueryString.Value(dischargeId));
         }
 
-        public Task<object> GetLogbookDistanceRuleDetail(object request, CancellationToken cancellationToken)
+        public Task<List<LogbookDistanceRuleResponse>> GetLogbookDistanceRuleDetail(LogbookDistanceRuleRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselENVMANAPI/GetLogbookDistanceRuleDetail", request, cancellationToken);
+            return this.PostAsJSon<List<LogbookDistanceRuleResponse>, LogbookDistanceRuleRequest>("api/v1/VesselENVMANAPI/GetLogbookDistanceRuleDetail", request, cancellationToken);
         }
 
-        public Task<object> GetMapLandedInventoryItemDetailForODS(object corePagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<LandedInventoryItemForODSResponse>>> GetMapLandedInventoryItemDetailForODS(CorePagedRequest<LandedInventoryItemForODSRequest> corePagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselENVMANAPI/GetMapLandedInventoryItemDetailForODS", corePagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<LandedInventoryItemForODSResponse>>, CorePagedRequest<LandedInventoryItemForODSRequest>>("api/v1/VesselENVMANAPI/GetMapLandedInventoryItemDetailForODS", corePagedRequest, cancellationToken);
         }
 
-        public Task<object> GetNearestCoordinateDetails(object request, CancellationToken cancellationToken)
+        public Task<List<CoordinateDetailResponse>> GetNearestCoordinateDetails(NearestCoordinateDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselENVMANAPI/GetNearestCoordinateDetails", request, cancellationToken);
+            return this.PostAsJSon<List<CoordinateDetailResponse>, NearestCoordinateDetailRequest>("api/v1/VesselENVMANAPI/GetNearestCoordinateDetails", request, cancellationToken);
         }
 
-        public Task<object> GetNearestPolygonDetails(object request, CancellationToken cancellationToken)
+        public Task<List<CoordinateDetailResponse>> GetNearestPolygonDetails(NearestCoordinateDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselENVMANAPI/GetNearestPolygonDetails", request, cancellationToken);
+            return this.PostAsJSon<List<CoordinateDetailResponse>, NearestCoordinateDetailRequest>("api/v1/VesselENVMANAPI/GetNearestPolygonDetails", request, cancellationToken);
         }
 
-        public Task<object> GetODSEquipmentWorkOrderDetails(object request, CancellationToken cancellationToken)
+        public Task<List<CategoriesDetail>> GetODSEquipmentWorkOrderDetails(ODSEquipmentWorkOrderRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselENVMANAPI/GetODSEquipmentWorkOrderDetails", request, cancellationToken);
+            return this.PostAsJSon<List<CategoriesDetail>, ODSEquipmentWorkOrderRequest>("api/v1/VesselENVMANAPI/GetODSEquipmentWorkOrderDetails", request, cancellationToken);
         }
 
         public Task<bool> GetODSGasLandingLogDetail(string dischargeId, CancellationToken cancellationToken)
@@ -297,59 +304,59 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/VesselENVMANAPI/GetODSGasLandingLogDetail?dischargeId={0}", cancellationToken, QueryString.Value(dischargeId));
         }
 
-        public Task<object> GetODSGasSupplyLogDetail(string dischargeId, CancellationToken cancellationToken)
+        public Task<ODSGasSupplyLogDetail> GetODSGasSupplyLogDetail(string dischargeId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselENVMANAPI/GetODSGasSupplyLogDetail?dischargeId={0}", cancellationToken, QueryString.Value(dischargeId));
+            return this.Get<ODSGasSupplyLogDetail>("api/v1/VesselENVMANAPI/GetODSGasSupplyLogDetail?dischargeId={0}", cancellationToken, QueryString.Value(dischargeId));
         }
 
-        public Task<object> GetOrderLineInventoryLocationDetail(object rodId, CancellationToken cancellationToken)
+        public Task<List<VesselInventoryLocation>> GetOrderLineInventoryLocationDetail(object rodId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselENVMANAPI/GetOrderLineInventoryLocationDetail?rodId={0}", cancellationToken, QueryString.Value(rodId));
+            return this.Get<List<VesselInventoryLocation>>("api/v1/VesselENVMANAPI/GetOrderLineInventoryLocationDetail?rodId={0}", cancellationToken, QueryString.Value(rodId));
         }
 
-        public Task<List<Lookup>> GetPreviousWeeklyROBDetail(object request, CancellationToken cancellationToken)
+        public Task<List<WasteROBTankDetailResponse>> GetPreviousWeeklyROBDetail(WasteROBTankDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<Lookup>, object>("api/v1/VesselENVMANAPI/GetPreviousWeeklyROBDetail", request, cancellationToken);
+            return this.PostAsJSon<List<WasteROBTankDetailResponse>, WasteROBTankDetailRequest>("api/v1/VesselENVMANAPI/GetPreviousWeeklyROBDetail", request, cancellationToken);
         }
 
-        public Task<object> GetSeaRuleRegionwithCoordinates(object request, CancellationToken cancellationToken)
+        public Task<List<CoordinateDetailResponse>> GetSeaRuleRegionwithCoordinates(GetSeaRuleRegionwithCoordinatesRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselENVMANAPI/GetSeaRuleRegionwithCoordinates", request, cancellationToken);
+            return this.PostAsJSon<List<CoordinateDetailResponse>, GetSeaRuleRegionwithCoordinatesRequest>("api/v1/VesselENVMANAPI/GetSeaRuleRegionwithCoordinates", request, cancellationToken);
         }
 
-        public Task<object> GetSeaWasteCategories(object value, CancellationToken cancellationToken)
+        public Task<List<CoordinateDetailResponse>> GetSeaWasteCategories(object value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselENVMANAPI/GetSeaWasteCategories?value={0}", cancellationToken, QueryString.Value(value));
+            return this.Get<List<CoordinateDetailResponse>>("api/v1/VesselENVMANAPI/GetSeaWasteCategories?value={0}", cancellationToken, QueryString.Value(value));
         }
 
-        public Task<object> GetSeaWasteDischargeType(object request, CancellationToken cancellationToken)
+        public Task<List<SeaWasteDischargeTypeResponse>> GetSeaWasteDischargeType(SeaWasteDischargeTypeRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselENVMANAPI/GetSeaWasteDischargeType", request, cancellationToken);
+            return this.PostAsJSon<List<SeaWasteDischargeTypeResponse>, SeaWasteDischargeTypeRequest>("api/v1/VesselENVMANAPI/GetSeaWasteDischargeType", request, cancellationToken);
         }
 
-        public Task<object> GetSewageBlackGreyWaterDetail(string dischargeId, CancellationToken cancellationToken)
+        public Task<List<SewageTankDetailResponse>> GetSewageBlackGreyWaterDetail(string dischargeId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselENVMANAPI/GetSewageBlackGreyWaterDetail?dischargeId={0}", cancellationToken, QueryString.Value(dischargeId));
+            return this.Get<List<SewageTankDetailResponse>>("api/v1/VesselENVMANAPI/GetSewageBlackGreyWaterDetail?dischargeId={0}", cancellationToken, QueryString.Value(dischargeId));
         }
 
-        public Task<object> GetSewageTankDetail(object request, CancellationToken cancellationToken)
+        public Task<List<SewageTankDetailResponse>> GetSewageTankDetail(SewageTankDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselENVMANAPI/GetSewageTankDetail", request, cancellationToken);
+            return this.PostAsJSon<List<SewageTankDetailResponse>, SewageTankDetailRequest>("api/v1/VesselENVMANAPI/GetSewageTankDetail", request, cancellationToken);
         }
 
-        public Task<object> GetSewageTreatmentPlantDetail(string identifier, CancellationToken cancellationToken)
+        public Task<VesselSpecificAttribute> GetSewageTreatmentPlantDetail(string identifier, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselENVMANAPI/GetSewageTreatmentPlantDetail?identifier={0}", cancellationToken, QueryString.Value(identifier));
+            return this.Get<VesselSpecificAttribute>("api/v1/VesselENVMANAPI/GetSewageTreatmentPlantDetail?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
-        public Task<object> GetSuppliedPartItemDetail(object request, CancellationToken cancellationToken)
+        public Task<object> GetSuppliedPartItemDetail(ODSSupplyPartItemRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselENVMANAPI/GetSuppliedPartItemDetail", request, cancellationToken);
+            return this.PostAsJSon<object, ODSSupplyPartItemRequest>("api/v1/VesselENVMANAPI/GetSuppliedPartItemDetail", request, cancellationToken);
         }
 
-        public Task<object> GetUniqueIdentifierSerialNumberDetailToLink(object request, CancellationToken cancellationToken)
+        public Task<List<UniqueIdentifierSerialNumberDetail>> GetUniqueIdentifierSerialNumberDetailToLink(UniqueIdentifierSerialNumberDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselENVMANAPI/GetUniqueIdentifierSerialNumberDetailToLink", request, cancellationToken);
+            return this.PostAsJSon<List<UniqueIdentifierSerialNumberDetail>, UniqueIdentifierSerialNumberDetailRequest>("api/v1/VesselENVMANAPI/GetUniqueIdentifierSerialNumberDetailToLink", request, cancellationToken);
         }
 
         public Task<List<string>> GetUniqueSerialNumberSearch(string vesselId, CancellationToken cancellationToken)
@@ -372,144 +379,144 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<decimal?>("api/v1/VesselENVMANAPI/GetVesselOWSValue?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<List<Lookup>> GetVoyageWeeklyROBReportDetail(string dischargeId, CancellationToken cancellationToken)
+        public Task<List<WasteROBTankDetailResponse>> GetVoyageWeeklyROBReportDetail(string dischargeId, CancellationToken cancellationToken)
         {
-            return this.Get<List<Lookup>>("api/v1/VesselENVMANAPI/GetVoyageWeeklyROBReportDetail?dischargeId={0}", cancellationToken, QueryString.Value(dischargeId));
+            return this.Get<List<WasteROBTankDetailResponse>>("api/v1/VesselENVMANAPI/GetVoyageWeeklyROBReportDetail?dischargeId={0}", cancellationToken, QueryString.Value(dischargeId));
         }
 
-        public Task<List<Lookup>> GetWasteROBTankDetail(object request, CancellationToken cancellationToken)
+        public Task<List<WasteROBTankDetailResponse>> GetWasteROBTankDetail(WasteROBTankDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<Lookup>, object>("api/v1/VesselENVMANAPI/GetWasteROBTankDetail", request, cancellationToken);
+            return this.PostAsJSon<List<WasteROBTankDetailResponse>, WasteROBTankDetailRequest>("api/v1/VesselENVMANAPI/GetWasteROBTankDetail", request, cancellationToken);
         }
 
-        public Task<bool> GetWasteTankDetails(object request, CancellationToken cancellationToken)
+        public Task<List<WasteTankDetailsResponse>> GetWasteTankDetails(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/VesselENVMANAPI/GetWasteTankDetails", request, cancellationToken);
+            return this.PostAsJSon<List<WasteTankDetailsResponse>, object>("api/v1/VesselENVMANAPI/GetWasteTankDetails", request, cancellationToken);
         }
 
-        public Task<object> ReopenEnvLogbookGarbage(object request, bool value, CancellationToken cancellationToken)
+        public Task<List<EnvironmentGarbageLogbookResponse>> ReopenEnvLogbookGarbage(EnvironmentGarbageLogbookDetailRequest request, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/ReopenEnvLogbookGarbage?value={0}", QueryString.Value(value)), request, cancellationToken);
+            return this.PostAsJSon<List<EnvironmentGarbageLogbookResponse>, EnvironmentGarbageLogbookDetailRequest>(string.Format("api/v1/VesselENVMANAPI/ReopenEnvLogbookGarbage?value={0}", QueryString.Value(value)), request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> ReopenEnvLogbookODS(object request, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> ReopenEnvLogbookODS(EnvironmentODSLogbookDetailRequest request, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/VesselENVMANAPI/ReopenEnvLogbookODS?value={0}", QueryString.Value(value)), request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, EnvironmentODSLogbookDetailRequest>(string.Format("api/v1/VesselENVMANAPI/ReopenEnvLogbookODS?value={0}", QueryString.Value(value)), request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> ReopenEnvLogbookORBPartA(object request, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> ReopenEnvLogbookORBPartA(EnvironmentORBPartALogbookDetailRequest request, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/VesselENVMANAPI/ReopenEnvLogbookORBPartA?value={0}", QueryString.Value(value)), request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, EnvironmentORBPartALogbookDetailRequest>(string.Format("api/v1/VesselENVMANAPI/ReopenEnvLogbookORBPartA?value={0}", QueryString.Value(value)), request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> ReopenEnvLogbookORBPartB(object request, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> ReopenEnvLogbookORBPartB(EnvironmentORBPartBLogbookDetailRequest request, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/VesselENVMANAPI/ReopenEnvLogbookORBPartB?value={0}", QueryString.Value(value)), request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, EnvironmentORBPartBLogbookDetailRequest>(string.Format("api/v1/VesselENVMANAPI/ReopenEnvLogbookORBPartB?value={0}", QueryString.Value(value)), request, cancellationToken);
         }
 
-        public Task<UpdateResponse<Boolean>> ReopenEnvLogbookSewage(object request, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<Boolean>> ReopenEnvLogbookSewage(EnvironmentSewageLogbookDetailRequest request, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<Boolean>, object>(string.Format("api/v1/VesselENVMANAPI/ReopenEnvLogbookSewage?value={0}", QueryString.Value(value)), request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<Boolean>, EnvironmentSewageLogbookDetailRequest>(string.Format("api/v1/VesselENVMANAPI/ReopenEnvLogbookSewage?value={0}", QueryString.Value(value)), request, cancellationToken);
         }
 
-        public Task<object> SaveAccidentallyOilDischargeTemplateDetails(object entity, bool value, CancellationToken cancellationToken)
+        public Task<object> SaveAccidentallyOilDischargeTemplateDetails(AccidentallyOilDischargeDetailsResponse entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveAccidentallyOilDischargeTemplateDetails?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<object, AccidentallyOilDischargeDetailsResponse>(string.Format("api/v1/VesselENVMANAPI/SaveAccidentallyOilDischargeTemplateDetails?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveAdditionalOperationalGeneralRemark(object entity, bool value, CancellationToken cancellationToken)
+        public Task<object> SaveAdditionalOperationalGeneralRemark(AdditionalOperationalGeneralRemarkDetail entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveAdditionalOperationalGeneralRemark?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<object, AdditionalOperationalGeneralRemarkDetail>(string.Format("api/v1/VesselENVMANAPI/SaveAdditionalOperationalGeneralRemark?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveAdditionalOperationalProcedureTemplateDetails(object entity, bool value, CancellationToken cancellationToken)
+        public Task<object> SaveAdditionalOperationalProcedureTemplateDetails(AdditionalOperationalProcedureTemplateDetailsResponse entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveAdditionalOperationalProcedureTemplateDetails?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<object, AdditionalOperationalProcedureTemplateDetailsResponse>(string.Format("api/v1/VesselENVMANAPI/SaveAdditionalOperationalProcedureTemplateDetails?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveBallastingCleaningFuelTankDetail(object entity, bool value, CancellationToken cancellationToken)
+        public Task<object> SaveBallastingCleaningFuelTankDetail(BallastingCleaningFuelTankDetail entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveBallastingCleaningFuelTankDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<object, BallastingCleaningFuelTankDetail>(string.Format("api/v1/VesselENVMANAPI/SaveBallastingCleaningFuelTankDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveBallastingDedicatedCleanBallastTankDetail(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<BallastingDedicatedCleanBallastTankDetail>> SaveBallastingDedicatedCleanBallastTankDetail(BallastingDedicatedCleanBallastTankDetail entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveBallastingDedicatedCleanBallastTankDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<BallastingDedicatedCleanBallastTankDetail>, BallastingDedicatedCleanBallastTankDetail>(string.Format("api/v1/VesselENVMANAPI/SaveBallastingDedicatedCleanBallastTankDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveCleaningTankAndDischargeBallastDetail(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<CleaningTankAndDischargeBallastDetail>> SaveCleaningTankAndDischargeBallastDetail(CleaningTankAndDischargeBallastDetail entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveCleaningTankAndDischargeBallastDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<CleaningTankAndDischargeBallastDetail>, CleaningTankAndDischargeBallastDetail>(string.Format("api/v1/VesselENVMANAPI/SaveCleaningTankAndDischargeBallastDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveDischargeBallastDedicatedCleanTankTemplateDetails(object entity, bool value, CancellationToken cancellationToken)
+        public Task<object> SaveDischargeBallastDedicatedCleanTankTemplateDetails(DischargeBallastDedicatedCleanTankDetail entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveDischargeBallastDedicatedCleanTankTemplateDetails?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<object, DischargeBallastDedicatedCleanTankDetail>(string.Format("api/v1/VesselENVMANAPI/SaveDischargeBallastDedicatedCleanTankTemplateDetails?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveDischargeOfDirtyBallast(object entity, bool value, CancellationToken cancellationToken)
+        public Task<object> SaveDischargeOfDirtyBallast(DischargeOfDirtyBallastDetail entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveDischargeOfDirtyBallast?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<object, DischargeOfDirtyBallastDetail>(string.Format("api/v1/VesselENVMANAPI/SaveDischargeOfDirtyBallast?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveDischargeToAtmosphereDetail(object entity, bool value, CancellationToken cancellationToken)
+        public Task<object> SaveDischargeToAtmosphereDetail(DischargeToAtmosphereDetail entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveDischargeToAtmosphereDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<object, DischargeToAtmosphereDetail>(string.Format("api/v1/VesselENVMANAPI/SaveDischargeToAtmosphereDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveEnvironmentLogbookSetupDetail(object setupDetails, bool value, CancellationToken cancellationToken)
+        public Task<List<EnvironmentVesselApplicableLogbookDetail>> SaveEnvironmentLogbookSetupDetail(object setupDetails, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveEnvironmentLogbookSetupDetail?value={0}", QueryString.Value(value)), setupDetails, cancellationToken);
+            return this.PostAsJSon<List<EnvironmentVesselApplicableLogbookDetail>, object>(string.Format("api/v1/VesselENVMANAPI/SaveEnvironmentLogbookSetupDetail?value={0}", QueryString.Value(value)), setupDetails, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> SaveEnvironmentOfficeLogbookSetup(object requestList, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveEnvironmentOfficeLogbookSetup(List<EnvironmentOfficeLogbookSetupResponse> requestList, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/VesselENVMANAPI/SaveEnvironmentOfficeLogbookSetup?value={0}", QueryString.Value(value)), requestList, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, List<EnvironmentOfficeLogbookSetupResponse>>(string.Format("api/v1/VesselENVMANAPI/SaveEnvironmentOfficeLogbookSetup?value={0}", QueryString.Value(value)), requestList, cancellationToken);
         }
 
-        public Task<object> SaveEquipmentContainingODSDetail(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<EquipmentContainingODSDetail>> SaveEquipmentContainingODSDetail(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveEquipmentContainingODSDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<EquipmentContainingODSDetail>, object>(string.Format("api/v1/VesselENVMANAPI/SaveEquipmentContainingODSDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveEquipmentMaintenanceLogDetail(object entity, bool value, CancellationToken cancellationToken)
+        public Task<object> SaveEquipmentMaintenanceLogDetail(EquipmentMaintenanceLogDetail entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveEquipmentMaintenanceLogDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<object, EquipmentMaintenanceLogDetail>(string.Format("api/v1/VesselENVMANAPI/SaveEquipmentMaintenanceLogDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveEquipmentRechargeRepairLogDetail(object entity, bool value, CancellationToken cancellationToken)
+        public Task<object> SaveEquipmentRechargeRepairLogDetail(EquipmentRechargeRepairLogDetail entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveEquipmentRechargeRepairLogDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<object, EquipmentRechargeRepairLogDetail>(string.Format("api/v1/VesselENVMANAPI/SaveEquipmentRechargeRepairLogDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveFailureOfMonitoringControlDetail(object entity, bool value, CancellationToken cancellationToken)
+        public Task<object> SaveFailureOfMonitoringControlDetail(FailureOfMonitoringControlDetail entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveFailureOfMonitoringControlDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<object, FailureOfMonitoringControlDetail>(string.Format("api/v1/VesselENVMANAPI/SaveFailureOfMonitoringControlDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveInternalTransferTemplateDetails(object entity, bool value, CancellationToken cancellationToken)
+        public Task<object> SaveInternalTransferTemplateDetails(InternalTransferViewDetailsResponse entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveInternalTransferTemplateDetails?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<object, InternalTransferViewDetailsResponse>(string.Format("api/v1/VesselENVMANAPI/SaveInternalTransferTemplateDetails?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveLoadingAndBallastingTemplateDetails(object entity, bool value, CancellationToken cancellationToken)
+        public Task<object> SaveLoadingAndBallastingTemplateDetails(LoadingAndBallastingDetailResponse entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveLoadingAndBallastingTemplateDetails?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<object, LoadingAndBallastingDetailResponse>(string.Format("api/v1/VesselENVMANAPI/SaveLoadingAndBallastingTemplateDetails?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveODSGasLandingLogDetail(object entity, bool value, CancellationToken cancellationToken)
+        public Task<object> SaveODSGasLandingLogDetail(ODSGasLandingLogDetail entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveODSGasLandingLogDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<object, ODSGasLandingLogDetail>(string.Format("api/v1/VesselENVMANAPI/SaveODSGasLandingLogDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveODSGasSupplyLogDetail(object entity, bool value, CancellationToken cancellationToken)
+        public Task<object> SaveODSGasSupplyLogDetail(ODSGasSupplyLogDetail entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveODSGasSupplyLogDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<object, ODSGasSupplyLogDetail>(string.Format("api/v1/VesselENVMANAPI/SaveODSGasSupplyLogDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveSewageBlackGreyWaterDetail(object entity, bool value, CancellationToken cancellationToken)
+        public Task<object> SaveSewageBlackGreyWaterDetail(SewageBlackGreyWaterDetail entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveSewageBlackGreyWaterDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<object, SewageBlackGreyWaterDetail>(string.Format("api/v1/VesselENVMANAPI/SaveSewageBlackGreyWaterDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<object> SaveUserDefinedList(object request, CancellationToken cancellationToken)
@@ -517,39 +524,39 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselENVMANAPI/SaveUserDefinedList", request, cancellationToken);
         }
 
-        public Task<object> SaveVoyageWeeklyROBReportDetail(object entity, bool value, CancellationToken cancellationToken)
+        public Task<object> SaveVoyageWeeklyROBReportDetail(VoyageWeeklyROBReportDetail entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveVoyageWeeklyROBReportDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<object, VoyageWeeklyROBReportDetail>(string.Format("api/v1/VesselENVMANAPI/SaveVoyageWeeklyROBReportDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SignOffEnvironmentalGarbageLogbook(object request, bool value, CancellationToken cancellationToken)
+        public Task<List<EnvironmentGarbageLogbookResponse>> SignOffEnvironmentalGarbageLogbook(EnvironmentGarbageLogbookDetailRequest request, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SignOffEnvironmentalGarbageLogbook?value={0}", QueryString.Value(value)), request, cancellationToken);
+            return this.PostAsJSon<List<EnvironmentGarbageLogbookResponse>, EnvironmentGarbageLogbookDetailRequest>(string.Format("api/v1/VesselENVMANAPI/SignOffEnvironmentalGarbageLogbook?value={0}", QueryString.Value(value)), request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> SignOffEnvironmentalODSLogbook(object request, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SignOffEnvironmentalODSLogbook(EnvironmentODSLogbookDetailRequest request, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/VesselENVMANAPI/SignOffEnvironmentalODSLogbook?value={0}", QueryString.Value(value)), request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, EnvironmentODSLogbookDetailRequest>(string.Format("api/v1/VesselENVMANAPI/SignOffEnvironmentalODSLogbook?value={0}", QueryString.Value(value)), request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> SignOffEnvironmentalORBPartALogbook(object request, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SignOffEnvironmentalORBPartALogbook(EnvironmentORBPartALogbookDetailRequest request, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/VesselENVMANAPI/SignOffEnvironmentalORBPartALogbook?value={0}", QueryString.Value(value)), request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, EnvironmentORBPartALogbookDetailRequest>(string.Format("api/v1/VesselENVMANAPI/SignOffEnvironmentalORBPartALogbook?value={0}", QueryString.Value(value)), request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> SignOffEnvironmentalORBPartBLogbook(object request, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SignOffEnvironmentalORBPartBLogbook(EnvironmentORBPartBLogbookDetailRequest request, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/VesselENVMANAPI/SignOffEnvironmentalORBPartBLogbook?value={0}", QueryString.Value(value)), request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, EnvironmentORBPartBLogbookDetailRequest>(string.Format("api/v1/VesselENVMANAPI/SignOffEnvironmentalORBPartBLogbook?value={0}", QueryString.Value(value)), request, cancellationToken);
         }
 
-        public Task<UpdateResponse<Boolean>> SignOffEnvironmentalSewageLogbook(object request, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<Boolean>> SignOffEnvironmentalSewageLogbook(EnvironmentSewageLogbookDetailRequest request, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<Boolean>, object>(string.Format("api/v1/VesselENVMANAPI/SignOffEnvironmentalSewageLogbook?value={0}", QueryString.Value(value)), request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<Boolean>, EnvironmentSewageLogbookDetailRequest>(string.Format("api/v1/VesselENVMANAPI/SignOffEnvironmentalSewageLogbook?value={0}", QueryString.Value(value)), request, cancellationToken);
         }
 
-        public Task<List<Lookup>> ValidateDischargeEventType(object request, CancellationToken cancellationToken)
+        public Task<List<Lookup>> ValidateDischargeEventType(WasteROBTankDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<Lookup>, object>("api/v1/VesselENVMANAPI/ValidateDischargeEventType", request, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, WasteROBTankDetailRequest>("api/v1/VesselENVMANAPI/ValidateDischargeEventType", request, cancellationToken);
         }
 
         public Task<bool> ValidateLogbookSignOffVerification(object entity, CancellationToken cancellationToken)

@@ -3,11 +3,15 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.EnvironmentalManagement.EUMRV;
+using EvraTo.Contracts.DtoClasses.EUMRVVoyageTypes;
+using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
-using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Common;
+using EvraTo.Framework.Common.Model.VesselEUMRV;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -21,9 +25,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<bool> CheckEUMRVReportExists(object request, CancellationToken cancellationToken)
+        public Task<bool> CheckEUMRVReportExists(EumrvDetailSearchRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/VesselEUMRVAPI/CheckEUMRVReportExists", request, cancellationToken);
+            return this.PostAsJSon<bool, EumrvDetailSearchRequest>("api/v1/VesselEUMRVAPI/CheckEUMRVReportExists", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> DeleteEUMRVReport(object evhId, CancellationToken cancellationToken)
@@ -31,24 +35,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<UpdateResponse<bool>>("api/v1/VesselEUMRVAPI/DeleteEUMRVReport?evhId={0}", cancellationToken, QueryString.Value(evhId));
         }
 
-        public Task<List<TableAttribute>> GetEUMRVAttributeLookup(object items, CancellationToken cancellationToken)
+        public Task<List<EumrvAttributeLookup>> GetEUMRVAttributeLookup(List<EumrvAttributeEnum> items, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<TableAttribute>, object>("api/v1/VesselEUMRVAPI/GetEUMRVAttributeLookup", items, cancellationToken);
+            return this.PostAsJSon<List<EumrvAttributeLookup>, List<EumrvAttributeEnum>>("api/v1/VesselEUMRVAPI/GetEUMRVAttributeLookup", items, cancellationToken);
         }
 
-        public Task<object> GetEUMRVDashboardDetail(object request, CancellationToken cancellationToken)
+        public Task<List<EUMRVDashboardResponse>> GetEUMRVDashboardDetail(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselEUMRVAPI/GetEUMRVDashboardDetail", request, cancellationToken);
+            return this.PostAsJSon<List<EUMRVDashboardResponse>, object>("api/v1/VesselEUMRVAPI/GetEUMRVDashboardDetail", request, cancellationToken);
         }
 
-        public Task<object> GetEUMRVDetailSearch(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<EumrvDetailSearchResponse>>> GetEUMRVDetailSearch(CorePagedRequest<EumrvDetailSearchRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselEUMRVAPI/GetEUMRVDetailSearch", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<EumrvDetailSearchResponse>>, CorePagedRequest<EumrvDetailSearchRequest>>("api/v1/VesselEUMRVAPI/GetEUMRVDetailSearch", request, cancellationToken);
         }
 
-        public Task<object> GetEUMRVPerformanceDetail(object request, CancellationToken cancellationToken)
+        public Task<object> GetEUMRVPerformanceDetail(EumrvPerformanceDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselEUMRVAPI/GetEUMRVPerformanceDetail", request, cancellationToken);
+            return this.PostAsJSon<object, EumrvPerformanceDetailRequest>("api/v1/VesselEUMRVAPI/GetEUMRVPerformanceDetail", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> GetEUMRVReportComment(string evhId, CancellationToken cancellationToken)
@@ -61,34 +65,34 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselEUMRVAPI/GetEUMRVVoyageDetail", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> GetEUMRVVoyageSummary(object request, CancellationToken cancellationToken)
+        public Task<List<EUMRVVoyageDetail>> GetEUMRVVoyageSummary(EumrvPerformanceDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.Get<UpdateResponse<bool>>("api/v1/VesselEUMRVAPI/GetEUMRVVoyageSummary?request={0}", cancellationToken, QueryString.Value(request));
+            return this.PostAsJSon<List<EUMRVVoyageDetail>, EumrvPerformanceDetailRequest>("api/v1/VesselEUMRVAPI/GetEUMRVVoyageSummary", request, cancellationToken);
         }
 
-        public Task<object> GetEmissionSources(string vesseld, CancellationToken cancellationToken)
+        public Task<List<EmissionSourceDetails>> GetEmissionSources(string vesseld, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselEUMRVAPI/GetEmissionSources?vesseld={0}", cancellationToken, QueryString.Value(vesseld));
+            return this.Get<List<EmissionSourceDetails>>("api/v1/VesselEUMRVAPI/GetEmissionSources?vesseld={0}", cancellationToken, QueryString.Value(vesseld));
         }
 
-        public Task<object> GetEumrvXmlData(object request, CancellationToken cancellationToken)
+        public Task<List<ExportEumrvXMLResponse>> GetEumrvXmlData(ExportEumrvXMLRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselEUMRVAPI/GetEumrvXmlData", request, cancellationToken);
+            return this.PostAsJSon<List<ExportEumrvXMLResponse>, ExportEumrvXMLRequest>("api/v1/VesselEUMRVAPI/GetEumrvXmlData", request, cancellationToken);
         }
 
-        public Task<object> GetFuelTypeAndEmissionFactor(string vesselId, CancellationToken cancellationToken)
+        public Task<List<FuelTypeEmissionFactor>> GetFuelTypeAndEmissionFactor(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselEUMRVAPI/GetFuelTypeAndEmissionFactor?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<List<FuelTypeEmissionFactor>>("api/v1/VesselEUMRVAPI/GetFuelTypeAndEmissionFactor?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> GetMeasuringEquipment(string vesseld, CancellationToken cancellationToken)
+        public Task<List<MeasuringEquipment>> GetMeasuringEquipment(string vesseld, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselEUMRVAPI/GetMeasuringEquipment?vesseld={0}", cancellationToken, QueryString.Value(vesseld));
+            return this.Get<List<MeasuringEquipment>>("api/v1/VesselEUMRVAPI/GetMeasuringEquipment?vesseld={0}", cancellationToken, QueryString.Value(vesseld));
         }
 
-        public Task<List<TableAttribute>> GetMeasuringEquipmentBySource(object request, CancellationToken cancellationToken)
+        public Task<List<MeasuringEquipment>> GetMeasuringEquipmentBySource(GetMeasuringEquipmentBySourceRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<TableAttribute>, object>("api/v1/VesselEUMRVAPI/GetMeasuringEquipmentBySource", request, cancellationToken);
+            return this.PostAsJSon<List<MeasuringEquipment>, GetMeasuringEquipmentBySourceRequest>("api/v1/VesselEUMRVAPI/GetMeasuringEquipmentBySource", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> GetMonitoringPlanFuelTank(string vesselId, CancellationToken cancellationToken)
@@ -96,29 +100,29 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<UpdateResponse<bool>>("api/v1/VesselEUMRVAPI/GetMonitoringPlanFuelTank?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> GetProcedures(String vesselId, object lookupCodes, CancellationToken cancellationToken)
+        public Task<List<ProcedureAnnexure>> GetProcedures(String vesselId, List<EumrvAttributeEnum> lookupCodes, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, String>(string.Format("api/v1/VesselEUMRVAPI/GetProcedures?lookupCodes={0}", QueryString.Value(lookupCodes)), vesselId, cancellationToken);
+            return this.PostAsJSon<List<ProcedureAnnexure>, object>("api/v1/VesselEUMRVAPI/GetProcedures", new { vesselId, lookupCodes }, cancellationToken);
         }
 
-        public Task<object> GetVerifierAndMonitoringInfo(string vesselId, CancellationToken cancellationToken)
+        public Task<VerifierAndMonitoringMethods> GetVerifierAndMonitoringInfo(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselEUMRVAPI/GetVerifierAndMonitoringInfo?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<VerifierAndMonitoringMethods>("api/v1/VesselEUMRVAPI/GetVerifierAndMonitoringInfo?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> GetVesselDetailForEUMRV(string vesselId, CancellationToken cancellationToken)
+        public Task<ShipInformationDetail> GetVesselDetailForEUMRV(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselEUMRVAPI/GetVesselDetailForEUMRV?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<ShipInformationDetail>("api/v1/VesselEUMRVAPI/GetVesselDetailForEUMRV?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> GetVesselFuelTanks(string vesselId, CancellationToken cancellationToken)
+        public Task<List<MonitoringPlanFuelTank>> GetVesselFuelTanks(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselEUMRVAPI/GetVesselFuelTanks?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<List<MonitoringPlanFuelTank>>("api/v1/VesselEUMRVAPI/GetVesselFuelTanks?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<UpdateResponse<bool>> SaveEUMRVReportComment(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveEUMRVReportComment(SaveEUMRVReportCommentRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselEUMRVAPI/SaveEUMRVReportComment", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, SaveEUMRVReportCommentRequest>("api/v1/VesselEUMRVAPI/SaveEUMRVReportComment", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> SaveEUMRVVoyageDetails(object request, bool value, CancellationToken cancellationToken)
@@ -131,9 +135,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselEUMRVAPI/SaveEmissionSources", equipmentDetails, cancellationToken);
         }
 
-        public Task<object> SaveFuelTypeAndEmissionFactor(object entity, CancellationToken cancellationToken)
+        public Task<List<FuelTypeEmissionFactor>> SaveFuelTypeAndEmissionFactor(FuelTypeEmissionFactor entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselEUMRVAPI/SaveFuelTypeAndEmissionFactor", entity, cancellationToken);
+            return this.PostAsJSon<List<FuelTypeEmissionFactor>, FuelTypeEmissionFactor>("api/v1/VesselEUMRVAPI/SaveFuelTypeAndEmissionFactor", entity, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> SaveMeasuringEquipment(object equipmentDetails, CancellationToken cancellationToken)
@@ -141,14 +145,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselEUMRVAPI/SaveMeasuringEquipment", equipmentDetails, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> SaveMonitoringPlanFuelTank(string vesselId, object fuelTankList, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveMonitoringPlanFuelTank(string vesselId, List<MonitoringPlanFuelTank> fuelTankList, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/VesselEUMRVAPI/SaveMonitoringPlanFuelTank?vesselId={0}", QueryString.Value(vesselId)), fuelTankList, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, List<MonitoringPlanFuelTank>>(string.Format("api/v1/VesselEUMRVAPI/SaveMonitoringPlanFuelTank?vesselId={0}", QueryString.Value(vesselId)), fuelTankList, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> SaveProcedures(string vesselId, object procedures, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveProcedures(string vesselId, List<ProcedureAnnexure> procedures, CancellationToken cancellationToken)
         {
-            return this.Get<UpdateResponse<bool>>("api/v1/VesselEUMRVAPI/SaveProcedures?vesselId={0}&procedures={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(procedures));
+            return this.PostAsJSon<UpdateResponse<bool>, List<ProcedureAnnexure>>(string.Format("api/v1/VesselEUMRVAPI/SaveProcedures?vesselId={0}", QueryString.Value(vesselId)), procedures, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> SaveVerifierAndMonitoringInfo(object entity, CancellationToken cancellationToken)

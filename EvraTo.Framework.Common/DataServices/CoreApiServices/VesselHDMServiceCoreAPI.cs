@@ -2,11 +2,19 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.Common;
+using EvraTo.Contracts.Custom.HotelDefectManager;
+using EvraTo.Contracts.Custom.PlannedMaintenance;
+using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.DataServices.Shared.Contracts.Custom.HotelDefectManager;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Common;
+using EvraTo.Framework.Common.Model.Marine.HDM;
+using EvraTo.Framework.Common.Model.VesselHDM;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -20,24 +28,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<object> AddEditHotelDefectWorkOrder(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<HotelDefectWorkOrder>> AddEditHotelDefectWorkOrder(HotelDefectWorkOrder entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHDMAPI/AddEditHotelDefectWorkOrder?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<HotelDefectWorkOrder>, HotelDefectWorkOrder>(string.Format("api/v1/VesselHDMAPI/AddEditHotelDefectWorkOrder?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> AssignResponsibilityToDefect(object assignResponsibilityList, bool value, CancellationToken cancellationToken)
+        public Task<List<VesselSpecificAttribute>> AssignResponsibilityToDefect(List<AssignHDMResponsibility> assignResponsibilityList, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHDMAPI/AssignResponsibilityToDefect?value={0}", QueryString.Value(value)), assignResponsibilityList, cancellationToken);
+            return this.PostAsJSon<List<VesselSpecificAttribute>, List<AssignHDMResponsibility>>(string.Format("api/v1/VesselHDMAPI/AssignResponsibilityToDefect?value={0}", QueryString.Value(value)), assignResponsibilityList, cancellationToken);
         }
 
-        public Task<object> CanCopyHMMComponentDetails(string componentId, CancellationToken cancellationToken)
+        public Task<CopyComponentResponse> CanCopyHMMComponentDetails(string componentId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselHDMAPI/CanCopyHMMComponentDetails?componentId={0}", cancellationToken, QueryString.Value(componentId));
+            return this.Get<CopyComponentResponse>("api/v1/VesselHDMAPI/CanCopyHMMComponentDetails?componentId={0}", cancellationToken, QueryString.Value(componentId));
         }
 
-        public Task<UpdateResponse<bool>> CopyHMMComponentDetails(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> CopyHMMComponentDetails(CopyComponentRequest entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselHDMAPI/CopyHMMComponentDetails", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, CopyComponentRequest>("api/v1/VesselHDMAPI/CopyHMMComponentDetails", entity, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> DeleteHotelDefect(object entity, bool value, CancellationToken cancellationToken)
@@ -55,9 +63,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<string, object>("api/v1/VesselHDMAPI/GetAutoAssignDepartment", request, cancellationToken);
         }
 
-        public Task<object> GetCabins(object request, CancellationToken cancellationToken)
+        public Task<List<HDMComponentDetailResponse>> GetCabins(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHDMAPI/GetCabins", request, cancellationToken);
+            return this.PostAsJSon<List<HDMComponentDetailResponse>, object>("api/v1/VesselHDMAPI/GetCabins", request, cancellationToken);
         }
 
         public Task<object> GetCompletedHMMWorkOrder(UserMenuItem selectedVessel, CancellationToken cancellationToken)
@@ -65,54 +73,54 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, UserMenuItem>("api/v1/VesselHDMAPI/GetCompletedHMMWorkOrder", selectedVessel, cancellationToken);
         }
 
-        public Task<object> GetComponentsBySection(object request, CancellationToken cancellationToken)
+        public Task<List<HDMComponentDetailResponse>> GetComponentsBySection(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHDMAPI/GetComponentsBySection", request, cancellationToken);
+            return this.PostAsJSon<List<HDMComponentDetailResponse>, object>("api/v1/VesselHDMAPI/GetComponentsBySection", request, cancellationToken);
         }
 
-        public Task<object> GetDeletedHotelJobs(string vesselId, CancellationToken cancellationToken)
+        public Task<List<RetrieveJobDetail>> GetDeletedHotelJobs(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselHDMAPI/GetDeletedHotelJobs?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<List<RetrieveJobDetail>>("api/v1/VesselHDMAPI/GetDeletedHotelJobs?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> GetHDMAuditLogDetail(object request, CancellationToken cancellationToken)
+        public Task<List<HotelDefectAuditLogDetail>> GetHDMAuditLogDetail(HDMAuditLogDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHDMAPI/GetHDMAuditLogDetail", request, cancellationToken);
+            return this.PostAsJSon<List<HotelDefectAuditLogDetail>, HDMAuditLogDetailRequest>("api/v1/VesselHDMAPI/GetHDMAuditLogDetail", request, cancellationToken);
         }
 
-        public Task<object> GetHDMComponent(object request, CancellationToken cancellationToken)
+        public Task<HDMComponentDetails> GetHDMComponent(GetHDMComponentRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHDMAPI/GetHDMComponent", request, cancellationToken);
+            return this.PostAsJSon<HDMComponentDetails, GetHDMComponentRequest>("api/v1/VesselHDMAPI/GetHDMComponent", request, cancellationToken);
         }
 
-        public Task<object> GetHDMJobDetails(object id, CancellationToken cancellationToken)
+        public Task<HDMWorkOrder> GetHDMJobDetails(object id, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselHDMAPI/GetHDMJobDetails?id={0}", cancellationToken, QueryString.Value(id));
+            return this.Get<HDMWorkOrder>("api/v1/VesselHDMAPI/GetHDMJobDetails?id={0}", cancellationToken, QueryString.Value(id));
         }
 
-        public Task<object> GetHDMMaintenanceHistory(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<HotelDefectMaintenanceHistoryResponse>>> GetHDMMaintenanceHistory(CorePagedRequest<HotelDefectMaintenanceHistoryRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHDMAPI/GetHDMMaintenanceHistory", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<HotelDefectMaintenanceHistoryResponse>>, CorePagedRequest<HotelDefectMaintenanceHistoryRequest>>("api/v1/VesselHDMAPI/GetHDMMaintenanceHistory", request, cancellationToken);
         }
 
-        public Task<object> GetHDMRelatedJobs(object request, CancellationToken cancellationToken)
+        public Task<List<HDMRelatedJobDetail>> GetHDMRelatedJobs(RelatedJobsDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHDMAPI/GetHDMRelatedJobs", request, cancellationToken);
+            return this.PostAsJSon<List<HDMRelatedJobDetail>, RelatedJobsDetailRequest>("api/v1/VesselHDMAPI/GetHDMRelatedJobs", request, cancellationToken);
         }
 
-        public Task<object> GetHDMStandingWorkOrder(string vesselId, CancellationToken cancellationToken)
+        public Task<List<TriggerStandingWorkOrder>> GetHDMStandingWorkOrder(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselHDMAPI/GetHDMStandingWorkOrder?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<List<TriggerStandingWorkOrder>>("api/v1/VesselHDMAPI/GetHDMStandingWorkOrder?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> GetHDMStatistics(string vesselId, CancellationToken cancellationToken)
+        public Task<List<HotelDefectWorkOrderStatistic>> GetHDMStatistics(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselHDMAPI/GetHDMStatistics?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<List<HotelDefectWorkOrderStatistic>>("api/v1/VesselHDMAPI/GetHDMStatistics?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> GetHDMVesselResponsibleRanks(object identifier, CancellationToken cancellationToken)
+        public Task<List<ResponsibleRankDetail>> GetHDMVesselResponsibleRanks(object identifier, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselHDMAPI/GetHDMVesselResponsibleRanks?identifier={0}", cancellationToken, QueryString.Value(identifier));
+            return this.Get<List<ResponsibleRankDetail>>("api/v1/VesselHDMAPI/GetHDMVesselResponsibleRanks?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
         public Task<object> GetHDMWorkBasketSearchResponse(object request, CancellationToken cancellationToken)
@@ -120,49 +128,49 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselHDMAPI/GetHDMWorkBasketSearchResponse", request, cancellationToken);
         }
 
-        public Task<object> GetHDMWorkHistoryDetails(object request, CancellationToken cancellationToken)
+        public Task<HDMReportWorkOrder> GetHDMWorkHistoryDetails(GetHDMWorkHistoryDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHDMAPI/GetHDMWorkHistoryDetails", request, cancellationToken);
+            return this.PostAsJSon<HDMReportWorkOrder, GetHDMWorkHistoryDetailsRequest>("api/v1/VesselHDMAPI/GetHDMWorkHistoryDetails", request, cancellationToken);
         }
 
-        public Task<object> GetHDMWorkOrderDetailForReport(object request, CancellationToken cancellationToken)
+        public Task<HDMReportWorkOrder> GetHDMWorkOrderDetailForReport(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHDMAPI/GetHDMWorkOrderDetailForReport", request, cancellationToken);
+            return this.PostAsJSon<HDMReportWorkOrder, object>("api/v1/VesselHDMAPI/GetHDMWorkOrderDetailForReport", request, cancellationToken);
         }
 
-        public Task<string> GetHMMVesselJobDescription(object request, CancellationToken cancellationToken)
+        public Task<string> GetHMMVesselJobDescription(GetHMMVesselJobDescriptionRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<string, object>("api/v1/VesselHDMAPI/GetHMMVesselJobDescription", request, cancellationToken);
+            return this.PostAsJSon<string, GetHMMVesselJobDescriptionRequest>("api/v1/VesselHDMAPI/GetHMMVesselJobDescription", request, cancellationToken);
         }
 
-        public Task<object> GetHMMWOHeaderDetail(object request, CancellationToken cancellationToken)
+        public Task<HotelDefectWOHeaderDetail> GetHMMWOHeaderDetail(GetHMMWOHeaderDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHDMAPI/GetHMMWOHeaderDetail", request, cancellationToken);
+            return this.PostAsJSon<HotelDefectWOHeaderDetail, GetHMMWOHeaderDetailRequest>("api/v1/VesselHDMAPI/GetHMMWOHeaderDetail", request, cancellationToken);
         }
 
-        public Task<object> GetHMMWORequiredSpares(object request, CancellationToken cancellationToken)
+        public Task<List<HDMWorkOrderMappedSpares>> GetHMMWORequiredSpares(HMMWORequiredSparesRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHDMAPI/GetHMMWORequiredSpares", request, cancellationToken);
+            return this.PostAsJSon<List<HDMWorkOrderMappedSpares>, HMMWORequiredSparesRequest>("api/v1/VesselHDMAPI/GetHMMWORequiredSpares", request, cancellationToken);
         }
 
-        public Task<object> GetHMMWORescheduleDetail(object hdrId, CancellationToken cancellationToken)
+        public Task<RescheduleHMMWorkOrder> GetHMMWORescheduleDetail(object hdrId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselHDMAPI/GetHMMWORescheduleDetail?hdrId={0}", cancellationToken, QueryString.Value(hdrId));
+            return this.Get<RescheduleHMMWorkOrder>("api/v1/VesselHDMAPI/GetHMMWORescheduleDetail?hdrId={0}", cancellationToken, QueryString.Value(hdrId));
         }
 
-        public Task<object> GetHMMWORescheduleHeaderDetail(object request, CancellationToken cancellationToken)
+        public Task<HotelDefectWORescheduleHeaderDetail> GetHMMWORescheduleHeaderDetail(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHDMAPI/GetHMMWORescheduleHeaderDetail", request, cancellationToken);
+            return this.PostAsJSon<HotelDefectWORescheduleHeaderDetail, object>("api/v1/VesselHDMAPI/GetHMMWORescheduleHeaderDetail", request, cancellationToken);
         }
 
-        public Task<object> GetHMMWOResponsibilityDetails(object request, CancellationToken cancellationToken)
+        public Task<HMMWorkOrderResponsibilityDetail> GetHMMWOResponsibilityDetails(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHDMAPI/GetHMMWOResponsibilityDetails", request, cancellationToken);
+            return this.PostAsJSon<HMMWorkOrderResponsibilityDetail, object>("api/v1/VesselHDMAPI/GetHMMWOResponsibilityDetails", request, cancellationToken);
         }
 
-        public Task<object> GetHMMWorkOrderRescheduleLog(object request, CancellationToken cancellationToken)
+        public Task<List<RescheduleHMMWorkOrder>> GetHMMWorkOrderRescheduleLog(HMMWorkOrderRescheduleLogRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHDMAPI/GetHMMWorkOrderRescheduleLog", request, cancellationToken);
+            return this.PostAsJSon<List<RescheduleHMMWorkOrder>, HMMWorkOrderRescheduleLogRequest>("api/v1/VesselHDMAPI/GetHMMWorkOrderRescheduleLog", request, cancellationToken);
         }
 
         public Task<List<Lookup>> GetHierarchyByCabinId(object request, CancellationToken cancellationToken)
@@ -170,9 +178,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<Lookup>, object>("api/v1/VesselHDMAPI/GetHierarchyByCabinId", request, cancellationToken);
         }
 
-        public Task<object> GetHotelDefectAttribute(object lookupCodes, CancellationToken cancellationToken)
+        public Task<List<HotelDefectAttributeDetail>> GetHotelDefectAttribute(List<HotelDefectAttribute> lookupCodes, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHDMAPI/GetHotelDefectAttribute", lookupCodes, cancellationToken);
+            return this.PostAsJSon<List<HotelDefectAttributeDetail>, List<HotelDefectAttribute>>("api/v1/VesselHDMAPI/GetHotelDefectAttribute", lookupCodes, cancellationToken);
         }
 
         public Task<object> GetHotelDefectHistory(object request, CancellationToken cancellationToken)
@@ -180,89 +188,89 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselHDMAPI/GetHotelDefectHistory", request, cancellationToken);
         }
 
-        public Task<object> GetHotelDefectJobDetail(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<HotelDefectJobResponse>>> GetHotelDefectJobDetail(CorePagedRequest<HotelDefectJobRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHDMAPI/GetHotelDefectJobDetail", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<HotelDefectJobResponse>>, CorePagedRequest<HotelDefectJobRequest>>("api/v1/VesselHDMAPI/GetHotelDefectJobDetail", request, cancellationToken);
         }
 
-        public Task<object> GetHotelDefectJobForEdit(object request, CancellationToken cancellationToken)
+        public Task<HotelDefectJobDetail> GetHotelDefectJobForEdit(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHDMAPI/GetHotelDefectJobForEdit", request, cancellationToken);
+            return this.PostAsJSon<HotelDefectJobDetail, object>("api/v1/VesselHDMAPI/GetHotelDefectJobForEdit", request, cancellationToken);
         }
 
-        public Task<object> GetHotelDefectJobPreview(object request, CancellationToken cancellationToken)
+        public Task<HotelDefectJobPreview> GetHotelDefectJobPreview(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHDMAPI/GetHotelDefectJobPreview", request, cancellationToken);
+            return this.PostAsJSon<HotelDefectJobPreview, object>("api/v1/VesselHDMAPI/GetHotelDefectJobPreview", request, cancellationToken);
         }
 
-        public Task<object> GetHotelDefectRWDDetailById(object request, CancellationToken cancellationToken)
+        public Task<HotelDefectReportWorkOrder> GetHotelDefectRWDDetailById(HotelDefectRWDDetailByIdRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHDMAPI/GetHotelDefectRWDDetailById", request, cancellationToken);
+            return this.PostAsJSon<HotelDefectReportWorkOrder, HotelDefectRWDDetailByIdRequest>("api/v1/VesselHDMAPI/GetHotelDefectRWDDetailById", request, cancellationToken);
         }
 
-        public Task<bool> GetHotelDefectRWDForEdit(object request, CancellationToken cancellationToken)
+        public Task<bool> GetHotelDefectRWDForEdit(GetHotelDefectRWDForEditRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/VesselHDMAPI/GetHotelDefectRWDForEdit", request, cancellationToken);
+            return this.PostAsJSon<bool, GetHotelDefectRWDForEditRequest>("api/v1/VesselHDMAPI/GetHotelDefectRWDForEdit", request, cancellationToken);
         }
 
-        public Task<object> GetHotelDefectWODetail(object request, CancellationToken cancellationToken)
+        public Task<HotelDefectReportWorkOrder> GetHotelDefectWODetail(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHDMAPI/GetHotelDefectWODetail", request, cancellationToken);
+            return this.PostAsJSon<HotelDefectReportWorkOrder, object>("api/v1/VesselHDMAPI/GetHotelDefectWODetail", request, cancellationToken);
         }
 
-        public Task<object> GetHotelDefectWOForEdit(object request, CancellationToken cancellationToken)
+        public Task<HotelDefectWorkOrder> GetHotelDefectWOForEdit(GetHotelDefectWOForEditRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHDMAPI/GetHotelDefectWOForEdit", request, cancellationToken);
+            return this.PostAsJSon<HotelDefectWorkOrder, GetHotelDefectWOForEditRequest>("api/v1/VesselHDMAPI/GetHotelDefectWOForEdit", request, cancellationToken);
         }
 
-        public Task<object> GetHotelDefectWOHeaderDetail(object request, CancellationToken cancellationToken)
+        public Task<HDMWorkOrderHeaderDetail> GetHotelDefectWOHeaderDetail(GetHotelDefectWOHeaderDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHDMAPI/GetHotelDefectWOHeaderDetail", request, cancellationToken);
+            return this.PostAsJSon<HDMWorkOrderHeaderDetail, GetHotelDefectWOHeaderDetailRequest>("api/v1/VesselHDMAPI/GetHotelDefectWOHeaderDetail", request, cancellationToken);
         }
 
-        public Task<object> GetHotelDefectWOHistoryLog(object request, CancellationToken cancellationToken)
+        public Task<List<HotelDefectWOMaintenanceHistoryDetail>> GetHotelDefectWOHistoryLog(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHDMAPI/GetHotelDefectWOHistoryLog", request, cancellationToken);
+            return this.PostAsJSon<List<HotelDefectWOMaintenanceHistoryDetail>, object>("api/v1/VesselHDMAPI/GetHotelDefectWOHistoryLog", request, cancellationToken);
         }
 
-        public Task<object> GetHotelDefectWOSideDetail(object request, CancellationToken cancellationToken)
+        public Task<HotelDefectWorkOrderDetail> GetHotelDefectWOSideDetail(GetHotelDefectWOSideDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHDMAPI/GetHotelDefectWOSideDetail", request, cancellationToken);
+            return this.PostAsJSon<HotelDefectWorkOrderDetail, GetHotelDefectWOSideDetailRequest>("api/v1/VesselHDMAPI/GetHotelDefectWOSideDetail", request, cancellationToken);
         }
 
-        public Task<object> GetHotelWOSpecification(object request, CancellationToken cancellationToken)
+        public Task<HDMReportWorkOrder> GetHotelWOSpecification(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHDMAPI/GetHotelWOSpecification", request, cancellationToken);
+            return this.PostAsJSon<HDMReportWorkOrder, object>("api/v1/VesselHDMAPI/GetHotelWOSpecification", request, cancellationToken);
         }
 
-        public Task<object> GetJobForCopyDescription(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<HotelDefectJobDescriptionResponse>>> GetJobForCopyDescription(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHDMAPI/GetJobForCopyDescription", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<HotelDefectJobDescriptionResponse>>, object>("api/v1/VesselHDMAPI/GetJobForCopyDescription", request, cancellationToken);
         }
 
-        public Task<object> GetLinkedPMSComponentDetails(object request, CancellationToken cancellationToken)
+        public Task<List<HierarchyExplorerMappingDetail>> GetLinkedPMSComponentDetails(HierarchyExplorerSearchRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHDMAPI/GetLinkedPMSComponentDetails", request, cancellationToken);
+            return this.PostAsJSon<List<HierarchyExplorerMappingDetail>, HierarchyExplorerSearchRequest>("api/v1/VesselHDMAPI/GetLinkedPMSComponentDetails", request, cancellationToken);
         }
 
-        public Task<object> GetMaintenanceHistoryStats(object identifier, CancellationToken cancellationToken)
+        public Task<List<HotelDefectWorkOrderStatistic>> GetMaintenanceHistoryStats(object identifier, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselHDMAPI/GetMaintenanceHistoryStats?identifier={0}", cancellationToken, QueryString.Value(identifier));
+            return this.Get<List<HotelDefectWorkOrderStatistic>>("api/v1/VesselHDMAPI/GetMaintenanceHistoryStats?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
-        public Task<object> GetMappedComponentDefectType(object request, CancellationToken cancellationToken)
+        public Task<List<MapDefectTypeToComponent>> GetMappedComponentDefectType(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHDMAPI/GetMappedComponentDefectType", request, cancellationToken);
+            return this.PostAsJSon<List<MapDefectTypeToComponent>, object>("api/v1/VesselHDMAPI/GetMappedComponentDefectType", request, cancellationToken);
         }
 
-        public Task<object> GetMappedComponentSpareDetail(object request, CancellationToken cancellationToken)
+        public Task<List<HotelDefectComponentSpares>> GetMappedComponentSpareDetail(HotelDefectComponentSparesRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHDMAPI/GetMappedComponentSpareDetail", request, cancellationToken);
+            return this.PostAsJSon<List<HotelDefectComponentSpares>, HotelDefectComponentSparesRequest>("api/v1/VesselHDMAPI/GetMappedComponentSpareDetail", request, cancellationToken);
         }
 
-        public Task<object> GetMappedComponentSpares(object request, CancellationToken cancellationToken)
+        public Task<List<HotelDefectComponentSpares>> GetMappedComponentSpares(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHDMAPI/GetMappedComponentSpares", request, cancellationToken);
+            return this.PostAsJSon<List<HotelDefectComponentSpares>, object>("api/v1/VesselHDMAPI/GetMappedComponentSpares", request, cancellationToken);
         }
 
         public Task<int> GetNewCreatedDefectCount(object request, CancellationToken cancellationToken)
@@ -270,19 +278,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<int, object>("api/v1/VesselHDMAPI/GetNewCreatedDefectCount", request, cancellationToken);
         }
 
-        public Task<object> GetRWDSpareUsedDetail(object request, CancellationToken cancellationToken)
+        public Task<object> GetRWDSpareUsedDetail(HotelDefectComponentSparesRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHDMAPI/GetRWDSpareUsedDetail", request, cancellationToken);
+            return this.PostAsJSon<object, HotelDefectComponentSparesRequest>("api/v1/VesselHDMAPI/GetRWDSpareUsedDetail", request, cancellationToken);
         }
 
-        public Task<object> GetRescheduleHMMWOForEdit(string workOrderId, CancellationToken cancellationToken)
+        public Task<RescheduleHMMWorkOrder> GetRescheduleHMMWOForEdit(string workOrderId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselHDMAPI/GetRescheduleHMMWOForEdit?workOrderId={0}", cancellationToken, QueryString.Value(workOrderId));
+            return this.Get<RescheduleHMMWorkOrder>("api/v1/VesselHDMAPI/GetRescheduleHMMWOForEdit?workOrderId={0}", cancellationToken, QueryString.Value(workOrderId));
         }
 
-        public Task<object> GetRescheduleHMMWOHistory(object request, CancellationToken cancellationToken)
+        public Task<List<HMMWorkOrderResceduleDetail>> GetRescheduleHMMWOHistory(RescheduleHMMWOHistoryRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHDMAPI/GetRescheduleHMMWOHistory", request, cancellationToken);
+            return this.PostAsJSon<List<HMMWorkOrderResceduleDetail>, RescheduleHMMWOHistoryRequest>("api/v1/VesselHDMAPI/GetRescheduleHMMWOHistory", request, cancellationToken);
         }
 
         public Task<object> GetRescheduleHMMWorkOrder(UserMenuItem selectedVessel, CancellationToken cancellationToken)
@@ -290,24 +298,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, UserMenuItem>("api/v1/VesselHDMAPI/GetRescheduleHMMWorkOrder", selectedVessel, cancellationToken);
         }
 
-        public Task<object> GetRescheduleHistoryByHrwId(string workOrderHistoryId, CancellationToken cancellationToken)
+        public Task<List<RescheduleHMMWorkOrder>> GetRescheduleHistoryByHrwId(string workOrderHistoryId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselHDMAPI/GetRescheduleHistoryByHrwId?workOrderHistoryId={0}", cancellationToken, QueryString.Value(workOrderHistoryId));
+            return this.Get<List<RescheduleHMMWorkOrder>>("api/v1/VesselHDMAPI/GetRescheduleHistoryByHrwId?workOrderHistoryId={0}", cancellationToken, QueryString.Value(workOrderHistoryId));
         }
 
-        public Task<object> GetRoundHotelWOForReport(object request, CancellationToken cancellationToken)
+        public Task<RoundReportHotelWorkOrder> GetRoundHotelWOForReport(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHDMAPI/GetRoundHotelWOForReport", request, cancellationToken);
+            return this.PostAsJSon<RoundReportHotelWorkOrder, object>("api/v1/VesselHDMAPI/GetRoundHotelWOForReport", request, cancellationToken);
         }
 
-        public Task<object> GetRoundWOHistoryDetail(string workOrderHistoryId, CancellationToken cancellationToken)
+        public Task<HDMReportWorkOrder> GetRoundWOHistoryDetail(string workOrderHistoryId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselHDMAPI/GetRoundWOHistoryDetail?workOrderHistoryId={0}", cancellationToken, QueryString.Value(workOrderHistoryId));
+            return this.Get<HDMReportWorkOrder>("api/v1/VesselHDMAPI/GetRoundWOHistoryDetail?workOrderHistoryId={0}", cancellationToken, QueryString.Value(workOrderHistoryId));
         }
 
-        public Task<object> GetScheduledHotelWODetail(object request, CancellationToken cancellationToken)
+        public Task<ReportedScheduledHotelWODetail> GetScheduledHotelWODetail(GetScheduledHotelWODetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHDMAPI/GetScheduledHotelWODetail", request, cancellationToken);
+            return this.PostAsJSon<ReportedScheduledHotelWODetail, GetScheduledHotelWODetailRequest>("api/v1/VesselHDMAPI/GetScheduledHotelWODetail", request, cancellationToken);
         }
 
         public Task<object> GetWorkOrderDocumentsByHdwId(object value, CancellationToken cancellationToken)
@@ -320,29 +328,29 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/VesselHDMAPI/RejectHotelDefect?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> ReportHDMWorkOrder(object entity, bool value, CancellationToken cancellationToken)
+        public Task<object> ReportHDMWorkOrder(HDMReportWorkOrder entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHDMAPI/ReportHDMWorkOrder?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<object, HDMReportWorkOrder>(string.Format("api/v1/VesselHDMAPI/ReportHDMWorkOrder?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> ReportHotelDefectWorkOrder(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<HotelDefectReportWorkOrder>> ReportHotelDefectWorkOrder(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHDMAPI/ReportHotelDefectWorkOrder?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<HotelDefectReportWorkOrder>, object>(string.Format("api/v1/VesselHDMAPI/ReportHotelDefectWorkOrder?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> ReportRoundHotelWO(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<RoundReportHotelWorkOrder>> ReportRoundHotelWO(RoundReportHotelWorkOrder entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHDMAPI/ReportRoundHotelWO?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<RoundReportHotelWorkOrder>, RoundReportHotelWorkOrder>(string.Format("api/v1/VesselHDMAPI/ReportRoundHotelWO?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> RescheduleHMMWorkOrder(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<RescheduleHMMWorkOrder>> RescheduleHMMWorkOrder(RescheduleHMMWorkOrder entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHDMAPI/RescheduleHMMWorkOrder?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<RescheduleHMMWorkOrder>, RescheduleHMMWorkOrder>(string.Format("api/v1/VesselHDMAPI/RescheduleHMMWorkOrder?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveHDMComponent(object entity, bool value, CancellationToken cancellationToken)
+        public Task<object> SaveHDMComponent(HDMComponentDetails entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHDMAPI/SaveHDMComponent?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<object, HDMComponentDetails>(string.Format("api/v1/VesselHDMAPI/SaveHDMComponent?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<UpdateResponse<string>> SaveHDMStandingWorkOrder(object request, CancellationToken cancellationToken)
@@ -355,44 +363,44 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<string>, object>("api/v1/VesselHDMAPI/SaveHMMVesselJobDescription", request, cancellationToken);
         }
 
-        public Task<object> SaveHMMWorkOrderRequiredSpares(object request, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<List<HDMWorkOrderMappedSpares>>> SaveHMMWorkOrderRequiredSpares(HMMWorkOrderRequiredSpareRequest request, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHDMAPI/SaveHMMWorkOrderRequiredSpares?value={0}", QueryString.Value(value)), request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<List<HDMWorkOrderMappedSpares>>, HMMWorkOrderRequiredSpareRequest>(string.Format("api/v1/VesselHDMAPI/SaveHMMWorkOrderRequiredSpares?value={0}", QueryString.Value(value)), request, cancellationToken);
         }
 
-        public Task<object> SaveHMMWorkOrderResponsibility(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<HMMWorkOrderResponsibilityDetail>> SaveHMMWorkOrderResponsibility(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHDMAPI/SaveHMMWorkOrderResponsibility?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<HMMWorkOrderResponsibilityDetail>, object>(string.Format("api/v1/VesselHDMAPI/SaveHMMWorkOrderResponsibility?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveHotelDefectJob(object entity, bool value, CancellationToken cancellationToken)
+        public Task<object> SaveHotelDefectJob(HotelDefectJobDetail entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHDMAPI/SaveHotelDefectJob?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<object, HotelDefectJobDetail>(string.Format("api/v1/VesselHDMAPI/SaveHotelDefectJob?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SearchHDMComponents(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<HDMComponentSearchResponse>>> SearchHDMComponents(CorePagedRequest<HDMSearchComponentsRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHDMAPI/SearchHDMComponents", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<HDMComponentSearchResponse>>, CorePagedRequest<HDMSearchComponentsRequest>>("api/v1/VesselHDMAPI/SearchHDMComponents", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> UpdateHMMReportedRoundWO(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> UpdateHMMReportedRoundWO(UpdateHMMReportedRoundWORequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselHDMAPI/UpdateHMMReportedRoundWO", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, UpdateHMMReportedRoundWORequest>("api/v1/VesselHDMAPI/UpdateHMMReportedRoundWO", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> UpdateHotelWOStatus(object request, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> UpdateHotelWOStatus(HotelWOStatusUpdateRequest request, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/VesselHDMAPI/UpdateHotelWOStatus?value={0}", QueryString.Value(value)), request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, HotelWOStatusUpdateRequest>(string.Format("api/v1/VesselHDMAPI/UpdateHotelWOStatus?value={0}", QueryString.Value(value)), request, cancellationToken);
         }
 
-        public Task<object> UpdateRescheduleHMMWorkOrder(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<RescheduleHMMWorkOrder>> UpdateRescheduleHMMWorkOrder(RescheduleHMMWorkOrder entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHDMAPI/UpdateRescheduleHMMWorkOrder?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<RescheduleHMMWorkOrder>, RescheduleHMMWorkOrder>(string.Format("api/v1/VesselHDMAPI/UpdateRescheduleHMMWorkOrder?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<bool> ValidateRescheduleHMMWorkOrder(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<HotelDefectWorkBasketResponse>>> ValidateRescheduleHMMWorkOrder(ValidateRescheduleHMMWorkOrderRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/VesselHDMAPI/ValidateRescheduleHMMWorkOrder", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<HotelDefectWorkBasketResponse>>, ValidateRescheduleHMMWorkOrderRequest>("api/v1/VesselHDMAPI/ValidateRescheduleHMMWorkOrder", request, cancellationToken);
         }
     }
 }

@@ -2,11 +2,25 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.Common;
+using EvraTo.Contracts.Custom.HazardousOccurrences;
+using EvraTo.Contracts.Custom.Security;
+using EvraTo.Contracts.DtoClasses;
+using EvraTo.DataServices.Shared;
+using EvraTo.DataServices.Shared.Common;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.DataServices.Shared.Contracts.HazardousOccurrences;
+using EvraTo.DataServices.Shared.Contracts.Marine.OfficeHazOcc;
+using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Common;
+using EvraTo.Framework.Common.Model.Dashboards.TechnicalManager;
+using EvraTo.Framework.Common.Model.HazOccs;
+using EvraTo.Framework.Common.Model.Marine.HazOcc;
+using EvraTo.Framework.Common.Model.Marine.OfficeHazOcc;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -45,34 +59,34 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<UpdateResponse<bool>>("api/v1/VesselHazoccAPI/DeleteIncident?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
-        public Task<object> GetAccidentEventDetails(string incidentId, CancellationToken cancellationToken)
+        public Task<AccidentEventDetail> GetAccidentEventDetails(string incidentId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselHazoccAPI/GetAccidentEventDetails?incidentId={0}", cancellationToken, QueryString.Value(incidentId));
+            return this.Get<AccidentEventDetail>("api/v1/VesselHazoccAPI/GetAccidentEventDetails?incidentId={0}", cancellationToken, QueryString.Value(incidentId));
         }
 
-        public Task<object> GetAccidentSummary(string incidentId, CancellationToken cancellationToken)
+        public Task<AccidentSummary> GetAccidentSummary(string incidentId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselHazoccAPI/GetAccidentSummary?incidentId={0}", cancellationToken, QueryString.Value(incidentId));
+            return this.Get<AccidentSummary>("api/v1/VesselHazoccAPI/GetAccidentSummary?incidentId={0}", cancellationToken, QueryString.Value(incidentId));
         }
 
-        public Task<object> GetCrewAccidentDetail(object identifier, CancellationToken cancellationToken)
+        public Task<HazOccCrewAccidentDetail> GetCrewAccidentDetail(object identifier, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselHazoccAPI/GetCrewAccidentDetail?identifier={0}", cancellationToken, QueryString.Value(identifier));
+            return this.Get<HazOccCrewAccidentDetail>("api/v1/VesselHazoccAPI/GetCrewAccidentDetail?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
-        public Task<object> GetCrewDoctorsReport(string incidentId, CancellationToken cancellationToken)
+        public Task<CrewDoctorsReport> GetCrewDoctorsReport(string incidentId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselHazoccAPI/GetCrewDoctorsReport?incidentId={0}", cancellationToken, QueryString.Value(incidentId));
+            return this.Get<CrewDoctorsReport>("api/v1/VesselHazoccAPI/GetCrewDoctorsReport?incidentId={0}", cancellationToken, QueryString.Value(incidentId));
         }
 
-        public Task<object> GetCrewIllnessDetail(object identifier, CancellationToken cancellationToken)
+        public Task<CrewIllnessDetail> GetCrewIllnessDetail(object identifier, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselHazoccAPI/GetCrewIllnessDetail?identifier={0}", cancellationToken, QueryString.Value(identifier));
+            return this.Get<CrewIllnessDetail>("api/v1/VesselHazoccAPI/GetCrewIllnessDetail?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
-        public Task<object> GetCrewTreatmentDetail(object identifier, CancellationToken cancellationToken)
+        public Task<CrewTreatmentDetail> GetCrewTreatmentDetail(object identifier, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselHazoccAPI/GetCrewTreatmentDetail?identifier={0}", cancellationToken, QueryString.Value(identifier));
+            return this.Get<CrewTreatmentDetail>("api/v1/VesselHazoccAPI/GetCrewTreatmentDetail?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
         public Task<object> GetFilteredIncidentPreviewGroupInfo(object incidentFilter, GroupInfo item, CancellationToken cancellationToken)
@@ -85,39 +99,39 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<string>, PagedRequest>("api/v1/VesselHazoccAPI/GetHazOccControlRights", request, cancellationToken);
         }
 
-        public Task<object> GetHazOccDirectCauses(object identifier, object value, CancellationToken cancellationToken)
+        public Task<HazOccDirectCause> GetHazOccDirectCauses(object identifier, object value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselHazoccAPI/GetHazOccDirectCauses?identifier={0}&value={1}", cancellationToken, QueryString.Value(identifier), QueryString.Value(value));
+            return this.Get<HazOccDirectCause>("api/v1/VesselHazoccAPI/GetHazOccDirectCauses?identifier={0}&value={1}", cancellationToken, QueryString.Value(identifier), QueryString.Value(value));
         }
 
-        public Task<object> GetHazOccEnvironmentDetails(string vesselId, string incidentId, CancellationToken cancellationToken)
+        public Task<HazoccEnvironmentDetail> GetHazOccEnvironmentDetails(string vesselId, string incidentId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselHazoccAPI/GetHazOccEnvironmentDetails?vesselId={0}&incidentId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(incidentId));
+            return this.Get<HazoccEnvironmentDetail>("api/v1/VesselHazoccAPI/GetHazOccEnvironmentDetails?vesselId={0}&incidentId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(incidentId));
         }
 
-        public Task<object> GetHazOccInitialFinding(string vesselId, string incidentId, CancellationToken cancellationToken)
+        public Task<HazOccInitialFinding> GetHazOccInitialFinding(string vesselId, string incidentId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselHazoccAPI/GetHazOccInitialFinding?vesselId={0}&incidentId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(incidentId));
+            return this.Get<HazOccInitialFinding>("api/v1/VesselHazoccAPI/GetHazOccInitialFinding?vesselId={0}&incidentId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(incidentId));
         }
 
-        public Task<object> GetHazOccInvestigationFinding(string vesselId, string incidentId, CancellationToken cancellationToken)
+        public Task<HazOccInvestigationFinding> GetHazOccInvestigationFinding(string vesselId, string incidentId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselHazoccAPI/GetHazOccInvestigationFinding?vesselId={0}&incidentId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(incidentId));
+            return this.Get<HazOccInvestigationFinding>("api/v1/VesselHazoccAPI/GetHazOccInvestigationFinding?vesselId={0}&incidentId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(incidentId));
         }
 
-        public Task<object> GetHazOccLinkPaged(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<HazoccLinkResponse>>> GetHazOccLinkPaged(CorePagedRequest<HazoccLinkRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHazoccAPI/GetHazOccLinkPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<HazoccLinkResponse>>, CorePagedRequest<HazoccLinkRequest>>("api/v1/VesselHazoccAPI/GetHazOccLinkPaged", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> GetHazOccPreviewPaged(object requestParameter, PagedRequest request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<HazOccPreviewResponse>>> GetHazOccPreviewPaged(HazOccPreviewRequest requestParameter, PagedRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, PagedRequest>(string.Format("api/v1/VesselHazoccAPI/GetHazOccPreviewPaged?requestParameter={0}", QueryString.Value(requestParameter)), request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<HazOccPreviewResponse>>, object>("api/v1/VesselHazoccAPI/GetHazOccPreviewPaged", new { requestParameter, request }, cancellationToken);
         }
 
-        public Task<object> GetHazOccQuestionnaires(object identifier, object value, CancellationToken cancellationToken)
+        public Task<HazOccQuestionnaireResponse> GetHazOccQuestionnaires(object identifier, object value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselHazoccAPI/GetHazOccQuestionnaires?identifier={0}&value={1}", cancellationToken, QueryString.Value(identifier), QueryString.Value(value));
+            return this.Get<HazOccQuestionnaireResponse>("api/v1/VesselHazoccAPI/GetHazOccQuestionnaires?identifier={0}&value={1}", cancellationToken, QueryString.Value(identifier), QueryString.Value(value));
         }
 
         public Task<UpdateResponse<bool>> GetHazOccReportDetail(string reportId, CancellationToken cancellationToken)
@@ -125,19 +139,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<UpdateResponse<bool>>("api/v1/VesselHazoccAPI/GetHazOccReportDetail?reportId={0}", cancellationToken, QueryString.Value(reportId));
         }
 
-        public Task<object> GetHazOccReports(object request, PagedRequest request2, CancellationToken cancellationToken)
+        public Task<object> GetHazOccReports(HazOccPreviewRequest request, PagedRequest request2, CancellationToken cancellationToken)
         {
             return this.PostAsJSon<object, object>("api/v1/VesselHazoccAPI/GetHazOccReports", new { request, request2 }, cancellationToken);
         }
 
-        public Task<object> GetHazOccRootCauses(object identifier, object value, CancellationToken cancellationToken)
+        public Task<HazOccRootCause> GetHazOccRootCauses(object identifier, object value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselHazoccAPI/GetHazOccRootCauses?identifier={0}&value={1}", cancellationToken, QueryString.Value(identifier), QueryString.Value(value));
+            return this.Get<HazOccRootCause>("api/v1/VesselHazoccAPI/GetHazOccRootCauses?identifier={0}&value={1}", cancellationToken, QueryString.Value(identifier), QueryString.Value(value));
         }
 
-        public Task<List<Lookup>> GetHazOccStatLookup(object hazOccCode, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetHazOccStatLookup(List<HazOccStatCodes> hazOccCode, CancellationToken cancellationToken)
         {
-            return this.Get<List<Lookup>>("api/v1/VesselHazoccAPI/GetHazOccStatLookup?hazOccCode={0}", cancellationToken, QueryString.Value(hazOccCode));
+            return this.PostAsJSon<List<Lookup>, List<HazOccStatCodes>>("api/v1/VesselHazoccAPI/GetHazOccStatLookup", hazOccCode, cancellationToken);
         }
 
         public Task<object> GetHazOccStatistics(object vesselId, CancellationToken cancellationToken)
@@ -150,34 +164,34 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselHazoccAPI/GetHazOccTypeFilterList", cancellationToken);
         }
 
-        public Task<object> GetHazoccActionDetailById(string iaeId, CancellationToken cancellationToken)
+        public Task<HazoccActionDetail> GetHazoccActionDetailById(string iaeId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselHazoccAPI/GetHazoccActionDetailById?iaeId={0}", cancellationToken, QueryString.Value(iaeId));
+            return this.Get<HazoccActionDetail>("api/v1/VesselHazoccAPI/GetHazoccActionDetailById?iaeId={0}", cancellationToken, QueryString.Value(iaeId));
         }
 
-        public Task<object> GetHazoccActions(object request, CancellationToken cancellationToken)
+        public Task<List<HazoccActionListResponse>> GetHazoccActions(HazoccActionListRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHazoccAPI/GetHazoccActions", request, cancellationToken);
+            return this.PostAsJSon<List<HazoccActionListResponse>, HazoccActionListRequest>("api/v1/VesselHazoccAPI/GetHazoccActions", request, cancellationToken);
         }
 
-        public Task<object> GetHazoccApplicableWorkflowDetail(object request, CancellationToken cancellationToken)
+        public Task<HazOccApplicableWorkflowDetail> GetHazoccApplicableWorkflowDetail(HazOccWorkflowRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHazoccAPI/GetHazoccApplicableWorkflowDetail", request, cancellationToken);
+            return this.PostAsJSon<HazOccApplicableWorkflowDetail, HazOccWorkflowRequest>("api/v1/VesselHazoccAPI/GetHazoccApplicableWorkflowDetail", request, cancellationToken);
         }
 
-        public Task<object> GetHazoccAttributeValues(object request, CancellationToken cancellationToken)
+        public Task<List<HazoccAttributeDetail>> GetHazoccAttributeValues(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHazoccAPI/GetHazoccAttributeValues", request, cancellationToken);
+            return this.PostAsJSon<List<HazoccAttributeDetail>, object>("api/v1/VesselHazoccAPI/GetHazoccAttributeValues", request, cancellationToken);
         }
 
-        public Task<object> GetHazoccClassifications(object request, CancellationToken cancellationToken)
+        public Task<List<IncidentClassifications>> GetHazoccClassifications(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHazoccAPI/GetHazoccClassifications", request, cancellationToken);
+            return this.PostAsJSon<List<IncidentClassifications>, object>("api/v1/VesselHazoccAPI/GetHazoccClassifications", request, cancellationToken);
         }
 
-        public Task<object> GetHazoccClosureActionDetail(string iaeId, CancellationToken cancellationToken)
+        public Task<HazoccClosureActionDetail> GetHazoccClosureActionDetail(string iaeId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselHazoccAPI/GetHazoccClosureActionDetail?iaeId={0}", cancellationToken, QueryString.Value(iaeId));
+            return this.Get<HazoccClosureActionDetail>("api/v1/VesselHazoccAPI/GetHazoccClosureActionDetail?iaeId={0}", cancellationToken, QueryString.Value(iaeId));
         }
 
         public Task<object> GetHazoccDetailsReportedOnJob(object value, CancellationToken cancellationToken)
@@ -190,34 +204,34 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselHazoccAPI/GetHazoccLookupDetail", request, cancellationToken);
         }
 
-        public Task<object> GetHazoccReportCompletedByUserDetail(object identifier, CancellationToken cancellationToken)
+        public Task<List<HazoccReportCompletedByUserDetail>> GetHazoccReportCompletedByUserDetail(object identifier, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselHazoccAPI/GetHazoccReportCompletedByUserDetail?identifier={0}", cancellationToken, QueryString.Value(identifier));
+            return this.Get<List<HazoccReportCompletedByUserDetail>>("api/v1/VesselHazoccAPI/GetHazoccReportCompletedByUserDetail?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
-        public Task<object> GetHazoccReportTypes(CancellationToken cancellationToken)
+        public Task<List<HazOccReport>> GetHazoccReportTypes(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselHazoccAPI/GetHazoccReportTypes", cancellationToken);
+            return this.Get<List<HazOccReport>>("api/v1/VesselHazoccAPI/GetHazoccReportTypes", cancellationToken);
         }
 
-        public Task<object> GetIllnessReportSummary(string incidentId, CancellationToken cancellationToken)
+        public Task<IllnessReportSummary> GetIllnessReportSummary(string incidentId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselHazoccAPI/GetIllnessReportSummary?incidentId={0}", cancellationToken, QueryString.Value(incidentId));
+            return this.Get<IllnessReportSummary>("api/v1/VesselHazoccAPI/GetIllnessReportSummary?incidentId={0}", cancellationToken, QueryString.Value(incidentId));
         }
 
-        public Task<object> GetIncidentById(string reportId, CancellationToken cancellationToken)
+        public Task<Incident> GetIncidentById(string reportId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselHazoccAPI/GetIncidentById?reportId={0}", cancellationToken, QueryString.Value(reportId));
+            return this.Get<Incident>("api/v1/VesselHazoccAPI/GetIncidentById?reportId={0}", cancellationToken, QueryString.Value(reportId));
         }
 
-        public Task<object> GetIncidentByVesselIds(List<string> items, object date, object value, object value2, CancellationToken cancellationToken)
+        public Task<List<IncidentPreview>> GetIncidentByVesselIds(List<string> items, object date, object value, object value2, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, List<string>>(string.Format("api/v1/VesselHazoccAPI/GetIncidentByVesselIds?date={0}&value={1}&value2={2}", QueryString.Value(date), QueryString.Value(value), QueryString.Value(value2)), items, cancellationToken);
+            return this.PostAsJSon<List<IncidentPreview>, List<string>>(string.Format("api/v1/VesselHazoccAPI/GetIncidentByVesselIds?date={0}&value={1}&value2={2}", QueryString.Value(date), QueryString.Value(value), QueryString.Value(value2)), items, cancellationToken);
         }
 
-        public Task<object> GetIncidentClassificationDescription(string classificationId, CancellationToken cancellationToken)
+        public Task<IncidentClassifications> GetIncidentClassificationDescription(string classificationId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselHazoccAPI/GetIncidentClassificationDescription?classificationId={0}", cancellationToken, QueryString.Value(classificationId));
+            return this.Get<IncidentClassifications>("api/v1/VesselHazoccAPI/GetIncidentClassificationDescription?classificationId={0}", cancellationToken, QueryString.Value(classificationId));
         }
 
         public Task<List<Lookup>> GetIncidentClassificationFiltered(string reportTypeId, CancellationToken cancellationToken)
@@ -230,9 +244,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/VesselHazoccAPI/GetIncidentClassificationLookups", cancellationToken);
         }
 
-        public Task<object> GetIncidentDataLightPaged(PagedRequest request, object incidentFilter, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<IncidentDataLight>>> GetIncidentDataLightPaged(PagedRequest request, IncidentFilter incidentFilter, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHazoccAPI/GetIncidentDataLightPaged", new { request, incidentFilter }, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<IncidentDataLight>>, object>("api/v1/VesselHazoccAPI/GetIncidentDataLightPaged", new { request, incidentFilter }, cancellationToken);
         }
 
         public Task<object> GetIncidentDetPerAccById(object identifier, CancellationToken cancellationToken)
@@ -245,9 +259,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselHazoccAPI/GetIncidentDetailedConditions?codeType={0}&identifier={1}", cancellationToken, QueryString.Value(codeType), QueryString.Value(identifier));
         }
 
-        public Task<object> GetIncidentEventDetails(string incidentId, CancellationToken cancellationToken)
+        public Task<IncidentEventDetail> GetIncidentEventDetails(string incidentId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselHazoccAPI/GetIncidentEventDetails?incidentId={0}", cancellationToken, QueryString.Value(incidentId));
+            return this.Get<IncidentEventDetail>("api/v1/VesselHazoccAPI/GetIncidentEventDetails?incidentId={0}", cancellationToken, QueryString.Value(incidentId));
         }
 
         public Task<object> GetIncidentExposureHrsByVessel(object request, CancellationToken cancellationToken)
@@ -255,32 +269,32 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselHazoccAPI/GetIncidentExposureHrsByVessel", request, cancellationToken);
         }
 
-        public Task<object> GetIncidentLogs(object identifier, CancellationToken cancellationToken)
+        public Task<List<HazOccAuditLog>> GetIncidentLogs(object identifier, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselHazoccAPI/GetIncidentLogs?identifier={0}", cancellationToken, QueryString.Value(identifier));
+            return this.Get<List<HazOccAuditLog>>("api/v1/VesselHazoccAPI/GetIncidentLogs?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
-        public Task<object> GetIncidentNotifications(string incidentId, CancellationToken cancellationToken)
+        public Task<IEnumerable<IncidentNotification>> GetIncidentNotifications(string incidentId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselHazoccAPI/GetIncidentNotifications?incidentId={0}", cancellationToken, QueryString.Value(incidentId));
+            return this.Get<IEnumerable<IncidentNotification>>("api/v1/VesselHazoccAPI/GetIncidentNotifications?incidentId={0}", cancellationToken, QueryString.Value(incidentId));
         }
 
-        public Task<object> GetIncidentPreviewById(string parentReportId, CancellationToken cancellationToken)
+        public Task<IncidentPreview> GetIncidentPreviewById(string parentReportId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselHazoccAPI/GetIncidentPreviewById?parentReportId={0}", cancellationToken, QueryString.Value(parentReportId));
+            return this.Get<IncidentPreview>("api/v1/VesselHazoccAPI/GetIncidentPreviewById?parentReportId={0}", cancellationToken, QueryString.Value(parentReportId));
         }
 
-        public Task<object> GetIncidentPreviewsChildren(string reportId, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<HazoccLinkResponse>>> GetIncidentPreviewsChildren(string reportId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselHazoccAPI/GetIncidentPreviewsChildren?reportId={0}", cancellationToken, QueryString.Value(reportId));
+            return this.Get<PagedResponse<List<HazoccLinkResponse>>>("api/v1/VesselHazoccAPI/GetIncidentPreviewsChildren?reportId={0}", cancellationToken, QueryString.Value(reportId));
         }
 
-        public Task<object> GetIncidentPreviewsForParent(object hazOccFilter, string reportID, CancellationToken cancellationToken)
+        public Task<List<IncidentPreview>> GetIncidentPreviewsForParent(IncidentFilter hazOccFilter, string reportID, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHazoccAPI/GetIncidentPreviewsForParent?reportID={0}", QueryString.Value(reportID)), hazOccFilter, cancellationToken);
+            return this.PostAsJSon<List<IncidentPreview>, IncidentFilter>(string.Format("api/v1/VesselHazoccAPI/GetIncidentPreviewsForParent?reportID={0}", QueryString.Value(reportID)), hazOccFilter, cancellationToken);
         }
 
-        public Task<object> GetIncidentPreviewsPaged(PagedRequest request, object filter, CancellationToken cancellationToken)
+        public Task<object> GetIncidentPreviewsPaged(PagedRequest request, IncidentFilter filter, CancellationToken cancellationToken)
         {
             return this.PostAsJSon<object, object>("api/v1/VesselHazoccAPI/GetIncidentPreviewsPaged", new { request, filter }, cancellationToken);
         }
@@ -300,14 +314,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/VesselHazoccAPI/GetIncidentStatCodes?value={0}", cancellationToken, QueryString.Value(value));
         }
 
-        public Task<object> GetIncidentStatementById(string statementId, CancellationToken cancellationToken)
+        public Task<IncidentWitness> GetIncidentStatementById(string statementId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselHazoccAPI/GetIncidentStatementById?statementId={0}", cancellationToken, QueryString.Value(statementId));
+            return this.Get<IncidentWitness>("api/v1/VesselHazoccAPI/GetIncidentStatementById?statementId={0}", cancellationToken, QueryString.Value(statementId));
         }
 
-        public Task<object> GetIncidentStatements(string incidentId, CancellationToken cancellationToken)
+        public Task<List<IncidentWitness>> GetIncidentStatements(string incidentId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselHazoccAPI/GetIncidentStatements?incidentId={0}", cancellationToken, QueryString.Value(incidentId));
+            return this.Get<List<IncidentWitness>>("api/v1/VesselHazoccAPI/GetIncidentStatements?incidentId={0}", cancellationToken, QueryString.Value(incidentId));
         }
 
         public Task<List<Lookup>> GetIncidentStatusByTypeLookups(string reportTypeId, CancellationToken cancellationToken)
@@ -320,9 +334,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/VesselHazoccAPI/GetIncidentStatusLookups", cancellationToken);
         }
 
-        public Task<object> GetIncidentSummary(string incidentId, CancellationToken cancellationToken)
+        public Task<HazOccIncidentSummary> GetIncidentSummary(string incidentId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselHazoccAPI/GetIncidentSummary?incidentId={0}", cancellationToken, QueryString.Value(incidentId));
+            return this.Get<HazOccIncidentSummary>("api/v1/VesselHazoccAPI/GetIncidentSummary?incidentId={0}", cancellationToken, QueryString.Value(incidentId));
         }
 
         public Task<List<Lookup>> GetIncidentTypeLookups(CancellationToken cancellationToken)
@@ -330,49 +344,49 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/VesselHazoccAPI/GetIncidentTypeLookups", cancellationToken);
         }
 
-        public Task<object> GetIncidentTypes(CancellationToken cancellationToken)
+        public Task<List<IncidentType>> GetIncidentTypes(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselHazoccAPI/GetIncidentTypes", cancellationToken);
+            return this.Get<List<IncidentType>>("api/v1/VesselHazoccAPI/GetIncidentTypes", cancellationToken);
         }
 
-        public Task<object> GetIncidentTypesFiltered(string identifier, CancellationToken cancellationToken)
+        public Task<List<IncidentType>> GetIncidentTypesFiltered(string identifier, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselHazoccAPI/GetIncidentTypesFiltered?identifier={0}", cancellationToken, QueryString.Value(identifier));
+            return this.Get<List<IncidentType>>("api/v1/VesselHazoccAPI/GetIncidentTypesFiltered?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
-        public Task<object> GetIncidentWitnessById(string statementId, CancellationToken cancellationToken)
+        public Task<IncidentWitness> GetIncidentWitnessById(string statementId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselHazoccAPI/GetIncidentWitnessById?statementId={0}", cancellationToken, QueryString.Value(statementId));
+            return this.Get<IncidentWitness>("api/v1/VesselHazoccAPI/GetIncidentWitnessById?statementId={0}", cancellationToken, QueryString.Value(statementId));
         }
 
-        public Task<object> GetIncidentWitnesses(string incidentId, CancellationToken cancellationToken)
+        public Task<IEnumerable<IncidentWitness>> GetIncidentWitnesses(string incidentId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselHazoccAPI/GetIncidentWitnesses?incidentId={0}", cancellationToken, QueryString.Value(incidentId));
+            return this.Get<IEnumerable<IncidentWitness>>("api/v1/VesselHazoccAPI/GetIncidentWitnesses?incidentId={0}", cancellationToken, QueryString.Value(incidentId));
         }
 
-        public Task<object> GetLinkedHazoccDetails(object linkedModuleRequest, CancellationToken cancellationToken)
+        public Task<List<LinkedHazoccDetail>> GetLinkedHazoccDetails(LinkedModuleDetailRequest linkedModuleRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHazoccAPI/GetLinkedHazoccDetails", linkedModuleRequest, cancellationToken);
+            return this.PostAsJSon<List<LinkedHazoccDetail>, LinkedModuleDetailRequest>("api/v1/VesselHazoccAPI/GetLinkedHazoccDetails", linkedModuleRequest, cancellationToken);
         }
 
-        public Task<object> GetLinkedHazoccListing(object request, CancellationToken cancellationToken)
+        public Task<List<HazoccLinkResponse>> GetLinkedHazoccListing(LinkedHazoccListRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHazoccAPI/GetLinkedHazoccListing", request, cancellationToken);
+            return this.PostAsJSon<List<HazoccLinkResponse>, LinkedHazoccListRequest>("api/v1/VesselHazoccAPI/GetLinkedHazoccListing", request, cancellationToken);
         }
 
-        public Task<int> GetLinkedHazoccReportedOnJobCount(object request, object cancel)
+        public Task<int> GetLinkedHazoccReportedOnJobCount(HazoccReportedOnJobRequest request, object cancel)
         {
             return this.PostAsJSon<int, object>("api/v1/VesselHazoccAPI/GetLinkedHazoccReportedOnJobCount", new { request, cancel });
         }
 
-        public Task<object> GetNearMissEventDetails(string incidentId, CancellationToken cancellationToken)
+        public Task<NearMissEventDetail> GetNearMissEventDetails(string incidentId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselHazoccAPI/GetNearMissEventDetails?incidentId={0}", cancellationToken, QueryString.Value(incidentId));
+            return this.Get<NearMissEventDetail>("api/v1/VesselHazoccAPI/GetNearMissEventDetails?incidentId={0}", cancellationToken, QueryString.Value(incidentId));
         }
 
-        public Task<object> GetNearMissSummary(string incidentId, CancellationToken cancellationToken)
+        public Task<NearMissSummary> GetNearMissSummary(string incidentId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselHazoccAPI/GetNearMissSummary?incidentId={0}", cancellationToken, QueryString.Value(incidentId));
+            return this.Get<NearMissSummary>("api/v1/VesselHazoccAPI/GetNearMissSummary?incidentId={0}", cancellationToken, QueryString.Value(incidentId));
         }
 
         public Task<object> GetObservationSummary(string incidentId, CancellationToken cancellationToken)
@@ -380,49 +394,49 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselHazoccAPI/GetObservationSummary?incidentId={0}", cancellationToken, QueryString.Value(incidentId));
         }
 
-        public Task<object> GetOfficeHazOccAttributeLookup(object request, CancellationToken cancellationToken)
+        public Task<List<OfficeHazOccAttributeLookupResponse>> GetOfficeHazOccAttributeLookup(OfficeHazOccAttributeLookupRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHazoccAPI/GetOfficeHazOccAttributeLookup", request, cancellationToken);
+            return this.PostAsJSon<List<OfficeHazOccAttributeLookupResponse>, OfficeHazOccAttributeLookupRequest>("api/v1/VesselHazoccAPI/GetOfficeHazOccAttributeLookup", request, cancellationToken);
         }
 
-        public Task<object> GetPassengerAccidentDetail(string identifier, CancellationToken cancellationToken)
+        public Task<HazOccPassengerAccidentDetail> GetPassengerAccidentDetail(string identifier, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselHazoccAPI/GetPassengerAccidentDetail?identifier={0}", cancellationToken, QueryString.Value(identifier));
+            return this.Get<HazOccPassengerAccidentDetail>("api/v1/VesselHazoccAPI/GetPassengerAccidentDetail?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
-        public Task<object> GetPassengerDoctorsReport(object identifier, CancellationToken cancellationToken)
+        public Task<PassengerDoctorsReport> GetPassengerDoctorsReport(object identifier, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselHazoccAPI/GetPassengerDoctorsReport?identifier={0}", cancellationToken, QueryString.Value(identifier));
+            return this.Get<PassengerDoctorsReport>("api/v1/VesselHazoccAPI/GetPassengerDoctorsReport?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
-        public Task<object> GetPassengerTreatmentDetail(object identifier, CancellationToken cancellationToken)
+        public Task<PassengerTreatmentDetail> GetPassengerTreatmentDetail(object identifier, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselHazoccAPI/GetPassengerTreatmentDetail?identifier={0}", cancellationToken, QueryString.Value(identifier));
+            return this.Get<PassengerTreatmentDetail>("api/v1/VesselHazoccAPI/GetPassengerTreatmentDetail?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
-        public Task<object> GetSelectedHazOccCausation(string hazoccReportId, object lookupCodes, CancellationToken cancellationToken)
+        public Task<IList<HazOccCausation>> GetSelectedHazOccCausation(string hazoccReportId, List<HazOccStatCodes> lookupCodes, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselHazoccAPI/GetSelectedHazOccCausation?hazoccReportId={0}&lookupCodes={1}", cancellationToken, QueryString.Value(hazoccReportId), QueryString.Value(lookupCodes));
+            return this.PostAsJSon<IList<HazOccCausation>, List<HazOccStatCodes>>(string.Format("api/v1/VesselHazoccAPI/GetSelectedHazOccCausation?hazoccReportId={0}", QueryString.Value(hazoccReportId)), lookupCodes, cancellationToken);
         }
 
-        public Task<int?> GetTMDBLTIFigure(object request, CancellationToken cancellationToken = default)
+        public Task<int?> GetTMDBLTIFigure(GetTMDBLTIFigureRequest request, CancellationToken cancellationToken = default)
         {
-            return this.PostAsJSon<int?, object>("api/v1/VesselHazoccAPI/GetTMDBLTIFigure", request, cancellationToken);
+            return this.PostAsJSon<int?, GetTMDBLTIFigureRequest>("api/v1/VesselHazoccAPI/GetTMDBLTIFigure", request, cancellationToken);
         }
 
-        public Task<object> GetTMDBSeriousIncidentAccidentDetails(object request, CancellationToken cancellationToken = default)
+        public Task<List<SeriousIncidentDetails>> GetTMDBSeriousIncidentAccidentDetails(TMDBSeriousIncidentAccidentDetailsRequest request, CancellationToken cancellationToken = default)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHazoccAPI/GetTMDBSeriousIncidentAccidentDetails", request, cancellationToken);
+            return this.PostAsJSon<List<SeriousIncidentDetails>, TMDBSeriousIncidentAccidentDetailsRequest>("api/v1/VesselHazoccAPI/GetTMDBSeriousIncidentAccidentDetails", request, cancellationToken);
         }
 
-        public Task<object> GetThirdPartyAccidentDetail(string identifier, CancellationToken cancellationToken)
+        public Task<HazOccThirdPartyAccidentDetail> GetThirdPartyAccidentDetail(string identifier, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselHazoccAPI/GetThirdPartyAccidentDetail?identifier={0}", cancellationToken, QueryString.Value(identifier));
+            return this.Get<HazOccThirdPartyAccidentDetail>("api/v1/VesselHazoccAPI/GetThirdPartyAccidentDetail?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
-        public Task<UpdateResponse<bool>> LinkHazoccSave(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> LinkHazoccSave(LinkHazzocRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselHazoccAPI/LinkHazoccSave", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, LinkHazzocRequest>("api/v1/VesselHazoccAPI/LinkHazoccSave", request, cancellationToken);
         }
 
         public Task<object> MapParentHazOccReport(string incidentId, string parentIncidentId, CancellationToken cancellationToken)
@@ -430,9 +444,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselHazoccAPI/MapParentHazOccReport?incidentId={0}&parentIncidentId={1}", cancellationToken, QueryString.Value(incidentId), QueryString.Value(parentIncidentId));
         }
 
-        public Task<object> MapUnmapHazOccDefect(object request, bool value, CancellationToken cancellationToken)
+        public Task<object> MapUnmapHazOccDefect(List<HazOccMapUnMapRequest> request, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHazoccAPI/MapUnmapHazOccDefect?value={0}", QueryString.Value(value)), request, cancellationToken);
+            return this.PostAsJSon<object, List<HazOccMapUnMapRequest>>(string.Format("api/v1/VesselHazoccAPI/MapUnmapHazOccDefect?value={0}", QueryString.Value(value)), request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> ReopenHazOccReport(object entity, CancellationToken cancellationToken)
@@ -445,114 +459,114 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<UpdateResponse<bool>>("api/v1/VesselHazoccAPI/RestoreHazOccReport?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
-        public Task<object> SaveAccidentEventDetail(object entity, CancellationToken cancellationToken)
+        public Task<object> SaveAccidentEventDetail(AccidentEventDetail entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHazoccAPI/SaveAccidentEventDetail", entity, cancellationToken);
+            return this.PostAsJSon<object, AccidentEventDetail>("api/v1/VesselHazoccAPI/SaveAccidentEventDetail", entity, cancellationToken);
         }
 
-        public Task<object> SaveAccidentSummary(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<AccidentSummary>> SaveAccidentSummary(AccidentSummary entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHazoccAPI/SaveAccidentSummary", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<AccidentSummary>, AccidentSummary>("api/v1/VesselHazoccAPI/SaveAccidentSummary", entity, cancellationToken);
         }
 
-        public Task<object> SaveCrewAccidentDetail(object entity, bool value, CancellationToken cancellationToken)
+        public Task<object> SaveCrewAccidentDetail(HazOccCrewAccidentDetail entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHazoccAPI/SaveCrewAccidentDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<object, HazOccCrewAccidentDetail>(string.Format("api/v1/VesselHazoccAPI/SaveCrewAccidentDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveCrewDoctorsReport(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<CrewDoctorsReport>> SaveCrewDoctorsReport(CrewDoctorsReport entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHazoccAPI/SaveCrewDoctorsReport?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<CrewDoctorsReport>, CrewDoctorsReport>(string.Format("api/v1/VesselHazoccAPI/SaveCrewDoctorsReport?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveCrewIllnessDetail(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<CrewIllnessDetail>> SaveCrewIllnessDetail(CrewIllnessDetail entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHazoccAPI/SaveCrewIllnessDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<CrewIllnessDetail>, CrewIllnessDetail>(string.Format("api/v1/VesselHazoccAPI/SaveCrewIllnessDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveCrewTreatmentDetail(object entity, bool value, CancellationToken cancellationToken)
+        public Task<object> SaveCrewTreatmentDetail(CrewTreatmentDetail entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHazoccAPI/SaveCrewTreatmentDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<object, CrewTreatmentDetail>(string.Format("api/v1/VesselHazoccAPI/SaveCrewTreatmentDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveHazOccDirectCauses(string incidentId, object entity, CancellationToken cancellationToken)
+        public Task<object> SaveHazOccDirectCauses(string incidentId, HazOccDirectCause entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHazoccAPI/SaveHazOccDirectCauses?incidentId={0}", QueryString.Value(incidentId)), entity, cancellationToken);
+            return this.PostAsJSon<object, HazOccDirectCause>(string.Format("api/v1/VesselHazoccAPI/SaveHazOccDirectCauses?incidentId={0}", QueryString.Value(incidentId)), entity, cancellationToken);
         }
 
-        public Task<object> SaveHazOccEnvironmentDetails(string vesselId, object entity, CancellationToken cancellationToken)
+        public Task<object> SaveHazOccEnvironmentDetails(string vesselId, HazoccEnvironmentDetail entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHazoccAPI/SaveHazOccEnvironmentDetails?vesselId={0}", QueryString.Value(vesselId)), entity, cancellationToken);
+            return this.PostAsJSon<object, HazoccEnvironmentDetail>(string.Format("api/v1/VesselHazoccAPI/SaveHazOccEnvironmentDetails?vesselId={0}", QueryString.Value(vesselId)), entity, cancellationToken);
         }
 
-        public Task<object> SaveHazOccInitialFinding(string vesselId, object entity, CancellationToken cancellationToken)
+        public Task<object> SaveHazOccInitialFinding(string vesselId, HazOccInitialFinding entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHazoccAPI/SaveHazOccInitialFinding?vesselId={0}", QueryString.Value(vesselId)), entity, cancellationToken);
+            return this.PostAsJSon<object, HazOccInitialFinding>(string.Format("api/v1/VesselHazoccAPI/SaveHazOccInitialFinding?vesselId={0}", QueryString.Value(vesselId)), entity, cancellationToken);
         }
 
-        public Task<object> SaveHazOccInvestigationFinding(string vesselId, object entity, CancellationToken cancellationToken)
+        public Task<object> SaveHazOccInvestigationFinding(string vesselId, HazOccInvestigationFinding entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHazoccAPI/SaveHazOccInvestigationFinding?vesselId={0}", QueryString.Value(vesselId)), entity, cancellationToken);
+            return this.PostAsJSon<object, HazOccInvestigationFinding>(string.Format("api/v1/VesselHazoccAPI/SaveHazOccInvestigationFinding?vesselId={0}", QueryString.Value(vesselId)), entity, cancellationToken);
         }
 
-        public Task<object> SaveHazOccQuestionnaires(string incidentId, object entity, CancellationToken cancellationToken)
+        public Task<object> SaveHazOccQuestionnaires(string incidentId, HazOccQuestionnaireResponse entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHazoccAPI/SaveHazOccQuestionnaires?incidentId={0}", QueryString.Value(incidentId)), entity, cancellationToken);
+            return this.PostAsJSon<object, HazOccQuestionnaireResponse>(string.Format("api/v1/VesselHazoccAPI/SaveHazOccQuestionnaires?incidentId={0}", QueryString.Value(incidentId)), entity, cancellationToken);
         }
 
-        public Task<object> SaveHazOccRootCauses(string incidentId, object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<HazOccRootCause>> SaveHazOccRootCauses(string incidentId, HazOccRootCause entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHazoccAPI/SaveHazOccRootCauses?incidentId={0}", QueryString.Value(incidentId)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<HazOccRootCause>, HazOccRootCause>(string.Format("api/v1/VesselHazoccAPI/SaveHazOccRootCauses?incidentId={0}", QueryString.Value(incidentId)), entity, cancellationToken);
         }
 
-        public Task<object> SaveHazoccAction(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<HazoccActionDetail>> SaveHazoccAction(HazoccActionDetail entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHazoccAPI/SaveHazoccAction", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<HazoccActionDetail>, HazoccActionDetail>("api/v1/VesselHazoccAPI/SaveHazoccAction", entity, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> SaveHazoccReportedOnJob(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveHazoccReportedOnJob(SaveHazoccReportedOnJobRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselHazoccAPI/SaveHazoccReportedOnJob", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, SaveHazoccReportedOnJobRequest>("api/v1/VesselHazoccAPI/SaveHazoccReportedOnJob", request, cancellationToken);
         }
 
-        public Task<object> SaveIllnessReport(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<IllnessReport>> SaveIllnessReport(IllnessReport entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHazoccAPI/SaveIllnessReport", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<IllnessReport>, IllnessReport>("api/v1/VesselHazoccAPI/SaveIllnessReport", entity, cancellationToken);
         }
 
-        public Task<object> SaveIllnessReportSummary(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<IllnessReportSummary>> SaveIllnessReportSummary(IllnessReportSummary entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHazoccAPI/SaveIllnessReportSummary", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<IllnessReportSummary>, IllnessReportSummary>("api/v1/VesselHazoccAPI/SaveIllnessReportSummary", entity, cancellationToken);
         }
 
-        public Task<object> SaveIncident(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<Incident>> SaveIncident(Incident entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHazoccAPI/SaveIncident", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<Incident>, Incident>("api/v1/VesselHazoccAPI/SaveIncident", entity, cancellationToken);
         }
 
-        public Task<object> SaveIncidentAction(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<IncidentAction>> SaveIncidentAction(IncidentAction entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHazoccAPI/SaveIncidentAction", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<IncidentAction>, IncidentAction>("api/v1/VesselHazoccAPI/SaveIncidentAction", entity, cancellationToken);
         }
 
-        public Task<object> SaveIncidentDetAcc(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<IncidentDetailedAcc>> SaveIncidentDetAcc(IncidentDetailedAcc entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHazoccAPI/SaveIncidentDetAcc", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<IncidentDetailedAcc>, IncidentDetailedAcc>("api/v1/VesselHazoccAPI/SaveIncidentDetAcc", entity, cancellationToken);
         }
 
-        public Task<object> SaveIncidentDetInc(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<IncidentDetailedInc>> SaveIncidentDetInc(IncidentDetailedInc entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHazoccAPI/SaveIncidentDetInc", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<IncidentDetailedInc>, IncidentDetailedInc>("api/v1/VesselHazoccAPI/SaveIncidentDetInc", entity, cancellationToken);
         }
 
-        public Task<object> SaveIncidentDetPerAcc(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<IncidentDetailedPerAcc>> SaveIncidentDetPerAcc(IncidentDetailedPerAcc entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHazoccAPI/SaveIncidentDetPerAcc", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<IncidentDetailedPerAcc>, IncidentDetailedPerAcc>("api/v1/VesselHazoccAPI/SaveIncidentDetPerAcc", entity, cancellationToken);
         }
 
-        public Task<object> SaveIncidentEventDetail(object entity, CancellationToken cancellationToken)
+        public Task<object> SaveIncidentEventDetail(IncidentEventDetail entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHazoccAPI/SaveIncidentEventDetail", entity, cancellationToken);
+            return this.PostAsJSon<object, IncidentEventDetail>("api/v1/VesselHazoccAPI/SaveIncidentEventDetail", entity, cancellationToken);
         }
 
         public Task<object> SaveIncidentLight(object entity, CancellationToken cancellationToken)
@@ -560,39 +574,39 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselHazoccAPI/SaveIncidentLight", entity, cancellationToken);
         }
 
-        public Task<object> SaveIncidentNotification(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<IncidentNotification>> SaveIncidentNotification(IncidentNotification entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHazoccAPI/SaveIncidentNotification", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<IncidentNotification>, IncidentNotification>("api/v1/VesselHazoccAPI/SaveIncidentNotification", entity, cancellationToken);
         }
 
-        public Task<bool> SaveIncidentPreview(object entity, CancellationToken cancellationToken)
+        public Task<bool> SaveIncidentPreview(IncidentPreview entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/VesselHazoccAPI/SaveIncidentPreview", entity, cancellationToken);
+            return this.PostAsJSon<bool, IncidentPreview>("api/v1/VesselHazoccAPI/SaveIncidentPreview", entity, cancellationToken);
         }
 
-        public Task<object> SaveIncidentSummary(object entity, CancellationToken cancellationToken)
+        public Task<object> SaveIncidentSummary(HazOccIncidentSummary entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHazoccAPI/SaveIncidentSummary", entity, cancellationToken);
+            return this.PostAsJSon<object, HazOccIncidentSummary>("api/v1/VesselHazoccAPI/SaveIncidentSummary", entity, cancellationToken);
         }
 
-        public Task<object> SaveIncidentWitness(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<IncidentWitness>> SaveIncidentWitness(IncidentWitness entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHazoccAPI/SaveIncidentWitness", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<IncidentWitness>, IncidentWitness>("api/v1/VesselHazoccAPI/SaveIncidentWitness", entity, cancellationToken);
         }
 
-        public Task<object> SaveNearMissEventDetail(object entity, CancellationToken cancellationToken)
+        public Task<object> SaveNearMissEventDetail(NearMissEventDetail entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHazoccAPI/SaveNearMissEventDetail", entity, cancellationToken);
+            return this.PostAsJSon<object, NearMissEventDetail>("api/v1/VesselHazoccAPI/SaveNearMissEventDetail", entity, cancellationToken);
         }
 
-        public Task<object> SaveNearMissSummary(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<NearMissSummary>> SaveNearMissSummary(NearMissSummary entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHazoccAPI/SaveNearMissSummary", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<NearMissSummary>, NearMissSummary>("api/v1/VesselHazoccAPI/SaveNearMissSummary", entity, cancellationToken);
         }
 
-        public Task<object> SaveObservationSummary(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<ObservationSummary>> SaveObservationSummary(ObservationSummary entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHazoccAPI/SaveObservationSummary", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<ObservationSummary>, ObservationSummary>("api/v1/VesselHazoccAPI/SaveObservationSummary", entity, cancellationToken);
         }
 
         public Task<object> SaveOfficeAccidentEventDetail(object entity, CancellationToken cancellationToken)
@@ -600,49 +614,49 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselHazoccAPI/SaveOfficeAccidentEventDetail", entity, cancellationToken);
         }
 
-        public Task<object> SaveOfficeAccidentSummary(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<OfficeAccidentSummary>> SaveOfficeAccidentSummary(OfficeAccidentSummary entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHazoccAPI/SaveOfficeAccidentSummary", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<OfficeAccidentSummary>, OfficeAccidentSummary>("api/v1/VesselHazoccAPI/SaveOfficeAccidentSummary", entity, cancellationToken);
         }
 
-        public Task<object> SaveOfficeAction(object entity, CancellationToken cancellationToken)
+        public Task<object> SaveOfficeAction(OfficeAction entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHazoccAPI/SaveOfficeAction", entity, cancellationToken);
+            return this.PostAsJSon<object, OfficeAction>("api/v1/VesselHazoccAPI/SaveOfficeAction", entity, cancellationToken);
         }
 
-        public Task<object> SaveOfficeHazOcc(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<OfficeHazOccDetail>> SaveOfficeHazOcc(OfficeHazOccDetail entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHazoccAPI/SaveOfficeHazOcc", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<OfficeHazOccDetail>, OfficeHazOccDetail>("api/v1/VesselHazoccAPI/SaveOfficeHazOcc", entity, cancellationToken);
         }
 
-        public Task<object> SaveOfficeHazOccDirectCauses(object saverequest, CancellationToken cancellationToken)
+        public Task<UpdateResponse<OfficeHazOccDirectCause>> SaveOfficeHazOccDirectCauses(SaveOfficeHazOccCausesRequest saverequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHazoccAPI/SaveOfficeHazOccDirectCauses", saverequest, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<OfficeHazOccDirectCause>, SaveOfficeHazOccCausesRequest>("api/v1/VesselHazoccAPI/SaveOfficeHazOccDirectCauses", saverequest, cancellationToken);
         }
 
-        public Task<object> SaveOfficeHazOccInitialFinding(object entity, CancellationToken cancellationToken)
+        public Task<object> SaveOfficeHazOccInitialFinding(OfficeHazOccInitialFinding entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHazoccAPI/SaveOfficeHazOccInitialFinding", entity, cancellationToken);
+            return this.PostAsJSon<object, OfficeHazOccInitialFinding>("api/v1/VesselHazoccAPI/SaveOfficeHazOccInitialFinding", entity, cancellationToken);
         }
 
-        public Task<object> SaveOfficeHazOccInvestigationFinding(object entity, CancellationToken cancellationToken)
+        public Task<object> SaveOfficeHazOccInvestigationFinding(OfficeHazOccInvestigationFinding entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHazoccAPI/SaveOfficeHazOccInvestigationFinding", entity, cancellationToken);
+            return this.PostAsJSon<object, OfficeHazOccInvestigationFinding>("api/v1/VesselHazoccAPI/SaveOfficeHazOccInvestigationFinding", entity, cancellationToken);
         }
 
-        public Task<object> SaveOfficeHazOccNearMissSummary(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<OfficeHazOccNearMissSummary>> SaveOfficeHazOccNearMissSummary(OfficeHazOccNearMissSummary entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHazoccAPI/SaveOfficeHazOccNearMissSummary", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<OfficeHazOccNearMissSummary>, OfficeHazOccNearMissSummary>("api/v1/VesselHazoccAPI/SaveOfficeHazOccNearMissSummary", entity, cancellationToken);
         }
 
-        public Task<object> SaveOfficeHazOccNotification(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<OfficeHazOccNotification>> SaveOfficeHazOccNotification(OfficeHazOccNotification entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHazoccAPI/SaveOfficeHazOccNotification", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<OfficeHazOccNotification>, OfficeHazOccNotification>("api/v1/VesselHazoccAPI/SaveOfficeHazOccNotification", entity, cancellationToken);
         }
 
-        public Task<object> SaveOfficeHazOccObservationSummary(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<OfficeHazOccObservationSummary>> SaveOfficeHazOccObservationSummary(OfficeHazOccObservationSummary entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHazoccAPI/SaveOfficeHazOccObservationSummary", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<OfficeHazOccObservationSummary>, OfficeHazOccObservationSummary>("api/v1/VesselHazoccAPI/SaveOfficeHazOccObservationSummary", entity, cancellationToken);
         }
 
         public Task<object> SaveOfficeHazOccQuestionnaires(object request, CancellationToken cancellationToken)
@@ -650,54 +664,54 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselHazoccAPI/SaveOfficeHazOccQuestionnaires", request, cancellationToken);
         }
 
-        public Task<object> SaveOfficeHazOccRootCauses(object request, CancellationToken cancellationToken)
+        public Task<object> SaveOfficeHazOccRootCauses(SaveOfficeHazOccRootCausesRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHazoccAPI/SaveOfficeHazOccRootCauses", request, cancellationToken);
+            return this.PostAsJSon<object, SaveOfficeHazOccRootCausesRequest>("api/v1/VesselHazoccAPI/SaveOfficeHazOccRootCauses", request, cancellationToken);
         }
 
-        public Task<object> SaveOfficeHazOccWitness(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<OfficeHazOccWitness>> SaveOfficeHazOccWitness(OfficeHazOccWitness entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHazoccAPI/SaveOfficeHazOccWitness", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<OfficeHazOccWitness>, OfficeHazOccWitness>("api/v1/VesselHazoccAPI/SaveOfficeHazOccWitness", entity, cancellationToken);
         }
 
-        public Task<object> SaveOfficeNearMissEventDetail(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<OfficeHazOccNearMissEventDetail>> SaveOfficeNearMissEventDetail(OfficeHazOccNearMissEventDetail entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHazoccAPI/SaveOfficeNearMissEventDetail", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<OfficeHazOccNearMissEventDetail>, OfficeHazOccNearMissEventDetail>("api/v1/VesselHazoccAPI/SaveOfficeNearMissEventDetail", entity, cancellationToken);
         }
 
-        public Task<object> SaveOfficeThirdPartyAccidentDetail(object entity, CancellationToken cancellationToken)
+        public Task<object> SaveOfficeThirdPartyAccidentDetail(OfficeThirdPartyAccidentDetail entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHazoccAPI/SaveOfficeThirdPartyAccidentDetail", entity, cancellationToken);
+            return this.PostAsJSon<object, OfficeThirdPartyAccidentDetail>("api/v1/VesselHazoccAPI/SaveOfficeThirdPartyAccidentDetail", entity, cancellationToken);
         }
 
-        public Task<object> SaveOfficeUserAccidentDetail(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<OfficeUserAccidentDetail>> SaveOfficeUserAccidentDetail(OfficeUserAccidentDetail entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHazoccAPI/SaveOfficeUserAccidentDetail", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<OfficeUserAccidentDetail>, OfficeUserAccidentDetail>("api/v1/VesselHazoccAPI/SaveOfficeUserAccidentDetail", entity, cancellationToken);
         }
 
-        public Task<object> SaveOfficeUserDoctorsReport(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<OfficeUserDoctorsReport>> SaveOfficeUserDoctorsReport(OfficeUserDoctorsReport entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHazoccAPI/SaveOfficeUserDoctorsReport", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<OfficeUserDoctorsReport>, OfficeUserDoctorsReport>("api/v1/VesselHazoccAPI/SaveOfficeUserDoctorsReport", entity, cancellationToken);
         }
 
-        public Task<object> SaveOfficeUserTreatmentDetail(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<OfficeUserTreatmentDetail>> SaveOfficeUserTreatmentDetail(OfficeUserTreatmentDetail entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHazoccAPI/SaveOfficeUserTreatmentDetail", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<OfficeUserTreatmentDetail>, OfficeUserTreatmentDetail>("api/v1/VesselHazoccAPI/SaveOfficeUserTreatmentDetail", entity, cancellationToken);
         }
 
-        public Task<object> SavePassengerAccidentDetail(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<HazOccPassengerAccidentDetail>> SavePassengerAccidentDetail(HazOccPassengerAccidentDetail entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHazoccAPI/SavePassengerAccidentDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<HazOccPassengerAccidentDetail>, HazOccPassengerAccidentDetail>(string.Format("api/v1/VesselHazoccAPI/SavePassengerAccidentDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SavePassengerTreatmentDetail(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<PassengerTreatmentDetail>> SavePassengerTreatmentDetail(PassengerTreatmentDetail entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHazoccAPI/SavePassengerTreatmentDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<PassengerTreatmentDetail>, PassengerTreatmentDetail>(string.Format("api/v1/VesselHazoccAPI/SavePassengerTreatmentDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveThirdPartyAccidentDetail(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<HazOccThirdPartyAccidentDetail>> SaveThirdPartyAccidentDetail(HazOccThirdPartyAccidentDetail entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHazoccAPI/SaveThirdPartyAccidentDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<HazOccThirdPartyAccidentDetail>, HazOccThirdPartyAccidentDetail>(string.Format("api/v1/VesselHazoccAPI/SaveThirdPartyAccidentDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> SendHazOccReportForReview(object identifier, CancellationToken cancellationToken)

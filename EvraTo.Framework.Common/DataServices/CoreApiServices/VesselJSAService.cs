@@ -3,10 +3,21 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.Common;
+using EvraTo.Contracts.Custom.JSALibrary;
+using EvraTo.Contracts.Custom.JobSafetyAnalysis;
+using EvraTo.Contracts.Custom.OfficeManagementOfChange;
+using EvraTo.Contracts.Custom.PlannedMaintenance;
+using EvraTo.Contracts.DTO.Request;
+using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.Shared.Contracts.Vessel;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Common;
+using EvraTo.Framework.Common.Model.Marine.VesselEPermit;
+using EvraTo.Framework.Common.Model.VesselJSA;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -20,14 +31,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<object> AddEditAdditionalHazard(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<JSAHazardDetail>> AddEditAdditionalHazard(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselJSAAPI/AddEditAdditionalHazard", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<JSAHazardDetail>, object>("api/v1/VesselJSAAPI/AddEditAdditionalHazard", entity, cancellationToken);
         }
 
-        public Task<object> AddEditFurtherControlMeasure(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<JSAHazardDetail>> AddEditFurtherControlMeasure(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselJSAAPI/AddEditFurtherControlMeasure?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<JSAHazardDetail>, object>(string.Format("api/v1/VesselJSAAPI/AddEditFurtherControlMeasure?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> ApproveJSA(object request, CancellationToken cancellationToken)
@@ -40,9 +51,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselJSAAPI/ChangeJSAOfficeComments", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> ChangeJSAStatus(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> ChangeJSAStatus(ChangeJSAStatusRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselJSAAPI/ChangeJSAStatus", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, ChangeJSAStatusRequest>("api/v1/VesselJSAAPI/ChangeJSAStatus", request, cancellationToken);
         }
 
         public Task<String> CheckEpermitApplicableOnVessel(object request, CancellationToken cancellationToken)
@@ -55,9 +66,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<UpdateResponse<bool>>("api/v1/VesselJSAAPI/DeleteJSA?jobId={0}", cancellationToken, QueryString.Value(jobId));
         }
 
-        public Task<object> GetCrewForJob(object request, CancellationToken cancellationToken)
+        public Task<List<JSACrewDetail>> GetCrewForJob(GetCrewForJobRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselJSAAPI/GetCrewForJob", request, cancellationToken);
+            return this.PostAsJSon<List<JSACrewDetail>, GetCrewForJobRequest>("api/v1/VesselJSAAPI/GetCrewForJob", request, cancellationToken);
         }
 
         public Task<bool> GetEPermitOtherPermits(object request, CancellationToken cancellationToken)
@@ -65,9 +76,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/VesselJSAAPI/GetEPermitOtherPermits", request, cancellationToken);
         }
 
-        public Task<object> GetJSAAttributeLookup(CancellationToken cancellationToken)
+        public Task<List<JSAAttributeLookup>> GetJSAAttributeLookup(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselJSAAPI/GetJSAAttributeLookup", cancellationToken);
+            return this.Get<List<JSAAttributeLookup>>("api/v1/VesselJSAAPI/GetJSAAttributeLookup", cancellationToken);
         }
 
         public Task<List<string>> GetJSAControlRights(string jobId, CancellationToken cancellationToken)
@@ -75,14 +86,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<string>>("api/v1/VesselJSAAPI/GetJSAControlRights?jobId={0}", cancellationToken, QueryString.Value(jobId));
         }
 
-        public Task<object> GetJSACrewDetail(string jobId, CancellationToken cancellationToken)
+        public Task<List<JSACrewDetail>> GetJSACrewDetail(string jobId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselJSAAPI/GetJSACrewDetail?jobId={0}", cancellationToken, QueryString.Value(jobId));
+            return this.Get<List<JSACrewDetail>>("api/v1/VesselJSAAPI/GetJSACrewDetail?jobId={0}", cancellationToken, QueryString.Value(jobId));
         }
 
-        public Task<object> GetJSADashboardDetail(object request, CancellationToken cancellationToken)
+        public Task<List<JobSafetyAnalysisDashboardResponse>> GetJSADashboardDetail(JobSafetyAnalysisDashboardRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselJSAAPI/GetJSADashboardDetail", request, cancellationToken);
+            return this.PostAsJSon<List<JobSafetyAnalysisDashboardResponse>, JobSafetyAnalysisDashboardRequest>("api/v1/VesselJSAAPI/GetJSADashboardDetail", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> GetJSAHazardAdditionalDetail(string hazardId, CancellationToken cancellationToken)
@@ -95,9 +106,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselJSAAPI/GetJSAJobDetailById?jobId={0}", cancellationToken, QueryString.Value(jobId));
         }
 
-        public Task<object> GetJSALibrarySystemAreaDetails(List<string> vesselTypes, CancellationToken cancellationToken)
+        public Task<List<RiskAssessmentFilterResponse>> GetJSALibrarySystemAreaDetails(List<string> vesselTypes, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, List<string>>("api/v1/VesselJSAAPI/GetJSALibrarySystemAreaDetails", vesselTypes, cancellationToken);
+            return this.PostAsJSon<List<RiskAssessmentFilterResponse>, List<string>>("api/v1/VesselJSAAPI/GetJSALibrarySystemAreaDetails", vesselTypes, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> GetJSARiskAssessmentSummary(object jobId, CancellationToken cancellationToken)
@@ -105,14 +116,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<UpdateResponse<bool>>("api/v1/VesselJSAAPI/GetJSARiskAssessmentSummary?jobId={0}", cancellationToken, QueryString.Value(jobId));
         }
 
-        public Task<object> GetJSASummary(string jobId, CancellationToken cancellationToken)
+        public Task<JsaLibraryJobDetail> GetJSASummary(string jobId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselJSAAPI/GetJSASummary?jobId={0}", cancellationToken, QueryString.Value(jobId));
+            return this.Get<JsaLibraryJobDetail>("api/v1/VesselJSAAPI/GetJSASummary?jobId={0}", cancellationToken, QueryString.Value(jobId));
         }
 
-        public Task<object> GetJSATaskBreakDownDetail(object jobId, CancellationToken cancellationToken)
+        public Task<List<JSATaskBreakdownDetail>> GetJSATaskBreakDownDetail(object jobId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselJSAAPI/GetJSATaskBreakDownDetail?jobId={0}", cancellationToken, QueryString.Value(jobId));
+            return this.Get<List<JSATaskBreakdownDetail>>("api/v1/VesselJSAAPI/GetJSATaskBreakDownDetail?jobId={0}", cancellationToken, QueryString.Value(jobId));
         }
 
         public Task<object> GetJsaAuditLogByJobId(object request, CancellationToken cancellationToken)
@@ -125,99 +136,99 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<string>("api/v1/VesselJSAAPI/GetJsaCriticalMessage", cancellationToken);
         }
 
-        public Task<object> GetJsaForRescheduleWorkOrder(object request, CancellationToken cancellationToken)
+        public Task<List<JsaJobDetailResponse>> GetJsaForRescheduleWorkOrder(JsaJobDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselJSAAPI/GetJsaForRescheduleWorkOrder", request, cancellationToken);
+            return this.PostAsJSon<List<JsaJobDetailResponse>, JsaJobDetailRequest>("api/v1/VesselJSAAPI/GetJsaForRescheduleWorkOrder", request, cancellationToken);
         }
 
-        public Task<object> GetJsaJobById(string jobId, CancellationToken cancellationToken)
+        public Task<JsaJobDetailResponse> GetJsaJobById(string jobId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselJSAAPI/GetJsaJobById?jobId={0}", cancellationToken, QueryString.Value(jobId));
+            return this.Get<JsaJobDetailResponse>("api/v1/VesselJSAAPI/GetJsaJobById?jobId={0}", cancellationToken, QueryString.Value(jobId));
         }
 
-        public Task<UpdateResponse<bool>> GetJsaJobDetailPaged(object pagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<JsaJobDetailResponse>>> GetJsaJobDetailPaged(CorePagedRequest<JsaJobDetailRequest> pagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselJSAAPI/GetJsaJobDetailPaged", pagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<JsaJobDetailResponse>>, CorePagedRequest<JsaJobDetailRequest>>("api/v1/VesselJSAAPI/GetJsaJobDetailPaged", pagedRequest, cancellationToken);
         }
 
-        public Task<object> GetJsaLibraryDetailsByJobId(string jsaLibraryJobId, CancellationToken cancellationToken)
+        public Task<JsaLibraryJobDetail> GetJsaLibraryDetailsByJobId(string jsaLibraryJobId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselJSAAPI/GetJsaLibraryDetailsByJobId?jsaLibraryJobId={0}", cancellationToken, QueryString.Value(jsaLibraryJobId));
+            return this.Get<JsaLibraryJobDetail>("api/v1/VesselJSAAPI/GetJsaLibraryDetailsByJobId?jsaLibraryJobId={0}", cancellationToken, QueryString.Value(jsaLibraryJobId));
         }
 
-        public Task<object> GetJsaLibraryDetailsListForVesselJsa(object request, CancellationToken cancellationToken)
+        public Task<List<JsaLibraryJobDetailResponse>> GetJsaLibraryDetailsListForVesselJsa(JsaLibraryJobDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselJSAAPI/GetJsaLibraryDetailsListForVesselJsa", request, cancellationToken);
+            return this.PostAsJSon<List<JsaLibraryJobDetailResponse>, JsaLibraryJobDetailRequest>("api/v1/VesselJSAAPI/GetJsaLibraryDetailsListForVesselJsa", request, cancellationToken);
         }
 
-        public Task<object> GetJsaLibraryTaskBreakdownListByJobId(object jobId, CancellationToken cancellationToken)
+        public Task<List<JSALibraryTaskBreakdownDetail>> GetJsaLibraryTaskBreakdownListByJobId(object jobId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselJSAAPI/GetJsaLibraryTaskBreakdownListByJobId?jobId={0}", cancellationToken, QueryString.Value(jobId));
+            return this.Get<List<JSALibraryTaskBreakdownDetail>>("api/v1/VesselJSAAPI/GetJsaLibraryTaskBreakdownListByJobId?jobId={0}", cancellationToken, QueryString.Value(jobId));
         }
 
-        public Task<object> GetJsaPermitList(string jobId, CancellationToken cancellationToken)
+        public Task<List<JSAAttributeDetail>> GetJsaPermitList(string jobId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselJSAAPI/GetJsaPermitList?jobId={0}", cancellationToken, QueryString.Value(jobId));
+            return this.Get<List<JSAAttributeDetail>>("api/v1/VesselJSAAPI/GetJsaPermitList?jobId={0}", cancellationToken, QueryString.Value(jobId));
         }
 
-        public Task<UpdateResponse<bool>> GetJsaSearchResult(object request, CancellationToken cancellationToken)
+        public Task<List<JsaJobDetailResponse>> GetJsaSearchResult(JsaJobDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselJSAAPI/GetJsaSearchResult", request, cancellationToken);
+            return this.PostAsJSon<List<JsaJobDetailResponse>, JsaJobDetailRequest>("api/v1/VesselJSAAPI/GetJsaSearchResult", request, cancellationToken);
         }
 
-        public Task<object> GetJsaSimultaneousJobs(object request, CancellationToken cancellationToken)
+        public Task<List<JsaJobDetailResponse>> GetJsaSimultaneousJobs(JSASimultaneousJobRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselJSAAPI/GetJsaSimultaneousJobs", request, cancellationToken);
+            return this.PostAsJSon<List<JsaJobDetailResponse>, JSASimultaneousJobRequest>("api/v1/VesselJSAAPI/GetJsaSimultaneousJobs", request, cancellationToken);
         }
 
-        public Task<object> GetLinkedJsa(object request, CancellationToken cancellationToken)
+        public Task<OfficeMOCTaskBreakDownDetail> GetLinkedJsa(LinkedModuleDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselJSAAPI/GetLinkedJsa", request, cancellationToken);
+            return this.PostAsJSon<OfficeMOCTaskBreakDownDetail, LinkedModuleDetailRequest>("api/v1/VesselJSAAPI/GetLinkedJsa", request, cancellationToken);
         }
 
-        public Task<object> GetLinkedJsaDetails(object request, CancellationToken cancellationToken)
+        public Task<List<LinkedJsaDetail>> GetLinkedJsaDetails(LinkedModuleDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselJSAAPI/GetLinkedJsaDetails", request, cancellationToken);
+            return this.PostAsJSon<List<LinkedJsaDetail>, LinkedModuleDetailRequest>("api/v1/VesselJSAAPI/GetLinkedJsaDetails", request, cancellationToken);
         }
 
-        public Task<object> GetMappedRiskAssessmentDetail(object request, CancellationToken cancellationToken)
+        public Task<RiskAssessmentDetail> GetMappedRiskAssessmentDetail(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselJSAAPI/GetMappedRiskAssessmentDetail", request, cancellationToken);
+            return this.PostAsJSon<RiskAssessmentDetail, object>("api/v1/VesselJSAAPI/GetMappedRiskAssessmentDetail", request, cancellationToken);
         }
 
-        public Task<object> GetOverdueClosureJSADetail(string vesselId, CancellationToken cancellationToken)
+        public Task<List<JsaJobDetailResponse>> GetOverdueClosureJSADetail(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselJSAAPI/GetOverdueClosureJSADetail?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<List<JsaJobDetailResponse>>("api/v1/VesselJSAAPI/GetOverdueClosureJSADetail?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> GetRiskAssessmentFilterList(object request, CancellationToken cancellationToken)
+        public Task<List<RiskAssessmentFilterResponse>> GetRiskAssessmentFilterList(RiskAssessmentFilterRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselJSAAPI/GetRiskAssessmentFilterList", request, cancellationToken);
+            return this.PostAsJSon<List<RiskAssessmentFilterResponse>, RiskAssessmentFilterRequest>("api/v1/VesselJSAAPI/GetRiskAssessmentFilterList", request, cancellationToken);
         }
 
-        public Task<object> GetVesselEPermitHierarchy(object request, CancellationToken cancellationToken)
+        public Task<List<VesselEPermitHierarchyResponse>> GetVesselEPermitHierarchy(VesselEPermitHierarchyRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselJSAAPI/GetVesselEPermitHierarchy", request, cancellationToken);
+            return this.PostAsJSon<List<VesselEPermitHierarchyResponse>, VesselEPermitHierarchyRequest>("api/v1/VesselJSAAPI/GetVesselEPermitHierarchy", request, cancellationToken);
         }
 
-        public Task<object> GetVesselEPermitListing(object corePagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<VesselEPermitResponse>>> GetVesselEPermitListing(CorePagedRequest<VesselEPermitRequest> corePagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselJSAAPI/GetVesselEPermitListing", corePagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<VesselEPermitResponse>>, CorePagedRequest<VesselEPermitRequest>>("api/v1/VesselJSAAPI/GetVesselEPermitListing", corePagedRequest, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> GetVesselEPermits(object vesselEPermitRequest, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> GetVesselEPermits(CorePagedRequest<VesselEPermitRequest> vesselEPermitRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselJSAAPI/GetVesselEPermits", vesselEPermitRequest, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, CorePagedRequest<VesselEPermitRequest>>("api/v1/VesselJSAAPI/GetVesselEPermits", vesselEPermitRequest, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> JSACloseJob(object closeRequest, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> JSACloseJob(JSAJobDetailCloseRequest closeRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselJSAAPI/JSACloseJob", closeRequest, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, JSAJobDetailCloseRequest>("api/v1/VesselJSAAPI/JSACloseJob", closeRequest, cancellationToken);
         }
 
-        public Task<object> JSAMapRiskAssessment(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<JSARiskAssessmentDetail>> JSAMapRiskAssessment(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselJSAAPI/JSAMapRiskAssessment", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<JSARiskAssessmentDetail>, object>("api/v1/VesselJSAAPI/JSAMapRiskAssessment", entity, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> JSARemoveRiskAssessment(object jRaId, CancellationToken cancellationToken)
@@ -235,9 +246,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<UpdateResponse<bool>>("api/v1/VesselJSAAPI/RemoveAdditionalHazard?jahId={0}", cancellationToken, QueryString.Value(jahId));
         }
 
-        public Task<object> SaveJSAJobDetail(object request, CancellationToken cancellationToken)
+        public Task<object> SaveJSAJobDetail(SaveJSAJobDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselJSAAPI/SaveJSAJobDetail", request, cancellationToken);
+            return this.PostAsJSon<object, SaveJSAJobDetailRequest>("api/v1/VesselJSAAPI/SaveJSAJobDetail", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> SaveJSATaskBreakdownCompletionDetails(object request, CancellationToken cancellationToken)
@@ -245,14 +256,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselJSAAPI/SaveJSATaskBreakdownCompletionDetails", request, cancellationToken);
         }
 
-        public Task<object> SaveJsaCrewDetail(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<List<JSACrewDetail>>> SaveJsaCrewDetail(SaveJsaCrewDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselJSAAPI/SaveJsaCrewDetail", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<List<JSACrewDetail>>, SaveJsaCrewDetailRequest>("api/v1/VesselJSAAPI/SaveJsaCrewDetail", request, cancellationToken);
         }
 
-        public Task<object> SaveJsaDocument(object newDocuments, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<List<JsaDocumentDetail>>> SaveJsaDocument(List<JsaDocumentDetail> newDocuments, bool value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselJSAAPI/SaveJsaDocument?newDocuments={0}&value={1}", cancellationToken, QueryString.Value(newDocuments), QueryString.Value(value));
+            return this.PostAsJSon<UpdateResponse<List<JsaDocumentDetail>>, List<JsaDocumentDetail>>(string.Format("api/v1/VesselJSAAPI/SaveJsaDocument?value={0}", QueryString.Value(value)), newDocuments, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> SendJSAToOffice(object jobId, CancellationToken cancellationToken)
@@ -260,9 +271,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<UpdateResponse<bool>>("api/v1/VesselJSAAPI/SendJSAToOffice?jobId={0}", cancellationToken, QueryString.Value(jobId));
         }
 
-        public Task<UpdateResponse<bool>> UpdateJSAHazardStatus(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> UpdateJSAHazardStatus(UpdateJSAHazardStatusRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselJSAAPI/UpdateJSAHazardStatus", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, UpdateJSAHazardStatusRequest>("api/v1/VesselJSAAPI/UpdateJSAHazardStatus", request, cancellationToken);
         }
 
         public Task<object> UpdateJSAJobDetail(object entity, bool value, CancellationToken cancellationToken)

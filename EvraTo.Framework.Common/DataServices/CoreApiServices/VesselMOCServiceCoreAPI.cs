@@ -1,6 +1,11 @@
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.Common;
+using EvraTo.Contracts.Custom.ManagementOfChange;
+using EvraTo.Contracts.Custom.OfficeManagementOfChange;
+using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
@@ -22,49 +27,49 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>(string.Format("api/v1/VesselMOCAPI/AddEditMOCDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> ApproveMOC(object entity, bool value, CancellationToken cancellationToken)
+        public Task<object> ApproveMOC(MOCApprovalDetail entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselMOCAPI/ApproveMOC?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<object, MOCApprovalDetail>(string.Format("api/v1/VesselMOCAPI/ApproveMOC?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> GetLinkedDefectWorkOrdersForMOC(object request, CancellationToken cancellationToken)
+        public Task<OfficeMOCTaskBreakDownDetail> GetLinkedDefectWorkOrdersForMOC(LinkedModuleDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselMOCAPI/GetLinkedDefectWorkOrdersForMOC", request, cancellationToken);
+            return this.PostAsJSon<OfficeMOCTaskBreakDownDetail, LinkedModuleDetailRequest>("api/v1/VesselMOCAPI/GetLinkedDefectWorkOrdersForMOC", request, cancellationToken);
         }
 
-        public Task<object> GetLinkedOrdersForMOC(object request, CancellationToken cancellationToken)
+        public Task<OfficeMOCTaskBreakDownDetail> GetLinkedOrdersForMOC(LinkedModuleDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselMOCAPI/GetLinkedOrdersForMOC", request, cancellationToken);
+            return this.PostAsJSon<OfficeMOCTaskBreakDownDetail, LinkedModuleDetailRequest>("api/v1/VesselMOCAPI/GetLinkedOrdersForMOC", request, cancellationToken);
         }
 
-        public Task<object> GetLinkedPermits(object request, CancellationToken cancellationToken)
+        public Task<object> GetLinkedPermits(LinkedModuleDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselMOCAPI/GetLinkedPermits", request, cancellationToken);
+            return this.PostAsJSon<object, LinkedModuleDetailRequest>("api/v1/VesselMOCAPI/GetLinkedPermits", request, cancellationToken);
         }
 
-        public Task<object> GetMOCAttributeLookup(object lookupCodes, CancellationToken cancellationToken)
+        public Task<List<MOCAttributeLookup>> GetMOCAttributeLookup(List<MOCAttributeLookupType> lookupCodes, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselMOCAPI/GetMOCAttributeLookup?lookupCodes={0}", cancellationToken, QueryString.Value(lookupCodes));
+            return this.PostAsJSon<List<MOCAttributeLookup>, List<MOCAttributeLookupType>>("api/v1/VesselMOCAPI/GetMOCAttributeLookup", lookupCodes, cancellationToken);
         }
 
-        public Task<object> GetMOCTaskBreakDownDetail(string mtdId, CancellationToken cancellationToken)
+        public Task<MOCTaskBreakDownDetail> GetMOCTaskBreakDownDetail(string mtdId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselMOCAPI/GetMOCTaskBreakDownDetail?mtdId={0}", cancellationToken, QueryString.Value(mtdId));
+            return this.Get<MOCTaskBreakDownDetail>("api/v1/VesselMOCAPI/GetMOCTaskBreakDownDetail?mtdId={0}", cancellationToken, QueryString.Value(mtdId));
         }
 
-        public Task<object> GetMocTaskPermits(string mtdId, CancellationToken cancellationToken)
+        public Task<List<MOCTaskPermit>> GetMocTaskPermits(string mtdId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselMOCAPI/GetMocTaskPermits?mtdId={0}", cancellationToken, QueryString.Value(mtdId));
+            return this.Get<List<MOCTaskPermit>>("api/v1/VesselMOCAPI/GetMocTaskPermits?mtdId={0}", cancellationToken, QueryString.Value(mtdId));
         }
 
-        public Task<object> ImplementChangeRequest(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<MocImplementationDetail>> ImplementChangeRequest(MocImplementationDetail entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselMOCAPI/ImplementChangeRequest?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<MocImplementationDetail>, MocImplementationDetail>(string.Format("api/v1/VesselMOCAPI/ImplementChangeRequest?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveMocDocument(object items, bool value, CancellationToken cancellationToken)
+        public Task<object> SaveMocDocument(List<MocDocumentDetail> items, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselMOCAPI/SaveMocDocument?value={0}", QueryString.Value(value)), items, cancellationToken);
+            return this.PostAsJSon<object, List<MocDocumentDetail>>(string.Format("api/v1/VesselMOCAPI/SaveMocDocument?value={0}", QueryString.Value(value)), items, cancellationToken);
         }
 
         public Task<object> UpdateRescheduleWorkOrderMocOnRwd(object request, CancellationToken cancellationToken)

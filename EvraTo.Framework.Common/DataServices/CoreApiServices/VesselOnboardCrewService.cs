@@ -2,11 +2,17 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.AppraisalManagement;
+using EvraTo.Contracts.Custom.Crew;
+using EvraTo.Contracts.Custom.CrewOBTeamStructure;
+using EvraTo.Contracts.Custom.CrewOnBoard;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Login;
+using EvraTo.Framework.Common.Model.VesselOnboardCrew;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -20,9 +26,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<object> AddAppraisalFormMaintainer(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<AppraisalFormMaintainer>> AddAppraisalFormMaintainer(AppraisalFormMaintainer entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselOnboardCrewAPI/AddAppraisalFormMaintainer?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<AppraisalFormMaintainer>, AppraisalFormMaintainer>(string.Format("api/v1/VesselOnboardCrewAPI/AddAppraisalFormMaintainer?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<bool> CheckDefaultAppraisalFormExist(object afmId, CancellationToken cancellationToken)
@@ -30,9 +36,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/VesselOnboardCrewAPI/CheckDefaultAppraisalFormExist?afmId={0}", cancellationToken, QueryString.Value(afmId));
         }
 
-        public Task<bool> CopyVesselCashMappedAccountCodes(object request, CancellationToken cancellationToken)
+        public Task<bool> CopyVesselCashMappedAccountCodes(CopyVesselCashMappedAccountsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/VesselOnboardCrewAPI/CopyVesselCashMappedAccountCodes", request, cancellationToken);
+            return this.PostAsJSon<bool, CopyVesselCashMappedAccountsRequest>("api/v1/VesselOnboardCrewAPI/CopyVesselCashMappedAccountCodes", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> DeleteAppraisalForm(object afmId, bool value, CancellationToken cancellationToken)
@@ -40,14 +46,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<UpdateResponse<bool>>("api/v1/VesselOnboardCrewAPI/DeleteAppraisalForm?afmId={0}&value={1}", cancellationToken, QueryString.Value(afmId), QueryString.Value(value));
         }
 
-        public Task<object> GetAccountTransactionDetail(string accountHeaderId, CancellationToken cancellationToken)
+        public Task<List<AccountStatusDetail>> GetAccountTransactionDetail(string accountHeaderId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselOnboardCrewAPI/GetAccountTransactionDetail?accountHeaderId={0}", cancellationToken, QueryString.Value(accountHeaderId));
+            return this.Get<List<AccountStatusDetail>>("api/v1/VesselOnboardCrewAPI/GetAccountTransactionDetail?accountHeaderId={0}", cancellationToken, QueryString.Value(accountHeaderId));
         }
 
-        public Task<object> GetAccountTransactionMappingForSummary(object request, CancellationToken cancellationToken)
+        public Task<List<OBAccountTransactionMapping>> GetAccountTransactionMappingForSummary(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselOnboardCrewAPI/GetAccountTransactionMappingForSummary", request, cancellationToken);
+            return this.PostAsJSon<List<OBAccountTransactionMapping>, object>("api/v1/VesselOnboardCrewAPI/GetAccountTransactionMappingForSummary", request, cancellationToken);
         }
 
         public Task<List<Lookup>> GetAppraisalAttributeLookup(object commentType, CancellationToken cancellationToken)
@@ -55,24 +61,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/VesselOnboardCrewAPI/GetAppraisalAttributeLookup?commentType={0}", cancellationToken, QueryString.Value(commentType));
         }
 
-        public Task<object> GetAppraisalFormList(CancellationToken cancellationToken)
+        public Task<List<AppraisalFormMaintainer>> GetAppraisalFormList(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselOnboardCrewAPI/GetAppraisalFormList", cancellationToken);
+            return this.Get<List<AppraisalFormMaintainer>>("api/v1/VesselOnboardCrewAPI/GetAppraisalFormList", cancellationToken);
         }
 
-        public Task<object> GetAppraisalFormMappedClient(string formId, CancellationToken cancellationToken)
+        public Task<List<CrewAppraisalFormMaappedClient>> GetAppraisalFormMappedClient(string formId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselOnboardCrewAPI/GetAppraisalFormMappedClient?formId={0}", cancellationToken, QueryString.Value(formId));
+            return this.Get<List<CrewAppraisalFormMaappedClient>>("api/v1/VesselOnboardCrewAPI/GetAppraisalFormMappedClient?formId={0}", cancellationToken, QueryString.Value(formId));
         }
 
-        public Task<object> GetCrewObjectiveReviewerList(object request, object selectedReviewer, CancellationToken cancellationToken)
+        public Task<List<CrewReviewerDetail>> GetCrewObjectiveReviewerList(OBCrewListRequest request, object selectedReviewer, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselOnboardCrewAPI/GetCrewObjectiveReviewerList?selectedReviewer={0}", QueryString.Value(selectedReviewer)), request, cancellationToken);
+            return this.PostAsJSon<List<CrewReviewerDetail>, OBCrewListRequest>(string.Format("api/v1/VesselOnboardCrewAPI/GetCrewObjectiveReviewerList?selectedReviewer={0}", QueryString.Value(selectedReviewer)), request, cancellationToken);
         }
 
-        public Task<object> GetCrewRankGroups(object request, CancellationToken cancellationToken)
+        public Task<List<CrewRankGroups>> GetCrewRankGroups(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselOnboardCrewAPI/GetCrewRankGroups", request, cancellationToken);
+            return this.PostAsJSon<List<CrewRankGroups>, object>("api/v1/VesselOnboardCrewAPI/GetCrewRankGroups", request, cancellationToken);
         }
 
         public Task<string> GetCsvStringForCrewListFidelioExport(object request, CancellationToken cancellationToken)
@@ -80,19 +86,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<string, object>("api/v1/VesselOnboardCrewAPI/GetCsvStringForCrewListFidelioExport", request, cancellationToken);
         }
 
-        public Task<object> GetEarningDeductionHeader(object request, CancellationToken cancellationToken)
+        public Task<object> GetEarningDeductionHeader(OBColumnHeaderRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselOnboardCrewAPI/GetEarningDeductionHeader", request, cancellationToken);
+            return this.PostAsJSon<object, OBColumnHeaderRequest>("api/v1/VesselOnboardCrewAPI/GetEarningDeductionHeader", request, cancellationToken);
         }
 
-        public Task<object> GetOBAccountStatusDetail(object request, CancellationToken cancellationToken)
+        public Task<List<AccountStatusDetail>> GetOBAccountStatusDetail(AccountStatusDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselOnboardCrewAPI/GetOBAccountStatusDetail", request, cancellationToken);
+            return this.PostAsJSon<List<AccountStatusDetail>, AccountStatusDetailRequest>("api/v1/VesselOnboardCrewAPI/GetOBAccountStatusDetail", request, cancellationToken);
         }
 
-        public Task<object> GetOBAuditLogById(object request, CancellationToken cancellationToken)
+        public Task<List<OBAuditLogDetail>> GetOBAuditLogById(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselOnboardCrewAPI/GetOBAuditLogById", request, cancellationToken);
+            return this.PostAsJSon<List<OBAuditLogDetail>, object>("api/v1/VesselOnboardCrewAPI/GetOBAuditLogById", request, cancellationToken);
         }
 
         public Task<object> GetOBTransactionType(object request, CancellationToken cancellationToken)
@@ -100,44 +106,44 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselOnboardCrewAPI/GetOBTransactionType", request, cancellationToken);
         }
 
-        public Task<object> GetOnboardAttributeDetail(object items, CancellationToken cancellationToken)
+        public Task<object> GetOnboardAttributeDetail(List<OnboardAttributeLookupCode> items, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselOnboardCrewAPI/GetOnboardAttributeDetail", items, cancellationToken);
+            return this.PostAsJSon<object, List<OnboardAttributeLookupCode>>("api/v1/VesselOnboardCrewAPI/GetOnboardAttributeDetail", items, cancellationToken);
         }
 
-        public Task<object> GetPrevOpeningBalanceDetail(object transactionRequest, CancellationToken cancellationToken)
+        public Task<List<OBCrewAccountTransactionDetail>> GetPrevOpeningBalanceDetail(VesselAccountTransactionRequest transactionRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselOnboardCrewAPI/GetPrevOpeningBalanceDetail", transactionRequest, cancellationToken);
+            return this.PostAsJSon<List<OBCrewAccountTransactionDetail>, VesselAccountTransactionRequest>("api/v1/VesselOnboardCrewAPI/GetPrevOpeningBalanceDetail", transactionRequest, cancellationToken);
         }
 
-        public Task<object> GetResponsibilityDetailsBasedOnSvlId(object request, CancellationToken cancellationToken)
+        public Task<List<TeamResponsibilityDetailsResponse>> GetResponsibilityDetailsBasedOnSvlId(VesselCrewTeamHierarchyRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselOnboardCrewAPI/GetResponsibilityDetailsBasedOnSvlId", request, cancellationToken);
+            return this.PostAsJSon<List<TeamResponsibilityDetailsResponse>, VesselCrewTeamHierarchyRequest>("api/v1/VesselOnboardCrewAPI/GetResponsibilityDetailsBasedOnSvlId", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> GetScaleFactorHeader(string formId, CancellationToken cancellationToken)
+        public Task<List<AppraisalScaleFactor>> GetScaleFactorHeader(string formId, CancellationToken cancellationToken)
         {
-            return this.Get<UpdateResponse<bool>>("api/v1/VesselOnboardCrewAPI/GetScaleFactorHeader?formId={0}", cancellationToken, QueryString.Value(formId));
+            return this.Get<List<AppraisalScaleFactor>>("api/v1/VesselOnboardCrewAPI/GetScaleFactorHeader?formId={0}", cancellationToken, QueryString.Value(formId));
         }
 
-        public Task<object> GetTransactionExtraInfo(object obaId, CancellationToken cancellationToken)
+        public Task<TransactionTypeExtraDetail> GetTransactionExtraInfo(object obaId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselOnboardCrewAPI/GetTransactionExtraInfo?obaId={0}", cancellationToken, QueryString.Value(obaId));
+            return this.Get<TransactionTypeExtraDetail>("api/v1/VesselOnboardCrewAPI/GetTransactionExtraInfo?obaId={0}", cancellationToken, QueryString.Value(obaId));
         }
 
-        public Task<object> GetVesselCashAccountMappingDetails(object request, CancellationToken cancellationToken)
+        public Task<List<VesselCashAccountMappingResponse>> GetVesselCashAccountMappingDetails(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselOnboardCrewAPI/GetVesselCashAccountMappingDetails", request, cancellationToken);
+            return this.PostAsJSon<List<VesselCashAccountMappingResponse>, object>("api/v1/VesselOnboardCrewAPI/GetVesselCashAccountMappingDetails", request, cancellationToken);
         }
 
-        public Task<object> GetVesselCrewTeamHierarchy(object request, CancellationToken cancellationToken)
+        public Task<List<VesselCrewTeamHierarchyResponse>> GetVesselCrewTeamHierarchy(VesselCrewTeamHierarchyRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselOnboardCrewAPI/GetVesselCrewTeamHierarchy", request, cancellationToken);
+            return this.PostAsJSon<List<VesselCrewTeamHierarchyResponse>, VesselCrewTeamHierarchyRequest>("api/v1/VesselOnboardCrewAPI/GetVesselCrewTeamHierarchy", request, cancellationToken);
         }
 
-        public Task<object> GetWorkAndRestDetailsForOffsigner(object request, CancellationToken cancellationToken)
+        public Task<List<OffSignersWorkAndRestCheckResponse>> GetWorkAndRestDetailsForOffsigner(OffSignersWorkAndRestCheckRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselOnboardCrewAPI/GetWorkAndRestDetailsForOffsigner", request, cancellationToken);
+            return this.PostAsJSon<List<OffSignersWorkAndRestCheckResponse>, OffSignersWorkAndRestCheckRequest>("api/v1/VesselOnboardCrewAPI/GetWorkAndRestDetailsForOffsigner", request, cancellationToken);
         }
 
         public Task<bool> IsClientExistForAppraisalForm(string formId, CancellationToken cancellationToken)
@@ -145,9 +151,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/VesselOnboardCrewAPI/IsClientExistForAppraisalForm?formId={0}", cancellationToken, QueryString.Value(formId));
         }
 
-        public Task<object> MapClientToAppraisalForm(object mappedClientList, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<List<CrewAppraisalFormMaappedClient>>> MapClientToAppraisalForm(List<CrewAppraisalFormMaappedClient> mappedClientList, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselOnboardCrewAPI/MapClientToAppraisalForm?value={0}", QueryString.Value(value)), mappedClientList, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<List<CrewAppraisalFormMaappedClient>>, List<CrewAppraisalFormMaappedClient>>(string.Format("api/v1/VesselOnboardCrewAPI/MapClientToAppraisalForm?value={0}", QueryString.Value(value)), mappedClientList, cancellationToken);
         }
 
         public Task<bool> SaveCrewPhysicalDetails(object entity, CancellationToken cancellationToken)
@@ -160,9 +166,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselOnboardCrewAPI/SaveOBCrewAllotmentDetails", entity, cancellationToken);
         }
 
-        public Task<object> SaveSlopchestSaleDetails(object entity, bool value, CancellationToken cancellationToken)
+        public Task<object> SaveSlopchestSaleDetails(OBCrewSlopchestSalesRequest entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselOnboardCrewAPI/SaveSlopchestSaleDetails?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<object, OBCrewSlopchestSalesRequest>(string.Format("api/v1/VesselOnboardCrewAPI/SaveSlopchestSaleDetails?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<UpdateResponse<List<string>>> SaveVesselCashAccountCodeMappingDetails(object request, CancellationToken cancellationToken)
@@ -180,9 +186,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>(string.Format("api/v1/VesselOnboardCrewAPI/SubmitEarningDeductionDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> UpdateAppraisalFormMaintainer(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<AppraisalMaintainerFormDetail>> UpdateAppraisalFormMaintainer(AppraisalMaintainerFormDetail entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselOnboardCrewAPI/UpdateAppraisalFormMaintainer?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<AppraisalMaintainerFormDetail>, AppraisalMaintainerFormDetail>(string.Format("api/v1/VesselOnboardCrewAPI/UpdateAppraisalFormMaintainer?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> UpdateAppraisalScaleFactor(object value, CancellationToken cancellationToken)

@@ -3,13 +3,44 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.Belvito;
+using EvraTo.Contracts.Custom.Catalogue;
+using EvraTo.Contracts.Custom.Common;
+using EvraTo.Contracts.Custom.DefectManager;
+using EvraTo.Contracts.Custom.EnvironmentalManagement;
+using EvraTo.Contracts.Custom.Job;
+using EvraTo.Contracts.Custom.LandingBasket;
+using EvraTo.Contracts.Custom.LandingForm;
+using EvraTo.Contracts.Custom.OfficeVessel;
+using EvraTo.Contracts.Custom.PlannedMaintenance;
+using EvraTo.Contracts.Custom.SpareForecast;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Belvito;
 using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.DataServices.Shared.Contracts.Custom.PMSPlan;
+using EvraTo.DataServices.Shared.Contracts.Vessel.Marine.PMS;
+using EvraTo.DataServices.Shared.Error;
+using EvraTo.DataServices.Shared.Seafarers;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Common;
+using EvraTo.Framework.Common.Model.Event;
+using EvraTo.Framework.Common.Model.Marine;
+using EvraTo.Framework.Common.Model.Marine.Common;
+using EvraTo.Framework.Common.Model.Marine.Data;
+using EvraTo.Framework.Common.Model.Marine.DefectManager;
+using EvraTo.Framework.Common.Model.Marine.DrillCampaignMaintainer;
+using EvraTo.Framework.Common.Model.Marine.LubeOilConsumption;
+using EvraTo.Framework.Common.Model.Marine.PMSComponent;
+using EvraTo.Framework.Common.Model.Marine.PMSInventory;
+using EvraTo.Framework.Common.Model.Marine.PMSJobs;
+using EvraTo.Framework.Common.Model.Marine.WorkPlanning;
+using EvraTo.Framework.Common.Model.Sentinel;
+using EvraTo.Framework.Common.Model.UserServiceAPI;
+using EvraTo.Framework.Common.Model.VesselDetails;
+using EvraTo.Framework.Common.Model.VesselPMS;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -28,14 +59,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/AcknowledgeRejectReportWorkDone", request, cancellationToken);
         }
 
-        public Task<object> AddEditLandingFormDetail(object entity, CancellationToken cancellationToken)
+        public Task<object> AddEditLandingFormDetail(LandingFormDetail entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/AddEditLandingFormDetail", entity, cancellationToken);
+            return this.PostAsJSon<object, LandingFormDetail>("api/v1/VesselPMSAPI/AddEditLandingFormDetail", entity, cancellationToken);
         }
 
-        public Task<object> AddEditReceiveLandingFormDetail(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<LandingFormDetail>> AddEditReceiveLandingFormDetail(LandingFormDetail entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/AddEditReceiveLandingFormDetail", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<LandingFormDetail>, LandingFormDetail>("api/v1/VesselPMSAPI/AddEditReceiveLandingFormDetail", entity, cancellationToken);
         }
 
         public Task<UpdateResponse<Boolean>> ApproveMonthlyLubeOilReport(object entity, CancellationToken cancellationToken)
@@ -48,14 +79,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<UpdateResponse<bool>>("api/v1/VesselPMSAPI/CalculateSparesConsumptionRate?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
-        public Task<object> CalibrateComponentCounter(object calibrateCounterRequest, CancellationToken cancellationToken)
+        public Task<UpdateResponse<CalibrateComponentCounterRequest>> CalibrateComponentCounter(CalibrateComponentCounterRequest calibrateCounterRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/CalibrateComponentCounter", calibrateCounterRequest, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<CalibrateComponentCounterRequest>, CalibrateComponentCounterRequest>("api/v1/VesselPMSAPI/CalibrateComponentCounter", calibrateCounterRequest, cancellationToken);
         }
 
-        public Task<object> CanCopyComponentDetails(string componentId, string systemAreaId, CancellationToken cancellationToken)
+        public Task<CopyComponentResponse> CanCopyComponentDetails(string componentId, string systemAreaId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselPMSAPI/CanCopyComponentDetails?componentId={0}&systemAreaId={1}", cancellationToken, QueryString.Value(componentId), QueryString.Value(systemAreaId));
+            return this.Get<CopyComponentResponse>("api/v1/VesselPMSAPI/CanCopyComponentDetails?componentId={0}&systemAreaId={1}", cancellationToken, QueryString.Value(componentId), QueryString.Value(systemAreaId));
         }
 
         public Task<bool?> CanSubmitMonthlyReportForApproval(object request, CancellationToken cancellationToken)
@@ -63,19 +94,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool?, object>("api/v1/VesselPMSAPI/CanSubmitMonthlyReportForApproval", request, cancellationToken);
         }
 
-        public Task<object> CancelLandingForm(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<LandingFormDetail>> CancelLandingForm(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/CancelLandingForm", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<LandingFormDetail>, object>("api/v1/VesselPMSAPI/CancelLandingForm", entity, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> CancelPendingWorkOrderRescheduleRequest(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> CancelPendingWorkOrderRescheduleRequest(CancelOfficeWorkOrderRescheduleRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/CancelPendingWorkOrderRescheduleRequest", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, CancelOfficeWorkOrderRescheduleRequest>("api/v1/VesselPMSAPI/CancelPendingWorkOrderRescheduleRequest", request, cancellationToken);
         }
 
-        public Task<bool> CheckAvailableMarketPlaceOffersForPort(object request, CancellationToken cancellationToken)
+        public Task<bool> CheckAvailableMarketPlaceOffersForPort(BelvitoApiRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/VesselPMSAPI/CheckAvailableMarketPlaceOffersForPort", request, cancellationToken);
+            return this.PostAsJSon<bool, BelvitoApiRequest>("api/v1/VesselPMSAPI/CheckAvailableMarketPlaceOffersForPort", request, cancellationToken);
         }
 
         public Task<string> CheckCanExecuteDefectAction(object value, object dwoId, string vesselId, CancellationToken cancellationToken)
@@ -98,19 +129,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/CheckConsumableGradeMapped", request, cancellationToken);
         }
 
-        public Task<bool> CheckWorkOrderHistoryMappedAgainstODS(object request, CancellationToken cancellationToken)
+        public Task<bool> CheckWorkOrderHistoryMappedAgainstODS(MaintenanceLogMappedHistoryRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/VesselPMSAPI/CheckWorkOrderHistoryMappedAgainstODS", request, cancellationToken);
+            return this.PostAsJSon<bool, MaintenanceLogMappedHistoryRequest>("api/v1/VesselPMSAPI/CheckWorkOrderHistoryMappedAgainstODS", request, cancellationToken);
         }
 
-        public Task<object> ConfirmLandingFormDetail(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<LandingFormDetail>> ConfirmLandingFormDetail(LandingFormDetail entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/ConfirmLandingFormDetail", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<LandingFormDetail>, LandingFormDetail>("api/v1/VesselPMSAPI/ConfirmLandingFormDetail", entity, cancellationToken);
         }
 
-        public Task<object> CopyComponentDetails(object request, CancellationToken cancellationToken)
+        public Task<ComponentMain> CopyComponentDetails(CopyComponentRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/CopyComponentDetails", request, cancellationToken);
+            return this.PostAsJSon<ComponentMain, CopyComponentRequest>("api/v1/VesselPMSAPI/CopyComponentDetails", request, cancellationToken);
         }
 
         public Task<object> CopySparesFromAnotherComponent(object request, CancellationToken cancellationToken)
@@ -123,9 +154,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<UpdateResponse<bool>>("api/v1/VesselPMSAPI/DeletePurchaseBasketByCompId?componentId={0}", cancellationToken, QueryString.Value(componentId));
         }
 
-        public Task<bool?> DeletePurchaseBasketInventory(object request, CancellationToken cancellationToken)
+        public Task<bool?> DeletePurchaseBasketInventory(DeletePurchaseBasketInventoryRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool?, object>("api/v1/VesselPMSAPI/DeletePurchaseBasketInventory", request, cancellationToken);
+            return this.PostAsJSon<bool?, DeletePurchaseBasketInventoryRequest>("api/v1/VesselPMSAPI/DeletePurchaseBasketInventory", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> DeleteSpareSerialNumber(object entity, CancellationToken cancellationToken)
@@ -138,39 +169,39 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetAdhocJobsForCopy", request, cancellationToken);
         }
 
-        public Task<object> GetAgentDetails(object request, CancellationToken cancellationToken)
+        public Task<List<AgentDetailResponse>> GetAgentDetails(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetAgentDetails", request, cancellationToken);
+            return this.PostAsJSon<List<AgentDetailResponse>, object>("api/v1/VesselPMSAPI/GetAgentDetails", request, cancellationToken);
         }
 
-        public Task<object> GetAvailableCatalogsForVessel(object request, CancellationToken cancellationToken)
+        public Task<List<AvailableCatalogResponse>> GetAvailableCatalogsForVessel(AvailableCatalogRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetAvailableCatalogsForVessel", request, cancellationToken);
+            return this.PostAsJSon<List<AvailableCatalogResponse>, AvailableCatalogRequest>("api/v1/VesselPMSAPI/GetAvailableCatalogsForVessel", request, cancellationToken);
         }
 
-        public Task<object> GetBelvitoCatalogue(object request, CancellationToken cancellationToken)
+        public Task<List<AvailableCatalogResponse>> GetBelvitoCatalogue(BelvitoApiRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetBelvitoCatalogue", request, cancellationToken);
+            return this.PostAsJSon<List<AvailableCatalogResponse>, BelvitoApiRequest>("api/v1/VesselPMSAPI/GetBelvitoCatalogue", request, cancellationToken);
         }
 
-        public Task<object> GetBelvitoCategories(object request, CancellationToken cancellationToken)
+        public Task<List<BelvitoCategoryDetail>> GetBelvitoCategories(BelvitoApiRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetBelvitoCategories", request, cancellationToken);
+            return this.PostAsJSon<List<BelvitoCategoryDetail>, BelvitoApiRequest>("api/v1/VesselPMSAPI/GetBelvitoCategories", request, cancellationToken);
         }
 
-        public Task<List<BelvitoSupplierDetail>> GetBelvitoProductOffers(object request, CancellationToken cancellationToken)
+        public Task<List<BelvitoSupplierDetail>> GetBelvitoProductOffers(BelvitoApiRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<BelvitoSupplierDetail>, object>("api/v1/VesselPMSAPI/GetBelvitoProductOffers", request, cancellationToken);
+            return this.PostAsJSon<List<BelvitoSupplierDetail>, BelvitoApiRequest>("api/v1/VesselPMSAPI/GetBelvitoProductOffers", request, cancellationToken);
         }
 
-        public Task<object> GetBelvitoProducts(object request, CancellationToken cancellationToken)
+        public Task<object> GetBelvitoProducts(BelvitoProductRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetBelvitoProducts", request, cancellationToken);
+            return this.PostAsJSon<object, BelvitoProductRequest>("api/v1/VesselPMSAPI/GetBelvitoProducts", request, cancellationToken);
         }
 
-        public Task<object> GetBlockedSpareDetail(object request, CancellationToken cancellationToken)
+        public Task<List<BlockedSpareDetail>> GetBlockedSpareDetail(BlockedSpareDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetBlockedSpareDetail", request, cancellationToken);
+            return this.PostAsJSon<List<BlockedSpareDetail>, BlockedSpareDetailRequest>("api/v1/VesselPMSAPI/GetBlockedSpareDetail", request, cancellationToken);
         }
 
         public Task<int> GetCOWAwaitingAreaAuthorityApprovalCount(object request, CancellationToken cancellationToken)
@@ -183,9 +214,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/GetCOWAwaitingAreaAuthorityApprovalDetail", request, cancellationToken);
         }
 
-        public Task<object> GetCOWClosureDetails(CancellationToken cancellationToken)
+        public Task<List<COWClosureQuestionDetail>> GetCOWClosureDetails(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselPMSAPI/GetCOWClosureDetails", cancellationToken);
+            return this.Get<List<COWClosureQuestionDetail>>("api/v1/VesselPMSAPI/GetCOWClosureDetails", cancellationToken);
         }
 
         public Task<object> GetCOWJobCancelDetails(object request, CancellationToken cancellationToken)
@@ -208,9 +239,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetCOWJobRejectedDetails", request, cancellationToken);
         }
 
-        public Task<object> GetCOWJobReopenDetails(object request, CancellationToken cancellationToken)
+        public Task<COWJobReopenDetailResponse> GetCOWJobReopenDetails(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetCOWJobReopenDetails", request, cancellationToken);
+            return this.PostAsJSon<COWJobReopenDetailResponse, object>("api/v1/VesselPMSAPI/GetCOWJobReopenDetails", request, cancellationToken);
         }
 
         public Task<object> GetCOWJobStopWorkDetails(object request, CancellationToken cancellationToken)
@@ -223,14 +254,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetCOWJobToolboxTalkLogDetails", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> GetCOWMappedRelatedJobsDetail(object request, CancellationToken cancellationToken)
+        public Task<List<COWRelatedJobsDetailResponse>> GetCOWMappedRelatedJobsDetail(COWRelatedJobsDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/GetCOWMappedRelatedJobsDetail", request, cancellationToken);
+            return this.PostAsJSon<List<COWRelatedJobsDetailResponse>, COWRelatedJobsDetailRequest>("api/v1/VesselPMSAPI/GetCOWMappedRelatedJobsDetail", request, cancellationToken);
         }
 
-        public Task<object> GetCOWPendingJsaApprovalDetail(object request, CancellationToken cancellationToken)
+        public Task<List<COWPendingJsaApprovalDetailResponse>> GetCOWPendingJsaApprovalDetail(COWPendingJsaApprovalDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetCOWPendingJsaApprovalDetail", request, cancellationToken);
+            return this.PostAsJSon<List<COWPendingJsaApprovalDetailResponse>, COWPendingJsaApprovalDetailRequest>("api/v1/VesselPMSAPI/GetCOWPendingJsaApprovalDetail", request, cancellationToken);
         }
 
         public Task<int> GetCOWPendingOfficeApprovalCount(object request, CancellationToken cancellationToken)
@@ -238,14 +269,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<int, object>("api/v1/VesselPMSAPI/GetCOWPendingOfficeApprovalCount", request, cancellationToken);
         }
 
-        public Task<object> GetCOWPendingOfficeApprovalListing(object corePagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<WorkPlannedDetailResponse>>> GetCOWPendingOfficeApprovalListing(object corePagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetCOWPendingOfficeApprovalListing", corePagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<WorkPlannedDetailResponse>>, object>("api/v1/VesselPMSAPI/GetCOWPendingOfficeApprovalListing", corePagedRequest, cancellationToken);
         }
 
-        public Task<object> GetCOWPendingPermitApprovalDetail(object request, CancellationToken cancellationToken)
+        public Task<List<COWPendingPermitApprovalDetailResponse>> GetCOWPendingPermitApprovalDetail(COWPendingPermitApprovalDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetCOWPendingPermitApprovalDetail", request, cancellationToken);
+            return this.PostAsJSon<List<COWPendingPermitApprovalDetailResponse>, COWPendingPermitApprovalDetailRequest>("api/v1/VesselPMSAPI/GetCOWPendingPermitApprovalDetail", request, cancellationToken);
         }
 
         public Task<int> GetCOWPendingToInformDutyOfficerCount(object request, CancellationToken cancellationToken)
@@ -258,39 +289,39 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/GetCOWPendingToInformDutyOfficerDetail", request, cancellationToken);
         }
 
-        public Task<object> GetCOWRelatedJobsForMapping(object request, CancellationToken cancellationToken)
+        public Task<List<MappedSafetyPrecautionResponse>> GetCOWRelatedJobsForMapping(COWRelatedJobsDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetCOWRelatedJobsForMapping", request, cancellationToken);
+            return this.PostAsJSon<List<MappedSafetyPrecautionResponse>, COWRelatedJobsDetailRequest>("api/v1/VesselPMSAPI/GetCOWRelatedJobsForMapping", request, cancellationToken);
         }
 
-        public Task<object> GetCOWRelatedJobsForMappingCount(object request, CancellationToken cancellationToken)
+        public Task<List<MappedSafetyPrecautionResponse>> GetCOWRelatedJobsForMappingCount(COWRelatedJobsDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetCOWRelatedJobsForMappingCount", request, cancellationToken);
+            return this.PostAsJSon<List<MappedSafetyPrecautionResponse>, COWRelatedJobsDetailRequest>("api/v1/VesselPMSAPI/GetCOWRelatedJobsForMappingCount", request, cancellationToken);
         }
 
-        public Task<object> GetCOWRequiredLinkSummary(object request, CancellationToken cancellationToken)
+        public Task<COWRequiredLinkSummaryResponse> GetCOWRequiredLinkSummary(COWRequiredLinkSummaryRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetCOWRequiredLinkSummary", request, cancellationToken);
+            return this.PostAsJSon<COWRequiredLinkSummaryResponse, COWRequiredLinkSummaryRequest>("api/v1/VesselPMSAPI/GetCOWRequiredLinkSummary", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> GetCOWRiskFactorRules(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> GetCOWRiskFactorRules(COWRiskFactorRulesRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/GetCOWRiskFactorRules", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, COWRiskFactorRulesRequest>("api/v1/VesselPMSAPI/GetCOWRiskFactorRules", request, cancellationToken);
         }
 
-        public Task<object> GetCOWStatusFilter(CancellationToken cancellationToken)
+        public Task<List<MaintenanceAttributeLookup>> GetCOWStatusFilter(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselPMSAPI/GetCOWStatusFilter", cancellationToken);
+            return this.Get<List<MaintenanceAttributeLookup>>("api/v1/VesselPMSAPI/GetCOWStatusFilter", cancellationToken);
         }
 
-        public Task<object> GetCOWStatusFilterForHistory(CancellationToken cancellationToken)
+        public Task<List<MaintenanceAttributeLookup>> GetCOWStatusFilterForHistory(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselPMSAPI/GetCOWStatusFilterForHistory", cancellationToken);
+            return this.Get<List<MaintenanceAttributeLookup>>("api/v1/VesselPMSAPI/GetCOWStatusFilterForHistory", cancellationToken);
         }
 
-        public Task<object> GetCOWStatusTrackerPossibleActionDetail(object request, CancellationToken cancellationToken)
+        public Task<List<COWStatusTrackerPossibleActionDetailRes>> GetCOWStatusTrackerPossibleActionDetail(COWStatusTrackerPossibleActionDetailReq request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetCOWStatusTrackerPossibleActionDetail", request, cancellationToken);
+            return this.PostAsJSon<List<COWStatusTrackerPossibleActionDetailRes>, COWStatusTrackerPossibleActionDetailReq>("api/v1/VesselPMSAPI/GetCOWStatusTrackerPossibleActionDetail", request, cancellationToken);
         }
 
         public Task<object> GetCheckListAndVesselMapping(object request, CancellationToken cancellationToken)
@@ -298,39 +329,39 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetCheckListAndVesselMapping", request, cancellationToken);
         }
 
-        public Task<object> GetChildComponentsWithFuelType(string vesselId, string componentId, CancellationToken cancellationToken)
+        public Task<List<ChildComponentFuelTypeDetail>> GetChildComponentsWithFuelType(string vesselId, string componentId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselPMSAPI/GetChildComponentsWithFuelType?vesselId={0}&componentId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(componentId));
+            return this.Get<List<ChildComponentFuelTypeDetail>>("api/v1/VesselPMSAPI/GetChildComponentsWithFuelType?vesselId={0}&componentId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(componentId));
         }
 
-        public Task<object> GetClosedWorkOrderHistory(object workHistoryRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<WorkHistoryResponse>>> GetClosedWorkOrderHistory(WorkHistoryRequest workHistoryRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetClosedWorkOrderHistory", workHistoryRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<WorkHistoryResponse>>, WorkHistoryRequest>("api/v1/VesselPMSAPI/GetClosedWorkOrderHistory", workHistoryRequest, cancellationToken);
         }
 
-        public Task<object> GetCmtParameterReadingHistory(object request, CancellationToken cancellationToken)
+        public Task<List<CmtParameterReadingHistory>> GetCmtParameterReadingHistory(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetCmtParameterReadingHistory", request, cancellationToken);
+            return this.PostAsJSon<List<CmtParameterReadingHistory>, object>("api/v1/VesselPMSAPI/GetCmtParameterReadingHistory", request, cancellationToken);
         }
 
-        public Task<object> GetComponentAuditLogDetail(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<PPMAuditLogDetail>>> GetComponentAuditLogDetail(CorePagedRequest<GetComponentAuditLogDetailRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetComponentAuditLogDetail", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<PPMAuditLogDetail>>, CorePagedRequest<GetComponentAuditLogDetailRequest>>("api/v1/VesselPMSAPI/GetComponentAuditLogDetail", request, cancellationToken);
         }
 
-        public Task<object> GetComponentCounterDetailById(string componentRunTimeId, CancellationToken cancellationToken)
+        public Task<ComponentCounterDetail> GetComponentCounterDetailById(string componentRunTimeId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselPMSAPI/GetComponentCounterDetailById?componentRunTimeId={0}", cancellationToken, QueryString.Value(componentRunTimeId));
+            return this.Get<ComponentCounterDetail>("api/v1/VesselPMSAPI/GetComponentCounterDetailById?componentRunTimeId={0}", cancellationToken, QueryString.Value(componentRunTimeId));
         }
 
-        public Task<object> GetComponentCounterForGraph(string componentRunTimeId, DateTime minDate, object value, CancellationToken cancellationToken)
+        public Task<List<SearchCounterHistoryResponse>> GetComponentCounterForGraph(string componentRunTimeId, DateTime minDate, object value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselPMSAPI/GetComponentCounterForGraph?componentRunTimeId={0}&minDate={1}&value={2}", cancellationToken, QueryString.Value(componentRunTimeId), QueryString.Value(minDate), QueryString.Value(value));
+            return this.Get<List<SearchCounterHistoryResponse>>("api/v1/VesselPMSAPI/GetComponentCounterForGraph?componentRunTimeId={0}&minDate={1}&value={2}", cancellationToken, QueryString.Value(componentRunTimeId), QueryString.Value(minDate), QueryString.Value(value));
         }
 
-        public Task<object> GetComponentCountersForUpdate(object request, CancellationToken cancellationToken)
+        public Task<List<SearchCounterResponse>> GetComponentCountersForUpdate(SearchCounterRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetComponentCountersForUpdate", request, cancellationToken);
+            return this.PostAsJSon<List<SearchCounterResponse>, SearchCounterRequest>("api/v1/VesselPMSAPI/GetComponentCountersForUpdate", request, cancellationToken);
         }
 
         public Task<object> GetComponentFuelTypeReadingHistoryDetail(object runTimeHistoryId, CancellationToken cancellationToken)
@@ -338,19 +369,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselPMSAPI/GetComponentFuelTypeReadingHistoryDetail?runTimeHistoryId={0}", cancellationToken, QueryString.Value(runTimeHistoryId));
         }
 
-        public Task<object> GetComponentHeaderInfo(string componentId, CancellationToken cancellationToken)
+        public Task<List<CategoriesDetail>> GetComponentHeaderInfo(string componentId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselPMSAPI/GetComponentHeaderInfo?componentId={0}", cancellationToken, QueryString.Value(componentId));
+            return this.Get<List<CategoriesDetail>>("api/v1/VesselPMSAPI/GetComponentHeaderInfo?componentId={0}", cancellationToken, QueryString.Value(componentId));
         }
 
-        public Task<UpdateResponse<bool>> GetComponentList(string vesselId, CancellationToken cancellationToken)
+        public Task<List<ComponentSearchResponse>> GetComponentList(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<UpdateResponse<bool>>("api/v1/VesselPMSAPI/GetComponentList?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<List<ComponentSearchResponse>>("api/v1/VesselPMSAPI/GetComponentList?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<UpdateResponse<bool>> GetComponentParameterDetails(object request, CancellationToken cancellationToken)
+        public Task<List<ComponentParameterDetailResponse>> GetComponentParameterDetails(ComponentParameterDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/GetComponentParameterDetails", request, cancellationToken);
+            return this.PostAsJSon<List<ComponentParameterDetailResponse>, ComponentParameterDetailRequest>("api/v1/VesselPMSAPI/GetComponentParameterDetails", request, cancellationToken);
         }
 
         public Task<object> GetComponentRotationSystemAreas(CancellationToken cancellationToken)
@@ -358,14 +389,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselPMSAPI/GetComponentRotationSystemAreas", cancellationToken);
         }
 
-        public Task<object> GetComponentRunTimeHistory(object pagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<SearchCounterHistoryResponse>>> GetComponentRunTimeHistory(CorePagedRequest<SearchCounterHistoryRequest> pagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetComponentRunTimeHistory", pagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<SearchCounterHistoryResponse>>, CorePagedRequest<SearchCounterHistoryRequest>>("api/v1/VesselPMSAPI/GetComponentRunTimeHistory", pagedRequest, cancellationToken);
         }
 
-        public Task<object> GetComponentWorkOrders(object pagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<ComponentWorkOrderResponse>>> GetComponentWorkOrders(object pagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetComponentWorkOrders", pagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<ComponentWorkOrderResponse>>, object>("api/v1/VesselPMSAPI/GetComponentWorkOrders", pagedRequest, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> GetConsumableGradeDetailByVivId(object vivId, object identifier, CancellationToken cancellationToken)
@@ -373,39 +404,39 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<UpdateResponse<bool>>("api/v1/VesselPMSAPI/GetConsumableGradeDetailByVivId?vivId={0}&identifier={1}", cancellationToken, QueryString.Value(vivId), QueryString.Value(identifier));
         }
 
-        public Task<object> GetCounterComponentTree(object searchParameter, CancellationToken cancellationToken)
+        public Task<List<CounterComponentTreeResponse>> GetCounterComponentTree(SearchCounterRequest searchParameter, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselPMSAPI/GetCounterComponentTree?searchParameter={0}", cancellationToken, QueryString.Value(searchParameter));
+            return this.PostAsJSon<List<CounterComponentTreeResponse>, SearchCounterRequest>("api/v1/VesselPMSAPI/GetCounterComponentTree", searchParameter, cancellationToken);
         }
 
-        public Task<object> GetCounterMeterBrokenData(string runtimeHistoryId, CancellationToken cancellationToken)
+        public Task<CounterMeterBrokenResponse> GetCounterMeterBrokenData(string runtimeHistoryId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselPMSAPI/GetCounterMeterBrokenData?runtimeHistoryId={0}", cancellationToken, QueryString.Value(runtimeHistoryId));
+            return this.Get<CounterMeterBrokenResponse>("api/v1/VesselPMSAPI/GetCounterMeterBrokenData?runtimeHistoryId={0}", cancellationToken, QueryString.Value(runtimeHistoryId));
         }
 
-        public Task<object> GetCounterMeterCalibrationData(string runtimeHistoryId, CancellationToken cancellationToken)
+        public Task<CounterMeterCalibrateResponse> GetCounterMeterCalibrationData(string runtimeHistoryId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselPMSAPI/GetCounterMeterCalibrationData?runtimeHistoryId={0}", cancellationToken, QueryString.Value(runtimeHistoryId));
+            return this.Get<CounterMeterCalibrateResponse>("api/v1/VesselPMSAPI/GetCounterMeterCalibrationData?runtimeHistoryId={0}", cancellationToken, QueryString.Value(runtimeHistoryId));
         }
 
-        public Task<object> GetDamagedGoodsOrderLines(string vesselId, CancellationToken cancellationToken)
+        public Task<List<LandingFormItemDetail>> GetDamagedGoodsOrderLines(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselPMSAPI/GetDamagedGoodsOrderLines?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<List<LandingFormItemDetail>>("api/v1/VesselPMSAPI/GetDamagedGoodsOrderLines?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> GetDashboardCOWDetails(object pagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<ControlOfWorkDashboardDetails>>?> GetDashboardCOWDetails(object pagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetDashboardCOWDetails", pagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<ControlOfWorkDashboardDetails>>?, object>("api/v1/VesselPMSAPI/GetDashboardCOWDetails", pagedRequest, cancellationToken);
         }
 
-        public Task<object> GetDefectCOCDetailsResponse(string defectWorkCatalogueId, string defectWorkOrderId, string vesselId, CancellationToken cancellationToken)
+        public Task<UpdateDefectCOCDetailsResponse> GetDefectCOCDetailsResponse(string defectWorkCatalogueId, string defectWorkOrderId, string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselPMSAPI/GetDefectCOCDetailsResponse?defectWorkCatalogueId={0}&defectWorkOrderId={1}&vesselId={2}", cancellationToken, QueryString.Value(defectWorkCatalogueId), QueryString.Value(defectWorkOrderId), QueryString.Value(vesselId));
+            return this.Get<UpdateDefectCOCDetailsResponse>("api/v1/VesselPMSAPI/GetDefectCOCDetailsResponse?defectWorkCatalogueId={0}&defectWorkOrderId={1}&vesselId={2}", cancellationToken, QueryString.Value(defectWorkCatalogueId), QueryString.Value(defectWorkOrderId), QueryString.Value(vesselId));
         }
 
-        public Task<object> GetDefectWorkOrderRequiredParts(string dwoId, CancellationToken cancellationToken)
+        public Task<List<SearchPartResponse>> GetDefectWorkOrderRequiredParts(string dwoId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselPMSAPI/GetDefectWorkOrderRequiredParts?dwoId={0}", cancellationToken, QueryString.Value(dwoId));
+            return this.Get<List<SearchPartResponse>>("api/v1/VesselPMSAPI/GetDefectWorkOrderRequiredParts?dwoId={0}", cancellationToken, QueryString.Value(dwoId));
         }
 
         public Task<object> GetDocManLinkedComponentsDetail(string dmfId, CancellationToken cancellationToken)
@@ -418,14 +449,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselPMSAPI/GetDocManLinkedJobsDetail?dmfId={0}", cancellationToken, QueryString.Value(dmfId));
         }
 
-        public Task<object> GetExpectedLandedItemHistory(object request, CancellationToken cancellationToken)
+        public Task<List<ExpectedItemHistoryResponse>> GetExpectedLandedItemHistory(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetExpectedLandedItemHistory", request, cancellationToken);
+            return this.PostAsJSon<List<ExpectedItemHistoryResponse>, object>("api/v1/VesselPMSAPI/GetExpectedLandedItemHistory", request, cancellationToken);
         }
 
-        public Task<object> GetExpectedReceiveItems(object request, CancellationToken cancellationToken)
+        public Task<List<ExpectedReceiveItemResponse>> GetExpectedReceiveItems(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetExpectedReceiveItems", request, cancellationToken);
+            return this.PostAsJSon<List<ExpectedReceiveItemResponse>, object>("api/v1/VesselPMSAPI/GetExpectedReceiveItems", request, cancellationToken);
         }
 
         public Task<int> GetExpectedReceiveItemsCount(object request, CancellationToken cancellationToken)
@@ -433,54 +464,54 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<int, object>("api/v1/VesselPMSAPI/GetExpectedReceiveItemsCount", request, cancellationToken);
         }
 
-        public Task<object> GetFuelTypesForChildComponent(object filters, CancellationToken cancellationToken)
+        public Task<List<ComponentAttributeDetail>> GetFuelTypesForChildComponent(ComponentAttributeDetailRequest filters, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselPMSAPI/GetFuelTypesForChildComponent?filters={0}", cancellationToken, QueryString.Value(filters));
+            return this.PostAsJSon<List<ComponentAttributeDetail>, ComponentAttributeDetailRequest>("api/v1/VesselPMSAPI/GetFuelTypesForChildComponent", filters, cancellationToken);
         }
 
-        public Task<object> GetFuelTypesForParentComponent(CancellationToken cancellationToken)
+        public Task<List<ComponentAttributeDetail>> GetFuelTypesForParentComponent(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselPMSAPI/GetFuelTypesForParentComponent", cancellationToken);
+            return this.Get<List<ComponentAttributeDetail>>("api/v1/VesselPMSAPI/GetFuelTypesForParentComponent", cancellationToken);
         }
 
-        public Task<object> GetGlobalPartSearch(object searchRequest, CancellationToken cancellationToken)
+        public Task<List<VesselTechnicalOfficeResponse>> GetGlobalPartSearch(object searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetGlobalPartSearch", searchRequest, cancellationToken);
+            return this.PostAsJSon<List<VesselTechnicalOfficeResponse>, object>("api/v1/VesselPMSAPI/GetGlobalPartSearch", searchRequest, cancellationToken);
         }
 
-        public Task<object> GetGlobalPartSearchForVesselPaged(object searchRequest, CancellationToken cancellationToken)
+        public Task<List<VesselTechnicalOfficeResponse>> GetGlobalPartSearchForVesselPaged(object searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetGlobalPartSearchForVesselPaged", searchRequest, cancellationToken);
+            return this.PostAsJSon<List<VesselTechnicalOfficeResponse>, object>("api/v1/VesselPMSAPI/GetGlobalPartSearchForVesselPaged", searchRequest, cancellationToken);
         }
 
-        public Task<object> GetHierarchyComponentSpareCount(object request, CancellationToken cancellationToken)
+        public Task<List<HierarchyComponentSpareCountResponse>> GetHierarchyComponentSpareCount(HierarchyComponentSpareCountRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetHierarchyComponentSpareCount", request, cancellationToken);
+            return this.PostAsJSon<List<HierarchyComponentSpareCountResponse>, HierarchyComponentSpareCountRequest>("api/v1/VesselPMSAPI/GetHierarchyComponentSpareCount", request, cancellationToken);
         }
 
-        public Task<object> GetIncorrectItemsOrderLines(string vesselId, CancellationToken cancellationToken)
+        public Task<List<LandingFormItemDetail>> GetIncorrectItemsOrderLines(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselPMSAPI/GetIncorrectItemsOrderLines?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<List<LandingFormItemDetail>>("api/v1/VesselPMSAPI/GetIncorrectItemsOrderLines?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> GetJobAuditLogDetail(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<PPMAuditLogDetail>>> GetJobAuditLogDetail(CorePagedRequest<GetJobAuditLogDetailRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetJobAuditLogDetail", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<PPMAuditLogDetail>>, CorePagedRequest<GetJobAuditLogDetailRequest>>("api/v1/VesselPMSAPI/GetJobAuditLogDetail", request, cancellationToken);
         }
 
-        public Task<object> GetJobDetail(object searchRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<SearchJobResponse>>> GetJobDetail(object searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetJobDetail", searchRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<SearchJobResponse>>, object>("api/v1/VesselPMSAPI/GetJobDetail", searchRequest, cancellationToken);
         }
 
-        public Task<object> GetJobDetailForEdit(string vesselId, string jobId, CancellationToken cancellationToken)
+        public Task<MaintenanceJob> GetJobDetailForEdit(string vesselId, string jobId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselPMSAPI/GetJobDetailForEdit?vesselId={0}&jobId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(jobId));
+            return this.Get<MaintenanceJob>("api/v1/VesselPMSAPI/GetJobDetailForEdit?vesselId={0}&jobId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(jobId));
         }
 
-        public Task<object> GetJobHeaderDetail(string vesselId, string jobId, CancellationToken cancellationToken)
+        public Task<JobHeaderDetail> GetJobHeaderDetail(string vesselId, string jobId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselPMSAPI/GetJobHeaderDetail?vesselId={0}&jobId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(jobId));
+            return this.Get<JobHeaderDetail>("api/v1/VesselPMSAPI/GetJobHeaderDetail?vesselId={0}&jobId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(jobId));
         }
 
         public Task<object> GetJobIntervalsAndComponentIds(object pjbId, CancellationToken cancellationToken)
@@ -513,14 +544,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetJobtechnicalApprovalStatistics", request, cancellationToken);
         }
 
-        public Task<object> GetLandedItemsHistory(object request, CancellationToken cancellationToken)
+        public Task<List<LandedItemHistoryResponse>> GetLandedItemsHistory(LandedItemHistoryRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetLandedItemsHistory", request, cancellationToken);
+            return this.PostAsJSon<List<LandedItemHistoryResponse>, LandedItemHistoryRequest>("api/v1/VesselPMSAPI/GetLandedItemsHistory", request, cancellationToken);
         }
 
-        public Task<object> GetLandingBasketAuditLogs(string vesselId, CancellationToken cancellationToken)
+        public Task<List<PPMAuditLogDetail>> GetLandingBasketAuditLogs(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselPMSAPI/GetLandingBasketAuditLogs?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<List<PPMAuditLogDetail>>("api/v1/VesselPMSAPI/GetLandingBasketAuditLogs?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
         public Task<int> GetLandingBasketCount(object identifier, CancellationToken cancellationToken)
@@ -528,24 +559,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<int>("api/v1/VesselPMSAPI/GetLandingBasketCount?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
-        public Task<object> GetLandingBasketDetail(object request, CancellationToken cancellationToken)
+        public Task<List<LandingBasketResponse>> GetLandingBasketDetail(LandingBasketRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetLandingBasketDetail", request, cancellationToken);
+            return this.PostAsJSon<List<LandingBasketResponse>, LandingBasketRequest>("api/v1/VesselPMSAPI/GetLandingBasketDetail", request, cancellationToken);
         }
 
-        public Task<object> GetLandingBasketRequestDetail(object request, CancellationToken cancellationToken)
+        public Task<List<LandingBasketRequestedQtyDetail>> GetLandingBasketRequestDetail(LandingBasketRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetLandingBasketRequestDetail", request, cancellationToken);
+            return this.PostAsJSon<List<LandingBasketRequestedQtyDetail>, LandingBasketRequest>("api/v1/VesselPMSAPI/GetLandingBasketRequestDetail", request, cancellationToken);
         }
 
-        public Task<object> GetLandingFormAuditLogDetail(object request, CancellationToken cancellationToken)
+        public Task<List<PPMAuditLogDetail>> GetLandingFormAuditLogDetail(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetLandingFormAuditLogDetail", request, cancellationToken);
+            return this.PostAsJSon<List<PPMAuditLogDetail>, object>("api/v1/VesselPMSAPI/GetLandingFormAuditLogDetail", request, cancellationToken);
         }
 
-        public Task<object> GetLandingFormDetail(object vesselId, object lfdId, CancellationToken cancellationToken)
+        public Task<LandingFormDetail> GetLandingFormDetail(object vesselId, object lfdId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselPMSAPI/GetLandingFormDetail?vesselId={0}&lfdId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(lfdId));
+            return this.Get<LandingFormDetail>("api/v1/VesselPMSAPI/GetLandingFormDetail?vesselId={0}&lfdId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(lfdId));
         }
 
         public Task<object> GetLandingFormItemAvailableLocation(string vivId, CancellationToken cancellationToken)
@@ -553,24 +584,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselPMSAPI/GetLandingFormItemAvailableLocation?vivId={0}", cancellationToken, QueryString.Value(vivId));
         }
 
-        public Task<object> GetLandingFormItems(string vesselId, string lfdId, CancellationToken cancellationToken)
+        public Task<List<LandingFormItemDetail>> GetLandingFormItems(string vesselId, string lfdId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselPMSAPI/GetLandingFormItems?vesselId={0}&lfdId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(lfdId));
+            return this.Get<List<LandingFormItemDetail>>("api/v1/VesselPMSAPI/GetLandingFormItems?vesselId={0}&lfdId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(lfdId));
         }
 
-        public Task<object> GetLandingFormPreviewPaged(object pagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<LandingFormDetailResponse>>> GetLandingFormPreviewPaged(object pagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetLandingFormPreviewPaged", pagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<LandingFormDetailResponse>>, object>("api/v1/VesselPMSAPI/GetLandingFormPreviewPaged", pagedRequest, cancellationToken);
         }
 
-        public Task<object> GetLandingForms(object request, CancellationToken cancellationToken)
+        public Task<List<LandingFormDetailResponse>> GetLandingForms(LandingFormDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetLandingForms", request, cancellationToken);
+            return this.PostAsJSon<List<LandingFormDetailResponse>, LandingFormDetailRequest>("api/v1/VesselPMSAPI/GetLandingForms", request, cancellationToken);
         }
 
-        public Task<object> GetLastMeterResetReadings(object request, CancellationToken cancellationToken)
+        public Task<List<ComponentLastResetMeterReading>> GetLastMeterResetReadings(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetLastMeterResetReadings", request, cancellationToken);
+            return this.PostAsJSon<List<ComponentLastResetMeterReading>, object>("api/v1/VesselPMSAPI/GetLastMeterResetReadings", request, cancellationToken);
         }
 
         public Task<object> GetLatestInventoryStockVerificationHistoryByLocation(object request, CancellationToken cancellationToken)
@@ -583,84 +614,84 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetLatestInventoryStockVerificationHistoryDetail", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> GetLatestWorkOrderAndRescheduleDataFromOffice(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> GetLatestWorkOrderAndRescheduleDataFromOffice(LatestWorkOrderRescheduleOfficeDataRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/GetLatestWorkOrderAndRescheduleDataFromOffice", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, LatestWorkOrderRescheduleOfficeDataRequest>("api/v1/VesselPMSAPI/GetLatestWorkOrderAndRescheduleDataFromOffice", request, cancellationToken);
         }
 
-        public Task<object> GetLinkedCertificateDefectCOCDetails(string dwoId, string vesselId, CancellationToken cancellationToken)
+        public Task<List<CertificatePreview>> GetLinkedCertificateDefectCOCDetails(string dwoId, string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselPMSAPI/GetLinkedCertificateDefectCOCDetails?dwoId={0}&vesselId={1}", cancellationToken, QueryString.Value(dwoId), QueryString.Value(vesselId));
+            return this.Get<List<CertificatePreview>>("api/v1/VesselPMSAPI/GetLinkedCertificateDefectCOCDetails?dwoId={0}&vesselId={1}", cancellationToken, QueryString.Value(dwoId), QueryString.Value(vesselId));
         }
 
-        public Task<UpdateResponse<bool>> GetLinkedHazoccDefectDetails(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> GetLinkedHazoccDefectDetails(LinkedHazoccListRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/GetLinkedHazoccDefectDetails", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, LinkedHazoccListRequest>("api/v1/VesselPMSAPI/GetLinkedHazoccDefectDetails", request, cancellationToken);
         }
 
-        public Task<object> GetLinkedHazoccForComponent(object request, CancellationToken cancellationToken)
+        public Task<List<LinkedHazoccForComponentResponse>> GetLinkedHazoccForComponent(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetLinkedHazoccForComponent", request, cancellationToken);
+            return this.PostAsJSon<List<LinkedHazoccForComponentResponse>, object>("api/v1/VesselPMSAPI/GetLinkedHazoccForComponent", request, cancellationToken);
         }
 
-        public Task<object> GetLinkedInspectionDefectCOCDetails(string dwoId, string vesselId, CancellationToken cancellationToken)
+        public Task<List<CertificatePreview>> GetLinkedInspectionDefectCOCDetails(string dwoId, string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselPMSAPI/GetLinkedInspectionDefectCOCDetails?dwoId={0}&vesselId={1}", cancellationToken, QueryString.Value(dwoId), QueryString.Value(vesselId));
+            return this.Get<List<CertificatePreview>>("api/v1/VesselPMSAPI/GetLinkedInspectionDefectCOCDetails?dwoId={0}&vesselId={1}", cancellationToken, QueryString.Value(dwoId), QueryString.Value(vesselId));
         }
 
-        public Task<object> GetLinkedInspectionFindingsForComponent(object request, CancellationToken cancellationToken)
+        public Task<List<LinkedFindingForComponentResponse>> GetLinkedInspectionFindingsForComponent(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetLinkedInspectionFindingsForComponent", request, cancellationToken);
+            return this.PostAsJSon<List<LinkedFindingForComponentResponse>, object>("api/v1/VesselPMSAPI/GetLinkedInspectionFindingsForComponent", request, cancellationToken);
         }
 
-        public Task<object> GetLinkedWorkOrderHistory(object request, CancellationToken cancellationToken)
+        public Task<List<LinkedDefectCorrectiveActionResponse>> GetLinkedWorkOrderHistory(LinkedModuleDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetLinkedWorkOrderHistory", request, cancellationToken);
+            return this.PostAsJSon<List<LinkedDefectCorrectiveActionResponse>, LinkedModuleDetailRequest>("api/v1/VesselPMSAPI/GetLinkedWorkOrderHistory", request, cancellationToken);
         }
 
-        public Task<object> GetLinkedWorkOrderHistoryDetails(object request, CancellationToken cancellationToken)
+        public Task<object> GetLinkedWorkOrderHistoryDetails(VesModuleAssociationDetail request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetLinkedWorkOrderHistoryDetails", request, cancellationToken);
+            return this.PostAsJSon<object, VesModuleAssociationDetail>("api/v1/VesselPMSAPI/GetLinkedWorkOrderHistoryDetails", request, cancellationToken);
         }
 
-        public Task<object> GetLinkedWorkOrders(object request, CancellationToken cancellationToken)
+        public Task<List<LinkedDrillCampaignResponse>> GetLinkedWorkOrders(LinkedModuleDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetLinkedWorkOrders", request, cancellationToken);
+            return this.PostAsJSon<List<LinkedDrillCampaignResponse>, LinkedModuleDetailRequest>("api/v1/VesselPMSAPI/GetLinkedWorkOrders", request, cancellationToken);
         }
 
-        public Task<object> GetLinkedWorkOrdersDetail(object linkedModuleRequest, CancellationToken cancellationToken)
+        public Task<List<LinkedWorkOrderDetail>> GetLinkedWorkOrdersDetail(LinkedModuleDetailRequest linkedModuleRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetLinkedWorkOrdersDetail", linkedModuleRequest, cancellationToken);
+            return this.PostAsJSon<List<LinkedWorkOrderDetail>, LinkedModuleDetailRequest>("api/v1/VesselPMSAPI/GetLinkedWorkOrdersDetail", linkedModuleRequest, cancellationToken);
         }
 
-        public Task<object> GetLubeOilComponentGradeDetails(string ptrId, string vesselId, CancellationToken cancellationToken)
+        public Task<List<ComponentParameterDetailResponse>> GetLubeOilComponentGradeDetails(string ptrId, string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselPMSAPI/GetLubeOilComponentGradeDetails?ptrId={0}&vesselId={1}", cancellationToken, QueryString.Value(ptrId), QueryString.Value(vesselId));
+            return this.Get<List<ComponentParameterDetailResponse>>("api/v1/VesselPMSAPI/GetLubeOilComponentGradeDetails?ptrId={0}&vesselId={1}", cancellationToken, QueryString.Value(ptrId), QueryString.Value(vesselId));
         }
 
-        public Task<object> GetLubeOilConsumptionAuditLog(object request, CancellationToken cancellationToken)
+        public Task<List<LubeOilConsumptionAuditLogDetail>> GetLubeOilConsumptionAuditLog(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetLubeOilConsumptionAuditLog", request, cancellationToken);
+            return this.PostAsJSon<List<LubeOilConsumptionAuditLogDetail>, object>("api/v1/VesselPMSAPI/GetLubeOilConsumptionAuditLog", request, cancellationToken);
         }
 
-        public Task<object> GetLubeOilConsumptionDashboardResponse(object request, CancellationToken cancellationToken)
+        public Task<List<LubeOilConsumptionDashboardResponse>> GetLubeOilConsumptionDashboardResponse(LubeOilConsumptionDashboardRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetLubeOilConsumptionDashboardResponse", request, cancellationToken);
+            return this.PostAsJSon<List<LubeOilConsumptionDashboardResponse>, LubeOilConsumptionDashboardRequest>("api/v1/VesselPMSAPI/GetLubeOilConsumptionDashboardResponse", request, cancellationToken);
         }
 
-        public Task<object> GetLubeOilDashboardGradeConsumptionDetail(object request, CancellationToken cancellationToken)
+        public Task<List<LubeOilGradeConsumptionDetail>> GetLubeOilDashboardGradeConsumptionDetail(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetLubeOilDashboardGradeConsumptionDetail", request, cancellationToken);
+            return this.PostAsJSon<List<LubeOilGradeConsumptionDetail>, object>("api/v1/VesselPMSAPI/GetLubeOilDashboardGradeConsumptionDetail", request, cancellationToken);
         }
 
-        public Task<object> GetLubeOilDashboardGradeWiseDetail(object request, CancellationToken cancellationToken)
+        public Task<List<LubeOilGradeConsumptionDetail>> GetLubeOilDashboardGradeWiseDetail(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetLubeOilDashboardGradeWiseDetail", request, cancellationToken);
+            return this.PostAsJSon<List<LubeOilGradeConsumptionDetail>, object>("api/v1/VesselPMSAPI/GetLubeOilDashboardGradeWiseDetail", request, cancellationToken);
         }
 
-        public Task<object> GetLubeOilGradeConsumptionData(object request, CancellationToken cancellationToken)
+        public Task<List<LubeOilGradeConsumptionDetail>> GetLubeOilGradeConsumptionData(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetLubeOilGradeConsumptionData", request, cancellationToken);
+            return this.PostAsJSon<List<LubeOilGradeConsumptionDetail>, object>("api/v1/VesselPMSAPI/GetLubeOilGradeConsumptionData", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> GetLubeOilGradeDetailsPaged(object request, CancellationToken cancellationToken)
@@ -668,19 +699,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/GetLubeOilGradeDetailsPaged", request, cancellationToken);
         }
 
-        public Task<object> GetLubeOilGradeSupplyData(object request, CancellationToken cancellationToken)
+        public Task<List<LubeOilGradeSupplyDetail>> GetLubeOilGradeSupplyData(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetLubeOilGradeSupplyData", request, cancellationToken);
+            return this.PostAsJSon<List<LubeOilGradeSupplyDetail>, object>("api/v1/VesselPMSAPI/GetLubeOilGradeSupplyData", request, cancellationToken);
         }
 
-        public Task<object> GetLubeOilGradeWiseDetail(object request, CancellationToken cancellationToken)
+        public Task<List<LubeOilGradeConsumptionDetail>> GetLubeOilGradeWiseDetail(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetLubeOilGradeWiseDetail", request, cancellationToken);
+            return this.PostAsJSon<List<LubeOilGradeConsumptionDetail>, object>("api/v1/VesselPMSAPI/GetLubeOilGradeWiseDetail", request, cancellationToken);
         }
 
-        public Task<object> GetLubeOilGradeWiseEquipmentSummary(object request, CancellationToken cancellationToken)
+        public Task<List<LubeOilGradeWiseEquipmentSummary>> GetLubeOilGradeWiseEquipmentSummary(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetLubeOilGradeWiseEquipmentSummary", request, cancellationToken);
+            return this.PostAsJSon<List<LubeOilGradeWiseEquipmentSummary>, object>("api/v1/VesselPMSAPI/GetLubeOilGradeWiseEquipmentSummary", request, cancellationToken);
         }
 
         public Task<int?> GetLubeOilMappedComponentCount(object identifier, CancellationToken cancellationToken)
@@ -698,29 +729,29 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<UpdateResponse<bool>>("api/v1/VesselPMSAPI/GetLubeOilSetupStatistics?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> GetMaintenanceAttributesBySearchParam(object request, CancellationToken cancellationToken)
+        public Task<List<MaintenanceAttributeLookup>> GetMaintenanceAttributesBySearchParam(MaintenanceAttributeRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetMaintenanceAttributesBySearchParam", request, cancellationToken);
+            return this.PostAsJSon<List<MaintenanceAttributeLookup>, MaintenanceAttributeRequest>("api/v1/VesselPMSAPI/GetMaintenanceAttributesBySearchParam", request, cancellationToken);
         }
 
-        public Task<object> GetMappedWorkOrderByVivId(object request, CancellationToken cancellationToken)
+        public Task<List<MappedWorkOrderResponse>> GetMappedWorkOrderByVivId(MappedWorkOrderRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetMappedWorkOrderByVivId", request, cancellationToken);
+            return this.PostAsJSon<List<MappedWorkOrderResponse>, MappedWorkOrderRequest>("api/v1/VesselPMSAPI/GetMappedWorkOrderByVivId", request, cancellationToken);
         }
 
-        public Task<object> GetMappedWorkOrderDetailForSpare(object request, CancellationToken cancellationToken)
+        public Task<List<BlockedSpareDetail>> GetMappedWorkOrderDetailForSpare(BlockedSpareDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetMappedWorkOrderDetailForSpare", request, cancellationToken);
+            return this.PostAsJSon<List<BlockedSpareDetail>, BlockedSpareDetailRequest>("api/v1/VesselPMSAPI/GetMappedWorkOrderDetailForSpare", request, cancellationToken);
         }
 
-        public Task<object> GetMonthlyReportLatestSubmissionData(object request, CancellationToken cancellationToken)
+        public Task<MonthlyReportSubmissionData> GetMonthlyReportLatestSubmissionData(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetMonthlyReportLatestSubmissionData", request, cancellationToken);
+            return this.PostAsJSon<MonthlyReportSubmissionData, object>("api/v1/VesselPMSAPI/GetMonthlyReportLatestSubmissionData", request, cancellationToken);
         }
 
-        public Task<object> GetOfficeJobDescription(object request, CancellationToken cancellationToken)
+        public Task<OfficeJobDescriptionResponse> GetOfficeJobDescription(OfficeJobDescriptionRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetOfficeJobDescription", request, cancellationToken);
+            return this.PostAsJSon<OfficeJobDescriptionResponse, OfficeJobDescriptionRequest>("api/v1/VesselPMSAPI/GetOfficeJobDescription", request, cancellationToken);
         }
 
         public Task<object> GetOfficeKeyUserDetails(string vlk_id, CancellationToken cancellationToken)
@@ -728,19 +759,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselPMSAPI/GetOfficeKeyUserDetails?vlk_id={0}", cancellationToken, QueryString.Value(vlk_id));
         }
 
-        public Task<object> GetOilGradeTypePagedService(object pagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<OilGradeTypeDetail>>> GetOilGradeTypePagedService(object pagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetOilGradeTypePagedService", pagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<OilGradeTypeDetail>>, object>("api/v1/VesselPMSAPI/GetOilGradeTypePagedService", pagedRequest, cancellationToken);
         }
 
-        public Task<object> GetPMSAwatingApprovalDetail(string identifier, CancellationToken cancellationToken)
+        public Task<List<PMSAwatingApprovalDetail>> GetPMSAwatingApprovalDetail(string identifier, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselPMSAPI/GetPMSAwatingApprovalDetail?identifier={0}", cancellationToken, QueryString.Value(identifier));
+            return this.Get<List<PMSAwatingApprovalDetail>>("api/v1/VesselPMSAPI/GetPMSAwatingApprovalDetail?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
-        public Task<object> GetParentCOWDetailForEditReview(object request, CancellationToken cancellationToken)
+        public Task<List<MappedSafetyPrecautionResponse>> GetParentCOWDetailForEditReview(EditReviewParentCOWDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetParentCOWDetailForEditReview", request, cancellationToken);
+            return this.PostAsJSon<List<MappedSafetyPrecautionResponse>, EditReviewParentCOWDetailRequest>("api/v1/VesselPMSAPI/GetParentCOWDetailForEditReview", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> GetParentCOWDetailForNavigation(string workPlanningId, CancellationToken cancellationToken)
@@ -748,9 +779,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<UpdateResponse<bool>>("api/v1/VesselPMSAPI/GetParentCOWDetailForNavigation?workPlanningId={0}", cancellationToken, QueryString.Value(workPlanningId));
         }
 
-        public Task<object> GetParentComponentFuelTypes(string vesselId, string componentId, CancellationToken cancellationToken)
+        public Task<UpdateResponse<CalibrateComponentCounterRequest>> GetParentComponentFuelTypes(string vesselId, string componentId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselPMSAPI/GetParentComponentFuelTypes?vesselId={0}&componentId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(componentId));
+            return this.Get<UpdateResponse<CalibrateComponentCounterRequest>>("api/v1/VesselPMSAPI/GetParentComponentFuelTypes?vesselId={0}&componentId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(componentId));
         }
 
         public Task<object> GetParentCounterMeterDetail(object request, CancellationToken cancellationToken)
@@ -758,24 +789,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetParentCounterMeterDetail", request, cancellationToken);
         }
 
-        public Task<object> GetPartsForDefectReportWorkDone(object request, CancellationToken cancellationToken)
+        public Task<List<SearchPartResponse>> GetPartsForDefectReportWorkDone(DefectReportWorkDonePartsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetPartsForDefectReportWorkDone", request, cancellationToken);
+            return this.PostAsJSon<List<SearchPartResponse>, DefectReportWorkDonePartsRequest>("api/v1/VesselPMSAPI/GetPartsForDefectReportWorkDone", request, cancellationToken);
         }
 
-        public Task<object> GetPartsForWorkOrderReportWorkDone(object pagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<SearchPartResponse>>> GetPartsForWorkOrderReportWorkDone(object pagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetPartsForWorkOrderReportWorkDone", pagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<SearchPartResponse>>, object>("api/v1/VesselPMSAPI/GetPartsForWorkOrderReportWorkDone", pagedRequest, cancellationToken);
         }
 
-        public Task<object> GetPerformanceReportWOHistory(string vesselId, int inLastDays, CancellationToken cancellationToken)
+        public Task<List<WorkOrderResceduleDetail>> GetPerformanceReportWOHistory(string vesselId, int inLastDays, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselPMSAPI/GetPerformanceReportWOHistory?vesselId={0}&inLastDays={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(inLastDays));
+            return this.Get<List<WorkOrderResceduleDetail>>("api/v1/VesselPMSAPI/GetPerformanceReportWOHistory?vesselId={0}&inLastDays={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(inLastDays));
         }
 
-        public Task<object> GetPreviousReportedWorkOrderJsaDetail(object sourceId, CancellationToken cancellationToken)
+        public Task<WorkOrderJsaJobDetail> GetPreviousReportedWorkOrderJsaDetail(object sourceId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselPMSAPI/GetPreviousReportedWorkOrderJsaDetail?sourceId={0}", cancellationToken, QueryString.Value(sourceId));
+            return this.Get<WorkOrderJsaJobDetail>("api/v1/VesselPMSAPI/GetPreviousReportedWorkOrderJsaDetail?sourceId={0}", cancellationToken, QueryString.Value(sourceId));
         }
 
         public Task<int> GetPurchaseBasketCount(string vesselId, CancellationToken cancellationToken)
@@ -783,9 +814,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<int>("api/v1/VesselPMSAPI/GetPurchaseBasketCount?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> GetPurchaseBasketList(object pagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<PurchaseBasketResponse>>> GetPurchaseBasketList(object pagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetPurchaseBasketList", pagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<PurchaseBasketResponse>>, object>("api/v1/VesselPMSAPI/GetPurchaseBasketList", pagedRequest, cancellationToken);
         }
 
         public Task<object> GetReasonCodes(object request, CancellationToken cancellationToken)
@@ -793,49 +824,49 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetReasonCodes", request, cancellationToken);
         }
 
-        public Task<object> GetReceiveFormDetail(string vesselId, string lfdId, CancellationToken cancellationToken)
+        public Task<LandingFormDetail> GetReceiveFormDetail(string vesselId, string lfdId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselPMSAPI/GetReceiveFormDetail?vesselId={0}&lfdId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(lfdId));
+            return this.Get<LandingFormDetail>("api/v1/VesselPMSAPI/GetReceiveFormDetail?vesselId={0}&lfdId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(lfdId));
         }
 
-        public Task<object> GetReceiveFormItems(string vesselId, string lfdId, CancellationToken cancellationToken)
+        public Task<List<LandingFormItemDetail>> GetReceiveFormItems(string vesselId, string lfdId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselPMSAPI/GetReceiveFormItems?vesselId={0}&lfdId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(lfdId));
+            return this.Get<List<LandingFormItemDetail>>("api/v1/VesselPMSAPI/GetReceiveFormItems?vesselId={0}&lfdId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(lfdId));
         }
 
-        public Task<object> GetRecentWorkOrderHistoryToUpdate(object request, CancellationToken cancellationToken)
+        public Task<List<RecentWorkOrderHistoryResponse>> GetRecentWorkOrderHistoryToUpdate(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetRecentWorkOrderHistoryToUpdate", request, cancellationToken);
+            return this.PostAsJSon<List<RecentWorkOrderHistoryResponse>, object>("api/v1/VesselPMSAPI/GetRecentWorkOrderHistoryToUpdate", request, cancellationToken);
         }
 
-        public Task<object> GetRejectedReportWorkDoneList(object identifier, CancellationToken cancellationToken)
+        public Task<List<RejectedReportWorkDoneDetail>> GetRejectedReportWorkDoneList(object identifier, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselPMSAPI/GetRejectedReportWorkDoneList?identifier={0}", cancellationToken, QueryString.Value(identifier));
+            return this.Get<List<RejectedReportWorkDoneDetail>>("api/v1/VesselPMSAPI/GetRejectedReportWorkDoneList?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
-        public Task<object> GetRejectedReportWorkDoneListToAcknowledege(object identifier, CancellationToken cancellationToken)
+        public Task<List<RejectedReportWorkDoneDetail>> GetRejectedReportWorkDoneListToAcknowledege(object identifier, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselPMSAPI/GetRejectedReportWorkDoneListToAcknowledege?identifier={0}", cancellationToken, QueryString.Value(identifier));
+            return this.Get<List<RejectedReportWorkDoneDetail>>("api/v1/VesselPMSAPI/GetRejectedReportWorkDoneListToAcknowledege?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
-        public Task<object> GetRelatedJobsDetail(object request, CancellationToken cancellationToken)
+        public Task<List<RelatedJobsDetailResponse>> GetRelatedJobsDetail(RelatedJobsDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetRelatedJobsDetail", request, cancellationToken);
+            return this.PostAsJSon<List<RelatedJobsDetailResponse>, RelatedJobsDetailRequest>("api/v1/VesselPMSAPI/GetRelatedJobsDetail", request, cancellationToken);
         }
 
-        public Task<object> GetReportPerformanceHistoryByPwhId(string workOrderHistoryId, CancellationToken cancellationToken)
+        public Task<List<RescheduleWorkOrderDetail>> GetReportPerformanceHistoryByPwhId(string workOrderHistoryId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselPMSAPI/GetReportPerformanceHistoryByPwhId?workOrderHistoryId={0}", cancellationToken, QueryString.Value(workOrderHistoryId));
+            return this.Get<List<RescheduleWorkOrderDetail>>("api/v1/VesselPMSAPI/GetReportPerformanceHistoryByPwhId?workOrderHistoryId={0}", cancellationToken, QueryString.Value(workOrderHistoryId));
         }
 
-        public Task<object> GetReportedRoundWOForEdit(string vesselId, string workOrderHistoryId, CancellationToken cancellationToken)
+        public Task<RoundsReportWorkOrder> GetReportedRoundWOForEdit(string vesselId, string workOrderHistoryId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselPMSAPI/GetReportedRoundWOForEdit?vesselId={0}&workOrderHistoryId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(workOrderHistoryId));
+            return this.Get<RoundsReportWorkOrder>("api/v1/VesselPMSAPI/GetReportedRoundWOForEdit?vesselId={0}&workOrderHistoryId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(workOrderHistoryId));
         }
 
-        public Task<object> GetRequestedQtyDetail(object mainComponentId, string vesselInventoryId, CancellationToken cancellationToken)
+        public Task<List<PendingOrderDetailResponse>> GetRequestedQtyDetail(object mainComponentId, string vesselInventoryId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselPMSAPI/GetRequestedQtyDetail?mainComponentId={0}&vesselInventoryId={1}", cancellationToken, QueryString.Value(mainComponentId), QueryString.Value(vesselInventoryId));
+            return this.Get<List<PendingOrderDetailResponse>>("api/v1/VesselPMSAPI/GetRequestedQtyDetail?mainComponentId={0}&vesselInventoryId={1}", cancellationToken, QueryString.Value(mainComponentId), QueryString.Value(vesselInventoryId));
         }
 
         public Task<string> GetRescheduleRequestLinkedMocId(object porId, CancellationToken cancellationToken)
@@ -843,14 +874,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<string>("api/v1/VesselPMSAPI/GetRescheduleRequestLinkedMocId?porId={0}", cancellationToken, QueryString.Value(porId));
         }
 
-        public Task<object> GetRescheduleWorkOrderForEdit(object request, CancellationToken cancellationToken)
+        public Task<RescheduleWorkOrderDetail> GetRescheduleWorkOrderForEdit(RescheduleRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetRescheduleWorkOrderForEdit", request, cancellationToken);
+            return this.PostAsJSon<RescheduleWorkOrderDetail, RescheduleRequest>("api/v1/VesselPMSAPI/GetRescheduleWorkOrderForEdit", request, cancellationToken);
         }
 
-        public Task<object> GetReviseRescheduleHistory(object porRequestId, object pwoId, CancellationToken cancellationToken)
+        public Task<List<ReviseRescheduleHistory>> GetReviseRescheduleHistory(object porRequestId, object pwoId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselPMSAPI/GetReviseRescheduleHistory?porRequestId={0}&pwoId={1}", cancellationToken, QueryString.Value(porRequestId), QueryString.Value(pwoId));
+            return this.Get<List<ReviseRescheduleHistory>>("api/v1/VesselPMSAPI/GetReviseRescheduleHistory?porRequestId={0}&pwoId={1}", cancellationToken, QueryString.Value(porRequestId), QueryString.Value(pwoId));
         }
 
         public Task<object> GetRoundWOPlannedForDetails(object value, CancellationToken cancellationToken)
@@ -858,79 +889,79 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselPMSAPI/GetRoundWOPlannedForDetails?value={0}", cancellationToken, QueryString.Value(value));
         }
 
-        public Task<object> GetRoundsWODetailForReport(string vesselId, string workOrderId, CancellationToken cancellationToken)
+        public Task<RoundsReportWorkOrder> GetRoundsWODetailForReport(string vesselId, string workOrderId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselPMSAPI/GetRoundsWODetailForReport?vesselId={0}&workOrderId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(workOrderId));
+            return this.Get<RoundsReportWorkOrder>("api/v1/VesselPMSAPI/GetRoundsWODetailForReport?vesselId={0}&workOrderId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(workOrderId));
         }
 
-        public Task<object> GetSpareAuditLogDetail(object request, CancellationToken cancellationToken)
+        public Task<List<PPMAuditLogDetail>> GetSpareAuditLogDetail(GetSpareAuditLogDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetSpareAuditLogDetail", request, cancellationToken);
+            return this.PostAsJSon<List<PPMAuditLogDetail>, GetSpareAuditLogDetailRequest>("api/v1/VesselPMSAPI/GetSpareAuditLogDetail", request, cancellationToken);
         }
 
-        public Task<object> GetSpareForecastStatistic(object request, CancellationToken cancellationToken)
+        public Task<List<SpareForecastStatistic>?> GetSpareForecastStatistic(SpareForecastStatisticRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetSpareForecastStatistic", request, cancellationToken);
+            return this.PostAsJSon<List<SpareForecastStatistic>?, SpareForecastStatisticRequest>("api/v1/VesselPMSAPI/GetSpareForecastStatistic", request, cancellationToken);
         }
 
-        public Task<object> GetSpareForecastSummary(object pagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<SpareForecastSummaryDetail>>> GetSpareForecastSummary(object pagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetSpareForecastSummary", pagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<SpareForecastSummaryDetail>>, object>("api/v1/VesselPMSAPI/GetSpareForecastSummary", pagedRequest, cancellationToken);
         }
 
-        public Task<object> GetSpareLocationDetail(object request, CancellationToken cancellationToken)
+        public Task<List<SearchPartResponse>> GetSpareLocationDetail(SearchPartRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetSpareLocationDetail", request, cancellationToken);
+            return this.PostAsJSon<List<SearchPartResponse>, SearchPartRequest>("api/v1/VesselPMSAPI/GetSpareLocationDetail", request, cancellationToken);
         }
 
-        public Task<object> GetSparePartHeaderDetail(string vesselInventoryId, CancellationToken cancellationToken)
+        public Task<SearchPartResponse> GetSparePartHeaderDetail(string vesselInventoryId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselPMSAPI/GetSparePartHeaderDetail?vesselInventoryId={0}", cancellationToken, QueryString.Value(vesselInventoryId));
+            return this.Get<SearchPartResponse>("api/v1/VesselPMSAPI/GetSparePartHeaderDetail?vesselInventoryId={0}", cancellationToken, QueryString.Value(vesselInventoryId));
         }
 
-        public Task<object> GetSparePartsPaged(object searchRequest, CancellationToken cancellationToken)
+        public Task<object> GetSparePartsPaged(SearchSparePartRequest searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetSparePartsPaged", searchRequest, cancellationToken);
+            return this.PostAsJSon<object, SearchSparePartRequest>("api/v1/VesselPMSAPI/GetSparePartsPaged", searchRequest, cancellationToken);
         }
 
-        public Task<object> GetSparePurchaseHistory(string vesselInventoryId, CancellationToken cancellationToken)
+        public Task<List<SparePurchaseHistory>> GetSparePurchaseHistory(string vesselInventoryId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselPMSAPI/GetSparePurchaseHistory?vesselInventoryId={0}", cancellationToken, QueryString.Value(vesselInventoryId));
+            return this.Get<List<SparePurchaseHistory>>("api/v1/VesselPMSAPI/GetSparePurchaseHistory?vesselInventoryId={0}", cancellationToken, QueryString.Value(vesselInventoryId));
         }
 
-        public Task<object> GetSpareReconcileHistory(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<SpareReconcileConsumptionHistory>>> GetSpareReconcileHistory(SpareReconcileHistoryRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetSpareReconcileHistory", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<SpareReconcileConsumptionHistory>>, SpareReconcileHistoryRequest>("api/v1/VesselPMSAPI/GetSpareReconcileHistory", request, cancellationToken);
         }
 
-        public Task<object> GetSpareSerialNumberDetails(object request, CancellationToken cancellationToken)
+        public Task<List<SpareSerialNumberDetailResponse>> GetSpareSerialNumberDetails(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetSpareSerialNumberDetails", request, cancellationToken);
+            return this.PostAsJSon<List<SpareSerialNumberDetailResponse>, object>("api/v1/VesselPMSAPI/GetSpareSerialNumberDetails", request, cancellationToken);
         }
 
-        public Task<object> GetSpareStatistics(string selectedSpareId, CancellationToken cancellationToken)
+        public Task<SpareStatistic> GetSpareStatistics(string selectedSpareId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselPMSAPI/GetSpareStatistics?selectedSpareId={0}", cancellationToken, QueryString.Value(selectedSpareId));
+            return this.Get<SpareStatistic>("api/v1/VesselPMSAPI/GetSpareStatistics?selectedSpareId={0}", cancellationToken, QueryString.Value(selectedSpareId));
         }
 
-        public Task<object> GetSpareSummaryStats(string vesselId, CancellationToken cancellationToken)
+        public Task<List<SpareSummaryStatResponse>> GetSpareSummaryStats(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselPMSAPI/GetSpareSummaryStats?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<List<SpareSummaryStatResponse>>("api/v1/VesselPMSAPI/GetSpareSummaryStats?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> GetSpareUniqueIdentifierDetailsBySsnId(string ssnId, CancellationToken cancellationToken)
+        public Task<SpareSerialNumberDetailResponse> GetSpareUniqueIdentifierDetailsBySsnId(string ssnId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselPMSAPI/GetSpareUniqueIdentifierDetailsBySsnId?ssnId={0}", cancellationToken, QueryString.Value(ssnId));
+            return this.Get<SpareSerialNumberDetailResponse>("api/v1/VesselPMSAPI/GetSpareUniqueIdentifierDetailsBySsnId?ssnId={0}", cancellationToken, QueryString.Value(ssnId));
         }
 
-        public Task<object> GetSpareUsageHistory(string vesselInventoryId, CancellationToken cancellationToken)
+        public Task<List<SpareUsageHistoryDetail>> GetSpareUsageHistory(string vesselInventoryId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselPMSAPI/GetSpareUsageHistory?vesselInventoryId={0}", cancellationToken, QueryString.Value(vesselInventoryId));
+            return this.Get<List<SpareUsageHistoryDetail>>("api/v1/VesselPMSAPI/GetSpareUsageHistory?vesselInventoryId={0}", cancellationToken, QueryString.Value(vesselInventoryId));
         }
 
-        public Task<object> GetSupplierDetailsForLandingItem(object request, CancellationToken cancellationToken)
+        public Task<List<SupplierDetailResponse>> GetSupplierDetailsForLandingItem(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetSupplierDetailsForLandingItem", request, cancellationToken);
+            return this.PostAsJSon<List<SupplierDetailResponse>, object>("api/v1/VesselPMSAPI/GetSupplierDetailsForLandingItem", request, cancellationToken);
         }
 
         public Task<object> GetSystemAreaAttributeDetails(string systemAreaId, CancellationToken cancellationToken)
@@ -938,39 +969,39 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselPMSAPI/GetSystemAreaAttributeDetails?systemAreaId={0}", cancellationToken, QueryString.Value(systemAreaId));
         }
 
-        public Task<object> GetTMDBPmsTechnical(object request)
+        public Task<List<PMSTechnicalDetails>> GetTMDBPmsTechnical(GetTMDBPmsTechnicalRequest request)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetTMDBPmsTechnical", request);
+            return this.PostAsJSon<List<PMSTechnicalDetails>, GetTMDBPmsTechnicalRequest>("api/v1/VesselPMSAPI/GetTMDBPmsTechnical", request);
         }
 
-        public Task<object> GetTriggeredWorkOrders(object pwhId, object pwoId, CancellationToken cancellationToken)
+        public Task<List<JobsToTrigger>> GetTriggeredWorkOrders(object pwhId, object pwoId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselPMSAPI/GetTriggeredWorkOrders?pwhId={0}&pwoId={1}", cancellationToken, QueryString.Value(pwhId), QueryString.Value(pwoId));
+            return this.Get<List<JobsToTrigger>>("api/v1/VesselPMSAPI/GetTriggeredWorkOrders?pwhId={0}&pwoId={1}", cancellationToken, QueryString.Value(pwhId), QueryString.Value(pwoId));
         }
 
-        public Task<object> GetUnplannedWODetailForReport(string workOrderId, CancellationToken cancellationToken)
+        public Task<ReportWorkOrder> GetUnplannedWODetailForReport(string workOrderId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselPMSAPI/GetUnplannedWODetailForReport?workOrderId={0}", cancellationToken, QueryString.Value(workOrderId));
+            return this.Get<ReportWorkOrder>("api/v1/VesselPMSAPI/GetUnplannedWODetailForReport?workOrderId={0}", cancellationToken, QueryString.Value(workOrderId));
         }
 
-        public Task<object> GetUnplannedWOHistoryDetail(string workOrderId, CancellationToken cancellationToken)
+        public Task<WorkOrderHistoryDetail> GetUnplannedWOHistoryDetail(string workOrderId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselPMSAPI/GetUnplannedWOHistoryDetail?workOrderId={0}", cancellationToken, QueryString.Value(workOrderId));
+            return this.Get<WorkOrderHistoryDetail>("api/v1/VesselPMSAPI/GetUnplannedWOHistoryDetail?workOrderId={0}", cancellationToken, QueryString.Value(workOrderId));
         }
 
-        public Task<object> GetUnplannedWOSpecification(string workOrderId, CancellationToken cancellationToken)
+        public Task<UnplannedWorkOrderDetail> GetUnplannedWOSpecification(string workOrderId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselPMSAPI/GetUnplannedWOSpecification?workOrderId={0}", cancellationToken, QueryString.Value(workOrderId));
+            return this.Get<UnplannedWorkOrderDetail>("api/v1/VesselPMSAPI/GetUnplannedWOSpecification?workOrderId={0}", cancellationToken, QueryString.Value(workOrderId));
         }
 
-        public Task<object> GetUnplannedWorkHeaderDetail(string workOrderId, CancellationToken cancellationToken)
+        public Task<WorkOrderHeaderDetail> GetUnplannedWorkHeaderDetail(string workOrderId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselPMSAPI/GetUnplannedWorkHeaderDetail?workOrderId={0}", cancellationToken, QueryString.Value(workOrderId));
+            return this.Get<WorkOrderHeaderDetail>("api/v1/VesselPMSAPI/GetUnplannedWorkHeaderDetail?workOrderId={0}", cancellationToken, QueryString.Value(workOrderId));
         }
 
-        public Task<object> GetUnplannedWorkHistoryDetail(string workOrderHistoryId, CancellationToken cancellationToken)
+        public Task<WorkOrderHistoryDetail> GetUnplannedWorkHistoryDetail(string workOrderHistoryId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselPMSAPI/GetUnplannedWorkHistoryDetail?workOrderHistoryId={0}", cancellationToken, QueryString.Value(workOrderHistoryId));
+            return this.Get<WorkOrderHistoryDetail>("api/v1/VesselPMSAPI/GetUnplannedWorkHistoryDetail?workOrderHistoryId={0}", cancellationToken, QueryString.Value(workOrderHistoryId));
         }
 
         public Task<string> GetVesselJobDescription(string vesselId, string jobId, CancellationToken cancellationToken)
@@ -978,24 +1009,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<string>("api/v1/VesselPMSAPI/GetVesselJobDescription?vesselId={0}&jobId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(jobId));
         }
 
-        public Task<object> GetVesselLubeOilGrades(string vesselId, CancellationToken cancellationToken)
+        public Task<List<VesselLubeOilGradeDetail>> GetVesselLubeOilGrades(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselPMSAPI/GetVesselLubeOilGrades?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<List<VesselLubeOilGradeDetail>>("api/v1/VesselPMSAPI/GetVesselLubeOilGrades?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> GetVesselLubeOilSummaryDetail(object searchRequest)
+        public Task<PagedResponse<List<LubeOilSummaryDetail>>> GetVesselLubeOilSummaryDetail(object searchRequest)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetVesselLubeOilSummaryDetail", searchRequest);
+            return this.PostAsJSon<PagedResponse<List<LubeOilSummaryDetail>>, object>("api/v1/VesselPMSAPI/GetVesselLubeOilSummaryDetail", searchRequest);
         }
 
-        public Task<object> GetVesselWOPlannedForDetails(object vesselPlannedForWODetailReq, CancellationToken cancellationToken)
+        public Task<object> GetVesselWOPlannedForDetails(VesselPlannedForWODetailReq vesselPlannedForWODetailReq, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetVesselWOPlannedForDetails", vesselPlannedForWODetailReq, cancellationToken);
+            return this.PostAsJSon<object, VesselPlannedForWODetailReq>("api/v1/VesselPMSAPI/GetVesselWOPlannedForDetails", vesselPlannedForWODetailReq, cancellationToken);
         }
 
-        public Task<object> GetVesselWorkBasketDetail(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<WorkBasketDetailResponse>>> GetVesselWorkBasketDetail(WorkBasketDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetVesselWorkBasketDetail", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<WorkBasketDetailResponse>>, WorkBasketDetailRequest>("api/v1/VesselPMSAPI/GetVesselWorkBasketDetail", request, cancellationToken);
         }
 
         public Task<object> GetVesselWorkOrderHistory(object request, CancellationToken cancellationToken)
@@ -1003,24 +1034,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetVesselWorkOrderHistory", request, cancellationToken);
         }
 
-        public Task<object> GetWORescheduleActualDetails(string workOrderId, CancellationToken cancellationToken)
+        public Task<RescheduleActualDetails> GetWORescheduleActualDetails(string workOrderId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselPMSAPI/GetWORescheduleActualDetails?workOrderId={0}", cancellationToken, QueryString.Value(workOrderId));
+            return this.Get<RescheduleActualDetails>("api/v1/VesselPMSAPI/GetWORescheduleActualDetails?workOrderId={0}", cancellationToken, QueryString.Value(workOrderId));
         }
 
-        public Task<object> GetWorkHistoryDetail(object workOrderHistoryId, CancellationToken cancellationToken)
+        public Task<WorkOrderHistoryDetail> GetWorkHistoryDetail(object workOrderHistoryId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselPMSAPI/GetWorkHistoryDetail?workOrderHistoryId={0}", cancellationToken, QueryString.Value(workOrderHistoryId));
+            return this.Get<WorkOrderHistoryDetail>("api/v1/VesselPMSAPI/GetWorkHistoryDetail?workOrderHistoryId={0}", cancellationToken, QueryString.Value(workOrderHistoryId));
         }
 
-        public Task<object> GetWorkOrdDetailForReportJob(object workOrderId, CancellationToken cancellationToken)
+        public Task<ReportWorkOrder> GetWorkOrdDetailForReportJob(object workOrderId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselPMSAPI/GetWorkOrdDetailForReportJob?workOrderId={0}", cancellationToken, QueryString.Value(workOrderId));
+            return this.Get<ReportWorkOrder>("api/v1/VesselPMSAPI/GetWorkOrdDetailForReportJob?workOrderId={0}", cancellationToken, QueryString.Value(workOrderId));
         }
 
-        public Task<object> GetWorkOrderAuditLogDetail(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<WorkOrderAuditLogDetail>>> GetWorkOrderAuditLogDetail(CorePagedRequest<GetWorkOrderAuditLogDetailRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetWorkOrderAuditLogDetail", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<WorkOrderAuditLogDetail>>, CorePagedRequest<GetWorkOrderAuditLogDetailRequest>>("api/v1/VesselPMSAPI/GetWorkOrderAuditLogDetail", request, cancellationToken);
         }
 
         public Task<bool> GetWorkOrderHistoryDetailById(string pwhId, string vesselId, CancellationToken cancellationToken)
@@ -1028,9 +1059,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/VesselPMSAPI/GetWorkOrderHistoryDetailById?pwhId={0}&vesselId={1}", cancellationToken, QueryString.Value(pwhId), QueryString.Value(vesselId));
         }
 
-        public Task<object> GetWorkOrderHistoryDetails(string workOrderId, CancellationToken cancellationToken)
+        public Task<WorkOrderHistoryDetail> GetWorkOrderHistoryDetails(string workOrderId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselPMSAPI/GetWorkOrderHistoryDetails?workOrderId={0}", cancellationToken, QueryString.Value(workOrderId));
+            return this.Get<WorkOrderHistoryDetail>("api/v1/VesselPMSAPI/GetWorkOrderHistoryDetails?workOrderId={0}", cancellationToken, QueryString.Value(workOrderId));
         }
 
         public Task<string> GetWorkOrderHistoryId(object identifier, string workOrderId, CancellationToken cancellationToken)
@@ -1038,24 +1069,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<string>("api/v1/VesselPMSAPI/GetWorkOrderHistoryId?identifier={0}&workOrderId={1}", cancellationToken, QueryString.Value(identifier), QueryString.Value(workOrderId));
         }
 
-        public Task<object> GetWorkOrderHistoryRanks(object identifier, CancellationToken cancellationToken)
+        public Task<List<ResponsibleRankDetail>> GetWorkOrderHistoryRanks(object identifier, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselPMSAPI/GetWorkOrderHistoryRanks?identifier={0}", cancellationToken, QueryString.Value(identifier));
+            return this.Get<List<ResponsibleRankDetail>>("api/v1/VesselPMSAPI/GetWorkOrderHistoryRanks?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
-        public Task<object> GetWorkOrderHistoryRanksByHistoryId(string workOrderHistoryId, CancellationToken cancellationToken)
+        public Task<List<WorkOrderRank>> GetWorkOrderHistoryRanksByHistoryId(string workOrderHistoryId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselPMSAPI/GetWorkOrderHistoryRanksByHistoryId?workOrderHistoryId={0}", cancellationToken, QueryString.Value(workOrderHistoryId));
+            return this.Get<List<WorkOrderRank>>("api/v1/VesselPMSAPI/GetWorkOrderHistoryRanksByHistoryId?workOrderHistoryId={0}", cancellationToken, QueryString.Value(workOrderHistoryId));
         }
 
-        public Task<object> GetWorkOrderPreviousCOWDetail(object request, CancellationToken cancellationToken)
+        public Task<WorkOrderRequiredFlagsResponse> GetWorkOrderPreviousCOWDetail(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetWorkOrderPreviousCOWDetail", request, cancellationToken);
+            return this.PostAsJSon<WorkOrderRequiredFlagsResponse, object>("api/v1/VesselPMSAPI/GetWorkOrderPreviousCOWDetail", request, cancellationToken);
         }
 
-        public Task<object> GetWorkOrderReportPerformanceLog(string workOrderId, bool getActiveLogs, CancellationToken cancellationToken)
+        public Task<List<RescheduleWorkOrderDetail>> GetWorkOrderReportPerformanceLog(string workOrderId, bool getActiveLogs, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselPMSAPI/GetWorkOrderReportPerformanceLog?workOrderId={0}&getActiveLogs={1}", cancellationToken, QueryString.Value(workOrderId), QueryString.Value(getActiveLogs));
+            return this.Get<List<RescheduleWorkOrderDetail>>("api/v1/VesselPMSAPI/GetWorkOrderReportPerformanceLog?workOrderId={0}&getActiveLogs={1}", cancellationToken, QueryString.Value(workOrderId), QueryString.Value(getActiveLogs));
         }
 
         public Task<object> GetWorkOrderRequiredSpares(object request, CancellationToken cancellationToken)
@@ -1063,9 +1094,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetWorkOrderRequiredSpares", request, cancellationToken);
         }
 
-        public Task<object> GetWorkOrderUpdatePendingList(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<PendingJobResponse>>> GetWorkOrderUpdatePendingList(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetWorkOrderUpdatePendingList", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<PendingJobResponse>>, object>("api/v1/VesselPMSAPI/GetWorkOrderUpdatePendingList", request, cancellationToken);
         }
 
         public Task<object> GetWorkOrdersToPostpone(object request, CancellationToken cancellationToken)
@@ -1073,9 +1104,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetWorkOrdersToPostpone", request, cancellationToken);
         }
 
-        public Task<object> ImportComponentDetails(object components, CancellationToken cancellationToken)
+        public Task<UpdateResponse<List<ImportComponentDetail>>> ImportComponentDetails(object components, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselPMSAPI/ImportComponentDetails?components={0}", cancellationToken, QueryString.Value(components));
+            return this.Get<UpdateResponse<List<ImportComponentDetail>>>("api/v1/VesselPMSAPI/ImportComponentDetails?components={0}", cancellationToken, QueryString.Value(components));
         }
 
         public Task<object> ImportJobDetails(object request, CancellationToken cancellationToken)
@@ -1098,9 +1129,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/MapBelvitoCatalogueItemAndInventory", request, cancellationToken);
         }
 
-        public Task<object> MapComponentsToJobs(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<List<JobComponentMappingDetail>>> MapComponentsToJobs(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/MapComponentsToJobs", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<List<JobComponentMappingDetail>>, object>("api/v1/VesselPMSAPI/MapComponentsToJobs", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> MergePurchaseBasketItem(object entity, CancellationToken cancellationToken)
@@ -1108,19 +1139,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/MergePurchaseBasketItem", entity, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> PostponeBulkWorkOrder(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> PostponeBulkWorkOrder(List<PostponeWODetail> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/PostponeBulkWorkOrder", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, List<PostponeWODetail>>("api/v1/VesselPMSAPI/PostponeBulkWorkOrder", request, cancellationToken);
         }
 
-        public Task<object> RejectLanding(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<RejectLandingRequest>> RejectLanding(RejectLandingRequest entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/RejectLanding", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<RejectLandingRequest>, RejectLandingRequest>("api/v1/VesselPMSAPI/RejectLanding", entity, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> RemoveComponentLubeOilMapping(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> RemoveComponentLubeOilMapping(RemoveComponenLubeOilMappingRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/RemoveComponentLubeOilMapping", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, RemoveComponenLubeOilMappingRequest>("api/v1/VesselPMSAPI/RemoveComponentLubeOilMapping", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> RemoveConsumableGradeMapping(object request, CancellationToken cancellationToken)
@@ -1128,29 +1159,29 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/RemoveConsumableGradeMapping", request, cancellationToken);
         }
 
-        public Task<object> ReportPerformanceRangeWorkOrder(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<RescheduleWorkOrderDetail>> ReportPerformanceRangeWorkOrder(RescheduleWorkOrderDetail entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselPMSAPI/ReportPerformanceRangeWorkOrder?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<RescheduleWorkOrderDetail>, RescheduleWorkOrderDetail>(string.Format("api/v1/VesselPMSAPI/ReportPerformanceRangeWorkOrder?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> ReportRoundWorkOrder(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<RoundsReportWorkOrder>> ReportRoundWorkOrder(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselPMSAPI/ReportRoundWorkOrder?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<RoundsReportWorkOrder>, object>(string.Format("api/v1/VesselPMSAPI/ReportRoundWorkOrder?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveBlockedSpareDetails(object request, CancellationToken cancellationToken)
+        public Task<object> SaveBlockedSpareDetails(BlockedSpareDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/SaveBlockedSpareDetails", request, cancellationToken);
+            return this.PostAsJSon<object, BlockedSpareDetailRequest>("api/v1/VesselPMSAPI/SaveBlockedSpareDetails", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> SaveCOWClosureDetails(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveCOWClosureDetails(COWClosureRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/SaveCOWClosureDetails", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, COWClosureRequest>("api/v1/VesselPMSAPI/SaveCOWClosureDetails", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> SaveCOWPendingToInformDutyOfficerDetail(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveCOWPendingToInformDutyOfficerDetail(List<COWPendingToInformDutyOfficerResponse> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/SaveCOWPendingToInformDutyOfficerDetail", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, List<COWPendingToInformDutyOfficerResponse>>("api/v1/VesselPMSAPI/SaveCOWPendingToInformDutyOfficerDetail", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> SaveCheckListAndVesselMapping(object response, CancellationToken cancellationToken)
@@ -1158,44 +1189,44 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<UpdateResponse<bool>>("api/v1/VesselPMSAPI/SaveCheckListAndVesselMapping?response={0}", cancellationToken, QueryString.Value(response));
         }
 
-        public Task<object> SaveDefectLinkedSpares(object request, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<List<SearchPartResponse>>> SaveDefectLinkedSpares(RequiredSpareRequest request, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselPMSAPI/SaveDefectLinkedSpares?value={0}", QueryString.Value(value)), request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<List<SearchPartResponse>>, RequiredSpareRequest>(string.Format("api/v1/VesselPMSAPI/SaveDefectLinkedSpares?value={0}", QueryString.Value(value)), request, cancellationToken);
         }
 
-        public Task<object> SaveFormDetail(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<FormDetail>> SaveFormDetail(SaveFormDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/SaveFormDetail", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<FormDetail>, SaveFormDetailRequest>("api/v1/VesselPMSAPI/SaveFormDetail", request, cancellationToken);
         }
 
-        public Task<object> SaveJobDetail(object request, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<MaintenanceJob>> SaveJobDetail(MaintenanceJob request, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselPMSAPI/SaveJobDetail?value={0}", QueryString.Value(value)), request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<MaintenanceJob>, MaintenanceJob>(string.Format("api/v1/VesselPMSAPI/SaveJobDetail?value={0}", QueryString.Value(value)), request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> SaveLandingBasket(object landingItems, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveLandingBasket(List<LandingBasketResponse> landingItems, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/VesselPMSAPI/SaveLandingBasket?value={0}", QueryString.Value(value)), landingItems, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, List<LandingBasketResponse>>(string.Format("api/v1/VesselPMSAPI/SaveLandingBasket?value={0}", QueryString.Value(value)), landingItems, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> SaveLubeOilComponentGradeMapping(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveLubeOilComponentGradeMapping(SaveLubeOilComponentGradeMappingReq request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/SaveLubeOilComponentGradeMapping", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, SaveLubeOilComponentGradeMappingReq>("api/v1/VesselPMSAPI/SaveLubeOilComponentGradeMapping", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> SaveLubeOilOpeningStock(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveLubeOilOpeningStock(SaveLubeOilOpeningStockRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/SaveLubeOilOpeningStock", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, SaveLubeOilOpeningStockRequest>("api/v1/VesselPMSAPI/SaveLubeOilOpeningStock", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> SaveLubeOilRobAndConsumption(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<SaveLubeOilRobAndConsumptionRequest>> SaveLubeOilRobAndConsumption(SaveLubeOilRobAndConsumptionRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/SaveLubeOilRobAndConsumption", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<SaveLubeOilRobAndConsumptionRequest>, SaveLubeOilRobAndConsumptionRequest>("api/v1/VesselPMSAPI/SaveLubeOilRobAndConsumption", request, cancellationToken);
         }
 
-        public Task<object> SaveMeterBrokenAndReplacementReading(object counterDetail, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<CalibrateComponentCounterRequest>> SaveMeterBrokenAndReplacementReading(object counterDetail, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselPMSAPI/SaveMeterBrokenAndReplacementReading?value={0}", QueryString.Value(value)), counterDetail, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<CalibrateComponentCounterRequest>, object>(string.Format("api/v1/VesselPMSAPI/SaveMeterBrokenAndReplacementReading?value={0}", QueryString.Value(value)), counterDetail, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> SaveRoundWOPlannedForDetails(object entity, CancellationToken cancellationToken)
@@ -1203,14 +1234,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/SaveRoundWOPlannedForDetails", entity, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> SaveRoundWorkOrderRanks(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveRoundWorkOrderRanks(RoundWorkOrderRanksRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/SaveRoundWorkOrderRanks", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, RoundWorkOrderRanksRequest>("api/v1/VesselPMSAPI/SaveRoundWorkOrderRanks", request, cancellationToken);
         }
 
-        public Task<object> SaveSpareUniqueIdentifierDetails(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<SpareSerialNumberDetailResponse>> SaveSpareUniqueIdentifierDetails(SpareSerialNumberDetailResponse entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselPMSAPI/SaveSpareUniqueIdentifierDetails?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<SpareSerialNumberDetailResponse>, SpareSerialNumberDetailResponse>(string.Format("api/v1/VesselPMSAPI/SaveSpareUniqueIdentifierDetails?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> SaveSpareValidationFromMarketplaceLog(object request, CancellationToken cancellationToken)
@@ -1218,59 +1249,59 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/SaveSpareValidationFromMarketplaceLog", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> SaveVesParticularExtraInfoDetails(object request, CancellationToken cancellationToken)
+        public Task<List<SaveVesParticularExtraInfoRequest>> SaveVesParticularExtraInfoDetails(List<SaveVesParticularExtraInfoRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/SaveVesParticularExtraInfoDetails", request, cancellationToken);
+            return this.PostAsJSon<List<SaveVesParticularExtraInfoRequest>, List<SaveVesParticularExtraInfoRequest>>("api/v1/VesselPMSAPI/SaveVesParticularExtraInfoDetails", request, cancellationToken);
         }
 
-        public Task<object> ScrapLandedComponent(object itemDetail, CancellationToken cancellationToken)
+        public Task<UpdateResponse<LandingFormItemDetail>> ScrapLandedComponent(LandingFormItemDetail itemDetail, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/ScrapLandedComponent", itemDetail, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<LandingFormItemDetail>, LandingFormItemDetail>("api/v1/VesselPMSAPI/ScrapLandedComponent", itemDetail, cancellationToken);
         }
 
-        public Task<object> ScrapLandedItemPendingQuantity(object itemDetail, CancellationToken cancellationToken)
+        public Task<UpdateResponse<LandingFormItemDetail>> ScrapLandedItemPendingQuantity(LandingFormItemDetail itemDetail, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/ScrapLandedItemPendingQuantity", itemDetail, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<LandingFormItemDetail>, LandingFormItemDetail>("api/v1/VesselPMSAPI/ScrapLandedItemPendingQuantity", itemDetail, cancellationToken);
         }
 
-        public Task<object> SearchComponentCounterDetails(object pagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<SearchCounterResponse>>> SearchComponentCounterDetails(object pagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/SearchComponentCounterDetails", pagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<SearchCounterResponse>>, object>("api/v1/VesselPMSAPI/SearchComponentCounterDetails", pagedRequest, cancellationToken);
         }
 
-        public Task<PagedResponse<List<Lookup>>> SearchDesignerPaged(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<Lookup>>> SearchDesignerPaged(CorePagedRequest<ComponentAttributeRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PagedResponse<List<Lookup>>, object>("api/v1/VesselPMSAPI/SearchDesignerPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<Lookup>>, CorePagedRequest<ComponentAttributeRequest>>("api/v1/VesselPMSAPI/SearchDesignerPaged", request, cancellationToken);
         }
 
-        public Task<PagedResponse<List<Lookup>>> SearchMakerPaged(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<Lookup>>> SearchMakerPaged(CorePagedRequest<ComponentAttributeRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PagedResponse<List<Lookup>>, object>("api/v1/VesselPMSAPI/SearchMakerPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<Lookup>>, CorePagedRequest<ComponentAttributeRequest>>("api/v1/VesselPMSAPI/SearchMakerPaged", request, cancellationToken);
         }
 
-        public Task<PagedResponse<List<Lookup>>> SearchModelPaged(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<Lookup>>> SearchModelPaged(CorePagedRequest<ComponentAttributeRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PagedResponse<List<Lookup>>, object>("api/v1/VesselPMSAPI/SearchModelPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<Lookup>>, CorePagedRequest<ComponentAttributeRequest>>("api/v1/VesselPMSAPI/SearchModelPaged", request, cancellationToken);
         }
 
-        public Task<PagedResponse<List<Lookup>>> SearchOilGradeTypePaged(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<Lookup>>> SearchOilGradeTypePaged(CorePagedRequest<SearchOilGradeTypePagedRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PagedResponse<List<Lookup>>, object>("api/v1/VesselPMSAPI/SearchOilGradeTypePaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<Lookup>>, CorePagedRequest<SearchOilGradeTypePagedRequest>>("api/v1/VesselPMSAPI/SearchOilGradeTypePaged", request, cancellationToken);
         }
 
-        public Task<object> SearchSparePartList(object pagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<SearchPartResponse>>> SearchSparePartList(object pagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/SearchSparePartList", pagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<SearchPartResponse>>, object>("api/v1/VesselPMSAPI/SearchSparePartList", pagedRequest, cancellationToken);
         }
 
-        public Task<object> SearchSparePartWithSerialNumber(object searchRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<SearchPartResponse>>> SearchSparePartWithSerialNumber(SearchPartRequest searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/SearchSparePartWithSerialNumber", searchRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<SearchPartResponse>>, SearchPartRequest>("api/v1/VesselPMSAPI/SearchSparePartWithSerialNumber", searchRequest, cancellationToken);
         }
 
-        public Task<object> SearchSparesForLanding(object pagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<SearchSpareForLandingResponse>>> SearchSparesForLanding(object pagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/SearchSparesForLanding", pagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<SearchSpareForLandingResponse>>, object>("api/v1/VesselPMSAPI/SearchSparesForLanding", pagedRequest, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> SubmitMonthlyLubeOilReportForApproval(object entity, CancellationToken cancellationToken)
@@ -1288,9 +1319,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/UpdateComponentCode", request, cancellationToken);
         }
 
-        public Task<object> UpdateDefectCOCDetails(object entity, bool value, CancellationToken cancellationToken)
+        public Task<object> UpdateDefectCOCDetails(UpdateDefectCOCDetailsResponse entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselPMSAPI/UpdateDefectCOCDetails?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<object, UpdateDefectCOCDetailsResponse>(string.Format("api/v1/VesselPMSAPI/UpdateDefectCOCDetails?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<String> UpdateHistoricalCounterReading(object entity, CancellationToken cancellationToken)
@@ -1298,14 +1329,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<String, object>("api/v1/VesselPMSAPI/UpdateHistoricalCounterReading", entity, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> UpdateLandingFormCompanyDetails(object request, CancellationToken cancellationToken)
+        public Task<LandingFormDetail> UpdateLandingFormCompanyDetails(LandingFormCompanyDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/UpdateLandingFormCompanyDetails", request, cancellationToken);
+            return this.PostAsJSon<LandingFormDetail, LandingFormCompanyDetailRequest>("api/v1/VesselPMSAPI/UpdateLandingFormCompanyDetails", request, cancellationToken);
         }
 
-        public Task<object> UpdateRangeWOReportedPerformanceStatus(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<RescheduleWorkOrderDetail>> UpdateRangeWOReportedPerformanceStatus(RescheduleWorkOrderDetail entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselPMSAPI/UpdateRangeWOReportedPerformanceStatus?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<RescheduleWorkOrderDetail>, RescheduleWorkOrderDetail>(string.Format("api/v1/VesselPMSAPI/UpdateRangeWOReportedPerformanceStatus?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<object> UpdateReportedRoundWO(object entity, bool value, CancellationToken cancellationToken)

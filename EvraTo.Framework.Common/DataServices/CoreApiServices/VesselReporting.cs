@@ -1,6 +1,9 @@
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.Document;
+using EvraTo.Contracts.Custom.Reporting;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
@@ -17,19 +20,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<object> ExportVesselReport(object reportDetails, CancellationToken cancellationToken)
+        public Task<VesselReport> ExportVesselReport(object reportDetails, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselReporting/ExportVesselReport", reportDetails, cancellationToken);
+            return this.PostAsJSon<VesselReport, object>("api/v1/VesselReporting/ExportVesselReport", reportDetails, cancellationToken);
         }
 
-        public Task<object> ExportVesselReportForMerge(object request, CancellationToken cancellationToken)
+        public Task<object> ExportVesselReportForMerge(MergeReportRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselReporting/ExportVesselReportForMerge", request, cancellationToken);
+            return this.PostAsJSon<object, MergeReportRequest>("api/v1/VesselReporting/ExportVesselReportForMerge", request, cancellationToken);
         }
 
-        public Task<object> GetReportFileParameterList(string fileName, CancellationToken cancellationToken)
+        public Task<List<ReportFileParameters>> GetReportFileParameterList(string fileName, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselReporting/GetReportFileParameterList?fileName={0}", cancellationToken, QueryString.Value(fileName));
+            return this.Get<List<ReportFileParameters>>("api/v1/VesselReporting/GetReportFileParameterList?fileName={0}", cancellationToken, QueryString.Value(fileName));
         }
     }
 }

@@ -2,10 +2,14 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.EnvironmentalManagement.SEEMP;
+using EvraTo.Contracts.DtoClasses;
+using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Common;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -34,14 +38,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<string>>("api/v1/VesselSEEMPAPI/GetSEEMPControlRights?sphId={0}", cancellationToken, QueryString.Value(sphId));
         }
 
-        public Task<bool> GetSeempAttributeLookup(object lookupCodes, CancellationToken cancellationToken)
+        public Task<List<SeempAttributeLookup>> GetSeempAttributeLookup(List<SeempAttrbuteLookupCode> lookupCodes, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/VesselSEEMPAPI/GetSeempAttributeLookup", lookupCodes, cancellationToken);
+            return this.PostAsJSon<List<SeempAttributeLookup>, List<SeempAttrbuteLookupCode>>("api/v1/VesselSEEMPAPI/GetSeempAttributeLookup", lookupCodes, cancellationToken);
         }
 
-        public Task<object> GetSeempAuditLogBySeempId(string sphId, string vesId, CancellationToken cancellationToken)
+        public Task<List<SeempAuditLogDetail>> GetSeempAuditLogBySeempId(string sphId, string vesId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselSEEMPAPI/GetSeempAuditLogBySeempId?sphId={0}&vesId={1}", cancellationToken, QueryString.Value(sphId), QueryString.Value(vesId));
+            return this.Get<List<SeempAuditLogDetail>>("api/v1/VesselSEEMPAPI/GetSeempAuditLogBySeempId?sphId={0}&vesId={1}", cancellationToken, QueryString.Value(sphId), QueryString.Value(vesId));
         }
 
         public Task<bool> GetSeempHeaderById(string sphId, CancellationToken cancellationToken)
@@ -49,19 +53,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/VesselSEEMPAPI/GetSeempHeaderById?sphId={0}", cancellationToken, QueryString.Value(sphId));
         }
 
-        public Task<object> GetSeempHeaderPreviewsPaged(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<SeempHeaderResponse>>> GetSeempHeaderPreviewsPaged(CorePagedRequest<SeempHeaderRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselSEEMPAPI/GetSeempHeaderPreviewsPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<SeempHeaderResponse>>, CorePagedRequest<SeempHeaderRequest>>("api/v1/VesselSEEMPAPI/GetSeempHeaderPreviewsPaged", request, cancellationToken);
         }
 
-        public Task<object> GetSeempVesselMasterComments(object sphId, CancellationToken cancellationToken)
+        public Task<List<SeempVesselMasterComment>> GetSeempVesselMasterComments(object sphId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselSEEMPAPI/GetSeempVesselMasterComments?sphId={0}", cancellationToken, QueryString.Value(sphId));
+            return this.Get<List<SeempVesselMasterComment>>("api/v1/VesselSEEMPAPI/GetSeempVesselMasterComments?sphId={0}", cancellationToken, QueryString.Value(sphId));
         }
 
-        public Task<object> GetSeempVesselParameters(string vesselId, CancellationToken cancellationToken)
+        public Task<SeempVesselParameters> GetSeempVesselParameters(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselSEEMPAPI/GetSeempVesselParameters?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<SeempVesselParameters>("api/v1/VesselSEEMPAPI/GetSeempVesselParameters?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
         public Task<object> GetSeempVoyageDetails(string sphId, CancellationToken cancellationToken)
@@ -69,14 +73,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselSEEMPAPI/GetSeempVoyageDetails?sphId={0}", cancellationToken, QueryString.Value(sphId));
         }
 
-        public Task<object> GetSeempVoyageMissingDetails(string sphId, CancellationToken cancellationToken)
+        public Task<SeempVoyageMissingRecord> GetSeempVoyageMissingDetails(string sphId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselSEEMPAPI/GetSeempVoyageMissingDetails?sphId={0}", cancellationToken, QueryString.Value(sphId));
+            return this.Get<SeempVoyageMissingRecord>("api/v1/VesselSEEMPAPI/GetSeempVoyageMissingDetails?sphId={0}", cancellationToken, QueryString.Value(sphId));
         }
 
-        public Task<object> GetSeempVoyageSummary(string sphId, CancellationToken cancellationToken)
+        public Task<List<VoyageSummarySeemp>> GetSeempVoyageSummary(string sphId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselSEEMPAPI/GetSeempVoyageSummary?sphId={0}", cancellationToken, QueryString.Value(sphId));
+            return this.Get<List<VoyageSummarySeemp>>("api/v1/VesselSEEMPAPI/GetSeempVoyageSummary?sphId={0}", cancellationToken, QueryString.Value(sphId));
         }
 
         public Task<bool> IsVesselSetupCompleted(string vesId, CancellationToken cancellationToken)
@@ -84,29 +88,29 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/VesselSEEMPAPI/IsVesselSetupCompleted?vesId={0}", cancellationToken, QueryString.Value(vesId));
         }
 
-        public Task<object> SaveSeempDetails(object request, CancellationToken cancellationToken)
+        public Task<SeempVoyageMissingRecord> SaveSeempDetails(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselSEEMPAPI/SaveSeempDetails", request, cancellationToken);
+            return this.PostAsJSon<SeempVoyageMissingRecord, object>("api/v1/VesselSEEMPAPI/SaveSeempDetails", request, cancellationToken);
         }
 
-        public Task<object> SaveSeempVesselMasterComments(object comments, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<List<SeempVesselMasterComment>>> SaveSeempVesselMasterComments(List<SeempVesselMasterComment> comments, bool value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselSEEMPAPI/SaveSeempVesselMasterComments?comments={0}&value={1}", cancellationToken, QueryString.Value(comments), QueryString.Value(value));
+            return this.PostAsJSon<UpdateResponse<List<SeempVesselMasterComment>>, List<SeempVesselMasterComment>>(string.Format("api/v1/VesselSEEMPAPI/SaveSeempVesselMasterComments?value={0}", QueryString.Value(value)), comments, cancellationToken);
         }
 
-        public Task<object> SaveSeempVesselParameters(object entity, bool value, CancellationToken cancellationToken)
+        public Task<List<SeempAttributeLookup>> SaveSeempVesselParameters(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselSEEMPAPI/SaveSeempVesselParameters?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<List<SeempAttributeLookup>, object>(string.Format("api/v1/VesselSEEMPAPI/SaveSeempVesselParameters?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveSeempVoyageMissingDetails(object seempVoyageDetails, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<SeempVoyageMissingRecord>> SaveSeempVoyageMissingDetails(List<SEEMPVoyageDetail> seempVoyageDetails, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselSEEMPAPI/SaveSeempVoyageMissingDetails?value={0}", QueryString.Value(value)), seempVoyageDetails, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<SeempVoyageMissingRecord>, List<SEEMPVoyageDetail>>(string.Format("api/v1/VesselSEEMPAPI/SaveSeempVoyageMissingDetails?value={0}", QueryString.Value(value)), seempVoyageDetails, cancellationToken);
         }
 
-        public Task<object> SaveSeempWithoutVoyageDetails(object request, CancellationToken cancellationToken)
+        public Task<SeempVoyageMissingRecord> SaveSeempWithoutVoyageDetails(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselSEEMPAPI/SaveSeempWithoutVoyageDetails", request, cancellationToken);
+            return this.PostAsJSon<SeempVoyageMissingRecord, object>("api/v1/VesselSEEMPAPI/SaveSeempWithoutVoyageDetails", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> UpdateSeempStatus(object request, bool value, CancellationToken cancellationToken)

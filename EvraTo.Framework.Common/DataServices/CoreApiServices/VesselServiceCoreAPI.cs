@@ -3,15 +3,72 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.Catalogue;
+using EvraTo.Contracts.Custom.Common;
+using EvraTo.Contracts.Custom.DefectManager;
+using EvraTo.Contracts.Custom.DocumentManager;
+using EvraTo.Contracts.Custom.DrillCampaign;
+using EvraTo.Contracts.Custom.EngineLogbook;
+using EvraTo.Contracts.Custom.EnvironmentalManagement;
+using EvraTo.Contracts.Custom.EnvironmentalManagement.Map;
+using EvraTo.Contracts.Custom.EnvironmentalManagement.RENTEVIA;
+using EvraTo.Contracts.Custom.HotelDefectManager;
+using EvraTo.Contracts.Custom.InspectionComponent;
+using EvraTo.Contracts.Custom.Inspections;
+using EvraTo.Contracts.Custom.Insurance;
+using EvraTo.Contracts.Custom.Maintainer;
+using EvraTo.Contracts.Custom.Marine;
+using EvraTo.Contracts.Custom.PcInventory;
+using EvraTo.Contracts.Custom.Performance;
+using EvraTo.Contracts.Custom.PlannedMaintenance;
+using EvraTo.Contracts.Custom.Risk_Assessment;
+using EvraTo.Contracts.Custom.Security;
+using EvraTo.Contracts.Custom.Vessel;
+using EvraTo.Contracts.Custom.VesselManagement;
+using EvraTo.Contracts.Custom.Vessels;
+using EvraTo.Contracts.Custom.VoyageReporting;
+using EvraTo.Contracts.Custom.WorkAndRest;
+using EvraTo.Contracts.DtoClasses;
+using EvraTo.Contracts.DtoClasses.EngineLogBookMainTypes;
+using EvraTo.Contracts.DtoClasses.FormAssignmentTypes;
+using EvraTo.Contracts.DtoClasses.VesselCrewTabDetailTypes;
+using EvraTo.Contracts.ListRequests;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Contracts.Purchasing;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
+using EvraTo.DataServices.Shared.Contracts.Vessel.Marine.PMS;
+using EvraTo.DataServices.Shared.Datacontracts.Custom.Document;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
+using EvraTo.DataServices.Shared.Models.Common;
+using EvraTo.DataServices.Shared.QueryConfiguration;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Accounts;
+using EvraTo.Framework.Common.Model.Common;
+using EvraTo.Framework.Common.Model.Dashboards.TechnicalManager;
+using EvraTo.Framework.Common.Model.EngineLogBook;
+using EvraTo.Framework.Common.Model.Marine;
+using EvraTo.Framework.Common.Model.Marine.Common;
+using EvraTo.Framework.Common.Model.Marine.EngineLogBook;
+using EvraTo.Framework.Common.Model.Marine.InspectionManager;
+using EvraTo.Framework.Common.Model.Marine.PMSComponent;
+using EvraTo.Framework.Common.Model.Marine.PMSInventory;
+using EvraTo.Framework.Common.Model.Marine.PMSOrders;
+using EvraTo.Framework.Common.Model.Marine.Shared;
+using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
+using EvraTo.Framework.Common.Model.MetaData;
+using EvraTo.Framework.Common.Model.Port;
+using EvraTo.Framework.Common.Model.Purchasing;
+using EvraTo.Framework.Common.Model.SalesOrder;
+using EvraTo.Framework.Common.Model.VChat;
+using EvraTo.Framework.Common.Model.VLink;
+using EvraTo.Framework.Common.Model.VesselDetails;
+using EvraTo.Framework.Common.Model.VesselENVMAN;
+using EvraTo.Framework.Common.Model.VesselSharedService;
+using EvraTo.Framework.Common.ModuleNavigation.PCInventory;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel.Menu;
 
@@ -27,9 +84,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<object> AcknowledgeWorkOrderRescheduleRequest(object request, CancellationToken cancellationToken)
+        public Task<RescheduleWorkOrderDetail> AcknowledgeWorkOrderRescheduleRequest(RescheduleRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/AcknowledgeWorkOrderRescheduleRequest", request, cancellationToken);
+            return this.PostAsJSon<RescheduleWorkOrderDetail, RescheduleRequest>("api/v1/VesselAPI/AcknowledgeWorkOrderRescheduleRequest", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> ActivateVesselInspectionTemplate(object issId, CancellationToken cancellationToken)
@@ -37,34 +94,34 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<UpdateResponse<bool>>("api/v1/VesselAPI/ActivateVesselInspectionTemplate?issId={0}", cancellationToken, QueryString.Value(issId));
         }
 
-        public Task<object> AddEditDefectTask(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<DefectTask>> AddEditDefectTask(DefectTask entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/AddEditDefectTask?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<DefectTask>, DefectTask>(string.Format("api/v1/VesselAPI/AddEditDefectTask?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> AddEditDefectWorkOrder(object entity, bool sendNotification, CancellationToken cancellationToken)
+        public Task<UpdateResponse<DefectWorkOrder>> AddEditDefectWorkOrder(DefectWorkOrder entity, bool sendNotification, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/AddEditDefectWorkOrder?sendNotification={0}", QueryString.Value(sendNotification)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<DefectWorkOrder>, DefectWorkOrder>(string.Format("api/v1/VesselAPI/AddEditDefectWorkOrder?sendNotification={0}", QueryString.Value(sendNotification)), entity, cancellationToken);
         }
 
-        public Task<object> AddEditDocManSubscription(object request, CancellationToken cancellationToken)
+        public Task<object> AddEditDocManSubscription(AddEditDocManSubscriptionRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/AddEditDocManSubscription", request, cancellationToken);
+            return this.PostAsJSon<object, AddEditDocManSubscriptionRequest>("api/v1/VesselAPI/AddEditDocManSubscription", request, cancellationToken);
         }
 
-        public Task<object> AddEditRAOfficeReview(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<RiskAssessmentOfficeReview>> AddEditRAOfficeReview(RiskAssessmentOfficeReview entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/AddEditRAOfficeReview?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<RiskAssessmentOfficeReview>, RiskAssessmentOfficeReview>(string.Format("api/v1/VesselAPI/AddEditRAOfficeReview?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> AddRENTEVIAEquipmentDetail(object equipmentList, CancellationToken cancellationToken)
+        public Task<UpdateResponse<List<RENTEVIAEquipmentDetail>>> AddRENTEVIAEquipmentDetail(List<RENTEVIAEquipmentDetail> equipmentList, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/AddRENTEVIAEquipmentDetail", equipmentList, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<List<RENTEVIAEquipmentDetail>>, List<RENTEVIAEquipmentDetail>>("api/v1/VesselAPI/AddRENTEVIAEquipmentDetail", equipmentList, cancellationToken);
         }
 
-        public Task<object> ApproveAdvancedNotification(string ennId, CancellationToken cancellationToken)
+        public Task<List<AdvancedNotificationsResponse>> ApproveAdvancedNotification(string ennId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/ApproveAdvancedNotification?ennId={0}", cancellationToken, QueryString.Value(ennId));
+            return this.Get<List<AdvancedNotificationsResponse>>("api/v1/VesselAPI/ApproveAdvancedNotification?ennId={0}", cancellationToken, QueryString.Value(ennId));
         }
 
         public Task<UpdateResponse<List<string>>> ApproveCrewMemberDetail(object approveHours, bool value, CancellationToken cancellationToken)
@@ -77,24 +134,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/ApproveWasteDischarge", request, cancellationToken);
         }
 
-        public Task<object> CalculateChangeOverHour(object renteviaDetail, CancellationToken cancellationToken)
+        public Task<List<RENTEVIAEquipmentDetail>> CalculateChangeOverHour(RENTEVIADetail renteviaDetail, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/CalculateChangeOverHour", renteviaDetail, cancellationToken);
+            return this.PostAsJSon<List<RENTEVIAEquipmentDetail>, RENTEVIADetail>("api/v1/VesselAPI/CalculateChangeOverHour", renteviaDetail, cancellationToken);
         }
 
-        public Task<object> CanCreatePortCallEvent(object request, CancellationToken cancellationToken)
+        public Task<PortEventConditionResponse> CanCreatePortCallEvent(CanCreatePortCallEventRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/CanCreatePortCallEvent", request, cancellationToken);
+            return this.PostAsJSon<PortEventConditionResponse, CanCreatePortCallEventRequest>("api/v1/VesselAPI/CanCreatePortCallEvent", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> CancelWorkOrderRescheduleRequest(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<RescheduleWorkOrderDetail>> CancelWorkOrderRescheduleRequest(RescheduleRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/CancelWorkOrderRescheduleRequest", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<RescheduleWorkOrderDetail>, RescheduleRequest>("api/v1/VesselAPI/CancelWorkOrderRescheduleRequest", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> ChangeEnvNotificationStatus(object request, CancellationToken cancellationToken)
+        public Task<List<PortInadequacyResponse>> ChangeEnvNotificationStatus(ChangeEnvNotificationStatusRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/ChangeEnvNotificationStatus", request, cancellationToken);
+            return this.PostAsJSon<List<PortInadequacyResponse>, ChangeEnvNotificationStatusRequest>("api/v1/VesselAPI/ChangeEnvNotificationStatus", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> ChangeSpareLocation(object value, CancellationToken cancellationToken)
@@ -102,14 +159,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<UpdateResponse<bool>>("api/v1/VesselAPI/ChangeSpareLocation?value={0}", cancellationToken, QueryString.Value(value));
         }
 
-        public Task<object> ChangeVesselRegime(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<RegimeDetail>> ChangeVesselRegime(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/ChangeVesselRegime?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<RegimeDetail>, object>(string.Format("api/v1/VesselAPI/ChangeVesselRegime?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> ChangeWasteDischargeStatus(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> ChangeWasteDischargeStatus(ChangeWasteDischargeStatusRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/ChangeWasteDischargeStatus", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, ChangeWasteDischargeStatusRequest>("api/v1/VesselAPI/ChangeWasteDischargeStatus", request, cancellationToken);
         }
 
         public Task<bool> CheckCanCreateUserFleet(object entity, CancellationToken cancellationToken)
@@ -122,29 +179,29 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/VesselAPI/CheckClientFleetDoesNotExists", entity, cancellationToken);
         }
 
-        public Task<object> CheckEngineLogBookCompleted(object request, CancellationToken cancellationToken)
+        public Task<object> CheckEngineLogBookCompleted(EngineLogDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/CheckEngineLogBookCompleted", request, cancellationToken);
+            return this.PostAsJSon<object, EngineLogDetailsRequest>("api/v1/VesselAPI/CheckEngineLogBookCompleted", request, cancellationToken);
         }
 
-        public Task<bool> CheckEngineLogBookSaved(object request, CancellationToken cancellationToken)
+        public Task<bool> CheckEngineLogBookSaved(EngineLogDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/VesselAPI/CheckEngineLogBookSaved", request, cancellationToken);
+            return this.PostAsJSon<bool, EngineLogDetailsRequest>("api/v1/VesselAPI/CheckEngineLogBookSaved", request, cancellationToken);
         }
 
-        public Task<object> CheckEngineLogBookSubmitted(object request, CancellationToken cancellationToken)
+        public Task<object> CheckEngineLogBookSubmitted(EngineLogDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/CheckEngineLogBookSubmitted", request, cancellationToken);
+            return this.PostAsJSon<object, EngineLogDetailsRequest>("api/v1/VesselAPI/CheckEngineLogBookSubmitted", request, cancellationToken);
         }
 
-        public Task<bool> CheckEventExistAgainstActivity(object request, CancellationToken cancellationToken)
+        public Task<bool> CheckEventExistAgainstActivity(CheckActivityEventRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/VesselAPI/CheckEventExistAgainstActivity", request, cancellationToken);
+            return this.PostAsJSon<bool, CheckActivityEventRequest>("api/v1/VesselAPI/CheckEventExistAgainstActivity", request, cancellationToken);
         }
 
-        public Task<bool> CheckFleetDoesNotExists(object existingFleet, CancellationToken cancellationToken)
+        public Task<bool> CheckFleetDoesNotExists(Fleet existingFleet, CancellationToken cancellationToken)
         {
-            return this.Get<bool>("api/v1/VesselAPI/CheckFleetDoesNotExists?existingFleet={0}", cancellationToken, QueryString.Value(existingFleet));
+            return this.PostAsJSon<bool, Fleet>("api/v1/VesselAPI/CheckFleetDoesNotExists", existingFleet, cancellationToken);
         }
 
         public Task<object> CheckForExistingPlannedMaintenanceReportsByJob(string jobId, CancellationToken cancellationToken)
@@ -152,9 +209,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/CheckForExistingPlannedMaintenanceReportsByJob?jobId={0}", cancellationToken, QueryString.Value(jobId));
         }
 
-        public Task<object> CheckForExistingPortCall(object entity, CancellationToken cancellationToken)
+        public Task<List<PortCallLocationDetail>> CheckForExistingPortCall(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/CheckForExistingPortCall", entity, cancellationToken);
+            return this.PostAsJSon<List<PortCallLocationDetail>, object>("api/v1/VesselAPI/CheckForExistingPortCall", entity, cancellationToken);
         }
 
         public Task<bool> CheckIfChildComponentsExist(object request, CancellationToken cancellationToken)
@@ -172,24 +229,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/VesselAPI/CheckRootAndDirectCauseExistsForFinding?findingId={0}", cancellationToken, QueryString.Value(findingId));
         }
 
-        public Task<bool> CheckVesselCommunicationExists(object request, CancellationToken cancellationToken)
+        public Task<bool> CheckVesselCommunicationExists(VesselCommunicationRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/VesselAPI/CheckVesselCommunicationExists", request, cancellationToken);
+            return this.PostAsJSon<bool, VesselCommunicationRequest>("api/v1/VesselAPI/CheckVesselCommunicationExists", request, cancellationToken);
         }
 
-        public Task<object> CheckVesselImoExists(object request, CancellationToken cancellationToken)
+        public Task<VesselImoDetail> CheckVesselImoExists(CheckVesselImoExistsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/CheckVesselImoExists", request, cancellationToken);
+            return this.PostAsJSon<VesselImoDetail, CheckVesselImoExistsRequest>("api/v1/VesselAPI/CheckVesselImoExists", request, cancellationToken);
         }
 
-        public Task<bool> CheckVoyageSetupForVessel(string identifier, CancellationToken cancellationToken)
+        public Task<VoyageSetupValidationDetails> CheckVoyageSetupForVessel(string identifier, CancellationToken cancellationToken)
         {
-            return this.Get<bool>("api/v1/VesselAPI/CheckVoyageSetupForVessel?identifier={0}", cancellationToken, QueryString.Value(identifier));
+            return this.Get<VoyageSetupValidationDetails>("api/v1/VesselAPI/CheckVoyageSetupForVessel?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
-        public Task<bool> CheckWorkOrderHasActiveDeleteRequest(object request, CancellationToken cancellationToken)
+        public Task<bool> CheckWorkOrderHasActiveDeleteRequest(CheckWorkOrderHasActiveDeleteRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/VesselAPI/CheckWorkOrderHasActiveDeleteRequest", request, cancellationToken);
+            return this.PostAsJSon<bool, CheckWorkOrderHasActiveDeleteRequest>("api/v1/VesselAPI/CheckWorkOrderHasActiveDeleteRequest", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> ClearCrewHoursAfterSignOff(object entity, CancellationToken cancellationToken)
@@ -202,34 +259,34 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/VesselAPI/CloseDefectWorkOrder?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> CloseDeleteWorkOrderRequest(object entity, CancellationToken cancellationToken)
+        public Task<WorkOrderHeaderDetail> CloseDeleteWorkOrderRequest(DeleteWorkOrderRequest entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/CloseDeleteWorkOrderRequest", entity, cancellationToken);
+            return this.PostAsJSon<WorkOrderHeaderDetail, DeleteWorkOrderRequest>("api/v1/VesselAPI/CloseDeleteWorkOrderRequest", entity, cancellationToken);
         }
 
-        public Task<object> CombineCrewWithOffice(object crewDetail, bool refetchParameter, CancellationToken cancellationToken)
+        public Task<UpdateResponse<CombineCrewServiceDetail>> CombineCrewWithOffice(CombineCrewServiceDetail crewDetail, bool refetchParameter, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/CombineCrewWithOffice?refetchParameter={0}", QueryString.Value(refetchParameter)), crewDetail, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<CombineCrewServiceDetail>, CombineCrewServiceDetail>(string.Format("api/v1/VesselAPI/CombineCrewWithOffice?refetchParameter={0}", QueryString.Value(refetchParameter)), crewDetail, cancellationToken);
         }
 
-        public Task<object> CombineCrewWithOnBoard(object crewDetail, bool refetchParameter, CancellationToken cancellationToken)
+        public Task<UpdateResponse<CombineCrewServiceDetail>> CombineCrewWithOnBoard(CombineCrewServiceDetail crewDetail, bool refetchParameter, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/CombineCrewWithOnBoard?refetchParameter={0}", QueryString.Value(refetchParameter)), crewDetail, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<CombineCrewServiceDetail>, CombineCrewServiceDetail>(string.Format("api/v1/VesselAPI/CombineCrewWithOnBoard?refetchParameter={0}", QueryString.Value(refetchParameter)), crewDetail, cancellationToken);
         }
 
-        public Task<object> CommitCrewDailyHours(object dayComments, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<List<CrewMonthHistoryResponse>>> CommitCrewDailyHours(List<CrewMonthHistoryResponse> dayComments, bool value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/CommitCrewDailyHours?dayComments={0}&value={1}", cancellationToken, QueryString.Value(dayComments), QueryString.Value(value));
+            return this.PostAsJSon<UpdateResponse<List<CrewMonthHistoryResponse>>, List<CrewMonthHistoryResponse>>(string.Format("api/v1/VesselAPI/CommitCrewDailyHours?value={0}", QueryString.Value(value)), dayComments, cancellationToken);
         }
 
-        public Task<object> CommitCrewMonthHistory(object crewHorsDetailsList, object refetchParameter, CancellationToken cancellationToken)
+        public Task<UpdateResponse<SaveHoursDetail>> CommitCrewMonthHistory(SaveHoursDetail crewHorsDetailsList, object refetchParameter, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/CommitCrewMonthHistory?refetchParameter={0}", QueryString.Value(refetchParameter)), crewHorsDetailsList, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<SaveHoursDetail>, SaveHoursDetail>(string.Format("api/v1/VesselAPI/CommitCrewMonthHistory?refetchParameter={0}", QueryString.Value(refetchParameter)), crewHorsDetailsList, cancellationToken);
         }
 
-        public Task<bool> CompleteEngineLogBook(object request, CancellationToken cancellationToken)
+        public Task<bool> CompleteEngineLogBook(EngineLogDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/VesselAPI/CompleteEngineLogBook", request, cancellationToken);
+            return this.PostAsJSon<bool, EngineLogDetailsRequest>("api/v1/VesselAPI/CompleteEngineLogBook", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> CopyEformHistory(object request, CancellationToken cancellationToken)
@@ -237,14 +294,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/CopyEformHistory", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> CopyPreviousInspectionDetails(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> CopyPreviousInspectionDetails(CopyPreviousInspectionDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/CopyPreviousInspectionDetails", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, CopyPreviousInspectionDetailRequest>("api/v1/VesselAPI/CopyPreviousInspectionDetails", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> CreateUpdateEform(object eformHistory, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> CreateUpdateEform(EformHistory eformHistory, CancellationToken cancellationToken)
         {
-            return this.Get<UpdateResponse<bool>>("api/v1/VesselAPI/CreateUpdateEform?eformHistory={0}", cancellationToken, QueryString.Value(eformHistory));
+            return this.PostAsJSon<UpdateResponse<bool>, EformHistory>("api/v1/VesselAPI/CreateUpdateEform", eformHistory, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> DeactivateNonTradingPeriod(object entity, CancellationToken cancellationToken)
@@ -252,19 +309,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/DeactivateNonTradingPeriod", entity, cancellationToken);
         }
 
-        public Task<object> DeleteAdvancedNotification(string ennId, CancellationToken cancellationToken)
+        public Task<List<AdvancedNotificationsResponse>> DeleteAdvancedNotification(string ennId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/DeleteAdvancedNotification?ennId={0}", cancellationToken, QueryString.Value(ennId));
+            return this.Get<List<AdvancedNotificationsResponse>>("api/v1/VesselAPI/DeleteAdvancedNotification?ennId={0}", cancellationToken, QueryString.Value(ennId));
         }
 
-        public Task<UpdateResponse<bool>> DeleteCoverPhotograph(object coverPhotographDetails, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> DeleteCoverPhotograph(InspectionSectionRatingDocument coverPhotographDetails, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/DeleteCoverPhotograph", coverPhotographDetails, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, InspectionSectionRatingDocument>("api/v1/VesselAPI/DeleteCoverPhotograph", coverPhotographDetails, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> DeleteDefectTask(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> DeleteDefectTask(DeleteDefectTaskRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/DeleteDefectTask", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, DeleteDefectTaskRequest>("api/v1/VesselAPI/DeleteDefectTask", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> DeleteEformById(object request, CancellationToken cancellationToken)
@@ -272,9 +329,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/DeleteEformById", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> DeleteFindingAction(object selectedAction, CancellationToken cancellationToken)
+        public Task<UpdateResponse<FindingActionLite>> DeleteFindingAction(FindingActionLite selectedAction, CancellationToken cancellationToken)
         {
-            return this.Get<UpdateResponse<bool>>("api/v1/VesselAPI/DeleteFindingAction?selectedAction={0}", cancellationToken, QueryString.Value(selectedAction));
+            return this.PostAsJSon<UpdateResponse<FindingActionLite>, FindingActionLite>("api/v1/VesselAPI/DeleteFindingAction", selectedAction, cancellationToken);
         }
 
         public Task<object> DeleteInspection(object entity, CancellationToken cancellationToken)
@@ -282,14 +339,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/DeleteInspection", entity, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> DeleteInspectionFinding(object findingEntity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<InspectionFindingLite>> DeleteInspectionFinding(InspectionFindingLite findingEntity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/DeleteInspectionFinding", findingEntity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<InspectionFindingLite>, InspectionFindingLite>("api/v1/VesselAPI/DeleteInspectionFinding", findingEntity, cancellationToken);
         }
 
-        public Task<object> DeleteInspectionOmvScreening(object selectedScreening, CancellationToken cancellationToken)
+        public Task<UpdateResponse<InspectionOmvScreeningLite>> DeleteInspectionOmvScreening(InspectionOmvScreeningLite selectedScreening, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/DeleteInspectionOmvScreening?selectedScreening={0}", cancellationToken, QueryString.Value(selectedScreening));
+            return this.PostAsJSon<UpdateResponse<InspectionOmvScreeningLite>, InspectionOmvScreeningLite>("api/v1/VesselAPI/DeleteInspectionOmvScreening", selectedScreening, cancellationToken);
         }
 
         public Task<bool> DeleteInsuranceClaim(object id, CancellationToken cancellationToken)
@@ -312,9 +369,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/DeleteLocations", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> DeleteMappedTaskWorkOrder(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> DeleteMappedTaskWorkOrder(DeleteMappedTaskWorkOrderRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/DeleteMappedTaskWorkOrder", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, DeleteMappedTaskWorkOrderRequest>("api/v1/VesselAPI/DeleteMappedTaskWorkOrder", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> DeletePcInventoryById(object pciId, CancellationToken cancellationToken)
@@ -322,9 +379,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<UpdateResponse<bool>>("api/v1/VesselAPI/DeletePcInventoryById?pciId={0}", cancellationToken, QueryString.Value(pciId));
         }
 
-        public Task<object> DeletePortInadequacyrecord(string enpId, CancellationToken cancellationToken)
+        public Task<List<PortInadequacyResponse>> DeletePortInadequacyrecord(string enpId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/DeletePortInadequacyrecord?enpId={0}", cancellationToken, QueryString.Value(enpId));
+            return this.Get<List<PortInadequacyResponse>>("api/v1/VesselAPI/DeletePortInadequacyrecord?enpId={0}", cancellationToken, QueryString.Value(enpId));
         }
 
         public Task<UpdateResponse<bool>> DeletePosActivity(object posId, CancellationToken cancellationToken)
@@ -347,9 +404,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/DeleteSpare", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> DeleteVesModuleAssociationLink(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> DeleteVesModuleAssociationLink(DeleteVesModuleAssociationLinkRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/DeleteVesModuleAssociationLink", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, DeleteVesModuleAssociationLinkRequest>("api/v1/VesselAPI/DeleteVesModuleAssociationLink", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> DeleteVesselAgreement(object vitId, CancellationToken cancellationToken)
@@ -367,24 +424,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<UpdateResponse<bool>>("api/v1/VesselAPI/DeleteVesselInspectionTemplate?issId={0}", cancellationToken, QueryString.Value(issId));
         }
 
-        public Task<object> DeleteVesselManagementDetails(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<VesselManagementDetails>> DeleteVesselManagementDetails(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/DeleteVesselManagementDetails", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<VesselManagementDetails>, object>("api/v1/VesselAPI/DeleteVesselManagementDetails", entity, cancellationToken);
         }
 
-        public Task<object> DeleteVesselPerformance(object vmpId, CancellationToken cancellationToken)
+        public Task<UpdateResponse<VesselPerformance>> DeleteVesselPerformance(object vmpId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/DeleteVesselPerformance?vmpId={0}", cancellationToken, QueryString.Value(vmpId));
+            return this.Get<UpdateResponse<VesselPerformance>>("api/v1/VesselAPI/DeleteVesselPerformance?vmpId={0}", cancellationToken, QueryString.Value(vmpId));
         }
 
-        public Task<object> DeleteWasteDischarge(object deleteRequest, CancellationToken cancellationToken)
+        public Task<BaseResponse> DeleteWasteDischarge(DeleteWasteDischargeRecordRequest deleteRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/DeleteWasteDischarge", deleteRequest, cancellationToken);
+            return this.PostAsJSon<BaseResponse, DeleteWasteDischargeRecordRequest>("api/v1/VesselAPI/DeleteWasteDischarge", deleteRequest, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> DeleteWasteDischargeRecord(object deleteRequest, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> DeleteWasteDischargeRecord(DeleteWasteDischargeRecordRequest deleteRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/DeleteWasteDischargeRecord", deleteRequest, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, DeleteWasteDischargeRecordRequest>("api/v1/VesselAPI/DeleteWasteDischargeRecord", deleteRequest, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> ExcludeSectionFromInspection(object request, CancellationToken cancellationToken)
@@ -392,14 +449,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/ExcludeSectionFromInspection", request, cancellationToken);
         }
 
-        public Task<object> FindSparePartPaged(object corePagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<FindSpareResponse>>> FindSparePartPaged(CorePagedRequest<SearchPartRequest> corePagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/FindSparePartPaged", corePagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<FindSpareResponse>>, CorePagedRequest<SearchPartRequest>>("api/v1/VesselAPI/FindSparePartPaged", corePagedRequest, cancellationToken);
         }
 
-        public Task<bool> FixEquipmentCodeAndCount(object request, CancellationToken cancellationToken)
+        public Task<bool> FixEquipmentCodeAndCount(FixEquipmentCodeAndCountRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/VesselAPI/FixEquipmentCodeAndCount", request, cancellationToken);
+            return this.PostAsJSon<bool, FixEquipmentCodeAndCountRequest>("api/v1/VesselAPI/FixEquipmentCodeAndCount", request, cancellationToken);
         }
 
         public Task<object> GenerateLogBookParameter(object vesselId, CancellationToken cancellationToken)
@@ -412,49 +469,49 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<string, object>("api/v1/VesselAPI/GenerateMultipleInspectionSectionPhotographReport", request, cancellationToken);
         }
 
-        public Task<string> GenerateVesselInspectionPhotographReport(object request, CancellationToken cancellationToken)
+        public Task<string> GenerateVesselInspectionPhotographReport(InspectionVIRReportRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<string, object>("api/v1/VesselAPI/GenerateVesselInspectionPhotographReport", request, cancellationToken);
+            return this.PostAsJSon<string, InspectionVIRReportRequest>("api/v1/VesselAPI/GenerateVesselInspectionPhotographReport", request, cancellationToken);
         }
 
-        public Task<string> GenerateVesselInspectionQAReport(object request, CancellationToken cancellationToken)
+        public Task<string> GenerateVesselInspectionQAReport(InspectionVIRReportRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<string, object>("api/v1/VesselAPI/GenerateVesselInspectionQAReport", request, cancellationToken);
+            return this.PostAsJSon<string, InspectionVIRReportRequest>("api/v1/VesselAPI/GenerateVesselInspectionQAReport", request, cancellationToken);
         }
 
-        public Task<string> GenerateVesselInspectionReport(object request, CancellationToken cancellationToken)
+        public Task<string> GenerateVesselInspectionReport(InspectionVIRReportRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<string, object>("api/v1/VesselAPI/GenerateVesselInspectionReport", request, cancellationToken);
+            return this.PostAsJSon<string, InspectionVIRReportRequest>("api/v1/VesselAPI/GenerateVesselInspectionReport", request, cancellationToken);
         }
 
-        public Task<string> GenerateVesselInspectionSummaryReport(object request, CancellationToken cancellationToken)
+        public Task<string> GenerateVesselInspectionSummaryReport(InspectionVIRReportRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<string, object>("api/v1/VesselAPI/GenerateVesselInspectionSummaryReport", request, cancellationToken);
+            return this.PostAsJSon<string, InspectionVIRReportRequest>("api/v1/VesselAPI/GenerateVesselInspectionSummaryReport", request, cancellationToken);
         }
 
-        public Task<object> GetAccountsFleetList(object request, CancellationToken cancellationToken)
+        public Task<List<FleetDetail>> GetAccountsFleetList(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetAccountsFleetList", request, cancellationToken);
+            return this.PostAsJSon<List<FleetDetail>, object>("api/v1/VesselAPI/GetAccountsFleetList", request, cancellationToken);
         }
 
-        public Task<object> GetActionByActionIdandClaimId(object request, CancellationToken cancellationToken)
+        public Task<InsuranceClaimActions> GetActionByActionIdandClaimId(GetActionByActionIdandClaimIdRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetActionByActionIdandClaimId", request, cancellationToken);
+            return this.PostAsJSon<InsuranceClaimActions, GetActionByActionIdandClaimIdRequest>("api/v1/VesselAPI/GetActionByActionIdandClaimId", request, cancellationToken);
         }
 
-        public Task<object> GetActionCodes(CancellationToken cancellationToken)
+        public Task<List<IncidentStatusAnalysis>> GetActionCodes(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetActionCodes", cancellationToken);
+            return this.Get<List<IncidentStatusAnalysis>>("api/v1/VesselAPI/GetActionCodes", cancellationToken);
         }
 
-        public Task<object> GetActivitySpecificDetailsResponses(object request, CancellationToken cancellationToken)
+        public Task<List<BunkerDetail>> GetActivitySpecificDetailsResponses(GetActivitySpecificDetailsResponsesRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetActivitySpecificDetailsResponses", request, cancellationToken);
+            return this.PostAsJSon<List<BunkerDetail>, GetActivitySpecificDetailsResponsesRequest>("api/v1/VesselAPI/GetActivitySpecificDetailsResponses", request, cancellationToken);
         }
 
-        public Task<object> GetAdditionalJobToMap(object corePagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<DefectAdditionalJob>>> GetAdditionalJobToMap(CorePagedRequest<DefectAdditionalJobRequest> corePagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetAdditionalJobToMap", corePagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<DefectAdditionalJob>>, CorePagedRequest<DefectAdditionalJobRequest>>("api/v1/VesselAPI/GetAdditionalJobToMap", corePagedRequest, cancellationToken);
         }
 
         public Task<bool> GetAdvanceNotificationLocation(CancellationToken cancellationToken)
@@ -462,29 +519,29 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/VesselAPI/GetAdvanceNotificationLocation", cancellationToken);
         }
 
-        public Task<object> GetAdvancedNotificationDetail(string advanceNotificationId, CancellationToken cancellationToken)
+        public Task<AdvancedNotificationDetail> GetAdvancedNotificationDetail(string advanceNotificationId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetAdvancedNotificationDetail?advanceNotificationId={0}", cancellationToken, QueryString.Value(advanceNotificationId));
+            return this.Get<AdvancedNotificationDetail>("api/v1/VesselAPI/GetAdvancedNotificationDetail?advanceNotificationId={0}", cancellationToken, QueryString.Value(advanceNotificationId));
         }
 
-        public Task<object> GetAdvancedNotificationRecords(object entity, CancellationToken cancellationToken)
+        public Task<List<AdvancedNotificationsResponse>> GetAdvancedNotificationRecords(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetAdvancedNotificationRecords", entity, cancellationToken);
+            return this.PostAsJSon<List<AdvancedNotificationsResponse>, object>("api/v1/VesselAPI/GetAdvancedNotificationRecords", entity, cancellationToken);
         }
 
-        public Task<object> GetAdvancedPortNotifications(object request, CancellationToken cancellationToken)
+        public Task<List<VesselNotificationResponse>> GetAdvancedPortNotifications(VesselNotificationRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetAdvancedPortNotifications", request, cancellationToken);
+            return this.PostAsJSon<List<VesselNotificationResponse>, VesselNotificationRequest>("api/v1/VesselAPI/GetAdvancedPortNotifications", request, cancellationToken);
         }
 
-        public Task<object> GetAgreedStandardScaleTemplateDetail(object request, CancellationToken cancellationToken)
+        public Task<VesselInspectionTemplateDetail> GetAgreedStandardScaleTemplateDetail(GetAgreedStandardScaleTemplateDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetAgreedStandardScaleTemplateDetail", request, cancellationToken);
+            return this.PostAsJSon<VesselInspectionTemplateDetail, GetAgreedStandardScaleTemplateDetailRequest>("api/v1/VesselAPI/GetAgreedStandardScaleTemplateDetail", request, cancellationToken);
         }
 
-        public Task<object> GetAllActionsByClaimId(object id, CancellationToken cancellationToken)
+        public Task<List<InsuranceClaimActions>> GetAllActionsByClaimId(object id, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetAllActionsByClaimId?id={0}", cancellationToken, QueryString.Value(id));
+            return this.Get<List<InsuranceClaimActions>>("api/v1/VesselAPI/GetAllActionsByClaimId?id={0}", cancellationToken, QueryString.Value(id));
         }
 
         public Task<object> GetAllCertificateDetailsByVesselIds(object vesselIds, CancellationToken cancellationToken)
@@ -497,9 +554,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/GetAllCertificatesOnVesselDetails", cancellationToken);
         }
 
-        public Task<object> GetAllregs4ShipsFeed(CancellationToken cancellationToken)
+        public Task<List<Regs4ShipsFeed>> GetAllregs4ShipsFeed(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetAllregs4ShipsFeed", cancellationToken);
+            return this.Get<List<Regs4ShipsFeed>>("api/v1/VesselAPI/GetAllregs4ShipsFeed", cancellationToken);
         }
 
         public Task<List<Lookup>> GetAnnexureType(CancellationToken cancellationToken)
@@ -507,49 +564,49 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/VesselAPI/GetAnnexureType", cancellationToken);
         }
 
-        public Task<object> GetAssociatedJobsToReschedule(object request, CancellationToken cancellationToken)
+        public Task<List<RescheduleMappedWODetail>> GetAssociatedJobsToReschedule(RescheduleAssociatedJobRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetAssociatedJobsToReschedule", request, cancellationToken);
+            return this.PostAsJSon<List<RescheduleMappedWODetail>, RescheduleAssociatedJobRequest>("api/v1/VesselAPI/GetAssociatedJobsToReschedule", request, cancellationToken);
         }
 
-        public Task<object> GetAvailableFleets(object request, CancellationToken cancellationToken)
+        public Task<List<UserFleetDetail>> GetAvailableFleets(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetAvailableFleets", request, cancellationToken);
+            return this.PostAsJSon<List<UserFleetDetail>, object>("api/v1/VesselAPI/GetAvailableFleets", request, cancellationToken);
         }
 
-        public Task<object> GetAvailableFleetsByCompanyId(string cmpId, CancellationToken cancellationToken)
+        public Task<List<VesselManageFleetDetail>> GetAvailableFleetsByCompanyId(string cmpId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetAvailableFleetsByCompanyId?cmpId={0}", cancellationToken, QueryString.Value(cmpId));
+            return this.Get<List<VesselManageFleetDetail>>("api/v1/VesselAPI/GetAvailableFleetsByCompanyId?cmpId={0}", cancellationToken, QueryString.Value(cmpId));
         }
 
-        public Task<object> GetAvailableFleetsForManagement(string welnerenId, CancellationToken cancellationToken)
+        public Task<List<VesselManageFleetDetail>> GetAvailableFleetsForManagement(string welnerenId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetAvailableFleetsForManagement?welnerenId={0}", cancellationToken, QueryString.Value(welnerenId));
+            return this.Get<List<VesselManageFleetDetail>>("api/v1/VesselAPI/GetAvailableFleetsForManagement?welnerenId={0}", cancellationToken, QueryString.Value(welnerenId));
         }
 
-        public Task<object> GetAvailableFleetsForTechnicalOffice(string companyId, CancellationToken cancellationToken)
+        public Task<List<VesselManageFleetDetail>> GetAvailableFleetsForTechnicalOffice(string companyId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetAvailableFleetsForTechnicalOffice?companyId={0}", cancellationToken, QueryString.Value(companyId));
+            return this.Get<List<VesselManageFleetDetail>>("api/v1/VesselAPI/GetAvailableFleetsForTechnicalOffice?companyId={0}", cancellationToken, QueryString.Value(companyId));
         }
 
-        public Task<object> GetAvailableInspectionTemplateById(object request, CancellationToken cancellationToken)
+        public Task<List<InspectionTemplateResponse>> GetAvailableInspectionTemplateById(InspectionTemplateInputRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetAvailableInspectionTemplateById", request, cancellationToken);
+            return this.PostAsJSon<List<InspectionTemplateResponse>, InspectionTemplateInputRequest>("api/v1/VesselAPI/GetAvailableInspectionTemplateById", request, cancellationToken);
         }
 
-        public Task<object> GetAvailableInspectionTemplates(object cancelToken, CancellationToken cancellationToken = default)
+        public Task<List<InspectionTemplateResponse>> GetAvailableInspectionTemplates(object cancelToken, CancellationToken cancellationToken = default)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetAvailableInspectionTemplates?cancelToken={0}", cancellationToken, QueryString.Value(cancelToken));
+            return this.Get<List<InspectionTemplateResponse>>("api/v1/VesselAPI/GetAvailableInspectionTemplates?cancelToken={0}", cancellationToken, QueryString.Value(cancelToken));
         }
 
-        public Task<object> GetAwaitingApprovalRescheduleList(string vesselId, CancellationToken cancellationToken)
+        public Task<List<WorkOrderResceduleDetail>> GetAwaitingApprovalRescheduleList(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetAwaitingApprovalRescheduleList?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<List<WorkOrderResceduleDetail>>("api/v1/VesselAPI/GetAwaitingApprovalRescheduleList?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> GetAwaitingReportWorkDoneList(string vesselId, CancellationToken cancellationToken)
+        public Task<List<ReportWorkdoneDetailList>> GetAwaitingReportWorkDoneList(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetAwaitingReportWorkDoneList?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<List<ReportWorkdoneDetailList>>("api/v1/VesselAPI/GetAwaitingReportWorkDoneList?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
         public Task<int> GetAwaitingRequestCount(string vesselId, CancellationToken cancellationToken)
@@ -557,44 +614,44 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<int>("api/v1/VesselAPI/GetAwaitingRequestCount?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> GetBadWeatherDetailByPosId(string posId, CancellationToken cancellationToken)
+        public Task<BreaksAndBadWeatherDetail> GetBadWeatherDetailByPosId(string posId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetBadWeatherDetailByPosId?posId={0}", cancellationToken, QueryString.Value(posId));
+            return this.Get<BreaksAndBadWeatherDetail>("api/v1/VesselAPI/GetBadWeatherDetailByPosId?posId={0}", cancellationToken, QueryString.Value(posId));
         }
 
-        public Task<object> GetBilgeSludgeEventDetailForELB(string dischargeId, CancellationToken cancellationToken)
+        public Task<LinkBilgeSludgeEventDetailResponse> GetBilgeSludgeEventDetailForELB(string dischargeId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetBilgeSludgeEventDetailForELB?dischargeId={0}", cancellationToken, QueryString.Value(dischargeId));
+            return this.Get<LinkBilgeSludgeEventDetailResponse>("api/v1/VesselAPI/GetBilgeSludgeEventDetailForELB?dischargeId={0}", cancellationToken, QueryString.Value(dischargeId));
         }
 
-        public Task<object> GetBilgeSludgeEventDetailToLink(object request, CancellationToken cancellationToken)
+        public Task<List<LinkBilgeSludgeEventDetailResponse>> GetBilgeSludgeEventDetailToLink(LinkBilgeSludgeEventDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetBilgeSludgeEventDetailToLink", request, cancellationToken);
+            return this.PostAsJSon<List<LinkBilgeSludgeEventDetailResponse>, LinkBilgeSludgeEventDetailRequest>("api/v1/VesselAPI/GetBilgeSludgeEventDetailToLink", request, cancellationToken);
         }
 
-        public Task<object> GetBookmarkDetail(object safetyCard, CancellationToken cancellationToken)
+        public Task<List<BookmarkDetail>> GetBookmarkDetail(object safetyCard, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetBookmarkDetail?safetyCard={0}", cancellationToken, QueryString.Value(safetyCard));
+            return this.Get<List<BookmarkDetail>>("api/v1/VesselAPI/GetBookmarkDetail?safetyCard={0}", cancellationToken, QueryString.Value(safetyCard));
         }
 
-        public Task<object> GetBreaksAndBadWeatherDetail(object request, CancellationToken cancellationToken)
+        public Task<BreaksAndBadWeatherDetail> GetBreaksAndBadWeatherDetail(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetBreaksAndBadWeatherDetail", request, cancellationToken);
+            return this.PostAsJSon<BreaksAndBadWeatherDetail, object>("api/v1/VesselAPI/GetBreaksAndBadWeatherDetail", request, cancellationToken);
         }
 
-        public Task<object> GetBunkerDetailById(string pbnId, CancellationToken cancellationToken)
+        public Task<PortActivityDetails> GetBunkerDetailById(string pbnId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetBunkerDetailById?pbnId={0}", cancellationToken, QueryString.Value(pbnId));
+            return this.Get<PortActivityDetails>("api/v1/VesselAPI/GetBunkerDetailById?pbnId={0}", cancellationToken, QueryString.Value(pbnId));
         }
 
-        public Task<object> GetBunkerDetails(string posId, CancellationToken cancellationToken)
+        public Task<List<BunkerDetail>> GetBunkerDetails(string posId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetBunkerDetails?posId={0}", cancellationToken, QueryString.Value(posId));
+            return this.Get<List<BunkerDetail>>("api/v1/VesselAPI/GetBunkerDetails?posId={0}", cancellationToken, QueryString.Value(posId));
         }
 
-        public Task<object> GetCBMTaskParamByScheduleTask(object pstId, CancellationToken cancellationToken)
+        public Task<List<WorkOrderHistoryForCompareReponse>> GetCBMTaskParamByScheduleTask(object pstId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetCBMTaskParamByScheduleTask?pstId={0}", cancellationToken, QueryString.Value(pstId));
+            return this.Get<List<WorkOrderHistoryForCompareReponse>>("api/v1/VesselAPI/GetCBMTaskParamByScheduleTask?pstId={0}", cancellationToken, QueryString.Value(pstId));
         }
 
         public Task<List<Lookup>> GetCBMTaskTemplate(string cbtId, CancellationToken cancellationToken)
@@ -602,14 +659,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/VesselAPI/GetCBMTaskTemplate?cbtId={0}", cancellationToken, QueryString.Value(cbtId));
         }
 
-        public Task<object> GetCBMTasks(CancellationToken cancellationToken)
+        public Task<List<CBMTask>> GetCBMTasks(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetCBMTasks", cancellationToken);
+            return this.Get<List<CBMTask>>("api/v1/VesselAPI/GetCBMTasks", cancellationToken);
         }
 
-        public Task<object> GetCIICorrectionSummaryByPosId(object request, CancellationToken cancellationToken)
+        public Task<List<PosEventFuelCorrectionDetail>> GetCIICorrectionSummaryByPosId(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetCIICorrectionSummaryByPosId", request, cancellationToken);
+            return this.PostAsJSon<List<PosEventFuelCorrectionDetail>, object>("api/v1/VesselAPI/GetCIICorrectionSummaryByPosId", request, cancellationToken);
         }
 
         public Task<object> GetCargoHoldVentilationType(CancellationToken cancellationToken)
@@ -617,39 +674,39 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/GetCargoHoldVentilationType", cancellationToken);
         }
 
-        public Task<PagedResponse<List<Lookup>>> GetCargoTypesForVesselPaged(object pagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<Lookup>>> GetCargoTypesForVesselPaged(CorePagedRequest<GetCargoTypesForVesselPagedRequest> pagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PagedResponse<List<Lookup>>, object>("api/v1/VesselAPI/GetCargoTypesForVesselPaged", pagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<Lookup>>, CorePagedRequest<GetCargoTypesForVesselPagedRequest>>("api/v1/VesselAPI/GetCargoTypesForVesselPaged", pagedRequest, cancellationToken);
         }
 
-        public Task<List<Lookup>> GetCargoWasteDetail(string cargoDischargeId, CancellationToken cancellationToken)
+        public Task<DischargeTankSummaryResponse> GetCargoWasteDetail(string cargoDischargeId, CancellationToken cancellationToken)
         {
-            return this.Get<List<Lookup>>("api/v1/VesselAPI/GetCargoWasteDetail?cargoDischargeId={0}", cancellationToken, QueryString.Value(cargoDischargeId));
+            return this.Get<DischargeTankSummaryResponse>("api/v1/VesselAPI/GetCargoWasteDetail?cargoDischargeId={0}", cancellationToken, QueryString.Value(cargoDischargeId));
         }
 
-        public Task<bool> GetCargoWasteType(object request, CancellationToken cancellationToken)
+        public Task<bool> GetCargoWasteType(GetCargoWasteTypeRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/VesselAPI/GetCargoWasteType", request, cancellationToken);
+            return this.PostAsJSon<bool, GetCargoWasteTypeRequest>("api/v1/VesselAPI/GetCargoWasteType", request, cancellationToken);
         }
 
-        public Task<object> GetCatalogueSectionDetail(string catalogueId, CancellationToken cancellationToken)
+        public Task<List<CatalogueSectionDetail>> GetCatalogueSectionDetail(string catalogueId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetCatalogueSectionDetail?catalogueId={0}", cancellationToken, QueryString.Value(catalogueId));
+            return this.Get<List<CatalogueSectionDetail>>("api/v1/VesselAPI/GetCatalogueSectionDetail?catalogueId={0}", cancellationToken, QueryString.Value(catalogueId));
         }
 
-        public Task<object> GetCbmHistoryParameterDetails(object request, CancellationToken cancellationToken)
+        public Task<List<WorkOrderHistoryForCompareReponse>> GetCbmHistoryParameterDetails(GetCbmHistoryParameterDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetCbmHistoryParameterDetails", request, cancellationToken);
+            return this.PostAsJSon<List<WorkOrderHistoryForCompareReponse>, GetCbmHistoryParameterDetailsRequest>("api/v1/VesselAPI/GetCbmHistoryParameterDetails", request, cancellationToken);
         }
 
-        public Task<object> GetCbmTaskConditionValues(object request, CancellationToken cancellationToken)
+        public Task<List<CBMTaskCondition>> GetCbmTaskConditionValues(GetCbmTaskConditionValuesRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetCbmTaskConditionValues", request, cancellationToken);
+            return this.PostAsJSon<List<CBMTaskCondition>, GetCbmTaskConditionValuesRequest>("api/v1/VesselAPI/GetCbmTaskConditionValues", request, cancellationToken);
         }
 
-        public Task<object> GetCbmTaskConditions(string cbmTaskId, CancellationToken cancellationToken)
+        public Task<List<CBMTaskCondition>> GetCbmTaskConditions(string cbmTaskId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetCbmTaskConditions?cbmTaskId={0}", cancellationToken, QueryString.Value(cbmTaskId));
+            return this.Get<List<CBMTaskCondition>>("api/v1/VesselAPI/GetCbmTaskConditions?cbmTaskId={0}", cancellationToken, QueryString.Value(cbmTaskId));
         }
 
         public Task<List<Lookup>> GetCbmThresholdByTask(string jobClassId, CancellationToken cancellationToken)
@@ -657,14 +714,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/VesselAPI/GetCbmThresholdByTask?jobClassId={0}", cancellationToken, QueryString.Value(jobClassId));
         }
 
-        public Task<object> GetCertficateWODetailForReport(object request, CancellationToken cancellationToken)
+        public Task<CertificateReportWorkOrder> GetCertficateWODetailForReport(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetCertficateWODetailForReport", request, cancellationToken);
+            return this.PostAsJSon<CertificateReportWorkOrder, object>("api/v1/VesselAPI/GetCertficateWODetailForReport", request, cancellationToken);
         }
 
-        public Task<object> GetCertficateWorkOrderHistory(object request, CancellationToken cancellationToken)
+        public Task<CertificateReportWorkOrder> GetCertficateWorkOrderHistory(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetCertficateWorkOrderHistory", request, cancellationToken);
+            return this.PostAsJSon<CertificateReportWorkOrder, object>("api/v1/VesselAPI/GetCertficateWorkOrderHistory", request, cancellationToken);
         }
 
         public Task<object> GetCertificatesOnVesselDetailById(object scdId, CancellationToken cancellationToken)
@@ -672,9 +729,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/GetCertificatesOnVesselDetailById?scdId={0}", cancellationToken, QueryString.Value(scdId));
         }
 
-        public Task<object> GetChangeOverHoursDetail(object request, CancellationToken cancellationToken)
+        public Task<RENTEVIADetail> GetChangeOverHoursDetail(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetChangeOverHoursDetail", request, cancellationToken);
+            return this.PostAsJSon<RENTEVIADetail, object>("api/v1/VesselAPI/GetChangeOverHoursDetail", request, cancellationToken);
         }
 
         public Task<object> GetCharterDetailByCharterId(object charterId, CancellationToken cancellationToken)
@@ -682,64 +739,64 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/GetCharterDetailByCharterId?charterId={0}", cancellationToken, QueryString.Value(charterId));
         }
 
-        public Task<object> GetCharterDetailLookupPaged(object corePageRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<CharterDetailLookup>>> GetCharterDetailLookupPaged(CorePagedRequest<CharterSearchRequest> corePageRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetCharterDetailLookupPaged", corePageRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<CharterDetailLookup>>, CorePagedRequest<CharterSearchRequest>>("api/v1/VesselAPI/GetCharterDetailLookupPaged", corePageRequest, cancellationToken);
         }
 
-        public Task<object> GetChartererDetail(object charterId, CancellationToken cancellationToken)
+        public Task<ChartererDetail> GetChartererDetail(object charterId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetChartererDetail?charterId={0}", cancellationToken, QueryString.Value(charterId));
+            return this.Get<ChartererDetail>("api/v1/VesselAPI/GetChartererDetail?charterId={0}", cancellationToken, QueryString.Value(charterId));
         }
 
-        public Task<object> GetClientFleets(object request, CancellationToken cancellationToken)
+        public Task<List<FleetDetail>> GetClientFleets(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetClientFleets", request, cancellationToken);
+            return this.PostAsJSon<List<FleetDetail>, object>("api/v1/VesselAPI/GetClientFleets", request, cancellationToken);
         }
 
-        public Task<object> GetCompletedDefectWorkOrder(object value, CancellationToken cancellationToken)
+        public Task<List<PendingDefectWorkOrderDetail>> GetCompletedDefectWorkOrder(object value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetCompletedDefectWorkOrder?value={0}", cancellationToken, QueryString.Value(value));
+            return this.Get<List<PendingDefectWorkOrderDetail>>("api/v1/VesselAPI/GetCompletedDefectWorkOrder?value={0}", cancellationToken, QueryString.Value(value));
         }
 
-        public Task<object> GetComponentBreadcrumb(object treeRequest, CancellationToken cancellationToken)
+        public Task<List<ComponentHierarchyResponse>> GetComponentBreadcrumb(ComponentCategoryTreeRequest treeRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetComponentBreadcrumb", treeRequest, cancellationToken);
+            return this.PostAsJSon<List<ComponentHierarchyResponse>, ComponentCategoryTreeRequest>("api/v1/VesselAPI/GetComponentBreadcrumb", treeRequest, cancellationToken);
         }
 
-        public Task<ComponentDetail> GetComponentByVesIdAndName(object request, CancellationToken cancellationToken)
+        public Task<List<ServicesForOrderResponse>> GetComponentByVesIdAndName(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<ComponentDetail, object>("api/v1/VesselAPI/GetComponentByVesIdAndName", request, cancellationToken);
+            return this.PostAsJSon<List<ServicesForOrderResponse>, object>("api/v1/VesselAPI/GetComponentByVesIdAndName", request, cancellationToken);
         }
 
-        public Task<object> GetComponentDetailByPtrId(string componentId, CancellationToken cancellationToken)
+        public Task<VesselInventoryEquip> GetComponentDetailByPtrId(string componentId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetComponentDetailByPtrId?componentId={0}", cancellationToken, QueryString.Value(componentId));
+            return this.Get<VesselInventoryEquip>("api/v1/VesselAPI/GetComponentDetailByPtrId?componentId={0}", cancellationToken, QueryString.Value(componentId));
         }
 
-        public Task<object> GetComponentDetailForEdit(string componentId, CancellationToken cancellationToken)
+        public Task<ComponentMain> GetComponentDetailForEdit(string componentId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetComponentDetailForEdit?componentId={0}", cancellationToken, QueryString.Value(componentId));
+            return this.Get<ComponentMain>("api/v1/VesselAPI/GetComponentDetailForEdit?componentId={0}", cancellationToken, QueryString.Value(componentId));
         }
 
-        public Task<object> GetComponentDetailForRoundJob(object request, CancellationToken cancellationToken)
+        public Task<object> GetComponentDetailForRoundJob(RoundsScheduleTaskRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetComponentDetailForRoundJob", request, cancellationToken);
+            return this.PostAsJSon<object, RoundsScheduleTaskRequest>("api/v1/VesselAPI/GetComponentDetailForRoundJob", request, cancellationToken);
         }
 
-        public Task<object> GetComponentHeaderDetails(object componentId, CancellationToken cancellationToken)
+        public Task<ComponentSearchResponse> GetComponentHeaderDetails(object componentId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetComponentHeaderDetails?componentId={0}", cancellationToken, QueryString.Value(componentId));
+            return this.Get<ComponentSearchResponse>("api/v1/VesselAPI/GetComponentHeaderDetails?componentId={0}", cancellationToken, QueryString.Value(componentId));
         }
 
-        public Task<object> GetComponentHeirarchyNodeDetails(object selectedComponentId, CancellationToken cancellationToken)
+        public Task<ComponentCategoryTreeResponse> GetComponentHeirarchyNodeDetails(object selectedComponentId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetComponentHeirarchyNodeDetails?selectedComponentId={0}", cancellationToken, QueryString.Value(selectedComponentId));
+            return this.Get<ComponentCategoryTreeResponse>("api/v1/VesselAPI/GetComponentHeirarchyNodeDetails?selectedComponentId={0}", cancellationToken, QueryString.Value(selectedComponentId));
         }
 
-        public Task<object> GetComponentHierarchy(object request, CancellationToken cancellationToken)
+        public Task<List<ComponentHierarchyResponse>> GetComponentHierarchy(GetComponentHierarchyRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetComponentHierarchy", request, cancellationToken);
+            return this.PostAsJSon<List<ComponentHierarchyResponse>, GetComponentHierarchyRequest>("api/v1/VesselAPI/GetComponentHierarchy", request, cancellationToken);
         }
 
         public Task<object> GetComponentParameter(string systemAreaId, CancellationToken cancellationToken)
@@ -747,94 +804,94 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/GetComponentParameter?systemAreaId={0}", cancellationToken, QueryString.Value(systemAreaId));
         }
 
-        public Task<object> GetComponentPurchaseDetail(object request, CancellationToken cancellationToken)
+        public Task<List<DefaultHomePortResponse>> GetComponentPurchaseDetail(ComponentPurchaseDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetComponentPurchaseDetail", request, cancellationToken);
+            return this.PostAsJSon<List<DefaultHomePortResponse>, ComponentPurchaseDetailRequest>("api/v1/VesselAPI/GetComponentPurchaseDetail", request, cancellationToken);
         }
 
-        public Task<object> GetComponentQRDetailPaged(object corePagedRequest, CancellationToken cancellationToken)
+        public Task<object> GetComponentQRDetailPaged(CorePagedRequest<string> corePagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetComponentQRDetailPaged", corePagedRequest, cancellationToken);
+            return this.PostAsJSon<object, CorePagedRequest<string>>("api/v1/VesselAPI/GetComponentQRDetailPaged", corePagedRequest, cancellationToken);
         }
 
-        public Task<object> GetComponentRotationDetails(object pvrId, CancellationToken cancellationToken)
+        public Task<ComponentRotationDetails> GetComponentRotationDetails(object pvrId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetComponentRotationDetails?pvrId={0}", cancellationToken, QueryString.Value(pvrId));
+            return this.Get<ComponentRotationDetails>("api/v1/VesselAPI/GetComponentRotationDetails?pvrId={0}", cancellationToken, QueryString.Value(pvrId));
         }
 
-        public Task<object> GetComponentRotationList(object corePageRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<ComponentRotationResponse>>> GetComponentRotationList(CorePagedRequest<GetComponentRotationListRequest> corePageRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetComponentRotationList", corePageRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<ComponentRotationResponse>>, CorePagedRequest<GetComponentRotationListRequest>>("api/v1/VesselAPI/GetComponentRotationList", corePageRequest, cancellationToken);
         }
 
-        public Task<object> GetComponentRunTimeDetail(string topLevelComponentId, CancellationToken cancellationToken)
+        public Task<ComponentRunTimeDetail> GetComponentRunTimeDetail(string topLevelComponentId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetComponentRunTimeDetail?topLevelComponentId={0}", cancellationToken, QueryString.Value(topLevelComponentId));
+            return this.Get<ComponentRunTimeDetail>("api/v1/VesselAPI/GetComponentRunTimeDetail?topLevelComponentId={0}", cancellationToken, QueryString.Value(topLevelComponentId));
         }
 
-        public Task<object> GetComponentRunningHrsReading(object request, CancellationToken cancellationToken)
+        public Task<List<ComponentRunningHoursReadingResponse>> GetComponentRunningHrsReading(ComponentRunningHoursReadingRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetComponentRunningHrsReading", request, cancellationToken);
+            return this.PostAsJSon<List<ComponentRunningHoursReadingResponse>, ComponentRunningHoursReadingRequest>("api/v1/VesselAPI/GetComponentRunningHrsReading", request, cancellationToken);
         }
 
-        public Task<object> GetComponentsBySystemArea(object request, CancellationToken cancellationToken)
+        public Task<object> GetComponentsBySystemArea(ComponentDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetComponentsBySystemArea", request, cancellationToken);
+            return this.PostAsJSon<object, ComponentDetailRequest>("api/v1/VesselAPI/GetComponentsBySystemArea", request, cancellationToken);
         }
 
-        public Task<object> GetComponentsForJob(object corePagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<SearchJobMapComponentResponse>>> GetComponentsForJob(CorePagedRequest<SearchJobMapComponentRequest> corePagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetComponentsForJob", corePagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<SearchJobMapComponentResponse>>, CorePagedRequest<SearchJobMapComponentRequest>>("api/v1/VesselAPI/GetComponentsForJob", corePagedRequest, cancellationToken);
         }
 
-        public Task<object> GetComponentsSearch(object corePagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<SearchComponentsResponse>>> GetComponentsSearch(CorePagedRequest<SearchComponentsRequest> corePagedRequest, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetComponentsSearch?corePagedRequest={0}", cancellationToken, QueryString.Value(corePagedRequest));
+            return this.PostAsJSon<PagedResponse<List<SearchComponentsResponse>>, CorePagedRequest<SearchComponentsRequest>>("api/v1/VesselAPI/GetComponentsSearch", corePagedRequest, cancellationToken);
         }
 
-        public Task<object> GetConditionValuesForTask(string pstId, CancellationToken cancellationToken)
+        public Task<List<CBMTaskCondition>> GetConditionValuesForTask(string pstId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetConditionValuesForTask?pstId={0}", cancellationToken, QueryString.Value(pstId));
+            return this.Get<List<CBMTaskCondition>>("api/v1/VesselAPI/GetConditionValuesForTask?pstId={0}", cancellationToken, QueryString.Value(pstId));
         }
 
-        public Task<object> GetConditionalTriggeredJobs(object request, CancellationToken cancellationToken)
+        public Task<FluidAnalysisDetails> GetConditionalTriggeredJobs(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetConditionalTriggeredJobs", request, cancellationToken);
+            return this.PostAsJSon<FluidAnalysisDetails, object>("api/v1/VesselAPI/GetConditionalTriggeredJobs", request, cancellationToken);
         }
 
-        public Task<object> GetConsumablesRequisitionMasterSysAreaComponentTree(object request, CancellationToken cancellationToken)
+        public Task<List<ComponentCategoryTreeResponse>> GetConsumablesRequisitionMasterSysAreaComponentTree(ComponentCategoryTreeRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetConsumablesRequisitionMasterSysAreaComponentTree", request, cancellationToken);
+            return this.PostAsJSon<List<ComponentCategoryTreeResponse>, ComponentCategoryTreeRequest>("api/v1/VesselAPI/GetConsumablesRequisitionMasterSysAreaComponentTree", request, cancellationToken);
         }
 
-        public Task<object> GetConsumablesRequisitionVesselSysAreaComponentTree(object request, CancellationToken cancellationToken)
+        public Task<List<ComponentCategoryTreeResponse>> GetConsumablesRequisitionVesselSysAreaComponentTree(ComponentCategoryTreeRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetConsumablesRequisitionVesselSysAreaComponentTree", request, cancellationToken);
+            return this.PostAsJSon<List<ComponentCategoryTreeResponse>, ComponentCategoryTreeRequest>("api/v1/VesselAPI/GetConsumablesRequisitionVesselSysAreaComponentTree", request, cancellationToken);
         }
 
-        public Task<object> GetControlManagementFailures(CancellationToken cancellationToken)
+        public Task<List<IncidentStatusAnalysis>> GetControlManagementFailures(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetControlManagementFailures", cancellationToken);
+            return this.Get<List<IncidentStatusAnalysis>>("api/v1/VesselAPI/GetControlManagementFailures", cancellationToken);
         }
 
-        public Task<object> GetCounterHistoryByPtrId(object request, CancellationToken cancellationToken)
+        public Task<List<SearchCounterResponse>> GetCounterHistoryByPtrId(ComponentHistoryRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetCounterHistoryByPtrId", request, cancellationToken);
+            return this.PostAsJSon<List<SearchCounterResponse>, ComponentHistoryRequest>("api/v1/VesselAPI/GetCounterHistoryByPtrId", request, cancellationToken);
         }
 
-        public Task<object> GetCoverPhotographDetails(object request, CancellationToken cancellationToken)
+        public Task<InspectionSectionRatingDocument> GetCoverPhotographDetails(InspectionRatingDocumentRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetCoverPhotographDetails", request, cancellationToken);
+            return this.PostAsJSon<InspectionSectionRatingDocument, InspectionRatingDocumentRequest>("api/v1/VesselAPI/GetCoverPhotographDetails", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> GetCrewClearHoursDate(object crewClearHoursRequest, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> GetCrewClearHoursDate(ClearCrewHoursRequest crewClearHoursRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/GetCrewClearHoursDate", crewClearHoursRequest, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, ClearCrewHoursRequest>("api/v1/VesselAPI/GetCrewClearHoursDate", crewClearHoursRequest, cancellationToken);
         }
 
-        public Task<object> GetCrewDailyHoursDetail(object corePageRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<CrewDailyHoursResponse>>> GetCrewDailyHoursDetail(CorePagedRequest<CrewWorkHistoryResquest> corePageRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetCrewDailyHoursDetail", corePageRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<CrewDailyHoursResponse>>, CorePagedRequest<CrewWorkHistoryResquest>>("api/v1/VesselAPI/GetCrewDailyHoursDetail", corePageRequest, cancellationToken);
         }
 
         public Task<object> GetCrewDetailForCombine(object request, CancellationToken cancellationToken)
@@ -847,9 +904,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/GetCrewFromOffice?parameter={0}", cancellationToken, QueryString.Value(parameter));
         }
 
-        public Task<object> GetCrewMemberForEdit(string crewId, CancellationToken cancellationToken)
+        public Task<VesselCrewMember> GetCrewMemberForEdit(string crewId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetCrewMemberForEdit?crewId={0}", cancellationToken, QueryString.Value(crewId));
+            return this.Get<VesselCrewMember>("api/v1/VesselAPI/GetCrewMemberForEdit?crewId={0}", cancellationToken, QueryString.Value(crewId));
         }
 
         public Task<List<Lookup>> GetCrewMemberFromHistory(object request, CancellationToken cancellationToken)
@@ -857,9 +914,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<Lookup>, object>("api/v1/VesselAPI/GetCrewMemberFromHistory", request, cancellationToken);
         }
 
-        public Task<object> GetCrewMonthHistory(object request, CancellationToken cancellationToken)
+        public Task<CrewMonthHistory> GetCrewMonthHistory(CrewMonthHistoryRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetCrewMonthHistory", request, cancellationToken);
+            return this.PostAsJSon<CrewMonthHistory, CrewMonthHistoryRequest>("api/v1/VesselAPI/GetCrewMonthHistory", request, cancellationToken);
         }
 
         public Task<List<Lookup>> GetCrewRanks(string responsibleDepartmentId, CancellationToken cancellationToken)
@@ -872,14 +929,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetCrewSignOffDetail", request, cancellationToken);
         }
 
-        public Task<object> GetCrewVarianceReport(object selectedCrew, CancellationToken cancellationToken)
+        public Task<List<VarianceReportResponse>> GetCrewVarianceReport(CrewMonthHistoryRequest selectedCrew, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetCrewVarianceReport?selectedCrew={0}", cancellationToken, QueryString.Value(selectedCrew));
+            return this.PostAsJSon<List<VarianceReportResponse>, CrewMonthHistoryRequest>("api/v1/VesselAPI/GetCrewVarianceReport", selectedCrew, cancellationToken);
         }
 
-        public Task<object> GetCrewWorkHistoryDetail(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<CrewWorkHistoryResponse>>> GetCrewWorkHistoryDetail(CorePagedRequest<CrewWorkHistoryResquest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetCrewWorkHistoryDetail", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<CrewWorkHistoryResponse>>, CorePagedRequest<CrewWorkHistoryResquest>>("api/v1/VesselAPI/GetCrewWorkHistoryDetail", request, cancellationToken);
         }
 
         public Task<object> GetCurrentMappedFleetByVesId(string vesselId, CancellationToken cancellationToken)
@@ -887,14 +944,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/GetCurrentMappedFleetByVesId?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> GetCurrentNonTradingPeriodDetail(object id, CancellationToken cancellationToken)
+        public Task<VesselNonTradingPeriodDetail> GetCurrentNonTradingPeriodDetail(object id, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetCurrentNonTradingPeriodDetail?id={0}", cancellationToken, QueryString.Value(id));
+            return this.Get<VesselNonTradingPeriodDetail>("api/v1/VesselAPI/GetCurrentNonTradingPeriodDetail?id={0}", cancellationToken, QueryString.Value(id));
         }
 
-        public Task<object> GetCustomerContactDetails(object request, CancellationToken cancellationToken)
+        public Task<List<SalesOrderTrackerDetailsResponse>> GetCustomerContactDetails(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetCustomerContactDetails", request, cancellationToken);
+            return this.PostAsJSon<List<SalesOrderTrackerDetailsResponse>, object>("api/v1/VesselAPI/GetCustomerContactDetails", request, cancellationToken);
         }
 
         public Task<List<Lookup>> GetDangerousGoodsType(CancellationToken cancellationToken)
@@ -907,9 +964,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, List<string>>("api/v1/VesselAPI/GetDangerousGoodsTypeWithParentId", items, cancellationToken);
         }
 
-        public Task<object> GetDefaultRiskAssesmentDetail(object request, CancellationToken cancellationToken)
+        public Task<List<RiskAssessmentDetail>> GetDefaultRiskAssesmentDetail(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetDefaultRiskAssesmentDetail", request, cancellationToken);
+            return this.PostAsJSon<List<RiskAssessmentDetail>, object>("api/v1/VesselAPI/GetDefaultRiskAssesmentDetail", request, cancellationToken);
         }
 
         public Task<object> GetDefaultVESAttributeVlkId(object defaultUserDefinedListSource, CancellationToken cancellationToken)
@@ -917,139 +974,139 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/GetDefaultVESAttributeVlkId?defaultUserDefinedListSource={0}", cancellationToken, QueryString.Value(defaultUserDefinedListSource));
         }
 
-        public Task<object> GetDefectAuditLogDetail(object request, CancellationToken cancellationToken)
+        public Task<List<DefectAuditLogDetail>> GetDefectAuditLogDetail(DefectAuditLogRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetDefectAuditLogDetail", request, cancellationToken);
+            return this.PostAsJSon<List<DefectAuditLogDetail>, DefectAuditLogRequest>("api/v1/VesselAPI/GetDefectAuditLogDetail", request, cancellationToken);
         }
 
-        public Task<object> GetDefectIncludedInDamageForm(object request, CancellationToken cancellationToken)
+        public Task<List<DefectWorkBasketResponse>> GetDefectIncludedInDamageForm(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetDefectIncludedInDamageForm", request, cancellationToken);
+            return this.PostAsJSon<List<DefectWorkBasketResponse>, object>("api/v1/VesselAPI/GetDefectIncludedInDamageForm", request, cancellationToken);
         }
 
-        public Task<object> GetDefectMappedTaskWorkOrder(object dtlId, CancellationToken cancellationToken)
+        public Task<List<DefectTaskMappedWorkOrder>> GetDefectMappedTaskWorkOrder(object dtlId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetDefectMappedTaskWorkOrder?dtlId={0}", cancellationToken, QueryString.Value(dtlId));
+            return this.Get<List<DefectTaskMappedWorkOrder>>("api/v1/VesselAPI/GetDefectMappedTaskWorkOrder?dtlId={0}", cancellationToken, QueryString.Value(dtlId));
         }
 
-        public Task<object> GetDefectMasterSysAreaComponentTree(object request, CancellationToken cancellationToken)
+        public Task<List<ComponentCategoryTreeResponse>> GetDefectMasterSysAreaComponentTree(ComponentCategoryTreeRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetDefectMasterSysAreaComponentTree", request, cancellationToken);
+            return this.PostAsJSon<List<ComponentCategoryTreeResponse>, ComponentCategoryTreeRequest>("api/v1/VesselAPI/GetDefectMasterSysAreaComponentTree", request, cancellationToken);
         }
 
-        public Task<object> GetDefectMasterSysAreaTree(object request, CancellationToken cancellationToken)
+        public Task<List<ComponentCategoryTreeResponse>> GetDefectMasterSysAreaTree(ComponentCategoryTreeRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetDefectMasterSysAreaTree", request, cancellationToken);
+            return this.PostAsJSon<List<ComponentCategoryTreeResponse>, ComponentCategoryTreeRequest>("api/v1/VesselAPI/GetDefectMasterSysAreaTree", request, cancellationToken);
         }
 
-        public Task<object> GetDefectReportWOForEdit(string defectWorkOrderId, CancellationToken cancellationToken)
+        public Task<DefectReportWorkOrder> GetDefectReportWOForEdit(string defectWorkOrderId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetDefectReportWOForEdit?defectWorkOrderId={0}", cancellationToken, QueryString.Value(defectWorkOrderId));
+            return this.Get<DefectReportWorkOrder>("api/v1/VesselAPI/GetDefectReportWOForEdit?defectWorkOrderId={0}", cancellationToken, QueryString.Value(defectWorkOrderId));
         }
 
-        public Task<object> GetDefectReportWOSummary(string defectWorkOrderId, CancellationToken cancellationToken)
+        public Task<DefectReportWorkOrderSummary> GetDefectReportWOSummary(string defectWorkOrderId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetDefectReportWOSummary?defectWorkOrderId={0}", cancellationToken, QueryString.Value(defectWorkOrderId));
+            return this.Get<DefectReportWorkOrderSummary>("api/v1/VesselAPI/GetDefectReportWOSummary?defectWorkOrderId={0}", cancellationToken, QueryString.Value(defectWorkOrderId));
         }
 
-        public Task<object> GetDefectRescheduleDetail(object request, CancellationToken cancellationToken)
+        public Task<List<DefectWorkBasketResponse>> GetDefectRescheduleDetail(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetDefectRescheduleDetail", request, cancellationToken);
+            return this.PostAsJSon<List<DefectWorkBasketResponse>, object>("api/v1/VesselAPI/GetDefectRescheduleDetail", request, cancellationToken);
         }
 
-        public Task<object> GetDefectTask(string vesselId, CancellationToken cancellationToken)
+        public Task<List<DefectTask>> GetDefectTask(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetDefectTask?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<List<DefectTask>>("api/v1/VesselAPI/GetDefectTask?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> GetDefectVesselSysAreaComponentTree(object request, CancellationToken cancellationToken)
+        public Task<List<ComponentCategoryTreeResponse>> GetDefectVesselSysAreaComponentTree(ComponentCategoryTreeRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetDefectVesselSysAreaComponentTree", request, cancellationToken);
+            return this.PostAsJSon<List<ComponentCategoryTreeResponse>, ComponentCategoryTreeRequest>("api/v1/VesselAPI/GetDefectVesselSysAreaComponentTree", request, cancellationToken);
         }
 
-        public Task<object> GetDefectVesselSysAreaTree(object request, CancellationToken cancellationToken)
+        public Task<List<ComponentCategoryTreeResponse>> GetDefectVesselSysAreaTree(ComponentCategoryTreeRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetDefectVesselSysAreaTree", request, cancellationToken);
+            return this.PostAsJSon<List<ComponentCategoryTreeResponse>, ComponentCategoryTreeRequest>("api/v1/VesselAPI/GetDefectVesselSysAreaTree", request, cancellationToken);
         }
 
-        public Task<object> GetDefectWORescheduleComment(object dorId, CancellationToken cancellationToken)
+        public Task<RescheduleDefectWorkOrder> GetDefectWORescheduleComment(object dorId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetDefectWORescheduleComment?dorId={0}", cancellationToken, QueryString.Value(dorId));
+            return this.Get<RescheduleDefectWorkOrder>("api/v1/VesselAPI/GetDefectWORescheduleComment?dorId={0}", cancellationToken, QueryString.Value(dorId));
         }
 
-        public Task<object> GetDefectWORescheduleForEdit(string defectWorkOrderId, CancellationToken cancellationToken)
+        public Task<RescheduleDefectWorkOrder> GetDefectWORescheduleForEdit(string defectWorkOrderId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetDefectWORescheduleForEdit?defectWorkOrderId={0}", cancellationToken, QueryString.Value(defectWorkOrderId));
+            return this.Get<RescheduleDefectWorkOrder>("api/v1/VesselAPI/GetDefectWORescheduleForEdit?defectWorkOrderId={0}", cancellationToken, QueryString.Value(defectWorkOrderId));
         }
 
-        public Task<object> GetDefectWORescheduleLog(string defectWorkOrderId, CancellationToken cancellationToken)
+        public Task<List<RescheduleDefectWorkOrder>> GetDefectWORescheduleLog(string defectWorkOrderId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetDefectWORescheduleLog?defectWorkOrderId={0}", cancellationToken, QueryString.Value(defectWorkOrderId));
+            return this.Get<List<RescheduleDefectWorkOrder>>("api/v1/VesselAPI/GetDefectWORescheduleLog?defectWorkOrderId={0}", cancellationToken, QueryString.Value(defectWorkOrderId));
         }
 
-        public Task<object> GetDefectWithOutstandingOrder(string vesselId, CancellationToken cancellationToken)
+        public Task<List<DefectWorkBasketResponse>> GetDefectWithOutstandingOrder(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetDefectWithOutstandingOrder?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<List<DefectWorkBasketResponse>>("api/v1/VesselAPI/GetDefectWithOutstandingOrder?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<bool> GetDefectWorkBasket(object corePagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<DefectWorkBasketResponse>>> GetDefectWorkBasket(CorePagedRequest<DefectWorkBasketResquest> corePagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/VesselAPI/GetDefectWorkBasket", corePagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<DefectWorkBasketResponse>>, CorePagedRequest<DefectWorkBasketResquest>>("api/v1/VesselAPI/GetDefectWorkBasket", corePagedRequest, cancellationToken);
         }
 
-        public Task<object> GetDefectWorkOrderAttribute(object filterRequest, CancellationToken cancellationToken)
+        public Task<List<DefectWorkOrderAttribute>> GetDefectWorkOrderAttribute(List<DefectAttribute> filterRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetDefectWorkOrderAttribute", filterRequest, cancellationToken);
+            return this.PostAsJSon<List<DefectWorkOrderAttribute>, List<DefectAttribute>>("api/v1/VesselAPI/GetDefectWorkOrderAttribute", filterRequest, cancellationToken);
         }
 
-        public Task<object> GetDefectWorkOrderDetail(object dwoId, CancellationToken cancellationToken)
+        public Task<DefectWorkOrder> GetDefectWorkOrderDetail(object dwoId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetDefectWorkOrderDetail?dwoId={0}", cancellationToken, QueryString.Value(dwoId));
+            return this.Get<DefectWorkOrder>("api/v1/VesselAPI/GetDefectWorkOrderDetail?dwoId={0}", cancellationToken, QueryString.Value(dwoId));
         }
 
-        public Task<object> GetDefectWorkOrderDocument(object request, CancellationToken cancellationToken)
+        public Task<List<DefectDocument>> GetDefectWorkOrderDocument(GetDefectWorkOrderDocumentRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetDefectWorkOrderDocument", request, cancellationToken);
+            return this.PostAsJSon<List<DefectDocument>, GetDefectWorkOrderDocumentRequest>("api/v1/VesselAPI/GetDefectWorkOrderDocument", request, cancellationToken);
         }
 
-        public Task<List<Lookup>> GetDefectWorkOrderForEdit(string defectWorkOrderId, CancellationToken cancellationToken)
+        public Task<DefectWorkOrder> GetDefectWorkOrderForEdit(string defectWorkOrderId, CancellationToken cancellationToken)
         {
-            return this.Get<List<Lookup>>("api/v1/VesselAPI/GetDefectWorkOrderForEdit?defectWorkOrderId={0}", cancellationToken, QueryString.Value(defectWorkOrderId));
+            return this.Get<DefectWorkOrder>("api/v1/VesselAPI/GetDefectWorkOrderForEdit?defectWorkOrderId={0}", cancellationToken, QueryString.Value(defectWorkOrderId));
         }
 
-        public Task<object> GetDeleteWorkOrderRequestDetails(object request, CancellationToken cancellationToken)
+        public Task<ComponentSearchResponse> GetDeleteWorkOrderRequestDetails(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetDeleteWorkOrderRequestDetails", request, cancellationToken);
+            return this.PostAsJSon<ComponentSearchResponse, object>("api/v1/VesselAPI/GetDeleteWorkOrderRequestDetails", request, cancellationToken);
         }
 
-        public Task<object> GetDeletedComponents(object request, CancellationToken cancellationToken)
+        public Task<List<RetrieveComponentDetail>> GetDeletedComponents(RetrieveComponentDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetDeletedComponents", request, cancellationToken);
+            return this.PostAsJSon<List<RetrieveComponentDetail>, RetrieveComponentDetailRequest>("api/v1/VesselAPI/GetDeletedComponents", request, cancellationToken);
         }
 
-        public Task<object> GetDeletedJobs(string vesselId, CancellationToken cancellationToken)
+        public Task<List<RetrieveJobDetail>> GetDeletedJobs(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetDeletedJobs?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<List<RetrieveJobDetail>>("api/v1/VesselAPI/GetDeletedJobs?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> GetDeletedSpares(string vesselId, CancellationToken cancellationToken)
+        public Task<List<RetrieveSpareDetail>> GetDeletedSpares(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetDeletedSpares?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<List<RetrieveSpareDetail>>("api/v1/VesselAPI/GetDeletedSpares?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> GetDirectionLookup(CancellationToken cancellationToken)
+        public Task<List<VesselDirection>> GetDirectionLookup(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetDirectionLookup", cancellationToken);
+            return this.Get<List<VesselDirection>>("api/v1/VesselAPI/GetDirectionLookup", cancellationToken);
         }
 
-        public Task<object> GetDischargeTankSummary(object request, CancellationToken cancellationToken)
+        public Task<DischargeTankSummaryResponse> GetDischargeTankSummary(DischargeTankSummaryRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetDischargeTankSummary", request, cancellationToken);
+            return this.PostAsJSon<DischargeTankSummaryResponse, DischargeTankSummaryRequest>("api/v1/VesselAPI/GetDischargeTankSummary", request, cancellationToken);
         }
 
-        public Task<object> GetDischargeTanksCapacity(string vesselId, CancellationToken cancellationToken)
+        public Task<DischargeTanksCapacity> GetDischargeTanksCapacity(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetDischargeTanksCapacity?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<DischargeTanksCapacity>("api/v1/VesselAPI/GetDischargeTanksCapacity?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
         public Task<object> GetDocManFileDetails(string dmfId, CancellationToken cancellationToken)
@@ -1062,24 +1119,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/GetDocManLinkedDefectWODetail?dmfId={0}", cancellationToken, QueryString.Value(dmfId));
         }
 
-        public Task<object> GetDocumentsByPwoId(object request, CancellationToken cancellationToken)
+        public Task<List<WorkOrderHistoryDocument>> GetDocumentsByPwoId(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetDocumentsByPwoId", request, cancellationToken);
+            return this.PostAsJSon<List<WorkOrderHistoryDocument>, object>("api/v1/VesselAPI/GetDocumentsByPwoId", request, cancellationToken);
         }
 
-        public Task<object> GetDrillDetailToMapForELBRemark(object request, CancellationToken cancellationToken)
+        public Task<List<DrillCampaignHistoryDetail>> GetDrillDetailToMapForELBRemark(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetDrillDetailToMapForELBRemark", request, cancellationToken);
+            return this.PostAsJSon<List<DrillCampaignHistoryDetail>, object>("api/v1/VesselAPI/GetDrillDetailToMapForELBRemark", request, cancellationToken);
         }
 
-        public Task<object> GetDueAndOverdueDefects(object coreRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<DefectWorkBasketResponse>>> GetDueAndOverdueDefects(CorePagedRequest<DefectWorkBasketResquest> coreRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetDueAndOverdueDefects", coreRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<DefectWorkBasketResponse>>, CorePagedRequest<DefectWorkBasketResquest>>("api/v1/VesselAPI/GetDueAndOverdueDefects", coreRequest, cancellationToken);
         }
 
-        public Task<object> GetDueInspectionsByVesselIds(object request, CancellationToken cancellationToken)
+        public Task<List<InspectionsDueSummary>> GetDueInspectionsByVesselIds(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetDueInspectionsByVesselIds", request, cancellationToken);
+            return this.PostAsJSon<List<InspectionsDueSummary>, object>("api/v1/VesselAPI/GetDueInspectionsByVesselIds", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> GetDuplicateSpareDetail(object request, CancellationToken cancellationToken)
@@ -1087,59 +1144,59 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/GetDuplicateSpareDetail", request, cancellationToken);
         }
 
-        public Task<object> GetELBAuditLogs(object request, CancellationToken cancellationToken)
+        public Task<List<ELBAuditLogResponse>> GetELBAuditLogs(ELBAuditLogRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetELBAuditLogs", request, cancellationToken);
+            return this.PostAsJSon<List<ELBAuditLogResponse>, ELBAuditLogRequest>("api/v1/VesselAPI/GetELBAuditLogs", request, cancellationToken);
         }
 
-        public Task<object> GetELBConsumptionsByGroupId(object request, CancellationToken cancellationToken)
+        public Task<List<ELBFuelAttributeDetail>> GetELBConsumptionsByGroupId(GetELBParameterByGroupIdRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetELBConsumptionsByGroupId", request, cancellationToken);
+            return this.PostAsJSon<List<ELBFuelAttributeDetail>, GetELBParameterByGroupIdRequest>("api/v1/VesselAPI/GetELBConsumptionsByGroupId", request, cancellationToken);
         }
 
-        public Task<object> GetELBEventHeaderDetail(object request, CancellationToken cancellationToken)
+        public Task<EngineLogbookEventHeaderResponse> GetELBEventHeaderDetail(GetELBEventHeaderDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetELBEventHeaderDetail", request, cancellationToken);
+            return this.PostAsJSon<EngineLogbookEventHeaderResponse, GetELBEventHeaderDetailRequest>("api/v1/VesselAPI/GetELBEventHeaderDetail", request, cancellationToken);
         }
 
-        public Task<object> GetELBLinkedDrillCampaignDetail(object request, CancellationToken cancellationToken)
+        public Task<object> GetELBLinkedDrillCampaignDetail(EngineLogbookLogDateRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetELBLinkedDrillCampaignDetail", request, cancellationToken);
+            return this.PostAsJSon<object, EngineLogbookLogDateRequest>("api/v1/VesselAPI/GetELBLinkedDrillCampaignDetail", request, cancellationToken);
         }
 
-        public Task<object> GetELBLinkedEnvManEventDetail(object request, CancellationToken cancellationToken)
+        public Task<object> GetELBLinkedEnvManEventDetail(EngineLogbookLogDateRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetELBLinkedEnvManEventDetail", request, cancellationToken);
+            return this.PostAsJSon<object, EngineLogbookLogDateRequest>("api/v1/VesselAPI/GetELBLinkedEnvManEventDetail", request, cancellationToken);
         }
 
-        public Task<object> GetELBParameterByGroupId(object request, CancellationToken cancellationToken)
+        public Task<List<EngineLogBookParameter>> GetELBParameterByGroupId(GetELBParameterByGroupIdRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetELBParameterByGroupId", request, cancellationToken);
+            return this.PostAsJSon<List<EngineLogBookParameter>, GetELBParameterByGroupIdRequest>("api/v1/VesselAPI/GetELBParameterByGroupId", request, cancellationToken);
         }
 
-        public Task<object> GetELBReportedTestByName(object request, CancellationToken cancellationToken)
+        public Task<ELBReportedTestDetailResponse> GetELBReportedTestByName(ELBReportedTestDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetELBReportedTestByName", request, cancellationToken);
+            return this.PostAsJSon<ELBReportedTestDetailResponse, ELBReportedTestDetailRequest>("api/v1/VesselAPI/GetELBReportedTestByName", request, cancellationToken);
         }
 
-        public Task<object> GetELBTabSetupList(string vesId, CancellationToken cancellationToken)
+        public Task<List<EngineLogBookVesselSetupResponse>> GetELBTabSetupList(string vesId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetELBTabSetupList?vesId={0}", cancellationToken, QueryString.Value(vesId));
+            return this.Get<List<EngineLogBookVesselSetupResponse>>("api/v1/VesselAPI/GetELBTabSetupList?vesId={0}", cancellationToken, QueryString.Value(vesId));
         }
 
-        public Task<object> GetELBVesselParameter(object request, CancellationToken cancellationToken)
+        public Task<List<EngineLogBookVesselParameter>> GetELBVesselParameter(GetELBVesselParameterRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetELBVesselParameter", request, cancellationToken);
+            return this.PostAsJSon<List<EngineLogBookVesselParameter>, GetELBVesselParameterRequest>("api/v1/VesselAPI/GetELBVesselParameter", request, cancellationToken);
         }
 
-        public Task<object> GetEditComponentRequest(object pendingRequest, CancellationToken cancellationToken)
+        public Task<PMSComponentRequest> GetEditComponentRequest(PendingComponentRequest pendingRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetEditComponentRequest", pendingRequest, cancellationToken);
+            return this.PostAsJSon<PMSComponentRequest, PendingComponentRequest>("api/v1/VesselAPI/GetEditComponentRequest", pendingRequest, cancellationToken);
         }
 
-        public Task<object> GetEditWorkOrderRequest(object requestParameter, CancellationToken cancellationToken)
+        public Task<PMSRequest> GetEditWorkOrderRequest(object requestParameter, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetEditWorkOrderRequest", requestParameter, cancellationToken);
+            return this.Get<PMSRequest>("api/v1/VesselAPI/GetEditWorkOrderRequest?requestParameter={0}", cancellationToken, QueryString.Value(requestParameter));
         }
 
         public Task<object> GetEformHistoryFormData(object eformHistoryId, CancellationToken cancellationToken)
@@ -1152,14 +1209,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/GetEformTemplateByteStream?eformTemplateId={0}", cancellationToken, QueryString.Value(eformTemplateId));
         }
 
-        public Task<object> GetEformTemplatePaged(object request, CancellationToken cancellationToken)
+        public Task<object> GetEformTemplatePaged(CorePagedRequest<EformTemplatesRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetEformTemplatePaged", request, cancellationToken);
+            return this.PostAsJSon<object, CorePagedRequest<EformTemplatesRequest>>("api/v1/VesselAPI/GetEformTemplatePaged", request, cancellationToken);
         }
 
-        public Task<object> GetEformTypes(object eformTypeReq, CancellationToken cancellationToken)
+        public Task<List<EformType>> GetEformTypes(EformTemplatesRequest eformTypeReq, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetEformTypes", eformTypeReq, cancellationToken);
+            return this.PostAsJSon<List<EformType>, EformTemplatesRequest>("api/v1/VesselAPI/GetEformTypes", eformTypeReq, cancellationToken);
         }
 
         public Task<List<Lookup>> GetElbMeasurementUnitList(CancellationToken cancellationToken)
@@ -1167,39 +1224,39 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/VesselAPI/GetElbMeasurementUnitList", cancellationToken);
         }
 
-        public Task<object> GetEmissionDetails(object request, CancellationToken cancellationToken)
+        public Task<List<VesselNotificationResponse>> GetEmissionDetails(EmissionDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetEmissionDetails", request, cancellationToken);
+            return this.PostAsJSon<List<VesselNotificationResponse>, EmissionDetailRequest>("api/v1/VesselAPI/GetEmissionDetails", request, cancellationToken);
         }
 
-        public Task<object> GetEngineLogBookDefaultRemarks(object request, CancellationToken cancellationToken)
+        public Task<object> GetEngineLogBookDefaultRemarks(EngineLogDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetEngineLogBookDefaultRemarks", request, cancellationToken);
+            return this.PostAsJSon<object, EngineLogDetailsRequest>("api/v1/VesselAPI/GetEngineLogBookDefaultRemarks", request, cancellationToken);
         }
 
-        public Task<object> GetEngineLogBookDetail(string elbId, CancellationToken cancellationToken)
+        public Task<EngineLogBookResponse> GetEngineLogBookDetail(string elbId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetEngineLogBookDetail?elbId={0}", cancellationToken, QueryString.Value(elbId));
+            return this.Get<EngineLogBookResponse>("api/v1/VesselAPI/GetEngineLogBookDetail?elbId={0}", cancellationToken, QueryString.Value(elbId));
         }
 
-        public Task<object> GetEngineLogBookHeader(object request, CancellationToken cancellationToken)
+        public Task<EngineLogBookHeader> GetEngineLogBookHeader(EngineLogDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetEngineLogBookHeader", request, cancellationToken);
+            return this.PostAsJSon<EngineLogBookHeader, EngineLogDetailsRequest>("api/v1/VesselAPI/GetEngineLogBookHeader", request, cancellationToken);
         }
 
-        public Task<object> GetEngineLogBookInitiatedDate(string vesId, CancellationToken cancellationToken)
+        public Task<EngineLogBookPrerequisites> GetEngineLogBookInitiatedDate(string vesId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetEngineLogBookInitiatedDate?vesId={0}", cancellationToken, QueryString.Value(vesId));
+            return this.Get<EngineLogBookPrerequisites>("api/v1/VesselAPI/GetEngineLogBookInitiatedDate?vesId={0}", cancellationToken, QueryString.Value(vesId));
         }
 
-        public Task<object> GetEngineLogBookParameter(object request, CancellationToken cancellationToken)
+        public Task<List<EngineLogBookParameter>> GetEngineLogBookParameter(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetEngineLogBookParameter", request, cancellationToken);
+            return this.PostAsJSon<List<EngineLogBookParameter>, object>("api/v1/VesselAPI/GetEngineLogBookParameter", request, cancellationToken);
         }
 
-        public Task<object> GetEngineLogBookRemark(object request, CancellationToken cancellationToken)
+        public Task<List<EngineLogBookRemark>> GetEngineLogBookRemark(EngineLogDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetEngineLogBookRemark", request, cancellationToken);
+            return this.PostAsJSon<List<EngineLogBookRemark>, EngineLogDetailsRequest>("api/v1/VesselAPI/GetEngineLogBookRemark", request, cancellationToken);
         }
 
         public Task<object> GetEngineLogBookSetupDetail(string vesId, CancellationToken cancellationToken)
@@ -1207,59 +1264,59 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/GetEngineLogBookSetupDetail?vesId={0}", cancellationToken, QueryString.Value(vesId));
         }
 
-        public Task<object> GetEngineLogBookTab(object request, CancellationToken cancellationToken)
+        public Task<List<EngineLogBookTab>> GetEngineLogBookTab(EngineLogDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetEngineLogBookTab", request, cancellationToken);
+            return this.PostAsJSon<List<EngineLogBookTab>, EngineLogDetailsRequest>("api/v1/VesselAPI/GetEngineLogBookTab", request, cancellationToken);
         }
 
-        public Task<object> GetEngineLogbookApprovedDocuments(object entity, CancellationToken cancellationToken)
+        public Task<List<EngineLogbookDocumentResponse>> GetEngineLogbookApprovedDocuments(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetEngineLogbookApprovedDocuments", entity, cancellationToken);
+            return this.PostAsJSon<List<EngineLogbookDocumentResponse>, object>("api/v1/VesselAPI/GetEngineLogbookApprovedDocuments", entity, cancellationToken);
         }
 
-        public Task<object> GetEngineLogbookByLogDate(object request, CancellationToken cancellationToken)
+        public Task<EngineLogbookLogDateResponse> GetEngineLogbookByLogDate(EngineLogbookLogDateRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetEngineLogbookByLogDate", request, cancellationToken);
+            return this.PostAsJSon<EngineLogbookLogDateResponse, EngineLogbookLogDateRequest>("api/v1/VesselAPI/GetEngineLogbookByLogDate", request, cancellationToken);
         }
 
-        public Task<object> GetEngineLogbookLinkedReportedTest(object request, CancellationToken cancellationToken)
+        public Task<List<ELBReportedTestDetailResponse>> GetEngineLogbookLinkedReportedTest(ELBReportedTestDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetEngineLogbookLinkedReportedTest", request, cancellationToken);
+            return this.PostAsJSon<List<ELBReportedTestDetailResponse>, ELBReportedTestDetailRequest>("api/v1/VesselAPI/GetEngineLogbookLinkedReportedTest", request, cancellationToken);
         }
 
-        public Task<object> GetEngineLogbookReportedTest(object request, CancellationToken cancellationToken)
+        public Task<List<ELBReportedTestDetailResponse>> GetEngineLogbookReportedTest(ELBReportedTestDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetEngineLogbookReportedTest", request, cancellationToken);
+            return this.PostAsJSon<List<ELBReportedTestDetailResponse>, ELBReportedTestDetailRequest>("api/v1/VesselAPI/GetEngineLogbookReportedTest", request, cancellationToken);
         }
 
-        public Task<List<string>> GetEnvManagerControlRights(object request, CancellationToken cancellationToken)
+        public Task<List<string>> GetEnvManagerControlRights(GetEnvManagerControlRightsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<string>, object>("api/v1/VesselAPI/GetEnvManagerControlRights", request, cancellationToken);
+            return this.PostAsJSon<List<string>, GetEnvManagerControlRightsRequest>("api/v1/VesselAPI/GetEnvManagerControlRights", request, cancellationToken);
         }
 
-        public Task<object> GetEnvironmentAuditLogs(object request, CancellationToken cancellationToken)
+        public Task<List<PosAuditLogDetail>> GetEnvironmentAuditLogs(EnvironmentLogRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetEnvironmentAuditLogs", request, cancellationToken);
+            return this.PostAsJSon<List<PosAuditLogDetail>, EnvironmentLogRequest>("api/v1/VesselAPI/GetEnvironmentAuditLogs", request, cancellationToken);
         }
 
-        public Task<object> GetEnvironmentDocument(object request, CancellationToken cancellationToken)
+        public Task<List<EnvironmentDocumentDetail>> GetEnvironmentDocument(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetEnvironmentDocument", request, cancellationToken);
+            return this.PostAsJSon<List<EnvironmentDocumentDetail>, object>("api/v1/VesselAPI/GetEnvironmentDocument", request, cancellationToken);
         }
 
-        public Task<bool> GetEnvironmentalCategories(object request, CancellationToken cancellationToken)
+        public Task<List<CategoriesDetail>> GetEnvironmentalCategories(EnvironmentCategoryRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/VesselAPI/GetEnvironmentalCategories", request, cancellationToken);
+            return this.PostAsJSon<List<CategoriesDetail>, EnvironmentCategoryRequest>("api/v1/VesselAPI/GetEnvironmentalCategories", request, cancellationToken);
         }
 
-        public Task<object> GetEquipmentChangeOverDetail(object request, CancellationToken cancellationToken)
+        public Task<List<RENTEVIAEquipmentDetail>> GetEquipmentChangeOverDetail(GetEquipmentChangeOverDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetEquipmentChangeOverDetail", request, cancellationToken);
+            return this.PostAsJSon<List<RENTEVIAEquipmentDetail>, GetEquipmentChangeOverDetailRequest>("api/v1/VesselAPI/GetEquipmentChangeOverDetail", request, cancellationToken);
         }
 
-        public Task<object> GetExistingMappedLocations(object request, CancellationToken cancellationToken)
+        public Task<List<VesselInventoryLocationDetail>> GetExistingMappedLocations(GetExistingMappedLocationsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetExistingMappedLocations", request, cancellationToken);
+            return this.PostAsJSon<List<VesselInventoryLocationDetail>, GetExistingMappedLocationsRequest>("api/v1/VesselAPI/GetExistingMappedLocations", request, cancellationToken);
         }
 
         public Task<object> GetFairplayVesselDetail(string vesselId, CancellationToken cancellationToken)
@@ -1267,19 +1324,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/GetFairplayVesselDetail?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> GetFindingActionById(string actionId, CancellationToken cancellationToken)
+        public Task<FindingActionLite> GetFindingActionById(string actionId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetFindingActionById?actionId={0}", cancellationToken, QueryString.Value(actionId));
+            return this.Get<FindingActionLite>("api/v1/VesselAPI/GetFindingActionById?actionId={0}", cancellationToken, QueryString.Value(actionId));
         }
 
-        public Task<object> GetFindingActionsByFindingId(string defId, CancellationToken cancellationToken)
+        public Task<UpdateResponse<InspectionFindingLite>> GetFindingActionsByFindingId(string defId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetFindingActionsByFindingId?defId={0}", cancellationToken, QueryString.Value(defId));
+            return this.Get<UpdateResponse<InspectionFindingLite>>("api/v1/VesselAPI/GetFindingActionsByFindingId?defId={0}", cancellationToken, QueryString.Value(defId));
         }
 
-        public Task<object> GetFindingActionsByVesselIds(object request, CancellationToken cancellationToken)
+        public Task<List<FindingActionSummary>> GetFindingActionsByVesselIds(GetFindingActionsByVesselIdsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetFindingActionsByVesselIds", request, cancellationToken);
+            return this.PostAsJSon<List<FindingActionSummary>, GetFindingActionsByVesselIdsRequest>("api/v1/VesselAPI/GetFindingActionsByVesselIds", request, cancellationToken);
         }
 
         public Task<object> GetFindingDescription(object request, CancellationToken cancellationToken)
@@ -1287,9 +1344,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetFindingDescription", request, cancellationToken);
         }
 
-        public Task<string> GetFindingVesselReference(object request, CancellationToken cancellationToken)
+        public Task<string> GetFindingVesselReference(GetFindingVesselReferenceRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<string, object>("api/v1/VesselAPI/GetFindingVesselReference", request, cancellationToken);
+            return this.PostAsJSon<string, GetFindingVesselReferenceRequest>("api/v1/VesselAPI/GetFindingVesselReference", request, cancellationToken);
         }
 
         public Task<List<Lookup>> GetFleetAvailableVessels(object identifier, CancellationToken cancellationToken)
@@ -1297,24 +1354,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/VesselAPI/GetFleetAvailableVessels?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
-        public Task<object> GetFleetById(string selectedFleetId, CancellationToken cancellationToken)
+        public Task<Fleet> GetFleetById(string selectedFleetId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetFleetById?selectedFleetId={0}", cancellationToken, QueryString.Value(selectedFleetId));
+            return this.Get<Fleet>("api/v1/VesselAPI/GetFleetById?selectedFleetId={0}", cancellationToken, QueryString.Value(selectedFleetId));
         }
 
-        public Task<object> GetFleetDetailById(string selectedId, CancellationToken cancellationToken)
+        public Task<FleetDetail> GetFleetDetailById(string selectedId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetFleetDetailById?selectedId={0}", cancellationToken, QueryString.Value(selectedId));
+            return this.Get<FleetDetail>("api/v1/VesselAPI/GetFleetDetailById?selectedId={0}", cancellationToken, QueryString.Value(selectedId));
         }
 
-        public Task<object> GetFleetList(object request, CancellationToken cancellationToken)
+        public Task<List<FleetDetail>> GetFleetList(FleetSearchRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetFleetList", request, cancellationToken);
+            return this.PostAsJSon<List<FleetDetail>, FleetSearchRequest>("api/v1/VesselAPI/GetFleetList", request, cancellationToken);
         }
 
-        public Task<IEnumerable<Lookup>> GetFleetLookup(object searchRequest, CancellationToken cancellationToken)
+        public Task<IEnumerable<Lookup>> GetFleetLookup(SearchFleetRequest searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<IEnumerable<Lookup>, object>("api/v1/VesselAPI/GetFleetLookup", searchRequest, cancellationToken);
+            return this.PostAsJSon<IEnumerable<Lookup>, SearchFleetRequest>("api/v1/VesselAPI/GetFleetLookup", searchRequest, cancellationToken);
         }
 
         public Task<List<Lookup>> GetFleetTypes(CancellationToken cancellationToken)
@@ -1322,14 +1379,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/VesselAPI/GetFleetTypes", cancellationToken);
         }
 
-        public Task<List<Lookup>> GetFleetsBySiteAndType(object request, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetFleetsBySiteAndType(GetFleetsBySiteAndTypeRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<Lookup>, object>("api/v1/VesselAPI/GetFleetsBySiteAndType", request, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, GetFleetsBySiteAndTypeRequest>("api/v1/VesselAPI/GetFleetsBySiteAndType", request, cancellationToken);
         }
 
-        public Task<object> GetFleetsByTypeAndDept(object request, CancellationToken cancellationToken)
+        public Task<object> GetFleetsByTypeAndDept(GetFleetsByTypeAndDeptRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetFleetsByTypeAndDept", request, cancellationToken);
+            return this.PostAsJSon<object, GetFleetsByTypeAndDeptRequest>("api/v1/VesselAPI/GetFleetsByTypeAndDept", request, cancellationToken);
         }
 
         public Task<List<Lookup>> GetFluidAnalysisCompanies(CancellationToken cancellationToken)
@@ -1337,24 +1394,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/VesselAPI/GetFluidAnalysisCompanies", cancellationToken);
         }
 
-        public Task<object> GetFluidAnalysisDetails(string pstId, CancellationToken cancellationToken)
+        public Task<FluidAnalysisDetails> GetFluidAnalysisDetails(string pstId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetFluidAnalysisDetails?pstId={0}", cancellationToken, QueryString.Value(pstId));
+            return this.Get<FluidAnalysisDetails>("api/v1/VesselAPI/GetFluidAnalysisDetails?pstId={0}", cancellationToken, QueryString.Value(pstId));
         }
 
-        public Task<object> GetFluidAnalysisHistoricalData(object request, CancellationToken cancellationToken)
+        public Task<List<WorkOrderHistoryForCompareReponse>> GetFluidAnalysisHistoricalData(GetFluidAnalysisHistoricalDataRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetFluidAnalysisHistoricalData", request, cancellationToken);
+            return this.PostAsJSon<List<WorkOrderHistoryForCompareReponse>, GetFluidAnalysisHistoricalDataRequest>("api/v1/VesselAPI/GetFluidAnalysisHistoricalData", request, cancellationToken);
         }
 
-        public Task<object> GetFluidAnalysisParameters(object paraRequest, CancellationToken cancellationToken)
+        public Task<List<CBMTaskParameterValue>> GetFluidAnalysisParameters(CBMTaskParameterRequest paraRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetFluidAnalysisParameters", paraRequest, cancellationToken);
+            return this.PostAsJSon<List<CBMTaskParameterValue>, CBMTaskParameterRequest>("api/v1/VesselAPI/GetFluidAnalysisParameters", paraRequest, cancellationToken);
         }
 
-        public Task<object> GetFuelCategory(CancellationToken cancellationToken)
+        public Task<List<RENTEVIAOilCategory>> GetFuelCategory(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetFuelCategory", cancellationToken);
+            return this.Get<List<RENTEVIAOilCategory>>("api/v1/VesselAPI/GetFuelCategory", cancellationToken);
         }
 
         public Task<object> GetGarbageDescriptionDetail(CancellationToken cancellationToken)
@@ -1362,99 +1419,99 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/GetGarbageDescriptionDetail", cancellationToken);
         }
 
-        public Task<object> GetGarbageDischargeDetail(string dischargeId, CancellationToken cancellationToken)
+        public Task<List<CategoriesDetail>> GetGarbageDischargeDetail(string dischargeId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetGarbageDischargeDetail?dischargeId={0}", cancellationToken, QueryString.Value(dischargeId));
+            return this.Get<List<CategoriesDetail>>("api/v1/VesselAPI/GetGarbageDischargeDetail?dischargeId={0}", cancellationToken, QueryString.Value(dischargeId));
         }
 
-        public Task<object> GetGenericHazardAnswerTypes(bool value, CancellationToken cancellationToken)
+        public Task<List<GenericHazardAnswerType>> GetGenericHazardAnswerTypes(bool value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetGenericHazardAnswerTypes?value={0}", cancellationToken, QueryString.Value(value));
+            return this.Get<List<GenericHazardAnswerType>>("api/v1/VesselAPI/GetGenericHazardAnswerTypes?value={0}", cancellationToken, QueryString.Value(value));
         }
 
-        public Task<object> GetGroupsVisibilityByTabId(object request, CancellationToken cancellationToken)
+        public Task<List<ELBTabGroupResponse>> GetGroupsVisibilityByTabId(GetELBVesselParameterRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetGroupsVisibilityByTabId", request, cancellationToken);
+            return this.PostAsJSon<List<ELBTabGroupResponse>, GetELBVesselParameterRequest>("api/v1/VesselAPI/GetGroupsVisibilityByTabId", request, cancellationToken);
         }
 
-        public Task<object> GetGuaranteeClaimApprovalData(string defectWorkOrderId, CancellationToken cancellationToken)
+        public Task<GuaranteeClaimApproval> GetGuaranteeClaimApprovalData(string defectWorkOrderId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetGuaranteeClaimApprovalData?defectWorkOrderId={0}", cancellationToken, QueryString.Value(defectWorkOrderId));
+            return this.Get<GuaranteeClaimApproval>("api/v1/VesselAPI/GetGuaranteeClaimApprovalData?defectWorkOrderId={0}", cancellationToken, QueryString.Value(defectWorkOrderId));
         }
 
-        public Task<object> GetHDMMasterSysAreaComponentTree(object request, CancellationToken cancellationToken)
+        public Task<List<ComponentCategoryTreeResponse>> GetHDMMasterSysAreaComponentTree(ComponentCategoryTreeRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetHDMMasterSysAreaComponentTree", request, cancellationToken);
+            return this.PostAsJSon<List<ComponentCategoryTreeResponse>, ComponentCategoryTreeRequest>("api/v1/VesselAPI/GetHDMMasterSysAreaComponentTree", request, cancellationToken);
         }
 
-        public Task<object> GetHDMVesselAttributeHierarchy(string vesselId, CancellationToken cancellationToken)
+        public Task<List<VesselSpecificAttributeHierarchy>> GetHDMVesselAttributeHierarchy(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetHDMVesselAttributeHierarchy?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<List<VesselSpecificAttributeHierarchy>>("api/v1/VesselAPI/GetHDMVesselAttributeHierarchy?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> GetHDMVesselSysAreaComponentTree(object request, CancellationToken cancellationToken)
+        public Task<List<ComponentCategoryTreeResponse>> GetHDMVesselSysAreaComponentTree(ComponentCategoryTreeRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetHDMVesselSysAreaComponentTree", request, cancellationToken);
+            return this.PostAsJSon<List<ComponentCategoryTreeResponse>, ComponentCategoryTreeRequest>("api/v1/VesselAPI/GetHDMVesselSysAreaComponentTree", request, cancellationToken);
         }
 
-        public Task<object> GetHSETypes(CancellationToken cancellationToken)
+        public Task<List<HseRiskType>> GetHSETypes(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetHSETypes", cancellationToken);
+            return this.Get<List<HseRiskType>>("api/v1/VesselAPI/GetHSETypes", cancellationToken);
         }
 
-        public Task<object> GetHazardsDetail(string workActivityId, CancellationToken cancellationToken)
+        public Task<List<HazardsDetail>> GetHazardsDetail(string workActivityId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetHazardsDetail?workActivityId={0}", cancellationToken, QueryString.Value(workActivityId));
+            return this.Get<List<HazardsDetail>>("api/v1/VesselAPI/GetHazardsDetail?workActivityId={0}", cancellationToken, QueryString.Value(workActivityId));
         }
 
-        public Task<object> GetHazzocMasterSysAreaComponentTree(object request, CancellationToken cancellationToken)
+        public Task<List<ComponentCategoryTreeResponse>> GetHazzocMasterSysAreaComponentTree(ComponentCategoryTreeRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetHazzocMasterSysAreaComponentTree", request, cancellationToken);
+            return this.PostAsJSon<List<ComponentCategoryTreeResponse>, ComponentCategoryTreeRequest>("api/v1/VesselAPI/GetHazzocMasterSysAreaComponentTree", request, cancellationToken);
         }
 
-        public Task<object> GetHazzocMasterSysAreaTree(object request, CancellationToken cancellationToken)
+        public Task<List<ComponentCategoryTreeResponse>> GetHazzocMasterSysAreaTree(ComponentCategoryTreeRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetHazzocMasterSysAreaTree", request, cancellationToken);
+            return this.PostAsJSon<List<ComponentCategoryTreeResponse>, ComponentCategoryTreeRequest>("api/v1/VesselAPI/GetHazzocMasterSysAreaTree", request, cancellationToken);
         }
 
-        public Task<object> GetHazzocVesselSysAreaComponentTree(object request, CancellationToken cancellationToken)
+        public Task<List<ComponentCategoryTreeResponse>> GetHazzocVesselSysAreaComponentTree(ComponentCategoryTreeRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetHazzocVesselSysAreaComponentTree", request, cancellationToken);
+            return this.PostAsJSon<List<ComponentCategoryTreeResponse>, ComponentCategoryTreeRequest>("api/v1/VesselAPI/GetHazzocVesselSysAreaComponentTree", request, cancellationToken);
         }
 
-        public Task<object> GetHazzocVesselSysAreaTree(object request, CancellationToken cancellationToken)
+        public Task<List<ComponentCategoryTreeResponse>> GetHazzocVesselSysAreaTree(ComponentCategoryTreeRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetHazzocVesselSysAreaTree", request, cancellationToken);
+            return this.PostAsJSon<List<ComponentCategoryTreeResponse>, ComponentCategoryTreeRequest>("api/v1/VesselAPI/GetHazzocVesselSysAreaTree", request, cancellationToken);
         }
 
-        public Task<object> GetHierarchyExplorerMapping(object request, CancellationToken cancellationToken)
+        public Task<List<HierarchyExplorerMappingDetail>> GetHierarchyExplorerMapping(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetHierarchyExplorerMapping", request, cancellationToken);
+            return this.PostAsJSon<List<HierarchyExplorerMappingDetail>, object>("api/v1/VesselAPI/GetHierarchyExplorerMapping", request, cancellationToken);
         }
 
-        public Task<object> GetHistoricalInspectionReport(object request, CancellationToken cancellationToken)
+        public Task<List<HistoricalInspectionReportResponse>> GetHistoricalInspectionReport(InspectionReportRatingRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetHistoricalInspectionReport", request, cancellationToken);
+            return this.PostAsJSon<List<HistoricalInspectionReportResponse>, InspectionReportRatingRequest>("api/v1/VesselAPI/GetHistoricalInspectionReport", request, cancellationToken);
         }
 
-        public Task<object> GetHistoricalRatings(object request, CancellationToken cancellationToken)
+        public Task<List<HistoricalInspectionReportResponse>> GetHistoricalRatings(HistoricalRatingsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetHistoricalRatings", request, cancellationToken);
+            return this.PostAsJSon<List<HistoricalInspectionReportResponse>, HistoricalRatingsRequest>("api/v1/VesselAPI/GetHistoricalRatings", request, cancellationToken);
         }
 
-        public Task<object> GetHumanFactors(CancellationToken cancellationToken)
+        public Task<List<IncidentStatusAnalysis>> GetHumanFactors(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetHumanFactors", cancellationToken);
+            return this.Get<List<IncidentStatusAnalysis>>("api/v1/VesselAPI/GetHumanFactors", cancellationToken);
         }
 
-        public Task<object> GetIMOverviewPendingClosureDetail(object request, CancellationToken cancellationToken)
+        public Task<List<InspectionOverviewPendingClosureResponse>> GetIMOverviewPendingClosureDetail(InspectionOverviewPendingClosureRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetIMOverviewPendingClosureDetail", request, cancellationToken);
+            return this.PostAsJSon<List<InspectionOverviewPendingClosureResponse>, InspectionOverviewPendingClosureRequest>("api/v1/VesselAPI/GetIMOverviewPendingClosureDetail", request, cancellationToken);
         }
 
-        public Task<object> GetInspectionAuditLogsByInspectionId(string inspectionId, CancellationToken cancellationToken)
+        public Task<List<InspectionAuditLogLight>> GetInspectionAuditLogsByInspectionId(string inspectionId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetInspectionAuditLogsByInspectionId?inspectionId={0}", cancellationToken, QueryString.Value(inspectionId));
+            return this.Get<List<InspectionAuditLogLight>>("api/v1/VesselAPI/GetInspectionAuditLogsByInspectionId?inspectionId={0}", cancellationToken, QueryString.Value(inspectionId));
         }
 
         public Task<object> GetInspectionByInspectionId(string inspectionId, CancellationToken cancellationToken)
@@ -1462,79 +1519,79 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/GetInspectionByInspectionId?inspectionId={0}", cancellationToken, QueryString.Value(inspectionId));
         }
 
-        public Task<object> GetInspectionFindingById(string findingId, CancellationToken cancellationToken)
+        public Task<InspectionFindingLite> GetInspectionFindingById(string findingId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetInspectionFindingById?findingId={0}", cancellationToken, QueryString.Value(findingId));
+            return this.Get<InspectionFindingLite>("api/v1/VesselAPI/GetInspectionFindingById?findingId={0}", cancellationToken, QueryString.Value(findingId));
         }
 
-        public Task<object> GetInspectionFindingOtherDetail(object inspectionId, CancellationToken cancellationToken)
+        public Task<List<InspectionFindingLite>> GetInspectionFindingOtherDetail(object inspectionId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetInspectionFindingOtherDetail?inspectionId={0}", cancellationToken, QueryString.Value(inspectionId));
+            return this.Get<List<InspectionFindingLite>>("api/v1/VesselAPI/GetInspectionFindingOtherDetail?inspectionId={0}", cancellationToken, QueryString.Value(inspectionId));
         }
 
-        public Task<object> GetInspectionFindingTypeDetail(CancellationToken cancellationToken)
+        public Task<List<InspectionFindingTypeDetail>> GetInspectionFindingTypeDetail(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetInspectionFindingTypeDetail", cancellationToken);
+            return this.Get<List<InspectionFindingTypeDetail>>("api/v1/VesselAPI/GetInspectionFindingTypeDetail", cancellationToken);
         }
 
-        public Task<object> GetInspectionFindingsAndDefectDetails(object request, CancellationToken cancellationToken)
+        public Task<List<InspectionFindingsDefectDetail>> GetInspectionFindingsAndDefectDetails(InspectionDefectRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetInspectionFindingsAndDefectDetails", request, cancellationToken);
+            return this.PostAsJSon<List<InspectionFindingsDefectDetail>, InspectionDefectRequest>("api/v1/VesselAPI/GetInspectionFindingsAndDefectDetails", request, cancellationToken);
         }
 
-        public Task<object> GetInspectionFindingsByInspectionId(string inspectionId, CancellationToken cancellationToken)
+        public Task<List<InspectionFindingLite>> GetInspectionFindingsByInspectionId(string inspectionId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetInspectionFindingsByInspectionId?inspectionId={0}", cancellationToken, QueryString.Value(inspectionId));
+            return this.Get<List<InspectionFindingLite>>("api/v1/VesselAPI/GetInspectionFindingsByInspectionId?inspectionId={0}", cancellationToken, QueryString.Value(inspectionId));
         }
 
-        public Task<object> GetInspectionFindingsByVesselIds(object request, CancellationToken cancellationToken)
+        public Task<List<InspectionFindingSummary>> GetInspectionFindingsByVesselIds(GetInspectionFindingsByVesselIdsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetInspectionFindingsByVesselIds", request, cancellationToken);
+            return this.PostAsJSon<List<InspectionFindingSummary>, GetInspectionFindingsByVesselIdsRequest>("api/v1/VesselAPI/GetInspectionFindingsByVesselIds", request, cancellationToken);
         }
 
-        public Task<object> GetInspectionIsmCodeByViqId(string viqId, CancellationToken cancellationToken)
+        public Task<List<InspectionMaintainerAttributeDetail>> GetInspectionIsmCodeByViqId(string viqId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetInspectionIsmCodeByViqId?viqId={0}", cancellationToken, QueryString.Value(viqId));
+            return this.Get<List<InspectionMaintainerAttributeDetail>>("api/v1/VesselAPI/GetInspectionIsmCodeByViqId?viqId={0}", cancellationToken, QueryString.Value(viqId));
         }
 
-        public Task<object> GetInspectionLandingPageSummariesForFleetsPaged(object request, CancellationToken cancellationToken)
+        public Task<List<InspectionsDueSummary>> GetInspectionLandingPageSummariesForFleetsPaged(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetInspectionLandingPageSummariesForFleetsPaged", request, cancellationToken);
+            return this.PostAsJSon<List<InspectionsDueSummary>, object>("api/v1/VesselAPI/GetInspectionLandingPageSummariesForFleetsPaged", request, cancellationToken);
         }
 
-        public Task<object> GetInspectionLandingPageSummariesForOfficesPaged(object request, CancellationToken cancellationToken)
+        public Task<List<InspectionsDueSummary>> GetInspectionLandingPageSummariesForOfficesPaged(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetInspectionLandingPageSummariesForOfficesPaged", request, cancellationToken);
+            return this.PostAsJSon<List<InspectionsDueSummary>, object>("api/v1/VesselAPI/GetInspectionLandingPageSummariesForOfficesPaged", request, cancellationToken);
         }
 
-        public Task<object> GetInspectionLandingPageSummariesForResponsibilitiesPaged(object request, CancellationToken cancellationToken)
+        public Task<List<InspectionsDueSummary>> GetInspectionLandingPageSummariesForResponsibilitiesPaged(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetInspectionLandingPageSummariesForResponsibilitiesPaged", request, cancellationToken);
+            return this.PostAsJSon<List<InspectionsDueSummary>, object>("api/v1/VesselAPI/GetInspectionLandingPageSummariesForResponsibilitiesPaged", request, cancellationToken);
         }
 
-        public Task<object> GetInspectionLandingPageSummariesForVesselsPaged(object request, CancellationToken cancellationToken)
+        public Task<List<InspectionsDueSummary>> GetInspectionLandingPageSummariesForVesselsPaged(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetInspectionLandingPageSummariesForVesselsPaged", request, cancellationToken);
+            return this.PostAsJSon<List<InspectionsDueSummary>, object>("api/v1/VesselAPI/GetInspectionLandingPageSummariesForVesselsPaged", request, cancellationToken);
         }
 
-        public Task<object> GetInspectionMasterSysAreaComponentTree(object request, CancellationToken cancellationToken)
+        public Task<List<ComponentCategoryTreeResponse>> GetInspectionMasterSysAreaComponentTree(ComponentCategoryTreeRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetInspectionMasterSysAreaComponentTree", request, cancellationToken);
+            return this.PostAsJSon<List<ComponentCategoryTreeResponse>, ComponentCategoryTreeRequest>("api/v1/VesselAPI/GetInspectionMasterSysAreaComponentTree", request, cancellationToken);
         }
 
-        public Task<object> GetInspectionMasterSysAreaTree(object request, CancellationToken cancellationToken)
+        public Task<List<ComponentCategoryTreeResponse>> GetInspectionMasterSysAreaTree(ComponentCategoryTreeRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetInspectionMasterSysAreaTree", request, cancellationToken);
+            return this.PostAsJSon<List<ComponentCategoryTreeResponse>, ComponentCategoryTreeRequest>("api/v1/VesselAPI/GetInspectionMasterSysAreaTree", request, cancellationToken);
         }
 
-        public Task<object> GetInspectionMenuList(object searchParameters, CancellationToken cancellationToken)
+        public Task<object> GetInspectionMenuList(InspectionsOverviewForVesselsRequest searchParameters, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetInspectionMenuList", searchParameters, cancellationToken);
+            return this.PostAsJSon<object, InspectionsOverviewForVesselsRequest>("api/v1/VesselAPI/GetInspectionMenuList", searchParameters, cancellationToken);
         }
 
-        public Task<object> GetInspectionOmvScreeningById(string screeningId, CancellationToken cancellationToken)
+        public Task<InspectionOmvScreeningLite> GetInspectionOmvScreeningById(string screeningId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetInspectionOmvScreeningById?screeningId={0}", cancellationToken, QueryString.Value(screeningId));
+            return this.Get<InspectionOmvScreeningLite>("api/v1/VesselAPI/GetInspectionOmvScreeningById?screeningId={0}", cancellationToken, QueryString.Value(screeningId));
         }
 
         public Task<object> GetInspectionOmvScreeningTypes(CancellationToken cancellationToken)
@@ -1542,44 +1599,44 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/GetInspectionOmvScreeningTypes", cancellationToken);
         }
 
-        public Task<object> GetInspectionOmvScreeningsByInspectionId(object inspectionId, CancellationToken cancellationToken)
+        public Task<List<InspectionOmvScreeningLite>> GetInspectionOmvScreeningsByInspectionId(object inspectionId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetInspectionOmvScreeningsByInspectionId?inspectionId={0}", cancellationToken, QueryString.Value(inspectionId));
+            return this.Get<List<InspectionOmvScreeningLite>>("api/v1/VesselAPI/GetInspectionOmvScreeningsByInspectionId?inspectionId={0}", cancellationToken, QueryString.Value(inspectionId));
         }
 
-        public Task<object> GetInspectionOverviewDueFilter(object dateDue, CancellationToken cancellationToken)
+        public Task<List<InspectionOverviewFilterResponse>> GetInspectionOverviewDueFilter(object dateDue, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetInspectionOverviewDueFilter?dateDue={0}", cancellationToken, QueryString.Value(dateDue));
+            return this.Get<List<InspectionOverviewFilterResponse>>("api/v1/VesselAPI/GetInspectionOverviewDueFilter?dateDue={0}", cancellationToken, QueryString.Value(dateDue));
         }
 
-        public Task<object> GetInspectionOverviewPlanningDetail(object request, CancellationToken cancellationToken)
+        public Task<List<InspectionOverviewPlanningResponse>> GetInspectionOverviewPlanningDetail(InspectionOverviewPlanningRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetInspectionOverviewPlanningDetail", request, cancellationToken);
+            return this.PostAsJSon<List<InspectionOverviewPlanningResponse>, InspectionOverviewPlanningRequest>("api/v1/VesselAPI/GetInspectionOverviewPlanningDetail", request, cancellationToken);
         }
 
-        public Task<object> GetInspectionOverviewStatisticDetail(object request, CancellationToken cancellationToken)
+        public Task<IEnumerable<InspectionOverviewStatisticResponse>> GetInspectionOverviewStatisticDetail(InspectionOverviewStatisticRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetInspectionOverviewStatisticDetail", request, cancellationToken);
+            return this.PostAsJSon<IEnumerable<InspectionOverviewStatisticResponse>, InspectionOverviewStatisticRequest>("api/v1/VesselAPI/GetInspectionOverviewStatisticDetail", request, cancellationToken);
         }
 
-        public Task<object> GetInspectionQuestionAnswerDetails(object request, CancellationToken cancellationToken)
+        public Task<List<MarineQuestionAnswerDetailResponse>> GetInspectionQuestionAnswerDetails(InspectionQuestionAnswerDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetInspectionQuestionAnswerDetails", request, cancellationToken);
+            return this.PostAsJSon<List<MarineQuestionAnswerDetailResponse>, InspectionQuestionAnswerDetailRequest>("api/v1/VesselAPI/GetInspectionQuestionAnswerDetails", request, cancellationToken);
         }
 
-        public Task<object> GetInspectionRatingHistory(object historyRequest, CancellationToken cancellationToken)
+        public Task<List<InspectionRatingHistoryDetail>> GetInspectionRatingHistory(HistoricalInspectionReportRequest historyRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetInspectionRatingHistory", historyRequest, cancellationToken);
+            return this.PostAsJSon<List<InspectionRatingHistoryDetail>, HistoricalInspectionReportRequest>("api/v1/VesselAPI/GetInspectionRatingHistory", historyRequest, cancellationToken);
         }
 
-        public Task<object> GetInspectionRatingStatistics(object request, CancellationToken cancellationToken)
+        public Task<InspectionRatingStatistic> GetInspectionRatingStatistics(InspectionRatingFindingRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetInspectionRatingStatistics", request, cancellationToken);
+            return this.PostAsJSon<InspectionRatingStatistic, InspectionRatingFindingRequest>("api/v1/VesselAPI/GetInspectionRatingStatistics", request, cancellationToken);
         }
 
-        public Task<object> GetInspectionReportCopyDetail(string inspectionId, CancellationToken cancellationToken)
+        public Task<InspectionAuditLogLight> GetInspectionReportCopyDetail(string inspectionId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetInspectionReportCopyDetail?inspectionId={0}", cancellationToken, QueryString.Value(inspectionId));
+            return this.Get<InspectionAuditLogLight>("api/v1/VesselAPI/GetInspectionReportCopyDetail?inspectionId={0}", cancellationToken, QueryString.Value(inspectionId));
         }
 
         public Task<string> GetInspectionReportExecutiveSummary(string inspectionId, CancellationToken cancellationToken)
@@ -1587,39 +1644,39 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<string>("api/v1/VesselAPI/GetInspectionReportExecutiveSummary?inspectionId={0}", cancellationToken, QueryString.Value(inspectionId));
         }
 
-        public Task<object> GetInspectionReportRatingOverview(object request, CancellationToken cancellationToken)
+        public Task<List<InspectionReportRatingDetail>> GetInspectionReportRatingOverview(InspectionReportRatingRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetInspectionReportRatingOverview", request, cancellationToken);
+            return this.PostAsJSon<List<InspectionReportRatingDetail>, InspectionReportRatingRequest>("api/v1/VesselAPI/GetInspectionReportRatingOverview", request, cancellationToken);
         }
 
-        public Task<object> GetInspectionScheduleDetails(object request, CancellationToken cancellationToken)
+        public Task<List<InspectionScheduleDetail>> GetInspectionScheduleDetails(InspectionScheduleRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetInspectionScheduleDetails", request, cancellationToken);
+            return this.PostAsJSon<List<InspectionScheduleDetail>, InspectionScheduleRequest>("api/v1/VesselAPI/GetInspectionScheduleDetails", request, cancellationToken);
         }
 
-        public Task<object> GetInspectionSectionRatingDocument(object request, CancellationToken cancellationToken)
+        public Task<List<InspectionSectionRatingDocument>> GetInspectionSectionRatingDocument(InspectionRatingDocumentRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetInspectionSectionRatingDocument", request, cancellationToken);
+            return this.PostAsJSon<List<InspectionSectionRatingDocument>, InspectionRatingDocumentRequest>("api/v1/VesselAPI/GetInspectionSectionRatingDocument", request, cancellationToken);
         }
 
-        public Task<object> GetInspectionSectionRatingDocumentPaged(object request, CancellationToken cancellationToken)
+        public Task<object> GetInspectionSectionRatingDocumentPaged(CorePagedRequest<InspectionRatingDocumentRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetInspectionSectionRatingDocumentPaged", request, cancellationToken);
+            return this.PostAsJSon<object, CorePagedRequest<InspectionRatingDocumentRequest>>("api/v1/VesselAPI/GetInspectionSectionRatingDocumentPaged", request, cancellationToken);
         }
 
-        public Task<object> GetInspectionSystemAreas(object request, CancellationToken cancellationToken)
+        public Task<List<InspectionSystemAreaResponse>> GetInspectionSystemAreas(InspectionSystemAreaRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetInspectionSystemAreas", request, cancellationToken);
+            return this.PostAsJSon<List<InspectionSystemAreaResponse>, InspectionSystemAreaRequest>("api/v1/VesselAPI/GetInspectionSystemAreas", request, cancellationToken);
         }
 
-        public Task<object> GetInspectionTemplateSectionHierarchyForVessel(object request, CancellationToken cancellationToken)
+        public Task<object> GetInspectionTemplateSectionHierarchyForVessel(InspectionTemplateSectionRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetInspectionTemplateSectionHierarchyForVessel", request, cancellationToken);
+            return this.PostAsJSon<object, InspectionTemplateSectionRequest>("api/v1/VesselAPI/GetInspectionTemplateSectionHierarchyForVessel", request, cancellationToken);
         }
 
-        public Task<object> GetInspectionTypeAttributes(string inspectionTypeId, CancellationToken cancellationToken)
+        public Task<InspectionTypeDetail> GetInspectionTypeAttributes(string inspectionTypeId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetInspectionTypeAttributes?inspectionTypeId={0}", cancellationToken, QueryString.Value(inspectionTypeId));
+            return this.Get<InspectionTypeDetail>("api/v1/VesselAPI/GetInspectionTypeAttributes?inspectionTypeId={0}", cancellationToken, QueryString.Value(inspectionTypeId));
         }
 
         public Task<object> GetInspectionTypeByName(string name, CancellationToken cancellationToken)
@@ -1627,54 +1684,54 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/GetInspectionTypeByName?name={0}", cancellationToken, QueryString.Value(name));
         }
 
-        public Task<object> GetInspectionTypeDetailResponse(object request, CancellationToken cancellationToken)
+        public Task<List<InspectionTypeDetailResponse>> GetInspectionTypeDetailResponse(InspectionTypeDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetInspectionTypeDetailResponse", request, cancellationToken);
+            return this.PostAsJSon<List<InspectionTypeDetailResponse>, InspectionTypeDetailRequest>("api/v1/VesselAPI/GetInspectionTypeDetailResponse", request, cancellationToken);
         }
 
-        public Task<object> GetInspectionTypeFilterWithVesselType(object request, CancellationToken cancellationToken)
+        public Task<List<InspectionTypeDetail>> GetInspectionTypeFilterWithVesselType(InspectionTypeDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetInspectionTypeFilterWithVesselType", request, cancellationToken);
+            return this.PostAsJSon<List<InspectionTypeDetail>, InspectionTypeDetailRequest>("api/v1/VesselAPI/GetInspectionTypeFilterWithVesselType", request, cancellationToken);
         }
 
-        public Task<object> GetInspectionVesselSysAreaComponentTree(object request, CancellationToken cancellationToken)
+        public Task<List<ComponentCategoryTreeResponse>> GetInspectionVesselSysAreaComponentTree(ComponentCategoryTreeRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetInspectionVesselSysAreaComponentTree", request, cancellationToken);
+            return this.PostAsJSon<List<ComponentCategoryTreeResponse>, ComponentCategoryTreeRequest>("api/v1/VesselAPI/GetInspectionVesselSysAreaComponentTree", request, cancellationToken);
         }
 
-        public Task<object> GetInspectionVesselSysAreaTree(object request, CancellationToken cancellationToken)
+        public Task<List<ComponentCategoryTreeResponse>> GetInspectionVesselSysAreaTree(ComponentCategoryTreeRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetInspectionVesselSysAreaTree", request, cancellationToken);
+            return this.PostAsJSon<List<ComponentCategoryTreeResponse>, ComponentCategoryTreeRequest>("api/v1/VesselAPI/GetInspectionVesselSysAreaTree", request, cancellationToken);
         }
 
-        public Task<object> GetInspectionsByVesselIds(object request, CancellationToken cancellationToken)
+        public Task<List<InspectionSummary>> GetInspectionsByVesselIds(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetInspectionsByVesselIds", request, cancellationToken);
+            return this.PostAsJSon<List<InspectionSummary>, object>("api/v1/VesselAPI/GetInspectionsByVesselIds", request, cancellationToken);
         }
 
-        public Task<object> GetInspectionsWithOutstandingFindingsByVesselIds(object request, CancellationToken cancellationToken)
+        public Task<List<InspectionSummary>> GetInspectionsWithOutstandingFindingsByVesselIds(GetInspectionsWithOutstandingFindingsByVesselIdsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetInspectionsWithOutstandingFindingsByVesselIds", request, cancellationToken);
+            return this.PostAsJSon<List<InspectionSummary>, GetInspectionsWithOutstandingFindingsByVesselIdsRequest>("api/v1/VesselAPI/GetInspectionsWithOutstandingFindingsByVesselIds", request, cancellationToken);
         }
 
-        public Task<object> GetInspectionsWithOverdueFindingsByVesselIds(object request, CancellationToken cancellationToken)
+        public Task<List<InspectionSummary>> GetInspectionsWithOverdueFindingsByVesselIds(GetInspectionsWithOverdueFindingsByVesselIdsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetInspectionsWithOverdueFindingsByVesselIds", request, cancellationToken);
+            return this.PostAsJSon<List<InspectionSummary>, GetInspectionsWithOverdueFindingsByVesselIdsRequest>("api/v1/VesselAPI/GetInspectionsWithOverdueFindingsByVesselIds", request, cancellationToken);
         }
 
-        public Task<object> GetInsuranceClaimById(string insuranceClaimId, CancellationToken cancellationToken)
+        public Task<InsuranceClaim> GetInsuranceClaimById(string insuranceClaimId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetInsuranceClaimById?insuranceClaimId={0}", cancellationToken, QueryString.Value(insuranceClaimId));
+            return this.Get<InsuranceClaim>("api/v1/VesselAPI/GetInsuranceClaimById?insuranceClaimId={0}", cancellationToken, QueryString.Value(insuranceClaimId));
         }
 
-        public Task<object> GetInsuranceClaimByIdForEdit(string insuranceClaimId, CancellationToken cancellationToken)
+        public Task<InsuranceClaim> GetInsuranceClaimByIdForEdit(string insuranceClaimId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetInsuranceClaimByIdForEdit?insuranceClaimId={0}", cancellationToken, QueryString.Value(insuranceClaimId));
+            return this.Get<InsuranceClaim>("api/v1/VesselAPI/GetInsuranceClaimByIdForEdit?insuranceClaimId={0}", cancellationToken, QueryString.Value(insuranceClaimId));
         }
 
-        public Task<object> GetInsuranceClaimLogsByClaimId(string claimId, CancellationToken cancellationToken)
+        public Task<List<InsuranceClaimLogs>> GetInsuranceClaimLogsByClaimId(string claimId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetInsuranceClaimLogsByClaimId?claimId={0}", cancellationToken, QueryString.Value(claimId));
+            return this.Get<List<InsuranceClaimLogs>>("api/v1/VesselAPI/GetInsuranceClaimLogsByClaimId?claimId={0}", cancellationToken, QueryString.Value(claimId));
         }
 
         public Task<bool> GetInsuranceClaimsByVesselsPaged(object corePagedRequest, CancellationToken cancellationToken)
@@ -1682,34 +1739,34 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/VesselAPI/GetInsuranceClaimsByVesselsPaged", corePagedRequest, cancellationToken);
         }
 
-        public Task<object> GetInsuranceLinkOrders(object request, CancellationToken cancellationToken)
+        public Task<List<InsuranceRequisitionLinkResponse>> GetInsuranceLinkOrders(InsuranceRequisitionLinkRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetInsuranceLinkOrders", request, cancellationToken);
+            return this.PostAsJSon<List<InsuranceRequisitionLinkResponse>, InsuranceRequisitionLinkRequest>("api/v1/VesselAPI/GetInsuranceLinkOrders", request, cancellationToken);
         }
 
-        public Task<object> GetInsuranceTypeLookup(CancellationToken cancellationToken)
+        public Task<List<InsuranceType>> GetInsuranceTypeLookup(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetInsuranceTypeLookup", cancellationToken);
+            return this.Get<List<InsuranceType>>("api/v1/VesselAPI/GetInsuranceTypeLookup", cancellationToken);
         }
 
-        public Task<object> GetInvStockDetailByComponent(object request, CancellationToken cancellationToken)
+        public Task<object> GetInvStockDetailByComponent(CorePagedRequest<InventoryDetailRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetInvStockDetailByComponent", request, cancellationToken);
+            return this.PostAsJSon<object, CorePagedRequest<InventoryDetailRequest>>("api/v1/VesselAPI/GetInvStockDetailByComponent", request, cancellationToken);
         }
 
-        public Task<object> GetInvStockDetailByLocation(object request, CancellationToken cancellationToken)
+        public Task<object> GetInvStockDetailByLocation(CorePagedRequest<InventoryDetailRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetInvStockDetailByLocation", request, cancellationToken);
+            return this.PostAsJSon<object, CorePagedRequest<InventoryDetailRequest>>("api/v1/VesselAPI/GetInvStockDetailByLocation", request, cancellationToken);
         }
 
-        public Task<object> GetInventoryAttributes(object request, CancellationToken cancellationToken)
+        public Task<List<InventoryAttributeDetail>> GetInventoryAttributes(GetInventoryAttributesRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetInventoryAttributes", request, cancellationToken);
+            return this.PostAsJSon<List<InventoryAttributeDetail>, GetInventoryAttributesRequest>("api/v1/VesselAPI/GetInventoryAttributes", request, cancellationToken);
         }
 
-        public Task<object> GetInventoryByLocationId(string pltId, CancellationToken cancellationToken)
+        public Task<List<LocationPartDetail>> GetInventoryByLocationId(string pltId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetInventoryByLocationId?pltId={0}", cancellationToken, QueryString.Value(pltId));
+            return this.Get<List<LocationPartDetail>>("api/v1/VesselAPI/GetInventoryByLocationId?pltId={0}", cancellationToken, QueryString.Value(pltId));
         }
 
         public Task<object> GetInventoryDetail(object vivId, CancellationToken cancellationToken)
@@ -1722,69 +1779,69 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/GetInventoryDetailByVivId?vivId={0}", cancellationToken, QueryString.Value(vivId));
         }
 
-        public Task<object> GetInventoryForLocation(object corePagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<MoveSpareSearchResponse>>> GetInventoryForLocation(CorePagedRequest<MoveSpareSearchRequest> corePagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetInventoryForLocation", corePagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<MoveSpareSearchResponse>>, CorePagedRequest<MoveSpareSearchRequest>>("api/v1/VesselAPI/GetInventoryForLocation", corePagedRequest, cancellationToken);
         }
 
-        public Task<object> GetInventoryLocationById(String locationId, CancellationToken cancellationToken)
+        public Task<InventoryLocationDetail> GetInventoryLocationById(String locationId, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, String>("api/v1/VesselAPI/GetInventoryLocationById", locationId, cancellationToken);
+            return this.PostAsJSon<InventoryLocationDetail, String>("api/v1/VesselAPI/GetInventoryLocationById", locationId, cancellationToken);
         }
 
-        public Task<object> GetInventoryMasterSysAreaComponentTree(object request, CancellationToken cancellationToken)
+        public Task<List<ComponentCategoryTreeResponse>> GetInventoryMasterSysAreaComponentTree(ComponentCategoryTreeRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetInventoryMasterSysAreaComponentTree", request, cancellationToken);
+            return this.PostAsJSon<List<ComponentCategoryTreeResponse>, ComponentCategoryTreeRequest>("api/v1/VesselAPI/GetInventoryMasterSysAreaComponentTree", request, cancellationToken);
         }
 
-        public Task<object> GetInventoryMasterSysAreaTree(object request, CancellationToken cancellationToken)
+        public Task<List<ComponentCategoryTreeResponse>> GetInventoryMasterSysAreaTree(ComponentCategoryTreeRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetInventoryMasterSysAreaTree", request, cancellationToken);
+            return this.PostAsJSon<List<ComponentCategoryTreeResponse>, ComponentCategoryTreeRequest>("api/v1/VesselAPI/GetInventoryMasterSysAreaTree", request, cancellationToken);
         }
 
-        public Task<object> GetInventoryStockDetails(string vivId, CancellationToken cancellationToken)
+        public Task<List<VesselInventoryLocation>> GetInventoryStockDetails(string vivId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetInventoryStockDetails?vivId={0}", cancellationToken, QueryString.Value(vivId));
+            return this.Get<List<VesselInventoryLocation>>("api/v1/VesselAPI/GetInventoryStockDetails?vivId={0}", cancellationToken, QueryString.Value(vivId));
         }
 
-        public Task<object> GetInventoryVesselSysAreaComponentTree(object request, CancellationToken cancellationToken)
+        public Task<List<ComponentCategoryTreeResponse>> GetInventoryVesselSysAreaComponentTree(ComponentCategoryTreeRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetInventoryVesselSysAreaComponentTree", request, cancellationToken);
+            return this.PostAsJSon<List<ComponentCategoryTreeResponse>, ComponentCategoryTreeRequest>("api/v1/VesselAPI/GetInventoryVesselSysAreaComponentTree", request, cancellationToken);
         }
 
-        public Task<object> GetInventoryVesselSysAreaTree(object request, CancellationToken cancellationToken)
+        public Task<List<ComponentCategoryTreeResponse>> GetInventoryVesselSysAreaTree(ComponentCategoryTreeRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetInventoryVesselSysAreaTree", request, cancellationToken);
+            return this.PostAsJSon<List<ComponentCategoryTreeResponse>, ComponentCategoryTreeRequest>("api/v1/VesselAPI/GetInventoryVesselSysAreaTree", request, cancellationToken);
         }
 
-        public Task<object> GetJSAMasterSysAreaComponentTree(object request, CancellationToken cancellationToken)
+        public Task<List<ComponentCategoryTreeResponse>> GetJSAMasterSysAreaComponentTree(ComponentCategoryTreeRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetJSAMasterSysAreaComponentTree", request, cancellationToken);
+            return this.PostAsJSon<List<ComponentCategoryTreeResponse>, ComponentCategoryTreeRequest>("api/v1/VesselAPI/GetJSAMasterSysAreaComponentTree", request, cancellationToken);
         }
 
-        public Task<object> GetJSAMasterSysAreaTree(object request, CancellationToken cancellationToken)
+        public Task<List<ComponentCategoryTreeResponse>> GetJSAMasterSysAreaTree(ComponentCategoryTreeRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetJSAMasterSysAreaTree", request, cancellationToken);
+            return this.PostAsJSon<List<ComponentCategoryTreeResponse>, ComponentCategoryTreeRequest>("api/v1/VesselAPI/GetJSAMasterSysAreaTree", request, cancellationToken);
         }
 
-        public Task<object> GetJSAVesselSysAreaComponentTree(object request, CancellationToken cancellationToken)
+        public Task<List<ComponentCategoryTreeResponse>> GetJSAVesselSysAreaComponentTree(ComponentCategoryTreeRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetJSAVesselSysAreaComponentTree", request, cancellationToken);
+            return this.PostAsJSon<List<ComponentCategoryTreeResponse>, ComponentCategoryTreeRequest>("api/v1/VesselAPI/GetJSAVesselSysAreaComponentTree", request, cancellationToken);
         }
 
-        public Task<object> GetJSAVesselSysAreaTree(object request, CancellationToken cancellationToken)
+        public Task<List<ComponentCategoryTreeResponse>> GetJSAVesselSysAreaTree(ComponentCategoryTreeRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetJSAVesselSysAreaTree", request, cancellationToken);
+            return this.PostAsJSon<List<ComponentCategoryTreeResponse>, ComponentCategoryTreeRequest>("api/v1/VesselAPI/GetJSAVesselSysAreaTree", request, cancellationToken);
         }
 
-        public Task<object> GetJobAttributes(object lookupCodes, CancellationToken cancellationToken)
+        public Task<List<MaintenanceAttributeLookup>> GetJobAttributes(List<JobAttributeEnum> lookupCodes, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetJobAttributes?lookupCodes={0}", cancellationToken, QueryString.Value(lookupCodes));
+            return this.PostAsJSon<List<MaintenanceAttributeLookup>, List<JobAttributeEnum>>("api/v1/VesselAPI/GetJobAttributes", lookupCodes, cancellationToken);
         }
 
-        public Task<object> GetJobDescription(object cpRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<JobDescriptionResponse>>> GetJobDescription(CorePagedRequest<JobDescriptionRequest> cpRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetJobDescription", cpRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<JobDescriptionResponse>>, CorePagedRequest<JobDescriptionRequest>>("api/v1/VesselAPI/GetJobDescription", cpRequest, cancellationToken);
         }
 
         public Task<List<Lookup>> GetJobDescriptionGuideline(CancellationToken cancellationToken)
@@ -1792,19 +1849,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/VesselAPI/GetJobDescriptionGuideline", cancellationToken);
         }
 
-        public Task<object> GetJobDetailForEdit(string jobId, CancellationToken cancellationToken)
+        public Task<MaintenanceJob> GetJobDetailForEdit(string jobId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetJobDetailForEdit?jobId={0}", cancellationToken, QueryString.Value(jobId));
+            return this.Get<MaintenanceJob>("api/v1/VesselAPI/GetJobDetailForEdit?jobId={0}", cancellationToken, QueryString.Value(jobId));
         }
 
-        public Task<object> GetJobDetails(object id, CancellationToken cancellationToken)
+        public Task<ComponentScheduleTask> GetJobDetails(object id, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetJobDetails?id={0}", cancellationToken, QueryString.Value(id));
+            return this.Get<ComponentScheduleTask>("api/v1/VesselAPI/GetJobDetails?id={0}", cancellationToken, QueryString.Value(id));
         }
 
-        public Task<object> GetJobFactors(CancellationToken cancellationToken)
+        public Task<List<IncidentStatusAnalysis>> GetJobFactors(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetJobFactors", cancellationToken);
+            return this.Get<List<IncidentStatusAnalysis>>("api/v1/VesselAPI/GetJobFactors", cancellationToken);
         }
 
         public Task<List<Lookup>> GetJobIntervalTypes(bool value, CancellationToken cancellationToken)
@@ -1817,9 +1874,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/GetJobRightPanelDetail?jobId={0}", cancellationToken, QueryString.Value(jobId));
         }
 
-        public Task<object> GetJobSafetyAnalysisLookup(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<JobSafetyAnalysisLookup>>> GetJobSafetyAnalysisLookup(CorePagedRequest<GetJobSafetyAnalysisLookupRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetJobSafetyAnalysisLookup", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<JobSafetyAnalysisLookup>>, CorePagedRequest<GetJobSafetyAnalysisLookupRequest>>("api/v1/VesselAPI/GetJobSafetyAnalysisLookup", request, cancellationToken);
         }
 
         public Task<List<Lookup>> GetJobType(object planned, CancellationToken cancellationToken)
@@ -1827,14 +1884,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/VesselAPI/GetJobType?planned={0}", cancellationToken, QueryString.Value(planned));
         }
 
-        public Task<object> GetJsaDetailForWorkOrder(object request, CancellationToken cancellationToken)
+        public Task<WorkOrderJsaJobDetail> GetJsaDetailForWorkOrder(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetJsaDetailForWorkOrder", request, cancellationToken);
+            return this.PostAsJSon<WorkOrderJsaJobDetail, object>("api/v1/VesselAPI/GetJsaDetailForWorkOrder", request, cancellationToken);
         }
 
-        public Task<object> GetLatestEformHistoriesPaged(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<EformHistory>>> GetLatestEformHistoriesPaged(CorePagedRequest<EformHistoryRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetLatestEformHistoriesPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<EformHistory>>, CorePagedRequest<EformHistoryRequest>>("api/v1/VesselAPI/GetLatestEformHistoriesPaged", request, cancellationToken);
         }
 
         public Task<List<Lookup>> GetLeftManagmentReasons(CancellationToken cancellationToken)
@@ -1842,14 +1899,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/VesselAPI/GetLeftManagmentReasons", cancellationToken);
         }
 
-        public Task<object> GetLinkedDefectForRequisition(object request, CancellationToken cancellationToken)
+        public Task<List<LinkedDefect>> GetLinkedDefectForRequisition(GetLinkedDefectForRequisitionRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetLinkedDefectForRequisition", request, cancellationToken);
+            return this.PostAsJSon<List<LinkedDefect>, GetLinkedDefectForRequisitionRequest>("api/v1/VesselAPI/GetLinkedDefectForRequisition", request, cancellationToken);
         }
 
-        public Task<object> GetLinkedDefectWorkOrders(object request, CancellationToken cancellationToken)
+        public Task<List<LinkedDefectWorkOrderDetail>> GetLinkedDefectWorkOrders(LinkedModuleDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetLinkedDefectWorkOrders", request, cancellationToken);
+            return this.PostAsJSon<List<LinkedDefectWorkOrderDetail>, LinkedModuleDetailRequest>("api/v1/VesselAPI/GetLinkedDefectWorkOrders", request, cancellationToken);
         }
 
         public Task<object> GetLinkedDrillCampaignDetailToELB(string engineLogBookTypeId, CancellationToken cancellationToken)
@@ -1857,34 +1914,34 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/GetLinkedDrillCampaignDetailToELB?engineLogBookTypeId={0}", cancellationToken, QueryString.Value(engineLogBookTypeId));
         }
 
-        public Task<bool> GetLinkedDryDockDetails(object request, CancellationToken cancellationToken)
+        public Task<bool> GetLinkedDryDockDetails(LinkedModuleDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/VesselAPI/GetLinkedDryDockDetails", request, cancellationToken);
+            return this.PostAsJSon<bool, LinkedModuleDetailRequest>("api/v1/VesselAPI/GetLinkedDryDockDetails", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> GetLinkedEFormDetails(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> GetLinkedEFormDetails(LinkedEFormRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/GetLinkedEFormDetails", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, LinkedEFormRequest>("api/v1/VesselAPI/GetLinkedEFormDetails", request, cancellationToken);
         }
 
-        public Task<object> GetLinkedInspectionFindingDetails(object linkedModuleRequest, CancellationToken cancellationToken)
+        public Task<List<LinkedInspectionFindingsResponse>> GetLinkedInspectionFindingDetails(LinkedModuleDetailRequest linkedModuleRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetLinkedInspectionFindingDetails", linkedModuleRequest, cancellationToken);
+            return this.PostAsJSon<List<LinkedInspectionFindingsResponse>, LinkedModuleDetailRequest>("api/v1/VesselAPI/GetLinkedInspectionFindingDetails", linkedModuleRequest, cancellationToken);
         }
 
-        public Task<object> GetLinkedInsuranceClaims(object request, CancellationToken cancellationToken)
+        public Task<List<LinkedInsuranceClaimsResponse>> GetLinkedInsuranceClaims(LinkedModuleDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetLinkedInsuranceClaims", request, cancellationToken);
+            return this.PostAsJSon<List<LinkedInsuranceClaimsResponse>, LinkedModuleDetailRequest>("api/v1/VesselAPI/GetLinkedInsuranceClaims", request, cancellationToken);
         }
 
-        public Task<object> GetLinkedInsuranceClaimsPaged(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<LinkedInsuranceClaimResponse>>> GetLinkedInsuranceClaimsPaged(CorePagedRequest<LinkedInsuranceClaimRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetLinkedInsuranceClaimsPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<LinkedInsuranceClaimResponse>>, CorePagedRequest<LinkedInsuranceClaimRequest>>("api/v1/VesselAPI/GetLinkedInsuranceClaimsPaged", request, cancellationToken);
         }
 
-        public Task<object> GetLinkedRequisitions(object linkedModuleRequest, CancellationToken cancellationToken)
+        public Task<List<LinkedOrderRequisitionDetail>> GetLinkedRequisitions(LinkedModuleDetailRequest linkedModuleRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetLinkedRequisitions", linkedModuleRequest, cancellationToken);
+            return this.PostAsJSon<List<LinkedOrderRequisitionDetail>, LinkedModuleDetailRequest>("api/v1/VesselAPI/GetLinkedRequisitions", linkedModuleRequest, cancellationToken);
         }
 
         public Task<object> GetLinkedSludgeBilgeEventDetailToELB(string engineLogBookTypeId, CancellationToken cancellationToken)
@@ -1892,24 +1949,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/GetLinkedSludgeBilgeEventDetailToELB?engineLogBookTypeId={0}", cancellationToken, QueryString.Value(engineLogBookTypeId));
         }
 
-        public Task<object> GetLinketalteFenBreakInPassage(object linkedModuleRequest, CancellationToken cancellationToken)
+        public Task<List<LinketalteFenBreakInPassageDetail>> GetLinketalteFenBreakInPassage(LinkedModuleDetailRequest linkedModuleRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetLinketalteFenBreakInPassage", linkedModuleRequest, cancellationToken);
+            return this.PostAsJSon<List<LinketalteFenBreakInPassageDetail>, LinkedModuleDetailRequest>("api/v1/VesselAPI/GetLinketalteFenBreakInPassage", linkedModuleRequest, cancellationToken);
         }
 
-        public Task<object> GetLocationAuditLog(object corePagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<PPMAuditLogDetail>>> GetLocationAuditLog(CorePagedRequest<string> corePagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetLocationAuditLog", corePagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<PPMAuditLogDetail>>, CorePagedRequest<string>>("api/v1/VesselAPI/GetLocationAuditLog", corePagedRequest, cancellationToken);
         }
 
-        public Task<object> GetLogBookWatchDetail(object request, CancellationToken cancellationToken)
+        public Task<List<LogBookWatchDetail>> GetLogBookWatchDetail(EngineLogDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetLogBookWatchDetail", request, cancellationToken);
+            return this.PostAsJSon<List<LogBookWatchDetail>, EngineLogDetailsRequest>("api/v1/VesselAPI/GetLogBookWatchDetail", request, cancellationToken);
         }
 
-        public Task<object> GetLoggedInCrewDetail(object request, CancellationToken cancellationToken)
+        public Task<OnboardCrewMemberDetail> GetLoggedInCrewDetail(OnboardCrewMemberDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetLoggedInCrewDetail", request, cancellationToken);
+            return this.PostAsJSon<OnboardCrewMemberDetail, OnboardCrewMemberDetailRequest>("api/v1/VesselAPI/GetLoggedInCrewDetail", request, cancellationToken);
         }
 
         public Task<List<Lookup>> GetLubeOilGradeTypeSpecs(CancellationToken cancellationToken)
@@ -1917,59 +1974,59 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/VesselAPI/GetLubeOilGradeTypeSpecs", cancellationToken);
         }
 
-        public Task<object> GetMachineryWasteDetail(string dischargeId, CancellationToken cancellationToken)
+        public Task<DischargeTankSummaryResponse> GetMachineryWasteDetail(string dischargeId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetMachineryWasteDetail?dischargeId={0}", cancellationToken, QueryString.Value(dischargeId));
+            return this.Get<DischargeTankSummaryResponse>("api/v1/VesselAPI/GetMachineryWasteDetail?dischargeId={0}", cancellationToken, QueryString.Value(dischargeId));
         }
 
-        public Task<object> GetMachineryWasteType(object request, CancellationToken cancellationToken)
+        public Task<List<OilItems>> GetMachineryWasteType(MachineryWasteTypeRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetMachineryWasteType", request, cancellationToken);
+            return this.PostAsJSon<List<OilItems>, MachineryWasteTypeRequest>("api/v1/VesselAPI/GetMachineryWasteType", request, cancellationToken);
         }
 
-        public Task<object> GetMaintenanceAttributes(List<MaintenanceAttributeLookupCode> items, CancellationToken cancellationToken)
+        public Task<List<MaintenanceAttributeLookup>> GetMaintenanceAttributes(List<MaintenanceAttributeLookupCode> items, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, List<MaintenanceAttributeLookupCode>>("api/v1/VesselAPI/GetMaintenanceAttributes", items, cancellationToken);
+            return this.PostAsJSon<List<MaintenanceAttributeLookup>, List<MaintenanceAttributeLookupCode>>("api/v1/VesselAPI/GetMaintenanceAttributes", items, cancellationToken);
         }
 
-        public Task<object> GetMakerDetailsById(string cmpId, CancellationToken cancellationToken)
+        public Task<MakerDetail> GetMakerDetailsById(string cmpId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetMakerDetailsById?cmpId={0}", cancellationToken, QueryString.Value(cmpId));
+            return this.Get<MakerDetail>("api/v1/VesselAPI/GetMakerDetailsById?cmpId={0}", cancellationToken, QueryString.Value(cmpId));
         }
 
-        public Task<object> GetManagementOfChangeLookup(object corePagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<ManagementOfChangeLookup>>> GetManagementOfChangeLookup(CorePagedRequest<ManagementOfChangeLookupRequest> corePagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetManagementOfChangeLookup", corePagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<ManagementOfChangeLookup>>, CorePagedRequest<ManagementOfChangeLookupRequest>>("api/v1/VesselAPI/GetManagementOfChangeLookup", corePagedRequest, cancellationToken);
         }
 
-        public Task<object> GetManagementOfficeService(CancellationToken cancellationToken)
+        public Task<List<VesselManagementOfficeService>> GetManagementOfficeService(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetManagementOfficeService", cancellationToken);
+            return this.Get<List<VesselManagementOfficeService>>("api/v1/VesselAPI/GetManagementOfficeService", cancellationToken);
         }
 
-        public Task<object> GetManagementResponsibilityType(CancellationToken cancellationToken)
+        public Task<List<VesselManagementResponsibilityService>> GetManagementResponsibilityType(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetManagementResponsibilityType", cancellationToken);
+            return this.Get<List<VesselManagementResponsibilityService>>("api/v1/VesselAPI/GetManagementResponsibilityType", cancellationToken);
         }
 
-        public Task<object> GetManagementType(CancellationToken cancellationToken)
+        public Task<List<VesselManagementType>> GetManagementType(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetManagementType", cancellationToken);
+            return this.Get<List<VesselManagementType>>("api/v1/VesselAPI/GetManagementType", cancellationToken);
         }
 
-        public Task<List<MenuItem>> GetManagementVesselLookup(object vesselFilter, CancellationToken cancellationToken)
+        public Task<List<ManagementVesselDetail>> GetManagementVesselLookup(ManagementVesselFilter vesselFilter, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<MenuItem>, object>("api/v1/VesselAPI/GetManagementVesselLookup", vesselFilter, cancellationToken);
+            return this.PostAsJSon<List<ManagementVesselDetail>, ManagementVesselFilter>("api/v1/VesselAPI/GetManagementVesselLookup", vesselFilter, cancellationToken);
         }
 
-        public Task<object> GetMappedDefectDetail(object request, CancellationToken cancellationToken)
+        public Task<List<LinkedDefect>> GetMappedDefectDetail(GetMappedDefectDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetMappedDefectDetail", request, cancellationToken);
+            return this.PostAsJSon<List<LinkedDefect>, GetMappedDefectDetailRequest>("api/v1/VesselAPI/GetMappedDefectDetail", request, cancellationToken);
         }
 
-        public Task<object> GetMappedFleetsForManagement(object request, CancellationToken cancellationToken)
+        public Task<List<VesselManageFleetDetail>> GetMappedFleetsForManagement(GetMappedFleetsForManagementRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetMappedFleetsForManagement", request, cancellationToken);
+            return this.PostAsJSon<List<VesselManageFleetDetail>, GetMappedFleetsForManagementRequest>("api/v1/VesselAPI/GetMappedFleetsForManagement", request, cancellationToken);
         }
 
         public Task<List<string>> GetMappedInventoryIds(object request, CancellationToken cancellationToken)
@@ -1982,99 +2039,99 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<string>>("api/v1/VesselAPI/GetMappedJobIdForComponent?componentId={0}", cancellationToken, QueryString.Value(componentId));
         }
 
-        public Task<object> GetMappedJobsForComponent(string componentId, CancellationToken cancellationToken)
+        public Task<List<ComponentScheduleTask>> GetMappedJobsForComponent(string componentId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetMappedJobsForComponent?componentId={0}", cancellationToken, QueryString.Value(componentId));
+            return this.Get<List<ComponentScheduleTask>>("api/v1/VesselAPI/GetMappedJobsForComponent?componentId={0}", cancellationToken, QueryString.Value(componentId));
         }
 
-        public Task<object> GetMappedReportForm(object mappedReportFormRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<ReportFormDetail>>> GetMappedReportForm(CorePagedRequest<MappedReportFormRequest> mappedReportFormRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetMappedReportForm", mappedReportFormRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<ReportFormDetail>>, CorePagedRequest<MappedReportFormRequest>>("api/v1/VesselAPI/GetMappedReportForm", mappedReportFormRequest, cancellationToken);
         }
 
-        public Task<object> GetMappedRequisition(string dwoId, CancellationToken cancellationToken)
+        public Task<List<DefectRequisition>> GetMappedRequisition(string dwoId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetMappedRequisition?dwoId={0}", cancellationToken, QueryString.Value(dwoId));
+            return this.Get<List<DefectRequisition>>("api/v1/VesselAPI/GetMappedRequisition?dwoId={0}", cancellationToken, QueryString.Value(dwoId));
         }
 
-        public Task<object> GetMappedSafetyPrecaution(object request, CancellationToken cancellationToken)
+        public Task<List<MappedSafetyPrecautionResponse>> GetMappedSafetyPrecaution(MappedSafetyPrecautionRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetMappedSafetyPrecaution", request, cancellationToken);
+            return this.PostAsJSon<List<MappedSafetyPrecautionResponse>, MappedSafetyPrecautionRequest>("api/v1/VesselAPI/GetMappedSafetyPrecaution", request, cancellationToken);
         }
 
-        public Task<object> GetMappedSparesForComponent(object pagedSearchRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<SearchSparePartResponse>>> GetMappedSparesForComponent(CorePagedRequest<SearchSparePartRequest> pagedSearchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetMappedSparesForComponent", pagedSearchRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<SearchSparePartResponse>>, CorePagedRequest<SearchSparePartRequest>>("api/v1/VesselAPI/GetMappedSparesForComponent", pagedSearchRequest, cancellationToken);
         }
 
-        public Task<PagedResponse<List<UserDetails>>> GetMappedUsersForFleet(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<UserDetails>>> GetMappedUsersForFleet(CorePagedRequest<string> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PagedResponse<List<UserDetails>>, object>("api/v1/VesselAPI/GetMappedUsersForFleet", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<UserDetails>>, CorePagedRequest<string>>("api/v1/VesselAPI/GetMappedUsersForFleet", request, cancellationToken);
         }
 
-        public Task<object> GetMappedVesselForUserFleet(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<VesselManagementDetailForUserFleet>>> GetMappedVesselForUserFleet(CorePagedRequest<string> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetMappedVesselForUserFleet", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<VesselManagementDetailForUserFleet>>, CorePagedRequest<string>>("api/v1/VesselAPI/GetMappedVesselForUserFleet", request, cancellationToken);
         }
 
-        public Task<object> GetMappedVesselsByFleetId(string selectedFleetId, CancellationToken cancellationToken)
+        public Task<List<ManagementVesselDetail>> GetMappedVesselsByFleetId(string selectedFleetId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetMappedVesselsByFleetId?selectedFleetId={0}", cancellationToken, QueryString.Value(selectedFleetId));
+            return this.Get<List<ManagementVesselDetail>>("api/v1/VesselAPI/GetMappedVesselsByFleetId?selectedFleetId={0}", cancellationToken, QueryString.Value(selectedFleetId));
         }
 
-        public Task<object> GetMappedVesselsForFRFleet(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<ManagementVesselDetail>>> GetMappedVesselsForFRFleet(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetMappedVesselsForFRFleet", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<ManagementVesselDetail>>, object>("api/v1/VesselAPI/GetMappedVesselsForFRFleet", request, cancellationToken);
         }
 
-        public Task<object> GetMappedVesselsForPayrollFleet(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<ManagementVesselDetail>>> GetMappedVesselsForPayrollFleet(CorePagedRequest<string> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetMappedVesselsForPayrollFleet", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<ManagementVesselDetail>>, CorePagedRequest<string>>("api/v1/VesselAPI/GetMappedVesselsForPayrollFleet", request, cancellationToken);
         }
 
-        public Task<object> GetMappedVesselsForTechFleet(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<ManagementVesselDetail>>> GetMappedVesselsForTechFleet(CorePagedRequest<string> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetMappedVesselsForTechFleet", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<ManagementVesselDetail>>, CorePagedRequest<string>>("api/v1/VesselAPI/GetMappedVesselsForTechFleet", request, cancellationToken);
         }
 
-        public Task<PagedResponse<List<Lookup>>> GetMarineFleetLookupPaged(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<Lookup>>> GetMarineFleetLookupPaged(CorePagedRequest<SearchFleetRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PagedResponse<List<Lookup>>, object>("api/v1/VesselAPI/GetMarineFleetLookupPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<Lookup>>, CorePagedRequest<SearchFleetRequest>>("api/v1/VesselAPI/GetMarineFleetLookupPaged", request, cancellationToken);
         }
 
-        public Task<object> GetMasterSysAreaComponentTree(object request, CancellationToken cancellationToken)
+        public Task<List<ComponentCategoryTreeResponse>> GetMasterSysAreaComponentTree(ComponentCategoryTreeRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetMasterSysAreaComponentTree", request, cancellationToken);
+            return this.PostAsJSon<List<ComponentCategoryTreeResponse>, ComponentCategoryTreeRequest>("api/v1/VesselAPI/GetMasterSysAreaComponentTree", request, cancellationToken);
         }
 
-        public Task<bool?> GetMaxRiskAndSafetyForHeader(object request, CancellationToken cancellationToken)
+        public Task<bool?> GetMaxRiskAndSafetyForHeader(MaxRiskAndSafetyHeaderRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool?, object>("api/v1/VesselAPI/GetMaxRiskAndSafetyForHeader", request, cancellationToken);
+            return this.PostAsJSon<bool?, MaxRiskAndSafetyHeaderRequest>("api/v1/VesselAPI/GetMaxRiskAndSafetyForHeader", request, cancellationToken);
         }
 
-        public Task<object> GetMonthlyCommentHistory(object selectedcell, CancellationToken cancellationToken)
+        public Task<object> GetMonthlyCommentHistory(CrewMonthHistoryRequest selectedcell, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetMonthlyCommentHistory?selectedcell={0}", cancellationToken, QueryString.Value(selectedcell));
+            return this.PostAsJSon<object, CrewMonthHistoryRequest>("api/v1/VesselAPI/GetMonthlyCommentHistory", selectedcell, cancellationToken);
         }
 
-        public Task<object> GetMyResponsibleVessels(CancellationToken cancellationToken)
+        public Task<List<VesselPreview>> GetMyResponsibleVessels(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetMyResponsibleVessels", cancellationToken);
+            return this.Get<List<VesselPreview>>("api/v1/VesselAPI/GetMyResponsibleVessels", cancellationToken);
         }
 
-        public Task<UserMenuItem> GetNavigationTreeLevel(object request, CancellationToken cancellationToken)
+        public Task<UserMenuItem> GetNavigationTreeLevel(GetNavigationTreeLevelRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UserMenuItem, object>("api/v1/VesselAPI/GetNavigationTreeLevel", request, cancellationToken);
+            return this.PostAsJSon<UserMenuItem, GetNavigationTreeLevelRequest>("api/v1/VesselAPI/GetNavigationTreeLevel", request, cancellationToken);
         }
 
-        public Task<List<UserMenuItem>> GetNavigationTreeTopLevel(object request, CancellationToken cancellationToken)
+        public Task<List<UserMenuItem>> GetNavigationTreeTopLevel(GetNavigationTreeTopLevelRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<UserMenuItem>, object>("api/v1/VesselAPI/GetNavigationTreeTopLevel", request, cancellationToken);
+            return this.PostAsJSon<List<UserMenuItem>, GetNavigationTreeTopLevelRequest>("api/v1/VesselAPI/GetNavigationTreeTopLevel", request, cancellationToken);
         }
 
-        public Task<object> GetNextDryDockIWSDetail(object request, CancellationToken cancellationToken)
+        public Task<VesselNonTradingPeriodDetail> GetNextDryDockIWSDetail(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetNextDryDockIWSDetail", request, cancellationToken);
+            return this.PostAsJSon<VesselNonTradingPeriodDetail, object>("api/v1/VesselAPI/GetNextDryDockIWSDetail", request, cancellationToken);
         }
 
         public Task<string> GetNextInspectionFindingRefNumber(object inspectionId, CancellationToken cancellationToken)
@@ -2082,14 +2139,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<string>("api/v1/VesselAPI/GetNextInspectionFindingRefNumber?inspectionId={0}", cancellationToken, QueryString.Value(inspectionId));
         }
 
-        public Task<object> GetNonTradingPeriodForEdit(object request, CancellationToken cancellationToken)
+        public Task<VesselNonTradingPeriodDetail> GetNonTradingPeriodForEdit(GetNonTradingPeriodForEditRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetNonTradingPeriodForEdit", request, cancellationToken);
+            return this.PostAsJSon<VesselNonTradingPeriodDetail, GetNonTradingPeriodForEditRequest>("api/v1/VesselAPI/GetNonTradingPeriodForEdit", request, cancellationToken);
         }
 
-        public Task<object> GetNonUpdatedCounterComponent(object request, CancellationToken cancellationToken)
+        public Task<List<NonUpdatedCounterComponentResponse>> GetNonUpdatedCounterComponent(NonUpdatedCounterComponentRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetNonUpdatedCounterComponent", request, cancellationToken);
+            return this.PostAsJSon<List<NonUpdatedCounterComponentResponse>, NonUpdatedCounterComponentRequest>("api/v1/VesselAPI/GetNonUpdatedCounterComponent", request, cancellationToken);
         }
 
         public Task<List<Lookup>> GetNoonCommentCategoryReasons(string commentCategoryId, CancellationToken cancellationToken)
@@ -2102,9 +2159,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/VesselAPI/GetOMVInspectionActionType?value={0}", cancellationToken, QueryString.Value(value));
         }
 
-        public Task<object> GetOfficeFleets(object request, CancellationToken cancellationToken)
+        public Task<List<FleetDetail>> GetOfficeFleets(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetOfficeFleets", request, cancellationToken);
+            return this.PostAsJSon<List<FleetDetail>, object>("api/v1/VesselAPI/GetOfficeFleets", request, cancellationToken);
         }
 
         public Task<List<Lookup>> GetOilGradeType(object oilCategory, CancellationToken cancellationToken)
@@ -2117,29 +2174,29 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/VesselAPI/GetOilGradeTypes?robTypeId={0}", cancellationToken, QueryString.Value(robTypeId));
         }
 
-        public Task<bool> GetOilItemSubCode(object request, CancellationToken cancellationToken)
+        public Task<bool> GetOilItemSubCode(GetOilItemSubCodeRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/VesselAPI/GetOilItemSubCode", request, cancellationToken);
+            return this.PostAsJSon<bool, GetOilItemSubCodeRequest>("api/v1/VesselAPI/GetOilItemSubCode", request, cancellationToken);
         }
 
-        public Task<object> GetOnboardCrewDetailById(object request, CancellationToken cancellationToken)
+        public Task<VesselCrewMember> GetOnboardCrewDetailById(GetOnboardCrewDetailByIdRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetOnboardCrewDetailById", request, cancellationToken);
+            return this.PostAsJSon<VesselCrewMember, GetOnboardCrewDetailByIdRequest>("api/v1/VesselAPI/GetOnboardCrewDetailById", request, cancellationToken);
         }
 
-        public Task<object> GetOnboardCrewMemberDetail(object requestParameter, CancellationToken cancellationToken)
+        public Task<List<OnboardCrewMemberDetail>> GetOnboardCrewMemberDetail(CrewWorkHistoryResquest requestParameter, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetOnboardCrewMemberDetail?requestParameter={0}", cancellationToken, QueryString.Value(requestParameter));
+            return this.PostAsJSon<List<OnboardCrewMemberDetail>, CrewWorkHistoryResquest>("api/v1/VesselAPI/GetOnboardCrewMemberDetail", requestParameter, cancellationToken);
         }
 
-        public Task<object> GetOnboardCrewMemberList(object corePagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<OnboardCrewMemberDetail>>> GetOnboardCrewMemberList(CorePagedRequest<CrewWorkHistoryResquest> corePagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetOnboardCrewMemberList", corePagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<OnboardCrewMemberDetail>>, CorePagedRequest<CrewWorkHistoryResquest>>("api/v1/VesselAPI/GetOnboardCrewMemberList", corePagedRequest, cancellationToken);
         }
 
-        public Task<object> GetOnboardCrewMembers(object vesselId, CancellationToken cancellationToken)
+        public Task<List<VesselCrewMember>> GetOnboardCrewMembers(object vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetOnboardCrewMembers?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<List<VesselCrewMember>>("api/v1/VesselAPI/GetOnboardCrewMembers?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
         public Task<List<Lookup>> GetOnboardDepartmentDetail(string vesselId, CancellationToken cancellationToken)
@@ -2147,29 +2204,29 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/VesselAPI/GetOnboardDepartmentDetail?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> GetOutstandingFindingsByVesselIds(object request, CancellationToken cancellationToken)
+        public Task<List<InspectionFindingSummary>> GetOutstandingFindingsByVesselIds(GetOutstandingFindingsByVesselIdsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetOutstandingFindingsByVesselIds", request, cancellationToken);
+            return this.PostAsJSon<List<InspectionFindingSummary>, GetOutstandingFindingsByVesselIdsRequest>("api/v1/VesselAPI/GetOutstandingFindingsByVesselIds", request, cancellationToken);
         }
 
-        public Task<object> GetOverdueFindingsByVesselIds(object request, CancellationToken cancellationToken)
+        public Task<List<InspectionFindingSummary>> GetOverdueFindingsByVesselIds(GetOverdueFindingsByVesselIdsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetOverdueFindingsByVesselIds", request, cancellationToken);
+            return this.PostAsJSon<List<InspectionFindingSummary>, GetOverdueFindingsByVesselIdsRequest>("api/v1/VesselAPI/GetOverdueFindingsByVesselIds", request, cancellationToken);
         }
 
-        public Task<object> GetOverdueInspectionsByVesselIds(object request, CancellationToken cancellationToken)
+        public Task<List<InspectionsDueSummary>> GetOverdueInspectionsByVesselIds(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetOverdueInspectionsByVesselIds", request, cancellationToken);
+            return this.PostAsJSon<List<InspectionsDueSummary>, object>("api/v1/VesselAPI/GetOverdueInspectionsByVesselIds", request, cancellationToken);
         }
 
-        public Task<object> GetOverhaulJobDetail(object request, CancellationToken cancellationToken)
+        public Task<OverhaulJobDetail> GetOverhaulJobDetail(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetOverhaulJobDetail", request, cancellationToken);
+            return this.PostAsJSon<OverhaulJobDetail, object>("api/v1/VesselAPI/GetOverhaulJobDetail", request, cancellationToken);
         }
 
-        public Task<object> GetOzoneDischargeDetail(string ozoneDischargeId, CancellationToken cancellationToken)
+        public Task<OzoneDischargeDetail> GetOzoneDischargeDetail(string ozoneDischargeId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetOzoneDischargeDetail?ozoneDischargeId={0}", cancellationToken, QueryString.Value(ozoneDischargeId));
+            return this.Get<OzoneDischargeDetail>("api/v1/VesselAPI/GetOzoneDischargeDetail?ozoneDischargeId={0}", cancellationToken, QueryString.Value(ozoneDischargeId));
         }
 
         public Task<List<Lookup>> GetPCInventoryAntivirusSoftwares(object antiVirusSoftware, CancellationToken cancellationToken)
@@ -2177,64 +2234,64 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/VesselAPI/GetPCInventoryAntivirusSoftwares?antiVirusSoftware={0}", cancellationToken, QueryString.Value(antiVirusSoftware));
         }
 
-        public Task<object> GetPCInventoryListByVesselsPaged(object corePagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<PcInventorySummary>>> GetPCInventoryListByVesselsPaged(CorePagedRequest<PcInventoryRequest> corePagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetPCInventoryListByVesselsPaged", corePagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<PcInventorySummary>>, CorePagedRequest<PcInventoryRequest>>("api/v1/VesselAPI/GetPCInventoryListByVesselsPaged", corePagedRequest, cancellationToken);
         }
 
-        public Task<object> GetPMSMasterSysAreaComponentTree(object request, CancellationToken cancellationToken)
+        public Task<List<ComponentCategoryTreeResponse>> GetPMSMasterSysAreaComponentTree(ComponentCategoryTreeRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetPMSMasterSysAreaComponentTree", request, cancellationToken);
+            return this.PostAsJSon<List<ComponentCategoryTreeResponse>, ComponentCategoryTreeRequest>("api/v1/VesselAPI/GetPMSMasterSysAreaComponentTree", request, cancellationToken);
         }
 
-        public Task<object> GetPMSMasterSysAreaTree(object request, CancellationToken cancellationToken)
+        public Task<List<ComponentCategoryTreeResponse>> GetPMSMasterSysAreaTree(ComponentCategoryTreeRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetPMSMasterSysAreaTree", request, cancellationToken);
+            return this.PostAsJSon<List<ComponentCategoryTreeResponse>, ComponentCategoryTreeRequest>("api/v1/VesselAPI/GetPMSMasterSysAreaTree", request, cancellationToken);
         }
 
-        public Task<object> GetPMSVesselSysAreaComponentTree(object request, CancellationToken cancellationToken)
+        public Task<List<ComponentCategoryTreeResponse>> GetPMSVesselSysAreaComponentTree(ComponentCategoryTreeRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetPMSVesselSysAreaComponentTree", request, cancellationToken);
+            return this.PostAsJSon<List<ComponentCategoryTreeResponse>, ComponentCategoryTreeRequest>("api/v1/VesselAPI/GetPMSVesselSysAreaComponentTree", request, cancellationToken);
         }
 
-        public Task<object> GetPMSVesselSysAreaTree(object request, CancellationToken cancellationToken)
+        public Task<List<ComponentCategoryTreeResponse>> GetPMSVesselSysAreaTree(ComponentCategoryTreeRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetPMSVesselSysAreaTree", request, cancellationToken);
+            return this.PostAsJSon<List<ComponentCategoryTreeResponse>, ComponentCategoryTreeRequest>("api/v1/VesselAPI/GetPMSVesselSysAreaTree", request, cancellationToken);
         }
 
-        public Task<object> GetPOSBunkeringFuelDetail(object tankRequest, CancellationToken cancellationToken)
+        public Task<List<POSBunkeringFuelDetailResponse>> GetPOSBunkeringFuelDetail(POSBunkeringFuelDetailRequest tankRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetPOSBunkeringFuelDetail", tankRequest, cancellationToken);
+            return this.PostAsJSon<List<POSBunkeringFuelDetailResponse>, POSBunkeringFuelDetailRequest>("api/v1/VesselAPI/GetPOSBunkeringFuelDetail", tankRequest, cancellationToken);
         }
 
-        public Task<object> GetParentCompanyById(string parentCompanyId, CancellationToken cancellationToken)
+        public Task<List<CompanySearchResponse>> GetParentCompanyById(string parentCompanyId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetParentCompanyById?parentCompanyId={0}", cancellationToken, QueryString.Value(parentCompanyId));
+            return this.Get<List<CompanySearchResponse>>("api/v1/VesselAPI/GetParentCompanyById?parentCompanyId={0}", cancellationToken, QueryString.Value(parentCompanyId));
         }
 
-        public Task<object> GetPartsForReportWorkOrder(object corePageRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<SearchPartResponse>>> GetPartsForReportWorkOrder(CorePagedRequest<SearchPartRequest> corePageRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetPartsForReportWorkOrder", corePageRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<SearchPartResponse>>, CorePagedRequest<SearchPartRequest>>("api/v1/VesselAPI/GetPartsForReportWorkOrder", corePageRequest, cancellationToken);
         }
 
-        public Task<object> GetPayrollFleetList(object request, CancellationToken cancellationToken)
+        public Task<List<FleetDetail>> GetPayrollFleetList(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetPayrollFleetList", request, cancellationToken);
+            return this.PostAsJSon<List<FleetDetail>, object>("api/v1/VesselAPI/GetPayrollFleetList", request, cancellationToken);
         }
 
-        public Task<object> GetPcInventoryDetailByPciId(object request, CancellationToken cancellationToken)
+        public Task<PCInventoryNavParameter> GetPcInventoryDetailByPciId(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetPcInventoryDetailByPciId", request, cancellationToken);
+            return this.PostAsJSon<PCInventoryNavParameter, object>("api/v1/VesselAPI/GetPcInventoryDetailByPciId", request, cancellationToken);
         }
 
-        public Task<object> GetPcInventoryDetails(object request, CancellationToken cancellationToken)
+        public Task<PcInventoryDetails> GetPcInventoryDetails(GetPcInventoryDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetPcInventoryDetails", request, cancellationToken);
+            return this.PostAsJSon<PcInventoryDetails, GetPcInventoryDetailsRequest>("api/v1/VesselAPI/GetPcInventoryDetails", request, cancellationToken);
         }
 
-        public Task<object> GetPendingComponentRequestList(object request, CancellationToken cancellationToken)
+        public Task<List<PendingComponentResponse>> GetPendingComponentRequestList(PendingComponentRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetPendingComponentRequestList", request, cancellationToken);
+            return this.PostAsJSon<List<PendingComponentResponse>, PendingComponentRequest>("api/v1/VesselAPI/GetPendingComponentRequestList", request, cancellationToken);
         }
 
         public Task<int> GetPendingRequestCount(string vesselId, CancellationToken cancellationToken)
@@ -2242,9 +2299,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<int>("api/v1/VesselAPI/GetPendingRequestCount?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> GetPerformanceDataForCompare(object request, CancellationToken cancellationToken)
+        public Task<CompareVesPerformanceResponse> GetPerformanceDataForCompare(CompareVesPerformanceRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetPerformanceDataForCompare", request, cancellationToken);
+            return this.PostAsJSon<CompareVesPerformanceResponse, CompareVesPerformanceRequest>("api/v1/VesselAPI/GetPerformanceDataForCompare", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> GetPhotograhsToDownload(object request, CancellationToken cancellationToken)
@@ -2252,19 +2309,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/GetPhotograhsToDownload", request, cancellationToken);
         }
 
-        public Task<object> GetPortAgentDetail(string posId, CancellationToken cancellationToken)
+        public Task<PortCallAgentDetail> GetPortAgentDetail(string posId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetPortAgentDetail?posId={0}", cancellationToken, QueryString.Value(posId));
+            return this.Get<PortCallAgentDetail>("api/v1/VesselAPI/GetPortAgentDetail?posId={0}", cancellationToken, QueryString.Value(posId));
         }
 
-        public Task<object> GetPortCallDelay(string posId, CancellationToken cancellationToken)
+        public Task<BreaksAndBadWeatherDetail> GetPortCallDelay(string posId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetPortCallDelay?posId={0}", cancellationToken, QueryString.Value(posId));
+            return this.Get<BreaksAndBadWeatherDetail>("api/v1/VesselAPI/GetPortCallDelay?posId={0}", cancellationToken, QueryString.Value(posId));
         }
 
-        public Task<object> GetPortCallHeaderDetail(object request, CancellationToken cancellationToken)
+        public Task<PortCallHeaderDetail> GetPortCallHeaderDetail(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetPortCallHeaderDetail", request, cancellationToken);
+            return this.PostAsJSon<PortCallHeaderDetail, object>("api/v1/VesselAPI/GetPortCallHeaderDetail", request, cancellationToken);
         }
 
         public Task<object> GetPortCallPendingAlertDetails(string vesselId, CancellationToken cancellationToken)
@@ -2272,29 +2329,29 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/GetPortCallPendingAlertDetails?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> GetPortDetailById(string id, CancellationToken cancellationToken)
+        public Task<PortDetail> GetPortDetailById(string id, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetPortDetailById?id={0}", cancellationToken, QueryString.Value(id));
+            return this.Get<PortDetail>("api/v1/VesselAPI/GetPortDetailById?id={0}", cancellationToken, QueryString.Value(id));
         }
 
-        public Task<object> GetPortInadequacies(object request, CancellationToken cancellationToken)
+        public Task<List<VesselNotificationResponse>> GetPortInadequacies(VesselNotificationRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetPortInadequacies", request, cancellationToken);
+            return this.PostAsJSon<List<VesselNotificationResponse>, VesselNotificationRequest>("api/v1/VesselAPI/GetPortInadequacies", request, cancellationToken);
         }
 
-        public Task<object> GetPortInadequacyDetail(string inadequacyId, CancellationToken cancellationToken)
+        public Task<PortInadequacies> GetPortInadequacyDetail(string inadequacyId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetPortInadequacyDetail?inadequacyId={0}", cancellationToken, QueryString.Value(inadequacyId));
+            return this.Get<PortInadequacies>("api/v1/VesselAPI/GetPortInadequacyDetail?inadequacyId={0}", cancellationToken, QueryString.Value(inadequacyId));
         }
 
-        public Task<object> GetPortInadequacyRecords(object entity, CancellationToken cancellationToken)
+        public Task<List<PortInadequacyResponse>> GetPortInadequacyRecords(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetPortInadequacyRecords", entity, cancellationToken);
+            return this.PostAsJSon<List<PortInadequacyResponse>, object>("api/v1/VesselAPI/GetPortInadequacyRecords", entity, cancellationToken);
         }
 
-        public Task<object> GetPosActivityType(object portCall, CancellationToken cancellationToken)
+        public Task<List<PosActivityType>> GetPosActivityType(object portCall, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetPosActivityType?portCall={0}", cancellationToken, QueryString.Value(portCall));
+            return this.Get<List<PosActivityType>>("api/v1/VesselAPI/GetPosActivityType?portCall={0}", cancellationToken, QueryString.Value(portCall));
         }
 
         public Task<List<Lookup>> GetPosAttributeLookup(object items, CancellationToken cancellationToken)
@@ -2307,9 +2364,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/VesselAPI/GetPosTradeTypeForVoyage?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> GetPostponeWorkOrderDetail(object request, CancellationToken cancellationToken)
+        public Task<WorkOrderHeaderDetail> GetPostponeWorkOrderDetail(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetPostponeWorkOrderDetail", request, cancellationToken);
+            return this.PostAsJSon<WorkOrderHeaderDetail, object>("api/v1/VesselAPI/GetPostponeWorkOrderDetail", request, cancellationToken);
         }
 
         public Task<bool?> GetPostponementSetupDetails(object value, CancellationToken cancellationToken)
@@ -2317,39 +2374,39 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool?>("api/v1/VesselAPI/GetPostponementSetupDetails?value={0}", cancellationToken, QueryString.Value(value));
         }
 
-        public Task<object> GetPreviousInspectionsForSelectedTemplateSection(object request, CancellationToken cancellationToken)
+        public Task<List<SelectedSectionInspectionDetail>> GetPreviousInspectionsForSelectedTemplateSection(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetPreviousInspectionsForSelectedTemplateSection", request, cancellationToken);
+            return this.PostAsJSon<List<SelectedSectionInspectionDetail>, object>("api/v1/VesselAPI/GetPreviousInspectionsForSelectedTemplateSection", request, cancellationToken);
         }
 
-        public Task<object> GetProjectLookupSearch(object searchRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<ProjectLookupSearchResponse>>> GetProjectLookupSearch(object searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetProjectLookupSearch", searchRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<ProjectLookupSearchResponse>>, object>("api/v1/VesselAPI/GetProjectLookupSearch", searchRequest, cancellationToken);
         }
 
-        public Task<object> GetPscGroupCodes(CancellationToken cancellationToken)
+        public Task<List<IncidentStatusAnalysis>> GetPscGroupCodes(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetPscGroupCodes", cancellationToken);
+            return this.Get<List<IncidentStatusAnalysis>>("api/v1/VesselAPI/GetPscGroupCodes", cancellationToken);
         }
 
-        public Task<object> GetPscSubCodes(object abbreviation, CancellationToken cancellationToken)
+        public Task<List<IncidentStatusAnalysis>> GetPscSubCodes(object abbreviation, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetPscSubCodes?abbreviation={0}", cancellationToken, QueryString.Value(abbreviation));
+            return this.Get<List<IncidentStatusAnalysis>>("api/v1/VesselAPI/GetPscSubCodes?abbreviation={0}", cancellationToken, QueryString.Value(abbreviation));
         }
 
-        public Task<object> GetPurchaseHistoryByPtrId(object corePagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<ComponentPurchaseHistoryResponse>>> GetPurchaseHistoryByPtrId(CorePagedRequest<ComponentHistoryRequest> corePagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetPurchaseHistoryByPtrId", corePagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<ComponentPurchaseHistoryResponse>>, CorePagedRequest<ComponentHistoryRequest>>("api/v1/VesselAPI/GetPurchaseHistoryByPtrId", corePagedRequest, cancellationToken);
         }
 
-        public Task<List<GroupedItemSummary>> GetPurchaseHistoryGroupInfo(object request, CancellationToken cancellationToken)
+        public Task<List<GroupedItemSummary>> GetPurchaseHistoryGroupInfo(GetPurchaseHistoryGroupInfoRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<GroupedItemSummary>, object>("api/v1/VesselAPI/GetPurchaseHistoryGroupInfo", request, cancellationToken);
+            return this.PostAsJSon<List<GroupedItemSummary>, GetPurchaseHistoryGroupInfoRequest>("api/v1/VesselAPI/GetPurchaseHistoryGroupInfo", request, cancellationToken);
         }
 
-        public Task<object> GetQRCodeSummaryStats(object request, CancellationToken cancellationToken)
+        public Task<QRCodeStatResponse> GetQRCodeSummaryStats(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetQRCodeSummaryStats", request, cancellationToken);
+            return this.PostAsJSon<QRCodeStatResponse, object>("api/v1/VesselAPI/GetQRCodeSummaryStats", request, cancellationToken);
         }
 
         public Task<object> GetQuestionUserListDetails(Guid value, INavigationContext navigationContext, object userDefinedListDetail_SaveExecuted, CancellationToken cancellationToken)
@@ -2357,29 +2414,29 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, INavigationContext>(string.Format("api/v1/VesselAPI/GetQuestionUserListDetails?value={0}&userDefinedListDetail_SaveExecuted={1}", QueryString.Value(value), QueryString.Value(userDefinedListDetail_SaveExecuted)), navigationContext, cancellationToken);
         }
 
-        public Task<List<Lookup>> GetRALookupList(object items, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetRALookupList(List<RAAttributeLookupCodes> items, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<Lookup>, object>("api/v1/VesselAPI/GetRALookupList", items, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, List<RAAttributeLookupCodes>>("api/v1/VesselAPI/GetRALookupList", items, cancellationToken);
         }
 
-        public Task<object> GetRENTEVIADetailById(string renteviaId, CancellationToken cancellationToken)
+        public Task<RENTEVIADetailResponse> GetRENTEVIADetailById(string renteviaId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetRENTEVIADetailById?renteviaId={0}", cancellationToken, QueryString.Value(renteviaId));
+            return this.Get<RENTEVIADetailResponse>("api/v1/VesselAPI/GetRENTEVIADetailById?renteviaId={0}", cancellationToken, QueryString.Value(renteviaId));
         }
 
-        public Task<UpdateResponse<bool>> GetRENTEVIADetailsPaged(object coreRequest, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> GetRENTEVIADetailsPaged(CorePagedRequest<RENTEVIADetailRequest> coreRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/GetRENTEVIADetailsPaged", coreRequest, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, CorePagedRequest<RENTEVIADetailRequest>>("api/v1/VesselAPI/GetRENTEVIADetailsPaged", coreRequest, cancellationToken);
         }
 
-        public Task<object> GetRENTEVIAEquimentDetail(string vesselId, CancellationToken cancellationToken)
+        public Task<List<RENTEVIAEquipmentDetail>> GetRENTEVIAEquimentDetail(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetRENTEVIAEquimentDetail?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<List<RENTEVIAEquipmentDetail>>("api/v1/VesselAPI/GetRENTEVIAEquimentDetail?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> GetRENTEVIAFuelChangeOverDetail(object request, CancellationToken cancellationToken)
+        public Task<List<RENTEVIAFuelChangeOver>> GetRENTEVIAFuelChangeOverDetail(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetRENTEVIAFuelChangeOverDetail", request, cancellationToken);
+            return this.PostAsJSon<List<RENTEVIAFuelChangeOver>, object>("api/v1/VesselAPI/GetRENTEVIAFuelChangeOverDetail", request, cancellationToken);
         }
 
         public Task<List<Lookup>> GetRankDefaultHourDetail(object request, CancellationToken cancellationToken)
@@ -2387,29 +2444,29 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<Lookup>, object>("api/v1/VesselAPI/GetRankDefaultHourDetail", request, cancellationToken);
         }
 
-        public Task<object> GetRatingFindingList(object request, CancellationToken cancellationToken)
+        public Task<object> GetRatingFindingList(InspectionRatingFindingRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetRatingFindingList", request, cancellationToken);
+            return this.PostAsJSon<object, InspectionRatingFindingRequest>("api/v1/VesselAPI/GetRatingFindingList", request, cancellationToken);
         }
 
-        public Task<object> GetRatingHeaderDetail(object request, CancellationToken cancellationToken)
+        public Task<InspectionRatingHeaderDetail> GetRatingHeaderDetail(InspectionRatingHeaderRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetRatingHeaderDetail", request, cancellationToken);
+            return this.PostAsJSon<InspectionRatingHeaderDetail, InspectionRatingHeaderRequest>("api/v1/VesselAPI/GetRatingHeaderDetail", request, cancellationToken);
         }
 
-        public Task<object> GetRatingPresentDetails(object request, CancellationToken cancellationToken)
+        public Task<List<InspectionRatingQuestionDetail>> GetRatingPresentDetails(InspectionRatingPresentRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetRatingPresentDetails", request, cancellationToken);
+            return this.PostAsJSon<List<InspectionRatingQuestionDetail>, InspectionRatingPresentRequest>("api/v1/VesselAPI/GetRatingPresentDetails", request, cancellationToken);
         }
 
-        public Task<object> GetRatingQuestionList(object request, CancellationToken cancellationToken)
+        public Task<List<InspectionRatingQuestionDetail>> GetRatingQuestionList(InspectionRatingQuestionRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetRatingQuestionList", request, cancellationToken);
+            return this.PostAsJSon<List<InspectionRatingQuestionDetail>, InspectionRatingQuestionRequest>("api/v1/VesselAPI/GetRatingQuestionList", request, cancellationToken);
         }
 
-        public Task<object> GetReactivationWorkOrders(object request, CancellationToken cancellationToken)
+        public Task<List<PostponementDetail>> GetReactivationWorkOrders(PostponementRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetReactivationWorkOrders", request, cancellationToken);
+            return this.PostAsJSon<List<PostponementDetail>, PostponementRequest>("api/v1/VesselAPI/GetReactivationWorkOrders", request, cancellationToken);
         }
 
         public Task<object> GetReasonsToRescheduleWorkOrder(CancellationToken cancellationToken)
@@ -2417,9 +2474,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/GetReasonsToRescheduleWorkOrder", cancellationToken);
         }
 
-        public Task<object> GetRegimeDetail(string vesselId, CancellationToken cancellationToken)
+        public Task<RegimeDetail> GetRegimeDetail(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetRegimeDetail?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<RegimeDetail>("api/v1/VesselAPI/GetRegimeDetail?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
         public Task<List<Lookup>> GetRegimes(CancellationToken cancellationToken)
@@ -2427,9 +2484,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/VesselAPI/GetRegimes", cancellationToken);
         }
 
-        public Task<object> GetRelatedJobDetailForDefect(string defectWorkOrderId, CancellationToken cancellationToken)
+        public Task<List<RelatedJobsDetailResponse>> GetRelatedJobDetailForDefect(string defectWorkOrderId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetRelatedJobDetailForDefect?defectWorkOrderId={0}", cancellationToken, QueryString.Value(defectWorkOrderId));
+            return this.Get<List<RelatedJobsDetailResponse>>("api/v1/VesselAPI/GetRelatedJobDetailForDefect?defectWorkOrderId={0}", cancellationToken, QueryString.Value(defectWorkOrderId));
         }
 
         public Task<List<Lookup>> GetRenteviaRegion(CancellationToken cancellationToken)
@@ -2442,14 +2499,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/GetRenteviaRegionCoordinates", cancellationToken);
         }
 
-        public Task<object> GetRenteviaStageCoordinates(string edlId, CancellationToken cancellationToken)
+        public Task<List<RENTEVIAStageCoordinatesDetail>> GetRenteviaStageCoordinates(string edlId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetRenteviaStageCoordinates?edlId={0}", cancellationToken, QueryString.Value(edlId));
+            return this.Get<List<RENTEVIAStageCoordinatesDetail>>("api/v1/VesselAPI/GetRenteviaStageCoordinates?edlId={0}", cancellationToken, QueryString.Value(edlId));
         }
 
-        public Task<object> GetRenteviaTankCapacityDetail(string vesselID, CancellationToken cancellationToken)
+        public Task<List<RenteviaTankCapacityDetail>> GetRenteviaTankCapacityDetail(string vesselID, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetRenteviaTankCapacityDetail?vesselID={0}", cancellationToken, QueryString.Value(vesselID));
+            return this.Get<List<RenteviaTankCapacityDetail>>("api/v1/VesselAPI/GetRenteviaTankCapacityDetail?vesselID={0}", cancellationToken, QueryString.Value(vesselID));
         }
 
         public Task<object> GetReportFormMappedJobs(string pjlId, CancellationToken cancellationToken)
@@ -2457,29 +2514,29 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/GetReportFormMappedJobs?pjlId={0}", cancellationToken, QueryString.Value(pjlId));
         }
 
-        public Task<object> GetReportForms(object reportFormRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<ReportFormDetail>>> GetReportForms(CorePagedRequest<ReportFormRequest> reportFormRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetReportForms", reportFormRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<ReportFormDetail>>, CorePagedRequest<ReportFormRequest>>("api/v1/VesselAPI/GetReportForms", reportFormRequest, cancellationToken);
         }
 
-        public Task<object> GetReportFormsForJob(object request, CancellationToken cancellationToken)
+        public Task<List<ReportFormDetail>> GetReportFormsForJob(GetReportFormsForJobRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetReportFormsForJob", request, cancellationToken);
+            return this.PostAsJSon<List<ReportFormDetail>, GetReportFormsForJobRequest>("api/v1/VesselAPI/GetReportFormsForJob", request, cancellationToken);
         }
 
-        public Task<object> GetReportRatingList(object request, CancellationToken cancellationToken)
+        public Task<List<InspectionReportRatingDetail>> GetReportRatingList(InspectionReportRatingRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetReportRatingList", request, cancellationToken);
+            return this.PostAsJSon<List<InspectionReportRatingDetail>, InspectionReportRatingRequest>("api/v1/VesselAPI/GetReportRatingList", request, cancellationToken);
         }
 
-        public Task<object> GetReportSummaryList(object request, CancellationToken cancellationToken)
+        public Task<List<InspectionReportSummaryDetail>> GetReportSummaryList(InspectionReportRatingRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetReportSummaryList", request, cancellationToken);
+            return this.PostAsJSon<List<InspectionReportSummaryDetail>, InspectionReportRatingRequest>("api/v1/VesselAPI/GetReportSummaryList", request, cancellationToken);
         }
 
-        public Task<object> GetReportWorkDoneList(string vesselId, CancellationToken cancellationToken)
+        public Task<List<ReportWorkdoneDetailList>> GetReportWorkDoneList(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetReportWorkDoneList?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<List<ReportWorkdoneDetailList>>("api/v1/VesselAPI/GetReportWorkDoneList?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
         public Task<object> GetReportedDefectWOForPreview(object request, CancellationToken cancellationToken)
@@ -2487,14 +2544,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetReportedDefectWOForPreview", request, cancellationToken);
         }
 
-        public Task<object> GetReportedWODetail(object request, CancellationToken cancellationToken)
+        public Task<ReportedWorkOrderDetail> GetReportedWODetail(GetReportedWODetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetReportedWODetail", request, cancellationToken);
+            return this.PostAsJSon<ReportedWorkOrderDetail, GetReportedWODetailRequest>("api/v1/VesselAPI/GetReportedWODetail", request, cancellationToken);
         }
 
-        public Task<object> GetRequiredSparesDetail(string scheduleTaskId, CancellationToken cancellationToken)
+        public Task<List<SearchPartResponse>> GetRequiredSparesDetail(string scheduleTaskId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetRequiredSparesDetail?scheduleTaskId={0}", cancellationToken, QueryString.Value(scheduleTaskId));
+            return this.Get<List<SearchPartResponse>>("api/v1/VesselAPI/GetRequiredSparesDetail?scheduleTaskId={0}", cancellationToken, QueryString.Value(scheduleTaskId));
         }
 
         public Task<object> GetRequisitionToMap(object request, CancellationToken cancellationToken)
@@ -2502,79 +2559,79 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetRequisitionToMap", request, cancellationToken);
         }
 
-        public Task<object> GetRescheduleHistoryByPwhId(string workOrderHistoryId, CancellationToken cancellationToken)
+        public Task<List<RescheduleWorkOrderDetail>> GetRescheduleHistoryByPwhId(string workOrderHistoryId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetRescheduleHistoryByPwhId?workOrderHistoryId={0}", cancellationToken, QueryString.Value(workOrderHistoryId));
+            return this.Get<List<RescheduleWorkOrderDetail>>("api/v1/VesselAPI/GetRescheduleHistoryByPwhId?workOrderHistoryId={0}", cancellationToken, QueryString.Value(workOrderHistoryId));
         }
 
-        public Task<object> GetRescheduleRequestList(string vesselId, CancellationToken cancellationToken)
+        public Task<List<WorkOrderResceduleDetail>> GetRescheduleRequestList(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetRescheduleRequestList?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<List<WorkOrderResceduleDetail>>("api/v1/VesselAPI/GetRescheduleRequestList?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> GetRescheduleWOForEdit(object request, CancellationToken cancellationToken)
+        public Task<RescheduleWorkOrderDetail> GetRescheduleWOForEdit(RescheduleRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetRescheduleWOForEdit", request, cancellationToken);
+            return this.PostAsJSon<RescheduleWorkOrderDetail, RescheduleRequest>("api/v1/VesselAPI/GetRescheduleWOForEdit", request, cancellationToken);
         }
 
-        public Task<object> GetRescheduleWOHistory(object request, CancellationToken cancellationToken)
+        public Task<List<WorkOrderResceduleDetail>> GetRescheduleWOHistory(GetRescheduleWOHistoryRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetRescheduleWOHistory", request, cancellationToken);
+            return this.PostAsJSon<List<WorkOrderResceduleDetail>, GetRescheduleWOHistoryRequest>("api/v1/VesselAPI/GetRescheduleWOHistory", request, cancellationToken);
         }
 
-        public Task<bool?> GetRescheduleWorkOrderRules(object request, CancellationToken cancellationToken)
+        public Task<PMSRescheduleRulesResponse> GetRescheduleWorkOrderRules(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool?, object>("api/v1/VesselAPI/GetRescheduleWorkOrderRules", request, cancellationToken);
+            return this.PostAsJSon<PMSRescheduleRulesResponse, object>("api/v1/VesselAPI/GetRescheduleWorkOrderRules", request, cancellationToken);
         }
 
-        public Task<object> GetRescheduledDefectWorkOrder(object value, CancellationToken cancellationToken)
+        public Task<List<PendingDefectWorkOrderDetail>> GetRescheduledDefectWorkOrder(object value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetRescheduledDefectWorkOrder?value={0}", cancellationToken, QueryString.Value(value));
+            return this.Get<List<PendingDefectWorkOrderDetail>>("api/v1/VesselAPI/GetRescheduledDefectWorkOrder?value={0}", cancellationToken, QueryString.Value(value));
         }
 
-        public Task<object> GetRiskAssessmentAreas(string vesselId, CancellationToken cancellationToken)
+        public Task<List<RiskAssessmentAreaLite>> GetRiskAssessmentAreas(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetRiskAssessmentAreas?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<List<RiskAssessmentAreaLite>>("api/v1/VesselAPI/GetRiskAssessmentAreas?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> GetRiskAssessmentCategories(string vesselId, CancellationToken cancellationToken)
+        public Task<List<RiskAssessmentCategoryLite>> GetRiskAssessmentCategories(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetRiskAssessmentCategories?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<List<RiskAssessmentCategoryLite>>("api/v1/VesselAPI/GetRiskAssessmentCategories?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> GetRiskAssessmentHazardDetail(string riskAssessmentVesselId, CancellationToken cancellationToken)
+        public Task<List<HazardsDetail>> GetRiskAssessmentHazardDetail(string riskAssessmentVesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetRiskAssessmentHazardDetail?riskAssessmentVesselId={0}", cancellationToken, QueryString.Value(riskAssessmentVesselId));
+            return this.Get<List<HazardsDetail>>("api/v1/VesselAPI/GetRiskAssessmentHazardDetail?riskAssessmentVesselId={0}", cancellationToken, QueryString.Value(riskAssessmentVesselId));
         }
 
-        public Task<object> GetRiskRatingDetail(object req, CancellationToken cancellationToken)
+        public Task<List<RiskRatingDetail>> GetRiskRatingDetail(object req, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetRiskRatingDetail", req, cancellationToken);
+            return this.PostAsJSon<List<RiskRatingDetail>, object>("api/v1/VesselAPI/GetRiskRatingDetail", req, cancellationToken);
         }
 
-        public Task<object> GetRiskTypeDetail(CancellationToken cancellationToken)
+        public Task<List<RiskTypeDetail>> GetRiskTypeDetail(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetRiskTypeDetail", cancellationToken);
+            return this.Get<List<RiskTypeDetail>>("api/v1/VesselAPI/GetRiskTypeDetail", cancellationToken);
         }
 
-        public Task<object> GetRoundJobHistoryParameter(object request, CancellationToken cancellationToken)
+        public Task<List<RoundsJobParameter>> GetRoundJobHistoryParameter(RoundsScheduleTaskRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetRoundJobHistoryParameter", request, cancellationToken);
+            return this.PostAsJSon<List<RoundsJobParameter>, RoundsScheduleTaskRequest>("api/v1/VesselAPI/GetRoundJobHistoryParameter", request, cancellationToken);
         }
 
-        public Task<object> GetRoundJobHistorySWO(object request, CancellationToken cancellationToken)
+        public Task<List<UnplannedWorkOrderDetail>> GetRoundJobHistorySWO(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetRoundJobHistorySWO", request, cancellationToken);
+            return this.PostAsJSon<List<UnplannedWorkOrderDetail>, object>("api/v1/VesselAPI/GetRoundJobHistorySWO", request, cancellationToken);
         }
 
-        public Task<object> GetRoundJobParameter(object request, CancellationToken cancellationToken)
+        public Task<List<RoundsJobParameter>> GetRoundJobParameter(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetRoundJobParameter", request, cancellationToken);
+            return this.PostAsJSon<List<RoundsJobParameter>, object>("api/v1/VesselAPI/GetRoundJobParameter", request, cancellationToken);
         }
 
-        public Task<object> GetRoundScheduleTaskHistoryDetail(object corePagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<RoundScheduleTaskHistoryResponse>>> GetRoundScheduleTaskHistoryDetail(CorePagedRequest<RoundScheduleTaskHistoryRequest> corePagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetRoundScheduleTaskHistoryDetail", corePagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<RoundScheduleTaskHistoryResponse>>, CorePagedRequest<RoundScheduleTaskHistoryRequest>>("api/v1/VesselAPI/GetRoundScheduleTaskHistoryDetail", corePagedRequest, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> GetRoundWorkOrdersToPostpone(object value, CancellationToken cancellationToken)
@@ -2582,39 +2639,39 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<UpdateResponse<bool>>("api/v1/VesselAPI/GetRoundWorkOrdersToPostpone?value={0}", cancellationToken, QueryString.Value(value));
         }
 
-        public Task<object> GetScheduleTaskByComponent(object request, CancellationToken cancellationToken)
+        public Task<List<JobsToTrigger>> GetScheduleTaskByComponent(GetScheduleTaskByComponentRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetScheduleTaskByComponent", request, cancellationToken);
+            return this.PostAsJSon<List<JobsToTrigger>, GetScheduleTaskByComponentRequest>("api/v1/VesselAPI/GetScheduleTaskByComponent", request, cancellationToken);
         }
 
-        public Task<object> GetScheduleTaskDetails(object pstId, CancellationToken cancellationToken)
+        public Task<ComponentScheduleTask> GetScheduleTaskDetails(object pstId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetScheduleTaskDetails?pstId={0}", cancellationToken, QueryString.Value(pstId));
+            return this.Get<ComponentScheduleTask>("api/v1/VesselAPI/GetScheduleTaskDetails?pstId={0}", cancellationToken, QueryString.Value(pstId));
         }
 
-        public Task<object> GetScheduleTaskDocuments(object pstId, CancellationToken cancellationToken)
+        public Task<List<ScheduleTaskDocument>> GetScheduleTaskDocuments(object pstId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetScheduleTaskDocuments?pstId={0}", cancellationToken, QueryString.Value(pstId));
+            return this.Get<List<ScheduleTaskDocument>>("api/v1/VesselAPI/GetScheduleTaskDocuments?pstId={0}", cancellationToken, QueryString.Value(pstId));
         }
 
-        public Task<bool> GetScheduleTaskHSERisks(string scheduleTaskId, CancellationToken cancellationToken)
+        public Task<List<ScheduleTaskHSERisk>> GetScheduleTaskHSERisks(string scheduleTaskId, CancellationToken cancellationToken)
         {
-            return this.Get<bool>("api/v1/VesselAPI/GetScheduleTaskHSERisks?scheduleTaskId={0}", cancellationToken, QueryString.Value(scheduleTaskId));
+            return this.Get<List<ScheduleTaskHSERisk>>("api/v1/VesselAPI/GetScheduleTaskHSERisks?scheduleTaskId={0}", cancellationToken, QueryString.Value(scheduleTaskId));
         }
 
-        public Task<object> GetScheduleTasksToTrigger(object request, CancellationToken cancellationToken)
+        public Task<List<JobsToTrigger>> GetScheduleTasksToTrigger(GetScheduleTasksToTriggerRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetScheduleTasksToTrigger", request, cancellationToken);
+            return this.PostAsJSon<List<JobsToTrigger>, GetScheduleTasksToTriggerRequest>("api/v1/VesselAPI/GetScheduleTasksToTrigger", request, cancellationToken);
         }
 
-        public Task<object> GetScheduledJobByInvId(string inventoryId, CancellationToken cancellationToken)
+        public Task<List<InventoryRequiredInJobDetail>> GetScheduledJobByInvId(string inventoryId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetScheduledJobByInvId?inventoryId={0}", cancellationToken, QueryString.Value(inventoryId));
+            return this.Get<List<InventoryRequiredInJobDetail>>("api/v1/VesselAPI/GetScheduledJobByInvId?inventoryId={0}", cancellationToken, QueryString.Value(inventoryId));
         }
 
-        public Task<object> GetScreeningDetailForOmvInspection(string inspectionId, CancellationToken cancellationToken)
+        public Task<InspectionOmvScreeningLite> GetScreeningDetailForOmvInspection(string inspectionId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetScreeningDetailForOmvInspection?inspectionId={0}", cancellationToken, QueryString.Value(inspectionId));
+            return this.Get<InspectionOmvScreeningLite>("api/v1/VesselAPI/GetScreeningDetailForOmvInspection?inspectionId={0}", cancellationToken, QueryString.Value(inspectionId));
         }
 
         public Task<object> GetSeaPassages(object request, CancellationToken cancellationToken)
@@ -2622,14 +2679,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetSeaPassages", request, cancellationToken);
         }
 
-        public Task<object> GetSectionDetailForAddVesselTemplate(string templateId, CancellationToken cancellationToken)
+        public Task<VesselInspectionTemplateDetail> GetSectionDetailForAddVesselTemplate(string templateId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetSectionDetailForAddVesselTemplate?templateId={0}", cancellationToken, QueryString.Value(templateId));
+            return this.Get<VesselInspectionTemplateDetail>("api/v1/VesselAPI/GetSectionDetailForAddVesselTemplate?templateId={0}", cancellationToken, QueryString.Value(templateId));
         }
 
-        public Task<object> GetSectionDetailForEditVesselTemplate(object request, CancellationToken cancellationToken)
+        public Task<VesselInspectionTemplateDetail> GetSectionDetailForEditVesselTemplate(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetSectionDetailForEditVesselTemplate", request, cancellationToken);
+            return this.PostAsJSon<VesselInspectionTemplateDetail, object>("api/v1/VesselAPI/GetSectionDetailForEditVesselTemplate", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> GetSectionHierarchyList(string reportRatingId, CancellationToken cancellationToken)
@@ -2642,14 +2699,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetSectionImageDetail", request, cancellationToken);
         }
 
-        public Task<object> GetSelectedPortCallDetail(object posId, CancellationToken cancellationToken)
+        public Task<PortActivityDetails> GetSelectedPortCallDetail(object posId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetSelectedPortCallDetail?posId={0}", cancellationToken, QueryString.Value(posId));
+            return this.Get<PortActivityDetails>("api/v1/VesselAPI/GetSelectedPortCallDetail?posId={0}", cancellationToken, QueryString.Value(posId));
         }
 
-        public Task<PagedResponse<List<PartSearchResponse>>> GetServicesByVesselPaged(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<PartSearchResponse>>> GetServicesByVesselPaged(CorePagedRequest<GetServicesByVesselPagedRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PagedResponse<List<PartSearchResponse>>, object>("api/v1/VesselAPI/GetServicesByVesselPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<PartSearchResponse>>, CorePagedRequest<GetServicesByVesselPagedRequest>>("api/v1/VesselAPI/GetServicesByVesselPaged", request, cancellationToken);
         }
 
         public Task<object> GetSettings(CancellationToken cancellationToken)
@@ -2657,79 +2714,79 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/GetSettings", cancellationToken);
         }
 
-        public Task<object> GetSewageDischargeDetail(string sewageDetailId, CancellationToken cancellationToken)
+        public Task<SewageDischargeDetail> GetSewageDischargeDetail(string sewageDetailId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetSewageDischargeDetail?sewageDetailId={0}", cancellationToken, QueryString.Value(sewageDetailId));
+            return this.Get<SewageDischargeDetail>("api/v1/VesselAPI/GetSewageDischargeDetail?sewageDetailId={0}", cancellationToken, QueryString.Value(sewageDetailId));
         }
 
-        public Task<object> GetShipsureChannels(object request, CancellationToken cancellationToken)
+        public Task<InternetResponse<List<VChatChannelItemResponse>>> GetShipsureChannels(VChatChannelItemRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetShipsureChannels", request, cancellationToken);
+            return this.PostAsJSon<InternetResponse<List<VChatChannelItemResponse>>, VChatChannelItemRequest>("api/v1/VesselAPI/GetShipsureChannels", request, cancellationToken);
         }
 
-        public Task<object> GetSparePartByComponentId(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<SearchSparePartResponse>>> GetSparePartByComponentId(CorePagedRequest<string> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetSparePartByComponentId", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<SearchSparePartResponse>>, CorePagedRequest<string>>("api/v1/VesselAPI/GetSparePartByComponentId", request, cancellationToken);
         }
 
-        public Task<object> GetSparePartDetail(object vivId, CancellationToken cancellationToken)
+        public Task<SparePartDetail> GetSparePartDetail(object vivId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetSparePartDetail?vivId={0}", cancellationToken, QueryString.Value(vivId));
+            return this.Get<SparePartDetail>("api/v1/VesselAPI/GetSparePartDetail?vivId={0}", cancellationToken, QueryString.Value(vivId));
         }
 
-        public Task<object> GetSparePartDetailLight(object vesselInventoryId, CancellationToken cancellationToken)
+        public Task<SparePartDetail> GetSparePartDetailLight(object vesselInventoryId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetSparePartDetailLight?vesselInventoryId={0}", cancellationToken, QueryString.Value(vesselInventoryId));
+            return this.Get<SparePartDetail>("api/v1/VesselAPI/GetSparePartDetailLight?vesselInventoryId={0}", cancellationToken, QueryString.Value(vesselInventoryId));
         }
 
-        public Task<object> GetSparePartDetailsByVivId(string vesselInventoryId, CancellationToken cancellationToken)
+        public Task<VesselInventory> GetSparePartDetailsByVivId(string vesselInventoryId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetSparePartDetailsByVivId?vesselInventoryId={0}", cancellationToken, QueryString.Value(vesselInventoryId));
+            return this.Get<VesselInventory>("api/v1/VesselAPI/GetSparePartDetailsByVivId?vesselInventoryId={0}", cancellationToken, QueryString.Value(vesselInventoryId));
         }
 
-        public Task<object> GetSpareParts(object corePagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<SearchPartResponse>>> GetSpareParts(CorePagedRequest<SearchPartRequest> corePagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetSpareParts", corePagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<SearchPartResponse>>, CorePagedRequest<SearchPartRequest>>("api/v1/VesselAPI/GetSpareParts", corePagedRequest, cancellationToken);
         }
 
-        public Task<object> GetSparePartsQRDetailPaged(object corePagedRequest, CancellationToken cancellationToken)
+        public Task<object> GetSparePartsQRDetailPaged(CorePagedRequest<string> corePagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetSparePartsQRDetailPaged", corePagedRequest, cancellationToken);
+            return this.PostAsJSon<object, CorePagedRequest<string>>("api/v1/VesselAPI/GetSparePartsQRDetailPaged", corePagedRequest, cancellationToken);
         }
 
-        public Task<object> GetSparesRequisitionMasterSysAreaComponentTree(object request, CancellationToken cancellationToken)
+        public Task<List<ComponentCategoryTreeResponse>> GetSparesRequisitionMasterSysAreaComponentTree(ComponentCategoryTreeRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetSparesRequisitionMasterSysAreaComponentTree", request, cancellationToken);
+            return this.PostAsJSon<List<ComponentCategoryTreeResponse>, ComponentCategoryTreeRequest>("api/v1/VesselAPI/GetSparesRequisitionMasterSysAreaComponentTree", request, cancellationToken);
         }
 
-        public Task<object> GetSparesRequisitionVesselSysAreaComponentTree(object request, CancellationToken cancellationToken)
+        public Task<List<ComponentCategoryTreeResponse>> GetSparesRequisitionVesselSysAreaComponentTree(ComponentCategoryTreeRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetSparesRequisitionVesselSysAreaComponentTree", request, cancellationToken);
+            return this.PostAsJSon<List<ComponentCategoryTreeResponse>, ComponentCategoryTreeRequest>("api/v1/VesselAPI/GetSparesRequisitionVesselSysAreaComponentTree", request, cancellationToken);
         }
 
-        public Task<object> GetStandingWorkOrder(string vesselId, CancellationToken cancellationToken)
+        public Task<List<TriggerStandingWorkOrder>> GetStandingWorkOrder(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetStandingWorkOrder?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<List<TriggerStandingWorkOrder>>("api/v1/VesselAPI/GetStandingWorkOrder?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> GetStandingWorkOrderDetail(string scheduleTaskId, CancellationToken cancellationToken)
+        public Task<WorkOrderDetail> GetStandingWorkOrderDetail(string scheduleTaskId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetStandingWorkOrderDetail?scheduleTaskId={0}", cancellationToken, QueryString.Value(scheduleTaskId));
+            return this.Get<WorkOrderDetail>("api/v1/VesselAPI/GetStandingWorkOrderDetail?scheduleTaskId={0}", cancellationToken, QueryString.Value(scheduleTaskId));
         }
 
-        public Task<object> GetStockAgingReport(object vivId, CancellationToken cancellationToken)
+        public Task<List<SpareStockAgingReport>> GetStockAgingReport(object vivId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetStockAgingReport?vivId={0}", cancellationToken, QueryString.Value(vivId));
+            return this.Get<List<SpareStockAgingReport>>("api/v1/VesselAPI/GetStockAgingReport?vivId={0}", cancellationToken, QueryString.Value(vivId));
         }
 
-        public Task<object> GetStockDetailsByVivId(string vesselInventoryId, CancellationToken cancellationToken)
+        public Task<List<InventoryStockDetails>> GetStockDetailsByVivId(string vesselInventoryId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetStockDetailsByVivId?vesselInventoryId={0}", cancellationToken, QueryString.Value(vesselInventoryId));
+            return this.Get<List<InventoryStockDetails>>("api/v1/VesselAPI/GetStockDetailsByVivId?vesselInventoryId={0}", cancellationToken, QueryString.Value(vesselInventoryId));
         }
 
-        public Task<object> GetSubComponents(object request, CancellationToken cancellationToken)
+        public Task<List<ComponentCategoryTreeResponse>> GetSubComponents(ComponentCategoryTreeRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetSubComponents", request, cancellationToken);
+            return this.PostAsJSon<List<ComponentCategoryTreeResponse>, ComponentCategoryTreeRequest>("api/v1/VesselAPI/GetSubComponents", request, cancellationToken);
         }
 
         public Task<List<Lookup>> GetSubSystemArea(string systemAreaId, CancellationToken cancellationToken)
@@ -2737,44 +2794,44 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/VesselAPI/GetSubSystemArea?systemAreaId={0}", cancellationToken, QueryString.Value(systemAreaId));
         }
 
-        public Task<object> GetSubstandardActs(CancellationToken cancellationToken)
+        public Task<List<IncidentStatusAnalysis>> GetSubstandardActs(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetSubstandardActs", cancellationToken);
+            return this.Get<List<IncidentStatusAnalysis>>("api/v1/VesselAPI/GetSubstandardActs", cancellationToken);
         }
 
-        public Task<object> GetSubstandardConditions(CancellationToken cancellationToken)
+        public Task<List<IncidentStatusAnalysis>> GetSubstandardConditions(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetSubstandardConditions", cancellationToken);
+            return this.Get<List<IncidentStatusAnalysis>>("api/v1/VesselAPI/GetSubstandardConditions", cancellationToken);
         }
 
-        public Task<object> GetSupportingJobHistory(object corePageRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<RescheduleLinkedWorkOrder>>> GetSupportingJobHistory(CorePagedRequest<SupportingJobHistoryRequest> corePageRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetSupportingJobHistory", corePageRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<RescheduleLinkedWorkOrder>>, CorePagedRequest<SupportingJobHistoryRequest>>("api/v1/VesselAPI/GetSupportingJobHistory", corePageRequest, cancellationToken);
         }
 
-        public Task<object> GetSupportingNotesDetail(string scheduleTaskId, CancellationToken cancellationToken)
+        public Task<List<ScheduleTaskSupportingNotes>> GetSupportingNotesDetail(string scheduleTaskId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetSupportingNotesDetail?scheduleTaskId={0}", cancellationToken, QueryString.Value(scheduleTaskId));
+            return this.Get<List<ScheduleTaskSupportingNotes>>("api/v1/VesselAPI/GetSupportingNotesDetail?scheduleTaskId={0}", cancellationToken, QueryString.Value(scheduleTaskId));
         }
 
-        public Task<object> GetSupportingShipsWODetail(object request, CancellationToken cancellationToken)
+        public Task<List<UnplannedWorkOrderDetail>> GetSupportingShipsWODetail(GetSupportingShipsWODetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetSupportingShipsWODetail", request, cancellationToken);
+            return this.PostAsJSon<List<UnplannedWorkOrderDetail>, GetSupportingShipsWODetailRequest>("api/v1/VesselAPI/GetSupportingShipsWODetail", request, cancellationToken);
         }
 
-        public Task<object> GetSurveyAndServiceDetailsById(string vdiId, CancellationToken cancellationToken)
+        public Task<UpdateResponse<YardDetail>> GetSurveyAndServiceDetailsById(string vdiId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetSurveyAndServiceDetailsById?vdiId={0}", cancellationToken, QueryString.Value(vdiId));
+            return this.Get<UpdateResponse<YardDetail>>("api/v1/VesselAPI/GetSurveyAndServiceDetailsById?vdiId={0}", cancellationToken, QueryString.Value(vdiId));
         }
 
-        public Task<object> GetSwellHeightLookup(CancellationToken cancellationToken)
+        public Task<List<SwellHeight>> GetSwellHeightLookup(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetSwellHeightLookup", cancellationToken);
+            return this.Get<List<SwellHeight>>("api/v1/VesselAPI/GetSwellHeightLookup", cancellationToken);
         }
 
-        public Task<object> GetSwellLengthLookup(CancellationToken cancellationToken)
+        public Task<List<SwellLength>> GetSwellLengthLookup(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetSwellLengthLookup", cancellationToken);
+            return this.Get<List<SwellLength>>("api/v1/VesselAPI/GetSwellLengthLookup", cancellationToken);
         }
 
         public Task<List<Lookup>> GetSystemArea(CancellationToken cancellationToken)
@@ -2787,19 +2844,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/VesselAPI/GetSystemAreaDetail?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<List<string>> GetSystemAreaForReportForm(object request, CancellationToken cancellationToken)
+        public Task<List<string>> GetSystemAreaForReportForm(GetSystemAreaForReportFormRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<string>, object>("api/v1/VesselAPI/GetSystemAreaForReportForm", request, cancellationToken);
+            return this.PostAsJSon<List<string>, GetSystemAreaForReportFormRequest>("api/v1/VesselAPI/GetSystemAreaForReportForm", request, cancellationToken);
         }
 
-        public Task<object> GetSystemAreaHierarchy(object systemAreaId, CancellationToken cancellationToken)
+        public Task<List<SystemAreaHierarchyResponse>> GetSystemAreaHierarchy(object systemAreaId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetSystemAreaHierarchy?systemAreaId={0}", cancellationToken, QueryString.Value(systemAreaId));
+            return this.Get<List<SystemAreaHierarchyResponse>>("api/v1/VesselAPI/GetSystemAreaHierarchy?systemAreaId={0}", cancellationToken, QueryString.Value(systemAreaId));
         }
 
-        public Task<object> GetTBDBInspectionVettingFindings(object request, CancellationToken cancellationToken)
+        public Task<List<InspectionAndVettingDetails>> GetTBDBInspectionVettingFindings(TBDBInspectionVettingFindingsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetTBDBInspectionVettingFindings", request, cancellationToken);
+            return this.PostAsJSon<List<InspectionAndVettingDetails>, TBDBInspectionVettingFindingsRequest>("api/v1/VesselAPI/GetTBDBInspectionVettingFindings", request, cancellationToken);
         }
 
         public Task<object> GetTMDBFuelAndSpeedConsumption(object request, CancellationToken cancellationToken)
@@ -2817,14 +2874,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetTMDBOverdueCertificateDetails", request, cancellationToken);
         }
 
-        public Task<object> GetTMDBPmsTechnicalDryDock(object request, CancellationToken cancellationToken)
+        public Task<List<PMSTechnicalDryDockDetails>> GetTMDBPmsTechnicalDryDock(TMDBPmsTechnicalDryDockRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetTMDBPmsTechnicalDryDock", request, cancellationToken);
+            return this.PostAsJSon<List<PMSTechnicalDryDockDetails>, TMDBPmsTechnicalDryDockRequest>("api/v1/VesselAPI/GetTMDBPmsTechnicalDryDock", request, cancellationToken);
         }
 
-        public Task<object> GetTMDBPmstechnicalAndInspectionOverdueDefects(object request, CancellationToken cancellationToken)
+        public Task<List<PMSTechAndInspOverdueDefectsDetails>> GetTMDBPmstechnicalAndInspectionOverdueDefects(TMDBPMSTechnicalAndInspectionOverdueDefectsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetTMDBPmstechnicalAndInspectionOverdueDefects", request, cancellationToken);
+            return this.PostAsJSon<List<PMSTechAndInspOverdueDefectsDetails>, TMDBPMSTechnicalAndInspectionOverdueDefectsRequest>("api/v1/VesselAPI/GetTMDBPmstechnicalAndInspectionOverdueDefects", request, cancellationToken);
         }
 
         public Task<object> GetTMDBTechnicalManagementVessels(object request, CancellationToken cancellationToken)
@@ -2832,19 +2889,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetTMDBTechnicalManagementVessels", request, cancellationToken);
         }
 
-        public Task<object> GetTMDBVesselCountCommercialAndBusiness(object request, CancellationToken cancellationToken)
+        public Task<object> GetTMDBVesselCountCommercialAndBusiness(TMDBCommercialAndBusinessVesselCountRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetTMDBVesselCountCommercialAndBusiness", request, cancellationToken);
+            return this.PostAsJSon<object, TMDBCommercialAndBusinessVesselCountRequest>("api/v1/VesselAPI/GetTMDBVesselCountCommercialAndBusiness", request, cancellationToken);
         }
 
-        public Task<object> GetTMDBVesselCountInspectionAndVetting(object request, CancellationToken cancellationToken)
+        public Task<object> GetTMDBVesselCountInspectionAndVetting(TMDBInspectionAndVettingVesselCountRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetTMDBVesselCountInspectionAndVetting", request, cancellationToken);
+            return this.PostAsJSon<object, TMDBInspectionAndVettingVesselCountRequest>("api/v1/VesselAPI/GetTMDBVesselCountInspectionAndVetting", request, cancellationToken);
         }
 
-        public Task<object> GetTMDBVesselCountPMSAndTechnical(object request, CancellationToken cancellationToken)
+        public Task<object> GetTMDBVesselCountPMSAndTechnical(TMDBPMSAndTechnicalVesselCountRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetTMDBVesselCountPMSAndTechnical", request, cancellationToken);
+            return this.PostAsJSon<object, TMDBPMSAndTechnicalVesselCountRequest>("api/v1/VesselAPI/GetTMDBVesselCountPMSAndTechnical", request, cancellationToken);
         }
 
         public Task<List<Lookup>> GetTankCargoType(CancellationToken cancellationToken)
@@ -2862,19 +2919,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/VesselAPI/GetTankLocation", cancellationToken);
         }
 
-        public Task<object> GetTankTypeByRENTEVIADetailId(string renteviaDetailID, CancellationToken cancellationToken)
+        public Task<RENTEVIADetail> GetTankTypeByRENTEVIADetailId(string renteviaDetailID, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetTankTypeByRENTEVIADetailId?renteviaDetailID={0}", cancellationToken, QueryString.Value(renteviaDetailID));
+            return this.Get<RENTEVIADetail>("api/v1/VesselAPI/GetTankTypeByRENTEVIADetailId?renteviaDetailID={0}", cancellationToken, QueryString.Value(renteviaDetailID));
         }
 
-        public Task<object> GetTechnicalFleetList(object request, CancellationToken cancellationToken)
+        public Task<List<FleetDetail>> GetTechnicalFleetList(GetTechnicalFleetListRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetTechnicalFleetList", request, cancellationToken);
+            return this.PostAsJSon<List<FleetDetail>, GetTechnicalFleetListRequest>("api/v1/VesselAPI/GetTechnicalFleetList", request, cancellationToken);
         }
 
-        public Task<object> GetTechnicalManagerVesselCountList(object request, CancellationToken cancellationToken)
+        public Task<object> GetTechnicalManagerVesselCountList(TechnicalManagerVesselCountListRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetTechnicalManagerVesselCountList", request, cancellationToken);
+            return this.PostAsJSon<object, TechnicalManagerVesselCountListRequest>("api/v1/VesselAPI/GetTechnicalManagerVesselCountList", request, cancellationToken);
         }
 
         public Task<string> GetTechnicalOfficeForManagement(string welnerenId, CancellationToken cancellationToken)
@@ -2882,74 +2939,74 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<string>("api/v1/VesselAPI/GetTechnicalOfficeForManagement?welnerenId={0}", cancellationToken, QueryString.Value(welnerenId));
         }
 
-        public Task<object> GetThermographicHistoricalData(object request, CancellationToken cancellationToken)
+        public Task<List<ThermographicHistoricalData>> GetThermographicHistoricalData(GetThermographicHistoricalDataRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetThermographicHistoricalData", request, cancellationToken);
+            return this.PostAsJSon<List<ThermographicHistoricalData>, GetThermographicHistoricalDataRequest>("api/v1/VesselAPI/GetThermographicHistoricalData", request, cancellationToken);
         }
 
-        public Task<string> GetTopParentComponent(object request, CancellationToken cancellationToken)
+        public Task<string> GetTopParentComponent(GetTopParentComponentRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<string, object>("api/v1/VesselAPI/GetTopParentComponent", request, cancellationToken);
+            return this.PostAsJSon<string, GetTopParentComponentRequest>("api/v1/VesselAPI/GetTopParentComponent", request, cancellationToken);
         }
 
-        public Task<object> GetTransactionComments(object wktId, CancellationToken cancellationToken)
+        public Task<List<TransactionComments>> GetTransactionComments(object wktId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetTransactionComments?wktId={0}", cancellationToken, QueryString.Value(wktId));
+            return this.Get<List<TransactionComments>>("api/v1/VesselAPI/GetTransactionComments?wktId={0}", cancellationToken, QueryString.Value(wktId));
         }
 
-        public Task<object> GetTransactionErrors(object wktId, CancellationToken cancellationToken)
+        public Task<List<CrewErrors>> GetTransactionErrors(object wktId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetTransactionErrors?wktId={0}", cancellationToken, QueryString.Value(wktId));
+            return this.Get<List<CrewErrors>>("api/v1/VesselAPI/GetTransactionErrors?wktId={0}", cancellationToken, QueryString.Value(wktId));
         }
 
-        public Task<object> GetTrialPreviousPerformance(object request, CancellationToken cancellationToken)
+        public Task<List<TrialGraphDetail>> GetTrialPreviousPerformance(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetTrialPreviousPerformance", request, cancellationToken);
+            return this.PostAsJSon<List<TrialGraphDetail>, object>("api/v1/VesselAPI/GetTrialPreviousPerformance", request, cancellationToken);
         }
 
-        public Task<object> GetTypeWiseSystemAreaDetail(CancellationToken cancellationToken)
+        public Task<List<RiskAssessmentSystemAreaDetail>> GetTypeWiseSystemAreaDetail(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetTypeWiseSystemAreaDetail", cancellationToken);
+            return this.Get<List<RiskAssessmentSystemAreaDetail>>("api/v1/VesselAPI/GetTypeWiseSystemAreaDetail", cancellationToken);
         }
 
-        public Task<object> GetUnAssignedSpares(object corePagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<RetrieveSpareDetail>>> GetUnAssignedSpares(CorePagedRequest<string> corePagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetUnAssignedSpares", corePagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<RetrieveSpareDetail>>, CorePagedRequest<string>>("api/v1/VesselAPI/GetUnAssignedSpares", corePagedRequest, cancellationToken);
         }
 
-        public Task<object> GetUnMapVesselForPayrollFleet(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<ManagementVesselDetail>>> GetUnMapVesselForPayrollFleet(CorePagedRequest<string> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetUnMapVesselForPayrollFleet", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<ManagementVesselDetail>>, CorePagedRequest<string>>("api/v1/VesselAPI/GetUnMapVesselForPayrollFleet", request, cancellationToken);
         }
 
-        public Task<object> GetUnMappedVesselForAccountsFleet(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<ManagementVesselDetail>>> GetUnMappedVesselForAccountsFleet(CorePagedRequest<string> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetUnMappedVesselForAccountsFleet", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<ManagementVesselDetail>>, CorePagedRequest<string>>("api/v1/VesselAPI/GetUnMappedVesselForAccountsFleet", request, cancellationToken);
         }
 
-        public Task<object> GetUnMappedVesselForFRFleet(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<ManagementVesselDetail>>> GetUnMappedVesselForFRFleet(CorePagedRequest<string> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetUnMappedVesselForFRFleet", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<ManagementVesselDetail>>, CorePagedRequest<string>>("api/v1/VesselAPI/GetUnMappedVesselForFRFleet", request, cancellationToken);
         }
 
-        public Task<object> GetUnMappedVesselForUserFleet(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<VesselManagementDetailForUserFleet>>> GetUnMappedVesselForUserFleet(CorePagedRequest<string> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetUnMappedVesselForUserFleet", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<VesselManagementDetailForUserFleet>>, CorePagedRequest<string>>("api/v1/VesselAPI/GetUnMappedVesselForUserFleet", request, cancellationToken);
         }
 
-        public Task<object> GetUnMappedVesselsForClientFlt(object request, CancellationToken cancellationToken)
+        public Task<List<ManagementVesselDetail>> GetUnMappedVesselsForClientFlt(GetUnMappedVesselsForClientFltRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetUnMappedVesselsForClientFlt", request, cancellationToken);
+            return this.PostAsJSon<List<ManagementVesselDetail>, GetUnMappedVesselsForClientFltRequest>("api/v1/VesselAPI/GetUnMappedVesselsForClientFlt", request, cancellationToken);
         }
 
-        public Task<object> GetUnMappedVesselsForOfficeFlt(object request, CancellationToken cancellationToken)
+        public Task<List<ManagementVesselDetail>> GetUnMappedVesselsForOfficeFlt(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetUnMappedVesselsForOfficeFlt", request, cancellationToken);
+            return this.PostAsJSon<List<ManagementVesselDetail>, object>("api/v1/VesselAPI/GetUnMappedVesselsForOfficeFlt", request, cancellationToken);
         }
 
-        public Task<object> GetUnMappedVesselsForTechFleet(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<ManagementVesselDetail>>> GetUnMappedVesselsForTechFleet(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetUnMappedVesselsForTechFleet", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<ManagementVesselDetail>>, object>("api/v1/VesselAPI/GetUnMappedVesselsForTechFleet", request, cancellationToken);
         }
 
         public Task<object> GetUnmappedInvLocationCount(object identifier, CancellationToken cancellationToken)
@@ -2957,14 +3014,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/GetUnmappedInvLocationCount?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
-        public Task<object> GetUnplannedWOHeaderDetail(string componentId, CancellationToken cancellationToken)
+        public Task<UnplannedWorkOrderDetail> GetUnplannedWOHeaderDetail(string componentId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetUnplannedWOHeaderDetail?componentId={0}", cancellationToken, QueryString.Value(componentId));
+            return this.Get<UnplannedWorkOrderDetail>("api/v1/VesselAPI/GetUnplannedWOHeaderDetail?componentId={0}", cancellationToken, QueryString.Value(componentId));
         }
 
-        public Task<object> GetUnsyncedCertificateDetail(string vesselCertificateId, CancellationToken cancellationToken)
+        public Task<List<UnsyncedCertificateCategories>> GetUnsyncedCertificateDetail(string vesselCertificateId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetUnsyncedCertificateDetail?vesselCertificateId={0}", cancellationToken, QueryString.Value(vesselCertificateId));
+            return this.Get<List<UnsyncedCertificateCategories>>("api/v1/VesselAPI/GetUnsyncedCertificateDetail?vesselCertificateId={0}", cancellationToken, QueryString.Value(vesselCertificateId));
         }
 
         public Task<object> GetUpcomingPorts(string parameter, CancellationToken cancellationToken)
@@ -2977,9 +3034,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<VesselDetails>>("api/v1/VesselAPI/GetUserFleetVessels", cancellationToken);
         }
 
-        public Task<object> GetUserFleets(object request, CancellationToken cancellationToken)
+        public Task<List<FleetDetail>> GetUserFleets(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetUserFleets", request, cancellationToken);
+            return this.PostAsJSon<List<FleetDetail>, object>("api/v1/VesselAPI/GetUserFleets", request, cancellationToken);
         }
 
         public Task<object> GetUserFleetsForDashboard(string value)
@@ -2997,9 +3054,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<string>>("api/v1/VesselAPI/GetVIRControlRights?inspectionId={0}", cancellationToken, QueryString.Value(inspectionId));
         }
 
-        public Task<object> GetVesAccomodationAndCategory(object id, CancellationToken cancellationToken)
+        public Task<List<VesselAccomodationAndCategory>> GetVesAccomodationAndCategory(object id, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetVesAccomodationAndCategory?id={0}", cancellationToken, QueryString.Value(id));
+            return this.Get<List<VesselAccomodationAndCategory>>("api/v1/VesselAPI/GetVesAccomodationAndCategory?id={0}", cancellationToken, QueryString.Value(id));
         }
 
         public Task<List<Lookup>> GetVesAttributeLookUp(VesselAttributeLookup engineLogBookTestCategories, CancellationToken cancellationToken)
@@ -3007,49 +3064,49 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/VesselAPI/GetVesAttributeLookUp?engineLogBookTestCategories={0}", cancellationToken, QueryString.Value(engineLogBookTestCategories));
         }
 
-        public Task<object> GetVesAttributeLookupDetails(object request, CancellationToken cancellationToken)
+        public Task<List<VesAttributeLookupDetailResponse>> GetVesAttributeLookupDetails(VesAttributeLookupDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetVesAttributeLookupDetails", request, cancellationToken);
+            return this.PostAsJSon<List<VesAttributeLookupDetailResponse>, VesAttributeLookupDetailRequest>("api/v1/VesselAPI/GetVesAttributeLookupDetails", request, cancellationToken);
         }
 
-        public Task<object> GetVesInventoryValuesByVivId(object corePagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<VesselInventoryValueDetail>>> GetVesInventoryValuesByVivId(CorePagedRequest<string> corePagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetVesInventoryValuesByVivId", corePagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<VesselInventoryValueDetail>>, CorePagedRequest<string>>("api/v1/VesselAPI/GetVesInventoryValuesByVivId", corePagedRequest, cancellationToken);
         }
 
-        public Task<object> GetVesParticularSpecificDetail(object ptrId, CancellationToken cancellationToken)
+        public Task<List<VesselParticularSpecificDetail>> GetVesParticularSpecificDetail(object ptrId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetVesParticularSpecificDetail?ptrId={0}", cancellationToken, QueryString.Value(ptrId));
+            return this.Get<List<VesselParticularSpecificDetail>>("api/v1/VesselAPI/GetVesParticularSpecificDetail?ptrId={0}", cancellationToken, QueryString.Value(ptrId));
         }
 
-        public Task<object> GetVesPerformanceTrialAttr(CancellationToken cancellationToken)
+        public Task<List<PerformanceTrialAttribute>> GetVesPerformanceTrialAttr(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetVesPerformanceTrialAttr", cancellationToken);
+            return this.Get<List<PerformanceTrialAttribute>>("api/v1/VesselAPI/GetVesPerformanceTrialAttr", cancellationToken);
         }
 
-        public Task<object> GetVesPerformanceTrialForRpt(string trailId, CancellationToken cancellationToken)
+        public Task<VesselPerformanceTrialDetail> GetVesPerformanceTrialForRpt(string trailId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetVesPerformanceTrialForRpt?trailId={0}", cancellationToken, QueryString.Value(trailId));
+            return this.Get<VesselPerformanceTrialDetail>("api/v1/VesselAPI/GetVesPerformanceTrialForRpt?trailId={0}", cancellationToken, QueryString.Value(trailId));
         }
 
-        public Task<PagedResponse<List<VesselPosition>>> GetVesPosListRangePaged(object corePagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<VesselPosition>>> GetVesPosListRangePaged(CorePagedRequest<GetVesPosListRangePagedRequest> corePagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PagedResponse<List<VesselPosition>>, object>("api/v1/VesselAPI/GetVesPosListRangePaged", corePagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<VesselPosition>>, CorePagedRequest<GetVesPosListRangePagedRequest>>("api/v1/VesselAPI/GetVesPosListRangePaged", corePagedRequest, cancellationToken);
         }
 
-        public Task<object> GetVesPositionForRequisition(object request, CancellationToken cancellationToken)
+        public Task<List<VesselPositionLookup>> GetVesPositionForRequisition(GetVesPositionForRequisitionRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetVesPositionForRequisition", request, cancellationToken);
+            return this.PostAsJSon<List<VesselPositionLookup>, GetVesPositionForRequisitionRequest>("api/v1/VesselAPI/GetVesPositionForRequisition", request, cancellationToken);
         }
 
-        public Task<object> GetVesPositionListForReceipt(object request, CancellationToken cancellationToken)
+        public Task<List<VesselPositionLookup>> GetVesPositionListForReceipt(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetVesPositionListForReceipt", request, cancellationToken);
+            return this.PostAsJSon<List<VesselPositionLookup>, object>("api/v1/VesselAPI/GetVesPositionListForReceipt", request, cancellationToken);
         }
 
-        public Task<object> GetVesselAgentsByPositionList(object request, CancellationToken cancellationToken)
+        public Task<List<VesselAgent>> GetVesselAgentsByPositionList(GetVesselAgentsByPositionListRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetVesselAgentsByPositionList", request, cancellationToken);
+            return this.PostAsJSon<List<VesselAgent>, GetVesselAgentsByPositionListRequest>("api/v1/VesselAPI/GetVesselAgentsByPositionList", request, cancellationToken);
         }
 
         public Task<List<Lookup>> GetVesselAgreementType(CancellationToken cancellationToken)
@@ -3057,44 +3114,44 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/VesselAPI/GetVesselAgreementType", cancellationToken);
         }
 
-        public Task<object> GetVesselAgreements(string vesselId, CancellationToken cancellationToken)
+        public Task<List<VesselAgreementUnionAndSubscription>> GetVesselAgreements(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetVesselAgreements?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<List<VesselAgreementUnionAndSubscription>>("api/v1/VesselAPI/GetVesselAgreements?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> GetVesselAttributeDetail(object request, CancellationToken cancellationToken)
+        public Task<List<VesselAttributeDetail>> GetVesselAttributeDetail(GetVesselAttributeDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetVesselAttributeDetail", request, cancellationToken);
+            return this.PostAsJSon<List<VesselAttributeDetail>, GetVesselAttributeDetailRequest>("api/v1/VesselAPI/GetVesselAttributeDetail", request, cancellationToken);
         }
 
-        public Task<bool> GetVesselAttributeLookup(object request, CancellationToken cancellationToken)
+        public Task<List<VesselAttributeLookupResponse>> GetVesselAttributeLookup(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/VesselAPI/GetVesselAttributeLookup", request, cancellationToken);
+            return this.PostAsJSon<List<VesselAttributeLookupResponse>, object>("api/v1/VesselAPI/GetVesselAttributeLookup", request, cancellationToken);
         }
 
-        public Task<object> GetVesselAuditLogDetail(object request, CancellationToken cancellationToken)
+        public Task<List<VesselAuditLogDetail>> GetVesselAuditLogDetail(VesselAuditLogRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetVesselAuditLogDetail", request, cancellationToken);
+            return this.PostAsJSon<List<VesselAuditLogDetail>, VesselAuditLogRequest>("api/v1/VesselAPI/GetVesselAuditLogDetail", request, cancellationToken);
         }
 
-        public Task<object> GetVesselCapacityById(object id, CancellationToken cancellationToken)
+        public Task<List<VesselOilCapacity>> GetVesselCapacityById(object id, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetVesselCapacityById?id={0}", cancellationToken, QueryString.Value(id));
+            return this.Get<List<VesselOilCapacity>>("api/v1/VesselAPI/GetVesselCapacityById?id={0}", cancellationToken, QueryString.Value(id));
         }
 
-        public Task<object> GetVesselCargoCraneByVesselId(string vesselId, CancellationToken cancellationToken)
+        public Task<List<VesselCargoCrane>> GetVesselCargoCraneByVesselId(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetVesselCargoCraneByVesselId?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<List<VesselCargoCrane>>("api/v1/VesselAPI/GetVesselCargoCraneByVesselId?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> GetVesselCargoDetail(object request, CancellationToken cancellationToken)
+        public Task<VesselCargoDetail> GetVesselCargoDetail(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetVesselCargoDetail", request, cancellationToken);
+            return this.PostAsJSon<VesselCargoDetail, object>("api/v1/VesselAPI/GetVesselCargoDetail", request, cancellationToken);
         }
 
-        public Task<object> GetVesselCargoHoldByVesselId(string vesselId, CancellationToken cancellationToken)
+        public Task<List<VesselCargoContainerHoldsAndCapacityDimension>> GetVesselCargoHoldByVesselId(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetVesselCargoHoldByVesselId?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<List<VesselCargoContainerHoldsAndCapacityDimension>>("api/v1/VesselAPI/GetVesselCargoHoldByVesselId?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
         public Task<object> GetVesselCargoSpecification(string vgtId, CancellationToken cancellationToken)
@@ -3102,14 +3159,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/GetVesselCargoSpecification?vgtId={0}", cancellationToken, QueryString.Value(vgtId));
         }
 
-        public Task<object> GetVesselCertificatesPaged(object corepageRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<CertificatePreview>>> GetVesselCertificatesPaged(CorePagedRequest<CertificatePreviewFilter> corepageRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetVesselCertificatesPaged", corepageRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<CertificatePreview>>, CorePagedRequest<CertificatePreviewFilter>>("api/v1/VesselAPI/GetVesselCertificatesPaged", corepageRequest, cancellationToken);
         }
 
-        public Task<object> GetVesselClientOwner(PagedRequest request, CancellationToken cancellationToken)
+        public Task<List<VesselTechnicalOfficeResponse>> GetVesselClientOwner(PagedRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, PagedRequest>("api/v1/VesselAPI/GetVesselClientOwner", request, cancellationToken);
+            return this.PostAsJSon<List<VesselTechnicalOfficeResponse>, PagedRequest>("api/v1/VesselAPI/GetVesselClientOwner", request, cancellationToken);
         }
 
         public Task<string> GetVesselClientPortfolio(string managementId, CancellationToken cancellationToken)
@@ -3117,29 +3174,29 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<string>("api/v1/VesselAPI/GetVesselClientPortfolio?managementId={0}", cancellationToken, QueryString.Value(managementId));
         }
 
-        public Task<object> GetVesselClientPortfolioByCOY(object accountingCompanyId, CancellationToken cancellationToken)
+        public Task<VesselClientPortfolioDetail> GetVesselClientPortfolioByCOY(object accountingCompanyId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetVesselClientPortfolioByCOY?accountingCompanyId={0}", cancellationToken, QueryString.Value(accountingCompanyId));
+            return this.Get<VesselClientPortfolioDetail>("api/v1/VesselAPI/GetVesselClientPortfolioByCOY?accountingCompanyId={0}", cancellationToken, QueryString.Value(accountingCompanyId));
         }
 
-        public Task<object> GetVesselConfigurationDetailsByVesselId(string vesselId, CancellationToken cancellationToken)
+        public Task<VesselConfigurationDetails> GetVesselConfigurationDetailsByVesselId(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetVesselConfigurationDetailsByVesselId?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<VesselConfigurationDetails>("api/v1/VesselAPI/GetVesselConfigurationDetailsByVesselId?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> GetVesselContractSupplierDetail(object request, CancellationToken cancellationToken)
+        public Task<List<ContractSupplierTypeResponse>> GetVesselContractSupplierDetail(ContractSupplierTypeRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetVesselContractSupplierDetail", request, cancellationToken);
+            return this.PostAsJSon<List<ContractSupplierTypeResponse>, ContractSupplierTypeRequest>("api/v1/VesselAPI/GetVesselContractSupplierDetail", request, cancellationToken);
         }
 
-        public Task<object> GetVesselContractSupplierDetailForEdit(string value, CancellationToken cancellationToken)
+        public Task<VesselContractSupplierDetail> GetVesselContractSupplierDetailForEdit(string value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetVesselContractSupplierDetailForEdit?value={0}", cancellationToken, QueryString.Value(value));
+            return this.Get<VesselContractSupplierDetail>("api/v1/VesselAPI/GetVesselContractSupplierDetailForEdit?value={0}", cancellationToken, QueryString.Value(value));
         }
 
-        public Task<object> GetVesselCrewMembers(string vesselId, CancellationToken cancellationToken)
+        public Task<List<VesselCrewMember>> GetVesselCrewMembers(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetVesselCrewMembers?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<List<VesselCrewMember>>("api/v1/VesselAPI/GetVesselCrewMembers?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
         public Task<List<Lookup>> GetVesselCrewRanks(string vesselId, CancellationToken cancellationToken)
@@ -3157,9 +3214,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/VesselAPI/GetVesselCrewServiceCompany", cancellationToken);
         }
 
-        public Task<object> GetVesselCrewTabDetail(object id, CancellationToken cancellationToken)
+        public Task<VesselCrewTabDetail> GetVesselCrewTabDetail(object id, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetVesselCrewTabDetail?id={0}", cancellationToken, QueryString.Value(id));
+            return this.Get<VesselCrewTabDetail>("api/v1/VesselAPI/GetVesselCrewTabDetail?id={0}", cancellationToken, QueryString.Value(id));
         }
 
         public Task<List<VesselPosition>> GetVesselCurrentPositions(object @string, CancellationToken cancellationToken)
@@ -3167,34 +3224,34 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<VesselPosition>, object>("api/v1/VesselAPI/GetVesselCurrentPositions", @string, cancellationToken);
         }
 
-        public Task<object> GetVesselDischargeDetailsPaged(object corePageRequest, CancellationToken cancellationToken)
+        public Task<object> GetVesselDischargeDetailsPaged(CorePagedRequest<VesselDischargeDetailsRequest> corePageRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetVesselDischargeDetailsPaged", corePageRequest, cancellationToken);
+            return this.PostAsJSon<object, CorePagedRequest<VesselDischargeDetailsRequest>>("api/v1/VesselAPI/GetVesselDischargeDetailsPaged", corePageRequest, cancellationToken);
         }
 
-        public Task<List<Lookup>> GetVesselDischargeTanks(object request, CancellationToken cancellationToken)
+        public Task<List<OilItems>> GetVesselDischargeTanks(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<Lookup>, object>("api/v1/VesselAPI/GetVesselDischargeTanks", request, cancellationToken);
+            return this.PostAsJSon<List<OilItems>, object>("api/v1/VesselAPI/GetVesselDischargeTanks", request, cancellationToken);
         }
 
-        public Task<object> GetVesselDryDockIwsdetail(string vesselId, CancellationToken cancellationToken)
+        public Task<List<VesselDryDockIwsdetail>> GetVesselDryDockIwsdetail(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetVesselDryDockIwsdetail?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<List<VesselDryDockIwsdetail>>("api/v1/VesselAPI/GetVesselDryDockIwsdetail?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> GetVesselEformStatistics(object identifier, CancellationToken cancellationToken)
+        public Task<VesselEformStatisticsDetail> GetVesselEformStatistics(object identifier, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetVesselEformStatistics?identifier={0}", cancellationToken, QueryString.Value(identifier));
+            return this.Get<VesselEformStatisticsDetail>("api/v1/VesselAPI/GetVesselEformStatistics?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
-        public Task<object> GetVesselEnginePerformance(object request, CancellationToken cancellationToken)
+        public Task<VesselEnginePerformanceResponse> GetVesselEnginePerformance(VesselEnginePerformanceRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetVesselEnginePerformance", request, cancellationToken);
+            return this.PostAsJSon<VesselEnginePerformanceResponse, VesselEnginePerformanceRequest>("api/v1/VesselAPI/GetVesselEnginePerformance", request, cancellationToken);
         }
 
-        public Task<object> GetVesselEquipmentListByPgrId(object request, CancellationToken cancellationToken)
+        public Task<List<SearchComponentsResponse>> GetVesselEquipmentListByPgrId(GetVesselEquipmentListByPgrIdRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetVesselEquipmentListByPgrId", request, cancellationToken);
+            return this.PostAsJSon<List<SearchComponentsResponse>, GetVesselEquipmentListByPgrIdRequest>("api/v1/VesselAPI/GetVesselEquipmentListByPgrId", request, cancellationToken);
         }
 
         public Task<List<Lookup>> GetVesselEthnicGroup(CancellationToken cancellationToken)
@@ -3202,19 +3259,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/VesselAPI/GetVesselEthnicGroup", cancellationToken);
         }
 
-        public Task<object> GetVesselGenericRiskAssessment(object request, CancellationToken cancellationToken)
+        public Task<List<GenericRiskAssessmentDetail>> GetVesselGenericRiskAssessment(GenericRiskAssessmentRequestParameter request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetVesselGenericRiskAssessment", request, cancellationToken);
+            return this.PostAsJSon<List<GenericRiskAssessmentDetail>, GenericRiskAssessmentRequestParameter>("api/v1/VesselAPI/GetVesselGenericRiskAssessment", request, cancellationToken);
         }
 
-        public Task<object> GetVesselHazardDetailList(object ragId, CancellationToken cancellationToken)
+        public Task<List<GenericHazardsDetail>> GetVesselHazardDetailList(object ragId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetVesselHazardDetailList?ragId={0}", cancellationToken, QueryString.Value(ragId));
+            return this.Get<List<GenericHazardsDetail>>("api/v1/VesselAPI/GetVesselHazardDetailList?ragId={0}", cancellationToken, QueryString.Value(ragId));
         }
 
-        public Task<object> GetVesselHeaderDetail(object vesselId, CancellationToken cancellationToken)
+        public Task<VesselPreview> GetVesselHeaderDetail(object vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetVesselHeaderDetail?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<VesselPreview>("api/v1/VesselAPI/GetVesselHeaderDetail?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
         public Task<List<Lookup>> GetVesselHullType(CancellationToken cancellationToken)
@@ -3222,19 +3279,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/VesselAPI/GetVesselHullType", cancellationToken);
         }
 
-        public Task<object> GetVesselInsepctionTemplateList(string vesselId, CancellationToken cancellationToken)
+        public Task<List<VesselInspectionTemplateResponse>> GetVesselInsepctionTemplateList(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetVesselInsepctionTemplateList?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<List<VesselInspectionTemplateResponse>>("api/v1/VesselAPI/GetVesselInsepctionTemplateList?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> GetVesselInspectionDetailList(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<VesselInspectionMenuItem>>> GetVesselInspectionDetailList(CorePagedRequest<InspectionsOverviewForVesselsRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetVesselInspectionDetailList", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<VesselInspectionMenuItem>>, CorePagedRequest<InspectionsOverviewForVesselsRequest>>("api/v1/VesselAPI/GetVesselInspectionDetailList", request, cancellationToken);
         }
 
-        public Task<object> GetVesselInspectionOfficeReviewerDetail(String inspectionId, CancellationToken cancellationToken)
+        public Task<List<VesselInspectionOfficeReviewerDetail>> GetVesselInspectionOfficeReviewerDetail(String inspectionId, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, String>("api/v1/VesselAPI/GetVesselInspectionOfficeReviewerDetail", inspectionId, cancellationToken);
+            return this.PostAsJSon<List<VesselInspectionOfficeReviewerDetail>, String>("api/v1/VesselAPI/GetVesselInspectionOfficeReviewerDetail", inspectionId, cancellationToken);
         }
 
         public Task<PagedResponse<List<Lookup>>> GetVesselInventoryLocations(object pagedRequest, CancellationToken cancellationToken)
@@ -3257,14 +3314,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<VesselDetails>("api/v1/VesselAPI/GetVesselLightById?id={0}", cancellationToken, QueryString.Value(id));
         }
 
-        public Task<object> GetVesselList(object request, CancellationToken cancellationToken)
+        public Task<object> GetVesselList(SearchVesselRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetVesselList", request, cancellationToken);
+            return this.PostAsJSon<object, SearchVesselRequest>("api/v1/VesselAPI/GetVesselList", request, cancellationToken);
         }
 
-        public Task<MenuItem> GetVesselListPaged(object corePagedRequest, CancellationToken cancellationToken)
+        public Task<MenuItem> GetVesselListPaged(CorePagedRequest<SearchVesselRequest> corePagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<MenuItem, object>("api/v1/VesselAPI/GetVesselListPaged", corePagedRequest, cancellationToken);
+            return this.PostAsJSon<MenuItem, CorePagedRequest<SearchVesselRequest>>("api/v1/VesselAPI/GetVesselListPaged", corePagedRequest, cancellationToken);
         }
 
         public Task<string> GetVesselMEPropulsionType(string vesselId, CancellationToken cancellationToken)
@@ -3272,19 +3329,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<string>("api/v1/VesselAPI/GetVesselMEPropulsionType?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> GetVesselMachinerySummary(string vesselId, CancellationToken cancellationToken)
+        public Task<List<VesselMachinery>> GetVesselMachinerySummary(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetVesselMachinerySummary?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<List<VesselMachinery>>("api/v1/VesselAPI/GetVesselMachinerySummary?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> GetVesselManagementCompanyDetails(string managementId, CancellationToken cancellationToken)
+        public Task<VesselManagementCompanyDetail> GetVesselManagementCompanyDetails(string managementId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetVesselManagementCompanyDetails?managementId={0}", cancellationToken, QueryString.Value(managementId));
+            return this.Get<VesselManagementCompanyDetail>("api/v1/VesselAPI/GetVesselManagementCompanyDetails?managementId={0}", cancellationToken, QueryString.Value(managementId));
         }
 
-        public Task<object> GetVesselManagementDetail(object request, CancellationToken cancellationToken)
+        public Task<ManagementVesselDetail> GetVesselManagementDetail(GetVesselManagementDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetVesselManagementDetail", request, cancellationToken);
+            return this.PostAsJSon<ManagementVesselDetail, GetVesselManagementDetailRequest>("api/v1/VesselAPI/GetVesselManagementDetail", request, cancellationToken);
         }
 
         public Task<VesselManagementDetail> GetVesselManagementDetailById(string welnerenId, CancellationToken cancellationToken)
@@ -3292,49 +3349,49 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<VesselManagementDetail>("api/v1/VesselAPI/GetVesselManagementDetailById?welnerenId={0}", cancellationToken, QueryString.Value(welnerenId));
         }
 
-        public Task<object> GetVesselManagementDetails(string vesselManagementId, CancellationToken cancellationToken)
+        public Task<VesselManagementDetails> GetVesselManagementDetails(string vesselManagementId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetVesselManagementDetails?vesselManagementId={0}", cancellationToken, QueryString.Value(vesselManagementId));
+            return this.Get<VesselManagementDetails>("api/v1/VesselAPI/GetVesselManagementDetails?vesselManagementId={0}", cancellationToken, QueryString.Value(vesselManagementId));
         }
 
-        public Task<object> GetVesselManagementMappedOfficeServices(string welnerenId, CancellationToken cancellationToken)
+        public Task<List<VesselManagementOfficeService>> GetVesselManagementMappedOfficeServices(string welnerenId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetVesselManagementMappedOfficeServices?welnerenId={0}", cancellationToken, QueryString.Value(welnerenId));
+            return this.Get<List<VesselManagementOfficeService>>("api/v1/VesselAPI/GetVesselManagementMappedOfficeServices?welnerenId={0}", cancellationToken, QueryString.Value(welnerenId));
         }
 
-        public Task<object> GetVesselManagementMappedResponsibilityServices(string vesselManagementId, CancellationToken cancellationToken)
+        public Task<List<VesselManagementResponsibilityService>> GetVesselManagementMappedResponsibilityServices(string vesselManagementId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetVesselManagementMappedResponsibilityServices?vesselManagementId={0}", cancellationToken, QueryString.Value(vesselManagementId));
+            return this.Get<List<VesselManagementResponsibilityService>>("api/v1/VesselAPI/GetVesselManagementMappedResponsibilityServices?vesselManagementId={0}", cancellationToken, QueryString.Value(vesselManagementId));
         }
 
-        public Task<object> GetVesselManagementSummary(string id, CancellationToken cancellationToken)
+        public Task<List<VesselManagementTypeDetail>> GetVesselManagementSummary(string id, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetVesselManagementSummary?id={0}", cancellationToken, QueryString.Value(id));
+            return this.Get<List<VesselManagementTypeDetail>>("api/v1/VesselAPI/GetVesselManagementSummary?id={0}", cancellationToken, QueryString.Value(id));
         }
 
-        public Task<object> GetVesselNonTradingPeriodDetails(string vesselId, CancellationToken cancellationToken)
+        public Task<List<VesselNonTradingPeriodDetail>> GetVesselNonTradingPeriodDetails(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetVesselNonTradingPeriodDetails?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<List<VesselNonTradingPeriodDetail>>("api/v1/VesselAPI/GetVesselNonTradingPeriodDetails?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> GetVesselPositionList(object request, CancellationToken cancellationToken)
+        public Task<object> GetVesselPositionList(GetVesselPositionListRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetVesselPositionList", request, cancellationToken);
+            return this.PostAsJSon<object, GetVesselPositionListRequest>("api/v1/VesselAPI/GetVesselPositionList", request, cancellationToken);
         }
 
-        public Task<object> GetVesselPreviewById(object vesselId, CancellationToken cancellationToken)
+        public Task<PortActivityDetails> GetVesselPreviewById(object vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetVesselPreviewById?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<PortActivityDetails>("api/v1/VesselAPI/GetVesselPreviewById?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> GetVesselPreviewsPaged(object corePageRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<VesselPreview>>> GetVesselPreviewsPaged(CorePagedRequest<VesselPreviewFilter> corePageRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetVesselPreviewsPaged", corePageRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<VesselPreview>>, CorePagedRequest<VesselPreviewFilter>>("api/v1/VesselAPI/GetVesselPreviewsPaged", corePageRequest, cancellationToken);
         }
 
-        public Task<object> GetVesselPropellerPitch(string vesselId, CancellationToken cancellationToken)
+        public Task<VesselPropellerPitch> GetVesselPropellerPitch(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetVesselPropellerPitch?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<VesselPropellerPitch>("api/v1/VesselAPI/GetVesselPropellerPitch?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
         public Task<List<Lookup>> GetVesselPropulsionType(CancellationToken cancellationToken)
@@ -3342,44 +3399,44 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/VesselAPI/GetVesselPropulsionType", cancellationToken);
         }
 
-        public Task<object> GetVesselRegimeLog(string vesselId, CancellationToken cancellationToken)
+        public Task<List<RegimeDetail>> GetVesselRegimeLog(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetVesselRegimeLog?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<List<RegimeDetail>>("api/v1/VesselAPI/GetVesselRegimeLog?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> GetVesselResponsibleRanks(object identifier, CancellationToken cancellationToken)
+        public Task<List<ResponsibleRankDetail>> GetVesselResponsibleRanks(object identifier, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetVesselResponsibleRanks?identifier={0}", cancellationToken, QueryString.Value(identifier));
+            return this.Get<List<ResponsibleRankDetail>>("api/v1/VesselAPI/GetVesselResponsibleRanks?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
-        public Task<object> GetVesselSeniorCrewInPeriod(object request, CancellationToken cancellationToken)
+        public Task<List<OnboardSeniorOfficer>> GetVesselSeniorCrewInPeriod(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetVesselSeniorCrewInPeriod", request, cancellationToken);
+            return this.PostAsJSon<List<OnboardSeniorOfficer>, object>("api/v1/VesselAPI/GetVesselSeniorCrewInPeriod", request, cancellationToken);
         }
 
-        public Task<object> GetVesselSeniorOfficer(object vesselId, CancellationToken cancellationToken)
+        public Task<List<OnboardSeniorOfficer>> GetVesselSeniorOfficer(object vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetVesselSeniorOfficer?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<List<OnboardSeniorOfficer>>("api/v1/VesselAPI/GetVesselSeniorOfficer?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> GetVesselSewageHoldingTank(string vesselId, CancellationToken cancellationToken)
+        public Task<List<VesselSewageHoldingTank>> GetVesselSewageHoldingTank(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetVesselSewageHoldingTank?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<List<VesselSewageHoldingTank>>("api/v1/VesselAPI/GetVesselSewageHoldingTank?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> GetVesselSpecificAttributeValues(object request, CancellationToken cancellationToken)
+        public Task<List<VesselAttributeSpecificValue>> GetVesselSpecificAttributeValues(GetVesselSpecificAttributeValuesRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetVesselSpecificAttributeValues", request, cancellationToken);
+            return this.PostAsJSon<List<VesselAttributeSpecificValue>, GetVesselSpecificAttributeValuesRequest>("api/v1/VesselAPI/GetVesselSpecificAttributeValues", request, cancellationToken);
         }
 
-        public Task<List<Lookup>> GetVesselSpecificAttributes(object request, CancellationToken cancellationToken)
+        public Task<List<VesselSpecificAttribute>> GetVesselSpecificAttributes(GetVesselSpecificAttributesRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<Lookup>, object>("api/v1/VesselAPI/GetVesselSpecificAttributes", request, cancellationToken);
+            return this.PostAsJSon<List<VesselSpecificAttribute>, GetVesselSpecificAttributesRequest>("api/v1/VesselAPI/GetVesselSpecificAttributes", request, cancellationToken);
         }
 
-        public Task<object> GetVesselSpecificAttributesV2(object request, CancellationToken cancellationToken)
+        public Task<object> GetVesselSpecificAttributesV2(GetVesselSpecificAttributesRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetVesselSpecificAttributesV2", request, cancellationToken);
+            return this.PostAsJSon<object, GetVesselSpecificAttributesRequest>("api/v1/VesselAPI/GetVesselSpecificAttributesV2", request, cancellationToken);
         }
 
         public Task<List<Lookup>> GetVesselStatus(CancellationToken cancellationToken)
@@ -3387,24 +3444,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/VesselAPI/GetVesselStatus", cancellationToken);
         }
 
-        public Task<object> GetVesselSysAreaComponentTree(object request, CancellationToken cancellationToken)
+        public Task<List<ComponentCategoryTreeResponse>> GetVesselSysAreaComponentTree(ComponentCategoryTreeRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetVesselSysAreaComponentTree", request, cancellationToken);
+            return this.PostAsJSon<List<ComponentCategoryTreeResponse>, ComponentCategoryTreeRequest>("api/v1/VesselAPI/GetVesselSysAreaComponentTree", request, cancellationToken);
         }
 
-        public Task<object> GetVesselSystemAreaParamDetl(object request, CancellationToken cancellationToken)
+        public Task<List<VesselEngineDetail>> GetVesselSystemAreaParamDetl(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetVesselSystemAreaParamDetl", request, cancellationToken);
+            return this.PostAsJSon<List<VesselEngineDetail>, object>("api/v1/VesselAPI/GetVesselSystemAreaParamDetl", request, cancellationToken);
         }
 
-        public Task<object> GetVesselSystemAreaTree(object request, CancellationToken cancellationToken)
+        public Task<List<ComponentCategoryTreeResponse>> GetVesselSystemAreaTree(ComponentCategoryTreeRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetVesselSystemAreaTree", request, cancellationToken);
+            return this.PostAsJSon<List<ComponentCategoryTreeResponse>, ComponentCategoryTreeRequest>("api/v1/VesselAPI/GetVesselSystemAreaTree", request, cancellationToken);
         }
 
-        public Task<object> GetVesselTechnicalOffice(object request, CancellationToken cancellationToken)
+        public Task<List<VesselTechnicalOfficeResponse>> GetVesselTechnicalOffice(VesselTechnicalOfficeRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetVesselTechnicalOffice", request, cancellationToken);
+            return this.PostAsJSon<List<VesselTechnicalOfficeResponse>, VesselTechnicalOfficeRequest>("api/v1/VesselAPI/GetVesselTechnicalOffice", request, cancellationToken);
         }
 
         public Task<List<Lookup>> GetVesselType(CancellationToken cancellationToken)
@@ -3417,24 +3474,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/VesselAPI/GetVesselTypeGroups", cancellationToken);
         }
 
-        public Task<object> GetVesselVoyageDetailByDate(object request, CancellationToken cancellationToken)
+        public Task<List<CoordinateDetailResponse>> GetVesselVoyageDetailByDate(GetVesselVoyageDetailByDateRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetVesselVoyageDetailByDate", request, cancellationToken);
+            return this.PostAsJSon<List<CoordinateDetailResponse>, GetVesselVoyageDetailByDateRequest>("api/v1/VesselAPI/GetVesselVoyageDetailByDate", request, cancellationToken);
         }
 
-        public Task<object> GetVoyageActivityDetails(string posId, CancellationToken cancellationToken)
+        public Task<VoyageActivityReport> GetVoyageActivityDetails(string posId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetVoyageActivityDetails?posId={0}", cancellationToken, QueryString.Value(posId));
+            return this.Get<VoyageActivityReport>("api/v1/VesselAPI/GetVoyageActivityDetails?posId={0}", cancellationToken, QueryString.Value(posId));
         }
 
-        public Task<object> GetVoyageCharterCruiseListPaged(object request, CancellationToken cancellationToken)
+        public Task<object> GetVoyageCharterCruiseListPaged(CorePagedRequest<CharterCruiseRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetVoyageCharterCruiseListPaged", request, cancellationToken);
+            return this.PostAsJSon<object, CorePagedRequest<CharterCruiseRequest>>("api/v1/VesselAPI/GetVoyageCharterCruiseListPaged", request, cancellationToken);
         }
 
-        public Task<object> GetVoyageDetailByDate(object request, CancellationToken cancellationToken)
+        public Task<RENTEVIADetail> GetVoyageDetailByDate(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetVoyageDetailByDate", request, cancellationToken);
+            return this.PostAsJSon<RENTEVIADetail, object>("api/v1/VesselAPI/GetVoyageDetailByDate", request, cancellationToken);
         }
 
         public Task<object> GetVoyageDetails(string id, CancellationToken cancellationToken = default)
@@ -3447,14 +3504,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/VesselAPI/GetVoyageDetailsForHeader", request, cancellationToken);
         }
 
-        public Task<object> GetVoyageEventAuditLog(object request, CancellationToken cancellationToken)
+        public Task<List<PosAuditLogDetail>> GetVoyageEventAuditLog(PosAuditLogDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetVoyageEventAuditLog", request, cancellationToken);
+            return this.PostAsJSon<List<PosAuditLogDetail>, PosAuditLogDetailRequest>("api/v1/VesselAPI/GetVoyageEventAuditLog", request, cancellationToken);
         }
 
-        public Task<object> GetVoyageLandingPageDetail(object request, CancellationToken cancellationToken)
+        public Task<object> GetVoyageLandingPageDetail(GetVoyageLandingPageDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetVoyageLandingPageDetail", request, cancellationToken);
+            return this.PostAsJSon<object, GetVoyageLandingPageDetailRequest>("api/v1/VesselAPI/GetVoyageLandingPageDetail", request, cancellationToken);
         }
 
         public Task<List<string>> GetVoyageReportingControlRights(object request, CancellationToken cancellationToken)
@@ -3462,19 +3519,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<string>, object>("api/v1/VesselAPI/GetVoyageReportingControlRights", request, cancellationToken);
         }
 
-        public Task<object> GetWODetailForReportDefect(string defectWorkOrderId, CancellationToken cancellationToken)
+        public Task<DefectDetail> GetWODetailForReportDefect(string defectWorkOrderId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetWODetailForReportDefect?defectWorkOrderId={0}", cancellationToken, QueryString.Value(defectWorkOrderId));
+            return this.Get<DefectDetail>("api/v1/VesselAPI/GetWODetailForReportDefect?defectWorkOrderId={0}", cancellationToken, QueryString.Value(defectWorkOrderId));
         }
 
-        public Task<object> GetWORequiredSparePartDetail(object vivId, CancellationToken cancellationToken)
+        public Task<RequiredSparePartDetail> GetWORequiredSparePartDetail(object vivId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetWORequiredSparePartDetail?vivId={0}", cancellationToken, QueryString.Value(vivId));
+            return this.Get<RequiredSparePartDetail>("api/v1/VesselAPI/GetWORequiredSparePartDetail?vivId={0}", cancellationToken, QueryString.Value(vivId));
         }
 
-        public Task<object> GetWORescheduleHeaderDetail(string workOrderId, CancellationToken cancellationToken)
+        public Task<WorkOrderRescheduleHeaderDetail> GetWORescheduleHeaderDetail(string workOrderId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetWORescheduleHeaderDetail?workOrderId={0}", cancellationToken, QueryString.Value(workOrderId));
+            return this.Get<WorkOrderRescheduleHeaderDetail>("api/v1/VesselAPI/GetWORescheduleHeaderDetail?workOrderId={0}", cancellationToken, QueryString.Value(workOrderId));
         }
 
         public Task<object> GetWOResponsibilityDetails(string workOrderId, CancellationToken cancellationToken)
@@ -3482,19 +3539,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/GetWOResponsibilityDetails?workOrderId={0}", cancellationToken, QueryString.Value(workOrderId));
         }
 
-        public Task<object> GetWOSparePartDetail(object vivId, CancellationToken cancellationToken)
+        public Task<WorkOrderSparePartDetail> GetWOSparePartDetail(object vivId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetWOSparePartDetail?vivId={0}", cancellationToken, QueryString.Value(vivId));
+            return this.Get<WorkOrderSparePartDetail>("api/v1/VesselAPI/GetWOSparePartDetail?vivId={0}", cancellationToken, QueryString.Value(vivId));
         }
 
-        public Task<object> GetWasteCount(object request, CancellationToken cancellationToken)
+        public Task<BaseResponse> GetWasteCount(VesselDischargeDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetWasteCount", request, cancellationToken);
+            return this.PostAsJSon<BaseResponse, VesselDischargeDetailsRequest>("api/v1/VesselAPI/GetWasteCount", request, cancellationToken);
         }
 
-        public Task<object> GetWasteDischarge(object request, CancellationToken cancellationToken)
+        public Task<BaseResponse> GetWasteDischarge(WasteROBTankDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetWasteDischarge", request, cancellationToken);
+            return this.PostAsJSon<BaseResponse, WasteROBTankDetailRequest>("api/v1/VesselAPI/GetWasteDischarge", request, cancellationToken);
         }
 
         public Task<List<Lookup>> GetWavePositionLookup(CancellationToken cancellationToken)
@@ -3502,9 +3559,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/VesselAPI/GetWavePositionLookup", cancellationToken);
         }
 
-        public Task<object> GetWindForceLookup(CancellationToken cancellationToken)
+        public Task<List<WindForce>> GetWindForceLookup(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetWindForceLookup", cancellationToken);
+            return this.Get<List<WindForce>>("api/v1/VesselAPI/GetWindForceLookup", cancellationToken);
         }
 
         public Task<List<Lookup>> GetWorkOrderConditions(CancellationToken cancellationToken)
@@ -3512,39 +3569,39 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/VesselAPI/GetWorkOrderConditions", cancellationToken);
         }
 
-        public Task<object> GetWorkOrderDetail(string workOrderId, CancellationToken cancellationToken)
+        public Task<WorkOrderDetail> GetWorkOrderDetail(string workOrderId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetWorkOrderDetail?workOrderId={0}", cancellationToken, QueryString.Value(workOrderId));
+            return this.Get<WorkOrderDetail>("api/v1/VesselAPI/GetWorkOrderDetail?workOrderId={0}", cancellationToken, QueryString.Value(workOrderId));
         }
 
-        public Task<object> GetWorkOrderDetailForEditRequest(object requestParameter, CancellationToken cancellationToken)
+        public Task<PMSRequest> GetWorkOrderDetailForEditRequest(object requestParameter, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetWorkOrderDetailForEditRequest?requestParameter={0}", cancellationToken, QueryString.Value(requestParameter));
+            return this.Get<PMSRequest>("api/v1/VesselAPI/GetWorkOrderDetailForEditRequest?requestParameter={0}", cancellationToken, QueryString.Value(requestParameter));
         }
 
-        public Task<object> GetWorkOrderHeaderDetail(string workOrderId, CancellationToken cancellationToken)
+        public Task<WorkOrderHeaderDetail> GetWorkOrderHeaderDetail(string workOrderId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetWorkOrderHeaderDetail?workOrderId={0}", cancellationToken, QueryString.Value(workOrderId));
+            return this.Get<WorkOrderHeaderDetail>("api/v1/VesselAPI/GetWorkOrderHeaderDetail?workOrderId={0}", cancellationToken, QueryString.Value(workOrderId));
         }
 
-        public Task<object> GetWorkOrderHistory(object request, CancellationToken cancellationToken)
+        public Task<List<WorkOrderHistoryLog>> GetWorkOrderHistory(GetWorkOrderHistoryRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetWorkOrderHistory", request, cancellationToken);
+            return this.PostAsJSon<List<WorkOrderHistoryLog>, GetWorkOrderHistoryRequest>("api/v1/VesselAPI/GetWorkOrderHistory", request, cancellationToken);
         }
 
-        public Task<object> GetWorkOrderHistoryLog(object request, CancellationToken cancellationToken)
+        public Task<List<WorkOrderHistoryLog>> GetWorkOrderHistoryLog(GetWorkOrderHistoryLogRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetWorkOrderHistoryLog", request, cancellationToken);
+            return this.PostAsJSon<List<WorkOrderHistoryLog>, GetWorkOrderHistoryLogRequest>("api/v1/VesselAPI/GetWorkOrderHistoryLog", request, cancellationToken);
         }
 
-        public Task<object> GetWorkOrderHistoryforCompare(object request, CancellationToken cancellationToken)
+        public Task<List<WorkOrderHistoryForCompareReponse>> GetWorkOrderHistoryforCompare(WorkOrderHistoryForCompareRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetWorkOrderHistoryforCompare", request, cancellationToken);
+            return this.PostAsJSon<List<WorkOrderHistoryForCompareReponse>, WorkOrderHistoryForCompareRequest>("api/v1/VesselAPI/GetWorkOrderHistoryforCompare", request, cancellationToken);
         }
 
-        public Task<bool?> GetWorkOrderPlannedForRules(object request, CancellationToken cancellationToken)
+        public Task<bool?> GetWorkOrderPlannedForRules(PMSRescheduleRulesRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool?, object>("api/v1/VesselAPI/GetWorkOrderPlannedForRules", request, cancellationToken);
+            return this.PostAsJSon<bool?, PMSRescheduleRulesRequest>("api/v1/VesselAPI/GetWorkOrderPlannedForRules", request, cancellationToken);
         }
 
         public Task<List<Lookup>> GetWorkOrderReasons(bool canIncludeDefectReschedule, CancellationToken cancellationToken = default)
@@ -3552,29 +3609,29 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/VesselAPI/GetWorkOrderReasons?canIncludeDefectReschedule={0}", cancellationToken, QueryString.Value(canIncludeDefectReschedule));
         }
 
-        public Task<UpdateResponse<bool>> GetWorkOrderRecommendedPermit(string workOrderId, CancellationToken cancellationToken)
+        public Task<List<PPMJobParameterMap>> GetWorkOrderRecommendedPermit(string workOrderId, CancellationToken cancellationToken)
         {
-            return this.Get<UpdateResponse<bool>>("api/v1/VesselAPI/GetWorkOrderRecommendedPermit?workOrderId={0}", cancellationToken, QueryString.Value(workOrderId));
+            return this.Get<List<PPMJobParameterMap>>("api/v1/VesselAPI/GetWorkOrderRecommendedPermit?workOrderId={0}", cancellationToken, QueryString.Value(workOrderId));
         }
 
-        public Task<object> GetWorkOrderRequiredParts(string scheduleTaskId, CancellationToken cancellationToken)
+        public Task<List<SearchPartResponse>> GetWorkOrderRequiredParts(string scheduleTaskId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetWorkOrderRequiredParts?scheduleTaskId={0}", cancellationToken, QueryString.Value(scheduleTaskId));
+            return this.Get<List<SearchPartResponse>>("api/v1/VesselAPI/GetWorkOrderRequiredParts?scheduleTaskId={0}", cancellationToken, QueryString.Value(scheduleTaskId));
         }
 
-        public Task<object> GetWorkOrderRescheduleDetail(object porId, CancellationToken cancellationToken)
+        public Task<RescheduleWorkOrderDetail> GetWorkOrderRescheduleDetail(object porId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetWorkOrderRescheduleDetail?porId={0}", cancellationToken, QueryString.Value(porId));
+            return this.Get<RescheduleWorkOrderDetail>("api/v1/VesselAPI/GetWorkOrderRescheduleDetail?porId={0}", cancellationToken, QueryString.Value(porId));
         }
 
-        public Task<object> GetWorkOrderRescheduleLog(object request, CancellationToken cancellationToken)
+        public Task<List<RescheduleWorkOrderDetail>> GetWorkOrderRescheduleLog(GetWorkOrderRescheduleLogRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetWorkOrderRescheduleLog", request, cancellationToken);
+            return this.PostAsJSon<List<RescheduleWorkOrderDetail>, GetWorkOrderRescheduleLogRequest>("api/v1/VesselAPI/GetWorkOrderRescheduleLog", request, cancellationToken);
         }
 
-        public Task<object> GetWorkOrderSpecification(string workOrderId, object cancel)
+        public Task<ReportWorkOrder> GetWorkOrderSpecification(string workOrderId, object cancel)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/GetWorkOrderSpecification?workOrderId={0}", QueryString.Value(workOrderId)), cancel);
+            return this.PostAsJSon<ReportWorkOrder, object>(string.Format("api/v1/VesselAPI/GetWorkOrderSpecification?workOrderId={0}", QueryString.Value(workOrderId)), cancel);
         }
 
         public Task<List<Lookup>> GetWorkOrderStatusList(CancellationToken cancellationToken)
@@ -3587,9 +3644,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/VesselAPI/GetWorkOrderSymptoms", cancellationToken);
         }
 
-        public Task<object> GuaranteeClaimApprovalStatus(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<GuaranteeClaimApproval>> GuaranteeClaimApprovalStatus(GuaranteeClaimApproval entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/GuaranteeClaimApprovalStatus?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<GuaranteeClaimApproval>, GuaranteeClaimApproval>(string.Format("api/v1/VesselAPI/GuaranteeClaimApprovalStatus?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<string> ImportSpareParts(object bulkSpares, CancellationToken cancellationToken)
@@ -3597,9 +3654,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<string>("api/v1/VesselAPI/ImportSpareParts?bulkSpares={0}", cancellationToken, QueryString.Value(bulkSpares));
         }
 
-        public Task<object> IncludeAttachmentInReport(object value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<InspectionSectionRatingDocument>> IncludeAttachmentInReport(object value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/IncludeAttachmentInReport?value={0}", cancellationToken, QueryString.Value(value));
+            return this.Get<UpdateResponse<InspectionSectionRatingDocument>>("api/v1/VesselAPI/IncludeAttachmentInReport?value={0}", cancellationToken, QueryString.Value(value));
         }
 
         public Task<UpdateResponse<bool>> IncludeSectionForInspection(object request, CancellationToken cancellationToken)
@@ -3617,24 +3674,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/LinkedWorkHistoryListing?value={0}", QueryString.Value(value));
         }
 
-        public Task<UpdateResponse<List<string>>> MapInventoryLocations(object request, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<List<string>>> MapInventoryLocations(MapLocationRequest request, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<List<string>>, object>(string.Format("api/v1/VesselAPI/MapInventoryLocations?value={0}", QueryString.Value(value)), request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<List<string>>, MapLocationRequest>(string.Format("api/v1/VesselAPI/MapInventoryLocations?value={0}", QueryString.Value(value)), request, cancellationToken);
         }
 
-        public Task<object> MapReportFormsToSystemArea(object reportFormParentMapping, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<ReportFormMapRequest>> MapReportFormsToSystemArea(ReportFormMapRequest reportFormParentMapping, bool value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/MapReportFormsToSystemArea?reportFormParentMapping={0}&value={1}", cancellationToken, QueryString.Value(reportFormParentMapping), QueryString.Value(value));
+            return this.PostAsJSon<UpdateResponse<ReportFormMapRequest>, ReportFormMapRequest>(string.Format("api/v1/VesselAPI/MapReportFormsToSystemArea?value={0}", QueryString.Value(value)), reportFormParentMapping, cancellationToken);
         }
 
-        public Task<object> MapRequisitionToDefect(object request, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<DefectRequisition>> MapRequisitionToDefect(DefectRequisition request, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/MapRequisitionToDefect?value={0}", QueryString.Value(value)), request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<DefectRequisition>, DefectRequisition>(string.Format("api/v1/VesselAPI/MapRequisitionToDefect?value={0}", QueryString.Value(value)), request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> MapSpareComponent(object request, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<List<MapSpareComponent>>> MapSpareComponent(List<MapSpareComponent> request, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/VesselAPI/MapSpareComponent?value={0}", QueryString.Value(value)), request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<List<MapSpareComponent>>, List<MapSpareComponent>>(string.Format("api/v1/VesselAPI/MapSpareComponent?value={0}", QueryString.Value(value)), request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> MapTaskWorkOrder(object request, CancellationToken cancellationToken)
@@ -3662,14 +3719,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/MigrateWorkHistoryReportForms?workOrderHistoryId={0}", cancellationToken, QueryString.Value(workOrderHistoryId));
         }
 
-        public Task<object> MoveReportForm(object request, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<ReportFormDetail>> MoveReportForm(ReportFormDetail request, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/MoveReportForm?value={0}", QueryString.Value(value)), request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<ReportFormDetail>, ReportFormDetail>(string.Format("api/v1/VesselAPI/MoveReportForm?value={0}", QueryString.Value(value)), request, cancellationToken);
         }
 
-        public Task<object> PlannedForWorkOrder(object entity, bool value, CancellationToken cancellationToken)
+        public Task<object> PlannedForWorkOrder(PlannedForWODetail entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/PlannedForWorkOrder?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<object, PlannedForWODetail>(string.Format("api/v1/VesselAPI/PlannedForWorkOrder?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> PostponeRoundWorkorder(object entity, CancellationToken cancellationToken)
@@ -3677,19 +3734,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/PostponeRoundWorkorder", entity, cancellationToken);
         }
 
-        public Task<object> PostponeWorkorder(object entity, bool value, CancellationToken cancellationToken)
+        public Task<object> PostponeWorkorder(PostponeWODetail entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/PostponeWorkorder?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<object, PostponeWODetail>(string.Format("api/v1/VesselAPI/PostponeWorkorder?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> ProcessEditWorkRequest(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> ProcessEditWorkRequest(PMSRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/ProcessEditWorkRequest", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, PMSRequest>("api/v1/VesselAPI/ProcessEditWorkRequest", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> ReactivatePostponedWorkOrders(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> ReactivatePostponedWorkOrders(ReactivationDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/ReactivatePostponedWorkOrders", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, ReactivationDetailRequest>("api/v1/VesselAPI/ReactivatePostponedWorkOrders", request, cancellationToken);
         }
 
         public Task<object> RemoveVesselFromFleet(object exisitingFleetVessel, CancellationToken cancellationToken)
@@ -3697,9 +3754,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/RemoveVesselFromFleet?exisitingFleetVessel={0}", cancellationToken, QueryString.Value(exisitingFleetVessel));
         }
 
-        public Task<object> RenteviaEntryAuditLog(string rENTEVIADetailId, CancellationToken cancellationToken)
+        public Task<List<RenteviaAuditLogResponse>> RenteviaEntryAuditLog(string rENTEVIADetailId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/RenteviaEntryAuditLog?rENTEVIADetailId={0}", cancellationToken, QueryString.Value(rENTEVIADetailId));
+            return this.Get<List<RenteviaAuditLogResponse>>("api/v1/VesselAPI/RenteviaEntryAuditLog?rENTEVIADetailId={0}", cancellationToken, QueryString.Value(rENTEVIADetailId));
         }
 
         public Task<object> RenteviaSetupAuditLog(string vesselId, CancellationToken cancellationToken)
@@ -3712,29 +3769,29 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/ReopenFindingAction", entity, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> ReopenVesselInspectionReport(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> ReopenVesselInspectionReport(ReopenInspectionReportRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/ReopenVesselInspectionReport", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, ReopenInspectionReportRequest>("api/v1/VesselAPI/ReopenVesselInspectionReport", request, cancellationToken);
         }
 
-        public Task<object> ReportCertificateWorkOrder(object entity, bool value, CancellationToken cancellationToken)
+        public Task<object> ReportCertificateWorkOrder(CertificateReportWorkOrder entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/ReportCertificateWorkOrder?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<object, CertificateReportWorkOrder>(string.Format("api/v1/VesselAPI/ReportCertificateWorkOrder?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> ReportWorkOrder(object entity, bool value, CancellationToken cancellationToken)
+        public Task<object> ReportWorkOrder(ReportWorkOrder entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/ReportWorkOrder?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<object, ReportWorkOrder>(string.Format("api/v1/VesselAPI/ReportWorkOrder?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> RescheduleDefectWorkOrder(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<RescheduleDefectWorkOrder>> RescheduleDefectWorkOrder(RescheduleDefectWorkOrder entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/RescheduleDefectWorkOrder?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<RescheduleDefectWorkOrder>, RescheduleDefectWorkOrder>(string.Format("api/v1/VesselAPI/RescheduleDefectWorkOrder?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> RescheduleWorkOrder(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<RescheduleWorkOrderDetail>> RescheduleWorkOrder(RescheduleWorkOrderDetail entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/RescheduleWorkOrder?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<RescheduleWorkOrderDetail>, RescheduleWorkOrderDetail>(string.Format("api/v1/VesselAPI/RescheduleWorkOrder?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> RetrieveComponent(object componentId, CancellationToken cancellationToken)
@@ -3752,114 +3809,114 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/RetrieveSireInspectionAndFindingsImportLogs", request, cancellationToken);
         }
 
-        public Task<object> RetrieveSireInspectionImportLogs(object request, CancellationToken cancellationToken)
+        public Task<List<SireImportLogLight>> RetrieveSireInspectionImportLogs(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/RetrieveSireInspectionImportLogs", request, cancellationToken);
+            return this.PostAsJSon<List<SireImportLogLight>, object>("api/v1/VesselAPI/RetrieveSireInspectionImportLogs", request, cancellationToken);
         }
 
-        public Task<object> RetrieveSireInspections(object request, CancellationToken cancellationToken)
+        public Task<List<SireInspectionDetails>> RetrieveSireInspections(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/RetrieveSireInspections", request, cancellationToken);
+            return this.PostAsJSon<List<SireInspectionDetails>, object>("api/v1/VesselAPI/RetrieveSireInspections", request, cancellationToken);
         }
 
-        public Task<object> RollBackSireInspection(object inspection, CancellationToken cancellationToken)
+        public Task<object> RollBackSireInspection(SireInspectionSaveParameters inspection, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/RollBackSireInspection?inspection={0}", cancellationToken, QueryString.Value(inspection));
+            return this.PostAsJSon<object, SireInspectionSaveParameters>("api/v1/VesselAPI/RollBackSireInspection", inspection, cancellationToken);
         }
 
-        public Task<bool> SaveAccountsFleet(object request, CancellationToken cancellationToken)
+        public Task<bool> SaveAccountsFleet(SaveAccountsFleetRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/VesselAPI/SaveAccountsFleet", request, cancellationToken);
+            return this.PostAsJSon<bool, SaveAccountsFleetRequest>("api/v1/VesselAPI/SaveAccountsFleet", request, cancellationToken);
         }
 
-        public Task<object> SaveAdvancedNotificationDetail(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<AdvancedNotificationDetail>> SaveAdvancedNotificationDetail(AdvancedNotificationDetail entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveAdvancedNotificationDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<AdvancedNotificationDetail>, AdvancedNotificationDetail>(string.Format("api/v1/VesselAPI/SaveAdvancedNotificationDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveBreakInPassage(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<SeaPassageBreak>> SaveBreakInPassage(SeaPassageBreak entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/SaveBreakInPassage", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<SeaPassageBreak>, SeaPassageBreak>("api/v1/VesselAPI/SaveBreakInPassage", entity, cancellationToken);
         }
 
-        public Task<object> SaveCIICorrectionDetail(object entity, bool value, CancellationToken cancellationToken)
+        public Task<object> SaveCIICorrectionDetail(PosEventFuelCorrectionDetail entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveCIICorrectionDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<object, PosEventFuelCorrectionDetail>(string.Format("api/v1/VesselAPI/SaveCIICorrectionDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveCargoEventDetail(object entity, bool value, CancellationToken cancellationToken)
+        public Task<object> SaveCargoEventDetail(CargoEventDetail entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveCargoEventDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<object, CargoEventDetail>(string.Format("api/v1/VesselAPI/SaveCargoEventDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveCargoType(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<PosCargoTypeDetail>> SaveCargoType(PosCargoTypeDetail entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveCargoType?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<PosCargoTypeDetail>, PosCargoTypeDetail>(string.Format("api/v1/VesselAPI/SaveCargoType?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveCargoWasteDetail(object entity, bool value, CancellationToken cancellationToken)
+        public Task<object> SaveCargoWasteDetail(CargoDischargeDetail entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveCargoWasteDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<object, CargoDischargeDetail>(string.Format("api/v1/VesselAPI/SaveCargoWasteDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveChangeInDestination(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<ChangeInDestination>> SaveChangeInDestination(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/SaveChangeInDestination", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<ChangeInDestination>, object>("api/v1/VesselAPI/SaveChangeInDestination", entity, cancellationToken);
         }
 
-        public Task<UpdateResponse<String>> SaveChangeOverHoursDetail(object renteviaDetail, CancellationToken cancellationToken)
+        public Task<UpdateResponse<String>> SaveChangeOverHoursDetail(RENTEVIADetail renteviaDetail, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<String>, object>("api/v1/VesselAPI/SaveChangeOverHoursDetail", renteviaDetail, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<String>, RENTEVIADetail>("api/v1/VesselAPI/SaveChangeOverHoursDetail", renteviaDetail, cancellationToken);
         }
 
-        public Task<object> SaveCharterCruiseDetail(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<CharterCruiseDetail>> SaveCharterCruiseDetail(CharterCruiseDetail entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveCharterCruiseDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<CharterCruiseDetail>, CharterCruiseDetail>(string.Format("api/v1/VesselAPI/SaveCharterCruiseDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<bool> SaveClientFleet(object request, CancellationToken cancellationToken)
+        public Task<bool> SaveClientFleet(SaveClientFleetRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/VesselAPI/SaveClientFleet", request, cancellationToken);
+            return this.PostAsJSon<bool, SaveClientFleetRequest>("api/v1/VesselAPI/SaveClientFleet", request, cancellationToken);
         }
 
-        public Task<object> SaveComponentCounterReading(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<ComponentCounterReading>> SaveComponentCounterReading(ComponentCounterReading entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveComponentCounterReading?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<ComponentCounterReading>, ComponentCounterReading>(string.Format("api/v1/VesselAPI/SaveComponentCounterReading?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveComponentDetail(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<ComponentMain>> SaveComponentDetail(ComponentMain entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveComponentDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<ComponentMain>, ComponentMain>(string.Format("api/v1/VesselAPI/SaveComponentDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveComponentRotation(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<ComponentRotationResponse>> SaveComponentRotation(ComponentRotationResponse entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveComponentRotation?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<ComponentRotationResponse>, ComponentRotationResponse>(string.Format("api/v1/VesselAPI/SaveComponentRotation?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<FileDialogParameters> SaveCoverPhotograph(object request, CancellationToken cancellationToken)
+        public Task<FileDialogParameters> SaveCoverPhotograph(InspectionSectionRatingDocument request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<FileDialogParameters, object>("api/v1/VesselAPI/SaveCoverPhotograph", request, cancellationToken);
+            return this.PostAsJSon<FileDialogParameters, InspectionSectionRatingDocument>("api/v1/VesselAPI/SaveCoverPhotograph", request, cancellationToken);
         }
 
-        public Task<object> SaveCrewDailyHours(object batchlist, bool refetchParameter, CancellationToken cancellationToken)
+        public Task<UpdateResponse<List<CrewMonthHistoryResponse>>> SaveCrewDailyHours(object batchlist, bool refetchParameter, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveCrewDailyHours?refetchParameter={0}", QueryString.Value(refetchParameter)), batchlist, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<List<CrewMonthHistoryResponse>>, object>(string.Format("api/v1/VesselAPI/SaveCrewDailyHours?refetchParameter={0}", QueryString.Value(refetchParameter)), batchlist, cancellationToken);
         }
 
-        public Task<object> SaveCrewMemberDetail(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<VesselCrewMember>> SaveCrewMemberDetail(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveCrewMemberDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<VesselCrewMember>, object>(string.Format("api/v1/VesselAPI/SaveCrewMemberDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveCrewMonthHistory(object crewHorsDetailsList, object refetchParameter, CancellationToken cancellationToken)
+        public Task<UpdateResponse<SaveHoursDetail>> SaveCrewMonthHistory(SaveHoursDetail crewHorsDetailsList, object refetchParameter, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/SaveCrewMonthHistory?crewHorsDetailsList={0}&refetchParameter={1}", cancellationToken, QueryString.Value(crewHorsDetailsList), QueryString.Value(refetchParameter));
+            return this.PostAsJSon<UpdateResponse<SaveHoursDetail>, SaveHoursDetail>(string.Format("api/v1/VesselAPI/SaveCrewMonthHistory?refetchParameter={0}", QueryString.Value(refetchParameter)), crewHorsDetailsList, cancellationToken);
         }
 
-        public Task<object> SaveCrewScheduleDetail(object crewScheduleRecord, bool refetchParameter, CancellationToken cancellationToken)
+        public Task<UpdateResponse<SaveHoursDetail>> SaveCrewScheduleDetail(CrewSchedule crewScheduleRecord, bool refetchParameter, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveCrewScheduleDetail?refetchParameter={0}", QueryString.Value(refetchParameter)), crewScheduleRecord, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<SaveHoursDetail>, CrewSchedule>(string.Format("api/v1/VesselAPI/SaveCrewScheduleDetail?refetchParameter={0}", QueryString.Value(refetchParameter)), crewScheduleRecord, cancellationToken);
         }
 
         public Task<object> SaveCrewServiceDetail(object selectedCrewMembers, bool value, CancellationToken cancellationToken)
@@ -3872,9 +3929,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/SaveCrewSignOffDetail?selectedCrew={0}&value={1}", cancellationToken, QueryString.Value(selectedCrew), QueryString.Value(value));
         }
 
-        public Task<object> SaveDefectInvestigationFinding(object request, CancellationToken cancellationToken)
+        public Task<object> SaveDefectInvestigationFinding(DefectInvestigationFinding request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/SaveDefectInvestigationFinding", request, cancellationToken);
+            return this.PostAsJSon<object, DefectInvestigationFinding>("api/v1/VesselAPI/SaveDefectInvestigationFinding", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> SaveDeleteWorkOrderRequest(object entity, CancellationToken cancellationToken)
@@ -3887,9 +3944,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/VesselAPI/SaveELBVesselParameter?vesselParametersToSave={0}", cancellationToken, QueryString.Value(vesselParametersToSave));
         }
 
-        public Task<UpdateResponse<bool>> SaveEditComponentRequest(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveEditComponentRequest(PMSComponentRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/SaveEditComponentRequest", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, PMSComponentRequest>("api/v1/VesselAPI/SaveEditComponentRequest", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> SaveEditWorkOrderRequest(object entity, CancellationToken cancellationToken)
@@ -3897,9 +3954,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/SaveEditWorkOrderRequest", entity, cancellationToken);
         }
 
-        public Task<object> SaveEngineLogBook(object listOfEngineLogBook, CancellationToken cancellationToken)
+        public Task<UpdateResponse<List<EngineLogBookMain>>> SaveEngineLogBook(List<EngineLogBookMain> listOfEngineLogBook, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/SaveEngineLogBook", listOfEngineLogBook, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<List<EngineLogBookMain>>, List<EngineLogBookMain>>("api/v1/VesselAPI/SaveEngineLogBook", listOfEngineLogBook, cancellationToken);
         }
 
         public Task<object> SaveEngineLogBookDetail(object engineLogBookDetailToSave, CancellationToken cancellationToken)
@@ -3907,19 +3964,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/SaveEngineLogBookDetail?engineLogBookDetailToSave={0}", cancellationToken, QueryString.Value(engineLogBookDetailToSave));
         }
 
-        public Task<bool> SaveEngineLogBookSetup(object entityCollectionToSave, CancellationToken cancellationToken)
+        public Task<bool> SaveEngineLogBookSetup(List<EngineLogBookVesselSetupResponse> entityCollectionToSave, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/VesselAPI/SaveEngineLogBookSetup", entityCollectionToSave, cancellationToken);
+            return this.PostAsJSon<bool, List<EngineLogBookVesselSetupResponse>>("api/v1/VesselAPI/SaveEngineLogBookSetup", entityCollectionToSave, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> SaveEnvironmentDocument(object docList, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveEnvironmentDocument(List<EnvironmentDocumentDetail> docList, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/VesselAPI/SaveEnvironmentDocument?value={0}", QueryString.Value(value)), docList, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, List<EnvironmentDocumentDetail>>(string.Format("api/v1/VesselAPI/SaveEnvironmentDocument?value={0}", QueryString.Value(value)), docList, cancellationToken);
         }
 
-        public Task<object> SaveErrorComments(object commentlist, bool refetchParameter, CancellationToken cancellationToken)
+        public Task<UpdateResponse<List<TransactionComments>>> SaveErrorComments(List<TransactionComments> commentlist, bool refetchParameter, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveErrorComments?refetchParameter={0}", QueryString.Value(refetchParameter)), commentlist, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<List<TransactionComments>>, List<TransactionComments>>(string.Format("api/v1/VesselAPI/SaveErrorComments?refetchParameter={0}", QueryString.Value(refetchParameter)), commentlist, cancellationToken);
         }
 
         public Task<bool> SaveFairplayVesselDetail(object entity, CancellationToken cancellationToken)
@@ -3927,29 +3984,29 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/VesselAPI/SaveFairplayVesselDetail", entity, cancellationToken);
         }
 
-        public Task<object> SaveFaopDetail(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<SeaPassageDetail>> SaveFaopDetail(SeaPassageDetail entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveFaopDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<SeaPassageDetail>, SeaPassageDetail>(string.Format("api/v1/VesselAPI/SaveFaopDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> SaveFindingAction(object action, CancellationToken cancellationToken)
+        public Task<UpdateResponse<FindingActionLite>> SaveFindingAction(FindingActionLite action, CancellationToken cancellationToken)
         {
-            return this.Get<UpdateResponse<bool>>("api/v1/VesselAPI/SaveFindingAction?action={0}", cancellationToken, QueryString.Value(action));
+            return this.PostAsJSon<UpdateResponse<FindingActionLite>, FindingActionLite>("api/v1/VesselAPI/SaveFindingAction", action, cancellationToken);
         }
 
-        public Task<bool> SaveFleetDetails(object request, CancellationToken cancellationToken)
+        public Task<bool> SaveFleetDetails(SaveFleetDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/VesselAPI/SaveFleetDetails", request, cancellationToken);
+            return this.PostAsJSon<bool, SaveFleetDetailsRequest>("api/v1/VesselAPI/SaveFleetDetails", request, cancellationToken);
         }
 
-        public Task<object> SaveFleetMaintenance(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<Fleet>> SaveFleetMaintenance(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/SaveFleetMaintenance", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<Fleet>, object>("api/v1/VesselAPI/SaveFleetMaintenance", request, cancellationToken);
         }
 
-        public Task<object> SaveGarbageDischargeDetail(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<GarbageDischargeDetail>> SaveGarbageDischargeDetail(GarbageDischargeDetail entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveGarbageDischargeDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<GarbageDischargeDetail>, GarbageDischargeDetail>(string.Format("api/v1/VesselAPI/SaveGarbageDischargeDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<bool> SaveGarbageDischargeInBulk(object garbageDischargeList, bool value, CancellationToken cancellationToken)
@@ -3957,24 +4014,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>(string.Format("api/v1/VesselAPI/SaveGarbageDischargeInBulk?value={0}", QueryString.Value(value)), garbageDischargeList, cancellationToken);
         }
 
-        public Task<object> SaveGenericActivity(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<GenericActivityDetail>> SaveGenericActivity(GenericActivityDetail entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveGenericActivity?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<GenericActivityDetail>, GenericActivityDetail>(string.Format("api/v1/VesselAPI/SaveGenericActivity?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<bool> SaveInspectionAuditLog(object log, CancellationToken cancellationToken)
+        public Task<bool> SaveInspectionAuditLog(InspectionAuditLogLight log, CancellationToken cancellationToken)
         {
-            return this.Get<bool>("api/v1/VesselAPI/SaveInspectionAuditLog?log={0}", cancellationToken, QueryString.Value(log));
+            return this.PostAsJSon<bool, InspectionAuditLogLight>("api/v1/VesselAPI/SaveInspectionAuditLog", log, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> SaveInspectionComponentMapping(object mappedComponents, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveInspectionComponentMapping(List<InspectionComponentMapping> mappedComponents, bool value, CancellationToken cancellationToken)
         {
-            return this.Get<UpdateResponse<bool>>("api/v1/VesselAPI/SaveInspectionComponentMapping?mappedComponents={0}&value={1}", cancellationToken, QueryString.Value(mappedComponents), QueryString.Value(value));
+            return this.PostAsJSon<UpdateResponse<bool>, List<InspectionComponentMapping>>(string.Format("api/v1/VesselAPI/SaveInspectionComponentMapping?value={0}", QueryString.Value(value)), mappedComponents, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> SaveInspectionFinding(object findingEntity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<InspectionFindingLite>> SaveInspectionFinding(InspectionFindingLite findingEntity, CancellationToken cancellationToken)
         {
-            return this.Get<UpdateResponse<bool>>("api/v1/VesselAPI/SaveInspectionFinding?findingEntity={0}", cancellationToken, QueryString.Value(findingEntity));
+            return this.PostAsJSon<UpdateResponse<InspectionFindingLite>, InspectionFindingLite>("api/v1/VesselAPI/SaveInspectionFinding", findingEntity, cancellationToken);
         }
 
         public Task<object> SaveInspectionNew(object entity, CancellationToken cancellationToken)
@@ -3982,9 +4039,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/SaveInspectionNew?entity={0}", cancellationToken, QueryString.Value(entity));
         }
 
-        public Task<UpdateResponse<bool>> SaveInspectionOmvScreening(object screening, CancellationToken cancellationToken)
+        public Task<UpdateResponse<InspectionOmvScreeningLite>> SaveInspectionOmvScreening(InspectionOmvScreeningLite screening, CancellationToken cancellationToken)
         {
-            return this.Get<UpdateResponse<bool>>("api/v1/VesselAPI/SaveInspectionOmvScreening?screening={0}", cancellationToken, QueryString.Value(screening));
+            return this.PostAsJSon<UpdateResponse<InspectionOmvScreeningLite>, InspectionOmvScreeningLite>("api/v1/VesselAPI/SaveInspectionOmvScreening", screening, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> SaveInspectionRatingComment(object request, CancellationToken cancellationToken)
@@ -3992,14 +4049,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/SaveInspectionRatingComment", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> SaveInspectionRatingDetails(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveInspectionRatingDetails(InspectionRatingDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/SaveInspectionRatingDetails", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, InspectionRatingDetailRequest>("api/v1/VesselAPI/SaveInspectionRatingDetails", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<string>> SaveInspectionRatingImageDetails(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<string>> SaveInspectionRatingImageDetails(InspectionRatingDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<string>, object>("api/v1/VesselAPI/SaveInspectionRatingImageDetails", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<string>, InspectionRatingDetailRequest>("api/v1/VesselAPI/SaveInspectionRatingImageDetails", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> SaveInspectionReportExecutiveSummary(object request, CancellationToken cancellationToken)
@@ -4007,34 +4064,34 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/SaveInspectionReportExecutiveSummary", request, cancellationToken);
         }
 
-        public Task<object> SaveInsuranceClaim(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<InsuranceClaim>> SaveInsuranceClaim(InsuranceClaim entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveInsuranceClaim?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<InsuranceClaim>, InsuranceClaim>(string.Format("api/v1/VesselAPI/SaveInsuranceClaim?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveInsuranceClaimAction(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<InsuranceClaimActions>> SaveInsuranceClaimAction(InsuranceClaimActions entity, bool value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/SaveInsuranceClaimAction?entity={0}&value={1}", cancellationToken, QueryString.Value(entity), QueryString.Value(value));
+            return this.PostAsJSon<UpdateResponse<InsuranceClaimActions>, InsuranceClaimActions>(string.Format("api/v1/VesselAPI/SaveInsuranceClaimAction?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> SaveMachineryWasteDetail(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveMachineryWasteDetail(MachineryDischargeDetail entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/VesselAPI/SaveMachineryWasteDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, MachineryDischargeDetail>(string.Format("api/v1/VesselAPI/SaveMachineryWasteDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<bool> SaveManagementFleet(object requestList, CancellationToken cancellationToken)
+        public Task<bool> SaveManagementFleet(List<VesselManageFleetDetail> requestList, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/VesselAPI/SaveManagementFleet", requestList, cancellationToken);
+            return this.PostAsJSon<bool, List<VesselManageFleetDetail>>("api/v1/VesselAPI/SaveManagementFleet", requestList, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> SaveMappedSafetyPrecaution(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveMappedSafetyPrecaution(MappedSafetyPrecautionRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/SaveMappedSafetyPrecaution", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, MappedSafetyPrecautionRequest>("api/v1/VesselAPI/SaveMappedSafetyPrecaution", request, cancellationToken);
         }
 
-        public Task<object> SaveNoonReportDetails(object entity, bool value, CancellationToken cancellationToken)
+        public Task<object> SaveNoonReportDetails(NoonReportDetails entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveNoonReportDetails?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<object, NoonReportDetails>(string.Format("api/v1/VesselAPI/SaveNoonReportDetails?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<List<Lookup>> SaveOfficeFleet(object request, CancellationToken cancellationToken)
@@ -4042,24 +4099,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<Lookup>, object>("api/v1/VesselAPI/SaveOfficeFleet", request, cancellationToken);
         }
 
-        public Task<object> SaveOzoneDischargeDetail(object entity, bool value, CancellationToken cancellationToken)
+        public Task<object> SaveOzoneDischargeDetail(OzoneDischargeDetail entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveOzoneDischargeDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<object, OzoneDischargeDetail>(string.Format("api/v1/VesselAPI/SaveOzoneDischargeDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<bool> SavePayrollFleet(object request, CancellationToken cancellationToken)
+        public Task<bool> SavePayrollFleet(SavePayrollFleetRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/VesselAPI/SavePayrollFleet", request, cancellationToken);
+            return this.PostAsJSon<bool, SavePayrollFleetRequest>("api/v1/VesselAPI/SavePayrollFleet", request, cancellationToken);
         }
 
-        public Task<object> SavePcInventoryDetails(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<PcInventoryDetails>> SavePcInventoryDetails(PcInventoryDetails entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SavePcInventoryDetails?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<PcInventoryDetails>, PcInventoryDetails>(string.Format("api/v1/VesselAPI/SavePcInventoryDetails?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SavePortCallLocationDetail(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<PortCallLocationDetail>> SavePortCallLocationDetail(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SavePortCallLocationDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<PortCallLocationDetail>, object>(string.Format("api/v1/VesselAPI/SavePortCallLocationDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<object> SavePortEvent(object entity, bool value, CancellationToken cancellationToken)
@@ -4072,14 +4129,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SavePortEventAndRobDetails?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SavePortInadequaciesDetails(object entity, bool value, CancellationToken cancellationToken)
+        public Task<object> SavePortInadequaciesDetails(PortInadequacies entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SavePortInadequaciesDetails?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<object, PortInadequacies>(string.Format("api/v1/VesselAPI/SavePortInadequaciesDetails?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveRAGeneralDetail(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<RiskAssessmentGeneralDetail>> SaveRAGeneralDetail(RiskAssessmentGeneralDetail entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveRAGeneralDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<RiskAssessmentGeneralDetail>, RiskAssessmentGeneralDetail>(string.Format("api/v1/VesselAPI/SaveRAGeneralDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<object> SaveRankDefaultHourDetail(object workAndRestDetailsList, bool refetchParameter, CancellationToken cancellationToken)
@@ -4087,14 +4144,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveRankDefaultHourDetail?refetchParameter={0}", QueryString.Value(refetchParameter)), workAndRestDetailsList, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> SaveRiskAssessmentDetail(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveRiskAssessmentDetail(SaveRiskAssessmentDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.Get<UpdateResponse<bool>>("api/v1/VesselAPI/SaveRiskAssessmentDetail?request={0}", cancellationToken, QueryString.Value(request));
+            return this.PostAsJSon<UpdateResponse<bool>, SaveRiskAssessmentDetailRequest>("api/v1/VesselAPI/SaveRiskAssessmentDetail", request, cancellationToken);
         }
 
-        public Task<object> SaveSTSparePartDetail(object request, object _cancelationToken, CancellationToken cancellationToken = default)
+        public Task<UpdateResponse<List<SearchPartResponse>>> SaveSTSparePartDetail(RequiredSpareRequest request, object _cancelationToken, CancellationToken cancellationToken = default)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveSTSparePartDetail?_cancelationToken={0}", QueryString.Value(_cancelationToken)), request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<List<SearchPartResponse>>, RequiredSpareRequest>(string.Format("api/v1/VesselAPI/SaveSTSparePartDetail?_cancelationToken={0}", QueryString.Value(_cancelationToken)), request, cancellationToken);
         }
 
         public Task<object> SaveSeaPassageActivity(object entity, bool value, CancellationToken cancellationToken)
@@ -4102,9 +4159,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveSeaPassageActivity?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveSewageDischargeDetail(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<SewageDischargeDetail>> SaveSewageDischargeDetail(SewageDischargeDetail entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveSewageDischargeDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<SewageDischargeDetail>, SewageDischargeDetail>(string.Format("api/v1/VesselAPI/SaveSewageDischargeDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<object> SaveShipsureVesselCertificateDetail(object request, bool value, CancellationToken cancellationToken)
@@ -4112,24 +4169,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveShipsureVesselCertificateDetail?value={0}", QueryString.Value(value)), request, cancellationToken);
         }
 
-        public Task<object> SaveSireInspection(object inspection, CancellationToken cancellationToken)
+        public Task<object> SaveSireInspection(SireInspectionSaveParameters inspection, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/SaveSireInspection?inspection={0}", cancellationToken, QueryString.Value(inspection));
+            return this.PostAsJSon<object, SireInspectionSaveParameters>("api/v1/VesselAPI/SaveSireInspection", inspection, cancellationToken);
         }
 
-        public Task<object> SaveSparePartDetail(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<VesselInventory>> SaveSparePartDetail(VesselInventory entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveSparePartDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<VesselInventory>, VesselInventory>(string.Format("api/v1/VesselAPI/SaveSparePartDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> SaveSparePurchaseBasket(object request, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveSparePurchaseBasket(SparePurchaseBasketRequest request, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/VesselAPI/SaveSparePurchaseBasket?value={0}", QueryString.Value(value)), request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, SparePurchaseBasketRequest>(string.Format("api/v1/VesselAPI/SaveSparePurchaseBasket?value={0}", QueryString.Value(value)), request, cancellationToken);
         }
 
-        public Task<UpdateResponse<string>> SaveStageWiseChangeOverDetail(object renteviaChangeOverDetail, CancellationToken cancellationToken)
+        public Task<UpdateResponse<string>> SaveStageWiseChangeOverDetail(RENTEVIAChangeOverDetail renteviaChangeOverDetail, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<string>, object>("api/v1/VesselAPI/SaveStageWiseChangeOverDetail", renteviaChangeOverDetail, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<string>, RENTEVIAChangeOverDetail>("api/v1/VesselAPI/SaveStageWiseChangeOverDetail", renteviaChangeOverDetail, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> SaveStandingWorkOrder(object value, bool value2, CancellationToken cancellationToken)
@@ -4137,79 +4194,79 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<UpdateResponse<bool>>("api/v1/VesselAPI/SaveStandingWorkOrder?value={0}&value2={1}", cancellationToken, QueryString.Value(value), QueryString.Value(value2));
         }
 
-        public Task<object> SaveSupportingNotes(object entity, object value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<ScheduleTaskSupportingNotes>> SaveSupportingNotes(ScheduleTaskSupportingNotes entity, object value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveSupportingNotes?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<ScheduleTaskSupportingNotes>, ScheduleTaskSupportingNotes>(string.Format("api/v1/VesselAPI/SaveSupportingNotes?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<bool> SaveTechnicalFleet(object request, CancellationToken cancellationToken)
+        public Task<bool> SaveTechnicalFleet(SaveTechnicalFleetRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/VesselAPI/SaveTechnicalFleet", request, cancellationToken);
+            return this.PostAsJSon<bool, SaveTechnicalFleetRequest>("api/v1/VesselAPI/SaveTechnicalFleet", request, cancellationToken);
         }
 
-        public Task<object> SaveTransactionComment(object comment, bool refetchParameter, CancellationToken cancellationToken)
+        public Task<UpdateResponse<TransactionComments>> SaveTransactionComment(TransactionComments comment, bool refetchParameter, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/SaveTransactionComment?comment={0}&refetchParameter={1}", cancellationToken, QueryString.Value(comment), QueryString.Value(refetchParameter));
+            return this.PostAsJSon<UpdateResponse<TransactionComments>, TransactionComments>(string.Format("api/v1/VesselAPI/SaveTransactionComment?refetchParameter={0}", QueryString.Value(refetchParameter)), comment, cancellationToken);
         }
 
-        public Task<object> SaveUnplannedWorkOrder(object entity, bool value, CancellationToken cancellationToken)
+        public Task<object> SaveUnplannedWorkOrder(UnplannedWorkOrderDetail entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveUnplannedWorkOrder?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<object, UnplannedWorkOrderDetail>(string.Format("api/v1/VesselAPI/SaveUnplannedWorkOrder?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveUserFleet(object request, CancellationToken cancellationToken)
+        public Task<FleetDetail> SaveUserFleet(SaveUserFleetRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/SaveUserFleet", request, cancellationToken);
+            return this.PostAsJSon<FleetDetail, SaveUserFleetRequest>("api/v1/VesselAPI/SaveUserFleet", request, cancellationToken);
         }
 
-        public Task<object> SaveVesInventoryStockDetails(object request, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<List<VesselInventoryLocation>>> SaveVesInventoryStockDetails(InventoryDetailRequest request, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesInventoryStockDetails?value={0}", QueryString.Value(value)), request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<List<VesselInventoryLocation>>, InventoryDetailRequest>(string.Format("api/v1/VesselAPI/SaveVesInventoryStockDetails?value={0}", QueryString.Value(value)), request, cancellationToken);
         }
 
-        public Task<object> SaveVesselAgreement(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<VesselAgreementUnionAndSubscription>> SaveVesselAgreement(VesselAgreementUnionAndSubscription entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselAgreement?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<VesselAgreementUnionAndSubscription>, VesselAgreementUnionAndSubscription>(string.Format("api/v1/VesselAPI/SaveVesselAgreement?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveVesselAssessment(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<VesselAssessment>> SaveVesselAssessment(VesselAssessment entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselAssessment?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<VesselAssessment>, VesselAssessment>(string.Format("api/v1/VesselAPI/SaveVesselAssessment?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveVesselCargoCraneDetail(object craneDetailsCollection, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<List<VesselCargoCrane>>> SaveVesselCargoCraneDetail(object craneDetailsCollection, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselCargoCraneDetail?value={0}", QueryString.Value(value)), craneDetailsCollection, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<List<VesselCargoCrane>>, object>(string.Format("api/v1/VesselAPI/SaveVesselCargoCraneDetail?value={0}", QueryString.Value(value)), craneDetailsCollection, cancellationToken);
         }
 
-        public Task<object> SaveVesselCargoDetail(object cargoDetails, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<VesselCargoDetail>> SaveVesselCargoDetail(VesselCargoDetail cargoDetails, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselCargoDetail?value={0}", QueryString.Value(value)), cargoDetails, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<VesselCargoDetail>, VesselCargoDetail>(string.Format("api/v1/VesselAPI/SaveVesselCargoDetail?value={0}", QueryString.Value(value)), cargoDetails, cancellationToken);
         }
 
-        public Task<object> SaveVesselCargoHoldDetail(object carDeckLoadAndDeckAreaCollection, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<List<VesselCargoContainerHoldsAndCapacityDimension>>> SaveVesselCargoHoldDetail(object carDeckLoadAndDeckAreaCollection, bool value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/SaveVesselCargoHoldDetail?carDeckLoadAndDeckAreaCollection={0}&value={1}", cancellationToken, QueryString.Value(carDeckLoadAndDeckAreaCollection), QueryString.Value(value));
+            return this.Get<UpdateResponse<List<VesselCargoContainerHoldsAndCapacityDimension>>>("api/v1/VesselAPI/SaveVesselCargoHoldDetail?carDeckLoadAndDeckAreaCollection={0}&value={1}", cancellationToken, QueryString.Value(carDeckLoadAndDeckAreaCollection), QueryString.Value(value));
         }
 
-        public Task<object> SaveVesselCargoTankDetail(object cargoTankCollection, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<List<VesselCargoTankCapacity>>> SaveVesselCargoTankDetail(object cargoTankCollection, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselCargoTankDetail?value={0}", QueryString.Value(value)), cargoTankCollection, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<List<VesselCargoTankCapacity>>, object>(string.Format("api/v1/VesselAPI/SaveVesselCargoTankDetail?value={0}", QueryString.Value(value)), cargoTankCollection, cancellationToken);
         }
 
-        public Task<object> SaveVesselConfigurationDetails(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<VesselConfigurationDetails>> SaveVesselConfigurationDetails(VesselConfigurationDetails entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/SaveVesselConfigurationDetails", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<VesselConfigurationDetails>, VesselConfigurationDetails>("api/v1/VesselAPI/SaveVesselConfigurationDetails", entity, cancellationToken);
         }
 
-        public Task<object> SaveVesselContractSupplierDetail(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<VesselContractSupplierDetail>> SaveVesselContractSupplierDetail(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselContractSupplierDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<VesselContractSupplierDetail>, object>(string.Format("api/v1/VesselAPI/SaveVesselContractSupplierDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveVesselCrewTabDetail(object entity, bool value, CancellationToken cancellationToken)
+        public Task<object> SaveVesselCrewTabDetail(VesselCrewTabDetail entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselCrewTabDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<object, VesselCrewTabDetail>(string.Format("api/v1/VesselAPI/SaveVesselCrewTabDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<object> SaveVesselDetail(object entity, bool value, CancellationToken cancellationToken)
@@ -4217,49 +4274,49 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveVesselDocument(object newDocuments, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<List<VesselDocument>>> SaveVesselDocument(List<VesselDocument> newDocuments, bool value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/SaveVesselDocument?newDocuments={0}&value={1}", cancellationToken, QueryString.Value(newDocuments), QueryString.Value(value));
+            return this.PostAsJSon<UpdateResponse<List<VesselDocument>>, List<VesselDocument>>(string.Format("api/v1/VesselAPI/SaveVesselDocument?value={0}", QueryString.Value(value)), newDocuments, cancellationToken);
         }
 
-        public Task<object> SaveVesselDryDockIwsdetail(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<List<VesselDryDockIwsdetail>>> SaveVesselDryDockIwsdetail(VesselDryDockIwsdetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/SaveVesselDryDockIwsdetail", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<List<VesselDryDockIwsdetail>>, VesselDryDockIwsdetailRequest>("api/v1/VesselAPI/SaveVesselDryDockIwsdetail", request, cancellationToken);
         }
 
-        public Task<object> SaveVesselInspectionTemplate(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<VesselInspectionTemplateDetail>> SaveVesselInspectionTemplate(VesselInspectionTemplateDetail entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselInspectionTemplate?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<VesselInspectionTemplateDetail>, VesselInspectionTemplateDetail>(string.Format("api/v1/VesselAPI/SaveVesselInspectionTemplate?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveVesselInventoryLocation(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<InventoryLocationDetail>> SaveVesselInventoryLocation(InventoryLocationDetail entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselInventoryLocation?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<InventoryLocationDetail>, InventoryLocationDetail>(string.Format("api/v1/VesselAPI/SaveVesselInventoryLocation?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> SaveVesselJobDescription(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveVesselJobDescription(SaveVesselJobDescriptionRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/SaveVesselJobDescription", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, SaveVesselJobDescriptionRequest>("api/v1/VesselAPI/SaveVesselJobDescription", request, cancellationToken);
         }
 
-        public Task<bool> SaveVesselMETypeByVesselId(object request, CancellationToken cancellationToken)
+        public Task<bool> SaveVesselMETypeByVesselId(SaveVesselMETypeByVesselIdRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/VesselAPI/SaveVesselMETypeByVesselId", request, cancellationToken);
+            return this.PostAsJSon<bool, SaveVesselMETypeByVesselIdRequest>("api/v1/VesselAPI/SaveVesselMETypeByVesselId", request, cancellationToken);
         }
 
-        public Task<object> SaveVesselManagementDetails(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<VesselManagementDetails>> SaveVesselManagementDetails(VesselManagementDetails entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselManagementDetails?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<VesselManagementDetails>, VesselManagementDetails>(string.Format("api/v1/VesselAPI/SaveVesselManagementDetails?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveVesselNonTradingPeriodDetail(object entity, bool value, CancellationToken cancellationToken)
+        public Task<object> SaveVesselNonTradingPeriodDetail(VesselNonTradingPeriodDetail entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselNonTradingPeriodDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<object, VesselNonTradingPeriodDetail>(string.Format("api/v1/VesselAPI/SaveVesselNonTradingPeriodDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveVesselPerformance(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<VesselPerformance>> SaveVesselPerformance(VesselPerformance entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselPerformance?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<VesselPerformance>, VesselPerformance>(string.Format("api/v1/VesselAPI/SaveVesselPerformance?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<object> SaveVesselPerformanceTrial(object entity, bool value, CancellationToken cancellationToken)
@@ -4267,29 +4324,29 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselPerformanceTrial?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveVesselPropellerPitch(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<VesselPropellerPitch>> SaveVesselPropellerPitch(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselPropellerPitch?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<VesselPropellerPitch>, object>(string.Format("api/v1/VesselAPI/SaveVesselPropellerPitch?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveVesselService(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<VesselServiceRequest>> SaveVesselService(VesselServiceRequest entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselService?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<VesselServiceRequest>, VesselServiceRequest>(string.Format("api/v1/VesselAPI/SaveVesselService?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveVesselSewageHoldingTank(object items, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<List<VesselSewageHoldingTank>>> SaveVesselSewageHoldingTank(List<VesselSewageHoldingTank> items, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselSewageHoldingTank?value={0}", QueryString.Value(value)), items, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<List<VesselSewageHoldingTank>>, List<VesselSewageHoldingTank>>(string.Format("api/v1/VesselAPI/SaveVesselSewageHoldingTank?value={0}", QueryString.Value(value)), items, cancellationToken);
         }
 
-        public Task<object> SaveVesselSpecificAttributeDetail(object attributeList, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<List<VesselSpecificAttribute>>> SaveVesselSpecificAttributeDetail(List<VesselSpecificAttribute> attributeList, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselSpecificAttributeDetail?value={0}", QueryString.Value(value)), attributeList, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<List<VesselSpecificAttribute>>, List<VesselSpecificAttribute>>(string.Format("api/v1/VesselAPI/SaveVesselSpecificAttributeDetail?value={0}", QueryString.Value(value)), attributeList, cancellationToken);
         }
 
-        public Task<object> SaveVesselSpecificAttributes(object specificsList, bool value, CancellationToken cancellationToken)
+        public Task<object> SaveVesselSpecificAttributes(List<VesselSpecificAttribute> specificsList, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselSpecificAttributes?value={0}", QueryString.Value(value)), specificsList, cancellationToken);
+            return this.PostAsJSon<object, List<VesselSpecificAttribute>>(string.Format("api/v1/VesselAPI/SaveVesselSpecificAttributes?value={0}", QueryString.Value(value)), specificsList, cancellationToken);
         }
 
         public Task<object> SaveVesselSpecificAttributesV2(object saveRequest, bool value, CancellationToken cancellationToken)
@@ -4312,59 +4369,59 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/SaveWorkOrderResponsibility", entity, cancellationToken);
         }
 
-        public Task<object> SearchCertificates(object request, CancellationToken cancellationToken)
+        public Task<object> SearchCertificates(SearchCertificatesRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/SearchCertificates", request, cancellationToken);
+            return this.PostAsJSon<object, SearchCertificatesRequest>("api/v1/VesselAPI/SearchCertificates", request, cancellationToken);
         }
 
-        public Task<object> SearchComponent(object corePgedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<HierarchyExplorerSearchResponse>>> SearchComponent(CorePagedRequest<HierarchyExplorerSearchRequest> corePgedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/SearchComponent", corePgedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<HierarchyExplorerSearchResponse>>, CorePagedRequest<HierarchyExplorerSearchRequest>>("api/v1/VesselAPI/SearchComponent", corePgedRequest, cancellationToken);
         }
 
-        public Task<object> SearchInspectionChapterReference(object corePagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<InspectionChapterReferenceResponse>>> SearchInspectionChapterReference(CorePagedRequest<InspectionChapterReferenceRequest> corePagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/SearchInspectionChapterReference", corePagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<InspectionChapterReferenceResponse>>, CorePagedRequest<InspectionChapterReferenceRequest>>("api/v1/VesselAPI/SearchInspectionChapterReference", corePagedRequest, cancellationToken);
         }
 
-        public Task<object> SearchInspectionComponent(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<InspectionComponentSearchResponse>>> SearchInspectionComponent(CorePagedRequest<InspectionComponentSearchRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/SearchInspectionComponent", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<InspectionComponentSearchResponse>>, CorePagedRequest<InspectionComponentSearchRequest>>("api/v1/VesselAPI/SearchInspectionComponent", request, cancellationToken);
         }
 
-        public Task<object> SearchInspectionFindingDetail(object request, CancellationToken cancellationToken)
+        public Task<List<InspectionFindingDetailSearchResponse>> SearchInspectionFindingDetail(InspectionFindingDetailSearchRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/SearchInspectionFindingDetail", request, cancellationToken);
+            return this.PostAsJSon<List<InspectionFindingDetailSearchResponse>, InspectionFindingDetailSearchRequest>("api/v1/VesselAPI/SearchInspectionFindingDetail", request, cancellationToken);
         }
 
-        public Task<object> SearchInspectionQuestionDetail(object corePagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<InspectionReferenceQuestionResponse>>> SearchInspectionQuestionDetail(CorePagedRequest<InspectionReferenceQuestionRequest> corePagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/SearchInspectionQuestionDetail", corePagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<InspectionReferenceQuestionResponse>>, CorePagedRequest<InspectionReferenceQuestionRequest>>("api/v1/VesselAPI/SearchInspectionQuestionDetail", corePagedRequest, cancellationToken);
         }
 
-        public Task<object> SearchPortsPaged(object request, CancellationToken cancellationToken)
+        public Task<object> SearchPortsPaged(CorePagedRequest<SearchPortRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/SearchPortsPaged", request, cancellationToken);
+            return this.PostAsJSon<object, CorePagedRequest<SearchPortRequest>>("api/v1/VesselAPI/SearchPortsPaged", request, cancellationToken);
         }
 
-        public Task<object> SearchVesselCrewPaged(object corePagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<OnboardCrewSearchResponse>>> SearchVesselCrewPaged(CorePagedRequest<OnboardCrewSearchRequest> corePagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/SearchVesselCrewPaged", corePagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<OnboardCrewSearchResponse>>, CorePagedRequest<OnboardCrewSearchRequest>>("api/v1/VesselAPI/SearchVesselCrewPaged", corePagedRequest, cancellationToken);
         }
 
-        public Task<object> SearchVesselParticularPaged(object corePageRequest, CancellationToken cancellationToken)
+        public Task<object> SearchVesselParticularPaged(CorePagedRequest<SearchComponentRequest> corePageRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/SearchVesselParticularPaged", corePageRequest, cancellationToken);
+            return this.PostAsJSon<object, CorePagedRequest<SearchComponentRequest>>("api/v1/VesselAPI/SearchVesselParticularPaged", corePageRequest, cancellationToken);
         }
 
-        public Task<object> SearchVoyageForLookupPaged(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<VoyageSearchResponse>>> SearchVoyageForLookupPaged(CorePagedRequest<VoyageSearchRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/SearchVoyageForLookupPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<VoyageSearchResponse>>, CorePagedRequest<VoyageSearchRequest>>("api/v1/VesselAPI/SearchVoyageForLookupPaged", request, cancellationToken);
         }
 
-        public Task<object> SearchVoyagesPaged(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<VoyageSearchResponse>>> SearchVoyagesPaged(CorePagedRequest<VoyageSearchRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/SearchVoyagesPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<VoyageSearchResponse>>, CorePagedRequest<VoyageSearchRequest>>("api/v1/VesselAPI/SearchVoyagesPaged", request, cancellationToken);
         }
 
         public Task<object> SendVesselInspectionReportToOffice(object inspectionId, CancellationToken cancellationToken)
@@ -4372,19 +4429,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/SendVesselInspectionReportToOffice?inspectionId={0}", cancellationToken, QueryString.Value(inspectionId));
         }
 
-        public Task<object> SetupVesselManagementDetailContract(CancellationToken cancellationToken)
+        public Task<VesselManagementContractDetailsResponse> SetupVesselManagementDetailContract(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/SetupVesselManagementDetailContract", cancellationToken);
+            return this.Get<VesselManagementContractDetailsResponse>("api/v1/VesselAPI/SetupVesselManagementDetailContract", cancellationToken);
         }
 
-        public Task<bool> SubmitEngineLogBook(object request, CancellationToken cancellationToken)
+        public Task<bool> SubmitEngineLogBook(EngineLogDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/VesselAPI/SubmitEngineLogBook", request, cancellationToken);
+            return this.PostAsJSon<bool, EngineLogDetailsRequest>("api/v1/VesselAPI/SubmitEngineLogBook", request, cancellationToken);
         }
 
-        public Task<object> TransferManagementOfficeService(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<TransferManagementOfficeServiceRequest>> TransferManagementOfficeService(TransferManagementOfficeServiceRequest entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/TransferManagementOfficeService?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<TransferManagementOfficeServiceRequest>, TransferManagementOfficeServiceRequest>(string.Format("api/v1/VesselAPI/TransferManagementOfficeService?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<UpdateResponse<List<string>>> UnapproveCrewMemberDetail(object unApproveHours, bool value, CancellationToken cancellationToken)
@@ -4397,24 +4454,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/UnmapReportForm", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> UnmapWorkOrderFromJsa(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> UnmapWorkOrderFromJsa(MapWorkOrderJSARequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/UnmapWorkOrderFromJsa", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, MapWorkOrderJSARequest>("api/v1/VesselAPI/UnmapWorkOrderFromJsa", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> UpdateAddEditComponentRequest(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> UpdateAddEditComponentRequest(ApproveComponentRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/UpdateAddEditComponentRequest", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, ApproveComponentRequest>("api/v1/VesselAPI/UpdateAddEditComponentRequest", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> UpdateAddEditJobRequest(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> UpdateAddEditJobRequest(ApproveJobRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/UpdateAddEditJobRequest", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, ApproveJobRequest>("api/v1/VesselAPI/UpdateAddEditJobRequest", request, cancellationToken);
         }
 
-        public Task<object> UpdateDefectDueDate(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<ChangeDefectDueDate>> UpdateDefectDueDate(ChangeDefectDueDate entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/UpdateDefectDueDate?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<ChangeDefectDueDate>, ChangeDefectDueDate>(string.Format("api/v1/VesselAPI/UpdateDefectDueDate?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<bool> UpdateFutureEventsForPortCall(object request, CancellationToken cancellationToken)
@@ -4422,24 +4479,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/VesselAPI/UpdateFutureEventsForPortCall", request, cancellationToken);
         }
 
-        public Task<object> UpdateJobSystemArea(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<MaintenanceJob>> UpdateJobSystemArea(UpdateJobSystemAreaRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/UpdateJobSystemArea", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<MaintenanceJob>, UpdateJobSystemAreaRequest>("api/v1/VesselAPI/UpdateJobSystemArea", request, cancellationToken);
         }
 
-        public Task<object> UpdateRescheduleDefectWO(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<RescheduleDefectWorkOrder>> UpdateRescheduleDefectWO(RescheduleDefectWorkOrder entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/UpdateRescheduleDefectWO?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<RescheduleDefectWorkOrder>, RescheduleDefectWorkOrder>(string.Format("api/v1/VesselAPI/UpdateRescheduleDefectWO?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> UpdateWORescheduleStatus(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<RescheduleWorkOrderDetail>> UpdateWORescheduleStatus(RescheduleWorkOrderDetail entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/UpdateWORescheduleStatus?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<RescheduleWorkOrderDetail>, RescheduleWorkOrderDetail>(string.Format("api/v1/VesselAPI/UpdateWORescheduleStatus?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> UpdateWorkOrderStatus(object request, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> UpdateWorkOrderStatus(WorkOrderStatusUpdateRequest request, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/VesselAPI/UpdateWorkOrderStatus?value={0}", QueryString.Value(value)), request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, WorkOrderStatusUpdateRequest>(string.Format("api/v1/VesselAPI/UpdateWorkOrderStatus?value={0}", QueryString.Value(value)), request, cancellationToken);
         }
 
         public Task<bool> ValidateCanDeleteFinding(string selectedfindingId, CancellationToken cancellationToken)
@@ -4452,29 +4509,29 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/VesselAPI/ValidateDefectRescheduleWO?dwoId={0}", cancellationToken, QueryString.Value(dwoId));
         }
 
-        public Task<object> ValidateEngineLogbookOnComplete(object validateRequest, CancellationToken cancellationToken)
+        public Task<List<ValidateELBOnCompleteResponse>> ValidateEngineLogbookOnComplete(ValidateELBOnCompleteRequest validateRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/ValidateEngineLogbookOnComplete", validateRequest, cancellationToken);
+            return this.PostAsJSon<List<ValidateELBOnCompleteResponse>, ValidateELBOnCompleteRequest>("api/v1/VesselAPI/ValidateEngineLogbookOnComplete", validateRequest, cancellationToken);
         }
 
-        public Task<object> ValidateInspectionTemplateAgreedScalePeriod(object request, CancellationToken cancellationToken)
+        public Task<List<VesselInspectionTemplateDetail>> ValidateInspectionTemplateAgreedScalePeriod(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/ValidateInspectionTemplateAgreedScalePeriod", request, cancellationToken);
+            return this.PostAsJSon<List<VesselInspectionTemplateDetail>, object>("api/v1/VesselAPI/ValidateInspectionTemplateAgreedScalePeriod", request, cancellationToken);
         }
 
-        public Task<bool> ValidatePlannedForWorkOrder(object request, CancellationToken cancellationToken)
+        public Task<bool> ValidatePlannedForWorkOrder(ValidatePlannedForRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/VesselAPI/ValidatePlannedForWorkOrder", request, cancellationToken);
+            return this.PostAsJSon<bool, ValidatePlannedForRequest>("api/v1/VesselAPI/ValidatePlannedForWorkOrder", request, cancellationToken);
         }
 
-        public Task<bool?> ValidateRescheduleWorkOrder(object request, CancellationToken cancellationToken)
+        public Task<bool?> ValidateRescheduleWorkOrder(ValidateRescheduleWorkOrderRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool?, object>("api/v1/VesselAPI/ValidateRescheduleWorkOrder", request, cancellationToken);
+            return this.PostAsJSon<bool?, ValidateRescheduleWorkOrderRequest>("api/v1/VesselAPI/ValidateRescheduleWorkOrder", request, cancellationToken);
         }
 
-        public Task<object> ValidateVesselInspectionReport(object reportRequest, CancellationToken cancellationToken)
+        public Task<ValidateInspectionReportResponse> ValidateVesselInspectionReport(ValidateInspectionReportRequest reportRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/ValidateVesselInspectionReport", reportRequest, cancellationToken);
+            return this.PostAsJSon<ValidateInspectionReportResponse, ValidateInspectionReportRequest>("api/v1/VesselAPI/ValidateVesselInspectionReport", reportRequest, cancellationToken);
         }
 
         public Task<List<Lookup>> VesselMEMaker(CancellationToken cancellationToken)

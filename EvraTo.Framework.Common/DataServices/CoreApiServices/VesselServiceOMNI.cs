@@ -1,10 +1,12 @@
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
-using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Accounts;
+using EvraTo.Framework.Common.Model.Finance;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -23,14 +25,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselServiceOMNI/GetVesselAuxByAuxCodes", vesselAuxReq, cancellationToken);
         }
 
-        public Task<object> GetVesselDetails(object request, CancellationToken cancellationToken)
+        public Task<List<VesselOwnerResponse>> GetVesselDetails(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselServiceOMNI/GetVesselDetails", request, cancellationToken);
+            return this.PostAsJSon<List<VesselOwnerResponse>, object>("api/v1/VesselServiceOMNI/GetVesselDetails", request, cancellationToken);
         }
 
-        public Task<GlobalSettings> GetVesselReponsibility2(object request, CancellationToken cancellationToken)
+        public Task<List<AccCompanyApplicableRateRes>> GetVesselReponsibility2(VesselResponsibilityRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<GlobalSettings, object>("api/v1/VesselServiceOMNI/GetVesselReponsibility2", request, cancellationToken);
+            return this.PostAsJSon<List<AccCompanyApplicableRateRes>, VesselResponsibilityRequest>("api/v1/VesselServiceOMNI/GetVesselReponsibility2", request, cancellationToken);
         }
     }
 }

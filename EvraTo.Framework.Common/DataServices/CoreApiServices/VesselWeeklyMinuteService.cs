@@ -1,6 +1,9 @@
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.WeeklyMinutes;
+using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
@@ -17,14 +20,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<object> GetWeeklyMinutesAuditlLogs(string wmnId, CancellationToken cancellationToken)
+        public Task<List<WeeklyMinuteAuditLog>> GetWeeklyMinutesAuditlLogs(string wmnId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselWeeklyMinuteAPI/GetWeeklyMinutesAuditlLogs?wmnId={0}", cancellationToken, QueryString.Value(wmnId));
+            return this.Get<List<WeeklyMinuteAuditLog>>("api/v1/VesselWeeklyMinuteAPI/GetWeeklyMinutesAuditlLogs?wmnId={0}", cancellationToken, QueryString.Value(wmnId));
         }
 
-        public Task<object> SaveVesselWeeklyMinutes(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<WeeklyMinutesDetails>> SaveVesselWeeklyMinutes(WeeklyMinutesDetails entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselWeeklyMinuteAPI/SaveVesselWeeklyMinutes", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<WeeklyMinutesDetails>, WeeklyMinutesDetails>("api/v1/VesselWeeklyMinuteAPI/SaveVesselWeeklyMinutes", entity, cancellationToken);
         }
     }
 }

@@ -1,10 +1,16 @@
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.Common;
+using EvraTo.Contracts.Custom.VoyageReporting;
 using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.Shared.Contracts.VoyageReporting;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Marine.DaughterCraft;
+using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -23,9 +29,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/VoyageAPI/CheckForFutureConfirmedPortCallExists?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> GetAwaitingConfirmationsOnPortCallForVessel(string vesselId, CancellationToken cancellationToken)
+        public Task<VoyageSetupValidationDetails> GetAwaitingConfirmationsOnPortCallForVessel(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VoyageAPI/GetAwaitingConfirmationsOnPortCallForVessel?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<VoyageSetupValidationDetails>("api/v1/VoyageAPI/GetAwaitingConfirmationsOnPortCallForVessel?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
         public Task<object> GetBreakInPassagesList(object request, CancellationToken cancellationToken)
@@ -33,24 +39,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VoyageAPI/GetBreakInPassagesList", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> GetLinkedPortCallBreakDetails(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> GetLinkedPortCallBreakDetails(LinkedModuleDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VoyageAPI/GetLinkedPortCallBreakDetails", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, LinkedModuleDetailRequest>("api/v1/VoyageAPI/GetLinkedPortCallBreakDetails", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> GetLinkedPortCallHeaderDetails(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> GetLinkedPortCallHeaderDetails(LinkedModuleDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VoyageAPI/GetLinkedPortCallHeaderDetails", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, LinkedModuleDetailRequest>("api/v1/VoyageAPI/GetLinkedPortCallHeaderDetails", request, cancellationToken);
         }
 
-        public Task<object> GetOffHireVoyageReportList(object request, CancellationToken cancellationToken)
+        public Task<List<GetOffHireVoyageReportRespose>> GetOffHireVoyageReportList(GetOffHireVoyageReportRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VoyageAPI/GetOffHireVoyageReportList", request, cancellationToken);
+            return this.PostAsJSon<List<GetOffHireVoyageReportRespose>, GetOffHireVoyageReportRequest>("api/v1/VoyageAPI/GetOffHireVoyageReportList", request, cancellationToken);
         }
 
-        public Task<object> GetVoyageDashboardExtraInfoDetails(object request, CancellationToken cancellationToken)
+        public Task<List<DaughterCraftDetailsResponse>> GetVoyageDashboardExtraInfoDetails(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VoyageAPI/GetVoyageDashboardExtraInfoDetails", request, cancellationToken);
+            return this.PostAsJSon<List<DaughterCraftDetailsResponse>, object>("api/v1/VoyageAPI/GetVoyageDashboardExtraInfoDetails", request, cancellationToken);
         }
     }
 }

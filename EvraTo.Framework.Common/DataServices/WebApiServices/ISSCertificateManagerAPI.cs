@@ -1,5 +1,9 @@
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.Framework.Common.Model.Marine.CertificateManager;
+using EvraTo.Framework.Common.Model.Marine.DaughterCraft;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
@@ -11,26 +15,26 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSCertificateManagerAPI/GetCertificateListByVessel
         /// </summary>
-        Task<object> GetCertificateListByVessel(string vesselId, CancellationToken cancellationToken);
+        Task<List<CertificateDetailResponse>> GetCertificateListByVessel(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSCertificateManagerAPI/GetVesselCertificateForEdit
         /// </summary>
-        Task<object> GetVesselCertificateForEdit(string vesselCertificateId, CancellationToken cancellationToken);
+        Task<VescertificateDetails> GetVesselCertificateForEdit(string vesselCertificateId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSCertificateManagerAPI/IssueVesselCertificate
         /// </summary>
-        Task<object> IssueVesselCertificate(object saveCertificateRequest, CancellationToken cancellationToken);
+        Task<UpdateResponse<VescertificateDetails>> IssueVesselCertificate(object saveCertificateRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSCertificateManagerAPI/SaveMasterCertificate
         /// </summary>
-        Task<object> SaveMasterCertificate(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<VescertmasterDetails>> SaveMasterCertificate(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSCertificateManagerAPI/SaveVesselCertificate
         /// </summary>
-        Task<object> SaveVesselCertificate(object saveCertificateRequest, CancellationToken cancellationToken);
+        Task<UpdateResponse<VescertificateDetails>> SaveVesselCertificate(object saveCertificateRequest, CancellationToken cancellationToken);
     }
 }

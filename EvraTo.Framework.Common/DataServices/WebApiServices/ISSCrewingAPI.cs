@@ -2,8 +2,15 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.Crew;
+using EvraTo.Contracts.Custom.OfficeSafetyAnalysis;
 using EvraTo.DataServices.Shared;
+using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.DataServices.Shared.Contracts.Crew;
+using EvraTo.Framework.Common.Model.Crew;
+using EvraTo.Framework.Common.Model.CrewCompliance;
+using EvraTo.Framework.Common.Model.CrewFly2c;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
@@ -15,12 +22,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSCrewingAPI/CheckCrewExpenseAccountExists
         /// </summary>
-        Task<object> CheckCrewExpenseAccountExists(object request, CancellationToken cancellationToken);
+        Task<List<CrewAssignmentDetails>> CheckCrewExpenseAccountExists(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSCrewingAPI/CheckIsExpensePayrolCardAvailable
         /// </summary>
-        Task<object> CheckIsExpensePayrolCardAvailable(object request, CancellationToken cancellationToken);
+        Task<List<CrewAssignmentDetails>> CheckIsExpensePayrolCardAvailable(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSCrewingAPI/CopyComplianceTemplateDetails
@@ -30,7 +37,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSCrewingAPI/FetchAirportDetails
         /// </summary>
-        Task<object> FetchAirportDetails(String portId, CancellationToken cancellationToken);
+        Task<List<AirportDetails>> FetchAirportDetails(String portId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSCrewingAPI/FetchApsContributionGroupList
@@ -65,17 +72,17 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSCrewingAPI/GetCellMaintainerDetailsByType
         /// </summary>
-        Task<object> GetCellMaintainerDetailsByType(object request, CancellationToken cancellationToken);
+        Task<List<UserAssignedCoyDetails>> GetCellMaintainerDetailsByType(CellMaintainerTypesRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSCrewingAPI/GetComplianceTemplateDetailsById
         /// </summary>
-        Task<object> GetComplianceTemplateDetailsById(string templateId, CancellationToken cancellationToken);
+        Task<ComplianceTemplateMaintainerDetails> GetComplianceTemplateDetailsById(string templateId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSCrewingAPI/GetComplianceTemplateExcludedVesselDetails
         /// </summary>
-        Task<object> GetComplianceTemplateExcludedVesselDetails(string templateId, CancellationToken cancellationToken);
+        Task<List<ComplianceTemplateExcludedVesselDetails>> GetComplianceTemplateExcludedVesselDetails(string templateId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSCrewingAPI/GetComplianceTemplateMappedDocuments
@@ -85,7 +92,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSCrewingAPI/GetComplianceTemplateMappingsById
         /// </summary>
-        Task<object> GetComplianceTemplateMappingsById(string templateId, CancellationToken cancellationToken);
+        Task<ComplianceTemplateMaintainerMappings> GetComplianceTemplateMappingsById(string templateId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSCrewingAPI/GetComplianceTemplateReportingDetails
@@ -95,22 +102,22 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSCrewingAPI/GetComplianceTemplateVesselDetailsById
         /// </summary>
-        Task<object> GetComplianceTemplateVesselDetailsById(string templateId, CancellationToken cancellationToken);
+        Task<List<ComplianceTemplateVesselDetails>> GetComplianceTemplateVesselDetailsById(string templateId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSCrewingAPI/GetCrewDocumentType
         /// </summary>
-        Task<object> GetCrewDocumentType(object request, CancellationToken cancellationToken);
+        Task<List<CrewDocumentTypeLookup>> GetCrewDocumentType(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSCrewingAPI/GetCrewExpensesUserAssignedCoyDetails
         /// </summary>
-        Task<object> GetCrewExpensesUserAssignedCoyDetails(CancellationToken cancellationToken);
+        Task<List<UserAssignedCoyDetails>> GetCrewExpensesUserAssignedCoyDetails(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSCrewingAPI/GetCrewPolicyDetails
         /// </summary>
-        Task<object> GetCrewPolicyDetails(object identifier, object value, CancellationToken cancellationToken);
+        Task<List<CrewMOPoliciesDetails>> GetCrewPolicyDetails(object identifier, object value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSCrewingAPI/GetCrewPolicyDetailsCount
@@ -120,7 +127,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSCrewingAPI/GetCrewPolicyOrBriefingRecordExists
         /// </summary>
-        Task<object> GetCrewPolicyOrBriefingRecordExists(List<string> items, CancellationToken cancellationToken);
+        Task<List<CrewCloudDocumentForLineupDetail>> GetCrewPolicyOrBriefingRecordExists(List<string> items, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSCrewingAPI/GetCrewPoolMappedVesselDetails
@@ -130,17 +137,17 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSCrewingAPI/GetCrewProcessedExperienceAsync
         /// </summary>
-        Task<object> GetCrewProcessedExperienceAsync(object request, CancellationToken cancellationToken);
+        Task<ProcessedExperienceResponse> GetCrewProcessedExperienceAsync(ProcessedExperienceRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSCrewingAPI/GetCrewVesselDetails
         /// </summary>
-        Task<object> GetCrewVesselDetails(object filter, CancellationToken cancellationToken);
+        Task<List<CrewVesselDetail>> GetCrewVesselDetails(CrewVesselRequest filter, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSCrewingAPI/GetEmailTemplateSummary
         /// </summary>
-        Task<object> GetEmailTemplateSummary(CancellationToken cancellationToken);
+        Task<List<EvraTo.Framework.Common.Model.EmailTemplateDetail>> GetEmailTemplateSummary(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSCrewingAPI/GetFormTemplateDetail
@@ -150,22 +157,22 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSCrewingAPI/GetFormTemplateTypeDetail
         /// </summary>
-        Task<object> GetFormTemplateTypeDetail(string fttId, CancellationToken cancellationToken);
+        Task<CrewFormTemplateTypeDetail> GetFormTemplateTypeDetail(string fttId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSCrewingAPI/GetFormTemplateTypeLookup
         /// </summary>
-        Task<object> GetFormTemplateTypeLookup(bool value, CancellationToken cancellationToken);
+        Task<List<CrewFormTemplateTypeLookup>> GetFormTemplateTypeLookup(bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSCrewingAPI/GetFormTemplateTypeSummary
         /// </summary>
-        Task<object> GetFormTemplateTypeSummary(string fttId, CancellationToken cancellationToken);
+        Task<List<CrewFormTemplateTypeSummary>> GetFormTemplateTypeSummary(string fttId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSCrewingAPI/GetMOCrewAPSValidationDetail
         /// </summary>
-        Task<object> GetMOCrewAPSValidationDetail(object identifier, CancellationToken cancellationToken);
+        Task<List<CrewMoAPSValidationDetail>> GetMOCrewAPSValidationDetail(object identifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSCrewingAPI/GetMOCrewAPSValidationDetailCount
@@ -195,12 +202,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSCrewingAPI/GetPayScaleHeaderSummaryPaged
         /// </summary>
-        Task<PagedResponse<List<Lookup>>> GetPayScaleHeaderSummaryPaged(object searchRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<Lookup>>> GetPayScaleHeaderSummaryPaged(PayScaleHeaderSearchRequest searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSCrewingAPI/GetPortAirportDetails
         /// </summary>
-        Task<object> GetPortAirportDetails(object portAirportRequest, CancellationToken cancellationToken);
+        Task<List<PortAirportDetails>> GetPortAirportDetails(object portAirportRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSCrewingAPI/SaveAttributeGroupDetail
@@ -215,7 +222,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSCrewingAPI/SaveComplianceTemplateDetails
         /// </summary>
-        Task<string> SaveComplianceTemplateDetails(object details, CancellationToken cancellationToken);
+        Task<string> SaveComplianceTemplateDetails(ComplianceTemplateMaintainerDetailsForSave details, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSCrewingAPI/SaveFormTemplateDetail
@@ -225,7 +232,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSCrewingAPI/SaveFormTemplateTypeDetail
         /// </summary>
-        Task<object> SaveFormTemplateTypeDetail(object typeDetail, CancellationToken cancellationToken);
+        Task<UpdateResponse<CrewFormTemplateTypeDetail>> SaveFormTemplateTypeDetail(CrewFormTemplateTypeDetail typeDetail, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSCrewingAPI/SavePayScaleHeaderSeniorityRates
@@ -240,12 +247,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSCrewingAPI/SearchCrewFormTemplates
         /// </summary>
-        Task<object> SearchCrewFormTemplates(object searchRequest, CancellationToken cancellationToken);
+        Task<CrewFormTemplateSummary> SearchCrewFormTemplates(object searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSCrewingAPI/SearchTrainingMatrixTemplates
         /// </summary>
-        Task<object> SearchTrainingMatrixTemplates(object searchRequest, CancellationToken cancellationToken);
+        Task<ComplianceTemplateSummary> SearchTrainingMatrixTemplates(object searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSCrewingAPI/ValidateAttributeDetail
@@ -260,6 +267,6 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSCrewingAPI/ValidateCrewInCompatibility
         /// </summary>
-        Task<object> ValidateCrewInCompatibility(object incompatibilityRequestList, CancellationToken cancellationToken);
+        Task<CheckCrewApprovalPermissionResponse> ValidateCrewInCompatibility(List<CrewInCompatibilityDetailRequest> incompatibilityRequestList, CancellationToken cancellationToken);
     }
 }

@@ -1,8 +1,13 @@
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.DefectManager;
+using EvraTo.Contracts.Custom.Drydock;
+using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.Framework.Common.Model.Marine.DefectManager;
+using EvraTo.Framework.Common.Model.Marine.VesselOperationalIndex;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
@@ -14,17 +19,17 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSDefectManagerAPI/DeleteDefectWorkOrder
         /// </summary>
-        Task<object> DeleteDefectWorkOrder(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<CloseVoiRatingRequest>> DeleteDefectWorkOrder(List<DeleteDefectWorkOrderRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSDefectManagerAPI/GetDefectApproveRescheduleControlRights
         /// </summary>
-        Task<List<string>> GetDefectApproveRescheduleControlRights(object request, CancellationToken cancellationToken);
+        Task<List<string>> GetDefectApproveRescheduleControlRights(DefectWorkflowRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSDefectManagerAPI/GetDefectCorrectiveActionLinkedRequisitionDetails
         /// </summary>
-        Task<object> GetDefectCorrectiveActionLinkedRequisitionDetails(string dwoId, CancellationToken cancellationToken);
+        Task<List<DefectRequisition>> GetDefectCorrectiveActionLinkedRequisitionDetails(string dwoId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSDefectManagerAPI/GetDefectDashboardDetail
@@ -34,12 +39,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSDefectManagerAPI/GetDefectOpenActions
         /// </summary>
-        Task<object> GetDefectOpenActions(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<DefectOpenActionsResponse>>> GetDefectOpenActions(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSDefectManagerAPI/GetDefectRescheduleRules
         /// </summary>
-        Task<object> GetDefectRescheduleRules(object request, CancellationToken cancellationToken);
+        Task<List<DefectRescheduleRulesResponse>> GetDefectRescheduleRules(DefectRescheduleRulesRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSDefectManagerAPI/GetDefectWorkOrderDetailsForHistoryId
@@ -49,12 +54,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSDefectManagerAPI/GetDefectWorkOrderStatistics
         /// </summary>
-        Task<object> GetDefectWorkOrderStatistics(string vesselId, CancellationToken cancellationToken);
+        Task<List<DefectWorkOrderStatistic>> GetDefectWorkOrderStatistics(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSDefectManagerAPI/GetLinkedDefectCorrectiveActionDetails
         /// </summary>
-        Task<object> GetLinkedDefectCorrectiveActionDetails(object request, CancellationToken cancellationToken);
+        Task<List<LinkedDefectCorrectiveActionResponse>> GetLinkedDefectCorrectiveActionDetails(LinkedDefectCorrectiveActionRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSDefectManagerAPI/GetLinkedDefectIdsForInsurance
@@ -64,27 +69,27 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSDefectManagerAPI/GetLinkedInspectionDefectDetails
         /// </summary>
-        Task<object> GetLinkedInspectionDefectDetails(object request, CancellationToken cancellationToken);
+        Task<List<LinkedDefectFindingsResponse>> GetLinkedInspectionDefectDetails(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSDefectManagerAPI/GetMappedRequisition
         /// </summary>
-        Task<object> GetMappedRequisition(string dwoId, CancellationToken cancellationToken);
+        Task<List<DefectRequisition>> GetMappedRequisition(string dwoId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSDefectManagerAPI/GetRelatedDefectList
         /// </summary>
-        Task<object> GetRelatedDefectList(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<RelatedDefectListResponse>>> GetRelatedDefectList(RelatedDefectListRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSDefectManagerAPI/GetReportWorkDoneLastReopenDetail
         /// </summary>
-        Task<object> GetReportWorkDoneLastReopenDetail(string vesselId, string dwoId, CancellationToken cancellationToken);
+        Task<List<DefectAuditLogDetail>> GetReportWorkDoneLastReopenDetail(string vesselId, string dwoId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSDefectManagerAPI/ReopenReportedDefectWorkOrder
         /// </summary>
-        Task<UpdateResponse<bool>> ReopenReportedDefectWorkOrder(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> ReopenReportedDefectWorkOrder(ReopenReportedDefectWorkOrderRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSDefectManagerAPI/SetRequireCOCApprovalForDefect
@@ -94,7 +99,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSDefectManagerAPI/ValidateDefectCorrectiveAction
         /// </summary>
-        Task<object> ValidateDefectCorrectiveAction(object request, CancellationToken cancellationToken);
+        Task<ValidateDefectCorrectiveActionResponse> ValidateDefectCorrectiveAction(ValidateDefectCorrectiveActionRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSDefectManagerAPI/ValidateRequireCOCApprovalRequest

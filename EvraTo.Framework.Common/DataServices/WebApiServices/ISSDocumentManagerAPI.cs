@@ -1,6 +1,8 @@
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.Framework.Common.Model.DocumentManager;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
@@ -27,12 +29,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSDocumentManagerAPI/GetCurrentFileVersion
         /// </summary>
-        Task<object> GetCurrentFileVersion(string dmfId, CancellationToken cancellationToken);
+        Task<DocumentManagerFileCommentRequest> GetCurrentFileVersion(string dmfId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSDocumentManagerAPI/GetDocManFolderHierarchyForOffice
         /// </summary>
-        Task<object> GetDocManFolderHierarchyForOffice(object request, CancellationToken cancellationToken);
+        Task<object> GetDocManFolderHierarchyForOffice(DocumentManagerSearchRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSDocumentManagerAPI/GetDocManFolderMappedRoles
@@ -42,12 +44,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSDocumentManagerAPI/GetDocumenLinkingFolders
         /// </summary>
-        Task<object> GetDocumenLinkingFolders(object request, object cancel);
+        Task<List<DocManFolderResponse>> GetDocumenLinkingFolders(DocManFolderGetRequest request, object cancel);
 
         /// <summary>
         /// POST api/v1/SSDocumentManagerAPI/GetDocumentBreadCrumb
         /// </summary>
-        Task<object> GetDocumentBreadCrumb(object request, CancellationToken cancellationToken = default);
+        Task<List<DocumentManagerBreadCrumbResponse>> GetDocumentBreadCrumb(DocumentManagerBreadCrumbRequest request, CancellationToken cancellationToken = default);
 
         /// <summary>
         /// POST api/v1/SSDocumentManagerAPI/GetDocumentManagerFolderHierarchyDetail
@@ -62,17 +64,17 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSDocumentManagerAPI/GetFolderStructureForOfficeByFolderId
         /// </summary>
-        Task<object> GetFolderStructureForOfficeByFolderId(object searchRequest, CancellationToken cancellationToken);
+        Task<object> GetFolderStructureForOfficeByFolderId(DocumentManagerSearchRequest searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSDocumentManagerAPI/GetFolderStructureForVesselByFolderId
         /// </summary>
-        Task<object> GetFolderStructureForVesselByFolderId(object request, CancellationToken cancellationToken);
+        Task<List<VesselDocManDirectoryResponse>> GetFolderStructureForVesselByFolderId(DocumentManagerSearchRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSDocumentManagerAPI/GetLastPublishedFileVersionDetails
         /// </summary>
-        Task<object> GetLastPublishedFileVersionDetails(string dmfId, CancellationToken cancellationToken);
+        Task<DocumentManagerFileCommentRequest> GetLastPublishedFileVersionDetails(string dmfId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSDocumentManagerAPI/GetLatestEttId
@@ -82,7 +84,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSDocumentManagerAPI/GetLinkedDocumentManagerDetails
         /// </summary>
-        Task<object> GetLinkedDocumentManagerDetails(object request, CancellationToken cancellationToken);
+        Task<List<LinkedDocumentManagerResponse>> GetLinkedDocumentManagerDetails(LinkedDocumentManagerRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSDocumentManagerAPI/GetParentFolderVesselMappings
@@ -107,12 +109,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSDocumentManagerAPI/SaveDocumentManagerFolderDetails
         /// </summary>
-        Task<object> SaveDocumentManagerFolderDetails(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<DocumentManagerFolderDetailsResponse>> SaveDocumentManagerFolderDetails(DocumentManagerFolderDetailsResponse entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSDocumentManagerAPI/SaveDocumentManagerVersionDetails
         /// </summary>
-        Task<object> SaveDocumentManagerVersionDetails(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<DocumentManagerFileCommentRequest>> SaveDocumentManagerVersionDetails(DocumentManagerFileCommentRequest entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSDocumentManagerAPI/SaveFolderVesselMappingsToFiles

@@ -1,5 +1,7 @@
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Framework.Common.Model.Marine.DrillCampaignMaintainer;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
@@ -11,6 +13,6 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSDrillCampaignMaintainerAPI/GetLinkedDrillCampaignDetails
         /// </summary>
-        Task<object> GetLinkedDrillCampaignDetails(object request, CancellationToken cancellationToken);
+        Task<List<LinkedDrillCampaignResponse>> GetLinkedDrillCampaignDetails(LinkedDrillCampaignRequest request, CancellationToken cancellationToken);
     }
 }

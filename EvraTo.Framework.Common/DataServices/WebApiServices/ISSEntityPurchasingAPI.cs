@@ -1,5 +1,7 @@
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Framework.Common.Model.Finance;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
@@ -11,6 +13,6 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSEntityPurchasingAPI/GetEntityProductParentDetails
         /// </summary>
-        Task<object> GetEntityProductParentDetails(object request, CancellationToken cancellationToken);
+        Task<List<EntityProductResponse>> GetEntityProductParentDetails(EntityProductRequest request, CancellationToken cancellationToken);
     }
 }

@@ -2,10 +2,19 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.Accounts;
+using EvraTo.Contracts.Custom.Document;
+using EvraTo.Contracts.DtoClasses;
 using EvraTo.DataServices.Shared;
+using EvraTo.DataServices.Shared.Common;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
 using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.DataServices.Shared.Contracts.Query;
+using EvraTo.Framework.Common.Model.Accounts;
+using EvraTo.Framework.Common.Model.Common;
+using EvraTo.Framework.Common.Model.DocumentAPI;
+using EvraTo.Framework.Common.Model.Finance;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
@@ -32,7 +41,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSFinanceAPI/ChangeConsolidatedVesSalesInvoiceAttribute
         /// </summary>
-        Task<Dictionary<string, List<string>>> ChangeConsolidatedVesSalesInvoiceAttribute(object request, CancellationToken cancellationToken);
+        Task<Dictionary<string, List<string>>> ChangeConsolidatedVesSalesInvoiceAttribute(ChangeAttributesForSalesRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSFinanceAPI/CheckBankFileAvailableforUser
@@ -57,7 +66,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSFinanceAPI/ConfirmSeafarerRecoveryCreditReceived
         /// </summary>
-        Task<object> ConfirmSeafarerRecoveryCreditReceived(List<string> recoveryIds, CancellationToken cancellationToken);
+        Task<PagedResponse<List<AcccompanyAuxMain>>> ConfirmSeafarerRecoveryCreditReceived(List<string> recoveryIds, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/CopyConsolidatedPrepaymentVoucherDocProcess
@@ -112,7 +121,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSFinanceAPI/FetchOCRSeafarerRecoveryDetailsPaged
         /// </summary>
-        Task<object> FetchOCRSeafarerRecoveryDetailsPaged(object searchRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<EntSeafarerRecoveriesDetailsResponse>>> FetchOCRSeafarerRecoveryDetailsPaged(object searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/FetchSeafarerRecoveryDuplicateDetails
@@ -127,7 +136,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GenerateDocIdForPurchInv
         /// </summary>
-        Task<string> GenerateDocIdForPurchInv(object invoiceHdrRequest, CancellationToken cancellationToken);
+        Task<string> GenerateDocIdForPurchInv(InvoiceHdrRequest invoiceHdrRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetAPSBankFileJVDetails
@@ -142,17 +151,17 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSFinanceAPI/GetAccCompanyAutoAccountDetail
         /// </summary>
-        Task<object> GetAccCompanyAutoAccountDetail(string accountingCompanyId, CancellationToken cancellationToken);
+        Task<AccCompanyAutoAccountResponse> GetAccCompanyAutoAccountDetail(string accountingCompanyId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSFinanceAPI/GetAccCompanyHierarchyDetail
         /// </summary>
-        Task<object> GetAccCompanyHierarchyDetail(string accountingCompanyId, bool value, CancellationToken cancellationToken);
+        Task<List<AccCompanyHierarchyResponse>> GetAccCompanyHierarchyDetail(string accountingCompanyId, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetAccounCodeDetailOfDetailLines
         /// </summary>
-        Task<object> GetAccounCodeDetailOfDetailLines(object request, CancellationToken cancellationToken);
+        Task<List<InvoiceApprovalResult>> GetAccounCodeDetailOfDetailLines(AccountDetailsForApproveRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetAccountInfoByVoucher
@@ -167,12 +176,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetApproveNonPOAccountLimitDetails
         /// </summary>
-        Task<object> GetApproveNonPOAccountLimitDetails(object request, CancellationToken cancellationToken);
+        Task<List<InvoiceApprovalResult>> GetApproveNonPOAccountLimitDetails(ApproveNonPOAccountLimitDetailsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetAtcCodeDetails
         /// </summary>
-        Task<object> GetAtcCodeDetails(object searchRequest, CancellationToken cancellationToken);
+        Task<object> GetAtcCodeDetails(AtcCodeSearchReq searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSFinanceAPI/GetCPConsolidatedPendingInvCountDeptwise
@@ -192,7 +201,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetCompleteAuxCode
         /// </summary>
-        Task<object> GetCompleteAuxCode(object request, CancellationToken cancellationToken);
+        Task<object> GetCompleteAuxCode(CompleteAuxCodeRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetConsInvoiceComparatorInvDetails
@@ -212,7 +221,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetConsolidatedGLVoucherCount
         /// </summary>
-        Task<object> GetConsolidatedGLVoucherCount(object request, CancellationToken cancellationToken);
+        Task<object> GetConsolidatedGLVoucherCount(ConsolidatedGLVoucherCountRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetConsolidatedGLVoucherDetails
@@ -222,7 +231,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetConsolidatedGLVoucherMapping
         /// </summary>
-        Task<object> GetConsolidatedGLVoucherMapping(object request, CancellationToken cancellationToken);
+        Task<ConsolidatedGLVoucherMappingResponse> GetConsolidatedGLVoucherMapping(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSFinanceAPI/GetConsolidatedPrepaymentsCount
@@ -232,12 +241,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSFinanceAPI/GetConsolidatedSalesInvoiceDetailByInvId
         /// </summary>
-        Task<object> GetConsolidatedSalesInvoiceDetailByInvId(object invoiceId, CancellationToken cancellationToken);
+        Task<InvoiceTemporaryHeader> GetConsolidatedSalesInvoiceDetailByInvId(object invoiceId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSFinanceAPI/GetConsolidatedVesselSalesInvoiceById
         /// </summary>
-        Task<object> GetConsolidatedVesselSalesInvoiceById(string invoiceHeaderId, CancellationToken cancellationToken);
+        Task<ConsolidatedVessInvoiceHeaderResponse> GetConsolidatedVesselSalesInvoiceById(string invoiceHeaderId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSFinanceAPI/GetCrewServiceType
@@ -247,37 +256,37 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSFinanceAPI/GetDefferedIncomeMappedAcc
         /// </summary>
-        Task<object> GetDefferedIncomeMappedAcc(object supplierAccountingCompanyId, CancellationToken cancellationToken);
+        Task<List<EvraTo.Framework.Common.Model.DefferedMappedAccount>> GetDefferedIncomeMappedAcc(object supplierAccountingCompanyId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetEntAccountBalanceForAccCompany
         /// </summary>
-        Task<object> GetEntAccountBalanceForAccCompany(object entAccountBalancesPagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<AccountBalanceDetail>>> GetEntAccountBalanceForAccCompany(object entAccountBalancesPagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetEntPurchLedgerGroup
         /// </summary>
-        Task<object> GetEntPurchLedgerGroup(object pagedRequest, CancellationToken cancellationToken);
+        Task<object> GetEntPurchLedgerGroup(PurchLedgerInvSearchPagedRequest pagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetEntPurchLedgerInvDetails
         /// </summary>
-        Task<PagedResponse<List<PurchaseLedgerInvoiceDetail>>> GetEntPurchLedgerInvDetails(object pagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<PurchaseLedgerInvoiceDetail>>> GetEntPurchLedgerInvDetails(PurchLedgerInvSearchPagedRequest pagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetEntPurchLedgerInvSupplierDetails
         /// </summary>
-        Task<object> GetEntPurchLedgerInvSupplierDetails(object crAcc_Pagedrequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<EntPurchaseLedgerInvoiceDetailResponse>>> GetEntPurchLedgerInvSupplierDetails(PurchLedgerInvSearchPagedRequest crAcc_Pagedrequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetEntRechargeRecoveryLines
         /// </summary>
-        Task<object> GetEntRechargeRecoveryLines(object entRechargeRecoveryLinesRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<EntityRechargeRecoveryLinesResult>>> GetEntRechargeRecoveryLines(object entRechargeRecoveryLinesRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetEntRechargeRecoverySummary
         /// </summary>
-        Task<object> GetEntRechargeRecoverySummary(object entRechargeRecoverySummeryRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<EntityRechargeRecoverySummaryResult>>> GetEntRechargeRecoverySummary(object entRechargeRecoverySummeryRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSFinanceAPI/GetEntSalesInvRoutingByCoyId
@@ -287,17 +296,17 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetEntSalesLedgerGroup
         /// </summary>
-        Task<PagedResponse<List<SalesLedgerGroupDetail>>> GetEntSalesLedgerGroup(object pagedReq, CancellationToken cancellationToken);
+        Task<PagedResponse<List<SalesLedgerGroupDetail>>> GetEntSalesLedgerGroup(SalesLedgerInvPagedRequest pagedReq, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetEntSalesLedgerInvCustomers
         /// </summary>
-        Task<object> GetEntSalesLedgerInvCustomers(object salesLedgerInvPagedRequest, CancellationToken cancellationToken);
+        Task<object> GetEntSalesLedgerInvCustomers(SalesLedgerInvPagedRequest salesLedgerInvPagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetEntSalesLedgerInvoices
         /// </summary>
-        Task<object> GetEntSalesLedgerInvoices(object req, CancellationToken cancellationToken);
+        Task<object> GetEntSalesLedgerInvoices(SalesLedgerInvPagedRequest req, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetEntityCostApprovalDetails
@@ -312,12 +321,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetEntityPurchLedgerInvoiceList
         /// </summary>
-        Task<object> GetEntityPurchLedgerInvoiceList(object purchaseLedgerSearchRequest, CancellationToken cancellationToken);
+        Task<object> GetEntityPurchLedgerInvoiceList(PurchLedgerInvSearchPagedRequest purchaseLedgerSearchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetEntitySalesLedgerGroupInvoices
         /// </summary>
-        Task<PagedResponse<List<SalesLedgerInvoiceDetail>>> GetEntitySalesLedgerGroupInvoices(object pagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<SalesLedgerInvoiceDetail>>> GetEntitySalesLedgerGroupInvoices(SalesLedgerInvPagedRequest pagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetEntityTransactionsByAccountCode
@@ -332,7 +341,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSFinanceAPI/GetFRDetailsForVocuher
         /// </summary>
-        Task<object> GetFRDetailsForVocuher(object frmId, CancellationToken cancellationToken);
+        Task<FrJournalVesDetRes> GetFRDetailsForVocuher(object frmId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetFRVesselsByFrdId
@@ -342,22 +351,22 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSFinanceAPI/GetFinanceBatchDetailList
         /// </summary>
-        Task<object> GetFinanceBatchDetailList(object batchProcessId, CancellationToken cancellationToken);
+        Task<List<FinanceBatchDetailResponse>> GetFinanceBatchDetailList(object batchProcessId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetFinanceBatchList
         /// </summary>
-        Task<object> GetFinanceBatchList(object searchRequest, CancellationToken cancellationToken);
+        Task<List<FinanceBatchResponse>> GetFinanceBatchList(object searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetFrJournalVesselDetails
         /// </summary>
-        Task<object> GetFrJournalVesselDetails(object req, CancellationToken cancellationToken);
+        Task<List<FrJournalVesDetRes>> GetFrJournalVesselDetails(object req, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSFinanceAPI/GetFundDetailByVoucherAndCoy
         /// </summary>
-        Task<object> GetFundDetailByVoucherAndCoy(string coyId, string vouher, CancellationToken cancellationToken);
+        Task<FrJournalVesDetRes> GetFundDetailByVoucherAndCoy(string coyId, string vouher, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSFinanceAPI/GetFundReqSelectedMemoDetails
@@ -392,12 +401,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetHOBBatchCustomerDetails
         /// </summary>
-        Task<object> GetHOBBatchCustomerDetails(object hOBBatchCustDetRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<HOBBatchCustomerDetails>>> GetHOBBatchCustomerDetails(HOBBatchCustDetRequest hOBBatchCustDetRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetHOBBatchHdrDetails
         /// </summary>
-        Task<object> GetHOBBatchHdrDetails(object batchSearchRequest, CancellationToken cancellationToken);
+        Task<List<HOBBatchHdrDetails>> GetHOBBatchHdrDetails(object batchSearchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetHOBBillingInputDetails
@@ -412,7 +421,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetHOBBillingLinesByHBIId
         /// </summary>
-        Task<object> GetHOBBillingLinesByHBIId(object req, CancellationToken cancellationToken);
+        Task<List<HOBBillingLinesByHBIIdResponse>> GetHOBBillingLinesByHBIId(HOBBillingLinesByHBIIdReq req, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSFinanceAPI/GetHOBDescOrder
@@ -427,7 +436,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetInterCoVoucherDetails
         /// </summary>
-        Task<object> GetInterCoVoucherDetails(object request, CancellationToken cancellationToken);
+        Task<AccCompanyDetail> GetInterCoVoucherDetails(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetInvHdrDetails
@@ -442,12 +451,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetLedgerClosingAutoScheduleNotificationDetails
         /// </summary>
-        Task<object> GetLedgerClosingAutoScheduleNotificationDetails(object ledgerClosingAutoScheduleNotificationDetail, CancellationToken cancellationToken);
+        Task<List<LedgerClosingAutoScheduleNotificationDetailResponse>> GetLedgerClosingAutoScheduleNotificationDetails(object ledgerClosingAutoScheduleNotificationDetail, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSFinanceAPI/GetMasterTemplateEditFetchQuery
         /// </summary>
-        Task<object> GetMasterTemplateEditFetchQuery(string hmiId, CancellationToken cancellationToken);
+        Task<SaveAutoMasterInvoiceRequest> GetMasterTemplateEditFetchQuery(string hmiId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetMasterTemplateList
@@ -462,17 +471,17 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetParentAccCompanysForUser
         /// </summary>
-        Task<List<AccountingCompanyPreview>> GetParentAccCompanysForUser(object request, CancellationToken cancellationToken);
+        Task<List<AccountingCompanyPreview>> GetParentAccCompanysForUser(AccountingCompanySearchRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetParentAccountingCompany
         /// </summary>
-        Task<object> GetParentAccountingCompany(object searchRequest, CancellationToken cancellationToken);
+        Task<object> GetParentAccountingCompany(ParentAccountingCompanyRequest searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetRNRAndHOBDetailsPaged
         /// </summary>
-        Task<object> GetRNRAndHOBDetailsPaged(object rnrHobRequest, CancellationToken cancellationToken);
+        Task<object> GetRNRAndHOBDetailsPaged(RNRAndHOBDetailsPagedRequest rnrHobRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetRNRAndHOBSummaryPaged
@@ -480,9 +489,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         Task<object> GetRNRAndHOBSummaryPaged(object rnrSummaryRequest, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/SSFinanceAPI/GetRelatedAccountingCompanyDetails
+        /// POST api/v1/SSFinanceAPI/GetRelatedAccountingCompanyDetails
         /// </summary>
-        Task<object> GetRelatedAccountingCompanyDetails(object searchRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<RelatedAccountingCompanyResponse>>> GetRelatedAccountingCompanyDetails(RelatedAccountingCompanyRequest searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetSalesGroupedInvoiceConsolidatedDetails
@@ -492,7 +501,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetSalesInvConsAwaitingApprovalCount
         /// </summary>
-        Task<int?> GetSalesInvConsAwaitingApprovalCount(object request, CancellationToken cancellationToken);
+        Task<int?> GetSalesInvConsAwaitingApprovalCount(SalesInvAwaitingApprovalCountRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetSalesInvoiceConsolidatedDetails
@@ -502,12 +511,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetSalesInvoiceDetail
         /// </summary>
-        Task<object> GetSalesInvoiceDetail(object pagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<SalesInvoiceDetail>>> GetSalesInvoiceDetail(SalesInvoiceDetailPagedRequest pagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetSalesLedgerConsolidatedInvByCustomer
         /// </summary>
-        Task<object> GetSalesLedgerConsolidatedInvByCustomer(object pagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<SalesInvoiceConsolidatedDetail>>> GetSalesLedgerConsolidatedInvByCustomer(object pagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSFinanceAPI/GetSeafarerRecoveryAuditLogsByFcrId
@@ -522,12 +531,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSFinanceAPI/GetSeafarerRecoveryDetailsForConsume
         /// </summary>
-        Task<object> GetSeafarerRecoveryDetailsForConsume(string indId, object inhId, CancellationToken cancellationToken);
+        Task<List<SeafarerRecoveryDetailsForConsumeResponse>> GetSeafarerRecoveryDetailsForConsume(string indId, object inhId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetSeafarerRecoverySuspenseJournals
         /// </summary>
-        Task<object> GetSeafarerRecoverySuspenseJournals(object searchRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<SuspenseJournalResponse>>> GetSeafarerRecoverySuspenseJournals(object searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSFinanceAPI/GetTransactionConsDetails
@@ -542,7 +551,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetVesPurchLedgerConsolidatedInvoiceList
         /// </summary>
-        Task<object> GetVesPurchLedgerConsolidatedInvoiceList(object searchRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<VesPurLedConsInvoiceListResponse>>> GetVesPurchLedgerConsolidatedInvoiceList(object searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSFinanceAPI/GetVesselCashAccountDocument
@@ -552,17 +561,17 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetVesselCashAccountOverviewDetailsPaged
         /// </summary>
-        Task<object> GetVesselCashAccountOverviewDetailsPaged(object searchRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<VesselCashAccountResponse>>> GetVesselCashAccountOverviewDetailsPaged(object searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSFinanceAPI/GetVesselManagementDetails
         /// </summary>
-        Task<object> GetVesselManagementDetails(string selectedAuxId, CancellationToken cancellationToken);
+        Task<VesselManagementDetailsResponse> GetVesselManagementDetails(string selectedAuxId, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/SSFinanceAPI/GetVouchersSummaryList
+        /// POST api/v1/SSFinanceAPI/GetVouchersSummaryList
         /// </summary>
-        Task<PagedResponse<List<VoucherSummary>>> GetVouchersSummaryList(object searchFilterApi, CancellationToken cancellationToken);
+        Task<PagedResponse<List<VoucherSummary>>> GetVouchersSummaryList(SearchVoucherRequestPaged searchFilterApi, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/IsValidForWithholdingTax
@@ -572,7 +581,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSFinanceAPI/IssueVesselSalesInvoiceConsolidated
         /// </summary>
-        Task<int?> IssueVesselSalesInvoiceConsolidated(object issueRequest, CancellationToken cancellationToken);
+        Task<int?> IssueVesselSalesInvoiceConsolidated(IssueSalesInvoiceBatchRequest issueRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/LinkSeafarerRecoveriesToInvDetails
@@ -587,12 +596,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSFinanceAPI/SaveAutoMasterInvPeriodDesc
         /// </summary>
-        Task<bool> SaveAutoMasterInvPeriodDesc(object request, CancellationToken cancellationToken);
+        Task<ShipSureDocumentDownloadResponse> SaveAutoMasterInvPeriodDesc(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/SaveAutoMasterInvoice
         /// </summary>
-        Task<object> SaveAutoMasterInvoice(object request, CancellationToken cancellationToken);
+        Task<SaveAutoMasterInvoiceRequest> SaveAutoMasterInvoice(SaveAutoMasterInvoiceRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/SaveCompleteAuxCode
@@ -602,7 +611,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSFinanceAPI/SaveConsolidatedVesselSalesInvoice
         /// </summary>
-        Task<object> SaveConsolidatedVesselSalesInvoice(object request, CancellationToken cancellationToken);
+        Task<ConsolidatedPostingResult> SaveConsolidatedVesselSalesInvoice(ConsolidatedVessInvoiceHeaderRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/SaveDefaultHfmDetails
@@ -612,12 +621,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSFinanceAPI/SaveDeferredIncomeGroup
         /// </summary>
-        Task<object> SaveDeferredIncomeGroup(object entity, CancellationToken cancellationToken);
+        Task<object> SaveDeferredIncomeGroup(AddEditDeferredIncomeGroupRequest entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/SaveFRVoucherMapping
         /// </summary>
-        Task<bool> SaveFRVoucherMapping(object request, CancellationToken cancellationToken);
+        Task<bool> SaveFRVoucherMapping(FRVoucherMappingRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/SaveHOBDescOrder
@@ -642,17 +651,17 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSFinanceAPI/SaveIntercoGeneralLedgerVoucher
         /// </summary>
-        Task<object> SaveIntercoGeneralLedgerVoucher(object request, CancellationToken cancellationToken);
+        Task<AccCompanyDetail> SaveIntercoGeneralLedgerVoucher(IntercoGeneralLedgerVoucherRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/SaveInvoiceExcludeOpexDetails
         /// </summary>
-        Task<object> SaveInvoiceExcludeOpexDetails(object request, CancellationToken cancellationToken);
+        Task<List<InvExclNOSaveResponse>> SaveInvoiceExcludeOpexDetails(List<InvoiceExcludeOpexDetailsRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/SaveInvoicePaymentPromisedDate
         /// </summary>
-        Task<bool> SaveInvoicePaymentPromisedDate(object promiseDateReq, CancellationToken cancellationToken);
+        Task<bool> SaveInvoicePaymentPromisedDate(PromiseDateRequest promiseDateReq, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/SaveOCRSeafarerRecoveryDetails
@@ -667,12 +676,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSFinanceAPI/SearchCompanies
         /// </summary>
-        Task<object> SearchCompanies(object companySearchPagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<CompanySearchResponse>>> SearchCompanies(CompanySearchPagedRequest companySearchPagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/UpdateCloudStatusForInvoiceDocument
         /// </summary>
-        Task<bool> UpdateCloudStatusForInvoiceDocument(object request, CancellationToken cancellationToken);
+        Task<bool> UpdateCloudStatusForInvoiceDocument(CloudStatusForInvoiceDocumentRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/UpdateCrewAccountHeaderVocuher
@@ -682,17 +691,17 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSFinanceAPI/ValidateEntityVoucherDetails
         /// </summary>
-        Task<object> ValidateEntityVoucherDetails(string detailAccountRequest, object coyId, object permission, CancellationToken cancellationToken);
+        Task<ValidateVesselVoucherDetailsResponse> ValidateEntityVoucherDetails(string detailAccountRequest, object coyId, object permission, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/ValidateHomeServer
         /// </summary>
-        Task<UpdateResponse<string>> ValidateHomeServer(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<string>> ValidateHomeServer(List<EvraTo.Framework.Common.Model.APILookup> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/ValidateInterCoImportVoucherDetails
         /// </summary>
-        Task<object> ValidateInterCoImportVoucherDetails(object request, CancellationToken cancellationToken);
+        Task<ValidateInterCoVoucherImportDetailsResponse> ValidateInterCoImportVoucherDetails(ValidateInterCoVoucherImportDetailsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSFinanceAPI/ValidateVCAInvoiceGenerationV2
@@ -702,6 +711,6 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSFinanceAPI/ValidateVesselVoucherDetails
         /// </summary>
-        Task<object> ValidateVesselVoucherDetails(object request, CancellationToken cancellationToken);
+        Task<ValidateInterCoVoucherImportDetailsResponse> ValidateVesselVoucherDetails(ValidateVesselVoucherDetailsRequest request, CancellationToken cancellationToken);
     }
 }

@@ -1,5 +1,7 @@
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.Framework.Common.Model.Marine.InsuranceClaim;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
@@ -11,11 +13,11 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSInsuranceClaimAPI/GetInsuranceClaimDamageReport
         /// </summary>
-        Task<object> GetInsuranceClaimDamageReport(object request, CancellationToken cancellationToken);
+        Task<InsuranceClaimDamageDetailsResponse> GetInsuranceClaimDamageReport(InsuranceClaimDamageReportRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSInsuranceClaimAPI/SaveInsuranceClaimDamageReport
         /// </summary>
-        Task<object> SaveInsuranceClaimDamageReport(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<InsuranceClaimDamageDetailsResponse>> SaveInsuranceClaimDamageReport(object entity, CancellationToken cancellationToken);
     }
 }

@@ -1,8 +1,40 @@
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.Common;
+using EvraTo.Contracts.Custom.HotelDefectManager;
+using EvraTo.Contracts.Custom.JobSafetyAnalysis;
+using EvraTo.Contracts.Custom.PlannedMaintenance;
+using EvraTo.Contracts.Custom.Risk_Assessment;
+using EvraTo.Contracts.Custom.VoyageReporting;
+using EvraTo.Contracts.Dtos;
+using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
-using EvraTo.Framework.Common.ModuleNavigation.DefectManager;
+using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.DataServices.Shared.Contracts.Vessel;
+using EvraTo.DataServices.Shared.Enumerations.Vessel;
+using EvraTo.Framework.Common.Model.Accounts;
+using EvraTo.Framework.Common.Model.Marine;
+using EvraTo.Framework.Common.Model.Marine.Common;
+using EvraTo.Framework.Common.Model.Marine.DefectManager;
+using EvraTo.Framework.Common.Model.Marine.EPermitMaintainer;
+using EvraTo.Framework.Common.Model.Marine.Eforms;
+using EvraTo.Framework.Common.Model.Marine.EnvironmentManager;
+using EvraTo.Framework.Common.Model.Marine.HDM;
+using EvraTo.Framework.Common.Model.Marine.HazOcc;
+using EvraTo.Framework.Common.Model.Marine.JSA;
+using EvraTo.Framework.Common.Model.Marine.Maintainer.InspectionTemplate;
+using EvraTo.Framework.Common.Model.Marine.ManagementOfChange;
+using EvraTo.Framework.Common.Model.Marine.PMSComponent;
+using EvraTo.Framework.Common.Model.Marine.PMSOrders;
+using EvraTo.Framework.Common.Model.Marine.SEEMP;
+using EvraTo.Framework.Common.Model.Marine.Shared;
+using EvraTo.Framework.Common.Model.Marine.VesselDashboard;
+using EvraTo.Framework.Common.Model.Marine.VesselDetails;
+using EvraTo.Framework.Common.Model.Marine.VesselEPermit;
+using EvraTo.Framework.Common.Model.Marine.VesselOperationalIndex;
+using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
+using EvraTo.Framework.Common.Model.ViewModels.Marine.VoyageReporting;
 using EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
@@ -20,32 +52,32 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineAPI/CheckIfItemAlreadyAssociatedInModule
         /// </summary>
-        Task<bool?> CheckIfItemAlreadyAssociatedInModule(object request, CancellationToken cancellationToken);
+        Task<bool?> CheckIfItemAlreadyAssociatedInModule(CheckVesModuleAssociationRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/CloseVoiRating
         /// </summary>
-        Task<object> CloseVoiRating(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<CloseVoiRatingRequest>> CloseVoiRating(CloseVoiRatingRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/CopyComponentsAcrossCabinArea
         /// </summary>
-        Task<bool> CopyComponentsAcrossCabinArea(object request, CancellationToken cancellationToken);
+        Task<bool> CopyComponentsAcrossCabinArea(CopyComponentAcrossCabinRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/CopyMultipleComponentsAcrossCabins
         /// </summary>
-        Task<bool> CopyMultipleComponentsAcrossCabins(object request, CancellationToken cancellationToken);
+        Task<bool> CopyMultipleComponentsAcrossCabins(CopyComponentAcrossCabinRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/DeleteBunkeringFuel
         /// </summary>
-        Task<UpdateResponse<bool>> DeleteBunkeringFuel(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> DeleteBunkeringFuel(VesselSpecificAttribute request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/DeleteInspectionTemplateSectionDetail
         /// </summary>
-        Task<UpdateResponse<bool>> DeleteInspectionTemplateSectionDetail(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> DeleteInspectionTemplateSectionDetail(DeleteInspectionTemplateSectionDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineAPI/DeleteSupportingDocument
@@ -60,17 +92,17 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSMarineAPI/DetachVesselContractSupplier
         /// </summary>
-        Task<object> DetachVesselContractSupplier(object vcsId, CancellationToken cancellationToken);
+        Task<UpdateResponse<VesselContractSupplierDetails>> DetachVesselContractSupplier(object vcsId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetCIIFuelCorrectionDetails
         /// </summary>
-        Task<object> GetCIIFuelCorrectionDetails(object request, CancellationToken cancellationToken);
+        Task<object> GetCIIFuelCorrectionDetails(PosFuelCorrectionRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetCabinListWithChildSystemArea
         /// </summary>
-        Task<object> GetCabinListWithChildSystemArea(object request, CancellationToken cancellationToken);
+        Task<List<HDMComponentStructureResponse>> GetCabinListWithChildSystemArea(HDMComponentStructureRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineAPI/GetCommunicationTypes
@@ -80,27 +112,27 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetComponentListToCopy
         /// </summary>
-        Task<object> GetComponentListToCopy(object request, CancellationToken cancellationToken);
+        Task<List<HDMComponentStructureResponse>> GetComponentListToCopy(HDMComponentStructureRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetComponentListToCopyAcrossCabins
         /// </summary>
-        Task<object> GetComponentListToCopyAcrossCabins(object request, CancellationToken cancellationToken);
+        Task<List<HDMComponentStructureResponse>> GetComponentListToCopyAcrossCabins(HDMComponentStructureRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetComponentListToRemove
         /// </summary>
-        Task<object> GetComponentListToRemove(object request, CancellationToken cancellationToken);
+        Task<List<HDMComponentStructureResponse>> GetComponentListToRemove(HDMComponentStructureRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineAPI/GetComponentSupplierDetailById
         /// </summary>
-        Task<object> GetComponentSupplierDetailById(string componentId, CancellationToken cancellationToken);
+        Task<List<ComponentSupplierDetails>> GetComponentSupplierDetailById(string componentId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetComponentsBySection
         /// </summary>
-        Task<object> GetComponentsBySection(object request, CancellationToken cancellationToken);
+        Task<List<HotelDefectComponentDetailResponse>> GetComponentsBySection(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetDocumentDetailForMapping
@@ -115,22 +147,22 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetEPermitsMaintainerList
         /// </summary>
-        Task<object> GetEPermitsMaintainerList(object request, CancellationToken cancellationToken);
+        Task<List<EPermitMaintainerResponse>> GetEPermitsMaintainerList(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineAPI/GetEformTemplatesEntity
         /// </summary>
-        Task<object> GetEformTemplatesEntity(string eformTemplateId, CancellationToken cancellationToken);
+        Task<EformTemplateResponse> GetEformTemplatesEntity(string eformTemplateId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetFleetLookupSearchPaged
         /// </summary>
-        Task<object> GetFleetLookupSearchPaged(object searchRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<FleetDetailResponse>>> GetFleetLookupSearchPaged(FleetLookupSearchRequest searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetHODOverviewWorkBasket
         /// </summary>
-        Task<object> GetHODOverviewWorkBasket(object searchRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<HotelDefectWorkBasketResponse>>> GetHODOverviewWorkBasket(object searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetHazOccPendingActions
@@ -140,7 +172,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetHazOccStatDetail
         /// </summary>
-        Task<object> GetHazOccStatDetail(object request, CancellationToken cancellationToken);
+        Task<List<HazOccStatDetailResponse>> GetHazOccStatDetail(HazOccStatDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetHazoccDashboardDetail
@@ -150,62 +182,62 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetHazoccLastTwelveMonthSummary
         /// </summary>
-        Task<object> GetHazoccLastTwelveMonthSummary(object request, CancellationToken cancellationToken);
+        Task<List<IncidentMonthSummary>> GetHazoccLastTwelveMonthSummary(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetHotelDefectAttribute
         /// </summary>
-        Task<object> GetHotelDefectAttribute(List<string> items, CancellationToken cancellationToken);
+        Task<List<HotelDefectAttributeDetail>> GetHotelDefectAttribute(List<string> items, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetHotelDefectDashboardDetail
         /// </summary>
-        Task<object> GetHotelDefectDashboardDetail(HotelDefectManagerStartParameter request, CancellationToken cancellationToken);
+        Task<List<HotelDefectDashboardResponse>> GetHotelDefectDashboardDetail(HotelDefectManagerStartParameter request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineAPI/GetHotelDefectDetailById
         /// </summary>
-        Task<object> GetHotelDefectDetailById(string vesId, object hdwId, CancellationToken cancellationToken);
+        Task<HotelDefectWorkBasketResponse> GetHotelDefectDetailById(string vesId, object hdwId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetHotelDefectWorkBasket
         /// </summary>
-        Task<object> GetHotelDefectWorkBasket(object searchRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<HotelDefectWorkBasketResponse>>> GetHotelDefectWorkBasket(object searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetInspectionManagerDashboardDetail
         /// </summary>
-        Task<object> GetInspectionManagerDashboardDetail(object request, CancellationToken cancellationToken);
+        Task<object> GetInspectionManagerDashboardDetail(InspectionManagerDashboardRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetJSADashboardDetail
         /// </summary>
-        Task<object> GetJSADashboardDetail(object request, CancellationToken cancellationToken);
+        Task<List<JobSafetyAnalysisDashboardResponse>> GetJSADashboardDetail(JobSafetyAnalysisDashboardRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetJSALinkedWorkOrders
         /// </summary>
-        Task<object> GetJSALinkedWorkOrders(object request, CancellationToken cancellationToken);
+        Task<object> GetJSALinkedWorkOrders(JSALinkedWorkOrderRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetJsaAttributeDetail
         /// </summary>
-        Task<UpdateResponse<bool>> GetJsaAttributeDetail(List<string> lookupcodes, CancellationToken cancellationToken);
+        Task<List<JsaAttributeLookupDetailResponse>> GetJsaAttributeDetail(List<string> lookupcodes, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetJsaLinkedWoDetail
         /// </summary>
-        Task<object> GetJsaLinkedWoDetail(object request, CancellationToken cancellationToken);
+        Task<List<JsaLinkedWoDetailResponse>> GetJsaLinkedWoDetail(JsaLinkedWoRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetJsaPossibleScenarios
         /// </summary>
-        Task<object> GetJsaPossibleScenarios(object request, CancellationToken cancellationToken);
+        Task<List<JsaPossibleScenarioResponse>> GetJsaPossibleScenarios(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetJsaStatusTracker
         /// </summary>
-        Task<object> GetJsaStatusTracker(object request, CancellationToken cancellationToken);
+        Task<List<JsaStatusTrackerResponse>> GetJsaStatusTracker(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetLinkOrdersTotalCount
@@ -215,57 +247,57 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetLinkedBreakInPassageDetails
         /// </summary>
-        Task<UpdateResponse<bool>> GetLinkedBreakInPassageDetails(DefectManagerStartParameter request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> GetLinkedBreakInPassageDetails(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetLinkedDefectWorkOrders
         /// </summary>
-        Task<object> GetLinkedDefectWorkOrders(object request, CancellationToken cancellationToken);
+        Task<List<LinkedDefectWorkOrderDetail>> GetLinkedDefectWorkOrders(LinkedModuleDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetLinkedEPermit
         /// </summary>
-        Task<object> GetLinkedEPermit(object request, CancellationToken cancellationToken);
+        Task<List<LinkedEPermitDetailResponse>> GetLinkedEPermit(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineAPI/GetLinkedEPermitDetailsByEphId
         /// </summary>
-        Task<object> GetLinkedEPermitDetailsByEphId(object ephId, string vesselId, CancellationToken cancellationToken);
+        Task<LinkedEPermitDetails> GetLinkedEPermitDetailsByEphId(object ephId, string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetLinkedJsaDefectDetails
         /// </summary>
-        Task<object> GetLinkedJsaDefectDetails(object request, CancellationToken cancellationToken);
+        Task<object> GetLinkedJsaDefectDetails(LinkedJsaDefectDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetLinkedMocTasks
         /// </summary>
-        Task<object> GetLinkedMocTasks(object request, CancellationToken cancellationToken);
+        Task<object> GetLinkedMocTasks(LinkedMocTaskDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetLinkedOrdersCertificates
         /// </summary>
-        Task<object> GetLinkedOrdersCertificates(object request, CancellationToken cancellationToken);
+        Task<List<LinkedOrdersCertificateResponse>> GetLinkedOrdersCertificates(LinkedOrdersModuleDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetLinkedOrdersFindings
         /// </summary>
-        Task<object> GetLinkedOrdersFindings(object request, CancellationToken cancellationToken);
+        Task<object> GetLinkedOrdersFindings(LinkedOrdersModuleDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetLinkedOrdersMocTask
         /// </summary>
-        Task<object> GetLinkedOrdersMocTask(object request, CancellationToken cancellationToken);
+        Task<object> GetLinkedOrdersMocTask(LinkedOrdersModuleDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetMaintainerMappedRiskAssessmentDetail
         /// </summary>
-        Task<object> GetMaintainerMappedRiskAssessmentDetail(object request, CancellationToken cancellationToken);
+        Task<MappedMaintainerRiskAssessmentDetail> GetMaintainerMappedRiskAssessmentDetail(GetMappedMaintainerRiskAssessmentDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetMaintenanceAttributeDetail
         /// </summary>
-        Task<UpdateResponse<bool>> GetMaintenanceAttributeDetail(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> GetMaintenanceAttributeDetail(MaintenanceAttributeDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineAPI/GetMappedRolesAndRanksByInspectionTypeId
@@ -275,17 +307,17 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetMappedVesselListPaged
         /// </summary>
-        Task<object> GetMappedVesselListPaged(object searchRequest, CancellationToken cancellationToken);
+        Task<object> GetMappedVesselListPaged(MarineVesselDetailRequest searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetMarineCausationDetail
         /// </summary>
-        Task<object> GetMarineCausationDetail(object request, CancellationToken cancellationToken);
+        Task<List<MarineCausationDetail>> GetMarineCausationDetail(MarineCausationDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetMarineCorrectiveActionDetail
         /// </summary>
-        Task<object> GetMarineCorrectiveActionDetail(object request, CancellationToken cancellationToken);
+        Task<List<MarineCorrectiveActionDetail>> GetMarineCorrectiveActionDetail(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetMarineMappedVessel
@@ -295,17 +327,17 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSMarineAPI/GetMarketPlaceText
         /// </summary>
-        Task<object> GetMarketPlaceText(CancellationToken cancellationToken);
+        Task<List<MarketPlaceTextResponse>> GetMarketPlaceText(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetMaxRisk
         /// </summary>
-        Task<object> GetMaxRisk(object request, CancellationToken cancellationToken);
+        Task<List<MappedSafetyPrecautionResponse>> GetMaxRisk(LinkedEpermitDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetMyTasksStatisticsHeader
         /// </summary>
-        Task<object> GetMyTasksStatisticsHeader(object request, CancellationToken cancellationToken);
+        Task<List<StatisticsHeaderResponse>> GetMyTasksStatisticsHeader(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetSeaPassageHeaderDetails
@@ -315,12 +347,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetSecRoles
         /// </summary>
-        Task<bool> GetSecRoles(object request, CancellationToken cancellationToken);
+        Task<bool> GetSecRoles(SecRoleRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineAPI/GetSeempPlanningGeneralDetails
         /// </summary>
-        Task<object> GetSeempPlanningGeneralDetails(string vesselId, CancellationToken cancellationToken);
+        Task<SeempPlanningVesselDetails> GetSeempPlanningGeneralDetails(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineAPI/GetVRulesEditList
@@ -335,7 +367,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetVesselAttributeLookup
         /// </summary>
-        Task<object> GetVesselAttributeLookup(List<string> enumList, CancellationToken cancellationToken = default);
+        Task<List<VesselAttributeLookupResponse>> GetVesselAttributeLookup(List<string> enumList, CancellationToken cancellationToken = default);
 
         /// <summary>
         /// GET api/v1/SSMarineAPI/GetVesselBilgeTank
@@ -365,77 +397,77 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetVesselDashboardEngineLogbookDetail
         /// </summary>
-        Task<object> GetVesselDashboardEngineLogbookDetail(object request, CancellationToken cancellationToken);
+        Task<VesselDashboardEngineLogbookResponse> GetVesselDashboardEngineLogbookDetail(VesselDashboardRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetVesselDashboartalteFenDetail
         /// </summary>
-        Task<object> GetVesselDashboartalteFenDetail(object request, CancellationToken cancellationToken);
+        Task<object> GetVesselDashboartalteFenDetail(VesselDashboardRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineAPI/GetVesselDimensionById
         /// </summary>
-        Task<object> GetVesselDimensionById(object id, CancellationToken cancellationToken);
+        Task<VesselDetail> GetVesselDimensionById(object id, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetVesselDischargeStatistics
         /// </summary>
-        Task<object> GetVesselDischargeStatistics(object request, CancellationToken cancellationToken);
+        Task<List<VesselDischargeResponse>> GetVesselDischargeStatistics(VesselDischargeRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetVesselEPermitLegends
         /// </summary>
-        Task<object> GetVesselEPermitLegends(object request, CancellationToken cancellationToken);
+        Task<VesselEPermitLegendsResponse> GetVesselEPermitLegends(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetVesselEPermitSectionsByEpmId
         /// </summary>
-        Task<object> GetVesselEPermitSectionsByEpmId(object request, CancellationToken cancellationToken);
+        Task<List<VesselEPermitSectionDetail>> GetVesselEPermitSectionsByEpmId(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetVesselEPermitStatusTrackers
         /// </summary>
-        Task<object> GetVesselEPermitStatusTrackers(object request, CancellationToken cancellationToken);
+        Task<List<VesselEPermitStatusTrackerResponse>> GetVesselEPermitStatusTrackers(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineAPI/GetVesselGeneralDetails
         /// </summary>
-        Task<object> GetVesselGeneralDetails(object id, CancellationToken cancellationToken);
+        Task<VesselDetail> GetVesselGeneralDetails(object id, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineAPI/GetVesselHeaderDetail
         /// </summary>
-        Task<object> GetVesselHeaderDetail(string vesselId, CancellationToken cancellationToken);
+        Task<VesselPreview> GetVesselHeaderDetail(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineAPI/GetVesselInsuranceDetails
         /// </summary>
-        Task<object> GetVesselInsuranceDetails(object id, CancellationToken cancellationToken);
+        Task<VesselExtraInfoDetails> GetVesselInsuranceDetails(object id, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineAPI/GetVesselInsuranceTabDetails
         /// </summary>
-        Task<object> GetVesselInsuranceTabDetails(object id, CancellationToken cancellationToken);
+        Task<VesselInsuranceTabDetailsResponse> GetVesselInsuranceTabDetails(object id, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetVesselLookupSearch
         /// </summary>
-        Task<object> GetVesselLookupSearch(object vesselFilter, CancellationToken cancellationToken);
+        Task<List<ManagementVesselDetail>> GetVesselLookupSearch(VesselLookupSearchRequest vesselFilter, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetVesselManagementCrewProfileDetail
         /// </summary>
-        Task<object> GetVesselManagementCrewProfileDetail(object request, CancellationToken cancellationToken);
+        Task<VesselCrewProfileResponse> GetVesselManagementCrewProfileDetail(VesselCrewProfileRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetVesselManagementOfficeHistory
         /// </summary>
-        Task<object> GetVesselManagementOfficeHistory(object request, CancellationToken cancellationToken);
+        Task<List<VesselManagementOfficeHistoryResponse>> GetVesselManagementOfficeHistory(VesselManagementOfficeHistoryRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetVesselManagementProcurementProfileDetail
         /// </summary>
-        Task<object> GetVesselManagementProcurementProfileDetail(object request, CancellationToken cancellationToken);
+        Task<VesselManagementProcurementProfileResponse> GetVesselManagementProcurementProfileDetail(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineAPI/GetVesselResponsibilityUserList
@@ -448,9 +480,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         Task<object> GetVesselSludgeOilTank(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/SSMarineAPI/GetVesselSpecificAttributeValues
+        /// POST api/v1/SSMarineAPI/GetVesselSpecificAttributeValues
         /// </summary>
-        Task<object> GetVesselSpecificAttributeValues(object vesselSpecificAttributes, CancellationToken cancellationToken);
+        Task<List<VesselAttributeSpecificValue>> GetVesselSpecificAttributeValues(VesselAttributeSpecificValueReq vesselSpecificAttributes, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineAPI/GetVesselTankBallList
@@ -485,17 +517,17 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetVoiRatingBySourceId
         /// </summary>
-        Task<object> GetVoiRatingBySourceId(object request, CancellationToken cancellationToken);
+        Task<ReportWorkDoneReopenDetail> GetVoiRatingBySourceId(VoiRatingDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineAPI/GetVoiRatingDetailByRatingId
         /// </summary>
-        Task<object> GetVoiRatingDetailByRatingId(string ratingId, CancellationToken cancellationToken);
+        Task<VoiRatingResponse> GetVoiRatingDetailByRatingId(string ratingId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineAPI/GetVoiRatings
         /// </summary>
-        Task<object> GetVoiRatings(CancellationToken cancellationToken);
+        Task<List<VoiRatingResponse>> GetVoiRatings(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/RemoveComponentsAcrossCabinArea
@@ -505,7 +537,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineAPI/SaveApplicableBunkerFuelTypes
         /// </summary>
-        Task<UpdateResponse<bool>> SaveApplicableBunkerFuelTypes(object attributeList, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveApplicableBunkerFuelTypes(List<VesselSpecificAttribute> attributeList, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineAPI/SaveAuthorizeVesContractSupplierDetail
@@ -520,7 +552,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineAPI/SaveCharterCruiseDetail
         /// </summary>
-        Task<object> SaveCharterCruiseDetail(object entity, CancellationToken cancellationToken);
+        Task<object> SaveCharterCruiseDetail(CharterCruiseDetail entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/SaveCorrectiveActionDetail
@@ -545,7 +577,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineAPI/SaveMarineCausationDetail
         /// </summary>
-        Task<object> SaveMarineCausationDetail(object request, CancellationToken cancellationToken);
+        Task<object> SaveMarineCausationDetail(SaveMarineCausationRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/SaveSparesBarcodeDetail
@@ -555,12 +587,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineAPI/SaveVesContractSupplierDetail
         /// </summary>
-        Task<object> SaveVesContractSupplierDetail(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<VesselContractSupplierDetails>> SaveVesContractSupplierDetail(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/SaveVessel
         /// </summary>
-        Task<object> SaveVessel(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<VesselDetail>> SaveVessel(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/SaveVesselBilgeTanks
@@ -575,32 +607,32 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineAPI/SaveVesselCommunication
         /// </summary>
-        Task<object> SaveVesselCommunication(object request, CancellationToken cancellationToken);
+        Task<object> SaveVesselCommunication(VesselCommunicationRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/SaveVesselDimension
         /// </summary>
-        Task<object> SaveVesselDimension(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<VesselDetail>> SaveVesselDimension(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/SaveVesselEPermitDetails
         /// </summary>
-        Task<object> SaveVesselEPermitDetails(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<VesselEPermitDetails>> SaveVesselEPermitDetails(VesselEPermitDetails entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/SaveVesselInsurance
         /// </summary>
-        Task<object> SaveVesselInsurance(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<VesselExtraInfoDetails>> SaveVesselInsurance(VesselInsuranceRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/SaveVesselManagementDetail
         /// </summary>
-        Task<object> SaveVesselManagementDetail(object request, CancellationToken cancellationToken);
+        Task<object> SaveVesselManagementDetail(SaveVesselManagementRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/SaveVesselModuleAssociationMapping
         /// </summary>
-        Task<UpdateResponse<bool>> SaveVesselModuleAssociationMapping(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveVesselModuleAssociationMapping(VesselModuleAssociationRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/SaveVesselSludgeOilTank
@@ -625,12 +657,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineAPI/SaveVoiRating
         /// </summary>
-        Task<object> SaveVoiRating(object voiRatingDetail, CancellationToken cancellationToken);
+        Task<UpdateResponse<VoiRatingDetailResponse>> SaveVoiRating(VoiRatingDetailResponse voiRatingDetail, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/UpdateVesselEPermitStatus
         /// </summary>
-        Task<UpdateResponse<bool>> UpdateVesselEPermitStatus(PagedRequest request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> UpdateVesselEPermitStatus(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineAPI/ValidateHotelDefectReportWorkDone

@@ -1,6 +1,10 @@
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.Framework.Common.Model.Marine.DaughterCraft;
+using EvraTo.Framework.Common.Model.Marine.HazOcc;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
@@ -12,67 +16,67 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSMarineDaughterCraftAPI/GetAllDaughterCraftList
         /// </summary>
-        Task<object> GetAllDaughterCraftList(CancellationToken cancellationToken);
+        Task<List<DaughterCraftDetailsResponse>> GetAllDaughterCraftList(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineDaughterCraftAPI/GetDaughterCraftDefectDashboardDetails
         /// </summary>
-        Task<object> GetDaughterCraftDefectDashboardDetails(object request, CancellationToken cancellationToken);
+        Task<List<DaughterCraftDefectDashboardDetailsResponse>> GetDaughterCraftDefectDashboardDetails(DaughterCraftDefectDashboardDetailsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineDaughterCraftAPI/GetDaughterCraftDetails
         /// </summary>
-        Task<object> GetDaughterCraftDetails(string vesselId, CancellationToken cancellationToken);
+        Task<DaughterCraftDetailsResponse> GetDaughterCraftDetails(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineDaughterCraftAPI/GetDaughterCraftHazoccOverviewActionDetails
         /// </summary>
-        Task<object> GetDaughterCraftHazoccOverviewActionDetails(object request, CancellationToken cancellationToken);
+        Task<List<DaughterCraftHazoccActionsDetailsResponse>> GetDaughterCraftHazoccOverviewActionDetails(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineDaughterCraftAPI/GetDaughterCraftHazoccOverviewReportsDetails
         /// </summary>
-        Task<object> GetDaughterCraftHazoccOverviewReportsDetails(object request, CancellationToken cancellationToken);
+        Task<List<DaughterCraftHazoccReportDetailsResponse>> GetDaughterCraftHazoccOverviewReportsDetails(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineDaughterCraftAPI/GetDaughterCraftInspectionFindingDetails
         /// </summary>
-        Task<object> GetDaughterCraftInspectionFindingDetails(object request, CancellationToken cancellationToken);
+        Task<List<DaughterCraftInspectionFindingDetailsResponse>> GetDaughterCraftInspectionFindingDetails(DaughterCraftInspectionFindingDetailsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineDaughterCraftAPI/GetDaughterCraftMovementDetails
         /// </summary>
-        Task<object> GetDaughterCraftMovementDetails(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<DaughterCraftMovementDetailsResponse>>> GetDaughterCraftMovementDetails(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineDaughterCraftAPI/GetDaughterCraftSummaryDetails
         /// </summary>
-        Task<object> GetDaughterCraftSummaryDetails(CancellationToken cancellationToken);
+        Task<List<DaughterCraftSummaryResponse>> GetDaughterCraftSummaryDetails(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineDaughterCraftAPI/GetDaughterCraftTreeForVessel
         /// </summary>
-        Task<object> GetDaughterCraftTreeForVessel(CancellationToken cancellationToken);
+        Task<DaughterCraftTreeResponse> GetDaughterCraftTreeForVessel(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineDaughterCraftAPI/GetDaughterCraftWorkBasketDetails
         /// </summary>
-        Task<object> GetDaughterCraftWorkBasketDetails(object request, CancellationToken cancellationToken);
+        Task<List<DaughterCraftWorkBasketDetailsResponse>> GetDaughterCraftWorkBasketDetails(DaughterCraftWorkBasketDetailsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineDaughterCraftAPI/GetUnassignedVesselsList
         /// </summary>
-        Task<object> GetUnassignedVesselsList(CancellationToken cancellationToken);
+        Task<List<UnassignedVesselsResponse>> GetUnassignedVesselsList(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineDaughterCraftAPI/GetVesselHeaderCraftDetails
         /// </summary>
-        Task<object> GetVesselHeaderCraftDetails(object vesselId, CancellationToken cancellationToken);
+        Task<VesselHeaderCraftDetailsResponse> GetVesselHeaderCraftDetails(object vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineDaughterCraftAPI/GetVesselLookupForCraft
         /// </summary>
-        Task<object> GetVesselLookupForCraft(object lookupRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<VesselLookupForCraftResponse>>> GetVesselLookupForCraft(VesselLookupForCraftRequest lookupRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineDaughterCraftAPI/MapUnassignedCraft

@@ -1,7 +1,10 @@
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.Document;
 using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.Framework.Common.Model.Login;
+using EvraTo.Framework.Common.Model.Marine.Document;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
@@ -13,32 +16,32 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSMarineDocumentAPI/GetDocumentByDatId
         /// </summary>
-        Task<object> GetDocumentByDatId(string documentId, CancellationToken cancellationToken);
+        Task<DocumentDetail> GetDocumentByDatId(string documentId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineDocumentAPI/GetDocumentDetails
         /// </summary>
-        Task<object> GetDocumentDetails(object request, CancellationToken cancellationToken);
+        Task<List<DocumentDetail>> GetDocumentDetails(DocumentDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineDocumentAPI/GetMaxAttachmentSizeByVesselProfile
         /// </summary>
-        Task<int?> GetMaxAttachmentSizeByVesselProfile(object request, CancellationToken cancellationToken);
+        Task<int?> GetMaxAttachmentSizeByVesselProfile(MaxAttachmentSizeRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineDocumentAPI/GetOnboardDocumentsDetails
         /// </summary>
-        Task<object> GetOnboardDocumentsDetails(object request, CancellationToken cancellationToken);
+        Task<object> GetOnboardDocumentsDetails(OnboardDocumentDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineDocumentAPI/GetSubModuleCategory
         /// </summary>
-        Task<object> GetSubModuleCategory(object request, CancellationToken cancellationToken);
+        Task<List<SubModuleCategory>> GetSubModuleCategory(SubModuleCategoryRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineDocumentAPI/SaveDocumentDetails
         /// </summary>
-        Task<object> SaveDocumentDetails(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<List<DocumentDetail>>> SaveDocumentDetails(SaveDocumentRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineDocumentAPI/UpdateCloudTransferToOfficeStatus

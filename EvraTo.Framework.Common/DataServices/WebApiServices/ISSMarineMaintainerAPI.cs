@@ -1,5 +1,9 @@
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared;
+using EvraTo.Framework.Common.Model.Marine.EPermitMaintainer;
+using EvraTo.Framework.Common.Model.Marine.Maintainer.CIIMaintainer;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
@@ -16,12 +20,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineMaintainerAPI/GetCIIMappedVesselsPaged
         /// </summary>
-        Task<object> GetCIIMappedVesselsPaged(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<MappedCIIVesselsResponse>>> GetCIIMappedVesselsPaged(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineMaintainerAPI/GetLinkedEPermitMaintainerDetails
         /// </summary>
-        Task<object> GetLinkedEPermitMaintainerDetails(object request, CancellationToken cancellationToken);
+        Task<List<LinkedEPermitMaintainerDetailResponse>> GetLinkedEPermitMaintainerDetails(LinkedEPermitMaintainerDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineMaintainerAPI/SaveCIIMaintainerFactorsByVesId

@@ -1,6 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.PlannedMaintenance;
+using EvraTo.DataServices.Shared;
+using EvraTo.Framework.Common.Model.Marine.PMSInventory;
+using EvraTo.Framework.Common.Model.Marine.PMSOrders;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
@@ -12,17 +17,17 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarinePMSInventoryAPI/GetInventoryConsumptionData
         /// </summary>
-        Task<object> GetInventoryConsumptionData(String vesselInventoryId);
+        Task<List<InventoryConsumptionData>> GetInventoryConsumptionData(String vesselInventoryId);
 
         /// <summary>
         /// POST api/v1/SSMarinePMSInventoryAPI/GetInventoryLocationGroupTree
         /// </summary>
-        Task<object> GetInventoryLocationGroupTree(object request, CancellationToken cancellationToken = default);
+        Task<List<LocationGroupTree>> GetInventoryLocationGroupTree(InventoryLocationGroupRequest request, CancellationToken cancellationToken = default);
 
         /// <summary>
         /// POST api/v1/SSMarinePMSInventoryAPI/GetLandingFormDashboardDetail
         /// </summary>
-        Task<object> GetLandingFormDashboardDetail(object request, CancellationToken cancellationToken);
+        Task<List<LandingFormOverviewResponse>> GetLandingFormDashboardDetail(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarinePMSInventoryAPI/GetLinkedPartDetails
@@ -32,7 +37,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSMarinePMSInventoryAPI/GetLocationInventoryCount
         /// </summary>
-        Task<object> GetLocationInventoryCount(object value, CancellationToken cancellationToken);
+        Task<List<VesselInventoryLocationDetail>> GetLocationInventoryCount(object value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarinePMSInventoryAPI/GetLocationQRDetailPaged
@@ -42,7 +47,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSMarinePMSInventoryAPI/GetLocationTreeForVessel
         /// </summary>
-        Task<object> GetLocationTreeForVessel(object identifier, CancellationToken cancellationToken);
+        Task<List<LocationGroupTree>> GetLocationTreeForVessel(object identifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarinePMSInventoryAPI/GetMappedInventoryLocations
@@ -57,22 +62,22 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSMarinePMSInventoryAPI/GetUnmappedInventoryLocations
         /// </summary>
-        Task<object> GetUnmappedInventoryLocations(string vesselId, CancellationToken cancellationToken);
+        Task<List<VesselInventoryLocationDetail>> GetUnmappedInventoryLocations(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarinePMSInventoryAPI/GetVesselInventoryDetail
         /// </summary>
-        Task<object> GetVesselInventoryDetail(object request, CancellationToken cancellationToken);
+        Task<VesselInventoryResponse> GetVesselInventoryDetail(VesselInventoryRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarinePMSInventoryAPI/GetVesselInventoryDetails
         /// </summary>
-        Task<object> GetVesselInventoryDetails(object request, CancellationToken cancellationToken);
+        Task<List<VesselInventoryResponse>> GetVesselInventoryDetails(List<VesselInventoryRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarinePMSInventoryAPI/SearchSparePartDetail
         /// </summary>
-        Task<object> SearchSparePartDetail(object requestParameters, CancellationToken cancellationToken);
+        Task<PagedResponse<List<VesselInventoryResponse>>> SearchSparePartDetail(VesselInventoryRequest requestParameters, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarinePMSInventoryAPI/ValidateSpareBulkImport

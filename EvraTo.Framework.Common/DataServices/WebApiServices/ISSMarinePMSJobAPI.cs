@@ -1,5 +1,9 @@
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.Job;
+using EvraTo.Contracts.Custom.PlannedMaintenance;
+using EvraTo.DataServices.Shared;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
@@ -16,7 +20,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarinePMSJobAPI/GetJobDetail
         /// </summary>
-        Task<bool> GetJobDetail(object searchRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<SearchJobResponse>>> GetJobDetail(object searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarinePMSJobAPI/GetMappedCertificatesWithScheduleTaskList
@@ -26,16 +30,16 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarinePMSJobAPI/GetMappedToolsAndJigsWithScheduleTaskList
         /// </summary>
-        Task<object> GetMappedToolsAndJigsWithScheduleTaskList(object request, CancellationToken cancellationToken);
+        Task<object> GetMappedToolsAndJigsWithScheduleTaskList(MappedToolsAndJigsWithScheduleTaskRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarinePMSJobAPI/GetPendingJobRequestList
         /// </summary>
-        Task<object> GetPendingJobRequestList(object requestParameter, CancellationToken cancellationToken);
+        Task<List<PendingJobResponse>> GetPendingJobRequestList(object requestParameter, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarinePMSJobAPI/GetWorkOrderUpdatePendingList
         /// </summary>
-        Task<object> GetWorkOrderUpdatePendingList(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<PendingJobResponse>>> GetWorkOrderUpdatePendingList(PendingComponentRequest request, CancellationToken cancellationToken);
     }
 }

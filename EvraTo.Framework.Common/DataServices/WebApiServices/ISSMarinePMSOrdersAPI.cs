@@ -1,8 +1,13 @@
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.Catalogue;
+using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.DataServices.Shared.Enumerations.Purchasing;
+using EvraTo.Framework.Common.Model.Marine.DefectManager;
+using EvraTo.Framework.Common.Model.Marine.PMSOrders;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
@@ -14,12 +19,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarinePMSOrdersAPI/CreateCatalogItemInventory
         /// </summary>
-        Task<UpdateResponse<bool>> CreateCatalogItemInventory(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<CreateCatalogItemInventoryRequest>> CreateCatalogItemInventory(CreateCatalogItemInventoryRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarinePMSOrdersAPI/GetConsumablesForOrder
         /// </summary>
-        Task<object> GetConsumablesForOrder(object searchPartRequest, CancellationToken cancellationToken);
+        Task<object> GetConsumablesForOrder(VesselInventoryRequest searchPartRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarinePMSOrdersAPI/GetDefaultSuppliersForOrder
@@ -29,12 +34,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarinePMSOrdersAPI/GetLinkedHDMForOrder
         /// </summary>
-        Task<object> GetLinkedHDMForOrder(object request, CancellationToken cancellationToken);
+        Task<object> GetLinkedHDMForOrder(LinkedOrdersModuleDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarinePMSOrdersAPI/GetLinkedOrdersBySlgIdAndVesId
         /// </summary>
-        Task<object> GetLinkedOrdersBySlgIdAndVesId(object vesselId, object vesselCertificateLogId, CancellationToken cancellationToken);
+        Task<List<VesselOrderSearchResponse>> GetLinkedOrdersBySlgIdAndVesId(object vesselId, object vesselCertificateLogId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarinePMSOrdersAPI/GetMarketPlaceFlagForVessel
@@ -49,22 +54,22 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarinePMSOrdersAPI/GetOrderLatestMemoMessageDetail
         /// </summary>
-        Task<object> GetOrderLatestMemoMessageDetail(object request, CancellationToken cancellationToken);
+        Task<OrderMemoDetail> GetOrderLatestMemoMessageDetail(OrderMemoDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarinePMSOrdersAPI/GetServicesForOrder
         /// </summary>
-        Task<object> GetServicesForOrder(object request, CancellationToken cancellationToken);
+        Task<List<ServicesForOrderResponse>> GetServicesForOrder(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarinePMSOrdersAPI/GetVesInventoryForEditOrder
         /// </summary>
-        Task<object> GetVesInventoryForEditOrder(object searchPartRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<VesselInventoryResponse>>> GetVesInventoryForEditOrder(VesselInventoryRequest searchPartRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarinePMSOrdersAPI/GetVesInventoryForOrder
         /// </summary>
-        Task<object> GetVesInventoryForOrder(object searchPartRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<VesselInventoryResponse>>> GetVesInventoryForOrder(VesselInventoryRequest searchPartRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarinePMSOrdersAPI/GetVesProcurementSetupForRequisition
@@ -74,6 +79,6 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarinePMSOrdersAPI/GetVesselOrdersPaged
         /// </summary>
-        Task<bool> GetVesselOrdersPaged(object searchRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<VesselOrderSearchResponse>>> GetVesselOrdersPaged(object searchRequest, CancellationToken cancellationToken);
     }
 }

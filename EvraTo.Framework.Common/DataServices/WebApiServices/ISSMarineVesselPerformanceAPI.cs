@@ -3,6 +3,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.Framework.Common.Model.Marine.VesselComponentPerformance;
 using EvraTo.Framework.Common.ViewModel.Menu;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
@@ -15,12 +16,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineVesselPerformanceAPI/CheckSysAreaParamValForPerf
         /// </summary>
-        Task<object> CheckSysAreaParamValForPerf(object request, CancellationToken cancellationToken);
+        Task<EngineParameterValidityCheck> CheckSysAreaParamValForPerf(ComponentParameterValueRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineVesselPerformanceAPI/CheckSysAreaParamValForTrial
         /// </summary>
-        Task<object> CheckSysAreaParamValForTrial(object request, CancellationToken cancellationToken);
+        Task<EngineParameterValidityCheck> CheckSysAreaParamValForTrial(ComponentParameterValueRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineVesselPerformanceAPI/DeleteVesPerformanceTrial
@@ -35,7 +36,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSMarineVesselPerformanceAPI/GetGeneratorPerfTrial
         /// </summary>
-        Task<object> GetGeneratorPerfTrial(object id, CancellationToken cancellationToken);
+        Task<List<MainGeneratorPerformanceTrialResponse>> GetGeneratorPerfTrial(object id, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineVesselPerformanceAPI/GetGeneratorPerformance
@@ -45,7 +46,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSMarineVesselPerformanceAPI/GetMainEngineMonthlyPerformanceList
         /// </summary>
-        Task<object> GetMainEngineMonthlyPerformanceList(string vesselId, CancellationToken cancellationToken);
+        Task<List<MainEngineMonthlyPerformancePreview>> GetMainEngineMonthlyPerformanceList(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineVesselPerformanceAPI/GetMainEngineTrialForEdit
@@ -65,7 +66,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSMarineVesselPerformanceAPI/GetOilBrandType
         /// </summary>
-        Task<object> GetOilBrandType(CancellationToken cancellationToken);
+        Task<List<OilBrandResponse>> GetOilBrandType(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineVesselPerformanceAPI/GetOilGradeByBrandId
@@ -88,24 +89,24 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         Task<object> GetTrailISOCorrected(string vptId, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/SSMarineVesselPerformanceAPI/GetVesComponentBySysAreaId
+        /// POST api/v1/SSMarineVesselPerformanceAPI/GetVesComponentBySysAreaId
         /// </summary>
-        Task<object> GetVesComponentBySysAreaId(object request, CancellationToken cancellationToken);
+        Task<List<VesselEngineDetailResponse>> GetVesComponentBySysAreaId(ComponentParameterValueRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineVesselPerformanceAPI/GetVesPerfTrialForEdit
         /// </summary>
-        Task<object> GetVesPerfTrialForEdit(string generatorTrialId, CancellationToken cancellationToken);
+        Task<VesselPerformanceTrial> GetVesPerfTrialForEdit(string generatorTrialId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineVesselPerformanceAPI/GetVesselSystemAreaParamDetl
         /// </summary>
-        Task<object> GetVesselSystemAreaParamDetl(object request, CancellationToken cancellationToken);
+        Task<List<VesselEngineDetailResponse>> GetVesselSystemAreaParamDetl(ComponentParameterValueRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineVesselPerformanceAPI/SaveMainEngineTrial
         /// </summary>
-        Task<object> SaveMainEngineTrial(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<VesselPerformanceTrial>?> SaveMainEngineTrial(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineVesselPerformanceAPI/SaveMonthlyPerformanceISOCorrected
@@ -125,6 +126,6 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineVesselPerformanceAPI/SaveVesselPerformanceTrial
         /// </summary>
-        Task<object> SaveVesselPerformanceTrial(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<VesselPerformanceTrial>> SaveVesselPerformanceTrial(VesselPerformanceTrial entity, CancellationToken cancellationToken);
     }
 }

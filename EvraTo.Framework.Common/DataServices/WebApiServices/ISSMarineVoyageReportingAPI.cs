@@ -1,5 +1,11 @@
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.Replication;
+using EvraTo.Contracts.Custom.VoyageReporting;
+using EvraTo.Contracts.DtoClasses;
+using EvraTo.Framework.Common.Model.Charter;
+using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
@@ -21,12 +27,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineVoyageReportingAPI/GetDigitalVerificationOfficeRemarksDetail
         /// </summary>
-        Task<object> GetDigitalVerificationOfficeRemarksDetail(object request, CancellationToken cancellationToken);
+        Task<object> GetDigitalVerificationOfficeRemarksDetail(DigitalVerificationOfficeRemarksDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineVoyageReportingAPI/GetIceEventListCountForActivity
         /// </summary>
-        Task<object> GetIceEventListCountForActivity(object request, CancellationToken cancellationToken);
+        Task<List<BunkerDetail>> GetIceEventListCountForActivity(PosListSpecificRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineVoyageReportingAPI/GetPendingDigitalVerificationVesselConfirmation
@@ -36,21 +42,21 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineVoyageReportingAPI/GetPosListByVesselAndPosId
         /// </summary>
-        Task<object> GetPosListByVesselAndPosId(object request, CancellationToken cancellationToken);
+        Task<PoslistDetails> GetPosListByVesselAndPosId(PoslistRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineVoyageReportingAPI/GetPosSeaPassageList
         /// </summary>
-        Task<object> GetPosSeaPassageList(object request, CancellationToken cancellationToken);
+        Task<List<PosseapassageDetails>> GetPosSeaPassageList(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineVoyageReportingAPI/GetVesselApplicableFuelDetails
         /// </summary>
-        Task<object> GetVesselApplicableFuelDetails(object request, CancellationToken cancellationToken);
+        Task<List<VesselApplicableFuelDetailsResponse>> GetVesselApplicableFuelDetails(VesselApplicableFuelDetailsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineVoyageReportingAPI/GetVoyageLandingPageDetail
         /// </summary>
-        Task<object> GetVoyageLandingPageDetail(object voyageRequest, CancellationToken cancellationToken);
+        Task<List<ReplicationDetailsForDashboardResponse>> GetVoyageLandingPageDetail(VoyageLandingPageRequest voyageRequest, CancellationToken cancellationToken);
     }
 }

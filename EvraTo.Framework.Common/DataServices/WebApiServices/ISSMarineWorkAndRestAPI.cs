@@ -1,6 +1,9 @@
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.HazardousOccurrences;
 using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.Framework.Common.Model.Marine.WorkAndRestHours;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
@@ -12,27 +15,27 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineWorkAndRestAPI/GetDrillHoursBetweenDateRange
         /// </summary>
-        Task<object> GetDrillHoursBetweenDateRange(object request, CancellationToken cancellationToken);
+        Task<List<RemoveDrillHoursResponse>> GetDrillHoursBetweenDateRange(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineWorkAndRestAPI/GetDrillsBetweenDates
         /// </summary>
-        Task<object> GetDrillsBetweenDates(object request, CancellationToken cancellationToken);
+        Task<List<WorkAndRestDrillResponse>> GetDrillsBetweenDates(WorkAndRestDrillsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineWorkAndRestAPI/GetIllnessReports
         /// </summary>
-        Task<object> GetIllnessReports(object request, CancellationToken cancellationToken);
+        Task<IllnessReportSummary> GetIllnessReports(DrillHourRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineWorkAndRestAPI/SaveImportDrill
         /// </summary>
-        Task<UpdateResponse<bool>> SaveImportDrill(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveImportDrill(SaveImportDrillRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineWorkAndRestAPI/SaveMedicalLeave
         /// </summary>
-        Task<object> SaveMedicalLeave(object request, CancellationToken cancellationToken);
+        Task<IllnessReportSummary> SaveMedicalLeave(DrillHourRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineWorkAndRestAPI/SaveRemovedDrillHoursWithReason

@@ -1,6 +1,13 @@
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.PlannedMaintenance;
+using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.Shared.Contracts.Vessel;
+using EvraTo.DataServices.Shared.EventAggregator.IntertabPMSEvents;
+using EvraTo.Framework.Common.Model.Marine.PMSJobs;
+using EvraTo.Framework.Common.Model.Marine.PMSWorkBasket;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
@@ -12,22 +19,22 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineWorkBasketAPI/CheckRescheduleViaMocRules
         /// </summary>
-        Task<object> CheckRescheduleViaMocRules(object request, CancellationToken cancellationToken);
+        Task<PMSRescheduleRulesResponse> CheckRescheduleViaMocRules(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineWorkBasketAPI/GetFluidAnalysisLandedItemDetail
         /// </summary>
-        Task<object> GetFluidAnalysisLandedItemDetail(object request, CancellationToken cancellationToken);
+        Task<List<ComponentRunningHoursReadingResponse>> GetFluidAnalysisLandedItemDetail(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineWorkBasketAPI/GetInactiveComponentWorkOrders
         /// </summary>
-        Task<object> GetInactiveComponentWorkOrders(object request, CancellationToken cancellationToken);
+        Task<object> GetInactiveComponentWorkOrders(InactiveComponentWorkOrdersRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineWorkBasketAPI/GetMaintenanceDashboardDetail
         /// </summary>
-        Task<object> GetMaintenanceDashboardDetail(object request, CancellationToken cancellationToken);
+        Task<List<JobSafetyAnalysisDashboardResponse>> GetMaintenanceDashboardDetail(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineWorkBasketAPI/GetMaintenanceHistoryCountForComponent
@@ -47,17 +54,17 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSMarineWorkBasketAPI/GetScheduleTasksToTrigger
         /// </summary>
-        Task<object> GetScheduleTasksToTrigger(string scheduleTaskId, object tcmId, CancellationToken cancellationToken);
+        Task<List<JobsToTrigger>> GetScheduleTasksToTrigger(string scheduleTaskId, object tcmId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineWorkBasketAPI/GetTriggeredWorkOrders
         /// </summary>
-        Task<object> GetTriggeredWorkOrders(object workOrderHistoryId, object pwoId, CancellationToken cancellationToken);
+        Task<List<JobsToTrigger>> GetTriggeredWorkOrders(object workOrderHistoryId, object pwoId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineWorkBasketAPI/GetVesselWorkBasketDetail
         /// </summary>
-        Task<object> GetVesselWorkBasketDetail(PagedRequest request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<WorkBasketDetailResponse>>> GetVesselWorkBasketDetail(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineWorkBasketAPI/GetWorkBasketOverdueCountForComponent
@@ -67,17 +74,17 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineWorkBasketAPI/GetWorkOrderRequiredFlags
         /// </summary>
-        Task<object> GetWorkOrderRequiredFlags(object request, CancellationToken cancellationToken);
+        Task<WorkOrderRequiredFlagsResponse> GetWorkOrderRequiredFlags(WorkOrderRequiredFlagsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineWorkBasketAPI/GetWorkOrderResponsibleRanks
         /// </summary>
-        Task<object> GetWorkOrderResponsibleRanks(string scheduleTaskId, CancellationToken cancellationToken);
+        Task<List<WorkOrderRank>> GetWorkOrderResponsibleRanks(string scheduleTaskId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineWorkBasketAPI/GetWorkOrdersWithInsufficientSpares
         /// </summary>
-        Task<object> GetWorkOrdersWithInsufficientSpares(object request, CancellationToken cancellationToken);
+        Task<object> GetWorkOrdersWithInsufficientSpares(WorkOrderInsufficientSparesRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineWorkBasketAPI/ReportFluidAnalysisWorkOrder
@@ -87,6 +94,6 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineWorkBasketAPI/SaveHSERisksAssessment
         /// </summary>
-        Task<object> SaveHSERisksAssessment(object hseRiskDetailRequest, CancellationToken cancellationToken);
+        Task<UpdateResponse<HseRiskDetailRequest>> SaveHSERisksAssessment(HseRiskDetailRequest hseRiskDetailRequest, CancellationToken cancellationToken);
     }
 }

@@ -1,5 +1,7 @@
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.Belvito;
+using EvraTo.Framework.Common.Model.Marketplace;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
@@ -11,7 +13,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSMarketplaceAPI/GetBelvitoToken
         /// </summary>
-        Task<object> GetBelvitoToken(string vesselId, CancellationToken cancellationToken);
+        Task<BelvitoTokenResponse> GetBelvitoToken(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarketplaceAPI/GetMarketPlaceProductMappedInventory
@@ -21,6 +23,6 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarketplaceAPI/GetMarketplaceCategoryDetail
         /// </summary>
-        Task<object> GetMarketplaceCategoryDetail(object request, CancellationToken cancellationToken);
+        Task<MarketplaceCategoryDetail> GetMarketplaceCategoryDetail(MarketplaceApiRequest request, CancellationToken cancellationToken);
     }
 }

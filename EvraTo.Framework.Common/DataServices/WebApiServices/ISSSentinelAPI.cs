@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Framework.Common.Model.Dashboards.HSEQManager;
+using EvraTo.Framework.Common.Model.Sentinel;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
@@ -17,7 +19,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSSentinelAPI/GetSentinelCategoryHistoryGraphDetail
         /// </summary>
-        Task<object> GetSentinelCategoryHistoryGraphDetail(object request, CancellationToken cancellationToken);
+        Task<object> GetSentinelCategoryHistoryGraphDetail(SentinelVesselHistoryGraphDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSSentinelAPI/GetSentinelCategoryOverrideDetail
@@ -27,37 +29,37 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSSentinelAPI/GetSentinelDashboardDetail
         /// </summary>
-        Task<object> GetSentinelDashboardDetail(object request, CancellationToken cancellationToken);
+        Task<object> GetSentinelDashboardDetail(SentinelDashboardDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSSentinelAPI/GetSentinelOfficeVesselCategoryOverride
         /// </summary>
-        Task<object> GetSentinelOfficeVesselCategoryOverride(object request, CancellationToken cancellationToken);
+        Task<object> GetSentinelOfficeVesselCategoryOverride(SentinelOfficeVesselCategoryOverrideDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSSentinelAPI/GetSentinelVesselHistoryGraphDetail
         /// </summary>
-        Task<object> GetSentinelVesselHistoryGraphDetail(object request, CancellationToken cancellationToken);
+        Task<object> GetSentinelVesselHistoryGraphDetail(SentinelVesselHistoryGraphDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSSentinelAPI/GetSentinelVesselModelChildValueDetail
         /// </summary>
-        Task<object> GetSentinelVesselModelChildValueDetail(object request, CancellationToken cancellationToken);
+        Task<object> GetSentinelVesselModelChildValueDetail(SentinelVesselModelChildValueDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSSentinelAPI/GetSentinelVesselModelExpertTypeFactorDetail
         /// </summary>
-        Task<object> GetSentinelVesselModelExpertTypeFactorDetail(object request, CancellationToken cancellationToken);
+        Task<object> GetSentinelVesselModelExpertTypeFactorDetail(SentinelVesselModelChildValueDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSSentinelAPI/GetSentinelVesselModelFactorDetail
         /// </summary>
-        Task<object> GetSentinelVesselModelFactorDetail(object request, CancellationToken cancellationToken);
+        Task<object> GetSentinelVesselModelFactorDetail(SentinelVesselModelChildValueDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSSentinelAPI/GetVesselSentinelScore
         /// </summary>
-        Task<object> GetVesselSentinelScore(List<string> vesselIds, CancellationToken cancellationToken);
+        Task<List<VesselSentinelScoreResponse>> GetVesselSentinelScore(List<string> vesselIds, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSSentinelAPI/GetVesselSentinelValueById

@@ -1,10 +1,18 @@
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.Common;
+using EvraTo.Contracts.Custom.CrewOBTeamStructure;
+using EvraTo.Contracts.Custom.Security;
+using EvraTo.Contracts.DtoClasses;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Contracts.Purchasing;
+using EvraTo.Framework.Common.Model.Crew;
+using EvraTo.Framework.Common.Model.Marine.OnboardCrewing;
+using EvraTo.Framework.Common.Model.Security;
+using EvraTo.Framework.Common.Model.SharedAPI;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
@@ -31,7 +39,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSSharedAPI/GetAllRoleList
         /// </summary>
-        Task<object> GetAllRoleList(object request, CancellationToken cancellationToken);
+        Task<List<RoleDetails>> GetAllRoleList(GetRoleListRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSSharedAPI/GetAllUserProfileList
@@ -46,17 +54,17 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSSharedAPI/GetAuthorizationRights
         /// </summary>
-        Task<object> GetAuthorizationRights(object request, CancellationToken cancellationToken);
+        Task<List<AuthorizationRightsResponse>> GetAuthorizationRights(GetMaxAuthLevelOfUserByWorkRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSSharedAPI/GetAvailableRoles
         /// </summary>
-        Task<object> GetAvailableRoles(object empty, bool isVesselView, CancellationToken cancellationToken);
+        Task<List<UserRoleDetail>> GetAvailableRoles(object empty, bool isVesselView, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSSharedAPI/GetAvailableRolesForUser
         /// </summary>
-        Task<object> GetAvailableRolesForUser(string selectedUserId, bool isVesselView, CancellationToken cancellationToken);
+        Task<List<MappingDetails>> GetAvailableRolesForUser(string selectedUserId, bool isVesselView, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSSharedAPI/GetControlByIdentifier
@@ -66,7 +74,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSSharedAPI/GetControlList
         /// </summary>
-        Task<object> GetControlList(object request, CancellationToken cancellationToken);
+        Task<List<ControlDetails>> GetControlList(ControlListRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSSharedAPI/GetControlPermissionsByName
@@ -76,7 +84,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSSharedAPI/GetCountries
         /// </summary>
-        Task<object> GetCountries(CountryRequest request, CancellationToken cancellationToken);
+        Task<List<CountryDetails>> GetCountries(CountryRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSSharedAPI/GetCountriesByActiveStatus
@@ -96,17 +104,17 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSSharedAPI/GetCurrentVeselUser
         /// </summary>
-        Task<object> GetCurrentVeselUser(CancellationToken cancellationToken);
+        Task<VesselUserMain> GetCurrentVeselUser(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSSharedAPI/GetDepartmentList
         /// </summary>
-        Task<List<Lookup>> GetDepartmentList(object deptFilter, object fetchDefaults, CancellationToken cancellationToken = default);
+        Task<List<Lookup>> GetDepartmentList(DepartmentFilter deptFilter, object fetchDefaults, CancellationToken cancellationToken = default);
 
         /// <summary>
         /// GET api/v1/SSSharedAPI/GetEmailTemplateById
         /// </summary>
-        Task<object> GetEmailTemplateById(object value, CancellationToken cancellationToken);
+        Task<EvraTo.Framework.Common.Model.EmailTemplateDetail> GetEmailTemplateById(object value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSSharedAPI/GetGlobalSettings
@@ -126,17 +134,17 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSSharedAPI/GetGlobalSiteList
         /// </summary>
-        Task<object> GetGlobalSiteList(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<SiteInfo>>> GetGlobalSiteList(GetGlobalSiteListRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSSharedAPI/GetMappedRolesForUser
         /// </summary>
-        Task<object> GetMappedRolesForUser(string userId, CancellationToken cancellationToken);
+        Task<List<MappingDetails>> GetMappedRolesForUser(string userId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSSharedAPI/GetMaxAuthLevelOfUserByWorkFlow
         /// </summary>
-        Task<int> GetMaxAuthLevelOfUserByWorkFlow(object request, CancellationToken cancellationToken);
+        Task<int> GetMaxAuthLevelOfUserByWorkFlow(GetMaxAuthLevelOfUserByWorkRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSSharedAPI/GetModuleDetailsByRole
@@ -156,12 +164,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSSharedAPI/GetRoleByIdentifier
         /// </summary>
-        Task<object> GetRoleByIdentifier(object request, CancellationToken cancellationToken);
+        Task<RoleDetails> GetRoleByIdentifier(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSSharedAPI/GetRoleDetails
         /// </summary>
-        Task<object> GetRoleDetails(object request, CancellationToken cancellationToken);
+        Task<List<RoleDetailResponse>> GetRoleDetails(RoleDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSSharedAPI/GetRoleDetailsByControl
@@ -176,7 +184,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSSharedAPI/GetRoleList
         /// </summary>
-        Task<object> GetRoleList(object request, CancellationToken cancellationToken);
+        Task<object> GetRoleList(GetRoleListRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSSharedAPI/GetTableAttributesByName
@@ -191,7 +199,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSSharedAPI/GetUnMappedVesselForPFFleet
         /// </summary>
-        Task<object> GetUnMappedVesselForPFFleet(string fleetId);
+        Task<PagedResponse<List<PFFleetVesselDetails>>> GetUnMappedVesselForPFFleet(string fleetId);
 
         /// <summary>
         /// POST api/v1/SSSharedAPI/GetUserAuditLogsPaged
@@ -201,17 +209,17 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSSharedAPI/GetUserDetail
         /// </summary>
-        Task<object> GetUserDetail(CancellationToken cancellationToken);
+        Task<VesselLoggedInUserDetail> GetUserDetail(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSSharedAPI/GetUserDetailById
         /// </summary>
-        Task<object> GetUserDetailById(string usrId, CancellationToken cancellationToken);
+        Task<UserDetailMain> GetUserDetailById(string usrId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSSharedAPI/GetUserDetails
         /// </summary>
-        Task<bool> GetUserDetails(object request, CancellationToken cancellationToken);
+        Task<List<UserDetailResponse>> GetUserDetails(UserDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSSharedAPI/GetUserDetailsById
@@ -221,12 +229,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSSharedAPI/GetUserDetailsPaged
         /// </summary>
-        Task<PagedResponse<List<UserDetails>>> GetUserDetailsPaged(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<UserDetails>>> GetUserDetailsPaged(GetUserDetailsPagedRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSSharedAPI/GetUserMenu
         /// </summary>
-        Task<object> GetUserMenu(CancellationToken cancellationToken);
+        Task<List<MenuDetail>> GetUserMenu(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSSharedAPI/GetUserSearchResponseById
@@ -236,22 +244,22 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSSharedAPI/GetVesselUserDetailById
         /// </summary>
-        Task<object> GetVesselUserDetailById(string selectedUserId, CancellationToken cancellationToken);
+        Task<VesselUserMain> GetVesselUserDetailById(string selectedUserId, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/SSSharedAPI/InitiateReportRequest
+        /// POST api/v1/SSSharedAPI/InitiateReportRequest
         /// </summary>
-        Task<string> InitiateReportRequest(object reportRequest, CancellationToken cancellationToken);
+        Task<string> InitiateReportRequest(ReportLight reportRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSSharedAPI/InitiateShipsureAggregateReportRequest
         /// </summary>
-        Task<string> InitiateShipsureAggregateReportRequest(object request, CancellationToken cancellationToken);
+        Task<string> InitiateShipsureAggregateReportRequest(ReportLight request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSSharedAPI/InitiateShipsureMIReportRequest
         /// </summary>
-        Task<string> InitiateShipsureMIReportRequest(object reportRequest, CancellationToken cancellationToken);
+        Task<string> InitiateShipsureMIReportRequest(ReportLight reportRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSSharedAPI/MapMenuAndControlToRole
@@ -311,17 +319,17 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSSharedAPI/SaveUserDetails
         /// </summary>
-        Task<object> SaveUserDetails(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<UserDetailMain>> SaveUserDetails(SaveUserDetailsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSSharedAPI/SearchUsersPaged
         /// </summary>
-        Task<PagedResponse<List<UserSearchResponse>>> SearchUsersPaged(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<UserSearchResponse>>> SearchUsersPaged(SearchUsersPagedRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSSharedAPI/UpdateUserActiveStatus
         /// </summary>
-        Task<bool?> UpdateUserActiveStatus(object request, CancellationToken cancellationToken);
+        Task<bool?> UpdateUserActiveStatus(UpdateUserActiveStatusRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSSharedAPI/UpdateUserPCNNumber

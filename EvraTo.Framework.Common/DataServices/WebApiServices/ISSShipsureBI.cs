@@ -1,5 +1,8 @@
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.DtoClasses;
+using EvraTo.DataServices.Shared.Contracts;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
@@ -11,11 +14,11 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSShipsureBI/GetBiReportConfigurations
         /// </summary>
-        Task<object> GetBiReportConfigurations(CancellationToken cancellationToken);
+        Task<List<BiReportConfiguration>> GetBiReportConfigurations(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSShipsureBI/SaveBiReportConfigurations
         /// </summary>
-        Task<object> SaveBiReportConfigurations(object bIReportConfigurations, CancellationToken cancellationToken);
+        Task<UpdateResponse<List<BiReportConfiguration>>> SaveBiReportConfigurations(List<BiReportConfiguration> bIReportConfigurations, CancellationToken cancellationToken);
     }
 }

@@ -1,6 +1,9 @@
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.Inspections;
 using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.Framework.Common.Model.Marine.InspectionManager;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
@@ -17,12 +20,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSVesselInspectionManagerAPI/GetInspectionRatingHierarchy
         /// </summary>
-        Task<object> GetInspectionRatingHierarchy(object request, CancellationToken cancellationToken);
+        Task<List<InspectionRatingDetail>> GetInspectionRatingHierarchy(InspectionReportRatingRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSVesselInspectionManagerAPI/GetInspectionSectionAttachmentHierarchy
         /// </summary>
-        Task<object> GetInspectionSectionAttachmentHierarchy(object value, CancellationToken cancellationToken);
+        Task<List<InspectionRatingDetail>> GetInspectionSectionAttachmentHierarchy(object value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSVesselInspectionManagerAPI/GetOutstandingFindings

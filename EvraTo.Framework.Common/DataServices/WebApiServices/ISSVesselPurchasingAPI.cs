@@ -1,5 +1,11 @@
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared;
+using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.Framework.Common.Model.Marine.VesselDetails;
+using EvraTo.Framework.Common.Model.NotificationContext;
+using EvraTo.Framework.Common.Model.Purchasing;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
@@ -16,17 +22,17 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSVesselPurchasingAPI/GetCompanyDetailFromCoyId
         /// </summary>
-        Task<object> GetCompanyDetailFromCoyId(string coyId, CancellationToken cancellationToken);
+        Task<CompanyDetailResponse> GetCompanyDetailFromCoyId(string coyId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSVesselPurchasingAPI/GetCurrentPeriodsPO
         /// </summary>
-        Task<object> GetCurrentPeriodsPO(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<CurrentPeriodsPOResponse>>> GetCurrentPeriodsPO(CurrentPeriodsPORequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSVesselPurchasingAPI/GetOCRDocumentValidation
         /// </summary>
-        Task<object> GetOCRDocumentValidation(string docId, CancellationToken cancellationToken);
+        Task<OCRDocumentResponse> GetOCRDocumentValidation(string docId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSVesselPurchasingAPI/GetVesProcurementSetupForRequisition
@@ -36,6 +42,6 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSVesselPurchasingAPI/UpdatePoComparatorInvoiceDetail
         /// </summary>
-        Task<object> UpdatePoComparatorInvoiceDetail(object req, CancellationToken cancellationToken);
+        Task<UpdateResponse<EvraTo.Framework.Common.Model.APILookup>> UpdatePoComparatorInvoiceDetail(object req, CancellationToken cancellationToken);
     }
 }

@@ -1,7 +1,13 @@
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.PlannedMaintenance;
+using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.Shared.Seafarers;
+using EvraTo.Framework.Common.Model.Marine.Data;
+using EvraTo.Framework.Common.Model.Marine.VesselEPermit;
+using EvraTo.Framework.Common.Model.Marine.WorkPlanning;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
@@ -13,7 +19,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSWorkPlanningAPI/AuthenticateCrewLoginPin
         /// </summary>
-        Task<bool> AuthenticateCrewLoginPin(object request, CancellationToken cancellationToken);
+        Task<bool> AuthenticateCrewLoginPin(AuthenticateCrewLoginPinRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSWorkPlanningAPI/CancelWorkPlanningJob
@@ -23,12 +29,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSWorkPlanningAPI/ChangePerformingAuthority
         /// </summary>
-        Task<UpdateResponse<bool>> ChangePerformingAuthority(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> ChangePerformingAuthority(ChangePerformingAuthorityRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSWorkPlanningAPI/CompleteWorkPlanningJob
         /// </summary>
-        Task<UpdateResponse<bool>> CompleteWorkPlanningJob(object request, CancellationToken cancellationToken);
+        Task<List<COWRelatedJobsDetailResponse>> CompleteWorkPlanningJob(CompleteWorkPlanningJobRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSWorkPlanningAPI/DeleteCrewAuthorityMapping
@@ -48,12 +54,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSWorkPlanningAPI/GetCOWStatusTrackerPossibleActionDetail
         /// </summary>
-        Task<object> GetCOWStatusTrackerPossibleActionDetail(object request, CancellationToken cancellationToken);
+        Task<List<COWStatusTrackerPossibleActionDetailResponse>> GetCOWStatusTrackerPossibleActionDetail(COWStatusTrackerPossibleActionDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSWorkPlanningAPI/GetCertifiedCrewList
         /// </summary>
-        Task<object> GetCertifiedCrewList(object request, CancellationToken cancellationToken);
+        Task<List<CertifiedCrewListResponse>> GetCertifiedCrewList(CertifiedCrewListRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSWorkPlanningAPI/GetCrewAuthorityMappingDetail
@@ -63,12 +69,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSWorkPlanningAPI/GetLinkedWorkPlanning
         /// </summary>
-        Task<object> GetLinkedWorkPlanning(object request, CancellationToken cancellationToken);
+        Task<object> GetLinkedWorkPlanning(LinkedWorkPlanningDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSWorkPlanningAPI/GetLinkedWorkPlanningEPermit
         /// </summary>
-        Task<object> GetLinkedWorkPlanningEPermit(string vesselId, string workPlanningId, CancellationToken cancellationToken);
+        Task<List<LinkedWorkPlanningEPermitResponse>> GetLinkedWorkPlanningEPermit(string vesselId, string workPlanningId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSWorkPlanningAPI/GetLinkedWorkPlanningHse
@@ -88,72 +94,72 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSWorkPlanningAPI/GetMappedAuthorityCrewList
         /// </summary>
-        Task<UpdateResponse<bool>> GetMappedAuthorityCrewList(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> GetMappedAuthorityCrewList(CertifiedCrewListRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSWorkPlanningAPI/GetMappedSafetyPrecaution
         /// </summary>
-        Task<object> GetMappedSafetyPrecaution(object request, CancellationToken cancellationToken);
+        Task<List<MappedSafetyPrecautionResponse>> GetMappedSafetyPrecaution(MappedSafetyPrecautionRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSWorkPlanningAPI/GetMyPlannedWorkOrders
         /// </summary>
-        Task<object> GetMyPlannedWorkOrders(object request, CancellationToken cancellationToken);
+        Task<List<WorkPlannedDetailResponse>> GetMyPlannedWorkOrders(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSWorkPlanningAPI/GetWorkPlannedList
         /// </summary>
-        Task<object> GetWorkPlannedList(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<WorkPlannedDetailResponse>>> GetWorkPlannedList(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSWorkPlanningAPI/GetWorkPlanningAuditLog
         /// </summary>
-        Task<object> GetWorkPlanningAuditLog(object request, CancellationToken cancellationToken);
+        Task<List<WorkPlanningAuditLogResponse>> GetWorkPlanningAuditLog(WorkPlanningAuditLogRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSWorkPlanningAPI/GetWorkPlanningChecklist
         /// </summary>
-        Task<object> GetWorkPlanningChecklist(object request, CancellationToken cancellationToken);
+        Task<List<WorkPlanningChecklistResponse>> GetWorkPlanningChecklist(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSWorkPlanningAPI/GetWorkPlanningCrewlistAndOtherAttendees
         /// </summary>
-        Task<object> GetWorkPlanningCrewlistAndOtherAttendees(object vesselId, object ppwId, CancellationToken cancellationToken);
+        Task<List<WorkPlanningCrewListResponse>> GetWorkPlanningCrewlistAndOtherAttendees(object vesselId, object ppwId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSWorkPlanningAPI/GetWorkPlanningCurrentUserDetails
         /// </summary>
-        Task<object> GetWorkPlanningCurrentUserDetails(string vesselId, CancellationToken cancellationToken);
+        Task<WorkPlanningCurrentUserDetail> GetWorkPlanningCurrentUserDetails(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSWorkPlanningAPI/GetWorkPlanningDashboardDetails
         /// </summary>
-        Task<object> GetWorkPlanningDashboardDetails(object request, CancellationToken cancellationToken);
+        Task<List<WorkPlanningDashboardResponse>> GetWorkPlanningDashboardDetails(WorkPlanningDashboardRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSWorkPlanningAPI/GetWorkPlanningDetail
         /// </summary>
-        Task<object> GetWorkPlanningDetail(string vesselId, string workPlanningId, CancellationToken cancellationToken);
+        Task<WorkPlanningDetailResponse> GetWorkPlanningDetail(string vesselId, string workPlanningId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSWorkPlanningAPI/GetWorkPlanningDetailForCopy
         /// </summary>
-        Task<object> GetWorkPlanningDetailForCopy(string vesselId, string workPlanningId, CancellationToken cancellationToken);
+        Task<WorkOrderHeaderDetail> GetWorkPlanningDetailForCopy(string vesselId, string workPlanningId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSWorkPlanningAPI/GetWorkPlanningDetailForWorkOrder
         /// </summary>
-        Task<UpdateResponse<bool>> GetWorkPlanningDetailForWorkOrder(object request, CancellationToken cancellationToken);
+        Task<List<COWRelatedJobsDetailResponse>> GetWorkPlanningDetailForWorkOrder(WorkPlanningDetailForWorkOrderRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSWorkPlanningAPI/GetWorkPlanningHeaderDetail
         /// </summary>
-        Task<object> GetWorkPlanningHeaderDetail(string vesselId, string workPlanningId, CancellationToken cancellationToken);
+        Task<WorkPlanningHeaderDetailResponse> GetWorkPlanningHeaderDetail(string vesselId, string workPlanningId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSWorkPlanningAPI/GetWorkPlanningLocations
         /// </summary>
-        Task<object> GetWorkPlanningLocations(CancellationToken cancellationToken);
+        Task<List<WorkPlanningLocationDetail>> GetWorkPlanningLocations(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSWorkPlanningAPI/GetWorkPlanningSimultaneousJobs
@@ -168,7 +174,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSWorkPlanningAPI/GetWorkPlanningTaskBreakdown
         /// </summary>
-        Task<object> GetWorkPlanningTaskBreakdown(string vesselId, string workPlanningId, CancellationToken cancellationToken);
+        Task<List<WorkPlanningTaskBreakdownResponse>> GetWorkPlanningTaskBreakdown(string vesselId, string workPlanningId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSWorkPlanningAPI/GetWorkPlanningTrackerData
@@ -198,17 +204,17 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSWorkPlanningAPI/SaveWorkPlanningDetail
         /// </summary>
-        Task<object> SaveWorkPlanningDetail(object entity, CancellationToken cancellationToken);
+        Task<object> SaveWorkPlanningDetail(WorkPlanningDetailResponse entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSWorkPlanningAPI/SaveWorkPlanningMappingDetail
         /// </summary>
-        Task<object> SaveWorkPlanningMappingDetail(object request, CancellationToken cancellationToken);
+        Task<WorkOrderJsaJobDetail> SaveWorkPlanningMappingDetail(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSWorkPlanningAPI/SaveWorkPlanningReviewDetail
         /// </summary>
-        Task<UpdateResponse<bool>> SaveWorkPlanningReviewDetail(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveWorkPlanningReviewDetail(SaveWorkPlanningReviewDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSWorkPlanningAPI/SetWorkPlanningJobOnHold
@@ -228,6 +234,6 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSWorkPlanningAPI/UpdateWorkPlanningStatus
         /// </summary>
-        Task<bool> UpdateWorkPlanningStatus(object request, CancellationToken cancellationToken);
+        Task<bool> UpdateWorkPlanningStatus(UpdateWorkPlanningStatusRequest request, CancellationToken cancellationToken);
     }
 }

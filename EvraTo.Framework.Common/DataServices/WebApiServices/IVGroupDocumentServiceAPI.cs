@@ -2,6 +2,9 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Media;
+using EvraTo.Contracts.Custom.Document;
+using EvraTo.DataServices.Shared;
+using EvraTo.Framework.Common.Model.DocumentAPI;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
@@ -14,12 +17,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/VGroupDocumentAPI/CloudDocumentSearch
         /// </summary>
-        Task<object> CloudDocumentSearch(object request, CancellationToken cancellationToken);
+        Task<List<CloudDocumentSearchResponse>> CloudDocumentSearch(CloudDocumentSearchRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VGroupDocumentAPI/CloudDocumentSearchFirst
         /// </summary>
-        Task<object> CloudDocumentSearchFirst(object cloudRequest, CancellationToken cancellationToken = default);
+        Task<CloudDocumentDetailsSearchResponse> CloudDocumentSearchFirst(CloudDocumentDetailsSearchRequest cloudRequest, CancellationToken cancellationToken = default);
 
         /// <summary>
         /// GET api/v1/VGroupDocumentAPI/DeleteDocument
@@ -29,52 +32,52 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/VGroupDocumentAPI/DownloadCrewTemplate
         /// </summary>
-        Task<string> DownloadCrewTemplate(object fileName, ProgressIndicator progressIndicator, object customQueue, CancellationToken cancellationToken);
+        Task<string> DownloadCrewTemplate(object fileName, ProgressIndicator progressIndicator, EvraTo.Framework.Common.Model.CustomQueueRequest customQueue, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VGroupDocumentAPI/DownloadDocument
         /// </summary>
-        Task<string> DownloadDocument(object request, CancellationToken cancellationToken, CancellationToken cancellationToken2 = default);
+        Task<string> DownloadDocument(DownloadDocumentRequest request, object cancelToken, CancellationToken cancellationToken = default);
 
         /// <summary>
         /// POST api/v1/VGroupDocumentAPI/DownloadDocumentAsPDF
         /// </summary>
-        Task<string> DownloadDocumentAsPDF(object request, object queueRequest, CancellationToken cancellationToken);
+        Task<string> DownloadDocumentAsPDF(object request, EvraTo.Framework.Common.Model.CustomQueueRequest queueRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VGroupDocumentAPI/DownloadDocumentByMatchedId
         /// </summary>
-        Task<string> DownloadDocumentByMatchedId(object request, object value, CancellationToken cancellationToken);
+        Task<string> DownloadDocumentByMatchedId(DownloadDocumentRequest request, object value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VGroupDocumentAPI/DownloadInvoiceDocument
         /// </summary>
-        Task<string> DownloadInvoiceDocument(object request, CancellationToken cancellationToken, CancellationToken cancellationToken2 = default);
+        Task<string> DownloadInvoiceDocument(DownloadInvoiceDocumentRequest request, object cancelToken, CancellationToken cancellationToken = default);
 
         /// <summary>
         /// POST api/v1/VGroupDocumentAPI/DownloadThumbnail
         /// </summary>
-        Task<object> DownloadThumbnail(object request, CancellationToken cancellationToken);
+        Task<ThumbnailDownloadResponse> DownloadThumbnail(ThumbnailDownloadRequestNew request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VGroupDocumentAPI/GetAllDocuments
         /// </summary>
-        Task<object> GetAllDocuments(object filter, CancellationToken cancellationToken);
+        Task<object> GetAllDocuments(DirectQueryFilter filter, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VGroupDocumentAPI/GetAllowedExtension
         /// </summary>
-        Task<object> GetAllowedExtension(string etxId, string @null, CancellationToken cancellationToken = default);
+        Task<List<CloudEntityExtensionDetail>> GetAllowedExtension(string etxId, string @null, CancellationToken cancellationToken = default);
 
         /// <summary>
         /// POST api/v1/VGroupDocumentAPI/GetCloudDocumentCount
         /// </summary>
-        Task<int> GetCloudDocumentCount(object documentRequest, CancellationToken cancellationToken);
+        Task<int> GetCloudDocumentCount(CloudDocumentDetailsSearchRequest documentRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VGroupDocumentAPI/GetCloudDocumentData
         /// </summary>
-        Task<object> GetCloudDocumentData(object request, CancellationToken cancellationToken);
+        Task<CloudDocumentData> GetCloudDocumentData(DownloadDocumentRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VGroupDocumentAPI/GetCloudDocumentSearch
@@ -107,14 +110,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         Task<object> GetVesselSalesInvoiceTemplateLogo(object vtdId, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/VGroupDocumentAPI/UpdateCloudDocumentMetatdata
+        /// POST api/v1/VGroupDocumentAPI/UpdateCloudDocumentMetatdata
         /// </summary>
-        Task<bool> UpdateCloudDocumentMetatdata(object cloudFile, CancellationToken cancellationToken);
+        Task<bool> UpdateCloudDocumentMetatdata(CloudFileRequestNew cloudFile, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VGroupDocumentAPI/UploadCloudDocument
         /// </summary>
-        Task<List<bool>> UploadCloudDocument(object cloudFileRequestNew, string invoiceDocumentId, object fileName, string documentDescription, bool requiredToSync, object extDetail, CancellationToken cancellationToken);
+        Task<ApiCloudDocumentUploadResponse> UploadCloudDocument(CloudFileRequestNew cloudFileRequestNew, string invoiceDocumentId, object fileName, string documentDescription, bool requiredToSync, CloudEntityExtensionDetail extDetail, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VGroupDocumentAPI/UploadCrewTemplate

@@ -1,8 +1,12 @@
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Marine.CertificateManager;
+using EvraTo.Framework.Common.Model.Marine.DaughterCraft;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
@@ -16,29 +20,29 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         {
         }
 
-        public Task<object> GetCertificateListByVessel(string vesselId, CancellationToken cancellationToken)
+        public Task<List<CertificateDetailResponse>> GetCertificateListByVessel(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSCertificateManagerAPI/GetCertificateListByVessel?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<List<CertificateDetailResponse>>("api/v1/SSCertificateManagerAPI/GetCertificateListByVessel?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> GetVesselCertificateForEdit(string vesselCertificateId, CancellationToken cancellationToken)
+        public Task<VescertificateDetails> GetVesselCertificateForEdit(string vesselCertificateId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSCertificateManagerAPI/GetVesselCertificateForEdit?vesselCertificateId={0}", cancellationToken, QueryString.Value(vesselCertificateId));
+            return this.Get<VescertificateDetails>("api/v1/SSCertificateManagerAPI/GetVesselCertificateForEdit?vesselCertificateId={0}", cancellationToken, QueryString.Value(vesselCertificateId));
         }
 
-        public Task<object> IssueVesselCertificate(object saveCertificateRequest, CancellationToken cancellationToken)
+        public Task<UpdateResponse<VescertificateDetails>> IssueVesselCertificate(object saveCertificateRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSCertificateManagerAPI/IssueVesselCertificate", saveCertificateRequest, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<VescertificateDetails>, object>("api/v1/SSCertificateManagerAPI/IssueVesselCertificate", saveCertificateRequest, cancellationToken);
         }
 
-        public Task<object> SaveMasterCertificate(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<VescertmasterDetails>> SaveMasterCertificate(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSCertificateManagerAPI/SaveMasterCertificate", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<VescertmasterDetails>, object>("api/v1/SSCertificateManagerAPI/SaveMasterCertificate", request, cancellationToken);
         }
 
-        public Task<object> SaveVesselCertificate(object saveCertificateRequest, CancellationToken cancellationToken)
+        public Task<UpdateResponse<VescertificateDetails>> SaveVesselCertificate(object saveCertificateRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSCertificateManagerAPI/SaveVesselCertificate", saveCertificateRequest, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<VescertificateDetails>, object>("api/v1/SSCertificateManagerAPI/SaveVesselCertificate", saveCertificateRequest, cancellationToken);
         }
     }
 }

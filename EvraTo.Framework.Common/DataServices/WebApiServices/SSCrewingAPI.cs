@@ -3,10 +3,17 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.Crew;
+using EvraTo.Contracts.Custom.OfficeSafetyAnalysis;
 using EvraTo.DataServices.Shared;
+using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.DataServices.Shared.Contracts.Crew;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Crew;
+using EvraTo.Framework.Common.Model.CrewCompliance;
+using EvraTo.Framework.Common.Model.CrewFly2c;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
@@ -20,14 +27,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         {
         }
 
-        public Task<object> CheckCrewExpenseAccountExists(object request, CancellationToken cancellationToken)
+        public Task<List<CrewAssignmentDetails>> CheckCrewExpenseAccountExists(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSCrewingAPI/CheckCrewExpenseAccountExists", request, cancellationToken);
+            return this.PostAsJSon<List<CrewAssignmentDetails>, object>("api/v1/SSCrewingAPI/CheckCrewExpenseAccountExists", request, cancellationToken);
         }
 
-        public Task<object> CheckIsExpensePayrolCardAvailable(object request, CancellationToken cancellationToken)
+        public Task<List<CrewAssignmentDetails>> CheckIsExpensePayrolCardAvailable(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSCrewingAPI/CheckIsExpensePayrolCardAvailable", request, cancellationToken);
+            return this.PostAsJSon<List<CrewAssignmentDetails>, object>("api/v1/SSCrewingAPI/CheckIsExpensePayrolCardAvailable", request, cancellationToken);
         }
 
         public Task<string> CopyComplianceTemplateDetails(object value, CancellationToken cancellationToken)
@@ -35,9 +42,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<string>("api/v1/SSCrewingAPI/CopyComplianceTemplateDetails?value={0}", cancellationToken, QueryString.Value(value));
         }
 
-        public Task<object> FetchAirportDetails(String portId, CancellationToken cancellationToken)
+        public Task<List<AirportDetails>> FetchAirportDetails(String portId, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, String>("api/v1/SSCrewingAPI/FetchAirportDetails", portId, cancellationToken);
+            return this.PostAsJSon<List<AirportDetails>, String>("api/v1/SSCrewingAPI/FetchAirportDetails", portId, cancellationToken);
         }
 
         public Task<List<Lookup>> FetchApsContributionGroupList(CancellationToken cancellationToken)
@@ -70,19 +77,19 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<object>("api/v1/SSCrewingAPI/GetCadetProgramDetails?crewId={0}", cancellationToken, QueryString.Value(crewId));
         }
 
-        public Task<object> GetCellMaintainerDetailsByType(object request, CancellationToken cancellationToken)
+        public Task<List<UserAssignedCoyDetails>> GetCellMaintainerDetailsByType(CellMaintainerTypesRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSCrewingAPI/GetCellMaintainerDetailsByType", request, cancellationToken);
+            return this.PostAsJSon<List<UserAssignedCoyDetails>, CellMaintainerTypesRequest>("api/v1/SSCrewingAPI/GetCellMaintainerDetailsByType", request, cancellationToken);
         }
 
-        public Task<object> GetComplianceTemplateDetailsById(string templateId, CancellationToken cancellationToken)
+        public Task<ComplianceTemplateMaintainerDetails> GetComplianceTemplateDetailsById(string templateId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSCrewingAPI/GetComplianceTemplateDetailsById?templateId={0}", cancellationToken, QueryString.Value(templateId));
+            return this.Get<ComplianceTemplateMaintainerDetails>("api/v1/SSCrewingAPI/GetComplianceTemplateDetailsById?templateId={0}", cancellationToken, QueryString.Value(templateId));
         }
 
-        public Task<object> GetComplianceTemplateExcludedVesselDetails(string templateId, CancellationToken cancellationToken)
+        public Task<List<ComplianceTemplateExcludedVesselDetails>> GetComplianceTemplateExcludedVesselDetails(string templateId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSCrewingAPI/GetComplianceTemplateExcludedVesselDetails?templateId={0}", cancellationToken, QueryString.Value(templateId));
+            return this.Get<List<ComplianceTemplateExcludedVesselDetails>>("api/v1/SSCrewingAPI/GetComplianceTemplateExcludedVesselDetails?templateId={0}", cancellationToken, QueryString.Value(templateId));
         }
 
         public Task<List<Lookup>> GetComplianceTemplateMappedDocuments(string templateId, CancellationToken cancellationToken)
@@ -90,9 +97,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<List<Lookup>>("api/v1/SSCrewingAPI/GetComplianceTemplateMappedDocuments?templateId={0}", cancellationToken, QueryString.Value(templateId));
         }
 
-        public Task<object> GetComplianceTemplateMappingsById(string templateId, CancellationToken cancellationToken)
+        public Task<ComplianceTemplateMaintainerMappings> GetComplianceTemplateMappingsById(string templateId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSCrewingAPI/GetComplianceTemplateMappingsById?templateId={0}", cancellationToken, QueryString.Value(templateId));
+            return this.Get<ComplianceTemplateMaintainerMappings>("api/v1/SSCrewingAPI/GetComplianceTemplateMappingsById?templateId={0}", cancellationToken, QueryString.Value(templateId));
         }
 
         public Task<object> GetComplianceTemplateReportingDetails(object request, CancellationToken cancellationToken)
@@ -100,24 +107,24 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSCrewingAPI/GetComplianceTemplateReportingDetails", request, cancellationToken);
         }
 
-        public Task<object> GetComplianceTemplateVesselDetailsById(string templateId, CancellationToken cancellationToken)
+        public Task<List<ComplianceTemplateVesselDetails>> GetComplianceTemplateVesselDetailsById(string templateId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSCrewingAPI/GetComplianceTemplateVesselDetailsById?templateId={0}", cancellationToken, QueryString.Value(templateId));
+            return this.Get<List<ComplianceTemplateVesselDetails>>("api/v1/SSCrewingAPI/GetComplianceTemplateVesselDetailsById?templateId={0}", cancellationToken, QueryString.Value(templateId));
         }
 
-        public Task<object> GetCrewDocumentType(object request, CancellationToken cancellationToken)
+        public Task<List<CrewDocumentTypeLookup>> GetCrewDocumentType(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSCrewingAPI/GetCrewDocumentType", request, cancellationToken);
+            return this.PostAsJSon<List<CrewDocumentTypeLookup>, object>("api/v1/SSCrewingAPI/GetCrewDocumentType", request, cancellationToken);
         }
 
-        public Task<object> GetCrewExpensesUserAssignedCoyDetails(CancellationToken cancellationToken)
+        public Task<List<UserAssignedCoyDetails>> GetCrewExpensesUserAssignedCoyDetails(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSCrewingAPI/GetCrewExpensesUserAssignedCoyDetails", cancellationToken);
+            return this.Get<List<UserAssignedCoyDetails>>("api/v1/SSCrewingAPI/GetCrewExpensesUserAssignedCoyDetails", cancellationToken);
         }
 
-        public Task<object> GetCrewPolicyDetails(object identifier, object value, CancellationToken cancellationToken)
+        public Task<List<CrewMOPoliciesDetails>> GetCrewPolicyDetails(object identifier, object value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSCrewingAPI/GetCrewPolicyDetails?identifier={0}&value={1}", cancellationToken, QueryString.Value(identifier), QueryString.Value(value));
+            return this.Get<List<CrewMOPoliciesDetails>>("api/v1/SSCrewingAPI/GetCrewPolicyDetails?identifier={0}&value={1}", cancellationToken, QueryString.Value(identifier), QueryString.Value(value));
         }
 
         public Task<object> GetCrewPolicyDetailsCount(object identifier, CancellationToken cancellationToken)
@@ -125,9 +132,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<object>("api/v1/SSCrewingAPI/GetCrewPolicyDetailsCount?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
-        public Task<object> GetCrewPolicyOrBriefingRecordExists(List<string> items, CancellationToken cancellationToken)
+        public Task<List<CrewCloudDocumentForLineupDetail>> GetCrewPolicyOrBriefingRecordExists(List<string> items, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, List<string>>("api/v1/SSCrewingAPI/GetCrewPolicyOrBriefingRecordExists", items, cancellationToken);
+            return this.PostAsJSon<List<CrewCloudDocumentForLineupDetail>, List<string>>("api/v1/SSCrewingAPI/GetCrewPolicyOrBriefingRecordExists", items, cancellationToken);
         }
 
         public Task<List<Lookup>> GetCrewPoolMappedVesselDetails(string hobGroupId, CancellationToken cancellationToken)
@@ -135,19 +142,19 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<List<Lookup>>("api/v1/SSCrewingAPI/GetCrewPoolMappedVesselDetails?hobGroupId={0}", cancellationToken, QueryString.Value(hobGroupId));
         }
 
-        public Task<object> GetCrewProcessedExperienceAsync(object request, CancellationToken cancellationToken)
+        public Task<ProcessedExperienceResponse> GetCrewProcessedExperienceAsync(ProcessedExperienceRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSCrewingAPI/GetCrewProcessedExperienceAsync", request, cancellationToken);
+            return this.PostAsJSon<ProcessedExperienceResponse, ProcessedExperienceRequest>("api/v1/SSCrewingAPI/GetCrewProcessedExperienceAsync", request, cancellationToken);
         }
 
-        public Task<object> GetCrewVesselDetails(object filter, CancellationToken cancellationToken)
+        public Task<List<CrewVesselDetail>> GetCrewVesselDetails(CrewVesselRequest filter, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSCrewingAPI/GetCrewVesselDetails", filter, cancellationToken);
+            return this.PostAsJSon<List<CrewVesselDetail>, CrewVesselRequest>("api/v1/SSCrewingAPI/GetCrewVesselDetails", filter, cancellationToken);
         }
 
-        public Task<object> GetEmailTemplateSummary(CancellationToken cancellationToken)
+        public Task<List<EmailTemplateDetail>> GetEmailTemplateSummary(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSCrewingAPI/GetEmailTemplateSummary", cancellationToken);
+            return this.Get<List<EmailTemplateDetail>>("api/v1/SSCrewingAPI/GetEmailTemplateSummary", cancellationToken);
         }
 
         public Task<object> GetFormTemplateDetail(string cftId, CancellationToken cancellationToken)
@@ -155,24 +162,24 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<object>("api/v1/SSCrewingAPI/GetFormTemplateDetail?cftId={0}", cancellationToken, QueryString.Value(cftId));
         }
 
-        public Task<object> GetFormTemplateTypeDetail(string fttId, CancellationToken cancellationToken)
+        public Task<CrewFormTemplateTypeDetail> GetFormTemplateTypeDetail(string fttId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSCrewingAPI/GetFormTemplateTypeDetail?fttId={0}", cancellationToken, QueryString.Value(fttId));
+            return this.Get<CrewFormTemplateTypeDetail>("api/v1/SSCrewingAPI/GetFormTemplateTypeDetail?fttId={0}", cancellationToken, QueryString.Value(fttId));
         }
 
-        public Task<object> GetFormTemplateTypeLookup(bool value, CancellationToken cancellationToken)
+        public Task<List<CrewFormTemplateTypeLookup>> GetFormTemplateTypeLookup(bool value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSCrewingAPI/GetFormTemplateTypeLookup?value={0}", cancellationToken, QueryString.Value(value));
+            return this.Get<List<CrewFormTemplateTypeLookup>>("api/v1/SSCrewingAPI/GetFormTemplateTypeLookup?value={0}", cancellationToken, QueryString.Value(value));
         }
 
-        public Task<object> GetFormTemplateTypeSummary(string fttId, CancellationToken cancellationToken)
+        public Task<List<CrewFormTemplateTypeSummary>> GetFormTemplateTypeSummary(string fttId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSCrewingAPI/GetFormTemplateTypeSummary?fttId={0}", cancellationToken, QueryString.Value(fttId));
+            return this.Get<List<CrewFormTemplateTypeSummary>>("api/v1/SSCrewingAPI/GetFormTemplateTypeSummary?fttId={0}", cancellationToken, QueryString.Value(fttId));
         }
 
-        public Task<object> GetMOCrewAPSValidationDetail(object identifier, CancellationToken cancellationToken)
+        public Task<List<CrewMoAPSValidationDetail>> GetMOCrewAPSValidationDetail(object identifier, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSCrewingAPI/GetMOCrewAPSValidationDetail?identifier={0}", cancellationToken, QueryString.Value(identifier));
+            return this.Get<List<CrewMoAPSValidationDetail>>("api/v1/SSCrewingAPI/GetMOCrewAPSValidationDetail?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
         public Task<int> GetMOCrewAPSValidationDetailCount(object identifier, CancellationToken cancellationToken)
@@ -200,14 +207,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<object>("api/v1/SSCrewingAPI/GetPayScaleHeaderSeniorityRates?payScaleHeaderId={0}", cancellationToken, QueryString.Value(payScaleHeaderId));
         }
 
-        public Task<PagedResponse<List<Lookup>>> GetPayScaleHeaderSummaryPaged(object searchRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<Lookup>>> GetPayScaleHeaderSummaryPaged(PayScaleHeaderSearchRequest searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PagedResponse<List<Lookup>>, object>("api/v1/SSCrewingAPI/GetPayScaleHeaderSummaryPaged", searchRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<Lookup>>, PayScaleHeaderSearchRequest>("api/v1/SSCrewingAPI/GetPayScaleHeaderSummaryPaged", searchRequest, cancellationToken);
         }
 
-        public Task<object> GetPortAirportDetails(object portAirportRequest, CancellationToken cancellationToken)
+        public Task<List<PortAirportDetails>> GetPortAirportDetails(object portAirportRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSCrewingAPI/GetPortAirportDetails", portAirportRequest, cancellationToken);
+            return this.PostAsJSon<List<PortAirportDetails>, object>("api/v1/SSCrewingAPI/GetPortAirportDetails", portAirportRequest, cancellationToken);
         }
 
         public Task<object> SaveAttributeGroupDetail(object entity, CancellationToken cancellationToken)
@@ -220,9 +227,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSCrewingAPI/SaveAttributeTypeDetail", entity, cancellationToken);
         }
 
-        public Task<string> SaveComplianceTemplateDetails(object details, CancellationToken cancellationToken)
+        public Task<string> SaveComplianceTemplateDetails(ComplianceTemplateMaintainerDetailsForSave details, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<string, object>("api/v1/SSCrewingAPI/SaveComplianceTemplateDetails", details, cancellationToken);
+            return this.PostAsJSon<string, ComplianceTemplateMaintainerDetailsForSave>("api/v1/SSCrewingAPI/SaveComplianceTemplateDetails", details, cancellationToken);
         }
 
         public Task<object> SaveFormTemplateDetail(object entity, CancellationToken cancellationToken)
@@ -230,9 +237,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSCrewingAPI/SaveFormTemplateDetail", entity, cancellationToken);
         }
 
-        public Task<object> SaveFormTemplateTypeDetail(object typeDetail, CancellationToken cancellationToken)
+        public Task<UpdateResponse<CrewFormTemplateTypeDetail>> SaveFormTemplateTypeDetail(CrewFormTemplateTypeDetail typeDetail, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSCrewingAPI/SaveFormTemplateTypeDetail", typeDetail, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<CrewFormTemplateTypeDetail>, CrewFormTemplateTypeDetail>("api/v1/SSCrewingAPI/SaveFormTemplateTypeDetail", typeDetail, cancellationToken);
         }
 
         public Task<bool> SavePayScaleHeaderSeniorityRates(object saveRequest, CancellationToken cancellationToken)
@@ -245,14 +252,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<bool, object>("api/v1/SSCrewingAPI/SavePortAirportMappedDetails", savePortAirportMappedRequest, cancellationToken);
         }
 
-        public Task<object> SearchCrewFormTemplates(object searchRequest, CancellationToken cancellationToken)
+        public Task<CrewFormTemplateSummary> SearchCrewFormTemplates(object searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSCrewingAPI/SearchCrewFormTemplates", searchRequest, cancellationToken);
+            return this.PostAsJSon<CrewFormTemplateSummary, object>("api/v1/SSCrewingAPI/SearchCrewFormTemplates", searchRequest, cancellationToken);
         }
 
-        public Task<object> SearchTrainingMatrixTemplates(object searchRequest, CancellationToken cancellationToken)
+        public Task<ComplianceTemplateSummary> SearchTrainingMatrixTemplates(object searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSCrewingAPI/SearchTrainingMatrixTemplates", searchRequest, cancellationToken);
+            return this.PostAsJSon<ComplianceTemplateSummary, object>("api/v1/SSCrewingAPI/SearchTrainingMatrixTemplates", searchRequest, cancellationToken);
         }
 
         public Task<bool> ValidateAttributeDetail(object request, CancellationToken cancellationToken)
@@ -265,9 +272,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<bool, object>("api/v1/SSCrewingAPI/ValidateAttributeGroup", request, cancellationToken);
         }
 
-        public Task<object> ValidateCrewInCompatibility(object incompatibilityRequestList, CancellationToken cancellationToken)
+        public Task<CheckCrewApprovalPermissionResponse> ValidateCrewInCompatibility(List<CrewInCompatibilityDetailRequest> incompatibilityRequestList, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSCrewingAPI/ValidateCrewInCompatibility", incompatibilityRequestList, cancellationToken);
+            return this.PostAsJSon<CheckCrewApprovalPermissionResponse, List<CrewInCompatibilityDetailRequest>>("api/v1/SSCrewingAPI/ValidateCrewInCompatibility", incompatibilityRequestList, cancellationToken);
         }
     }
 }

@@ -2,10 +2,15 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.DefectManager;
+using EvraTo.Contracts.Custom.Drydock;
+using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Marine.DefectManager;
+using EvraTo.Framework.Common.Model.Marine.VesselOperationalIndex;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
@@ -19,19 +24,19 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         {
         }
 
-        public Task<object> DeleteDefectWorkOrder(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<CloseVoiRatingRequest>> DeleteDefectWorkOrder(List<DeleteDefectWorkOrderRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSDefectManagerAPI/DeleteDefectWorkOrder", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<CloseVoiRatingRequest>, List<DeleteDefectWorkOrderRequest>>("api/v1/SSDefectManagerAPI/DeleteDefectWorkOrder", request, cancellationToken);
         }
 
-        public Task<List<string>> GetDefectApproveRescheduleControlRights(object request, CancellationToken cancellationToken)
+        public Task<List<string>> GetDefectApproveRescheduleControlRights(DefectWorkflowRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<string>, object>("api/v1/SSDefectManagerAPI/GetDefectApproveRescheduleControlRights", request, cancellationToken);
+            return this.PostAsJSon<List<string>, DefectWorkflowRequest>("api/v1/SSDefectManagerAPI/GetDefectApproveRescheduleControlRights", request, cancellationToken);
         }
 
-        public Task<object> GetDefectCorrectiveActionLinkedRequisitionDetails(string dwoId, CancellationToken cancellationToken)
+        public Task<List<DefectRequisition>> GetDefectCorrectiveActionLinkedRequisitionDetails(string dwoId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSDefectManagerAPI/GetDefectCorrectiveActionLinkedRequisitionDetails?dwoId={0}", cancellationToken, QueryString.Value(dwoId));
+            return this.Get<List<DefectRequisition>>("api/v1/SSDefectManagerAPI/GetDefectCorrectiveActionLinkedRequisitionDetails?dwoId={0}", cancellationToken, QueryString.Value(dwoId));
         }
 
         public Task<object> GetDefectDashboardDetail(object request, CancellationToken cancellationToken)
@@ -39,14 +44,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSDefectManagerAPI/GetDefectDashboardDetail", request, cancellationToken);
         }
 
-        public Task<object> GetDefectOpenActions(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<DefectOpenActionsResponse>>> GetDefectOpenActions(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSDefectManagerAPI/GetDefectOpenActions", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<DefectOpenActionsResponse>>, object>("api/v1/SSDefectManagerAPI/GetDefectOpenActions", request, cancellationToken);
         }
 
-        public Task<object> GetDefectRescheduleRules(object request, CancellationToken cancellationToken)
+        public Task<List<DefectRescheduleRulesResponse>> GetDefectRescheduleRules(DefectRescheduleRulesRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSDefectManagerAPI/GetDefectRescheduleRules", request, cancellationToken);
+            return this.PostAsJSon<List<DefectRescheduleRulesResponse>, DefectRescheduleRulesRequest>("api/v1/SSDefectManagerAPI/GetDefectRescheduleRules", request, cancellationToken);
         }
 
         public Task<List<Lookup>> GetDefectWorkOrderDetailsForHistoryId(object conditionSourceId, CancellationToken cancellationToken)
@@ -54,14 +59,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<List<Lookup>>("api/v1/SSDefectManagerAPI/GetDefectWorkOrderDetailsForHistoryId?conditionSourceId={0}", cancellationToken, QueryString.Value(conditionSourceId));
         }
 
-        public Task<object> GetDefectWorkOrderStatistics(string vesselId, CancellationToken cancellationToken)
+        public Task<List<DefectWorkOrderStatistic>> GetDefectWorkOrderStatistics(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSDefectManagerAPI/GetDefectWorkOrderStatistics?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<List<DefectWorkOrderStatistic>>("api/v1/SSDefectManagerAPI/GetDefectWorkOrderStatistics?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> GetLinkedDefectCorrectiveActionDetails(object request, CancellationToken cancellationToken)
+        public Task<List<LinkedDefectCorrectiveActionResponse>> GetLinkedDefectCorrectiveActionDetails(LinkedDefectCorrectiveActionRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSDefectManagerAPI/GetLinkedDefectCorrectiveActionDetails", request, cancellationToken);
+            return this.PostAsJSon<List<LinkedDefectCorrectiveActionResponse>, LinkedDefectCorrectiveActionRequest>("api/v1/SSDefectManagerAPI/GetLinkedDefectCorrectiveActionDetails", request, cancellationToken);
         }
 
         public Task<List<string>> GetLinkedDefectIdsForInsurance(string vesselId, CancellationToken cancellationToken)
@@ -69,29 +74,29 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<List<string>>("api/v1/SSDefectManagerAPI/GetLinkedDefectIdsForInsurance?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> GetLinkedInspectionDefectDetails(object request, CancellationToken cancellationToken)
+        public Task<List<LinkedDefectFindingsResponse>> GetLinkedInspectionDefectDetails(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSDefectManagerAPI/GetLinkedInspectionDefectDetails", request, cancellationToken);
+            return this.PostAsJSon<List<LinkedDefectFindingsResponse>, object>("api/v1/SSDefectManagerAPI/GetLinkedInspectionDefectDetails", request, cancellationToken);
         }
 
-        public Task<object> GetMappedRequisition(string dwoId, CancellationToken cancellationToken)
+        public Task<List<DefectRequisition>> GetMappedRequisition(string dwoId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSDefectManagerAPI/GetMappedRequisition?dwoId={0}", cancellationToken, QueryString.Value(dwoId));
+            return this.Get<List<DefectRequisition>>("api/v1/SSDefectManagerAPI/GetMappedRequisition?dwoId={0}", cancellationToken, QueryString.Value(dwoId));
         }
 
-        public Task<object> GetRelatedDefectList(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<RelatedDefectListResponse>>> GetRelatedDefectList(RelatedDefectListRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSDefectManagerAPI/GetRelatedDefectList", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<RelatedDefectListResponse>>, RelatedDefectListRequest>("api/v1/SSDefectManagerAPI/GetRelatedDefectList", request, cancellationToken);
         }
 
-        public Task<object> GetReportWorkDoneLastReopenDetail(string vesselId, string dwoId, CancellationToken cancellationToken)
+        public Task<List<DefectAuditLogDetail>> GetReportWorkDoneLastReopenDetail(string vesselId, string dwoId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSDefectManagerAPI/GetReportWorkDoneLastReopenDetail?vesselId={0}&dwoId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(dwoId));
+            return this.Get<List<DefectAuditLogDetail>>("api/v1/SSDefectManagerAPI/GetReportWorkDoneLastReopenDetail?vesselId={0}&dwoId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(dwoId));
         }
 
-        public Task<UpdateResponse<bool>> ReopenReportedDefectWorkOrder(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> ReopenReportedDefectWorkOrder(ReopenReportedDefectWorkOrderRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SSDefectManagerAPI/ReopenReportedDefectWorkOrder", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, ReopenReportedDefectWorkOrderRequest>("api/v1/SSDefectManagerAPI/ReopenReportedDefectWorkOrder", request, cancellationToken);
         }
 
         public Task<object> SetRequireCOCApprovalForDefect(object request, CancellationToken cancellationToken)
@@ -99,9 +104,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSDefectManagerAPI/SetRequireCOCApprovalForDefect", request, cancellationToken);
         }
 
-        public Task<object> ValidateDefectCorrectiveAction(object request, CancellationToken cancellationToken)
+        public Task<ValidateDefectCorrectiveActionResponse> ValidateDefectCorrectiveAction(ValidateDefectCorrectiveActionRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSDefectManagerAPI/ValidateDefectCorrectiveAction", request, cancellationToken);
+            return this.PostAsJSon<ValidateDefectCorrectiveActionResponse, ValidateDefectCorrectiveActionRequest>("api/v1/SSDefectManagerAPI/ValidateDefectCorrectiveAction", request, cancellationToken);
         }
 
         public Task<bool> ValidateRequireCOCApprovalRequest(object request, CancellationToken cancellationToken)

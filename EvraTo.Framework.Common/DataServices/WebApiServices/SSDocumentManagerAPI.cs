@@ -1,9 +1,11 @@
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.DocumentManager;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
@@ -32,14 +34,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSDocumentManagerAPI/DocumentManagerUnSubscribeFolders", request, cancellationToken);
         }
 
-        public Task<object> GetCurrentFileVersion(string dmfId, CancellationToken cancellationToken)
+        public Task<DocumentManagerFileCommentRequest> GetCurrentFileVersion(string dmfId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSDocumentManagerAPI/GetCurrentFileVersion?dmfId={0}", cancellationToken, QueryString.Value(dmfId));
+            return this.Get<DocumentManagerFileCommentRequest>("api/v1/SSDocumentManagerAPI/GetCurrentFileVersion?dmfId={0}", cancellationToken, QueryString.Value(dmfId));
         }
 
-        public Task<object> GetDocManFolderHierarchyForOffice(object request, CancellationToken cancellationToken)
+        public Task<object> GetDocManFolderHierarchyForOffice(DocumentManagerSearchRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSDocumentManagerAPI/GetDocManFolderHierarchyForOffice", request, cancellationToken);
+            return this.PostAsJSon<object, DocumentManagerSearchRequest>("api/v1/SSDocumentManagerAPI/GetDocManFolderHierarchyForOffice", request, cancellationToken);
         }
 
         public Task<object> GetDocManFolderMappedRoles(object request, CancellationToken cancellationToken = default)
@@ -47,14 +49,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSDocumentManagerAPI/GetDocManFolderMappedRoles", request, cancellationToken);
         }
 
-        public Task<object> GetDocumenLinkingFolders(object request, object cancel)
+        public Task<List<DocManFolderResponse>> GetDocumenLinkingFolders(DocManFolderGetRequest request, object cancel)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSDocumentManagerAPI/GetDocumenLinkingFolders", new { request, cancel });
+            return this.PostAsJSon<List<DocManFolderResponse>, object>("api/v1/SSDocumentManagerAPI/GetDocumenLinkingFolders", new { request, cancel });
         }
 
-        public Task<object> GetDocumentBreadCrumb(object request, CancellationToken cancellationToken = default)
+        public Task<List<DocumentManagerBreadCrumbResponse>> GetDocumentBreadCrumb(DocumentManagerBreadCrumbRequest request, CancellationToken cancellationToken = default)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSDocumentManagerAPI/GetDocumentBreadCrumb", request, cancellationToken);
+            return this.PostAsJSon<List<DocumentManagerBreadCrumbResponse>, DocumentManagerBreadCrumbRequest>("api/v1/SSDocumentManagerAPI/GetDocumentBreadCrumb", request, cancellationToken);
         }
 
         public Task<object> GetDocumentManagerFolderHierarchyDetail(object request, CancellationToken cancellationToken)
@@ -67,19 +69,19 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SSDocumentManagerAPI/GetFileVesselMappings", request, cancellationToken);
         }
 
-        public Task<object> GetFolderStructureForOfficeByFolderId(object searchRequest, CancellationToken cancellationToken)
+        public Task<object> GetFolderStructureForOfficeByFolderId(DocumentManagerSearchRequest searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSDocumentManagerAPI/GetFolderStructureForOfficeByFolderId", searchRequest, cancellationToken);
+            return this.PostAsJSon<object, DocumentManagerSearchRequest>("api/v1/SSDocumentManagerAPI/GetFolderStructureForOfficeByFolderId", searchRequest, cancellationToken);
         }
 
-        public Task<object> GetFolderStructureForVesselByFolderId(object request, CancellationToken cancellationToken)
+        public Task<List<VesselDocManDirectoryResponse>> GetFolderStructureForVesselByFolderId(DocumentManagerSearchRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSDocumentManagerAPI/GetFolderStructureForVesselByFolderId", request, cancellationToken);
+            return this.PostAsJSon<List<VesselDocManDirectoryResponse>, DocumentManagerSearchRequest>("api/v1/SSDocumentManagerAPI/GetFolderStructureForVesselByFolderId", request, cancellationToken);
         }
 
-        public Task<object> GetLastPublishedFileVersionDetails(string dmfId, CancellationToken cancellationToken)
+        public Task<DocumentManagerFileCommentRequest> GetLastPublishedFileVersionDetails(string dmfId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSDocumentManagerAPI/GetLastPublishedFileVersionDetails?dmfId={0}", cancellationToken, QueryString.Value(dmfId));
+            return this.Get<DocumentManagerFileCommentRequest>("api/v1/SSDocumentManagerAPI/GetLastPublishedFileVersionDetails?dmfId={0}", cancellationToken, QueryString.Value(dmfId));
         }
 
         public Task<string> GetLatestEttId(object request, CancellationToken cancellationToken)
@@ -87,9 +89,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<string, object>("api/v1/SSDocumentManagerAPI/GetLatestEttId", request, cancellationToken);
         }
 
-        public Task<object> GetLinkedDocumentManagerDetails(object request, CancellationToken cancellationToken)
+        public Task<List<LinkedDocumentManagerResponse>> GetLinkedDocumentManagerDetails(LinkedDocumentManagerRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSDocumentManagerAPI/GetLinkedDocumentManagerDetails", request, cancellationToken);
+            return this.PostAsJSon<List<LinkedDocumentManagerResponse>, LinkedDocumentManagerRequest>("api/v1/SSDocumentManagerAPI/GetLinkedDocumentManagerDetails", request, cancellationToken);
         }
 
         public Task<object> GetParentFolderVesselMappings(object request, CancellationToken cancellationToken)
@@ -112,14 +114,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSDocumentManagerAPI/SaveDocumentManagerFileDetails", entity, cancellationToken);
         }
 
-        public Task<object> SaveDocumentManagerFolderDetails(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<DocumentManagerFolderDetailsResponse>> SaveDocumentManagerFolderDetails(DocumentManagerFolderDetailsResponse entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSDocumentManagerAPI/SaveDocumentManagerFolderDetails", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<DocumentManagerFolderDetailsResponse>, DocumentManagerFolderDetailsResponse>("api/v1/SSDocumentManagerAPI/SaveDocumentManagerFolderDetails", entity, cancellationToken);
         }
 
-        public Task<object> SaveDocumentManagerVersionDetails(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<DocumentManagerFileCommentRequest>> SaveDocumentManagerVersionDetails(DocumentManagerFileCommentRequest entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSDocumentManagerAPI/SaveDocumentManagerVersionDetails", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<DocumentManagerFileCommentRequest>, DocumentManagerFileCommentRequest>("api/v1/SSDocumentManagerAPI/SaveDocumentManagerVersionDetails", entity, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> SaveFolderVesselMappingsToFiles(object request, CancellationToken cancellationToken)

@@ -1,8 +1,10 @@
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Marine.DrillCampaignMaintainer;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
@@ -16,9 +18,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         {
         }
 
-        public Task<object> GetLinkedDrillCampaignDetails(object request, CancellationToken cancellationToken)
+        public Task<List<LinkedDrillCampaignResponse>> GetLinkedDrillCampaignDetails(LinkedDrillCampaignRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSDrillCampaignMaintainerAPI/GetLinkedDrillCampaignDetails", request, cancellationToken);
+            return this.PostAsJSon<List<LinkedDrillCampaignResponse>, LinkedDrillCampaignRequest>("api/v1/SSDrillCampaignMaintainerAPI/GetLinkedDrillCampaignDetails", request, cancellationToken);
         }
     }
 }

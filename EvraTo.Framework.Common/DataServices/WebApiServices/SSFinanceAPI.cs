@@ -3,12 +3,21 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.Accounts;
+using EvraTo.Contracts.Custom.Document;
+using EvraTo.Contracts.DtoClasses;
 using EvraTo.DataServices.Shared;
+using EvraTo.DataServices.Shared.Common;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
 using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.DataServices.Shared.Contracts.Query;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Accounts;
+using EvraTo.Framework.Common.Model.Common;
+using EvraTo.Framework.Common.Model.DocumentAPI;
+using EvraTo.Framework.Common.Model.Finance;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
@@ -37,9 +46,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<bool, object>("api/v1/SSFinanceAPI/CalculateHOBReportDetToBillingInput", req, cancellationToken);
         }
 
-        public Task<Dictionary<string, List<string>>> ChangeConsolidatedVesSalesInvoiceAttribute(object request, CancellationToken cancellationToken)
+        public Task<Dictionary<string, List<string>>> ChangeConsolidatedVesSalesInvoiceAttribute(ChangeAttributesForSalesRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<Dictionary<string, List<string>>, object>("api/v1/SSFinanceAPI/ChangeConsolidatedVesSalesInvoiceAttribute", request, cancellationToken);
+            return this.PostAsJSon<Dictionary<string, List<string>>, ChangeAttributesForSalesRequest>("api/v1/SSFinanceAPI/ChangeConsolidatedVesSalesInvoiceAttribute", request, cancellationToken);
         }
 
         public Task<object> CheckBankFileAvailableforUser(CancellationToken cancellationToken)
@@ -62,9 +71,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<bool, List<string>>("api/v1/SSFinanceAPI/ClearHOBScheduleDate", request, cancellationToken);
         }
 
-        public Task<object> ConfirmSeafarerRecoveryCreditReceived(List<string> recoveryIds, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<AcccompanyAuxMain>>> ConfirmSeafarerRecoveryCreditReceived(List<string> recoveryIds, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, List<string>>("api/v1/SSFinanceAPI/ConfirmSeafarerRecoveryCreditReceived", recoveryIds, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<AcccompanyAuxMain>>, List<string>>("api/v1/SSFinanceAPI/ConfirmSeafarerRecoveryCreditReceived", recoveryIds, cancellationToken);
         }
 
         public Task<string> CopyConsolidatedPrepaymentVoucherDocProcess(object consolidatedPrepaymentVoucherDetailReq, CancellationToken cancellationToken)
@@ -117,9 +126,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<PagedResponse<List<AccountBalanceAuxDetailResponse>>, object>("api/v1/SSFinanceAPI/EntityAccBalanceDetByAuxType", searchRequest, cancellationToken);
         }
 
-        public Task<object> FetchOCRSeafarerRecoveryDetailsPaged(object searchRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<EntSeafarerRecoveriesDetailsResponse>>> FetchOCRSeafarerRecoveryDetailsPaged(object searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/FetchOCRSeafarerRecoveryDetailsPaged", searchRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<EntSeafarerRecoveriesDetailsResponse>>, object>("api/v1/SSFinanceAPI/FetchOCRSeafarerRecoveryDetailsPaged", searchRequest, cancellationToken);
         }
 
         public Task<object> FetchSeafarerRecoveryDuplicateDetails(object searchRequest, CancellationToken cancellationToken)
@@ -132,9 +141,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<object>("api/v1/SSFinanceAPI/GenerateConsolidatedPrepaymentVouchers?prepayment={0}", cancellationToken, QueryString.Value(prepayment));
         }
 
-        public Task<string> GenerateDocIdForPurchInv(object invoiceHdrRequest, CancellationToken cancellationToken)
+        public Task<string> GenerateDocIdForPurchInv(InvoiceHdrRequest invoiceHdrRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<string, object>("api/v1/SSFinanceAPI/GenerateDocIdForPurchInv", invoiceHdrRequest, cancellationToken);
+            return this.PostAsJSon<string, InvoiceHdrRequest>("api/v1/SSFinanceAPI/GenerateDocIdForPurchInv", invoiceHdrRequest, cancellationToken);
         }
 
         public Task<object> GetAPSBankFileJVDetails(object request, CancellationToken cancellationToken)
@@ -147,19 +156,19 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<List<Lookup>>("api/v1/SSFinanceAPI/GetATCTypeDetails", cancellationToken);
         }
 
-        public Task<object> GetAccCompanyAutoAccountDetail(string accountingCompanyId, CancellationToken cancellationToken)
+        public Task<AccCompanyAutoAccountResponse> GetAccCompanyAutoAccountDetail(string accountingCompanyId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSFinanceAPI/GetAccCompanyAutoAccountDetail?accountingCompanyId={0}", cancellationToken, QueryString.Value(accountingCompanyId));
+            return this.Get<AccCompanyAutoAccountResponse>("api/v1/SSFinanceAPI/GetAccCompanyAutoAccountDetail?accountingCompanyId={0}", cancellationToken, QueryString.Value(accountingCompanyId));
         }
 
-        public Task<object> GetAccCompanyHierarchyDetail(string accountingCompanyId, bool value, CancellationToken cancellationToken)
+        public Task<List<AccCompanyHierarchyResponse>> GetAccCompanyHierarchyDetail(string accountingCompanyId, bool value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSFinanceAPI/GetAccCompanyHierarchyDetail?accountingCompanyId={0}&value={1}", cancellationToken, QueryString.Value(accountingCompanyId), QueryString.Value(value));
+            return this.Get<List<AccCompanyHierarchyResponse>>("api/v1/SSFinanceAPI/GetAccCompanyHierarchyDetail?accountingCompanyId={0}&value={1}", cancellationToken, QueryString.Value(accountingCompanyId), QueryString.Value(value));
         }
 
-        public Task<object> GetAccounCodeDetailOfDetailLines(object request, CancellationToken cancellationToken)
+        public Task<List<InvoiceApprovalResult>> GetAccounCodeDetailOfDetailLines(AccountDetailsForApproveRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetAccounCodeDetailOfDetailLines", request, cancellationToken);
+            return this.PostAsJSon<List<InvoiceApprovalResult>, AccountDetailsForApproveRequest>("api/v1/SSFinanceAPI/GetAccounCodeDetailOfDetailLines", request, cancellationToken);
         }
 
         public Task<object> GetAccountInfoByVoucher(object request, CancellationToken cancellationToken)
@@ -172,14 +181,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<object>("api/v1/SSFinanceAPI/GetAdditionalCloudDocsByInhId?inhId={0}", cancellationToken, QueryString.Value(inhId));
         }
 
-        public Task<object> GetApproveNonPOAccountLimitDetails(object request, CancellationToken cancellationToken)
+        public Task<List<InvoiceApprovalResult>> GetApproveNonPOAccountLimitDetails(ApproveNonPOAccountLimitDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetApproveNonPOAccountLimitDetails", request, cancellationToken);
+            return this.PostAsJSon<List<InvoiceApprovalResult>, ApproveNonPOAccountLimitDetailsRequest>("api/v1/SSFinanceAPI/GetApproveNonPOAccountLimitDetails", request, cancellationToken);
         }
 
-        public Task<object> GetAtcCodeDetails(object searchRequest, CancellationToken cancellationToken)
+        public Task<object> GetAtcCodeDetails(AtcCodeSearchReq searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetAtcCodeDetails", searchRequest, cancellationToken);
+            return this.PostAsJSon<object, AtcCodeSearchReq>("api/v1/SSFinanceAPI/GetAtcCodeDetails", searchRequest, cancellationToken);
         }
 
         public Task<object> GetCPConsolidatedPendingInvCountDeptwise(object menuItem, CancellationToken cancellationToken)
@@ -197,9 +206,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<object>("api/v1/SSFinanceAPI/GetCashAccountHeaderDetails?coyId={0}&voucherNumber={1}", cancellationToken, QueryString.Value(coyId), QueryString.Value(voucherNumber));
         }
 
-        public Task<object> GetCompleteAuxCode(object request, CancellationToken cancellationToken)
+        public Task<object> GetCompleteAuxCode(CompleteAuxCodeRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetCompleteAuxCode", request, cancellationToken);
+            return this.PostAsJSon<object, CompleteAuxCodeRequest>("api/v1/SSFinanceAPI/GetCompleteAuxCode", request, cancellationToken);
         }
 
         public Task<object> GetConsInvoiceComparatorInvDetails(object searchRequest, CancellationToken cancellationToken)
@@ -217,9 +226,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetConsolidatedAccountBalance", searchRequest, cancellationToken);
         }
 
-        public Task<object> GetConsolidatedGLVoucherCount(object request, CancellationToken cancellationToken)
+        public Task<object> GetConsolidatedGLVoucherCount(ConsolidatedGLVoucherCountRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetConsolidatedGLVoucherCount", request, cancellationToken);
+            return this.PostAsJSon<object, ConsolidatedGLVoucherCountRequest>("api/v1/SSFinanceAPI/GetConsolidatedGLVoucherCount", request, cancellationToken);
         }
 
         public Task<object> GetConsolidatedGLVoucherDetails(object searchFilter, CancellationToken cancellationToken)
@@ -227,9 +236,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetConsolidatedGLVoucherDetails", searchFilter, cancellationToken);
         }
 
-        public Task<object> GetConsolidatedGLVoucherMapping(object request, CancellationToken cancellationToken)
+        public Task<ConsolidatedGLVoucherMappingResponse> GetConsolidatedGLVoucherMapping(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetConsolidatedGLVoucherMapping", request, cancellationToken);
+            return this.PostAsJSon<ConsolidatedGLVoucherMappingResponse, object>("api/v1/SSFinanceAPI/GetConsolidatedGLVoucherMapping", request, cancellationToken);
         }
 
         public Task<int?> GetConsolidatedPrepaymentsCount(object accountingCompanyId, CancellationToken cancellationToken)
@@ -237,14 +246,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<int?>("api/v1/SSFinanceAPI/GetConsolidatedPrepaymentsCount?accountingCompanyId={0}", cancellationToken, QueryString.Value(accountingCompanyId));
         }
 
-        public Task<object> GetConsolidatedSalesInvoiceDetailByInvId(object invoiceId, CancellationToken cancellationToken)
+        public Task<InvoiceTemporaryHeader> GetConsolidatedSalesInvoiceDetailByInvId(object invoiceId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSFinanceAPI/GetConsolidatedSalesInvoiceDetailByInvId?invoiceId={0}", cancellationToken, QueryString.Value(invoiceId));
+            return this.Get<InvoiceTemporaryHeader>("api/v1/SSFinanceAPI/GetConsolidatedSalesInvoiceDetailByInvId?invoiceId={0}", cancellationToken, QueryString.Value(invoiceId));
         }
 
-        public Task<object> GetConsolidatedVesselSalesInvoiceById(string invoiceHeaderId, CancellationToken cancellationToken)
+        public Task<ConsolidatedVessInvoiceHeaderResponse> GetConsolidatedVesselSalesInvoiceById(string invoiceHeaderId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSFinanceAPI/GetConsolidatedVesselSalesInvoiceById?invoiceHeaderId={0}", cancellationToken, QueryString.Value(invoiceHeaderId));
+            return this.Get<ConsolidatedVessInvoiceHeaderResponse>("api/v1/SSFinanceAPI/GetConsolidatedVesselSalesInvoiceById?invoiceHeaderId={0}", cancellationToken, QueryString.Value(invoiceHeaderId));
         }
 
         public Task<object> GetCrewServiceType(bool value, bool value2, CancellationToken cancellationToken)
@@ -252,39 +261,39 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<object>("api/v1/SSFinanceAPI/GetCrewServiceType?value={0}&value2={1}", cancellationToken, QueryString.Value(value), QueryString.Value(value2));
         }
 
-        public Task<object> GetDefferedIncomeMappedAcc(object supplierAccountingCompanyId, CancellationToken cancellationToken)
+        public Task<List<DefferedMappedAccount>> GetDefferedIncomeMappedAcc(object supplierAccountingCompanyId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSFinanceAPI/GetDefferedIncomeMappedAcc?supplierAccountingCompanyId={0}", cancellationToken, QueryString.Value(supplierAccountingCompanyId));
+            return this.Get<List<DefferedMappedAccount>>("api/v1/SSFinanceAPI/GetDefferedIncomeMappedAcc?supplierAccountingCompanyId={0}", cancellationToken, QueryString.Value(supplierAccountingCompanyId));
         }
 
-        public Task<object> GetEntAccountBalanceForAccCompany(object entAccountBalancesPagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<AccountBalanceDetail>>> GetEntAccountBalanceForAccCompany(object entAccountBalancesPagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetEntAccountBalanceForAccCompany", entAccountBalancesPagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<AccountBalanceDetail>>, object>("api/v1/SSFinanceAPI/GetEntAccountBalanceForAccCompany", entAccountBalancesPagedRequest, cancellationToken);
         }
 
-        public Task<object> GetEntPurchLedgerGroup(object pagedRequest, CancellationToken cancellationToken)
+        public Task<object> GetEntPurchLedgerGroup(PurchLedgerInvSearchPagedRequest pagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetEntPurchLedgerGroup", pagedRequest, cancellationToken);
+            return this.PostAsJSon<object, PurchLedgerInvSearchPagedRequest>("api/v1/SSFinanceAPI/GetEntPurchLedgerGroup", pagedRequest, cancellationToken);
         }
 
-        public Task<PagedResponse<List<PurchaseLedgerInvoiceDetail>>> GetEntPurchLedgerInvDetails(object pagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<PurchaseLedgerInvoiceDetail>>> GetEntPurchLedgerInvDetails(PurchLedgerInvSearchPagedRequest pagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PagedResponse<List<PurchaseLedgerInvoiceDetail>>, object>("api/v1/SSFinanceAPI/GetEntPurchLedgerInvDetails", pagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<PurchaseLedgerInvoiceDetail>>, PurchLedgerInvSearchPagedRequest>("api/v1/SSFinanceAPI/GetEntPurchLedgerInvDetails", pagedRequest, cancellationToken);
         }
 
-        public Task<object> GetEntPurchLedgerInvSupplierDetails(object crAcc_Pagedrequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<EntPurchaseLedgerInvoiceDetailResponse>>> GetEntPurchLedgerInvSupplierDetails(PurchLedgerInvSearchPagedRequest crAcc_Pagedrequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetEntPurchLedgerInvSupplierDetails", crAcc_Pagedrequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<EntPurchaseLedgerInvoiceDetailResponse>>, PurchLedgerInvSearchPagedRequest>("api/v1/SSFinanceAPI/GetEntPurchLedgerInvSupplierDetails", crAcc_Pagedrequest, cancellationToken);
         }
 
-        public Task<object> GetEntRechargeRecoveryLines(object entRechargeRecoveryLinesRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<EntityRechargeRecoveryLinesResult>>> GetEntRechargeRecoveryLines(object entRechargeRecoveryLinesRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetEntRechargeRecoveryLines", entRechargeRecoveryLinesRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<EntityRechargeRecoveryLinesResult>>, object>("api/v1/SSFinanceAPI/GetEntRechargeRecoveryLines", entRechargeRecoveryLinesRequest, cancellationToken);
         }
 
-        public Task<object> GetEntRechargeRecoverySummary(object entRechargeRecoverySummeryRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<EntityRechargeRecoverySummaryResult>>> GetEntRechargeRecoverySummary(object entRechargeRecoverySummeryRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetEntRechargeRecoverySummary", entRechargeRecoverySummeryRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<EntityRechargeRecoverySummaryResult>>, object>("api/v1/SSFinanceAPI/GetEntRechargeRecoverySummary", entRechargeRecoverySummeryRequest, cancellationToken);
         }
 
         public Task<object> GetEntSalesInvRoutingByCoyId(object supplierAccountingCompanyId, CancellationToken cancellationToken)
@@ -292,19 +301,19 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<object>("api/v1/SSFinanceAPI/GetEntSalesInvRoutingByCoyId?supplierAccountingCompanyId={0}", cancellationToken, QueryString.Value(supplierAccountingCompanyId));
         }
 
-        public Task<PagedResponse<List<SalesLedgerGroupDetail>>> GetEntSalesLedgerGroup(object pagedReq, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<SalesLedgerGroupDetail>>> GetEntSalesLedgerGroup(SalesLedgerInvPagedRequest pagedReq, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PagedResponse<List<SalesLedgerGroupDetail>>, object>("api/v1/SSFinanceAPI/GetEntSalesLedgerGroup", pagedReq, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<SalesLedgerGroupDetail>>, SalesLedgerInvPagedRequest>("api/v1/SSFinanceAPI/GetEntSalesLedgerGroup", pagedReq, cancellationToken);
         }
 
-        public Task<object> GetEntSalesLedgerInvCustomers(object salesLedgerInvPagedRequest, CancellationToken cancellationToken)
+        public Task<object> GetEntSalesLedgerInvCustomers(SalesLedgerInvPagedRequest salesLedgerInvPagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetEntSalesLedgerInvCustomers", salesLedgerInvPagedRequest, cancellationToken);
+            return this.PostAsJSon<object, SalesLedgerInvPagedRequest>("api/v1/SSFinanceAPI/GetEntSalesLedgerInvCustomers", salesLedgerInvPagedRequest, cancellationToken);
         }
 
-        public Task<object> GetEntSalesLedgerInvoices(object req, CancellationToken cancellationToken)
+        public Task<object> GetEntSalesLedgerInvoices(SalesLedgerInvPagedRequest req, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetEntSalesLedgerInvoices", req, cancellationToken);
+            return this.PostAsJSon<object, SalesLedgerInvPagedRequest>("api/v1/SSFinanceAPI/GetEntSalesLedgerInvoices", req, cancellationToken);
         }
 
         public Task<object> GetEntityCostApprovalDetails(object costApprovalRequest, CancellationToken cancellationToken)
@@ -317,14 +326,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<List<Lookup>>("api/v1/SSFinanceAPI/GetEntityGLRecoveryAuxDetailsByGlrId?glrId={0}", cancellationToken, QueryString.Value(glrId));
         }
 
-        public Task<object> GetEntityPurchLedgerInvoiceList(object purchaseLedgerSearchRequest, CancellationToken cancellationToken)
+        public Task<object> GetEntityPurchLedgerInvoiceList(PurchLedgerInvSearchPagedRequest purchaseLedgerSearchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetEntityPurchLedgerInvoiceList", purchaseLedgerSearchRequest, cancellationToken);
+            return this.PostAsJSon<object, PurchLedgerInvSearchPagedRequest>("api/v1/SSFinanceAPI/GetEntityPurchLedgerInvoiceList", purchaseLedgerSearchRequest, cancellationToken);
         }
 
-        public Task<PagedResponse<List<SalesLedgerInvoiceDetail>>> GetEntitySalesLedgerGroupInvoices(object pagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<SalesLedgerInvoiceDetail>>> GetEntitySalesLedgerGroupInvoices(SalesLedgerInvPagedRequest pagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PagedResponse<List<SalesLedgerInvoiceDetail>>, object>("api/v1/SSFinanceAPI/GetEntitySalesLedgerGroupInvoices", pagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<SalesLedgerInvoiceDetail>>, SalesLedgerInvPagedRequest>("api/v1/SSFinanceAPI/GetEntitySalesLedgerGroupInvoices", pagedRequest, cancellationToken);
         }
 
         public Task<PagedResponse<List<TransactionListDetail>>> GetEntityTransactionsByAccountCode(object gLTransactionFilterPagedRequest, CancellationToken cancellationToken)
@@ -337,9 +346,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<object>("api/v1/SSFinanceAPI/GetFMMMessages", cancellationToken);
         }
 
-        public Task<object> GetFRDetailsForVocuher(object frmId, CancellationToken cancellationToken)
+        public Task<FrJournalVesDetRes> GetFRDetailsForVocuher(object frmId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSFinanceAPI/GetFRDetailsForVocuher?frmId={0}", cancellationToken, QueryString.Value(frmId));
+            return this.Get<FrJournalVesDetRes>("api/v1/SSFinanceAPI/GetFRDetailsForVocuher?frmId={0}", cancellationToken, QueryString.Value(frmId));
         }
 
         public Task<object> GetFRVesselsByFrdId(object request, CancellationToken cancellationToken)
@@ -347,24 +356,24 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetFRVesselsByFrdId", request, cancellationToken);
         }
 
-        public Task<object> GetFinanceBatchDetailList(object batchProcessId, CancellationToken cancellationToken)
+        public Task<List<FinanceBatchDetailResponse>> GetFinanceBatchDetailList(object batchProcessId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSFinanceAPI/GetFinanceBatchDetailList?batchProcessId={0}", cancellationToken, QueryString.Value(batchProcessId));
+            return this.Get<List<FinanceBatchDetailResponse>>("api/v1/SSFinanceAPI/GetFinanceBatchDetailList?batchProcessId={0}", cancellationToken, QueryString.Value(batchProcessId));
         }
 
-        public Task<object> GetFinanceBatchList(object searchRequest, CancellationToken cancellationToken)
+        public Task<List<FinanceBatchResponse>> GetFinanceBatchList(object searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetFinanceBatchList", searchRequest, cancellationToken);
+            return this.PostAsJSon<List<FinanceBatchResponse>, object>("api/v1/SSFinanceAPI/GetFinanceBatchList", searchRequest, cancellationToken);
         }
 
-        public Task<object> GetFrJournalVesselDetails(object req, CancellationToken cancellationToken)
+        public Task<List<FrJournalVesDetRes>> GetFrJournalVesselDetails(object req, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetFrJournalVesselDetails", req, cancellationToken);
+            return this.PostAsJSon<List<FrJournalVesDetRes>, object>("api/v1/SSFinanceAPI/GetFrJournalVesselDetails", req, cancellationToken);
         }
 
-        public Task<object> GetFundDetailByVoucherAndCoy(string coyId, string vouher, CancellationToken cancellationToken)
+        public Task<FrJournalVesDetRes> GetFundDetailByVoucherAndCoy(string coyId, string vouher, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSFinanceAPI/GetFundDetailByVoucherAndCoy?coyId={0}&vouher={1}", cancellationToken, QueryString.Value(coyId), QueryString.Value(vouher));
+            return this.Get<FrJournalVesDetRes>("api/v1/SSFinanceAPI/GetFundDetailByVoucherAndCoy?coyId={0}&vouher={1}", cancellationToken, QueryString.Value(coyId), QueryString.Value(vouher));
         }
 
         public Task<object> GetFundReqSelectedMemoDetails(object memoId, CancellationToken cancellationToken)
@@ -397,14 +406,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetGeneratedBankFileDetailsPaged", request, cancellationToken);
         }
 
-        public Task<object> GetHOBBatchCustomerDetails(object hOBBatchCustDetRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<HOBBatchCustomerDetails>>> GetHOBBatchCustomerDetails(HOBBatchCustDetRequest hOBBatchCustDetRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetHOBBatchCustomerDetails", hOBBatchCustDetRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<HOBBatchCustomerDetails>>, HOBBatchCustDetRequest>("api/v1/SSFinanceAPI/GetHOBBatchCustomerDetails", hOBBatchCustDetRequest, cancellationToken);
         }
 
-        public Task<object> GetHOBBatchHdrDetails(object batchSearchRequest, CancellationToken cancellationToken)
+        public Task<List<HOBBatchHdrDetails>> GetHOBBatchHdrDetails(object batchSearchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetHOBBatchHdrDetails", batchSearchRequest, cancellationToken);
+            return this.PostAsJSon<List<HOBBatchHdrDetails>, object>("api/v1/SSFinanceAPI/GetHOBBatchHdrDetails", batchSearchRequest, cancellationToken);
         }
 
         public Task<object> GetHOBBillingInputDetails(object hOBBillingInputDetailsReq, CancellationToken cancellationToken)
@@ -417,9 +426,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetHOBBillingInputSummary", hOBBillingInputSummaryReq, cancellationToken);
         }
 
-        public Task<object> GetHOBBillingLinesByHBIId(object req, CancellationToken cancellationToken)
+        public Task<List<HOBBillingLinesByHBIIdResponse>> GetHOBBillingLinesByHBIId(HOBBillingLinesByHBIIdReq req, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetHOBBillingLinesByHBIId", req, cancellationToken);
+            return this.PostAsJSon<List<HOBBillingLinesByHBIIdResponse>, HOBBillingLinesByHBIIdReq>("api/v1/SSFinanceAPI/GetHOBBillingLinesByHBIId", req, cancellationToken);
         }
 
         public Task<object> GetHOBDescOrder(object identifier, CancellationToken cancellationToken)
@@ -432,9 +441,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<string, object>("api/v1/SSFinanceAPI/GetHobCrewDetailsReport", request, cancellationToken);
         }
 
-        public Task<object> GetInterCoVoucherDetails(object request, CancellationToken cancellationToken)
+        public Task<AccCompanyDetail> GetInterCoVoucherDetails(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetInterCoVoucherDetails", request, cancellationToken);
+            return this.PostAsJSon<AccCompanyDetail, object>("api/v1/SSFinanceAPI/GetInterCoVoucherDetails", request, cancellationToken);
         }
 
         public Task<object> GetInvHdrDetails(object searchRequest, CancellationToken cancellationToken)
@@ -447,14 +456,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<object>("api/v1/SSFinanceAPI/GetLedgerClosingAutoScheduleNotificationCount?value={0}&coyId={1}", cancellationToken, QueryString.Value(value), QueryString.Value(coyId));
         }
 
-        public Task<object> GetLedgerClosingAutoScheduleNotificationDetails(object ledgerClosingAutoScheduleNotificationDetail, CancellationToken cancellationToken)
+        public Task<List<LedgerClosingAutoScheduleNotificationDetailResponse>> GetLedgerClosingAutoScheduleNotificationDetails(object ledgerClosingAutoScheduleNotificationDetail, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetLedgerClosingAutoScheduleNotificationDetails", ledgerClosingAutoScheduleNotificationDetail, cancellationToken);
+            return this.PostAsJSon<List<LedgerClosingAutoScheduleNotificationDetailResponse>, object>("api/v1/SSFinanceAPI/GetLedgerClosingAutoScheduleNotificationDetails", ledgerClosingAutoScheduleNotificationDetail, cancellationToken);
         }
 
-        public Task<object> GetMasterTemplateEditFetchQuery(string hmiId, CancellationToken cancellationToken)
+        public Task<SaveAutoMasterInvoiceRequest> GetMasterTemplateEditFetchQuery(string hmiId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSFinanceAPI/GetMasterTemplateEditFetchQuery?hmiId={0}", cancellationToken, QueryString.Value(hmiId));
+            return this.Get<SaveAutoMasterInvoiceRequest>("api/v1/SSFinanceAPI/GetMasterTemplateEditFetchQuery?hmiId={0}", cancellationToken, QueryString.Value(hmiId));
         }
 
         public Task<object> GetMasterTemplateList(object masterTemplateListRequest, CancellationToken cancellationToken)
@@ -467,19 +476,19 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<object>("api/v1/SSFinanceAPI/GetMissingRateDetails?coyId={0}", cancellationToken, QueryString.Value(coyId));
         }
 
-        public Task<List<AccountingCompanyPreview>> GetParentAccCompanysForUser(object request, CancellationToken cancellationToken)
+        public Task<List<AccountingCompanyPreview>> GetParentAccCompanysForUser(AccountingCompanySearchRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<AccountingCompanyPreview>, object>("api/v1/SSFinanceAPI/GetParentAccCompanysForUser", request, cancellationToken);
+            return this.PostAsJSon<List<AccountingCompanyPreview>, AccountingCompanySearchRequest>("api/v1/SSFinanceAPI/GetParentAccCompanysForUser", request, cancellationToken);
         }
 
-        public Task<object> GetParentAccountingCompany(object searchRequest, CancellationToken cancellationToken)
+        public Task<object> GetParentAccountingCompany(ParentAccountingCompanyRequest searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetParentAccountingCompany", searchRequest, cancellationToken);
+            return this.PostAsJSon<object, ParentAccountingCompanyRequest>("api/v1/SSFinanceAPI/GetParentAccountingCompany", searchRequest, cancellationToken);
         }
 
-        public Task<object> GetRNRAndHOBDetailsPaged(object rnrHobRequest, CancellationToken cancellationToken)
+        public Task<object> GetRNRAndHOBDetailsPaged(RNRAndHOBDetailsPagedRequest rnrHobRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetRNRAndHOBDetailsPaged", rnrHobRequest, cancellationToken);
+            return this.PostAsJSon<object, RNRAndHOBDetailsPagedRequest>("api/v1/SSFinanceAPI/GetRNRAndHOBDetailsPaged", rnrHobRequest, cancellationToken);
         }
 
         public Task<object> GetRNRAndHOBSummaryPaged(object rnrSummaryRequest, CancellationToken cancellationToken)
@@ -487,9 +496,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetRNRAndHOBSummaryPaged", rnrSummaryRequest, cancellationToken);
         }
 
-        public Task<object> GetRelatedAccountingCompanyDetails(object searchRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<RelatedAccountingCompanyResponse>>> GetRelatedAccountingCompanyDetails(RelatedAccountingCompanyRequest searchRequest, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSFinanceAPI/GetRelatedAccountingCompanyDetails?searchRequest={0}", cancellationToken, QueryString.Value(searchRequest));
+            return this.PostAsJSon<PagedResponse<List<RelatedAccountingCompanyResponse>>, RelatedAccountingCompanyRequest>("api/v1/SSFinanceAPI/GetRelatedAccountingCompanyDetails", searchRequest, cancellationToken);
         }
 
         public Task<object> GetSalesGroupedInvoiceConsolidatedDetails(object searchGroupedRequest, CancellationToken cancellationToken)
@@ -497,9 +506,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetSalesGroupedInvoiceConsolidatedDetails", searchGroupedRequest, cancellationToken);
         }
 
-        public Task<int?> GetSalesInvConsAwaitingApprovalCount(object request, CancellationToken cancellationToken)
+        public Task<int?> GetSalesInvConsAwaitingApprovalCount(SalesInvAwaitingApprovalCountRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<int?, object>("api/v1/SSFinanceAPI/GetSalesInvConsAwaitingApprovalCount", request, cancellationToken);
+            return this.PostAsJSon<int?, SalesInvAwaitingApprovalCountRequest>("api/v1/SSFinanceAPI/GetSalesInvConsAwaitingApprovalCount", request, cancellationToken);
         }
 
         public Task<object> GetSalesInvoiceConsolidatedDetails(object pagedRequest, CancellationToken cancellationToken)
@@ -507,14 +516,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetSalesInvoiceConsolidatedDetails", pagedRequest, cancellationToken);
         }
 
-        public Task<object> GetSalesInvoiceDetail(object pagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<SalesInvoiceDetail>>> GetSalesInvoiceDetail(SalesInvoiceDetailPagedRequest pagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetSalesInvoiceDetail", pagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<SalesInvoiceDetail>>, SalesInvoiceDetailPagedRequest>("api/v1/SSFinanceAPI/GetSalesInvoiceDetail", pagedRequest, cancellationToken);
         }
 
-        public Task<object> GetSalesLedgerConsolidatedInvByCustomer(object pagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<SalesInvoiceConsolidatedDetail>>> GetSalesLedgerConsolidatedInvByCustomer(object pagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetSalesLedgerConsolidatedInvByCustomer", pagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<SalesInvoiceConsolidatedDetail>>, object>("api/v1/SSFinanceAPI/GetSalesLedgerConsolidatedInvByCustomer", pagedRequest, cancellationToken);
         }
 
         public Task<object> GetSeafarerRecoveryAuditLogsByFcrId(string seafarerRecoveryId, CancellationToken cancellationToken)
@@ -527,14 +536,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<List<Lookup>>("api/v1/SSFinanceAPI/GetSeafarerRecoveryAuxDetailsByFcrId?seafarerRecoveryId={0}", cancellationToken, QueryString.Value(seafarerRecoveryId));
         }
 
-        public Task<object> GetSeafarerRecoveryDetailsForConsume(string indId, object inhId, CancellationToken cancellationToken)
+        public Task<List<SeafarerRecoveryDetailsForConsumeResponse>> GetSeafarerRecoveryDetailsForConsume(string indId, object inhId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSFinanceAPI/GetSeafarerRecoveryDetailsForConsume?indId={0}&inhId={1}", cancellationToken, QueryString.Value(indId), QueryString.Value(inhId));
+            return this.Get<List<SeafarerRecoveryDetailsForConsumeResponse>>("api/v1/SSFinanceAPI/GetSeafarerRecoveryDetailsForConsume?indId={0}&inhId={1}", cancellationToken, QueryString.Value(indId), QueryString.Value(inhId));
         }
 
-        public Task<object> GetSeafarerRecoverySuspenseJournals(object searchRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<SuspenseJournalResponse>>> GetSeafarerRecoverySuspenseJournals(object searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetSeafarerRecoverySuspenseJournals", searchRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<SuspenseJournalResponse>>, object>("api/v1/SSFinanceAPI/GetSeafarerRecoverySuspenseJournals", searchRequest, cancellationToken);
         }
 
         public Task<object> GetTransactionConsDetails(object filters, CancellationToken cancellationToken)
@@ -547,9 +556,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetVesPurLedgerGroupedInvoiceConsDetails", searchRequest, cancellationToken);
         }
 
-        public Task<object> GetVesPurchLedgerConsolidatedInvoiceList(object searchRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<VesPurLedConsInvoiceListResponse>>> GetVesPurchLedgerConsolidatedInvoiceList(object searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetVesPurchLedgerConsolidatedInvoiceList", searchRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<VesPurLedConsInvoiceListResponse>>, object>("api/v1/SSFinanceAPI/GetVesPurchLedgerConsolidatedInvoiceList", searchRequest, cancellationToken);
         }
 
         public Task<object> GetVesselCashAccountDocument(object accountHeaderId, CancellationToken cancellationToken)
@@ -557,19 +566,19 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<object>("api/v1/SSFinanceAPI/GetVesselCashAccountDocument?accountHeaderId={0}", cancellationToken, QueryString.Value(accountHeaderId));
         }
 
-        public Task<object> GetVesselCashAccountOverviewDetailsPaged(object searchRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<VesselCashAccountResponse>>> GetVesselCashAccountOverviewDetailsPaged(object searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetVesselCashAccountOverviewDetailsPaged", searchRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<VesselCashAccountResponse>>, object>("api/v1/SSFinanceAPI/GetVesselCashAccountOverviewDetailsPaged", searchRequest, cancellationToken);
         }
 
-        public Task<object> GetVesselManagementDetails(string selectedAuxId, CancellationToken cancellationToken)
+        public Task<VesselManagementDetailsResponse> GetVesselManagementDetails(string selectedAuxId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSFinanceAPI/GetVesselManagementDetails?selectedAuxId={0}", cancellationToken, QueryString.Value(selectedAuxId));
+            return this.Get<VesselManagementDetailsResponse>("api/v1/SSFinanceAPI/GetVesselManagementDetails?selectedAuxId={0}", cancellationToken, QueryString.Value(selectedAuxId));
         }
 
-        public Task<PagedResponse<List<VoucherSummary>>> GetVouchersSummaryList(object searchFilterApi, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<VoucherSummary>>> GetVouchersSummaryList(SearchVoucherRequestPaged searchFilterApi, CancellationToken cancellationToken)
         {
-            return this.Get<PagedResponse<List<VoucherSummary>>>("api/v1/SSFinanceAPI/GetVouchersSummaryList?searchFilterApi={0}", cancellationToken, QueryString.Value(searchFilterApi));
+            return this.PostAsJSon<PagedResponse<List<VoucherSummary>>, SearchVoucherRequestPaged>("api/v1/SSFinanceAPI/GetVouchersSummaryList", searchFilterApi, cancellationToken);
         }
 
         public Task<bool> IsValidForWithholdingTax(object request, CancellationToken cancellationToken)
@@ -577,9 +586,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<bool, object>("api/v1/SSFinanceAPI/IsValidForWithholdingTax", request, cancellationToken);
         }
 
-        public Task<int?> IssueVesselSalesInvoiceConsolidated(object issueRequest, CancellationToken cancellationToken)
+        public Task<int?> IssueVesselSalesInvoiceConsolidated(IssueSalesInvoiceBatchRequest issueRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<int?, object>("api/v1/SSFinanceAPI/IssueVesselSalesInvoiceConsolidated", issueRequest, cancellationToken);
+            return this.PostAsJSon<int?, IssueSalesInvoiceBatchRequest>("api/v1/SSFinanceAPI/IssueVesselSalesInvoiceConsolidated", issueRequest, cancellationToken);
         }
 
         public Task<bool> LinkSeafarerRecoveriesToInvDetails(object request, CancellationToken cancellationToken)
@@ -592,14 +601,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<bool, object>("api/v1/SSFinanceAPI/SaveAPSBankFileVoucherMapping", request, cancellationToken);
         }
 
-        public Task<bool> SaveAutoMasterInvPeriodDesc(object request, CancellationToken cancellationToken)
+        public Task<ShipSureDocumentDownloadResponse> SaveAutoMasterInvPeriodDesc(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/SSFinanceAPI/SaveAutoMasterInvPeriodDesc", request, cancellationToken);
+            return this.PostAsJSon<ShipSureDocumentDownloadResponse, object>("api/v1/SSFinanceAPI/SaveAutoMasterInvPeriodDesc", request, cancellationToken);
         }
 
-        public Task<object> SaveAutoMasterInvoice(object request, CancellationToken cancellationToken)
+        public Task<SaveAutoMasterInvoiceRequest> SaveAutoMasterInvoice(SaveAutoMasterInvoiceRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/SaveAutoMasterInvoice", request, cancellationToken);
+            return this.PostAsJSon<SaveAutoMasterInvoiceRequest, SaveAutoMasterInvoiceRequest>("api/v1/SSFinanceAPI/SaveAutoMasterInvoice", request, cancellationToken);
         }
 
         public Task<int?> SaveCompleteAuxCode(object responseList, CancellationToken cancellationToken)
@@ -607,9 +616,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<int?, object>("api/v1/SSFinanceAPI/SaveCompleteAuxCode", responseList, cancellationToken);
         }
 
-        public Task<object> SaveConsolidatedVesselSalesInvoice(object request, CancellationToken cancellationToken)
+        public Task<ConsolidatedPostingResult> SaveConsolidatedVesselSalesInvoice(ConsolidatedVessInvoiceHeaderRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/SaveConsolidatedVesselSalesInvoice", request, cancellationToken);
+            return this.PostAsJSon<ConsolidatedPostingResult, ConsolidatedVessInvoiceHeaderRequest>("api/v1/SSFinanceAPI/SaveConsolidatedVesselSalesInvoice", request, cancellationToken);
         }
 
         public Task<object> SaveDefaultHfmDetails(object entity, CancellationToken cancellationToken)
@@ -617,14 +626,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/SaveDefaultHfmDetails", entity, cancellationToken);
         }
 
-        public Task<object> SaveDeferredIncomeGroup(object entity, CancellationToken cancellationToken)
+        public Task<object> SaveDeferredIncomeGroup(AddEditDeferredIncomeGroupRequest entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/SaveDeferredIncomeGroup", entity, cancellationToken);
+            return this.PostAsJSon<object, AddEditDeferredIncomeGroupRequest>("api/v1/SSFinanceAPI/SaveDeferredIncomeGroup", entity, cancellationToken);
         }
 
-        public Task<bool> SaveFRVoucherMapping(object request, CancellationToken cancellationToken)
+        public Task<bool> SaveFRVoucherMapping(FRVoucherMappingRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/SSFinanceAPI/SaveFRVoucherMapping", request, cancellationToken);
+            return this.PostAsJSon<bool, FRVoucherMappingRequest>("api/v1/SSFinanceAPI/SaveFRVoucherMapping", request, cancellationToken);
         }
 
         public Task<int?> SaveHOBDescOrder(object request, CancellationToken cancellationToken)
@@ -647,19 +656,19 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<string, List<string>>(string.Format("api/v1/SSFinanceAPI/SaveHobAttachmentProcess?coyId={0}&invoiceId={1}", QueryString.Value(coyId), QueryString.Value(invoiceId)), hbiIds, cancellationToken);
         }
 
-        public Task<object> SaveIntercoGeneralLedgerVoucher(object request, CancellationToken cancellationToken)
+        public Task<AccCompanyDetail> SaveIntercoGeneralLedgerVoucher(IntercoGeneralLedgerVoucherRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/SaveIntercoGeneralLedgerVoucher", request, cancellationToken);
+            return this.PostAsJSon<AccCompanyDetail, IntercoGeneralLedgerVoucherRequest>("api/v1/SSFinanceAPI/SaveIntercoGeneralLedgerVoucher", request, cancellationToken);
         }
 
-        public Task<object> SaveInvoiceExcludeOpexDetails(object request, CancellationToken cancellationToken)
+        public Task<List<InvExclNOSaveResponse>> SaveInvoiceExcludeOpexDetails(List<InvoiceExcludeOpexDetailsRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/SaveInvoiceExcludeOpexDetails", request, cancellationToken);
+            return this.PostAsJSon<List<InvExclNOSaveResponse>, List<InvoiceExcludeOpexDetailsRequest>>("api/v1/SSFinanceAPI/SaveInvoiceExcludeOpexDetails", request, cancellationToken);
         }
 
-        public Task<bool> SaveInvoicePaymentPromisedDate(object promiseDateReq, CancellationToken cancellationToken)
+        public Task<bool> SaveInvoicePaymentPromisedDate(PromiseDateRequest promiseDateReq, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/SSFinanceAPI/SaveInvoicePaymentPromisedDate", promiseDateReq, cancellationToken);
+            return this.PostAsJSon<bool, PromiseDateRequest>("api/v1/SSFinanceAPI/SaveInvoicePaymentPromisedDate", promiseDateReq, cancellationToken);
         }
 
         public Task<Dictionary<string, string>> SaveOCRSeafarerRecoveryDetails(object saveRequest, CancellationToken cancellationToken)
@@ -672,14 +681,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<PagedResponse<List<PurchaseLedgerInvoiceDetail>>, object>("api/v1/SSFinanceAPI/SearchAgentPurchLedgerInvoice", pagedRequest, cancellationToken);
         }
 
-        public Task<object> SearchCompanies(object companySearchPagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<CompanySearchResponse>>> SearchCompanies(CompanySearchPagedRequest companySearchPagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/SearchCompanies", companySearchPagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<CompanySearchResponse>>, CompanySearchPagedRequest>("api/v1/SSFinanceAPI/SearchCompanies", companySearchPagedRequest, cancellationToken);
         }
 
-        public Task<bool> UpdateCloudStatusForInvoiceDocument(object request, CancellationToken cancellationToken)
+        public Task<bool> UpdateCloudStatusForInvoiceDocument(CloudStatusForInvoiceDocumentRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/SSFinanceAPI/UpdateCloudStatusForInvoiceDocument", request, cancellationToken);
+            return this.PostAsJSon<bool, CloudStatusForInvoiceDocumentRequest>("api/v1/SSFinanceAPI/UpdateCloudStatusForInvoiceDocument", request, cancellationToken);
         }
 
         public Task<bool> UpdateCrewAccountHeaderVocuher(object request, CancellationToken cancellationToken)
@@ -687,19 +696,19 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<bool, object>("api/v1/SSFinanceAPI/UpdateCrewAccountHeaderVocuher", request, cancellationToken);
         }
 
-        public Task<object> ValidateEntityVoucherDetails(string detailAccountRequest, object coyId, object permission, CancellationToken cancellationToken)
+        public Task<ValidateVesselVoucherDetailsResponse> ValidateEntityVoucherDetails(string detailAccountRequest, object coyId, object permission, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSFinanceAPI/ValidateEntityVoucherDetails?detailAccountRequest={0}&coyId={1}&permission={2}", cancellationToken, QueryString.Value(detailAccountRequest), QueryString.Value(coyId), QueryString.Value(permission));
+            return this.Get<ValidateVesselVoucherDetailsResponse>("api/v1/SSFinanceAPI/ValidateEntityVoucherDetails?detailAccountRequest={0}&coyId={1}&permission={2}", cancellationToken, QueryString.Value(detailAccountRequest), QueryString.Value(coyId), QueryString.Value(permission));
         }
 
-        public Task<UpdateResponse<string>> ValidateHomeServer(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<string>> ValidateHomeServer(List<APILookup> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<string>, object>("api/v1/SSFinanceAPI/ValidateHomeServer", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<string>, List<APILookup>>("api/v1/SSFinanceAPI/ValidateHomeServer", request, cancellationToken);
         }
 
-        public Task<object> ValidateInterCoImportVoucherDetails(object request, CancellationToken cancellationToken)
+        public Task<ValidateInterCoVoucherImportDetailsResponse> ValidateInterCoImportVoucherDetails(ValidateInterCoVoucherImportDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/ValidateInterCoImportVoucherDetails", request, cancellationToken);
+            return this.PostAsJSon<ValidateInterCoVoucherImportDetailsResponse, ValidateInterCoVoucherImportDetailsRequest>("api/v1/SSFinanceAPI/ValidateInterCoImportVoucherDetails", request, cancellationToken);
         }
 
         public Task<object> ValidateVCAInvoiceGenerationV2(string oahId, string coyId, CancellationToken cancellationToken)
@@ -707,9 +716,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<object>("api/v1/SSFinanceAPI/ValidateVCAInvoiceGenerationV2?oahId={0}&coyId={1}", cancellationToken, QueryString.Value(oahId), QueryString.Value(coyId));
         }
 
-        public Task<object> ValidateVesselVoucherDetails(object request, CancellationToken cancellationToken)
+        public Task<ValidateInterCoVoucherImportDetailsResponse> ValidateVesselVoucherDetails(ValidateVesselVoucherDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/ValidateVesselVoucherDetails", request, cancellationToken);
+            return this.PostAsJSon<ValidateInterCoVoucherImportDetailsResponse, ValidateVesselVoucherDetailsRequest>("api/v1/SSFinanceAPI/ValidateVesselVoucherDetails", request, cancellationToken);
         }
     }
 }

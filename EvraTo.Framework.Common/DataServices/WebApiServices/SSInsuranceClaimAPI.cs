@@ -1,8 +1,10 @@
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Marine.InsuranceClaim;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
@@ -16,14 +18,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         {
         }
 
-        public Task<object> GetInsuranceClaimDamageReport(object request, CancellationToken cancellationToken)
+        public Task<InsuranceClaimDamageDetailsResponse> GetInsuranceClaimDamageReport(InsuranceClaimDamageReportRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSInsuranceClaimAPI/GetInsuranceClaimDamageReport", request, cancellationToken);
+            return this.PostAsJSon<InsuranceClaimDamageDetailsResponse, InsuranceClaimDamageReportRequest>("api/v1/SSInsuranceClaimAPI/GetInsuranceClaimDamageReport", request, cancellationToken);
         }
 
-        public Task<object> SaveInsuranceClaimDamageReport(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<InsuranceClaimDamageDetailsResponse>> SaveInsuranceClaimDamageReport(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSInsuranceClaimAPI/SaveInsuranceClaimDamageReport", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<InsuranceClaimDamageDetailsResponse>, object>("api/v1/SSInsuranceClaimAPI/SaveInsuranceClaimDamageReport", entity, cancellationToken);
         }
     }
 }

@@ -2,10 +2,42 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.Common;
+using EvraTo.Contracts.Custom.HotelDefectManager;
+using EvraTo.Contracts.Custom.JobSafetyAnalysis;
+using EvraTo.Contracts.Custom.PlannedMaintenance;
+using EvraTo.Contracts.Custom.Risk_Assessment;
+using EvraTo.Contracts.Custom.VoyageReporting;
+using EvraTo.Contracts.Dtos;
+using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.DataServices.Shared.Contracts.Vessel;
+using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.ModuleNavigation.DefectManager;
+using EvraTo.Framework.Common.Model.Accounts;
+using EvraTo.Framework.Common.Model.Marine;
+using EvraTo.Framework.Common.Model.Marine.Common;
+using EvraTo.Framework.Common.Model.Marine.DefectManager;
+using EvraTo.Framework.Common.Model.Marine.EPermitMaintainer;
+using EvraTo.Framework.Common.Model.Marine.Eforms;
+using EvraTo.Framework.Common.Model.Marine.EnvironmentManager;
+using EvraTo.Framework.Common.Model.Marine.HDM;
+using EvraTo.Framework.Common.Model.Marine.HazOcc;
+using EvraTo.Framework.Common.Model.Marine.JSA;
+using EvraTo.Framework.Common.Model.Marine.Maintainer.InspectionTemplate;
+using EvraTo.Framework.Common.Model.Marine.ManagementOfChange;
+using EvraTo.Framework.Common.Model.Marine.PMSComponent;
+using EvraTo.Framework.Common.Model.Marine.PMSOrders;
+using EvraTo.Framework.Common.Model.Marine.SEEMP;
+using EvraTo.Framework.Common.Model.Marine.Shared;
+using EvraTo.Framework.Common.Model.Marine.VesselDashboard;
+using EvraTo.Framework.Common.Model.Marine.VesselDetails;
+using EvraTo.Framework.Common.Model.Marine.VesselEPermit;
+using EvraTo.Framework.Common.Model.Marine.VesselOperationalIndex;
+using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
+using EvraTo.Framework.Common.Model.ViewModels.Marine.VoyageReporting;
 using EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
@@ -25,34 +57,34 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<UpdateResponse<bool>>("api/v1/SSMarineAPI/CancelTechnicalDefect?hdwId={0}", cancellationToken, QueryString.Value(hdwId));
         }
 
-        public Task<bool?> CheckIfItemAlreadyAssociatedInModule(object request, CancellationToken cancellationToken)
+        public Task<bool?> CheckIfItemAlreadyAssociatedInModule(CheckVesModuleAssociationRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool?, object>("api/v1/SSMarineAPI/CheckIfItemAlreadyAssociatedInModule", request, cancellationToken);
+            return this.PostAsJSon<bool?, CheckVesModuleAssociationRequest>("api/v1/SSMarineAPI/CheckIfItemAlreadyAssociatedInModule", request, cancellationToken);
         }
 
-        public Task<object> CloseVoiRating(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<CloseVoiRatingRequest>> CloseVoiRating(CloseVoiRatingRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/CloseVoiRating", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<CloseVoiRatingRequest>, CloseVoiRatingRequest>("api/v1/SSMarineAPI/CloseVoiRating", request, cancellationToken);
         }
 
-        public Task<bool> CopyComponentsAcrossCabinArea(object request, CancellationToken cancellationToken)
+        public Task<bool> CopyComponentsAcrossCabinArea(CopyComponentAcrossCabinRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/SSMarineAPI/CopyComponentsAcrossCabinArea", request, cancellationToken);
+            return this.PostAsJSon<bool, CopyComponentAcrossCabinRequest>("api/v1/SSMarineAPI/CopyComponentsAcrossCabinArea", request, cancellationToken);
         }
 
-        public Task<bool> CopyMultipleComponentsAcrossCabins(object request, CancellationToken cancellationToken)
+        public Task<bool> CopyMultipleComponentsAcrossCabins(CopyComponentAcrossCabinRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/SSMarineAPI/CopyMultipleComponentsAcrossCabins", request, cancellationToken);
+            return this.PostAsJSon<bool, CopyComponentAcrossCabinRequest>("api/v1/SSMarineAPI/CopyMultipleComponentsAcrossCabins", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> DeleteBunkeringFuel(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> DeleteBunkeringFuel(VesselSpecificAttribute request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SSMarineAPI/DeleteBunkeringFuel", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, VesselSpecificAttribute>("api/v1/SSMarineAPI/DeleteBunkeringFuel", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> DeleteInspectionTemplateSectionDetail(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> DeleteInspectionTemplateSectionDetail(DeleteInspectionTemplateSectionDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SSMarineAPI/DeleteInspectionTemplateSectionDetail", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, DeleteInspectionTemplateSectionDetailRequest>("api/v1/SSMarineAPI/DeleteInspectionTemplateSectionDetail", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> DeleteSupportingDocument(object cloudDocumentIdentifier, CancellationToken cancellationToken)
@@ -65,19 +97,19 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<UpdateResponse<bool>, PagedRequest>("api/v1/SSMarineAPI/DeleteVesselEPermits", request, cancellationToken);
         }
 
-        public Task<object> DetachVesselContractSupplier(object vcsId, CancellationToken cancellationToken)
+        public Task<UpdateResponse<VesselContractSupplierDetails>> DetachVesselContractSupplier(object vcsId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSMarineAPI/DetachVesselContractSupplier?vcsId={0}", cancellationToken, QueryString.Value(vcsId));
+            return this.Get<UpdateResponse<VesselContractSupplierDetails>>("api/v1/SSMarineAPI/DetachVesselContractSupplier?vcsId={0}", cancellationToken, QueryString.Value(vcsId));
         }
 
-        public Task<object> GetCIIFuelCorrectionDetails(object request, CancellationToken cancellationToken)
+        public Task<object> GetCIIFuelCorrectionDetails(PosFuelCorrectionRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/GetCIIFuelCorrectionDetails", request, cancellationToken);
+            return this.PostAsJSon<object, PosFuelCorrectionRequest>("api/v1/SSMarineAPI/GetCIIFuelCorrectionDetails", request, cancellationToken);
         }
 
-        public Task<object> GetCabinListWithChildSystemArea(object request, CancellationToken cancellationToken)
+        public Task<List<HDMComponentStructureResponse>> GetCabinListWithChildSystemArea(HDMComponentStructureRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/GetCabinListWithChildSystemArea", request, cancellationToken);
+            return this.PostAsJSon<List<HDMComponentStructureResponse>, HDMComponentStructureRequest>("api/v1/SSMarineAPI/GetCabinListWithChildSystemArea", request, cancellationToken);
         }
 
         public Task<object> GetCommunicationTypes(CancellationToken cancellationToken)
@@ -85,29 +117,29 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<object>("api/v1/SSMarineAPI/GetCommunicationTypes", cancellationToken);
         }
 
-        public Task<object> GetComponentListToCopy(object request, CancellationToken cancellationToken)
+        public Task<List<HDMComponentStructureResponse>> GetComponentListToCopy(HDMComponentStructureRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/GetComponentListToCopy", request, cancellationToken);
+            return this.PostAsJSon<List<HDMComponentStructureResponse>, HDMComponentStructureRequest>("api/v1/SSMarineAPI/GetComponentListToCopy", request, cancellationToken);
         }
 
-        public Task<object> GetComponentListToCopyAcrossCabins(object request, CancellationToken cancellationToken)
+        public Task<List<HDMComponentStructureResponse>> GetComponentListToCopyAcrossCabins(HDMComponentStructureRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/GetComponentListToCopyAcrossCabins", request, cancellationToken);
+            return this.PostAsJSon<List<HDMComponentStructureResponse>, HDMComponentStructureRequest>("api/v1/SSMarineAPI/GetComponentListToCopyAcrossCabins", request, cancellationToken);
         }
 
-        public Task<object> GetComponentListToRemove(object request, CancellationToken cancellationToken)
+        public Task<List<HDMComponentStructureResponse>> GetComponentListToRemove(HDMComponentStructureRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/GetComponentListToRemove", request, cancellationToken);
+            return this.PostAsJSon<List<HDMComponentStructureResponse>, HDMComponentStructureRequest>("api/v1/SSMarineAPI/GetComponentListToRemove", request, cancellationToken);
         }
 
-        public Task<object> GetComponentSupplierDetailById(string componentId, CancellationToken cancellationToken)
+        public Task<List<ComponentSupplierDetails>> GetComponentSupplierDetailById(string componentId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSMarineAPI/GetComponentSupplierDetailById?componentId={0}", cancellationToken, QueryString.Value(componentId));
+            return this.Get<List<ComponentSupplierDetails>>("api/v1/SSMarineAPI/GetComponentSupplierDetailById?componentId={0}", cancellationToken, QueryString.Value(componentId));
         }
 
-        public Task<object> GetComponentsBySection(object request, CancellationToken cancellationToken)
+        public Task<List<HotelDefectComponentDetailResponse>> GetComponentsBySection(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/GetComponentsBySection", request, cancellationToken);
+            return this.PostAsJSon<List<HotelDefectComponentDetailResponse>, object>("api/v1/SSMarineAPI/GetComponentsBySection", request, cancellationToken);
         }
 
         public Task<object> GetDocumentDetailForMapping(object searchRequest, CancellationToken cancellationToken)
@@ -120,24 +152,24 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<bool>("api/v1/SSMarineAPI/GetEPermitDetailsByEphId?ephId={0}", cancellationToken, QueryString.Value(ephId));
         }
 
-        public Task<object> GetEPermitsMaintainerList(object request, CancellationToken cancellationToken)
+        public Task<List<EPermitMaintainerResponse>> GetEPermitsMaintainerList(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/GetEPermitsMaintainerList", request, cancellationToken);
+            return this.PostAsJSon<List<EPermitMaintainerResponse>, object>("api/v1/SSMarineAPI/GetEPermitsMaintainerList", request, cancellationToken);
         }
 
-        public Task<object> GetEformTemplatesEntity(string eformTemplateId, CancellationToken cancellationToken)
+        public Task<EformTemplateResponse> GetEformTemplatesEntity(string eformTemplateId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSMarineAPI/GetEformTemplatesEntity?eformTemplateId={0}", cancellationToken, QueryString.Value(eformTemplateId));
+            return this.Get<EformTemplateResponse>("api/v1/SSMarineAPI/GetEformTemplatesEntity?eformTemplateId={0}", cancellationToken, QueryString.Value(eformTemplateId));
         }
 
-        public Task<object> GetFleetLookupSearchPaged(object searchRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<FleetDetailResponse>>> GetFleetLookupSearchPaged(FleetLookupSearchRequest searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/GetFleetLookupSearchPaged", searchRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<FleetDetailResponse>>, FleetLookupSearchRequest>("api/v1/SSMarineAPI/GetFleetLookupSearchPaged", searchRequest, cancellationToken);
         }
 
-        public Task<object> GetHODOverviewWorkBasket(object searchRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<HotelDefectWorkBasketResponse>>> GetHODOverviewWorkBasket(object searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/GetHODOverviewWorkBasket", searchRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<HotelDefectWorkBasketResponse>>, object>("api/v1/SSMarineAPI/GetHODOverviewWorkBasket", searchRequest, cancellationToken);
         }
 
         public Task<object> GetHazOccPendingActions(object searchRequest, CancellationToken cancellationToken)
@@ -145,9 +177,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/GetHazOccPendingActions", searchRequest, cancellationToken);
         }
 
-        public Task<object> GetHazOccStatDetail(object request, CancellationToken cancellationToken)
+        public Task<List<HazOccStatDetailResponse>> GetHazOccStatDetail(HazOccStatDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/GetHazOccStatDetail", request, cancellationToken);
+            return this.PostAsJSon<List<HazOccStatDetailResponse>, HazOccStatDetailRequest>("api/v1/SSMarineAPI/GetHazOccStatDetail", request, cancellationToken);
         }
 
         public Task<object> GetHazoccDashboardDetail(object request, CancellationToken cancellationToken)
@@ -155,64 +187,64 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/GetHazoccDashboardDetail", request, cancellationToken);
         }
 
-        public Task<object> GetHazoccLastTwelveMonthSummary(object request, CancellationToken cancellationToken)
+        public Task<List<IncidentMonthSummary>> GetHazoccLastTwelveMonthSummary(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/GetHazoccLastTwelveMonthSummary", request, cancellationToken);
+            return this.PostAsJSon<List<IncidentMonthSummary>, object>("api/v1/SSMarineAPI/GetHazoccLastTwelveMonthSummary", request, cancellationToken);
         }
 
-        public Task<object> GetHotelDefectAttribute(List<string> items, CancellationToken cancellationToken)
+        public Task<List<HotelDefectAttributeDetail>> GetHotelDefectAttribute(List<string> items, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, List<string>>("api/v1/SSMarineAPI/GetHotelDefectAttribute", items, cancellationToken);
+            return this.PostAsJSon<List<HotelDefectAttributeDetail>, List<string>>("api/v1/SSMarineAPI/GetHotelDefectAttribute", items, cancellationToken);
         }
 
-        public Task<object> GetHotelDefectDashboardDetail(HotelDefectManagerStartParameter request, CancellationToken cancellationToken)
+        public Task<List<HotelDefectDashboardResponse>> GetHotelDefectDashboardDetail(HotelDefectManagerStartParameter request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, HotelDefectManagerStartParameter>("api/v1/SSMarineAPI/GetHotelDefectDashboardDetail", request, cancellationToken);
+            return this.PostAsJSon<List<HotelDefectDashboardResponse>, HotelDefectManagerStartParameter>("api/v1/SSMarineAPI/GetHotelDefectDashboardDetail", request, cancellationToken);
         }
 
-        public Task<object> GetHotelDefectDetailById(string vesId, object hdwId, CancellationToken cancellationToken)
+        public Task<HotelDefectWorkBasketResponse> GetHotelDefectDetailById(string vesId, object hdwId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSMarineAPI/GetHotelDefectDetailById?vesId={0}&hdwId={1}", cancellationToken, QueryString.Value(vesId), QueryString.Value(hdwId));
+            return this.Get<HotelDefectWorkBasketResponse>("api/v1/SSMarineAPI/GetHotelDefectDetailById?vesId={0}&hdwId={1}", cancellationToken, QueryString.Value(vesId), QueryString.Value(hdwId));
         }
 
-        public Task<object> GetHotelDefectWorkBasket(object searchRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<HotelDefectWorkBasketResponse>>> GetHotelDefectWorkBasket(object searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/GetHotelDefectWorkBasket", searchRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<HotelDefectWorkBasketResponse>>, object>("api/v1/SSMarineAPI/GetHotelDefectWorkBasket", searchRequest, cancellationToken);
         }
 
-        public Task<object> GetInspectionManagerDashboardDetail(object request, CancellationToken cancellationToken)
+        public Task<object> GetInspectionManagerDashboardDetail(InspectionManagerDashboardRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/GetInspectionManagerDashboardDetail", request, cancellationToken);
+            return this.PostAsJSon<object, InspectionManagerDashboardRequest>("api/v1/SSMarineAPI/GetInspectionManagerDashboardDetail", request, cancellationToken);
         }
 
-        public Task<object> GetJSADashboardDetail(object request, CancellationToken cancellationToken)
+        public Task<List<JobSafetyAnalysisDashboardResponse>> GetJSADashboardDetail(JobSafetyAnalysisDashboardRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/GetJSADashboardDetail", request, cancellationToken);
+            return this.PostAsJSon<List<JobSafetyAnalysisDashboardResponse>, JobSafetyAnalysisDashboardRequest>("api/v1/SSMarineAPI/GetJSADashboardDetail", request, cancellationToken);
         }
 
-        public Task<object> GetJSALinkedWorkOrders(object request, CancellationToken cancellationToken)
+        public Task<object> GetJSALinkedWorkOrders(JSALinkedWorkOrderRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/GetJSALinkedWorkOrders", request, cancellationToken);
+            return this.PostAsJSon<object, JSALinkedWorkOrderRequest>("api/v1/SSMarineAPI/GetJSALinkedWorkOrders", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> GetJsaAttributeDetail(List<string> lookupcodes, CancellationToken cancellationToken)
+        public Task<List<JsaAttributeLookupDetailResponse>> GetJsaAttributeDetail(List<string> lookupcodes, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, List<string>>("api/v1/SSMarineAPI/GetJsaAttributeDetail", lookupcodes, cancellationToken);
+            return this.PostAsJSon<List<JsaAttributeLookupDetailResponse>, List<string>>("api/v1/SSMarineAPI/GetJsaAttributeDetail", lookupcodes, cancellationToken);
         }
 
-        public Task<object> GetJsaLinkedWoDetail(object request, CancellationToken cancellationToken)
+        public Task<List<JsaLinkedWoDetailResponse>> GetJsaLinkedWoDetail(JsaLinkedWoRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/GetJsaLinkedWoDetail", request, cancellationToken);
+            return this.PostAsJSon<List<JsaLinkedWoDetailResponse>, JsaLinkedWoRequest>("api/v1/SSMarineAPI/GetJsaLinkedWoDetail", request, cancellationToken);
         }
 
-        public Task<object> GetJsaPossibleScenarios(object request, CancellationToken cancellationToken)
+        public Task<List<JsaPossibleScenarioResponse>> GetJsaPossibleScenarios(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/GetJsaPossibleScenarios", request, cancellationToken);
+            return this.PostAsJSon<List<JsaPossibleScenarioResponse>, object>("api/v1/SSMarineAPI/GetJsaPossibleScenarios", request, cancellationToken);
         }
 
-        public Task<object> GetJsaStatusTracker(object request, CancellationToken cancellationToken)
+        public Task<List<JsaStatusTrackerResponse>> GetJsaStatusTracker(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/GetJsaStatusTracker", request, cancellationToken);
+            return this.PostAsJSon<List<JsaStatusTrackerResponse>, object>("api/v1/SSMarineAPI/GetJsaStatusTracker", request, cancellationToken);
         }
 
         public Task<int> GetLinkOrdersTotalCount(object request, CancellationToken cancellationToken)
@@ -220,59 +252,59 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<int, object>("api/v1/SSMarineAPI/GetLinkOrdersTotalCount", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> GetLinkedBreakInPassageDetails(DefectManagerStartParameter request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> GetLinkedBreakInPassageDetails(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, DefectManagerStartParameter>("api/v1/SSMarineAPI/GetLinkedBreakInPassageDetails", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SSMarineAPI/GetLinkedBreakInPassageDetails", request, cancellationToken);
         }
 
-        public Task<object> GetLinkedDefectWorkOrders(object request, CancellationToken cancellationToken)
+        public Task<List<LinkedDefectWorkOrderDetail>> GetLinkedDefectWorkOrders(LinkedModuleDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/GetLinkedDefectWorkOrders", request, cancellationToken);
+            return this.PostAsJSon<List<LinkedDefectWorkOrderDetail>, LinkedModuleDetailRequest>("api/v1/SSMarineAPI/GetLinkedDefectWorkOrders", request, cancellationToken);
         }
 
-        public Task<object> GetLinkedEPermit(object request, CancellationToken cancellationToken)
+        public Task<List<LinkedEPermitDetailResponse>> GetLinkedEPermit(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/GetLinkedEPermit", request, cancellationToken);
+            return this.PostAsJSon<List<LinkedEPermitDetailResponse>, object>("api/v1/SSMarineAPI/GetLinkedEPermit", request, cancellationToken);
         }
 
-        public Task<object> GetLinkedEPermitDetailsByEphId(object ephId, string vesselId, CancellationToken cancellationToken)
+        public Task<LinkedEPermitDetails> GetLinkedEPermitDetailsByEphId(object ephId, string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSMarineAPI/GetLinkedEPermitDetailsByEphId?ephId={0}&vesselId={1}", cancellationToken, QueryString.Value(ephId), QueryString.Value(vesselId));
+            return this.Get<LinkedEPermitDetails>("api/v1/SSMarineAPI/GetLinkedEPermitDetailsByEphId?ephId={0}&vesselId={1}", cancellationToken, QueryString.Value(ephId), QueryString.Value(vesselId));
         }
 
-        public Task<object> GetLinkedJsaDefectDetails(object request, CancellationToken cancellationToken)
+        public Task<object> GetLinkedJsaDefectDetails(LinkedJsaDefectDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/GetLinkedJsaDefectDetails", request, cancellationToken);
+            return this.PostAsJSon<object, LinkedJsaDefectDetailRequest>("api/v1/SSMarineAPI/GetLinkedJsaDefectDetails", request, cancellationToken);
         }
 
-        public Task<object> GetLinkedMocTasks(object request, CancellationToken cancellationToken)
+        public Task<object> GetLinkedMocTasks(LinkedMocTaskDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/GetLinkedMocTasks", request, cancellationToken);
+            return this.PostAsJSon<object, LinkedMocTaskDetailRequest>("api/v1/SSMarineAPI/GetLinkedMocTasks", request, cancellationToken);
         }
 
-        public Task<object> GetLinkedOrdersCertificates(object request, CancellationToken cancellationToken)
+        public Task<List<LinkedOrdersCertificateResponse>> GetLinkedOrdersCertificates(LinkedOrdersModuleDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/GetLinkedOrdersCertificates", request, cancellationToken);
+            return this.PostAsJSon<List<LinkedOrdersCertificateResponse>, LinkedOrdersModuleDetailRequest>("api/v1/SSMarineAPI/GetLinkedOrdersCertificates", request, cancellationToken);
         }
 
-        public Task<object> GetLinkedOrdersFindings(object request, CancellationToken cancellationToken)
+        public Task<object> GetLinkedOrdersFindings(LinkedOrdersModuleDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/GetLinkedOrdersFindings", request, cancellationToken);
+            return this.PostAsJSon<object, LinkedOrdersModuleDetailRequest>("api/v1/SSMarineAPI/GetLinkedOrdersFindings", request, cancellationToken);
         }
 
-        public Task<object> GetLinkedOrdersMocTask(object request, CancellationToken cancellationToken)
+        public Task<object> GetLinkedOrdersMocTask(LinkedOrdersModuleDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/GetLinkedOrdersMocTask", request, cancellationToken);
+            return this.PostAsJSon<object, LinkedOrdersModuleDetailRequest>("api/v1/SSMarineAPI/GetLinkedOrdersMocTask", request, cancellationToken);
         }
 
-        public Task<object> GetMaintainerMappedRiskAssessmentDetail(object request, CancellationToken cancellationToken)
+        public Task<MappedMaintainerRiskAssessmentDetail> GetMaintainerMappedRiskAssessmentDetail(GetMappedMaintainerRiskAssessmentDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/GetMaintainerMappedRiskAssessmentDetail", request, cancellationToken);
+            return this.PostAsJSon<MappedMaintainerRiskAssessmentDetail, GetMappedMaintainerRiskAssessmentDetailRequest>("api/v1/SSMarineAPI/GetMaintainerMappedRiskAssessmentDetail", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> GetMaintenanceAttributeDetail(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> GetMaintenanceAttributeDetail(MaintenanceAttributeDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SSMarineAPI/GetMaintenanceAttributeDetail", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, MaintenanceAttributeDetailRequest>("api/v1/SSMarineAPI/GetMaintenanceAttributeDetail", request, cancellationToken);
         }
 
         public Task<List<string>> GetMappedRolesAndRanksByInspectionTypeId(string inspectiontypeId, CancellationToken cancellationToken)
@@ -280,19 +312,19 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<List<string>>("api/v1/SSMarineAPI/GetMappedRolesAndRanksByInspectionTypeId?inspectiontypeId={0}", cancellationToken, QueryString.Value(inspectiontypeId));
         }
 
-        public Task<object> GetMappedVesselListPaged(object searchRequest, CancellationToken cancellationToken)
+        public Task<object> GetMappedVesselListPaged(MarineVesselDetailRequest searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/GetMappedVesselListPaged", searchRequest, cancellationToken);
+            return this.PostAsJSon<object, MarineVesselDetailRequest>("api/v1/SSMarineAPI/GetMappedVesselListPaged", searchRequest, cancellationToken);
         }
 
-        public Task<object> GetMarineCausationDetail(object request, CancellationToken cancellationToken)
+        public Task<List<MarineCausationDetail>> GetMarineCausationDetail(MarineCausationDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/GetMarineCausationDetail", request, cancellationToken);
+            return this.PostAsJSon<List<MarineCausationDetail>, MarineCausationDetailRequest>("api/v1/SSMarineAPI/GetMarineCausationDetail", request, cancellationToken);
         }
 
-        public Task<object> GetMarineCorrectiveActionDetail(object request, CancellationToken cancellationToken)
+        public Task<List<MarineCorrectiveActionDetail>> GetMarineCorrectiveActionDetail(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/GetMarineCorrectiveActionDetail", request, cancellationToken);
+            return this.PostAsJSon<List<MarineCorrectiveActionDetail>, object>("api/v1/SSMarineAPI/GetMarineCorrectiveActionDetail", request, cancellationToken);
         }
 
         public Task<object> GetMarineMappedVessel(object request, CancellationToken cancellationToken)
@@ -300,19 +332,19 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/GetMarineMappedVessel", request, cancellationToken);
         }
 
-        public Task<object> GetMarketPlaceText(CancellationToken cancellationToken)
+        public Task<List<MarketPlaceTextResponse>> GetMarketPlaceText(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSMarineAPI/GetMarketPlaceText", cancellationToken);
+            return this.Get<List<MarketPlaceTextResponse>>("api/v1/SSMarineAPI/GetMarketPlaceText", cancellationToken);
         }
 
-        public Task<object> GetMaxRisk(object request, CancellationToken cancellationToken)
+        public Task<List<MappedSafetyPrecautionResponse>> GetMaxRisk(LinkedEpermitDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/GetMaxRisk", request, cancellationToken);
+            return this.PostAsJSon<List<MappedSafetyPrecautionResponse>, LinkedEpermitDetailRequest>("api/v1/SSMarineAPI/GetMaxRisk", request, cancellationToken);
         }
 
-        public Task<object> GetMyTasksStatisticsHeader(object request, CancellationToken cancellationToken)
+        public Task<List<StatisticsHeaderResponse>> GetMyTasksStatisticsHeader(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/GetMyTasksStatisticsHeader", request, cancellationToken);
+            return this.PostAsJSon<List<StatisticsHeaderResponse>, object>("api/v1/SSMarineAPI/GetMyTasksStatisticsHeader", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> GetSeaPassageHeaderDetails(object request, CancellationToken cancellationToken)
@@ -320,14 +352,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SSMarineAPI/GetSeaPassageHeaderDetails", request, cancellationToken);
         }
 
-        public Task<bool> GetSecRoles(object request, CancellationToken cancellationToken)
+        public Task<bool> GetSecRoles(SecRoleRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/SSMarineAPI/GetSecRoles", request, cancellationToken);
+            return this.PostAsJSon<bool, SecRoleRequest>("api/v1/SSMarineAPI/GetSecRoles", request, cancellationToken);
         }
 
-        public Task<object> GetSeempPlanningGeneralDetails(string vesselId, CancellationToken cancellationToken)
+        public Task<SeempPlanningVesselDetails> GetSeempPlanningGeneralDetails(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSMarineAPI/GetSeempPlanningGeneralDetails?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<SeempPlanningVesselDetails>("api/v1/SSMarineAPI/GetSeempPlanningGeneralDetails?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
         public Task<object> GetVRulesEditList(string incidentId, CancellationToken cancellationToken)
@@ -340,9 +372,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<object>("api/v1/SSMarineAPI/GetVRulesList", cancellationToken);
         }
 
-        public Task<object> GetVesselAttributeLookup(List<string> enumList, CancellationToken cancellationToken = default)
+        public Task<List<VesselAttributeLookupResponse>> GetVesselAttributeLookup(List<string> enumList, CancellationToken cancellationToken = default)
         {
-            return this.PostAsJSon<object, List<string>>("api/v1/SSMarineAPI/GetVesselAttributeLookup", enumList, cancellationToken);
+            return this.PostAsJSon<List<VesselAttributeLookupResponse>, List<string>>("api/v1/SSMarineAPI/GetVesselAttributeLookup", enumList, cancellationToken);
         }
 
         public Task<object> GetVesselBilgeTank(string vesselId, CancellationToken cancellationToken)
@@ -370,79 +402,79 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<object>("api/v1/SSMarineAPI/GetVesselCurrentOwnerDetail?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> GetVesselDashboardEngineLogbookDetail(object request, CancellationToken cancellationToken)
+        public Task<VesselDashboardEngineLogbookResponse> GetVesselDashboardEngineLogbookDetail(VesselDashboardRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/GetVesselDashboardEngineLogbookDetail", request, cancellationToken);
+            return this.PostAsJSon<VesselDashboardEngineLogbookResponse, VesselDashboardRequest>("api/v1/SSMarineAPI/GetVesselDashboardEngineLogbookDetail", request, cancellationToken);
         }
 
-        public Task<object> GetVesselDashboartalteFenDetail(object request, CancellationToken cancellationToken)
+        public Task<object> GetVesselDashboartalteFenDetail(VesselDashboardRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/GetVesselDashboartalteFenDetail", request, cancellationToken);
+            return this.PostAsJSon<object, VesselDashboardRequest>("api/v1/SSMarineAPI/GetVesselDashboartalteFenDetail", request, cancellationToken);
         }
 
-        public Task<object> GetVesselDimensionById(object id, CancellationToken cancellationToken)
+        public Task<VesselDetail> GetVesselDimensionById(object id, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSMarineAPI/GetVesselDimensionById?id={0}", cancellationToken, QueryString.Value(id));
+            return this.Get<VesselDetail>("api/v1/SSMarineAPI/GetVesselDimensionById?id={0}", cancellationToken, QueryString.Value(id));
         }
 
-        public Task<object> GetVesselDischargeStatistics(object request, CancellationToken cancellationToken)
+        public Task<List<VesselDischargeResponse>> GetVesselDischargeStatistics(VesselDischargeRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/GetVesselDischargeStatistics", request, cancellationToken);
+            return this.PostAsJSon<List<VesselDischargeResponse>, VesselDischargeRequest>("api/v1/SSMarineAPI/GetVesselDischargeStatistics", request, cancellationToken);
         }
 
-        public Task<object> GetVesselEPermitLegends(object request, CancellationToken cancellationToken)
+        public Task<VesselEPermitLegendsResponse> GetVesselEPermitLegends(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/GetVesselEPermitLegends", request, cancellationToken);
+            return this.PostAsJSon<VesselEPermitLegendsResponse, object>("api/v1/SSMarineAPI/GetVesselEPermitLegends", request, cancellationToken);
         }
 
-        public Task<object> GetVesselEPermitSectionsByEpmId(object request, CancellationToken cancellationToken)
+        public Task<List<VesselEPermitSectionDetail>> GetVesselEPermitSectionsByEpmId(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/GetVesselEPermitSectionsByEpmId", request, cancellationToken);
+            return this.PostAsJSon<List<VesselEPermitSectionDetail>, object>("api/v1/SSMarineAPI/GetVesselEPermitSectionsByEpmId", request, cancellationToken);
         }
 
-        public Task<object> GetVesselEPermitStatusTrackers(object request, CancellationToken cancellationToken)
+        public Task<List<VesselEPermitStatusTrackerResponse>> GetVesselEPermitStatusTrackers(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/GetVesselEPermitStatusTrackers", request, cancellationToken);
+            return this.PostAsJSon<List<VesselEPermitStatusTrackerResponse>, object>("api/v1/SSMarineAPI/GetVesselEPermitStatusTrackers", request, cancellationToken);
         }
 
-        public Task<object> GetVesselGeneralDetails(object id, CancellationToken cancellationToken)
+        public Task<VesselDetail> GetVesselGeneralDetails(object id, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSMarineAPI/GetVesselGeneralDetails?id={0}", cancellationToken, QueryString.Value(id));
+            return this.Get<VesselDetail>("api/v1/SSMarineAPI/GetVesselGeneralDetails?id={0}", cancellationToken, QueryString.Value(id));
         }
 
-        public Task<object> GetVesselHeaderDetail(string vesselId, CancellationToken cancellationToken)
+        public Task<VesselPreview> GetVesselHeaderDetail(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSMarineAPI/GetVesselHeaderDetail?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<VesselPreview>("api/v1/SSMarineAPI/GetVesselHeaderDetail?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> GetVesselInsuranceDetails(object id, CancellationToken cancellationToken)
+        public Task<VesselExtraInfoDetails> GetVesselInsuranceDetails(object id, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSMarineAPI/GetVesselInsuranceDetails?id={0}", cancellationToken, QueryString.Value(id));
+            return this.Get<VesselExtraInfoDetails>("api/v1/SSMarineAPI/GetVesselInsuranceDetails?id={0}", cancellationToken, QueryString.Value(id));
         }
 
-        public Task<object> GetVesselInsuranceTabDetails(object id, CancellationToken cancellationToken)
+        public Task<VesselInsuranceTabDetailsResponse> GetVesselInsuranceTabDetails(object id, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSMarineAPI/GetVesselInsuranceTabDetails?id={0}", cancellationToken, QueryString.Value(id));
+            return this.Get<VesselInsuranceTabDetailsResponse>("api/v1/SSMarineAPI/GetVesselInsuranceTabDetails?id={0}", cancellationToken, QueryString.Value(id));
         }
 
-        public Task<object> GetVesselLookupSearch(object vesselFilter, CancellationToken cancellationToken)
+        public Task<List<ManagementVesselDetail>> GetVesselLookupSearch(VesselLookupSearchRequest vesselFilter, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/GetVesselLookupSearch", vesselFilter, cancellationToken);
+            return this.PostAsJSon<List<ManagementVesselDetail>, VesselLookupSearchRequest>("api/v1/SSMarineAPI/GetVesselLookupSearch", vesselFilter, cancellationToken);
         }
 
-        public Task<object> GetVesselManagementCrewProfileDetail(object request, CancellationToken cancellationToken)
+        public Task<VesselCrewProfileResponse> GetVesselManagementCrewProfileDetail(VesselCrewProfileRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/GetVesselManagementCrewProfileDetail", request, cancellationToken);
+            return this.PostAsJSon<VesselCrewProfileResponse, VesselCrewProfileRequest>("api/v1/SSMarineAPI/GetVesselManagementCrewProfileDetail", request, cancellationToken);
         }
 
-        public Task<object> GetVesselManagementOfficeHistory(object request, CancellationToken cancellationToken)
+        public Task<List<VesselManagementOfficeHistoryResponse>> GetVesselManagementOfficeHistory(VesselManagementOfficeHistoryRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/GetVesselManagementOfficeHistory", request, cancellationToken);
+            return this.PostAsJSon<List<VesselManagementOfficeHistoryResponse>, VesselManagementOfficeHistoryRequest>("api/v1/SSMarineAPI/GetVesselManagementOfficeHistory", request, cancellationToken);
         }
 
-        public Task<object> GetVesselManagementProcurementProfileDetail(object request, CancellationToken cancellationToken)
+        public Task<VesselManagementProcurementProfileResponse> GetVesselManagementProcurementProfileDetail(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/GetVesselManagementProcurementProfileDetail", request, cancellationToken);
+            return this.PostAsJSon<VesselManagementProcurementProfileResponse, object>("api/v1/SSMarineAPI/GetVesselManagementProcurementProfileDetail", request, cancellationToken);
         }
 
         public Task<object> GetVesselResponsibilityUserList(object vesselId, CancellationToken cancellationToken)
@@ -455,9 +487,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<object>("api/v1/SSMarineAPI/GetVesselSludgeOilTank?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> GetVesselSpecificAttributeValues(object vesselSpecificAttributes, CancellationToken cancellationToken)
+        public Task<List<VesselAttributeSpecificValue>> GetVesselSpecificAttributeValues(VesselAttributeSpecificValueReq vesselSpecificAttributes, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSMarineAPI/GetVesselSpecificAttributeValues?vesselSpecificAttributes={0}", cancellationToken, QueryString.Value(vesselSpecificAttributes));
+            return this.PostAsJSon<List<VesselAttributeSpecificValue>, VesselAttributeSpecificValueReq>("api/v1/SSMarineAPI/GetVesselSpecificAttributeValues", vesselSpecificAttributes, cancellationToken);
         }
 
         public Task<object> GetVesselTankBallList(string vesselId, CancellationToken cancellationToken)
@@ -490,19 +522,19 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/GetVesselVoiRatingDetails", searchRequest, cancellationToken);
         }
 
-        public Task<object> GetVoiRatingBySourceId(object request, CancellationToken cancellationToken)
+        public Task<ReportWorkDoneReopenDetail> GetVoiRatingBySourceId(VoiRatingDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/GetVoiRatingBySourceId", request, cancellationToken);
+            return this.PostAsJSon<ReportWorkDoneReopenDetail, VoiRatingDetailRequest>("api/v1/SSMarineAPI/GetVoiRatingBySourceId", request, cancellationToken);
         }
 
-        public Task<object> GetVoiRatingDetailByRatingId(string ratingId, CancellationToken cancellationToken)
+        public Task<VoiRatingResponse> GetVoiRatingDetailByRatingId(string ratingId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSMarineAPI/GetVoiRatingDetailByRatingId?ratingId={0}", cancellationToken, QueryString.Value(ratingId));
+            return this.Get<VoiRatingResponse>("api/v1/SSMarineAPI/GetVoiRatingDetailByRatingId?ratingId={0}", cancellationToken, QueryString.Value(ratingId));
         }
 
-        public Task<object> GetVoiRatings(CancellationToken cancellationToken)
+        public Task<List<VoiRatingResponse>> GetVoiRatings(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSMarineAPI/GetVoiRatings", cancellationToken);
+            return this.Get<List<VoiRatingResponse>>("api/v1/SSMarineAPI/GetVoiRatings", cancellationToken);
         }
 
         public Task<bool> RemoveComponentsAcrossCabinArea(List<string> selectedComponentId, CancellationToken cancellationToken)
@@ -510,9 +542,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<bool, List<string>>("api/v1/SSMarineAPI/RemoveComponentsAcrossCabinArea", selectedComponentId, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> SaveApplicableBunkerFuelTypes(object attributeList, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveApplicableBunkerFuelTypes(List<VesselSpecificAttribute> attributeList, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SSMarineAPI/SaveApplicableBunkerFuelTypes", attributeList, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, List<VesselSpecificAttribute>>("api/v1/SSMarineAPI/SaveApplicableBunkerFuelTypes", attributeList, cancellationToken);
         }
 
         public Task<bool> SaveAuthorizeVesContractSupplierDetail(object authorise, CancellationToken cancellationToken)
@@ -525,9 +557,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/SaveCIIFuelCorrectionDetails", entity, cancellationToken);
         }
 
-        public Task<object> SaveCharterCruiseDetail(object entity, CancellationToken cancellationToken)
+        public Task<object> SaveCharterCruiseDetail(CharterCruiseDetail entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/SaveCharterCruiseDetail", entity, cancellationToken);
+            return this.PostAsJSon<object, CharterCruiseDetail>("api/v1/SSMarineAPI/SaveCharterCruiseDetail", entity, cancellationToken);
         }
 
         public Task<object> SaveCorrectiveActionDetail(object request, CancellationToken cancellationToken)
@@ -550,9 +582,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<UpdateResponse<bool>>("api/v1/SSMarineAPI/SaveMaintainerRiskAssessmentDetail?value={0}", cancellationToken, QueryString.Value(value));
         }
 
-        public Task<object> SaveMarineCausationDetail(object request, CancellationToken cancellationToken)
+        public Task<object> SaveMarineCausationDetail(SaveMarineCausationRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/SaveMarineCausationDetail", request, cancellationToken);
+            return this.PostAsJSon<object, SaveMarineCausationRequest>("api/v1/SSMarineAPI/SaveMarineCausationDetail", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> SaveSparesBarcodeDetail(object req, CancellationToken cancellationToken)
@@ -560,14 +592,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SSMarineAPI/SaveSparesBarcodeDetail", req, cancellationToken);
         }
 
-        public Task<object> SaveVesContractSupplierDetail(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<VesselContractSupplierDetails>> SaveVesContractSupplierDetail(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/SaveVesContractSupplierDetail", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<VesselContractSupplierDetails>, object>("api/v1/SSMarineAPI/SaveVesContractSupplierDetail", request, cancellationToken);
         }
 
-        public Task<object> SaveVessel(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<VesselDetail>> SaveVessel(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/SaveVessel", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<VesselDetail>, object>("api/v1/SSMarineAPI/SaveVessel", request, cancellationToken);
         }
 
         public Task<object> SaveVesselBilgeTanks(object request, CancellationToken cancellationToken)
@@ -580,34 +612,34 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/SaveVesselBunkerOil", request, cancellationToken);
         }
 
-        public Task<object> SaveVesselCommunication(object request, CancellationToken cancellationToken)
+        public Task<object> SaveVesselCommunication(VesselCommunicationRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/SaveVesselCommunication", request, cancellationToken);
+            return this.PostAsJSon<object, VesselCommunicationRequest>("api/v1/SSMarineAPI/SaveVesselCommunication", request, cancellationToken);
         }
 
-        public Task<object> SaveVesselDimension(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<VesselDetail>> SaveVesselDimension(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/SaveVesselDimension", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<VesselDetail>, object>("api/v1/SSMarineAPI/SaveVesselDimension", request, cancellationToken);
         }
 
-        public Task<object> SaveVesselEPermitDetails(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<VesselEPermitDetails>> SaveVesselEPermitDetails(VesselEPermitDetails entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/SaveVesselEPermitDetails", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<VesselEPermitDetails>, VesselEPermitDetails>("api/v1/SSMarineAPI/SaveVesselEPermitDetails", entity, cancellationToken);
         }
 
-        public Task<object> SaveVesselInsurance(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<VesselExtraInfoDetails>> SaveVesselInsurance(VesselInsuranceRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/SaveVesselInsurance", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<VesselExtraInfoDetails>, VesselInsuranceRequest>("api/v1/SSMarineAPI/SaveVesselInsurance", request, cancellationToken);
         }
 
-        public Task<object> SaveVesselManagementDetail(object request, CancellationToken cancellationToken)
+        public Task<object> SaveVesselManagementDetail(SaveVesselManagementRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/SaveVesselManagementDetail", request, cancellationToken);
+            return this.PostAsJSon<object, SaveVesselManagementRequest>("api/v1/SSMarineAPI/SaveVesselManagementDetail", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> SaveVesselModuleAssociationMapping(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveVesselModuleAssociationMapping(VesselModuleAssociationRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SSMarineAPI/SaveVesselModuleAssociationMapping", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, VesselModuleAssociationRequest>("api/v1/SSMarineAPI/SaveVesselModuleAssociationMapping", request, cancellationToken);
         }
 
         public Task<object> SaveVesselSludgeOilTank(object request, CancellationToken cancellationToken)
@@ -630,14 +662,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SSMarineAPI/SaveVesselTypeMapping", request, cancellationToken);
         }
 
-        public Task<object> SaveVoiRating(object voiRatingDetail, CancellationToken cancellationToken)
+        public Task<UpdateResponse<VoiRatingDetailResponse>> SaveVoiRating(VoiRatingDetailResponse voiRatingDetail, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/SaveVoiRating", voiRatingDetail, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<VoiRatingDetailResponse>, VoiRatingDetailResponse>("api/v1/SSMarineAPI/SaveVoiRating", voiRatingDetail, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> UpdateVesselEPermitStatus(PagedRequest request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> UpdateVesselEPermitStatus(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, PagedRequest>("api/v1/SSMarineAPI/UpdateVesselEPermitStatus", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SSMarineAPI/UpdateVesselEPermitStatus", request, cancellationToken);
         }
 
         public Task<bool> ValidateHotelDefectReportWorkDone(object hdwId, CancellationToken cancellationToken)

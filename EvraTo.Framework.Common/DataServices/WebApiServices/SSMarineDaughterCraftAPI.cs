@@ -1,9 +1,13 @@
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Marine.DaughterCraft;
+using EvraTo.Framework.Common.Model.Marine.HazOcc;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
@@ -17,69 +21,69 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         {
         }
 
-        public Task<object> GetAllDaughterCraftList(CancellationToken cancellationToken)
+        public Task<List<DaughterCraftDetailsResponse>> GetAllDaughterCraftList(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSMarineDaughterCraftAPI/GetAllDaughterCraftList", cancellationToken);
+            return this.Get<List<DaughterCraftDetailsResponse>>("api/v1/SSMarineDaughterCraftAPI/GetAllDaughterCraftList", cancellationToken);
         }
 
-        public Task<object> GetDaughterCraftDefectDashboardDetails(object request, CancellationToken cancellationToken)
+        public Task<List<DaughterCraftDefectDashboardDetailsResponse>> GetDaughterCraftDefectDashboardDetails(DaughterCraftDefectDashboardDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineDaughterCraftAPI/GetDaughterCraftDefectDashboardDetails", request, cancellationToken);
+            return this.PostAsJSon<List<DaughterCraftDefectDashboardDetailsResponse>, DaughterCraftDefectDashboardDetailsRequest>("api/v1/SSMarineDaughterCraftAPI/GetDaughterCraftDefectDashboardDetails", request, cancellationToken);
         }
 
-        public Task<object> GetDaughterCraftDetails(string vesselId, CancellationToken cancellationToken)
+        public Task<DaughterCraftDetailsResponse> GetDaughterCraftDetails(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSMarineDaughterCraftAPI/GetDaughterCraftDetails?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<DaughterCraftDetailsResponse>("api/v1/SSMarineDaughterCraftAPI/GetDaughterCraftDetails?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> GetDaughterCraftHazoccOverviewActionDetails(object request, CancellationToken cancellationToken)
+        public Task<List<DaughterCraftHazoccActionsDetailsResponse>> GetDaughterCraftHazoccOverviewActionDetails(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineDaughterCraftAPI/GetDaughterCraftHazoccOverviewActionDetails", request, cancellationToken);
+            return this.PostAsJSon<List<DaughterCraftHazoccActionsDetailsResponse>, object>("api/v1/SSMarineDaughterCraftAPI/GetDaughterCraftHazoccOverviewActionDetails", request, cancellationToken);
         }
 
-        public Task<object> GetDaughterCraftHazoccOverviewReportsDetails(object request, CancellationToken cancellationToken)
+        public Task<List<DaughterCraftHazoccReportDetailsResponse>> GetDaughterCraftHazoccOverviewReportsDetails(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineDaughterCraftAPI/GetDaughterCraftHazoccOverviewReportsDetails", request, cancellationToken);
+            return this.PostAsJSon<List<DaughterCraftHazoccReportDetailsResponse>, object>("api/v1/SSMarineDaughterCraftAPI/GetDaughterCraftHazoccOverviewReportsDetails", request, cancellationToken);
         }
 
-        public Task<object> GetDaughterCraftInspectionFindingDetails(object request, CancellationToken cancellationToken)
+        public Task<List<DaughterCraftInspectionFindingDetailsResponse>> GetDaughterCraftInspectionFindingDetails(DaughterCraftInspectionFindingDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineDaughterCraftAPI/GetDaughterCraftInspectionFindingDetails", request, cancellationToken);
+            return this.PostAsJSon<List<DaughterCraftInspectionFindingDetailsResponse>, DaughterCraftInspectionFindingDetailsRequest>("api/v1/SSMarineDaughterCraftAPI/GetDaughterCraftInspectionFindingDetails", request, cancellationToken);
         }
 
-        public Task<object> GetDaughterCraftMovementDetails(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<DaughterCraftMovementDetailsResponse>>> GetDaughterCraftMovementDetails(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineDaughterCraftAPI/GetDaughterCraftMovementDetails", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<DaughterCraftMovementDetailsResponse>>, object>("api/v1/SSMarineDaughterCraftAPI/GetDaughterCraftMovementDetails", request, cancellationToken);
         }
 
-        public Task<object> GetDaughterCraftSummaryDetails(CancellationToken cancellationToken)
+        public Task<List<DaughterCraftSummaryResponse>> GetDaughterCraftSummaryDetails(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSMarineDaughterCraftAPI/GetDaughterCraftSummaryDetails", cancellationToken);
+            return this.Get<List<DaughterCraftSummaryResponse>>("api/v1/SSMarineDaughterCraftAPI/GetDaughterCraftSummaryDetails", cancellationToken);
         }
 
-        public Task<object> GetDaughterCraftTreeForVessel(CancellationToken cancellationToken)
+        public Task<DaughterCraftTreeResponse> GetDaughterCraftTreeForVessel(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSMarineDaughterCraftAPI/GetDaughterCraftTreeForVessel", cancellationToken);
+            return this.Get<DaughterCraftTreeResponse>("api/v1/SSMarineDaughterCraftAPI/GetDaughterCraftTreeForVessel", cancellationToken);
         }
 
-        public Task<object> GetDaughterCraftWorkBasketDetails(object request, CancellationToken cancellationToken)
+        public Task<List<DaughterCraftWorkBasketDetailsResponse>> GetDaughterCraftWorkBasketDetails(DaughterCraftWorkBasketDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineDaughterCraftAPI/GetDaughterCraftWorkBasketDetails", request, cancellationToken);
+            return this.PostAsJSon<List<DaughterCraftWorkBasketDetailsResponse>, DaughterCraftWorkBasketDetailsRequest>("api/v1/SSMarineDaughterCraftAPI/GetDaughterCraftWorkBasketDetails", request, cancellationToken);
         }
 
-        public Task<object> GetUnassignedVesselsList(CancellationToken cancellationToken)
+        public Task<List<UnassignedVesselsResponse>> GetUnassignedVesselsList(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSMarineDaughterCraftAPI/GetUnassignedVesselsList", cancellationToken);
+            return this.Get<List<UnassignedVesselsResponse>>("api/v1/SSMarineDaughterCraftAPI/GetUnassignedVesselsList", cancellationToken);
         }
 
-        public Task<object> GetVesselHeaderCraftDetails(object vesselId, CancellationToken cancellationToken)
+        public Task<VesselHeaderCraftDetailsResponse> GetVesselHeaderCraftDetails(object vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSMarineDaughterCraftAPI/GetVesselHeaderCraftDetails?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<VesselHeaderCraftDetailsResponse>("api/v1/SSMarineDaughterCraftAPI/GetVesselHeaderCraftDetails?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> GetVesselLookupForCraft(object lookupRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<VesselLookupForCraftResponse>>> GetVesselLookupForCraft(VesselLookupForCraftRequest lookupRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineDaughterCraftAPI/GetVesselLookupForCraft", lookupRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<VesselLookupForCraftResponse>>, VesselLookupForCraftRequest>("api/v1/SSMarineDaughterCraftAPI/GetVesselLookupForCraft", lookupRequest, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> MapUnassignedCraft(object value, CancellationToken cancellationToken)

@@ -2,9 +2,12 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.Document;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Login;
+using EvraTo.Framework.Common.Model.Marine.Document;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
@@ -18,34 +21,34 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         {
         }
 
-        public Task<object> GetDocumentByDatId(string documentId, CancellationToken cancellationToken)
+        public Task<DocumentDetail> GetDocumentByDatId(string documentId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSMarineDocumentAPI/GetDocumentByDatId?documentId={0}", cancellationToken, QueryString.Value(documentId));
+            return this.Get<DocumentDetail>("api/v1/SSMarineDocumentAPI/GetDocumentByDatId?documentId={0}", cancellationToken, QueryString.Value(documentId));
         }
 
-        public Task<object> GetDocumentDetails(object request, CancellationToken cancellationToken)
+        public Task<List<DocumentDetail>> GetDocumentDetails(DocumentDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineDocumentAPI/GetDocumentDetails", request, cancellationToken);
+            return this.PostAsJSon<List<DocumentDetail>, DocumentDetailRequest>("api/v1/SSMarineDocumentAPI/GetDocumentDetails", request, cancellationToken);
         }
 
-        public Task<int?> GetMaxAttachmentSizeByVesselProfile(object request, CancellationToken cancellationToken)
+        public Task<int?> GetMaxAttachmentSizeByVesselProfile(MaxAttachmentSizeRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<int?, object>("api/v1/SSMarineDocumentAPI/GetMaxAttachmentSizeByVesselProfile", request, cancellationToken);
+            return this.PostAsJSon<int?, MaxAttachmentSizeRequest>("api/v1/SSMarineDocumentAPI/GetMaxAttachmentSizeByVesselProfile", request, cancellationToken);
         }
 
-        public Task<object> GetOnboardDocumentsDetails(object request, CancellationToken cancellationToken)
+        public Task<object> GetOnboardDocumentsDetails(OnboardDocumentDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineDocumentAPI/GetOnboardDocumentsDetails", request, cancellationToken);
+            return this.PostAsJSon<object, OnboardDocumentDetailRequest>("api/v1/SSMarineDocumentAPI/GetOnboardDocumentsDetails", request, cancellationToken);
         }
 
-        public Task<object> GetSubModuleCategory(object request, CancellationToken cancellationToken)
+        public Task<List<SubModuleCategory>> GetSubModuleCategory(SubModuleCategoryRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineDocumentAPI/GetSubModuleCategory", request, cancellationToken);
+            return this.PostAsJSon<List<SubModuleCategory>, SubModuleCategoryRequest>("api/v1/SSMarineDocumentAPI/GetSubModuleCategory", request, cancellationToken);
         }
 
-        public Task<object> SaveDocumentDetails(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<List<DocumentDetail>>> SaveDocumentDetails(SaveDocumentRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineDocumentAPI/SaveDocumentDetails", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<List<DocumentDetail>>, SaveDocumentRequest>("api/v1/SSMarineDocumentAPI/SaveDocumentDetails", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> UpdateCloudTransferToOfficeStatus(List<string> requestEttId, CancellationToken cancellationToken)

@@ -1,8 +1,12 @@
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Marine.EPermitMaintainer;
+using EvraTo.Framework.Common.Model.Marine.Maintainer.CIIMaintainer;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
@@ -21,14 +25,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSMarineMaintainerAPI/CalculateAllYearVesselRequiredCII", request, cancellationToken);
         }
 
-        public Task<object> GetCIIMappedVesselsPaged(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<MappedCIIVesselsResponse>>> GetCIIMappedVesselsPaged(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineMaintainerAPI/GetCIIMappedVesselsPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<MappedCIIVesselsResponse>>, object>("api/v1/SSMarineMaintainerAPI/GetCIIMappedVesselsPaged", request, cancellationToken);
         }
 
-        public Task<object> GetLinkedEPermitMaintainerDetails(object request, CancellationToken cancellationToken)
+        public Task<List<LinkedEPermitMaintainerDetailResponse>> GetLinkedEPermitMaintainerDetails(LinkedEPermitMaintainerDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineMaintainerAPI/GetLinkedEPermitMaintainerDetails", request, cancellationToken);
+            return this.PostAsJSon<List<LinkedEPermitMaintainerDetailResponse>, LinkedEPermitMaintainerDetailRequest>("api/v1/SSMarineMaintainerAPI/GetLinkedEPermitMaintainerDetails", request, cancellationToken);
         }
 
         public Task<object> SaveCIIMaintainerFactorsByVesId(object entity, CancellationToken cancellationToken)

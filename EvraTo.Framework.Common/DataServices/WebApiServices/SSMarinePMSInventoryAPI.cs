@@ -1,9 +1,14 @@
 using System;
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.PlannedMaintenance;
+using EvraTo.DataServices.Shared;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Marine.PMSInventory;
+using EvraTo.Framework.Common.Model.Marine.PMSOrders;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
@@ -17,19 +22,19 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         {
         }
 
-        public Task<object> GetInventoryConsumptionData(String vesselInventoryId)
+        public Task<List<InventoryConsumptionData>> GetInventoryConsumptionData(String vesselInventoryId)
         {
-            return this.PostAsJSon<object, String>("api/v1/SSMarinePMSInventoryAPI/GetInventoryConsumptionData", vesselInventoryId);
+            return this.PostAsJSon<List<InventoryConsumptionData>, String>("api/v1/SSMarinePMSInventoryAPI/GetInventoryConsumptionData", vesselInventoryId);
         }
 
-        public Task<object> GetInventoryLocationGroupTree(object request, CancellationToken cancellationToken = default)
+        public Task<List<LocationGroupTree>> GetInventoryLocationGroupTree(InventoryLocationGroupRequest request, CancellationToken cancellationToken = default)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarinePMSInventoryAPI/GetInventoryLocationGroupTree", request, cancellationToken);
+            return this.PostAsJSon<List<LocationGroupTree>, InventoryLocationGroupRequest>("api/v1/SSMarinePMSInventoryAPI/GetInventoryLocationGroupTree", request, cancellationToken);
         }
 
-        public Task<object> GetLandingFormDashboardDetail(object request, CancellationToken cancellationToken)
+        public Task<List<LandingFormOverviewResponse>> GetLandingFormDashboardDetail(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarinePMSInventoryAPI/GetLandingFormDashboardDetail", request, cancellationToken);
+            return this.PostAsJSon<List<LandingFormOverviewResponse>, object>("api/v1/SSMarinePMSInventoryAPI/GetLandingFormDashboardDetail", request, cancellationToken);
         }
 
         public Task<object> GetLinkedPartDetails(object request, CancellationToken cancellationToken)
@@ -37,9 +42,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSMarinePMSInventoryAPI/GetLinkedPartDetails", request, cancellationToken);
         }
 
-        public Task<object> GetLocationInventoryCount(object value, CancellationToken cancellationToken)
+        public Task<List<VesselInventoryLocationDetail>> GetLocationInventoryCount(object value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSMarinePMSInventoryAPI/GetLocationInventoryCount?value={0}", cancellationToken, QueryString.Value(value));
+            return this.Get<List<VesselInventoryLocationDetail>>("api/v1/SSMarinePMSInventoryAPI/GetLocationInventoryCount?value={0}", cancellationToken, QueryString.Value(value));
         }
 
         public Task<object> GetLocationQRDetailPaged(object request, CancellationToken cancellationToken)
@@ -47,9 +52,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSMarinePMSInventoryAPI/GetLocationQRDetailPaged", request, cancellationToken);
         }
 
-        public Task<object> GetLocationTreeForVessel(object identifier, CancellationToken cancellationToken)
+        public Task<List<LocationGroupTree>> GetLocationTreeForVessel(object identifier, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSMarinePMSInventoryAPI/GetLocationTreeForVessel?identifier={0}", cancellationToken, QueryString.Value(identifier));
+            return this.Get<List<LocationGroupTree>>("api/v1/SSMarinePMSInventoryAPI/GetLocationTreeForVessel?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
         public Task<object> GetMappedInventoryLocations(string vesselId, CancellationToken cancellationToken)
@@ -62,24 +67,24 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<object>("api/v1/SSMarinePMSInventoryAPI/GetMeasurementUnits");
         }
 
-        public Task<object> GetUnmappedInventoryLocations(string vesselId, CancellationToken cancellationToken)
+        public Task<List<VesselInventoryLocationDetail>> GetUnmappedInventoryLocations(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSMarinePMSInventoryAPI/GetUnmappedInventoryLocations?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<List<VesselInventoryLocationDetail>>("api/v1/SSMarinePMSInventoryAPI/GetUnmappedInventoryLocations?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> GetVesselInventoryDetail(object request, CancellationToken cancellationToken)
+        public Task<VesselInventoryResponse> GetVesselInventoryDetail(VesselInventoryRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarinePMSInventoryAPI/GetVesselInventoryDetail", request, cancellationToken);
+            return this.PostAsJSon<VesselInventoryResponse, VesselInventoryRequest>("api/v1/SSMarinePMSInventoryAPI/GetVesselInventoryDetail", request, cancellationToken);
         }
 
-        public Task<object> GetVesselInventoryDetails(object request, CancellationToken cancellationToken)
+        public Task<List<VesselInventoryResponse>> GetVesselInventoryDetails(List<VesselInventoryRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarinePMSInventoryAPI/GetVesselInventoryDetails", request, cancellationToken);
+            return this.PostAsJSon<List<VesselInventoryResponse>, List<VesselInventoryRequest>>("api/v1/SSMarinePMSInventoryAPI/GetVesselInventoryDetails", request, cancellationToken);
         }
 
-        public Task<object> SearchSparePartDetail(object requestParameters, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<VesselInventoryResponse>>> SearchSparePartDetail(VesselInventoryRequest requestParameters, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarinePMSInventoryAPI/SearchSparePartDetail", requestParameters, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<VesselInventoryResponse>>, VesselInventoryRequest>("api/v1/SSMarinePMSInventoryAPI/SearchSparePartDetail", requestParameters, cancellationToken);
         }
 
         public Task<object> ValidateSpareBulkImport(object request, CancellationToken cancellationToken)

@@ -1,6 +1,10 @@
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.Job;
+using EvraTo.Contracts.Custom.PlannedMaintenance;
+using EvraTo.DataServices.Shared;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.Model;
 
@@ -21,9 +25,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<object>("api/v1/SSMarinePMSJobAPI/GetJobDescriptionByJobId?jobId={0}", cancellationToken, QueryString.Value(jobId));
         }
 
-        public Task<bool> GetJobDetail(object searchRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<SearchJobResponse>>> GetJobDetail(object searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/SSMarinePMSJobAPI/GetJobDetail", searchRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<SearchJobResponse>>, object>("api/v1/SSMarinePMSJobAPI/GetJobDetail", searchRequest, cancellationToken);
         }
 
         public Task<object> GetMappedCertificatesWithScheduleTaskList(object request, CancellationToken cancellationToken)
@@ -31,19 +35,19 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSMarinePMSJobAPI/GetMappedCertificatesWithScheduleTaskList", request, cancellationToken);
         }
 
-        public Task<object> GetMappedToolsAndJigsWithScheduleTaskList(object request, CancellationToken cancellationToken)
+        public Task<object> GetMappedToolsAndJigsWithScheduleTaskList(MappedToolsAndJigsWithScheduleTaskRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarinePMSJobAPI/GetMappedToolsAndJigsWithScheduleTaskList", request, cancellationToken);
+            return this.PostAsJSon<object, MappedToolsAndJigsWithScheduleTaskRequest>("api/v1/SSMarinePMSJobAPI/GetMappedToolsAndJigsWithScheduleTaskList", request, cancellationToken);
         }
 
-        public Task<object> GetPendingJobRequestList(object requestParameter, CancellationToken cancellationToken)
+        public Task<List<PendingJobResponse>> GetPendingJobRequestList(object requestParameter, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSMarinePMSJobAPI/GetPendingJobRequestList?requestParameter={0}", cancellationToken, QueryString.Value(requestParameter));
+            return this.Get<List<PendingJobResponse>>("api/v1/SSMarinePMSJobAPI/GetPendingJobRequestList?requestParameter={0}", cancellationToken, QueryString.Value(requestParameter));
         }
 
-        public Task<object> GetWorkOrderUpdatePendingList(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<PendingJobResponse>>> GetWorkOrderUpdatePendingList(PendingComponentRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarinePMSJobAPI/GetWorkOrderUpdatePendingList", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<PendingJobResponse>>, PendingComponentRequest>("api/v1/SSMarinePMSJobAPI/GetWorkOrderUpdatePendingList", request, cancellationToken);
         }
     }
 }

@@ -2,10 +2,15 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.Catalogue;
+using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.DataServices.Shared.Enumerations.Purchasing;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Marine.DefectManager;
+using EvraTo.Framework.Common.Model.Marine.PMSOrders;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
@@ -19,14 +24,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         {
         }
 
-        public Task<UpdateResponse<bool>> CreateCatalogItemInventory(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<CreateCatalogItemInventoryRequest>> CreateCatalogItemInventory(CreateCatalogItemInventoryRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SSMarinePMSOrdersAPI/CreateCatalogItemInventory", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<CreateCatalogItemInventoryRequest>, CreateCatalogItemInventoryRequest>("api/v1/SSMarinePMSOrdersAPI/CreateCatalogItemInventory", request, cancellationToken);
         }
 
-        public Task<object> GetConsumablesForOrder(object searchPartRequest, CancellationToken cancellationToken)
+        public Task<object> GetConsumablesForOrder(VesselInventoryRequest searchPartRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarinePMSOrdersAPI/GetConsumablesForOrder", searchPartRequest, cancellationToken);
+            return this.PostAsJSon<object, VesselInventoryRequest>("api/v1/SSMarinePMSOrdersAPI/GetConsumablesForOrder", searchPartRequest, cancellationToken);
         }
 
         public Task<object> GetDefaultSuppliersForOrder(object request, CancellationToken cancellationToken)
@@ -34,14 +39,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSMarinePMSOrdersAPI/GetDefaultSuppliersForOrder", request, cancellationToken);
         }
 
-        public Task<object> GetLinkedHDMForOrder(object request, CancellationToken cancellationToken)
+        public Task<object> GetLinkedHDMForOrder(LinkedOrdersModuleDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarinePMSOrdersAPI/GetLinkedHDMForOrder", request, cancellationToken);
+            return this.PostAsJSon<object, LinkedOrdersModuleDetailRequest>("api/v1/SSMarinePMSOrdersAPI/GetLinkedHDMForOrder", request, cancellationToken);
         }
 
-        public Task<object> GetLinkedOrdersBySlgIdAndVesId(object vesselId, object vesselCertificateLogId, CancellationToken cancellationToken)
+        public Task<List<VesselOrderSearchResponse>> GetLinkedOrdersBySlgIdAndVesId(object vesselId, object vesselCertificateLogId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSMarinePMSOrdersAPI/GetLinkedOrdersBySlgIdAndVesId?vesselId={0}&vesselCertificateLogId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(vesselCertificateLogId));
+            return this.Get<List<VesselOrderSearchResponse>>("api/v1/SSMarinePMSOrdersAPI/GetLinkedOrdersBySlgIdAndVesId?vesselId={0}&vesselCertificateLogId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(vesselCertificateLogId));
         }
 
         public Task<bool?> GetMarketPlaceFlagForVessel(string coyId, string vesselId, CancellationToken cancellationToken)
@@ -54,24 +59,24 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<List<Lookup>>("api/v1/SSMarinePMSOrdersAPI/GetMeasurementUnitList", cancellationToken);
         }
 
-        public Task<object> GetOrderLatestMemoMessageDetail(object request, CancellationToken cancellationToken)
+        public Task<OrderMemoDetail> GetOrderLatestMemoMessageDetail(OrderMemoDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarinePMSOrdersAPI/GetOrderLatestMemoMessageDetail", request, cancellationToken);
+            return this.PostAsJSon<OrderMemoDetail, OrderMemoDetailRequest>("api/v1/SSMarinePMSOrdersAPI/GetOrderLatestMemoMessageDetail", request, cancellationToken);
         }
 
-        public Task<object> GetServicesForOrder(object request, CancellationToken cancellationToken)
+        public Task<List<ServicesForOrderResponse>> GetServicesForOrder(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarinePMSOrdersAPI/GetServicesForOrder", request, cancellationToken);
+            return this.PostAsJSon<List<ServicesForOrderResponse>, object>("api/v1/SSMarinePMSOrdersAPI/GetServicesForOrder", request, cancellationToken);
         }
 
-        public Task<object> GetVesInventoryForEditOrder(object searchPartRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<VesselInventoryResponse>>> GetVesInventoryForEditOrder(VesselInventoryRequest searchPartRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarinePMSOrdersAPI/GetVesInventoryForEditOrder", searchPartRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<VesselInventoryResponse>>, VesselInventoryRequest>("api/v1/SSMarinePMSOrdersAPI/GetVesInventoryForEditOrder", searchPartRequest, cancellationToken);
         }
 
-        public Task<object> GetVesInventoryForOrder(object searchPartRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<VesselInventoryResponse>>> GetVesInventoryForOrder(VesselInventoryRequest searchPartRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarinePMSOrdersAPI/GetVesInventoryForOrder", searchPartRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<VesselInventoryResponse>>, VesselInventoryRequest>("api/v1/SSMarinePMSOrdersAPI/GetVesInventoryForOrder", searchPartRequest, cancellationToken);
         }
 
         public Task<object> GetVesProcurementSetupForRequisition(object accountingCompanyId, object vesselId, CancellationToken cancellationToken)
@@ -79,9 +84,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<object>("api/v1/SSMarinePMSOrdersAPI/GetVesProcurementSetupForRequisition?accountingCompanyId={0}&vesselId={1}", cancellationToken, QueryString.Value(accountingCompanyId), QueryString.Value(vesselId));
         }
 
-        public Task<bool> GetVesselOrdersPaged(object searchRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<VesselOrderSearchResponse>>> GetVesselOrdersPaged(object searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/SSMarinePMSOrdersAPI/GetVesselOrdersPaged", searchRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<VesselOrderSearchResponse>>, object>("api/v1/SSMarinePMSOrdersAPI/GetVesselOrdersPaged", searchRequest, cancellationToken);
         }
     }
 }

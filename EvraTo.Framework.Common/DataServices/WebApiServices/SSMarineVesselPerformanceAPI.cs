@@ -6,6 +6,7 @@ using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Marine.VesselComponentPerformance;
 using EvraTo.Framework.Common.ViewModel.Menu;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
@@ -20,14 +21,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         {
         }
 
-        public Task<object> CheckSysAreaParamValForPerf(object request, CancellationToken cancellationToken)
+        public Task<EngineParameterValidityCheck> CheckSysAreaParamValForPerf(ComponentParameterValueRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineVesselPerformanceAPI/CheckSysAreaParamValForPerf", request, cancellationToken);
+            return this.PostAsJSon<EngineParameterValidityCheck, ComponentParameterValueRequest>("api/v1/SSMarineVesselPerformanceAPI/CheckSysAreaParamValForPerf", request, cancellationToken);
         }
 
-        public Task<object> CheckSysAreaParamValForTrial(object request, CancellationToken cancellationToken)
+        public Task<EngineParameterValidityCheck> CheckSysAreaParamValForTrial(ComponentParameterValueRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineVesselPerformanceAPI/CheckSysAreaParamValForTrial", request, cancellationToken);
+            return this.PostAsJSon<EngineParameterValidityCheck, ComponentParameterValueRequest>("api/v1/SSMarineVesselPerformanceAPI/CheckSysAreaParamValForTrial", request, cancellationToken);
         }
 
         public Task<bool?> DeleteVesPerformanceTrial(object performanceTrialId, CancellationToken cancellationToken)
@@ -40,9 +41,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<object>("api/v1/SSMarineVesselPerformanceAPI/DeleteVesselPerformance?performanceId={0}", cancellationToken, QueryString.Value(performanceId));
         }
 
-        public Task<object> GetGeneratorPerfTrial(object id, CancellationToken cancellationToken)
+        public Task<List<MainGeneratorPerformanceTrialResponse>> GetGeneratorPerfTrial(object id, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSMarineVesselPerformanceAPI/GetGeneratorPerfTrial?id={0}", cancellationToken, QueryString.Value(id));
+            return this.Get<List<MainGeneratorPerformanceTrialResponse>>("api/v1/SSMarineVesselPerformanceAPI/GetGeneratorPerfTrial?id={0}", cancellationToken, QueryString.Value(id));
         }
 
         public Task<List<MenuItem>> GetGeneratorPerformance(object id, CancellationToken cancellationToken)
@@ -50,9 +51,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<List<MenuItem>>("api/v1/SSMarineVesselPerformanceAPI/GetGeneratorPerformance?id={0}", cancellationToken, QueryString.Value(id));
         }
 
-        public Task<object> GetMainEngineMonthlyPerformanceList(string vesselId, CancellationToken cancellationToken)
+        public Task<List<MainEngineMonthlyPerformancePreview>> GetMainEngineMonthlyPerformanceList(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSMarineVesselPerformanceAPI/GetMainEngineMonthlyPerformanceList?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<List<MainEngineMonthlyPerformancePreview>>("api/v1/SSMarineVesselPerformanceAPI/GetMainEngineMonthlyPerformanceList?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
         public Task<bool> GetMainEngineTrialForEdit(string trailId, CancellationToken cancellationToken)
@@ -70,9 +71,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<string>("api/v1/SSMarineVesselPerformanceAPI/GetMonthlyPerformanceISOCorrected?performanceId={0}", cancellationToken, QueryString.Value(performanceId));
         }
 
-        public Task<object> GetOilBrandType(CancellationToken cancellationToken)
+        public Task<List<OilBrandResponse>> GetOilBrandType(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSMarineVesselPerformanceAPI/GetOilBrandType", cancellationToken);
+            return this.Get<List<OilBrandResponse>>("api/v1/SSMarineVesselPerformanceAPI/GetOilBrandType", cancellationToken);
         }
 
         public Task<List<Lookup>> GetOilGradeByBrandId(int brandId, CancellationToken cancellationToken)
@@ -95,24 +96,24 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<object>("api/v1/SSMarineVesselPerformanceAPI/GetTrailISOCorrected?vptId={0}", cancellationToken, QueryString.Value(vptId));
         }
 
-        public Task<object> GetVesComponentBySysAreaId(object request, CancellationToken cancellationToken)
+        public Task<List<VesselEngineDetailResponse>> GetVesComponentBySysAreaId(ComponentParameterValueRequest request, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSMarineVesselPerformanceAPI/GetVesComponentBySysAreaId?request={0}", cancellationToken, QueryString.Value(request));
+            return this.PostAsJSon<List<VesselEngineDetailResponse>, ComponentParameterValueRequest>("api/v1/SSMarineVesselPerformanceAPI/GetVesComponentBySysAreaId", request, cancellationToken);
         }
 
-        public Task<object> GetVesPerfTrialForEdit(string generatorTrialId, CancellationToken cancellationToken)
+        public Task<VesselPerformanceTrial> GetVesPerfTrialForEdit(string generatorTrialId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSMarineVesselPerformanceAPI/GetVesPerfTrialForEdit?generatorTrialId={0}", cancellationToken, QueryString.Value(generatorTrialId));
+            return this.Get<VesselPerformanceTrial>("api/v1/SSMarineVesselPerformanceAPI/GetVesPerfTrialForEdit?generatorTrialId={0}", cancellationToken, QueryString.Value(generatorTrialId));
         }
 
-        public Task<object> GetVesselSystemAreaParamDetl(object request, CancellationToken cancellationToken)
+        public Task<List<VesselEngineDetailResponse>> GetVesselSystemAreaParamDetl(ComponentParameterValueRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineVesselPerformanceAPI/GetVesselSystemAreaParamDetl", request, cancellationToken);
+            return this.PostAsJSon<List<VesselEngineDetailResponse>, ComponentParameterValueRequest>("api/v1/SSMarineVesselPerformanceAPI/GetVesselSystemAreaParamDetl", request, cancellationToken);
         }
 
-        public Task<object> SaveMainEngineTrial(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<VesselPerformanceTrial>?> SaveMainEngineTrial(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineVesselPerformanceAPI/SaveMainEngineTrial", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<VesselPerformanceTrial>?, object>("api/v1/SSMarineVesselPerformanceAPI/SaveMainEngineTrial", entity, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> SaveMonthlyPerformanceISOCorrected(object performanceId, CancellationToken cancellationToken)
@@ -130,9 +131,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSMarineVesselPerformanceAPI/SaveVesselPerformance", entity, cancellationToken);
         }
 
-        public Task<object> SaveVesselPerformanceTrial(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<VesselPerformanceTrial>> SaveVesselPerformanceTrial(VesselPerformanceTrial entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineVesselPerformanceAPI/SaveVesselPerformanceTrial", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<VesselPerformanceTrial>, VesselPerformanceTrial>("api/v1/SSMarineVesselPerformanceAPI/SaveVesselPerformanceTrial", entity, cancellationToken);
         }
     }
 }

@@ -1,8 +1,14 @@
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.Replication;
+using EvraTo.Contracts.Custom.VoyageReporting;
+using EvraTo.Contracts.DtoClasses;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Charter;
+using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
@@ -26,14 +32,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSMarineVoyageReportingAPI/GetDigitalVerificationDataFromOffice", request, cancellationToken);
         }
 
-        public Task<object> GetDigitalVerificationOfficeRemarksDetail(object request, CancellationToken cancellationToken)
+        public Task<object> GetDigitalVerificationOfficeRemarksDetail(DigitalVerificationOfficeRemarksDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineVoyageReportingAPI/GetDigitalVerificationOfficeRemarksDetail", request, cancellationToken);
+            return this.PostAsJSon<object, DigitalVerificationOfficeRemarksDetailRequest>("api/v1/SSMarineVoyageReportingAPI/GetDigitalVerificationOfficeRemarksDetail", request, cancellationToken);
         }
 
-        public Task<object> GetIceEventListCountForActivity(object request, CancellationToken cancellationToken)
+        public Task<List<BunkerDetail>> GetIceEventListCountForActivity(PosListSpecificRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineVoyageReportingAPI/GetIceEventListCountForActivity", request, cancellationToken);
+            return this.PostAsJSon<List<BunkerDetail>, PosListSpecificRequest>("api/v1/SSMarineVoyageReportingAPI/GetIceEventListCountForActivity", request, cancellationToken);
         }
 
         public Task<object> GetPendingDigitalVerificationVesselConfirmation(string vesselId, CancellationToken cancellationToken)
@@ -41,24 +47,24 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<object>("api/v1/SSMarineVoyageReportingAPI/GetPendingDigitalVerificationVesselConfirmation?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> GetPosListByVesselAndPosId(object request, CancellationToken cancellationToken)
+        public Task<PoslistDetails> GetPosListByVesselAndPosId(PoslistRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineVoyageReportingAPI/GetPosListByVesselAndPosId", request, cancellationToken);
+            return this.PostAsJSon<PoslistDetails, PoslistRequest>("api/v1/SSMarineVoyageReportingAPI/GetPosListByVesselAndPosId", request, cancellationToken);
         }
 
-        public Task<object> GetPosSeaPassageList(object request, CancellationToken cancellationToken)
+        public Task<List<PosseapassageDetails>> GetPosSeaPassageList(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineVoyageReportingAPI/GetPosSeaPassageList", request, cancellationToken);
+            return this.PostAsJSon<List<PosseapassageDetails>, object>("api/v1/SSMarineVoyageReportingAPI/GetPosSeaPassageList", request, cancellationToken);
         }
 
-        public Task<object> GetVesselApplicableFuelDetails(object request, CancellationToken cancellationToken)
+        public Task<List<VesselApplicableFuelDetailsResponse>> GetVesselApplicableFuelDetails(VesselApplicableFuelDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineVoyageReportingAPI/GetVesselApplicableFuelDetails", request, cancellationToken);
+            return this.PostAsJSon<List<VesselApplicableFuelDetailsResponse>, VesselApplicableFuelDetailsRequest>("api/v1/SSMarineVoyageReportingAPI/GetVesselApplicableFuelDetails", request, cancellationToken);
         }
 
-        public Task<object> GetVoyageLandingPageDetail(object voyageRequest, CancellationToken cancellationToken)
+        public Task<List<ReplicationDetailsForDashboardResponse>> GetVoyageLandingPageDetail(VoyageLandingPageRequest voyageRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineVoyageReportingAPI/GetVoyageLandingPageDetail", voyageRequest, cancellationToken);
+            return this.PostAsJSon<List<ReplicationDetailsForDashboardResponse>, VoyageLandingPageRequest>("api/v1/SSMarineVoyageReportingAPI/GetVoyageLandingPageDetail", voyageRequest, cancellationToken);
         }
     }
 }

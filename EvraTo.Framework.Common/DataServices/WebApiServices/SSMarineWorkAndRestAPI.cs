@@ -1,9 +1,12 @@
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.HazardousOccurrences;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Marine.WorkAndRestHours;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
@@ -17,29 +20,29 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         {
         }
 
-        public Task<object> GetDrillHoursBetweenDateRange(object request, CancellationToken cancellationToken)
+        public Task<List<RemoveDrillHoursResponse>> GetDrillHoursBetweenDateRange(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineWorkAndRestAPI/GetDrillHoursBetweenDateRange", request, cancellationToken);
+            return this.PostAsJSon<List<RemoveDrillHoursResponse>, object>("api/v1/SSMarineWorkAndRestAPI/GetDrillHoursBetweenDateRange", request, cancellationToken);
         }
 
-        public Task<object> GetDrillsBetweenDates(object request, CancellationToken cancellationToken)
+        public Task<List<WorkAndRestDrillResponse>> GetDrillsBetweenDates(WorkAndRestDrillsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineWorkAndRestAPI/GetDrillsBetweenDates", request, cancellationToken);
+            return this.PostAsJSon<List<WorkAndRestDrillResponse>, WorkAndRestDrillsRequest>("api/v1/SSMarineWorkAndRestAPI/GetDrillsBetweenDates", request, cancellationToken);
         }
 
-        public Task<object> GetIllnessReports(object request, CancellationToken cancellationToken)
+        public Task<IllnessReportSummary> GetIllnessReports(DrillHourRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineWorkAndRestAPI/GetIllnessReports", request, cancellationToken);
+            return this.PostAsJSon<IllnessReportSummary, DrillHourRequest>("api/v1/SSMarineWorkAndRestAPI/GetIllnessReports", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> SaveImportDrill(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveImportDrill(SaveImportDrillRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SSMarineWorkAndRestAPI/SaveImportDrill", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, SaveImportDrillRequest>("api/v1/SSMarineWorkAndRestAPI/SaveImportDrill", request, cancellationToken);
         }
 
-        public Task<object> SaveMedicalLeave(object request, CancellationToken cancellationToken)
+        public Task<IllnessReportSummary> SaveMedicalLeave(DrillHourRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineWorkAndRestAPI/SaveMedicalLeave", request, cancellationToken);
+            return this.PostAsJSon<IllnessReportSummary, DrillHourRequest>("api/v1/SSMarineWorkAndRestAPI/SaveMedicalLeave", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> SaveRemovedDrillHoursWithReason(object requests, CancellationToken cancellationToken)

@@ -1,9 +1,16 @@
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.PlannedMaintenance;
+using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.Shared.Contracts.Vessel;
+using EvraTo.DataServices.Shared.EventAggregator.IntertabPMSEvents;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Marine.PMSJobs;
+using EvraTo.Framework.Common.Model.Marine.PMSWorkBasket;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
@@ -17,24 +24,24 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         {
         }
 
-        public Task<object> CheckRescheduleViaMocRules(object request, CancellationToken cancellationToken)
+        public Task<PMSRescheduleRulesResponse> CheckRescheduleViaMocRules(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineWorkBasketAPI/CheckRescheduleViaMocRules", request, cancellationToken);
+            return this.PostAsJSon<PMSRescheduleRulesResponse, object>("api/v1/SSMarineWorkBasketAPI/CheckRescheduleViaMocRules", request, cancellationToken);
         }
 
-        public Task<object> GetFluidAnalysisLandedItemDetail(object request, CancellationToken cancellationToken)
+        public Task<List<ComponentRunningHoursReadingResponse>> GetFluidAnalysisLandedItemDetail(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineWorkBasketAPI/GetFluidAnalysisLandedItemDetail", request, cancellationToken);
+            return this.PostAsJSon<List<ComponentRunningHoursReadingResponse>, object>("api/v1/SSMarineWorkBasketAPI/GetFluidAnalysisLandedItemDetail", request, cancellationToken);
         }
 
-        public Task<object> GetInactiveComponentWorkOrders(object request, CancellationToken cancellationToken)
+        public Task<object> GetInactiveComponentWorkOrders(InactiveComponentWorkOrdersRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineWorkBasketAPI/GetInactiveComponentWorkOrders", request, cancellationToken);
+            return this.PostAsJSon<object, InactiveComponentWorkOrdersRequest>("api/v1/SSMarineWorkBasketAPI/GetInactiveComponentWorkOrders", request, cancellationToken);
         }
 
-        public Task<object> GetMaintenanceDashboardDetail(object request, CancellationToken cancellationToken)
+        public Task<List<JobSafetyAnalysisDashboardResponse>> GetMaintenanceDashboardDetail(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineWorkBasketAPI/GetMaintenanceDashboardDetail", request, cancellationToken);
+            return this.PostAsJSon<List<JobSafetyAnalysisDashboardResponse>, object>("api/v1/SSMarineWorkBasketAPI/GetMaintenanceDashboardDetail", request, cancellationToken);
         }
 
         public Task<int> GetMaintenanceHistoryCountForComponent(string componentId, string vesselId, CancellationToken cancellationToken)
@@ -52,19 +59,19 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSMarineWorkBasketAPI/GetRescheduleViaMocAssociatedJobs", request, cancellationToken);
         }
 
-        public Task<object> GetScheduleTasksToTrigger(string scheduleTaskId, object tcmId, CancellationToken cancellationToken)
+        public Task<List<JobsToTrigger>> GetScheduleTasksToTrigger(string scheduleTaskId, object tcmId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSMarineWorkBasketAPI/GetScheduleTasksToTrigger?scheduleTaskId={0}&tcmId={1}", cancellationToken, QueryString.Value(scheduleTaskId), QueryString.Value(tcmId));
+            return this.Get<List<JobsToTrigger>>("api/v1/SSMarineWorkBasketAPI/GetScheduleTasksToTrigger?scheduleTaskId={0}&tcmId={1}", cancellationToken, QueryString.Value(scheduleTaskId), QueryString.Value(tcmId));
         }
 
-        public Task<object> GetTriggeredWorkOrders(object workOrderHistoryId, object pwoId, CancellationToken cancellationToken)
+        public Task<List<JobsToTrigger>> GetTriggeredWorkOrders(object workOrderHistoryId, object pwoId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSMarineWorkBasketAPI/GetTriggeredWorkOrders?workOrderHistoryId={0}&pwoId={1}", cancellationToken, QueryString.Value(workOrderHistoryId), QueryString.Value(pwoId));
+            return this.Get<List<JobsToTrigger>>("api/v1/SSMarineWorkBasketAPI/GetTriggeredWorkOrders?workOrderHistoryId={0}&pwoId={1}", cancellationToken, QueryString.Value(workOrderHistoryId), QueryString.Value(pwoId));
         }
 
-        public Task<object> GetVesselWorkBasketDetail(PagedRequest request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<WorkBasketDetailResponse>>> GetVesselWorkBasketDetail(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, PagedRequest>("api/v1/SSMarineWorkBasketAPI/GetVesselWorkBasketDetail", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<WorkBasketDetailResponse>>, object>("api/v1/SSMarineWorkBasketAPI/GetVesselWorkBasketDetail", request, cancellationToken);
         }
 
         public Task<int> GetWorkBasketOverdueCountForComponent(string componentId, string vesselId, CancellationToken cancellationToken)
@@ -72,19 +79,19 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<int>("api/v1/SSMarineWorkBasketAPI/GetWorkBasketOverdueCountForComponent?componentId={0}&vesselId={1}", cancellationToken, QueryString.Value(componentId), QueryString.Value(vesselId));
         }
 
-        public Task<object> GetWorkOrderRequiredFlags(object request, CancellationToken cancellationToken)
+        public Task<WorkOrderRequiredFlagsResponse> GetWorkOrderRequiredFlags(WorkOrderRequiredFlagsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineWorkBasketAPI/GetWorkOrderRequiredFlags", request, cancellationToken);
+            return this.PostAsJSon<WorkOrderRequiredFlagsResponse, WorkOrderRequiredFlagsRequest>("api/v1/SSMarineWorkBasketAPI/GetWorkOrderRequiredFlags", request, cancellationToken);
         }
 
-        public Task<object> GetWorkOrderResponsibleRanks(string scheduleTaskId, CancellationToken cancellationToken)
+        public Task<List<WorkOrderRank>> GetWorkOrderResponsibleRanks(string scheduleTaskId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSMarineWorkBasketAPI/GetWorkOrderResponsibleRanks?scheduleTaskId={0}", cancellationToken, QueryString.Value(scheduleTaskId));
+            return this.Get<List<WorkOrderRank>>("api/v1/SSMarineWorkBasketAPI/GetWorkOrderResponsibleRanks?scheduleTaskId={0}", cancellationToken, QueryString.Value(scheduleTaskId));
         }
 
-        public Task<object> GetWorkOrdersWithInsufficientSpares(object request, CancellationToken cancellationToken)
+        public Task<object> GetWorkOrdersWithInsufficientSpares(WorkOrderInsufficientSparesRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineWorkBasketAPI/GetWorkOrdersWithInsufficientSpares", request, cancellationToken);
+            return this.PostAsJSon<object, WorkOrderInsufficientSparesRequest>("api/v1/SSMarineWorkBasketAPI/GetWorkOrdersWithInsufficientSpares", request, cancellationToken);
         }
 
         public Task<object> ReportFluidAnalysisWorkOrder(object entity, CancellationToken cancellationToken)
@@ -92,9 +99,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSMarineWorkBasketAPI/ReportFluidAnalysisWorkOrder", entity, cancellationToken);
         }
 
-        public Task<object> SaveHSERisksAssessment(object hseRiskDetailRequest, CancellationToken cancellationToken)
+        public Task<UpdateResponse<HseRiskDetailRequest>> SaveHSERisksAssessment(HseRiskDetailRequest hseRiskDetailRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineWorkBasketAPI/SaveHSERisksAssessment", hseRiskDetailRequest, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<HseRiskDetailRequest>, HseRiskDetailRequest>("api/v1/SSMarineWorkBasketAPI/SaveHSERisksAssessment", hseRiskDetailRequest, cancellationToken);
         }
     }
 }

@@ -1,8 +1,10 @@
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.Belvito;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Marketplace;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
@@ -16,9 +18,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         {
         }
 
-        public Task<object> GetBelvitoToken(string vesselId, CancellationToken cancellationToken)
+        public Task<BelvitoTokenResponse> GetBelvitoToken(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSMarketplaceAPI/GetBelvitoToken?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<BelvitoTokenResponse>("api/v1/SSMarketplaceAPI/GetBelvitoToken?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
         public Task<string> GetMarketPlaceProductMappedInventory(object request, CancellationToken cancellationToken)
@@ -26,9 +28,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<string, object>("api/v1/SSMarketplaceAPI/GetMarketPlaceProductMappedInventory", request, cancellationToken);
         }
 
-        public Task<object> GetMarketplaceCategoryDetail(object request, CancellationToken cancellationToken)
+        public Task<MarketplaceCategoryDetail> GetMarketplaceCategoryDetail(MarketplaceApiRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarketplaceAPI/GetMarketplaceCategoryDetail", request, cancellationToken);
+            return this.PostAsJSon<MarketplaceCategoryDetail, MarketplaceApiRequest>("api/v1/SSMarketplaceAPI/GetMarketplaceCategoryDetail", request, cancellationToken);
         }
     }
 }

@@ -4,6 +4,8 @@ using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Dashboards.HSEQManager;
+using EvraTo.Framework.Common.Model.Sentinel;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
@@ -22,9 +24,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSSentinelAPI/GetSentinelAttributeLookup", request, cancellationToken);
         }
 
-        public Task<object> GetSentinelCategoryHistoryGraphDetail(object request, CancellationToken cancellationToken)
+        public Task<object> GetSentinelCategoryHistoryGraphDetail(SentinelVesselHistoryGraphDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSSentinelAPI/GetSentinelCategoryHistoryGraphDetail", request, cancellationToken);
+            return this.PostAsJSon<object, SentinelVesselHistoryGraphDetailRequest>("api/v1/SSSentinelAPI/GetSentinelCategoryHistoryGraphDetail", request, cancellationToken);
         }
 
         public Task<object> GetSentinelCategoryOverrideDetail(object request, CancellationToken cancellationToken)
@@ -32,39 +34,39 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSSentinelAPI/GetSentinelCategoryOverrideDetail", request, cancellationToken);
         }
 
-        public Task<object> GetSentinelDashboardDetail(object request, CancellationToken cancellationToken)
+        public Task<object> GetSentinelDashboardDetail(SentinelDashboardDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSSentinelAPI/GetSentinelDashboardDetail", request, cancellationToken);
+            return this.PostAsJSon<object, SentinelDashboardDetailRequest>("api/v1/SSSentinelAPI/GetSentinelDashboardDetail", request, cancellationToken);
         }
 
-        public Task<object> GetSentinelOfficeVesselCategoryOverride(object request, CancellationToken cancellationToken)
+        public Task<object> GetSentinelOfficeVesselCategoryOverride(SentinelOfficeVesselCategoryOverrideDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSSentinelAPI/GetSentinelOfficeVesselCategoryOverride", request, cancellationToken);
+            return this.PostAsJSon<object, SentinelOfficeVesselCategoryOverrideDetailRequest>("api/v1/SSSentinelAPI/GetSentinelOfficeVesselCategoryOverride", request, cancellationToken);
         }
 
-        public Task<object> GetSentinelVesselHistoryGraphDetail(object request, CancellationToken cancellationToken)
+        public Task<object> GetSentinelVesselHistoryGraphDetail(SentinelVesselHistoryGraphDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSSentinelAPI/GetSentinelVesselHistoryGraphDetail", request, cancellationToken);
+            return this.PostAsJSon<object, SentinelVesselHistoryGraphDetailRequest>("api/v1/SSSentinelAPI/GetSentinelVesselHistoryGraphDetail", request, cancellationToken);
         }
 
-        public Task<object> GetSentinelVesselModelChildValueDetail(object request, CancellationToken cancellationToken)
+        public Task<object> GetSentinelVesselModelChildValueDetail(SentinelVesselModelChildValueDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSSentinelAPI/GetSentinelVesselModelChildValueDetail", request, cancellationToken);
+            return this.PostAsJSon<object, SentinelVesselModelChildValueDetailRequest>("api/v1/SSSentinelAPI/GetSentinelVesselModelChildValueDetail", request, cancellationToken);
         }
 
-        public Task<object> GetSentinelVesselModelExpertTypeFactorDetail(object request, CancellationToken cancellationToken)
+        public Task<object> GetSentinelVesselModelExpertTypeFactorDetail(SentinelVesselModelChildValueDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSSentinelAPI/GetSentinelVesselModelExpertTypeFactorDetail", request, cancellationToken);
+            return this.PostAsJSon<object, SentinelVesselModelChildValueDetailRequest>("api/v1/SSSentinelAPI/GetSentinelVesselModelExpertTypeFactorDetail", request, cancellationToken);
         }
 
-        public Task<object> GetSentinelVesselModelFactorDetail(object request, CancellationToken cancellationToken)
+        public Task<object> GetSentinelVesselModelFactorDetail(SentinelVesselModelChildValueDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSSentinelAPI/GetSentinelVesselModelFactorDetail", request, cancellationToken);
+            return this.PostAsJSon<object, SentinelVesselModelChildValueDetailRequest>("api/v1/SSSentinelAPI/GetSentinelVesselModelFactorDetail", request, cancellationToken);
         }
 
-        public Task<object> GetVesselSentinelScore(List<string> vesselIds, CancellationToken cancellationToken)
+        public Task<List<VesselSentinelScoreResponse>> GetVesselSentinelScore(List<string> vesselIds, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, List<string>>("api/v1/SSSentinelAPI/GetVesselSentinelScore", vesselIds, cancellationToken);
+            return this.PostAsJSon<List<VesselSentinelScoreResponse>, List<string>>("api/v1/SSSentinelAPI/GetVesselSentinelScore", vesselIds, cancellationToken);
         }
 
         public Task<object> GetVesselSentinelValueById(string vesselId, CancellationToken cancellationToken)

@@ -2,12 +2,20 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.Common;
+using EvraTo.Contracts.Custom.CrewOBTeamStructure;
+using EvraTo.Contracts.Custom.Security;
+using EvraTo.Contracts.DtoClasses;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Contracts.Purchasing;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Crew;
+using EvraTo.Framework.Common.Model.Marine.OnboardCrewing;
+using EvraTo.Framework.Common.Model.Security;
+using EvraTo.Framework.Common.Model.SharedAPI;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
@@ -36,9 +44,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<List<Lookup>>("api/v1/SSSharedAPI/GetAllOfficeSites", cancellationToken);
         }
 
-        public Task<object> GetAllRoleList(object request, CancellationToken cancellationToken)
+        public Task<List<RoleDetails>> GetAllRoleList(GetRoleListRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSSharedAPI/GetAllRoleList", request, cancellationToken);
+            return this.PostAsJSon<List<RoleDetails>, GetRoleListRequest>("api/v1/SSSharedAPI/GetAllRoleList", request, cancellationToken);
         }
 
         public Task<List<Lookup>> GetAllUserProfileList(CancellationToken cancellationToken)
@@ -51,19 +59,19 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<List<Lookup>>("api/v1/SSSharedAPI/GetAttributeDefKeyValue?value={0}", cancellationToken, QueryString.Value(value));
         }
 
-        public Task<object> GetAuthorizationRights(object request, CancellationToken cancellationToken)
+        public Task<List<AuthorizationRightsResponse>> GetAuthorizationRights(GetMaxAuthLevelOfUserByWorkRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSSharedAPI/GetAuthorizationRights", request, cancellationToken);
+            return this.PostAsJSon<List<AuthorizationRightsResponse>, GetMaxAuthLevelOfUserByWorkRequest>("api/v1/SSSharedAPI/GetAuthorizationRights", request, cancellationToken);
         }
 
-        public Task<object> GetAvailableRoles(object empty, bool isVesselView, CancellationToken cancellationToken)
+        public Task<List<UserRoleDetail>> GetAvailableRoles(object empty, bool isVesselView, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSSharedAPI/GetAvailableRoles?empty={0}&isVesselView={1}", cancellationToken, QueryString.Value(empty), QueryString.Value(isVesselView));
+            return this.Get<List<UserRoleDetail>>("api/v1/SSSharedAPI/GetAvailableRoles?empty={0}&isVesselView={1}", cancellationToken, QueryString.Value(empty), QueryString.Value(isVesselView));
         }
 
-        public Task<object> GetAvailableRolesForUser(string selectedUserId, bool isVesselView, CancellationToken cancellationToken)
+        public Task<List<MappingDetails>> GetAvailableRolesForUser(string selectedUserId, bool isVesselView, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSSharedAPI/GetAvailableRolesForUser?selectedUserId={0}&isVesselView={1}", cancellationToken, QueryString.Value(selectedUserId), QueryString.Value(isVesselView));
+            return this.Get<List<MappingDetails>>("api/v1/SSSharedAPI/GetAvailableRolesForUser?selectedUserId={0}&isVesselView={1}", cancellationToken, QueryString.Value(selectedUserId), QueryString.Value(isVesselView));
         }
 
         public Task<bool> GetControlByIdentifier(object request, CancellationToken cancellationToken)
@@ -71,9 +79,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<bool, object>("api/v1/SSSharedAPI/GetControlByIdentifier", request, cancellationToken);
         }
 
-        public Task<object> GetControlList(object request, CancellationToken cancellationToken)
+        public Task<List<ControlDetails>> GetControlList(ControlListRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSSharedAPI/GetControlList", request, cancellationToken);
+            return this.PostAsJSon<List<ControlDetails>, ControlListRequest>("api/v1/SSSharedAPI/GetControlList", request, cancellationToken);
         }
 
         public Task<object> GetControlPermissionsByName(string value, CancellationToken cancellationToken)
@@ -81,9 +89,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<object>("api/v1/SSSharedAPI/GetControlPermissionsByName?value={0}", cancellationToken, QueryString.Value(value));
         }
 
-        public Task<object> GetCountries(CountryRequest request, CancellationToken cancellationToken)
+        public Task<List<CountryDetails>> GetCountries(CountryRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, CountryRequest>("api/v1/SSSharedAPI/GetCountries", request, cancellationToken);
+            return this.PostAsJSon<List<CountryDetails>, CountryRequest>("api/v1/SSSharedAPI/GetCountries", request, cancellationToken);
         }
 
         public Task<List<Lookup>> GetCountriesByActiveStatus(bool value, CancellationToken cancellationToken)
@@ -101,19 +109,19 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<object>("api/v1/SSSharedAPI/GetCurrentSiteInfo", cancellationToken);
         }
 
-        public Task<object> GetCurrentVeselUser(CancellationToken cancellationToken)
+        public Task<VesselUserMain> GetCurrentVeselUser(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSSharedAPI/GetCurrentVeselUser", cancellationToken);
+            return this.Get<VesselUserMain>("api/v1/SSSharedAPI/GetCurrentVeselUser", cancellationToken);
         }
 
-        public Task<List<Lookup>> GetDepartmentList(object deptFilter, object fetchDefaults, CancellationToken cancellationToken = default)
+        public Task<List<Lookup>> GetDepartmentList(DepartmentFilter deptFilter, object fetchDefaults, CancellationToken cancellationToken = default)
         {
-            return this.PostAsJSon<List<Lookup>, object>(string.Format("api/v1/SSSharedAPI/GetDepartmentList?fetchDefaults={0}", QueryString.Value(fetchDefaults)), deptFilter, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, DepartmentFilter>(string.Format("api/v1/SSSharedAPI/GetDepartmentList?fetchDefaults={0}", QueryString.Value(fetchDefaults)), deptFilter, cancellationToken);
         }
 
-        public Task<object> GetEmailTemplateById(object value, CancellationToken cancellationToken)
+        public Task<EmailTemplateDetail> GetEmailTemplateById(object value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSSharedAPI/GetEmailTemplateById?value={0}", cancellationToken, QueryString.Value(value));
+            return this.Get<EmailTemplateDetail>("api/v1/SSSharedAPI/GetEmailTemplateById?value={0}", cancellationToken, QueryString.Value(value));
         }
 
         public Task<GlobalSettings> GetGlobalSettings(CancellationToken cancellationToken)
@@ -131,19 +139,19 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<List<Lookup>>("api/v1/SSSharedAPI/GetGlobalSite?siteType={0}", cancellationToken, QueryString.Value(siteType));
         }
 
-        public Task<object> GetGlobalSiteList(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<SiteInfo>>> GetGlobalSiteList(GetGlobalSiteListRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSSharedAPI/GetGlobalSiteList", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<SiteInfo>>, GetGlobalSiteListRequest>("api/v1/SSSharedAPI/GetGlobalSiteList", request, cancellationToken);
         }
 
-        public Task<object> GetMappedRolesForUser(string userId, CancellationToken cancellationToken)
+        public Task<List<MappingDetails>> GetMappedRolesForUser(string userId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSSharedAPI/GetMappedRolesForUser?userId={0}", cancellationToken, QueryString.Value(userId));
+            return this.Get<List<MappingDetails>>("api/v1/SSSharedAPI/GetMappedRolesForUser?userId={0}", cancellationToken, QueryString.Value(userId));
         }
 
-        public Task<int> GetMaxAuthLevelOfUserByWorkFlow(object request, CancellationToken cancellationToken)
+        public Task<int> GetMaxAuthLevelOfUserByWorkFlow(GetMaxAuthLevelOfUserByWorkRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<int, object>("api/v1/SSSharedAPI/GetMaxAuthLevelOfUserByWorkFlow", request, cancellationToken);
+            return this.PostAsJSon<int, GetMaxAuthLevelOfUserByWorkRequest>("api/v1/SSSharedAPI/GetMaxAuthLevelOfUserByWorkFlow", request, cancellationToken);
         }
 
         public Task<object> GetModuleDetailsByRole(object request, CancellationToken cancellationToken)
@@ -161,14 +169,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSSharedAPI/GetPostFixtureFleets", request);
         }
 
-        public Task<object> GetRoleByIdentifier(object request, CancellationToken cancellationToken)
+        public Task<RoleDetails> GetRoleByIdentifier(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSSharedAPI/GetRoleByIdentifier", request, cancellationToken);
+            return this.PostAsJSon<RoleDetails, object>("api/v1/SSSharedAPI/GetRoleByIdentifier", request, cancellationToken);
         }
 
-        public Task<object> GetRoleDetails(object request, CancellationToken cancellationToken)
+        public Task<List<RoleDetailResponse>> GetRoleDetails(RoleDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSSharedAPI/GetRoleDetails", request, cancellationToken);
+            return this.PostAsJSon<List<RoleDetailResponse>, RoleDetailRequest>("api/v1/SSSharedAPI/GetRoleDetails", request, cancellationToken);
         }
 
         public Task<object> GetRoleDetailsByControl(object request, CancellationToken cancellationToken)
@@ -181,9 +189,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<object>("api/v1/SSSharedAPI/GetRoleDetailsByModule?selectedModuleIdentifier={0}", cancellationToken, QueryString.Value(selectedModuleIdentifier));
         }
 
-        public Task<object> GetRoleList(object request, CancellationToken cancellationToken)
+        public Task<object> GetRoleList(GetRoleListRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSSharedAPI/GetRoleList", request, cancellationToken);
+            return this.PostAsJSon<object, GetRoleListRequest>("api/v1/SSSharedAPI/GetRoleList", request, cancellationToken);
         }
 
         public Task<List<TableAttribute>> GetTableAttributesByName(string invoiceHeader, CancellationToken cancellationToken)
@@ -196,9 +204,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<List<Lookup>, List<string>>("api/v1/SSSharedAPI/GetTableAttributesForTableList", items, cancellationToken);
         }
 
-        public Task<object> GetUnMappedVesselForPFFleet(string fleetId)
+        public Task<PagedResponse<List<PFFleetVesselDetails>>> GetUnMappedVesselForPFFleet(string fleetId)
         {
-            return this.Get<object>("api/v1/SSSharedAPI/GetUnMappedVesselForPFFleet?fleetId={0}", QueryString.Value(fleetId));
+            return this.Get<PagedResponse<List<PFFleetVesselDetails>>>("api/v1/SSSharedAPI/GetUnMappedVesselForPFFleet?fleetId={0}", QueryString.Value(fleetId));
         }
 
         public Task<object> GetUserAuditLogsPaged(object request, CancellationToken cancellationToken)
@@ -206,19 +214,19 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSSharedAPI/GetUserAuditLogsPaged", request, cancellationToken);
         }
 
-        public Task<object> GetUserDetail(CancellationToken cancellationToken)
+        public Task<VesselLoggedInUserDetail> GetUserDetail(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSSharedAPI/GetUserDetail", cancellationToken);
+            return this.Get<VesselLoggedInUserDetail>("api/v1/SSSharedAPI/GetUserDetail", cancellationToken);
         }
 
-        public Task<object> GetUserDetailById(string usrId, CancellationToken cancellationToken)
+        public Task<UserDetailMain> GetUserDetailById(string usrId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSSharedAPI/GetUserDetailById?usrId={0}", cancellationToken, QueryString.Value(usrId));
+            return this.Get<UserDetailMain>("api/v1/SSSharedAPI/GetUserDetailById?usrId={0}", cancellationToken, QueryString.Value(usrId));
         }
 
-        public Task<bool> GetUserDetails(object request, CancellationToken cancellationToken)
+        public Task<List<UserDetailResponse>> GetUserDetails(UserDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/SSSharedAPI/GetUserDetails", request, cancellationToken);
+            return this.PostAsJSon<List<UserDetailResponse>, UserDetailRequest>("api/v1/SSSharedAPI/GetUserDetails", request, cancellationToken);
         }
 
         public Task<UserDetails> GetUserDetailsById(object userId, CancellationToken cancellationToken)
@@ -226,14 +234,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<UserDetails>("api/v1/SSSharedAPI/GetUserDetailsById?userId={0}", cancellationToken, QueryString.Value(userId));
         }
 
-        public Task<PagedResponse<List<UserDetails>>> GetUserDetailsPaged(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<UserDetails>>> GetUserDetailsPaged(GetUserDetailsPagedRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PagedResponse<List<UserDetails>>, object>("api/v1/SSSharedAPI/GetUserDetailsPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<UserDetails>>, GetUserDetailsPagedRequest>("api/v1/SSSharedAPI/GetUserDetailsPaged", request, cancellationToken);
         }
 
-        public Task<object> GetUserMenu(CancellationToken cancellationToken)
+        public Task<List<MenuDetail>> GetUserMenu(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSSharedAPI/GetUserMenu", cancellationToken);
+            return this.Get<List<MenuDetail>>("api/v1/SSSharedAPI/GetUserMenu", cancellationToken);
         }
 
         public Task<UserSearchResponse> GetUserSearchResponseById(string selectedUserId, CancellationToken cancellationToken)
@@ -241,24 +249,24 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<UserSearchResponse>("api/v1/SSSharedAPI/GetUserSearchResponseById?selectedUserId={0}", cancellationToken, QueryString.Value(selectedUserId));
         }
 
-        public Task<object> GetVesselUserDetailById(string selectedUserId, CancellationToken cancellationToken)
+        public Task<VesselUserMain> GetVesselUserDetailById(string selectedUserId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSSharedAPI/GetVesselUserDetailById?selectedUserId={0}", cancellationToken, QueryString.Value(selectedUserId));
+            return this.Get<VesselUserMain>("api/v1/SSSharedAPI/GetVesselUserDetailById?selectedUserId={0}", cancellationToken, QueryString.Value(selectedUserId));
         }
 
-        public Task<string> InitiateReportRequest(object reportRequest, CancellationToken cancellationToken)
+        public Task<string> InitiateReportRequest(ReportLight reportRequest, CancellationToken cancellationToken)
         {
-            return this.Get<string>("api/v1/SSSharedAPI/InitiateReportRequest?reportRequest={0}", cancellationToken, QueryString.Value(reportRequest));
+            return this.PostAsJSon<string, ReportLight>("api/v1/SSSharedAPI/InitiateReportRequest", reportRequest, cancellationToken);
         }
 
-        public Task<string> InitiateShipsureAggregateReportRequest(object request, CancellationToken cancellationToken)
+        public Task<string> InitiateShipsureAggregateReportRequest(ReportLight request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<string, object>("api/v1/SSSharedAPI/InitiateShipsureAggregateReportRequest", request, cancellationToken);
+            return this.PostAsJSon<string, ReportLight>("api/v1/SSSharedAPI/InitiateShipsureAggregateReportRequest", request, cancellationToken);
         }
 
-        public Task<string> InitiateShipsureMIReportRequest(object reportRequest, CancellationToken cancellationToken)
+        public Task<string> InitiateShipsureMIReportRequest(ReportLight reportRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<string, object>("api/v1/SSSharedAPI/InitiateShipsureMIReportRequest", reportRequest, cancellationToken);
+            return this.PostAsJSon<string, ReportLight>("api/v1/SSSharedAPI/InitiateShipsureMIReportRequest", reportRequest, cancellationToken);
         }
 
         public Task<bool> MapMenuAndControlToRole(object request, CancellationToken cancellationToken)
@@ -316,19 +324,19 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<bool?, object>("api/v1/SSSharedAPI/SaveUserDetail", entity, cancellationToken);
         }
 
-        public Task<object> SaveUserDetails(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<UserDetailMain>> SaveUserDetails(SaveUserDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSSharedAPI/SaveUserDetails", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<UserDetailMain>, SaveUserDetailsRequest>("api/v1/SSSharedAPI/SaveUserDetails", request, cancellationToken);
         }
 
-        public Task<PagedResponse<List<UserSearchResponse>>> SearchUsersPaged(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<UserSearchResponse>>> SearchUsersPaged(SearchUsersPagedRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PagedResponse<List<UserSearchResponse>>, object>("api/v1/SSSharedAPI/SearchUsersPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<UserSearchResponse>>, SearchUsersPagedRequest>("api/v1/SSSharedAPI/SearchUsersPaged", request, cancellationToken);
         }
 
-        public Task<bool?> UpdateUserActiveStatus(object request, CancellationToken cancellationToken)
+        public Task<bool?> UpdateUserActiveStatus(UpdateUserActiveStatusRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool?, object>("api/v1/SSSharedAPI/UpdateUserActiveStatus", request, cancellationToken);
+            return this.PostAsJSon<bool?, UpdateUserActiveStatusRequest>("api/v1/SSSharedAPI/UpdateUserActiveStatus", request, cancellationToken);
         }
 
         public Task<object> UpdateUserPCNNumber(object request, CancellationToken cancellationToken)

@@ -1,6 +1,9 @@
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.DtoClasses;
+using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.Model;
 
@@ -16,14 +19,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         {
         }
 
-        public Task<object> GetBiReportConfigurations(CancellationToken cancellationToken)
+        public Task<List<BiReportConfiguration>> GetBiReportConfigurations(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSShipsureBI/GetBiReportConfigurations", cancellationToken);
+            return this.Get<List<BiReportConfiguration>>("api/v1/SSShipsureBI/GetBiReportConfigurations", cancellationToken);
         }
 
-        public Task<object> SaveBiReportConfigurations(object bIReportConfigurations, CancellationToken cancellationToken)
+        public Task<UpdateResponse<List<BiReportConfiguration>>> SaveBiReportConfigurations(List<BiReportConfiguration> bIReportConfigurations, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSShipsureBI/SaveBiReportConfigurations", bIReportConfigurations, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<List<BiReportConfiguration>>, List<BiReportConfiguration>>("api/v1/SSShipsureBI/SaveBiReportConfigurations", bIReportConfigurations, cancellationToken);
         }
     }
 }

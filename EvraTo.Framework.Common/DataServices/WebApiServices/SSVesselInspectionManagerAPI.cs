@@ -1,9 +1,12 @@
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.Inspections;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Marine.InspectionManager;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
@@ -22,14 +25,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSVesselInspectionManagerAPI/GetInspFindingAttachments", request, cancellationToken);
         }
 
-        public Task<object> GetInspectionRatingHierarchy(object request, CancellationToken cancellationToken)
+        public Task<List<InspectionRatingDetail>> GetInspectionRatingHierarchy(InspectionReportRatingRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSVesselInspectionManagerAPI/GetInspectionRatingHierarchy", request, cancellationToken);
+            return this.PostAsJSon<List<InspectionRatingDetail>, InspectionReportRatingRequest>("api/v1/SSVesselInspectionManagerAPI/GetInspectionRatingHierarchy", request, cancellationToken);
         }
 
-        public Task<object> GetInspectionSectionAttachmentHierarchy(object value, CancellationToken cancellationToken)
+        public Task<List<InspectionRatingDetail>> GetInspectionSectionAttachmentHierarchy(object value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSVesselInspectionManagerAPI/GetInspectionSectionAttachmentHierarchy?value={0}", cancellationToken, QueryString.Value(value));
+            return this.Get<List<InspectionRatingDetail>>("api/v1/SSVesselInspectionManagerAPI/GetInspectionSectionAttachmentHierarchy?value={0}", cancellationToken, QueryString.Value(value));
         }
 
         public Task<object> GetOutstandingFindings(object searchRequest, CancellationToken cancellationToken)

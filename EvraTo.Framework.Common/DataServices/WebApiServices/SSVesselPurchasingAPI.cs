@@ -1,8 +1,14 @@
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared;
+using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Marine.VesselDetails;
+using EvraTo.Framework.Common.Model.NotificationContext;
+using EvraTo.Framework.Common.Model.Purchasing;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
@@ -21,19 +27,19 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSVesselPurchasingAPI/GetAttachedSupplierDetails", attachCompanySearchRequest, cancellationToken);
         }
 
-        public Task<object> GetCompanyDetailFromCoyId(string coyId, CancellationToken cancellationToken)
+        public Task<CompanyDetailResponse> GetCompanyDetailFromCoyId(string coyId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSVesselPurchasingAPI/GetCompanyDetailFromCoyId?coyId={0}", cancellationToken, QueryString.Value(coyId));
+            return this.Get<CompanyDetailResponse>("api/v1/SSVesselPurchasingAPI/GetCompanyDetailFromCoyId?coyId={0}", cancellationToken, QueryString.Value(coyId));
         }
 
-        public Task<object> GetCurrentPeriodsPO(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<CurrentPeriodsPOResponse>>> GetCurrentPeriodsPO(CurrentPeriodsPORequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSVesselPurchasingAPI/GetCurrentPeriodsPO", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<CurrentPeriodsPOResponse>>, CurrentPeriodsPORequest>("api/v1/SSVesselPurchasingAPI/GetCurrentPeriodsPO", request, cancellationToken);
         }
 
-        public Task<object> GetOCRDocumentValidation(string docId, CancellationToken cancellationToken)
+        public Task<OCRDocumentResponse> GetOCRDocumentValidation(string docId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSVesselPurchasingAPI/GetOCRDocumentValidation?docId={0}", cancellationToken, QueryString.Value(docId));
+            return this.Get<OCRDocumentResponse>("api/v1/SSVesselPurchasingAPI/GetOCRDocumentValidation?docId={0}", cancellationToken, QueryString.Value(docId));
         }
 
         public Task<object> GetVesProcurementSetupForRequisition(object coyId, object vesId, CancellationToken cancellationToken)
@@ -41,9 +47,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<object>("api/v1/SSVesselPurchasingAPI/GetVesProcurementSetupForRequisition?coyId={0}&vesId={1}", cancellationToken, QueryString.Value(coyId), QueryString.Value(vesId));
         }
 
-        public Task<object> UpdatePoComparatorInvoiceDetail(object req, CancellationToken cancellationToken)
+        public Task<UpdateResponse<APILookup>> UpdatePoComparatorInvoiceDetail(object req, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSVesselPurchasingAPI/UpdatePoComparatorInvoiceDetail", req, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<APILookup>, object>("api/v1/SSVesselPurchasingAPI/UpdatePoComparatorInvoiceDetail", req, cancellationToken);
         }
     }
 }

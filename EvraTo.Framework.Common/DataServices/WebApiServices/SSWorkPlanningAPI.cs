@@ -2,9 +2,15 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.PlannedMaintenance;
+using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.Shared.Seafarers;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Marine.Data;
+using EvraTo.Framework.Common.Model.Marine.VesselEPermit;
+using EvraTo.Framework.Common.Model.Marine.WorkPlanning;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
@@ -18,9 +24,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         {
         }
 
-        public Task<bool> AuthenticateCrewLoginPin(object request, CancellationToken cancellationToken)
+        public Task<bool> AuthenticateCrewLoginPin(AuthenticateCrewLoginPinRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/SSWorkPlanningAPI/AuthenticateCrewLoginPin", request, cancellationToken);
+            return this.PostAsJSon<bool, AuthenticateCrewLoginPinRequest>("api/v1/SSWorkPlanningAPI/AuthenticateCrewLoginPin", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> CancelWorkPlanningJob(object request, CancellationToken cancellationToken)
@@ -28,14 +34,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SSWorkPlanningAPI/CancelWorkPlanningJob", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> ChangePerformingAuthority(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> ChangePerformingAuthority(ChangePerformingAuthorityRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SSWorkPlanningAPI/ChangePerformingAuthority", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, ChangePerformingAuthorityRequest>("api/v1/SSWorkPlanningAPI/ChangePerformingAuthority", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> CompleteWorkPlanningJob(object request, CancellationToken cancellationToken)
+        public Task<List<COWRelatedJobsDetailResponse>> CompleteWorkPlanningJob(CompleteWorkPlanningJobRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SSWorkPlanningAPI/CompleteWorkPlanningJob", request, cancellationToken);
+            return this.PostAsJSon<List<COWRelatedJobsDetailResponse>, CompleteWorkPlanningJobRequest>("api/v1/SSWorkPlanningAPI/CompleteWorkPlanningJob", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> DeleteCrewAuthorityMapping(object request, CancellationToken cancellationToken)
@@ -53,14 +59,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<List<string>>("api/v1/SSWorkPlanningAPI/GetCOWControlRights?ppwId={0}", cancellationToken, QueryString.Value(ppwId));
         }
 
-        public Task<object> GetCOWStatusTrackerPossibleActionDetail(object request, CancellationToken cancellationToken)
+        public Task<List<COWStatusTrackerPossibleActionDetailResponse>> GetCOWStatusTrackerPossibleActionDetail(COWStatusTrackerPossibleActionDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSWorkPlanningAPI/GetCOWStatusTrackerPossibleActionDetail", request, cancellationToken);
+            return this.PostAsJSon<List<COWStatusTrackerPossibleActionDetailResponse>, COWStatusTrackerPossibleActionDetailRequest>("api/v1/SSWorkPlanningAPI/GetCOWStatusTrackerPossibleActionDetail", request, cancellationToken);
         }
 
-        public Task<object> GetCertifiedCrewList(object request, CancellationToken cancellationToken)
+        public Task<List<CertifiedCrewListResponse>> GetCertifiedCrewList(CertifiedCrewListRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSWorkPlanningAPI/GetCertifiedCrewList", request, cancellationToken);
+            return this.PostAsJSon<List<CertifiedCrewListResponse>, CertifiedCrewListRequest>("api/v1/SSWorkPlanningAPI/GetCertifiedCrewList", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> GetCrewAuthorityMappingDetail(object request, CancellationToken cancellationToken)
@@ -68,14 +74,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SSWorkPlanningAPI/GetCrewAuthorityMappingDetail", request, cancellationToken);
         }
 
-        public Task<object> GetLinkedWorkPlanning(object request, CancellationToken cancellationToken)
+        public Task<object> GetLinkedWorkPlanning(LinkedWorkPlanningDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSWorkPlanningAPI/GetLinkedWorkPlanning", request, cancellationToken);
+            return this.PostAsJSon<object, LinkedWorkPlanningDetailRequest>("api/v1/SSWorkPlanningAPI/GetLinkedWorkPlanning", request, cancellationToken);
         }
 
-        public Task<object> GetLinkedWorkPlanningEPermit(string vesselId, string workPlanningId, CancellationToken cancellationToken)
+        public Task<List<LinkedWorkPlanningEPermitResponse>> GetLinkedWorkPlanningEPermit(string vesselId, string workPlanningId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSWorkPlanningAPI/GetLinkedWorkPlanningEPermit?vesselId={0}&workPlanningId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(workPlanningId));
+            return this.Get<List<LinkedWorkPlanningEPermitResponse>>("api/v1/SSWorkPlanningAPI/GetLinkedWorkPlanningEPermit?vesselId={0}&workPlanningId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(workPlanningId));
         }
 
         public Task<object> GetLinkedWorkPlanningHse(string vesselId, string ppwId, CancellationToken cancellationToken)
@@ -93,74 +99,74 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<object>("api/v1/SSWorkPlanningAPI/GetLinkedWorkPlanningMoc?vesselId={0}&ppwId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(ppwId));
         }
 
-        public Task<UpdateResponse<bool>> GetMappedAuthorityCrewList(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> GetMappedAuthorityCrewList(CertifiedCrewListRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SSWorkPlanningAPI/GetMappedAuthorityCrewList", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, CertifiedCrewListRequest>("api/v1/SSWorkPlanningAPI/GetMappedAuthorityCrewList", request, cancellationToken);
         }
 
-        public Task<object> GetMappedSafetyPrecaution(object request, CancellationToken cancellationToken)
+        public Task<List<MappedSafetyPrecautionResponse>> GetMappedSafetyPrecaution(MappedSafetyPrecautionRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSWorkPlanningAPI/GetMappedSafetyPrecaution", request, cancellationToken);
+            return this.PostAsJSon<List<MappedSafetyPrecautionResponse>, MappedSafetyPrecautionRequest>("api/v1/SSWorkPlanningAPI/GetMappedSafetyPrecaution", request, cancellationToken);
         }
 
-        public Task<object> GetMyPlannedWorkOrders(object request, CancellationToken cancellationToken)
+        public Task<List<WorkPlannedDetailResponse>> GetMyPlannedWorkOrders(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSWorkPlanningAPI/GetMyPlannedWorkOrders", request, cancellationToken);
+            return this.PostAsJSon<List<WorkPlannedDetailResponse>, object>("api/v1/SSWorkPlanningAPI/GetMyPlannedWorkOrders", request, cancellationToken);
         }
 
-        public Task<object> GetWorkPlannedList(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<WorkPlannedDetailResponse>>> GetWorkPlannedList(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSWorkPlanningAPI/GetWorkPlannedList", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<WorkPlannedDetailResponse>>, object>("api/v1/SSWorkPlanningAPI/GetWorkPlannedList", request, cancellationToken);
         }
 
-        public Task<object> GetWorkPlanningAuditLog(object request, CancellationToken cancellationToken)
+        public Task<List<WorkPlanningAuditLogResponse>> GetWorkPlanningAuditLog(WorkPlanningAuditLogRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSWorkPlanningAPI/GetWorkPlanningAuditLog", request, cancellationToken);
+            return this.PostAsJSon<List<WorkPlanningAuditLogResponse>, WorkPlanningAuditLogRequest>("api/v1/SSWorkPlanningAPI/GetWorkPlanningAuditLog", request, cancellationToken);
         }
 
-        public Task<object> GetWorkPlanningChecklist(object request, CancellationToken cancellationToken)
+        public Task<List<WorkPlanningChecklistResponse>> GetWorkPlanningChecklist(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSWorkPlanningAPI/GetWorkPlanningChecklist", request, cancellationToken);
+            return this.PostAsJSon<List<WorkPlanningChecklistResponse>, object>("api/v1/SSWorkPlanningAPI/GetWorkPlanningChecklist", request, cancellationToken);
         }
 
-        public Task<object> GetWorkPlanningCrewlistAndOtherAttendees(object vesselId, object ppwId, CancellationToken cancellationToken)
+        public Task<List<WorkPlanningCrewListResponse>> GetWorkPlanningCrewlistAndOtherAttendees(object vesselId, object ppwId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSWorkPlanningAPI/GetWorkPlanningCrewlistAndOtherAttendees?vesselId={0}&ppwId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(ppwId));
+            return this.Get<List<WorkPlanningCrewListResponse>>("api/v1/SSWorkPlanningAPI/GetWorkPlanningCrewlistAndOtherAttendees?vesselId={0}&ppwId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(ppwId));
         }
 
-        public Task<object> GetWorkPlanningCurrentUserDetails(string vesselId, CancellationToken cancellationToken)
+        public Task<WorkPlanningCurrentUserDetail> GetWorkPlanningCurrentUserDetails(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSWorkPlanningAPI/GetWorkPlanningCurrentUserDetails?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<WorkPlanningCurrentUserDetail>("api/v1/SSWorkPlanningAPI/GetWorkPlanningCurrentUserDetails?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> GetWorkPlanningDashboardDetails(object request, CancellationToken cancellationToken)
+        public Task<List<WorkPlanningDashboardResponse>> GetWorkPlanningDashboardDetails(WorkPlanningDashboardRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSWorkPlanningAPI/GetWorkPlanningDashboardDetails", request, cancellationToken);
+            return this.PostAsJSon<List<WorkPlanningDashboardResponse>, WorkPlanningDashboardRequest>("api/v1/SSWorkPlanningAPI/GetWorkPlanningDashboardDetails", request, cancellationToken);
         }
 
-        public Task<object> GetWorkPlanningDetail(string vesselId, string workPlanningId, CancellationToken cancellationToken)
+        public Task<WorkPlanningDetailResponse> GetWorkPlanningDetail(string vesselId, string workPlanningId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSWorkPlanningAPI/GetWorkPlanningDetail?vesselId={0}&workPlanningId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(workPlanningId));
+            return this.Get<WorkPlanningDetailResponse>("api/v1/SSWorkPlanningAPI/GetWorkPlanningDetail?vesselId={0}&workPlanningId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(workPlanningId));
         }
 
-        public Task<object> GetWorkPlanningDetailForCopy(string vesselId, string workPlanningId, CancellationToken cancellationToken)
+        public Task<WorkOrderHeaderDetail> GetWorkPlanningDetailForCopy(string vesselId, string workPlanningId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSWorkPlanningAPI/GetWorkPlanningDetailForCopy?vesselId={0}&workPlanningId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(workPlanningId));
+            return this.Get<WorkOrderHeaderDetail>("api/v1/SSWorkPlanningAPI/GetWorkPlanningDetailForCopy?vesselId={0}&workPlanningId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(workPlanningId));
         }
 
-        public Task<UpdateResponse<bool>> GetWorkPlanningDetailForWorkOrder(object request, CancellationToken cancellationToken)
+        public Task<List<COWRelatedJobsDetailResponse>> GetWorkPlanningDetailForWorkOrder(WorkPlanningDetailForWorkOrderRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SSWorkPlanningAPI/GetWorkPlanningDetailForWorkOrder", request, cancellationToken);
+            return this.PostAsJSon<List<COWRelatedJobsDetailResponse>, WorkPlanningDetailForWorkOrderRequest>("api/v1/SSWorkPlanningAPI/GetWorkPlanningDetailForWorkOrder", request, cancellationToken);
         }
 
-        public Task<object> GetWorkPlanningHeaderDetail(string vesselId, string workPlanningId, CancellationToken cancellationToken)
+        public Task<WorkPlanningHeaderDetailResponse> GetWorkPlanningHeaderDetail(string vesselId, string workPlanningId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSWorkPlanningAPI/GetWorkPlanningHeaderDetail?vesselId={0}&workPlanningId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(workPlanningId));
+            return this.Get<WorkPlanningHeaderDetailResponse>("api/v1/SSWorkPlanningAPI/GetWorkPlanningHeaderDetail?vesselId={0}&workPlanningId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(workPlanningId));
         }
 
-        public Task<object> GetWorkPlanningLocations(CancellationToken cancellationToken)
+        public Task<List<WorkPlanningLocationDetail>> GetWorkPlanningLocations(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSWorkPlanningAPI/GetWorkPlanningLocations", cancellationToken);
+            return this.Get<List<WorkPlanningLocationDetail>>("api/v1/SSWorkPlanningAPI/GetWorkPlanningLocations", cancellationToken);
         }
 
         public Task<object> GetWorkPlanningSimultaneousJobs(object request, CancellationToken cancellationToken)
@@ -173,9 +179,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSWorkPlanningAPI/GetWorkPlanningStatusTrackerStepDetail", request, cancellationToken);
         }
 
-        public Task<object> GetWorkPlanningTaskBreakdown(string vesselId, string workPlanningId, CancellationToken cancellationToken)
+        public Task<List<WorkPlanningTaskBreakdownResponse>> GetWorkPlanningTaskBreakdown(string vesselId, string workPlanningId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSWorkPlanningAPI/GetWorkPlanningTaskBreakdown?vesselId={0}&workPlanningId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(workPlanningId));
+            return this.Get<List<WorkPlanningTaskBreakdownResponse>>("api/v1/SSWorkPlanningAPI/GetWorkPlanningTaskBreakdown?vesselId={0}&workPlanningId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(workPlanningId));
         }
 
         public Task<object> GetWorkPlanningTrackerData(string vesselId, string ppwId, CancellationToken cancellationToken)
@@ -203,19 +209,19 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSWorkPlanningAPI/SaveCrewAuthorityMapping", request, cancellationToken);
         }
 
-        public Task<object> SaveWorkPlanningDetail(object entity, CancellationToken cancellationToken)
+        public Task<object> SaveWorkPlanningDetail(WorkPlanningDetailResponse entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSWorkPlanningAPI/SaveWorkPlanningDetail", entity, cancellationToken);
+            return this.PostAsJSon<object, WorkPlanningDetailResponse>("api/v1/SSWorkPlanningAPI/SaveWorkPlanningDetail", entity, cancellationToken);
         }
 
-        public Task<object> SaveWorkPlanningMappingDetail(object request, CancellationToken cancellationToken)
+        public Task<WorkOrderJsaJobDetail> SaveWorkPlanningMappingDetail(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSWorkPlanningAPI/SaveWorkPlanningMappingDetail", request, cancellationToken);
+            return this.PostAsJSon<WorkOrderJsaJobDetail, object>("api/v1/SSWorkPlanningAPI/SaveWorkPlanningMappingDetail", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> SaveWorkPlanningReviewDetail(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveWorkPlanningReviewDetail(SaveWorkPlanningReviewDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SSWorkPlanningAPI/SaveWorkPlanningReviewDetail", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, SaveWorkPlanningReviewDetailRequest>("api/v1/SSWorkPlanningAPI/SaveWorkPlanningReviewDetail", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> SetWorkPlanningJobOnHold(object request, CancellationToken cancellationToken)
@@ -233,9 +239,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SSWorkPlanningAPI/StopWorkPlanningJob", request, cancellationToken);
         }
 
-        public Task<bool> UpdateWorkPlanningStatus(object request, CancellationToken cancellationToken)
+        public Task<bool> UpdateWorkPlanningStatus(UpdateWorkPlanningStatusRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/SSWorkPlanningAPI/UpdateWorkPlanningStatus", request, cancellationToken);
+            return this.PostAsJSon<bool, UpdateWorkPlanningStatusRequest>("api/v1/SSWorkPlanningAPI/UpdateWorkPlanningStatus", request, cancellationToken);
         }
     }
 }

@@ -3,8 +3,11 @@ using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Media;
+using EvraTo.Contracts.Custom.Document;
+using EvraTo.DataServices.Shared;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.DocumentAPI;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
@@ -19,14 +22,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         {
         }
 
-        public Task<object> CloudDocumentSearch(object request, CancellationToken cancellationToken)
+        public Task<List<CloudDocumentSearchResponse>> CloudDocumentSearch(CloudDocumentSearchRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VGroupDocumentAPI/CloudDocumentSearch", request, cancellationToken);
+            return this.PostAsJSon<List<CloudDocumentSearchResponse>, CloudDocumentSearchRequest>("api/v1/VGroupDocumentAPI/CloudDocumentSearch", request, cancellationToken);
         }
 
-        public Task<object> CloudDocumentSearchFirst(object cloudRequest, CancellationToken cancellationToken = default)
+        public Task<CloudDocumentDetailsSearchResponse> CloudDocumentSearchFirst(CloudDocumentDetailsSearchRequest cloudRequest, CancellationToken cancellationToken = default)
         {
-            return this.PostAsJSon<object, object>("api/v1/VGroupDocumentAPI/CloudDocumentSearchFirst", cloudRequest, cancellationToken);
+            return this.PostAsJSon<CloudDocumentDetailsSearchResponse, CloudDocumentDetailsSearchRequest>("api/v1/VGroupDocumentAPI/CloudDocumentSearchFirst", cloudRequest, cancellationToken);
         }
 
         public Task<bool?> DeleteDocument(object cloudDocumentIdentifier, CancellationToken cancellationToken)
@@ -34,54 +37,54 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<bool?>("api/v1/VGroupDocumentAPI/DeleteDocument?cloudDocumentIdentifier={0}", cancellationToken, QueryString.Value(cloudDocumentIdentifier));
         }
 
-        public Task<string> DownloadCrewTemplate(object fileName, ProgressIndicator progressIndicator, object customQueue, CancellationToken cancellationToken)
+        public Task<string> DownloadCrewTemplate(object fileName, ProgressIndicator progressIndicator, CustomQueueRequest customQueue, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<string, ProgressIndicator>(string.Format("api/v1/VGroupDocumentAPI/DownloadCrewTemplate?fileName={0}&customQueue={1}", QueryString.Value(fileName), QueryString.Value(customQueue)), progressIndicator, cancellationToken);
+            return this.PostAsJSon<string, object>(string.Format("api/v1/VGroupDocumentAPI/DownloadCrewTemplate?fileName={0}", QueryString.Value(fileName)), new { progressIndicator, customQueue }, cancellationToken);
         }
 
-        public Task<string> DownloadDocument(object request, CancellationToken cancellationToken, CancellationToken cancellationToken2 = default)
+        public Task<string> DownloadDocument(DownloadDocumentRequest request, object cancelToken, CancellationToken cancellationToken = default)
         {
-            return this.PostAsJSon<string, object>("api/v1/VGroupDocumentAPI/DownloadDocument", request, cancellationToken);
+            return this.PostAsJSon<string, object>("api/v1/VGroupDocumentAPI/DownloadDocument", new { request, cancelToken }, cancellationToken);
         }
 
-        public Task<string> DownloadDocumentAsPDF(object request, object queueRequest, CancellationToken cancellationToken)
+        public Task<string> DownloadDocumentAsPDF(object request, CustomQueueRequest queueRequest, CancellationToken cancellationToken)
         {
             return this.PostAsJSon<string, object>("api/v1/VGroupDocumentAPI/DownloadDocumentAsPDF", new { request, queueRequest }, cancellationToken);
         }
 
-        public Task<string> DownloadDocumentByMatchedId(object request, object value, CancellationToken cancellationToken)
+        public Task<string> DownloadDocumentByMatchedId(DownloadDocumentRequest request, object value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<string, object>(string.Format("api/v1/VGroupDocumentAPI/DownloadDocumentByMatchedId?value={0}", QueryString.Value(value)), request, cancellationToken);
+            return this.PostAsJSon<string, DownloadDocumentRequest>(string.Format("api/v1/VGroupDocumentAPI/DownloadDocumentByMatchedId?value={0}", QueryString.Value(value)), request, cancellationToken);
         }
 
-        public Task<string> DownloadInvoiceDocument(object request, CancellationToken cancellationToken, CancellationToken cancellationToken2 = default)
+        public Task<string> DownloadInvoiceDocument(DownloadInvoiceDocumentRequest request, object cancelToken, CancellationToken cancellationToken = default)
         {
-            return this.PostAsJSon<string, object>("api/v1/VGroupDocumentAPI/DownloadInvoiceDocument", request, cancellationToken);
+            return this.PostAsJSon<string, object>("api/v1/VGroupDocumentAPI/DownloadInvoiceDocument", new { request, cancelToken }, cancellationToken);
         }
 
-        public Task<object> DownloadThumbnail(object request, CancellationToken cancellationToken)
+        public Task<ThumbnailDownloadResponse> DownloadThumbnail(ThumbnailDownloadRequestNew request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VGroupDocumentAPI/DownloadThumbnail", request, cancellationToken);
+            return this.PostAsJSon<ThumbnailDownloadResponse, ThumbnailDownloadRequestNew>("api/v1/VGroupDocumentAPI/DownloadThumbnail", request, cancellationToken);
         }
 
-        public Task<object> GetAllDocuments(object filter, CancellationToken cancellationToken)
+        public Task<object> GetAllDocuments(DirectQueryFilter filter, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VGroupDocumentAPI/GetAllDocuments", filter, cancellationToken);
+            return this.PostAsJSon<object, DirectQueryFilter>("api/v1/VGroupDocumentAPI/GetAllDocuments", filter, cancellationToken);
         }
 
-        public Task<object> GetAllowedExtension(string etxId, string @null, CancellationToken cancellationToken = default)
+        public Task<List<CloudEntityExtensionDetail>> GetAllowedExtension(string etxId, string @null, CancellationToken cancellationToken = default)
         {
-            return this.Get<object>("api/v1/VGroupDocumentAPI/GetAllowedExtension?etxId={0}&null={1}", cancellationToken, QueryString.Value(etxId), QueryString.Value(@null));
+            return this.Get<List<CloudEntityExtensionDetail>>("api/v1/VGroupDocumentAPI/GetAllowedExtension?etxId={0}&null={1}", cancellationToken, QueryString.Value(etxId), QueryString.Value(@null));
         }
 
-        public Task<int> GetCloudDocumentCount(object documentRequest, CancellationToken cancellationToken)
+        public Task<int> GetCloudDocumentCount(CloudDocumentDetailsSearchRequest documentRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<int, object>("api/v1/VGroupDocumentAPI/GetCloudDocumentCount", documentRequest, cancellationToken);
+            return this.PostAsJSon<int, CloudDocumentDetailsSearchRequest>("api/v1/VGroupDocumentAPI/GetCloudDocumentCount", documentRequest, cancellationToken);
         }
 
-        public Task<object> GetCloudDocumentData(object request, CancellationToken cancellationToken)
+        public Task<CloudDocumentData> GetCloudDocumentData(DownloadDocumentRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VGroupDocumentAPI/GetCloudDocumentData", request, cancellationToken);
+            return this.PostAsJSon<CloudDocumentData, DownloadDocumentRequest>("api/v1/VGroupDocumentAPI/GetCloudDocumentData", request, cancellationToken);
         }
 
         public Task<object> GetCloudDocumentSearch(object items, CancellationToken cancellationToken)
@@ -114,14 +117,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<object>("api/v1/VGroupDocumentAPI/GetVesselSalesInvoiceTemplateLogo?vtdId={0}", cancellationToken, QueryString.Value(vtdId));
         }
 
-        public Task<bool> UpdateCloudDocumentMetatdata(object cloudFile, CancellationToken cancellationToken)
+        public Task<bool> UpdateCloudDocumentMetatdata(CloudFileRequestNew cloudFile, CancellationToken cancellationToken)
         {
-            return this.Get<bool>("api/v1/VGroupDocumentAPI/UpdateCloudDocumentMetatdata?cloudFile={0}", cancellationToken, QueryString.Value(cloudFile));
+            return this.PostAsJSon<bool, CloudFileRequestNew>("api/v1/VGroupDocumentAPI/UpdateCloudDocumentMetatdata", cloudFile, cancellationToken);
         }
 
-        public Task<List<bool>> UploadCloudDocument(object cloudFileRequestNew, string invoiceDocumentId, object fileName, string documentDescription, bool requiredToSync, object extDetail, CancellationToken cancellationToken)
+        public Task<ApiCloudDocumentUploadResponse> UploadCloudDocument(CloudFileRequestNew cloudFileRequestNew, string invoiceDocumentId, object fileName, string documentDescription, bool requiredToSync, CloudEntityExtensionDetail extDetail, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<bool>, object>(string.Format("api/v1/VGroupDocumentAPI/UploadCloudDocument?invoiceDocumentId={0}&fileName={1}&documentDescription={2}&requiredToSync={3}", QueryString.Value(invoiceDocumentId), QueryString.Value(fileName), QueryString.Value(documentDescription), QueryString.Value(requiredToSync)), new { cloudFileRequestNew, extDetail }, cancellationToken);
+            return this.PostAsJSon<ApiCloudDocumentUploadResponse, object>(string.Format("api/v1/VGroupDocumentAPI/UploadCloudDocument?invoiceDocumentId={0}&fileName={1}&documentDescription={2}&requiredToSync={3}", QueryString.Value(invoiceDocumentId), QueryString.Value(fileName), QueryString.Value(documentDescription), QueryString.Value(requiredToSync)), new { cloudFileRequestNew, extDetail }, cancellationToken);
         }
 
         public Task<bool> UploadCrewTemplate(object crewDocumentRequest, CancellationToken cancellationToken)
