@@ -81,9 +81,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, UpdateComparatorInvoiceRequest>("api/v1/AccountsAPI/AuthoriseComparatorInvoice", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<Boolean>> AuthoriseEntityComparatorInvoice(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> AuthoriseEntityComparatorInvoice(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<Boolean>, object>("api/v1/AccountsAPI/AuthoriseEntityComparatorInvoice", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/AccountsAPI/AuthoriseEntityComparatorInvoice", request, cancellationToken);
         }
 
         public Task<bool> ChangeInvoiceRouting(object request, CancellationToken cancellationToken)
@@ -671,9 +671,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<PendingActivitiesOverviewDetails>>("api/v1/AccountsAPI/GetEFDBAccCompanyByUser?period={0}", cancellationToken, QueryString.Value(period));
         }
 
-        public Task<List<CurrencyHistoryDetail>> GetEffectiveCurrHistoryByDate(object currencyIds, DateTime now, CancellationToken cancellationToken = default)
+        public Task<List<CurrencyHistoryDetail>> GetEffectiveCurrHistoryByDate(List<string> currencyIds, DateTime now, CancellationToken cancellationToken = default)
         {
-            return this.Get<List<CurrencyHistoryDetail>>("api/v1/AccountsAPI/GetEffectiveCurrHistoryByDate?currencyIds={0}&now={1}", cancellationToken, QueryString.Value(currencyIds), QueryString.Value(now));
+            return this.PostAsJSon<List<CurrencyHistoryDetail>, List<string>>(string.Format("api/v1/AccountsAPI/GetEffectiveCurrHistoryByDate?now={0}", QueryString.Value(now)), currencyIds, cancellationToken);
         }
 
         public Task<object> GetEntInvRecoveryLinesByIedId(string iedId, CancellationToken cancellationToken)
@@ -1156,9 +1156,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/AccountsAPI/GetInvoiceStatusCodeList", cancellationToken);
         }
 
-        public Task<List<RechargeRecoveryDocumentResponse>> GetInvoiceSupportingDocuments(String invoiceHeaderId, CancellationToken cancellationToken)
+        public Task<List<RechargeRecoveryDocumentResponse>> GetInvoiceSupportingDocuments(string invoiceHeaderId, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<RechargeRecoveryDocumentResponse>, String>("api/v1/AccountsAPI/GetInvoiceSupportingDocuments", invoiceHeaderId, cancellationToken);
+            return this.Get<List<RechargeRecoveryDocumentResponse>>("api/v1/AccountsAPI/GetInvoiceSupportingDocuments?invoiceHeaderId={0}", cancellationToken, QueryString.Value(invoiceHeaderId));
         }
 
         public Task<List<InvoiceTaskBatchResponse>> GetInvoiceTaskBatchByCoyId(TaskBatchSearchRequest batchSearchRequest, CancellationToken cancellationToken)
@@ -1231,9 +1231,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetLinkedInvoicesForCreditNote", linkedInvoiceRequest, cancellationToken);
         }
 
-        public Task<List<RechargeRecoveryDocumentResponse>> GetLinkedRechargeRecoveryDocuments(String invoiceHeaderId, CancellationToken cancellationToken)
+        public Task<List<RechargeRecoveryDocumentResponse>> GetLinkedRechargeRecoveryDocuments(string invoiceHeaderId, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<RechargeRecoveryDocumentResponse>, String>("api/v1/AccountsAPI/GetLinkedRechargeRecoveryDocuments", invoiceHeaderId, cancellationToken);
+            return this.Get<List<RechargeRecoveryDocumentResponse>>("api/v1/AccountsAPI/GetLinkedRechargeRecoveryDocuments?invoiceHeaderId={0}", cancellationToken, QueryString.Value(invoiceHeaderId));
         }
 
         public Task<object> GetListTransactionByVoyage(object request, CancellationToken cancellationToken)
@@ -1751,9 +1751,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/AccountsAPI/SaveInvoiceTemplateByCoyId", entity, cancellationToken);
         }
 
-        public Task<Boolean> SaveLedgerNotes(object entity, CancellationToken cancellationToken)
+        public Task<bool> SaveLedgerNotes(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<Boolean, object>("api/v1/AccountsAPI/SaveLedgerNotes", entity, cancellationToken);
+            return this.PostAsJSon<bool, object>("api/v1/AccountsAPI/SaveLedgerNotes", entity, cancellationToken);
         }
 
         public Task<string> SaveLedgerVoucherBatch(object request, CancellationToken cancellationToken)
@@ -1786,9 +1786,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/AccountsAPI/SaveVesselSalesInvoiceTemplate", entity, cancellationToken);
         }
 
-        public Task<Boolean> ScheduleSalesInvoice(object entity, CancellationToken cancellationToken)
+        public Task<bool> ScheduleSalesInvoice(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<Boolean, object>("api/v1/AccountsAPI/ScheduleSalesInvoice", entity, cancellationToken);
+            return this.PostAsJSon<bool, object>("api/v1/AccountsAPI/ScheduleSalesInvoice", entity, cancellationToken);
         }
 
         public Task<object> SearchAccountMasterCode(object request, CancellationToken cancellationToken)

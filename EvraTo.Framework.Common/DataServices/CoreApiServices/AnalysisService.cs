@@ -20,7 +20,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<List<InsFleetVisitationSummaryForCargoVessel>> GetFleetVisitationCargoVesselData(CancellationToken cancellationToken, DateTime fromDate, DateTime toDate, string userId, object value)
+        public Task<List<InsFleetVisitationSummaryForCargoVessel>> GetFleetVisitationCargoVesselData(CancellationToken cancellationToken, DateTime fromDate, DateTime toDate, string userId, string value)
         {
             return this.Get<List<InsFleetVisitationSummaryForCargoVessel>>("api/v1/AnalysisAPI/GetFleetVisitationCargoVesselData?fromDate={0}&toDate={1}&userId={2}&value={3}", cancellationToken, QueryString.Value(fromDate), QueryString.Value(toDate), QueryString.Value(userId), QueryString.Value(value));
         }
@@ -40,22 +40,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<HazOccIncPoll>, List<HazOccIncClass>>("api/v1/AnalysisAPI/GetHazOccAnalysisPollutionInfo", incClasses);
         }
 
-        public Task<List<PSCAnalBreakdown>> GetInspPSCAnalysisBreakdowns(CancellationToken cancellationToken, DateTime fromDate, DateTime toDate, String userId, string fltType, string value)
+        public Task<List<PSCAnalBreakdown>> GetInspPSCAnalysisBreakdowns(CancellationToken cancellationToken, DateTime fromDate, DateTime toDate, string userId, string fltType, string value)
         {
-            return this.PostAsJSon<List<PSCAnalBreakdown>, String>(string.Format("api/v1/AnalysisAPI/GetInspPSCAnalysisBreakdowns?fromDate={0}&toDate={1}&fltType={2}&value={3}", QueryString.Value(fromDate), QueryString.Value(toDate), QueryString.Value(fltType), QueryString.Value(value)), userId, cancellationToken);
+            return this.Get<List<PSCAnalBreakdown>>("api/v1/AnalysisAPI/GetInspPSCAnalysisBreakdowns?fromDate={0}&toDate={1}&userId={2}&fltType={3}&value={4}", cancellationToken, QueryString.Value(fromDate), QueryString.Value(toDate), QueryString.Value(userId), QueryString.Value(fltType), QueryString.Value(value));
         }
 
-        public Task<List<PSCCausations>> GetInspPSCAnalysisCauses(CancellationToken cancellationToken, DateTime fromDate, DateTime toDate, String userId, string fltType)
+        public Task<List<PSCCausations>> GetInspPSCAnalysisCauses(CancellationToken cancellationToken, DateTime fromDate, DateTime toDate, string userId, string fltType)
         {
-            return this.PostAsJSon<List<PSCCausations>, String>(string.Format("api/v1/AnalysisAPI/GetInspPSCAnalysisCauses?fromDate={0}&toDate={1}&fltType={2}", QueryString.Value(fromDate), QueryString.Value(toDate), QueryString.Value(fltType)), userId, cancellationToken);
+            return this.Get<List<PSCCausations>>("api/v1/AnalysisAPI/GetInspPSCAnalysisCauses?fromDate={0}&toDate={1}&userId={2}&fltType={3}", cancellationToken, QueryString.Value(fromDate), QueryString.Value(toDate), QueryString.Value(userId), QueryString.Value(fltType));
         }
 
-        public Task<List<PSCInspection>> GetInspPSCAnalysisInfo(CancellationToken cancellationToken, DateTime fromDate, DateTime toDate, String userId, string fltType)
+        public Task<List<PSCInspection>> GetInspPSCAnalysisInfo(CancellationToken cancellationToken, DateTime fromDate, DateTime toDate, string userId, string fltType)
         {
-            return this.PostAsJSon<List<PSCInspection>, String>(string.Format("api/v1/AnalysisAPI/GetInspPSCAnalysisInfo?fromDate={0}&toDate={1}&fltType={2}", QueryString.Value(fromDate), QueryString.Value(toDate), QueryString.Value(fltType)), userId, cancellationToken);
+            return this.Get<List<PSCInspection>>("api/v1/AnalysisAPI/GetInspPSCAnalysisInfo?fromDate={0}&toDate={1}&userId={2}&fltType={3}", cancellationToken, QueryString.Value(fromDate), QueryString.Value(toDate), QueryString.Value(userId), QueryString.Value(fltType));
         }
 
-        public Task<List<PSCRisk>> GetInspPSCRiskAnalysis(CancellationToken cancellationToken, string userId, string fltType, object value = null)
+        public Task<List<PSCRisk>> GetInspPSCRiskAnalysis(CancellationToken cancellationToken, string userId, string fltType, string value = null)
         {
             return this.Get<List<PSCRisk>>("api/v1/AnalysisAPI/GetInspPSCRiskAnalysis?userId={0}&fltType={1}&value={2}", cancellationToken, QueryString.Value(userId), QueryString.Value(fltType), QueryString.Value(value));
         }
@@ -65,7 +65,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<SireInspection>>("api/v1/AnalysisAPI/GetInspSireAnalysisInfo?fromDate={0}&toDate={1}&value={2}&value2={3}", QueryString.Value(fromDate), QueryString.Value(toDate), QueryString.Value(value), QueryString.Value(value2));
         }
 
-        public Task<object> GetInspSummaryRiskAnalysis(CancellationToken cancellationToken, DateTime fromDate, DateTime toDate, string userId, string fleetType, object identifier, string vesselId)
+        public Task<object> GetInspSummaryRiskAnalysis(CancellationToken cancellationToken, DateTime fromDate, DateTime toDate, string userId, string fleetType, string identifier, string vesselId)
         {
             return this.Get<object>("api/v1/AnalysisAPI/GetInspSummaryRiskAnalysis?fromDate={0}&toDate={1}&userId={2}&fleetType={3}&identifier={4}&vesselId={5}", cancellationToken, QueryString.Value(fromDate), QueryString.Value(toDate), QueryString.Value(userId), QueryString.Value(fleetType), QueryString.Value(identifier), QueryString.Value(vesselId));
         }

@@ -24,9 +24,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<string>("api/v1/ComplianceAPI/CopyTemplateDetails?value={0}", cancellationToken, QueryString.Value(value));
         }
 
-        public Task<List<RuleMasterResponse>> GetActiveRules(object isGrouped, object token, CancellationToken cancellationToken = default)
+        public Task<List<RuleMasterResponse>> GetActiveRules(object isGrouped, bool value, CancellationToken cancellationToken)
         {
-            return this.Get<List<RuleMasterResponse>>("api/v1/ComplianceAPI/GetActiveRules?isGrouped={0}&token={1}", cancellationToken, QueryString.Value(isGrouped), QueryString.Value(token));
+            return this.Get<List<RuleMasterResponse>>("api/v1/ComplianceAPI/GetActiveRules?isGrouped={0}&value={1}", cancellationToken, QueryString.Value(isGrouped), QueryString.Value(value));
+        }
+
+        public Task<List<RuleMasterResponse>> GetActiveRules(object isGrouped, CancellationToken cancellationToken)
+        {
+            return this.GetActiveRules(isGrouped, default(bool), cancellationToken);
         }
 
         public Task<RuleMasterResponse> GetComplianceRulesTypeCodes(CancellationToken cancellationToken)

@@ -89,9 +89,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/CrewHOBAPI/ResetHobReportCrewDetails", request, cancellationToken);
         }
 
-        public Task<object> SaveHobCrewReportDetails(object saveDataRequest, CancellationToken cancellationToken)
+        public Task<object> SaveHobCrewReportDetails(List<SaveHobCrewReportDetails> saveDataRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewHOBAPI/SaveHobCrewReportDetails", saveDataRequest, cancellationToken);
+            return this.PostAsJSon<object, List<SaveHobCrewReportDetails>>("api/v1/CrewHOBAPI/SaveHobCrewReportDetails", saveDataRequest, cancellationToken);
         }
 
         public Task<bool> SaveHobReportVesselCrewDetails(object request, CancellationToken cancellationToken)

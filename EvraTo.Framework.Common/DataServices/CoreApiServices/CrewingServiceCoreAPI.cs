@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Configuration;
 using System.IO;
@@ -205,9 +204,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<CrewPoolSummary>>("api/v1/CrewingAPI/GetCellDetailsByVesselId?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<List<CrewPoolDetails>> GetCellMaintainerDetailsByType(List<CrewPoolType> items, CancellationToken cancellationToken, CancellationToken cancellationToken2 = default)
+        public Task<List<CrewPoolDetails>> GetCellMaintainerDetailsByType(List<CrewPoolType> items, object value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<CrewPoolDetails>, List<CrewPoolType>>("api/v1/CrewingAPI/GetCellMaintainerDetailsByType", items, cancellationToken);
+            return this.PostAsJSon<List<CrewPoolDetails>, List<CrewPoolType>>(string.Format("api/v1/CrewingAPI/GetCellMaintainerDetailsByType?value={0}", QueryString.Value(value)), items, cancellationToken);
+        }
+
+        public Task<List<CrewPoolDetails>> GetCellMaintainerDetailsByType(List<CrewPoolType> items, CancellationToken cancellationToken)
+        {
+            return this.GetCellMaintainerDetailsByType(items, default(object), cancellationToken);
         }
 
         public Task<object> GetCentralisedRequestDetailsById(string fkMatchId, CancellationToken cancellationToken)
@@ -580,9 +584,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<MOEmbarkDisEmbarkSummary>("api/v1/CrewingAPI/GetEmbarkDisEmbarkSummaryById?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
-        public Task<String> GetEngineCategoryByMmcId(string selectedType, CancellationToken cancellationToken)
+        public Task<string> GetEngineCategoryByMmcId(string selectedType, CancellationToken cancellationToken)
         {
-            return this.Get<String>("api/v1/CrewingAPI/GetEngineCategoryByMmcId?selectedType={0}", cancellationToken, QueryString.Value(selectedType));
+            return this.Get<string>("api/v1/CrewingAPI/GetEngineCategoryByMmcId?selectedType={0}", cancellationToken, QueryString.Value(selectedType));
         }
 
         public Task<List<Lookup>> GetEngineCategoryDetails(CancellationToken cancellationToken)
@@ -600,9 +604,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<Dictionary<string, string>, List<string>>("api/v1/CrewingAPI/GetGlobalSettingsInKeyValuePair", items, cancellationToken);
         }
 
-        public Task<List<CompanySearchResponse>> GetGlobalSiteOffices(object value, CancellationToken cancellationToken)
+        public Task<List<CompanySearchResponse>> GetGlobalSiteOffices(CrewOfficeSearchRequest request, CancellationToken cancellationToken)
         {
-            return this.Get<List<CompanySearchResponse>>("api/v1/CrewingAPI/GetGlobalSiteOffices?value={0}", cancellationToken, QueryString.Value(value));
+            return this.PostAsJSon<List<CompanySearchResponse>, CrewOfficeSearchRequest>("api/v1/CrewingAPI/GetGlobalSiteOffices", request, cancellationToken);
         }
 
         public Task<List<CrewPoolNationalityDetails>> GetHobGroupNationalitiesByCplId(object crewPoolId, CancellationToken cancellationToken)
@@ -905,9 +909,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<PayscaleHeaderDetails>("api/v1/CrewingAPI/GetPayScaleHeaderDetails?payScaleHeaderId={0}", cancellationToken, QueryString.Value(payScaleHeaderId));
         }
 
-        public Task<List<PayRollPayScaleItemDetail>> GetPayScaleItemNames(object token, CancellationToken cancellationToken = default)
+        public Task<List<PayRollPayScaleItemDetail>> GetPayScaleItemNames(bool? value, CancellationToken cancellationToken)
         {
-            return this.Get<List<PayRollPayScaleItemDetail>>("api/v1/CrewingAPI/GetPayScaleItemNames?token={0}", cancellationToken, QueryString.Value(token));
+            return this.Get<List<PayRollPayScaleItemDetail>>("api/v1/CrewingAPI/GetPayScaleItemNames?value={0}", cancellationToken, QueryString.Value(value));
+        }
+
+        public Task<List<PayRollPayScaleItemDetail>> GetPayScaleItemNames(CancellationToken cancellationToken)
+        {
+            return this.GetPayScaleItemNames(default(bool?), cancellationToken);
         }
 
         public Task<PayrollContractMain> GetPayrollContractDetailById(object identifier, CancellationToken cancellationToken)
@@ -1100,9 +1109,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, GetVesselAppraisersForRankRequest>("api/v1/CrewingAPI/GetVesselAppraisersForRank", request, cancellationToken);
         }
 
-        public Task<CrewListVesselSummary> GetVesselDetailForCrewList(string vesId, CancellationToken cancellationToken, CancellationToken cancellationToken2 = default)
+        public Task<CrewListVesselSummary> GetVesselDetailForCrewList(string vesId, object value, CancellationToken cancellationToken)
         {
-            return this.Get<CrewListVesselSummary>("api/v1/CrewingAPI/GetVesselDetailForCrewList?vesId={0}", cancellationToken, QueryString.Value(vesId));
+            return this.Get<CrewListVesselSummary>("api/v1/CrewingAPI/GetVesselDetailForCrewList?vesId={0}&value={1}", cancellationToken, QueryString.Value(vesId), QueryString.Value(value));
+        }
+
+        public Task<CrewListVesselSummary> GetVesselDetailForCrewList(string vesId, CancellationToken cancellationToken)
+        {
+            return this.GetVesselDetailForCrewList(vesId, default(object), cancellationToken);
         }
 
         public Task<List<Lookup>> GetVesselGroupsforMyGroups(object planning, object filterText, CancellationToken cancellationToken)

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
@@ -73,9 +72,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<string>("api/v1/DocumentAPI/GetCompanyDocument?ettId={0}&value={1}&progress={2}", cancellationToken, QueryString.Value(ettId), QueryString.Value(value), QueryString.Value(progress));
         }
 
-        public Task<String> GetDefectWorkOrderDocument(object value, string dwdId, ProgressIndicator progress, CancellationToken cancellationToken)
+        public Task<string> GetDefectWorkOrderDocument(object value, string dwdId, ProgressIndicator progress, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<String, ProgressIndicator>(string.Format("api/v1/DocumentAPI/GetDefectWorkOrderDocument?value={0}&dwdId={1}", QueryString.Value(value), QueryString.Value(dwdId)), progress, cancellationToken);
+            return this.PostAsJSon<string, ProgressIndicator>(string.Format("api/v1/DocumentAPI/GetDefectWorkOrderDocument?value={0}&dwdId={1}", QueryString.Value(value), QueryString.Value(dwdId)), progress, cancellationToken);
         }
 
         public Task<ImageSource> GetRenteviaEquipmentImage(string renteViaEquipmentDetailID, CancellationToken cancellationToken)

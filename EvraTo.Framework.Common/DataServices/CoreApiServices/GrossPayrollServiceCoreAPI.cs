@@ -69,9 +69,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/GrossPayrollAPI/CheckInitialBalancesNotSubmittedByMaster?payId={0}", cancellationToken, QueryString.Value(payId));
         }
 
-        public Task<List<PreviousPayPeriodResponse>> CheckPreviousPayPeriodClosed(object payIds, CancellationToken cancellationToken)
+        public Task<List<PreviousPayPeriodResponse>> CheckPreviousPayPeriodClosed(List<string> payIds, CancellationToken cancellationToken)
         {
-            return this.Get<List<PreviousPayPeriodResponse>>("api/v1/GrossPayrollAPI/CheckPreviousPayPeriodClosed?payIds={0}", cancellationToken, QueryString.Value(payIds));
+            return this.PostAsJSon<List<PreviousPayPeriodResponse>, List<string>>("api/v1/GrossPayrollAPI/CheckPreviousPayPeriodClosed", payIds, cancellationToken);
         }
 
         public Task<List<Lookup>> ClosePayrollPeriodsBatch(List<PayrollPeriodRequest> closeRequest, bool value, CancellationToken cancellationToken)
@@ -114,9 +114,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<string, List<string>>("api/v1/GrossPayrollAPI/DownloadMultiplePayslipsInZip", payEttIds, cancellationToken);
         }
 
-        public Task<String> ExportCALNEVIOSeniorityRateFileTemplateBatch(object payId, CancellationToken cancellationToken)
+        public Task<string> ExportCALNEVIOSeniorityRateFileTemplateBatch(object payId, CancellationToken cancellationToken)
         {
-            return this.Get<String>("api/v1/GrossPayrollAPI/ExportCALNEVIOSeniorityRateFileTemplateBatch?payId={0}", cancellationToken, QueryString.Value(payId));
+            return this.Get<string>("api/v1/GrossPayrollAPI/ExportCALNEVIOSeniorityRateFileTemplateBatch?payId={0}", cancellationToken, QueryString.Value(payId));
         }
 
         public Task<List<Lookup>> ExportInitialPayrollBalanceBatch(List<string> requestedPayids, CancellationToken cancellationToken)
@@ -1224,7 +1224,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<string, List<string>>("api/v1/GrossPayrollAPI/PushAllotmentToAPSBatch", ptaIdsList, cancellationToken);
         }
 
-        public Task<UpdateResponse<SaveExtraCrewResponse>> RemoveExtraCrewFromPayroll(object ppcId, CancellationToken cancellationToken)
+        public Task<UpdateResponse<SaveExtraCrewResponse>> RemoveExtraCrewFromPayroll(string ppcId, CancellationToken cancellationToken)
         {
             return this.Get<UpdateResponse<SaveExtraCrewResponse>>("api/v1/GrossPayrollAPI/RemoveExtraCrewFromPayroll?ppcId={0}", cancellationToken, QueryString.Value(ppcId));
         }
@@ -1239,14 +1239,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/GrossPayrollAPI/RequestForRevisionOfCrewAllowances?requests={0}", cancellationToken, QueryString.Value(requests));
         }
 
-        public Task<string> ResetCrewInPayrollBatch(object payId, List<CrewServiceDetails> crewList, List<string> excludeCrewPpcIdList, object resetPayPeriod, CancellationToken cancellationToken)
+        public Task<string> ResetCrewInPayrollBatch(string payId, List<CrewServiceDetails> crewList, List<string> excludeCrewPpcIdList, bool resetPayPeriod, CancellationToken cancellationToken)
         {
             return this.PostAsJSon<string, object>(string.Format("api/v1/GrossPayrollAPI/ResetCrewInPayrollBatch?payId={0}&resetPayPeriod={1}", QueryString.Value(payId), QueryString.Value(resetPayPeriod)), new { crewList, excludeCrewPpcIdList }, cancellationToken);
         }
 
-        public Task<object> RollBackCrewByTranHeaderId(String offsignerPpcId, CancellationToken cancellationToken)
+        public Task<object> RollBackCrewByTranHeaderId(string offsignerPpcId, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, String>("api/v1/GrossPayrollAPI/RollBackCrewByTranHeaderId", offsignerPpcId, cancellationToken);
+            return this.Get<object>("api/v1/GrossPayrollAPI/RollBackCrewByTranHeaderId?offsignerPpcId={0}", cancellationToken, QueryString.Value(offsignerPpcId));
         }
 
         public Task<object> RollBackCrewByTranHeaderIds_MV(List<string> offsignerPPCIds, CancellationToken cancellationToken)

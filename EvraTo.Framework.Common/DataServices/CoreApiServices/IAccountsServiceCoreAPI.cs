@@ -75,7 +75,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/AuthoriseEntityComparatorInvoice
         /// </summary>
-        Task<UpdateResponse<Boolean>> AuthoriseEntityComparatorInvoice(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> AuthoriseEntityComparatorInvoice(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/ChangeInvoiceRouting
@@ -663,9 +663,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<List<PendingActivitiesOverviewDetails>> GetEFDBAccCompanyByUser(PeriodEndProcessOverviewPeriod period, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/AccountsAPI/GetEffectiveCurrHistoryByDate
+        /// POST api/v1/AccountsAPI/GetEffectiveCurrHistoryByDate
         /// </summary>
-        Task<List<CurrencyHistoryDetail>> GetEffectiveCurrHistoryByDate(object currencyIds, DateTime now, CancellationToken cancellationToken = default);
+        Task<List<CurrencyHistoryDetail>> GetEffectiveCurrHistoryByDate(List<string> currencyIds, DateTime now, CancellationToken cancellationToken = default);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetEntInvRecoveryLinesByIedId
@@ -1148,9 +1148,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<List<Lookup>> GetInvoiceStatusCodeList(CancellationToken cancellationToken);
 
         /// <summary>
-        /// POST api/v1/AccountsAPI/GetInvoiceSupportingDocuments
+        /// GET api/v1/AccountsAPI/GetInvoiceSupportingDocuments
         /// </summary>
-        Task<List<RechargeRecoveryDocumentResponse>> GetInvoiceSupportingDocuments(String invoiceHeaderId, CancellationToken cancellationToken);
+        Task<List<RechargeRecoveryDocumentResponse>> GetInvoiceSupportingDocuments(string invoiceHeaderId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetInvoiceTaskBatchByCoyId
@@ -1223,9 +1223,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<object> GetLinkedInvoicesForCreditNote(object linkedInvoiceRequest, CancellationToken cancellationToken);
 
         /// <summary>
-        /// POST api/v1/AccountsAPI/GetLinkedRechargeRecoveryDocuments
+        /// GET api/v1/AccountsAPI/GetLinkedRechargeRecoveryDocuments
         /// </summary>
-        Task<List<RechargeRecoveryDocumentResponse>> GetLinkedRechargeRecoveryDocuments(String invoiceHeaderId, CancellationToken cancellationToken);
+        Task<List<RechargeRecoveryDocumentResponse>> GetLinkedRechargeRecoveryDocuments(string invoiceHeaderId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetListTransactionByVoyage
@@ -1745,7 +1745,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/SaveLedgerNotes
         /// </summary>
-        Task<Boolean> SaveLedgerNotes(object entity, CancellationToken cancellationToken);
+        Task<bool> SaveLedgerNotes(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/SaveLedgerVoucherBatch
@@ -1780,7 +1780,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/ScheduleSalesInvoice
         /// </summary>
-        Task<Boolean> ScheduleSalesInvoice(object entity, CancellationToken cancellationToken);
+        Task<bool> ScheduleSalesInvoice(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/SearchAccountMasterCode

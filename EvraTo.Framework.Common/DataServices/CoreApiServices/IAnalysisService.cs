@@ -14,7 +14,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/AnalysisAPI/GetFleetVisitationCargoVesselData
         /// </summary>
-        Task<List<InsFleetVisitationSummaryForCargoVessel>> GetFleetVisitationCargoVesselData(CancellationToken cancellationToken, DateTime fromDate, DateTime toDate, string userId, object value);
+        Task<List<InsFleetVisitationSummaryForCargoVessel>> GetFleetVisitationCargoVesselData(CancellationToken cancellationToken, DateTime fromDate, DateTime toDate, string userId, string value);
 
         /// <summary>
         /// GET api/v1/AnalysisAPI/GetHazOccAnalysisIncClassInfo
@@ -32,24 +32,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<List<HazOccIncPoll>> GetHazOccAnalysisPollutionInfo(List<HazOccIncClass> incClasses);
 
         /// <summary>
-        /// POST api/v1/AnalysisAPI/GetInspPSCAnalysisBreakdowns
+        /// GET api/v1/AnalysisAPI/GetInspPSCAnalysisBreakdowns
         /// </summary>
-        Task<List<PSCAnalBreakdown>> GetInspPSCAnalysisBreakdowns(CancellationToken cancellationToken, DateTime fromDate, DateTime toDate, String userId, string fltType, string value);
+        Task<List<PSCAnalBreakdown>> GetInspPSCAnalysisBreakdowns(CancellationToken cancellationToken, DateTime fromDate, DateTime toDate, string userId, string fltType, string value);
 
         /// <summary>
-        /// POST api/v1/AnalysisAPI/GetInspPSCAnalysisCauses
+        /// GET api/v1/AnalysisAPI/GetInspPSCAnalysisCauses
         /// </summary>
-        Task<List<PSCCausations>> GetInspPSCAnalysisCauses(CancellationToken cancellationToken, DateTime fromDate, DateTime toDate, String userId, string fltType);
+        Task<List<PSCCausations>> GetInspPSCAnalysisCauses(CancellationToken cancellationToken, DateTime fromDate, DateTime toDate, string userId, string fltType);
 
         /// <summary>
-        /// POST api/v1/AnalysisAPI/GetInspPSCAnalysisInfo
+        /// GET api/v1/AnalysisAPI/GetInspPSCAnalysisInfo
         /// </summary>
-        Task<List<PSCInspection>> GetInspPSCAnalysisInfo(CancellationToken cancellationToken, DateTime fromDate, DateTime toDate, String userId, string fltType);
+        Task<List<PSCInspection>> GetInspPSCAnalysisInfo(CancellationToken cancellationToken, DateTime fromDate, DateTime toDate, string userId, string fltType);
 
         /// <summary>
         /// GET api/v1/AnalysisAPI/GetInspPSCRiskAnalysis
         /// </summary>
-        Task<List<PSCRisk>> GetInspPSCRiskAnalysis(CancellationToken cancellationToken, string userId, string fltType, object value = null);
+        Task<List<PSCRisk>> GetInspPSCRiskAnalysis(CancellationToken cancellationToken, string userId, string fltType, string value = null);
 
         /// <summary>
         /// GET api/v1/AnalysisAPI/GetInspSireAnalysisInfo
@@ -59,7 +59,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/AnalysisAPI/GetInspSummaryRiskAnalysis
         /// </summary>
-        Task<object> GetInspSummaryRiskAnalysis(CancellationToken cancellationToken, DateTime fromDate, DateTime toDate, string userId, string fleetType, object identifier, string vesselId);
+        Task<object> GetInspSummaryRiskAnalysis(CancellationToken cancellationToken, DateTime fromDate, DateTime toDate, string userId, string fleetType, string identifier, string vesselId);
 
         /// <summary>
         /// GET api/v1/AnalysisAPI/GetInvoiceComparatorByUserId

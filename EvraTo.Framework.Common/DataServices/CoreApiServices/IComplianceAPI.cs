@@ -18,7 +18,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/ComplianceAPI/GetActiveRules
         /// </summary>
-        Task<List<RuleMasterResponse>> GetActiveRules(object isGrouped, object token, CancellationToken cancellationToken = default);
+        Task<List<RuleMasterResponse>> GetActiveRules(object isGrouped, bool value, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/ComplianceAPI/GetActiveRules
+        /// </summary>
+        Task<List<RuleMasterResponse>> GetActiveRules(object isGrouped, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ComplianceAPI/GetComplianceRulesTypeCodes

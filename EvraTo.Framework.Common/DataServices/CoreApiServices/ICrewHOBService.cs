@@ -83,7 +83,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewHOBAPI/SaveHobCrewReportDetails
         /// </summary>
-        Task<object> SaveHobCrewReportDetails(object saveDataRequest, CancellationToken cancellationToken);
+        Task<object> SaveHobCrewReportDetails(List<SaveHobCrewReportDetails> saveDataRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewHOBAPI/SaveHobReportVesselCrewDetails

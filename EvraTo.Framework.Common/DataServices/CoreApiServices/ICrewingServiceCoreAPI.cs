@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Threading;
@@ -199,7 +198,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/GetCellMaintainerDetailsByType
         /// </summary>
-        Task<List<CrewPoolDetails>> GetCellMaintainerDetailsByType(List<CrewPoolType> items, CancellationToken cancellationToken, CancellationToken cancellationToken2 = default);
+        Task<List<CrewPoolDetails>> GetCellMaintainerDetailsByType(List<CrewPoolType> items, object value, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/CrewingAPI/GetCellMaintainerDetailsByType
+        /// </summary>
+        Task<List<CrewPoolDetails>> GetCellMaintainerDetailsByType(List<CrewPoolType> items, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCentralisedRequestDetailsById
@@ -574,7 +578,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetEngineCategoryByMmcId
         /// </summary>
-        Task<String> GetEngineCategoryByMmcId(string selectedType, CancellationToken cancellationToken);
+        Task<string> GetEngineCategoryByMmcId(string selectedType, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetEngineCategoryDetails
@@ -592,9 +596,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<Dictionary<string, string>> GetGlobalSettingsInKeyValuePair(List<string> items, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/CrewingAPI/GetGlobalSiteOffices
+        /// POST api/v1/CrewingAPI/GetGlobalSiteOffices
         /// </summary>
-        Task<List<CompanySearchResponse>> GetGlobalSiteOffices(object value, CancellationToken cancellationToken);
+        Task<List<CompanySearchResponse>> GetGlobalSiteOffices(CrewOfficeSearchRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetHobGroupNationalitiesByCplId
@@ -899,7 +903,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetPayScaleItemNames
         /// </summary>
-        Task<List<PayRollPayScaleItemDetail>> GetPayScaleItemNames(object token, CancellationToken cancellationToken = default);
+        Task<List<PayRollPayScaleItemDetail>> GetPayScaleItemNames(bool? value, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/CrewingAPI/GetPayScaleItemNames
+        /// </summary>
+        Task<List<PayRollPayScaleItemDetail>> GetPayScaleItemNames(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetPayrollContractDetailById
@@ -1094,7 +1103,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetVesselDetailForCrewList
         /// </summary>
-        Task<CrewListVesselSummary> GetVesselDetailForCrewList(string vesId, CancellationToken cancellationToken, CancellationToken cancellationToken2 = default);
+        Task<CrewListVesselSummary> GetVesselDetailForCrewList(string vesId, object value, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/CrewingAPI/GetVesselDetailForCrewList
+        /// </summary>
+        Task<CrewListVesselSummary> GetVesselDetailForCrewList(string vesId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetVesselGroupsforMyGroups

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
@@ -67,7 +66,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/DocumentAPI/GetDefectWorkOrderDocument
         /// </summary>
-        Task<String> GetDefectWorkOrderDocument(object value, string dwdId, ProgressIndicator progress, CancellationToken cancellationToken);
+        Task<string> GetDefectWorkOrderDocument(object value, string dwdId, ProgressIndicator progress, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/DocumentAPI/GetRenteviaEquipmentImage

@@ -61,9 +61,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<bool> CheckInitialBalancesNotSubmittedByMaster(string payId, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/GrossPayrollAPI/CheckPreviousPayPeriodClosed
+        /// POST api/v1/GrossPayrollAPI/CheckPreviousPayPeriodClosed
         /// </summary>
-        Task<List<PreviousPayPeriodResponse>> CheckPreviousPayPeriodClosed(object payIds, CancellationToken cancellationToken);
+        Task<List<PreviousPayPeriodResponse>> CheckPreviousPayPeriodClosed(List<string> payIds, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/ClosePayrollPeriodsBatch
@@ -108,7 +108,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/ExportCALNEVIOSeniorityRateFileTemplateBatch
         /// </summary>
-        Task<String> ExportCALNEVIOSeniorityRateFileTemplateBatch(object payId, CancellationToken cancellationToken);
+        Task<string> ExportCALNEVIOSeniorityRateFileTemplateBatch(object payId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/ExportInitialPayrollBalanceBatch
@@ -1218,7 +1218,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/RemoveExtraCrewFromPayroll
         /// </summary>
-        Task<UpdateResponse<SaveExtraCrewResponse>> RemoveExtraCrewFromPayroll(object ppcId, CancellationToken cancellationToken);
+        Task<UpdateResponse<SaveExtraCrewResponse>> RemoveExtraCrewFromPayroll(string ppcId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/RemoveExtraCrewFromPayroll_MV
@@ -1233,12 +1233,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/ResetCrewInPayrollBatch
         /// </summary>
-        Task<string> ResetCrewInPayrollBatch(object payId, List<CrewServiceDetails> crewList, List<string> excludeCrewPpcIdList, object resetPayPeriod, CancellationToken cancellationToken);
+        Task<string> ResetCrewInPayrollBatch(string payId, List<CrewServiceDetails> crewList, List<string> excludeCrewPpcIdList, bool resetPayPeriod, CancellationToken cancellationToken);
 
         /// <summary>
-        /// POST api/v1/GrossPayrollAPI/RollBackCrewByTranHeaderId
+        /// GET api/v1/GrossPayrollAPI/RollBackCrewByTranHeaderId
         /// </summary>
-        Task<object> RollBackCrewByTranHeaderId(String offsignerPpcId, CancellationToken cancellationToken);
+        Task<object> RollBackCrewByTranHeaderId(string offsignerPpcId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/RollBackCrewByTranHeaderIds_MV

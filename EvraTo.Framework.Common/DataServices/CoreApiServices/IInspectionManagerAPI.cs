@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.Common;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.Model.Data.Common;
 using EvraTo.Framework.Common.Model.Marine.InspectionManager;
@@ -61,7 +62,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/InspectionManagerAPI/GetLinkedOrders
         /// </summary>
-        Task<List<LinkedOrderRequisitionDetail>> GetLinkedOrders(object request, CancellationToken cancellationToken);
+        Task<List<LinkedOrderRequisitionDetail>> GetLinkedOrders(LinkedModuleDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/InspectionManagerAPI/GetOutstandingFindingByVesselId

@@ -67,7 +67,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/MaintainerAPI/GetAnswerTypeByQalId
         /// </summary>
-        Task<object> GetAnswerTypeByQalId(object qalId, CancellationToken cancellationToken);
+        Task<object> GetAnswerTypeByQalId(string qalId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/MaintainerAPI/GetAppraisalAnswerListLibraryDetail

@@ -225,7 +225,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/DisputeEntityComparatorInvoice
         /// </summary>
-        Task<UpdateResponse<Boolean>> DisputeEntityComparatorInvoice(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> DisputeEntityComparatorInvoice(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/EntPurchGetSearchOrderPaged
@@ -293,9 +293,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<List<string>> GetCatIdsFromComponentIds(object request, CancellationToken cancellationToken);
 
         /// <summary>
-        /// POST api/v1/PurchasingAPI/GetCatalogItemDetail
+        /// GET api/v1/PurchasingAPI/GetCatalogItemDetail
         /// </summary>
-        Task<object> GetCatalogItemDetail(String catalogItemId, CancellationToken cancellationToken);
+        Task<object> GetCatalogItemDetail(string catalogItemId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetCatalogSuppliersOfferForOrder

@@ -355,7 +355,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/ReplicationAPI/GetVesselProfilerDetail
         /// </summary>
-        Task<List<VesselProfilerDetail>> GetVesselProfilerDetail(object token, CancellationToken cancellationToken = default);
+        Task<List<VesselProfilerDetail>> GetVesselProfilerDetail(bool? value, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/ReplicationAPI/GetVesselProfilerDetail
+        /// </summary>
+        Task<List<VesselProfilerDetail>> GetVesselProfilerDetail(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ReplicationAPI/GetVesselProfilerDetailById

@@ -15,7 +15,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/RoutingForVesselAPI/GetAlertData
         /// </summary>
-        Task<List<RouteForecastAlert>> GetAlertData(object imo = null);
+        Task<List<RouteForecastAlert>> GetAlertData(object imo);
+
+        /// <summary>
+        /// GET api/v1/RoutingForVesselAPI/GetAlertData
+        /// </summary>
+        Task<List<RouteForecastAlert>> GetAlertData();
 
         /// <summary>
         /// GET api/v1/RoutingForVesselAPI/GetAllNoonReports

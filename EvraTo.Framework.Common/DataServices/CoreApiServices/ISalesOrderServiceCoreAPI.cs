@@ -64,7 +64,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/SalesOrderAPI/GetEntityProjectDetailsById
         /// </summary>
-        Task<EntProjectDetail> GetEntityProjectDetailsById(object projectId, CancellationToken cancellationToken);
+        Task<EntProjectDetail> GetEntityProjectDetailsById(string projectId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SalesOrderAPI/GetEntityProjectLookupSearch
@@ -119,7 +119,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/SalesOrderAPI/GetSalesOrderCustomerDetail
         /// </summary>
-        Task<SalesOrderCustomerDetail> GetSalesOrderCustomerDetail(string coyId, object orderNo, CancellationToken cancellationToken);
+        Task<SalesOrderCustomerDetail> GetSalesOrderCustomerDetail(string coyId, string orderNo, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SalesOrderAPI/GetSalesOrderDeliveryDetail
@@ -134,7 +134,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/SalesOrderAPI/GetSalesOrderGeneralDetail
         /// </summary>
-        Task<SalesOrderGeneralDetail> GetSalesOrderGeneralDetail(string coyId, object orderNumber, CancellationToken cancellationToken);
+        Task<SalesOrderGeneralDetail> GetSalesOrderGeneralDetail(string coyId, string orderNumber, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SalesOrderAPI/GetSalesOrderMemoType

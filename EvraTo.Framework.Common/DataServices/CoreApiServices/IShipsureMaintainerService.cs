@@ -173,7 +173,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetCompanyEntityDetails
         /// </summary>
-        Task<CompanyEntityDetails> GetCompanyEntityDetails(object selectedSupplierId, CancellationToken cancellationToken);
+        Task<CompanyEntityDetails> GetCompanyEntityDetails(string selectedSupplierId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetCompanyPrimaryDetails
@@ -198,7 +198,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetCompanyServices
         /// </summary>
-        Task<List<CompanyService>> GetCompanyServices(object companyId, CancellationToken cancellationToken = default);
+        Task<List<CompanyService>> GetCompanyServices(string companyId, CancellationToken cancellationToken = default);
 
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetCompanyTypeDetailsByCompanyId

@@ -27,7 +27,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/SuperintendentDashboardAPI/GetActivitiesOverviewCrew
         /// </summary>
-        Task<object> GetActivitiesOverviewCrew(object typeId, bool isEnteringMgmt = default, bool isLeftMgmt = default, bool isLeavingMgmt = default, string selectedId = null);
+        Task<object> GetActivitiesOverviewCrew(object typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId);
+
+        /// <summary>
+        /// GET api/v1/SuperintendentDashboardAPI/GetActivitiesOverviewCrew
+        /// </summary>
+        Task<object> GetActivitiesOverviewCrew(object typeId);
 
         /// <summary>
         /// GET api/v1/SuperintendentDashboardAPI/GetAllOverviewHseqInspections
@@ -162,7 +167,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/SuperintendentDashboardAPI/GetPortPlanningDetails
         /// </summary>
-        Task<List<PortPlanningDetails>> GetPortPlanningDetails(object typeId, bool isEnteringMgmt = default, bool isLeftMgmt = default, bool isLeavingMgmt = default, string selectedId = null);
+        Task<List<PortPlanningDetails>> GetPortPlanningDetails(object typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId);
+
+        /// <summary>
+        /// GET api/v1/SuperintendentDashboardAPI/GetPortPlanningDetails
+        /// </summary>
+        Task<List<PortPlanningDetails>> GetPortPlanningDetails(object typeId);
 
         /// <summary>
         /// GET api/v1/SuperintendentDashboardAPI/GetUnderperformanceFuelDetails

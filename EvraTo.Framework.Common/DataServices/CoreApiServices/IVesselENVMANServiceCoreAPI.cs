@@ -43,7 +43,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/ApproveEnvironmentalSewageLogbook
         /// </summary>
-        Task<UpdateResponse<Boolean>> ApproveEnvironmentalSewageLogbook(EnvironmentSewageLogbookDetailRequest request, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> ApproveEnvironmentalSewageLogbook(EnvironmentSewageLogbookDetailRequest request, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselENVMANAPI/CheckEquipmentAlreadyHasODS
@@ -188,7 +188,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetEnvironmentSewageLogbookReport
         /// </summary>
-        Task<UpdateResponse<Boolean>> GetEnvironmentSewageLogbookReport(EnvironmentSewageLogbookRequest request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> GetEnvironmentSewageLogbookReport(EnvironmentSewageLogbookRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetEnvironmentVesselApplicableLogbookDetail
@@ -363,7 +363,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselENVMANAPI/GetUserDefinedListValues
         /// </summary>
-        Task<object> GetUserDefinedListValues(object ellId, CancellationToken cancellationToken);
+        Task<object> GetUserDefinedListValues(string ellId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselENVMANAPI/GetVesselOWSValue
@@ -408,7 +408,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/ReopenEnvLogbookSewage
         /// </summary>
-        Task<UpdateResponse<Boolean>> ReopenEnvLogbookSewage(EnvironmentSewageLogbookDetailRequest request, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> ReopenEnvLogbookSewage(EnvironmentSewageLogbookDetailRequest request, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveAccidentallyOilDischargeTemplateDetails
@@ -543,7 +543,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SignOffEnvironmentalSewageLogbook
         /// </summary>
-        Task<UpdateResponse<Boolean>> SignOffEnvironmentalSewageLogbook(EnvironmentSewageLogbookDetailRequest request, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SignOffEnvironmentalSewageLogbook(EnvironmentSewageLogbookDetailRequest request, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/ValidateDischargeEventType

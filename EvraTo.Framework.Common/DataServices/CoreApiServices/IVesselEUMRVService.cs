@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
@@ -94,7 +93,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselEUMRVAPI/GetProcedures
         /// </summary>
-        Task<List<ProcedureAnnexure>> GetProcedures(String vesselId, List<EumrvAttributeEnum> lookupCodes, CancellationToken cancellationToken);
+        Task<List<ProcedureAnnexure>> GetProcedures(string vesselId, List<EumrvAttributeEnum> lookupCodes, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselEUMRVAPI/GetVerifierAndMonitoringInfo

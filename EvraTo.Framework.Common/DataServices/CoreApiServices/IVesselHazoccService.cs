@@ -298,7 +298,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetIncidentSeverityLookups
         /// </summary>
-        Task<List<Lookup>> GetIncidentSeverityLookups(object token, CancellationToken cancellationToken = default);
+        Task<List<Lookup>> GetIncidentSeverityLookups(bool value, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/VesselHazoccAPI/GetIncidentSeverityLookups
+        /// </summary>
+        Task<List<Lookup>> GetIncidentSeverityLookups(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetIncidentStatCodes

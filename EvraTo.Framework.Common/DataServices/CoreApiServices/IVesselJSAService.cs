@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
@@ -50,7 +49,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselJSAAPI/CheckEpermitApplicableOnVessel
         /// </summary>
-        Task<String> CheckEpermitApplicableOnVessel(object request, CancellationToken cancellationToken);
+        Task<string> CheckEpermitApplicableOnVessel(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselJSAAPI/DeleteJSA

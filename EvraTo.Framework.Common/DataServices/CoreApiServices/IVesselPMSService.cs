@@ -63,7 +63,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/ApproveMonthlyLubeOilReport
         /// </summary>
-        Task<UpdateResponse<Boolean>> ApproveMonthlyLubeOilReport(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> ApproveMonthlyLubeOilReport(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/CalculateSparesConsumptionRate
@@ -103,7 +103,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselPMSAPI/CheckCanExecuteDefectAction
         /// </summary>
-        Task<string> CheckCanExecuteDefectAction(object value, object dwoId, string vesselId, CancellationToken cancellationToken);
+        Task<string> CheckCanExecuteDefectAction(string value, object dwoId, string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/CheckCanReportCOWJob
@@ -568,7 +568,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetLandingFormDetail
         /// </summary>
-        Task<LandingFormDetail> GetLandingFormDetail(object vesselId, object lfdId, CancellationToken cancellationToken);
+        Task<LandingFormDetail> GetLandingFormDetail(string vesselId, string lfdId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetLandingFormItemAvailableLocation
@@ -1033,12 +1033,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetWorkHistoryDetail
         /// </summary>
-        Task<WorkOrderHistoryDetail> GetWorkHistoryDetail(object workOrderHistoryId, CancellationToken cancellationToken);
+        Task<WorkOrderHistoryDetail> GetWorkHistoryDetail(string workOrderHistoryId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetWorkOrdDetailForReportJob
         /// </summary>
-        Task<ReportWorkOrder> GetWorkOrdDetailForReportJob(object workOrderId, CancellationToken cancellationToken);
+        Task<ReportWorkOrder> GetWorkOrdDetailForReportJob(string workOrderId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetWorkOrderAuditLogDetail
@@ -1318,7 +1318,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/UpdateHistoricalCounterReading
         /// </summary>
-        Task<String> UpdateHistoricalCounterReading(object entity, CancellationToken cancellationToken);
+        Task<string> UpdateHistoricalCounterReading(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/UpdateLandingFormCompanyDetails

@@ -40,6 +40,7 @@ using EvraTo.DataServices.Shared.Contracts.Vessel;
 using EvraTo.DataServices.Shared.Contracts.Vessel.Marine.PMS;
 using EvraTo.DataServices.Shared.Datacontracts.Custom.Document;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
+using EvraTo.DataServices.Shared.Enumerations.VoyageReporting;
 using EvraTo.DataServices.Shared.Models.Common;
 using EvraTo.DataServices.Shared.QueryConfiguration;
 using EvraTo.Framework.Common.Model.Accounts;
@@ -116,9 +117,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<List<AdvancedNotificationsResponse>> ApproveAdvancedNotification(string ennId, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/VesselAPI/ApproveCrewMemberDetail
+        /// POST api/v1/VesselAPI/ApproveCrewMemberDetail
         /// </summary>
-        Task<UpdateResponse<List<string>>> ApproveCrewMemberDetail(object approveHours, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<List<string>>> ApproveCrewMemberDetail(List<string> approveHours, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/ApproveWasteDischarge
@@ -273,7 +274,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/CommitCrewMonthHistory
         /// </summary>
-        Task<UpdateResponse<SaveHoursDetail>> CommitCrewMonthHistory(SaveHoursDetail crewHorsDetailsList, object refetchParameter, CancellationToken cancellationToken);
+        Task<UpdateResponse<SaveHoursDetail>> CommitCrewMonthHistory(SaveHoursDetail crewHorsDetailsList, bool refetchParameter, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/CompleteEngineLogBook
@@ -588,7 +589,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetAvailableInspectionTemplates
         /// </summary>
-        Task<List<InspectionTemplateResponse>> GetAvailableInspectionTemplates(object cancelToken, CancellationToken cancellationToken = default);
+        Task<List<InspectionTemplateResponse>> GetAvailableInspectionTemplates(bool value, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/VesselAPI/GetAvailableInspectionTemplates
+        /// </summary>
+        Task<List<InspectionTemplateResponse>> GetAvailableInspectionTemplates(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetAwaitingApprovalRescheduleList
@@ -746,9 +752,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<List<FleetDetail>> GetClientFleets(object request, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/VesselAPI/GetCompletedDefectWorkOrder
+        /// POST api/v1/VesselAPI/GetCompletedDefectWorkOrder
         /// </summary>
-        Task<List<PendingDefectWorkOrderDetail>> GetCompletedDefectWorkOrder(object value, CancellationToken cancellationToken);
+        Task<List<PendingDefectWorkOrderDetail>> GetCompletedDefectWorkOrder(UserMenuItem request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetComponentBreadcrumb
@@ -778,7 +784,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetComponentHeaderDetails
         /// </summary>
-        Task<ComponentSearchResponse> GetComponentHeaderDetails(object componentId, CancellationToken cancellationToken);
+        Task<ComponentSearchResponse> GetComponentHeaderDetails(string componentId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetComponentHeirarchyNodeDetails
@@ -1053,7 +1059,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetDefectWorkOrderDetail
         /// </summary>
-        Task<DefectWorkOrder> GetDefectWorkOrderDetail(object dwoId, CancellationToken cancellationToken);
+        Task<DefectWorkOrder> GetDefectWorkOrderDetail(string dwoId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetDefectWorkOrderDocument
@@ -1776,9 +1782,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<PagedResponse<List<MoveSpareSearchResponse>>> GetInventoryForLocation(CorePagedRequest<MoveSpareSearchRequest> corePagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
-        /// POST api/v1/VesselAPI/GetInventoryLocationById
+        /// GET api/v1/VesselAPI/GetInventoryLocationById
         /// </summary>
-        Task<InventoryLocationDetail> GetInventoryLocationById(String locationId, CancellationToken cancellationToken);
+        Task<InventoryLocationDetail> GetInventoryLocationById(string locationId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetInventoryMasterSysAreaComponentTree
@@ -2343,7 +2349,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetPosActivityType
         /// </summary>
-        Task<List<PosActivityType>> GetPosActivityType(object portCall, CancellationToken cancellationToken);
+        Task<List<PosActivityType>> GetPosActivityType(PosActivityTypeLookupCode portCall, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetPosAttributeLookup
@@ -2523,7 +2529,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetReportSummaryList
         /// </summary>
-        Task<List<InspectionReportSummaryDetail>> GetReportSummaryList(InspectionReportRatingRequest request, CancellationToken cancellationToken);
+        Task<List<InspectionReportSummaryDetail>> GetReportSummaryList(InspectionReportSummaryRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetReportWorkDoneList
@@ -2576,9 +2582,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<PMSRescheduleRulesResponse> GetRescheduleWorkOrderRules(object request, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/VesselAPI/GetRescheduledDefectWorkOrder
+        /// POST api/v1/VesselAPI/GetRescheduledDefectWorkOrder
         /// </summary>
-        Task<List<PendingDefectWorkOrderDetail>> GetRescheduledDefectWorkOrder(object value, CancellationToken cancellationToken);
+        Task<List<PendingDefectWorkOrderDetail>> GetRescheduledDefectWorkOrder(UserMenuItem request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetRiskAssessmentAreas
@@ -2693,7 +2699,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetSelectedPortCallDetail
         /// </summary>
-        Task<PortActivityDetails> GetSelectedPortCallDetail(object posId, CancellationToken cancellationToken);
+        Task<PortActivityDetails> GetSelectedPortCallDetail(string posId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetServicesByVesselPaged
@@ -2728,7 +2734,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetSparePartDetailLight
         /// </summary>
-        Task<SparePartDetail> GetSparePartDetailLight(object vesselInventoryId, CancellationToken cancellationToken);
+        Task<SparePartDetail> GetSparePartDetailLight(string vesselInventoryId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetSparePartDetailsByVivId
@@ -2843,7 +2849,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetSystemAreaHierarchy
         /// </summary>
-        Task<List<SystemAreaHierarchyResponse>> GetSystemAreaHierarchy(object systemAreaId, CancellationToken cancellationToken);
+        Task<List<SystemAreaHierarchyResponse>> GetSystemAreaHierarchy(string systemAreaId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetTBDBInspectionVettingFindings
@@ -3213,7 +3219,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetVesselCurrentPositions
         /// </summary>
-        Task<List<VesselPosition>> GetVesselCurrentPositions(object @string, CancellationToken cancellationToken);
+        Task<List<VesselPosition>> GetVesselCurrentPositions(string[] @string, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetVesselDischargeDetailsPaged
@@ -3263,7 +3269,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesselHeaderDetail
         /// </summary>
-        Task<VesselPreview> GetVesselHeaderDetail(object vesselId, CancellationToken cancellationToken);
+        Task<VesselPreview> GetVesselHeaderDetail(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesselHullType
@@ -3281,9 +3287,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<PagedResponse<List<VesselInspectionMenuItem>>> GetVesselInspectionDetailList(CorePagedRequest<InspectionsOverviewForVesselsRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
-        /// POST api/v1/VesselAPI/GetVesselInspectionOfficeReviewerDetail
+        /// GET api/v1/VesselAPI/GetVesselInspectionOfficeReviewerDetail
         /// </summary>
-        Task<List<VesselInspectionOfficeReviewerDetail>> GetVesselInspectionOfficeReviewerDetail(String inspectionId, CancellationToken cancellationToken);
+        Task<List<VesselInspectionOfficeReviewerDetail>> GetVesselInspectionOfficeReviewerDetail(string inspectionId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetVesselInventoryLocations
@@ -3373,7 +3379,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesselPreviewById
         /// </summary>
-        Task<PortActivityDetails> GetVesselPreviewById(object vesselId, CancellationToken cancellationToken);
+        Task<PortActivityDetails> GetVesselPreviewById(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetVesselPreviewsPaged
@@ -3408,7 +3414,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesselSeniorOfficer
         /// </summary>
-        Task<List<OnboardSeniorOfficer>> GetVesselSeniorOfficer(object vesselId, CancellationToken cancellationToken);
+        Task<List<OnboardSeniorOfficer>> GetVesselSeniorOfficer(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesselSewageHoldingTank
@@ -3858,7 +3864,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveChangeOverHoursDetail
         /// </summary>
-        Task<UpdateResponse<String>> SaveChangeOverHoursDetail(RENTEVIADetail renteviaDetail, CancellationToken cancellationToken);
+        Task<UpdateResponse<string>> SaveChangeOverHoursDetail(RENTEVIADetail renteviaDetail, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveCharterCruiseDetail
@@ -3903,7 +3909,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveCrewMonthHistory
         /// </summary>
-        Task<UpdateResponse<SaveHoursDetail>> SaveCrewMonthHistory(SaveHoursDetail crewHorsDetailsList, object refetchParameter, CancellationToken cancellationToken);
+        Task<UpdateResponse<SaveHoursDetail>> SaveCrewMonthHistory(SaveHoursDetail crewHorsDetailsList, bool refetchParameter, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveCrewScheduleDetail
@@ -4143,7 +4149,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveSTSparePartDetail
         /// </summary>
-        Task<UpdateResponse<List<SearchPartResponse>>> SaveSTSparePartDetail(RequiredSpareRequest request, object _cancelationToken, CancellationToken cancellationToken = default);
+        Task<UpdateResponse<List<SearchPartResponse>>> SaveSTSparePartDetail(RequiredSpareRequest request, bool value, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/VesselAPI/SaveSTSparePartDetail
+        /// </summary>
+        Task<UpdateResponse<List<SearchPartResponse>>> SaveSTSparePartDetail(RequiredSpareRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveSeaPassageActivity
@@ -4436,9 +4447,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<UpdateResponse<TransferManagementOfficeServiceRequest>> TransferManagementOfficeService(TransferManagementOfficeServiceRequest entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/VesselAPI/UnapproveCrewMemberDetail
+        /// POST api/v1/VesselAPI/UnapproveCrewMemberDetail
         /// </summary>
-        Task<UpdateResponse<List<string>>> UnapproveCrewMemberDetail(object unApproveHours, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<List<string>>> UnapproveCrewMemberDetail(List<string> unApproveHours, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/UnmapReportForm

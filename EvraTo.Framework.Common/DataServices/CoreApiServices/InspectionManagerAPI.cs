@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.Common;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
@@ -67,9 +68,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<LinkedInspectionFindingsResponse>, LinkedInspectionFindingsRequest>("api/v1/InspectionManagerAPI/GetLinkedInspectionFindingDetails", request, cancellationToken);
         }
 
-        public Task<List<LinkedOrderRequisitionDetail>> GetLinkedOrders(object request, CancellationToken cancellationToken)
+        public Task<List<LinkedOrderRequisitionDetail>> GetLinkedOrders(LinkedModuleDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<LinkedOrderRequisitionDetail>, object>("api/v1/InspectionManagerAPI/GetLinkedOrders", request, cancellationToken);
+            return this.PostAsJSon<List<LinkedOrderRequisitionDetail>, LinkedModuleDetailRequest>("api/v1/InspectionManagerAPI/GetLinkedOrders", request, cancellationToken);
         }
 
         public Task<List<InspOutstandingFindingDetailResponse>> GetOutstandingFindingByVesselId(string vesselId, CancellationToken cancellationToken)

@@ -73,7 +73,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/MaintainerAPI/GetAnswerLibrary", cancellationToken);
         }
 
-        public Task<object> GetAnswerTypeByQalId(object qalId, CancellationToken cancellationToken)
+        public Task<object> GetAnswerTypeByQalId(string qalId, CancellationToken cancellationToken)
         {
             return this.Get<object>("api/v1/MaintainerAPI/GetAnswerTypeByQalId?qalId={0}", cancellationToken, QueryString.Value(qalId));
         }

@@ -231,9 +231,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<UpdateResponse<bool>>("api/v1/PurchasingAPI/DeleteTechnicalDocumentDetails?documentIdentifier={0}", cancellationToken, QueryString.Value(documentIdentifier));
         }
 
-        public Task<UpdateResponse<Boolean>> DisputeEntityComparatorInvoice(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> DisputeEntityComparatorInvoice(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<Boolean>, object>("api/v1/PurchasingAPI/DisputeEntityComparatorInvoice", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/PurchasingAPI/DisputeEntityComparatorInvoice", request, cancellationToken);
         }
 
         public Task<PagedResponse<List<EntPurchSearchOrderRes>>> EntPurchGetSearchOrderPaged(CorePagedRequest<EntPurchSearchOrderReq> coreRequest, CancellationToken cancellationToken)
@@ -301,9 +301,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<string>, object>("api/v1/PurchasingAPI/GetCatIdsFromComponentIds", request, cancellationToken);
         }
 
-        public Task<object> GetCatalogItemDetail(String catalogItemId, CancellationToken cancellationToken)
+        public Task<object> GetCatalogItemDetail(string catalogItemId, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, String>("api/v1/PurchasingAPI/GetCatalogItemDetail", catalogItemId, cancellationToken);
+            return this.Get<object>("api/v1/PurchasingAPI/GetCatalogItemDetail?catalogItemId={0}", cancellationToken, QueryString.Value(catalogItemId));
         }
 
         public Task<List<CatalogSupplierResponse>> GetCatalogSuppliersOfferForOrder(object request, CancellationToken cancellationToken)

@@ -361,9 +361,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<VesselDatabaseReport>("api/v1/ReplicationAPI/GetVesselDatabaseHealthReport", cancellationToken);
         }
 
-        public Task<List<VesselProfilerDetail>> GetVesselProfilerDetail(object token, CancellationToken cancellationToken = default)
+        public Task<List<VesselProfilerDetail>> GetVesselProfilerDetail(bool? value, CancellationToken cancellationToken)
         {
-            return this.Get<List<VesselProfilerDetail>>("api/v1/ReplicationAPI/GetVesselProfilerDetail?token={0}", cancellationToken, QueryString.Value(token));
+            return this.Get<List<VesselProfilerDetail>>("api/v1/ReplicationAPI/GetVesselProfilerDetail?value={0}", cancellationToken, QueryString.Value(value));
+        }
+
+        public Task<List<VesselProfilerDetail>> GetVesselProfilerDetail(CancellationToken cancellationToken)
+        {
+            return this.GetVesselProfilerDetail(default(bool?), cancellationToken);
         }
 
         public Task<VesselProfilerDetail> GetVesselProfilerDetailById(int? selectedProfileId, CancellationToken cancellationToken)

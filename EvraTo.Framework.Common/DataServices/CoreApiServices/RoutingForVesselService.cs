@@ -21,9 +21,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<List<RouteForecastAlert>> GetAlertData(object imo = null)
+        public Task<List<RouteForecastAlert>> GetAlertData(object imo)
         {
             return this.Get<List<RouteForecastAlert>>("api/v1/RoutingForVesselAPI/GetAlertData?imo={0}", QueryString.Value(imo));
+        }
+
+        public Task<List<RouteForecastAlert>> GetAlertData()
+        {
+            return this.GetAlertData(default(object));
         }
 
         public Task<object> GetAllNoonReports(object imo)

@@ -70,7 +70,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<TableAttribute>, SearchMultiCompaniesPagedRequest>("api/v1/SalesOrderAPI/GetEntityProjectByCoyAndCode", request, cancellationToken);
         }
 
-        public Task<EntProjectDetail> GetEntityProjectDetailsById(object projectId, CancellationToken cancellationToken)
+        public Task<EntProjectDetail> GetEntityProjectDetailsById(string projectId, CancellationToken cancellationToken)
         {
             return this.Get<EntProjectDetail>("api/v1/SalesOrderAPI/GetEntityProjectDetailsById?projectId={0}", cancellationToken, QueryString.Value(projectId));
         }
@@ -125,7 +125,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<Lookup>, SalesOrderRequest>("api/v1/SalesOrderAPI/GetSaleOrderLineDetails", request, cancellationToken);
         }
 
-        public Task<SalesOrderCustomerDetail> GetSalesOrderCustomerDetail(string coyId, object orderNo, CancellationToken cancellationToken)
+        public Task<SalesOrderCustomerDetail> GetSalesOrderCustomerDetail(string coyId, string orderNo, CancellationToken cancellationToken)
         {
             return this.Get<SalesOrderCustomerDetail>("api/v1/SalesOrderAPI/GetSalesOrderCustomerDetail?coyId={0}&orderNo={1}", cancellationToken, QueryString.Value(coyId), QueryString.Value(orderNo));
         }
@@ -140,7 +140,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<SalesOrderDetailResponse, SalesOrderRequest>("api/v1/SalesOrderAPI/GetSalesOrderDetails", request, cancellationToken);
         }
 
-        public Task<SalesOrderGeneralDetail> GetSalesOrderGeneralDetail(string coyId, object orderNumber, CancellationToken cancellationToken)
+        public Task<SalesOrderGeneralDetail> GetSalesOrderGeneralDetail(string coyId, string orderNumber, CancellationToken cancellationToken)
         {
             return this.Get<SalesOrderGeneralDetail>("api/v1/SalesOrderAPI/GetSalesOrderGeneralDetail?coyId={0}&orderNumber={1}", cancellationToken, QueryString.Value(coyId), QueryString.Value(orderNumber));
         }

@@ -179,7 +179,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/GetCompanyDocumentList", request, cancellationToken);
         }
 
-        public Task<CompanyEntityDetails> GetCompanyEntityDetails(object selectedSupplierId, CancellationToken cancellationToken)
+        public Task<CompanyEntityDetails> GetCompanyEntityDetails(string selectedSupplierId, CancellationToken cancellationToken)
         {
             return this.Get<CompanyEntityDetails>("api/v1/ShipsureMaintainerAPI/GetCompanyEntityDetails?selectedSupplierId={0}", cancellationToken, QueryString.Value(selectedSupplierId));
         }
@@ -204,7 +204,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/ShipsureMaintainerAPI/GetCompanyServiceAndClientsMapping?companyId={0}", cancellationToken, QueryString.Value(companyId));
         }
 
-        public Task<List<CompanyService>> GetCompanyServices(object companyId, CancellationToken cancellationToken = default)
+        public Task<List<CompanyService>> GetCompanyServices(string companyId, CancellationToken cancellationToken = default)
         {
             return this.Get<List<CompanyService>>("api/v1/ShipsureMaintainerAPI/GetCompanyServices?companyId={0}", cancellationToken, QueryString.Value(companyId));
         }

@@ -33,9 +33,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<int>("api/v1/SuperintendentDashboardAPI/GetActivitiesOverviewCountCrew?value={0}&isEnteringMgmt={1}&isLeftMgmt={2}&isLeavingMgmt={3}&selectedId={4}", QueryString.Value(value), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(selectedId));
         }
 
-        public Task<object> GetActivitiesOverviewCrew(object typeId, bool isEnteringMgmt = default, bool isLeftMgmt = default, bool isLeavingMgmt = default, string selectedId = null)
+        public Task<object> GetActivitiesOverviewCrew(object typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId)
         {
             return this.Get<object>("api/v1/SuperintendentDashboardAPI/GetActivitiesOverviewCrew?typeId={0}&isEnteringMgmt={1}&isLeftMgmt={2}&isLeavingMgmt={3}&selectedId={4}", QueryString.Value(typeId), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(selectedId));
+        }
+
+        public Task<object> GetActivitiesOverviewCrew(object typeId)
+        {
+            return this.GetActivitiesOverviewCrew(typeId, default(bool), default(bool), default(bool), default(string));
         }
 
         public Task<InspectionDashboardDetails> GetAllOverviewHseqInspections(string selectedVesselId)
@@ -168,9 +173,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<TORVALIXDetailSummary>>("api/v1/SuperintendentDashboardAPI/GetOfficeSafetyDashboardDetails?typeId={0}&isHighRiskTorvalixRequired={1}&isApprovalPendingTorvalixRequired={2}&isAllTorvalixRequired={3}&isEnteringMgmt={4}&isLeftMgmt={5}&isLeavingMgmt={6}&selectedFleetId={7}", QueryString.Value(typeId), QueryString.Value(isHighRiskTorvalixRequired), QueryString.Value(isApprovalPendingTorvalixRequired), QueryString.Value(isAllTorvalixRequired), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(selectedFleetId));
         }
 
-        public Task<List<PortPlanningDetails>> GetPortPlanningDetails(object typeId, bool isEnteringMgmt = default, bool isLeftMgmt = default, bool isLeavingMgmt = default, string selectedId = null)
+        public Task<List<PortPlanningDetails>> GetPortPlanningDetails(object typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId)
         {
             return this.Get<List<PortPlanningDetails>>("api/v1/SuperintendentDashboardAPI/GetPortPlanningDetails?typeId={0}&isEnteringMgmt={1}&isLeftMgmt={2}&isLeavingMgmt={3}&selectedId={4}", QueryString.Value(typeId), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(selectedId));
+        }
+
+        public Task<List<PortPlanningDetails>> GetPortPlanningDetails(object typeId)
+        {
+            return this.GetPortPlanningDetails(typeId, default(bool), default(bool), default(bool), default(string));
         }
 
         public Task<List<VesselOffHireDetails>> GetUnderperformanceFuelDetails(object value, bool value2, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, object identifier, object @null)

@@ -49,9 +49,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, EnvironmentORBPartBLogbookDetailRequest>(string.Format("api/v1/VesselENVMANAPI/ApproveEnvironmentalORBPartBLogbook?value={0}", QueryString.Value(value)), request, cancellationToken);
         }
 
-        public Task<UpdateResponse<Boolean>> ApproveEnvironmentalSewageLogbook(EnvironmentSewageLogbookDetailRequest request, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> ApproveEnvironmentalSewageLogbook(EnvironmentSewageLogbookDetailRequest request, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<Boolean>, EnvironmentSewageLogbookDetailRequest>(string.Format("api/v1/VesselENVMANAPI/ApproveEnvironmentalSewageLogbook?value={0}", QueryString.Value(value)), request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, EnvironmentSewageLogbookDetailRequest>(string.Format("api/v1/VesselENVMANAPI/ApproveEnvironmentalSewageLogbook?value={0}", QueryString.Value(value)), request, cancellationToken);
         }
 
         public Task<List<CategoriesDetail>> CheckEquipmentAlreadyHasODS(string componentId, CancellationToken cancellationToken)
@@ -194,9 +194,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<VesselNotificationResponse>, VesselDischargeDetailsRequest>("api/v1/VesselENVMANAPI/GetEnvironmentOverviewLogbookDetail", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<Boolean>> GetEnvironmentSewageLogbookReport(EnvironmentSewageLogbookRequest request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> GetEnvironmentSewageLogbookReport(EnvironmentSewageLogbookRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<Boolean>, EnvironmentSewageLogbookRequest>("api/v1/VesselENVMANAPI/GetEnvironmentSewageLogbookReport", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, EnvironmentSewageLogbookRequest>("api/v1/VesselENVMANAPI/GetEnvironmentSewageLogbookReport", request, cancellationToken);
         }
 
         public Task<List<EnvironmentVesselApplicableLogbookDetail>> GetEnvironmentVesselApplicableLogbookDetail(EnvironmentVesselApplicableLogbookDetailRequest request, CancellationToken cancellationToken)
@@ -369,7 +369,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselENVMANAPI/GetUserDefinedListLibrary", request, cancellationToken);
         }
 
-        public Task<object> GetUserDefinedListValues(object ellId, CancellationToken cancellationToken)
+        public Task<object> GetUserDefinedListValues(string ellId, CancellationToken cancellationToken)
         {
             return this.Get<object>("api/v1/VesselENVMANAPI/GetUserDefinedListValues?ellId={0}", cancellationToken, QueryString.Value(ellId));
         }
@@ -414,9 +414,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, EnvironmentORBPartBLogbookDetailRequest>(string.Format("api/v1/VesselENVMANAPI/ReopenEnvLogbookORBPartB?value={0}", QueryString.Value(value)), request, cancellationToken);
         }
 
-        public Task<UpdateResponse<Boolean>> ReopenEnvLogbookSewage(EnvironmentSewageLogbookDetailRequest request, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> ReopenEnvLogbookSewage(EnvironmentSewageLogbookDetailRequest request, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<Boolean>, EnvironmentSewageLogbookDetailRequest>(string.Format("api/v1/VesselENVMANAPI/ReopenEnvLogbookSewage?value={0}", QueryString.Value(value)), request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, EnvironmentSewageLogbookDetailRequest>(string.Format("api/v1/VesselENVMANAPI/ReopenEnvLogbookSewage?value={0}", QueryString.Value(value)), request, cancellationToken);
         }
 
         public Task<object> SaveAccidentallyOilDischargeTemplateDetails(AccidentallyOilDischargeDetailsResponse entity, bool value, CancellationToken cancellationToken)
@@ -549,9 +549,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, EnvironmentORBPartBLogbookDetailRequest>(string.Format("api/v1/VesselENVMANAPI/SignOffEnvironmentalORBPartBLogbook?value={0}", QueryString.Value(value)), request, cancellationToken);
         }
 
-        public Task<UpdateResponse<Boolean>> SignOffEnvironmentalSewageLogbook(EnvironmentSewageLogbookDetailRequest request, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SignOffEnvironmentalSewageLogbook(EnvironmentSewageLogbookDetailRequest request, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<Boolean>, EnvironmentSewageLogbookDetailRequest>(string.Format("api/v1/VesselENVMANAPI/SignOffEnvironmentalSewageLogbook?value={0}", QueryString.Value(value)), request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, EnvironmentSewageLogbookDetailRequest>(string.Format("api/v1/VesselENVMANAPI/SignOffEnvironmentalSewageLogbook?value={0}", QueryString.Value(value)), request, cancellationToken);
         }
 
         public Task<List<Lookup>> ValidateDischargeEventType(WasteROBTankDetailRequest request, CancellationToken cancellationToken)

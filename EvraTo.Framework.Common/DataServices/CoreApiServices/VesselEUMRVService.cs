@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
@@ -100,9 +99,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<UpdateResponse<bool>>("api/v1/VesselEUMRVAPI/GetMonitoringPlanFuelTank?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<List<ProcedureAnnexure>> GetProcedures(String vesselId, List<EumrvAttributeEnum> lookupCodes, CancellationToken cancellationToken)
+        public Task<List<ProcedureAnnexure>> GetProcedures(string vesselId, List<EumrvAttributeEnum> lookupCodes, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<ProcedureAnnexure>, object>("api/v1/VesselEUMRVAPI/GetProcedures", new { vesselId, lookupCodes }, cancellationToken);
+            return this.PostAsJSon<List<ProcedureAnnexure>, List<EumrvAttributeEnum>>(string.Format("api/v1/VesselEUMRVAPI/GetProcedures?vesselId={0}", QueryString.Value(vesselId)), lookupCodes, cancellationToken);
         }
 
         public Task<VerifierAndMonitoringMethods> GetVerifierAndMonitoringInfo(string vesselId, CancellationToken cancellationToken)

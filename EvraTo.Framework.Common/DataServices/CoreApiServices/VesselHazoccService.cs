@@ -304,9 +304,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<string>("api/v1/VesselHazoccAPI/GetIncidentSeverityDescription?potentialSeverity={0}", cancellationToken, QueryString.Value(potentialSeverity));
         }
 
-        public Task<List<Lookup>> GetIncidentSeverityLookups(object token, CancellationToken cancellationToken = default)
+        public Task<List<Lookup>> GetIncidentSeverityLookups(bool value, CancellationToken cancellationToken)
         {
-            return this.Get<List<Lookup>>("api/v1/VesselHazoccAPI/GetIncidentSeverityLookups?token={0}", cancellationToken, QueryString.Value(token));
+            return this.Get<List<Lookup>>("api/v1/VesselHazoccAPI/GetIncidentSeverityLookups?value={0}", cancellationToken, QueryString.Value(value));
+        }
+
+        public Task<List<Lookup>> GetIncidentSeverityLookups(CancellationToken cancellationToken)
+        {
+            return this.GetIncidentSeverityLookups(default(bool), cancellationToken);
         }
 
         public Task<List<Lookup>> GetIncidentStatCodes(object value, CancellationToken cancellationToken)

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
@@ -56,9 +55,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, ChangeJSAStatusRequest>("api/v1/VesselJSAAPI/ChangeJSAStatus", request, cancellationToken);
         }
 
-        public Task<String> CheckEpermitApplicableOnVessel(object request, CancellationToken cancellationToken)
+        public Task<string> CheckEpermitApplicableOnVessel(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<String, object>("api/v1/VesselJSAAPI/CheckEpermitApplicableOnVessel", request, cancellationToken);
+            return this.PostAsJSon<string, object>("api/v1/VesselJSAAPI/CheckEpermitApplicableOnVessel", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> DeleteJSA(object jobId, CancellationToken cancellationToken)

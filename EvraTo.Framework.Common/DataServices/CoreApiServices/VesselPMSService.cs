@@ -69,9 +69,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<LandingFormDetail>, LandingFormDetail>("api/v1/VesselPMSAPI/AddEditReceiveLandingFormDetail", entity, cancellationToken);
         }
 
-        public Task<UpdateResponse<Boolean>> ApproveMonthlyLubeOilReport(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> ApproveMonthlyLubeOilReport(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<Boolean>, object>("api/v1/VesselPMSAPI/ApproveMonthlyLubeOilReport", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/ApproveMonthlyLubeOilReport", entity, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> CalculateSparesConsumptionRate(object identifier, CancellationToken cancellationToken)
@@ -109,7 +109,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, BelvitoApiRequest>("api/v1/VesselPMSAPI/CheckAvailableMarketPlaceOffersForPort", request, cancellationToken);
         }
 
-        public Task<string> CheckCanExecuteDefectAction(object value, object dwoId, string vesselId, CancellationToken cancellationToken)
+        public Task<string> CheckCanExecuteDefectAction(string value, object dwoId, string vesselId, CancellationToken cancellationToken)
         {
             return this.Get<string>("api/v1/VesselPMSAPI/CheckCanExecuteDefectAction?value={0}&dwoId={1}&vesselId={2}", cancellationToken, QueryString.Value(value), QueryString.Value(dwoId), QueryString.Value(vesselId));
         }
@@ -574,7 +574,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<PPMAuditLogDetail>, object>("api/v1/VesselPMSAPI/GetLandingFormAuditLogDetail", request, cancellationToken);
         }
 
-        public Task<LandingFormDetail> GetLandingFormDetail(object vesselId, object lfdId, CancellationToken cancellationToken)
+        public Task<LandingFormDetail> GetLandingFormDetail(string vesselId, string lfdId, CancellationToken cancellationToken)
         {
             return this.Get<LandingFormDetail>("api/v1/VesselPMSAPI/GetLandingFormDetail?vesselId={0}&lfdId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(lfdId));
         }
@@ -1039,12 +1039,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<RescheduleActualDetails>("api/v1/VesselPMSAPI/GetWORescheduleActualDetails?workOrderId={0}", cancellationToken, QueryString.Value(workOrderId));
         }
 
-        public Task<WorkOrderHistoryDetail> GetWorkHistoryDetail(object workOrderHistoryId, CancellationToken cancellationToken)
+        public Task<WorkOrderHistoryDetail> GetWorkHistoryDetail(string workOrderHistoryId, CancellationToken cancellationToken)
         {
             return this.Get<WorkOrderHistoryDetail>("api/v1/VesselPMSAPI/GetWorkHistoryDetail?workOrderHistoryId={0}", cancellationToken, QueryString.Value(workOrderHistoryId));
         }
 
-        public Task<ReportWorkOrder> GetWorkOrdDetailForReportJob(object workOrderId, CancellationToken cancellationToken)
+        public Task<ReportWorkOrder> GetWorkOrdDetailForReportJob(string workOrderId, CancellationToken cancellationToken)
         {
             return this.Get<ReportWorkOrder>("api/v1/VesselPMSAPI/GetWorkOrdDetailForReportJob?workOrderId={0}", cancellationToken, QueryString.Value(workOrderId));
         }
@@ -1324,9 +1324,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, UpdateDefectCOCDetailsResponse>(string.Format("api/v1/VesselPMSAPI/UpdateDefectCOCDetails?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<String> UpdateHistoricalCounterReading(object entity, CancellationToken cancellationToken)
+        public Task<string> UpdateHistoricalCounterReading(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<String, object>("api/v1/VesselPMSAPI/UpdateHistoricalCounterReading", entity, cancellationToken);
+            return this.PostAsJSon<string, object>("api/v1/VesselPMSAPI/UpdateHistoricalCounterReading", entity, cancellationToken);
         }
 
         public Task<LandingFormDetail> UpdateLandingFormCompanyDetails(LandingFormCompanyDetailRequest request, CancellationToken cancellationToken)

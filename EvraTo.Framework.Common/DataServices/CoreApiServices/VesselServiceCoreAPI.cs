@@ -41,6 +41,7 @@ using EvraTo.DataServices.Shared.Contracts.Vessel;
 using EvraTo.DataServices.Shared.Contracts.Vessel.Marine.PMS;
 using EvraTo.DataServices.Shared.Datacontracts.Custom.Document;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
+using EvraTo.DataServices.Shared.Enumerations.VoyageReporting;
 using EvraTo.DataServices.Shared.Models.Common;
 using EvraTo.DataServices.Shared.QueryConfiguration;
 using EvraTo.Framework.AppUpdater.Helpers;
@@ -124,9 +125,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<AdvancedNotificationsResponse>>("api/v1/VesselAPI/ApproveAdvancedNotification?ennId={0}", cancellationToken, QueryString.Value(ennId));
         }
 
-        public Task<UpdateResponse<List<string>>> ApproveCrewMemberDetail(object approveHours, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<List<string>>> ApproveCrewMemberDetail(List<string> approveHours, bool value, CancellationToken cancellationToken)
         {
-            return this.Get<UpdateResponse<List<string>>>("api/v1/VesselAPI/ApproveCrewMemberDetail?approveHours={0}&value={1}", cancellationToken, QueryString.Value(approveHours), QueryString.Value(value));
+            return this.PostAsJSon<UpdateResponse<List<string>>, List<string>>(string.Format("api/v1/VesselAPI/ApproveCrewMemberDetail?value={0}", QueryString.Value(value)), approveHours, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> ApproveWasteDischarge(object request, CancellationToken cancellationToken)
@@ -279,7 +280,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<List<CrewMonthHistoryResponse>>, List<CrewMonthHistoryResponse>>(string.Format("api/v1/VesselAPI/CommitCrewDailyHours?value={0}", QueryString.Value(value)), dayComments, cancellationToken);
         }
 
-        public Task<UpdateResponse<SaveHoursDetail>> CommitCrewMonthHistory(SaveHoursDetail crewHorsDetailsList, object refetchParameter, CancellationToken cancellationToken)
+        public Task<UpdateResponse<SaveHoursDetail>> CommitCrewMonthHistory(SaveHoursDetail crewHorsDetailsList, bool refetchParameter, CancellationToken cancellationToken)
         {
             return this.PostAsJSon<UpdateResponse<SaveHoursDetail>, SaveHoursDetail>(string.Format("api/v1/VesselAPI/CommitCrewMonthHistory?refetchParameter={0}", QueryString.Value(refetchParameter)), crewHorsDetailsList, cancellationToken);
         }
@@ -594,9 +595,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<InspectionTemplateResponse>, InspectionTemplateInputRequest>("api/v1/VesselAPI/GetAvailableInspectionTemplateById", request, cancellationToken);
         }
 
-        public Task<List<InspectionTemplateResponse>> GetAvailableInspectionTemplates(object cancelToken, CancellationToken cancellationToken = default)
+        public Task<List<InspectionTemplateResponse>> GetAvailableInspectionTemplates(bool value, CancellationToken cancellationToken)
         {
-            return this.Get<List<InspectionTemplateResponse>>("api/v1/VesselAPI/GetAvailableInspectionTemplates?cancelToken={0}", cancellationToken, QueryString.Value(cancelToken));
+            return this.Get<List<InspectionTemplateResponse>>("api/v1/VesselAPI/GetAvailableInspectionTemplates?value={0}", cancellationToken, QueryString.Value(value));
+        }
+
+        public Task<List<InspectionTemplateResponse>> GetAvailableInspectionTemplates(CancellationToken cancellationToken)
+        {
+            return this.GetAvailableInspectionTemplates(default(bool), cancellationToken);
         }
 
         public Task<List<WorkOrderResceduleDetail>> GetAwaitingApprovalRescheduleList(string vesselId, CancellationToken cancellationToken)
@@ -754,9 +760,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<FleetDetail>, object>("api/v1/VesselAPI/GetClientFleets", request, cancellationToken);
         }
 
-        public Task<List<PendingDefectWorkOrderDetail>> GetCompletedDefectWorkOrder(object value, CancellationToken cancellationToken)
+        public Task<List<PendingDefectWorkOrderDetail>> GetCompletedDefectWorkOrder(UserMenuItem request, CancellationToken cancellationToken)
         {
-            return this.Get<List<PendingDefectWorkOrderDetail>>("api/v1/VesselAPI/GetCompletedDefectWorkOrder?value={0}", cancellationToken, QueryString.Value(value));
+            return this.PostAsJSon<List<PendingDefectWorkOrderDetail>, UserMenuItem>("api/v1/VesselAPI/GetCompletedDefectWorkOrder", request, cancellationToken);
         }
 
         public Task<List<ComponentHierarchyResponse>> GetComponentBreadcrumb(ComponentCategoryTreeRequest treeRequest, CancellationToken cancellationToken)
@@ -784,7 +790,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, RoundsScheduleTaskRequest>("api/v1/VesselAPI/GetComponentDetailForRoundJob", request, cancellationToken);
         }
 
-        public Task<ComponentSearchResponse> GetComponentHeaderDetails(object componentId, CancellationToken cancellationToken)
+        public Task<ComponentSearchResponse> GetComponentHeaderDetails(string componentId, CancellationToken cancellationToken)
         {
             return this.Get<ComponentSearchResponse>("api/v1/VesselAPI/GetComponentHeaderDetails?componentId={0}", cancellationToken, QueryString.Value(componentId));
         }
@@ -1059,7 +1065,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<DefectWorkOrderAttribute>, List<DefectAttribute>>("api/v1/VesselAPI/GetDefectWorkOrderAttribute", filterRequest, cancellationToken);
         }
 
-        public Task<DefectWorkOrder> GetDefectWorkOrderDetail(object dwoId, CancellationToken cancellationToken)
+        public Task<DefectWorkOrder> GetDefectWorkOrderDetail(string dwoId, CancellationToken cancellationToken)
         {
             return this.Get<DefectWorkOrder>("api/v1/VesselAPI/GetDefectWorkOrderDetail?dwoId={0}", cancellationToken, QueryString.Value(dwoId));
         }
@@ -1784,9 +1790,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<MoveSpareSearchResponse>>, CorePagedRequest<MoveSpareSearchRequest>>("api/v1/VesselAPI/GetInventoryForLocation", corePagedRequest, cancellationToken);
         }
 
-        public Task<InventoryLocationDetail> GetInventoryLocationById(String locationId, CancellationToken cancellationToken)
+        public Task<InventoryLocationDetail> GetInventoryLocationById(string locationId, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<InventoryLocationDetail, String>("api/v1/VesselAPI/GetInventoryLocationById", locationId, cancellationToken);
+            return this.Get<InventoryLocationDetail>("api/v1/VesselAPI/GetInventoryLocationById?locationId={0}", cancellationToken, QueryString.Value(locationId));
         }
 
         public Task<List<ComponentCategoryTreeResponse>> GetInventoryMasterSysAreaComponentTree(ComponentCategoryTreeRequest request, CancellationToken cancellationToken)
@@ -2349,7 +2355,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<PortInadequacyResponse>, object>("api/v1/VesselAPI/GetPortInadequacyRecords", entity, cancellationToken);
         }
 
-        public Task<List<PosActivityType>> GetPosActivityType(object portCall, CancellationToken cancellationToken)
+        public Task<List<PosActivityType>> GetPosActivityType(PosActivityTypeLookupCode portCall, CancellationToken cancellationToken)
         {
             return this.Get<List<PosActivityType>>("api/v1/VesselAPI/GetPosActivityType?portCall={0}", cancellationToken, QueryString.Value(portCall));
         }
@@ -2529,9 +2535,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<InspectionReportRatingDetail>, InspectionReportRatingRequest>("api/v1/VesselAPI/GetReportRatingList", request, cancellationToken);
         }
 
-        public Task<List<InspectionReportSummaryDetail>> GetReportSummaryList(InspectionReportRatingRequest request, CancellationToken cancellationToken)
+        public Task<List<InspectionReportSummaryDetail>> GetReportSummaryList(InspectionReportSummaryRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<InspectionReportSummaryDetail>, InspectionReportRatingRequest>("api/v1/VesselAPI/GetReportSummaryList", request, cancellationToken);
+            return this.PostAsJSon<List<InspectionReportSummaryDetail>, InspectionReportSummaryRequest>("api/v1/VesselAPI/GetReportSummaryList", request, cancellationToken);
         }
 
         public Task<List<ReportWorkdoneDetailList>> GetReportWorkDoneList(string vesselId, CancellationToken cancellationToken)
@@ -2584,9 +2590,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PMSRescheduleRulesResponse, object>("api/v1/VesselAPI/GetRescheduleWorkOrderRules", request, cancellationToken);
         }
 
-        public Task<List<PendingDefectWorkOrderDetail>> GetRescheduledDefectWorkOrder(object value, CancellationToken cancellationToken)
+        public Task<List<PendingDefectWorkOrderDetail>> GetRescheduledDefectWorkOrder(UserMenuItem request, CancellationToken cancellationToken)
         {
-            return this.Get<List<PendingDefectWorkOrderDetail>>("api/v1/VesselAPI/GetRescheduledDefectWorkOrder?value={0}", cancellationToken, QueryString.Value(value));
+            return this.PostAsJSon<List<PendingDefectWorkOrderDetail>, UserMenuItem>("api/v1/VesselAPI/GetRescheduledDefectWorkOrder", request, cancellationToken);
         }
 
         public Task<List<RiskAssessmentAreaLite>> GetRiskAssessmentAreas(string vesselId, CancellationToken cancellationToken)
@@ -2699,7 +2705,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetSectionImageDetail", request, cancellationToken);
         }
 
-        public Task<PortActivityDetails> GetSelectedPortCallDetail(object posId, CancellationToken cancellationToken)
+        public Task<PortActivityDetails> GetSelectedPortCallDetail(string posId, CancellationToken cancellationToken)
         {
             return this.Get<PortActivityDetails>("api/v1/VesselAPI/GetSelectedPortCallDetail?posId={0}", cancellationToken, QueryString.Value(posId));
         }
@@ -2734,7 +2740,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<SparePartDetail>("api/v1/VesselAPI/GetSparePartDetail?vivId={0}", cancellationToken, QueryString.Value(vivId));
         }
 
-        public Task<SparePartDetail> GetSparePartDetailLight(object vesselInventoryId, CancellationToken cancellationToken)
+        public Task<SparePartDetail> GetSparePartDetailLight(string vesselInventoryId, CancellationToken cancellationToken)
         {
             return this.Get<SparePartDetail>("api/v1/VesselAPI/GetSparePartDetailLight?vesselInventoryId={0}", cancellationToken, QueryString.Value(vesselInventoryId));
         }
@@ -2849,7 +2855,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<string>, GetSystemAreaForReportFormRequest>("api/v1/VesselAPI/GetSystemAreaForReportForm", request, cancellationToken);
         }
 
-        public Task<List<SystemAreaHierarchyResponse>> GetSystemAreaHierarchy(object systemAreaId, CancellationToken cancellationToken)
+        public Task<List<SystemAreaHierarchyResponse>> GetSystemAreaHierarchy(string systemAreaId, CancellationToken cancellationToken)
         {
             return this.Get<List<SystemAreaHierarchyResponse>>("api/v1/VesselAPI/GetSystemAreaHierarchy?systemAreaId={0}", cancellationToken, QueryString.Value(systemAreaId));
         }
@@ -3219,9 +3225,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<VesselCrewTabDetail>("api/v1/VesselAPI/GetVesselCrewTabDetail?id={0}", cancellationToken, QueryString.Value(id));
         }
 
-        public Task<List<VesselPosition>> GetVesselCurrentPositions(object @string, CancellationToken cancellationToken)
+        public Task<List<VesselPosition>> GetVesselCurrentPositions(string[] @string, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<VesselPosition>, object>("api/v1/VesselAPI/GetVesselCurrentPositions", @string, cancellationToken);
+            return this.PostAsJSon<List<VesselPosition>, string[]>("api/v1/VesselAPI/GetVesselCurrentPositions", @string, cancellationToken);
         }
 
         public Task<object> GetVesselDischargeDetailsPaged(CorePagedRequest<VesselDischargeDetailsRequest> corePageRequest, CancellationToken cancellationToken)
@@ -3269,7 +3275,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<GenericHazardsDetail>>("api/v1/VesselAPI/GetVesselHazardDetailList?ragId={0}", cancellationToken, QueryString.Value(ragId));
         }
 
-        public Task<VesselPreview> GetVesselHeaderDetail(object vesselId, CancellationToken cancellationToken)
+        public Task<VesselPreview> GetVesselHeaderDetail(string vesselId, CancellationToken cancellationToken)
         {
             return this.Get<VesselPreview>("api/v1/VesselAPI/GetVesselHeaderDetail?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
@@ -3289,9 +3295,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<VesselInspectionMenuItem>>, CorePagedRequest<InspectionsOverviewForVesselsRequest>>("api/v1/VesselAPI/GetVesselInspectionDetailList", request, cancellationToken);
         }
 
-        public Task<List<VesselInspectionOfficeReviewerDetail>> GetVesselInspectionOfficeReviewerDetail(String inspectionId, CancellationToken cancellationToken)
+        public Task<List<VesselInspectionOfficeReviewerDetail>> GetVesselInspectionOfficeReviewerDetail(string inspectionId, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<VesselInspectionOfficeReviewerDetail>, String>("api/v1/VesselAPI/GetVesselInspectionOfficeReviewerDetail", inspectionId, cancellationToken);
+            return this.Get<List<VesselInspectionOfficeReviewerDetail>>("api/v1/VesselAPI/GetVesselInspectionOfficeReviewerDetail?inspectionId={0}", cancellationToken, QueryString.Value(inspectionId));
         }
 
         public Task<PagedResponse<List<Lookup>>> GetVesselInventoryLocations(object pagedRequest, CancellationToken cancellationToken)
@@ -3379,7 +3385,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, GetVesselPositionListRequest>("api/v1/VesselAPI/GetVesselPositionList", request, cancellationToken);
         }
 
-        public Task<PortActivityDetails> GetVesselPreviewById(object vesselId, CancellationToken cancellationToken)
+        public Task<PortActivityDetails> GetVesselPreviewById(string vesselId, CancellationToken cancellationToken)
         {
             return this.Get<PortActivityDetails>("api/v1/VesselAPI/GetVesselPreviewById?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
@@ -3414,7 +3420,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<OnboardSeniorOfficer>, object>("api/v1/VesselAPI/GetVesselSeniorCrewInPeriod", request, cancellationToken);
         }
 
-        public Task<List<OnboardSeniorOfficer>> GetVesselSeniorOfficer(object vesselId, CancellationToken cancellationToken)
+        public Task<List<OnboardSeniorOfficer>> GetVesselSeniorOfficer(string vesselId, CancellationToken cancellationToken)
         {
             return this.Get<List<OnboardSeniorOfficer>>("api/v1/VesselAPI/GetVesselSeniorOfficer?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
@@ -3864,9 +3870,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<ChangeInDestination>, object>("api/v1/VesselAPI/SaveChangeInDestination", entity, cancellationToken);
         }
 
-        public Task<UpdateResponse<String>> SaveChangeOverHoursDetail(RENTEVIADetail renteviaDetail, CancellationToken cancellationToken)
+        public Task<UpdateResponse<string>> SaveChangeOverHoursDetail(RENTEVIADetail renteviaDetail, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<String>, RENTEVIADetail>("api/v1/VesselAPI/SaveChangeOverHoursDetail", renteviaDetail, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<string>, RENTEVIADetail>("api/v1/VesselAPI/SaveChangeOverHoursDetail", renteviaDetail, cancellationToken);
         }
 
         public Task<UpdateResponse<CharterCruiseDetail>> SaveCharterCruiseDetail(CharterCruiseDetail entity, bool value, CancellationToken cancellationToken)
@@ -3909,7 +3915,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<VesselCrewMember>, object>(string.Format("api/v1/VesselAPI/SaveCrewMemberDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<UpdateResponse<SaveHoursDetail>> SaveCrewMonthHistory(SaveHoursDetail crewHorsDetailsList, object refetchParameter, CancellationToken cancellationToken)
+        public Task<UpdateResponse<SaveHoursDetail>> SaveCrewMonthHistory(SaveHoursDetail crewHorsDetailsList, bool refetchParameter, CancellationToken cancellationToken)
         {
             return this.PostAsJSon<UpdateResponse<SaveHoursDetail>, SaveHoursDetail>(string.Format("api/v1/VesselAPI/SaveCrewMonthHistory?refetchParameter={0}", QueryString.Value(refetchParameter)), crewHorsDetailsList, cancellationToken);
         }
@@ -4149,9 +4155,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, SaveRiskAssessmentDetailRequest>("api/v1/VesselAPI/SaveRiskAssessmentDetail", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<List<SearchPartResponse>>> SaveSTSparePartDetail(RequiredSpareRequest request, object _cancelationToken, CancellationToken cancellationToken = default)
+        public Task<UpdateResponse<List<SearchPartResponse>>> SaveSTSparePartDetail(RequiredSpareRequest request, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<List<SearchPartResponse>>, RequiredSpareRequest>(string.Format("api/v1/VesselAPI/SaveSTSparePartDetail?_cancelationToken={0}", QueryString.Value(_cancelationToken)), request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<List<SearchPartResponse>>, RequiredSpareRequest>(string.Format("api/v1/VesselAPI/SaveSTSparePartDetail?value={0}", QueryString.Value(value)), request, cancellationToken);
+        }
+
+        public Task<UpdateResponse<List<SearchPartResponse>>> SaveSTSparePartDetail(RequiredSpareRequest request, CancellationToken cancellationToken)
+        {
+            return this.SaveSTSparePartDetail(request, default(bool), cancellationToken);
         }
 
         public Task<object> SaveSeaPassageActivity(object entity, bool value, CancellationToken cancellationToken)
@@ -4444,9 +4455,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<TransferManagementOfficeServiceRequest>, TransferManagementOfficeServiceRequest>(string.Format("api/v1/VesselAPI/TransferManagementOfficeService?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<UpdateResponse<List<string>>> UnapproveCrewMemberDetail(object unApproveHours, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<List<string>>> UnapproveCrewMemberDetail(List<string> unApproveHours, bool value, CancellationToken cancellationToken)
         {
-            return this.Get<UpdateResponse<List<string>>>("api/v1/VesselAPI/UnapproveCrewMemberDetail?unApproveHours={0}&value={1}", cancellationToken, QueryString.Value(unApproveHours), QueryString.Value(value));
+            return this.PostAsJSon<UpdateResponse<List<string>>, List<string>>(string.Format("api/v1/VesselAPI/UnapproveCrewMemberDetail?value={0}", QueryString.Value(value)), unApproveHours, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> UnmapReportForm(object request, CancellationToken cancellationToken)

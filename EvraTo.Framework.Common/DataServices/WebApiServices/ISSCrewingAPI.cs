@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
@@ -35,9 +34,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         Task<string> CopyComplianceTemplateDetails(object value, CancellationToken cancellationToken);
 
         /// <summary>
-        /// POST api/v1/SSCrewingAPI/FetchAirportDetails
+        /// GET api/v1/SSCrewingAPI/FetchAirportDetails
         /// </summary>
-        Task<List<AirportDetails>> FetchAirportDetails(String portId, CancellationToken cancellationToken);
+        Task<List<AirportDetails>> FetchAirportDetails(string portId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSCrewingAPI/FetchApsContributionGroupList

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
@@ -86,7 +85,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSFinanceAPI/CreateEntRecurringJournals
         /// </summary>
-        Task<String> CreateEntRecurringJournals(object recurringJournalsRequest, CancellationToken cancellationToken);
+        Task<string> CreateEntRecurringJournals(object recurringJournalsRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/DeleteConsolidatedVesselSalesInvoices
@@ -291,7 +290,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSFinanceAPI/GetEntSalesInvRoutingByCoyId
         /// </summary>
-        Task<object> GetEntSalesInvRoutingByCoyId(object supplierAccountingCompanyId, CancellationToken cancellationToken);
+        Task<object> GetEntSalesInvRoutingByCoyId(string supplierAccountingCompanyId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetEntSalesLedgerGroup

@@ -247,7 +247,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetLinkedBreakInPassageDetails
         /// </summary>
-        Task<UpdateResponse<bool>> GetLinkedBreakInPassageDetails(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> GetLinkedBreakInPassageDetails(VesModuleAssociationDetail request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetLinkedDefectWorkOrders
@@ -257,7 +257,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetLinkedEPermit
         /// </summary>
-        Task<List<LinkedEPermitDetailResponse>> GetLinkedEPermit(object request, CancellationToken cancellationToken);
+        Task<List<LinkedEPermitDetailResponse>> GetLinkedEPermit(LinkedEpermitDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineAPI/GetLinkedEPermitDetailsByEphId

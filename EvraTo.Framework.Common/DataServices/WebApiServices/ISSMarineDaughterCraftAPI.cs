@@ -71,7 +71,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSMarineDaughterCraftAPI/GetVesselHeaderCraftDetails
         /// </summary>
-        Task<VesselHeaderCraftDetailsResponse> GetVesselHeaderCraftDetails(object vesselId, CancellationToken cancellationToken);
+        Task<VesselHeaderCraftDetailsResponse> GetVesselHeaderCraftDetails(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineDaughterCraftAPI/GetVesselLookupForCraft

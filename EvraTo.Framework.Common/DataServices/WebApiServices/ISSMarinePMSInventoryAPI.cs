@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
@@ -15,9 +14,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
     public interface ISSMarinePMSInventoryAPI
     {
         /// <summary>
-        /// POST api/v1/SSMarinePMSInventoryAPI/GetInventoryConsumptionData
+        /// GET api/v1/SSMarinePMSInventoryAPI/GetInventoryConsumptionData
         /// </summary>
-        Task<List<InventoryConsumptionData>> GetInventoryConsumptionData(String vesselInventoryId);
+        Task<List<InventoryConsumptionData>> GetInventoryConsumptionData(string vesselInventoryId);
 
         /// <summary>
         /// POST api/v1/SSMarinePMSInventoryAPI/GetInventoryLocationGroupTree

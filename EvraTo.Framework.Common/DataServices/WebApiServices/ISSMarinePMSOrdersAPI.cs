@@ -49,7 +49,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSMarinePMSOrdersAPI/GetMeasurementUnitList
         /// </summary>
-        Task<List<Lookup>> GetMeasurementUnitList(CancellationToken cancellationToken, CancellationToken cancellationToken2 = default);
+        Task<List<Lookup>> GetMeasurementUnitList(object value, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/SSMarinePMSOrdersAPI/GetMeasurementUnitList
+        /// </summary>
+        Task<List<Lookup>> GetMeasurementUnitList(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarinePMSOrdersAPI/GetOrderLatestMemoMessageDetail

@@ -109,7 +109,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSSharedAPI/GetDepartmentList
         /// </summary>
-        Task<List<Lookup>> GetDepartmentList(DepartmentFilter deptFilter, object fetchDefaults, CancellationToken cancellationToken = default);
+        Task<List<Lookup>> GetDepartmentList(DepartmentFilter deptFilter, bool fetchDefaults, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSSharedAPI/GetDepartmentList
+        /// </summary>
+        Task<List<Lookup>> GetDepartmentList(DepartmentFilter deptFilter, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSSharedAPI/GetEmailTemplateById
@@ -284,7 +289,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSSharedAPI/SaveGlobalSettingsValue
         /// </summary>
-        Task<UpdateResponse<bool>> SaveGlobalSettingsValue(object changedSettings, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveGlobalSettingsValue(string changedSettings, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSSharedAPI/SaveModule

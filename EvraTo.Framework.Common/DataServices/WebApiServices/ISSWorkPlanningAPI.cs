@@ -34,7 +34,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSWorkPlanningAPI/CompleteWorkPlanningJob
         /// </summary>
-        Task<List<COWRelatedJobsDetailResponse>> CompleteWorkPlanningJob(CompleteWorkPlanningJobRequest request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> CompleteWorkPlanningJob(CompleteWorkPlanningJobRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSWorkPlanningAPI/DeleteCrewAuthorityMapping

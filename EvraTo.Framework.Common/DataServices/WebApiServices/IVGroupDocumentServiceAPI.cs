@@ -37,7 +37,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/VGroupDocumentAPI/DownloadDocument
         /// </summary>
-        Task<string> DownloadDocument(DownloadDocumentRequest request, object cancelToken, CancellationToken cancellationToken = default);
+        Task<string> DownloadDocument(DownloadDocumentRequest request, EvraTo.Framework.Common.Model.CustomQueueRequest request2, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/VGroupDocumentAPI/DownloadDocument
+        /// </summary>
+        Task<string> DownloadDocument(DownloadDocumentRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VGroupDocumentAPI/DownloadDocumentAsPDF
@@ -52,7 +57,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/VGroupDocumentAPI/DownloadInvoiceDocument
         /// </summary>
-        Task<string> DownloadInvoiceDocument(DownloadInvoiceDocumentRequest request, object cancelToken, CancellationToken cancellationToken = default);
+        Task<string> DownloadInvoiceDocument(DownloadInvoiceDocumentRequest request, EvraTo.Framework.Common.Model.CustomQueueRequest customQueueRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/VGroupDocumentAPI/DownloadInvoiceDocument
+        /// </summary>
+        Task<string> DownloadInvoiceDocument(DownloadInvoiceDocumentRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VGroupDocumentAPI/DownloadThumbnail
@@ -117,7 +127,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/VGroupDocumentAPI/UploadCloudDocument
         /// </summary>
-        Task<ApiCloudDocumentUploadResponse> UploadCloudDocument(CloudFileRequestNew cloudFileRequestNew, string invoiceDocumentId, object fileName, string documentDescription, bool requiredToSync, CloudEntityExtensionDetail extDetail, CancellationToken cancellationToken);
+        Task<ApiCloudDocumentUploadResponse> UploadCloudDocument(CloudFileRequestNew cloudFileRequestNew, string invoiceDocumentId, string fileName, string documentDescription, bool requiredToSync, CloudEntityExtensionDetail extDetail, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VGroupDocumentAPI/UploadCrewTemplate

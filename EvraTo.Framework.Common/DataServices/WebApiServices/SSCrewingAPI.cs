@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
@@ -42,9 +41,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<string>("api/v1/SSCrewingAPI/CopyComplianceTemplateDetails?value={0}", cancellationToken, QueryString.Value(value));
         }
 
-        public Task<List<AirportDetails>> FetchAirportDetails(String portId, CancellationToken cancellationToken)
+        public Task<List<AirportDetails>> FetchAirportDetails(string portId, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<AirportDetails>, String>("api/v1/SSCrewingAPI/FetchAirportDetails", portId, cancellationToken);
+            return this.Get<List<AirportDetails>>("api/v1/SSCrewingAPI/FetchAirportDetails?portId={0}", cancellationToken, QueryString.Value(portId));
         }
 
         public Task<List<Lookup>> FetchApsContributionGroupList(CancellationToken cancellationToken)

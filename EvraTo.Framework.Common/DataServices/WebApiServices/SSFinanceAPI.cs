@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
@@ -91,9 +90,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<string, object>("api/v1/SSFinanceAPI/CopyInterCoGLVoucherDocuments", new { request, tokenCopyDocs });
         }
 
-        public Task<String> CreateEntRecurringJournals(object recurringJournalsRequest, CancellationToken cancellationToken)
+        public Task<string> CreateEntRecurringJournals(object recurringJournalsRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<String, object>("api/v1/SSFinanceAPI/CreateEntRecurringJournals", recurringJournalsRequest, cancellationToken);
+            return this.PostAsJSon<string, object>("api/v1/SSFinanceAPI/CreateEntRecurringJournals", recurringJournalsRequest, cancellationToken);
         }
 
         public Task<UpdateResponse<List<string>>> DeleteConsolidatedVesselSalesInvoices(List<string> list, CancellationToken cancellationToken)
@@ -296,7 +295,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<PagedResponse<List<EntityRechargeRecoverySummaryResult>>, object>("api/v1/SSFinanceAPI/GetEntRechargeRecoverySummary", entRechargeRecoverySummeryRequest, cancellationToken);
         }
 
-        public Task<object> GetEntSalesInvRoutingByCoyId(object supplierAccountingCompanyId, CancellationToken cancellationToken)
+        public Task<object> GetEntSalesInvRoutingByCoyId(string supplierAccountingCompanyId, CancellationToken cancellationToken)
         {
             return this.Get<object>("api/v1/SSFinanceAPI/GetEntSalesInvRoutingByCoyId?supplierAccountingCompanyId={0}", cancellationToken, QueryString.Value(supplierAccountingCompanyId));
         }

@@ -252,9 +252,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<int, object>("api/v1/SSMarineAPI/GetLinkOrdersTotalCount", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> GetLinkedBreakInPassageDetails(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> GetLinkedBreakInPassageDetails(VesModuleAssociationDetail request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SSMarineAPI/GetLinkedBreakInPassageDetails", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, VesModuleAssociationDetail>("api/v1/SSMarineAPI/GetLinkedBreakInPassageDetails", request, cancellationToken);
         }
 
         public Task<List<LinkedDefectWorkOrderDetail>> GetLinkedDefectWorkOrders(LinkedModuleDetailRequest request, CancellationToken cancellationToken)
@@ -262,9 +262,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<List<LinkedDefectWorkOrderDetail>, LinkedModuleDetailRequest>("api/v1/SSMarineAPI/GetLinkedDefectWorkOrders", request, cancellationToken);
         }
 
-        public Task<List<LinkedEPermitDetailResponse>> GetLinkedEPermit(object request, CancellationToken cancellationToken)
+        public Task<List<LinkedEPermitDetailResponse>> GetLinkedEPermit(LinkedEpermitDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<LinkedEPermitDetailResponse>, object>("api/v1/SSMarineAPI/GetLinkedEPermit", request, cancellationToken);
+            return this.PostAsJSon<List<LinkedEPermitDetailResponse>, LinkedEpermitDetailRequest>("api/v1/SSMarineAPI/GetLinkedEPermit", request, cancellationToken);
         }
 
         public Task<LinkedEPermitDetails> GetLinkedEPermitDetailsByEphId(object ephId, string vesselId, CancellationToken cancellationToken)

@@ -76,7 +76,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<List<UnassignedVesselsResponse>>("api/v1/SSMarineDaughterCraftAPI/GetUnassignedVesselsList", cancellationToken);
         }
 
-        public Task<VesselHeaderCraftDetailsResponse> GetVesselHeaderCraftDetails(object vesselId, CancellationToken cancellationToken)
+        public Task<VesselHeaderCraftDetailsResponse> GetVesselHeaderCraftDetails(string vesselId, CancellationToken cancellationToken)
         {
             return this.Get<VesselHeaderCraftDetailsResponse>("api/v1/SSMarineDaughterCraftAPI/GetVesselHeaderCraftDetails?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }

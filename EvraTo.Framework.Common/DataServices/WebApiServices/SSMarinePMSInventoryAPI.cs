@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
@@ -22,9 +21,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         {
         }
 
-        public Task<List<InventoryConsumptionData>> GetInventoryConsumptionData(String vesselInventoryId)
+        public Task<List<InventoryConsumptionData>> GetInventoryConsumptionData(string vesselInventoryId)
         {
-            return this.PostAsJSon<List<InventoryConsumptionData>, String>("api/v1/SSMarinePMSInventoryAPI/GetInventoryConsumptionData", vesselInventoryId);
+            return this.Get<List<InventoryConsumptionData>>("api/v1/SSMarinePMSInventoryAPI/GetInventoryConsumptionData?vesselInventoryId={0}", QueryString.Value(vesselInventoryId));
         }
 
         public Task<List<LocationGroupTree>> GetInventoryLocationGroupTree(InventoryLocationGroupRequest request, CancellationToken cancellationToken = default)

@@ -54,9 +54,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<bool?>("api/v1/SSMarinePMSOrdersAPI/GetMarketPlaceFlagForVessel?coyId={0}&vesselId={1}", cancellationToken, QueryString.Value(coyId), QueryString.Value(vesselId));
         }
 
-        public Task<List<Lookup>> GetMeasurementUnitList(CancellationToken cancellationToken, CancellationToken cancellationToken2 = default)
+        public Task<List<Lookup>> GetMeasurementUnitList(object value, CancellationToken cancellationToken)
         {
-            return this.Get<List<Lookup>>("api/v1/SSMarinePMSOrdersAPI/GetMeasurementUnitList", cancellationToken);
+            return this.Get<List<Lookup>>("api/v1/SSMarinePMSOrdersAPI/GetMeasurementUnitList?value={0}", cancellationToken, QueryString.Value(value));
+        }
+
+        public Task<List<Lookup>> GetMeasurementUnitList(CancellationToken cancellationToken)
+        {
+            return this.GetMeasurementUnitList(default(object), cancellationToken);
         }
 
         public Task<OrderMemoDetail> GetOrderLatestMemoMessageDetail(OrderMemoDetailRequest request, CancellationToken cancellationToken)

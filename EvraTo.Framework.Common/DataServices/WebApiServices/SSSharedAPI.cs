@@ -114,9 +114,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<VesselUserMain>("api/v1/SSSharedAPI/GetCurrentVeselUser", cancellationToken);
         }
 
-        public Task<List<Lookup>> GetDepartmentList(DepartmentFilter deptFilter, object fetchDefaults, CancellationToken cancellationToken = default)
+        public Task<List<Lookup>> GetDepartmentList(DepartmentFilter deptFilter, bool fetchDefaults, CancellationToken cancellationToken)
         {
             return this.PostAsJSon<List<Lookup>, DepartmentFilter>(string.Format("api/v1/SSSharedAPI/GetDepartmentList?fetchDefaults={0}", QueryString.Value(fetchDefaults)), deptFilter, cancellationToken);
+        }
+
+        public Task<List<Lookup>> GetDepartmentList(DepartmentFilter deptFilter, CancellationToken cancellationToken)
+        {
+            return this.GetDepartmentList(deptFilter, default(bool), cancellationToken);
         }
 
         public Task<EmailTemplateDetail> GetEmailTemplateById(object value, CancellationToken cancellationToken)
@@ -289,7 +294,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<bool, object>("api/v1/SSSharedAPI/SaveControl", entity, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> SaveGlobalSettingsValue(object changedSettings, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveGlobalSettingsValue(string changedSettings, CancellationToken cancellationToken)
         {
             return this.Get<UpdateResponse<bool>>("api/v1/SSSharedAPI/SaveGlobalSettingsValue?changedSettings={0}", cancellationToken, QueryString.Value(changedSettings));
         }

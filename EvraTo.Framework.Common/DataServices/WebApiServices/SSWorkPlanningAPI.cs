@@ -39,9 +39,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<UpdateResponse<bool>, ChangePerformingAuthorityRequest>("api/v1/SSWorkPlanningAPI/ChangePerformingAuthority", request, cancellationToken);
         }
 
-        public Task<List<COWRelatedJobsDetailResponse>> CompleteWorkPlanningJob(CompleteWorkPlanningJobRequest request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> CompleteWorkPlanningJob(CompleteWorkPlanningJobRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<COWRelatedJobsDetailResponse>, CompleteWorkPlanningJobRequest>("api/v1/SSWorkPlanningAPI/CompleteWorkPlanningJob", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, CompleteWorkPlanningJobRequest>("api/v1/SSWorkPlanningAPI/CompleteWorkPlanningJob", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> DeleteCrewAuthorityMapping(object request, CancellationToken cancellationToken)

@@ -42,9 +42,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<string, object>(string.Format("api/v1/VGroupDocumentAPI/DownloadCrewTemplate?fileName={0}", QueryString.Value(fileName)), new { progressIndicator, customQueue }, cancellationToken);
         }
 
-        public Task<string> DownloadDocument(DownloadDocumentRequest request, object cancelToken, CancellationToken cancellationToken = default)
+        public Task<string> DownloadDocument(DownloadDocumentRequest request, CustomQueueRequest request2, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<string, object>("api/v1/VGroupDocumentAPI/DownloadDocument", new { request, cancelToken }, cancellationToken);
+            return this.PostAsJSon<string, object>("api/v1/VGroupDocumentAPI/DownloadDocument", new { request, request2 }, cancellationToken);
+        }
+
+        public Task<string> DownloadDocument(DownloadDocumentRequest request, CancellationToken cancellationToken)
+        {
+            return this.DownloadDocument(request, default(CustomQueueRequest), cancellationToken);
         }
 
         public Task<string> DownloadDocumentAsPDF(object request, CustomQueueRequest queueRequest, CancellationToken cancellationToken)
@@ -57,9 +62,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<string, DownloadDocumentRequest>(string.Format("api/v1/VGroupDocumentAPI/DownloadDocumentByMatchedId?value={0}", QueryString.Value(value)), request, cancellationToken);
         }
 
-        public Task<string> DownloadInvoiceDocument(DownloadInvoiceDocumentRequest request, object cancelToken, CancellationToken cancellationToken = default)
+        public Task<string> DownloadInvoiceDocument(DownloadInvoiceDocumentRequest request, CustomQueueRequest customQueueRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<string, object>("api/v1/VGroupDocumentAPI/DownloadInvoiceDocument", new { request, cancelToken }, cancellationToken);
+            return this.PostAsJSon<string, object>("api/v1/VGroupDocumentAPI/DownloadInvoiceDocument", new { request, customQueueRequest }, cancellationToken);
+        }
+
+        public Task<string> DownloadInvoiceDocument(DownloadInvoiceDocumentRequest request, CancellationToken cancellationToken)
+        {
+            return this.DownloadInvoiceDocument(request, default(CustomQueueRequest), cancellationToken);
         }
 
         public Task<ThumbnailDownloadResponse> DownloadThumbnail(ThumbnailDownloadRequestNew request, CancellationToken cancellationToken)
@@ -122,7 +132,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<bool, CloudFileRequestNew>("api/v1/VGroupDocumentAPI/UpdateCloudDocumentMetatdata", cloudFile, cancellationToken);
         }
 
-        public Task<ApiCloudDocumentUploadResponse> UploadCloudDocument(CloudFileRequestNew cloudFileRequestNew, string invoiceDocumentId, object fileName, string documentDescription, bool requiredToSync, CloudEntityExtensionDetail extDetail, CancellationToken cancellationToken)
+        public Task<ApiCloudDocumentUploadResponse> UploadCloudDocument(CloudFileRequestNew cloudFileRequestNew, string invoiceDocumentId, string fileName, string documentDescription, bool requiredToSync, CloudEntityExtensionDetail extDetail, CancellationToken cancellationToken)
         {
             return this.PostAsJSon<ApiCloudDocumentUploadResponse, object>(string.Format("api/v1/VGroupDocumentAPI/UploadCloudDocument?invoiceDocumentId={0}&fileName={1}&documentDescription={2}&requiredToSync={3}", QueryString.Value(invoiceDocumentId), QueryString.Value(fileName), QueryString.Value(documentDescription), QueryString.Value(requiredToSync)), new { cloudFileRequestNew, extDetail }, cancellationToken);
         }
