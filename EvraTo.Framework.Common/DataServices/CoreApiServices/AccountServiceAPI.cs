@@ -27,12 +27,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<AuxiliaryResponse>>, PagedRequest>(string.Format("api/v1/AccountAPI/GetCrewRankListForAuxPaged?searchText={0}", QueryString.Value(searchText)), request, cancellationToken);
         }
 
-        public Task<PagedResponse<List<AuxiliaryResponse>>> GetGeneralAuxListByTypePaged(PagedRequest request, string seasonal, object searchText, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<AuxiliaryResponse>>> GetGeneralAuxListByTypePaged(PagedRequest request, string seasonal, string searchText, CancellationToken cancellationToken)
         {
             return this.PostAsJSon<PagedResponse<List<AuxiliaryResponse>>, PagedRequest>(string.Format("api/v1/AccountAPI/GetGeneralAuxListByTypePaged?seasonal={0}&searchText={1}", QueryString.Value(seasonal), QueryString.Value(searchText)), request, cancellationToken);
         }
 
-        public Task<List<Lookup>> GetNationalityLookup(object searchText, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetNationalityLookup(string searchText, CancellationToken cancellationToken)
         {
             return this.Get<List<Lookup>>("api/v1/AccountAPI/GetNationalityLookup?searchText={0}", cancellationToken, QueryString.Value(searchText));
         }

@@ -351,7 +351,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<AccCompanyDetail>("api/v1/AccountsAPI/GetAccCompanySettingsById?accountingCompanyID={0}", cancellationToken, QueryString.Value(accountingCompanyID));
         }
 
-        public Task<object> GetAccSourceTypes(object isForEntityAccountingCompany, CancellationToken cancellationToken)
+        public Task<object> GetAccSourceTypes(bool isForEntityAccountingCompany, CancellationToken cancellationToken)
         {
             return this.Get<object>("api/v1/AccountsAPI/GetAccSourceTypes?isForEntityAccountingCompany={0}", cancellationToken, QueryString.Value(isForEntityAccountingCompany));
         }
@@ -476,9 +476,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/AccountsAPI/GetAuxiliaryDetailByGltId?gltId={0}", cancellationToken, QueryString.Value(gltId));
         }
 
-        public Task<AuxiliaryDetail> GetAuxiliaryDetails(object request, CancellationToken cancellationToken)
+        public Task<AuxiliaryDetail> GetAuxiliaryDetails(AuxiliaryDetail request, CancellationToken cancellationToken)
         {
-            return this.Get<AuxiliaryDetail>("api/v1/AccountsAPI/GetAuxiliaryDetails?request={0}", cancellationToken, QueryString.Value(request));
+            return this.PostAsJSon<AuxiliaryDetail, AuxiliaryDetail>("api/v1/AccountsAPI/GetAuxiliaryDetails", request, cancellationToken);
         }
 
         public Task<CrewAllotmentBankDetails> GetBankDetailByCoyIdAndAccID(GetBankDetailByCoyIdAndAccIDRequest request, CancellationToken cancellationToken)
@@ -626,9 +626,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/AccountsAPI/GetCurrenciesForLookup", cancellationToken);
         }
 
-        public Task<List<CmpCurrDetail>> GetCurrencyListForSupplier(object items, CancellationToken cancellationToken)
+        public Task<List<CmpCurrDetail>> GetCurrencyListForSupplier(List<string> items, CancellationToken cancellationToken)
         {
-            return this.Get<List<CmpCurrDetail>>("api/v1/AccountsAPI/GetCurrencyListForSupplier?items={0}", cancellationToken, QueryString.Value(items));
+            return this.PostAsJSon<List<CmpCurrDetail>, List<string>>("api/v1/AccountsAPI/GetCurrencyListForSupplier", items, cancellationToken);
         }
 
         public Task<object> GetCustGroupAccMappingList(object request, CancellationToken cancellationToken)

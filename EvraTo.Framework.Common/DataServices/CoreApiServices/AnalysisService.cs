@@ -37,7 +37,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 
         public Task<List<HazOccIncPoll>> GetHazOccAnalysisPollutionInfo(List<HazOccIncClass> incClasses)
         {
-            return this.PostAsJSon<List<HazOccIncPoll>, List<HazOccIncClass>>("api/v1/AnalysisAPI/GetHazOccAnalysisPollutionInfo", incClasses);
+            return this.PostAsJSon<List<HazOccIncPoll>, List<HazOccIncClass>>("api/v1/AnalysisAPI/GetHazOccAnalysisPollutionInfo", incClasses, CancellationToken.None);
         }
 
         public Task<List<PSCAnalBreakdown>> GetInspPSCAnalysisBreakdowns(CancellationToken cancellationToken, DateTime fromDate, DateTime toDate, string userId, string fltType, string value)

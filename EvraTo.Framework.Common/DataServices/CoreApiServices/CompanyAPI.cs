@@ -26,9 +26,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<CompanyDetailsResponse>, CompanyDetailsRequest>("api/v1/CompanyAPI/GetCompanyDetails", request, cancellationToken);
         }
 
-        public Task<object> GetCompanyDetailsByAuxCodes(object vesManagementDetailsLocal, CancellationToken cancellationToken)
+        public Task<object> GetCompanyDetailsByAuxCodes(List<string> vesManagementDetailsLocal, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CompanyAPI/GetCompanyDetailsByAuxCodes?vesManagementDetailsLocal={0}", cancellationToken, QueryString.Value(vesManagementDetailsLocal));
+            return this.PostAsJSon<object, List<string>>("api/v1/CompanyAPI/GetCompanyDetailsByAuxCodes", vesManagementDetailsLocal, cancellationToken);
         }
 
         public Task<List<CompanyAuxCodeDetailsResponse>> GetCompanyDetailsByCoyId(object vesselCoyId, CancellationToken cancellationToken)
@@ -41,9 +41,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<CompanyAuxDetailsV2>, CompanyDetailsByCoyIdRequestV2>("api/v1/CompanyAPI/GetCompanyDetailsByCoyIdV2", companyDetailsByCoyIdRequestV2, cancellationToken);
         }
 
-        public Task<List<CompanyServiceDetailsResponse>> GetCompanyServiceDetails(object companyDetailsResponses, CancellationToken cancellationToken)
+        public Task<List<CompanyServiceDetailsResponse>> GetCompanyServiceDetails(List<string> companyDetailsResponses, CancellationToken cancellationToken)
         {
-            return this.Get<List<CompanyServiceDetailsResponse>>("api/v1/CompanyAPI/GetCompanyServiceDetails?companyDetailsResponses={0}", cancellationToken, QueryString.Value(companyDetailsResponses));
+            return this.PostAsJSon<List<CompanyServiceDetailsResponse>, List<string>>("api/v1/CompanyAPI/GetCompanyServiceDetails", companyDetailsResponses, cancellationToken);
         }
 
         public Task<bool> GetOcrSettingDetails(CompanyOcrRequest companyOcrRequest, CancellationToken cancellationToken)

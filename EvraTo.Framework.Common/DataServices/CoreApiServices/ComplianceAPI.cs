@@ -19,9 +19,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<string> CopyTemplateDetails(object value, CancellationToken cancellationToken)
+        public Task<string> CopyTemplateDetails(ComplianceTemplateCopyRequest request, CancellationToken cancellationToken)
         {
-            return this.Get<string>("api/v1/ComplianceAPI/CopyTemplateDetails?value={0}", cancellationToken, QueryString.Value(value));
+            return this.PostAsJSon<string, ComplianceTemplateCopyRequest>("api/v1/ComplianceAPI/CopyTemplateDetails", request, cancellationToken);
         }
 
         public Task<List<RuleMasterResponse>> GetActiveRules(object isGrouped, bool value, CancellationToken cancellationToken)
@@ -39,7 +39,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<RuleMasterResponse>("api/v1/ComplianceAPI/GetComplianceRulesTypeCodes", cancellationToken);
         }
 
-        public Task<RuleMasterResponse> GetRuleTemplateUsage(object id, CancellationToken cancellationToken)
+        public Task<RuleMasterResponse> GetRuleTemplateUsage(int id, CancellationToken cancellationToken)
         {
             return this.Get<RuleMasterResponse>("api/v1/ComplianceAPI/GetRuleTemplateUsage?id={0}", cancellationToken, QueryString.Value(id));
         }

@@ -21,9 +21,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<List<CrewMasterDocumentDetailResponse>> GetCrewMasterDocumentDetail(object request, CancellationToken cancellationToken)
+        public Task<List<CrewMasterDocumentDetailResponse>> GetCrewMasterDocumentDetail(CrewMasterDocumentDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<CrewMasterDocumentDetailResponse>, object>("api/v1/CrewAPI/GetCrewMasterDocumentDetail", request, cancellationToken);
+            return this.PostAsJSon<List<CrewMasterDocumentDetailResponse>, CrewMasterDocumentDetailsRequest>("api/v1/CrewAPI/GetCrewMasterDocumentDetail", request, cancellationToken);
         }
 
         public Task<List<CrewPersonalDetailsResponse>> GetCrewPersonalDetails(CrewPersonalDetailsRequest request, CancellationToken cancellationToken)
@@ -36,9 +36,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/CrewAPI/GetCrewRankCategoryDetails", request, cancellationToken);
         }
 
-        public Task<List<CrewRanksDetailsResponse>> GetCrewRanks(object request, CancellationToken cancellationToken)
+        public Task<List<CrewRanksDetailsResponse>> GetCrewRanks(CrewRanksDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<CrewRanksDetailsResponse>, object>("api/v1/CrewAPI/GetCrewRanks", request, cancellationToken);
+            return this.PostAsJSon<List<CrewRanksDetailsResponse>, CrewRanksDetailsRequest>("api/v1/CrewAPI/GetCrewRanks", request, cancellationToken);
         }
 
         public Task<object> GetMasterCrewRanks(CrewRanksDetailsRequest request, CancellationToken cancellationToken)

@@ -74,7 +74,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<CrewAssignmentDetails>>("api/v1/CrewExpensesAPI/GetCrewExpenseHeaderDetailsByHeaderId?crewExpenseHeaderId={0}", cancellationToken, QueryString.Value(crewExpenseHeaderId));
         }
 
-        public Task<List<MappedAccountCodeDetailsResponse>> GetCrewExpenseLineDetailsByHeaderId(object expenseHeaderId, CancellationToken cancellationToken)
+        public Task<List<MappedAccountCodeDetailsResponse>> GetCrewExpenseLineDetailsByHeaderId(int expenseHeaderId, CancellationToken cancellationToken)
         {
             return this.Get<List<MappedAccountCodeDetailsResponse>>("api/v1/CrewExpensesAPI/GetCrewExpenseLineDetailsByHeaderId?expenseHeaderId={0}", cancellationToken, QueryString.Value(expenseHeaderId));
         }
@@ -114,7 +114,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/CrewExpensesAPI/GetExpenseStatus", cancellationToken);
         }
 
-        public Task<List<ExpensesAuditLogResponse>> GetExpensesAuditLogDetails(object sourceId, CancellationToken cancellationToken)
+        public Task<List<ExpensesAuditLogResponse>> GetExpensesAuditLogDetails(int sourceId, CancellationToken cancellationToken)
         {
             return this.Get<List<ExpensesAuditLogResponse>>("api/v1/CrewExpensesAPI/GetExpensesAuditLogDetails?sourceId={0}", cancellationToken, QueryString.Value(sourceId));
         }

@@ -58,9 +58,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<OnboardCrewPersonalDetails>("api/v1/CrewOnboardAPI/GetOnboardCrewPersonalDetails?crewId={0}", cancellationToken, QueryString.Value(crewId));
         }
 
-        public Task<OBCrewVesselSummary> GetOnboardPayrollHeaderDetails(object headerDetailsRequest, CancellationToken cancellationToken)
+        public Task<OBCrewVesselSummary> GetOnboardPayrollHeaderDetails(OnboardHeaderDetailsRequest headerDetailsRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<OBCrewVesselSummary, object>("api/v1/CrewOnboardAPI/GetOnboardPayrollHeaderDetails", headerDetailsRequest, cancellationToken);
+            return this.PostAsJSon<OBCrewVesselSummary, OnboardHeaderDetailsRequest>("api/v1/CrewOnboardAPI/GetOnboardPayrollHeaderDetails", headerDetailsRequest, cancellationToken);
         }
 
         public Task<UpdateResponse<OBTransaction>> OBSavePaymentTransaction(OBTransaction entity, CancellationToken cancellationToken)

@@ -66,7 +66,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 
         public Task<List<CrewPlanningPreview>> CheckCrewPlanningOverlap(CrewServicePlanned crewServicePlanned)
         {
-            return this.PostAsJSon<List<CrewPlanningPreview>, CrewServicePlanned>("api/v1/CrewingAPI/CheckCrewPlanningOverlap", crewServicePlanned);
+            return this.PostAsJSon<List<CrewPlanningPreview>, CrewServicePlanned>("api/v1/CrewingAPI/CheckCrewPlanningOverlap", crewServicePlanned, CancellationToken.None);
         }
 
         public Task<bool> CheckIfRelieverNotRequiredOnBerth(string berthId, CancellationToken cancellationToken)
@@ -79,7 +79,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/CrewingAPI/CheckPaysacleTmpltDescExists", request, cancellationToken);
         }
 
-        public Task<bool> CheckPrimaryDocExistsForType(object docId, CancellationToken cancellationToken)
+        public Task<bool> CheckPrimaryDocExistsForType(string docId, CancellationToken cancellationToken)
         {
             return this.Get<bool>("api/v1/CrewingAPI/CheckPrimaryDocExistsForType?docId={0}", cancellationToken, QueryString.Value(docId));
         }
@@ -104,7 +104,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/CrewingAPI/DeleteCrewAttributeValue?attributeValueId={0}", cancellationToken, QueryString.Value(attributeValueId));
         }
 
-        public Task<object> DeleteCrewBankAllotment(object allotmentId, CancellationToken cancellationToken)
+        public Task<object> DeleteCrewBankAllotment(string allotmentId, CancellationToken cancellationToken)
         {
             return this.Get<object>("api/v1/CrewingAPI/DeleteCrewBankAllotment?allotmentId={0}", cancellationToken, QueryString.Value(allotmentId));
         }
@@ -119,7 +119,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/CrewingAPI/DeleteCrewFormalWarning?formalWarningId={0}", cancellationToken, QueryString.Value(formalWarningId));
         }
 
-        public Task<bool> DeleteCrewMarlinsTestDetail(object marlinsId, CancellationToken cancellationToken)
+        public Task<bool> DeleteCrewMarlinsTestDetail(string marlinsId, CancellationToken cancellationToken)
         {
             return this.Get<bool>("api/v1/CrewingAPI/DeleteCrewMarlinsTestDetail?marlinsId={0}", cancellationToken, QueryString.Value(marlinsId));
         }
@@ -134,7 +134,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/CrewingAPI/DeleteTorvalixJobDetails?torvalixJobId={0}", cancellationToken, QueryString.Value(torvalixJobId));
         }
 
-        public Task<object> DeleteTravelDetail(object travelId, CancellationToken cancellationToken)
+        public Task<object> DeleteTravelDetail(string travelId, CancellationToken cancellationToken)
         {
             return this.Get<object>("api/v1/CrewingAPI/DeleteTravelDetail?travelId={0}", cancellationToken, QueryString.Value(travelId));
         }
@@ -454,7 +454,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<CrewPlanningPreview>, GetCrewPlanningShortDetailsRequest>("api/v1/CrewingAPI/GetCrewPlanningShortDetails", request, cancellationToken);
         }
 
-        public Task<List<Lookup>> GetCrewPoolByType(object planningCell, bool isPlanningCellRestrict, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetCrewPoolByType(CrewPoolType planningCell, bool isPlanningCellRestrict, CancellationToken cancellationToken)
         {
             return this.Get<List<Lookup>>("api/v1/CrewingAPI/GetCrewPoolByType?planningCell={0}&isPlanningCellRestrict={1}", cancellationToken, QueryString.Value(planningCell), QueryString.Value(isPlanningCellRestrict));
         }
@@ -464,7 +464,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<CrewPoolDetail>("api/v1/CrewingAPI/GetCrewPoolDetail?hobGroupDetailId={0}", cancellationToken, QueryString.Value(hobGroupDetailId));
         }
 
-        public Task<List<Lookup>> GetCrewPoolMembersByPoolID(object identifier, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetCrewPoolMembersByPoolID(string identifier, CancellationToken cancellationToken)
         {
             return this.Get<List<Lookup>>("api/v1/CrewingAPI/GetCrewPoolMembersByPoolID?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
@@ -744,7 +744,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<CrewMOOffSignerDetailResponse>>, object>("api/v1/CrewingAPI/GetMOOffsignerDetailsByPoolId", mOOffSeignerRequest, cancellationToken);
         }
 
-        public Task<List<MOOnshoreTypeSummary>> GetMOOnshoreTypeSummary(object identifier, CancellationToken cancellationToken)
+        public Task<List<MOOnshoreTypeSummary>> GetMOOnshoreTypeSummary(string identifier, CancellationToken cancellationToken)
         {
             return this.Get<List<MOOnshoreTypeSummary>>("api/v1/CrewingAPI/GetMOOnshoreTypeSummary?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
@@ -834,7 +834,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/CrewingAPI/GetMobilisationManagersByVesselId?vesId={0}", cancellationToken, QueryString.Value(vesId));
         }
 
-        public Task<MOPlanningSummary> GetMobilisationSummaryByCplId(object identifier, CancellationToken cancellationToken)
+        public Task<MOPlanningSummary> GetMobilisationSummaryByCplId(string identifier, CancellationToken cancellationToken)
         {
             return this.Get<MOPlanningSummary>("api/v1/CrewingAPI/GetMobilisationSummaryByCplId?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
@@ -1074,7 +1074,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/CrewingAPI/GetTorvalixJobDetailPaged", request, cancellationToken);
         }
 
-        public Task<List<CrewTrainingNeedDetail>> GetTrainingNeedListByCrewId(string onSignerCrewId, object allTrainings, CancellationToken cancellationToken)
+        public Task<List<CrewTrainingNeedDetail>> GetTrainingNeedListByCrewId(string onSignerCrewId, CrewTrainingNeedsFilter allTrainings, CancellationToken cancellationToken)
         {
             return this.Get<List<CrewTrainingNeedDetail>>("api/v1/CrewingAPI/GetTrainingNeedListByCrewId?onSignerCrewId={0}&allTrainings={1}", cancellationToken, QueryString.Value(onSignerCrewId), QueryString.Value(allTrainings));
         }
@@ -1294,9 +1294,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/CrewingAPI/SaveCrewGenericAppraisalDetail", entity, cancellationToken);
         }
 
-        public Task<object> SaveCrewInterviewDetail(CrewInterviewDetail entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<CrewInterviewDetail>> SaveCrewInterviewDetail(CrewInterviewDetail entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, CrewInterviewDetail>("api/v1/CrewingAPI/SaveCrewInterviewDetail", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<CrewInterviewDetail>, CrewInterviewDetail>("api/v1/CrewingAPI/SaveCrewInterviewDetail", entity, cancellationToken);
         }
 
         public Task<List<SaveCrewServicePlannedResponse>> SaveCrewLOIDetail(List<CrewAssignmentNotificationMain> listUpdateLoiDetailsRequest, bool value, CancellationToken cancellationToken)
@@ -1364,9 +1364,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<string>, object>("api/v1/CrewingAPI/SaveCrewServiceDetail", entity, cancellationToken);
         }
 
-        public Task<object> SaveCrewServiceEvent(object crewServiceEventMain, CancellationToken cancellationToken)
+        public Task<object> SaveCrewServiceEvent(CrewServiceEventMain crewServiceEventMain, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/SaveCrewServiceEvent?crewServiceEventMain={0}", cancellationToken, QueryString.Value(crewServiceEventMain));
+            return this.PostAsJSon<object, CrewServiceEventMain>("api/v1/CrewingAPI/SaveCrewServiceEvent", crewServiceEventMain, cancellationToken);
         }
 
         public Task<UpdateCrewServiceDetailResponse> SaveCrewServiceNotes(SaveCrewServiceNotesRequest request, CancellationToken cancellationToken)
@@ -1494,9 +1494,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, CrewReliefRuleTemplateResponse>("api/v1/CrewingAPI/SaveReliefRuleTemplateDetails", entity, cancellationToken);
         }
 
-        public Task<bool> SaveRunOptimiserDefaultValueDetails(object defaultValueDetails, CancellationToken cancellationToken)
+        public Task<bool> SaveRunOptimiserDefaultValueDetails(List<RunOptimiserDefaultValueDetail> defaultValueDetails, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/CrewingAPI/SaveRunOptimiserDefaultValueDetails", defaultValueDetails, cancellationToken);
+            return this.PostAsJSon<bool, List<RunOptimiserDefaultValueDetail>>("api/v1/CrewingAPI/SaveRunOptimiserDefaultValueDetails", defaultValueDetails, cancellationToken);
         }
 
         public Task<bool> SaveSeniorityBandingDetails(object request, CancellationToken cancellationToken)

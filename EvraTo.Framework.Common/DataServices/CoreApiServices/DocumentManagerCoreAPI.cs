@@ -46,7 +46,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, SearchedDocumentDetailRequest>("api/v1/DocumentManagerAPI/GetSearchedDocumentDetails", request, cancellationToken);
         }
 
-        public Task<string> GetWebAddressByDatId(object datId, CancellationToken cancellationToken)
+        public Task<string> GetWebAddressByDatId(string datId, CancellationToken cancellationToken)
         {
             return this.Get<string>("api/v1/DocumentManagerAPI/GetWebAddressByDatId?datId={0}", cancellationToken, QueryString.Value(datId));
         }

@@ -32,17 +32,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<CloudDocumentDeleteResponse, CloudDocumentDeleteRequest>("api/v1/DocumentAPI/DeleteCloudEntityDocument", request, cancellationToken);
         }
 
-        public Task<string> DownloadCloudDocument(string ettId, string datId, object category, ProgressIndicator progress, CancellationToken cancellationToken)
+        public Task<string> DownloadCloudDocument(string ettId, string datId, DocumentCategory category, ProgressIndicator progress, CancellationToken cancellationToken)
         {
             return this.PostAsJSon<string, ProgressIndicator>(string.Format("api/v1/DocumentAPI/DownloadCloudDocument?ettId={0}&datId={1}&category={2}", QueryString.Value(ettId), QueryString.Value(datId), QueryString.Value(category)), progress, cancellationToken);
         }
 
         public Task<object> DownloadDocumentsFromCloud(object documentDownloadParameters)
         {
-            return this.PostAsJSon<object, object>("api/v1/DocumentAPI/DownloadDocumentsFromCloud", documentDownloadParameters);
+            return this.PostAsJSon<object, object>("api/v1/DocumentAPI/DownloadDocumentsFromCloud", documentDownloadParameters, CancellationToken.None);
         }
 
-        public Task<string> DownloadMOCCloudDocument(object ettId, object datId, DocumentCategory documentCategory, ProgressIndicator progressIndicator, CancellationToken cancellationToken, CustomQueueRequest request)
+        public Task<string> DownloadMOCCloudDocument(string ettId, string datId, DocumentCategory documentCategory, ProgressIndicator progressIndicator, CancellationToken cancellationToken, CustomQueueRequest request)
         {
             return this.PostAsJSon<string, object>(string.Format("api/v1/DocumentAPI/DownloadMOCCloudDocument?ettId={0}&datId={1}&documentCategory={2}", QueryString.Value(ettId), QueryString.Value(datId), QueryString.Value(documentCategory)), new { progressIndicator, request }, cancellationToken);
         }
@@ -67,12 +67,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<ImageSource, CloudDocumentDownloadRequest>("api/v1/DocumentAPI/GetCloudImageEntityDocument", request, cancellationToken);
         }
 
-        public Task<string> GetCompanyDocument(string ettId, object value, object progress, CancellationToken cancellationToken)
+        public Task<string> GetCompanyDocument(string ettId, string value, object progress, CancellationToken cancellationToken)
         {
             return this.Get<string>("api/v1/DocumentAPI/GetCompanyDocument?ettId={0}&value={1}&progress={2}", cancellationToken, QueryString.Value(ettId), QueryString.Value(value), QueryString.Value(progress));
         }
 
-        public Task<string> GetDefectWorkOrderDocument(object value, string dwdId, ProgressIndicator progress, CancellationToken cancellationToken)
+        public Task<string> GetDefectWorkOrderDocument(string value, string dwdId, ProgressIndicator progress, CancellationToken cancellationToken)
         {
             return this.PostAsJSon<string, ProgressIndicator>(string.Format("api/v1/DocumentAPI/GetDefectWorkOrderDocument?value={0}&dwdId={1}", QueryString.Value(value), QueryString.Value(dwdId)), progress, cancellationToken);
         }
@@ -94,7 +94,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 
         public Task<string> ProcessDocumentDownload(ShipSureDocumentDownloadResponse response, ProgressIndicator progressIndicator, CustomQueueRequest request)
         {
-            return this.PostAsJSon<string, object>("api/v1/DocumentAPI/ProcessDocumentDownload", new { response, progressIndicator, request });
+            return this.PostAsJSon<string, object>("api/v1/DocumentAPI/ProcessDocumentDownload", new { response, progressIndicator, request }, CancellationToken.None);
         }
 
         public Task<bool> UploadCompanyMaintainerLogo(string companyId, string logoFilePath, object value, object progressBar, CancellationToken cancellationToken)

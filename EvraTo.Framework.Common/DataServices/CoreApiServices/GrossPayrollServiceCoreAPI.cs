@@ -134,12 +134,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<string>("api/v1/GrossPayrollAPI/ExportPayrollBulkAdjustmentMultiTypeTemplateBatch_MV?payId={0}", cancellationToken, QueryString.Value(payId));
         }
 
-        public Task<string> ExportPayrollBulkAdjustmentTemplateBatch(string payId, object payScaleItemId, CancellationToken cancellationToken)
+        public Task<string> ExportPayrollBulkAdjustmentTemplateBatch(string payId, string payScaleItemId, CancellationToken cancellationToken)
         {
             return this.Get<string>("api/v1/GrossPayrollAPI/ExportPayrollBulkAdjustmentTemplateBatch?payId={0}&payScaleItemId={1}", cancellationToken, QueryString.Value(payId), QueryString.Value(payScaleItemId));
         }
 
-        public Task<string> ExportPayrollBulkAdjustmentTemplateBatch_MV(string payId, object payScaleItemId, CancellationToken cancellationToken)
+        public Task<string> ExportPayrollBulkAdjustmentTemplateBatch_MV(string payId, string payScaleItemId, CancellationToken cancellationToken)
         {
             return this.Get<string>("api/v1/GrossPayrollAPI/ExportPayrollBulkAdjustmentTemplateBatch_MV?payId={0}&payScaleItemId={1}", cancellationToken, QueryString.Value(payId), QueryString.Value(payScaleItemId));
         }
@@ -229,7 +229,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/GrossPayrollAPI/GetActivityScheduleTemplate", cancellationToken);
         }
 
-        public Task<List<Lookup>> GetAdjustmentPayscaleItems(object empty, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetAdjustmentPayscaleItems(string empty, CancellationToken cancellationToken)
         {
             return this.Get<List<Lookup>>("api/v1/GrossPayrollAPI/GetAdjustmentPayscaleItems?empty={0}", cancellationToken, QueryString.Value(empty));
         }
@@ -294,7 +294,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<ChartDetailAccountResponse>>, CorePagedRequest<ChartDetailAccountRequest>>("api/v1/GrossPayrollAPI/GetChartDetailAccountListPaged", request, cancellationToken);
         }
 
-        public Task<List<ClientAccumulatorMappingDetail>> GetClientAccumulatorMappingById(object clientId, CancellationToken cancellationToken)
+        public Task<List<ClientAccumulatorMappingDetail>> GetClientAccumulatorMappingById(string clientId, CancellationToken cancellationToken)
         {
             return this.Get<List<ClientAccumulatorMappingDetail>>("api/v1/GrossPayrollAPI/GetClientAccumulatorMappingById?clientId={0}", cancellationToken, QueryString.Value(clientId));
         }
@@ -549,7 +549,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<CrewTimesheetPayscaleDetail>, object>("api/v1/GrossPayrollAPI/GetDynamicTimesheetPayscale", request, cancellationToken);
         }
 
-        public Task<List<PayRollPayScaleItemDetail>> GetEarningsAndContributionByWagescaleId(object wagescaleId, CancellationToken cancellationToken)
+        public Task<List<PayRollPayScaleItemDetail>> GetEarningsAndContributionByWagescaleId(string wagescaleId, CancellationToken cancellationToken)
         {
             return this.Get<List<PayRollPayScaleItemDetail>>("api/v1/GrossPayrollAPI/GetEarningsAndContributionByWagescaleId?wagescaleId={0}", cancellationToken, QueryString.Value(wagescaleId));
         }
@@ -664,7 +664,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<NonApprovedCrewDetailResponse>, List<string>>(string.Format("api/v1/GrossPayrollAPI/GetNonApprovedCrewDetails?payId={0}", QueryString.Value(payId)), crewList, cancellationToken);
         }
 
-        public Task<List<Lookup>> GetObAttributeType(object transactionType, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetObAttributeType(OnboardAttributeLookupCode transactionType, CancellationToken cancellationToken)
         {
             return this.Get<List<Lookup>>("api/v1/GrossPayrollAPI/GetObAttributeType?transactionType={0}", cancellationToken, QueryString.Value(transactionType));
         }
@@ -674,7 +674,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<OffSignerCrewDetailResponse>>, CorePagedRequest<PayrollSummaryRequest>>("api/v1/GrossPayrollAPI/GetOffSignerCrewListPaged", searchRequest, cancellationToken);
         }
 
-        public Task<List<OnboardTransactionDetails>> GetOnboardTransactionsList(PayrollMenuHierarchyItem selectedMenu, object selectedMonth, PayrollOBTransactionStatus? selectedTransactionStatus, CancellationToken cancellationToken)
+        public Task<List<OnboardTransactionDetails>> GetOnboardTransactionsList(PayrollMenuHierarchyItem selectedMenu, DateTime selectedMonth, PayrollOBTransactionStatus? selectedTransactionStatus, CancellationToken cancellationToken)
         {
             return this.PostAsJSon<List<OnboardTransactionDetails>, PayrollMenuHierarchyItem>(string.Format("api/v1/GrossPayrollAPI/GetOnboardTransactionsList?selectedMonth={0}&selectedTransactionStatus={1}", QueryString.Value(selectedMonth), QueryString.Value(selectedTransactionStatus)), selectedMenu, cancellationToken);
         }
@@ -704,7 +704,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, PayrollMenuHierarchyItem>(string.Format("api/v1/GrossPayrollAPI/GetOverallPayCenterAllotmentCount?selectedMonth={0}", QueryString.Value(selectedMonth)), selectedMenu, cancellationToken);
         }
 
-        public Task<object> GetOverallPayCenterAllotmentDetails(PagedRequest request, PayrollMenuHierarchyItem payrollMenuHierarchyItem, object fromDate, string fundRequestStatus, CancellationToken cancellationToken)
+        public Task<object> GetOverallPayCenterAllotmentDetails(PagedRequest request, PayrollMenuHierarchyItem payrollMenuHierarchyItem, DateTime? fromDate, string fundRequestStatus, CancellationToken cancellationToken)
         {
             return this.PostAsJSon<object, object>(string.Format("api/v1/GrossPayrollAPI/GetOverallPayCenterAllotmentDetails?fromDate={0}&fundRequestStatus={1}", QueryString.Value(fromDate), QueryString.Value(fundRequestStatus)), new { request, payrollMenuHierarchyItem }, cancellationToken);
         }
@@ -719,7 +719,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, PayrollMenuHierarchyItem>(string.Format("api/v1/GrossPayrollAPI/GetOverallShipManOfficeAllotmentCount?selectedMonth={0}", QueryString.Value(selectedMonth)), selectedMenu, cancellationToken);
         }
 
-        public Task<object> GetOverallShipManOfficeAllotmentDetails(PagedRequest request, PayrollMenuHierarchyItem payrollMenuHierarchyItem, object fromDate, DashboardAllotmentStatusTracker allotmentStage, CancellationToken cancellationToken)
+        public Task<object> GetOverallShipManOfficeAllotmentDetails(PagedRequest request, PayrollMenuHierarchyItem payrollMenuHierarchyItem, DateTime? fromDate, DashboardAllotmentStatusTracker allotmentStage, CancellationToken cancellationToken)
         {
             return this.PostAsJSon<object, object>(string.Format("api/v1/GrossPayrollAPI/GetOverallShipManOfficeAllotmentDetails?fromDate={0}&allotmentStage={1}", QueryString.Value(fromDate), QueryString.Value(allotmentStage)), new { request, payrollMenuHierarchyItem }, cancellationToken);
         }
@@ -919,9 +919,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<PayrollExportTemplateDetail>>("api/v1/GrossPayrollAPI/GetPayrollExportTemplateDetails?exportTemplateType={0}", cancellationToken, QueryString.Value(exportTemplateType));
         }
 
-        public Task<List<PayrollMenuHierarchyItem>> GetPayrollMenuTree(object entity, CancellationToken cancellationToken)
+        public Task<List<PayrollMenuHierarchyItem>> GetPayrollMenuTree(PayrollMenuHierarchyItem entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<PayrollMenuHierarchyItem>, object>("api/v1/GrossPayrollAPI/GetPayrollMenuTree", entity, cancellationToken);
+            return this.PostAsJSon<List<PayrollMenuHierarchyItem>, PayrollMenuHierarchyItem>("api/v1/GrossPayrollAPI/GetPayrollMenuTree", entity, cancellationToken);
         }
 
         public Task<PagedResponse<List<PayrollSummaryResponse>>> GetPayrollOnboardPendingTransactionPaged(CorePagedRequest<PayrollSummaryRequest> request, CancellationToken cancellationToken)
@@ -929,7 +929,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<PayrollSummaryResponse>>, CorePagedRequest<PayrollSummaryRequest>>("api/v1/GrossPayrollAPI/GetPayrollOnboardPendingTransactionPaged", request, cancellationToken);
         }
 
-        public Task<List<PayrollPeriodHeader>> GetPayrollPeriodHeader(string clientId, object year, CancellationToken cancellationToken)
+        public Task<List<PayrollPeriodHeader>> GetPayrollPeriodHeader(string clientId, int year, CancellationToken cancellationToken)
         {
             return this.Get<List<PayrollPeriodHeader>>("api/v1/GrossPayrollAPI/GetPayrollPeriodHeader?clientId={0}&year={1}", cancellationToken, QueryString.Value(clientId), QueryString.Value(year));
         }
@@ -1034,7 +1034,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/GrossPayrollAPI/GetPreviewPayslipHeader?payId={0}", cancellationToken, QueryString.Value(payId));
         }
 
-        public Task<List<Lookup>> GetPrlAttributeDefinition(object payScaleItemAvailableAttributes, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetPrlAttributeDefinition(PrlAttributeDefTableName payScaleItemAvailableAttributes, CancellationToken cancellationToken)
         {
             return this.Get<List<Lookup>>("api/v1/GrossPayrollAPI/GetPrlAttributeDefinition?payScaleItemAvailableAttributes={0}", cancellationToken, QueryString.Value(payScaleItemAvailableAttributes));
         }
@@ -1054,7 +1054,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<PayrollCrewSummaryResponse>, PayrollSummaryRequest_NS>("api/v1/GrossPayrollAPI/GetProcessedPayrollCrewSummaryList", request, cancellationToken);
         }
 
-        public Task<object> GetScheduleActivitiesDetail(object activityScheduleTemplateId, CancellationToken cancellationToken)
+        public Task<object> GetScheduleActivitiesDetail(string activityScheduleTemplateId, CancellationToken cancellationToken)
         {
             return this.Get<object>("api/v1/GrossPayrollAPI/GetScheduleActivitiesDetail?activityScheduleTemplateId={0}", cancellationToken, QueryString.Value(activityScheduleTemplateId));
         }
@@ -1089,7 +1089,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/GrossPayrollAPI/GetTimesheetApprovalPendingSummary?searchRequst={0}", cancellationToken, QueryString.Value(searchRequst));
         }
 
-        public Task<List<TimesheetTrackerMissingCrewDetails>> GetTimesheetTrackerMissingCrew(object ptkId, CancellationToken cancellationToken)
+        public Task<List<TimesheetTrackerMissingCrewDetails>> GetTimesheetTrackerMissingCrew(string ptkId, CancellationToken cancellationToken)
         {
             return this.Get<List<TimesheetTrackerMissingCrewDetails>>("api/v1/GrossPayrollAPI/GetTimesheetTrackerMissingCrew?ptkId={0}", cancellationToken, QueryString.Value(ptkId));
         }
@@ -1109,17 +1109,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/GrossPayrollAPI/GetTravelPayLookupList", cancellationToken);
         }
 
-        public Task<List<PayrollCrewTransactionDetail>> GetVesEarningDeductionSummary(object payPeriodId, CancellationToken cancellationToken)
+        public Task<List<PayrollCrewTransactionDetail>> GetVesEarningDeductionSummary(string payPeriodId, CancellationToken cancellationToken)
         {
             return this.Get<List<PayrollCrewTransactionDetail>>("api/v1/GrossPayrollAPI/GetVesEarningDeductionSummary?payPeriodId={0}", cancellationToken, QueryString.Value(payPeriodId));
         }
 
-        public Task<VesselManagementDetailForClient> GetVesselDetailForClientSetup(object vesselManagementId, CancellationToken cancellationToken)
+        public Task<VesselManagementDetailForClient> GetVesselDetailForClientSetup(string vesselManagementId, CancellationToken cancellationToken)
         {
             return this.Get<VesselManagementDetailForClient>("api/v1/GrossPayrollAPI/GetVesselDetailForClientSetup?vesselManagementId={0}", cancellationToken, QueryString.Value(vesselManagementId));
         }
 
-        public Task<object> GetVesselDetailsByClientId(object clientIdentifier, CancellationToken cancellationToken)
+        public Task<object> GetVesselDetailsByClientId(string clientIdentifier, CancellationToken cancellationToken)
         {
             return this.Get<object>("api/v1/GrossPayrollAPI/GetVesselDetailsByClientId?clientIdentifier={0}", cancellationToken, QueryString.Value(clientIdentifier));
         }
@@ -1254,7 +1254,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, List<string>>("api/v1/GrossPayrollAPI/RollBackCrewByTranHeaderIds_MV", offsignerPPCIds, cancellationToken);
         }
 
-        public Task<List<CrewTimesheetTrackerDetails>> RollbackTimesheet(object ptkId, CancellationToken cancellationToken)
+        public Task<List<CrewTimesheetTrackerDetails>> RollbackTimesheet(string ptkId, CancellationToken cancellationToken)
         {
             return this.Get<List<CrewTimesheetTrackerDetails>>("api/v1/GrossPayrollAPI/RollbackTimesheet?ptkId={0}", cancellationToken, QueryString.Value(ptkId));
         }
@@ -1339,7 +1339,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, ExtraCrewAdjustmentDetails>("api/v1/GrossPayrollAPI/SaveExtraCrewInputs_MV", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> SaveExtraCrewStaticInputs_MV(object crewList, object clientIdentifier, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveExtraCrewStaticInputs_MV(object crewList, string clientIdentifier, CancellationToken cancellationToken)
         {
             return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/GrossPayrollAPI/SaveExtraCrewStaticInputs_MV?clientIdentifier={0}", QueryString.Value(clientIdentifier)), crewList, cancellationToken);
         }
@@ -1369,12 +1369,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>(string.Format("api/v1/GrossPayrollAPI/SavePayCenterDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> SavePayrollStaticInputs(object crewList, object clientIdentifier, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SavePayrollStaticInputs(object crewList, string clientIdentifier, CancellationToken cancellationToken)
         {
             return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/GrossPayrollAPI/SavePayrollStaticInputs?clientIdentifier={0}", QueryString.Value(clientIdentifier)), crewList, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> SavePayrollStaticInputs_MV(object crewList, object clientIdentifier, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SavePayrollStaticInputs_MV(object crewList, string clientIdentifier, CancellationToken cancellationToken)
         {
             return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/GrossPayrollAPI/SavePayrollStaticInputs_MV?clientIdentifier={0}", QueryString.Value(clientIdentifier)), crewList, cancellationToken);
         }
@@ -1399,7 +1399,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/GrossPayrollAPI/SaveTimesheetRequestForRevision?requests={0}", cancellationToken, QueryString.Value(requests));
         }
 
-        public Task<bool> SaveTimesheetTrackerMissingCrew(object ptkId, List<TimesheetTrackerMissingCrewDetails> crewDetails, CancellationToken cancellationToken)
+        public Task<bool> SaveTimesheetTrackerMissingCrew(string ptkId, List<TimesheetTrackerMissingCrewDetails> crewDetails, CancellationToken cancellationToken)
         {
             return this.PostAsJSon<bool, List<TimesheetTrackerMissingCrewDetails>>(string.Format("api/v1/GrossPayrollAPI/SaveTimesheetTrackerMissingCrew?ptkId={0}", QueryString.Value(ptkId)), crewDetails, cancellationToken);
         }
@@ -1409,9 +1409,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<string, SyncCrewDataRequest>("api/v1/GrossPayrollAPI/SyncCrewDataToPayrollBatch_MV", request, cancellationToken);
         }
 
-        public Task<CustomQueueResponse> SyncCrewDataToPayrollForMultiplePayPeriods(object inputPayids, CancellationToken cancellationToken)
+        public Task<CustomQueueResponse> SyncCrewDataToPayrollForMultiplePayPeriods(List<string> inputPayids, CancellationToken cancellationToken)
         {
-            return this.Get<CustomQueueResponse>("api/v1/GrossPayrollAPI/SyncCrewDataToPayrollForMultiplePayPeriods?inputPayids={0}", cancellationToken, QueryString.Value(inputPayids));
+            return this.PostAsJSon<CustomQueueResponse, List<string>>("api/v1/GrossPayrollAPI/SyncCrewDataToPayrollForMultiplePayPeriods", inputPayids, cancellationToken);
         }
 
         public Task<string> SyncInvalidAllotmentsForPayId(string payId, CancellationToken cancellationToken)

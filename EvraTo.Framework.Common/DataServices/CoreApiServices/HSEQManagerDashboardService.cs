@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
@@ -19,14 +20,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<object> GetCultureComplianceFleetSafety(object fleets, CancellationToken cancellationToken)
+        public Task<object> GetCultureComplianceFleetSafety(UserFleet fleets, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/HSEQManagerDashboardAPI/GetCultureComplianceFleetSafety?fleets={0}", cancellationToken, QueryString.Value(fleets));
+            return this.PostAsJSon<object, UserFleet>("api/v1/HSEQManagerDashboardAPI/GetCultureComplianceFleetSafety", fleets, cancellationToken);
         }
 
-        public Task<object> GetIncidentFleetSafety(object fleets, CancellationToken cancellationToken)
+        public Task<object> GetIncidentFleetSafety(UserFleet fleets, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/HSEQManagerDashboardAPI/GetIncidentFleetSafety?fleets={0}", cancellationToken, QueryString.Value(fleets));
+            return this.PostAsJSon<object, UserFleet>("api/v1/HSEQManagerDashboardAPI/GetIncidentFleetSafety", fleets, cancellationToken);
         }
 
         public Task<object> GetJobSafetAnalysis(string selectedFleetId, CancellationToken cancellationToken)
@@ -44,9 +45,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<PortStateControl>>("api/v1/HSEQManagerDashboardAPI/GetPortStateControl?selectedVesselId={0}", cancellationToken, QueryString.Value(selectedVesselId));
         }
 
-        public Task<object> GetThirdPartyInspections(object fleets, CancellationToken cancellationToken)
+        public Task<object> GetThirdPartyInspections(UserFleet fleets, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/HSEQManagerDashboardAPI/GetThirdPartyInspections?fleets={0}", cancellationToken, QueryString.Value(fleets));
+            return this.PostAsJSon<object, UserFleet>("api/v1/HSEQManagerDashboardAPI/GetThirdPartyInspections", fleets, cancellationToken);
         }
 
         public Task<object> GetWorkAndRestVoilations(string selectedVesselId, CancellationToken cancellationToken)

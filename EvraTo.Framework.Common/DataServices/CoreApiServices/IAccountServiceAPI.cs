@@ -21,11 +21,11 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountAPI/GetGeneralAuxListByTypePaged
         /// </summary>
-        Task<PagedResponse<List<AuxiliaryResponse>>> GetGeneralAuxListByTypePaged(PagedRequest request, string seasonal, object searchText, CancellationToken cancellationToken);
+        Task<PagedResponse<List<AuxiliaryResponse>>> GetGeneralAuxListByTypePaged(PagedRequest request, string seasonal, string searchText, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountAPI/GetNationalityLookup
         /// </summary>
-        Task<List<Lookup>> GetNationalityLookup(object searchText, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetNationalityLookup(string searchText, CancellationToken cancellationToken);
     }
 }

@@ -345,7 +345,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/AccountsAPI/GetAccSourceTypes
         /// </summary>
-        Task<object> GetAccSourceTypes(object isForEntityAccountingCompany, CancellationToken cancellationToken);
+        Task<object> GetAccSourceTypes(bool isForEntityAccountingCompany, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetAccountBalanceForAccCompany
@@ -468,9 +468,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<object> GetAuxiliaryDetailByGltId(string gltId, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/AccountsAPI/GetAuxiliaryDetails
+        /// POST api/v1/AccountsAPI/GetAuxiliaryDetails
         /// </summary>
-        Task<AuxiliaryDetail> GetAuxiliaryDetails(object request, CancellationToken cancellationToken);
+        Task<AuxiliaryDetail> GetAuxiliaryDetails(AuxiliaryDetail request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetBankDetailByCoyIdAndAccID
@@ -618,9 +618,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<List<Lookup>> GetCurrenciesForLookup(CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/AccountsAPI/GetCurrencyListForSupplier
+        /// POST api/v1/AccountsAPI/GetCurrencyListForSupplier
         /// </summary>
-        Task<List<CmpCurrDetail>> GetCurrencyListForSupplier(object items, CancellationToken cancellationToken);
+        Task<List<CmpCurrDetail>> GetCurrencyListForSupplier(List<string> items, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetCustGroupAccMappingList

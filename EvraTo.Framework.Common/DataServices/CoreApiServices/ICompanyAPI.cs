@@ -18,9 +18,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<List<CompanyDetailsResponse>> GetCompanyDetails(CompanyDetailsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/CompanyAPI/GetCompanyDetailsByAuxCodes
+        /// POST api/v1/CompanyAPI/GetCompanyDetailsByAuxCodes
         /// </summary>
-        Task<object> GetCompanyDetailsByAuxCodes(object vesManagementDetailsLocal, CancellationToken cancellationToken);
+        Task<object> GetCompanyDetailsByAuxCodes(List<string> vesManagementDetailsLocal, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CompanyAPI/GetCompanyDetailsByCoyId
@@ -33,9 +33,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<List<CompanyAuxDetailsV2>> GetCompanyDetailsByCoyIdV2(CompanyDetailsByCoyIdRequestV2 companyDetailsByCoyIdRequestV2, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/CompanyAPI/GetCompanyServiceDetails
+        /// POST api/v1/CompanyAPI/GetCompanyServiceDetails
         /// </summary>
-        Task<List<CompanyServiceDetailsResponse>> GetCompanyServiceDetails(object companyDetailsResponses, CancellationToken cancellationToken);
+        Task<List<CompanyServiceDetailsResponse>> GetCompanyServiceDetails(List<string> companyDetailsResponses, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CompanyAPI/GetOcrSettingDetails

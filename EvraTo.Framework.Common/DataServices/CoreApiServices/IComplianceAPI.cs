@@ -11,9 +11,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
     public interface IComplianceAPI
     {
         /// <summary>
-        /// GET api/v1/ComplianceAPI/CopyTemplateDetails
+        /// POST api/v1/ComplianceAPI/CopyTemplateDetails
         /// </summary>
-        Task<string> CopyTemplateDetails(object value, CancellationToken cancellationToken);
+        Task<string> CopyTemplateDetails(ComplianceTemplateCopyRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ComplianceAPI/GetActiveRules
@@ -33,7 +33,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/ComplianceAPI/GetRuleTemplateUsage
         /// </summary>
-        Task<RuleMasterResponse> GetRuleTemplateUsage(object id, CancellationToken cancellationToken);
+        Task<RuleMasterResponse> GetRuleTemplateUsage(int id, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ComplianceAPI/GetSubstitutions

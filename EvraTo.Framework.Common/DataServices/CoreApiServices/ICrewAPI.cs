@@ -15,7 +15,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewAPI/GetCrewMasterDocumentDetail
         /// </summary>
-        Task<List<CrewMasterDocumentDetailResponse>> GetCrewMasterDocumentDetail(object request, CancellationToken cancellationToken);
+        Task<List<CrewMasterDocumentDetailResponse>> GetCrewMasterDocumentDetail(CrewMasterDocumentDetailsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewAPI/GetCrewPersonalDetails
@@ -30,7 +30,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewAPI/GetCrewRanks
         /// </summary>
-        Task<List<CrewRanksDetailsResponse>> GetCrewRanks(object request, CancellationToken cancellationToken);
+        Task<List<CrewRanksDetailsResponse>> GetCrewRanks(CrewRanksDetailsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewAPI/GetMasterCrewRanks

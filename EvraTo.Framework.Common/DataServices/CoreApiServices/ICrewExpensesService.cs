@@ -68,7 +68,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewExpensesAPI/GetCrewExpenseLineDetailsByHeaderId
         /// </summary>
-        Task<List<MappedAccountCodeDetailsResponse>> GetCrewExpenseLineDetailsByHeaderId(object expenseHeaderId, CancellationToken cancellationToken);
+        Task<List<MappedAccountCodeDetailsResponse>> GetCrewExpenseLineDetailsByHeaderId(int expenseHeaderId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewExpensesAPI/GetExpenseCategory
@@ -108,7 +108,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewExpensesAPI/GetExpensesAuditLogDetails
         /// </summary>
-        Task<List<ExpensesAuditLogResponse>> GetExpensesAuditLogDetails(object sourceId, CancellationToken cancellationToken);
+        Task<List<ExpensesAuditLogResponse>> GetExpensesAuditLogDetails(int sourceId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewExpensesAPI/GetMappedAccountCodeDetails

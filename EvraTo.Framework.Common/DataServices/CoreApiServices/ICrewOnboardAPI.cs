@@ -52,7 +52,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewOnboardAPI/GetOnboardPayrollHeaderDetails
         /// </summary>
-        Task<EvraTo.Framework.Common.Model.OBCrewVesselSummary> GetOnboardPayrollHeaderDetails(object headerDetailsRequest, CancellationToken cancellationToken);
+        Task<EvraTo.Framework.Common.Model.OBCrewVesselSummary> GetOnboardPayrollHeaderDetails(OnboardHeaderDetailsRequest headerDetailsRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewOnboardAPI/OBSavePaymentTransaction

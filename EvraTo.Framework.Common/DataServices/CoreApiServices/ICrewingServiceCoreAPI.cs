@@ -73,7 +73,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/CheckPrimaryDocExistsForType
         /// </summary>
-        Task<bool> CheckPrimaryDocExistsForType(object docId, CancellationToken cancellationToken);
+        Task<bool> CheckPrimaryDocExistsForType(string docId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/CheckRequirementCandidateExistByBerthId
@@ -98,7 +98,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/DeleteCrewBankAllotment
         /// </summary>
-        Task<object> DeleteCrewBankAllotment(object allotmentId, CancellationToken cancellationToken);
+        Task<object> DeleteCrewBankAllotment(string allotmentId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/DeleteCrewDocumentScanned
@@ -113,7 +113,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/DeleteCrewMarlinsTestDetail
         /// </summary>
-        Task<bool> DeleteCrewMarlinsTestDetail(object marlinsId, CancellationToken cancellationToken);
+        Task<bool> DeleteCrewMarlinsTestDetail(string marlinsId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/DeleteScheduledContact
@@ -128,7 +128,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/DeleteTravelDetail
         /// </summary>
-        Task<object> DeleteTravelDetail(object travelId, CancellationToken cancellationToken);
+        Task<object> DeleteTravelDetail(string travelId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/DiscardOptimiserResult
@@ -448,7 +448,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCrewPoolByType
         /// </summary>
-        Task<List<Lookup>> GetCrewPoolByType(object planningCell, bool isPlanningCellRestrict, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetCrewPoolByType(CrewPoolType planningCell, bool isPlanningCellRestrict, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCrewPoolDetail
@@ -458,7 +458,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCrewPoolMembersByPoolID
         /// </summary>
-        Task<List<Lookup>> GetCrewPoolMembersByPoolID(object identifier, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetCrewPoolMembersByPoolID(string identifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCrewPoolType
@@ -738,7 +738,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetMOOnshoreTypeSummary
         /// </summary>
-        Task<List<MOOnshoreTypeSummary>> GetMOOnshoreTypeSummary(object identifier, CancellationToken cancellationToken);
+        Task<List<MOOnshoreTypeSummary>> GetMOOnshoreTypeSummary(string identifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetMOPendingApprovalsAllotmentsCount
@@ -828,7 +828,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetMobilisationSummaryByCplId
         /// </summary>
-        Task<MOPlanningSummary> GetMobilisationSummaryByCplId(object identifier, CancellationToken cancellationToken);
+        Task<MOPlanningSummary> GetMobilisationSummaryByCplId(string identifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetNationalities
@@ -1068,7 +1068,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetTrainingNeedListByCrewId
         /// </summary>
-        Task<List<CrewTrainingNeedDetail>> GetTrainingNeedListByCrewId(string onSignerCrewId, object allTrainings, CancellationToken cancellationToken);
+        Task<List<CrewTrainingNeedDetail>> GetTrainingNeedListByCrewId(string onSignerCrewId, CrewTrainingNeedsFilter allTrainings, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetUTAssignedServiceDetails
@@ -1288,7 +1288,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewInterviewDetail
         /// </summary>
-        Task<object> SaveCrewInterviewDetail(CrewInterviewDetail entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<CrewInterviewDetail>> SaveCrewInterviewDetail(CrewInterviewDetail entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewLOIDetail
@@ -1356,9 +1356,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<UpdateResponse<string>> SaveCrewServiceDetail(object entity, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/CrewingAPI/SaveCrewServiceEvent
+        /// POST api/v1/CrewingAPI/SaveCrewServiceEvent
         /// </summary>
-        Task<object> SaveCrewServiceEvent(object crewServiceEventMain, CancellationToken cancellationToken);
+        Task<object> SaveCrewServiceEvent(CrewServiceEventMain crewServiceEventMain, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewServiceNotes
@@ -1488,7 +1488,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveRunOptimiserDefaultValueDetails
         /// </summary>
-        Task<bool> SaveRunOptimiserDefaultValueDetails(object defaultValueDetails, CancellationToken cancellationToken);
+        Task<bool> SaveRunOptimiserDefaultValueDetails(List<RunOptimiserDefaultValueDetail> defaultValueDetails, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveSeniorityBandingDetails

@@ -40,6 +40,6 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/DocumentManagerAPI/GetWebAddressByDatId
         /// </summary>
-        Task<string> GetWebAddressByDatId(object datId, CancellationToken cancellationToken);
+        Task<string> GetWebAddressByDatId(string datId, CancellationToken cancellationToken);
     }
 }

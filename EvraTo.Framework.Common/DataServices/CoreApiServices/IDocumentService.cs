@@ -26,7 +26,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/DocumentAPI/DownloadCloudDocument
         /// </summary>
-        Task<string> DownloadCloudDocument(string ettId, string datId, object category, ProgressIndicator progress, CancellationToken cancellationToken);
+        Task<string> DownloadCloudDocument(string ettId, string datId, DocumentCategory category, ProgressIndicator progress, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/DocumentAPI/DownloadDocumentsFromCloud
@@ -36,7 +36,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/DocumentAPI/DownloadMOCCloudDocument
         /// </summary>
-        Task<string> DownloadMOCCloudDocument(object ettId, object datId, DocumentCategory documentCategory, ProgressIndicator progressIndicator, CancellationToken cancellationToken, EvraTo.Framework.Common.Model.CustomQueueRequest request);
+        Task<string> DownloadMOCCloudDocument(string ettId, string datId, DocumentCategory documentCategory, ProgressIndicator progressIndicator, CancellationToken cancellationToken, EvraTo.Framework.Common.Model.CustomQueueRequest request);
 
         /// <summary>
         /// POST api/v1/DocumentAPI/GetCloudDocumentData
@@ -61,12 +61,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/DocumentAPI/GetCompanyDocument
         /// </summary>
-        Task<string> GetCompanyDocument(string ettId, object value, object progress, CancellationToken cancellationToken);
+        Task<string> GetCompanyDocument(string ettId, string value, object progress, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/DocumentAPI/GetDefectWorkOrderDocument
         /// </summary>
-        Task<string> GetDefectWorkOrderDocument(object value, string dwdId, ProgressIndicator progress, CancellationToken cancellationToken);
+        Task<string> GetDefectWorkOrderDocument(string value, string dwdId, ProgressIndicator progress, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/DocumentAPI/GetRenteviaEquipmentImage

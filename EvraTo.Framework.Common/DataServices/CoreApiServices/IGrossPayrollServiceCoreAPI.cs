@@ -128,12 +128,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/ExportPayrollBulkAdjustmentTemplateBatch
         /// </summary>
-        Task<string> ExportPayrollBulkAdjustmentTemplateBatch(string payId, object payScaleItemId, CancellationToken cancellationToken);
+        Task<string> ExportPayrollBulkAdjustmentTemplateBatch(string payId, string payScaleItemId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/ExportPayrollBulkAdjustmentTemplateBatch_MV
         /// </summary>
-        Task<string> ExportPayrollBulkAdjustmentTemplateBatch_MV(string payId, object payScaleItemId, CancellationToken cancellationToken);
+        Task<string> ExportPayrollBulkAdjustmentTemplateBatch_MV(string payId, string payScaleItemId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GenerateBankFileBatch
@@ -223,7 +223,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetAdjustmentPayscaleItems
         /// </summary>
-        Task<List<Lookup>> GetAdjustmentPayscaleItems(object empty, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetAdjustmentPayscaleItems(string empty, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetAdjustmentsByClientId
@@ -288,7 +288,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetClientAccumulatorMappingById
         /// </summary>
-        Task<List<ClientAccumulatorMappingDetail>> GetClientAccumulatorMappingById(object clientId, CancellationToken cancellationToken);
+        Task<List<ClientAccumulatorMappingDetail>> GetClientAccumulatorMappingById(string clientId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetClientContributionDetails
@@ -543,7 +543,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetEarningsAndContributionByWagescaleId
         /// </summary>
-        Task<List<PayRollPayScaleItemDetail>> GetEarningsAndContributionByWagescaleId(object wagescaleId, CancellationToken cancellationToken);
+        Task<List<PayRollPayScaleItemDetail>> GetEarningsAndContributionByWagescaleId(string wagescaleId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetExportAllotmentValidationErrors
@@ -658,7 +658,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetObAttributeType
         /// </summary>
-        Task<List<Lookup>> GetObAttributeType(object transactionType, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetObAttributeType(OnboardAttributeLookupCode transactionType, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetOffSignerCrewListPaged
@@ -668,7 +668,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetOnboardTransactionsList
         /// </summary>
-        Task<List<OnboardTransactionDetails>> GetOnboardTransactionsList(PayrollMenuHierarchyItem selectedMenu, object selectedMonth, PayrollOBTransactionStatus? selectedTransactionStatus, CancellationToken cancellationToken);
+        Task<List<OnboardTransactionDetails>> GetOnboardTransactionsList(PayrollMenuHierarchyItem selectedMenu, DateTime selectedMonth, PayrollOBTransactionStatus? selectedTransactionStatus, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetOpenPayrollCrewEarningDeductionSummaryPaged
@@ -698,7 +698,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetOverallPayCenterAllotmentDetails
         /// </summary>
-        Task<object> GetOverallPayCenterAllotmentDetails(PagedRequest request, PayrollMenuHierarchyItem payrollMenuHierarchyItem, object fromDate, string fundRequestStatus, CancellationToken cancellationToken);
+        Task<object> GetOverallPayCenterAllotmentDetails(PagedRequest request, PayrollMenuHierarchyItem payrollMenuHierarchyItem, DateTime? fromDate, string fundRequestStatus, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetOverallPayrollStatusVesselCount
@@ -713,7 +713,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetOverallShipManOfficeAllotmentDetails
         /// </summary>
-        Task<object> GetOverallShipManOfficeAllotmentDetails(PagedRequest request, PayrollMenuHierarchyItem payrollMenuHierarchyItem, object fromDate, DashboardAllotmentStatusTracker allotmentStage, CancellationToken cancellationToken);
+        Task<object> GetOverallShipManOfficeAllotmentDetails(PagedRequest request, PayrollMenuHierarchyItem payrollMenuHierarchyItem, DateTime? fromDate, DashboardAllotmentStatusTracker allotmentStage, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetOverdueContractDetails
@@ -913,7 +913,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetPayrollMenuTree
         /// </summary>
-        Task<List<PayrollMenuHierarchyItem>> GetPayrollMenuTree(object entity, CancellationToken cancellationToken);
+        Task<List<PayrollMenuHierarchyItem>> GetPayrollMenuTree(PayrollMenuHierarchyItem entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetPayrollOnboardPendingTransactionPaged
@@ -923,7 +923,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetPayrollPeriodHeader
         /// </summary>
-        Task<List<PayrollPeriodHeader>> GetPayrollPeriodHeader(string clientId, object year, CancellationToken cancellationToken);
+        Task<List<PayrollPeriodHeader>> GetPayrollPeriodHeader(string clientId, int year, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetPayrollProcessHistory
@@ -1028,7 +1028,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetPrlAttributeDefinition
         /// </summary>
-        Task<List<Lookup>> GetPrlAttributeDefinition(object payScaleItemAvailableAttributes, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetPrlAttributeDefinition(PrlAttributeDefTableName payScaleItemAvailableAttributes, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetPrlAttributeLookupTypeList
@@ -1048,7 +1048,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetScheduleActivitiesDetail
         /// </summary>
-        Task<object> GetScheduleActivitiesDetail(object activityScheduleTemplateId, CancellationToken cancellationToken);
+        Task<object> GetScheduleActivitiesDetail(string activityScheduleTemplateId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetServiceValidationErrorCount
@@ -1083,7 +1083,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetTimesheetTrackerMissingCrew
         /// </summary>
-        Task<List<TimesheetTrackerMissingCrewDetails>> GetTimesheetTrackerMissingCrew(object ptkId, CancellationToken cancellationToken);
+        Task<List<TimesheetTrackerMissingCrewDetails>> GetTimesheetTrackerMissingCrew(string ptkId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetTimesheetTrackerVesselDetails
@@ -1103,17 +1103,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetVesEarningDeductionSummary
         /// </summary>
-        Task<List<PayrollCrewTransactionDetail>> GetVesEarningDeductionSummary(object payPeriodId, CancellationToken cancellationToken);
+        Task<List<PayrollCrewTransactionDetail>> GetVesEarningDeductionSummary(string payPeriodId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetVesselDetailForClientSetup
         /// </summary>
-        Task<VesselManagementDetailForClient> GetVesselDetailForClientSetup(object vesselManagementId, CancellationToken cancellationToken);
+        Task<VesselManagementDetailForClient> GetVesselDetailForClientSetup(string vesselManagementId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetVesselDetailsByClientId
         /// </summary>
-        Task<object> GetVesselDetailsByClientId(object clientIdentifier, CancellationToken cancellationToken);
+        Task<object> GetVesselDetailsByClientId(string clientIdentifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetVesselMasterAndSignedDate
@@ -1248,7 +1248,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/RollbackTimesheet
         /// </summary>
-        Task<List<CrewTimesheetTrackerDetails>> RollbackTimesheet(object ptkId, CancellationToken cancellationToken);
+        Task<List<CrewTimesheetTrackerDetails>> RollbackTimesheet(string ptkId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/SaveClientSetUpDetail
@@ -1333,7 +1333,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/SaveExtraCrewStaticInputs_MV
         /// </summary>
-        Task<UpdateResponse<bool>> SaveExtraCrewStaticInputs_MV(object crewList, object clientIdentifier, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveExtraCrewStaticInputs_MV(object crewList, string clientIdentifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/SavePRIncludeExcludeCrewList
@@ -1363,12 +1363,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/SavePayrollStaticInputs
         /// </summary>
-        Task<UpdateResponse<bool>> SavePayrollStaticInputs(object crewList, object clientIdentifier, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SavePayrollStaticInputs(object crewList, string clientIdentifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/SavePayrollStaticInputs_MV
         /// </summary>
-        Task<UpdateResponse<bool>> SavePayrollStaticInputs_MV(object crewList, object clientIdentifier, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SavePayrollStaticInputs_MV(object crewList, string clientIdentifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/SavePayscaleAccountMappingDetails
@@ -1393,7 +1393,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/SaveTimesheetTrackerMissingCrew
         /// </summary>
-        Task<bool> SaveTimesheetTrackerMissingCrew(object ptkId, List<TimesheetTrackerMissingCrewDetails> crewDetails, CancellationToken cancellationToken);
+        Task<bool> SaveTimesheetTrackerMissingCrew(string ptkId, List<TimesheetTrackerMissingCrewDetails> crewDetails, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/SyncCrewDataToPayrollBatch_MV
@@ -1401,9 +1401,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<string> SyncCrewDataToPayrollBatch_MV(SyncCrewDataRequest request, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/GrossPayrollAPI/SyncCrewDataToPayrollForMultiplePayPeriods
+        /// POST api/v1/GrossPayrollAPI/SyncCrewDataToPayrollForMultiplePayPeriods
         /// </summary>
-        Task<EvraTo.Framework.Common.Model.CustomQueueResponse> SyncCrewDataToPayrollForMultiplePayPeriods(object inputPayids, CancellationToken cancellationToken);
+        Task<EvraTo.Framework.Common.Model.CustomQueueResponse> SyncCrewDataToPayrollForMultiplePayPeriods(List<string> inputPayids, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/SyncInvalidAllotmentsForPayId

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.Model.Dashboards.HSEQManager;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
@@ -11,14 +12,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
     public interface IHSEQManagerDashboardService
     {
         /// <summary>
-        /// GET api/v1/HSEQManagerDashboardAPI/GetCultureComplianceFleetSafety
+        /// POST api/v1/HSEQManagerDashboardAPI/GetCultureComplianceFleetSafety
         /// </summary>
-        Task<object> GetCultureComplianceFleetSafety(object fleets, CancellationToken cancellationToken);
+        Task<object> GetCultureComplianceFleetSafety(UserFleet fleets, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/HSEQManagerDashboardAPI/GetIncidentFleetSafety
+        /// POST api/v1/HSEQManagerDashboardAPI/GetIncidentFleetSafety
         /// </summary>
-        Task<object> GetIncidentFleetSafety(object fleets, CancellationToken cancellationToken);
+        Task<object> GetIncidentFleetSafety(UserFleet fleets, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/HSEQManagerDashboardAPI/GetJobSafetAnalysis
@@ -36,9 +37,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<List<PortStateControl>> GetPortStateControl(string selectedVesselId, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/HSEQManagerDashboardAPI/GetThirdPartyInspections
+        /// POST api/v1/HSEQManagerDashboardAPI/GetThirdPartyInspections
         /// </summary>
-        Task<object> GetThirdPartyInspections(object fleets, CancellationToken cancellationToken);
+        Task<object> GetThirdPartyInspections(UserFleet fleets, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/HSEQManagerDashboardAPI/GetWorkAndRestVoilations

@@ -37,7 +37,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/MaintainerAPI/DeleteAppraisalQuestionDetail
         /// </summary>
-        Task<UpdateResponse<bool>> DeleteAppraisalQuestionDetail(object aqlId, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> DeleteAppraisalQuestionDetail(string aqlId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/MaintainerAPI/DeleteInsuranceHullMachinery
@@ -52,12 +52,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/MaintainerAPI/DeleteQuestion
         /// </summary>
-        Task<UpdateResponse<bool>> DeleteQuestion(object qudId, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> DeleteQuestion(string qudId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/MaintainerAPI/DeleteUserDefinedList
         /// </summary>
-        Task<UpdateResponse<bool>> DeleteUserDefinedList(object qalId, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> DeleteUserDefinedList(string qalId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/MaintainerAPI/GetAnswerLibrary
@@ -165,9 +165,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<List<InsuranceMaintainerPreview>> GetInsuranceMaintainerPreview(string vesId, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/MaintainerAPI/GetMappedCompanyDetailByport
+        /// POST api/v1/MaintainerAPI/GetMappedCompanyDetailByport
         /// </summary>
-        Task<List<CompanyPortMapResponse>> GetMappedCompanyDetailByport(object value, CancellationToken cancellationToken);
+        Task<List<CompanyPortMapResponse>> GetMappedCompanyDetailByport(CompanyPortMapRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/MaintainerAPI/GetMappedQuestionToAnswerDetail
@@ -242,7 +242,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/MaintainerAPI/GetQuestionLibrary
         /// </summary>
-        Task<PagedResponse<List<QuestionLibraryResponse>>> GetQuestionLibrary(object entity, PagedRequest request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<QuestionLibraryResponse>>> GetQuestionLibrary(QuestionLibraryRequest entity, PagedRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/MaintainerAPI/GetQuestionLibraryToMapAppraisalForm
@@ -337,12 +337,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/MaintainerAPI/SaveDesignerDetail
         /// </summary>
-        Task<object> SaveDesignerDetail(DesignerDetailResponse entity, bool updateLowLevelProperties, CancellationToken cancellationToken);
+        Task<UpdateResponse<DesignerDetailResponse>> SaveDesignerDetail(DesignerDetailResponse entity, bool updateLowLevelProperties, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/MaintainerAPI/SaveEPermitMaintainerDetail
         /// </summary>
-        Task<object> SaveEPermitMaintainerDetail(EPermitMaintainerDetail entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<EPermitMaintainerDetail>> SaveEPermitMaintainerDetail(EPermitMaintainerDetail entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/MaintainerAPI/SaveInspectionTemplateDetail
@@ -362,7 +362,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/MaintainerAPI/SaveMakerDetail
         /// </summary>
-        Task<object> SaveMakerDetail(MakerInformation entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<MakerInformation>> SaveMakerDetail(MakerInformation entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/MaintainerAPI/SaveModelDetail

@@ -1,6 +1,7 @@
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.OfficeManagementOfChange;
+using EvraTo.DataServices.Shared.Contracts;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -17,7 +18,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/OfficeMOCAPI/ApproveOfficeMOC
         /// </summary>
-        Task<object> ApproveOfficeMOC(OfficeMOCApprovalDetail entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<OfficeMOCApprovalDetail>> ApproveOfficeMOC(OfficeMOCApprovalDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/OfficeMOCAPI/GetOfficeMOCTaskBreakDownDetail
@@ -32,7 +33,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/OfficeMOCAPI/OfficeImplementChangeRequest
         /// </summary>
-        Task<object> OfficeImplementChangeRequest(OfficeMocImplementationDetail entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<OfficeMocImplementationDetail>> OfficeImplementChangeRequest(OfficeMocImplementationDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/OfficeMOCAPI/SaveOfficeMocDocument

@@ -58,7 +58,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PMSLibraryAPI/InitiateCopyToVesselJob
         /// </summary>
-        Task<List<string>> InitiateCopyToVesselJob(object jobId, List<CopyToVesselRequest> request, CancellationToken cancellationToken);
+        Task<List<string>> InitiateCopyToVesselJob(string jobId, List<CopyToVesselRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PMSLibraryAPI/SaveGenericJobDetails

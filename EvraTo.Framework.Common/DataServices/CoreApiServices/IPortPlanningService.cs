@@ -22,7 +22,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/PortPlanningAPI/DeletePortPlanningActivity
         /// </summary>
-        Task<bool> DeletePortPlanningActivity(object ppaId, CancellationToken cancellationToken);
+        Task<bool> DeletePortPlanningActivity(string ppaId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PortPlanningAPI/GetCharterDetailsByPosId
@@ -102,7 +102,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/PortPlanningAPI/GetPortPlanningActivity
         /// </summary>
-        Task<PortPlanningActivityDetail> GetPortPlanningActivity(object ppaId, CancellationToken cancellationToken);
+        Task<PortPlanningActivityDetail> GetPortPlanningActivity(string ppaId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PortPlanningAPI/GetPortPlanningLandingFormDetails

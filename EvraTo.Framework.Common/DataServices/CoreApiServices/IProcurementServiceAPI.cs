@@ -33,6 +33,6 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ProcurementAPI/GetVesselAuxListPaged
         /// </summary>
-        Task<PagedResponse<List<AuxiliaryResponse>>> GetVesselAuxListPaged(PagedRequest request, object searchText, CancellationToken cancellationToken);
+        Task<PagedResponse<List<AuxiliaryResponse>>> GetVesselAuxListPaged(PagedRequest request, string searchText, CancellationToken cancellationToken);
     }
 }

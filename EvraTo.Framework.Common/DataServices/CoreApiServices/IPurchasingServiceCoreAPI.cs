@@ -160,7 +160,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/CreateEntityInvoice
         /// </summary>
-        Task<EntityInvoiceResponse> CreateEntityInvoice(object entity, CancellationToken cancellationToken);
+        Task<EntityInvoiceResponse> CreateEntityInvoice(EntityInvoiceRequest entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/CreateEntityRequisition
@@ -175,12 +175,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/PurchasingAPI/DeleteCompanyCertificate
         /// </summary>
-        Task<bool> DeleteCompanyCertificate(object cceId, CancellationToken cancellationToken);
+        Task<bool> DeleteCompanyCertificate(string cceId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/DeleteCompanyGroupAssociate
         /// </summary>
-        Task<bool> DeleteCompanyGroupAssociate(object cgaId, CancellationToken cancellationToken);
+        Task<bool> DeleteCompanyGroupAssociate(string cgaId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/DeleteCompanyRelation
@@ -200,7 +200,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/PurchasingAPI/DeleteDeliveryAddress
         /// </summary>
-        Task<bool> DeleteDeliveryAddress(object deaId, CancellationToken cancellationToken);
+        Task<bool> DeleteDeliveryAddress(string deaId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/DeleteEntityOrderTrackingDetail
@@ -210,7 +210,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/PurchasingAPI/DeleteEntityTechnicalDocument
         /// </summary>
-        Task<bool> DeleteEntityTechnicalDocument(object technicalDocumentId, CancellationToken cancellationToken);
+        Task<bool> DeleteEntityTechnicalDocument(string technicalDocumentId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/DeleteTechnicalDocument
@@ -220,7 +220,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/PurchasingAPI/DeleteTechnicalDocumentDetails
         /// </summary>
-        Task<UpdateResponse<bool>> DeleteTechnicalDocumentDetails(object documentIdentifier, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> DeleteTechnicalDocumentDetails(string documentIdentifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/DisputeEntityComparatorInvoice
@@ -415,7 +415,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetContactByContactId
         /// </summary>
-        Task<object> GetContactByContactId(object ccoId, CancellationToken cancellationToken);
+        Task<object> GetContactByContactId(string ccoId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetContactListByCompanyId
@@ -595,7 +595,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetExpectedOrdersByPosition
         /// </summary>
-        Task<List<ExpectedOrderDetail>> GetExpectedOrdersByPosition(object posId, CancellationToken cancellationToken);
+        Task<List<ExpectedOrderDetail>> GetExpectedOrdersByPosition(string posId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetFilesExportedImported
@@ -1015,7 +1015,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetSupplierAssessmentDetail
         /// </summary>
-        Task<SupplierAssessmentDetails> GetSupplierAssessmentDetail(object cmpId, CancellationToken cancellationToken);
+        Task<SupplierAssessmentDetails> GetSupplierAssessmentDetail(string cmpId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetSupplierCategory
@@ -1435,7 +1435,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/UpdateDeliverySummary
         /// </summary>
-        Task<bool> UpdateDeliverySummary(object entity, CancellationToken cancellationToken);
+        Task<bool> UpdateDeliverySummary(UpdateDeliveryDetailsRequest entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/UpdateEntInvComparatorDetail
@@ -1443,9 +1443,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<bool> UpdateEntInvComparatorDetail(EntityInvoiceRequest invoiceRequest, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/PurchasingAPI/UpdateEntInvUnmatchedInvoice
+        /// POST api/v1/PurchasingAPI/UpdateEntInvUnmatchedInvoice
         /// </summary>
-        Task<EntityInvoiceResponse> UpdateEntInvUnmatchedInvoice(object value, CancellationToken cancellationToken);
+        Task<EntityInvoiceResponse> UpdateEntInvUnmatchedInvoice(EntityInvoiceRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/UpdateEntityDeliverySummary

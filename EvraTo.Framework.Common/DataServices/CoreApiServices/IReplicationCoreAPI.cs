@@ -5,6 +5,7 @@ using EvraTo.Contracts.Custom.Replication;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.DataServices.Shared.Enumerations.Replication;
 using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Framework.Common.Model.DocumentManager;
 using EvraTo.Framework.Common.ViewModel;
@@ -98,9 +99,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<object> GetControlRoomDetail(object pagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
-        /// POST api/v1/ReplicationAPI/GetControlRoomRptFltrViewValue
+        /// GET api/v1/ReplicationAPI/GetControlRoomRptFltrViewValue
         /// </summary>
-        Task<decimal?> GetControlRoomRptFltrViewValue(object reportViewFilter, CancellationToken cancellationToken);
+        Task<decimal?> GetControlRoomRptFltrViewValue(ReplicationPackageFilter reportViewFilter, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ReplicationAPI/GetDatabaseBackupHistoryList
@@ -290,7 +291,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ReplicationAPI/GetSitePackageDetailList
         /// </summary>
-        Task<object> GetSitePackageDetailList(object pagedRequest, CancellationToken cancellationToken);
+        Task<object> GetSitePackageDetailList(CorePagedRequest<SitePackagesRequest> pagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ReplicationAPI/GetSupportCategories

@@ -21,12 +21,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/ReportMaintainerAPI/AddReportToMyFavouriteList
         /// </summary>
-        Task<bool> AddReportToMyFavouriteList(object rptId, CancellationToken cancellationToken);
+        Task<bool> AddReportToMyFavouriteList(string rptId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ReportMaintainerAPI/CheckIfReportExistsInMyFavourites
         /// </summary>
-        Task<bool> CheckIfReportExistsInMyFavourites(object rptId, CancellationToken cancellationToken);
+        Task<bool> CheckIfReportExistsInMyFavourites(string rptId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReportMaintainerAPI/GetAvailableExportTypeForReport
@@ -161,7 +161,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/ReportMaintainerAPI/RemoveReportFromMyFavouriteList
         /// </summary>
-        Task<bool> RemoveReportFromMyFavouriteList(object rptId, CancellationToken cancellationToken);
+        Task<bool> RemoveReportFromMyFavouriteList(string rptId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReportMaintainerAPI/SaveMultiSelectParameters

@@ -15,7 +15,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/RoutingForVesselAPI/GetAlertData
         /// </summary>
-        Task<List<RouteForecastAlert>> GetAlertData(object imo);
+        Task<List<RouteForecastAlert>> GetAlertData(string imo);
 
         /// <summary>
         /// GET api/v1/RoutingForVesselAPI/GetAlertData
@@ -25,27 +25,27 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/RoutingForVesselAPI/GetAllNoonReports
         /// </summary>
-        Task<object> GetAllNoonReports(object imo);
+        Task<object> GetAllNoonReports(string imo);
 
         /// <summary>
         /// GET api/v1/RoutingForVesselAPI/GetCompleteJourney
         /// </summary>
-        Task<List<EvraTo.Framework.Common.Model.JourneyRoutesWeather>> GetCompleteJourney(object imo);
+        Task<List<EvraTo.Framework.Common.Model.JourneyRoutesWeather>> GetCompleteJourney(string imo);
 
         /// <summary>
         /// GET api/v1/RoutingForVesselAPI/GetCurrentLocation
         /// </summary>
-        Task<object> GetCurrentLocation(object imo);
+        Task<object> GetCurrentLocation(string imo);
 
         /// <summary>
         /// GET api/v1/RoutingForVesselAPI/GetCurrentLocationByDate
         /// </summary>
-        Task<List<InsightInfo>> GetCurrentLocationByDate(object imo, DateTime fromDate, DateTime dateTo);
+        Task<List<InsightInfo>> GetCurrentLocationByDate(string imo, DateTime fromDate, DateTime dateTo);
 
         /// <summary>
         /// GET api/v1/RoutingForVesselAPI/GetRemainingWeather
         /// </summary>
-        Task<List<EvraTo.Framework.Common.Model.JourneyRoutesWeather>> GetRemainingWeather(object imo);
+        Task<List<EvraTo.Framework.Common.Model.JourneyRoutesWeather>> GetRemainingWeather(string imo);
 
         /// <summary>
         /// GET api/v1/RoutingForVesselAPI/JourneyUpdated

@@ -94,7 +94,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/SalesOrderAPI/GetEntitySalesOrderMemoList
         /// </summary>
-        Task<SalesOrderGeneralDetail> GetEntitySalesOrderMemoList(string accountingCompanyId, object orderNumber, CancellationToken cancellationToken);
+        Task<SalesOrderGeneralDetail> GetEntitySalesOrderMemoList(string accountingCompanyId, string orderNumber, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SalesOrderAPI/GetEntitySalesOrderPreviewsGroupInfo

@@ -22,7 +22,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/SuperintendentDashboardAPI/GetActivitiesOverviewCountCrew
         /// </summary>
-        Task<int> GetActivitiesOverviewCountCrew(object value, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId);
+        Task<int> GetActivitiesOverviewCountCrew(int value, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId);
 
         /// <summary>
         /// GET api/v1/SuperintendentDashboardAPI/GetActivitiesOverviewCrew
@@ -42,7 +42,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/SuperintendentDashboardAPI/GetCertificatesDashboardHSEQManager
         /// </summary>
-        Task<object> GetCertificatesDashboardHSEQManager(object typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId);
+        Task<object> GetCertificatesDashboardHSEQManager(int typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId);
 
         /// <summary>
         /// GET api/v1/SuperintendentDashboardAPI/GetCertificatesDetailsHSEQManager
@@ -57,7 +57,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/SuperintendentDashboardAPI/GetCrewAppraisalCountSummary
         /// </summary>
-        Task<int> GetCrewAppraisalCountSummary(object value, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId, string coyId);
+        Task<int> GetCrewAppraisalCountSummary(int value, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId, string coyId);
 
         /// <summary>
         /// GET api/v1/SuperintendentDashboardAPI/GetCrewAppraisalDetailsResponseSummary
@@ -82,7 +82,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/SuperintendentDashboardAPI/GetDashboardVessel
         /// </summary>
-        Task<object> GetDashboardVessel(object value, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId);
+        Task<object> GetDashboardVessel(int value, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId);
 
         /// <summary>
         /// GET api/v1/SuperintendentDashboardAPI/GetDashboardVesselDetail
@@ -112,22 +112,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/SuperintendentDashboardAPI/GetHazOcsSummaryForMinViewNew
         /// </summary>
-        Task<IncidentDashboardSummary> GetHazOcsSummaryForMinViewNew(object typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId);
+        Task<IncidentDashboardSummary> GetHazOcsSummaryForMinViewNew(int typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId);
 
         /// <summary>
         /// GET api/v1/SuperintendentDashboardAPI/GetHseqManagerInspectionCountV3
         /// </summary>
-        Task<InspectionDashboardDetails> GetHseqManagerInspectionCountV3(object typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId, CancellationToken cancellationToken);
+        Task<InspectionDashboardDetails> GetHseqManagerInspectionCountV3(int typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SuperintendentDashboardAPI/GetJobSafetyDashboardCountV2HSEQManager
         /// </summary>
-        Task<List<JobSafetyAnalysisCountResponse>> GetJobSafetyDashboardCountV2HSEQManager(CancellationToken cancellationToken, object typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId);
+        Task<List<JobSafetyAnalysisCountResponse>> GetJobSafetyDashboardCountV2HSEQManager(CancellationToken cancellationToken, int typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId);
 
         /// <summary>
         /// GET api/v1/SuperintendentDashboardAPI/GetJobSafetyDashboardOverviewDetails
         /// </summary>
-        Task<object> GetJobSafetyDashboardOverviewDetails(object typeId, int value, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId);
+        Task<object> GetJobSafetyDashboardOverviewDetails(int typeId, int value, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId);
 
         /// <summary>
         /// GET api/v1/SuperintendentDashboardAPI/GetJobSafetyDashboardOverviewDetailsV2
@@ -142,7 +142,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/SuperintendentDashboardAPI/GetMissingReplicationCountData
         /// </summary>
-        Task<object> GetMissingReplicationCountData(object id);
+        Task<object> GetMissingReplicationCountData(string id);
 
         /// <summary>
         /// GET api/v1/SuperintendentDashboardAPI/GetOfficeInspectionOverdueDetailsResponse
@@ -157,7 +157,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/SuperintendentDashboardAPI/GetOfficeSafetyDashboardCountHSEQ
         /// </summary>
-        Task<List<TORVALIXDetailCount>> GetOfficeSafetyDashboardCountHSEQ(object typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId);
+        Task<List<TORVALIXDetailCount>> GetOfficeSafetyDashboardCountHSEQ(int typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId);
 
         /// <summary>
         /// GET api/v1/SuperintendentDashboardAPI/GetOfficeSafetyDashboardDetails
@@ -212,6 +212,6 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/SuperintendentDashboardAPI/GetWorkRestViolationCount
         /// </summary>
-        Task<int> GetWorkRestViolationCount(object value, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId);
+        Task<int> GetWorkRestViolationCount(int value, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId);
     }
 }

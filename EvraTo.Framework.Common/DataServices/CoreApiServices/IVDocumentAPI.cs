@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Framework.Common.Model.DocumentManager;
+using EvraTo.Framework.Common.Model.Marine.Filters.DocumentManager;
 using EvraTo.Framework.Common.Model.Marine.NodeJs.DocumentManager;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
@@ -14,7 +15,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VDocumentAPI/GetDocumentMetaData
         /// </summary>
-        Task<object> GetDocumentMetaData(object metaDataRequest, CancellationToken cancellationToken);
+        Task<object> GetDocumentMetaData(VettingKeyValue metaDataRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VDocumentAPI/GetLabelDetailsByParentId

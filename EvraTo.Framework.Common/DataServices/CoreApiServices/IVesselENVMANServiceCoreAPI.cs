@@ -453,7 +453,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveDischargeToAtmosphereDetail
         /// </summary>
-        Task<object> SaveDischargeToAtmosphereDetail(DischargeToAtmosphereDetail entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<DischargeToAtmosphereDetail>> SaveDischargeToAtmosphereDetail(DischargeToAtmosphereDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveEnvironmentLogbookSetupDetail
@@ -473,17 +473,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveEquipmentMaintenanceLogDetail
         /// </summary>
-        Task<object> SaveEquipmentMaintenanceLogDetail(EquipmentMaintenanceLogDetail entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<EquipmentMaintenanceLogDetail>> SaveEquipmentMaintenanceLogDetail(EquipmentMaintenanceLogDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveEquipmentRechargeRepairLogDetail
         /// </summary>
-        Task<object> SaveEquipmentRechargeRepairLogDetail(EquipmentRechargeRepairLogDetail entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<EquipmentRechargeRepairLogDetail>> SaveEquipmentRechargeRepairLogDetail(EquipmentRechargeRepairLogDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveFailureOfMonitoringControlDetail
         /// </summary>
-        Task<object> SaveFailureOfMonitoringControlDetail(FailureOfMonitoringControlDetail entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<FailureOfMonitoringControlDetail>> SaveFailureOfMonitoringControlDetail(FailureOfMonitoringControlDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveInternalTransferTemplateDetails
@@ -498,17 +498,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveODSGasLandingLogDetail
         /// </summary>
-        Task<object> SaveODSGasLandingLogDetail(ODSGasLandingLogDetail entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<ODSGasLandingLogDetail>> SaveODSGasLandingLogDetail(ODSGasLandingLogDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveODSGasSupplyLogDetail
         /// </summary>
-        Task<object> SaveODSGasSupplyLogDetail(ODSGasSupplyLogDetail entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<ODSGasSupplyLogDetail>> SaveODSGasSupplyLogDetail(ODSGasSupplyLogDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveSewageBlackGreyWaterDetail
         /// </summary>
-        Task<object> SaveSewageBlackGreyWaterDetail(SewageBlackGreyWaterDetail entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<SewageBlackGreyWaterDetail>> SaveSewageBlackGreyWaterDetail(SewageBlackGreyWaterDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveUserDefinedList

@@ -87,7 +87,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselHDMAPI/GetHDMJobDetails
         /// </summary>
-        Task<HDMWorkOrder> GetHDMJobDetails(object id, CancellationToken cancellationToken);
+        Task<HDMWorkOrder> GetHDMJobDetails(string id, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/GetHDMMaintenanceHistory
@@ -147,7 +147,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselHDMAPI/GetHMMWORescheduleDetail
         /// </summary>
-        Task<RescheduleHMMWorkOrder> GetHMMWORescheduleDetail(object hdrId, CancellationToken cancellationToken);
+        Task<RescheduleHMMWorkOrder> GetHMMWORescheduleDetail(string hdrId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/GetHMMWORescheduleHeaderDetail
@@ -247,7 +247,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselHDMAPI/GetMaintenanceHistoryStats
         /// </summary>
-        Task<List<HotelDefectWorkOrderStatistic>> GetMaintenanceHistoryStats(object identifier, CancellationToken cancellationToken);
+        Task<List<HotelDefectWorkOrderStatistic>> GetMaintenanceHistoryStats(string identifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/GetMappedComponentDefectType
@@ -327,7 +327,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHDMAPI/ReportHotelDefectWorkOrder
         /// </summary>
-        Task<UpdateResponse<HotelDefectReportWorkOrder>> ReportHotelDefectWorkOrder(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<HotelDefectReportWorkOrder>> ReportHotelDefectWorkOrder(HotelDefectReportWorkOrder entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/ReportRoundHotelWO

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
@@ -186,9 +187,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<HazoccClosureActionDetail> GetHazoccClosureActionDetail(string iaeId, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/VesselHazoccAPI/GetHazoccDetailsReportedOnJob
+        /// POST api/v1/VesselHazoccAPI/GetHazoccDetailsReportedOnJob
         /// </summary>
-        Task<object> GetHazoccDetailsReportedOnJob(object value, CancellationToken cancellationToken);
+        Task<object> GetHazoccDetailsReportedOnJob(HazoccReportedOnJobRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/GetHazoccLookupDetail
@@ -218,7 +219,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/GetIncidentByVesselIds
         /// </summary>
-        Task<List<IncidentPreview>> GetIncidentByVesselIds(List<string> items, object date, object value, object value2, CancellationToken cancellationToken);
+        Task<List<IncidentPreview>> GetIncidentByVesselIds(List<string> items, DateTime date, DateTime value, object value2, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetIncidentClassificationDescription
@@ -308,7 +309,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetIncidentStatCodes
         /// </summary>
-        Task<List<Lookup>> GetIncidentStatCodes(object value, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetIncidentStatCodes(string value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetIncidentStatementById
@@ -678,7 +679,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveOfficeThirdPartyAccidentDetail
         /// </summary>
-        Task<object> SaveOfficeThirdPartyAccidentDetail(OfficeThirdPartyAccidentDetail entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<OfficeThirdPartyAccidentDetail>> SaveOfficeThirdPartyAccidentDetail(OfficeThirdPartyAccidentDetail entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveOfficeUserAccidentDetail

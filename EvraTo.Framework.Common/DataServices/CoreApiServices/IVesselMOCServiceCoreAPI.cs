@@ -21,7 +21,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselMOCAPI/ApproveMOC
         /// </summary>
-        Task<object> ApproveMOC(MOCApprovalDetail entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<MOCApprovalDetail>> ApproveMOC(MOCApprovalDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselMOCAPI/GetLinkedDefectWorkOrdersForMOC

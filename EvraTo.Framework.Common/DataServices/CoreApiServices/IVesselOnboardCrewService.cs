@@ -5,6 +5,7 @@ using EvraTo.Contracts.Custom.AppraisalManagement;
 using EvraTo.Contracts.Custom.Crew;
 using EvraTo.Contracts.Custom.CrewOBTeamStructure;
 using EvraTo.Contracts.Custom.CrewOnBoard;
+using EvraTo.DataServices.Shared.Codes;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.Model.Login;
@@ -120,7 +121,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselOnboardCrewAPI/GetTransactionExtraInfo
         /// </summary>
-        Task<TransactionTypeExtraDetail> GetTransactionExtraInfo(object obaId, CancellationToken cancellationToken);
+        Task<TransactionTypeExtraDetail> GetTransactionExtraInfo(string obaId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselOnboardCrewAPI/GetVesselCashAccountMappingDetails
@@ -150,7 +151,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselOnboardCrewAPI/SaveCrewPhysicalDetails
         /// </summary>
-        Task<bool> SaveCrewPhysicalDetails(object entity, CancellationToken cancellationToken);
+        Task<bool> SaveCrewPhysicalDetails(OBPhysicalDetails entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselOnboardCrewAPI/SaveOBCrewAllotmentDetails
@@ -175,7 +176,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselOnboardCrewAPI/SubmitEarningDeductionDetail
         /// </summary>
-        Task<bool> SubmitEarningDeductionDetail(object entity, bool value, CancellationToken cancellationToken);
+        Task<bool> SubmitEarningDeductionDetail(OBCrewEarningDeductionSummaryRequest entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselOnboardCrewAPI/UpdateAppraisalFormMaintainer

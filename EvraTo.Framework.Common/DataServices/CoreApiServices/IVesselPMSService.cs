@@ -583,7 +583,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetLandingFormPreviewPaged
         /// </summary>
-        Task<PagedResponse<List<LandingFormDetailResponse>>> GetLandingFormPreviewPaged(object pagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<LandingFormDetailResponse>>> GetLandingFormPreviewPaged(CorePagedRequest<LandingFormDetailRequest> pagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetLandingForms
@@ -753,7 +753,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetOilGradeTypePagedService
         /// </summary>
-        Task<PagedResponse<List<OilGradeTypeDetail>>> GetOilGradeTypePagedService(object pagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<OilGradeTypeDetail>>> GetOilGradeTypePagedService(CorePagedRequest<GetOilGradeTypePagedServiceRequest> pagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetPMSAwatingApprovalDetail
@@ -1313,7 +1313,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/UpdateDefectCOCDetails
         /// </summary>
-        Task<object> UpdateDefectCOCDetails(UpdateDefectCOCDetailsResponse entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<UpdateDefectCOCDetailsResponse>> UpdateDefectCOCDetails(UpdateDefectCOCDetailsResponse entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/UpdateHistoricalCounterReading
@@ -1343,7 +1343,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselPMSAPI/ValidateEditClosedWorkOrder
         /// </summary>
-        Task<bool> ValidateEditClosedWorkOrder(object workOrderId, object workOrderHistoryId, CancellationToken cancellationToken);
+        Task<bool> ValidateEditClosedWorkOrder(string workOrderId, string workOrderHistoryId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/ValidateImportComponentDetails

@@ -29,6 +29,7 @@ using EvraTo.Contracts.Custom.VoyageReporting;
 using EvraTo.Contracts.Custom.WorkAndRest;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.Contracts.DtoClasses.EngineLogBookMainTypes;
+using EvraTo.Contracts.DtoClasses.FleetTypes;
 using EvraTo.Contracts.DtoClasses.FormAssignmentTypes;
 using EvraTo.Contracts.DtoClasses.VesselCrewTabDetailTypes;
 using EvraTo.Contracts.ListRequests;
@@ -45,6 +46,7 @@ using EvraTo.DataServices.Shared.Models.Common;
 using EvraTo.DataServices.Shared.QueryConfiguration;
 using EvraTo.Framework.Common.Model.Accounts;
 using EvraTo.Framework.Common.Model.Common;
+using EvraTo.Framework.Common.Model.Crew;
 using EvraTo.Framework.Common.Model.Dashboards.TechnicalManager;
 using EvraTo.Framework.Common.Model.EngineLogBook;
 using EvraTo.Framework.Common.Model.Marine;
@@ -55,6 +57,7 @@ using EvraTo.Framework.Common.Model.Marine.PMSComponent;
 using EvraTo.Framework.Common.Model.Marine.PMSInventory;
 using EvraTo.Framework.Common.Model.Marine.PMSOrders;
 using EvraTo.Framework.Common.Model.Marine.Shared;
+using EvraTo.Framework.Common.Model.Marine.VesselComponentPerformance;
 using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
 using EvraTo.Framework.Common.Model.MetaData;
 using EvraTo.Framework.Common.Model.Port;
@@ -204,7 +207,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/CheckForExistingPortCall
         /// </summary>
-        Task<List<PortCallLocationDetail>> CheckForExistingPortCall(object entity, CancellationToken cancellationToken);
+        Task<List<PortCallLocationDetail>> CheckForExistingPortCall(PortCallLocationDetail entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/CheckIfChildComponentsExist
@@ -224,7 +227,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/CheckVesselCommunicationExists
         /// </summary>
-        Task<bool> CheckVesselCommunicationExists(VesselCommunicationRequest request, CancellationToken cancellationToken);
+        Task<bool> CheckVesselCommunicationExists(CommunicationExistsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/CheckVesselImoExists
@@ -379,12 +382,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/DeletePosActivity
         /// </summary>
-        Task<UpdateResponse<bool>> DeletePosActivity(object posId, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> DeletePosActivity(string posId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/DeleteRAOfficeReview
         /// </summary>
-        Task<object> DeleteRAOfficeReview(object raaId, CancellationToken cancellationToken);
+        Task<object> DeleteRAOfficeReview(string raaId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/DeleteRENTEVIA
@@ -409,7 +412,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/DeleteVesselContractSupplier
         /// </summary>
-        Task<UpdateResponse<bool>> DeleteVesselContractSupplier(object vcsId, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> DeleteVesselContractSupplier(string vcsId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/DeleteVesselInspectionTemplate
@@ -424,7 +427,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/DeleteVesselPerformance
         /// </summary>
-        Task<UpdateResponse<VesselPerformance>> DeleteVesselPerformance(object vmpId, CancellationToken cancellationToken);
+        Task<UpdateResponse<VesselPerformance>> DeleteVesselPerformance(string vmpId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/DeleteWasteDischarge
@@ -629,7 +632,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetBookmarkDetail
         /// </summary>
-        Task<List<BookmarkDetail>> GetBookmarkDetail(object safetyCard, CancellationToken cancellationToken);
+        Task<List<BookmarkDetail>> GetBookmarkDetail(BookmarkType safetyCard, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetBreaksAndBadWeatherDetail
@@ -734,7 +737,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetCharterDetailByCharterId
         /// </summary>
-        Task<object> GetCharterDetailByCharterId(object charterId, CancellationToken cancellationToken);
+        Task<object> GetCharterDetailByCharterId(string charterId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetCharterDetailLookupPaged
@@ -969,7 +972,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetDefaultVESAttributeVlkId
         /// </summary>
-        Task<object> GetDefaultVESAttributeVlkId(object defaultUserDefinedListSource, CancellationToken cancellationToken);
+        Task<object> GetDefaultVESAttributeVlkId(VesselAttributeLookup defaultUserDefinedListSource, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetDefectAuditLogDetail
@@ -1029,7 +1032,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetDefectWORescheduleComment
         /// </summary>
-        Task<RescheduleDefectWorkOrder> GetDefectWORescheduleComment(object dorId, CancellationToken cancellationToken);
+        Task<RescheduleDefectWorkOrder> GetDefectWORescheduleComment(string dorId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetDefectWORescheduleForEdit
@@ -1192,14 +1195,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<PMSComponentRequest> GetEditComponentRequest(PendingComponentRequest pendingRequest, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/VesselAPI/GetEditWorkOrderRequest
+        /// POST api/v1/VesselAPI/GetEditWorkOrderRequest
         /// </summary>
-        Task<PMSRequest> GetEditWorkOrderRequest(object requestParameter, CancellationToken cancellationToken);
+        Task<PMSRequest> GetEditWorkOrderRequest(PendingWorkOrderRequest requestParameter, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetEformHistoryFormData
         /// </summary>
-        Task<object> GetEformHistoryFormData(object eformHistoryId, CancellationToken cancellationToken);
+        Task<object> GetEformHistoryFormData(string eformHistoryId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetEformTemplateByteStream
@@ -1349,7 +1352,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetFleetAvailableVessels
         /// </summary>
-        Task<List<Lookup>> GetFleetAvailableVessels(object identifier, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetFleetAvailableVessels(string identifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetFleetById
@@ -1879,7 +1882,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetJobType
         /// </summary>
-        Task<List<Lookup>> GetJobType(object planned, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetJobType(MaintenanceType? planned, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetJsaDetailForWorkOrder
@@ -2229,7 +2232,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetPCInventoryAntivirusSoftwares
         /// </summary>
-        Task<List<Lookup>> GetPCInventoryAntivirusSoftwares(object antiVirusSoftware, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetPCInventoryAntivirusSoftwares(VesselAttributeLookup antiVirusSoftware, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetPCInventoryListByVesselsPaged
@@ -2579,7 +2582,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetRescheduleWorkOrderRules
         /// </summary>
-        Task<PMSRescheduleRulesResponse> GetRescheduleWorkOrderRules(object request, CancellationToken cancellationToken);
+        Task<PMSRescheduleRulesResponse> GetRescheduleWorkOrderRules(PMSRescheduleRulesRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetRescheduledDefectWorkOrder
@@ -2949,12 +2952,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetTransactionComments
         /// </summary>
-        Task<List<TransactionComments>> GetTransactionComments(object wktId, CancellationToken cancellationToken);
+        Task<List<TransactionComments>> GetTransactionComments(string wktId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetTransactionErrors
         /// </summary>
-        Task<List<CrewErrors>> GetTransactionErrors(object wktId, CancellationToken cancellationToken);
+        Task<List<CrewErrors>> GetTransactionErrors(string wktId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetTrialPreviousPerformance
@@ -3239,7 +3242,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesselEformStatistics
         /// </summary>
-        Task<VesselEformStatisticsDetail> GetVesselEformStatistics(object identifier, CancellationToken cancellationToken);
+        Task<VesselEformStatisticsDetail> GetVesselEformStatistics(string identifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetVesselEnginePerformance
@@ -3264,7 +3267,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesselHazardDetailList
         /// </summary>
-        Task<List<GenericHazardsDetail>> GetVesselHazardDetailList(object ragId, CancellationToken cancellationToken);
+        Task<List<GenericHazardsDetail>> GetVesselHazardDetailList(string ragId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesselHeaderDetail
@@ -3449,7 +3452,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetVesselSystemAreaParamDetl
         /// </summary>
-        Task<List<VesselEngineDetail>> GetVesselSystemAreaParamDetl(object request, CancellationToken cancellationToken);
+        Task<List<VesselEngineDetail>> GetVesselSystemAreaParamDetl(ComponentParameterValueRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetVesselSystemAreaTree
@@ -3619,7 +3622,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetWorkOrderRescheduleDetail
         /// </summary>
-        Task<RescheduleWorkOrderDetail> GetWorkOrderRescheduleDetail(object porId, CancellationToken cancellationToken);
+        Task<RescheduleWorkOrderDetail> GetWorkOrderRescheduleDetail(string porId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetWorkOrderRescheduleLog
@@ -3652,9 +3655,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<string> ImportSpareParts(object bulkSpares, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/VesselAPI/IncludeAttachmentInReport
+        /// POST api/v1/VesselAPI/IncludeAttachmentInReport
         /// </summary>
-        Task<UpdateResponse<InspectionSectionRatingDocument>> IncludeAttachmentInReport(object value, CancellationToken cancellationToken);
+        Task<UpdateResponse<InspectionSectionRatingDocument>> IncludeAttachmentInReport(InspectionSectionRatingDocument request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/IncludeSectionForInspection
@@ -3667,9 +3670,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<bool?> IsProjectCargoRequired(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/VesselAPI/LinkedWorkHistoryListing
+        /// POST api/v1/VesselAPI/LinkedWorkHistoryListing
         /// </summary>
-        Task<object> LinkedWorkHistoryListing(object value);
+        Task<object> LinkedWorkHistoryListing(WorkHistoryRequest request);
 
         /// <summary>
         /// POST api/v1/VesselAPI/MapInventoryLocations
@@ -3747,9 +3750,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<UpdateResponse<bool>> ReactivatePostponedWorkOrders(ReactivationDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/VesselAPI/RemoveVesselFromFleet
+        /// POST api/v1/VesselAPI/RemoveVesselFromFleet
         /// </summary>
-        Task<object> RemoveVesselFromFleet(object exisitingFleetVessel, CancellationToken cancellationToken);
+        Task<object> RemoveVesselFromFleet(FleetVessel exisitingFleetVessel, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/RenteviaEntryAuditLog
@@ -3844,7 +3847,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveCargoEventDetail
         /// </summary>
-        Task<object> SaveCargoEventDetail(CargoEventDetail entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<CargoEventDetail>> SaveCargoEventDetail(CargoEventDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveCargoType
@@ -3854,12 +3857,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveCargoWasteDetail
         /// </summary>
-        Task<object> SaveCargoWasteDetail(CargoDischargeDetail entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<CargoDischargeDetail>> SaveCargoWasteDetail(CargoDischargeDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveChangeInDestination
         /// </summary>
-        Task<UpdateResponse<ChangeInDestination>> SaveChangeInDestination(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<ChangeInDestination>> SaveChangeInDestination(ChangeInDestination entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveChangeOverHoursDetail
@@ -3899,7 +3902,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveCrewDailyHours
         /// </summary>
-        Task<UpdateResponse<List<CrewMonthHistoryResponse>>> SaveCrewDailyHours(object batchlist, bool refetchParameter, CancellationToken cancellationToken);
+        Task<UpdateResponse<List<CrewMonthHistoryResponse>>> SaveCrewDailyHours(List<CrewMonthHistoryResponse> batchlist, bool refetchParameter, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveCrewMemberDetail
@@ -3917,9 +3920,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<UpdateResponse<SaveHoursDetail>> SaveCrewScheduleDetail(CrewSchedule crewScheduleRecord, bool refetchParameter, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/VesselAPI/SaveCrewServiceDetail
+        /// POST api/v1/VesselAPI/SaveCrewServiceDetail
         /// </summary>
-        Task<object> SaveCrewServiceDetail(object selectedCrewMembers, bool value, CancellationToken cancellationToken);
+        Task<object> SaveCrewServiceDetail(List<CrewServiceDetailResponse> selectedCrewMembers, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/SaveCrewSignOffDetail
@@ -4099,7 +4102,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveOzoneDischargeDetail
         /// </summary>
-        Task<object> SaveOzoneDischargeDetail(OzoneDischargeDetail entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<OzoneDischargeDetail>> SaveOzoneDischargeDetail(OzoneDischargeDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SavePayrollFleet
@@ -4114,7 +4117,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SavePortCallLocationDetail
         /// </summary>
-        Task<UpdateResponse<PortCallLocationDetail>> SavePortCallLocationDetail(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<PortCallLocationDetail>> SavePortCallLocationDetail(PortCallLocationDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SavePortEvent
@@ -4129,7 +4132,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SavePortInadequaciesDetails
         /// </summary>
-        Task<object> SavePortInadequaciesDetails(PortInadequacies entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<PortInadequacies>> SavePortInadequaciesDetails(PortInadequacies entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveRAGeneralDetail
@@ -4142,9 +4145,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<object> SaveRankDefaultHourDetail(object workAndRestDetailsList, bool refetchParameter, CancellationToken cancellationToken);
 
         /// <summary>
-        /// POST api/v1/VesselAPI/SaveRiskAssessmentDetail
+        /// GET api/v1/VesselAPI/SaveRiskAssessmentDetail
         /// </summary>
-        Task<UpdateResponse<bool>> SaveRiskAssessmentDetail(SaveRiskAssessmentDetailRequest request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveRiskAssessmentDetail(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveSTSparePartDetail
@@ -4199,7 +4202,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveSupportingNotes
         /// </summary>
-        Task<UpdateResponse<ScheduleTaskSupportingNotes>> SaveSupportingNotes(ScheduleTaskSupportingNotes entity, object value, CancellationToken cancellationToken);
+        Task<UpdateResponse<ScheduleTaskSupportingNotes>> SaveSupportingNotes(ScheduleTaskSupportingNotes entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveTechnicalFleet
@@ -4264,12 +4267,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselContractSupplierDetail
         /// </summary>
-        Task<UpdateResponse<VesselContractSupplierDetail>> SaveVesselContractSupplierDetail(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<VesselContractSupplierDetail>> SaveVesselContractSupplierDetail(VesselContractSupplierDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselCrewTabDetail
         /// </summary>
-        Task<object> SaveVesselCrewTabDetail(VesselCrewTabDetail entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<VesselCrewTabDetail>> SaveVesselCrewTabDetail(VesselCrewTabDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselDetail
@@ -4324,12 +4327,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselPerformanceTrial
         /// </summary>
-        Task<object> SaveVesselPerformanceTrial(object entity, bool value, CancellationToken cancellationToken);
+        Task<object> SaveVesselPerformanceTrial(VesselPerformanceTrial entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselPropellerPitch
         /// </summary>
-        Task<UpdateResponse<VesselPropellerPitch>> SaveVesselPropellerPitch(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<VesselPropellerPitch>> SaveVesselPropellerPitch(VesselPropellerPitch entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselService
@@ -4354,7 +4357,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselSpecificAttributesV2
         /// </summary>
-        Task<object> SaveVesselSpecificAttributesV2(object saveRequest, bool value, CancellationToken cancellationToken);
+        Task<object> SaveVesselSpecificAttributesV2(List<VesselSpecificAttribute> saveRequest, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVoyage

@@ -24,7 +24,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 
         public Task<string> GetReportFilePath(JsReportRequest reportRequest, CustomQueueRequest request)
         {
-            return this.PostAsJSon<string, object>("api/v1/JSReportManagementAPI/GetReportFilePath", new { reportRequest, request });
+            return this.PostAsJSon<string, object>("api/v1/JSReportManagementAPI/GetReportFilePath", new { reportRequest, request }, CancellationToken.None);
         }
     }
 }

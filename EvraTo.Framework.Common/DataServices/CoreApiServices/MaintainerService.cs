@@ -43,7 +43,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<UpdateResponse<bool>>("api/v1/MaintainerAPI/DeleteAppraisalAnswerDetail?qalId={0}", cancellationToken, QueryString.Value(qalId));
         }
 
-        public Task<UpdateResponse<bool>> DeleteAppraisalQuestionDetail(object aqlId, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> DeleteAppraisalQuestionDetail(string aqlId, CancellationToken cancellationToken)
         {
             return this.Get<UpdateResponse<bool>>("api/v1/MaintainerAPI/DeleteAppraisalQuestionDetail?aqlId={0}", cancellationToken, QueryString.Value(aqlId));
         }
@@ -58,12 +58,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/MaintainerAPI/DeleteInsurancePIClub?piClubId={0}", cancellationToken, QueryString.Value(piClubId));
         }
 
-        public Task<UpdateResponse<bool>> DeleteQuestion(object qudId, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> DeleteQuestion(string qudId, CancellationToken cancellationToken)
         {
             return this.Get<UpdateResponse<bool>>("api/v1/MaintainerAPI/DeleteQuestion?qudId={0}", cancellationToken, QueryString.Value(qudId));
         }
 
-        public Task<UpdateResponse<bool>> DeleteUserDefinedList(object qalId, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> DeleteUserDefinedList(string qalId, CancellationToken cancellationToken)
         {
             return this.Get<UpdateResponse<bool>>("api/v1/MaintainerAPI/DeleteUserDefinedList?qalId={0}", cancellationToken, QueryString.Value(qalId));
         }
@@ -173,9 +173,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<InsuranceMaintainerPreview>>("api/v1/MaintainerAPI/GetInsuranceMaintainerPreview?vesId={0}", cancellationToken, QueryString.Value(vesId));
         }
 
-        public Task<List<CompanyPortMapResponse>> GetMappedCompanyDetailByport(object value, CancellationToken cancellationToken)
+        public Task<List<CompanyPortMapResponse>> GetMappedCompanyDetailByport(CompanyPortMapRequest request, CancellationToken cancellationToken)
         {
-            return this.Get<List<CompanyPortMapResponse>>("api/v1/MaintainerAPI/GetMappedCompanyDetailByport?value={0}", cancellationToken, QueryString.Value(value));
+            return this.PostAsJSon<List<CompanyPortMapResponse>, CompanyPortMapRequest>("api/v1/MaintainerAPI/GetMappedCompanyDetailByport", request, cancellationToken);
         }
 
         public Task<List<AppraisalQuestionLibrary>> GetMappedQuestionToAnswerDetail(string answerId, CancellationToken cancellationToken)
@@ -248,7 +248,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<QuestionLibraryResponse>("api/v1/MaintainerAPI/GetQuestionById?questionId={0}", cancellationToken, QueryString.Value(questionId));
         }
 
-        public Task<PagedResponse<List<QuestionLibraryResponse>>> GetQuestionLibrary(object entity, PagedRequest request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<QuestionLibraryResponse>>> GetQuestionLibrary(QuestionLibraryRequest entity, PagedRequest request, CancellationToken cancellationToken)
         {
             return this.PostAsJSon<PagedResponse<List<QuestionLibraryResponse>>, object>("api/v1/MaintainerAPI/GetQuestionLibrary", new { entity, request }, cancellationToken);
         }
@@ -343,14 +343,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<CountryDetail>, CountryDetail>(string.Format("api/v1/MaintainerAPI/SaveCountryDetail?updateLowLevelProperties={0}", QueryString.Value(updateLowLevelProperties)), entity, cancellationToken);
         }
 
-        public Task<object> SaveDesignerDetail(DesignerDetailResponse entity, bool updateLowLevelProperties, CancellationToken cancellationToken)
+        public Task<UpdateResponse<DesignerDetailResponse>> SaveDesignerDetail(DesignerDetailResponse entity, bool updateLowLevelProperties, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, DesignerDetailResponse>(string.Format("api/v1/MaintainerAPI/SaveDesignerDetail?updateLowLevelProperties={0}", QueryString.Value(updateLowLevelProperties)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<DesignerDetailResponse>, DesignerDetailResponse>(string.Format("api/v1/MaintainerAPI/SaveDesignerDetail?updateLowLevelProperties={0}", QueryString.Value(updateLowLevelProperties)), entity, cancellationToken);
         }
 
-        public Task<object> SaveEPermitMaintainerDetail(EPermitMaintainerDetail entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<EPermitMaintainerDetail>> SaveEPermitMaintainerDetail(EPermitMaintainerDetail entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, EPermitMaintainerDetail>("api/v1/MaintainerAPI/SaveEPermitMaintainerDetail", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<EPermitMaintainerDetail>, EPermitMaintainerDetail>("api/v1/MaintainerAPI/SaveEPermitMaintainerDetail", entity, cancellationToken);
         }
 
         public Task<object> SaveInspectionTemplateDetail(InspectionTemplateDetail entity, bool value, CancellationToken cancellationToken)
@@ -368,9 +368,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<PurchasingVesselInsurance>, PurchasingVesselInsurance>(string.Format("api/v1/MaintainerAPI/SaveInsuranceMaintainerDetails?value={0}", QueryString.Value(value)), details, cancellationToken);
         }
 
-        public Task<object> SaveMakerDetail(MakerInformation entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<MakerInformation>> SaveMakerDetail(MakerInformation entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, MakerInformation>(string.Format("api/v1/MaintainerAPI/SaveMakerDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<MakerInformation>, MakerInformation>(string.Format("api/v1/MaintainerAPI/SaveMakerDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<object> SaveModelDetail(object entity, bool value, CancellationToken cancellationToken)

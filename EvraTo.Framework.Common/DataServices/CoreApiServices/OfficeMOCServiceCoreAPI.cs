@@ -2,6 +2,7 @@ using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.OfficeManagementOfChange;
+using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
@@ -23,9 +24,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>(string.Format("api/v1/OfficeMOCAPI/AddEditOfficeMOCDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> ApproveOfficeMOC(OfficeMOCApprovalDetail entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<OfficeMOCApprovalDetail>> ApproveOfficeMOC(OfficeMOCApprovalDetail entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, OfficeMOCApprovalDetail>(string.Format("api/v1/OfficeMOCAPI/ApproveOfficeMOC?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<OfficeMOCApprovalDetail>, OfficeMOCApprovalDetail>(string.Format("api/v1/OfficeMOCAPI/ApproveOfficeMOC?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<OfficeMOCTaskBreakDownDetail> GetOfficeMOCTaskBreakDownDetail(string mtdId, CancellationToken cancellationToken)
@@ -38,9 +39,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<OfficeMOCTaskBreakDownDetail>("api/v1/OfficeMOCAPI/GetOfficeMocTaskPermits?mtdId={0}", cancellationToken, QueryString.Value(mtdId));
         }
 
-        public Task<object> OfficeImplementChangeRequest(OfficeMocImplementationDetail entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<OfficeMocImplementationDetail>> OfficeImplementChangeRequest(OfficeMocImplementationDetail entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, OfficeMocImplementationDetail>(string.Format("api/v1/OfficeMOCAPI/OfficeImplementChangeRequest?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<OfficeMocImplementationDetail>, OfficeMocImplementationDetail>(string.Format("api/v1/OfficeMOCAPI/OfficeImplementChangeRequest?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<object> SaveOfficeMocDocument(object value, bool value2, CancellationToken cancellationToken)

@@ -64,7 +64,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, PagedRequest>("api/v1/PMSLibraryAPI/GetVesselMappingDetialsList", pageRequest, cancellationToken);
         }
 
-        public Task<List<string>> InitiateCopyToVesselJob(object jobId, List<CopyToVesselRequest> request, CancellationToken cancellationToken)
+        public Task<List<string>> InitiateCopyToVesselJob(string jobId, List<CopyToVesselRequest> request, CancellationToken cancellationToken)
         {
             return this.PostAsJSon<List<string>, List<CopyToVesselRequest>>(string.Format("api/v1/PMSLibraryAPI/InitiateCopyToVesselJob?jobId={0}", QueryString.Value(jobId)), request, cancellationToken);
         }

@@ -28,7 +28,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<UpdateResponse<bool>>("api/v1/PortPlanningAPI/DeleteActivity?ppaIdToDelete={0}", cancellationToken, QueryString.Value(ppaIdToDelete));
         }
 
-        public Task<bool> DeletePortPlanningActivity(object ppaId, CancellationToken cancellationToken)
+        public Task<bool> DeletePortPlanningActivity(string ppaId, CancellationToken cancellationToken)
         {
             return this.Get<bool>("api/v1/PortPlanningAPI/DeletePortPlanningActivity?ppaId={0}", cancellationToken, QueryString.Value(ppaId));
         }
@@ -108,7 +108,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PortOtherHeaderDetails, object>("api/v1/PortPlanningAPI/GetPortOtherHeaderDetails", request, cancellationToken);
         }
 
-        public Task<PortPlanningActivityDetail> GetPortPlanningActivity(object ppaId, CancellationToken cancellationToken)
+        public Task<PortPlanningActivityDetail> GetPortPlanningActivity(string ppaId, CancellationToken cancellationToken)
         {
             return this.Get<PortPlanningActivityDetail>("api/v1/PortPlanningAPI/GetPortPlanningActivity?ppaId={0}", cancellationToken, QueryString.Value(ppaId));
         }

@@ -39,7 +39,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<ProjectLookupSearchResponse>, object>("api/v1/ProcurementAPI/GetProjectLookupSearch", searchRequest, cancellationToken);
         }
 
-        public Task<PagedResponse<List<AuxiliaryResponse>>> GetVesselAuxListPaged(PagedRequest request, object searchText, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<AuxiliaryResponse>>> GetVesselAuxListPaged(PagedRequest request, string searchText, CancellationToken cancellationToken)
         {
             return this.PostAsJSon<PagedResponse<List<AuxiliaryResponse>>, PagedRequest>(string.Format("api/v1/ProcurementAPI/GetVesselAuxListPaged?searchText={0}", QueryString.Value(searchText)), request, cancellationToken);
         }

@@ -166,9 +166,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<GoodReceiptHeaderDetail, object>("api/v1/PurchasingAPI/CloseOrder", request, cancellationToken);
         }
 
-        public Task<EntityInvoiceResponse> CreateEntityInvoice(object entity, CancellationToken cancellationToken)
+        public Task<EntityInvoiceResponse> CreateEntityInvoice(EntityInvoiceRequest entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<EntityInvoiceResponse, object>("api/v1/PurchasingAPI/CreateEntityInvoice", entity, cancellationToken);
+            return this.PostAsJSon<EntityInvoiceResponse, EntityInvoiceRequest>("api/v1/PurchasingAPI/CreateEntityInvoice", entity, cancellationToken);
         }
 
         public Task<UpdateResponse<CreateEntityRequisitionDetail>> CreateEntityRequisition(CreateEntityRequisitionRequest request, CancellationToken cancellationToken)
@@ -181,12 +181,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<CreateEntityServiceRequisitionDetail>, CreateEntitySericeRequisitionRequest>("api/v1/PurchasingAPI/CreateEntitySericeRequisition", request, cancellationToken);
         }
 
-        public Task<bool> DeleteCompanyCertificate(object cceId, CancellationToken cancellationToken)
+        public Task<bool> DeleteCompanyCertificate(string cceId, CancellationToken cancellationToken)
         {
             return this.Get<bool>("api/v1/PurchasingAPI/DeleteCompanyCertificate?cceId={0}", cancellationToken, QueryString.Value(cceId));
         }
 
-        public Task<bool> DeleteCompanyGroupAssociate(object cgaId, CancellationToken cancellationToken)
+        public Task<bool> DeleteCompanyGroupAssociate(string cgaId, CancellationToken cancellationToken)
         {
             return this.Get<bool>("api/v1/PurchasingAPI/DeleteCompanyGroupAssociate?cgaId={0}", cancellationToken, QueryString.Value(cgaId));
         }
@@ -206,7 +206,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/PurchasingAPI/DeleteContactByContactId?companyContactId={0}", cancellationToken, QueryString.Value(companyContactId));
         }
 
-        public Task<bool> DeleteDeliveryAddress(object deaId, CancellationToken cancellationToken)
+        public Task<bool> DeleteDeliveryAddress(string deaId, CancellationToken cancellationToken)
         {
             return this.Get<bool>("api/v1/PurchasingAPI/DeleteDeliveryAddress?deaId={0}", cancellationToken, QueryString.Value(deaId));
         }
@@ -216,7 +216,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, DeleteEntityOrderTrackingDetailRequest>("api/v1/PurchasingAPI/DeleteEntityOrderTrackingDetail", request, cancellationToken);
         }
 
-        public Task<bool> DeleteEntityTechnicalDocument(object technicalDocumentId, CancellationToken cancellationToken)
+        public Task<bool> DeleteEntityTechnicalDocument(string technicalDocumentId, CancellationToken cancellationToken)
         {
             return this.Get<bool>("api/v1/PurchasingAPI/DeleteEntityTechnicalDocument?technicalDocumentId={0}", cancellationToken, QueryString.Value(technicalDocumentId));
         }
@@ -226,7 +226,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/PurchasingAPI/DeleteTechnicalDocument?docId={0}", cancellationToken, QueryString.Value(docId));
         }
 
-        public Task<UpdateResponse<bool>> DeleteTechnicalDocumentDetails(object documentIdentifier, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> DeleteTechnicalDocumentDetails(string documentIdentifier, CancellationToken cancellationToken)
         {
             return this.Get<UpdateResponse<bool>>("api/v1/PurchasingAPI/DeleteTechnicalDocumentDetails?documentIdentifier={0}", cancellationToken, QueryString.Value(documentIdentifier));
         }
@@ -421,7 +421,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<Lookup>>, CorePagedRequest<GetConsumablesCatalogueRequest>>("api/v1/PurchasingAPI/GetConsumablesCatalogue", request, cancellationToken);
         }
 
-        public Task<object> GetContactByContactId(object ccoId, CancellationToken cancellationToken)
+        public Task<object> GetContactByContactId(string ccoId, CancellationToken cancellationToken)
         {
             return this.Get<object>("api/v1/PurchasingAPI/GetContactByContactId?ccoId={0}", cancellationToken, QueryString.Value(ccoId));
         }
@@ -601,7 +601,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<ExpectedOrderDetail>>("api/v1/PurchasingAPI/GetExpectedOrders?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<List<ExpectedOrderDetail>> GetExpectedOrdersByPosition(object posId, CancellationToken cancellationToken)
+        public Task<List<ExpectedOrderDetail>> GetExpectedOrdersByPosition(string posId, CancellationToken cancellationToken)
         {
             return this.Get<List<ExpectedOrderDetail>>("api/v1/PurchasingAPI/GetExpectedOrdersByPosition?posId={0}", cancellationToken, QueryString.Value(posId));
         }
@@ -1021,7 +1021,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<SummaryPurchaseOrderSupplier, object>("api/v1/PurchasingAPI/GetSummaryPoSupplier", request, cancellationToken);
         }
 
-        public Task<SupplierAssessmentDetails> GetSupplierAssessmentDetail(object cmpId, CancellationToken cancellationToken)
+        public Task<SupplierAssessmentDetails> GetSupplierAssessmentDetail(string cmpId, CancellationToken cancellationToken)
         {
             return this.Get<SupplierAssessmentDetails>("api/v1/PurchasingAPI/GetSupplierAssessmentDetail?cmpId={0}", cancellationToken, QueryString.Value(cmpId));
         }
@@ -1441,9 +1441,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<PurchaseOrderSearchResponse>>, CorePagedRequest<PurchaseOrderSearchRequest>>("api/v1/PurchasingAPI/SearchPurchaseOrdersPaged", corePagedRequest, cancellationToken);
         }
 
-        public Task<bool> UpdateDeliverySummary(object entity, CancellationToken cancellationToken)
+        public Task<bool> UpdateDeliverySummary(UpdateDeliveryDetailsRequest entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/PurchasingAPI/UpdateDeliverySummary", entity, cancellationToken);
+            return this.PostAsJSon<bool, UpdateDeliveryDetailsRequest>("api/v1/PurchasingAPI/UpdateDeliverySummary", entity, cancellationToken);
         }
 
         public Task<bool> UpdateEntInvComparatorDetail(EntityInvoiceRequest invoiceRequest, CancellationToken cancellationToken)
@@ -1451,9 +1451,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, EntityInvoiceRequest>("api/v1/PurchasingAPI/UpdateEntInvComparatorDetail", invoiceRequest, cancellationToken);
         }
 
-        public Task<EntityInvoiceResponse> UpdateEntInvUnmatchedInvoice(object value, CancellationToken cancellationToken)
+        public Task<EntityInvoiceResponse> UpdateEntInvUnmatchedInvoice(EntityInvoiceRequest request, CancellationToken cancellationToken)
         {
-            return this.Get<EntityInvoiceResponse>("api/v1/PurchasingAPI/UpdateEntInvUnmatchedInvoice?value={0}", cancellationToken, QueryString.Value(value));
+            return this.PostAsJSon<EntityInvoiceResponse, EntityInvoiceRequest>("api/v1/PurchasingAPI/UpdateEntInvUnmatchedInvoice", request, cancellationToken);
         }
 
         public Task<object> UpdateEntityDeliverySummary(object entity, CancellationToken cancellationToken)

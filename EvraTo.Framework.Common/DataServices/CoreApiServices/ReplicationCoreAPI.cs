@@ -6,6 +6,7 @@ using EvraTo.Contracts.Custom.Replication;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.DataServices.Shared.Enumerations.Replication;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
@@ -106,9 +107,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/GetControlRoomDetail", pagedRequest, cancellationToken);
         }
 
-        public Task<decimal?> GetControlRoomRptFltrViewValue(object reportViewFilter, CancellationToken cancellationToken)
+        public Task<decimal?> GetControlRoomRptFltrViewValue(ReplicationPackageFilter reportViewFilter, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<decimal?, object>("api/v1/ReplicationAPI/GetControlRoomRptFltrViewValue", reportViewFilter, cancellationToken);
+            return this.Get<decimal?>("api/v1/ReplicationAPI/GetControlRoomRptFltrViewValue?reportViewFilter={0}", cancellationToken, QueryString.Value(reportViewFilter));
         }
 
         public Task<List<DatabaseBackupHistoryDetail>> GetDatabaseBackupHistoryList(int? requestNumber, CancellationToken cancellationToken)
@@ -296,9 +297,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<SiteDetail>>, CorePagedRequest<SiteDetailsWithCompanyRequest>>("api/v1/ReplicationAPI/GetSiteDetailWithCompanyListPaged", pagedRequest, cancellationToken);
         }
 
-        public Task<object> GetSitePackageDetailList(object pagedRequest, CancellationToken cancellationToken)
+        public Task<object> GetSitePackageDetailList(CorePagedRequest<SitePackagesRequest> pagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/GetSitePackageDetailList", pagedRequest, cancellationToken);
+            return this.PostAsJSon<object, CorePagedRequest<SitePackagesRequest>>("api/v1/ReplicationAPI/GetSitePackageDetailList", pagedRequest, cancellationToken);
         }
 
         public Task<List<Lookup>> GetSupportCategories(CancellationToken cancellationToken)

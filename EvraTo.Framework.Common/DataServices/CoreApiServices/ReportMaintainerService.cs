@@ -27,12 +27,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/ReportMaintainerAPI/ActivateDeactivateReport", request, cancellationToken);
         }
 
-        public Task<bool> AddReportToMyFavouriteList(object rptId, CancellationToken cancellationToken)
+        public Task<bool> AddReportToMyFavouriteList(string rptId, CancellationToken cancellationToken)
         {
             return this.Get<bool>("api/v1/ReportMaintainerAPI/AddReportToMyFavouriteList?rptId={0}", cancellationToken, QueryString.Value(rptId));
         }
 
-        public Task<bool> CheckIfReportExistsInMyFavourites(object rptId, CancellationToken cancellationToken)
+        public Task<bool> CheckIfReportExistsInMyFavourites(string rptId, CancellationToken cancellationToken)
         {
             return this.Get<bool>("api/v1/ReportMaintainerAPI/CheckIfReportExistsInMyFavourites?rptId={0}", cancellationToken, QueryString.Value(rptId));
         }
@@ -167,7 +167,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/ReportMaintainerAPI/MapRolesToReport", request, cancellationToken);
         }
 
-        public Task<bool> RemoveReportFromMyFavouriteList(object rptId, CancellationToken cancellationToken)
+        public Task<bool> RemoveReportFromMyFavouriteList(string rptId, CancellationToken cancellationToken)
         {
             return this.Get<bool>("api/v1/ReportMaintainerAPI/RemoveReportFromMyFavouriteList?rptId={0}", cancellationToken, QueryString.Value(rptId));
         }

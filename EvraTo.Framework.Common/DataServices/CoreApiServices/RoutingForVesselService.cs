@@ -21,37 +21,37 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<List<RouteForecastAlert>> GetAlertData(object imo)
+        public Task<List<RouteForecastAlert>> GetAlertData(string imo)
         {
             return this.Get<List<RouteForecastAlert>>("api/v1/RoutingForVesselAPI/GetAlertData?imo={0}", QueryString.Value(imo));
         }
 
         public Task<List<RouteForecastAlert>> GetAlertData()
         {
-            return this.GetAlertData(default(object));
+            return this.GetAlertData(default(string));
         }
 
-        public Task<object> GetAllNoonReports(object imo)
+        public Task<object> GetAllNoonReports(string imo)
         {
             return this.Get<object>("api/v1/RoutingForVesselAPI/GetAllNoonReports?imo={0}", QueryString.Value(imo));
         }
 
-        public Task<List<JourneyRoutesWeather>> GetCompleteJourney(object imo)
+        public Task<List<JourneyRoutesWeather>> GetCompleteJourney(string imo)
         {
             return this.Get<List<JourneyRoutesWeather>>("api/v1/RoutingForVesselAPI/GetCompleteJourney?imo={0}", QueryString.Value(imo));
         }
 
-        public Task<object> GetCurrentLocation(object imo)
+        public Task<object> GetCurrentLocation(string imo)
         {
             return this.Get<object>("api/v1/RoutingForVesselAPI/GetCurrentLocation?imo={0}", QueryString.Value(imo));
         }
 
-        public Task<List<InsightInfo>> GetCurrentLocationByDate(object imo, DateTime fromDate, DateTime dateTo)
+        public Task<List<InsightInfo>> GetCurrentLocationByDate(string imo, DateTime fromDate, DateTime dateTo)
         {
             return this.Get<List<InsightInfo>>("api/v1/RoutingForVesselAPI/GetCurrentLocationByDate?imo={0}&fromDate={1}&dateTo={2}", QueryString.Value(imo), QueryString.Value(fromDate), QueryString.Value(dateTo));
         }
 
-        public Task<List<JourneyRoutesWeather>> GetRemainingWeather(object imo)
+        public Task<List<JourneyRoutesWeather>> GetRemainingWeather(string imo)
         {
             return this.Get<List<JourneyRoutesWeather>>("api/v1/RoutingForVesselAPI/GetRemainingWeather?imo={0}", QueryString.Value(imo));
         }

@@ -100,7 +100,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<EntitySalesOrderPreview>("api/v1/SalesOrderAPI/GetEntitySalesOrderByAccountingIdAndOrderNumber?accountingCompanyId={0}&orderNumber={1}", cancellationToken, QueryString.Value(accountingCompanyId), QueryString.Value(orderNumber));
         }
 
-        public Task<SalesOrderGeneralDetail> GetEntitySalesOrderMemoList(string accountingCompanyId, object orderNumber, CancellationToken cancellationToken)
+        public Task<SalesOrderGeneralDetail> GetEntitySalesOrderMemoList(string accountingCompanyId, string orderNumber, CancellationToken cancellationToken)
         {
             return this.Get<SalesOrderGeneralDetail>("api/v1/SalesOrderAPI/GetEntitySalesOrderMemoList?accountingCompanyId={0}&orderNumber={1}", cancellationToken, QueryString.Value(accountingCompanyId), QueryString.Value(orderNumber));
         }

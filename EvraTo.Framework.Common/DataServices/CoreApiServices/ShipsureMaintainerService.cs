@@ -31,12 +31,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 
         public Task<bool> AddEditCompanyNoteDetails(object request)
         {
-            return this.PostAsJSon<bool, object>("api/v1/ShipsureMaintainerAPI/AddEditCompanyNoteDetails", request);
+            return this.PostAsJSon<bool, object>("api/v1/ShipsureMaintainerAPI/AddEditCompanyNoteDetails", request, CancellationToken.None);
         }
 
         public Task<object> CancelBankDetailsVettingRequest(object entity)
         {
-            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/CancelBankDetailsVettingRequest", entity);
+            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/CancelBankDetailsVettingRequest", entity, CancellationToken.None);
         }
 
         public Task<bool> CancelOrCloseCompanyServices(object request, CancellationToken cancellationToken)
@@ -51,17 +51,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 
         public Task<UpdateResponse<bool>> DeleteAccountPayableGroups(object entity)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/ShipsureMaintainerAPI/DeleteAccountPayableGroups", entity);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/ShipsureMaintainerAPI/DeleteAccountPayableGroups", entity, CancellationToken.None);
         }
 
         public Task<bool> DeleteAdministrationSupplierInvoice(List<CrewAdministrationSupplierDetails> administrationList)
         {
-            return this.PostAsJSon<bool, List<CrewAdministrationSupplierDetails>>("api/v1/ShipsureMaintainerAPI/DeleteAdministrationSupplierInvoice", administrationList);
+            return this.PostAsJSon<bool, List<CrewAdministrationSupplierDetails>>("api/v1/ShipsureMaintainerAPI/DeleteAdministrationSupplierInvoice", administrationList, CancellationToken.None);
         }
 
         public Task<object> DeleteBankDetails(object entity)
         {
-            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/DeleteBankDetails", entity);
+            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/DeleteBankDetails", entity, CancellationToken.None);
         }
 
         public Task<object> DeleteCompanyDocumentsV2(string documentMetadataId)
@@ -116,22 +116,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 
         public Task<List<Lookup>> GetBankDetailForChildBankList(object request)
         {
-            return this.PostAsJSon<List<Lookup>, object>("api/v1/ShipsureMaintainerAPI/GetBankDetailForChildBankList", request);
+            return this.PostAsJSon<List<Lookup>, object>("api/v1/ShipsureMaintainerAPI/GetBankDetailForChildBankList", request, CancellationToken.None);
         }
 
         public Task<object> GetBankDetailsByBadIdAndVRId(object request)
         {
-            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/GetBankDetailsByBadIdAndVRId", request);
+            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/GetBankDetailsByBadIdAndVRId", request, CancellationToken.None);
         }
 
         public Task<object> GetBankDetailsByCompanyId(object request)
         {
-            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/GetBankDetailsByCompanyId", request);
+            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/GetBankDetailsByCompanyId", request, CancellationToken.None);
         }
 
         public Task<object> GetBillingAddressByCompanyId(object request)
         {
-            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/GetBillingAddressByCompanyId", request);
+            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/GetBillingAddressByCompanyId", request, CancellationToken.None);
         }
 
         public Task<bool> GetCASApprovedDetailsByCompanyId(object companyId)
@@ -141,7 +141,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 
         public Task<object> GetChangeHistory(object request)
         {
-            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/GetChangeHistory", request);
+            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/GetChangeHistory", request, CancellationToken.None);
         }
 
         public Task<object> GetCmpContactTypes(CancellationToken cancellationToken)
@@ -231,7 +231,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 
         public Task<object> GetCreditControlDetailsByCompanyId(object request)
         {
-            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/GetCreditControlDetailsByCompanyId", request);
+            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/GetCreditControlDetailsByCompanyId", request, CancellationToken.None);
         }
 
         public Task<object> GetCreditControlHistoryDetailsByCompanyId(string companyId)
@@ -241,7 +241,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 
         public Task<object> GetCreditControlRequestDetailsByCompanyId(object creditControlRequestDetails)
         {
-            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/GetCreditControlRequestDetailsByCompanyId", creditControlRequestDetails);
+            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/GetCreditControlRequestDetailsByCompanyId", creditControlRequestDetails, CancellationToken.None);
         }
 
         public Task<List<CrewAdministrationSupplierDetails>> GetCrewAdministrationListByCompanyId(string companyId)
@@ -306,7 +306,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 
         public Task<object> GetVesselVersionList(VesselVersionSearchRequest request)
         {
-            return this.PostAsJSon<object, VesselVersionSearchRequest>("api/v1/ShipsureMaintainerAPI/GetVesselVersionList", request);
+            return this.PostAsJSon<object, VesselVersionSearchRequest>("api/v1/ShipsureMaintainerAPI/GetVesselVersionList", request, CancellationToken.None);
         }
 
         public Task<object> GetVettingAttributeDetailsByType(string value)
@@ -341,7 +341,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 
         public Task<object> SaveAccountPayableGroups(object entity)
         {
-            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/SaveAccountPayableGroups", entity);
+            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/SaveAccountPayableGroups", entity, CancellationToken.None);
         }
 
         public Task<List<Lookup>> SaveCmpSupplierClientMapping(object request, CancellationToken cancellationToken)
@@ -351,12 +351,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 
         public Task<bool> SaveCompanyAccountPayableGroup(object request)
         {
-            return this.PostAsJSon<bool, object>("api/v1/ShipsureMaintainerAPI/SaveCompanyAccountPayableGroup", request);
+            return this.PostAsJSon<bool, object>("api/v1/ShipsureMaintainerAPI/SaveCompanyAccountPayableGroup", request, CancellationToken.None);
         }
 
         public Task<List<PurposeCodeResponse>> SaveCompanyBankDetails(object entity)
         {
-            return this.PostAsJSon<List<PurposeCodeResponse>, object>("api/v1/ShipsureMaintainerAPI/SaveCompanyBankDetails", entity);
+            return this.PostAsJSon<List<PurposeCodeResponse>, object>("api/v1/ShipsureMaintainerAPI/SaveCompanyBankDetails", entity, CancellationToken.None);
         }
 
         public Task<object> SaveCompanyPaymentTerms(object companyPayment)
@@ -371,22 +371,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 
         public Task<object> SaveCreditControlDetails(object entity)
         {
-            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/SaveCreditControlDetails", entity);
+            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/SaveCreditControlDetails", entity, CancellationToken.None);
         }
 
         public Task<object> SaveCrewAdministrationDetails(object entity)
         {
-            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/SaveCrewAdministrationDetails", entity);
+            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/SaveCrewAdministrationDetails", entity, CancellationToken.None);
         }
 
         public Task<object> SaveOcrAssignedCustomerDetails(SaveOcrAssignedCustomerRequest request)
         {
-            return this.PostAsJSon<object, SaveOcrAssignedCustomerRequest>("api/v1/ShipsureMaintainerAPI/SaveOcrAssignedCustomerDetails", request);
+            return this.PostAsJSon<object, SaveOcrAssignedCustomerRequest>("api/v1/ShipsureMaintainerAPI/SaveOcrAssignedCustomerDetails", request, CancellationToken.None);
         }
 
         public Task<object> SaveOcrCompanyEmailAddress(object request)
         {
-            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/SaveOcrCompanyEmailAddress", request);
+            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/SaveOcrCompanyEmailAddress", request, CancellationToken.None);
         }
 
         public Task<PagedResponse<List<CompanySearchResponse>>> SearchCompaniesPaged(SearchCompaniesPagedRequest request, CancellationToken cancellationToken)
@@ -406,17 +406,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 
         public Task<object> UploadDocument(object request)
         {
-            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/UploadDocument", request);
+            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/UploadDocument", request, CancellationToken.None);
         }
 
         public Task<object> ValidateIBANNumber(object request)
         {
-            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/ValidateIBANNumber", request);
+            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/ValidateIBANNumber", request, CancellationToken.None);
         }
 
         public Task<object> ValidateIBANNumberAndUpdateSourceTable(object request)
         {
-            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/ValidateIBANNumberAndUpdateSourceTable", request);
+            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/ValidateIBANNumberAndUpdateSourceTable", request, CancellationToken.None);
         }
     }
 }

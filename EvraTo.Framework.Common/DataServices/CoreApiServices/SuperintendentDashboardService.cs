@@ -28,7 +28,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<int> GetActivitiesOverviewCountCrew(object value, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId)
+        public Task<int> GetActivitiesOverviewCountCrew(int value, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId)
         {
             return this.Get<int>("api/v1/SuperintendentDashboardAPI/GetActivitiesOverviewCountCrew?value={0}&isEnteringMgmt={1}&isLeftMgmt={2}&isLeavingMgmt={3}&selectedId={4}", QueryString.Value(value), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(selectedId));
         }
@@ -48,7 +48,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<InspectionDashboardDetails>("api/v1/SuperintendentDashboardAPI/GetAllOverviewHseqInspections?selectedVesselId={0}", QueryString.Value(selectedVesselId));
         }
 
-        public Task<object> GetCertificatesDashboardHSEQManager(object typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId)
+        public Task<object> GetCertificatesDashboardHSEQManager(int typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId)
         {
             return this.Get<object>("api/v1/SuperintendentDashboardAPI/GetCertificatesDashboardHSEQManager?typeId={0}&isEnteringMgmt={1}&isLeftMgmt={2}&isLeavingMgmt={3}&selectedId={4}", QueryString.Value(typeId), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(selectedId));
         }
@@ -63,7 +63,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<PerformanceCountSummary>>("api/v1/SuperintendentDashboardAPI/GetCountForPerformanceOverview?value={0}&isEnteringMgmt={1}&isLeftMgmt={2}&isLeavingMgmt={3}&identifier={4}", QueryString.Value(value), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(identifier));
         }
 
-        public Task<int> GetCrewAppraisalCountSummary(object value, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId, string coyId)
+        public Task<int> GetCrewAppraisalCountSummary(int value, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId, string coyId)
         {
             return this.Get<int>("api/v1/SuperintendentDashboardAPI/GetCrewAppraisalCountSummary?value={0}&isEnteringMgmt={1}&isLeftMgmt={2}&isLeavingMgmt={3}&selectedId={4}&coyId={5}", QueryString.Value(value), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(selectedId), QueryString.Value(coyId));
         }
@@ -88,7 +88,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateCrewServiceDetailResponse, CrewPendingApprovalRequest>("api/v1/SuperintendentDashboardAPI/GetCrewPendingApprovalDetails", approvalsRequest, cancellationToken);
         }
 
-        public Task<object> GetDashboardVessel(object value, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId)
+        public Task<object> GetDashboardVessel(int value, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId)
         {
             return this.Get<object>("api/v1/SuperintendentDashboardAPI/GetDashboardVessel?value={0}&isEnteringMgmt={1}&isLeftMgmt={2}&isLeavingMgmt={3}&selectedId={4}", QueryString.Value(value), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(selectedId));
         }
@@ -100,7 +100,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 
         public Task<List<DrillsAndCampaignOverviewResponseDetails>> GetDrillAndCampaignOverViewCount(DrillAndCampaignDetailsRequestParameter request)
         {
-            return this.PostAsJSon<List<DrillsAndCampaignOverviewResponseDetails>, DrillAndCampaignDetailsRequestParameter>("api/v1/SuperintendentDashboardAPI/GetDrillAndCampaignOverViewCount", request);
+            return this.PostAsJSon<List<DrillsAndCampaignOverviewResponseDetails>, DrillAndCampaignDetailsRequestParameter>("api/v1/SuperintendentDashboardAPI/GetDrillAndCampaignOverViewCount", request, CancellationToken.None);
         }
 
         public Task<string> GetFleetIdBySiteId(string identifier)
@@ -118,22 +118,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<IncidentDashboardSummary>>("api/v1/SuperintendentDashboardAPI/GetHazOcsSummaryForMaxView?type={0}&isEnteringMgmt={1}&isLeftMgmt={2}&isLeavingMgmt={3}&selectedVesselId={4}", QueryString.Value(type), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(selectedVesselId));
         }
 
-        public Task<IncidentDashboardSummary> GetHazOcsSummaryForMinViewNew(object typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId)
+        public Task<IncidentDashboardSummary> GetHazOcsSummaryForMinViewNew(int typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId)
         {
             return this.Get<IncidentDashboardSummary>("api/v1/SuperintendentDashboardAPI/GetHazOcsSummaryForMinViewNew?typeId={0}&isEnteringMgmt={1}&isLeftMgmt={2}&isLeavingMgmt={3}&selectedId={4}", QueryString.Value(typeId), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(selectedId));
         }
 
-        public Task<InspectionDashboardDetails> GetHseqManagerInspectionCountV3(object typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId, CancellationToken cancellationToken)
+        public Task<InspectionDashboardDetails> GetHseqManagerInspectionCountV3(int typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId, CancellationToken cancellationToken)
         {
             return this.Get<InspectionDashboardDetails>("api/v1/SuperintendentDashboardAPI/GetHseqManagerInspectionCountV3?typeId={0}&isEnteringMgmt={1}&isLeftMgmt={2}&isLeavingMgmt={3}&selectedId={4}", cancellationToken, QueryString.Value(typeId), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(selectedId));
         }
 
-        public Task<List<JobSafetyAnalysisCountResponse>> GetJobSafetyDashboardCountV2HSEQManager(CancellationToken cancellationToken, object typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId)
+        public Task<List<JobSafetyAnalysisCountResponse>> GetJobSafetyDashboardCountV2HSEQManager(CancellationToken cancellationToken, int typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId)
         {
             return this.Get<List<JobSafetyAnalysisCountResponse>>("api/v1/SuperintendentDashboardAPI/GetJobSafetyDashboardCountV2HSEQManager?typeId={0}&isEnteringMgmt={1}&isLeftMgmt={2}&isLeavingMgmt={3}&selectedId={4}", cancellationToken, QueryString.Value(typeId), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(selectedId));
         }
 
-        public Task<object> GetJobSafetyDashboardOverviewDetails(object typeId, int value, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId)
+        public Task<object> GetJobSafetyDashboardOverviewDetails(int typeId, int value, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId)
         {
             return this.Get<object>("api/v1/SuperintendentDashboardAPI/GetJobSafetyDashboardOverviewDetails?typeId={0}&value={1}&isEnteringMgmt={2}&isLeftMgmt={3}&isLeavingMgmt={4}&selectedId={5}", QueryString.Value(typeId), QueryString.Value(value), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(selectedId));
         }
@@ -148,7 +148,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<int>("api/v1/SuperintendentDashboardAPI/GetLTIDaysValueByParameterType?fleet={0}&identifier={1}", QueryString.Value(fleet), QueryString.Value(identifier));
         }
 
-        public Task<object> GetMissingReplicationCountData(object id)
+        public Task<object> GetMissingReplicationCountData(string id)
         {
             return this.Get<object>("api/v1/SuperintendentDashboardAPI/GetMissingReplicationCountData?id={0}", QueryString.Value(id));
         }
@@ -163,7 +163,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/SuperintendentDashboardAPI/GetOfficeInspectionsOverdueCount");
         }
 
-        public Task<List<TORVALIXDetailCount>> GetOfficeSafetyDashboardCountHSEQ(object typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId)
+        public Task<List<TORVALIXDetailCount>> GetOfficeSafetyDashboardCountHSEQ(int typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId)
         {
             return this.Get<List<TORVALIXDetailCount>>("api/v1/SuperintendentDashboardAPI/GetOfficeSafetyDashboardCountHSEQ?typeId={0}&isEnteringMgmt={1}&isLeftMgmt={2}&isLeavingMgmt={3}&selectedId={4}", QueryString.Value(typeId), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(selectedId));
         }
@@ -215,10 +215,10 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 
         public Task<List<WorkAndRestViolationDetails>> GetWorkAndRestVoilationDetailsList(WorkAndRestRequestParameter requestParameter)
         {
-            return this.PostAsJSon<List<WorkAndRestViolationDetails>, WorkAndRestRequestParameter>("api/v1/SuperintendentDashboardAPI/GetWorkAndRestVoilationDetailsList", requestParameter);
+            return this.PostAsJSon<List<WorkAndRestViolationDetails>, WorkAndRestRequestParameter>("api/v1/SuperintendentDashboardAPI/GetWorkAndRestVoilationDetailsList", requestParameter, CancellationToken.None);
         }
 
-        public Task<int> GetWorkRestViolationCount(object value, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId)
+        public Task<int> GetWorkRestViolationCount(int value, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId)
         {
             return this.Get<int>("api/v1/SuperintendentDashboardAPI/GetWorkRestViolationCount?value={0}&isEnteringMgmt={1}&isLeftMgmt={2}&isLeavingMgmt={3}&selectedId={4}", QueryString.Value(value), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(selectedId));
         }

@@ -6,6 +6,7 @@ using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.DocumentManager;
+using EvraTo.Framework.Common.Model.Marine.Filters.DocumentManager;
 using EvraTo.Framework.Common.Model.Marine.NodeJs.DocumentManager;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
@@ -20,9 +21,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<object> GetDocumentMetaData(object metaDataRequest, CancellationToken cancellationToken)
+        public Task<object> GetDocumentMetaData(VettingKeyValue metaDataRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VDocumentAPI/GetDocumentMetaData", metaDataRequest, cancellationToken);
+            return this.PostAsJSon<object, VettingKeyValue>("api/v1/VDocumentAPI/GetDocumentMetaData", metaDataRequest, cancellationToken);
         }
 
         public Task<List<DocumentManagerBreadCrumbResponse>> GetLabelDetailsByParentId(string labelTypeID, CancellationToken cancellationToken)

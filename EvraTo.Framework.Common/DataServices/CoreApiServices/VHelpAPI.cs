@@ -20,17 +20,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 
         public Task<VHelpUpdateRequest> GetHelpURL(VHelpRequest request)
         {
-            return this.PostAsJSon<VHelpUpdateRequest, VHelpRequest>("api/v1/VHelpAPI/GetHelpURL", request);
+            return this.PostAsJSon<VHelpUpdateRequest, VHelpRequest>("api/v1/VHelpAPI/GetHelpURL", request, CancellationToken.None);
         }
 
         public Task<bool> MapHelpURL(VHelpRequest request)
         {
-            return this.PostAsJSon<bool, VHelpRequest>("api/v1/VHelpAPI/MapHelpURL", request);
+            return this.PostAsJSon<bool, VHelpRequest>("api/v1/VHelpAPI/MapHelpURL", request, CancellationToken.None);
         }
 
         public Task<bool> UpdateHelpURL(VHelpUpdateRequest request)
         {
-            return this.PostAsJSon<bool, VHelpUpdateRequest>("api/v1/VHelpAPI/UpdateHelpURL", request);
+            return this.PostAsJSon<bool, VHelpUpdateRequest>("api/v1/VHelpAPI/UpdateHelpURL", request, CancellationToken.None);
         }
     }
 }

@@ -93,7 +93,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<HDMComponentDetails, GetHDMComponentRequest>("api/v1/VesselHDMAPI/GetHDMComponent", request, cancellationToken);
         }
 
-        public Task<HDMWorkOrder> GetHDMJobDetails(object id, CancellationToken cancellationToken)
+        public Task<HDMWorkOrder> GetHDMJobDetails(string id, CancellationToken cancellationToken)
         {
             return this.Get<HDMWorkOrder>("api/v1/VesselHDMAPI/GetHDMJobDetails?id={0}", cancellationToken, QueryString.Value(id));
         }
@@ -153,7 +153,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<HDMWorkOrderMappedSpares>, HMMWORequiredSparesRequest>("api/v1/VesselHDMAPI/GetHMMWORequiredSpares", request, cancellationToken);
         }
 
-        public Task<RescheduleHMMWorkOrder> GetHMMWORescheduleDetail(object hdrId, CancellationToken cancellationToken)
+        public Task<RescheduleHMMWorkOrder> GetHMMWORescheduleDetail(string hdrId, CancellationToken cancellationToken)
         {
             return this.Get<RescheduleHMMWorkOrder>("api/v1/VesselHDMAPI/GetHMMWORescheduleDetail?hdrId={0}", cancellationToken, QueryString.Value(hdrId));
         }
@@ -253,7 +253,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<HierarchyExplorerMappingDetail>, HierarchyExplorerSearchRequest>("api/v1/VesselHDMAPI/GetLinkedPMSComponentDetails", request, cancellationToken);
         }
 
-        public Task<List<HotelDefectWorkOrderStatistic>> GetMaintenanceHistoryStats(object identifier, CancellationToken cancellationToken)
+        public Task<List<HotelDefectWorkOrderStatistic>> GetMaintenanceHistoryStats(string identifier, CancellationToken cancellationToken)
         {
             return this.Get<List<HotelDefectWorkOrderStatistic>>("api/v1/VesselHDMAPI/GetMaintenanceHistoryStats?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
@@ -333,9 +333,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, HDMReportWorkOrder>(string.Format("api/v1/VesselHDMAPI/ReportHDMWorkOrder?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<UpdateResponse<HotelDefectReportWorkOrder>> ReportHotelDefectWorkOrder(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<HotelDefectReportWorkOrder>> ReportHotelDefectWorkOrder(HotelDefectReportWorkOrder entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<HotelDefectReportWorkOrder>, object>(string.Format("api/v1/VesselHDMAPI/ReportHotelDefectWorkOrder?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<HotelDefectReportWorkOrder>, HotelDefectReportWorkOrder>(string.Format("api/v1/VesselHDMAPI/ReportHotelDefectWorkOrder?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<UpdateResponse<RoundReportHotelWorkOrder>> ReportRoundHotelWO(RoundReportHotelWorkOrder entity, bool value, CancellationToken cancellationToken)

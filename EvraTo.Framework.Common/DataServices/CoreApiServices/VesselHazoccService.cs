@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
@@ -194,9 +195,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<HazoccClosureActionDetail>("api/v1/VesselHazoccAPI/GetHazoccClosureActionDetail?iaeId={0}", cancellationToken, QueryString.Value(iaeId));
         }
 
-        public Task<object> GetHazoccDetailsReportedOnJob(object value, CancellationToken cancellationToken)
+        public Task<object> GetHazoccDetailsReportedOnJob(HazoccReportedOnJobRequest request, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselHazoccAPI/GetHazoccDetailsReportedOnJob?value={0}", cancellationToken, QueryString.Value(value));
+            return this.PostAsJSon<object, HazoccReportedOnJobRequest>("api/v1/VesselHazoccAPI/GetHazoccDetailsReportedOnJob", request, cancellationToken);
         }
 
         public Task<object> GetHazoccLookupDetail(object request, CancellationToken cancellationToken)
@@ -224,7 +225,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<Incident>("api/v1/VesselHazoccAPI/GetIncidentById?reportId={0}", cancellationToken, QueryString.Value(reportId));
         }
 
-        public Task<List<IncidentPreview>> GetIncidentByVesselIds(List<string> items, object date, object value, object value2, CancellationToken cancellationToken)
+        public Task<List<IncidentPreview>> GetIncidentByVesselIds(List<string> items, DateTime date, DateTime value, object value2, CancellationToken cancellationToken)
         {
             return this.PostAsJSon<List<IncidentPreview>, List<string>>(string.Format("api/v1/VesselHazoccAPI/GetIncidentByVesselIds?date={0}&value={1}&value2={2}", QueryString.Value(date), QueryString.Value(value), QueryString.Value(value2)), items, cancellationToken);
         }
@@ -314,7 +315,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.GetIncidentSeverityLookups(default(bool), cancellationToken);
         }
 
-        public Task<List<Lookup>> GetIncidentStatCodes(object value, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetIncidentStatCodes(string value, CancellationToken cancellationToken)
         {
             return this.Get<List<Lookup>>("api/v1/VesselHazoccAPI/GetIncidentStatCodes?value={0}", cancellationToken, QueryString.Value(value));
         }
@@ -381,7 +382,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 
         public Task<int> GetLinkedHazoccReportedOnJobCount(HazoccReportedOnJobRequest request, object cancel)
         {
-            return this.PostAsJSon<int, object>("api/v1/VesselHazoccAPI/GetLinkedHazoccReportedOnJobCount", new { request, cancel });
+            return this.PostAsJSon<int, object>("api/v1/VesselHazoccAPI/GetLinkedHazoccReportedOnJobCount", new { request, cancel }, CancellationToken.None);
         }
 
         public Task<NearMissEventDetail> GetNearMissEventDetails(string incidentId, CancellationToken cancellationToken)
@@ -684,9 +685,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<OfficeHazOccNearMissEventDetail>, OfficeHazOccNearMissEventDetail>("api/v1/VesselHazoccAPI/SaveOfficeNearMissEventDetail", entity, cancellationToken);
         }
 
-        public Task<object> SaveOfficeThirdPartyAccidentDetail(OfficeThirdPartyAccidentDetail entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<OfficeThirdPartyAccidentDetail>> SaveOfficeThirdPartyAccidentDetail(OfficeThirdPartyAccidentDetail entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, OfficeThirdPartyAccidentDetail>("api/v1/VesselHazoccAPI/SaveOfficeThirdPartyAccidentDetail", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<OfficeThirdPartyAccidentDetail>, OfficeThirdPartyAccidentDetail>("api/v1/VesselHazoccAPI/SaveOfficeThirdPartyAccidentDetail", entity, cancellationToken);
         }
 
         public Task<UpdateResponse<OfficeUserAccidentDetail>> SaveOfficeUserAccidentDetail(OfficeUserAccidentDetail entity, CancellationToken cancellationToken)

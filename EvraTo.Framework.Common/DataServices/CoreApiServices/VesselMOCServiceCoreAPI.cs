@@ -27,9 +27,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>(string.Format("api/v1/VesselMOCAPI/AddEditMOCDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> ApproveMOC(MOCApprovalDetail entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<MOCApprovalDetail>> ApproveMOC(MOCApprovalDetail entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, MOCApprovalDetail>(string.Format("api/v1/VesselMOCAPI/ApproveMOC?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<MOCApprovalDetail>, MOCApprovalDetail>(string.Format("api/v1/VesselMOCAPI/ApproveMOC?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<OfficeMOCTaskBreakDownDetail> GetLinkedDefectWorkOrdersForMOC(LinkedModuleDetailRequest request, CancellationToken cancellationToken)

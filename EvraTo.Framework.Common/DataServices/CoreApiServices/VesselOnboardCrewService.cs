@@ -6,6 +6,7 @@ using EvraTo.Contracts.Custom.AppraisalManagement;
 using EvraTo.Contracts.Custom.Crew;
 using EvraTo.Contracts.Custom.CrewOBTeamStructure;
 using EvraTo.Contracts.Custom.CrewOnBoard;
+using EvraTo.DataServices.Shared.Codes;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.AppUpdater.Helpers;
@@ -126,7 +127,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<AppraisalScaleFactor>>("api/v1/VesselOnboardCrewAPI/GetScaleFactorHeader?formId={0}", cancellationToken, QueryString.Value(formId));
         }
 
-        public Task<TransactionTypeExtraDetail> GetTransactionExtraInfo(object obaId, CancellationToken cancellationToken)
+        public Task<TransactionTypeExtraDetail> GetTransactionExtraInfo(string obaId, CancellationToken cancellationToken)
         {
             return this.Get<TransactionTypeExtraDetail>("api/v1/VesselOnboardCrewAPI/GetTransactionExtraInfo?obaId={0}", cancellationToken, QueryString.Value(obaId));
         }
@@ -156,9 +157,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<List<CrewAppraisalFormMaappedClient>>, List<CrewAppraisalFormMaappedClient>>(string.Format("api/v1/VesselOnboardCrewAPI/MapClientToAppraisalForm?value={0}", QueryString.Value(value)), mappedClientList, cancellationToken);
         }
 
-        public Task<bool> SaveCrewPhysicalDetails(object entity, CancellationToken cancellationToken)
+        public Task<bool> SaveCrewPhysicalDetails(OBPhysicalDetails entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/VesselOnboardCrewAPI/SaveCrewPhysicalDetails", entity, cancellationToken);
+            return this.PostAsJSon<bool, OBPhysicalDetails>("api/v1/VesselOnboardCrewAPI/SaveCrewPhysicalDetails", entity, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> SaveOBCrewAllotmentDetails(object entity, CancellationToken cancellationToken)
@@ -181,9 +182,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<UpdateResponse<bool>>("api/v1/VesselOnboardCrewAPI/SubmitAppraisalFormForApproval?formId={0}&value={1}", cancellationToken, QueryString.Value(formId), QueryString.Value(value));
         }
 
-        public Task<bool> SubmitEarningDeductionDetail(object entity, bool value, CancellationToken cancellationToken)
+        public Task<bool> SubmitEarningDeductionDetail(OBCrewEarningDeductionSummaryRequest entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>(string.Format("api/v1/VesselOnboardCrewAPI/SubmitEarningDeductionDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<bool, OBCrewEarningDeductionSummaryRequest>(string.Format("api/v1/VesselOnboardCrewAPI/SubmitEarningDeductionDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<UpdateResponse<AppraisalMaintainerFormDetail>> UpdateAppraisalFormMaintainer(AppraisalMaintainerFormDetail entity, bool value, CancellationToken cancellationToken)

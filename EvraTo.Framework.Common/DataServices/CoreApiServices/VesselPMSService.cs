@@ -589,9 +589,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<LandingFormItemDetail>>("api/v1/VesselPMSAPI/GetLandingFormItems?vesselId={0}&lfdId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(lfdId));
         }
 
-        public Task<PagedResponse<List<LandingFormDetailResponse>>> GetLandingFormPreviewPaged(object pagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<LandingFormDetailResponse>>> GetLandingFormPreviewPaged(CorePagedRequest<LandingFormDetailRequest> pagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PagedResponse<List<LandingFormDetailResponse>>, object>("api/v1/VesselPMSAPI/GetLandingFormPreviewPaged", pagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<LandingFormDetailResponse>>, CorePagedRequest<LandingFormDetailRequest>>("api/v1/VesselPMSAPI/GetLandingFormPreviewPaged", pagedRequest, cancellationToken);
         }
 
         public Task<List<LandingFormDetailResponse>> GetLandingForms(LandingFormDetailRequest request, CancellationToken cancellationToken)
@@ -759,9 +759,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselPMSAPI/GetOfficeKeyUserDetails?vlk_id={0}", cancellationToken, QueryString.Value(vlk_id));
         }
 
-        public Task<PagedResponse<List<OilGradeTypeDetail>>> GetOilGradeTypePagedService(object pagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<OilGradeTypeDetail>>> GetOilGradeTypePagedService(CorePagedRequest<GetOilGradeTypePagedServiceRequest> pagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PagedResponse<List<OilGradeTypeDetail>>, object>("api/v1/VesselPMSAPI/GetOilGradeTypePagedService", pagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<OilGradeTypeDetail>>, CorePagedRequest<GetOilGradeTypePagedServiceRequest>>("api/v1/VesselPMSAPI/GetOilGradeTypePagedService", pagedRequest, cancellationToken);
         }
 
         public Task<List<PMSAwatingApprovalDetail>> GetPMSAwatingApprovalDetail(string identifier, CancellationToken cancellationToken)
@@ -971,7 +971,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 
         public Task<List<PMSTechnicalDetails>> GetTMDBPmsTechnical(GetTMDBPmsTechnicalRequest request)
         {
-            return this.PostAsJSon<List<PMSTechnicalDetails>, GetTMDBPmsTechnicalRequest>("api/v1/VesselPMSAPI/GetTMDBPmsTechnical", request);
+            return this.PostAsJSon<List<PMSTechnicalDetails>, GetTMDBPmsTechnicalRequest>("api/v1/VesselPMSAPI/GetTMDBPmsTechnical", request, CancellationToken.None);
         }
 
         public Task<List<JobsToTrigger>> GetTriggeredWorkOrders(object pwhId, object pwoId, CancellationToken cancellationToken)
@@ -1016,7 +1016,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 
         public Task<PagedResponse<List<LubeOilSummaryDetail>>> GetVesselLubeOilSummaryDetail(object searchRequest)
         {
-            return this.PostAsJSon<PagedResponse<List<LubeOilSummaryDetail>>, object>("api/v1/VesselPMSAPI/GetVesselLubeOilSummaryDetail", searchRequest);
+            return this.PostAsJSon<PagedResponse<List<LubeOilSummaryDetail>>, object>("api/v1/VesselPMSAPI/GetVesselLubeOilSummaryDetail", searchRequest, CancellationToken.None);
         }
 
         public Task<object> GetVesselWOPlannedForDetails(VesselPlannedForWODetailReq vesselPlannedForWODetailReq, CancellationToken cancellationToken)
@@ -1319,9 +1319,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/UpdateComponentCode", request, cancellationToken);
         }
 
-        public Task<object> UpdateDefectCOCDetails(UpdateDefectCOCDetailsResponse entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<UpdateDefectCOCDetailsResponse>> UpdateDefectCOCDetails(UpdateDefectCOCDetailsResponse entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, UpdateDefectCOCDetailsResponse>(string.Format("api/v1/VesselPMSAPI/UpdateDefectCOCDetails?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<UpdateDefectCOCDetailsResponse>, UpdateDefectCOCDetailsResponse>(string.Format("api/v1/VesselPMSAPI/UpdateDefectCOCDetails?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<string> UpdateHistoricalCounterReading(object entity, CancellationToken cancellationToken)
@@ -1349,7 +1349,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselPMSAPI/UpdateVesCompCounterReading?counterComponent={0}&value={1}", cancellationToken, QueryString.Value(counterComponent), QueryString.Value(value));
         }
 
-        public Task<bool> ValidateEditClosedWorkOrder(object workOrderId, object workOrderHistoryId, CancellationToken cancellationToken)
+        public Task<bool> ValidateEditClosedWorkOrder(string workOrderId, string workOrderHistoryId, CancellationToken cancellationToken)
         {
             return this.Get<bool>("api/v1/VesselPMSAPI/ValidateEditClosedWorkOrder?workOrderId={0}&workOrderHistoryId={1}", cancellationToken, QueryString.Value(workOrderId), QueryString.Value(workOrderHistoryId));
         }

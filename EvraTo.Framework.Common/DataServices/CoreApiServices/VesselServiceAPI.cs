@@ -21,7 +21,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<PagedResponse<List<AuxiliaryResponse>>> GetInsuranceClaimsByCoyIdPaged(PagedRequest request, string accountingCompanyId, object searchText, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<AuxiliaryResponse>>> GetInsuranceClaimsByCoyIdPaged(PagedRequest request, string accountingCompanyId, string searchText, CancellationToken cancellationToken)
         {
             return this.PostAsJSon<PagedResponse<List<AuxiliaryResponse>>, PagedRequest>(string.Format("api/v1/VesselAPI/GetInsuranceClaimsByCoyIdPaged?accountingCompanyId={0}&searchText={1}", QueryString.Value(accountingCompanyId), QueryString.Value(searchText)), request, cancellationToken);
         }

@@ -30,6 +30,7 @@ using EvraTo.Contracts.Custom.VoyageReporting;
 using EvraTo.Contracts.Custom.WorkAndRest;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.Contracts.DtoClasses.EngineLogBookMainTypes;
+using EvraTo.Contracts.DtoClasses.FleetTypes;
 using EvraTo.Contracts.DtoClasses.FormAssignmentTypes;
 using EvraTo.Contracts.DtoClasses.VesselCrewTabDetailTypes;
 using EvraTo.Contracts.ListRequests;
@@ -49,6 +50,7 @@ using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Accounts;
 using EvraTo.Framework.Common.Model.Common;
+using EvraTo.Framework.Common.Model.Crew;
 using EvraTo.Framework.Common.Model.Dashboards.TechnicalManager;
 using EvraTo.Framework.Common.Model.EngineLogBook;
 using EvraTo.Framework.Common.Model.Marine;
@@ -59,6 +61,7 @@ using EvraTo.Framework.Common.Model.Marine.PMSComponent;
 using EvraTo.Framework.Common.Model.Marine.PMSInventory;
 using EvraTo.Framework.Common.Model.Marine.PMSOrders;
 using EvraTo.Framework.Common.Model.Marine.Shared;
+using EvraTo.Framework.Common.Model.Marine.VesselComponentPerformance;
 using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
 using EvraTo.Framework.Common.Model.MetaData;
 using EvraTo.Framework.Common.Model.Port;
@@ -210,9 +213,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/CheckForExistingPlannedMaintenanceReportsByJob?jobId={0}", cancellationToken, QueryString.Value(jobId));
         }
 
-        public Task<List<PortCallLocationDetail>> CheckForExistingPortCall(object entity, CancellationToken cancellationToken)
+        public Task<List<PortCallLocationDetail>> CheckForExistingPortCall(PortCallLocationDetail entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<PortCallLocationDetail>, object>("api/v1/VesselAPI/CheckForExistingPortCall", entity, cancellationToken);
+            return this.PostAsJSon<List<PortCallLocationDetail>, PortCallLocationDetail>("api/v1/VesselAPI/CheckForExistingPortCall", entity, cancellationToken);
         }
 
         public Task<bool> CheckIfChildComponentsExist(object request, CancellationToken cancellationToken)
@@ -230,9 +233,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/VesselAPI/CheckRootAndDirectCauseExistsForFinding?findingId={0}", cancellationToken, QueryString.Value(findingId));
         }
 
-        public Task<bool> CheckVesselCommunicationExists(VesselCommunicationRequest request, CancellationToken cancellationToken)
+        public Task<bool> CheckVesselCommunicationExists(CommunicationExistsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, VesselCommunicationRequest>("api/v1/VesselAPI/CheckVesselCommunicationExists", request, cancellationToken);
+            return this.PostAsJSon<bool, CommunicationExistsRequest>("api/v1/VesselAPI/CheckVesselCommunicationExists", request, cancellationToken);
         }
 
         public Task<VesselImoDetail> CheckVesselImoExists(CheckVesselImoExistsRequest request, CancellationToken cancellationToken)
@@ -385,12 +388,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<PortInadequacyResponse>>("api/v1/VesselAPI/DeletePortInadequacyrecord?enpId={0}", cancellationToken, QueryString.Value(enpId));
         }
 
-        public Task<UpdateResponse<bool>> DeletePosActivity(object posId, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> DeletePosActivity(string posId, CancellationToken cancellationToken)
         {
             return this.Get<UpdateResponse<bool>>("api/v1/VesselAPI/DeletePosActivity?posId={0}", cancellationToken, QueryString.Value(posId));
         }
 
-        public Task<object> DeleteRAOfficeReview(object raaId, CancellationToken cancellationToken)
+        public Task<object> DeleteRAOfficeReview(string raaId, CancellationToken cancellationToken)
         {
             return this.Get<object>("api/v1/VesselAPI/DeleteRAOfficeReview?raaId={0}", cancellationToken, QueryString.Value(raaId));
         }
@@ -415,7 +418,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<UpdateResponse<bool>>("api/v1/VesselAPI/DeleteVesselAgreement?vitId={0}", cancellationToken, QueryString.Value(vitId));
         }
 
-        public Task<UpdateResponse<bool>> DeleteVesselContractSupplier(object vcsId, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> DeleteVesselContractSupplier(string vcsId, CancellationToken cancellationToken)
         {
             return this.Get<UpdateResponse<bool>>("api/v1/VesselAPI/DeleteVesselContractSupplier?vcsId={0}", cancellationToken, QueryString.Value(vcsId));
         }
@@ -430,7 +433,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<VesselManagementDetails>, object>("api/v1/VesselAPI/DeleteVesselManagementDetails", entity, cancellationToken);
         }
 
-        public Task<UpdateResponse<VesselPerformance>> DeleteVesselPerformance(object vmpId, CancellationToken cancellationToken)
+        public Task<UpdateResponse<VesselPerformance>> DeleteVesselPerformance(string vmpId, CancellationToken cancellationToken)
         {
             return this.Get<UpdateResponse<VesselPerformance>>("api/v1/VesselAPI/DeleteVesselPerformance?vmpId={0}", cancellationToken, QueryString.Value(vmpId));
         }
@@ -635,7 +638,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<LinkBilgeSludgeEventDetailResponse>, LinkBilgeSludgeEventDetailRequest>("api/v1/VesselAPI/GetBilgeSludgeEventDetailToLink", request, cancellationToken);
         }
 
-        public Task<List<BookmarkDetail>> GetBookmarkDetail(object safetyCard, CancellationToken cancellationToken)
+        public Task<List<BookmarkDetail>> GetBookmarkDetail(BookmarkType safetyCard, CancellationToken cancellationToken)
         {
             return this.Get<List<BookmarkDetail>>("api/v1/VesselAPI/GetBookmarkDetail?safetyCard={0}", cancellationToken, QueryString.Value(safetyCard));
         }
@@ -740,7 +743,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<RENTEVIADetail, object>("api/v1/VesselAPI/GetChangeOverHoursDetail", request, cancellationToken);
         }
 
-        public Task<object> GetCharterDetailByCharterId(object charterId, CancellationToken cancellationToken)
+        public Task<object> GetCharterDetailByCharterId(string charterId, CancellationToken cancellationToken)
         {
             return this.Get<object>("api/v1/VesselAPI/GetCharterDetailByCharterId?charterId={0}", cancellationToken, QueryString.Value(charterId));
         }
@@ -975,7 +978,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<RiskAssessmentDetail>, object>("api/v1/VesselAPI/GetDefaultRiskAssesmentDetail", request, cancellationToken);
         }
 
-        public Task<object> GetDefaultVESAttributeVlkId(object defaultUserDefinedListSource, CancellationToken cancellationToken)
+        public Task<object> GetDefaultVESAttributeVlkId(VesselAttributeLookup defaultUserDefinedListSource, CancellationToken cancellationToken)
         {
             return this.Get<object>("api/v1/VesselAPI/GetDefaultVESAttributeVlkId?defaultUserDefinedListSource={0}", cancellationToken, QueryString.Value(defaultUserDefinedListSource));
         }
@@ -1035,7 +1038,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<ComponentCategoryTreeResponse>, ComponentCategoryTreeRequest>("api/v1/VesselAPI/GetDefectVesselSysAreaTree", request, cancellationToken);
         }
 
-        public Task<RescheduleDefectWorkOrder> GetDefectWORescheduleComment(object dorId, CancellationToken cancellationToken)
+        public Task<RescheduleDefectWorkOrder> GetDefectWORescheduleComment(string dorId, CancellationToken cancellationToken)
         {
             return this.Get<RescheduleDefectWorkOrder>("api/v1/VesselAPI/GetDefectWORescheduleComment?dorId={0}", cancellationToken, QueryString.Value(dorId));
         }
@@ -1200,12 +1203,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PMSComponentRequest, PendingComponentRequest>("api/v1/VesselAPI/GetEditComponentRequest", pendingRequest, cancellationToken);
         }
 
-        public Task<PMSRequest> GetEditWorkOrderRequest(object requestParameter, CancellationToken cancellationToken)
+        public Task<PMSRequest> GetEditWorkOrderRequest(PendingWorkOrderRequest requestParameter, CancellationToken cancellationToken)
         {
-            return this.Get<PMSRequest>("api/v1/VesselAPI/GetEditWorkOrderRequest?requestParameter={0}", cancellationToken, QueryString.Value(requestParameter));
+            return this.PostAsJSon<PMSRequest, PendingWorkOrderRequest>("api/v1/VesselAPI/GetEditWorkOrderRequest", requestParameter, cancellationToken);
         }
 
-        public Task<object> GetEformHistoryFormData(object eformHistoryId, CancellationToken cancellationToken)
+        public Task<object> GetEformHistoryFormData(string eformHistoryId, CancellationToken cancellationToken)
         {
             return this.Get<object>("api/v1/VesselAPI/GetEformHistoryFormData?eformHistoryId={0}", cancellationToken, QueryString.Value(eformHistoryId));
         }
@@ -1355,7 +1358,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<string, GetFindingVesselReferenceRequest>("api/v1/VesselAPI/GetFindingVesselReference", request, cancellationToken);
         }
 
-        public Task<List<Lookup>> GetFleetAvailableVessels(object identifier, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetFleetAvailableVessels(string identifier, CancellationToken cancellationToken)
         {
             return this.Get<List<Lookup>>("api/v1/VesselAPI/GetFleetAvailableVessels?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
@@ -1885,7 +1888,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<JobSafetyAnalysisLookup>>, CorePagedRequest<GetJobSafetyAnalysisLookupRequest>>("api/v1/VesselAPI/GetJobSafetyAnalysisLookup", request, cancellationToken);
         }
 
-        public Task<List<Lookup>> GetJobType(object planned, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetJobType(MaintenanceType? planned, CancellationToken cancellationToken)
         {
             return this.Get<List<Lookup>>("api/v1/VesselAPI/GetJobType?planned={0}", cancellationToken, QueryString.Value(planned));
         }
@@ -2235,7 +2238,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<OzoneDischargeDetail>("api/v1/VesselAPI/GetOzoneDischargeDetail?ozoneDischargeId={0}", cancellationToken, QueryString.Value(ozoneDischargeId));
         }
 
-        public Task<List<Lookup>> GetPCInventoryAntivirusSoftwares(object antiVirusSoftware, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetPCInventoryAntivirusSoftwares(VesselAttributeLookup antiVirusSoftware, CancellationToken cancellationToken)
         {
             return this.Get<List<Lookup>>("api/v1/VesselAPI/GetPCInventoryAntivirusSoftwares?antiVirusSoftware={0}", cancellationToken, QueryString.Value(antiVirusSoftware));
         }
@@ -2585,9 +2588,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<WorkOrderResceduleDetail>, GetRescheduleWOHistoryRequest>("api/v1/VesselAPI/GetRescheduleWOHistory", request, cancellationToken);
         }
 
-        public Task<PMSRescheduleRulesResponse> GetRescheduleWorkOrderRules(object request, CancellationToken cancellationToken)
+        public Task<PMSRescheduleRulesResponse> GetRescheduleWorkOrderRules(PMSRescheduleRulesRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PMSRescheduleRulesResponse, object>("api/v1/VesselAPI/GetRescheduleWorkOrderRules", request, cancellationToken);
+            return this.PostAsJSon<PMSRescheduleRulesResponse, PMSRescheduleRulesRequest>("api/v1/VesselAPI/GetRescheduleWorkOrderRules", request, cancellationToken);
         }
 
         public Task<List<PendingDefectWorkOrderDetail>> GetRescheduledDefectWorkOrder(UserMenuItem request, CancellationToken cancellationToken)
@@ -2955,12 +2958,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<string, GetTopParentComponentRequest>("api/v1/VesselAPI/GetTopParentComponent", request, cancellationToken);
         }
 
-        public Task<List<TransactionComments>> GetTransactionComments(object wktId, CancellationToken cancellationToken)
+        public Task<List<TransactionComments>> GetTransactionComments(string wktId, CancellationToken cancellationToken)
         {
             return this.Get<List<TransactionComments>>("api/v1/VesselAPI/GetTransactionComments?wktId={0}", cancellationToken, QueryString.Value(wktId));
         }
 
-        public Task<List<CrewErrors>> GetTransactionErrors(object wktId, CancellationToken cancellationToken)
+        public Task<List<CrewErrors>> GetTransactionErrors(string wktId, CancellationToken cancellationToken)
         {
             return this.Get<List<CrewErrors>>("api/v1/VesselAPI/GetTransactionErrors?wktId={0}", cancellationToken, QueryString.Value(wktId));
         }
@@ -3245,7 +3248,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<VesselDryDockIwsdetail>>("api/v1/VesselAPI/GetVesselDryDockIwsdetail?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<VesselEformStatisticsDetail> GetVesselEformStatistics(object identifier, CancellationToken cancellationToken)
+        public Task<VesselEformStatisticsDetail> GetVesselEformStatistics(string identifier, CancellationToken cancellationToken)
         {
             return this.Get<VesselEformStatisticsDetail>("api/v1/VesselAPI/GetVesselEformStatistics?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
@@ -3270,7 +3273,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<GenericRiskAssessmentDetail>, GenericRiskAssessmentRequestParameter>("api/v1/VesselAPI/GetVesselGenericRiskAssessment", request, cancellationToken);
         }
 
-        public Task<List<GenericHazardsDetail>> GetVesselHazardDetailList(object ragId, CancellationToken cancellationToken)
+        public Task<List<GenericHazardsDetail>> GetVesselHazardDetailList(string ragId, CancellationToken cancellationToken)
         {
             return this.Get<List<GenericHazardsDetail>>("api/v1/VesselAPI/GetVesselHazardDetailList?ragId={0}", cancellationToken, QueryString.Value(ragId));
         }
@@ -3455,9 +3458,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<ComponentCategoryTreeResponse>, ComponentCategoryTreeRequest>("api/v1/VesselAPI/GetVesselSysAreaComponentTree", request, cancellationToken);
         }
 
-        public Task<List<VesselEngineDetail>> GetVesselSystemAreaParamDetl(object request, CancellationToken cancellationToken)
+        public Task<List<VesselEngineDetail>> GetVesselSystemAreaParamDetl(ComponentParameterValueRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<VesselEngineDetail>, object>("api/v1/VesselAPI/GetVesselSystemAreaParamDetl", request, cancellationToken);
+            return this.PostAsJSon<List<VesselEngineDetail>, ComponentParameterValueRequest>("api/v1/VesselAPI/GetVesselSystemAreaParamDetl", request, cancellationToken);
         }
 
         public Task<List<ComponentCategoryTreeResponse>> GetVesselSystemAreaTree(ComponentCategoryTreeRequest request, CancellationToken cancellationToken)
@@ -3625,7 +3628,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<SearchPartResponse>>("api/v1/VesselAPI/GetWorkOrderRequiredParts?scheduleTaskId={0}", cancellationToken, QueryString.Value(scheduleTaskId));
         }
 
-        public Task<RescheduleWorkOrderDetail> GetWorkOrderRescheduleDetail(object porId, CancellationToken cancellationToken)
+        public Task<RescheduleWorkOrderDetail> GetWorkOrderRescheduleDetail(string porId, CancellationToken cancellationToken)
         {
             return this.Get<RescheduleWorkOrderDetail>("api/v1/VesselAPI/GetWorkOrderRescheduleDetail?porId={0}", cancellationToken, QueryString.Value(porId));
         }
@@ -3637,7 +3640,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 
         public Task<ReportWorkOrder> GetWorkOrderSpecification(string workOrderId, object cancel)
         {
-            return this.PostAsJSon<ReportWorkOrder, object>(string.Format("api/v1/VesselAPI/GetWorkOrderSpecification?workOrderId={0}", QueryString.Value(workOrderId)), cancel);
+            return this.PostAsJSon<ReportWorkOrder, object>(string.Format("api/v1/VesselAPI/GetWorkOrderSpecification?workOrderId={0}", QueryString.Value(workOrderId)), cancel, CancellationToken.None);
         }
 
         public Task<List<Lookup>> GetWorkOrderStatusList(CancellationToken cancellationToken)
@@ -3660,9 +3663,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<string>("api/v1/VesselAPI/ImportSpareParts?bulkSpares={0}", cancellationToken, QueryString.Value(bulkSpares));
         }
 
-        public Task<UpdateResponse<InspectionSectionRatingDocument>> IncludeAttachmentInReport(object value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<InspectionSectionRatingDocument>> IncludeAttachmentInReport(InspectionSectionRatingDocument request, CancellationToken cancellationToken)
         {
-            return this.Get<UpdateResponse<InspectionSectionRatingDocument>>("api/v1/VesselAPI/IncludeAttachmentInReport?value={0}", cancellationToken, QueryString.Value(value));
+            return this.PostAsJSon<UpdateResponse<InspectionSectionRatingDocument>, InspectionSectionRatingDocument>("api/v1/VesselAPI/IncludeAttachmentInReport", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> IncludeSectionForInspection(object request, CancellationToken cancellationToken)
@@ -3675,9 +3678,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool?>("api/v1/VesselAPI/IsProjectCargoRequired?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> LinkedWorkHistoryListing(object value)
+        public Task<object> LinkedWorkHistoryListing(WorkHistoryRequest request)
         {
-            return this.Get<object>("api/v1/VesselAPI/LinkedWorkHistoryListing?value={0}", QueryString.Value(value));
+            return this.PostAsJSon<object, WorkHistoryRequest>("api/v1/VesselAPI/LinkedWorkHistoryListing", request, CancellationToken.None);
         }
 
         public Task<UpdateResponse<List<string>>> MapInventoryLocations(MapLocationRequest request, bool value, CancellationToken cancellationToken)
@@ -3755,9 +3758,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, ReactivationDetailRequest>("api/v1/VesselAPI/ReactivatePostponedWorkOrders", request, cancellationToken);
         }
 
-        public Task<object> RemoveVesselFromFleet(object exisitingFleetVessel, CancellationToken cancellationToken)
+        public Task<object> RemoveVesselFromFleet(FleetVessel exisitingFleetVessel, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/RemoveVesselFromFleet?exisitingFleetVessel={0}", cancellationToken, QueryString.Value(exisitingFleetVessel));
+            return this.PostAsJSon<object, FleetVessel>("api/v1/VesselAPI/RemoveVesselFromFleet", exisitingFleetVessel, cancellationToken);
         }
 
         public Task<List<RenteviaAuditLogResponse>> RenteviaEntryAuditLog(string rENTEVIADetailId, CancellationToken cancellationToken)
@@ -3850,9 +3853,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, PosEventFuelCorrectionDetail>(string.Format("api/v1/VesselAPI/SaveCIICorrectionDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveCargoEventDetail(CargoEventDetail entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<CargoEventDetail>> SaveCargoEventDetail(CargoEventDetail entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, CargoEventDetail>(string.Format("api/v1/VesselAPI/SaveCargoEventDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<CargoEventDetail>, CargoEventDetail>(string.Format("api/v1/VesselAPI/SaveCargoEventDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<UpdateResponse<PosCargoTypeDetail>> SaveCargoType(PosCargoTypeDetail entity, bool value, CancellationToken cancellationToken)
@@ -3860,14 +3863,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<PosCargoTypeDetail>, PosCargoTypeDetail>(string.Format("api/v1/VesselAPI/SaveCargoType?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveCargoWasteDetail(CargoDischargeDetail entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<CargoDischargeDetail>> SaveCargoWasteDetail(CargoDischargeDetail entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, CargoDischargeDetail>(string.Format("api/v1/VesselAPI/SaveCargoWasteDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<CargoDischargeDetail>, CargoDischargeDetail>(string.Format("api/v1/VesselAPI/SaveCargoWasteDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<UpdateResponse<ChangeInDestination>> SaveChangeInDestination(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<ChangeInDestination>> SaveChangeInDestination(ChangeInDestination entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<ChangeInDestination>, object>("api/v1/VesselAPI/SaveChangeInDestination", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<ChangeInDestination>, ChangeInDestination>("api/v1/VesselAPI/SaveChangeInDestination", entity, cancellationToken);
         }
 
         public Task<UpdateResponse<string>> SaveChangeOverHoursDetail(RENTEVIADetail renteviaDetail, CancellationToken cancellationToken)
@@ -3905,9 +3908,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<FileDialogParameters, InspectionSectionRatingDocument>("api/v1/VesselAPI/SaveCoverPhotograph", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<List<CrewMonthHistoryResponse>>> SaveCrewDailyHours(object batchlist, bool refetchParameter, CancellationToken cancellationToken)
+        public Task<UpdateResponse<List<CrewMonthHistoryResponse>>> SaveCrewDailyHours(List<CrewMonthHistoryResponse> batchlist, bool refetchParameter, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<List<CrewMonthHistoryResponse>>, object>(string.Format("api/v1/VesselAPI/SaveCrewDailyHours?refetchParameter={0}", QueryString.Value(refetchParameter)), batchlist, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<List<CrewMonthHistoryResponse>>, List<CrewMonthHistoryResponse>>(string.Format("api/v1/VesselAPI/SaveCrewDailyHours?refetchParameter={0}", QueryString.Value(refetchParameter)), batchlist, cancellationToken);
         }
 
         public Task<UpdateResponse<VesselCrewMember>> SaveCrewMemberDetail(object entity, bool value, CancellationToken cancellationToken)
@@ -3925,9 +3928,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<SaveHoursDetail>, CrewSchedule>(string.Format("api/v1/VesselAPI/SaveCrewScheduleDetail?refetchParameter={0}", QueryString.Value(refetchParameter)), crewScheduleRecord, cancellationToken);
         }
 
-        public Task<object> SaveCrewServiceDetail(object selectedCrewMembers, bool value, CancellationToken cancellationToken)
+        public Task<object> SaveCrewServiceDetail(List<CrewServiceDetailResponse> selectedCrewMembers, bool value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/SaveCrewServiceDetail?selectedCrewMembers={0}&value={1}", cancellationToken, QueryString.Value(selectedCrewMembers), QueryString.Value(value));
+            return this.PostAsJSon<object, List<CrewServiceDetailResponse>>(string.Format("api/v1/VesselAPI/SaveCrewServiceDetail?value={0}", QueryString.Value(value)), selectedCrewMembers, cancellationToken);
         }
 
         public Task<object> SaveCrewSignOffDetail(object selectedCrew, bool value, CancellationToken cancellationToken)
@@ -4105,9 +4108,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<Lookup>, object>("api/v1/VesselAPI/SaveOfficeFleet", request, cancellationToken);
         }
 
-        public Task<object> SaveOzoneDischargeDetail(OzoneDischargeDetail entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<OzoneDischargeDetail>> SaveOzoneDischargeDetail(OzoneDischargeDetail entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, OzoneDischargeDetail>(string.Format("api/v1/VesselAPI/SaveOzoneDischargeDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<OzoneDischargeDetail>, OzoneDischargeDetail>(string.Format("api/v1/VesselAPI/SaveOzoneDischargeDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<bool> SavePayrollFleet(SavePayrollFleetRequest request, CancellationToken cancellationToken)
@@ -4120,9 +4123,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<PcInventoryDetails>, PcInventoryDetails>(string.Format("api/v1/VesselAPI/SavePcInventoryDetails?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<UpdateResponse<PortCallLocationDetail>> SavePortCallLocationDetail(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<PortCallLocationDetail>> SavePortCallLocationDetail(PortCallLocationDetail entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<PortCallLocationDetail>, object>(string.Format("api/v1/VesselAPI/SavePortCallLocationDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<PortCallLocationDetail>, PortCallLocationDetail>(string.Format("api/v1/VesselAPI/SavePortCallLocationDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<object> SavePortEvent(object entity, bool value, CancellationToken cancellationToken)
@@ -4135,9 +4138,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SavePortEventAndRobDetails?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SavePortInadequaciesDetails(PortInadequacies entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<PortInadequacies>> SavePortInadequaciesDetails(PortInadequacies entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, PortInadequacies>(string.Format("api/v1/VesselAPI/SavePortInadequaciesDetails?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<PortInadequacies>, PortInadequacies>(string.Format("api/v1/VesselAPI/SavePortInadequaciesDetails?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<UpdateResponse<RiskAssessmentGeneralDetail>> SaveRAGeneralDetail(RiskAssessmentGeneralDetail entity, bool value, CancellationToken cancellationToken)
@@ -4150,9 +4153,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveRankDefaultHourDetail?refetchParameter={0}", QueryString.Value(refetchParameter)), workAndRestDetailsList, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> SaveRiskAssessmentDetail(SaveRiskAssessmentDetailRequest request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveRiskAssessmentDetail(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, SaveRiskAssessmentDetailRequest>("api/v1/VesselAPI/SaveRiskAssessmentDetail", request, cancellationToken);
+            return this.Get<UpdateResponse<bool>>("api/v1/VesselAPI/SaveRiskAssessmentDetail?request={0}", cancellationToken, QueryString.Value(request));
         }
 
         public Task<UpdateResponse<List<SearchPartResponse>>> SaveSTSparePartDetail(RequiredSpareRequest request, bool value, CancellationToken cancellationToken)
@@ -4205,7 +4208,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<UpdateResponse<bool>>("api/v1/VesselAPI/SaveStandingWorkOrder?value={0}&value2={1}", cancellationToken, QueryString.Value(value), QueryString.Value(value2));
         }
 
-        public Task<UpdateResponse<ScheduleTaskSupportingNotes>> SaveSupportingNotes(ScheduleTaskSupportingNotes entity, object value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<ScheduleTaskSupportingNotes>> SaveSupportingNotes(ScheduleTaskSupportingNotes entity, bool value, CancellationToken cancellationToken)
         {
             return this.PostAsJSon<UpdateResponse<ScheduleTaskSupportingNotes>, ScheduleTaskSupportingNotes>(string.Format("api/v1/VesselAPI/SaveSupportingNotes?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
@@ -4270,14 +4273,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<VesselConfigurationDetails>, VesselConfigurationDetails>("api/v1/VesselAPI/SaveVesselConfigurationDetails", entity, cancellationToken);
         }
 
-        public Task<UpdateResponse<VesselContractSupplierDetail>> SaveVesselContractSupplierDetail(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<VesselContractSupplierDetail>> SaveVesselContractSupplierDetail(VesselContractSupplierDetail entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<VesselContractSupplierDetail>, object>(string.Format("api/v1/VesselAPI/SaveVesselContractSupplierDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<VesselContractSupplierDetail>, VesselContractSupplierDetail>(string.Format("api/v1/VesselAPI/SaveVesselContractSupplierDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveVesselCrewTabDetail(VesselCrewTabDetail entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<VesselCrewTabDetail>> SaveVesselCrewTabDetail(VesselCrewTabDetail entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, VesselCrewTabDetail>(string.Format("api/v1/VesselAPI/SaveVesselCrewTabDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<VesselCrewTabDetail>, VesselCrewTabDetail>(string.Format("api/v1/VesselAPI/SaveVesselCrewTabDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<object> SaveVesselDetail(object entity, bool value, CancellationToken cancellationToken)
@@ -4330,14 +4333,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<VesselPerformance>, VesselPerformance>(string.Format("api/v1/VesselAPI/SaveVesselPerformance?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveVesselPerformanceTrial(object entity, bool value, CancellationToken cancellationToken)
+        public Task<object> SaveVesselPerformanceTrial(VesselPerformanceTrial entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselPerformanceTrial?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<object, VesselPerformanceTrial>(string.Format("api/v1/VesselAPI/SaveVesselPerformanceTrial?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<UpdateResponse<VesselPropellerPitch>> SaveVesselPropellerPitch(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<VesselPropellerPitch>> SaveVesselPropellerPitch(VesselPropellerPitch entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<VesselPropellerPitch>, object>(string.Format("api/v1/VesselAPI/SaveVesselPropellerPitch?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<VesselPropellerPitch>, VesselPropellerPitch>(string.Format("api/v1/VesselAPI/SaveVesselPropellerPitch?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<UpdateResponse<VesselServiceRequest>> SaveVesselService(VesselServiceRequest entity, bool value, CancellationToken cancellationToken)
@@ -4360,9 +4363,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, List<VesselSpecificAttribute>>(string.Format("api/v1/VesselAPI/SaveVesselSpecificAttributes?value={0}", QueryString.Value(value)), specificsList, cancellationToken);
         }
 
-        public Task<object> SaveVesselSpecificAttributesV2(object saveRequest, bool value, CancellationToken cancellationToken)
+        public Task<object> SaveVesselSpecificAttributesV2(List<VesselSpecificAttribute> saveRequest, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselSpecificAttributesV2?value={0}", QueryString.Value(value)), saveRequest, cancellationToken);
+            return this.PostAsJSon<object, List<VesselSpecificAttribute>>(string.Format("api/v1/VesselAPI/SaveVesselSpecificAttributesV2?value={0}", QueryString.Value(value)), saveRequest, cancellationToken);
         }
 
         public Task<object> SaveVoyage(object entity, bool value, CancellationToken cancellationToken)

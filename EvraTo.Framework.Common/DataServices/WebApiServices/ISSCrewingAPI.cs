@@ -29,9 +29,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         Task<List<CrewAssignmentDetails>> CheckIsExpensePayrolCardAvailable(object request, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/SSCrewingAPI/CopyComplianceTemplateDetails
+        /// POST api/v1/SSCrewingAPI/CopyComplianceTemplateDetails
         /// </summary>
-        Task<string> CopyComplianceTemplateDetails(object value, CancellationToken cancellationToken);
+        Task<string> CopyComplianceTemplateDetails(ComplianceTemplateCopyRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSCrewingAPI/FetchAirportDetails

@@ -44,7 +44,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSDocumentManagerAPI/GetDocumenLinkingFolders
         /// </summary>
-        Task<List<DocManFolderResponse>> GetDocumenLinkingFolders(DocManFolderGetRequest request, object cancel);
+        Task<List<DocManFolderResponse>> GetDocumenLinkingFolders(DocManFolderGetRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSDocumentManagerAPI/GetDocumentBreadCrumb
@@ -94,7 +94,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSDocumentManagerAPI/LogFileDownload
         /// </summary>
-        Task<object> LogFileDownload(object request, CancellationToken cancellationToken);
+        Task<object> LogFileDownload(LogFileDownloadRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSDocumentManagerAPI/LogFileRequest

@@ -350,7 +350,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSFinanceAPI/GetFinanceBatchDetailList
         /// </summary>
-        Task<List<FinanceBatchDetailResponse>> GetFinanceBatchDetailList(object batchProcessId, CancellationToken cancellationToken);
+        Task<List<FinanceBatchDetailResponse>> GetFinanceBatchDetailList(string batchProcessId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetFinanceBatchList
@@ -370,7 +370,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSFinanceAPI/GetFundReqSelectedMemoDetails
         /// </summary>
-        Task<object> GetFundReqSelectedMemoDetails(object memoId, CancellationToken cancellationToken);
+        Task<object> GetFundReqSelectedMemoDetails(string memoId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSFinanceAPI/GetGLConsolidatedRecentVouchers
@@ -425,7 +425,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSFinanceAPI/GetHOBDescOrder
         /// </summary>
-        Task<object> GetHOBDescOrder(object identifier, CancellationToken cancellationToken);
+        Task<object> GetHOBDescOrder(string identifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetHobCrewDetailsReport

@@ -18,6 +18,6 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSInsuranceClaimAPI/SaveInsuranceClaimDamageReport
         /// </summary>
-        Task<UpdateResponse<InsuranceClaimDamageDetailsResponse>> SaveInsuranceClaimDamageReport(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<InsuranceClaimDamageDetailsResponse>> SaveInsuranceClaimDamageReport(InsuranceClaimDamageDetailsResponse entity, CancellationToken cancellationToken);
     }
 }

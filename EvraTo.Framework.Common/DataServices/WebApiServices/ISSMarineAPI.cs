@@ -82,7 +82,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSMarineAPI/DeleteSupportingDocument
         /// </summary>
-        Task<UpdateResponse<bool>> DeleteSupportingDocument(object cloudDocumentIdentifier, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> DeleteSupportingDocument(string cloudDocumentIdentifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/DeleteVesselEPermits
@@ -92,7 +92,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSMarineAPI/DetachVesselContractSupplier
         /// </summary>
-        Task<UpdateResponse<VesselContractSupplierDetails>> DetachVesselContractSupplier(object vcsId, CancellationToken cancellationToken);
+        Task<UpdateResponse<VesselContractSupplierDetails>> DetachVesselContractSupplier(string vcsId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetCIIFuelCorrectionDetails
@@ -472,7 +472,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSMarineAPI/GetVesselResponsibilityUserList
         /// </summary>
-        Task<object> GetVesselResponsibilityUserList(object vesselId, CancellationToken cancellationToken);
+        Task<object> GetVesselResponsibilityUserList(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineAPI/GetVesselSludgeOilTank
@@ -552,7 +552,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineAPI/SaveCharterCruiseDetail
         /// </summary>
-        Task<object> SaveCharterCruiseDetail(CharterCruiseDetail entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<CharterCruiseDetail>> SaveCharterCruiseDetail(CharterCruiseDetail entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/SaveCorrectiveActionDetail

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.DtoClasses;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.Model.Marine.VesselComponentPerformance;
@@ -31,7 +32,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSMarineVesselPerformanceAPI/DeleteVesselPerformance
         /// </summary>
-        Task<object> DeleteVesselPerformance(object performanceId, CancellationToken cancellationToken);
+        Task<object> DeleteVesselPerformance(string performanceId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineVesselPerformanceAPI/GetGeneratorPerfTrial
@@ -121,7 +122,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineVesselPerformanceAPI/SaveVesselPerformance
         /// </summary>
-        Task<object> SaveVesselPerformance(object entity, CancellationToken cancellationToken);
+        Task<object> SaveVesselPerformance(VesselPerformance entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineVesselPerformanceAPI/SaveVesselPerformanceTrial

@@ -25,7 +25,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineWorkAndRestAPI/GetIllnessReports
         /// </summary>
-        Task<IllnessReportSummary> GetIllnessReports(DrillHourRequest request, CancellationToken cancellationToken);
+        Task<IllnessReportSummary> GetIllnessReports(MedicalLeaveRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineWorkAndRestAPI/SaveImportDrill
@@ -35,7 +35,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineWorkAndRestAPI/SaveMedicalLeave
         /// </summary>
-        Task<IllnessReportSummary> SaveMedicalLeave(DrillHourRequest request, CancellationToken cancellationToken);
+        Task<IllnessReportSummary> SaveMedicalLeave(SaveMedicalLeaveRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineWorkAndRestAPI/SaveRemovedDrillHoursWithReason

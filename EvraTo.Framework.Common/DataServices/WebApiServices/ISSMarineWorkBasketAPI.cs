@@ -19,7 +19,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineWorkBasketAPI/CheckRescheduleViaMocRules
         /// </summary>
-        Task<PMSRescheduleRulesResponse> CheckRescheduleViaMocRules(object request, CancellationToken cancellationToken);
+        Task<PMSRescheduleRulesResponse> CheckRescheduleViaMocRules(PMSRescheduleRulesRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineWorkBasketAPI/GetFluidAnalysisLandedItemDetail
@@ -64,7 +64,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineWorkBasketAPI/GetVesselWorkBasketDetail
         /// </summary>
-        Task<PagedResponse<List<WorkBasketDetailResponse>>> GetVesselWorkBasketDetail(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<WorkBasketDetailResponse>>> GetVesselWorkBasketDetail(WorkBasketDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineWorkBasketAPI/GetWorkBasketOverdueCountForComponent

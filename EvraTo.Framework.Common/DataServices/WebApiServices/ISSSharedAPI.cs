@@ -49,7 +49,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSSharedAPI/GetAttributeDefKeyValue
         /// </summary>
-        Task<List<Lookup>> GetAttributeDefKeyValue(object value, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetAttributeDefKeyValue(string value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSSharedAPI/GetAuthorizationRights
@@ -119,7 +119,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSSharedAPI/GetEmailTemplateById
         /// </summary>
-        Task<EvraTo.Framework.Common.Model.EmailTemplateDetail> GetEmailTemplateById(object value, CancellationToken cancellationToken);
+        Task<EvraTo.Framework.Common.Model.EmailTemplateDetail> GetEmailTemplateById(string value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSSharedAPI/GetGlobalSettings
@@ -132,9 +132,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         Task<string> GetGlobalSettingsValue(CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/SSSharedAPI/GetGlobalSite
+        /// POST api/v1/SSSharedAPI/GetGlobalSite
         /// </summary>
-        Task<List<Lookup>> GetGlobalSite(object siteType, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetGlobalSite(List<string> siteType, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSSharedAPI/GetGlobalSiteList
@@ -284,7 +284,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSSharedAPI/SaveControl
         /// </summary>
-        Task<bool> SaveControl(object entity, CancellationToken cancellationToken);
+        Task<bool> SaveControl(ControlDetails entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSSharedAPI/SaveGlobalSettingsValue

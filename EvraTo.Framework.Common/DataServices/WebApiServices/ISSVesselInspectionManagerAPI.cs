@@ -23,9 +23,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         Task<List<InspectionRatingDetail>> GetInspectionRatingHierarchy(InspectionReportRatingRequest request, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/SSVesselInspectionManagerAPI/GetInspectionSectionAttachmentHierarchy
+        /// POST api/v1/SSVesselInspectionManagerAPI/GetInspectionSectionAttachmentHierarchy
         /// </summary>
-        Task<List<InspectionRatingDetail>> GetInspectionSectionAttachmentHierarchy(object value, CancellationToken cancellationToken);
+        Task<List<InspectionRatingDetail>> GetInspectionSectionAttachmentHierarchy(InspectionReportRatingRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSVesselInspectionManagerAPI/GetOutstandingFindings

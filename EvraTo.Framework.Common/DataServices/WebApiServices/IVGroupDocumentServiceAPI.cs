@@ -27,7 +27,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/VGroupDocumentAPI/DeleteDocument
         /// </summary>
-        Task<bool?> DeleteDocument(object cloudDocumentIdentifier, CancellationToken cancellationToken);
+        Task<bool?> DeleteDocument(string cloudDocumentIdentifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VGroupDocumentAPI/DownloadCrewTemplate
@@ -47,7 +47,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/VGroupDocumentAPI/DownloadDocumentAsPDF
         /// </summary>
-        Task<string> DownloadDocumentAsPDF(object request, EvraTo.Framework.Common.Model.CustomQueueRequest queueRequest, CancellationToken cancellationToken);
+        Task<string> DownloadDocumentAsPDF(DownloadDocumentRequest request, EvraTo.Framework.Common.Model.CustomQueueRequest queueRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VGroupDocumentAPI/DownloadDocumentByMatchedId
@@ -97,7 +97,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/VGroupDocumentAPI/GetCloudTableDetailByTableName
         /// </summary>
-        Task<object> GetCloudTableDetailByTableName(string etxId, object value, CancellationToken cancellationToken);
+        Task<object> GetCloudTableDetailByTableName(string etxId, string value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VGroupDocumentAPI/GetCompanyMaintainerLogo

@@ -36,9 +36,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<List<CrewAssignmentDetails>, object>("api/v1/SSCrewingAPI/CheckIsExpensePayrolCardAvailable", request, cancellationToken);
         }
 
-        public Task<string> CopyComplianceTemplateDetails(object value, CancellationToken cancellationToken)
+        public Task<string> CopyComplianceTemplateDetails(ComplianceTemplateCopyRequest request, CancellationToken cancellationToken)
         {
-            return this.Get<string>("api/v1/SSCrewingAPI/CopyComplianceTemplateDetails?value={0}", cancellationToken, QueryString.Value(value));
+            return this.PostAsJSon<string, ComplianceTemplateCopyRequest>("api/v1/SSCrewingAPI/CopyComplianceTemplateDetails", request, cancellationToken);
         }
 
         public Task<List<AirportDetails>> FetchAirportDetails(string portId, CancellationToken cancellationToken)

@@ -49,9 +49,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSDocumentManagerAPI/GetDocManFolderMappedRoles", request, cancellationToken);
         }
 
-        public Task<List<DocManFolderResponse>> GetDocumenLinkingFolders(DocManFolderGetRequest request, object cancel)
+        public Task<List<DocManFolderResponse>> GetDocumenLinkingFolders(DocManFolderGetRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<DocManFolderResponse>, object>("api/v1/SSDocumentManagerAPI/GetDocumenLinkingFolders", new { request, cancel });
+            return this.PostAsJSon<List<DocManFolderResponse>, DocManFolderGetRequest>("api/v1/SSDocumentManagerAPI/GetDocumenLinkingFolders", request, cancellationToken);
         }
 
         public Task<List<DocumentManagerBreadCrumbResponse>> GetDocumentBreadCrumb(DocumentManagerBreadCrumbRequest request, CancellationToken cancellationToken = default)
@@ -99,9 +99,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSDocumentManagerAPI/GetParentFolderVesselMappings", request, cancellationToken);
         }
 
-        public Task<object> LogFileDownload(object request, CancellationToken cancellationToken)
+        public Task<object> LogFileDownload(LogFileDownloadRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSDocumentManagerAPI/LogFileDownload", request, cancellationToken);
+            return this.PostAsJSon<object, LogFileDownloadRequest>("api/v1/SSDocumentManagerAPI/LogFileDownload", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> LogFileRequest(object request, CancellationToken cancellationToken)

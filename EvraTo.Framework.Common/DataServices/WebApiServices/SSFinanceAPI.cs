@@ -87,7 +87,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
 
         public Task<string> CopyInterCoGLVoucherDocuments(object request, object tokenCopyDocs)
         {
-            return this.PostAsJSon<string, object>("api/v1/SSFinanceAPI/CopyInterCoGLVoucherDocuments", new { request, tokenCopyDocs });
+            return this.PostAsJSon<string, object>("api/v1/SSFinanceAPI/CopyInterCoGLVoucherDocuments", new { request, tokenCopyDocs }, CancellationToken.None);
         }
 
         public Task<string> CreateEntRecurringJournals(object recurringJournalsRequest, CancellationToken cancellationToken)
@@ -355,7 +355,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetFRVesselsByFrdId", request, cancellationToken);
         }
 
-        public Task<List<FinanceBatchDetailResponse>> GetFinanceBatchDetailList(object batchProcessId, CancellationToken cancellationToken)
+        public Task<List<FinanceBatchDetailResponse>> GetFinanceBatchDetailList(string batchProcessId, CancellationToken cancellationToken)
         {
             return this.Get<List<FinanceBatchDetailResponse>>("api/v1/SSFinanceAPI/GetFinanceBatchDetailList?batchProcessId={0}", cancellationToken, QueryString.Value(batchProcessId));
         }
@@ -375,7 +375,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<FrJournalVesDetRes>("api/v1/SSFinanceAPI/GetFundDetailByVoucherAndCoy?coyId={0}&vouher={1}", cancellationToken, QueryString.Value(coyId), QueryString.Value(vouher));
         }
 
-        public Task<object> GetFundReqSelectedMemoDetails(object memoId, CancellationToken cancellationToken)
+        public Task<object> GetFundReqSelectedMemoDetails(string memoId, CancellationToken cancellationToken)
         {
             return this.Get<object>("api/v1/SSFinanceAPI/GetFundReqSelectedMemoDetails?memoId={0}", cancellationToken, QueryString.Value(memoId));
         }
@@ -430,7 +430,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<List<HOBBillingLinesByHBIIdResponse>, HOBBillingLinesByHBIIdReq>("api/v1/SSFinanceAPI/GetHOBBillingLinesByHBIId", req, cancellationToken);
         }
 
-        public Task<object> GetHOBDescOrder(object identifier, CancellationToken cancellationToken)
+        public Task<object> GetHOBDescOrder(string identifier, CancellationToken cancellationToken)
         {
             return this.Get<object>("api/v1/SSFinanceAPI/GetHOBDescOrder?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }

@@ -23,9 +23,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<InsuranceClaimDamageDetailsResponse, InsuranceClaimDamageReportRequest>("api/v1/SSInsuranceClaimAPI/GetInsuranceClaimDamageReport", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<InsuranceClaimDamageDetailsResponse>> SaveInsuranceClaimDamageReport(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<InsuranceClaimDamageDetailsResponse>> SaveInsuranceClaimDamageReport(InsuranceClaimDamageDetailsResponse entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<InsuranceClaimDamageDetailsResponse>, object>("api/v1/SSInsuranceClaimAPI/SaveInsuranceClaimDamageReport", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<InsuranceClaimDamageDetailsResponse>, InsuranceClaimDamageDetailsResponse>("api/v1/SSInsuranceClaimAPI/SaveInsuranceClaimDamageReport", entity, cancellationToken);
         }
     }
 }

@@ -87,7 +87,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<UpdateResponse<bool>, DeleteInspectionTemplateSectionDetailRequest>("api/v1/SSMarineAPI/DeleteInspectionTemplateSectionDetail", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> DeleteSupportingDocument(object cloudDocumentIdentifier, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> DeleteSupportingDocument(string cloudDocumentIdentifier, CancellationToken cancellationToken)
         {
             return this.Get<UpdateResponse<bool>>("api/v1/SSMarineAPI/DeleteSupportingDocument?cloudDocumentIdentifier={0}", cancellationToken, QueryString.Value(cloudDocumentIdentifier));
         }
@@ -97,7 +97,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<UpdateResponse<bool>, PagedRequest>("api/v1/SSMarineAPI/DeleteVesselEPermits", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<VesselContractSupplierDetails>> DetachVesselContractSupplier(object vcsId, CancellationToken cancellationToken)
+        public Task<UpdateResponse<VesselContractSupplierDetails>> DetachVesselContractSupplier(string vcsId, CancellationToken cancellationToken)
         {
             return this.Get<UpdateResponse<VesselContractSupplierDetails>>("api/v1/SSMarineAPI/DetachVesselContractSupplier?vcsId={0}", cancellationToken, QueryString.Value(vcsId));
         }
@@ -477,7 +477,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<VesselManagementProcurementProfileResponse, object>("api/v1/SSMarineAPI/GetVesselManagementProcurementProfileDetail", request, cancellationToken);
         }
 
-        public Task<object> GetVesselResponsibilityUserList(object vesselId, CancellationToken cancellationToken)
+        public Task<object> GetVesselResponsibilityUserList(string vesselId, CancellationToken cancellationToken)
         {
             return this.Get<object>("api/v1/SSMarineAPI/GetVesselResponsibilityUserList?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
@@ -557,9 +557,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/SaveCIIFuelCorrectionDetails", entity, cancellationToken);
         }
 
-        public Task<object> SaveCharterCruiseDetail(CharterCruiseDetail entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<CharterCruiseDetail>> SaveCharterCruiseDetail(CharterCruiseDetail entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, CharterCruiseDetail>("api/v1/SSMarineAPI/SaveCharterCruiseDetail", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<CharterCruiseDetail>, CharterCruiseDetail>("api/v1/SSMarineAPI/SaveCharterCruiseDetail", entity, cancellationToken);
         }
 
         public Task<object> SaveCorrectiveActionDetail(object request, CancellationToken cancellationToken)

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.DtoClasses;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.AppUpdater.Helpers;
@@ -36,7 +37,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<bool?>("api/v1/SSMarineVesselPerformanceAPI/DeleteVesPerformanceTrial?performanceTrialId={0}", cancellationToken, QueryString.Value(performanceTrialId));
         }
 
-        public Task<object> DeleteVesselPerformance(object performanceId, CancellationToken cancellationToken)
+        public Task<object> DeleteVesselPerformance(string performanceId, CancellationToken cancellationToken)
         {
             return this.Get<object>("api/v1/SSMarineVesselPerformanceAPI/DeleteVesselPerformance?performanceId={0}", cancellationToken, QueryString.Value(performanceId));
         }
@@ -126,9 +127,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<bool>("api/v1/SSMarineVesselPerformanceAPI/SaveTrailISOCorrectedCorrected?vptId={0}", cancellationToken, QueryString.Value(vptId));
         }
 
-        public Task<object> SaveVesselPerformance(object entity, CancellationToken cancellationToken)
+        public Task<object> SaveVesselPerformance(VesselPerformance entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineVesselPerformanceAPI/SaveVesselPerformance", entity, cancellationToken);
+            return this.PostAsJSon<object, VesselPerformance>("api/v1/SSMarineVesselPerformanceAPI/SaveVesselPerformance", entity, cancellationToken);
         }
 
         public Task<UpdateResponse<VesselPerformanceTrial>> SaveVesselPerformanceTrial(VesselPerformanceTrial entity, CancellationToken cancellationToken)

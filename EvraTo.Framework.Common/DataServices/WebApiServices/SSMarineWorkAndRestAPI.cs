@@ -30,9 +30,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<List<WorkAndRestDrillResponse>, WorkAndRestDrillsRequest>("api/v1/SSMarineWorkAndRestAPI/GetDrillsBetweenDates", request, cancellationToken);
         }
 
-        public Task<IllnessReportSummary> GetIllnessReports(DrillHourRequest request, CancellationToken cancellationToken)
+        public Task<IllnessReportSummary> GetIllnessReports(MedicalLeaveRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<IllnessReportSummary, DrillHourRequest>("api/v1/SSMarineWorkAndRestAPI/GetIllnessReports", request, cancellationToken);
+            return this.PostAsJSon<IllnessReportSummary, MedicalLeaveRequest>("api/v1/SSMarineWorkAndRestAPI/GetIllnessReports", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> SaveImportDrill(SaveImportDrillRequest request, CancellationToken cancellationToken)
@@ -40,9 +40,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<UpdateResponse<bool>, SaveImportDrillRequest>("api/v1/SSMarineWorkAndRestAPI/SaveImportDrill", request, cancellationToken);
         }
 
-        public Task<IllnessReportSummary> SaveMedicalLeave(DrillHourRequest request, CancellationToken cancellationToken)
+        public Task<IllnessReportSummary> SaveMedicalLeave(SaveMedicalLeaveRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<IllnessReportSummary, DrillHourRequest>("api/v1/SSMarineWorkAndRestAPI/SaveMedicalLeave", request, cancellationToken);
+            return this.PostAsJSon<IllnessReportSummary, SaveMedicalLeaveRequest>("api/v1/SSMarineWorkAndRestAPI/SaveMedicalLeave", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> SaveRemovedDrillHoursWithReason(object requests, CancellationToken cancellationToken)

@@ -24,9 +24,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         {
         }
 
-        public Task<PMSRescheduleRulesResponse> CheckRescheduleViaMocRules(object request, CancellationToken cancellationToken)
+        public Task<PMSRescheduleRulesResponse> CheckRescheduleViaMocRules(PMSRescheduleRulesRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PMSRescheduleRulesResponse, object>("api/v1/SSMarineWorkBasketAPI/CheckRescheduleViaMocRules", request, cancellationToken);
+            return this.PostAsJSon<PMSRescheduleRulesResponse, PMSRescheduleRulesRequest>("api/v1/SSMarineWorkBasketAPI/CheckRescheduleViaMocRules", request, cancellationToken);
         }
 
         public Task<List<ComponentRunningHoursReadingResponse>> GetFluidAnalysisLandedItemDetail(object request, CancellationToken cancellationToken)
@@ -69,9 +69,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<List<JobsToTrigger>>("api/v1/SSMarineWorkBasketAPI/GetTriggeredWorkOrders?workOrderHistoryId={0}&pwoId={1}", cancellationToken, QueryString.Value(workOrderHistoryId), QueryString.Value(pwoId));
         }
 
-        public Task<PagedResponse<List<WorkBasketDetailResponse>>> GetVesselWorkBasketDetail(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<WorkBasketDetailResponse>>> GetVesselWorkBasketDetail(WorkBasketDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PagedResponse<List<WorkBasketDetailResponse>>, object>("api/v1/SSMarineWorkBasketAPI/GetVesselWorkBasketDetail", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<WorkBasketDetailResponse>>, WorkBasketDetailRequest>("api/v1/SSMarineWorkBasketAPI/GetVesselWorkBasketDetail", request, cancellationToken);
         }
 
         public Task<int> GetWorkBasketOverdueCountForComponent(string componentId, string vesselId, CancellationToken cancellationToken)

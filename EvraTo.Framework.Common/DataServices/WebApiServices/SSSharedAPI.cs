@@ -54,7 +54,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<List<Lookup>>("api/v1/SSSharedAPI/GetAllUserProfileList", cancellationToken);
         }
 
-        public Task<List<Lookup>> GetAttributeDefKeyValue(object value, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetAttributeDefKeyValue(string value, CancellationToken cancellationToken)
         {
             return this.Get<List<Lookup>>("api/v1/SSSharedAPI/GetAttributeDefKeyValue?value={0}", cancellationToken, QueryString.Value(value));
         }
@@ -124,7 +124,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.GetDepartmentList(deptFilter, default(bool), cancellationToken);
         }
 
-        public Task<EmailTemplateDetail> GetEmailTemplateById(object value, CancellationToken cancellationToken)
+        public Task<EmailTemplateDetail> GetEmailTemplateById(string value, CancellationToken cancellationToken)
         {
             return this.Get<EmailTemplateDetail>("api/v1/SSSharedAPI/GetEmailTemplateById?value={0}", cancellationToken, QueryString.Value(value));
         }
@@ -139,9 +139,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<string>("api/v1/SSSharedAPI/GetGlobalSettingsValue", cancellationToken);
         }
 
-        public Task<List<Lookup>> GetGlobalSite(object siteType, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetGlobalSite(List<string> siteType, CancellationToken cancellationToken)
         {
-            return this.Get<List<Lookup>>("api/v1/SSSharedAPI/GetGlobalSite?siteType={0}", cancellationToken, QueryString.Value(siteType));
+            return this.PostAsJSon<List<Lookup>, List<string>>("api/v1/SSSharedAPI/GetGlobalSite", siteType, cancellationToken);
         }
 
         public Task<PagedResponse<List<SiteInfo>>> GetGlobalSiteList(GetGlobalSiteListRequest request, CancellationToken cancellationToken)
@@ -171,7 +171,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
 
         public Task<object> GetPostFixtureFleets(object request)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSSharedAPI/GetPostFixtureFleets", request);
+            return this.PostAsJSon<object, object>("api/v1/SSSharedAPI/GetPostFixtureFleets", request, CancellationToken.None);
         }
 
         public Task<RoleDetails> GetRoleByIdentifier(object request, CancellationToken cancellationToken)
@@ -289,9 +289,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<bool?>("api/v1/SSSharedAPI/ResetUserPassword?selectedUserId={0}", cancellationToken, QueryString.Value(selectedUserId));
         }
 
-        public Task<bool> SaveControl(object entity, CancellationToken cancellationToken)
+        public Task<bool> SaveControl(ControlDetails entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/SSSharedAPI/SaveControl", entity, cancellationToken);
+            return this.PostAsJSon<bool, ControlDetails>("api/v1/SSSharedAPI/SaveControl", entity, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> SaveGlobalSettingsValue(string changedSettings, CancellationToken cancellationToken)

@@ -30,9 +30,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<List<InspectionRatingDetail>, InspectionReportRatingRequest>("api/v1/SSVesselInspectionManagerAPI/GetInspectionRatingHierarchy", request, cancellationToken);
         }
 
-        public Task<List<InspectionRatingDetail>> GetInspectionSectionAttachmentHierarchy(object value, CancellationToken cancellationToken)
+        public Task<List<InspectionRatingDetail>> GetInspectionSectionAttachmentHierarchy(InspectionReportRatingRequest request, CancellationToken cancellationToken)
         {
-            return this.Get<List<InspectionRatingDetail>>("api/v1/SSVesselInspectionManagerAPI/GetInspectionSectionAttachmentHierarchy?value={0}", cancellationToken, QueryString.Value(value));
+            return this.PostAsJSon<List<InspectionRatingDetail>, InspectionReportRatingRequest>("api/v1/SSVesselInspectionManagerAPI/GetInspectionSectionAttachmentHierarchy", request, cancellationToken);
         }
 
         public Task<object> GetOutstandingFindings(object searchRequest, CancellationToken cancellationToken)

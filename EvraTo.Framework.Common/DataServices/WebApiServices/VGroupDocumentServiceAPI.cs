@@ -32,7 +32,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<CloudDocumentDetailsSearchResponse, CloudDocumentDetailsSearchRequest>("api/v1/VGroupDocumentAPI/CloudDocumentSearchFirst", cloudRequest, cancellationToken);
         }
 
-        public Task<bool?> DeleteDocument(object cloudDocumentIdentifier, CancellationToken cancellationToken)
+        public Task<bool?> DeleteDocument(string cloudDocumentIdentifier, CancellationToken cancellationToken)
         {
             return this.Get<bool?>("api/v1/VGroupDocumentAPI/DeleteDocument?cloudDocumentIdentifier={0}", cancellationToken, QueryString.Value(cloudDocumentIdentifier));
         }
@@ -52,7 +52,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.DownloadDocument(request, default(CustomQueueRequest), cancellationToken);
         }
 
-        public Task<string> DownloadDocumentAsPDF(object request, CustomQueueRequest queueRequest, CancellationToken cancellationToken)
+        public Task<string> DownloadDocumentAsPDF(DownloadDocumentRequest request, CustomQueueRequest queueRequest, CancellationToken cancellationToken)
         {
             return this.PostAsJSon<string, object>("api/v1/VGroupDocumentAPI/DownloadDocumentAsPDF", new { request, queueRequest }, cancellationToken);
         }
@@ -102,7 +102,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/VGroupDocumentAPI/GetCloudDocumentSearch", items, cancellationToken);
         }
 
-        public Task<object> GetCloudTableDetailByTableName(string etxId, object value, CancellationToken cancellationToken)
+        public Task<object> GetCloudTableDetailByTableName(string etxId, string value, CancellationToken cancellationToken)
         {
             return this.Get<object>("api/v1/VGroupDocumentAPI/GetCloudTableDetailByTableName?etxId={0}&value={1}", cancellationToken, QueryString.Value(etxId), QueryString.Value(value));
         }
