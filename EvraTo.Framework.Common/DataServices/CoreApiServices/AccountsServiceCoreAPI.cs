@@ -891,9 +891,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/AccountsAPI/GetEntityPrepaymentsCount?accountingCompanyId={0}", cancellationToken, QueryString.Value(accountingCompanyId));
         }
 
-        public Task<object> GetEntityPrepaymentsPaged(CorePagedRequest<EntityPrepaymentLineDetailRequest> request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<EntityPrepaymentLineDetailResponse>>> GetEntityPrepaymentsPaged(CorePagedRequest<EntityPrepaymentLineDetailRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, CorePagedRequest<EntityPrepaymentLineDetailRequest>>("api/v1/AccountsAPI/GetEntityPrepaymentsPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<EntityPrepaymentLineDetailResponse>>, CorePagedRequest<EntityPrepaymentLineDetailRequest>>("api/v1/AccountsAPI/GetEntityPrepaymentsPaged", request, cancellationToken);
         }
 
         public Task<PagedResponse<List<EntProjectPurchInvComparatorResponse>>> GetEntityPurchComparatorInvoicesByProjectId(CorePagedRequest<EntProjectSalesOrderRequest> request, CancellationToken cancellationToken)

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts.Accounts;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
@@ -70,14 +71,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/AnalysisAPI/GetInspSummaryRiskAnalysis?fromDate={0}&toDate={1}&userId={2}&fleetType={3}&identifier={4}&vesselId={5}", cancellationToken, QueryString.Value(fromDate), QueryString.Value(toDate), QueryString.Value(userId), QueryString.Value(fleetType), QueryString.Value(identifier), QueryString.Value(vesselId));
         }
 
-        public Task<object> GetInvoiceComparatorByUserId(string userId, DateTime fromDate, DateTime toDate, CancellationToken cancellationToken)
+        public Task<List<InvoiceComparatorDetail>> GetInvoiceComparatorByUserId(string userId, DateTime fromDate, DateTime toDate, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/AnalysisAPI/GetInvoiceComparatorByUserId?userId={0}&fromDate={1}&toDate={2}", cancellationToken, QueryString.Value(userId), QueryString.Value(fromDate), QueryString.Value(toDate));
+            return this.Get<List<InvoiceComparatorDetail>>("api/v1/AnalysisAPI/GetInvoiceComparatorByUserId?userId={0}&fromDate={1}&toDate={2}", cancellationToken, QueryString.Value(userId), QueryString.Value(fromDate), QueryString.Value(toDate));
         }
 
-        public Task<object> GetPurchasingInvoicesByUserId(string userId, DateTime fromDate, DateTime toDate, CancellationToken cancellationToken)
+        public Task<List<InvoiceComparatorDetail>> GetPurchasingInvoicesByUserId(string userId, DateTime fromDate, DateTime toDate, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/AnalysisAPI/GetPurchasingInvoicesByUserId?userId={0}&fromDate={1}&toDate={2}", cancellationToken, QueryString.Value(userId), QueryString.Value(fromDate), QueryString.Value(toDate));
+            return this.Get<List<InvoiceComparatorDetail>>("api/v1/AnalysisAPI/GetPurchasingInvoicesByUserId?userId={0}&fromDate={1}&toDate={2}", cancellationToken, QueryString.Value(userId), QueryString.Value(fromDate), QueryString.Value(toDate));
         }
 
         public Task<object> GetVettingRiskAnalysis(object vesId, CancellationToken cancellationToken)

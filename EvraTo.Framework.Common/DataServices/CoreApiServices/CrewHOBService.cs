@@ -64,6 +64,11 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/CrewHOBAPI/GetHOBVesselReportsDetail", request, cancellationToken);
         }
 
+        public Task<List<HobCrewReportStatusResponse>> GetHobCrewReportStatusList(CancellationToken cancellationToken)
+        {
+            return this.Get<List<HobCrewReportStatusResponse>>("api/v1/CrewHOBAPI/GetHobCrewReportStatusList", cancellationToken);
+        }
+
         public Task<int> GetHobReportCountByHOBId(object request, CancellationToken cancellationToken)
         {
             return this.PostAsJSon<int, object>("api/v1/CrewHOBAPI/GetHobReportCountByHOBId", request, cancellationToken);

@@ -8,6 +8,7 @@ using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.DocumentManager;
 using EvraTo.Framework.Common.Model.Marine.Filters.DocumentManager;
+using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -21,9 +22,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<object> GetDocManFilesLinkedModulesCount(object request, CancellationToken cancellationToken)
+        public Task<List<DocumentManagerRoleMappingDetail>> GetDocManFilesLinkedModulesCount(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/DocumentManagerAPI/GetDocManFilesLinkedModulesCount", request, cancellationToken);
+            return this.PostAsJSon<List<DocumentManagerRoleMappingDetail>, object>("api/v1/DocumentManagerAPI/GetDocManFilesLinkedModulesCount", request, cancellationToken);
         }
 
         public Task<List<DocumentManagerSearchResponse>> GetEttIdsForDocumentSearch(DocumentManagerSearchRequest requestEttIds, CancellationToken cancellationToken)

@@ -20,14 +20,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<object> GetCultureComplianceFleetSafety(UserFleet fleets, CancellationToken cancellationToken)
+        public Task<List<FleetCultureCompliance>> GetCultureComplianceFleetSafety(UserFleet fleets, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, UserFleet>("api/v1/HSEQManagerDashboardAPI/GetCultureComplianceFleetSafety", fleets, cancellationToken);
+            return this.PostAsJSon<List<FleetCultureCompliance>, UserFleet>("api/v1/HSEQManagerDashboardAPI/GetCultureComplianceFleetSafety", fleets, cancellationToken);
         }
 
-        public Task<object> GetIncidentFleetSafety(UserFleet fleets, CancellationToken cancellationToken)
+        public Task<List<IncidentFleetSafety>> GetIncidentFleetSafety(UserFleet fleets, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, UserFleet>("api/v1/HSEQManagerDashboardAPI/GetIncidentFleetSafety", fleets, cancellationToken);
+            return this.PostAsJSon<List<IncidentFleetSafety>, UserFleet>("api/v1/HSEQManagerDashboardAPI/GetIncidentFleetSafety", fleets, cancellationToken);
         }
 
         public Task<object> GetJobSafetAnalysis(string selectedFleetId, CancellationToken cancellationToken)

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts.Accounts;
 using EvraTo.Framework.Common.Model.Analysis;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
@@ -64,12 +65,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/AnalysisAPI/GetInvoiceComparatorByUserId
         /// </summary>
-        Task<object> GetInvoiceComparatorByUserId(string userId, DateTime fromDate, DateTime toDate, CancellationToken cancellationToken);
+        Task<List<InvoiceComparatorDetail>> GetInvoiceComparatorByUserId(string userId, DateTime fromDate, DateTime toDate, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AnalysisAPI/GetPurchasingInvoicesByUserId
         /// </summary>
-        Task<object> GetPurchasingInvoicesByUserId(string userId, DateTime fromDate, DateTime toDate, CancellationToken cancellationToken);
+        Task<List<InvoiceComparatorDetail>> GetPurchasingInvoicesByUserId(string userId, DateTime fromDate, DateTime toDate, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AnalysisAPI/GetVettingRiskAnalysis

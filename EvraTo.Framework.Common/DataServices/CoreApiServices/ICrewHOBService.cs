@@ -56,6 +56,11 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<object> GetHOBVesselReportsDetail(object request, CancellationToken cancellationToken);
 
         /// <summary>
+        /// GET api/v1/CrewHOBAPI/GetHobCrewReportStatusList
+        /// </summary>
+        Task<List<HobCrewReportStatusResponse>> GetHobCrewReportStatusList(CancellationToken cancellationToken);
+
+        /// <summary>
         /// POST api/v1/CrewHOBAPI/GetHobReportCountByHOBId
         /// </summary>
         Task<int> GetHobReportCountByHOBId(object request, CancellationToken cancellationToken);

@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.Common;
 using EvraTo.Framework.Common.Model.DocumentManager;
 using EvraTo.Framework.Common.Model.Marine.Filters.DocumentManager;
+using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -15,7 +16,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/DocumentManagerAPI/GetDocManFilesLinkedModulesCount
         /// </summary>
-        Task<object> GetDocManFilesLinkedModulesCount(object request, CancellationToken cancellationToken);
+        Task<List<DocumentManagerRoleMappingDetail>> GetDocManFilesLinkedModulesCount(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/DocumentManagerAPI/GetEttIdsForDocumentSearch

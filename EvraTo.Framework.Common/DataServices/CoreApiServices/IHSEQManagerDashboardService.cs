@@ -14,12 +14,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/HSEQManagerDashboardAPI/GetCultureComplianceFleetSafety
         /// </summary>
-        Task<object> GetCultureComplianceFleetSafety(UserFleet fleets, CancellationToken cancellationToken);
+        Task<List<FleetCultureCompliance>> GetCultureComplianceFleetSafety(UserFleet fleets, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/HSEQManagerDashboardAPI/GetIncidentFleetSafety
         /// </summary>
-        Task<object> GetIncidentFleetSafety(UserFleet fleets, CancellationToken cancellationToken);
+        Task<List<IncidentFleetSafety>> GetIncidentFleetSafety(UserFleet fleets, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/HSEQManagerDashboardAPI/GetJobSafetAnalysis

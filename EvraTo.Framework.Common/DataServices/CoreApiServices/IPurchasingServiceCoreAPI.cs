@@ -675,7 +675,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetLinkedOrders
         /// </summary>
-        Task<List<LinkedDefectCorrectiveActionResponse>> GetLinkedOrders(LinkedModuleDetailRequest request, CancellationToken cancellationToken);
+        Task<List<LinkedOrderRequisitionDetail>> GetLinkedOrders(LinkedModuleDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetMakerDetailById

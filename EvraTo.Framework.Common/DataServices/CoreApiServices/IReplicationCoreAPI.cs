@@ -7,6 +7,7 @@ using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations.Replication;
 using EvraTo.Framework.Common.Model.Common;
+using EvraTo.Framework.Common.Model.Dashboards.Superintendent;
 using EvraTo.Framework.Common.Model.DocumentManager;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
@@ -231,12 +232,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ReplicationAPI/GetReplicationDetail
         /// </summary>
-        Task<object> GetReplicationDetail(CorePagedRequest<string> pagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<ReplicationDetail>>> GetReplicationDetail(CorePagedRequest<string> pagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReplicationAPI/GetReplicationDetailForVessel
         /// </summary>
-        Task<object> GetReplicationDetailForVessel(CorePagedRequest<string> pagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<ReplicationDetail>>> GetReplicationDetailForVessel(CorePagedRequest<string> pagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReplicationAPI/GetReplicationDetailsForDashboard

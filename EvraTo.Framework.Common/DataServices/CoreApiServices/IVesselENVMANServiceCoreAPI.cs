@@ -11,6 +11,7 @@ using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Model.Common;
+using EvraTo.Framework.Common.Model.Marine.VesselDashboard;
 using EvraTo.Framework.Common.Model.VesselENVMAN;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
@@ -153,7 +154,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetEnvironmentLogbookStatistics
         /// </summary>
-        Task<object> GetEnvironmentLogbookStatistics(EnvironmentLogbookStatisticRequest statisticRequest, CancellationToken cancellationToken);
+        Task<List<EnvironmentLogbookStatisticResponse>> GetEnvironmentLogbookStatistics(EnvironmentLogbookStatisticRequest statisticRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetEnvironmentMinimumOpenEventDate
@@ -234,6 +235,11 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// GET api/v1/VesselENVMANAPI/GetEquipmentRechargeRepairLogDetail
         /// </summary>
         Task<EquipmentRechargeRepairLogDetail> GetEquipmentRechargeRepairLogDetail(string dischargeId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/VesselENVMANAPI/GetExternalDocumentImplementationDetail
+        /// </summary>
+        Task<object> GetExternalDocumentImplementationDetail(object detailRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetFailureEventDetail

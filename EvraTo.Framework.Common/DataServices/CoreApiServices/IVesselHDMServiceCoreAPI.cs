@@ -117,7 +117,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHDMAPI/GetHDMWorkBasketSearchResponse
         /// </summary>
-        Task<object> GetHDMWorkBasketSearchResponse(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<HotelDefectWorkBasketResponse>>> GetHDMWorkBasketSearchResponse(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/GetHDMWorkHistoryDetails
@@ -177,7 +177,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHDMAPI/GetHotelDefectHistory
         /// </summary>
-        Task<object> GetHotelDefectHistory(object request, CancellationToken cancellationToken);
+        Task<List<HotelDefectWorkBasketResponse>> GetHotelDefectHistory(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/GetHotelDefectJobDetail

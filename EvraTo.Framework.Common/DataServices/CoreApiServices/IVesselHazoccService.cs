@@ -659,7 +659,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveOfficeHazOccQuestionnaires
         /// </summary>
-        Task<object> SaveOfficeHazOccQuestionnaires(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<HazOccQuestionnaireResponse>> SaveOfficeHazOccQuestionnaires(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveOfficeHazOccRootCauses

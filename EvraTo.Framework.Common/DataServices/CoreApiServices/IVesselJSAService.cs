@@ -102,6 +102,11 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<List<RiskAssessmentFilterResponse>> GetJSALibrarySystemAreaDetails(List<string> vesselTypes, CancellationToken cancellationToken);
 
         /// <summary>
+        /// POST api/v1/VesselJSAAPI/GetJSANavigationParameterDetail
+        /// </summary>
+        Task<object> GetJSANavigationParameterDetail(JSANavigationParameterRequest request, CancellationToken cancellationToken);
+
+        /// <summary>
         /// GET api/v1/VesselJSAAPI/GetJSARiskAssessmentSummary
         /// </summary>
         Task<UpdateResponse<bool>> GetJSARiskAssessmentSummary(object jobId, CancellationToken cancellationToken);

@@ -913,7 +913,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetSparePartsPaged
         /// </summary>
-        Task<object> GetSparePartsPaged(SearchSparePartRequest searchRequest, CancellationToken cancellationToken);
+        Task<List<MaintenanceAttributeLookup>> GetSparePartsPaged(SearchSparePartRequest searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetSparePurchaseHistory

@@ -897,12 +897,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetCrewDetailForCombine
         /// </summary>
-        Task<object> GetCrewDetailForCombine(object request, CancellationToken cancellationToken);
+        Task<List<CrewServiceDetailResponse>> GetCrewDetailForCombine(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetCrewFromOffice
         /// </summary>
-        Task<object> GetCrewFromOffice(object parameter, CancellationToken cancellationToken);
+        Task<List<CrewServiceDetailResponse>> GetCrewFromOffice(object parameter, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetCrewMemberForEdit
@@ -927,7 +927,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetCrewSignOffDetail
         /// </summary>
-        Task<object> GetCrewSignOffDetail(object request, CancellationToken cancellationToken);
+        Task<List<CrewServiceDetailResponse>> GetCrewSignOffDetail(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetCrewVarianceReport
@@ -998,6 +998,11 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// POST api/v1/VesselAPI/GetDefectMasterSysAreaTree
         /// </summary>
         Task<List<ComponentCategoryTreeResponse>> GetDefectMasterSysAreaTree(ComponentCategoryTreeRequest request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/VesselAPI/GetDefectNavigationParameterDetail
+        /// </summary>
+        Task<DefectNavigationParameterResponse> GetDefectNavigationParameterDetail(DefectNavigationParameterRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetDefectReportWOForEdit
@@ -1157,17 +1162,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetELBEventHeaderDetail
         /// </summary>
-        Task<EngineLogbookEventHeaderResponse> GetELBEventHeaderDetail(GetELBEventHeaderDetailRequest request, CancellationToken cancellationToken);
+        Task<List<ControlPermission>> GetELBEventHeaderDetail(GetELBEventHeaderDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetELBLinkedDrillCampaignDetail
         /// </summary>
-        Task<object> GetELBLinkedDrillCampaignDetail(EngineLogbookLogDateRequest request, CancellationToken cancellationToken);
+        Task<List<VesModuleAssociationDetail>> GetELBLinkedDrillCampaignDetail(EngineLogbookLogDateRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetELBLinkedEnvManEventDetail
         /// </summary>
-        Task<object> GetELBLinkedEnvManEventDetail(EngineLogbookLogDateRequest request, CancellationToken cancellationToken);
+        Task<List<ControlPermission>> GetELBLinkedEnvManEventDetail(EngineLogbookLogDateRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetELBParameterByGroupId
@@ -1277,7 +1282,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetEngineLogbookByLogDate
         /// </summary>
-        Task<EngineLogbookLogDateResponse> GetEngineLogbookByLogDate(EngineLogbookLogDateRequest request, CancellationToken cancellationToken);
+        Task<List<ControlPermission>> GetEngineLogbookByLogDate(EngineLogbookLogDateRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetEngineLogbookLinkedReportedTest
@@ -1332,7 +1337,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetFindingActionsByFindingId
         /// </summary>
-        Task<UpdateResponse<InspectionFindingLite>> GetFindingActionsByFindingId(string defId, CancellationToken cancellationToken);
+        Task<List<LinkedOrderRequisitionDetail>> GetFindingActionsByFindingId(string defId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetFindingActionsByVesselIds
@@ -1912,7 +1917,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetLinkedDrillCampaignDetailToELB
         /// </summary>
-        Task<object> GetLinkedDrillCampaignDetailToELB(string engineLogBookTypeId, CancellationToken cancellationToken);
+        Task<List<VesModuleAssociationDetail>> GetLinkedDrillCampaignDetailToELB(string engineLogBookTypeId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetLinkedDryDockDetails
@@ -1947,7 +1952,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetLinkedSludgeBilgeEventDetailToELB
         /// </summary>
-        Task<object> GetLinkedSludgeBilgeEventDetailToELB(string engineLogBookTypeId, CancellationToken cancellationToken);
+        Task<List<ControlPermission>> GetLinkedSludgeBilgeEventDetailToELB(string engineLogBookTypeId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetLinketalteFenBreakInPassage
@@ -3042,7 +3047,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetUserFleetsForDashboard
         /// </summary>
-        Task<object> GetUserFleetsForDashboard(string value);
+        Task<List<UserFleet>> GetUserFleetsForDashboard(string value);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetUserListValues
@@ -3290,6 +3295,11 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<PagedResponse<List<VesselInspectionMenuItem>>> GetVesselInspectionDetailList(CorePagedRequest<InspectionsOverviewForVesselsRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
+        /// POST api/v1/VesselAPI/GetVesselInspectionNavigationParameterDetail
+        /// </summary>
+        Task<VesInspectionNavigationParameterResponse> GetVesselInspectionNavigationParameterDetail(VesInspectionNavigationParameterRequest request, CancellationToken cancellationToken);
+
+        /// <summary>
         /// GET api/v1/VesselAPI/GetVesselInspectionOfficeReviewerDetail
         /// </summary>
         Task<List<VesselInspectionOfficeReviewerDetail>> GetVesselInspectionOfficeReviewerDetail(string inspectionId, CancellationToken cancellationToken);
@@ -3437,7 +3447,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetVesselSpecificAttributesV2
         /// </summary>
-        Task<object> GetVesselSpecificAttributesV2(GetVesselSpecificAttributesRequest request, CancellationToken cancellationToken);
+        Task<List<VesselSpecificAttribute>> GetVesselSpecificAttributesV2(GetVesselSpecificAttributesRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesselStatus
@@ -3512,7 +3522,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetVoyageLandingPageDetail
         /// </summary>
-        Task<object> GetVoyageLandingPageDetail(GetVoyageLandingPageDetailRequest request, CancellationToken cancellationToken);
+        Task<List<VoyageLandingPageDetails>> GetVoyageLandingPageDetail(GetVoyageLandingPageDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetVoyageReportingControlRights
@@ -3922,12 +3932,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveCrewServiceDetail
         /// </summary>
-        Task<object> SaveCrewServiceDetail(List<CrewServiceDetailResponse> selectedCrewMembers, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<List<CrewServiceDetailResponse>>> SaveCrewServiceDetail(List<CrewServiceDetailResponse> selectedCrewMembers, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/SaveCrewSignOffDetail
         /// </summary>
-        Task<object> SaveCrewSignOffDetail(object selectedCrew, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<List<CrewServiceDetailResponse>>> SaveCrewSignOffDetail(object selectedCrew, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveDefectInvestigationFinding
@@ -3992,7 +4002,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveFindingAction
         /// </summary>
-        Task<UpdateResponse<FindingActionLite>> SaveFindingAction(FindingActionLite action, CancellationToken cancellationToken);
+        Task<List<LinkedOrderRequisitionDetail>> SaveFindingAction(FindingActionLite action, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveFleetDetails
@@ -4327,7 +4337,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselPerformanceTrial
         /// </summary>
-        Task<object> SaveVesselPerformanceTrial(VesselPerformanceTrial entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<VesselPerformanceTrial>> SaveVesselPerformanceTrial(VesselPerformanceTrial entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselPropellerPitch
@@ -4357,7 +4367,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselSpecificAttributesV2
         /// </summary>
-        Task<object> SaveVesselSpecificAttributesV2(List<VesselSpecificAttribute> saveRequest, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<List<VesselSpecificAttribute>>> SaveVesselSpecificAttributesV2(List<VesselSpecificAttribute> saveRequest, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVoyage

@@ -681,9 +681,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, LinkedModuleDetailRequest>("api/v1/PurchasingAPI/GetLinkedOrderLinesDetail", request, cancellationToken);
         }
 
-        public Task<List<LinkedDefectCorrectiveActionResponse>> GetLinkedOrders(LinkedModuleDetailRequest request, CancellationToken cancellationToken)
+        public Task<List<LinkedOrderRequisitionDetail>> GetLinkedOrders(LinkedModuleDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<LinkedDefectCorrectiveActionResponse>, LinkedModuleDetailRequest>("api/v1/PurchasingAPI/GetLinkedOrders", request, cancellationToken);
+            return this.PostAsJSon<List<LinkedOrderRequisitionDetail>, LinkedModuleDetailRequest>("api/v1/PurchasingAPI/GetLinkedOrders", request, cancellationToken);
         }
 
         public Task<PpmMakerDetails> GetMakerDetailById(string makerId, CancellationToken cancellationToken)

@@ -11,6 +11,7 @@ using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Common;
+using EvraTo.Framework.Common.Model.Dashboards.Superintendent;
 using EvraTo.Framework.Common.Model.DocumentManager;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
@@ -237,14 +238,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/GetReplicatingVesselDetails", request, cancellationToken);
         }
 
-        public Task<object> GetReplicationDetail(CorePagedRequest<string> pagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<ReplicationDetail>>> GetReplicationDetail(CorePagedRequest<string> pagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, CorePagedRequest<string>>("api/v1/ReplicationAPI/GetReplicationDetail", pagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<ReplicationDetail>>, CorePagedRequest<string>>("api/v1/ReplicationAPI/GetReplicationDetail", pagedRequest, cancellationToken);
         }
 
-        public Task<object> GetReplicationDetailForVessel(CorePagedRequest<string> pagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<ReplicationDetail>>> GetReplicationDetailForVessel(CorePagedRequest<string> pagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, CorePagedRequest<string>>("api/v1/ReplicationAPI/GetReplicationDetailForVessel", pagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<ReplicationDetail>>, CorePagedRequest<string>>("api/v1/ReplicationAPI/GetReplicationDetailForVessel", pagedRequest, cancellationToken);
         }
 
         public Task<List<ReplicationDetailsForDashboardResponse>> GetReplicationDetailsForDashboard(ReplicationDetailsForDashboardRequest parameter, CancellationToken cancellationToken)

@@ -15,6 +15,7 @@ using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Common;
+using EvraTo.Framework.Common.Model.Marine.VesselDashboard;
 using EvraTo.Framework.Common.Model.VesselENVMAN;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
@@ -159,9 +160,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<EnvironmentVesselApplicableLogbookDetail>, EnvironmentLogbookSetupDetailRequest>("api/v1/VesselENVMANAPI/GetEnvironmentLogbookSetupDetail", setupRequest, cancellationToken);
         }
 
-        public Task<object> GetEnvironmentLogbookStatistics(EnvironmentLogbookStatisticRequest statisticRequest, CancellationToken cancellationToken)
+        public Task<List<EnvironmentLogbookStatisticResponse>> GetEnvironmentLogbookStatistics(EnvironmentLogbookStatisticRequest statisticRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, EnvironmentLogbookStatisticRequest>("api/v1/VesselENVMANAPI/GetEnvironmentLogbookStatistics", statisticRequest, cancellationToken);
+            return this.PostAsJSon<List<EnvironmentLogbookStatisticResponse>, EnvironmentLogbookStatisticRequest>("api/v1/VesselENVMANAPI/GetEnvironmentLogbookStatistics", statisticRequest, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> GetEnvironmentMinimumOpenEventDate(EnvironmentalLogbookDetail request, CancellationToken cancellationToken)
@@ -242,6 +243,11 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         public Task<EquipmentRechargeRepairLogDetail> GetEquipmentRechargeRepairLogDetail(string dischargeId, CancellationToken cancellationToken)
         {
             return this.Get<EquipmentRechargeRepairLogDetail>("api/v1/VesselENVMANAPI/GetEquipmentRechargeRepairLogDetail?dischargeId={0}", cancellationToken, QueryString.Value(dischargeId));
+        }
+
+        public Task<object> GetExternalDocumentImplementationDetail(object detailRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/VesselENVMANAPI/GetExternalDocumentImplementationDetail", detailRequest, cancellationToken);
         }
 
         public Task<List<FailureEventDetail>> GetFailureEventDetail(object request, CancellationToken cancellationToken)

@@ -123,9 +123,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<ResponsibleRankDetail>>("api/v1/VesselHDMAPI/GetHDMVesselResponsibleRanks?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
-        public Task<object> GetHDMWorkBasketSearchResponse(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<HotelDefectWorkBasketResponse>>> GetHDMWorkBasketSearchResponse(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHDMAPI/GetHDMWorkBasketSearchResponse", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<HotelDefectWorkBasketResponse>>, object>("api/v1/VesselHDMAPI/GetHDMWorkBasketSearchResponse", request, cancellationToken);
         }
 
         public Task<HDMReportWorkOrder> GetHDMWorkHistoryDetails(GetHDMWorkHistoryDetailsRequest request, CancellationToken cancellationToken)
@@ -183,9 +183,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<HotelDefectAttributeDetail>, List<HotelDefectAttribute>>("api/v1/VesselHDMAPI/GetHotelDefectAttribute", lookupCodes, cancellationToken);
         }
 
-        public Task<object> GetHotelDefectHistory(object request, CancellationToken cancellationToken)
+        public Task<List<HotelDefectWorkBasketResponse>> GetHotelDefectHistory(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHDMAPI/GetHotelDefectHistory", request, cancellationToken);
+            return this.PostAsJSon<List<HotelDefectWorkBasketResponse>, object>("api/v1/VesselHDMAPI/GetHotelDefectHistory", request, cancellationToken);
         }
 
         public Task<PagedResponse<List<HotelDefectJobResponse>>> GetHotelDefectJobDetail(CorePagedRequest<HotelDefectJobRequest> request, CancellationToken cancellationToken)

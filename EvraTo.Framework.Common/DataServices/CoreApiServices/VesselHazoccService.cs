@@ -665,9 +665,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<OfficeHazOccObservationSummary>, OfficeHazOccObservationSummary>("api/v1/VesselHazoccAPI/SaveOfficeHazOccObservationSummary", entity, cancellationToken);
         }
 
-        public Task<object> SaveOfficeHazOccQuestionnaires(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<HazOccQuestionnaireResponse>> SaveOfficeHazOccQuestionnaires(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHazoccAPI/SaveOfficeHazOccQuestionnaires", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<HazOccQuestionnaireResponse>, object>("api/v1/VesselHazoccAPI/SaveOfficeHazOccQuestionnaires", request, cancellationToken);
         }
 
         public Task<object> SaveOfficeHazOccRootCauses(SaveOfficeHazOccRootCausesRequest request, CancellationToken cancellationToken)

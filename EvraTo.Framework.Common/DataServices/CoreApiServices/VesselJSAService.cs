@@ -110,6 +110,11 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<RiskAssessmentFilterResponse>, List<string>>("api/v1/VesselJSAAPI/GetJSALibrarySystemAreaDetails", vesselTypes, cancellationToken);
         }
 
+        public Task<object> GetJSANavigationParameterDetail(JSANavigationParameterRequest request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, JSANavigationParameterRequest>("api/v1/VesselJSAAPI/GetJSANavigationParameterDetail", request, cancellationToken);
+        }
+
         public Task<UpdateResponse<bool>> GetJSARiskAssessmentSummary(object jobId, CancellationToken cancellationToken)
         {
             return this.Get<UpdateResponse<bool>>("api/v1/VesselJSAAPI/GetJSARiskAssessmentSummary?jobId={0}", cancellationToken, QueryString.Value(jobId));

@@ -919,9 +919,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<SearchPartResponse>("api/v1/VesselPMSAPI/GetSparePartHeaderDetail?vesselInventoryId={0}", cancellationToken, QueryString.Value(vesselInventoryId));
         }
 
-        public Task<object> GetSparePartsPaged(SearchSparePartRequest searchRequest, CancellationToken cancellationToken)
+        public Task<List<MaintenanceAttributeLookup>> GetSparePartsPaged(SearchSparePartRequest searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, SearchSparePartRequest>("api/v1/VesselPMSAPI/GetSparePartsPaged", searchRequest, cancellationToken);
+            return this.PostAsJSon<List<MaintenanceAttributeLookup>, SearchSparePartRequest>("api/v1/VesselPMSAPI/GetSparePartsPaged", searchRequest, cancellationToken);
         }
 
         public Task<List<SparePurchaseHistory>> GetSparePurchaseHistory(string vesselInventoryId, CancellationToken cancellationToken)

@@ -903,14 +903,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<CrewDailyHoursResponse>>, CorePagedRequest<CrewWorkHistoryResquest>>("api/v1/VesselAPI/GetCrewDailyHoursDetail", corePageRequest, cancellationToken);
         }
 
-        public Task<object> GetCrewDetailForCombine(object request, CancellationToken cancellationToken)
+        public Task<List<CrewServiceDetailResponse>> GetCrewDetailForCombine(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetCrewDetailForCombine", request, cancellationToken);
+            return this.PostAsJSon<List<CrewServiceDetailResponse>, object>("api/v1/VesselAPI/GetCrewDetailForCombine", request, cancellationToken);
         }
 
-        public Task<object> GetCrewFromOffice(object parameter, CancellationToken cancellationToken)
+        public Task<List<CrewServiceDetailResponse>> GetCrewFromOffice(object parameter, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetCrewFromOffice?parameter={0}", cancellationToken, QueryString.Value(parameter));
+            return this.Get<List<CrewServiceDetailResponse>>("api/v1/VesselAPI/GetCrewFromOffice?parameter={0}", cancellationToken, QueryString.Value(parameter));
         }
 
         public Task<VesselCrewMember> GetCrewMemberForEdit(string crewId, CancellationToken cancellationToken)
@@ -933,9 +933,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/VesselAPI/GetCrewRanks?responsibleDepartmentId={0}", cancellationToken, QueryString.Value(responsibleDepartmentId));
         }
 
-        public Task<object> GetCrewSignOffDetail(object request, CancellationToken cancellationToken)
+        public Task<List<CrewServiceDetailResponse>> GetCrewSignOffDetail(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetCrewSignOffDetail", request, cancellationToken);
+            return this.PostAsJSon<List<CrewServiceDetailResponse>, object>("api/v1/VesselAPI/GetCrewSignOffDetail", request, cancellationToken);
         }
 
         public Task<List<VarianceReportResponse>> GetCrewVarianceReport(CrewMonthHistoryRequest selectedCrew, CancellationToken cancellationToken)
@@ -1006,6 +1006,11 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         public Task<List<ComponentCategoryTreeResponse>> GetDefectMasterSysAreaTree(ComponentCategoryTreeRequest request, CancellationToken cancellationToken)
         {
             return this.PostAsJSon<List<ComponentCategoryTreeResponse>, ComponentCategoryTreeRequest>("api/v1/VesselAPI/GetDefectMasterSysAreaTree", request, cancellationToken);
+        }
+
+        public Task<DefectNavigationParameterResponse> GetDefectNavigationParameterDetail(DefectNavigationParameterRequest request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<DefectNavigationParameterResponse, DefectNavigationParameterRequest>("api/v1/VesselAPI/GetDefectNavigationParameterDetail", request, cancellationToken);
         }
 
         public Task<DefectReportWorkOrder> GetDefectReportWOForEdit(string defectWorkOrderId, CancellationToken cancellationToken)
@@ -1163,19 +1168,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<ELBFuelAttributeDetail>, GetELBParameterByGroupIdRequest>("api/v1/VesselAPI/GetELBConsumptionsByGroupId", request, cancellationToken);
         }
 
-        public Task<EngineLogbookEventHeaderResponse> GetELBEventHeaderDetail(GetELBEventHeaderDetailRequest request, CancellationToken cancellationToken)
+        public Task<List<ControlPermission>> GetELBEventHeaderDetail(GetELBEventHeaderDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<EngineLogbookEventHeaderResponse, GetELBEventHeaderDetailRequest>("api/v1/VesselAPI/GetELBEventHeaderDetail", request, cancellationToken);
+            return this.PostAsJSon<List<ControlPermission>, GetELBEventHeaderDetailRequest>("api/v1/VesselAPI/GetELBEventHeaderDetail", request, cancellationToken);
         }
 
-        public Task<object> GetELBLinkedDrillCampaignDetail(EngineLogbookLogDateRequest request, CancellationToken cancellationToken)
+        public Task<List<VesModuleAssociationDetail>> GetELBLinkedDrillCampaignDetail(EngineLogbookLogDateRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, EngineLogbookLogDateRequest>("api/v1/VesselAPI/GetELBLinkedDrillCampaignDetail", request, cancellationToken);
+            return this.PostAsJSon<List<VesModuleAssociationDetail>, EngineLogbookLogDateRequest>("api/v1/VesselAPI/GetELBLinkedDrillCampaignDetail", request, cancellationToken);
         }
 
-        public Task<object> GetELBLinkedEnvManEventDetail(EngineLogbookLogDateRequest request, CancellationToken cancellationToken)
+        public Task<List<ControlPermission>> GetELBLinkedEnvManEventDetail(EngineLogbookLogDateRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, EngineLogbookLogDateRequest>("api/v1/VesselAPI/GetELBLinkedEnvManEventDetail", request, cancellationToken);
+            return this.PostAsJSon<List<ControlPermission>, EngineLogbookLogDateRequest>("api/v1/VesselAPI/GetELBLinkedEnvManEventDetail", request, cancellationToken);
         }
 
         public Task<List<EngineLogBookParameter>> GetELBParameterByGroupId(GetELBParameterByGroupIdRequest request, CancellationToken cancellationToken)
@@ -1283,9 +1288,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<EngineLogbookDocumentResponse>, object>("api/v1/VesselAPI/GetEngineLogbookApprovedDocuments", entity, cancellationToken);
         }
 
-        public Task<EngineLogbookLogDateResponse> GetEngineLogbookByLogDate(EngineLogbookLogDateRequest request, CancellationToken cancellationToken)
+        public Task<List<ControlPermission>> GetEngineLogbookByLogDate(EngineLogbookLogDateRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<EngineLogbookLogDateResponse, EngineLogbookLogDateRequest>("api/v1/VesselAPI/GetEngineLogbookByLogDate", request, cancellationToken);
+            return this.PostAsJSon<List<ControlPermission>, EngineLogbookLogDateRequest>("api/v1/VesselAPI/GetEngineLogbookByLogDate", request, cancellationToken);
         }
 
         public Task<List<ELBReportedTestDetailResponse>> GetEngineLogbookLinkedReportedTest(ELBReportedTestDetailRequest request, CancellationToken cancellationToken)
@@ -1338,9 +1343,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<FindingActionLite>("api/v1/VesselAPI/GetFindingActionById?actionId={0}", cancellationToken, QueryString.Value(actionId));
         }
 
-        public Task<UpdateResponse<InspectionFindingLite>> GetFindingActionsByFindingId(string defId, CancellationToken cancellationToken)
+        public Task<List<LinkedOrderRequisitionDetail>> GetFindingActionsByFindingId(string defId, CancellationToken cancellationToken)
         {
-            return this.Get<UpdateResponse<InspectionFindingLite>>("api/v1/VesselAPI/GetFindingActionsByFindingId?defId={0}", cancellationToken, QueryString.Value(defId));
+            return this.Get<List<LinkedOrderRequisitionDetail>>("api/v1/VesselAPI/GetFindingActionsByFindingId?defId={0}", cancellationToken, QueryString.Value(defId));
         }
 
         public Task<List<FindingActionSummary>> GetFindingActionsByVesselIds(GetFindingActionsByVesselIdsRequest request, CancellationToken cancellationToken)
@@ -1918,9 +1923,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<LinkedDefectWorkOrderDetail>, LinkedModuleDetailRequest>("api/v1/VesselAPI/GetLinkedDefectWorkOrders", request, cancellationToken);
         }
 
-        public Task<object> GetLinkedDrillCampaignDetailToELB(string engineLogBookTypeId, CancellationToken cancellationToken)
+        public Task<List<VesModuleAssociationDetail>> GetLinkedDrillCampaignDetailToELB(string engineLogBookTypeId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetLinkedDrillCampaignDetailToELB?engineLogBookTypeId={0}", cancellationToken, QueryString.Value(engineLogBookTypeId));
+            return this.Get<List<VesModuleAssociationDetail>>("api/v1/VesselAPI/GetLinkedDrillCampaignDetailToELB?engineLogBookTypeId={0}", cancellationToken, QueryString.Value(engineLogBookTypeId));
         }
 
         public Task<bool> GetLinkedDryDockDetails(LinkedModuleDetailRequest request, CancellationToken cancellationToken)
@@ -1953,9 +1958,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<LinkedOrderRequisitionDetail>, LinkedModuleDetailRequest>("api/v1/VesselAPI/GetLinkedRequisitions", linkedModuleRequest, cancellationToken);
         }
 
-        public Task<object> GetLinkedSludgeBilgeEventDetailToELB(string engineLogBookTypeId, CancellationToken cancellationToken)
+        public Task<List<ControlPermission>> GetLinkedSludgeBilgeEventDetailToELB(string engineLogBookTypeId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetLinkedSludgeBilgeEventDetailToELB?engineLogBookTypeId={0}", cancellationToken, QueryString.Value(engineLogBookTypeId));
+            return this.Get<List<ControlPermission>>("api/v1/VesselAPI/GetLinkedSludgeBilgeEventDetailToELB?engineLogBookTypeId={0}", cancellationToken, QueryString.Value(engineLogBookTypeId));
         }
 
         public Task<List<LinketalteFenBreakInPassageDetail>> GetLinketalteFenBreakInPassage(LinkedModuleDetailRequest linkedModuleRequest, CancellationToken cancellationToken)
@@ -3048,9 +3053,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<FleetDetail>, object>("api/v1/VesselAPI/GetUserFleets", request, cancellationToken);
         }
 
-        public Task<object> GetUserFleetsForDashboard(string value)
+        public Task<List<UserFleet>> GetUserFleetsForDashboard(string value)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetUserFleetsForDashboard?value={0}", QueryString.Value(value));
+            return this.Get<List<UserFleet>>("api/v1/VesselAPI/GetUserFleetsForDashboard?value={0}", QueryString.Value(value));
         }
 
         public Task<object> GetUserListValues(Guid value, INavigationContext navigationContext, CancellationToken cancellationToken)
@@ -3298,6 +3303,11 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<VesselInspectionMenuItem>>, CorePagedRequest<InspectionsOverviewForVesselsRequest>>("api/v1/VesselAPI/GetVesselInspectionDetailList", request, cancellationToken);
         }
 
+        public Task<VesInspectionNavigationParameterResponse> GetVesselInspectionNavigationParameterDetail(VesInspectionNavigationParameterRequest request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<VesInspectionNavigationParameterResponse, VesInspectionNavigationParameterRequest>("api/v1/VesselAPI/GetVesselInspectionNavigationParameterDetail", request, cancellationToken);
+        }
+
         public Task<List<VesselInspectionOfficeReviewerDetail>> GetVesselInspectionOfficeReviewerDetail(string inspectionId, CancellationToken cancellationToken)
         {
             return this.Get<List<VesselInspectionOfficeReviewerDetail>>("api/v1/VesselAPI/GetVesselInspectionOfficeReviewerDetail?inspectionId={0}", cancellationToken, QueryString.Value(inspectionId));
@@ -3443,9 +3453,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<VesselSpecificAttribute>, GetVesselSpecificAttributesRequest>("api/v1/VesselAPI/GetVesselSpecificAttributes", request, cancellationToken);
         }
 
-        public Task<object> GetVesselSpecificAttributesV2(GetVesselSpecificAttributesRequest request, CancellationToken cancellationToken)
+        public Task<List<VesselSpecificAttribute>> GetVesselSpecificAttributesV2(GetVesselSpecificAttributesRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, GetVesselSpecificAttributesRequest>("api/v1/VesselAPI/GetVesselSpecificAttributesV2", request, cancellationToken);
+            return this.PostAsJSon<List<VesselSpecificAttribute>, GetVesselSpecificAttributesRequest>("api/v1/VesselAPI/GetVesselSpecificAttributesV2", request, cancellationToken);
         }
 
         public Task<List<Lookup>> GetVesselStatus(CancellationToken cancellationToken)
@@ -3518,9 +3528,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<PosAuditLogDetail>, PosAuditLogDetailRequest>("api/v1/VesselAPI/GetVoyageEventAuditLog", request, cancellationToken);
         }
 
-        public Task<object> GetVoyageLandingPageDetail(GetVoyageLandingPageDetailRequest request, CancellationToken cancellationToken)
+        public Task<List<VoyageLandingPageDetails>> GetVoyageLandingPageDetail(GetVoyageLandingPageDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, GetVoyageLandingPageDetailRequest>("api/v1/VesselAPI/GetVoyageLandingPageDetail", request, cancellationToken);
+            return this.PostAsJSon<List<VoyageLandingPageDetails>, GetVoyageLandingPageDetailRequest>("api/v1/VesselAPI/GetVoyageLandingPageDetail", request, cancellationToken);
         }
 
         public Task<List<string>> GetVoyageReportingControlRights(object request, CancellationToken cancellationToken)
@@ -3928,14 +3938,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<SaveHoursDetail>, CrewSchedule>(string.Format("api/v1/VesselAPI/SaveCrewScheduleDetail?refetchParameter={0}", QueryString.Value(refetchParameter)), crewScheduleRecord, cancellationToken);
         }
 
-        public Task<object> SaveCrewServiceDetail(List<CrewServiceDetailResponse> selectedCrewMembers, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<List<CrewServiceDetailResponse>>> SaveCrewServiceDetail(List<CrewServiceDetailResponse> selectedCrewMembers, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, List<CrewServiceDetailResponse>>(string.Format("api/v1/VesselAPI/SaveCrewServiceDetail?value={0}", QueryString.Value(value)), selectedCrewMembers, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<List<CrewServiceDetailResponse>>, List<CrewServiceDetailResponse>>(string.Format("api/v1/VesselAPI/SaveCrewServiceDetail?value={0}", QueryString.Value(value)), selectedCrewMembers, cancellationToken);
         }
 
-        public Task<object> SaveCrewSignOffDetail(object selectedCrew, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<List<CrewServiceDetailResponse>>> SaveCrewSignOffDetail(object selectedCrew, bool value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/SaveCrewSignOffDetail?selectedCrew={0}&value={1}", cancellationToken, QueryString.Value(selectedCrew), QueryString.Value(value));
+            return this.Get<UpdateResponse<List<CrewServiceDetailResponse>>>("api/v1/VesselAPI/SaveCrewSignOffDetail?selectedCrew={0}&value={1}", cancellationToken, QueryString.Value(selectedCrew), QueryString.Value(value));
         }
 
         public Task<object> SaveDefectInvestigationFinding(DefectInvestigationFinding request, CancellationToken cancellationToken)
@@ -3998,9 +4008,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<SeaPassageDetail>, SeaPassageDetail>(string.Format("api/v1/VesselAPI/SaveFaopDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<UpdateResponse<FindingActionLite>> SaveFindingAction(FindingActionLite action, CancellationToken cancellationToken)
+        public Task<List<LinkedOrderRequisitionDetail>> SaveFindingAction(FindingActionLite action, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<FindingActionLite>, FindingActionLite>("api/v1/VesselAPI/SaveFindingAction", action, cancellationToken);
+            return this.PostAsJSon<List<LinkedOrderRequisitionDetail>, FindingActionLite>("api/v1/VesselAPI/SaveFindingAction", action, cancellationToken);
         }
 
         public Task<bool> SaveFleetDetails(SaveFleetDetailsRequest request, CancellationToken cancellationToken)
@@ -4333,9 +4343,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<VesselPerformance>, VesselPerformance>(string.Format("api/v1/VesselAPI/SaveVesselPerformance?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveVesselPerformanceTrial(VesselPerformanceTrial entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<VesselPerformanceTrial>> SaveVesselPerformanceTrial(VesselPerformanceTrial entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, VesselPerformanceTrial>(string.Format("api/v1/VesselAPI/SaveVesselPerformanceTrial?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<VesselPerformanceTrial>, VesselPerformanceTrial>(string.Format("api/v1/VesselAPI/SaveVesselPerformanceTrial?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<UpdateResponse<VesselPropellerPitch>> SaveVesselPropellerPitch(VesselPropellerPitch entity, bool value, CancellationToken cancellationToken)
@@ -4363,9 +4373,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, List<VesselSpecificAttribute>>(string.Format("api/v1/VesselAPI/SaveVesselSpecificAttributes?value={0}", QueryString.Value(value)), specificsList, cancellationToken);
         }
 
-        public Task<object> SaveVesselSpecificAttributesV2(List<VesselSpecificAttribute> saveRequest, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<List<VesselSpecificAttribute>>> SaveVesselSpecificAttributesV2(List<VesselSpecificAttribute> saveRequest, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, List<VesselSpecificAttribute>>(string.Format("api/v1/VesselAPI/SaveVesselSpecificAttributesV2?value={0}", QueryString.Value(value)), saveRequest, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<List<VesselSpecificAttribute>>, List<VesselSpecificAttribute>>(string.Format("api/v1/VesselAPI/SaveVesselSpecificAttributesV2?value={0}", QueryString.Value(value)), saveRequest, cancellationToken);
         }
 
         public Task<object> SaveVoyage(object entity, bool value, CancellationToken cancellationToken)

@@ -139,6 +139,11 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         Task<ProcessedExperienceResponse> GetCrewProcessedExperienceAsync(ProcessedExperienceRequest request, CancellationToken cancellationToken);
 
         /// <summary>
+        /// GET api/v1/SSCrewingAPI/GetCrewTrainingMatrixComplianceItems
+        /// </summary>
+        Task<object> GetCrewTrainingMatrixComplianceItems(CancellationToken cancellationToken);
+
+        /// <summary>
         /// POST api/v1/SSCrewingAPI/GetCrewVesselDetails
         /// </summary>
         Task<List<CrewVesselDetail>> GetCrewVesselDetails(CrewVesselRequest filter, CancellationToken cancellationToken);

@@ -3,6 +3,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.Model.DocumentManager;
+using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
@@ -39,7 +40,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSDocumentManagerAPI/GetDocManFolderMappedRoles
         /// </summary>
-        Task<object> GetDocManFolderMappedRoles(object request, CancellationToken cancellationToken = default);
+        Task<List<DocumentManagerRoleMappingDetail>> GetDocManFolderMappedRoles(object request, CancellationToken cancellationToken = default);
 
         /// <summary>
         /// POST api/v1/SSDocumentManagerAPI/GetDocumenLinkingFolders
@@ -54,7 +55,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSDocumentManagerAPI/GetDocumentManagerFolderHierarchyDetail
         /// </summary>
-        Task<object> GetDocumentManagerFolderHierarchyDetail(object request, CancellationToken cancellationToken);
+        Task<List<DocumentManagerRoleMappingDetail>> GetDocumentManagerFolderHierarchyDetail(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSDocumentManagerAPI/GetFileVesselMappings

@@ -6,6 +6,7 @@ using EvraTo.Contracts.Custom.HotelDefectManager;
 using EvraTo.Contracts.Custom.JobSafetyAnalysis;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.Contracts.Custom.Risk_Assessment;
+using EvraTo.Contracts.Custom.VesselDashboard;
 using EvraTo.Contracts.Custom.VoyageReporting;
 using EvraTo.Contracts.Dtos;
 using EvraTo.DataServices.Shared;
@@ -297,7 +298,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetMaintenanceAttributeDetail
         /// </summary>
-        Task<UpdateResponse<bool>> GetMaintenanceAttributeDetail(MaintenanceAttributeDetailRequest request, CancellationToken cancellationToken);
+        Task<List<MaintenanceAttributeLookup>> GetMaintenanceAttributeDetail(MaintenanceAttributeDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineAPI/GetMappedRolesAndRanksByInspectionTypeId
@@ -402,7 +403,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetVesselDashboartalteFenDetail
         /// </summary>
-        Task<object> GetVesselDashboartalteFenDetail(VesselDashboardRequest request, CancellationToken cancellationToken);
+        Task<VoyageReporting> GetVesselDashboartalteFenDetail(VesselDashboardRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineAPI/GetVesselDimensionById
@@ -627,7 +628,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineAPI/SaveVesselManagementDetail
         /// </summary>
-        Task<object> SaveVesselManagementDetail(SaveVesselManagementRequest request, CancellationToken cancellationToken);
+        Task<UpdateResponse<VesselManagementDetail>> SaveVesselManagementDetail(SaveVesselManagementRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/SaveVesselModuleAssociationMapping

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.LandingForm;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
@@ -24,7 +25,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineWorkBasketAPI/GetFluidAnalysisLandedItemDetail
         /// </summary>
-        Task<List<ComponentRunningHoursReadingResponse>> GetFluidAnalysisLandedItemDetail(object request, CancellationToken cancellationToken);
+        Task<LandingFormDetail> GetFluidAnalysisLandedItemDetail(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineWorkBasketAPI/GetInactiveComponentWorkOrders

@@ -79,7 +79,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSSharedAPI/GetControlPermissionsByName
         /// </summary>
-        Task<object> GetControlPermissionsByName(string value, CancellationToken cancellationToken);
+        Task<List<ControlPermission>> GetControlPermissionsByName(string value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSSharedAPI/GetCountries
@@ -99,7 +99,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSSharedAPI/GetCurrentSiteInfo
         /// </summary>
-        Task<object> GetCurrentSiteInfo(CancellationToken cancellationToken);
+        Task<SiteInfo> GetCurrentSiteInfo(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSSharedAPI/GetCurrentVeselUser
@@ -154,7 +154,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSSharedAPI/GetModuleDetailsByRole
         /// </summary>
-        Task<object> GetModuleDetailsByRole(object request, CancellationToken cancellationToken);
+        Task<List<MappingDetails>> GetModuleDetailsByRole(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSSharedAPI/GetModules
@@ -179,7 +179,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSSharedAPI/GetRoleDetailsByControl
         /// </summary>
-        Task<object> GetRoleDetailsByControl(object request, CancellationToken cancellationToken);
+        Task<List<MappingDetails>> GetRoleDetailsByControl(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSSharedAPI/GetRoleDetailsByModule
@@ -309,7 +309,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSSharedAPI/SaveRolesForControl
         /// </summary>
-        Task<object> SaveRolesForControl(object request, CancellationToken cancellationToken);
+        Task<List<MappingDetails>> SaveRolesForControl(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSSharedAPI/SaveRolesForModule

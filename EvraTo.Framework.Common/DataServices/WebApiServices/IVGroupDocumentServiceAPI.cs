@@ -70,6 +70,11 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         Task<ThumbnailDownloadResponse> DownloadThumbnail(ThumbnailDownloadRequestNew request, CancellationToken cancellationToken);
 
         /// <summary>
+        /// POST api/v1/VGroupDocumentAPI/GenerateDocumentOnExternalLocation
+        /// </summary>
+        Task<object> GenerateDocumentOnExternalLocation(object docRequest, CancellationToken cancellationToken);
+
+        /// <summary>
         /// POST api/v1/VGroupDocumentAPI/GetAllDocuments
         /// </summary>
         Task<object> GetAllDocuments(DirectQueryFilter filter, CancellationToken cancellationToken);

@@ -146,6 +146,11 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<ProcessedExperienceResponse, ProcessedExperienceRequest>("api/v1/SSCrewingAPI/GetCrewProcessedExperienceAsync", request, cancellationToken);
         }
 
+        public Task<object> GetCrewTrainingMatrixComplianceItems(CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/SSCrewingAPI/GetCrewTrainingMatrixComplianceItems", cancellationToken);
+        }
+
         public Task<List<CrewVesselDetail>> GetCrewVesselDetails(CrewVesselRequest filter, CancellationToken cancellationToken)
         {
             return this.PostAsJSon<List<CrewVesselDetail>, CrewVesselRequest>("api/v1/SSCrewingAPI/GetCrewVesselDetails", filter, cancellationToken);

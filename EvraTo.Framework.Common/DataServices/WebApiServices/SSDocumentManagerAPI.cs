@@ -6,6 +6,7 @@ using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.DocumentManager;
+using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
@@ -44,9 +45,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, DocumentManagerSearchRequest>("api/v1/SSDocumentManagerAPI/GetDocManFolderHierarchyForOffice", request, cancellationToken);
         }
 
-        public Task<object> GetDocManFolderMappedRoles(object request, CancellationToken cancellationToken = default)
+        public Task<List<DocumentManagerRoleMappingDetail>> GetDocManFolderMappedRoles(object request, CancellationToken cancellationToken = default)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSDocumentManagerAPI/GetDocManFolderMappedRoles", request, cancellationToken);
+            return this.PostAsJSon<List<DocumentManagerRoleMappingDetail>, object>("api/v1/SSDocumentManagerAPI/GetDocManFolderMappedRoles", request, cancellationToken);
         }
 
         public Task<List<DocManFolderResponse>> GetDocumenLinkingFolders(DocManFolderGetRequest request, CancellationToken cancellationToken)
@@ -59,9 +60,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<List<DocumentManagerBreadCrumbResponse>, DocumentManagerBreadCrumbRequest>("api/v1/SSDocumentManagerAPI/GetDocumentBreadCrumb", request, cancellationToken);
         }
 
-        public Task<object> GetDocumentManagerFolderHierarchyDetail(object request, CancellationToken cancellationToken)
+        public Task<List<DocumentManagerRoleMappingDetail>> GetDocumentManagerFolderHierarchyDetail(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSDocumentManagerAPI/GetDocumentManagerFolderHierarchyDetail", request, cancellationToken);
+            return this.PostAsJSon<List<DocumentManagerRoleMappingDetail>, object>("api/v1/SSDocumentManagerAPI/GetDocumentManagerFolderHierarchyDetail", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> GetFileVesselMappings(object request, CancellationToken cancellationToken)

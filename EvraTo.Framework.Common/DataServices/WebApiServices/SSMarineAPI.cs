@@ -7,6 +7,7 @@ using EvraTo.Contracts.Custom.HotelDefectManager;
 using EvraTo.Contracts.Custom.JobSafetyAnalysis;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.Contracts.Custom.Risk_Assessment;
+using EvraTo.Contracts.Custom.VesselDashboard;
 using EvraTo.Contracts.Custom.VoyageReporting;
 using EvraTo.Contracts.Dtos;
 using EvraTo.DataServices.Shared;
@@ -302,9 +303,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<MappedMaintainerRiskAssessmentDetail, GetMappedMaintainerRiskAssessmentDetailRequest>("api/v1/SSMarineAPI/GetMaintainerMappedRiskAssessmentDetail", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> GetMaintenanceAttributeDetail(MaintenanceAttributeDetailRequest request, CancellationToken cancellationToken)
+        public Task<List<MaintenanceAttributeLookup>> GetMaintenanceAttributeDetail(MaintenanceAttributeDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, MaintenanceAttributeDetailRequest>("api/v1/SSMarineAPI/GetMaintenanceAttributeDetail", request, cancellationToken);
+            return this.PostAsJSon<List<MaintenanceAttributeLookup>, MaintenanceAttributeDetailRequest>("api/v1/SSMarineAPI/GetMaintenanceAttributeDetail", request, cancellationToken);
         }
 
         public Task<List<string>> GetMappedRolesAndRanksByInspectionTypeId(string inspectiontypeId, CancellationToken cancellationToken)
@@ -407,9 +408,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<VesselDashboardEngineLogbookResponse, VesselDashboardRequest>("api/v1/SSMarineAPI/GetVesselDashboardEngineLogbookDetail", request, cancellationToken);
         }
 
-        public Task<object> GetVesselDashboartalteFenDetail(VesselDashboardRequest request, CancellationToken cancellationToken)
+        public Task<VoyageReporting> GetVesselDashboartalteFenDetail(VesselDashboardRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, VesselDashboardRequest>("api/v1/SSMarineAPI/GetVesselDashboartalteFenDetail", request, cancellationToken);
+            return this.PostAsJSon<VoyageReporting, VesselDashboardRequest>("api/v1/SSMarineAPI/GetVesselDashboartalteFenDetail", request, cancellationToken);
         }
 
         public Task<VesselDetail> GetVesselDimensionById(object id, CancellationToken cancellationToken)
@@ -632,9 +633,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<UpdateResponse<VesselExtraInfoDetails>, VesselInsuranceRequest>("api/v1/SSMarineAPI/SaveVesselInsurance", request, cancellationToken);
         }
 
-        public Task<object> SaveVesselManagementDetail(SaveVesselManagementRequest request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<VesselManagementDetail>> SaveVesselManagementDetail(SaveVesselManagementRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, SaveVesselManagementRequest>("api/v1/SSMarineAPI/SaveVesselManagementDetail", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<VesselManagementDetail>, SaveVesselManagementRequest>("api/v1/SSMarineAPI/SaveVesselManagementDetail", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> SaveVesselModuleAssociationMapping(VesselModuleAssociationRequest request, CancellationToken cancellationToken)

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.LandingForm;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
@@ -29,9 +30,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<PMSRescheduleRulesResponse, PMSRescheduleRulesRequest>("api/v1/SSMarineWorkBasketAPI/CheckRescheduleViaMocRules", request, cancellationToken);
         }
 
-        public Task<List<ComponentRunningHoursReadingResponse>> GetFluidAnalysisLandedItemDetail(object request, CancellationToken cancellationToken)
+        public Task<LandingFormDetail> GetFluidAnalysisLandedItemDetail(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<ComponentRunningHoursReadingResponse>, object>("api/v1/SSMarineWorkBasketAPI/GetFluidAnalysisLandedItemDetail", request, cancellationToken);
+            return this.PostAsJSon<LandingFormDetail, object>("api/v1/SSMarineWorkBasketAPI/GetFluidAnalysisLandedItemDetail", request, cancellationToken);
         }
 
         public Task<object> GetInactiveComponentWorkOrders(InactiveComponentWorkOrdersRequest request, CancellationToken cancellationToken)

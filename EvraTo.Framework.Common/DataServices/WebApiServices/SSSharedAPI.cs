@@ -84,9 +84,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<List<ControlDetails>, ControlListRequest>("api/v1/SSSharedAPI/GetControlList", request, cancellationToken);
         }
 
-        public Task<object> GetControlPermissionsByName(string value, CancellationToken cancellationToken)
+        public Task<List<ControlPermission>> GetControlPermissionsByName(string value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSSharedAPI/GetControlPermissionsByName?value={0}", cancellationToken, QueryString.Value(value));
+            return this.Get<List<ControlPermission>>("api/v1/SSSharedAPI/GetControlPermissionsByName?value={0}", cancellationToken, QueryString.Value(value));
         }
 
         public Task<List<CountryDetails>> GetCountries(CountryRequest request, CancellationToken cancellationToken)
@@ -104,9 +104,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<List<Lookup>>("api/v1/SSSharedAPI/GetCountriesForLookup?value={0}&value2={1}&value3={2}", cancellationToken, QueryString.Value(value), QueryString.Value(value2), QueryString.Value(value3));
         }
 
-        public Task<object> GetCurrentSiteInfo(CancellationToken cancellationToken)
+        public Task<SiteInfo> GetCurrentSiteInfo(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSSharedAPI/GetCurrentSiteInfo", cancellationToken);
+            return this.Get<SiteInfo>("api/v1/SSSharedAPI/GetCurrentSiteInfo", cancellationToken);
         }
 
         public Task<VesselUserMain> GetCurrentVeselUser(CancellationToken cancellationToken)
@@ -159,9 +159,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<int, GetMaxAuthLevelOfUserByWorkRequest>("api/v1/SSSharedAPI/GetMaxAuthLevelOfUserByWorkFlow", request, cancellationToken);
         }
 
-        public Task<object> GetModuleDetailsByRole(object request, CancellationToken cancellationToken)
+        public Task<List<MappingDetails>> GetModuleDetailsByRole(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSSharedAPI/GetModuleDetailsByRole", request, cancellationToken);
+            return this.PostAsJSon<List<MappingDetails>, object>("api/v1/SSSharedAPI/GetModuleDetailsByRole", request, cancellationToken);
         }
 
         public Task<bool> GetModules(object request, CancellationToken cancellationToken)
@@ -184,9 +184,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<List<RoleDetailResponse>, RoleDetailRequest>("api/v1/SSSharedAPI/GetRoleDetails", request, cancellationToken);
         }
 
-        public Task<object> GetRoleDetailsByControl(object request, CancellationToken cancellationToken)
+        public Task<List<MappingDetails>> GetRoleDetailsByControl(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSSharedAPI/GetRoleDetailsByControl", request, cancellationToken);
+            return this.PostAsJSon<List<MappingDetails>, object>("api/v1/SSSharedAPI/GetRoleDetailsByControl", request, cancellationToken);
         }
 
         public Task<object> GetRoleDetailsByModule(string selectedModuleIdentifier, CancellationToken cancellationToken)
@@ -314,9 +314,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<bool, object>("api/v1/SSSharedAPI/SaveRole", request, cancellationToken);
         }
 
-        public Task<object> SaveRolesForControl(object request, CancellationToken cancellationToken)
+        public Task<List<MappingDetails>> SaveRolesForControl(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSSharedAPI/SaveRolesForControl", request, cancellationToken);
+            return this.PostAsJSon<List<MappingDetails>, object>("api/v1/SSSharedAPI/SaveRolesForControl", request, cancellationToken);
         }
 
         public Task<bool> SaveRolesForModule(object request, CancellationToken cancellationToken)

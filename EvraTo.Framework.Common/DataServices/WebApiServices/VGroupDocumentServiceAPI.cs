@@ -77,6 +77,11 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<ThumbnailDownloadResponse, ThumbnailDownloadRequestNew>("api/v1/VGroupDocumentAPI/DownloadThumbnail", request, cancellationToken);
         }
 
+        public Task<object> GenerateDocumentOnExternalLocation(object docRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/VGroupDocumentAPI/GenerateDocumentOnExternalLocation", docRequest, cancellationToken);
+        }
+
         public Task<object> GetAllDocuments(DirectQueryFilter filter, CancellationToken cancellationToken)
         {
             return this.PostAsJSon<object, DirectQueryFilter>("api/v1/VGroupDocumentAPI/GetAllDocuments", filter, cancellationToken);
