@@ -113,6 +113,7 @@ namespace EvraTo.Framework.Common.Core.Application.Bootstrappers
             RegisterSingleton<IVesselInfoService, VesselInfoService>(container);
             RegisterSingleton<IAnalysisInfoService, AnalysisInfoService>(container);
             RegisterSingleton<IFlagService, FlagService>(container);
+            DataServices.DataServiceClients.Register(container);
             RegisterSingleton<DataServices.IDataService, DataServices.DataService>(container);
             RegisterSingleton<ModuleNavigation.IModuleNavigationService, ModuleNavigation.ModuleNavigationService>(container);
             RegisterSingleton<IViewModelService, ViewModelService>(container);

@@ -1,0 +1,92 @@
+using System.Collections.Generic;
+using System.Configuration;
+using System.Threading;
+using System.Threading.Tasks;
+using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.DataServices.WebApiServices;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.CrewCompliance;
+
+namespace EvraTo.Framework.Common.DataServices.CoreApiServices
+{
+    /// <summary>
+    /// Calls the ComplianceAPI web API at the address in appSettings["ComplianceAPI"].
+    /// </summary>
+    public class ComplianceAPI : WebApiService, IComplianceAPI
+    {
+        public ComplianceAPI(LogMonitoring logger, AccessToken token)
+            : base(ConfigurationManager.AppSettings["ComplianceAPI"], requiresToken: true, token, logger)
+        {
+        }
+
+        public Task<string> CopyTemplateDetails(ComplianceTemplateCopyRequest request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<string, ComplianceTemplateCopyRequest>("api/v1/ComplianceAPI/CopyTemplateDetails", request, cancellationToken);
+        }
+
+        public Task<List<RuleMasterResponse>> GetActiveRules(object isGrouped, bool value, CancellationToken cancellationToken)
+        {
+            return this.Get<List<RuleMasterResponse>>("api/v1/ComplianceAPI/GetActiveRules?isGrouped={0}&value={1}", cancellationToken, QueryString.Value(isGrouped), QueryString.Value(value));
+        }
+
+        public Task<List<RuleMasterResponse>> GetActiveRules(object isGrouped, CancellationToken cancellationToken)
+        {
+            return this.GetActiveRules(isGrouped, default(bool), cancellationToken);
+        }
+
+        public Task<RuleMasterResponse> GetComplianceRulesTypeCodes(CancellationToken cancellationToken)
+        {
+            return this.Get<RuleMasterResponse>("api/v1/ComplianceAPI/GetComplianceRulesTypeCodes", cancellationToken);
+        }
+
+        public Task<RuleMasterResponse> GetRuleTemplateUsage(int id, CancellationToken cancellationToken)
+        {
+            return this.Get<RuleMasterResponse>("api/v1/ComplianceAPI/GetRuleTemplateUsage?id={0}", cancellationToken, QueryString.Value(id));
+        }
+
+        public Task<List<CrewTrainingMatrixItemSubstitutionDetailsResponse>> GetSubstitutions(CancellationToken cancellationToken)
+        {
+            return this.Get<List<CrewTrainingMatrixItemSubstitutionDetailsResponse>>("api/v1/ComplianceAPI/GetSubstitutions", cancellationToken);
+        }
+
+        public Task<object> GetTemplateCompleteById(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ComplianceAPI/GetTemplateCompleteById", request, cancellationToken);
+        }
+
+        public Task<ComplianceTemplateMaintainerDetails> GetTemplateDetailsById(string templateId, CancellationToken cancellationToken)
+        {
+            return this.Get<ComplianceTemplateMaintainerDetails>("api/v1/ComplianceAPI/GetTemplateDetailsById?templateId={0}", cancellationToken, QueryString.Value(templateId));
+        }
+
+        public Task<List<CrewTrainingMatrixTemplateDetailsResponse>> GetTemplatesByIds(CrewTrainingMatrixTemplateRequest templateRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<List<CrewTrainingMatrixTemplateDetailsResponse>, CrewTrainingMatrixTemplateRequest>("api/v1/ComplianceAPI/GetTemplatesByIds", templateRequest, cancellationToken);
+        }
+
+        public Task<RuleMasterResponse> SaveRule(object value, CancellationToken cancellationToken)
+        {
+            return this.Get<RuleMasterResponse>("api/v1/ComplianceAPI/SaveRule?value={0}", cancellationToken, QueryString.Value(value));
+        }
+
+        public Task<bool> SaveSubstitutions(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/ComplianceAPI/SaveSubstitutions", request, cancellationToken);
+        }
+
+        public Task<string> SaveTemplateAsync(ComplianceTemplateMaintainerDetailsForSave details, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<string, ComplianceTemplateMaintainerDetailsForSave>("api/v1/ComplianceAPI/SaveTemplateAsync", details, cancellationToken);
+        }
+
+        public Task<ComplianceTemplateSummary> SearchTemplates(object searchRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<ComplianceTemplateSummary, object>("api/v1/ComplianceAPI/SearchTemplates", searchRequest, cancellationToken);
+        }
+
+        public Task<List<CrewTrainingMatrixItemDetailsResponse>> TemplateRuleMappingDetails(CrewTemplateMatrixItemDetailsRequest request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<List<CrewTrainingMatrixItemDetailsResponse>, CrewTemplateMatrixItemDetailsRequest>("api/v1/ComplianceAPI/TemplateRuleMappingDetails", request, cancellationToken);
+        }
+    }
+}

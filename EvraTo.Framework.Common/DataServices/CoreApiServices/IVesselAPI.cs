@@ -1,0 +1,34 @@
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Common;
+using EvraTo.Framework.Common.Model.Company.NodeJs;
+
+namespace EvraTo.Framework.Common.DataServices.CoreApiServices
+{
+    /// <summary>
+    /// Client of the VesselAPI web API.
+    /// </summary>
+    public interface IVesselAPI
+    {
+        /// <summary>
+        /// POST api/v1/VesselAPI/GetVesManagementDetailByCoyId
+        /// </summary>
+        Task<List<VesManagementDetailResponse>> GetVesManagementDetailByCoyId(VesManagementDetailRequest request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/VesselAPI/GetVesselDetails
+        /// </summary>
+        Task<object> GetVesselDetails(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/VesselAPI/GetVesselManagementDetails
+        /// </summary>
+        Task<List<VesWelnerenDetailsResponseV2>> GetVesselManagementDetails(VesselManagementRequestV2 vesselManagementRequestV2, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/VesselAPI/SaveProjectDetails
+        /// </summary>
+        Task<object> SaveProjectDetails(object entity, CancellationToken cancellationToken);
+    }
+}

@@ -1,0 +1,29 @@
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
+using EvraTo.Framework.Common.Model.Accounts;
+using EvraTo.Framework.Common.Model.Finance;
+
+namespace EvraTo.Framework.Common.DataServices.CoreApiServices
+{
+    /// <summary>
+    /// Client of the VesselServiceOMNI web API.
+    /// </summary>
+    public interface IVesselServiceOMNI
+    {
+        /// <summary>
+        /// POST api/v1/VesselServiceOMNI/GetVesselAuxByAuxCodes
+        /// </summary>
+        Task<object> GetVesselAuxByAuxCodes(object vesselAuxReq, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/VesselServiceOMNI/GetVesselDetails
+        /// </summary>
+        Task<List<VesselOwnerResponse>> GetVesselDetails(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/VesselServiceOMNI/GetVesselReponsibility2
+        /// </summary>
+        Task<List<AccCompanyApplicableRateRes>> GetVesselReponsibility2(VesselResponsibilityRequest request, CancellationToken cancellationToken);
+    }
+}

@@ -1,0 +1,53 @@
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.Common;
+using EvraTo.Contracts.Custom.VoyageReporting;
+using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.Shared.Contracts.VoyageReporting;
+using EvraTo.Framework.Common.Model.Marine.DaughterCraft;
+using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
+
+namespace EvraTo.Framework.Common.DataServices.CoreApiServices
+{
+    /// <summary>
+    /// Client of the VoyageAPI web API.
+    /// </summary>
+    public interface IVoyageCoreAPI
+    {
+        /// <summary>
+        /// GET api/v1/VoyageAPI/CheckForFutureConfirmedPortCallExists
+        /// </summary>
+        Task<bool> CheckForFutureConfirmedPortCallExists(string vesselId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/VoyageAPI/GetAwaitingConfirmationsOnPortCallForVessel
+        /// </summary>
+        Task<VoyageSetupValidationDetails> GetAwaitingConfirmationsOnPortCallForVessel(string vesselId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/VoyageAPI/GetBreakInPassagesList
+        /// </summary>
+        Task<object> GetBreakInPassagesList(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/VoyageAPI/GetLinkedPortCallBreakDetails
+        /// </summary>
+        Task<UpdateResponse<bool>> GetLinkedPortCallBreakDetails(LinkedModuleDetailRequest request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/VoyageAPI/GetLinkedPortCallHeaderDetails
+        /// </summary>
+        Task<UpdateResponse<bool>> GetLinkedPortCallHeaderDetails(LinkedModuleDetailRequest request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/VoyageAPI/GetOffHireVoyageReportList
+        /// </summary>
+        Task<List<GetOffHireVoyageReportRespose>> GetOffHireVoyageReportList(GetOffHireVoyageReportRequest request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/VoyageAPI/GetVoyageDashboardExtraInfoDetails
+        /// </summary>
+        Task<List<DaughterCraftDetailsResponse>> GetVoyageDashboardExtraInfoDetails(object request, CancellationToken cancellationToken);
+    }
+}

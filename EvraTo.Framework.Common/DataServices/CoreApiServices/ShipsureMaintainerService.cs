@@ -1,0 +1,422 @@
+using System.Collections.Generic;
+using System.Configuration;
+using System.Threading;
+using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.CompanyMaintainer;
+using EvraTo.Contracts.DtoClasses;
+using EvraTo.DataServices.Shared;
+using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.DataServices.Shared.Contracts.ShipCoreSetup;
+using EvraTo.DataServices.Shared.Enumerations.Common;
+using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.DataServices.WebApiServices;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Accounts;
+using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer;
+using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer.Request;
+using EvraTo.Framework.Common.Model.ShipsureMaintainer.VesselVersionMaintainer.Request;
+
+namespace EvraTo.Framework.Common.DataServices.CoreApiServices
+{
+    /// <summary>
+    /// Calls the ShipsureMaintainerAPI web API at the address in appSettings["ShipsureMaintainerService"].
+    /// </summary>
+    public class ShipsureMaintainerService : WebApiService, IShipsureMaintainerService
+    {
+        public ShipsureMaintainerService(LogMonitoring logger, AccessToken token)
+            : base(ConfigurationManager.AppSettings["ShipsureMaintainerService"], requiresToken: true, token, logger)
+        {
+        }
+
+        public Task<bool> AddEditCompanyNoteDetails(object request)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/ShipsureMaintainerAPI/AddEditCompanyNoteDetails", request, CancellationToken.None);
+        }
+
+        public Task<object> CancelBankDetailsVettingRequest(object entity)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/CancelBankDetailsVettingRequest", entity, CancellationToken.None);
+        }
+
+        public Task<bool> CancelOrCloseCompanyServices(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/ShipsureMaintainerAPI/CancelOrCloseCompanyServices", request, cancellationToken);
+        }
+
+        public Task<object> CompanyDetailsByCmpId(string destinationCompanyId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/ShipsureMaintainerAPI/CompanyDetailsByCmpId?destinationCompanyId={0}", cancellationToken, QueryString.Value(destinationCompanyId));
+        }
+
+        public Task<UpdateResponse<bool>> DeleteAccountPayableGroups(object entity)
+        {
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/ShipsureMaintainerAPI/DeleteAccountPayableGroups", entity, CancellationToken.None);
+        }
+
+        public Task<bool> DeleteAdministrationSupplierInvoice(List<CrewAdministrationSupplierDetails> administrationList)
+        {
+            return this.PostAsJSon<bool, List<CrewAdministrationSupplierDetails>>("api/v1/ShipsureMaintainerAPI/DeleteAdministrationSupplierInvoice", administrationList, CancellationToken.None);
+        }
+
+        public Task<object> DeleteBankDetails(object entity)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/DeleteBankDetails", entity, CancellationToken.None);
+        }
+
+        public Task<object> DeleteCompanyDocumentsV2(string documentMetadataId)
+        {
+            return this.Get<object>("api/v1/ShipsureMaintainerAPI/DeleteCompanyDocumentsV2?documentMetadataId={0}", QueryString.Value(documentMetadataId));
+        }
+
+        public Task<object> EditDocumentDetails(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/EditDocumentDetails", request, cancellationToken);
+        }
+
+        public Task<object> GetAccountPayableGroups()
+        {
+            return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetAccountPayableGroups");
+        }
+
+        public Task<List<AccountPayableGroupDetails>> GetAccountPayableGroupsForMap(string companyId)
+        {
+            return this.Get<List<AccountPayableGroupDetails>>("api/v1/ShipsureMaintainerAPI/GetAccountPayableGroupsForMap?companyId={0}", QueryString.Value(companyId));
+        }
+
+        public Task<List<Lookup>> GetAllAvailableClientCompanies(object value, CancellationToken cancellationToken)
+        {
+            return this.Get<List<Lookup>>("api/v1/ShipsureMaintainerAPI/GetAllAvailableClientCompanies?value={0}", cancellationToken, QueryString.Value(value));
+        }
+
+        public Task<List<Lookup>> GetAllVettingCategory(bool value)
+        {
+            return this.Get<List<Lookup>>("api/v1/ShipsureMaintainerAPI/GetAllVettingCategory?value={0}", QueryString.Value(value));
+        }
+
+        public Task<object> GetApplicableDocType(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/GetApplicableDocType", request, cancellationToken);
+        }
+
+        public Task<object> GetApplicationList()
+        {
+            return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetApplicationList");
+        }
+
+        public Task<bool> GetAssignedCustomerDetailsByCompanyId(object companyId)
+        {
+            return this.Get<bool>("api/v1/ShipsureMaintainerAPI/GetAssignedCustomerDetailsByCompanyId?companyId={0}", QueryString.Value(companyId));
+        }
+
+        public Task<List<Lookup>> GetAvailableCategoriesForUser(string selectedUserId, CancellationToken cancellationToken)
+        {
+            return this.Get<List<Lookup>>("api/v1/ShipsureMaintainerAPI/GetAvailableCategoriesForUser?selectedUserId={0}", cancellationToken, QueryString.Value(selectedUserId));
+        }
+
+        public Task<List<Lookup>> GetBankDetailForChildBankList(object request)
+        {
+            return this.PostAsJSon<List<Lookup>, object>("api/v1/ShipsureMaintainerAPI/GetBankDetailForChildBankList", request, CancellationToken.None);
+        }
+
+        public Task<object> GetBankDetailsByBadIdAndVRId(object request)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/GetBankDetailsByBadIdAndVRId", request, CancellationToken.None);
+        }
+
+        public Task<object> GetBankDetailsByCompanyId(object request)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/GetBankDetailsByCompanyId", request, CancellationToken.None);
+        }
+
+        public Task<object> GetBillingAddressByCompanyId(object request)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/GetBillingAddressByCompanyId", request, CancellationToken.None);
+        }
+
+        public Task<bool> GetCASApprovedDetailsByCompanyId(object companyId)
+        {
+            return this.Get<bool>("api/v1/ShipsureMaintainerAPI/GetCASApprovedDetailsByCompanyId?companyId={0}", QueryString.Value(companyId));
+        }
+
+        public Task<object> GetChangeHistory(object request)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/GetChangeHistory", request, CancellationToken.None);
+        }
+
+        public Task<object> GetCmpContactTypes(CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetCmpContactTypes", cancellationToken);
+        }
+
+        public Task<object> GetCmpNotesByCmpId(object cmpId)
+        {
+            return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetCmpNotesByCmpId?cmpId={0}", QueryString.Value(cmpId));
+        }
+
+        public Task<List<AccountPayableGroupDetails>> GetCompanyAccountPayableGroups(string companyId)
+        {
+            return this.Get<List<AccountPayableGroupDetails>>("api/v1/ShipsureMaintainerAPI/GetCompanyAccountPayableGroups?companyId={0}", QueryString.Value(companyId));
+        }
+
+        public Task<object> GetCompanyAddressByCoyCmpId(string cmpCoyId, string companyId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetCompanyAddressByCoyCmpId?cmpCoyId={0}&companyId={1}", cancellationToken, QueryString.Value(cmpCoyId), QueryString.Value(companyId));
+        }
+
+        public Task<List<string>> GetCompanyCurrencyListByCoyId(object accountingCompanyId, CancellationToken cancellationToken)
+        {
+            return this.Get<List<string>>("api/v1/ShipsureMaintainerAPI/GetCompanyCurrencyListByCoyId?accountingCompanyId={0}", cancellationToken, QueryString.Value(accountingCompanyId));
+        }
+
+        public Task<CompanyResponse> GetCompanyDetailsById(string cmpId, CancellationToken cancellationToken)
+        {
+            return this.Get<CompanyResponse>("api/v1/ShipsureMaintainerAPI/GetCompanyDetailsById?cmpId={0}", cancellationToken, QueryString.Value(cmpId));
+        }
+
+        public Task<object> GetCompanyDocumentList(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/GetCompanyDocumentList", request, cancellationToken);
+        }
+
+        public Task<CompanyEntityDetails> GetCompanyEntityDetails(string selectedSupplierId, CancellationToken cancellationToken)
+        {
+            return this.Get<CompanyEntityDetails>("api/v1/ShipsureMaintainerAPI/GetCompanyEntityDetails?selectedSupplierId={0}", cancellationToken, QueryString.Value(selectedSupplierId));
+        }
+
+        public Task<object> GetCompanyPrimaryDetails(string companyId)
+        {
+            return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetCompanyPrimaryDetails?companyId={0}", QueryString.Value(companyId));
+        }
+
+        public Task<List<Lookup>> GetCompanyRejectionReasons(List<string> items, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<List<Lookup>, List<string>>("api/v1/ShipsureMaintainerAPI/GetCompanyRejectionReasons", items, cancellationToken);
+        }
+
+        public Task<CompanySearchResponse> GetCompanySearchResponseById(string id)
+        {
+            return this.Get<CompanySearchResponse>("api/v1/ShipsureMaintainerAPI/GetCompanySearchResponseById?id={0}", QueryString.Value(id));
+        }
+
+        public Task<List<Lookup>> GetCompanyServiceAndClientsMapping(string companyId, CancellationToken cancellationToken)
+        {
+            return this.Get<List<Lookup>>("api/v1/ShipsureMaintainerAPI/GetCompanyServiceAndClientsMapping?companyId={0}", cancellationToken, QueryString.Value(companyId));
+        }
+
+        public Task<List<CompanyService>> GetCompanyServices(string companyId, CancellationToken cancellationToken = default)
+        {
+            return this.Get<List<CompanyService>>("api/v1/ShipsureMaintainerAPI/GetCompanyServices?companyId={0}", cancellationToken, QueryString.Value(companyId));
+        }
+
+        public Task<object> GetCompanyTypeDetailsByCompanyId(string companyId)
+        {
+            return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetCompanyTypeDetailsByCompanyId?companyId={0}", QueryString.Value(companyId));
+        }
+
+        public Task<object> GetCompanyTypeList(CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetCompanyTypeList", cancellationToken);
+        }
+
+        public Task<object> GetCompanyTypes()
+        {
+            return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetCompanyTypes");
+        }
+
+        public Task<CompanyEntityDetails> GetCompanyWithPaths(string companyId, CancellationToken cancellationToken)
+        {
+            return this.Get<CompanyEntityDetails>("api/v1/ShipsureMaintainerAPI/GetCompanyWithPaths?companyId={0}", cancellationToken, QueryString.Value(companyId));
+        }
+
+        public Task<object> GetCreditControlDetailsByCompanyId(object request)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/GetCreditControlDetailsByCompanyId", request, CancellationToken.None);
+        }
+
+        public Task<object> GetCreditControlHistoryDetailsByCompanyId(string companyId)
+        {
+            return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetCreditControlHistoryDetailsByCompanyId?companyId={0}", QueryString.Value(companyId));
+        }
+
+        public Task<object> GetCreditControlRequestDetailsByCompanyId(object creditControlRequestDetails)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/GetCreditControlRequestDetailsByCompanyId", creditControlRequestDetails, CancellationToken.None);
+        }
+
+        public Task<List<CrewAdministrationSupplierDetails>> GetCrewAdministrationListByCompanyId(string companyId)
+        {
+            return this.Get<List<CrewAdministrationSupplierDetails>>("api/v1/ShipsureMaintainerAPI/GetCrewAdministrationListByCompanyId?companyId={0}", QueryString.Value(companyId));
+        }
+
+        public Task<object> GetDocumentCounts(object value, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetDocumentCounts?value={0}", cancellationToken, QueryString.Value(value));
+        }
+
+        public Task<object> GetFNCrewTypes()
+        {
+            return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetFNCrewTypes");
+        }
+
+        public Task<List<PurposeCodeResponse>> GetIBANDetails(string history)
+        {
+            return this.Get<List<PurposeCodeResponse>>("api/v1/ShipsureMaintainerAPI/GetIBANDetails?history={0}", QueryString.Value(history));
+        }
+
+        public Task<List<Lookup>> GetMappedCategoriesForUser(string selectedUserId, CancellationToken cancellationToken)
+        {
+            return this.Get<List<Lookup>>("api/v1/ShipsureMaintainerAPI/GetMappedCategoriesForUser?selectedUserId={0}", cancellationToken, QueryString.Value(selectedUserId));
+        }
+
+        public Task<bool> GetOCRAssignedEmailAddressByCompanyId(object companyId)
+        {
+            return this.Get<bool>("api/v1/ShipsureMaintainerAPI/GetOCRAssignedEmailAddressByCompanyId?companyId={0}", QueryString.Value(companyId));
+        }
+
+        public Task<bool> GetOCRBillingCompanyEmailAddressByCompanyId(object companyId)
+        {
+            return this.Get<bool>("api/v1/ShipsureMaintainerAPI/GetOCRBillingCompanyEmailAddressByCompanyId?companyId={0}", QueryString.Value(companyId));
+        }
+
+        public Task<List<Lookup>> GetOfficeListByType(List<CompanyTypeEnum> items, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<List<Lookup>, List<CompanyTypeEnum>>("api/v1/ShipsureMaintainerAPI/GetOfficeListByType", items, cancellationToken);
+        }
+
+        public Task<List<SearchCompanyServicesByCompanyIdResponse>> GetServicesByCompanyIdV2(object cmpId)
+        {
+            return this.Get<List<SearchCompanyServicesByCompanyIdResponse>>("api/v1/ShipsureMaintainerAPI/GetServicesByCompanyIdV2?cmpId={0}", QueryString.Value(cmpId));
+        }
+
+        public Task<object> GetSubAccountPayableGroups(string parentAccountPayableGroupId)
+        {
+            return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetSubAccountPayableGroups?parentAccountPayableGroupId={0}", QueryString.Value(parentAccountPayableGroupId));
+        }
+
+        public Task<List<TableAttribute>> GetTableAttributesForInvoicing(int t_ACC_TEMPORARY_INV_HDR)
+        {
+            return this.Get<List<TableAttribute>>("api/v1/ShipsureMaintainerAPI/GetTableAttributesForInvoicing?t_ACC_TEMPORARY_INV_HDR={0}", QueryString.Value(t_ACC_TEMPORARY_INV_HDR));
+        }
+
+        public Task<object> GetTemplateListByCategoryId(string categoryId)
+        {
+            return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetTemplateListByCategoryId?categoryId={0}", QueryString.Value(categoryId));
+        }
+
+        public Task<object> GetVesselVersionList(VesselVersionSearchRequest request)
+        {
+            return this.PostAsJSon<object, VesselVersionSearchRequest>("api/v1/ShipsureMaintainerAPI/GetVesselVersionList", request, CancellationToken.None);
+        }
+
+        public Task<object> GetVettingAttributeDetailsByType(string value)
+        {
+            return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetVettingAttributeDetailsByType?value={0}", QueryString.Value(value));
+        }
+
+        public Task<object> GetVettingAttributesByType(string value)
+        {
+            return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetVettingAttributesByType?value={0}", QueryString.Value(value));
+        }
+
+        public Task<object> GetVettingCategories()
+        {
+            return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetVettingCategories");
+        }
+
+        public Task<object> GetVettingCategoryServices()
+        {
+            return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetVettingCategoryServices");
+        }
+
+        public Task<object> IsMakerAttached(object companyId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/ShipsureMaintainerAPI/IsMakerAttached?companyId={0}", cancellationToken, QueryString.Value(companyId));
+        }
+
+        public Task<bool> MapCategoriesToUser(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/ShipsureMaintainerAPI/MapCategoriesToUser", request, cancellationToken);
+        }
+
+        public Task<object> SaveAccountPayableGroups(object entity)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/SaveAccountPayableGroups", entity, CancellationToken.None);
+        }
+
+        public Task<List<Lookup>> SaveCmpSupplierClientMapping(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<List<Lookup>, object>("api/v1/ShipsureMaintainerAPI/SaveCmpSupplierClientMapping", request, cancellationToken);
+        }
+
+        public Task<bool> SaveCompanyAccountPayableGroup(object request)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/ShipsureMaintainerAPI/SaveCompanyAccountPayableGroup", request, CancellationToken.None);
+        }
+
+        public Task<List<PurposeCodeResponse>> SaveCompanyBankDetails(object entity)
+        {
+            return this.PostAsJSon<List<PurposeCodeResponse>, object>("api/v1/ShipsureMaintainerAPI/SaveCompanyBankDetails", entity, CancellationToken.None);
+        }
+
+        public Task<object> SaveCompanyPaymentTerms(object companyPayment)
+        {
+            return this.Get<object>("api/v1/ShipsureMaintainerAPI/SaveCompanyPaymentTerms?companyPayment={0}", QueryString.Value(companyPayment));
+        }
+
+        public Task<bool> SaveCompanyServicesV2(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/ShipsureMaintainerAPI/SaveCompanyServicesV2", request, cancellationToken);
+        }
+
+        public Task<object> SaveCreditControlDetails(object entity)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/SaveCreditControlDetails", entity, CancellationToken.None);
+        }
+
+        public Task<object> SaveCrewAdministrationDetails(object entity)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/SaveCrewAdministrationDetails", entity, CancellationToken.None);
+        }
+
+        public Task<object> SaveOcrAssignedCustomerDetails(SaveOcrAssignedCustomerRequest request)
+        {
+            return this.PostAsJSon<object, SaveOcrAssignedCustomerRequest>("api/v1/ShipsureMaintainerAPI/SaveOcrAssignedCustomerDetails", request, CancellationToken.None);
+        }
+
+        public Task<object> SaveOcrCompanyEmailAddress(object request)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/SaveOcrCompanyEmailAddress", request, CancellationToken.None);
+        }
+
+        public Task<PagedResponse<List<CompanySearchResponse>>> SearchCompaniesPaged(SearchCompaniesPagedRequest request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<PagedResponse<List<CompanySearchResponse>>, SearchCompaniesPagedRequest>("api/v1/ShipsureMaintainerAPI/SearchCompaniesPaged", request, cancellationToken);
+        }
+
+        public Task<PagedResponse<List<CompanySearchResponse>>> SearchMultiCompaniesPaged(SearchMultiCompaniesPagedRequest request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<PagedResponse<List<CompanySearchResponse>>, SearchMultiCompaniesPagedRequest>("api/v1/ShipsureMaintainerAPI/SearchMultiCompaniesPaged", request, cancellationToken);
+        }
+
+        public Task<object> SearchRelatedCompaniesPaged(SearchRelatedCompaniesPagedRequest request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, SearchRelatedCompaniesPagedRequest>("api/v1/ShipsureMaintainerAPI/SearchRelatedCompaniesPaged", request, cancellationToken);
+        }
+
+        public Task<object> UploadDocument(object request)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/UploadDocument", request, CancellationToken.None);
+        }
+
+        public Task<object> ValidateIBANNumber(object request)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/ValidateIBANNumber", request, CancellationToken.None);
+        }
+
+        public Task<object> ValidateIBANNumberAndUpdateSourceTable(object request)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/ValidateIBANNumberAndUpdateSourceTable", request, CancellationToken.None);
+        }
+    }
+}

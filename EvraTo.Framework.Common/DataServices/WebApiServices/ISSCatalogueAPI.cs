@@ -1,0 +1,23 @@
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.Catalogue;
+
+namespace EvraTo.Framework.Common.DataServices.WebApiServices
+{
+    /// <summary>
+    /// Client of the SSCatalogueAPI web API.
+    /// </summary>
+    public interface ISSCatalogueAPI
+    {
+        /// <summary>
+        /// POST api/v1/SSCatalogueAPI/GetCatalogueItemDetailsPaged
+        /// </summary>
+        Task<object> GetCatalogueItemDetailsPaged(object catalogueRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSCatalogueAPI/GetCatalogueMappedComponents
+        /// </summary>
+        Task<List<CatalogueSectionDetail>> GetCatalogueMappedComponents(object request, CancellationToken cancellationToken);
+    }
+}

@@ -1,0 +1,276 @@
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.Crew;
+using EvraTo.Contracts.Custom.OfficeSafetyAnalysis;
+using EvraTo.DataServices.Shared;
+using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.DataServices.Shared.Contracts.Crew;
+using EvraTo.Framework.Common.Model.Crew;
+using EvraTo.Framework.Common.Model.CrewCompliance;
+using EvraTo.Framework.Common.Model.CrewFly2c;
+
+namespace EvraTo.Framework.Common.DataServices.WebApiServices
+{
+    /// <summary>
+    /// Client of the SSCrewingAPI web API.
+    /// </summary>
+    public interface ISSCrewingAPI
+    {
+        /// <summary>
+        /// POST api/v1/SSCrewingAPI/CheckCrewExpenseAccountExists
+        /// </summary>
+        Task<List<CrewAssignmentDetails>> CheckCrewExpenseAccountExists(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSCrewingAPI/CheckIsExpensePayrolCardAvailable
+        /// </summary>
+        Task<List<CrewAssignmentDetails>> CheckIsExpensePayrolCardAvailable(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSCrewingAPI/CopyComplianceTemplateDetails
+        /// </summary>
+        Task<string> CopyComplianceTemplateDetails(ComplianceTemplateCopyRequest request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/SSCrewingAPI/FetchAirportDetails
+        /// </summary>
+        Task<List<AirportDetails>> FetchAirportDetails(string portId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/SSCrewingAPI/FetchApsContributionGroupList
+        /// </summary>
+        Task<List<Lookup>> FetchApsContributionGroupList(CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/SSCrewingAPI/FetchCrewMobTaskAdditionalDetails
+        /// </summary>
+        Task<object> FetchCrewMobTaskAdditionalDetails(string taskId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSCrewingAPI/GetAttributeGroups
+        /// </summary>
+        Task<object> GetAttributeGroups(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSCrewingAPI/GetAttributeTypes
+        /// </summary>
+        Task<object> GetAttributeTypes(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/SSCrewingAPI/GetBerthMappedDocumentDetails
+        /// </summary>
+        Task<object> GetBerthMappedDocumentDetails(string svlId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/SSCrewingAPI/GetCadetProgramDetails
+        /// </summary>
+        Task<object> GetCadetProgramDetails(string crewId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSCrewingAPI/GetCellMaintainerDetailsByType
+        /// </summary>
+        Task<List<UserAssignedCoyDetails>> GetCellMaintainerDetailsByType(CellMaintainerTypesRequest request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/SSCrewingAPI/GetComplianceTemplateDetailsById
+        /// </summary>
+        Task<ComplianceTemplateMaintainerDetails> GetComplianceTemplateDetailsById(string templateId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/SSCrewingAPI/GetComplianceTemplateExcludedVesselDetails
+        /// </summary>
+        Task<List<ComplianceTemplateExcludedVesselDetails>> GetComplianceTemplateExcludedVesselDetails(string templateId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/SSCrewingAPI/GetComplianceTemplateMappedDocuments
+        /// </summary>
+        Task<List<Lookup>> GetComplianceTemplateMappedDocuments(string templateId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/SSCrewingAPI/GetComplianceTemplateMappingsById
+        /// </summary>
+        Task<ComplianceTemplateMaintainerMappings> GetComplianceTemplateMappingsById(string templateId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSCrewingAPI/GetComplianceTemplateReportingDetails
+        /// </summary>
+        Task<object> GetComplianceTemplateReportingDetails(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/SSCrewingAPI/GetComplianceTemplateVesselDetailsById
+        /// </summary>
+        Task<List<ComplianceTemplateVesselDetails>> GetComplianceTemplateVesselDetailsById(string templateId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSCrewingAPI/GetCrewDocumentType
+        /// </summary>
+        Task<List<CrewDocumentTypeLookup>> GetCrewDocumentType(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/SSCrewingAPI/GetCrewExpensesUserAssignedCoyDetails
+        /// </summary>
+        Task<List<UserAssignedCoyDetails>> GetCrewExpensesUserAssignedCoyDetails(CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/SSCrewingAPI/GetCrewPolicyDetails
+        /// </summary>
+        Task<List<CrewMOPoliciesDetails>> GetCrewPolicyDetails(object identifier, object value, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/SSCrewingAPI/GetCrewPolicyDetailsCount
+        /// </summary>
+        Task<object> GetCrewPolicyDetailsCount(object identifier, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSCrewingAPI/GetCrewPolicyOrBriefingRecordExists
+        /// </summary>
+        Task<List<CrewCloudDocumentForLineupDetail>> GetCrewPolicyOrBriefingRecordExists(List<string> items, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/SSCrewingAPI/GetCrewPoolMappedVesselDetails
+        /// </summary>
+        Task<List<Lookup>> GetCrewPoolMappedVesselDetails(string hobGroupId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSCrewingAPI/GetCrewProcessedExperienceAsync
+        /// </summary>
+        Task<ProcessedExperienceResponse> GetCrewProcessedExperienceAsync(ProcessedExperienceRequest request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/SSCrewingAPI/GetCrewTrainingMatrixComplianceItems
+        /// </summary>
+        Task<object> GetCrewTrainingMatrixComplianceItems(CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSCrewingAPI/GetCrewVesselDetails
+        /// </summary>
+        Task<List<CrewVesselDetail>> GetCrewVesselDetails(CrewVesselRequest filter, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/SSCrewingAPI/GetEmailTemplateSummary
+        /// </summary>
+        Task<List<EvraTo.Framework.Common.Model.EmailTemplateDetail>> GetEmailTemplateSummary(CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/SSCrewingAPI/GetFormTemplateDetail
+        /// </summary>
+        Task<object> GetFormTemplateDetail(string cftId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/SSCrewingAPI/GetFormTemplateTypeDetail
+        /// </summary>
+        Task<CrewFormTemplateTypeDetail> GetFormTemplateTypeDetail(string fttId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/SSCrewingAPI/GetFormTemplateTypeLookup
+        /// </summary>
+        Task<List<CrewFormTemplateTypeLookup>> GetFormTemplateTypeLookup(bool value, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/SSCrewingAPI/GetFormTemplateTypeSummary
+        /// </summary>
+        Task<List<CrewFormTemplateTypeSummary>> GetFormTemplateTypeSummary(string fttId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/SSCrewingAPI/GetMOCrewAPSValidationDetail
+        /// </summary>
+        Task<List<CrewMoAPSValidationDetail>> GetMOCrewAPSValidationDetail(object identifier, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/SSCrewingAPI/GetMOCrewAPSValidationDetailCount
+        /// </summary>
+        Task<int> GetMOCrewAPSValidationDetailCount(object identifier, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSCrewingAPI/GetOnBoardMissingChecklistDetailsByPoolId
+        /// </summary>
+        Task<object> GetOnBoardMissingChecklistDetailsByPoolId(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSCrewingAPI/GetPayScaleHeaderItemsDetails
+        /// </summary>
+        Task<object> GetPayScaleHeaderItemsDetails(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/SSCrewingAPI/GetPayScaleHeaderRankList
+        /// </summary>
+        Task<List<Lookup>> GetPayScaleHeaderRankList(string payScaleHeaderId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/SSCrewingAPI/GetPayScaleHeaderSeniorityRates
+        /// </summary>
+        Task<object> GetPayScaleHeaderSeniorityRates(string payScaleHeaderId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSCrewingAPI/GetPayScaleHeaderSummaryPaged
+        /// </summary>
+        Task<PagedResponse<List<Lookup>>> GetPayScaleHeaderSummaryPaged(PayScaleHeaderSearchRequest searchRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSCrewingAPI/GetPortAirportDetails
+        /// </summary>
+        Task<List<PortAirportDetails>> GetPortAirportDetails(object portAirportRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSCrewingAPI/SaveAttributeGroupDetail
+        /// </summary>
+        Task<object> SaveAttributeGroupDetail(object entity, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSCrewingAPI/SaveAttributeTypeDetail
+        /// </summary>
+        Task<object> SaveAttributeTypeDetail(object entity, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSCrewingAPI/SaveComplianceTemplateDetails
+        /// </summary>
+        Task<string> SaveComplianceTemplateDetails(ComplianceTemplateMaintainerDetailsForSave details, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSCrewingAPI/SaveFormTemplateDetail
+        /// </summary>
+        Task<object> SaveFormTemplateDetail(object entity, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSCrewingAPI/SaveFormTemplateTypeDetail
+        /// </summary>
+        Task<UpdateResponse<CrewFormTemplateTypeDetail>> SaveFormTemplateTypeDetail(CrewFormTemplateTypeDetail typeDetail, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSCrewingAPI/SavePayScaleHeaderSeniorityRates
+        /// </summary>
+        Task<bool> SavePayScaleHeaderSeniorityRates(object saveRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSCrewingAPI/SavePortAirportMappedDetails
+        /// </summary>
+        Task<bool> SavePortAirportMappedDetails(object savePortAirportMappedRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSCrewingAPI/SearchCrewFormTemplates
+        /// </summary>
+        Task<CrewFormTemplateSummary> SearchCrewFormTemplates(object searchRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSCrewingAPI/SearchTrainingMatrixTemplates
+        /// </summary>
+        Task<ComplianceTemplateSummary> SearchTrainingMatrixTemplates(object searchRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSCrewingAPI/ValidateAttributeDetail
+        /// </summary>
+        Task<bool> ValidateAttributeDetail(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSCrewingAPI/ValidateAttributeGroup
+        /// </summary>
+        Task<bool> ValidateAttributeGroup(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSCrewingAPI/ValidateCrewInCompatibility
+        /// </summary>
+        Task<CheckCrewApprovalPermissionResponse> ValidateCrewInCompatibility(List<CrewInCompatibilityDetailRequest> incompatibilityRequestList, CancellationToken cancellationToken);
+    }
+}

@@ -1,0 +1,35 @@
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
+using EvraTo.DataServices.Shared;
+using EvraTo.Framework.Common.Model.Marine.EPermitMaintainer;
+using EvraTo.Framework.Common.Model.Marine.Maintainer.CIIMaintainer;
+
+namespace EvraTo.Framework.Common.DataServices.WebApiServices
+{
+    /// <summary>
+    /// Client of the SSMarineMaintainerAPI web API.
+    /// </summary>
+    public interface ISSMarineMaintainerAPI
+    {
+        /// <summary>
+        /// POST api/v1/SSMarineMaintainerAPI/CalculateAllYearVesselRequiredCII
+        /// </summary>
+        Task<object> CalculateAllYearVesselRequiredCII(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSMarineMaintainerAPI/GetCIIMappedVesselsPaged
+        /// </summary>
+        Task<PagedResponse<List<MappedCIIVesselsResponse>>> GetCIIMappedVesselsPaged(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSMarineMaintainerAPI/GetLinkedEPermitMaintainerDetails
+        /// </summary>
+        Task<List<LinkedEPermitMaintainerDetailResponse>> GetLinkedEPermitMaintainerDetails(LinkedEPermitMaintainerDetailRequest request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSMarineMaintainerAPI/SaveCIIMaintainerFactorsByVesId
+        /// </summary>
+        Task<object> SaveCIIMaintainerFactorsByVesId(object entity, CancellationToken cancellationToken);
+    }
+}

@@ -1,0 +1,239 @@
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.PlannedMaintenance;
+using EvraTo.DataServices.Shared;
+using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.Shared.Seafarers;
+using EvraTo.Framework.Common.Model.Marine.Data;
+using EvraTo.Framework.Common.Model.Marine.VesselEPermit;
+using EvraTo.Framework.Common.Model.Marine.WorkPlanning;
+
+namespace EvraTo.Framework.Common.DataServices.WebApiServices
+{
+    /// <summary>
+    /// Client of the SSWorkPlanningAPI web API.
+    /// </summary>
+    public interface ISSWorkPlanningAPI
+    {
+        /// <summary>
+        /// POST api/v1/SSWorkPlanningAPI/AuthenticateCrewLoginPin
+        /// </summary>
+        Task<bool> AuthenticateCrewLoginPin(AuthenticateCrewLoginPinRequest request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSWorkPlanningAPI/CancelWorkPlanningJob
+        /// </summary>
+        Task<UpdateResponse<bool>> CancelWorkPlanningJob(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSWorkPlanningAPI/ChangePerformingAuthority
+        /// </summary>
+        Task<UpdateResponse<bool>> ChangePerformingAuthority(ChangePerformingAuthorityRequest request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSWorkPlanningAPI/CompleteWorkPlanningJob
+        /// </summary>
+        Task<UpdateResponse<bool>> CompleteWorkPlanningJob(CompleteWorkPlanningJobRequest request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSWorkPlanningAPI/DeleteCrewAuthorityMapping
+        /// </summary>
+        Task<UpdateResponse<bool>> DeleteCrewAuthorityMapping(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/SSWorkPlanningAPI/GetAuthorityCrew
+        /// </summary>
+        Task<object> GetAuthorityCrew(string vesId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/SSWorkPlanningAPI/GetCOWControlRights
+        /// </summary>
+        Task<List<string>> GetCOWControlRights(string ppwId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSWorkPlanningAPI/GetCOWStatusTrackerPossibleActionDetail
+        /// </summary>
+        Task<List<COWStatusTrackerPossibleActionDetailResponse>> GetCOWStatusTrackerPossibleActionDetail(COWStatusTrackerPossibleActionDetailRequest request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSWorkPlanningAPI/GetCertifiedCrewList
+        /// </summary>
+        Task<List<CertifiedCrewListResponse>> GetCertifiedCrewList(CertifiedCrewListRequest request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSWorkPlanningAPI/GetCrewAuthorityMappingDetail
+        /// </summary>
+        Task<UpdateResponse<bool>> GetCrewAuthorityMappingDetail(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSWorkPlanningAPI/GetLinkedWorkPlanning
+        /// </summary>
+        Task<object> GetLinkedWorkPlanning(LinkedWorkPlanningDetailRequest request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/SSWorkPlanningAPI/GetLinkedWorkPlanningEPermit
+        /// </summary>
+        Task<List<LinkedWorkPlanningEPermitResponse>> GetLinkedWorkPlanningEPermit(string vesselId, string workPlanningId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/SSWorkPlanningAPI/GetLinkedWorkPlanningHse
+        /// </summary>
+        Task<object> GetLinkedWorkPlanningHse(string vesselId, string ppwId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/SSWorkPlanningAPI/GetLinkedWorkPlanningJsa
+        /// </summary>
+        Task<object> GetLinkedWorkPlanningJsa(string vesselId, string workPlanningId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/SSWorkPlanningAPI/GetLinkedWorkPlanningMoc
+        /// </summary>
+        Task<object> GetLinkedWorkPlanningMoc(string vesselId, string ppwId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSWorkPlanningAPI/GetMappedAuthorityCrewList
+        /// </summary>
+        Task<UpdateResponse<bool>> GetMappedAuthorityCrewList(CertifiedCrewListRequest request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSWorkPlanningAPI/GetMappedSafetyPrecaution
+        /// </summary>
+        Task<List<MappedSafetyPrecautionResponse>> GetMappedSafetyPrecaution(MappedSafetyPrecautionRequest request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSWorkPlanningAPI/GetMyPlannedWorkOrders
+        /// </summary>
+        Task<List<WorkPlannedDetailResponse>> GetMyPlannedWorkOrders(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSWorkPlanningAPI/GetWorkPlannedList
+        /// </summary>
+        Task<PagedResponse<List<WorkPlannedDetailResponse>>> GetWorkPlannedList(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSWorkPlanningAPI/GetWorkPlanningAuditLog
+        /// </summary>
+        Task<List<WorkPlanningAuditLogResponse>> GetWorkPlanningAuditLog(WorkPlanningAuditLogRequest request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSWorkPlanningAPI/GetWorkPlanningChecklist
+        /// </summary>
+        Task<List<WorkPlanningChecklistResponse>> GetWorkPlanningChecklist(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/SSWorkPlanningAPI/GetWorkPlanningCrewlistAndOtherAttendees
+        /// </summary>
+        Task<List<WorkPlanningCrewListResponse>> GetWorkPlanningCrewlistAndOtherAttendees(object vesselId, object ppwId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/SSWorkPlanningAPI/GetWorkPlanningCurrentUserDetails
+        /// </summary>
+        Task<WorkPlanningCurrentUserDetail> GetWorkPlanningCurrentUserDetails(string vesselId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSWorkPlanningAPI/GetWorkPlanningDashboardDetails
+        /// </summary>
+        Task<List<WorkPlanningDashboardResponse>> GetWorkPlanningDashboardDetails(WorkPlanningDashboardRequest request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/SSWorkPlanningAPI/GetWorkPlanningDetail
+        /// </summary>
+        Task<WorkPlanningDetailResponse> GetWorkPlanningDetail(string vesselId, string workPlanningId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/SSWorkPlanningAPI/GetWorkPlanningDetailForCopy
+        /// </summary>
+        Task<WorkOrderHeaderDetail> GetWorkPlanningDetailForCopy(string vesselId, string workPlanningId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSWorkPlanningAPI/GetWorkPlanningDetailForWorkOrder
+        /// </summary>
+        Task<List<COWRelatedJobsDetailResponse>> GetWorkPlanningDetailForWorkOrder(WorkPlanningDetailForWorkOrderRequest request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/SSWorkPlanningAPI/GetWorkPlanningHeaderDetail
+        /// </summary>
+        Task<WorkPlanningHeaderDetailResponse> GetWorkPlanningHeaderDetail(string vesselId, string workPlanningId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/SSWorkPlanningAPI/GetWorkPlanningLocations
+        /// </summary>
+        Task<List<WorkPlanningLocationDetail>> GetWorkPlanningLocations(CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSWorkPlanningAPI/GetWorkPlanningSimultaneousJobs
+        /// </summary>
+        Task<object> GetWorkPlanningSimultaneousJobs(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSWorkPlanningAPI/GetWorkPlanningStatusTrackerStepDetail
+        /// </summary>
+        Task<object> GetWorkPlanningStatusTrackerStepDetail(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/SSWorkPlanningAPI/GetWorkPlanningTaskBreakdown
+        /// </summary>
+        Task<List<WorkPlanningTaskBreakdownResponse>> GetWorkPlanningTaskBreakdown(string vesselId, string workPlanningId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/SSWorkPlanningAPI/GetWorkPlanningTrackerData
+        /// </summary>
+        Task<object> GetWorkPlanningTrackerData(string vesselId, string ppwId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSWorkPlanningAPI/RejectWorkPlanningJob
+        /// </summary>
+        Task<bool> RejectWorkPlanningJob(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSWorkPlanningAPI/ReopenWorkPlanningJob
+        /// </summary>
+        Task<bool> ReopenWorkPlanningJob(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSWorkPlanningAPI/SaveCOWAwaitingAreaAuthorityApprovalDetail
+        /// </summary>
+        Task<UpdateResponse<bool>> SaveCOWAwaitingAreaAuthorityApprovalDetail(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSWorkPlanningAPI/SaveCrewAuthorityMapping
+        /// </summary>
+        Task<object> SaveCrewAuthorityMapping(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSWorkPlanningAPI/SaveWorkPlanningDetail
+        /// </summary>
+        Task<object> SaveWorkPlanningDetail(WorkPlanningDetailResponse entity, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSWorkPlanningAPI/SaveWorkPlanningMappingDetail
+        /// </summary>
+        Task<WorkOrderJsaJobDetail> SaveWorkPlanningMappingDetail(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSWorkPlanningAPI/SaveWorkPlanningReviewDetail
+        /// </summary>
+        Task<UpdateResponse<bool>> SaveWorkPlanningReviewDetail(SaveWorkPlanningReviewDetailRequest request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSWorkPlanningAPI/SetWorkPlanningJobOnHold
+        /// </summary>
+        Task<UpdateResponse<bool>> SetWorkPlanningJobOnHold(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSWorkPlanningAPI/StartWorkPlanningJob
+        /// </summary>
+        Task<UpdateResponse<bool>> StartWorkPlanningJob(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSWorkPlanningAPI/StopWorkPlanningJob
+        /// </summary>
+        Task<UpdateResponse<bool>> StopWorkPlanningJob(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSWorkPlanningAPI/UpdateWorkPlanningStatus
+        /// </summary>
+        Task<bool> UpdateWorkPlanningStatus(UpdateWorkPlanningStatusRequest request, CancellationToken cancellationToken);
+    }
+}
