@@ -125,7 +125,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// <param name="context">Context containing view and module related data/services.</param>
         /// <param name="isStartMarkingDirty">Flag indicating whether to consider the instance to be dirty on property changed.</param>
         public BerthWiseSlotDetailReponseViewModel(INavigationContext context, bool isStartMarkingDirty)
-            : base(new BerthWiseSlotDetailReponse(), context, isWholeDataLoaded: true, isStartMarkingDirty, setDirtyOnEveryChange: true)
+            : base(new BerthWiseSlotDetailReponse(), context, isNew: true, isStartMarkingDirty, validateOnPropertyChanged: true)
         {
             // This runs after the base constructor has attached a new entity; that entity's slot
             // list is whatever the new response object starts with.

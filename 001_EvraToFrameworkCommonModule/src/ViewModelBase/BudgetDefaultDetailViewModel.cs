@@ -1059,7 +1059,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// and every lookup is null, until an entity is loaded elsewhere.
         /// </summary>
         public BudgetDefaultDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
-            : base(new BudgetDefaultDetail(), context, shallAddMessageId: true, isStartMarkingDirty: isStartMarkingDirty, addForModulesUnderDevelopment: true)
+            : base(new BudgetDefaultDetail(), context, isNew: true, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
         {
             OnInitialised();
         }

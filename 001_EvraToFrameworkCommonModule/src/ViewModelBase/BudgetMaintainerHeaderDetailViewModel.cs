@@ -23,7 +23,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// isStartMarkingDirty to choose whether edits count as dirty from the start.
         /// </summary>
         public BudgetMaintainerHeaderDetailViewModel(INavigationContext context,bool isStartMarkingDirty)
-            : base(new Contracts.Custom.Budget.BudgetMaintainerHeaderDetail() , context, isNewItem: true,isStartMarkingDirty, isActiveDefault: true)
+            : base(new Contracts.Custom.Budget.BudgetMaintainerHeaderDetail() , context, isNew: true,isStartMarkingDirty, validateOnPropertyChanged: true)
         {
             // Runs after the base constructor has attached the entity. The status fields and
             // validations therefore read a non-null, active Entity.

@@ -640,8 +640,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// isStartMarkingDirty controls when edits start counting as dirty.
         /// </summary>
         public BudgetOtherCrewCostViewModel(INavigationContext context, bool isStartMarkingDirty)
-             : base(new BudgetOtherCrewCost(), context: context,isListItem: true,
-                  isStartMarkingDirty: isStartMarkingDirty,  useWeakEvent: true)
+             : base(new BudgetOtherCrewCost(), context: context,isNew: true,
+                  isStartMarkingDirty: isStartMarkingDirty,  validateOnPropertyChanged: true)
         {
             OnInitialised();
         }

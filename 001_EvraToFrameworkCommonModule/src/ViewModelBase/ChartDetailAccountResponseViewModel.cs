@@ -218,7 +218,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// and the setters take effect from the start.
         /// </summary>
         public ChartDetailAccountResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
-            : base(new ChartDetailAccountResponse(), context, autoCreateMetadataTrackers: true, isStartMarkingDirty: isStartMarkingDirty, createAsap: true)
+            : base(new ChartDetailAccountResponse(), context, isNew: true, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
         {
             // The entity is freshly created by the base constructor, so at this point AccountType
             // is normally empty and the display name starts as " - " until a caller sets it again.

@@ -129,7 +129,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// construction finishes.
         /// </summary>
         public ClientContributionDetailsViewModel(INavigationContext context, bool isStartMarkingDirty)
-            : base(new ClientContributionDetails(), context, autoCreateMetadataTrackers: true, isStartMarkingDirty: isStartMarkingDirty, createAsap: true)
+            : base(new ClientContributionDetails(), context, isNew: true, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
         {
             OnInitialised();
         }

@@ -390,7 +390,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// is cleared when the entity is set.
         /// </summary>
         public ClientVesselDetailViewModel(ClientVesselDetail entity, INavigationContext context, bool isStartMarkingDirty)
-            : base(entity, context, isMarkingNewEntityAsDirty: false, startMarkingDirty: isStartMarkingDirty, isClearingDirtyOnSet: true)
+            : base(entity, context, isNew: false, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
         {
             OnInitialised();
         }
@@ -400,7 +400,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// saved without further edits.
         /// </summary>
         public ClientVesselDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
-            : base(new ClientVesselDetail(), context, isMarkingNewEntityAsDirty: true, startMarkingDirty: isStartMarkingDirty, isClearingDirtyOnSet: true)
+            : base(new ClientVesselDetail(), context, isNew: true, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
         {
             OnInitialised();
         }

@@ -126,13 +126,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		private bool _isRootNode;
 
 		public ComponentCategoryTreeResponseViewModel(ComponentCategoryTreeResponse entity, INavigationContext context, bool isStartMarkingDirty) :
-			base(entity, context, isStartMarkingDirty: isStartMarkingDirty, populateDetails: true)
+			base(entity, context, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
 		{
 			OnInitialised();
 		}
 
 		public ComponentCategoryTreeResponseViewModel(INavigationContext context, bool isStartMarkingDirty) :
-			base(new ComponentCategoryTreeResponse(), context, isNew: true, isStartMarkingDirty: isStartMarkingDirty, populateDetails: true)
+			base(new ComponentCategoryTreeResponse(), context, isNew: true, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
 		{
 			OnInitialised();
 		}

@@ -18,7 +18,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		
 		#region Constructor
 
-		public CopyExistingBudgetResponseViewModel( EvraTo.Contracts.Custom.Budget.CopyExistingBudgetResponse entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty) : base(entity, context, isImmutableEntity: false, isStartMarkingDirty: isStartMarkingDirty, isDetectExceptionConditionalModel: true)
+		public CopyExistingBudgetResponseViewModel( EvraTo.Contracts.Custom.Budget.CopyExistingBudgetResponse entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty) : base(entity, context, isNew: false, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
 		{
 
 		}
@@ -31,7 +31,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		/// Builds an empty reply and passes it as immutable, unlike the constructor that takes an
 		/// existing entity.
 		/// </summary>
-		public CopyExistingBudgetResponseViewModel (EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty): base(new EvraTo.Contracts.Custom.Budget.CopyExistingBudgetResponse(), context, isImmutableEntity: true, isStartMarkingDirty: isStartMarkingDirty, isDetectExceptionConditionalModel: true)
+		public CopyExistingBudgetResponseViewModel (EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty): base(new EvraTo.Contracts.Custom.Budget.CopyExistingBudgetResponse(), context, isNew: true, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
 		{
 			
 		}

@@ -499,7 +499,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		/// The entity is always a new, empty response, so OnInitialised sees no answer list at
 		/// construction time and takes the empty branch.
 		/// </summary>
-		public CrewAppraisalQuestionAnswerResponseViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new CrewAppraisalQuestionAnswerResponse(), context: context, isAddDataPersisterChangeRecognition: true, isStartMarkingDirty: isStartMarkingDirty, isActivateValidation: true)
+		public CrewAppraisalQuestionAnswerResponseViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new CrewAppraisalQuestionAnswerResponse(), context: context, isNew: true, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
 		{
 			OnInitialised();
 		}

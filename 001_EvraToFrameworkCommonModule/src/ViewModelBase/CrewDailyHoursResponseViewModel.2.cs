@@ -367,7 +367,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public CrewDailyHoursResponseViewModel(CrewDailyHoursResponse entity, INavigationContext context) : this(entity, context, true) { }
         public CrewDailyHoursResponseViewModel(CrewDailyHoursResponse entity, INavigationContext context, bool isStartMarkingDirty)
-            : base(entity, context, false, isStartMarkingDirty, enableAutoClone: true)
+            : base(entity, context, false, isStartMarkingDirty, validateOnPropertyChanged: true)
         {
             OnInitialised();
         }
@@ -380,7 +380,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// history wrapper exists even for a new record.
         /// </summary>
         public CrewDailyHoursResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
-            : base(new CrewDailyHoursResponse() { }, context, true, isStartMarkingDirty, enableAutoClone: true)
+            : base(new CrewDailyHoursResponse() { }, context, true, isStartMarkingDirty, validateOnPropertyChanged: true)
         {
             OnInitialised();
         }

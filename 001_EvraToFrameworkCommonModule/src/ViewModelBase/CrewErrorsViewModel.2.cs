@@ -164,7 +164,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public CrewErrorsViewModel(CrewErrors entity, INavigationContext context) : this(entity, context, true) { }
         public CrewErrorsViewModel(CrewErrors entity, INavigationContext context, bool isStartMarkingDirty)
-            : base(entity, context, false, isStartMarkingDirty, enableAutoClone: true) { }
+            : base(entity, context, false, isStartMarkingDirty, validateOnPropertyChanged: true) { }
 
         public CrewErrorsViewModel(INavigationContext context)
             : this(context, true)
@@ -173,7 +173,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// Starts from a newly created CrewErrors, so every setter has an Entity to write to.
         /// </summary>
         public CrewErrorsViewModel(INavigationContext context, bool isStartMarkingDirty)
-            : base(new CrewErrors() { }, context, true, isStartMarkingDirty, enableAutoClone: true) { }
+            : base(new CrewErrors() { }, context, true, isStartMarkingDirty, validateOnPropertyChanged: true) { }
 
         /// <summary>
         /// Passes nothing to the base, so whether Entity is set depends on BaseEntityWrapper. With

@@ -1230,7 +1230,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// as dirty from the start.
         /// </summary>
         public CrewExpenseDetailsViewModel(INavigationContext context, bool isStartMarkingDirty)
-            : base(new CrewExpenseDetails(), context: context, pEntityIsNew: true, markAsDirty: isStartMarkingDirty, autoCancelToken: true)
+            : base(new CrewExpenseDetails(), context: context, isNew: true, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
         {
             OnInitialised();
         }

@@ -446,7 +446,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion
 
         public CrewForeignDetailsViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
-    : base(new CrewForeignDetails(), context, canNavigate: true, isStartMarkingDirty: isStartMarkingDirty, isLongOperationEntity: true)
+    : base(new CrewForeignDetails(), context, isNew: true, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
         {
             
             // Runs after the base constructor has wrapped a fresh empty CrewForeignDetails, so the

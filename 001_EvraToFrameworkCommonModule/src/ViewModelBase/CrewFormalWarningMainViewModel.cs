@@ -374,7 +374,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion
 
         public CrewFormalWarningMainViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty) :
-            base(new CrewFormalWarningMain(), context, canNavigate: true, isStartMarkingDirty: isStartMarkingDirty, isLongOperationEntity: true)
+            base(new CrewFormalWarningMain(), context, isNew: true, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
         {
 
             OnInitialised();

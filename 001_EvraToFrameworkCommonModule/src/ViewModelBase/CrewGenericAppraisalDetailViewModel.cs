@@ -360,7 +360,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// as dirty, and more than one submit is allowed.
         /// </summary>
         public CrewGenericAppraisalDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
-            : base(new CrewGenericAppraisalDetail(), context, autoPopulateOnStart: true, startMarkingDirty: isStartMarkingDirty, allowMultipleSubmit: true)
+            : base(new CrewGenericAppraisalDetail(), context, isNew: true, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
         {
             // OnInitialised is not shown in this file; any setup the partial class needs after the
             // base constructor belongs there.

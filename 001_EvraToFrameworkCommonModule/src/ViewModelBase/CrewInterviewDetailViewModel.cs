@@ -441,7 +441,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         /// <param name="context">Navigation context.</param>
         public CrewInterviewDetailViewModel(INavigationContext context,bool isStartMarkingDirty)
-            : base(new CrewInterviewDetail(), context, autoPopulateOnStart: true, startMarkingDirty: isStartMarkingDirty, allowMultipleSubmit: true)
+            : base(new CrewInterviewDetail(), context, isNew: true, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
         {
             OnInitialised();
         }

@@ -176,7 +176,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// filter starts at the minimum date.
         /// </summary>
         public CrewLogDetailViewModel(INavigationContext context, bool isStartMarkingDirty) :
-           base(new CrewLogDetail(), context, registerToMessenger: true, isStartMarkingDirty, true)
+           base(new CrewLogDetail(), context, isNew: true, isStartMarkingDirty, true)
         {
             OnInitialised();
         }

@@ -116,7 +116,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// isDefaultStartMarkingDirty are fixed at true, and the caller only chooses
         /// isStartMarkingDirty.
         /// </summary>
-        public CrewMOOffSignerDetailResponseViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new CrewMOOffSignerDetailResponse(), context, true, isStartMarkingDirty: isStartMarkingDirty, isDefaultStartMarkingDirty: true)
+        public CrewMOOffSignerDetailResponseViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new CrewMOOffSignerDetailResponse(), context, true, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
         {
             // This runs after the base constructor has attached the entity, so the flag rules read
             // the new Entity and not a null one.

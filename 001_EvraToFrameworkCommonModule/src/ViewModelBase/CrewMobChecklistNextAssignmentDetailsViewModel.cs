@@ -1329,7 +1329,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// Automatic data fetch and active status updates on navigation start are switched on,
         /// while dirty tracking at start is left to the caller.
         /// </summary>
-        public CrewMobChecklistNextAssignmentDetailsViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new CrewMobChecklistNextAssignmentDetails(), context, updateActiveStatusOnNavigationStart: true, isStartMarkingDirty: isStartMarkingDirty, isFetchDataAutomatically: true)
+        public CrewMobChecklistNextAssignmentDetailsViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new CrewMobChecklistNextAssignmentDetails(), context, isNew: true, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
         {
             // Runs the initialisation hook once the base class has set up the entity and context.
             OnInitialised();

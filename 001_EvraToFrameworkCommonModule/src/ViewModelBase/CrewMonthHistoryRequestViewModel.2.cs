@@ -50,7 +50,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public CrewMonthHistoryRequestViewModel(CrewMonthHistoryRequest entity, INavigationContext context) : this(entity, context, true) { }
         public CrewMonthHistoryRequestViewModel(CrewMonthHistoryRequest entity, INavigationContext context, bool isStartMarkingDirty)
-            : base(entity, context, false, isStartMarkingDirty, enableAutoClone: true) { }
+            : base(entity, context, false, isStartMarkingDirty, validateOnPropertyChanged: true) { }
 
         public CrewMonthHistoryRequestViewModel(INavigationContext context)
             : this(context, true)
@@ -60,7 +60,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// single-argument constructor.
         /// </summary>
         public CrewMonthHistoryRequestViewModel(INavigationContext context, bool isStartMarkingDirty)
-            : base(new CrewMonthHistoryRequest() { }, context, true, isStartMarkingDirty, enableAutoClone: true) { }
+            : base(new CrewMonthHistoryRequest() { }, context, true, isStartMarkingDirty, validateOnPropertyChanged: true) { }
 
         /// <summary>
         /// Nothing is passed to the base here, so setters act only if BaseEntityWrapper supplies an

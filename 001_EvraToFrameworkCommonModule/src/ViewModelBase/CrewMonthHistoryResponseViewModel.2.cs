@@ -1394,7 +1394,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// builds an empty entity.
         /// </summary>
         public CrewMonthHistoryResponseViewModel(CrewMonthHistoryResponse entity, INavigationContext context, bool isStartMarkingDirty)
-            : base(entity, context: context, isStartSubscribe: false, isStartMarkingDirty: isStartMarkingDirty)
+            : base(entity, context: context, isNew: false, isStartMarkingDirty: isStartMarkingDirty)
         {
             OnInitialised();
         }
@@ -1408,7 +1408,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// Wraps a fresh empty CrewMonthHistoryResponse and passes isStartSubscribe true.
         /// </summary>
         public CrewMonthHistoryResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
-            : base(new CrewMonthHistoryResponse() { }, context: context, isStartSubscribe: true, isStartMarkingDirty: isStartMarkingDirty)
+            : base(new CrewMonthHistoryResponse() { }, context: context, isNew: true, isStartMarkingDirty: isStartMarkingDirty)
         {
             OnInitialised();
         }

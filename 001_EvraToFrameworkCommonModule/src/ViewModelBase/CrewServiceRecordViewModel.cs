@@ -563,7 +563,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         /// <summary>Initializes a new instance of CrewServiceRecordViewModel class</summary>
         public CrewServiceRecordViewModel(INavigationContext context, Boolean isStartMarkingDirty)
-            : base(new CrewServiceRecord(), context, isInitializationRequiredForPropertiesWithDefaultValue: true, isStartMarkingDirty: isStartMarkingDirty, isAutoRefreshSupportedOnPropertyChange:true)
+            : base(new CrewServiceRecord(), context, isNew: true, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged:true)
         {
             // The record is a fresh empty CrewServiceRecord here, so the defaults and
             // normalisation below run on the values that exist at construction.

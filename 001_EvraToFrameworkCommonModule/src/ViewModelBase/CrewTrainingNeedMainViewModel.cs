@@ -689,7 +689,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// Always starts from a fresh CrewTrainingNeedMain. With createCopy set, edits go to a
         /// working copy, and isCancellable lets them be discarded.
         /// </summary>
-        public CrewTrainingNeedMainViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new CrewTrainingNeedMain(), context, createCopy: true, isStartMarkingDirty, isCancellable: true) 
+        public CrewTrainingNeedMainViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new CrewTrainingNeedMain(), context, isNew: true, isStartMarkingDirty, validateOnPropertyChanged: true) 
         {
             // Runs after the base constructor, so Entity is already assigned when the vessel name
             // and validations read it.

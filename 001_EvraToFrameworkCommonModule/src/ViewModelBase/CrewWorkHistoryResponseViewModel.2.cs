@@ -378,7 +378,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// This constructor passes false for startMarkingDirtyOnPropertyChanged. For entity fields,
         /// dirty marking comes from the explicit calls in each setter.
         /// </summary>
-        public CrewWorkHistoryResponseViewModel(CrewWorkHistoryResponse entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, startMarkingDirtyOnPropertyChanged: false, isStartMarkingDirty: isStartMarkingDirty) { }
+        public CrewWorkHistoryResponseViewModel(CrewWorkHistoryResponse entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, isNew: false, isStartMarkingDirty: isStartMarkingDirty) { }
 
         public CrewWorkHistoryResponseViewModel(INavigationContext context) : this(context, true) { }
         /// <summary>

@@ -177,7 +177,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// filter is taken from it below.
         /// </summary>
         public CrewingLogDetailsResponseViewModel(INavigationContext context, bool isStartMarkingDirty) :
-           base(new CrewingLogDetailsResponse(), context, registerToMessenger: true, isStartMarkingDirty, true)
+           base(new CrewingLogDetailsResponse(), context, isNew: true, isStartMarkingDirty, true)
         {
             // Runs after the base constructor, so Entity is already set when the filter reads the
             // log date.

@@ -421,7 +421,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// <param name="context">Context containing view and module related data/services.</param>
         /// <param name="isStartMarkingDirty">Flag indicating whether to consider the instance to be dirty on property changed.</param>
         public DisembarkCrewDetailsViewModel(INavigationContext context, bool isStartMarkingDirty)
-            : base(new DisembarkCrewDetails(), context, isWholeDataLoaded: true, isStartMarkingDirty, setDirtyOnEveryChange: true)
+            : base(new DisembarkCrewDetails(), context, isNew: true, isStartMarkingDirty, validateOnPropertyChanged: true)
         {
             // This runs after the base constructor has attached a new entity, so the
             // DebriefingStatus setter actually writes through; whether the default marks the

@@ -273,7 +273,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion Editable Properties
 
         public EditEntityComparatorInvoiceDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
-            : base(new EditEntityComparatorInvoiceDetail(), context, autoMapChanges: true, isStartMarkingDirty: isStartMarkingDirty, isCreateValidation: true)
+            : base(new EditEntityComparatorInvoiceDetail(), context, isNew: true, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
         {
             // Runs after the base constructor has attached the new empty entity, so initialisation
             // logic sees a non-null Entity.

@@ -431,7 +431,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// dirty tracking from the start is up to the caller.
         /// </summary>
         public EntityEditInvoiceDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
-            : base(new EntityEditInvoiceDetail(), context, isUndoAvailable: true, isMarkingDirty: isStartMarkingDirty, isRevertChangesAvailable: true)
+            : base(new EntityEditInvoiceDetail(), context, isNew: true, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
         {
             OnInitialised();
         }

@@ -200,7 +200,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public EntityUserDetailResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
             : base(new EntityUserDetailResponse(), context: context,
-                  autoInitAndDispose: true, startMarkingDirty: isStartMarkingDirty, addValidationSupport: true)
+                  isNew: true, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
         {
             // Validation rules and the lookup are set up here, once per instance.
             OnInitialised();

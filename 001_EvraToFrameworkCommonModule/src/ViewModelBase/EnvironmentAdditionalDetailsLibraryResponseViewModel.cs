@@ -215,7 +215,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// The wrapper is always built over a new, empty response, so EalIdAnswerType is blank in
         /// OnInitialised here and the list branch there does not run from this constructor.
         /// </summary>
-        public EnvironmentAdditionalDetailsLibraryResponseViewModel(Common.Services.INavigationContext context, bool isStartMarkingDirty) : base(new EnvironmentAdditionalDetailsLibraryResponse(), context, isCleanupNeeded: true, isStartMarkingDirty, isLastPosition: true)
+        public EnvironmentAdditionalDetailsLibraryResponseViewModel(Common.Services.INavigationContext context, bool isStartMarkingDirty) : base(new EnvironmentAdditionalDetailsLibraryResponse(), context, isNew: true, isStartMarkingDirty, validateOnPropertyChanged: true)
         {
             OnInitialised();
         }

@@ -655,7 +655,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// Entity.
         /// </summary>
         public EquipmentRechargeRepairLogDetailViewModel(EquipmentRechargeRepairLogDetail entity, INavigationContext context, bool isStartMarkingDirty)
-            : base(entity, context, isStartMarkingDirty: isStartMarkingDirty, sendModelUpdatedMessage: true)
+            : base(entity, context, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
         {
             OnInitialised();
         }
@@ -664,7 +664,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// Creates a new, empty entry marked as new for the base wrapper.
         /// </summary>
         public EquipmentRechargeRepairLogDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
-            : base(new EquipmentRechargeRepairLogDetail(), context: context, isNewEntity: true, isStartMarkingDirty: isStartMarkingDirty, sendModelUpdatedMessage: true)
+            : base(new EquipmentRechargeRepairLogDetail(), context: context, isNew: true, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
         {
             OnInitialised();
         }

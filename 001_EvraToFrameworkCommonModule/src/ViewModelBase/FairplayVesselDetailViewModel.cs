@@ -126,7 +126,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// Wraps an existing record, so it starts as not new.
         /// </summary>
         public FairplayVesselDetailViewModel(FairplayVesselDetail entity, INavigationContext context, bool isStartMarkingDirty)
-            : base(entity, context, isNewEntity: false,  isStartMarkingDirty:  isStartMarkingDirty)
+            : base(entity, context, isNew: false,  isStartMarkingDirty:  isStartMarkingDirty)
         {
             OnInitialised();
         }
@@ -135,7 +135,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// Starts from an empty record flagged as new.
         /// </summary>
         public FairplayVesselDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
-            : base(new FairplayVesselDetail(), context, isNewEntity: true, isStartMarkingDirty: isStartMarkingDirty)
+            : base(new FairplayVesselDetail(), context, isNew: true, isStartMarkingDirty: isStartMarkingDirty)
         {
             OnInitialised();
         }

@@ -328,7 +328,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// Wraps an existing entity (isVirgin false). The model owns the entity and starts the
         /// lookup loads.
         /// </summary>
-        public GenericActivityDetailViewModel(GenericActivityDetail entity, Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty) : base(entity, context, isVirgin: false, isStartMarkingDirty, asEntityOwner: true)
+        public GenericActivityDetailViewModel(GenericActivityDetail entity, Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty) : base(entity, context, isNew: false, isStartMarkingDirty, validateOnPropertyChanged: true)
         {
             OnInitialised();
         }
@@ -338,7 +338,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// <summary>
         /// Wraps a new blank entity (isVirgin true).
         /// </summary>
-        public GenericActivityDetailViewModel(Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty) : base(new GenericActivityDetail(), context, isVirgin: true, isStartMarkingDirty, asEntityOwner: true)
+        public GenericActivityDetailViewModel(Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty) : base(new GenericActivityDetail(), context, isNew: true, isStartMarkingDirty, validateOnPropertyChanged: true)
         {
             OnInitialised();
         }

@@ -182,7 +182,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// <summary>
         /// Wraps an existing bookmark (isVirgin false) that this model owns.
         /// </summary>
-        public GenericBookmarkDetailViewModel(GenericBookmarkDetail entity, Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty) : base(entity, context, isVirgin: false, isStartMarkingDirty, asEntityOwner: true)
+        public GenericBookmarkDetailViewModel(GenericBookmarkDetail entity, Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty) : base(entity, context, isNew: false, isStartMarkingDirty, validateOnPropertyChanged: true)
         {
 
         }
@@ -193,7 +193,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// Wraps a new blank bookmark (isVirgin true). The shorter overloads start dirty-marking by
         /// default.
         /// </summary>
-        public GenericBookmarkDetailViewModel(Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty) : base(new GenericBookmarkDetail(), context, isVirgin: true, isStartMarkingDirty, asEntityOwner: true)
+        public GenericBookmarkDetailViewModel(Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty) : base(new GenericBookmarkDetail(), context, isNew: true, isStartMarkingDirty, validateOnPropertyChanged: true)
         {
 
         }

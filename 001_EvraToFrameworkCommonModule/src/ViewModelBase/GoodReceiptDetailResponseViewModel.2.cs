@@ -952,7 +952,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// entity.
         /// </summary>
         public GoodReceiptDetailResponseViewModel(GoodReceiptDetailResponse entity, INavigationContext context, bool isStartMarkingDirty)
-            : base(entity, context, isInitialisedByEntity: false, isStartMarkingDirty: isStartMarkingDirty)
+            : base(entity, context, isNew: false, isStartMarkingDirty: isStartMarkingDirty)
         {
             OnInitialised();
         }
@@ -965,7 +965,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// Starts from a new empty entity, and the base is told it was initialised by the entity.
         /// </summary>
         public GoodReceiptDetailResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
-            : base(new GoodReceiptDetailResponse(), context, isInitialisedByEntity: true, isStartMarkingDirty: isStartMarkingDirty)
+            : base(new GoodReceiptDetailResponse(), context, isNew: true, isStartMarkingDirty: isStartMarkingDirty)
         {
             OnInitialised();
         }

@@ -779,7 +779,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// OnInitialised runs after the base constructor, so the derived colour and visibility
         /// reflect the wrapped entity's values from the start.
         /// </summary>
-        public HazardDetailViewModel(HazardDetail entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, markAsSaved: false, isStartMarkingDirty: isStartMarkingDirty, invokeStopTracking: true)
+        public HazardDetailViewModel(HazardDetail entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, isNew: false, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
         {
 
             OnInitialised();
@@ -795,7 +795,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// Wraps a fresh HazardDetail and passes markAsSaved: true. OnCreated runs before
         /// OnInitialised, so anything it sets is seen when the derived values are first computed.
         /// </summary>
-        public HazardDetailViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new HazardDetail(), context, markAsSaved: true, isStartMarkingDirty: isStartMarkingDirty, invokeStopTracking: true)
+        public HazardDetailViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new HazardDetail(), context, isNew: true, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
         {
 
             OnCreated();

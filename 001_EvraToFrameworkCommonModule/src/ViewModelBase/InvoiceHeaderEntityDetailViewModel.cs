@@ -1794,7 +1794,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		/// entity-editable checks ignored. isStartMarkingDirty is passed through to the base class
 		/// unchanged.
 		/// </summary>
-		public InvoiceHeaderEntityDetailViewModel(INavigationContext context, bool isStartMarkingDirty) : base( new InvoiceHeaderEntityDetail(), context, isNew: true, isStartMarkingDirty: isStartMarkingDirty, ignoreEntityEditable: true)
+		public InvoiceHeaderEntityDetailViewModel(INavigationContext context, bool isStartMarkingDirty) : base( new InvoiceHeaderEntityDetail(), context, isNew: true, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
 		{
 			// OnCreated runs before OnInitialised. Both run after the base constructor has set up
 			// the entity, so every property setter already sees a non-null Entity.

@@ -1347,7 +1347,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #region Constructor supporting Tracking
 
-        public LandingBasketItemResponseViewModel(LandingBasketItemResponse entity, INavigationContext context, string landingFormTypeId) : base(entity, context, autoTrackCollection: false, allowChangeTracking: true, allowIdGenerationOnInitialisation: true)
+        public LandingBasketItemResponseViewModel(LandingBasketItemResponse entity, INavigationContext context, string landingFormTypeId) : base(entity, context, isNew: false, isStartMarkingDirty: true, validateOnPropertyChanged: true)
         {
 			// The form type id is set through its backing field before the reasons are loaded,
 			// because the reason request sends it as MlaParam2.

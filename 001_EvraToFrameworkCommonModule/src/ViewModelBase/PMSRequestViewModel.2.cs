@@ -37,7 +37,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         { }
 
         public PMSRequestViewModel(INavigationContext context, bool isStartMarkingDirty)
-            : base(new PMSRequest(), context: context, isNewInstance: true, isStartMarkingDirty: isStartMarkingDirty)
+            : base(new PMSRequest(), context: context, isNew: true, isStartMarkingDirty: isStartMarkingDirty)
         {
             OnInitialised();
         }

@@ -451,7 +451,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// arguments and skipDeepCopy go to the base class, which decides how they are used.
         /// </summary>
         public PayrollCrewTransactionDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
-            : base(new EvraTo.Contracts.Custom.GrossPayroll.PayrollCrewTransactionDetail(), context, true, isStartMarkingDirty, skipDeepCopy: true)
+            : base(new EvraTo.Contracts.Custom.GrossPayroll.PayrollCrewTransactionDetail(), context, true, isStartMarkingDirty, validateOnPropertyChanged: true)
         {
             // Runs after the base constructor has finished, so Entity is already set and Formula
             // and FormulaValue read from it rather than returning null because Entity is missing.

@@ -637,7 +637,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// cleared, and validation is not re-run on each property change. isStartMarkingDirty is
         /// passed to the base, which decides whether the edits that follow count as dirty.
         /// </summary>
-        public PayrollSummaryResponseViewModel(Services.INavigationContext context, bool isStartMarkingDirty) : base(new PayrollSummaryResponse(), context, isClearAllPreviousErrors: true, isStartMarkingDirty, isStopValidationsOnProperyChange: true)
+        public PayrollSummaryResponseViewModel(Services.INavigationContext context, bool isStartMarkingDirty) : base(new PayrollSummaryResponse(), context, isNew: true, isStartMarkingDirty, validateOnPropertyChanged: true)
         {
             // Runs once, at construction. Later edits to the balance or status properties do not
             // recompute FinalBalance or the file flags.

@@ -35,7 +35,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             { }
 
             public PlannedForWODetailViewModel(Services.INavigationContext context, bool isStartMarkingDirty)
-                : base(new PlannedForWODetail(), context: context, isNewInstance: true, isStartMarkingDirty: isStartMarkingDirty)
+                : base(new PlannedForWODetail(), context: context, isNew: true, isStartMarkingDirty: isStartMarkingDirty)
             {
                 OnInitialised();
             }

@@ -39,7 +39,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         { }
 
         public PortEventAttributeDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
-            : base(new PortEventAttributeDetail(), context: context, isNewInstance: true, isStartMarkingDirty: isStartMarkingDirty)
+            : base(new PortEventAttributeDetail(), context: context, isNew: true, isStartMarkingDirty: isStartMarkingDirty)
         {
             OnInitialised();
         }

@@ -28,7 +28,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         ///     RecoveryEditEntityResponseViewModel
         /// </summary>
         public RecoveryEditEntityResponseViewModel(INavigationContext context, bool isStartMarkingDirty) : base(
-            new RecoveryEditEntityResponse(), context, isChangeTrackingEnabled: true, isStartMarkingDirty: isStartMarkingDirty, isValidationEnabled: true)
+            new RecoveryEditEntityResponse(), context, isNew: true, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
         {
             OnInitialised();
         }

@@ -140,7 +140,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		}
 
 		public RiskManagerAuditLogDetailViewModel(RiskManagerAuditLogDetail entity, INavigationContext context, bool isStartMarkingDirty)
-			: base(entity, context, isNew: false, isStartMarkingDirty, isInitFromRepoCopy: true)
+			: base(entity, context, isNew: false, isStartMarkingDirty, validateOnPropertyChanged: true)
 		{
 		}
 
@@ -153,7 +153,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		/// Wraps a fresh, unsaved entity, flagged as new for the base class.
 		/// </summary>
 		public RiskManagerAuditLogDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
-			: base(new RiskManagerAuditLogDetail(), context, isNew: true, isStartMarkingDirty, isInitFromRepoCopy: true)
+			: base(new RiskManagerAuditLogDetail(), context, isNew: true, isStartMarkingDirty, validateOnPropertyChanged: true)
 		{
 		}
 

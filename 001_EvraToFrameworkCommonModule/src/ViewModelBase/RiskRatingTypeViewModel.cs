@@ -15,7 +15,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		}
 
 		public RiskRatingTypeViewModel(RiskRatingType entity, INavigationContext context, bool isStartMarkingDirty)
-			: base(entity, context, isNew: false, isStartMarkingDirty, isInitFromRepoCopy: true)
+			: base(entity, context, isNew: false, isStartMarkingDirty, validateOnPropertyChanged: true)
 		{
 		}
 
@@ -28,7 +28,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		/// The value wrapped here is default(RiskRatingType), not a newly built instance.
 		/// </summary>
 		public RiskRatingTypeViewModel(INavigationContext context, bool isStartMarkingDirty)
-			: base(default(RiskRatingType), context, isNew: true, isStartMarkingDirty, isInitFromRepoCopy: true)
+			: base(default(RiskRatingType), context, isNew: true, isStartMarkingDirty, validateOnPropertyChanged: true)
 		{
 		}
 

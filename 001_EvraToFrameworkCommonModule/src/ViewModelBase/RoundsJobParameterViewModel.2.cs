@@ -358,7 +358,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		}
 
 		public RoundsJobParameterViewModel(RoundsJobParameter entity, INavigationContext context, bool isStartMarkingDirty)
-			: base(entity, context, isNew: false, isStartMarkingDirty, isInitFromRepoCopy: true)
+			: base(entity, context, isNew: false, isStartMarkingDirty, validateOnPropertyChanged: true)
 		{
 			// Both constructors that receive a context run this. The parameterless constructor
 			// does not, so a wrapper built that way has no type flags and no validations.
@@ -371,7 +371,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		}
 
 		public RoundsJobParameterViewModel(INavigationContext context, bool isStartMarkingDirty)
-			: base(new RoundsJobParameter(), context, isNew: true, isStartMarkingDirty, isInitFromRepoCopy: true)
+			: base(new RoundsJobParameter(), context, isNew: true, isStartMarkingDirty, validateOnPropertyChanged: true)
 		{
 			OnInitialised();
 		}

@@ -104,7 +104,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		/// A supplied entity is wrapped as mutable, while the overloads that create a new request
 		/// pass isImmutableEntity true.
 		/// </summary>
-		public SalesInvoiceSaveRequestViewModel( EvraTo.Contracts.Custom.Accounts.SalesInvoiceSaveRequest entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty) : base(entity, context, isImmutableEntity: false, isStartMarkingDirty: isStartMarkingDirty, isDetectExceptionConditionalModel: true)
+		public SalesInvoiceSaveRequestViewModel( EvraTo.Contracts.Custom.Accounts.SalesInvoiceSaveRequest entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty) : base(entity, context, isNew: false, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
 		{
 
 		}
@@ -116,7 +116,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		{
 		}
 
-		public SalesInvoiceSaveRequestViewModel (EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty): base(new EvraTo.Contracts.Custom.Accounts.SalesInvoiceSaveRequest(), context, isImmutableEntity: true, isStartMarkingDirty: isStartMarkingDirty, isDetectExceptionConditionalModel: true)
+		public SalesInvoiceSaveRequestViewModel (EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty): base(new EvraTo.Contracts.Custom.Accounts.SalesInvoiceSaveRequest(), context, isNew: true, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
 		{
 			
 		}

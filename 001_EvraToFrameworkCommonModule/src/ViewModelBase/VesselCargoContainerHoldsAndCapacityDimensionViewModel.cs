@@ -409,7 +409,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public VesselCargoContainerHoldsAndCapacityDimensionViewModel(VesselCargoContainerHoldsAndCapacityDimension entity,
         INavigationContext context, bool isCapacityAndDimensionVisible, bool isContainerHoldVisible, bool isCarDeckLoadAndDeckArea = false) :
-        base(entity, context, false, isVersioned: true)
+        base(entity, context, false, isStartMarkingDirty: true)
         {
             // Needed for Intialised property to be triggered when the model object is complete.
             OnInitialised();
@@ -437,7 +437,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public VesselCargoContainerHoldsAndCapacityDimensionViewModel(INavigationContext context, bool isCapacityAndDimensionVisible,
         bool isContainerHoldVisible, bool isCarDeckLoadAndDeckArea = false) :
-        base(new VesselCargoContainerHoldsAndCapacityDimension(), context, true, isVersioned: true)
+        base(new VesselCargoContainerHoldsAndCapacityDimension(), context, true, isStartMarkingDirty: true)
         {
             // Needed for Intialised property to be triggered when the model object is complete.
             OnInitialised();

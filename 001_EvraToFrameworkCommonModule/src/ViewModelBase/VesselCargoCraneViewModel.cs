@@ -66,7 +66,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         #region Behaviours
         public VesselCargoCraneViewModel(INavigationContext context, bool isStartMarkingDirty)
-            : base(new VesselCargoCrane(), context, isNameValidationRequired: true, isStartMarkingDirty: isStartMarkingDirty, isDeleteable: true)
+            : base(new VesselCargoCrane(), context, isNew: true, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
         {
             OnInitialised();
         }

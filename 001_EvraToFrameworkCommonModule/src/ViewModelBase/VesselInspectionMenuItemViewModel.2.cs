@@ -580,7 +580,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// <param name="entity">Initialize ViewModel with this Entity</param>
         /// <param name="context">Context</param>
         /// <param name="isStartMarkingDirty">Whether to mark ViewModel dirty when a change occurs.</param>
-        public VesselInspectionMenuItemViewModel(VesselInspectionMenuItem entity, INavigationContext context, Boolean isStartMarkingDirty) : base(entity, context, isNew: false, isStartMarkingDirty: isStartMarkingDirty, isStartTrackingCollections: true) { }
+        public VesselInspectionMenuItemViewModel(VesselInspectionMenuItem entity, INavigationContext context, Boolean isStartMarkingDirty) : base(entity, context, isNew: false, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true) { }
         
         
         /// <summary>
@@ -594,7 +594,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         /// <param name="context">Context</param>
         /// <param name="isStartMarkingDirty">Whether to mark ViewModel dirty when a change occurs.</param>
-        public VesselInspectionMenuItemViewModel(INavigationContext context, Boolean isStartMarkingDirty) : base(new VesselInspectionMenuItem(), context, isNew: true, isStartMarkingDirty: isStartMarkingDirty, isStartTrackingCollections: true) { }
+        public VesselInspectionMenuItemViewModel(INavigationContext context, Boolean isStartMarkingDirty) : base(new VesselInspectionMenuItem(), context, isNew: true, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true) { }
         
 
         /// <summary>

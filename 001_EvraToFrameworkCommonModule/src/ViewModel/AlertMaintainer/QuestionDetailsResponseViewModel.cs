@@ -174,7 +174,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AlertMaintainer
         /// <param name="context">Navigation Context</param>
         /// <param name="isStartMarkingDirty">Indicates whether new instance should be marked as dirty</param>
         public QuestionDetailsResponseViewModel(INavigationContext context, bool isStartMarkingDirty) :
-            base(new QuestionDetailsResponse(), context, fillDefaults: true, isStartMarkingDirty, markAsDirty: true)
+            base(new QuestionDetailsResponse(), context, isNew: true, isStartMarkingDirty, validateOnPropertyChanged: true)
         {
             this.OnCreated();
             OnInitialised();

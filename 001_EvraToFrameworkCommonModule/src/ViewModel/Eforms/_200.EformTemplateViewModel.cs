@@ -476,7 +476,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Eforms
 		/// isStartMarkingDirty.
 		/// </summary>
 		public EformTemplateViewModel(INavigationContext context, bool isStartMarkingDirty)
-			: base(new EformTemplate(), context, markAsPropertyChanged: true, startIsDirty: isStartMarkingDirty, callPropertyChanged: true)
+			: base(new EformTemplate(), context, isNew: true, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
 		{
 			OnCreated();
 			OnInitialised();

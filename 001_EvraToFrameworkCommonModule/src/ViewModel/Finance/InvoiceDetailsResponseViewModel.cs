@@ -130,7 +130,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Finance
         /// the initialise hook can rely on whatever the create hook set up.
         /// </summary>
         public InvoiceDetailsResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
-            : base(new InvoiceDetailsResponse(), context, createAddDeleteTrackingLists: true, isStartMarkingDirty: isStartMarkingDirty, requiresPickListRegistrationProcess: true)
+            : base(new InvoiceDetailsResponse(), context, isNew: true, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
         {
             OnCreated();
             OnInitialised();

@@ -759,7 +759,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
         /// isStartMarkingDirty is passed through to the base to decide whether edits are marked
         /// dirty straight away.
         /// </summary>
-        public OfficeAccidentSummaryViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new OfficeAccidentSummary(), context: context, isTrackingIsDirty: true, startMarkingDirty: isStartMarkingDirty)
+        public OfficeAccidentSummaryViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new OfficeAccidentSummary(), context: context, isNew: true, isStartMarkingDirty: isStartMarkingDirty)
         {
             // OnCreated runs before OnInitialised, so anything it sets on the entity is already in
             // place when the yes/no flags and comment panels are derived.

@@ -366,7 +366,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeManagementOfChange
 		/// </summary>
 		/// <param name="context">Optional Navigation Context to enable panel navigation</param>
 		public OfficeMOCTaskEscalationViewModel(INavigationContext context, bool isStartMarkingDirty)
-            :base(new OfficeMOCTaskEscalation(), context, isEnableValidation: true, isStartMarkingDirty: isStartMarkingDirty, isSetTracking: true)
+            :base(new OfficeMOCTaskEscalation(), context, isNew: true, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
 		{
 			//Custom code can be placed within OnCreated method
 			OnCreated();

@@ -218,7 +218,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeManagementOfChange
         /// on here, while dirty marking from the start is left to the caller.
         /// </summary>
         public OfficeMocTaskDocumentChecklistViewModel(INavigationContext context, bool isStartMarkingDirty)
-          : base(new OfficeMocTaskDocumentChecklist(), context, isEnableValidation: true, isStartMarkingDirty: isStartMarkingDirty, isSetTracking: true)
+          : base(new OfficeMocTaskDocumentChecklist(), context, isNew: true, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
         {
             // OnCreated runs before OnInitialised, so anything set up at creation is in place
             // before initialisation reads it.

@@ -215,7 +215,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OnboardCrewing
         /// The entity starts as a new, empty response rather than one passed in. Tracking is on
         /// from the start and the wrapper begins marked dirty.
         /// </summary>
-        public VesselAccountSetupResponseViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new VesselAccountSetupResponse(), context, isTrackingStarted: true, isStartMarkingDirty: isStartMarkingDirty, isMarkedDirty: true)
+        public VesselAccountSetupResponseViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new VesselAccountSetupResponse(), context, isNew: true, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
         {
             // This must run after the base constructor has set Entity, because it reads
             // OpeningBalance through it.

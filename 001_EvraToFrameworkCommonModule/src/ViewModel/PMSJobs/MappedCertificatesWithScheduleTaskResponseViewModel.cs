@@ -205,7 +205,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSJobs
         /// runs before OnInitialised, so initialisation sees whatever OnCreated has set.
         /// </summary>
         public MappedCertificatesWithScheduleTaskResponseViewModel(INavigationContext context, System.Boolean isStartMarkingDirty)
-            : base(new MappedCertificatesWithScheduleTaskResponse(), context, trackIsDirty: true, isStartMarkingDirty: isStartMarkingDirty, isTrackable: true)
+            : base(new MappedCertificatesWithScheduleTaskResponse(), context, isNew: true, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
         {
             OnCreated();
             OnInitialised();

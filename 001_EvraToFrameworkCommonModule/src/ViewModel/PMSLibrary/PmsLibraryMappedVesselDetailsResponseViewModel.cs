@@ -568,7 +568,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSLibrary
         /// is passed on to the base to decide whether edits count from the moment of construction.
         /// </summary>
         public PmsLibraryMappedVesselDetailsResponseViewModel(INavigationContext context, Boolean isStartMarkingDirty)
-            : base(new PmsLibraryMappedVesselDetailsResponse(), context, trackIsDirty: true, isStartMarkingDirty: isStartMarkingDirty, isTrackable: true)
+            : base(new PmsLibraryMappedVesselDetailsResponse(), context, isNew: true, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
         {
             // OnCreated runs before OnInitialised, so anything it puts into the entity, such as
             // BuiltDate, is already there when the age is computed.

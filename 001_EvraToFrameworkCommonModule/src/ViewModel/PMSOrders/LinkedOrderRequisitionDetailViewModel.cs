@@ -172,7 +172,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSOrders
         /// decides whether edits mark the model dirty right away.
         /// </summary>
         public LinkedOrderRequisitionDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
-             : base(new Model.Marine.PMSOrders.LinkedOrderRequisitionDetail(), context, trackChanges: true, isStartMarkingDirty: isStartMarkingDirty, isStartMarkingBusy: true)
+             : base(new Model.Marine.PMSOrders.LinkedOrderRequisitionDetail(), context, isNew: true, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
         {
             OnCreated();
             OnInitialised();

@@ -269,7 +269,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSOrders
 		/// isStartMarkingDirty decides whether edits count as dirty from the start.
 		/// </summary>
 		public LinkedOrdersMOCTaskResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
-            : base(new LinkedOrdersMOCTaskResponse(), context: context, isStartMarkingDirty: isStartMarkingDirty, isIgnoreIsReadOnly: true)
+            : base(new LinkedOrdersMOCTaskResponse(), context: context, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
         {
             // OnCreated runs before OnInitialised, so initialisation code can rely on whatever
             // creation set up.

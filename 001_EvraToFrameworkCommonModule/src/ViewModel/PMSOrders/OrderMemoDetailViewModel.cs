@@ -359,7 +359,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSOrders
 		/// count as dirty right away follows isStartMarkingDirty.
 		/// </summary>
 		public OrderMemoDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
-            : base(new OrderMemoDetail(), context: context, isStartMarkingDirty: isStartMarkingDirty, isIgnoreIsReadOnly: true)
+            : base(new OrderMemoDetail(), context: context, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
         {
             // The creation hook runs before the initialisation hook. Partial-class code that
             // depends on this order breaks if the calls are swapped.

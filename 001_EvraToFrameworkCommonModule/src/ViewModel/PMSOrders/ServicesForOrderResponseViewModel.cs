@@ -305,7 +305,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSOrders
 		/// isStartMarkingDirty decides whether the first edits mark it dirty.
 		/// </summary>
 		public ServicesForOrderResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
-            : base(new ServicesForOrderResponse(), context: context, isStartMarkingDirty: isStartMarkingDirty, isIgnoreIsReadOnly: true)
+            : base(new ServicesForOrderResponse(), context: context, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
         {
             // OnCreated must stay ahead of OnInitialised. Partial hooks may depend on this order.
             OnCreated();

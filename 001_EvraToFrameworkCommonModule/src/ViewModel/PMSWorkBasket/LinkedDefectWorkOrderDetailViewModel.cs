@@ -447,7 +447,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket
         /// so anything OnCreated puts on the entity is already there when IsCocRequired is worked
         /// out.
         /// </summary>
-        public LinkedDefectWorkOrderDetailViewModel(INavigationContext navigationContext, bool isStartMarkingDirty) : base(new LinkedDefectWorkOrderDetail(), navigationContext, forTriggeringService: true, startMarkingIsDirty: isStartMarkingDirty, enabledSetBase: true)
+        public LinkedDefectWorkOrderDetailViewModel(INavigationContext navigationContext, bool isStartMarkingDirty) : base(new LinkedDefectWorkOrderDetail(), navigationContext, isNew: true, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
         {
             OnCreated();
             OnInitialised();

@@ -348,7 +348,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Seemp
         #region constructor
         /// <summary>Initializes a new instance of the <see cref="SeempPlanningVesselCompanyDetailsViewModel"/> class.</summary> 
         public SeempPlanningVesselCompanyDetailsViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new SeempPlanningVesselCompanyDetails(), context
-            , conditionalIsDirty: true, isStartMarkingDirty, isSetupPreImplementedEntityWrapperCollectionOnSave: true)
+            , isNew: true, isStartMarkingDirty, validateOnPropertyChanged: true)
         {
             // OnCreated runs before OnInitialised so the second can rely on what the first sets
             // up.

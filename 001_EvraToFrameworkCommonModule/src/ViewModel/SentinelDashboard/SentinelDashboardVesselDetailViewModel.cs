@@ -369,7 +369,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
         /// derived from data assigned after construction keeps these initial results.
         /// </summary>
         public SentinelDashboardVesselDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
-            : base(new SentinelDashboardVesselDetail(), context, persistentCollection: true, startMarkingDirty: isStartMarkingDirty, hasCollectionWrapper: true)
+            : base(new SentinelDashboardVesselDetail(), context, isNew: true, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
         {
             // OnCreated must run before OnInitialised so that any setup it does is in place before
             // the derived fields are computed.

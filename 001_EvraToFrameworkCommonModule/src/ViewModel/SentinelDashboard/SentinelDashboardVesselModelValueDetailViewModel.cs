@@ -176,7 +176,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
         /// defaults of that new entity.
         /// </summary>
         public SentinelDashboardVesselModelValueDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
-            : base(new SentinelDashboardVesselModelValueDetail(), context, persistentCollection: true, startMarkingDirty: isStartMarkingDirty, hasCollectionWrapper: true)
+            : base(new SentinelDashboardVesselModelValueDetail(), context, isNew: true, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
         {
             // OnCreated runs first so that any setup it does is in place before the KPI is
             // derived.

@@ -27,7 +27,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
         #region constructor
         /// <summary>Initializes a new instance of the <see cref="VesselSentinelScoreResponseViewModel"/> class.</summary> 
         public VesselSentinelScoreResponseViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new VesselSentinelScoreResponse(), context
-            , conditionalIsDirty: true, isStartMarkingDirty, isSetupPreImplementedEntityWrapperCollectionOnSave: true)
+            , isNew: true, isStartMarkingDirty, validateOnPropertyChanged: true)
         {
             // Runs against the freshly created empty entity, so the colour read here is whatever
             // that new entity holds at construction time.

@@ -128,7 +128,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
         #region constructor
         /// <summary>Initializes a new instance of the <see cref="VesselSentinelValueViewModel"/> class.</summary> 
         public VesselSentinelValueViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new VesselSentinelValue(), context
-            , conditionalIsDirty: true, isStartMarkingDirty, isSetupPreImplementedEntityWrapperCollectionOnSave: true)
+            , isNew: true, isStartMarkingDirty, validateOnPropertyChanged: true)
         {
             // OnCreated runs first so anything it sets is already in place when OnInitialised
             // reads the colour.

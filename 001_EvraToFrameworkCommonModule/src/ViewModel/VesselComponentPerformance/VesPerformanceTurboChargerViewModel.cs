@@ -12,7 +12,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
 		/// against a null Entity and then does nothing, not even raise a change notice.
 		/// </summary>
 		public VesPerformanceTurboChargerViewModel(INavigationContext context, bool isStartMarkingDirty)
-			: base(new VesPerformanceTurboCharger(), context, isUpdateConditionalIsDirty: true, isStartMarkingDirty, callCreateOrInitialise: true)
+			: base(new VesPerformanceTurboCharger(), context, isNew: true, isStartMarkingDirty, validateOnPropertyChanged: true)
 		{
 			// OnCreated and OnInitialised are partial hooks; if no other part of the class
 			// implements them, the calls compile away, so their order matters only when both are

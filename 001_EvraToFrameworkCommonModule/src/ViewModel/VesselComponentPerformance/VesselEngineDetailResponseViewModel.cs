@@ -12,7 +12,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
 		/// isStartMarkingDirty is passed through to decide whether changes count from the start.
 		/// </summary>
 		public VesselEngineDetailResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
-			: base(new VesselEngineDetailResponse(), context, isUpdateConditionalIsDirty: true, isStartMarkingDirty, callCreateOrInitialise: true)
+			: base(new VesselEngineDetailResponse(), context, isNew: true, isStartMarkingDirty, validateOnPropertyChanged: true)
 		{
 			OnCreated();
 			OnInitialised();

@@ -11,7 +11,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
 		/// store, mark dirty, notify pattern as the other performance view models.
 		/// </summary>
 		public VesselPerformanceTrialEngineParameterDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
-			: base(new VesselPerformanceTrialEngineParameterDetail(), context, isUpdateConditionalIsDirty: true, isStartMarkingDirty, callCreateOrInitialise: true)
+			: base(new VesselPerformanceTrialEngineParameterDetail(), context, isNew: true, isStartMarkingDirty, validateOnPropertyChanged: true)
 		{
 			OnCreated();
 			OnInitialised();

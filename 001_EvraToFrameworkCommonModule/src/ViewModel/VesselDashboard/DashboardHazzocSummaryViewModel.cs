@@ -179,7 +179,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselDashboard
         public DashboardHazzocSummaryViewModel(
             INavigationContext context,
             bool isStartMarkingDirty)
-            : base(new DashboardHazzocSummary(), context, isValidatable: true, isStartMarkingDirty: isStartMarkingDirty, createCollections: true)
+            : base(new DashboardHazzocSummary(), context, isNew: true, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
         {
             OnCreated();
             OnInitialised();

@@ -156,7 +156,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselDashboard
         public DashboardInspectionSummaryViewModel(
             INavigationContext context,
             bool isStartMarkingDirty)
-            : base(new DashboardInspectionSummary(), context, isValidatable: true, isStartMarkingDirty: isStartMarkingDirty, createCollections: true)
+            : base(new DashboardInspectionSummary(), context, isNew: true, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
         {
             OnCreated();
             OnInitialised();

@@ -336,7 +336,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselOperationalIndex
         public VoiRatingDetailResponseViewModel(
             INavigationContext context,
             bool isStartMarkingDirty)
-            : base(new VoiRatingDetailResponse(), context, isValidatable: true, isStartMarkingDirty: isStartMarkingDirty, createCollections: true)
+            : base(new VoiRatingDetailResponse(), context, isNew: true, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
         {
             // OnCreated runs before OnInitialised, so anything set up at creation is in place
             // before initialisation logic reads it.

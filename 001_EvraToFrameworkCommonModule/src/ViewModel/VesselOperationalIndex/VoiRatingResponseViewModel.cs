@@ -175,7 +175,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselOperationalIndex
         public VoiRatingResponseViewModel(
             INavigationContext context,
             bool isStartMarkingDirty)
-            : base(new VoiRatingResponse(), context, isValidatable: true, isStartMarkingDirty: isStartMarkingDirty, createCollections: true)
+            : base(new VoiRatingResponse(), context, isNew: true, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
         {
             OnCreated();
             OnInitialised();

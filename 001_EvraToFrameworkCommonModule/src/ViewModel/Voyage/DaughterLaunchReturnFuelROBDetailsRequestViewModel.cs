@@ -375,7 +375,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         /// entity is filled to load the list.
         /// </summary>
         public DaughterLaunchReturnFuelROBDetailsRequestViewModel(INavigationContext context, bool isStartMarkingDirty)
-            : base( new DaughterLaunchReturnFuelROBDetailsRequest(), context, isLoaded: true, addDirty: isStartMarkingDirty, createValidations: true )
+            : base( new DaughterLaunchReturnFuelROBDetailsRequest(), context, isNew: true, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true )
         {
             // Validations are registered before the hooks run, so any value set in OnCreated is
             // already checked.

@@ -266,7 +266,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         /// tracked as edits from the start.
         /// </summary>
         public EventVerificationDetailsResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
-            : base( new EventVerificationDetailsResponse(), context, isLoaded: true, addDirty: isStartMarkingDirty, createValidations: true )
+            : base( new EventVerificationDetailsResponse(), context, isNew: true, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true )
         {
             // OnCreated runs before OnInitialised, so anything OnInitialised reads must already
             // have been set up by OnCreated.

@@ -693,9 +693,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
         public COWCopyAdhocJobResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
            : base(new COWCopyAdhocJobResponse(),
                 context,
-                isTrackChangesEnabled: true,
+                isNew: true,
                 isStartMarkingDirty: isStartMarkingDirty,
-                isInitNew: true)
+                validateOnPropertyChanged: true)
         {
             // OnCreated runs before OnInitialised, so anything it sets on the entity is already
             // visible when the derived display values are built.

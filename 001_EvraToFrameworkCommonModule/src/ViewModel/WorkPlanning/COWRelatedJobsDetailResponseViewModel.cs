@@ -677,8 +677,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
             , bool isStartMarkingDirty
             )
             : base(new COWRelatedJobsDetailResponse(), context,
-                  lCreateInDatabase: true,
-                  lIsStartMarkingDirty: isStartMarkingDirty)
+                  isNew: true,
+                  isStartMarkingDirty: isStartMarkingDirty)
         {
             // OnCreated runs before OnInitialised, so anything it sets on the entity is already in
             // place when the derived display values are computed.

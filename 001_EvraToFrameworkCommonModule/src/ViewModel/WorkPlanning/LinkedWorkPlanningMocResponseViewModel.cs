@@ -377,7 +377,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
 		/// OnInitialised.
 		/// </summary>
 		public LinkedWorkPlanningMocResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
-			: base(new LinkedWorkPlanningMocResponse(), context, shouldTrackChanges: true, isStartMarkingDirty: isStartMarkingDirty, shouldTrackExceptions: true)
+			: base(new LinkedWorkPlanningMocResponse(), context, isNew: true, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
 		{
 			OnCreated();
 			OnInitialised();

@@ -99,8 +99,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.AccCompanyHierarchy
 		/// <param name="context"></param>
 		/// <param name="isStartMarkingDirty"></param>
 		public AccCompanyResponseViewModel(EvraTo.Framework.Common.Model.Finance.AccCompanyResponse entity, INavigationContext context, bool
-			isStartMarkingDirty) : base(entity: entity, context: context, constructOnlyScalarQualifiers: false,
-			isStartMarkingDirty: isStartMarkingDirty, isDirtyMarkingSupported: true)
+			isStartMarkingDirty) : base(entity: entity, context: context, isNew: false,
+			isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
 		{
 		}	
 		
@@ -120,7 +120,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.AccCompanyHierarchy
 		/// <param name="isStartMarkingDirty"></param>
 		public AccCompanyResponseViewModel(INavigationContext context, bool isStartMarkingDirty) : base(
 			entity: new EvraTo.Framework.Common.Model.Finance.AccCompanyResponse(), context: context,
-			constructOnlyScalarQualifiers: true, isStartMarkingDirty: isStartMarkingDirty, isDirtyMarkingSupported: true
+			isNew: true, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true
 		)
 		{
 		}	

@@ -108,8 +108,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.AccCompanyHierarchy
 		/// <param name="context"></param>
 		/// <param name="isStartMarkingDirty"></param>
 		public SaveAccCompanyHierarchyRequestViewModel(EvraTo.Framework.Common.Model.Finance.SaveAccCompanyHierarchyRequest entity, INavigationContext context, bool
-			isStartMarkingDirty) : base(entity: entity, context: context, constructOnlyScalarQualifiers: false,
-			isStartMarkingDirty: isStartMarkingDirty, isDirtyMarkingSupported: true)
+			isStartMarkingDirty) : base(entity: entity, context: context, isNew: false,
+			isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
 		{
 			// Both entity-backed constructors run this after the base constructor, so validation
 			// and the lookup exist from the start.
@@ -132,7 +132,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.AccCompanyHierarchy
 		/// <param name="isStartMarkingDirty"></param>
 		public SaveAccCompanyHierarchyRequestViewModel(INavigationContext context, bool isStartMarkingDirty) : base(
 			entity: new EvraTo.Framework.Common.Model.Finance.SaveAccCompanyHierarchyRequest(), context: context,
-			constructOnlyScalarQualifiers: true, isStartMarkingDirty: isStartMarkingDirty, isDirtyMarkingSupported: true
+			isNew: true, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true
 		)
 		{
 			OnInitialised();

@@ -76,7 +76,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.AccountMaintenance
           : this(entity, context, true)
         { }
         public EntAccComRequestViewModel(EntAccComRequest entity, INavigationContext context, bool isStartMarkingDirty)
-           : base(entity: entity, context: context, isNewItem: false, isStartMarkingDirty: isStartMarkingDirty, isCommented: true)
+           : base(entity: entity, context: context, isNew: false, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
         {
         }
 
@@ -88,7 +88,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.AccountMaintenance
         /// Starts from an empty request flagged as new.
         /// </summary>
         public EntAccComRequestViewModel(INavigationContext context, bool isStartMarkingDirty)
-            : base(entity: new EntAccComRequest(), context: context, isNewItem: true, isStartMarkingDirty: isStartMarkingDirty, isCommented: true)
+            : base(entity: new EntAccComRequest(), context: context, isNew: true, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
         {
 
         }

@@ -175,7 +175,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.AccountMaintenance
           : this(entity, context, true)
         { }
         public EntAccCompResponseViewModel(EntAccCompResponse entity, INavigationContext context, bool isStartMarkingDirty)
-           : base(entity: entity, context: context, isNewItem: false, isStartMarkingDirty: isStartMarkingDirty, isCommented: true)
+           : base(entity: entity, context: context, isNew: false, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
         {
         }
 
@@ -187,7 +187,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.AccountMaintenance
         /// Creates an empty entity flagged as a new item.
         /// </summary>
         public EntAccCompResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
-            : base(entity: new EntAccCompResponse(), context: context, isNewItem: true, isStartMarkingDirty: isStartMarkingDirty, isCommented: true)
+            : base(entity: new EntAccCompResponse(), context: context, isNew: true, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
         {
 
         }

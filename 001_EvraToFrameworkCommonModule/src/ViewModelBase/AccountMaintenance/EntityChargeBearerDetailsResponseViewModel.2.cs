@@ -208,7 +208,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.AccountMaintenance
           : this(entity, context, true)
         { }
         public EntityChargeBearerDetailsResponseViewModel(EntityChargeBearerDetailsResponse entity, INavigationContext context, bool isStartMarkingDirty)
-           : base(entity: entity, context: context, isNewItem: false, isStartMarkingDirty: isStartMarkingDirty, isCommented: true)
+           : base(entity: entity, context: context, isNew: false, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
         {
             // Both entity constructors run the same loading. The parameterless constructor does
             // not, so it has no lookups or validation rules.
@@ -220,7 +220,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.AccountMaintenance
         { }
 
         public EntityChargeBearerDetailsResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
-            : base(entity: new EntityChargeBearerDetailsResponse(), context: context, isNewItem: true, isStartMarkingDirty: isStartMarkingDirty, isCommented: true)
+            : base(entity: new EntityChargeBearerDetailsResponse(), context: context, isNew: true, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
         {
             OnInitialised();
         }

@@ -68,7 +68,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.AccountMaintenance
           : this(entity, context, true)
         { }
         public GenerateTaxCertificateCoyListResponseViewModel(GenerateTaxCertificateCoyListResponse entity, INavigationContext context, bool isStartMarkingDirty)
-           : base(entity: entity, context: context, isNewItem: false, isStartMarkingDirty: isStartMarkingDirty, isCommented: true)
+           : base(entity: entity, context: context, isNew: false, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
         {
         }
 
@@ -80,7 +80,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.AccountMaintenance
         /// Starts from an empty row flagged as new.
         /// </summary>
         public GenerateTaxCertificateCoyListResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
-            : base(entity: new GenerateTaxCertificateCoyListResponse(), context: context, isNewItem: true, isStartMarkingDirty: isStartMarkingDirty, isCommented: true)
+            : base(entity: new GenerateTaxCertificateCoyListResponse(), context: context, isNew: true, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
         {
 
         }

@@ -78,7 +78,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.AccountMaintenance
           : this(entity, context, true)
         { }
         public GenerateTaxCertificateInvoiceListResponseViewModel(GTCInvListResponse entity, INavigationContext context, bool isStartMarkingDirty)
-           : base(entity: entity, context: context, isNewItem: false, isStartMarkingDirty: isStartMarkingDirty, isCommented: true)
+           : base(entity: entity, context: context, isNew: false, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
         {
         }
 
@@ -87,7 +87,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.AccountMaintenance
         { }
 
         public GenerateTaxCertificateInvoiceListResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
-            : base(entity: new GTCInvListResponse(), context: context, isNewItem: true, isStartMarkingDirty: isStartMarkingDirty, isCommented: true)
+            : base(entity: new GTCInvListResponse(), context: context, isNew: true, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
         {
 
         }

@@ -71,7 +71,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.DocumentManager {
         /// <summary>
         /// OnCreated runs only for new entities, and OnInitialised always runs after it.
         /// </summary>
-        public DocumentManagerFolderDetailsResponseViewModel(DocumentManagerFolderDetailsResponse entity, INavigationContext context, bool isStartMarkingDirty, bool isNew) : base(entity, context, isNew, isStartMarkingDirty, isBusy: true) {
+        public DocumentManagerFolderDetailsResponseViewModel(DocumentManagerFolderDetailsResponse entity, INavigationContext context, bool isStartMarkingDirty, bool isNew) : base(entity, context, isNew, isStartMarkingDirty, validateOnPropertyChanged: true) {
             if (isNew) {
                 OnCreated();
             }

@@ -264,7 +264,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EPermitMaintainer
         }
 
         public EPermitSectionDetailViewModel(EPermitSectionDetail entity, INavigationContext context, bool isStartMarkingDirty)
-            : base(entity, context, markIsNewAsDirty: false, isStartMarkingDirty: isStartMarkingDirty, registerErrorNotification: true)
+            : base(entity, context, isNew: false, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
         {
             OnInitialised();
         }

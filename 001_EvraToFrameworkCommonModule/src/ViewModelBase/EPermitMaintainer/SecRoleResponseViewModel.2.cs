@@ -136,7 +136,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EPermitMaintainer
         /// Wraps an existing entity and passes false for markIsNewAsDirty.
         /// </summary>
         public SecRoleResponseViewModel(SecRoleResponse entity, INavigationContext context, bool isStartMarkingDirty)
-            : base(entity, context, markIsNewAsDirty: false, isStartMarkingDirty: isStartMarkingDirty, registerErrorNotification: true)
+            : base(entity, context, isNew: false, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
         {
             OnInitialised();
         }

@@ -219,7 +219,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
 		/// <param name="context">The context to pass default view behaviour, view state.</param>
 		/// <param name="isStartMarkingDirty">if set to <c>true</c> [is start marking dirty].</param>
 		public FundReqNOIDocumentDetailsViewModel(FundReqNOIDocumentDetails entity, INavigationContext context, bool isStartMarkingDirty)
-			: base(entity, context, markNavigationContextStateOnSave: false, isStartMarkingDirty: isStartMarkingDirty, initialiseChildViewModels: true)
+			: base(entity, context, isNew: false, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
 		{
 			// Runs after the base constructor has attached the entity, so UpdatedOnDate is derived
 			// from the entity's stored UpdatedOn.
@@ -241,7 +241,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
 		/// <param name="context">The context to pass default view behaviour, view state.</param>
 		/// <param name="isStartMarkingDirty">if set to <c>true</c> [is start marking dirty].</param>
 		public FundReqNOIDocumentDetailsViewModel(INavigationContext context, bool isStartMarkingDirty)
-			: base(new FundReqNOIDocumentDetails(), context, markNavigationContextStateOnSave: true, isStartMarkingDirty: isStartMarkingDirty, initialiseChildViewModels: true)
+			: base(new FundReqNOIDocumentDetails(), context, isNew: true, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
 		{
 			OnInitialised();
 		}

@@ -86,7 +86,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
 		/// <param name="context">The context to pass default view behaviour, view state.</param>
 		/// <param name="isStartMarkingDirty">if set to <c>true</c> [is start marking dirty].</param>
 		public FundReqPaymentScheduleEntityViewModel(FundReqPaymentScheduleRequest entity, INavigationContext context, bool isStartMarkingDirty)
-			: base(entity, context, markNavigationContextStateOnSave: false, isStartMarkingDirty: isStartMarkingDirty, initialiseChildViewModels: true)
+			: base(entity, context, isNew: false, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
 		{
 		}
 
@@ -105,7 +105,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
 		/// <param name="context">The context to pass default view behaviour, view state.</param>
 		/// <param name="isStartMarkingDirty">if set to <c>true</c> [is start marking dirty].</param>
 		public FundReqPaymentScheduleEntityViewModel(INavigationContext context, bool isStartMarkingDirty)
-			: base(new FundReqPaymentScheduleRequest(), context, markNavigationContextStateOnSave: true, isStartMarkingDirty: isStartMarkingDirty, initialiseChildViewModels: true)
+			: base(new FundReqPaymentScheduleRequest(), context, isNew: true, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
 		{
 		}
 

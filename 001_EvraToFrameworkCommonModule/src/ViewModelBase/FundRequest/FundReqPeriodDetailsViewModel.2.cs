@@ -220,7 +220,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
         /// <param name="context">The context to pass default view behaviour, view state.</param>
         /// <param name="isStartMarkingDirty">if set to <c>true</c> [is start marking dirty].</param>
         public FundReqPeriodDetailsViewModel(FundReqPeriodDetails entity, INavigationContext context, bool isStartMarkingDirty)
-            : base(entity, context, markNavigationContextStateOnSave: false, isStartMarkingDirty: isStartMarkingDirty, initialiseChildViewModels: true)
+            : base(entity, context, isNew: false, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
         {
         }
 
@@ -239,7 +239,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
         /// <param name="context">The context to pass default view behaviour, view state.</param>
         /// <param name="isStartMarkingDirty">if set to <c>true</c> [is start marking dirty].</param>
         public FundReqPeriodDetailsViewModel(INavigationContext context, bool isStartMarkingDirty)
-            : base(new FundReqPeriodDetails(), context, markNavigationContextStateOnSave: true, isStartMarkingDirty: isStartMarkingDirty, initialiseChildViewModels: true)
+            : base(new FundReqPeriodDetails(), context, isNew: true, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
         {
         }
 

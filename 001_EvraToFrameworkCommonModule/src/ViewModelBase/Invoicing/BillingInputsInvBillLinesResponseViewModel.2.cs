@@ -545,7 +545,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
         { }
 
         public BillingInputsInvBillLinesResponseViewModel(RNRAndHOBDetailsResponse entity, INavigationContext context, bool isStartMarkingDirty)
-            : base(entity, context, raisePropertyChanged: false, raiseEntityEvents: false, isStartMarkingDirty: true)
+            : base(entity, context, isNew: false, validateOnPropertyChanged: false, isStartMarkingDirty: true)
         { }
 
         public BillingInputsInvBillLinesResponseViewModel(INavigationContext context)
@@ -556,7 +556,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
         /// Builds a fresh empty entity flagged as new, so every setter has an Entity to write to.
         /// </summary>
         public BillingInputsInvBillLinesResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
-            : base(new RNRAndHOBDetailsResponse(), context, isNew: true, raisePropertyChanged: false, isStartMarkingDirty: true)
+            : base(new RNRAndHOBDetailsResponse(), context, isNew: true, validateOnPropertyChanged: false, isStartMarkingDirty: true)
         { }
 
         public BillingInputsInvBillLinesResponseViewModel() { }

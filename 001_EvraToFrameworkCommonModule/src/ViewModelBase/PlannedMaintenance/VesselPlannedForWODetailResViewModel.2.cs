@@ -35,7 +35,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintenance
         /// unchanged, and the shorter overloads pass true.
         /// </summary>
         public VesselPlannedForWODetailResViewModel(DataServiceContracts.Custom.PlannedMaintenance.VesselPlannedForWODetailRes entity, Services.INavigationContext context, bool isStartMarkingDirty)
-            : base(entity, context, validateOnPropertyChange: false, isStartMarkingDirty: isStartMarkingDirty, isStartLoadViewModel: true)
+            : base(entity, context, isNew: false, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
         {
             // This runs after the base constructor, so the entity values that Interval is built
             // from are already readable.
@@ -50,7 +50,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintenance
         /// constructor, validateOnPropertyChange is left to the base default.
         /// </summary>
         public VesselPlannedForWODetailResViewModel(Services.INavigationContext context, bool isStartMarkingDirty)
-            : base(new DataServiceContracts.Custom.PlannedMaintenance.VesselPlannedForWODetailRes(), context, isNewObject: true, isStartMarkingDirty: isStartMarkingDirty, isStartLoadViewModel: true)
+            : base(new DataServiceContracts.Custom.PlannedMaintenance.VesselPlannedForWODetailRes(), context, isNew: true, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
         {
             // Defaults are set before OnInitialised so the derived Interval sees them. Only the
             // new-object constructor runs OnCreated; the constructors that wrap an existing entity

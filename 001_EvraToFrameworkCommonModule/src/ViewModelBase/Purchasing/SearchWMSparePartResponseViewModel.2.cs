@@ -196,7 +196,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
         /// overload passes true with a fresh entity. Both overloads register the validation rules.
         /// </summary>
         public SearchWMSparePartResponseViewModel(SearchWMSparePartResponse entity, INavigationContext context, bool isStartMarkingDirty)
-            : base(entity, context, false, isStartMarkingDirty, useHistory: true)
+            : base(entity, context, false, isStartMarkingDirty, validateOnPropertyChanged: true)
         {
             OnInitialised();
         }
@@ -207,7 +207,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
         }
 
         public SearchWMSparePartResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
-            : base(new SearchWMSparePartResponse(), context, true, isStartMarkingDirty, useHistory: true)
+            : base(new SearchWMSparePartResponse(), context, true, isStartMarkingDirty, validateOnPropertyChanged: true)
         {
             OnInitialised();
         }

@@ -112,7 +112,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 		/// true for isStartMarkingDirty.
 		/// </summary>
 		public TrackedOrderDetailsResponseViewModel(TrackedOrderDetailsResponse entity, INavigationContext context, bool isStartMarkingDirty)
-							: base(entity, context, intitializeIsDirty: false, isStartMarkingDirty: isStartMarkingDirty, checkRequired: true)
+							: base(entity, context, isNew: false, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
 		{
 		}
 
@@ -126,7 +126,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 		/// intitializeIsDirty.
 		/// </summary>
 		public TrackedOrderDetailsResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
-							: base(new TrackedOrderDetailsResponse(), context, integrateEntityCompositions: true, isStartMarkingDirty: isStartMarkingDirty, checkRequired: true)
+							: base(new TrackedOrderDetailsResponse(), context, isNew: true, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
 		{
 		}
 

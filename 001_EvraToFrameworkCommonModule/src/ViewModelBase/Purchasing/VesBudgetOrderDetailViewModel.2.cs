@@ -91,7 +91,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
         /// shorter overloads.
         /// </summary>
         public VesBudgetOrderDetailViewModel(VesBudgetOrderDetail entity, INavigationContext context, bool isStartMarkingDirty)
-            : base(entity, context, false, isStartMarkingDirty, useHistory: true)
+            : base(entity, context, false, isStartMarkingDirty, validateOnPropertyChanged: true)
         { }
 
         public VesBudgetOrderDetailViewModel(INavigationContext context)
@@ -99,7 +99,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
         { }
 
         public VesBudgetOrderDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
-            : base(new VesBudgetOrderDetail(), context, true, isStartMarkingDirty, useHistory: true) { }
+            : base(new VesBudgetOrderDetail(), context, true, isStartMarkingDirty, validateOnPropertyChanged: true) { }
 
         public VesBudgetOrderDetailViewModel()
         { }

@@ -125,7 +125,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
         /// overloads create a fresh request entity.
         /// </summary>
         public VesBudgetOrderDetailsRequestViewModel(VesBudgetOrderDetailsRequest entity, INavigationContext context, bool isStartMarkingDirty)
-            : base(entity, context, false, isStartMarkingDirty, useHistory: true)
+            : base(entity, context, false, isStartMarkingDirty, validateOnPropertyChanged: true)
         { }
 
         public VesBudgetOrderDetailsRequestViewModel(INavigationContext context)
@@ -133,7 +133,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
         { }
 
         public VesBudgetOrderDetailsRequestViewModel(INavigationContext context, bool isStartMarkingDirty)
-            : base(new VesBudgetOrderDetailsRequest(), context, true, isStartMarkingDirty, useHistory: true) { }
+            : base(new VesBudgetOrderDetailsRequest(), context, true, isStartMarkingDirty, validateOnPropertyChanged: true) { }
 
         public VesBudgetOrderDetailsRequestViewModel()
         { }

@@ -168,7 +168,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 		}
 
 		public VesparticularDetailsViewModel(VesparticularDetails entity, INavigationContext context, bool isStartMarkingDirty)
-							: base(entity, context, intitializeIsDirty: false, isStartMarkingDirty: isStartMarkingDirty, checkRequired: true)
+							: base(entity, context, isNew: false, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
 		{			
 		}
 
@@ -178,7 +178,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 		}
 
 		public VesparticularDetailsViewModel(INavigationContext context, bool isStartMarkingDirty)
-							: base(new VesparticularDetails(), context, integrateEntityCompositions: true, isStartMarkingDirty: isStartMarkingDirty, checkRequired: true)
+							: base(new VesparticularDetails(), context, isNew: true, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
 		{
 		}
 

@@ -160,7 +160,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 		}
 
 		public VesselProductAccountDetailsViewModel(VesselProductAccountDetails entity, INavigationContext context, bool isStartMarkingDirty)
-							: base(entity, context, intitializeIsDirty: false, isStartMarkingDirty: isStartMarkingDirty, checkRequired: true)
+							: base(entity, context, isNew: false, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
 		{
 		}
 
@@ -170,7 +170,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 		}
 
 		public VesselProductAccountDetailsViewModel(INavigationContext context, bool isStartMarkingDirty)
-							: base(new VesselProductAccountDetails(), context, integrateEntityCompositions: true, isStartMarkingDirty: isStartMarkingDirty, checkRequired: true)
+							: base(new VesselProductAccountDetails(), context, isNew: true, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
 		{
 		}
 

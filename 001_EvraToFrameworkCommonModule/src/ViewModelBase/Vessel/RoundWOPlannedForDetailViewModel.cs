@@ -97,7 +97,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
 
         #region Ctor
         public RoundWOPlannedForDetailViewModel(RoundWOPlannedForDetail entity, INavigationContext context, int plannedForMaxLimit, int validDays) 
-            : base(entity, context, false, trackFocus:true)
+            : base(entity, context, false, isStartMarkingDirty:true)
         {
             _plannedForMaxLimit = plannedForMaxLimit;
             _validDays = validDays;

@@ -21,7 +21,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft
         /// The model is always a new empty instance, so every field starts at its default until the
         /// setters or OnCreated fill it in.
         /// </summary>
-        public CertificateDetailResponseViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new Model.Marine.DaughterCraft.CertificateDetailResponse(), context, isCreatingValidationObject: true, isStartMarkingDirty: isStartMarkingDirty, isForceEmptyValidationErrors: true)
+        public CertificateDetailResponseViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new Model.Marine.DaughterCraft.CertificateDetailResponse(), context, isNew: true, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
         {
             // OnCreated must run before OnInitialised, because OnInitialised reads Entity straight
             // away to build the window text.

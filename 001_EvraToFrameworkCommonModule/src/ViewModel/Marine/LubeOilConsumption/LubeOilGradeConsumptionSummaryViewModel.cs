@@ -171,7 +171,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.LubeOilConsumption
         /// An existing entity starts clean (isDirty false).
         /// </summary>
         public LubeOilGradeConsumptionSummaryViewModel(LubeOilGradeConsumptionSummary entity, INavigationContext context, bool isStartMarkingDirty)
-            : base(entity:entity, context: context, isDirty: false, startMarkingDirty:isStartMarkingDirty, treatReadOnlyPropertiesTransient:true)
+            : base(entity:entity, context: context, isNew: false, isStartMarkingDirty:isStartMarkingDirty, validateOnPropertyChanged:true)
         {
             OnInitialised();
         }
@@ -182,7 +182,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.LubeOilConsumption
         /// A new blank entity starts dirty so it counts as unsaved.
         /// </summary>
         public LubeOilGradeConsumptionSummaryViewModel(INavigationContext context, bool isStartMarkingDirty)
-            : base(entity: new LubeOilGradeConsumptionSummary(), context: context, isDirty: true, startMarkingDirty:isStartMarkingDirty, treatReadOnlyPropertiesTransient: true)
+            : base(entity: new LubeOilGradeConsumptionSummary(), context: context, isNew: true, isStartMarkingDirty:isStartMarkingDirty, validateOnPropertyChanged: true)
         {
             // OnCreated runs only for new entities, always before OnInitialised.
             OnCreated();

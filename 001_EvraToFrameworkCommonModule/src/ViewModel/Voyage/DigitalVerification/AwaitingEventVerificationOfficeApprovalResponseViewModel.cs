@@ -1490,7 +1490,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
         /// property reads its default value until the entity is replaced. OnCreated runs before
         /// OnInitialised, so initialisation logic can rely on whatever the creation hook set up.
         /// </summary>
-        public AwaitingEventVerificationOfficeApprovalResponseViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new AwaitingEventVerificationOfficeApprovalResponse(), context, servicesAvailable: true, isStartMarkingDirty: isStartMarkingDirty, true)
+        public AwaitingEventVerificationOfficeApprovalResponseViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new AwaitingEventVerificationOfficeApprovalResponse(), context, isNew: true, isStartMarkingDirty: isStartMarkingDirty, true)
         {
             OnCreated();
             OnInitialised();

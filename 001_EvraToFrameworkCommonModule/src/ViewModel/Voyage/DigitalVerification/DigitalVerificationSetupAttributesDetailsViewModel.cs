@@ -336,7 +336,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
         /// hooks.
         /// </summary>
         public DigitalVerificationSetupAttributesDetailsViewModel(INavigationContext context, bool isStartMarkingDirty)
-            : base(new DigitalVerificationSetupAttributesDetails(), context, isNew: true, startMarkingDirty: isStartMarkingDirty, shouldCreateTempCopy: true)
+            : base(new DigitalVerificationSetupAttributesDetails(), context, isNew: true, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
         {
             OnCreated();
             OnInitialised();

@@ -183,7 +183,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
         private User _currentuser;
 
         public DigitalVerificationSetupResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
-            : base(new DigitalVerificationSetupResponse(), context, isNew: true, startMarkingDirty: isStartMarkingDirty, shouldCreateTempCopy: true)
+            : base(new DigitalVerificationSetupResponse(), context, isNew: true, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
         {
             OnCreated();
             OnInitialised();

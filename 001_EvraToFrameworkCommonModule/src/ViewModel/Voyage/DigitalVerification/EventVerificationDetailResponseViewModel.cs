@@ -499,7 +499,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
         /// </summary>
         /// <param name="context">Item of type <see cref="Services.INavigationContext"/>.</param>
         /// <param name="isStartMarkingDirty">Item of type <see cref="bool"/>.</param>
-        public EventVerificationDetailResponseViewModel(Services.INavigationContext context, bool isStartMarkingDirty) : base(new EventVerificationDetailResponse(), context, isEntityBeingAdded: true, isStartMarkingDirty, isObservableCollection: true)
+        public EventVerificationDetailResponseViewModel(Services.INavigationContext context, bool isStartMarkingDirty) : base(new EventVerificationDetailResponse(), context, isNew: true, isStartMarkingDirty, validateOnPropertyChanged: true)
         {
             // OnCreated runs before OnInitialised. A hook that relies on setup done in OnCreated
             // must therefore live in OnInitialised.

@@ -232,7 +232,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
         /// </summary>
         /// <param name="context">Item of type <see cref="Services.INavigationContext"/>.</param>
         /// <param name="isStartMarkingDirty">Item of type <see cref="bool"/>.</param>
-        public EventVerificationPreviousCommentsResponseViewModel(Services.INavigationContext context, bool isStartMarkingDirty) : base(new EventVerificationPreviousCommentsResponse(), context, isEntityBeingAdded: true, isStartMarkingDirty, isObservableCollection: true)
+        public EventVerificationPreviousCommentsResponseViewModel(Services.INavigationContext context, bool isStartMarkingDirty) : base(new EventVerificationPreviousCommentsResponse(), context, isNew: true, isStartMarkingDirty, validateOnPropertyChanged: true)
         {
             // OnCreated runs before OnInitialised, the same order used by the other wrappers.
             this.OnCreated();

@@ -357,7 +357,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
         /// </summary>
         /// <param name="context">Item of type <see cref="Services.INavigationContext"/>.</param>
         /// <param name="isStartMarkingDirty">Item of type <see cref="bool"/>.</param>
-        public EventVerificationTrackerDataResponseViewModel(Services.INavigationContext context, bool isStartMarkingDirty) : base(new EventVerificationTrackerDataResponse(), context, isEntityBeingAdded: true, isStartMarkingDirty, isObservableCollection: true)
+        public EventVerificationTrackerDataResponseViewModel(Services.INavigationContext context, bool isStartMarkingDirty) : base(new EventVerificationTrackerDataResponse(), context, isNew: true, isStartMarkingDirty, validateOnPropertyChanged: true)
         {
             // OnCreated runs before OnInitialised, the same order used by the other wrappers.
             this.OnCreated();

@@ -1176,7 +1176,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
         /// before OnInitialised, so any setup it does is in place before the time-sailed
         /// calculation.
         /// </summary>
-        public VoyageVerificationHistoryResponseViewModel(INavigationContext context, Boolean isStartMarkingDirty) : base(new VoyageVerificationHistoryResponse(), context, implementDataErrorInfo: true, isStartMarkingDirty: isStartMarkingDirty, isUpdateSinglePropertyForCondition: true)
+        public VoyageVerificationHistoryResponseViewModel(INavigationContext context, Boolean isStartMarkingDirty) : base(new VoyageVerificationHistoryResponse(), context, isNew: true, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
         {
             OnCreated();
             OnInitialised();

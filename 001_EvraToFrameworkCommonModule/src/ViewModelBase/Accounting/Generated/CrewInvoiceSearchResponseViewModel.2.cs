@@ -253,8 +253,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting.Generated
 		/// <param name="context"></param>
 		/// <param name="isStartMarkingDirty"></param>
 		public CrewInvoiceSearchResponseViewModel(EvraTo.Framework.Common.Model.Finance.CrewInvoiceSearchResponse entity, INavigationContext context, bool
-			isStartMarkingDirty) : base(entity: entity, context: context, constructOnlyScalarQualifiers: false,
-			isStartMarkingDirty: isStartMarkingDirty, isDirtyMarkingSupported: true)
+			isStartMarkingDirty) : base(entity: entity, context: context, isNew: false,
+			isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
 		{
 		}	
 		
@@ -274,7 +274,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting.Generated
 		/// <param name="isStartMarkingDirty"></param>
 		public CrewInvoiceSearchResponseViewModel(INavigationContext context, bool isStartMarkingDirty) : base(
 			entity: new EvraTo.Framework.Common.Model.Finance.CrewInvoiceSearchResponse(), context: context,
-			constructOnlyScalarQualifiers: true, isStartMarkingDirty: isStartMarkingDirty, isDirtyMarkingSupported: true
+			isNew: true, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true
 		)
 		{
 		}	

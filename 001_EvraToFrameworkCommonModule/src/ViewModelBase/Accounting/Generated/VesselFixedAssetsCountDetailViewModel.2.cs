@@ -74,8 +74,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting.Generated
 		/// <param name="context"></param>
 		/// <param name="isStartMarkingDirty"></param>
 		public VesselFixedAssetsCountDetailViewModel(EvraTo.Framework.Common.Model.Finance.VesselFixedAssetsResponse entity, INavigationContext context, bool
-			isStartMarkingDirty) : base(entity: entity, context: context, constructOnlyScalarQualifiers: false,
-			isStartMarkingDirty: isStartMarkingDirty, isDirtyMarkingSupported: true)
+			isStartMarkingDirty) : base(entity: entity, context: context, isNew: false,
+			isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
 		{
 		}	
 		
@@ -95,7 +95,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting.Generated
 		/// <param name="isStartMarkingDirty"></param>
 		public VesselFixedAssetsCountDetailViewModel(INavigationContext context, bool isStartMarkingDirty) : base(
 			entity: new EvraTo.Framework.Common.Model.Finance.VesselFixedAssetsResponse(), context: context,
-			constructOnlyScalarQualifiers: true, isStartMarkingDirty: isStartMarkingDirty, isDirtyMarkingSupported: true
+			isNew: true, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true
 		)
 		{
 		}	
