@@ -212,5 +212,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel
         }
 
         private RelayCommand _closeCommand;
+        partial void OnIsEnabledChanged();
     }
 }

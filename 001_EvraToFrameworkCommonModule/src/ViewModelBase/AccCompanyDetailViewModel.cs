@@ -1651,5 +1651,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
 
         #endregion
+        partial void OnCoyCmpNameChanged();
+        partial void OnCoyDateDeactivatedChanged();
+        partial void OnCoyCurrChanged();
+        partial void OnCoyFinYearStartChanging(ref System.DateTime? value);
+        partial void OnCoyFinYearStartChanged();
+        partial void OnCoyInactiveChanged();
+        partial void OnCoyIdChanging(ref System.String value);
+        partial void OnAscIdChanged();
     }
 }

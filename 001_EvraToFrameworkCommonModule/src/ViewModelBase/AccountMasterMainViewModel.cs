@@ -217,5 +217,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// <param name="vm"></param>
         /// <returns></returns>
         public bool Equals(AccountMasterMainViewModel vm) => Equals(vm.AccId, AccId);
+        partial void OnAccCoyTypeVshipChanged();
+        partial void OnAccCurrTypeChanged();
+        partial void OnAccDescChanged();
+        partial void OnAccIdChanged();
+        partial void OnAccPostingChanged();
+        partial void OnAccTypeChanged();
+        partial void OnCurIdChanged();
+        partial void OnIsReportableForEntityChanged();
+        partial void OnIsReportableForVesselChanged();
     }
 }

@@ -407,5 +407,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// <param name="vm"></param>
         /// <returns></returns>
         public bool Equals(AccountRequestMainViewModel vm) => Equals(vm.AcrId, AcrId);
+        partial void OnAccIdChanged();
+        partial void OnAcrAccdescriptionChanged();
+        partial void OnAcrNotesChanged();
     }
 }

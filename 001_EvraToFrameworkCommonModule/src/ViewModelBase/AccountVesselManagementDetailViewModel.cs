@@ -670,5 +670,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // then be invoked during teardown through RaiseVmoIdChanged.
             base.Cleanup();
         }
+        partial void OnVesIdChanged();
+        partial void OnVmoIdChanging(ref string value);
+        partial void OnWelnerenAuxcodeChanging(ref string value);
+        partial void OnWelnerenAuxcodeChanged();
+        partial void OnWelnerenManageStartChanged();
     }
 }

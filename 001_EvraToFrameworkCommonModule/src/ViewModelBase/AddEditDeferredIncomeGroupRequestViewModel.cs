@@ -169,5 +169,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+        partial void OnDigIdChanged();
+        partial void OnAccountCodeChanged();
     }
 }

@@ -229,6 +229,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        partial void OnFromDateChanged();
     }
 
 

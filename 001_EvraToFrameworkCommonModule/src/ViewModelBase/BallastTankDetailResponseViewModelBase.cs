@@ -211,5 +211,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 return null;
             });
         }
+        partial void OnIsDeletedChanged();
     }
 }

@@ -205,5 +205,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+        partial void OnVivIdChanging(ref string value);
+        partial void OnVivIdChanged();
+        partial void OnBelvitoProductIdChanging(ref int value);
+        partial void OnBelvitoProductIdChanged();
+        partial void OnBaseCurrencyUnitCostChanging(ref System.Nullable<decimal> value);
+        partial void OnBaseCurrencyUnitCostChanged();
+        partial void OnSupplierLocalCurrencyUnitCostChanging(ref System.Nullable<decimal> value);
+        partial void OnSupplierLocalCurrencyUnitCostChanged();
+        partial void OnCatalogItemIdChanging(ref string value);
+        partial void OnCatalogItemIdChanged();
     }
 }

@@ -466,5 +466,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             return object.Equals(vm.BtcId, BtcId);
         }
         #endregion
+        partial void OnBtcCostChanged();
+        partial void OnBtcQuantityChanged();
+        partial void OnBtcScoIdChanged();
     }
 }

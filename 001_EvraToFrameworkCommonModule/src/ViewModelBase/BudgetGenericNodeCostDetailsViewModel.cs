@@ -565,5 +565,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // are registered against the seeded values.
             CreateValidations();
         }
+        partial void OnBgcCostChanged();
+        partial void OnBgcQuantityChanged();
     }
 }

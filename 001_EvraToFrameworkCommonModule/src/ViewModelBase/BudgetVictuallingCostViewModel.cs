@@ -630,5 +630,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         #endregion
+        partial void OnVictuallingRateChanged();
+        partial void OnOverlapPercentageChanged();
+        partial void OnAdditionalCrewChanged();
+        partial void OnAccountIdChanged();
+        partial void OnRemarksChanged();
     }
 }

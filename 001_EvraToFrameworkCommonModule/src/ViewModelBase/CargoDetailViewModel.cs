@@ -556,6 +556,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+        partial void OnShipBolFigureChanged();
     }
 
     #endregion

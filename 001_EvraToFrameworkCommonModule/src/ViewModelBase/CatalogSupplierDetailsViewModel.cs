@@ -673,5 +673,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+        partial void OnCountryChanged();
+        partial void OnCurrencyChanged();
+        partial void OnStartDateChanged();
+        partial void OnExpiryDateChanged();
+        partial void OnSparePartIDChanged();
+        partial void OnPortIDChanged();
+        partial void OnPatIdQualityChanged();
     }
 }

@@ -780,5 +780,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+        partial void OnPartNameChanging(ref string value);
+        partial void OnMakersRefChanging(ref string value);
+        partial void OnDiscontinuedChanged();
     }
 }

@@ -169,5 +169,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             return !success ? default : new UpdateResponse<ChangeEntityAccrualRequest> { OperationSuccess = success, Result = entity };
         }
 
+        partial void OnFreightBalanceChanged();
+        partial void OnGoodsServiceBalanceChanged();
     }
 }

@@ -1850,5 +1850,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 ChdMgaOpeningClosingAcc = value ? true : false;
             }
         }
+        partial void OnChdCurrTypeChanged();
+        partial void OnChdFixedAssetChanging(ref byte value);
+        partial void OnChdFixedAssetChanged();
     }
 }

@@ -245,5 +245,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             base.RaiseCommandChanges();
         }
+        partial void OnAccIdChanged();
     }
 }

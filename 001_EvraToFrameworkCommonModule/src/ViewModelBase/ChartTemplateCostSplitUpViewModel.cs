@@ -420,5 +420,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #endregion
 
+        partial void OnDescriptionChanged();
+        partial void OnCTSSequenceNumberChanged();
     }
 }

@@ -912,5 +912,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         #endregion
+        partial void OnStartDateChanged();
+        partial void OnIsAttributeCheckedChanged();
     }
 }

@@ -679,5 +679,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private DateTime? _clientEndDate = null;
         private bool _enableVesselEmail;
         #endregion Properties
+        partial void OnVesselIdentifierChanged();
     }
 }

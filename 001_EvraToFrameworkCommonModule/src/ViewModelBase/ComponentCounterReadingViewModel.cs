@@ -285,5 +285,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             this.CreateValidations();
         }
         #endregion
+        partial void OnTotalMeterReadingChanged();
     }
 }

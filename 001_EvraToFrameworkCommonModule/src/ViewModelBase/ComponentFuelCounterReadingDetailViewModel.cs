@@ -237,5 +237,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             return string.Empty;
         }
+        partial void OnReadingDateChanging(ref DateTime? value);
+        partial void OnReadingDateChanged();
+        partial void OnReadingChanging(ref int? value);
+        partial void OnReadingChanged();
+        partial void OnMeterReadingChanging(ref int? value);
+        partial void OnMeterReadingChanged();
+        partial void OnCumulativeReadingChanging(ref int? value);
+        partial void OnCumulativeReadingChanged();
     }
 }

@@ -2659,5 +2659,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         #endregion
+        partial void OnIsCriticalChanged();
+        partial void OnToleranceValueChanged();
+        partial void OnToleranceToValueChanged();
+        partial void OnIsInViewModeChanged();
+        partial void OnResponsibleRankIdChanged();
+        partial void OnResponsibleRankChanged();
+        partial void OnApproverRankIdChanged();
     }
 }

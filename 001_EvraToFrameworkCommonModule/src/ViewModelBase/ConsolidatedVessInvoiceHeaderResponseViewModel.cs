@@ -473,5 +473,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+        partial void OnAttributeChanged();
+        partial void OnCurrencyIdChanged();
+        partial void OnInvoiceDateChanged();
     }
 }

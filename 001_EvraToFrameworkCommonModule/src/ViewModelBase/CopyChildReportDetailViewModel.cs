@@ -373,5 +373,27 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             this.CopyRootCause = value;
             this.CopyInvestigationFinding = value;
         }
+        partial void OnChildReportIdChanging(ref string value);
+        partial void OnChildReportIdChanged();
+        partial void OnVesselIdChanging(ref string value);
+        partial void OnVesselIdChanged();
+        partial void OnCopyWitnessStatementChanging(ref bool value);
+        partial void OnCopyWitnessStatementChanged();
+        partial void OnCopyInjuredPersonStatementChanging(ref bool value);
+        partial void OnCopyInjuredPersonStatementChanged();
+        partial void OnCopyActionChanging(ref bool value);
+        partial void OnCopyActionChanged();
+        partial void OnCopyNotificationChanging(ref bool value);
+        partial void OnCopyNotificationChanged();
+        partial void OnCopyShipFindingChanging(ref bool value);
+        partial void OnCopyShipFindingChanged();
+        partial void OnCopyQuestionaireChanging(ref bool value);
+        partial void OnCopyQuestionaireChanged();
+        partial void OnCopyDirectCauseChanging(ref bool value);
+        partial void OnCopyDirectCauseChanged();
+        partial void OnCopyRootCauseChanging(ref bool value);
+        partial void OnCopyRootCauseChanged();
+        partial void OnCopyInvestigationFindingChanging(ref bool value);
+        partial void OnCopyInvestigationFindingChanged();
     }
 }

@@ -315,5 +315,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+        partial void OnTemplateDescChanged();
     }
 }

@@ -255,5 +255,23 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
 
 		#endregion
+		partial void OnPatIdChanging(ref string value);
+		partial void OnPatIdChanged();
+		partial void OnCountryIdChanging(ref string value);
+		partial void OnCountryIdChanged();
+		partial void OnPrtIdChanging(ref string value);
+		partial void OnPrtIdChanged();
+		partial void OnTitleChanging(ref string value);
+		partial void OnTitleChanged();
+		partial void OnDescriptionChanging(ref string value);
+		partial void OnDescriptionChanged();
+		partial void OnIsActiveChanging(ref bool value);
+		partial void OnIsActiveChanged();
+		partial void OnIsDeletedChanging(ref bool value);
+		partial void OnIsDeletedChanged();
+		partial void OnRowIdentifierChanging(ref System.Guid value);
+		partial void OnRowIdentifierChanged();
+		partial void OnPrtNameChanging(ref string value);
+		partial void OnPrtNameChanged();
 	}
 }

@@ -957,5 +957,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
             base.Cleanup();
         }
+        partial void OnAccountingCompanyIdChanged();
     }
 }

@@ -551,6 +551,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase {
             }
             base.Cleanup();
         }
+        partial void OnAccountingCompanyIdChanged();
     }
     #endregion
 }

@@ -742,5 +742,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // The base cleanup runs last, after local state is released.
             base.Cleanup();
         }
+        partial void OnOverlapDaysChanged();
     }
 }

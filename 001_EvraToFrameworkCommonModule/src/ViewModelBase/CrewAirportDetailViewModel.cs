@@ -408,5 +408,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             base.Cleanup();
         }
+        partial void OnAirportTypeIdChanged();
+        partial void OnIsPrimaryChanged();
     }
 }

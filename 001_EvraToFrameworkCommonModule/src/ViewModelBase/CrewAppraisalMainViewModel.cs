@@ -575,5 +575,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+        partial void OnReportDateChanging(ref DateTime value);
+        partial void OnReviewFromChanging(ref DateTime value);
     }
 }

@@ -2610,5 +2610,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         #endregion Dispose
+        partial void OnIsSignOffChanged();
+        partial void OnSignOnDateChanged();
     }
 }

@@ -733,5 +733,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _isEditContactDetailAllowed; }
             set { Set(ref _isEditContactDetailAllowed, value); }
         }
+        partial void OnCctIdChanged();
     }
 }

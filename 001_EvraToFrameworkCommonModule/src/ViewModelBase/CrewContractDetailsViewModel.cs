@@ -1852,6 +1852,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
 
+        partial void OnContractLengthChanged();
+        partial void OnContractLengthUnitsChanged();
     }
 
 

@@ -215,5 +215,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 return string.Empty;
             });
         }
+        partial void OnTemplateNameChanged();
     }
 }

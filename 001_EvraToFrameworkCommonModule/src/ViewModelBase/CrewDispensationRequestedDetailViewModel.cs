@@ -762,5 +762,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+        partial void OnApprovedByChanged();
     }
 }

@@ -1240,5 +1240,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             RaisePropertyChanged(() => CrdCountry);
             RaisePropertyChanged(() => CrdIssued);
         }
+        partial void OnCrdCountryChanged();
+        partial void OnCrdIssuedChanged();
     }
 }

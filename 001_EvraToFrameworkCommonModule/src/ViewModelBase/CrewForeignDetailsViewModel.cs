@@ -555,5 +555,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         #endregion
+        partial void OnLanguageIdChanged();
+        partial void OnFirstNameChanged();
+        partial void OnMiddleNameChanged();
+        partial void OnLastNameChanged();
+        partial void OnHeightChanged();
+        partial void OnEyeColorChanged();
+        partial void OnSpecialMarksChanged();
+        partial void OnRegionChanged();
+        partial void OnTownChanged();
+        partial void OnCountryIdChanged();
+        partial void OnCountryChanged();
+        partial void OnRankDescriptionChanged();
     }
 }

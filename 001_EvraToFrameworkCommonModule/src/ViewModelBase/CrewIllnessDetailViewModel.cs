@@ -1120,5 +1120,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             _ = GetDropdownValues();
             CreateValidations();
         }
+        partial void OnCrewNotFoundChanged();
     }
 }

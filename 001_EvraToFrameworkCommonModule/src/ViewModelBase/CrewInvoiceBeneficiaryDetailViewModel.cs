@@ -1228,5 +1228,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         #endregion
+        partial void OnBankChargesChanged();
+        partial void OnSettledAmountChanging(ref decimal? value);
     }
 }

@@ -1089,5 +1089,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 ServiceEndDate = null;
             }
         }
+        partial void OnJoiningDateChanged();
+        partial void OnContractLengthChanged();
     }
 }

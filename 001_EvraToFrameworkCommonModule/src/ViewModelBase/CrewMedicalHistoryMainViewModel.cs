@@ -352,5 +352,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // tell one from the other.
             return (result != null && result.OperationSuccess) ? result : null;
         }
+        partial void OnMedicalDeductibleChanged();
+        partial void OnMedicalPaidByClubChanged();
+        partial void OnMedTotalExpensesChanged();
     }
 }

@@ -380,5 +380,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 return null;
             });
         }
+        partial void OnCojIdChanging(ref string value);
+        partial void OnCojIdChanged();
+        partial void OnCrewIdChanging(ref string value);
+        partial void OnCrewIdChanged();
+        partial void OnSetIdChanging(ref string value);
+        partial void OnSetIdChanged();
+        partial void OnCahIdChanging(ref string value);
+        partial void OnCahIdChanged();
+        partial void OnDescriptionChanging(ref string value);
+        partial void OnDescriptionChanged();
+        partial void OnStatusIdChanging(ref string value);
+        partial void OnStatusIdChanged();
+        partial void OnStatusDescriptionChanging(ref string value);
+        partial void OnStatusDescriptionChanged();
+        partial void OnIsAgreedChanging(ref bool? value);
+        partial void OnIsAgreedChanged();
+        partial void OnDueDateChanging(ref System.DateTime? value);
+        partial void OnDueDateChanged();
+        partial void OnIsDeletedChanging(ref bool value);
+        partial void OnIsDeletedChanged();
     }
 }

@@ -1328,5 +1328,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         #endregion
+        partial void OnMobilisationServiceNotesChanged();
     }
 }

@@ -778,5 +778,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				};
 			return (UpdateResponse<CrewRequirementMain>)null;
 		}
+		partial void OnDateReceivedChanging(ref DateTime? value);
+		partial void OnJoiningDateChanging(ref DateTime? value);
 	}
 }

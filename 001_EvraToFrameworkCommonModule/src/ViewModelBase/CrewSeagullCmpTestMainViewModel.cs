@@ -463,5 +463,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+        partial void OnSctScoreChanged();
     }
 }

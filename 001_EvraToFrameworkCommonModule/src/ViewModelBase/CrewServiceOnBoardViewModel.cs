@@ -1474,5 +1474,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             base.Cleanup();
         }
+        partial void OnMobilisationServiceNotesChanged();
     }
 }

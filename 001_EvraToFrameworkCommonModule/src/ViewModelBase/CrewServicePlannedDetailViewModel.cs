@@ -3786,5 +3786,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+        partial void OnContractLengthChanged();
+        partial void OnStartDateChanged();
+        partial void OnEndDateChanged();
     }
 }

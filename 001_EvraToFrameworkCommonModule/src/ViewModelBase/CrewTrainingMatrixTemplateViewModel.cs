@@ -180,5 +180,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+        partial void OnIsAutoAssignedChanged();
+        partial void OnIsPermanentExcludeChanged();
+        partial void OnToDateChanged();
     }
 }

@@ -983,5 +983,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
             base.Cleanup();
         }
+        partial void OnTravelBookingReferenceChanged();
+        partial void OnTriCostChanged();
+        partial void OnOnSignerTargetCostChanged();
+        partial void OnOffSignerTargetCostChanged();
     }
 }

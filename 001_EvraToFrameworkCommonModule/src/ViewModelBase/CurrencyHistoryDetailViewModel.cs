@@ -337,5 +337,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+        partial void OnCrhRateChanged();
     }
 }

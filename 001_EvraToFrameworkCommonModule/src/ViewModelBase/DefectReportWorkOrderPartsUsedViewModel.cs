@@ -937,5 +937,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion Clean Up
+        partial void OnQuantityUsedChanged();
+        partial void OnRemarksChanged();
+        partial void OnReorderQuantityChanged();
+        partial void OnConsumptionRateChanged();
     }
 }

@@ -2705,5 +2705,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         #endregion
+        partial void OnGuaranteeClaimRequiredChanged();
     }
 }

@@ -1236,5 +1236,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
        
         #endregion
 
+        partial void OnFromDateChanged();
     }
 }

@@ -1102,5 +1102,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             });
         }
         #endregion
+        partial void OnCompletedDateChanged();
+        partial void OnFromDateChanged();
     }
 }

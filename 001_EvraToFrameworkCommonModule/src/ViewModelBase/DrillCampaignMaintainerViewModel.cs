@@ -1229,5 +1229,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+        partial void OnDcdrefNoChanged();
+        partial void OnDcdIntervalValueChanged();
     }
 }

@@ -204,5 +204,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
 
+        partial void OnCommentChanged();
+        partial void OnDueDateChanged();
     }
 }

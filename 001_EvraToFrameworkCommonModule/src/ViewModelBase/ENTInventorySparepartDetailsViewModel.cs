@@ -781,6 +781,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
 
 
+        partial void OnIsDangerousGoodsChanged();
     }
    
 }

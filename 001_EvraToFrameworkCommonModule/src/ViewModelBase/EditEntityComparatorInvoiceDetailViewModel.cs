@@ -480,5 +480,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             base.Cleanup();
         }
+        partial void OnReferenceNumberChanged();
     }
 }

@@ -208,5 +208,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             return _isInvoiceAlreadyExists;
         }
 
+        partial void OnReferenceNumberChanged();
+        partial void OnInvoiceSupplierIdChanged();
     }
 }

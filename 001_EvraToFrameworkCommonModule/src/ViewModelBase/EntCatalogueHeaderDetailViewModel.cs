@@ -374,5 +374,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         }
         #endregion
+        partial void OnNameChanged();
+        partial void OnTypeIdChanged();
     }
 }

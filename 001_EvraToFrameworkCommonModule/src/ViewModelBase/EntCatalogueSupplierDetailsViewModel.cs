@@ -471,5 +471,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             _getRatingsBreakdownCommand = null;
             base.Cleanup();
         }
+        partial void OnCurrencyChanged();
+        partial void OnStartDateChanged();
+        partial void OnEndDateChanged();
+        partial void OnCountryChanged();
+        partial void OnSparePartTypeIDChanged();
+        partial void OnPatIdQualityChanged();
     }
 }

@@ -260,5 +260,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             _viewAttachmentCommand = null;
             base.Cleanup();
         }
+        partial void OnPartNameChanging(ref string value);
+        partial void OnMakersRefChanging(ref string value);
     }
 }

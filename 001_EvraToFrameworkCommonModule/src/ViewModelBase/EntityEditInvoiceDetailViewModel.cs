@@ -546,5 +546,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             return _isInvoiceAlreadyExists;
         }
         #endregion
+        partial void OnReferenceNumberChanged();
+        partial void OnInvoiceSupplierIdChanged();
     }
 }

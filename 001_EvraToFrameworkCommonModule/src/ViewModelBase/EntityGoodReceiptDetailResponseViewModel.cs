@@ -1287,5 +1287,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         #endregion
+        partial void OnReceivedQtyChanged();
+        partial void OnDiscountPercentChanging(ref decimal? value);
+        partial void OnDiscountPercentChanged();
+        partial void OnPreviouslyReceivedUnitPriceChanged();
+        partial void OnPreviouslyReceivedQuantityChanging(ref int? value);
+        partial void OnQuotedAmountChanging(ref decimal? value);
+        partial void OnQuotedAmountChanged();
+        partial void OnPreviouslyReceivedTotalAmountChanging(ref decimal? value);
+        partial void OnPreviouslyReceivedTotalAmountChanged();
     }
 }

@@ -446,5 +446,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             return _isInvoiceAlreadyExists;
         }
+        partial void OnSupplierReferenceNumberChanged();
     }
 }

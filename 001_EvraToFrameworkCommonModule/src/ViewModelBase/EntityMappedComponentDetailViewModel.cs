@@ -199,5 +199,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             if (ValuesChanged != null)
                 ValuesChanged();
         }
+        partial void OnNumberFittedChanged();
     }
 }

@@ -377,5 +377,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion
 
         #endregion
+        partial void OnEppIdChanging(ref string value);
+        partial void OnEppIdChanged();
+        partial void OnComponentNameChanging(ref string value);
+        partial void OnComponentNameChanged();
+        partial void OnMakerIdChanging(ref string value);
+        partial void OnMakerIdChanged();
+        partial void OnMakerNameChanging(ref string value);
+        partial void OnMakerNameChanged();
+        partial void OnTypeChanging(ref string value);
+        partial void OnTypeChanged();
+        partial void OnDesignerChanging(ref string value);
+        partial void OnDesignerChanged();
+        partial void OnSerialNumberChanging(ref string value);
+        partial void OnSerialNumberChanged();
+        partial void OnIsCriticalChanging(ref bool value);
+        partial void OnIsCriticalChanged();
+        partial void OnWarrentyEndDateChanging(ref DateTime? value);
+        partial void OnWarrentyEndDateChanged();
+        partial void OnComponentNotesChanging(ref string value);
+        partial void OnComponentNotesChanged();
     }
 }

@@ -285,5 +285,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+        partial void OnCoyIdChanged();
+        partial void OnOrderNumberChanged();
+        partial void OnSupplierIdChanged();
+        partial void OnAccountCodeChanged();
+        partial void OnOrderTitleChanged();
     }
 }

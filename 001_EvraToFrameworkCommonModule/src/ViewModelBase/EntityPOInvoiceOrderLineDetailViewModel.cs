@@ -2024,5 +2024,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         #endregion Cleanup
+        partial void OnQuantityInvoicedChanged();
+        partial void OnPOAccTypeChanged();
     }
 }

@@ -658,5 +658,12 @@ public partial class EntitySalesInvoiceRequestViewModel : BaseEntityWrapper<Enti
         }
     }
 	
+	partial void OnCurrIdChanging(ref string value);
+	partial void OnCurrIdChanged();
+	partial void OnTotalCurChanged();
+	partial void OnVesselOrderNoChanging(ref string value);
+	partial void OnTransDateChanging(ref DateTime? value);
+	partial void OnTransDateChanged();
+	partial void OnInvoiceDateChanged();
 }
 }

@@ -813,5 +813,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			// list view models.
 			base.Cleanup();
 		}
+		partial void OnEllIdChanged();
 	}
 }

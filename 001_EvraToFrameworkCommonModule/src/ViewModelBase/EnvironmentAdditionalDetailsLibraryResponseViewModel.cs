@@ -402,5 +402,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         #endregion
+        partial void OnEllIdChanged();
     }
 }

@@ -988,5 +988,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             RaisePropertyChanged(() => StartOnlyTime);
             RaisePropertyChanged(() => EndOnlyTime);
         }       
+        partial void OnFromDateChanged();
     }
 }

@@ -858,5 +858,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             if (StartOnlyDateChange != null) StartOnlyDateChange(this, EventArgs.Empty);
         }
         #endregion
+        partial void OnFromDateChanged();
     }
 }

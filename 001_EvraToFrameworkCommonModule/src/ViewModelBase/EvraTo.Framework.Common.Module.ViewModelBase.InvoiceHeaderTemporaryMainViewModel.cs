@@ -875,6 +875,37 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				}
 			}
 		}
+		partial void OnAttributeChanged();
+		partial void OnClientAccountingCompanyIdChanging(ref System.String value);
+		partial void OnClientAccountingCompanyIdChanged();
+		partial void OnClientCompanyIdChanging(ref System.String value);
+		partial void OnClientCompanyIdChanged();
+		partial void OnCurrencyIdChanging(ref System.String value);
+		partial void OnCurrencyIdChanged();
+		partial void OnCustomerAccountingCompanyIdChanging(ref System.String value);
+		partial void OnCustomerAccountingCompanyIdChanged();
+		partial void OnCustomerCompanyIdChanging(ref System.String value);
+		partial void OnCustomerCompanyIdChanged();
+		partial void OnCustomerCompanyNameChanged();
+		partial void OnCustomerReferenceNumberChanged();
+		partial void OnDefaultTaxCodeChanged();
+		partial void OnDepartmentIdChanged();
+		partial void OnInhSrvPeriodFromChanged();
+		partial void OnInhSrvPeriodToChanged();
+		partial void OnInvoiceAddressPreamblePreambleChanged();
+		partial void OnInvoiceDateChanged();
+		partial void OnInvoiceDocumentIdChanged();
+		partial void OnInvoiceNoteNoteChanged();
+		partial void OnInvoiceNumberChanged();
+		partial void OnIssueDateChanged();
+		partial void OnPaymentTermChanged();
+		partial void OnPoNumberChanging(ref System.String value);
+		partial void OnPoNumberChanged();
+		partial void OnSupplierBankIdChanged();
+		partial void OnTaxPointDateChanged();
+		partial void OnTemplateIdChanged();
+		partial void OnTotalAmountChanged();
+		partial void OnVoucherNumberChanged();
 	}
 }
 

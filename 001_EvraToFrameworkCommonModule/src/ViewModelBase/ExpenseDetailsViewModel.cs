@@ -1692,5 +1692,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         #endregion
+        partial void OnActivityIdChanged();
+        partial void OnCategoryIdChanged();
     }
 }

@@ -1245,5 +1245,18 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                    return null;
                });
         }
+        partial void OnSpaRouteChangedChanged();
+        partial void OnReeferCountChanging(ref int? value);
+        partial void OnReeferCountChanged();
+        partial void OnNonReeferCountChanging(ref int? value);
+        partial void OnNonReeferCountChanged();
+        partial void OnTotalNoOfPassengersChanging(ref int? value);
+        partial void OnTotalNoOfPassengersChanged();
+        partial void OnTotalNoOfCrewChanging(ref int? value);
+        partial void OnTotalNoOfCrewChanged();
+        partial void OnNoOfSupernumerariesChanging(ref int? value);
+        partial void OnNoOfSupernumerariesChanged();
+        partial void OnRobSewageGreyWaterChanging(ref decimal? value);
+        partial void OnRobSewageGreyWaterChanged();
     }
 }

@@ -693,5 +693,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // recalculates net book value with the moved amount still included.
             ImpairmentValue = null;
         }
+        partial void OnDepreciationAmountChanged();
+        partial void OnResidualValueChanged();
     }
 }

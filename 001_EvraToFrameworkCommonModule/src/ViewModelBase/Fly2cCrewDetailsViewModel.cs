@@ -711,5 +711,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 value = DateTime.SpecifyKind(value.Value, DateTimeKind.Unspecified);
             }
         }
+        partial void OnTravelDateChanged();
     }
 }

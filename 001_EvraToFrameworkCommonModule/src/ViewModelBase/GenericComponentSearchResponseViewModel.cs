@@ -333,5 +333,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         private string _serviceName;
+        partial void OnComponentCodeChanging(ref string value);
+        partial void OnComponentCodeChanged();
     }
 }

@@ -1100,5 +1100,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             this.IsPermitRequiredChanged = null;
             base.Cleanup();
         }
+        partial void OnPjcIdChanged();
+        partial void OnIsJsaPermitChanged();
     }
 }

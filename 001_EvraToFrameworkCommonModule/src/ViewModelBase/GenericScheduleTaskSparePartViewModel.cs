@@ -293,5 +293,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         }
         #endregion
+        partial void OnQuantityNeededChanged();
+        partial void OnIsRenewSparesChanged();
     }
 }

@@ -3189,5 +3189,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		}
 
 		#endregion
+		partial void OnManHoursAndCostValueChanged();
 	}
 }

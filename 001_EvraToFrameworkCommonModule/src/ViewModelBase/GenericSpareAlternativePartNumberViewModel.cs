@@ -154,5 +154,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // Returning an empty string means the value is valid.
             AddPropertyValidation(() => this.ApnValue, () => string.IsNullOrWhiteSpace(ApnValue) ? "Alternative part value cannot be blank." : string.Empty);
         }
+        partial void OnMlaIdChanged();
     }
 }

@@ -894,4 +894,11 @@ public partial class GenericSpareDetailsViewModel : BaseEntityWrapper<GenericSpa
         // The base cleanup runs last, after this class has released its own references.
         base.Cleanup();
     }
+    partial void OnMakerReferenceNumberChanged();
+    partial void OnDrawingPositionChanged();
+    partial void OnPlateSheetNumberChanged();
+    partial void OnIsCertificateRequiredChanged();
+    partial void OnIsDangerousGoodsChanged();
+    partial void OnMeasurementUnitChanged();
+    partial void OnIsCriticalChanged();
 }

@@ -703,5 +703,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             _viewSpareCommand = null;
             base.Cleanup();
         }
+        partial void OnIsConsumableChanged();
     }
 }

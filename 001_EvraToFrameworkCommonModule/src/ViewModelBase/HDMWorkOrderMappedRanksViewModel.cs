@@ -135,5 +135,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+        partial void OnManHoursChanged();
     }
 }

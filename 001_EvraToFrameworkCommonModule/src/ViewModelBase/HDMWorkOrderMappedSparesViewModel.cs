@@ -460,5 +460,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 OnReorder();
             }
         }
+        partial void OnRemarkChanged();
+        partial void OnReorderQuantityChanged();
     }
 }

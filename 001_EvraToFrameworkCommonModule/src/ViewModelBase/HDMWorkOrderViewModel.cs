@@ -3019,5 +3019,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+        partial void OnIsCriticalChanged();
+        partial void OnLastCompleteDateChanged();
+        partial void OnLastRunningHoursChanged();
+        partial void OnLastRevolutionChanged();
+        partial void OnLastEventChanged();
     }
 }

@@ -950,5 +950,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             var start = StartAsync();
         }
         #endregion
+        partial void OnCrewNotFoundChanged();
     }
 }

@@ -621,5 +621,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         #endregion
+        partial void OnPlanningCommentsChanged();
+        partial void OnJobCommentsChanged();
+        partial void OnTrainingCommentsChanged();
+        partial void OnSupervisionLevelChanged();
     }
 }

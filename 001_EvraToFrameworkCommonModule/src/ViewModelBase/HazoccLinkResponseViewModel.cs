@@ -671,5 +671,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         #endregion
+        partial void OnAssociationRelatedIdChanging(ref string value);
+        partial void OnAssociationRelatedIdChanged();
     }
 }

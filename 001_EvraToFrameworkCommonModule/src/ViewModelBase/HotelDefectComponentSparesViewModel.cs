@@ -1011,5 +1011,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         #endregion
+        partial void OnReorderQuantityChanged();
+        partial void OnRemarkChanged();
+        partial void OnQuantityUsedChanged();
     }
 }

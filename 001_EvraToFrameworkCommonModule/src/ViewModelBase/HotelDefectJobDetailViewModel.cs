@@ -454,5 +454,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 ExternalChanges();
             }
         }
+        partial void OnIsJobCriticalChanged();
+        partial void OnIsHSEAssessmentRequiredChanged();
+        partial void OnIsOfficeApprovalRequiredChanged();
+        partial void OnIsHODApprovalRequiredChanged();
     }
 }

@@ -707,5 +707,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {            
             return await VMService.DataService.VesselHDMService.ReportHotelDefectWorkOrder(Entity, true, token);
         }
+        partial void OnWorkDoneDateChanged();
+        partial void OnDueDateChanged();
+        partial void OnNewDueDateChanged();
+        partial void OnRemarkChanged();
+        partial void OnFixTypeIdChanged();
     }
 }

@@ -268,5 +268,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             if (!string.IsNullOrWhiteSpace(CrewLastName) && !string.IsNullOrWhiteSpace(CrewFirstName)) { CrewName = CrewName + " "; }
             if (!string.IsNullOrWhiteSpace(CrewFirstName)) { CrewName = CrewName + CrewFirstName; }
         }
+        partial void OnManHoursChanged();
     }
 }

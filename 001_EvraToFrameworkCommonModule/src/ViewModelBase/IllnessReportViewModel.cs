@@ -1150,5 +1150,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             base.Cleanup();
         }
+        partial void OnNotInCrewListChanged();
     }
 }

@@ -708,5 +708,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #endregion
 
+        partial void OnPjcIdChanged();
     }
 }

@@ -2298,5 +2298,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             else return string.Empty;
 
         }
+        partial void OnInjPersonSpecsChanged();
     }
 }

@@ -1420,5 +1420,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+        partial void OnClassificationIdChanged();
+        partial void OnDescriptionChanged();
+        partial void OnSeverityIdChanged();
+        partial void OnNotInCrewListChanged();
     }
 }

@@ -3404,5 +3404,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             base.Cleanup();
         }
+        partial void OnReportStatusIdChanging(ref string value);
+        partial void OnShipLocationChanged();
     }
 }

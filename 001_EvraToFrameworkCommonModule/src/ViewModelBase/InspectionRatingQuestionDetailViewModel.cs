@@ -781,5 +781,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             IsAnswerCommentRequired = IsCommentRequired ? DateAnswer != null : IsCommentRequired;
         }
+        partial void OnTextAnswerChanged();
+        partial void OnSclIdChanged();
     }
 }

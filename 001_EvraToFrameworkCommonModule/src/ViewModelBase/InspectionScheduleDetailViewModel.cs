@@ -174,5 +174,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+        partial void OnScheduleDateChanged();
     }
 }

@@ -420,5 +420,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         #endregion
+        partial void OnIsPerformanceIndexApplicableChanged();
+        partial void OnIsRiskRatingApplicableChanged();
     }
 }

@@ -168,5 +168,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             _isAttributeEnabled = isEnabled;
             RaisePropertyChanged(() => IsAttributeEnabled);
         }
+        partial void OnSecIdChanging(ref string value);
+        partial void OnSecIdChanged();
+        partial void OnSdlIdChanging(ref string value);
+        partial void OnSdlIdChanged();
+        partial void OnIalIdTypeChanging(ref string value);
+        partial void OnIalIdTypeChanged();
+        partial void OnSectionAttributeChanging(ref string value);
+        partial void OnSectionAttributeChanged();
+        partial void OnIsCheckedChanging(ref bool value);
+        partial void OnIsDeletedChanging(ref bool value);
+        partial void OnIsDeletedChanged();
     }
 }

@@ -972,5 +972,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             base.Cleanup();
         }
+        partial void OnIsRequiredNextDueDateChanged();
+        partial void OnIsLocationRequiredChanging(ref bool? value);
+        partial void OnIsLocationRequiredChanged();
     }
 }

@@ -367,5 +367,26 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // current culture, so 12.5 shows as "12,5" under a comma-decimal culture.
             SelectedValue = ItrValue.HasValue ? Convert.ToString(ItrValue) : null;
         }
+        partial void OnItrIdChanging(ref string value);
+        partial void OnItrIdChanged();
+        partial void OnVgtIdChanging(ref string value);
+        partial void OnVgtIdChanged();
+        partial void OnVtyIdChanging(ref string value);
+        partial void OnVtyIdChanged();
+        partial void OnVrpIdChanging(ref string value);
+        partial void OnVrpIdChanged();
+        partial void OnIalIdRestrictionTypeChanging(ref string value);
+        partial void OnIalIdRestrictionTypeChanged();
+        partial void OnIalIdMathematicalOperatorChanging(ref string value);
+        partial void OnIalIdMathematicalOperatorChanged();
+        partial void OnItrValueChanging(ref decimal? value);
+        partial void OnItrValueBitChanging(ref bool? value);
+        partial void OnItrValueBitChanged();
+        partial void OnItrValueTextChanging(ref string value);
+        partial void OnItrValueTextChanged();
+        partial void OnItrDateChanging(ref DateTime? value);
+        partial void OnItrDateChanged();
+        partial void OnItrDeletedChanging(ref bool value);
+        partial void OnItrDeletedChanged();
     }
 }

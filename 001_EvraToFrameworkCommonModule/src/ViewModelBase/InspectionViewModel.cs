@@ -1699,5 +1699,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             if (OnEndDateChanges != null)
                 this.OnEndDateChanges();
         }
+        partial void OnIsInspectedByShipStaffChanged();
+        partial void OnIsInspectedByOfficeChanged();
+        partial void OnIsInspectedByThirdPartyChanged();
     }
 }

@@ -598,5 +598,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion
 
 
+        partial void OnDateChanged();
     }
 }

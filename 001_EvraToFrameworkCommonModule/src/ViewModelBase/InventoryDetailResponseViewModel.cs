@@ -609,5 +609,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			}
 			base.Cleanup();
 		}
+		partial void OnTotalLocationStockChanged();
 	}
 }

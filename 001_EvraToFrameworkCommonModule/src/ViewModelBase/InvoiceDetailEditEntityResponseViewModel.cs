@@ -1030,5 +1030,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // can go negative when the advance is larger than the amount.
             get => AdvanceAmount != null ? IndAmountCurr - AdvanceAmount : (decimal?)null;
         }
+        partial void OnIndAmountCurrChanging(ref decimal? value);
+        partial void OnIndHasRecoveryLinesChanged();
     }
 }

@@ -1308,5 +1308,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion
 
         #endregion
+        partial void OnIndAmountCurrChanging(ref decimal? value);
+        partial void OnIndHasRecoveryLinesChanged();
     }
 }

@@ -1101,5 +1101,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			RaisePropertyChanged(() => DifferenceAmount);
 		}	
 
+		partial void OnIndAmountCurrChanging(ref decimal? value);
+		partial void OnIndHasRecoveryLinesChanged();
 	}
 }

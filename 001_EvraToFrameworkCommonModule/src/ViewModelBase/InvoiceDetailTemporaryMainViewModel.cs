@@ -1088,5 +1088,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase {
         public bool Equals(InvoiceDetailTemporaryMainViewModel vm) {
             return object.Equals(vm.Rowguid, this.Rowguid);
         }
+        partial void OnAccountIdChanged();
+        partial void OnAmountChanged();
+        partial void OnAttributeChanged();
+        partial void OnCurrencyIdChanging(ref string value);
+        partial void OnCurrencyIdChanged();
+        partial void OnDateChanged();
+        partial void OnDiscountAmountChanged();
+        partial void OnDiscountPercentageChanged();
+        partial void OnItemDescriptionChanged();
+        partial void OnItemReferenceChanged();
+        partial void OnMultipliedByChanging(ref System.Nullable<decimal> value);
+        partial void OnMultipliedByChanged();
+        partial void OnQuantityChanged();
+        partial void OnRateChanged();
+        partial void OnTaxAmountChanged();
+        partial void OnTaxCodeChanged();
+        partial void OnUnitOfMeasureChanged();
     }
 }

@@ -1069,6 +1069,18 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // they mark the record as changed depends on isStartMarkingDirty.
             OnInitialised();
         }
+        partial void OnCoyIdChanging(ref string value);
+        partial void OnCoyIdChanged();
+        partial void OnCmpIdChanging(ref string value);
+        partial void OnCmpIdChanged();
+        partial void OnInhDateSupInvChanging(ref global::System.Nullable<System.DateTime> value);
+        partial void OnInhDateSupInvChanged();
+        partial void OnInhDateSupPayChanging(ref global::System.Nullable<System.DateTime> value);
+        partial void OnInhDateSupPayChanged();
+        partial void OnCurIdChanging(ref string value);
+        partial void OnCurIdChanged();
+        partial void OnInhTotalCurrChanging(ref global::System.Nullable<decimal> value);
+        partial void OnInhTotalCurrChanged();
     }
     #pragma warning restore 0169, 0649, 1591
 }

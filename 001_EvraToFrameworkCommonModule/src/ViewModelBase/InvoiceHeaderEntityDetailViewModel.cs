@@ -1850,5 +1850,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			string _value = value.CoyId;
 			this.BeforeCoyIdChanging(ref _value);
 		}
+		partial void OnCmpIdChanging(ref string value);
+		partial void OnCmpIdChanged();
+		partial void OnCoyIdChanging(ref string value);
+		partial void OnCoyIdChanged();
+		partial void OnCurIdChanging(ref string value);
+		partial void OnCurIdChanged();
+		partial void OnInhDateSupInvChanging(ref DateTime? value);
+		partial void OnInhDateSupPayChanging(ref DateTime? value);
+		partial void OnInhTotalCurrChanging(ref decimal? value);
+		partial void OnInhTotalCurrChanged();
+		partial void OnAcccompanyChanged();
 	}
 }

@@ -225,5 +225,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion        
+        partial void OnAttributeChanged();
+        partial void OnBeginDateChanged();
+        partial void OnCoyIdChanged();
+        partial void OnEndDateChanged();
+        partial void OnScheduleNameChanged();
     }
 }

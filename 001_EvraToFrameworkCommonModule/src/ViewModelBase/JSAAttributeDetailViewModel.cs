@@ -614,6 +614,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         #endregion
+        partial void OnJslIdChanged();
     }
 }
 

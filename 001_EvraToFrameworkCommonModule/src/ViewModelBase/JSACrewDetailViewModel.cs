@@ -667,5 +667,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             AddPropertyValidation(() => AcknowledgedOn,
                        () => !HasMeetingAttended.GetValueOrDefault() || AcknowledgedOn != null ? null : "Acknowledgement Date is mandatory.");
         }
+        partial void OnOtherIdentityNoChanged();
+        partial void OnOtherCrewNameChanged();
+        partial void OnOtherPositionChanged();
+        partial void OnOtherCompanyChanged();
     }
 }

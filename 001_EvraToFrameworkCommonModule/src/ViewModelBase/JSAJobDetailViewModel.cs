@@ -1288,5 +1288,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         #endregion
+        partial void OnCrewIdChanged();
+        partial void OnCrwIdTpChanged();
+        partial void OnWorkAuthorityCrewIdChanged();
+        partial void OnWorkAuthorityCrewTempIdChanged();
     }
 }

@@ -872,5 +872,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion Public Properties
 
 
+        partial void OnResponsibleDepartmentIdChanged();
     }
 }

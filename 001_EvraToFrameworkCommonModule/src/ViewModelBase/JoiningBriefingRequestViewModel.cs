@@ -871,5 +871,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         #endregion
+        partial void OnBrefingByRankIdChanged();
     }
 }

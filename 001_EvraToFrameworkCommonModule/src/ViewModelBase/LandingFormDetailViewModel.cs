@@ -928,5 +928,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 OnLandingPortAndCompanyDetailsChanged();
         }
         #endregion
+        partial void OnForwardingAgentCmpIdChanged();
+        partial void OnReceivedDateChanged();
+        partial void OnSupplierAgentCmpIdChanged();
     }
 }

@@ -645,5 +645,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             base.Cleanup();
         }
+        partial void OnReceivedQtyChanged();
     }
 }

@@ -712,5 +712,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             RaiseExternalChanges();
         }
         #endregion
+        partial void OnSelectedJSAChanged();
+        partial void OnSelectedWorkOrderChanged();
+        partial void OnSelectedRequisitionChanged();
+        partial void OnSelectedDefectChanged();
+        partial void OnSelectedPermitChanged();
     }
 }

@@ -713,5 +713,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+        partial void OnIsJsaPermitChanged();
     }
 }

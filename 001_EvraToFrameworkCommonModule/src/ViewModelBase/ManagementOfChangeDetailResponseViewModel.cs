@@ -325,5 +325,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             CloseAndNavigateToInvolvement = null;
             base.Cleanup();
         }
+        partial void OnObjectOfChangeChanged();
     }
 }

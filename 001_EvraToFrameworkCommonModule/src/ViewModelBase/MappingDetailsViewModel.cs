@@ -166,5 +166,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion
 
         System.Action<MappingDetails> _onChangedAction;
+        partial void OnHasPermissionChanged();
     }
 }

@@ -343,5 +343,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase {
 
         #endregion
 
+        partial void OnImdIdChanged();
     }
 }

@@ -2520,5 +2520,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         #endregion       
+        partial void OnDistGoChanged();
+        partial void OnSpaRouteChangedChanged();
+        partial void OnSpeedChanged();
+        partial void OnSteamDChanged();
     }
 }

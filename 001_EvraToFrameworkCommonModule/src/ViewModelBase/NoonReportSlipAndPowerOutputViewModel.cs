@@ -763,5 +763,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             GetTotalMEConsumption = null;
             base.Cleanup();
         }
+        partial void OnCounterRolloverAtChanged();
+        partial void OnMainEngineLoadChanged();
+        partial void OnPowerOutputMeChanged();
+        partial void OnTotRevChanged();
+        partial void OnTotRev1Changed();
+        partial void OnTotRev2Changed();
     }
 }

@@ -259,5 +259,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 SpaDraftMeanD = 0;
             }
         }
+        partial void OnSpaDraftMidDChanged();
+        partial void OnSpaDrftAftDChanged();
+        partial void OnSpaDrftFwdDChanged();
     }
 }

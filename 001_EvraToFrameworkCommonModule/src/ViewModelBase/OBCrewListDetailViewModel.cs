@@ -2419,5 +2419,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
 		#endregion
 
+		partial void OnRankIdChanged();
+		partial void OnCrewFirstNameChanged();
+		partial void OnCrewMiddleNameChanged();
+		partial void OnCrewLastNameChanged();
+		partial void OnPcnNumberChanged();
+		partial void OnDateOfBirthChanged();
+		partial void OnEmailAddressChanged();
 	}
 }

@@ -782,5 +782,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             _isUnsafeActOrCondition = (!string.IsNullOrWhiteSpace(ReportTypeId) && ReportTypeId == EnumsHelper.GetKeyValue(HazOccTypeCodes.UnsafeActOrCondition));
             CreateValidation();
         }
+        partial void OnObservationDateTimeChanged();
     }
 }

@@ -1258,5 +1258,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             base.Cleanup();
         }
+        partial void OnNextDueDateChanged();
+        partial void OnReviewedByCrewIdChanged();
+        partial void OnReviewedByNameChanged();
+        partial void OnReviewNotesChanged();
+        partial void OnReviewDateChanged();
     }
 }

@@ -495,5 +495,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
 
 
+        partial void OnSelectedJSAChanged();
+        partial void OnSelectedWorkOrderChanged();
+        partial void OnSelectedRequisitionChanged();
+        partial void OnSelectedDefectChanged();
+        partial void OnSelectedPermitChanged();
     }
 }

@@ -728,5 +728,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             ExternalChanges = null;
             base.Cleanup();
         }
+        partial void OnMtpIdChanged();
+        partial void OnVesIdChanged();
+        partial void OnMtdIdChanged();
+        partial void OnMoaIdChanged();
+        partial void OnPermitTypeChanged();
+        partial void OnPermitNumberChanged();
+        partial void OnPermitDescriptionChanged();
+        partial void OnRequestDateChanged();
+        partial void OnValidFromDateChanged();
+        partial void OnValidToDateChanged();
+        partial void OnIsDeletedChanged();
     }
 }

@@ -758,5 +758,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // references.
             base.Cleanup();
         }
+        partial void OnObjectOfChangeChanged();
     }
 }

@@ -171,5 +171,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             _saveNotesCommand?.RaiseCanExecuteChanged();
         }
+        partial void OnNotesChanged();
     }
 }

@@ -776,5 +776,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #endregion
 
+        partial void OnIsApproverChanged();
+        partial void OnIsAppraiserChanged();
+        partial void OnIsSignOffChanged();
+        partial void OnIsWKRApproverChanged();
+        partial void OnIsWKRDataAdminChanged();
     }
 }

@@ -437,5 +437,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
 			return null;
 		}
+		partial void OnFreightBalanceChanged();
+		partial void OnGoodsServiceBalanceChanged();
+		partial void OnPackagingBalanceChanged();
 	}
 }

@@ -375,5 +375,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
 			base.Cleanup();
 			}
+			partial void OnOtdHouseAwbChanged();
+			partial void OnOtdMasterAwbChanged();
+			partial void OnOtdNotesChanged();
+			partial void OnOtdPiecesChanged();
+			partial void OnTmdIdChanged();
 		}
 }

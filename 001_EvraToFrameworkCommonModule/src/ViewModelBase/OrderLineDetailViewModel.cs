@@ -1286,5 +1286,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         #endregion
+        partial void OnOperationImpactNameChanging(ref string value);
+        partial void OnOperationImpactNameChanged();
+        partial void OnOperationImpactDescChanging(ref string value);
+        partial void OnOperationImpactDescChanged();
     }
 }

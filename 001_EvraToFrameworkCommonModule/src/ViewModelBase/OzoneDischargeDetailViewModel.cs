@@ -973,5 +973,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+        partial void OnOnboardDateChanged();
     }
 }

@@ -222,5 +222,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+        partial void OnFromDateChanged();
     }
 }

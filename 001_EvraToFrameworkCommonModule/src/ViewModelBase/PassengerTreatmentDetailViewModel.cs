@@ -390,5 +390,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         #endregion Methods
+        partial void OnInjuryDetailChanged();
+        partial void OnInjuryTreatmentChanged();
+        partial void OnDisembarkedDateChanged();
+        partial void OnSentToShoreDoctorChanged();
+        partial void OnDoctorNameAndAddressChanged();
+        partial void OnRemarksChanged();
+        partial void OnIncapacityStartDateChanged();
+        partial void OnIncapacityReturnDateChanged();
     }
 }

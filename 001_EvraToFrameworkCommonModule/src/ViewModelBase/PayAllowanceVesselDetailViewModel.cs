@@ -409,6 +409,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #endregion Events
 
+        partial void OnAlhIdChanged();
+        partial void OnUseDefaultRankChanged();
     }
 
 }

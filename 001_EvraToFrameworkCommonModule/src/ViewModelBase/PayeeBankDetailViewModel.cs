@@ -1196,5 +1196,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
          
         #endregion
+        partial void OnSettledAmountChanging(ref decimal? value);
+        partial void OnSettledAmountChanged();
+        partial void OnBankChargesChanging(ref decimal? value);
+        partial void OnBankChargesChanged();
+        partial void OnSettlementDateChanged();
     }
 }

@@ -998,5 +998,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             base.Cleanup();
         }
+        partial void OnTitleChanged();
+        partial void OnDescriptionChanged();
+        partial void OnIsActiveChanged();
+        partial void OnPatIsHighAlertChanged();
     }
 }

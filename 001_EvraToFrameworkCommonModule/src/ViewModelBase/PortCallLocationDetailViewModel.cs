@@ -924,6 +924,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         #endregion
+        partial void OnPosDate1Changing(ref DateTime? value);
+        partial void OnPosDate2Changing(ref DateTime? value);
+        partial void OnPosDate3Changing(ref DateTime? value);
+        partial void OnPosDate4Changing(ref DateTime? value);
     }
 
 }

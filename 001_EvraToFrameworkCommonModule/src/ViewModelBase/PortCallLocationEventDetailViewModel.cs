@@ -801,5 +801,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         #endregion
+        partial void OnDelayDurationChanging(ref decimal? value);
+        partial void OnDelayDurationChanged();
     }
 }

@@ -170,5 +170,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // is raised only if Daily really differs.
             Daily = dlyInOut;
         }
+        partial void OnTotalChanged();
     }
 }

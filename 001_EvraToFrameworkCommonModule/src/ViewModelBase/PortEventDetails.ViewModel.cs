@@ -2375,6 +2375,20 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         #endregion
+        partial void OnForwardDraftChanged();
+        partial void OnMidDraftChanged();
+        partial void OnAftDraftChanged();
+        partial void OnSpeedOverGroundChanged();
+        partial void OnLastRobEventDateChanging(ref DateTime? value);
+        partial void OnLastRobEventDateChanged();
+        partial void OnReeferCountChanging(ref int? value);
+        partial void OnReeferCountChanged();
+        partial void OnNonReeferCountChanging(ref int? value);
+        partial void OnNonReeferCountChanged();
+        partial void OnNoOfSupernumerariesChanging(ref int? value);
+        partial void OnNoOfSupernumerariesChanged();
+        partial void OnDelayDurationChanging(ref decimal? value);
+        partial void OnDelayDurationChanged();
     }
 
 }

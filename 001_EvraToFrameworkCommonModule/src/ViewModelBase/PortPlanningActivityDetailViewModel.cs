@@ -1391,5 +1391,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// Raised when a comment is edited. Cleanup sets it to null.
         /// </summary>
         public System.Action ExternalChanges;
+        partial void OnStatusIdChanged();
     }
 }

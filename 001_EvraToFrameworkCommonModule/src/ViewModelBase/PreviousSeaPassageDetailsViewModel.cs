@@ -1040,5 +1040,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			}
 		}
 		#endregion
+		partial void OnRobSewageGreyWaterChanging(ref Nullable<Decimal> value);
+		partial void OnRobSewageGreyWaterChanged();
+		partial void OnSewageCapacityGreyWaterChanging(ref Nullable<Single> value);
+		partial void OnSewageCapacityGreyWaterChanged();
 	}
 }

@@ -570,5 +570,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 });
             }            
         }
+        partial void OnEndDateChanged();
     }
 }

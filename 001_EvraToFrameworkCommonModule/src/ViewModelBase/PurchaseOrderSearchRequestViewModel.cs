@@ -364,6 +364,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 return stringBuilder;
             });
         }
+        partial void OnCoyIdChanged();
+        partial void OnOrderNumberChanged();
+        partial void OnOrderTitleChanged();
+        partial void OnAccountCodeIdChanged();
+        partial void OnOrderStageChanged();
+        partial void OnOrderTypeChanged();
+        partial void OnToOrderDateChanged();
+        partial void OnVesselIdChanged();
+        partial void OnSupplierIdChanged();
     }
 
 

@@ -593,5 +593,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion
 
 
+        partial void OnVlkIdSourceChanging(ref string value);
+        partial void OnVlkIdSourceChanged();
     }
 }

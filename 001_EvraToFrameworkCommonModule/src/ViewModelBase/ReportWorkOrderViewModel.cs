@@ -3863,5 +3863,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             base.Cleanup();
         }
+        partial void OnCounterReadingChanged();
+        partial void OnWorkDoneDateChanged();
     }
 }

@@ -835,5 +835,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             _viewJobHistoryCommand = null;
             base.Cleanup();
         }
+        partial void OnRequestedOnChanging(ref DateTime? value);
+        partial void OnRequestedOnChanged();
+        partial void OnRequestedIntervalChanging(ref int? value);
+        partial void OnRequestedIntervalChanged();
+        partial void OnNewIntervalChanging(ref int? value);
+        partial void OnNewIntervalChanged();
+        partial void OnApprovedOnChanging(ref DateTime? value);
+        partial void OnApprovedOnChanged();
+        partial void OnExtendedByChanging(ref int? value);
+        partial void OnExtendedByChanged();
+        partial void OnApprovedExtendedByChanging(ref int? value);
+        partial void OnApprovedExtendedByChanged();
     }
 }

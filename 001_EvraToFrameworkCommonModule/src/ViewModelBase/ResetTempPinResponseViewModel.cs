@@ -61,5 +61,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private string _crewRank;
         private string _departmentName;
         private string _pcnNumber;
+        partial void OnUserPinIdChanging(ref string value);
+        partial void OnUserPinIdChanged();
+        partial void OnTempPinChanging(ref string value);
+        partial void OnTempPinChanged();
     }
 }

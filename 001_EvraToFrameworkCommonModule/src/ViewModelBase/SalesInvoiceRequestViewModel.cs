@@ -344,5 +344,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+        partial void OnFromInvoiceDateChanged();
+        partial void OnToInvoiceDateChanged();
     }
 }

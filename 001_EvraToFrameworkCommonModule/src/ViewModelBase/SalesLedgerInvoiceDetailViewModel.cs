@@ -852,5 +852,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
             BeforeReceivedAmountChanging(ref value);
         }
+        partial void OnReceivedAmountChanged();
     }
 }

@@ -1209,5 +1209,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
             base.Cleanup();
         }
+        partial void OnFromChanged();
+        partial void OnToChanged();
+        partial void OnApprovedHrsChanging(ref Nullable<decimal> value);
+        partial void OnApprovedHrsChanged();
     }
 }

@@ -790,5 +790,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 VMService.ModuleNavigationService.PlannedMaintenance.NavigateAddOrEditSpares(NavigationContext, UserMenuItem, VesselInventoryId, (string)null, null, true);
             }
         }
+        partial void OnQuantityUsedChanged();
+        partial void OnReorderQuantityChanged();
+        partial void OnIsRenewSparesChanged();
     }
 }

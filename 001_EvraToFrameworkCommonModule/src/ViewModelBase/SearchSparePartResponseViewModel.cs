@@ -601,6 +601,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         #endregion
+        partial void OnRequestedQuantityChanged();
     }
     #endregion
 }

@@ -1579,5 +1579,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion Private Methods
+        partial void OnFromDateChanged();
     }
 }

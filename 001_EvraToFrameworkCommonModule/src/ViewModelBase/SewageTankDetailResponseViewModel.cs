@@ -372,5 +372,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             FinalQuantity = Math.Round(FinalQuantity.Value, 2);
         }
 
+        partial void OnInitialQuantityChanged();
     }
 }

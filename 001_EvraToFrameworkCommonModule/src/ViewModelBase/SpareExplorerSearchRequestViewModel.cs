@@ -202,5 +202,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         #endregion
+        partial void OnPartTypeIdChanged();
     }
 }

@@ -158,5 +158,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+        partial void OnIdChanging(ref string value);
+        partial void OnIdChanged();
+        partial void OnStatisticChanging(ref string value);
+        partial void OnStatisticChanged();
+        partial void OnCountChanging(ref int value);
+        partial void OnCountChanged();
     }
 }

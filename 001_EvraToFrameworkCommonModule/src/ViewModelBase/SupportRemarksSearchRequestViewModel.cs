@@ -166,5 +166,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        partial void OnFromDateChanged();
     }
 }

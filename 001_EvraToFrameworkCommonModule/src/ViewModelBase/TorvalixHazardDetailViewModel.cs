@@ -1631,5 +1631,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			base.Cleanup();
 		}
 		#endregion
+		partial void OnInitialRiskCountChanged();
 	}
 }

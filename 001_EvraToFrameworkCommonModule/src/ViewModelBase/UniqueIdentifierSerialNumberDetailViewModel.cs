@@ -710,5 +710,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         #endregion
+        partial void OnInitialROBChanged();
+        partial void OnRechargeRepairROBChanged();
     }
 }

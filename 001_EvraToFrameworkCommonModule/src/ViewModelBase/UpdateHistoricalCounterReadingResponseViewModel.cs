@@ -354,5 +354,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
             base.Cleanup();
         }
+        partial void OnMeterReadingChanged();
     }
 }

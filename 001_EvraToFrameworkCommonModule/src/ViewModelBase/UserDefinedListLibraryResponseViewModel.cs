@@ -695,5 +695,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion Cleanup
+        partial void OnIsAttachmentRequiredChanged();
+        partial void OnIsCommentRequiredChanged();
     }
 }

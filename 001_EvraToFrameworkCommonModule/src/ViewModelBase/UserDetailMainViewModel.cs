@@ -553,5 +553,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 return null;
             });
         }
+        partial void OnFirstNameChanged();
+        partial void OnLastNameChanged();
     }
 }

@@ -232,5 +232,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public Action<UserRoleDetail> _onChangedAction;
 
         private bool _isAlreadyMapped;
+        partial void OnHasPermissionChanged();
     }
 }

@@ -745,5 +745,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #endregion
 
+        partial void OnCurrencyIdChanged();
+        partial void OnDiscountAmountChanged();
+        partial void OnDiscountPercentageChanged();
+        partial void OnLineItemRateChanged();
+        partial void OnLineItemTotalChanged();
+        partial void OnTaxAmountChanged();
+        partial void OnTaxCodeChanged();
     }
 }

@@ -478,5 +478,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // comparer keep comparing by reference.
             return Equals(vm.InvId, InvId);
         }
+        partial void OnAttributeChanged();
+        partial void OnCurrencyIdChanged();
     }
 }

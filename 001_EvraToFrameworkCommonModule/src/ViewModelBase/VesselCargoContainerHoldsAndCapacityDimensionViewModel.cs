@@ -533,5 +533,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             RaiseExternalCommandChanges?.Invoke();
             base.RaiseCommandChanges();
         }
+        partial void OnBaleChanged();
+        partial void OnGrainChanged();
     }
 }

@@ -358,5 +358,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             base.Cleanup();
         }
+        partial void OnSafeWorkingLoadChanged();
     }
 }

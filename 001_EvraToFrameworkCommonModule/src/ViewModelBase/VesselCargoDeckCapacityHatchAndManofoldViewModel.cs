@@ -296,5 +296,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
 
+        partial void OnDistanceFromMidshiftChanged();
+        partial void OnHeightOfDeckChanged();
     }
 }

@@ -155,5 +155,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     }
             }
         }
+        partial void OnContain20Changing(ref int? value);
+        partial void OnContain20Changed();
+        partial void OnContain40Changing(ref int? value);
+        partial void OnContain40Changed();
+        partial void OnContain45Changing(ref int? value);
+        partial void OnContain45Changed();
+        partial void OnReeferPlugsChanging(ref int? value);
+        partial void OnReeferPlugsChanged();
+        partial void OnIsDeletedChanging(ref bool? value);
+        partial void OnIsDeletedChanged();
     }
 }

@@ -274,5 +274,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         #endregion
+        partial void OnVtaPropulsionChanged();
     }
 }

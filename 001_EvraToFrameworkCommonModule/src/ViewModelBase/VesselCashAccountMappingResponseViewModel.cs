@@ -207,5 +207,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         #endregion Private Methods
+        partial void OnTransactionTypeChanged();
     }
 }

@@ -920,5 +920,44 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion  
+        partial void OnRowguidChanging(ref System.Guid value);
+        partial void OnRowguidChanged();
+        partial void OnVcsAlcoholProhibitedChanging(ref Nullable<byte> value);
+        partial void OnVcsAlcoholProhibitedChanged();
+        partial void OnVcsDailyFuelConsumpChanging(ref Nullable<int> value);
+        partial void OnVcsElectricalLoadChanging(ref Nullable<int> value);
+        partial void OnVcsElectricalLoadChanged();
+        partial void OnVcsIncineratorChanging(ref Nullable<decimal> value);
+        partial void OnVcsMcrChanging(ref Nullable<int> value);
+        partial void OnVcsMcrChanged();
+        partial void OnVcsMcrrevolutionChanging(ref Nullable<int> value);
+        partial void OnVcsMcrrevolutionChanged();
+        partial void OnVcsMepowerChanging(ref Nullable<int> value);
+        partial void OnVcsMepowerChanged();
+        partial void OnVcsNcrChanging(ref Nullable<int> value);
+        partial void OnVcsNcrChanged();
+        partial void OnVcsNcrrevolutionChanging(ref Nullable<int> value);
+        partial void OnVcsNcrrevolutionChanged();
+        partial void OnVcsNoOfEnginesChanging(ref Nullable<int> value);
+        partial void OnVcsNoOfEnginesChanged();
+        partial void OnVcsOdmeChanging(ref Nullable<decimal> value);
+        partial void OnVcsOilyWaterSeparatorChanging(ref Nullable<decimal> value);
+        partial void OnVcsRpmChanging(ref Nullable<int> value);
+        partial void OnVcsRpmChanged();
+        partial void OnVcsServiceSpeedChanging(ref Nullable<int> value);
+        partial void OnVcsServiceSpeedChanged();
+        partial void OnVcsUmsfittedChanging(ref Nullable<bool> value);
+        partial void OnVcsUmsfittedChanged();
+        partial void OnVcsUmsworkingChanging(ref Nullable<bool> value);
+        partial void OnVcsUmsworkingChanged();
+        partial void OnVcsUpdatedOnChanging(ref System.DateTime value);
+        partial void OnVcsUpdatedOnChanged();
+        partial void OnVcsNewMcrrevolutionChanging(ref Nullable<decimal> value);
+        partial void OnVcsNewNcrrevolutionChanging(ref Nullable<decimal> value);
+        partial void OnVcsNewElectricalLoadChanging(ref Nullable<decimal> value);
+        partial void OnVcsNewNcrChanging(ref Nullable<decimal> value);
+        partial void OnVcsNewServiceSpeedChanging(ref Nullable<decimal> value);
+        partial void OnVcsNewMcrChanging(ref Nullable<decimal> value);
+        partial void OnVcsNewDailyFuelConsumpChanging(ref Nullable<decimal> value);
     }
 }

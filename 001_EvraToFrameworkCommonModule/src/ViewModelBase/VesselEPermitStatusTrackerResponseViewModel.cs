@@ -588,5 +588,49 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+        partial void OnEphIdChanging(ref string value);
+        partial void OnEphIdChanged();
+        partial void OnVesselIdChanging(ref string value);
+        partial void OnVesselIdChanged();
+        partial void OnEpmIdChanging(ref string value);
+        partial void OnEpmIdChanged();
+        partial void OnMlaIdStatusChanging(ref string value);
+        partial void OnMlaIdStatusChanged();
+        partial void OnStatusNameChanging(ref string value);
+        partial void OnStatusNameChanged();
+        partial void OnUserDisplayNameChanging(ref string value);
+        partial void OnUserDisplayNameChanged();
+        partial void OnRoleChanging(ref string value);
+        partial void OnRoleChanged();
+        partial void OnUpdatedDateChanging(ref DateTime? value);
+        partial void OnUpdatedDateChanged();
+        partial void OnStatusChanging(ref VesEPermitStatus value);
+        partial void OnStatusChanged();
+        partial void OnRoleIdentifierChanging(ref string value);
+        partial void OnRoleIdentifierChanged();
+        partial void OnEalIdChanging(ref string value);
+        partial void OnEalIdChanged();
+        partial void OnEventTypeIdChanging(ref string value);
+        partial void OnEventTypeIdChanged();
+        partial void OnIsReopenedChanging(ref bool value);
+        partial void OnIsReopenedChanged();
+        partial void OnReopenRoleIdChanging(ref string value);
+        partial void OnReopenRoleIdChanged();
+        partial void OnReopenRoleNameChanging(ref string value);
+        partial void OnReopenRoleNameChanged();
+        partial void OnReopenUpdateByChanging(ref string value);
+        partial void OnReopenUpdateByChanged();
+        partial void OnReopenedDateChanging(ref DateTime? value);
+        partial void OnReopenedDateChanged();
+        partial void OnEspIdChanging(ref string value);
+        partial void OnEspIdChanged();
+        partial void OnMlaIdSectionChanging(ref string value);
+        partial void OnMlaIdSectionChanged();
+        partial void OnSectionNameChanging(ref string value);
+        partial void OnSectionNameChanged();
+        partial void OnIsCompletedChanging(ref bool value);
+        partial void OnIsCompletedChanged();
+        partial void OnEsdIdChanging(ref string value);
+        partial void OnEsdIdChanged();
     }
 }

@@ -95,5 +95,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             return KPI.GoodPoints;
         }
         #endregion
+        partial void OnCogChanging(ref float value);
+        partial void OnCogChanged();
+        partial void OnSogChanging(ref float value);
+        partial void OnSogChanged();
     }
 }

@@ -866,5 +866,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
             return result;
         }
+        partial void OnAfterShiftDraftChanged();
+        partial void OnEndLatitudeDegreesChanged();
+        partial void OnEndLatitudeMinutesChanged();
+        partial void OnEndLongitudeDegreesChanged();
+        partial void OnEndLongitudeMinutesChanged();
+        partial void OnForwardDraftChanged();
+        partial void OnSpeedOverGroundChanged();
+        partial void OnStartLatitudeDegreesChanged();
+        partial void OnStartLatitudeMinutesChanged();
+        partial void OnStartLongitudeDegreesChanged();
+        partial void OnStartLongitudeMinutesChanged();
+        partial void OnTrueWindDirectionChanged();
+        partial void OnWindDirectionChanged();
+        partial void OnWindSpeedChanged();
     }
 }

@@ -666,5 +666,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private CrewPoolDetailsAPI _selectedRecruitmentCell;
 
         #endregion
+        partial void OnRuleTypeChanged();
+        partial void OnApprovedByChanged();
     }
 }

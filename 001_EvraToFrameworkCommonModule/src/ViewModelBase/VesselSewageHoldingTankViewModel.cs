@@ -222,5 +222,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         return (this.SpecificGravity < 0.001M) || (this.SpecificGravity > 5.00M) ? string.Format("Density should be between {0} and {1}.", "0.001", "5.000") : string.Empty;
                     });
         }
+        partial void OnSpecificGravityChanged();
     }
 }

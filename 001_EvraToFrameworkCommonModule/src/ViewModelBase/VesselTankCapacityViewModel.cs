@@ -438,5 +438,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+        partial void OnSewageGreyWaterChanging(ref float? value);
+        partial void OnSewageGreyWaterChanged();
     }
 }

@@ -760,5 +760,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     return null;
             });
         }
+        partial void OnUsrForenameChanged();
+        partial void OnUsrSurnameChanged();
     }
 }

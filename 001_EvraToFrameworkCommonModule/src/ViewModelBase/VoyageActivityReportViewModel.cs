@@ -1573,5 +1573,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
             base.Cleanup();
         }
+        partial void OnPosDate1Changing(ref DateTime? value);
+        partial void OnPosDate1Changed();
+        partial void OnPosDate2Changing(ref DateTime? value);
+        partial void OnPosDate2Changed();
+        partial void OnPosDate3Changing(ref DateTime? value);
+        partial void OnPosDate3Changed();
+        partial void OnPosDate4Changing(ref DateTime? value);
+        partial void OnPosDate4Changed();
     }
 }

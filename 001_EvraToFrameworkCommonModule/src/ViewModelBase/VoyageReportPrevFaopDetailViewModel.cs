@@ -1035,5 +1035,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+        partial void OnRobSewageGreyWaterChanging(ref float? value);
+        partial void OnRobSewageGreyWaterChanged();
+        partial void OnSewageCapacityGreyWaterChanging(ref float? value);
+        partial void OnSewageCapacityGreyWaterChanged();
     }
 }

@@ -265,5 +265,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         #endregion
+        partial void OnPreviousChanged();
+        partial void OnTotalChanged();
     }
 }

@@ -1093,5 +1093,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             ValidateDescription = null;
             base.Cleanup();
         }
+        partial void OnStartDateChanged();
     }
 }

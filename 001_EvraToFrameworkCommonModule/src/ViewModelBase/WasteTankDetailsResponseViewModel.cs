@@ -532,5 +532,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 OnInitialiQuantityValueChanged();
             }
         }
+        partial void OnInitialQtyChanged();
+        partial void OnDischargeQtyChanged();
+        partial void OnFinalQtyChanged();
     }
 }

@@ -113,5 +113,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         #endregion
 
+        partial void OnRoleIdChanging(ref string value);
+        partial void OnRoleIdChanged();
+        partial void OnRoleNameChanging(ref string value);
+        partial void OnRoleNameChanged();
+        partial void OnStatusIdChanging(ref string value);
+        partial void OnStatusIdChanged();
+        partial void OnIsDeletedChanging(ref bool value);
+        partial void OnIsDeletedChanged();
+        partial void OnWfaIdChanging(ref string value);
+        partial void OnWfaIdChanged();
     }
 }

@@ -867,5 +867,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         #endregion
 
+        partial void OnQuantityRequiredChanged();
     }
 }

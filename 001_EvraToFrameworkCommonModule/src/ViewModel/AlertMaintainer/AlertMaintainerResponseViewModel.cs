@@ -549,5 +549,37 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AlertMaintainer
                     return KPI.NONE;
             }
         }
+        partial void OnAldIdChanging(ref string value);
+        partial void OnAldIdChanged();
+        partial void OnTitleChanging(ref string value);
+        partial void OnTitleChanged();
+        partial void OnStartDateChanging(ref DateTime? value);
+        partial void OnStartDateChanged();
+        partial void OnEndDateChanging(ref DateTime? value);
+        partial void OnEndDateChanged();
+        partial void OnReviewDateChanging(ref DateTime? value);
+        partial void OnReviewDateChanged();
+        partial void OnDescriptionChanging(ref string value);
+        partial void OnDescriptionChanged();
+        partial void OnStatusIdChanging(ref string value);
+        partial void OnStatusIdChanged();
+        partial void OnStatusChanging(ref string value);
+        partial void OnStatusChanged();
+        partial void OnPriorityIdChanging(ref string value);
+        partial void OnPriorityIdChanged();
+        partial void OnPriorityChanging(ref string value);
+        partial void OnPriorityChanged();
+        partial void OnIsVesAckRequiredChanging(ref bool? value);
+        partial void OnIsVesAckRequiredChanged();
+        partial void OnMappedPortsChanging(ref int value);
+        partial void OnMappedPortsChanged();
+        partial void OnMappedCountriesChanging(ref int value);
+        partial void OnMappedCountriesChanged();
+        partial void OnCreatedOnChanging(ref DateTime? value);
+        partial void OnCreatedOnChanged();
+        partial void OnCreatedByChanging(ref string value);
+        partial void OnCreatedByChanged();
+        partial void OnReviewCommentChanging(ref string value);
+        partial void OnReviewCommentChanged();
     }
 }

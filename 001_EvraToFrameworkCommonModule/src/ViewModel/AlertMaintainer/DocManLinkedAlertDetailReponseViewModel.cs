@@ -206,5 +206,19 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AlertMaintainer
             // do not update the flag.
             IsActive = this.StatusId == EnumsHelper.GetKeyValue(AlertStatus.Active);
         }
+		partial void OnTitleChanging(ref string value);
+		partial void OnTitleChanged();
+		partial void OnStartDateChanging(ref System.DateTime? value);
+		partial void OnStartDateChanged();
+		partial void OnEndDateChanging(ref System.DateTime? value);
+		partial void OnEndDateChanged();
+		partial void OnPriorityChanging(ref string value);
+		partial void OnPriorityChanged();
+		partial void OnMappedPortsChanging(ref int value);
+		partial void OnMappedPortsChanged();
+		partial void OnMappedCountriesChanging(ref int value);
+		partial void OnMappedCountriesChanged();
+		partial void OnStatusIdChanging(ref string value);
+		partial void OnStatusIdChanged();
 	}
 }

@@ -703,5 +703,48 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AlertMaintainer
 			return result;
 		}
 		#endregion
+		partial void OnMmaIdChanging(ref string value);
+		partial void OnMmaIdChanged();
+		partial void OnAldIdChanging(ref string value);
+		partial void OnAldIdChanged();
+		partial void OnQudIdChanging(ref string value);
+		partial void OnQudIdChanged();
+		partial void OnDescriptionChanging(ref string value);
+		partial void OnDescriptionChanged();
+		partial void OnTypeIdChanging(ref string value);
+		partial void OnTypeIdChanged();
+		partial void OnTypeDescriptionChanging(ref string value);
+		partial void OnTypeDescriptionChanged();
+		partial void OnIsDeletedChanging(ref bool value);
+		partial void OnIsDeletedChanged();
+		partial void OnQalIdChanging(ref string value);
+		partial void OnQalIdChanged();
+		partial void OnParam1Changing(ref string value);
+		partial void OnParam1Changed();
+		partial void OnIsAnswerMandatoryChanging(ref bool value);
+		partial void OnAdditionalDetailChanging(ref QuestionAdditionalDetail value);
+		partial void OnAdditionalDetailChanged();
+		partial void OnMqaIdChanging(ref string value);
+		partial void OnMqaIdChanged();
+		partial void OnVesIdChanging(ref string value);
+		partial void OnVesIdChanged();
+		partial void OnVlkIdSourceChanging(ref string value);
+		partial void OnVlkIdSourceChanged();
+		partial void OnSourceIdChanging(ref string value);
+		partial void OnSourceIdChanged();
+		partial void OnTextAnswerChanging(ref string value);
+		partial void OnTextAnswerChanged();
+		partial void OnNumericAnswerChanging(ref decimal? value);
+		partial void OnNumericAnswerChanged();
+		partial void OnBooleanAnswerChanging(ref bool? value);
+		partial void OnBooleanAnswerChanged();
+		partial void OnDateAnswerChanging(ref DateTime? value);
+		partial void OnDateAnswerChanged();
+		partial void OnCommentChanging(ref string value);
+		partial void OnCommentChanged();
+		partial void OnMqaParam1Changing(ref string value);
+		partial void OnMqaParam1Changed();
+		partial void OnQuestionReferenceNumberChanging(ref string value);
+		partial void OnQuestionReferenceNumberChanged();
 	}
 }

@@ -235,5 +235,23 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AlertMaintainer
             }
         }
         #endregion
+        partial void OnMqlIdChanging(ref string value);
+        partial void OnMqlIdChanged();
+        partial void OnMqaIdChanging(ref string value);
+        partial void OnMqaIdChanged();
+        partial void OnQalIdChanging(ref string value);
+        partial void OnQalIdChanged();
+        partial void OnQalIdParentChanging(ref string value);
+        partial void OnQalIdParentChanged();
+        partial void OnListNameChanging(ref string value);
+        partial void OnListNameChanged();
+        partial void OnDescriptionChanging(ref string value);
+        partial void OnDescriptionChanged();
+        partial void OnSequenceChanging(ref int? value);
+        partial void OnSequenceChanged();
+        partial void OnIsDeletedChanging(ref bool value);
+        partial void OnIsDeletedChanged();
+        partial void OnParam1Changing(ref string value);
+        partial void OnParam1Changed();
     }
 }

@@ -404,5 +404,27 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AppraisalMaintainer
             // been released.
             base.Cleanup();
         }
+        partial void OnActIdChanging(ref string value);
+        partial void OnActIdChanged();
+        partial void OnNameChanging(ref string value);
+        partial void OnNameChanged();
+        partial void OnAfmIdChanging(ref string value);
+        partial void OnAfmIdChanged();
+        partial void OnDescriptionChanging(ref string value);
+        partial void OnDescriptionChanged();
+        partial void OnCategoryIdChanging(ref string value);
+        partial void OnCategoryIdChanged();
+        partial void OnFilledByIdChanging(ref string value);
+        partial void OnFilledByIdChanged();
+        partial void OnCommentTypeIdChanging(ref string value);
+        partial void OnCommentTypeIdChanged();
+        partial void OnIsMandatoryChanging(ref Nullable<bool> value);
+        partial void OnIsMandatoryChanged();
+        partial void OnIsDeletedChanging(ref Nullable<bool> value);
+        partial void OnIsDeletedChanged();
+        partial void OnRnkIdChanging(ref string value);
+        partial void OnRnkIdChanged();
+        partial void OnIsForOfficePurposeChanging(ref bool value);
+        partial void OnIsForOfficePurposeChanged();
     }
 }

@@ -283,5 +283,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AppraisalMaintainer
             this.OnCreated();
             this.OnInitialised();
         }
+        partial void OnAidIdChanging(ref string value);
+        partial void OnAidIdChanged();
+        partial void OnAihIdChanging(ref string value);
+        partial void OnAihIdChanged();
+        partial void OnAslIdChanging(ref string value);
+        partial void OnAslIdChanged();
+        partial void OnScaleDescriptionChanging(ref string value);
+        partial void OnIsSelectedChanging(ref bool? value);
+        partial void OnIsDeletedChanging(ref bool? value);
+        partial void OnIsDeletedChanged();
+        partial void OnIsTrainingRequiredChanging(ref bool value);
+        partial void OnIsTrainingRequiredChanged();
     }
 }

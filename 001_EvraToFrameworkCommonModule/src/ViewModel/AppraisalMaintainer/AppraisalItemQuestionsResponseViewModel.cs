@@ -292,5 +292,19 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AppraisalMaintainer
             }
             base.Cleanup();
         }
+        partial void OnAihIdChanging(ref string value);
+        partial void OnAihIdChanged();
+        partial void OnAihId_ParentChanging(ref string value);
+        partial void OnAihId_ParentChanged();
+        partial void OnTitleChanging(ref string value);
+        partial void OnTitleChanged();
+        partial void OnDescriptionChanging(ref string value);
+        partial void OnDescriptionChanged();
+        partial void OnSequenceNumberChanging(ref string value);
+        partial void OnSequenceNumberChanged();
+        partial void OnSortOrderChanging(ref int? value);
+        partial void OnSortOrderChanged();
+        partial void OnIsDeletedChanging(ref bool? value);
+        partial void OnIsDeletedChanged();
     }
 }

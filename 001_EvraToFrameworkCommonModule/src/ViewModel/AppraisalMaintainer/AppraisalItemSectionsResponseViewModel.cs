@@ -335,5 +335,21 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AppraisalMaintainer
             
             base.Cleanup();
         }
+        partial void OnAihIdChanging(ref string value);
+        partial void OnAihIdChanged();
+        partial void OnAfmIdChanging(ref string value);
+        partial void OnAfmIdChanged();
+        partial void OnTitleChanging(ref string value);
+        partial void OnTitleChanged();
+        partial void OnDescriptionChanging(ref string value);
+        partial void OnDescriptionChanged();
+        partial void OnKnowledgeDescriptionChanging(ref string value);
+        partial void OnKnowledgeDescriptionChanged();
+        partial void OnSkillDescriptionChanging(ref string value);
+        partial void OnSkillDescriptionChanged();
+        partial void OnSortOrderChanging(ref int? value);
+        partial void OnSortOrderChanged();
+        partial void OnIsDeletedChanging(ref bool? value);
+        partial void OnIsDeletedChanged();
     }
 }

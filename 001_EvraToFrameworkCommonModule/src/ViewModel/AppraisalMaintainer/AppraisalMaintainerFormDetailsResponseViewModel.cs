@@ -99,5 +99,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AppraisalMaintainer
 			AddPropertyValidation(() => FormName, () => string.IsNullOrWhiteSpace(FormName) ? "Appraisal type cannot be blank." : null);
 			AddPropertyValidation(() => Version, () => string.IsNullOrWhiteSpace(Version) ? "Version number cannot be blank." : null);
 		}
+        partial void OnAfmIdChanging(ref String value);
+        partial void OnAfmIdChanged();
+        partial void OnFormNameChanging(ref String value);
+        partial void OnFormNameChanged();
+        partial void OnStatusChanging(ref String value);
+        partial void OnStatusChanged();
+        partial void OnIsDefaultChanging(ref bool? value);
+        partial void OnVersionChanging(ref String value);
+        partial void OnVersionChanged();
+        partial void OnVMSUrlLinkChanging(ref String value);
+        partial void OnVMSUrlLinkChanged();
     }
 }

@@ -154,5 +154,35 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AppraisalMaintainer
 		}
 		#endregion
 
+		partial void OnAqmIdChanging(ref String value);
+		partial void OnAqmIdChanged();
+		partial void OnAfmIdChanging(ref String value);
+		partial void OnAfmIdChanged();
+		partial void OnAqlIdChanging(ref String value);
+		partial void OnAqlIdChanged();
+		partial void OnReferenceNumberChanging(ref String value);
+		partial void OnReferenceNumberChanged();
+		partial void OnQuestionNameChanging(ref String value);
+		partial void OnQuestionNameChanged();
+		partial void OnAalIdAnswerTypeChanging(ref String value);
+		partial void OnAalIdAnswerTypeChanged();
+		partial void OnAnswerTypeChanging(ref String value);
+		partial void OnAnswerTypeChanged();
+		partial void OnDescriptionChanging(ref String value);
+		partial void OnDescriptionChanged();
+		partial void OnSequenceNumberChanging(ref int? value);
+		partial void OnSequenceNumberChanged();
+		partial void OnIsRequiredChanging(ref bool value);
+		partial void OnIsRequiredChanged();
+		partial void OnIsCommentRequiredChanging(ref bool value);
+		partial void OnIsCommentRequiredChanged();
+		partial void OnMappedTemplateCountChanging(ref int? value);
+		partial void OnMappedTemplateCountChanged();
+		partial void OnIsDeletedChanging(ref bool value);
+		partial void OnIsDeletedChanged();
+		partial void OnQalIdChanging(ref String value);
+		partial void OnQalIdChanged();
+		partial void OnAnswerNameChanging(ref String value);
+		partial void OnAnswerNameChanged();
 	}
 }

@@ -191,5 +191,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Attachments
             }
         }
         #endregion
+        partial void OnSsmIdChanging(ref string value);
+        partial void OnSsmIdChanged();
+        partial void OnSubModuleNameChanging(ref string value);
+        partial void OnSubModuleNameChanged();
+        partial void OnDctIdChanging(ref string value);
+        partial void OnDctIdChanged();
+        partial void OnCategoryChanging(ref string value);
+        partial void OnCategoryChanged();
+        partial void OnModuleIdentifierChanging(ref string value);
+        partial void OnModuleIdentifierChanged();
+        partial void OnSearchTagChanging(ref string value);
+        partial void OnSearchTagChanged();
     }
 }

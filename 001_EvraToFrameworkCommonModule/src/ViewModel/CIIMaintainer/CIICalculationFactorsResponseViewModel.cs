@@ -361,5 +361,26 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CIIMaintainer
                 return null;
             });
         }
+        partial void OnVesselIdChanging(ref string value);
+        partial void OnVesselIdChanged();
+        partial void OnIceClassTypeChanging(ref string value);
+        partial void OnIceClassTypeChanged();
+        partial void OnSFOCTypeChanging(ref string value);
+        partial void OnSFOCTypeChanged();
+        partial void OnSFOCValueChanging(ref decimal? value);
+        partial void OnSFOCValueChanged();
+        partial void OnIceClassValueChanging(ref decimal? value);
+        partial void OnIceClassValueChanged();
+        partial void OnDefaultReferConsValueChanging(ref decimal? value);
+        partial void OnDefaultReferConsValueChanged();
+        partial void OnAFTankerValueChanging(ref decimal? value);
+        partial void OnAFTankerValueChanged();
+        partial void OnDefaultReferenceCIIChanging(ref decimal? value);
+        partial void OnRChemicalTankerChanging(ref decimal? value);
+        partial void OnRChemicalTankerChanged();
+        partial void OnFcChemicalTankerChanging(ref decimal? value);
+        partial void OnFcChemicalTankerChanged();
+        partial void OnVseSelfUnloaderChanging(ref decimal? value);
+        partial void OnVseSelfUnloaderChanged();
     }
 }

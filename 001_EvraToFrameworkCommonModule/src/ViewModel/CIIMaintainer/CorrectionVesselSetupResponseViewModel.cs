@@ -364,5 +364,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CIIMaintainer
             }
             base.Cleanup();
         }
+        partial void OnVesselDetailChanging(ref CorrectionSetupVesselDetails value);
+        partial void OnVesselDetailChanged();
+        partial void OnVesselIdChanging(ref string value);
+        partial void OnVesselIdChanged();
     }
 }

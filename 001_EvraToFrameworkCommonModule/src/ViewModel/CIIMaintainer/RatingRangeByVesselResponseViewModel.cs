@@ -247,5 +247,23 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CIIMaintainer
                 RatingToString = RatingTo.Value.ToString("0.00");
             }
         }
+        partial void OnRRGIdChanging(ref string value);
+        partial void OnRRGIdChanged();
+        partial void OnCapacityTypeChanging(ref string value);
+        partial void OnCapacityTypeChanged();
+        partial void OnCapacityFromChanging(ref decimal? value);
+        partial void OnCapacityFromChanged();
+        partial void OnCapacityToChanging(ref decimal? value);
+        partial void OnCapacityToChanged();
+        partial void OnRatingGradeChanging(ref string value);
+        partial void OnRatingGradeChanged();
+        partial void OnRatingColorChanging(ref string value);
+        partial void OnRatingColorChanged();
+        partial void OnYDTIdChanging(ref string value);
+        partial void OnYDTIdChanged();
+        partial void OnRatingFromChanging(ref decimal? value);
+        partial void OnRatingFromChanged();
+        partial void OnRatingToChanging(ref decimal? value);
+        partial void OnRatingToChanged();
     }
 }

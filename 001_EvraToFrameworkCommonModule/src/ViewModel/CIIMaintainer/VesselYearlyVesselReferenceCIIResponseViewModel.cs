@@ -298,5 +298,27 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CIIMaintainer
                 return null;
             });
         }
+        partial void OnVrcIdChanging(ref string value);
+        partial void OnVrcIdChanged();
+        partial void OnYdtIdChanging(ref string value);
+        partial void OnYdtIdChanged();
+        partial void OnYearTextChanging(ref string value);
+        partial void OnYearTextChanged();
+        partial void OnReductionFactorChanging(ref decimal? value);
+        partial void OnReductionFactorChanged();
+        partial void OnCalculatedCIIChanging(ref decimal? value);
+        partial void OnCalculatedCIIChanged();
+        partial void OnVesselIdChanging(ref string value);
+        partial void OnVesselIdChanged();
+        partial void OnRRGIdChanging(ref string value);
+        partial void OnRRGIdChanged();
+        partial void OnRatingGradeChanging(ref string value);
+        partial void OnRatingGradeChanged();
+        partial void OnIsRatingRangeSetChanging(ref bool value);
+        partial void OnIsRatingRangeSetChanged();
+        partial void OnRatingColorChanging(ref string value);
+        partial void OnRatingColorChanged();
+        partial void OnReferenceCIIChanging(ref decimal? value);
+        partial void OnReferenceCIIChanged();
     }
 }

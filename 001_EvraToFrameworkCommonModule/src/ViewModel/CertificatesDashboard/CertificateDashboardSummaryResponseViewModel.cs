@@ -181,5 +181,21 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CertificatesDashboard
 			OnCreated();
 			OnInitialised();
 		}
+		partial void OnOverdueCountChanging(ref int? value);
+		partial void OnOverdueCountChanged();
+		partial void OnExpiringIn30DaysCountChanging(ref int? value);
+		partial void OnExpiringIn30DaysCountChanged();
+		partial void OnWithinSurveyRangeCountChanging(ref int? value);
+		partial void OnWithinSurveyRangeCountChanged();
+		partial void OnTotalActiveCertificateCountChanging(ref int? value);
+		partial void OnTotalActiveCertificateCountChanged();
+		partial void OnPmsCertificateOverdueCountChanging(ref int? value);
+		partial void OnPmsCertificateOverdueCountChanged();
+		partial void OnPmsCertificateDueInNext3MonthCountChanging(ref int? value);
+		partial void OnPmsCertificateDueInNext3MonthCountChanged();
+		partial void OnDaughterOverdueCountChanging(ref int? value);
+		partial void OnDaughterOverdueCountChanged();
+		partial void OnDaughterExpiringIn30DaysCountChanging(ref int? value);
+		partial void OnDaughterExpiringIn30DaysCountChanged();
 	}
 }

@@ -571,5 +571,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonCopyJobToVessel
             set { Set(() => IsHSEAssesmentEnabled, ref _isHSEAssesmentEnabled, value); }
         }
         #endregion
+        partial void OnSelectedResponsibilityChanged();
+        partial void OnApproverRankIdChanged();
     }
 }

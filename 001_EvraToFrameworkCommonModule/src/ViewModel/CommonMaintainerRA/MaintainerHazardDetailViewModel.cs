@@ -761,5 +761,59 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMaintainerRA
         }
 
         #endregion
+        partial void OnMrhIdChanging(ref string value);
+        partial void OnMrhIdChanged();
+        partial void OnVlkIdSourceChanging(ref string value);
+        partial void OnVlkIdSourceChanged();
+        partial void OnSourceIdChanging(ref string value);
+        partial void OnSourceIdChanged();
+        partial void OnMraIdChanging(ref string value);
+        partial void OnMraIdChanged();
+        partial void OnRghIdChanging(ref string value);
+        partial void OnRghIdChanged();
+        partial void OnRagIdChanging(ref string value);
+        partial void OnRagIdChanged();
+        partial void OnHazardNumberChanging(ref int value);
+        partial void OnHazardNumberChanged();
+        partial void OnDescriptionChanging(ref string value);
+        partial void OnDescriptionChanged();
+        partial void OnControlsChanging(ref string value);
+        partial void OnControlsChanged();
+        partial void OnConsequencesChanging(ref string value);
+        partial void OnConsequencesChanged();
+        partial void OnLikelihoodIdChanging(ref string value);
+        partial void OnLikelihoodIdChanged();
+        partial void OnLikelihoodDescriptionChanging(ref string value);
+        partial void OnLikelihoodDescriptionChanged();
+        partial void OnSeverityIdChanging(ref string value);
+        partial void OnSeverityIdChanged();
+        partial void OnSeverityDescriptionChanging(ref string value);
+        partial void OnSeverityDescriptionChanged();
+        partial void OnInitialLikelihoodIdChanging(ref string value);
+        partial void OnInitialLikelihoodIdChanged();
+        partial void OnInitialLikelihoodDescriptionChanging(ref string value);
+        partial void OnInitialLikelihoodDescriptionChanged();
+        partial void OnInitialSeverityIdChanging(ref string value);
+        partial void OnInitialSeverityIdChanged();
+        partial void OnInitialSeverityDescriptionChanging(ref string value);
+        partial void OnInitialSeverityDescriptionChanged();
+        partial void OnRiskFactorDescriptionChanging(ref string value);
+        partial void OnInitialRiskFactorDescriptionChanging(ref string value);
+        partial void OnRiskCountChanging(ref int value);
+        partial void OnInitialRiskCountChanging(ref int value);
+        partial void OnSeverityDefinitionChanging(ref string value);
+        partial void OnSeverityDefinitionChanged();
+        partial void OnLikelihoodDefinitionChanging(ref string value);
+        partial void OnLikelihoodDefinitionChanged();
+        partial void OnRiskFactorDefinitionChanging(ref string value);
+        partial void OnRiskFactorDefinitionChanged();
+        partial void OnIsActiveChanging(ref bool value);
+        partial void OnIsActiveChanged();
+        partial void OnIsAdditionalHazardChanging(ref bool value);
+        partial void OnIsAdditionalHazardChanged();
+        partial void OnIsDeletedChanging(ref bool value);
+        partial void OnIsDeletedChanged();
+        partial void OnReportedDateChanging(ref DateTime? value);
+        partial void OnReportedDateChanged();
     }
 }

@@ -560,5 +560,37 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMaintainerRA
 
 
         }
+        partial void OnMraIdChanging(ref string value);
+        partial void OnMraIdChanged();
+        partial void OnVlkIdSourceChanging(ref string value);
+        partial void OnVlkIdSourceChanged();
+        partial void OnSourceIdChanging(ref string value);
+        partial void OnSourceIdChanged();
+        partial void OnRagIdChanging(ref string value);
+        partial void OnRagIdChanged();
+        partial void OnWorkActivityIdChanging(ref string value);
+        partial void OnWorkActivityIdChanged();
+        partial void OnWorkActivityDescriptionChanging(ref string value);
+        partial void OnWorkActivityDescriptionChanged();
+        partial void OnSystemAreaIdChanging(ref string value);
+        partial void OnSystemAreaIdChanged();
+        partial void OnSystemAreaDescriptionChanging(ref string value);
+        partial void OnSystemAreaDescriptionChanged();
+        partial void OnRefNumberChanging(ref int value);
+        partial void OnRefNumberChanged();
+        partial void OnOriginatorChanging(ref string value);
+        partial void OnOriginatorChanged();
+        partial void OnIntervalChanging(ref int value);
+        partial void OnIntervalChanged();
+        partial void OnIsDeletedChanging(ref bool value);
+        partial void OnIsDeletedChanged();
+        partial void OnMaxRiskFactorDescriptionChanging(ref string value);
+        partial void OnMaxRiskFactorDescriptionChanged();
+        partial void OnMaxRiskCountChanging(ref int value);
+        partial void OnMaxRiskCountChanged();
+        partial void OnAverageRiskFactorDescriptionChanging(ref string value);
+        partial void OnAverageRiskFactorDescriptionChanged();
+        partial void OnAverageRiskCountChanging(ref double value);
+        partial void OnAverageRiskCountChanged();
     }
 }

@@ -159,5 +159,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMapCertificateDocument
             });
         }
         #endregion
+        partial void OnDocIdChanging(ref string value);
+        partial void OnDocIdChanged();
+        partial void OnDocDescChanging(ref string value);
+        partial void OnDocDescChanged();
+        partial void OnCdtIdChanging(ref string value);
+        partial void OnCdtIdChanged();
+        partial void OnGroupChanging(ref string value);
+        partial void OnGroupChanged();
     }
 }

@@ -432,5 +432,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMapSpare
             base.Cleanup();
         }
         #endregion
+        partial void OnSelectedComponentChanged();
     }
 }

@@ -16,7 +16,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
     /// Editable grid of a vessel's car deck holds; deletes are soft (IsDeleted) until GetItems
     /// purges unsaved ones.
     /// </summary>
-    public class CarDeckLoadAndDeckAreaEditableCollection : BaseEditableCollection<VesselCargoContainerHoldsAndCapacityDimensionViewModel>
+    public partial class CarDeckLoadAndDeckAreaEditableCollection : BaseEditableCollection<VesselCargoContainerHoldsAndCapacityDimensionViewModel>
     {
         /// <summary>
         /// Invoked before the base command refresh so external buttons update together with the
@@ -224,5 +224,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             }
             base.Cleanup();
         }
+        partial void OnSuppressNotificationChanged();
     }
 }

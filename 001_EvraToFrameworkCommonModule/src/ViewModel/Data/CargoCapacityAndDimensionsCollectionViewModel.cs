@@ -14,7 +14,7 @@ using EvraTo.Contracts.DtoClasses;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Data
 {
-    public class CargoCapacityAndDimensionsCollectionViewModel : BaseEditableCollection<VesselCargoContainerHoldsAndCapacityDimensionViewModel>
+    public partial class CargoCapacityAndDimensionsCollectionViewModel : BaseEditableCollection<VesselCargoContainerHoldsAndCapacityDimensionViewModel>
     {
         public Action RaiseExternalCommandChanges;
 
@@ -280,5 +280,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
 
             base.Cleanup();
         }
+        partial void OnSuppressNotificationChanged();
     }
 }

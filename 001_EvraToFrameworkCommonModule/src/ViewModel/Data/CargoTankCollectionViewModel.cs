@@ -18,7 +18,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
     /// <summary>
     /// Cargo tank collection.
     /// </summary>
-    public class CargoTankCollectionViewModel : BaseEditableCollection<VesselCargoTankCapacityViewModel>
+    public partial class CargoTankCollectionViewModel : BaseEditableCollection<VesselCargoTankCapacityViewModel>
     {
         /// <summary>
         /// Invoked by RaiseCommandChanges before the base raise, so an owning screen can refresh
@@ -338,5 +338,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             }
             base.Cleanup();
         }
+        partial void OnSuppressNotificationChanged();
     }
 }

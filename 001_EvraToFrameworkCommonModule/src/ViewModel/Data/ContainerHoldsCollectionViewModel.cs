@@ -18,7 +18,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
     /// Editable list of a vessel's container holds. Rows that have a Breadth are overall-dimension
     /// data and are kept out; at most 30 live rows are allowed.
     /// </summary>
-    public class ContainerHoldsCollectionViewModel : BaseEditableCollection<VesselCargoContainerHoldsAndCapacityDimensionViewModel>
+    public partial class ContainerHoldsCollectionViewModel : BaseEditableCollection<VesselCargoContainerHoldsAndCapacityDimensionViewModel>
     {
         /// <summary>
         /// Invoked before the base command refresh so the owning view can update its own commands;
@@ -273,5 +273,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             }
             base.Cleanup();
         }
+        partial void OnSuppressNotificationChanged();
     }
 }

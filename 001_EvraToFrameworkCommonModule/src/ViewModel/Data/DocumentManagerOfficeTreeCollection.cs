@@ -1288,5 +1288,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             OnDeleteFolderRetrieveCountUpdate = null;
             base.Cleanup();
         }
+        partial void OnSelectedTreeNodeChanged();
     }
 }

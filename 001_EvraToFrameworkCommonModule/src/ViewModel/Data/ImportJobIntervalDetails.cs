@@ -1017,5 +1017,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             this.RaisePropertyChanged(() => this.Events);
             this.RaisePropertyChanged(() => this.Revolutions);
         }
+        partial void OnCalendarRangeFromChanged();
+        partial void OnCalendarRangeToChanged();
+        partial void OnFromWeekChanged();
+        partial void OnToWeekChanged();
+        partial void OnHoursChanged();
+        partial void OnRevolutionsChanged();
+        partial void OnEventsChanged();
+        partial void OnRunningHoursFromChanged();
+        partial void OnRunningHoursToChanged();
+        partial void OnIntervalTypeIdChanged();
     }
 }

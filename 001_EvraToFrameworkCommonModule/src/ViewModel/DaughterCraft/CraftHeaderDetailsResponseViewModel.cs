@@ -117,5 +117,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DaughterCraft
 
             return vesselObject;
         }
+        partial void OnVesselIdChanging(ref string value);
+        partial void OnVesselIdChanged();
+        partial void OnVesselNameChanging(ref string value);
+        partial void OnVesselNameChanged();
     }
 }

@@ -157,5 +157,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DaughterCraft
             base.Cleanup();
         }
         #endregion Methods
+        partial void OnMotherVesselChanging(ref EvraTo.Framework.Common.Model.Marine.DaughterCraft.CraftHeaderDetailsResponse value);
+        partial void OnMotherVesselChanged();
     }
 }

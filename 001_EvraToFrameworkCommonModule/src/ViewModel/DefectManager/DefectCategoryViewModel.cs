@@ -259,6 +259,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         }
 
         #endregion
+        partial void OnVesselIdChanging(ref string value);
+        partial void OnVesselIdChanged();
+        partial void OnCategoryIdChanging(ref string value);
+        partial void OnCategoryIdChanged();
+        partial void OnCategoryChanging(ref string value);
+        partial void OnCategoryChanged();
+        partial void OnCountChanging(ref int value);
+        partial void OnCountChanged();
     }
 
 }

@@ -480,6 +480,38 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
             this.OnCreated();
             this.OnInitialised();
         }
+        partial void OnOpenDefectsTotalCountChanging(ref System.Nullable<int> value);
+        partial void OnOpenDefectsTotalCountChanged();
+        partial void OnOpenCriticalCountChanging(ref System.Nullable<int> value);
+        partial void OnOpenCriticalCountChanged();
+        partial void OnOpenTechnicalDefectsCountChanging(ref System.Nullable<int> value);
+        partial void OnOpenTechnicalDefectsCountChanged();
+        partial void OnOpenVOIRatingCountChanging(ref System.Nullable<int> value);
+        partial void OnOpenVOIRatingCountChanged();
+        partial void OnAwaitingClosureCountChanging(ref System.Nullable<int> value);
+        partial void OnAwaitingClosureCountChanged();
+        partial void OnReopenedDefectsCountChanging(ref System.Nullable<int> value);
+        partial void OnReopenedDefectsCountChanged();
+        partial void OnPendingRescheduleCountChanging(ref System.Nullable<int> value);
+        partial void OnPendingRescheduleCountChanged();
+        partial void OnPlannedForDrydockCountChanging(ref System.Nullable<int> value);
+        partial void OnPlannedForDrydockCountChanged();
+        partial void OnPlannedForLayoverCountChanging(ref System.Nullable<int> value);
+        partial void OnPlannedForLayoverCountChanged();
+        partial void OnPlannedAtSeaCountChanging(ref System.Nullable<int> value);
+        partial void OnPlannedAtSeaCountChanged();
+        partial void OnPlannedAtPortCountChanging(ref System.Nullable<int> value);
+        partial void OnPlannedAtPortCountChanged();
+        partial void OnOpenAwaitingCocCountChanging(ref System.Nullable<int> value);
+        partial void OnOpenAwaitingCocCountChanged();
+        partial void OnOpenAwaitingFlagCountChanging(ref System.Nullable<int> value);
+        partial void OnOpenAwaitingFlagCountChanged();
+        partial void OnOpenApprovedCocCountChanging(ref System.Nullable<int> value);
+        partial void OnOpenApprovedCocCountChanged();
+        partial void OnOpenApprovedFlagCountChanging(ref System.Nullable<int> value);
+        partial void OnOpenApprovedFlagCountChanged();
+        partial void OnOpenActionCountChanging(ref System.Nullable<int> value);
+        partial void OnOpenActionCountChanged();
     }
 
 }

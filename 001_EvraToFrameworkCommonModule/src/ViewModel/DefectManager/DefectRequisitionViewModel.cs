@@ -589,5 +589,49 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
                 VMService.ModuleNavigationService.PlannedMaintenance.NavigateViewVesselOrderDetails(VesselId, OrderNumber, CoyId, this.ID, PtrId, PgrId);
             }
         }
+        partial void OnDrqIdChanging(ref string value);
+        partial void OnDrqIdChanged();
+        partial void OnDwoIdChanging(ref string value);
+        partial void OnDwoIdChanged();
+        partial void OnOrderIdChanging(ref string value);
+        partial void OnOrderIdChanged();
+        partial void OnPgrIdChanging(ref string value);
+        partial void OnPgrIdChanged();
+        partial void OnPtrIdChanging(ref string value);
+        partial void OnPtrIdChanged();
+        partial void OnCoyIdChanging(ref string value);
+        partial void OnCoyIdChanged();
+        partial void OnOrderNumberChanging(ref string value);
+        partial void OnOrderNumberChanged();
+        partial void OnPriorityChanging(ref string value);
+        partial void OnPriorityChanged();
+        partial void OnStatusChanging(ref string value);
+        partial void OnStatusChanged();
+        partial void OnOrderNameChanging(ref string value);
+        partial void OnOrderNameChanged();
+        partial void OnOrderTypeChanging(ref string value);
+        partial void OnOrderTypeChanged();
+        partial void OnDepartmentShortCodeChanging(ref string value);
+        partial void OnDepartmentShortCodeChanged();
+        partial void OnDepartmentNameChanging(ref string value);
+        partial void OnDepartmentNameChanged();
+        partial void OnAccountCodeChanging(ref string value);
+        partial void OnAccountCodeChanged();
+        partial void OnAccountCodeDescriptionChanging(ref string value);
+        partial void OnAccountCodeDescriptionChanged();
+        partial void OnRequestedDateChanging(ref System.DateTime? value);
+        partial void OnRequestedDateChanged();
+        partial void OnOrderDateChanging(ref System.DateTime? value);
+        partial void OnOrderDateChanged();
+        partial void OnExpectedPortChanging(ref string value);
+        partial void OnExpectedPortChanged();
+        partial void OnExpectedDeliveryDateChanging(ref System.DateTime? value);
+        partial void OnExpectedDeliveryDateChanged();
+        partial void OnReceivedDateChanging(ref System.DateTime? value);
+        partial void OnReceivedDateChanged();
+        partial void OnLinkedDefectChanging(ref System.Int32? value);
+        partial void OnLinkedDefectChanged();
+        partial void OnIsDeletedChanging(ref bool value);
+        partial void OnIsDeletedChanged();
     }
 }

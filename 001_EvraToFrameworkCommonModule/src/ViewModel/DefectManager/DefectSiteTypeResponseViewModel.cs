@@ -245,5 +245,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
             }
             base.Cleanup();
         }
+        partial void OnVesselIdChanging(ref string value);
+        partial void OnVesselIdChanged();
+        partial void OnSiteTypeIdChanging(ref string value);
+        partial void OnSiteTypeIdChanged();
+        partial void OnSiteTypeChanging(ref string value);
+        partial void OnSiteTypeChanged();
+        partial void OnCountChanging(ref int value);
+        partial void OnCountChanged();
     }
 }

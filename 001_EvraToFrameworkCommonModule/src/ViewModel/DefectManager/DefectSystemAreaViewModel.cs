@@ -333,5 +333,19 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
             }
             base.Cleanup();
         }
+        partial void OnVesselIdChanging(ref string value);
+        partial void OnVesselIdChanged();
+        partial void OnSystemAreaIdChanging(ref string value);
+        partial void OnSystemAreaIdChanged();
+        partial void OnSystemAreaChanging(ref string value);
+        partial void OnSystemAreaChanged();
+        partial void OnSystemAreaGroupIdChanging(ref string value);
+        partial void OnSystemAreaGroupIdChanged();
+        partial void OnSystemAreaGroupChanging(ref string value);
+        partial void OnSystemAreaGroupChanged();
+        partial void OnSystemAreaGroupShortCodeChanging(ref string value);
+        partial void OnSystemAreaGroupShortCodeChanged();
+        partial void OnCountChanging(ref int value);
+        partial void OnCountChanged();
     }
 }

@@ -570,5 +570,45 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
             }
         }
         #endregion
+        partial void OnInspectionIdChanging(ref string value);
+        partial void OnInspectionIdChanged();
+        partial void OnVesselIdChanging(ref string value);
+        partial void OnVesselIdChanged();
+        partial void OnFindingIdChanging(ref string value);
+        partial void OnFindingIdChanged();
+        partial void OnVesRefNoChanging(ref string value);
+        partial void OnVesRefNoChanged();
+        partial void OnChapterRefNoChanging(ref string value);
+        partial void OnChapterRefNoChanged();
+        partial void OnFindingTypeIdChanging(ref string value);
+        partial void OnFindingTypeIdChanged();
+        partial void OnInspectionTypeChanging(ref string value);
+        partial void OnInspectionTypeChanged();
+        partial void OnTypeChanging(ref string value);
+        partial void OnTypeChanged();
+        partial void OnDateDueChanging(ref DateTime? value);
+        partial void OnDateDueChanged();
+        partial void OnDescriptionChanging(ref string value);
+        partial void OnDescriptionChanged();
+        partial void OnRiskAssessmentAreaNameChanging(ref string value);
+        partial void OnRiskAssessmentAreaNameChanged();
+        partial void OnActionCountChanging(ref int? value);
+        partial void OnActionCountChanged();
+        partial void OnClearedActionCountChanging(ref int? value);
+        partial void OnClearedActionCountChanged();
+        partial void OnIsDefectLinkedChanging(ref bool value);
+        partial void OnIsDefectLinkedChanged();
+        partial void OnDateClearedChanging(ref DateTime? value);
+        partial void OnDateClearedChanged();
+        partial void OnVlkIdResponsibilityChanging(ref string value);
+        partial void OnVlkIdResponsibilityChanged();
+        partial void OnRankIdChanging(ref string value);
+        partial void OnRankIdChanged();
+        partial void OnRankNameChanging(ref string value);
+        partial void OnRankNameChanged();
+        partial void OnRoleNameChanging(ref string value);
+        partial void OnRoleNameChanged();
+        partial void OnThirdPartyPositionChanging(ref string value);
+        partial void OnThirdPartyPositionChanged();
     }
 }

@@ -376,5 +376,33 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
             VMService.ModuleNavigationService.DefectManager.NavigateToAddEditDefectDialog(NavigationContext, parameters);
         }
         #endregion
+        partial void OnVmaIdChanging(ref string value);
+        partial void OnVmaIdChanged();
+        partial void OnVmaSourcePkIdChanging(ref string value);
+        partial void OnVmaSourcePkIdChanged();
+        partial void OnVmaRelatedPkIdChanging(ref string value);
+        partial void OnVmaRelatedPkIdChanged();
+        partial void OnVesselIdChanging(ref string value);
+        partial void OnVesselIdChanged();
+        partial void OnMacIdChanging(ref string value);
+        partial void OnMacIdChanged();
+        partial void OnActionTitleChanging(ref string value);
+        partial void OnActionTitleChanged();
+        partial void OnDwoIdChanging(ref string value);
+        partial void OnDwoIdChanged();
+        partial void OnDefectNameChanging(ref string value);
+        partial void OnDefectNameChanged();
+        partial void OnDefectNumberChanging(ref string value);
+        partial void OnDefectNumberChanged();
+        partial void OnDefectStatusChanging(ref string value);
+        partial void OnDefectStatusChanged();
+        partial void OnDefectStatusShortCodeChanging(ref string value);
+        partial void OnDefectStatusShortCodeChanged();
+        partial void OnCategoryChanging(ref string value);
+        partial void OnCategoryChanged();
+        partial void OnPlannedForChanging(ref string value);
+        partial void OnPlannedForChanged();
+        partial void OnDefectDueDateChanging(ref DateTime? value);
+        partial void OnDefectDueDateChanged();
     }
 }

@@ -738,5 +738,45 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         }
 
         #endregion Functions
+        partial void OnVmaIdChanging(ref string value);
+        partial void OnVmaIdChanged();
+        partial void OnInspectionIdChanging(ref string value);
+        partial void OnInspectionIdChanged();
+        partial void OnFindingIdChanging(ref string value);
+        partial void OnFindingIdChanged();
+        partial void OnVesselReferenceNoChanging(ref string value);
+        partial void OnVesselReferenceNoChanged();
+        partial void OnInspectionReferenceNoChanging(ref string value);
+        partial void OnInspectionReferenceNoChanged();
+        partial void OnCategoryIdChanging(ref string value);
+        partial void OnCategoryIdChanged();
+        partial void OnCategoryNameChanging(ref string value);
+        partial void OnCategoryNameChanged();
+        partial void OnDescriptionChanging(ref string value);
+        partial void OnDescriptionChanged();
+        partial void OnAssignedToNameChanging(ref string value);
+        partial void OnAssignedToNameChanged();
+        partial void OnDueDateChanging(ref DateTime? value);
+        partial void OnDueDateChanged();
+        partial void OnInspectionTypeIdChanging(ref string value);
+        partial void OnInspectionTypeIdChanged();
+        partial void OnInspectionTypeNameChanging(ref string value);
+        partial void OnInspectionTypeNameChanged();
+        partial void OnIsRootAndDirectClauseMandatoryChanging(ref bool value);
+        partial void OnIsRootAndDirectClauseMandatoryChanged();
+        partial void OnManageActionCountChanging(ref int value);
+        partial void OnManageActionCountChanged();
+        partial void OnClearedActionCountChanging(ref int? value);
+        partial void OnClearedActionCountChanged();
+        partial void OnVlkIdResponsibilityChanging(ref string value);
+        partial void OnVlkIdResponsibilityChanged();
+        partial void OnRankIdChanging(ref string value);
+        partial void OnRankIdChanged();
+        partial void OnRankNameChanging(ref string value);
+        partial void OnRankNameChanged();
+        partial void OnRoleNameChanging(ref string value);
+        partial void OnRoleNameChanged();
+        partial void OnThirdPartyPositionChanging(ref string value);
+        partial void OnThirdPartyPositionChanged();
     }
 }

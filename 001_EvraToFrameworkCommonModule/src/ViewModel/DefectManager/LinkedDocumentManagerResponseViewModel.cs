@@ -414,5 +414,21 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         }
 
         #endregion
+        partial void OnVmaIdChanging(ref string value);
+        partial void OnVmaIdChanged();
+        partial void OnVmaSourcePkIdChanging(ref string value);
+        partial void OnVmaSourcePkIdChanged();
+        partial void OnVmaRelatedPkIdChanging(ref string value);
+        partial void OnVmaRelatedPkIdChanged();
+        partial void OnVesselIdChanging(ref string value);
+        partial void OnVesselIdChanged();
+        partial void OnDmfIdChanging(ref string value);
+        partial void OnDmfIdChanged();
+        partial void OnFileNameChanging(ref string value);
+        partial void OnFileNameChanged();
+        partial void OnUpdatedByChanging(ref string value);
+        partial void OnUpdatedByChanged();
+        partial void OnUpdatedOnChanging(ref DateTime? value);
+        partial void OnUpdatedOnChanged();
     }
 }

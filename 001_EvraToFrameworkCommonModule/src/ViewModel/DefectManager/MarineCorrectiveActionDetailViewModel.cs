@@ -1074,5 +1074,53 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
             // Base cleanup runs last, after this class has released its own state.
             base.Cleanup();
         }
+        partial void OnMacIdChanging(ref string value);
+        partial void OnMacIdChanged();
+        partial void OnVesIdChanging(ref string value);
+        partial void OnVesIdChanged();
+        partial void OnVlkIdSourceTypeChanging(ref string value);
+        partial void OnVlkIdSourceTypeChanged();
+        partial void OnSourceIdChanging(ref string value);
+        partial void OnSourceIdChanged();
+        partial void OnVlkIdResponsibilityChanging(ref string value);
+        partial void OnVlkIdResponsibilityChanged();
+        partial void OnRankIdChanging(ref string value);
+        partial void OnRankIdChanged();
+        partial void OnRankNameChanging(ref string value);
+        partial void OnRankNameChanged();
+        partial void OnRoleIdChanging(ref string value);
+        partial void OnRoleIdChanged();
+        partial void OnRoleNameChanging(ref string value);
+        partial void OnRoleNameChanged();
+        partial void OnThirdPartyPositionChanging(ref string value);
+        partial void OnThirdPartyPositionChanged();
+        partial void OnActionTitleChanging(ref string value);
+        partial void OnActionTitleChanged();
+        partial void OnDescriptionChanging(ref string value);
+        partial void OnDescriptionChanged();
+        partial void OnDueDateChanging(ref DateTime? value);
+        partial void OnDueDateChanged();
+        partial void OnCreatedDateChanging(ref DateTime? value);
+        partial void OnCreatedDateChanged();
+        partial void OnVlkIdStatusChanging(ref string value);
+        partial void OnVlkIdStatusChanged();
+        partial void OnStatusChanging(ref string value);
+        partial void OnStatusChanged();
+        partial void OnClosureDateChanging(ref DateTime? value);
+        partial void OnClosureDateChanged();
+        partial void OnClosedByChanging(ref string value);
+        partial void OnClosedByChanged();
+        partial void OnClosureCommentsChanging(ref string value);
+        partial void OnClosureCommentsChanged();
+        partial void OnIsDeletedChanging(ref bool value);
+        partial void OnIsDeletedChanged();
+        partial void OnLinksCountChanging(ref int value);
+        partial void OnLinksCountChanged();
+        partial void OnRowIdentifierChanging(ref Guid value);
+        partial void OnRowIdentifierChanged();
+        partial void OnModuleAssociationsChanging(ref List<VesModuleAssociationDetail> value);
+        partial void OnModuleAssociationsChanged();
+        partial void OnStatusColorChanging(ref string value);
+        partial void OnStatusColorChanged();
     }
 }

@@ -416,5 +416,45 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
             OnCreated();
             OnInitialised();
         }
+        partial void OnVesselIdChanging(ref string value);
+        partial void OnVesselIdChanged();
+        partial void OnDwoIdChanging(ref string value);
+        partial void OnDwoIdChanged();
+        partial void OnDefectNumberChanging(ref string value);
+        partial void OnDefectNumberChanged();
+        partial void OnDefectNameChanging(ref string value);
+        partial void OnDefectNameChanged();
+        partial void OnCategoryChanging(ref string value);
+        partial void OnCategoryChanged();
+        partial void OnSiteTypeDescriptionChanging(ref string value);
+        partial void OnSiteTypeDescriptionChanged();
+        partial void OnRequisitionCountChanging(ref int? value);
+        partial void OnRequisitionCountChanged();
+        partial void OnStatusIdChanging(ref string value);
+        partial void OnStatusIdChanged();
+        partial void OnStatusChanging(ref string value);
+        partial void OnStatusChanged();
+        partial void OnStatusDescriptionChanging(ref string value);
+        partial void OnStatusDescriptionChanged();
+        partial void OnPriorityChanging(ref string value);
+        partial void OnPriorityChanged();
+        partial void OnProjectDescriptionChanging(ref string value);
+        partial void OnProjectDescriptionChanged();
+        partial void OnAccountCodeChanging(ref string value);
+        partial void OnAccountCodeChanged();
+        partial void OnGuaranteeClaimCodeChanging(ref string value);
+        partial void OnGuaranteeClaimCodeChanged();
+        partial void OnEstimatedCompleteDateChanging(ref DateTime? value);
+        partial void OnEstimatedCompleteDateChanged();
+        partial void OnActualCompleteDateChanging(ref DateTime? value);
+        partial void OnActualCompleteDateChanged();
+        partial void OnIsCriticalChanging(ref bool? value);
+        partial void OnIsCriticalChanged();
+        partial void OnYardGuaranteeClaimNumberChanging(ref string value);
+        partial void OnYardGuaranteeClaimNumberChanged();
+        partial void OnGuaranteeClaimRequiredChanging(ref bool? value);
+        partial void OnGuaranteeClaimRequiredChanged();
+        partial void OnOriginalDueDateChanging(ref DateTime? value);
+        partial void OnOriginalDueDateChanged();
     }
 }

@@ -78,5 +78,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
             OnCreated();
             OnInitialised();
         }
+        partial void OnReopenCommentsChanging(ref string value);
+        partial void OnReopenCommentsChanged();
+        partial void OnReopenedByChanging(ref string value);
+        partial void OnReopenedByChanged();
+        partial void OnReopenDateChanging(ref DateTime? value);
+        partial void OnReopenDateChanged();
     }
 }

@@ -215,5 +215,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
             }
             base.Cleanup();
         }
+        partial void OnVesselIdChanging(ref string value);
+        partial void OnVesselIdChanged();
+        partial void OnVOIRatingIdChanging(ref string value);
+        partial void OnVOIRatingIdChanged();
+        partial void OnVOIRatingChanging(ref int value);
+        partial void OnVOIRatingChanged();
+        partial void OnCountChanging(ref int value);
+        partial void OnCountChanged();
+        partial void OnVOIRatingColorChanging(ref string value);
+        partial void OnVOIRatingColorChanged();
     }
 }

@@ -1530,5 +1530,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentHierarchyExplorer
             base.Cleanup();
         }
         #endregion
+        partial void OnSelectedFileChanged();
     }
 }

@@ -290,5 +290,27 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
                 BookmarkedContent = BookmarkDetails.BookmarkedPageNumber != 0 ? string.Format("Page No.{0}", BookmarkDetails.BookmarkedPageNumber) : !string.IsNullOrWhiteSpace(BookmarkDetails.BookmarkedTitle) ? BookmarkDetails.BookmarkedTitle : null;
             }
         }
+        partial void OnDatIdChanging(ref string value);
+        partial void OnDatIdChanged();
+        partial void OnVesselIdChanging(ref string value);
+        partial void OnVesselIdChanged();
+        partial void OnVesselNameChanging(ref string value);
+        partial void OnVesselNameChanged();
+        partial void OnSsmIDChanging(ref string value);
+        partial void OnSsmIDChanged();
+        partial void OnTypeChanging(ref string value);
+        partial void OnTypeChanged();
+        partial void OnDmcIdChanging(ref string value);
+        partial void OnDmcIdChanged();
+        partial void OnEttIdChanging(ref string value);
+        partial void OnEttIdChanged();
+        partial void OnNameChanging(ref string value);
+        partial void OnNameChanged();
+        partial void OnBookmarkDetailsChanging(ref EvraTo.Contracts.Custom.Document.DocManFileMarkDetails value);
+        partial void OnBookmarkDetailsChanged();
+        partial void OnVersionNumberChanging(ref string value);
+        partial void OnVersionNumberChanged();
+        partial void OnFileTypeChanging(ref string value);
+        partial void OnFileTypeChanged();
     }
 }

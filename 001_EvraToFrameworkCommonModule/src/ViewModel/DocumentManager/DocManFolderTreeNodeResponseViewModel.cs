@@ -255,5 +255,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
 
             base.Cleanup();
         }
+        partial void OnDmIdChanging(ref string value);
+        partial void OnDmIdChanged();
+        partial void OnFolderNameChanging(ref string value);
+        partial void OnFolderNameChanged();
+        partial void OnIsAutoDownloadChanging(ref Nullable<bool> value);
+        partial void OnIsAutoDownloadChanged();
+        partial void OnParentIdChanging(ref string value);
+        partial void OnParentIdChanged();
+        partial void OnIsInheritFromParentChanging(ref Nullable<bool> value);
+        partial void OnIsInheritFromParentChanged();
     }
 }

@@ -743,5 +743,53 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
             }
             base.Cleanup();
         }
+        partial void OnDmcIdChanging(ref string value);
+        partial void OnDmcIdChanged();
+        partial void OnDmfIdChanging(ref string value);
+        partial void OnDmfIdChanged();
+        partial void OnVesIdChanging(ref string value);
+        partial void OnVesIdChanged();
+        partial void OnDmcCommentChanging(ref string value);
+        partial void OnDmcCommentChanged();
+        partial void OnCommentEnteredByIdChanging(ref string value);
+        partial void OnCommentEnteredByIdChanged();
+        partial void OnCommentEnteredByChanging(ref string value);
+        partial void OnCommentEnteredByChanged();
+        partial void OnDmcVesselNameChanging(ref string value);
+        partial void OnDmcVesselNameChanged();
+        partial void OnDmcIsAcceptedChanging(ref bool value);
+        partial void OnDmcIsAcceptedChanged();
+        partial void OnDmcAcceptedByIdChanging(ref string value);
+        partial void OnDmcAcceptedByIdChanged();
+        partial void OnAcceptedByChanging(ref string value);
+        partial void OnAcceptedByChanged();
+        partial void OnDmcIsDeletedChanging(ref bool value);
+        partial void OnDmcIsDeletedChanged();
+        partial void OnDmcVersionChanging(ref int? value);
+        partial void OnDmcVersionChanged();
+        partial void OnDmcCreatedByChanging(ref string value);
+        partial void OnDmcCreatedByChanged();
+        partial void OnDmcCreatedOnChanging(ref DateTime? value);
+        partial void OnDmcCreatedOnChanged();
+        partial void OnDmcUpdatedByChanging(ref string value);
+        partial void OnDmcUpdatedByChanged();
+        partial void OnDmcUpdatedOnChanging(ref DateTime? value);
+        partial void OnDmcUpdatedOnChanged();
+        partial void OnVlkIdStatusChanging(ref string value);
+        partial void OnVlkIdStatusChanged();
+        partial void OnStatusNameChanging(ref string value);
+        partial void OnStatusNameChanged();
+        partial void OnUpdatedOnUTCChanging(ref DateTime? value);
+        partial void OnUpdatedOnUTCChanged();
+        partial void OnEttIdChanging(ref string value);
+        partial void OnEttIdChanged();
+        partial void OnVersionNumberChanging(ref string value);
+        partial void OnVersionNumberChanged();
+        partial void OnFileTypeChanging(ref string value);
+        partial void OnFileTypeChanged();
+        partial void OnDatIdChanging(ref string value);
+        partial void OnDatIdChanged();
+        partial void OnFileSizeChanging(ref int? value);
+        partial void OnFileSizeChanged();
     }
 }

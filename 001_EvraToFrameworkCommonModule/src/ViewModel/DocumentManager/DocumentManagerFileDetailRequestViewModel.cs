@@ -706,5 +706,54 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
             });
         }
 
+        partial void OnDmfIdChanging(ref string value);
+        partial void OnDmfIdChanged();
+        partial void OnDmIdChanging(ref string value);
+        partial void OnDmIdChanged();
+        partial void OnVesIdChanging(ref string value);
+        partial void OnVesIdChanged();
+        partial void OnDmfFileNameChanging(ref string value);
+        partial void OnDmfFileNameChanged();
+        partial void OnDmfFileTypeChanging(ref string value);
+        partial void OnDmfFileTypeChanged();
+        partial void OnEttIdChanging(ref string value);
+        partial void OnEttIdChanged();
+        partial void OnDmfIsRequestedChanging(ref bool value);
+        partial void OnDmfIsRequestedChanged();
+        partial void OnDmfIsDeletedChanging(ref bool value);
+        partial void OnDmfIsDeletedChanged();
+        partial void OnDmfIsVesselSensitiveChanging(ref bool value);
+        partial void OnDmfIsVesselSensitiveChanged();
+        partial void OnDmfNotesChanging(ref string value);
+        partial void OnDmfNotesChanged();
+        partial void OnDmfRequestedTransferDateChanging(ref DateTime? value);
+        partial void OnDmfRequestedTransferDateChanged();
+        partial void OnDmcIdChanging(ref string value);
+        partial void OnDmcIdChanged();
+        partial void OnDmfFilePropertiesChanging(ref int? value);
+        partial void OnDmfFilePropertiesChanged();
+        partial void OnVlkIdStatusChanging(ref string value);
+        partial void OnVlkIdStatusChanged();
+        partial void OnCreatedByChanging(ref string value);
+        partial void OnCreatedByChanged();
+        partial void OnUpdatedByChanging(ref string value);
+        partial void OnUpdatedByChanged();
+        partial void OnUpdatedOnUTCChanging(ref DateTime? value);
+        partial void OnUpdatedOnUTCChanged();
+        partial void OnVlkIdCriticalityChanging(ref string value);
+        partial void OnVlkIdCriticalityChanged();
+        partial void OnVlkIdVesselMappingChanging(ref string value);
+        partial void OnVlkIdVesselMappingChanged();
+        partial void OnDMFApplicableForAllVesselsChanging(ref bool? value);
+        partial void OnDMFApplicableForAllVesselsChanged();
+        partial void OnDatIdChanging(ref string value);
+        partial void OnDatIdChanged();
+        partial void OnDmfDocRefNoChanging(ref string value);
+        partial void OnDmfDocRefNoChanged();
+        partial void OnDmfTemplateIdChanging(ref string value);
+        partial void OnDmfTemplateIdChanged();
+        partial void OnDmfTemplateNameChanging(ref string value);
+        partial void OnDmfTemplateNameChanged();
+        partial void OnWebAddressChanged();
     }
 }

@@ -352,5 +352,33 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
                 this.RoleName = "Role not available";
             }
         }
+        partial void OnVersionChanging(ref Int32? value);
+        partial void OnVersionChanged();
+        partial void OnVesIdChanging(ref String value);
+        partial void OnVesIdChanged();
+        partial void OnVesselNameChanging(ref String value);
+        partial void OnVesselNameChanged();
+        partial void OnViewedByChanging(ref String value);
+        partial void OnViewedByChanged();
+        partial void OnViewedOnChanging(ref DateTime value);
+        partial void OnViewedOnChanged();
+        partial void OnCommentsChanging(ref String value);
+        partial void OnCommentsChanged();
+        partial void OnCreatedByChanging(ref String value);
+        partial void OnCreatedByChanged();
+        partial void OnCreatedOnChanging(ref DateTime value);
+        partial void OnCreatedOnChanged();
+        partial void OnDmcIdChanging(ref String value);
+        partial void OnDmcIdChanged();
+        partial void OnUtcDateChanging(ref DateTime value);
+        partial void OnUtcDateChanged();
+        partial void OnVersionNumberChanging(ref String value);
+        partial void OnVersionNumberChanged();
+        partial void OnRoleIdentifierChanging(ref String value);
+        partial void OnRoleIdentifierChanged();
+        partial void OnRoleNameChanging(ref String value);
+        partial void OnRoleNameChanged();
+        partial void OnLogIdChanging(ref String value);
+        partial void OnLogIdChanged();
     }
 }

@@ -517,6 +517,42 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
             }
             base.Cleanup();
         }
+        partial void OnDocumentIdChanging(ref String value);
+        partial void OnDocumentIdChanged();
+        partial void OnDocumentNameChanging(ref String value);
+        partial void OnDocumentNameChanged();
+        partial void OnDocumentParentIdChanging(ref String value);
+        partial void OnDocumentParentIdChanged();
+        partial void OnIsFileChanging(ref Boolean value);
+        partial void OnIsFileChanged();
+        partial void OnIsFolderChanging(ref Boolean value);
+        partial void OnIsFolderChanged();
+        partial void OnSearchTagChanging(ref String value);
+        partial void OnSearchTagChanged();
+        partial void OnAuthorChanging(ref String value);
+        partial void OnAuthorChanged();
+        partial void OnUpdatedDateChanging(ref DateTime? value);
+        partial void OnUpdatedDateChanged();
+        partial void OnVersionChanging(ref Int32? value);
+        partial void OnVersionChanged();
+        partial void OnVersionNumberChanging(ref String value);
+        partial void OnVersionNumberChanged();
+        partial void OnDmcIdChanging(ref String value);
+        partial void OnDmcIdChanged();
+        partial void OnEttIdChanging(ref String value);
+        partial void OnEttIdChanged();
+        partial void OnIsControlledFolderChanging(ref Boolean value);
+        partial void OnIsControlledFolderChanged();
+        partial void OnDmfFileTypeChanging(ref String value);
+        partial void OnDmfFileTypeChanged();
+        partial void OnNotesChanging(ref String value);
+        partial void OnNotesChanged();
+        partial void OnDatIdChanging(ref String value);
+        partial void OnDatIdChanged();
+        partial void OnDmSequenceNoChanging(ref Decimal? value);
+        partial void OnDmSequenceNoChanged();
+        partial void OnUpdatedDateUtcChanging(ref DateTime? value);
+        partial void OnUpdatedDateUtcChanged();
     }
 
 }

@@ -639,5 +639,51 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
         private RelayCommand _viewDocumentCommand;
 
         #endregion
+        partial void OnDocumentIdChanging(ref String value);
+        partial void OnDocumentIdChanged();
+        partial void OnDocumentNameChanging(ref String value);
+        partial void OnDocumentNameChanged();
+        partial void OnDocumentParentIdChanging(ref String value);
+        partial void OnDocumentParentIdChanged();
+        partial void OnIsFileChanging(ref Boolean value);
+        partial void OnIsFileChanged();
+        partial void OnIsFolderChanging(ref Boolean value);
+        partial void OnIsFolderChanged();
+        partial void OnSearchTagChanging(ref String value);
+        partial void OnSearchTagChanged();
+        partial void OnRankChanging(ref Int32? value);
+        partial void OnRankChanged();
+        partial void OnAuthorChanging(ref String value);
+        partial void OnAuthorChanged();
+        partial void OnUpdatedDateChanging(ref DateTime? value);
+        partial void OnUpdatedDateChanged();
+        partial void OnUpdatedUTCDateChanging(ref DateTime? value);
+        partial void OnUpdatedUTCDateChanged();
+        partial void OnVersionChanging(ref Int32? value);
+        partial void OnVersionChanged();
+        partial void OnEttIdChanging(ref String value);
+        partial void OnEttIdChanged();
+        partial void OnIsDocumentAvailableChanging(ref Boolean value);
+        partial void OnIsDocumentAvailableChanged();
+        partial void OnIsFileRequestedChanging(ref Boolean value);
+        partial void OnIsFileRequestedChanged();
+        partial void OnDmcIdChanging(ref String value);
+        partial void OnDmcIdChanged();
+        partial void OnIsFileReadChanging(ref Boolean value);
+        partial void OnIsFileReadChanged();
+        partial void OnVersionNumberChanging(ref String value);
+        partial void OnVersionNumberChanged();
+        partial void OnIsControlledFolderChanging(ref Boolean value);
+        partial void OnIsControlledFolderChanged();
+        partial void OnDmfFileTypeChanging(ref String value);
+        partial void OnDmfFileTypeChanged();
+        partial void OnDatIdChanging(ref String value);
+        partial void OnDatIdChanged();
+        partial void OnNotesChanging(ref String value);
+        partial void OnNotesChanged();
+        partial void OnDmSequenceNoChanging(ref Decimal? value);
+        partial void OnDmSequenceNoChanged();
+        partial void OnDmfDocRefNoChanging(ref String value);
+        partial void OnDmfDocRefNoChanged();
     }
 }

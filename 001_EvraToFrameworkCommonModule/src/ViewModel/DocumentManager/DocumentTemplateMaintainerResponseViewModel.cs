@@ -306,5 +306,27 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
         private RelayCommand _viewTemplateCommand;
 
         #endregion
+        partial void OnDmfIdChanging(ref String value);
+        partial void OnDmfIdChanged();
+        partial void OnDmcIdChanging(ref String value);
+        partial void OnDmcIdChanged();
+        partial void OnDmfFileNameChanging(ref String value);
+        partial void OnDmfFileNameChanged();
+        partial void OnDmcFileTypeChanging(ref String value);
+        partial void OnDmcFileTypeChanged();
+        partial void OnEttIdChanging(ref String value);
+        partial void OnEttIdChanged();
+        partial void OnVlkIdStatusChanging(ref String value);
+        partial void OnVlkIdStatusChanged();
+        partial void OnDescriptionChanging(ref String value);
+        partial void OnDescriptionChanged();
+        partial void OnUpdatedByChanging(ref String value);
+        partial void OnUpdatedByChanged();
+        partial void OnUpdatedOnChanging(ref DateTime? value);
+        partial void OnUpdatedOnChanged();
+        partial void OnIsDeletedChanging(ref Boolean value);
+        partial void OnIsDeletedChanged();
+        partial void OnUpdatedOnUtcChanging(ref DateTime? value);
+        partial void OnUpdatedOnUtcChanged();
     }
 }

@@ -156,5 +156,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
             return _minorVersionLimitExceed || _majorVersionLimitExceed;
         }
         #endregion
+        partial void OnMajorVersionChanging(ref String value);
+        partial void OnMajorVersionChanged();
+        partial void OnMinorVersionChanging(ref String value);
+        partial void OnMinorVersionChanged();
     }
 }

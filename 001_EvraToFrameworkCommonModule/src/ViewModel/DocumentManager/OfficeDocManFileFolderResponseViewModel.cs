@@ -1382,5 +1382,57 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
         }
 
         #endregion
+        partial void OnDmIdChanging(ref string value);
+        partial void OnDmIdChanged();
+        partial void OnFolderNameChanging(ref string value);
+        partial void OnFolderNameChanged();
+        partial void OnFolderFileNameChanging(ref string value);
+        partial void OnFolderFileNameChanged();
+        partial void OnFileNameChanging(ref string value);
+        partial void OnFileNameChanged();
+        partial void OnIsAutoDownloadChanging(ref bool? value);
+        partial void OnIsAutoDownloadChanged();
+        partial void OnParentIdChanging(ref string value);
+        partial void OnParentIdChanged();
+        partial void OnDmfIdChanging(ref string value);
+        partial void OnDmfIdChanged();
+        partial void OnDmcIdChanging(ref string value);
+        partial void OnDmcIdChanged();
+        partial void OnEttIdChanging(ref string value);
+        partial void OnEttIdChanged();
+        partial void OnVlkIdStatusChanging(ref string value);
+        partial void OnVlkIdStatusChanged();
+        partial void OnFileStatusChanging(ref string value);
+        partial void OnFileStatusChanged();
+        partial void OnUpdatedOnChanging(ref DateTime? value);
+        partial void OnUpdatedOnChanged();
+        partial void OnUpdatedOnUtcChanging(ref DateTime? value);
+        partial void OnUpdatedOnUtcChanged();
+        partial void OnUpdatedByChanging(ref string value);
+        partial void OnUpdatedByChanged();
+        partial void OnFileTypeChanging(ref string value);
+        partial void OnFileTypeChanged();
+        partial void OnFileSizeChanging(ref decimal? value);
+        partial void OnFileSizeChanged();
+        partial void OnFileVersionChanging(ref int? value);
+        partial void OnFileVersionChanged();
+        partial void OnVlkIdCriticalityChanging(ref string value);
+        partial void OnVlkIdCriticalityChanged();
+        partial void OnVersionNumberChanging(ref string value);
+        partial void OnVersionNumberChanged();
+        partial void OnIsApplicableForAllUsersChanging(ref bool? value);
+        partial void OnIsApplicableForAllUsersChanged();
+        partial void OnIsFolderChanging(ref bool value);
+        partial void OnIsFolderChanged();
+        partial void OnIsControlledFolderChanging(ref bool value);
+        partial void OnIsControlledFolderChanged();
+        partial void OnIsCriticalityChanging(ref string value);
+        partial void OnIsCriticalityChanged();
+        partial void OnDatIdChanging(ref string value);
+        partial void OnDatIdChanged();
+        partial void OnNotesChanging(ref string value);
+        partial void OnNotesChanged();
+        partial void OnDmfDocRefNoChanging(ref string value);
+        partial void OnDmfDocRefNoChanged();
     }
 }

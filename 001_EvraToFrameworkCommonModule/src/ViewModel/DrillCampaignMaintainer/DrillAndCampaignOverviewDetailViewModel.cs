@@ -816,5 +816,41 @@ public override void Cleanup()
 	// Base cleanup runs last, after this class has released what it owns.
 	base.Cleanup();
 }
+	partial void OnVesselIdChanging(ref System.String value);
+	partial void OnVesselIdChanged();
+	partial void OnVesselNameChanging(ref System.String value);
+	partial void OnVesselNameChanged();
+	partial void OnVesselDescriptionChanging(ref System.String value);
+	partial void OnVesselDescriptionChanged();
+	partial void OnVesselBuiltDateChanging(ref System.Nullable<System.DateTime> value);
+	partial void OnVesselBuiltDateChanged();
+	partial void OnIsNextPositionAvailableChanging(ref System.Boolean value);
+	partial void OnIsNextPositionAvailableChanged();
+	partial void OnVoiRatingValueChanging(ref System.Nullable<System.Int32> value);
+	partial void OnVoiRatingValueChanged();
+	partial void OnVoiRatingColorChanging(ref System.String value);
+	partial void OnVoiRatingColorChanged();
+	partial void OnVoiRatingIdChanging(ref System.String value);
+	partial void OnVoiRatingIdChanged();
+	partial void OnVoiRatingImpactChanging(ref System.String value);
+	partial void OnVoiRatingImpactChanged();
+	partial void OnRightShipValueChanging(ref System.Nullable<System.Decimal> value);
+	partial void OnRightShipValueChanged();
+	partial void OnGHGRatingChanging(ref System.String value);
+	partial void OnGHGRatingChanged();
+	partial void OnGHGRatingBackgroundColorChanging(ref System.String value);
+	partial void OnGHGRatingBackgroundColorChanged();
+	partial void OnGHGRatingFontColorChanging(ref System.String value);
+	partial void OnGHGRatingFontColorChanged();
+	partial void OnCIIRatingValueChanging(ref System.Nullable<System.Decimal> value);
+	partial void OnCIIRatingValueChanged();
+	partial void OnCIIRatingGradeChanging(ref System.String value);
+	partial void OnCIIRatingGradeChanged();
+	partial void OnCIIRatingColorChanging(ref System.String value);
+	partial void OnCIIRatingColorChanged();
+	partial void OnCIIAttainedValueChanging(ref System.Nullable<System.Decimal> value);
+	partial void OnCIIAttainedValueChanged();
+	partial void OnPLK_ID_RecordTypeChanging(ref System.String value);
+	partial void OnPLK_ID_RecordTypeChanged();
 } // End of class
 } // End of namespace

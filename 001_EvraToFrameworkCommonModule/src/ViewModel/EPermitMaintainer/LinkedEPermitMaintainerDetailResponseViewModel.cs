@@ -346,5 +346,19 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EPermitMaintainer
 
 		#endregion
 
+		partial void OnMmaIdChanging(ref System.String value);
+		partial void OnMmaIdChanged();
+		partial void OnSourceIdChanging(ref System.String value);
+		partial void OnSourceIdChanged();
+		partial void OnEPermitIdChanging(ref System.String value);
+		partial void OnEPermitIdChanged();
+		partial void OnAssociationTypeIdChanging(ref System.String value);
+		partial void OnAssociationTypeIdChanged();
+		partial void OnEPermitNameChanging(ref System.String value);
+		partial void OnEPermitNameChanged();
+		partial void OnEpermitStatusChanging(ref System.String value);
+		partial void OnEpermitStatusChanged();
+		partial void OnIsDeletedChanging(ref System.Boolean value);
+		partial void OnIsDeletedChanged();
 	}
 }

@@ -377,5 +377,27 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Eforms
         }
 
         #endregion
+        partial void OnVmaIdChanging(ref string value);
+        partial void OnVmaIdChanged();
+        partial void OnEformHistoryIdChanging(ref string value);
+        partial void OnEformHistoryIdChanged();
+        partial void OnEformNameChanging(ref string value);
+        partial void OnEformNameChanged();
+        partial void OnReportDateChanging(ref DateTime? value);
+        partial void OnReportDateChanged();
+        partial void OnNextDueDateChanging(ref DateTime? value);
+        partial void OnNextDueDateChanged();
+        partial void OnUpdatedByChanging(ref string value);
+        partial void OnUpdatedByChanged();
+        partial void OnUpdatedOnChanging(ref DateTime? value);
+        partial void OnUpdatedOnChanged();
+        partial void OnIsDeletedChanging(ref bool value);
+        partial void OnIsDeletedChanged();
+        partial void OnEformTemplateIdChanging(ref string value);
+        partial void OnEformTemplateIdChanged();
+        partial void OnEformKeyNameChanging(ref string value);
+        partial void OnEformKeyNameChanged();
+        partial void OnJsondataChanging(ref string value);
+        partial void OnJsondataChanged();
     }
 }

@@ -584,6 +584,44 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Eforms
 			base.Cleanup();
 		}
 		#endregion
+		partial void OnDescriptionChanging(ref string value);
+		partial void OnDescriptionChanged();
+		partial void OnEformTemplateIdChanging(ref string value);
+		partial void OnEformTemplateIdChanged();
+		partial void OnEformTypeChanging(ref string value);
+		partial void OnEformTypeChanged();
+		partial void OnEformTypeIdChanging(ref string value);
+		partial void OnEformTypeIdChanged();
+		partial void OnEtpIsMandatoryChanging(ref Nullable<bool> value);
+		partial void OnEtpIsMandatoryChanged();
+		partial void OnFormNameChanging(ref string value);
+		partial void OnFormNameChanged();
+		partial void OnIntervalChanging(ref string value);
+		partial void OnIntervalChanged();
+		partial void OnIsActiveChanging(ref Nullable<bool> value);
+		partial void OnIsActiveChanged();
+		partial void OnIsActiveSs2Changing(ref bool value);
+		partial void OnIsApplicableToAllVesselChanging(ref Nullable<bool> value);
+		partial void OnIsDeprecatedChanging(ref bool value);
+		partial void OnIsDeprecatedChanged();
+		partial void OnKeyFieldChanging(ref string value);
+		partial void OnKeyFieldChanged();
+		partial void OnTemplateByteStreamChanging(ref byte[] value);
+		partial void OnTemplateByteStreamChanged();
+		partial void OnTemplateHtmlContentChanging(ref string value);
+		partial void OnTemplateHtmlContentChanged();
+		partial void OnVersionChanging(ref string value);
+		partial void OnVersionChanged();
+		partial void OnEformTypeDescriptionChanging(ref string value);
+		partial void OnEformTypeDescriptionChanged();
+		partial void OnFormGroupDescChanging(ref string value);
+		partial void OnFormGroupDescChanged();
+		partial void OnFormGroupCountChanging(ref int value);
+		partial void OnFormGroupCountChanged();
+		partial void OnMappedVesselCountChanging(ref int value);
+		partial void OnMappedVesselCountChanged();
+		partial void OnVlkIdDataSourceChanging(ref string value);
+		partial void OnVlkIdDataSourceChanged();
 	}
 	#endregion
 }

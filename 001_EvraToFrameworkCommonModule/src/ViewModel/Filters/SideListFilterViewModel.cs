@@ -633,5 +633,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Filters
 
         #endregion
 
+        partial void OnSelectedVesselFilterChanged();
     }
 }

@@ -609,5 +609,45 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HazOcc
 			}
 		}
 		#endregion
+		partial void OnVesselIdChanging(ref System.String value);
+		partial void OnVesselIdChanged();
+		partial void OnVesselNameChanging(ref System.String value);
+		partial void OnVesselNameChanged();
+		partial void OnVesselTypeChanging(ref System.String value);
+		partial void OnVesselTypeChanged();
+		partial void OnImrIdChanging(ref System.String value);
+		partial void OnImrIdChanged();
+		partial void OnShipRefNoChanging(ref System.String value);
+		partial void OnShipRefNoChanged();
+		partial void OnTypeIdChanging(ref System.String value);
+		partial void OnTypeIdChanged();
+		partial void OnTypeChanging(ref System.String value);
+		partial void OnTypeChanged();
+		partial void OnCategoryIdChanging(ref System.String value);
+		partial void OnCategoryIdChanged();
+		partial void OnCategoryChanging(ref System.String value);
+		partial void OnCategoryChanged();
+		partial void OnActualSeverityIdChanging(ref System.String value);
+		partial void OnActualSeverityIdChanged();
+		partial void OnActualSeverityChanging(ref System.String value);
+		partial void OnActualSeverityChanged();
+		partial void OnPotentialSeverityIdChanging(ref System.String value);
+		partial void OnPotentialSeverityIdChanged();
+		partial void OnPotentialSeverityChanging(ref System.String value);
+		partial void OnPotentialSeverityChanged();
+		partial void OnOccurenceDateChanging(ref Nullable<System.DateTime> value);
+		partial void OnOccurenceDateChanged();
+		partial void OnIaeIdChanging(ref System.String value);
+		partial void OnIaeIdChanged();
+		partial void OnActionTypeChanging(ref System.String value);
+		partial void OnActionTypeChanged();
+		partial void OnActionToBeTakenChanging(ref System.String value);
+		partial void OnActionToBeTakenChanged();
+		partial void OnDueDateChanging(ref Nullable<System.DateTime> value);
+		partial void OnDueDateChanged();
+		partial void OnDescriptionChanging(ref System.String value);
+		partial void OnDescriptionChanged();
+		partial void OnReportTitleChanging(ref System.String value);
+		partial void OnReportTitleChanged();
 	}
 }

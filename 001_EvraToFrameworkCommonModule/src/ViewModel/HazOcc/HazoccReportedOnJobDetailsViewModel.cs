@@ -415,5 +415,31 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HazOcc
             }
         }
         #endregion
+        partial void OnReportTitleChanging(ref string value);
+        partial void OnReportTitleChanged();
+        partial void OnReportDateChanging(ref DateTime value);
+        partial void OnReportDateChanged();
+        partial void OnCategoryChanging(ref string value);
+        partial void OnCategoryChanged();
+        partial void OnCategoryIdChanging(ref string value);
+        partial void OnCategoryIdChanged();
+        partial void OnClassIdChanging(ref string value);
+        partial void OnClassIdChanged();
+        partial void OnClassNameChanging(ref string value);
+        partial void OnClassNameChanged();
+        partial void OnActualSeverityIdChanging(ref string value);
+        partial void OnActualSeverityIdChanged();
+        partial void OnActualSeverityChanging(ref string value);
+        partial void OnActualSeverityChanged();
+        partial void OnDescriptionChanging(ref string value);
+        partial void OnDescriptionChanged();
+        partial void OnVesselNameChanging(ref string value);
+        partial void OnVesselNameChanged();
+        partial void OnVesselIdChanging(ref string value);
+        partial void OnVesselIdChanged();
+        partial void OnImrIdChanging(ref string value);
+        partial void OnImrIdChanged();
+        partial void OnHroIdChanging(ref string value);
+        partial void OnHroIdChanged();
     }
 }

@@ -227,5 +227,18 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HazOcc
 
 
 
+		partial void OnVrzIdChanging(ref System.String value);
+		partial void OnVrzIdChanged();
+		partial void OnDescriptionChanging(ref System.String value);
+		partial void OnDescriptionChanged();
+		partial void OnNameChanging(ref System.String value);
+		partial void OnNameChanged();
+		partial void OnIconUrlChanging(ref System.String value);
+		partial void OnIconUrlChanged();
+		partial void OnIsCancelledChanging(ref System.Boolean value);
+		partial void OnIsCancelledChanged();
+		partial void OnIsCheckedChanging(ref System.Boolean value);
+		partial void OnSmvIdChanging(ref System.String value);
+		partial void OnSmvIdChanged();
 	}
 }

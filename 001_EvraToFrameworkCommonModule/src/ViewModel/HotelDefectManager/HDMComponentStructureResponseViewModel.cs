@@ -376,5 +376,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HotelDefectManager
                 () => string.IsNullOrWhiteSpace(this.UpdatedComponentName) ? "Component name cannot be blank." : null
             );
         }
+        partial void OnComponentIdChanging(ref string value);
+        partial void OnComponentIdChanged();
+        partial void OnComponentNameChanging(ref string value);
+        partial void OnComponentNameChanged();
+        partial void OnParentPtrIdChanging(ref string value);
+        partial void OnParentPtrIdChanged();
+        partial void OnParentPtrNameChanging(ref string value);
+        partial void OnParentPtrNameChanged();
+        partial void OnDeckPtrIdChanging(ref string value);
+        partial void OnDeckPtrIdChanged();
+        partial void OnDeckPtrNameChanging(ref string value);
+        partial void OnDeckPtrNameChanged();
+        partial void OnPositionChanging(ref string value);
+        partial void OnPositionChanged();
+        partial void OnSystemAreaChanging(ref string value);
+        partial void OnSystemAreaChanged();
+        partial void OnMakerChanging(ref string value);
+        partial void OnMakerChanged();
+        partial void OnPgrIdChanging(ref string value);
+        partial void OnPgrIdChanged();
     }
 }

@@ -217,5 +217,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HotelDefectManager
         }
 
 
+        partial void OnHdaIdChanging(ref string value);
+        partial void OnHdaIdChanged();
+        partial void OnLookupCodeChanging(ref string value);
+        partial void OnLookupCodeChanged();
+        partial void OnAttributeNameChanging(ref string value);
+        partial void OnAttributeNameChanged();
+        partial void OnAttributeShortCodeChanging(ref string value);
+        partial void OnAttributeShortCodeChanged();
+        partial void OnDescriptionChanging(ref string value);
+        partial void OnDescriptionChanged();
+        partial void OnAttributeDetailChanging(ref string value);
+        partial void OnAttributeDetailChanged();
     }
 }

@@ -119,5 +119,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HotelDefectManager
         }
 
 
+        partial void OnComponentIdChanging(ref string value);
+        partial void OnComponentIdChanged();
+        partial void OnComponentNameChanging(ref string value);
+        partial void OnComponentNameChanged();
+        partial void OnLinkedPMSComponentIdChanging(ref string value);
+        partial void OnLinkedPMSComponentIdChanged();
     }
 }

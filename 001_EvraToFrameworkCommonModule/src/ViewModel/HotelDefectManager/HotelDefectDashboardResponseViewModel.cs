@@ -1522,5 +1522,57 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HotelDefectManager
                 }
             }
         }
+        partial void OnVesselIdChanging(ref string value);
+        partial void OnVesselIdChanged();
+        partial void OnVesselNameChanging(ref string value);
+        partial void OnVesselNameChanged();
+        partial void OnVesselDescriptionChanging(ref string value);
+        partial void OnVesselDescriptionChanged();
+        partial void OnVesselBuiltDateChanging(ref DateTime? value);
+        partial void OnVesselBuiltDateChanged();
+        partial void OnIsNextPositionAvailableChanging(ref bool? value);
+        partial void OnIsNextPositionAvailableChanged();
+        partial void OnVoiRatingValueChanging(ref int? value);
+        partial void OnVoiRatingValueChanged();
+        partial void OnVoiRatingColorChanging(ref string value);
+        partial void OnVoiRatingColorChanged();
+        partial void OnVoiRatingIdChanging(ref string value);
+        partial void OnVoiRatingIdChanged();
+        partial void OnVoiRatingImpactChanging(ref string value);
+        partial void OnVoiRatingImpactChanged();
+        partial void OnRightShipValueChanging(ref decimal? value);
+        partial void OnRightShipValueChanged();
+        partial void OnGHGRatingChanging(ref string value);
+        partial void OnGHGRatingChanged();
+        partial void OnGHGRatingBackgroundColorChanging(ref string value);
+        partial void OnGHGRatingBackgroundColorChanged();
+        partial void OnGHGRatingFontColorChanging(ref string value);
+        partial void OnGHGRatingFontColorChanged();
+        partial void OnCIIRatingValueChanging(ref decimal? value);
+        partial void OnCIIRatingValueChanged();
+        partial void OnCIIRatingGradeChanging(ref string value);
+        partial void OnCIIRatingGradeChanged();
+        partial void OnCIIRatingColorChanging(ref string value);
+        partial void OnCIIRatingColorChanged();
+        partial void OnCIIAttainedValueChanging(ref decimal? value);
+        partial void OnCIIAttainedValueChanged();
+        partial void OnPLKIDRecordTypeChanging(ref string value);
+        partial void OnPLKIDRecordTypeChanged();
+        partial void OnDueCountChanging(ref int? value);
+        partial void OnDueCountChanged();
+        partial void OnOverdueCountChanging(ref int? value);
+        partial void OnOverdueCountChanged();
+        partial void OnCriticalDefectCountChanging(ref int? value);
+        partial void OnCriticalDefectCountChanged();
+        partial void OnTemporaryFixOpenDefectCountChanging(ref int? value);
+        partial void OnTemporaryFixOpenDefectCountChanged();
+        partial void OnOfficeApprovalCountChanging(ref int? value);
+        partial void OnOfficeApprovalCountChanged();
+        partial void OnVesselApprovalCountChanging(ref int? value);
+        partial void OnVesselApprovalCountChanged();
+        partial void OnCalendarJobsRescheduleCountChanging(ref int? value);
+        partial void OnCalendarJobsRescheduleCountChanged();
+        partial void OnCounterLastUpdatedDateChanging(ref DateTime? value);
+        partial void OnCounterLastUpdatedDateChanged();
     }
 }

@@ -246,5 +246,23 @@ namespace EvraTo.Framework.Common.Module.ViewModel.InspectionMaintainer
             this.OnCreated();
             this.OnInitialised();
         }
+        partial void OnMmaIdChanging(ref string value);
+        partial void OnMmaIdChanged();
+        partial void OnSourceIdChanging(ref string value);
+        partial void OnSourceIdChanged();
+        partial void OnRelatedIdChanging(ref string value);
+        partial void OnRelatedIdChanged();
+        partial void OnAssociationTypeIdChanging(ref string value);
+        partial void OnAssociationTypeIdChanged();
+        partial void OnIsDeletedChanging(ref bool value);
+        partial void OnIsDeletedChanged();
+        partial void OnSourceTableNameChanging(ref string value);
+        partial void OnSourceTableNameChanged();
+        partial void OnRelatedToTableNameChanging(ref string value);
+        partial void OnRelatedToTableNameChanged();
+        partial void OnRoleNameChanging(ref string value);
+        partial void OnRoleNameChanged();
+        partial void OnRankNameChanging(ref string value);
+        partial void OnRankNameChanged();
     }
 }

@@ -734,5 +734,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.InspectionManager
             CleanupAllPhotographs();
             base.Cleanup();
         }
+        partial void OnSelectedStatusChanged();
     }
 }

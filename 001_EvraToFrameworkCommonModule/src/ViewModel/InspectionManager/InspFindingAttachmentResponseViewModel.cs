@@ -534,5 +534,55 @@ namespace EvraTo.Framework.Common.Module.ViewModel.InspectionManager
 			// Raise event Initialised
 			OnInitialised();
 		}
+        partial void OnFindingReferenceNumberChanging(ref string value);
+        partial void OnFindingReferenceNumberChanged();
+        partial void OnDatIdChanging(ref string value);
+        partial void OnDatIdChanged();
+        partial void OnDctIdChanging(ref string value);
+        partial void OnDctIdChanged();
+        partial void OnCategoryNameChanging(ref string value);
+        partial void OnCategoryNameChanged();
+        partial void OnSsmIdChanging(ref string value);
+        partial void OnSsmIdChanged();
+        partial void OnSourceIdChanging(ref string value);
+        partial void OnSourceIdChanged();
+        partial void OnAttachmentTitleChanging(ref string value);
+        partial void OnAttachmentTitleChanged();
+        partial void OnAttachmentDescriptionChanging(ref string value);
+        partial void OnAttachmentDescriptionChanged();
+        partial void OnOriginatorChanging(ref string value);
+        partial void OnOriginatorChanged();
+        partial void OnTransferToOfficeChanging(ref bool value);
+        partial void OnTransferToOfficeChanged();
+        partial void OnEttIdChanging(ref string value);
+        partial void OnEttIdChanged();
+        partial void OnCreatedDateChanging(ref DateTime? value);
+        partial void OnCreatedDateChanged();
+        partial void OnThbIdChanging(ref string value);
+        partial void OnThbIdChanged();
+        partial void OnThbFileDataChanging(ref byte[] value);
+        partial void OnThbFileDataChanged();
+        partial void OnCloudFileNameChanging(ref string value);
+        partial void OnCloudFileNameChanged();
+        partial void OnDocumentTypeChanging(ref int? value);
+        partial void OnDocumentTypeChanged();
+        partial void OnWebAddressChanging(ref string value);
+        partial void OnWebAddressChanged();
+        partial void OnIsDestSyncChanging(ref bool value);
+        partial void OnIsDestSyncChanged();
+        partial void OnCloudDocumentStatusChanging(ref CloudUploadStatus? value);
+        partial void OnCloudDocumentStatusChanged();
+        partial void OnEtxIdChanging(ref string value);
+        partial void OnEtxIdChanged();
+        partial void OnEtxTableChanging(ref string value);
+        partial void OnEtxTableChanged();
+        partial void OnCreatedByChanging(ref string value);
+        partial void OnCreatedByChanged();
+        partial void OnCreatedByNameChanging(ref string value);
+        partial void OnCreatedByNameChanged();
+        partial void OnIsFindingAttachmentChanging(ref bool value);
+        partial void OnIsFindingAttachmentChanged();
+        partial void OnCanRequestDocumentChanging(ref bool value);
+        partial void OnCanRequestDocumentChanged();
     }
 }

@@ -611,5 +611,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.InspectionManager
         }
 
         #endregion
+        partial void OnIncludeInReportChanged();
     }
 }

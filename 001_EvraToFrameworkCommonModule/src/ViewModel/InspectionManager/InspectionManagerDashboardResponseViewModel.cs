@@ -2331,5 +2331,59 @@ namespace EvraTo.Framework.Common.Module.ViewModel.InspectionManager
         }
 
 
+        partial void OnVesselIdChanging(ref String value);
+        partial void OnVesselIdChanged();
+        partial void OnVesselNameChanging(ref String value);
+        partial void OnVesselNameChanged();
+        partial void OnVesselDescriptionChanging(ref String value);
+        partial void OnVesselDescriptionChanged();
+        partial void OnVesselBuiltDateChanging(ref DateTime? value);
+        partial void OnVesselBuiltDateChanged();
+        partial void OnIsNextPositionAvailableChanging(ref Boolean value);
+        partial void OnIsNextPositionAvailableChanged();
+        partial void OnVoiRatingValueChanging(ref Int32? value);
+        partial void OnVoiRatingValueChanged();
+        partial void OnVoiRatingColorChanging(ref String value);
+        partial void OnVoiRatingColorChanged();
+        partial void OnVoiRatingIdChanging(ref String value);
+        partial void OnVoiRatingIdChanged();
+        partial void OnVoiRatingImpactChanging(ref String value);
+        partial void OnVoiRatingImpactChanged();
+        partial void OnRightShipValueChanging(ref Decimal? value);
+        partial void OnRightShipValueChanged();
+        partial void OnGHGRatingChanging(ref String value);
+        partial void OnGHGRatingChanged();
+        partial void OnGHGRatingBackgroundColorChanging(ref String value);
+        partial void OnGHGRatingBackgroundColorChanged();
+        partial void OnGHGRatingFontColorChanging(ref String value);
+        partial void OnGHGRatingFontColorChanged();
+        partial void OnCIIRatingValueChanging(ref Decimal? value);
+        partial void OnCIIRatingValueChanged();
+        partial void OnCIIRatingGradeChanging(ref String value);
+        partial void OnCIIRatingGradeChanged();
+        partial void OnCIIRatingColorChanging(ref String value);
+        partial void OnCIIRatingColorChanged();
+        partial void OnCIIAttainedValueChanging(ref Decimal? value);
+        partial void OnCIIAttainedValueChanged();
+        partial void OnPLK_ID_RecordTypeChanging(ref String value);
+        partial void OnPLK_ID_RecordTypeChanged();
+        partial void OnInspectionStatisticDetailChanging(ref InspectionDashboardStatisticDetail value);
+        partial void OnInspectionStatisticDetailChanged();
+        partial void OnInspectionDetailChanging(ref InspectionDashboardDetail value);
+        partial void OnInspectionDetailChanged();
+        partial void OnInspectionFindingDetailChanging(ref InspectionDashboardFindingDetail value);
+        partial void OnInspectionFindingDetailChanged();
+        partial void OnAssignedToNameChanging(ref String value);
+        partial void OnAssignedToNameChanged();
+        partial void OnAssignedToIdChanging(ref String value);
+        partial void OnAssignedToIdChanged();
+        partial void OnDaughterCountChanging(ref Int32? value);
+        partial void OnDaughterCountChanged();
+        partial void OnIsDaugherChanging(ref Boolean value);
+        partial void OnIsDaugherChanged();
+        partial void OnIsMotherChanging(ref Boolean value);
+        partial void OnIsMotherChanged();
+        partial void OnDaughterDueCountChanging(ref Int32 value);
+        partial void OnDaughterDueCountChanged();
     }
 }

@@ -290,5 +290,29 @@ namespace EvraTo.Framework.Common.Module.ViewModel.InspectionManager
             OnCreated();
             OnInitialised();
         }
+        partial void OnVesselIdChanging(ref String value);
+        partial void OnVesselIdChanged();
+        partial void OnInspectionIdChanging(ref String value);
+        partial void OnInspectionIdChanged();
+        partial void OnInspectionTypeIdChanging(ref String value);
+        partial void OnInspectionTypeIdChanged();
+        partial void OnInspectionTypeChanging(ref String value);
+        partial void OnInspectionTypeChanged();
+        partial void OnOccuredDateChanging(ref DateTime? value);
+        partial void OnOccuredDateChanged();
+        partial void OnNextDueDateChanging(ref DateTime? value);
+        partial void OnNextDueDateChanged();
+        partial void OnFromLocationChanging(ref String value);
+        partial void OnFromLocationChanged();
+        partial void OnToLocationChanging(ref String value);
+        partial void OnToLocationChanged();
+        partial void OnCompanyNameChanging(ref String value);
+        partial void OnCompanyNameChanged();
+        partial void OnTotalFindingCountChanging(ref Int32 value);
+        partial void OnTotalFindingCountChanged();
+        partial void OnOutStandingFindingCountChanging(ref Int32 value);
+        partial void OnOutStandingFindingCountChanged();
+        partial void OnOverdueFindingCountChanging(ref Int32 value);
+        partial void OnOverdueFindingCountChanged();
     }
 }

@@ -236,5 +236,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.JSA
     #endregion
 
     #endregion
+      partial void OnJslIdChanging(ref string value);
+      partial void OnJslIdChanged();
+      partial void OnLookupCodeChanging(ref string value);
+      partial void OnLookupCodeChanged();
+      partial void OnNameChanging(ref string value);
+      partial void OnNameChanged();
+      partial void OnDescriptionChanging(ref string value);
+      partial void OnDescriptionChanged();
+      partial void OnSortOrderChanging(ref int? value);
+      partial void OnSortOrderChanged();
+      partial void OnParam1Changing(ref string value);
+      partial void OnParam1Changed();
   }
 }

@@ -328,5 +328,29 @@ namespace EvraTo.Framework.Common.Module.ViewModel.JSA
         }
 
 
+        partial void OnDefectNoChanging(ref string value);
+        partial void OnDefectNoChanged();
+        partial void OnDefectTitleChanging(ref string value);
+        partial void OnDefectTitleChanged();
+        partial void OnCurrentDueDateChanging(ref DateTime? value);
+        partial void OnCurrentDueDateChanged();
+        partial void OnDateCompletedChanging(ref DateTime? value);
+        partial void OnDateCompletedChanged();
+        partial void OnPlannedForChanging(ref string value);
+        partial void OnPlannedForChanged();
+        partial void OnDefectStatusChanging(ref string value);
+        partial void OnDefectStatusChanged();
+        partial void OnDefectIdChanging(ref string value);
+        partial void OnDefectIdChanged();
+        partial void OnRequisitionCountChanging(ref int? value);
+        partial void OnRequisitionCountChanged();
+        partial void OnAccCodeChanging(ref string value);
+        partial void OnAccCodeChanged();
+        partial void OnPriorityChanging(ref string value);
+        partial void OnPriorityChanged();
+        partial void OnStatusColorChanging(ref string value);
+        partial void OnStatusColorChanged();
+        partial void OnVesselIdChanging(ref string value);
+        partial void OnVesselIdChanged();
     }
 }

@@ -904,5 +904,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LinkDialogs
             base.Cleanup();
         }
         #endregion
+        partial void OnSelectedJobChanged();
     }
 }

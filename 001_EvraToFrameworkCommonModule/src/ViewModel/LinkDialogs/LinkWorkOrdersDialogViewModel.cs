@@ -1348,5 +1348,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LinkDialogs
 
             base.Cleanup();
         }
+        partial void OnSelectedJobTypeChanged();
+        partial void OnSelectedStatusChanged();
     }
 }

@@ -705,5 +705,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LinkHazocc
 
             base.Cleanup();
         }
+        partial void OnSelectedReportedTypeChanged();
     }
 }

@@ -212,5 +212,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
             _selectCommand = null;
             base.Cleanup();
         }
+        partial void OnInspectionReferenceNumberChanged();
     }
 }

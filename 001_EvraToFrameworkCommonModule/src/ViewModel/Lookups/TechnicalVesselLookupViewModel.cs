@@ -184,5 +184,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
             _selectCommand = null;
             base.Cleanup();
         }
+        partial void OnVesselNameChanged();
+        partial void OnAccountingCompanyIdChanged();
     }
 }

@@ -115,5 +115,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LubeOil
 			this.OnInitialised();
 		}
 		#endregion	    
+		partial void OnvivIdChanging(ref System.String value);
+		partial void OnvivIdChanged();
+		partial void OnpartNameChanging(ref System.String value);
+		partial void OnpartNameChanged();
+		partial void OngrdIdChanging(ref System.String value);
+		partial void OngrdIdChanged();
+		partial void OnmunIdChanging(ref System.String value);
+		partial void OnmunIdChanged();
+		partial void OnmunDescChanging(ref System.String value);
+		partial void OnmunDescChanged();
 	}
 }

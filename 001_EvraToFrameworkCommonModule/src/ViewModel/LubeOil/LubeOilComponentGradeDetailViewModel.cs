@@ -198,5 +198,19 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LubeOil
 			base.Cleanup();
 		}
 		#endregion
+		partial void OngrdIdChanging(ref System.String value);
+		partial void OngrdIdChanged();
+		partial void OnobrandIdChanging(ref System.Nullable<System.Int32> value);
+		partial void OnobrandIdChanged();
+		partial void OnoilGradeIdChanging(ref System.Nullable<System.Int32> value);
+		partial void OnoilGradeIdChanged();
+		partial void OnoilManufacturerChanging(ref System.String value);
+		partial void OnoilManufacturerChanged();
+		partial void OngradeChanging(ref System.String value);
+		partial void OngradeChanged();
+		partial void OnoilBrandChanging(ref System.String value);
+		partial void OnoilBrandChanged();
+		partial void OnLubeOilCategoryChanging(ref System.String value);
+		partial void OnLubeOilCategoryChanged();
 	}
 }

@@ -208,5 +208,21 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ManagementOfChange
         }
 
         #endregion Methods
+        partial void OnMsaIdChanging(ref string value);
+        partial void OnMsaIdChanged();
+        partial void OnModIdChanging(ref string value);
+        partial void OnModIdChanged();
+        partial void OnCommentChanging(ref string value);
+        partial void OnCommentChanged();
+        partial void OnStatusIdChanging(ref string value);
+        partial void OnStatusIdChanged();
+        partial void OnSsmIdChanging(ref string value);
+        partial void OnSsmIdChanged();
+        partial void OnBudgetInPlaceChanging(ref Nullable<bool> value);
+        partial void OnBudgetInPlaceChanged();
+        partial void OnEstCostChanging(ref string value);
+        partial void OnEstCostChanged();
+        partial void OnEstCostCurrChanging(ref string value);
+        partial void OnEstCostCurrChanged();
     }
 }

@@ -386,5 +386,29 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ManagementOfChange
         }
 
         #endregion
+        partial void OnMtdIdChanging(ref string value);
+        partial void OnMtdIdChanged();
+        partial void OnModIdChanging(ref string value);
+        partial void OnModIdChanged();
+        partial void OnVesselIdChanging(ref string value);
+        partial void OnVesselIdChanged();
+        partial void OnMocNameChanging(ref string value);
+        partial void OnMocNameChanged();
+        partial void OnTaskDescriptionChanging(ref string value);
+        partial void OnTaskDescriptionChanged();
+        partial void OnTaskStartDateChanging(ref Nullable<System.DateTime> value);
+        partial void OnTaskStartDateChanged();
+        partial void OnTaskEndDateChanging(ref Nullable<System.DateTime> value);
+        partial void OnTaskEndDateChanged();
+        partial void OnOriginatorChanging(ref string value);
+        partial void OnOriginatorChanged();
+        partial void OnReferenceNoChanging(ref string value);
+        partial void OnReferenceNoChanged();
+        partial void OnStatusIdChanging(ref string value);
+        partial void OnStatusIdChanged();
+        partial void OnStatusNameChanging(ref string value);
+        partial void OnStatusNameChanged();
+        partial void OnStatusColorChanging(ref string value);
+        partial void OnStatusColorChanged();
     }
 }

@@ -97,5 +97,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ManagementOfChange
             return "N/A";
         }
         #endregion
+        partial void OnWfdIdChanging(ref string value);
+        partial void OnWfdIdChanged();
+        partial void OnWorkflowNameChanging(ref string value);
+        partial void OnWorkflowNameChanged();
     }
 }

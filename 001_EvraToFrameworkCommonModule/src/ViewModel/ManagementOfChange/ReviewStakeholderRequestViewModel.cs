@@ -120,5 +120,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ManagementOfChange
         }
 
         #endregion Constructors
+        partial void OnMsaIdChanging(ref string value);
+        partial void OnMsaIdChanged();
+        partial void OnModIdChanging(ref string value);
+        partial void OnModIdChanged();
+        partial void OnCommentChanging(ref string value);
+        partial void OnCommentChanged();
+        partial void OnMoaIdStatusChanging(ref string value);
+        partial void OnMoaIdStatusChanged();
     }
 }

@@ -289,5 +289,27 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ManagementOfChange
         }
 
         #endregion
+        partial void OnVesselManagementIdChanging(ref string value);
+        partial void OnVesselManagementIdChanged();
+        partial void OnResponsiblityNameChanging(ref string value);
+        partial void OnResponsiblityNameChanged();
+        partial void OnResponsiblityValueChanging(ref string value);
+        partial void OnResponsiblityValueChanged();
+        partial void OnUserIdChanging(ref string value);
+        partial void OnUserIdChanged();
+        partial void OnLocationChanging(ref string value);
+        partial void OnLocationChanged();
+        partial void OnEmailChanging(ref string value);
+        partial void OnEmailChanged();
+        partial void OnMobileChanging(ref string value);
+        partial void OnMobileChanged();
+        partial void OnValidFromDateChanging(ref DateTime? value);
+        partial void OnValidFromDateChanged();
+        partial void OnValidToDateChanging(ref DateTime? value);
+        partial void OnValidToDateChanged();
+        partial void OnRoleIdentifierChanging(ref string value);
+        partial void OnRoleIdentifierChanged();
+        partial void OnUserPrimaryRoleNameChanging(ref string value);
+        partial void OnUserPrimaryRoleNameChanged();
     }
 }

@@ -327,5 +327,33 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ManagementOfChangeLibrary
             OnInitialised();
         }
         #endregion
+        partial void OnModIdChanging(ref string value);
+        partial void OnModIdChanged();
+        partial void OnSrNoChanging(ref string value);
+        partial void OnSrNoChanged();
+        partial void OnNameOfChangeChanging(ref string value);
+        partial void OnNameOfChangeChanged();
+        partial void OnApplicableForIdChanging(ref string value);
+        partial void OnApplicableForIdChanged();
+        partial void OnApplicableForChanging(ref string value);
+        partial void OnApplicableForChanged();
+        partial void OnCategoryIdChanging(ref string value);
+        partial void OnCategoryIdChanged();
+        partial void OnCategoryChanging(ref string value);
+        partial void OnCategoryChanged();
+        partial void OnNoOfTaskChanging(ref int value);
+        partial void OnNoOfTaskChanged();
+        partial void OnMappedOfficeVesselCountChanging(ref int value);
+        partial void OnMappedOfficeVesselCountChanged();
+        partial void OnIsDeletedChanging(ref bool value);
+        partial void OnIsDeletedChanged();
+        partial void OnCreatedDateChanging(ref DateTime? value);
+        partial void OnCreatedDateChanged();
+        partial void OnStatusIdChanging(ref string value);
+        partial void OnStatusIdChanged();
+        partial void OnStatusChanging(ref string value);
+        partial void OnStatusChanged();
+        partial void OnIsActiveChanging(ref bool value);
+        partial void OnIsActiveChanged();
     }
 }

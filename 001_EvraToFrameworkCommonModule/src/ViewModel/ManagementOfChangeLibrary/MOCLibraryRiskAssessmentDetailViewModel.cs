@@ -674,5 +674,45 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ManagementOfChangeLibrary
             }
             base.Cleanup();
         }
+        partial void OnMrkIdChanging(ref string value);
+        partial void OnMrkIdChanged();
+        partial void OnModIdChanging(ref string value);
+        partial void OnModIdChanged();
+        partial void OnRavIdChanging(ref string value);
+        partial void OnRavIdChanged();
+        partial void OnRagIdChanging(ref string value);
+        partial void OnRagIdChanged();
+        partial void OnWorkActivityIdChanging(ref string value);
+        partial void OnWorkActivityIdChanged();
+        partial void OnWorkActivityDescriptionChanging(ref string value);
+        partial void OnWorkActivityDescriptionChanged();
+        partial void OnSystemAreaIdChanging(ref string value);
+        partial void OnSystemAreaIdChanged();
+        partial void OnSystemAreaDescriptionChanging(ref string value);
+        partial void OnSystemAreaDescriptionChanged();
+        partial void OnOriginatorChanging(ref string value);
+        partial void OnOriginatorChanged();
+        partial void OnRefNumberChanging(ref int value);
+        partial void OnRefNumberChanged();
+        partial void OnIntervalChanging(ref int value);
+        partial void OnIntervalChanged();
+        partial void OnLastAssessmentChanging(ref DateTime? value);
+        partial void OnLastAssessmentChanged();
+        partial void OnNextAssessmentChanging(ref DateTime? value);
+        partial void OnNextAssessmentChanged();
+        partial void OnIsActiveChanging(ref bool value);
+        partial void OnIsActiveChanged();
+        partial void OnMaxRiskFactorDescriptionChanging(ref string value);
+        partial void OnMaxRiskFactorDescriptionChanged();
+        partial void OnMaxRiskCountChanging(ref int value);
+        partial void OnMaxRiskCountChanged();
+        partial void OnAverageRiskFactorDescriptionChanging(ref string value);
+        partial void OnAverageRiskFactorDescriptionChanged();
+        partial void OnAverageRiskCountChanging(ref double value);
+        partial void OnAverageRiskCountChanged();
+        partial void OnIsDeletedChanging(ref bool value);
+        partial void OnIsDeletedChanged();
+        partial void OnStatusIdChanging(ref string value);
+        partial void OnStatusIdChanged();
     }
 }

@@ -547,6 +547,36 @@ public override void Cleanup()
     base.Cleanup();
 }
 
+    partial void OnCmpIdChanging(ref System.String value);
+    partial void OnCmpIdChanged();
+    partial void OnCmpNameChanging(ref System.String value);
+    partial void OnCmpNameChanged();
+    partial void OnCntIdChanging(ref System.String value);
+    partial void OnCntIdChanged();
+    partial void OnCmpAddrChanging(ref System.String value);
+    partial void OnCmpAddrChanged();
+    partial void OnCountryChanging(ref EvraTo.Framework.Common.Model.Marine.Common.VesCountryDetails value);
+    partial void OnCountryChanged();
+    partial void OnCmpTownChanging(ref System.String value);
+    partial void OnCmpTownChanged();
+    partial void OnCmpStateChanging(ref System.String value);
+    partial void OnCmpStateChanged();
+    partial void OnCmpPostCodeChanging(ref System.String value);
+    partial void OnCmpPostCodeChanged();
+    partial void OnCmpTelephoneChanging(ref System.String value);
+    partial void OnCmpTelephoneChanged();
+    partial void OnCmpMobileChanging(ref System.String value);
+    partial void OnCmpMobileChanged();
+    partial void OnCmpFaxChanging(ref System.String value);
+    partial void OnCmpFaxChanged();
+    partial void OnCmpEmailChanging(ref System.String value);
+    partial void OnCmpEmailChanged();
+    partial void OnCmpWwwChanging(ref System.String value);
+    partial void OnCmpWwwChanged();
+    partial void OnCmpAlternateCodeChanging(ref System.String value);
+    partial void OnCmpAlternateCodeChanged();
+    partial void OnCmpAuxiliaryCodeChanging(ref System.String value);
+    partial void OnCmpAuxiliaryCodeChanged();
 }
 
 }

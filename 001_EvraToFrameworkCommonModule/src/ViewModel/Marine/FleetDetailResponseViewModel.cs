@@ -68,6 +68,10 @@ public FleetDetailResponseViewModel(EvraTo.Framework.Common.Services.INavigation
     OnInitialised();
 }
 
+    partial void OnFltIdChanging(ref System.String value);
+    partial void OnFltIdChanged();
+    partial void OnDescriptionChanging(ref System.String value);
+    partial void OnDescriptionChanged();
 }
 
 }

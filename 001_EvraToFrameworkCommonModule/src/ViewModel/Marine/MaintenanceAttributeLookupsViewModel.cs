@@ -216,5 +216,21 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine {
             OnInitialised();
         }
         #endregion
+        partial void OnAttributeIdChanging(ref String value);
+        partial void OnAttributeIdChanged();
+        partial void OnAttributeNameChanging(ref String value);
+        partial void OnAttributeNameChanged();
+        partial void OnAttributeDescriptionChanging(ref String value);
+        partial void OnAttributeDescriptionChanged();
+        partial void OnLookupCodeChanging(ref String value);
+        partial void OnLookupCodeChanged();
+        partial void OnSortOrderChanging(ref Int32? value);
+        partial void OnSortOrderChanged();
+        partial void OnPathButtonImageChanging(ref String value);
+        partial void OnPathButtonImageChanged();
+        partial void OnMlaParamsChanging(ref String value);
+        partial void OnMlaParamsChanged();
+        partial void OnMlaParam2Changing(ref String value);
+        partial void OnMlaParam2Changed();
     }
 }

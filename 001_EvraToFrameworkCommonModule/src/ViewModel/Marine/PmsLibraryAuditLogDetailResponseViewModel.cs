@@ -183,5 +183,21 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine {
             OnInitialised();
         }
         #endregion
+        partial void OnLogDateLocalChanging(ref DateTime? value);
+        partial void OnLogDateLocalChanged();
+        partial void OnLogDateUTCChanging(ref DateTime? value);
+        partial void OnLogDateUTCChanged();
+        partial void OnEventChanging(ref String value);
+        partial void OnEventChanged();
+        partial void OnFieldDescriptionChanging(ref String value);
+        partial void OnFieldDescriptionChanged();
+        partial void OnUserNameChanging(ref String value);
+        partial void OnUserNameChanged();
+        partial void OnOldValueChanging(ref String value);
+        partial void OnOldValueChanged();
+        partial void OnNewValueChanging(ref String value);
+        partial void OnNewValueChanged();
+        partial void OnUserRoleChanging(ref String value);
+        partial void OnUserRoleChanged();
     }
 }

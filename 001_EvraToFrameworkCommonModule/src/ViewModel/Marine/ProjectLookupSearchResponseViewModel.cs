@@ -146,5 +146,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine {
             OnInitialised();
         }
         #endregion
+        partial void OnProjectIdChanging(ref String value);
+        partial void OnProjectIdChanged();
+        partial void OnDescriptionChanging(ref String value);
+        partial void OnDescriptionChanged();
+        partial void OnProjectCodeChanging(ref String value);
+        partial void OnProjectCodeChanged();
+        partial void OnMlaIdCategoryChanging(ref String value);
+        partial void OnMlaIdCategoryChanged();
+        partial void OnTotalRecordsChanging(ref Int32 value);
+        partial void OnTotalRecordsChanged();
+        partial void OnCategoryChanging(ref String value);
+        partial void OnCategoryChanged();
     }
 }

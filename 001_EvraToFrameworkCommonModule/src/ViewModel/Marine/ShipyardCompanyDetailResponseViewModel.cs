@@ -342,6 +342,36 @@ public ShipyardCompanyDetailResponseViewModel(EvraTo.Framework.Common.Services.I
     OnInitialised();
 }
 
+    partial void OnCompanyIdChanging(ref System.String value);
+    partial void OnCompanyIdChanged();
+    partial void OnCompanyNameChanging(ref System.String value);
+    partial void OnCompanyNameChanged();
+    partial void OnAddressChanging(ref System.String value);
+    partial void OnAddressChanged();
+    partial void OnCountryChanging(ref System.String value);
+    partial void OnCountryChanged();
+    partial void OnStateChanging(ref System.String value);
+    partial void OnStateChanged();
+    partial void OnTownChanging(ref System.String value);
+    partial void OnTownChanged();
+    partial void OnCountryIdChanging(ref System.String value);
+    partial void OnCountryIdChanged();
+    partial void OnEmailChanging(ref System.String value);
+    partial void OnEmailChanged();
+    partial void OnFaxChanging(ref System.String value);
+    partial void OnFaxChanged();
+    partial void OnTelephoneChanging(ref System.String value);
+    partial void OnTelephoneChanged();
+    partial void OnWebAddressChanging(ref System.String value);
+    partial void OnWebAddressChanged();
+    partial void OnPostCodeChanging(ref System.String value);
+    partial void OnPostCodeChanged();
+    partial void OnAccountingCompanyIdChanging(ref System.String value);
+    partial void OnAccountingCompanyIdChanged();
+    partial void OnCompanyTypeAssignedChanging(ref System.String value);
+    partial void OnCompanyTypeAssignedChanged();
+    partial void OnAuxCodeChanging(ref System.String value);
+    partial void OnAuxCodeChanged();
 }
 
 }

@@ -205,5 +205,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine
             base.Cleanup();
         }
         #endregion
+        partial void OnSystemAreaIdChanging(ref String value);
+        partial void OnSystemAreaIdChanged();
+        partial void OnSystemAreaNameChanging(ref String value);
+        partial void OnSystemAreaNameChanged();
+        partial void OnParentSystemAreaIdChanging(ref String value);
+        partial void OnParentSystemAreaIdChanged();
     }
 }

@@ -766,5 +766,45 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine
         }
 
         #endregion Methods
+        partial void OnvesIdChanging(ref string value);
+        partial void OnvesIdChanged();
+        partial void OnposIdChanging(ref string value);
+        partial void OnposIdChanged();
+        partial void OnfromDateChanging(ref Nullable<DateTime> value);
+        partial void OnfromDateChanged();
+        partial void OnfromPortIdChanging(ref string value);
+        partial void OnfromPortIdChanged();
+        partial void OnfromStatusChanging(ref string value);
+        partial void OnfromStatusChanged();
+        partial void OnportLocationTypeNameChanging(ref string value);
+        partial void OnportLocationTypeNameChanged();
+        partial void OnfromPortNameChanging(ref string value);
+        partial void OnfromPortNameChanged();
+        partial void OnfromPortCountryCodeChanging(ref string value);
+        partial void OnfromPortCountryCodeChanged();
+        partial void OnfromPortAlertAddedChanging(ref Nullable<bool> value);
+        partial void OnfromPortAlertAddedChanged();
+        partial void OnactivityStatusNameChanging(ref string value);
+        partial void OnactivityStatusNameChanged();
+        partial void OnexternalSourceNameChanging(ref string value);
+        partial void OnexternalSourceNameChanged();
+        partial void OnactivityNameChanging(ref string value);
+        partial void OnactivityNameChanged();
+        partial void OnplaIdChanging(ref string value);
+        partial void OnplaIdChanged();
+        partial void OnhasPortAgentChanging(ref Nullable<bool> value);
+        partial void OnhasPortAgentChanged();
+        partial void OnportServiceMappedChanging(ref Nullable<bool> value);
+        partial void OnportServiceMappedChanged();
+        partial void OnchtIdChanging(ref string value);
+        partial void OnchtIdChanged();
+        partial void OncharterNoChanging(ref string value);
+        partial void OncharterNoChanged();
+        partial void OnvoyIdChanging(ref string value);
+        partial void OnvoyIdChanged();
+        partial void OnvoyageNoChanging(ref string value);
+        partial void OnvoyageNoChanged();
+        partial void OnPriorityIdChanging(ref string value);
+        partial void OnPriorityIdChanged();
     }
 }

@@ -436,5 +436,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.MarineGuidanceDocumentMaintai
             UpdateDocumentAction = null;
             base.Cleanup();
         }
+        partial void OnIsWebLinkSelectedChanged();
     }
 }

@@ -335,5 +335,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ModuleAssociation
             _editTaskCommand       = null ;
             base.Cleanup();
         }
+        partial void OnIsExpandedChanged();
     }
 }

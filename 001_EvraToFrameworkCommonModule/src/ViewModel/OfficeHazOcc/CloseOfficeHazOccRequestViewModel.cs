@@ -239,5 +239,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
             OnCreated();
             OnInitialised();
 		}
+		partial void OnVesselIdChanging(ref string value);
+		partial void OnVesselIdChanged();
+		partial void OnImrIdChanging(ref string value);
+		partial void OnImrIdChanged();
+		partial void OnFleetManagerIdChanging(ref string value);
+		partial void OnFleetManagerIdChanged();
+		partial void OnFleetManagerCommentsChanging(ref string value);
+		partial void OnFleetManagerCommentsChanged();
+		partial void OnFleetManagerCompletionDateChanging(ref DateTime? value);
+		partial void OnFleetManagerCompletionDateChanged();
+		partial void OnHSEQManagerIdChanging(ref string value);
+		partial void OnHSEQManagerIdChanged();
+		partial void OnHSEQManagerCommentsChanging(ref string value);
+		partial void OnHSEQManagerCommentsChanged();
+		partial void OnHSEQManagerCompletionDateChanging(ref DateTime? value);
+		partial void OnHSEQManagerCompletionDateChanged();
+		partial void OnStatusIdChanging(ref string value);
+		partial void OnStatusIdChanged();
+		partial void OnClosedDateChanging(ref DateTime? value);
+		partial void OnClosedDateChanged();
 	}
 } // EOF

@@ -711,5 +711,51 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
         }
         #endregion
 
+        partial void OnTimeWithCompanyYearsChanged();
+        partial void OnTimeWithCompanyMonthsChanged();
+        partial void OnImrIdChanging(ref string value);
+        partial void OnImrIdChanged();
+        partial void OnVesselIdChanging(ref string value);
+        partial void OnVesselIdChanged();
+        partial void OnPaxStatusIdChanging(ref string value);
+        partial void OnPaxStatusIdChanged();
+        partial void OnDutyStatusIdChanging(ref string value);
+        partial void OnDutyStatusIdChanged();
+        partial void OnInjuryTypeIdChanging(ref string value);
+        partial void OnInjuryTypeIdChanged();
+        partial void OnAccidentTypeIdChanging(ref string value);
+        partial void OnAccidentTypeIdChanged();
+        partial void OnBodyAreaAffectedIdChanging(ref string value);
+        partial void OnBodyAreaAffectedIdChanged();
+        partial void OnImmediateActionTakenChanging(ref string value);
+        partial void OnImmediateActionTakenChanged();
+        partial void OnAccidentDateChanging(ref DateTime? value);
+        partial void OnAccidentDateChanged();
+        partial void OnReportedDateChanging(ref DateTime? value);
+        partial void OnReportedDateChanged();
+        partial void OnReportedToUserIdChanging(ref string value);
+        partial void OnReportedToUserIdChanged();
+        partial void OnReportedToNameChanging(ref string value);
+        partial void OnReportedToNameChanged();
+        partial void OnAreaSupervisorUserIdChanging(ref string value);
+        partial void OnAreaSupervisorUserIdChanged();
+        partial void OnAreaSupervisorNameChanging(ref string value);
+        partial void OnAreaSupervisorNameChanged();
+        partial void OnAreaSupervisorRoleIdChanging(ref string value);
+        partial void OnAreaSupervisorRoleIdChanged();
+        partial void OnAreaSupervisorRoleNameChanging(ref string value);
+        partial void OnAreaSupervisorRoleNameChanged();
+        partial void OnCommentsChanging(ref string value);
+        partial void OnCommentsChanged();
+        partial void OnTimeWithCompanyChanging(ref string value);
+        partial void OnTimeWithCompanyChanged();
+        partial void OnHasSpectacleChanging(ref bool value);
+        partial void OnHasSpectacleChanged();
+        partial void OnSpectaclesWornChanging(ref bool value);
+        partial void OnSpectaclesWornChanged();
+        partial void OnOccupationChanging(ref string value);
+        partial void OnOccupationChanged();
+        partial void OnUserTimeWithCompanyChanging(ref decimal? value);
+        partial void OnUserTimeWithCompanyChanged();
     }
 }

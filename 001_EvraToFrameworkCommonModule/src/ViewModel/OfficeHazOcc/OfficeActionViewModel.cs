@@ -1253,6 +1253,60 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
 
         }
 
+        partial void OnActionDateChanging(ref DateTime value);
+        partial void OnActionDateChanged();
+        partial void OnActionPerfByChanging(ref string value);
+        partial void OnActionPerfByChanged();
+        partial void OnActionPerfByNameChanging(ref string value);
+        partial void OnActionPerfByNameChanged();
+        partial void OnActionTakenChanging(ref string value);
+        partial void OnActionTakenChanged();
+        partial void OnActionTakenSpecifyChanging(ref string value);
+        partial void OnActionTakenSpecifyChanged();
+        partial void OnActionToBeTakenChanging(ref string value);
+        partial void OnActionToBeTakenChanged();
+        partial void OnAssignedToChanging(ref string value);
+        partial void OnAssignedToChanged();
+        partial void OnAssignToNameChanging(ref string value);
+        partial void OnAssignToNameChanged();
+        partial void OnClosureChanging(ref bool? value);
+        partial void OnClosureChanged();
+        partial void OnClosureDateChanging(ref DateTime? value);
+        partial void OnClosureDateChanged();
+        partial void OnCorrActionDescChanging(ref string value);
+        partial void OnCorrActionDescChanged();
+        partial void OnCreatedDateChanging(ref DateTime? value);
+        partial void OnCreatedDateChanged();
+        partial void OnDeadlineChanging(ref DateTime? value);
+        partial void OnDeadlineChanged();
+        partial void OnDeletedChanging(ref bool? value);
+        partial void OnDeletedChanged();
+        partial void OnDescriptionChanging(ref string value);
+        partial void OnDescriptionChanged();
+        partial void OnIadIdChanging(ref string value);
+        partial void OnIadIdChanged();
+        partial void OnIaeIdChanging(ref string value);
+        partial void OnIaeIdChanged();
+        partial void OnNumberChanging(ref string value);
+        partial void OnNumberChanged();
+        partial void OnPreventativeChanging(ref bool? value);
+        partial void OnPreventativeChanged();
+        partial void OnRecommendationIdChanging(ref string value);
+        partial void OnRecommendationIdChanged();
+        partial void OnSpecifyChanging(ref string value);
+        partial void OnSpecifyChanged();
+        partial void OnStatusChanging(ref string value);
+        partial void OnStatusChanged();
+        partial void OnImrIdChanging(ref string value);
+        partial void OnImrIdChanged();
+        partial void OnVesselIdChanging(ref string value);
+        partial void OnVesselIdChanged();
+        partial void OnClosureLockedChanging(ref bool value);
+        partial void OnClosureLockedChanged();
+        partial void OnStatusIdChanging(ref string value);
+        partial void OnStatusIdChanged();
+        partial void OnActionTypeChanging(ref string value);
+        partial void OnActionTypeChanged();
     }
 
 }

@@ -278,6 +278,20 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
                 RaisePropertyChanged(() => Type);
             }
         }
+        partial void OnImrIdChanging(ref string value);
+        partial void OnImrIdChanged();
+        partial void OnMmrIdChanging(ref string value);
+        partial void OnMmrIdChanged();
+        partial void OnMmvIdChanging(ref string value);
+        partial void OnMmvIdChanged();
+        partial void OnLimitationIdChanging(ref string value);
+        partial void OnLimitationIdChanged();
+        partial void OnLimitationChanging(ref string value);
+        partial void OnLimitationChanged();
+        partial void OnTypeIdChanging(ref string value);
+        partial void OnTypeIdChanged();
+        partial void OnTypeChanging(ref string value);
+        partial void OnTypeChanged();
     }
 
 }

@@ -348,5 +348,29 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
             // property still holds its default value at this point.
             this.OnInitialised();
         }
+        partial void OnIalIdChanging(ref string value);
+        partial void OnIalIdChanged();
+        partial void OnLogDateChanging(ref System.DateTime value);
+        partial void OnLogDateChanged();
+        partial void OnTypeChanging(ref string value);
+        partial void OnTypeChanged();
+        partial void OnUpdatedByChanging(ref string value);
+        partial void OnUpdatedByChanged();
+        partial void OnUserNameChanging(ref string value);
+        partial void OnUserNameChanged();
+        partial void OnOldValueChanging(ref string value);
+        partial void OnOldValueChanged();
+        partial void OnNewValueChanging(ref string value);
+        partial void OnNewValueChanged();
+        partial void OnUserRoleChanging(ref string value);
+        partial void OnUserRoleChanged();
+        partial void OnFieldNameChanging(ref string value);
+        partial void OnFieldNameChanged();
+        partial void OnActionChanging(ref string value);
+        partial void OnActionChanged();
+        partial void OnUpdatedUTCChanging(ref System.Nullable<System.DateTime> value);
+        partial void OnUpdatedUTCChanged();
+        partial void OnEventDescriptionChanging(ref string value);
+        partial void OnEventDescriptionChanged();
     }
 }

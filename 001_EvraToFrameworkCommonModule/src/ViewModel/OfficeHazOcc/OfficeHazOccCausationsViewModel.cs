@@ -172,5 +172,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
                 Name = "Management Failure";
             }
         }
+        partial void OnIadIdChanging(ref string value);
+        partial void OnIadIdChanged();
+        partial void OnDescriptionChanging(ref string value);
+        partial void OnDescriptionChanged();
+        partial void OnLongDescriptionChanging(ref string value);
+        partial void OnLongDescriptionChanged();
+        partial void OnLookupCodeChanging(ref string value);
+        partial void OnLookupCodeChanged();
     }
 }

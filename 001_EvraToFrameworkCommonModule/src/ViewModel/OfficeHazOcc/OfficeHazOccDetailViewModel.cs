@@ -1252,5 +1252,49 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
         }
 
         #endregion Cleanup
+        partial void OnClassificationIdChanging(ref string value);
+        partial void OnClassificationIdChanged();
+        partial void OnCommentsChanging(ref string value);
+        partial void OnCommentsChanged();
+        partial void OnDescriptionChanging(ref string value);
+        partial void OnDescriptionChanged();
+        partial void OnImrIdChanging(ref string value);
+        partial void OnImrIdChanged();
+        partial void OnIncidentDateChanging(ref DateTime value);
+        partial void OnIncidentDateChanged();
+        partial void OnReportDateChanging(ref DateTime value);
+        partial void OnReportDateChanged();
+        partial void OnReportTypeIdChanging(ref string value);
+        partial void OnSeverityIdChanging(ref string value);
+        partial void OnSeverityIdChanged();
+        partial void OnUpdatedByChanging(ref string value);
+        partial void OnUpdatedByChanged();
+        partial void OnUpdatedDateChanging(ref DateTime value);
+        partial void OnUpdatedDateChanged();
+        partial void OnVesselIdChanging(ref string value);
+        partial void OnVesselIdChanged();
+        partial void OnWorkRelatedChanging(ref bool? value);
+        partial void OnWorkRelatedChanged();
+        partial void OnFirstNameChanging(ref string value);
+        partial void OnFirstNameChanged();
+        partial void OnLastNameChanging(ref string value);
+        partial void OnLastNameChanged();
+        partial void OnRoleIdChanging(ref string value);
+        partial void OnRoleIdChanged();
+        partial void OnDateOfBirthChanging(ref DateTime? value);
+        partial void OnDateOfBirthChanged();
+        partial void OnUserIdChanging(ref string value);
+        partial void OnUserIdChanged();
+        partial void OnNationalityChanging(ref string value);
+        partial void OnNationalityChanged();
+        partial void OnMaritalStatusChanging(ref string value);
+        partial void OnMaritalStatusChanged();
+        partial void OnGenderChanging(ref string value);
+        partial void OnGenderChanged();
+        partial void OnAddressChanging(ref string value);
+        partial void OnAddressChanged();
+        partial void OnRoleNameChanging(ref string value);
+        partial void OnRoleNameChanged();
+        partial void OnNotInOfficeUserListChanged();
     }
 }

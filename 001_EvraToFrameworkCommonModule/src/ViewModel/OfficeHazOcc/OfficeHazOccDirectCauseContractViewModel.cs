@@ -509,5 +509,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
             base.Cleanup();
         }
         #endregion
+        partial void OnSubStandardActCommentChanging(ref string value);
+        partial void OnSubStandardActCommentChanged();
+        partial void OnSubStandardConditionCommentChanging(ref string value);
+        partial void OnSubStandardConditionCommentChanged();
     }
 }

@@ -843,5 +843,48 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
             _selectedCrewNationality = null;
             base.Cleanup();
         }
+        partial void OnSelectedRankChanged();
+        partial void OnAccidentLocationChanging(ref string value);
+        partial void OnAccidentLocationChanged();
+        partial void OnAddressChanging(ref string value);
+        partial void OnAddressChanged();
+        partial void OnBookNoChanging(ref string value);
+        partial void OnBookNoChanged();
+        partial void OnUserIdChanging(ref string value);
+        partial void OnUserIdChanged();
+        partial void OnDateChanging(ref DateTime? value);
+        partial void OnDateChanged();
+        partial void OnForenameChanging(ref string value);
+        partial void OnForenameChanged();
+        partial void OnSurnameChanging(ref string value);
+        partial void OnSurnameChanged();
+        partial void OnIcwDeletedChanging(ref bool? value);
+        partial void OnIcwDeletedChanged();
+        partial void OnIcwIdChanging(ref string value);
+        partial void OnIcwIdChanged();
+        partial void OnImrIdChanging(ref string value);
+        partial void OnImrIdChanged();
+        partial void OnInjPersonStatementChanging(ref bool? value);
+        partial void OnInjPersonStatementChanged();
+        partial void OnInvCommentsChanging(ref string value);
+        partial void OnInvCommentsChanged();
+        partial void OnNameChanging(ref string value);
+        partial void OnNameChanged();
+        partial void OnNationalityChanging(ref string value);
+        partial void OnNationalityChanged();
+        partial void OnOccupationChanging(ref string value);
+        partial void OnOccupationChanged();
+        partial void OnOccurrenceDetailsChanging(ref string value);
+        partial void OnOccurrenceDetailsChanged();
+        partial void OnPassportNoChanging(ref string value);
+        partial void OnPassportNoChanged();
+        partial void OnRoleIdChanging(ref string value);
+        partial void OnRoleIdChanged();
+        partial void OnRoleDescriptionChanging(ref string value);
+        partial void OnRoleDescriptionChanged();
+        partial void OnRoleNameChanging(ref string value);
+        partial void OnRoleNameChanged();
+        partial void OnStatementChanging(ref string value);
+        partial void OnStatementChanged();
     }
 }

@@ -100,5 +100,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
             return result;
         }
 
+        partial void OnImrIdChanging(ref string value);
+        partial void OnImrIdChanged();
+        partial void OnAnalysisChanging(ref string value);
+        partial void OnAnalysisChanged();
+        partial void OnRiskChanging(ref string value);
+        partial void OnRiskChanged();
     }
 }

@@ -95,5 +95,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
             var result = await VMService.DataService.VesselHazoccService.SaveOfficeHazOccInvestigationFinding(entity, token);
             return result;
         }
+        partial void OnImrIdChanging(ref string value);
+        partial void OnImrIdChanged();
+        partial void OnAnalysisChanging(ref string value);
+        partial void OnAnalysisChanged();
+        partial void OnRiskChanging(ref string value);
+        partial void OnRiskChanged();
     }
 }

@@ -282,5 +282,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
             base.Cleanup();
         }
         #endregion
+        partial void OnImrIdChanging(ref string value);
+        partial void OnImrIdChanged();
+        partial void OnVesselIdChanging(ref string value);
+        partial void OnVesselIdChanged();
+        partial void OnOperationIdChanging(ref string value);
+        partial void OnOperationIdChanged();
+        partial void OnPossibleConsequenceIdChanging(ref string value);
+        partial void OnPossibleConsequenceIdChanged();
+        partial void OnImmediateActionTakenChanging(ref string value);
+        partial void OnImmediateActionTakenChanged();
     }
 }

@@ -274,5 +274,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
 			});
 		}
 		#endregion
+		partial void OnInnIdChanging(ref string value);
+		partial void OnInnIdChanged();
+		partial void OnImrIdChanging(ref string value);
+		partial void OnImrIdChanged();
+		partial void OnCommentsChanging(ref string value);
+		partial void OnCommentsChanged();
+		partial void OnCompanyChanging(ref string value);
+		partial void OnCompanyChanged();
+		partial void OnDateAdvChanging(ref DateTime? value);
+		partial void OnDateAdvChanged();
+		partial void OnDateClosedChanging(ref DateTime? value);
+		partial void OnDateClosedChanged();
+		partial void OnDeletedChanging(ref bool? value);
+		partial void OnDeletedChanged();
+		partial void OnNotificationByChanging(ref string value);
+		partial void OnNotificationByChanged();
+		partial void OnNotificationByForenameChanging(ref string value);
+		partial void OnNotificationByForenameChanged();
+		partial void OnNotificationBySurnameChanging(ref string value);
+		partial void OnNotificationBySurnameChanged();
 	}
 }

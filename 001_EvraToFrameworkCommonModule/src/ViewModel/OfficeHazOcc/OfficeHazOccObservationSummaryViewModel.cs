@@ -603,5 +603,52 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
 			Messenger.Default.Send<DateTime?>(ObservationDateTime, "ObservationDateTimeChanged");
 		}
 		#endregion
+		partial void OnImrIdChanging(ref string value);
+		partial void OnImrIdChanged();
+		partial void OnVesselIdChanging(ref string value);
+		partial void OnVesselIdChanged();
+		partial void OnReportDateChanging(ref DateTime? value);
+		partial void OnReportDateChanged();
+		partial void OnUpdatedDateChanging(ref DateTime? value);
+		partial void OnUpdatedDateChanged();
+		partial void OnCreatedByChanging(ref string value);
+		partial void OnCreatedByChanged();
+		partial void OnObservationDateTimeChanging(ref DateTime? value);
+		partial void OnParentReportIdChanging(ref string value);
+		partial void OnParentReportIdChanged();
+		partial void OnClassificationIdChanging(ref string value);
+		partial void OnClassificationIdChanged();
+		partial void OnClassificationChanging(ref string value);
+		partial void OnClassificationChanged();
+		partial void OnShipRefNoChanging(ref string value);
+		partial void OnShipRefNoChanged();
+		partial void OnPotentialSeverityIdChanging(ref string value);
+		partial void OnPotentialSeverityIdChanged();
+		partial void OnRoleIdChanging(ref string value);
+		partial void OnRoleIdChanged();
+		partial void OnRoleNameChanging(ref string value);
+		partial void OnRoleNameChanged();
+		partial void OnObservationRaisedByUserIDChanging(ref string value);
+		partial void OnObservationRaisedByUserIDChanged();
+		partial void OnObservationRaisedByUserNameChanging(ref string value);
+		partial void OnObservationRaisedByUserNameChanged();
+		partial void OnDescriptionChanging(ref string value);
+		partial void OnDescriptionChanged();
+		partial void OnShipOperationIdChanging(ref string value);
+		partial void OnShipOperationIdChanged();
+		partial void OnPossibleConsequenceIdChanging(ref string value);
+		partial void OnPossibleConsequenceIdChanged();
+		partial void OnImmediateActionTakenChanging(ref string value);
+		partial void OnImmediateActionTakenChanged();
+		partial void OnActIdChanging(ref string value);
+		partial void OnActIdChanged();
+		partial void OnCommentsChanging(ref string value);
+		partial void OnCommentsChanged();
+		partial void OnHasWorkStoppedChanging(ref bool? value);
+		partial void OnHasWorkStoppedChanged();
+		partial void OnClosedDateChanging(ref DateTime? value);
+		partial void OnClosedDateChanged();
+		partial void OnReportTypeIdChanging(ref string value);
+		partial void OnReportTypeIdChanged();
 	}
 }

@@ -699,5 +699,23 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
         }
 
         #endregion
+        partial void OnPlanningCommentsChanging(ref string value);
+        partial void OnPlanningCommentsChanged();
+        partial void OnPlanningAuthorisedByUserIdChanging(ref string value);
+        partial void OnPlanningAuthorisedByUserIdChanged();
+        partial void OnJobCommentsChanging(ref string value);
+        partial void OnJobCommentsChanged();
+        partial void OnJobFactorChanging(ref string value);
+        partial void OnJobFactorChanged();
+        partial void OnTrainingCommentsChanging(ref string value);
+        partial void OnTrainingCommentsChanged();
+        partial void OnSupervisionLevelChanging(ref Byte? value);
+        partial void OnSupervisionLevelChanged();
+        partial void OnPlanningAuthorisedByUserNameChanging(ref string value);
+        partial void OnPlanningAuthorisedByUserNameChanged();
+        partial void OnPlanningAuthorisedByFirstNameChanging(ref string value);
+        partial void OnPlanningAuthorisedByFirstNameChanged();
+        partial void OnPlanningAuthorisedByLastNameChanging(ref string value);
+        partial void OnPlanningAuthorisedByLastNameChanged();
     }
 }

@@ -447,5 +447,19 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
         }
 
         #endregion Cleanup
+        partial void OnIadIdChanging(ref string value);
+        partial void OnIadIdChanged();
+        partial void OnIdcIdChanging(ref string value);
+        partial void OnIdcIdChanged();
+        partial void OnDescriptionChanging(ref string value);
+        partial void OnDescriptionChanged();
+        partial void OnLongDescriptionChanging(ref string value);
+        partial void OnLongDescriptionChanged();
+        partial void OnLookupCodeChanging(ref string value);
+        partial void OnLookupCodeChanged();
+        partial void OnValueChanging(ref int? value);
+        partial void OnValueChanged();
+        partial void OnParentIadIdChanging(ref string value);
+        partial void OnParentIadIdChanged();
     }
 }

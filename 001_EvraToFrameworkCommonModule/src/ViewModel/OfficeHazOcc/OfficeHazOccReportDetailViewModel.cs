@@ -1055,5 +1055,58 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
         }
 
         #endregion
+        partial void OnImrIdChanging(ref string value);
+        partial void OnImrIdChanged();
+        partial void OnClassificationIdChanging(ref string value);
+        partial void OnClassificationIdChanged();
+        partial void OnSeverityIdChanging(ref string value);
+        partial void OnSeverityIdChanged();
+        partial void OnReportTypeIdChanging(ref string value);
+        partial void OnReportTypeIdChanged();
+        partial void OnVesselIdChanging(ref string value);
+        partial void OnVesselIdChanged();
+        partial void OnCreatedByNameChanging(ref string value);
+        partial void OnCreatedByNameChanged();
+        partial void OnCreatedByChanging(ref string value);
+        partial void OnCreatedByChanged();
+        partial void OnCreatedOnChanging(ref DateTime? value);
+        partial void OnCreatedOnChanged();
+        partial void OnUpdatedOnChanging(ref DateTime value);
+        partial void OnUpdatedOnChanged();
+        partial void OnInvestigateRoleIdChanging(ref string value);
+        partial void OnInvestigateRoleIdChanged();
+        partial void OnShipRefNoChanging(ref string value);
+        partial void OnShipRefNoChanged();
+        partial void OnReportStatusIdChanging(ref string value);
+        partial void OnReportStatusIdChanged();
+        partial void OnMsqDateChanging(ref DateTime? value);
+        partial void OnMsqDateChanged();
+        partial void OnFleetManagerDateChanging(ref DateTime? value);
+        partial void OnFleetManagerDateChanged();
+        partial void OnFleetManagerCommentsChanging(ref string value);
+        partial void OnFleetManagerCommentsChanged();
+        partial void OnFleetManagerChanging(ref string value);
+        partial void OnFleetManagerChanged();
+        partial void OnMsqCommentsChanging(ref string value);
+        partial void OnMsqCommentsChanged();
+        partial void OnMsqChanging(ref string value);
+        partial void OnMsqChanged();
+        partial void OnReportTypeDescriptionChanging(ref string value);
+        partial void OnReportTypeDescriptionChanged();
+        partial void OnVesselNameChanging(ref string value);
+        partial void OnVesselNameChanged();
+        partial void OnMsqdisplayNameChanging(ref string value);
+        partial void OnMsqdisplayNameChanged();
+        partial void OnFleetManDisplayNameChanging(ref string value);
+        partial void OnFleetManDisplayNameChanged();
+        partial void OnParentReportIdChanging(ref string value);
+        partial void OnParentReportIdChanged();
+        partial void OnReportDateChanged();
+        partial void OnCloseDateChanged();
+        partial void OnDescriptionChanging(ref string value);
+        partial void OnDescriptionChanged();
+        partial void OnIncActChanging(ref string value);
+        partial void OnIncActChanged();
+        partial void OnPotentialSeverityChanging(ref string value);
     }
 }

@@ -293,6 +293,20 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
             if (IsCheckedChanged != null)
                 IsCheckedChanged();
         }
+        partial void OnReportTypeIdChanging(ref System.String value);
+        partial void OnReportTypeIdChanged();
+        partial void OnIdentifierChanging(ref System.String value);
+        partial void OnIdentifierChanged();
+        partial void OnDescriptionChanging(ref System.String value);
+        partial void OnDescriptionChanged();
+        partial void OnLongDescriptionChanging(ref System.String value);
+        partial void OnLongDescriptionChanged();
+        partial void OnHintChanging(ref System.String value);
+        partial void OnHintChanged();
+        partial void OnOrderChanging(ref System.Int32 value);
+        partial void OnOrderChanged();
+        partial void OnEnableLinkChildReportChanging(ref System.Boolean value);
+        partial void OnEnableLinkChildReportChanged();
     }
 
     #endregion

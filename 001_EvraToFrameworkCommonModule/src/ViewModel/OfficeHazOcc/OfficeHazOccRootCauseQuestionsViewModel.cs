@@ -400,6 +400,20 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
 
             base.Cleanup();
         }
+        partial void OnIadIdChanging(ref System.String value);
+        partial void OnIadIdChanged();
+        partial void OnIdcIdChanging(ref System.String value);
+        partial void OnIdcIdChanged();
+        partial void OnDescriptionChanging(ref System.String value);
+        partial void OnDescriptionChanged();
+        partial void OnLongDescriptionChanging(ref System.String value);
+        partial void OnLongDescriptionChanged();
+        partial void OnLookupCodeChanging(ref System.String value);
+        partial void OnLookupCodeChanged();
+        partial void OnValueChanging(ref System.Int32? value);
+        partial void OnValueChanged();
+        partial void OnParentIadIdChanging(ref System.String value);
+        partial void OnParentIadIdChanged();
     }
 
 

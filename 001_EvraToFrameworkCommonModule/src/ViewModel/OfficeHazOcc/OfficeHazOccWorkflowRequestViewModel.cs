@@ -166,5 +166,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
             OnCreated();
             OnInitialised();
         }
+        partial void OnVesselIdChanging(ref string value);
+        partial void OnVesselIdChanged();
+        partial void OnImrIdChanging(ref string value);
+        partial void OnImrIdChanged();
+        partial void OnTypeIdChanging(ref string value);
+        partial void OnTypeIdChanged();
+        partial void OnSeverityIdChanging(ref string value);
+        partial void OnSeverityIdChanged();
+        partial void OnStatusIdChanging(ref string value);
+        partial void OnStatusIdChanged();
     }
 }

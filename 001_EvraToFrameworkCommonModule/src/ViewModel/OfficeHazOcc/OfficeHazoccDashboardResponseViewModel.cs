@@ -1382,5 +1382,53 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
         }
 
         #endregion
+        partial void OnVesselIdChanging(ref string value);
+        partial void OnVesselIdChanged();
+        partial void OnVesselNameChanging(ref string value);
+        partial void OnVesselNameChanged();
+        partial void OnVesselDescriptionChanging(ref string value);
+        partial void OnVesselDescriptionChanged();
+        partial void OnVesselBuiltDateChanging(ref DateTime? value);
+        partial void OnVesselBuiltDateChanged();
+        partial void OnLtifCountChanging(ref decimal value);
+        partial void OnLtifCountChanged();
+        partial void OnTrcfCountChanging(ref decimal value);
+        partial void OnTrcfCountChanged();
+        partial void OnMexpHrsChanging(ref decimal value);
+        partial void OnMexpHrsChanged();
+        partial void OnNearMissCountChanging(ref int value);
+        partial void OnNearMissCountChanged();
+        partial void OnUnsafeActCountChanging(ref int value);
+        partial void OnUnsafeActCountChanged();
+        partial void OnSafeActConditionCountChanging(ref int value);
+        partial void OnSafeActConditionCountChanged();
+        partial void OnMyReviewsCountChanging(ref int value);
+        partial void OnMyReviewsCountChanged();
+        partial void OnPendingActionsCountChanging(ref int value);
+        partial void OnPendingActionsCountChanged();
+        partial void OnNearMissSummaryChanging(ref ObsNMMonthSummary value);
+        partial void OnNearMissSummaryChanged();
+        partial void OnUnSafeSummaryChanging(ref ObsNMMonthSummary value);
+        partial void OnUnSafeSummaryChanged();
+        partial void OnSafeSummaryChanging(ref ObsNMMonthSummary value);
+        partial void OnSafeSummaryChanged();
+        partial void OnLtiCountChanging(ref int value);
+        partial void OnLtiCountChanged();
+        partial void OnTrcCountChanging(ref int value);
+        partial void OnTrcCountChanged();
+        partial void OnUnSafeCondtionCountChanging(ref int value);
+        partial void OnUnSafeCondtionCountChanged();
+        partial void OnOpenItemsCountChanging(ref int value);
+        partial void OnOpenItemsCountChanged();
+        partial void OnCrewFatalityMedicalCountChanging(ref int value);
+        partial void OnCrewFatalityMedicalCountChanged();
+        partial void OnWelnerenIdChanging(ref string value);
+        partial void OnWelnerenIdChanged();
+        partial void OnManagementStartDateChanging(ref DateTime? value);
+        partial void OnManagementStartDateChanged();
+        partial void OnManagementEndDateChanging(ref DateTime? value);
+        partial void OnManagementEndDateChanged();
+        partial void OnHasVesselLeftManagementChanging(ref bool value);
+        partial void OnHasVesselLeftManagementChanged();
     }
 }

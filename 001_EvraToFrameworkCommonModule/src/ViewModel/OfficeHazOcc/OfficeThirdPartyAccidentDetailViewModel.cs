@@ -308,5 +308,27 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
 			this.AddPropertyValidation(() => Address, () => string.IsNullOrWhiteSpace(Address) ? "Address cannot be blank" : string.Empty);
 		}
 
+		partial void OnImrIdChanging(ref string value);
+		partial void OnImrIdChanged();
+		partial void OnIdaIdChanging(ref string value);
+		partial void OnIdaIdChanged();
+		partial void OnFirstNameChanging(ref string value);
+		partial void OnFirstNameChanged();
+		partial void OnLastNameChanging(ref string value);
+		partial void OnLastNameChanged();
+		partial void OnDateOfBirthChanging(ref DateTime? value);
+		partial void OnDateOfBirthChanged();
+		partial void OnNationalityChanging(ref string value);
+		partial void OnNationalityChanged();
+		partial void OnPassportNumberChanging(ref string value);
+		partial void OnPassportNumberChanged();
+		partial void OnAddressChanging(ref string value);
+		partial void OnAddressChanged();
+		partial void OnBookNumberChanging(ref string value);
+		partial void OnBookNumberChanged();
+		partial void OnInjuryDetailChanging(ref string value);
+		partial void OnInjuryDetailChanged();
+		partial void OnParentReportIdChanging(ref string value);
+		partial void OnParentReportIdChanged();
 	}
 }

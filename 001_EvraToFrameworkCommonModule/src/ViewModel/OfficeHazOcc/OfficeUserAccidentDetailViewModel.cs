@@ -1318,5 +1318,53 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
 			base.Cleanup();
 		}
 		#endregion
+		partial void OnVesselIdChanging(ref string value);
+		partial void OnVesselIdChanged();
+		partial void OnImrIdChanging(ref string value);
+		partial void OnImrIdChanged();
+		partial void OnIdaIdChanging(ref string value);
+		partial void OnIdaIdChanged();
+		partial void OnMedicalManagerIdChanging(ref string value);
+		partial void OnMedicalManagerIdChanged();
+		partial void OnUserFirstNameChanging(ref string value);
+		partial void OnUserFirstNameChanged();
+		partial void OnUserLastNameChanging(ref string value);
+		partial void OnUserLastNameChanged();
+		partial void OnRoleIdChanging(ref string value);
+		partial void OnRoleIdChanged();
+		partial void OnRoleDescriptionChanging(ref string value);
+		partial void OnRoleDescriptionChanged();
+		partial void OnDateOfBirthChanging(ref System.DateTime? value);
+		partial void OnDateOfBirthChanged();
+		partial void OnNationalityChanging(ref string value);
+		partial void OnNationalityChanged();
+		partial void OnMaritalStatusChanging(ref string value);
+		partial void OnMaritalStatusChanged();
+		partial void OnGenderChanging(ref string value);
+		partial void OnGenderChanged();
+		partial void OnAddressChanging(ref string value);
+		partial void OnAddressChanged();
+		partial void OnInjuryTypeIdChanging(ref string value);
+		partial void OnInjuryTypeIdChanged();
+		partial void OnBodyAreaAffectedChanging(ref string value);
+		partial void OnBodyAreaAffectedChanged();
+		partial void OnCompressionBoardCodeChanging(ref string value);
+		partial void OnCompressionBoardCodeChanged();
+		partial void OnEngagementDateChanging(ref System.DateTime? value);
+		partial void OnEngagementDateChanged();
+		partial void OnReportedDateChanging(ref System.DateTime? value);
+		partial void OnReportedDateChanged();
+		partial void OnOccurenceDateChanging(ref System.DateTime? value);
+		partial void OnOccurenceDateChanged();
+		partial void OnClassificationIdChanging(ref string value);
+		partial void OnClassificationIdChanged();
+		partial void OnParentReportIdChanging(ref string value);
+		partial void OnParentReportIdChanged();
+		partial void OnIdpIdChanging(ref string value);
+		partial void OnIdpIdChanged();
+		partial void OnUserIdChanging(ref string value);
+		partial void OnUserIdChanged();
+		partial void OnNotInOfficeUserListChanging(ref bool value);
+		partial void OnNotInOfficeUserListChanged();
 	}
 }

@@ -252,5 +252,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
         }
 
         #endregion
+        partial void OnVesselIdChanging(ref string value);
+        partial void OnVesselIdChanged();
+        partial void OnImrIdChanging(ref string value);
+        partial void OnImrIdChanged();
+        partial void OnMedicalManagerIdChanging(ref string value);
+        partial void OnMedicalManagerIdChanged();
+        partial void OnDoctorNameChanging(ref string value);
+        partial void OnDoctorNameChanged();
+        partial void OnRestrictionDaysChanging(ref int? value);
+        partial void OnRestrictionDaysChanged();
+        partial void OnDisabilityDaysChanging(ref int? value);
+        partial void OnDisabilityDaysChanged();
+        partial void OnHospitalisationRequiredChanging(ref bool value);
+        partial void OnHospitalisationRequiredChanged();
+        partial void OnSymptomDescriptionChanging(ref string value);
+        partial void OnSymptomDescriptionChanged();
+        partial void OnDoctorAddressChanging(ref string value);
+        partial void OnDoctorAddressChanged();
+        partial void OnHospitalDetailChanging(ref string value);
+        partial void OnHospitalDetailChanged();
     }
 }

@@ -499,5 +499,33 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
             }
             base.Cleanup();
         }
+        partial void OnVesselIdChanging(ref string value);
+        partial void OnVesselIdChanged();
+        partial void OnImrIdChanging(ref string value);
+        partial void OnImrIdChanged();
+        partial void OnMedicalManagerIdChanging(ref string value);
+        partial void OnMedicalManagerIdChanged();
+        partial void OnIdaIdChanging(ref string value);
+        partial void OnIdaIdChanged();
+        partial void OnInjuryDetailChanging(ref string value);
+        partial void OnInjuryDetailChanged();
+        partial void OnInjuryTreatmentChanging(ref string value);
+        partial void OnInjuryTreatmentChanged();
+        partial void OnDrugAlcoholTestedChanging(ref bool? value);
+        partial void OnDrugAlcoholTestedChanged();
+        partial void OnTestResultChanging(ref bool? value);
+        partial void OnTestResultChanged();
+        partial void OnHasUserResumedWorkChanging(ref bool? value);
+        partial void OnHasUserResumedWorkChanged();
+        partial void OnResumedDateChanging(ref DateTime? value);
+        partial void OnResumedDateChanged();
+        partial void OnNumberOfDaysOffChanging(ref decimal? value);
+        partial void OnNumberOfDaysOffChanged();
+        partial void OnFirstAidGivenChanging(ref bool value);
+        partial void OnFirstAidGivenChanged();
+        partial void OnCommentsChanging(ref string value);
+        partial void OnCommentsChanged();
+        partial void OnDependentDetailChanging(ref string value);
+        partial void OnDependentDetailChanged();
     }
 }

@@ -186,5 +186,21 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
             OnCreated();
             OnInitialised();
         }
+        partial void OnReportIdChanging(ref string value);
+        partial void OnReportIdChanged();
+        partial void OnCategoryChanging(ref string value);
+        partial void OnCategoryChanged();
+        partial void OnReportTypeChanging(ref string value);
+        partial void OnReportTypeChanged();
+        partial void OnShipReferenceNumberChanging(ref string value);
+        partial void OnShipReferenceNumberChanged();
+        partial void OnIncidentDateChanging(ref DateTime? value);
+        partial void OnIncidentDateChanged();
+        partial void OnReopenedByChanging(ref string value);
+        partial void OnReopenedByChanged();
+        partial void OnReopenCommentsChanging(ref string value);
+        partial void OnReopenCommentsChanged();
+        partial void OnStatusIdChanging(ref string value);
+        partial void OnStatusIdChanged();
     }
 }

@@ -295,5 +295,29 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeManagementOfChange
             OnCreated();
             OnInitialised();
         }
+        partial void OnMobIdChanging(ref string value);
+        partial void OnMobIdChanged();
+        partial void OnMrkIdChanging(ref string value);
+        partial void OnMrkIdChanged();
+        partial void OnMohIdChanging(ref string value);
+        partial void OnMohIdChanged();
+        partial void OnRavIdChanging(ref string value);
+        partial void OnRavIdChanged();
+        partial void OnRahIdChanging(ref string value);
+        partial void OnRahIdChanged();
+        partial void OnUpdatedSiteChanging(ref string value);
+        partial void OnUpdatedSiteChanged();
+        partial void OnBklIdChanging(ref string value);
+        partial void OnBklIdChanged();
+        partial void OnBklTypeChanging(ref string value);
+        partial void OnBklTypeChanged();
+        partial void OnBklDocumentUrlChanging(ref string value);
+        partial void OnBklDocumentUrlChanged();
+        partial void OnBklNumberChanging(ref string value);
+        partial void OnBklNumberChanged();
+        partial void OnBklTitleChanging(ref string value);
+        partial void OnBklTitleChanged();
+        partial void OnMobDeletedChanging(ref bool value);
+        partial void OnMobDeletedChanged();
     }
 }

@@ -229,5 +229,23 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeManagementOfChange
             OnCreated();
             OnInitialised();
         }
+        partial void OnMfmIdChanging(ref string value);
+        partial void OnMfmIdChanged();
+        partial void OnMohIdChanging(ref string value);
+        partial void OnMohIdChanged();
+        partial void OnRahIdChanging(ref string value);
+        partial void OnRahIdChanged();
+        partial void OnAdditionalControlRARNumberChanging(ref string value);
+        partial void OnAdditionalControlRARNumberChanged();
+        partial void OnFurtherRiskChanging(ref string value);
+        partial void OnFurtherRiskChanged();
+        partial void OnActionDateChanging(ref DateTime value);
+        partial void OnActionDateChanged();
+        partial void OnReviewDateChanging(ref DateTime value);
+        partial void OnReviewDateChanged();
+        partial void OnUpdatedSiteChanging(ref string value);
+        partial void OnUpdatedSiteChanged();
+        partial void OnUpdatedByChanging(ref string value);
+        partial void OnUpdatedByChanged();
     }
 }

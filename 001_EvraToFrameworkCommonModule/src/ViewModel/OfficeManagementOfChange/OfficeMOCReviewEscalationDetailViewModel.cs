@@ -176,5 +176,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeManagementOfChange
                 OnCreated();
                 OnInitialised();
             }
+        partial void OnModIdChanging(ref string value);
+        partial void OnModIdChanged();
+        partial void OnMedIdChanging(ref string value);
+        partial void OnMedIdChanged();
+        partial void OnVesselIdChanging(ref string value);
+        partial void OnVesselIdChanged();
+        partial void OnMoaIdStatusChanging(ref string value);
+        partial void OnMoaIdStatusChanged();
+        partial void OnCommentChanging(ref string value);
+        partial void OnCommentChanged();
+        partial void OnMoaIdEscalationTypeChanging(ref string value);
+        partial void OnMoaIdEscalationTypeChanged();
     }
 }

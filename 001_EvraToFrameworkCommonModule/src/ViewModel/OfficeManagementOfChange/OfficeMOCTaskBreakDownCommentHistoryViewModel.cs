@@ -231,5 +231,21 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeManagementOfChange
         }
 
         #endregion
+        partial void OnMsaIdChanging(ref string value);
+        partial void OnMsaIdChanged();
+        partial void OnReferenceIdChanging(ref string value);
+        partial void OnReferenceIdChanged();
+        partial void OnCommentChanging(ref string value);
+        partial void OnCommentChanged();
+        partial void OnFirstNameChanging(ref string value);
+        partial void OnFirstNameChanged();
+        partial void OnLastNameChanging(ref string value);
+        partial void OnLastNameChanged();
+        partial void OnCreatedDateChanging(ref DateTime? value);
+        partial void OnCreatedDateChanged();
+        partial void OnIsDeletedChanging(ref bool value);
+        partial void OnIsDeletedChanged();
+        partial void OnRowIdentifierChanging(ref Guid? value);
+        partial void OnRowIdentifierChanged();
     }
 }

@@ -599,5 +599,37 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeManagementOfChange
             base.Cleanup();
         }
         #endregion
+        partial void OnMedIdChanging(ref System.String value);
+        partial void OnMedIdChanged();
+        partial void OnVesIdChanging(ref System.String value);
+        partial void OnVesIdChanged();
+        partial void OnModIdChanging(ref System.String value);
+        partial void OnModIdChanged();
+        partial void OnMoaIdStatusChanging(ref System.String value);
+        partial void OnMoaIdStatusChanged();
+        partial void OnStatusChanging(ref System.String value);
+        partial void OnStatusChanged();
+        partial void OnRoleIdentifierChanging(ref System.String value);
+        partial void OnRoleIdentifierChanged();
+        partial void OnEscalateToChanging(ref System.String value);
+        partial void OnEscalateToChanged();
+        partial void OnEscalateReasonChanging(ref System.String value);
+        partial void OnEscalateReasonChanged();
+        partial void OnEscalateApproveRejectCommentChanging(ref System.String value);
+        partial void OnEscalateApproveRejectCommentChanged();
+        partial void OnEscalationApprovedOnChanging(ref System.Nullable<System.DateTime> value);
+        partial void OnEscalationApprovedOnChanged();
+        partial void OnMed_DeletedChanging(ref System.Boolean value);
+        partial void OnMed_DeletedChanged();
+        partial void OnRoleNameChanging(ref System.String value);
+        partial void OnRoleNameChanged();
+        partial void OnEscalateToNameChanging(ref System.String value);
+        partial void OnEscalateToNameChanged();
+        partial void OnEscalatedByChanging(ref System.String value);
+        partial void OnEscalatedByChanged();
+        partial void OnEscalatedDateChanging(ref System.DateTime value);
+        partial void OnEscalatedDateChanged();
+        partial void OnEscalationTypeIdChanging(ref System.String value);
+        partial void OnEscalationTypeIdChanged();
     }
 }

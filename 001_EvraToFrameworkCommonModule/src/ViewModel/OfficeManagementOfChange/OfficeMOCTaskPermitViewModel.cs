@@ -340,5 +340,33 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeManagementOfChange
             OnCreated();
             OnInitialised();
 		}
+		partial void OnMtpIdChanging(ref string value);
+		partial void OnMtpIdChanged();
+		partial void OnVesIdChanging(ref string value);
+		partial void OnVesIdChanged();
+		partial void OnMtdIdChanging(ref string value);
+		partial void OnMtdIdChanged();
+		partial void OnMoaIdChanging(ref string value);
+		partial void OnMoaIdChanged();
+		partial void OnPermitTypeChanging(ref string value);
+		partial void OnPermitTypeChanged();
+		partial void OnPermitNumberChanging(ref string value);
+		partial void OnPermitNumberChanged();
+		partial void OnPermitDescriptionChanging(ref string value);
+		partial void OnPermitDescriptionChanged();
+		partial void OnRequestDateChanging(ref DateTime value);
+		partial void OnRequestDateChanged();
+		partial void OnValidFromDateChanging(ref DateTime? value);
+		partial void OnValidFromDateChanged();
+		partial void OnValidToDateChanging(ref DateTime? value);
+		partial void OnValidToDateChanged();
+		partial void OnIsDeletedChanging(ref bool value);
+		partial void OnIsDeletedChanged();
+		partial void OnRowIdentifierChanging(ref Guid? value);
+		partial void OnRowIdentifierChanged();
+		partial void OnAttachmentCountChanging(ref int value);
+		partial void OnAttachmentCountChanged();
+		partial void OnJjdIdChanging(ref string value);
+		partial void OnJjdIdChanged();
 	}
 } // EOF

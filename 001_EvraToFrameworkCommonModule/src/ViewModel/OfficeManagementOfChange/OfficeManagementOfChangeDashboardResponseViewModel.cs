@@ -548,5 +548,35 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeManagementOfChange
         }
 
         #endregion
+        partial void OnVesselIdChanging(ref string value);
+        partial void OnVesselIdChanged();
+        partial void OnVesselNameChanging(ref string value);
+        partial void OnVesselNameChanged();
+        partial void OnVesselDescriptionChanging(ref string value);
+        partial void OnVesselDescriptionChanged();
+        partial void OnVesselBuiltDateChanging(ref DateTime? value);
+        partial void OnVesselBuiltDateChanged();
+        partial void OnRequestForChangeCountChanging(ref int value);
+        partial void OnRequestForChangeCountChanged();
+        partial void OnApprovalPendingCountChanging(ref int value);
+        partial void OnApprovalPendingCountChanged();
+        partial void OnReadyCountChanging(ref int value);
+        partial void OnReadyCountChanged();
+        partial void OnInProgressCountChanging(ref int value);
+        partial void OnInProgressCountChanged();
+        partial void OnCompletedCountChanging(ref int value);
+        partial void OnCompletedCountChanged();
+        partial void OnTemporaryClosedCountChanging(ref int value);
+        partial void OnTemporaryClosedCountChanged();
+        partial void OnPermanentClosedCountChanging(ref int value);
+        partial void OnPermanentClosedCountChanged();
+        partial void OnExpiredPermitCountChanging(ref int value);
+        partial void OnExpiredPermitCountChanged();
+        partial void OnOpenEscalationsCountChanging(ref int value);
+        partial void OnOpenEscalationsCountChanged();
+        partial void OnApprovedEscalationsCountChanging(ref int value);
+        partial void OnApprovedEscalationsCountChanged();
+        partial void OnFinalApprovalPendingCountChanging(ref int value);
+        partial void OnFinalApprovalPendingCountChanged();
     }
 }

@@ -129,5 +129,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeManagementOfChange
             this.AddPropertyValidation(() => this.Comment, () => string.IsNullOrWhiteSpace(Comment)?"Please Add Comments":string.Empty);
         }
         #endregion
+        partial void OnMsaIdChanging(ref string value);
+        partial void OnMsaIdChanged();
+        partial void OnModIdChanging(ref string value);
+        partial void OnModIdChanged();
+        partial void OnCommentChanging(ref string value);
+        partial void OnCommentChanged();
+        partial void OnStatusIdChanging(ref string value);
+        partial void OnStatusIdChanged();
     }
 }

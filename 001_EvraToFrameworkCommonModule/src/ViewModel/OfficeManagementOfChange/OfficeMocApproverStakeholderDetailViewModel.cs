@@ -310,5 +310,27 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeManagementOfChange
             OnInitialised();
         }
         #endregion
+        partial void OnMsaIdChanging(ref string value);
+        partial void OnMsaIdChanged();
+        partial void OnVesselIdChanging(ref string value);
+        partial void OnVesselIdChanged();
+        partial void OnMoaIdChanging(ref string value);
+        partial void OnMoaIdChanged();
+        partial void OnSsmIdChanging(ref string value);
+        partial void OnSsmIdChanged();
+        partial void OnReferenceIdChanging(ref string value);
+        partial void OnReferenceIdChanged();
+        partial void OnTextValueChanging(ref string value);
+        partial void OnTextValueChanged();
+        partial void OnIsDeletedChanging(ref bool value);
+        partial void OnIsDeletedChanged();
+        partial void OnCommentsChanging(ref string value);
+        partial void OnCommentsChanged();
+        partial void OnRoleChanging(ref string value);
+        partial void OnRoleChanged();
+        partial void OnOfficeChanging(ref string value);
+        partial void OnOfficeChanged();
+        partial void OnNameChanging(ref string value);
+        partial void OnNameChanged();
     }
 }

@@ -112,5 +112,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeManagementOfChange
                 OnCreated();
                 OnInitialised();
             }
+        partial void OnMsaIdChanging(ref string value);
+        partial void OnMsaIdChanged();
+        partial void OnModIdChanging(ref string value);
+        partial void OnModIdChanged();
+        partial void OnCommentChanging(ref string value);
+        partial void OnCommentChanged();
     }
 }

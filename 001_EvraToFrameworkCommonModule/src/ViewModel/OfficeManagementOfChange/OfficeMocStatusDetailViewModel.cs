@@ -290,5 +290,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeManagementOfChange
         }
 
         #endregion
+        partial void OnStatusDescriptionChanging(ref string value);
+        partial void OnStatusDescriptionChanged();
+        partial void OnMOCStatusChanging(ref Enum.MOCStatus value);
+        partial void OnMOCStatusChanged();
+        partial void OnUserDisplayNameChanging(ref string value);
+        partial void OnUserDisplayNameChanged();
+        partial void OnRoleChanging(ref string value);
+        partial void OnRoleChanged();
+        partial void OnUpdatedDateChanging(ref DateTime value);
+        partial void OnUpdatedDateChanged();
+        partial void OnIsMocEscalatedChanging(ref bool value);
+        partial void OnIsMocEscalatedChanged();
+        partial void OnMelIdChanging(ref string value);
+        partial void OnMelIdChanged();
+        partial void OnMoaIdChanging(ref string value);
+        partial void OnMoaIdChanged();
+        partial void OnMaeIdChanging(ref string value);
+        partial void OnMaeIdChanged();
+        partial void OnModIdChanging(ref string value);
+        partial void OnModIdChanged();
     }
 }

@@ -262,5 +262,23 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeManagementOfChange
         }
 
         #endregion
+        partial void OnMsaIdChanging(ref string value);
+        partial void OnMsaIdChanged();
+        partial void OnVesselIdChanging(ref string value);
+        partial void OnVesselIdChanged();
+        partial void OnMoaIdChanging(ref string value);
+        partial void OnMoaIdChanged();
+        partial void OnSsmIdChanging(ref string value);
+        partial void OnSsmIdChanged();
+        partial void OnReferenceIdChanging(ref string value);
+        partial void OnReferenceIdChanged();
+        partial void OnTextValueChanging(ref string value);
+        partial void OnTextValueChanged();
+        partial void OnBitValueChanging(ref bool? value);
+        partial void OnBitValueChanged();
+        partial void OnIsDeletedChanging(ref bool value);
+        partial void OnIsDeletedChanged();
+        partial void OnAttributeDescriptionChanging(ref string value);
+        partial void OnAttributeDescriptionChanged();
     }
 }

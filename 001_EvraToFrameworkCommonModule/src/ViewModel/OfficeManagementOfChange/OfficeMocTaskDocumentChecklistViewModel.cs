@@ -225,5 +225,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeManagementOfChange
             OnCreated();
             OnInitialised();
         }
+        partial void OnMtcIdChanging(ref string value);
+        partial void OnMtcIdChanged();
+        partial void OnVesIdChanging(ref string value);
+        partial void OnVesIdChanged();
+        partial void OnMtdIdChanging(ref string value);
+        partial void OnMtdIdChanged();
+        partial void OnMoaIdChecklistChanging(ref string value);
+        partial void OnMoaIdChecklistChanged();
+        partial void OnChecklistDescriptionChanging(ref string value);
+        partial void OnChecklistDescriptionChanged();
+        partial void OnDescriptionChanging(ref string value);
+        partial void OnDescriptionChanged();
+        partial void OnIsRequiredChanging(ref bool value);
+        partial void OnIsRequiredChanged();
+        partial void OnIsDeletedChanging(ref bool value);
+        partial void OnIsDeletedChanged();
+        partial void OnChecklistStatusIdChanging(ref string value);
+        partial void OnChecklistStatusIdChanged();
+        partial void OnChecklistStatusDescriptionChanging(ref string value);
+        partial void OnChecklistStatusDescriptionChanged();
     }
 }

@@ -356,5 +356,27 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeStakeholdersSetup
 
         #endregion Validation
 
+        partial void OnCmpIdChanging(ref string value);
+        partial void OnCmpIdChanged();
+        partial void OnOkuIdChanging(ref string value);
+        partial void OnOkuIdChanged();
+        partial void OnUsrIdChanging(ref string value);
+        partial void OnUsrIdChanged();
+        partial void OnUsrNameChanging(ref string value);
+        partial void OnUsrNameChanged();
+        partial void OnVlkIdPositionChanging(ref string value);
+        partial void OnVlkIdPositionChanged();
+        partial void OnPositionChanging(ref string value);
+        partial void OnPositionChanged();
+        partial void OnDepartmentChanging(ref string value);
+        partial void OnDepartmentChanged();
+        partial void OnRoleChanging(ref string value);
+        partial void OnRoleChanged();
+        partial void OnOkuStartDateChanging(ref DateTime? value);
+        partial void OnOkuStartDateChanged();
+        partial void OnOkuEndDateChanging(ref DateTime? value);
+        partial void OnOkuEndDateChanged();
+        partial void OnOkuDeletedChanging(ref bool value);
+        partial void OnOkuDeletedChanged();
     }
 }

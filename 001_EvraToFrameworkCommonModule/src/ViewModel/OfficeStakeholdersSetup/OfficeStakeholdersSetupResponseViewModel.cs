@@ -248,5 +248,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeStakeholdersSetup
             OnInitialised();
         }
         #endregion Constructor
+        partial void OnCompanyIdChanging(ref string value);
+        partial void OnCompanyIdChanged();
+        partial void OnCompanyNameChanging(ref string value);
+        partial void OnCompanyNameChanged();
+        partial void OnAssignedCountChanging(ref int value);
+        partial void OnAssignedCountChanged();
+        partial void OnCompanyTypeChanging(ref string value);
+        partial void OnCompanyTypeChanged();
+        partial void OnCompanyTypeDescChanging(ref string value);
+        partial void OnCompanyTypeDescChanged();
+        partial void OnAddressChanging(ref string value);
+        partial void OnAddressChanged();
+        partial void OnTownChanging(ref string value);
+        partial void OnTownChanged();
+        partial void OnCountryChanging(ref string value);
+        partial void OnCountryChanged();
+        partial void OnEmailChanging(ref string value);
+        partial void OnEmailChanged();
+        partial void OnTelephoneChanging(ref string value);
+        partial void OnTelephoneChanged();
     }
 }

@@ -599,5 +599,27 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OnboardCrewing
 
             base.Cleanup();
         }
+        partial void OnVesselIdChanging(ref string value);
+        partial void OnVesselIdChanged();
+        partial void OnTransactionTypeChanging(ref EvraTo.DataServices.Shared.Enumerations.Vessel.OBTransactionType value);
+        partial void OnTransactionTypeChanged();
+        partial void OnTransactionTypeIdChanging(ref string value);
+        partial void OnTransactionTypeIdChanged();
+        partial void OnTransactionTypeNameChanging(ref string value);
+        partial void OnTransactionTypeNameChanged();
+        partial void OnAmountChanging(ref decimal? value);
+        partial void OnAmountChanged();
+        partial void OnTransactionDateChanging(ref DateTime? value);
+        partial void OnTransactionDateChanged();
+        partial void OnAccountTypeIdChanging(ref string value);
+        partial void OnAccountTypeIdChanged();
+        partial void OnMonthChanging(ref string value);
+        partial void OnMonthChanged();
+        partial void OnPsnIdChanging(ref string value);
+        partial void OnPsnIdChanged();
+        partial void OnPsnNameChanging(ref string value);
+        partial void OnPsnNameChanged();
+        partial void OnIsDeductionChanging(ref bool value);
+        partial void OnIsDeductionChanged();
     }
 }

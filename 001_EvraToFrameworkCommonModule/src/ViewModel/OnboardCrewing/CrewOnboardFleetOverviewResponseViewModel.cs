@@ -1241,5 +1241,49 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OnboardCrewing
         }
 
         #endregion
+        partial void OnVesselIdChanging(ref string value);
+        partial void OnVesselIdChanged();
+        partial void OnVesselCoyIdChanging(ref string value);
+        partial void OnVesselCoyIdChanged();
+        partial void OnVesselNameChanging(ref string value);
+        partial void OnVesselNameChanged();
+        partial void OnVesselDescriptionChanging(ref string value);
+        partial void OnVesselDescriptionChanged();
+        partial void OnVesselBuiltDateChanging(ref Nullable<DateTime> value);
+        partial void OnVesselBuiltDateChanged();
+        partial void OnIsNextPositionAvailableChanging(ref bool value);
+        partial void OnIsNextPositionAvailableChanged();
+        partial void OnVoiRatingValueChanging(ref Nullable<Int32> value);
+        partial void OnVoiRatingValueChanged();
+        partial void OnVoiRatingColorChanging(ref string value);
+        partial void OnVoiRatingColorChanged();
+        partial void OnVoiRatingIdChanging(ref string value);
+        partial void OnVoiRatingIdChanged();
+        partial void OnVoiRatingImpactChanging(ref string value);
+        partial void OnVoiRatingImpactChanged();
+        partial void OnRightShipValueChanging(ref Nullable<Decimal> value);
+        partial void OnRightShipValueChanged();
+        partial void OnGHGRatingChanging(ref string value);
+        partial void OnGHGRatingChanged();
+        partial void OnGHGRatingBackgroundColorChanging(ref string value);
+        partial void OnGHGRatingBackgroundColorChanged();
+        partial void OnGHGRatingFontColorChanging(ref string value);
+        partial void OnGHGRatingFontColorChanged();
+        partial void OnCIIRatingValueChanging(ref decimal value);
+        partial void OnCIIRatingValueChanged();
+        partial void OnCIIRatingGradeChanging(ref string value);
+        partial void OnCIIRatingGradeChanged();
+        partial void OnCIIRatingColorChanging(ref string value);
+        partial void OnCIIRatingColorChanged();
+        partial void OnCIIAttainedValueChanging(ref Nullable<Decimal> value);
+        partial void OnCIIAttainedValueChanged();
+        partial void OnPLKIDRecordTypeChanging(ref string value);
+        partial void OnPLKIDRecordTypeChanged();
+        partial void OnVesselBaseCurrencyChanging(ref string value);
+        partial void OnVesselBaseCurrencyChanged();
+        partial void OnTotalSpendingChanging(ref CashAccountOverview value);
+        partial void OnTotalSpendingChanged();
+        partial void OnTotalConfirmedAllotmentAmountChanging(ref Nullable<Decimal> value);
+        partial void OnTotalConfirmedAllotmentAmountChanged();
     }
 }

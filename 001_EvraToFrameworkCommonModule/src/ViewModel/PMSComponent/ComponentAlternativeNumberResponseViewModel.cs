@@ -102,5 +102,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSComponent
             OnCreated();
             OnInitialised();
         }
+        partial void OnAlternativeNumberIdChanging(ref string value);
+        partial void OnAlternativeNumberIdChanged();
+        partial void OnAlternativeNumberTypeChanging(ref string value);
+        partial void OnAlternativeNumberTypeChanged();
+        partial void OnAlternativeNumberValueChanging(ref string value);
+        partial void OnAlternativeNumberValueChanged();
     }
 }

@@ -531,5 +531,35 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSComponent
             base.Cleanup();
         }
         #endregion dispose logic
+        partial void OnCompanyIdChanging(ref string value);
+        partial void OnCompanyIdChanged();
+        partial void OnCompanyNameChanging(ref string value);
+        partial void OnCompanyNameChanged();
+        partial void OnAddressChanging(ref string value);
+        partial void OnAddressChanged();
+        partial void OnCountryChanging(ref string value);
+        partial void OnCountryChanged();
+        partial void OnStateChanging(ref string value);
+        partial void OnStateChanged();
+        partial void OnTownChanging(ref string value);
+        partial void OnTownChanged();
+        partial void OnCountryIdChanging(ref string value);
+        partial void OnCountryIdChanged();
+        partial void OnSupplierRatingChanging(ref EvraTo.DataServices.Shared.Enumerations.Common.SupplierRating? value);
+        partial void OnSupplierRatingChanged();
+        partial void OnMlaIdAttributeChanging(ref string value);
+        partial void OnMlaIdAttributeChanged();
+        partial void OnCadIdChanging(ref string value);
+        partial void OnCadIdChanged();
+        partial void OnEmailChanging(ref string value);
+        partial void OnEmailChanged();
+        partial void OnFaxChanging(ref string value);
+        partial void OnFaxChanged();
+        partial void OnTelephoneChanging(ref string value);
+        partial void OnTelephoneChanged();
+        partial void OnWebAddressChanging(ref string value);
+        partial void OnWebAddressChanged();
+        partial void OnPostCodeChanging(ref string value);
+        partial void OnPostCodeChanged();
     }
 }

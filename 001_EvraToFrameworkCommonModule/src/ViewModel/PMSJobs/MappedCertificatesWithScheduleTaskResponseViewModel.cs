@@ -211,5 +211,23 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSJobs
             OnInitialised();
         }
         #endregion
+        partial void OnComponentNameChanging(ref System.String value);
+        partial void OnComponentNameChanged();
+        partial void OnCmdIdChanging(ref System.String value);
+        partial void OnCmdIdChanged();
+        partial void OnDocDescChanging(ref System.String value);
+        partial void OnDocDescChanged();
+        partial void OnDocIdChanging(ref System.String value);
+        partial void OnDocIdChanged();
+        partial void OnRequiredByDescChanging(ref System.String value);
+        partial void OnRequiredByDescChanged();
+        partial void OnRequiredByIdChanging(ref System.String value);
+        partial void OnRequiredByIdChanged();
+        partial void OnScheduleTaskIdChanging(ref System.String value);
+        partial void OnScheduleTaskIdChanged();
+        partial void OnVesselIdChanging(ref System.String value);
+        partial void OnVesselIdChanged();
+        partial void OnGroupChanging(ref System.String value);
+        partial void OnGroupChanged();
     }
 }

@@ -360,5 +360,31 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSJobs
 				this.VMService.ModuleNavigationService.PlannedMaintenance.NavigateAddOrEditSpares(this.NavigationContext, menuItem, VivId, null,null,true);
 			}
 		}
+		partial void OnComponentNameChanging(ref System.String value);
+		partial void OnComponentNameChanged();
+		partial void OnScheduleTaskIdChanging(ref System.String value);
+		partial void OnScheduleTaskIdChanged();
+		partial void OnVivIdChanging(ref System.String value);
+		partial void OnVivIdChanged();
+		partial void OnQuantityNeededChanging(ref System.Nullable<System.Int32> value);
+		partial void OnQuantityNeededChanged();
+		partial void OnPartIdChanging(ref System.String value);
+		partial void OnPartIdChanged();
+		partial void OnPartNameChanging(ref System.String value);
+		partial void OnPartNameChanged();
+		partial void OnMakerReferenceNoChanging(ref System.String value);
+		partial void OnMakerReferenceNoChanged();
+		partial void OnDrawingPositionChanging(ref System.String value);
+		partial void OnDrawingPositionChanged();
+		partial void OnNumberFittedChanging(ref System.Nullable<System.Int32> value);
+		partial void OnNumberFittedChanged();
+		partial void OnMeasurUnitChanging(ref System.String value);
+		partial void OnMeasurUnitChanged();
+		partial void OnMlaIdPartTypeChanging(ref System.String value);
+		partial void OnMlaIdPartTypeChanged();
+		partial void OnPartTypeChanging(ref System.String value);
+		partial void OnPartTypeChanged();
+		partial void OnEstimatedPriceChanging(ref System.Nullable<decimal> value);
+		partial void OnEstimatedPriceChanged();
 	}
 }

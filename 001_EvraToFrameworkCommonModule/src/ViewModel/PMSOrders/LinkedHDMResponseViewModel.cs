@@ -410,5 +410,41 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSOrders
         #endregion
 
 
+        partial void OnVmaIdChanging(ref string value);
+        partial void OnVmaIdChanged();
+        partial void OnHdwIdChanging(ref string value);
+        partial void OnHdwIdChanged();
+        partial void OnSiteTypeIdChanging(ref string value);
+        partial void OnSiteTypeIdChanged();
+        partial void OnSiteTypeDescriptionChanging(ref string value);
+        partial void OnSiteTypeDescriptionChanged();
+        partial void OnHotelDefectNumberChanging(ref string value);
+        partial void OnHotelDefectNumberChanged();
+        partial void OnDefectDescriptionChanging(ref string value);
+        partial void OnDefectDescriptionChanged();
+        partial void OnCrewIdChanging(ref string value);
+        partial void OnCrewIdChanged();
+        partial void OnCrewIdTpChanging(ref string value);
+        partial void OnCrewIdTpChanged();
+        partial void OnCrewFirstNameChanging(ref string value);
+        partial void OnCrewFirstNameChanged();
+        partial void OnCrewMiddleNameChanging(ref string value);
+        partial void OnCrewMiddleNameChanged();
+        partial void OnCrewLastNameChanging(ref string value);
+        partial void OnCrewLastNameChanged();
+        partial void OnStatusIdChanging(ref string value);
+        partial void OnStatusIdChanged();
+        partial void OnStatusShortCodeChanging(ref string value);
+        partial void OnStatusShortCodeChanged();
+        partial void OnStatusDescriptionChanging(ref string value);
+        partial void OnStatusDescriptionChanged();
+        partial void OnDueDateChanging(ref DateTime? value);
+        partial void OnDueDateChanged();
+        partial void OnReferenceHdwIdChanging(ref string value);
+        partial void OnReferenceHdwIdChanged();
+        partial void OnCabinNameChanging(ref string value);
+        partial void OnCabinNameChanged();
+        partial void OnEquipmentNameChanging(ref string value);
+        partial void OnEquipmentNameChanged();
     }
 }

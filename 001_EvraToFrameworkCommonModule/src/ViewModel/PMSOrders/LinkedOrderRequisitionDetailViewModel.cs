@@ -938,5 +938,49 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSOrders
             base.Cleanup();
         }
         #endregion ICleanup Members
+        partial void OnVmaIdChanging(ref string value);
+        partial void OnVmaIdChanged();
+        partial void OnCoyIdChanging(ref string value);
+        partial void OnCoyIdChanged();
+        partial void OnOrderNumberChanging(ref string value);
+        partial void OnOrderNumberChanged();
+        partial void OnOrderIdChanging(ref string value);
+        partial void OnOrderIdChanged();
+        partial void OnOrderTitleChanging(ref string value);
+        partial void OnOrderTitleChanged();
+        partial void OnOrderTypeChanging(ref Model.Marine.Enumerations.PurchaseOrderType value);
+        partial void OnOrderTypeChanged();
+        partial void OnRequestedDateChanging(ref DateTime? value);
+        partial void OnRequestedDateChanged();
+        partial void OnOrderDateChanging(ref DateTime? value);
+        partial void OnOrderDateChanged();
+        partial void OnDepartmentShortCodeChanging(ref string value);
+        partial void OnDepartmentShortCodeChanged();
+        partial void OnDepartmentChanging(ref string value);
+        partial void OnDepartmentChanged();
+        partial void OnExpectedPortChanging(ref string value);
+        partial void OnExpectedPortChanged();
+        partial void OnExpectedDeliveryDateChanging(ref DateTime? value);
+        partial void OnExpectedDeliveryDateChanged();
+        partial void OnStatusChanging(ref Model.Marine.Enumerations.PurchaseOrderStatus? value);
+        partial void OnStatusChanged();
+        partial void OnPurchaseOrderPriorityChanging(ref Model.Marine.Enumerations.PurchaseOrderPriority? value);
+        partial void OnPurchaseOrderPriorityChanged();
+        partial void OnPtrIdChanging(ref string value);
+        partial void OnPtrIdChanged();
+        partial void OnPgrIdChanging(ref string value);
+        partial void OnPgrIdChanged();
+        partial void OnStatusCodeChanging(ref string value);
+        partial void OnStatusCodeChanged();
+        partial void OnOrderCostChanging(ref decimal value);
+        partial void OnOrderCostChanged();
+        partial void OnOrderLinesCountChanging(ref int value);
+        partial void OnOrderLinesCountChanged();
+        partial void OnCurrencyChanging(ref string value);
+        partial void OnCurrencyChanged();
+        partial void OnVmaSourcePkIdChanging(ref string value);
+        partial void OnVmaSourcePkIdChanged();
+        partial void OnVmaRelatedPkIdChanging(ref string value);
+        partial void OnVmaRelatedPkIdChanged();
     }
 }

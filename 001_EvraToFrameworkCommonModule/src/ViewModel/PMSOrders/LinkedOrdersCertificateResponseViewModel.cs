@@ -351,5 +351,31 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSOrders
 
         }
         #endregion
+        partial void OnCertificateIdChanging(ref String value);
+        partial void OnCertificateIdChanged();
+        partial void OnVesselCertificateIdChanging(ref String value);
+        partial void OnVesselCertificateIdChanged();
+        partial void OnNameChanging(ref String value);
+        partial void OnNameChanged();
+        partial void OnAnnotationChanging(ref String value);
+        partial void OnAnnotationChanged();
+        partial void OnVesselIdChanging(ref String value);
+        partial void OnVesselIdChanged();
+        partial void OnDateFromChanging(ref DateTime? value);
+        partial void OnDateFromChanged();
+        partial void OnDateToChanging(ref DateTime? value);
+        partial void OnDateToChanged();
+        partial void OnCertificateNumberChanging(ref String value);
+        partial void OnCertificateNumberChanged();
+        partial void OnWindowBeforeExpiryChanging(ref Int32? value);
+        partial void OnWindowBeforeExpiryChanged();
+        partial void OnWindowAfterExpiryChanging(ref Int32? value);
+        partial void OnWindowAfterExpiryChanged();
+        partial void OnCertificateTypeChanging(ref String value);
+        partial void OnCertificateTypeChanged();
+        partial void OnCertificateImpactChanging(ref String value);
+        partial void OnCertificateImpactChanged();
+        partial void OnVesselCertificateLogIdChanging(ref String value);
+        partial void OnVesselCertificateLogIdChanged();
     }
 }

@@ -550,5 +550,45 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSOrders
             }
         }
         #endregion
+        partial void OnInspectionIdChanging(ref String value);
+        partial void OnInspectionIdChanged();
+        partial void OnFindingIdChanging(ref String value);
+        partial void OnFindingIdChanged();
+        partial void OnVesselReferenceNoChanging(ref String value);
+        partial void OnVesselReferenceNoChanged();
+        partial void OnInspectionReferenceNoChanging(ref String value);
+        partial void OnInspectionReferenceNoChanged();
+        partial void OnCategoryIdChanging(ref String value);
+        partial void OnCategoryIdChanged();
+        partial void OnCategoryNameChanging(ref String value);
+        partial void OnCategoryNameChanged();
+        partial void OnDescriptionChanging(ref String value);
+        partial void OnDescriptionChanged();
+        partial void OnAssignedToNameChanging(ref String value);
+        partial void OnAssignedToNameChanged();
+        partial void OnDueDateChanging(ref DateTime? value);
+        partial void OnDueDateChanged();
+        partial void OnInspectionTypeIdChanging(ref String value);
+        partial void OnInspectionTypeIdChanged();
+        partial void OnInspectionTypeNameChanging(ref String value);
+        partial void OnInspectionTypeNameChanged();
+        partial void OnManageActionCountChanging(ref Int32 value);
+        partial void OnManageActionCountChanged();
+        partial void OnClearedActionCountChanging(ref Int32? value);
+        partial void OnClearedActionCountChanged();
+        partial void OnStatusChanging(ref String value);
+        partial void OnStatusChanged();
+        partial void OnDueClearDateChanging(ref DateTime? value);
+        partial void OnDueClearDateChanged();
+        partial void OnVlkIdResponsibilityChanging(ref String value);
+        partial void OnVlkIdResponsibilityChanged();
+        partial void OnRankIdChanging(ref String value);
+        partial void OnRankIdChanged();
+        partial void OnRankNameChanging(ref String value);
+        partial void OnRankNameChanged();
+        partial void OnRoleNameChanging(ref String value);
+        partial void OnRoleNameChanged();
+        partial void OnThirdPartyPositionChanging(ref String value);
+        partial void OnThirdPartyPositionChanged();
     }
 }

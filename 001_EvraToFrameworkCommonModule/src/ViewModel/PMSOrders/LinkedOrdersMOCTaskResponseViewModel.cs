@@ -312,5 +312,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSOrders
 		    this.VMService.ModuleNavigationService.ManagementOfChange.ManagementOfChangeNavigationMOC(navigateParams);
 		}
 		#endregion
+        partial void OnMtdIdChanging(ref string value);
+        partial void OnMtdIdChanged();
+        partial void OnModIdChanging(ref string value);
+        partial void OnModIdChanged();
+        partial void OnTaskDescriptionChanging(ref string value);
+        partial void OnTaskDescriptionChanged();
+        partial void OnEstCompletionDateTimeChanging(ref DateTime? value);
+        partial void OnEstCompletionDateTimeChanged();
+        partial void OnStartDateTimeChanging(ref DateTime? value);
+        partial void OnStartDateTimeChanged();
+        partial void OnOriginatorChanging(ref string value);
+        partial void OnOriginatorChanged();
+        partial void OnReferenceNumberChanging(ref int value);
+        partial void OnReferenceNumberChanged();
+        partial void OnNameOfChangeChanging(ref string value);
+        partial void OnNameOfChangeChanged();
+        partial void OnStatusIdChanging(ref string value);
+        partial void OnStatusIdChanged();
+        partial void OnStatusChanging(ref string value);
+        partial void OnStatusChanged();
     }
 }

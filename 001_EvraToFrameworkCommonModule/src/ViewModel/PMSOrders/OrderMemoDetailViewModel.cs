@@ -367,5 +367,37 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSOrders
             OnInitialised();
         }
    		#endregion
+        partial void OnMorIdChanging(ref string value);
+        partial void OnMorIdChanged();
+        partial void OnRepliedToMemoIdChanging(ref string value);
+        partial void OnRepliedToMemoIdChanged();
+        partial void OnMemoDateChanging(ref DateTime? value);
+        partial void OnMemoDateChanged();
+        partial void OnTitleChanging(ref string value);
+        partial void OnTitleChanged();
+        partial void OnCategoryChanging(ref OrderMemoType? value);
+        partial void OnCategoryChanged();
+        partial void OnFromChanging(ref string value);
+        partial void OnFromChanged();
+        partial void OnSenderRoleChanging(ref string value);
+        partial void OnSenderRoleChanged();
+        partial void OnToChanging(ref string value);
+        partial void OnToChanged();
+        partial void OnIsRepliedChanging(ref bool? value);
+        partial void OnIsRepliedChanged();
+        partial void OnMessageChanging(ref string value);
+        partial void OnMessageChanged();
+        partial void OnCoyIdChanging(ref string value);
+        partial void OnCoyIdChanged();
+        partial void OnOrderNumberChanging(ref string value);
+        partial void OnOrderNumberChanged();
+        partial void OnRecipientChanging(ref RecipientType? value);
+        partial void OnRecipientChanged();
+        partial void OnMemoToUserIdChanging(ref string value);
+        partial void OnMemoToUserIdChanged();
+        partial void OnCompanyIdChanging(ref string value);
+        partial void OnCompanyIdChanged();
+        partial void OnReceiverNameChanging(ref string value);
+        partial void OnReceiverNameChanged();
     }
 }

@@ -403,5 +403,31 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSOrders
             // The base cleanup runs last, after this class has released its own references.
             base.Cleanup();
         }
+        partial void OnOrderLineIdChanging(ref string value);
+        partial void OnOrderLineIdChanged();
+        partial void OnOrderNumberChanging(ref string value);
+        partial void OnOrderNumberChanged();
+        partial void OnPartNameChanging(ref string value);
+        partial void OnPartNameChanged();
+        partial void OnSystemAreaIdChanging(ref string value);
+        partial void OnSystemAreaIdChanged();
+        partial void OnComponentIdChanging(ref string value);
+        partial void OnComponentIdChanged();
+        partial void OnMakerReferenceChanging(ref string value);
+        partial void OnMakerReferenceChanged();
+        partial void OnVivIdChanging(ref string value);
+        partial void OnVivIdChanged();
+        partial void OnQuantityOrderedChanging(ref int value);
+        partial void OnQuantityOrderedChanged();
+        partial void OnReceivedPortChanging(ref string value);
+        partial void OnReceivedPortChanged();
+        partial void OnReceivedQtyChanging(ref int? value);
+        partial void OnReceivedQtyChanged();
+        partial void OnReceivedDateChanging(ref DateTime? value);
+        partial void OnReceivedDateChanged();
+        partial void OnUnitChanging(ref string value);
+        partial void OnUnitChanged();
+        partial void OnCoyIdChanging(ref string value);
+        partial void OnCoyIdChanged();
     }
 }

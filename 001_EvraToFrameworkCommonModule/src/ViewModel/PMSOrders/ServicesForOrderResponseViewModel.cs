@@ -312,5 +312,33 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSOrders
             OnInitialised();
         }
    		#endregion
+        partial void OnVesInventoryIdChanging(ref string value);
+        partial void OnVesInventoryIdChanged();
+        partial void OnComponentNameChanging(ref string value);
+        partial void OnComponentNameChanged();
+        partial void OnComponentIdChanging(ref string value);
+        partial void OnComponentIdChanged();
+        partial void OnSystemAreaIdChanging(ref string value);
+        partial void OnSystemAreaIdChanged();
+        partial void OnServiceNameChanging(ref string value);
+        partial void OnServiceNameChanged();
+        partial void OnServiceUnitChanging(ref string value);
+        partial void OnServiceUnitChanged();
+        partial void OnLastServiceDateChanging(ref DateTime? value);
+        partial void OnLastServiceDateChanged();
+        partial void OnDescriptionChanging(ref string value);
+        partial void OnDescriptionChanged();
+        partial void OnWarrantyDateChanging(ref DateTime? value);
+        partial void OnWarrantyDateChanged();
+        partial void OnPositionChanging(ref string value);
+        partial void OnPositionChanged();
+        partial void OnClassCodeChanging(ref string value);
+        partial void OnClassCodeChanged();
+        partial void OnMakerChanging(ref string value);
+        partial void OnMakerChanged();
+        partial void OnDesignerChanging(ref string value);
+        partial void OnDesignerChanged();
+        partial void OnSerialNumberChanging(ref string value);
+        partial void OnSerialNumberChanged();
     }
 }

@@ -395,5 +395,31 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket
                 VMService.ModuleNavigationService.PlannedMaintenance.NavigateCloseWorkOrderDialog(NavigationContext, param);
             }
         }
+        partial void OnVesIdChanging(ref String value);
+        partial void OnVesIdChanged();
+        partial void OnVesselNameChanging(ref String value);
+        partial void OnVesselNameChanged();
+        partial void OnPstIdChanging(ref String value);
+        partial void OnPstIdChanged();
+        partial void OnPwoIdChanging(ref String value);
+        partial void OnPwoIdChanged();
+        partial void OnPtrIdChanging(ref String value);
+        partial void OnPtrIdChanged();
+        partial void OnPjbIdChanging(ref String value);
+        partial void OnPjbIdChanged();
+        partial void OnDwoIdChanging(ref String value);
+        partial void OnDwoIdChanged();
+        partial void OnJobNameChanging(ref String value);
+        partial void OnJobNameChanged();
+        partial void OnComponentNameChanging(ref String value);
+        partial void OnComponentNameChanged();
+        partial void OnJobStatusIdChanging(ref String value);
+        partial void OnJobStatusIdChanged();
+        partial void OnDueDateChanging(ref DateTime? value);
+        partial void OnDueDateChanged();
+        partial void OnCompletedDateChanging(ref DateTime? value);
+        partial void OnCompletedDateChanged();
+        partial void OnMlaIdIndicationTypeChanging(ref String value);
+        partial void OnMlaIdIndicationTypeChanged();
     }
 }

@@ -113,5 +113,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket
 			OnCreated();
             OnInitialised();
         }
+        partial void OnPstIdChanging(ref String value);
+        partial void OnPstIdChanged();
+        partial void OnVesIdChanging(ref String value);
+        partial void OnVesIdChanged();
+        partial void OnVlkSourceIdChanging(ref String value);
+        partial void OnVlkSourceIdChanged();
+        partial void OnSourceIdChanging(ref String value);
+        partial void OnSourceIdChanged();
     }
 }

@@ -376,5 +376,37 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket
 			OnCreated();
             OnInitialised();
         }
+        partial void OnHsvIdChanging(ref String value);
+        partial void OnHsvIdChanged();
+        partial void OnRnkIdChanging(ref String value);
+        partial void OnRnkIdChanged();
+        partial void OnRankChanging(ref String value);
+        partial void OnRankChanged();
+        partial void OnPstIdChanging(ref String value);
+        partial void OnPstIdChanged();
+        partial void OnVesIdChanging(ref String value);
+        partial void OnVesIdChanged();
+        partial void OnTaskNameChanging(ref String value);
+        partial void OnTaskNameChanged();
+        partial void OnVesselTaskRiskNumberChanging(ref Int32? value);
+        partial void OnVesselTaskRiskNumberChanged();
+        partial void OnRiskDateChanging(ref DateTime? value);
+        partial void OnRiskDateChanged();
+        partial void OnVesselTaskRiskHazardChanging(ref String value);
+        partial void OnVesselTaskRiskHazardChanged();
+        partial void OnImpactIdChanging(ref String value);
+        partial void OnImpactIdChanged();
+        partial void OnImpactChanging(ref String value);
+        partial void OnImpactChanged();
+        partial void OnLikelehoodIdChanging(ref String value);
+        partial void OnLikelehoodIdChanged();
+        partial void OnLikelihoodChanging(ref String value);
+        partial void OnLikelihoodChanged();
+        partial void OnIsDeletedChanging(ref Boolean value);
+        partial void OnIsDeletedChanged();
+        partial void OnDeletedDateChanging(ref DateTime? value);
+        partial void OnDeletedDateChanged();
+        partial void OnVesselTaskRiskControlsRequiredChanging(ref String value);
+        partial void OnVesselTaskRiskControlsRequiredChanged();
     }
 }

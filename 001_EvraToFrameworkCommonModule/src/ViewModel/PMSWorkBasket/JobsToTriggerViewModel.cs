@@ -522,5 +522,41 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket
 			base.Cleanup();
         }
         #endregion
+        partial void OnPstIdChanging(ref String value);
+        partial void OnPstIdChanged();
+        partial void OnJobClassShortCodeChanging(ref String value);
+        partial void OnJobClassShortCodeChanged();
+        partial void OnJobClassChanging(ref String value);
+        partial void OnJobClassChanged();
+        partial void OnIntervalValueChanging(ref Int32 value);
+        partial void OnIntervalValueChanged();
+        partial void OnIntervalNameChanging(ref String value);
+        partial void OnIntervalNameChanged();
+        partial void OnJobNameChanging(ref String value);
+        partial void OnJobNameChanged();
+        partial void OnPjbIdChanging(ref String value);
+        partial void OnPjbIdChanged();
+        partial void OnConditionColorChanging(ref String value);
+        partial void OnConditionColorChanged();
+        partial void OnConditionDescriptionChanging(ref String value);
+        partial void OnConditionDescriptionChanged();
+        partial void OnOriginalDueDateChanging(ref DateTime? value);
+        partial void OnOriginalDueDateChanged();
+        partial void OnTriggerDueDateChanging(ref DateTime? value);
+        partial void OnTriggerDueDateChanged();
+        partial void OnPwoIdChanging(ref String value);
+        partial void OnPwoIdChanged();
+        partial void OnPjiIdChanging(ref String value);
+        partial void OnPjiIdChanged();
+        partial void OnPorIdChanging(ref String value);
+        partial void OnPorIdChanged();
+        partial void OnComponentIdChanging(ref String value);
+        partial void OnComponentIdChanged();
+        partial void OnStatusIdChanging(ref String value);
+        partial void OnStatusIdChanged();
+        partial void OnStatusShortCodeChanging(ref String value);
+        partial void OnStatusShortCodeChanged();
+        partial void OnStatusDescriptionChanging(ref String value);
+        partial void OnStatusDescriptionChanged();
     }
 }

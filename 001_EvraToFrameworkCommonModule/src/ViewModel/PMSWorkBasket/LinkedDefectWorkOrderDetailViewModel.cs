@@ -531,5 +531,35 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket
             }
             base.Cleanup();
         }
+        partial void OnDefectNoChanging(ref string value);
+        partial void OnDefectNoChanged();
+        partial void OnDefectTitleChanging(ref string value);
+        partial void OnDefectTitleChanged();
+        partial void OnCurrentDueDateChanging(ref DateTime? value);
+        partial void OnCurrentDueDateChanged();
+        partial void OnDateCompletedChanging(ref DateTime? value);
+        partial void OnDateCompletedChanged();
+        partial void OnDefectStatusChanging(ref string value);
+        partial void OnDefectStatusChanged();
+        partial void OnDefectIdChanging(ref string value);
+        partial void OnDefectIdChanged();
+        partial void OnVmaIdChanging(ref string value);
+        partial void OnVmaIdChanged();
+        partial void OnAssociationRelatedIdChanging(ref string value);
+        partial void OnAssociationRelatedIdChanged();
+        partial void OnPlannedForChanging(ref string value);
+        partial void OnPlannedForChanged();
+        partial void OnLinkedRequisitionCountChanging(ref int? value);
+        partial void OnLinkedRequisitionCountChanged();
+        partial void OnDefectCategoryChanging(ref string value);
+        partial void OnDefectCategoryChanged();
+        partial void OnDwcIdChanging(ref string value);
+        partial void OnDwcIdChanged();
+        partial void OnDalIdCocStatusChanging(ref string value);
+        partial void OnDalIdCocStatusChanged();
+        partial void OnResponsibilityChanging(ref string value);
+        partial void OnResponsibilityChanged();
+        partial void OnComponentNameChanging(ref string value);
+        partial void OnComponentNameChanged();
     }
 }

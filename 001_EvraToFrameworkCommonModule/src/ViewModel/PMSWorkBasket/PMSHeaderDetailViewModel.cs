@@ -382,5 +382,39 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket
             OnCreated();
             OnInitialised();
         }
+        partial void OnWorkOrderDueCountChanging(ref int value);
+        partial void OnWorkOrderDueCountChanged();
+        partial void OnWorkOrderOverdueCountChanging(ref int value);
+        partial void OnWorkOrderOverdueCountChanged();
+        partial void OnWorkOrderDoneCountChanging(ref int value);
+        partial void OnWorkOrderDoneCountChanged();
+        partial void OnWorkOrderOverduePercentageChanging(ref int value);
+        partial void OnWorkOrderOverduePercentageChanged();
+        partial void OnCriticalComponentWODueCountChanging(ref int value);
+        partial void OnCriticalComponentWODueCountChanged();
+        partial void OnCriticalComponentWOOverdueCountChanging(ref int value);
+        partial void OnCriticalComponentWOOverdueCountChanged();
+        partial void OnCriticalComponentWODoneCountChanging(ref int value);
+        partial void OnCriticalComponentWODoneCountChanged();
+        partial void OnCriticalComponentWOOverduePercentageChanging(ref int value);
+        partial void OnCriticalComponentWOOverduePercentageChanged();
+        partial void OnShipsWorkOrderPlannedCountChanging(ref int value);
+        partial void OnShipsWorkOrderPlannedCountChanged();
+        partial void OnShipsWorkOrderDoneCountChanging(ref int value);
+        partial void OnShipsWorkOrderDoneCountChanged();
+        partial void OnDaughterTotalWorkOrderDueCountChanging(ref int value);
+        partial void OnDaughterTotalWorkOrderDueCountChanged();
+        partial void OnDaughterTotalWorkOrderOverdueCountChanging(ref int value);
+        partial void OnDaughterTotalWorkOrderOverdueCountChanged();
+        partial void OnDaughterTotalPriorOverDueCountChanging(ref int value);
+        partial void OnDaughterTotalPriorOverDueCountChanged();
+        partial void OnNonCriticalWorkOrderDueCountChanging(ref int value);
+        partial void OnNonCriticalWorkOrderDueCountChanged();
+        partial void OnNonCriticalWorkOrderOverdueCountChanging(ref int value);
+        partial void OnNonCriticalWorkOrderOverdueCountChanged();
+        partial void OnNonCriticalWorkOrderDoneCountChanging(ref int value);
+        partial void OnNonCriticalWorkOrderDoneCountChanged();
+        partial void OnNonCriticalWorkOrderOverduePercentageChanging(ref int value);
+        partial void OnNonCriticalWorkOrderOverduePercentageChanged();
     }
 }

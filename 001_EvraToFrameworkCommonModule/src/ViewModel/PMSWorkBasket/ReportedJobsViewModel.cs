@@ -103,5 +103,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket
             // characters. For example, a Wednesday gives "Wed", which is cut to "We".
             Day = Convert.ToDateTime(Date).ToString("ddd").Substring(0, 2);
         }
+        partial void OnVesIdChanging(ref string value);
+        partial void OnVesIdChanged();
+        partial void OnDateChanging(ref Nullable<System.DateTime> value);
+        partial void OnDateChanged();
+        partial void OnCountChanging(ref int value);
+        partial void OnCountChanged();
     }
 }

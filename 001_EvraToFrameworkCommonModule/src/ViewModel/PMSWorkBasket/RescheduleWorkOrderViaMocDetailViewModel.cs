@@ -237,5 +237,18 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket
             });
         }
         #endregion
+        partial void OnVesselIdChanging(ref string value);
+        partial void OnVesselIdChanged();
+        partial void OnWorkOrderIdChanging(ref string value);
+        partial void OnWorkOrderIdChanged();
+        partial void OnComponentIdChanging(ref string value);
+        partial void OnComponentIdChanged();
+        partial void OnReasonForChangeChanging(ref string value);
+        partial void OnReasonForChangeChanged();
+        partial void OnMocIdChanging(ref string value);
+        partial void OnMocIdChanged();
+        partial void OnNextDueDateChanging(ref DateTime? value);
+        partial void OnWorkOrderNameChanging(ref string value);
+        partial void OnWorkOrderNameChanged();
     }
 }

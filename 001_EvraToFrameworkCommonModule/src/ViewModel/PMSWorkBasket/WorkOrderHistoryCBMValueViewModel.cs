@@ -208,5 +208,21 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket
             }
         }		
         #endregion
+        partial void OnPhcIdChanging(ref string value);
+        partial void OnPhcIdChanged();
+        partial void OnCtvIdChanging(ref string value);
+        partial void OnCtvIdChanged();
+        partial void OnPhcUnitChanging(ref string value);
+        partial void OnPhcUnitChanged();
+        partial void OnPhcValueChanging(ref decimal? value);
+        partial void OnPhcValueChanged();
+        partial void OnPhcDeletedChanging(ref bool value);
+        partial void OnPhcDeletedChanged();
+        partial void OnParameterNameChanging(ref string value);
+        partial void OnParameterNameChanged();
+        partial void OnMinimumValueChanging(ref decimal? value);
+        partial void OnMinimumValueChanged();
+        partial void OnMaximumValueChanging(ref decimal? value);
+        partial void OnMaximumValueChanged();
     }
 }

@@ -483,5 +483,43 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket
             base.Cleanup();
         }
         #endregion
+        partial void OnPtsIdChanging(ref string value);
+        partial void OnPtsIdChanged();
+        partial void OnVesselInventoryIdChanging(ref string value);
+        partial void OnVesselInventoryIdChanged();
+        partial void OnPartIdChanging(ref string value);
+        partial void OnPartIdChanged();
+        partial void OnPartNameChanging(ref string value);
+        partial void OnPartNameChanged();
+        partial void OnMakerReferenceNumberChanging(ref string value);
+        partial void OnMakerReferenceNumberChanged();
+        partial void OnDrawingPositionChanging(ref string value);
+        partial void OnDrawingPositionChanged();
+        partial void OnQuantityROBChanging(ref int? value);
+        partial void OnQuantityROBChanged();
+        partial void OnQuantityRequiredChanging(ref int? value);
+        partial void OnQuantityRequiredChanged();
+        partial void OnIsCriticalChanging(ref bool? value);
+        partial void OnIsCriticalChanged();
+        partial void OnPendingOrderCountChanging(ref int? value);
+        partial void OnPendingOrderCountChanged();
+        partial void OnPstIdChanging(ref string value);
+        partial void OnPstIdChanged();
+        partial void OnWorkOrderIdChanging(ref string value);
+        partial void OnWorkOrderIdChanged();
+        partial void OnJobNameChanging(ref string value);
+        partial void OnJobNameChanged();
+        partial void OnComponentIdChanging(ref string value);
+        partial void OnComponentIdChanged();
+        partial void OnComponentNameChanging(ref string value);
+        partial void OnComponentNameChanged();
+        partial void OnDueDateChanging(ref DateTime? value);
+        partial void OnDueDateChanged();
+        partial void OnJobTypeIdChanging(ref string value);
+        partial void OnJobTypeIdChanged();
+        partial void OnJobTypeShortCodeChanging(ref string value);
+        partial void OnJobTypeShortCodeChanged();
+        partial void OnJobTypeChanging(ref string value);
+        partial void OnJobTypeChanged();
     }
 }

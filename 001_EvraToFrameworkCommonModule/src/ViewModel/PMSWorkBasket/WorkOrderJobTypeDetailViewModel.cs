@@ -384,5 +384,19 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket
             }
             base.Cleanup();
         }
+        partial void OnVesIdChanging(ref String value);
+        partial void OnVesIdChanged();
+        partial void OnPjcIdChanging(ref String value);
+        partial void OnPjcIdChanged();
+        partial void OnJobTypeShortCodeChanging(ref String value);
+        partial void OnJobTypeShortCodeChanged();
+        partial void OnJobTypeDescriptionChanging(ref String value);
+        partial void OnJobTypeDescriptionChanged();
+        partial void OnCountChanging(ref Int32 value);
+        partial void OnCountChanged();
+        partial void OnCriticalJobCountChanging(ref Int32 value);
+        partial void OnCriticalJobCountChanged();
+        partial void OnInsufficientSpareWOCountChanging(ref int value);
+        partial void OnInsufficientSpareWOChanged();
     }
 }

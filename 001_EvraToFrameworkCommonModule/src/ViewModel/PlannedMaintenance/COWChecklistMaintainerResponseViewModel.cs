@@ -436,5 +436,39 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
 
         #endregion
 
+        partial void OnQudIdChanging(ref string value);
+        partial void OnQudIdChanged();
+        partial void OnQuestionDescriptionChanging(ref string value);
+        partial void OnQuestionDescriptionChanged();
+        partial void OnRefNoChanging(ref string value);
+        partial void OnRefNoChanged();
+        partial void OnRequiredLinksChanging(ref string value);
+        partial void OnRequiredLinksChanged();
+        partial void OnQuestionHintChanging(ref string value);
+        partial void OnQuestionHintChanged();
+        partial void OnIsJsaRequiredChanging(ref bool value);
+        partial void OnIsJsaRequiredChanged();
+        partial void OnIsHseRequiredChanging(ref bool value);
+        partial void OnIsHseRequiredChanged();
+        partial void OnIsActiveChanging(ref bool value);
+        partial void OnIsActiveChanged();
+        partial void OnRequiredPermitsChanging(ref string value);
+        partial void OnRequiredPermitsChanged();
+        partial void OnVlkIdAttributeChanging(ref string value);
+        partial void OnVlkIdAttributeChanged();
+        partial void OnMappedVesselTypeCountChanging(ref int value);
+        partial void OnMappedVesselTypeCountChanged();
+        partial void OnCreatedDateChanging(ref DateTime? value);
+        partial void OnCreatedDateChanged();
+        partial void OnCreatedByChanging(ref string value);
+        partial void OnCreatedByChanged();
+        partial void OnRiskFactorChanging(ref string value);
+        partial void OnRiskFactorChanged();
+        partial void OnRiskDescriptionChanging(ref string value);
+        partial void OnRiskDescriptionChanged();
+        partial void OnRiskDetailsChanging(ref string value);
+        partial void OnRiskDetailsChanged();
+        partial void OnIsOfficeApprovalRequiredChanging(ref bool value);
+        partial void OnIsOfficeApprovalRequiredChanged();
     }
 }

@@ -146,5 +146,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
         #region Validation
         #endregion
 
+        partial void OnContentChanging(ref string value);
+        partial void OnValueOnSelectedChanging(ref Nullable<bool> value);
+        partial void OnValueOnSelectedChanged();
+        partial void OnCommentsMandatoryChanging(ref bool value);
+        partial void OnCommentsMandatoryChanged();
+        partial void OnReasonMandatoryChanging(ref bool value);
+        partial void OnReasonMandatoryChanged();
     }
 }

@@ -184,5 +184,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
 
         #endregion
 
+        partial void OnMlaIdQuestionChanging(ref string value);
+        partial void OnMlaIdQuestionChanged();
+        partial void OnQuestionChanging(ref string value);
+        partial void OnQuestionChanged();
     }
 }

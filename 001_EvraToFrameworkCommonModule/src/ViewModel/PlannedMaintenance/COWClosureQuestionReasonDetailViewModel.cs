@@ -85,5 +85,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
         #region Validation
         #endregion
 
+        partial void OnMlaIdReasonChanging(ref string value);
+        partial void OnMlaIdReasonChanged();
+        partial void OnReasonTextChanging(ref string value);
+        partial void OnReasonTextChanged();
     }
 }

@@ -187,5 +187,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
         }
 
         #endregion Methods
+        partial void OnUpdatedJobDescriptionChanged();
     }
 }

@@ -237,5 +237,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
         }
 
         #endregion Methods
+        partial void OnVadIdChanging(ref string value);
+        partial void OnVadIdChanged();
+        partial void OnPtrIdChanging(ref string value);
+        partial void OnPtrIdChanged();
+        partial void OnAlternateNumberIdChanging(ref string value);
+        partial void OnAlternateNumberIdChanged();
+        partial void OnAlternateNumberChanging(ref string value);
+        partial void OnAlternateNumberChanged();
+        partial void OnDeletedChanging(ref bool value);
+        partial void OnDeletedChanged();
     }
 }

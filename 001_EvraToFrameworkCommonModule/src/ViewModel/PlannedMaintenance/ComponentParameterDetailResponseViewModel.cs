@@ -215,5 +215,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
             RaiseExteralCommandChangesAction = null;
             base.Cleanup();
         }
+        partial void OnppvIdChanging(ref string value);
+        partial void OnppvIdChanged();
+        partial void OnptrIdChanging(ref string value);
+        partial void OnptrIdChanged();
+        partial void OnppsIdChanging(ref string value);
+        partial void OnppsIdChanged();
+        partial void OnppvValueChanging(ref string value);
+        partial void OnppvValueChanged();
+        partial void OnmlaIdSourceChanging(ref string value);
+        partial void OnmlaIdSourceChanged();
     }
 }

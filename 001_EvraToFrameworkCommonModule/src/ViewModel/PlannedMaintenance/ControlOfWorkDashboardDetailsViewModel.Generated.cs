@@ -605,6 +605,44 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
 		}
 
 		#endregion
+		partial void OnPpwIdChanging(ref string value);
+		partial void OnPpwIdChanged();
+		partial void OnVesselIdChanging(ref string value);
+		partial void OnVesselIdChanged();
+		partial void OnVesselNameChanging(ref string value);
+		partial void OnVesselNameChanged();
+		partial void OnJobNumberChanging(ref string value);
+		partial void OnJobNumberChanged();
+		partial void OnJobTitleChanging(ref string value);
+		partial void OnJobTitleChanged();
+		partial void OnStatusIdChanging(ref string value);
+		partial void OnStatusIdChanged();
+		partial void OnMLAID_Source_typeChanging(ref string value);
+		partial void OnMLAID_Source_typeChanged();
+		partial void OnWorkOrderStatusIdChanging(ref string value);
+		partial void OnWorkOrderStatusIdChanged();
+		partial void OnWorkOrderStatusCodeChanging(ref string value);
+		partial void OnWorkOrderStatusCodeChanged();
+		partial void OnPlannedDateChanging(ref DateTime? value);
+		partial void OnPlannedDateChanged();
+		partial void OnDueDateChanging(ref DateTime? value);
+		partial void OnDueDateChanged();
+		partial void OnJobClassIdChanging(ref string value);
+		partial void OnJobClassIdChanged();
+		partial void OnTypeChanging(ref string value);
+		partial void OnTypeChanged();
+		partial void OnJobClassDescriptionChanging(ref string value);
+		partial void OnJobClassDescriptionChanged();
+		partial void OnRiskFactorIdChanging(ref string value);
+		partial void OnRiskFactorIdChanged();
+		partial void OnRiskFactorNameChanging(ref string value);
+		partial void OnRiskFactorNameChanged();
+		partial void OnRiskColorChanging(ref string value);
+		partial void OnRiskColorChanged();
+		partial void OnSourceIdChanging(ref string value);
+		partial void OnSourceIdChanged();
+		partial void OnRiskDescriptionChanging(ref string value);
+		partial void OnRiskDescriptionChanged();
 	}
 
 }

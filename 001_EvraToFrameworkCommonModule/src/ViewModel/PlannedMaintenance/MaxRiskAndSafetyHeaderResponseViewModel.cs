@@ -171,5 +171,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
                     return KPI.Good;
             }
         }
+        partial void OnMaxRiskFactorRatIdChanging(ref String value);
+        partial void OnMaxRiskFactorRatIdChanged();
+        partial void OnMaxRiskFactorDescChanging(ref String value);
+        partial void OnMaxRiskFactorDescChanged();
+        partial void OnMaxRiskFactorChanging(ref Int32 value);
+        partial void OnMaxRiskFactorChanged();
+        partial void OnSafetyPrecautionsCountChanging(ref Int32 value);
+        partial void OnSafetyPrecautionsCountChanged();
     }
 }

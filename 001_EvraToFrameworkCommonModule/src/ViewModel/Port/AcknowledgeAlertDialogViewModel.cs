@@ -343,5 +343,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Port
             base.Cleanup();
         }
         #endregion Private Methods   
+        partial void OnHasAcknowledgeChanged();
     }
 }

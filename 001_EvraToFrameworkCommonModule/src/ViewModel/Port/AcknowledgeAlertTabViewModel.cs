@@ -168,5 +168,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Port
             base.Cleanup();
         }
         #endregion Private Methods   
+        partial void OnHasAcknowledgeChanged();
     }
 }

@@ -451,5 +451,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Port
             }
             base.Cleanup();
         }
+        partial void OnBerthTypeNameChanging(ref string value);
+        partial void OnBerthTypeNameChanged();
+        partial void OnDryDockTypeNameChanging(ref string value);
+        partial void OnDryDockTypeNameChanged();
+        partial void OnYbdCranesCapacityChanging(ref string value);
+        partial void OnYbdCranesCapacityChanged();
     }
 }

@@ -395,5 +395,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Port
             }
             base.Cleanup();
         }
+        partial void OnCmpNameChanging(ref string value);
+        partial void OnCmpNameChanged();
+        partial void OnCountryIdChanging(ref string value);
+        partial void OnCountryIdChanged();
+        partial void OnCmpWwwChanging(ref string value);
+        partial void OnCmpWwwChanged();
+        partial void OnPortNameChanging(ref string value);
+        partial void OnPortNameChanged();
+        partial void OnCountryChanging(ref string value);
+        partial void OnCountryChanged();
     }
 }

@@ -425,5 +425,37 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PortOrLocationMaintainer
         #endregion
 
 
+        partial void OnPmhIdChanging(ref string value);
+        partial void OnPmhIdChanged();
+        partial void OnPrtIdChanging(ref string value);
+        partial void OnPrtIdChanged();
+        partial void OnCountryCodeChanging(ref string value);
+        partial void OnCountryCodeChanged();
+        partial void OnCountryNameChanging(ref string value);
+        partial void OnCountryNameChanged();
+        partial void OnUnLocCodeChanging(ref string value);
+        partial void OnUnLocCodeChanged();
+        partial void OnLatDegreeChanging(ref decimal? value);
+        partial void OnLatDegreeChanged();
+        partial void OnLatIndicatorChanging(ref string value);
+        partial void OnLatIndicatorChanged();
+        partial void OnLatMinChanging(ref decimal? value);
+        partial void OnLatMinChanged();
+        partial void OnLongDegreeChanging(ref decimal? value);
+        partial void OnLongDegreeChanged();
+        partial void OnLongIndicatorChanging(ref string value);
+        partial void OnLongIndicatorChanged();
+        partial void OnLongMinChanging(ref decimal? value);
+        partial void OnLongMinChanged();
+        partial void OnStartDateChanging(ref DateTime? value);
+        partial void OnStartDateChanged();
+        partial void OnEndDateChanging(ref DateTime? value);
+        partial void OnEndDateChanged();
+        partial void OnUpdatedByChanging(ref string value);
+        partial void OnUpdatedByChanged();
+        partial void OnUpdatedByNameChanging(ref string value);
+        partial void OnUpdatedByNameChanged();
+        partial void OnUpdatedDateChanging(ref DateTime value);
+        partial void OnUpdatedDateChanged();
     }
 }

@@ -506,5 +506,49 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ProjectMaintainer
             base.Cleanup();
 		}
 		#endregion
+		partial void OnVesIdChanging(ref string value);
+		partial void OnVesIdChanged();
+		partial void OnVesNameChanging(ref string value);
+		partial void OnVesNameChanged();
+		partial void OnDwoIdChanging(ref string value);
+		partial void OnDwoIdChanged();
+		partial void OnDefectNumberChanging(ref string value);
+		partial void OnDefectNumberChanged();
+		partial void OnDefectNameChanging(ref string value);
+		partial void OnDefectNameChanged();
+		partial void OnSiteTypeIdChanging(ref string value);
+		partial void OnSiteTypeIdChanged();
+		partial void OnSiteTypeShortCodeChanging(ref string value);
+		partial void OnSiteTypeShortCodeChanged();
+		partial void OnSiteTypeDescriptionChanging(ref string value);
+		partial void OnSiteTypeDescriptionChanged();
+		partial void OnRequisitionCountChanging(ref int value);
+		partial void OnRequisitionCountChanged();
+		partial void OnStatusIdChanging(ref string value);
+		partial void OnStatusIdChanged();
+		partial void OnStatusChanging(ref string value);
+		partial void OnStatusChanged();
+		partial void OnStatusDescriptionChanging(ref string value);
+		partial void OnStatusDescriptionChanged();
+		partial void OnPriorityIdChanging(ref string value);
+		partial void OnPriorityIdChanged();
+		partial void OnPriorityChanging(ref string value);
+		partial void OnPriorityChanged();
+		partial void OnAccountCodeChanging(ref string value);
+		partial void OnAccountCodeChanged();
+		partial void OnEstimatedCompleteDateChanging(ref System.DateTime? value);
+		partial void OnEstimatedCompleteDateChanged();
+		partial void OnActualCompleteDateChanging(ref System.DateTime? value);
+		partial void OnActualCompleteDateChanged();
+		partial void OnIsCriticalChanging(ref bool value);
+		partial void OnIsCriticalChanged();
+		partial void OnSystemAreaIdChanging(ref string value);
+		partial void OnSystemAreaIdChanged();
+		partial void OnComponentIdChanging(ref string value);
+		partial void OnComponentIdChanged();
+		partial void OnParentComponentIdChanging(ref string value);
+		partial void OnParentComponentIdChanged();
+		partial void OnTotalRecordsChanging(ref int value);
+		partial void OnTotalRecordsChanged();
 	}
 }

@@ -162,5 +162,55 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ProjectMaintainer
             }
         }
         #endregion
+        partial void OnVesIdChanging(ref string value);
+        partial void OnVesIdChanged();
+        partial void OnVesNameChanging(ref string value);
+        partial void OnVesNameChanged();
+        partial void OnOrderIdChanging(ref string value);
+        partial void OnOrderIdChanged();
+        partial void OnCoyIdChanging(ref string value);
+        partial void OnCoyIdChanged();
+        partial void OnOrderNoChanging(ref string value);
+        partial void OnOrderNoChanged();
+        partial void OnOrderTypeChanging(ref string value);
+        partial void OnOrderTypeChanged();
+        partial void OnOrderPriorityChanging(ref string value);
+        partial void OnOrderPriorityChanged();
+        partial void OnOrderStatusChanging(ref string value);
+        partial void OnOrderStatusChanged();
+        partial void OnStatusDescriptionChanging(ref string value);
+        partial void OnStatusDescriptionChanged();
+        partial void OnOrderNameChanging(ref string value);
+        partial void OnOrderNameChanged();
+        partial void OnExpectLocationChanging(ref string value);
+        partial void OnExpectLocationChanged();
+        partial void OnExpectedDeliveryPortChanging(ref string value);
+        partial void OnExpectedDeliveryPortChanged();
+        partial void OnExpectDeliveryDateChanging(ref DateTime? value);
+        partial void OnExpectDeliveryDateChanged();
+        partial void OnAccountIdChanging(ref string value);
+        partial void OnAccountIdChanged();
+        partial void OnAccountCodeChanging(ref string value);
+        partial void OnAccountCodeChanged();
+        partial void OnOrderDateChanging(ref DateTime? value);
+        partial void OnOrderDateChanged();
+        partial void OnDeptIdChanging(ref string value);
+        partial void OnDeptIdChanged();
+        partial void OnDeptNameChanging(ref string value);
+        partial void OnDeptNameChanged();
+        partial void OnSystemAreaIdChanging(ref string value);
+        partial void OnSystemAreaIdChanged();
+        partial void OnComponentIdChanging(ref string value);
+        partial void OnComponentIdChanged();
+        partial void OnPortReceivedChanging(ref string value);
+        partial void OnPortReceivedChanged();
+        partial void OnReceivedAtPortNameChanging(ref string value);
+        partial void OnReceivedAtPortNameChanged();
+        partial void OnRequestedDateChanging(ref DateTime? value);
+        partial void OnRequestedDateChanged();
+        partial void OnParentComponentIdChanging(ref string value);
+        partial void OnParentComponentIdChanged();
+        partial void OnTotalRecordsChanging(ref int value);
+        partial void OnTotalRecordsChanged();
     }
 }

@@ -231,6 +231,26 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ProjectMaintainer
         }
 
         #endregion
+        partial void OnProjectIdChanging(ref string value);
+        partial void OnProjectIdChanged();
+        partial void OnProjectNameChanging(ref string value);
+        partial void OnProjectNameChanged();
+        partial void OnProjectLongDescriptionChanging(ref string value);
+        partial void OnProjectLongDescriptionChanged();
+        partial void OnProjectCodeChanging(ref string value);
+        partial void OnProjectCodeChanged();
+        partial void OnStartDateChanging(ref DateTime? value);
+        partial void OnStartDateChanged();
+        partial void OnEndDateChanging(ref DateTime? value);
+        partial void OnEndDateChanged();
+        partial void OnMlaIdStatusChanging(ref string value);
+        partial void OnMlaIdStatusChanged();
+        partial void OnMlaIdCategoryChanging(ref string value);
+        partial void OnMlaIdCategoryChanged();
+        partial void OnIsActiveChanging(ref bool? value);
+        partial void OnIsActiveChanged();
+        partial void OnMappedVesselCountChanging(ref int? value);
+        partial void OnMappedVesselCountChanged();
     }
 
     public partial class ProjectDetailsListResponseViewModel

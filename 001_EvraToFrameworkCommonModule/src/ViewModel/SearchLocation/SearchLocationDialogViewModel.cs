@@ -307,5 +307,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SearchLocation
 
             base.Cleanup();
         }
+        partial void OnSelectedMappedLocationChanged();
     }
 }

@@ -442,5 +442,33 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Seemp
             get { return _navigateAddContactCommand ?? (_navigateAddContactCommand = new RelayCommand(NavigateAddContact, CanNavigateAddContact)); }
         }
         #endregion
+        partial void OnCompanyNameChanging(ref string value);
+        partial void OnCompanyNameChanged();
+        partial void OnContactPersonChanging(ref string value);
+        partial void OnContactPersonChanged();
+        partial void OnContactPersonPositionChanging(ref string value);
+        partial void OnContactPersonPositionChanged();
+        partial void OnEmailChanging(ref string value);
+        partial void OnEmailChanged();
+        partial void OnIMONumberChanging(ref string value);
+        partial void OnIMONumberChanged();
+        partial void OnFaxNumberChanging(ref string value);
+        partial void OnFaxNumberChanged();
+        partial void OnTelephoneNumberChanging(ref string value);
+        partial void OnTelephoneNumberChanged();
+        partial void OnAddressChanging(ref string value);
+        partial void OnAddressChanged();
+        partial void OnCountryChanging(ref string value);
+        partial void OnCountryChanged();
+        partial void OnStateChanging(ref string value);
+        partial void OnStateChanged();
+        partial void OnZipCodeChanging(ref string value);
+        partial void OnZipCodeChanged();
+        partial void OnCityChanging(ref string value);
+        partial void OnCityChanged();
+        partial void OnCompanyIdChanging(ref string value);
+        partial void OnCompanyIdChanged();
+        partial void OnContactIdChanging(ref string value);
+        partial void OnContactIdChanged();
     }
 }

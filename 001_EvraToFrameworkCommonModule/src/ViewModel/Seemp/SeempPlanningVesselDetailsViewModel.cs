@@ -280,5 +280,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Seemp
 			base.Cleanup();			
 		}
 		#endregion
+		partial void OnVesselGeneralDetailsChanging(ref EvraTo.Framework.Common.Model.Marine.SEEMP.SeempPlanningVesselGeneralDetails value);
+		partial void OnVesselGeneralDetailsChanged();
+		partial void OnVesselDimensionDetailsChanging(ref EvraTo.Framework.Common.Model.Marine.SEEMP.SeempPlanningVesselDimensionDetails value);
+		partial void OnVesselDimensionDetailsChanged();
+		partial void OnVesselCompanyDetailsChanging(ref EvraTo.Framework.Common.Model.Marine.SEEMP.SeempPlanningVesselCompanyDetails value);
+		partial void OnVesselCompanyDetailsChanged();
+		partial void OnVesselOwnerDetailsChanging(ref EvraTo.Framework.Common.Model.Marine.SEEMP.SeempPlanningVesselCompanyDetails value);
+		partial void OnVesselOwnerDetailsChanged();
 	}
 }

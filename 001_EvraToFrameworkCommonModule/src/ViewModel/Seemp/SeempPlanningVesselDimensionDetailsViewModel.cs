@@ -174,5 +174,19 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Seemp
 		}
 		#endregion
 
+		partial void OnLengthOverallChanging(ref System.Decimal? value);
+		partial void OnLengthOverallChanged();
+		partial void OnLengthBPChanging(ref System.Decimal? value);
+		partial void OnLengthBPChanged();
+		partial void OnBreadthChanging(ref System.Decimal? value);
+		partial void OnBreadthChanged();
+		partial void OnMouldedDepthChanging(ref System.Decimal? value);
+		partial void OnMouldedDepthChanged();
+		partial void OnGrossTonnageChanging(ref System.Decimal? value);
+		partial void OnGrossTonnageChanged();
+		partial void OnNetTonnageChanging(ref System.Decimal? value);
+		partial void OnNetTonnageChanged();
+		partial void OnDeadweightTonnageChanging(ref System.Decimal? value);
+		partial void OnDeadweightTonnageChanged();
 	}
 }

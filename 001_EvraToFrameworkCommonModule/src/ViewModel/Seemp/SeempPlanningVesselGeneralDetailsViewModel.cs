@@ -387,5 +387,35 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Seemp
 			// Substring with a negative maxChar throws, so callers must pass zero or more.
 			return s.Length <= maxChar ? s : s.Substring(0, maxChar) + "...";
 		}
+		partial void OnVesselIdChanging(ref System.String value);
+		partial void OnVesselIdChanged();
+		partial void OnVesselNameChanging(ref System.String value);
+		partial void OnVesselNameChanged();
+		partial void OnVesselTypeChanging(ref System.String value);
+		partial void OnVesselTypeChanged();
+		partial void OnIMONumberChanging(ref System.String value);
+		partial void OnIMONumberChanged();
+		partial void OnOfficialNumberChanging(ref System.String value);
+		partial void OnOfficialNumberChanged();
+		partial void OnCallSignChanging(ref System.String value);
+		partial void OnCallSignChanged();
+		partial void OnFlagChanging(ref System.String value);
+		partial void OnFlagChanged();
+		partial void OnPortOfRegistryChanging(ref System.String value);
+		partial void OnPortOfRegistryChanged();
+		partial void OnYearBuiltChanging(ref System.String value);
+		partial void OnYearBuiltChanged();
+		partial void OnYearBuiltAtChanging(ref System.String value);
+		partial void OnYearBuiltAtChanged();
+		partial void OnCurrentClassSocietyChanging(ref System.String value);
+		partial void OnCurrentClassSocietyChanged();
+		partial void OnCurrentClassNumberChanging(ref System.String value);
+		partial void OnCurrentClassNumberChanged();
+		partial void OnCurrentClassNotationChanging(ref System.String value);
+		partial void OnCurrentClassNotationChanged();
+		partial void OnEEDIChanging(ref System.Decimal? value);
+		partial void OnEEDIChanged();
+		partial void OnIceClassChanging(ref System.String value);
+		partial void OnIceClassChanged();
 	}
 }

@@ -140,5 +140,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
             // Raised explicitly because the KPI has no setter to raise it.
             RaisePropertyChanged(() => AverageValueColorKPI);            
         }
+        partial void OnAverageValueChanging(ref decimal? value);
+        partial void OnAverageValueChanged();
+        partial void OnAverageValueColorChanging(ref string value);
+        partial void OnAverageValueColorChanged();
+        partial void OnStatDateChanging(ref DateTime? value);
+        partial void OnStatDateChanged();
     }
 }

@@ -147,5 +147,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
             _isValuePerColorNullOrZero = VesselCount == null || VesselCount == 0;
             RaisePropertyChanged(() => IsValuePerColorNullOrZero);
         }
+        partial void OnOfficeIdChanging(ref string value);
+        partial void OnOfficeIdChanged();
+        partial void OnColorChanging(ref string value);
+        partial void OnColorChanged();
+        partial void OnVesselCountChanging(ref int? value);
+        partial void OnVesselCountChanged();
     }
 }

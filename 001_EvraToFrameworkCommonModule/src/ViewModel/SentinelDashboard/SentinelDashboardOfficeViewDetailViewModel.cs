@@ -555,5 +555,29 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
 
             base.Cleanup();
         }
+		partial void OnOfficeIdChanging(ref string value);
+		partial void OnOfficeIdChanged();
+		partial void OnOfficeNameChanging(ref string value);
+		partial void OnOfficeNameChanged();
+		partial void OnTotalVesselCountChanging(ref int? value);
+		partial void OnTotalVesselCountChanged();
+		partial void OnLowestScoreChanging(ref decimal? value);
+		partial void OnLowestScoreChanged();
+		partial void OnLowestScoreColorChanging(ref string value);
+		partial void OnLowestScoreColorChanged();
+		partial void OnAverageScoreChanging(ref decimal? value);
+		partial void OnAverageScoreChanged();
+		partial void OnAverageScoreColorChanging(ref string value);
+		partial void OnAverageScoreColorChanged();
+		partial void OnHighestScoreChanging(ref decimal? value);
+		partial void OnHighestScoreChanged();
+		partial void OnHighestScoreColorChanging(ref string value);
+		partial void OnHighestScoreColorChanged();
+		partial void OnNewToManagementVesselCountChanging(ref int? value);
+		partial void OnNewToManagementVesselCountChanged();
+		partial void OnIsAllOfficeRowChanging(ref bool value);
+		partial void OnIsAllOfficeRowChanged();
+		partial void OnActiveOverrideCountChanging(ref string value);
+		partial void OnActiveOverrideCountChanged();
 	}
 }

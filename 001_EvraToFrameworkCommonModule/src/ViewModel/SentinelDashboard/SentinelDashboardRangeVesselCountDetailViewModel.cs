@@ -228,5 +228,19 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
         }
 		
 		#endregion
+		partial void OnRangeTitleChanging(ref string value);
+		partial void OnRangeTitleChanged();
+		partial void OnFromRangeChanging(ref decimal value);
+		partial void OnFromRangeChanged();
+		partial void OnToRangeChanging(ref decimal value);
+		partial void OnToRangeChanged();
+		partial void OnRangeColorCodeChanging(ref string value);
+		partial void OnRangeColorCodeChanged();
+		partial void OnOpacityChanging(ref decimal? value);
+		partial void OnOpacityChanged();
+		partial void OnRangeVesselCountChanging(ref int? value);
+		partial void OnRangeVesselCountChanged();
+		partial void OnRangeSelectionSectionTitleChanging(ref string value);
+		partial void OnRangeSelectionSectionTitleChanged();
 	}
 }

@@ -987,5 +987,61 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
             }
         }
         #endregion
+        partial void OnVesselIdChanging(ref string value);
+        partial void OnVesselIdChanged();
+        partial void OnPosIdChanging(ref string value);
+        partial void OnPosIdChanged();
+        partial void OnPlaIdChanging(ref string value);
+        partial void OnPlaIdChanged();
+        partial void OnActivityNameChanging(ref string value);
+        partial void OnActivityNameChanged();
+        partial void OnFromDateChanging(ref DateTime? value);
+        partial void OnFromDateChanged();
+        partial void OnFromPortIdChanging(ref string value);
+        partial void OnFromPortIdChanged();
+        partial void OnFromPortNameChanging(ref string value);
+        partial void OnFromPortNameChanged();
+        partial void OnFromCntCodeChanging(ref string value);
+        partial void OnFromCntCodeChanged();
+        partial void OnFromPortIsAlertAddedChanging(ref bool? value);
+        partial void OnFromPortIsAlertAddedChanged();
+        partial void OnToPortIdChanging(ref string value);
+        partial void OnToPortIdChanged();
+        partial void OnToPortNameChanging(ref string value);
+        partial void OnToPortNameChanged();
+        partial void OnToCntCodeChanging(ref string value);
+        partial void OnToCntCodeChanged();
+        partial void OnToDateChanging(ref DateTime? value);
+        partial void OnToDateChanged();
+        partial void OnToPortIsAlertAddedChanging(ref bool? value);
+        partial void OnToPortIsAlertAddedChanged();
+        partial void OnNextPortIdChanging(ref string value);
+        partial void OnNextPortIdChanged();
+        partial void OnNextPortNameChanging(ref string value);
+        partial void OnNextPortNameChanged();
+        partial void OnNextCntCodeChanging(ref string value);
+        partial void OnNextCntCodeChanged();
+        partial void OnNextDateChanging(ref DateTime? value);
+        partial void OnNextDateChanged();
+        partial void OnNextPortIsAlertAddedChanging(ref bool? value);
+        partial void OnNextPortIsAlertAddedChanged();
+        partial void OnBerthStatusChanging(ref string value);
+        partial void OnBerthStatusChanged();
+        partial void OnBerthDateChanging(ref DateTime? value);
+        partial void OnBerthDateChanged();
+        partial void OnUnBerthStatusChanging(ref string value);
+        partial void OnUnBerthStatusChanged();
+        partial void OnUnBerthDateChanging(ref DateTime? value);
+        partial void OnUnBerthDateChanged();
+        partial void OnEospStatusChanging(ref string value);
+        partial void OnEospStatusChanged();
+        partial void OnEospDateChanging(ref DateTime? value);
+        partial void OnEospDateChanged();
+        partial void OnFaopStatusChanging(ref string value);
+        partial void OnFaopStatusChanged();
+        partial void OnFaopDateChanging(ref DateTime? value);
+        partial void OnFaopDateChanged();
+        partial void OnDisplayAdditionalInfoChanging(ref bool value);
+        partial void OnDisplayAdditionalInfoChanged();
     }
 }

@@ -489,5 +489,29 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
         }
 
 
+        partial void OnVesselIdChanging(ref String value);
+        partial void OnVesselIdChanged();
+        partial void OnVesselNameChanging(ref String value);
+        partial void OnVesselNameChanged();
+        partial void OnFleetIdChanging(ref String value);
+        partial void OnFleetIdChanged();
+        partial void OnFleetNameChanging(ref String value);
+        partial void OnFleetNameChanged();
+        partial void OnVesselModelTotalValueChanging(ref decimal? value);
+        partial void OnVesselModelTotalValueChanged();
+        partial void OnVesselModelTotalValueColorChanging(ref String value);
+        partial void OnVesselModelTotalValueColorChanged();
+        partial void OnNewToManagementChanging(ref bool? value);
+        partial void OnNewToManagementChanged();
+        partial void OnDrydockPeriodStartDateChanging(ref DateTime? value);
+        partial void OnDrydockPeriodStartDateChanged();
+        partial void OnDrydockPeriodEndDateChanging(ref DateTime? value);
+        partial void OnDrydockPeriodEndDateChanged();
+        partial void OnDrydockPortNameChanging(ref String value);
+        partial void OnDrydockPortNameChanged();
+        partial void OnDrydockPortCountryCodeChanging(ref String value);
+        partial void OnDrydockPortCountryCodeChanged();
+        partial void OnDrydockPortAlertAddedChanging(ref bool value);
+        partial void OnDrydockPortAlertAddedChanged();
     }
 }

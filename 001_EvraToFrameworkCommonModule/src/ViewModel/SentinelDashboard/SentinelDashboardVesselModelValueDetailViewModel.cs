@@ -220,5 +220,19 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
             }
             RaisePropertyChanged(() => ModuleColorKPI);
         }
+        partial void OnVesselIdChanging(ref String value);
+        partial void OnVesselIdChanged();
+        partial void OnModelDimensionIdChanging(ref String value);
+        partial void OnModelDimensionIdChanged();
+        partial void OnModelDimensionNameChanging(ref String value);
+        partial void OnModelDimensionNameChanged();
+        partial void OnModelValueChanging(ref decimal? value);
+        partial void OnModelValueChanged();
+        partial void OnModelValueColorChanging(ref String value);
+        partial void OnModelValueColorChanged();
+        partial void OnSortOrderChanging(ref int? value);
+        partial void OnSortOrderChanged();
+        partial void OnHasActiveOverrideChanging(ref bool value);
+        partial void OnHasActiveOverrideChanged();
     }
 }

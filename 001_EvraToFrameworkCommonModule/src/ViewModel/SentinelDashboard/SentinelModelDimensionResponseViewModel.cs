@@ -299,5 +299,19 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
 
 			base.Cleanup();
         }
+		partial void OnModelDimensionIdChanging(ref string value);
+		partial void OnModelDimensionIdChanged();
+		partial void OnModelDimensionNameChanging(ref string value);
+		partial void OnModelDimensionNameChanged();
+		partial void OnModelDimensionLevelChanging(ref int? value);
+		partial void OnModelDimensionLevelChanged();
+		partial void OnModelDimensionParentChanging(ref string value);
+		partial void OnModelDimensionParentChanged();
+		partial void OnModelTypeChanging(ref string value);
+		partial void OnModelTypeChanged();
+		partial void OnModelTypeValueChanging(ref int? value);
+		partial void OnModelTypeValueChanged();
+		partial void OnIsOverrideChanging(ref bool value);
+		partial void OnIsOverrideChanged();
 	}
 }

@@ -494,5 +494,33 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
 			}
 			RaisePropertyChanged(() => this.LowestCategoryScoreColorKPI);
 		}
+          partial void OnOfficeIdChanging(ref string value);
+          partial void OnOfficeIdChanged();
+          partial void OnOfficeNameChanging(ref string value);
+          partial void OnOfficeNameChanged();
+          partial void OnVesselIdChanging(ref string value);
+          partial void OnVesselIdChanged();
+          partial void OnVesselNameChanging(ref string value);
+          partial void OnVesselNameChanged();
+          partial void OnModelDimensionValueChanging(ref global::System.Nullable<System.Decimal> value);
+          partial void OnModelDimensionValueChanged();
+          partial void OnModelDimensionValueColorChanging(ref string value);
+          partial void OnModelDimensionValueColorChanged();
+          partial void OnModelDimensionValueChangeStatusChanging(ref global::System.Nullable<System.Int32> value);
+          partial void OnModelDimensionValueChangeStatusChanged();
+          partial void OnBiggestMoversValueChanging(ref string value);
+          partial void OnBiggestMoversValueChanged();
+          partial void OnHasActiveOverrideChanging(ref bool value);
+          partial void OnHasActiveOverrideChanged();
+          partial void OnVesselModelCombinedValueChanging(ref global::System.Nullable<System.Decimal> value);
+          partial void OnVesselModelCombinedValueChanged();
+          partial void OnVesselModelCombinedColorChanging(ref string value);
+          partial void OnVesselModelCombinedColorChanged();
+          partial void OnLowestValueCategoryNamesChanging(ref string value);
+          partial void OnLowestValueCategoryNamesChanged();
+          partial void OnLowestValueChanging(ref global::System.Nullable<System.Decimal> value);
+          partial void OnLowestValueChanged();
+          partial void OnLowestValueColorChanging(ref string value);
+          partial void OnLowestValueColorChanged();
       }
 }

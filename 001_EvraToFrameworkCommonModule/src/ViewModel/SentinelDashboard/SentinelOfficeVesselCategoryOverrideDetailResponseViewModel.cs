@@ -427,5 +427,35 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
             this.RaisePropertyChanged(() => ActiveOverrideBreadcrumb);
         }
         #endregion
+        partial void OnOfficeIdChanging(ref string value);
+        partial void OnOfficeIdChanged();
+        partial void OnOfficeNameChanging(ref string value);
+        partial void OnOfficeNameChanged();
+        partial void OnFleetIdChanging(ref string value);
+        partial void OnFleetIdChanged();
+        partial void OnFleetNameChanging(ref string value);
+        partial void OnFleetNameChanged();
+        partial void OnVesselIdChanging(ref string value);
+        partial void OnVesselIdChanged();
+        partial void OnVesselNameChanging(ref string value);
+        partial void OnVesselNameChanged();
+        partial void OnCategoryNameChanging(ref string value);
+        partial void OnCategoryNameChanged();
+        partial void OnSubcategoryNameChanging(ref string value);
+        partial void OnSubcategoryNameChanged();
+        partial void OnCategoryCurrentScoreChanging(ref decimal value);
+        partial void OnCategoryCurrentScoreChanged();
+        partial void OnCategoryCurrentScoreColorChanging(ref string value);
+        partial void OnCategoryCurrentScoreColorChanged();
+        partial void OnActiveOverrideDescriptionChanging(ref string value);
+        partial void OnActiveOverrideDescriptionChanged();
+        partial void OnOverrideScoreChanging(ref decimal value);
+        partial void OnOverrideScoreChanged();
+        partial void OnOverrideScoreColorChanging(ref string value);
+        partial void OnOverrideScoreColorChanged();
+        partial void OnActiveOverrideNameChanging(ref string value);
+        partial void OnActiveOverrideNameChanged();
+        partial void OnActiveOverrideTypeChanging(ref string value);
+        partial void OnActiveOverrideTypeChanged();
     }
 }

@@ -1035,5 +1035,49 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
         }
 
         #endregion //Cleanup
+        partial void OnVesselIdChanging(ref string value);
+        partial void OnVesselIdChanged();
+        partial void OnModelDimensionIdChanging(ref string value);
+        partial void OnModelDimensionIdChanged();
+        partial void OnModelDimensionNameChanging(ref string value);
+        partial void OnModelDimensionNameChanged();
+        partial void OnModelCombinedValueChanging(ref decimal? value);
+        partial void OnModelCombinedValueChanged();
+        partial void OnModelCombinedValueColorChanging(ref string value);
+        partial void OnModelCombinedValueColorChanged();
+        partial void OnModelCurrentValueChanging(ref decimal? value);
+        partial void OnModelCurrentValueChanged();
+        partial void OnModelCurrentValueColorChanging(ref string value);
+        partial void OnModelCurrentValueColorChanged();
+        partial void OnModelLaggingValueChanging(ref decimal? value);
+        partial void OnModelLaggingValueChanged();
+        partial void OnModelLaggingValueColorChanging(ref string value);
+        partial void OnModelLaggingValueColorChanged();
+        partial void OnModelOverrideDimensionIdChanging(ref string value);
+        partial void OnModelOverrideDimensionIdChanged();
+        partial void OnModelOverrideDimensionDescriptionChanging(ref string value);
+        partial void OnModelOverrideDimensionDescriptionChanged();
+        partial void OnModelOverrideDimensionValueChanging(ref decimal? value);
+        partial void OnModelOverrideDimensionValueChanged();
+        partial void OnModelOverrideDimensionValueColorChanging(ref string value);
+        partial void OnModelOverrideDimensionValueColorChanged();
+        partial void OnNavigationLinkNameChanging(ref string value);
+        partial void OnNavigationLinkNameChanged();
+        partial void OnModuleNameChanging(ref string value);
+        partial void OnModuleNameChanged();
+        partial void OnViewNameChanging(ref string value);
+        partial void OnViewNameChanged();
+        partial void OnNavigationTypeChanging(ref string value);
+        partial void OnNavigationTypeChanged();
+        partial void OnNavigationFilterChanging(ref string value);
+        partial void OnNavigationFilterChanged();
+        partial void OnAdditionalInfoChanging(ref string value);
+        partial void OnAdditionalInfoChanged();
+        partial void OnSortOrderChanging(ref int? value);
+        partial void OnSortOrderChanged();
+        partial void OnModelTypeChanging(ref string value);
+        partial void OnModelTypeChanged();
+        partial void OnModelTypeValueChanging(ref int? value);
+        partial void OnModelTypeValueChanged();
     }
 }

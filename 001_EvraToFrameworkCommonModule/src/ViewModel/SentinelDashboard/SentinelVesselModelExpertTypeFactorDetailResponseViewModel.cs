@@ -631,5 +631,45 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
             }
             base.Cleanup();
         }
+        partial void OnVesselIdChanging(ref string value);
+        partial void OnVesselIdChanged();
+        partial void OnModelDimensionIdChanging(ref string value);
+        partial void OnModelDimensionIdChanged();
+        partial void OnIndicatorChanging(ref string value);
+        partial void OnIndicatorChanged();
+        partial void OnIndicatorValueChanging(ref decimal? value);
+        partial void OnIndicatorValueChanged();
+        partial void OnIndicatorColorChanging(ref string value);
+        partial void OnIndicatorColorChanged();
+        partial void OnThresholdValueChanging(ref decimal? value);
+        partial void OnThresholdValueChanged();
+        partial void OnWeightChanging(ref decimal? value);
+        partial void OnWeightChanged();
+        partial void OnIndicatorValueTextChanging(ref string value);
+        partial void OnIndicatorValueTextChanged();
+        partial void OnThresholdValueTextChanging(ref string value);
+        partial void OnThresholdValueTextChanged();
+        partial void OnNavigationLinkNameChanging(ref string value);
+        partial void OnNavigationLinkNameChanged();
+        partial void OnModuleNameChanging(ref string value);
+        partial void OnModuleNameChanged();
+        partial void OnViewNameChanging(ref string value);
+        partial void OnViewNameChanged();
+        partial void OnNavigationTypeChanging(ref string value);
+        partial void OnNavigationTypeChanged();
+        partial void OnNavigationFilterChanging(ref string value);
+        partial void OnNavigationFilterChanged();
+        partial void OnAdditionalInfoChanging(ref string value);
+        partial void OnAdditionalInfoChanged();
+        partial void OnScaleChanging(ref int? value);
+        partial void OnScaleChanged();
+        partial void OnThresholdDirectionChanging(ref string value);
+        partial void OnThresholdDirectionChanged();
+        partial void OnSymbolChanging(ref string value);
+        partial void OnSymbolChanged();
+        partial void OnSymbolSuffixChanging(ref bool? value);
+        partial void OnSymbolSuffixChanged();
+        partial void OnThresholdDescriptionChanging(ref string value);
+        partial void OnThresholdDescriptionChanged();
     }
 }

@@ -520,5 +520,37 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
         }
 
         #endregion // Cleanup
+        partial void OnVesselIdChanging(ref System.String value);
+        partial void OnVesselIdChanged();
+        partial void OnModelDimensionIdChanging(ref System.String value);
+        partial void OnModelDimensionIdChanged();
+        partial void OnFactorNameChanging(ref System.String value);
+        partial void OnFactorNameChanged();
+        partial void OnActionableFactorChanging(ref System.Boolean value);
+        partial void OnActionableFactorChanged();
+        partial void OnFactorValueNumericChanging(ref System.Nullable<System.Decimal> value);
+        partial void OnFactorValueNumericChanged();
+        partial void OnFactorValueTextChanging(ref System.String value);
+        partial void OnFactorValueTextChanged();
+        partial void OnFactorRankChanging(ref System.Nullable<System.Int32> value);
+        partial void OnFactorRankChanged();
+        partial void OnNavigationLinkNameChanging(ref System.String value);
+        partial void OnNavigationLinkNameChanged();
+        partial void OnModuleNameChanging(ref System.String value);
+        partial void OnModuleNameChanged();
+        partial void OnViewNameChanging(ref System.String value);
+        partial void OnViewNameChanged();
+        partial void OnNavigationTypeChanging(ref System.String value);
+        partial void OnNavigationTypeChanged();
+        partial void OnNavigationFilterChanging(ref System.String value);
+        partial void OnNavigationFilterChanged();
+        partial void OnAdditionalInfoChanging(ref System.String value);
+        partial void OnAdditionalInfoChanged();
+        partial void OnScaleChanging(ref System.Nullable<System.Int32> value);
+        partial void OnScaleChanged();
+        partial void OnSymbolChanging(ref System.String value);
+        partial void OnSymbolChanged();
+        partial void OnSymbolSuffixChanging(ref System.Nullable<System.Boolean> value);
+        partial void OnSymbolSuffixChanged();
     }
 }

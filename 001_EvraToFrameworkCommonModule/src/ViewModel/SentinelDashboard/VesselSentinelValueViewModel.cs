@@ -251,5 +251,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
             base.Cleanup();
         }
         #endregion
+        partial void OnVesselIdChanging(ref string value);
+        partial void OnVesselIdChanged();
+        partial void OnSentinelTotalValueChanging(ref decimal? value);
+        partial void OnSentinelTotalValueChanged();
+        partial void OnSentinelTotalValueColorChanging(ref string value);
+        partial void OnSentinelTotalValueColorChanged();
+        partial void OnStatDateChanging(ref DateTime? value);
+        partial void OnStatDateChanged();
     }
 }

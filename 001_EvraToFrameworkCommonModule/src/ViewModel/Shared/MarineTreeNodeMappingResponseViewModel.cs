@@ -170,5 +170,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Shared
 
 			OnInitialised();
 		}
+		partial void OnMtnIdChanging(ref string value);
+		partial void OnMtnIdChanged();
+		partial void OnMtnSourceIdChanging(ref string value);
+		partial void OnMtnSourceIdChanged();
+		partial void OnVlkIdSourceTypeChanging(ref string value);
+		partial void OnVlkIdSourceTypeChanged();
+		partial void OnVlkIdCategoryChanging(ref string value);
+		partial void OnVlkIdCategoryChanged();
+		partial void OnMtnSubCategoryChanging(ref string value);
+		partial void OnMtnSubCategoryChanged();
+		partial void OnMtnIsDeletedChanging(ref bool value);
+		partial void OnMtnIsDeletedChanged();
 	}
 }

@@ -846,5 +846,59 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Shared
         #endregion
 
         #endregion
+        partial void OnSourceIdChanging(ref string value);
+        partial void OnSourceIdChanged();
+        partial void OnIsDeletedChanging(ref bool value);
+        partial void OnIsDeletedChanged();
+        partial void OnVesselIdChanging(ref string value);
+        partial void OnVesselIdChanged();
+        partial void OnVesselNameChanging(ref string value);
+        partial void OnVesselNameChanged();
+        partial void OnTypeChanging(ref string value);
+        partial void OnTypeChanged();
+        partial void OnImoNumberChanging(ref string value);
+        partial void OnImoNumberChanged();
+        partial void OnBuiltDateChanging(ref DateTime? value);
+        partial void OnBuiltDateChanged();
+        partial void OnSizeChanging(ref string value);
+        partial void OnSizeChanged();
+        partial void OnVesselTypeChanging(ref string value);
+        partial void OnVesselTypeChanged();
+        partial void OnTotalRecordsChanging(ref int? value);
+        partial void OnTotalRecordsChanged();
+        partial void OnOfficeNameChanging(ref string value);
+        partial void OnOfficeNameChanged();
+        partial void OnGroupNameChanging(ref string value);
+        partial void OnGroupNameChanged();
+        partial void OnClientNameChanging(ref string value);
+        partial void OnClientNameChanged();
+        partial void OnFlagChanging(ref string value);
+        partial void OnFlagChanged();
+        partial void OnVtyIdChanging(ref string value);
+        partial void OnVtyIdChanged();
+        partial void OnVesGenTypeIdChanging(ref string value);
+        partial void OnVesGenTypeIdChanged();
+        partial void OnVesGeTypeDescriptionChanging(ref string value);
+        partial void OnVesGeTypeDescriptionChanged();
+        partial void OnCountryChanging(ref string value);
+        partial void OnCountryChanged();
+        partial void OnGroupIdChanging(ref string value);
+        partial void OnGroupIdChanged();
+        partial void OnDimensionIdChanging(ref string value);
+        partial void OnDimensionIdChanged();
+        partial void OnOfficeIdChanging(ref string value);
+        partial void OnOfficeIdChanged();
+        partial void OnFleetIdChanging(ref string value);
+        partial void OnFleetIdChanged();
+        partial void OnFleetNameChanging(ref string value);
+        partial void OnFleetNameChanged();
+        partial void OnClientIdChanging(ref string value);
+        partial void OnClientIdChanged();
+        partial void OnClientFleetIdChanging(ref string value);
+        partial void OnClientFleetIdChanged();
+        partial void OnClientFleetNameChanging(ref string value);
+        partial void OnClientFleetNameChanged();
+        partial void OnIsMappedRecordChanging(ref bool value);
+        partial void OnIsMappedRecordChanged();
     }
 }

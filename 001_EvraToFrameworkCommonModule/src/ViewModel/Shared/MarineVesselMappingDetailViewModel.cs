@@ -136,5 +136,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Shared
         }
 
         #endregion
+        partial void OnSourceIdChanging(ref string value);
+        partial void OnSourceIdChanged();
+        partial void OnEstStartChanging(ref DateTime? value);
+        partial void OnEstStartChanged();
+        partial void OnEstEndChanging(ref DateTime? value);
+        partial void OnEstEndChanged();
+        partial void OnCopyFromVesselChanging(ref bool value);
+        partial void OnCopyFromVesselChanged();
     }
 }

@@ -183,5 +183,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Shared
         }
 
         #endregion
+        partial void OnMfmIdChanging(ref string value);
+        partial void OnMfmIdChanged();
+        partial void OnMfmSourceIdChanging(ref string value);
+        partial void OnMfmSourceIdChanged();
+        partial void OnVlkIdSourceTypeChanging(ref string value);
+        partial void OnVlkIdSourceTypeChanged();
+        partial void OnVesIdChanging(ref string value);
+        partial void OnVesIdChanged();
+        partial void OnMfmDeletedChanging(ref bool value);
+        partial void OnMfmDeletedChanged();
+        partial void OnVesNameChanging(ref string value);
+        partial void OnVesNameChanged();
     }
 }

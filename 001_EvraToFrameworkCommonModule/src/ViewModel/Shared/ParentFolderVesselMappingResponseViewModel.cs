@@ -521,5 +521,41 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Shared
             _isSelected = isSelected;
             RaisePropertyChanged(() => IsSelected);
         }
+        partial void OnVesselIdChanging(ref string value);
+        partial void OnVesselIdChanged();
+        partial void OnVesselNameChanging(ref string value);
+        partial void OnVesselNameChanged();
+        partial void OnImoNumberChanging(ref string value);
+        partial void OnImoNumberChanged();
+        partial void OnBuiltDateChanging(ref DateTime? value);
+        partial void OnBuiltDateChanged();
+        partial void OnSizeChanging(ref string value);
+        partial void OnSizeChanged();
+        partial void OnVesselTypeChanging(ref string value);
+        partial void OnVesselTypeChanged();
+        partial void OnOfficeNameChanging(ref string value);
+        partial void OnOfficeNameChanged();
+        partial void OnClientNameChanging(ref string value);
+        partial void OnClientNameChanged();
+        partial void OnFlagChanging(ref string value);
+        partial void OnFlagChanged();
+        partial void OnVtyIdChanging(ref string value);
+        partial void OnVtyIdChanged();
+        partial void OnCountryChanging(ref string value);
+        partial void OnCountryChanged();
+        partial void OnDimensionIdChanging(ref string value);
+        partial void OnDimensionIdChanged();
+        partial void OnOfficeIdChanging(ref string value);
+        partial void OnOfficeIdChanged();
+        partial void OnFleetIdChanging(ref string value);
+        partial void OnFleetIdChanged();
+        partial void OnFleetNameChanging(ref string value);
+        partial void OnFleetNameChanged();
+        partial void OnClientIdChanging(ref string value);
+        partial void OnClientIdChanged();
+        partial void OnClientFleetIdChanging(ref string value);
+        partial void OnClientFleetIdChanged();
+        partial void OnClientFleetNameChanging(ref string value);
+        partial void OnClientFleetNameChanged();
     }
 }

@@ -140,5 +140,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Spares
             OnCreated();
             OnInitialised();
         }
+        partial void OngrdIdChanging(ref string value);
+        partial void OngrdIdChanged();
+        partial void OnobrandIdChanging(ref int? value);
+        partial void OnobrandIdChanged();
+        partial void OnoilGradeIdChanging(ref int? value);
+        partial void OnoilGradeIdChanged();
+        partial void OnoilManufacturerChanging(ref string value);
+        partial void OnoilManufacturerChanged();
+        partial void OngradeChanging(ref string value);
+        partial void OngradeChanged();
+        partial void OnoilBrandChanging(ref string value);
+        partial void OnoilBrandChanged();
     }
 }

@@ -180,5 +180,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ThirdPartyCrew
             AddPropertyValidation(() => CompanyName, () => string.IsNullOrWhiteSpace(CompanyName) ? "Company cannot be blank." : string.Empty);
         }
         #endregion
+        partial void OnIdentityNumberChanging(ref String value);
+        partial void OnIdentityNumberChanged();
+        partial void OnCrewNameChanging(ref String value);
+        partial void OnCrewNameChanged();
+        partial void OnPositionChanging(ref String value);
+        partial void OnPositionChanged();
+        partial void OnCompanyNameChanging(ref String value);
+        partial void OnCompanyNameChanged();
+        partial void OnNotesChanging(ref String value);
+        partial void OnNotesChanged();
     }
 }

@@ -158,5 +158,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VHelp
 
             base.Cleanup();
         }
+        partial void OnWebBrowserChanged();
     }
 }

@@ -578,5 +578,43 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         #endregion // Constructors
 
 
+        partial void OnAisIdChanging(ref string value);
+        partial void OnAisIdChanged();
+        partial void OnAisCourseOverGroundChanging(ref decimal? value);
+        partial void OnAisCourseOverGroundChanged();
+        partial void OnAisLatitudeChanging(ref decimal? value);
+        partial void OnAisLatitudeChanged();
+        partial void OnAisLongitudeChanging(ref decimal? value);
+        partial void OnAisLongitudeChanged();
+        partial void OnAisManeuverIndicatorChanging(ref int? value);
+        partial void OnAisManeuverIndicatorChanged();
+        partial void OnAisMessageTypeChanging(ref int? value);
+        partial void OnAisMessageTypeChanged();
+        partial void OnAisMmsiChanging(ref string value);
+        partial void OnAisMmsiChanged();
+        partial void OnAisNavigationalStatusChanging(ref int? value);
+        partial void OnAisNavigationalStatusChanged();
+        partial void OnAisPositionAccuracyChanging(ref int? value);
+        partial void OnAisPositionAccuracyChanged();
+        partial void OnAisRaimflagChanging(ref int? value);
+        partial void OnAisRaimflagChanged();
+        partial void OnAisRateOfTurnChanging(ref int? value);
+        partial void OnAisRateOfTurnChanged();
+        partial void OnAisReceivedDateTimeChanging(ref DateTime? value);
+        partial void OnAisReceivedDateTimeChanged();
+        partial void OnAisRepeatIndicatorChanging(ref int? value);
+        partial void OnAisRepeatIndicatorChanged();
+        partial void OnAisSlotTimeoutChanging(ref int? value);
+        partial void OnAisSlotTimeoutChanged();
+        partial void OnAisSpareChanging(ref int? value);
+        partial void OnAisSpareChanged();
+        partial void OnAisSpeedOverGroundChanging(ref decimal? value);
+        partial void OnAisSpeedOverGroundChanged();
+        partial void OnAisSubmessageChanging(ref string value);
+        partial void OnAisSubmessageChanged();
+        partial void OnAisSyncStateChanging(ref int? value);
+        partial void OnAisSyncStateChanged();
+        partial void OnAisTrueHeadingChanging(ref int? value);
+        partial void OnAisTrueHeadingChanged();
     }
 }

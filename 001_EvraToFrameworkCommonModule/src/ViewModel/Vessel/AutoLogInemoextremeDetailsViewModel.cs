@@ -273,5 +273,19 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         #endregion // Constructors
 
 
+        partial void OnAieIdChanging(ref string value);
+        partial void OnAieIdChanged();
+        partial void OnAieExtremeCategoryChanging(ref string value);
+        partial void OnAieExtremeCategoryChanged();
+        partial void OnAieExtremeTypeChanging(ref string value);
+        partial void OnAieExtremeTypeChanged();
+        partial void OnAieMmsiChanging(ref string value);
+        partial void OnAieMmsiChanged();
+        partial void OnAiePitchChanging(ref decimal? value);
+        partial void OnAiePitchChanged();
+        partial void OnAieReceivedDateTimeChanging(ref DateTime? value);
+        partial void OnAieReceivedDateTimeChanged();
+        partial void OnAieRollChanging(ref decimal? value);
+        partial void OnAieRollChanged();
     }
 }

@@ -131,5 +131,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
                 _hasValidations = false;
             }
         }
+        partial void OnCurIdChanging(ref System.String value);
+        partial void OnCurIdChanged();
+        partial void OnCmpIdChanging(ref System.String value);
+        partial void OnCmpIdChanged();
     }
 }

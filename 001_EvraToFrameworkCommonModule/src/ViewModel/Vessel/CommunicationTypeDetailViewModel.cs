@@ -173,5 +173,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
 			
 			OnInitialised();
 		}
+        partial void OnCtyIdChanging(ref System.String value);
+        partial void OnCtyIdChanged();
+        partial void OnCtcIdChanging(ref System.String value);
+        partial void OnCtcIdChanged();
+        partial void OnCtyNameChanging(ref System.String value);
+        partial void OnCtyNameChanged();
+        partial void OnCtySatcomChanging(ref System.String value);
+        partial void OnCtySatcomChanged();
+        partial void OnCtyTypeChanging(ref System.String value);
+        partial void OnCtyTypeChanged();
+        partial void OnCtyPreferredSeqChanging(ref System.Int32? value);
+        partial void OnCtyPreferredSeqChanged();
     }
 }

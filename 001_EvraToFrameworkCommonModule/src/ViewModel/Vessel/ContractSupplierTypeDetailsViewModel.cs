@@ -119,5 +119,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
 			
 			OnInitialised();
 		}
+        partial void OnCstIdChanging(ref System.String value);
+        partial void OnCstIdChanged();
+        partial void OnCstAreaChanging(ref System.String value);
+        partial void OnCstAreaChanged();
+        partial void OnCstContractSupplierTypeChanging(ref System.String value);
+        partial void OnCstContractSupplierTypeChanged();
+        partial void OnVesselContractSupplierChanging(ref VesselContractSupplierDetails value);
+        partial void OnVesselContractSupplierChanged();
     }
 }

@@ -441,5 +441,19 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
                 _hasValidations = false;
             }
         }
+        partial void OnVesIdChanging(ref string value);
+        partial void OnVccShortCodeChanging(ref string value);
+        partial void OnVccVesNameChanging(ref string value);
+        partial void OnVccVcodeChanging(ref string value);
+        partial void OnCoyIdChanging(ref string value);
+        partial void OnVccRunMgmtStartChanging(ref DateTime? value);
+        partial void OnVccRunMgmtEndChanging(ref DateTime? value);
+        partial void OnVccMgmtStartChanging(ref DateTime? value);
+        partial void OnVccMgmtEndChanging(ref DateTime? value);
+        partial void OnInvAddr1Changing(ref string value);
+        partial void OnInvAddr2Changing(ref string value);
+        partial void OnInvAddr3Changing(ref string value);
+        partial void OnInvAddr4Changing(ref string value);
+        partial void OnCompanyChanging(ref CompanyDetails value);
     }
 }

@@ -430,5 +430,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
                 AddPropertyValidation(() => BntSg, () => BntSg != null && (BntSg < 0.0001M || BntSg > 5.0000M) ? string.Format("Density should be between {0} and {1}.", "0.0001", "5.0000") : BntSg == null ? "Density cannot be blank." : string.Empty);
             }
         }
+        partial void OnBntIdChanging(ref string value);
+        partial void OnVesIdChanging(ref string value);
+        partial void OnBntNameChanging(ref string value);
+        partial void OnVlkIdBunkerSubTypeChanging(ref string value);
+        partial void OnVlkIdBunkerTypeChanging(ref string value);
+        partial void OnVlkIdFreshWaterTypeChanging(ref string value);
+        partial void OnBntTypeChanging(ref string value);
+        partial void OnVctIdChanging(ref string value);
+        partial void OnBntDeletedChanging(ref bool value);
+        partial void OnBntSgChanging(ref decimal? value);
+        partial void OnBntCapacityChanging(ref decimal? value);
+        partial void OnBntWeightChanging(ref decimal? value);
     }
 }

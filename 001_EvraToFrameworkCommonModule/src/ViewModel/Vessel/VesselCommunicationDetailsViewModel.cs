@@ -699,5 +699,27 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         }
 
         #endregion
+        partial void OnComIdChanging(ref string value);
+        partial void OnComIdChanged();
+        partial void OnVesIdChanging(ref string value);
+        partial void OnVesIdChanged();
+        partial void OnCtyIdChanging(ref string value);
+        partial void OnCtyIdChanged();
+        partial void OnComDescChanging(ref string value);
+        partial void OnComDescChanged();
+        partial void OnComProviderChanging(ref string value);
+        partial void OnComProviderChanged();
+        partial void OnComNumberChanging(ref string value);
+        partial void OnComNumberChanged();
+        partial void OnCtyNameChanging(ref string value);
+        partial void OnCtyNameChanged();
+        partial void OnCmpNameChanging(ref string value);
+        partial void OnCmpNameChanged();
+        partial void OnComDeletedChanging(ref bool value);
+        partial void OnComDeletedChanged();
+        partial void OnComPrimaryContactChanging(ref bool? value);
+        partial void OnComPrimaryContactChanged();
+        partial void OnComStartDateChanging(ref DateTime? value);
+        partial void OnComExpiryDateChanging(ref DateTime? value);
     }
 }

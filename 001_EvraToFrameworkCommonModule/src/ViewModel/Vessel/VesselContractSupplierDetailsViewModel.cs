@@ -347,5 +347,18 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
             }
             base.Cleanup();
         }
+        partial void OnCstIdChanging(ref string value);
+        partial void OnCstIdChanged();
+        partial void OnVesIdChanging(ref string value);
+        partial void OnVesIdChanged();
+        partial void OnVcsCmpIdChanging(ref string value);
+        partial void OnVcsCmpIdChanged();
+        partial void OnVcsIdChanging(ref string value);
+        partial void OnVcsIdChanged();
+        partial void OnVcsStartDateChanging(ref System.DateTime? value);
+        partial void OnVcsStartDateChanged();
+        partial void OnVcsEndDateChanging(ref System.DateTime? value);
+        partial void OnVcsEndDateChanged();
+        partial void OnCompanyChanging(ref CompanyDetails value);
     }
 }

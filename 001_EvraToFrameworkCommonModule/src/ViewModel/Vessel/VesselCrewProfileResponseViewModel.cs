@@ -634,5 +634,37 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
             OnInitialised();
         }
         #endregion
+        partial void OnVesselManagementIdChanging(ref string value);
+        partial void OnVesselManagementIdChanged();
+        partial void OnVesselIdChanging(ref string value);
+        partial void OnVesselIdChanged();
+        partial void OnVcpIdChanging(ref string value);
+        partial void OnVcpIdChanged();
+        partial void OnVlkIdInvoiceTypeChanging(ref string value);
+        partial void OnVlkIdInvoiceTypeChanged();
+        partial void OnInvoiceTypeNameChanging(ref string value);
+        partial void OnInvoiceTypeNameChanged();
+        partial void OnCmpIdInvoiceCompanyChanging(ref string value);
+        partial void OnCmpIdInvoiceCompanyChanged();
+        partial void OnInvoiceCompanyChanging(ref string value);
+        partial void OnInvoiceCompanyChanged();
+        partial void OnCrewHOBChanging(ref int? value);
+        partial void OnCrewHOBChanged();
+        partial void OnHOBDayOfMonthChanging(ref int? value);
+        partial void OnHOBDayOfMonthChanged();
+        partial void OnBankIdChanging(ref string value);
+        partial void OnBankIdChanged();
+        partial void OnBankNameChanging(ref string value);
+        partial void OnBankNameChanged();
+        partial void OnSegmentChanging(ref string value);
+        partial void OnSegmentChanged();
+        partial void OnDistributionAccountChanging(ref string value);
+        partial void OnDistributionAccountChanged();
+        partial void OnCompanyIdUSDChanging(ref string value);
+        partial void OnCompanyIdUSDChanged();
+        partial void OnCompanyIdEURChanging(ref string value);
+        partial void OnCompanyIdEURChanged();
+        partial void OnEditTravelDaysChanging(ref VesselSpecificAttribute value);
+        partial void OnEditTravelDaysChanged();
     }
 }

@@ -1250,5 +1250,63 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
 
         #endregion
 
+        partial void OnVesIdChanging(ref string value);
+        partial void OnVesIdChanged();
+        partial void OnVesKeelMastheadChanging(ref float? value);
+        partial void OnVesKeelHatchcoverChanging(ref float? value);
+        partial void OnVesSpeedLoadChanging(ref float? value);
+        partial void OnVesConsFoChanging(ref float? value);
+        partial void OnVesGeneratorPerDayConsumptionChanging(ref decimal? value);
+        partial void OnVesGeneratorPerDayConsumptionChanged();
+        partial void OnVesBoilerPerDayConsumptionChanging(ref decimal? value);
+        partial void OnVesBoilerPerDayConsumptionChanged();
+        partial void OnVesInertGasPerDayConsumptionChanging(ref decimal? value);
+        partial void OnVesInertGasPerDayConsumptionChanged();
+        partial void OnVesConversionDetChanging(ref string value);
+        partial void OnVesConversionDetChanged();
+        partial void OnVesInsByChanging(ref string value);
+        partial void OnVesInsByChanged();
+        partial void OnVesInsBrokerChanging(ref string value);
+        partial void OnVesInsBrokerChanged();
+        partial void OnVesInsHmleadChanging(ref string value);
+        partial void OnVesInsHmleadChanged();
+        partial void OnVesInsFddclubChanging(ref string value);
+        partial void OnVesInsFddclubChanged();
+        partial void OnVesInsHmAmountChanging(ref decimal? value);
+        partial void OnVesInsHmAmountChanged();
+        partial void OnVesInsIncrValueChanging(ref decimal? value);
+        partial void OnVesInsIncrValueChanged();
+        partial void OnVesInsTlvChanging(ref decimal? value);
+        partial void OnVesInsTlvChanged();
+        partial void OnVesInsHmDeductChanging(ref decimal? value);
+        partial void OnVesInsHmDeductChanged();
+        partial void OnVesInsWarRiskChanging(ref decimal? value);
+        partial void OnVesInsWarRiskChanged();
+        partial void OnVesInsLhAmountChanging(ref decimal? value);
+        partial void OnVesInsLhAmountChanged();
+        partial void OnVesInsLhDailyChanging(ref decimal? value);
+        partial void OnVesInsLhDailyChanged();
+        partial void OnVesInsLhDaysChanging(ref int? value);
+        partial void OnVesInsLhDaysChanged();
+        partial void OnVesInsLhDeductChanging(ref int? value);
+        partial void OnVesInsLhDeductChanged();
+        partial void OnVesInsValidChanging(ref DateTime? value);
+        partial void OnVesInsValidChanged();
+        partial void OnCompanyFDDClubChanging(ref EvraTo.Framework.Common.Model.Marine.Common.CompanyDetails value);
+        partial void OnCompanyFDDClubChanged();
+        partial void OnCompanyHullMachineryLeadChanging(ref EvraTo.Framework.Common.Model.Marine.Common.CompanyDetails value);
+        partial void OnCompanyHullMachineryLeadChanged();
+        partial void OnCompanyInsuranceBrokerChanging(ref EvraTo.Framework.Common.Model.Marine.Common.CompanyDetails value);
+        partial void OnCompanyInsuranceBrokerChanged();
+        partial void OnLmrIdChanging(ref string value);
+        partial void OnLmrIdChanged();
+        partial void OnVesComponentDualModeApplicableChanging(ref bool? value);
+        partial void OnVesComponentDualModeApplicableChanged();
+        partial void OnVesIceclassChanging(ref bool? value);
+        partial void OnVesIceclassChanged();
+        partial void OnVesIwsDateChanging(ref DateTime? value);
+        partial void OnVesIwsDateChanged();
+        partial void OnVesShipsureVesrionChanging(ref string value);
+        partial void OnVesShipsureVesrionChanged();
     }
 }

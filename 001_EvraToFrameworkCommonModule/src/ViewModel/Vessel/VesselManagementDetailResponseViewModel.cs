@@ -815,5 +815,58 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
             base.Cleanup();
         }
         #endregion
+        partial void OnVesIdChanging(ref string value);
+        partial void OnVesIdChanged();
+        partial void OnCoyIdChanging(ref string value);
+        partial void OnCoyIdChanged();
+        partial void OnWelnerenAlternativeCodeChanging(ref string value);
+        partial void OnWelnerenAlternativeCodeChanged();
+        partial void OnWelnerenIdChanging(ref string value);
+        partial void OnWelnerenIdChanged();
+        partial void OnVmoIdChanging(ref string value);
+        partial void OnWelnerenBenOwnerChanging(ref string value);
+        partial void OnWelnerenBenOwnerChanged();
+        partial void OnWelnerenOwnerChanging(ref string value);
+        partial void OnWelnerenOwnerChanged();
+        partial void OnWelnerenRegOwnerChanging(ref string value);
+        partial void OnWelnerenRegOwnerChanged();
+        partial void OnWelnerenAuxcodeChanging(ref string value);
+        partial void OnWelnerenAuxcodeChanged();
+        partial void OnWelnerenVesselNameChanging(ref string value);
+        partial void OnWelnerenVesselNameChanged();
+        partial void OnWelnerenManageStartChanging(ref System.DateTime? value);
+        partial void OnWelnerenManageStartChanged();
+        partial void OnWelnerenManageEndChanging(ref System.DateTime? value);
+        partial void OnWelnerenManageEndChanged();
+        partial void OnVesselChanging(ref EvraTo.Framework.Common.Model.Marine.VesselDetails.VesselDetail value);
+        partial void OnVesselChanged();
+        partial void OnVesselManagementOfficeTypeChanging(ref EvraTo.Framework.Common.Model.Marine.VesselDetails.VesselManagementOfficeTypeDetails value);
+        partial void OnVesselManagementOfficeTypeChanged();
+        partial void OnVesselBeneficiaryOwnerChanging(ref EvraTo.Framework.Common.Model.Marine.Common.CompanyDetails value);
+        partial void OnVesselBeneficiaryOwnerChanged();
+        partial void OnVesselOwnerChanging(ref EvraTo.Framework.Common.Model.Marine.Common.CompanyDetails value);
+        partial void OnVesselOwnerChanged();
+        partial void OnVesselRegisteredOwnerChanging(ref EvraTo.Framework.Common.Model.Marine.Common.CompanyDetails value);
+        partial void OnVesselRegisteredOwnerChanged();
+        partial void OnCompanyGroupEffectiveClientChanging(ref EvraTo.Framework.Common.Model.Marine.Common.CompanyDetails value);
+        partial void OnCompanyGroupEffectiveClientChanged();
+        partial void OnWelnerenAuthOfficeLimitChanging(ref System.Decimal? value);
+        partial void OnWelnerenAuthOfficeLimitChanged();
+        partial void OnWelnerenAuthLevel1Changing(ref System.Decimal? value);
+        partial void OnWelnerenAuthLevel1Changed();
+        partial void OnWelnerenAuthLevel2Changing(ref System.Decimal? value);
+        partial void OnWelnerenAuthLevel2Changed();
+        partial void OnWelnerenAuthLevel3Changing(ref System.Decimal? value);
+        partial void OnWelnerenAuthLevel3Changed();
+        partial void OnWelnerenAuthVesselLimitChanging(ref System.Decimal? value);
+        partial void OnWelnerenAuthVesselLimitChanged();
+        partial void OnWelnerenPurchStartChanging(ref System.DateTime? value);
+        partial void OnWelnerenPurchStartChanged();
+        partial void OnWelnerenPurchEndChanging(ref System.DateTime? value);
+        partial void OnWelnerenPurchEndChanged();
+        partial void OnWelnerenManEstdateStartChanging(ref System.DateTime? value);
+        partial void OnWelnerenManEstdateStartChanged();
+        partial void OnWelnerenManEstdateEndChanging(ref System.DateTime? value);
+        partial void OnWelnerenManEstdateEndChanged();
     }
 }

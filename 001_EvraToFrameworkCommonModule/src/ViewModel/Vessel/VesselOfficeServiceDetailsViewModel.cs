@@ -283,5 +283,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
             base.Cleanup();
         }
         #endregion
+        partial void OnVosIdChanging(ref string value);
+        partial void OnVosIdChanged();
+        partial void OnVosDeletedChanging(ref bool? value);
+        partial void OnVosDeletedChanged();
+        partial void OnCmpIdChanging(ref string value);
+        partial void OnCmpIdChanged();
+        partial void OnVotIdChanging(ref string value);
+        partial void OnVotIdChanged();
+        partial void OnVesselOfficeTypeChanging(ref VesselOfficeTypeDetails value);
+        partial void OnVesselOfficeTypeChanged();
+        partial void OnCompanyChanging(ref Model.Marine.Common.CompanyDetails value);
+        partial void OnCompanyChanged();
     }
 }

@@ -216,5 +216,21 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
             OnCreated();
             OnInitialised();
         }
+        partial void OnVrsIdChanging(ref string value);
+        partial void OnVrsIdChanged();
+        partial void OnUsrIdChanging(ref string value);
+        partial void OnUsrIdChanged();
+        partial void OnWelnerenIdChanging(ref string value);
+        partial void OnWelnerenIdChanged();
+        partial void OnVrtIdChanging(ref string value);
+        partial void OnVrtIdChanged();
+        partial void OnVrsDeletedChanging(ref bool? value);
+        partial void OnVrsDeletedChanged();
+        partial void OnVrsKeyContactChanging(ref bool? value);
+        partial void OnVrsKeyContactChanged();
+        partial void OnUserDetailChanging(ref UserDetail value);
+        partial void OnUserDetailChanged();
+        partial void OnVesselResponsibilityTypeChanging(ref VesselResponsibilityTypeDetails value);
+        partial void OnVesselResponsibilityTypeChanged();
     }
 }

@@ -344,5 +344,22 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
                 : VtbSg < 0.0001M || VtbSg > 1.5000M ? $"Density should be between {"0.0001"} and {"1.5000"}." : string.Empty);
 
         }
+        partial void OnVtbIdChanging(ref String value);
+        partial void OnVtbIdChanged();
+        partial void OnVesIdChanging(ref String value);
+        partial void OnVesIdChanged();
+        partial void OnVtbCompartChanging(ref String value);
+        partial void OnVtbCompartChanged();
+        partial void OnVctIdChanging(ref String value);
+        partial void OnVctIdChanged();
+        partial void OnVtbRemarksChanging(ref String value);
+        partial void OnVtbRemarksChanged();
+        partial void OnVtbDeletedChanging(ref Boolean value);
+        partial void OnVtbDeletedChanged();
+        partial void OnVtbSgChanging(ref Decimal? value);
+        partial void OnVtbSgChanged();
+        partial void OnVtbVolumeChanging(ref Decimal? value);
+        partial void OnVtbWeightChanging(ref Decimal? value);
+        partial void OnVtbWeightChanged();
     }
 }

@@ -328,5 +328,22 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
                 : TbgSg < 0.001M || TbgSg > 5.000M ? $"Density should be between {"0.001"} and {"5.000"}." : string.Empty);
 
         }
+        partial void OnTbgIdChanging(ref String value);
+        partial void OnTbgIdChanged();
+        partial void OnVesIdChanging(ref String value);
+        partial void OnVesIdChanged();
+        partial void OnTbgCompartChanging(ref String value);
+        partial void OnTbgCompartChanged();
+        partial void OnTbgRemarksChanging(ref String value);
+        partial void OnTbgRemarksChanged();
+        partial void OnTbgIsIoppTankChanging(ref Boolean? value);
+        partial void OnTbgIsIoppTankChanged();
+        partial void OnTbgDeletedChanging(ref Boolean value);
+        partial void OnTbgDeletedkChanged();
+        partial void OnTbgSgChanging(ref Decimal? value);
+        partial void OnTbgSgChanged();
+        partial void OnTbgVolumeChanging(ref Decimal? value);
+        partial void OnTbgWeightChanging(ref Decimal? value);
+        partial void OnTbgWeightChanged();
     }
 }

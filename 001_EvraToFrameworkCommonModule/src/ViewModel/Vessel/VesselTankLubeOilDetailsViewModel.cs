@@ -414,5 +414,26 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         #endregion
 
         #endregion
+        partial void OnTloIdChanging(ref string value);
+        partial void OnTloIdChanged();
+        partial void OnVesIdChanging(ref string value);
+        partial void OnVesIdChanged();
+        partial void OnGrdIdChanging(ref string value);
+        partial void OnGrdIdChanged();
+        partial void OnTloNameChanging(ref string value);
+        partial void OnTloNameChanged();
+        partial void OnTloServiceChanging(ref string value);
+        partial void OnTloServiceChanged();
+        partial void OnVctIdChanging(ref string value);
+        partial void OnVctIdChanged();
+        partial void OnVlkIdLubOiltypeChanging(ref string value);
+        partial void OnVlkIdLubOiltypeChanged();
+        partial void OnTloDeletedChanging(ref bool value);
+        partial void OnTloDeletedChanged();
+        partial void OnTloSgChanging(ref decimal? value);
+        partial void OnTloSgChanged();
+        partial void OnTloCapacityChanging(ref decimal? value);
+        partial void OnTloWeightChanging(ref decimal? value);
+        partial void OnTloWeightChanged();
     }
 }

@@ -344,5 +344,22 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         #endregion
 
         #endregion
+        partial void OnTslIdChanging(ref string value);
+        partial void OnTslIdChanged();
+        partial void OnVesIdChanging(ref string value);
+        partial void OnVesIdChanged();
+        partial void OnTslCompartChanging(ref string value);
+        partial void OnTslCompartChanged();
+        partial void OnTslRemarksChanging(ref string value);
+        partial void OnTslRemarksChanged();
+        partial void OnTslIsIoppTankChanging(ref bool? value);
+        partial void OnTslIsIoppTankChanged();
+        partial void OnTslDeletedChanging(ref bool value);
+        partial void OnTslDeletedChanged();
+        partial void OnTslSgChanging(ref decimal? value);
+        partial void OnTslSgChanged();
+        partial void OnTslVolumeChanging(ref decimal? value);
+        partial void OnTslWeightChanging(ref decimal? value);
+        partial void OnTslWeightChanged();
     }
 }

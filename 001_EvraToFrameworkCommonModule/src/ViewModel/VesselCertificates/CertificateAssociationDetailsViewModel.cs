@@ -313,5 +313,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselCertificates
 
             return true;
         }
+        partial void OnCatIdChanging(ref string value);
+        partial void OnCraIdChanging(ref string value);
+        partial void OnCraIdChanged();
+        partial void OnCrtIdChanging(ref string value);
+        partial void OnCrtIdChanged();
+        partial void OnCraNumberChanging(ref string value);
+        partial void OnCraNumberChanged();
+        partial void OnCraDeletedChanging(ref bool? value);
+        partial void OnCraDeletedChanged();
     }
 }

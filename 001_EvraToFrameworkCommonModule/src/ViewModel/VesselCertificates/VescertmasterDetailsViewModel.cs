@@ -695,5 +695,47 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselCertificates
 
             base.Cleanup();
         }
+        partial void OnCrtIdChanging(ref string value);
+        partial void OnCrtIdChanged();
+        partial void OnCrtimpIdChanging(ref string value);
+        partial void OnCrtimpIdChanged();
+        partial void OnCrtAllowDuplicateChanging(ref bool? value);
+        partial void OnCrtAllowDuplicateChanged();
+        partial void OnCrtAppendCertNameChanging(ref bool? value);
+        partial void OnCrtAppendCertNameChanged();
+        partial void OnCrtchildIsMandatoryChanging(ref bool? value);
+        partial void OnCrtchildIsMandatoryChanged();
+        partial void OnCrtDeletedChanging(ref bool? value);
+        partial void OnCrtDeletedChanged();
+        partial void OnCrtCodeChanging(ref string value);
+        partial void OnCrtCodeChanged();
+        partial void OnCrtGroupChanging(ref string value);
+        partial void OnCrtGroupChanged();
+        partial void OnCrtIsSireChanging(ref bool? value);
+        partial void OnCrtIsSireChanged();
+        partial void OnCrtParentChanging(ref bool? value);
+        partial void OnCrtParentChanged();
+        partial void OnCrtRequireShipVisitChanging(ref bool? value);
+        partial void OnCrtRequireShipVisitChanged();
+        partial void OnCrtNameChanging(ref string value);
+        partial void OnCrtNameChanged();
+        partial void OnCrtReferenceChanging(ref string value);
+        partial void OnCrtReferenceChanged();
+        partial void OnCrtSectionSireChanging(ref string value);
+        partial void OnCrtSectionSireChanged();
+        partial void OnCrtTypeChanging(ref string value);
+        partial void OnCrtTypeChanged();
+        partial void OnCrtSection1Changing(ref int? value);
+        partial void OnCrtSection1Changed();
+        partial void OnCrtSection2Changing(ref int? value);
+        partial void OnCrtSection2Changed();
+        partial void OnCrtSection3Changing(ref int? value);
+        partial void OnCrtSection3Changed();
+        partial void OnCrtValidityChanging(ref int? value);
+        partial void OnCrtValidityChanged();
+        partial void OnCrtWindowBeforeExpiryChanging(ref int? value);
+        partial void OnCrtWindowBeforeExpiryChanged();
+        partial void OnCrtWindowAfterExpiryChanging(ref int? value);
+        partial void OnCrtWindowAfterExpiryChanged();
     }
 }

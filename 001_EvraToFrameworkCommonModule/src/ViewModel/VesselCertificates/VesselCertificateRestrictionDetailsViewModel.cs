@@ -444,5 +444,22 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselCertificates
             }
             return string.Empty;
         }
+        partial void OnCrtIdChanging(ref string value);
+        partial void OnCrtIdChanged();
+        partial void OnCrtRestIdChanging(ref string value);
+        partial void OnCrtRestIdChanged();
+        partial void OnCrtRstIdChanging(ref string value);
+        partial void OnOperatorChanging(ref string value);
+        partial void OnOperatorChanged();
+        partial void OnVtyIdChanging(ref string value);
+        partial void OnVtyIdChanged();
+        partial void OnVgtIdChanging(ref string value);
+        partial void OnVgtIdChanged();
+        partial void OnCrtRestDeleteChanging(ref bool? value);
+        partial void OnCrtRestDeleteChanged();
+        partial void OnUnitsChanging(ref decimal? value);
+        partial void OnUnitsChanged();
+        partial void OnCrtrestDateChanging(ref DateTime? value);
+        partial void OnCrtrestDateChanged();
     }
 }

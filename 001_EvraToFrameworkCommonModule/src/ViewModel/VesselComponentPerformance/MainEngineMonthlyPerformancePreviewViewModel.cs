@@ -554,5 +554,43 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
             } : null
             ;
         }
+        partial void OnPerformanceIdChanging(ref string value);
+        partial void OnPerformanceIdChanged();
+        partial void OnPerformanceDateChanging(ref DateTime? value);
+        partial void OnPerformanceDateChanged();
+        partial void OnSwellLengthChanging(ref string value);
+        partial void OnSwellLengthChanged();
+        partial void OnWavesChanging(ref string value);
+        partial void OnWavesChanged();
+        partial void OnSpeedOverGroundChanging(ref decimal? value);
+        partial void OnSpeedOverGroundChanged();
+        partial void OnStartLatitudeDegreesChanging(ref int? value);
+        partial void OnStartLatitudeDegreesChanged();
+        partial void OnStartLatitudeMinutesChanging(ref int? value);
+        partial void OnStartLatitudeMinutesChanged();
+        partial void OnStartLatitudeDirectionChanging(ref string value);
+        partial void OnStartLatitudeDirectionChanged();
+        partial void OnStartLongitudeDegreesChanging(ref int? value);
+        partial void OnStartLongitudeDegreesChanged();
+        partial void OnStartLongitudeMinutesChanging(ref int? value);
+        partial void OnStartLongitudeMinutesChanged();
+        partial void OnStartLongitudeDirectionChanging(ref string value);
+        partial void OnStartLongitudeDirectionChanged();
+        partial void OnStartTimeChanging(ref DateTime? value);
+        partial void OnStartTimeChanged();
+        partial void OnEndLatitudeDegreesChanging(ref int? value);
+        partial void OnEndLatitudeDegreesChanged();
+        partial void OnEndLatitudeMinutesChanging(ref int? value);
+        partial void OnEndLatitudeMinutesChanged();
+        partial void OnEndLatitudeDirectionChanging(ref string value);
+        partial void OnEndLatitudeDirectionChanged();
+        partial void OnEndLongitudeDegreesChanging(ref int? value);
+        partial void OnEndLongitudeDegreesChanged();
+        partial void OnEndLongitudeMinutesChanging(ref int? value);
+        partial void OnEndLongitudeMinutesChanged();
+        partial void OnEndLongitudeDirectionChanging(ref string value);
+        partial void OnEndLongitudeDirectionChanged();
+        partial void OnEndTimeChanging(ref DateTime? value);
+        partial void OnEndTimeChanged();
     }
 }

@@ -238,5 +238,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
             this.OnCreated();
             this.OnInitialised();
         }
+        partial void OnPerformanceTrialIdChanging(ref string value);
+        partial void OnPerformanceTrialIdChanged();
+        partial void OnTrialDateChanging(ref DateTime? value);
+        partial void OnTrialDateChanged();
+        partial void OnTrialTypeChanging(ref string value);
+        partial void OnTrialTypeChanged();
+        partial void OnTrialPlaceChanging(ref string value);
+        partial void OnTrialPlaceChanged();
+        partial void OnLatitudeDegreesChanging(ref int? value);
+        partial void OnLatitudeDegreesChanged();
+        partial void OnLatitudeMinutesChanging(ref int? value);
+        partial void OnLatitudeMinutesChanged();
+        partial void OnLatitudeDirectionChanging(ref string value);
+        partial void OnLatitudeDirectionChanged();
+        partial void OnLongitudeDegreesChanging(ref int? value);
+        partial void OnLongitudeDegreesChanged();
+        partial void OnLongitudeMinutesChanging(ref int? value);
+        partial void OnLongitudeMinutesChanged();
+        partial void OnLongitudeDirectionChanging(ref string value);
+        partial void OnLongitudeDirectionChanged();
     }
 }

@@ -323,5 +323,27 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
             return result == null ? null : new UpdateResponse<MainGeneratorPerformanceResponse> { Result = entity };
         }
         #endregion
+        partial void OnVmpIdChanging(ref string value);
+        partial void OnVmpIdChanged();
+        partial void OnPtrIdChanging(ref string value);
+        partial void OnPtrIdChanged();
+        partial void OnVesIdChanging(ref string value);
+        partial void OnVesIdChanged();
+        partial void OnPgrIdChanging(ref string value);
+        partial void OnPgrIdChanged();
+        partial void OnGeneratorNameChanging(ref string value);
+        partial void OnGeneratorNameChanged();
+        partial void OnPositionChanging(ref string value);
+        partial void OnPositionChanged();
+        partial void OnMakerChanging(ref string value);
+        partial void OnMakerChanged();
+        partial void OnSerialNumberChanging(ref string value);
+        partial void OnSerialNumberChanged();
+        partial void OnPerformanceDateChanging(ref DateTime? value);
+        partial void OnPerformanceDateChanged();
+        partial void OnStartTimeChanging(ref DateTime? value);
+        partial void OnStartTimeChanged();
+        partial void OnEndTimeChanging(ref DateTime? value);
+        partial void OnEndTimeChanged();
     }
 }

@@ -245,5 +245,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
         }
         #endregion
 
+        partial void OnVptIdChanging(ref string value);
+        partial void OnVptIdChanged();
+        partial void OnPtrIdChanging(ref string value);
+        partial void OnPtrIdChanged();
+        partial void OnVesIdChanging(ref string value);
+        partial void OnVesIdChanged();
+        partial void OnPgrIdChanging(ref string value);
+        partial void OnPgrIdChanged();
+        partial void OnTrialDateChanging(ref DateTime? value);
+        partial void OnTrialDateChanged();
+        partial void OnGeneratorChanging(ref string value);
+        partial void OnGeneratorChanged();
+        partial void OnPositionChanging(ref string value);
+        partial void OnPositionChanged();
+        partial void OnMakerChanging(ref string value);
+        partial void OnMakerChanged();
+        partial void OnSerialNumberChanging(ref string value);
+        partial void OnSerialNumberChanged();
+        partial void OnPlaceChanging(ref string value);
+        partial void OnPlaceChanged();
     }
 }

@@ -304,5 +304,27 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
         }
         #endregion
 
+        partial void OnAirCoolerIdChanging(ref string value);
+        partial void OnAirCoolerIdChanged();
+        partial void OnDeletedChanging(ref bool? value);
+        partial void OnDeletedChanged();
+        partial void OnPerformanceIdChanging(ref string value);
+        partial void OnPerformanceIdChanged();
+        partial void OnPressureDropChanging(ref decimal? value);
+        partial void OnPressureDropChanged();
+        partial void OnPtrIdChanging(ref string value);
+        partial void OnPtrIdChanged();
+        partial void OnScavAirTempOutletChanging(ref decimal? value);
+        partial void OnScavAirTempOutletChanged();
+        partial void OnWaterLevelChanging(ref decimal? value);
+        partial void OnWaterLevelChanged();
+        partial void OnEACInletTempChanging(ref decimal? value);
+        partial void OnEACInletTempChanged();
+        partial void OnEACOutletTempChanging(ref decimal? value);
+        partial void OnEACOutletTempChanged();
+        partial void OnEACAirInletTempChanging(ref decimal? value);
+        partial void OnEACAirInletTempChanged();
+        partial void OnEACAirOutletTempChanging(ref decimal? value);
+        partial void OnEACAirOutletTempChanged();
     }
 }

@@ -818,5 +818,51 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
             // Base cleanup runs last, after this class's own delegate has been released.
             base.Cleanup();
         }
+        partial void OnAreaOfDiagramChanging(ref decimal? value);
+        partial void OnAreaOfDiagramChanged();
+        partial void OnCompPressureChanging(ref decimal? value);
+        partial void OnCompPressureChanged();
+        partial void OnCompPressureCorrectedChanging(ref decimal? value);
+        partial void OnCompPressureCorrectedChanged();
+        partial void OnCylinderIdChanging(ref string value);
+        partial void OnCylinderIdChanged();
+        partial void OnDeletedChanging(ref bool? value);
+        partial void OnDeletedChanged();
+        partial void OnExhaustGasTemperatureChanging(ref decimal? value);
+        partial void OnExhaustGasTemperatureChanged();
+        partial void OnFuelRackChanging(ref decimal? value);
+        partial void OnFuelRackChanged();
+        partial void OnIndicativePowerChanging(ref decimal? value);
+        partial void OnIndicativePowerChanged();
+        partial void OnIndicativePressureChanging(ref decimal? value);
+        partial void OnIndicativePressureChanged();
+        partial void OnJacketCoolingWaterOutletChanging(ref decimal? value);
+        partial void OnJacketCoolingWaterOutletChanged();
+        partial void OnLengthOfDiagramChanging(ref decimal? value);
+        partial void OnLengthOfDiagramChanged();
+        partial void OnMaxPressureChanging(ref decimal? value);
+        partial void OnMaxPressureChanged();
+        partial void OnMaxPressureCorrectedChanging(ref decimal? value);
+        partial void OnMaxPressureCorrectedChanged();
+        partial void OnMeanEffectivePowerChanging(ref decimal? value);
+        partial void OnMeanEffectivePowerChanged();
+        partial void OnMeanEffectivePressureChanging(ref decimal? value);
+        partial void OnMeanEffectivePressureChanged();
+        partial void OnPerformanceIdChanging(ref string value);
+        partial void OnPerformanceIdChanged();
+        partial void OnPtrIdChanging(ref string value);
+        partial void OnPtrIdChanged();
+        partial void OnTcexhaustCorrectedChanging(ref decimal? value);
+        partial void OnTcexhaustCorrectedChanged();
+        partial void OnTscavengeCorrectedChanging(ref decimal? value);
+        partial void OnTscavengeCorrectedChanged();
+        partial void OnCylinderNumberChanging(ref int? value);
+        partial void OnCylinderNumberChanged();
+        partial void OnCylinderVITIndexChanging(ref decimal? value);
+        partial void OnCylinderVITIndexChanged();
+        partial void OnMFIOffsetChanging(ref decimal? value);
+        partial void OnMFIOffsetChanged();
+        partial void OnPFIOffsetChanging(ref decimal? value);
+        partial void OnPFIOffsetChanged();
     }
 }

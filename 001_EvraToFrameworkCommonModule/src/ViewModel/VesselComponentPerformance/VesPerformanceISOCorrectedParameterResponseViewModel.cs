@@ -408,5 +408,29 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
             base.Cleanup();
         }
 
+        partial void OnPipIdChanging(ref string value);
+        partial void OnPipIdChanged();
+        partial void OnSourceTypeIdChanging(ref string value);
+        partial void OnSourceTypeIdChanged();
+        partial void OnSourceIdChanging(ref string value);
+        partial void OnSourceIdChanged();
+        partial void OnTalIdParameterChanging(ref string value);
+        partial void OnTalIdParameterChanged();
+        partial void OnLPDIdChanging(ref string value);
+        partial void OnLPDIdChanged();
+        partial void OnCylinderNumberChanging(ref int? value);
+        partial void OnCylinderNumberChanged();
+        partial void OnMeasuredValueChanging(ref decimal value);
+        partial void OnMeasuredValueChanged();
+        partial void OnIsoValueChanging(ref decimal value);
+        partial void OnIsoValueChanged();
+        partial void OnDeletedChanging(ref bool value);
+        partial void OnDeletedChanged();
+        partial void OnVesselIdChanging(ref string value);
+        partial void OnVesselIdChanged();
+        partial void OnPtrIdChanging(ref string value);
+        partial void OnPtrIdChanged();
+        partial void OnLookupCodeChanging(ref string value);
+        partial void OnLookupCodeChanged();
     }
 }

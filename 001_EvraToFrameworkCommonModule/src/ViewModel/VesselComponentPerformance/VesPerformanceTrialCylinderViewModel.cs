@@ -423,5 +423,31 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
 
             base.Cleanup();
         }
+        partial void OnCompPressureChanging(ref decimal? value);
+        partial void OnCompPressureChanged();
+        partial void OnCylinderHeadOutletFwtempChanging(ref decimal? value);
+        partial void OnCylinderHeadOutletFwtempChanged();
+        partial void OnDeletedChanging(ref bool? value);
+        partial void OnDeletedChanged();
+        partial void OnExhaustGasTemperatureChanging(ref decimal? value);
+        partial void OnExhaustGasTemperatureChanged();
+        partial void OnFuelRackChanging(ref decimal? value);
+        partial void OnFuelRackChanged();
+        partial void OnLpdIdChanging(ref string value);
+        partial void OnLpdIdChanged();
+        partial void OnMaxPressureChanging(ref decimal? value);
+        partial void OnMaxPressureChanged();
+        partial void OnVcpIdChanging(ref string value);
+        partial void OnVcpIdChanged();
+        partial void OnCylinderNumberChanging(ref int? value);
+        partial void OnCylinderNumberChanged();
+        partial void OnVITIndexChanging(ref decimal? value);
+        partial void OnVITIndexChanged();
+        partial void OnPtrIdChanging(ref string value);
+        partial void OnPtrIdChanged();
+        partial void OnMFIOffsetChanging(ref decimal? value);
+        partial void OnMFIOffsetChanged();
+        partial void OnPFIOffsetChanging(ref decimal? value);
+        partial void OnPFIOffsetChanged();
     }
 }

@@ -288,5 +288,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
 			}
 			base.Cleanup();
 		}
+		partial void OnDeletedChanging(ref bool? value);
+		partial void OnDeletedChanged();
+		partial void OnInletValueChanging(ref decimal? value);
+		partial void OnInletValueChanged();
+		partial void OnOutletValueChanging(ref decimal? value);
+		partial void OnOutletValueChanged();
+		partial void OnPerformanceIdChanging(ref string value);
+		partial void OnPerformanceIdChanged();
+		partial void OnPtrIdChanging(ref string value);
+		partial void OnPtrIdChanged();
+		partial void OnRevolutionPerMinuteChanging(ref decimal? value);
+		partial void OnRevolutionPerMinuteChanged();
+		partial void OnTurboChargerIdChanging(ref string value);
+		partial void OnTurboChargerIdChanged();
+		partial void OnETCExhGasInletChanging(ref decimal? value);
+		partial void OnETCExhGasInletChanged();
+		partial void OnETCExhGasOutletChanging(ref decimal? value);
+		partial void OnETCExhGasOutletChanged();
+		partial void OnBlowerInletTempChanging(ref decimal? value);
+		partial void OnBlowerInletTempChanged();
 	}
 }

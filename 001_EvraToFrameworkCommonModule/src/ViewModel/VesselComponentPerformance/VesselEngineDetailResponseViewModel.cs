@@ -549,5 +549,53 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
 				}
 			}
 		}
+		partial void OnVesselParticularIdChanging(ref string value);
+		partial void OnVesselParticularIdChanged();
+		partial void OnVesselParticularNameChanging(ref string value);
+		partial void OnVesselParticularNameChanged();
+		partial void OnLocationChanging(ref string value);
+		partial void OnLocationChanged();
+		partial void OnTypeChanging(ref string value);
+		partial void OnTypeChanged();
+		partial void OnMakerChanging(ref string value);
+		partial void OnMakerChanged();
+		partial void OnNumberOfCylindersChanging(ref string value);
+		partial void OnNumberOfCylindersChanged();
+		partial void OnStrokeLengthChanging(ref string value);
+		partial void OnStrokeLengthChanged();
+		partial void OnMCRChanging(ref string value);
+		partial void OnMCRChanged();
+		partial void OnMCRevolutionsPerMinChanging(ref string value);
+		partial void OnMCRevolutionsPerMinChanged();
+		partial void OnNCRChanging(ref string value);
+		partial void OnNCRChanged();
+		partial void OnNCRRevolutionsPerMinChanging(ref string value);
+		partial void OnNCRRevolutionsPerMinChanged();
+		partial void OnNumberOfTurbochargersChanging(ref string value);
+		partial void OnNumberOfTurbochargersChanged();
+		partial void OnNumberOfAirCoolersChanging(ref string value);
+		partial void OnNumberOfAirCoolersChanged();
+		partial void OnParticularSpecificIdChanging(ref string value);
+		partial void OnParticularSpecificIdChanged();
+		partial void OnParticularSpecificValueChanging(ref string value);
+		partial void OnParticularSpecificValueChanged();
+		partial void OnParticularSerialNumberChanging(ref string value);
+		partial void OnParticularSerialNumberChanged();
+		partial void OnParticularServiceDateChanging(ref DateTime? value);
+		partial void OnParticularServiceDateChanged();
+		partial void OnBoreChanging(ref string value);
+		partial void OnBoreChanged();
+		partial void OnVesselPropellerPitchChanging(ref decimal? value);
+		partial void OnVesselPropellerPitchChanged();
+		partial void OnGeneratorRPMChanging(ref string value);
+		partial void OnGeneratorRPMChanged();
+		partial void OnGeneratorVoltageChanging(ref string value);
+		partial void OnGeneratorVoltageChanged();
+		partial void OnGeneratorFrequencyChanging(ref string value);
+		partial void OnGeneratorFrequencyChanged();
+		partial void OnGeneratorRatedPowerOfAlternatorChanging(ref string value);
+		partial void OnGeneratorRatedPowerOfAlternatorChanged();
+		partial void OnComponentRunTimeIdChanging(ref string value);
+		partial void OnComponentRunTimeIdChanged();
 	}
 }

@@ -177,5 +177,19 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
 				}
 			}
 		}
+		partial void OnDeletedChanging(ref bool? value);
+		partial void OnDeletedChanged();
+		partial void OnEpdIdChanging(ref string value);
+		partial void OnEpdIdChanged();
+		partial void OnLpdIdChanging(ref string value);
+		partial void OnLpdIdChanged();
+		partial void OnParameterCountChanging(ref int? value);
+		partial void OnParameterCountChanged();
+		partial void OnParameterValueChanging(ref decimal? value);
+		partial void OnParameterValueChanged();
+		partial void OnPtrIdChanging(ref string value);
+		partial void OnPtrIdChanged();
+		partial void OnTalIdEngineParameterChanging(ref string value);
+		partial void OnTalIdEngineParameterChanged();
 	}
 }

@@ -184,5 +184,21 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselDashboard
             OnCreated();
             OnInitialised();
         }
+        partial void OnNearMissCountChanging(ref int value);
+        partial void OnNearMissCountChanged();
+        partial void OnUnsafeActsCountChanging(ref int value);
+        partial void OnUnsafeActsCountChanged();
+        partial void OnSafeActsCountChanging(ref int value);
+        partial void OnSafeActsCountChanged();
+        partial void OnLostTimeCountChanging(ref int value);
+        partial void OnLostTimeCountChanged();
+        partial void OnTotalRecordableCountChanging(ref int value);
+        partial void OnTotalRecordableCountChanged();
+        partial void OnFirstAidCountChanging(ref int value);
+        partial void OnFirstAidCountChanged();
+        partial void OnTotalIncidentsChanging(ref int value);
+        partial void OnTotalIncidentsChanged();
+        partial void OnOpenReportsGreaterThan15DaysCountChanging(ref int value);
+        partial void OnOpenReportsGreaterThan15DaysCountChanged();
     }
 }

@@ -201,5 +201,19 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselDashboard
             // harmless.
             ActionCommandMethod?.Invoke(details);
         }
+        partial void OnInspectionOverdueChanging(ref int? value);
+        partial void OnInspectionOverdueChanged();
+        partial void OnFindingsOutstandingChanging(ref int? value);
+        partial void OnFindingsOutstandingChanged();
+        partial void OnFindingsOverdueChanging(ref int? value);
+        partial void OnFindingsOverdueChanged();
+        partial void OnDueInSevenDaysCountChanging(ref int? value);
+        partial void OnDueInSevenDaysCountChanged();
+        partial void OnDueInThirtyDaysCountChanging(ref int? value);
+        partial void OnDueInThirtyDaysCountChanged();
+        partial void OnDueInSixtyDaysCountChanging(ref int? value);
+        partial void OnDueInSixtyDaysCountChanged();
+        partial void OnDueInNinetyDaysCountChanging(ref int? value);
+        partial void OnDueInNinetyDaysCountChanged();
     }
 }

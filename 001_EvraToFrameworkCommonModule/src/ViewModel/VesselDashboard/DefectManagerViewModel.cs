@@ -310,5 +310,27 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselDashboard
 			// Runs last, after this class's own references are gone.
 			base.Cleanup();
 		}
+		partial void OnDueCountChanging(ref Int32 value);
+		partial void OnDueCountChanged();
+		partial void OnOverdueCountChanging(ref Int32 value);
+		partial void OnOverdueCountChanged();
+		partial void OnTechnicalOpenDefectCountChanging(ref Int32 value);
+		partial void OnTechnicalOpenDefectCountChanged();
+		partial void OnTechnicalClosedDefectCountChanging(ref Int32 value);
+		partial void OnTechnicalClosedDefectCountChanged();
+		partial void OnOffHireRequiredCountChanging(ref Int32 value);
+		partial void OnOffHireRequiredCountChanged();
+		partial void OnDefectWithOpenOrderCountChanging(ref Int32 value);
+		partial void OnDefectWithOpenOrderCountChanged();
+		partial void OnDueInSevenDaysCountChanging(ref Int32 value);
+		partial void OnDueInSevenDaysCountChanged();
+		partial void OnCountTypeChanging(ref DefectManagerCountType value);
+		partial void OnCountTypeChanged();
+		partial void OnNewReportedInThirtyDaysCountChanging(ref Int32 value);
+		partial void OnNewReportedInThirtyDaysCountChanged();
+		partial void OnOpenCountChanging(ref Int32 value);
+		partial void OnOpenCountChanged();
+		partial void OnDueInThirtyDaysCountChanging(ref Int32 value);
+		partial void OnDueInThirtyDaysCountChanged();
 	}
 }

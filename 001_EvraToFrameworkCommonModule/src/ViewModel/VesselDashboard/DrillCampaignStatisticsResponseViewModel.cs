@@ -539,5 +539,23 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselDashboard
             }
             base.Cleanup();
         }
+        partial void OnVesselIdChanging(ref String value);
+        partial void OnVesselIdChanged();
+        partial void OnVesselNameChanging(ref String value);
+        partial void OnVesselNameChanged();
+        partial void OnCategoryIdChanging(ref String value);
+        partial void OnCategoryIdChanged();
+        partial void OnCategoryNameChanging(ref String value);
+        partial void OnCategoryNameChanged();
+        partial void OnDueCountChanging(ref Int32 value);
+        partial void OnDueCountChanged();
+        partial void OnOverdueCountChanging(ref Int32 value);
+        partial void OnOverdueCountChanged();
+        partial void OnNotPlannedCountChanging(ref Int32 value);
+        partial void OnNotPlannedCountChanged();
+        partial void OnIsMappedToVesselScheduleChanging(ref Boolean value);
+        partial void OnIsMappedToVesselScheduleChanged();
+        partial void OnTotalCountChanging(ref Int32 value);
+        partial void OnTotalCountChanged();
     }
 }

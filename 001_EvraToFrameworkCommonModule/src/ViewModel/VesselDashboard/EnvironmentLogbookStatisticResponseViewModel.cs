@@ -758,5 +758,51 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselDashboard
         }
 
         #endregion
+        partial void OnVesselIdChanging(ref string value);
+        partial void OnVesselIdChanged();
+        partial void OnVesselNameChanging(ref string value);
+        partial void OnVesselNameChanged();
+        partial void OnLogbookTypeIdChanging(ref string value);
+        partial void OnLogbookTypeIdChanged();
+        partial void OnLogbookTypeHeaderChanging(ref string value);
+        partial void OnLogbookTypeHeaderChanged();
+        partial void OnAnnexureIdChanging(ref string value);
+        partial void OnAnnexureIdChanged();
+        partial void OnVerificationDateChanging(ref DateTime? value);
+        partial void OnVerificationDateChanged();
+        partial void OnApprovedDateChanging(ref DateTime? value);
+        partial void OnApprovedDateChanged();
+        partial void OnApprovalPendingCountChanging(ref int value);
+        partial void OnApprovalPendingCountChanged();
+        partial void OnAwaitingVerificationCountChanging(ref int value);
+        partial void OnAwaitingVerificationCountChanged();
+        partial void OnReopenedCountChanging(ref int value);
+        partial void OnReopenedCountChanged();
+        partial void OnIsLogbookActivatedChanging(ref bool value);
+        partial void OnIsLogbookActivatedChanged();
+        partial void OnApprovalPendingDateChanging(ref DateTime? value);
+        partial void OnApprovalPendingDateChanged();
+        partial void OnAwaitingVerificationDateChanging(ref DateTime? value);
+        partial void OnAwaitingVerificationDateChanged();
+        partial void OnReopenedDateChanging(ref DateTime? value);
+        partial void OnReopenedDateChanged();
+        partial void OnActivationMessageChanging(ref string value);
+        partial void OnActivationMessageChanged();
+        partial void OnActivationDescriptionChanging(ref string value);
+        partial void OnActivationDescriptionChanged();
+        partial void OnIsElectronicLogbookActivatedChanging(ref bool? value);
+        partial void OnIsElectronicLogbookActivatedChanged();
+        partial void OnPendingCountChanging(ref int value);
+        partial void OnPendingCountChanged();
+        partial void OnPendingDateChanging(ref DateTime? value);
+        partial void OnPendingDateChanged();
+        partial void OnTotalEventCountChanging(ref int value);
+        partial void OnTotalEventCountChanged();
+        partial void OnMinimumSignOffDateChanging(ref DateTime? value);
+        partial void OnMinimumSignOffDateChanged();
+        partial void OnIsAttachmentRequiredChanging(ref bool value);
+        partial void OnIsAttachmentRequiredChanged();
+        partial void OnAttachmentOutstandingCountChanging(ref int value);
+        partial void OnAttachmentOutstandingCountChanged();
     }
 }

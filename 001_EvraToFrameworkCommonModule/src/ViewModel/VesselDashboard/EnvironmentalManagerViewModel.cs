@@ -179,5 +179,21 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselDashboard {
             this.SoxEmissionValue = Math.Round((double)this.SoxEmission, 4);
             this.PmEmissionValue = Math.Round((double)this.Pmemission, 4);
         }
+        partial void OnNoEmissionChanging(ref float value);
+        partial void OnNoEmissionChanged();
+        partial void OnSoxEmissionChanging(ref float value);
+        partial void OnSoxEmissionChanged();
+        partial void OnCo2EmissionChanging(ref float value);
+        partial void OnCo2EmissionChanged();
+        partial void OnPmemissionChanging(ref float value);
+        partial void OnPmemissionChanged();
+        partial void OnEEOIChanging(ref decimal value);
+        partial void OnEEOIChanged();
+        partial void OnDerivedEmissionChanging(ref decimal value);
+        partial void OnDerivedEmissionChanged();
+        partial void OnDerivedEEOIChanging(ref decimal value);
+        partial void OnDerivedEEOIChanged();
+        partial void OnTransportationChanging(ref decimal value);
+        partial void OnTransportationChanged();
     }
 }

@@ -216,5 +216,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselDashboard
             base.Cleanup();
         }
         #endregion
+        partial void OnOrderInProcessCountChanging(ref int value);
+        partial void OnOrderInProcessCountChanged();
+        partial void OnOrderedCountChanging(ref int value);
+        partial void OnOrderedCountChanged();
+        partial void OnOrderDeliveryOnTheWayCountChanging(ref int value);
+        partial void OnOrderDeliveryOnTheWayCountChanged();
+        partial void OnRequestedInformationCountChanging(ref int value);
+        partial void OnRequestedInformationCountChanged();
     }
 }

@@ -396,5 +396,29 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselDashboard
             base.Cleanup();
         }
         #endregion
+        partial void OnOverdueForClosureCountChanging(ref int value);
+        partial void OnOverdueForClosureCountChanged();
+        partial void OnOpenPriorityChanging(ref int value);
+        partial void OnOpenPriorityChanged();
+        partial void OnPendingOfficeApprovalPriorityChanging(ref int value);
+        partial void OnPendingOfficeApprovalPriorityChanged();
+        partial void OnOverdueForClosurePriorityChanging(ref int value);
+        partial void OnOverdueForClosurePriorityChanged();
+        partial void OnResidualRiskMediumAndHighPriorityChanging(ref int value);
+        partial void OnResidualRiskMediumAndHighPriorityChanged();
+        partial void OnResidualRiskLowCountChanging(ref int value);
+        partial void OnResidualRiskLowCountChanged();
+        partial void OnResidualRiskMediumAndHighCountChanging(ref int value);
+        partial void OnResidualRiskMediumAndHighCountChanged();
+        partial void OnPendingOfficeApprovalCountChanging(ref int value);
+        partial void OnPendingOfficeApprovalCountChanged();
+        partial void OnCompletedCountChanging(ref int value);
+        partial void OnCompletedCountChanged();
+        partial void OnVesselAwaitingApprovalCountChanging(ref int value);
+        partial void OnVesselAwaitingApprovalCountChanged();
+        partial void OnReOpenedCountChanging(ref int value);
+        partial void OnReOpenedCountChanged();
+        partial void OnReducedRiskCountChanging(ref int value);
+        partial void OnReducedRiskCountChanged();
     }
 }

@@ -189,5 +189,19 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselDashboard
         }
 
         #endregion
+        partial void OnAppraisalCompletedCountChanging(ref int value);
+        partial void OnAppraisalCompletedCountChanged();
+        partial void OnMidTermReviewOverdueCountChanging(ref int value);
+        partial void OnMidTermReviewOverdueCountChanged();
+        partial void OnMidTermReviewDueCountChanging(ref int value);
+        partial void OnMidTermReviewDueCountChanged();
+        partial void OnSignOnMeetingOverdueCountChanging(ref int value);
+        partial void OnSignOnMeetingOverdueCountChanged();
+        partial void OnSignOnMeetingDueCountChanging(ref int value);
+        partial void OnSignOnMeetingDueCountChanged();
+        partial void OnAppraisalDueDateCountChanging(ref int value);
+        partial void OnAppraisalDueDateCountChanged();
+        partial void OnAppraisalOverdueDateCountChanging(ref int value);
+        partial void OnAppraisalOverdueDateCountChanged();
     }
 }

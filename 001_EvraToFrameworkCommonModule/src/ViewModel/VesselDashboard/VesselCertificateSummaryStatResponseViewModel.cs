@@ -193,5 +193,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselDashboard
             }
         }
         #endregion
+        partial void OnStatisticChanging(ref EvraTo.DataServices.Shared.Enumerations.Vessel.VesselCertificateStatistic value);
+        partial void OnStatisticChanged();
+        partial void OnCertificateCountChanging(ref int value);
+        partial void OnCertificateCountChanged();
     }
 }

@@ -186,5 +186,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselDashboard
             base.Cleanup();
         }
         #endregion
+        partial void OnVesselIdChanging(ref string value);
+        partial void OnVesselIdChanged();
+        partial void OnLastApprovedDateChanging(ref DateTime? value);
+        partial void OnLastApprovedDateChanged();
+        partial void OnLastSubmittedDateChanging(ref DateTime? value);
+        partial void OnLastSubmittedDateChanged();
+        partial void OnActiveLogbookDateChanging(ref DateTime? value);
+        partial void OnActiveLogbookDateChanged();
     }
 }

@@ -177,5 +177,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselDashboard
             }
         }
         #endregion
+        partial void OnVesselIdChanging(ref string value);
+        partial void OnVesselIdChanged();
+        partial void OnPortAssignedCountChanging(ref int value);
+        partial void OnPortAssignedCountChanged();
+        partial void OnPortUnassignedCountChanging(ref int value);
+        partial void OnPortUnassignedCountChanged();
+        partial void OnExpectedItemToBeReturnCountChanging(ref int value);
+        partial void OnExpectedItemToBeReturnCountChanged();
     }
 }

@@ -177,5 +177,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselDashboard
             }
         }
         #endregion
+        partial void OnVesselIdChanging(ref string value);
+        partial void OnVesselIdChanged();
+        partial void OnApprovalPendingCountChanging(ref int value);
+        partial void OnApprovalPendingCountChanged();
+        partial void OnExpiredPermitCountChanging(ref int value);
+        partial void OnExpiredPermitCountChanged();
+        partial void OnOpenEscalationsCountChanging(ref int value);
+        partial void OnOpenEscalationsCountChanged();
     }
 }

@@ -197,5 +197,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselDashboard
                 SignOffDateLapsed = null;
             }
         }
+        partial void OnNotSubmittedCountChanging(ref int value);
+        partial void OnNotSubmittedCountChanged();
+        partial void OnAlertCountChanging(ref int value);
+        partial void OnAlertCountChanged();
+        partial void OnUnsyncedCountChanging(ref int value);
+        partial void OnUnsyncedCountChanged();
+        partial void OnSignOffLapsedCountChanging(ref int value);
+        partial void OnSignOffLapsedCountChanged();
     }
 }

@@ -433,5 +433,39 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselEPermit
                 Notes = crew.ToolboxComments;
             }
         }
+        partial void OnEcdIdChanging(ref string value);
+        partial void OnEcdIdChanged();
+        partial void OnEphIdChanging(ref string value);
+        partial void OnEphIdChanged();
+        partial void OnVesselIdChanging(ref string value);
+        partial void OnVesselIdChanged();
+        partial void OnCrewIdChanging(ref string value);
+        partial void OnCrewIdChanged();
+        partial void OnCrewIdTpChanging(ref string value);
+        partial void OnCrewIdTpChanged();
+        partial void OnCrewForeNameChanging(ref string value);
+        partial void OnCrewForeNameChanged();
+        partial void OnCrewMiddleNameChanging(ref string value);
+        partial void OnCrewMiddleNameChanged();
+        partial void OnCrewSurNameChanging(ref string value);
+        partial void OnCrewSurNameChanged();
+        partial void OnRankIdChanging(ref string value);
+        partial void OnRankIdChanged();
+        partial void OnRankChanging(ref string value);
+        partial void OnRankChanged();
+        partial void OnDepartmentIdChanging(ref string value);
+        partial void OnDepartmentIdChanged();
+        partial void OnDepartmentChanging(ref string value);
+        partial void OnDepartmentChanged();
+        partial void OnNotesChanging(ref string value);
+        partial void OnNotesChanged();
+        partial void OnIsMeetingAttendedChanging(ref bool value);
+        partial void OnIsMeetingAttendedChanged();
+        partial void OnWorkInstructionUnderstoodChanging(ref bool value);
+        partial void OnWorkInstructionUnderstoodChanged();
+        partial void OnSatisfiedWithPrecautionChanging(ref bool value);
+        partial void OnSatisfiedWithPrecautionChanged();
+        partial void OnIsDeletedChanging(ref bool value);
+        partial void OnIsDeletedChanged();
     }
 }

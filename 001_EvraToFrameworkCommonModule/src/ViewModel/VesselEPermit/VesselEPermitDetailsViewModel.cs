@@ -1015,5 +1015,52 @@ public partial class VesselEPermitDetailsViewModel : BaseEntityWrapper<Framework
         }
 
         #endregion
+        partial void OnEphIdChanging(ref string value);
+        partial void OnEphIdChanged();
+        partial void OnEpmIdChanging(ref string value);
+        partial void OnEpmIdChanged();
+        partial void OnVesselIdChanging(ref string value);
+        partial void OnVesselIdChanged();
+        partial void OnPermitNoChanging(ref string value);
+        partial void OnPermitNoChanged();
+        partial void OnReportDateChanging(ref DateTime? value);
+        partial void OnReportDateChanged();
+        partial void OnPermitStartDateChanging(ref DateTime? value);
+        partial void OnPermitEndDateChanging(ref DateTime? value);
+        partial void OnPermitEndDateChanged();
+        partial void OnPlanningMeetingFromDateChanging(ref DateTime? value);
+        partial void OnPlanningMeetingFromDateChanged();
+        partial void OnPlanningMeetingToDateChanging(ref DateTime? value);
+        partial void OnPlanningMeetingToDateChanged();
+        partial void OnPigIdChanging(ref string value);
+        partial void OnPigIdChanged();
+        partial void OnMlaIdStatusChanging(ref string value);
+        partial void OnMlaIdStatusChanged();
+        partial void OnMlaIdEmergencyProtocolChanging(ref string value);
+        partial void OnMlaIdEmergencyProtocolChanged();
+        partial void OnEmergencyProtocolDescriptionChanging(ref string value);
+        partial void OnEmergencyProtocolDescriptionChanged();
+        partial void OnResponsibleOfficeUserIdChanging(ref string value);
+        partial void OnResponsibleOfficeUserIdChanged();
+        partial void OnTeamLeaderCrewRankIdChanging(ref string value);
+        partial void OnTeamLeaderCrewRankIdChanged();
+        partial void OnTeamLeaderTempCrewIdChanging(ref string value);
+        partial void OnTeamLeaderTempCrewIdChanged();
+        partial void OnApprovedByRankIdChanging(ref string value);
+        partial void OnApprovedByRankIdChanged();
+        partial void OnApprovedByTempCrewIdChanging(ref string value);
+        partial void OnApprovedByTempCrewIdChanged();
+        partial void OnApprovedByOfficeIdChanging(ref string value);
+        partial void OnApprovedByOfficeIdChanged();
+        partial void OnApprovedByOfficeRoleIdChanging(ref string value);
+        partial void OnApprovedByOfficeRoleIdChanged();
+        partial void OnLinkedJsaIdChanging(ref string value);
+        partial void OnLinkedJsaIdChanged();
+        partial void OnJsaNameChanging(ref string value);
+        partial void OnJsaNameChanged();
+        partial void OnMlaIdNextStepChanging(ref string value);
+        partial void OnMlaIdNextStepChanged();
+        partial void OnSsmIdChanging(ref string value);
+        partial void OnSsmIdChanged();
     }
 }

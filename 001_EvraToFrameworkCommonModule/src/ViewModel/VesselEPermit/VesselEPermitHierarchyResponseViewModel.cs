@@ -291,5 +291,19 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselEPermit
         }
 
         #endregion
+        partial void OnEpmIdChanging(ref string value);
+        partial void OnEpmIdChanged();
+        partial void OnEpmNameChanging(ref string value);
+        partial void OnEpmNameChanged();
+        partial void OnEpmDescriptionChanging(ref string value);
+        partial void OnEpmDescriptionChanged();
+        partial void OnEpmParentIdChanging(ref string value);
+        partial void OnEpmParentIdChanged();
+        partial void OnEpmParentNameChanging(ref string value);
+        partial void OnEpmParentNameChanged();
+        partial void OnVesselIdChanging(ref string value);
+        partial void OnVesselIdChanged();
+        partial void OnMappedFormsCountChanging(ref int value);
+        partial void OnMappedFormsCountChanged();
     }
 }

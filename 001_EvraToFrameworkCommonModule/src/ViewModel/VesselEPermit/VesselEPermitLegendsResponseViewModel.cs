@@ -188,5 +188,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselEPermit
         }
 
         #endregion
+        partial void OnPlannedCountChanging(ref int value);
+        partial void OnPlannedCountChanged();
+        partial void OnAwaitingMasterCountChanging(ref int value);
+        partial void OnAwaitingMasterCountChanged();
+        partial void OnAwaitingOfficeCountChanging(ref int value);
+        partial void OnAwaitingOfficeCountChanged();
+        partial void OnAwaitingClosureCountChanging(ref int value);
+        partial void OnAwaitingClosureCountChanged();
     }
 }

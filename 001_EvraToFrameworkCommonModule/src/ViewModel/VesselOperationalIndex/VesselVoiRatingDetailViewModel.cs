@@ -423,5 +423,33 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselOperationalIndex
         }
 
         #endregion
+        partial void OnVoiModuleIdChanging(ref System.String value);
+        partial void OnVoiModuleIdChanged();
+        partial void OnVoiModuleNameChanging(ref System.String value);
+        partial void OnVoiModuleNameChanged();
+        partial void OnSourceIdChanging(ref System.String value);
+        partial void OnSourceIdChanged();
+        partial void OnRatingIdChanging(ref System.String value);
+        partial void OnRatingIdChanged();
+        partial void OnRatingColorChanging(ref System.String value);
+        partial void OnRatingColorChanged();
+        partial void OnRatingValueChanging(ref System.Int32 value);
+        partial void OnRatingValueChanged();
+        partial void OnRatingCommentsChanging(ref System.String value);
+        partial void OnRatingCommentsChanged();
+        partial void OnIsComponentCriticalChanging(ref Nullable<System.Boolean> value);
+        partial void OnIsComponentCriticalChanged();
+        partial void OnDueDateChanging(ref Nullable<System.DateTime> value);
+        partial void OnDueDateChanged();
+        partial void OnRecordNumberChanging(ref System.String value);
+        partial void OnRecordNumberChanged();
+        partial void OnRecordTitleChanging(ref System.String value);
+        partial void OnRecordTitleChanged();
+        partial void OnRecordStatusIdChanging(ref System.String value);
+        partial void OnRecordStatusIdChanged();
+        partial void OnRecordStatusShortCodeChanging(ref System.String value);
+        partial void OnRecordStatusShortCodeChanged();
+        partial void OnRecordStatusDescriptionChanging(ref System.String value);
+        partial void OnRecordStatusDescriptionChanged();
     }
 }

@@ -181,6 +181,21 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselOperationalIndex
             OnInitialised();
         }
         #endregion
+        partial void OnVesselIdChanging(ref System.String value);
+        partial void OnVesselIdChanged();
+        partial void OnRatingIdChanging(ref System.String value);
+        partial void OnRatingIdChanged();
+        partial void OnRatingValueChanging(ref System.Int32 value);
+        partial void OnRatingValueChanged();
+        partial void OnRatingColorChanging(ref System.String value);
+        partial void OnRatingColorChanged();
+        partial void OnImpactChanging(ref System.String value);
+        partial void OnImpactChanged();
+        partial void OnMeaningChanging(ref System.String value);
+        partial void OnMeaningChanged();
+        partial void OnExampleChanging(ref System.String value);
+        partial void OnExampleChanged();
+        partial void OnIconChanging(ref System.String value);
     }
 
 }

@@ -343,5 +343,37 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselOperationalIndex
             OnCreated();
             OnInitialised();
         }
+        partial void OnVrdIdChanging(ref string value);
+        partial void OnVrdIdChanged();
+        partial void OnVesselIdChanging(ref string value);
+        partial void OnVesselIdChanged();
+        partial void OnVlkModuleIdChanging(ref string value);
+        partial void OnVlkModuleIdChanged();
+        partial void OnModuleChanging(ref string value);
+        partial void OnModuleChanged();
+        partial void OnSourceIdChanging(ref string value);
+        partial void OnSourceIdChanged();
+        partial void OnStatusIdChanging(ref string value);
+        partial void OnStatusIdChanged();
+        partial void OnStatusDescriptionChanging(ref string value);
+        partial void OnStatusDescriptionChanged();
+        partial void OnRatingIdChanging(ref string value);
+        partial void OnRatingIdChanged();
+        partial void OnRatingValueChanging(ref int? value);
+        partial void OnRatingValueChanged();
+        partial void OnCommentsChanging(ref string value);
+        partial void OnCommentsChanged();
+        partial void OnIsDeletedChanging(ref bool value);
+        partial void OnIsDeletedChanged();
+        partial void OnRatingColorChanging(ref string value);
+        partial void OnRatingColorChanged();
+        partial void OnRatingIconChanging(ref string value);
+        partial void OnRatingIconChanged();
+        partial void OnRatingImpactChanging(ref string value);
+        partial void OnRatingImpactChanged();
+        partial void OnRatingMeaningChanging(ref string value);
+        partial void OnRatingMeaningChanged();
+        partial void OnRatingExampleChanging(ref string value);
+        partial void OnRatingExampleChanged();
     }
 }

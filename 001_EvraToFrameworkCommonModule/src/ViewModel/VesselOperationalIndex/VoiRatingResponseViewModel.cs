@@ -192,5 +192,18 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselOperationalIndex
             _isSelected = isSelected;
             RaisePropertyChanged(() => IsSelected);
         }
+        partial void OnVrmIdChanging(ref string value);
+        partial void OnVrmIdChanged();
+        partial void OnRatingValueChanging(ref int value);
+        partial void OnRatingValueChanged();
+        partial void OnRatingColorChanging(ref string value);
+        partial void OnRatingColorChanged();
+        partial void OnImpactChanging(ref string value);
+        partial void OnImpactChanged();
+        partial void OnMeaningChanging(ref string value);
+        partial void OnMeaningChanged();
+        partial void OnExampleChanging(ref string value);
+        partial void OnExampleChanged();
+        partial void OnIconChanging(ref string value);
     }
 }

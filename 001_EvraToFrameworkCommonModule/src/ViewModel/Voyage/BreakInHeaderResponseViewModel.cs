@@ -356,5 +356,31 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
             _navigateVoyageReportingWithAutoOpenCommand = null;
             base.Cleanup();
         }
+        partial void OnVesIdChanging(ref string value);
+        partial void OnVesIdChanged();
+        partial void OnSpbIdChanging(ref string value);
+        partial void OnSpbIdChanged();
+        partial void OnSpaIdChanging(ref string value);
+        partial void OnSpaIdChanged();
+        partial void OnPosIdChanging(ref string value);
+        partial void OnPosIdChanged();
+        partial void OnBreakReasonChanging(ref string value);
+        partial void OnBreakReasonChanged();
+        partial void OnBreakTypeChanging(ref string value);
+        partial void OnBreakTypeChanged();
+        partial void OnStartDateChanging(ref DateTime? value);
+        partial void OnStartDateChanged();
+        partial void OnEndDateChanging(ref DateTime? value);
+        partial void OnEndDateChanged();
+        partial void OnNoonReportDateChanging(ref DateTime? value);
+        partial void OnNoonReportDateChanged();
+        partial void OnVoyageNoChanging(ref string value);
+        partial void OnVoyageNoChanged();
+        partial void OnDelayDurationChanging(ref string value);
+        partial void OnDelayDurationChanged();
+        partial void OnImpactChanging(ref string value);
+        partial void OnImpactChanged();
+        partial void OnPlaIdChanging(ref string value);
+        partial void OnPlaIdChanged();
     }
 }

@@ -430,5 +430,18 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
             base.Cleanup();
         }
         #endregion Cleanup
+        partial void OnCdaIdChanging(ref string value);
+        partial void OnCdaIdChanged();
+        partial void OnPtrIdChanging(ref string value);
+        partial void OnCdsIdChanging(ref string value);
+        partial void OnCdsIdChanged();
+        partial void OnPlkIdUnitChanging(ref string value);
+        partial void OnComponentNameChanging(ref string value);
+        partial void OnComponentNameChanged();
+        partial void OnUnitNameChanging(ref string value);
+        partial void OnUnitNameChanged();
+        partial void OnVesIdChanging(ref string value);
+        partial void OnVesIdChanged();
+        partial void OnIsDeletedChanging(ref bool? value);
     }
 }

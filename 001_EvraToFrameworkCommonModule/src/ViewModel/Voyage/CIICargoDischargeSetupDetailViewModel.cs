@@ -521,5 +521,22 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
             base.Cleanup();
         }
         #endregion
+        partial void OnCdsIdChanging(ref string value);
+        partial void OnCdsIdChanged();
+        partial void OnPlkIdCategoryChanging(ref string value);
+        partial void OnPlkIdCategoryChanged();
+        partial void OnPlkIdTypeChanging(ref string value);
+        partial void OnPlkIdTypeChanged();
+        partial void OnCategoryNameChanging(ref string value);
+        partial void OnCategoryNameChanged();
+        partial void OnTypeNameChanging(ref string value);
+        partial void OnTypeNameChanged();
+        partial void OnEquipmentCountChanging(ref int? value);
+        partial void OnVesIdChanging(ref string value);
+        partial void OnVesIdChanged();
+        partial void OnDefaultPgrIdChanging(ref string value);
+        partial void OnDefaultPgrIdChanged();
+        partial void OnIsDeletedChanging(ref bool? value);
+        partial void OnIsDeletedChanged();
     }
 }

@@ -172,5 +172,19 @@ if (!Object.Equals(Entity.HccValue, value))
             OnCreated();
             OnInitialised();
         }
+        partial void OnHccIdChanging(ref System.String value);
+        partial void OnHccIdChanged();
+        partial void OnHchIdChanging(ref System.String value);
+        partial void OnHchIdChanged();
+        partial void OnChtIdChanging(ref System.String value);
+        partial void OnChtIdChanged();
+        partial void OnVesIdChanging(ref System.String value);
+        partial void OnVesIdChanged();
+        partial void OnPlkIdFuelTypeChanging(ref System.String value);
+        partial void OnPlkIdFuelTypeChanged();
+        partial void OnFuelTypeDescriptionChanging(ref System.String value);
+        partial void OnFuelTypeDescriptionChanged();
+        partial void OnHccValueChanging(ref System.Decimal? value);
+        partial void OnHccValueChanged();
     }
 }

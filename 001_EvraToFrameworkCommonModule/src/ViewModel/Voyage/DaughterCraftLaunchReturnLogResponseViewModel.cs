@@ -746,5 +746,49 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
                 VMService.ModuleNavigationService.VoyageReporting.NavigateToAddEditReturnDetailView(NavigationContext, form);
             }
         }
+        partial void OnPdlIdChanging(ref string value);
+        partial void OnPdlIdChanged();
+        partial void OnPosIdChanging(ref string value);
+        partial void OnPosIdChanged();
+        partial void OnTypeIdChanging(ref string value);
+        partial void OnTypeIdChanged();
+        partial void OnTypeNameChanging(ref string value);
+        partial void OnTypeNameChanged();
+        partial void OnDaughterVesIdChanging(ref string value);
+        partial void OnDaughterVesIdChanged();
+        partial void OnDaughterNameChanging(ref string value);
+        partial void OnDaughterNameChanged();
+        partial void OnDateChanging(ref global::System.Nullable<global::System.DateTime> value);
+        partial void OnDateChanged();
+        partial void OnCrewIdChanging(ref string value);
+        partial void OnCrewIdChanged();
+        partial void OnCrewForeNameChanging(ref string value);
+        partial void OnCrewForeNameChanged();
+        partial void OnCrewMiddleNameChanging(ref string value);
+        partial void OnCrewMiddleNameChanged();
+        partial void OnCrewSurnameChanging(ref string value);
+        partial void OnCrewSurnameChanged();
+        partial void OnCrewIdTpChanging(ref string value);
+        partial void OnCrewIdTpChanged();
+        partial void OnOnBoardCrewCountChanging(ref int value);
+        partial void OnOnBoardCrewCountChanged();
+        partial void OnThirdPartyCrewCountChanging(ref int value);
+        partial void OnThirdPartyCrewCountChanged();
+        partial void OnPaxCountChanging(ref int value);
+        partial void OnPaxCountChanged();
+        partial void OnTotalRobChanging(ref global::System.Nullable<decimal> value);
+        partial void OnTotalRobChanged();
+        partial void OnRemarksChanging(ref string value);
+        partial void OnRemarksChanged();
+        partial void OnDamageDescriptionChanging(ref string value);
+        partial void OnDamageDescriptionChanged();
+        partial void OnIsDamagedChanging(ref bool value);
+        partial void OnIsDamagedChanged();
+        partial void OnUpdatedByChanging(ref string value);
+        partial void OnUpdatedByChanged();
+        partial void OnUpdatedOnChanging(ref global::System.DateTime value);
+        partial void OnUpdatedOnChanged();
+        partial void OnResponsibilityChanging(ref string value);
+        partial void OnResponsibilityChanged();
     }
 }

@@ -625,5 +625,48 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         }
 
         #endregion
+        partial void OnPdcIdChanging(ref string value);
+        partial void OnPdcIdChanged();
+        partial void OnPdlIdChanging(ref string value);
+        partial void OnPdlIdChanged();
+        partial void OnCrewTypeIdChanging(ref string value);
+        partial void OnCrewTypeIdChanged();
+        partial void OnCrewIdChanging(ref string value);
+        partial void OnCrewIdChanged();
+        partial void OnRankIdChanging(ref string value);
+        partial void OnRankIdChanged();
+        partial void OnThirdPartyIdentityNoChanging(ref string value);
+        partial void OnThirdPartyIdentityNoChanged();
+        partial void OnThirdPartyNameChanging(ref string value);
+        partial void OnThirdPartyNameChanged();
+        partial void OnThirdPartyCompanyChanging(ref string value);
+        partial void OnThirdPartyCompanyChanged();
+        partial void OnNotesChanging(ref string value);
+        partial void OnIsDeletedChanging(ref bool value);
+        partial void OnIsDeletedChanged();
+        partial void OnDaughterVesselIdChanging(ref string value);
+        partial void OnDaughterVesselIdChanged();
+        partial void OnMotherVesselIdChanging(ref string value);
+        partial void OnMotherVesselIdChanged();
+        partial void OnCrewIdTpChanging(ref string value);
+        partial void OnCrewIdTpChanged();
+        partial void OnThirdPartyPositionChanging(ref string value);
+        partial void OnThirdPartyPositionChanged();
+        partial void OnDepartmentIdChanging(ref string value);
+        partial void OnDepartmentIdChanged();
+        partial void OnSetIdChanging(ref string value);
+        partial void OnSetIdChanged();
+        partial void OnCrewForeNameChanging(ref string value);
+        partial void OnCrewForeNameChanged();
+        partial void OnCrewSurNameChanging(ref string value);
+        partial void OnCrewSurNameChanged();
+        partial void OnCrewMiddleNameChanging(ref string value);
+        partial void OnCrewMiddleNameChanged();
+        partial void OnCrewNameChanging(ref string value);
+        partial void OnCrewNameChanged();
+        partial void OnRankDescriptionChanging(ref string value);
+        partial void OnRankDescriptionChanged();
+        partial void OnDepartmentNameChanging(ref string value);
+        partial void OnDepartmentNameChanged();
     }
 }

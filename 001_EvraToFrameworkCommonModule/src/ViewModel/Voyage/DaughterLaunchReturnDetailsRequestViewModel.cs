@@ -459,5 +459,43 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         }
 
         #endregion
+        partial void OnPdlIdChanging(ref string value);
+        partial void OnPdlIdChanged();
+        partial void OnPosParentIdChanging(ref string value);
+        partial void OnPosParentIdChanged();
+        partial void OnTypeIdChanging(ref string value);
+        partial void OnTypeIdChanged();
+        partial void OnDaughterVesselIdChanging(ref string value);
+        partial void OnDaughterVesselIdChanged();
+        partial void OnMotherVesselIdChanging(ref string value);
+        partial void OnMotherVesselIdChanged();
+        partial void OnDateChanging(ref DateTime? value);
+        partial void OnDateChanged();
+        partial void OnCrewIdChanging(ref string value);
+        partial void OnCrewIdChanged();
+        partial void OnPaxChanging(ref int value);
+        partial void OnPaxChanged();
+        partial void OnRemarksChanging(ref string value);
+        partial void OnRemarksChanged();
+        partial void OnDamageDescChanging(ref string value);
+        partial void OnDamageDescChanged();
+        partial void OnIsDamagedChanging(ref bool? value);
+        partial void OnIsDamagedChanged();
+        partial void OnIsDeletedChanging(ref bool value);
+        partial void OnIsDeletedChanged();
+        partial void OnCrewIdTpChanging(ref string value);
+        partial void OnCrewIdTpChanged();
+        partial void OnRankIdChanging(ref string value);
+        partial void OnRankIdChanged();
+        partial void OnTypeDescChanging(ref string value);
+        partial void OnTypeDescChanged();
+        partial void OnDaughterVesselNameChanging(ref string value);
+        partial void OnDaughterVesselNameChanged();
+        partial void OnCrewForeNameChanging(ref string value);
+        partial void OnCrewForeNameChanged();
+        partial void OnCrewSurNameChanging(ref string value);
+        partial void OnCrewSurNameChanged();
+        partial void OnCrewMiddleNameChanging(ref string value);
+        partial void OnCrewMiddleNameChanged();
     }
 }

@@ -547,5 +547,33 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
             }
         }
         #endregion Private methods
+		partial void OnPdrIdChanging(ref string value);
+		partial void OnPdrIdChanged();
+		partial void OnPdlIdChanging(ref string value);
+		partial void OnPdlIdChanged();
+		partial void OnAttributeIdChanging(ref string value);
+		partial void OnAttributeIdChanged();
+		partial void OnRobTypeChanging(ref string value);
+		partial void OnRobTypeChanged();
+		partial void OnValueChanging(ref decimal? value);
+		partial void OnValueChanged();
+		partial void OnTankIdChanging(ref string value);
+		partial void OnTankIdChanged();
+		partial void OnGradeIdChanging(ref string value);
+		partial void OnGradeIdChanged();
+		partial void OnIsDeletedChanging(ref bool value);
+		partial void OnIsDeletedChanged();
+		partial void OnDaughterVesselIdChanging(ref string value);
+		partial void OnDaughterVesselIdChanged();
+		partial void OnMotherVesselIdChanging(ref string value);
+		partial void OnMotherVesselIdChanged();
+		partial void OnFuelTypeNameChanging(ref string value);
+		partial void OnFuelTypeNameChanged();
+		partial void OnTankNameChanging(ref string value);
+		partial void OnTankNameChanged();
+		partial void OnTankCapacityChanging(ref decimal? value);
+		partial void OnTankCapacityChanged();
+		partial void OnGradeNameChanging(ref string value);
+		partial void OnGradeNameChanged();
 	}
 }

@@ -275,5 +275,27 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         }
 
         #endregion Constructor
+	partial void OnverifiedByVesselCrewNameChanging(ref string value);
+	partial void OnverifiedByVesselCrewNameChanged();
+	partial void OnverifiedByVesselDateChanging(ref DateTime? value);
+	partial void OnverifiedByVesselDateChanged();
+	partial void OnverifiedByVesselRoleChanging(ref string value);
+	partial void OnverifiedByVesselRoleChanged();
+	partial void OnverifiedByOfficeUserNameChanging(ref string value);
+	partial void OnverifiedByOfficeUserNameChanged();
+	partial void OnverifiedByOfficeDateChanging(ref DateTime? value);
+	partial void OnverifiedByOfficeDateChanged();
+	partial void OnverifiedByOfficeRoleChanging(ref string value);
+	partial void OnverifiedByOfficeRoleChanged();
+	partial void OnenhancedReportIdChanging(ref string value);
+	partial void OnenhancedReportIdChanged();
+	partial void OnfuelConsumptionApplicableChanging(ref bool value);
+	partial void OnfuelConsumptionApplicableChanged();
+	partial void OnIsDigitalVerificationApplicableChanging(ref bool value);
+	partial void OnIsDigitalVerificationApplicableChanged();
+	partial void OnviewNameChanging(ref string value);
+	partial void OnviewNameChanged();
+	partial void OnfallbackViewNameChanging(ref string value);
+	partial void OnfallbackViewNameChanged();
 }
 }

@@ -467,4 +467,24 @@ public partial class NoonReportCommentDetailViewModel : BaseEntityWrapper<NoonRe
         base.Cleanup();
     }
 
+    partial void OnPncIdChanging(ref string value);
+    partial void OnPncIdChanged();
+    partial void OnPosIdChanging(ref string value);
+    partial void OnPosIdChanged();
+    partial void OnVesIdChanging(ref string value);
+    partial void OnVesIdChanged();
+    partial void OnSpaIdChanging(ref string value);
+    partial void OnSpaIdChanged();
+    partial void OnPlkIdCommentCategoryChanging(ref string value);
+    partial void OnPlkIdCommentCategoryChanged();
+    partial void OnNcrIdChanging(ref string value);
+    partial void OnNcrIdChanged();
+    partial void OnCommentChanging(ref string value);
+    partial void OnCommentChanged();
+    partial void OnIsDeletedChanging(ref bool value);
+    partial void OnIsDeletedChanged();
+    partial void OnReasonChanging(ref string value);
+    partial void OnReasonChanged();
+    partial void OnCommentCategoryChanging(ref string value);
+    partial void OnCommentCategoryChanged();
 }

@@ -2176,5 +2176,48 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
             // The base cleanup runs last, after the handlers and state of this class are cleared.
             base.Cleanup();
         }
+        partial void OnBreakTimeChanging(ref TimeSpan? value);
+        partial void OnEquipmentNameChanging(ref string value);
+        partial void OnEquipmentNameChanged();
+        partial void OnBreakGuidChanging(ref Guid value);
+        partial void OnBreakGuidChanged();
+        partial void OnActivityTypeNameChanging(ref string value);
+        partial void OnActivityTypeNameChanged();
+        partial void OnActivityTypeNameIdChanging(ref string value);
+        partial void OnActivityTypeNameIdChanged();
+        partial void OnActivityTypeNameTypeChanging(ref string value);
+        partial void OnActivityTypeNameTypeChanged();
+        partial void OnCommentsChanging(ref string value);
+        partial void OnCommentsChanged();
+        partial void OnFromChanging(ref DateTime? value);
+        partial void OnFromChanged();
+        partial void OnIsDeletedChanging(ref bool? value);
+        partial void OnIsOutOfServiceChanging(ref byte? value);
+        partial void OnOutDistanceChanging(ref float? value);
+        partial void OnPgrIdChanging(ref string value);
+        partial void OnPgrIdChanged();
+        partial void OnPlaIdChanging(ref string value);
+        partial void OnPlaIdChanged();
+        partial void OnPlkIdBreakInPassageTypeChanging(ref string value);
+        partial void OnPlkIdOffHireTypeChanging(ref string value);
+        partial void OnPlkIdOffHireTypeChanged();
+        partial void OnPosIdChanging(ref string value);
+        partial void OnPosIdChanged();
+        partial void OnPtrIdChanging(ref string value);
+        partial void OnPtrIdChanged();
+        partial void OnRecIdChanging(ref string value);
+        partial void OnRecIdChanged();
+        partial void OnPpbSourceChanging(ref string value);
+        partial void OnPpbSourceChanged();
+        partial void OnPpbIdChanging(ref string value);
+        partial void OnPpbIdChanged();
+        partial void OnPpbOutServChanging(ref string value);
+        partial void OnPpbOutServChanged();
+        partial void OnToChanging(ref DateTime? value);
+        partial void OnToChanged();
+        partial void OnVesIdChanging(ref string value);
+        partial void OnVesIdChanged();
+        partial void OnApprovedHrsChanging(ref decimal? value);
+        partial void OnApprovedHrsChanged();
     }
 }

@@ -285,4 +285,18 @@ public partial class PortCallEventDetailViewModel : BaseEntityWrapper<PortCallEv
     }
 
     #endregion
+    partial void OnPsfIdChanging(ref string value);
+    partial void OnPsfIdChanged();
+    partial void OnPosIdChanging(ref string value);
+    partial void OnPosIdChanged();
+    partial void OnVesIdChanging(ref string value);
+    partial void OnVesIdChanged();
+    partial void OnPpfIdChanging(ref string value);
+    partial void OnPpfIdChanged();
+    partial void OnDistanceChanging(ref decimal value);
+    partial void OnDistanceChanged();
+    partial void OnEventDateChanging(ref System.DateTime? value);
+    partial void OnEventDateChanged();
+    partial void OnEntryDetailsChanging(ref PortCallEventDetail value);
+    partial void OnEntryDetailsChanged();
 }

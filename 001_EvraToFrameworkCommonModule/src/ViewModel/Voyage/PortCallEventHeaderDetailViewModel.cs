@@ -167,4 +167,16 @@ public partial class PortCallEventHeaderDetailViewModel : BaseEntityWrapper<Port
     }
 
     #endregion
+    partial void OnActivityNameChanging(ref string value);
+    partial void OnActivityNameChanged();
+    partial void OnEventNameChanging(ref string value);
+    partial void OnEventNameChanged();
+    partial void OnPortNameChanging(ref string value);
+    partial void OnPortNameChanged();
+    partial void OnPortCountryCodeChanging(ref string value);
+    partial void OnPortCountryCodeChanged();
+    partial void OnFromDateChanging(ref System.DateTime? value);
+    partial void OnFromDateChanged();
+    partial void OnToDateChanging(ref System.DateTime? value);
+    partial void OnToDateChanged();
 }

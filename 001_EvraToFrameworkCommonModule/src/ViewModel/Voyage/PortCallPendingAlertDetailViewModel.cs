@@ -791,6 +791,50 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
                     }
             }
         }
+        partial void OnVesIdChanging(ref String value);
+        partial void OnVesIdChanged();
+        partial void OnPosIdChanging(ref String value);
+        partial void OnPosIdChanged();
+        partial void OnFromDateChanging(ref DateTime? value);
+        partial void OnFromDateChanged();
+        partial void OnFromPortIdChanging(ref String value);
+        partial void OnFromPortIdChanged();
+        partial void OnFromStatusChanging(ref String value);
+        partial void OnFromStatusChanged();
+        partial void OnPortLocationTypeNameChanging(ref String value);
+        partial void OnPortLocationTypeNameChanged();
+        partial void OnFromPortNameChanging(ref String value);
+        partial void OnFromPortNameChanged();
+        partial void OnFromPortCountryCodeChanging(ref String value);
+        partial void OnFromPortCountryCodeChanged();
+        partial void OnFromPortAlertAddedChanging(ref Boolean? value);
+        partial void OnFromPortAlertAddedChanged();
+        partial void OnActivityStatusNameChanging(ref String value);
+        partial void OnActivityStatusNameChanged();
+        partial void OnExternalSourceNameChanging(ref String value);
+        partial void OnExternalSourceNameChanged();
+        partial void OnActivityNameChanging(ref String value);
+        partial void OnActivityNameChanged();
+        partial void OnPlaIdChanging(ref String value);
+        partial void OnPlaIdChanged();
+        partial void OnHasPortAgentChanging(ref Boolean? value);
+        partial void OnHasPortAgentChanged();
+        partial void OnPortServiceMappedChanging(ref Boolean? value);
+        partial void OnPortServiceMappedChanged();
+        partial void OnChtIdChanging(ref String value);
+        partial void OnChtIdChanged();
+        partial void OnCharterNoChanging(ref String value);
+        partial void OnCharterNoChanged();
+        partial void OnVoyIdChanging(ref String value);
+        partial void OnVoyIdChanged();
+        partial void OnVoyageNoChanging(ref String value);
+        partial void OnVoyageNoChanged();
+        partial void OnIsAcknowledgedChanging(ref Boolean value);
+        partial void OnIsAcknowledgedChanged();
+        partial void OnPriorityChanging(ref String value);
+        partial void OnPriorityChanged();
+        partial void OnPriorityIdChanging(ref String value);
+        partial void OnPriorityIdChanged();
     }
 
 }

@@ -124,6 +124,30 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
 		/// to the base class unchanged.
 		/// </summary>
 		public PortDailyPositionActivityDetailsViewModel(INavigationContext context, Boolean isStartMarkingDirty) : base(new PortDailyPositionActivityDetails(), context, true, isStartMarkingDirty, true) { this.OnCreated(); this.OnInitialised(); } 
+		partial void OnPdpIdChanging(ref String value);
+		partial void OnPdpIdChanged();
+		partial void OnPosIdChanging(ref String value);
+		partial void OnPosIdChanged();
+		partial void OnVesIdChanging(ref String value);
+		partial void OnVesIdChanged();
+		partial void OnPsfIdChanging(ref String value);
+		partial void OnPsfIdChanged();
+		partial void OnPdpDateChanging(ref DateTime? value);
+		partial void OnPdpDateChanged();
+		partial void OnDescriptionChanging(ref String value);
+		partial void OnDescriptionChanged();
+		partial void OnRoleIdentifierChanging(ref String value);
+		partial void OnRoleIdentifierChanged();
+		partial void OnRoleIdentifierNameChanging(ref String value);
+		partial void OnRoleIdentifierNameChanged();
+		partial void OnDeletedChanging(ref Boolean value);
+		partial void OnDeletedChanged();
+		partial void OnRecordedByIdChanging(ref String value);
+		partial void OnRecordedByIdChanged();
+		partial void OnRecordedByNameChanging(ref String value);
+		partial void OnRecordedByNameChanged();
+		partial void OnRecordedDateChanging(ref DateTime? value);
+		partial void OnRecordedDateChanged();
 	}
 
 }

@@ -792,5 +792,53 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         }
 
         #endregion
+        partial void OnEventNameChanging(ref string value);
+        partial void OnEventNameChanged();
+        partial void OnStartDateChanging(ref DateTime value);
+        partial void OnStartDateChanged();
+        partial void OnEndDateChanging(ref DateTime value);
+        partial void OnEndDateChanged();
+        partial void OnOffHireTypeChanging(ref string value);
+        partial void OnOffHireTypeChanged();
+        partial void OnDelayHrsChanging(ref decimal value);
+        partial void OnDelayHrsChanged();
+        partial void OnEventViewNameChanging(ref string value);
+        partial void OnEventViewNameChanged();
+        partial void OnOffHireTypeIdChanging(ref string value);
+        partial void OnOffHireTypeIdChanged();
+        partial void OnVmaIdChanging(ref string value);
+        partial void OnVmaIdChanged();
+        partial void OnWorkOrderIdChanging(ref string value);
+        partial void OnWorkOrderIdChanged();
+        partial void OnVesIdChanging(ref string value);
+        partial void OnVesIdChanged();
+        partial void OnPosIdChanging(ref string value);
+        partial void OnPosIdChanged();
+        partial void OnPsfIdChanging(ref string value);
+        partial void OnPsfIdChanged();
+        partial void OnDistanceChanging(ref decimal value);
+        partial void OnDistanceChanged();
+        partial void OnComponentIdChanging(ref string value);
+        partial void OnComponentIdChanged();
+        partial void OnPgrIdChanging(ref string value);
+        partial void OnPgrIdChanged();
+        partial void OnComponentNameChanging(ref string value);
+        partial void OnComponentNameChanged();
+        partial void OnPpfIdChanging(ref string value);
+        partial void OnPpfIdChanged();
+        partial void OnPpbIdChanging(ref string value);
+        partial void OnPpbIdChanged();
+        partial void OnActivityTypeNameChanging(ref string value);
+        partial void OnActivityTypeNameChanged();
+        partial void OnActivityTypeNameIdChanging(ref string value);
+        partial void OnActivityTypeNameIdChanged();
+        partial void OnActivityTypeNameTypeChanging(ref string value);
+        partial void OnActivityTypeNameTypeChanged();
+        partial void OnBreakInPassageTypeIdChanging(ref string value);
+        partial void OnBreakInPassageTypeIdChanged();
+        partial void OnBreakInPassageTypeChanging(ref string value);
+        partial void OnBreakInPassageTypeChanged();
+        partial void OnLinkedDefectWorkOrderDetailChanging(ref EvraTo.Contracts.Custom.Common.LinkedDefectWorkOrderDetail value);
+        partial void OnLinkedDefectWorkOrderDetailChanged();
     }
 }

@@ -286,5 +286,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         
         
 
+        partial void OnPlkIdChanging(ref string value);
+        partial void OnPlkIdChanged();
+        partial void OnLookupCodeChanging(ref string value);
+        partial void OnLookupCodeChanged();
+        partial void OnNameChanging(ref string value);
+        partial void OnNameChanged();
+        partial void OnDescriptionChanging(ref string value);
+        partial void OnDescriptionChanged();
+        partial void OnSortIndexChanging(ref System.Int32? value);
+        partial void OnSortIndexChanged();
+        partial void OnIsDeletedChanging(ref System.Boolean value);
+        partial void OnIsDeletedChanged();
+        partial void OnIsReadOnlyChanging(ref System.Boolean? value);
+        partial void OnIsReadOnlyChanged();
+        partial void OnIsViewOnlyChanging(ref System.Boolean? value);
+        partial void OnIsViewOnlyChanged();
+        partial void OnParam1Changing(ref string value);
+        partial void OnParam1Changed();
+        partial void OnParentIdChanging(ref string value);
+        partial void OnParentIdChanged();
     }
 }

@@ -684,5 +684,37 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
             // been released.
             base.Cleanup();
         }
+        partial void OnChtIdChanging(ref string value);
+        partial void OnChtIdChanged();
+        partial void OnHchAvgSpeedChanging(ref decimal? value);
+        partial void OnHchAvgSpeedChanged();
+        partial void OnHchCargoBoilOffChanging(ref decimal? value);
+        partial void OnHchCargoBoilOffChanged();
+        partial void OnHchCommentChanging(ref string value);
+        partial void OnHchCommentChanged();
+        partial void OnHchDeletedChanging(ref bool value);
+        partial void OnHchDeletedChanged();
+        partial void OnHchDoChanging(ref decimal? value);
+        partial void OnHchDoChanged();
+        partial void OnHchFoChanging(ref decimal? value);
+        partial void OnHchFoChanged();
+        partial void OnHchGoChanging(ref decimal? value);
+        partial void OnHchGoChanged();
+        partial void OnHchIdChanging(ref string value);
+        partial void OnHchIdChanged();
+        partial void OnHchLngChanging(ref decimal? value);
+        partial void OnHchLngChanged();
+        partial void OnHchLsfoChanging(ref decimal? value);
+        partial void OnHchLsfoChanged();
+        partial void OnHchOrderUpdatedDateChanging(ref DateTime? value);
+        partial void OnHchOrderUpdatedDateChanged();
+        partial void OnHchOrderUpdatedToDateChanging(ref DateTime? value);
+        partial void OnHchOrderUpdatedToDateChanged();
+        partial void OnHchRpmChanging(ref decimal? value);
+        partial void OnHchRpmChanged();
+        partial void OnPlkIdChanging(ref string value);
+        partial void OnPlkIdChanged();
+        partial void OnUserDisplayNameChanging(ref string value);
+        partial void OnUserDisplayNameChanged();
     }
 }

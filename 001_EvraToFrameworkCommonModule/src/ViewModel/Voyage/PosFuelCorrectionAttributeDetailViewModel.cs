@@ -1237,5 +1237,58 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         #endregion
 
 
+        partial void OnAttachmentCountChanging(ref int value);
+        partial void OnAttachmentCountChanged();
+        partial void OnFcaIdChanging(ref string value);
+        partial void OnFcaIdChanged();
+        partial void OnFcdIdChanging(ref string value);
+        partial void OnFcdIdChanged();
+        partial void OnPlkIdFuelCorrectionTypeAttributeChanging(ref string value);
+        partial void OnPlkIdFuelCorrectionTypeAttributeChanged();
+        partial void OnTextValueChanging(ref string value);
+        partial void OnTextValueChanged();
+        partial void OnNumericValueChanging(ref decimal? value);
+        partial void OnNumericValueChanged();
+        partial void OnBooleanValueChanging(ref bool? value);
+        partial void OnBooleanValueChanged();
+        partial void OnDateValueChanging(ref DateTime? value);
+        partial void OnDateValueChanged();
+        partial void OnIsDeletedChanging(ref bool value);
+        partial void OnIsDeletedChanged();
+        partial void OnPlkIdFuelTypeChanging(ref string value);
+        partial void OnPlkIdFuelTypeChanged();
+        partial void OnTankCapacityChanging(ref decimal? value);
+        partial void OnTankCapacityChanged();
+        partial void OnFuelTypeChanging(ref string value);
+        partial void OnFuelTypeChanged();
+        partial void OnFcaStartReadingChanging(ref decimal? value);
+        partial void OnFcaEndReadingChanging(ref decimal? value);
+        partial void OnUniqueIdenifierChanging(ref Guid value);
+        partial void OnUniqueIdenifierChanged();
+        partial void OnTankIdChanging(ref string value);
+        partial void OnTankIdChanged();
+        partial void OnGradeIdChanging(ref string value);
+        partial void OnGradeIdChanged();
+        partial void OnTankNameChanging(ref string value);
+        partial void OnTankNameChanged();
+        partial void OnGradeNameChanging(ref string value);
+        partial void OnGradeNameChanged();
+        partial void OnArrivalContainerCountChanging(ref int? value);
+        partial void OnDepartureContainerCountChanging(ref int? value);
+        partial void OnContainerCountCheckedChanging(ref bool? value);
+        partial void OnStartDateChanging(ref DateTime? value);
+        partial void OnStartDateChanged();
+        partial void OnEndDateChanging(ref DateTime? value);
+        partial void OnEndDateChanged();
+        partial void OnRemarksChanging(ref string value);
+        partial void OnRemarksChanged();
+        partial void OnCdaIdChanging(ref string value);
+        partial void OnCdaIdChanged();
+        partial void OnPlkCategoryIdChanging(ref string value);
+        partial void OnPlkCategoryIdChanged();
+        partial void OnPlkTypeIdChanging(ref string value);
+        partial void OnPlkTypeIdChanged();
+        partial void OnPlkUnitIdChanging(ref string value);
+        partial void OnPlkUnitIdChanged();
     }
 }

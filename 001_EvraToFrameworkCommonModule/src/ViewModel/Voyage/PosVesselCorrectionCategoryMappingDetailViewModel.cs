@@ -454,5 +454,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
 			base.Cleanup();
 		}
 
+		partial void OnPlkIdChanging(ref string value);
+		partial void OnPlkIdChanged();
+		partial void OnLookupCodeChanging(ref string value);
+		partial void OnLookupCodeChanged();
+		partial void OnNameChanging(ref string value);
+		partial void OnNameChanged();
+		partial void OnDescriptionChanging(ref string value);
+		partial void OnDescriptionChanged();
+		partial void OnSortIndexChanging(ref int? value);
+		partial void OnSortIndexChanged();
+		partial void OnIsApplicableForVesselChanging(ref bool? value);
+		partial void OnIsApplicableForVesselChanged();
+		partial void OnDetailsViewNameChanging(ref string value);
+		partial void OnDetailsViewNameChanged();
+		partial void OnGeometryChanging(ref string value);
+		partial void OnGeometryChanged();
+		partial void OnParentIdChanging(ref string value);
+		partial void OnParentIdChanged();
+		partial void OnChildCategoriesChanging(ref List<Model.Marine.VoyageReporting.PosVesselCorrectionCategoryMappingDetail> value);
+		partial void OnChildCategoriesChanged();
 	}
 }

@@ -450,5 +450,41 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
 			OnCreated();
 			OnInitialised();
 		}
+		partial void OnChtIdChanging(ref string value);
+		partial void OnChtIdChanged();
+		partial void OnVesIdChanging(ref string value);
+		partial void OnVesIdChanged();
+		partial void OnVoyIdChanging(ref string value);
+		partial void OnVoyIdChanged();
+		partial void OnPosIdChanging(ref string value);
+		partial void OnPosIdChanged();
+		partial void OnPosPortFromChanging(ref string value);
+		partial void OnPosPortFromChanged();
+		partial void OnPosPortToChanging(ref string value);
+		partial void OnPosPortToChanged();
+		partial void OnPosPaxChanging(ref decimal? value);
+		partial void OnPosPaxChanged();
+		partial void OnPosCrewChanging(ref decimal? value);
+		partial void OnPosCrewChanged();
+		partial void OnPosCargoChanging(ref string value);
+		partial void OnPosCargoChanged();
+		partial void OnPosSupernumerariesChanging(ref decimal? value);
+		partial void OnPosSupernumerariesChanged();
+		partial void OnPosTotalCargoOnVesselChanging(ref decimal? value);
+		partial void OnPosTotalCargoOnVesselChanged();
+		partial void OnPosDate2Changing(ref DateTime? value);
+		partial void OnPosDate2Changed();
+		partial void OnPosDate3Changing(ref DateTime? value);
+		partial void OnPosDate3Changed();
+		partial void OnPosGmtdate2Changing(ref decimal? value);
+		partial void OnPosGmtdate2Changed();
+		partial void OnPosGmtdate3Changing(ref decimal? value);
+		partial void OnPosGmtdate3Changed();
+		partial void OnPosAgent1Changing(ref string value);
+		partial void OnPosAgent1Changed();
+		partial void OnPosAgent2Changing(ref string value);
+		partial void OnPosAgent2Changed();
+		partial void OnPosAgent3VChanging(ref string value);
+		partial void OnPosAgent3VChanged();
 	}
 }

@@ -556,5 +556,35 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
             }
             base.Cleanup();
         }
+        partial void OnSpaIdChanging(ref string value);
+        partial void OnSpaIdChanged();
+        partial void OnPosIdChanging(ref string value);
+        partial void OnPosIdChanged();
+        partial void OnVesIdChanging(ref string value);
+        partial void OnVesIdChanged();
+        partial void OnSpaDescChanging(ref string value);
+        partial void OnSpaDescChanged();
+        partial void OnPlaIdChanging(ref string value);
+        partial void OnPlaIdChanged();
+        partial void OnPlaNameChanging(ref string value);
+        partial void OnPlaNameChanged();
+        partial void OnDistanceChanging(ref decimal value);
+        partial void OnDistanceChanged();
+        partial void OnLat1Changing(ref decimal value);
+        partial void OnLat1Changed();
+        partial void OnLat2Changing(ref decimal value);
+        partial void OnLat2Changed();
+        partial void OnLong1Changing(ref decimal value);
+        partial void OnLong1Changed();
+        partial void OnLong2Changing(ref decimal value);
+        partial void OnLong2Changed();
+        partial void OnLat3Changing(ref string value);
+        partial void OnLat3Changed();
+        partial void OnLong3Changing(ref string value);
+        partial void OnLong3Changed();
+        partial void OnEventDateChanging(ref DateTime? value);
+        partial void OnEventDateChanged();
+        partial void OnEntryDetailsChanging(ref SeaPassageEventDetail value);
+        partial void OnEntryDetailsChanged();
     }
 }

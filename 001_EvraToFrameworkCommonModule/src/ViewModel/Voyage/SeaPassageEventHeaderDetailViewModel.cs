@@ -300,5 +300,27 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
             }
         }
         #endregion
+        partial void OnEventNameChanging(ref string value);
+        partial void OnEventNameChanged();
+        partial void OnSpaDateChanging(ref DateTime? value);
+        partial void OnSpaDateChanged();
+        partial void OnTimeZoneClockChanging(ref decimal? value);
+        partial void OnTimeZoneClockChanged();
+        partial void OnNewShipTimeChanging(ref decimal? value);
+        partial void OnNewShipTimeChanged();
+        partial void OnSecurityLevelChanging(ref string value);
+        partial void OnSecurityLevelChanged();
+        partial void OnSteamTimeChanging(ref string value);
+        partial void OnSteamTimeChanged();
+        partial void OnBusinessTimeChanging(ref string value);
+        partial void OnBusinessTimeChanged();
+        partial void OnPlaIdChanging(ref string value);
+        partial void OnPlaIdChanged();
+        partial void OnIsIdlChanging(ref bool value);
+        partial void OnIsIdlChanged();
+        partial void OnPreviousEventDateChanging(ref DateTime? value);
+        partial void OnPreviousEventDateChanged();
+        partial void OnUtcChanging(ref string value);
+        partial void OnUtcChanged();
     }
 }

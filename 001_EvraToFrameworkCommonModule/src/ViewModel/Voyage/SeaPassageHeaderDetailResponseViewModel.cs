@@ -328,5 +328,33 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
 			base.Cleanup();
 		}
 
+		partial void OnVesIdChanging(ref string value);
+		partial void OnVesIdChanged();
+		partial void OnPosIdChanging(ref string value);
+		partial void OnPosIdChanged();
+		partial void OnPlaIdChanging(ref string value);
+		partial void OnPlaIdChanged();
+		partial void OnChtIdChanging(ref string value);
+		partial void OnChtIdChanged();
+		partial void OnActivityNameChanging(ref string value);
+		partial void OnActivityNameChanged();
+		partial void OnVoyIdChanging(ref string value);
+		partial void OnVoyIdChanged();
+		partial void OnVoyNumberChanging(ref string value);
+		partial void OnVoyNumberChanged();
+		partial void OnCharterNameChanging(ref string value);
+		partial void OnCharterNameChanged();
+		partial void OnCharterCruiseNoChanging(ref string value);
+		partial void OnCharterCruiseNoChanged();
+		partial void OnCharterFromDateChanging(ref DateTime? value);
+		partial void OnCharterFromDateChanged();
+		partial void OnCharterToDateChanging(ref DateTime? value);
+		partial void OnCharterToDateChanged();
+		partial void OnStartDateChanging(ref DateTime? value);
+		partial void OnStartDateChanged();
+		partial void OnEndDateChanging(ref DateTime? value);
+		partial void OnEndDateChanged();
+		partial void OnIsVesselLoadedFlagChanging(ref bool? value);
+		partial void OnIsVesselLoadedFlagChanged();
 	}
 }

@@ -192,5 +192,19 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         }
 
         #endregion
+        partial void OnVesselIdChanging(ref string value);
+        partial void OnVesselIdChanged();
+        partial void OnVlkIdChanging(ref string value);
+        partial void OnVlkIdChanged();
+        partial void OnPlkIdChanging(ref string value);
+        partial void OnPlkIdChanged();
+        partial void OnVlkLookupCodeChanging(ref string value);
+        partial void OnVlkLookupCodeChanged();
+        partial void OnPlkNameChanging(ref string value);
+        partial void OnPlkNameChanged();
+        partial void OnPlkDescriptionChanging(ref string value);
+        partial void OnPlkDescriptionChanged();
+        partial void OnPlkSortIndexChanging(ref int? value);
+        partial void OnPlkSortIndexChanged();
     }
 }

@@ -98,5 +98,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         }
 
         #endregion
+        partial void OnplkIdFuelTypeChanging(ref string value);
+        partial void OnplkIdFuelTypeChanged();
+        partial void OnfuelTypeNameChanging(ref string value);
+        partial void OnfuelTypeNameChanged();
+        partial void OnconsumptionValueChanging(ref float value);
+        partial void OnconsumptionValueChanged();
     }
 }

@@ -460,5 +460,31 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
             }
         }
         #endregion
+        partial void OnVesIdChanging(ref string value);
+        partial void OnVesIdChanged();
+        partial void OnPlaIdChanging(ref string value);
+        partial void OnPlaIdChanged();
+        partial void OnPsfIdChanging(ref string value);
+        partial void OnPsfIdChanged();
+        partial void OnSpaIdChanging(ref string value);
+        partial void OnSpaIdChanged();
+        partial void OnPosIdChanging(ref string value);
+        partial void OnPosIdChanged();
+        partial void OnFuelTypeIdChanging(ref string value);
+        partial void OnFuelTypeIdChanged();
+        partial void OnFuelTypeNameChanging(ref string value);
+        partial void OnFuelTypeNameChanged();
+        partial void OnConsumptionChanging(ref decimal? value);
+        partial void OnConsumptionChanged();
+        partial void OnConsumptionDivisionFactorChanging(ref decimal? value);
+        partial void OnConsumptionDivisionFactorChanged();
+        partial void OnCalculatedConsumptionChanging(ref decimal? value);
+        partial void OnCalculatedConsumptionChanged();
+        partial void OnExpectedConsumptionChanging(ref decimal? value);
+        partial void OnExpectedConsumptionChanged();
+        partial void OnFuelROBChanging(ref decimal? value);
+        partial void OnFuelROBChanged();
+        partial void OnFuelCapacityChanging(ref decimal? value);
+        partial void OnFuelCapacityChanged();
     }
 }

@@ -239,5 +239,27 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkAndRest
             OnCreated();
             OnInitialised();
         }
+        partial void OnVesselIdChanging(ref string value);
+        partial void OnVesselIdChanged();
+        partial void OnImrIdChanging(ref string value);
+        partial void OnImrIdChanged();
+        partial void OnImrIncDateChanging(ref DateTime? value);
+        partial void OnImrIncDateChanged();
+        partial void OnImrRepDateChanging(ref DateTime? value);
+        partial void OnImrRepDateChanged();
+        partial void OnImvIdChanging(ref string value);
+        partial void OnImvIdChanged();
+        partial void OnImcClassChanging(ref string value);
+        partial void OnImcClassChanged();
+        partial void OnImdRepTypeChanging(ref string value);
+        partial void OnImdRepTypeChanged();
+        partial void OnImvSeverityChanging(ref string value);
+        partial void OnImvSeverityChanged();
+        partial void OnImrShipRefNoChanging(ref string value);
+        partial void OnImrShipRefNoChanged();
+        partial void OnImcIdChanging(ref string value);
+        partial void OnImcIdChanged();
+        partial void OnImdIdChanging(ref string value);
+        partial void OnImdIdChanged();
     }
 }

@@ -225,5 +225,23 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkAndRest
             OnCreated();
             OnInitialised();
         }
+        partial void OnVdhIdChanging(ref string value);
+        partial void OnVdhIdChanged();
+        partial void OnVmaIdChanging(ref string value);
+        partial void OnVmaIdChanged();
+        partial void OnVdcIdChanging(ref string value);
+        partial void OnVdcIdChanged();
+        partial void OnDrillTitleChanging(ref string value);
+        partial void OnDrillTitleChanged();
+        partial void OnDrillRefNoChanging(ref int? value);
+        partial void OnDrillRefNoChanged();
+        partial void OnCategoryChanging(ref string value);
+        partial void OnCategoryChanged();
+        partial void OnSubCategoryChanging(ref string value);
+        partial void OnSubCategoryChanged();
+        partial void OnStartDateChanging(ref DateTime? value);
+        partial void OnStartDateChanged();
+        partial void OnEndDateChanging(ref DateTime? value);
+        partial void OnEndDateChanged();
     }
 }

@@ -118,5 +118,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkAndRest
             OnCreated();
             OnInitialised();
         }
+        partial void OnDrillIdChanging(ref string value);
+        partial void OnDrillIdChanged();
+        partial void OnDrillNameChanging(ref string value);
+        partial void OnDrillNameChanged();
+        partial void OnDrillHoursChanging(ref int value);
+        partial void OnDrillHoursChanged();
+        partial void OnDrillHistoryIdChanging(ref string value);
+        partial void OnDrillHistoryIdChanged();
+        partial void OnDrillRefNoChanging(ref int? value);
+        partial void OnDrillRefNoChanged();
     }
 }

@@ -224,5 +224,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
             base.Cleanup();
         }
 
+        partial void OnAuthorityNameChanging(ref string value);
+        partial void OnAuthorityNameChanged();
+        partial void OnSeqNumberChanging(ref decimal? value);
+        partial void OnSeqNumberChanged();
+        partial void OnMappedCrewCountChanging(ref int value);
+        partial void OnMappedCrewCountChanged();
+        partial void OnMlaIdChanging(ref string value);
+        partial void OnMlaIdChanged();
     }
 }

@@ -870,5 +870,67 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
             get { return _viewAdhocJobCommand ?? (_viewAdhocJobCommand = new RelayCommand(ViewAdhocJoc)); }
         }
         #endregion
+        partial void OnPpwIdChanging(ref string value);
+        partial void OnPpwIdChanged();
+        partial void OnJobNumberChanging(ref string value);
+        partial void OnJobNumberChanged();
+        partial void OnJobNameChanging(ref string value);
+        partial void OnJobNameChanged();
+        partial void OnStatusIdChanging(ref string value);
+        partial void OnStatusIdChanged();
+        partial void OnPlanDateChanging(ref DateTime? value);
+        partial void OnPlanDateChanged();
+        partial void OnPerformingCrewIdChanging(ref string value);
+        partial void OnPerformingCrewIdChanged();
+        partial void OnPerformingCrewIdTpChanging(ref string value);
+        partial void OnPerformingCrewIdTpChanged();
+        partial void OnPerformingCrewForeNameChanging(ref string value);
+        partial void OnPerformingCrewForeNameChanged();
+        partial void OnPerformingCrewMiddleNameChanging(ref string value);
+        partial void OnPerformingCrewMiddleNameChanged();
+        partial void OnPerformingCrewSurNameChanging(ref string value);
+        partial void OnPerformingCrewSurNameChanged();
+        partial void OnMlaIdRiskFactorChanging(ref string value);
+        partial void OnMlaIdRiskFactorChanged();
+        partial void OnRiskFactorNameChanging(ref string value);
+        partial void OnRiskFactorNameChanged();
+        partial void OnRiskFactorDetailsChanging(ref string value);
+        partial void OnRiskFactorDetailsChanged();
+        partial void OnRiskFactorChanging(ref int? value);
+        partial void OnRiskFactorChanged();
+        partial void OnSourceTypeIdChanging(ref string value);
+        partial void OnSourceTypeIdChanged();
+        partial void OnJobTypeIdChanging(ref string value);
+        partial void OnJobTypeIdChanged();
+        partial void OnJobTypeChanging(ref string value);
+        partial void OnJobTypeChanged();
+        partial void OnJobTypeDescriptionChanging(ref string value);
+        partial void OnJobTypeDescriptionChanged();
+        partial void OnSourceIdChanging(ref string value);
+        partial void OnSourceIdChanged();
+        partial void OnComponentNameChanging(ref string value);
+        partial void OnComponentNameChanged();
+        partial void OnHseMaxRiskFactorRatIdChanging(ref string value);
+        partial void OnHseMaxRiskFactorRatIdChanged();
+        partial void OnHseMaxRiskFactorChanging(ref int? value);
+        partial void OnHseMaxRiskFactorChanged();
+        partial void OnHseMaxRiskFactorDescChanging(ref string value);
+        partial void OnHseMaxRiskFactorDescChanged();
+        partial void OnSafetyPrecautionsCountChanging(ref int? value);
+        partial void OnSafetyPrecautionsCountChanged();
+        partial void OnCommentsChanging(ref string value);
+        partial void OnCommentsChanged();
+        partial void OnIsJobCriticalChanging(ref bool? value);
+        partial void OnIsJobCriticalChanged();
+        partial void OnPstIdChanging(ref string value);
+        partial void OnPstIdChanged();
+        partial void OnPgrIdChanging(ref string value);
+        partial void OnPgrIdChanged();
+        partial void OnPtrIdChanging(ref string value);
+        partial void OnPtrIdChanged();
+        partial void OnPjbIdChanging(ref string value);
+        partial void OnPjbIdChanged();
+        partial void OnMlaIdApprovalStatusChanging(ref string value);
+        partial void OnMlaIdApprovalStatusChanged();
     }
 }

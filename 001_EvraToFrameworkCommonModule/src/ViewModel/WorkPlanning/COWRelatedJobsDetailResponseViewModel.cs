@@ -943,5 +943,57 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
         }
 
         #endregion
+        partial void OnPwoIdChanging(ref string value);
+        partial void OnPwoIdChanged();
+        partial void OnPstIdChanging(ref string value);
+        partial void OnPstIdChanged();
+        partial void OnJobNameChanging(ref string value);
+        partial void OnJobNameChanged();
+        partial void OnDueDateChanging(ref DateTime value);
+        partial void OnDueDateChanged();
+        partial void OnIntervalChanging(ref int value);
+        partial void OnIntervalChanged();
+        partial void OnIntervalTypeChanging(ref string value);
+        partial void OnIntervalTypeChanged();
+        partial void OnJobGuidelineTextChanging(ref string value);
+        partial void OnJobGuidelineTextChanged();
+        partial void OnJobDescriptionChanging(ref string value);
+        partial void OnJobDescriptionChanged();
+        partial void OnHSEAssessmentRequiredChanging(ref bool? value);
+        partial void OnHSEAssessmentRequiredChanged();
+        partial void OnLastCompletedDateChanging(ref DateTime? value);
+        partial void OnLastCompletedDateChanged();
+        partial void OnPpwIdChanging(ref string value);
+        partial void OnPpwIdChanged();
+        partial void OnResponsibleRankChanging(ref string value);
+        partial void OnResponsibleRankChanged();
+        partial void OnResponsibleRankShortCodeChanging(ref string value);
+        partial void OnResponsibleRankShortCodeChanged();
+        partial void OnIsDeletedChanging(ref bool value);
+        partial void OnIsDeletedChanged();
+        partial void OnTotalRelatedJobsCountChanging(ref int value);
+        partial void OnTotalRelatedJobsCountChanged();
+        partial void OnMappedRelatedJobsCountChanging(ref int value);
+        partial void OnMappedRelatedJobsCountChanged();
+        partial void OnWorkOrderMaxRiskFactorRatIdChanging(ref string value);
+        partial void OnWorkOrderMaxRiskFactorRatIdChanged();
+        partial void OnWorkOrderMaxRiskFactorChanging(ref int? value);
+        partial void OnWorkOrderMaxRiskFactorChanged();
+        partial void OnWorkOrderMaxRiskFactorDescChanging(ref string value);
+        partial void OnWorkOrderMaxRiskFactorDescChanged();
+        partial void OnSafetyPrecautionsCountChanging(ref int? value);
+        partial void OnSafetyPrecautionsCountChanged();
+        partial void OnPtrIdChanging(ref string value);
+        partial void OnPtrIdChanged();
+        partial void OnPgrIdChanging(ref string value);
+        partial void OnPgrIdChanged();
+        partial void OnPwhIdChanging(ref string value);
+        partial void OnPwhIdChanged();
+        partial void OnCowStatusIdChanging(ref string value);
+        partial void OnCowStatusIdChanged();
+        partial void OnCowStatusChanging(ref string value);
+        partial void OnCowStatusChanged();
+        partial void OnCowStatusColorChanging(ref string value);
+        partial void OnCowStatusColorChanged();
     }
 }

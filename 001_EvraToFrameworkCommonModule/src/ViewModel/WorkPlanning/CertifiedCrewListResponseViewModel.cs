@@ -695,5 +695,45 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
 		}
 
 		#endregion
+		partial void OnRankIdChanging(ref string value);
+		partial void OnRankIdChanged();
+		partial void OnRankChanging(ref string value);
+		partial void OnRankChanged();
+		partial void OnRankDescriptionChanging(ref string value);
+		partial void OnRankDescriptionChanged();
+		partial void OnRankShortCodeChanging(ref string value);
+		partial void OnRankShortCodeChanged();
+		partial void OnDepartmentShortNameChanging(ref string value);
+		partial void OnDepartmentShortNameChanged();
+		partial void OnDepartmentNameChanging(ref string value);
+		partial void OnDepartmentNameChanged();
+		partial void OnCrewFirstNameChanging(ref string value);
+		partial void OnCrewFirstNameChanged();
+		partial void OnCrewMiddleNameChanging(ref string value);
+		partial void OnCrewMiddleNameChanged();
+		partial void OnCrewLastNameChanging(ref string value);
+		partial void OnCrewLastNameChanged();
+		partial void OnCrewSignOnChanging(ref Nullable<global::System.DateTime> value);
+		partial void OnCrewSignOnChanged();
+		partial void OnCrewDueReliefChanging(ref Nullable<global::System.DateTime> value);
+		partial void OnCrewDueReliefChanged();
+		partial void OnCrewIdChanging(ref string value);
+		partial void OnCrewIdChanged();
+		partial void OnCrewIdTempChanging(ref string value);
+		partial void OnCrewIdTempChanged();
+		partial void OnMlaIdChanging(ref string value);
+		partial void OnMlaIdChanged();
+		partial void OnCertificateNameChanging(ref string value);
+		partial void OnCertificateNameChanged();
+		partial void OnOtherCertificatesChanging(ref string value);
+		partial void OnOtherCertificatesChanged();
+		partial void OnExpiryDateChanging(ref Nullable<global::System.DateTime> value);
+		partial void OnExpiryDateChanged();
+		partial void OnCamIdChanging(ref string value);
+		partial void OnCamIdChanged();
+		partial void OnIsMappedChanging(ref bool value);
+		partial void OnIsMappedChanged();
+		partial void OnLocationIdsChanging(ref string value);
+		partial void OnLocationIdsChanged();
 	}
 }

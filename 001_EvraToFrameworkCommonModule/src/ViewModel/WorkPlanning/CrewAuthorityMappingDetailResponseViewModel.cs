@@ -457,5 +457,35 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
 
 
         #endregion
+        partial void OnRankIdChanging(ref String value);
+        partial void OnRankIdChanged();
+        partial void OnRankDescriptionChanging(ref String value);
+        partial void OnRankDescriptionChanged();
+        partial void OnRankShortCodeChanging(ref String value);
+        partial void OnRankShortCodeChanged();
+        partial void OnDepartmentShortNameChanging(ref String value);
+        partial void OnDepartmentShortNameChanged();
+        partial void OnDepartmentNameChanging(ref String value);
+        partial void OnDepartmentNameChanged();
+        partial void OnCrewFirstNameChanging(ref String value);
+        partial void OnCrewFirstNameChanged();
+        partial void OnCrewMiddleNameChanging(ref String value);
+        partial void OnCrewMiddleNameChanged();
+        partial void OnCrewLastNameChanging(ref String value);
+        partial void OnCrewLastNameChanged();
+        partial void OnCrewSignOnChanging(ref DateTime? value);
+        partial void OnCrewSignOnChanged();
+        partial void OnCrewDueReliefChanging(ref DateTime? value);
+        partial void OnCrewDueReliefChanged();
+        partial void OnCrewIdChanging(ref String value);
+        partial void OnCrewIdChanged();
+        partial void OnCrewIdTempChanging(ref String value);
+        partial void OnCrewIdTempChanged();
+        partial void OnMlaIdChanging(ref String value);
+        partial void OnMlaIdChanged();
+        partial void OnCamIdChanging(ref String value);
+        partial void OnCamIdChanged();
+        partial void OnIsMappedChanging(ref bool value);
+        partial void OnIsMappedChanged();
     }
 }

@@ -722,5 +722,55 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
         }
 
         #endregion Procedures
+        partial void OnVesselIdChanging(ref string value);
+        partial void OnVesselIdChanged();
+        partial void OnWorkPlanningIdChanging(ref string value);
+        partial void OnWorkPlanningIdChanged();
+        partial void OnWorkPlanningTitleChanging(ref string value);
+        partial void OnWorkPlanningTitleChanged();
+        partial void OnFromDateChanging(ref DateTime? value);
+        partial void OnFromDateChanged();
+        partial void OnToDateChanging(ref DateTime? value);
+        partial void OnToDateChanged();
+        partial void OnMlaIdStatusChanging(ref string value);
+        partial void OnMlaIdStatusChanged();
+        partial void OnStatusNameChanging(ref string value);
+        partial void OnStatusNameChanged();
+        partial void OnStatusColorChanging(ref string value);
+        partial void OnStatusColorChanged();
+        partial void OnLocationNameChanging(ref string value);
+        partial void OnLocationNameChanged();
+        partial void OnPerformingAuthorityRnkIdChanging(ref string value);
+        partial void OnPerformingAuthorityRnkIdChanged();
+        partial void OnPerformingAuthorityRankDescriptionChanging(ref string value);
+        partial void OnPerformingAuthorityRankDescriptionChanged();
+        partial void OnPerformingAuthorityCrwIdChanging(ref string value);
+        partial void OnPerformingAuthorityCrwIdChanged();
+        partial void OnPerformingAuthorityCrwIdTpChanging(ref string value);
+        partial void OnPerformingAuthorityCrwIdTpChanged();
+        partial void OnPerformingAuthoritySurnameChanging(ref string value);
+        partial void OnPerformingAuthoritySurnameChanged();
+        partial void OnPerformingAuthorityForenameChanging(ref string value);
+        partial void OnPerformingAuthorityForenameChanged();
+        partial void OnMlaIdRiskFactorChanging(ref string value);
+        partial void OnMlaIdRiskFactorChanged();
+        partial void OnRiskFactorNameChanging(ref string value);
+        partial void OnRiskFactorNameChanged();
+        partial void OnRiskFactorDetailsChanging(ref string value);
+        partial void OnRiskFactorDetailsChanged();
+        partial void OnRiskFactorChanging(ref int? value);
+        partial void OnRiskFactorChanged();
+        partial void OnSourceIdChanging(ref string value);
+        partial void OnSourceIdChanged();
+        partial void OnSourceTypeIdChanging(ref string value);
+        partial void OnSourceTypeIdChanged();
+        partial void OnSourceHistoryIdChanging(ref string value);
+        partial void OnSourceHistoryIdChanged();
+        partial void OnPstIdChanging(ref string value);
+        partial void OnPstIdChanged();
+        partial void OnPjbIdChanging(ref string value);
+        partial void OnPjbIdChanged();
+        partial void OnPtrIdChanging(ref string value);
+        partial void OnPtrIdChanged();
     }
 }

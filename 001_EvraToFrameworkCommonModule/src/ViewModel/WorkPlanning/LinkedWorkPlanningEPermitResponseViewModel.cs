@@ -507,5 +507,39 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
             VMService.ModuleNavigationService.PlannedMaintenance.NavigateAddVesselEPermitDetail(args);
         }
         #endregion
+        partial void OnVmaIdChanging(ref string value);
+        partial void OnVmaIdChanged();
+        partial void OnEphIdChanging(ref string value);
+        partial void OnEphIdChanged();
+        partial void OnEpmIdChanging(ref string value);
+        partial void OnEpmIdChanged();
+        partial void OnVesselIdChanging(ref string value);
+        partial void OnVesselIdChanged();
+        partial void OnFormNameChanging(ref string value);
+        partial void OnFormNameChanged();
+        partial void OnReportDateChanging(ref DateTime? value);
+        partial void OnReportDateChanged();
+        partial void OnReportedByChanging(ref string value);
+        partial void OnReportedByChanged();
+        partial void OnWorkLocationNameChanging(ref string value);
+        partial void OnWorkLocationNameChanged();
+        partial void OnPermitFromDateChanging(ref DateTime? value);
+        partial void OnPermitFromDateChanged();
+        partial void OnPermitToDateChanging(ref DateTime? value);
+        partial void OnPermitToDateChanged();
+        partial void OnMlaIdStatusChanging(ref string value);
+        partial void OnMlaIdStatusChanged();
+        partial void OnStatusNameChanging(ref string value);
+        partial void OnStatusNameChanged();
+        partial void OnPermitNoChanging(ref string value);
+        partial void OnPermitNoChanged();
+        partial void OnStatusColorChanging(ref string value);
+        partial void OnStatusColorChanged();
+        partial void OnVlkIdAttributeChanging(ref string value);
+        partial void OnVlkIdAttributeChanged();
+        partial void OnVersionChanging(ref string value);
+        partial void OnVersionChanged();
+        partial void OnParentEpmIdChanging(ref string value);
+        partial void OnParentEpmIdChanged();
     }
 }

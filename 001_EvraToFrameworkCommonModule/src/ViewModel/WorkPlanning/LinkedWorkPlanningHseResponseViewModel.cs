@@ -545,5 +545,31 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
         }
 
         #endregion Counstructor,Cleanup
+        partial void OnHsvIdChanging(ref string value);
+        partial void OnHsvIdChanged();
+        partial void OnRankChanging(ref string value);
+        partial void OnRankChanged();
+        partial void OnRankIdChanging(ref string value);
+        partial void OnRankIdChanged();
+        partial void OnVesIdChanging(ref string value);
+        partial void OnVesIdChanged();
+        partial void OnTaskNameChanging(ref string value);
+        partial void OnTaskNameChanged();
+        partial void OnVesselTaskRiskNumberChanging(ref int? value);
+        partial void OnVesselTaskRiskNumberChanged();
+        partial void OnRiskDateChanging(ref DateTime? value);
+        partial void OnRiskDateChanged();
+        partial void OnVesselTaskRiskHazardChanging(ref string value);
+        partial void OnVesselTaskRiskHazardChanged();
+        partial void OnImpactChanging(ref string value);
+        partial void OnImpactChanged();
+        partial void OnLikelihoodChanging(ref string value);
+        partial void OnLikelihoodChanged();
+        partial void OnVesselTaskRiskControlsRequiredChanging(ref string value);
+        partial void OnVesselTaskRiskControlsRequiredChanged();
+        partial void OnImpactIdChanging(ref string value);
+        partial void OnImpactIdChanged();
+        partial void OnLikelihoodIdChanging(ref string value);
+        partial void OnLikelihoodIdChanged();
     }
 }

@@ -600,5 +600,31 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
         }
         #endregion Private Methods
         
+        partial void OnVmaIdChanging(ref string value);
+        partial void OnVmaIdChanged();
+        partial void OnJobIdChanging(ref string value);
+        partial void OnJobIdChanged();
+        partial void OnJobTypeChanging(ref string value);
+        partial void OnJobTypeChanged();
+        partial void OnJobTypeIdChanging(ref string value);
+        partial void OnJobTypeIdChanged();
+        partial void OnEstimatedStartDateChanging(ref DateTime? value);
+        partial void OnEstimatedStartDateChanged();
+        partial void OnEstimatedEndDateChanging(ref DateTime? value);
+        partial void OnEstimatedEndDateChanged();
+        partial void OnRiskFactorChanging(ref Int32 value);
+        partial void OnRiskFactorChanged();
+        partial void OnRiskFactorDescriptionChanging(ref String value);
+        partial void OnRiskFactorDescriptionChanged();
+        partial void OnStatusIdChanging(ref string value);
+        partial void OnStatusIdChanged();
+        partial void OnStatusChanging(ref string value);
+        partial void OnStatusChanged();
+        partial void OnJobNameChanging(ref string value);
+        partial void OnJobNameChanged();
+        partial void OnUpdatedSiteChanging(ref string value);
+        partial void OnUpdatedSiteChanged();
+        partial void OnRefNumberChanging(ref int value);
+        partial void OnRefNumberChanged();
     }
 }

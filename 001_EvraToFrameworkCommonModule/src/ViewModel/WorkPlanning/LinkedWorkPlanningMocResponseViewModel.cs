@@ -464,5 +464,35 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
 			RaisePropertyChanged(() => StatusKPI);
 		}
 		#endregion
+		partial void OnVmaIdChanging(ref string value);
+		partial void OnVmaIdChanged();
+		partial void OnModIdChanging(ref string value);
+		partial void OnModIdChanged();
+		partial void OnOriginatorChanging(ref string value);
+		partial void OnOriginatorChanged();
+		partial void OnReferenceNumberChanging(ref int value);
+		partial void OnReferenceNumberChanged();
+		partial void OnStatusIdChanging(ref string value);
+		partial void OnStatusIdChanged();
+		partial void OnStatusChanging(ref string value);
+		partial void OnStatusChanged();
+		partial void OnRequestDateChanging(ref DateTime value);
+		partial void OnRequestDateChanged();
+		partial void OnProposedStartDateChanging(ref DateTime? value);
+		partial void OnProposedStartDateChanged();
+		partial void OnEstimatedStartDateChanging(ref DateTime? value);
+		partial void OnEstimatedStartDateChanged();
+		partial void OnRiskFactorChanging(ref int value);
+		partial void OnRiskFactorChanged();
+		partial void OnRiskFactorDescriptionChanging(ref string value);
+		partial void OnRiskFactorDescriptionChanged();
+		partial void OnNameOfChangeChanging(ref string value);
+		partial void OnNameOfChangeChanged();
+		partial void OnTypeNameChanging(ref string value);
+		partial void OnTypeNameChanged();
+		partial void OnCategoryNameChanging(ref string value);
+		partial void OnCategoryNameChanged();
+		partial void OnObjectOfChangeChanging(ref string value);
+		partial void OnObjectOfChangeChanged();
 	}
 }

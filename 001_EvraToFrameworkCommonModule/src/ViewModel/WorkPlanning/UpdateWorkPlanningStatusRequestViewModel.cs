@@ -132,5 +132,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
             this.OnInitialised();
         }
 
+        partial void OnPpwIdChanging(ref String value);
+        partial void OnPpwIdChanged();
+        partial void OnVesselIdChanging(ref String value);
+        partial void OnVesselIdChanged();
+        partial void OnIsDraftModeChanging(ref Boolean value);
+        partial void OnIsDraftModeChanged();
+        partial void OnMaxRiskFactorChanging(ref Int32? value);
+        partial void OnMaxRiskFactorChanged();
+        partial void OnLinkedJsaIdChanging(ref String value);
+        partial void OnLinkedJsaIdChanged();
     }
 }

@@ -350,5 +350,45 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
                 return null;
             });
         }
+        partial void OnPpdIdChanging(ref string value);
+        partial void OnPpdIdChanged();
+        partial void OnVesIdChanging(ref string value);
+        partial void OnVesIdChanged();
+        partial void OnPpwIdChanging(ref string value);
+        partial void OnPpwIdChanged();
+        partial void OnMlaIdPermitAuthorityChanging(ref string value);
+        partial void OnMlaIdPermitAuthorityChanged();
+        partial void OnMlaIdAuthorityStatusChanging(ref string value);
+        partial void OnMlaIdAuthorityStatusChanged();
+        partial void OnApproverCrwIdChanging(ref string value);
+        partial void OnApproverCrwIdChanged();
+        partial void OnApproverCrwIdTempChanging(ref string value);
+        partial void OnApproverCrwIdTempChanged();
+        partial void OnApproverCrwRnkIdChanging(ref string value);
+        partial void OnApproverCrwRnkIdChanged();
+        partial void OnApproverUsrIdChanging(ref string value);
+        partial void OnApproverUsrIdChanged();
+        partial void OnApproverUsrRoleIdChanging(ref string value);
+        partial void OnApproverUsrRoleIdChanged();
+        partial void OnRemarksChanging(ref string value);
+        partial void OnRemarksChanged();
+        partial void OnIsDeletedChanging(ref bool value);
+        partial void OnIsDeletedChanged();
+        partial void OnApproverCrwForenameChanging(ref string value);
+        partial void OnApproverCrwForenameChanged();
+        partial void OnApproverCrwMiddlenameChanging(ref string value);
+        partial void OnApproverCrwMiddlenameChanged();
+        partial void OnApproverCrwSurnameChanging(ref string value);
+        partial void OnApproverCrwSurnameChanged();
+        partial void OnApproverRnkShortCodeChanging(ref string value);
+        partial void OnApproverRnkShortCodeChanged();
+        partial void OnApproverRankChanging(ref string value);
+        partial void OnApproverRankChanged();
+        partial void OnApproverUserNameChanging(ref string value);
+        partial void OnApproverUserNameChanged();
+        partial void OnApproverUsrRoleChanging(ref string value);
+        partial void OnApproverUsrRoleChanged();
+        partial void OnAuthorityNameChanging(ref string value);
+        partial void OnAuthorityNameChanged();
     }
 }

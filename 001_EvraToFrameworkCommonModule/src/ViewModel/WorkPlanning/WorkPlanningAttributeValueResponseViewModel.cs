@@ -85,5 +85,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
             //Partial method
             OnInitialised();  
         }
+        partial void OnPwvIdChanging(ref string value);
+        partial void OnPwvIdChanged();
+        partial void OnVesIdChanging(ref string value);
+        partial void OnVesIdChanged();
+        partial void OnPpwIdChanging(ref string value);
+        partial void OnPpwIdChanged();
+        partial void OnMlaIdAttributeChanging(ref string value);
+        partial void OnMlaIdAttributeChanged();
+        partial void OnBoolValueChanging(ref System.Boolean? value);
+        partial void OnBoolValueChanged();
+        partial void OnTextValueChanging(ref string value);
+        partial void OnTextValueChanged();
+        partial void OnNumericValueChanging(ref System.Decimal? value);
+        partial void OnNumericValueChanged();
+        partial void OnDateValueChanging(ref System.DateTime? value);
+        partial void OnDateValueChanged();
+        partial void OnCommentsChanging(ref string value);
+        partial void OnCommentsChanged();
+        partial void OnIsDeletedChanging(ref System.Boolean? value);
+        partial void OnIsDeletedChanged();
     }
 }

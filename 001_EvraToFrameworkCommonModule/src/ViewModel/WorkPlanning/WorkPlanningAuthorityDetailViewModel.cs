@@ -41,5 +41,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
             //Partial method
             OnInitialised();  
         }
+        partial void OnAttributeIdChanging(ref string value);
+        partial void OnAttributeIdChanged();
+        partial void OnAttributeNameChanging(ref string value);
+        partial void OnAttributeNameChanged();
+        partial void OnAttributeDescriptionChanging(ref string value);
+        partial void OnAttributeDescriptionChanged();
     }
 }

@@ -413,5 +413,27 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
         }
 
         #endregion
+        partial void OnMqaIdChanging(ref string value);
+        partial void OnMqaIdChanged();
+        partial void OnQudIdChanging(ref string value);
+        partial void OnQudIdChanged();
+        partial void OnReferenceNumberChanging(ref string value);
+        partial void OnReferenceNumberChanged();
+        partial void OnQuestionChanging(ref string value);
+        partial void OnQuestionChanged();
+        partial void OnQuesDescriptionChanging(ref string value);
+        partial void OnQuesDescriptionChanged();
+        partial void OnAnswerTypeIdChanging(ref string value);
+        partial void OnAnswerTypeIdChanged();
+        partial void OnBooleanAnswerChanging(ref bool? value);
+        partial void OnBooleanAnswerChanged();
+        partial void OnVlkIdSourceChanging(ref string value);
+        partial void OnVlkIdSourceChanged();
+        partial void OnIsQuestionSystemGeneratedChanging(ref bool value);
+        partial void OnIsQuestionSystemGeneratedChanged();
+        partial void OnMlaIdRiskFactorChanging(ref string value);
+        partial void OnMlaIdRiskFactorChanged();
+        partial void OnCowRiskCountChanging(ref int value);
+        partial void OnCowRiskCountChanged();
     }
 }

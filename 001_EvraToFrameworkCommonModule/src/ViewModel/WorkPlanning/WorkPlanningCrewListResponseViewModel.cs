@@ -696,5 +696,49 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
         }
         #endregion
 
+        partial void OnWpcIdChanging(ref string value);
+        partial void OnWpcIdChanged();
+        partial void OnDeptIdChanging(ref string value);
+        partial void OnDeptIdChanged();
+        partial void OnDepartmentShortCodeChanging(ref string value);
+        partial void OnDepartmentShortCodeChanged();
+        partial void OnDepartmentChanging(ref string value);
+        partial void OnDepartmentChanged();
+        partial void OnCrewIdChanging(ref string value);
+        partial void OnCrewIdChanged();
+        partial void OnCrewTempIdChanging(ref string value);
+        partial void OnCrewTempIdChanged();
+        partial void OnLastNameChanging(ref string value);
+        partial void OnLastNameChanged();
+        partial void OnFirstNameChanging(ref string value);
+        partial void OnFirstNameChanged();
+        partial void OnRankIdChanging(ref string value);
+        partial void OnRankIdChanged();
+        partial void OnRankShortCodeChanging(ref string value);
+        partial void OnRankShortCodeChanged();
+        partial void OnRankChanging(ref string value);
+        partial void OnRankChanged();
+        partial void OnOtherIdentityNoChanging(ref string value);
+        partial void OnOtherIdentityNoChanged();
+        partial void OnOtherCrewNameChanging(ref string value);
+        partial void OnOtherCrewNameChanged();
+        partial void OnOtherPositionChanging(ref string value);
+        partial void OnOtherPositionChanged();
+        partial void OnOtherCompanyChanging(ref string value);
+        partial void OnOtherCompanyChanged();
+        partial void OnNotesChanging(ref string value);
+        partial void OnNotesChanged();
+        partial void OnIsMeetingAttendedChanging(ref bool? value);
+        partial void OnIsInstructionUnderstoodChanging(ref bool? value);
+        partial void OnIsInstructionUnderstoodChanged();
+        partial void OnIsSatisfiedChanging(ref bool? value);
+        partial void OnIsSatisfiedChanged();
+        partial void OnToolboxCommentsChanging(ref string value);
+        partial void OnToolboxCommentsChanged();
+        partial void OnIsAcknowledgedChanging(ref bool? value);
+        partial void OnIsAcknowledgedChanged();
+        partial void OnIsDeletedChanging(ref bool value);
+        partial void OnIsDeletedChanged();
+        partial void OnAcknowledgedOnChanging(ref DateTime? value);
     }
 }

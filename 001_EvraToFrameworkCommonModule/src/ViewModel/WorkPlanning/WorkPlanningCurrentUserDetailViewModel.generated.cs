@@ -242,5 +242,27 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
 
 
         #endregion
+        partial void OnUsrIdChanging(ref string value);
+        partial void OnUsrIdChanged();
+        partial void OnUsrDisplayNameChanging(ref string value);
+        partial void OnUsrDisplayNameChanged();
+        partial void OnCrwIdChanging(ref string value);
+        partial void OnCrwIdChanged();
+        partial void OnCrewForenameChanging(ref string value);
+        partial void OnCrewForenameChanged();
+        partial void OnCrewMiddlenameChanging(ref string value);
+        partial void OnCrewMiddlenameChanged();
+        partial void OnCrewSurnameChanging(ref string value);
+        partial void OnCrewSurnameChanged();
+        partial void OnRankIdChanging(ref string value);
+        partial void OnRankIdChanged();
+        partial void OnRankShortCodeChanging(ref string value);
+        partial void OnRankShortCodeChanged();
+        partial void OnRankChanging(ref string value);
+        partial void OnRankChanged();
+        partial void OnHasDutyOfficerRightsChanging(ref bool value);
+        partial void OnHasDutyOfficerRightsChanged();
+        partial void OnCrwTempIdChanging(ref string value);
+        partial void OnCrwTempIdChanged();
     }
 }

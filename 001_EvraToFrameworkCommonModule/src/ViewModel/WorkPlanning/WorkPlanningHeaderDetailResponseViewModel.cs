@@ -658,5 +658,53 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
             }
         }
         #endregion
+        partial void OnPpwIdChanging(ref string value);
+        partial void OnPpwIdChanged();
+        partial void OnVesselIdChanging(ref string value);
+        partial void OnVesselIdChanged();
+        partial void OnTaskNameChanging(ref string value);
+        partial void OnTaskNameChanged();
+        partial void OnPlanDateChanging(ref DateTime? value);
+        partial void OnPlanDateChanged();
+        partial void OnToDateChanging(ref DateTime? value);
+        partial void OnToDateChanged();
+        partial void OnEstimatedCompletionDateChanging(ref DateTime? value);
+        partial void OnEstimatedCompletionDateChanged();
+        partial void OnTaskDescriptionChanging(ref string value);
+        partial void OnTaskDescriptionChanged();
+        partial void OnPerformingAuthorityCrwIdChanging(ref string value);
+        partial void OnPerformingAuthorityCrwIdChanged();
+        partial void OnPerformingAuthorityCrwIdTpChanging(ref string value);
+        partial void OnPerformingAuthorityCrwIdTpChanged();
+        partial void OnPerformingAuthorityForenameChanging(ref string value);
+        partial void OnPerformingAuthorityForenameChanged();
+        partial void OnPerformingAuthorityMiddlenameChanging(ref string value);
+        partial void OnPerformingAuthorityMiddlenameChanged();
+        partial void OnPerformingAuthoritySurnameChanging(ref string value);
+        partial void OnPerformingAuthoritySurnameChanged();
+        partial void OnPerformingAuthorityRnkIdChanging(ref string value);
+        partial void OnPerformingAuthorityRnkIdChanged();
+        partial void OnPerformingAuthorityRnkShortCodeChanging(ref string value);
+        partial void OnPerformingAuthorityRnkShortCodeChanged();
+        partial void OnPerformingAuthorityRankChanging(ref string value);
+        partial void OnPerformingAuthorityRankChanged();
+        partial void OnLocationIdChanging(ref string value);
+        partial void OnLocationIdChanged();
+        partial void OnLocationChanging(ref string value);
+        partial void OnLocationChanged();
+        partial void OnJobNumberChanging(ref string value);
+        partial void OnJobNumberChanged();
+        partial void OnActualStartDateChanging(ref DateTime? value);
+        partial void OnActualStartDateChanged();
+        partial void OnStatusDescriptionChanging(ref string value);
+        partial void OnStatusDescriptionChanged();
+        partial void OnStatusColorChanging(ref string value);
+        partial void OnStatusColorChanged();
+        partial void OnMlaIdRiskFactorChanging(ref string value);
+        partial void OnMlaIdRiskFactorChanged();
+        partial void OnRiskFactorDetailsChanging(ref string value);
+        partial void OnRiskFactorDetailsChanged();
+        partial void OnRiskFactorDescriptionChanging(ref string value);
+        partial void OnRiskFactorDescriptionChanged();
     }
 }

@@ -102,5 +102,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
         }
 
         #endregion
+        partial void OnPigIdChanging(ref string value);
+        partial void OnPigIdChanged();
+        partial void OnPigDescriptionChanging(ref string value);
+        partial void OnPigDescriptionChanged();
+        partial void OnPigParentIdChanging(ref string value);
+        partial void OnPigParentIdChanged();
     }
 }

@@ -167,5 +167,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
             this.OnInitialised();
         }
         #endregion
+        partial void OnPpwIdChanging(ref string value);
+        partial void OnPpwIdChanged();
+        partial void OnVesselIdChanging(ref string value);
+        partial void OnVesselIdChanged();
+        partial void OnIsJsaMappedChanging(ref bool? value);
+        partial void OnIsJsaMappedChanged();
+        partial void OnIsPermitMappedChanging(ref bool? value);
+        partial void OnIsPermitMappedChanged();
+        partial void OnIsHseMappedChanging(ref bool? value);
+        partial void OnIsHseMappedChanged();
+        partial void OnIsMocMappedChanging(ref bool? value);
+        partial void OnIsMocMappedChanged();
     }
 }

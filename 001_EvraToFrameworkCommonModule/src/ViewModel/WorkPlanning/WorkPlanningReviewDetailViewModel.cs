@@ -1287,5 +1287,24 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
         }
         #endregion
 
+        partial void OnPpwIdChanging(ref string value);
+        partial void OnPpwIdChanged();
+        partial void OnSourceTypeIdChanging(ref string value);
+        partial void OnSourceTypeIdChanged();
+        partial void OnSourceIdChanging(ref string value);
+        partial void OnSourceIdChanged();
+        partial void OnTitleChanging(ref string value);
+        partial void OnTitleChanged();
+        partial void OnMlaIdRiskFactorChanging(ref string value);
+        partial void OnMlaIdRiskFactorChanged();
+        partial void OnRiskFactorReasonChanging(ref string value);
+        partial void OnRiskFactorReasonChanged();
+        partial void OnPlanDateChanging(ref DateTime? value);
+        partial void OnPerformingAuthorityCrwIdChanging(ref string value);
+        partial void OnPerformingAuthorityCrwIdChanged();
+        partial void OnPerformingAuthorityCrwIdTpChanging(ref string value);
+        partial void OnPerformingAuthorityCrwIdTpChanged();
+        partial void OnPerformingAuthorityRnkIdChanging(ref string value);
+        partial void OnPerformingAuthorityRnkIdChanged();
     }
 }

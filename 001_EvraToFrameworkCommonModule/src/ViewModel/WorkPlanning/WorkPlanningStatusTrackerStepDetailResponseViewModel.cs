@@ -261,5 +261,21 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
             // null.
             RaisePropertyChanged(() => CrewFullName);
         }
+        partial void OnCrwIdChanging(ref string value);
+        partial void OnCrwIdChanged();
+        partial void OnCrwIdTpChanging(ref string value);
+        partial void OnCrwIdTpChanged();
+        partial void OnCrewFirstNameChanging(ref string value);
+        partial void OnCrewFirstNameChanged();
+        partial void OnCrewMiddleNameChanging(ref string value);
+        partial void OnCrewMiddleNameChanged();
+        partial void OnCrewLastNameChanging(ref string value);
+        partial void OnCrewLastNameChanged();
+        partial void OnRnkIdChanging(ref string value);
+        partial void OnRnkIdChanged();
+        partial void OnRnkNameChanging(ref string value);
+        partial void OnRnkNameChanged();
+        partial void OnRnkShortCodeChanging(ref string value);
+        partial void OnRnkShortCodeChanged();
     }
 }

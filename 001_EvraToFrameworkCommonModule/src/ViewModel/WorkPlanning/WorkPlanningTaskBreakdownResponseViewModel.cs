@@ -551,5 +551,33 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
             }
         }
         #endregion Cleanup
+        partial void OnWtbIdChanging(ref string value);
+        partial void OnWtbIdChanged();
+        partial void OnSeqNoChanging(ref int value);
+        partial void OnSeqNoChanged();
+        partial void OnStepDescriptionChanging(ref string value);
+        partial void OnStepDescriptionChanged();
+        partial void OnTaskDescriptionChanging(ref string value);
+        partial void OnTaskDescriptionChanged();
+        partial void OnCrewIdChanging(ref string value);
+        partial void OnCrewIdChanged();
+        partial void OnCrewIdTpChanging(ref string value);
+        partial void OnCrewIdTpChanged();
+        partial void OnResponsiblePersonForenameChanging(ref string value);
+        partial void OnResponsiblePersonForenameChanged();
+        partial void OnResponsiblePersonMiddlenameChanging(ref string value);
+        partial void OnResponsiblePersonMiddlenameChanged();
+        partial void OnResponsiblePersonSurnameChanging(ref string value);
+        partial void OnResponsiblePersonSurnameChanged();
+        partial void OnRankIdChanging(ref string value);
+        partial void OnRankIdChanged();
+        partial void OnRankShortCodeChanging(ref string value);
+        partial void OnRankShortCodeChanged();
+        partial void OnRankChanging(ref string value);
+        partial void OnRankChanged();
+        partial void OnEstimatedCompletionDateChanging(ref DateTime? value);
+        partial void OnEstimatedCompletionDateChanged();
+        partial void OnIsDeletedChanging(ref bool value);
+        partial void OnIsDeletedChanged();
     }
 }

@@ -604,5 +604,31 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
             }
             base.Cleanup();
         }
+        partial void OnTrackerStepNameChanging(ref string value);
+        partial void OnTrackerStepNameChanged();
+        partial void OnAuditLogEventIdChanging(ref string value);
+        partial void OnAuditLogEventIdChanged();
+        partial void OnAuditLogStatusIdChanging(ref string value);
+        partial void OnAuditLogStatusIdChanged();
+        partial void OnAuditLogCommentChanging(ref string value);
+        partial void OnAuditLogCommentChanged();
+        partial void OnLogDateTimeChanging(ref DateTime? value);
+        partial void OnLogDateTimeChanged();
+        partial void OnCreatedByUserChanging(ref string value);
+        partial void OnCreatedByUserChanged();
+        partial void OnCreatedByUserRoleNameChanging(ref string value);
+        partial void OnCreatedByUserRoleNameChanged();
+        partial void OnPalIdChanging(ref string value);
+        partial void OnPalIdChanged();
+        partial void OnIsCurrentStepInProgressChanging(ref bool value);
+        partial void OnIsCurrentStepInProgressChanged();
+        partial void OnAuditLogNewIdChanging(ref string value);
+        partial void OnAuditLogNewIdChanged();
+        partial void OnIsCurrentStepCompletedChanging(ref bool value);
+        partial void OnIsCurrentStepCompletedChanged();
+        partial void OnCurrentStatusIdChanging(ref string value);
+        partial void OnCurrentStatusIdChanged();
+        partial void OnIsApproverStepChanging(ref bool value);
+        partial void OnIsApproverStepChanged();
     }
 }

@@ -70,5 +70,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
             OnInitialised();
         }
 
+        partial void OnStatusIdChanging(ref string value);
+        partial void OnStatusIdChanged();
+        partial void OnAuditLogCommentChanging(ref string value);
+        partial void OnAuditLogCommentChanged();
+        partial void OnLogDateTimeChanging(ref DateTime? value);
+        partial void OnLogDateTimeChanged();
+        partial void OnCreatedByUserChanging(ref string value);
+        partial void OnCreatedByUserChanged();
+        partial void OnCreatedByUserRoleNameChanging(ref string value);
+        partial void OnCreatedByUserRoleNameChanged();
     }
 }

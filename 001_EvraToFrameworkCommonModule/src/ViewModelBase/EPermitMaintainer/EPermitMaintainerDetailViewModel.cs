@@ -370,5 +370,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EPermitMaintainer
 
             base.Cleanup();
         }
+        partial void OnMappedVesselTypeCountChanging(ref int? value);
+        partial void OnMappedVesselTypeCountChanged();
     }
 }

@@ -373,5 +373,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintenance
             _isSelected = value;
             RaisePropertyChanged(() => IsSelected);
         }
+        partial void OnLastCompletedDateChanging(ref DateTime? value);
+        partial void OnLastCompletedDateChanged();
+        partial void OnLastRunningHoursChanging(ref int? value);
+        partial void OnLastRunningHoursChanged();
+        partial void OnLastRevolutionChanging(ref int? value);
+        partial void OnLastRevolutionChanged();
+        partial void OnLastEventChanging(ref int? value);
+        partial void OnLastEventChanged();
+        partial void OnNextDueDateChanging(ref DateTime? value);
+        partial void OnNextDueDateChanged();
+        partial void OnFromRangeDueDateChanging(ref DateTime? value);
+        partial void OnFromRangeDueDateChanged();
     }
 }

@@ -234,5 +234,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
 
       base.Cleanup();
     }
+      partial void OnHSENumberChanging(ref int? value);
+      partial void OnHSENumberChanged();
+      partial void OnAssessmentDateChanging(ref DateTime? value);
+      partial void OnAssessmentDateChanged();
   }
 }

@@ -196,5 +196,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
         }
 
         #endregion
+        partial void OnOriginalDueDateChanging(ref DateTime? value);
+        partial void OnOriginalDueDateChanged();
+        partial void OnLastCompletedDateChanging(ref DateTime? value);
+        partial void OnLastCompletedDateChanged();
+        partial void OnRequestedDueDateChanging(ref DateTime? value);
+        partial void OnRequestedDueDateChanged();
     }
 }

@@ -224,5 +224,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
             base.Cleanup();
         }
         #endregion
+        partial void OnDueDateChanging(ref DateTime? value);
+        partial void OnDueDateChanged();
+        partial void OnDueIntervalChanging(ref int? value);
+        partial void OnDueIntervalChanged();
+        partial void OnRequestedPlannedForDateChanging(ref DateTime? value);
     }
 }

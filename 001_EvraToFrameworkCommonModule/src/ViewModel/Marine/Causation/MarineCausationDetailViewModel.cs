@@ -300,6 +300,26 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.Causation
                 }
 
         #endregion
+        partial void OnMdcIdChanging(ref string value);
+        partial void OnMdcIdChanged();
+        partial void OnVesIdChanging(ref string value);
+        partial void OnVesIdChanged();
+        partial void OnVlkIdSourceTypeChanging(ref string value);
+        partial void OnVlkIdSourceTypeChanged();
+        partial void OnSourceIdChanging(ref string value);
+        partial void OnSourceIdChanged();
+        partial void OnIadIdChanging(ref string value);
+        partial void OnIadIdChanged();
+        partial void OnBitValueChanging(ref Boolean? value);
+        partial void OnBitValueChanged();
+        partial void OnCommentsChanging(ref string value);
+        partial void OnCommentsChanged();
+        partial void OnIsDeletedChanging(ref Boolean value);
+        partial void OnIsDeletedChanged();
+        partial void OnLongDescriptionChanging(ref string value);
+        partial void OnLongDescriptionChanged();
+        partial void OnLookupCodeChanging(ref string value);
+        partial void OnLookupCodeChanged();
     }
 
     #endregion

@@ -688,5 +688,51 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft
                         : "";
         }
         #endregion
+        partial void OnCertificateIdChanging(ref string value);
+        partial void OnCertificateIdChanged();
+        partial void OnVesselCertificateIdChanging(ref string value);
+        partial void OnVesselCertificateIdChanged();
+        partial void OnCertificateNameChanging(ref string value);
+        partial void OnCertificateNameChanged();
+        partial void OnAnnotationChanging(ref string value);
+        partial void OnAnnotationChanged();
+        partial void OnVesselNameChanging(ref string value);
+        partial void OnVesselNameChanged();
+        partial void OnVesselIdChanging(ref string value);
+        partial void OnVesselIdChanged();
+        partial void OnIssuedByChanging(ref string value);
+        partial void OnIssuedByChanged();
+        partial void OnValidityChanging(ref int value);
+        partial void OnValidityChanged();
+        partial void OnDateFromChanging(ref DateTime? value);
+        partial void OnDateFromChanged();
+        partial void OnDateToChanging(ref DateTime? value);
+        partial void OnDateToChanged();
+        partial void OnRangeTypeChanging(ref CertificateRangeType? value);
+        partial void OnRangeTypeChanged();
+        partial void OnRangeTypeDescriptionChanging(ref string value);
+        partial void OnRangeTypeDescriptionChanged();
+        partial void OnCertificateNumberChanging(ref string value);
+        partial void OnCertificateNumberChanged();
+        partial void OnIssuedInChanging(ref string value);
+        partial void OnIssuedInChanged();
+        partial void OnWindowBeforeExpiryChanging(ref int value);
+        partial void OnWindowBeforeExpiryChanged();
+        partial void OnWindowAfterExpiryChanging(ref int value);
+        partial void OnWindowAfterExpiryChanged();
+        partial void OnCertificateTypeChanging(ref string value);
+        partial void OnCertificateTypeChanged();
+        partial void OnCertificateImpactChanging(ref string value);
+        partial void OnCertificateImpactChanged();
+        partial void OnEndOfWindowDateChanging(ref DateTime? value);
+        partial void OnEndOfWindowDateChanged();
+        partial void OnIsActiveChanging(ref bool value);
+        partial void OnIsActiveChanged();
+        partial void OnIsMandatoryCertificateChanging(ref bool value);
+        partial void OnIsMandatoryCertificateChanged();
+        partial void OnIsOverdueCertificateChanging(ref bool value);
+        partial void OnIsOverdueCertificateChanged();
+        partial void OnIsInRangeCertificateChanging(ref bool value);
+        partial void OnIsInRangeCertificateChanged();
     }
 }

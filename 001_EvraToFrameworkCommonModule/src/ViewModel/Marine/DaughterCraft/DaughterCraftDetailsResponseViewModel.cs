@@ -252,5 +252,21 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft
       base.Cleanup();
     }
 
+      partial void OnCraftNameChanging(ref string value);
+      partial void OnCraftNameChanged();
+      partial void OnCraftIdChanging(ref string value);
+      partial void OnCraftIdChanged();
+      partial void OnAssignedToNameChanging(ref string value);
+      partial void OnAssignedToNameChanged();
+      partial void OnAssignedToIdChanging(ref string value);
+      partial void OnAssignedToIdChanged();
+      partial void OnStartDateChanging(ref DateTime? value);
+      partial void OnStartDateChanged();
+      partial void OnAssignnemtTypeIdChanging(ref string value);
+      partial void OnAssignnemtTypeIdChanged();
+      partial void OnAssignmentTypeChanging(ref string value);
+      partial void OnAssignmentTypeChanged();
+      partial void OnVesselTypeChanging(ref string value);
+      partial void OnVesselTypeChanged();
   }
 }

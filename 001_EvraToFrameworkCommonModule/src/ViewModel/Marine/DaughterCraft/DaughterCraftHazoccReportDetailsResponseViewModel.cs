@@ -577,5 +577,49 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft
             RaisePropertyChanged(() => WorkRelated);
         }
         #endregion
+        partial void OnVesselIdChanging(ref string value);
+        partial void OnVesselIdChanged();
+        partial void OnVesselNameChanging(ref string value);
+        partial void OnVesselNameChanged();
+        partial void OnIdentifierChanging(ref string value);
+        partial void OnIdentifierChanged();
+        partial void OnShipReferenceNumberChanging(ref string value);
+        partial void OnShipReferenceNumberChanged();
+        partial void OnTypeIdChanging(ref string value);
+        partial void OnTypeIdChanged();
+        partial void OnTypeChanging(ref string value);
+        partial void OnTypeChanged();
+        partial void OnCategoryIdChanging(ref string value);
+        partial void OnCategoryIdChanged();
+        partial void OnCategoryChanging(ref string value);
+        partial void OnCategoryChanged();
+        partial void OnClassIdChanging(ref string value);
+        partial void OnClassIdChanged();
+        partial void OnClassChanging(ref string value);
+        partial void OnClassChanged();
+        partial void OnStatusIdChanging(ref string value);
+        partial void OnStatusIdChanged();
+        partial void OnStatusChanging(ref string value);
+        partial void OnStatusChanged();
+        partial void OnIncidentDateChanging(ref DateTime? value);
+        partial void OnIncidentDateChanged();
+        partial void OnReportDateChanging(ref DateTime? value);
+        partial void OnReportDateChanged();
+        partial void OnActualSeverityChanging(ref string value);
+        partial void OnActualSeverityChanged();
+        partial void OnActualSeverityIdChanging(ref string value);
+        partial void OnActualSeverityIdChanged();
+        partial void OnIsDeletedChanging(ref bool value);
+        partial void OnIsDeletedChanged();
+        partial void OnClosedDateChanging(ref DateTime? value);
+        partial void OnClosedDateChanged();
+        partial void OnIsWorkRelatedChanging(ref bool value);
+        partial void OnIsWorkRelatedChanged();
+        partial void OnAppIdChanging(ref string value);
+        partial void OnAppIdChanged();
+        partial void OnApplicationNameChanging(ref string value);
+        partial void OnApplicationNameChanged();
+        partial void OnReportTitleChanging(ref string value);
+        partial void OnReportTitleChanged();
     }
 }

@@ -333,6 +333,32 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft
             OnInitialised();
         }
         #endregion
+        partial void OnVesselIdChanging(ref string value);
+        partial void OnVesselIdChanged();
+        partial void OnVesselNameChanging(ref string value);
+        partial void OnVesselNameChanged();
+        partial void OnAssignedToIdChanging(ref string value);
+        partial void OnAssignedToIdChanged();
+        partial void OnInspectionIdChanging(ref string value);
+        partial void OnInspectionIdChanged();
+        partial void OnInspectionTypeIdChanging(ref string value);
+        partial void OnInspectionTypeIdChanged();
+        partial void OnInspectionTypeChanging(ref string value);
+        partial void OnInspectionTypeChanged();
+        partial void OnInspectionDoneDateChanging(ref DateTime? value);
+        partial void OnInspectionDoneDateChanged();
+        partial void OnFindingIdChanging(ref string value);
+        partial void OnFindingIdChanged();
+        partial void OnVesRefNoChanging(ref string value);
+        partial void OnVesRefNoChanged();
+        partial void OnChapterInspRefNoChanging(ref string value);
+        partial void OnChapterInspRefNoChanged();
+        partial void OnFindingDueDateChanging(ref DateTime? value);
+        partial void OnFindingDueDateChanged();
+        partial void OnFindingDescriptionChanging(ref string value);
+        partial void OnFindingDescriptionChanged();
+        partial void OnCorrectionActionAssignedToChanging(ref string value);
+        partial void OnCorrectionActionAssignedToChanged();
     }
 
 

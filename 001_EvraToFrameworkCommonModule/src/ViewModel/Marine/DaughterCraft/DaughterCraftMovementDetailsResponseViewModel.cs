@@ -464,5 +464,37 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft
         }
 
         #endregion
+        partial void OnCraftNameChanging(ref string value);
+        partial void OnCraftNameChanged();
+        partial void OnCraftIdChanging(ref string value);
+        partial void OnCraftIdChanged();
+        partial void OnAssignedToNameChanging(ref string value);
+        partial void OnAssignedToNameChanged();
+        partial void OnAssignedToIdChanging(ref string value);
+        partial void OnAssignedToIdChanged();
+        partial void OnStartDateChanging(ref DateTime? value);
+        partial void OnStartDateChanged();
+        partial void OnAssignnemtTypeIdChanging(ref string value);
+        partial void OnAssignnemtTypeIdChanged();
+        partial void OnAssignmentTypeChanging(ref string value);
+        partial void OnAssignmentTypeChanged();
+        partial void OnEndDateChanging(ref DateTime? value);
+        partial void OnEndDateChanged();
+        partial void OnUpdatedByChanging(ref string value);
+        partial void OnUpdatedByChanged();
+        partial void OnUpdatedOnChanging(ref DateTime? value);
+        partial void OnUpdatedOnChanged();
+        partial void OnUpdatedByNameChanging(ref string value);
+        partial void OnUpdatedByNameChanged();
+        partial void OnVlkIdReasonChanging(ref string value);
+        partial void OnVlkIdReasonChanged();
+        partial void OnReasonChanging(ref string value);
+        partial void OnReasonChanged();
+        partial void OnRemarksChanging(ref string value);
+        partial void OnRemarksChanged();
+        partial void OnRoleIdentifierChanging(ref string value);
+        partial void OnRoleIdentifierChanged();
+        partial void OnRoleNameChanging(ref string value);
+        partial void OnRoleNameChanged();
     }
 }

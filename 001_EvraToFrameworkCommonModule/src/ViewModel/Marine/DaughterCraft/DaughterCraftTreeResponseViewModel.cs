@@ -207,5 +207,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft
 			base.Cleanup();
 		}
 		#endregion
+		partial void OnIdentifierChanging(ref string value);
+		partial void OnIdentifierChanged();
+		partial void OnDisplayTextChanging(ref string value);
+		partial void OnDisplayTextChanged();
+		partial void OnUserMenuItemTypeChanging(ref UserMenuItemType value);
+		partial void OnUserMenuItemTypeChanged();
+		partial void OnHasChildrenChanging(ref bool value);
+		partial void OnHasChildrenChanged();
 	}
 }

@@ -596,5 +596,57 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft
             Interval = Frequency + FrequencyTypeShortCode;
         }
         #endregion
+        partial void OnScheduleTaskIdChanging(ref string value);
+        partial void OnScheduleTaskIdChanged();
+        partial void OnWorkOrderIdChanging(ref string value);
+        partial void OnWorkOrderIdChanged();
+        partial void OnComponentIdChanging(ref string value);
+        partial void OnComponentIdChanged();
+        partial void OnComponentNameChanging(ref string value);
+        partial void OnComponentNameChanged();
+        partial void OnJobIdChanging(ref string value);
+        partial void OnJobIdChanged();
+        partial void OnJobNameChanging(ref string value);
+        partial void OnJobNameChanged();
+        partial void OnStatusChanging(ref string value);
+        partial void OnStatusChanged();
+        partial void OnWorkOrderStatusIdChanging(ref string value);
+        partial void OnWorkOrderStatusIdChanged();
+        partial void OnWorkOrderStatusDescriptionChanging(ref string value);
+        partial void OnWorkOrderStatusDescriptionChanged();
+        partial void OnJobTypeIdChanging(ref string value);
+        partial void OnJobTypeIdChanged();
+        partial void OnTypeChanging(ref string value);
+        partial void OnTypeChanged();
+        partial void OnJobTypeDescriptionChanging(ref string value);
+        partial void OnJobTypeDescriptionChanged();
+        partial void OnFrequencyChanging(ref int? value);
+        partial void OnFrequencyChanged();
+        partial void OnFrequencyTypeShortCodeChanging(ref string value);
+        partial void OnFrequencyTypeShortCodeChanged();
+        partial void OnResponsibleRankIdChanging(ref string value);
+        partial void OnResponsibleRankIdChanged();
+        partial void OnResponsibleRankShortCodeChanging(ref string value);
+        partial void OnResponsibleRankShortCodeChanged();
+        partial void OnResponsibleRankDescriptionChanging(ref string value);
+        partial void OnResponsibleRankDescriptionChanged();
+        partial void OnDueDateChanging(ref DateTime? value);
+        partial void OnDueDateChanged();
+        partial void OnIsCriticalChanging(ref bool? value);
+        partial void OnIsCriticalChanged();
+        partial void OnWOCompleteDateChanging(ref DateTime? value);
+        partial void OnWOCompleteDateChanged();
+        partial void OnLeftHoursChanging(ref int? value);
+        partial void OnLeftHoursChanged();
+        partial void OnIsRobLessThanReqChanging(ref bool? value);
+        partial void OnIsRobLessThanReqChanged();
+        partial void OnAssignedToIdChanging(ref string value);
+        partial void OnAssignedToIdChanged();
+        partial void OnVesselIdChanging(ref string value);
+        partial void OnVesselIdChanged();
+        partial void OnVesselNameChanging(ref string value);
+        partial void OnVesselNameChanged();
+        partial void OnDwoIdChanging(ref string value);
+        partial void OnDwoIdChanged();
     }
 }

@@ -803,5 +803,33 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft
             }
         }
 
+        partial void OnVesselIdChanging(ref string value);
+        partial void OnVesselIdChanged();
+        partial void OnVesselNameChanging(ref string value);
+        partial void OnVesselNameChanged();
+        partial void OnAssignedToIdChanging(ref string value);
+        partial void OnAssignedToIdChanged();
+        partial void OnWOCurrentMonthOverdueCountChanging(ref int value);
+        partial void OnWOCurrentMonthOverdueCountChanged();
+        partial void OnWOPriorOverdueCountChanging(ref int value);
+        partial void OnWOPriorOverdueCountChanged();
+        partial void OnWODueCountChanging(ref int value);
+        partial void OnWODueCountChanged();
+        partial void OnDefectOverdueCountChanging(ref int value);
+        partial void OnDefectOverdueCountChanged();
+        partial void OnDefectOpenCountChanging(ref int value);
+        partial void OnDefectOpenCountChanged();
+        partial void OnCertificateMandatoryODCountChanging(ref int value);
+        partial void OnCertificateMandatoryODCountChanged();
+        partial void OnCertificateNonMandatoryODCountChanging(ref int value);
+        partial void OnCertificateNonMandatoryODCountChanged();
+        partial void OnCertificateStopSailingODCountChanging(ref int value);
+        partial void OnCertificateStopSailingODCountChanged();
+        partial void OnInspectionFindingOutstandingCountChanging(ref int value);
+        partial void OnInspectionFindingOutstandingCountChanged();
+        partial void OnInspectionFindingOverdueCountChanging(ref int value);
+        partial void OnInspectionFindingOverdueCountChanged();
+        partial void OnTotalOverDueCountChanging(ref int? value);
+        partial void OnTotalOverDueCountChanged();
     }
 }

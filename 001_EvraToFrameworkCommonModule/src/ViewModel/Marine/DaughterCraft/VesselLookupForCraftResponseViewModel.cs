@@ -309,6 +309,28 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft
                 }
 
         #endregion
+            partial void OnVesselIdChanging(ref string value);
+            partial void OnVesselIdChanged();
+            partial void OnVesselNameChanging(ref string value);
+            partial void OnVesselNameChanged();
+            partial void OnAccountingCompanyIdChanging(ref string value);
+            partial void OnAccountingCompanyIdChanged();
+            partial void OnManagementStartDateChanging(ref DateTime? value);
+            partial void OnManagementStartDateChanged();
+            partial void OnManagementEndDateChanging(ref DateTime? value);
+            partial void OnManagementEndDateChanged();
+            partial void OnVesselManagementIdChanging(ref string value);
+            partial void OnVesselManagementIdChanged();
+            partial void OnVesselManagementOfficeTypeDescriptionChanging(ref string value);
+            partial void OnVesselManagementOfficeTypeDescriptionChanged();
+            partial void OnTechnicalOfficeIdChanging(ref string value);
+            partial void OnTechnicalOfficeIdChanged();
+            partial void OnResponsibleOfficeChanging(ref string value);
+            partial void OnResponsibleOfficeChanged();
+            partial void OnVesselTypeChanging(ref string value);
+            partial void OnVesselTypeChanged();
+            partial void OnVtyIdChanging(ref string value);
+            partial void OnVtyIdChanged();
         }
 
     #endregion

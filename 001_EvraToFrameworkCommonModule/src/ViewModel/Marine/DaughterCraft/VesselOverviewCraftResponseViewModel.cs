@@ -263,6 +263,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft
 
             base.Cleanup();
         }
+        partial void OnVesselIdChanging(ref string value);
+        partial void OnVesselIdChanged();
+        partial void OnVesselNameChanging(ref string value);
+        partial void OnVesselNameChanged();
+        partial void OnMotherVesselChanging(ref CraftHeaderDetailsResponse value);
+        partial void OnMotherVesselChanged();
+        partial void OnDaughterVesselsChanging(ref List<CraftHeaderDetailsResponse> value);
+        partial void OnDaughterVesselsChanged();
     }
 
     #endregion

@@ -290,6 +290,31 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DrillCampaignMaintaine
         }
 
         #endregion
+        partial void OnVmaIdChanging(ref String value);
+        partial void OnVmaIdChanged();
+        partial void OnVmaSourcePkIdChanging(ref String value);
+        partial void OnVmaSourcePkIdChanged();
+        partial void OnVmaRelatedPkIdChanging(ref String value);
+        partial void OnVmaRelatedPkIdChanged();
+        partial void OnVdcIdChanging(ref String value);
+        partial void OnVdcIdChanged();
+        partial void OnTitleChanging(ref String value);
+        partial void OnTitleChanged();
+        partial void OnCategoryNameChanging(ref String value);
+        partial void OnCategoryNameChanged();
+        partial void OnIntervalValueChanging(ref Nullable<Int32> value);
+        partial void OnIntervalValueChanged();
+        partial void OnIntervalTypeChanging(ref String value);
+        partial void OnIntervalTypeChanged();
+        partial void OnIntervalTypeShortCodeChanging(ref String value);
+        partial void OnIntervalTypeShortCodeChanged();
+        partial void OnIntervalTypeCodeDescChanging(ref String value);
+        partial void OnIntervalTypeCodeDescChanged();
+        partial void OnResponsibilityChanging(ref String value);
+        partial void OnResponsibilityChanged();
+        partial void OnStatusChanging(ref String value);
+        partial void OnStatusChanged();
+        partial void OnIsDeletedChanging(ref Boolean value);
     }
 
     public partial class LinkedDrillCampaignResponseViewModel

@@ -983,5 +983,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.LubeOilConsumption
             _navigateToViewOrderLinesCommand = null;
             base.Cleanup();
         }
+        partial void OnAdjustmentQuantityChanged();
+        partial void OnMlaIdReasonChanged();
     }
 }

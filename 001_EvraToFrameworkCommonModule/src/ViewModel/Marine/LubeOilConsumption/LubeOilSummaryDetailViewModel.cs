@@ -585,6 +585,50 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.LubeOilConsumption {
             RaisePropertyChanged(() => IsApproved);
         }  
         //*END* ExtraCodePlaceHolder *END*//
+        partial void OnVesIdChanging(ref string value);
+        partial void OnVesIdChanged();
+        partial void OnLosIdChanging(ref string value);
+        partial void OnLosIdChanged();
+        partial void OnReadingDateChanging(ref DateTime value);
+        partial void OnReadingDateChanged();
+        partial void OnStatusIdChanging(ref string value);
+        partial void OnStatusIdChanged();
+        partial void OnStatusChanging(ref string value);
+        partial void OnStatusChanged();
+        partial void OnStatusShortCodeChanging(ref string value);
+        partial void OnStatusShortCodeChanged();
+        partial void OnApprovedByUserNameChanging(ref string value);
+        partial void OnApprovedByUserNameChanged();
+        partial void OnApprovedByUserRoleChanging(ref string value);
+        partial void OnApprovedByUserRoleChanged();
+        partial void OnApprovedOnChanging(ref Nullable<DateTime> value);
+        partial void OnApprovedOnChanged();
+        partial void OnHasOpeningStockEntryChanging(ref bool value);
+        partial void OnHasOpeningStockEntryChanged();
+        partial void OnToDateChanging(ref Nullable<DateTime> value);
+        partial void OnToDateChanged();
+        partial void OnLastSampleLandedDateChanging(ref Nullable<DateTime> value);
+        partial void OnLastSampleLandedDateChanged();
+        partial void OnLastAnalysisReportOnboardDateChanging(ref Nullable<DateTime> value);
+        partial void OnLastAnalysisReportOnboardDateChanged();
+        partial void OnCreatedByUserNameChanging(ref string value);
+        partial void OnCreatedByUserNameChanged();
+        partial void OnCreatedByUserRoleChanging(ref string value);
+        partial void OnCreatedByUserRoleChanged();
+        partial void OnCreatedOnChanging(ref Nullable<DateTime> value);
+        partial void OnCreatedOnChanged();
+        partial void OnRemarksChanging(ref string value);
+        partial void OnRemarksChanged();
+        partial void OnApprovalRemarksChanging(ref string value);
+        partial void OnApprovalRemarksChanged();
+        partial void OnSubmitForApprovalRemarksChanging(ref string value);
+        partial void OnSubmitForApprovalRemarksChanged();
+        partial void OnSubmitedByUserNameChanging(ref string value);
+        partial void OnSubmitedByUserNameChanged();
+        partial void OnSubmitedByUserRoleChanging(ref string value);
+        partial void OnSubmitedByUserRoleChanged();
+        partial void OnSubmitedOnChanging(ref Nullable<DateTime> value);
+        partial void OnSubmitedOnChanged();
     }
 }
 #pragma warning restore 1591

@@ -284,5 +284,23 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.ProjectList
         }
 
         #endregion Constructor
+        partial void OnfromDateChanging(ref DateTime value);
+        partial void OnfromDateChanged();
+        partial void OntoDateChanging(ref DateTime value);
+        partial void OntoDateChanged();
+        partial void OnprojectIdChanging(ref string value);
+        partial void OnprojectIdChanged();
+        partial void OnprojectNameChanging(ref string value);
+        partial void OnprojectNameChanged();
+        partial void OnprojectCodeChanging(ref string value);
+        partial void OnprojectCodeChanged();
+        partial void OnprojectStatusIdChanging(ref string value);
+        partial void OnprojectStatusIdChanged();
+        partial void OncategoryIdChanging(ref string value);
+        partial void OncategoryIdChanged();
+        partial void OnisActiveChanging(ref bool? value);
+        partial void OnisActiveChanged();
+        partial void OncreatedByUserIdChanging(ref string value);
+        partial void OncreatedByUserIdChanged();
     }
 }

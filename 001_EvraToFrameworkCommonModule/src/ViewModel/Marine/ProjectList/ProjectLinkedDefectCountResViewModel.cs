@@ -238,5 +238,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.ProjectList
 			
 			base.Cleanup();
 		}
+		partial void OnPrjIdChanging(ref System.String value);
+		partial void OnPrjIdChanged();
+		partial void OnTotalCountChanging(ref System.Int32 value);
+		partial void OnTotalCountChanged();
+		partial void OnOpenDefectCountChanging(ref System.Int32 value);
+		partial void OnOpenDefectCountChanged();
+		partial void OnReportedDefectCountChanging(ref System.Int32 value);
+		partial void OnReportedDefectCountChanged();
+		partial void OnClosedDefectCountChanging(ref System.Int32 value);
+		partial void OnClosedDefectCountChanged();
 	}
 }

@@ -521,5 +521,35 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.ProjectList
 			_navigateToDefectLinkCommand = null;
 			base.Cleanup();
 		}
+		partial void OnvesIdChanging(ref System.String value);
+		partial void OnvesIdChanged();
+		partial void OndwoIdChanging(ref System.String value);
+		partial void OndwoIdChanged();
+		partial void OndefectNameChanging(ref System.String value);
+		partial void OndefectNameChanged();
+		partial void OndefectNumberChanging(ref System.String value);
+		partial void OndefectNumberChanged();
+		partial void OnstatusIdChanging(ref System.String value);
+		partial void OnstatusIdChanged();
+		partial void OnstatusChanging(ref System.String value);
+		partial void OnstatusChanged();
+		partial void OnstatusShortCodeChanging(ref System.String value);
+		partial void OnstatusShortCodeChanged();
+		partial void OnreportedDateChanging(ref System.DateTime? value);
+		partial void OnreportedDateChanged();
+		partial void OnestimatedCompleteDateChanging(ref System.DateTime? value);
+		partial void OnestimatedCompleteDateChanged();
+		partial void OncategoryChanging(ref System.String value);
+		partial void OncategoryChanged();
+		partial void OnsystemAreaChanging(ref System.String value);
+		partial void OnsystemAreaChanged();
+		partial void OnsubSystemAreaChanging(ref System.String value);
+		partial void OnsubSystemAreaChanged();
+		partial void OnsiteTypeDescriptionChanging(ref System.String value);
+		partial void OnsiteTypeDescriptionChanged();
+		partial void OnpriorityChanging(ref System.String value);
+		partial void OnpriorityChanged();
+		partial void OnaccIdChanging(ref System.String value);
+		partial void OnaccIdChanged();
 	}
 }

@@ -149,5 +149,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.ProjectList
 
             base.Cleanup();
         }
+        partial void OnPrjIdChanging(ref System.String value);
+        partial void OnPrjIdChanged();
+        partial void OnTotalCountChanging(ref System.Int32 value);
+        partial void OnTotalCountChanged();
     }
 }

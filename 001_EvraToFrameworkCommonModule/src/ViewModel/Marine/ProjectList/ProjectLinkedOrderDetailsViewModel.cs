@@ -515,5 +515,33 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.ProjectList
 
             base.Cleanup();
         }
+        partial void OnvesIdChanging(ref string value);
+        partial void OnvesIdChanged();
+        partial void OncoyIdChanging(ref string value);
+        partial void OncoyIdChanged();
+        partial void OnordIdChanging(ref string value);
+        partial void OnordIdChanged();
+        partial void OnordNumberChanging(ref string value);
+        partial void OnordNumberChanged();
+        partial void OnordNameChanging(ref string value);
+        partial void OnordNameChanged();
+        partial void OnordTypeChanging(ref string value);
+        partial void OnordTypeChanged();
+        partial void OnordStatusChanging(ref string value);
+        partial void OnordStatusChanged();
+        partial void OndepIdChanging(ref string value);
+        partial void OndepIdChanged();
+        partial void OnaccIdChanging(ref string value);
+        partial void OnaccIdChanged();
+        partial void OnrequestedDateChanging(ref DateTime? value);
+        partial void OnrequestedDateChanged();
+        partial void OnorderedDateChanging(ref DateTime? value);
+        partial void OnorderedDateChanged();
+        partial void OnexpectedPortLocationIdChanging(ref string value);
+        partial void OnexpectedPortLocationIdChanged();
+        partial void OnexpectedDeliveryDateChanging(ref DateTime? value);
+        partial void OnexpectedDeliveryDateChanged();
+        partial void OnordPriorityChanging(ref string value);
+        partial void OnordPriorityChanged();
     }
 }

@@ -239,5 +239,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.ProjectList
 
         }
         #endregion
+        partial void OnPrjIdChanging(ref string value);
+        partial void OnPrjIdChanged();
+        partial void OnTotalCountChanging(ref int value);
+        partial void OnTotalCountChanged();
+        partial void OnInProgressCountChanging(ref int value);
+        partial void OnInProgressCountChanged();
+        partial void OnOrderedCountChanging(ref int value);
+        partial void OnOrderedCountChanged();
+        partial void OnDeliveryOnTheWayCountChanging(ref int value);
+        partial void OnDeliveryOnTheWayCountChanged();
+        partial void OnReceivedCountChanging(ref int value);
+        partial void OnReceivedCountChanged();
     }
 }

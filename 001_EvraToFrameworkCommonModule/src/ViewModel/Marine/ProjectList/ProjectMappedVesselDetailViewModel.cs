@@ -168,5 +168,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.ProjectList
             this.OnCreated();
             this.OnInitialised();
         }
+        partial void OnvesselIdChanging(ref string value);
+        partial void OnvesselIdChanged();
+        partial void OnvesselNameChanging(ref string value);
+        partial void OnvesselNameChanged();
+        partial void OnimoNumberChanging(ref string value);
+        partial void OnimoNumberChanged();
+        partial void OnvesselTypeChanging(ref string value);
+        partial void OnvesselTypeChanged();
+        partial void OnofficeIdChanging(ref string value);
+        partial void OnofficeIdChanged();
     }
 }

@@ -384,5 +384,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Port.VesselAlertAcknowledgeme
         }
 
         #endregion Cleanup
+        partial void OnSelectedAlertChanged();
+        partial void OnSelectedPendingCountChanged();
     }
 }

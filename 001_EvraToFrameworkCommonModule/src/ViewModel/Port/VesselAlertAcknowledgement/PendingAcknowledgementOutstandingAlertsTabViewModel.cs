@@ -571,5 +571,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Port.VesselAlertAcknowledgeme
         }
 
         #endregion // Methods
+        partial void OnSelectedAlertChanged();
+        partial void OnSelectedPendingCountChanged();
     }
 }

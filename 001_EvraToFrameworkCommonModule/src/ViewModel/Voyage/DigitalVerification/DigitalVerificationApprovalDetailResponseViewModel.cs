@@ -401,5 +401,33 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
             }
             base.Cleanup();
         }
+        partial void OnVerificationRemarksChanging(ref System.String value);
+        partial void OnVerificationRemarksChanged();
+        partial void OnVerifiedOnChanging(ref System.Nullable<System.DateTime> value);
+        partial void OnVerifiedOnChanged();
+        partial void OnCrwForeNameChanging(ref System.String value);
+        partial void OnCrwForeNameChanged();
+        partial void OnCrwLastNameChanging(ref System.String value);
+        partial void OnCrwLastNameChanged();
+        partial void OnRnkDescriptionChanging(ref System.String value);
+        partial void OnRnkDescriptionChanged();
+        partial void OnRnkShortCodeChanging(ref System.String value);
+        partial void OnRnkShortCodeChanged();
+        partial void OnReportUtcDateTimeChanging(ref System.Nullable<System.DateTime> value);
+        partial void OnReportUtcDateTimeChanged();
+        partial void OnVesselAdditionalRemarksChanging(ref System.String value);
+        partial void OnVesselAdditionalRemarksChanged();
+        partial void OnVesselAdditionalInfoReceivedChanging(ref System.Boolean value);
+        partial void OnVesselAdditionalInfoReceivedChanged();
+        partial void OnReopenCountChanging(ref System.Int32 value);
+        partial void OnReopenCountChanged();
+        partial void OnVesselAdditionalInfoReceivedDateChanging(ref System.Nullable<System.DateTime> value);
+        partial void OnVesselAdditionalInfoReceivedDateChanged();
+        partial void OnAcknowledgedByCrwNameChanging(ref System.String value);
+        partial void OnAcknowledgedByCrwNameChanged();
+        partial void OnAcknowledgedByRnkDescriptionChanging(ref System.String value);
+        partial void OnAcknowledgedByRnkDescriptionChanged();
+        partial void OnAcknowledgedByRnkShortCodeChanging(ref System.String value);
+        partial void OnAcknowledgedByRnkShortCodeChanged();
     }
 }

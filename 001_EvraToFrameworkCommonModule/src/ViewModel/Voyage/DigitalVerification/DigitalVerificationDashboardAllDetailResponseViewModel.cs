@@ -215,5 +215,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
         }
 
         #endregion
+        partial void OnOfficeIdChanging(ref System.String value);
+        partial void OnOfficeIdChanged();
+        partial void OnOfficeNameChanging(ref System.String value);
+        partial void OnOfficeNameChanged();
+        partial void OnTotalVesselsChanging(ref Nullable<System.Int32> value);
+        partial void OnTotalVesselsChanged();
+        partial void OnAwtVesselApprovalsCountChanging(ref Nullable<System.Int32> value);
+        partial void OnAwtVesselApprovalsCountChanged();
+        partial void OnAwtOfficeApprovalsCountChanging(ref Nullable<System.Int32> value);
+        partial void OnAwtOfficeApprovalsCountChanged();
+        partial void OnPendingSubmitLloydCountChanging(ref Nullable<System.Int32> value);
+        partial void OnPendingSubmitLloydCountChanged();
     }
 }

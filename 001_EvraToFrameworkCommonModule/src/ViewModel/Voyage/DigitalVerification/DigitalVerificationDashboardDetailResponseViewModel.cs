@@ -603,5 +603,49 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
         }
 
         #endregion
+        partial void OnIdentityIdChanging(ref System.String value);
+        partial void OnIdentityIdChanged();
+        partial void OnIdentityNameChanging(ref System.String value);
+        partial void OnIdentityNameChanged();
+        partial void OnVesselIdChanging(ref System.String value);
+        partial void OnVesselIdChanged();
+        partial void OnVesselNameChanging(ref System.String value);
+        partial void OnVesselNameChanged();
+        partial void OnAwtVesselApprovalsCountChanging(ref Nullable<System.Int32> value);
+        partial void OnAwtVesselApprovalsCountChanged();
+        partial void OnVesselLastEventVerifyOnChanging(ref Nullable<System.DateTime> value);
+        partial void OnVesselLastEventVerifyOnChanged();
+        partial void OnVesselEventVerifyByCrewNameChanging(ref System.String value);
+        partial void OnVesselEventVerifyByCrewNameChanged();
+        partial void OnVesselEventVerifyByCrewRankChanging(ref System.String value);
+        partial void OnVesselEventVerifyByCrewRankChanged();
+        partial void OnVesselEventVerifyOnChanging(ref Nullable<System.DateTime> value);
+        partial void OnVesselEventVerifyOnChanged();
+        partial void OnAwtOfficeApprovalsCountChanging(ref Nullable<System.Int32> value);
+        partial void OnAwtOfficeApprovalsCountChanged();
+        partial void OnOfficeLastEventVerifyOnChanging(ref Nullable<System.DateTime> value);
+        partial void OnOfficeLastEventVerifyOnChanged();
+        partial void OnAwOfficeApprovalsCountChanging(ref Nullable<System.Int32> value);
+        partial void OnAwOfficeApprovalsCountChanged();
+        partial void OnOfficeEventVerifyByNameChanging(ref System.String value);
+        partial void OnOfficeEventVerifyByNameChanged();
+        partial void OnOfficeEventVerifyByRoleChanging(ref System.String value);
+        partial void OnOfficeEventVerifyByRoleChanged();
+        partial void OnOfficeEventVerifyOnChanging(ref Nullable<System.DateTime> value);
+        partial void OnOfficeEventVerifyOnChanged();
+        partial void OnLloydLastSyncDateChanging(ref Nullable<System.DateTime> value);
+        partial void OnLloydLastSyncDateChanged();
+        partial void OnLloydVerifyByCrewNameChanging(ref System.String value);
+        partial void OnLloydVerifyByCrewNameChanged();
+        partial void OnLloydVerifyByCrewRankChanging(ref System.String value);
+        partial void OnLloydVerifyByCrewRankChanged();
+        partial void OnLloydVerifyOnChanging(ref Nullable<System.DateTime> value);
+        partial void OnLloydVerifyOnChanged();
+        partial void OnPendingSubmitLloydCountChanging(ref Nullable<System.Int32> value);
+        partial void OnPendingSubmitLloydCountChanged();
+        partial void OnPendingApprovalLloydCountChanging(ref Nullable<System.Int32> value);
+        partial void OnPendingApprovalLloydCountChanged();
+        partial void OnIsDigitalVerificationApplicableForVesselChanging(ref Nullable<System.Boolean> value);
+        partial void OnIsDigitalVerificationApplicableForVesselChanged();
     }
 }

@@ -93,5 +93,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
         }
 
         #endregion
+        partial void OnPosIdChanging(ref System.String value);
+        partial void OnPosIdChanged();
+        partial void OnIsPendingVerificationChanging(ref Nullable<System.Boolean> value);
+        partial void OnIsPendingVerificationChanged();
     }
 }

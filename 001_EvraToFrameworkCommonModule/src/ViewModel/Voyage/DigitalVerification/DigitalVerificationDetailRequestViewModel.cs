@@ -122,5 +122,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
         }
 
         #endregion
+        partial void OnVesIdChanging(ref System.String value);
+        partial void OnVesIdChanged();
+        partial void OnSpaIdChanging(ref System.String value);
+        partial void OnSpaIdChanged();
+        partial void OnEnhancedNoonReportIdChanging(ref System.String value);
+        partial void OnEnhancedNoonReportIdChanged();
     }
 }

@@ -646,5 +646,49 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
             });
         }
         #endregion
+        partial void OnPlkIdAttributeChanging(ref String value);
+        partial void OnPlkIdAttributeChanged();
+        partial void OnActualValueChanging(ref String value);
+        partial void OnActualValueChanged();
+        partial void OnEstValueMinChanging(ref String value);
+        partial void OnEstValueMinChanged();
+        partial void OnEstValueMaxChanging(ref String value);
+        partial void OnEstValueMaxChanged();
+        partial void OnAdditionalDetailChanging(ref String value);
+        partial void OnAdditionalDetailChanged();
+        partial void OnAttributeParamsChanging(ref String value);
+        partial void OnAttributeParamsChanged();
+        partial void OnPlkIdAttributeStatusChanging(ref String value);
+        partial void OnPlkIdAttributeStatusChanged();
+        partial void OnHeaderChanging(ref String value);
+        partial void OnHeaderChanged();
+        partial void OnEstLabelChanging(ref String value);
+        partial void OnEstLabelChanged();
+        partial void OnUnitChanging(ref String value);
+        partial void OnUnitChanged();
+        partial void OnAdditionalDetailLabelChanging(ref String value);
+        partial void OnAdditionalDetailLabelChanged();
+        partial void OnAttributeStatusNameChanging(ref String value);
+        partial void OnAttributeStatusNameChanged();
+        partial void OnAttributeStatusColorChanging(ref String value);
+        partial void OnAttributeStatusColorChanged();
+        partial void OnRemarksChanging(ref String value);
+        partial void OnRemarksChanged();
+        partial void OnIsAttributeStatusCalculatedChanging(ref Boolean value);
+        partial void OnIsAttributeStatusCalculatedChanged();
+        partial void OnIsSynopsisRequiredChanging(ref Boolean value);
+        partial void OnIsSynopsisRequiredChanged();
+        partial void OnIsDeckChanging(ref Boolean value);
+        partial void OnIsDeckChanged();
+        partial void OnIsEngineChanging(ref Boolean value);
+        partial void OnIsEngineChanged();
+        partial void OnInfoChanging(ref String value);
+        partial void OnInfoChanged();
+        partial void OnDvaIdChanging(ref String value);
+        partial void OnDvaIdChanged();
+        partial void OnRunningHoursNoteChanging(ref String value);
+        partial void OnRunningHoursNoteChanged();
+        partial void OnMERunningHoursChanging(ref String value);
+        partial void OnMERunningHoursChanged();
     }
 }

@@ -106,5 +106,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
             OnInitialised();
         }
         #endregion
+        partial void OnUsrNameApprovedByChanging(ref String value);
+        partial void OnUsrNameApprovedByChanged();
+        partial void OnRoleNameApprovedByChanging(ref String value);
+        partial void OnRoleNameApprovedByChanged();
+        partial void OnApprovedOnChanging(ref DateTime? value);
+        partial void OnApprovedOnChanged();
+        partial void OnApprovalRemarksChanging(ref String value);
+        partial void OnApprovalRemarksChanged();
     }
 }

@@ -585,5 +585,41 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
             base.Cleanup();
         }
         #endregion
+        partial void OnVesIdChanging(ref string value);
+        partial void OnVesIdChanged();
+        partial void OnDvbIdChanging(ref string value);
+        partial void OnDvbIdChanged();
+        partial void OnFromDateChanging(ref DateTime? value);
+        partial void OnFromDateChanged();
+        partial void OnToDateChanging(ref DateTime? value);
+        partial void OnToDateChanged();
+        partial void OnFromPortIdChanging(ref string value);
+        partial void OnFromPortIdChanged();
+        partial void OnToPortIdChanging(ref string value);
+        partial void OnToPortIdChanged();
+        partial void OnSubmittedOnChanging(ref DateTime? value);
+        partial void OnSubmittedOnChanged();
+        partial void OnUsrIdSubmittedByChanging(ref string value);
+        partial void OnUsrIdSubmittedByChanged();
+        partial void OnRoleIdSubmittedByChanging(ref string value);
+        partial void OnRoleIdSubmittedByChanged();
+        partial void OnTotalRecordCountChanging(ref int value);
+        partial void OnTotalRecordCountChanged();
+        partial void OnFromPortNameChanging(ref string value);
+        partial void OnFromPortNameChanged();
+        partial void OnFromPortCountryCodeChanging(ref string value);
+        partial void OnFromPortCountryCodeChanged();
+        partial void OnFromPortAlertAddedChanging(ref bool? value);
+        partial void OnFromPortAlertAddedChanged();
+        partial void OnFromPortServiceMappedChanging(ref bool? value);
+        partial void OnFromPortServiceMappedChanged();
+        partial void OnToPortNameChanging(ref string value);
+        partial void OnToPortNameChanged();
+        partial void OnToPortCountryCodeChanging(ref string value);
+        partial void OnToPortCountryCodeChanged();
+        partial void OnToPortAlertAddedChanging(ref bool? value);
+        partial void OnToPortAlertAddedChanged();
+        partial void OnToPortServiceMappedChanging(ref bool? value);
+        partial void OnToPortServiceMappedChanged();
     }
 }

@@ -438,5 +438,24 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
         }
 
         #endregion
+        partial void OnVseIDChanging(ref string value);
+        partial void OnVseIDChanged();
+        partial void OnVesIDChanging(ref string value);
+        partial void OnVesIDChanged();
+        partial void OnVlkIDChanging(ref string value);
+        partial void OnVlkIDChanged();
+        partial void OnValueBitChanging(ref bool value);
+        partial void OnValueIntChanging(ref int? value);
+        partial void OnValueIntChanged();
+        partial void OnValueDateChanging(ref DateTime? value);
+        partial void OnValueDateChanged();
+        partial void OnActivatedByUseridChanging(ref string value);
+        partial void OnActivatedByUseridChanged();
+        partial void OnActivatedByUserNameChanging(ref string value);
+        partial void OnActivatedByUserNameChanged();
+        partial void OnActivatedOnChanging(ref DateTime? value);
+        partial void OnActivatedOnChanged();
+        partial void OnIsDeletedChanging(ref bool value);
+        partial void OnIsDeletedChanged();
     }
 }

@@ -385,5 +385,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
         }
 
         #endregion
+        partial void OnVesselIdChanging(ref string value);
+        partial void OnVesselIdChanged();
+        partial void OnVesselNameChanging(ref string value);
+        partial void OnVesselNameChanged();
+        partial void OnBoilerPerDayConsumptionChanging(ref decimal? value);
+        partial void OnBoilerPerDayConsumptionChanged();
+        partial void OnInertGasPerDayConsumptionChanging(ref decimal? value);
+        partial void OnInertGasPerDayConsumptionChanged();
+        partial void OnGeneratorPerDayConsumptionChanging(ref decimal? value);
+        partial void OnGeneratorPerDayConsumptionChanged();
     }
 }

@@ -816,5 +816,43 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
             base.Cleanup();
         }
 
+		partial void OnVesIdChanging(ref System.String value);
+		partial void OnVesIdChanged();
+		partial void OnDvbIdChanging(ref System.String value);
+		partial void OnDvbIdChanged();
+		partial void OnFromDateChanging(ref System.Nullable<System.DateTime> value);
+		partial void OnFromDateChanged();
+		partial void OnToDateChanging(ref System.Nullable<System.DateTime> value);
+		partial void OnToDateChanged();
+		partial void OnFromPortIdChanging(ref System.String value);
+		partial void OnFromPortIdChanged();
+		partial void OnToPortIdChanging(ref System.String value);
+		partial void OnToPortIdChanged();
+		partial void OnSubmittedOnChanging(ref System.Nullable<System.DateTime> value);
+		partial void OnSubmittedOnChanged();
+		partial void OnUsrIdSubmittedByChanging(ref System.String value);
+		partial void OnUsrIdSubmittedByChanged();
+		partial void OnRoleIdSubmittedByChanging(ref System.String value);
+		partial void OnRoleIdSubmittedByChanged();
+		partial void OnTotalRecordCountChanging(ref System.Int32 value);
+		partial void OnTotalRecordCountChanged();
+		partial void OnFromPortNameChanging(ref System.String value);
+		partial void OnFromPortNameChanged();
+		partial void OnFromPortCountryCodeChanging(ref System.String value);
+		partial void OnFromPortCountryCodeChanged();
+		partial void OnFromPortAlertAddedChanging(ref System.Nullable<System.Boolean> value);
+		partial void OnFromPortAlertAddedChanged();
+		partial void OnFromPortServiceMappedChanging(ref System.Nullable<System.Boolean> value);
+		partial void OnFromPortServiceMappedChanged();
+		partial void OnToPortNameChanging(ref System.String value);
+		partial void OnToPortNameChanged();
+		partial void OnToPortCountryCodeChanging(ref System.String value);
+		partial void OnToPortCountryCodeChanged();
+		partial void OnToPortAlertAddedChanging(ref System.Nullable<System.Boolean> value);
+		partial void OnToPortAlertAddedChanged();
+		partial void OnToPortServiceMappedChanging(ref System.Nullable<System.Boolean> value);
+		partial void OnToPortServiceMappedChanged();
+		partial void OnisCertificateUploadedChanging(ref System.Nullable<System.Boolean> value);
+		partial void OnisCertificateUploadedChanged();
 	}
 }

@@ -506,5 +506,45 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
             this.OnCreated();
             this.OnInitialised();
         }
+        partial void OnVerificationRemarksChanging(ref string value);
+        partial void OnVerificationRemarksChanged();
+        partial void OnVerifiedOnChanging(ref DateTime? value);
+        partial void OnVerifiedOnChanged();
+        partial void OnCrwForeNameChanging(ref string value);
+        partial void OnCrwForeNameChanged();
+        partial void OnCrwLastNameChanging(ref string value);
+        partial void OnCrwLastNameChanged();
+        partial void OnRnkDescriptionChanging(ref string value);
+        partial void OnRnkDescriptionChanged();
+        partial void OnRnkShortCodeChanging(ref string value);
+        partial void OnRnkShortCodeChanged();
+        partial void OnUsrNameApprovedByChanging(ref string value);
+        partial void OnUsrNameApprovedByChanged();
+        partial void OnRoleNameApprovedByChanging(ref string value);
+        partial void OnRoleNameApprovedByChanged();
+        partial void OnApprovedOnChanging(ref DateTime? value);
+        partial void OnApprovedOnChanged();
+        partial void OnApprovalRemarksChanging(ref string value);
+        partial void OnApprovalRemarksChanged();
+        partial void OnReopenCountChanging(ref Int32 value);
+        partial void OnReopenCountChanged();
+        partial void OnVesselAdditionalInfoReceivedChanging(ref Boolean? value);
+        partial void OnVesselAdditionalInfoReceivedChanged();
+        partial void OnVesselAdditionalRemarksChanging(ref string value);
+        partial void OnVesselAdditionalRemarksChanged();
+        partial void OnEventVerificationStatusChanging(ref string value);
+        partial void OnEventVerificationStatusChanged();
+        partial void OnReportUtcDateTimeChanging(ref System.DateTime? value);
+        partial void OnReportUtcDateTimeChanged();
+        partial void OnReopenCrwForeNameChanging(ref string value);
+        partial void OnReopenCrwForeNameChanged();
+        partial void OnReopenCrwLastNameChanging(ref string value);
+        partial void OnReopenCrwLastNameChanged();
+        partial void OnReopenRnkDescriptionChanging(ref string value);
+        partial void OnReopenRnkDescriptionChanged();
+        partial void OnReopenRnkShortCodeChanging(ref string value);
+        partial void OnReopenRnkShortCodeChanged();
+        partial void OnVesselAdditionalInfoReceivedDateChanging(ref DateTime? value);
+        partial void OnVesselAdditionalInfoReceivedDateChanged();
     }
 }

@@ -268,5 +268,21 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
             base.Cleanup();
         }
 
+        partial void OnPolIdChanging(ref string value);
+        partial void OnPolIdChanged();
+        partial void OnLogDateChanging(ref System.DateTime? value);
+        partial void OnLogDateChanged();
+        partial void OnRemarksChanging(ref string value);
+        partial void OnRemarksChanged();
+        partial void OnUserNameChanging(ref string value);
+        partial void OnUserNameChanged();
+        partial void OnRoleNameChanging(ref string value);
+        partial void OnRoleNameChanged();
+        partial void OnCrwNameChanging(ref string value);
+        partial void OnCrwNameChanged();
+        partial void OnRankShortCodeChanging(ref string value);
+        partial void OnRankShortCodeChanged();
+        partial void OnRankDescriptionChanging(ref string value);
+        partial void OnRankDescriptionChanged();
     }
 }

@@ -363,5 +363,33 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
             this.OnCreated();
             this.OnInitialised();
         }
+        partial void OnPlkIdTrackerStepChanging(ref string value);
+        partial void OnPlkIdTrackerStepChanged();
+        partial void OnTrackerStepNameChanging(ref string value);
+        partial void OnTrackerStepNameChanged();
+        partial void OnSortIndexChanging(ref int? value);
+        partial void OnSortIndexChanged();
+        partial void OnAuditLogEventTypeIdChanging(ref string value);
+        partial void OnAuditLogEventTypeIdChanged();
+        partial void OnPolIdChanging(ref string value);
+        partial void OnPolIdChanged();
+        partial void OnRemarksChanging(ref string value);
+        partial void OnRemarksChanged();
+        partial void OnLogDateTimeChanging(ref System.DateTime? value);
+        partial void OnLogDateTimeChanged();
+        partial void OnCreatedByUserIdChanging(ref string value);
+        partial void OnCreatedByUserIdChanged();
+        partial void OnCreatedByUserChanging(ref string value);
+        partial void OnCreatedByUserChanged();
+        partial void OnCreatedByUserRoleIdChanging(ref string value);
+        partial void OnCreatedByUserRoleIdChanged();
+        partial void OnCreatedByUserRoleNameChanging(ref string value);
+        partial void OnCreatedByUserRoleNameChanged();
+        partial void OnIsCurrentStepCompletedChanging(ref Boolean value);
+        partial void OnIsCurrentStepCompletedChanged();
+        partial void OnOfficeApprovalNotRequiredChanging(ref bool value);
+        partial void OnOfficeApprovalNotRequiredChanged();
+        partial void OnTrackerStepColorChanging(ref string value);
+        partial void OnTrackerStepColorChanged();
     }
 }

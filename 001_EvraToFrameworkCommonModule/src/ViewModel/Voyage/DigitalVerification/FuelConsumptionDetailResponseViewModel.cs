@@ -142,5 +142,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
             this.OnCreated();
             this.OnInitialised();
         }
+        partial void OnPlkIdRobTypeChanging(ref string value);
+        partial void OnPlkIdRobTypeChanged();
+        partial void OnFuelTypeChanging(ref string value);
+        partial void OnFuelTypeChanged();
+        partial void OnPpeValueChanging(ref Decimal? value);
+        partial void OnPpeValueChanged();
+        partial void OnPerDayAverageChanging(ref Decimal? value);
+        partial void OnPerDayAverageChanged();
     }
 }

@@ -908,5 +908,51 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
             base.Cleanup();
         }
         #endregion
+        partial void OnPosIdChanging(ref string value);
+        partial void OnPosIdChanged();
+        partial void OnVesIdChanging(ref string value);
+        partial void OnVesIdChanged();
+        partial void OnSpaIdChanging(ref string value);
+        partial void OnSpaIdChanged();
+        partial void OnPlaIdChanging(ref string value);
+        partial void OnPlaIdChanged();
+        partial void OnPositionChanging(ref string value);
+        partial void OnPositionChanged();
+        partial void OnFromDateChanging(ref DateTime? value);
+        partial void OnFromDateChanged();
+        partial void OnTimeSailedChanging(ref string value);
+        partial void OnTimeSailedChanged();
+        partial void OnTotalDistanceChanging(ref decimal? value);
+        partial void OnTotalDistanceChanged();
+        partial void OnSpeedChanging(ref decimal? value);
+        partial void OnSpeedChanged();
+        partial void OnPsfIdChanging(ref string value);
+        partial void OnPsfIdChanged();
+        partial void OnPpfIdChanging(ref string value);
+        partial void OnPpfIdChanged();
+        partial void OnToDateChanging(ref DateTime? value);
+        partial void OnToDateChanged();
+        partial void OnEventNameChanging(ref string value);
+        partial void OnEventNameChanged();
+        partial void OnIsSeaPassageChanging(ref bool value);
+        partial void OnIsSeaPassageChanged();
+        partial void OnActivityNameChanging(ref string value);
+        partial void OnActivityNameChanged();
+        partial void OnActivityStartDateChanging(ref DateTime? value);
+        partial void OnActivityStartDateChanged();
+        partial void OnActivityEndDateChanging(ref DateTime? value);
+        partial void OnActivityEndDateChanged();
+        partial void OnVoyIdChanging(ref string value);
+        partial void OnVoyIdChanged();
+        partial void OnVoyNumberChanging(ref string value);
+        partial void OnVoyNumberChanged();
+        partial void OnPlkIdEventVerificationStatusChanging(ref string value);
+        partial void OnPlkIdEventVerificationStatusChanged();
+        partial void OnChtIdChanging(ref string value);
+        partial void OnChtIdChanged();
+        partial void OnActivityTypeIdChanging(ref string value);
+        partial void OnActivityTypeIdChanged();
+        partial void OnEventViewNameChanging(ref string value);
+        partial void OnEventViewNameChanged();
     }
 }

@@ -595,5 +595,51 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
             // directly.
             IsVesselRemark = this.PoeId != null && this.PoeId == EnumsHelper.GetKeyValue(POSAuditLogEventType.VesselCommentsUpdated);
         }
+        partial void OnPolIdChanging(ref String value);
+        partial void OnPolIdChanged();
+        partial void OnVesIdChanging(ref String value);
+        partial void OnVesIdChanged();
+        partial void OnPoeIdChanging(ref String value);
+        partial void OnPoeIdChanged();
+        partial void OnRecIdChanging(ref String value);
+        partial void OnRecIdChanged();
+        partial void OnPlkIdChanging(ref String value);
+        partial void OnPlkIdChanged();
+        partial void OnEventTypeChanging(ref String value);
+        partial void OnEventTypeChanged();
+        partial void OnDescriptionChanging(ref String value);
+        partial void OnDescriptionChanged();
+        partial void OnOldIdChanging(ref String value);
+        partial void OnOldIdChanged();
+        partial void OnOldValueChanging(ref String value);
+        partial void OnOldValueChanged();
+        partial void OnNewIdChanging(ref String value);
+        partial void OnNewIdChanged();
+        partial void OnNewValueChanging(ref String value);
+        partial void OnNewValueChanged();
+        partial void OnUserIdChanging(ref String value);
+        partial void OnUserIdChanged();
+        partial void OnUserNameChanging(ref String value);
+        partial void OnUserNameChanged();
+        partial void OnRoleIdChanging(ref String value);
+        partial void OnRoleIdChanged();
+        partial void OnRoleNameChanging(ref String value);
+        partial void OnRoleNameChanged();
+        partial void OnLogDateLocalChanging(ref DateTime? value);
+        partial void OnLogDateLocalChanged();
+        partial void OnLogDateUTCChanging(ref DateTime? value);
+        partial void OnLogDateUTCChanged();
+        partial void OnCrwIdChanging(ref String value);
+        partial void OnCrwIdChanged();
+        partial void OnCrwIdTpChanging(ref String value);
+        partial void OnCrwIdTpChanged();
+        partial void OnCrwNameChanging(ref String value);
+        partial void OnCrwNameChanged();
+        partial void OnRnkIdChanging(ref String value);
+        partial void OnRnkIdChanged();
+        partial void OnRankShortCodeChanging(ref String value);
+        partial void OnRankShortCodeChanged();
+        partial void OnRankDescriptionChanging(ref String value);
+        partial void OnRankDescriptionChanged();
     }
 }

@@ -646,5 +646,33 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
             base.Cleanup();
         }
         #endregion
+        partial void OnSpnIdChanging(ref System.String value);
+        partial void OnSpnIdChanged();
+        partial void OnPosIdChanging(ref System.String value);
+        partial void OnPosIdChanged();
+        partial void OnSpaIdChanging(ref System.String value);
+        partial void OnSpaIdChanged();
+        partial void OnPlkIdTypeChanging(ref System.String value);
+        partial void OnPlkIdTypeChanged();
+        partial void OnFromDateChanging(ref System.DateTime? value);
+        partial void OnFromDateChanged();
+        partial void OnToDateChanging(ref System.DateTime? value);
+        partial void OnToDateChanged();
+        partial void OnTimeDifferenceChanging(ref System.Decimal? value);
+        partial void OnTimeDifferenceChanged();
+        partial void OnAvgSpeedChanging(ref System.Decimal? value);
+        partial void OnAvgSpeedChanged();
+        partial void OnCommentChanging(ref System.String value);
+        partial void OnCommentChanged();
+        partial void OnTypeNameChanging(ref System.String value);
+        partial void OnTypeNameChanged();
+        partial void OnPlkIdSignificantCurrentChanging(ref System.String value);
+        partial void OnPlkIdSignificantCurrentChanged();
+        partial void OnSignificantCurrentChanging(ref System.String value);
+        partial void OnSignificantCurrentChanged();
+        partial void OnEffectChanging(ref System.Decimal? value);
+        partial void OnEffectChanged();
+        partial void OnIsDeletedChanging(ref System.Boolean value);
+        partial void OnIsDeletedChanged();
     }
 }

@@ -146,5 +146,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
         #endregion
 
         #endregion		
+        partial void OnvesIdChanging(ref System.String value);
+        partial void OnvesIdChanged();
+        partial void OnfromActivityStatusNameChanging(ref System.String value);
+        partial void OnfromActivityStatusNameChanged();
+        partial void OntoActivityStatusNameChanging(ref System.String value);
+        partial void OntoActivityStatusNameChanged();
+        partial void OnfutureProposedPortCallCountChanging(ref System.Int32? value);
+        partial void OnfutureProposedPortCallCountChanged();
     }
 }

@@ -168,5 +168,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
         #endregion
 
         #endregion		
+        partial void OnPlkIdFuelTypeChanging(ref System.String value);
+        partial void OnPlkIdFuelTypeChanged();
+        partial void OnFuelTypeNameChanging(ref System.String value);
+        partial void OnFuelTypeNameChanged();
+        partial void OnConsumptionValueChanging(ref System.Decimal? value);
+        partial void OnConsumptionValueChanged();
+        partial void OnPsfIdChanging(ref System.String value);
+        partial void OnPsfIdChanged();
+        partial void OnSpaIdChanging(ref System.String value);
+        partial void OnSpaIdChanged();
     }
 }

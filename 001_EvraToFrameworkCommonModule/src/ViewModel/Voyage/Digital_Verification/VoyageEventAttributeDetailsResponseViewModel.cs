@@ -229,5 +229,21 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.Digital_Verification
 			this.OnCreated();
 			this.OnInitialised();
 		}
+		partial void OnPosIdChanging(ref string value);
+		partial void OnPosIdChanged();
+		partial void OnVesIdChanging(ref string value);
+		partial void OnVesIdChanged();
+		partial void OnSpaIdChanging(ref string value);
+		partial void OnSpaIdChanged();
+		partial void OnPsfIdChanging(ref string value);
+		partial void OnPsfIdChanged();
+		partial void OnPlkIdRobTypeChanging(ref string value);
+		partial void OnPlkIdRobTypeChanged();
+		partial void OnPlkIdAttributeChanging(ref string value);
+		partial void OnPlkIdAttributeChanged();
+		partial void OnPpeIdChanging(ref string value);
+		partial void OnPpeIdChanged();
+		partial void OnPpeValueChanging(ref decimal? value);
+		partial void OnPpeValueChanged();
 	}
 }

@@ -313,5 +313,27 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.ImportCII
 
         #endregion
 
+        partial void OnFcaIdChanging(ref string value);
+        partial void OnFcaIdChanged();
+        partial void OnFcdIdChanging(ref string value);
+        partial void OnFcdIdChanged();
+        partial void OnPlkIdFuelCorrectionTypeAttributeChanging(ref string value);
+        partial void OnPlkIdFuelCorrectionTypeAttributeChanged();
+        partial void OnTextValueChanging(ref string value);
+        partial void OnTextValueChanged();
+        partial void OnNumericValueChanging(ref decimal? value);
+        partial void OnNumericValueChanged();
+        partial void OnBooleanValueChanging(ref bool? value);
+        partial void OnBooleanValueChanged();
+        partial void OnDateValueChanging(ref DateTime? value);
+        partial void OnDateValueChanged();
+        partial void OnIsDeletedChanging(ref bool value);
+        partial void OnIsDeletedChanged();
+        partial void OnPlkIdFuelTypeChanging(ref string value);
+        partial void OnPlkIdFuelTypeChanged();
+        partial void OnTankCapacityChanging(ref decimal? value);
+        partial void OnTankCapacityChanged();
+        partial void OnFuelTypeChanging(ref string value);
+        partial void OnFuelTypeChanged();
     }
 }

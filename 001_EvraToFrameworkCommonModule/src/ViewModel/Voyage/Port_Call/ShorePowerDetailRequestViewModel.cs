@@ -382,5 +382,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.Port_Call
 
             base.Cleanup();
         }
+        partial void OnPsfIdChanging(ref string value);
+        partial void OnPsfIdChanged();
+        partial void OnPpfIdChanging(ref string value);
+        partial void OnPpfIdChanged();
+        partial void OnPosIdChanging(ref string value);
+        partial void OnPosIdChanged();
+        partial void OnVesselIdChanging(ref string value);
+        partial void OnVesselIdChanged();
+        partial void OnStartDateChanging(ref DateTime? value);
+        partial void OnStartDateChanged();
+        partial void OnEndDateChanging(ref DateTime? value);
+        partial void OnEndDateChanged();
+        partial void OnStartMeterReadingChanging(ref decimal? value);
+        partial void OnStartMeterReadingChanged();
+        partial void OnEndMeterReadingChanging(ref decimal? value);
+        partial void OnEndMeterReadingChanged();
+        partial void OnEnergyUsedChanging(ref decimal? value);
+        partial void OnEnergyUsedChanged();
+        partial void OnPsfIsIncompleteEventChanging(ref bool? value);
+        partial void OnPsfIsIncompleteEventChanged();
     }
 }
