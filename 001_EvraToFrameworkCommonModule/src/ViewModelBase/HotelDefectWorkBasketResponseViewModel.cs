@@ -12,7 +12,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// over null is not a change. It raises the change notice on every assignment, even an
     /// unchanged one.
     /// </summary>
-    public class HotelDefectWorkBasketResponseViewModel : ViewModel.BaseEntityWrapper<HotelDefectWorkBasketResponse>
+    public class HotelDefectWorkBasketResponseViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<HotelDefectWorkBasketResponse>
     {
         /// <summary>
         /// A public field rather than an event. Nothing in this class invokes it, and assigning it

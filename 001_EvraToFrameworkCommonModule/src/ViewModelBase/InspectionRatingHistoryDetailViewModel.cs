@@ -10,7 +10,7 @@ using EvraTo.DataServices.Shared.Enumerations;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
-    public partial class InspectionRatingHistoryDetailViewModel : ViewModel.BaseEntityWrapper<InspectionRatingHistoryDetail>
+    public partial class InspectionRatingHistoryDetailViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<InspectionRatingHistoryDetail>
     {
         private string _location;
 

@@ -15,7 +15,7 @@ using EvraTo.Framework.Common.Module.Model;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
-    public partial class InspectionRatingPresentDetailViewModel : ViewModel.BaseEntityWrapper<InspectionRatingPresentDetail>
+    public partial class InspectionRatingPresentDetailViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<InspectionRatingPresentDetail>
     {
         #region Private Fields
 

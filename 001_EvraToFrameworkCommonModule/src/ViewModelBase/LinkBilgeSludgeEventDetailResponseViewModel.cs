@@ -8,7 +8,7 @@ using EvraTo.Framework.Common.Model;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
-    public partial class LinkBilgeSludgeEventDetailResponseViewModel : ViewModel.BaseEntityWrapper<LinkBilgeSludgeEventDetailResponse>
+    public partial class LinkBilgeSludgeEventDetailResponseViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<LinkBilgeSludgeEventDetailResponse>
     {
         /// <summary>
         /// Selection listeners are invoked with this wrapper as the argument. It is a public field,
@@ -580,9 +580,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 // it.
                 var navigationParam = new EnvironmentalManagementParameter()
                 {
-                    MenuItem = new DataServices.Shared.Contracts.Common.UserMenuItem()
+                    MenuItem = new EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem()
                     {
-                        UserMenuItemType = DataServices.Shared.Enumerations.Common.UserMenuItemType.EnvironmentalManagement,
+                        UserMenuItemType = EvraTo.DataServices.Shared.Enumerations.Common.UserMenuItemType.EnvironmentalManagement,
                         Identifier = VesselId
                     },
                     VesselId = VesselId,

@@ -11,7 +11,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps a work order history entity for binding; every property reads through to Entity and
     /// yields null or false while no entity is attached.
     /// </summary>
-    public class WorkOrderHistoryDetailViewModel : ViewModel.BaseEntityWrapper<WorkOrderHistoryDetail>
+    public class WorkOrderHistoryDetailViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<WorkOrderHistoryDetail>
     {
         #region Public Methods and Operators
 

@@ -15,7 +15,7 @@ using EvraTo.DataServices.Shared.Enumerations.Common;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
-    public partial class WorkOrderRequiredSpareDetailViewModel : ViewModel.BaseEntityWrapper<WorkOrderRequiredSpareDetail>
+    public partial class WorkOrderRequiredSpareDetailViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<WorkOrderRequiredSpareDetail>
     {
         #region Fields
 

@@ -169,10 +169,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonAddSurveyAndServices
             {
                 var yardLookupParameters = new CompanyLookupParameters
                 {
-                    CompanyTypes = new List<DataServices.Shared.Enumerations.Common.CompanyTypeEnum>
+                    CompanyTypes = new List<EvraTo.DataServices.Shared.Enumerations.Common.CompanyTypeEnum>
                     {
-                        DataServices.Shared.Enumerations.Common.CompanyTypeEnum.SHIP_YARD,
-                        DataServices.Shared.Enumerations.Common.CompanyTypeEnum.BOTH
+                        EvraTo.DataServices.Shared.Enumerations.Common.CompanyTypeEnum.SHIP_YARD,
+                        EvraTo.DataServices.Shared.Enumerations.Common.CompanyTypeEnum.BOTH
                     }
                 };
 

@@ -71,7 +71,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonAttachSupplier
 
         #region Constructor
 
-        public CommonAttachSupplierNavigationViewModel() : base("Attach Supplier", "Attach Supplier", new Model.Icons.ResourceIcon("SupplierAttachGeometry"))
+        public CommonAttachSupplierNavigationViewModel() : base("Attach Supplier", "Attach Supplier", new EvraTo.Framework.Common.Model.Icons.ResourceIcon("SupplierAttachGeometry"))
         {
             // Replies on this channel carry the chosen office ids; the token is this screen's ID,
             // the same ParentId passed when opening the office mapping screen.

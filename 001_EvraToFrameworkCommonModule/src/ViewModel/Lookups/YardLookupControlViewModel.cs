@@ -20,8 +20,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         #endregion
 
         #region Properties
-        private Model.Purchasing.CompanyInfoDetail _companyDetail;
-        public Model.Purchasing.CompanyInfoDetail CompanyDetail
+        private EvraTo.Framework.Common.Model.Purchasing.CompanyInfoDetail _companyDetail;
+        public EvraTo.Framework.Common.Model.Purchasing.CompanyInfoDetail CompanyDetail
         {
             get
             {
@@ -103,7 +103,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         /// Without search text, a query runs only when a fixed CompanyType is given; otherwise an
         /// empty result comes back and no service call is made.
         /// </summary>
-        protected override async System.Threading.Tasks.Task<ScrollResult<List<BaseScrollItem<ShipyardCompanyDetailResponse>>>> GetItems(DataServices.Shared.Contracts.PagedRequest request, string searchText, System.Threading.CancellationToken cancellationToken)
+        protected override async System.Threading.Tasks.Task<ScrollResult<List<BaseScrollItem<ShipyardCompanyDetailResponse>>>> GetItems(EvraTo.DataServices.Shared.Contracts.PagedRequest request, string searchText, System.Threading.CancellationToken cancellationToken)
         {
             // This dereferences _companySearchParameters, so the control expects parameters
             // whenever it searches.
@@ -167,7 +167,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
                 // newer one.
                 ReleaseCurrentCancelationToken();
                 System.Threading.CancellationToken token = CreateCurrentCancelationToken();
-                var request = new Model.Purchasing.CompanyInfoDetail
+                var request = new EvraTo.Framework.Common.Model.Purchasing.CompanyInfoDetail
                 {
                     CmpId = company.CompanyId
                 };

@@ -221,7 +221,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PostFixtureSidelist
         /// <summary>
         /// This side list has no paged items; vessels come from the tree and the lookup instead.
         /// </summary>
-        protected async override System.Threading.Tasks.Task<Framework.Common.ViewModel.ScrollResult<List<BaseScrollItem<VesselFilterItem>>>> GetItems(DataServices.Shared.Contracts.PagedRequest request, object parameter, System.Threading.CancellationToken token)
+        protected async override System.Threading.Tasks.Task<Framework.Common.ViewModel.ScrollResult<List<BaseScrollItem<VesselFilterItem>>>> GetItems(EvraTo.DataServices.Shared.Contracts.PagedRequest request, object parameter, System.Threading.CancellationToken token)
         {
             return ScrollResult<List<BaseScrollItem<VesselFilterItem>>>.EmptyResult();
         }
@@ -241,7 +241,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PostFixtureSidelist
         /// Any change in the tree clears the lookup, so only one of the two inputs ever holds a
         /// selection.
         /// </summary>
-        private void Vessels_ValueChanged(Object sender, Framework.Common.Events.EventArgs<Model.IFilterItem> e)
+        private void Vessels_ValueChanged(Object sender, Framework.Common.Events.EventArgs<EvraTo.Framework.Common.Model.IFilterItem> e)
         {
             if (VesselLookup != null)
             {

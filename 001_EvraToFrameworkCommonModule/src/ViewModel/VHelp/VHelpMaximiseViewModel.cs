@@ -62,7 +62,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VHelp
         /// Initializes a new instance of the <see cref="VHelpMaximiseViewModel"/> class.
         /// </summary>
         public VHelpMaximiseViewModel()
-            : base("VHelp", "VHelp", new Model.Icons.ResourceIcon("HelpGeometry"))
+            : base("VHelp", "VHelp", new EvraTo.Framework.Common.Model.Icons.ResourceIcon("HelpGeometry"))
         {
             if (this.IsInDesignMode)
             {

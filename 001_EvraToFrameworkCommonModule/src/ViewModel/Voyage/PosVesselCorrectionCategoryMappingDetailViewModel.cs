@@ -222,9 +222,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
 				}
 			}
 		}
-		public List<Model.Marine.VoyageReporting.PosVesselCorrectionCategoryMappingDetail> ChildCategories  
+		public List<EvraTo.Framework.Common.Model.Marine.VoyageReporting.PosVesselCorrectionCategoryMappingDetail> ChildCategories  
 		{ 
-			get { return Entity == null ? default(List<Model.Marine.VoyageReporting.PosVesselCorrectionCategoryMappingDetail>) : Entity.ChildCategories; }
+			get { return Entity == null ? default(List<EvraTo.Framework.Common.Model.Marine.VoyageReporting.PosVesselCorrectionCategoryMappingDetail>) : Entity.ChildCategories; }
 			set 
 			{
 				if (Entity != null)
@@ -472,7 +472,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
 		partial void OnGeometryChanged();
 		partial void OnParentIdChanging(ref string value);
 		partial void OnParentIdChanged();
-		partial void OnChildCategoriesChanging(ref List<Model.Marine.VoyageReporting.PosVesselCorrectionCategoryMappingDetail> value);
+		partial void OnChildCategoriesChanging(ref List<EvraTo.Framework.Common.Model.Marine.VoyageReporting.PosVesselCorrectionCategoryMappingDetail> value);
 		partial void OnChildCategoriesChanged();
 	}
 }

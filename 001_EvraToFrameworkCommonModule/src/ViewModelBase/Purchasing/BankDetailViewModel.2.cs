@@ -11,7 +11,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
     /// whether the current IBAN matches the one accepted as validated. It also calls an optional
     /// callback whenever the stored IBAN changes.
     /// </summary>
-    public partial class BankDetailViewModel : ViewModel.BaseEntityWrapper<BankDetail>
+    public partial class BankDetailViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<BankDetail>
     {
 
         public string AccountNumber

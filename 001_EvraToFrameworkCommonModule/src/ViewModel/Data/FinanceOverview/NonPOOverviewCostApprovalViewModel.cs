@@ -24,7 +24,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data.FinanceOverview
         #region properties
 
         private decimal _totalAmountUSD;
-        private DataServices.ShipSure.DAL.EntityClasses.VesselManagementDetailEntity _authLimits;
+        private EvraTo.DataServices.ShipSure.DAL.EntityClasses.VesselManagementDetailEntity _authLimits;
         private bool _isInitiallyApproved;
         private bool _isForEntity;
         private CrewAllotmentBankDetailsViewModel _beneficaiaryDetails;
@@ -276,8 +276,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data.FinanceOverview
                 // never when the view model is used for an entity.
                 if (!_isForEntity && Entity != null)
                 {
-                    return Entity.JournalType == EnumsHelper.GetKeyValue(DataServices.Shared.Enumerations.Accounts.JournalType.NonPOCostAccrualJournal)
-                        || Entity.JournalType == EnumsHelper.GetKeyValue(DataServices.Shared.Enumerations.Accounts.JournalType.BunkerFuelCostAccrualJournal);
+                    return Entity.JournalType == EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Accounts.JournalType.NonPOCostAccrualJournal)
+                        || Entity.JournalType == EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Accounts.JournalType.BunkerFuelCostAccrualJournal);
                 }
                 else
                 {
@@ -345,7 +345,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data.FinanceOverview
         /// <summary>
         /// method set the dafult values for the invoice
         /// </summary>
-        private async void InitializeInvoice(List<DataServices.ShipSure.DAL.EntityClasses.VesselManagementDetailEntity> vesManagementDetailsList)
+        private async void InitializeInvoice(List<EvraTo.DataServices.ShipSure.DAL.EntityClasses.VesselManagementDetailEntity> vesManagementDetailsList)
         {
             var roles = Randomiser.GetAuthRoles();
 

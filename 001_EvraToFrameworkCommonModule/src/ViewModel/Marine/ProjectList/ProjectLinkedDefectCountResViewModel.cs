@@ -39,7 +39,7 @@ using CPMSContracts = EvraTo.DataServices.Shared.Contracts.CPMS;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Marine.ProjectList
 {
-	public partial class ProjectLinkedDefectCountResViewModel: BaseEntityWrapper<Model.ProjectLinkedDefectCountRes>
+	public partial class ProjectLinkedDefectCountResViewModel: BaseEntityWrapper<EvraTo.Framework.Common.Model.ProjectLinkedDefectCountRes>
 	{
 		#region Data Members
 

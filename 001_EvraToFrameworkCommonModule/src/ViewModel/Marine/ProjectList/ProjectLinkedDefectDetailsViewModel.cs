@@ -43,7 +43,7 @@ using CPMSContracts = EvraTo.DataServices.Shared.Contracts.CPMS;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Marine.ProjectList
 {
-	public partial class ProjectLinkedDefectDetailsViewModel: BaseEntityWrapper<Model.ProjectLinkedDefectDetails>
+	public partial class ProjectLinkedDefectDetailsViewModel: BaseEntityWrapper<EvraTo.Framework.Common.Model.ProjectLinkedDefectDetails>
 	{
 		#region Data Members
 

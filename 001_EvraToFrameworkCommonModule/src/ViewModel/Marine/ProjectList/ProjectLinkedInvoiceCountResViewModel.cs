@@ -25,7 +25,7 @@ using EvraTo.Framework.Common.Module.Views.CPMS.Masters;
 using EvraTo.Framework.Common.Module.Views.CatalogueManager;
 namespace EvraTo.Framework.Common.Module.ViewModel.Marine.ProjectList
 {
-    public partial class ProjectLinkedInvoiceCountResViewModel : BaseEntityWrapper<Model.ProjectLinkedInvoiceCountRes>
+    public partial class ProjectLinkedInvoiceCountResViewModel : BaseEntityWrapper<EvraTo.Framework.Common.Model.ProjectLinkedInvoiceCountRes>
     {
         #region Data Members
 
