@@ -1,7 +1,7 @@
 using System.Linq.Expressions;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.DataServices.Shared.Enumerations;

@@ -5,7 +5,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using System.Collections.Generic;
     using EvraTo.DataServices.Shared.Contracts;
     using EvraTo.DataServices.Shared.Enumerations;
-    using Common.Module.ViewModelBase.EnvironmentalManagement.Enumerations;
+    using static Common.Module.ViewModelBase.EnvironmentalManagement.Enumerations;
 
     public partial class AdvancedNotificationWasteDetailsViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Contracts.Custom.EnvironmentalManagement.AdvancedNotificationWasteDetails>
     {

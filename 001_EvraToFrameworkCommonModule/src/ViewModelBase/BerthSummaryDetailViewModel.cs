@@ -1,7 +1,7 @@
 using System;
 using EvraTo.Contracts.Custom.Crew;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

@@ -17,7 +17,7 @@ using Telerik.Windows.Controls;
 using EvraTo.Framework.Common.Contracts;
 using EvraTo.DataServices.Shared.Enumerations;
 using System.Windows.Documents;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Services;
 using Microsoft.Practices.Prism.Commands;
 using GalaSoft.MvvmLight.Command;

@@ -4,7 +4,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
     using EvraTo.Contracts.Custom.PlannedMaintenance;
     using EvraTo.Framework.Common.Module.ViewModel.Data;
-    using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+    using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
     using EvraTo.Framework.Common.ViewModel;
 
     public partial class CBMTaskParameterValueViewModel : BaseEntityWrapper<CBMTaskParameterValue>

@@ -3,7 +3,7 @@ using EvraTo.Contracts.Custom.CMPDashboard;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Crew;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using CrewPlanningSearchType = EvraTo.DataServices.Shared.Enumerations.Crew.PlanningSearchType;

@@ -4,7 +4,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using System.Threading;
     using System.Threading.Tasks;
     using EvraTo.DataServices.Shared.Contracts;
-    using Common.Module.ViewModelBase.EnvironmentalManagement.Enumerations;
+    using static Common.Module.ViewModelBase.EnvironmentalManagement.Enumerations;
 
     public partial class CargoDischargeDetailViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Contracts.Custom.EnvironmentalManagement.CargoDischargeDetail>
     {

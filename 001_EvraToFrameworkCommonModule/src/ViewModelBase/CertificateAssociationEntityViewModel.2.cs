@@ -6,7 +6,7 @@ using System.Linq.Expressions;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.DataServices.ShipSure.DAL.EntityClasses;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -5,7 +5,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
     using EvraTo.DataServices.Shared.Enumerations;
     using EvraTo.DataServices.ShipSure.DAL.EntityClasses;
-    using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+    using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
     using EvraTo.Framework.Common.ViewModel;
 
     /// <summary>

@@ -4,7 +4,7 @@ using EvraTo.DataServices.Shared;
 using System.Linq.Expressions;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

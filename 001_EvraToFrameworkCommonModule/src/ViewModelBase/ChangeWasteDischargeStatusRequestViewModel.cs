@@ -1,6 +1,6 @@
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
-    using Common.Module.ViewModelBase.EnvironmentalManagement.Enumerations;
+    using static Common.Module.ViewModelBase.EnvironmentalManagement.Enumerations;
 
     public partial class ChangeWasteDischargeStatusRequestViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Contracts.Custom.EnvironmentalManagement.ChangeWasteDischargeStatusRequest>
     {       

@@ -18,7 +18,7 @@ using Telerik.Windows.Data;
 using EvraTo.Framework.Resource.Module;
 using GalaSoft.MvvmLight.Command;
 using System.Windows;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -13,7 +13,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using EvraTo.DataServices.Shared.Utilities;
     using EvraTo.DataServices.VesselServiceCoreAPI.Contracts;
     using EvraTo.Framework.Common.Model;
-    using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+    using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
     using EvraTo.Contracts.Custom.PlannedMaintenance;
     using EvraTo.Framework.Common.Model.Marine.PMSComponent;
     using EvraTo.Framework.Common.Module.ViewModel.LubeOil;

@@ -1,6 +1,6 @@
 using System;
 using System.Linq.Expressions;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Services;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.ViewModel;

@@ -12,7 +12,7 @@ using EvraTo.Contracts.Custom.Crew;
 using EvraTo.DataServices.Shared.Contracts;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
-using EvraTo.Framework.Common.Module.ViewModel.Crew.Enumeration;
+using static EvraTo.Framework.Common.Module.ViewModel.Crew.Enumeration;
 using EvraTo.Framework.Common.Model.Crew;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

@@ -14,7 +14,7 @@ using EvraTo.Framework.Common.Helpers;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Crew;
 using EvraTo.Framework.Common.Module.View.Crew;
-using EvraTo.Framework.Common.Module.ViewModel.Crew.Enumeration;
+using static EvraTo.Framework.Common.Module.ViewModel.Crew.Enumeration;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource.Helpers;

@@ -1,7 +1,7 @@
 using System;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations;
 using System.Linq.Expressions;
 

@@ -17,7 +17,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using EvraTo.DataServices.Shared.Utility;
     using EvraTo.Framework.Common.Model.Crew;
     using EvraTo.Framework.Common.Model.GrossPayroll;
-    using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+    using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
     using EvraTo.Framework.Common.Services;
     using EvraTo.Framework.Common.ViewModel;
 

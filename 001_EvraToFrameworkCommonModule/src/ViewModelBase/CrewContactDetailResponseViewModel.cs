@@ -5,7 +5,7 @@ using System.Threading.Tasks;
 using System.Linq;
 using EvraTo.Framework.Common.Messaging;
 using EvraTo.Framework.Common.Model.Crew;
-using EvraTo.Framework.Common.Module.ViewModel.Crew.Enumeration;
+using static EvraTo.Framework.Common.Module.ViewModel.Crew.Enumeration;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;

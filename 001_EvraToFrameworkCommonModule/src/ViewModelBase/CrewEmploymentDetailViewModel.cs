@@ -3,7 +3,7 @@ using System;
 using EvraTo.Contracts.Custom.Crew;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource.Crew;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Resource.Helpers;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Module.Helper.Crew.EnumMetadataCache;

@@ -11,7 +11,7 @@ using EvraTo.Framework.Common.Module.ViewModel.Maintenance.CrewMaintenance;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Contracts.Custom.Maintenance.Crew;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;

@@ -1,7 +1,7 @@
 using EvraTo.Contracts.Custom.Crew;
 using EvraTo.DataServices.CrewingDataserviceAPI;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations; 
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations; 
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.Uimessages;

@@ -26,7 +26,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using ViewModel.Module.Document;
     using EvraTo.Contracts.DtoClasses;
     using EvraTo.Framework.Common.Contracts.Data;
-    using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+    using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
     using EvraTo.Framework.Common.Module.ViewModel.Module.Crew;
     using EvraTo.Framework.Common.Module.ViewModel.Module.OfficeCalendar;
     using Validation.CrewingDetail;

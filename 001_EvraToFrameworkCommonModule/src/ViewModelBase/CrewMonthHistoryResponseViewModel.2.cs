@@ -8,7 +8,7 @@ using System.Windows.Navigation;
 using EvraTo.Contracts.Custom.WorkAndRest;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelBase.WorkAndRest;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;

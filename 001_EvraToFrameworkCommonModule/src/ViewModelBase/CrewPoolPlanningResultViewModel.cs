@@ -11,7 +11,7 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource.Helpers;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Crew;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 #endregion namespace
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

@@ -23,7 +23,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using EvraTo.Framework.Common.Model.DocumentAPI;
     using EvraTo.Framework.Common.Module.Model;
     using EvraTo.Framework.Common.Module.ViewModel.Crew;
-    using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+    using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
     using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
     using EvraTo.Framework.Common.ModuleNavigation.Crew;
     using EvraTo.Framework.Common.PrismDialog;

@@ -3,7 +3,7 @@ using EvraTo.Framework.Common.ViewModel;
 using System;
 using System.Collections.Generic;
 using CustomContracts = EvraTo.Contracts.Custom;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase;
 

@@ -12,7 +12,7 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.Model;
 using DefectDashboardResponse = EvraTo.Framework.Common.Model.Marine.DefectManager.DefectDashboardResponse;
 using DefectSystemArea = EvraTo.Framework.Common.Model.Marine.DefectManager.DefectSystemArea;

@@ -4,7 +4,7 @@ using EvraTo.Contracts.Custom.VesselDashboard;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.Module.Generic;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

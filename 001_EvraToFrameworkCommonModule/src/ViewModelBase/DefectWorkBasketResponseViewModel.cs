@@ -13,7 +13,7 @@ using EvraTo.Framework.Common.Model.Marine;
 using EvraTo.Framework.Common.Model.Marine.DefectManager;
 using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.DefectManager;
 using EvraTo.Framework.Common.Module.ViewModel.Voyage;
 using EvraTo.Framework.Common.ModuleNavigation.Common;

@@ -12,6 +12,7 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Marine.DefectManager;
 using EvraTo.Framework.Common.Model.Purchasing;
 using EvraTo.Framework.Common.ViewModel;
+using VesselModuleAssociationTable = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.VesselModuleAssociationTable;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

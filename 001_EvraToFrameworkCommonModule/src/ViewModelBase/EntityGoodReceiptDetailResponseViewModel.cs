@@ -862,6 +862,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        partial void OnPreviouslyReceivedQuantityChanged();
         partial void OnPreviouslyReceivedQuantityChanged()
         {
             if (_isService)
@@ -873,6 +874,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        partial void OnPreviouslyReceivedUnitPriceChanging(ref decimal? value);
         partial void OnPreviouslyReceivedUnitPriceChanging(ref decimal? value)
         {
             if (value.HasValue)

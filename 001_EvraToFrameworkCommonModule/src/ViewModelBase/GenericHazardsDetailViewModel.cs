@@ -10,7 +10,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using Contracts.Custom.Risk_Assessment;
     using Common.Extensions;
     using Common.Interfaces;
-    using Common.Module.ViewModel.Data.Enumerations;
+    using static Common.Module.ViewModel.Data.Enumerations;
     using Common.Module.ViewModel.Vessel;
     using Common.Services;
     using Common.ViewModel;

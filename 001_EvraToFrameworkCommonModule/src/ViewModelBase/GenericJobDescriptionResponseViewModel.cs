@@ -5,7 +5,7 @@ using EvraTo.Contracts.Custom.PMSLibrary;
 using EvraTo.DataServices.ShipSure.DAL;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.Model;
 using EvraTo.Data.PMSLibrary.FactoryClasses;
 using Newtonsoft.Json;

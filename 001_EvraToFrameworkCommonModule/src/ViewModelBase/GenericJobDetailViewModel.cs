@@ -18,7 +18,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Documents;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using System.Windows;
 using EvraTo.Framework.Common.Services;
 

@@ -14,7 +14,7 @@ using EvraTo.DataServices.Shared.Enumerations.PlannedMaintenance;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.DataServices.Shared.ExtensionMethod;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance;
 using EvraTo.Framework.Common.Module.ViewModel.PMSLibrary;

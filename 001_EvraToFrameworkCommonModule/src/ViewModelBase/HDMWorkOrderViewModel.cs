@@ -17,7 +17,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using EvraTo.Framework.Common.Messaging.Messages.Vessel.HDM.Tasks;
     using EvraTo.Framework.Common.Model;
     using EvraTo.Framework.Common.Module.Messaging.Messages.Vessel;
-    using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+    using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
     using EvraTo.Framework.Common.Module.ViewModel.HotelDefectManager;
     using EvraTo.Framework.Common.Module.ViewModel.HotelDefectManager.Job;
     using EvraTo.Framework.Common.Module.ViewModel.Lookups;

@@ -13,7 +13,7 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.Custom.HazardousOccurrences;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using HazoccDashboardResponse = EvraTo.Framework.Common.Model.Marine.HazOcc.HazoccDashboardResponse;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
@@ -1086,6 +1086,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             ActionCommandMethod?.Invoke(details);
         }
+        partial void OnInitialised();
         /// <summary>
         /// Builds the clickable tiles from the entity's counts and lists. Every tile routes its
         /// click through ActionMethod, with the vessel parameters attached.

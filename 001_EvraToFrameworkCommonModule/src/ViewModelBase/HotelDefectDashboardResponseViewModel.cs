@@ -14,7 +14,7 @@ using EvraTo.DataServices.ShipSure.Response;
 using EvraTo.Framework.Common.Module.Model;
 using EvraTo.Framework.Common.Module.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelBase.HotelDefectManager;
 using EvraTo.Framework.Common.ViewModel;
 using HotelDefectDashboardResponse = EvraTo.Framework.Common.Model.Marine.HDM.HotelDefectDashboardResponse;

@@ -188,6 +188,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         #endregion [PROPERTIES, INDEXERS]
 
+        partial void OnInitialised();
         /// <summary>
         /// Runs once the wrapper is initialised, so the interval text reflects the loaded entity
         /// values. Later edits to the value or unit do not rebuild it here.

@@ -20,6 +20,7 @@ using EvraTo.Contracts.Custom.Maintainer;
 using EvraTo.Contracts.Custom.Inspections;
 
 using EvraTo.Framework.Common.DataServiceContracts.Custom.Inspections;
+using VesselModuleAssociationTable = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.VesselModuleAssociationTable;
 #endregion
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

@@ -7,7 +7,7 @@ using Unity;
 using EvraTo.DataServices.Shared.Contracts.Crew;
 using EvraTo.Framework.Common.Module.View.Forms.Schedule;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.Constants;

@@ -6,7 +6,7 @@ using EvraTo.DataServices.Shared;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.Model;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

@@ -14,7 +14,7 @@ using EvraTo.DataServices.Shared.Enumerations.Document;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Accounts;
 using EvraTo.Framework.Common.Module.ViewModel.Attachments;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelBase.LandingForm;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm;

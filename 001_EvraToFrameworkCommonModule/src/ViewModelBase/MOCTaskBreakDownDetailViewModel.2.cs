@@ -27,7 +27,7 @@ using EvraTo.Framework.Common.Messages.Vessel.ManagementOfChange.Pc;
 using EvraTo.Framework.Common.Messages.Vessel.ManagementOfChange.Tasks;
 using EvraTo.Framework.Common.Messages.Vessel.ManagementOfChange.TemplateTask;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.Defects;
 using EvraTo.Framework.Common.Module.ViewModel.JSAManagement;
 using EvraTo.Framework.Common.Module.ViewModel.ManagementOfChange;

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Telerik.Windows.Data;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.ManagementOfChange;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Contracts.Custom.Common;
 using EvraTo.Framework.Common.Module.ViewModel.VesselEPermit;
 using EvraTo.Framework.Common.Module.ViewModel.WorkOrder;

@@ -10,7 +10,7 @@ using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Document;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.Vessel;
 using EvraTo.Framework.Common.Module.ViewModelBase.ManagementOfChange;
 using EvraTo.Framework.Common.Module.ViewModelBase.Vessel;

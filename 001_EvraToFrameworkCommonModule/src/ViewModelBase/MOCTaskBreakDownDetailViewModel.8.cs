@@ -21,7 +21,7 @@ using VESSELPLANNEDJUNCTION = EVRATO.DATASERVICES.ONBOARD.DATAACCESSLAYER2.Entit
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.Framework.Common.Module.ViewModel.ShipSure.Defect.Defect;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.Utility;
 using EvraTo.Framework.Common.Model.Marine.VesselEPermit;
 using EvraTo.Framework.Common.Module.ViewModel.Attachments;

@@ -7,7 +7,7 @@ using EvraTo.Contracts;
 using EvraTo.Contracts.Custom.ManagementOfChange;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.ManagementOfChange;
 using EvraTo.Framework.Common.Module.ViewModel.VesselEPermit;
 using GalaSoft.MvvmLight.Command;

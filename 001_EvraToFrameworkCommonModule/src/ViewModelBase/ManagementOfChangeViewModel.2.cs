@@ -5,7 +5,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using EvraTo.Contracts.Custom.VesselDashboard;
     using EvraTo.Contracts.ModuleAdmin;
     using EvraTo.Framework.Common.Module.ViewModel.Data;
-    using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+    using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
     using EvraTo.Framework.Common.Services;
     using EvraTo.Framework.Common.ViewModel;
 

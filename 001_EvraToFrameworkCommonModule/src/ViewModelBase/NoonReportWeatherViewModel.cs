@@ -5,7 +5,7 @@ using EvraTo.Contracts.DtoClasses;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Helpers;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

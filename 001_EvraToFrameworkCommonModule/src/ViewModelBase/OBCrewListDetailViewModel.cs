@@ -8,7 +8,7 @@ using EvraTo.DataServices.Shared.Enumerations.Crew;
 using EvraTo.DataServices.ShipSure.Validations;
 using EvraTo.DataServices.ShipSure.ValidationsFramework;
 using EvraTo.Framework.Common.Module.ViewModel.Data.ApplicationLog;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.ModuleNavigation;
 using EvraTo.Framework.Common.ModuleNavigation.Crew;

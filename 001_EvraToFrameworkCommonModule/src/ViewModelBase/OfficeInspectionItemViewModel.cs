@@ -10,7 +10,7 @@ using EvraTo.DataServices.Shared.Helpers;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Resource.Properties;
 using EvraTo.Framework.Common.ViewModel.Menu;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -23,7 +23,7 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module.ViewModel.Attachments;
 using EvraTo.Framework.Common.Module.ViewModel.Common;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.OfficeManagementOfChange;
 using EvraTo.Framework.Common.Module.ViewModelBase.OfficeManagementOfChange;
 using EvraTo.Framework.Common.ModuleNavigation.Common;

@@ -4,7 +4,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using System;
     using EvraTo.Contracts.Custom.VesselDashboard;
     using EvraTo.Framework.Common.Module.ViewModel.Data;
-    using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+    using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
     using EvraTo.Framework.Common.Services;
     using EvraTo.Framework.Common.ViewModel;
     using PlannedMaintenance = EvraTo.Framework.Common.Model.Marine.VesselDashboard.PlannedMaintenance;

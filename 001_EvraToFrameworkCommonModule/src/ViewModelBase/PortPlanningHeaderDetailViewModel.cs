@@ -6,7 +6,7 @@ using EvraTo.Contracts.Custom.PortPlanning;
 using EvraTo.Contracts.Custom.VoyageReporting;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.PositionList;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.ModuleNavigation.VoyageReporting;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Utilities;

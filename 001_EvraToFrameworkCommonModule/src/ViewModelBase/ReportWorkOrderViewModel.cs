@@ -22,7 +22,7 @@ using EvraTo.Framework.Common.Module.Interface.Data;
 using EvraTo.Framework.Common.Module.Interface.Special;
 using EvraTo.Framework.Common.Module.LookupRegistration;
 using EvraTo.Framework.Common.Module.ViewModel.Attachments;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance;
 using EvraTo.Framework.Common.Module.ViewModel.PMSOrders;
 using EvraTo.Framework.Common.Module.ViewModel.VesselEPermit;

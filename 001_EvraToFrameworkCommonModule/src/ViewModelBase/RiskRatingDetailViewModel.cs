@@ -185,6 +185,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        partial void OnInitialised();
         /// <summary>
         /// Runs once after wrapping, so later edits to StartRange or RiskRatingDescription do not
         /// rebuild RiskRatingFullDescription.

@@ -20,7 +20,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using EvraTo.Framework.Common.ModuleNavigation.Common;
     using EvraTo.Framework.Common.Module.ViewModel;
     using EvraTo.Framework.Common.Module.ViewModel.Attachments;
-    using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+    using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
     using EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance;
     using EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance.MapRA;
     using EvraTo.Framework.Common.ViewModel;

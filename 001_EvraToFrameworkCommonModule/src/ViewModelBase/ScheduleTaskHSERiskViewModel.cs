@@ -9,7 +9,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using EvraTo.DataServices.Shared.Enumerations;
     using EvraTo.Framework.Common.Model;
     using EvraTo.Framework.Common.Module.ViewModel;
-    using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+    using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
     using EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance;
     using EvraTo.Framework.Common.ViewModel;
 

@@ -19,6 +19,7 @@ using EvraTo.Framework.Resource.Helpers;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.VoyageReporting;
 using EvraTo.Framework.Common.Module.ViewModelBase.VoyageReporting;
+using VesselModuleAssociationTable = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.VesselModuleAssociationTable;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

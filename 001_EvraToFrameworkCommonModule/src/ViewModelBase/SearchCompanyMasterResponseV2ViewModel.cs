@@ -7,7 +7,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using EvraTo.DataServices.Shared.Contracts.Common;
     using EvraTo.DataServices.Shared.Enumerations;
     using EvraTo.Framework.Common.Model;
-    using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+    using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
     using EvraTo.Framework.Common.ViewModel;
 
     /// <summary>

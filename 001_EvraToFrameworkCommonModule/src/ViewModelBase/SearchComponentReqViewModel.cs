@@ -4,7 +4,7 @@ using System.Linq;
 using System.Collections.Generic;
 using EvraTo.Framework.Common.Model.Purchasing;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.ViewModel;

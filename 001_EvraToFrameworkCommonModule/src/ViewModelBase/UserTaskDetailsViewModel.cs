@@ -11,7 +11,7 @@ using EvraTo.DataServices.Shared.Enumerations.Crew;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Crew;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.Helpers;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;

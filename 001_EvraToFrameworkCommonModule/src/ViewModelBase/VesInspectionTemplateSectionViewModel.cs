@@ -561,6 +561,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        partial void OnInitialised();
         partial void OnInitialised()
         {
             if (Entity != null)

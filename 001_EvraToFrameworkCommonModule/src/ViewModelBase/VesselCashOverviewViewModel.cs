@@ -8,7 +8,7 @@ using EvraTo.Contracts.Custom.CrewOnBoard;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Services.Crew;
 using EvraTo.Framework.Common.Module.ViewModel;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

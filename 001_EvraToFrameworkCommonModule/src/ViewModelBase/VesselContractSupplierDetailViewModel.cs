@@ -13,7 +13,7 @@ using DataServiceEnum = EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.Module.Helper.Crew;
 using EvraTo.Framework.Common.Module.Helper.Crew.EnumMetadataCache;
 using EvraTo.Framework.Common.Module.ViewModel.Crew;
-using EvraTo.Framework.Common.Module.ViewModel.Crew.Enumeration;
+using static EvraTo.Framework.Common.Module.ViewModel.Crew.Enumeration;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.DataServices.Shared.Contracts.Common;

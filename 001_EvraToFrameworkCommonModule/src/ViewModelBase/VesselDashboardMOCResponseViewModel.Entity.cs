@@ -1,6 +1,6 @@
 using EvraTo.Contracts.Custom.VesselDashboard;
 using EvraTo.Framework.Common.Module.Generic;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.ViewModel;
 using System;
 using System.Linq.Expressions;

@@ -17,7 +17,7 @@ using EvraTo.DataServices.Shared.Enumerations.Notification;
 using EvraTo.Framework.Common.Attributes;
 using EvraTo.Framework.Common.Extensions;
 using EvraTo.Framework.Common.Module.ViewModelBase.Authentication;
-using EvraTo.Framework.Common.Module.ViewModelBase.EnvironmentalManagement.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModelBase.EnvironmentalManagement.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelBase.EnvironmentalManagement;
 using EvraTo.Framework.Common.Module.ViewModelBase.Module;
 using EvraTo.Framework.Common.ViewModel.AsyncGetter;

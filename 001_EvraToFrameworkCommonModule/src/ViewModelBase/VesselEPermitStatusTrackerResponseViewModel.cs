@@ -5,7 +5,7 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Model.Marine.VesselEPermit;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.Diagnostics;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Services;
 using Telerik.Windows.Controls;

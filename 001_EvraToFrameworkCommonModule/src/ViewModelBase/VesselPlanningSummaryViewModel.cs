@@ -4,7 +4,7 @@ using System;
 using EvraTo.Contracts.Custom.Crew;
 using EvraTo.Framework.Common.DataServices.CoreApiServices;
 using EvraTo.Framework.Common.Messaging;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

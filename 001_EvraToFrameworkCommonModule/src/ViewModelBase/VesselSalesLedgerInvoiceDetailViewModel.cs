@@ -8,7 +8,7 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.Extensions;
 using EvraTo.Framework.Common.Model.Accounts;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Utils.CefSharpManager;
 using EvraTo.Framework.Common.ViewModel;

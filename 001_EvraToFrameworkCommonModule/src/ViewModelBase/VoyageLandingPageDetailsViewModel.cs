@@ -23,7 +23,7 @@ using EvraTo.Framework.Common.Module.ModuleNavigation.Accounts;
 using EvraTo.Framework.Common.Module.ModuleNavigation.SecurityAdministration;
 using EvraTo.Framework.Common.Module.ModuleNavigation.VoyageReporting;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelBase.VoyageReporting;
 using EvraTo.Framework.Common.ViewModel;
 using PosType = EvraTo.Contracts.Custom.EnvironmentalManagement.PosType;

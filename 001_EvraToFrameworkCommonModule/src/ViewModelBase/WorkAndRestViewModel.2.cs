@@ -5,7 +5,7 @@ using System.Linq.Expressions;
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Contracts.Custom.VesselDashboard;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 

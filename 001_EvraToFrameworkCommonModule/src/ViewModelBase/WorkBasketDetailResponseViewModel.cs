@@ -15,7 +15,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using EvraTo.Framework.Common.Model.Marine.DefectManager;
     using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
     using EvraTo.Framework.Common.Model.Marine.PMSComponent;
-    using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+    using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
     using EvraTo.Framework.Common.Module.ViewModel.DefectManager;
     using EvraTo.Framework.Common.Module.ViewModel.Marine.Enumerations;
     using EvraTo.Framework.Common.Module.ViewModel.PMSComponent;
@@ -3046,8 +3046,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 VesId = _vesselId,
                 RelatedId = null,
                 SourceId = WorkOrderId,
-                RelatedTo = EnumsHelper.GetKeyValue(EvraTo.Framework.Common.ViewModel.Data.Enumerations.VesselModuleAssociationTable.BreakIn),
-                SourceName = EnumsHelper.GetKeyValue(EvraTo.Framework.Common.ViewModel.Data.Enumerations.VesselModuleAssociationTable.WorkOrderSchedule),
+                RelatedTo = EnumsHelper.GetKeyValue(EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.VesselModuleAssociationTable.BreakIn),
+                SourceName = EnumsHelper.GetKeyValue(EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.VesselModuleAssociationTable.WorkOrderSchedule),
                 AssociationTypeId = EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Common.VesselModuleAssociationType.LinkedBreakIn),
                 IsSource = false
             };

@@ -3,7 +3,7 @@ using System.Windows;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
 using EvraTo.Framework.Common.Module.Helper.Data.Interface.ContextMenu;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Resource.Controls;
 
 namespace EvraTo.Framework.Common.Module.Helper.Crew

@@ -6,7 +6,7 @@ using Microsoft.Practices.ObjectBuilder2;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.Model.Marine.Common;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Causation

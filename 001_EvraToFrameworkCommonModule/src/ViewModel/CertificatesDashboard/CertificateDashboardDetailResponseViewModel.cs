@@ -9,7 +9,7 @@ using EvraTo.Framework.Common.Model.Marine.DaughterCraft;
 using EvraTo.Framework.Common.Module.Model;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Module.ViewModel.DaughterCraft;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard;
 using EvraTo.Framework.Common.ModuleNavigation.Certificates;
 using EvraTo.Framework.Common.ModuleNavigation.Common;

@@ -15,7 +15,7 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Marine.VesselEPermit;
 using EvraTo.Framework.Common.Module.Patterns.Wizard;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
 

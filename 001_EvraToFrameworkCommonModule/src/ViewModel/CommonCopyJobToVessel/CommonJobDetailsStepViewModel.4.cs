@@ -14,7 +14,7 @@ using EvraTo.Framework.Common.Module.Constants;
 using EvraTo.Framework.Common.Module.Converter;
 using EvraTo.Framework.Common.Module.Resource.Constants;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Resource.Constants;
 using EvraTo.Framework.Common.ViewModel;

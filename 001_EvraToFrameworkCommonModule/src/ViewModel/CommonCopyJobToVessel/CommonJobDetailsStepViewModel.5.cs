@@ -15,7 +15,7 @@ using EvraTo.Framework.Common.Module.Patterns.Wizard;
 using EvraTo.Framework.Common.Module.Report.ViewModel;
 using EvraTo.Framework.Common.Module.View.JobDescriptionForm;
 using EvraTo.Framework.Common.Module.View.VSJobLibrary;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.ViewModel;
 using Telerik.Windows.Documents.Fixed.Model.Fonts;
 using EvraTo.Contracts.Custom.MaintenanceAttributes;

@@ -24,7 +24,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonCopyJobToVessel
     using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
     using EvraTo.Framework.Common.Module.Patterns.Wizard;
     using EvraTo.Framework.Common.Module.ViewModel.Data;
-    using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+    using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
     using EvraTo.Framework.Common.Module.ViewModel.Lookups;
     using EvraTo.Framework.Common.Module.ViewModelBase;
     using EvraTo.Framework.Common.ViewModel;

@@ -10,7 +10,7 @@ using EvraTo.Framework.Common.Module.ModuleNavigation;
 using EvraTo.Framework.Common.Module.Navigation;
 using EvraTo.Framework.Common.Module.View.CommonJob;
 using EvraTo.Framework.Common.Module.ViewModel.CommonViewModel;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.RequestResponse;
 using EvraTo.Framework.Common.ReusableMessageToken;

@@ -20,7 +20,7 @@ using EvraTo.Framework.Common.Module.Patterns.Wizard;
 using EvraTo.Framework.Common.Module.Services;
 using EvraTo.Framework.Common.Module.ViewModel.Component;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintanance;

@@ -1,6 +1,6 @@
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Framework.Common.Module.Navigation;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;

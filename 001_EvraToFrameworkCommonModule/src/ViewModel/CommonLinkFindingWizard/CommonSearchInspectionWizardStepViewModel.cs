@@ -17,7 +17,7 @@ using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.Module.Patterns.Wizard;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Module.ViewModel.Data.Defects.Common;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.Data.Vessel;
 using EvraTo.Framework.Common.Module.ViewModel.Data.Wizard;
 using EvraTo.Framework.Common.Module.ViewModelBase;

@@ -7,7 +7,7 @@ using Microsoft.Practices.ObjectBuilder2;
 using EvraTo.Contracts.Custom.Inspections;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.Model.Marine.InspectionManager;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.DefectManager;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ModuleNavigation.Common;

@@ -15,7 +15,7 @@ using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.CommonLinkJobMaintainer
 {

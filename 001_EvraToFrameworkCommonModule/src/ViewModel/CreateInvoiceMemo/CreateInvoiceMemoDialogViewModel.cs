@@ -9,7 +9,7 @@ using EvraTo.DataServices.Shared.Contracts.Accounts;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Finance;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Contracts.Custom.Accounts;
 using System.Threading;

@@ -10,7 +10,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CreateMemo
     using EvraTo.Framework.Common.Model;
     using EvraTo.Framework.Common.Model.Icons;
     using EvraTo.Framework.Common.Model.Purchasing;
-    using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+    using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
     using EvraTo.Framework.Common.Module.ViewModelBase;
     using EvraTo.Framework.Common.Module.ViewModelBase.Purchasing;
     using EvraTo.Framework.Common.ModuleNavigation.Common;

@@ -21,7 +21,7 @@ using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Model.Purchasing;
 using EvraTo.Framework.Common.Module.ResourceContract.RequiredData.AccountingCompany;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Module.ViewModelBase.Purchasing;
 using EvraTo.Framework.Common.ModuleNavigation.Common;

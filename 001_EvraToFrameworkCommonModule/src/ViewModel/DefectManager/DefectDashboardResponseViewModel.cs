@@ -6,7 +6,7 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Marine.DefectManager;
 using EvraTo.Framework.Common.Model.Marine.DaughterCraft;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel.Office;
 using GalaSoft.MvvmLight.Command;

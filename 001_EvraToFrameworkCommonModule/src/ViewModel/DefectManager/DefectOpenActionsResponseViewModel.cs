@@ -11,7 +11,7 @@ using EvraTo.Framework.Common.Model.Marine.Common;
 using EvraTo.Framework.Common.Model.Marine.DefectManager;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Module.Enumerations;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.ModuleNavigation.DefectManager;
 using EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager;

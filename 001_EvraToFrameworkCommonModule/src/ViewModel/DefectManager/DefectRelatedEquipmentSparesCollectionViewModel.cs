@@ -27,7 +27,7 @@ using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.Data.ModuleParameters;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
-using VesselModuleAssociationTable = EvraTo.DataServices.Shared.Enumerations.Common.VesselModuleAssociationTable;
+using VesselModuleAssociationTable = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.VesselModuleAssociationTable;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
 {
@@ -430,7 +430,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
                                 AssociationTypeId = EnumsHelper.GetKeyValue(VesselModuleAssociationType.DefectEquipmentLinking),
                                 SourceName = EnumsHelper.GetKeyValue(VesselModuleAssociationTable.DWO),
                                 SourceId = dwoId,
-                                RelatedTo = EnumsHelper.GetKeyValue(EvraTo.Framework.Common.ViewModel.Data.Enumerations.VesselModuleAssociationTable.Component),
+                                RelatedTo = EnumsHelper.GetKeyValue(EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.VesselModuleAssociationTable.Component),
                                 RelatedId = x.VmaRelatedPkId,
                                 IsDeleted = x.IsDeleted
                             };
@@ -445,7 +445,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
                                 AssociationTypeId = EnumsHelper.GetKeyValue(VesselModuleAssociationType.DefectSpareLinking),
                                 SourceName = EnumsHelper.GetKeyValue(VesselModuleAssociationTable.DWO),
                                 SourceId = dwoId,
-                                RelatedTo = EnumsHelper.GetKeyValue(EvraTo.Framework.Common.ViewModel.Data.Enumerations.VesselModuleAssociationTable.Spare),
+                                RelatedTo = EnumsHelper.GetKeyValue(EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.VesselModuleAssociationTable.Spare),
                                 RelatedId = x.VmaRelatedPkId,
                                 IsDeleted = x.IsDeleted
                             };

@@ -15,6 +15,7 @@ using System.Threading;
 using EvraTo.Framework.Common.Module.ViewModel.Marine.DrillCampaignMaintainer;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ModuleNavigation.DefectManager;
+using VesselModuleAssociationTable = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.VesselModuleAssociationTable;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
 {

@@ -8,7 +8,7 @@ using EvraTo.DataServices.ShipSure.DAL;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.DocumentManager;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Resources.Localization;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Data;

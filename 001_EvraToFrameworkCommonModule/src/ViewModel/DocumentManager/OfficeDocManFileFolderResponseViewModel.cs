@@ -12,7 +12,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
     using EvraTo.Framework.Common.Model.DocumentManager;
     using EvraTo.Framework.Common.ViewModel;
     using EvraTo.Framework.Common.Module.ViewModel.Data;
-    using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+    using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
     using System.Collections.Generic;
     using EvraTo.Framework.Common.Model.Marine.NodeJs.DocumentManager;
     using EvraTo.Framework.Common.Model.Company.NodeJs;

@@ -486,6 +486,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Eforms
 
 		#region Methods
 
+		partial void OnIsActiveSs2Changed();
 		/// <summary>
 		/// The IsActiveSs2 setter calls this only after a real change, so subscribers are not told
 		/// about repeated assignments.
@@ -498,6 +499,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Eforms
 			}
 		}
 
+		partial void OnIsApplicableToAllVesselChanged();
 		partial void OnIsApplicableToAllVesselChanged()
 		{
 			if (OnApplicableToVesselChanged != null)

@@ -11,7 +11,7 @@ using EvraTo.Framework.Common.Biz.Model;
 
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 
 using EvraTo.Framework.Common.Module.ViewModel.EntityInvoiceDetails;
 

@@ -27,7 +27,7 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
 using EvraTo.DataServices.Shared.Enumerations.Purchasing;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.Module.ViewModelBase;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using EvraTo.Framework.Common.Services;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
 using Newtonsoft.Json.Linq;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.DataServices.Shared.Enumerations;

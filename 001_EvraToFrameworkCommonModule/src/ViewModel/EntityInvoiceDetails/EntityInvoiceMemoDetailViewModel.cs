@@ -10,7 +10,7 @@ using EvraTo.DataServices.Shared.Interfaces;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.ShippingDataManager;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Validation;
 using EvraTo.Framework.Common.Module.Patterns;

@@ -21,7 +21,7 @@ using EvraTo.Framework.Common.Module.ViewModel.EntityInvoiceDetails;
 using EvraTo.Contracts.Custom.Common;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Common;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using System.Threading;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.EntityInvoiceDetails

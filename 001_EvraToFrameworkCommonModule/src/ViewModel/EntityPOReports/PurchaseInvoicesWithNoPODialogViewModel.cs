@@ -14,7 +14,7 @@ using System.Threading.Tasks;
 using EvraTo.Framework.Common.Exceptions;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using System;
 using EvraTo.Contracts.DtoClasses.ReportLightTypes;
 using System.Linq;

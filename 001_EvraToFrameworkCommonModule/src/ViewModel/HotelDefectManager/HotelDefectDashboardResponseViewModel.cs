@@ -15,7 +15,7 @@ using EvraTo.Framework.Common.Module.Model;
 using EvraTo.Framework.Common.Module.ModuleNavigation.NavigationParameterInformation;
 using EvraTo.Framework.Common.Module.NavigationItemInformation;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.DataInformation;
 using EvraTo.Framework.Common.Module.ViewModel.DigitalChecklistManager;
 using EvraTo.Framework.Common.Module.ViewModel.JobPlanning;

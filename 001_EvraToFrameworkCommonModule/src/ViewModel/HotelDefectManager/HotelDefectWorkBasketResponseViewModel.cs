@@ -37,6 +37,7 @@ using EvraTo.Framework.Common.Module.ViewModel.Responses;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.ViewModel;
+using VesselModuleAssociationTable = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.VesselModuleAssociationTable;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.HotelDefectManager
 {

@@ -18,7 +18,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.InspectionManager
     using EvraTo.Framework.Common.Model.Marine.InspectionManager;
     using EvraTo.Framework.Common.Module.Model;
     using EvraTo.Framework.Common.Module.ViewModel.Data;
-    using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+    using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
     using EvraTo.Framework.Common.Module.ViewModel.DaughterCraft;
     using EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard;
     using EvraTo.Framework.Common.ModuleNavigation;

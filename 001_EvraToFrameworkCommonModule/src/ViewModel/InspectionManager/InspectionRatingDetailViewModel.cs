@@ -17,7 +17,7 @@ using EvraTo.Framework.Common.Menu;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Marine.InspectionManager;
 using EvraTo.Framework.Common.Module.Message.Core;
-using EvraTo.Framework.Common.Module.Messages;
+using static EvraTo.Framework.Common.Module.Messages;
 using EvraTo.Framework.Common.Module.Model;
 using EvraTo.Framework.Common.Module.ViewModelBase.Inspections;
 using EvraTo.Framework.Common.Module.ViewModelBase.KPIConfiguration;

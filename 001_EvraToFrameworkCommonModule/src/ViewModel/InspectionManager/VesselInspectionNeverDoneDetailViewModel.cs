@@ -32,6 +32,7 @@ using EvraTo.DataServices.Shared.Enumerations;
 using System.Drawing;
 using EvraTo.Framework.Resource.Helpers;
 using VesModuleAssociationDetail = EvraTo.Framework.Common.Model.Marine.VesModuleAssociationDetail;
+using VesselModuleAssociationTable = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.VesselModuleAssociationTable;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.InspectionManager
 {

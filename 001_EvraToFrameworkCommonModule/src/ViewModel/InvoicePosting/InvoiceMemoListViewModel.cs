@@ -3,7 +3,7 @@ using EvraTo.DataServices.Shared.Contracts.Accounts;
 using EvraTo.Framework.Common.Services;
 using System.Collections.Generic;
 using GalaSoft.MvvmLight.CommandWpf;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.InvoicePosting

@@ -13,7 +13,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.JSA
 	using EvraTo.Framework.Common.ModuleNavigation.Shared;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.ModuleNavigation.VoyageReporting;

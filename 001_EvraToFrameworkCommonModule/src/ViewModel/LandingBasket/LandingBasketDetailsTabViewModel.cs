@@ -5,7 +5,7 @@ using EvraTo.Contracts.Custom.LandingBasket;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.LandingBasket

@@ -20,7 +20,7 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel.VesselEPermit;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using System.ComponentModel;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.LinkDialogs
 {

@@ -29,6 +29,7 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource.API;
 using LinkedModuleDetailRequest = EvraTo.Contracts.Custom.Common.LinkedModuleDetailRequest;
+using VesselModuleAssociationTable = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.VesselModuleAssociationTable;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.LinkDialogs
 {

@@ -14,7 +14,7 @@ using EvraTo.Framework.Resource;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using System.Collections.Generic;
 using System.Linq;
 using GalaSoft.MvvmLight.Command;

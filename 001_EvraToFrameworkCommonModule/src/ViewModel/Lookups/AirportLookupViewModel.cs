@@ -10,7 +10,7 @@ using System.Linq;
 using EvraTo.Framework.Common.Model.Crew;
 using CommonTypes.Adapters;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Resource;
 using EvraTo.Framework.Common.Services;
 

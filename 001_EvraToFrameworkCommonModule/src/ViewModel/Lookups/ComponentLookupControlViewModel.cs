@@ -6,7 +6,7 @@ using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Purchasing;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
 using EvraTo.Framework.Common.Model.Common;
-using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Lookups.Data.Enumerations;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource;

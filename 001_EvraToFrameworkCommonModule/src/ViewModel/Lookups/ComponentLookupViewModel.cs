@@ -8,7 +8,7 @@ using EvraTo.DataServices.Shared.Contracts.Purchasing;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Lookups.Data.Enumerations;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.Model.Lookups;
 using EvraTo.Contracts.Custom.PlannedMaintenance;

@@ -7,7 +7,7 @@ using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.EntityPurchasing;
 using EvraTo.DataServices.Shared;
 using EvraTo.Framework.Common.Model.Common;
-using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Lookups.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;

@@ -28,7 +28,7 @@ using EvraTo.Framework.Common.Model.Marine.Common;
 using EvraTo.Framework.Common.Model.Lookups;
 using EvraTo.Framework.Common.Model.Marine.PMSWorkBasket;
 using EvraTo.Framework.Common.Module.ViewModel.Defect;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Common.Extensions;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Contracts.Custom.ManagementOfChange;

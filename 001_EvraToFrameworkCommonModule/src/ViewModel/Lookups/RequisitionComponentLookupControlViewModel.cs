@@ -8,7 +8,7 @@ using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Contracts.Purchasing;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
-using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Lookups.Data.Enumerations;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;

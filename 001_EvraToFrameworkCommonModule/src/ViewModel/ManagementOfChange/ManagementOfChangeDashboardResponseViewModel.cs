@@ -6,7 +6,7 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Marine.ManagementOfChange;
 using EvraTo.Framework.Common.Module.Model;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;

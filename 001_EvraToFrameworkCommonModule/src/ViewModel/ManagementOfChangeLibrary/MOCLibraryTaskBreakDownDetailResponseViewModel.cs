@@ -16,7 +16,7 @@ using EvraTo.Framework.Common.Model.EntityLegacy;
 using EvraTo.Framework.Common.Model.Marine.MOCLibrary;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.ManagementOfChange;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;

@@ -5,7 +5,7 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Marine;
 using EvraTo.Framework.Common.Model.Marine.Enumerations;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.ModuleNavigation.VoyageReporting;
 using EvraTo.Framework.Common.ViewModel;
 

@@ -14,7 +14,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
     using EvraTo.DataServices.Shared.Enumerations.Common;
     using EvraTo.Framework.Common.Model.Marine.OfficeHazOcc;
     using EvraTo.Framework.Common.Model.SharedAPI;
-    using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+    using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
     using EvraTo.Framework.Common.Module.ViewModel.Lookups;
     using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
     using EvraTo.Framework.Common.ViewModel;

@@ -3,6 +3,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSOrders
     using System;
     using System.Collections.Generic;
     using System.Linq;
+    using VesselModuleAssociationTable = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.VesselModuleAssociationTable;
     using System.Threading.Tasks;
     using GalaSoft.MvvmLight.Command;
     using EvraTo.DataServices.Shared.Enumerations;

@@ -56,6 +56,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket
             OnCreated();
             OnInitialised();
         }
+         partial void OnNextDueDateChanged();
          /// <summary>
          /// Implements the partial hook so the date change reaches the public NextDueDateChanged
          /// delegate. The null check keeps a screen with no subscriber from throwing.

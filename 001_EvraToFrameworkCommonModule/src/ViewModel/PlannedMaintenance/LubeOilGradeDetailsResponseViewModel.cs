@@ -3,6 +3,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
     using GalaSoft.MvvmLight.Command;
     using System;
     using System.Collections.Generic;
+    using VesselModuleAssociationTable = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.VesselModuleAssociationTable;
     using System.Linq;
     using EvraTo.DataServices.Shared.Enumerations;
     using EvraTo.DataServices.Shared.Enumerations.Common;

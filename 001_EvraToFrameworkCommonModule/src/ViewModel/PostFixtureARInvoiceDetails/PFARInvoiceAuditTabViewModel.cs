@@ -11,7 +11,7 @@ using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Finance;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.PostFixtureARInvoiceDetails

@@ -14,7 +14,7 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.InvoicePosting;
 using EvraTo.Framework.Common.Module.View;
 using EvraTo.Framework.Common.Services;

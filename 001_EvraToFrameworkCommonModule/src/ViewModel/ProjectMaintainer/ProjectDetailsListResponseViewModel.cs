@@ -9,7 +9,7 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Model;
 using System.Threading;
 using EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations;
 #endregion
 

@@ -7,7 +7,7 @@ using EvraTo.Contracts.Custom.Maintainer;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Maintainer;
 using EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.QuestionLibrary.Patterns;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;

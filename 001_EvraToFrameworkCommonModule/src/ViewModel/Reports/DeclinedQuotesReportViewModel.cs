@@ -10,7 +10,7 @@ using EvraTo.Contracts.Custom.Common;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.Module.ViewModelBase;

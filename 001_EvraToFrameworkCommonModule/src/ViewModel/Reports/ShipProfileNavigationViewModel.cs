@@ -13,7 +13,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
     using EvraTo.DataServices.Shared.Enumerations;
     using EvraTo.DataServices.Shared.Enumerations.Common;
     using EvraTo.Framework.Common.Model;
-    using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+    using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
     using EvraTo.Framework.Common.Module.ViewModelBase;
     using EvraTo.Framework.Common.ViewModel;
     using EvraTo.Framework.Common.ViewModel.Commands;

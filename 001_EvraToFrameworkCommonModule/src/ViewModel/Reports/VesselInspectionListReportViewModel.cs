@@ -12,7 +12,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
     using EvraTo.DataServices.Shared.Enumerations;
     using EvraTo.DataServices.Shared.Enumerations.Common;
     using EvraTo.Framework.Common.Model;
-    using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+    using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
     using EvraTo.Framework.Common.Module.ViewModel.Lookups;
     using EvraTo.Framework.Common.Module.ViewModel.VesselReports;
     using EvraTo.Framework.Common.ViewModel;

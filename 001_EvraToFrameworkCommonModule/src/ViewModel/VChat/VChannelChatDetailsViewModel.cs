@@ -12,7 +12,7 @@ using EvraTo.Framework.Common.Helpers;
 using EvraTo.Framework.Common.Module.View.VChat;
 using EvraTo.Framework.Common.Module.ViewModel.ChatDrillDown;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;

@@ -9,7 +9,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VNotification
     using EvraTo.Framework.Common.Chromium;
     using EvraTo.Framework.Common.Helpers;
     using EvraTo.Framework.Common.Module.ViewModel.Data;
-    using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+    using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
     using EvraTo.Framework.Common.ViewModel;
     using CefSharpHelper = EvraTo.Framework.Common.Helpers.CefSharpHelper;
     using WebviewUtilities = EvraTo.Framework.Common.Module.ViewModel.Data.WebviewUtilities;

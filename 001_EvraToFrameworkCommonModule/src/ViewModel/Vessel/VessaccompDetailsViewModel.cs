@@ -331,9 +331,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
 
      #region Property Executed Code
 
+        partial void OnVesIdChanged();
         partial void OnVesIdChanged()
         {
          }
+        partial void OnVccShortCodeChanged();
         /// <summary>
         /// The lookup is started without awaiting so typing is not blocked; errors go to the error
         /// handling service instead of the setter.
@@ -370,40 +372,52 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
             }
         }
 
+        partial void OnVccVesNameChanged();
         partial void OnVccVesNameChanged()
         {
             
         }
+        partial void OnVccVcodeChanged();
         partial void OnVccVcodeChanged()
         {
         }
+        partial void OnCoyIdChanged();
         partial void OnCoyIdChanged()
         {
          }
+        partial void OnVccRunMgmtStartChanged();
         partial void OnVccRunMgmtStartChanged()
         {
          }
+        partial void OnVccRunMgmtEndChanged();
         partial void OnVccRunMgmtEndChanged()
         {
          }
+        partial void OnVccMgmtStartChanged();
         partial void OnVccMgmtStartChanged()
         {
          }
+        partial void OnVccMgmtEndChanged();
         partial void OnVccMgmtEndChanged()
         {
          }
+        partial void OnInvAddr1Changed();
         partial void OnInvAddr1Changed()
         {
          }
+        partial void OnInvAddr2Changed();
         partial void OnInvAddr2Changed()
         {
          }
+        partial void OnInvAddr3Changed();
         partial void OnInvAddr3Changed()
         {
          }
+        partial void OnInvAddr4Changed();
         partial void OnInvAddr4Changed()
         {
          }
+        partial void OnCompanyChanged();
         partial void OnCompanyChanged()
         {
          }

@@ -303,30 +303,39 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
             }
         }
         #endregion
+        partial void OnBntIdChanged();
         partial void OnBntIdChanged()
         {
         }
+        partial void OnVesIdChanged();
         partial void OnVesIdChanged()
         {
         }
+        partial void OnBntNameChanged();
         partial void OnBntNameChanged()
         {
         }
+        partial void OnVlkIdBunkerSubTypeChanged();
         partial void OnVlkIdBunkerSubTypeChanged()
         {
         }
+        partial void OnVlkIdBunkerTypeChanged();
         partial void OnVlkIdBunkerTypeChanged()
         {
         }
+        partial void OnVlkIdFreshWaterTypeChanged();
         partial void OnVlkIdFreshWaterTypeChanged()
         {
         }
+        partial void OnBntTypeChanged();
         partial void OnBntTypeChanged()
         {
         }
+        partial void OnVctIdChanged();
         partial void OnVctIdChanged()
         {
         }
+        partial void OnBntDeletedChanged();
         partial void OnBntDeletedChanged()
         {
         }
@@ -346,10 +355,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
                 
             CalculateWeight();
         }
+        partial void OnBntSgChanged();
         partial void OnBntSgChanged()
         {
             CalculateWeight();
         }
+        partial void OnBntWeightChanged();
         partial void OnBntWeightChanged()
         {
         }

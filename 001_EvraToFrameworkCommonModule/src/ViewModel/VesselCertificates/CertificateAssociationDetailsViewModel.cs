@@ -3,7 +3,7 @@ using System.Linq;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.Model.Marine.CertificateManager;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.VesselCertificates

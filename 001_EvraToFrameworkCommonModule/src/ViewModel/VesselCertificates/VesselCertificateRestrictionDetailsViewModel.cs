@@ -5,7 +5,7 @@ using System.Linq;
 using System.Linq.Expressions;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.Enumerations;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.Data.NaviServiceDataBroker;
 using EvraTo.Framework.Common.Module.Views.CompanyFunds;
 using EvraTo.Framework.Common.Module.Views.InvoiceRecord;
@@ -380,6 +380,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselCertificates
             this.OnInitialised();
         }
 
+        partial void OnCrtRstIdChanged();
         /// <summary>
         /// Runs only when the type key actually changed. Clearing both value and date stops a value
         /// entered for one type from carrying over into another, where it could satisfy or fail the

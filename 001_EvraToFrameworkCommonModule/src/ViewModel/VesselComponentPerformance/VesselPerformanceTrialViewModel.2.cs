@@ -4,7 +4,7 @@ using System.Linq.Expressions;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.DataServices.Shared.Helpers;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Model.Marine.VesselComponentPerformance;
 using EvraTo.DataServices.Shared.Contracts;

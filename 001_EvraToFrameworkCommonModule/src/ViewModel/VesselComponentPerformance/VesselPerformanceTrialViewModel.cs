@@ -29,6 +29,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
         public Action ResetSeaTrialPropertiesFromRuns;
         private EvraTo.DataServices.Shared.Contracts.Vessel.PerformanceTrialAttribute _selectedTrialType;
 
+        partial void OnPlaceChanging(ref string value);
         /// <summary>
         /// Only non-blank text is trimmed, so "  Dock 3 " is stored as "Dock 3". Null or
         /// whitespace-only input is kept as it is and fails the Place validation instead.
@@ -41,6 +42,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
             }
         }
 
+        partial void OnTrailDateChanging(ref DateTime? value);
         /// <summary>
         /// Any value later than midnight of today's local date is replaced with null after the
         /// alert, and that includes a time later today. The null then fails the TrailDate
@@ -55,6 +57,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
             }
         }
 
+        partial void OnLatitudeDegreesChanged();
         /// <summary>
         /// LatLong has no backing value of its own, so each of the six position parts must raise
         /// its change for bound displays to refresh.
@@ -64,26 +67,31 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
             this.RaisePropertyChanged(() => LatLong);
         }
 
+        partial void OnLatitudeDirectionChanged();
         partial void OnLatitudeDirectionChanged()
         {
             this.RaisePropertyChanged(() => LatLong);
         }
 
+        partial void OnLatitudeMinutesChanged();
         partial void OnLatitudeMinutesChanged()
         {
             this.RaisePropertyChanged(() => LatLong);
         }
 
+        partial void OnLongitudeDegreesChanged();
         partial void OnLongitudeDegreesChanged()
         {
             this.RaisePropertyChanged(() => LatLong);
         }
 
+        partial void OnLongitudeDirectionChanged();
         partial void OnLongitudeDirectionChanged()
         {
             this.RaisePropertyChanged(() => LatLong);
         }
 
+        partial void OnLongitudeMinutesChanged();
         partial void OnLongitudeMinutesChanged()
         {
             this.RaisePropertyChanged(() => LatLong);

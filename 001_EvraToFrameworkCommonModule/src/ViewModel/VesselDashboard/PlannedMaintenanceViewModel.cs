@@ -7,7 +7,7 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Framework.Resource;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.VesselDashboard
 {

@@ -9,7 +9,7 @@ using EvraTo.Framework.Common.Utilities;
 using EvraTo.Framework.Common.Service;
 using EvraTo.Framework.Resource;
 using FrameworkModel = EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.VesselDashboard;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 

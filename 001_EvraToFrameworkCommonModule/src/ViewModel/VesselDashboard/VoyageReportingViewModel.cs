@@ -13,7 +13,7 @@ using EvraTo.Framework.Common.Model.Marine.Enumerations;
 using EvraTo.Framework.Common.Model.Marine.VesselDashboard;
 using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
 using EvraTo.Framework.Common.Model.VesselDetails;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.Voyage;
 using EvraTo.Framework.Common.Module.ViewModelBase.VoyageReporting;
 using EvraTo.Framework.Common.ModuleNavigation.VoyageReporting;

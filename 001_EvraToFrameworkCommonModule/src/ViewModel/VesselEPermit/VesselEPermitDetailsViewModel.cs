@@ -935,6 +935,7 @@ public partial class VesselEPermitDetailsViewModel : BaseEntityWrapper<Framework
             }
         }
 
+        partial void OnPermitStartDateChanged();
         partial void OnPermitStartDateChanged()
         {
             // This is raised only after a real change to the start date, because the Changed hook

@@ -11,7 +11,7 @@ using EvraTo.Framework.Common.Model.BaseContracts;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Model.Marine.VesselOperationalIndex;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;

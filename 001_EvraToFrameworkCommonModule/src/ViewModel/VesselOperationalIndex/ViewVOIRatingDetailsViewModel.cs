@@ -9,7 +9,7 @@ using EvraTo.Framework.Common.Model.Aggregate;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Model.Marine.Vessel;
 using EvraTo.Framework.Common.Model.Marine.VesselOperationalIndex;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Model.Marine.VesselRating;
 using EvraTo.Framework.Common.Module.ViewModel.VesselRating;

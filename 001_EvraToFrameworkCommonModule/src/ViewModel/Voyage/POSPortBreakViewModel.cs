@@ -23,6 +23,7 @@ using EvraTo.Framework.Common.Module.ViewModelBase.VoyageReporting;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource.Helpers;
+using VesselModuleAssociationTable = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.VesselModuleAssociationTable;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
 {

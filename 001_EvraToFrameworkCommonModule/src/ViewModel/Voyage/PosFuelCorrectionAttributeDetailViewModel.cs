@@ -3,7 +3,7 @@ using System.Linq;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
 using EvraTo.Framework.Common.Module.ViewModel.Attachments;
-using EvraTo.Framework.Common.Module.ViewModelBase.VoyageReporting.Enumeration;
+using static EvraTo.Framework.Common.Module.ViewModelBase.VoyageReporting.Enumeration;
 using EvraTo.Framework.Common.ModuleNavigation.VoyageReporting;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;

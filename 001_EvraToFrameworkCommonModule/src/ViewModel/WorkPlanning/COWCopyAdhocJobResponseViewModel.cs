@@ -11,7 +11,7 @@ using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.Framework.Resource.I18n;
 using System.Runtime.CompilerServices;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Model.Marine.WorkPlanning;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning

@@ -9,7 +9,7 @@ using EvraTo.Framework.Common.Configuration.Messages;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Marine.WorkPlanning;
 using EvraTo.Framework.Common.Module.ViewModel.Common;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.Data.Lookup;
 using EvraTo.Framework.Common.Module.ViewModel.Data.Mapper;
 using EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance;

@@ -6,7 +6,7 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.Enums;
 using EvraTo.Framework.Common.Model.Marine.Results;
 using EvraTo.Framework.Common.Model.Marine.WorkPlanning;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;

@@ -7,7 +7,7 @@ using EvraTo.DataServices.Shared.Contracts.Crew;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Marine.WorkPlanning;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
 using EvraTo.Framework.Common.Services;

@@ -25,7 +25,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
 
     #region ::EvraTo.Framework::
 
-    using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+    using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
     
     using EvraTo.Framework.Common.Model;
     using EvraTo.Framework.Common.Model.Marine.WorkPlanning;

@@ -1,7 +1,7 @@
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Model.Marine.WorkPlanning;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning

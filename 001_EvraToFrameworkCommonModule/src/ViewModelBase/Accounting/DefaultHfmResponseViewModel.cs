@@ -4,7 +4,7 @@ using System.Windows;
 using EvraTo.DataServices.ShipSure.Definition.RequestService.Accounting;
 using EvraTo.DataServices.ShipSure.Definition.ResponseService.Accounting;
 using EvraTo.Framework.Common.Model.Finance;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting

@@ -5,7 +5,7 @@ using GalaSoft.MvvmLight.Command;
 using EvraTo.Framework.Common.Model.Accounts;
 using EvraTo.DataServices.ShipSure.Definition.ResponseService.Accounting;
 using EvraTo.DataServices.ShipSure.Definition.RequestService.Accounting;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting

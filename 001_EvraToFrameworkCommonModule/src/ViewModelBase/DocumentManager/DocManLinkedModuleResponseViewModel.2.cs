@@ -163,6 +163,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.DocumentManager
         #region Partials
 
         partial void OnCreated();
+        partial void OnInitialised();
         /// <summary>
         /// Implemented here, so title setup runs from every constructor except the parameterless
         /// one.

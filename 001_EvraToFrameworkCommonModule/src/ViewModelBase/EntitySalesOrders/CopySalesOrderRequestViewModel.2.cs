@@ -19,7 +19,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
     using System.Windows;
     using EvraTo.Framework.Common.Module.Adapters;
     using IMS = EvraTo.DataServices.Shared.Enumerations.IMS;
-    using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+    using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
     using Newtonsoft.Json;
     using Contracts.BusinessPartner;
     using Contracts.Custom.Purchasing;

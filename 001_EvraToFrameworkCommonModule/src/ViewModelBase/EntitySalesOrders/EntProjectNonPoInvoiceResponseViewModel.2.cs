@@ -6,7 +6,7 @@ using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Contracts.Custom.Purchasing;
 using EvraTo.Framework.Common.Model;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Contracts.Custom.SalesOrder;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders

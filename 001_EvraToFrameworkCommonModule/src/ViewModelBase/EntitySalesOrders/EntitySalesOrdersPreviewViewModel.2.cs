@@ -8,7 +8,7 @@ using EvraTo.Contracts.Custom.Purchasing;
 using EvraTo.Framework.Common.Model;
 using System.Linq;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
 {

@@ -18,7 +18,7 @@ using EvraTo.Framework.Common.DataServiceContracts.Purchasing;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.DataServices.Shared.Enumerations;
 using System.Collections.Generic;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Navigation;
 using EvraTo.Framework.Resource;
 

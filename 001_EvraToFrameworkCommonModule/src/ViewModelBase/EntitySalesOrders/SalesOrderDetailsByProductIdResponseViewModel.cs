@@ -14,7 +14,7 @@ using EvraTo.Contracts;
 using EvraTo.Framework.Common.DataServiceContracts.Purchasing;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
 {

@@ -9,7 +9,7 @@ using EvraTo.Contracts.Custom.Purchasing;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.ModelHelper;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.SalesOrder;
 using EvraTo.Framework.Common.Services;

@@ -23,7 +23,7 @@ using EvraTo.Framework.Common.DataServiceContracts.Custom.EntityPurchasing;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.DataServices.Shared.Enumerations;
 using System.Collections.Generic;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.HelperClasses;
 using EvraTo.Framework.Common.Module.Command;
 using EvraTo.Framework.Resource;

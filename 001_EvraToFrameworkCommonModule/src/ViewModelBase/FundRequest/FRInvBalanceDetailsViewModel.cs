@@ -5,7 +5,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
     using EvraTo.DataServices.Shared.Enumerations;
     using EvraTo.Framework.Common.Model;
     using EvraTo.Framework.Common.Model.Finance;
-    using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+    using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
     using EvraTo.Framework.Common.Resx;
     using EvraTo.Framework.Common.ViewModel;
     public partial class FRInvBalanceDetailsViewModel : BaseEntityWrapper<FRInvBalanceDetails>

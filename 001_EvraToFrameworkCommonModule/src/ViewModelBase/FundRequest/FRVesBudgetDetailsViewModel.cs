@@ -5,7 +5,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
     using EvraTo.Framework.Common.SmartLink;
     using EvraTo.Framework.Common.ViewModel;
     using EvraTo.Framework.Common.Model.Finance;
-    using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+    using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
     /// <summary>
     /// Wraps one vessel budget line; only the amount is editable here.
     /// </summary>

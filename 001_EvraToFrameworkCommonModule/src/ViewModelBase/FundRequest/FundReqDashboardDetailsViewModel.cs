@@ -6,7 +6,7 @@ using EvraTo.Framework.Common.ViewModel;
 namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
 {
     using EvraTo.DataServices.Shared.Enumerations;
-    using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+    using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
     public class FundReqDashboardDetailsViewModel : BaseEntityWrapper<FundReqDashboardDetails>
     {
         private int _scheduleCount;

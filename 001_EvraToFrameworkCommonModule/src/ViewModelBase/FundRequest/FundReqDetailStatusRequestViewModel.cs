@@ -6,7 +6,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
     using GalaSoft.MvvmLight.Command;
     using EvraTo.Framework.Common.Model;
     using EvraTo.Framework.Common.Model.Finance;
-    using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+    using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
     using EvraTo.Framework.Common.Resx;
     using EvraTo.Framework.Common.ViewModel;
     public partial class FundReqDetailStatusRequestViewModel : BaseEntityWrapper<FundReqDetailStatusRequest>

@@ -9,7 +9,7 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.GrossPayroll;
 using EvraTo.Framework.Common.Model.Marine.ConditionAssessment;
 using EvraTo.Framework.Common.Module.Utilities;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.GrossPayroll

@@ -7,7 +7,7 @@ using EvraTo.DataServices.Shared.Enumerations.Hotel;
 using EvraTo.Framework.Common.Controls.Model;
 using EvraTo.Framework.Common.Module.Common.MaintenanceManager;
 using EvraTo.Framework.Common.Module.Service.HotelDefectManager;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModel.Miscellaneous;
 using EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance.Migrations.HotDefect;

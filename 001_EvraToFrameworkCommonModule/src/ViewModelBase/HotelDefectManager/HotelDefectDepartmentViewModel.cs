@@ -6,7 +6,7 @@ using EvraTo.Framework.Common.Module.Controls;
 using EvraTo.Framework.Common.Module.Crew;
 using EvraTo.Framework.Common.Module.ViewModel.Common;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.HotelDefectManager;
 using EvraTo.Framework.Common.Module.ViewModel.OfficeManager;
 using EvraTo.Framework.Common.Services;

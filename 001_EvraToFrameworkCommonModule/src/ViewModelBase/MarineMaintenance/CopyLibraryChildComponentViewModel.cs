@@ -5,7 +5,7 @@ using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.Framework.Common.DataServiceContracts.Core;
 using EvraTo.Framework.Common.Model.Marine.PMSComponent;
 using EvraTo.Framework.Common.Model.Marine.Vessel;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintenance;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Data;

@@ -4,7 +4,7 @@ using System.Linq.Expressions;
 using System.Windows;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations.Common;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Model.Marine.PMSSpares;
 using EvraTo.Framework.Common.ModuleResource;
 using EvraTo.Framework.Common.ViewModel;

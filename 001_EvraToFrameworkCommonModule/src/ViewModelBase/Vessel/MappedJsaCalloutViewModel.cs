@@ -26,6 +26,7 @@ using EvraTo.Framework.Common.Model.MD006Model;
 using EvraTo.Framework.Common.ViewModel.MessageBoard.Filter;
 using EvraTo.Framework.Common.Model.VesselDetails;
 using System.Windows.Controls;
+using VesselModuleAssociationTable = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.VesselModuleAssociationTable;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
 {

@@ -14,7 +14,7 @@ using GalaSoft.MvvmLight.Messaging;
 using CommonServiceLocator;
 using Telerik.Windows.Controls;
 using EvraTo.Framework.Common.Module.Common.Constants;
-using EvraTo.Framework.Common.Module.Messages;
+using static EvraTo.Framework.Common.Module.Messages;
 using EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.AssociateSupplier;
 using EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.RelatedCompanies;
 using EvraTo.Framework.Resource.Support;

@@ -14,7 +14,7 @@ using CommonServiceLocator;
 using Telerik.Windows.Controls;
 using EvraTo.Framework.Common.Module.Common.Constants;
 using EvraTo.Framework.Common.Module.Event;
-using EvraTo.Framework.Common.Module.Messages;
+using static EvraTo.Framework.Common.Module.Messages;
 using EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.AuditLog;
 using EvraTo.Framework.Resource.Support;
 using EvraTo.DataServices.Shared.DTO.CompanySupplier;

@@ -15,7 +15,7 @@ using Telerik.Windows.Controls;
 using EvraTo.Framework.Common.Module.Common.Constants;
 using EvraTo.Framework.Common.Module.Event;
 using EvraTo.Framework.Common.Module.Events;
-using EvraTo.Framework.Common.Module.Messages;
+using static EvraTo.Framework.Common.Module.Messages;
 using EvraTo.Framework.Common.Module.View;
 using EvraTo.Framework.Common.Module.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.CompanySupplierScope;

@@ -11,7 +11,7 @@ using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Messaging;
 using CommonServiceLocator;
 using Telerik.Windows.Controls;
-using EvraTo.Framework.Common.Module.Messages;
+using static EvraTo.Framework.Common.Module.Messages;
 using EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.RelatedCompanies;
 using EvraTo.Framework.Resource.Support;
 using EvraTo.DataServices.Shared.DTO.CompanySupplier;

@@ -16,7 +16,7 @@ using CommonServiceLocator;
 using Telerik.Windows.Controls;
 using EvraTo.Framework.Common.Module.Common.Constants;
 using EvraTo.Framework.Common.Module.Common.Util;
-using EvraTo.Framework.Common.Module.Messages;
+using static EvraTo.Framework.Common.Module.Messages;
 using EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.RelatedCompanies;
 using EvraTo.Framework.Resource.Support;
 using EvraTo.DataServices.Shared.DTO.CompanySupplier;

@@ -11,7 +11,7 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer;
 using EvraTo.Framework.Common.Module.Resources;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.VolumeResultDetails;

@@ -11,7 +11,7 @@ using EvraTo.Framework.Common.ViewModel;
 
 using EvraTo.Framework.Common.Module.Service.Data;
 using EvraTo.Framework.Common.Module.ViewModel.Container;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.Scope;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.DataServices.Shared.Enumerations;

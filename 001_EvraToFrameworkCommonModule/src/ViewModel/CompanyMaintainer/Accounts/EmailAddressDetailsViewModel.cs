@@ -6,7 +6,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
     using EvraTo.Framework.Common.ViewModel;
     using EvraTo.Framework.Common.Services;
     using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer;
-    using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+    using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 
     /// <summary>
     /// ViewModel for the Email address details from the  Company maintainer.

@@ -9,7 +9,7 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer.Request;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using System.Collections.Generic;
 using EvraTo.Framework.Common.ViewModel.Base;
 using System;

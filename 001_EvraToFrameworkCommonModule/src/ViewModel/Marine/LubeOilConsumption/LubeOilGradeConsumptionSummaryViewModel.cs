@@ -196,26 +196,44 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.LubeOilConsumption
         #endregion
 
         #region Partial Functions
+        partial void OnCreated();
         /// <summary>
         /// Empty partial implementations; their calls above therefore do nothing in this type.
         /// </summary>
         partial void OnCreated() { }
+        partial void OnInitialised();
         partial void OnInitialised() { }
+        partial void OnlosIdChanging(ref string value);
         partial void OnlosIdChanging(ref string value) { }
+        partial void OnlosIdChanged();
         partial void OnlosIdChanged() { }
+        partial void OnvesIdChanging(ref string value);
         partial void OnvesIdChanging(ref string value) { }
+        partial void OnvesIdChanged();
         partial void OnvesIdChanged() { }
+        partial void OnfromDateChanging(ref Nullable<System.DateTime> value);
         partial void OnfromDateChanging(ref Nullable<System.DateTime> value) { }
+        partial void OnfromDateChanged();
         partial void OnfromDateChanged() { }
+        partial void OntoDateChanging(ref Nullable<System.DateTime> value);
         partial void OntoDateChanging(ref Nullable<System.DateTime> value) { }
+        partial void OntoDateChanged();
         partial void OntoDateChanged() { }
+        partial void OnstatusIdChanging(ref string value);
         partial void OnstatusIdChanging(ref string value) { }
+        partial void OnstatusIdChanged();
         partial void OnstatusIdChanged() { }
+        partial void OnstatusNameChanging(ref string value);
         partial void OnstatusNameChanging(ref string value) { }
+        partial void OnstatusNameChanged();
         partial void OnstatusNameChanged() { }
+        partial void OnclosingDateChanging(ref string value);
         partial void OnclosingDateChanging(ref string value) { }
+        partial void OnclosingDateChanged();
         partial void OnclosingDateChanged() { }
+        partial void OnisDeletedChanging(ref bool value);
         partial void OnisDeletedChanging(ref bool value) { }
+        partial void OnisDeletedChanged();
         partial void OnisDeletedChanged() { }
         #endregion
     }

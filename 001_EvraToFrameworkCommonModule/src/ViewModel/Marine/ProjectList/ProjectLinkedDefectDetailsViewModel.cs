@@ -4,7 +4,7 @@ using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.Framework.Common.Constants;
 using EvraTo.Framework.Common.ExtensionMethods;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.Views.CPMS.Common;
 using EvraTo.Framework.Common.Resource;
 using EvraTo.Framework.Common.Services;

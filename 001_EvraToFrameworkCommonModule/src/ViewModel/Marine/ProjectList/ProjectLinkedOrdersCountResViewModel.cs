@@ -2,7 +2,7 @@ using System;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Marine.ProjectList;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource;

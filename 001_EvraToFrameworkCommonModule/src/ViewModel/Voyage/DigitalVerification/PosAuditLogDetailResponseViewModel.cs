@@ -10,7 +10,7 @@ using EvraTo.DataServices.ShipSure.DAL.Dao;
 using EvraTo.Framework.Resource;
 using EvraTo.DataServices.ShipSure.DAL;
 using EvraTo.Framework.Common.Helpers;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
