@@ -21,6 +21,7 @@ using EvraTo.Framework.Common.ModuleNavigation.VoyageReporting;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource.Helpers;
 using EvraTo.Framework.Common.Module.ViewModel.Attachments;
+using Constants = EvraTo.Framework.Common.ModuleNavigation.Common.Constants;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -567,7 +567,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             // Deletion is deferred until the user answers the confirmation dialog; DeleteHazocc
             // receives that answer.
-            base.VMService.DialogService.Confirm(EvraTo.Framework.Resource.Messages.DeleteHazoccConfirmation, this.DeleteHazocc);
+            base.VMService.DialogService.Confirm(EvraTo.Framework.Common.Module.Messages.DeleteHazoccConfirmation, this.DeleteHazocc);
 
         }
 

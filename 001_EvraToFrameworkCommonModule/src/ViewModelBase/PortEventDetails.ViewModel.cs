@@ -27,6 +27,7 @@ using GalaSoft.MvvmLight.Command;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.VoyageReporting;
 using SwellHeight = EvraTo.Contracts.DtoClasses.SwellHeight;
 using SwellLength = EvraTo.Contracts.DtoClasses.SwellLength;
+using Constants = EvraTo.Framework.Common.ModuleNavigation.Common.Constants;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -24,6 +24,7 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource.Helpers;
 using VesselModuleAssociationTable = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.VesselModuleAssociationTable;
+using Constants = EvraTo.Framework.Common.ModuleNavigation.Common.Constants;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
 {
