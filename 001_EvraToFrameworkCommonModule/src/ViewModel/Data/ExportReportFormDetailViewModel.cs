@@ -19,6 +19,7 @@ using EvraTo.Framework.Common.ViewModel;
 using System.Windows.Forms;
 using System.Diagnostics;
 using EvraTo.Framework.Resource.Helpers;
+using VesselPreviewViewModel = EvraTo.Framework.Common.Module.ViewModel.VesselDashboard.VesselPreviewViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Data
 {

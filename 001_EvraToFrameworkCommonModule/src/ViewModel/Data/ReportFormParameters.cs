@@ -4,6 +4,7 @@ using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.Framework.Common.Module.ViewModel.VesselDashboard;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
+using VesselPreviewViewModel = EvraTo.Framework.Common.Module.ViewModel.VesselDashboard.VesselPreviewViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Data
 {

@@ -14,6 +14,7 @@ using EvraTo.Framework.Common.Model.Purchasing;
 using EvraTo.Contracts;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
 using EvraTo.Framework.Common.Model;
+using VesselInventoryResponseViewModel = EvraTo.Framework.Common.Module.ViewModel.PMSOrders.VesselInventoryResponseViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Data
 {

@@ -30,6 +30,7 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource.API;
 using LinkedModuleDetailRequest = EvraTo.Contracts.Custom.Common.LinkedModuleDetailRequest;
 using VesselModuleAssociationTable = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.VesselModuleAssociationTable;
+using LinkedOrderRequisitionDetailViewModel = EvraTo.Framework.Common.Module.ViewModel.PMSOrders.LinkedOrderRequisitionDetailViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.LinkDialogs
 {
