@@ -13,6 +13,10 @@ namespace EvraTo.Framework.Common.Module.Helper.Data
 
         protected object _instance = null;
         protected bool _isDisposed = false;
+
+        public object Instance => _instance;
+
+        public bool IsDisposed => _isDisposed;
         
         /// <summary>
         /// The order matters. Handlers attach first, so listeners that react to the property change

@@ -37,6 +37,13 @@ namespace EvraTo.Framework.Common.Module.Patterns.Tabs
         }
 
         /// <summary>
+        /// Each tab initialises itself when it is first selected, so there is nothing to do up front.
+        /// </summary>
+        public virtual void Initialise()
+        {
+        }
+
+        /// <summary>
         /// Every tab receives the parameter, including hidden and unselected ones; each tab decides
         /// for itself whether to reload now or later.
         /// </summary>

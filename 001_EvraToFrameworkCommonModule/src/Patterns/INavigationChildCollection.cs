@@ -1,0 +1,18 @@
+using System.Collections;
+using GalaSoft.MvvmLight;
+
+namespace EvraTo.Framework.Common.Module.Patterns
+{
+    /// <summary>
+    /// A side list or tab collection that a navigation view model creates, initialises and
+    /// refreshes with the selection it is given.
+    /// </summary>
+    public interface INavigationChildCollection : IEnumerable, ICleanup
+    {
+        void Initialise();
+
+        void Refresh(object parameter);
+
+        void Clear();
+    }
+}
