@@ -7,8 +7,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.InvoicePosting
     /// The memo response is handed straight to the base as the entity, so the preview edits that
     /// instance.
     /// </summary>
-    public class InvoiceMemoPreviewViewModel : ViewModelBase.BaseAddEditViewModel<InvoiceMemoResponse>
+    public class InvoiceMemoPreviewViewModel : EvraTo.Framework.Common.Module.ViewModel.BaseAddEditViewModel<InvoiceMemoResponse>
     {
-        public InvoiceMemoPreviewViewModel(INavigationContext navigationContext,InvoiceMemoResponse response) : base(navigationContext: navigationContext, initialiseEntity: response) { }
+        public InvoiceMemoPreviewViewModel(INavigationContext navigationContext,InvoiceMemoResponse response) : base(navigationContext, response) { }
     }
 }

@@ -13,7 +13,7 @@ using System.Threading;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
 {
-    public partial class OfficeUserDoctorsReportViewModel : BaseEntityWrapper<Shared.OfficeHazOcc.OfficeUserDoctorsReport>
+    public partial class OfficeUserDoctorsReportViewModel : BaseEntityWrapper<EvraTo.Framework.Common.Model.Marine.OfficeHazOcc.OfficeUserDoctorsReport>
     {
         /// <summary>
         /// Each property reads and writes straight through to the wrapped entity; with no entity
@@ -231,7 +231,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
         /// caller decides whether edits count as changes from the start.
         /// </summary>
         public OfficeUserDoctorsReportViewModel(INavigationContext context,
-                                bool isStartMarkingDirty) : base(new Shared.OfficeHazOcc.OfficeUserDoctorsReport(), context, true, isStartMarkingDirty, true)
+                                bool isStartMarkingDirty) : base(new EvraTo.Framework.Common.Model.Marine.OfficeHazOcc.OfficeUserDoctorsReport(), context, true, isStartMarkingDirty, true)
         {
             // OnCreated runs before OnInitialised, so creation hooks can prepare state that
             // initialisation relies on.
@@ -245,9 +245,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
         /// The entity is saved through the hazardous-occurrence data service; the cancellation
         /// token is passed on so a cancelled save reaches the service call.
         /// </summary>
-        protected override async Task<UpdateResponse<Shared.OfficeHazOcc.OfficeUserDoctorsReport>> ExecuteSave(Shared.OfficeHazOcc.OfficeUserDoctorsReport entity, System.Threading.CancellationToken token)
+        protected override async Task<UpdateResponse<EvraTo.Framework.Common.Model.Marine.OfficeHazOcc.OfficeUserDoctorsReport>> ExecuteSave(EvraTo.Framework.Common.Model.Marine.OfficeHazOcc.OfficeUserDoctorsReport entity, System.Threading.CancellationToken token)
         {
-            UpdateResponse<Shared.OfficeHazOcc.OfficeUserDoctorsReport> response = await VMService.DataService.VesselHazoccService.SaveOfficeUserDoctorsReport(entity, token);
+            UpdateResponse<EvraTo.Framework.Common.Model.Marine.OfficeHazOcc.OfficeUserDoctorsReport> response = await VMService.DataService.VesselHazoccService.SaveOfficeUserDoctorsReport(entity, token);
             return response;
         }
 

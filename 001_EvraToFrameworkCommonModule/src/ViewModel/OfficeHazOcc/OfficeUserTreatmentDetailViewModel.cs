@@ -15,7 +15,7 @@ using System.Threading;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
 {
-    public partial class OfficeUserTreatmentDetailViewModel : BaseEntityWrapper<Shared.OfficeHazOcc.OfficeUserTreatmentDetail>
+    public partial class OfficeUserTreatmentDetailViewModel : BaseEntityWrapper<EvraTo.Framework.Common.Model.Marine.OfficeHazOcc.OfficeUserTreatmentDetail>
 
     {
         #region Members
@@ -416,7 +416,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
         /// Yes/No list and the required-field checks from it.
         /// </summary>
         public OfficeUserTreatmentDetailViewModel(INavigationContext context,
-                                bool isStartMarkingDirty) : base(new Shared.OfficeHazOcc.OfficeUserTreatmentDetail(), context, true, isStartMarkingDirty, true)
+                                bool isStartMarkingDirty) : base(new EvraTo.Framework.Common.Model.Marine.OfficeHazOcc.OfficeUserTreatmentDetail(), context, true, isStartMarkingDirty, true)
         {
             OnCreated();
             OnInitialised();
@@ -424,7 +424,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
         #endregion
 
         #region Partial Method Hooks
-        protected override async Task<UpdateResponse<Shared.OfficeHazOcc.OfficeUserTreatmentDetail>> ExecuteSave(Shared.OfficeHazOcc.OfficeUserTreatmentDetail entity, System.Threading.CancellationToken token)
+        protected override async Task<UpdateResponse<EvraTo.Framework.Common.Model.Marine.OfficeHazOcc.OfficeUserTreatmentDetail>> ExecuteSave(EvraTo.Framework.Common.Model.Marine.OfficeHazOcc.OfficeUserTreatmentDetail entity, System.Threading.CancellationToken token)
         {
             return await VMService.DataService.VesselHazoccService.SaveOfficeUserTreatmentDetail(entity, token);
         }

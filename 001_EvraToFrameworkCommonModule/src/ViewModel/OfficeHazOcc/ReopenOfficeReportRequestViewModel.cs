@@ -11,7 +11,7 @@ using System.Data.Common;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
 {
-    public partial class ReopenOfficeReportRequestViewModel : BaseEntityWrapper<Shared.OfficeHazOcc.ReopenOfficeReportRequest>
+    public partial class ReopenOfficeReportRequestViewModel : BaseEntityWrapper<EvraTo.Framework.Common.Model.Marine.OfficeHazOcc.ReopenOfficeReportRequest>
     {
         /// <summary>
         /// The properties of the reopen request follow the same pattern: no entity means a null
@@ -181,7 +181,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
         /// override and no field validations.
         /// </summary>
         public ReopenOfficeReportRequestViewModel(INavigationContext context,
-                                bool isStartMarkingDirty) : base(new Shared.OfficeHazOcc.ReopenOfficeReportRequest(), context, true, isStartMarkingDirty, true)
+                                bool isStartMarkingDirty) : base(new EvraTo.Framework.Common.Model.Marine.OfficeHazOcc.ReopenOfficeReportRequest(), context, true, isStartMarkingDirty, true)
         {
             OnCreated();
             OnInitialised();

@@ -423,7 +423,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OnboardCrewing
         /// object.Equals boxes the nullable enum, so null is equal only to null and set values are
         /// compared by their enum value.
         /// </summary>
-        public Crew.ClothingSize? BoilerSuit
+        public EvraTo.DataServices.Shared.Enumerations.Crew.ClothingSize? BoilerSuit
         {
             get => Entity?.BoilerSuit;
             set
@@ -937,7 +937,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OnboardCrewing
         partial void OnWeightChanged();
         partial void OnShoeSizeChanging(ref int? value);
         partial void OnShoeSizeChanged();
-        partial void OnBoilerSuitChanging(ref Crew.ClothingSize? value);
+        partial void OnBoilerSuitChanging(ref EvraTo.DataServices.Shared.Enumerations.Crew.ClothingSize? value);
         partial void OnBoilerSuitChanged();
         partial void OnVesselIdChanging(ref string value);
         partial void OnVesselIdChanged();

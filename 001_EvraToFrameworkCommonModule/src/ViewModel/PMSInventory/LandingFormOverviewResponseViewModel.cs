@@ -2306,8 +2306,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSInventory
 
         #region Bad Weather and Delay Details
 
-        private List<EvraTo.Framework.Common.Module.ViewModel.VesselDashboard.VoyageActivityBadWeatherDetailViewModel> _badWeatherDetails;
-        public List<EvraTo.Framework.Common.Module.ViewModel.VesselDashboard.VoyageActivityBadWeatherDetailViewModel> BadWeatherDetails { get { return this._badWeatherDetails; } set { base.Set(() => BadWeatherDetails, ref _badWeatherDetails, value); } }
+        private List<EvraTo.Framework.Common.Module.ViewModelBase.VoyageActivityBadWeatherDetailViewModel> _badWeatherDetails;
+        public List<EvraTo.Framework.Common.Module.ViewModelBase.VoyageActivityBadWeatherDetailViewModel> BadWeatherDetails { get { return this._badWeatherDetails; } set { base.Set(() => BadWeatherDetails, ref _badWeatherDetails, value); } }
 
         #endregion
 

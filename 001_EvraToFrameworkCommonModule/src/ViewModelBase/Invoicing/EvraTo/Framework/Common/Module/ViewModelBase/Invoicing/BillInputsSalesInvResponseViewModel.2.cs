@@ -1,6 +1,6 @@
 using System;
 
-namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing.EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
+namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
 {
     /// <summary>
     /// Wraps an RNRAndHOBSummaryResponse for one customer row. CoyId, ScheduleDayOfMonth and

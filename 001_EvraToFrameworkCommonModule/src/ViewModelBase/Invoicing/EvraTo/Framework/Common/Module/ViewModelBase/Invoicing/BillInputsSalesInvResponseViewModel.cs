@@ -7,7 +7,7 @@ using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.ViewModel;
 
-namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing.EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
+namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
 {
     public partial class BillInputsSalesInvResponseViewModel : BaseEntityWrapper<RNRAndHOBSummaryResponse>
     {
