@@ -1,4 +1,5 @@
 using EvraTo.DataServices.Shared;
+using DataAttributes = EvraTo.DataServices.Shared.DataAttributes;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Data
 {

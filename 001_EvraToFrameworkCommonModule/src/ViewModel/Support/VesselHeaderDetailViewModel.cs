@@ -18,7 +18,7 @@ using VesselPreview = EvraTo.DataServices.Shared.Contracts.Vessel.VesselPreview;
 
 #endregion
 
-namespace EvraTo.Framework.Common.Module.ViewModel.Support {
+namespace EvraTo.Framework.Common.Module.ViewModel.Marine {
     public class VesselHeaderDetailViewModel : BaseViewModel {
 
         #region Fields
