@@ -181,6 +181,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		}
 
         /// <summary>
+        /// AddValidation rebuilds the whole rule set for a step, so leaving the step clears it.
+        /// </summary>
+        public void RemoveValidation(int stepIndex)
+        {
+            ResetValidation();
+        }
+
+        /// <summary>
         /// Method to perform validation after continue to new stage.
         /// </summary>
         /// <param name="stepIndex">stepIndex property value.</param>

@@ -37,6 +37,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private bool _allowRefresh = false;
         private DateTime? _selectedYear;
         /// <summary>
+        /// AddValidation rebuilds the whole rule set for a step, so leaving the step clears it.
+        /// </summary>
+        public void RemoveValidation(int stepIndex)
+        {
+            ResetValidation();
+        }
+
+        /// <summary>
         /// Builds the validation rules for the given wizard step. Call it on each step change,
         /// because it replaces whatever rules were set before.
         /// </summary>

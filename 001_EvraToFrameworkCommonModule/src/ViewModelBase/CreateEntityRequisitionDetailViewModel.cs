@@ -698,6 +698,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
+        /// AddValidation rebuilds the whole rule set for a step, so leaving the step clears it.
+        /// </summary>
+        public void RemoveValidation(int stepIndex)
+        {
+            ResetValidation();
+        }
+
+        /// <summary>
         /// The rules for the previous step are dropped first, so only the rules of the current
         /// wizard step are checked. Step 3 and any unknown step index end with no rules at all.
         /// </summary>

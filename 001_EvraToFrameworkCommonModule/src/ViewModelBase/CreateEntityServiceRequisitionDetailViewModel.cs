@@ -375,6 +375,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase {
         }
 
         /// <summary>
+        /// AddValidation rebuilds the whole rule set for a step, so leaving the step clears it.
+        /// </summary>
+        public void RemoveValidation(int stepIndex)
+        {
+            ResetValidation();
+        }
+
+        /// <summary>
         /// Swaps the rule set to the one for the given wizard step. ResetValidation runs first, so
         /// only the current step's rules are active and rules from a step already visited do not
         /// block later steps. Step 1 checks the order header and the auxiliaries, step 2 checks

@@ -516,6 +516,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #region Method
         /// <summary>
+        /// AddValidation rebuilds the whole rule set for a step, so leaving the step clears it.
+        /// </summary>
+        public void RemoveValidation(int stepIndex)
+        {
+            ResetValidation();
+        }
+
+        /// <summary>
         /// Replaces the validation rules with only the rules for the given wizard step, so fields
         /// from other steps never block the current one. Steps 1 to 3 add rules; any other index
         /// leaves no rules at all, so that step always passes validation.

@@ -799,6 +799,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #region Custom Code Start
 
         /// <summary>
+        /// AddValidation rebuilds the whole rule set for a step, so leaving the step clears it.
+        /// </summary>
+        public void RemoveValidation(int stepIndex)
+        {
+            ResetValidation();
+        }
+
+        /// <summary>
         /// Rebuilds the rules for one wizard step only. ResetValidation runs first, so rules from
         /// an earlier step do not carry over. Step 1 checks the header fields, step 2 has no rules,
         /// and step 3 checks ex-works days and cost. Any other index leaves no rules.

@@ -369,6 +369,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
+        /// AddValidation rebuilds the whole rule set for a step, so leaving the step clears it.
+        /// </summary>
+        public void RemoveValidation(int stepIndex)
+        {
+            ResetValidation();
+        }
+
+        /// <summary>
         /// Rules for the given wizard step replace all earlier rules. Step 1 needs a company and
         /// step 2 needs a delivery date. Step 3 and any other index end with no rules.
         /// </summary>

@@ -351,6 +351,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
+        /// AddValidation rebuilds the whole rule set for a step, so leaving the step clears it.
+        /// </summary>
+        public void RemoveValidation(int stepIndex)
+        {
+            ResetValidation();
+        }
+
+        /// <summary>
         /// Rules for the given wizard step replace all earlier rules. Step 2 needs a delivery date,
         /// and a received date too for a warehouse receipt. Step 4 needs a company. Steps 1 and 3
         /// have no rules.

@@ -912,6 +912,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
+        /// AddValidation rebuilds the whole rule set for a step, so leaving the step clears it.
+        /// </summary>
+        public void RemoveValidation(int stepIndex)
+        {
+            ResetValidation();
+        }
+
+        /// <summary>
         /// Rules are added per wizard step: step 1 checks the dates and extension, step 4 the
         /// requester's checklist, step 5 the approver's comments. View mode adds none.
         /// </summary>

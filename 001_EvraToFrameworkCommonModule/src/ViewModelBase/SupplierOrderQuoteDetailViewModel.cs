@@ -771,6 +771,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #region Validation
         /// <summary>
+        /// AddValidation rebuilds the whole rule set for a step, so leaving the step clears it.
+        /// </summary>
+        public void RemoveValidation(int stepIndex)
+        {
+            ResetValidation();
+        }
+
+        /// <summary>
         /// Clears all rules, then adds only the rules for the given wizard step. Step 2 adds none,
         /// so it always validates; any step number other than 1 or 3 also leaves no rules.
         /// </summary>

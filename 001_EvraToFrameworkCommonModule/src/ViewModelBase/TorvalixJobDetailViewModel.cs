@@ -553,6 +553,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #region IWizardSharedData Implementation
 
         /// <summary>
+        /// AddValidation rebuilds the whole rule set for a step, so leaving the step clears it.
+        /// </summary>
+        public void RemoveValidation(int stepIndex)
+        {
+            ResetValidation();
+        }
+
+        /// <summary>
         /// Adds validation rules according to step index
         /// </summary>
         /// <param name="stepIndex"></param>
