@@ -21,6 +21,14 @@ namespace EvraTo.Framework.Common.Module.Converters
             else
                 return "Hand";
         }
+
+        /// <summary>
+        /// One-way converter.
+        /// </summary>
+        public object ConvertBack(object value, System.Type targetType, object parameter, CultureInfo culture)
+        {
+            throw new System.NotSupportedException();
+        }
     }
    
 }

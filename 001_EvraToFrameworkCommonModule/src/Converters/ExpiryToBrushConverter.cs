@@ -48,6 +48,29 @@ namespace EvraTo.Framework.Common.Module.Converters
 
             // Valid Brush
             return ValidBrush;
-        }   
+        }
+
+        /// <summary>
+        /// Brush for a date already past.
+        /// </summary>
+        public Brush ExpiredBrush { get; set; } = Brushes.Red;
+
+        /// <summary>
+        /// Brush for a date inside the warning window.
+        /// </summary>
+        public Brush ExpiringBrush { get; set; } = Brushes.Orange;
+
+        /// <summary>
+        /// Brush for a date beyond the warning window, or no date.
+        /// </summary>
+        public Brush ValidBrush { get; set; } = Brushes.Black;
+
+        /// <summary>
+        /// One-way converter.
+        /// </summary>
+        public object[] ConvertBack(object value, Type[] targetTypes, object parameter, CultureInfo culture)
+        {
+            throw new NotSupportedException();
+        }
     }
 }

@@ -27,6 +27,14 @@ namespace EvraTo.Framework.Common.Module.Converters
             return Visibility.Collapsed;
         }
 
+        /// <summary>
+        /// One-way converter.
+        /// </summary>
+        public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
+        {
+            throw new NotSupportedException();
+        }
+
 
    
         #endregion

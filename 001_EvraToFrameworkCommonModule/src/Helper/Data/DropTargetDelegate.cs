@@ -50,5 +50,14 @@ namespace EvraTo.Framework.Common.Module.Helper.Data
                 _drop.Execute(data);
             }
         }
+
+        /// <summary>
+        /// Releases both delegates.
+        /// </summary>
+        public void Cleanup()
+        {
+            _drop = null;
+            _canDrop = null;
+        }
     }
 }

@@ -6,6 +6,11 @@ namespace EvraTo.Framework.Common.Module.Helper.Data.CustomBaseBehaviorHandler
 {
     public abstract partial class BaseBehaviorHandler<T> : IBehaviorHandler, ICleanup where T : class
     {
+        /// <summary>
+        /// The control the handler is attached to, or null.
+        /// </summary>
+        protected T Control { get; private set; }
+
         protected abstract void OnAttach(T control);
         protected abstract void OnDetach(T control);
         /// <summary>
@@ -26,6 +31,14 @@ namespace EvraTo.Framework.Common.Module.Helper.Data.CustomBaseBehaviorHandler
                 return;
             OnDetach(Control);
             this.Control = null;
+        }
+
+        /// <summary>
+        /// Detaches from the control.
+        /// </summary>
+        public virtual void Cleanup()
+        {
+            Detach();
         }
     }
 }

@@ -11,6 +11,46 @@ namespace EvraTo.Framework.Common.Module.Helper.Data.CustomBaseBehaviorHandler
         private Func<string, Task<bool>> _uploadAsyncHandler;
         private Action<string> _onSuccessCallback;
         private Action<Exception> _onErrorCallback;
+
+        /// <summary>
+        /// Sets where a rotated image is written, how it is uploaded and whom to tell of the result.
+        /// </summary>
+        public void ConfigureSave(Func<string> folderPathProvider, Func<string> fileNameProvider, Func<string, Task<bool>> uploadAsyncHandler, Action<string> onSuccessCallback, Action<Exception> onErrorCallback)
+        {
+            _folderPathProvider = folderPathProvider;
+            _fileNameProvider = fileNameProvider;
+            _uploadAsyncHandler = uploadAsyncHandler;
+            _onSuccessCallback = onSuccessCallback;
+            _onErrorCallback = onErrorCallback;
+        }
+
+        /// <summary>
+        /// Uploads the rotated image saved under the configured folder and file name, then reports
+        /// the path or the failure.
+        /// </summary>
+        public async Task SaveRotatedImageAsync()
+        {
+            try
+            {
+                var path = System.IO.Path.Combine(_folderPathProvider?.Invoke() ?? string.Empty, _fileNameProvider?.Invoke() ?? string.Empty);
+                if (_uploadAsyncHandler != null && await _uploadAsyncHandler(path))
+                {
+                    _onSuccessCallback?.Invoke(path);
+                }
+            }
+            catch (Exception ex)
+            {
+                _onErrorCallback?.Invoke(ex);
+            }
+        }
+
+        protected override void OnAttach(EvraTo.Framework.Resource.Controls.VImageViewer.VImageViewer control)
+        {
+        }
+
+        protected override void OnDetach(EvraTo.Framework.Resource.Controls.VImageViewer.VImageViewer control)
+        {
+        }
         /// <summary>
         /// Dropping the delegates releases whatever objects they capture once the handler is
         /// cleaned up.

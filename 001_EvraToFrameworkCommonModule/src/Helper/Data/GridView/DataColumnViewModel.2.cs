@@ -1,4 +1,5 @@
 using System.Windows;
+using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.Helper.Data.Interface.GridView;
