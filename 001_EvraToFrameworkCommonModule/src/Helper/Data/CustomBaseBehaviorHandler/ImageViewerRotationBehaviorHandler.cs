@@ -24,26 +24,6 @@ namespace EvraTo.Framework.Common.Module.Helper.Data.CustomBaseBehaviorHandler
             _onErrorCallback = onErrorCallback;
         }
 
-        /// <summary>
-        /// Uploads the rotated image saved under the configured folder and file name, then reports
-        /// the path or the failure.
-        /// </summary>
-        public async Task SaveRotatedImageAsync()
-        {
-            try
-            {
-                var path = System.IO.Path.Combine(_folderPathProvider?.Invoke() ?? string.Empty, _fileNameProvider?.Invoke() ?? string.Empty);
-                if (_uploadAsyncHandler != null && await _uploadAsyncHandler(path))
-                {
-                    _onSuccessCallback?.Invoke(path);
-                }
-            }
-            catch (Exception ex)
-            {
-                _onErrorCallback?.Invoke(ex);
-            }
-        }
-
         protected override void OnAttach(EvraTo.Framework.Resource.Controls.VImageViewer.VImageViewer control)
         {
         }
