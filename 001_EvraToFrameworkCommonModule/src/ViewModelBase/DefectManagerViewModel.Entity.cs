@@ -9,7 +9,7 @@ using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
-    public partial class DefectManagerViewModel : BaseEntityWrapper<DefectManager>
+    public partial class DefectManagerViewModel : BaseEntityWrapper<EvraTo.Contracts.Custom.VesselDashboard.DefectManager>
     {
         /// <summary>
         /// The owner assigns this to learn which tile was clicked; while it is null, clicks do

@@ -14,7 +14,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// entity. Each tile is a LandingPageDetails built once from those counts, and only when an
     /// entity-backed constructor runs.
     /// </summary>
-    public partial class ManagementOfChangeViewModel : BaseEntityWrapper<ManagementOfChange>
+    public partial class ManagementOfChangeViewModel : BaseEntityWrapper<EvraTo.Contracts.Custom.VesselDashboard.ManagementOfChange>
     {
 
         #region Public Fields
@@ -130,7 +130,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #region Constructors
 
-        public ManagementOfChangeViewModel(ManagementOfChange entity, INavigationContext context)
+        public ManagementOfChangeViewModel(EvraTo.Contracts.Custom.VesselDashboard.ManagementOfChange entity, INavigationContext context)
             : this(entity, context, true)
         {
         }
@@ -138,7 +138,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// <summary>
         /// Wraps an existing entity. Its counts at this moment become the tile values.
         /// </summary>
-        public ManagementOfChangeViewModel(ManagementOfChange entity, INavigationContext context, Boolean isStartMarkingDirty)
+        public ManagementOfChangeViewModel(EvraTo.Contracts.Custom.VesselDashboard.ManagementOfChange entity, INavigationContext context, Boolean isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
             OnInitialised();
@@ -153,7 +153,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// Use when you want to add an entity which has not been created 
         /// </summary>
         public ManagementOfChangeViewModel(INavigationContext context, Boolean isStartMarkingDirty)
-            : base(new ManagementOfChange(), context, true, isStartMarkingDirty, true)
+            : base(new EvraTo.Contracts.Custom.VesselDashboard.ManagementOfChange(), context, true, isStartMarkingDirty, true)
         {
             OnInitialised();
         }

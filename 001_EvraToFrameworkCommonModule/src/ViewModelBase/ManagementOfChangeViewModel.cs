@@ -16,7 +16,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// This is the Viewmodel for <see cref="T:ManagementOfChange"/>.
     /// </summary>
-    public partial class ManagementOfChangeViewModel : BaseEntityWrapper<ManagementOfChange>
+    public partial class ManagementOfChangeViewModel : BaseEntityWrapper<EvraTo.Contracts.Custom.VesselDashboard.ManagementOfChange>
     {
         /// <summary>
         /// The action command method

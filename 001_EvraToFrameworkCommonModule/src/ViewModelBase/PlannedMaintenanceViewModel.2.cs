@@ -7,14 +7,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
     using EvraTo.Framework.Common.Services;
     using EvraTo.Framework.Common.ViewModel;
-    using PlannedMaintenance = EvraTo.Framework.Common.Model.Marine.VesselDashboard.PlannedMaintenance;
 
     /// <summary>
     /// Dashboard tile set for planned maintenance: work orders due, overdue and awaiting approval,
     /// and spares below minimum. Counts come from the wrapped entity. The eleven tiles are built
     /// once from those counts, and only by the entity-backed constructors.
     /// </summary>
-    public partial class PlannedMaintenanceViewModel : BaseEntityWrapper<PlannedMaintenance>
+    public partial class PlannedMaintenanceViewModel : BaseEntityWrapper<EvraTo.Framework.Common.Model.Marine.VesselDashboard.PlannedMaintenance>
     {
 
         #region Public Fields
@@ -368,7 +367,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #region Constructors
 
-        public PlannedMaintenanceViewModel(PlannedMaintenance entity, INavigationContext context)
+        public PlannedMaintenanceViewModel(EvraTo.Framework.Common.Model.Marine.VesselDashboard.PlannedMaintenance entity, INavigationContext context)
             : this(entity, context, true)
         {
         }
@@ -376,7 +375,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// <summary>
         /// Wraps an existing entity. Its counts at this moment become the tile values.
         /// </summary>
-        public PlannedMaintenanceViewModel(PlannedMaintenance entity, INavigationContext context, Boolean isStartMarkingDirty)
+        public PlannedMaintenanceViewModel(EvraTo.Framework.Common.Model.Marine.VesselDashboard.PlannedMaintenance entity, INavigationContext context, Boolean isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
             OnInitialised();
@@ -391,7 +390,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// Use when you want to add an entity which has not been created 
         /// </summary>
         public PlannedMaintenanceViewModel(INavigationContext context, Boolean isStartMarkingDirty)
-            : base(new PlannedMaintenance(), context, true, isStartMarkingDirty, true)
+            : base(new EvraTo.Framework.Common.Model.Marine.VesselDashboard.PlannedMaintenance(), context, true, isStartMarkingDirty, true)
         {
             OnInitialised();
         }

@@ -10,14 +10,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using EvraTo.Framework.Common.Module.ViewModel.Data;
     using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
     using EvraTo.Contracts;
-    using PlannedMaintenance = EvraTo.Framework.Common.Model.Marine.VesselDashboard.PlannedMaintenance;
 
     #endregion
 
     /// <summary>
     /// This is the Viewmodel for <see cref="T:PlannedMaintenance"/>.
     /// </summary>
-    public partial class PlannedMaintenanceViewModel : BaseEntityWrapper<PlannedMaintenance>
+    public partial class PlannedMaintenanceViewModel : BaseEntityWrapper<EvraTo.Framework.Common.Model.Marine.VesselDashboard.PlannedMaintenance>
     {
         /// <summary>
         /// The action command method

@@ -19,7 +19,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 	/// Wraps a WorkAndRest entity and exposes four dashboard tiles. All tiles share ActionMethod as
 	/// their click handler, so a receiver tells them apart only by each tile's Type.
 	/// </summary>
-	public partial class WorkAndRestViewModel : BaseEntityWrapper<WorkAndRest>
+	public partial class WorkAndRestViewModel : BaseEntityWrapper<EvraTo.Contracts.Custom.VesselDashboard.WorkAndRest>
 	{
 
 		public LandingPageDetails NotSubmitted { get; set; }
@@ -119,12 +119,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
 		#region Constructors
 
-		public WorkAndRestViewModel(WorkAndRest entity, INavigationContext context)
+		public WorkAndRestViewModel(EvraTo.Contracts.Custom.VesselDashboard.WorkAndRest entity, INavigationContext context)
 			: this(entity, context, true)
 		{
 		}
 
-		public WorkAndRestViewModel(WorkAndRest entity, INavigationContext context, bool isStartMarkingDirty)
+		public WorkAndRestViewModel(EvraTo.Contracts.Custom.VesselDashboard.WorkAndRest entity, INavigationContext context, bool isStartMarkingDirty)
 			: base(entity, context, false, isStartMarkingDirty, true)
 		{
 			OnInitialised();
@@ -136,7 +136,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		}
 
 		public WorkAndRestViewModel(INavigationContext context, bool isStartMarkingDirty)
-			: base(new WorkAndRest(), context, true, isStartMarkingDirty, true)
+			: base(new EvraTo.Contracts.Custom.VesselDashboard.WorkAndRest(), context, true, isStartMarkingDirty, true)
 		{
 			OnInitialised();
 		}

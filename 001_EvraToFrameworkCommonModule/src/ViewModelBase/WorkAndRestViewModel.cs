@@ -9,7 +9,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// Work And Rest View Model
     /// </summary>
-    public partial class WorkAndRestViewModel : BaseEntityWrapper<WorkAndRest>
+    public partial class WorkAndRestViewModel : BaseEntityWrapper<EvraTo.Contracts.Custom.VesselDashboard.WorkAndRest>
     {
         /// <summary>
         /// Optional callback that receives the tile the user acted on; when it is null,

@@ -12,7 +12,7 @@ using EvraTo.Framework.Common.Model.Marine.Enumerations;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.VesselDashboard
 {
-	public partial class DefectManagerViewModel : BaseEntityWrapper<DefectManager>
+	public partial class DefectManagerViewModel : BaseEntityWrapper<EvraTo.Framework.Common.Model.Marine.VesselDashboard.DefectManager>
 	{
 		/// <summary>
 		/// Invoked by ActionMethod. Cleanup clears it, so later calls to ActionMethod do nothing.
@@ -245,7 +245,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselDashboard
 		/// they are set.
 		/// </summary>
 		public DefectManagerViewModel(INavigationContext context, bool isStartMarkingDirty)
-						: base(new DefectManager(), context, true, isStartMarkingDirty)
+						: base(new EvraTo.Framework.Common.Model.Marine.VesselDashboard.DefectManager(), context, true, isStartMarkingDirty)
 		{
 
 			// OnCreated runs before OnInitialised, so anything set up at creation is already there

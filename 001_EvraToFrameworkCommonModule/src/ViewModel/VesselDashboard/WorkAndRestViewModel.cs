@@ -12,7 +12,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselDashboard
     /// <summary>
     /// View Model For Work And Rest
     /// </summary>
-    public partial class WorkAndRestViewModel : BaseEntityWrapper<WorkAndRest>
+    public partial class WorkAndRestViewModel : BaseEntityWrapper<EvraTo.Framework.Common.Model.Marine.VesselDashboard.WorkAndRest>
     {
         #region Action
 
@@ -117,7 +117,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselDashboard
         /// runs before OnInitialised so that any partial setup is in place before the tiles read
         /// the counts.
         /// </summary>
-        public WorkAndRestViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new WorkAndRest(), context, true, isStartMarkingDirty, true)
+        public WorkAndRestViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new EvraTo.Framework.Common.Model.Marine.VesselDashboard.WorkAndRest(), context, true, isStartMarkingDirty, true)
         {
             OnCreated();
             OnInitialised();
