@@ -10,7 +10,7 @@ using EvraTo.DataServices.ShipSure.DAL;
 using EvraTo.Contracts.Custom;
 using EvraTo.DataServices.Shared.ExceptionHandling;
 using EvraTo.DataServices.Shared.Contracts;
-using static EvraTo.Framework.Common.Model.Purchasing;
+using EvraTo.Framework.Common.Model.Purchasing;
 using EvraTo.Contracts.Web.CustomEntities.PurchasingControlSchema.CustomEntity;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using System.Threading.Tasks;

@@ -102,11 +102,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// Compared with object.Equals, so a Vessel counts as changed unless its type's Equals
         /// treats the two as equal.
         /// </summary>
-        public Vessel Vessel
+        public EvraTo.Contracts.DtoClasses.FleetTypes.FleetVesselTypes.Vessel Vessel
         {
             get
             {
-                return (this.Entity != null) ? this.Entity.Vessel : default(Vessel);
+                return (this.Entity != null) ? this.Entity.Vessel : default(EvraTo.Contracts.DtoClasses.FleetTypes.FleetVesselTypes.Vessel);
             }
             set
             {

@@ -7,7 +7,7 @@ using EvraTo.DataServices.Shared.Helpers;
 using EvraTo.DataServices.Shared.Interface;
 using EvraTo.Framework.Common.Helper;
 using System.Linq.Expressions;
-using static EvraTo.DataServices.Shared.Constants;
+using EvraTo.DataServices.Shared.Constants;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Module.Services;
 using System.Linq;

@@ -2076,7 +2076,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// Equals here compares the object references unless the type overrides Equals.
         /// OnInitialised also reads Vessel.Vestype from this value.
         /// </summary>
-        public Vessel Vessel
+        public EvraTo.Contracts.DtoClasses.IncidentDetailedPerAccTypes.Vessel Vessel
         {
             get
             {

@@ -174,7 +174,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonLinkFindingWizard
         /// <summary>
         /// Raise command changes.
         /// </summary>
-        protected override void RaiseCommandChanges()
+        public override void RaiseCommandChanges()
         {
             if (AddInspectionCommand != null)
             {

@@ -25,7 +25,6 @@ using EvraTo.Framework.Common.Module.ViewModel.Common.SearchControl;
 using EvraTo.Framework.Common.Module.Views.Operation.PTW;
 using EvraTo.Framework.Common.Module.Views.Operation.Hotwork;
 using EvraTo.Framework.Common.Module.Views.Operation.ConfinedSpace;
-using SymbolType = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.SymbolType;
 using View = EvraTo.Framework.Common.Module.Views.OnShore.Survey;
 using EvraTo.Framework.Common.Helper;
 using EvraTo.DataServices.Shared.Dependency.Marine.Filtering;
