@@ -16,6 +16,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         bool _isDeleted = false;
 
         /// <summary>
+        /// The dynamic column this cell is stored under; set by the row's cell collection.
+        /// </summary>
+        public string ParentColumnId { get; set; }
+
+        /// <summary>
         /// Raised with the row itself as the argument, so a single handler can serve every row in
         /// the grid.
         /// </summary>

@@ -117,6 +117,23 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             set { Set(() => Icon, ref _icon, value); }
         }
 
+        public string Label
+        {
+            get { return Description; }
+        }
+
+        public bool IsReport
+        {
+            get { return false; }
+        }
+
+        /// <summary>
+        /// A group runs nothing; the tree expands it on its own.
+        /// </summary>
+        public void DoubleClick()
+        {
+        }
+
         public MenuItem ContextMenu
         {
             get

@@ -16,6 +16,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Crew.UserPreference
         private Action<T, List<T>> _addOrUpdateData;
         private Action<List<T>> _removeAllObjects;
         private string _jsonFilePath;
+
+        public string JsonFilePath => _jsonFilePath;
         
         /// <summary>
         /// The builder runs before the file is read, so the filter and update delegates are in
