@@ -25,6 +25,46 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Reports.Input
         private bool _isVisible = true;
         private bool _isRequired = true;
 
+        public DependentParameterValue DependentParam
+        {
+            get { return _dependentParam; }
+            set { Set(() => DependentParam, ref _dependentParam, value); }
+        }
+
+        /// <summary>
+        /// The values the opening view left in the navigation context for this parameter, or null.
+        /// </summary>
+        public List<Lookup> ContextVariableValue
+        {
+            get { return _contextVariableValue; }
+        }
+
+        public bool IsVisible
+        {
+            get { return _isVisible; }
+            set { Set(() => IsVisible, ref _isVisible, value); }
+        }
+
+        public bool IsRequired
+        {
+            get { return _isRequired; }
+            set { Set(() => IsRequired, ref _isRequired, value); }
+        }
+
+        /// <summary>
+        /// Takes the value another parameter published under the given key; a plain input ignores it.
+        /// </summary>
+        public virtual void SetDependentProperty(DependentParameterValue parameter, string key)
+        {
+        }
+
+        /// <summary>
+        /// Applies ContextVariableValue to the input; a plain input has nothing to apply.
+        /// </summary>
+        public virtual void SetContextVariableValue()
+        {
+        }
+
         /// <summary>
         /// Entity.ValueToSet starts as an empty list, so a parameter that is not nullable begins
         /// with no values.
