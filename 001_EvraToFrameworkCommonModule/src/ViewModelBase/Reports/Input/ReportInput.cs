@@ -92,7 +92,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Reports.Input
             // Context variables are read from the parent navigation context, not the current one.
             if (NavigationContext != null && NavigationContext.ParentNavigationContext != null && Entity.NavigationContextVariable != null && !string.IsNullOrWhiteSpace(Entity.NavigationContextVariable.VariableName))
             {
-                _contextVariableValue = NavigationContext.ParentNavigationContext.GetContextVariable(Entity.NavigationContextVariable.VariableName);
+                _contextVariableValue = NavigationContext.ParentNavigationContext.GetContextVariable(Entity.NavigationContextVariable.VariableName) as List<Lookup>;
             }
         }
 
