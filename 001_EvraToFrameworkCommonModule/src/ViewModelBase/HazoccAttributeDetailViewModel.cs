@@ -9,6 +9,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class HazoccAttributeDetailViewModel : BaseEntityWrapper<HazoccAttributeDetail>
     {
+        public virtual void AddValidations()
+        {
+        }
+
         /// <summary>
         /// Yes and No mirror a nullable AttributeBitValue for a pair of radio buttons; when the
         /// value is null both stay false, so neither button shows as chosen.

@@ -645,6 +645,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             base.Cleanup();
         }
-        partial void OnReceivedQtyChanged();
+        protected virtual void OnReceivedQtyChanged() { }
+        protected virtual void OnItemInitialised() { }
     }
 }

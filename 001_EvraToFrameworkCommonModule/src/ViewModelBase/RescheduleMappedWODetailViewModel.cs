@@ -17,6 +17,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public partial class RescheduleMappedWODetailViewModel : BaseEntityWrapper<RescheduleMappedWODetail>
     {
+        public virtual void SetIntervalAndDueDateLabels()
+        {
+        }
+
         #region ViewModel and Commands
         public Action OnSelected;
 

@@ -6,6 +6,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class WasteTankDetailsResponseViewModel : BaseEntityWrapper<WasteTankDetailsResponse>
     {
+        protected virtual void UpdateFinalQuantity()
+        {
+        }
+
         /// <summary>
         /// Optional callback fired from RaiseOnInitialiQuantityValueChanged; left null, nothing is
         /// called.

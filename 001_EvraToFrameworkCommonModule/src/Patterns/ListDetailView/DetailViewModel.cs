@@ -19,6 +19,14 @@ namespace EvraTo.Framework.Common.Module.Patterns.ListDetailView
 {
     public abstract partial class DetailViewModel : BaseViewModel, INavigationChild
     {
+        /// <summary>
+        /// The child collection built at once; null when the detail builds it asynchronously.
+        /// </summary>
+        protected virtual INavigationChildCollection InitialiseItems()
+        {
+            return null;
+        }
+
         private RecordLevelChatViewModel _recordLevelNavigation;
         #region Fields
 

@@ -16,6 +16,26 @@ namespace EvraTo.Framework.Common.Module.Patterns.Tabs
 {
     public abstract partial class TabItemViewModel : BaseViewModel, INavigationChild
     {
+        /// <summary>
+        /// Selecting the tab runs OnSelected; leaving it runs OnUnSelected.
+        /// </summary>
+        protected override void OnIsSelectedChanged()
+        {
+            base.OnIsSelectedChanged();
+            if (IsSelected)
+            {
+                OnSelected();
+            }
+            else
+            {
+                OnUnSelected();
+            }
+        }
+
+        protected virtual void OnUnSelected()
+        {
+        }
+
         #region Fields
 
         private bool _requiresRefresh;

@@ -156,6 +156,21 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         {
             get { return _openLinkCommand ?? (_openLinkCommand = new RelayCommand(OpenLink, CanOpenLink)); }
         }
+
+        /// <summary>
+        /// Opens the record the task points at; each kind of task knows where that is.
+        /// </summary>
+        protected virtual void OpenLink()
+        {
+        }
+
+        /// <summary>
+        /// A task item can open its link unless a subclass says otherwise.
+        /// </summary>
+        protected virtual bool CanOpenLink()
+        {
+            return true;
+        }
         #endregion
     }
 }

@@ -13,6 +13,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Documents
     /// </summary>
     public class DocumentDetailPreviewerViewModel : Framework.Common.ViewModel.BaseViewModel
     {
+        public virtual void LoadLocalDocumentPreview()
+        {
+        }
+
         protected string _ettId;
         protected DocumentCategory _documentCategory;
         protected string _datId;

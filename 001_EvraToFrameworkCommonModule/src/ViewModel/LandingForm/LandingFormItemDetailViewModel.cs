@@ -1774,6 +1774,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LandingForm
         partial void OnReplacementRemarksChanged();
         partial void OnSupplierIdChanging(ref string value);
         partial void OnSupplierIdChanged();
-        partial void OnReceivedQtyChanged();
+        protected virtual void OnReceivedQtyChanged() { }
+        protected virtual void OnItemInitialised() { }
     }
 }

@@ -29,6 +29,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PendingCertificate
 
     public abstract partial class PendingCertificateTabViewModel : TabItemViewModel
     {
+        /// <summary>
+        /// Exporting needs a grid.
+        /// </summary>
+        protected virtual bool CanExport(VGridView dataGrid)
+        {
+            return dataGrid != null;
+        }
+
         #region Field
 
         /// <summary>

@@ -311,7 +311,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.Causation
         partial void OnIadIdChanging(ref string value);
         partial void OnIadIdChanged();
         partial void OnBitValueChanging(ref Boolean? value);
-        partial void OnBitValueChanged();
+        protected virtual void OnBitValueChanged() { }
         partial void OnCommentsChanging(ref string value);
         partial void OnCommentsChanged();
         partial void OnIsDeletedChanging(ref Boolean value);
