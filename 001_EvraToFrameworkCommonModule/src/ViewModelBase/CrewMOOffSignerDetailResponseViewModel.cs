@@ -3,7 +3,7 @@ using System;
 using EvraTo.Contracts.Custom.Crew;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations.Crew;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 
@@ -116,7 +116,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// isDefaultStartMarkingDirty are fixed at true, and the caller only chooses
         /// isStartMarkingDirty.
         /// </summary>
-        public CrewMOOffSignerDetailResponseViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new CrewMOOffSignerDetailResponse(), context, true, isStartMarkingDirty: isStartMarkingDirty, isDefaultStartMarkingDirty: true)
+        public CrewMOOffSignerDetailResponseViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new CrewMOOffSignerDetailResponse(), context, true, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
         {
             // This runs after the base constructor has attached the entity, so the flag rules read
             // the new Entity and not a null one.

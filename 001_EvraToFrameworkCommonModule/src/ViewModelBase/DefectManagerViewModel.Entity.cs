@@ -4,12 +4,12 @@ using EvraTo.Contracts.Custom.VesselDashboard;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.Module.Generic;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
-    public partial class DefectManagerViewModel : BaseEntityWrapper<DefectManager>
+    public partial class DefectManagerViewModel : BaseEntityWrapper<EvraTo.Contracts.Custom.VesselDashboard.DefectManager>
     {
         /// <summary>
         /// The owner assigns this to learn which tile was clicked; while it is null, clicks do

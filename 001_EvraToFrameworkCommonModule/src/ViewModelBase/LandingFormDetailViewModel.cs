@@ -14,7 +14,7 @@ using EvraTo.DataServices.Shared.Enumerations.Document;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Accounts;
 using EvraTo.Framework.Common.Module.ViewModel.Attachments;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelBase.LandingForm;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm;
@@ -928,5 +928,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 OnLandingPortAndCompanyDetailsChanged();
         }
         #endregion
+        partial void OnForwardingAgentCmpIdChanged();
+        partial void OnReceivedDateChanged();
+        partial void OnSupplierAgentCmpIdChanged();
     }
 }

@@ -18,7 +18,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using EvraTo.Framework.Common.Model;
     using EvraTo.Framework.Common.Model.VesselSharedService;
     using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
-    using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+    using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
     using EvraTo.Framework.Common.Module.ViewModelBase.Vessel;
     using EvraTo.Framework.Common.Services;
     using EvraTo.Framework.Common.ViewModel;
@@ -933,7 +933,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 ComponentId = this.PtrId,
                 ParentId = this.ID,
                 ShowBlueRibbonActions = true,
-                SelectedVessel = new DataServices.Shared.Contracts.Common.UserMenuItem()
+                SelectedVessel = new EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem()
                 {
                     Identifier = this.VesselId,
                     UserMenuItemType = UserMenuItemType.Vessel
@@ -1017,7 +1017,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // not checked.
             if (response != null)
             {
-                this.VMService.DialogService.AlertOnUI(Model.MessageType.Info, "Work Order unmapped successfully.");
+                this.VMService.DialogService.AlertOnUI(EvraTo.Framework.Common.Model.MessageType.Info, "Work Order unmapped successfully.");
                 if (this.OnWorkOrderUnmapped != null)
                 {
 
@@ -1032,7 +1032,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
             else
             {
-                this.VMService.DialogService.AlertOnUI(Model.MessageType.Error, "Failed to unmap Work Order.");
+                this.VMService.DialogService.AlertOnUI(EvraTo.Framework.Common.Model.MessageType.Error, "Failed to unmap Work Order.");
             }
         }
 
@@ -1059,7 +1059,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         ComponentId = this.PtrId,
                         ParentId = this.ID,
                         ShowBlueRibbonActions = true,
-                        SelectedVessel = new DataServices.Shared.Contracts.Common.UserMenuItem()
+                        SelectedVessel = new EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem()
                         {
                             Identifier = this.VesselId,
                             UserMenuItemType = UserMenuItemType.Vessel

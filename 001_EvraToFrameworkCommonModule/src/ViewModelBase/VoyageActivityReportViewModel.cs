@@ -20,7 +20,7 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Marine.Enumerations;
 using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
 using EvraTo.Framework.Common.Model.VesselDetails;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelBase.VoyageReporting;
 using EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance;
 using EvraTo.Framework.Common.ModuleNavigation.VoyageReporting;
@@ -1573,5 +1573,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
             base.Cleanup();
         }
+        partial void OnPosDate1Changing(ref DateTime? value);
+        partial void OnPosDate1Changed();
+        partial void OnPosDate2Changing(ref DateTime? value);
+        partial void OnPosDate2Changed();
+        partial void OnPosDate3Changing(ref DateTime? value);
+        partial void OnPosDate3Changed();
+        partial void OnPosDate4Changing(ref DateTime? value);
+        partial void OnPosDate4Changed();
     }
 }

@@ -13,7 +13,7 @@ using EvraTo.Framework.Common.Model.Marine.HazOcc;
 using EvraTo.Framework.Common.Module.Patterns.Data;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 
@@ -94,7 +94,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Causation
                 if (!test)
                 {
                     // The alert is shown on every failed Validate call, not when IsValid is read.
-                    VMService.DialogService.AlertOnUI(Model.MessageType.INFO,
+                    VMService.DialogService.AlertOnUI(EvraTo.Framework.Common.Model.MessageType.INFO,
                                                       string.Format("At least one {0} is mandatory.", "Root Cause"));
                 }
                 IsTabValid = test;

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using EvraTo.Framework.Common.Model.Marine.DefectManager;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 
@@ -215,5 +215,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
             }
             base.Cleanup();
         }
+        partial void OnVesselIdChanging(ref string value);
+        partial void OnVesselIdChanged();
+        partial void OnVOIRatingIdChanging(ref string value);
+        partial void OnVOIRatingIdChanged();
+        partial void OnVOIRatingChanging(ref int value);
+        partial void OnVOIRatingChanged();
+        partial void OnCountChanging(ref int value);
+        partial void OnCountChanged();
+        partial void OnVOIRatingColorChanging(ref string value);
+        partial void OnVOIRatingColorChanged();
     }
 }

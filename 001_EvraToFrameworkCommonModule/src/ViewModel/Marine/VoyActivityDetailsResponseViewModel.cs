@@ -5,7 +5,7 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Marine;
 using EvraTo.Framework.Common.Model.Marine.Enumerations;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.ModuleNavigation.VoyageReporting;
 using EvraTo.Framework.Common.ViewModel;
 
@@ -23,7 +23,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine
         /// <summary>
         /// Nothing in this file reads or writes this field.
         /// </summary>
-        private Model.Marine.VoyageReporting.DigitalVerificationEventListResponse _digitalVerificationEventList;
+        private EvraTo.Framework.Common.Model.Marine.VoyageReporting.DigitalVerificationEventListResponse _digitalVerificationEventList;
         private bool _isActivityStatusVisible;
         private KPI _portAlertStatusKPI;
         private string _portAlertStatusTooltip;
@@ -766,5 +766,45 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine
         }
 
         #endregion Methods
+        partial void OnvesIdChanging(ref string value);
+        partial void OnvesIdChanged();
+        partial void OnposIdChanging(ref string value);
+        partial void OnposIdChanged();
+        partial void OnfromDateChanging(ref Nullable<DateTime> value);
+        partial void OnfromDateChanged();
+        partial void OnfromPortIdChanging(ref string value);
+        partial void OnfromPortIdChanged();
+        partial void OnfromStatusChanging(ref string value);
+        partial void OnfromStatusChanged();
+        partial void OnportLocationTypeNameChanging(ref string value);
+        partial void OnportLocationTypeNameChanged();
+        partial void OnfromPortNameChanging(ref string value);
+        partial void OnfromPortNameChanged();
+        partial void OnfromPortCountryCodeChanging(ref string value);
+        partial void OnfromPortCountryCodeChanged();
+        partial void OnfromPortAlertAddedChanging(ref Nullable<bool> value);
+        partial void OnfromPortAlertAddedChanged();
+        partial void OnactivityStatusNameChanging(ref string value);
+        partial void OnactivityStatusNameChanged();
+        partial void OnexternalSourceNameChanging(ref string value);
+        partial void OnexternalSourceNameChanged();
+        partial void OnactivityNameChanging(ref string value);
+        partial void OnactivityNameChanged();
+        partial void OnplaIdChanging(ref string value);
+        partial void OnplaIdChanged();
+        partial void OnhasPortAgentChanging(ref Nullable<bool> value);
+        partial void OnhasPortAgentChanged();
+        partial void OnportServiceMappedChanging(ref Nullable<bool> value);
+        partial void OnportServiceMappedChanged();
+        partial void OnchtIdChanging(ref string value);
+        partial void OnchtIdChanged();
+        partial void OncharterNoChanging(ref string value);
+        partial void OncharterNoChanged();
+        partial void OnvoyIdChanging(ref string value);
+        partial void OnvoyIdChanged();
+        partial void OnvoyageNoChanging(ref string value);
+        partial void OnvoyageNoChanged();
+        partial void OnPriorityIdChanging(ref string value);
+        partial void OnPriorityIdChanged();
     }
 }

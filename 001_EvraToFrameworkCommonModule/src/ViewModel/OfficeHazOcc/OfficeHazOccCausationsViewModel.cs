@@ -1,6 +1,6 @@
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.Model.Marine.OfficeHazOcc;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.Marine.OfficeHazOccModule;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
@@ -172,5 +172,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
                 Name = "Management Failure";
             }
         }
+        partial void OnIadIdChanging(ref string value);
+        partial void OnIadIdChanged();
+        partial void OnDescriptionChanging(ref string value);
+        partial void OnDescriptionChanged();
+        partial void OnLongDescriptionChanging(ref string value);
+        partial void OnLongDescriptionChanged();
+        partial void OnLookupCodeChanging(ref string value);
+        partial void OnLookupCodeChanged();
     }
 }

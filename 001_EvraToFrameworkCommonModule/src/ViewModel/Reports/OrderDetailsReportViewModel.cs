@@ -7,7 +7,7 @@ using EvraTo.Contracts.DtoClasses;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.VesselReports;
 using EvraTo.Framework.Common.ViewModel;
 using MessageType = EvraTo.Framework.Common.Model.MessageType;
@@ -144,7 +144,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
                 }
                 else
                 {
-                    this.VMService.DialogService.AlertOnUI(Model.MessageType.Error, "Report details not found");
+                    this.VMService.DialogService.AlertOnUI(EvraTo.Framework.Common.Model.MessageType.Error, "Report details not found");
                     // The finally block still runs after this return and clears the progress
                     // indicator.
                     return;

@@ -303,30 +303,39 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
             }
         }
         #endregion
+        partial void OnBntIdChanged();
         partial void OnBntIdChanged()
         {
         }
+        partial void OnVesIdChanged();
         partial void OnVesIdChanged()
         {
         }
+        partial void OnBntNameChanged();
         partial void OnBntNameChanged()
         {
         }
+        partial void OnVlkIdBunkerSubTypeChanged();
         partial void OnVlkIdBunkerSubTypeChanged()
         {
         }
+        partial void OnVlkIdBunkerTypeChanged();
         partial void OnVlkIdBunkerTypeChanged()
         {
         }
+        partial void OnVlkIdFreshWaterTypeChanged();
         partial void OnVlkIdFreshWaterTypeChanged()
         {
         }
+        partial void OnBntTypeChanged();
         partial void OnBntTypeChanged()
         {
         }
+        partial void OnVctIdChanged();
         partial void OnVctIdChanged()
         {
         }
+        partial void OnBntDeletedChanged();
         partial void OnBntDeletedChanged()
         {
         }
@@ -346,10 +355,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
                 
             CalculateWeight();
         }
+        partial void OnBntSgChanged();
         partial void OnBntSgChanged()
         {
             CalculateWeight();
         }
+        partial void OnBntWeightChanged();
         partial void OnBntWeightChanged()
         {
         }
@@ -430,5 +441,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
                 AddPropertyValidation(() => BntSg, () => BntSg != null && (BntSg < 0.0001M || BntSg > 5.0000M) ? string.Format("Density should be between {0} and {1}.", "0.0001", "5.0000") : BntSg == null ? "Density cannot be blank." : string.Empty);
             }
         }
+        partial void OnBntIdChanging(ref string value);
+        partial void OnVesIdChanging(ref string value);
+        partial void OnBntNameChanging(ref string value);
+        partial void OnVlkIdBunkerSubTypeChanging(ref string value);
+        partial void OnVlkIdBunkerTypeChanging(ref string value);
+        partial void OnVlkIdFreshWaterTypeChanging(ref string value);
+        partial void OnBntTypeChanging(ref string value);
+        partial void OnVctIdChanging(ref string value);
+        partial void OnBntDeletedChanging(ref bool value);
+        partial void OnBntSgChanging(ref decimal? value);
+        partial void OnBntCapacityChanging(ref decimal? value);
+        partial void OnBntWeightChanging(ref decimal? value);
     }
 }

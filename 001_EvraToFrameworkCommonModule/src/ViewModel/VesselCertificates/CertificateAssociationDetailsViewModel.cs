@@ -3,7 +3,7 @@ using System.Linq;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.Model.Marine.CertificateManager;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.VesselCertificates
@@ -313,5 +313,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselCertificates
 
             return true;
         }
+        partial void OnCatIdChanging(ref string value);
+        partial void OnCraIdChanging(ref string value);
+        partial void OnCraIdChanged();
+        partial void OnCrtIdChanging(ref string value);
+        partial void OnCrtIdChanged();
+        partial void OnCraNumberChanging(ref string value);
+        partial void OnCraNumberChanged();
+        partial void OnCraDeletedChanging(ref bool? value);
+        partial void OnCraDeletedChanged();
     }
 }

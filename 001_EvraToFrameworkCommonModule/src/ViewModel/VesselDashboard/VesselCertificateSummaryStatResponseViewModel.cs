@@ -81,13 +81,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselDashboard
                 switch (Entity.Statistic)
                 {
                     case VesselCertificateStatistic.APPROACHINGSURVEYWITHINSURVEYRANGE:
-                        return Model.KPI.APPROACHINGSURVEYWITHINSURVEYRANGE;
+                        return EvraTo.Framework.Common.Model.KPI.APPROACHINGSURVEYWITHINSURVEYRANGE;
                     case VesselCertificateStatistic.OVERDUECERTIFICATE:
-                        return Model.KPI.OVERDUECERTIFICATE;
+                        return EvraTo.Framework.Common.Model.KPI.OVERDUECERTIFICATE;
                     case VesselCertificateStatistic.EXPIRINGCERTIFICATE:
-                        return Model.KPI.EXPIRINGCERTIFICATE;
+                        return EvraTo.Framework.Common.Model.KPI.EXPIRINGCERTIFICATE;
                     default:
-                        return Model.KPI.VALIDITY;
+                        return EvraTo.Framework.Common.Model.KPI.VALIDITY;
                 }
             }
         }
@@ -193,5 +193,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselDashboard
             }
         }
         #endregion
+        partial void OnStatisticChanging(ref EvraTo.DataServices.Shared.Enumerations.Vessel.VesselCertificateStatistic value);
+        partial void OnStatisticChanged();
+        partial void OnCertificateCountChanging(ref int value);
+        partial void OnCertificateCountChanged();
     }
 }

@@ -9,7 +9,7 @@ using EvraTo.Framework.Common.Utilities;
 using EvraTo.Framework.Common.Service;
 using EvraTo.Framework.Resource;
 using FrameworkModel = EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.VesselDashboard;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 
@@ -177,5 +177,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselDashboard
             }
         }
         #endregion
+        partial void OnVesselIdChanging(ref string value);
+        partial void OnVesselIdChanged();
+        partial void OnApprovalPendingCountChanging(ref int value);
+        partial void OnApprovalPendingCountChanged();
+        partial void OnExpiredPermitCountChanging(ref int value);
+        partial void OnExpiredPermitCountChanged();
+        partial void OnOpenEscalationsCountChanging(ref int value);
+        partial void OnOpenEscalationsCountChanged();
     }
 }

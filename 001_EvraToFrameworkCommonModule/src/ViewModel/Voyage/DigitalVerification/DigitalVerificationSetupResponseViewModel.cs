@@ -3,7 +3,7 @@ using System.Linq.Expressions;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 
@@ -183,7 +183,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
         private User _currentuser;
 
         public DigitalVerificationSetupResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
-            : base(new DigitalVerificationSetupResponse(), context, isNew: true, startMarkingDirty: isStartMarkingDirty, shouldCreateTempCopy: true)
+            : base(new DigitalVerificationSetupResponse(), context, isNew: true, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
         {
             OnCreated();
             OnInitialised();
@@ -385,5 +385,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
         }
 
         #endregion
+        partial void OnVesselIdChanging(ref string value);
+        partial void OnVesselIdChanged();
+        partial void OnVesselNameChanging(ref string value);
+        partial void OnVesselNameChanged();
+        partial void OnBoilerPerDayConsumptionChanging(ref decimal? value);
+        partial void OnBoilerPerDayConsumptionChanged();
+        partial void OnInertGasPerDayConsumptionChanging(ref decimal? value);
+        partial void OnInertGasPerDayConsumptionChanged();
+        partial void OnGeneratorPerDayConsumptionChanging(ref decimal? value);
+        partial void OnGeneratorPerDayConsumptionChanged();
     }
 }
