@@ -562,7 +562,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateImageEditorDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.Model.DocumentAPI.UploadImageParameter parameter)
+        public void NavigateImageEditorDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, UploadImageParameter parameter)
         {
             Navigate(nameof(NavigateImageEditorDialogView), navigationContext, parameter);
         }

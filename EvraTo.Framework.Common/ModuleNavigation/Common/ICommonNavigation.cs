@@ -463,7 +463,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateImageEditorDialogView stands for.
         /// </summary>
-        void NavigateImageEditorDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.Model.DocumentAPI.UploadImageParameter parameter);
+        void NavigateImageEditorDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, UploadImageParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateInspectionRefNoLookup stands for.
