@@ -7,6 +7,11 @@ namespace Telerik.Windows.Data
 {
     public abstract class AggregateFunction
     {
+        /// <summary>
+        /// The name its result is found by in the grid's aggregate results.
+        /// </summary>
+        public string Name { get; set; }
+
         public string Caption { get; set; }
 
         public string SourceField { get; set; }

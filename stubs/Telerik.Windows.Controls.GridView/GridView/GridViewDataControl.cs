@@ -204,6 +204,19 @@ namespace Telerik.Windows.Controls.GridView
         }
 
         /// <summary>
+        /// The results of every column's aggregate functions over the shown items.
+        /// </summary>
+        public IEnumerable<AggregateResult> AggregateResults
+        {
+            get
+            {
+                List<object> items = Items.Cast<object>().ToList();
+                return Columns.SelectMany(column => column.AggregateFunctions.Cast<AggregateFunction>().Select(function =>
+                    new AggregateResult(function.Name, function.Calculate(string.IsNullOrEmpty(function.SourceField) ? items.Select(column.GetCellValue).ToList() : items)))).ToList();
+            }
+        }
+
+        /// <summary>
         /// Recomputes the columns' aggregate functions shown in the footer line.
         /// </summary>
         public void CalculateAggregates()
