@@ -1,6 +1,6 @@
 using System;
 using System.Linq.Expressions;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Services;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.ViewModel;
@@ -89,7 +89,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private string GetRunningHoursMaxValidation()
         {
             string errorMessage = string.Empty;
-            var counterIntervalTypeId = DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue<CounterIntervalTypes>(CounterIntervalTypes.RunningHours);
+            var counterIntervalTypeId = EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue<CounterIntervalTypes>(CounterIntervalTypes.RunningHours);
 
             if (IsRunningHours == true && PjiId == counterIntervalTypeId)
             {

@@ -15,7 +15,7 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Crew;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Model.Crew;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 
@@ -420,7 +420,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 // Cancellation is swallowed. The response then stays null and MasterCrewList
                 // becomes null below.
-                response = await VMService.DataService.CrewingDataserviceAPI.SearchCrewByVesselPaged(new Model.Common.CorePagedRequest<CrewSearchRequest>(pageRequest, crewSearchRequest), token);
+                response = await VMService.DataService.CrewingDataserviceAPI.SearchCrewByVesselPaged(new EvraTo.Framework.Common.Model.Common.CorePagedRequest<CrewSearchRequest>(pageRequest, crewSearchRequest), token);
             }
             catch (OperationCanceledException) { }
 
@@ -575,5 +575,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+        partial void OnReportDateChanging(ref DateTime value);
+        partial void OnReviewFromChanging(ref DateTime value);
     }
 }

@@ -11,7 +11,7 @@ using EvraTo.Framework.Common.Module.ViewModel.Maintenance.CrewMaintenance;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Contracts.Custom.Maintenance.Crew;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
@@ -1230,7 +1230,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// as dirty from the start.
         /// </summary>
         public CrewExpenseDetailsViewModel(INavigationContext context, bool isStartMarkingDirty)
-            : base(new CrewExpenseDetails(), context: context, pEntityIsNew: true, markAsDirty: isStartMarkingDirty, autoCancelToken: true)
+            : base(new CrewExpenseDetails(), context: context, isNew: true, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
         {
             OnInitialised();
         }

@@ -1,7 +1,7 @@
 using EvraTo.Contracts.Custom.Crew;
 using EvraTo.DataServices.CrewingDataserviceAPI;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations; 
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations; 
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.Uimessages;
@@ -360,7 +360,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// as dirty, and more than one submit is allowed.
         /// </summary>
         public CrewGenericAppraisalDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
-            : base(new CrewGenericAppraisalDetail(), context, autoPopulateOnStart: true, startMarkingDirty: isStartMarkingDirty, allowMultipleSubmit: true)
+            : base(new CrewGenericAppraisalDetail(), context, isNew: true, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
         {
             // OnInitialised is not shown in this file; any setup the partial class needs after the
             // base constructor belongs there.

@@ -2,7 +2,7 @@ using EvraTo.Contracts.Custom.Crew;
 using EvraTo.DataServices.CrewingDataserviceAPI;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelCommon;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
@@ -441,7 +441,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         /// <param name="context">Navigation context.</param>
         public CrewInterviewDetailViewModel(INavigationContext context,bool isStartMarkingDirty)
-            : base(new CrewInterviewDetail(), context, autoPopulateOnStart: true, startMarkingDirty: isStartMarkingDirty, allowMultipleSubmit: true)
+            : base(new CrewInterviewDetail(), context, isNew: true, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
         {
             OnInitialised();
         }

@@ -1794,7 +1794,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		/// entity-editable checks ignored. isStartMarkingDirty is passed through to the base class
 		/// unchanged.
 		/// </summary>
-		public InvoiceHeaderEntityDetailViewModel(INavigationContext context, bool isStartMarkingDirty) : base( new InvoiceHeaderEntityDetail(), context, isNew: true, isStartMarkingDirty: isStartMarkingDirty, ignoreEntityEditable: true)
+		public InvoiceHeaderEntityDetailViewModel(INavigationContext context, bool isStartMarkingDirty) : base( new InvoiceHeaderEntityDetail(), context, isNew: true, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
 		{
 			// OnCreated runs before OnInitialised. Both run after the base constructor has set up
 			// the entity, so every property setter already sees a non-null Entity.
@@ -1850,5 +1850,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			string _value = value.CoyId;
 			this.BeforeCoyIdChanging(ref _value);
 		}
+		partial void OnCmpIdChanging(ref string value);
+		partial void OnCmpIdChanged();
+		partial void OnCoyIdChanging(ref string value);
+		partial void OnCoyIdChanged();
+		partial void OnCurIdChanging(ref string value);
+		partial void OnCurIdChanged();
+		partial void OnInhDateSupInvChanging(ref DateTime? value);
+		partial void OnInhDateSupPayChanging(ref DateTime? value);
+		partial void OnInhTotalCurrChanging(ref decimal? value);
+		partial void OnInhTotalCurrChanged();
+		partial void OnAcccompanyChanged();
 	}
 }

@@ -645,5 +645,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             base.Cleanup();
         }
+        protected virtual void OnReceivedQtyChanged() { }
+        protected virtual void OnItemInitialised() { }
     }
 }

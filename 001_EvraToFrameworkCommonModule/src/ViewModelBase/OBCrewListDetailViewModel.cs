@@ -8,7 +8,7 @@ using EvraTo.DataServices.Shared.Enumerations.Crew;
 using EvraTo.DataServices.ShipSure.Validations;
 using EvraTo.DataServices.ShipSure.ValidationsFramework;
 using EvraTo.Framework.Common.Module.ViewModel.Data.ApplicationLog;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.ModuleNavigation;
 using EvraTo.Framework.Common.ModuleNavigation.Crew;
@@ -2419,5 +2419,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
 		#endregion
 
+		partial void OnRankIdChanged();
+		partial void OnCrewFirstNameChanged();
+		partial void OnCrewMiddleNameChanged();
+		partial void OnCrewLastNameChanged();
+		partial void OnPcnNumberChanged();
+		partial void OnDateOfBirthChanged();
+		partial void OnEmailAddressChanged();
 	}
 }

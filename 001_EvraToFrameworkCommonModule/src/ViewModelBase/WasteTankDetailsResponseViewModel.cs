@@ -6,6 +6,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class WasteTankDetailsResponseViewModel : BaseEntityWrapper<WasteTankDetailsResponse>
     {
+        protected virtual void UpdateFinalQuantity()
+        {
+        }
+
         /// <summary>
         /// Optional callback fired from RaiseOnInitialiQuantityValueChanged; left null, nothing is
         /// called.
@@ -532,5 +536,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 OnInitialiQuantityValueChanged();
             }
         }
+        partial void OnInitialQtyChanged();
+        partial void OnDischargeQtyChanged();
+        partial void OnFinalQtyChanged();
     }
 }

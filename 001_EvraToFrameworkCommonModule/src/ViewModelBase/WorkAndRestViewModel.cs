@@ -3,13 +3,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using System;
     using EvraTo.Contracts.Custom.VesselDashboard;
     using EvraTo.Framework.Common.Module.ViewModel.Data;
-    using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+    using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
     using EvraTo.Framework.Common.ViewModel;
 
     /// <summary>
     /// Work And Rest View Model
     /// </summary>
-    public partial class WorkAndRestViewModel : BaseEntityWrapper<WorkAndRest>
+    public partial class WorkAndRestViewModel : BaseEntityWrapper<EvraTo.Contracts.Custom.VesselDashboard.WorkAndRest>
     {
         /// <summary>
         /// Optional callback that receives the tile the user acted on; when it is null,

@@ -15,6 +15,8 @@ using System.Threading;
 using EvraTo.Framework.Common.Module.ViewModel.Marine.DrillCampaignMaintainer;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ModuleNavigation.DefectManager;
+using VesselModuleAssociationTable = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.VesselModuleAssociationTable;
+using LinkedOrderRequisitionDetailViewModel = EvraTo.Framework.Common.Module.ViewModel.PMSOrders.LinkedOrderRequisitionDetailViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
 {
@@ -776,8 +778,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         {
             if (LinkedRequisition == null && !string.IsNullOrWhiteSpace(MacId))
             {
-                List<Model.Marine.PMSOrders.LinkedOrderRequisitionDetail> linkedOrderRequisitionDetails = null;
-                var request = new Model.Marine.PMSOrders.LinkedModuleDetailRequest()
+                List<EvraTo.Framework.Common.Model.Marine.PMSOrders.LinkedOrderRequisitionDetail> linkedOrderRequisitionDetails = null;
+                var request = new EvraTo.Framework.Common.Model.Marine.PMSOrders.LinkedModuleDetailRequest()
                 {
                     VesselId = VesId,
                     IsSource = false,
@@ -820,8 +822,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         {
             if (LinkedFinding == null && !string.IsNullOrWhiteSpace(MacId))
             {
-                List<Model.Marine.InspectionManager.LinkedInspectionFindingsResponse> linkedFindingDetails = null;
-                var request = new Model.Marine.InspectionManager.LinkedInspectionFindingsRequest()
+                List<EvraTo.Framework.Common.Model.Marine.InspectionManager.LinkedInspectionFindingsResponse> linkedFindingDetails = null;
+                var request = new EvraTo.Framework.Common.Model.Marine.InspectionManager.LinkedInspectionFindingsRequest()
                 {
                     VesselId = VesId,
                     LinkedPkIds = new List<string> { MacId },
@@ -899,7 +901,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         {
             if (LinkedTechnicalCircular == null && !string.IsNullOrWhiteSpace(MacId))
             {
-                var request = new Model.DocumentManager.LinkedDocumentManagerRequest()
+                var request = new EvraTo.Framework.Common.Model.DocumentManager.LinkedDocumentManagerRequest()
                 {
                     VesselId = VesId,
                     LinkedPkIds = new List<string> { MacId },
@@ -907,7 +909,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
                     LinkedTable = EnumsHelper.GetKeyValue(VesselModuleAssociationTable.MarineCorrectiveActionDetail)
                 };
 
-                List<Model.DocumentManager.LinkedDocumentManagerResponse> responses = null;
+                List<EvraTo.Framework.Common.Model.DocumentManager.LinkedDocumentManagerResponse> responses = null;
                 try
                 {
                     responses = await VMService.DataService.DocumentManagerAPI.GetLinkedDocumentManagerDetails(request, token);
@@ -933,8 +935,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         {
             if (LinkedDrills == null && !string.IsNullOrWhiteSpace(MacId))
             {
-                List<Model.Marine.DrillCampaignMaintainer.LinkedDrillCampaignResponse> result = null;
-                var request = new Model.Marine.DrillCampaignMaintainer.LinkedDrillCampaignRequest()
+                List<EvraTo.Framework.Common.Model.Marine.DrillCampaignMaintainer.LinkedDrillCampaignResponse> result = null;
+                var request = new EvraTo.Framework.Common.Model.Marine.DrillCampaignMaintainer.LinkedDrillCampaignRequest()
                 {
                     VesselId = VesId,
                     LinkedPkIds = new List<string> { MacId },
@@ -1074,5 +1076,53 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
             // Base cleanup runs last, after this class has released its own state.
             base.Cleanup();
         }
+        partial void OnMacIdChanging(ref string value);
+        partial void OnMacIdChanged();
+        partial void OnVesIdChanging(ref string value);
+        partial void OnVesIdChanged();
+        partial void OnVlkIdSourceTypeChanging(ref string value);
+        partial void OnVlkIdSourceTypeChanged();
+        partial void OnSourceIdChanging(ref string value);
+        partial void OnSourceIdChanged();
+        partial void OnVlkIdResponsibilityChanging(ref string value);
+        partial void OnVlkIdResponsibilityChanged();
+        partial void OnRankIdChanging(ref string value);
+        partial void OnRankIdChanged();
+        partial void OnRankNameChanging(ref string value);
+        partial void OnRankNameChanged();
+        partial void OnRoleIdChanging(ref string value);
+        partial void OnRoleIdChanged();
+        partial void OnRoleNameChanging(ref string value);
+        partial void OnRoleNameChanged();
+        partial void OnThirdPartyPositionChanging(ref string value);
+        partial void OnThirdPartyPositionChanged();
+        partial void OnActionTitleChanging(ref string value);
+        partial void OnActionTitleChanged();
+        partial void OnDescriptionChanging(ref string value);
+        partial void OnDescriptionChanged();
+        partial void OnDueDateChanging(ref DateTime? value);
+        partial void OnDueDateChanged();
+        partial void OnCreatedDateChanging(ref DateTime? value);
+        partial void OnCreatedDateChanged();
+        partial void OnVlkIdStatusChanging(ref string value);
+        partial void OnVlkIdStatusChanged();
+        partial void OnStatusChanging(ref string value);
+        partial void OnStatusChanged();
+        partial void OnClosureDateChanging(ref DateTime? value);
+        partial void OnClosureDateChanged();
+        partial void OnClosedByChanging(ref string value);
+        partial void OnClosedByChanged();
+        partial void OnClosureCommentsChanging(ref string value);
+        partial void OnClosureCommentsChanged();
+        partial void OnIsDeletedChanging(ref bool value);
+        partial void OnIsDeletedChanged();
+        partial void OnLinksCountChanging(ref int value);
+        partial void OnLinksCountChanged();
+        partial void OnRowIdentifierChanging(ref Guid value);
+        partial void OnRowIdentifierChanged();
+        partial void OnModuleAssociationsChanging(ref List<VesModuleAssociationDetail> value);
+        partial void OnModuleAssociationsChanged();
+        partial void OnStatusColorChanging(ref string value);
+        partial void OnStatusColorChanged();
     }
 }

@@ -923,11 +923,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager {
         public void SetVlkIdStatusColorCode() {
             if( !string.IsNullOrWhiteSpace( this.VlkIdCriticality ) ) {
                 if( this.VlkIdCriticality == Enumerations.DocumentManagerFileCriticality.Low.GetKeyValue() ) {
-                    this._vlkIdCriticalityColorCode = Model.KPI.RedColor;
+                    this._vlkIdCriticalityColorCode = EvraTo.Framework.Common.Model.KPI.RedColor;
                 } else if( this.VlkIdCriticality == Enumerations.DocumentManagerFileCriticality.Medium.GetKeyValue() ) {
-                    this._vlkIdCriticalityColorCode = Model.KPI.YellowColor;
+                    this._vlkIdCriticalityColorCode = EvraTo.Framework.Common.Model.KPI.YellowColor;
                 } else if( this.VlkIdCriticality == Enumerations.DocumentManagerFileCriticality.High.GetKeyValue() ) {
-                    this._vlkIdCriticalityColorCode = Model.KPI.GreenColor;
+                    this._vlkIdCriticalityColorCode = EvraTo.Framework.Common.Model.KPI.GreenColor;
                 }
             }
         }
@@ -1121,5 +1121,62 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager {
 
             base.Cleanup();
         }
+        partial void OnDmIdChanging(ref string value);
+        partial void OnDmIdChanged();
+        partial void OnFolderFileNameChanging(ref string value);
+        partial void OnFolderFileNameChanged();
+        partial void OnIsAutoDownloadChanging(ref bool? value);
+        partial void OnIsAutoDownloadChanged();
+        partial void OnIsOfficeOnlyChanging(ref bool? value);
+        partial void OnIsOfficeOnlyChanged();
+        partial void OnParentIdChanging(ref string value);
+        partial void OnParentIdChanged();
+        partial void OnDmfIdChanging(ref string value);
+        partial void OnDmfIdChanged();
+        partial void OnDmcIdChanging(ref string value);
+        partial void OnDmcIdChanged();
+        partial void OnEttIdChanging(ref string value);
+        partial void OnEttIdChanged();
+        partial void OnFileStatusChanging(ref string value);
+        partial void OnFileStatusChanged();
+        partial void OnUpdatedOnChanging(ref DateTime? value);
+        partial void OnUpdatedOnChanged();
+        partial void OnUpdatedByChanging(ref string value);
+        partial void OnUpdatedByChanged();
+        partial void OnFileTypeChanging(ref string value);
+        partial void OnFileTypeChanged();
+        partial void OnFileSizeChanging(ref decimal value);
+        partial void OnFileSizeChanged();
+        partial void OnFileVersionChanging(ref int? value);
+        partial void OnFileVersionChanged();
+        partial void OnDraftVersionAvailableChanging(ref bool value);
+        partial void OnDraftVersionAvailableChanged();
+        partial void OnShortcutAccessChanging(ref bool value);
+        partial void OnShortcutAccessChanged();
+        partial void OnShortcutForFolderIdChanging(ref string value);
+        partial void OnShortcutForFolderIdChanged();
+        partial void OnShortcutForFileIdChanging(ref string value);
+        partial void OnShortcutForFileIdChanged();
+        partial void OnIsNodeDisabledChanging(ref bool value);
+        partial void OnIsNodeDisabledChanged();
+        partial void OnVlkIdCriticalityChanging(ref string value);
+        partial void OnVlkIdCriticalityChanged();
+        partial void OnVlkIdStatusChanging(ref string value);
+        partial void OnVlkIdStatusChanged();
+        partial void OnVersionNumberChanging(ref string value);
+        partial void OnVersionNumberChanged();
+        partial void OnLastDraftEttIdChanging(ref string value);
+        partial void OnLastDraftEttIdChanged();
+        partial void OnIsControlledFolderChanging(ref bool value);
+        partial void OnIsControlledFolderChanged();
+        partial void OnIsInheritParentFolderSettingChanging(ref bool value);
+        partial void OnIsInheritParentFolderSettingChanged();
+        partial void OnIsRestrictedFolderChanging(ref bool value);
+        partial void OnIsRestrictedFolderChanged();
+        partial void OnDmLabelTypeIdChanging(ref int? value);
+        partial void OnDmLabelTypeIdChanged();
+        partial void OnDmSequenceNoChanging(ref decimal? value);
+        partial void OnDmSequenceNoChanged();
+        partial void OnIsExpandedChanged();
     }
 }

@@ -5,7 +5,7 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.DocumentManager;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using System.Globalization;
@@ -364,7 +364,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
 		/// <summary>
 		/// Corresponds to VlkIdCriticalityColorCode field.
 		/// </summary> 
-		public Model.KPI VlkIdCriticalityColorCode
+		public EvraTo.Framework.Common.Model.KPI VlkIdCriticalityColorCode
 		{
 			get { return _vlkIdCriticalityColorCode; }
 		}
@@ -954,19 +954,19 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
 			if (!string.IsNullOrWhiteSpace(VlkIdCriticality))
 			{
 				if (VlkIdCriticality ==
-					DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(DocumentManagerFileCriticality.Low))
+					EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(DocumentManagerFileCriticality.Low))
 				{
-					this._vlkIdCriticalityColorCode = Model.KPI.Green;
+					this._vlkIdCriticalityColorCode = EvraTo.Framework.Common.Model.KPI.Green;
 				}
 				else if (VlkIdCriticality ==
-						 DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(DocumentManagerFileCriticality.Medium))
+						 EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(DocumentManagerFileCriticality.Medium))
 				{
-					this._vlkIdCriticalityColorCode = Model.KPI.Orange;
+					this._vlkIdCriticalityColorCode = EvraTo.Framework.Common.Model.KPI.Orange;
 				}
 				else if (VlkIdCriticality ==
-						 DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(DocumentManagerFileCriticality.High))
+						 EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(DocumentManagerFileCriticality.High))
 				{
-					this._vlkIdCriticalityColorCode = Model.KPI.Red;
+					this._vlkIdCriticalityColorCode = EvraTo.Framework.Common.Model.KPI.Red;
 				}
 			}
 		}
@@ -1096,5 +1096,59 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
 			_viewFileCommand = null;
 			base.Cleanup();
 		}
+		partial void OnDmIdChanging(ref string value);
+		partial void OnDmIdChanged();
+		partial void OnFolderNameChanging(ref string value);
+		partial void OnFolderNameChanged();
+		partial void OnDmfIdChanging(ref string value);
+		partial void OnDmfIdChanged();
+		partial void OnFileNameChanging(ref string value);
+		partial void OnFileNameChanged();
+		partial void OnPublishedFileStatusIdChanging(ref string value);
+		partial void OnPublishedFileStatusIdChanged();
+		partial void OnDraftFileStatusIdChanging(ref string value);
+		partial void OnDraftFileStatusIdChanged();
+		partial void OnFileStatusChanging(ref string value);
+		partial void OnFileStatusChanged();
+		partial void OnFileTypeChanging(ref string value);
+		partial void OnFileTypeChanged();
+		partial void OnVersionNumberChanging(ref string value);
+		partial void OnVersionNumberChanged();
+		partial void OnFileVersionChanging(ref int value);
+		partial void OnFileVersionChanged();
+		partial void OnFileSizeChanging(ref decimal value);
+		partial void OnFileSizeChanged();
+		partial void OnVlkIdCriticalityChanging(ref string value);
+		partial void OnVlkIdCriticalityChanged();
+		partial void OnCriticalityStatusChanging(ref string value);
+		partial void OnCriticalityStatusChanged();
+		partial void OnEttIdChanging(ref string value);
+		partial void OnEttIdChanged();
+		partial void OnDraftVersionAvailableChanging(ref bool value);
+		partial void OnDraftVersionAvailableChanged();
+		partial void OnLastDraftEttIdChanging(ref string value);
+		partial void OnLastDraftEttIdChanged();
+		partial void OnDeletedOnChanging(ref DateTime value);
+		partial void OnDeletedOnChanged();
+		partial void OnDeletedByChanging(ref string value);
+		partial void OnDeletedByChanged();
+		partial void OnIsApplicableForAllUsersChanging(ref bool value);
+		partial void OnIsApplicableForAllUsersChanged();
+		partial void OnFriendlyFileNameChanging(ref string value);
+		partial void OnFriendlyFileNameChanged();
+		partial void OnIsFolderDeletedChanging(ref bool value);
+		partial void OnIsFolderDeletedChanged();
+		partial void OnIsFolderChanging(ref bool value);
+		partial void OnIsFolderChanged();
+		partial void OnBreadcrumbChanging(ref string value);
+		partial void OnBreadcrumbChanged();
+		partial void OnDatIdChanging(ref string value);
+		partial void OnDatIdChanged();
+		partial void OnNotesChanging(ref string value);
+		partial void OnNotesChanged();
+		partial void OnDmfDocRefNoChanging(ref string value);
+		partial void OnDmfDocRefNoChanged();
+		partial void OnDeletedOnUtcChanging(ref DateTime? value);
+		partial void OnDeletedOnUtcChanged();
 	}
 }

@@ -130,7 +130,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Finance
         /// the initialise hook can rely on whatever the create hook set up.
         /// </summary>
         public InvoiceDetailsResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
-            : base(new InvoiceDetailsResponse(), context, createAddDeleteTrackingLists: true, isStartMarkingDirty: isStartMarkingDirty, requiresPickListRegistrationProcess: true)
+            : base(new InvoiceDetailsResponse(), context, isNew: true, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
         {
             OnCreated();
             OnInitialised();
@@ -194,5 +194,59 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Finance
             base.Cleanup();
         }
         #endregion
+        partial void OninvoiceIdChanging(ref string value);
+        partial void OninvoiceIdChanged();
+        partial void OncurrencyIdChanging(ref string value);
+        partial void OncurrencyIdChanged();
+        partial void OnvoucherNoChanging(ref string value);
+        partial void OnvoucherNoChanged();
+        partial void OninvoiceAmountChanging(ref decimal? value);
+        partial void OninvoiceAmountChanged();
+        partial void OnbaseAmountChanging(ref decimal? value);
+        partial void OnbaseAmountChanged();
+        partial void OninvSupplierDateChanging(ref DateTime? value);
+        partial void OninvSupplierDateChanged();
+        partial void OnpayRunNoChanging(ref string value);
+        partial void OnpayRunNoChanged();
+        partial void OnpayNoteNoChanging(ref string value);
+        partial void OnpayNoteNoChanged();
+        partial void OninvoiceNumberChanging(ref string value);
+        partial void OninvoiceNumberChanged();
+        partial void OnaccountingCompanyIDChanging(ref string value);
+        partial void OnaccountingCompanyIDChanged();
+        partial void OninvoiceDueDateChanging(ref DateTime? value);
+        partial void OninvoiceDueDateChanged();
+        partial void OnstatusIdChanging(ref int value);
+        partial void OnstatusIdChanged();
+        partial void OnstatusChanging(ref string value);
+        partial void OnstatusChanged();
+        partial void OnpurchaseOrderNumberChanging(ref string value);
+        partial void OnpurchaseOrderNumberChanged();
+        partial void OnastIdChanging(ref string value);
+        partial void OnastIdChanged();
+        partial void OnvoucherOriginChanging(ref string value);
+        partial void OnvoucherOriginChanged();
+        partial void OnvoucherTypeChanging(ref string value);
+        partial void OnvoucherTypeChanged();
+        partial void OnsupplierIdChanging(ref string value);
+        partial void OnsupplierIdChanged();
+        partial void OncreatedByUserIdChanging(ref string value);
+        partial void OncreatedByUserIdChanged();
+        partial void OndateCreatedChanging(ref DateTime? value);
+        partial void OndateCreatedChanged();
+        partial void OndateRecordedLedgerChanging(ref DateTime? value);
+        partial void OndateRecordedLedgerChanged();
+        partial void OndatePostedLedgerChanging(ref DateTime? value);
+        partial void OndatePostedLedgerChanged();
+        partial void OndatePaidLedgerChanging(ref DateTime? value);
+        partial void OndatePaidLedgerChanged();
+        partial void OnjournalTypeChanging(ref string value);
+        partial void OnjournalTypeChanged();
+        partial void OnisProformaChanging(ref bool value);
+        partial void OnisProformaChanged();
+        partial void OntransactionLinesCountChanging(ref int value);
+        partial void OntransactionLinesCountChanged();
+        partial void OnsupplierNameChanging(ref string value);
+        partial void OnsupplierNameChanged();
     }
 }

@@ -1544,7 +1544,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LandingForm
             var menuItem = new UserMenuItem()
             {
                 Identifier = VesId,
-                UserMenuItemType = DataServices.Shared.Enumerations.Common.UserMenuItemType.OrderItem
+                UserMenuItemType = EvraTo.DataServices.Shared.Enumerations.Common.UserMenuItemType.OrderItem
             };
 
             // A spare link takes precedence over the component flag. When neither applies, nothing
@@ -1637,5 +1637,144 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LandingForm
         }
         #endregion
 
+        partial void OnVesIdChanging(ref string value);
+        partial void OnVesIdChanged();
+        partial void OnLfiIdChanging(ref string value);
+        partial void OnLfiIdChanged();
+        partial void OnLfdIdChanging(ref string value);
+        partial void OnLfdIdChanged();
+        partial void OnPilIdChanging(ref string value);
+        partial void OnPilIdChanged();
+        partial void OnLandingQuantityChanging(ref System.Nullable<int> value);
+        partial void OnLandingQuantityChanged();
+        partial void OnWeightChanging(ref System.Nullable<decimal> value);
+        partial void OnWeightChanged();
+        partial void OnVolumeChanging(ref System.Nullable<decimal> value);
+        partial void OnVolumeChanged();
+        partial void OnItemNameChanging(ref string value);
+        partial void OnItemNameChanged();
+        partial void OnMlaIdLandingReasonChanging(ref string value);
+        partial void OnMlaIdLandingReasonChanged();
+        partial void OnLandingReasonChanging(ref string value);
+        partial void OnLandingReasonChanged();
+        partial void OnReturnBackToVesselChanging(ref System.Nullable<bool> value);
+        partial void OnReturnBackToVesselChanged();
+        partial void OnMlaIdSourceChanging(ref string value);
+        partial void OnMlaIdSourceChanged();
+        partial void OnSourceIdChanging(ref string value);
+        partial void OnSourceIdChanged();
+        partial void OnIsDeletedChanging(ref bool value);
+        partial void OnIsDeletedChanged();
+        partial void OnStatusIdChanging(ref string value);
+        partial void OnStatusIdChanged();
+        partial void OnStatusShortCodeChanging(ref string value);
+        partial void OnStatusShortCodeChanged();
+        partial void OnStausDescriptionChanging(ref string value);
+        partial void OnStausDescriptionChanged();
+        partial void OnPackageNumberChanging(ref System.Nullable<int> value);
+        partial void OnPackageNumberChanged();
+        partial void OnSourceDescriptionChanging(ref string value);
+        partial void OnSourceDescriptionChanged();
+        partial void OnOrderLineIdChanging(ref string value);
+        partial void OnOrderLineIdChanged();
+        partial void OnIsDangerousGoodsChanging(ref bool value);
+        partial void OnIsDangerousGoodsChanged();
+        partial void OnReceivedQuantityChanging(ref System.Nullable<int> value);
+        partial void OnReceivedOnChanging(ref System.Nullable<DateTime> value);
+        partial void OnReceivedOnChanged();
+        partial void OnReceiveStatusIdChanging(ref string value);
+        partial void OnReceiveStatusIdChanged();
+        partial void OnReceiveStatusShortCodeChanging(ref string value);
+        partial void OnReceiveStatusShortCodeChanged();
+        partial void OnReceiveStatusChanging(ref string value);
+        partial void OnReceiveStatusChanged();
+        partial void OnLfiIdInwardChanging(ref string value);
+        partial void OnLfiIdInwardChanged();
+        partial void OnLandingFormReferenceNumberChanging(ref string value);
+        partial void OnLandingFormReferenceNumberChanged();
+        partial void OnLandingFormIdChanging(ref string value);
+        partial void OnLandingFormIdChanged();
+        partial void OnRowIdentifierChanging(ref System.Nullable<Guid> value);
+        partial void OnRowIdentifierChanged();
+        partial void OnCoyIdChanging(ref string value);
+        partial void OnCoyIdChanged();
+        partial void OnOrderNumberChanging(ref string value);
+        partial void OnOrderNumberChanged();
+        partial void OnMakerReferenceNumberChanging(ref string value);
+        partial void OnMakerReferenceNumberChanged();
+        partial void OnDrawingPositionChanging(ref string value);
+        partial void OnDrawingPositionChanged();
+        partial void OnMeasurementUnitChanging(ref string value);
+        partial void OnMeasurementUnitChanged();
+        partial void OnDamagedQuantityChanging(ref System.Nullable<int> value);
+        partial void OnDamagedQuantityChanged();
+        partial void OnReceivedDateChanging(ref System.Nullable<DateTime> value);
+        partial void OnReceivedDateChanged();
+        partial void OnPtrIdChanging(ref string value);
+        partial void OnPtrIdChanged();
+        partial void OnComponentNameChanging(ref string value);
+        partial void OnComponentNameChanged();
+        partial void OnSupplierNameChanging(ref string value);
+        partial void OnSupplierNameChanged();
+        partial void OnVivIdChanging(ref string value);
+        partial void OnVivIdChanged();
+        partial void OnPgrIdChanging(ref string value);
+        partial void OnPgrIdChanged();
+        partial void OnIsIncorrectItemChanging(ref bool value);
+        partial void OnIsIncorrectItemChanged();
+        partial void OnLocationChanging(ref string value);
+        partial void OnLocationChanged();
+        partial void OnConditionChanging(ref string value);
+        partial void OnConditionChanged();
+        partial void OnAvailableStockChanging(ref System.Nullable<int> value);
+        partial void OnAvailableStockChanged();
+        partial void OnLocationIdChanging(ref string value);
+        partial void OnLocationIdChanged();
+        partial void OnConditionIdChanging(ref string value);
+        partial void OnConditionIdChanged();
+        partial void OnMlaIdAdjustmentReasonChanging(ref string value);
+        partial void OnMlaIdAdjustmentReasonChanged();
+        partial void OnAdjustmentRemarkChanging(ref string value);
+        partial void OnAdjustmentRemarkChanged();
+        partial void OnOrderReceivedQuantityChanging(ref System.Nullable<int> value);
+        partial void OnOrderReceivedQuantityChanged();
+        partial void OnSsnIdChanging(ref string value);
+        partial void OnSsnIdChanged();
+        partial void OnSerialNumberChanging(ref string value);
+        partial void OnSerialNumberChanged();
+        partial void OnPlateSheetNumberChanging(ref string value);
+        partial void OnPlateSheetNumberChanged();
+        partial void OnMlaIdLandingBasketSourceChanging(ref string value);
+        partial void OnMlaIdLandingBasketSourceChanged();
+        partial void OnLandingBasketSourceIdChanging(ref string value);
+        partial void OnLandingBasketSourceIdChanged();
+        partial void OnMlaIdLandingBasketReasonChanging(ref string value);
+        partial void OnMlaIdLandingBasketReasonChanged();
+        partial void OnRemainingQuantityChanging(ref System.Nullable<int> value);
+        partial void OnRemainingQuantityChanged();
+        partial void OnScrappedQuantityChanging(ref System.Nullable<int> value);
+        partial void OnScrappedQuantityChanged();
+        partial void OnItemTypeChanging(ref string value);
+        partial void OnItemTypeChanged();
+        partial void OnComponentPositionChanging(ref string value);
+        partial void OnComponentPositionChanged();
+        partial void OnComponentMakerChanging(ref string value);
+        partial void OnComponentMakerChanged();
+        partial void OnComponentModelChanging(ref string value);
+        partial void OnComponentModelChanged();
+        partial void OnComponentWarrantyDateChanging(ref System.Nullable<DateTime> value);
+        partial void OnComponentWarrantyDateChanged();
+        partial void OnComponentClassCodeChanging(ref string value);
+        partial void OnComponentClassCodeChanged();
+        partial void OnIsComponentActiveChanging(ref bool value);
+        partial void OnIsComponentActiveChanged();
+        partial void OnIsReplacementComponentChanging(ref bool value);
+        partial void OnIsReplacementComponentChanged();
+        partial void OnReplacementRemarksChanging(ref string value);
+        partial void OnReplacementRemarksChanged();
+        partial void OnSupplierIdChanging(ref string value);
+        partial void OnSupplierIdChanged();
+        protected virtual void OnReceivedQtyChanged() { }
+        protected virtual void OnItemInitialised() { }
     }
 }

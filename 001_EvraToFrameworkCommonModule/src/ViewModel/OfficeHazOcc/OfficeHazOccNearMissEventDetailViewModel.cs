@@ -12,7 +12,7 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Helpers;
 using EvraTo.Framework.Common.Helper;
 using EvraTo.Framework.Common.Model.Marine.OfficeHazOcc;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Resource;
@@ -282,5 +282,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
             base.Cleanup();
         }
         #endregion
+        partial void OnImrIdChanging(ref string value);
+        partial void OnImrIdChanged();
+        partial void OnVesselIdChanging(ref string value);
+        partial void OnVesselIdChanged();
+        partial void OnOperationIdChanging(ref string value);
+        partial void OnOperationIdChanged();
+        partial void OnPossibleConsequenceIdChanging(ref string value);
+        partial void OnPossibleConsequenceIdChanged();
+        partial void OnImmediateActionTakenChanging(ref string value);
+        partial void OnImmediateActionTakenChanged();
     }
 }

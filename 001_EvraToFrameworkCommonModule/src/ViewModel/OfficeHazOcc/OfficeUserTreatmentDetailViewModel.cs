@@ -15,7 +15,7 @@ using System.Threading;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
 {
-    public partial class OfficeUserTreatmentDetailViewModel : BaseEntityWrapper<Shared.OfficeHazOcc.OfficeUserTreatmentDetail>
+    public partial class OfficeUserTreatmentDetailViewModel : BaseEntityWrapper<EvraTo.Framework.Common.Model.Marine.OfficeHazOcc.OfficeUserTreatmentDetail>
 
     {
         #region Members
@@ -416,7 +416,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
         /// Yes/No list and the required-field checks from it.
         /// </summary>
         public OfficeUserTreatmentDetailViewModel(INavigationContext context,
-                                bool isStartMarkingDirty) : base(new Shared.OfficeHazOcc.OfficeUserTreatmentDetail(), context, true, isStartMarkingDirty, true)
+                                bool isStartMarkingDirty) : base(new EvraTo.Framework.Common.Model.Marine.OfficeHazOcc.OfficeUserTreatmentDetail(), context, true, isStartMarkingDirty, true)
         {
             OnCreated();
             OnInitialised();
@@ -424,7 +424,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
         #endregion
 
         #region Partial Method Hooks
-        protected override async Task<UpdateResponse<Shared.OfficeHazOcc.OfficeUserTreatmentDetail>> ExecuteSave(Shared.OfficeHazOcc.OfficeUserTreatmentDetail entity, System.Threading.CancellationToken token)
+        protected override async Task<UpdateResponse<EvraTo.Framework.Common.Model.Marine.OfficeHazOcc.OfficeUserTreatmentDetail>> ExecuteSave(EvraTo.Framework.Common.Model.Marine.OfficeHazOcc.OfficeUserTreatmentDetail entity, System.Threading.CancellationToken token)
         {
             return await VMService.DataService.VesselHazoccService.SaveOfficeUserTreatmentDetail(entity, token);
         }
@@ -499,5 +499,33 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
             }
             base.Cleanup();
         }
+        partial void OnVesselIdChanging(ref string value);
+        partial void OnVesselIdChanged();
+        partial void OnImrIdChanging(ref string value);
+        partial void OnImrIdChanged();
+        partial void OnMedicalManagerIdChanging(ref string value);
+        partial void OnMedicalManagerIdChanged();
+        partial void OnIdaIdChanging(ref string value);
+        partial void OnIdaIdChanged();
+        partial void OnInjuryDetailChanging(ref string value);
+        partial void OnInjuryDetailChanged();
+        partial void OnInjuryTreatmentChanging(ref string value);
+        partial void OnInjuryTreatmentChanged();
+        partial void OnDrugAlcoholTestedChanging(ref bool? value);
+        partial void OnDrugAlcoholTestedChanged();
+        partial void OnTestResultChanging(ref bool? value);
+        partial void OnTestResultChanged();
+        partial void OnHasUserResumedWorkChanging(ref bool? value);
+        partial void OnHasUserResumedWorkChanged();
+        partial void OnResumedDateChanging(ref DateTime? value);
+        partial void OnResumedDateChanged();
+        partial void OnNumberOfDaysOffChanging(ref decimal? value);
+        partial void OnNumberOfDaysOffChanged();
+        partial void OnFirstAidGivenChanging(ref bool value);
+        partial void OnFirstAidGivenChanged();
+        partial void OnCommentsChanging(ref string value);
+        partial void OnCommentsChanged();
+        partial void OnDependentDetailChanging(ref string value);
+        partial void OnDependentDetailChanged();
     }
 }

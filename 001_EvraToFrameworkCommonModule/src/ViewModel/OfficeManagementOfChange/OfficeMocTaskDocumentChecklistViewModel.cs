@@ -218,12 +218,32 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeManagementOfChange
         /// on here, while dirty marking from the start is left to the caller.
         /// </summary>
         public OfficeMocTaskDocumentChecklistViewModel(INavigationContext context, bool isStartMarkingDirty)
-          : base(new OfficeMocTaskDocumentChecklist(), context, isEnableValidation: true, isStartMarkingDirty: isStartMarkingDirty, isSetTracking: true)
+          : base(new OfficeMocTaskDocumentChecklist(), context, isNew: true, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
         {
             // OnCreated runs before OnInitialised, so anything set up at creation is in place
             // before initialisation reads it.
             OnCreated();
             OnInitialised();
         }
+        partial void OnMtcIdChanging(ref string value);
+        partial void OnMtcIdChanged();
+        partial void OnVesIdChanging(ref string value);
+        partial void OnVesIdChanged();
+        partial void OnMtdIdChanging(ref string value);
+        partial void OnMtdIdChanged();
+        partial void OnMoaIdChecklistChanging(ref string value);
+        partial void OnMoaIdChecklistChanged();
+        partial void OnChecklistDescriptionChanging(ref string value);
+        partial void OnChecklistDescriptionChanged();
+        partial void OnDescriptionChanging(ref string value);
+        partial void OnDescriptionChanged();
+        partial void OnIsRequiredChanging(ref bool value);
+        partial void OnIsRequiredChanged();
+        partial void OnIsDeletedChanging(ref bool value);
+        partial void OnIsDeletedChanged();
+        partial void OnChecklistStatusIdChanging(ref string value);
+        partial void OnChecklistStatusIdChanged();
+        partial void OnChecklistStatusDescriptionChanging(ref string value);
+        partial void OnChecklistStatusDescriptionChanged();
     }
 }

@@ -113,7 +113,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSInventory
                 {
                     // Once EOSP has happened as an event, the distance travelled replaces the
                     // total distance. While it is still planned, the stored total stays.
-                    this.Entity.TotalDistance = this.EospStatus == DataServices.Shared.Enumerations.VoyageReporting.PositionListDateStatus.Event.GetKeyValue() ? this.DistanceTravelled : this.Entity.TotalDistance;
+                    this.Entity.TotalDistance = this.EospStatus == EvraTo.DataServices.Shared.Enumerations.VoyageReporting.PositionListDateStatus.Event.GetKeyValue() ? this.DistanceTravelled : this.Entity.TotalDistance;
                 }
             }
             else if (!string.IsNullOrWhiteSpace(POS_ID))
@@ -155,16 +155,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSInventory
 
             //DATES HEADER
             var eospDateStatus = this.GetPositionListDateStatus(this.EospStatus);
-            this.EospDateHeader = this.GetDateHeader(eospDateStatus, DataServices.Shared.Enumerations.VoyageReporting.PortEventType.EOSP);
-            this.FaopDateHeader = this.GetDateHeader(this.GetPositionListDateStatus(this.FaopStatus), DataServices.Shared.Enumerations.VoyageReporting.PortEventType.FAOP);
-            this.BerthDateHeader = this.GetDateHeader(this.GetPositionListDateStatus(this.BerthStatus), DataServices.Shared.Enumerations.VoyageReporting.PortEventType.BERTH);
-            this.UnBerthDateHeader = this.GetDateHeader(this.GetPositionListDateStatus(this.UnBerthStatus), DataServices.Shared.Enumerations.VoyageReporting.PortEventType.UNBERTH);
+            this.EospDateHeader = this.GetDateHeader(eospDateStatus, EvraTo.DataServices.Shared.Enumerations.VoyageReporting.PortEventType.EOSP);
+            this.FaopDateHeader = this.GetDateHeader(this.GetPositionListDateStatus(this.FaopStatus), EvraTo.DataServices.Shared.Enumerations.VoyageReporting.PortEventType.FAOP);
+            this.BerthDateHeader = this.GetDateHeader(this.GetPositionListDateStatus(this.BerthStatus), EvraTo.DataServices.Shared.Enumerations.VoyageReporting.PortEventType.BERTH);
+            this.UnBerthDateHeader = this.GetDateHeader(this.GetPositionListDateStatus(this.UnBerthStatus), EvraTo.DataServices.Shared.Enumerations.VoyageReporting.PortEventType.UNBERTH);
             //SEA PASSAGE HEADER
-            if (!string.IsNullOrWhiteSpace(this.POS_ID) && this.PLA_ID == "SP" && eospDateStatus.HasValue && eospDateStatus.Value == DataServices.Shared.Enumerations.VoyageReporting.PositionListDateStatus.Event)
+            if (!string.IsNullOrWhiteSpace(this.POS_ID) && this.PLA_ID == "SP" && eospDateStatus.HasValue && eospDateStatus.Value == EvraTo.DataServices.Shared.Enumerations.VoyageReporting.PositionListDateStatus.Event)
             {
-                this.EospSeapassageHeader = DataServices.Shared.Enumerations.VoyageReporting.PortEventType.EOSP.ToString();
+                this.EospSeapassageHeader = EvraTo.DataServices.Shared.Enumerations.VoyageReporting.PortEventType.EOSP.ToString();
             }
-            else if (!string.IsNullOrWhiteSpace(this.POS_ID) && this.PLA_ID == "SP" && (!eospDateStatus.HasValue || eospDateStatus.HasValue && eospDateStatus.Value == DataServices.Shared.Enumerations.VoyageReporting.PositionListDateStatus.Planned))
+            else if (!string.IsNullOrWhiteSpace(this.POS_ID) && this.PLA_ID == "SP" && (!eospDateStatus.HasValue || eospDateStatus.HasValue && eospDateStatus.Value == EvraTo.DataServices.Shared.Enumerations.VoyageReporting.PositionListDateStatus.Planned))
             {
                 this.EospSeapassageHeader = "ETA";
             }
@@ -185,7 +185,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSInventory
 
             // This stays null when VesselId is blank or the call is cancelled. In that case the
             // else branch clears both names.
-            List<DataServices.Shared.Contracts.Vessel.OnboardSeniorOfficer> seniorOfficer = null;
+            List<EvraTo.DataServices.Shared.Contracts.Vessel.OnboardSeniorOfficer> seniorOfficer = null;
 
             try
             {
@@ -201,11 +201,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSInventory
                 // If several officers share a rank, the first one returned is used. If no officer
                 // has that rank, the result is null.
                 this.VesselMasterName = seniorOfficer
-                    .Where(x => x.Rank == DataServices.Shared.Enumerations.Vessel.OnBoardCrewRank.Master.GetKeyValue())
+                    .Where(x => x.Rank == EvraTo.DataServices.Shared.Enumerations.Vessel.OnBoardCrewRank.Master.GetKeyValue())
                     .Select(x => x.FullName)
                     .FirstOrDefault();
                 this.ChiefEnggName = seniorOfficer
-                    .Where(x => x.Rank == DataServices.Shared.Enumerations.Vessel.OnBoardCrewRank.ChiefEngineer.GetKeyValue())
+                    .Where(x => x.Rank == EvraTo.DataServices.Shared.Enumerations.Vessel.OnBoardCrewRank.ChiefEngineer.GetKeyValue())
                     .Select(x => x.FullName)
                     .FirstOrDefault();
             }
@@ -257,7 +257,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSInventory
                 EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm.LandingFormNavigationParameter navigationParam =
                                     new EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm.LandingFormNavigationParameter
                                     {
-                                        SelectedVessel = new DataServices.Shared.Contracts.Common.UserMenuItem { UserMenuItemType = DataServices.Shared.Enumerations.Common.UserMenuItemType.Vessel, Identifier = this.VesselId, DisplayText = this.VesselName },
+                                        SelectedVessel = new EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem { UserMenuItemType = EvraTo.DataServices.Shared.Enumerations.Common.UserMenuItemType.Vessel, Identifier = this.VesselId, DisplayText = this.VesselName },
                                         GetLandingFormsWithoutPort = true,
                                         GetLandingFormsWithPort = true,
                                     };
@@ -271,62 +271,62 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSInventory
         /// </summary>
         /// <param name="status">value returned by api</param>
         /// <returns>position list date status</returns>
-        private DataServices.Shared.Enumerations.VoyageReporting.PositionListDateStatus? GetPositionListDateStatus(string status)
+        private EvraTo.DataServices.Shared.Enumerations.VoyageReporting.PositionListDateStatus? GetPositionListDateStatus(string status)
         {
             // A blank status maps to null, and GetDateHeader treats null as planned. A non-blank
             // value that maps to no enum member makes Enum.Parse throw.
-            return !string.IsNullOrWhiteSpace(status) ? (DataServices.Shared.Enumerations.VoyageReporting.PositionListDateStatus)Enum.Parse(typeof(DataServices.Shared.Enumerations.VoyageReporting.PositionListDateStatus), EnumsHelper.GetEnumItemFromKeyValue(typeof(DataServices.Shared.Enumerations.VoyageReporting.PositionListDateStatus), status)) : (DataServices.Shared.Enumerations.VoyageReporting.PositionListDateStatus?)null;
+            return !string.IsNullOrWhiteSpace(status) ? (EvraTo.DataServices.Shared.Enumerations.VoyageReporting.PositionListDateStatus)Enum.Parse(typeof(EvraTo.DataServices.Shared.Enumerations.VoyageReporting.PositionListDateStatus), EnumsHelper.GetEnumItemFromKeyValue(typeof(EvraTo.DataServices.Shared.Enumerations.VoyageReporting.PositionListDateStatus), status)) : (EvraTo.DataServices.Shared.Enumerations.VoyageReporting.PositionListDateStatus?)null;
         }
 
         /// <summary>
         /// gets the date column header where the col header differs by status and event type
         /// </summary>
         /// <param name="dateStatus"></param>
-        private string GetDateHeader(DataServices.Shared.Enumerations.VoyageReporting.PositionListDateStatus? dateStatus, DataServices.Shared.Enumerations.VoyageReporting.PortEventType eventType)
+        private string GetDateHeader(EvraTo.DataServices.Shared.Enumerations.VoyageReporting.PositionListDateStatus? dateStatus, EvraTo.DataServices.Shared.Enumerations.VoyageReporting.PortEventType eventType)
         {
             // Each event shows its actual label once the status is Event. For Planned, null or any
             // other status it shows the estimate label. An unknown event type returns null.
             switch (eventType)
             {
-                case DataServices.Shared.Enumerations.VoyageReporting.PortEventType.BERTH:
+                case EvraTo.DataServices.Shared.Enumerations.VoyageReporting.PortEventType.BERTH:
                     switch (dateStatus)
                     {
-                        case DataServices.Shared.Enumerations.VoyageReporting.PositionListDateStatus.Event:
+                        case EvraTo.DataServices.Shared.Enumerations.VoyageReporting.PositionListDateStatus.Event:
                             return "BTHD";
-                        case DataServices.Shared.Enumerations.VoyageReporting.PositionListDateStatus.Planned:
+                        case EvraTo.DataServices.Shared.Enumerations.VoyageReporting.PositionListDateStatus.Planned:
                             return "ETB";
                         default:
                             return "ETB";
                     }
 
-                case DataServices.Shared.Enumerations.VoyageReporting.PortEventType.EOSP:
+                case EvraTo.DataServices.Shared.Enumerations.VoyageReporting.PortEventType.EOSP:
                     switch (dateStatus)
                     {
-                        case DataServices.Shared.Enumerations.VoyageReporting.PositionListDateStatus.Event:
+                        case EvraTo.DataServices.Shared.Enumerations.VoyageReporting.PositionListDateStatus.Event:
                             return "E.O.S.P.";
-                        case DataServices.Shared.Enumerations.VoyageReporting.PositionListDateStatus.Planned:
+                        case EvraTo.DataServices.Shared.Enumerations.VoyageReporting.PositionListDateStatus.Planned:
                             return "ETA";
                         default:
                             return "ETA";
                     }
 
-                case DataServices.Shared.Enumerations.VoyageReporting.PortEventType.FAOP:
+                case EvraTo.DataServices.Shared.Enumerations.VoyageReporting.PortEventType.FAOP:
                     switch (dateStatus)
                     {
-                        case DataServices.Shared.Enumerations.VoyageReporting.PositionListDateStatus.Event:
+                        case EvraTo.DataServices.Shared.Enumerations.VoyageReporting.PositionListDateStatus.Event:
                             return "F.A.O.P.";
-                        case DataServices.Shared.Enumerations.VoyageReporting.PositionListDateStatus.Planned:
+                        case EvraTo.DataServices.Shared.Enumerations.VoyageReporting.PositionListDateStatus.Planned:
                             return "ETS";
                         default:
                             return "ETS";
                     }
 
-                case DataServices.Shared.Enumerations.VoyageReporting.PortEventType.UNBERTH:
+                case EvraTo.DataServices.Shared.Enumerations.VoyageReporting.PortEventType.UNBERTH:
                     switch (dateStatus)
                     {
-                        case DataServices.Shared.Enumerations.VoyageReporting.PositionListDateStatus.Event:
+                        case EvraTo.DataServices.Shared.Enumerations.VoyageReporting.PositionListDateStatus.Event:
                             return "UNBTHD";
-                        case DataServices.Shared.Enumerations.VoyageReporting.PositionListDateStatus.Planned:
+                        case EvraTo.DataServices.Shared.Enumerations.VoyageReporting.PositionListDateStatus.Planned:
                             return "ETD BRTH";
 
                         default:
@@ -477,7 +477,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSInventory
                 {
                     FilterStartDate = this.FromDate == null ? (DateTime?)null : this.FromDate.Value.Date.AddMonths(-1),
                     FilterEndDate = this.ToDate != null ? this.ToDate.Value.Date.AddMonths(1) : this.FromDate == null ? (DateTime?)null : this.FromDate.Value.Date.AddMonths(1),
-                    VesselDetail = new DataServices.Shared.Contracts.Vessel.VesselPreview() { Id = this.VesselId, Name = this.VesselName, VesselBuiltDate = this.VesselBuiltDate },
+                    VesselDetail = new EvraTo.DataServices.Shared.Contracts.Vessel.VesselPreview() { Id = this.VesselId, Name = this.VesselName, VesselBuiltDate = this.VesselBuiltDate },
                     VesselId = this.VesselId,
                     PosId = this.POS_ID,
                     PlaId = this.PLA_ID,
@@ -2306,8 +2306,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSInventory
 
         #region Bad Weather and Delay Details
 
-        private List<EvraTo.Framework.Common.Module.ViewModel.VesselDashboard.VoyageActivityBadWeatherDetailViewModel> _badWeatherDetails;
-        public List<EvraTo.Framework.Common.Module.ViewModel.VesselDashboard.VoyageActivityBadWeatherDetailViewModel> BadWeatherDetails { get { return this._badWeatherDetails; } set { base.Set(() => BadWeatherDetails, ref _badWeatherDetails, value); } }
+        private List<EvraTo.Framework.Common.Module.ViewModelBase.VoyageActivityBadWeatherDetailViewModel> _badWeatherDetails;
+        public List<EvraTo.Framework.Common.Module.ViewModelBase.VoyageActivityBadWeatherDetailViewModel> BadWeatherDetails { get { return this._badWeatherDetails; } set { base.Set(() => BadWeatherDetails, ref _badWeatherDetails, value); } }
 
         #endregion
 
@@ -2535,5 +2535,141 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSInventory
         public GalaSoft.MvvmLight.Command.RelayCommand ViewVOIDetailsCommand { get { return this._viewVOIDetailsCommand?? (this._viewVOIDetailsCommand = new GalaSoft.MvvmLight.Command.RelayCommand(ViewVOIDetails)); } }
 
         #endregion
+        partial void OnVesselIdChanging(ref string value);
+        partial void OnVesselIdChanged();
+        partial void OnVesselNameChanging(ref string value);
+        partial void OnVesselNameChanged();
+        partial void OnVesselDescriptionChanging(ref string value);
+        partial void OnVesselDescriptionChanged();
+        partial void OnVesselBuiltDateChanging(ref DateTime? value);
+        partial void OnVesselBuiltDateChanged();
+        partial void OnVesselImoNumberChanging(ref string value);
+        partial void OnVesselImoNumberChanged();
+        partial void OnIsNextPositionAvailableChanging(ref Boolean value);
+        partial void OnIsNextPositionAvailableChanged();
+        partial void OnVoiRatingValueChanging(ref Int32? value);
+        partial void OnVoiRatingValueChanged();
+        partial void OnVoiRatingColorChanging(ref string value);
+        partial void OnVoiRatingColorChanged();
+        partial void OnVoiRatingIdChanging(ref string value);
+        partial void OnVoiRatingIdChanged();
+        partial void OnVoiRatingImpactChanging(ref string value);
+        partial void OnVoiRatingImpactChanged();
+        partial void OnRightShipValueChanging(ref decimal? value);
+        partial void OnRightShipValueChanged();
+        partial void OnGHGRatingChanging(ref string value);
+        partial void OnGHGRatingChanged();
+        partial void OnGHGRatingBackgroundColorChanging(ref string value);
+        partial void OnGHGRatingBackgroundColorChanged();
+        partial void OnGHGRatingFontColorChanging(ref string value);
+        partial void OnGHGRatingFontColorChanged();
+        partial void OnCIIRatingValueChanging(ref decimal? value);
+        partial void OnCIIRatingValueChanged();
+        partial void OnCIIRatingGradeChanging(ref string value);
+        partial void OnCIIRatingGradeChanged();
+        partial void OnCIIRatingColorChanging(ref string value);
+        partial void OnCIIRatingColorChanged();
+        partial void OnCIIAttainedValueChanging(ref decimal? value);
+        partial void OnCIIAttainedValueChanged();
+        partial void OnPLKIDRecordTypeChanging(ref string value);
+        partial void OnPLKIDRecordTypeChanged();
+        partial void OnVesselProfileTypeChanging(ref string value);
+        partial void OnVesselProfileTypeChanged();
+        partial void OnLandingFormWithPortCountChanging(ref Int32 value);
+        partial void OnLandingFormWithPortCountChanged();
+        partial void OnLandingFormWithoutPortCountChanging(ref Int32 value);
+        partial void OnLandingFormWithoutPortCountChanged();
+        partial void OnLandingBasketItemCountChanging(ref Int32 value);
+        partial void OnLandingBasketItemCountChanged();
+        partial void OnExpectedReceiveItemCountChanging(ref Int32 value);
+        partial void OnExpectedReceiveItemCountChanged();
+        partial void OnPOS_IDChanging(ref string value);
+        partial void OnPOS_IDChanged();
+        partial void OnPLA_IDChanging(ref string value);
+        partial void OnPLA_IDChanged();
+        partial void OnActivityNameChanging(ref string value);
+        partial void OnActivityNameChanged();
+        partial void OnLatitudeDegreeChanging(ref Int32? value);
+        partial void OnLatitudeDegreeChanged();
+        partial void OnLatitudeMinuteChanging(ref Int32? value);
+        partial void OnLatitudeMinuteChanged();
+        partial void OnLatitudeDirectionChanging(ref string value);
+        partial void OnLatitudeDirectionChanged();
+        partial void OnLongitudeDegreeChanging(ref Int32? value);
+        partial void OnLongitudeDegreeChanged();
+        partial void OnLongitudeMinuteChanging(ref Int32? value);
+        partial void OnLongitudeMinuteChanged();
+        partial void OnLongitudeDirectionChanging(ref string value);
+        partial void OnLongitudeDirectionChanged();
+        partial void OnFromPortIdChanging(ref string value);
+        partial void OnFromPortIdChanged();
+        partial void OnFromPortNameChanging(ref string value);
+        partial void OnFromPortNameChanged();
+        partial void OnFromCntCodeChanging(ref string value);
+        partial void OnFromCntCodeChanged();
+        partial void OnFromDateChanging(ref DateTime? value);
+        partial void OnFromDateChanged();
+        partial void OnToPortIdChanging(ref string value);
+        partial void OnToPortIdChanged();
+        partial void OnToPortNameChanging(ref string value);
+        partial void OnToPortNameChanged();
+        partial void OnToCntCodeChanging(ref string value);
+        partial void OnToCntCodeChanged();
+        partial void OnToDateChanging(ref DateTime? value);
+        partial void OnToDateChanged();
+        partial void OnNextPortIdChanging(ref string value);
+        partial void OnNextPortIdChanged();
+        partial void OnNextPortNameChanging(ref string value);
+        partial void OnNextPortNameChanged();
+        partial void OnNextCntCodeChanging(ref string value);
+        partial void OnNextCntCodeChanged();
+        partial void OnNextPortDateChanging(ref DateTime? value);
+        partial void OnNextPortDateChanged();
+        partial void OnHasFromPortAlertChanging(ref Boolean? value);
+        partial void OnHasFromPortAlertChanged();
+        partial void OnHasToPortAlertChanging(ref Boolean? value);
+        partial void OnHasToPortAlertChanged();
+        partial void OnHasNextPortAlertChanging(ref Boolean? value);
+        partial void OnHasNextPortAlertChanged();
+        partial void OnIsAgentAvailableChanging(ref Boolean? value);
+        partial void OnIsAgentAvailableChanged();
+        partial void OnTotalDistanceChanging(ref decimal value);
+        partial void OnTotalDistanceChanged();
+        partial void OnDistanceTravelledChanging(ref decimal value);
+        partial void OnDistanceTravelledChanged();
+        partial void OnBerthStatusChanging(ref string value);
+        partial void OnBerthStatusChanged();
+        partial void OnBerthDateChanging(ref DateTime? value);
+        partial void OnBerthDateChanged();
+        partial void OnUnBerthStatusChanging(ref string value);
+        partial void OnUnBerthStatusChanged();
+        partial void OnUnBerthDateChanging(ref DateTime? value);
+        partial void OnUnBerthDateChanged();
+        partial void OnFaopStatusChanging(ref string value);
+        partial void OnFaopStatusChanged();
+        partial void OnFaopDateChanging(ref DateTime? value);
+        partial void OnFaopDateChanged();
+        partial void OnEospStatusChanging(ref string value);
+        partial void OnEospStatusChanged();
+        partial void OnEospDateChanging(ref DateTime? value);
+        partial void OnEospDateChanged();
+        partial void OnPosTypeChanging(ref string value);
+        partial void OnPosTypeChanged();
+        partial void OnLastestEventDateChanging(ref DateTime? value);
+        partial void OnLastestEventDateChanged();
+        partial void OnIsPortBadWeatherChanging(ref Boolean? value);
+        partial void OnIsPortBadWeatherChanged();
+        partial void OnIsDelayChanging(ref Boolean? value);
+        partial void OnIsDelayChanged();
+        partial void OnCharterCompanyChanging(ref string value);
+        partial void OnCharterCompanyChanged();
+        partial void OnCharterVesselCodeChanging(ref string value);
+        partial void OnCharterVesselCodeChanged();
+        partial void OnCharterTypeChanging(ref string value);
+        partial void OnCharterTypeChanged();
+        partial void OnCharterNumberChanging(ref string value);
+        partial void OnCharterNumberChanged();
+        partial void OnCharterVoyageChanging(ref Int32? value);
+        partial void OnCharterVoyageChanged();
     }
 }

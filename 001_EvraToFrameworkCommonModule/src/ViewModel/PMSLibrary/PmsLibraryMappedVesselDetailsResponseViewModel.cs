@@ -568,7 +568,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSLibrary
         /// is passed on to the base to decide whether edits count from the moment of construction.
         /// </summary>
         public PmsLibraryMappedVesselDetailsResponseViewModel(INavigationContext context, Boolean isStartMarkingDirty)
-            : base(new PmsLibraryMappedVesselDetailsResponse(), context, trackIsDirty: true, isStartMarkingDirty: isStartMarkingDirty, isTrackable: true)
+            : base(new PmsLibraryMappedVesselDetailsResponse(), context, isNew: true, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
         {
             // OnCreated runs before OnInitialised, so anything it puts into the entity, such as
             // BuiltDate, is already there when the age is computed.
@@ -603,5 +603,59 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSLibrary
             _isSelected = value;
             RaisePropertyChanged(() => IsSelected);
         }
+        partial void OnSourceIdChanging(ref System.String value);
+        partial void OnSourceIdChanged();
+        partial void OnIsDeletedChanging(ref System.Boolean value);
+        partial void OnIsDeletedChanged();
+        partial void OnVesselIdChanging(ref System.String value);
+        partial void OnVesselIdChanged();
+        partial void OnVesselNameChanging(ref System.String value);
+        partial void OnVesselNameChanged();
+        partial void OnTypeChanging(ref System.String value);
+        partial void OnTypeChanged();
+        partial void OnImoNumberChanging(ref System.String value);
+        partial void OnImoNumberChanged();
+        partial void OnBuiltDateChanging(ref System.DateTime? value);
+        partial void OnBuiltDateChanged();
+        partial void OnSizeChanging(ref System.String value);
+        partial void OnSizeChanged();
+        partial void OnVesselTypeChanging(ref System.String value);
+        partial void OnVesselTypeChanged();
+        partial void OnTotalRecordsChanging(ref System.Int32? value);
+        partial void OnTotalRecordsChanged();
+        partial void OnOfficeNameChanging(ref System.String value);
+        partial void OnOfficeNameChanged();
+        partial void OnGroupNameChanging(ref System.String value);
+        partial void OnGroupNameChanged();
+        partial void OnClientNameChanging(ref System.String value);
+        partial void OnClientNameChanged();
+        partial void OnFlagChanging(ref System.String value);
+        partial void OnFlagChanged();
+        partial void OnVtyIdChanging(ref System.String value);
+        partial void OnVtyIdChanged();
+        partial void OnVesGenTypeIdChanging(ref System.String value);
+        partial void OnVesGenTypeIdChanged();
+        partial void OnVesGeTypeDescriptionChanging(ref System.String value);
+        partial void OnVesGeTypeDescriptionChanged();
+        partial void OnCountryChanging(ref System.String value);
+        partial void OnCountryChanged();
+        partial void OnGroupIdChanging(ref System.String value);
+        partial void OnGroupIdChanged();
+        partial void OnDimensionIdChanging(ref System.String value);
+        partial void OnDimensionIdChanged();
+        partial void OnOfficeIdChanging(ref System.String value);
+        partial void OnOfficeIdChanged();
+        partial void OnFleetIdChanging(ref System.String value);
+        partial void OnFleetIdChanged();
+        partial void OnFleetNameChanging(ref System.String value);
+        partial void OnFleetNameChanged();
+        partial void OnClientIdChanging(ref System.String value);
+        partial void OnClientIdChanged();
+        partial void OnClientFleetIdChanging(ref System.String value);
+        partial void OnClientFleetIdChanged();
+        partial void OnClientFleetNameChanging(ref System.String value);
+        partial void OnClientFleetNameChanged();
+        partial void OnIsMappedRecordChanging(ref System.Boolean value);
+        partial void OnIsMappedRecordChanged();
     }
 }

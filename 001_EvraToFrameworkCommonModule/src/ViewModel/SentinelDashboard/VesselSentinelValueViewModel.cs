@@ -128,7 +128,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
         #region constructor
         /// <summary>Initializes a new instance of the <see cref="VesselSentinelValueViewModel"/> class.</summary> 
         public VesselSentinelValueViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new VesselSentinelValue(), context
-            , conditionalIsDirty: true, isStartMarkingDirty, isSetupPreImplementedEntityWrapperCollectionOnSave: true)
+            , isNew: true, isStartMarkingDirty, validateOnPropertyChanged: true)
         {
             // OnCreated runs first so anything it sets is already in place when OnInitialised
             // reads the colour.
@@ -251,5 +251,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
             base.Cleanup();
         }
         #endregion
+        partial void OnVesselIdChanging(ref string value);
+        partial void OnVesselIdChanged();
+        partial void OnSentinelTotalValueChanging(ref decimal? value);
+        partial void OnSentinelTotalValueChanged();
+        partial void OnSentinelTotalValueColorChanging(ref string value);
+        partial void OnSentinelTotalValueColorChanged();
+        partial void OnStatDateChanging(ref DateTime? value);
+        partial void OnStatDateChanged();
     }
 }

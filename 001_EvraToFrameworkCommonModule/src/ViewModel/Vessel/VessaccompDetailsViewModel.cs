@@ -331,9 +331,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
 
      #region Property Executed Code
 
+        partial void OnVesIdChanged();
         partial void OnVesIdChanged()
         {
          }
+        partial void OnVccShortCodeChanged();
         /// <summary>
         /// The lookup is started without awaiting so typing is not blocked; errors go to the error
         /// handling service instead of the setter.
@@ -370,40 +372,52 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
             }
         }
 
+        partial void OnVccVesNameChanged();
         partial void OnVccVesNameChanged()
         {
             
         }
+        partial void OnVccVcodeChanged();
         partial void OnVccVcodeChanged()
         {
         }
+        partial void OnCoyIdChanged();
         partial void OnCoyIdChanged()
         {
          }
+        partial void OnVccRunMgmtStartChanged();
         partial void OnVccRunMgmtStartChanged()
         {
          }
+        partial void OnVccRunMgmtEndChanged();
         partial void OnVccRunMgmtEndChanged()
         {
          }
+        partial void OnVccMgmtStartChanged();
         partial void OnVccMgmtStartChanged()
         {
          }
+        partial void OnVccMgmtEndChanged();
         partial void OnVccMgmtEndChanged()
         {
          }
+        partial void OnInvAddr1Changed();
         partial void OnInvAddr1Changed()
         {
          }
+        partial void OnInvAddr2Changed();
         partial void OnInvAddr2Changed()
         {
          }
+        partial void OnInvAddr3Changed();
         partial void OnInvAddr3Changed()
         {
          }
+        partial void OnInvAddr4Changed();
         partial void OnInvAddr4Changed()
         {
          }
+        partial void OnCompanyChanged();
         partial void OnCompanyChanged()
         {
          }
@@ -441,5 +455,19 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
                 _hasValidations = false;
             }
         }
+        partial void OnVesIdChanging(ref string value);
+        partial void OnVccShortCodeChanging(ref string value);
+        partial void OnVccVesNameChanging(ref string value);
+        partial void OnVccVcodeChanging(ref string value);
+        partial void OnCoyIdChanging(ref string value);
+        partial void OnVccRunMgmtStartChanging(ref DateTime? value);
+        partial void OnVccRunMgmtEndChanging(ref DateTime? value);
+        partial void OnVccMgmtStartChanging(ref DateTime? value);
+        partial void OnVccMgmtEndChanging(ref DateTime? value);
+        partial void OnInvAddr1Changing(ref string value);
+        partial void OnInvAddr2Changing(ref string value);
+        partial void OnInvAddr3Changing(ref string value);
+        partial void OnInvAddr4Changing(ref string value);
+        partial void OnCompanyChanging(ref CompanyDetails value);
     }
 }

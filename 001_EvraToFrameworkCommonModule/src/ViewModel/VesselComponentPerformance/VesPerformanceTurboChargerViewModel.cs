@@ -12,7 +12,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
 		/// against a null Entity and then does nothing, not even raise a change notice.
 		/// </summary>
 		public VesPerformanceTurboChargerViewModel(INavigationContext context, bool isStartMarkingDirty)
-			: base(new VesPerformanceTurboCharger(), context, isUpdateConditionalIsDirty: true, isStartMarkingDirty, callCreateOrInitialise: true)
+			: base(new VesPerformanceTurboCharger(), context, isNew: true, isStartMarkingDirty, validateOnPropertyChanged: true)
 		{
 			// OnCreated and OnInitialised are partial hooks; if no other part of the class
 			// implements them, the calls compile away, so their order matters only when both are
@@ -288,5 +288,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
 			}
 			base.Cleanup();
 		}
+		partial void OnDeletedChanging(ref bool? value);
+		partial void OnDeletedChanged();
+		partial void OnInletValueChanging(ref decimal? value);
+		partial void OnInletValueChanged();
+		partial void OnOutletValueChanging(ref decimal? value);
+		partial void OnOutletValueChanged();
+		partial void OnPerformanceIdChanging(ref string value);
+		partial void OnPerformanceIdChanged();
+		partial void OnPtrIdChanging(ref string value);
+		partial void OnPtrIdChanged();
+		partial void OnRevolutionPerMinuteChanging(ref decimal? value);
+		partial void OnRevolutionPerMinuteChanged();
+		partial void OnTurboChargerIdChanging(ref string value);
+		partial void OnTurboChargerIdChanged();
+		partial void OnETCExhGasInletChanging(ref decimal? value);
+		partial void OnETCExhGasInletChanged();
+		partial void OnETCExhGasOutletChanging(ref decimal? value);
+		partial void OnETCExhGasOutletChanged();
+		partial void OnBlowerInletTempChanging(ref decimal? value);
+		partial void OnBlowerInletTempChanged();
 	}
 }

@@ -11,7 +11,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
 		/// store, mark dirty, notify pattern as the other performance view models.
 		/// </summary>
 		public VesselPerformanceTrialEngineParameterDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
-			: base(new VesselPerformanceTrialEngineParameterDetail(), context, isUpdateConditionalIsDirty: true, isStartMarkingDirty, callCreateOrInitialise: true)
+			: base(new VesselPerformanceTrialEngineParameterDetail(), context, isNew: true, isStartMarkingDirty, validateOnPropertyChanged: true)
 		{
 			OnCreated();
 			OnInitialised();
@@ -177,5 +177,19 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
 				}
 			}
 		}
+		partial void OnDeletedChanging(ref bool? value);
+		partial void OnDeletedChanged();
+		partial void OnEpdIdChanging(ref string value);
+		partial void OnEpdIdChanged();
+		partial void OnLpdIdChanging(ref string value);
+		partial void OnLpdIdChanged();
+		partial void OnParameterCountChanging(ref int? value);
+		partial void OnParameterCountChanged();
+		partial void OnParameterValueChanging(ref decimal? value);
+		partial void OnParameterValueChanged();
+		partial void OnPtrIdChanging(ref string value);
+		partial void OnPtrIdChanged();
+		partial void OnTalIdEngineParameterChanging(ref string value);
+		partial void OnTalIdEngineParameterChanged();
 	}
 }

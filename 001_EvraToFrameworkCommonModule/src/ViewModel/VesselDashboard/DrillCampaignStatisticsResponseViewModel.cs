@@ -6,7 +6,7 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using System.ComponentModel;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Model.Marine.VesselDashboard;
 using EvraTo.Framework.Common.Model;
@@ -539,5 +539,23 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselDashboard
             }
             base.Cleanup();
         }
+        partial void OnVesselIdChanging(ref String value);
+        partial void OnVesselIdChanged();
+        partial void OnVesselNameChanging(ref String value);
+        partial void OnVesselNameChanged();
+        partial void OnCategoryIdChanging(ref String value);
+        partial void OnCategoryIdChanged();
+        partial void OnCategoryNameChanging(ref String value);
+        partial void OnCategoryNameChanged();
+        partial void OnDueCountChanging(ref Int32 value);
+        partial void OnDueCountChanged();
+        partial void OnOverdueCountChanging(ref Int32 value);
+        partial void OnOverdueCountChanged();
+        partial void OnNotPlannedCountChanging(ref Int32 value);
+        partial void OnNotPlannedCountChanged();
+        partial void OnIsMappedToVesselScheduleChanging(ref Boolean value);
+        partial void OnIsMappedToVesselScheduleChanged();
+        partial void OnTotalCountChanging(ref Int32 value);
+        partial void OnTotalCountChanged();
     }
 }

@@ -7,7 +7,7 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Framework.Resource;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.VesselDashboard
 {
@@ -1093,5 +1093,59 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselDashboard
             base.Cleanup();
         }
         #endregion
+        partial void OnCriticalWODoneCountChanging(ref Int32 value);
+        partial void OnCriticalWODoneCountChanged();
+        partial void OnCriticalWODueCountChanging(ref Int32 value);
+        partial void OnCriticalWODueCountChanged();
+        partial void OnCriticalWOOverdueCountChanging(ref Int32 value);
+        partial void OnCriticalWOOverdueCountChanged();
+        partial void OnCriticalWOPriorOverdueCountChanging(ref Int32 value);
+        partial void OnCriticalWOPriorOverdueCountChanged();
+        partial void OnCriticalWOOverduePercentageChanging(ref Int32 value);
+        partial void OnCriticalWOOverduePercentageChanged();
+        partial void OnNonCriticalWODoneCountChanging(ref Int32 value);
+        partial void OnNonCriticalWODoneCountChanged();
+        partial void OnNonCriticalWODueCountChanging(ref Int32 value);
+        partial void OnNonCriticalWODueCountChanged();
+        partial void OnNonCriticalWOOverdueCountChanging(ref Int32 value);
+        partial void OnNonCriticalWOOverdueCountChanged();
+        partial void OnNonCriticalWOPriorOverdueCountChanging(ref Int32 value);
+        partial void OnNonCriticalWOPriorOverdueCountChanged();
+        partial void OnNonCriticalWOOverduePercentageChanging(ref Int32 value);
+        partial void OnNonCriticalWOOverduePercentageChanged();
+        partial void OnShipsWOPlannedCountChanging(ref Int32 value);
+        partial void OnShipsWOPlannedCountChanged();
+        partial void OnShipsWODoneCountChanging(ref Int32 value);
+        partial void OnShipsWODoneCountChanged();
+        partial void OnWOAwaitingOfficeApprovalCountChanging(ref Int32 value);
+        partial void OnWOAwaitingOfficeApprovalCountChanged();
+        partial void OnWOAwaitingVesselApprovalCountChanging(ref Int32 value);
+        partial void OnWOAwaitingVesselApprovalCountChanged();
+        partial void OnCalendarBasedWORescheduleCountChanging(ref Int32 value);
+        partial void OnCalendarBasedWORescheduleCountChanged();
+        partial void OnRunningHrsWORescheduleCountChanging(ref Int32 value);
+        partial void OnRunningHrsWORescheduleCountChanged();
+        partial void OnRunningHoursLastUpdatedDateChanging(ref DateTime? value);
+        partial void OnRunningHoursLastUpdatedDateChanged();
+        partial void OnSpareBelowTechMinCountChanging(ref Int32 value);
+        partial void OnSpareBelowTechMinCountChanged();
+        partial void OnSpareBelowOprMinCountChanging(ref Int32 value);
+        partial void OnSpareBelowOprMinCountChanged();
+        partial void OnCriticalWODue7CountChanging(ref Int32 value);
+        partial void OnCriticalWODue7CountChanged();
+        partial void OnCriticalWODue30CountChanging(ref Int32 value);
+        partial void OnCriticalWODue30CountChanged();
+        partial void OnCriticalWODue60CountChanging(ref Int32 value);
+        partial void OnCriticalWODue60CountChanged();
+        partial void OnCriticalWODue90CountChanging(ref Int32 value);
+        partial void OnCriticalWODue90CountChanged();
+        partial void OnNonCriticalWODue7CountChanging(ref Int32 value);
+        partial void OnNonCriticalWODue7CountChanged();
+        partial void OnNonCriticalWODue30CountChanging(ref Int32 value);
+        partial void OnNonCriticalWODue30CountChanged();
+        partial void OnNonCriticalWODue60CountChanging(ref Int32 value);
+        partial void OnNonCriticalWODue60CountChanged();
+        partial void OnNonCriticalWODue90CountChanging(ref Int32 value);
+        partial void OnNonCriticalWODue90CountChanged();
     }
 }

@@ -9,7 +9,7 @@ using EvraTo.Framework.Common.Utilities;
 using EvraTo.Framework.Common.Service;
 using EvraTo.Framework.Resource;
 using FrameworkModel = EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.VesselDashboard;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 
@@ -186,5 +186,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselDashboard
             base.Cleanup();
         }
         #endregion
+        partial void OnVesselIdChanging(ref string value);
+        partial void OnVesselIdChanged();
+        partial void OnLastApprovedDateChanging(ref DateTime? value);
+        partial void OnLastApprovedDateChanged();
+        partial void OnLastSubmittedDateChanging(ref DateTime? value);
+        partial void OnLastSubmittedDateChanged();
+        partial void OnActiveLogbookDateChanging(ref DateTime? value);
+        partial void OnActiveLogbookDateChanged();
     }
 }

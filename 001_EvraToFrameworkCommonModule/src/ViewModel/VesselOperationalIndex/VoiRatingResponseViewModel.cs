@@ -175,7 +175,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselOperationalIndex
         public VoiRatingResponseViewModel(
             INavigationContext context,
             bool isStartMarkingDirty)
-            : base(new VoiRatingResponse(), context, isValidatable: true, isStartMarkingDirty: isStartMarkingDirty, createCollections: true)
+            : base(new VoiRatingResponse(), context, isNew: true, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
         {
             OnCreated();
             OnInitialised();
@@ -192,5 +192,18 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselOperationalIndex
             _isSelected = isSelected;
             RaisePropertyChanged(() => IsSelected);
         }
+        partial void OnVrmIdChanging(ref string value);
+        partial void OnVrmIdChanged();
+        partial void OnRatingValueChanging(ref int value);
+        partial void OnRatingValueChanged();
+        partial void OnRatingColorChanging(ref string value);
+        partial void OnRatingColorChanged();
+        partial void OnImpactChanging(ref string value);
+        partial void OnImpactChanged();
+        partial void OnMeaningChanging(ref string value);
+        partial void OnMeaningChanged();
+        partial void OnExampleChanging(ref string value);
+        partial void OnExampleChanged();
+        partial void OnIconChanging(ref string value);
     }
 }

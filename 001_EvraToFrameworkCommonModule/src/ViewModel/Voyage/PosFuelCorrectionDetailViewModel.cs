@@ -1112,7 +1112,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         /// Saving always goes through the marine API's CII fuel-correction endpoint, and the whole
         /// entity is sent.
         /// </summary>
-        protected override async System.Threading.Tasks.Task<DataServices.Shared.Contracts.UpdateResponse<PosFuelCorrectionDetail>> ExecuteSave(PosFuelCorrectionDetail entity, System.Threading.CancellationToken token)
+        protected override async System.Threading.Tasks.Task<EvraTo.DataServices.Shared.Contracts.UpdateResponse<PosFuelCorrectionDetail>> ExecuteSave(PosFuelCorrectionDetail entity, System.Threading.CancellationToken token)
         {
             return await VMService.DataService.SSMarineAPI.SaveCIIFuelCorrectionDetails(entity, token);
         }
@@ -1549,5 +1549,77 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
             }
             base.Cleanup();
         }
+        partial void OnFcdIdChanging(ref string value);
+        partial void OnFcdIdChanged();
+        partial void OnVesIdChanging(ref string value);
+        partial void OnVesIdChanged();
+        partial void OnSpaIdChanging(ref string value);
+        partial void OnSpaIdChanged();
+        partial void OnPsfIdChanging(ref string value);
+        partial void OnPsfIdChanged();
+        partial void OnPlkIdFuelCorrectionTypeChanging(ref string value);
+        partial void OnPlkIdFuelCorrectionTypeChanged();
+        partial void OnStartDateChanging(ref DateTime? value);
+        partial void OnEndDateChanging(ref DateTime? value);
+        partial void OnPlkIdUnitChanging(ref string value);
+        partial void OnPlkIdUnitChanged();
+        partial void OnRemarkChanging(ref string value);
+        partial void OnRemarkChanged();
+        partial void OnIsDeletedChanging(ref bool value);
+        partial void OnIsDeletedChanged();
+        partial void OnPosIdChanging(ref string value);
+        partial void OnPosIdChanged();
+        partial void OnFcdDistanceChanging(ref decimal? value);
+        partial void OnFcdDistanceChanged();
+        partial void OnTotalFoChanging(ref decimal? value);
+        partial void OnTotalFoChanged();
+        partial void OnTotalLsfoChanging(ref decimal? value);
+        partial void OnTotalLsfoChanged();
+        partial void OnTotalDoChanging(ref decimal? value);
+        partial void OnTotalDoChanged();
+        partial void OnTotalGoChanging(ref decimal? value);
+        partial void OnTotalGoChanged();
+        partial void OnTotalLngChanging(ref decimal? value);
+        partial void OnTotalLngChanged();
+        partial void OnTotalLngCargoChanging(ref decimal? value);
+        partial void OnTotalLngCargoChanged();
+        partial void OnTotalLpgPropaneChanging(ref decimal? value);
+        partial void OnTotalLpgPropaneChanged();
+        partial void OnTotalLpgButaneChanging(ref decimal? value);
+        partial void OnTotalLpgButaneChanged();
+        partial void OnActivityNameChanging(ref string value);
+        partial void OnActivityNameChanged();
+        partial void OnUnitNameChanging(ref string value);
+        partial void OnUnitNameChanged();
+        partial void OnAttachmentCountChanging(ref int value);
+        partial void OnAttachmentCountChanged();
+        partial void OnUniqueIdenifierChanging(ref Guid value);
+        partial void OnUniqueIdenifierChanged();
+        partial void OnPlkIdFuelCorrectionParentChanging(ref string value);
+        partial void OnPlkIdFuelCorrectionParentChanged();
+        partial void OnAttributeDetailsChanging(ref List<PosFuelCorrectionAttributeDetail> value);
+        partial void OnAttributeDetailsChanged();
+        partial void OnStartLatIndicatorChanging(ref string value);
+        partial void OnStartLatIndicatorChanged();
+        partial void OnEndLatIndicatorChanging(ref string value);
+        partial void OnEndLatIndicatorChanged();
+        partial void OnStartLongIndicatorChanging(ref string value);
+        partial void OnStartLongIndicatorChanged();
+        partial void OnEndLongIndicatorChanging(ref string value);
+        partial void OnEndLongIndicatorChanged();
+        partial void OnStartLat1Changing(ref decimal? value);
+        partial void OnStartLat1Changed();
+        partial void OnEndtLat1Changing(ref decimal? value);
+        partial void OnEndtLat1Changed();
+        partial void OnStartLat2Changing(ref decimal? value);
+        partial void OnStartLat2Changed();
+        partial void OnEndLat2Changing(ref decimal? value);
+        partial void OnEndLat2Changed();
+        partial void OnStartLong1Changing(ref decimal? value);
+        partial void OnStartLong1Changed();
+        partial void OnStartLong2Changing(ref decimal? value);
+        partial void OnStartLong2Changed();
+        partial void OnEndLong2Changing(ref decimal? value);
+        partial void OnEndLong2Changed();
     }
 }

@@ -179,7 +179,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
         {
             // The vessel id is passed as the menu item's Identifier, alongside the MlaId, to the
             // navigation service.
-            PlannedMaintenanceStartParameter input = new PlannedMaintenanceStartParameter() { MlaId = MlaId, MenuItem = new DataServices.Shared.Contracts.Common.UserMenuItem() { Identifier = VesselId }};
+            PlannedMaintenanceStartParameter input = new PlannedMaintenanceStartParameter() { MlaId = MlaId, MenuItem = new EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem() { Identifier = VesselId }};
             // The backing field is read directly. Both branches receive the same input and differ
             // only in the dialog opened.
             if (_isIgnoreCrewCertificate)
@@ -224,5 +224,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
             base.Cleanup();
         }
 
+        partial void OnAuthorityNameChanging(ref string value);
+        partial void OnAuthorityNameChanged();
+        partial void OnSeqNumberChanging(ref decimal? value);
+        partial void OnSeqNumberChanged();
+        partial void OnMappedCrewCountChanging(ref int value);
+        partial void OnMappedCrewCountChanged();
+        partial void OnMlaIdChanging(ref string value);
+        partial void OnMlaIdChanged();
     }
 }

@@ -4,7 +4,7 @@ using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.Framework.Common.Constants;
 using EvraTo.Framework.Common.ExtensionMethods;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.Views.CPMS.Common;
 using EvraTo.Framework.Common.Resource;
 using EvraTo.Framework.Common.Services;
@@ -25,7 +25,6 @@ using EvraTo.Framework.Common.Module.ViewModel.Common.SearchControl;
 using EvraTo.Framework.Common.Module.Views.Operation.PTW;
 using EvraTo.Framework.Common.Module.Views.Operation.Hotwork;
 using EvraTo.Framework.Common.Module.Views.Operation.ConfinedSpace;
-using SymbolType = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.SymbolType;
 using View = EvraTo.Framework.Common.Module.Views.OnShore.Survey;
 using EvraTo.Framework.Common.Helper;
 using EvraTo.DataServices.Shared.Dependency.Marine.Filtering;
@@ -39,7 +38,7 @@ using CPMSContracts = EvraTo.DataServices.Shared.Contracts.CPMS;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Marine.ProjectList
 {
-	public partial class ProjectLinkedDefectCountResViewModel: BaseEntityWrapper<Model.ProjectLinkedDefectCountRes>
+	public partial class ProjectLinkedDefectCountResViewModel: BaseEntityWrapper<EvraTo.Framework.Common.Model.ProjectLinkedDefectCountRes>
 	{
 		#region Data Members
 
@@ -238,5 +237,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.ProjectList
 			
 			base.Cleanup();
 		}
+		partial void OnPrjIdChanging(ref System.String value);
+		partial void OnPrjIdChanged();
+		partial void OnTotalCountChanging(ref System.Int32 value);
+		partial void OnTotalCountChanged();
+		partial void OnOpenDefectCountChanging(ref System.Int32 value);
+		partial void OnOpenDefectCountChanged();
+		partial void OnReportedDefectCountChanging(ref System.Int32 value);
+		partial void OnReportedDefectCountChanged();
+		partial void OnClosedDefectCountChanging(ref System.Int32 value);
+		partial void OnClosedDefectCountChanged();
 	}
 }

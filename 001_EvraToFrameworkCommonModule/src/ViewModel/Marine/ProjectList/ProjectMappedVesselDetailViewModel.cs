@@ -2,7 +2,7 @@ using System;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Marine.ProjectList;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource;
@@ -168,5 +168,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.ProjectList
             this.OnCreated();
             this.OnInitialised();
         }
+        partial void OnvesselIdChanging(ref string value);
+        partial void OnvesselIdChanged();
+        partial void OnvesselNameChanging(ref string value);
+        partial void OnvesselNameChanged();
+        partial void OnimoNumberChanging(ref string value);
+        partial void OnimoNumberChanged();
+        partial void OnvesselTypeChanging(ref string value);
+        partial void OnvesselTypeChanged();
+        partial void OnofficeIdChanging(ref string value);
+        partial void OnofficeIdChanged();
     }
 }

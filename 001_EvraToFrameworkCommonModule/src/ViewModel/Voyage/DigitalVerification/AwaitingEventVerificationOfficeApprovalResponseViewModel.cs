@@ -1490,7 +1490,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
         /// property reads its default value until the entity is replaced. OnCreated runs before
         /// OnInitialised, so initialisation logic can rely on whatever the creation hook set up.
         /// </summary>
-        public AwaitingEventVerificationOfficeApprovalResponseViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new AwaitingEventVerificationOfficeApprovalResponse(), context, servicesAvailable: true, isStartMarkingDirty: isStartMarkingDirty, true)
+        public AwaitingEventVerificationOfficeApprovalResponseViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new AwaitingEventVerificationOfficeApprovalResponse(), context, isNew: true, isStartMarkingDirty: isStartMarkingDirty, true)
         {
             OnCreated();
             OnInitialised();
@@ -1876,6 +1876,124 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
         }
 
         #endregion cleanup
+        partial void OnPosIdChanging(ref string value);
+        partial void OnPosIdChanged();
+        partial void OnVesIdChanging(ref string value);
+        partial void OnVesIdChanged();
+        partial void OnVesselNameChanging(ref string value);
+        partial void OnVesselNameChanged();
+        partial void OnTechnicalOfficeChanging(ref string value);
+        partial void OnTechnicalOfficeChanged();
+        partial void OnSpaIdChanging(ref string value);
+        partial void OnSpaIdChanged();
+        partial void OnPlaIdChanging(ref string value);
+        partial void OnPlaIdChanged();
+        partial void OnPositionChanging(ref string value);
+        partial void OnPositionChanged();
+        partial void OnCrossIdlChanging(ref bool value);
+        partial void OnCrossIdlChanged();
+        partial void OnFromDateChanging(ref DateTime? value);
+        partial void OnFromDateChanged();
+        partial void OnCourseChanging(ref decimal? value);
+        partial void OnCourseChanged();
+        partial void OnTimeSailedChanging(ref string value);
+        partial void OnTimeSailedChanged();
+        partial void OnBreakTimeChanging(ref string value);
+        partial void OnBreakTimeChanged();
+        partial void OnTotalDistanceChanging(ref decimal? value);
+        partial void OnTotalDistanceChanged();
+        partial void OnSpeedChanging(ref decimal? value);
+        partial void OnSpeedChanged();
+        partial void OnPsfIdChanging(ref string value);
+        partial void OnPsfIdChanged();
+        partial void OnDvrIdChanging(ref string value);
+        partial void OnDvrIdChanged();
+        partial void OnPpfIdChanging(ref string value);
+        partial void OnPpfIdChanged();
+        partial void OnToDateChanging(ref DateTime? value);
+        partial void OnToDateChanged();
+        partial void OnEventNameChanging(ref string value);
+        partial void OnEventNameChanged();
+        partial void OnIsFuelConsumptionVerificationApplicableChanging(ref bool value);
+        partial void OnIsFuelConsumptionVerificationApplicableChanged();
+        partial void OnIsDigitalVerificationApplicableChanging(ref bool value);
+        partial void OnIsDigitalVerificationApplicableChanged();
+        partial void OnIsSeaPassageChanging(ref bool value);
+        partial void OnIsSeaPassageChanged();
+        partial void OnActivityNameChanging(ref string value);
+        partial void OnActivityNameChanged();
+        partial void OnFromPortNameChanging(ref string value);
+        partial void OnFromPortNameChanged();
+        partial void OnFromPortCountryCodeChanging(ref string value);
+        partial void OnFromPortCountryCodeChanged();
+        partial void OnToPortNameChanging(ref string value);
+        partial void OnToPortNameChanged();
+        partial void OnToPortCountryCodeChanging(ref string value);
+        partial void OnToPortCountryCodeChanged();
+        partial void OnActivityStartDateChanging(ref DateTime? value);
+        partial void OnActivityStartDateChanged();
+        partial void OnActivityEndDateChanging(ref DateTime? value);
+        partial void OnActivityEndDateChanged();
+        partial void OnVoyIdChanging(ref string value);
+        partial void OnVoyIdChanged();
+        partial void OnVoyNumberChanging(ref string value);
+        partial void OnVoyNumberChanged();
+        partial void OnViewNameChanging(ref string value);
+        partial void OnViewNameChanged();
+        partial void OnFallbackViewNameChanging(ref string value);
+        partial void OnFallbackViewNameChanged();
+        partial void OnEnhancedNoonReportIDChanging(ref string value);
+        partial void OnEnhancedNoonReportIDChanged();
+        partial void OnTotalFuelConsumptionChanging(ref decimal? value);
+        partial void OnTotalFuelConsumptionChanged();
+        partial void OnNavigationSynopsisCountChanging(ref int value);
+        partial void OnNavigationSynopsisCountChanged();
+        partial void OnEngineSynopsisCountChanging(ref int value);
+        partial void OnEngineSynopsisCountChanged();
+        partial void OnIsSpeedOutsideRangeChanging(ref bool value);
+        partial void OnIsSpeedOutsideRangeChanged();
+        partial void OnIsDistanceOutsideRangeChanging(ref bool value);
+        partial void OnIsDistanceOutsideRangeChanged();
+        partial void OnIsConsumptionOutsideRangeChanging(ref bool value);
+        partial void OnIsConsumptionOutsideRangeChanged();
+        partial void OnOutsideRangeAttributesChanging(ref string value);
+        partial void OnOutsideRangeAttributesChanged();
+        partial void OnTotalRecordsChanging(ref int value);
+        partial void OnTotalRecordsChanged();
+        partial void OnEventViewNameChanging(ref string value);
+        partial void OnEventViewNameChanged();
+        partial void OnPlkIdEventVerificationStatusChanging(ref string value);
+        partial void OnPlkIdEventVerificationStatusChanged();
+        partial void OnEventVerificationStatusChanging(ref string value);
+        partial void OnEventVerificationStatusChanged();
+        partial void OnReopenCountChanging(ref int value);
+        partial void OnReopenCountChanged();
+        partial void OnVesselAdditionalInfoReceivedChanging(ref bool value);
+        partial void OnVesselAdditionalInfoReceivedChanged();
+        partial void OnFromPortIdChanging(ref string value);
+        partial void OnFromPortIdChanged();
+        partial void OnPortAlertAddedChanging(ref bool value);
+        partial void OnPortAlertAddedChanged();
+        partial void OnCompanyPortMappedChanging(ref bool value);
+        partial void OnCompanyPortMappedChanged();
+        partial void OnPortAgentMappedChanging(ref bool value);
+        partial void OnPortAgentMappedChanged();
+        partial void OnPortServiceMappedChanging(ref bool value);
+        partial void OnPortServiceMappedChanged();
+        partial void OnToPortIdChanging(ref string value);
+        partial void OnToPortIdChanged();
+        partial void OnToPortAlertAddedChanging(ref bool value);
+        partial void OnToPortAlertAddedChanged();
+        partial void OnToPortServiceMappedChanging(ref bool value);
+        partial void OnToPortServiceMappedChanged();
+        partial void OnChtIdChanging(ref string value);
+        partial void OnChtIdChanged();
+        partial void OnActivityTypeIdChanging(ref string value);
+        partial void OnActivityTypeIdChanged();
+        partial void OnAdditionalInfoReceivedDateChanging(ref DateTime? value);
+        partial void OnAdditionalInfoReceivedDateChanged();
+        partial void OnClarificationRequestedDateChanging(ref DateTime? value);
+        partial void OnClarificationRequestedDateChanged();
     }
 
 

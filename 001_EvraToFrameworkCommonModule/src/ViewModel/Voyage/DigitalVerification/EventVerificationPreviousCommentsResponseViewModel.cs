@@ -232,7 +232,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
         /// </summary>
         /// <param name="context">Item of type <see cref="Services.INavigationContext"/>.</param>
         /// <param name="isStartMarkingDirty">Item of type <see cref="bool"/>.</param>
-        public EventVerificationPreviousCommentsResponseViewModel(Services.INavigationContext context, bool isStartMarkingDirty) : base(new EventVerificationPreviousCommentsResponse(), context, isEntityBeingAdded: true, isStartMarkingDirty, isObservableCollection: true)
+        public EventVerificationPreviousCommentsResponseViewModel(Services.INavigationContext context, bool isStartMarkingDirty) : base(new EventVerificationPreviousCommentsResponse(), context, isNew: true, isStartMarkingDirty, validateOnPropertyChanged: true)
         {
             // OnCreated runs before OnInitialised, the same order used by the other wrappers.
             this.OnCreated();
@@ -268,5 +268,21 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
             base.Cleanup();
         }
 
+        partial void OnPolIdChanging(ref string value);
+        partial void OnPolIdChanged();
+        partial void OnLogDateChanging(ref System.DateTime? value);
+        partial void OnLogDateChanged();
+        partial void OnRemarksChanging(ref string value);
+        partial void OnRemarksChanged();
+        partial void OnUserNameChanging(ref string value);
+        partial void OnUserNameChanged();
+        partial void OnRoleNameChanging(ref string value);
+        partial void OnRoleNameChanged();
+        partial void OnCrwNameChanging(ref string value);
+        partial void OnCrwNameChanged();
+        partial void OnRankShortCodeChanging(ref string value);
+        partial void OnRankShortCodeChanged();
+        partial void OnRankDescriptionChanging(ref string value);
+        partial void OnRankDescriptionChanged();
     }
 }

@@ -1,0 +1,18 @@
+using System.Threading;
+using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts.Crew;
+using EvraTo.Framework.Common.Model.CrewFly2c;
+
+namespace EvraTo.Framework.Common.DataServices.CoreApiServices
+{
+    /// <summary>
+    /// Client of the CrewingWestAPI web API.
+    /// </summary>
+    public interface ICrewingWestDataserviceAPI
+    {
+        /// <summary>
+        /// POST api/v1/CrewingWestAPI/CheckIfRecordLockedInOptimiser
+        /// </summary>
+        Task<CheckCrewApprovalPermissionResponse> CheckIfRecordLockedInOptimiser(OptimisedRecordLockRequest lockRequest, CancellationToken cancellationToken = default);
+    }
+}

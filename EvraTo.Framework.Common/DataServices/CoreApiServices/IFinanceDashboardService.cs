@@ -1,0 +1,109 @@
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
+using EvraTo.Framework.Common.Model.Dashboards.EntitySeniorManagement;
+using EvraTo.Framework.Common.Model.Dashboards.FinanceDashboard;
+
+namespace EvraTo.Framework.Common.DataServices.CoreApiServices
+{
+    /// <summary>
+    /// Client of the FinanceDashboardAPI web API.
+    /// </summary>
+    public interface IFinanceDashboardService
+    {
+        /// <summary>
+        /// POST api/v1/FinanceDashboardAPI/GetAwaitingApprovalSalesInvoiceCount
+        /// </summary>
+        Task<object> GetAwaitingApprovalSalesInvoiceCount(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/FinanceDashboardAPI/GetAwaitingApprovalSalesInvoiceDetails
+        /// </summary>
+        Task<object> GetAwaitingApprovalSalesInvoiceDetails(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/FinanceDashboardAPI/GetEntityFixedAssetDetail
+        /// </summary>
+        Task<List<PendingActivitiesOverviewDetails>> GetEntityFixedAssetDetail(object pendingActivitiesRequestParameter, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/FinanceDashboardAPI/GetEntityGeneralLedgerAwaitingApprovalVoucherList
+        /// </summary>
+        Task<List<PendingActivitiesOverviewDetails>> GetEntityGeneralLedgerAwaitingApprovalVoucherList(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/FinanceDashboardAPI/GetEntityInvoiceDetailsByStatus
+        /// </summary>
+        Task<object> GetEntityInvoiceDetailsByStatus(InvoiceRequestParameters invoiceDetailsRequestParameters, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/FinanceDashboardAPI/GetEntityInvoiceOverviewCount
+        /// </summary>
+        Task<List<PendingActivitiesOverviewDetails>> GetEntityInvoiceOverviewCount(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/FinanceDashboardAPI/GetEntityO2CCountSummary
+        /// </summary>
+        Task<object> GetEntityO2CCountSummary(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/FinanceDashboardAPI/GetEntityPendingActivitiesOverviewCount
+        /// </summary>
+        Task<List<PendingActivitiesOverviewDetails>> GetEntityPendingActivitiesOverviewCount(object pendingActivitiesRequestParameter, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/FinanceDashboardAPI/GetEntityPendingActivitiesOverviewDetailsByType
+        /// </summary>
+        Task<List<PendingActivitiesOverviewDetails>> GetEntityPendingActivitiesOverviewDetailsByType(object pendingActivitiesRequestParameter, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/FinanceDashboardAPI/GetGeneralLedgerAwaitingApprovalVoucherDetails
+        /// </summary>
+        Task<object> GetGeneralLedgerAwaitingApprovalVoucherDetails(string coyId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/FinanceDashboardAPI/GetO2CEntityDisputedInvoiceDetail
+        /// </summary>
+        Task<object> GetO2CEntityDisputedInvoiceDetail(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/FinanceDashboardAPI/GetO2CEntitySalesInvoiceCreditNoteApprovedDetail
+        /// </summary>
+        Task<object> GetO2CEntitySalesInvoiceCreditNoteApprovedDetail(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/FinanceDashboardAPI/GetO2CUnallocatedPaymentDetail
+        /// </summary>
+        Task<object> GetO2CUnallocatedPaymentDetail(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/FinanceDashboardAPI/GetSrMgmtEntityCountSummary
+        /// </summary>
+        Task<SeniorMgmtEntityInvoiceCountResponse> GetSrMgmtEntityCountSummary(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/FinanceDashboardAPI/GetSrMgmtEntityJournalDetail
+        /// </summary>
+        Task<object> GetSrMgmtEntityJournalDetail(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/FinanceDashboardAPI/GetSrMgmtEntityNonPOInvoiceDetail
+        /// </summary>
+        Task<object> GetSrMgmtEntityNonPOInvoiceDetail(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/FinanceDashboardAPI/GetSrMgmtEntityPurchaseOrderDetail
+        /// </summary>
+        Task<object> GetSrMgmtEntityPurchaseOrderDetail(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/FinanceDashboardAPI/GetSrMgmtEntitySalesInvoiceDetail
+        /// </summary>
+        Task<object> GetSrMgmtEntitySalesInvoiceDetail(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/FinanceDashboardAPI/GetSystemAdminActivitiesCount
+        /// </summary>
+        Task<List<PendingActivitiesOverviewDetails>> GetSystemAdminActivitiesCount(object pendingActivitiesRequestParameter, CancellationToken cancellationToken);
+    }
+}

@@ -1,0 +1,217 @@
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
+using Contracts.Custom;
+using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.DataServices.Shared.Contracts.Crew;
+using EvraTo.Framework.Common.Model.Dashboards.HSEQManager;
+using EvraTo.Framework.Common.Model.Dashboards.Superintendent;
+using Sdcontracts.Custom;
+using Sdcontracts.Custom.OfficeSafetyAnalysis;
+using Sdcontracts.Custom.VesselStatus;
+using Sdcontracts.DtoClasses;
+using Sdcontracts.Enums.Common;
+
+namespace EvraTo.Framework.Common.DataServices.CoreApiServices
+{
+    /// <summary>
+    /// Client of the SuperintendentDashboardAPI web API.
+    /// </summary>
+    public interface ISuperintendentDashboardService
+    {
+        /// <summary>
+        /// GET api/v1/SuperintendentDashboardAPI/GetActivitiesOverviewCountCrew
+        /// </summary>
+        Task<int> GetActivitiesOverviewCountCrew(int value, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId);
+
+        /// <summary>
+        /// GET api/v1/SuperintendentDashboardAPI/GetActivitiesOverviewCrew
+        /// </summary>
+        Task<object> GetActivitiesOverviewCrew(object typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId);
+
+        /// <summary>
+        /// GET api/v1/SuperintendentDashboardAPI/GetActivitiesOverviewCrew
+        /// </summary>
+        Task<object> GetActivitiesOverviewCrew(object typeId);
+
+        /// <summary>
+        /// GET api/v1/SuperintendentDashboardAPI/GetAllOverviewHseqInspections
+        /// </summary>
+        Task<InspectionDashboardDetails> GetAllOverviewHseqInspections(string selectedVesselId);
+
+        /// <summary>
+        /// GET api/v1/SuperintendentDashboardAPI/GetCertificatesDashboardHSEQManager
+        /// </summary>
+        Task<object> GetCertificatesDashboardHSEQManager(int typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId);
+
+        /// <summary>
+        /// GET api/v1/SuperintendentDashboardAPI/GetCertificatesDetailsHSEQManager
+        /// </summary>
+        Task<List<CertificateLite>> GetCertificatesDetailsHSEQManager(int typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedFleetId);
+
+        /// <summary>
+        /// GET api/v1/SuperintendentDashboardAPI/GetCountForPerformanceOverview
+        /// </summary>
+        Task<List<PerformanceCountSummary>> GetCountForPerformanceOverview(object value, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, object identifier);
+
+        /// <summary>
+        /// GET api/v1/SuperintendentDashboardAPI/GetCrewAppraisalCountSummary
+        /// </summary>
+        Task<int> GetCrewAppraisalCountSummary(int value, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId, string coyId);
+
+        /// <summary>
+        /// GET api/v1/SuperintendentDashboardAPI/GetCrewAppraisalDetailsResponseSummary
+        /// </summary>
+        Task<object> GetCrewAppraisalDetailsResponseSummary(int typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string identifier, string coyId);
+
+        /// <summary>
+        /// GET api/v1/SuperintendentDashboardAPI/GetCrewOverviewDetailsHSEQManager
+        /// </summary>
+        Task<object> GetCrewOverviewDetailsHSEQManager(int typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedFleetId);
+
+        /// <summary>
+        /// POST api/v1/SuperintendentDashboardAPI/GetCrewPendingApprovalCount
+        /// </summary>
+        Task<int> GetCrewPendingApprovalCount(CrewPendingApprovalRequest request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SuperintendentDashboardAPI/GetCrewPendingApprovalDetails
+        /// </summary>
+        Task<UpdateCrewServiceDetailResponse> GetCrewPendingApprovalDetails(CrewPendingApprovalRequest approvalsRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/SuperintendentDashboardAPI/GetDashboardVessel
+        /// </summary>
+        Task<object> GetDashboardVessel(int value, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId);
+
+        /// <summary>
+        /// GET api/v1/SuperintendentDashboardAPI/GetDashboardVesselDetail
+        /// </summary>
+        Task<List<Lookup>> GetDashboardVesselDetail(int typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId);
+
+        /// <summary>
+        /// POST api/v1/SuperintendentDashboardAPI/GetDrillAndCampaignOverViewCount
+        /// </summary>
+        Task<List<DrillsAndCampaignOverviewResponseDetails>> GetDrillAndCampaignOverViewCount(DrillAndCampaignDetailsRequestParameter request);
+
+        /// <summary>
+        /// GET api/v1/SuperintendentDashboardAPI/GetFleetIdBySiteId
+        /// </summary>
+        Task<string> GetFleetIdBySiteId(string identifier);
+
+        /// <summary>
+        /// GET api/v1/SuperintendentDashboardAPI/GetHazOcsReportsForMaxView
+        /// </summary>
+        Task<List<HazOcsReport>> GetHazOcsReportsForMaxView(int type, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedVesselId);
+
+        /// <summary>
+        /// GET api/v1/SuperintendentDashboardAPI/GetHazOcsSummaryForMaxView
+        /// </summary>
+        Task<List<IncidentDashboardSummary>> GetHazOcsSummaryForMaxView(int type, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedVesselId);
+
+        /// <summary>
+        /// GET api/v1/SuperintendentDashboardAPI/GetHazOcsSummaryForMinViewNew
+        /// </summary>
+        Task<IncidentDashboardSummary> GetHazOcsSummaryForMinViewNew(int typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId);
+
+        /// <summary>
+        /// GET api/v1/SuperintendentDashboardAPI/GetHseqManagerInspectionCountV3
+        /// </summary>
+        Task<InspectionDashboardDetails> GetHseqManagerInspectionCountV3(int typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/SuperintendentDashboardAPI/GetJobSafetyDashboardCountV2HSEQManager
+        /// </summary>
+        Task<List<JobSafetyAnalysisCountResponse>> GetJobSafetyDashboardCountV2HSEQManager(CancellationToken cancellationToken, int typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId);
+
+        /// <summary>
+        /// GET api/v1/SuperintendentDashboardAPI/GetJobSafetyDashboardOverviewDetails
+        /// </summary>
+        Task<object> GetJobSafetyDashboardOverviewDetails(int typeId, int value, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId);
+
+        /// <summary>
+        /// GET api/v1/SuperintendentDashboardAPI/GetJobSafetyDashboardOverviewDetailsV2
+        /// </summary>
+        Task<List<JobSafetyAnalysisDashboardDetails>> GetJobSafetyDashboardOverviewDetailsV2(CancellationToken cancellationToken, int typeId, int riskType, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedFleetId);
+
+        /// <summary>
+        /// GET api/v1/SuperintendentDashboardAPI/GetLTIDaysValueByParameterType
+        /// </summary>
+        Task<int> GetLTIDaysValueByParameterType(QueryParameterType fleet, string identifier);
+
+        /// <summary>
+        /// GET api/v1/SuperintendentDashboardAPI/GetMissingReplicationCountData
+        /// </summary>
+        Task<object> GetMissingReplicationCountData(string id);
+
+        /// <summary>
+        /// GET api/v1/SuperintendentDashboardAPI/GetOfficeInspectionOverdueDetailsResponse
+        /// </summary>
+        Task<object> GetOfficeInspectionOverdueDetailsResponse(string fleetid);
+
+        /// <summary>
+        /// GET api/v1/SuperintendentDashboardAPI/GetOfficeInspectionsOverdueCount
+        /// </summary>
+        Task<object> GetOfficeInspectionsOverdueCount();
+
+        /// <summary>
+        /// GET api/v1/SuperintendentDashboardAPI/GetOfficeSafetyDashboardCountHSEQ
+        /// </summary>
+        Task<List<TORVALIXDetailCount>> GetOfficeSafetyDashboardCountHSEQ(int typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId);
+
+        /// <summary>
+        /// GET api/v1/SuperintendentDashboardAPI/GetOfficeSafetyDashboardDetails
+        /// </summary>
+        Task<List<TORVALIXDetailSummary>> GetOfficeSafetyDashboardDetails(int typeId, bool isHighRiskTorvalixRequired, bool isApprovalPendingTorvalixRequired, bool isAllTorvalixRequired, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedFleetId);
+
+        /// <summary>
+        /// GET api/v1/SuperintendentDashboardAPI/GetPortPlanningDetails
+        /// </summary>
+        Task<List<PortPlanningDetails>> GetPortPlanningDetails(object typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId);
+
+        /// <summary>
+        /// GET api/v1/SuperintendentDashboardAPI/GetPortPlanningDetails
+        /// </summary>
+        Task<List<PortPlanningDetails>> GetPortPlanningDetails(object typeId);
+
+        /// <summary>
+        /// GET api/v1/SuperintendentDashboardAPI/GetUnderperformanceFuelDetails
+        /// </summary>
+        Task<List<VesselOffHireDetails>> GetUnderperformanceFuelDetails(object value, bool value2, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, object identifier, object @null);
+
+        /// <summary>
+        /// GET api/v1/SuperintendentDashboardAPI/GetUnderperformanceSpeedDetails
+        /// </summary>
+        Task<List<VesselOffHireDetails>> GetUnderperformanceSpeedDetails(object value, bool value2, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, object identifier, object @null);
+
+        /// <summary>
+        /// GET api/v1/SuperintendentDashboardAPI/GetVesselIds
+        /// </summary>
+        Task<object> GetVesselIds(int typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId);
+
+        /// <summary>
+        /// GET api/v1/SuperintendentDashboardAPI/GetVesselOffHireDetails
+        /// </summary>
+        Task<List<VesselOffHireDetails>> GetVesselOffHireDetails(object value, object identifier, object @null, bool isTechBreakDownOffHire, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt);
+
+        /// <summary>
+        /// GET api/v1/SuperintendentDashboardAPI/GetVesselReplicationDetailsHSEQManager
+        /// </summary>
+        Task<List<ReplicationSummary>> GetVesselReplicationDetailsHSEQManager(string selectedFleetId);
+
+        /// <summary>
+        /// GET api/v1/SuperintendentDashboardAPI/GetVesselsForUser
+        /// </summary>
+        Task<List<VesselResponsibilityService>> GetVesselsForUser();
+
+        /// <summary>
+        /// POST api/v1/SuperintendentDashboardAPI/GetWorkAndRestVoilationDetailsList
+        /// </summary>
+        Task<List<WorkAndRestViolationDetails>> GetWorkAndRestVoilationDetailsList(WorkAndRestRequestParameter requestParameter);
+
+        /// <summary>
+        /// GET api/v1/SuperintendentDashboardAPI/GetWorkRestViolationCount
+        /// </summary>
+        Task<int> GetWorkRestViolationCount(int value, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId);
+    }
+}

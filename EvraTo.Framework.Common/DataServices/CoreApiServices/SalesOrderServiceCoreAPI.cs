@@ -1,0 +1,248 @@
+using System.Collections.Generic;
+using System.Configuration;
+using System.Threading;
+using System.Threading.Tasks;
+using EvraTo.DataServices.Shared;
+using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.DataServices.Shared.Tokens;
+using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.DataServices.WebApiServices;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Accounts;
+using EvraTo.Framework.Common.Model.Approval;
+using EvraTo.Framework.Common.Model.Dashboards.EntitySeniorManagement;
+using EvraTo.Framework.Common.Model.Finance;
+using EvraTo.Framework.Common.Model.PurchaseRequest;
+using EvraTo.Framework.Common.Model.SalesOrder;
+using EvraTo.Framework.Common.Model.ShipsureMaintainer;
+using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer.Request;
+
+namespace EvraTo.Framework.Common.DataServices.CoreApiServices
+{
+    /// <summary>
+    /// Calls the SalesOrderAPI web API at the address in appSettings["SalesOrderServiceCoreAPI"].
+    /// </summary>
+    public class SalesOrderServiceCoreAPI : WebApiService, ISalesOrderServiceCoreAPI
+    {
+        public SalesOrderServiceCoreAPI(LogMonitoring logger, AccessToken token)
+            : base(ConfigurationManager.AppSettings["SalesOrderServiceCoreAPI"], requiresToken: true, token, logger)
+        {
+        }
+
+        public Task<UpdateResponse<bool>> ConvertSalesQuoteToOrder(SalesOrderRequest request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<UpdateResponse<bool>, SalesOrderRequest>("api/v1/SalesOrderAPI/ConvertSalesQuoteToOrder", request, cancellationToken);
+        }
+
+        public Task<object> CopySalesOrder(object entity, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SalesOrderAPI/CopySalesOrder", entity, cancellationToken);
+        }
+
+        public Task<UpdateResponse<CreateEntitySalesQuoteDetail>> CreateEntitySalesQuote(CreateEntSalesQuoteRequest request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<UpdateResponse<CreateEntitySalesQuoteDetail>, CreateEntSalesQuoteRequest>("api/v1/SalesOrderAPI/CreateEntitySalesQuote", request, cancellationToken);
+        }
+
+        public Task<object> DeleteSalesOrderLine(object sorId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/SalesOrderAPI/DeleteSalesOrderLine?sorId={0}", cancellationToken, QueryString.Value(sorId));
+        }
+
+        public Task<DashboardSalesQuoteCountResponse> GetDashboardSalesQuoteCount(DashboardSalesQuoteDetailsRequest request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<DashboardSalesQuoteCountResponse, DashboardSalesQuoteDetailsRequest>("api/v1/SalesOrderAPI/GetDashboardSalesQuoteCount", request, cancellationToken);
+        }
+
+        public Task<object> GetDashboardSalesQuoteDetails(DashboardSalesQuoteDetailsRequest dashboardSalesQuoteRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, DashboardSalesQuoteDetailsRequest>("api/v1/SalesOrderAPI/GetDashboardSalesQuoteDetails", dashboardSalesQuoteRequest, cancellationToken);
+        }
+
+        public Task<PagedResponse<List<EntityProjectAuditEventLogDetail>>> GetEntityProjectAuditEventLogs(GetEntityProjectAuditEventLogsPagedRequest req, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<PagedResponse<List<EntityProjectAuditEventLogDetail>>, GetEntityProjectAuditEventLogsPagedRequest>("api/v1/SalesOrderAPI/GetEntityProjectAuditEventLogs", req, cancellationToken);
+        }
+
+        public Task<List<TableAttribute>> GetEntityProjectByCoyAndCode(SearchMultiCompaniesPagedRequest request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<List<TableAttribute>, SearchMultiCompaniesPagedRequest>("api/v1/SalesOrderAPI/GetEntityProjectByCoyAndCode", request, cancellationToken);
+        }
+
+        public Task<EntProjectDetail> GetEntityProjectDetailsById(string projectId, CancellationToken cancellationToken)
+        {
+            return this.Get<EntProjectDetail>("api/v1/SalesOrderAPI/GetEntityProjectDetailsById?projectId={0}", cancellationToken, QueryString.Value(projectId));
+        }
+
+        public Task<PagedResponse<List<EntityProjectLookupSearchResponse>>> GetEntityProjectLookupSearch(EntityProjectLookupSearchPreviewRequest projectLookupSearchRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<PagedResponse<List<EntityProjectLookupSearchResponse>>, EntityProjectLookupSearchPreviewRequest>("api/v1/SalesOrderAPI/GetEntityProjectLookupSearch", projectLookupSearchRequest, cancellationToken);
+        }
+
+        public Task<PagedResponse<List<EntityProjectLookupSearchResponse>>> GetEntityProjectsByDescription(EntityProjectLookupSearchPreviewRequest projectLookupSearchRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<PagedResponse<List<EntityProjectLookupSearchResponse>>, EntityProjectLookupSearchPreviewRequest>("api/v1/SalesOrderAPI/GetEntityProjectsByDescription", projectLookupSearchRequest, cancellationToken);
+        }
+
+        public Task<PagedResponse<List<EntityProjectDetailsResponse>>> GetEntityProjectsListByCoyPaged(EntityProjectDetailsSearchRequest projectRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<PagedResponse<List<EntityProjectDetailsResponse>>, EntityProjectDetailsSearchRequest>("api/v1/SalesOrderAPI/GetEntityProjectsListByCoyPaged", projectRequest, cancellationToken);
+        }
+
+        public Task<PagedResponse<List<EntitySalesOrderAuditLogsDetail>>> GetEntitySalesOrderAuditLogs(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<PagedResponse<List<EntitySalesOrderAuditLogsDetail>>, object>("api/v1/SalesOrderAPI/GetEntitySalesOrderAuditLogs", request, cancellationToken);
+        }
+
+        public Task<EntitySalesOrderPreview> GetEntitySalesOrderByAccountingIdAndOrderNumber(object accountingCompanyId, object orderNumber, CancellationToken cancellationToken)
+        {
+            return this.Get<EntitySalesOrderPreview>("api/v1/SalesOrderAPI/GetEntitySalesOrderByAccountingIdAndOrderNumber?accountingCompanyId={0}&orderNumber={1}", cancellationToken, QueryString.Value(accountingCompanyId), QueryString.Value(orderNumber));
+        }
+
+        public Task<SalesOrderGeneralDetail> GetEntitySalesOrderMemoList(string accountingCompanyId, string orderNumber, CancellationToken cancellationToken)
+        {
+            return this.Get<SalesOrderGeneralDetail>("api/v1/SalesOrderAPI/GetEntitySalesOrderMemoList?accountingCompanyId={0}&orderNumber={1}", cancellationToken, QueryString.Value(accountingCompanyId), QueryString.Value(orderNumber));
+        }
+
+        public Task<List<GroupedItemSummary>> GetEntitySalesOrderPreviewsGroupInfo(GetEntitySalesOrderPreviewsGroupInfoRequest request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<List<GroupedItemSummary>, GetEntitySalesOrderPreviewsGroupInfoRequest>("api/v1/SalesOrderAPI/GetEntitySalesOrderPreviewsGroupInfo", request, cancellationToken);
+        }
+
+        public Task<PagedResponse<List<EntitySalesOrderPreview>>> GetEntitySalesOrderPreviewsPaged(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<PagedResponse<List<EntitySalesOrderPreview>>, object>("api/v1/SalesOrderAPI/GetEntitySalesOrderPreviewsPaged", request, cancellationToken);
+        }
+
+        public Task<PagedResponse<List<EntityProjectDetailsResponse>>> GetProjectDetailsForEntityPaged(EntityProjectDetailsSearchRequest projectRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<PagedResponse<List<EntityProjectDetailsResponse>>, EntityProjectDetailsSearchRequest>("api/v1/SalesOrderAPI/GetProjectDetailsForEntityPaged", projectRequest, cancellationToken);
+        }
+
+        public Task<List<Lookup>> GetSaleOrderLineDetails(SalesOrderRequest request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<List<Lookup>, SalesOrderRequest>("api/v1/SalesOrderAPI/GetSaleOrderLineDetails", request, cancellationToken);
+        }
+
+        public Task<SalesOrderCustomerDetail> GetSalesOrderCustomerDetail(string coyId, string orderNo, CancellationToken cancellationToken)
+        {
+            return this.Get<SalesOrderCustomerDetail>("api/v1/SalesOrderAPI/GetSalesOrderCustomerDetail?coyId={0}&orderNo={1}", cancellationToken, QueryString.Value(coyId), QueryString.Value(orderNo));
+        }
+
+        public Task<List<SalesOrderTrackerDetailsResponse>> GetSalesOrderDeliveryDetail(string accountingCompanyId, string orderNumber, CancellationToken cancellationToken)
+        {
+            return this.Get<List<SalesOrderTrackerDetailsResponse>>("api/v1/SalesOrderAPI/GetSalesOrderDeliveryDetail?accountingCompanyId={0}&orderNumber={1}", cancellationToken, QueryString.Value(accountingCompanyId), QueryString.Value(orderNumber));
+        }
+
+        public Task<SalesOrderDetailResponse> GetSalesOrderDetails(SalesOrderRequest request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<SalesOrderDetailResponse, SalesOrderRequest>("api/v1/SalesOrderAPI/GetSalesOrderDetails", request, cancellationToken);
+        }
+
+        public Task<SalesOrderGeneralDetail> GetSalesOrderGeneralDetail(string coyId, string orderNumber, CancellationToken cancellationToken)
+        {
+            return this.Get<SalesOrderGeneralDetail>("api/v1/SalesOrderAPI/GetSalesOrderGeneralDetail?coyId={0}&orderNumber={1}", cancellationToken, QueryString.Value(coyId), QueryString.Value(orderNumber));
+        }
+
+        public Task<List<Lookup>> GetSalesOrderMemoType(GetSalesOrderNoteTypesRequest request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<List<Lookup>, GetSalesOrderNoteTypesRequest>("api/v1/SalesOrderAPI/GetSalesOrderMemoType", request, cancellationToken);
+        }
+
+        public Task<List<SalesOrderStageStausMapResponse>> GetSalesOrderStageStausMapDetails(CancellationToken cancellationToken)
+        {
+            return this.Get<List<SalesOrderStageStausMapResponse>>("api/v1/SalesOrderAPI/GetSalesOrderStageStausMapDetails", cancellationToken);
+        }
+
+        public Task<object> GetSalesOrderSummaryCounts(object accountingCompanyId, object orderNumber, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/SalesOrderAPI/GetSalesOrderSummaryCounts?accountingCompanyId={0}&orderNumber={1}", cancellationToken, QueryString.Value(accountingCompanyId), QueryString.Value(orderNumber));
+        }
+
+        public Task<List<SalesOrderTrackerDetailsResponse>> GetSalesOrderTrackerDetails(SalesOrderRequest request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<List<SalesOrderTrackerDetailsResponse>, SalesOrderRequest>("api/v1/SalesOrderAPI/GetSalesOrderTrackerDetails", request, cancellationToken);
+        }
+
+        public Task<PagedResponse<List<EntProjectSalesOrderResponse>>> GetSalesOrdersByProjectId(EntProjectSalesOrderRequest requestSalesOrder, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<PagedResponse<List<EntProjectSalesOrderResponse>>, EntProjectSalesOrderRequest>("api/v1/SalesOrderAPI/GetSalesOrdersByProjectId", requestSalesOrder, cancellationToken);
+        }
+
+        public Task<object> GetSalesQuoteOrderDetailsByStatus(DashboardSalesQuoteDetailsRequest searchRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, DashboardSalesQuoteDetailsRequest>("api/v1/SalesOrderAPI/GetSalesQuoteOrderDetailsByStatus", searchRequest, cancellationToken);
+        }
+
+        public Task<object> GetSalesQuoteOrderStatusCount(DashboardSalesQuoteDetailsRequest apiRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, DashboardSalesQuoteDetailsRequest>("api/v1/SalesOrderAPI/GetSalesQuoteOrderStatusCount", apiRequest, cancellationToken);
+        }
+
+        public Task<List<SalesShipmentHeaderDetail>> GetSalesShipmentHeaderDetails(object accountingCompanyId, object orderNumber, CancellationToken cancellationToken)
+        {
+            return this.Get<List<SalesShipmentHeaderDetail>>("api/v1/SalesOrderAPI/GetSalesShipmentHeaderDetails?accountingCompanyId={0}&orderNumber={1}", cancellationToken, QueryString.Value(accountingCompanyId), QueryString.Value(orderNumber));
+        }
+
+        public Task<PagedResponse<List<SearchSalesQuotesAndOrderResponse>>> GetSearchSalesQuotesAndOrderPaged(object searchRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<PagedResponse<List<SearchSalesQuotesAndOrderResponse>>, object>("api/v1/SalesOrderAPI/GetSearchSalesQuotesAndOrderPaged", searchRequest, cancellationToken);
+        }
+
+        public Task<string> GetUserIdForSalesOrderCreator(SalesOrderRequest request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<string, SalesOrderRequest>("api/v1/SalesOrderAPI/GetUserIdForSalesOrderCreator", request, cancellationToken);
+        }
+
+        public Task<bool> IsSalesOrderLineAvailable(SalesOrderRequest loc, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, SalesOrderRequest>("api/v1/SalesOrderAPI/IsSalesOrderLineAvailable", loc, cancellationToken);
+        }
+
+        public Task<UpdateResponse<string>> LinkedUnlinkedSalesPO(LinkedUnlinkedSalesPORequest request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<UpdateResponse<string>, LinkedUnlinkedSalesPORequest>("api/v1/SalesOrderAPI/LinkedUnlinkedSalesPO", request, cancellationToken);
+        }
+
+        public Task<List<SalesshipmentLineDetails>> SalesShipmentLines(string identifier, CancellationToken cancellationToken)
+        {
+            return this.Get<List<SalesshipmentLineDetails>>("api/v1/SalesOrderAPI/SalesShipmentLines?identifier={0}", cancellationToken, QueryString.Value(identifier));
+        }
+
+        public Task<UpdateResponse<string>> SaveConfirmShipmentDetails(object entity, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<UpdateResponse<string>, object>("api/v1/SalesOrderAPI/SaveConfirmShipmentDetails", entity, cancellationToken);
+        }
+
+        public Task<UpdateResponse<bool>> SaveCustomerPoNumber(SaveCustomerPoNumberRequest request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<UpdateResponse<bool>, SaveCustomerPoNumberRequest>("api/v1/SalesOrderAPI/SaveCustomerPoNumber", request, cancellationToken);
+        }
+
+        public Task<UpdateResponse<SalesOrderGeneralDetail>> SaveSalesEntityOrderNotes(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<UpdateResponse<SalesOrderGeneralDetail>, object>("api/v1/SalesOrderAPI/SaveSalesEntityOrderNotes", request, cancellationToken);
+        }
+
+        public Task<UpdateResponse<AddSalesOrderLinesRequest>> SaveSalesOrderLines(SaveSalesOrderLinesRequest req, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<UpdateResponse<AddSalesOrderLinesRequest>, SaveSalesOrderLinesRequest>("api/v1/SalesOrderAPI/SaveSalesOrderLines", req, cancellationToken);
+        }
+
+        public Task<UpdateResponse<string>> SaveSalesOrderMemo(SaveSalesOrderMemoRequest request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<UpdateResponse<string>, SaveSalesOrderMemoRequest>("api/v1/SalesOrderAPI/SaveSalesOrderMemo", request, cancellationToken);
+        }
+
+        public Task<UpdateResponse<bool>> UpdateSalesOrderStatus(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SalesOrderAPI/UpdateSalesOrderStatus", request, cancellationToken);
+        }
+
+        public Task<object> ValidateCreateRequisition(object req, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SalesOrderAPI/ValidateCreateRequisition", req, cancellationToken);
+        }
+    }
+}

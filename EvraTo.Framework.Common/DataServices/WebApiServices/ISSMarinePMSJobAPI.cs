@@ -1,0 +1,45 @@
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.Job;
+using EvraTo.Contracts.Custom.PlannedMaintenance;
+using EvraTo.DataServices.Shared;
+
+namespace EvraTo.Framework.Common.DataServices.WebApiServices
+{
+    /// <summary>
+    /// Client of the SSMarinePMSJobAPI web API.
+    /// </summary>
+    public interface ISSMarinePMSJobAPI
+    {
+        /// <summary>
+        /// GET api/v1/SSMarinePMSJobAPI/GetJobDescriptionByJobId
+        /// </summary>
+        Task<object> GetJobDescriptionByJobId(string jobId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSMarinePMSJobAPI/GetJobDetail
+        /// </summary>
+        Task<PagedResponse<List<SearchJobResponse>>> GetJobDetail(object searchRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSMarinePMSJobAPI/GetMappedCertificatesWithScheduleTaskList
+        /// </summary>
+        Task<object> GetMappedCertificatesWithScheduleTaskList(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSMarinePMSJobAPI/GetMappedToolsAndJigsWithScheduleTaskList
+        /// </summary>
+        Task<object> GetMappedToolsAndJigsWithScheduleTaskList(MappedToolsAndJigsWithScheduleTaskRequest request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/SSMarinePMSJobAPI/GetPendingJobRequestList
+        /// </summary>
+        Task<List<PendingJobResponse>> GetPendingJobRequestList(object requestParameter, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSMarinePMSJobAPI/GetWorkOrderUpdatePendingList
+        /// </summary>
+        Task<PagedResponse<List<PendingJobResponse>>> GetWorkOrderUpdatePendingList(PendingComponentRequest request, CancellationToken cancellationToken);
+    }
+}

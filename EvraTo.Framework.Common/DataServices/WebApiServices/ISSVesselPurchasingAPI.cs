@@ -1,0 +1,47 @@
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
+using EvraTo.DataServices.Shared;
+using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.Framework.Common.Model.Marine.VesselDetails;
+using EvraTo.Framework.Common.Model.NotificationContext;
+using EvraTo.Framework.Common.Model.Purchasing;
+
+namespace EvraTo.Framework.Common.DataServices.WebApiServices
+{
+    /// <summary>
+    /// Client of the SSVesselPurchasingAPI web API.
+    /// </summary>
+    public interface ISSVesselPurchasingAPI
+    {
+        /// <summary>
+        /// POST api/v1/SSVesselPurchasingAPI/GetAttachedSupplierDetails
+        /// </summary>
+        Task<object> GetAttachedSupplierDetails(object attachCompanySearchRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/SSVesselPurchasingAPI/GetCompanyDetailFromCoyId
+        /// </summary>
+        Task<CompanyDetailResponse> GetCompanyDetailFromCoyId(string coyId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSVesselPurchasingAPI/GetCurrentPeriodsPO
+        /// </summary>
+        Task<PagedResponse<List<CurrentPeriodsPOResponse>>> GetCurrentPeriodsPO(CurrentPeriodsPORequest request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/SSVesselPurchasingAPI/GetOCRDocumentValidation
+        /// </summary>
+        Task<OCRDocumentResponse> GetOCRDocumentValidation(string docId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/SSVesselPurchasingAPI/GetVesProcurementSetupForRequisition
+        /// </summary>
+        Task<object> GetVesProcurementSetupForRequisition(object coyId, object vesId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSVesselPurchasingAPI/UpdatePoComparatorInvoiceDetail
+        /// </summary>
+        Task<UpdateResponse<EvraTo.Framework.Common.Model.APILookup>> UpdatePoComparatorInvoiceDetail(object req, CancellationToken cancellationToken);
+    }
+}

@@ -1,0 +1,143 @@
+using System.Collections.Generic;
+using System.Configuration;
+using System.Threading;
+using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.DocumentManager;
+using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
+
+namespace EvraTo.Framework.Common.DataServices.WebApiServices
+{
+    /// <summary>
+    /// Calls the SSDocumentManagerAPI web API at the address in appSettings["DocumentManagerAPI"].
+    /// </summary>
+    public class SSDocumentManagerAPI : WebApiService, ISSDocumentManagerAPI
+    {
+        public SSDocumentManagerAPI(LogMonitoring logger, AccessToken token)
+            : base(ConfigurationManager.AppSettings["DocumentManagerAPI"], requiresToken: true, token, logger)
+        {
+        }
+
+        public Task<bool> DeleteDocumentManagerFolderHierarchy(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/SSDocumentManagerAPI/DeleteDocumentManagerFolderHierarchy", request, cancellationToken);
+        }
+
+        public Task<object> DocumentManagerSubscribeFolders(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSDocumentManagerAPI/DocumentManagerSubscribeFolders", request, cancellationToken);
+        }
+
+        public Task<object> DocumentManagerUnSubscribeFolders(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSDocumentManagerAPI/DocumentManagerUnSubscribeFolders", request, cancellationToken);
+        }
+
+        public Task<DocumentManagerFileCommentRequest> GetCurrentFileVersion(string dmfId, CancellationToken cancellationToken)
+        {
+            return this.Get<DocumentManagerFileCommentRequest>("api/v1/SSDocumentManagerAPI/GetCurrentFileVersion?dmfId={0}", cancellationToken, QueryString.Value(dmfId));
+        }
+
+        public Task<object> GetDocManFolderHierarchyForOffice(DocumentManagerSearchRequest request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, DocumentManagerSearchRequest>("api/v1/SSDocumentManagerAPI/GetDocManFolderHierarchyForOffice", request, cancellationToken);
+        }
+
+        public Task<List<DocumentManagerRoleMappingDetail>> GetDocManFolderMappedRoles(object request, CancellationToken cancellationToken = default)
+        {
+            return this.PostAsJSon<List<DocumentManagerRoleMappingDetail>, object>("api/v1/SSDocumentManagerAPI/GetDocManFolderMappedRoles", request, cancellationToken);
+        }
+
+        public Task<List<DocManFolderResponse>> GetDocumenLinkingFolders(DocManFolderGetRequest request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<List<DocManFolderResponse>, DocManFolderGetRequest>("api/v1/SSDocumentManagerAPI/GetDocumenLinkingFolders", request, cancellationToken);
+        }
+
+        public Task<List<DocumentManagerBreadCrumbResponse>> GetDocumentBreadCrumb(DocumentManagerBreadCrumbRequest request, CancellationToken cancellationToken = default)
+        {
+            return this.PostAsJSon<List<DocumentManagerBreadCrumbResponse>, DocumentManagerBreadCrumbRequest>("api/v1/SSDocumentManagerAPI/GetDocumentBreadCrumb", request, cancellationToken);
+        }
+
+        public Task<List<DocumentManagerRoleMappingDetail>> GetDocumentManagerFolderHierarchyDetail(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<List<DocumentManagerRoleMappingDetail>, object>("api/v1/SSDocumentManagerAPI/GetDocumentManagerFolderHierarchyDetail", request, cancellationToken);
+        }
+
+        public Task<UpdateResponse<bool>> GetFileVesselMappings(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SSDocumentManagerAPI/GetFileVesselMappings", request, cancellationToken);
+        }
+
+        public Task<object> GetFolderStructureForOfficeByFolderId(DocumentManagerSearchRequest searchRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, DocumentManagerSearchRequest>("api/v1/SSDocumentManagerAPI/GetFolderStructureForOfficeByFolderId", searchRequest, cancellationToken);
+        }
+
+        public Task<List<VesselDocManDirectoryResponse>> GetFolderStructureForVesselByFolderId(DocumentManagerSearchRequest request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<List<VesselDocManDirectoryResponse>, DocumentManagerSearchRequest>("api/v1/SSDocumentManagerAPI/GetFolderStructureForVesselByFolderId", request, cancellationToken);
+        }
+
+        public Task<DocumentManagerFileCommentRequest> GetLastPublishedFileVersionDetails(string dmfId, CancellationToken cancellationToken)
+        {
+            return this.Get<DocumentManagerFileCommentRequest>("api/v1/SSDocumentManagerAPI/GetLastPublishedFileVersionDetails?dmfId={0}", cancellationToken, QueryString.Value(dmfId));
+        }
+
+        public Task<string> GetLatestEttId(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<string, object>("api/v1/SSDocumentManagerAPI/GetLatestEttId", request, cancellationToken);
+        }
+
+        public Task<List<LinkedDocumentManagerResponse>> GetLinkedDocumentManagerDetails(LinkedDocumentManagerRequest request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<List<LinkedDocumentManagerResponse>, LinkedDocumentManagerRequest>("api/v1/SSDocumentManagerAPI/GetLinkedDocumentManagerDetails", request, cancellationToken);
+        }
+
+        public Task<object> GetParentFolderVesselMappings(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSDocumentManagerAPI/GetParentFolderVesselMappings", request, cancellationToken);
+        }
+
+        public Task<object> LogFileDownload(LogFileDownloadRequest request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, LogFileDownloadRequest>("api/v1/SSDocumentManagerAPI/LogFileDownload", request, cancellationToken);
+        }
+
+        public Task<UpdateResponse<bool>> LogFileRequest(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SSDocumentManagerAPI/LogFileRequest", request, cancellationToken);
+        }
+
+        public Task<object> SaveDocumentManagerFileDetails(object entity, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSDocumentManagerAPI/SaveDocumentManagerFileDetails", entity, cancellationToken);
+        }
+
+        public Task<UpdateResponse<DocumentManagerFolderDetailsResponse>> SaveDocumentManagerFolderDetails(DocumentManagerFolderDetailsResponse entity, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<UpdateResponse<DocumentManagerFolderDetailsResponse>, DocumentManagerFolderDetailsResponse>("api/v1/SSDocumentManagerAPI/SaveDocumentManagerFolderDetails", entity, cancellationToken);
+        }
+
+        public Task<UpdateResponse<DocumentManagerFileCommentRequest>> SaveDocumentManagerVersionDetails(DocumentManagerFileCommentRequest entity, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<UpdateResponse<DocumentManagerFileCommentRequest>, DocumentManagerFileCommentRequest>("api/v1/SSDocumentManagerAPI/SaveDocumentManagerVersionDetails", entity, cancellationToken);
+        }
+
+        public Task<UpdateResponse<bool>> SaveFolderVesselMappingsToFiles(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SSDocumentManagerAPI/SaveFolderVesselMappingsToFiles", request, cancellationToken);
+        }
+
+        public Task<UpdateResponse<bool>> SaveVesselMappingToInheritedChildren(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SSDocumentManagerAPI/SaveVesselMappingToInheritedChildren", request, cancellationToken);
+        }
+
+        public Task<object> UpdateDocumentManagerFileDetails(object entity, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSDocumentManagerAPI/UpdateDocumentManagerFileDetails", entity, cancellationToken);
+        }
+    }
+}

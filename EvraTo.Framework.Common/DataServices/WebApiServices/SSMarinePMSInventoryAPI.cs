@@ -1,0 +1,94 @@
+using System.Collections.Generic;
+using System.Configuration;
+using System.Threading;
+using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.PlannedMaintenance;
+using EvraTo.DataServices.Shared;
+using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Marine.PMSInventory;
+using EvraTo.Framework.Common.Model.Marine.PMSOrders;
+
+namespace EvraTo.Framework.Common.DataServices.WebApiServices
+{
+    /// <summary>
+    /// Calls the SSMarinePMSInventoryAPI web API at the address in appSettings["SSMarinePMSInventoryAPI"].
+    /// </summary>
+    public class SSMarinePMSInventoryAPI : WebApiService, ISSMarinePMSInventoryAPI
+    {
+        public SSMarinePMSInventoryAPI(LogMonitoring logger, AccessToken token)
+            : base(ConfigurationManager.AppSettings["SSMarinePMSInventoryAPI"], requiresToken: true, token, logger)
+        {
+        }
+
+        public Task<List<InventoryConsumptionData>> GetInventoryConsumptionData(string vesselInventoryId)
+        {
+            return this.Get<List<InventoryConsumptionData>>("api/v1/SSMarinePMSInventoryAPI/GetInventoryConsumptionData?vesselInventoryId={0}", QueryString.Value(vesselInventoryId));
+        }
+
+        public Task<List<LocationGroupTree>> GetInventoryLocationGroupTree(InventoryLocationGroupRequest request, CancellationToken cancellationToken = default)
+        {
+            return this.PostAsJSon<List<LocationGroupTree>, InventoryLocationGroupRequest>("api/v1/SSMarinePMSInventoryAPI/GetInventoryLocationGroupTree", request, cancellationToken);
+        }
+
+        public Task<List<LandingFormOverviewResponse>> GetLandingFormDashboardDetail(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<List<LandingFormOverviewResponse>, object>("api/v1/SSMarinePMSInventoryAPI/GetLandingFormDashboardDetail", request, cancellationToken);
+        }
+
+        public Task<object> GetLinkedPartDetails(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSMarinePMSInventoryAPI/GetLinkedPartDetails", request, cancellationToken);
+        }
+
+        public Task<List<VesselInventoryLocationDetail>> GetLocationInventoryCount(object value, CancellationToken cancellationToken)
+        {
+            return this.Get<List<VesselInventoryLocationDetail>>("api/v1/SSMarinePMSInventoryAPI/GetLocationInventoryCount?value={0}", cancellationToken, QueryString.Value(value));
+        }
+
+        public Task<object> GetLocationQRDetailPaged(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSMarinePMSInventoryAPI/GetLocationQRDetailPaged", request, cancellationToken);
+        }
+
+        public Task<List<LocationGroupTree>> GetLocationTreeForVessel(object identifier, CancellationToken cancellationToken)
+        {
+            return this.Get<List<LocationGroupTree>>("api/v1/SSMarinePMSInventoryAPI/GetLocationTreeForVessel?identifier={0}", cancellationToken, QueryString.Value(identifier));
+        }
+
+        public Task<object> GetMappedInventoryLocations(string vesselId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/SSMarinePMSInventoryAPI/GetMappedInventoryLocations?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+        }
+
+        public Task<object> GetMeasurementUnits()
+        {
+            return this.Get<object>("api/v1/SSMarinePMSInventoryAPI/GetMeasurementUnits");
+        }
+
+        public Task<List<VesselInventoryLocationDetail>> GetUnmappedInventoryLocations(string vesselId, CancellationToken cancellationToken)
+        {
+            return this.Get<List<VesselInventoryLocationDetail>>("api/v1/SSMarinePMSInventoryAPI/GetUnmappedInventoryLocations?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+        }
+
+        public Task<VesselInventoryResponse> GetVesselInventoryDetail(VesselInventoryRequest request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<VesselInventoryResponse, VesselInventoryRequest>("api/v1/SSMarinePMSInventoryAPI/GetVesselInventoryDetail", request, cancellationToken);
+        }
+
+        public Task<List<VesselInventoryResponse>> GetVesselInventoryDetails(List<VesselInventoryRequest> request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<List<VesselInventoryResponse>, List<VesselInventoryRequest>>("api/v1/SSMarinePMSInventoryAPI/GetVesselInventoryDetails", request, cancellationToken);
+        }
+
+        public Task<PagedResponse<List<VesselInventoryResponse>>> SearchSparePartDetail(VesselInventoryRequest requestParameters, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<PagedResponse<List<VesselInventoryResponse>>, VesselInventoryRequest>("api/v1/SSMarinePMSInventoryAPI/SearchSparePartDetail", requestParameters, cancellationToken);
+        }
+
+        public Task<object> ValidateSpareBulkImport(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSMarinePMSInventoryAPI/ValidateSpareBulkImport", request, cancellationToken);
+        }
+    }
+}
