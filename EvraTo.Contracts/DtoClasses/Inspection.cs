@@ -116,6 +116,8 @@ namespace EvraTo.Contracts.DtoClasses
         [DataMember]
         public int? VrpOther2 { get; set; }
         [DataMember]
+        public string ScreeningStatusId { get; set; }
+        [DataMember]
         public string ActivityType { get; set; }
         [DataMember]
         public string AppId { get; set; }

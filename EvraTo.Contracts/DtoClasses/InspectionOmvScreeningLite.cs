@@ -25,6 +25,8 @@ namespace EvraTo.Contracts.DtoClasses
         [DataMember]
         public bool? StatusId { get; set; }
         [DataMember]
+        public global::EvraTo.Framework.Common.Model.KPI ScreeningStatusColor { get; set; }
+        [DataMember]
         public string CompanyName { get; set; }
         [DataMember]
         public string CountrytId { get; set; }

@@ -10,5 +10,19 @@ namespace EvraTo.Contracts.DtoClasses
         public string Description { get; set; }
         [DataMember]
         public List<object> Reports { get; set; }
+        [DataMember]
+        public List<object> Children { get; set; }
+        [DataMember]
+        public bool Deleted { get; set; }
+        [DataMember]
+        public int DisplayOrder { get; set; }
+        [DataMember]
+        public bool IsGlobal { get; set; }
+        [DataMember]
+        public bool IsHidden { get; set; }
+        [DataMember]
+        public string ParentNode { get; set; }
+        [DataMember]
+        public string RpgId { get; set; }
     }
 }

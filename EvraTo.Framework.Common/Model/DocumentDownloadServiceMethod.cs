@@ -3,6 +3,7 @@ namespace EvraTo.Framework.Common.Model
     public enum DocumentDownloadServiceMethod
     {
         ENT_SALES_LEDGER_DOCUMENT,
+        InspectionPhotographsAndDocumentsMobile,
         GetDocumentsByModuleId,
         Cloud,
         CompressedDownload,

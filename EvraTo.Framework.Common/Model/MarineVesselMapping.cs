@@ -11,5 +11,7 @@ namespace EvraTo.Framework.Common.Model
         PendingJob,
         PlannedMaintenanceJob,
         PortOfRegistry,
+        AdditionalJobRequest,
+        PmsRequestToVessel,
     }
 }

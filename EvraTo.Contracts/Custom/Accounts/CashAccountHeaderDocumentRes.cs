@@ -11,5 +11,7 @@ namespace EvraTo.Contracts.Custom.Accounts
         public string EttId { get; set; }
         [DataMember]
         public string OahGltVoucher { get; set; }
+        [DataMember]
+        public string EtxId { get; set; }
     }
 }

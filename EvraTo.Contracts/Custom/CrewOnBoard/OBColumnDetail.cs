@@ -6,6 +6,8 @@ namespace EvraTo.Contracts.Custom.CrewOnBoard
     public class OBColumnDetail
     {
         [DataMember]
+        public decimal Amount { get; set; }
+        [DataMember]
         public string Currency { get; set; }
         [DataMember]
         public string HeaderId { get; set; }

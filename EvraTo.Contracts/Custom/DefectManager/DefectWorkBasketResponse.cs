@@ -49,6 +49,8 @@ namespace EvraTo.Contracts.Custom.DefectManager
         [DataMember]
         public int? YardGuaranteeClaimNumber { get; set; }
         [DataMember]
+        public string DalIdCocStatus { get; set; }
+        [DataMember]
         public bool? IsRiskAndSafetyRejected { get; set; }
         [DataMember]
         public DateTime? StartDate { get; set; }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
 
@@ -17,6 +18,8 @@ namespace EvraTo.Contracts.Custom.EntityPurchasing
         public decimal? OrderDeliveryAmount { get; set; }
         [DataMember]
         public decimal? OrderGoodsServiceAmount { get; set; }
+        [DataMember]
+        public List<object> WarningList { get; set; }
         [DataMember]
         public string EicId { get; set; }
         [DataMember]

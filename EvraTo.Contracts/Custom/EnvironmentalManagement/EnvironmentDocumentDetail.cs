@@ -20,6 +20,8 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         [DataMember]
         public string WasteId { get; set; }
         [DataMember]
+        public string EmdId { get; set; }
+        [DataMember]
         public Guid UniqueIdentifier { get; set; }
     }
 }

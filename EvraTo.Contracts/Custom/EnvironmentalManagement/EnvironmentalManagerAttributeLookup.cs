@@ -16,6 +16,8 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         [DataMember]
         public string Param1 { get; set; }
         [DataMember]
+        public decimal? TypeValue { get; set; }
+        [DataMember]
         public string Name { get; set; }
         [DataMember]
         public bool IsDeleted { get; set; }

@@ -5,5 +5,9 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
     [DataContract]
     public class PosType
     {
+        public static string B { get; set; }
+        public static string Ballast { get; set; }
+        public static string L { get; set; }
+        public static string Loading { get; set; }
     }
 }

@@ -30,5 +30,39 @@ namespace EvraTo.Contracts.Custom.HazardousOccurrences
         public string PassportNumber { get; set; }
         [DataMember]
         public string RankId { get; set; }
+        [DataMember]
+        public string BodyAreaAffected { get; set; }
+        [DataMember]
+        public string ClassificationId { get; set; }
+        [DataMember]
+        public string CompressionBoardCode { get; set; }
+        [DataMember]
+        public string CrwIdTp { get; set; }
+        [DataMember]
+        public DateTime? EngagementDate { get; set; }
+        [DataMember]
+        public string IdaId { get; set; }
+        [DataMember]
+        public string IdpId { get; set; }
+        [DataMember]
+        public string ImrId { get; set; }
+        [DataMember]
+        public string InjuryTypeId { get; set; }
+        [DataMember]
+        public string MaritalStatus { get; set; }
+        [DataMember]
+        public string MedicalManagerId { get; set; }
+        [DataMember]
+        public DateTime? OccurenceDate { get; set; }
+        [DataMember]
+        public string ParentReportId { get; set; }
+        [DataMember]
+        public string RankDescription { get; set; }
+        [DataMember]
+        public DateTime? ReportedDate { get; set; }
+        [DataMember]
+        public string SetId { get; set; }
+        [DataMember]
+        public string VesselId { get; set; }
     }
 }

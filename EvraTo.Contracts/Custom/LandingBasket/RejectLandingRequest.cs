@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Contracts.Custom.LandingBasket
@@ -5,6 +6,10 @@ namespace EvraTo.Contracts.Custom.LandingBasket
     [DataContract]
     public class RejectLandingRequest
     {
+        [DataMember]
+        public List<LandingBasketItemResponse> LandingBasketItems { get; set; }
+        [DataMember]
+        public List<LandingBasketItemResponse> OrderLines { get; set; }
         [DataMember]
         public string MlaIdRejectReason { get; set; }
         [DataMember]

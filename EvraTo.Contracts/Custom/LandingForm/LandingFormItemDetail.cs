@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Contracts.Custom.LandingForm
@@ -140,6 +141,8 @@ namespace EvraTo.Contracts.Custom.LandingForm
         public int? ScrappedQuantity { get; set; }
         [DataMember]
         public string SupplierId { get; set; }
+        [DataMember]
+        public List<LandingFormItemLocationDetail> LocationDetail { get; set; }
         [DataMember]
         public DateTime? ReceivedOn { get; set; }
         [DataMember]

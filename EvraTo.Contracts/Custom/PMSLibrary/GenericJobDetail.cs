@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 
@@ -6,6 +7,12 @@ namespace EvraTo.Contracts.Custom.PMSLibrary
     [DataContract]
     public class GenericJobDetail
     {
+        [DataMember]
+        public List<object> AdditionalParameter { get; set; }
+        [DataMember]
+        public List<object> RecommendedPermitList { get; set; }
+        [DataMember]
+        public List<object> Parameters { get; set; }
         [DataMember]
         public string PjbId { get; set; }
         [DataMember]

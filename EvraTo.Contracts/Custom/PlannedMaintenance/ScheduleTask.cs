@@ -85,6 +85,8 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public int? ToleranceValue { get; set; }
         [DataMember]
+        public bool ToolsAndJigsRequired { get; set; }
+        [DataMember]
         public string PttId { get; set; }
         [DataMember]
         public bool IsCompletedOnce { get; set; }

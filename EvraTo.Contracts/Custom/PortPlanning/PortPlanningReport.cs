@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Contracts.Custom.PortPlanning
@@ -24,6 +25,10 @@ namespace EvraTo.Contracts.Custom.PortPlanning
         public int NumberOfAgents { get; set; }
         [DataMember]
         public string PortName { get; set; }
+        [DataMember]
+        public List<object> EventCodes { get; set; }
+        [DataMember]
+        public List<object> EventDates { get; set; }
         [DataMember]
         public string PortId { get; set; }
         [DataMember]

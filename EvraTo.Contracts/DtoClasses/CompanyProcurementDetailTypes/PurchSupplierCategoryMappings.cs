@@ -5,5 +5,7 @@ namespace EvraTo.Contracts.DtoClasses.CompanyProcurementDetailTypes
     [DataContract]
     public class PurchSupplierCategoryMappings
     {
+        [DataMember]
+        public string PucId { get; set; }
     }
 }

@@ -21,6 +21,10 @@ namespace EvraTo.Contracts.DtoClasses.ReportLightTypes
         [DataMember]
         public string Title { get; set; }
         [DataMember]
+        public string ValueSetMode { get; set; }
+        [DataMember]
+        public List<object> RptDependentParameters { get; set; }
+        [DataMember]
         public string Hidden { get; set; }
         [DataMember]
         public string NavigationContextVariable { get; set; }

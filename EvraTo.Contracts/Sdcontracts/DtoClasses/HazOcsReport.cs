@@ -22,5 +22,7 @@ namespace Sdcontracts.DtoClasses
         public string VesId { get; set; }
         [DataMember]
         public DateTime? ReportDate { get; set; }
+        [DataMember]
+        public string VesselName { get; set; }
     }
 }

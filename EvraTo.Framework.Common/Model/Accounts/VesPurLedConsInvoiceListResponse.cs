@@ -13,6 +13,8 @@ namespace EvraTo.Framework.Common.Model.Accounts
         [DataMember]
         public string VoucherNumber { get; set; }
         [DataMember]
+        public string InhId { get; set; }
+        [DataMember]
         public string CoyName { get; set; }
         [DataMember]
         public string SupplierName { get; set; }

@@ -17,5 +17,7 @@ namespace EvraTo.Framework.Common.Model.Catalogue
         public string MakerName { get; set; }
         [DataMember]
         public string SystemAreaId { get; set; }
+        [DataMember]
+        public bool IsMappedToCatalogue { get; set; }
     }
 }

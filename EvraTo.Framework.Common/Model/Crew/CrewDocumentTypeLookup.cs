@@ -9,5 +9,11 @@ namespace EvraTo.Framework.Common.Model.Crew
         public string Description { get; set; }
         [DataMember]
         public string Identifier { get; set; }
+        [DataMember]
+        public string DocExpiryLengthUnit { get; set; }
+        [DataMember]
+        public double DocExpiryLength { get; set; }
+        [DataMember]
+        public bool IsForceExpiry { get; set; }
     }
 }

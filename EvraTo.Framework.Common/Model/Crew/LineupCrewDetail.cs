@@ -7,6 +7,8 @@ namespace EvraTo.Framework.Common.Model.Crew
     public class LineupCrewDetail
     {
         [DataMember]
+        public string SourceLineupId { get; set; }
+        [DataMember]
         public string SvlId { get; set; }
         [DataMember]
         public string CrewId { get; set; }

@@ -5,5 +5,11 @@ namespace EvraTo.Framework.Common.Model.Crew
     [DataContract]
     public class PortAirportDetails
     {
+        [DataMember]
+        public string PortCountrycode { get; set; }
+        [DataMember]
+        public string PortId { get; set; }
+        [DataMember]
+        public string PortName { get; set; }
     }
 }

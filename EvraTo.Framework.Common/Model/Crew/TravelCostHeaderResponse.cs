@@ -20,6 +20,8 @@ namespace EvraTo.Framework.Common.Model.Crew
         public string AirportTo { get; set; }
         public static string TrcId { get; set; }
         [DataMember]
+        public bool IsDeleted { get; set; }
+        [DataMember]
         public double? Cost { get; set; }
         [DataMember]
         public string CurrencyId { get; set; }

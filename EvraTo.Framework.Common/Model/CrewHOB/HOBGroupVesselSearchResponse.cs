@@ -5,5 +5,11 @@ namespace EvraTo.Framework.Common.Model.CrewHOB
     [DataContract]
     public class HOBGroupVesselSearchResponse
     {
+        [DataMember]
+        public string CrewPoolId { get; set; }
+        [DataMember]
+        public string VesselId { get; set; }
+        [DataMember]
+        public string VesselName { get; set; }
     }
 }

@@ -8,5 +8,6 @@ namespace EvraTo.Framework.Common.Model.EngineLogBook
         RemainCon,
         Total,
         TotalCon,
+        Lubricating,
     }
 }

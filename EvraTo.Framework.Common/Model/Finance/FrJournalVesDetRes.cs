@@ -17,5 +17,7 @@ namespace EvraTo.Framework.Common.Model.Finance
         public decimal? ReqFrom { get; set; }
         [DataMember]
         public decimal? ReqTo { get; set; }
+        [DataMember]
+        public decimal? OutstandingAmt { get; set; }
     }
 }

@@ -370,5 +370,11 @@ namespace EvraTo.DataServices.Shared.Contracts.Accounts
         public int RecordNumber { get; set; }
         [DataMember]
         public string IndLineCoyId { get; set; }
+        [DataMember]
+        public decimal? Amt { get; set; }
+        [DataMember]
+        public decimal? AmtBase { get; set; }
+        [DataMember]
+        public string AccId { get; set; }
     }
 }

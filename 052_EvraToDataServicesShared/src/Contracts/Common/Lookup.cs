@@ -26,5 +26,9 @@ namespace EvraTo.DataServices.Shared.Contracts.Common
         public bool IsAccessible { get; set; }
         [DataMember]
         public string LookupText { get; set; }
+        [DataMember]
+        public string Hint { get; set; }
+        [DataMember]
+        public decimal SortOrder { get; set; }
     }
 }

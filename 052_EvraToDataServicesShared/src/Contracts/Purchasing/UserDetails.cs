@@ -65,6 +65,8 @@ namespace EvraTo.DataServices.Shared.Contracts.Purchasing
         public string ClientName { get; set; }     
         [DataMember]
         public bool IsEmailUseForLogin { get; set; }     
+        [DataMember]
+        public string UsrDisplayName { get; set; }
     }
 
     

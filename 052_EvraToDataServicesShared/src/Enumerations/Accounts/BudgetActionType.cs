@@ -27,7 +27,8 @@ namespace EvraTo.DataServices.Shared.Enumerations.Accounts
 		EditBudget,
 		
 		[EnumValueData(Name = "New Budget From Wizard", KeyValue = "6")]
-		NewBudgetFromWizard
+		NewBudgetFromWizard,
+		ProjectionYearUpdate = 6,
 
 	}
 

@@ -14,6 +14,7 @@ namespace EvraTo.DataServices.Shared.Enumerations.Accounts
 
 		[EnumValueData(Name = "Decimal", KeyValue = "GLAS00000003")]
 		Decimal,
+		NationalityType = 3,
 
 	}
 }

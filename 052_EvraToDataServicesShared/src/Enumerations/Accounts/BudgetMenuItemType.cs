@@ -182,7 +182,8 @@ namespace EvraTo.DataServices.Shared.Enumerations.Accounts
 		/// numbers must handle it separately.
 		/// </summary>
 		[EnumValueData(Name = "Generic Node", KeyValue = "GENERIC")]
-		GENERICNODE
+		GENERICNODE,
+		BudgetCopy = 49,
 
 	}
 }

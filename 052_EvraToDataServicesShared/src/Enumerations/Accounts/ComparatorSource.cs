@@ -16,6 +16,7 @@ namespace EvraTo.DataServices.Shared.Enumerations.Accounts
         Ship = 3,
         Shipsure = 4,
         Web = 5,
+        OnSiteManualEntry = 6,
     }
 #pragma warning restore CS1591 // Missing XML comment for publicly visible type or member
 }

@@ -768,6 +768,7 @@ namespace EvraTo.DataServices.Shared.Enumerations.Accounts
         [EnumValueData(Name = "Transferred", KeyValue = "TFR")]
         TFR,
         OpeningBalance = 5,
+        HasValue = 6,
     }
     
     /// <summary>

@@ -120,6 +120,7 @@ namespace EvraTo.DataServices.Shared.Enumerations.Accounts
 		UserInputAttribute = 89,
 		VoucherNumberAssigned = 90,
 		WithoutCharge = 91,
+		OverrideRequest = 92,
 	}
 
 	/// <summary>

@@ -83,5 +83,6 @@ namespace EvraTo.DataServices.Shared.Enumerations.Accounts
         Vessel = 52,
         VesselLogin = 53,
         ofAccount = 54,
+        Client = 55,
     }
 }

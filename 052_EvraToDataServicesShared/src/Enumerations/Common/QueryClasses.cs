@@ -598,6 +598,7 @@ namespace EvraTo.DataServices.Shared.Enumerations.Common
         Delivery = 5,
         None = 6,
         Order = 7,
+        PurchaseOrder = 8,
     }        
     
     /// <summary>

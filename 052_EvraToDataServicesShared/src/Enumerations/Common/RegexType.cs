@@ -47,5 +47,6 @@ namespace EvraTo.DataServices.Shared.Enumerations.Common
         ContactNumberRegex,
         Email = 9,
         EmailPattern = 10,
+        EmailId = 11,
     }
 }

@@ -244,5 +244,6 @@ namespace EvraTo.DataServices.Shared.Enumerations.Common
         WorkOrderUser,
         WorkPlanning,
         sections,
+        MarineInventoryLandingForm,
     }
 }

@@ -188,5 +188,15 @@ namespace EvraTo.DataServices.Shared.Enumerations.Common
         eForms,
         vesselhazocc,
         vessellinkedmodule,
+        Rel_Vessel_Inspection,
+        Rel_Vessel_InspectionType,
+        Rel_Vessel_PortPlanning,
+        Hazop,
+        VESSEL_HAZOCCS,
+        WORKORDER_HISTORY,
+        DischargeRecord,
+        TechnicalDefects,
+        PlannedMaintenance_Modules_LubeOillSupplyOrders,
+        PlannedMaintenance_Orders_LineItem,
     }
 }

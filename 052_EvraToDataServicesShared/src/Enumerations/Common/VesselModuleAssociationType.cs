@@ -202,5 +202,10 @@ namespace EvraTo.DataServices.Shared.Enumerations.Common
         WorkOrderServiceRequisitionWithoutHistory,
         WorkPlanning,
         WorkPlanningAdhocJobSourceId,
+        VisitInspection,
+        VisitList,
+        HAZOCS,
+        DefectRWDEnvManagement,
+        PlannedMaintenance_Lube_Oil_Supply_Orders__Order_Line_Linking,
     }
 }

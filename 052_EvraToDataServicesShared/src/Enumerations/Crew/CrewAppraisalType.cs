@@ -17,5 +17,6 @@ namespace EvraTo.DataServices.Shared.Enumerations.Crew
         [EnumValueData(Name = "Superintendent", KeyValue = "Superintendent3")]
         Superintendent =1,
         OPA = 2,
+        MSO = 3,
     }
 }

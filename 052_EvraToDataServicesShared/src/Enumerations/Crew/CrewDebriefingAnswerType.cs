@@ -5,5 +5,6 @@ namespace EvraTo.DataServices.Shared.Enumerations.Crew
         Date,
         ValueBased,
         YesNo,
+        Text,
     }
 }

@@ -452,6 +452,14 @@ namespace EvraTo.DataServices.Shared.Enumerations.Crew
         WaitingForRelief = 189,
         Wanted = 190,
         YetFix = 191,
+        AwaitingCompliance = 192,
+        AwaitingCrew = 193,
+        arrived = 194,
+        booked = 195,
+        cancelled = 196,
+        inservice = 197,
+        released = 198,
+        servicecomplete = 199,
     }
     
     /// <summary>
@@ -617,6 +625,8 @@ namespace EvraTo.DataServices.Shared.Enumerations.Crew
         [DataAttributes.EnumValueData(Name = "Surplus", KeyValue = "GLAS00000003")]
         Surplus,
         Rejected = 3,
+        Cancelled = 4,
+        Deferred = 5,
     }
 
     /// <summary>

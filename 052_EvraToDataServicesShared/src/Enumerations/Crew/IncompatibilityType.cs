@@ -38,5 +38,12 @@ namespace EvraTo.DataServices.Shared.Enumerations.Crew
 
         [DataAttributes.EnumValueData(Name = "B2B", KeyValue = "VSHP00000009")]
         B2B = 8,
+        B2BCompatibility = 9,
+        IncompatibilityWithCompany = 10,
+        IncompatibilityWithCrew = 11,
+        IncompatibilityWithCrewExperience = 12,
+        IncompatibilityWithOffice = 13,
+        IncompatibilityWithUser = 14,
+        IncompatibilityWithVessel = 15,
     }
 }

@@ -855,5 +855,6 @@ namespace EvraTo.DataServices.Shared.Enumerations.Document
         WorkOrderRescheduling = 553,
         YARD_ATTACHMENT = 554,
         corporate_forms_sales_invoice = 555,
+        VesselInventoryLandingForm = 556,
     }
 }

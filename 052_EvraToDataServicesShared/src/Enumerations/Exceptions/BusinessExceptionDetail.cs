@@ -1637,6 +1637,8 @@ namespace EvraTo.DataServices.Shared.Enumerations.Exceptions
         /// </summary>
         [EnumExceptionData(Message = "Inter company Loss or Profit account is not in chart.", Code = "6439")]
         IcLossOrProfitAccountIsNotInChart,
+        DescriptionAlreadyExists = 504,
+        PayscaleTemplateDescriptionAlreadyExists = 505,
 
     }
 }

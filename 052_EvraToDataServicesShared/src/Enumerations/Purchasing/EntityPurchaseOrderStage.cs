@@ -19,5 +19,8 @@ namespace EvraTo.DataServices.Shared.Enumerations.Purchasing
         FreightOrder,
         Authorisation = 5,
         Authorise = 6,
+        BalanceOverdue = 7,
+        Bidding = 8,
+        Draft = 9,
     }
 }

@@ -123,5 +123,6 @@ namespace EvraTo.DataServices.Shared.Enumerations.Purchasing
         Received = 45,
         Reconciled = 46,
         UnderReconciliation = 47,
+        Cancelled = 48,
     }
 }

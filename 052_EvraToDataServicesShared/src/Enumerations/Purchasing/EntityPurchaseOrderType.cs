@@ -30,5 +30,6 @@ namespace EvraTo.DataServices.Shared.Enumerations.Purchasing
         Quote = 8,
         Reimbursement = 9,
         Service = 10,
+        ServiceOrder = 11,
     }
 }

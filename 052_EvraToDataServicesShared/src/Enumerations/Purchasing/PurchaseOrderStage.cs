@@ -82,6 +82,9 @@ PurchaseOrderStatus.DeliveryToVessel,PurchaseOrderStatus.DeliveryToWarehouse,Pur
         TenderAwaitingReview = 43,
         WaitingForDelivery = 44,
         WaitingForInvoice = 45,
+        Invoice = 46,
+        Operator = 47,
+        Supplier = 48,
 
     }
 }

@@ -77,6 +77,8 @@ namespace EvraTo.DataServices.Shared.Enumerations.Purchasing
         PrivateItem = 61,
         SpareItem = 62,
         StoreItem = 63,
+        PMSTasks = 64,
+        Value = 65,
         #endregion
     }
 

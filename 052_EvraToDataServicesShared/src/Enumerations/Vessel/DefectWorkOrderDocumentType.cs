@@ -6,5 +6,6 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         DwoiDocument,
         GcrDocument,
         ReportFormDocument,
+        AttachmentSpecificationDrawing,
     }
 }

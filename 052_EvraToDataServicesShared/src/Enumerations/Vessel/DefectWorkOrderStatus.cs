@@ -53,5 +53,7 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         public static string UnderReview { get; set; }
         public static string VesselAccepted { get; set; }
         public static string VesselReOpen { get; set; }
+        public static string Approved { get; set; }
+        public static string Duplicate { get; set; }
     }
 }

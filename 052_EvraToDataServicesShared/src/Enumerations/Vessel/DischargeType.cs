@@ -326,6 +326,8 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         public static string WeeklyRobReportCME { get; set; }
         public static string inter_admin_Ship_mgmt_Company_Manager { get; set; }
         public static string peb { get; set; }
+        public static string FailureEvent { get; set; }
+        public static string ServiceResumeEvent { get; set; }
         [DataMember]
         public decimal? Value { get; set; }
         [DataMember]

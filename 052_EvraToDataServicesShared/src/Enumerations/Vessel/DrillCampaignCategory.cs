@@ -19,5 +19,6 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         TotalCampaigns,
         Training,
         UnMappedDcd,
+        Drill,
     }
 }

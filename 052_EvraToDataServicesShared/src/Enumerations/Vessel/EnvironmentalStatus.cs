@@ -108,6 +108,10 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         Waiting_For_Approval = 83,
         YetToSignOff = 84,
         YetToVerify = 85,
+        PENDING = 86,
+        SUBMITTED = 87,
+        SubmittedForApproval = 88,
+        Waiting_for_Approval = 89,
 
         #endregion
     }

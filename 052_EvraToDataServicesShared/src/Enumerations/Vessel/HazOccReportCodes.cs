@@ -29,5 +29,8 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         OffhireType,
         SafeObservation,
         SafetyReport,
+        ONBOARDINCIDENT,
+        Incidentreport,
+        MO_169_OFFHIRE_INCIDENTS,
     }
 }

@@ -50,5 +50,9 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         ReportWorkDone = 28,
         WORK_ORDER_CLOSED_FOR_APPROVAL = 29,
         WorkCompleted = 30,
+        Cancel = 31,
+        Reopen = 32,
+        ReportedWorkDone = 33,
+        RescheduleRequest = 34,
     }
 }

@@ -69,5 +69,7 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         Verified = 50,
         VesselDue = 51,
         WithInTime = 52,
+        Active = 53,
+        HasValue = 54,
     }
 }

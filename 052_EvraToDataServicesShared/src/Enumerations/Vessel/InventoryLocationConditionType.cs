@@ -33,5 +33,13 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         USED = 15,
         Unserviceable = 16,
         WriteOff = 17,
+        Locked = 18,
+        Ready = 19,
+        SadgatInventory = 20,
+        StockAsUsed = 21,
+        StoreInventory = 22,
+        Unlocked = 23,
+        UsedGoodCondition = 24,
+        UsedOrUnknown = 25,
     }
 }

@@ -4,6 +4,7 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
     {
         OfficeApproval,
         SafetyPrecaution,
+        WorkPlanningSafetyPrecautions,
         Permit,
         Precaution,
         AttachmentReference,

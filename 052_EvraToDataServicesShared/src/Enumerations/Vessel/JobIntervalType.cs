@@ -106,5 +106,7 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         WEEKS,
         Yearly,
         Years,
+        MonthJob,
+        WeekJob,
     }
 }

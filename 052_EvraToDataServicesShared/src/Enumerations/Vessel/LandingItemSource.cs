@@ -4,6 +4,8 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
     {
         VesselStockStandard,
         WithSerialNumber,
+        ReserveLocation,
+        UseLocation,
         ReturnedtoVessel,
         SpareReplaced,
         AddedComponents,

@@ -4,5 +4,6 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
     {
         Approved,
         Submitted,
+        Active,
     }
 }

@@ -81,5 +81,7 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         TravelRelatedExpenses,
         Wages,
         WagesOther,
+        SupplierInvoice,
+        ZeroPayment,
     }
 }

@@ -29,5 +29,7 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         Review,
         Current,
         Optional,
+        Forecasted,
+        Active,
     }
 }

@@ -21,5 +21,7 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         [EnumValueData(Name = "Landing Form", KeyValue = "SYST00000188")]
         LandingForm = 3,
         Waste = 4,
+        SpareSerialNoView = 5,
+        UniqueIdentifierPage = 6,
     }
 }

@@ -27,6 +27,8 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         ServiceDue = 10,
         Serviceable = 11,
         Used = 12,
+        Added = 13,
+        New = 14,
 
     }
 }

@@ -7,5 +7,6 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         F,
         None,
         Not_applicable,
+        FixedPitch,
     }
 }

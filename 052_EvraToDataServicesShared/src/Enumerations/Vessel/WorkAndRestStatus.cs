@@ -37,5 +37,13 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         New,
         PENDING,
         RS,
+        Published,
+        Date,
+        Draft,
+        SavedAsDraft,
+        Planned,
+        Saved,
+        COMMITTED,
+        EmptyComment,
     }
 }

@@ -75,5 +75,6 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         UR,
         UnPlanned,
         Workaround,
+        Critical,
     }
 }

@@ -135,5 +135,6 @@ namespace EvraTo.DataServices.Shared.Enumerations.VoyageReporting
         UnBerthTime = 54,
         UnBerthed = 55,
         Unberth = 56,
+        NOON = 57,
     }
 }

@@ -17,6 +17,8 @@ namespace EvraTo.Framework.Common.Model.Dashboards.Superintendent
         [DataMember]
         public string VesName { get; set; }
         [DataMember]
+        public string TechFleetName { get; set; }
+        [DataMember]
         public string VesselId { get; set; }
         [DataMember]
         public string VesselName { get; set; }

@@ -7,5 +7,7 @@ namespace EvraTo.Framework.Common.Model.Dashboards.TechnicalManager
     {
         [DataMember]
         public string CoyId { get; set; }
+        [DataMember]
+        public string VesselId { get; set; }
     }
 }

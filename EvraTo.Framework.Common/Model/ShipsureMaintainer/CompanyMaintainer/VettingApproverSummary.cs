@@ -8,6 +8,8 @@ namespace EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer
         [DataMember]
         public string CmpId { get; set; }
         [DataMember]
+        public string SubTabSelected { get; set; }
+        [DataMember]
         public string VettingStatusShortCode { get; set; }
     }
 }
