@@ -32,7 +32,7 @@ using EvraTo.Framework.Common.Model.DocumentAPI;
 using EvraTo.Framework.Common.Module.ViewModel.Filters;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Services;
-using ControlPermission = EvraTo.Framework.Common.Model.SharedAPI.ControlPermission;
+using ControlPermission = EvraTo.DataServices.Shared.Contracts.Common.ControlPermission;
 using Colors = System.Windows.Media.Colors;
 using Convert = System.Convert;
 using Rectangle = System.Drawing.Rectangle;

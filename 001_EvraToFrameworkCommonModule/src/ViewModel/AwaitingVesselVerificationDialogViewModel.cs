@@ -35,7 +35,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel
         private bool _canFetchLatestVerificationDataFromOffice;
 
         private List<ControlPermission> _permissions = null;
-        private List<EvraTo.Framework.Common.Model.SharedAPI.Module> _moduleList = null;
+        private List<EvraTo.DataServices.Shared.Contracts.Common.Module> _moduleList = null;
 
         private bool _setNoFuturePortCallAlert;
         public bool SetNoFuturePortCallAlert

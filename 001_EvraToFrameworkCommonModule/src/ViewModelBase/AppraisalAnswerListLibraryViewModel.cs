@@ -73,7 +73,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// Copies the server-assigned QalId back onto the wrapped Entity, so a newly created list
         /// value has its identifier for later saves and deletes.
         /// </summary>
-        protected override async Task<DataServices.Shared.Contracts.UpdateResponse<AppraisalAnswerListLibrary>> ExecuteSave(AppraisalAnswerListLibrary entity, CancellationToken token)
+        protected override async Task<EvraTo.DataServices.Shared.Contracts.UpdateResponse<AppraisalAnswerListLibrary>> ExecuteSave(AppraisalAnswerListLibrary entity, CancellationToken token)
         {
             var result = await VMService.DataService.MaintainerService.SaveAppraisalAnswerListLibrary(entity, true, token);
             if (result != null && result.Result != null)
@@ -88,7 +88,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// <summary>
         /// Delete goes by QalId only; the response carries just the success flag and no entity.
         /// </summary>
-        protected override async Task<DataServices.Shared.Contracts.UpdateResponse<AppraisalAnswerListLibrary>> ExecuteDelete(AppraisalAnswerListLibrary entity, CancellationToken token)
+        protected override async Task<EvraTo.DataServices.Shared.Contracts.UpdateResponse<AppraisalAnswerListLibrary>> ExecuteDelete(AppraisalAnswerListLibrary entity, CancellationToken token)
         {
             var result = await VMService.DataService.MaintainerService.DeleteAppraisalAnswerDetail(entity.QalId, token);
             var response = new UpdateResponse<AppraisalAnswerListLibrary>();

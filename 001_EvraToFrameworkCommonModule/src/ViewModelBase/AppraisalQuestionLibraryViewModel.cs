@@ -79,7 +79,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// Every saved question is stamped as the user-defined answer type, whatever AnswerType and
         /// AnswerTypeId held before.
         /// </summary>
-        protected override async Task<DataServices.Shared.Contracts.UpdateResponse<AppraisalQuestionLibrary>> ExecuteSave(AppraisalQuestionLibrary entity, CancellationToken token)
+        protected override async Task<EvraTo.DataServices.Shared.Contracts.UpdateResponse<AppraisalQuestionLibrary>> ExecuteSave(AppraisalQuestionLibrary entity, CancellationToken token)
         {
             entity.AnswerType = EnumsHelper.GetDescription(QuestionAnswerType.UserDefined); ;
             entity.AnswerTypeId = EnumsHelper.GetKeyValue(QuestionAnswerType.UserDefined); ;
@@ -98,7 +98,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// Delete goes by AqlId; a null service result leaves the response at its default success
         /// value.
         /// </summary>
-        protected override async Task<DataServices.Shared.Contracts.UpdateResponse<AppraisalQuestionLibrary>> ExecuteDelete(AppraisalQuestionLibrary entity, CancellationToken token)
+        protected override async Task<EvraTo.DataServices.Shared.Contracts.UpdateResponse<AppraisalQuestionLibrary>> ExecuteDelete(AppraisalQuestionLibrary entity, CancellationToken token)
         {
             var result = await VMService.DataService.MaintainerService.DeleteAppraisalQuestionDetail(entity.AqlId, token);
             var response = new UpdateResponse<AppraisalQuestionLibrary>();

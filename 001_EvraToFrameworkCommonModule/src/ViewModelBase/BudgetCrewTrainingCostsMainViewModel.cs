@@ -452,7 +452,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // empty.
             if (!string.IsNullOrWhiteSpace(BtcCtsId))
             {
-                CrewItemsList.SelectedItem = new LookupViewModel(new DataServices.Shared.Contracts.Common.Lookup { Identifier = BtcCtsId, Description = CtsName }, NavigationContext, false);
+                CrewItemsList.SelectedItem = new LookupViewModel(new EvraTo.DataServices.Shared.Contracts.Common.Lookup { Identifier = BtcCtsId, Description = CtsName }, NavigationContext, false);
             }
             CreateValidations();
         }

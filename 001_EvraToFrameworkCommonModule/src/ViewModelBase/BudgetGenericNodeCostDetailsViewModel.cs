@@ -559,7 +559,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // item shows as selected without a search.
             if (!string.IsNullOrWhiteSpace(BgcCtsId))
             {
-                CrewItemsList.SelectedItem = new LookupViewModel(new DataServices.Shared.Contracts.Common.Lookup() {Identifier = BgcCtsId,Description = CtsName }, NavigationContext, false);
+                CrewItemsList.SelectedItem = new LookupViewModel(new EvraTo.DataServices.Shared.Contracts.Common.Lookup() {Identifier = BgcCtsId,Description = CtsName }, NavigationContext, false);
             }
             // Validations are added last, after the initial selection is restored, so the rules
             // are registered against the seeded values.

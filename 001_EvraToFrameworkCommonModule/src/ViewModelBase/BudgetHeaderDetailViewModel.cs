@@ -299,13 +299,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// The nullable enum return lets a missing entity read as null rather than as the enum's
         /// zero member.
         /// </summary>
-        public DataServices.Shared.Enumerations.Accounts.BidRequestStatus? BidRequestStatus
+        public EvraTo.DataServices.Shared.Enumerations.Accounts.BidRequestStatus? BidRequestStatus
         {
             get
             {
                 // The null check is written in reverse order here. This keeps the conditional
                 // typed as a nullable enum; a bare default would not pick up that type.
-                return Entity == null ? default(DataServices.Shared.Enumerations.Accounts.BidRequestStatus?) : Entity.BidRequestStatus;
+                return Entity == null ? default(EvraTo.DataServices.Shared.Enumerations.Accounts.BidRequestStatus?) : Entity.BidRequestStatus;
             }
             set
             {
@@ -718,7 +718,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// Write-only: there is no getter, so the view cannot read it back. The
         /// RaisePropertyChanged here names a property that cannot be read.
         /// </summary>
-        public DataServices.Shared.Enumerations.Accounts.BudgetBidRequestType BidRequestType
+        public EvraTo.DataServices.Shared.Enumerations.Accounts.BudgetBidRequestType BidRequestType
         {
             set
             {

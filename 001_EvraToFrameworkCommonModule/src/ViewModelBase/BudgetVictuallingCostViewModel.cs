@@ -39,7 +39,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // Seeds the lookup with the item already on the entity so an existing line shows its
             // cost item without a search.
             if (!string.IsNullOrWhiteSpace(CostSplitupId))
-                CrewItemsList.SelectedItem = new LookupViewModel(new DataServices.Shared.Contracts.Common.Lookup() { Identifier = CostSplitupId, Description = CostSplitupName }, NavigationContext);
+                CrewItemsList.SelectedItem = new LookupViewModel(new EvraTo.DataServices.Shared.Contracts.Common.Lookup() { Identifier = CostSplitupId, Description = CostSplitupName }, NavigationContext);
         }
 
         public event Action TotalCostChanged;

@@ -26,7 +26,7 @@ using EvraTo.Framework.Common.Model.Crew;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
-    public partial class BudgetedCrewListDetailViewModel : BaseEntityWrapper<DataServices.Shared.Contracts.Crew.BudgetedCrewListDetail>
+    public partial class BudgetedCrewListDetailViewModel : BaseEntityWrapper<EvraTo.DataServices.Shared.Contracts.Crew.BudgetedCrewListDetail>
     {
         private int _serialNumber;
 
@@ -40,7 +40,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         bool _isCrewOnboardLockVisible = true;
 
-        BaseScrollItem<DataServices.Shared.Contracts.Crew.SearchCrewRankResponse> _selectedRankItem;
+        BaseScrollItem<EvraTo.DataServices.Shared.Contracts.Crew.SearchCrewRankResponse> _selectedRankItem;
 
         bool _isCrewMemberSelected;
 
@@ -1503,7 +1503,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// Default constructor for item backed by domain entity, creates full object graph
         /// </summary>
         /// <param name="entity"></param>
-        public BudgetedCrewListDetailViewModel(DataServices.Shared.Contracts.Crew.BudgetedCrewListDetail entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
+        public BudgetedCrewListDetailViewModel(EvraTo.DataServices.Shared.Contracts.Crew.BudgetedCrewListDetail entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
         {
             OnInitialised();
         }
@@ -1511,7 +1511,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// <summary>
         /// Default constructor for fresh item, creates object graph
         /// </summary>
-        public BudgetedCrewListDetailViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new DataServices.Shared.Contracts.Crew.BudgetedCrewListDetail(), context, true, isStartMarkingDirty, true)
+        public BudgetedCrewListDetailViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new EvraTo.DataServices.Shared.Contracts.Crew.BudgetedCrewListDetail(), context, true, isStartMarkingDirty, true)
         {
             OnInitialised();
         }

@@ -1133,7 +1133,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             AddIsBusy();
             ReleaseCurrentCancelationToken();
             var cancelToken = CreateCurrentCancelationToken();
-            DataServices.Shared.Contracts.Purchasing.PartDetail partdetails = null;
+            EvraTo.DataServices.Shared.Contracts.Purchasing.PartDetail partdetails = null;
 
             try
             {

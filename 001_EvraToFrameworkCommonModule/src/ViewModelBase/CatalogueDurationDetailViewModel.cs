@@ -143,7 +143,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                  // Only an exact, case-sensitive match with the Submitted key gives "Submitted".
                  // Any other non-blank value is shown as "Pending".
                  if (!string.IsNullOrWhiteSpace(Status))
-                     return Status == DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue<DataServices.Shared.Enumerations.Common.CatalogueStatusEnum>(DataServices.Shared.Enumerations.Common.CatalogueStatusEnum.Submitted) ? "Submitted" : "Pending";
+                     return Status == EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue<EvraTo.DataServices.Shared.Enumerations.Common.CatalogueStatusEnum>(EvraTo.DataServices.Shared.Enumerations.Common.CatalogueStatusEnum.Submitted) ? "Submitted" : "Pending";
                  else
                      return string.Empty;
              }

@@ -5,7 +5,7 @@ using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
-    public partial class CertificatePreviewViewModel : BaseEntityWrapper<DataServices.Shared.Contracts.Common.CertificatePreview>
+    public partial class CertificatePreviewViewModel : BaseEntityWrapper<EvraTo.DataServices.Shared.Contracts.Common.CertificatePreview>
     {
         #region TableOfContents
 
@@ -17,7 +17,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public void NavigateCertificates(DateTime? portFromDate)
         {
             var parameter = new CertificatesStartParameter();
-            parameter.Filter.UserMenuItem = new DataServices.Shared.Contracts.Common.UserMenuItem { Identifier = this.VesselId, UserMenuItemType = DataServices.Shared.Enumerations.Common.UserMenuItemType.Certificates };
+            parameter.Filter.UserMenuItem = new EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem { Identifier = this.VesselId, UserMenuItemType = EvraTo.DataServices.Shared.Enumerations.Common.UserMenuItemType.Certificates };
             // Marks the navigation as coming from port planning, so the target reads
             // PortParameters for the preselected certificate and start date.
             parameter.IsFromPortPlanning = true;

@@ -13,7 +13,7 @@ using CertificatePreviewFilter = EvraTo.DataServices.Shared.Contracts.Common.Cer
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
-    public partial class CertificateSummaryItemViewModel : BaseEntityWrapper<DataServices.Shared.Contracts.Vessel.CertificateSummaryItem>
+    public partial class CertificateSummaryItemViewModel : BaseEntityWrapper<EvraTo.DataServices.Shared.Contracts.Vessel.CertificateSummaryItem>
     {
         #region Events
 

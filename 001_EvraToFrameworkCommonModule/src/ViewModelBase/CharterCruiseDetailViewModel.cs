@@ -87,7 +87,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        protected override System.Threading.Tasks.Task<DataServices.Shared.Contracts.UpdateResponse<CharterCruiseDetail>> ExecuteSave(CharterCruiseDetail entity, System.Threading.CancellationToken token)
+        protected override System.Threading.Tasks.Task<EvraTo.DataServices.Shared.Contracts.UpdateResponse<CharterCruiseDetail>> ExecuteSave(CharterCruiseDetail entity, System.Threading.CancellationToken token)
         {
             return this.VMService.DataService.VesselServiceCoreAPI.SaveCharterCruiseDetail(entity, true, token);
         }
@@ -198,7 +198,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     new AttachmentParameters
                     {
                         VesselId = VesId,
-                        DocumentSubModule = DataServices.Shared.Enumerations.Common.SubModule.Charter_Cruise,
+                        DocumentSubModule = EvraTo.DataServices.Shared.Enumerations.Common.SubModule.Charter_Cruise,
                         Category = DocumentCategory.ProjectOrder,
                         EtxId = "GLAS00000074"
                     });

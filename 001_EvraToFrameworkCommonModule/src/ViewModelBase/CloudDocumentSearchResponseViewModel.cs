@@ -75,9 +75,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public DataServices.Shared.Enumerations.Document.DocumentCategory DocumentCategory
+        public EvraTo.DataServices.Shared.Enumerations.Document.DocumentCategory DocumentCategory
         {
-            get { return Entity != null ? Entity.DocumentCategory : default(DataServices.Shared.Enumerations.Document.DocumentCategory); }
+            get { return Entity != null ? Entity.DocumentCategory : default(EvraTo.DataServices.Shared.Enumerations.Document.DocumentCategory); }
             set
             {
                 if (Entity != null)
@@ -92,9 +92,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public DataServices.Shared.Enumerations.Document.CloudUploadStatus CloudUploadStatus
+        public EvraTo.DataServices.Shared.Enumerations.Document.CloudUploadStatus CloudUploadStatus
         {
-            get { return Entity != null ? Entity.CloudUploadStatus : default(DataServices.Shared.Enumerations.Document.CloudUploadStatus); }
+            get { return Entity != null ? Entity.CloudUploadStatus : default(EvraTo.DataServices.Shared.Enumerations.Document.CloudUploadStatus); }
             set
             {
                 if (Entity != null)
@@ -285,9 +285,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public DataServices.Shared.Enumerations.Document.DocumentFileType FileType
+        public EvraTo.DataServices.Shared.Enumerations.Document.DocumentFileType FileType
         {
-            get { return Entity != null ? Entity.FileType : default(DataServices.Shared.Enumerations.Document.DocumentFileType); }
+            get { return Entity != null ? Entity.FileType : default(EvraTo.DataServices.Shared.Enumerations.Document.DocumentFileType); }
             set
             {
                 if (Entity != null)
@@ -462,7 +462,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// whatever the service says, so callers should check OperationSuccess. The token argument
         /// is not used; the delete runs on the view model's current token instead.
         /// </summary>
-        protected async override System.Threading.Tasks.Task<DataServices.Shared.Contracts.UpdateResponse<CloudDocumentSearchResponse>> ExecuteDelete(Contracts.Custom.Document.CloudDocumentSearchResponse entity, CancellationToken token)
+        protected async override System.Threading.Tasks.Task<EvraTo.DataServices.Shared.Contracts.UpdateResponse<CloudDocumentSearchResponse>> ExecuteDelete(Contracts.Custom.Document.CloudDocumentSearchResponse entity, CancellationToken token)
         {
             try
             {
@@ -486,7 +486,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
                     CloudDocumentDeleteResponse response = await this.VMService.DataService.DocumentService.DeleteCloudEntityDocument(request, cancelToken);
 
-                    return new DataServices.Shared.Contracts.UpdateResponse<CloudDocumentSearchResponse>
+                    return new EvraTo.DataServices.Shared.Contracts.UpdateResponse<CloudDocumentSearchResponse>
                     {
                         OperationSuccess = response.OperationSuccess,
                         RecordsAffected = 1,
@@ -498,7 +498,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
                     var result = await this.VMService.DataService.SSMarineAPI.DeleteSupportingDocument(entity.CloudDocumentIdentifier, cancelToken);
 
-                    return new DataServices.Shared.Contracts.UpdateResponse<CloudDocumentSearchResponse>
+                    return new EvraTo.DataServices.Shared.Contracts.UpdateResponse<CloudDocumentSearchResponse>
                     {
                         OperationSuccess = result.OperationSuccess,
                         RecordsAffected = 1,
@@ -508,7 +508,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
             catch (OperationCanceledException)
             {
-                return new DataServices.Shared.Contracts.UpdateResponse<CloudDocumentSearchResponse>
+                return new EvraTo.DataServices.Shared.Contracts.UpdateResponse<CloudDocumentSearchResponse>
                 {
                     OperationSuccess = false,
                     RecordsAffected = 0

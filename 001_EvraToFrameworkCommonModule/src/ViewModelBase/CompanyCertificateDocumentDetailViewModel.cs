@@ -184,7 +184,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			}
 		}
 
-		public DataServices.Shared.Enumerations.Document.CloudUploadStatus? CloudDocumentStatus
+		public EvraTo.DataServices.Shared.Enumerations.Document.CloudUploadStatus? CloudDocumentStatus
 		{
 			get { return (Entity != null) ? Entity.CloudDocumentStatus : null; }
 			set

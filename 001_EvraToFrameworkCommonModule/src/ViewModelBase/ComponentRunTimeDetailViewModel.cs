@@ -89,7 +89,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private string GetRunningHoursMaxValidation()
         {
             string errorMessage = string.Empty;
-            var counterIntervalTypeId = DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue<CounterIntervalTypes>(CounterIntervalTypes.RunningHours);
+            var counterIntervalTypeId = EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue<CounterIntervalTypes>(CounterIntervalTypes.RunningHours);
 
             if (IsRunningHours == true && PjiId == counterIntervalTypeId)
             {

@@ -28,7 +28,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             _budgetOptionId = budgetOptionId;
         }
 
-        protected override async Task<ScrollResult<List<BaseScrollItem<BudgetCrewItemViewModel>>>> GetItems(DataServices.Shared.Contracts.PagedRequest request, string searchText, System.Threading.CancellationToken token)
+        protected override async Task<ScrollResult<List<BaseScrollItem<BudgetCrewItemViewModel>>>> GetItems(EvraTo.DataServices.Shared.Contracts.PagedRequest request, string searchText, System.Threading.CancellationToken token)
         {
             BankSearchRequest bankSearchRequest = new BankSearchRequest();
             bankSearchRequest.BankSearchText = searchText;
@@ -36,7 +36,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // still running can be cancelled while this one stays live.
             ReleaseCurrentCancelationToken();
             List<Contracts.Custom.Budget.BudgetCrewItem> response = null;
-            DataServices.Shared.PagedResponse<List<DataServices.Shared.Contracts.Common.Lookup>> costSplitUpListResponse = null;
+            EvraTo.DataServices.Shared.PagedResponse<List<EvraTo.DataServices.Shared.Contracts.Common.Lookup>> costSplitUpListResponse = null;
             try
             {
                 // The search text goes to the service as the filter. A cancelled call leaves the

@@ -885,7 +885,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         private string _selectedManagementTypeId = null;
 
-        private DataServices.Shared.Contracts.Common.Lookup _selectedTradingArea;
+        private EvraTo.DataServices.Shared.Contracts.Common.Lookup _selectedTradingArea;
 
         #endregion
 

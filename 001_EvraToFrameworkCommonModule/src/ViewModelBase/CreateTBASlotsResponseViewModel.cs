@@ -494,7 +494,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 var request = new CrewServiceDetailRequest()
                 {
                     SvlIds = new List<string>() { BerthId },
-                    StsIds = new List<string>() { DataServices.Shared.Enumerations.Crew.CrewStatus.Active.GetCachedKey(), DataServices.Shared.Enumerations.Crew.CrewStatus.Upcoming.GetCachedKey() },
+                    StsIds = new List<string>() { EvraTo.DataServices.Shared.Enumerations.Crew.CrewStatus.Active.GetCachedKey(), EvraTo.DataServices.Shared.Enumerations.Crew.CrewStatus.Upcoming.GetCachedKey() },
                     SasIds = new List<int>() { CrewServiceActiveStatus.InService.GetCachedKeyInt(), CrewServiceActiveStatus.Upcoming.GetCachedKeyInt() },
                     ExcludeTBARecords = true,
                     IncludeInactiveCrews = false
@@ -522,29 +522,29 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 // The end date comes from the contract length. Months use calendar arithmetic, for
                 // example 31 Jan plus 1 month gives the last day of February. Weeks and days are
                 // inclusive and end one day early.
-                if (ContractLengthUnit == DataServices.Shared.Enumerations.Crew.ContractLengthUnit.Month.GetCachedKey())
+                if (ContractLengthUnit == EvraTo.DataServices.Shared.Enumerations.Crew.ContractLengthUnit.Month.GetCachedKey())
                 {
                     // A missing contract length counts as 0 months here, so the end date equals
                     // the start date.
                     tbaEndDate = Convert.ToDateTime(TBAStartDate).AddMonths(ContractLength.GetValueOrDefault());
                 }
-                else if (ContractLengthUnit == DataServices.Shared.Enumerations.Crew.ContractLengthUnit.Week.GetCachedKey())
+                else if (ContractLengthUnit == EvraTo.DataServices.Shared.Enumerations.Crew.ContractLengthUnit.Week.GetCachedKey())
                 {
                     // The enum value of Week is used as the number of days per unit. Minus one
                     // makes the end day inclusive.
-                    tbaEndDate = Convert.ToDateTime(TBAStartDate).AddDays(ContractLength.Value * Convert.ToInt32(DataServices.Shared.Enumerations.Crew.ContractLengthUnit.Week)).AddDays(-1);
+                    tbaEndDate = Convert.ToDateTime(TBAStartDate).AddDays(ContractLength.Value * Convert.ToInt32(EvraTo.DataServices.Shared.Enumerations.Crew.ContractLengthUnit.Week)).AddDays(-1);
                 }
                 else
                 {
-                    tbaEndDate = Convert.ToDateTime(TBAStartDate).AddDays(ContractLength.Value * Convert.ToInt32(DataServices.Shared.Enumerations.Crew.ContractLengthUnit.Day)).AddDays(-1);
+                    tbaEndDate = Convert.ToDateTime(TBAStartDate).AddDays(ContractLength.Value * Convert.ToInt32(EvraTo.DataServices.Shared.Enumerations.Crew.ContractLengthUnit.Day)).AddDays(-1);
                 }
                 // The grace period narrows the window on both sides. With a grace of 2 days, a
                 // start of 10 Mar and an end of 9 Apr, the checked window is 12 Mar to 7 Apr, so
                 // small edge overlaps are tolerated.
                 var adjustedTBAStartDate = TBAStartDate.Value.AddDays(OverlapGracePeriod);
                 var adjustedTBAEndDate = tbaEndDate.Value.AddDays(-OverlapGracePeriod);
-                var lstPlanningStatus = new List<string>() { DataServices.Shared.Enumerations.Crew.CrewPlanningStatus.PlannedinActive.GetCachedKey(),
-                    DataServices.Shared.Enumerations.Crew.CrewPlanningStatus.PlannedinSTS.GetCachedKey(), DataServices.Shared.Enumerations.Crew.CrewPlanningStatus.PlannedinApproval.GetCachedKey() };
+                var lstPlanningStatus = new List<string>() { EvraTo.DataServices.Shared.Enumerations.Crew.CrewPlanningStatus.PlannedinActive.GetCachedKey(),
+                    EvraTo.DataServices.Shared.Enumerations.Crew.CrewPlanningStatus.PlannedinSTS.GetCachedKey(), EvraTo.DataServices.Shared.Enumerations.Crew.CrewPlanningStatus.PlannedinApproval.GetCachedKey() };
                 // Records in the listed planning statuses are ignored. Any remaining record whose
                 // service range touches the narrowed window counts as an overlap, sorted by start
                 // date.

@@ -17,9 +17,9 @@ using EvraTo.Framework.Common.ViewModel.Data;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
-    using DataServices.Shared.Contracts.Common;
-    using DataServices.Shared.Enumerations;
-    using DataServices.Shared.Enumerations.Crew;
+    using EvraTo.DataServices.Shared.Contracts.Common;
+    using EvraTo.DataServices.Shared.Enumerations;
+    using EvraTo.DataServices.Shared.Enumerations.Crew;
     using GalaSoft.MvvmLight.Command;
     using GalaSoft.MvvmLight.Messaging;
     using Model.Crew;

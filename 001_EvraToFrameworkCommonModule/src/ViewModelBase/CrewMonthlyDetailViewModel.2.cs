@@ -188,7 +188,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     // A blank or null code leaves the previous description in place.
                     if (!String.IsNullOrWhiteSpace(WorkAndRestStatusShortCode))
                     {
-                        WorkAndRestStatusDescription = DataServices.Shared.Enumerations.EnumsHelper.GetEnumItemFromKeyValue(typeof(DataServices.Shared.Enumerations.Vessel.WorkAndRestStatus), WorkAndRestStatusShortCode);
+                        WorkAndRestStatusDescription = EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetEnumItemFromKeyValue(typeof(EvraTo.DataServices.Shared.Enumerations.Vessel.WorkAndRestStatus), WorkAndRestStatusShortCode);
                     }
                 }
             }

@@ -9,7 +9,7 @@ using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
-    public partial class CrewOptimiserResultPlanningCellSummaryViewModel : BaseEntityWrapper<DataServices.Shared.Contracts.Crew.CrewOptimiserResultPlanningCellSummary>
+    public partial class CrewOptimiserResultPlanningCellSummaryViewModel : BaseEntityWrapper<EvraTo.DataServices.Shared.Contracts.Crew.CrewOptimiserResultPlanningCellSummary>
     {
         public Action OnSelectionChanged;
 
@@ -245,7 +245,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public CrewOptimiserResultPlanningCellSummaryViewModel(Services.INavigationContext context, bool isStartMarkingDirty) : base( new DataServices.Shared.Contracts.Crew.CrewOptimiserResultPlanningCellSummary(), context, true, isStartMarkingDirty, true)
+        public CrewOptimiserResultPlanningCellSummaryViewModel(Services.INavigationContext context, bool isStartMarkingDirty) : base( new EvraTo.DataServices.Shared.Contracts.Crew.CrewOptimiserResultPlanningCellSummary(), context, true, isStartMarkingDirty, true)
         {
             OnInitialised();
         }

@@ -2781,7 +2781,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 this.BerthType = this.BerthStatusId;
                 // An id that is not a valid CrewStatus is shown as the raw id, not as a blank.
-                this.BerthTypeDescription = EnumsHelper.HasValidEnumById<DataServices.Shared.Enumerations.Crew.CrewStatus>(this.BerthType) ? EnumsHelper.GetDescription(EnumsHelper.GetEnumById<DataServices.Shared.Enumerations.Crew.CrewStatus>(this.BerthType)) : this.BerthType;
+                this.BerthTypeDescription = EnumsHelper.HasValidEnumById<EvraTo.DataServices.Shared.Enumerations.Crew.CrewStatus>(this.BerthType) ? EnumsHelper.GetDescription(EnumsHelper.GetEnumById<EvraTo.DataServices.Shared.Enumerations.Crew.CrewStatus>(this.BerthType)) : this.BerthType;
             }
 
             // These three steps depend only on entity fields, not on values derived above, so
@@ -2858,8 +2858,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             if (this.IsOverLappedRecord.HasValue && this.IsOverLappedRecord.Value)
             {
                 this.IsOverLapRecord = true;
-                this.OverlapBerthType = EnumsHelper.GetKeyValue(DataServices.Shared.Enumerations.Crew.CrewStatus.Reliever);
-                this.OverlpaBerthTypeDescription = EnumsHelper.GetDescription(DataServices.Shared.Enumerations.Crew.CrewStatus.Reliever);
+                this.OverlapBerthType = EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Crew.CrewStatus.Reliever);
+                this.OverlpaBerthTypeDescription = EnumsHelper.GetDescription(EvraTo.DataServices.Shared.Enumerations.Crew.CrewStatus.Reliever);
             }
             // Always formats both parts, even when they are null. A 9-month contract gives "9
             // Months", and two nulls give a single space.
@@ -3171,22 +3171,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     this.IsPlanningSearchTypeShortCodeVisible = true;
                     // The entity holds an int, while enum key values are strings, so each key is
                     // converted before comparing. A non-numeric key would throw here.
-                    if (this.Entity.PlanningSearchType.Value == Convert.ToInt32(EnumsHelper.GetKeyValue(DataServices.Shared.Enumerations.Crew.PlanningSearchType.InOffice)))
+                    if (this.Entity.PlanningSearchType.Value == Convert.ToInt32(EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Crew.PlanningSearchType.InOffice)))
                     {
                         this.PlanningSearchTypeShortCode = "M";
-                        this.PlanningSearchTypeDescription = EnumsHelper.GetDescription(DataServices.Shared.Enumerations.Crew.PlanningSearchType.InOffice);
+                        this.PlanningSearchTypeDescription = EnumsHelper.GetDescription(EvraTo.DataServices.Shared.Enumerations.Crew.PlanningSearchType.InOffice);
                         this.PlanningSearchTypeBackground = KPI.Purple;
                     }
-                    else if (this.Entity.PlanningSearchType.Value == Convert.ToInt32(EnumsHelper.GetKeyValue(DataServices.Shared.Enumerations.Crew.PlanningSearchType.Onboard)))
+                    else if (this.Entity.PlanningSearchType.Value == Convert.ToInt32(EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Crew.PlanningSearchType.Onboard)))
                     {
                         // The Onboard type sets no background, so it keeps the default KPI value.
                         this.PlanningSearchTypeShortCode = "O";
-                        this.PlanningSearchTypeDescription = EnumsHelper.GetDescription(DataServices.Shared.Enumerations.Crew.PlanningSearchType.Onboard);
+                        this.PlanningSearchTypeDescription = EnumsHelper.GetDescription(EvraTo.DataServices.Shared.Enumerations.Crew.PlanningSearchType.Onboard);
                     }
-                    else if (this.Entity.PlanningSearchType.Value == Convert.ToInt32(EnumsHelper.GetKeyValue(DataServices.Shared.Enumerations.Crew.PlanningSearchType.Internet)))
+                    else if (this.Entity.PlanningSearchType.Value == Convert.ToInt32(EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Crew.PlanningSearchType.Internet)))
                     {
                         this.PlanningSearchTypeShortCode = "S";
-                        this.PlanningSearchTypeDescription = EnumsHelper.GetDescription(DataServices.Shared.Enumerations.Crew.PlanningSearchType.Internet);
+                        this.PlanningSearchTypeDescription = EnumsHelper.GetDescription(EvraTo.DataServices.Shared.Enumerations.Crew.PlanningSearchType.Internet);
                         this.PlanningSearchTypeBackground = KPI.Blue;
                     }
                 }

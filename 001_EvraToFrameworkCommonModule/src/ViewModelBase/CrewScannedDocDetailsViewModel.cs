@@ -10,7 +10,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using System.Threading;
     using System.Windows.Media;
     using System.Windows.Media.Imaging;
-    using DataServices.Shared.Enumerations.Crew;
+    using EvraTo.DataServices.Shared.Enumerations.Crew;
     using EvraTo.Contracts.Custom.Crew;
     using EvraTo.Contracts.Custom.Document;
 

@@ -352,7 +352,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public void UpdateServiceNotes()
         {
-            var serviceNote = Entity.CrewServiceNotes.FirstOrDefault(x => x.SntType == EnumMetadataCache.EnumMetadataExtensions.GetCachedKeyInt(DataServices.Shared.Enumerations.Crew.ServiceNoteType.BroadCastNote));
+            var serviceNote = Entity.CrewServiceNotes.FirstOrDefault(x => x.SntType == EnumMetadataCache.EnumMetadataExtensions.GetCachedKeyInt(EvraTo.DataServices.Shared.Enumerations.Crew.ServiceNoteType.BroadCastNote));
             if (serviceNote != null)
             {
                 serviceNote.SntText = Notes != null ? Notes.Trim() : Notes;
@@ -362,7 +362,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 serviceNote = new CrewServiceNoteDetailsEntity
                 {
                     SntText = Notes,
-                    SntType = EnumMetadataCache.EnumMetadataExtensions.GetCachedKeyInt(DataServices.Shared.Enumerations.Crew.ServiceNoteType.BroadCastNote),
+                    SntType = EnumMetadataCache.EnumMetadataExtensions.GetCachedKeyInt(EvraTo.DataServices.Shared.Enumerations.Crew.ServiceNoteType.BroadCastNote),
                     SntCancelled = 0
                 };
                 Entity.CrewServiceNotes.Add(serviceNote);

@@ -23,7 +23,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 {
                     // The stored text is a key value that is first mapped to an enum item name and
                     // then parsed; Enum.Parse throws if no item matches.
-                    return (EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderPriority)Enum.Parse(typeof(EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderPriority), DataServices.Shared.Enumerations.EnumsHelper.GetEnumItemFromKeyValue(typeof(EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderPriority), Priority));
+                    return (EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderPriority)Enum.Parse(typeof(EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderPriority), EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetEnumItemFromKeyValue(typeof(EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderPriority), Priority));
                 }
             }            
         }

@@ -92,7 +92,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public override bool CanEdit()
         {
-            return this.Status == DataServices.Shared.Enumerations.Purchasing.PurchaseOrderStatus.Draft && base.CanEdit();
+            return this.Status == EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderStatus.Draft && base.CanEdit();
         }
 
         protected override void ExecuteEdit(DefectRequisition entity)

@@ -20,7 +20,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// <summary>
         /// Saving sends the task through AddEditDefectTask, always with the flag set to false.
         /// </summary>
-        protected override Task<DataServices.Shared.Contracts.UpdateResponse<DefectTask>> ExecuteSave(DefectTask entity, System.Threading.CancellationToken token)
+        protected override Task<EvraTo.DataServices.Shared.Contracts.UpdateResponse<DefectTask>> ExecuteSave(DefectTask entity, System.Threading.CancellationToken token)
         {
             return this.VMService.DataService.VesselServiceCoreAPI.AddEditDefectTask(entity, false, token);
         }

@@ -1,6 +1,6 @@
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
-    using DataServices.Shared.Enumerations.Vessel;
+    using EvraTo.DataServices.Shared.Enumerations.Vessel;
     using ViewModel;
     using System;
 

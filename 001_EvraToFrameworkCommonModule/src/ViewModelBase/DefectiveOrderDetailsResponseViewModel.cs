@@ -36,13 +36,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public string OrderNo { get { return Entity == null ? default(string) : Entity.OrderNo; } set { if (Entity != null) { if (!Equals(Entity.OrderNo, value)) { Entity.OrderNo = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => OrderNo); } } }
 
-        public DataServices.Shared.Enumerations.Purchasing.PurchaseOrderPriority Priority { get { return Entity == null ? default(DataServices.Shared.Enumerations.Purchasing.PurchaseOrderPriority) : Entity.Priority; } set { if (Entity != null) { if (!Equals(Entity.Priority, value)) { Entity.Priority = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => Priority); } } }
+        public EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderPriority Priority { get { return Entity == null ? default(EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderPriority) : Entity.Priority; } set { if (Entity != null) { if (!Equals(Entity.Priority, value)) { Entity.Priority = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => Priority); } } }
 
-        public DataServices.Shared.Enumerations.Purchasing.PurchaseOrderStatus? Status { get { return Entity == null ? default(DataServices.Shared.Enumerations.Purchasing.PurchaseOrderStatus?) : Entity.Status; } set { if (Entity != null) { if (!Equals(Entity.Status, value)) { Entity.Status = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => Status); } } }
+        public EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderStatus? Status { get { return Entity == null ? default(EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderStatus?) : Entity.Status; } set { if (Entity != null) { if (!Equals(Entity.Status, value)) { Entity.Status = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => Status); } } }
 
         public string OrderName { get { return Entity == null ? default(string) : Entity.OrderName; } set { if (Entity != null) { if (!Equals(Entity.OrderName, value)) { Entity.OrderName = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => OrderName); } } }
 
-        public DataServices.Shared.Enumerations.Purchasing.PurchaseOrderType OrderType { get { return Entity == null ? default(DataServices.Shared.Enumerations.Purchasing.PurchaseOrderType) : Entity.OrderType; } set { if (Entity != null) { if (!Equals(Entity.OrderType, value)) { Entity.OrderType = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => OrderType); } } }
+        public EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderType OrderType { get { return Entity == null ? default(EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderType) : Entity.OrderType; } set { if (Entity != null) { if (!Equals(Entity.OrderType, value)) { Entity.OrderType = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => OrderType); } } }
 
         public string DepShortcode { get { return Entity == null ? default(string) : Entity.DepShortcode; } set { if (Entity != null) { if (!Equals(Entity.DepShortcode, value)) { Entity.DepShortcode = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => DepShortcode); } } }
 
@@ -87,7 +87,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 // CriticalStockItems.
                 if (Status.HasValue)
                 {
-                    return Priority == DataServices.Shared.Enumerations.Purchasing.PurchaseOrderPriority.Emergency ? KPI.CriticalStockItems : KPI.OnTrack;
+                    return Priority == EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderPriority.Emergency ? KPI.CriticalStockItems : KPI.OnTrack;
                 }
                 else
                 {

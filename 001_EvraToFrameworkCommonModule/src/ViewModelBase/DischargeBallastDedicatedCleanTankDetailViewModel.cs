@@ -43,7 +43,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// the environmental data service. Any cancellation or failure from the service comes
         /// straight back to the caller.
         /// </summary>
-        protected override async Task<DataServices.Shared.Contracts.UpdateResponse<DischargeBallastDedicatedCleanTankDetail>> ExecuteSave(DischargeBallastDedicatedCleanTankDetail entity, CancellationToken token)
+        protected override async Task<EvraTo.DataServices.Shared.Contracts.UpdateResponse<DischargeBallastDedicatedCleanTankDetail>> ExecuteSave(DischargeBallastDedicatedCleanTankDetail entity, CancellationToken token)
         {
             var response = await VMService.DataService.VesselEnvManService.SaveDischargeBallastDedicatedCleanTankTemplateDetails(entity, true, token); 
             return response;

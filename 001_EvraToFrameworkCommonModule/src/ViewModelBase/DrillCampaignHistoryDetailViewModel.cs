@@ -967,7 +967,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// Saving reports the record through the drill and campaign service. The true flag is
         /// passed on every save.
         /// </summary>
-        protected override Task<DataServices.Shared.Contracts.UpdateResponse<DrillCampaignHistoryDetail>> ExecuteSave(DrillCampaignHistoryDetail entity,
+        protected override Task<EvraTo.DataServices.Shared.Contracts.UpdateResponse<DrillCampaignHistoryDetail>> ExecuteSave(DrillCampaignHistoryDetail entity,
             CancellationToken token)
         {
             return VMService.DataService.VesselDrillAndCampaignServiceCoreAPI.ReportDrillCampaign(entity, true, token);

@@ -232,7 +232,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// unsaved. The returned entity is assigned only to the local parameter and does not
         /// replace Entity.
         /// </summary>
-        protected override async Task<DataServices.Shared.Contracts.UpdateResponse<DrydockVarianceDetail>> ExecuteSave(DrydockVarianceDetail entity, System.Threading.CancellationToken token)
+        protected override async Task<EvraTo.DataServices.Shared.Contracts.UpdateResponse<DrydockVarianceDetail>> ExecuteSave(DrydockVarianceDetail entity, System.Threading.CancellationToken token)
         {
             var result = await this.VMService.DataService.DrydockServiceAPI.SaveDrydockVarianceDetail(entity, token);
             if (result != null && result.Result != null)
@@ -248,7 +248,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// and presumably carries IsDeleted for the server to act on. Unlike ExecuteSave, this
         /// method does not clear the dirty flag.
         /// </summary>
-        protected override async Task<DataServices.Shared.Contracts.UpdateResponse<DrydockVarianceDetail>> ExecuteDelete(DrydockVarianceDetail entity, System.Threading.CancellationToken token)
+        protected override async Task<EvraTo.DataServices.Shared.Contracts.UpdateResponse<DrydockVarianceDetail>> ExecuteDelete(DrydockVarianceDetail entity, System.Threading.CancellationToken token)
         {
             var result = await this.VMService.DataService.DrydockServiceAPI.SaveDrydockVarianceDetail(entity, token);
             return result;

@@ -39,7 +39,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // reply cannot overwrite the names for this vessel.
             ReleaseCurrentCancelationToken();
             var cancelToken = CreateCurrentCancelationToken();
-            List<DataServices.Shared.Contracts.Vessel.OnboardSeniorOfficer> seniorOfficer = null;
+            List<EvraTo.DataServices.Shared.Contracts.Vessel.OnboardSeniorOfficer> seniorOfficer = null;
             try
             {
                 if (!String.IsNullOrWhiteSpace(VesselId))

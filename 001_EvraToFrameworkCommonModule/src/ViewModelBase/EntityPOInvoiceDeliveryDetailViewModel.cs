@@ -11,7 +11,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// at all: no write, no dirty mark and no notification. Getters then return null, or 0 or false
     /// for the non-nullable members.
     /// </summary>
-    public class EntityPOInvoiceDeliveryDetailViewModel : BaseEntityWrapper<DataServices.Shared.Contracts.Purchasing.EntityPOInvoiceDeliveryDetail>
+    public class EntityPOInvoiceDeliveryDetailViewModel : BaseEntityWrapper<EvraTo.DataServices.Shared.Contracts.Purchasing.EntityPOInvoiceDeliveryDetail>
     {
         #region Properties
 

@@ -242,12 +242,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// Nullable, so null stands for "no menu item type", which is different from the enum's
         /// default member.
         /// </summary>
-        public DataServices.Shared.Enumerations.Common.UserMenuItemType? UserMenuItemType
+        public EvraTo.DataServices.Shared.Enumerations.Common.UserMenuItemType? UserMenuItemType
         {
             get
             {
                 // The getter returns null, not the first enum member, when no Entity is attached.
-                return Entity == null ? default(DataServices.Shared.Enumerations.Common.UserMenuItemType?) : this.Entity.UserMenuItemType;
+                return Entity == null ? default(EvraTo.DataServices.Shared.Enumerations.Common.UserMenuItemType?) : this.Entity.UserMenuItemType;
             }
             set
             {

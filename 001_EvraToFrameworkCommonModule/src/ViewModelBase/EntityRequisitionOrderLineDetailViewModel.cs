@@ -962,7 +962,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
                 // From here on, _accountEntity.Auxiliary and AuxiliaryDetail are separate objects.
                 // Every copy below therefore has to set both of them.
-                _accountEntity.Auxiliary = new DataServices.Shared.Contracts.Accounts.AuxiliaryDetail();
+                _accountEntity.Auxiliary = new EvraTo.DataServices.Shared.Contracts.Accounts.AuxiliaryDetail();
 
                 if (!string.IsNullOrWhiteSpace(headerAux.EntityVesselShortCode))
                 {
@@ -1118,8 +1118,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 new AttachmentParameters()
                 {
                     SourceId = EciId,
-                    DocumentSubModule = DataServices.Shared.Enumerations.Common.SubModule.EntityRequisition,
-                    Category = DataServices.Shared.Enumerations.Document.DocumentCategory.Technical,
+                    DocumentSubModule = EvraTo.DataServices.Shared.Enumerations.Common.SubModule.EntityRequisition,
+                    Category = EvraTo.DataServices.Shared.Enumerations.Document.DocumentCategory.Technical,
                     MaxUploadFileCount = 1,
                     EtxId = "GLAS00000170"
                 });

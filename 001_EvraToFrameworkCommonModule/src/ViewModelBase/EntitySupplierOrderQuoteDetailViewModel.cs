@@ -2,8 +2,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     using GalaSoft.MvvmLight;
     using Telerik.Windows.Controls;
-    using DataServices.Shared.Contracts.Purchasing;
-    using DataServices.Shared.Enumerations.Purchasing;
+    using EvraTo.DataServices.Shared.Contracts.Purchasing;
+    using EvraTo.DataServices.Shared.Enumerations.Purchasing;
     using EvraTo.Framework.Common;
     using EvraTo.Framework.Common.Module.ViewModel.Data;
     using EvraTo.Framework.Common.ViewModel;

@@ -109,7 +109,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// RefetchAfterSave is false, so the service is asked not to return a reloaded copy; any
         /// server-side changes are not picked up from this save.
         /// </summary>
-        protected override async Task<DataServices.Shared.Contracts.UpdateResponse<FormDetail>> ExecuteSave(FormDetail entity, CancellationToken token)
+        protected override async Task<EvraTo.DataServices.Shared.Contracts.UpdateResponse<FormDetail>> ExecuteSave(FormDetail entity, CancellationToken token)
         {
             return await VMService.DataService.VesselPMSService.SaveFormDetail(new SaveFormDetailRequest() { FormDetailRequest = entity, RefetchAfterSave = false }, token);
         }

@@ -22,7 +22,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         List<CategoriesDetail> _categoryList;
         List<LookupViewModel> _areaList, _typeList, _descriptionList;
         LookupViewModel _areaId;
-        List<DataServices.Shared.Contracts.Common.Lookup> _dischargeTypes;
+        List<EvraTo.DataServices.Shared.Contracts.Common.Lookup> _dischargeTypes;
         string _selectedDischargeType;
         bool _isDischargeTypeEnable;
         string _selectedDischargeDescription;
@@ -270,9 +270,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 WasteDischargeDetail = WasteDischarge.Entity;
             }
-            DischargeTypes = new List<DataServices.Shared.Contracts.Common.Lookup>();
-            DischargeTypes.Add(new DataServices.Shared.Contracts.Common.Lookup { Identifier = "1", Description = "Incineration" });
-            DischargeTypes.Add(new DataServices.Shared.Contracts.Common.Lookup { Identifier = "2", Description = "Discharge" });
+            DischargeTypes = new List<EvraTo.DataServices.Shared.Contracts.Common.Lookup>();
+            DischargeTypes.Add(new EvraTo.DataServices.Shared.Contracts.Common.Lookup { Identifier = "1", Description = "Incineration" });
+            DischargeTypes.Add(new EvraTo.DataServices.Shared.Contracts.Common.Lookup { Identifier = "2", Description = "Discharge" });
             // The discharge type is derived from the stored IsIncinerated. When IsIncinerated is
             // null, no type is preselected.
             if (_isCopy || !_isInitialised)

@@ -1,8 +1,8 @@
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
-    using DataServices.Shared.Enumerations;
-    using DataServices.Shared.Enumerations.Vessel;
-    using DataServices.Shared.Helpers;
+    using EvraTo.DataServices.Shared.Enumerations;
+    using EvraTo.DataServices.Shared.Enumerations.Vessel;
+    using EvraTo.DataServices.Shared.Helpers;
     using System;
     using System.Collections.Generic;
     using System.Linq;

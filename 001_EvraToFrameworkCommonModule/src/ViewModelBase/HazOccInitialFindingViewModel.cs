@@ -22,7 +22,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// _vesselId is passed alongside the entity; whatever it holds at the moment of saving goes
         /// to the service, and nothing in this class checks it.
         /// </summary>
-        protected override async Task<DataServices.Shared.Contracts.UpdateResponse<HazOccInitialFinding>> ExecuteSave(HazOccInitialFinding entity,
+        protected override async Task<EvraTo.DataServices.Shared.Contracts.UpdateResponse<HazOccInitialFinding>> ExecuteSave(HazOccInitialFinding entity,
             CancellationToken token)
         {
             var result = await VMService.DataService.VesselHazoccService.SaveHazOccInitialFinding(_vesselId, entity, token);

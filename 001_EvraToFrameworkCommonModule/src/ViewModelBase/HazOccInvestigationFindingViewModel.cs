@@ -22,7 +22,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// _vesselId is sent with every save; nothing in this class checks it, so whatever it holds
         /// at that moment goes to the service.
         /// </summary>
-        protected override async Task<DataServices.Shared.Contracts.UpdateResponse<HazOccInvestigationFinding>> ExecuteSave(HazOccInvestigationFinding entity,
+        protected override async Task<EvraTo.DataServices.Shared.Contracts.UpdateResponse<HazOccInvestigationFinding>> ExecuteSave(HazOccInvestigationFinding entity,
             CancellationToken token)
         {
             var result = await VMService.DataService.VesselHazoccService.SaveHazOccInvestigationFinding(_vesselId, entity, token);

@@ -703,7 +703,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             
             // True only when the fix type key equals the key of DefectFixType.Temporary; a null
             // DefectFixTypeId gives false.
-            IsTemporaryFix = DefectFixTypeId == DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue<DataServices.Shared.Enumerations.Vessel.DefectFixType>(DataServices.Shared.Enumerations.Vessel.DefectFixType.Temporary);
+            IsTemporaryFix = DefectFixTypeId == EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue<EvraTo.DataServices.Shared.Enumerations.Vessel.DefectFixType>(EvraTo.DataServices.Shared.Enumerations.Vessel.DefectFixType.Temporary);
 
             // A non-blank PMSPtrId selects the PMS equipment name, otherwise the hotel defect
             // equipment name is used. The field is written directly, so the notification on the

@@ -704,7 +704,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// The merge must run before the service call so the combined FixAfter is written to the
         /// entity that gets sent.
         /// </summary>
-        protected override async System.Threading.Tasks.Task<DataServices.Shared.Contracts.UpdateResponse<HotelDefectWorkOrder>> ExecuteSave(HotelDefectWorkOrder entity, System.Threading.CancellationToken token)
+        protected override async System.Threading.Tasks.Task<EvraTo.DataServices.Shared.Contracts.UpdateResponse<HotelDefectWorkOrder>> ExecuteSave(HotelDefectWorkOrder entity, System.Threading.CancellationToken token)
         {
             SetFixAfterDate();
             return await VMService.DataService.VesselHDMService.AddEditHotelDefectWorkOrder(entity, true, token);

@@ -25,7 +25,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// Hands the wrapped entity to the vessel data service as is; the response is returned
         /// unchanged for the base class to act on.
         /// </summary>
-        protected override async Task<DataServices.Shared.Contracts.UpdateResponse<IncidentEventDetail>> ExecuteSave(IncidentEventDetail entity,
+        protected override async Task<EvraTo.DataServices.Shared.Contracts.UpdateResponse<IncidentEventDetail>> ExecuteSave(IncidentEventDetail entity,
             CancellationToken token)
         {
             var response = await VMService.DataService.VesselHazoccService.SaveIncidentEventDetail(entity, token);

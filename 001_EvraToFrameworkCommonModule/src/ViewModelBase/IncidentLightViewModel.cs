@@ -61,7 +61,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private OnBoardCrewLookupControlViewModel _crewLookup;
         private string _newCrewId;
         private bool _isAccidentPartyEditable;
-        private List<DataServices.Shared.Contracts.Common.Lookup> _genderList;
+        private List<EvraTo.DataServices.Shared.Contracts.Common.Lookup> _genderList;
         private bool _isAccident;
         #endregion
         #region Properties

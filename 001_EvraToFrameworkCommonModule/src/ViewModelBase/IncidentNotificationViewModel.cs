@@ -22,7 +22,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// Saves the entity through the vessel data service with the given token and returns the
         /// service response unchanged.
         /// </summary>
-        protected override async Task<DataServices.Shared.Contracts.UpdateResponse<IncidentNotification>> ExecuteSave(IncidentNotification entity,
+        protected override async Task<EvraTo.DataServices.Shared.Contracts.UpdateResponse<IncidentNotification>> ExecuteSave(IncidentNotification entity,
             CancellationToken token)
         {
             return await VMService.DataService.VesselHazoccService.SaveIncidentNotification(entity, token);

@@ -2890,10 +2890,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// The busy counter is balanced in finally, so a failed save cannot leave the form stuck
         /// busy.
         /// </summary>
-        protected override async Task<DataServices.Shared.Contracts.UpdateResponse<Incident>> ExecuteSave(Incident entity, CancellationToken token)
+        protected override async Task<EvraTo.DataServices.Shared.Contracts.UpdateResponse<Incident>> ExecuteSave(Incident entity, CancellationToken token)
         {
             AddIsBusy();
-            DataServices.Shared.Contracts.UpdateResponse<Incident> result = null;
+            EvraTo.DataServices.Shared.Contracts.UpdateResponse<Incident> result = null;
             try
             {
                 result = await VMService.DataService.VesselHazoccService.SaveIncident(entity, token);

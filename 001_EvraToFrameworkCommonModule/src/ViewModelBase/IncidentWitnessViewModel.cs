@@ -408,7 +408,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		/// <summary>
 		/// Saving goes through SaveIncidentWitness, the same service call that ExecuteDelete uses.
 		/// </summary>
-		protected override async Task<DataServices.Shared.Contracts.UpdateResponse<IncidentWitness>> ExecuteSave(IncidentWitness entity, CancellationToken token)
+		protected override async Task<EvraTo.DataServices.Shared.Contracts.UpdateResponse<IncidentWitness>> ExecuteSave(IncidentWitness entity, CancellationToken token)
 		{
 			return await VMService.DataService.VesselHazoccService.SaveIncidentWitness(entity, token);
 		}
@@ -426,7 +426,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		/// Soft delete: the row is flagged IcwDeleted and saved through the normal save call
 		/// instead of being removed.
 		/// </summary>
-		protected override async Task<DataServices.Shared.Contracts.UpdateResponse<IncidentWitness>> ExecuteDelete(IncidentWitness entity, CancellationToken token)
+		protected override async Task<EvraTo.DataServices.Shared.Contracts.UpdateResponse<IncidentWitness>> ExecuteDelete(IncidentWitness entity, CancellationToken token)
 		{
 			// This sets the flag on the passed entity directly, so the IcwDeleted property setter
 			// is bypassed: no dirty mark and no change notification.

@@ -59,8 +59,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 ToDate = this.DateDue,
                 VesselId = this.VesselId,
                 InspectionId = this.InspectionId,
-                InspectionFilter = DataServices.Shared.Enumerations.Vessel.InspectionsFilter.AllInspections,
-                Filter = new DataServices.Shared.Contracts.Common.UserMenuItem { UserMenuItemType = DataServices.Shared.Enumerations.Common.UserMenuItemType.Vessel, Identifier = this.VesselId },
+                InspectionFilter = EvraTo.DataServices.Shared.Enumerations.Vessel.InspectionsFilter.AllInspections,
+                Filter = new EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem { UserMenuItemType = EvraTo.DataServices.Shared.Enumerations.Common.UserMenuItemType.Vessel, Identifier = this.VesselId },
                 FindingId = this.FindingId,
                 IsFindingTabSelected = !string.IsNullOrWhiteSpace(this.FindingId),
                 IsManageActionsSelected = true
@@ -94,11 +94,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // finding-related fields are assigned afterwards because this overload does not take
             // them.
             var inspectionsStartParameters = new InspectionsStartParameters(DateDue, DateDue, VesselId, InspectionId,
-                                                  DataServices.Shared.Enumerations.Vessel.InspectionsFilter.
+                                                  EvraTo.DataServices.Shared.Enumerations.Vessel.InspectionsFilter.
                                                       AllInspections,
-                                                  new DataServices.Shared.Contracts.Common.UserMenuItem
+                                                  new EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem
                                                   {
-                                                      UserMenuItemType = DataServices.Shared.Enumerations.Common.
+                                                      UserMenuItemType = EvraTo.DataServices.Shared.Enumerations.Common.
                                                                 UserMenuItemType.Vessel,
                                                       Identifier = VesselId
                                                   });

@@ -67,31 +67,31 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // never run for them.
             if (!string.IsNullOrWhiteSpace(PriorityId))
             {
-                if (PriorityId == DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(AlertPriority.High))
+                if (PriorityId == EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(AlertPriority.High))
                 {
                     // High shares OrangeLight with Medium, so only the tooltip text tells the two
                     // apart.
                     PortAlertStatusKPI = KPI.OrangeLight;
                     PortAlertStatusTooltip =
-                        DataServices.Shared.Enumerations.EnumsHelper.GetDescription(AlertPriority.High);
+                        EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetDescription(AlertPriority.High);
                 }
-                else if (PriorityId == DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(AlertPriority.Medium))
+                else if (PriorityId == EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(AlertPriority.Medium))
                 {
                     PortAlertStatusKPI = KPI.OrangeLight;
                     PortAlertStatusTooltip =
-                        DataServices.Shared.Enumerations.EnumsHelper.GetDescription(AlertPriority.Medium);
+                        EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetDescription(AlertPriority.Medium);
                 }
-                else if (PriorityId == DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(AlertPriority.Low))
+                else if (PriorityId == EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(AlertPriority.Low))
                 {
                     PortAlertStatusKPI = KPI.GreenLight;
                     PortAlertStatusTooltip =
-                        DataServices.Shared.Enumerations.EnumsHelper.GetDescription(AlertPriority.Low);
+                        EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetDescription(AlertPriority.Low);
                 }
-                else if (PriorityId == DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(AlertPriority.Note))
+                else if (PriorityId == EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(AlertPriority.Note))
                 {
                     PortAlertStatusKPI = KPI.GreenLight;
                     PortAlertStatusTooltip =
-                        DataServices.Shared.Enumerations.EnumsHelper.GetDescription(AlertPriority.Note);
+                        EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetDescription(AlertPriority.Note);
                 }
             }
         }
@@ -844,8 +844,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             Location = FromLocation + (!string.IsNullOrWhiteSpace(ToLocation) ? " to " + ToLocation : null);
             // Any IntervalTypeId other than the Week key, including null or an unknown key, falls
             // back to months, so only weeks are ever matched explicitly.
-            var shortCode = IntervalTypeId == DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(InspIntervalUnit.Week) ? "W" : "M";
-            var longCode = IntervalTypeId == DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(InspIntervalUnit.Week) ? "Weeks" : "Months";
+            var shortCode = IntervalTypeId == EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(InspIntervalUnit.Week) ? "W" : "M";
+            var longCode = IntervalTypeId == EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(InspIntervalUnit.Week) ? "Weeks" : "Months";
             // A null, zero or negative DefaultInterval leaves Interval null rather than "0 M";
             // e.g. 6 with the week key gives "6 W", and 6 otherwise gives "6 M".
             Interval = (DefaultInterval ?? 0) > 0 ? DefaultInterval.Value + " " + shortCode : null;

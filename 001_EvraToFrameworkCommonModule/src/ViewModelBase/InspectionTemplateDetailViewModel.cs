@@ -349,7 +349,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             RaiseGradingScaleApplicableChanged(IsGradingScaleApplicable);
         }
 
-        protected override async System.Threading.Tasks.Task<DataServices.Shared.Contracts.UpdateResponse<InspectionTemplateDetail>> ExecuteSave(InspectionTemplateDetail entity, System.Threading.CancellationToken token)
+        protected override async System.Threading.Tasks.Task<EvraTo.DataServices.Shared.Contracts.UpdateResponse<InspectionTemplateDetail>> ExecuteSave(InspectionTemplateDetail entity, System.Threading.CancellationToken token)
         {
             // The data service returns the saved entity. The true argument is passed through
             // unchanged.

@@ -59,7 +59,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             OnInitialised();
         }
 
-        DataServices.Shared.Contracts.Common.Lookup _selectedColor;
+        EvraTo.DataServices.Shared.Contracts.Common.Lookup _selectedColor;
         InspectionMaintainerAttributeDetail _selectedScaleType;
 
         /// <summary>

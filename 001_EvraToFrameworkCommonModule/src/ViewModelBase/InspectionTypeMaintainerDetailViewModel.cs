@@ -782,7 +782,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// The entity passed in is saved through the maintainer service. Call SetSave first so the
         /// checkbox flags and closure documents are written into it.
         /// </summary>
-        protected override async Task<DataServices.Shared.Contracts.UpdateResponse<InspectionTypeMaintainerDetail>> ExecuteSave(InspectionTypeMaintainerDetail entity, CancellationToken token)
+        protected override async Task<EvraTo.DataServices.Shared.Contracts.UpdateResponse<InspectionTypeMaintainerDetail>> ExecuteSave(InspectionTypeMaintainerDetail entity, CancellationToken token)
         {
             return await this.VMService.DataService.MaintainerService.SaveInspectionTypeMaintainer(entity, true, token);
         }

@@ -357,7 +357,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         private async Task GetPermissions(CancellationToken token)
         {
-            List<EvraTo.Framework.Common.Model.SharedAPI.ControlPermission> permissions = null;
+            List<EvraTo.DataServices.Shared.Contracts.Common.ControlPermission> permissions = null;
             try
             {
                 permissions = await

@@ -2,8 +2,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     #region USING STATEMENTS
 
-    using DataServices.Shared.Enumerations;
-    using DataServices.Shared.Enumerations.Purchasing;
+    using EvraTo.DataServices.Shared.Enumerations;
+    using EvraTo.DataServices.Shared.Enumerations.Purchasing;
     using GalaSoft.MvvmLight;
     using GalaSoft.MvvmLight.Command;
     using ModuleNavigation;

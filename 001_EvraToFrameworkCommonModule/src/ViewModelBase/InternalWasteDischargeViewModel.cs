@@ -473,7 +473,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         private void BindLookups()
         {
-            var selectedPort = !string.IsNullOrWhiteSpace(PortId) ? new PortLookupWrapper(new DataServices.Shared.Contracts.Common.PortDetail() { PortIdentifier = PortId, PortName = PortName }) : null;
+            var selectedPort = !string.IsNullOrWhiteSpace(PortId) ? new PortLookupWrapper(new EvraTo.DataServices.Shared.Contracts.Common.PortDetail() { PortIdentifier = PortId, PortName = PortName }) : null;
             PortLookupControl = new PortLookupControlViewModel(NavigationContext, selectedPort, null, PortLookupControlOnSelectedItemChanged);
         }
 

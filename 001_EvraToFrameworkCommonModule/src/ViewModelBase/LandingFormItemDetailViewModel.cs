@@ -447,7 +447,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         private async Task FetchModuleAccessAsync(CancellationToken token)
         {
-            List<EvraTo.Framework.Common.Model.SharedAPI.Module> moduleList = null;
+            List<EvraTo.DataServices.Shared.Contracts.Common.Module> moduleList = null;
             AddIsBusy();
             try
             {

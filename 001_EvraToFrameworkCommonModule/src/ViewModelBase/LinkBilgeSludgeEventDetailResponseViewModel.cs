@@ -580,9 +580,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 // it.
                 var navigationParam = new EnvironmentalManagementParameter()
                 {
-                    MenuItem = new DataServices.Shared.Contracts.Common.UserMenuItem()
+                    MenuItem = new EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem()
                     {
-                        UserMenuItemType = DataServices.Shared.Enumerations.Common.UserMenuItemType.EnvironmentalManagement,
+                        UserMenuItemType = EvraTo.DataServices.Shared.Enumerations.Common.UserMenuItemType.EnvironmentalManagement,
                         Identifier = VesselId
                     },
                     VesselId = VesselId,

@@ -77,11 +77,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // _vesselId fills both the target vessel and the menu filter identifier. A null
             // _vesselId is passed through as is.
             var parameter = new InspectionsStartParameters(DueDate, DueDate, _vesselId, InspectionId,
-                                                 DataServices.Shared.Enumerations.Vessel.InspectionsFilter.
+                                                 EvraTo.DataServices.Shared.Enumerations.Vessel.InspectionsFilter.
                                                      AllInspections,
-                                                 new DataServices.Shared.Contracts.Common.UserMenuItem
+                                                 new EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem
                                                  {
-                                                     UserMenuItemType = DataServices.Shared.Enumerations.Common.
+                                                     UserMenuItemType = EvraTo.DataServices.Shared.Enumerations.Common.
                                                          UserMenuItemType.Vessel,
                                                      Identifier = _vesselId
                                                  });

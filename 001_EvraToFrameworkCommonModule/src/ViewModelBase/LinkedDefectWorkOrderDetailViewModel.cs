@@ -526,7 +526,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         private async Task DeleteDefectModuleAssociationAsync()
         {
-            DataServices.Shared.Contracts.UpdateResponse<bool> response = null;
+            EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool> response = null;
             var token = CreateCurrentCancelationToken();
             // VlkId falls back to the Defect association type when AssociationTypeId is blank.
             var request = new DeleteVesModuleAssociationLinkRequest

@@ -484,7 +484,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         async System.Threading.Tasks.Task UnMapRequisitionAsync()
         {
-            DataServices.Shared.Contracts.UpdateResponse<bool> response = null;
+            EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool> response = null;
             // Any earlier pending request is released before a fresh token is taken, so at most
             // one unmap request is live for this model.
             ReleaseCurrentCancelationToken();

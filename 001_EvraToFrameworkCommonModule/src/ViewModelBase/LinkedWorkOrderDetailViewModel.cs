@@ -933,7 +933,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 ComponentId = this.PtrId,
                 ParentId = this.ID,
                 ShowBlueRibbonActions = true,
-                SelectedVessel = new DataServices.Shared.Contracts.Common.UserMenuItem()
+                SelectedVessel = new EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem()
                 {
                     Identifier = this.VesselId,
                     UserMenuItemType = UserMenuItemType.Vessel
@@ -1059,7 +1059,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         ComponentId = this.PtrId,
                         ParentId = this.ID,
                         ShowBlueRibbonActions = true,
-                        SelectedVessel = new DataServices.Shared.Contracts.Common.UserMenuItem()
+                        SelectedVessel = new EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem()
                         {
                             Identifier = this.VesselId,
                             UserMenuItemType = UserMenuItemType.Vessel

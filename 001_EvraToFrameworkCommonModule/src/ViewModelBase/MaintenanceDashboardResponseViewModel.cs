@@ -615,7 +615,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // own token.
             ReleaseCurrentCancelationToken();
             var cancelToken = CreateCurrentCancelationToken();
-            List<DataServices.Shared.Contracts.Vessel.OnboardSeniorOfficer> seniorOfficer = null;
+            List<EvraTo.DataServices.Shared.Contracts.Vessel.OnboardSeniorOfficer> seniorOfficer = null;
 
             try
             {

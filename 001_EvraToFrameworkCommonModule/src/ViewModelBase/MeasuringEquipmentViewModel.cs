@@ -66,7 +66,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // A null AppliedToFactor converts to zero, which should leave every category
             // unchecked. For example, a factor of 5 would check the items whose BitValue is 1 or
             // 4.
-            List<long> values = DataServices.Shared.Helpers.StaticMethods.GetBinaryValuesFromActualValue(Convert.ToInt64(AppliedToFactor));
+            List<long> values = EvraTo.DataServices.Shared.Helpers.StaticMethods.GetBinaryValuesFromActualValue(Convert.ToInt64(AppliedToFactor));
 
             if (AdditionalColumns != null)
             {

@@ -116,10 +116,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private void ViewSpareDetail()
         {
             // user menu item
-            var userMenuItem = new DataServices.Shared.Contracts.Common.UserMenuItem
+            var userMenuItem = new EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem
             {
               Identifier = this.VesselId,
-              UserMenuItemType = DataServices.Shared.Enumerations.Common.UserMenuItemType.Sparegroup
+              UserMenuItemType = EvraTo.DataServices.Shared.Enumerations.Common.UserMenuItemType.Sparegroup
             };
             // navigate to spare detail
             VMService.ModuleNavigationService.PlannedMaintenance

@@ -43,7 +43,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        protected override Task<DataServices.Shared.Contracts.UpdateResponse<NoonReportDetails>>
+        protected override Task<EvraTo.DataServices.Shared.Contracts.UpdateResponse<NoonReportDetails>>
             ExecuteSave(NoonReportDetails entity, CancellationToken token)
         {
             // The position text is rebuilt from the entity fields right before sending, so the
@@ -94,7 +94,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // An Eosp activity always gets the fixed description, whatever coordinates are
             // entered.
             if (entity != null && entity.NoonReportNvaigation != null &&
-                entity.NoonReportNvaigation.PlaId == DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(SeaPassageActivityType.Eosp))
+                entity.NoonReportNvaigation.PlaId == EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(SeaPassageActivityType.Eosp))
             {
                 entity.NoonReportNvaigation.SpaDesc = "E.O.S.P.";
             }

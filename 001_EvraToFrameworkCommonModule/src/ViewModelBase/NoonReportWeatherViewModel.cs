@@ -177,7 +177,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             // Missing speed over ground, wind speed, wind direction or true wind speed are each
             // passed as 0 rather than skipping the calculation.
-            var trueWind = DataServices.Shared.Helpers.StaticMethods.Calculate_TrueWindDirection((double)(SpeedOverGround ?? 0),WindSpeed ?? 0,WindDirInDegs??0,(double)(SpaTrueWindSpeed ?? 0));
+            var trueWind = EvraTo.DataServices.Shared.Helpers.StaticMethods.Calculate_TrueWindDirection((double)(SpeedOverGround ?? 0),WindSpeed ?? 0,WindDirInDegs??0,(double)(SpaTrueWindSpeed ?? 0));
 
             // A zero true wind speed can make the direction calculation divide out to infinity or
             // NaN; such results are stored as blank instead of failing the decimal conversion.
@@ -223,7 +223,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             // Blank wind speed, direction or speed over ground are treated as 0, so the result is
             // always a number; assigning it cascades into the true wind direction update.
-            SpaTrueWindSpeed = Convert.ToDecimal(DataServices.Shared.Helpers.StaticMethods.Calculate_TrueWindSpeed(Convert.ToDouble(WindSpeed ?? 0), WindDirInDegs.HasValue ? (double)(WindDirInDegs) : 0, Convert.ToDouble(SpeedOverGround ?? 0)));
+            SpaTrueWindSpeed = Convert.ToDecimal(EvraTo.DataServices.Shared.Helpers.StaticMethods.Calculate_TrueWindSpeed(Convert.ToDouble(WindSpeed ?? 0), WindDirInDegs.HasValue ? (double)(WindDirInDegs) : 0, Convert.ToDouble(SpeedOverGround ?? 0)));
         }
 
         /// <summary>

@@ -403,7 +403,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// <summary>
         /// Field BoilerSuit.
         /// </summary>
-        public DataServices.Shared.Enumerations.Crew.ClothingSize? BoilerSuit
+        public EvraTo.DataServices.Shared.Enumerations.Crew.ClothingSize? BoilerSuit
         {
             // The nullable enum lets the UI show "no size chosen"; object.Equals compares the
             // boxed values, so null compared with null counts as unchanged.

@@ -51,7 +51,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// Saving goes through the vessel hazardous-occurrence service. The response is returned
         /// unchanged so the base wrapper can handle the result.
         /// </summary>
-        protected override async Task<DataServices.Shared.Contracts.UpdateResponse<ObservationSummary>> ExecuteSave(ObservationSummary entity, CancellationToken token)
+        protected override async Task<EvraTo.DataServices.Shared.Contracts.UpdateResponse<ObservationSummary>> ExecuteSave(ObservationSummary entity, CancellationToken token)
         {
             return await VMService.DataService.VesselHazoccService.SaveObservationSummary(entity, token);
         }

@@ -36,7 +36,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// Cache of the senior officer lookup; while it is non-null, further requests skip the
         /// service call.
         /// </summary>
-        private List<DataServices.Shared.Contracts.Vessel.OnboardSeniorOfficer>
+        private List<EvraTo.DataServices.Shared.Contracts.Vessel.OnboardSeniorOfficer>
         _onBoardSeniorOfficer;
         private string _vesselMasterName;
         private string _chiefEnggName;

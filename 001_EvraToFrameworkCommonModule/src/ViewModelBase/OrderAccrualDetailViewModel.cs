@@ -354,7 +354,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			return "Accruals saved, awaiting authorisation.";
 		}
 
-		protected override async Task<DataServices.Shared.Contracts.UpdateResponse<OrderAccrualDetail>> ExecuteSave(OrderAccrualDetail entity, CancellationToken token) 
+		protected override async Task<EvraTo.DataServices.Shared.Contracts.UpdateResponse<OrderAccrualDetail>> ExecuteSave(OrderAccrualDetail entity, CancellationToken token) 
 		{
 			// The request is built from this view model's current values, not from the entity
 			// argument. Outstanding amounts and IsProposedAccrual are not sent.
@@ -429,7 +429,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			// Any non-null result counts as success.
 			if (result != null)
 			{
-				return new DataServices.Shared.Contracts.UpdateResponse<OrderAccrualDetail>() {
+				return new EvraTo.DataServices.Shared.Contracts.UpdateResponse<OrderAccrualDetail>() {
 					OperationSuccess = true,
 					Result = result
 				};

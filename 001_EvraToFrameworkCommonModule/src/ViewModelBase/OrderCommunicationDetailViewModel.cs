@@ -128,7 +128,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		/// </summary>
 		public FlightItineraryEmailParameters parameters = null;
 
-		protected override async Task<DataServices.Shared.Contracts.UpdateResponse<OrderCommunicationDetail>> ExecuteSave(OrderCommunicationDetail entity, CancellationToken token) 
+		protected override async Task<EvraTo.DataServices.Shared.Contracts.UpdateResponse<OrderCommunicationDetail>> ExecuteSave(OrderCommunicationDetail entity, CancellationToken token) 
 		{
 			// There is no cancellation handler here, so OperationCanceledException reaches the
 			// caller.
@@ -141,7 +141,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			}
 
 			// Always true at this point, since blank replies returned earlier. No Result is set.
-			return new DataServices.Shared.Contracts.UpdateResponse<OrderCommunicationDetail>() {
+			return new EvraTo.DataServices.Shared.Contracts.UpdateResponse<OrderCommunicationDetail>() {
 				OperationSuccess = result != null && !string.IsNullOrWhiteSpace(result),
 			};
 		}

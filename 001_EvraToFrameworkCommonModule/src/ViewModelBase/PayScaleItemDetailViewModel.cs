@@ -712,12 +712,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             });
         }
 
-        protected override async Task<DataServices.Shared.Contracts.UpdateResponse<PayScaleItemDetail>> ExecuteSave(PayScaleItemDetail entity, CancellationToken token)
+        protected override async Task<EvraTo.DataServices.Shared.Contracts.UpdateResponse<PayScaleItemDetail>> ExecuteSave(PayScaleItemDetail entity, CancellationToken token)
         {
             // Busy is raised before the call and cleared in finally, so it is reset even when the
             // save fails or throws.
             AddIsBusy();
-            DataServices.Shared.Contracts.UpdateResponse<PayScaleItemDetail> result = null;
+            EvraTo.DataServices.Shared.Contracts.UpdateResponse<PayScaleItemDetail> result = null;
             try
             {
                 // The second argument is passed as true; its meaning lies inside the service.

@@ -106,17 +106,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #region Helpers
 
-        private DataServices.Shared.Contracts.Common.UserMenuItem GetSelectedVessel()
+        private EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem GetSelectedVessel()
         {
             // A blank or whitespace vessel id yields null instead of a menu item with an empty
             // identifier.
             if (!string.IsNullOrWhiteSpace(VesselId))
             {
-                return new DataServices.Shared.Contracts.Common.UserMenuItem
+                return new EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem
                 {
                     Identifier = VesselId,
                     DisplayText = VesselName,
-                    UserMenuItemType = DataServices.Shared.Enumerations.Common.UserMenuItemType.Vessel
+                    UserMenuItemType = EvraTo.DataServices.Shared.Enumerations.Common.UserMenuItemType.Vessel
                 };
             }
 

@@ -66,7 +66,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #region Base Methods
 
-        protected async override Task<DataServices.Shared.Contracts.UpdateResponse<PlannedForWODetail>> ExecuteSave(PlannedForWODetail entity, CancellationToken token)
+        protected async override Task<EvraTo.DataServices.Shared.Contracts.UpdateResponse<PlannedForWODetail>> ExecuteSave(PlannedForWODetail entity, CancellationToken token)
         {
             // Saves through the vessel core API; the false argument is passed through unchanged
             // for every save from this wrapper.

@@ -24,7 +24,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             // The lookup is seeded with the current port so it shows the existing selection, and
             // it reports changes back through PortLookupOnSelectedItemChanged.
-            PortLookup = new PortLookupControlViewModel(NavigationContext, new PortLookupWrapper(new DataServices.Shared.Contracts.Common.PortDetail { PortIdentifier =portId, PortName =portName,CountryCode =countryCode,CountryName =countryName }), null, PortLookupOnSelectedItemChanged);
+            PortLookup = new PortLookupControlViewModel(NavigationContext, new PortLookupWrapper(new EvraTo.DataServices.Shared.Contracts.Common.PortDetail { PortIdentifier =portId, PortName =portName,CountryCode =countryCode,CountryName =countryName }), null, PortLookupOnSelectedItemChanged);
         }
         #endregion
         /// <summary>

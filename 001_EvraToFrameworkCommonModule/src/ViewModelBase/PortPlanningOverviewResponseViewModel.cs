@@ -1331,9 +1331,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private async Task GetVesselSpecificAttributesAsync(string vesselId, CancellationToken token)
         {
             AddIsBusy();
-            List<EvraTo.DataServices.Shared.Enumerations.Vessel.VesselSpecificAttributeType> permissionList = new List<DataServices.Shared.Enumerations.Vessel.VesselSpecificAttributeType>()
+            List<EvraTo.DataServices.Shared.Enumerations.Vessel.VesselSpecificAttributeType> permissionList = new List<EvraTo.DataServices.Shared.Enumerations.Vessel.VesselSpecificAttributeType>()
             {
-                DataServices.Shared.Enumerations.Vessel.VesselSpecificAttributeType.AlertAcknowledgementStartDate
+                EvraTo.DataServices.Shared.Enumerations.Vessel.VesselSpecificAttributeType.AlertAcknowledgementStartDate
             };
             List<EvraTo.Contracts.Custom.Common.VesselSpecificAttribute> attributeList = null;
             try
@@ -1354,9 +1354,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
             // Entries are matched by lookup code, not by list position. Only the entry for the
             // acknowledgement start date counts, even though the request asks for just that type.
-            if (attributeList != null && attributeList.Any(x => x.VlkIdLookupCode == DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(DataServices.Shared.Enumerations.Vessel.VesselSpecificAttributeType.AlertAcknowledgementStartDate)))
+            if (attributeList != null && attributeList.Any(x => x.VlkIdLookupCode == EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Vessel.VesselSpecificAttributeType.AlertAcknowledgementStartDate)))
             {
-                var mapping = attributeList.First(x => x.VlkIdLookupCode == DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(DataServices.Shared.Enumerations.Vessel.VesselSpecificAttributeType.AlertAcknowledgementStartDate));
+                var mapping = attributeList.First(x => x.VlkIdLookupCode == EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Vessel.VesselSpecificAttributeType.AlertAcknowledgementStartDate));
                 // A missing detail or a blank AttributeValue gives no date, and that blank value
                 // sends the method on to the global lookup. A non-blank value is parsed with
                 // Convert.ToDateTime.
@@ -1459,26 +1459,26 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private void SetEventStatuses()
         {
             // "ACT" gives "E.O.S.P.", and anything else gives "ETA".
-            StartDateStatus = GetEventStatus(DataServices.Shared.Enumerations.PositionList.PositionListEventStatus.EOSP, ActivityStatus1 != "ACT");
+            StartDateStatus = GetEventStatus(EvraTo.DataServices.Shared.Enumerations.PositionList.PositionListEventStatus.EOSP, ActivityStatus1 != "ACT");
             // "ACT" gives "F.A.O.P.", and anything else gives "ETS".
-            EndDateStatus = GetEventStatus(DataServices.Shared.Enumerations.PositionList.PositionListEventStatus.ETS, ActivityStatus4 != "ACT");
+            EndDateStatus = GetEventStatus(EvraTo.DataServices.Shared.Enumerations.PositionList.PositionListEventStatus.ETS, ActivityStatus4 != "ACT");
         }
 
         /// <summary>
         /// Maps an event kind to its label. Each kind has an estimated label and an actual label.
         /// Any kind not listed falls back to "ETS".
         /// </summary>
-        private string GetEventStatus(DataServices.Shared.Enumerations.PositionList.PositionListEventStatus status, bool isEstimatedEventDate)
+        private string GetEventStatus(EvraTo.DataServices.Shared.Enumerations.PositionList.PositionListEventStatus status, bool isEstimatedEventDate)
         {
             switch (status)
             {
-                case DataServices.Shared.Enumerations.PositionList.PositionListEventStatus.EOSP:
+                case EvraTo.DataServices.Shared.Enumerations.PositionList.PositionListEventStatus.EOSP:
                     return (isEstimatedEventDate) ? "ETA" : "E.O.S.P.";
-                case DataServices.Shared.Enumerations.PositionList.PositionListEventStatus.ETS:
+                case EvraTo.DataServices.Shared.Enumerations.PositionList.PositionListEventStatus.ETS:
                     return (isEstimatedEventDate) ? "ETS" : "F.A.O.P.";
-                case DataServices.Shared.Enumerations.PositionList.PositionListEventStatus.BTHD:
+                case EvraTo.DataServices.Shared.Enumerations.PositionList.PositionListEventStatus.BTHD:
                     return (isEstimatedEventDate) ? "ETB" : "BTHD";
-                case DataServices.Shared.Enumerations.PositionList.PositionListEventStatus.UNBTHD:
+                case EvraTo.DataServices.Shared.Enumerations.PositionList.PositionListEventStatus.UNBTHD:
                     return (isEstimatedEventDate) ? "ETD BRTH" : "UNBTHD";
                 default:
                     return "ETS";
@@ -1655,7 +1655,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 FilterStartDate = FromDate == null ? default(Nullable<DateTime>) : (Nullable<DateTime>)FromDate.Value.Date,
                 FilterEndDate = ToDate == null ? (FromDate == null ? default(Nullable<DateTime>) : (Nullable<DateTime>)FromDate.Value.Date.AddMonths(1)) : (Nullable<DateTime>)ToDate.Value.Date.AddMonths(1),
-                VesselDetail = new DataServices.Shared.Contracts.Vessel.VesselPreview
+                VesselDetail = new EvraTo.DataServices.Shared.Contracts.Vessel.VesselPreview
                 {
                     Id = VesselId
                 },
@@ -1754,7 +1754,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             // GetEnumById is called only for a non-blank id. A blank id gives null, and that null
             // reaches the default branch.
-            var _priority = !string.IsNullOrWhiteSpace(PriorityId) ? DataServices.Shared.Enumerations.EnumsHelper.GetEnumById<EvraTo.Framework.Common.Model.Marine.Enumerations.AlertPriority>(PriorityId) : default(System.Nullable<EvraTo.Framework.Common.Model.Marine.Enumerations.AlertPriority>);
+            var _priority = !string.IsNullOrWhiteSpace(PriorityId) ? EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetEnumById<EvraTo.Framework.Common.Model.Marine.Enumerations.AlertPriority>(PriorityId) : default(System.Nullable<EvraTo.Framework.Common.Model.Marine.Enumerations.AlertPriority>);
 
             switch (_priority)
             {

@@ -325,7 +325,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// Saves through the vessel service. SetAttibuteForSave fills Entity.AttributeDetails, so
         /// it has to run before this for column values to go out with the entity.
         /// </summary>
-        protected override Task<DataServices.Shared.Contracts.UpdateResponse<PosEventFuelCorrectionDetail>> ExecuteSave(PosEventFuelCorrectionDetail entity, CancellationToken token)
+        protected override Task<EvraTo.DataServices.Shared.Contracts.UpdateResponse<PosEventFuelCorrectionDetail>> ExecuteSave(PosEventFuelCorrectionDetail entity, CancellationToken token)
         {
             return VMService.DataService.VesselServiceCoreAPI.SaveCIICorrectionDetail(entity, true, token);
         }

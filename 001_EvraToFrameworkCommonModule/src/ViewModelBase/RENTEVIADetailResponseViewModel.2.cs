@@ -266,7 +266,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// <summary>
         /// Not written to the record. Changing the selection does not mark the entity unsaved.
         /// </summary>
-        public DataServices.Shared.Contracts.Common.UserMenuItem SelectedVessel { get => _selectedVessel; set => Set(() => SelectedVessel, ref _selectedVessel, value); }
+        public EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem SelectedVessel { get => _selectedVessel; set => Set(() => SelectedVessel, ref _selectedVessel, value); }
 
         /// <summary>
         /// Shorthand for the overload below with isStartMarkingDirty set to true.

@@ -2,8 +2,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     using System;
     using Contracts.Custom.WorkAndRest;
-    using DataServices.Shared;
-    using DataServices.Shared.Enumerations.Vessel;
+    using EvraTo.DataServices.Shared;
+    using EvraTo.DataServices.Shared.Enumerations.Vessel;
     using GalaSoft.MvvmLight.Messaging;
     using Telerik.Windows.Controls.GridView;
     using EvraTo.Framework.Common.ViewModel;

@@ -126,10 +126,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 ComponentId = ComponentId,
                 ParentId = this.ID,
                 ShowBlueRibbonActions = true,
-                SelectedVessel = new DataServices.Shared.Contracts.Common.UserMenuItem
+                SelectedVessel = new EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem
                 {
                     Identifier = _vesselId,
-                    UserMenuItemType = DataServices.Shared.Enumerations.Common.UserMenuItemType.Vessel
+                    UserMenuItemType = EvraTo.DataServices.Shared.Enumerations.Common.UserMenuItemType.Vessel
                 }
             };
             // Navigation gets whatever values are present, and nothing here checks that the IDs

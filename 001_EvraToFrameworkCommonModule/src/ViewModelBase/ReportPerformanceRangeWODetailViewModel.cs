@@ -19,9 +19,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// Three paths: an existing request (PorId set) gets a status change, a new request is
         /// submitted, and anything else saves nothing, leaving updateResponse null.
         /// </summary>
-        protected async override Task<DataServices.Shared.Contracts.UpdateResponse<RescheduleWorkOrderDetail>> ExecuteSave(RescheduleWorkOrderDetail entity, System.Threading.CancellationToken token)
+        protected async override Task<EvraTo.DataServices.Shared.Contracts.UpdateResponse<RescheduleWorkOrderDetail>> ExecuteSave(RescheduleWorkOrderDetail entity, System.Threading.CancellationToken token)
         {
-            DataServices.Shared.Contracts.UpdateResponse<RescheduleWorkOrderDetail> updateResponse = null;
+            EvraTo.DataServices.Shared.Contracts.UpdateResponse<RescheduleWorkOrderDetail> updateResponse = null;
             // A non-reschedule save with a blank PorId falls through both branches, so no service
             // call is made and null is returned.
             if (!IsRescheduleRequest && !string.IsNullOrWhiteSpace(PorId))

@@ -157,7 +157,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// A present DorId means an existing request is being approved or rejected, so it is
         /// updated; otherwise a new request is created.
         /// </summary>
-        protected override async Task<DataServices.Shared.Contracts.UpdateResponse<RescheduleDefectWorkOrder>> ExecuteSave(RescheduleDefectWorkOrder entity, System.Threading.CancellationToken token)
+        protected override async Task<EvraTo.DataServices.Shared.Contracts.UpdateResponse<RescheduleDefectWorkOrder>> ExecuteSave(RescheduleDefectWorkOrder entity, System.Threading.CancellationToken token)
         {
             if(!string.IsNullOrWhiteSpace(DorId))
             {

@@ -551,9 +551,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// Builds a new item on each call, carrying only VesselId as Identifier. A null VesselId
         /// gives an item with a null Identifier.
         /// </summary>
-        private DataServices.Shared.Contracts.Common.UserMenuItem GetSelectedVessel()
+        private EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem GetSelectedVessel()
         {
-            return new DataServices.Shared.Contracts.Common.UserMenuItem() { Identifier = this.VesselId };
+            return new EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem() { Identifier = this.VesselId };
         }
 
         public override void Cleanup()

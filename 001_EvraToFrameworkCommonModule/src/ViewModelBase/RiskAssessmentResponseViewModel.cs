@@ -131,7 +131,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #region ShowSeniorOfficerDetail
         private RelayCommand _showSeniorOfficerDetailCommand;
-        private List<DataServices.Shared.Contracts.Vessel.OnboardSeniorOfficer> _onBoardSeniorOfficer;
+        private List<EvraTo.DataServices.Shared.Contracts.Vessel.OnboardSeniorOfficer> _onBoardSeniorOfficer;
         private string _vesselMasterName;
         private string _chiefEnggName;
 

@@ -476,7 +476,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// Saves the whole entity through the vessel service. The caller's token is passed on so
         /// the save can be cancelled.
         /// </summary>
-        protected override Task<DataServices.Shared.Contracts.UpdateResponse<SeaPassageBreak>> ExecuteSave(SeaPassageBreak entity, System.Threading.CancellationToken token)
+        protected override Task<EvraTo.DataServices.Shared.Contracts.UpdateResponse<SeaPassageBreak>> ExecuteSave(SeaPassageBreak entity, System.Threading.CancellationToken token)
         {
             return this.VMService.DataService.VesselServiceCoreAPI.SaveBreakInPassage(entity, token);
         }
@@ -973,7 +973,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 LinkHazoccIds = LinkedOffhireIncident == null ? null : new List<string>() { LinkedOffhireIncident.Identifier },
                 Request = new LinkHazzocRequest()
                 {
-                    AssociationType = DataServices.Shared.Enumerations.Common.VesselModuleAssociationType.SEABREAK_TO_HOIR,
+                    AssociationType = EvraTo.DataServices.Shared.Enumerations.Common.VesselModuleAssociationType.SEABREAK_TO_HOIR,
                     RelatedEntity = VesselModuleAssociationTable.HAZARDOUSOCCURRENCE,
                     SourceEntity = VesselModuleAssociationTable.SEAPASSAGEBREAK,
                     SourceId = SpbId,
@@ -985,7 +985,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 IsOffhireType = true,
                 IsCheckModuleAssociationAlreadyExists = true,
                 VesselId = VesId,
-                VlkIdAssociationType = EnumsHelper.GetKeyValue(DataServices.Shared.Enumerations.Common.VesselModuleAssociationType.SEABREAK_TO_HOIR)
+                VlkIdAssociationType = EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Common.VesselModuleAssociationType.SEABREAK_TO_HOIR)
             };
 
             this.VMService.ModuleNavigationService.Common.NavigateLinkHazoccDialogView(NavigationContext, navParameter);
@@ -1005,14 +1005,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 StartDate = DateTime.Now.AddYears(-1),
                 EndDate = DateTime.Now.AddMonths(1),
             };
-            DataServices.Shared.Contracts.PagedRequest request = new DataServices.Shared.Contracts.PagedRequest
+            EvraTo.DataServices.Shared.Contracts.PagedRequest request = new EvraTo.DataServices.Shared.Contracts.PagedRequest
             {
                 PageNumber = 1,
                 PageSize = 0,
                 TotalRecords = null
             };
             var token = this.GetCurrentCancellationToken();
-            DataServices.Shared.PagedResponse<List<HazOccPreviewResponse>> response = null;
+            EvraTo.DataServices.Shared.PagedResponse<List<HazOccPreviewResponse>> response = null;
             try
             {
                 if (requestParameter != null && !string.IsNullOrWhiteSpace(requestParameter.VesselId))

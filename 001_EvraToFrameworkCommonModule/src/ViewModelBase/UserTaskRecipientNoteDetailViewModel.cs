@@ -218,13 +218,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// The data service reports a bare bool. A false result is mapped to a null response, which
         /// is how failure is signalled to the caller.
         /// </summary>
-        protected async override Task<DataServices.Shared.Contracts.UpdateResponse<UserTaskRecipientNoteDetail>> ExecuteSave(UserTaskRecipientNoteDetail entity, CancellationToken token)
+        protected async override Task<EvraTo.DataServices.Shared.Contracts.UpdateResponse<UserTaskRecipientNoteDetail>> ExecuteSave(UserTaskRecipientNoteDetail entity, CancellationToken token)
         {
 
             var result = await VMService.DataService.CrewingDataserviceAPI.SaveUTRecipientNote(entity, token);
             if (result)
             {
-                return new DataServices.Shared.Contracts.UpdateResponse<UserTaskRecipientNoteDetail>
+                return new EvraTo.DataServices.Shared.Contracts.UpdateResponse<UserTaskRecipientNoteDetail>
                 {
                     Result = entity
                 };
@@ -235,7 +235,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// <summary>
         /// This is a soft delete: the note is saved again with IsDeleted set, rather than removed.
         /// </summary>
-        protected async override Task<DataServices.Shared.Contracts.UpdateResponse<UserTaskRecipientNoteDetail>> ExecuteDelete(UserTaskRecipientNoteDetail entity, CancellationToken token)
+        protected async override Task<EvraTo.DataServices.Shared.Contracts.UpdateResponse<UserTaskRecipientNoteDetail>> ExecuteDelete(UserTaskRecipientNoteDetail entity, CancellationToken token)
         {
             // A note that is already flagged deleted is not saved again, and null is returned.
             if (!entity.IsDeleted)
@@ -246,7 +246,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 var result = await VMService.DataService.CrewingDataserviceAPI.SaveUTRecipientNote(entity, token);
                 if (result)
                 {
-                    return new DataServices.Shared.Contracts.UpdateResponse<UserTaskRecipientNoteDetail>
+                    return new EvraTo.DataServices.Shared.Contracts.UpdateResponse<UserTaskRecipientNoteDetail>
                     {
                         Result = entity
                     };

@@ -119,7 +119,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// <param name="entity"></param>
         /// <param name="token"></param>
         /// <returns>UpdateResponse</returns>
-        protected override async Task<DataServices.Shared.Contracts.UpdateResponse<VesselAssessment>> ExecuteSave(VesselAssessment entity, CancellationToken token)
+        protected override async Task<EvraTo.DataServices.Shared.Contracts.UpdateResponse<VesselAssessment>> ExecuteSave(VesselAssessment entity, CancellationToken token)
         {
             // The save goes through the vessel service with the flag argument set to true.
             return await VMService.DataService.VesselServiceCoreAPI.SaveVesselAssessment(entity, true, token);

@@ -577,7 +577,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 Set(() => IsRankLookupReadOnly, ref _isRankLookupReadOnly, value);
             }
         }
-        public List<DataServices.Shared.Contracts.Common.Lookup> DepartmentList
+        public List<EvraTo.DataServices.Shared.Contracts.Common.Lookup> DepartmentList
         {
             get { return _departmentList; }
             set
@@ -604,7 +604,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// Callback from the rank lookup. A null selection clears both RnkId and Designation, which
         /// then fails the rank check in the edit-crew rules.
         /// </summary>
-        private void SelectedRankChanged(BaseScrollItem<DataServices.Shared.Contracts.Crew.SearchCrewRankResponse> selectedRank)
+        private void SelectedRankChanged(BaseScrollItem<EvraTo.DataServices.Shared.Contracts.Crew.SearchCrewRankResponse> selectedRank)
         {
             this.RankLookup.SelectedItem = selectedRank;
             this.RnkId = selectedRank?.Entity?.RankId;

@@ -119,9 +119,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
             // A known department limits the user lookup to that one department; otherwise every
             // Departments value is offered and none is preselected.
-            if (!string.IsNullOrWhiteSpace(DepartmentId) && DataServices.Shared.Enumerations.EnumsHelper.HasValidEnumById<Departments>(DepartmentId))
+            if (!string.IsNullOrWhiteSpace(DepartmentId) && EvraTo.DataServices.Shared.Enumerations.EnumsHelper.HasValidEnumById<Departments>(DepartmentId))
             {
-                selectedUserDepartment = new UserDepartmentViewModel(DataServices.Shared.Enumerations.EnumsHelper.GetEnumById<Departments>(DepartmentId), NavigationContext);
+                selectedUserDepartment = new UserDepartmentViewModel(EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetEnumById<Departments>(DepartmentId), NavigationContext);
                 documentTypeTreeList.Add(selectedUserDepartment);
             }
             else

@@ -197,7 +197,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 start.Filter.MenuItem = new UserMenuItem
                 {
                     Identifier = BuyerId,
-                    UserMenuItemType = DataServices.Shared.Enumerations.Common.UserMenuItemType.Fleet
+                    UserMenuItemType = EvraTo.DataServices.Shared.Enumerations.Common.UserMenuItemType.Fleet
                 };
             }
 
@@ -232,7 +232,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 start.Filter.MenuItem = new UserMenuItem
                 {
                     Identifier = BuyerId,
-                    UserMenuItemType = DataServices.Shared.Enumerations.Common.UserMenuItemType.Fleet
+                    UserMenuItemType = EvraTo.DataServices.Shared.Enumerations.Common.UserMenuItemType.Fleet
                 };
             }
 

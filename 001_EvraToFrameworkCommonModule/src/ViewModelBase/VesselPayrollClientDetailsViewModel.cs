@@ -69,32 +69,32 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             if (!string.IsNullOrWhiteSpace(StatusId))
             {
-                var status = EnumsHelper.GetEnumById<DataServices.Shared.Enumerations.GrossPayroll.PayrollStatus>(StatusId);
+                var status = EnumsHelper.GetEnumById<EvraTo.DataServices.Shared.Enumerations.GrossPayroll.PayrollStatus>(StatusId);
                 PayrollStatusDescription = EnumsHelper.GetDescription(status);
                 switch (status)
                 {
-                    case DataServices.Shared.Enumerations.GrossPayroll.PayrollStatus.Open:
+                    case EvraTo.DataServices.Shared.Enumerations.GrossPayroll.PayrollStatus.Open:
                         PayrollStatusColour = KPI.ExceptionSeverity1; PayrollStatusShortCode = "OP";
                         break;
-                    case DataServices.Shared.Enumerations.GrossPayroll.PayrollStatus.Submitted:
+                    case EvraTo.DataServices.Shared.Enumerations.GrossPayroll.PayrollStatus.Submitted:
                         PayrollStatusColour = KPI.ExceptionSeverity2; PayrollStatusShortCode = "SM";
                         break;
                     // Partially posted and posted-with-errors share one colour and the code "PP",
                     // so the short code alone cannot tell them apart.
-                    case DataServices.Shared.Enumerations.GrossPayroll.PayrollStatus.PartiallyPosted:
-                    case DataServices.Shared.Enumerations.GrossPayroll.PayrollStatus.PostedWithErrors:
+                    case EvraTo.DataServices.Shared.Enumerations.GrossPayroll.PayrollStatus.PartiallyPosted:
+                    case EvraTo.DataServices.Shared.Enumerations.GrossPayroll.PayrollStatus.PostedWithErrors:
                         PayrollStatusColour = KPI.Incomplete; PayrollStatusShortCode = "PP";
                         break;
-                    case DataServices.Shared.Enumerations.GrossPayroll.PayrollStatus.PendingSeafarersActionRequired:
+                    case EvraTo.DataServices.Shared.Enumerations.GrossPayroll.PayrollStatus.PendingSeafarersActionRequired:
                         PayrollStatusColour = KPI.Seafarer; PayrollStatusShortCode = "PS";
                         break;
-                    case DataServices.Shared.Enumerations.GrossPayroll.PayrollStatus.Cancelled:
+                    case EvraTo.DataServices.Shared.Enumerations.GrossPayroll.PayrollStatus.Cancelled:
                         PayrollStatusColour = KPI.ExceptionSeverity3; PayrollStatusShortCode = "PC";
                         break;
-                    case DataServices.Shared.Enumerations.GrossPayroll.PayrollStatus.Posted:
+                    case EvraTo.DataServices.Shared.Enumerations.GrossPayroll.PayrollStatus.Posted:
                         PayrollStatusColour = KPI.AchievedComplete; PayrollStatusShortCode = "PG";
                         break;
-                    case DataServices.Shared.Enumerations.GrossPayroll.PayrollStatus.PostingAccepted:
+                    case EvraTo.DataServices.Shared.Enumerations.GrossPayroll.PayrollStatus.PostingAccepted:
                         PayrollStatusColour = KPI.ExceptionSeverity4; PayrollStatusShortCode = "PA";
                         break;
                 }

@@ -52,11 +52,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
 
-        public DataServices.Shared.Enumerations.VoyageReporting.VoyageStatus Status
+        public EvraTo.DataServices.Shared.Enumerations.VoyageReporting.VoyageStatus Status
         {
             // Without an entity, Status reads as the enum's default member rather than null, so
             // the grid always has a value to show.
-            get => Entity?.Status ?? default(DataServices.Shared.Enumerations.VoyageReporting.VoyageStatus);
+            get => Entity?.Status ?? default(EvraTo.DataServices.Shared.Enumerations.VoyageReporting.VoyageStatus);
             set
             {
                 if (Entity != null)

@@ -12,7 +12,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// View model over a WarehouseOrderDetails entity. When Entity is null, every getter returns
     /// null or the type's default and every setter does nothing, not even raising PropertyChanged.
     /// </summary>
-    public class WarehouseOrderDetailsViewModel : BaseEntityWrapper<DataServices.Shared.Contracts.Purchasing.WarehouseOrderDetails>
+    public class WarehouseOrderDetailsViewModel : BaseEntityWrapper<EvraTo.DataServices.Shared.Contracts.Purchasing.WarehouseOrderDetails>
     {
         private string _freightOrderNo;
 

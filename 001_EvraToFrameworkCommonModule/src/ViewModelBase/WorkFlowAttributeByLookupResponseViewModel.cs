@@ -190,49 +190,49 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // The attribute id is compared by exact, case-sensitive string equality against each
             // module key in turn; the first match wins, so the order of these branches matters
             // only if two module keys were to share a value.
-            if (!string.IsNullOrWhiteSpace(AttributeId) && AttributeId.Equals(DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(DataServices.Shared.Enumerations.Maintainer.WorkflowModule.JSA)))
+            if (!string.IsNullOrWhiteSpace(AttributeId) && AttributeId.Equals(EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Maintainer.WorkflowModule.JSA)))
             {
                 // Every branch passes the same parameter object and navigation context; only the
                 // target screen differs.
                 VMService.ModuleNavigationService.MarineMaintenance.NavigateToAddEditJSAWorkflowView(NavigationContext, param);
             }
-            else if (!string.IsNullOrWhiteSpace(AttributeId) && AttributeId.Equals(DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(DataServices.Shared.Enumerations.Maintainer.WorkflowModule.SEEMP)))
+            else if (!string.IsNullOrWhiteSpace(AttributeId) && AttributeId.Equals(EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Maintainer.WorkflowModule.SEEMP)))
             {
                 VMService.ModuleNavigationService.MarineMaintenance.NavigateToAddEditSEEMPWorkflowView(NavigationContext, param);
             }
-            else if (!string.IsNullOrWhiteSpace(AttributeId) && AttributeId.Equals(DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(DataServices.Shared.Enumerations.Maintainer.WorkflowModule.HazardObservation)))
+            else if (!string.IsNullOrWhiteSpace(AttributeId) && AttributeId.Equals(EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Maintainer.WorkflowModule.HazardObservation)))
             {
                 VMService.ModuleNavigationService.MarineMaintenance.NavigateToAddEditHazOccWorkflowView(NavigationContext, param);
             }
-            else if (!string.IsNullOrWhiteSpace(AttributeId) && AttributeId.Equals(DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(DataServices.Shared.Enumerations.Maintainer.WorkflowModule.Inspection)))
+            else if (!string.IsNullOrWhiteSpace(AttributeId) && AttributeId.Equals(EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Maintainer.WorkflowModule.Inspection)))
             {
                 VMService.ModuleNavigationService.MarineMaintenance.NavigateToAddEditInspectionWorkflowView(NavigationContext, param);
             }
-            else if (!string.IsNullOrWhiteSpace(AttributeId) && AttributeId.Equals(DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(DataServices.Shared.Enumerations.Maintainer.WorkflowModule.ChangeManagement)))
+            else if (!string.IsNullOrWhiteSpace(AttributeId) && AttributeId.Equals(EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Maintainer.WorkflowModule.ChangeManagement)))
             {
                 VMService.ModuleNavigationService.MarineMaintenance.NavigateToAddEditMOCWorkflowView(NavigationContext, param);
             }
-            else if (!string.IsNullOrWhiteSpace(AttributeId) && AttributeId.Equals(DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(DataServices.Shared.Enumerations.Maintainer.WorkflowModule.OfficeChangeManagement)))
+            else if (!string.IsNullOrWhiteSpace(AttributeId) && AttributeId.Equals(EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Maintainer.WorkflowModule.OfficeChangeManagement)))
             {
                 VMService.ModuleNavigationService.MarineMaintenance.NavigateToAddEditOfficeMOCWorkflowView(NavigationContext, param);
             }
-            else if (!string.IsNullOrWhiteSpace(AttributeId) && AttributeId.Equals(DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(DataServices.Shared.Enumerations.Maintainer.WorkflowModule.WeeklyMinutes)))
+            else if (!string.IsNullOrWhiteSpace(AttributeId) && AttributeId.Equals(EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Maintainer.WorkflowModule.WeeklyMinutes)))
             {
                 VMService.ModuleNavigationService.MarineMaintenance.NavigateToAddEditWeeklyMinutesWorkflowView(NavigationContext, param);
             }
-            else if (!string.IsNullOrWhiteSpace(AttributeId) && AttributeId.Equals(DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(DataServices.Shared.Enumerations.Maintainer.WorkflowModule.Enviromental)))
+            else if (!string.IsNullOrWhiteSpace(AttributeId) && AttributeId.Equals(EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Maintainer.WorkflowModule.Enviromental)))
             {
                 VMService.ModuleNavigationService.MarineMaintenance.NavigateToAddEditEnvironmentalManagementWorkflowView(NavigationContext, param);
             }
-            else if (!string.IsNullOrWhiteSpace(AttributeId) && AttributeId.Equals(DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(DataServices.Shared.Enumerations.Maintainer.WorkflowModule.VoyageReporting)))
+            else if (!string.IsNullOrWhiteSpace(AttributeId) && AttributeId.Equals(EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Maintainer.WorkflowModule.VoyageReporting)))
             {
                 VMService.ModuleNavigationService.MarineMaintenance.NavigateToAddEditVoyageReportingWorkflowView(NavigationContext, param);
             }
-            else if (!string.IsNullOrWhiteSpace(AttributeId) && AttributeId.Equals(DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(DataServices.Shared.Enumerations.Maintainer.WorkflowModule.OfficeHazardObservation)))
+            else if (!string.IsNullOrWhiteSpace(AttributeId) && AttributeId.Equals(EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Maintainer.WorkflowModule.OfficeHazardObservation)))
             {
                 VMService.ModuleNavigationService.MarineMaintenance.NavigateToAddEditOfficeHazOccWorkflowView(NavigationContext, param);
             }
-            else if (!string.IsNullOrWhiteSpace(AttributeId) && AttributeId.Equals(DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(DataServices.Shared.Enumerations.Maintainer.WorkflowModule.Purchasing)))
+            else if (!string.IsNullOrWhiteSpace(AttributeId) && AttributeId.Equals(EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Maintainer.WorkflowModule.Purchasing)))
             {
                 // If the attribute id is blank or matches none of the listed modules, no branch
                 // runs and the command does nothing, with no message shown.

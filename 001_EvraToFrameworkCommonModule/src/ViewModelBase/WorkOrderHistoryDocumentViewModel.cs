@@ -144,7 +144,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
                     var request = new CloudDocumentDownloadRequest();
                     request.Identifier = EttId;
-                    request.DocumentCategory = DataServices.Shared.Enumerations.Document.DocumentCategory.WorkOrder;
+                    request.DocumentCategory = EvraTo.DataServices.Shared.Enumerations.Document.DocumentCategory.WorkOrder;
                     // The file type is matched from the Title's extension, so a Title such as
                     // "report.pdf" needs an enum key of ".pdf"; with no match FirstOrDefault
                     // yields the enum's default value.

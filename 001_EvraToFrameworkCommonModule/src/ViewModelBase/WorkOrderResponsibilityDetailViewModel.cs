@@ -16,7 +16,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     public partial class WorkOrderResponsibilityDetailViewModel : BaseEntityWrapper<WorkOrderResponsibilityDetail>
     {
         #region [Properties]
-        private SpecialisedObservableCollection<DataServices.Shared.Contracts.Common.Lookup> _approversList;
+        private SpecialisedObservableCollection<EvraTo.DataServices.Shared.Contracts.Common.Lookup> _approversList;
         private MarineRankLookupControlViewModel _rankLookup;
 
         private bool _isRunningHrsRangeWorkOrder;
@@ -111,10 +111,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             // Range work orders are either running-hour ranges or calendar-hour ranges;
             // IsInRangeWorkOrder is true for either.
-            _isRunningHrsRangeWorkOrder = !string.IsNullOrWhiteSpace(ScheduleJobIntervalTypeId) && ScheduleJobIntervalTypeId == EnumsHelper.GetKeyValue(DataServices.Shared.Enumerations.Vessel.ScheduleJobIntervalType.RunningHourRange);
+            _isRunningHrsRangeWorkOrder = !string.IsNullOrWhiteSpace(ScheduleJobIntervalTypeId) && ScheduleJobIntervalTypeId == EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Vessel.ScheduleJobIntervalType.RunningHourRange);
             RaisePropertyChanged(() => IsRunningHrsRangeWorkOrder);
 
-            _isCalendarRangeWorkOrder = !string.IsNullOrWhiteSpace(ScheduleJobIntervalTypeId) && ScheduleJobIntervalTypeId == EnumsHelper.GetKeyValue(DataServices.Shared.Enumerations.Vessel.ScheduleJobIntervalType.CalanderHourRange);
+            _isCalendarRangeWorkOrder = !string.IsNullOrWhiteSpace(ScheduleJobIntervalTypeId) && ScheduleJobIntervalTypeId == EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Vessel.ScheduleJobIntervalType.CalanderHourRange);
             RaisePropertyChanged(() => IsCalendarRangeWorkOrder);
 
             _isInRangeWorkOrder = _isCalendarRangeWorkOrder || _isRunningHrsRangeWorkOrder;
@@ -150,7 +150,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             if (!string.IsNullOrWhiteSpace(NewResponsibleDepartmentId))
             {
-                List<DataServices.Shared.Contracts.Common.Lookup> approvers = null;
+                List<EvraTo.DataServices.Shared.Contracts.Common.Lookup> approvers = null;
                 CancellationToken cancelToken = GetCurrentCancellationToken();
 
                 AddIsBusy();
@@ -162,14 +162,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
                 // The list is created lazily and cleared before refilling, so repeated loads
                 // replace the approvers rather than append to them.
-                if (ApproversList == null) { ApproversList = new SpecialisedObservableCollection<DataServices.Shared.Contracts.Common.Lookup>(); }
+                if (ApproversList == null) { ApproversList = new SpecialisedObservableCollection<EvraTo.DataServices.Shared.Contracts.Common.Lookup>(); }
 
                 ApproversList.Clear();
                 if (approvers != null && approvers.Any()) { ApproversList.AddRange(approvers); }
             }
         }
 
-        private void OnSelectedRankChanged(BaseScrollItem<DataServices.Shared.Contracts.Crew.SearchCrewRankResponse> selectedItem)
+        private void OnSelectedRankChanged(BaseScrollItem<EvraTo.DataServices.Shared.Contracts.Crew.SearchCrewRankResponse> selectedItem)
         {
             // Clearing the lookup selection sets the rank id to null, which the rank validation
             // then reports as blank.

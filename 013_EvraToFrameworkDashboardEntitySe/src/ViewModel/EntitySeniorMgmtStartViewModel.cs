@@ -53,7 +53,7 @@ namespace EvraTo.Framework.Dashboard.EntitySeniorManager.ViewModel
         List<InvoiceCountResponseOverview> _invoiceCountList;
         bool _isShowAllLevel = false;
         List<TableAttribute> _attributeList;
-        List<EvraTo.Framework.Common.Model.SharedAPI.Module> _moduleList;
+        List<EvraTo.DataServices.Shared.Contracts.Common.Module> _moduleList;
         #endregion
         #region Properties
         //ShipSure BI Link

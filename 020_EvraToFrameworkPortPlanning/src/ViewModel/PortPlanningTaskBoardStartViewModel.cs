@@ -34,7 +34,7 @@ namespace EvraTo.Framework.PortPlanning.ViewModel
 
         private bool _hasCreatePortCallPermission;
         private PortPlanningStartParameter _parameter;
-        private List<EvraTo.Framework.Common.Model.SharedAPI.Module> _moduleList;
+        private List<EvraTo.DataServices.Shared.Contracts.Common.Module> _moduleList;
         private bool _hasPurchasingAccess;
         private string _defaultPosId;
         private string _defaultVesselId;

@@ -25,7 +25,7 @@ namespace EvraTo.Framework.Dashboard.OfficeAnalytics.ViewModel
     public class StartViewModel : BaseNavigationViewModel
     {
         #region Private Members
-        private List<EvraTo.Framework.Common.Model.SharedAPI.Module> _moduleList;
+        private List<EvraTo.DataServices.Shared.Contracts.Common.Module> _moduleList;
         private RelayCommand _refreshCommand;
         private RelayCommand _vesselSearchCommand;
         private RelayCommand _assignVesselResponsibilitiesCommand;

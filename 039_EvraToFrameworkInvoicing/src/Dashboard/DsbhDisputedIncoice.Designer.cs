@@ -126,7 +126,7 @@ namespace EvraTo.Framework.Invoicing.Dashboard {
             // dashboardObjectDataSource2
             // 
             this.dashboardObjectDataSource2.ComponentName = "dashboardObjectDataSource2";
-            this.dashboardObjectDataSource2.DataSource = typeof(EvraTo.Framework.Common.Model.Analysis.InvoiceComparatorDetail);
+            this.dashboardObjectDataSource2.DataSource = typeof(EvraTo.DataServices.Shared.Contracts.Accounts.InvoiceComparatorDetail);
             this.dashboardObjectDataSource2.Name = "Object Data Source 2";
             // 
             // dashboardTabPage1

@@ -15,11 +15,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonAddSurveyAndServices
     using ViewModel.Data;
     using ViewModel.Port;
     using ViewModelBase;
-    using DataServices.Shared.Contracts.Common;
-    using DataServices.Shared.Enumerations.Document;
+    using EvraTo.DataServices.Shared.Contracts.Common;
+    using EvraTo.DataServices.Shared.Enumerations.Document;
     using GalaSoft.MvvmLight.Command;
     using Framework.Common;
-    using DataServices.Shared.Contracts;
+    using EvraTo.DataServices.Shared.Contracts;
     using EvraTo.Framework.Common.Module.ViewModel.Lookups;
     using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
     using CompanyPortMapResponse = EvraTo.Framework.Common.Model.Port.CompanyPortMapResponse;
@@ -169,10 +169,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonAddSurveyAndServices
             {
                 var yardLookupParameters = new CompanyLookupParameters
                 {
-                    CompanyTypes = new List<DataServices.Shared.Enumerations.Common.CompanyTypeEnum>
+                    CompanyTypes = new List<EvraTo.DataServices.Shared.Enumerations.Common.CompanyTypeEnum>
                     {
-                        DataServices.Shared.Enumerations.Common.CompanyTypeEnum.SHIP_YARD,
-                        DataServices.Shared.Enumerations.Common.CompanyTypeEnum.BOTH
+                        EvraTo.DataServices.Shared.Enumerations.Common.CompanyTypeEnum.SHIP_YARD,
+                        EvraTo.DataServices.Shared.Enumerations.Common.CompanyTypeEnum.BOTH
                     }
                 };
 

@@ -16,7 +16,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonAddSurveyAndServices
     using Framework.Common.Services;
     using Framework.Common.ViewModel;
     using Framework.Common.ViewModel.Menu;
-    using DataServices.Shared.Contracts;
+    using EvraTo.DataServices.Shared.Contracts;
 
     public partial class SurveyAndServicesEntityCollectionViewModel :
         BaseEntityCollection<VesselDrydockIwsResponseViewModel>
@@ -183,7 +183,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonAddSurveyAndServices
             AddIsBusy();
             ReleaseCurrentCancelationToken();
             var cancelToken = CreateCurrentCancelationToken();
-            DataServices.Shared.Contracts.UpdateResponse<List<VesselDryDockIwsdetail>> response = null;
+            EvraTo.DataServices.Shared.Contracts.UpdateResponse<List<VesselDryDockIwsdetail>> response = null;
             List<VesselDryDockIwsdetail> list = new List<VesselDryDockIwsdetail>();
             // A delete is sent as a save of one record holding only its id and the deleted flag.
             var entity = new VesselDryDockIwsdetail

@@ -209,7 +209,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonLinkFindingWizard
             {
                 Identifier = VesselHeaderDetail?.Id,
                 DisplayText = VesselHeaderDetail?.Name,
-                UserMenuItemType = DataServices.Shared.Enumerations.Common.UserMenuItemType.VesselComponent
+                UserMenuItemType = EvraTo.DataServices.Shared.Enumerations.Common.UserMenuItemType.VesselComponent
             };
 
             // Requires _defectAttribute and its HeaderDetail to be set beforehand; otherwise this

@@ -12,8 +12,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Crew
     using System.Collections.Generic;
     using System.Threading.Tasks;
     using Data.ShipSure.DataAccess.Linq;
-    using DataServices.Shared.Enumerations.Dataai;
-    using DataServices.Shared.Contracts.Shared;
+    using EvraTo.DataServices.Shared.Enumerations.Dataai;
+    using EvraTo.DataServices.Shared.Contracts.Shared;
     using EvraTo.Resource.Common.Resources.Generic;
     using EvraTo.DataServices.Shared.Enumerations;
     using EvraTo.DataServices.Shared.Enumerations.Crew;
@@ -23,7 +23,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Crew
     using Contracts.Custom.Crew;
     using Framework.Common.Module.ModuleServices;
     using Model.Messages;
-    using DataServices.Shared.Enumerations.System;
+    using EvraTo.DataServices.Shared.Enumerations.System;
     public partial class MemoViewModel : BaseViewModel
 	{
 		#region Private Members

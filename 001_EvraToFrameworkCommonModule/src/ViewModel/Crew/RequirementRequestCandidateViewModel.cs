@@ -13,8 +13,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Crew
     using System.Collections.Generic;
     using System.Threading.Tasks;
     using Data.ShipSure.DataAccess.Linq;
-    using DataServices.Shared.Enumerations.Dataai;
-    using DataServices.Shared.Contracts.Shared;
+    using EvraTo.DataServices.Shared.Enumerations.Dataai;
+    using EvraTo.DataServices.Shared.Contracts.Shared;
     using EvraTo.Resource.Common.Resources.Generic;
     using EvraTo.DataServices.Shared.Enumerations.Crew;
     using Contracts.Custom.Crew;

@@ -274,7 +274,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
 		/// <param name="request">request object.</param>
 		/// <param name="token">token object.</param>
 		/// <returns>Scrollable list.</returns>
-		protected async override Task<ScrollResult<List<ViewModelBase.CatalogueDetailsResponseViewModel>>> GetItems(DataServices.Shared.Contracts.PagedRequest request, CancellationToken token)
+		protected async override Task<ScrollResult<List<ViewModelBase.CatalogueDetailsResponseViewModel>>> GetItems(EvraTo.DataServices.Shared.Contracts.PagedRequest request, CancellationToken token)
 		{
 			// Paged scrolling returns nothing; items are loaded through GetCatalogItems or the
 			// market-place search instead.
@@ -346,7 +346,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
 			int? totalPages = null;
 			// Large pages keep the number of round trips low; the first response supplies
 			// TotalPages and later pages are fetched up to that count.
-			var pageRequest = new DataServices.Shared.Contracts.PagedRequest { PageNumber = 1, PageSize = 4000 };
+			var pageRequest = new EvraTo.DataServices.Shared.Contracts.PagedRequest { PageNumber = 1, PageSize = 4000 };
 			var catalogueRequest = new CatalogueDetailsRequest
 			{
 				CatlogueIds = _catlogueIds.Select(x => x.CatId).ToList(),

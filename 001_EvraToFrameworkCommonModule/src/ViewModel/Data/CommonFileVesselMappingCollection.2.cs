@@ -52,7 +52,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
                 {
                     if (folderIsApplicableToAllVessel)
                     {
-                        var response = default(DataServices.Shared.PagedResponse<List<MarineVesselDetailResponse>>);
+                        var response = default(EvraTo.DataServices.Shared.PagedResponse<List<MarineVesselDetailResponse>>);
                         result = new List<ParentFolderVesselMappingResponse>();
                         int? totalPages = null;
                         var pagedRequest = new PagedRequest { PageNumber = 1 };

@@ -54,12 +54,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         /// <returns>
         /// Items or empty.
         /// </returns>
-        protected override async Task<ScrollResult<System.Collections.Generic.List<LandingFormDetailResponseViewModel>>> GetItems(DataServices.Shared.Contracts.PagedRequest request, CancellationToken token)
+        protected override async Task<ScrollResult<System.Collections.Generic.List<LandingFormDetailResponseViewModel>>> GetItems(EvraTo.DataServices.Shared.Contracts.PagedRequest request, CancellationToken token)
         {
             //Add busy
             this.AddIsBusy();
 
-            DataServices.Shared.PagedResponse<System.Collections.Generic.List<EvraTo.Contracts.Custom.LandingForm.LandingFormDetailResponse>> result = null;
+            EvraTo.DataServices.Shared.PagedResponse<System.Collections.Generic.List<EvraTo.Contracts.Custom.LandingForm.LandingFormDetailResponse>> result = null;
             try
             {
                 // With no search request, or one without a vessel id, the service is never called

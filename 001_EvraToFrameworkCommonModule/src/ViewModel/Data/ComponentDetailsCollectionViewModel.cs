@@ -90,7 +90,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             if (!string.IsNullOrWhiteSpace(this._vesselId))
             {
                 this.AddIsBusy();
-                DataServices.Shared.PagedResponse<List<HierarchyExplorerSearchResponse>> result = null;
+                EvraTo.DataServices.Shared.PagedResponse<List<HierarchyExplorerSearchResponse>> result = null;
                 try
                 {
                     // The search request is never assigned in this class, so it stays null here.

@@ -15,7 +15,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         /// <summary>
         /// Execute the save
         /// </summary>
-        protected async override Task<DataServices.Shared.Contracts.UpdateResponse<EvraTo.Contracts.Custom.LandingForm.LandingFormDetail>> ExecuteSave(EvraTo.Contracts.Custom.LandingForm.LandingFormDetail entity, System.Threading.CancellationToken token)
+        protected async override Task<EvraTo.DataServices.Shared.Contracts.UpdateResponse<EvraTo.Contracts.Custom.LandingForm.LandingFormDetail>> ExecuteSave(EvraTo.Contracts.Custom.LandingForm.LandingFormDetail entity, System.Threading.CancellationToken token)
         {
             // Routes the save through the receive-landing service call, so this form keeps its own
             // save path separate from the base landing-form detail save.

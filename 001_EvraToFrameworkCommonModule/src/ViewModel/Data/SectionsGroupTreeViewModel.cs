@@ -133,7 +133,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
                 IsFinalSave = true,
                 IsInlineEditing = false,
                 DocumentSubModule = SubModule.sections,
-                Category = DataServices.Shared.Enumerations.Document.DocumentCategory.sections,
+                Category = EvraTo.DataServices.Shared.Enumerations.Document.DocumentCategory.sections,
                 EtxId = "GLAS00000117"
             });
             // The refresh callback is hooked up before any refresh finishes, so ImageAttachment

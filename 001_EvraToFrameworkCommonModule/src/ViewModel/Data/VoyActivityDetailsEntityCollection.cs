@@ -455,7 +455,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             this.ReleaseCurrentCancelationToken();
             var token = this.CreateCurrentCancelationToken();
 
-            DataServices.Shared.Contracts.UpdateResponse<bool> result = null;
+            EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool> result = null;
             this.AddIsBusy();
             try
             {

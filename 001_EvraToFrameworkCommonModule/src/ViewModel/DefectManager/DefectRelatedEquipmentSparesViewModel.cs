@@ -108,12 +108,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
                 {
                     // The machinery menu item carries the vessel so the target screen opens under
                     // that vessel's machinery context.
-                    var _sharedObject = new DataServices.Shared.Contracts.Common.UserMenuItem() { Identifier = _vesselId, UserMenuItemType = UserMenuItemType.MachineryMenu };
+                    var _sharedObject = new EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem() { Identifier = _vesselId, UserMenuItemType = UserMenuItemType.MachineryMenu };
                     VMService.ModuleNavigationService.PlannedMaintenance.NavigateAddOrEditSpares(base.NavigationContext, _sharedObject, VmaRelatedPkId, null, null, true);
                 }
                 else if (IsComponent)
                 {
-                    var _sharedObject = new DataServices.Shared.Contracts.Common.UserMenuItem() { Identifier = _vesselId, UserMenuItemType = UserMenuItemType.MachineryMenu };
+                    var _sharedObject = new EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem() { Identifier = _vesselId, UserMenuItemType = UserMenuItemType.MachineryMenu };
                     // Component navigation takes this view model's ID as its first argument rather
                     // than the navigation context used for spares.
                     VMService.ModuleNavigationService.PlannedMaintenance.NavigateAddOrEditComponent(base.ID, null, VmaRelatedPkId, null, _sharedObject, null, true);

@@ -954,17 +954,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
 			if (!string.IsNullOrWhiteSpace(VlkIdCriticality))
 			{
 				if (VlkIdCriticality ==
-					DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(DocumentManagerFileCriticality.Low))
+					EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(DocumentManagerFileCriticality.Low))
 				{
 					this._vlkIdCriticalityColorCode = Model.KPI.Green;
 				}
 				else if (VlkIdCriticality ==
-						 DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(DocumentManagerFileCriticality.Medium))
+						 EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(DocumentManagerFileCriticality.Medium))
 				{
 					this._vlkIdCriticalityColorCode = Model.KPI.Orange;
 				}
 				else if (VlkIdCriticality ==
-						 DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(DocumentManagerFileCriticality.High))
+						 EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(DocumentManagerFileCriticality.High))
 				{
 					this._vlkIdCriticalityColorCode = Model.KPI.Red;
 				}

@@ -768,7 +768,7 @@ private void NavigateVoyageReport()
 		VesselId = VesselId,
 		FilterStartDate = DateTime.Now.AddMonths(-1),
 		FilterEndDate = DateTime.Now.AddMonths(1),
-		VesselDetail = new DataServices.Shared.Contracts.Vessel.VesselPreview { Id = VesselId, Name = VesselName, VesselBuiltDate = VesselBuiltDate }
+		VesselDetail = new EvraTo.DataServices.Shared.Contracts.Vessel.VesselPreview { Id = VesselId, Name = VesselName, VesselBuiltDate = VesselBuiltDate }
 	});
 }
 

@@ -51,7 +51,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityARInvoiceDetails
         /// <param name="request">Paged server request</param>
         /// <param name="token">Cancellation token</param>
         /// <returns>List of audit logs</returns>
-        protected override async Task<ScrollResult<List<InvoiceAuditLogDetailViewModel>>> GetItems(DataServices.Shared.Contracts.PagedRequest request, CancellationToken token)
+        protected override async Task<ScrollResult<List<InvoiceAuditLogDetailViewModel>>> GetItems(EvraTo.DataServices.Shared.Contracts.PagedRequest request, CancellationToken token)
         {
             try
             {

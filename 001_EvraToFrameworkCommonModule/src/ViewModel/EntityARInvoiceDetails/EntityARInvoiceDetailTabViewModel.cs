@@ -520,7 +520,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityARInvoiceDetails
             AddIsBusy();
             try
             {
-                List<EvraTo.Framework.Common.Model.SharedAPI.Module> moduleList = await this.VMService.ModuleService.GetModules();
+                List<EvraTo.DataServices.Shared.Contracts.Common.Module> moduleList = await this.VMService.ModuleService.GetModules();
                 // The user has procurement maintenance rights only when the module list holds an
                 // entry named exactly "ProcurementMaintenance"; a null list means no rights.
                 HasProcumentMaintenanceRights = moduleList != null && moduleList.Any(x => x.ModuleName == "ProcurementMaintenance");

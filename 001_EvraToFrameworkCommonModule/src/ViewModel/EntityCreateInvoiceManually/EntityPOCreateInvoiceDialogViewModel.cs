@@ -1496,7 +1496,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityCreateInvoiceManually
 
             try
             {
-                List<EvraTo.Framework.Common.Model.SharedAPI.Module> moduleList = await VMService.ModuleService.GetModules();
+                List<EvraTo.DataServices.Shared.Contracts.Common.Module> moduleList = await VMService.ModuleService.GetModules();
 
                 IsNavigateVoucher = moduleList != null && moduleList.Any(x => x.ModuleName == "Ledger");
             }

@@ -177,7 +177,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityCreateInvoiceManually
                     // search. Both must be non-empty or the lookup starts blank.
                     if(CompanyLookup!=null && !string.IsNullOrEmpty(_detailLine.RechargeCodeId) && !string.IsNullOrEmpty(_detailLine.RechargeCodeDescription))
                     {
-                        CompanyLookup.SelectedItem = new BaseScrollItem<DataServices.Shared.Contracts.Common.CompanySearchResponse>(new DataServices.Shared.Contracts.Common.CompanySearchResponse() { CompanyId = _detailLine.RechargeCodeId, CompanyName = _detailLine.RechargeCodeDescription });
+                        CompanyLookup.SelectedItem = new BaseScrollItem<EvraTo.DataServices.Shared.Contracts.Common.CompanySearchResponse>(new EvraTo.DataServices.Shared.Contracts.Common.CompanySearchResponse() { CompanyId = _detailLine.RechargeCodeId, CompanyName = _detailLine.RechargeCodeDescription });
                     }
                 }
 
@@ -188,7 +188,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityCreateInvoiceManually
             base.Refresh(parameter);
         }
 
-        private void CompanyLookup_SelectedItemChanged(BaseScrollItem<DataServices.Shared.Contracts.Common.CompanySearchResponse> selectedItem)
+        private void CompanyLookup_SelectedItemChanged(BaseScrollItem<EvraTo.DataServices.Shared.Contracts.Common.CompanySearchResponse> selectedItem)
         {
             if (selectedItem != null && selectedItem.Entity != null)
             {

@@ -439,9 +439,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityInvoiceDetails
                     VoucherOrigin = "Test",
                     Status = "Pending",
                     VoucherType = "RTYU",
-                    Details = new List<EvraTo.Framework.Common.Model.Accounts.EntityInvoiceDetails>
+                    Details = new List<EvraTo.DataServices.Shared.Contracts.Accounts.EntityInvoiceDetails>
                     {
-                        new EvraTo.Framework.Common.Model.Accounts.EntityInvoiceDetails
+                        new EvraTo.DataServices.Shared.Contracts.Accounts.EntityInvoiceDetails
                         {
                             AccountId = "686868686",
                             Amount = 8987.7879m,
@@ -451,7 +451,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityInvoiceDetails
                             Reference = "reference test",
                             Text = "Test approval",
                         },
-                        new EvraTo.Framework.Common.Model.Accounts.EntityInvoiceDetails
+                        new EvraTo.DataServices.Shared.Contracts.Accounts.EntityInvoiceDetails
                         {
                             AccountId = "532578909",
                             Amount = -8987.7879m,

@@ -79,8 +79,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityInvoiceMemo
             if (IsInDesignMode)
             {
                 CreateMemoView = new EntityInvoiceCreateMemoViewModel();
-                CreateMemoView.RecipientList = new List<DataServices.Shared.Enumerations.Accounts.MemoRecipientType>();
-                CreateMemoView.RecipientList.Add(DataServices.Shared.Enumerations.Accounts.MemoRecipientType.Supplier);
+                CreateMemoView.RecipientList = new List<EvraTo.DataServices.Shared.Enumerations.Accounts.MemoRecipientType>();
+                CreateMemoView.RecipientList.Add(EvraTo.DataServices.Shared.Enumerations.Accounts.MemoRecipientType.Supplier);
                 CreateMemoView.SelectedRecipient = CreateMemoView.RecipientList.FirstOrDefault();
 
                 CreateMemoView.MemoTypeList = new SpecialisedObservableCollection<MemoNoteTypeResponse>();

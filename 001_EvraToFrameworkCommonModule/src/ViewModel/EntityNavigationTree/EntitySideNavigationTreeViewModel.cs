@@ -305,7 +305,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityNavigationTree
         /// This panel has no paged list of its own; its content comes from the EntityCompany tree,
         /// so paging always returns an empty result.
         /// </summary>
-        protected override async Task<ScrollResult<List<BaseScrollItem<EntityCompanyFilterItem>>>> GetItems(DataServices.Shared.Contracts.PagedRequest request, object parameter, CancellationToken token)
+        protected override async Task<ScrollResult<List<BaseScrollItem<EntityCompanyFilterItem>>>> GetItems(EvraTo.DataServices.Shared.Contracts.PagedRequest request, object parameter, CancellationToken token)
         {
             return ScrollResult<List<BaseScrollItem<EntityCompanyFilterItem>>>.EmptyResult();
         }
@@ -343,7 +343,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityNavigationTree
                    {
                        DisplayText = !string.IsNullOrWhiteSpace(selectedItem.AccountingCompanyId) ? selectedItem.AccountingCompanyName + " - " + selectedItem.AccountingCompanyId : "Responsibilities",
                        Identifier = selectedItem.AccountingCompanyId,
-                       UserMenuItemType = !string.IsNullOrWhiteSpace(selectedItem.AccountingCompanyId) ? DataServices.Shared.Enumerations.Common.UserMenuItemType.EntityCompany : DataServices.Shared.Enumerations.Common.UserMenuItemType.Reponsibility,
+                       UserMenuItemType = !string.IsNullOrWhiteSpace(selectedItem.AccountingCompanyId) ? EvraTo.DataServices.Shared.Enumerations.Common.UserMenuItemType.EntityCompany : EvraTo.DataServices.Shared.Enumerations.Common.UserMenuItemType.Reponsibility,
                        OtherIdentifiers = otherIdentifiers,
                    }, _fromNavigation), NavigationContext != null ? NavigationContext.ID : string.Empty, null));
                 // Like a tree pick, this clears the tree highlight and ends navigation mode, so

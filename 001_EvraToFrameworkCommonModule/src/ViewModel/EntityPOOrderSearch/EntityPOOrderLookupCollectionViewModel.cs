@@ -67,11 +67,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityPOOrderSearch
         /// With no request or no CoyId, no service call is made and an empty result is returned. A
         /// cancelled or null response also falls through to the empty result.
         /// </summary>
-        protected override async Task<ScrollResult<List<EntPurchSearchOrderResViewModel>>> GetItems(DataServices.Shared.Contracts.PagedRequest request, CancellationToken token)
+        protected override async Task<ScrollResult<List<EntPurchSearchOrderResViewModel>>> GetItems(EvraTo.DataServices.Shared.Contracts.PagedRequest request, CancellationToken token)
         {
             if (_searchRequest != null && !string.IsNullOrEmpty(_searchRequest.CoyId))
             {
-                DataServices.Shared.PagedResponse<List<EntPurchSearchOrderRes>> poOrderList = null;
+                EvraTo.DataServices.Shared.PagedResponse<List<EntPurchSearchOrderRes>> poOrderList = null;
                 AddIsBusy();
                 try
                 {

@@ -147,7 +147,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityPOReports
                 AccountingCompanyLookup = new AccountingCompanyLookupControlViewModel(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), null);
                 AccountingCompanyLookup.SelectedItem = new AccountingCompanyPreviewViewModel()
                 {
-                    Entity = new DataServices.Shared.Contracts.Accounts.AccountingCompanyPreview()
+                    Entity = new EvraTo.DataServices.Shared.Contracts.Accounts.AccountingCompanyPreview()
                     {
                         AccountingCompanyId = "ANK0"
                     }
@@ -271,7 +271,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityPOReports
                 {
                     // Excel wins when several flags are set; with none of IsExcel or IsPDF set the
                     // format falls back to Word.
-                    reportRequest.ReportFormat = IsExcel ? DataServices.Shared.Enumerations.Common.ReportExportTypes.Excel : IsPDF ? DataServices.Shared.Enumerations.Common.ReportExportTypes.PDF : DataServices.Shared.Enumerations.Common.ReportExportTypes.WORD;
+                    reportRequest.ReportFormat = IsExcel ? EvraTo.DataServices.Shared.Enumerations.Common.ReportExportTypes.Excel : IsPDF ? EvraTo.DataServices.Shared.Enumerations.Common.ReportExportTypes.PDF : EvraTo.DataServices.Shared.Enumerations.Common.ReportExportTypes.WORD;
                     foreach (var reportParameter in reportRequest.ReportParameters)
                     {
                         // Contains rather than equality, so a parameter named for example

@@ -90,7 +90,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityPOReports
             if (IsInDesignMode)
             {
                 AccountingCompanyLookup = new AccountingCompanyLookupControlViewModel(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), null);
-                AccountingCompanyLookup.SelectedItem = new Module.ViewModelBase.AccountingCompanyPreviewViewModel { Entity = new DataServices.Shared.Contracts.Accounts.AccountingCompanyPreview() { AccountingCompanyId = "ANK0" } };
+                AccountingCompanyLookup.SelectedItem = new Module.ViewModelBase.AccountingCompanyPreviewViewModel { Entity = new EvraTo.DataServices.Shared.Contracts.Accounts.AccountingCompanyPreview() { AccountingCompanyId = "ANK0" } };
                 FromDate = DateTime.Now.AddDays(-1);
                 ToDate = DateTime.Now;
             }

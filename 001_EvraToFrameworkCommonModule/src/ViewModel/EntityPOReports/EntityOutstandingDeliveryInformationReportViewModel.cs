@@ -92,7 +92,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityPOReports
             if (IsInDesignMode)
             {
                 AccountingCompanyLookup = new AccountingCompanyLookupControlViewModel(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), null);
-                AccountingCompanyLookup.SelectedItem = new Module.ViewModelBase.AccountingCompanyPreviewViewModel { Entity = new DataServices.Shared.Contracts.Accounts.AccountingCompanyPreview() { AccountingCompanyId = "ANK0" } };
+                AccountingCompanyLookup.SelectedItem = new Module.ViewModelBase.AccountingCompanyPreviewViewModel { Entity = new EvraTo.DataServices.Shared.Contracts.Accounts.AccountingCompanyPreview() { AccountingCompanyId = "ANK0" } };
                 OrderByList = new System.Collections.Generic.List<Lookup>();
                 foreach (OutstandingDeliveryInfoReportOrderBy value in Enum.GetValues(typeof(OutstandingDeliveryInfoReportOrderBy)))
                 {

@@ -45,7 +45,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityPOReports
                 AccountingCompanyLookup = new AccountingCompanyLookupControlViewModel(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), null);
                 AccountingCompanyLookup.SelectedItem = new AccountingCompanyPreviewViewModel()
                 {
-                    Entity= new DataServices.Shared.Contracts.Accounts.AccountingCompanyPreview()
+                    Entity= new EvraTo.DataServices.Shared.Contracts.Accounts.AccountingCompanyPreview()
                     {
                         AccountingCompanyId= "ANK0"
                     }

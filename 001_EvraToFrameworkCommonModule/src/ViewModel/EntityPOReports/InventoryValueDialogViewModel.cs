@@ -217,7 +217,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityPOReports
             {
                 // PDF takes priority over Excel here, the reverse of the accruals dialog; with
                 // neither set the format is Word.
-                reportRequest.ReportFormat = IsPDF ? DataServices.Shared.Enumerations.Common.ReportExportTypes.PDF : IsExcel ? DataServices.Shared.Enumerations.Common.ReportExportTypes.Excel : DataServices.Shared.Enumerations.Common.ReportExportTypes.WORD;
+                reportRequest.ReportFormat = IsPDF ? EvraTo.DataServices.Shared.Enumerations.Common.ReportExportTypes.PDF : IsExcel ? EvraTo.DataServices.Shared.Enumerations.Common.ReportExportTypes.Excel : EvraTo.DataServices.Shared.Enumerations.Common.ReportExportTypes.WORD;
                 foreach (var reportParameter in reportRequest.ReportParameters)
                 {
                     // Matched with Contains, so any parameter whose name includes the text

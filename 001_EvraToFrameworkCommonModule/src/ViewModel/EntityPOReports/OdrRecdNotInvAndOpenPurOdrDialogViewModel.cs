@@ -152,7 +152,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityPOReports
                 // Cancels a lookup still running for an earlier selection.
                 this.ReleaseCurrentCancelationToken();
                 CancellationToken token = this.CreateCurrentCancelationToken();
-                DataServices.Shared.Contracts.Accounts.AccountingCompanyPreview entity = null;
+                EvraTo.DataServices.Shared.Contracts.Accounts.AccountingCompanyPreview entity = null;
                 this.AddIsBusy();
                 try
                 {
@@ -220,7 +220,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityPOReports
             if (reportRequest != null)
             {
                 // Always Excel, matching the report files chosen above.
-                reportRequest.ReportFormat = DataServices.Shared.Enumerations.Common.ReportExportTypes.Excel;
+                reportRequest.ReportFormat = EvraTo.DataServices.Shared.Enumerations.Common.ReportExportTypes.Excel;
                 foreach (var reportParameter in reportRequest.ReportParameters)
                 {
                     if (reportParameter.ParameterName.Contains("@coyId"))

@@ -669,10 +669,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HazOcc
             // preselected.
             if (param.IncidentFilter != null)
             {
-                param.IncidentFilter.UserMenuItem = new DataServices.Shared.Contracts.Common.UserMenuItem()
+                param.IncidentFilter.UserMenuItem = new EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem()
                 {
                     Identifier = VesselId,
-                    UserMenuItemType = DataServices.Shared.Enumerations.Common.UserMenuItemType.Ships
+                    UserMenuItemType = EvraTo.DataServices.Shared.Enumerations.Common.UserMenuItemType.Ships
                 };
                 // Only this report's vessel and identifier are included, so the opened list
                 // targets a single report.

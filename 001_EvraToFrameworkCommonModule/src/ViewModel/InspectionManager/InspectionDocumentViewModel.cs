@@ -2,10 +2,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.InspectionManager
 {
     #region Using Directive
 
-    using DataServices.Shared.Contracts;
-    using DataServices.Shared.Enumerations;
-    using DataServices.Shared.Enumerations.Common;
-    using DataServices.Shared.Enumerations.Document;
+    using EvraTo.DataServices.Shared.Contracts;
+    using EvraTo.DataServices.Shared.Enumerations;
+    using EvraTo.DataServices.Shared.Enumerations.Common;
+    using EvraTo.DataServices.Shared.Enumerations.Document;
     using Framework.Common.ModuleNavigation.Common;
     using Framework.Common.ModuleNavigation.Inspection;
     using Framework.Common.Module.ViewModelBase;

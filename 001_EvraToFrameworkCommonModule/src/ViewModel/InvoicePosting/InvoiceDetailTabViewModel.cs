@@ -20,7 +20,7 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Data;
 using EvraTo.Framework.Common.ViewModel.Data.Enumerations;
-using SharedApiModule = EvraTo.Framework.Common.Model.SharedAPI.Module;
+using SharedApiModule = EvraTo.DataServices.Shared.Contracts.Common.Module;
 namespace EvraTo.Framework.Common.Module.ViewModel.InvoicePosting
 {
 	public class InvoiceDetailTabViewModel : TabItemViewModel<InvoiceHeader>

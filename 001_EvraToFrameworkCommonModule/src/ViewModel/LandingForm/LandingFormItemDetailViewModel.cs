@@ -1544,7 +1544,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LandingForm
             var menuItem = new UserMenuItem()
             {
                 Identifier = VesId,
-                UserMenuItemType = DataServices.Shared.Enumerations.Common.UserMenuItemType.OrderItem
+                UserMenuItemType = EvraTo.DataServices.Shared.Enumerations.Common.UserMenuItemType.OrderItem
             };
 
             // A spare link takes precedence over the component flag. When neither applies, nothing

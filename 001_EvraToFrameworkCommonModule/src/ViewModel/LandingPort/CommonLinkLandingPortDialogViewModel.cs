@@ -305,7 +305,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LandingPort
         {
             // Without a vessel id or on cancel, an empty header view model is built, so bindings
             // always have an object.
-            DataServices.Shared.Contracts.Vessel.VesselPreview vesselDetail = null;
+            EvraTo.DataServices.Shared.Contracts.Vessel.VesselPreview vesselDetail = null;
             AddIsBusy();
 
             try

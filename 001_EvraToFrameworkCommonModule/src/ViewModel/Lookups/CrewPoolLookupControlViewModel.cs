@@ -24,7 +24,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
             crewPoolFilter.PoolType = poolType;
         }
 
-        protected override async Task<ScrollResult<List<BaseScrollItem<CrewPoolSummary>>>> GetItems(DataServices.Shared.Contracts.PagedRequest request, string searchText, System.Threading.CancellationToken token)
+        protected override async Task<ScrollResult<List<BaseScrollItem<CrewPoolSummary>>>> GetItems(EvraTo.DataServices.Shared.Contracts.PagedRequest request, string searchText, System.Threading.CancellationToken token)
         {
             // The same request object is reused, so each search overwrites the description left by
             // the previous one.
@@ -38,7 +38,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
             {
                 // The service returns a plain list, so the whole result is presented as a single
                 // page; for example 7 pools give TotalRecords 7 and TotalPages 1.
-                var finalResult = new DataServices.Shared.PagedResponse<List<CrewPoolSummary>>
+                var finalResult = new EvraTo.DataServices.Shared.PagedResponse<List<CrewPoolSummary>>
                 {
                     // Common result attributes
                     Result = response,

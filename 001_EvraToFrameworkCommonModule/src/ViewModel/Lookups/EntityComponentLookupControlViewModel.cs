@@ -47,7 +47,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         }
 
         protected override async Task<ScrollResult<List<EntityComponentSearchResponseViewModel>>> GetItems(
-        DataServices.Shared.Contracts.PagedRequest request,
+        EvraTo.DataServices.Shared.Contracts.PagedRequest request,
         string searchText,
         System.Threading.CancellationToken token)
         {

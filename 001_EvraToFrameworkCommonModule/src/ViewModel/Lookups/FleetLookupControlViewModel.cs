@@ -26,9 +26,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         /// Fleets are fetched in one call, so the result is reported as a single page holding every
         /// record.
         /// </summary>
-        protected async override Task<ScrollResult<List<LookupViewModel>>> GetItems(DataServices.Shared.Contracts.PagedRequest request, string searchText, CancellationToken token)
+        protected async override Task<ScrollResult<List<LookupViewModel>>> GetItems(EvraTo.DataServices.Shared.Contracts.PagedRequest request, string searchText, CancellationToken token)
         {
-            IEnumerable<DataServices.Shared.Contracts.Common.Lookup> fleets = null;
+            IEnumerable<EvraTo.DataServices.Shared.Contracts.Common.Lookup> fleets = null;
             AddIsBusy();
             try
             {
@@ -48,7 +48,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
             }
             if(fleets != null && fleets.Any())
             {
-                var data = new DataServices.Shared.PagedResponse<List<LookupViewModel>>();
+                var data = new EvraTo.DataServices.Shared.PagedResponse<List<LookupViewModel>>();
                 data.Result = fleets.Select(x => new LookupViewModel(x, NavigationContext)).ToList();
                 data.TotalPages = 1;
                 data.TotalRecords = fleets.Count();

@@ -30,8 +30,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         /// Fetches interviewers matching the typed text in one call and wraps them as a single
         /// page.
         /// </summary>
-        protected override async Task<ScrollResult<List<BaseScrollItem<DataServices.Shared.Contracts.Common.Lookup>>>> GetItems(
-            DataServices.Shared.Contracts.PagedRequest request, string searchText, System.Threading.CancellationToken token)
+        protected override async Task<ScrollResult<List<BaseScrollItem<EvraTo.DataServices.Shared.Contracts.Common.Lookup>>>> GetItems(
+            EvraTo.DataServices.Shared.Contracts.PagedRequest request, string searchText, System.Threading.CancellationToken token)
         {
             List<Lookup> response = null;
 

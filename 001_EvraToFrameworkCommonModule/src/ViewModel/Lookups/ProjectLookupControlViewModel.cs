@@ -15,7 +15,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
     /// </summary>
     public class ProjectLookupControlViewModel : BaseLookupViewModel<LookupViewModel>
     {
-        protected async override Task<ScrollResult<List<LookupViewModel>>> GetItems(DataServices.Shared.Contracts.PagedRequest request, string searchText, CancellationToken token)
+        protected async override Task<ScrollResult<List<LookupViewModel>>> GetItems(EvraTo.DataServices.Shared.Contracts.PagedRequest request, string searchText, CancellationToken token)
         {
             // Blank or whitespace text returns an empty result without calling the service.
             if (!String.IsNullOrWhiteSpace(searchText))

@@ -8,8 +8,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
     using System.Threading;
     using System.Linq;
     using Services;
-    using DataServices.Shared;
-    using DataServices.Shared.Contracts;
+    using EvraTo.DataServices.Shared;
+    using EvraTo.DataServices.Shared.Contracts;
     using Model.Purchasing;
     using EvraTo.Framework.Common.ViewModel;
     using GetTOMTypeListRequest = EvraTo.Framework.Common.Model.Purchasing.GetTOMTypeListRequest;

@@ -16,11 +16,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
     /// </summary>
     public class VesselCompanyLookupControlViewModel : BaseLookupViewModel<VesselCompanySearchResponseViewModel>
     {
-        protected override async Task<ScrollResult<List<VesselCompanySearchResponseViewModel>>> GetItems(DataServices.Shared.Contracts.PagedRequest request, string searchText, CancellationToken token)
+        protected override async Task<ScrollResult<List<VesselCompanySearchResponseViewModel>>> GetItems(EvraTo.DataServices.Shared.Contracts.PagedRequest request, string searchText, CancellationToken token)
         {
             if (!string.IsNullOrWhiteSpace(searchText))
             {
-                DataServices.Shared.PagedResponse<List<VesselCompanySearchResponse>> data = null;
+                EvraTo.DataServices.Shared.PagedResponse<List<VesselCompanySearchResponse>> data = null;
                 VesselCompanySearchRequest searchRequest = new VesselCompanySearchRequest();
 
                 // Quick search with one text in both fields, so a match on either name or id is

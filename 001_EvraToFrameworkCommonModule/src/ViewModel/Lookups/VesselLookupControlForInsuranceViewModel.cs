@@ -18,7 +18,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         /// An empty search text returns an empty result without calling the service. A cancelled
         /// call is swallowed and also yields an empty result.
         /// </summary>
-        protected override async Task<ScrollResult<List<VesselDetailsResponseViewModel>>> GetItems(DataServices.Shared.Contracts.PagedRequest request, string searchText, CancellationToken token)
+        protected override async Task<ScrollResult<List<VesselDetailsResponseViewModel>>> GetItems(EvraTo.DataServices.Shared.Contracts.PagedRequest request, string searchText, CancellationToken token)
         {
             if (!string.IsNullOrEmpty(searchText))
             {

@@ -103,7 +103,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         /// Without search text, a query runs only when a fixed CompanyType is given; otherwise an
         /// empty result comes back and no service call is made.
         /// </summary>
-        protected override async System.Threading.Tasks.Task<ScrollResult<List<BaseScrollItem<ShipyardCompanyDetailResponse>>>> GetItems(DataServices.Shared.Contracts.PagedRequest request, string searchText, System.Threading.CancellationToken cancellationToken)
+        protected override async System.Threading.Tasks.Task<ScrollResult<List<BaseScrollItem<ShipyardCompanyDetailResponse>>>> GetItems(EvraTo.DataServices.Shared.Contracts.PagedRequest request, string searchText, System.Threading.CancellationToken cancellationToken)
         {
             // This dereferences _companySearchParameters, so the control expects parameters
             // whenever it searches.

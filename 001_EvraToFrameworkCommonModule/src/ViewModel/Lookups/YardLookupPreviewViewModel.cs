@@ -129,7 +129,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         /// Unlike the control, this always queries, even with empty text and no type, and sends no
         /// page number or size.
         /// </summary>
-        protected override async System.Threading.Tasks.Task<ScrollResult<List<ShipyardCompanyDetailResponseViewModel>>> GetItems(DataServices.Shared.Contracts.PagedRequest request, System.Threading.CancellationToken cancellationToken)
+        protected override async System.Threading.Tasks.Task<ScrollResult<List<ShipyardCompanyDetailResponseViewModel>>> GetItems(EvraTo.DataServices.Shared.Contracts.PagedRequest request, System.Threading.CancellationToken cancellationToken)
         {
             var companySearchRequest = new ShipyardCompanyDetailRequest
             {

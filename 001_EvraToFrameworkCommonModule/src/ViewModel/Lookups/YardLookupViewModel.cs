@@ -27,7 +27,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         /// <summary>
         /// Filled asynchronously after Refresh; stays empty until the country request completes.
         /// </summary>
-        private List<DataServices.Shared.Contracts.Common.Lookup> _countries;
+        private List<EvraTo.DataServices.Shared.Contracts.Common.Lookup> _countries;
         private string _countryId;
         #endregion
 
@@ -121,7 +121,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         /// <summary>
         /// Country for lookup
         /// </summary>
-        public List<DataServices.Shared.Contracts.Common.Lookup> Countries
+        public List<EvraTo.DataServices.Shared.Contracts.Common.Lookup> Countries
         {
             get
             {
@@ -324,7 +324,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
             try
             {
                 // Gives the dropdown an empty list while the request is pending.
-                if (Countries == null) { Countries = new List<DataServices.Shared.Contracts.Common.Lookup>(); }
+                if (Countries == null) { Countries = new List<EvraTo.DataServices.Shared.Contracts.Common.Lookup>(); }
                 // Passes empty filters, so the whole country list is loaded.
                 Countries = await VMService.DataService.SSSharedAPI.GetCountriesForLookup(String.Empty, String.Empty, false, cancelToken);
             }

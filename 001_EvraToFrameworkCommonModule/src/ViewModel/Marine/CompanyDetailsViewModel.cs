@@ -25,7 +25,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine
     using Telerik.Windows.Zip;
     using EvraTo.Framework.Common.Module.View.Events.EventArgs;
 
-public partial class CompanyDetailsViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Framework.Common.Model.Marine.Common.CompanyDetails>
+public partial class CompanyDetailsViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.DataServices.Shared.Contracts.Purchasing.CompanyDetails>
  {
 
         /// <summary>
@@ -408,7 +408,7 @@ public RelayCommand<System.String> ViewDocumentCommand
     }
 }
 
-public CompanyDetailsViewModel(EvraTo.Framework.Common.Services.INavigationContext context,bool isStartMarkingDirty) : base(new EvraTo.Framework.Common.Model.Marine.Common.CompanyDetails(), context,true,isStartMarkingDirty,true)
+public CompanyDetailsViewModel(EvraTo.Framework.Common.Services.INavigationContext context,bool isStartMarkingDirty) : base(new EvraTo.DataServices.Shared.Contracts.Purchasing.CompanyDetails(), context,true,isStartMarkingDirty,true)
 {
     this.OnCreated();
     OnInitialised();

@@ -37,7 +37,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.MarineGuidanceDocumentMaintai
 
         private bool _isEditMode;
 
-        private List<EvraTo.Framework.Common.Model.SharedAPI.Module> _moduleList;
+        private List<EvraTo.DataServices.Shared.Contracts.Common.Module> _moduleList;
 
         private AttachmentParameters _parameter;
 

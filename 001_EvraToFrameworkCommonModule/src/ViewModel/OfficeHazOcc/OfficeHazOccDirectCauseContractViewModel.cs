@@ -189,7 +189,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
             UpdateOtherCommentsEnability();
         }
 
-        protected override async Task<DataServices.Shared.Contracts.UpdateResponse<Model.Marine.OfficeHazOcc.OfficeHazOccDirectCause>> ExecuteSave(Model.Marine.OfficeHazOcc.OfficeHazOccDirectCause entity, CancellationToken token)
+        protected override async Task<EvraTo.DataServices.Shared.Contracts.UpdateResponse<Model.Marine.OfficeHazOcc.OfficeHazOccDirectCause>> ExecuteSave(Model.Marine.OfficeHazOcc.OfficeHazOccDirectCause entity, CancellationToken token)
         {
             // The incident id is sent alongside the entity, so IncidentId must be set before
             // saving.

@@ -724,7 +724,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
         /// <summary>
         /// Gets or sets _onBoardSeniorOfficer
         /// </summary>
-        private List<DataServices.Shared.Contracts.Vessel.OnboardSeniorOfficer> _onBoardSeniorOfficer;
+        private List<EvraTo.DataServices.Shared.Contracts.Vessel.OnboardSeniorOfficer> _onBoardSeniorOfficer;
 
         /// <summary>
         /// Gets or sets _vesselMasterName
@@ -1207,14 +1207,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
                         details.Type = OfficeHazoccType.OpenAccidents;
                         OpenAccidentLandingDetails.Add(details);
                     }
-                    else if (item.ClassificationShortCode.Trim().ToLower() == DataServices.Shared.Enumerations.EnumsHelper.
+                    else if (item.ClassificationShortCode.Trim().ToLower() == EvraTo.DataServices.Shared.Enumerations.EnumsHelper.
                                   GetKeyValue(OfficeHazoccType.LTI).Trim().ToLower())
                     {
                         details.Type = OfficeHazoccType.LTI;
                         // When several rows match the same code, the last one in SortOrder wins.
                         LTIDetails = details;
                     }
-                    else if (item.ClassificationShortCode.Trim().ToLower() == DataServices.Shared.Enumerations.EnumsHelper.
+                    else if (item.ClassificationShortCode.Trim().ToLower() == EvraTo.DataServices.Shared.Enumerations.EnumsHelper.
                                   GetKeyValue(OfficeHazoccType.TRC).Trim().ToLower())
                     {
                         details.Type = OfficeHazoccType.TRC;

@@ -162,10 +162,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OnboardCrewing
         private void SetAccountStatusKPI()
         {
             AccountStatusColour = (EvraTo.DataServices.Shared.Enumerations.Vessel.OBAccountStatus)(Enum.Parse(typeof(EvraTo.DataServices.Shared.Enumerations.Vessel.OBAccountStatus),
-                EnumsHelper.GetEnumItemFromKeyValue(typeof(DataServices.Shared.Enumerations.Vessel.OBAccountStatus), AccountStatusId)))
+                EnumsHelper.GetEnumItemFromKeyValue(typeof(EvraTo.DataServices.Shared.Enumerations.Vessel.OBAccountStatus), AccountStatusId)))
                 == EvraTo.DataServices.Shared.Enumerations.Vessel.OBAccountStatus.Open ? KPI.Green :
                 (EvraTo.DataServices.Shared.Enumerations.Vessel.OBAccountStatus)(Enum.Parse(typeof(EvraTo.DataServices.Shared.Enumerations.Vessel.OBAccountStatus),
-                EnumsHelper.GetEnumItemFromKeyValue(typeof(DataServices.Shared.Enumerations.Vessel.OBAccountStatus), AccountStatusId)))
+                EnumsHelper.GetEnumItemFromKeyValue(typeof(EvraTo.DataServices.Shared.Enumerations.Vessel.OBAccountStatus), AccountStatusId)))
                 == EvraTo.DataServices.Shared.Enumerations.Vessel.OBAccountStatus.Locked ? KPI.Purple : KPI.Red;
         }
 
@@ -177,10 +177,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OnboardCrewing
         private void SetEarningDeductionAccountStatusKPI()
         {
             EarningDeductionAccountStatusColour = (EvraTo.DataServices.Shared.Enumerations.Vessel.OBAccountStatus)(Enum.Parse(typeof(EvraTo.DataServices.Shared.Enumerations.Vessel.OBAccountStatus),
-                EnumsHelper.GetEnumItemFromKeyValue(typeof(DataServices.Shared.Enumerations.Vessel.OBAccountStatus), EarningDeductionStatusId)))
+                EnumsHelper.GetEnumItemFromKeyValue(typeof(EvraTo.DataServices.Shared.Enumerations.Vessel.OBAccountStatus), EarningDeductionStatusId)))
                 == EvraTo.DataServices.Shared.Enumerations.Vessel.OBAccountStatus.Open ? KPI.Green :
                 (EvraTo.DataServices.Shared.Enumerations.Vessel.OBAccountStatus)(Enum.Parse(typeof(EvraTo.DataServices.Shared.Enumerations.Vessel.OBAccountStatus),
-                EnumsHelper.GetEnumItemFromKeyValue(typeof(DataServices.Shared.Enumerations.Vessel.OBAccountStatus), EarningDeductionStatusId)))
+                EnumsHelper.GetEnumItemFromKeyValue(typeof(EvraTo.DataServices.Shared.Enumerations.Vessel.OBAccountStatus), EarningDeductionStatusId)))
                 == EvraTo.DataServices.Shared.Enumerations.Vessel.OBAccountStatus.Locked ? KPI.Purple : KPI.Red;
         }
 

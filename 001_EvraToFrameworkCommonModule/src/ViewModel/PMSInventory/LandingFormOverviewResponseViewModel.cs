@@ -113,7 +113,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSInventory
                 {
                     // Once EOSP has happened as an event, the distance travelled replaces the
                     // total distance. While it is still planned, the stored total stays.
-                    this.Entity.TotalDistance = this.EospStatus == DataServices.Shared.Enumerations.VoyageReporting.PositionListDateStatus.Event.GetKeyValue() ? this.DistanceTravelled : this.Entity.TotalDistance;
+                    this.Entity.TotalDistance = this.EospStatus == EvraTo.DataServices.Shared.Enumerations.VoyageReporting.PositionListDateStatus.Event.GetKeyValue() ? this.DistanceTravelled : this.Entity.TotalDistance;
                 }
             }
             else if (!string.IsNullOrWhiteSpace(POS_ID))
@@ -155,16 +155,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSInventory
 
             //DATES HEADER
             var eospDateStatus = this.GetPositionListDateStatus(this.EospStatus);
-            this.EospDateHeader = this.GetDateHeader(eospDateStatus, DataServices.Shared.Enumerations.VoyageReporting.PortEventType.EOSP);
-            this.FaopDateHeader = this.GetDateHeader(this.GetPositionListDateStatus(this.FaopStatus), DataServices.Shared.Enumerations.VoyageReporting.PortEventType.FAOP);
-            this.BerthDateHeader = this.GetDateHeader(this.GetPositionListDateStatus(this.BerthStatus), DataServices.Shared.Enumerations.VoyageReporting.PortEventType.BERTH);
-            this.UnBerthDateHeader = this.GetDateHeader(this.GetPositionListDateStatus(this.UnBerthStatus), DataServices.Shared.Enumerations.VoyageReporting.PortEventType.UNBERTH);
+            this.EospDateHeader = this.GetDateHeader(eospDateStatus, EvraTo.DataServices.Shared.Enumerations.VoyageReporting.PortEventType.EOSP);
+            this.FaopDateHeader = this.GetDateHeader(this.GetPositionListDateStatus(this.FaopStatus), EvraTo.DataServices.Shared.Enumerations.VoyageReporting.PortEventType.FAOP);
+            this.BerthDateHeader = this.GetDateHeader(this.GetPositionListDateStatus(this.BerthStatus), EvraTo.DataServices.Shared.Enumerations.VoyageReporting.PortEventType.BERTH);
+            this.UnBerthDateHeader = this.GetDateHeader(this.GetPositionListDateStatus(this.UnBerthStatus), EvraTo.DataServices.Shared.Enumerations.VoyageReporting.PortEventType.UNBERTH);
             //SEA PASSAGE HEADER
-            if (!string.IsNullOrWhiteSpace(this.POS_ID) && this.PLA_ID == "SP" && eospDateStatus.HasValue && eospDateStatus.Value == DataServices.Shared.Enumerations.VoyageReporting.PositionListDateStatus.Event)
+            if (!string.IsNullOrWhiteSpace(this.POS_ID) && this.PLA_ID == "SP" && eospDateStatus.HasValue && eospDateStatus.Value == EvraTo.DataServices.Shared.Enumerations.VoyageReporting.PositionListDateStatus.Event)
             {
-                this.EospSeapassageHeader = DataServices.Shared.Enumerations.VoyageReporting.PortEventType.EOSP.ToString();
+                this.EospSeapassageHeader = EvraTo.DataServices.Shared.Enumerations.VoyageReporting.PortEventType.EOSP.ToString();
             }
-            else if (!string.IsNullOrWhiteSpace(this.POS_ID) && this.PLA_ID == "SP" && (!eospDateStatus.HasValue || eospDateStatus.HasValue && eospDateStatus.Value == DataServices.Shared.Enumerations.VoyageReporting.PositionListDateStatus.Planned))
+            else if (!string.IsNullOrWhiteSpace(this.POS_ID) && this.PLA_ID == "SP" && (!eospDateStatus.HasValue || eospDateStatus.HasValue && eospDateStatus.Value == EvraTo.DataServices.Shared.Enumerations.VoyageReporting.PositionListDateStatus.Planned))
             {
                 this.EospSeapassageHeader = "ETA";
             }
@@ -185,7 +185,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSInventory
 
             // This stays null when VesselId is blank or the call is cancelled. In that case the
             // else branch clears both names.
-            List<DataServices.Shared.Contracts.Vessel.OnboardSeniorOfficer> seniorOfficer = null;
+            List<EvraTo.DataServices.Shared.Contracts.Vessel.OnboardSeniorOfficer> seniorOfficer = null;
 
             try
             {
@@ -201,11 +201,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSInventory
                 // If several officers share a rank, the first one returned is used. If no officer
                 // has that rank, the result is null.
                 this.VesselMasterName = seniorOfficer
-                    .Where(x => x.Rank == DataServices.Shared.Enumerations.Vessel.OnBoardCrewRank.Master.GetKeyValue())
+                    .Where(x => x.Rank == EvraTo.DataServices.Shared.Enumerations.Vessel.OnBoardCrewRank.Master.GetKeyValue())
                     .Select(x => x.FullName)
                     .FirstOrDefault();
                 this.ChiefEnggName = seniorOfficer
-                    .Where(x => x.Rank == DataServices.Shared.Enumerations.Vessel.OnBoardCrewRank.ChiefEngineer.GetKeyValue())
+                    .Where(x => x.Rank == EvraTo.DataServices.Shared.Enumerations.Vessel.OnBoardCrewRank.ChiefEngineer.GetKeyValue())
                     .Select(x => x.FullName)
                     .FirstOrDefault();
             }
@@ -257,7 +257,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSInventory
                 EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm.LandingFormNavigationParameter navigationParam =
                                     new EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm.LandingFormNavigationParameter
                                     {
-                                        SelectedVessel = new DataServices.Shared.Contracts.Common.UserMenuItem { UserMenuItemType = DataServices.Shared.Enumerations.Common.UserMenuItemType.Vessel, Identifier = this.VesselId, DisplayText = this.VesselName },
+                                        SelectedVessel = new EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem { UserMenuItemType = EvraTo.DataServices.Shared.Enumerations.Common.UserMenuItemType.Vessel, Identifier = this.VesselId, DisplayText = this.VesselName },
                                         GetLandingFormsWithoutPort = true,
                                         GetLandingFormsWithPort = true,
                                     };
@@ -271,62 +271,62 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSInventory
         /// </summary>
         /// <param name="status">value returned by api</param>
         /// <returns>position list date status</returns>
-        private DataServices.Shared.Enumerations.VoyageReporting.PositionListDateStatus? GetPositionListDateStatus(string status)
+        private EvraTo.DataServices.Shared.Enumerations.VoyageReporting.PositionListDateStatus? GetPositionListDateStatus(string status)
         {
             // A blank status maps to null, and GetDateHeader treats null as planned. A non-blank
             // value that maps to no enum member makes Enum.Parse throw.
-            return !string.IsNullOrWhiteSpace(status) ? (DataServices.Shared.Enumerations.VoyageReporting.PositionListDateStatus)Enum.Parse(typeof(DataServices.Shared.Enumerations.VoyageReporting.PositionListDateStatus), EnumsHelper.GetEnumItemFromKeyValue(typeof(DataServices.Shared.Enumerations.VoyageReporting.PositionListDateStatus), status)) : (DataServices.Shared.Enumerations.VoyageReporting.PositionListDateStatus?)null;
+            return !string.IsNullOrWhiteSpace(status) ? (EvraTo.DataServices.Shared.Enumerations.VoyageReporting.PositionListDateStatus)Enum.Parse(typeof(EvraTo.DataServices.Shared.Enumerations.VoyageReporting.PositionListDateStatus), EnumsHelper.GetEnumItemFromKeyValue(typeof(EvraTo.DataServices.Shared.Enumerations.VoyageReporting.PositionListDateStatus), status)) : (EvraTo.DataServices.Shared.Enumerations.VoyageReporting.PositionListDateStatus?)null;
         }
 
         /// <summary>
         /// gets the date column header where the col header differs by status and event type
         /// </summary>
         /// <param name="dateStatus"></param>
-        private string GetDateHeader(DataServices.Shared.Enumerations.VoyageReporting.PositionListDateStatus? dateStatus, DataServices.Shared.Enumerations.VoyageReporting.PortEventType eventType)
+        private string GetDateHeader(EvraTo.DataServices.Shared.Enumerations.VoyageReporting.PositionListDateStatus? dateStatus, EvraTo.DataServices.Shared.Enumerations.VoyageReporting.PortEventType eventType)
         {
             // Each event shows its actual label once the status is Event. For Planned, null or any
             // other status it shows the estimate label. An unknown event type returns null.
             switch (eventType)
             {
-                case DataServices.Shared.Enumerations.VoyageReporting.PortEventType.BERTH:
+                case EvraTo.DataServices.Shared.Enumerations.VoyageReporting.PortEventType.BERTH:
                     switch (dateStatus)
                     {
-                        case DataServices.Shared.Enumerations.VoyageReporting.PositionListDateStatus.Event:
+                        case EvraTo.DataServices.Shared.Enumerations.VoyageReporting.PositionListDateStatus.Event:
                             return "BTHD";
-                        case DataServices.Shared.Enumerations.VoyageReporting.PositionListDateStatus.Planned:
+                        case EvraTo.DataServices.Shared.Enumerations.VoyageReporting.PositionListDateStatus.Planned:
                             return "ETB";
                         default:
                             return "ETB";
                     }
 
-                case DataServices.Shared.Enumerations.VoyageReporting.PortEventType.EOSP:
+                case EvraTo.DataServices.Shared.Enumerations.VoyageReporting.PortEventType.EOSP:
                     switch (dateStatus)
                     {
-                        case DataServices.Shared.Enumerations.VoyageReporting.PositionListDateStatus.Event:
+                        case EvraTo.DataServices.Shared.Enumerations.VoyageReporting.PositionListDateStatus.Event:
                             return "E.O.S.P.";
-                        case DataServices.Shared.Enumerations.VoyageReporting.PositionListDateStatus.Planned:
+                        case EvraTo.DataServices.Shared.Enumerations.VoyageReporting.PositionListDateStatus.Planned:
                             return "ETA";
                         default:
                             return "ETA";
                     }
 
-                case DataServices.Shared.Enumerations.VoyageReporting.PortEventType.FAOP:
+                case EvraTo.DataServices.Shared.Enumerations.VoyageReporting.PortEventType.FAOP:
                     switch (dateStatus)
                     {
-                        case DataServices.Shared.Enumerations.VoyageReporting.PositionListDateStatus.Event:
+                        case EvraTo.DataServices.Shared.Enumerations.VoyageReporting.PositionListDateStatus.Event:
                             return "F.A.O.P.";
-                        case DataServices.Shared.Enumerations.VoyageReporting.PositionListDateStatus.Planned:
+                        case EvraTo.DataServices.Shared.Enumerations.VoyageReporting.PositionListDateStatus.Planned:
                             return "ETS";
                         default:
                             return "ETS";
                     }
 
-                case DataServices.Shared.Enumerations.VoyageReporting.PortEventType.UNBERTH:
+                case EvraTo.DataServices.Shared.Enumerations.VoyageReporting.PortEventType.UNBERTH:
                     switch (dateStatus)
                     {
-                        case DataServices.Shared.Enumerations.VoyageReporting.PositionListDateStatus.Event:
+                        case EvraTo.DataServices.Shared.Enumerations.VoyageReporting.PositionListDateStatus.Event:
                             return "UNBTHD";
-                        case DataServices.Shared.Enumerations.VoyageReporting.PositionListDateStatus.Planned:
+                        case EvraTo.DataServices.Shared.Enumerations.VoyageReporting.PositionListDateStatus.Planned:
                             return "ETD BRTH";
 
                         default:
@@ -477,7 +477,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSInventory
                 {
                     FilterStartDate = this.FromDate == null ? (DateTime?)null : this.FromDate.Value.Date.AddMonths(-1),
                     FilterEndDate = this.ToDate != null ? this.ToDate.Value.Date.AddMonths(1) : this.FromDate == null ? (DateTime?)null : this.FromDate.Value.Date.AddMonths(1),
-                    VesselDetail = new DataServices.Shared.Contracts.Vessel.VesselPreview() { Id = this.VesselId, Name = this.VesselName, VesselBuiltDate = this.VesselBuiltDate },
+                    VesselDetail = new EvraTo.DataServices.Shared.Contracts.Vessel.VesselPreview() { Id = this.VesselId, Name = this.VesselName, VesselBuiltDate = this.VesselBuiltDate },
                     VesselId = this.VesselId,
                     PosId = this.POS_ID,
                     PlaId = this.PLA_ID,

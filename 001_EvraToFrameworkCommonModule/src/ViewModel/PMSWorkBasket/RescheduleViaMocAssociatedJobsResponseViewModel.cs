@@ -1269,7 +1269,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket
             }
             // Only the Completed job status shows as Reported in green. Every other status,
             // including a null StatusId, shows as Pending in yellow.
-            if(StatusId == EnumsHelper.GetKeyValue(DataServices.Shared.Enumerations.Vessel.JobStatus.Completed))
+            if(StatusId == EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Vessel.JobStatus.Completed))
             {
                 JobRwdStatus = "Reported";
                 JobRwdStatusColor = KPI.Green;
@@ -1313,7 +1313,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket
                     ComponentId = ComponentId,
                     ParentId = ID,
                     ShowBlueRibbonActions = true,
-                    SelectedVessel = new UserMenuItem() { Identifier = this._vesselId, UserMenuItemType = DataServices.Shared.Enumerations.Common.UserMenuItemType.Vessel }
+                    SelectedVessel = new UserMenuItem() { Identifier = this._vesselId, UserMenuItemType = EvraTo.DataServices.Shared.Enumerations.Common.UserMenuItemType.Vessel }
 
                 };
                 VMService.ModuleNavigationService.PlannedMaintenance.NavigateWorkOrder(pmsnparam);
@@ -1360,7 +1360,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket
                 // An approver entry appears only for plain reschedules, or when RescheduleType is
                 // blank. For other reschedule types the approval is not listed even if ApprovedBy
                 // is filled.
-                if(!string.IsNullOrWhiteSpace(result.ApprovedBy) && (string.IsNullOrWhiteSpace(RescheduleType) || RescheduleType == DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(ViewModel.Data.Enumerations.RescheduleType.Reschedule)))
+                if(!string.IsNullOrWhiteSpace(result.ApprovedBy) && (string.IsNullOrWhiteSpace(RescheduleType) || RescheduleType == EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(ViewModel.Data.Enumerations.RescheduleType.Reschedule)))
                 {
                     RescheduleHistoryList.Add(new RescheduleHistoryDetails(this.NavigationContext)
                     {

@@ -40,11 +40,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PendingCertificate
         /// No request is made until a menu item has been set; until then this returns an empty
         /// result.
         /// </summary>
-        protected override async Task<ScrollResult<List<PendingCertificateOrderLineViewModel>>> GetItems(DataServices.Shared.Contracts.PagedRequest request, CancellationToken token)
+        protected override async Task<ScrollResult<List<PendingCertificateOrderLineViewModel>>> GetItems(EvraTo.DataServices.Shared.Contracts.PagedRequest request, CancellationToken token)
         {
             if (_menuItem != null)
             {
-                DataServices.Shared.PagedResponse<List<PendingCertificateOrderLine>> result = null;
+                EvraTo.DataServices.Shared.PagedResponse<List<PendingCertificateOrderLine>> result = null;
                 AddIsBusy();
                 try
                 {

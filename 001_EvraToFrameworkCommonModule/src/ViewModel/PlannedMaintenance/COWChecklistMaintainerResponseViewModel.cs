@@ -408,7 +408,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
         /// Only the wrapped entity is sent. View-model-only state such as IsPermitRequired and
         /// RiskColor is not part of the save.
         /// </summary>
-        protected override async Task<DataServices.Shared.Contracts.UpdateResponse<COWChecklistMaintainerResponse>> ExecuteSave(COWChecklistMaintainerResponse entity, CancellationToken token)
+        protected override async Task<EvraTo.DataServices.Shared.Contracts.UpdateResponse<COWChecklistMaintainerResponse>> ExecuteSave(COWChecklistMaintainerResponse entity, CancellationToken token)
         {
             return await VMService.DataService.MaintainerService.SaveCOWChecklistMaintainerDetail(entity, token);
         }

@@ -294,7 +294,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
             CancellationToken cancelToken = CreateCurrentCancelationToken();
 
             RequiredSpareRequest request = null;
-            DataServices.Shared.Contracts.UpdateResponse<List<SearchPartResponse>> response = null;
+            EvraTo.DataServices.Shared.Contracts.UpdateResponse<List<SearchPartResponse>> response = null;
 
             if (Items != null && Items.Any())
             {

@@ -27,7 +27,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Port
         /// Decides the title, the save button label, the success message and the module sent with
         /// the save request; when null the defaults stay and no save request is built.
         /// </summary>
-        private DataServices.Shared.Enumerations.Vessel.PortPlanningPosponeModules? _selectedModule;
+        private EvraTo.DataServices.Shared.Enumerations.Vessel.PortPlanningPosponeModules? _selectedModule;
         /// <summary>
         /// Ids of the certificates or defects being mapped; a null or empty list means the save
         /// request is never built.
@@ -301,8 +301,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Port
         {
             // Only Certificates and Defect change the title; any other module keeps the
             // constructor title.
-            if (_selectedModule == DataServices.Shared.Enumerations.Vessel.PortPlanningPosponeModules.Certificates ||
-               _selectedModule == DataServices.Shared.Enumerations.Vessel.PortPlanningPosponeModules.Defect)
+            if (_selectedModule == EvraTo.DataServices.Shared.Enumerations.Vessel.PortPlanningPosponeModules.Certificates ||
+               _selectedModule == EvraTo.DataServices.Shared.Enumerations.Vessel.PortPlanningPosponeModules.Defect)
             {
                 Title = "Map to Port Activity";
             }
@@ -310,8 +310,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Port
 
         private void SetSaveButtonLabel()
         {
-            if (_selectedModule == DataServices.Shared.Enumerations.Vessel.PortPlanningPosponeModules.Certificates ||
-               _selectedModule == DataServices.Shared.Enumerations.Vessel.PortPlanningPosponeModules.Defect)
+            if (_selectedModule == EvraTo.DataServices.Shared.Enumerations.Vessel.PortPlanningPosponeModules.Certificates ||
+               _selectedModule == EvraTo.DataServices.Shared.Enumerations.Vessel.PortPlanningPosponeModules.Defect)
             {
                 SaveButtonLabel = "Map Activity";
             }
@@ -430,7 +430,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Port
 
         private async Task SaveAsync()
         {
-            DataServices.Shared.Contracts.UpdateResponse<bool> response = null;
+            EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool> response = null;
 
             // Starting a save cancels any port or header load still running under the old token.
             ReleaseCurrentCancelationToken();
@@ -469,11 +469,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Port
 
         private string GetSavedMessage()
         {
-            if (_selectedModule == DataServices.Shared.Enumerations.Vessel.PortPlanningPosponeModules.Certificates)
+            if (_selectedModule == EvraTo.DataServices.Shared.Enumerations.Vessel.PortPlanningPosponeModules.Certificates)
             {
                 return "Port call activities added succesfully to certificate(s).";
             }
-            else if (_selectedModule == DataServices.Shared.Enumerations.Vessel.PortPlanningPosponeModules.Defect)
+            else if (_selectedModule == EvraTo.DataServices.Shared.Enumerations.Vessel.PortPlanningPosponeModules.Defect)
             {
                 return "Port call activities mapped succesfully to defect(s).";
             }

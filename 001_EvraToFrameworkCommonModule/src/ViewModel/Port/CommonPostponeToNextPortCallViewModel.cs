@@ -32,7 +32,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Port
         private string _posId;
         private string _ldfId;
 
-        private DataServices.Shared.Enumerations.Vessel.PortPlanningPosponeModules _posponeModule;
+        private EvraTo.DataServices.Shared.Enumerations.Vessel.PortPlanningPosponeModules _posponeModule;
 
         #endregion
 
@@ -340,7 +340,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Port
 
         private async Task SaveAsync()
         {
-            DataServices.Shared.Contracts.UpdateResponse<bool> response = null;
+            EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool> response = null;
 
             ReleaseCurrentCancelationToken();
             var token = CreateCurrentCancelationToken();

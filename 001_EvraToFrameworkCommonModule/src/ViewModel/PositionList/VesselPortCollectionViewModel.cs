@@ -64,7 +64,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PositionList
 
         #region Methods
 
-        protected override async Task<ScrollResult<List<VesselPortViewModel>>> GetItems(DataServices.Shared.Contracts.PagedRequest request,
+        protected override async Task<ScrollResult<List<VesselPortViewModel>>> GetItems(EvraTo.DataServices.Shared.Contracts.PagedRequest request,
             CancellationToken token)
         {
             // A default (MinValue) date in either bound means no range was given, so no request is

@@ -18,7 +18,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PositionList
     /// Wraps one warehouse shown on the map for a vessel. Location, address and the two order
     /// counts are fixed at construction; the order list is loaded only while the detail is open.
     /// </summary>
-    public class WarehouseDetailViewModel : BaseWrapper<DataServices.Shared.Contracts.Purchasing.WarehouseDetails>
+    public class WarehouseDetailViewModel : BaseWrapper<EvraTo.DataServices.Shared.Contracts.Purchasing.WarehouseDetails>
     {
         #region Private Fields
         #endregion
@@ -111,7 +111,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PositionList
 
         #region Constructors
         public WarehouseDetailViewModel(INavigationContext context,
-            DataServices.Shared.Contracts.Purchasing.WarehouseDetails entity,
+            EvraTo.DataServices.Shared.Contracts.Purchasing.WarehouseDetails entity,
             string vesselId,
             string vesselName,
             Action<Location,int,int> centreAction) : base(entity, context)
@@ -141,7 +141,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PositionList
         #endregion
 
         #region Private Methods
-        private string GetFullAddress(DataServices.Shared.Contracts.Purchasing.WarehouseDetails entity)
+        private string GetFullAddress(EvraTo.DataServices.Shared.Contracts.Purchasing.WarehouseDetails entity)
         {
             var address = "";
             if(!string.IsNullOrWhiteSpace(entity.Address))

@@ -221,7 +221,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PostFixtureSidelist
         /// <summary>
         /// This side list has no paged items; vessels come from the tree and the lookup instead.
         /// </summary>
-        protected async override System.Threading.Tasks.Task<Framework.Common.ViewModel.ScrollResult<List<BaseScrollItem<VesselFilterItem>>>> GetItems(DataServices.Shared.Contracts.PagedRequest request, object parameter, System.Threading.CancellationToken token)
+        protected async override System.Threading.Tasks.Task<Framework.Common.ViewModel.ScrollResult<List<BaseScrollItem<VesselFilterItem>>>> GetItems(EvraTo.DataServices.Shared.Contracts.PagedRequest request, object parameter, System.Threading.CancellationToken token)
         {
             return ScrollResult<List<BaseScrollItem<VesselFilterItem>>>.EmptyResult();
         }

@@ -27,7 +27,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.QuestionLibrary
         private string _vlkIdSource;
         private UserDefinedListLibraryResponseViewModel _userDefinedListDetail;
         private UserDefinedListEditableCollection _listValues;
-        private List<DataServices.Shared.Contracts.Common.Lookup> _colorList;
+        private List<EvraTo.DataServices.Shared.Contracts.Common.Lookup> _colorList;
         private GalaSoft.MvvmLight.Command.RelayCommand _saveUserDefinedListCommand;
 
         #endregion
@@ -47,7 +47,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.QuestionLibrary
             set
             { Set(() => ListValues, ref _listValues, value); }
         }
-        public List<DataServices.Shared.Contracts.Common.Lookup> ColorList
+        public List<EvraTo.DataServices.Shared.Contracts.Common.Lookup> ColorList
         {
             get
             { return _colorList; }

@@ -161,7 +161,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.RechargeRecovery
                     _isPreFetch = true;
                     foreach (var companyType in CompanyTypeList)
                     {
-                        var code = companyType.GetEnumMetadata<CompanyTypeEnum, DataServices.Shared.DataAttributes.RechargeRecoveryType>();
+                        var code = companyType.GetEnumMetadata<CompanyTypeEnum, EvraTo.DataServices.Shared.DataAttributes.RechargeRecoveryType>();
                         if (code != null && string.Equals(code.TypeCode, rechargeType))
                         {
                             SelectedCompanyType = companyType;

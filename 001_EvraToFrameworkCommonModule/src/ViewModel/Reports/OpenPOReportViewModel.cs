@@ -159,7 +159,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
 
                 if (reportRequest != null)
                 {
-                    reportRequest.ReportFormat = DataServices.Shared.Enumerations.Common.ReportExportTypes.EXCELOPENXML;
+                    reportRequest.ReportFormat = EvraTo.DataServices.Shared.Enumerations.Common.ReportExportTypes.EXCELOPENXML;
                     foreach (var reportParameter in reportRequest.ReportParameters)
                     {
                         // Contains matches any parameter name that includes this text, not only an

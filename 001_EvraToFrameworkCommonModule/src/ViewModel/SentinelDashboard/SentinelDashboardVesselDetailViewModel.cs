@@ -477,10 +477,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
         {
             // Opens the certificates view filtered to this vessel by its VesselId.
             var parameter = new CertificatesStartParameter();
-            parameter.Filter.UserMenuItem = new DataServices.Shared.Contracts.Common.UserMenuItem()
+            parameter.Filter.UserMenuItem = new EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem()
             {
                 Identifier = VesselId,
-                UserMenuItemType = DataServices.Shared.Enumerations.Common.UserMenuItemType.Vessel
+                UserMenuItemType = EvraTo.DataServices.Shared.Enumerations.Common.UserMenuItemType.Vessel
             };
             // Fixed certificate number passed to the certificates view together with the vessel
             // filter.

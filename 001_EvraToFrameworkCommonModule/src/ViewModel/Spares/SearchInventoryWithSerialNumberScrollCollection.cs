@@ -258,7 +258,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Spares
         {
             // The result stays null when the call is cancelled, so an empty page is returned
             // instead of rethrowing.
-            DataServices.Shared.PagedResponse<List<SearchPartResponse>> result = null;
+            EvraTo.DataServices.Shared.PagedResponse<List<SearchPartResponse>> result = null;
             SearchPartRequest searchRequest = new SearchPartRequest
             {
                 PartName = PartName,

@@ -470,7 +470,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SupportingDocuments
             var cloudRequest = new CloudDocumentSearchRequest
             {
                 MatchedIdentifiers = new List<string>() { entity.DocumentIdentifier },
-                DocumentCategories = new List<DocumentCategory> { DataServices.Shared.Enumerations.Document.DocumentCategory.SupportingDocument }
+                DocumentCategories = new List<DocumentCategory> { EvraTo.DataServices.Shared.Enumerations.Document.DocumentCategory.SupportingDocument }
             };
 
             // The database record is removed first; the cloud file is deleted only when at least

@@ -315,7 +315,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         #endregion
 
         #region Save
-        protected override async Task<DataServices.Shared.Contracts.UpdateResponse<VesselContractSupplierDetails>> ExecuteSave(VesselContractSupplierDetails entity, CancellationToken token)
+        protected override async Task<EvraTo.DataServices.Shared.Contracts.UpdateResponse<VesselContractSupplierDetails>> ExecuteSave(VesselContractSupplierDetails entity, CancellationToken token)
         {
             VesselContractSupplierRequest request = new VesselContractSupplierRequest()
             {
@@ -328,7 +328,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         /// <summary>
         /// The record is detached by VcsId alone. The rest of the entity is not sent.
         /// </summary>
-        protected override async Task<DataServices.Shared.Contracts.UpdateResponse<VesselContractSupplierDetails>> ExecuteDelete(VesselContractSupplierDetails entity, CancellationToken token)
+        protected override async Task<EvraTo.DataServices.Shared.Contracts.UpdateResponse<VesselContractSupplierDetails>> ExecuteDelete(VesselContractSupplierDetails entity, CancellationToken token)
         {
             return await VMService.DataService.SSMarineAPI.DetachVesselContractSupplier(entity.VcsId, token);
         }

@@ -10,7 +10,7 @@ using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.Module.ViewModel.Vessel.Certificate;
 using EvraTo.Framework.Common.Model.Marine.Common;
-using CompanyModel = EvraTo.Framework.Common.Model.Marine.Common.CompanyDetails;
+using CompanyModel = EvraTo.DataServices.Shared.Contracts.Purchasing.CompanyDetails;
 using EvraTo.Framework.Common.Model.Marine.VesselDetails;
 using EvraTo.Framework.Common.Model.Marine.CertificateManager;
 using EvraTo.Framework.Common.Model.VesselDetails;

@@ -615,9 +615,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         /// <summary>
         /// Gets or sets the CompanyFDDClub property.
         /// </summary>
-        public EvraTo.Framework.Common.Model.Marine.Common.CompanyDetails CompanyFDDClub
+        public EvraTo.DataServices.Shared.Contracts.Purchasing.CompanyDetails CompanyFDDClub
         {
-            get { return this.Entity != null ? this.Entity.CompanyFDDClub : default(EvraTo.Framework.Common.Model.Marine.Common.CompanyDetails); }
+            get { return this.Entity != null ? this.Entity.CompanyFDDClub : default(EvraTo.DataServices.Shared.Contracts.Purchasing.CompanyDetails); }
             set
             {
                 if (this.Entity != null)
@@ -637,9 +637,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         /// <summary>
         /// Gets or sets the CompanyHullMachineryLead property.
         /// </summary>
-        public EvraTo.Framework.Common.Model.Marine.Common.CompanyDetails CompanyHullMachineryLead
+        public EvraTo.DataServices.Shared.Contracts.Purchasing.CompanyDetails CompanyHullMachineryLead
         {
-            get { return this.Entity != null ? this.Entity.CompanyHullMachineryLead : default(EvraTo.Framework.Common.Model.Marine.Common.CompanyDetails); }
+            get { return this.Entity != null ? this.Entity.CompanyHullMachineryLead : default(EvraTo.DataServices.Shared.Contracts.Purchasing.CompanyDetails); }
             set
             {
                 if (this.Entity != null)
@@ -659,9 +659,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         /// <summary>
         /// Gets or sets the CompanyInsuranceBroker property.
         /// </summary>
-        public EvraTo.Framework.Common.Model.Marine.Common.CompanyDetails CompanyInsuranceBroker
+        public EvraTo.DataServices.Shared.Contracts.Purchasing.CompanyDetails CompanyInsuranceBroker
         {
-            get { return this.Entity != null ? this.Entity.CompanyInsuranceBroker : default(EvraTo.Framework.Common.Model.Marine.Common.CompanyDetails); }
+            get { return this.Entity != null ? this.Entity.CompanyInsuranceBroker : default(EvraTo.DataServices.Shared.Contracts.Purchasing.CompanyDetails); }
             set
             {
                 if (this.Entity != null)

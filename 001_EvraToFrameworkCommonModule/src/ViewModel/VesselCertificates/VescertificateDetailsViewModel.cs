@@ -969,13 +969,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselCertificates
             }
         }
 
-        public EvraTo.Framework.Common.Model.Marine.Common.CompanyDetails CompanyIssuor
+        public EvraTo.DataServices.Shared.Contracts.Purchasing.CompanyDetails CompanyIssuor
         {
             get
             {
                 return Entity != null
                     ? Entity.CompanyIssuor
-                    : default(EvraTo.Framework.Common.Model.Marine.Common.CompanyDetails);
+                    : default(EvraTo.DataServices.Shared.Contracts.Purchasing.CompanyDetails);
             }
             set
             {

@@ -586,7 +586,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselConsolidatedInvoiceDeta
             this.AddIsBusy();
             try
             {
-                System.Collections.Generic.List<EvraTo.Framework.Common.Model.SharedAPI.Module> moduleList = await this.VMService.ModuleService.GetModules();
+                System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Common.Module> moduleList = await this.VMService.ModuleService.GetModules();
                 // Rights are based on which modules are present by name. Without the Ledger and
                 // ProcurementMaintenance modules, HasLedgerAccess and
                 // HasProcumentMaintenanceRights stay false.

@@ -333,7 +333,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
             // end, e.g. 31 Jan becomes 28 or 29 Feb.
             voyageListParameter.FilterEndDate = EndDate != null ? EndDate.Value.Date.AddMonths(1) : StartDate == null ? (DateTime?)null : StartDate.Value.Date.AddMonths(1);
             // Only the Id is filled in this vessel preview; other fields stay at their defaults.
-            voyageListParameter.VesselDetail = new DataServices.Shared.Contracts.Vessel.VesselPreview() { Id = VesId };
+            voyageListParameter.VesselDetail = new EvraTo.DataServices.Shared.Contracts.Vessel.VesselPreview() { Id = VesId };
             voyageListParameter.VesselId = VesId;
             voyageListParameter.PosId = PosId;
             voyageListParameter.PlaId = PlaId;

@@ -1112,7 +1112,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         /// Saving always goes through the marine API's CII fuel-correction endpoint, and the whole
         /// entity is sent.
         /// </summary>
-        protected override async System.Threading.Tasks.Task<DataServices.Shared.Contracts.UpdateResponse<PosFuelCorrectionDetail>> ExecuteSave(PosFuelCorrectionDetail entity, System.Threading.CancellationToken token)
+        protected override async System.Threading.Tasks.Task<EvraTo.DataServices.Shared.Contracts.UpdateResponse<PosFuelCorrectionDetail>> ExecuteSave(PosFuelCorrectionDetail entity, System.Threading.CancellationToken token)
         {
             return await VMService.DataService.SSMarineAPI.SaveCIIFuelCorrectionDetails(entity, token);
         }

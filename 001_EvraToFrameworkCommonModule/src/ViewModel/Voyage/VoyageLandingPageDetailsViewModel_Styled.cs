@@ -220,7 +220,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
                 {
                     FilterStartDate = DateTime.Now.Date.AddMonths(-1),
                     FilterEndDate = DateTime.Now.Date.AddMonths(1),
-                    VesselDetail = new DataServices.Shared.Contracts.Vessel.VesselPreview
+                    VesselDetail = new EvraTo.DataServices.Shared.Contracts.Vessel.VesselPreview
                     {
                         Id = selectedCraft.VesselId,
                         Name = selectedCraft.VesselName

@@ -179,7 +179,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
         {
             // The vessel id is passed as the menu item's Identifier, alongside the MlaId, to the
             // navigation service.
-            PlannedMaintenanceStartParameter input = new PlannedMaintenanceStartParameter() { MlaId = MlaId, MenuItem = new DataServices.Shared.Contracts.Common.UserMenuItem() { Identifier = VesselId }};
+            PlannedMaintenanceStartParameter input = new PlannedMaintenanceStartParameter() { MlaId = MlaId, MenuItem = new EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem() { Identifier = VesselId }};
             // The backing field is read directly. Both branches receive the same input and differ
             // only in the dialog opened.
             if (_isIgnoreCrewCertificate)

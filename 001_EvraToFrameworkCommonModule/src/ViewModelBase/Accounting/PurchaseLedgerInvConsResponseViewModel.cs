@@ -10,7 +10,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
     public partial class PurchaseLedgerInvConsResponseViewModel : ViewModel.BaseEntityWrapper<Model.Finance.PurchaseLedgerInvConsResponse>
     {
         private CompanyEntityDetailsViewModel _supplierDetail;
-        private CalloutViewModel<PurchaseLedgerInvConsResponseViewModel, List<DataServices.Shared.Contracts.Common.Lookup>> _accountDetails;
+        private CalloutViewModel<PurchaseLedgerInvConsResponseViewModel, List<EvraTo.DataServices.Shared.Contracts.Common.Lookup>> _accountDetails;
         private RelayCommand<string> _getSupplierDetailCommand;
 
 
@@ -521,10 +521,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
         #endregion
 
 
-        private async Task<List<DataServices.Shared.Contracts.Common.Lookup>> GetLineDetailsList(PurchaseLedgerInvConsResponseViewModel param,
+        private async Task<List<EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetLineDetailsList(PurchaseLedgerInvConsResponseViewModel param,
              System.Threading.CancellationToken token)
         {
-            List<DataServices.Shared.Contracts.Common.Lookup> result = null;
+            List<EvraTo.DataServices.Shared.Contracts.Common.Lookup> result = null;
 
             // The lookup needs both the accounting company and the voucher number. If either is
             // missing, or there is no entity, the method returns null without calling the service.

@@ -240,9 +240,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintenance
 
             // Deletion in the reschedule history screen is allowed only for the Running, Date and
             // RunningHour interval types; any other type opens the screen read-only.
-            var isDeleteAllowed = FrequencyTypeId == DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(DataServices.Shared.Enumerations.Vessel.JobIntervalType.Running) ||
-                FrequencyTypeId == DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(DataServices.Shared.Enumerations.Vessel.JobIntervalType.Date) ||
-                FrequencyTypeId == DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(DataServices.Shared.Enumerations.Vessel.JobIntervalType.RunningHour);
+            var isDeleteAllowed = FrequencyTypeId == EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Vessel.JobIntervalType.Running) ||
+                FrequencyTypeId == EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Vessel.JobIntervalType.Date) ||
+                FrequencyTypeId == EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Vessel.JobIntervalType.RunningHour);
 
             // Only PwoId identifies the record passed to the reschedule screen; the null argument
             // leaves the remaining selection unset.

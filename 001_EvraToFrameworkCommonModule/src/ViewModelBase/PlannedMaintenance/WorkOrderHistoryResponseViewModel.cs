@@ -106,7 +106,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintenance
         {
 			// Work orders in the RP status open the editable work order screen with its ribbon
 			// actions; every other status opens the read-only history detail.
-			if (WorkOrderStatusId == DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(PpmJobStatus.RP))
+			if (WorkOrderStatusId == EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(PpmJobStatus.RP))
 			{
                 // ParentId carries this row's ID so the work order screen can relate back to the
                 // history row.
@@ -117,10 +117,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintenance
                     ComponentId = ComponentId,
                     ParentId = ID,
                     ShowBlueRibbonActions = true,
-                    SelectedVessel = new DataServices.Shared.Contracts.Common.UserMenuItem
+                    SelectedVessel = new EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem
                     {
                         Identifier = _vesselId,
-                        UserMenuItemType = DataServices.Shared.Enumerations.Common.UserMenuItemType.Vessel
+                        UserMenuItemType = EvraTo.DataServices.Shared.Enumerations.Common.UserMenuItemType.Vessel
                     }
                 };
                 VMService.ModuleNavigationService.PlannedMaintenance.NavigateWorkOrder(navParameter);
@@ -131,10 +131,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintenance
 				// to false so the detail view opens in its normal mode.
 				var navParameter = new PMSNavigationParameter
 				{
-					SelectedVessel = new DataServices.Shared.Contracts.Common.UserMenuItem
+					SelectedVessel = new EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem
 					{
 						Identifier = _vesselId,
-						UserMenuItemType = DataServices.Shared.Enumerations.Common.UserMenuItemType.Vessel
+						UserMenuItemType = EvraTo.DataServices.Shared.Enumerations.Common.UserMenuItemType.Vessel
 					},
 					WorkOrderId = WorkOrderId,
                     WorkOrderHistoryId = WorkOrderHistoryId,

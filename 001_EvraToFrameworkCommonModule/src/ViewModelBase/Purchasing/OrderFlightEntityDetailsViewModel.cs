@@ -166,7 +166,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
                 ArrivalAirportLookupControl = new AirportLookupControlViewModel(NavigationContext, null, ArrivalAirportLookupControlOnSelectedItemChanged);
                 if (!string.IsNullOrWhiteSpace(OfdTo))
                 {
-                    ArrivalAirportLookupControl.SelectedItem = new AirportLookupWrapper(new DataServices.Shared.Contracts.Purchasing.SearchAirportResponse() { AirportName = OfdTo ?? "", AirportCode = OfdToCode == null ? "" : OfdToCode });
+                    ArrivalAirportLookupControl.SelectedItem = new AirportLookupWrapper(new EvraTo.DataServices.Shared.Contracts.Purchasing.SearchAirportResponse() { AirportName = OfdTo ?? "", AirportCode = OfdToCode == null ? "" : OfdToCode });
                 }
             }
             if (DepartureAirportLookupControl == null)
@@ -174,7 +174,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
                 DepartureAirportLookupControl = new AirportLookupControlViewModel(NavigationContext, null, DepartureAirportLookupControlOnSelectedItemChanged);
                 if (!string.IsNullOrWhiteSpace(OfdFrom))
                 {
-                    DepartureAirportLookupControl.SelectedItem = new AirportLookupWrapper(new DataServices.Shared.Contracts.Purchasing.SearchAirportResponse() { AirportName = OfdFrom ?? "", AirportCode = OfdFromCode == null ? "" : OfdFromCode });
+                    DepartureAirportLookupControl.SelectedItem = new AirportLookupWrapper(new EvraTo.DataServices.Shared.Contracts.Purchasing.SearchAirportResponse() { AirportName = OfdFrom ?? "", AirportCode = OfdFromCode == null ? "" : OfdFromCode });
                 }
             }
         }
@@ -375,7 +375,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
                 && OfdFromCode != null
                 && !DepartureAirportLookupControl.SelectedItem.AirportCode.Equals(OfdFromCode))
             {
-                DepartureAirportLookupControl.SelectedItem = new AirportLookupWrapper(new DataServices.Shared.Contracts.Purchasing.SearchAirportResponse() { AirportName = OfdFrom, AirportCode = OfdFromCode });
+                DepartureAirportLookupControl.SelectedItem = new AirportLookupWrapper(new EvraTo.DataServices.Shared.Contracts.Purchasing.SearchAirportResponse() { AirportName = OfdFrom, AirportCode = OfdFromCode });
             }
         }
 
@@ -387,7 +387,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
                 && OfdToCode != null
                 && !ArrivalAirportLookupControl.SelectedItem.AirportCode.Equals(OfdToCode))
             {
-                ArrivalAirportLookupControl.SelectedItem = new AirportLookupWrapper(new DataServices.Shared.Contracts.Purchasing.SearchAirportResponse() { AirportName = OfdTo, AirportCode = OfdToCode });
+                ArrivalAirportLookupControl.SelectedItem = new AirportLookupWrapper(new EvraTo.DataServices.Shared.Contracts.Purchasing.SearchAirportResponse() { AirportName = OfdTo, AirportCode = OfdToCode });
             }
         }
         #endregion

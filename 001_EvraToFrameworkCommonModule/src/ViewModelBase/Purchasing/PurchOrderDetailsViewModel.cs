@@ -10,7 +10,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
     {
         private string _accountingCompanyIdOrderNumber;
         private string _accountingIdAndDescription;
-        private DataServices.Shared.Contracts.Accounts.ApplicableAccountAuxiliaries _applicableAuxFlags;
+        private EvraTo.DataServices.Shared.Contracts.Accounts.ApplicableAccountAuxiliaries _applicableAuxFlags;
         private bool _isOrdApplicableForDryDock;
         private bool _canShowReasonAndJustification;
         private bool _isOrdRollingPo;

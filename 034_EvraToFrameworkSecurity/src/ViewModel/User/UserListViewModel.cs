@@ -633,7 +633,7 @@ namespace EvraTo.Framework.Security.ViewModel.User
         private async Task GetPermissions(CancellationToken token)
         {
             AddIsBusy();
-            List<EvraTo.Framework.Common.Model.SharedAPI.ControlPermission> permissions = null;
+            List<EvraTo.DataServices.Shared.Contracts.Common.ControlPermission> permissions = null;
             try
             {
                 // Reads the control permissions registered under "OnboardCrewing" to decide

@@ -395,8 +395,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start
             }
         }
 
-        List<EvraTo.Framework.Common.Model.SharedAPI.Module> _moduleList;
-        public List<EvraTo.Framework.Common.Model.SharedAPI.Module> ModuleList
+        List<EvraTo.DataServices.Shared.Contracts.Common.Module> _moduleList;
+        public List<EvraTo.DataServices.Shared.Contracts.Common.Module> ModuleList
         {
             get
             {
@@ -2621,7 +2621,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start
             ModuleList = await VMService.ModuleService.GetModules();
             if (ModuleList != null && ModuleList.Any())
             {
-                List<EvraTo.Framework.Common.Model.SharedAPI.ControlPermission> plannedMaintenancePermission = null;
+                List<EvraTo.DataServices.Shared.Contracts.Common.ControlPermission> plannedMaintenancePermission = null;
                 _isPlannedMaintenanceAccess = ModuleList.Any(x => x.ModuleName == "PlannedMaintenance");
                 RaisePropertyChanged(() => IsPlannedMaintenanceAccess);
                 if (IsPlannedMaintenanceAccess)

@@ -48,7 +48,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
                 AccountLookupControl.Filter = new ChartAccountDetailRequest()
                 {
                     ChartHeaderId = this.CHH_ID,
-                    ChdPosting = DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(AccountType.Both),
+                    ChdPosting = EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(AccountType.Both),
                     IsPayingAccount=false,
                     FetchOnlyActiveAccounts = true
                 };

@@ -26,7 +26,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data.FinanceOverview
         {
             if (request != null && SearchRequest != null)
             {
-                DataServices.Shared.PagedResponse<List<DefectiveOrderDetailsResponse>> data = null;
+                EvraTo.DataServices.Shared.PagedResponse<List<DefectiveOrderDetailsResponse>> data = null;
                 try
                 {
                     var corePagedRequest = new CorePagedRequest<DefectiveOrderDetailsRequest>(request, SearchRequest);

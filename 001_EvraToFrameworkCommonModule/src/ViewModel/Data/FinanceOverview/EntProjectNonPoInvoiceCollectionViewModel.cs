@@ -33,7 +33,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data.FinanceOverview
         {
             // Starts as an empty response, so a cancelled call leaves a non-null response with a
             // null Result, which gives an empty page.
-            DataServices.Shared.PagedResponse<List<EntProjectNonPoInvoiceResponse>> result = new DataServices.Shared.PagedResponse<List<EntProjectNonPoInvoiceResponse>>();
+            EvraTo.DataServices.Shared.PagedResponse<List<EntProjectNonPoInvoiceResponse>> result = new EvraTo.DataServices.Shared.PagedResponse<List<EntProjectNonPoInvoiceResponse>>();
 
             if (request != null)
             {

@@ -276,8 +276,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data.FinanceOverview
                 // never when the view model is used for an entity.
                 if (!_isForEntity && Entity != null)
                 {
-                    return Entity.JournalType == EnumsHelper.GetKeyValue(DataServices.Shared.Enumerations.Accounts.JournalType.NonPOCostAccrualJournal)
-                        || Entity.JournalType == EnumsHelper.GetKeyValue(DataServices.Shared.Enumerations.Accounts.JournalType.BunkerFuelCostAccrualJournal);
+                    return Entity.JournalType == EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Accounts.JournalType.NonPOCostAccrualJournal)
+                        || Entity.JournalType == EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Accounts.JournalType.BunkerFuelCostAccrualJournal);
                 }
                 else
                 {

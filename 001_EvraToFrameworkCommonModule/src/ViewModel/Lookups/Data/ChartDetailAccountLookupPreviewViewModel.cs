@@ -41,7 +41,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
             PagingSortsFieldCore sortRequest = new Model.PagingSortsFieldCore();
             sortRequest.ColumnName = "AccId";
             sortRequest.EntityName = "ChartDetail";
-            sortRequest.SortDirection = DataServices.Shared.Enumerations.Common.SortDirection.Ascending;
+            sortRequest.SortDirection = EvraTo.DataServices.Shared.Enumerations.Common.SortDirection.Ascending;
             // The sort is written into the caller's Filter object, so it overwrites any SortDetail
             // the caller set.
             if (Filter != null)

@@ -39,7 +39,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
         /// </summary>
         protected override async Task<ScrollResult<List<LinkedInsuranceClaimResponseViewModel>>> GetItems(PagedRequest request, CancellationToken token)
         {
-            DataServices.Shared.PagedResponse<List<LinkedInsuranceClaimResponse>> result = null;
+            EvraTo.DataServices.Shared.PagedResponse<List<LinkedInsuranceClaimResponse>> result = null;
 
             if (SearchRequest != null)
             {

@@ -26,7 +26,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
             GenericComponentSearchRequest searchRequest = new GenericComponentSearchRequest();
             searchRequest.ComponentName = ComponentName;
 
-            DataServices.Shared.PagedResponse<List<GenericComponentSearchResponse>> result = null;
+            EvraTo.DataServices.Shared.PagedResponse<List<GenericComponentSearchResponse>> result = null;
             // A blank or whitespace name never reaches the service and yields an empty page. This
             // keeps an empty box from listing every component.
             if (!string.IsNullOrWhiteSpace(searchRequest.ComponentName))

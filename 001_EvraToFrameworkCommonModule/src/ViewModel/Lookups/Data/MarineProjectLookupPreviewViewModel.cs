@@ -37,7 +37,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
         /// </summary>
         protected override async Task<ScrollResult<List<ProjectLookupSearchResponseViewModel>>> GetItems(PagedRequest request, CancellationToken token)
         {
-            DataServices.Shared.PagedResponse<List<ProjectLookupSearchResponse>> data = null;
+            EvraTo.DataServices.Shared.PagedResponse<List<ProjectLookupSearchResponse>> data = null;
             try
             {
                 // With no search request, nothing is fetched and the page is empty.

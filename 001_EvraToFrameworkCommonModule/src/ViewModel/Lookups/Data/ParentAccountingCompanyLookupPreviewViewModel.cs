@@ -42,7 +42,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
                     {
                         // Each row is wrapped twice: once in the company wrapper, for display and
                         // dirty tracking, and once in the scroll item the base collection expects.
-                        var response = new DataServices.Shared.PagedResponse<List<BaseScrollItem<ParentAccountingCompanyLookupWrapper>>>()
+                        var response = new EvraTo.DataServices.Shared.PagedResponse<List<BaseScrollItem<ParentAccountingCompanyLookupWrapper>>>()
                         {
                             Result = items.Result.Select(x => new BaseScrollItem<ParentAccountingCompanyLookupWrapper>(new ParentAccountingCompanyLookupWrapper(x, NavigationContext, false))).ToList(),
                             TotalPages = items.TotalPages,

@@ -33,7 +33,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
         /// </summary>
         protected override async Task<ScrollResult<List<BaseScrollItem<VesselDetails>>>> GetItems(PagedRequest request, CancellationToken token)
         {
-            DataServices.Shared.PagedResponse<List<VesselDetails>> vesselList = null;
+            EvraTo.DataServices.Shared.PagedResponse<List<VesselDetails>> vesselList = null;
             // This is paired with RemoveIsBusy in the finally block so cancellation still clears
             // the busy state.
             AddIsBusy();

@@ -58,7 +58,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
                 // The timesheet flag is sent on every request, with a default of false when it was
                 // never set.
                 filter.CheckTimesheetApplicable = _checkTimesheetApplicableFlag;
-                DataServices.Shared.PagedResponse<List<ClientVesselLookupDetail>> items = null;
+                EvraTo.DataServices.Shared.PagedResponse<List<ClientVesselLookupDetail>> items = null;
 
                 // This lookup does not raise the busy indicator around its fetch.
                 try

@@ -47,7 +47,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
             // request is sent and the list is empty.
             if (!string.IsNullOrWhiteSpace(_vesselId) && !string.IsNullOrWhiteSpace(_searchText))
             {
-                PagedResponse<List<DataServices.Shared.Contracts.Purchasing.PartSearchResponse>> items = null;
+                PagedResponse<List<EvraTo.DataServices.Shared.Contracts.Purchasing.PartSearchResponse>> items = null;
                 try
                 {
                     items = await VMService.DataService.VesselServiceCoreAPI.GetServicesByVesselPaged(new CorePagedRequest<GetServicesByVesselPagedRequest>(request,

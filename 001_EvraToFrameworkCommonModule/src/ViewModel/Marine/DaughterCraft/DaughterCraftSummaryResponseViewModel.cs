@@ -1151,7 +1151,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft
             {
                 FilterStartDate = (FromDate != null) ? FromDate.Value.Date.AddMonths(-1) : (DateTime?)null,
                 FilterEndDate = (FromDate != null) ? FromDate.Value.Date.AddMonths(1) : (DateTime?)null,
-                VesselDetail = new DataServices.Shared.Contracts.Vessel.VesselPreview { Id = AssignedToId },
+                VesselDetail = new EvraTo.DataServices.Shared.Contracts.Vessel.VesselPreview { Id = AssignedToId },
                 VesselId = AssignedToId,
                 PosId = ActivityId,
                 PlaId = PlaId,

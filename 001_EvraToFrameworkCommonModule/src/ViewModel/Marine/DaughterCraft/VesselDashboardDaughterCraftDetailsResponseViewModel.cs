@@ -569,10 +569,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft
                     workBasketFilter.Criticality = -1;
                     workBasketFilter.WorkOrderStatusIds = new List<string>()
                         {
-                        DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(JobStatus.HasProblem),
-                        DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(JobStatus.PartiallyCompleted),
-                        DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(JobStatus.OnHold),
-                        DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(JobStatus.NewHasProblem),
+                        EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(JobStatus.HasProblem),
+                        EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(JobStatus.PartiallyCompleted),
+                        EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(JobStatus.OnHold),
+                        EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(JobStatus.NewHasProblem),
                         };
                     // Passes false where NavigateToPMS passes true for the fourth argument, and
                     // passes the filter instead of null.
@@ -584,10 +584,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft
                     workBasketFilter.Criticality = -1;
                     workBasketFilter.WorkOrderStatusIds = new List<string>()
                         {
-                        DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(JobStatus.HasProblem),
-                        DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(JobStatus.PartiallyCompleted),
-                        DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(JobStatus.OnHold),
-                        DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(JobStatus.NewHasProblem),
+                        EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(JobStatus.HasProblem),
+                        EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(JobStatus.PartiallyCompleted),
+                        EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(JobStatus.OnHold),
+                        EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(JobStatus.NewHasProblem),
                         };
                     VMService.ModuleNavigationService.PlannedMaintenance.NavigateWorkBasket(selectedItem, workBasketFilter, null, false, false);
                 }
@@ -597,10 +597,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft
                     workBasketFilter.Criticality = -1;
                     workBasketFilter.WorkOrderStatusIds = new List<string>()
                         {
-                        DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(JobStatus.HasProblem),
-                        DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(JobStatus.PartiallyCompleted),
-                        DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(JobStatus.OnHold),
-                        DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(JobStatus.NewHasProblem),
+                        EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(JobStatus.HasProblem),
+                        EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(JobStatus.PartiallyCompleted),
+                        EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(JobStatus.OnHold),
+                        EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(JobStatus.NewHasProblem),
                         };
                     VMService.ModuleNavigationService.PlannedMaintenance.NavigateWorkBasket(selectedItem, workBasketFilter, null, false, false);
                 }
@@ -614,11 +614,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft
 
                     var open = new List<string>
                     {
-                        DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(DefectWorkOrderStatus.Open),
-                        DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(DefectWorkOrderStatus.InProgress),
-                        DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(DefectWorkOrderStatus.NotWorking),
-                        DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(DefectWorkOrderStatus.Reopened),
-                        DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(DefectWorkOrderStatus.AwaitingAction)
+                        EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(DefectWorkOrderStatus.Open),
+                        EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(DefectWorkOrderStatus.InProgress),
+                        EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(DefectWorkOrderStatus.NotWorking),
+                        EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(DefectWorkOrderStatus.Reopened),
+                        EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(DefectWorkOrderStatus.AwaitingAction)
 
                     };
                     // Status is replaced rather than appended to, so a list set elsewhere on the
@@ -634,11 +634,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft
 
                     var overdue = new List<string>
                     {
-                        DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(DefectWorkOrderStatus.Open),
-                        DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(DefectWorkOrderStatus.InProgress),
-                        DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(DefectWorkOrderStatus.NotWorking),
-                        DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(DefectWorkOrderStatus.Reopened),
-                        DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(DefectWorkOrderStatus.AwaitingAction)
+                        EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(DefectWorkOrderStatus.Open),
+                        EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(DefectWorkOrderStatus.InProgress),
+                        EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(DefectWorkOrderStatus.NotWorking),
+                        EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(DefectWorkOrderStatus.Reopened),
+                        EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(DefectWorkOrderStatus.AwaitingAction)
 
                     };
                     storedDefectListFilter.Status = new List<string>();
@@ -653,10 +653,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft
                     // CertificateRangeTypes as well as the filter's RangeType.
                     certificatesStartParameter.CertificateFilter.IsMandatory = true;
                     certificatesStartParameter.CertificateFilter.RangeType = CertificateRangeType.Overdue;
-                    certificatesStartParameter.CertificateFilter.CertificateImpactId = DataServices.Shared.Enumerations.Vessel.CertificateImpact.None;
+                    certificatesStartParameter.CertificateFilter.CertificateImpactId = EvraTo.DataServices.Shared.Enumerations.Vessel.CertificateImpact.None;
                     certificatesStartParameter.CertificateFilter.IsCertificateActive = true;
                     certificatesStartParameter.CertificateFilter.IsDeleted = false;
-                    certificatesStartParameter.CertificateFilter.CertificateType = DataServices.Shared.Enumerations.Vessel.CertificateType.Certificate;
+                    certificatesStartParameter.CertificateFilter.CertificateType = EvraTo.DataServices.Shared.Enumerations.Vessel.CertificateType.Certificate;
                     certificatesStartParameter.CertificateRangeTypes = CertificateRangeType.Overdue;
                     VMService.ModuleNavigationService.Certificates.NavigateVesselCertificates(certificatesStartParameter);
                 }
@@ -664,10 +664,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft
                 {
                     certificatesStartParameter.CertificateFilter.IsMandatory = false;
                     certificatesStartParameter.CertificateFilter.RangeType = CertificateRangeType.Overdue;
-                    certificatesStartParameter.CertificateFilter.CertificateImpactId = DataServices.Shared.Enumerations.Vessel.CertificateImpact.None;
+                    certificatesStartParameter.CertificateFilter.CertificateImpactId = EvraTo.DataServices.Shared.Enumerations.Vessel.CertificateImpact.None;
                     certificatesStartParameter.CertificateFilter.IsCertificateActive = true;
                     certificatesStartParameter.CertificateFilter.IsDeleted = false;
-                    certificatesStartParameter.CertificateFilter.CertificateType = DataServices.Shared.Enumerations.Vessel.CertificateType.Certificate;
+                    certificatesStartParameter.CertificateFilter.CertificateType = EvraTo.DataServices.Shared.Enumerations.Vessel.CertificateType.Certificate;
                     certificatesStartParameter.CertificateRangeTypes = CertificateRangeType.Overdue;
                     VMService.ModuleNavigationService.Certificates.NavigateVesselCertificates(certificatesStartParameter);
                 }
@@ -677,9 +677,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft
                     // CertificateRangeTypes is not set, which differs from the two branches above.
                     certificatesStartParameter.CertificateFilter.IsMandatory = null;
                     certificatesStartParameter.CertificateFilter.RangeType = CertificateRangeType.Overdue;
-                    certificatesStartParameter.CertificateFilter.CertificateImpactId = DataServices.Shared.Enumerations.Vessel.CertificateImpact.StopSailing;
+                    certificatesStartParameter.CertificateFilter.CertificateImpactId = EvraTo.DataServices.Shared.Enumerations.Vessel.CertificateImpact.StopSailing;
                     certificatesStartParameter.CertificateFilter.IsCertificateActive = true;
-                    certificatesStartParameter.CertificateFilter.CertificateType = DataServices.Shared.Enumerations.Vessel.CertificateType.Certificate;
+                    certificatesStartParameter.CertificateFilter.CertificateType = EvraTo.DataServices.Shared.Enumerations.Vessel.CertificateType.Certificate;
                     certificatesStartParameter.CertificateFilter.IsDeleted = false;
 
                     VMService.ModuleNavigationService.Certificates.NavigateVesselCertificates(certificatesStartParameter);

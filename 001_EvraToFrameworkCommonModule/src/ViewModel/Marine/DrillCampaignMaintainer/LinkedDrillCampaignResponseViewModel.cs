@@ -724,7 +724,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DrillCampaignMaintaine
 
         private async System.Threading.Tasks.Task DeleteDrillCampaignModuleAssociationAsync()
         {
-            var response = null as DataServices.Shared.Contracts.UpdateResponse<Boolean>;
+            var response = null as EvraTo.DataServices.Shared.Contracts.UpdateResponse<Boolean>;
             // Any earlier request from this item is cancelled before a new token is taken, so only
             // the latest unlink can finish.
             this.ReleaseCurrentCancelationToken();

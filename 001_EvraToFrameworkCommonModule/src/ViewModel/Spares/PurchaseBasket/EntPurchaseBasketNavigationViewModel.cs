@@ -588,7 +588,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Spares.PurchaseBasket
 
             try
             {
-                List<EvraTo.Framework.Common.Model.SharedAPI.Module> moduleList = await VMService.ModuleService.GetModules();
+                List<EvraTo.DataServices.Shared.Contracts.Common.Module> moduleList = await VMService.ModuleService.GetModules();
                 // Purchasing rights need a module whose name is exactly "Purchasing"; a null
                 // module list gives false.
                 _hasPurchasingRights = moduleList!=null && moduleList.Any(x=>x.ModuleName== "Purchasing");

@@ -484,7 +484,7 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start.ReportWorkDone
                                 OrderDate = x.OrderDate,
                                 RequestedDate = x.RequestedDate,
                                 PurchaseOrderPriority = x.Priority,
-                                Status = (EvraTo.Framework.Common.Model.Marine.Enumerations.PurchaseOrderStatus?)x.Status,
+                                Status = (EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderStatus?)x.Status,
                                 OrderType = x.OrderType,
                                 OrderTitle = x.OrderName,
                                 CoyId = x.CoyId

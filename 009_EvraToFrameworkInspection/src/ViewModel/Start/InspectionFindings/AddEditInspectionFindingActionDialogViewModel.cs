@@ -791,8 +791,8 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.InspectionFindings
                             OrderNumber = x.OrderNumber,
                             OrderDate = x.OrderDate,
                             RequestedDate = x.RequestedDate,
-                            PurchaseOrderPriority = (EvraTo.Framework.Common.Model.Marine.Enumerations.PurchaseOrderPriority?)x.PurchaseOrderPriority,
-                            Status = (EvraTo.Framework.Common.Model.Marine.Enumerations.PurchaseOrderStatus?)x.PurchaseOrderStatus,
+                            PurchaseOrderPriority = (EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderPriority?)x.PurchaseOrderPriority,
+                            Status = (EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderStatus?)x.PurchaseOrderStatus,
                             OrderType = x.PurchaseOrderType.Value,
                             OrderTitle = x.OrderName,
                             CoyId = x.CoyId

@@ -206,7 +206,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Contracts
 
             try
             {
-                List<EvraTo.Framework.Common.Model.SharedAPI.Module> moduleList = await VMService.ModuleService.GetModules();
+                List<EvraTo.DataServices.Shared.Contracts.Common.Module> moduleList = await VMService.ModuleService.GetModules();
 
                 // Rights come from whether a module named exactly "Purchasing" appears in the
                 // user's module list; a null list means no rights.

@@ -54,7 +54,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Contracts
             AddIsBusy();
             try
             {
-                List<EvraTo.Framework.Common.Model.SharedAPI.Module> moduleList = await VMService.ModuleService.GetModules();
+                List<EvraTo.DataServices.Shared.Contracts.Common.Module> moduleList = await VMService.ModuleService.GetModules();
                 // Written to the field, not the property, so no change notification is raised
                 // here. A null module list means no purchasing rights.
                 _hasPurchasingRights = moduleList != null && moduleList.Any(x => x.ModuleName == "Purchasing");

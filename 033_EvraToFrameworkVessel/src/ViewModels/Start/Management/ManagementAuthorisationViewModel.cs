@@ -95,7 +95,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Management
             if (IsInDesignMode)
             {
                 VesselManagementDetail = new VesselManagementAddEditViewModel(
-             new EvraTo.Framework.Common.Model.Marine.VesselDetails.VesselManagementDetail
+             new EvraTo.DataServices.Shared.Contracts.Vessel.VesselManagementDetail
              {
                  WelnerenAuthVesselLimit = vLimit,
                  WelnerenAuthOfficeLimit = oLimit,

@@ -28,7 +28,7 @@ using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.DocumentAPI;
 using EvraTo.Framework.Common.Model.SharedAPI;
-using Module = EvraTo.Framework.Common.Model.SharedAPI.Module;
+using Module = EvraTo.DataServices.Shared.Contracts.Common.Module;
 
 namespace EvraTo.Framework.Invoicing.ViewModel.Start.EntityInvoiceComparator
 {

@@ -349,7 +349,7 @@ namespace EvraTo.Framework.InventoryLandingForm.ViewModel.Start.ReceiveForm
 
             var request = new MaintenanceAttributeRequest
             {
-                LookupCode = EvraTo.Framework.Common.Model.Marine.Common.MaintenanceAttributeLookupCode.CompanyTypeMappingAgaintAdjustmentReason,
+                LookupCode = EvraTo.DataServices.Shared.Enumerations.Vessel.MaintenanceAttributeLookupCode.CompanyTypeMappingAgaintAdjustmentReason,
                 MlaId = EnumsHelper.GetKeyValue(RequiredCompanyTypeEnum.Agent),
             };
 

@@ -867,11 +867,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Orders
             }
             else
             {
-                _ = NavigateSearchSpareComponentTreeDialogView(EvraTo.Framework.Common.Model.Marine.Enumerations.PurchaseOrderType.Consumable);
+                _ = NavigateSearchSpareComponentTreeDialogView(EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderType.Consumable);
             }
         }
 
-        private async Task NavigateSearchSpareComponentTreeDialogView(EvraTo.Framework.Common.Model.Marine.Enumerations.PurchaseOrderType orderType)
+        private async Task NavigateSearchSpareComponentTreeDialogView(EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderType orderType)
         {
             await GetSelectedTreeHierarcyPath();
             var navigationParameter = new PMSNavigationParameter()
@@ -931,7 +931,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Orders
             }
             else
             {
-                _ = NavigateSearchSpareComponentTreeDialogView(EvraTo.Framework.Common.Model.Marine.Enumerations.PurchaseOrderType.Spare);
+                _ = NavigateSearchSpareComponentTreeDialogView(EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderType.Spare);
             }
         }
 

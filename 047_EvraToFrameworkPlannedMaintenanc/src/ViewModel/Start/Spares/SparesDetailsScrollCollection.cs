@@ -28,7 +28,7 @@ using EvraTo.Framework.Common.Module.ModuleNavigation.MessengerDataContracts;
 using EvraTo.Framework.Common.Model.Marine;
 using MaintenanceAttributeLookup = EvraTo.Contracts.Custom.PlannedMaintenance.MaintenanceAttributeLookup;
 using PartTypeLookup = EvraTo.Contracts.Custom.PlannedMaintenance.MaintenanceAttributeLookup;
-using MaintenanceAttributeLookupCode = EvraTo.Framework.Common.Model.Marine.Common.MaintenanceAttributeLookupCode;
+using MaintenanceAttributeLookupCode = EvraTo.DataServices.Shared.Enumerations.Vessel.MaintenanceAttributeLookupCode;
 using VesselMaintenanceAttributeLookupCode = EvraTo.DataServices.Shared.Enumerations.Vessel.MaintenanceAttributeLookupCode;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares

@@ -920,7 +920,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares
 			{
 				LookupCodes = new List<string>()
 				{
-					EnumsHelper.GetKeyValue(EvraTo.Framework.Common.Model.Marine.Common.MaintenanceAttributeLookupCode.OperationMinimumStockType)
+					EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Vessel.MaintenanceAttributeLookupCode.OperationMinimumStockType)
 				}
 			};
 			AddIsBusy();

@@ -677,7 +677,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning
             AddIsBusy();
             var request = new MaintenanceAttributeDetailRequest()
             {
-                LookupCodes = new List<string>() { EnumsHelper.GetKeyValue(EvraTo.Framework.Common.Model.Marine.Common.MaintenanceAttributeLookupCode.SecurityStatus) },
+                LookupCodes = new List<string>() { EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Vessel.MaintenanceAttributeLookupCode.SecurityStatus) },
             };
             List<EvraTo.Contracts.Custom.PlannedMaintenance.MaintenanceAttributeLookup> result = null;
             try

@@ -124,8 +124,8 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.Enti
         {
             return Task.Run(() =>
             {
-                List<EvraTo.DataServices.Shared.Contracts.Common.TableAttribute> tableAttributeTypeList = slService.Shared_GetDisplayDBAttributesForTable((int)EvraTo.DataServices.Shared.Enumerations.TableAttribute.TableName.T_COMMON_UDF).ToList();
-                List<EvraTo.DataServices.Shared.Contracts.Common.TableAttribute> tableAttributeTypeAccountList = VMService.DataService.ShipsureMaintainerService.GetTableAttributesForInvoicing((int)EvraTo.DataServices.Shared.Enumerations.TableAttribute.TableName.T_ACC_TEMPORARY_INV_HDR).ToList();
+                List<EvraTo.DataServices.Shared.Contracts.Common.TableAttribute> tableAttributeTypeList = slService.Shared_GetDisplayDBAttributesForTable((int)EvraTo.DataServices.Shared.Contracts.Common.TableAttribute.TableName.T_COMMON_UDF).ToList();
+                List<EvraTo.DataServices.Shared.Contracts.Common.TableAttribute> tableAttributeTypeAccountList = VMService.DataService.ShipsureMaintainerService.GetTableAttributesForInvoicing((int)EvraTo.DataServices.Shared.Contracts.Common.TableAttribute.TableName.T_ACC_TEMPORARY_INV_HDR).ToList();
 
                 // add Temporary Invoice Credit Notes
                 tableAttributeTypeAccountList.Add(new EvraTo.DataServices.Shared.Contracts.Common.TableAttribute()

@@ -147,7 +147,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.EntityInvoiceComparator.Pro
 
             var token = GetCurrentCancellationToken();
 
-            List<EvraTo.Framework.Common.Model.SharedAPI.Module> ModuleList = null;
+            List<EvraTo.DataServices.Shared.Contracts.Common.Module> ModuleList = null;
 
             AddIsBusy();
 

@@ -227,8 +227,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             if (!string.IsNullOrWhiteSpace(DefaultRankId))
             {
-                RankLookup.SelectedItem = new BaseScrollItem<DataServices.Shared.Contracts.Crew.SearchCrewRankResponse>(
-                    new DataServices.Shared.Contracts.Crew.SearchCrewRankResponse()
+                RankLookup.SelectedItem = new BaseScrollItem<EvraTo.DataServices.Shared.Contracts.Crew.SearchCrewRankResponse>(
+                    new EvraTo.DataServices.Shared.Contracts.Crew.SearchCrewRankResponse()
                     {
                         RankId = DefaultRankId,
                         RankDescription = DefaultRankDecription
@@ -267,7 +267,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        private void OnSelectedRankChanged(BaseScrollItem<DataServices.Shared.Contracts.Crew.SearchCrewRankResponse> selectedItem)
+        private void OnSelectedRankChanged(BaseScrollItem<EvraTo.DataServices.Shared.Contracts.Crew.SearchCrewRankResponse> selectedItem)
         {
             // Clearing the lookup clears both the id and the description, which brings the
             // empty-rank error back.
