@@ -350,7 +350,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel
             };
             try
             {
-                attributes = await VMService.DataService.VesselServiceCoreAPI.GetVesselSpecificAttributeValues(new Model.VesselDetails.GetVesselSpecificAttributeValuesRequest { VesselId = _vesselId, Attributes = vesselSpecificAttributes }, token);
+                attributes = await VMService.DataService.VesselServiceCoreAPI.GetVesselSpecificAttributeValues(new EvraTo.Framework.Common.Model.VesselDetails.GetVesselSpecificAttributeValuesRequest { VesselId = _vesselId, Attributes = vesselSpecificAttributes }, token);
 
             }
             catch (OperationCanceledException) { }

@@ -59,7 +59,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel
         }
         #endregion
 
-        protected BaseCreateViewModel(string title, string description, Model.Icons.BaseIconViewModel icon)
+        protected BaseCreateViewModel(string title, string description, EvraTo.Framework.Common.Model.Icons.BaseIconViewModel icon)
             : base(title, description, icon)
         {
             _nextLabel = "Next";
@@ -161,7 +161,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel
         }
         protected virtual void ShowConfirmBeforeFinish()
         {
-            var parameters = new Model.DialogParameters
+            var parameters = new EvraTo.Framework.Common.Model.DialogParameters
             {
                 Content = "Are you sure you want to continue?",
                 CancelButtonContent = "No",

@@ -128,7 +128,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             // RefetchAfterSave is false, so the server is not asked for a refreshed record. The
             // result below carries back the same entity that was sent.
-            var req = new Model.Purchasing.RequestAdditionalInfoRequest { AdditionalInfoRequest = entity, RefetchAfterSave = false };
+            var req = new EvraTo.Framework.Common.Model.Purchasing.RequestAdditionalInfoRequest { AdditionalInfoRequest = entity, RefetchAfterSave = false };
             var response = await VMService.DataService.PurchasingDataserviceAPI.RequestAdditionalInfo(req, token);
 
             // A null response gives a null UpdateResponse, not one reporting zero records

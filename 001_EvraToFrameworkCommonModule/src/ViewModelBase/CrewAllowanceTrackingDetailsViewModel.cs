@@ -1131,7 +1131,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             else
                 {
-                    VMService.DialogService.AlertOnUI(Model.MessageType.Error, "You do not have access to crew list ");
+                    VMService.DialogService.AlertOnUI(EvraTo.Framework.Common.Model.MessageType.Error, "You do not have access to crew list ");
                 }
         }
         #endregion

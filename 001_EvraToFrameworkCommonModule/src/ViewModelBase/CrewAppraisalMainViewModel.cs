@@ -420,7 +420,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 // Cancellation is swallowed. The response then stays null and MasterCrewList
                 // becomes null below.
-                response = await VMService.DataService.CrewingDataserviceAPI.SearchCrewByVesselPaged(new Model.Common.CorePagedRequest<CrewSearchRequest>(pageRequest, crewSearchRequest), token);
+                response = await VMService.DataService.CrewingDataserviceAPI.SearchCrewByVesselPaged(new EvraTo.Framework.Common.Model.Common.CorePagedRequest<CrewSearchRequest>(pageRequest, crewSearchRequest), token);
             }
             catch (OperationCanceledException) { }
 

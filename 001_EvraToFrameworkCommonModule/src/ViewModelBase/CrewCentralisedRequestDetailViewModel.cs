@@ -35,7 +35,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         private MemoViewModel _memo;
         private string _crewStatus;
-        private Model.KPI _statusColor;
+        private EvraTo.Framework.Common.Model.KPI _statusColor;
         private string _planningStatusShortCode;
         private string _planningStatusDescription;
         private CrewCentralisedRequestRequirement _selectedRequirement;
@@ -339,7 +339,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             if (SasId == 1 || SasId == 2)
             {
                 CrewStatus = (SasId == 1 ? "Onboard" : "Signed Off").ToUpper();
-                StatusColor = SasId == 1 ? Model.KPI.OnTrack : Model.KPI.Na;
+                StatusColor = SasId == 1 ? EvraTo.Framework.Common.Model.KPI.OnTrack : EvraTo.Framework.Common.Model.KPI.Na;
             }
             else
             {
@@ -1088,7 +1088,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RankDesc = null;
                 RankShortCode = null;
                 CrewStatus = null;
-                StatusColor = Model.KPI.Na;
+                StatusColor = EvraTo.Framework.Common.Model.KPI.Na;
             }
 
             // Link service depends on CrwId, so the command's enabled state is refreshed on every

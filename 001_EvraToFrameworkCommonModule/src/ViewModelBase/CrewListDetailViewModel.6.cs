@@ -440,13 +440,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             if (IsRelieverNotRequired)
             {
-                VMService.DialogService.AlertOnUI(Model.MessageType.Warning, CannotPlanRelieverNotRequiredErrorMessage);
+                VMService.DialogService.AlertOnUI(EvraTo.Framework.Common.Model.MessageType.Warning, CannotPlanRelieverNotRequiredErrorMessage);
             }
             else
             {
                 if (IsBerthDeleted)
                 {
-                    VMService.DialogService.AlertOnUI(Model.MessageType.Error, PlanRelieverCannotProceedAsBerthDeletedMessage);
+                    VMService.DialogService.AlertOnUI(EvraTo.Framework.Common.Model.MessageType.Error, PlanRelieverCannotProceedAsBerthDeletedMessage);
                 }
                 else
                 {

@@ -22,7 +22,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using EvraTo.DataServices.Shared.Enumerations.Crew;
     using GalaSoft.MvvmLight.Command;
     using GalaSoft.MvvmLight.Messaging;
-    using Model.Crew;
+    using EvraTo.Framework.Common.Model.Crew;
     using ViewModel.Module.Document;
     using EvraTo.Contracts.DtoClasses;
     using EvraTo.Framework.Common.Contracts.Data;

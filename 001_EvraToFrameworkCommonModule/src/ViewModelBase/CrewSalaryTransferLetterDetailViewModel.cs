@@ -704,7 +704,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // of a response, so the caller gets no response object for a failed save.
             if (result != null && result.IsSaveSuccesful == false)
             {
-                VMService.DialogService.AlertOnUI(Model.MessageType.Information, result.Message);
+                VMService.DialogService.AlertOnUI(EvraTo.Framework.Common.Model.MessageType.Information, result.Message);
                 return null;
             }
             // On success an empty response is returned; it does not carry the saved entity from

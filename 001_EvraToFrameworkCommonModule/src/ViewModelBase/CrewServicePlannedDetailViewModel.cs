@@ -96,7 +96,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private List<TableAttribute> _attributeList;
         private string _recruitmentCelld;
         private bool _isCheckForIncompatibility;
-        private List<Model.Crew.CrewTraingBookingDetails> _trainingBookingList;
+        private List<EvraTo.Framework.Common.Model.Crew.CrewTraingBookingDetails> _trainingBookingList;
         public List<Framework.Common.Model.Crew.SeafarerCalenderEventDetailsResponse> TrainingBookingDetails;
         public List<Framework.Common.Model.Crew.CrewServiceDetailResponse> CrewServiceRecords;
         public List<Framework.Common.Model.Crew.CrewMovementTypesResponse> CrewMovementTypesResponses;
@@ -3559,16 +3559,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
                 if (isRecordExist)
                 {
-                    TrainingBookingList = new List<Model.Crew.CrewTraingBookingDetails>();
-                    var overlappedTrainingBookingList = new List<Model.Crew.CrewTraingBookingDetails>();
+                    TrainingBookingList = new List<EvraTo.Framework.Common.Model.Crew.CrewTraingBookingDetails>();
+                    var overlappedTrainingBookingList = new List<EvraTo.Framework.Common.Model.Crew.CrewTraingBookingDetails>();
 
                     // ToDictionary throws ArgumentException if two movement types share an StsId.
                     var statusDictionary = CrewMovementTypesResponses != null ? CrewMovementTypesResponses.ToDictionary(mt => mt.StsId, mt => mt.StatusShortCode) : new Dictionary<string, string>();
 
-                    List<Model.Crew.CrewServiceDetailResponse> serviceRecords = CrewServiceRecords != null ? CrewServiceRecords.Where(x => x.CrewId == CrewId).ToList() : null;
+                    List<EvraTo.Framework.Common.Model.Crew.CrewServiceDetailResponse> serviceRecords = CrewServiceRecords != null ? CrewServiceRecords.Where(x => x.CrewId == CrewId).ToList() : null;
                     // Only records for this crew member are passed on. The outer Any check looks
                     // at CrewDetail, while the filter requires CrewServiceDetail.
-                    List<Model.Crew.SeafarerCalenderEventDetailsResponse> trainigs = (TrainingBookingDetails != null && TrainingBookingDetails.Any(x => x.CrewDetail != null)) ? TrainingBookingDetails.Where(x => x.CrewServiceDetail != null && x.CrewDetail.CrewId == CrewId).ToList() : null;
+                    List<EvraTo.Framework.Common.Model.Crew.SeafarerCalenderEventDetailsResponse> trainigs = (TrainingBookingDetails != null && TrainingBookingDetails.Any(x => x.CrewDetail != null)) ? TrainingBookingDetails.Where(x => x.CrewServiceDetail != null && x.CrewDetail.CrewId == CrewId).ToList() : null;
 
                     overlappedTrainingBookingList = ExtensionMethodsHelper.GetOverlappedTrainingServiceRecords(serviceRecords, trainigs, CrewMovementTypesResponses);
                     // After GetOverlappedTrainingServiceRecords merges the records, they are
@@ -3577,7 +3577,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
                     if (aggregatedOverlappedEvents != null && aggregatedOverlappedEvents.Any())
                     {
-                        List<Model.Crew.CrewTraingBookingDetails> list = new List<Model.Crew.CrewTraingBookingDetails>();
+                        List<EvraTo.Framework.Common.Model.Crew.CrewTraingBookingDetails> list = new List<EvraTo.Framework.Common.Model.Crew.CrewTraingBookingDetails>();
 
                         foreach (var record in aggregatedOverlappedEvents)
                         {

@@ -72,7 +72,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private int _viewType;
         private int _selectedType;
         private bool _isCategorySelected;
-        private Model.KPI _borderColor;
+        private EvraTo.Framework.Common.Model.KPI _borderColor;
         private Dictionary<string, object> _paramters;
         private ViewModel.Data.Enumerations.DrillAndCampaignLandingType _drillAndCampaignLandingType;
 
@@ -387,9 +387,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // Sets the default border: "All" is green and anything else has none. The Vessel
             // branch below may replace it.
             if (CategoryId == "All")
-                BorderColor = Model.KPI.Green;
+                BorderColor = EvraTo.Framework.Common.Model.KPI.Green;
             else
-                BorderColor = Model.KPI.None;
+                BorderColor = EvraTo.Framework.Common.Model.KPI.None;
 
             // The Port view only gets the default border colour, with no parameters or count
             // details.
@@ -415,19 +415,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 // none of these keeps the default from the "All" check.
                 if (CategoryId == EnumsHelper.GetKeyValue(DrillCampaignCategory.TotalCampaigns))
                 {
-                    BorderColor = Model.KPI.Green;
+                    BorderColor = EvraTo.Framework.Common.Model.KPI.Green;
                 }
                 else if (CategoryId == EnumsHelper.GetKeyValue(DrillCampaignCategory.MappedDcd))
                 {
-                    BorderColor = Model.KPI.Orange;
+                    BorderColor = EvraTo.Framework.Common.Model.KPI.Orange;
                 }
                 else if (CategoryId == EnumsHelper.GetKeyValue(DrillCampaignCategory.UnMappedDcd))
                 {
-                    BorderColor = Model.KPI.Amber;
+                    BorderColor = EvraTo.Framework.Common.Model.KPI.Amber;
                 }
                 else if (CategoryId == EnumsHelper.GetKeyValue(DrillCampaignCategory.CrossPlannedCampaigns))
                 {
-                    BorderColor = Model.KPI.Cyan;
+                    BorderColor = EvraTo.Framework.Common.Model.KPI.Cyan;
                 }
 
                 // Only one count detail is built, matching the landing type. Any other landing

@@ -417,7 +417,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        private Model.KPI _orderStatusColor;
+        private EvraTo.Framework.Common.Model.KPI _orderStatusColor;
 
         private EntitySparePartDetailViewModel _entityPartDetails;
 

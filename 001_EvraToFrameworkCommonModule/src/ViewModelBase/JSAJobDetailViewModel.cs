@@ -1191,7 +1191,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #region Private Variables
         private SummaryResidualRiskViewModel _maxRisk = null;
 
-        private Model.KPI _jobStatusKPI = null;
+        private EvraTo.Framework.Common.Model.KPI _jobStatusKPI = null;
         private string _jobNumber = null;
         private string _jobStatusDescription = null;
 

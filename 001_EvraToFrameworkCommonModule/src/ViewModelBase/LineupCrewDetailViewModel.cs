@@ -3372,7 +3372,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             try
             {
                 response = await this.VMService.DataService.CrewingDataserviceAPI.GetCrewCloudDocumentDetailForLineup(
-                    new Model.Crew.GetCrewCloudDocumentDetailForLineupRequest() { CrewId = this.CrewId, ServiceId = this.CrewServiceId, LineupId = this.LineupId }, token);
+                    new EvraTo.Framework.Common.Model.Crew.GetCrewCloudDocumentDetailForLineupRequest() { CrewId = this.CrewId, ServiceId = this.CrewServiceId, LineupId = this.LineupId }, token);
             }
             catch (OperationCanceledException)
             { }

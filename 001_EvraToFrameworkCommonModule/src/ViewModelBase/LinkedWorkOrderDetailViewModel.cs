@@ -1017,7 +1017,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // not checked.
             if (response != null)
             {
-                this.VMService.DialogService.AlertOnUI(Model.MessageType.Info, "Work Order unmapped successfully.");
+                this.VMService.DialogService.AlertOnUI(EvraTo.Framework.Common.Model.MessageType.Info, "Work Order unmapped successfully.");
                 if (this.OnWorkOrderUnmapped != null)
                 {
 
@@ -1032,7 +1032,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
             else
             {
-                this.VMService.DialogService.AlertOnUI(Model.MessageType.Error, "Failed to unmap Work Order.");
+                this.VMService.DialogService.AlertOnUI(EvraTo.Framework.Common.Model.MessageType.Error, "Failed to unmap Work Order.");
             }
         }
 

@@ -422,51 +422,51 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // EnumsHelper rather than against the enum itself.
             if (StatusId == EnumsHelper.GetKeyValue(MOCStatus.New))
             {
-                StatusColor = Model.KPI.Grey;
+                StatusColor = EvraTo.Framework.Common.Model.KPI.Grey;
             }
             else if (StatusId == EnumsHelper.GetKeyValue(MOCStatus.Active))
             {
-                StatusColor = Model.KPI.Grey;
+                StatusColor = EvraTo.Framework.Common.Model.KPI.Grey;
             }
             else if (StatusId == EnumsHelper.GetKeyValue(MOCStatus.Scheduled))
             {
-                StatusColor = Model.KPI.Grey;
+                StatusColor = EvraTo.Framework.Common.Model.KPI.Grey;
             }
             else if (StatusId == EnumsHelper.GetKeyValue(MOCStatus.Rejected))
             {
-                StatusColor = Model.KPI.Orange;
+                StatusColor = EvraTo.Framework.Common.Model.KPI.Orange;
             }
             else if (StatusId == EnumsHelper.GetKeyValue(MOCStatus.Approved))
             {
-                StatusColor = Model.KPI.Green;
+                StatusColor = EvraTo.Framework.Common.Model.KPI.Green;
             }
             else if (StatusId == EnumsHelper.GetKeyValue(MOCStatus.Completed))
             {
-                StatusColor = Model.KPI.Grey;
+                StatusColor = EvraTo.Framework.Common.Model.KPI.Grey;
             }
             else if (StatusId == EnumsHelper.GetKeyValue(MOCStatus.InReview))
             {
-                StatusColor = Model.KPI.Grey;
+                StatusColor = EvraTo.Framework.Common.Model.KPI.Grey;
             }
             else if (StatusId == EnumsHelper.GetKeyValue(MOCStatus.CompleteRequest))
             {
-                StatusColor = Model.KPI.Grey;
+                StatusColor = EvraTo.Framework.Common.Model.KPI.Grey;
             }
             else if (StatusId == EnumsHelper.GetKeyValue(MOCStatus.CompleteRequestApproved))
             {
-                StatusColor = Model.KPI.Grey;
+                StatusColor = EvraTo.Framework.Common.Model.KPI.Grey;
             }
             else if (StatusId == EnumsHelper.GetKeyValue(MOCStatus.CompleteRequestRejected))
             {
-                StatusColor = Model.KPI.Grey;
+                StatusColor = EvraTo.Framework.Common.Model.KPI.Grey;
             }
             else if (StatusId == EnumsHelper.GetKeyValue(MOCStatus.CompleteRequestCancelled))
             {
-                StatusColor = Model.KPI.Green;
+                StatusColor = EvraTo.Framework.Common.Model.KPI.Green;
             }
             else if (StatusId == EnumsHelper.GetKeyValue(MOCStatus.Cancelled))
             {
-                StatusColor = Model.KPI.Maroon;
+                StatusColor = EvraTo.Framework.Common.Model.KPI.Maroon;
             }
         }
 
@@ -475,8 +475,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// entity; the StatusColor and RiskColor properties that assign them live in another part
         /// of this partial class.
         /// </summary>
-        private Model.KPI _statusColor;
-        private Model.KPI _riskColor;
+        private EvraTo.Framework.Common.Model.KPI _statusColor;
+        private EvraTo.Framework.Common.Model.KPI _riskColor;
 
         /// <summary>
         /// Derives both colours from the entity's current values. The setters do not call this, so
@@ -496,19 +496,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 {
                     case 1:
                     case 2:
-                        RiskColor = Model.KPI.Green;
+                        RiskColor = EvraTo.Framework.Common.Model.KPI.Green;
                         break;
                     case 3:
                     case 4:
-                        RiskColor = Model.KPI.Orange;
+                        RiskColor = EvraTo.Framework.Common.Model.KPI.Orange;
                         break;
                     case 5:
                     case 6:
-                        RiskColor = Model.KPI.Maroon;
+                        RiskColor = EvraTo.Framework.Common.Model.KPI.Maroon;
                         break;
                     // Any factor above 6 falls back to green rather than maroon.
                     default:
-                        RiskColor = Model.KPI.Green;
+                        RiskColor = EvraTo.Framework.Common.Model.KPI.Green;
                         break;
                 }
             }

@@ -11,7 +11,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// Backing field for RiskColor, which is declared in another part of this partial class;
         /// OnInitialised is the only code here that sets it.
         /// </summary>
-        private Model.KPI _riskColor;
+        private EvraTo.Framework.Common.Model.KPI _riskColor;
         #endregion
 
         public string VesselId
@@ -255,19 +255,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 {
                     case 1:
                     case 2:
-                        RiskColor = Model.KPI.Green;
+                        RiskColor = EvraTo.Framework.Common.Model.KPI.Green;
                         break;
                     case 3:
                     case 4:
-                        RiskColor = Model.KPI.Amber;
+                        RiskColor = EvraTo.Framework.Common.Model.KPI.Amber;
                         break;
                     case 5:
                     case 6:
-                        RiskColor = Model.KPI.Red;
+                        RiskColor = EvraTo.Framework.Common.Model.KPI.Red;
                         break;
                     // Values above 6 fall back to Green, the same colour as the lowest risk band.
                     default:
-                        RiskColor = Model.KPI.Green;
+                        RiskColor = EvraTo.Framework.Common.Model.KPI.Green;
                         break;
 
                 }

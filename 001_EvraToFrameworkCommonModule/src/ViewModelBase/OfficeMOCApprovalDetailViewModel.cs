@@ -194,7 +194,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 {
                     // The alert is shown before the base validation runs, so it can appear even
                     // when other fields are also invalid.
-                    VMService.DialogService.AlertOnUI(Model.MessageType.Error, "All questions are mandatory for approve");
+                    VMService.DialogService.AlertOnUI(EvraTo.Framework.Common.Model.MessageType.Error, "All questions are mandatory for approve");
                 }
             }
 

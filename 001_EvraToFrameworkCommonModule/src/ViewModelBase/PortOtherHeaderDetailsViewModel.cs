@@ -86,9 +86,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// These starting colours apply until SetCountColor runs. Advance notifications start as
         /// Maintenance, and the two inadequacy counts start as Normal.
         /// </summary>
-        private Model.KPI _advancedNotificationColor = KPI.Maintenance;
-        private Model.KPI _inadequacyColor = KPI.Normal;
-        private Model.KPI _awaitingInadequacyColor = KPI.Normal;
+        private EvraTo.Framework.Common.Model.KPI _advancedNotificationColor = KPI.Maintenance;
+        private EvraTo.Framework.Common.Model.KPI _inadequacyColor = KPI.Normal;
+        private EvraTo.Framework.Common.Model.KPI _awaitingInadequacyColor = KPI.Normal;
         /// <summary>
         /// Wraps an existing entity. The third base argument is false here. The constructor that
         /// builds a new entity passes true instead.

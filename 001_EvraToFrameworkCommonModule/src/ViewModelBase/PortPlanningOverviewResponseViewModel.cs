@@ -1342,7 +1342,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 // goes straight to the global lookup.
                 if (!string.IsNullOrWhiteSpace(vesselId))
                 {
-                    attributeList = await VMService.DataService.VesselServiceCoreAPI.GetVesselSpecificAttributes(new Model.VesselDetails.GetVesselSpecificAttributesRequest() { VesselId = vesselId, AttributeType = permissionList }, token);
+                    attributeList = await VMService.DataService.VesselServiceCoreAPI.GetVesselSpecificAttributes(new EvraTo.Framework.Common.Model.VesselDetails.GetVesselSpecificAttributesRequest() { VesselId = vesselId, AttributeType = permissionList }, token);
                 }
             }
             catch (OperationCanceledException)
@@ -1395,7 +1395,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             try
             {
                 // The lookup id is passed exactly as the service expects it.
-                var vesGlobalAttributes = await VMService.DataService.VesselServiceCoreAPI.GetVesAttributeLookupDetails(new Model.VesselDetails.VesAttributeLookupDetailRequest() { VlkIds = new List<string>() { "MRAA00000105" } }, token1);
+                var vesGlobalAttributes = await VMService.DataService.VesselServiceCoreAPI.GetVesAttributeLookupDetails(new EvraTo.Framework.Common.Model.VesselDetails.VesAttributeLookupDetailRequest() { VlkIds = new List<string>() { "MRAA00000105" } }, token1);
                 if (vesGlobalAttributes != null && vesGlobalAttributes.Any())
                 {
                     var ves = vesGlobalAttributes.FirstOrDefault();
@@ -1758,14 +1758,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             switch (_priority)
             {
-                case Model.Marine.Enumerations.AlertPriority.High:
-                case Model.Marine.Enumerations.AlertPriority.Medium:
-                    return Model.KPI.KaryStaffAlert;
-                case Model.Marine.Enumerations.AlertPriority.Low:
-                case Model.Marine.Enumerations.AlertPriority.VeryLow:
-                    return Model.KPI.KaryStaffAlertLight;
+                case EvraTo.Framework.Common.Model.Marine.Enumerations.AlertPriority.High:
+                case EvraTo.Framework.Common.Model.Marine.Enumerations.AlertPriority.Medium:
+                    return EvraTo.Framework.Common.Model.KPI.KaryStaffAlert;
+                case EvraTo.Framework.Common.Model.Marine.Enumerations.AlertPriority.Low:
+                case EvraTo.Framework.Common.Model.Marine.Enumerations.AlertPriority.VeryLow:
+                    return EvraTo.Framework.Common.Model.KPI.KaryStaffAlertLight;
                 default:
-                    return Model.KPI.KaryStaffVData;
+                    return EvraTo.Framework.Common.Model.KPI.KaryStaffVData;
             }
         }
     }

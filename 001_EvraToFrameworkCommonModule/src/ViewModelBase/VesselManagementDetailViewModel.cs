@@ -411,7 +411,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             string companyId = null;
 
 
-            Model.Accounts.CompanyEntityDetails company = null;
+            EvraTo.Framework.Common.Model.Accounts.CompanyEntityDetails company = null;
             // The owner type strings must match those tested in GetCompanyDetail exactly, since
             // Equals here is case-sensitive.
             if (selectedOwnerType.Equals("Owner"))

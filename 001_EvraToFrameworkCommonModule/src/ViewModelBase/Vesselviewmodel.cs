@@ -555,7 +555,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public Model.Purchasing.VesparticularDetails Vesparticular
+        public EvraTo.Framework.Common.Model.Purchasing.VesparticularDetails Vesparticular
         {
             get
             {

@@ -728,7 +728,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             set => Set(() => IncidentLinkText, ref _incidentLinkText, value);
         }
 
-        public Model.KPI LinkTypeColor
+        public EvraTo.Framework.Common.Model.KPI LinkTypeColor
         {
             get => _linkTypeColor;
             set => Set(() => LinkTypeColor, ref _linkTypeColor, value);

@@ -173,7 +173,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 if (!isfuelQTyAvailable)
                 {
                     // The alert and the false result apply even when every property rule passed.
-                    VMService.DialogService.AlertOnUI(Model.MessageType.Error, "At least one fuel consumption is required");
+                    VMService.DialogService.AlertOnUI(EvraTo.Framework.Common.Model.MessageType.Error, "At least one fuel consumption is required");
                     return false;
                 }
               

@@ -37,7 +37,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private string _unBerthDateHeader;
         private string _eospSeapassageHeader;
         private string _vesselProfileTypeIcon;
-        private List<Model.Accounts.CompanyEntityDetails> _agents;
+        private List<EvraTo.Framework.Common.Model.Accounts.CompanyEntityDetails> _agents;
         private List<VoyageActivityBadWeatherDetailViewModel> _badWeatherDetails;
         private List<RobDetailViewModel> _currentRobList;
         private List<RobDetailViewModel> _freshWaterList;
@@ -1744,7 +1744,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             // One lookup per filled agent slot (PosAgent1, PosAgent2, PosAgent3V). An empty slot
             // adds no task, so there may be zero to three.
-            var agents = new List<Task<Model.Accounts.CompanyEntityDetails>>();
+            var agents = new List<Task<EvraTo.Framework.Common.Model.Accounts.CompanyEntityDetails>>();
             if (poslist != null && poslist.PosAgent1 != null)
             {
                 agents.Add(base.VMService.DataService.ShipsureMaintainerService

@@ -25,7 +25,7 @@ using EvraTo.Framework.Common.ViewModel.VoyageReport;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.AppraisalMaintainer
 {
-    public partial class AppraisalMaintainerFormDetailsResponseViewModel : BaseEntityWrapper<Model.Marine.AppraisalMaintainer.AppraisalMaintainerFormDetailsResponse>
+    public partial class AppraisalMaintainerFormDetailsResponseViewModel : BaseEntityWrapper<EvraTo.Framework.Common.Model.Marine.AppraisalMaintainer.AppraisalMaintainerFormDetailsResponse>
     {
         /// <summary>
         /// Setters do nothing when there is no wrapped entity. The partial Changing hook may
@@ -50,15 +50,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AppraisalMaintainer
         /// existing list does not mark the form dirty. Only assigning a different list instance
         /// does.
         /// </summary>
-        public List<Model.Marine.AppraisalMaintainer.AppraisalItemSectionsResponse> AppraisalItemSectionList  { get { return Entity?.AppraisalItemSectionList;} set { if (Entity != null) { if (!object.Equals(Entity.AppraisalItemSectionList, value)) {Entity.AppraisalItemSectionList = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => AppraisalItemSectionList); } } }
-        public List<Model.Marine.AppraisalMaintainer.AppraisalCommentsHeadersResponse> AppraisalCommentsHeaderList  { get { return Entity?.AppraisalCommentsHeaderList;} set { if (Entity != null) { if (!object.Equals(Entity.AppraisalCommentsHeaderList, value)) {Entity.AppraisalCommentsHeaderList = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => AppraisalCommentsHeaderList); } } }
-        public List<Model.Marine.AppraisalMaintainer.QuestionLibraryToMapAppraisalFormsResponse> MappedQuestionLibrary  { get { return Entity?.MappedQuestionLibrary;} set { if (Entity != null) { if (!object.Equals(Entity.MappedQuestionLibrary, value)) {Entity.MappedQuestionLibrary = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => MappedQuestionLibrary); } } }
+        public List<EvraTo.Framework.Common.Model.Marine.AppraisalMaintainer.AppraisalItemSectionsResponse> AppraisalItemSectionList  { get { return Entity?.AppraisalItemSectionList;} set { if (Entity != null) { if (!object.Equals(Entity.AppraisalItemSectionList, value)) {Entity.AppraisalItemSectionList = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => AppraisalItemSectionList); } } }
+        public List<EvraTo.Framework.Common.Model.Marine.AppraisalMaintainer.AppraisalCommentsHeadersResponse> AppraisalCommentsHeaderList  { get { return Entity?.AppraisalCommentsHeaderList;} set { if (Entity != null) { if (!object.Equals(Entity.AppraisalCommentsHeaderList, value)) {Entity.AppraisalCommentsHeaderList = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => AppraisalCommentsHeaderList); } } }
+        public List<EvraTo.Framework.Common.Model.Marine.AppraisalMaintainer.QuestionLibraryToMapAppraisalFormsResponse> MappedQuestionLibrary  { get { return Entity?.MappedQuestionLibrary;} set { if (Entity != null) { if (!object.Equals(Entity.MappedQuestionLibrary, value)) {Entity.MappedQuestionLibrary = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => MappedQuestionLibrary); } } }
 
 		/// <summary>
 		/// A new view model always wraps a fresh, empty response entity rather than an existing
 		/// one.
 		/// </summary>
-		public AppraisalMaintainerFormDetailsResponseViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new Model.Marine.AppraisalMaintainer.AppraisalMaintainerFormDetailsResponse(), context, true, isStartMarkingDirty, true)
+		public AppraisalMaintainerFormDetailsResponseViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new EvraTo.Framework.Common.Model.Marine.AppraisalMaintainer.AppraisalMaintainerFormDetailsResponse(), context, true, isStartMarkingDirty, true)
 		{
 			OnCreated();
 			OnInitialised();
@@ -67,7 +67,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AppraisalMaintainer
 		/// Saving sends the whole form entity, including its mapped question list, in one update
 		/// call. Cancelling the token stops the request.
 		/// </summary>
-		protected override async Task<UpdateResponse<Model.Marine.AppraisalMaintainer.AppraisalMaintainerFormDetailsResponse>> ExecuteSave(Model.Marine.AppraisalMaintainer.AppraisalMaintainerFormDetailsResponse entity, System.Threading.CancellationToken token) { return await VMService.DataService.CrewOnboardAPI.UpdateAppraisalFormMaintainer(entity, token); }
+		protected override async Task<UpdateResponse<EvraTo.Framework.Common.Model.Marine.AppraisalMaintainer.AppraisalMaintainerFormDetailsResponse>> ExecuteSave(EvraTo.Framework.Common.Model.Marine.AppraisalMaintainer.AppraisalMaintainerFormDetailsResponse entity, System.Threading.CancellationToken token) { return await VMService.DataService.CrewOnboardAPI.UpdateAppraisalFormMaintainer(entity, token); }
 
 		#region Methods
 

@@ -20,7 +20,7 @@ using static EvraTo.Framework.Common.Enums.Common.DynamicModuleEnum;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.AppraisalMaintainer
 {
-    public partial class QuestionLibraryToMapAppraisalFormsResponseViewModel : BaseEntityWrapper<Model.Marine.AppraisalMaintainer.QuestionLibraryToMapAppraisalFormsResponse>
+    public partial class QuestionLibraryToMapAppraisalFormsResponseViewModel : BaseEntityWrapper<EvraTo.Framework.Common.Model.Marine.AppraisalMaintainer.QuestionLibraryToMapAppraisalFormsResponse>
     {
         /// <summary>
         /// Each setter works only while an entity is wrapped. The Changing hook may adjust the
@@ -77,7 +77,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AppraisalMaintainer
 		/// argument is false here and true in the parameterless-entity constructor below. Unlike
 		/// that constructor, this one does not call OnCreated.
 		/// </summary>
-		public QuestionLibraryToMapAppraisalFormsResponseViewModel(Model.Marine.AppraisalMaintainer.QuestionLibraryToMapAppraisalFormsResponse entity, INavigationContext context, bool isStartMarkingDirty): base(entity, context, false, isStartMarkingDirty, true)
+		public QuestionLibraryToMapAppraisalFormsResponseViewModel(EvraTo.Framework.Common.Model.Marine.AppraisalMaintainer.QuestionLibraryToMapAppraisalFormsResponse entity, INavigationContext context, bool isStartMarkingDirty): base(entity, context, false, isStartMarkingDirty, true)
         {
             OnInitialised();
         }
@@ -85,7 +85,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AppraisalMaintainer
         /// <summary>
         /// Wraps a fresh, empty question entity and runs the creation hook before initialisation.
         /// </summary>
-        public QuestionLibraryToMapAppraisalFormsResponseViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new Model.Marine.AppraisalMaintainer.QuestionLibraryToMapAppraisalFormsResponse(), context, true, isStartMarkingDirty, true)
+        public QuestionLibraryToMapAppraisalFormsResponseViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new EvraTo.Framework.Common.Model.Marine.AppraisalMaintainer.QuestionLibraryToMapAppraisalFormsResponse(), context, true, isStartMarkingDirty, true)
         {
 			OnCreated();
             OnInitialised();

@@ -52,7 +52,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AttachSupplier
                 // size applies here.
                 var searchResponse =
                await VMService.DataService.ShipsureMaintainerService.SearchCompaniesPaged
-               (new Model.ShipsureMaintainer.CompanyMaintainer.Request.SearchCompaniesPagedRequest { SearchRequest = CurrentCompanySearchRequest, PageRequest = pageRequest }, token);
+               (new EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer.Request.SearchCompaniesPagedRequest { SearchRequest = CurrentCompanySearchRequest, PageRequest = pageRequest }, token);
 
                 // Check for no result
                 if (searchResponse != null && searchResponse.Result != null && searchResponse.Result.Any())

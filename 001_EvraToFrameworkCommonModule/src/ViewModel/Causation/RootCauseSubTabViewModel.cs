@@ -94,7 +94,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Causation
                 if (!test)
                 {
                     // The alert is shown on every failed Validate call, not when IsValid is read.
-                    VMService.DialogService.AlertOnUI(Model.MessageType.INFO,
+                    VMService.DialogService.AlertOnUI(EvraTo.Framework.Common.Model.MessageType.INFO,
                                                       string.Format("At least one {0} is mandatory.", "Root Cause"));
                 }
                 IsTabValid = test;

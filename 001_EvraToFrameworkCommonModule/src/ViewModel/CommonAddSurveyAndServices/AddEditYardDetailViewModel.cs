@@ -7,8 +7,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonAddSurveyAndServices
     using System.Threading.Tasks;
     using Microsoft.Practices.ObjectBuilder2;
     using Model;
-    using Model.Port;
-    using Model.Shared;
+    using EvraTo.Framework.Common.Model.Port;
+    using EvraTo.Framework.Common.Model.Shared;
     using ModuleNavigation.MarineMaintenance;
     using EvraTo.Framework.Common.ViewModel;
     using ViewModel.Attachments;

@@ -84,7 +84,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonCopyJobToVessel
             if (!isValid)
             {
                 // The warning is shown once however many vessels fail.
-                VMService.DialogService.AlertOnUI(Model.MessageType.Warning, "All vessels should have atleast one component mapped.");
+                VMService.DialogService.AlertOnUI(EvraTo.Framework.Common.Model.MessageType.Warning, "All vessels should have atleast one component mapped.");
             }
 
             // Both base and local validation must pass; the alert already fired if only the local

@@ -108,7 +108,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMapSpare
                 // second refresh stops the older load from overwriting newer results.
                 ReleaseCurrentCancelationToken();
 
-                var response = await VMService.DataService.PurchasingDataserviceAPI.GetOrderLineAttachmentList(new Model.Purchasing.GetOrderLineAttachmentListRequest()
+                var response = await VMService.DataService.PurchasingDataserviceAPI.GetOrderLineAttachmentList(new EvraTo.Framework.Common.Model.Purchasing.GetOrderLineAttachmentListRequest()
                 {
                     VviId = vviId,
                     IsVesselView = IsVesselView

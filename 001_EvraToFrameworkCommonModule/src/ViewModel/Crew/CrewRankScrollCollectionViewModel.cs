@@ -73,7 +73,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Crew
             {
                 // A cancelled fetch is swallowed, so result stays null and the method returns an
                 // empty result instead of throwing.
-                result = await VMService.DataService.CrewingDataserviceAPI.SearchCrewRankPaged(new Model.Common.CorePagedRequest<SearchCrewRankRequest>(request, SearchRequest), token);
+                result = await VMService.DataService.CrewingDataserviceAPI.SearchCrewRankPaged(new EvraTo.Framework.Common.Model.Common.CorePagedRequest<SearchCrewRankRequest>(request, SearchRequest), token);
             }
             catch (OperationCanceledException)
             {

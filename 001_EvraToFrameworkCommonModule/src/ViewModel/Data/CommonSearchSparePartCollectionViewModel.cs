@@ -126,7 +126,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             {
                 // A JSON round trip copies the paging fields of the base request into the typed
                 // request, whose entity is then replaced by the search filters.
-                var pagedRequest = Newtonsoft.Json.JsonConvert.DeserializeObject<Model.Common.CorePagedRequest<SearchPartRequest>>(Newtonsoft.Json.JsonConvert.SerializeObject(request));
+                var pagedRequest = Newtonsoft.Json.JsonConvert.DeserializeObject<EvraTo.Framework.Common.Model.Common.CorePagedRequest<SearchPartRequest>>(Newtonsoft.Json.JsonConvert.SerializeObject(request));
                 pagedRequest.RequestEntity = searchRequest;
 
                 // A cancelled call is swallowed and leaves result null. The method then returns an

@@ -474,11 +474,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             // A cancelled call leaves the result null and is reported as a failure as well.
             if (result != null && result.Result)
             {
-                VMService.DialogService.AlertOnUI(Model.MessageType.Success, successMessage);
+                VMService.DialogService.AlertOnUI(EvraTo.Framework.Common.Model.MessageType.Success, successMessage);
             }
             else
             {
-                VMService.DialogService.AlertOnUI(Model.MessageType.Error, failureMessage);
+                VMService.DialogService.AlertOnUI(EvraTo.Framework.Common.Model.MessageType.Error, failureMessage);
             }
 
             // Refreshes after success and after failure alike, so the list matches the server

@@ -182,9 +182,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             _selectionChangedAction = selectionChange;
             if (entity != null)
             {
-                if (entity.GetType() == typeof(Model.Marine.CertificateManager.VesselGeneralTypeDetails))
+                if (entity.GetType() == typeof(EvraTo.Framework.Common.Model.Marine.CertificateManager.VesselGeneralTypeDetails))
                 {
-                    var selectedItem = entity as Model.Marine.CertificateManager.VesselGeneralTypeDetails;
+                    var selectedItem = entity as EvraTo.Framework.Common.Model.Marine.CertificateManager.VesselGeneralTypeDetails;
                     VesselTypeDescription = selectedItem.VgtDesc;
                     VesselTypeId = selectedItem.VgtId;
                     IsParent = true;
@@ -200,7 +200,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
                 }
                 else
                 {
-                    var selectedItem = entity as Model.Marine.CertificateManager.VesselTypeDetail;
+                    var selectedItem = entity as EvraTo.Framework.Common.Model.Marine.CertificateManager.VesselTypeDetail;
                     VesselTypeDescription = selectedItem.VtyDesc;
                     VesselTypeId = selectedItem.VtyId;
                     ParentId = selectedItem.VtyGenType;

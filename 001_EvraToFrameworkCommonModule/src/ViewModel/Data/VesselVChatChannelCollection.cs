@@ -19,7 +19,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             AddIsBusy();
             ReleaseCurrentCancelationToken();
             CancellationToken token = CreateCurrentCancelationToken();
-            Model.Marine.Common.InternetResponse<System.Collections.Generic.List<Model.VChat.VChatChannelItemResponse>> response = null;
+            EvraTo.Framework.Common.Model.Marine.Common.InternetResponse<System.Collections.Generic.List<EvraTo.Framework.Common.Model.VChat.VChatChannelItemResponse>> response = null;
             try
             {
                 if (_request != null)

@@ -25,9 +25,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         /// Display colours and selection are held on the wrapper only; changing them never touches
         /// the entity or marks the record dirty.
         /// </summary>
-        private Model.KPI _textColor;
-        private Model.KPI _backgroundColor;
-        private Model.KPI _backgroundHeaderColor;
+        private EvraTo.Framework.Common.Model.KPI _textColor;
+        private EvraTo.Framework.Common.Model.KPI _backgroundColor;
+        private EvraTo.Framework.Common.Model.KPI _backgroundHeaderColor;
         private bool _isSelected;
         /// <summary>
         /// Entity-backed setters share one order: the changing hook may rewrite the value, and only
@@ -106,19 +106,19 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
             }
         }
 
-        public Model.KPI TextColor
+        public EvraTo.Framework.Common.Model.KPI TextColor
         {
             get { return _textColor; }
             set { this.Set(() => this.TextColor, ref _textColor, value); }
         }
 
-        public Model.KPI BackgroundColor
+        public EvraTo.Framework.Common.Model.KPI BackgroundColor
         {
             get { return _backgroundColor; }
             set { this.Set(() => this.BackgroundColor, ref _backgroundColor, value); }
         }
 
-        public Model.KPI BackgroundHeaderColor
+        public EvraTo.Framework.Common.Model.KPI BackgroundHeaderColor
         {
             get { return _backgroundHeaderColor; }
             set { this.Set(() => this.BackgroundHeaderColor, ref _backgroundHeaderColor, value); }

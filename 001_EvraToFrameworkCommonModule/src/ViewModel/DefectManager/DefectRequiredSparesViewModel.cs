@@ -343,12 +343,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
                     {
                         // Tells the defect side panel to reload before this screen closes.
                         Messenger.Default.Send(true, "RefreshDefectSideDetails");
-                        VMService.DialogService.AlertOnUI(Model.MessageType.Success, "Defect details saved successfully.");
+                        VMService.DialogService.AlertOnUI(EvraTo.Framework.Common.Model.MessageType.Success, "Defect details saved successfully.");
                         CloseAfterSave();
                     }
                     else
                     {
-                        VMService.DialogService.AlertOnUI(Model.MessageType.Error, "Link Defect failed.");
+                        VMService.DialogService.AlertOnUI(EvraTo.Framework.Common.Model.MessageType.Error, "Link Defect failed.");
                     }
                 }
             }

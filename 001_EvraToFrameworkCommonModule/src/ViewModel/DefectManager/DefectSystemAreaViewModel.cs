@@ -7,7 +7,7 @@ using Model = EvraTo.Framework.Common.Model;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
 {
-    public partial class DefectSystemAreaViewModel : Common.ViewModel.BaseEntityWrapper<Model.Marine.DefectManager.DefectSystemArea>
+    public partial class DefectSystemAreaViewModel : Common.ViewModel.BaseEntityWrapper<EvraTo.Framework.Common.Model.Marine.DefectManager.DefectSystemArea>
     {
         /// <summary>
         /// Invoked by ActionMethod when the landing page item built in OnInitialised is clicked;
@@ -16,8 +16,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         public Action<ViewModel.Data.LandingPageDetails> ActionCommandMethod;
         private string _vesselName;
         private Dictionary<string, object> _paramters;
-        private Model.KPI _areaType;
-        private List<Model.Marine.DefectManager.DefectSystemArea> _defectSystemAreaList;
+        private EvraTo.Framework.Common.Model.KPI _areaType;
+        private List<EvraTo.Framework.Common.Model.Marine.DefectManager.DefectSystemArea> _defectSystemAreaList;
         private int _value;
         /// <summary>
         /// Each wrapped property reads and writes the entity. With no entity the getter returns
@@ -192,14 +192,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         /// Read-only; fixed from SystemAreaGroupShortCode once, at the end of OnInitialised, and
         /// not recomputed if the short code changes later.
         /// </summary>
-        public Model.KPI AreaType
+        public EvraTo.Framework.Common.Model.KPI AreaType
         {
             get
             {
                 return _areaType;
             }
         }
-        public List<Model.Marine.DefectManager.DefectSystemArea> DefectSystemAreaList
+        public List<EvraTo.Framework.Common.Model.Marine.DefectManager.DefectSystemArea> DefectSystemAreaList
         {
             get
             {
@@ -225,7 +225,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         /// Creates an empty entity without a list, so OnInitialised leaves Count, Paramters and
         /// SystemAreaType unset and AreaType resolves to None unless OnCreated sets the short code.
         /// </summary>
-        public DefectSystemAreaViewModel(Common.Services.INavigationContext context, bool isStartMarkingDirty) : base(new Model.Marine.DefectManager.DefectSystemArea(), context, true, isStartMarkingDirty, true)
+        public DefectSystemAreaViewModel(Common.Services.INavigationContext context, bool isStartMarkingDirty) : base(new EvraTo.Framework.Common.Model.Marine.DefectManager.DefectSystemArea(), context, true, isStartMarkingDirty, true)
         {
             OnCreated();
             OnInitialised();
@@ -234,7 +234,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         /// The list is assigned before OnInitialised runs because initialisation only aggregates
         /// when it is non-null.
         /// </summary>
-        public DefectSystemAreaViewModel(Model.Marine.DefectManager.DefectSystemArea entity, Common.Services.INavigationContext context, List<Model.Marine.DefectManager.DefectSystemArea> entityList) : base(entity, context, false, false, true)
+        public DefectSystemAreaViewModel(EvraTo.Framework.Common.Model.Marine.DefectManager.DefectSystemArea entity, Common.Services.INavigationContext context, List<EvraTo.Framework.Common.Model.Marine.DefectManager.DefectSystemArea> entityList) : base(entity, context, false, false, true)
         {
             DefectSystemAreaList = entityList;
             OnInitialised();
@@ -288,22 +288,22 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
                 ActionCommandMethod(details);
             }
         }
-        private Model.KPI GetKPIForSystemArea()
+        private EvraTo.Framework.Common.Model.KPI GetKPIForSystemArea()
         {
             if (string.Equals(SystemAreaGroupShortCode, "NAV/SAF"))
             {
-                return Model.KPI.NavAndSafety;
+                return EvraTo.Framework.Common.Model.KPI.NavAndSafety;
             }
             else if (string.Equals(SystemAreaGroupShortCode, "BS/MOOR"))
             {
-                return Model.KPI.Anchor;
+                return EvraTo.Framework.Common.Model.KPI.Anchor;
             }
             else if (string.Equals(SystemAreaGroupShortCode, "ENG"))
             {
-                return Model.KPI.Engine;
+                return EvraTo.Framework.Common.Model.KPI.Engine;
             }
             else
-                return Model.KPI.None;
+                return EvraTo.Framework.Common.Model.KPI.None;
         }
         /// <summary>
         /// Releases the delegate, the landing page item, the parameters and the list before the

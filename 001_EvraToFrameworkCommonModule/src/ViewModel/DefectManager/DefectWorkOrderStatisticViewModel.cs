@@ -7,7 +7,7 @@ using Model = EvraTo.Framework.Common.Model;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
 {
-    public partial class DefectWorkOrderStatisticViewModel : Common.ViewModel.BaseEntityWrapper<Model.Marine.DefectManager.DefectWorkOrderStatistic>
+    public partial class DefectWorkOrderStatisticViewModel : Common.ViewModel.BaseEntityWrapper<EvraTo.Framework.Common.Model.Marine.DefectManager.DefectWorkOrderStatistic>
     {
         /// <summary>
         /// The setter pattern is the same as in the other wrappers: the Changing hook may rewrite
@@ -85,7 +85,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         /// Wraps a new empty statistic entity. The creation hooks run in order: OnCreated, then
         /// OnInitialised.
         /// </summary>
-        public DefectWorkOrderStatisticViewModel(Common.Services.INavigationContext context, bool isStartMarkingDirty) : base(new Model.Marine.DefectManager.DefectWorkOrderStatistic(), context, true, isStartMarkingDirty, true)
+        public DefectWorkOrderStatisticViewModel(Common.Services.INavigationContext context, bool isStartMarkingDirty) : base(new EvraTo.Framework.Common.Model.Marine.DefectManager.DefectWorkOrderStatistic(), context, true, isStartMarkingDirty, true)
         {
             OnCreated();
             OnInitialised();

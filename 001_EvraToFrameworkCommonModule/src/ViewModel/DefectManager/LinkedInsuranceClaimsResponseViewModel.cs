@@ -267,7 +267,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
             }
             else
             {
-                this.VMService.DialogService.AlertOnUI(Model.MessageType.Failed, "Failed to unlink Insurance claim.");
+                this.VMService.DialogService.AlertOnUI(EvraTo.Framework.Common.Model.MessageType.Failed, "Failed to unlink Insurance claim.");
             }
 
             // RecordsAffected is 0 whenever no response came back, so callers can tell a failed

@@ -776,8 +776,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         {
             if (LinkedRequisition == null && !string.IsNullOrWhiteSpace(MacId))
             {
-                List<Model.Marine.PMSOrders.LinkedOrderRequisitionDetail> linkedOrderRequisitionDetails = null;
-                var request = new Model.Marine.PMSOrders.LinkedModuleDetailRequest()
+                List<EvraTo.Framework.Common.Model.Marine.PMSOrders.LinkedOrderRequisitionDetail> linkedOrderRequisitionDetails = null;
+                var request = new EvraTo.Framework.Common.Model.Marine.PMSOrders.LinkedModuleDetailRequest()
                 {
                     VesselId = VesId,
                     IsSource = false,
@@ -820,8 +820,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         {
             if (LinkedFinding == null && !string.IsNullOrWhiteSpace(MacId))
             {
-                List<Model.Marine.InspectionManager.LinkedInspectionFindingsResponse> linkedFindingDetails = null;
-                var request = new Model.Marine.InspectionManager.LinkedInspectionFindingsRequest()
+                List<EvraTo.Framework.Common.Model.Marine.InspectionManager.LinkedInspectionFindingsResponse> linkedFindingDetails = null;
+                var request = new EvraTo.Framework.Common.Model.Marine.InspectionManager.LinkedInspectionFindingsRequest()
                 {
                     VesselId = VesId,
                     LinkedPkIds = new List<string> { MacId },
@@ -899,7 +899,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         {
             if (LinkedTechnicalCircular == null && !string.IsNullOrWhiteSpace(MacId))
             {
-                var request = new Model.DocumentManager.LinkedDocumentManagerRequest()
+                var request = new EvraTo.Framework.Common.Model.DocumentManager.LinkedDocumentManagerRequest()
                 {
                     VesselId = VesId,
                     LinkedPkIds = new List<string> { MacId },
@@ -907,7 +907,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
                     LinkedTable = EnumsHelper.GetKeyValue(VesselModuleAssociationTable.MarineCorrectiveActionDetail)
                 };
 
-                List<Model.DocumentManager.LinkedDocumentManagerResponse> responses = null;
+                List<EvraTo.Framework.Common.Model.DocumentManager.LinkedDocumentManagerResponse> responses = null;
                 try
                 {
                     responses = await VMService.DataService.DocumentManagerAPI.GetLinkedDocumentManagerDetails(request, token);
@@ -933,8 +933,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         {
             if (LinkedDrills == null && !string.IsNullOrWhiteSpace(MacId))
             {
-                List<Model.Marine.DrillCampaignMaintainer.LinkedDrillCampaignResponse> result = null;
-                var request = new Model.Marine.DrillCampaignMaintainer.LinkedDrillCampaignRequest()
+                List<EvraTo.Framework.Common.Model.Marine.DrillCampaignMaintainer.LinkedDrillCampaignResponse> result = null;
+                var request = new EvraTo.Framework.Common.Model.Marine.DrillCampaignMaintainer.LinkedDrillCampaignRequest()
                 {
                     VesselId = VesId,
                     LinkedPkIds = new List<string> { MacId },

@@ -923,11 +923,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager {
         public void SetVlkIdStatusColorCode() {
             if( !string.IsNullOrWhiteSpace( this.VlkIdCriticality ) ) {
                 if( this.VlkIdCriticality == Enumerations.DocumentManagerFileCriticality.Low.GetKeyValue() ) {
-                    this._vlkIdCriticalityColorCode = Model.KPI.RedColor;
+                    this._vlkIdCriticalityColorCode = EvraTo.Framework.Common.Model.KPI.RedColor;
                 } else if( this.VlkIdCriticality == Enumerations.DocumentManagerFileCriticality.Medium.GetKeyValue() ) {
-                    this._vlkIdCriticalityColorCode = Model.KPI.YellowColor;
+                    this._vlkIdCriticalityColorCode = EvraTo.Framework.Common.Model.KPI.YellowColor;
                 } else if( this.VlkIdCriticality == Enumerations.DocumentManagerFileCriticality.High.GetKeyValue() ) {
-                    this._vlkIdCriticalityColorCode = Model.KPI.GreenColor;
+                    this._vlkIdCriticalityColorCode = EvraTo.Framework.Common.Model.KPI.GreenColor;
                 }
             }
         }

@@ -364,7 +364,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
 		/// <summary>
 		/// Corresponds to VlkIdCriticalityColorCode field.
 		/// </summary> 
-		public Model.KPI VlkIdCriticalityColorCode
+		public EvraTo.Framework.Common.Model.KPI VlkIdCriticalityColorCode
 		{
 			get { return _vlkIdCriticalityColorCode; }
 		}
@@ -956,17 +956,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
 				if (VlkIdCriticality ==
 					EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(DocumentManagerFileCriticality.Low))
 				{
-					this._vlkIdCriticalityColorCode = Model.KPI.Green;
+					this._vlkIdCriticalityColorCode = EvraTo.Framework.Common.Model.KPI.Green;
 				}
 				else if (VlkIdCriticality ==
 						 EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(DocumentManagerFileCriticality.Medium))
 				{
-					this._vlkIdCriticalityColorCode = Model.KPI.Orange;
+					this._vlkIdCriticalityColorCode = EvraTo.Framework.Common.Model.KPI.Orange;
 				}
 				else if (VlkIdCriticality ==
 						 EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(DocumentManagerFileCriticality.High))
 				{
-					this._vlkIdCriticalityColorCode = Model.KPI.Red;
+					this._vlkIdCriticalityColorCode = EvraTo.Framework.Common.Model.KPI.Red;
 				}
 			}
 		}

@@ -14,7 +14,7 @@ using EvraTo.DataServices.Shared.Contracts;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
 {
-    public partial class VesselDocManDirectoryResponseViewModel : BaseEntityWrapper<Model.DocumentManager.VesselDocManDirectoryResponse>
+    public partial class VesselDocManDirectoryResponseViewModel : BaseEntityWrapper<EvraTo.Framework.Common.Model.DocumentManager.VesselDocManDirectoryResponse>
     {
         #region Declarations
         private FileSizeUnits _fileSizeUnit = FileSizeUnits.Byte;
@@ -213,7 +213,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
         /// marks the entry as neither a file nor a folder.
         /// </summary>
         public VesselDocManDirectoryResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
-            : base(new Model.DocumentManager.VesselDocManDirectoryResponse(), context, true, isStartMarkingDirty)
+            : base(new EvraTo.Framework.Common.Model.DocumentManager.VesselDocManDirectoryResponse(), context, true, isStartMarkingDirty)
         {
             OnCreated();
             OnInitialised();

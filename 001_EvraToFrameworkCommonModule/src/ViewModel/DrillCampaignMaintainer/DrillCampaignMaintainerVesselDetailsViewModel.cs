@@ -93,7 +93,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DrillCampaignMaintainer
                 {
                     // The drill was already reported onboard, so the vessel must stay in the
                     // mapping.
-                    VMService.DialogService.AlertOnUI(Model.MessageType.Warning, $"The vessel {VesselName} cannot be removed from the mapping, as the related event has already been reported onboard.");
+                    VMService.DialogService.AlertOnUI(EvraTo.Framework.Common.Model.MessageType.Warning, $"The vessel {VesselName} cannot be removed from the mapping, as the related event has already been reported onboard.");
                 }
             }
         }

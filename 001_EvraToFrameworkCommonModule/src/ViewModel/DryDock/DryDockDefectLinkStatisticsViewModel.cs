@@ -13,7 +13,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DryDock
     /// Holds dry-dock defect counts for one vessel: total, open, closed and reported. The shown
     /// code does not enforce any relation between these counts.
     /// </summary>
-    public class DryDockDefectLinkStatisticsViewModel : BaseEntityWrapper<Model.Marine.DryDock.DryDockDefectLinkStatistics>
+    public class DryDockDefectLinkStatisticsViewModel : BaseEntityWrapper<EvraTo.Framework.Common.Model.Marine.DryDock.DryDockDefectLinkStatistics>
     {
         #region Public View Model Methods
 

@@ -13,7 +13,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DryDock
     /// Holds dry-dock order counts for one vessel, broken down by delivery stage. Nothing here
     /// checks that the stage counts add up to AllCount.
     /// </summary>
-    public class DryDockOrderLinkStatisticsViewModel : BaseEntityWrapper<Model.Marine.DryDock.DryDockOrderLinkStatistics>
+    public class DryDockOrderLinkStatisticsViewModel : BaseEntityWrapper<EvraTo.Framework.Common.Model.Marine.DryDock.DryDockOrderLinkStatistics>
     {
         #region Public View Model Methods
 

@@ -13,7 +13,7 @@ using System.Threading.Tasks;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Eforms
 {
-    public partial class LinkedEFormDetailViewModel : BaseEntityWrapper<Model.Marine.Eforms.LinkedEFormDetail>
+    public partial class LinkedEFormDetailViewModel : BaseEntityWrapper<EvraTo.Framework.Common.Model.Marine.Eforms.LinkedEFormDetail>
     {
         #region Events
 
@@ -285,7 +285,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Eforms
         /// after construction. OnCreated runs before OnInitialised.
         /// </summary>
         public LinkedEFormDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
-            : base(new Model.Marine.Eforms.LinkedEFormDetail(), context, true, isStartMarkingDirty, true)
+            : base(new EvraTo.Framework.Common.Model.Marine.Eforms.LinkedEFormDetail(), context, true, isStartMarkingDirty, true)
         {
             OnCreated();
             OnInitialised();

@@ -36,7 +36,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityAccountingUserBased
         private string _listHeader;
         private string _geometry;
         private object _parameterFromAP;
-        private List<Model.SharedAPI.Module> _moduleList;
+        private List<EvraTo.Framework.Common.Model.SharedAPI.Module> _moduleList;
         private bool _isFromInvOp;
         private bool _isFromElectronicPaymentBatchProcess;
         private bool _isFromElectronicPaymentBatchStatus;

@@ -589,7 +589,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityCreateInvoiceManually
                     // The stored value is treated as a document id and replaced with the local
                     // path that was downloaded. If no path comes back, the name is cleared, which
                     // makes the upload-required rule fail.
-                    var path = await VMService.DataService.SolmeLixDocumentServiceAPI.DownloadInvoiceDocument(new Model.DocumentAPI.DownloadInvoiceDocumentRequest() { IndId = uploadInvoiceFileName }, customQueueRequest, cancelToken);
+                    var path = await VMService.DataService.SolmeLixDocumentServiceAPI.DownloadInvoiceDocument(new EvraTo.Framework.Common.Model.DocumentAPI.DownloadInvoiceDocumentRequest() { IndId = uploadInvoiceFileName }, customQueueRequest, cancelToken);
                     if (!string.IsNullOrWhiteSpace(path))
                     {
                         // The backing field is set directly so that swapping the id for a path

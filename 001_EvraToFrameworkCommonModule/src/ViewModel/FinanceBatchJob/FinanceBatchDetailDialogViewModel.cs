@@ -367,7 +367,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.FinanceBatchJob
                         try
                         {
                             string path = await VMService.DataService.SolmeLixDocumentServiceAPI.DownloadDocumentByMatchedId(
-                                    new Model.DocumentAPI.DownloadDocumentRequest() { MatchedId = print.AccrualPrintIdentifier, EtxId = "GLAS00000235" }, null, GetCurrentCancellationToken());
+                                    new EvraTo.Framework.Common.Model.DocumentAPI.DownloadDocumentRequest() { MatchedId = print.AccrualPrintIdentifier, EtxId = "GLAS00000235" }, null, GetCurrentCancellationToken());
 
                             // Process.Start opens the file with the shell's default program for
                             // its extension, and runs only when the returned path exists on disk.

@@ -387,12 +387,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Forms
 
                 if (result != null && result.Result != null)
                 {
-                    VMService.DialogService.AlertOnUI(Model.MessageType.Success, "Template saved successfully.");
+                    VMService.DialogService.AlertOnUI(EvraTo.Framework.Common.Model.MessageType.Success, "Template saved successfully.");
                     CloseAfterSave();
                 }
                 else
                 {
-                    VMService.DialogService.AlertOnUI(Model.MessageType.Fail, "Template save fialed.");
+                    VMService.DialogService.AlertOnUI(EvraTo.Framework.Common.Model.MessageType.Fail, "Template save fialed.");
                 }
             }
             catch (XamlParseException xe)

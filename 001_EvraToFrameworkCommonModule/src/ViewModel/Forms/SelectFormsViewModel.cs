@@ -145,12 +145,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Forms
                 // user is told the save failed.
                 if (saved.RecordsAffected > 0)
                 {
-                    VMService.DialogService.AlertOnUI(Model.MessageType.Success, "Form selection saved successfully.");
+                    VMService.DialogService.AlertOnUI(EvraTo.Framework.Common.Model.MessageType.Success, "Form selection saved successfully.");
                     Close();
                 }
                 else
                 {
-                    VMService.DialogService.AlertOnUI(Model.MessageType.Error, "Form selection save fialed.");
+                    VMService.DialogService.AlertOnUI(EvraTo.Framework.Common.Model.MessageType.Error, "Form selection save fialed.");
                 }
             }
             catch (Exception ex)

@@ -137,7 +137,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HotelDefectManager
                 {
                     Label = "Delete Staff",
                     Command = DeleteCommand,
-                    Icon = new Model.Icons.ResourceIcon("DeleteGeometry")
+                    Icon = new EvraTo.Framework.Common.Model.Icons.ResourceIcon("DeleteGeometry")
                 }
             };
         }

@@ -1,7 +1,7 @@
 namespace EvraTo.Framework.Common.Module.ViewModel.HotelDefectManager
 {
     using GalaSoft.MvvmLight.Command;
-    using Model.Icons;
+    using EvraTo.Framework.Common.Model.Icons;
     using Services;
     using System;
     using System.Collections.Generic;

@@ -231,7 +231,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LandingBasket
             // open.
             if (response != null && response.OperationSuccess)
             {
-                VMService.DialogService.AlertOnUI(Model.MessageType.Success, "Items added to Landing Basket successfully.");
+                VMService.DialogService.AlertOnUI(EvraTo.Framework.Common.Model.MessageType.Success, "Items added to Landing Basket successfully.");
 
                 if (moveToBasket)
                 {

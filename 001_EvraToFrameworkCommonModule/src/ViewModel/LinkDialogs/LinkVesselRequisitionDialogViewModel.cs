@@ -43,7 +43,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LinkDialogs
             if (IsInDesignMode)
             {
                 RequisitionList = new LinkRequisitionCollection(Services.Default.NavigationContext.DesignContext(), null, null, null, null, null);
-                RequisitionList.Add(new VesselOrderSearchResponseViewModel(new Model.Marine.PMSOrders.VesselOrderSearchResponse(), Services.Default.NavigationContext.DesignContext())
+                RequisitionList.Add(new VesselOrderSearchResponseViewModel(new EvraTo.Framework.Common.Model.Marine.PMSOrders.VesselOrderSearchResponse(), Services.Default.NavigationContext.DesignContext())
                 {
                     DepartmentName = "Elect."
                 });
@@ -466,7 +466,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LinkDialogs
                 // association type, related-to name and source id plus the order's OrdId, CoyId
                 // and number; _sourceId is read without a null check, which LinkRequisition's
                 // branch condition guarantees.
-                request.ModuleAssociations = RequisitionList.SelectedItems.Where(y => !y.IsAlreadyLinked).Select(x => x).ToList().Select(detail => new Model.Marine.VesModuleAssociationDetail
+                request.ModuleAssociations = RequisitionList.SelectedItems.Where(y => !y.IsAlreadyLinked).Select(x => x).ToList().Select(detail => new EvraTo.Framework.Common.Model.Marine.VesModuleAssociationDetail
                 {
                     AssociationTypeId = _sourceId.AssociationTypeId,
                     RelatedTo = _sourceId.RelatedTo,

@@ -37,7 +37,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
             {
                 // The incoming paging request is combined with the search criteria, so each scroll
                 // page is fetched from the service.
-                accountingCompanyList = await this.VMService.DataService.AccountsServiceCoreAPI.GetAllEntityAccCompanyPaged(new Model.Common.CorePagedRequest<AccountingCompanySearchRequest>(request, searchRequest), token);
+                accountingCompanyList = await this.VMService.DataService.AccountsServiceCoreAPI.GetAllEntityAccCompanyPaged(new EvraTo.Framework.Common.Model.Common.CorePagedRequest<AccountingCompanySearchRequest>(request, searchRequest), token);
             }
             catch (OperationCanceledException)
             {

@@ -365,7 +365,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
                         ShortCode = searchText,
                     };
                     // Insurance claims are the only type filtered by the accounting company id.
-                    data = await this.VMService.DataService.AccountsServiceCoreAPI.GetInsuranceClaimsByCoyIdPaged(new Model.Common.CorePagedRequest<Framework.Common.Model.Accounts.GetInsuranceClaimsByCoyIdRequest>(request, new Framework.Common.Model.Accounts.GetInsuranceClaimsByCoyIdRequest { AccountingCompanyId = this.AccountingCompanyId, SearchRequest = searchRequest }), cancelToken);
+                    data = await this.VMService.DataService.AccountsServiceCoreAPI.GetInsuranceClaimsByCoyIdPaged(new EvraTo.Framework.Common.Model.Common.CorePagedRequest<Framework.Common.Model.Accounts.GetInsuranceClaimsByCoyIdRequest>(request, new Framework.Common.Model.Accounts.GetInsuranceClaimsByCoyIdRequest { AccountingCompanyId = this.AccountingCompanyId, SearchRequest = searchRequest }), cancelToken);
                 }
                 else if (this.AuxName == Auxiliary.Season)
                 {
@@ -377,7 +377,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
                     };
                     // IsVesselAux is true only for Season, General1 and General2. The other
                     // general aux types send false.
-                    data = await this.VMService.DataService.AccountsServiceCoreAPI.GetGeneralAuxListByTypePaged(new Model.Common.CorePagedRequest<Framework.Common.Model.Accounts.GetGeneralAuxListByTypePagedRequest>(request, new Framework.Common.Model.Accounts.GetGeneralAuxListByTypePagedRequest { AuxCodeType = AuxCodeType.Season, SearchRequest = searchRequest, IsVesselAux = true }), cancelToken);
+                    data = await this.VMService.DataService.AccountsServiceCoreAPI.GetGeneralAuxListByTypePaged(new EvraTo.Framework.Common.Model.Common.CorePagedRequest<Framework.Common.Model.Accounts.GetGeneralAuxListByTypePagedRequest>(request, new Framework.Common.Model.Accounts.GetGeneralAuxListByTypePagedRequest { AuxCodeType = AuxCodeType.Season, SearchRequest = searchRequest, IsVesselAux = true }), cancelToken);
                 }
                 else if (this.AuxName == Auxiliary.General1)
                 {
@@ -387,7 +387,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
                         SearchText = searchText,
                         ShortCode = searchText,
                     };
-                    data = await this.VMService.DataService.AccountsServiceCoreAPI.GetGeneralAuxListByTypePaged(new Model.Common.CorePagedRequest<Framework.Common.Model.Accounts.GetGeneralAuxListByTypePagedRequest>(request, new Framework.Common.Model.Accounts.GetGeneralAuxListByTypePagedRequest { AuxCodeType = AuxCodeType.General1, SearchRequest = searchRequest, IsVesselAux = true }), cancelToken);
+                    data = await this.VMService.DataService.AccountsServiceCoreAPI.GetGeneralAuxListByTypePaged(new EvraTo.Framework.Common.Model.Common.CorePagedRequest<Framework.Common.Model.Accounts.GetGeneralAuxListByTypePagedRequest>(request, new Framework.Common.Model.Accounts.GetGeneralAuxListByTypePagedRequest { AuxCodeType = AuxCodeType.General1, SearchRequest = searchRequest, IsVesselAux = true }), cancelToken);
                 }
                 else if (this.AuxName == Auxiliary.Nationality)
                 {
@@ -414,7 +414,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
                 {
                     // Rank builds its own request type with the search fields set directly,
                     // instead of using the shared search request.
-                    data = await this.VMService.DataService.AccountsServiceCoreAPI.GetCrewRankListForAuxPaged(new Model.Common.CorePagedRequest<Framework.Common.Model.Accounts.GetCrewRankListForAuxRequest>(request, new Framework.Common.Model.Accounts.GetCrewRankListForAuxRequest { SearchText = searchText, ShortCode = searchText, IsQuickSearch = true }), token);
+                    data = await this.VMService.DataService.AccountsServiceCoreAPI.GetCrewRankListForAuxPaged(new EvraTo.Framework.Common.Model.Common.CorePagedRequest<Framework.Common.Model.Accounts.GetCrewRankListForAuxRequest>(request, new Framework.Common.Model.Accounts.GetCrewRankListForAuxRequest { SearchText = searchText, ShortCode = searchText, IsQuickSearch = true }), token);
                 }
                 else if (this.AuxName == Auxiliary.Vessel)
                 {
@@ -425,7 +425,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
                         ShortCode = searchText,
                         ExcludeDeletedCompanyServices = this.ExcludeDeletedCompanyServices
                     };
-                    data = await this.VMService.DataService.AccountsServiceCoreAPI.GetVesselAuxListPaged(new Model.Common.CorePagedRequest<EvraTo.Contracts.Custom.Common.AuxiliarySearchRequestForLookUp>(request, searchRequest), token);
+                    data = await this.VMService.DataService.AccountsServiceCoreAPI.GetVesselAuxListPaged(new EvraTo.Framework.Common.Model.Common.CorePagedRequest<EvraTo.Contracts.Custom.Common.AuxiliarySearchRequestForLookUp>(request, searchRequest), token);
                 }
                 else if (this.AuxName == Auxiliary.General2)
                 {
@@ -435,7 +435,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
                         SearchText = searchText,
                         ShortCode = searchText,
                     };
-                    data = await this.VMService.DataService.AccountsServiceCoreAPI.GetGeneralAuxListByTypePaged(new Model.Common.CorePagedRequest<Framework.Common.Model.Accounts.GetGeneralAuxListByTypePagedRequest>(request, new Framework.Common.Model.Accounts.GetGeneralAuxListByTypePagedRequest { AuxCodeType = AuxCodeType.General2, SearchRequest = searchRequest, IsVesselAux = true }), cancelToken);
+                    data = await this.VMService.DataService.AccountsServiceCoreAPI.GetGeneralAuxListByTypePaged(new EvraTo.Framework.Common.Model.Common.CorePagedRequest<Framework.Common.Model.Accounts.GetGeneralAuxListByTypePagedRequest>(request, new Framework.Common.Model.Accounts.GetGeneralAuxListByTypePagedRequest { AuxCodeType = AuxCodeType.General2, SearchRequest = searchRequest, IsVesselAux = true }), cancelToken);
                 }
                 else if (this.AuxName == Auxiliary.Entity)
                 {
@@ -447,7 +447,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
                     };
                     // Entity uses its own vessel list call with the shared search request, and no
                     // aux code type is sent.
-                    data = await this.VMService.DataService.AccountsServiceCoreAPI.GetEntityVesselAuxListPaged(new Model.Common.CorePagedRequest<EvraTo.Contracts.Custom.Common.AuxiliarySearchRequestForLookUp>(request, searchRequest), token);
+                    data = await this.VMService.DataService.AccountsServiceCoreAPI.GetEntityVesselAuxListPaged(new EvraTo.Framework.Common.Model.Common.CorePagedRequest<EvraTo.Contracts.Custom.Common.AuxiliarySearchRequestForLookUp>(request, searchRequest), token);
                 }
                 else if (this.AuxName == Auxiliary.Department)
                 {
@@ -457,7 +457,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
                         SearchText = searchText,
                         ShortCode = searchText,
                     };
-                    data = await this.VMService.DataService.AccountsServiceCoreAPI.GetGeneralAuxListByTypePaged(new Model.Common.CorePagedRequest<Framework.Common.Model.Accounts.GetGeneralAuxListByTypePagedRequest>(request, new Framework.Common.Model.Accounts.GetGeneralAuxListByTypePagedRequest { AuxCodeType = AuxCodeType.Department, SearchRequest = searchRequest, IsVesselAux = false }), cancelToken);
+                    data = await this.VMService.DataService.AccountsServiceCoreAPI.GetGeneralAuxListByTypePaged(new EvraTo.Framework.Common.Model.Common.CorePagedRequest<Framework.Common.Model.Accounts.GetGeneralAuxListByTypePagedRequest>(request, new Framework.Common.Model.Accounts.GetGeneralAuxListByTypePagedRequest { AuxCodeType = AuxCodeType.Department, SearchRequest = searchRequest, IsVesselAux = false }), cancelToken);
                 }
                 else if (this.AuxName == Auxiliary.Employee)
                 {
@@ -467,7 +467,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
                         SearchText = searchText,
                         ShortCode = searchText,
                     };
-                    data = await this.VMService.DataService.AccountsServiceCoreAPI.GetGeneralAuxListByTypePaged(new Model.Common.CorePagedRequest<Framework.Common.Model.Accounts.GetGeneralAuxListByTypePagedRequest>(request, new Framework.Common.Model.Accounts.GetGeneralAuxListByTypePagedRequest { AuxCodeType = AuxCodeType.Employee, SearchRequest = searchRequest, IsVesselAux = false }), cancelToken);
+                    data = await this.VMService.DataService.AccountsServiceCoreAPI.GetGeneralAuxListByTypePaged(new EvraTo.Framework.Common.Model.Common.CorePagedRequest<Framework.Common.Model.Accounts.GetGeneralAuxListByTypePagedRequest>(request, new Framework.Common.Model.Accounts.GetGeneralAuxListByTypePagedRequest { AuxCodeType = AuxCodeType.Employee, SearchRequest = searchRequest, IsVesselAux = false }), cancelToken);
                 }
                 else if (this.AuxName == Auxiliary.Project)
                 {
@@ -477,7 +477,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
                         SearchText = searchText,
                         ShortCode = searchText,
                     };
-                    data = await this.VMService.DataService.AccountsServiceCoreAPI.GetGeneralAuxListByTypePaged(new Model.Common.CorePagedRequest<Framework.Common.Model.Accounts.GetGeneralAuxListByTypePagedRequest>(request, new Framework.Common.Model.Accounts.GetGeneralAuxListByTypePagedRequest { AuxCodeType = AuxCodeType.Project, SearchRequest = searchRequest, IsVesselAux = false }), cancelToken);
+                    data = await this.VMService.DataService.AccountsServiceCoreAPI.GetGeneralAuxListByTypePaged(new EvraTo.Framework.Common.Model.Common.CorePagedRequest<Framework.Common.Model.Accounts.GetGeneralAuxListByTypePagedRequest>(request, new Framework.Common.Model.Accounts.GetGeneralAuxListByTypePagedRequest { AuxCodeType = AuxCodeType.Project, SearchRequest = searchRequest, IsVesselAux = false }), cancelToken);
                 }
                 else if (this.AuxName == Auxiliary.Group)
                 {
@@ -487,7 +487,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
                         SearchText = searchText,
                         ShortCode = searchText,
                     };
-                    data = await this.VMService.DataService.AccountsServiceCoreAPI.GetGeneralAuxListByTypePaged(new Model.Common.CorePagedRequest<Framework.Common.Model.Accounts.GetGeneralAuxListByTypePagedRequest>(request, new Framework.Common.Model.Accounts.GetGeneralAuxListByTypePagedRequest { AuxCodeType = AuxCodeType.Group, SearchRequest = searchRequest, IsVesselAux = false }), cancelToken);
+                    data = await this.VMService.DataService.AccountsServiceCoreAPI.GetGeneralAuxListByTypePaged(new EvraTo.Framework.Common.Model.Common.CorePagedRequest<Framework.Common.Model.Accounts.GetGeneralAuxListByTypePagedRequest>(request, new Framework.Common.Model.Accounts.GetGeneralAuxListByTypePagedRequest { AuxCodeType = AuxCodeType.Group, SearchRequest = searchRequest, IsVesselAux = false }), cancelToken);
                 }
                 else if (this.AuxName == Auxiliary.HFMC1)
                 {
@@ -497,7 +497,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
                         SearchText = searchText,
                         ShortCode = searchText,
                     };
-                    data = await this.VMService.DataService.AccountsServiceCoreAPI.GetGeneralAuxListByTypePaged(new Model.Common.CorePagedRequest<Framework.Common.Model.Accounts.GetGeneralAuxListByTypePagedRequest>(request, new Framework.Common.Model.Accounts.GetGeneralAuxListByTypePagedRequest { AuxCodeType = AuxCodeType.HFMC1, SearchRequest = searchRequest, IsVesselAux = false }), cancelToken);
+                    data = await this.VMService.DataService.AccountsServiceCoreAPI.GetGeneralAuxListByTypePaged(new EvraTo.Framework.Common.Model.Common.CorePagedRequest<Framework.Common.Model.Accounts.GetGeneralAuxListByTypePagedRequest>(request, new Framework.Common.Model.Accounts.GetGeneralAuxListByTypePagedRequest { AuxCodeType = AuxCodeType.HFMC1, SearchRequest = searchRequest, IsVesselAux = false }), cancelToken);
                 }
                 else if (this.AuxName == Auxiliary.HFMC3)
                 {
@@ -507,7 +507,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
                         SearchText = searchText,
                         ShortCode = searchText,
                     };
-                    data = await this.VMService.DataService.AccountsServiceCoreAPI.GetGeneralAuxListByTypePaged(new Model.Common.CorePagedRequest<Framework.Common.Model.Accounts.GetGeneralAuxListByTypePagedRequest>(request, new Framework.Common.Model.Accounts.GetGeneralAuxListByTypePagedRequest { AuxCodeType = AuxCodeType.HFMC3, SearchRequest = searchRequest, IsVesselAux = false }), cancelToken);
+                    data = await this.VMService.DataService.AccountsServiceCoreAPI.GetGeneralAuxListByTypePaged(new EvraTo.Framework.Common.Model.Common.CorePagedRequest<Framework.Common.Model.Accounts.GetGeneralAuxListByTypePagedRequest>(request, new Framework.Common.Model.Accounts.GetGeneralAuxListByTypePagedRequest { AuxCodeType = AuxCodeType.HFMC3, SearchRequest = searchRequest, IsVesselAux = false }), cancelToken);
                 }
                 else if (this.AuxName == Auxiliary.Aux7)
                 {
@@ -517,7 +517,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
                         SearchText = searchText,
                         ShortCode = searchText,
                     };
-                    data = await this.VMService.DataService.AccountsServiceCoreAPI.GetGeneralAuxListByTypePaged(new Model.Common.CorePagedRequest<Framework.Common.Model.Accounts.GetGeneralAuxListByTypePagedRequest>(request, new Framework.Common.Model.Accounts.GetGeneralAuxListByTypePagedRequest { AuxCodeType = AuxCodeType.Aux7, SearchRequest = searchRequest, IsVesselAux = false }), cancelToken);
+                    data = await this.VMService.DataService.AccountsServiceCoreAPI.GetGeneralAuxListByTypePaged(new EvraTo.Framework.Common.Model.Common.CorePagedRequest<Framework.Common.Model.Accounts.GetGeneralAuxListByTypePagedRequest>(request, new Framework.Common.Model.Accounts.GetGeneralAuxListByTypePagedRequest { AuxCodeType = AuxCodeType.Aux7, SearchRequest = searchRequest, IsVesselAux = false }), cancelToken);
                 }
                 else if (this.AuxName == Auxiliary.Aux8)
                 {
@@ -527,7 +527,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
                         SearchText = searchText,
                         ShortCode = searchText,
                     };
-                    data = await this.VMService.DataService.AccountsServiceCoreAPI.GetGeneralAuxListByTypePaged(new Model.Common.CorePagedRequest<Framework.Common.Model.Accounts.GetGeneralAuxListByTypePagedRequest>(request, new Framework.Common.Model.Accounts.GetGeneralAuxListByTypePagedRequest { AuxCodeType = AuxCodeType.Aux8, SearchRequest = searchRequest, IsVesselAux = false }), cancelToken);
+                    data = await this.VMService.DataService.AccountsServiceCoreAPI.GetGeneralAuxListByTypePaged(new EvraTo.Framework.Common.Model.Common.CorePagedRequest<Framework.Common.Model.Accounts.GetGeneralAuxListByTypePagedRequest>(request, new Framework.Common.Model.Accounts.GetGeneralAuxListByTypePagedRequest { AuxCodeType = AuxCodeType.Aux8, SearchRequest = searchRequest, IsVesselAux = false }), cancelToken);
                 }
                 else if (this.AuxName == Auxiliary.Aux9)
                 {
@@ -537,7 +537,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
                         SearchText = searchText,
                         ShortCode = searchText,
                     };
-                    data = await this.VMService.DataService.AccountsServiceCoreAPI.GetGeneralAuxListByTypePaged(new Model.Common.CorePagedRequest<Framework.Common.Model.Accounts.GetGeneralAuxListByTypePagedRequest>(request, new Framework.Common.Model.Accounts.GetGeneralAuxListByTypePagedRequest { AuxCodeType = AuxCodeType.Aux9, SearchRequest = searchRequest, IsVesselAux = false }), cancelToken);
+                    data = await this.VMService.DataService.AccountsServiceCoreAPI.GetGeneralAuxListByTypePaged(new EvraTo.Framework.Common.Model.Common.CorePagedRequest<Framework.Common.Model.Accounts.GetGeneralAuxListByTypePagedRequest>(request, new Framework.Common.Model.Accounts.GetGeneralAuxListByTypePagedRequest { AuxCodeType = AuxCodeType.Aux9, SearchRequest = searchRequest, IsVesselAux = false }), cancelToken);
                 }
                 else if (this.AuxName == Auxiliary.Expense)
                 {
@@ -547,7 +547,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
                         SearchText = searchText,
                         ShortCode = searchText,
                     };
-                    data = await this.VMService.DataService.AccountsServiceCoreAPI.GetGeneralAuxListByTypePaged(new Model.Common.CorePagedRequest<Framework.Common.Model.Accounts.GetGeneralAuxListByTypePagedRequest>(request, new Framework.Common.Model.Accounts.GetGeneralAuxListByTypePagedRequest { AuxCodeType = AuxCodeType.Expense, SearchRequest = searchRequest, IsVesselAux = false }), cancelToken);
+                    data = await this.VMService.DataService.AccountsServiceCoreAPI.GetGeneralAuxListByTypePaged(new EvraTo.Framework.Common.Model.Common.CorePagedRequest<Framework.Common.Model.Accounts.GetGeneralAuxListByTypePagedRequest>(request, new Framework.Common.Model.Accounts.GetGeneralAuxListByTypePagedRequest { AuxCodeType = AuxCodeType.Expense, SearchRequest = searchRequest, IsVesselAux = false }), cancelToken);
                 }
             }
             catch (OperationCanceledException)

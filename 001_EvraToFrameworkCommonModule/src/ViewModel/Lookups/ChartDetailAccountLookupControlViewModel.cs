@@ -51,7 +51,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
                     PagedResponse<List<ChartAccountDetailResponse>> accounts = null;
                     try
                     {
-                        accounts = await VMService.DataService.AccountsServiceCoreAPI.GetChartAccountDetailListPaged(new Model.Common.CorePagedRequest<ChartAccountDetailRequest>(request, Filter), cancellationToken);
+                        accounts = await VMService.DataService.AccountsServiceCoreAPI.GetChartAccountDetailListPaged(new EvraTo.Framework.Common.Model.Common.CorePagedRequest<ChartAccountDetailRequest>(request, Filter), cancellationToken);
                     }
                     catch (OperationCanceledException) { }
 

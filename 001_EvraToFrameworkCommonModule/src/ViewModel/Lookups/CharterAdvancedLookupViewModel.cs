@@ -168,7 +168,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
             {
                 Label = "View Charter",
                 Command = ViewCommand,
-                Icon = new Model.Icons.ResourceIcon("ViewGeometry")
+                Icon = new EvraTo.Framework.Common.Model.Icons.ResourceIcon("ViewGeometry")
             });
 
 

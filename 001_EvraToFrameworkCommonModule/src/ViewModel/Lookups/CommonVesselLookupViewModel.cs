@@ -114,7 +114,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
                 AccountingCompanyId = "3456";
                 VesselList =
                     new CommonVesselLookupPreviewViewModel(
-                        new Model.Marine.VesselDetails.VesselLookupSearchRequest()
+                        new EvraTo.Framework.Common.Model.Marine.VesselDetails.VesselLookupSearchRequest()
                             {VesselName = "SILVER"});
                 VesselList.Refresh();
             }
@@ -127,7 +127,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         protected override void Initialise()
         {
             IsInitialLoad = true;
-            VesselList = new CommonVesselLookupPreviewViewModel(new Model.Marine.VesselDetails.VesselLookupSearchRequest()
+            VesselList = new CommonVesselLookupPreviewViewModel(new EvraTo.Framework.Common.Model.Marine.VesselDetails.VesselLookupSearchRequest()
             {
                 AccountingCompanyId = AccountingCompanyId,
                 VesselName = VesselName,

@@ -22,8 +22,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         /// Built once in the constructor and reused for every page request.
         /// </summary>
         private readonly List<string> _searchCompanyTypes;
-        private Model.Purchasing.CompanyInfoDetail _companyDetail;
-        public Model.Purchasing.CompanyInfoDetail CompanyDetail => _companyDetail;
+        private EvraTo.Framework.Common.Model.Purchasing.CompanyInfoDetail _companyDetail;
+        public EvraTo.Framework.Common.Model.Purchasing.CompanyInfoDetail CompanyDetail => _companyDetail;
 
         private CompanyLookupParameters _companySearchParameters;
         public CompanyLookupParameters CompanySearchParameters => _companySearchParameters;
@@ -159,7 +159,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
             CompanyDetailCleanUp();
             if (company != null)
             {
-                var request = new Model.Purchasing.CompanyInfoDetail { CmpId = company.CompanyId };
+                var request = new EvraTo.Framework.Common.Model.Purchasing.CompanyInfoDetail { CmpId = company.CompanyId };
 
                 AddIsBusy();
                 // Cancels any detail request still running, so only the latest company's detail is

@@ -37,7 +37,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
                 {
                     // A null search text is sent as an empty component name. Paging from the
                     // request is passed through to the service.
-                    data = await VMService.DataService.PurchasingDataserviceAPI.GetConsumablesCatalogue(new Model.Common.CorePagedRequest<Model.Purchasing.GetConsumablesCatalogueRequest>(request, new Model.Purchasing.GetConsumablesCatalogueRequest
+                    data = await VMService.DataService.PurchasingDataserviceAPI.GetConsumablesCatalogue(new EvraTo.Framework.Common.Model.Common.CorePagedRequest<EvraTo.Framework.Common.Model.Purchasing.GetConsumablesCatalogueRequest>(request, new EvraTo.Framework.Common.Model.Purchasing.GetConsumablesCatalogueRequest
                     {
                         VesselId = _vesselId,
                         ComponentName = searchText ?? string.Empty

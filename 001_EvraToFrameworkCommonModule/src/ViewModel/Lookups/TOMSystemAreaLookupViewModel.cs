@@ -6,7 +6,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
     using System.Linq;
     using System.Collections.Generic;
     using GalaSoft.MvvmLight.Command;
-    using Model.Purchasing;
+    using EvraTo.Framework.Common.Model.Purchasing;
     using Microsoft.Practices.Prism.ViewModel;
     using EvraTo.Framework.Common.ViewModel;
     using System.Threading.Tasks;

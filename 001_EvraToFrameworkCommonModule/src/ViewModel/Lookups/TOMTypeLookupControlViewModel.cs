@@ -10,7 +10,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
     using Services;
     using EvraTo.DataServices.Shared;
     using EvraTo.DataServices.Shared.Contracts;
-    using Model.Purchasing;
+    using EvraTo.Framework.Common.Model.Purchasing;
     using EvraTo.Framework.Common.ViewModel;
     using GetTOMTypeListRequest = EvraTo.Framework.Common.Model.Purchasing.GetTOMTypeListRequest;
 

@@ -5,7 +5,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
     using System.Threading.Tasks;
     using GalaSoft.MvvmLight.Command;
     using Services;
-    using Model.Purchasing;
+    using EvraTo.Framework.Common.Model.Purchasing;
     using ViewModel;
     using System.Linq;
     using EvraTo.Framework.Common.Module.ViewModelBase;

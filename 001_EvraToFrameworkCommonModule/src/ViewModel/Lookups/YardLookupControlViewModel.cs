@@ -20,8 +20,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         #endregion
 
         #region Properties
-        private Model.Purchasing.CompanyInfoDetail _companyDetail;
-        public Model.Purchasing.CompanyInfoDetail CompanyDetail
+        private EvraTo.Framework.Common.Model.Purchasing.CompanyInfoDetail _companyDetail;
+        public EvraTo.Framework.Common.Model.Purchasing.CompanyInfoDetail CompanyDetail
         {
             get
             {
@@ -167,7 +167,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
                 // newer one.
                 ReleaseCurrentCancelationToken();
                 System.Threading.CancellationToken token = CreateCurrentCancelationToken();
-                var request = new Model.Purchasing.CompanyInfoDetail
+                var request = new EvraTo.Framework.Common.Model.Purchasing.CompanyInfoDetail
                 {
                     CmpId = company.CompanyId
                 };

@@ -23,7 +23,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine
         /// <summary>
         /// Nothing in this file reads or writes this field.
         /// </summary>
-        private Model.Marine.VoyageReporting.DigitalVerificationEventListResponse _digitalVerificationEventList;
+        private EvraTo.Framework.Common.Model.Marine.VoyageReporting.DigitalVerificationEventListResponse _digitalVerificationEventList;
         private bool _isActivityStatusVisible;
         private KPI _portAlertStatusKPI;
         private string _portAlertStatusTooltip;

@@ -14,7 +14,7 @@ using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
 {
-    public partial class OfficeHazOccDirectCauseContractViewModel : BaseEntityWrapper<Model.Marine.OfficeHazOcc.OfficeHazOccDirectCause>
+    public partial class OfficeHazOccDirectCauseContractViewModel : BaseEntityWrapper<EvraTo.Framework.Common.Model.Marine.OfficeHazOcc.OfficeHazOccDirectCause>
     {
         /// <summary>
         /// Invoked by RaiseExternalChanges; nulled in Cleanup, so subscribers must not expect calls
@@ -167,7 +167,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
         /// direct causes until OnInitialised is called again with data.
         /// </summary>
         public OfficeHazOccDirectCauseContractViewModel(INavigationContext context, bool isStartMarkingDirty) 
-            : base(new Model.Marine.OfficeHazOcc.OfficeHazOccDirectCause(), context, true, isStartMarkingDirty, true)
+            : base(new EvraTo.Framework.Common.Model.Marine.OfficeHazOcc.OfficeHazOccDirectCause(), context, true, isStartMarkingDirty, true)
         {
             OnCreated();
             OnInitialised();
@@ -189,11 +189,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
             UpdateOtherCommentsEnability();
         }
 
-        protected override async Task<EvraTo.DataServices.Shared.Contracts.UpdateResponse<Model.Marine.OfficeHazOcc.OfficeHazOccDirectCause>> ExecuteSave(Model.Marine.OfficeHazOcc.OfficeHazOccDirectCause entity, CancellationToken token)
+        protected override async Task<EvraTo.DataServices.Shared.Contracts.UpdateResponse<EvraTo.Framework.Common.Model.Marine.OfficeHazOcc.OfficeHazOccDirectCause>> ExecuteSave(EvraTo.Framework.Common.Model.Marine.OfficeHazOcc.OfficeHazOccDirectCause entity, CancellationToken token)
         {
             // The incident id is sent alongside the entity, so IncidentId must be set before
             // saving.
-            var saverequest = new Model.Marine.OfficeHazOcc.SaveOfficeHazOccCausesRequest
+            var saverequest = new EvraTo.Framework.Common.Model.Marine.OfficeHazOcc.SaveOfficeHazOccCausesRequest
             {
                 incidentId = _incidentId,
                 directCauses = entity
@@ -268,7 +268,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
         {
             if (Entity != null && Entity.DirectCauses == null)
             {
-                Entity.DirectCauses = new List<Model.Marine.OfficeHazOcc.OfficeHazOccQuestions>();
+                Entity.DirectCauses = new List<EvraTo.Framework.Common.Model.Marine.OfficeHazOcc.OfficeHazOccQuestions>();
             }
         }
 
@@ -333,7 +333,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
         /// A child with no matching top-level condition parent, or a null child, is grouped under
         /// "Others".
         /// </summary>
-        private string GetParentName(Model.Marine.OfficeHazOcc.OfficeHazOccQuestions child)
+        private string GetParentName(EvraTo.Framework.Common.Model.Marine.OfficeHazOcc.OfficeHazOccQuestions child)
         {
             string name = null;
             if (Entity != null &&
@@ -359,7 +359,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
         /// Only a top-level item with at least one child counts as a parent; a top-level item with
         /// no children stays answerable.
         /// </summary>
-        private bool IsParent(Model.Marine.OfficeHazOcc.OfficeHazOccQuestions source)
+        private bool IsParent(EvraTo.Framework.Common.Model.Marine.OfficeHazOcc.OfficeHazOccQuestions source)
         {
             if (source != null && string.IsNullOrWhiteSpace(source.ParentIadId) && Entity != null && Entity.DirectCauses != null && Entity.DirectCauses.Any(child => child.ParentIadId == source.IadId))
             {

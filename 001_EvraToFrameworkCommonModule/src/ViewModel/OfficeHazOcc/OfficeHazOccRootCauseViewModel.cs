@@ -83,7 +83,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
         /// </summary>
         /// <param name="context">Navigation context</param>
         /// <param name="isStartMarkingDirty">Boolean flag to indicate if the instance can be marked dirty</param>
-        public OfficeHazOccRootCauseViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new Model.Marine.OfficeHazOcc.OfficeHazOccRootCause(), context, true, isStartMarkingDirty, true)
+        public OfficeHazOccRootCauseViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new EvraTo.Framework.Common.Model.Marine.OfficeHazOcc.OfficeHazOccRootCause(), context, true, isStartMarkingDirty, true)
         {
             OnCreated();
             OnInitialised();
@@ -108,7 +108,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
 
         protected override async Task<UpdateResponse<EvraTo.Framework.Common.Model.Marine.OfficeHazOcc.OfficeHazOccRootCause>> ExecuteSave(EvraTo.Framework.Common.Model.Marine.OfficeHazOcc.OfficeHazOccRootCause entity, CancellationToken token)
         {
-            var updateResult = await VMService.DataService.VesselHazoccService.SaveOfficeHazOccRootCauses(new Model.Marine.OfficeHazOcc.SaveOfficeHazOccRootCausesRequest { IncidentId = _incidentId, RootCauses = entity }, token);
+            var updateResult = await VMService.DataService.VesselHazoccService.SaveOfficeHazOccRootCauses(new EvraTo.Framework.Common.Model.Marine.OfficeHazOcc.SaveOfficeHazOccRootCausesRequest { IncidentId = _incidentId, RootCauses = entity }, token);
 
             return updateResult;
         }

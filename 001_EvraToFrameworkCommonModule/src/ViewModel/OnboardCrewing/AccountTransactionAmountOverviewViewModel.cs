@@ -33,7 +33,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OnboardCrewing
         public Action<LandingPageDetails> ActionCommandMethod;
 
         private readonly string _vesselName;
-        private Model.KPI _accTransactionType;
+        private EvraTo.Framework.Common.Model.KPI _accTransactionType;
         private string _vesId;
         /// <summary>
         /// Shared with the tile as its ParametersData, so changes to this dictionary are seen by
@@ -323,7 +323,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OnboardCrewing
         /// <summary>
         /// Read-only. It is fixed when OnInitialised runs and is not raised as changed.
         /// </summary>
-        public Model.KPI AccTransactionType
+        public EvraTo.Framework.Common.Model.KPI AccTransactionType
         {
             get { return _accTransactionType; }
         }

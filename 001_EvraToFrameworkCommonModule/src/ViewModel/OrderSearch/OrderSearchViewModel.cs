@@ -1014,7 +1014,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OrderSearch
             this.RemoveIsBusy();
             if (!string.IsNullOrWhiteSpace(path))
             {
-                this.VMService.DialogService.AlertOnUI(Model.MessageType.Information, "Data exported successfully.");
+                this.VMService.DialogService.AlertOnUI(EvraTo.Framework.Common.Model.MessageType.Information, "Data exported successfully.");
                 System.Diagnostics.Process.Start(path);
             }
         }

@@ -81,7 +81,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSLibrary
             var cancelToken = CreateCurrentCancelationToken();
             try
             {
-                result = await VMService.DataService.CrewingDataserviceAPI.SearchCrewRankPaged(new Model.Common.CorePagedRequest<SearchCrewRankRequest>(request, rankFilter), cancelToken);
+                result = await VMService.DataService.CrewingDataserviceAPI.SearchCrewRankPaged(new EvraTo.Framework.Common.Model.Common.CorePagedRequest<SearchCrewRankRequest>(request, rankFilter), cancelToken);
             }
             catch (OperationCanceledException) { }
 

@@ -18,7 +18,7 @@ using PurchaseOrderPriority = EvraTo.DataServices.Shared.Enumerations.Purchasing
 
 namespace EvraTo.Framework.Common.Module.ViewModel.PMSOrders
 {
-    public partial class LinkedOrderRequisitionDetailViewModel : BaseEntityWrapper<Model.Marine.PMSOrders.LinkedOrderRequisitionDetail>
+    public partial class LinkedOrderRequisitionDetailViewModel : BaseEntityWrapper<EvraTo.Framework.Common.Model.Marine.PMSOrders.LinkedOrderRequisitionDetail>
     {
         #region Events
 
@@ -58,13 +58,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSOrders
                 return _purchaseOrderTypeDescription = EnumsHelper.GetDescription(OrderType);
             }
         }
-        public Model.KPI OrderStatusColor
+        public EvraTo.Framework.Common.Model.KPI OrderStatusColor
         {
             get
             {
                 // No status gives Inactive; with a status, Critical priority gives Critical and
                 // every other priority, including none, gives Active.
-                return Status == null ? Model.KPI.Inactive : (PurchaseOrderPriority == Model.Marine.Enumerations.PurchaseOrderPriority.Critical) ? Model.KPI.Critical : Model.KPI.Active;
+                return Status == null ? EvraTo.Framework.Common.Model.KPI.Inactive : (PurchaseOrderPriority == EvraTo.Framework.Common.Model.Marine.Enumerations.PurchaseOrderPriority.Critical) ? EvraTo.Framework.Common.Model.KPI.Critical : EvraTo.Framework.Common.Model.KPI.Active;
             }
         }
         private bool _isDeleted;
@@ -172,7 +172,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSOrders
         /// decides whether edits mark the model dirty right away.
         /// </summary>
         public LinkedOrderRequisitionDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
-             : base(new Model.Marine.PMSOrders.LinkedOrderRequisitionDetail(), context, trackChanges: true, isStartMarkingDirty: isStartMarkingDirty, isStartMarkingBusy: true)
+             : base(new EvraTo.Framework.Common.Model.Marine.PMSOrders.LinkedOrderRequisitionDetail(), context, trackChanges: true, isStartMarkingDirty: isStartMarkingDirty, isStartMarkingBusy: true)
         {
             OnCreated();
             OnInitialised();
@@ -300,13 +300,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSOrders
             // a call that returned nothing.
             if (response != null)
             {
-                VMService.DialogService.AlertOnUI(Model.MessageType.Success, "Requisition unlinked successfully.");
+                VMService.DialogService.AlertOnUI(EvraTo.Framework.Common.Model.MessageType.Success, "Requisition unlinked successfully.");
                 // The owner is told only after a non-null server response, and always with true.
                 OnRequisitionUnmapped?.Invoke(true);
             }
             else
             {
-                VMService.DialogService.AlertOnUI(Model.MessageType.Error, "Failed to unlink Requisition.");
+                VMService.DialogService.AlertOnUI(EvraTo.Framework.Common.Model.MessageType.Error, "Failed to unlink Requisition.");
 
             }
         }
@@ -446,7 +446,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSOrders
         }
         #endregion OrderTitle
         #region OrderType
-        public Model.Marine.Enumerations.PurchaseOrderType OrderType
+        public EvraTo.Framework.Common.Model.Marine.Enumerations.PurchaseOrderType OrderType
         {
             set
             {
@@ -619,11 +619,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSOrders
         }
         #endregion ExpectedDeliveryDate
         #region Status
-        public Model.Marine.Enumerations.PurchaseOrderStatus? Status
+        public EvraTo.Framework.Common.Model.Marine.Enumerations.PurchaseOrderStatus? Status
         {
             get
             {
-                return Entity == null ? default(Model.Marine.Enumerations.PurchaseOrderStatus?) : Entity.Status;
+                return Entity == null ? default(EvraTo.Framework.Common.Model.Marine.Enumerations.PurchaseOrderStatus?) : Entity.Status;
             }
             set
             {
@@ -646,11 +646,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSOrders
         }
         #endregion Status
         #region PurchaseOrderPriority
-        public Model.Marine.Enumerations.PurchaseOrderPriority? PurchaseOrderPriority
+        public EvraTo.Framework.Common.Model.Marine.Enumerations.PurchaseOrderPriority? PurchaseOrderPriority
         {
             get
             {
-                return Entity == null ? default(Model.Marine.Enumerations.PurchaseOrderPriority?) : Entity.PurchaseOrderPriority;
+                return Entity == null ? default(EvraTo.Framework.Common.Model.Marine.Enumerations.PurchaseOrderPriority?) : Entity.PurchaseOrderPriority;
             }
             set
             {

@@ -241,7 +241,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PostFixtureSidelist
         /// Any change in the tree clears the lookup, so only one of the two inputs ever holds a
         /// selection.
         /// </summary>
-        private void Vessels_ValueChanged(Object sender, Framework.Common.Events.EventArgs<Model.IFilterItem> e)
+        private void Vessels_ValueChanged(Object sender, Framework.Common.Events.EventArgs<EvraTo.Framework.Common.Model.IFilterItem> e)
         {
             if (VesselLookup != null)
             {

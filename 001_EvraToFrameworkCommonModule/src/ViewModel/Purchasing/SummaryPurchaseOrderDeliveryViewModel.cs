@@ -145,14 +145,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Purchasing
                     if (orderStage == PurchaseOrderStage.Receive)
                     {
                         PickUpFromDetail = await VMService.DataService.PurchasingDataserviceAPI.GetPickUpFromDetailsByOrder(
-                            new Model.Purchasing.GetPickUpFromDetailsByOrderRequest { AccountingCompanyId = accountingCompanyId, OrderNumber = orderNumber }, token);
+                            new EvraTo.Framework.Common.Model.Purchasing.GetPickUpFromDetailsByOrderRequest { AccountingCompanyId = accountingCompanyId, OrderNumber = orderNumber }, token);
                     }
                     else
                     {
                         PickUpFromDetail = null;
                     }
                     DeliveryDetail = await VMService.DataService.PurchasingDataserviceAPI.GetPOSummaryDeliveryDetail(
-                        new Model.Purchasing.GetPOSummaryDeliveryDetail { AccountingCompanyId = accountingCompanyId, OrderNumber = orderNumber }, token);
+                        new EvraTo.Framework.Common.Model.Purchasing.GetPOSummaryDeliveryDetail { AccountingCompanyId = accountingCompanyId, OrderNumber = orderNumber }, token);
                 }
                 catch (OperationCanceledException)
                 {

@@ -188,11 +188,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
             {
                 if (reportResponse.IsSuccess)
                 {
-                    VMService.DialogService.AlertOnUI(Model.MessageType.Success, "Report exported successfully.");
+                    VMService.DialogService.AlertOnUI(EvraTo.Framework.Common.Model.MessageType.Success, "Report exported successfully.");
                 }
                 else
                 {
-                    VMService.DialogService.AlertOnUI(Model.MessageType.Error, "Report export failed.");
+                    VMService.DialogService.AlertOnUI(EvraTo.Framework.Common.Model.MessageType.Error, "Report export failed.");
                 }
             }
         }
@@ -291,16 +291,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
             {
                 if (!string.IsNullOrWhiteSpace(_reportRequestId))
                 {
-                    this.VMService.DialogService.AlertOnUI(Model.MessageType.Success, "Report print request has been queued for processing.");
+                    this.VMService.DialogService.AlertOnUI(EvraTo.Framework.Common.Model.MessageType.Success, "Report print request has been queued for processing.");
                 }
                 else
                 {
-                    this.VMService.DialogService.AlertOnUI(Model.MessageType.Error, "The request could not be completed. Please try again.");
+                    this.VMService.DialogService.AlertOnUI(EvraTo.Framework.Common.Model.MessageType.Error, "The request could not be completed. Please try again.");
                 }
             }
             else
             {
-                this.VMService.DialogService.AlertOnUI(Model.MessageType.Error, "No details found");
+                this.VMService.DialogService.AlertOnUI(EvraTo.Framework.Common.Model.MessageType.Error, "No details found");
             }
         }
 

@@ -109,11 +109,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
 
                 if (reportResponse.IsSuccess)
                 {
-                    VMService.DialogService.AlertOnUI(Model.MessageType.Success, "The open po report has been downloaded successfully");
+                    VMService.DialogService.AlertOnUI(EvraTo.Framework.Common.Model.MessageType.Success, "The open po report has been downloaded successfully");
                 }
                 else
                 {
-                    VMService.DialogService.AlertOnUI(Model.MessageType.Error, "The open po report has failed");
+                    VMService.DialogService.AlertOnUI(EvraTo.Framework.Common.Model.MessageType.Error, "The open po report has failed");
                 }
             }
         }
@@ -177,7 +177,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
 
                 else
                 {
-                    this.VMService.DialogService.AlertOnUI(Model.MessageType.Error, "No details found");
+                    this.VMService.DialogService.AlertOnUI(EvraTo.Framework.Common.Model.MessageType.Error, "No details found");
                     // The finally block still runs after this return, so a blank request id also
                     // adds the generic error alert.
                     return;
@@ -193,11 +193,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
                 // previous value.
                 if (string.IsNullOrWhiteSpace(this._reportRequestId))
                 {
-                    VMService.DialogService.AlertOnUI(Model.MessageType.Error, "Error occurred while generating report, please try again later.");
+                    VMService.DialogService.AlertOnUI(EvraTo.Framework.Common.Model.MessageType.Error, "Error occurred while generating report, please try again later.");
                 }
                 else
                 {
-                    VMService.DialogService.AlertOnUI(Model.MessageType.Success, "Report print request has been queued for processing.");
+                    VMService.DialogService.AlertOnUI(EvraTo.Framework.Common.Model.MessageType.Success, "Report print request has been queued for processing.");
                 }
             }
         }

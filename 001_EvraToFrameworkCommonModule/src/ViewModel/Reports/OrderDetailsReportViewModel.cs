@@ -144,7 +144,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
                 }
                 else
                 {
-                    this.VMService.DialogService.AlertOnUI(Model.MessageType.Error, "Report details not found");
+                    this.VMService.DialogService.AlertOnUI(EvraTo.Framework.Common.Model.MessageType.Error, "Report details not found");
                     // The finally block still runs after this return and clears the progress
                     // indicator.
                     return;

@@ -113,7 +113,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.TrackAndPendingOrder
                         await GetTrackDetail(_coyId, _vesId, token);
                     }
 
-                    Model.Purchasing.GetAuthorisePendingOrderByCoyRequest request = new Model.Purchasing.GetAuthorisePendingOrderByCoyRequest
+                    EvraTo.Framework.Common.Model.Purchasing.GetAuthorisePendingOrderByCoyRequest request = new EvraTo.Framework.Common.Model.Purchasing.GetAuthorisePendingOrderByCoyRequest
                     {
                         CoyId = _coyId,
                         VesId = _vesId
@@ -144,7 +144,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.TrackAndPendingOrder
         {
             List<EvraTo.Framework.Common.Model.Purchasing.TrackedOrderDetailsResponse> trackedResult = new List<EvraTo.Framework.Common.Model.Purchasing.TrackedOrderDetailsResponse>();
 
-            Model.Purchasing.TrackedOrderByCoyRequest request = new Model.Purchasing.TrackedOrderByCoyRequest
+            EvraTo.Framework.Common.Model.Purchasing.TrackedOrderByCoyRequest request = new EvraTo.Framework.Common.Model.Purchasing.TrackedOrderByCoyRequest
             {
                 CoyId = _coyId,
                 VesId = _vesId

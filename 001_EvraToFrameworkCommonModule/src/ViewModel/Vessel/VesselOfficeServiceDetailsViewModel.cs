@@ -136,7 +136,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
             }
         }
 
-        public Model.Marine.Common.CompanyDetails Company
+        public EvraTo.Framework.Common.Model.Marine.Common.CompanyDetails Company
         {
             get { return Entity != null ? Entity.Company : null; }
             set
@@ -250,7 +250,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
                     var result = OnChangeCheckServiceValue.Invoke(this);
                     if (result)
                     {
-                        VMService.DialogService.AlertOnUI(Model.MessageType.Error, "Service and company combination is already exists.");
+                        VMService.DialogService.AlertOnUI(EvraTo.Framework.Common.Model.MessageType.Error, "Service and company combination is already exists.");
                         // Clearing the lookup's selection may call back into this handler with a
                         // null item, which lands in the else branch and clears CmpId as well.
                         CompanyLookup.SelectedItem = null;

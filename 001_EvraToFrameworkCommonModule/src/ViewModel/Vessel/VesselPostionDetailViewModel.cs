@@ -42,7 +42,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         /// FromPortIsHub is nullable; only true maps to hub_port, while false and null both give
         /// not_hub_port.
         /// </summary>
-        public Model.KPI HubPort => FromPortIsHub == true ? Model.KPI.hub_port : Model.KPI.not_hub_port;
+        public EvraTo.Framework.Common.Model.KPI HubPort => FromPortIsHub == true ? EvraTo.Framework.Common.Model.KPI.hub_port : EvraTo.Framework.Common.Model.KPI.not_hub_port;
         #endregion
 
         #region Public method

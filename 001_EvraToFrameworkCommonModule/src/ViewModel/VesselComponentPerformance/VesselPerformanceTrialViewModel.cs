@@ -12,7 +12,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
     using System.Linq.Expressions;
     using Helpers;
     using System.Threading;
-    using Model.Common;
+    using EvraTo.Framework.Common.Model.Common;
     using Controls.Models;
     using Model.GridViewHelpers;
     using EvraTo.DataServices.Shared.Contracts.Vessel;

@@ -81,13 +81,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselDashboard
                 switch (Entity.Statistic)
                 {
                     case VesselCertificateStatistic.APPROACHINGSURVEYWITHINSURVEYRANGE:
-                        return Model.KPI.APPROACHINGSURVEYWITHINSURVEYRANGE;
+                        return EvraTo.Framework.Common.Model.KPI.APPROACHINGSURVEYWITHINSURVEYRANGE;
                     case VesselCertificateStatistic.OVERDUECERTIFICATE:
-                        return Model.KPI.OVERDUECERTIFICATE;
+                        return EvraTo.Framework.Common.Model.KPI.OVERDUECERTIFICATE;
                     case VesselCertificateStatistic.EXPIRINGCERTIFICATE:
-                        return Model.KPI.EXPIRINGCERTIFICATE;
+                        return EvraTo.Framework.Common.Model.KPI.EXPIRINGCERTIFICATE;
                     default:
-                        return Model.KPI.VALIDITY;
+                        return EvraTo.Framework.Common.Model.KPI.VALIDITY;
                 }
             }
         }

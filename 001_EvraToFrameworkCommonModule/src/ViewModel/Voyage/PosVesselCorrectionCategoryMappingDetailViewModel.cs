@@ -222,9 +222,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
 				}
 			}
 		}
-		public List<Model.Marine.VoyageReporting.PosVesselCorrectionCategoryMappingDetail> ChildCategories  
+		public List<EvraTo.Framework.Common.Model.Marine.VoyageReporting.PosVesselCorrectionCategoryMappingDetail> ChildCategories  
 		{ 
-			get { return Entity == null ? default(List<Model.Marine.VoyageReporting.PosVesselCorrectionCategoryMappingDetail>) : Entity.ChildCategories; }
+			get { return Entity == null ? default(List<EvraTo.Framework.Common.Model.Marine.VoyageReporting.PosVesselCorrectionCategoryMappingDetail>) : Entity.ChildCategories; }
 			set 
 			{
 				if (Entity != null)

@@ -495,7 +495,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
         {
             PMSNavigationParameter args = new PMSNavigationParameter()
             {
-                ePermitResponse = new Model.Marine.VesselEPermit.VesselEPermitResponse()
+                ePermitResponse = new EvraTo.Framework.Common.Model.Marine.VesselEPermit.VesselEPermitResponse()
                 {
                     EpmId = EpmId,
                     FormName = FormName

@@ -7,7 +7,7 @@ using System.Threading.Tasks;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
 {
-    public partial class PurchaseLedgerInvConsResponseViewModel : ViewModel.BaseEntityWrapper<Model.Finance.PurchaseLedgerInvConsResponse>
+    public partial class PurchaseLedgerInvConsResponseViewModel : ViewModel.BaseEntityWrapper<EvraTo.Framework.Common.Model.Finance.PurchaseLedgerInvConsResponse>
     {
         private CompanyEntityDetailsViewModel _supplierDetail;
         private CalloutViewModel<PurchaseLedgerInvConsResponseViewModel, List<EvraTo.DataServices.Shared.Contracts.Common.Lookup>> _accountDetails;
@@ -236,7 +236,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
             }
         }
 
-        public Model.KPI AgedDaysStatus
+        public EvraTo.Framework.Common.Model.KPI AgedDaysStatus
         {
             get
             {
@@ -245,19 +245,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
                 // counts as age 0 and shows Green.
                 if (InvoiceAge < 30)
                 {
-                    return Model.KPI.Green;
+                    return EvraTo.Framework.Common.Model.KPI.Green;
                 }
                 else if (InvoiceAge >= 30 && InvoiceAge <= 60)
                 {
-                    return Model.KPI.SalmonPink;
+                    return EvraTo.Framework.Common.Model.KPI.SalmonPink;
                 }
                 else if (InvoiceAge >= 61 && InvoiceAge <= 90)
                 {
-                    return Model.KPI.Amber;
+                    return EvraTo.Framework.Common.Model.KPI.Amber;
                 }
                 else
                 {
-                    return Model.KPI.ReddishOrange;
+                    return EvraTo.Framework.Common.Model.KPI.ReddishOrange;
                 }
             }
         }
@@ -268,15 +268,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
             {
                 // The text is chosen from AgedDaysStatus, not from the age itself. The wording
                 // must be kept in step with the band limits in AgedDaysStatus.
-                if (AgedDaysStatus == Model.KPI.Green)
+                if (AgedDaysStatus == EvraTo.Framework.Common.Model.KPI.Green)
                 {
                     return "Aged days < 30 days.";
                 }
-                else if (AgedDaysStatus == Model.KPI.SalmonPink)
+                else if (AgedDaysStatus == EvraTo.Framework.Common.Model.KPI.SalmonPink)
                 {
                     return "Aged days is in range 30 - 60 days.";
                 }
-                else if (AgedDaysStatus == Model.KPI.Amber)
+                else if (AgedDaysStatus == EvraTo.Framework.Common.Model.KPI.Amber)
                 {
                     return "Aged days is in range 61 - 90 days.";
                 }
@@ -301,7 +301,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
             }
         }
 
-        public Model.KPI OverDueStatus
+        public EvraTo.Framework.Common.Model.KPI OverDueStatus
         {
             get
             {
@@ -311,7 +311,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
                     // as overdue, however late it was paid.
                     if (Entity.DatePaidLedger != null)
                     {
-                        return Model.KPI.None; //Paid so same as before due date
+                        return EvraTo.Framework.Common.Model.KPI.None; //Paid so same as before due date
                     }
 
                     // The difference is due date minus today in whole days. A negative value means
@@ -319,7 +319,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
                     // -3.
                     if(Entity.DateInvoiceDue.Value.Date.Subtract(DateTime.Now.Date).Days < 0)
                     {
-                        return Model.KPI.ReddishOrange; //Already overdue
+                        return EvraTo.Framework.Common.Model.KPI.ReddishOrange; //Already overdue
                     }
 
                     // This covers a due date from today up to the configured threshold in days
@@ -328,12 +328,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
                     if (Entity.DateInvoiceDue.Value.Date.Subtract(DateTime.Now.Date).Days <= VMService.ModuleService.GlobalSettings.AccountPayableOverdueThreshold
                         && Entity.DateInvoiceDue.Value.Date.Subtract(DateTime.Now.Date).Days >= 0)
                     {
-                        return Model.KPI.Amber; //Due within the overdue threshold
+                        return EvraTo.Framework.Common.Model.KPI.Amber; //Due within the overdue threshold
                     }
 
 
                 }
-                return Model.KPI.None; // Same as before due
+                return EvraTo.Framework.Common.Model.KPI.None; // Same as before due
             }
         }
 
@@ -341,14 +341,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
         {
             get
             {
-                if (OverDueStatus == Model.KPI.ReddishOrange)
+                if (OverDueStatus == EvraTo.Framework.Common.Model.KPI.ReddishOrange)
                 {
                     // The Entity and DateInvoiceDue dereferences here rely on OverDueStatus only
                     // returning ReddishOrange or Amber when both are set. The day count is today
                     // minus the due date, so it is positive for an invoice that is already
                     // overdue.
                     return string.Format(Messages.AlreadyOverDueMessage(DateTime.Now.Date.Subtract(Entity.DateInvoiceDue.Value.Date).Days));
-                }else if (OverDueStatus == Model.KPI.Amber)
+                }else if (OverDueStatus == EvraTo.Framework.Common.Model.KPI.Amber)
                 {
                     // This count is today minus the due date, the reverse of the subtraction in
                     // OverDueStatus. Within the threshold it is zero or negative; for example, a
@@ -468,7 +468,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
                 ReleaseCurrentCancelationToken();
                 var token = CreateCurrentCancelationToken();
 
-                Model.Accounts.CompanyEntityDetails result = null;
+                EvraTo.Framework.Common.Model.Accounts.CompanyEntityDetails result = null;
                 // Busy is added before the call and removed in finally, so the indicator is
                 // cleared even when the load is cancelled or fails.
                 AddIsBusy();

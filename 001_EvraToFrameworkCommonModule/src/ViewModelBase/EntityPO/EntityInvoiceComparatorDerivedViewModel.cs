@@ -40,22 +40,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntityPO
         /// A commercial warning shows blue and a price warning shows red. Every other warning type
         /// falls through to green.
         /// </summary>
-        public Model.KPI ComparatorWarningTypeColor
+        public EvraTo.Framework.Common.Model.KPI ComparatorWarningTypeColor
         {
             get
             {
                 if (ComparatorWarningType == EntityComparatorWarningPriority.ACommError)
                 {
-                    return Model.KPI.Blue;
+                    return EvraTo.Framework.Common.Model.KPI.Blue;
                 }
                 else if (ComparatorWarningType == EntityComparatorWarningPriority.APriceError)
                 {
-                    return Model.KPI.Red;
+                    return EvraTo.Framework.Common.Model.KPI.Red;
                 }
-                return Model.KPI.Green;
+                return EvraTo.Framework.Common.Model.KPI.Green;
             }
         }
-        public Model.KPI ComparatorStatusColor
+        public EvraTo.Framework.Common.Model.KPI ComparatorStatusColor
         {
             get
             {
@@ -64,13 +64,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntityPO
                 if (ComparatorStatusEnum == EntityInvoiceComparatorStatus.Rejected || ComparatorStatusEnum == EntityInvoiceComparatorStatus.PriceError 
                     || ComparatorStatusEnum == EntityInvoiceComparatorStatus.CommercialError)
                 {
-                    return Model.KPI.Red;
+                    return EvraTo.Framework.Common.Model.KPI.Red;
                 }
                 else if (ComparatorStatusEnum == EntityInvoiceComparatorStatus.Pending)
                 {
-                    return Model.KPI.Green;
+                    return EvraTo.Framework.Common.Model.KPI.Green;
                 }
-                return Model.KPI.Empty;
+                return EvraTo.Framework.Common.Model.KPI.Empty;
             }
         }
 

@@ -5,7 +5,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
     /// model dirty only when the value really changes. With no Entity, getters return null and
     /// setters do nothing.
     /// </summary>
-    public partial class SalesOrderGeneralDetailViewModel : ViewModel.BaseEntityWrapper<Model.SalesOrder.SalesOrderGeneralDetail>
+    public partial class SalesOrderGeneralDetailViewModel : ViewModel.BaseEntityWrapper<EvraTo.Framework.Common.Model.SalesOrder.SalesOrderGeneralDetail>
     {
 
         #region PROPERTIES
@@ -125,7 +125,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
 
         #region CTORS
 
-        public SalesOrderGeneralDetailViewModel(Model.SalesOrder.SalesOrderGeneralDetail entity,
+        public SalesOrderGeneralDetailViewModel(EvraTo.Framework.Common.Model.SalesOrder.SalesOrderGeneralDetail entity,
            Services.INavigationContext context) : this(entity, context, true)
         {
             // Worked out once, at construction. Later edits to Note do not update it, and a note
@@ -137,7 +137,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
         /// Unlike the two-argument form, this overload leaves IsNotesPresent false even when the
         /// entity has a note.
         /// </summary>
-        public SalesOrderGeneralDetailViewModel(Model.SalesOrder.SalesOrderGeneralDetail entity, Services.INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty)
+        public SalesOrderGeneralDetailViewModel(EvraTo.Framework.Common.Model.SalesOrder.SalesOrderGeneralDetail entity, Services.INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty)
         {
 
         }
@@ -153,7 +153,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
         /// instead of false.
         /// </summary>
         public SalesOrderGeneralDetailViewModel(Services.INavigationContext context, bool isStartMarkingDirty)
-           : base(new Model.SalesOrder.SalesOrderGeneralDetail(), context, true, isStartMarkingDirty)
+           : base(new EvraTo.Framework.Common.Model.SalesOrder.SalesOrderGeneralDetail(), context, true, isStartMarkingDirty)
         {
 
         }

@@ -276,16 +276,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
 
         public string OrderLineStatusDescription { get => _orderLineStatusDescription; set => _orderLineStatusDescription = value; }
 
-        public Model.KPI SalesOrderLineStatus
+        public EvraTo.Framework.Common.Model.KPI SalesOrderLineStatus
         {
             get
             {
                 // Invoiced and partially delivered lines show red, and every other status shows
                 // green.
                 if (base.Entity.SorStatus == EnumsHelper.GetKeyValue(EntitySalesOrderLineStatus.Invoiced) || base.Entity.SorStatus == EnumsHelper.GetKeyValue(EntitySalesOrderLineStatus.PartiallyDelivered))
-                    return Model.KPI.Red;
+                    return EvraTo.Framework.Common.Model.KPI.Red;
 
-                return Model.KPI.Green;
+                return EvraTo.Framework.Common.Model.KPI.Green;
             }
         }
         #endregion

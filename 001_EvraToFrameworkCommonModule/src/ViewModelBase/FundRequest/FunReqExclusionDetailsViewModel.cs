@@ -15,7 +15,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
 	using Model.ShipSure.QueryHelper;
 	using Contracts;
 
-	public partial class FunReqExclusionDetailsViewModel: BaseEntityWrapper<Model.Finance.FunReqExclusionDetails>
+	public partial class FunReqExclusionDetailsViewModel: BaseEntityWrapper<EvraTo.Framework.Common.Model.Finance.FunReqExclusionDetails>
 	{
 	    #region Fields
 	    private bool _isNodesExpanded;

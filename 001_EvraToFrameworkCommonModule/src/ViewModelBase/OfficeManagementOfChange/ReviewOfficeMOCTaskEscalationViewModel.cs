@@ -96,9 +96,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.OfficeManagementOfChange
         /// The status and comment are read through their properties, so callers should run
         /// validation first to avoid saving a blank status or comment.
         /// </summary>
-        public Model.Marine.OfficeMoc.OfficeMOCReviewEscalationDetail GetSaveObject()
+        public EvraTo.Framework.Common.Model.Marine.OfficeMoc.OfficeMOCReviewEscalationDetail GetSaveObject()
         {
-            Model.Marine.OfficeMoc.OfficeMOCReviewEscalationDetail review = new Model.Marine.OfficeMoc.OfficeMOCReviewEscalationDetail
+            EvraTo.Framework.Common.Model.Marine.OfficeMoc.OfficeMOCReviewEscalationDetail review = new EvraTo.Framework.Common.Model.Marine.OfficeMoc.OfficeMOCReviewEscalationDetail
             {
                 ModId = ModId,
                 MedId = MedId,

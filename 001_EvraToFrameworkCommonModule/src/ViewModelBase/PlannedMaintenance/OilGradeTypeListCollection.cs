@@ -68,7 +68,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintenance
             {
                 // Copies the paging fields of the incoming request into the typed core request by
                 // a JSON round trip, so every field with a matching name carries across.
-                var pagedRequest = Newtonsoft.Json.JsonConvert.DeserializeObject<Model.Common.CorePagedRequest<EvraTo.Contracts.Custom.Common.GetOilGradeTypePagedServiceRequest>>(Newtonsoft.Json.JsonConvert.SerializeObject(request));
+                var pagedRequest = Newtonsoft.Json.JsonConvert.DeserializeObject<EvraTo.Framework.Common.Model.Common.CorePagedRequest<EvraTo.Contracts.Custom.Common.GetOilGradeTypePagedServiceRequest>>(Newtonsoft.Json.JsonConvert.SerializeObject(request));
 
                 pagedRequest.RequestEntity = searchRequest;
                 // A cancelled fetch is swallowed and leaves response null, which falls through to

@@ -16,7 +16,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
     /// through to the entity and mark the wrapper dirty. PrevAccId and ApplicableAuxFlags live only
     /// on the wrapper and are never written to the entity.
     /// </summary>
-    public partial class ChangeVesAccountCodeResponseViewModel : BaseEntityWrapper<Model.Purchasing.ChangeVesAccountCodeResponse>
+    public partial class ChangeVesAccountCodeResponseViewModel : BaseEntityWrapper<EvraTo.Framework.Common.Model.Purchasing.ChangeVesAccountCodeResponse>
     {
 		public string PrevAccId
 		{
@@ -363,7 +363,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
         /// Defaults to starting dirty tracking at once. This overload and the next pass false as
         /// the base's third argument, while the new-entity overloads pass true.
         /// </summary>
-        public ChangeVesAccountCodeResponseViewModel(Model.Purchasing.ChangeVesAccountCodeResponse entity, INavigationContext context)
+        public ChangeVesAccountCodeResponseViewModel(EvraTo.Framework.Common.Model.Purchasing.ChangeVesAccountCodeResponse entity, INavigationContext context)
         : this(entity, context, true)
         {
         }
@@ -372,7 +372,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
         /// Validation rules are registered here, after the base has taken the entity, because the
         /// rules read the entity through the properties.
         /// </summary>
-        public ChangeVesAccountCodeResponseViewModel(Model.Purchasing.ChangeVesAccountCodeResponse entity, INavigationContext context, bool isStartMarkingDirty)
+        public ChangeVesAccountCodeResponseViewModel(EvraTo.Framework.Common.Model.Purchasing.ChangeVesAccountCodeResponse entity, INavigationContext context, bool isStartMarkingDirty)
         : base(entity, context, false, isStartMarkingDirty)
         {
             this.OnInitialised();
@@ -388,7 +388,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
         /// mandatory until it is filled in.
         /// </summary>
         public ChangeVesAccountCodeResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
-        : base(new Model.Purchasing.ChangeVesAccountCodeResponse(), context, true, isStartMarkingDirty)
+        : base(new EvraTo.Framework.Common.Model.Purchasing.ChangeVesAccountCodeResponse(), context, true, isStartMarkingDirty)
         {
             this.OnInitialised();
         }

@@ -13,7 +13,7 @@ using EvraTo.Framework.Common.Module;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 { 
-public partial class ChangeVesAccountCodeResponseViewModel : BaseEntityWrapper<Model.Purchasing.ChangeVesAccountCodeResponse>
+public partial class ChangeVesAccountCodeResponseViewModel : BaseEntityWrapper<EvraTo.Framework.Common.Model.Purchasing.ChangeVesAccountCodeResponse>
 {
    #region Fields
 

@@ -18,7 +18,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 /// <summary>
 /// Editable cargo figures of a freight order; every setter writes through to the wrapped entity.
 /// </summary>
-public partial class FreightOrderCargoEntityDetailsViewModel : BaseEntityWrapper<Model.Purchasing.FreightOrderCargoEntityDetails>
+public partial class FreightOrderCargoEntityDetailsViewModel : BaseEntityWrapper<EvraTo.Framework.Common.Model.Purchasing.FreightOrderCargoEntityDetails>
 {
    
 

@@ -408,15 +408,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
         /// constructor that creates a fresh WarehouseReqOrderResponse. isStartMarkingDirty defaults
         /// to true in the shorter overloads.
         /// </summary>
-        public WarehouseReqOrderResponseViewModel(Model.Purchasing.WarehouseReqOrderResponse entity, INavigationContext context)
+        public WarehouseReqOrderResponseViewModel(EvraTo.Framework.Common.Model.Purchasing.WarehouseReqOrderResponse entity, INavigationContext context)
             : this(entity, context, true) { }
-        public WarehouseReqOrderResponseViewModel(Model.Purchasing.WarehouseReqOrderResponse entity, INavigationContext context, bool isStartMarkingDirty)
+        public WarehouseReqOrderResponseViewModel(EvraTo.Framework.Common.Model.Purchasing.WarehouseReqOrderResponse entity, INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty) { }
 
         public WarehouseReqOrderResponseViewModel(INavigationContext context)
             : this(context, true) { }
         public WarehouseReqOrderResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
-            : base(new Model.Purchasing.WarehouseReqOrderResponse(), context, true, isStartMarkingDirty) { }
+            : base(new EvraTo.Framework.Common.Model.Purchasing.WarehouseReqOrderResponse(), context, true, isStartMarkingDirty) { }
         /// <summary>
         /// Sets no Entity in this class; every Entity-backed property guards against a null Entity.
         /// </summary>

@@ -59,7 +59,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.SalesOrders
         /// </summary>
         private async Task GetCompanyDetailId(string companyId)
         {
-            Model.Accounts.CompanyEntityDetails Company = null;
+            EvraTo.Framework.Common.Model.Accounts.CompanyEntityDetails Company = null;
 
             this.AddIsBusy();
 

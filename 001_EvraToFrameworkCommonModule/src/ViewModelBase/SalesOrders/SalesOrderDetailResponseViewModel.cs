@@ -7,7 +7,7 @@ using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.SalesOrders
 {
-    public partial class SalesOrderDetailResponseViewModel : BaseEntityWrapper<Model.Finance.SalesOrderDetailResponse>
+    public partial class SalesOrderDetailResponseViewModel : BaseEntityWrapper<EvraTo.Framework.Common.Model.Finance.SalesOrderDetailResponse>
     {
         public DateTime? CreatedDate
         {

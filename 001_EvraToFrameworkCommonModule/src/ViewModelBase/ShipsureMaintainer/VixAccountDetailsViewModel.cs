@@ -387,26 +387,26 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.ShipsureMaintainer
                     switch (vettingStatus)
                     {
                         case VettingStatusEnum.Requested:
-                            return Model.VettingStatusKPI.Requested;
+                            return EvraTo.Framework.Common.Model.VettingStatusKPI.Requested;
                         case VettingStatusEnum.ReadyForVetting:
-                            return Model.VettingStatusKPI.ReadyForVetting;
+                            return EvraTo.Framework.Common.Model.VettingStatusKPI.ReadyForVetting;
                         case VettingStatusEnum.VettingInProgress:
-                            return Model.VettingStatusKPI.VettingInProgress;
+                            return EvraTo.Framework.Common.Model.VettingStatusKPI.VettingInProgress;
                         case VettingStatusEnum.PendingSignOff:
-                            return Model.VettingStatusKPI.PendingSignOff;
+                            return EvraTo.Framework.Common.Model.VettingStatusKPI.PendingSignOff;
                         case VettingStatusEnum.Approved:
-                            return Model.VettingStatusKPI.Approved;
+                            return EvraTo.Framework.Common.Model.VettingStatusKPI.Approved;
                         case VettingStatusEnum.Rejected:
-                            return Model.VettingStatusKPI.Rejected;
+                            return EvraTo.Framework.Common.Model.VettingStatusKPI.Rejected;
                         case VettingStatusEnum.Cancelled:
-                            return Model.VettingStatusKPI.Cancelled;
+                            return EvraTo.Framework.Common.Model.VettingStatusKPI.Cancelled;
                         default:
                             // A new VettingStatusEnum member needs its own case here, or it will
                             // show as Requested.
-                            return Model.VettingStatusKPI.Requested;
+                            return EvraTo.Framework.Common.Model.VettingStatusKPI.Requested;
                     }
                 }
-                return Model.VettingStatusKPI.Requested;
+                return EvraTo.Framework.Common.Model.VettingStatusKPI.Requested;
             }
         }
 

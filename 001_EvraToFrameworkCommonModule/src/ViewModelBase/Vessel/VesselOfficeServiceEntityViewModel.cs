@@ -179,7 +179,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
                     {
                         // On a duplicate the user is alerted, and both the picker selection and
                         // CmpId are rolled back.
-                        this.VMService.DialogService.AlertOnUI(Model.MessageType.Error, "Service and company combination is already exists.");
+                        this.VMService.DialogService.AlertOnUI(EvraTo.Framework.Common.Model.MessageType.Error, "Service and company combination is already exists.");
                         CompanyLookup.SelectedItem = null;
                         CmpId = null;
                     }

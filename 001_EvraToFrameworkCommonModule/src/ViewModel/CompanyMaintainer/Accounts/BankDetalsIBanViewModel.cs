@@ -86,7 +86,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
                 }
                 else
                 {
-                    VMService.DialogService.AlertOnUI(Model.MessageType.Warning, result.IBANReqFailedMessage.FirstOrDefault().Message);
+                    VMService.DialogService.AlertOnUI(EvraTo.Framework.Common.Model.MessageType.Warning, result.IBANReqFailedMessage.FirstOrDefault().Message);
                 }
             }
         }

@@ -395,7 +395,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
         private PreferredCommunication? _selectedPreferredCommunication;
 
         //Company Details
-        private Model.ShipsureMaintainer.CompanyMaintainer.BillingAddress _companyDetails;
+        private EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer.BillingAddress _companyDetails;
 
         private bool _isEmailRequired = false;
         private bool _isFaxRequired = false;
@@ -467,7 +467,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
             {
                 // With no company id a blank address is used, so the form stays editable for a new
                 // record.
-                CompanyDetails = new Model.ShipsureMaintainer.CompanyMaintainer.BillingAddress();
+                CompanyDetails = new EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer.BillingAddress();
             }
             
             if (CompanyDetails != null)

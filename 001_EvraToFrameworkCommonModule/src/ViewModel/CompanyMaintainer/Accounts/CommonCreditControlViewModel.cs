@@ -231,7 +231,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
                         // rather than the one kept from the last refresh.
                         CompanyMaintainerParameterWrapper parameter = new CompanyMaintainerParameterWrapper()
                         {
-                            Entity = new Model.ShipsureMaintainer.CompanyMaintainer.VettingApproverSummary() { CmpId = _companyId },
+                            Entity = new EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer.VettingApproverSummary() { CmpId = _companyId },
                             IsFromCompanyMaintainer = false,
                         };
 

@@ -486,14 +486,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
 
                 if (result)
                 {
-                    VMService.DialogService.AlertOnUI(Model.MessageType.Success, string.Format("{0} saved sucessfully.", "Company Settings"));
+                    VMService.DialogService.AlertOnUI(EvraTo.Framework.Common.Model.MessageType.Success, string.Format("{0} saved sucessfully.", "Company Settings"));
                     // Reloads from the service so the editor shows the saved values and IsDirty is
                     // reset.
                     RefreshSettingsTab();
                 }
                 else
                 {
-                    VMService.DialogService.AlertOnUI(Model.MessageType.Error, string.Format("{0} save failed.", "Company Settings"));
+                    VMService.DialogService.AlertOnUI(EvraTo.Framework.Common.Model.MessageType.Error, string.Format("{0} save failed.", "Company Settings"));
                 }
             }
         }

@@ -132,7 +132,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.CurrencyAnd
 
             try
             {
-                var result = new List<Model.ShipsureMaintainer.CompanyMaintainer.SearchCompanyServicesByCompanyIdResponse>();
+                var result = new List<EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer.SearchCompanyServicesByCompanyIdResponse>();
                     // Unlike the other three loaders, this call takes no token. A cancelled
                     // Refresh still lets it finish and fill ServiceList.
                     result = await VMService.DataService.ShipsureMaintainerService.GetServicesByCompanyIdV2(this.CompanyId); ;
@@ -314,7 +314,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.CurrencyAnd
         /// This turns the response into wrappers sorted by ServiceName. A null or empty response
         /// gives an empty list, never null.
         /// </summary>
-        List<CommonServiceDetailsWrapper> ConvertServicesDataToViewModel(List<Model.ShipsureMaintainer.CompanyMaintainer.SearchCompanyServicesByCompanyIdResponse> services)
+        List<CommonServiceDetailsWrapper> ConvertServicesDataToViewModel(List<EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer.SearchCompanyServicesByCompanyIdResponse> services)
         {
             var serviceDetails = new List<CommonServiceDetailsWrapper>();
             if (services != null && services.Any())

@@ -94,7 +94,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
 
             // Unlike the account searches, cancellation is not caught here, so it propagates to
             // the caller of GetItems.
-            var data = await VMService.DataService.ShipsureMaintainerService.SearchRelatedCompaniesPaged(new Model.ShipsureMaintainer.CompanyMaintainer.Request.SearchRelatedCompaniesPagedRequest() { SearchRequest =  companySearchRequest , PageRequest = request }, cancellationToken);
+            var data = await VMService.DataService.ShipsureMaintainerService.SearchRelatedCompaniesPaged(new EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer.Request.SearchRelatedCompaniesPagedRequest() { SearchRequest =  companySearchRequest , PageRequest = request }, cancellationToken);
 
             if (data != null && data.Result != null)
             {

@@ -14,14 +14,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft
     using EvraTo.Framework.Common.Services;
     using EvraTo.Framework.Common.ViewModel;
 
-    public partial class CertificateDetailResponseViewModel : BaseEntityWrapper<Model.Marine.DaughterCraft.CertificateDetailResponse>
+    public partial class CertificateDetailResponseViewModel : BaseEntityWrapper<EvraTo.Framework.Common.Model.Marine.DaughterCraft.CertificateDetailResponse>
     {
         #region Constructors
         /// <summary>
         /// The model is always a new empty instance, so every field starts at its default until the
         /// setters or OnCreated fill it in.
         /// </summary>
-        public CertificateDetailResponseViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new Model.Marine.DaughterCraft.CertificateDetailResponse(), context, isCreatingValidationObject: true, isStartMarkingDirty: isStartMarkingDirty, isForceEmptyValidationErrors: true)
+        public CertificateDetailResponseViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new EvraTo.Framework.Common.Model.Marine.DaughterCraft.CertificateDetailResponse(), context, isCreatingValidationObject: true, isStartMarkingDirty: isStartMarkingDirty, isForceEmptyValidationErrors: true)
         {
             // OnCreated must run before OnInitialised, because OnInitialised reads Entity straight
             // away to build the window text.

@@ -10,7 +10,7 @@ using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft
 {
-	public partial class DaughterCraftTreeResponseViewModel : BaseEntityWrapper<Model.Marine.DaughterCraft.DaughterCraftTreeResponse>
+	public partial class DaughterCraftTreeResponseViewModel : BaseEntityWrapper<EvraTo.Framework.Common.Model.Marine.DaughterCraft.DaughterCraftTreeResponse>
 	{
 
 		#region Fields

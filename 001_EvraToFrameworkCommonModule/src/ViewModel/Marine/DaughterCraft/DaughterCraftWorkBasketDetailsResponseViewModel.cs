@@ -7,7 +7,7 @@ using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft
 {
-    public partial class DaughterCraftWorkBasketDetailsResponseViewModel : BaseEntityWrapper<Model.Marine.DaughterCraft.DaughterCraftWorkBasketDetailsResponse>
+    public partial class DaughterCraftWorkBasketDetailsResponseViewModel : BaseEntityWrapper<EvraTo.Framework.Common.Model.Marine.DaughterCraft.DaughterCraftWorkBasketDetailsResponse>
     {
         #region Properties
 

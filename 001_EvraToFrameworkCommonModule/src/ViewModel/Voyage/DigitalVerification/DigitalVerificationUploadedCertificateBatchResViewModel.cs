@@ -82,7 +82,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
         /// Starts from an empty entity, so every wrapped property reads null, or 0 for the count,
         /// until the entity is filled in. OnCreated runs before OnInitialised.
         /// </summary>
-        public DigitalVerificationUploadedCertificateBatchResViewModel(INavigationContext context, Boolean isStartMarkingDirty) : base(new Model.Marine.VoyageReporting.DigitalVerificationUploadedCertificateBatchRes(), context, true, isStartMarkingDirty, true)
+        public DigitalVerificationUploadedCertificateBatchResViewModel(INavigationContext context, Boolean isStartMarkingDirty) : base(new EvraTo.Framework.Common.Model.Marine.VoyageReporting.DigitalVerificationUploadedCertificateBatchRes(), context, true, isStartMarkingDirty, true)
         {
             this.OnCreated();
             this.OnInitialised();

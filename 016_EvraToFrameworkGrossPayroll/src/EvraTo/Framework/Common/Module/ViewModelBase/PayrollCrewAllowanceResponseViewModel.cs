@@ -445,7 +445,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
                 else
                 {
-                    VMService.DialogService.AlertOnUI(Model.MessageType.Warning, "You do not have access to crew list.");
+                    VMService.DialogService.AlertOnUI(EvraTo.Framework.Common.Model.MessageType.Warning, "You do not have access to crew list.");
                 }
             }
         }
