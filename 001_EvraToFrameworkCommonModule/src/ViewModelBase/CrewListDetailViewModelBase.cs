@@ -17,12 +17,12 @@ using EvraTo.Framework.Common.ViewModel.Data;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
-    using DataServices.Shared.Contracts.Common;
-    using DataServices.Shared.Enumerations;
-    using DataServices.Shared.Enumerations.Crew;
+    using EvraTo.DataServices.Shared.Contracts.Common;
+    using EvraTo.DataServices.Shared.Enumerations;
+    using EvraTo.DataServices.Shared.Enumerations.Crew;
     using GalaSoft.MvvmLight.Command;
     using GalaSoft.MvvmLight.Messaging;
-    using Model.Crew;
+    using EvraTo.Framework.Common.Model.Crew;
     using ViewModel.Module.Document;
     using EvraTo.Contracts.DtoClasses;
     using EvraTo.Framework.Common.Contracts.Data;

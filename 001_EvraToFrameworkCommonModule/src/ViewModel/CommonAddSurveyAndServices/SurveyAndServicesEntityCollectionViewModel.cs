@@ -16,7 +16,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonAddSurveyAndServices
     using Framework.Common.Services;
     using Framework.Common.ViewModel;
     using Framework.Common.ViewModel.Menu;
-    using DataServices.Shared.Contracts;
+    using EvraTo.DataServices.Shared.Contracts;
 
     public partial class SurveyAndServicesEntityCollectionViewModel :
         BaseEntityCollection<VesselDrydockIwsResponseViewModel>
