@@ -71,9 +71,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/AccountServiceOMNI/SaveMappedLegalEntitiesDetails", request, cancellationToken);
         }
 
-        public Task<List<VesselOwnerResponse>> getAccountCompany(AccountCompanyDetailsRequest request, CancellationToken cancellationToken)
+        public Task<List<AccountCompanyRes>> getAccountCompany(AccountCompanyDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<VesselOwnerResponse>, AccountCompanyDetailsRequest>("api/v1/AccountServiceOMNI/getAccountCompany", request, cancellationToken);
+            return this.PostAsJSon<List<AccountCompanyRes>, AccountCompanyDetailsRequest>("api/v1/AccountServiceOMNI/getAccountCompany", request, cancellationToken);
         }
     }
 }

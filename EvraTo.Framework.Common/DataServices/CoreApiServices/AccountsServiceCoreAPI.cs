@@ -71,9 +71,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<InvoiceApprovalResult>, ApproveInvoicesRequest>("api/v1/AccountsAPI/ApproveInvoices", request, cancellationToken);
         }
 
-        public Task<DeleteInvoiceResponse> ApproveInvoicesEntity(ApproveInvoicesRequest request, CancellationToken cancellationToken)
+        public Task<List<InvoiceApprovalResult>> ApproveInvoicesEntity(ApproveInvoicesRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<DeleteInvoiceResponse, ApproveInvoicesRequest>("api/v1/AccountsAPI/ApproveInvoicesEntity", request, cancellationToken);
+            return this.PostAsJSon<List<InvoiceApprovalResult>, ApproveInvoicesRequest>("api/v1/AccountsAPI/ApproveInvoicesEntity", request, cancellationToken);
         }
 
         public Task<bool> AuthoriseComparatorInvoice(UpdateComparatorInvoiceRequest request, CancellationToken cancellationToken)
@@ -201,9 +201,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, List<string>>("api/v1/AccountsAPI/DeleteCustGroupAccMapping", gchIdList, cancellationToken);
         }
 
-        public Task<List<AccCompanyApplicableRateRes>> DeleteDraftVoucher(VoucherRequest request, CancellationToken cancellationToken)
+        public Task<string> DeleteDraftVoucher(VoucherRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<AccCompanyApplicableRateRes>, VoucherRequest>("api/v1/AccountsAPI/DeleteDraftVoucher", request, cancellationToken);
+            return this.PostAsJSon<string, VoucherRequest>("api/v1/AccountsAPI/DeleteDraftVoucher", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> DeleteEntityComparatorInvoice(DeleteEntityComparatorInvoiceRequest request, CancellationToken cancellationToken)
@@ -666,9 +666,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<RechargeRecoveryDocumentResponse>, RechargeRecoveryDocumentRequest>("api/v1/AccountsAPI/GetDocumentsForRechargeRecoveryIds", request, cancellationToken);
         }
 
-        public Task<List<PendingActivitiesOverviewDetails>> GetEFDBAccCompanyByUser(PeriodEndProcessOverviewPeriod period, CancellationToken cancellationToken)
+        public Task<List<AccountingCompanyPreview>> GetEFDBAccCompanyByUser(PeriodEndProcessOverviewPeriod period, CancellationToken cancellationToken)
         {
-            return this.Get<List<PendingActivitiesOverviewDetails>>("api/v1/AccountsAPI/GetEFDBAccCompanyByUser?period={0}", cancellationToken, QueryString.Value(period));
+            return this.Get<List<AccountingCompanyPreview>>("api/v1/AccountsAPI/GetEFDBAccCompanyByUser?period={0}", cancellationToken, QueryString.Value(period));
         }
 
         public Task<List<CurrencyHistoryDetail>> GetEffectiveCurrHistoryByDate(List<string> currencyIds, DateTime now, CancellationToken cancellationToken = default)
@@ -1016,9 +1016,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<GltransactionLineLevelDocument>>("api/v1/AccountsAPI/GetGltransactionLineLevelDoc?coyId={0}&voucherId={1}", cancellationToken, QueryString.Value(coyId), QueryString.Value(voucherId));
         }
 
-        public Task<List<PendingActivitiesOverviewDetails>> GetGroupInterCompanyTotals(GetGroupInterCompanyTotalsRequest request, CancellationToken cancellationToken)
+        public Task<List<InterCompanyTotalsResponse>> GetGroupInterCompanyTotals(GetGroupInterCompanyTotalsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<PendingActivitiesOverviewDetails>, GetGroupInterCompanyTotalsRequest>("api/v1/AccountsAPI/GetGroupInterCompanyTotals", request, cancellationToken);
+            return this.PostAsJSon<List<InterCompanyTotalsResponse>, GetGroupInterCompanyTotalsRequest>("api/v1/AccountsAPI/GetGroupInterCompanyTotals", request, cancellationToken);
         }
 
         public Task<List<FNHOBDefaultCustomersDetails>> GetHOBDefaultScheduleDateForCust(string coyId, CancellationToken cancellationToken)
@@ -1156,9 +1156,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/AccountsAPI/GetInvoiceStatusCodeList", cancellationToken);
         }
 
-        public Task<List<RechargeRecoveryDocumentResponse>> GetInvoiceSupportingDocuments(string invoiceHeaderId, CancellationToken cancellationToken)
+        public Task<List<InvoiceDocumentMain>> GetInvoiceSupportingDocuments(string invoiceHeaderId, CancellationToken cancellationToken)
         {
-            return this.Get<List<RechargeRecoveryDocumentResponse>>("api/v1/AccountsAPI/GetInvoiceSupportingDocuments?invoiceHeaderId={0}", cancellationToken, QueryString.Value(invoiceHeaderId));
+            return this.Get<List<InvoiceDocumentMain>>("api/v1/AccountsAPI/GetInvoiceSupportingDocuments?invoiceHeaderId={0}", cancellationToken, QueryString.Value(invoiceHeaderId));
         }
 
         public Task<List<InvoiceTaskBatchResponse>> GetInvoiceTaskBatchByCoyId(TaskBatchSearchRequest batchSearchRequest, CancellationToken cancellationToken)
@@ -1566,9 +1566,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<MatchEntityARDetail>, MatchEntityARPaymentRequest>("api/v1/AccountsAPI/MatchEntityARPayments", request, cancellationToken);
         }
 
-        public Task<object> MatchOrDeleteInvoice(PFDeleteInvoiceRequest req, CancellationToken cancellationToken)
+        public Task<DeleteInvoiceResponse> MatchOrDeleteInvoice(PFDeleteInvoiceRequest req, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, PFDeleteInvoiceRequest>("api/v1/AccountsAPI/MatchOrDeleteInvoice", req, cancellationToken);
+            return this.PostAsJSon<DeleteInvoiceResponse, PFDeleteInvoiceRequest>("api/v1/AccountsAPI/MatchOrDeleteInvoice", req, cancellationToken);
         }
 
         public Task<UpdateResponse<MatchEntityARDetail>> MatchVesARConsPayments(MatchEntityARDetail req, CancellationToken cancellationToken)
@@ -1766,9 +1766,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/AccountsAPI/SavePeriodDescriptionHOBInvoiceGroup", request, cancellationToken);
         }
 
-        public Task<GlobalSettings> SaveSalesInvoice(SalesInvoiceSaveRequest saveRequest, CancellationToken cancellationToken)
+        public Task<PostingResult> SaveSalesInvoice(SalesInvoiceSaveRequest saveRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<GlobalSettings, SalesInvoiceSaveRequest>("api/v1/AccountsAPI/SaveSalesInvoice", saveRequest, cancellationToken);
+            return this.PostAsJSon<PostingResult, SalesInvoiceSaveRequest>("api/v1/AccountsAPI/SaveSalesInvoice", saveRequest, cancellationToken);
         }
 
         public Task<UpdateResponse<string>> SaveVesselBasicServiceItem(object entity, CancellationToken cancellationToken)

@@ -2,13 +2,11 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
-using EvraTo.Contracts.Custom.Crew;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Model.Crew;
 using EvraTo.Framework.Common.Model.CrewExpenses;
 using EvraTo.Framework.Common.Model.CrewNotifications;
 
@@ -24,9 +22,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<List<CrewAssignmentDetails>> AddExpense(CrewExpenseHeaderRequest saveRequest, CancellationToken cancellationToken)
+        public Task<ExpenseHeader> AddExpense(CrewExpenseHeaderRequest saveRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<CrewAssignmentDetails>, CrewExpenseHeaderRequest>("api/v1/CrewExpensesAPI/AddExpense", saveRequest, cancellationToken);
+            return this.PostAsJSon<ExpenseHeader, CrewExpenseHeaderRequest>("api/v1/CrewExpensesAPI/AddExpense", saveRequest, cancellationToken);
         }
 
         public Task<SaveAccountCodeMappingResponse> AddExpenseCategoryMappingDetails(object entity, CancellationToken cancellationToken)
@@ -69,14 +67,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/CrewExpensesAPI/GetCorrectionRequiredReasons", cancellationToken);
         }
 
-        public Task<List<CrewAssignmentDetails>> GetCrewExpenseHeaderDetailsByHeaderId(int crewExpenseHeaderId, CancellationToken cancellationToken)
+        public Task<CrewExpenseHeaderRequest> GetCrewExpenseHeaderDetailsByHeaderId(int crewExpenseHeaderId, CancellationToken cancellationToken)
         {
-            return this.Get<List<CrewAssignmentDetails>>("api/v1/CrewExpensesAPI/GetCrewExpenseHeaderDetailsByHeaderId?crewExpenseHeaderId={0}", cancellationToken, QueryString.Value(crewExpenseHeaderId));
+            return this.Get<CrewExpenseHeaderRequest>("api/v1/CrewExpensesAPI/GetCrewExpenseHeaderDetailsByHeaderId?crewExpenseHeaderId={0}", cancellationToken, QueryString.Value(crewExpenseHeaderId));
         }
 
-        public Task<List<MappedAccountCodeDetailsResponse>> GetCrewExpenseLineDetailsByHeaderId(int expenseHeaderId, CancellationToken cancellationToken)
+        public Task<List<CrewExpenseDetails>> GetCrewExpenseLineDetailsByHeaderId(int expenseHeaderId, CancellationToken cancellationToken)
         {
-            return this.Get<List<MappedAccountCodeDetailsResponse>>("api/v1/CrewExpensesAPI/GetCrewExpenseLineDetailsByHeaderId?expenseHeaderId={0}", cancellationToken, QueryString.Value(expenseHeaderId));
+            return this.Get<List<CrewExpenseDetails>>("api/v1/CrewExpensesAPI/GetCrewExpenseLineDetailsByHeaderId?expenseHeaderId={0}", cancellationToken, QueryString.Value(expenseHeaderId));
         }
 
         public Task<List<CrewExpenseCategory>> GetExpenseCategory(CancellationToken cancellationToken)
@@ -134,9 +132,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/CrewExpensesAPI/PaidExpenses", request, cancellationToken);
         }
 
-        public Task<List<UserAssignedCoyDetails>> ProcessExpenseSendForPaymentAction(List<int> headerIds, CancellationToken cancellationToken)
+        public Task<bool> ProcessExpenseSendForPaymentAction(List<int> headerIds, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<UserAssignedCoyDetails>, List<int>>("api/v1/CrewExpensesAPI/ProcessExpenseSendForPaymentAction", headerIds, cancellationToken);
+            return this.PostAsJSon<bool, List<int>>("api/v1/CrewExpensesAPI/ProcessExpenseSendForPaymentAction", headerIds, cancellationToken);
         }
 
         public Task<object> RejectExpenseDetails(object request, CancellationToken cancellationToken)
@@ -144,9 +142,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/CrewExpensesAPI/RejectExpenseDetails", request, cancellationToken);
         }
 
-        public Task<List<CrewAssignmentDetails>> SplitExpense(CrewExpenseHeaderRequest saveRequest, CancellationToken cancellationToken)
+        public Task<ExpenseHeader> SplitExpense(CrewExpenseHeaderRequest saveRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<CrewAssignmentDetails>, CrewExpenseHeaderRequest>("api/v1/CrewExpensesAPI/SplitExpense", saveRequest, cancellationToken);
+            return this.PostAsJSon<ExpenseHeader, CrewExpenseHeaderRequest>("api/v1/CrewExpensesAPI/SplitExpense", saveRequest, cancellationToken);
         }
 
         public Task<SaveAccountCodeMappingResponse> UpdateExpenseCategoryMappingDetails(object entity, CancellationToken cancellationToken)
@@ -159,9 +157,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<CrewExpenseResult<List<CrewExpenseError>>, List<CrewExpenseDetails>>("api/v1/CrewExpensesAPI/UpdateExpenseDetails", details, cancellationToken);
         }
 
-        public Task<List<CrewAssignmentDetails>> UpdateExpenseHeader(CrewExpenseHeaderRequest saveRequest, CancellationToken cancellationToken)
+        public Task<ExpenseHeader> UpdateExpenseHeader(CrewExpenseHeaderRequest saveRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<CrewAssignmentDetails>, CrewExpenseHeaderRequest>("api/v1/CrewExpensesAPI/UpdateExpenseHeader", saveRequest, cancellationToken);
+            return this.PostAsJSon<ExpenseHeader, CrewExpenseHeaderRequest>("api/v1/CrewExpensesAPI/UpdateExpenseHeader", saveRequest, cancellationToken);
         }
 
         public Task<CrewExpenseDetailsAttachments> UpdateImage(CrewExpenseDetailsAttachments crewExpenseDetailsAttachments, CancellationToken cancellationToken)

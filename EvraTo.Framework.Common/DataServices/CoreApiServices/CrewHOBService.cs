@@ -94,9 +94,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/CrewHOBAPI/ResetHobReportCrewDetails", request, cancellationToken);
         }
 
-        public Task<object> SaveHobCrewReportDetails(List<SaveHobCrewReportDetails> saveDataRequest, CancellationToken cancellationToken)
+        public Task<List<SaveHobCrewReportDetails>> SaveHobCrewReportDetails(List<SaveHobCrewReportDetails> saveDataRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, List<SaveHobCrewReportDetails>>("api/v1/CrewHOBAPI/SaveHobCrewReportDetails", saveDataRequest, cancellationToken);
+            return this.PostAsJSon<List<SaveHobCrewReportDetails>, List<SaveHobCrewReportDetails>>("api/v1/CrewHOBAPI/SaveHobCrewReportDetails", saveDataRequest, cancellationToken);
         }
 
         public Task<bool> SaveHobReportVesselCrewDetails(object request, CancellationToken cancellationToken)

@@ -73,9 +73,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<OBTransaction>, OBTransaction>("api/v1/CrewOnboardAPI/OBSaveReceiptTransaction", entity, cancellationToken);
         }
 
-        public Task<ResetUserPinResponse> ResetUserPin(ResetUserPinRequest request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<ResetUserPinResponse>> ResetUserPin(ResetUserPinRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<ResetUserPinResponse, ResetUserPinRequest>("api/v1/CrewOnboardAPI/ResetUserPin", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<ResetUserPinResponse>, ResetUserPinRequest>("api/v1/CrewOnboardAPI/ResetUserPin", request, cancellationToken);
         }
 
         public Task<object> UpdateAppraisalFormMaintainer(object entity, CancellationToken cancellationToken)

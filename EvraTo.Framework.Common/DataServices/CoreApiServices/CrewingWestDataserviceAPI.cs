@@ -5,7 +5,6 @@ using EvraTo.DataServices.Shared.Contracts.Crew;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Model.CrewFly2c;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -19,9 +18,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<CheckCrewApprovalPermissionResponse> CheckIfRecordLockedInOptimiser(OptimisedRecordLockRequest lockRequest, CancellationToken cancellationToken = default)
+        public Task<OptimisedRecordLockResponse> CheckIfRecordLockedInOptimiser(OptimisedRecordLockRequest lockRequest, CancellationToken cancellationToken = default)
         {
-            return this.PostAsJSon<CheckCrewApprovalPermissionResponse, OptimisedRecordLockRequest>("api/v1/CrewingWestAPI/CheckIfRecordLockedInOptimiser", lockRequest, cancellationToken);
+            return this.PostAsJSon<OptimisedRecordLockResponse, OptimisedRecordLockRequest>("api/v1/CrewingWestAPI/CheckIfRecordLockedInOptimiser", lockRequest, cancellationToken);
         }
     }
 }

@@ -50,9 +50,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<PendingActivitiesOverviewDetails>, InvoiceRequestParameters>("api/v1/FinanceDashboardAPI/GetEntityInvoiceOverviewCount", invoiceRequestParameters, cancellationToken);
         }
 
-        public Task<object> GetEntityO2CCountSummary(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken)
+        public Task<SeniorMgmtEntityInvoiceCountResponse> GetEntityO2CCountSummary(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, InvoiceRequestParameters>("api/v1/FinanceDashboardAPI/GetEntityO2CCountSummary", invoiceRequestParameters, cancellationToken);
+            return this.PostAsJSon<SeniorMgmtEntityInvoiceCountResponse, InvoiceRequestParameters>("api/v1/FinanceDashboardAPI/GetEntityO2CCountSummary", invoiceRequestParameters, cancellationToken);
         }
 
         public Task<List<PendingActivitiesOverviewDetails>> GetEntityPendingActivitiesOverviewCount(object pendingActivitiesRequestParameter, CancellationToken cancellationToken)

@@ -99,9 +99,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/CreateInvoiceFromCrewAllotments", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<List<CrewTimesheetTrackerDetails>>> DeleteCrewFromTimesheet(List<string> timesheetIds, CancellationToken cancellationToken)
+        public Task<bool> DeleteCrewFromTimesheet(List<string> timesheetIds, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<List<CrewTimesheetTrackerDetails>>, List<string>>("api/v1/GrossPayrollAPI/DeleteCrewFromTimesheet", timesheetIds, cancellationToken);
+            return this.PostAsJSon<bool, List<string>>("api/v1/GrossPayrollAPI/DeleteCrewFromTimesheet", timesheetIds, cancellationToken);
         }
 
         public Task<bool> DeleteFundRequestDetail(List<string> ptaIdsList, CancellationToken cancellationToken)
@@ -304,9 +304,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<ClientContributionDetails>("api/v1/GrossPayrollAPI/GetClientContributionDetails?clientId={0}", cancellationToken, QueryString.Value(clientId));
         }
 
-        public Task<List<Lookup>> GetClientSetUpDetail(string clientIdentifier, CancellationToken cancellationToken)
+        public Task<ClientSetUpDetail> GetClientSetUpDetail(string clientIdentifier, CancellationToken cancellationToken)
         {
-            return this.Get<List<Lookup>>("api/v1/GrossPayrollAPI/GetClientSetUpDetail?clientIdentifier={0}", cancellationToken, QueryString.Value(clientIdentifier));
+            return this.Get<ClientSetUpDetail>("api/v1/GrossPayrollAPI/GetClientSetUpDetail?clientIdentifier={0}", cancellationToken, QueryString.Value(clientIdentifier));
         }
 
         public Task<PagedResponse<List<ClientSetUpResponse>>> GetClientSetUpListPaged(CorePagedRequest<ClientSetUpListFilter> request, CancellationToken cancellationToken)
@@ -449,9 +449,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<CrewEarningDeductionSummaryResponse>, PayrollSummaryRequest>(string.Format("api/v1/GrossPayrollAPI/GetCrewForEditOpeningBalanceByCrewId_MV?ppcId={0}", QueryString.Value(ppcId)), requestObject, cancellationToken);
         }
 
-        public Task<object> GetCrewForEditOpeningBalance_MV(PayrollSummaryRequest requestObject, string ppcId, CancellationToken cancellationToken)
+        public Task<List<CrewEarningDeductionSummaryResponse>> GetCrewForEditOpeningBalance_MV(PayrollSummaryRequest requestObject, string ppcId, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, PayrollSummaryRequest>(string.Format("api/v1/GrossPayrollAPI/GetCrewForEditOpeningBalance_MV?ppcId={0}", QueryString.Value(ppcId)), requestObject, cancellationToken);
+            return this.PostAsJSon<List<CrewEarningDeductionSummaryResponse>, PayrollSummaryRequest>(string.Format("api/v1/GrossPayrollAPI/GetCrewForEditOpeningBalance_MV?ppcId={0}", QueryString.Value(ppcId)), requestObject, cancellationToken);
         }
 
         public Task<List<CrewEarningDeductionSummaryResponse>> GetCrewForEditStaticInput(PayrollSummaryRequest requestObject, CancellationToken cancellationToken)
@@ -474,9 +474,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<CrewEarningDeductionSummaryResponse>, PayrollSummaryRequest>("api/v1/GrossPayrollAPI/GetCrewInitialBalanceList", parameter, cancellationToken);
         }
 
-        public Task<List<ClientAccumulatorMappingDetail>> GetCrewInitialBalanceList_MV(PayrollSummaryRequest parameter, CancellationToken cancellationToken)
+        public Task<List<CrewEarningDeductionSummaryResponse>> GetCrewInitialBalanceList_MV(PayrollSummaryRequest parameter, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<ClientAccumulatorMappingDetail>, PayrollSummaryRequest>("api/v1/GrossPayrollAPI/GetCrewInitialBalanceList_MV", parameter, cancellationToken);
+            return this.PostAsJSon<List<CrewEarningDeductionSummaryResponse>, PayrollSummaryRequest>("api/v1/GrossPayrollAPI/GetCrewInitialBalanceList_MV", parameter, cancellationToken);
         }
 
         public Task<List<CrewInvalidAllotmentDetail>> GetCrewInvalidAllotment(string payId, CancellationToken cancellationToken)
@@ -519,9 +519,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<PayrollCrewSummaryResponse>, PayrollSummaryRequest_NS>("api/v1/GrossPayrollAPI/GetCrewPayrollSummaryList_NS", request, cancellationToken);
         }
 
-        public Task<List<CrewStatusColorDetail>> GetCrewTimesheetTrackerDetails(string ptkId, CancellationToken cancellationToken)
+        public Task<List<CrewTimesheetTrackerDetails>> GetCrewTimesheetTrackerDetails(string ptkId, CancellationToken cancellationToken)
         {
-            return this.Get<List<CrewStatusColorDetail>>("api/v1/GrossPayrollAPI/GetCrewTimesheetTrackerDetails?ptkId={0}", cancellationToken, QueryString.Value(ptkId));
+            return this.Get<List<CrewTimesheetTrackerDetails>>("api/v1/GrossPayrollAPI/GetCrewTimesheetTrackerDetails?ptkId={0}", cancellationToken, QueryString.Value(ptkId));
         }
 
         public Task<List<CrewTransactionResponse>> GetCrewTransaction(CrewTransactionRequest request, bool isopen, CancellationToken cancellationToken)
@@ -644,14 +644,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<MismatchedCrewDetails>, PayrollCrewCountRequest>("api/v1/GrossPayrollAPI/GetMismatchedCrewDetails", request, cancellationToken);
         }
 
-        public Task<string> GetMismatchedCrewDetails_MV(string payPeriodId, CancellationToken cancellationToken)
+        public Task<List<MismatchedCrewDetails>> GetMismatchedCrewDetails_MV(string payPeriodId, CancellationToken cancellationToken)
         {
-            return this.Get<string>("api/v1/GrossPayrollAPI/GetMismatchedCrewDetails_MV?payPeriodId={0}", cancellationToken, QueryString.Value(payPeriodId));
+            return this.Get<List<MismatchedCrewDetails>>("api/v1/GrossPayrollAPI/GetMismatchedCrewDetails_MV?payPeriodId={0}", cancellationToken, QueryString.Value(payPeriodId));
         }
 
-        public Task<string> GetMismatchedCrewDetails_NS(PayrollCrewCountRequest request, CancellationToken cancellationToken)
+        public Task<List<MismatchedCrewDetails>> GetMismatchedCrewDetails_NS(PayrollCrewCountRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<string, PayrollCrewCountRequest>("api/v1/GrossPayrollAPI/GetMismatchedCrewDetails_NS", request, cancellationToken);
+            return this.PostAsJSon<List<MismatchedCrewDetails>, PayrollCrewCountRequest>("api/v1/GrossPayrollAPI/GetMismatchedCrewDetails_NS", request, cancellationToken);
         }
 
         public Task<List<Lookup>> GetMovementTypes(bool isActiveOnly, CancellationToken cancellationToken)
@@ -674,9 +674,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<OffSignerCrewDetailResponse>>, CorePagedRequest<PayrollSummaryRequest>>("api/v1/GrossPayrollAPI/GetOffSignerCrewListPaged", searchRequest, cancellationToken);
         }
 
-        public Task<List<OnboardTransactionDetails>> GetOnboardTransactionsList(PayrollMenuHierarchyItem selectedMenu, DateTime selectedMonth, PayrollOBTransactionStatus? selectedTransactionStatus, CancellationToken cancellationToken)
+        public Task<CrewOnboardTransactionDetails> GetOnboardTransactionsList(PayrollMenuHierarchyItem selectedMenu, DateTime selectedMonth, PayrollOBTransactionStatus? selectedTransactionStatus, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<OnboardTransactionDetails>, PayrollMenuHierarchyItem>(string.Format("api/v1/GrossPayrollAPI/GetOnboardTransactionsList?selectedMonth={0}&selectedTransactionStatus={1}", QueryString.Value(selectedMonth), QueryString.Value(selectedTransactionStatus)), selectedMenu, cancellationToken);
+            return this.PostAsJSon<CrewOnboardTransactionDetails, PayrollMenuHierarchyItem>(string.Format("api/v1/GrossPayrollAPI/GetOnboardTransactionsList?selectedMonth={0}&selectedTransactionStatus={1}", QueryString.Value(selectedMonth), QueryString.Value(selectedTransactionStatus)), selectedMenu, cancellationToken);
         }
 
         public Task<PagedResponse<List<CrewEarningDeductionSummaryResponse>>> GetOpenPayrollCrewEarningDeductionSummaryPaged(CorePagedRequest<PayrollSummaryRequest> request, CancellationToken cancellationToken)
@@ -734,9 +734,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<PayrollCrewIncludeExcludeDetail>, PayrollSummaryRequest>("api/v1/GrossPayrollAPI/GetPRIncludeExcludeCrewList", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> GetPRIncludeExcludeCrewList_MV(PayrollSummaryRequest request, CancellationToken cancellationToken)
+        public Task<List<PayrollCrewIncludeExcludeDetail>> GetPRIncludeExcludeCrewList_MV(PayrollSummaryRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, PayrollSummaryRequest>("api/v1/GrossPayrollAPI/GetPRIncludeExcludeCrewList_MV", request, cancellationToken);
+            return this.PostAsJSon<List<PayrollCrewIncludeExcludeDetail>, PayrollSummaryRequest>("api/v1/GrossPayrollAPI/GetPRIncludeExcludeCrewList_MV", request, cancellationToken);
         }
 
         public Task<IncludeExcludeCrewSummaryDetail> GetPRIncludeExcludeCrewSummary(PayrollCrewCountRequest countRequest, CancellationToken cancellationToken)
@@ -959,9 +959,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<PayrollTrackerDetail>>("api/v1/GrossPayrollAPI/GetPayrollTracker_MV?payId={0}", cancellationToken, QueryString.Value(payId));
         }
 
-        public Task<List<PayrollCrewValidationDetails>> GetPayrollValidations(string cliId, CancellationToken cancellationToken)
+        public Task<List<ValidationMaster>> GetPayrollValidations(string cliId, CancellationToken cancellationToken)
         {
-            return this.Get<List<PayrollCrewValidationDetails>>("api/v1/GrossPayrollAPI/GetPayrollValidations?cliId={0}", cancellationToken, QueryString.Value(cliId));
+            return this.Get<List<ValidationMaster>>("api/v1/GrossPayrollAPI/GetPayrollValidations?cliId={0}", cancellationToken, QueryString.Value(cliId));
         }
 
         public Task<IncludeExcludeCrewSummaryDetail> GetPayrollYearsById(string clientId, CancellationToken cancellationToken)
@@ -989,9 +989,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<PayScaleItemDetail>("api/v1/GrossPayrollAPI/GetPayscaleItemDetailById?psnId={0}", cancellationToken, QueryString.Value(psnId));
         }
 
-        public Task<List<CrewPendingPushToAPSAllotmentDetails>> GetPendingAllotmentsPushToAPSHeader(string clientId, CancellationToken cancellationToken)
+        public Task<CrewPendingPushToAPSHeaderDetails> GetPendingAllotmentsPushToAPSHeader(string clientId, CancellationToken cancellationToken)
         {
-            return this.Get<List<CrewPendingPushToAPSAllotmentDetails>>("api/v1/GrossPayrollAPI/GetPendingAllotmentsPushToAPSHeader?clientId={0}", cancellationToken, QueryString.Value(clientId));
+            return this.Get<CrewPendingPushToAPSHeaderDetails>("api/v1/GrossPayrollAPI/GetPendingAllotmentsPushToAPSHeader?clientId={0}", cancellationToken, QueryString.Value(clientId));
         }
 
         public Task<object> GetPendingAllotmentsPushToAPSPaged(object x, string clientId, CancellationToken cancellationToken)
@@ -1254,9 +1254,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, List<string>>("api/v1/GrossPayrollAPI/RollBackCrewByTranHeaderIds_MV", offsignerPPCIds, cancellationToken);
         }
 
-        public Task<List<CrewTimesheetTrackerDetails>> RollbackTimesheet(string ptkId, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> RollbackTimesheet(string ptkId, CancellationToken cancellationToken)
         {
-            return this.Get<List<CrewTimesheetTrackerDetails>>("api/v1/GrossPayrollAPI/RollbackTimesheet?ptkId={0}", cancellationToken, QueryString.Value(ptkId));
+            return this.Get<UpdateResponse<bool>>("api/v1/GrossPayrollAPI/RollbackTimesheet?ptkId={0}", cancellationToken, QueryString.Value(ptkId));
         }
 
         public Task<UpdateResponse<ClientSetUpDetail>> SaveClientSetUpDetail(ClientSetUpDetail entity, bool value, CancellationToken cancellationToken)

@@ -65,6 +65,6 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountServiceOMNI/getAccountCompany
         /// </summary>
-        Task<List<VesselOwnerResponse>> getAccountCompany(AccountCompanyDetailsRequest request, CancellationToken cancellationToken);
+        Task<List<AccountCompanyRes>> getAccountCompany(AccountCompanyDetailsRequest request, CancellationToken cancellationToken);
     }
 }

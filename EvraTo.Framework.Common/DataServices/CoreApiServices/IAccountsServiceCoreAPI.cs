@@ -65,7 +65,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/ApproveInvoicesEntity
         /// </summary>
-        Task<DeleteInvoiceResponse> ApproveInvoicesEntity(ApproveInvoicesRequest request, CancellationToken cancellationToken);
+        Task<List<InvoiceApprovalResult>> ApproveInvoicesEntity(ApproveInvoicesRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/AuthoriseComparatorInvoice
@@ -195,7 +195,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/DeleteDraftVoucher
         /// </summary>
-        Task<List<AccCompanyApplicableRateRes>> DeleteDraftVoucher(VoucherRequest request, CancellationToken cancellationToken);
+        Task<string> DeleteDraftVoucher(VoucherRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/DeleteEntityComparatorInvoice
@@ -660,7 +660,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/AccountsAPI/GetEFDBAccCompanyByUser
         /// </summary>
-        Task<List<PendingActivitiesOverviewDetails>> GetEFDBAccCompanyByUser(PeriodEndProcessOverviewPeriod period, CancellationToken cancellationToken);
+        Task<List<AccountingCompanyPreview>> GetEFDBAccCompanyByUser(PeriodEndProcessOverviewPeriod period, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetEffectiveCurrHistoryByDate
@@ -1010,7 +1010,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetGroupInterCompanyTotals
         /// </summary>
-        Task<List<PendingActivitiesOverviewDetails>> GetGroupInterCompanyTotals(GetGroupInterCompanyTotalsRequest request, CancellationToken cancellationToken);
+        Task<List<InterCompanyTotalsResponse>> GetGroupInterCompanyTotals(GetGroupInterCompanyTotalsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetHOBDefaultScheduleDateForCust
@@ -1150,7 +1150,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/AccountsAPI/GetInvoiceSupportingDocuments
         /// </summary>
-        Task<List<RechargeRecoveryDocumentResponse>> GetInvoiceSupportingDocuments(string invoiceHeaderId, CancellationToken cancellationToken);
+        Task<List<InvoiceDocumentMain>> GetInvoiceSupportingDocuments(string invoiceHeaderId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetInvoiceTaskBatchByCoyId
@@ -1560,7 +1560,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/MatchOrDeleteInvoice
         /// </summary>
-        Task<object> MatchOrDeleteInvoice(PFDeleteInvoiceRequest req, CancellationToken cancellationToken);
+        Task<DeleteInvoiceResponse> MatchOrDeleteInvoice(PFDeleteInvoiceRequest req, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/MatchVesARConsPayments
@@ -1760,7 +1760,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/SaveSalesInvoice
         /// </summary>
-        Task<GlobalSettings> SaveSalesInvoice(SalesInvoiceSaveRequest saveRequest, CancellationToken cancellationToken);
+        Task<PostingResult> SaveSalesInvoice(SalesInvoiceSaveRequest saveRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/SaveVesselBasicServiceItem

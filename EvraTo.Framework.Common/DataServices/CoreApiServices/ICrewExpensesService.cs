@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
-using EvraTo.Contracts.Custom.Crew;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
-using EvraTo.Framework.Common.Model.Crew;
 using EvraTo.Framework.Common.Model.CrewExpenses;
 using EvraTo.Framework.Common.Model.CrewNotifications;
 
@@ -18,7 +16,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewExpensesAPI/AddExpense
         /// </summary>
-        Task<List<CrewAssignmentDetails>> AddExpense(CrewExpenseHeaderRequest saveRequest, CancellationToken cancellationToken);
+        Task<ExpenseHeader> AddExpense(CrewExpenseHeaderRequest saveRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewExpensesAPI/AddExpenseCategoryMappingDetails
@@ -63,12 +61,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewExpensesAPI/GetCrewExpenseHeaderDetailsByHeaderId
         /// </summary>
-        Task<List<CrewAssignmentDetails>> GetCrewExpenseHeaderDetailsByHeaderId(int crewExpenseHeaderId, CancellationToken cancellationToken);
+        Task<CrewExpenseHeaderRequest> GetCrewExpenseHeaderDetailsByHeaderId(int crewExpenseHeaderId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewExpensesAPI/GetCrewExpenseLineDetailsByHeaderId
         /// </summary>
-        Task<List<MappedAccountCodeDetailsResponse>> GetCrewExpenseLineDetailsByHeaderId(int expenseHeaderId, CancellationToken cancellationToken);
+        Task<List<CrewExpenseDetails>> GetCrewExpenseLineDetailsByHeaderId(int expenseHeaderId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewExpensesAPI/GetExpenseCategory
@@ -128,7 +126,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewExpensesAPI/ProcessExpenseSendForPaymentAction
         /// </summary>
-        Task<List<UserAssignedCoyDetails>> ProcessExpenseSendForPaymentAction(List<int> headerIds, CancellationToken cancellationToken);
+        Task<bool> ProcessExpenseSendForPaymentAction(List<int> headerIds, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewExpensesAPI/RejectExpenseDetails
@@ -138,7 +136,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewExpensesAPI/SplitExpense
         /// </summary>
-        Task<List<CrewAssignmentDetails>> SplitExpense(CrewExpenseHeaderRequest saveRequest, CancellationToken cancellationToken);
+        Task<ExpenseHeader> SplitExpense(CrewExpenseHeaderRequest saveRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewExpensesAPI/UpdateExpenseCategoryMappingDetails
@@ -153,7 +151,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewExpensesAPI/UpdateExpenseHeader
         /// </summary>
-        Task<List<CrewAssignmentDetails>> UpdateExpenseHeader(CrewExpenseHeaderRequest saveRequest, CancellationToken cancellationToken);
+        Task<ExpenseHeader> UpdateExpenseHeader(CrewExpenseHeaderRequest saveRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewExpensesAPI/UpdateImage

@@ -88,7 +88,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewHOBAPI/SaveHobCrewReportDetails
         /// </summary>
-        Task<object> SaveHobCrewReportDetails(List<SaveHobCrewReportDetails> saveDataRequest, CancellationToken cancellationToken);
+        Task<List<SaveHobCrewReportDetails>> SaveHobCrewReportDetails(List<SaveHobCrewReportDetails> saveDataRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewHOBAPI/SaveHobReportVesselCrewDetails

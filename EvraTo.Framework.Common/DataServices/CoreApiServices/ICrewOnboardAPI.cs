@@ -67,7 +67,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewOnboardAPI/ResetUserPin
         /// </summary>
-        Task<ResetUserPinResponse> ResetUserPin(ResetUserPinRequest request, CancellationToken cancellationToken);
+        Task<UpdateResponse<ResetUserPinResponse>> ResetUserPin(ResetUserPinRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewOnboardAPI/UpdateAppraisalFormMaintainer

@@ -1,7 +1,6 @@
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.DataServices.Shared.Contracts.Crew;
-using EvraTo.Framework.Common.Model.CrewFly2c;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -13,6 +12,6 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingWestAPI/CheckIfRecordLockedInOptimiser
         /// </summary>
-        Task<CheckCrewApprovalPermissionResponse> CheckIfRecordLockedInOptimiser(OptimisedRecordLockRequest lockRequest, CancellationToken cancellationToken = default);
+        Task<OptimisedRecordLockResponse> CheckIfRecordLockedInOptimiser(OptimisedRecordLockRequest lockRequest, CancellationToken cancellationToken = default);
     }
 }

@@ -44,7 +44,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/FinanceDashboardAPI/GetEntityO2CCountSummary
         /// </summary>
-        Task<object> GetEntityO2CCountSummary(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken);
+        Task<SeniorMgmtEntityInvoiceCountResponse> GetEntityO2CCountSummary(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/FinanceDashboardAPI/GetEntityPendingActivitiesOverviewCount

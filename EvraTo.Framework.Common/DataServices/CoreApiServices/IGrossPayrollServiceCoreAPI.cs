@@ -93,7 +93,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/DeleteCrewFromTimesheet
         /// </summary>
-        Task<UpdateResponse<List<CrewTimesheetTrackerDetails>>> DeleteCrewFromTimesheet(List<string> timesheetIds, CancellationToken cancellationToken);
+        Task<bool> DeleteCrewFromTimesheet(List<string> timesheetIds, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/DeleteFundRequestDetail
@@ -298,7 +298,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetClientSetUpDetail
         /// </summary>
-        Task<List<Lookup>> GetClientSetUpDetail(string clientIdentifier, CancellationToken cancellationToken);
+        Task<ClientSetUpDetail> GetClientSetUpDetail(string clientIdentifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetClientSetUpListPaged
@@ -443,7 +443,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetCrewForEditOpeningBalance_MV
         /// </summary>
-        Task<object> GetCrewForEditOpeningBalance_MV(PayrollSummaryRequest requestObject, string ppcId, CancellationToken cancellationToken);
+        Task<List<CrewEarningDeductionSummaryResponse>> GetCrewForEditOpeningBalance_MV(PayrollSummaryRequest requestObject, string ppcId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetCrewForEditStaticInput
@@ -468,7 +468,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetCrewInitialBalanceList_MV
         /// </summary>
-        Task<List<ClientAccumulatorMappingDetail>> GetCrewInitialBalanceList_MV(PayrollSummaryRequest parameter, CancellationToken cancellationToken);
+        Task<List<CrewEarningDeductionSummaryResponse>> GetCrewInitialBalanceList_MV(PayrollSummaryRequest parameter, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetCrewInvalidAllotment
@@ -513,7 +513,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetCrewTimesheetTrackerDetails
         /// </summary>
-        Task<List<CrewStatusColorDetail>> GetCrewTimesheetTrackerDetails(string ptkId, CancellationToken cancellationToken);
+        Task<List<CrewTimesheetTrackerDetails>> GetCrewTimesheetTrackerDetails(string ptkId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetCrewTransaction
@@ -638,12 +638,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetMismatchedCrewDetails_MV
         /// </summary>
-        Task<string> GetMismatchedCrewDetails_MV(string payPeriodId, CancellationToken cancellationToken);
+        Task<List<MismatchedCrewDetails>> GetMismatchedCrewDetails_MV(string payPeriodId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetMismatchedCrewDetails_NS
         /// </summary>
-        Task<string> GetMismatchedCrewDetails_NS(PayrollCrewCountRequest request, CancellationToken cancellationToken);
+        Task<List<MismatchedCrewDetails>> GetMismatchedCrewDetails_NS(PayrollCrewCountRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetMovementTypes
@@ -668,7 +668,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetOnboardTransactionsList
         /// </summary>
-        Task<List<OnboardTransactionDetails>> GetOnboardTransactionsList(PayrollMenuHierarchyItem selectedMenu, DateTime selectedMonth, PayrollOBTransactionStatus? selectedTransactionStatus, CancellationToken cancellationToken);
+        Task<CrewOnboardTransactionDetails> GetOnboardTransactionsList(PayrollMenuHierarchyItem selectedMenu, DateTime selectedMonth, PayrollOBTransactionStatus? selectedTransactionStatus, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetOpenPayrollCrewEarningDeductionSummaryPaged
@@ -728,7 +728,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetPRIncludeExcludeCrewList_MV
         /// </summary>
-        Task<UpdateResponse<bool>> GetPRIncludeExcludeCrewList_MV(PayrollSummaryRequest request, CancellationToken cancellationToken);
+        Task<List<PayrollCrewIncludeExcludeDetail>> GetPRIncludeExcludeCrewList_MV(PayrollSummaryRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetPRIncludeExcludeCrewSummary
@@ -953,7 +953,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetPayrollValidations
         /// </summary>
-        Task<List<PayrollCrewValidationDetails>> GetPayrollValidations(string cliId, CancellationToken cancellationToken);
+        Task<List<ValidationMaster>> GetPayrollValidations(string cliId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetPayrollYearsById
@@ -983,7 +983,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetPendingAllotmentsPushToAPSHeader
         /// </summary>
-        Task<List<CrewPendingPushToAPSAllotmentDetails>> GetPendingAllotmentsPushToAPSHeader(string clientId, CancellationToken cancellationToken);
+        Task<CrewPendingPushToAPSHeaderDetails> GetPendingAllotmentsPushToAPSHeader(string clientId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetPendingAllotmentsPushToAPSPaged
@@ -1248,7 +1248,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/RollbackTimesheet
         /// </summary>
-        Task<List<CrewTimesheetTrackerDetails>> RollbackTimesheet(string ptkId, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> RollbackTimesheet(string ptkId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/SaveClientSetUpDetail

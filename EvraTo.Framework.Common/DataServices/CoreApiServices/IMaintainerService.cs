@@ -137,7 +137,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/MaintainerAPI/GetInspectionTemplateScale
         /// </summary>
-        Task<IList<InspectionRatingQuestionDetail>> GetInspectionTemplateScale(string inspectionTemplateId, CancellationToken cancellationToken);
+        Task<IList<InspectionTemplateScaleDetail>> GetInspectionTemplateScale(string inspectionTemplateId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/MaintainerAPI/GetInspectionTemplateSectionDetail
@@ -187,7 +187,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/MaintainerAPI/GetOfficeKeyUsers
         /// </summary>
-        Task<UpdateResponse<OfficeStakeholdersSetupResponse>> GetOfficeKeyUsers(string cmpId, CancellationToken cancellationToken);
+        Task<OfficeStakeholdersSetupResponse> GetOfficeKeyUsers(string cmpId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/MaintainerAPI/GetOfficeKeyUsersAuditLogsByCmpId

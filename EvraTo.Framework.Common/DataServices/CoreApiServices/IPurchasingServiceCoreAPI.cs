@@ -275,7 +275,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetAvailableTOMCategoryForRole
         /// </summary>
-        Task<object> GetAvailableTOMCategoryForRole(string roleId, CancellationToken cancellationToken);
+        Task<List<PtomcategoryDetailMain>> GetAvailableTOMCategoryForRole(string roleId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetAvailableTOMRoleForCategory
@@ -580,7 +580,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetExceptionInvoiceDetailPaged
         /// </summary>
-        Task<UpdateResponse<bool>> GetExceptionInvoiceDetailPaged(object corePagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<ExceptionInvoiceResponse>>> GetExceptionInvoiceDetailPaged(object corePagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetExpectedOrderCount
@@ -670,7 +670,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetLinkedOrderLinesDetail
         /// </summary>
-        Task<UpdateResponse<bool>> GetLinkedOrderLinesDetail(LinkedModuleDetailRequest request, CancellationToken cancellationToken);
+        Task<List<LinkedOrderDetailResponse>> GetLinkedOrderLinesDetail(LinkedModuleDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetLinkedOrders
@@ -870,7 +870,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetPTOMPartListById
         /// </summary>
-        Task<object> GetPTOMPartListById(List<string> inventoryIdList, CancellationToken cancellationToken);
+        Task<List<PTOMPartDetails>> GetPTOMPartListById(List<string> inventoryIdList, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetPTOMSystemAreaListForLookup
@@ -1150,7 +1150,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetVesselOrderStatusStats
         /// </summary>
-        Task<bool?> GetVesselOrderStatusStats(GetVesselOrderStatusStatsRequest request, CancellationToken cancellationToken);
+        Task<List<VesselOrderStatusStats>> GetVesselOrderStatusStats(GetVesselOrderStatusStatsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetVesselPartDetail

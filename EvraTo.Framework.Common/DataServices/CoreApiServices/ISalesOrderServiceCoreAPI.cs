@@ -94,7 +94,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/SalesOrderAPI/GetEntitySalesOrderMemoList
         /// </summary>
-        Task<SalesOrderGeneralDetail> GetEntitySalesOrderMemoList(string accountingCompanyId, string orderNumber, CancellationToken cancellationToken);
+        Task<List<SalesOrderMemoDetailsResponse>> GetEntitySalesOrderMemoList(string accountingCompanyId, string orderNumber, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SalesOrderAPI/GetEntitySalesOrderPreviewsGroupInfo
@@ -114,7 +114,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/SalesOrderAPI/GetSaleOrderLineDetails
         /// </summary>
-        Task<List<Lookup>> GetSaleOrderLineDetails(SalesOrderRequest request, CancellationToken cancellationToken);
+        Task<List<SalesOrderLineDetails>> GetSaleOrderLineDetails(SalesOrderRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SalesOrderAPI/GetSalesOrderCustomerDetail
@@ -124,7 +124,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/SalesOrderAPI/GetSalesOrderDeliveryDetail
         /// </summary>
-        Task<List<SalesOrderTrackerDetailsResponse>> GetSalesOrderDeliveryDetail(string accountingCompanyId, string orderNumber, CancellationToken cancellationToken);
+        Task<SalesOrderDeliveryDetail> GetSalesOrderDeliveryDetail(string accountingCompanyId, string orderNumber, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SalesOrderAPI/GetSalesOrderDetails

@@ -177,17 +177,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/SuperintendentDashboardAPI/GetUnderperformanceFuelDetails
         /// </summary>
-        Task<List<VesselOffHireDetails>> GetUnderperformanceFuelDetails(object value, bool value2, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, object identifier, object @null);
+        Task<List<VesselUnderperformanceFuelDetails>> GetUnderperformanceFuelDetails(object value, bool value2, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, object identifier, object @null);
 
         /// <summary>
         /// GET api/v1/SuperintendentDashboardAPI/GetUnderperformanceSpeedDetails
         /// </summary>
-        Task<List<VesselOffHireDetails>> GetUnderperformanceSpeedDetails(object value, bool value2, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, object identifier, object @null);
+        Task<List<VesselUnderperformanceSpeedDetails>> GetUnderperformanceSpeedDetails(object value, bool value2, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, object identifier, object @null);
 
         /// <summary>
         /// GET api/v1/SuperintendentDashboardAPI/GetVesselIds
         /// </summary>
-        Task<object> GetVesselIds(int typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId);
+        Task<List<string>> GetVesselIds(int typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId);
 
         /// <summary>
         /// GET api/v1/SuperintendentDashboardAPI/GetVesselOffHireDetails

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
-using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.Model.Approval;
 using EvraTo.Framework.Common.Model.Security;
 
@@ -15,7 +14,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VSSSecurityAPI/GetRoleDetails
         /// </summary>
-        Task<UpdateResponse<string>> GetRoleDetails(RoleDetailRequest request, CancellationToken cancellationToken);
+        Task<List<RoleDetailResponse>> GetRoleDetails(RoleDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VSSSecurityAPI/GetUserDetails

@@ -24,7 +24,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/ApproveEnvironmentalGarbageLogbook
         /// </summary>
-        Task<List<EnvironmentGarbageLogbookResponse>> ApproveEnvironmentalGarbageLogbook(EnvironmentGarbageLogbookDetailRequest request, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> ApproveEnvironmentalGarbageLogbook(EnvironmentGarbageLogbookDetailRequest request, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/ApproveEnvironmentalODSLogbook
@@ -49,7 +49,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselENVMANAPI/CheckEquipmentAlreadyHasODS
         /// </summary>
-        Task<List<CategoriesDetail>> CheckEquipmentAlreadyHasODS(string componentId, CancellationToken cancellationToken);
+        Task<bool> CheckEquipmentAlreadyHasODS(string componentId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/CheckRequisitionMappedAgainstODSSupplyLog
@@ -64,7 +64,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselENVMANAPI/GetAccidentallyOilDischargeTemplateDetails
         /// </summary>
-        Task<bool> GetAccidentallyOilDischargeTemplateDetails(string dischargeId, CancellationToken cancellationToken);
+        Task<AccidentallyOilDischargeDetailsResponse> GetAccidentallyOilDischargeTemplateDetails(string dischargeId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselENVMANAPI/GetAdditionalOperationalGeneralRemark
@@ -74,7 +74,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselENVMANAPI/GetAdditionalOperationalProcedureTemplateDetails
         /// </summary>
-        Task<bool> GetAdditionalOperationalProcedureTemplateDetails(string dischargeId, CancellationToken cancellationToken);
+        Task<AdditionalOperationalProcedureTemplateDetailsResponse> GetAdditionalOperationalProcedureTemplateDetails(string dischargeId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselENVMANAPI/GetAttributesByItemCodeId
@@ -84,7 +84,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetBallastTankDetail
         /// </summary>
-        Task<List<OilItems>> GetBallastTankDetail(BallastTankDetailRequest request, CancellationToken cancellationToken);
+        Task<List<BallastTankDetailResponse>> GetBallastTankDetail(BallastTankDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetBallastingCleaningFuelTankDetail
@@ -99,12 +99,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselENVMANAPI/GetCleaningTankAndDischargeBallastDetail
         /// </summary>
-        Task<List<EnvironmentAdditionalDetailEventMappingResponse>> GetCleaningTankAndDischargeBallastDetail(object wasteDischargeId, CancellationToken cancellationToken);
+        Task<CleaningTankAndDischargeBallastDetail> GetCleaningTankAndDischargeBallastDetail(object wasteDischargeId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselENVMANAPI/GetDischargeBallastDedicatedCleanTankTemplateDetails
         /// </summary>
-        Task<bool> GetDischargeBallastDedicatedCleanTankTemplateDetails(string dischargeId, CancellationToken cancellationToken);
+        Task<DischargeBallastDedicatedCleanTankDetail> GetDischargeBallastDedicatedCleanTankTemplateDetails(string dischargeId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselENVMANAPI/GetDischargeOfDirtyBallast
@@ -149,7 +149,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetEnvironmentLogbookSetupDetail
         /// </summary>
-        Task<List<EnvironmentVesselApplicableLogbookDetail>> GetEnvironmentLogbookSetupDetail(EnvironmentLogbookSetupDetailRequest setupRequest, CancellationToken cancellationToken);
+        Task<List<EnvironmentLogbookSetupDetailResponse>> GetEnvironmentLogbookSetupDetail(EnvironmentLogbookSetupDetailRequest setupRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetEnvironmentLogbookStatistics
@@ -159,22 +159,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetEnvironmentMinimumOpenEventDate
         /// </summary>
-        Task<UpdateResponse<bool>> GetEnvironmentMinimumOpenEventDate(EnvironmentalLogbookDetail request, CancellationToken cancellationToken);
+        Task<EnvironmentalLogbookDetail> GetEnvironmentMinimumOpenEventDate(EnvironmentalLogbookDetail request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetEnvironmentODSLogbookReport
         /// </summary>
-        Task<UpdateResponse<bool>> GetEnvironmentODSLogbookReport(EnvironmentODSLogbookRequest request, CancellationToken cancellationToken);
+        Task<List<EnvironmentODSLogbookResponse>> GetEnvironmentODSLogbookReport(EnvironmentODSLogbookRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetEnvironmentORBPartALogbookReport
         /// </summary>
-        Task<UpdateResponse<bool>> GetEnvironmentORBPartALogbookReport(EnvironmentORBPartALogbookReportRequest request, CancellationToken cancellationToken);
+        Task<List<EnvironmentORBPartALogbookReportResponse>> GetEnvironmentORBPartALogbookReport(EnvironmentORBPartALogbookReportRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetEnvironmentORBPartBLogbookReport
         /// </summary>
-        Task<UpdateResponse<bool>> GetEnvironmentORBPartBLogbookReport(EnvironmentORBPartBLogbookReportRequest request, CancellationToken cancellationToken);
+        Task<List<EnvironmentORBPartBLogbookReportResponse>> GetEnvironmentORBPartBLogbookReport(EnvironmentORBPartBLogbookReportRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetEnvironmentOfficeLogbookSetupDetail
@@ -184,12 +184,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetEnvironmentOverviewLogbookDetail
         /// </summary>
-        Task<List<VesselNotificationResponse>> GetEnvironmentOverviewLogbookDetail(VesselDischargeDetailsRequest request, CancellationToken cancellationToken);
+        Task<List<VesselDischargeDetailsResponse>> GetEnvironmentOverviewLogbookDetail(VesselDischargeDetailsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetEnvironmentSewageLogbookReport
         /// </summary>
-        Task<UpdateResponse<bool>> GetEnvironmentSewageLogbookReport(EnvironmentSewageLogbookRequest request, CancellationToken cancellationToken);
+        Task<List<EnvironmentSewageLogbookResponse>> GetEnvironmentSewageLogbookReport(EnvironmentSewageLogbookRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetEnvironmentVesselApplicableLogbookDetail
@@ -199,12 +199,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetEnvironmentWaterBallastLogbookReport
         /// </summary>
-        Task<UpdateResponse<bool>> GetEnvironmentWaterBallastLogbookReport(EnvironmentORBPartBLogbookReportRequest request, CancellationToken cancellationToken);
+        Task<List<EnvironmentORBPartBLogbookReportResponse>> GetEnvironmentWaterBallastLogbookReport(EnvironmentORBPartBLogbookReportRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetEnvironmentalLogbookLockDate
         /// </summary>
-        Task<UpdateResponse<bool>> GetEnvironmentalLogbookLockDate(EnvironmentalLogbookDetail request, CancellationToken cancellationToken);
+        Task<EnvironmentalLogbookDetail> GetEnvironmentalLogbookLockDate(EnvironmentalLogbookDetail request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetEnvironmentalManagerAttributeLookup
@@ -224,12 +224,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetEquipmentContainingODSInfo
         /// </summary>
-        Task<List<CategoriesDetail>> GetEquipmentContainingODSInfo(EquipmentContainingODSDetailRequest request, CancellationToken cancellationToken);
+        Task<EquipmentContainingODSDetail> GetEquipmentContainingODSInfo(EquipmentContainingODSDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselENVMANAPI/GetEquipmentMaintenanceLogDetail
         /// </summary>
-        Task<bool> GetEquipmentMaintenanceLogDetail(string dischargeId, CancellationToken cancellationToken);
+        Task<EquipmentMaintenanceLogDetail> GetEquipmentMaintenanceLogDetail(string dischargeId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselENVMANAPI/GetEquipmentRechargeRepairLogDetail
@@ -249,12 +249,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselENVMANAPI/GetFailureOfMonitoringControlDetail
         /// </summary>
-        Task<List<EnvironmentAdditionalDetailEventMappingResponse>> GetFailureOfMonitoringControlDetail(string wasteDischargeId, CancellationToken cancellationToken);
+        Task<FailureOfMonitoringControlDetail> GetFailureOfMonitoringControlDetail(string wasteDischargeId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselENVMANAPI/GetInternalTransferTemplateDetails
         /// </summary>
-        Task<bool> GetInternalTransferTemplateDetails(string dischargeId, CancellationToken cancellationToken);
+        Task<InternalTransferViewDetailsResponse> GetInternalTransferTemplateDetails(string dischargeId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetLandedInventoryItemDetailForODS
@@ -269,7 +269,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselENVMANAPI/GetLoadingAndBallastingTemplateDetails
         /// </summary>
-        Task<List<EnvironmentAdditionalDetailEventMappingResponse>> GetLoadingAndBallastingTemplateDetails(string dischargeId, CancellationToken cancellationToken);
+        Task<LoadingAndBallastingDetailResponse> GetLoadingAndBallastingTemplateDetails(string dischargeId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetLogbookDistanceRuleDetail
@@ -294,12 +294,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetODSEquipmentWorkOrderDetails
         /// </summary>
-        Task<List<CategoriesDetail>> GetODSEquipmentWorkOrderDetails(ODSEquipmentWorkOrderRequest request, CancellationToken cancellationToken);
+        Task<List<ODSEquipmentWorkOrderResponse>> GetODSEquipmentWorkOrderDetails(ODSEquipmentWorkOrderRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselENVMANAPI/GetODSGasLandingLogDetail
         /// </summary>
-        Task<bool> GetODSGasLandingLogDetail(string dischargeId, CancellationToken cancellationToken);
+        Task<ODSGasLandingLogDetail> GetODSGasLandingLogDetail(string dischargeId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselENVMANAPI/GetODSGasSupplyLogDetail
@@ -314,7 +314,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetPreviousWeeklyROBDetail
         /// </summary>
-        Task<List<WasteROBTankDetailResponse>> GetPreviousWeeklyROBDetail(WasteROBTankDetailRequest request, CancellationToken cancellationToken);
+        Task<VoyageWeeklyROBReportDetail> GetPreviousWeeklyROBDetail(WasteROBTankDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetSeaRuleRegionwithCoordinates
@@ -334,7 +334,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselENVMANAPI/GetSewageBlackGreyWaterDetail
         /// </summary>
-        Task<List<SewageTankDetailResponse>> GetSewageBlackGreyWaterDetail(string dischargeId, CancellationToken cancellationToken);
+        Task<SewageBlackGreyWaterDetail> GetSewageBlackGreyWaterDetail(string dischargeId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetSewageTankDetail
@@ -349,7 +349,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetSuppliedPartItemDetail
         /// </summary>
-        Task<object> GetSuppliedPartItemDetail(ODSSupplyPartItemRequest request, CancellationToken cancellationToken);
+        Task<ODSGasSupplytoShipDetail> GetSuppliedPartItemDetail(ODSSupplyPartItemRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetUniqueIdentifierSerialNumberDetailToLink
@@ -379,7 +379,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselENVMANAPI/GetVoyageWeeklyROBReportDetail
         /// </summary>
-        Task<List<WasteROBTankDetailResponse>> GetVoyageWeeklyROBReportDetail(string dischargeId, CancellationToken cancellationToken);
+        Task<VoyageWeeklyROBReportDetail> GetVoyageWeeklyROBReportDetail(string dischargeId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetWasteROBTankDetail
@@ -394,7 +394,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/ReopenEnvLogbookGarbage
         /// </summary>
-        Task<List<EnvironmentGarbageLogbookResponse>> ReopenEnvLogbookGarbage(EnvironmentGarbageLogbookDetailRequest request, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> ReopenEnvLogbookGarbage(EnvironmentGarbageLogbookDetailRequest request, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/ReopenEnvLogbookODS
@@ -529,7 +529,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SignOffEnvironmentalGarbageLogbook
         /// </summary>
-        Task<List<EnvironmentGarbageLogbookResponse>> SignOffEnvironmentalGarbageLogbook(EnvironmentGarbageLogbookDetailRequest request, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SignOffEnvironmentalGarbageLogbook(EnvironmentGarbageLogbookDetailRequest request, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SignOffEnvironmentalODSLogbook
@@ -554,7 +554,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/ValidateDischargeEventType
         /// </summary>
-        Task<List<Lookup>> ValidateDischargeEventType(WasteROBTankDetailRequest request, CancellationToken cancellationToken);
+        Task<DateTime?> ValidateDischargeEventType(WasteROBTankDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/ValidateLogbookSignOffVerification

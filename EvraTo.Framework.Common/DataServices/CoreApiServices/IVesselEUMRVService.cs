@@ -48,7 +48,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselEUMRVAPI/GetEUMRVReportComment
         /// </summary>
-        Task<UpdateResponse<bool>> GetEUMRVReportComment(string evhId, CancellationToken cancellationToken);
+        Task<string> GetEUMRVReportComment(string evhId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselEUMRVAPI/GetEUMRVVoyageDetail
@@ -88,7 +88,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselEUMRVAPI/GetMonitoringPlanFuelTank
         /// </summary>
-        Task<UpdateResponse<bool>> GetMonitoringPlanFuelTank(string vesselId, CancellationToken cancellationToken);
+        Task<List<MonitoringPlanFuelTank>> GetMonitoringPlanFuelTank(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselEUMRVAPI/GetProcedures

@@ -27,7 +27,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHDMAPI/AssignResponsibilityToDefect
         /// </summary>
-        Task<List<VesselSpecificAttribute>> AssignResponsibilityToDefect(List<AssignHDMResponsibility> assignResponsibilityList, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> AssignResponsibilityToDefect(List<AssignHDMResponsibility> assignResponsibilityList, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHDMAPI/CanCopyHMMComponentDetails
@@ -202,7 +202,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHDMAPI/GetHotelDefectRWDForEdit
         /// </summary>
-        Task<bool> GetHotelDefectRWDForEdit(GetHotelDefectRWDForEditRequest request, CancellationToken cancellationToken);
+        Task<HotelDefectReportWorkOrder> GetHotelDefectRWDForEdit(GetHotelDefectRWDForEditRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/GetHotelDefectWODetail
@@ -392,6 +392,6 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHDMAPI/ValidateRescheduleHMMWorkOrder
         /// </summary>
-        Task<PagedResponse<List<HotelDefectWorkBasketResponse>>> ValidateRescheduleHMMWorkOrder(ValidateRescheduleHMMWorkOrderRequest request, CancellationToken cancellationToken);
+        Task<bool> ValidateRescheduleHMMWorkOrder(ValidateRescheduleHMMWorkOrderRequest request, CancellationToken cancellationToken);
     }
 }

@@ -129,7 +129,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetHazOccReportDetail
         /// </summary>
-        Task<UpdateResponse<bool>> GetHazOccReportDetail(string reportId, CancellationToken cancellationToken);
+        Task<ReopenReportRequest> GetHazOccReportDetail(string reportId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/GetHazOccReports
@@ -279,7 +279,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetIncidentPreviewsChildren
         /// </summary>
-        Task<PagedResponse<List<HazoccLinkResponse>>> GetIncidentPreviewsChildren(string reportId, CancellationToken cancellationToken);
+        Task<List<HazoccLinkResponse>> GetIncidentPreviewsChildren(string reportId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/GetIncidentPreviewsForParent
@@ -389,7 +389,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetObservationSummary
         /// </summary>
-        Task<object> GetObservationSummary(string incidentId, CancellationToken cancellationToken);
+        Task<ObservationSummary> GetObservationSummary(string incidentId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/GetOfficeHazOccAttributeLookup

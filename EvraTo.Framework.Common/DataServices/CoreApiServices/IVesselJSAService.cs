@@ -89,7 +89,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselJSAAPI/GetJSAHazardAdditionalDetail
         /// </summary>
-        Task<UpdateResponse<bool>> GetJSAHazardAdditionalDetail(string hazardId, CancellationToken cancellationToken);
+        Task<JSAHazardDetail> GetJSAHazardAdditionalDetail(string hazardId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselJSAAPI/GetJSAJobDetailById
@@ -214,7 +214,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselJSAAPI/GetVesselEPermits
         /// </summary>
-        Task<UpdateResponse<bool>> GetVesselEPermits(CorePagedRequest<VesselEPermitRequest> vesselEPermitRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<VesselEPermitResponse>>> GetVesselEPermits(CorePagedRequest<VesselEPermitRequest> vesselEPermitRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselJSAAPI/JSACloseJob

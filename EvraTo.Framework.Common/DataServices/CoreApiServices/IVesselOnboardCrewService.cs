@@ -41,7 +41,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselOnboardCrewAPI/GetAccountTransactionDetail
         /// </summary>
-        Task<List<AccountStatusDetail>> GetAccountTransactionDetail(string accountHeaderId, CancellationToken cancellationToken);
+        Task<AccountTransactionDetail> GetAccountTransactionDetail(string accountHeaderId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselOnboardCrewAPI/GetAccountTransactionMappingForSummary

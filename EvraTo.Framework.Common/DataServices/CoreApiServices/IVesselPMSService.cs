@@ -18,7 +18,6 @@ using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Belvito;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Contracts.Custom.PMSPlan;
-using EvraTo.DataServices.Shared.Contracts.Vessel.Marine.PMS;
 using EvraTo.DataServices.Shared.Error;
 using EvraTo.DataServices.Shared.Seafarers;
 using EvraTo.Framework.Common.Model.Common;
@@ -27,11 +26,11 @@ using EvraTo.Framework.Common.Model.Marine;
 using EvraTo.Framework.Common.Model.Marine.Common;
 using EvraTo.Framework.Common.Model.Marine.Data;
 using EvraTo.Framework.Common.Model.Marine.DefectManager;
-using EvraTo.Framework.Common.Model.Marine.DrillCampaignMaintainer;
 using EvraTo.Framework.Common.Model.Marine.LubeOilConsumption;
 using EvraTo.Framework.Common.Model.Marine.PMSComponent;
 using EvraTo.Framework.Common.Model.Marine.PMSInventory;
 using EvraTo.Framework.Common.Model.Marine.PMSJobs;
+using EvraTo.Framework.Common.Model.Marine.PMSSpares;
 using EvraTo.Framework.Common.Model.Marine.WorkPlanning;
 using EvraTo.Framework.Common.Model.Sentinel;
 using EvraTo.Framework.Common.Model.UserServiceAPI;
@@ -148,7 +147,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/DeletePurchaseBasketInventory
         /// </summary>
-        Task<bool?> DeletePurchaseBasketInventory(DeletePurchaseBasketInventoryRequest request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> DeletePurchaseBasketInventory(DeletePurchaseBasketInventoryRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/DeleteSpareSerialNumber
@@ -283,12 +282,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetCOWRelatedJobsForMapping
         /// </summary>
-        Task<List<MappedSafetyPrecautionResponse>> GetCOWRelatedJobsForMapping(COWRelatedJobsDetailRequest request, CancellationToken cancellationToken);
+        Task<List<COWRelatedJobsDetailResponse>> GetCOWRelatedJobsForMapping(COWRelatedJobsDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetCOWRelatedJobsForMappingCount
         /// </summary>
-        Task<List<MappedSafetyPrecautionResponse>> GetCOWRelatedJobsForMappingCount(COWRelatedJobsDetailRequest request, CancellationToken cancellationToken);
+        Task<List<COWRelatedJobsDetailResponse>> GetCOWRelatedJobsForMappingCount(COWRelatedJobsDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetCOWRequiredLinkSummary
@@ -298,7 +297,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetCOWRiskFactorRules
         /// </summary>
-        Task<UpdateResponse<bool>> GetCOWRiskFactorRules(COWRiskFactorRulesRequest request, CancellationToken cancellationToken);
+        Task<COWRiskFactorRulesResponse> GetCOWRiskFactorRules(COWRiskFactorRulesRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetCOWStatusFilter
@@ -363,7 +362,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetComponentHeaderInfo
         /// </summary>
-        Task<List<CategoriesDetail>> GetComponentHeaderInfo(string componentId, CancellationToken cancellationToken);
+        Task<ComponentSearchResponse> GetComponentHeaderInfo(string componentId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetComponentList
@@ -468,12 +467,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetGlobalPartSearch
         /// </summary>
-        Task<List<VesselTechnicalOfficeResponse>> GetGlobalPartSearch(object searchRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<GlobalSpareSearchResponse>>> GetGlobalPartSearch(object searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetGlobalPartSearchForVesselPaged
         /// </summary>
-        Task<List<VesselTechnicalOfficeResponse>> GetGlobalPartSearchForVesselPaged(object searchRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<GlobalSpareSearchResponse>>> GetGlobalPartSearchForVesselPaged(object searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetHierarchyComponentSpareCount
@@ -608,7 +607,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetLatestWorkOrderAndRescheduleDataFromOffice
         /// </summary>
-        Task<UpdateResponse<bool>> GetLatestWorkOrderAndRescheduleDataFromOffice(LatestWorkOrderRescheduleOfficeDataRequest request, CancellationToken cancellationToken);
+        Task<LatestWorkOrderRescheduleOfficeData> GetLatestWorkOrderAndRescheduleDataFromOffice(LatestWorkOrderRescheduleOfficeDataRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetLinkedCertificateDefectCOCDetails
@@ -618,7 +617,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetLinkedHazoccDefectDetails
         /// </summary>
-        Task<UpdateResponse<bool>> GetLinkedHazoccDefectDetails(LinkedHazoccListRequest request, CancellationToken cancellationToken);
+        Task<List<HazoccLinkResponse>> GetLinkedHazoccDefectDetails(LinkedHazoccListRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetLinkedHazoccForComponent
@@ -648,7 +647,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetLinkedWorkOrders
         /// </summary>
-        Task<List<LinkedDrillCampaignResponse>> GetLinkedWorkOrders(LinkedModuleDetailRequest request, CancellationToken cancellationToken);
+        Task<List<LinkedWorkOrderDetail>> GetLinkedWorkOrders(LinkedModuleDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetLinkedWorkOrdersDetail
@@ -658,7 +657,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetLubeOilComponentGradeDetails
         /// </summary>
-        Task<List<ComponentParameterDetailResponse>> GetLubeOilComponentGradeDetails(string ptrId, string vesselId, CancellationToken cancellationToken);
+        Task<List<LubeOilComponentGradeDetail>> GetLubeOilComponentGradeDetails(string ptrId, string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetLubeOilConsumptionAuditLog
@@ -713,12 +712,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetLubeOilMappedComponents
         /// </summary>
-        Task<UpdateResponse<bool>> GetLubeOilMappedComponents(string vesselId, CancellationToken cancellationToken);
+        Task<List<LubeOilComponentDetailResponse>> GetLubeOilMappedComponents(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetLubeOilSetupStatistics
         /// </summary>
-        Task<UpdateResponse<bool>> GetLubeOilSetupStatistics(string vesselId, CancellationToken cancellationToken);
+        Task<LubeOilSetupStatisticsDetail> GetLubeOilSetupStatistics(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetMaintenanceAttributesBySearchParam
@@ -763,7 +762,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetParentCOWDetailForEditReview
         /// </summary>
-        Task<List<MappedSafetyPrecautionResponse>> GetParentCOWDetailForEditReview(EditReviewParentCOWDetailRequest request, CancellationToken cancellationToken);
+        Task<List<EditReviewParentCOWDetailRespone>> GetParentCOWDetailForEditReview(EditReviewParentCOWDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetParentCOWDetailForNavigation
@@ -773,7 +772,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetParentComponentFuelTypes
         /// </summary>
-        Task<UpdateResponse<CalibrateComponentCounterRequest>> GetParentComponentFuelTypes(string vesselId, string componentId, CancellationToken cancellationToken);
+        Task<List<SearchCounterResponse>> GetParentComponentFuelTypes(string vesselId, string componentId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetParentCounterMeterDetail
@@ -913,7 +912,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetSparePartsPaged
         /// </summary>
-        Task<List<MaintenanceAttributeLookup>> GetSparePartsPaged(SearchSparePartRequest searchRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<SearchSparePartResponse>>> GetSparePartsPaged(SearchSparePartRequest searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetSparePurchaseHistory
@@ -1048,7 +1047,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetWorkOrderHistoryDetailById
         /// </summary>
-        Task<bool> GetWorkOrderHistoryDetailById(string pwhId, string vesselId, CancellationToken cancellationToken);
+        Task<WorkHistoryResponse> GetWorkOrderHistoryDetailById(string pwhId, string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetWorkOrderHistoryDetails
@@ -1243,7 +1242,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/SaveVesParticularExtraInfoDetails
         /// </summary>
-        Task<List<SaveVesParticularExtraInfoRequest>> SaveVesParticularExtraInfoDetails(List<SaveVesParticularExtraInfoRequest> request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveVesParticularExtraInfoDetails(List<SaveVesParticularExtraInfoRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/ScrapLandedComponent
@@ -1323,7 +1322,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/UpdateLandingFormCompanyDetails
         /// </summary>
-        Task<LandingFormDetail> UpdateLandingFormCompanyDetails(LandingFormCompanyDetailRequest request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> UpdateLandingFormCompanyDetails(LandingFormCompanyDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/UpdateRangeWOReportedPerformanceStatus

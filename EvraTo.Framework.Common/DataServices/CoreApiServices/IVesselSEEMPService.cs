@@ -42,7 +42,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselSEEMPAPI/GetSeempHeaderById
         /// </summary>
-        Task<bool> GetSeempHeaderById(string sphId, CancellationToken cancellationToken);
+        Task<SeempHeaderResponse> GetSeempHeaderById(string sphId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselSEEMPAPI/GetSeempHeaderPreviewsPaged

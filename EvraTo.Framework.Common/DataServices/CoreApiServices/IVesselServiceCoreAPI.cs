@@ -117,7 +117,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/ApproveAdvancedNotification
         /// </summary>
-        Task<List<AdvancedNotificationsResponse>> ApproveAdvancedNotification(string ennId, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> ApproveAdvancedNotification(string ennId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/ApproveCrewMemberDetail
@@ -147,7 +147,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/ChangeEnvNotificationStatus
         /// </summary>
-        Task<List<PortInadequacyResponse>> ChangeEnvNotificationStatus(ChangeEnvNotificationStatusRequest request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> ChangeEnvNotificationStatus(ChangeEnvNotificationStatusRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/ChangeSpareLocation
@@ -307,7 +307,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/DeleteAdvancedNotification
         /// </summary>
-        Task<List<AdvancedNotificationsResponse>> DeleteAdvancedNotification(string ennId, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> DeleteAdvancedNotification(string ennId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/DeleteCoverPhotograph
@@ -377,7 +377,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/DeletePortInadequacyrecord
         /// </summary>
-        Task<List<PortInadequacyResponse>> DeletePortInadequacyrecord(string enpId, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> DeletePortInadequacyrecord(string enpId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/DeletePosActivity
@@ -512,7 +512,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetAdvanceNotificationLocation
         /// </summary>
-        Task<bool> GetAdvanceNotificationLocation(CancellationToken cancellationToken);
+        Task<List<string>> GetAdvanceNotificationLocation(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetAdvancedNotificationDetail
@@ -642,7 +642,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetBunkerDetailById
         /// </summary>
-        Task<PortActivityDetails> GetBunkerDetailById(string pbnId, CancellationToken cancellationToken);
+        Task<BunkerDetail> GetBunkerDetailById(string pbnId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetBunkerDetails
@@ -682,12 +682,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetCargoWasteDetail
         /// </summary>
-        Task<DischargeTankSummaryResponse> GetCargoWasteDetail(string cargoDischargeId, CancellationToken cancellationToken);
+        Task<CargoDischargeDetail> GetCargoWasteDetail(string cargoDischargeId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetCargoWasteType
         /// </summary>
-        Task<bool> GetCargoWasteType(GetCargoWasteTypeRequest request, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetCargoWasteType(GetCargoWasteTypeRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetCatalogueSectionDetail
@@ -697,7 +697,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetCbmHistoryParameterDetails
         /// </summary>
-        Task<List<WorkOrderHistoryForCompareReponse>> GetCbmHistoryParameterDetails(GetCbmHistoryParameterDetailsRequest request, CancellationToken cancellationToken);
+        Task<FluidAnalysisDetails> GetCbmHistoryParameterDetails(GetCbmHistoryParameterDetailsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetCbmTaskConditionValues
@@ -887,7 +887,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetCrewClearHoursDate
         /// </summary>
-        Task<UpdateResponse<bool>> GetCrewClearHoursDate(ClearCrewHoursRequest crewClearHoursRequest, CancellationToken cancellationToken);
+        Task<ClearCrewHoursResponse> GetCrewClearHoursDate(ClearCrewHoursRequest crewClearHoursRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetCrewDailyHoursDetail
@@ -1162,7 +1162,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetELBEventHeaderDetail
         /// </summary>
-        Task<List<ControlPermission>> GetELBEventHeaderDetail(GetELBEventHeaderDetailRequest request, CancellationToken cancellationToken);
+        Task<EngineLogbookEventHeaderResponse> GetELBEventHeaderDetail(GetELBEventHeaderDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetELBLinkedDrillCampaignDetail
@@ -1212,7 +1212,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetEformTemplateByteStream
         /// </summary>
-        Task<object> GetEformTemplateByteStream(string eformTemplateId, CancellationToken cancellationToken);
+        Task<byte[]> GetEformTemplateByteStream(string eformTemplateId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetEformTemplatePaged
@@ -1232,7 +1232,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetEmissionDetails
         /// </summary>
-        Task<List<VesselNotificationResponse>> GetEmissionDetails(EmissionDetailRequest request, CancellationToken cancellationToken);
+        Task<List<EmissionDetailResponse>> GetEmissionDetails(EmissionDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetEngineLogBookDefaultRemarks
@@ -1337,7 +1337,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetFindingActionsByFindingId
         /// </summary>
-        Task<List<LinkedOrderRequisitionDetail>> GetFindingActionsByFindingId(string defId, CancellationToken cancellationToken);
+        Task<List<FindingActionLite>> GetFindingActionsByFindingId(string defId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetFindingActionsByVesselIds
@@ -1427,7 +1427,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetGarbageDischargeDetail
         /// </summary>
-        Task<List<CategoriesDetail>> GetGarbageDischargeDetail(string dischargeId, CancellationToken cancellationToken);
+        Task<GarbageDischargeDetail> GetGarbageDischargeDetail(string dischargeId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetGenericHazardAnswerTypes
@@ -1677,7 +1677,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetInspectionTemplateSectionHierarchyForVessel
         /// </summary>
-        Task<object> GetInspectionTemplateSectionHierarchyForVessel(InspectionTemplateSectionRequest request, CancellationToken cancellationToken);
+        Task<List<VesInspectionTemplateSection>> GetInspectionTemplateSectionHierarchyForVessel(InspectionTemplateSectionRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetInspectionTypeAttributes
@@ -1982,12 +1982,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetMachineryWasteDetail
         /// </summary>
-        Task<DischargeTankSummaryResponse> GetMachineryWasteDetail(string dischargeId, CancellationToken cancellationToken);
+        Task<MachineryDischargeDetail> GetMachineryWasteDetail(string dischargeId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetMachineryWasteType
         /// </summary>
-        Task<List<OilItems>> GetMachineryWasteType(MachineryWasteTypeRequest request, CancellationToken cancellationToken);
+        Task<List<MachineryWasteTypeResponse>> GetMachineryWasteType(MachineryWasteTypeRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetMaintenanceAttributes
@@ -2112,7 +2112,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetMaxRiskAndSafetyForHeader
         /// </summary>
-        Task<bool?> GetMaxRiskAndSafetyForHeader(MaxRiskAndSafetyHeaderRequest request, CancellationToken cancellationToken);
+        Task<MaxRiskAndSafetyHeaderResponse> GetMaxRiskAndSafetyForHeader(MaxRiskAndSafetyHeaderRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetMonthlyCommentHistory
@@ -2182,7 +2182,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetOilItemSubCode
         /// </summary>
-        Task<bool> GetOilItemSubCode(GetOilItemSubCodeRequest request, CancellationToken cancellationToken);
+        Task<List<OilItems>> GetOilItemSubCode(GetOilItemSubCodeRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetOnboardCrewDetailById
@@ -2377,7 +2377,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetPostponementSetupDetails
         /// </summary>
-        Task<bool?> GetPostponementSetupDetails(object value, CancellationToken cancellationToken);
+        Task<PostponementSetupResponse> GetPostponementSetupDetails(object value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetPreviousInspectionsForSelectedTemplateSection
@@ -2462,7 +2462,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetRatingPresentDetails
         /// </summary>
-        Task<List<InspectionRatingQuestionDetail>> GetRatingPresentDetails(InspectionRatingPresentRequest request, CancellationToken cancellationToken);
+        Task<InspectionRatingPresentDetail> GetRatingPresentDetails(InspectionRatingPresentRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetRatingQuestionList
@@ -2642,7 +2642,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetRoundWorkOrdersToPostpone
         /// </summary>
-        Task<UpdateResponse<bool>> GetRoundWorkOrdersToPostpone(object value, CancellationToken cancellationToken);
+        Task<PostponeRoundWOResponse> GetRoundWorkOrdersToPostpone(object value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetScheduleTaskByComponent
@@ -2697,7 +2697,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetSectionHierarchyList
         /// </summary>
-        Task<UpdateResponse<bool>> GetSectionHierarchyList(string reportRatingId, CancellationToken cancellationToken);
+        Task<List<SectionHierarchyResponse>> GetSectionHierarchyList(string reportRatingId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetSectionImageDetail
@@ -3017,12 +3017,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetUnmappedInvLocationCount
         /// </summary>
-        Task<object> GetUnmappedInvLocationCount(object identifier, CancellationToken cancellationToken);
+        Task<int> GetUnmappedInvLocationCount(object identifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetUnplannedWOHeaderDetail
         /// </summary>
-        Task<UnplannedWorkOrderDetail> GetUnplannedWOHeaderDetail(string componentId, CancellationToken cancellationToken);
+        Task<UnplannedWorkOrderHeaderDetail> GetUnplannedWOHeaderDetail(string componentId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetUnsyncedCertificateDetail
@@ -3392,7 +3392,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesselPreviewById
         /// </summary>
-        Task<PortActivityDetails> GetVesselPreviewById(string vesselId, CancellationToken cancellationToken);
+        Task<VesselPreview> GetVesselPreviewById(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetVesselPreviewsPaged
@@ -3512,7 +3512,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetVoyageDetailsForHeader
         /// </summary>
-        Task<bool> GetVoyageDetailsForHeader(object request, CancellationToken cancellationToken);
+        Task<VesselVoyageResponse> GetVoyageDetailsForHeader(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetVoyageEventAuditLog
@@ -3612,7 +3612,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetWorkOrderPlannedForRules
         /// </summary>
-        Task<bool?> GetWorkOrderPlannedForRules(PMSRescheduleRulesRequest request, CancellationToken cancellationToken);
+        Task<PMSRescheduleRulesResponse> GetWorkOrderPlannedForRules(PMSRescheduleRulesRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetWorkOrderReasons
@@ -3907,7 +3907,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveCoverPhotograph
         /// </summary>
-        Task<EvraTo.Framework.Common.Model.FileDialogParameters> SaveCoverPhotograph(InspectionSectionRatingDocument request, CancellationToken cancellationToken);
+        Task<UpdateResponse<InspectionSectionRatingDocument>> SaveCoverPhotograph(InspectionSectionRatingDocument request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveCrewDailyHours
@@ -4002,7 +4002,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveFindingAction
         /// </summary>
-        Task<List<LinkedOrderRequisitionDetail>> SaveFindingAction(FindingActionLite action, CancellationToken cancellationToken);
+        Task<UpdateResponse<FindingActionLite>> SaveFindingAction(FindingActionLite action, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveFleetDetails
@@ -4037,7 +4037,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveInspectionComponentMapping
         /// </summary>
-        Task<UpdateResponse<bool>> SaveInspectionComponentMapping(List<InspectionComponentMapping> mappedComponents, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<List<InspectionComponentMapping>>> SaveInspectionComponentMapping(List<InspectionComponentMapping> mappedComponents, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveInspectionFinding
@@ -4542,7 +4542,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/ValidateRescheduleWorkOrder
         /// </summary>
-        Task<bool?> ValidateRescheduleWorkOrder(ValidateRescheduleWorkOrderRequest request, CancellationToken cancellationToken);
+        Task<bool> ValidateRescheduleWorkOrder(ValidateRescheduleWorkOrderRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/ValidateVesselInspectionReport

@@ -1,8 +1,8 @@
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
-using EvraTo.Framework.Common.Model.Accounts;
 using EvraTo.Framework.Common.Model.Finance;
+using EvraTo.Framework.Common.Model.GlobalSettings;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -24,6 +24,6 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselServiceOMNI/GetVesselReponsibility2
         /// </summary>
-        Task<List<AccCompanyApplicableRateRes>> GetVesselReponsibility2(VesselResponsibilityRequest request, CancellationToken cancellationToken);
+        Task<List<VesselResponsibilityResponse>> GetVesselReponsibility2(VesselResponsibilityRequest request, CancellationToken cancellationToken);
     }
 }

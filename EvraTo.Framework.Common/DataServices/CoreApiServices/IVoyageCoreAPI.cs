@@ -3,9 +3,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.Common;
 using EvraTo.Contracts.Custom.VoyageReporting;
-using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.VoyageReporting;
-using EvraTo.Framework.Common.Model.Marine.DaughterCraft;
 using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
@@ -33,12 +31,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VoyageAPI/GetLinkedPortCallBreakDetails
         /// </summary>
-        Task<UpdateResponse<bool>> GetLinkedPortCallBreakDetails(LinkedModuleDetailRequest request, CancellationToken cancellationToken);
+        Task<List<PortcallHeaderDetailResponse>> GetLinkedPortCallBreakDetails(LinkedModuleDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VoyageAPI/GetLinkedPortCallHeaderDetails
         /// </summary>
-        Task<UpdateResponse<bool>> GetLinkedPortCallHeaderDetails(LinkedModuleDetailRequest request, CancellationToken cancellationToken);
+        Task<List<PortcallHeaderDetailResponse>> GetLinkedPortCallHeaderDetails(LinkedModuleDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VoyageAPI/GetOffHireVoyageReportList
@@ -48,6 +46,6 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VoyageAPI/GetVoyageDashboardExtraInfoDetails
         /// </summary>
-        Task<List<DaughterCraftDetailsResponse>> GetVoyageDashboardExtraInfoDetails(object request, CancellationToken cancellationToken);
+        Task<List<VoyageDashboardDetailResponse>> GetVoyageDashboardExtraInfoDetails(object request, CancellationToken cancellationToken);
     }
 }

@@ -143,9 +143,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<ValidateInspectionReportResponse>("api/v1/MaintainerAPI/GetInspectionTemplateDetail?templateId={0}", cancellationToken, QueryString.Value(templateId));
         }
 
-        public Task<IList<InspectionRatingQuestionDetail>> GetInspectionTemplateScale(string inspectionTemplateId, CancellationToken cancellationToken)
+        public Task<IList<InspectionTemplateScaleDetail>> GetInspectionTemplateScale(string inspectionTemplateId, CancellationToken cancellationToken)
         {
-            return this.Get<IList<InspectionRatingQuestionDetail>>("api/v1/MaintainerAPI/GetInspectionTemplateScale?inspectionTemplateId={0}", cancellationToken, QueryString.Value(inspectionTemplateId));
+            return this.Get<IList<InspectionTemplateScaleDetail>>("api/v1/MaintainerAPI/GetInspectionTemplateScale?inspectionTemplateId={0}", cancellationToken, QueryString.Value(inspectionTemplateId));
         }
 
         public Task<InspectionTemplateSectionDetail> GetInspectionTemplateSectionDetail(string sectionId, CancellationToken cancellationToken)
@@ -193,9 +193,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<MarineDocumentMaintainerResponse>("api/v1/MaintainerAPI/GetMarineDocumentCategoryDataById?documentCategoryTypeId={0}", cancellationToken, QueryString.Value(documentCategoryTypeId));
         }
 
-        public Task<UpdateResponse<OfficeStakeholdersSetupResponse>> GetOfficeKeyUsers(string cmpId, CancellationToken cancellationToken)
+        public Task<OfficeStakeholdersSetupResponse> GetOfficeKeyUsers(string cmpId, CancellationToken cancellationToken)
         {
-            return this.Get<UpdateResponse<OfficeStakeholdersSetupResponse>>("api/v1/MaintainerAPI/GetOfficeKeyUsers?cmpId={0}", cancellationToken, QueryString.Value(cmpId));
+            return this.Get<OfficeStakeholdersSetupResponse>("api/v1/MaintainerAPI/GetOfficeKeyUsers?cmpId={0}", cancellationToken, QueryString.Value(cmpId));
         }
 
         public Task<object> GetOfficeKeyUsersAuditLogsByCmpId(string cmpId, CancellationToken cancellationToken)

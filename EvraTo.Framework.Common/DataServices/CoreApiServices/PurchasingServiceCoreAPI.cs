@@ -281,9 +281,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<CompanyPorts>>("api/v1/PurchasingAPI/GetAvailablePortsForCountry?portId={0}", cancellationToken, QueryString.Value(portId));
         }
 
-        public Task<object> GetAvailableTOMCategoryForRole(string roleId, CancellationToken cancellationToken)
+        public Task<List<PtomcategoryDetailMain>> GetAvailableTOMCategoryForRole(string roleId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/PurchasingAPI/GetAvailableTOMCategoryForRole?roleId={0}", cancellationToken, QueryString.Value(roleId));
+            return this.Get<List<PtomcategoryDetailMain>>("api/v1/PurchasingAPI/GetAvailableTOMCategoryForRole?roleId={0}", cancellationToken, QueryString.Value(roleId));
         }
 
         public Task<List<PTOMRoleDetail>> GetAvailableTOMRoleForCategory(string categoryId, CancellationToken cancellationToken)
@@ -586,9 +586,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<EditEntityComparatorInvoiceDetail>("api/v1/PurchasingAPI/GetEntityUnmatchedDetailForEdit?invoiceId={0}", cancellationToken, QueryString.Value(invoiceId));
         }
 
-        public Task<UpdateResponse<bool>> GetExceptionInvoiceDetailPaged(object corePagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<ExceptionInvoiceResponse>>> GetExceptionInvoiceDetailPaged(object corePagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/PurchasingAPI/GetExceptionInvoiceDetailPaged", corePagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<ExceptionInvoiceResponse>>, object>("api/v1/PurchasingAPI/GetExceptionInvoiceDetailPaged", corePagedRequest, cancellationToken);
         }
 
         public Task<int> GetExpectedOrderCount(GetExpectedOrderCountRequest request, CancellationToken cancellationToken)
@@ -676,9 +676,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<LinkedDefectDetailsResponse>, GetLinkedDefectsByOrderIdRequest>("api/v1/PurchasingAPI/GetLinkedDefectsByOrderId", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> GetLinkedOrderLinesDetail(LinkedModuleDetailRequest request, CancellationToken cancellationToken)
+        public Task<List<LinkedOrderDetailResponse>> GetLinkedOrderLinesDetail(LinkedModuleDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, LinkedModuleDetailRequest>("api/v1/PurchasingAPI/GetLinkedOrderLinesDetail", request, cancellationToken);
+            return this.PostAsJSon<List<LinkedOrderDetailResponse>, LinkedModuleDetailRequest>("api/v1/PurchasingAPI/GetLinkedOrderLinesDetail", request, cancellationToken);
         }
 
         public Task<List<LinkedOrderRequisitionDetail>> GetLinkedOrders(LinkedModuleDetailRequest request, CancellationToken cancellationToken)
@@ -876,9 +876,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PurchaseOrderSummaryDeliveryDetail, GetPOSummaryDeliveryDetail>("api/v1/PurchasingAPI/GetPOSummaryDeliveryDetail", getPOSummaryDeliveryDetail, cancellationToken);
         }
 
-        public Task<object> GetPTOMPartListById(List<string> inventoryIdList, CancellationToken cancellationToken)
+        public Task<List<PTOMPartDetails>> GetPTOMPartListById(List<string> inventoryIdList, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, List<string>>("api/v1/PurchasingAPI/GetPTOMPartListById", inventoryIdList, cancellationToken);
+            return this.PostAsJSon<List<PTOMPartDetails>, List<string>>("api/v1/PurchasingAPI/GetPTOMPartListById", inventoryIdList, cancellationToken);
         }
 
         public Task<List<Lookup>> GetPTOMSystemAreaListForLookup(GetPTOMSystemAreaListForLookupRequest request, CancellationToken cancellationToken)
@@ -1156,9 +1156,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<PagedResponse<List<OrdersOrderLineDetail>>>("api/v1/PurchasingAPI/GetVesselOrderLineDetailForOrders?requestConverter={0}", cancellationToken, QueryString.Value(requestConverter));
         }
 
-        public Task<bool?> GetVesselOrderStatusStats(GetVesselOrderStatusStatsRequest request, CancellationToken cancellationToken)
+        public Task<List<VesselOrderStatusStats>> GetVesselOrderStatusStats(GetVesselOrderStatusStatsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool?, GetVesselOrderStatusStatsRequest>("api/v1/PurchasingAPI/GetVesselOrderStatusStats", request, cancellationToken);
+            return this.PostAsJSon<List<VesselOrderStatusStats>, GetVesselOrderStatusStatsRequest>("api/v1/PurchasingAPI/GetVesselOrderStatusStats", request, cancellationToken);
         }
 
         public Task<PartDetail> GetVesselPartDetail(GetVesselPartDetailRequest request, CancellationToken cancellationToken)

@@ -100,9 +100,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<EntitySalesOrderPreview>("api/v1/SalesOrderAPI/GetEntitySalesOrderByAccountingIdAndOrderNumber?accountingCompanyId={0}&orderNumber={1}", cancellationToken, QueryString.Value(accountingCompanyId), QueryString.Value(orderNumber));
         }
 
-        public Task<SalesOrderGeneralDetail> GetEntitySalesOrderMemoList(string accountingCompanyId, string orderNumber, CancellationToken cancellationToken)
+        public Task<List<SalesOrderMemoDetailsResponse>> GetEntitySalesOrderMemoList(string accountingCompanyId, string orderNumber, CancellationToken cancellationToken)
         {
-            return this.Get<SalesOrderGeneralDetail>("api/v1/SalesOrderAPI/GetEntitySalesOrderMemoList?accountingCompanyId={0}&orderNumber={1}", cancellationToken, QueryString.Value(accountingCompanyId), QueryString.Value(orderNumber));
+            return this.Get<List<SalesOrderMemoDetailsResponse>>("api/v1/SalesOrderAPI/GetEntitySalesOrderMemoList?accountingCompanyId={0}&orderNumber={1}", cancellationToken, QueryString.Value(accountingCompanyId), QueryString.Value(orderNumber));
         }
 
         public Task<List<GroupedItemSummary>> GetEntitySalesOrderPreviewsGroupInfo(GetEntitySalesOrderPreviewsGroupInfoRequest request, CancellationToken cancellationToken)
@@ -120,9 +120,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<EntityProjectDetailsResponse>>, EntityProjectDetailsSearchRequest>("api/v1/SalesOrderAPI/GetProjectDetailsForEntityPaged", projectRequest, cancellationToken);
         }
 
-        public Task<List<Lookup>> GetSaleOrderLineDetails(SalesOrderRequest request, CancellationToken cancellationToken)
+        public Task<List<SalesOrderLineDetails>> GetSaleOrderLineDetails(SalesOrderRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<Lookup>, SalesOrderRequest>("api/v1/SalesOrderAPI/GetSaleOrderLineDetails", request, cancellationToken);
+            return this.PostAsJSon<List<SalesOrderLineDetails>, SalesOrderRequest>("api/v1/SalesOrderAPI/GetSaleOrderLineDetails", request, cancellationToken);
         }
 
         public Task<SalesOrderCustomerDetail> GetSalesOrderCustomerDetail(string coyId, string orderNo, CancellationToken cancellationToken)
@@ -130,9 +130,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<SalesOrderCustomerDetail>("api/v1/SalesOrderAPI/GetSalesOrderCustomerDetail?coyId={0}&orderNo={1}", cancellationToken, QueryString.Value(coyId), QueryString.Value(orderNo));
         }
 
-        public Task<List<SalesOrderTrackerDetailsResponse>> GetSalesOrderDeliveryDetail(string accountingCompanyId, string orderNumber, CancellationToken cancellationToken)
+        public Task<SalesOrderDeliveryDetail> GetSalesOrderDeliveryDetail(string accountingCompanyId, string orderNumber, CancellationToken cancellationToken)
         {
-            return this.Get<List<SalesOrderTrackerDetailsResponse>>("api/v1/SalesOrderAPI/GetSalesOrderDeliveryDetail?accountingCompanyId={0}&orderNumber={1}", cancellationToken, QueryString.Value(accountingCompanyId), QueryString.Value(orderNumber));
+            return this.Get<SalesOrderDeliveryDetail>("api/v1/SalesOrderAPI/GetSalesOrderDeliveryDetail?accountingCompanyId={0}&orderNumber={1}", cancellationToken, QueryString.Value(accountingCompanyId), QueryString.Value(orderNumber));
         }
 
         public Task<SalesOrderDetailResponse> GetSalesOrderDetails(SalesOrderRequest request, CancellationToken cancellationToken)

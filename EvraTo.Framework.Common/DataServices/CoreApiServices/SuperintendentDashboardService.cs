@@ -183,19 +183,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.GetPortPlanningDetails(typeId, default(bool), default(bool), default(bool), default(string));
         }
 
-        public Task<List<VesselOffHireDetails>> GetUnderperformanceFuelDetails(object value, bool value2, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, object identifier, object @null)
+        public Task<List<VesselUnderperformanceFuelDetails>> GetUnderperformanceFuelDetails(object value, bool value2, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, object identifier, object @null)
         {
-            return this.Get<List<VesselOffHireDetails>>("api/v1/SuperintendentDashboardAPI/GetUnderperformanceFuelDetails?value={0}&value2={1}&isEnteringMgmt={2}&isLeftMgmt={3}&isLeavingMgmt={4}&identifier={5}&null={6}", QueryString.Value(value), QueryString.Value(value2), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(identifier), QueryString.Value(@null));
+            return this.Get<List<VesselUnderperformanceFuelDetails>>("api/v1/SuperintendentDashboardAPI/GetUnderperformanceFuelDetails?value={0}&value2={1}&isEnteringMgmt={2}&isLeftMgmt={3}&isLeavingMgmt={4}&identifier={5}&null={6}", QueryString.Value(value), QueryString.Value(value2), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(identifier), QueryString.Value(@null));
         }
 
-        public Task<List<VesselOffHireDetails>> GetUnderperformanceSpeedDetails(object value, bool value2, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, object identifier, object @null)
+        public Task<List<VesselUnderperformanceSpeedDetails>> GetUnderperformanceSpeedDetails(object value, bool value2, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, object identifier, object @null)
         {
-            return this.Get<List<VesselOffHireDetails>>("api/v1/SuperintendentDashboardAPI/GetUnderperformanceSpeedDetails?value={0}&value2={1}&isEnteringMgmt={2}&isLeftMgmt={3}&isLeavingMgmt={4}&identifier={5}&null={6}", QueryString.Value(value), QueryString.Value(value2), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(identifier), QueryString.Value(@null));
+            return this.Get<List<VesselUnderperformanceSpeedDetails>>("api/v1/SuperintendentDashboardAPI/GetUnderperformanceSpeedDetails?value={0}&value2={1}&isEnteringMgmt={2}&isLeftMgmt={3}&isLeavingMgmt={4}&identifier={5}&null={6}", QueryString.Value(value), QueryString.Value(value2), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(identifier), QueryString.Value(@null));
         }
 
-        public Task<object> GetVesselIds(int typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId)
+        public Task<List<string>> GetVesselIds(int typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId)
         {
-            return this.Get<object>("api/v1/SuperintendentDashboardAPI/GetVesselIds?typeId={0}&isEnteringMgmt={1}&isLeftMgmt={2}&isLeavingMgmt={3}&selectedId={4}", QueryString.Value(typeId), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(selectedId));
+            return this.Get<List<string>>("api/v1/SuperintendentDashboardAPI/GetVesselIds?typeId={0}&isEnteringMgmt={1}&isLeftMgmt={2}&isLeavingMgmt={3}&selectedId={4}", QueryString.Value(typeId), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(selectedId));
         }
 
         public Task<List<VesselOffHireDetails>> GetVesselOffHireDetails(object value, object identifier, object @null, bool isTechBreakDownOffHire, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt)

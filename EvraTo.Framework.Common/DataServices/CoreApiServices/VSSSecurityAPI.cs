@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
-using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
@@ -21,9 +20,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<UpdateResponse<string>> GetRoleDetails(RoleDetailRequest request, CancellationToken cancellationToken)
+        public Task<List<RoleDetailResponse>> GetRoleDetails(RoleDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<string>, RoleDetailRequest>("api/v1/VSSSecurityAPI/GetRoleDetails", request, cancellationToken);
+            return this.PostAsJSon<List<RoleDetailResponse>, RoleDetailRequest>("api/v1/VSSSecurityAPI/GetRoleDetails", request, cancellationToken);
         }
 
         public Task<List<UserDetailResponse>> GetUserDetails(UserDetailRequest request, CancellationToken cancellationToken)

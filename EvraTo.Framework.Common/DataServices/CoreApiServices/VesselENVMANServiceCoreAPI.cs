@@ -30,9 +30,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<List<EnvironmentGarbageLogbookResponse>> ApproveEnvironmentalGarbageLogbook(EnvironmentGarbageLogbookDetailRequest request, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> ApproveEnvironmentalGarbageLogbook(EnvironmentGarbageLogbookDetailRequest request, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<EnvironmentGarbageLogbookResponse>, EnvironmentGarbageLogbookDetailRequest>(string.Format("api/v1/VesselENVMANAPI/ApproveEnvironmentalGarbageLogbook?value={0}", QueryString.Value(value)), request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, EnvironmentGarbageLogbookDetailRequest>(string.Format("api/v1/VesselENVMANAPI/ApproveEnvironmentalGarbageLogbook?value={0}", QueryString.Value(value)), request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> ApproveEnvironmentalODSLogbook(EnvironmentODSLogbookDetailRequest request, bool value, CancellationToken cancellationToken)
@@ -55,9 +55,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, EnvironmentSewageLogbookDetailRequest>(string.Format("api/v1/VesselENVMANAPI/ApproveEnvironmentalSewageLogbook?value={0}", QueryString.Value(value)), request, cancellationToken);
         }
 
-        public Task<List<CategoriesDetail>> CheckEquipmentAlreadyHasODS(string componentId, CancellationToken cancellationToken)
+        public Task<bool> CheckEquipmentAlreadyHasODS(string componentId, CancellationToken cancellationToken)
         {
-            return this.Get<List<CategoriesDetail>>("api/v1/VesselENVMANAPI/CheckEquipmentAlreadyHasODS?componentId={0}", cancellationToken, QueryString.Value(componentId));
+            return this.Get<bool>("api/v1/VesselENVMANAPI/CheckEquipmentAlreadyHasODS?componentId={0}", cancellationToken, QueryString.Value(componentId));
         }
 
         public Task<UpdateResponse<bool>> CheckRequisitionMappedAgainstODSSupplyLog(ODSSupplyPartItemRequest request, CancellationToken cancellationToken)
@@ -70,9 +70,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<UpdateResponse<bool>>("api/v1/VesselENVMANAPI/DeleteUserDefinedList?ellId={0}", cancellationToken, QueryString.Value(ellId));
         }
 
-        public Task<bool> GetAccidentallyOilDischargeTemplateDetails(string dischargeId, CancellationToken cancellationToken)
+        public Task<AccidentallyOilDischargeDetailsResponse> GetAccidentallyOilDischargeTemplateDetails(string dischargeId, CancellationToken cancellationToken)
         {
-            return this.Get<bool>("api/v1/VesselENVMANAPI/GetAccidentallyOilDischargeTemplateDetails?dischargeId={0}", cancellationToken, QueryString.Value(dischargeId));
+            return this.Get<AccidentallyOilDischargeDetailsResponse>("api/v1/VesselENVMANAPI/GetAccidentallyOilDischargeTemplateDetails?dischargeId={0}", cancellationToken, QueryString.Value(dischargeId));
         }
 
         public Task<AdditionalOperationalGeneralRemarkDetail> GetAdditionalOperationalGeneralRemark(string dischargeId, CancellationToken cancellationToken)
@@ -80,9 +80,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<AdditionalOperationalGeneralRemarkDetail>("api/v1/VesselENVMANAPI/GetAdditionalOperationalGeneralRemark?dischargeId={0}", cancellationToken, QueryString.Value(dischargeId));
         }
 
-        public Task<bool> GetAdditionalOperationalProcedureTemplateDetails(string dischargeId, CancellationToken cancellationToken)
+        public Task<AdditionalOperationalProcedureTemplateDetailsResponse> GetAdditionalOperationalProcedureTemplateDetails(string dischargeId, CancellationToken cancellationToken)
         {
-            return this.Get<bool>("api/v1/VesselENVMANAPI/GetAdditionalOperationalProcedureTemplateDetails?dischargeId={0}", cancellationToken, QueryString.Value(dischargeId));
+            return this.Get<AdditionalOperationalProcedureTemplateDetailsResponse>("api/v1/VesselENVMANAPI/GetAdditionalOperationalProcedureTemplateDetails?dischargeId={0}", cancellationToken, QueryString.Value(dischargeId));
         }
 
         public Task<List<Lookup>> GetAttributesByItemCodeId(string enoId, CancellationToken cancellationToken)
@@ -90,9 +90,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/VesselENVMANAPI/GetAttributesByItemCodeId?enoId={0}", cancellationToken, QueryString.Value(enoId));
         }
 
-        public Task<List<OilItems>> GetBallastTankDetail(BallastTankDetailRequest request, CancellationToken cancellationToken)
+        public Task<List<BallastTankDetailResponse>> GetBallastTankDetail(BallastTankDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<OilItems>, BallastTankDetailRequest>("api/v1/VesselENVMANAPI/GetBallastTankDetail", request, cancellationToken);
+            return this.PostAsJSon<List<BallastTankDetailResponse>, BallastTankDetailRequest>("api/v1/VesselENVMANAPI/GetBallastTankDetail", request, cancellationToken);
         }
 
         public Task<BallastingCleaningFuelTankDetail> GetBallastingCleaningFuelTankDetail(GetBallastingCleaningFuelTankDetailRequest request, CancellationToken cancellationToken)
@@ -105,14 +105,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<BallastingDedicatedCleanBallastTankDetail>("api/v1/VesselENVMANAPI/GetBallastingDedicatedCleanBallastTankDetail?dischargeId={0}", cancellationToken, QueryString.Value(dischargeId));
         }
 
-        public Task<List<EnvironmentAdditionalDetailEventMappingResponse>> GetCleaningTankAndDischargeBallastDetail(object wasteDischargeId, CancellationToken cancellationToken)
+        public Task<CleaningTankAndDischargeBallastDetail> GetCleaningTankAndDischargeBallastDetail(object wasteDischargeId, CancellationToken cancellationToken)
         {
-            return this.Get<List<EnvironmentAdditionalDetailEventMappingResponse>>("api/v1/VesselENVMANAPI/GetCleaningTankAndDischargeBallastDetail?wasteDischargeId={0}", cancellationToken, QueryString.Value(wasteDischargeId));
+            return this.Get<CleaningTankAndDischargeBallastDetail>("api/v1/VesselENVMANAPI/GetCleaningTankAndDischargeBallastDetail?wasteDischargeId={0}", cancellationToken, QueryString.Value(wasteDischargeId));
         }
 
-        public Task<bool> GetDischargeBallastDedicatedCleanTankTemplateDetails(string dischargeId, CancellationToken cancellationToken)
+        public Task<DischargeBallastDedicatedCleanTankDetail> GetDischargeBallastDedicatedCleanTankTemplateDetails(string dischargeId, CancellationToken cancellationToken)
         {
-            return this.Get<bool>("api/v1/VesselENVMANAPI/GetDischargeBallastDedicatedCleanTankTemplateDetails?dischargeId={0}", cancellationToken, QueryString.Value(dischargeId));
+            return this.Get<DischargeBallastDedicatedCleanTankDetail>("api/v1/VesselENVMANAPI/GetDischargeBallastDedicatedCleanTankTemplateDetails?dischargeId={0}", cancellationToken, QueryString.Value(dischargeId));
         }
 
         public Task<DischargeOfDirtyBallastDetail> GetDischargeOfDirtyBallast(string dischargeId, CancellationToken cancellationToken)
@@ -155,9 +155,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<EnvironmentalLogbookDetail, object>("api/v1/VesselENVMANAPI/GetEnvironmentLogbookDocuments", entity, cancellationToken);
         }
 
-        public Task<List<EnvironmentVesselApplicableLogbookDetail>> GetEnvironmentLogbookSetupDetail(EnvironmentLogbookSetupDetailRequest setupRequest, CancellationToken cancellationToken)
+        public Task<List<EnvironmentLogbookSetupDetailResponse>> GetEnvironmentLogbookSetupDetail(EnvironmentLogbookSetupDetailRequest setupRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<EnvironmentVesselApplicableLogbookDetail>, EnvironmentLogbookSetupDetailRequest>("api/v1/VesselENVMANAPI/GetEnvironmentLogbookSetupDetail", setupRequest, cancellationToken);
+            return this.PostAsJSon<List<EnvironmentLogbookSetupDetailResponse>, EnvironmentLogbookSetupDetailRequest>("api/v1/VesselENVMANAPI/GetEnvironmentLogbookSetupDetail", setupRequest, cancellationToken);
         }
 
         public Task<List<EnvironmentLogbookStatisticResponse>> GetEnvironmentLogbookStatistics(EnvironmentLogbookStatisticRequest statisticRequest, CancellationToken cancellationToken)
@@ -165,24 +165,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<EnvironmentLogbookStatisticResponse>, EnvironmentLogbookStatisticRequest>("api/v1/VesselENVMANAPI/GetEnvironmentLogbookStatistics", statisticRequest, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> GetEnvironmentMinimumOpenEventDate(EnvironmentalLogbookDetail request, CancellationToken cancellationToken)
+        public Task<EnvironmentalLogbookDetail> GetEnvironmentMinimumOpenEventDate(EnvironmentalLogbookDetail request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, EnvironmentalLogbookDetail>("api/v1/VesselENVMANAPI/GetEnvironmentMinimumOpenEventDate", request, cancellationToken);
+            return this.PostAsJSon<EnvironmentalLogbookDetail, EnvironmentalLogbookDetail>("api/v1/VesselENVMANAPI/GetEnvironmentMinimumOpenEventDate", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> GetEnvironmentODSLogbookReport(EnvironmentODSLogbookRequest request, CancellationToken cancellationToken)
+        public Task<List<EnvironmentODSLogbookResponse>> GetEnvironmentODSLogbookReport(EnvironmentODSLogbookRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, EnvironmentODSLogbookRequest>("api/v1/VesselENVMANAPI/GetEnvironmentODSLogbookReport", request, cancellationToken);
+            return this.PostAsJSon<List<EnvironmentODSLogbookResponse>, EnvironmentODSLogbookRequest>("api/v1/VesselENVMANAPI/GetEnvironmentODSLogbookReport", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> GetEnvironmentORBPartALogbookReport(EnvironmentORBPartALogbookReportRequest request, CancellationToken cancellationToken)
+        public Task<List<EnvironmentORBPartALogbookReportResponse>> GetEnvironmentORBPartALogbookReport(EnvironmentORBPartALogbookReportRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, EnvironmentORBPartALogbookReportRequest>("api/v1/VesselENVMANAPI/GetEnvironmentORBPartALogbookReport", request, cancellationToken);
+            return this.PostAsJSon<List<EnvironmentORBPartALogbookReportResponse>, EnvironmentORBPartALogbookReportRequest>("api/v1/VesselENVMANAPI/GetEnvironmentORBPartALogbookReport", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> GetEnvironmentORBPartBLogbookReport(EnvironmentORBPartBLogbookReportRequest request, CancellationToken cancellationToken)
+        public Task<List<EnvironmentORBPartBLogbookReportResponse>> GetEnvironmentORBPartBLogbookReport(EnvironmentORBPartBLogbookReportRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, EnvironmentORBPartBLogbookReportRequest>("api/v1/VesselENVMANAPI/GetEnvironmentORBPartBLogbookReport", request, cancellationToken);
+            return this.PostAsJSon<List<EnvironmentORBPartBLogbookReportResponse>, EnvironmentORBPartBLogbookReportRequest>("api/v1/VesselENVMANAPI/GetEnvironmentORBPartBLogbookReport", request, cancellationToken);
         }
 
         public Task<List<EnvironmentOfficeLogbookSetupResponse>> GetEnvironmentOfficeLogbookSetupDetail(EnvironmentOfficeLogbookSetupRequest request, CancellationToken cancellationToken)
@@ -190,14 +190,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<EnvironmentOfficeLogbookSetupResponse>, EnvironmentOfficeLogbookSetupRequest>("api/v1/VesselENVMANAPI/GetEnvironmentOfficeLogbookSetupDetail", request, cancellationToken);
         }
 
-        public Task<List<VesselNotificationResponse>> GetEnvironmentOverviewLogbookDetail(VesselDischargeDetailsRequest request, CancellationToken cancellationToken)
+        public Task<List<VesselDischargeDetailsResponse>> GetEnvironmentOverviewLogbookDetail(VesselDischargeDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<VesselNotificationResponse>, VesselDischargeDetailsRequest>("api/v1/VesselENVMANAPI/GetEnvironmentOverviewLogbookDetail", request, cancellationToken);
+            return this.PostAsJSon<List<VesselDischargeDetailsResponse>, VesselDischargeDetailsRequest>("api/v1/VesselENVMANAPI/GetEnvironmentOverviewLogbookDetail", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> GetEnvironmentSewageLogbookReport(EnvironmentSewageLogbookRequest request, CancellationToken cancellationToken)
+        public Task<List<EnvironmentSewageLogbookResponse>> GetEnvironmentSewageLogbookReport(EnvironmentSewageLogbookRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, EnvironmentSewageLogbookRequest>("api/v1/VesselENVMANAPI/GetEnvironmentSewageLogbookReport", request, cancellationToken);
+            return this.PostAsJSon<List<EnvironmentSewageLogbookResponse>, EnvironmentSewageLogbookRequest>("api/v1/VesselENVMANAPI/GetEnvironmentSewageLogbookReport", request, cancellationToken);
         }
 
         public Task<List<EnvironmentVesselApplicableLogbookDetail>> GetEnvironmentVesselApplicableLogbookDetail(EnvironmentVesselApplicableLogbookDetailRequest request, CancellationToken cancellationToken)
@@ -205,14 +205,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<EnvironmentVesselApplicableLogbookDetail>, EnvironmentVesselApplicableLogbookDetailRequest>("api/v1/VesselENVMANAPI/GetEnvironmentVesselApplicableLogbookDetail", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> GetEnvironmentWaterBallastLogbookReport(EnvironmentORBPartBLogbookReportRequest request, CancellationToken cancellationToken)
+        public Task<List<EnvironmentORBPartBLogbookReportResponse>> GetEnvironmentWaterBallastLogbookReport(EnvironmentORBPartBLogbookReportRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, EnvironmentORBPartBLogbookReportRequest>("api/v1/VesselENVMANAPI/GetEnvironmentWaterBallastLogbookReport", request, cancellationToken);
+            return this.PostAsJSon<List<EnvironmentORBPartBLogbookReportResponse>, EnvironmentORBPartBLogbookReportRequest>("api/v1/VesselENVMANAPI/GetEnvironmentWaterBallastLogbookReport", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> GetEnvironmentalLogbookLockDate(EnvironmentalLogbookDetail request, CancellationToken cancellationToken)
+        public Task<EnvironmentalLogbookDetail> GetEnvironmentalLogbookLockDate(EnvironmentalLogbookDetail request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, EnvironmentalLogbookDetail>("api/v1/VesselENVMANAPI/GetEnvironmentalLogbookLockDate", request, cancellationToken);
+            return this.PostAsJSon<EnvironmentalLogbookDetail, EnvironmentalLogbookDetail>("api/v1/VesselENVMANAPI/GetEnvironmentalLogbookLockDate", request, cancellationToken);
         }
 
         public Task<List<EnvironmentalManagerAttributeLookup>> GetEnvironmentalManagerAttributeLookup(List<EnvironmentAttributeLookup> items, CancellationToken cancellationToken)
@@ -230,14 +230,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<VesselEquipmentContainingODSDetail>("api/v1/VesselENVMANAPI/GetEquipmentContainingODSDetailByVessel?id={0}", cancellationToken, QueryString.Value(id));
         }
 
-        public Task<List<CategoriesDetail>> GetEquipmentContainingODSInfo(EquipmentContainingODSDetailRequest request, CancellationToken cancellationToken)
+        public Task<EquipmentContainingODSDetail> GetEquipmentContainingODSInfo(EquipmentContainingODSDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<CategoriesDetail>, EquipmentContainingODSDetailRequest>("api/v1/VesselENVMANAPI/GetEquipmentContainingODSInfo", request, cancellationToken);
+            return this.PostAsJSon<EquipmentContainingODSDetail, EquipmentContainingODSDetailRequest>("api/v1/VesselENVMANAPI/GetEquipmentContainingODSInfo", request, cancellationToken);
         }
 
-        public Task<bool> GetEquipmentMaintenanceLogDetail(string dischargeId, CancellationToken cancellationToken)
+        public Task<EquipmentMaintenanceLogDetail> GetEquipmentMaintenanceLogDetail(string dischargeId, CancellationToken cancellationToken)
         {
-            return this.Get<bool>("api/v1/VesselENVMANAPI/GetEquipmentMaintenanceLogDetail?dischargeId={0}", cancellationToken, QueryString.Value(dischargeId));
+            return this.Get<EquipmentMaintenanceLogDetail>("api/v1/VesselENVMANAPI/GetEquipmentMaintenanceLogDetail?dischargeId={0}", cancellationToken, QueryString.Value(dischargeId));
         }
 
         public Task<EquipmentRechargeRepairLogDetail> GetEquipmentRechargeRepairLogDetail(string dischargeId, CancellationToken cancellationToken)
@@ -255,14 +255,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<FailureEventDetail>, object>("api/v1/VesselENVMANAPI/GetFailureEventDetail", request, cancellationToken);
         }
 
-        public Task<List<EnvironmentAdditionalDetailEventMappingResponse>> GetFailureOfMonitoringControlDetail(string wasteDischargeId, CancellationToken cancellationToken)
+        public Task<FailureOfMonitoringControlDetail> GetFailureOfMonitoringControlDetail(string wasteDischargeId, CancellationToken cancellationToken)
         {
-            return this.Get<List<EnvironmentAdditionalDetailEventMappingResponse>>("api/v1/VesselENVMANAPI/GetFailureOfMonitoringControlDetail?wasteDischargeId={0}", cancellationToken, QueryString.Value(wasteDischargeId));
+            return this.Get<FailureOfMonitoringControlDetail>("api/v1/VesselENVMANAPI/GetFailureOfMonitoringControlDetail?wasteDischargeId={0}", cancellationToken, QueryString.Value(wasteDischargeId));
         }
 
-        public Task<bool> GetInternalTransferTemplateDetails(string dischargeId, CancellationToken cancellationToken)
+        public Task<InternalTransferViewDetailsResponse> GetInternalTransferTemplateDetails(string dischargeId, CancellationToken cancellationToken)
         {
-            return this.Get<bool>("api/v1/VesselENVMANAPI/GetInternalTransferTemplateDetails?dischargeId={0}", cancellationToken, QueryString.Value(dischargeId));
+            return this.Get<InternalTransferViewDetailsResponse>("api/v1/VesselENVMANAPI/GetInternalTransferTemplateDetails?dischargeId={0}", cancellationToken, QueryString.Value(dischargeId));
         }
 
         public Task<List<LandedInventoryItemForODSResponse>> GetLandedInventoryItemDetailForODS(LandedInventoryItemForODSRequest request, CancellationToken cancellationToken)
@@ -275,9 +275,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<DateTime?, WasteROBTankDetailRequest>("api/v1/VesselENVMANAPI/GetLastWeeklyEventReportedDate", request, cancellationToken);
         }
 
-        public Task<List<EnvironmentAdditionalDetailEventMappingResponse>> GetLoadingAndBallastingTemplateDetails(string dischargeId, CancellationToken cancellationToken)
+        public Task<LoadingAndBallastingDetailResponse> GetLoadingAndBallastingTemplateDetails(string dischargeId, CancellationToken cancellationToken)
         {
-            return this.Get<List<EnvironmentAdditionalDetailEventMappingResponse>>("api/v1/VesselENVMANAPI/GetLoadingAndBallastingTemplateDetails?dischargeId={0}", cancellationToken, QueryString.Value(dischargeId));
+            return this.Get<LoadingAndBallastingDetailResponse>("api/v1/VesselENVMANAPI/GetLoadingAndBallastingTemplateDetails?dischargeId={0}", cancellationToken, QueryString.Value(dischargeId));
         }
 
         public Task<List<LogbookDistanceRuleResponse>> GetLogbookDistanceRuleDetail(LogbookDistanceRuleRequest request, CancellationToken cancellationToken)
@@ -300,14 +300,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<CoordinateDetailResponse>, NearestCoordinateDetailRequest>("api/v1/VesselENVMANAPI/GetNearestPolygonDetails", request, cancellationToken);
         }
 
-        public Task<List<CategoriesDetail>> GetODSEquipmentWorkOrderDetails(ODSEquipmentWorkOrderRequest request, CancellationToken cancellationToken)
+        public Task<List<ODSEquipmentWorkOrderResponse>> GetODSEquipmentWorkOrderDetails(ODSEquipmentWorkOrderRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<CategoriesDetail>, ODSEquipmentWorkOrderRequest>("api/v1/VesselENVMANAPI/GetODSEquipmentWorkOrderDetails", request, cancellationToken);
+            return this.PostAsJSon<List<ODSEquipmentWorkOrderResponse>, ODSEquipmentWorkOrderRequest>("api/v1/VesselENVMANAPI/GetODSEquipmentWorkOrderDetails", request, cancellationToken);
         }
 
-        public Task<bool> GetODSGasLandingLogDetail(string dischargeId, CancellationToken cancellationToken)
+        public Task<ODSGasLandingLogDetail> GetODSGasLandingLogDetail(string dischargeId, CancellationToken cancellationToken)
         {
-            return this.Get<bool>("api/v1/VesselENVMANAPI/GetODSGasLandingLogDetail?dischargeId={0}", cancellationToken, QueryString.Value(dischargeId));
+            return this.Get<ODSGasLandingLogDetail>("api/v1/VesselENVMANAPI/GetODSGasLandingLogDetail?dischargeId={0}", cancellationToken, QueryString.Value(dischargeId));
         }
 
         public Task<ODSGasSupplyLogDetail> GetODSGasSupplyLogDetail(string dischargeId, CancellationToken cancellationToken)
@@ -320,9 +320,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<VesselInventoryLocation>>("api/v1/VesselENVMANAPI/GetOrderLineInventoryLocationDetail?rodId={0}", cancellationToken, QueryString.Value(rodId));
         }
 
-        public Task<List<WasteROBTankDetailResponse>> GetPreviousWeeklyROBDetail(WasteROBTankDetailRequest request, CancellationToken cancellationToken)
+        public Task<VoyageWeeklyROBReportDetail> GetPreviousWeeklyROBDetail(WasteROBTankDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<WasteROBTankDetailResponse>, WasteROBTankDetailRequest>("api/v1/VesselENVMANAPI/GetPreviousWeeklyROBDetail", request, cancellationToken);
+            return this.PostAsJSon<VoyageWeeklyROBReportDetail, WasteROBTankDetailRequest>("api/v1/VesselENVMANAPI/GetPreviousWeeklyROBDetail", request, cancellationToken);
         }
 
         public Task<List<CoordinateDetailResponse>> GetSeaRuleRegionwithCoordinates(GetSeaRuleRegionwithCoordinatesRequest request, CancellationToken cancellationToken)
@@ -340,9 +340,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<SeaWasteDischargeTypeResponse>, SeaWasteDischargeTypeRequest>("api/v1/VesselENVMANAPI/GetSeaWasteDischargeType", request, cancellationToken);
         }
 
-        public Task<List<SewageTankDetailResponse>> GetSewageBlackGreyWaterDetail(string dischargeId, CancellationToken cancellationToken)
+        public Task<SewageBlackGreyWaterDetail> GetSewageBlackGreyWaterDetail(string dischargeId, CancellationToken cancellationToken)
         {
-            return this.Get<List<SewageTankDetailResponse>>("api/v1/VesselENVMANAPI/GetSewageBlackGreyWaterDetail?dischargeId={0}", cancellationToken, QueryString.Value(dischargeId));
+            return this.Get<SewageBlackGreyWaterDetail>("api/v1/VesselENVMANAPI/GetSewageBlackGreyWaterDetail?dischargeId={0}", cancellationToken, QueryString.Value(dischargeId));
         }
 
         public Task<List<SewageTankDetailResponse>> GetSewageTankDetail(SewageTankDetailRequest request, CancellationToken cancellationToken)
@@ -355,9 +355,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<VesselSpecificAttribute>("api/v1/VesselENVMANAPI/GetSewageTreatmentPlantDetail?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
-        public Task<object> GetSuppliedPartItemDetail(ODSSupplyPartItemRequest request, CancellationToken cancellationToken)
+        public Task<ODSGasSupplytoShipDetail> GetSuppliedPartItemDetail(ODSSupplyPartItemRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, ODSSupplyPartItemRequest>("api/v1/VesselENVMANAPI/GetSuppliedPartItemDetail", request, cancellationToken);
+            return this.PostAsJSon<ODSGasSupplytoShipDetail, ODSSupplyPartItemRequest>("api/v1/VesselENVMANAPI/GetSuppliedPartItemDetail", request, cancellationToken);
         }
 
         public Task<List<UniqueIdentifierSerialNumberDetail>> GetUniqueIdentifierSerialNumberDetailToLink(UniqueIdentifierSerialNumberDetailRequest request, CancellationToken cancellationToken)
@@ -385,9 +385,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<decimal?>("api/v1/VesselENVMANAPI/GetVesselOWSValue?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<List<WasteROBTankDetailResponse>> GetVoyageWeeklyROBReportDetail(string dischargeId, CancellationToken cancellationToken)
+        public Task<VoyageWeeklyROBReportDetail> GetVoyageWeeklyROBReportDetail(string dischargeId, CancellationToken cancellationToken)
         {
-            return this.Get<List<WasteROBTankDetailResponse>>("api/v1/VesselENVMANAPI/GetVoyageWeeklyROBReportDetail?dischargeId={0}", cancellationToken, QueryString.Value(dischargeId));
+            return this.Get<VoyageWeeklyROBReportDetail>("api/v1/VesselENVMANAPI/GetVoyageWeeklyROBReportDetail?dischargeId={0}", cancellationToken, QueryString.Value(dischargeId));
         }
 
         public Task<List<WasteROBTankDetailResponse>> GetWasteROBTankDetail(WasteROBTankDetailRequest request, CancellationToken cancellationToken)
@@ -400,9 +400,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<WasteTankDetailsResponse>, object>("api/v1/VesselENVMANAPI/GetWasteTankDetails", request, cancellationToken);
         }
 
-        public Task<List<EnvironmentGarbageLogbookResponse>> ReopenEnvLogbookGarbage(EnvironmentGarbageLogbookDetailRequest request, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> ReopenEnvLogbookGarbage(EnvironmentGarbageLogbookDetailRequest request, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<EnvironmentGarbageLogbookResponse>, EnvironmentGarbageLogbookDetailRequest>(string.Format("api/v1/VesselENVMANAPI/ReopenEnvLogbookGarbage?value={0}", QueryString.Value(value)), request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, EnvironmentGarbageLogbookDetailRequest>(string.Format("api/v1/VesselENVMANAPI/ReopenEnvLogbookGarbage?value={0}", QueryString.Value(value)), request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> ReopenEnvLogbookODS(EnvironmentODSLogbookDetailRequest request, bool value, CancellationToken cancellationToken)
@@ -535,9 +535,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, VoyageWeeklyROBReportDetail>(string.Format("api/v1/VesselENVMANAPI/SaveVoyageWeeklyROBReportDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<List<EnvironmentGarbageLogbookResponse>> SignOffEnvironmentalGarbageLogbook(EnvironmentGarbageLogbookDetailRequest request, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SignOffEnvironmentalGarbageLogbook(EnvironmentGarbageLogbookDetailRequest request, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<EnvironmentGarbageLogbookResponse>, EnvironmentGarbageLogbookDetailRequest>(string.Format("api/v1/VesselENVMANAPI/SignOffEnvironmentalGarbageLogbook?value={0}", QueryString.Value(value)), request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, EnvironmentGarbageLogbookDetailRequest>(string.Format("api/v1/VesselENVMANAPI/SignOffEnvironmentalGarbageLogbook?value={0}", QueryString.Value(value)), request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> SignOffEnvironmentalODSLogbook(EnvironmentODSLogbookDetailRequest request, bool value, CancellationToken cancellationToken)
@@ -560,9 +560,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, EnvironmentSewageLogbookDetailRequest>(string.Format("api/v1/VesselENVMANAPI/SignOffEnvironmentalSewageLogbook?value={0}", QueryString.Value(value)), request, cancellationToken);
         }
 
-        public Task<List<Lookup>> ValidateDischargeEventType(WasteROBTankDetailRequest request, CancellationToken cancellationToken)
+        public Task<DateTime?> ValidateDischargeEventType(WasteROBTankDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<Lookup>, WasteROBTankDetailRequest>("api/v1/VesselENVMANAPI/ValidateDischargeEventType", request, cancellationToken);
+            return this.PostAsJSon<DateTime?, WasteROBTankDetailRequest>("api/v1/VesselENVMANAPI/ValidateDischargeEventType", request, cancellationToken);
         }
 
         public Task<bool> ValidateLogbookSignOffVerification(object entity, CancellationToken cancellationToken)

@@ -54,9 +54,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, EumrvPerformanceDetailRequest>("api/v1/VesselEUMRVAPI/GetEUMRVPerformanceDetail", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> GetEUMRVReportComment(string evhId, CancellationToken cancellationToken)
+        public Task<string> GetEUMRVReportComment(string evhId, CancellationToken cancellationToken)
         {
-            return this.Get<UpdateResponse<bool>>("api/v1/VesselEUMRVAPI/GetEUMRVReportComment?evhId={0}", cancellationToken, QueryString.Value(evhId));
+            return this.Get<string>("api/v1/VesselEUMRVAPI/GetEUMRVReportComment?evhId={0}", cancellationToken, QueryString.Value(evhId));
         }
 
         public Task<UpdateResponse<bool>> GetEUMRVVoyageDetail(object request, CancellationToken cancellationToken)
@@ -94,9 +94,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<MeasuringEquipment>, GetMeasuringEquipmentBySourceRequest>("api/v1/VesselEUMRVAPI/GetMeasuringEquipmentBySource", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> GetMonitoringPlanFuelTank(string vesselId, CancellationToken cancellationToken)
+        public Task<List<MonitoringPlanFuelTank>> GetMonitoringPlanFuelTank(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<UpdateResponse<bool>>("api/v1/VesselEUMRVAPI/GetMonitoringPlanFuelTank?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<List<MonitoringPlanFuelTank>>("api/v1/VesselEUMRVAPI/GetMonitoringPlanFuelTank?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
         public Task<List<ProcedureAnnexure>> GetProcedures(string vesselId, List<EumrvAttributeEnum> lookupCodes, CancellationToken cancellationToken)

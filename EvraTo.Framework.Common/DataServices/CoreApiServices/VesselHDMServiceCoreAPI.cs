@@ -33,9 +33,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<HotelDefectWorkOrder>, HotelDefectWorkOrder>(string.Format("api/v1/VesselHDMAPI/AddEditHotelDefectWorkOrder?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<List<VesselSpecificAttribute>> AssignResponsibilityToDefect(List<AssignHDMResponsibility> assignResponsibilityList, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> AssignResponsibilityToDefect(List<AssignHDMResponsibility> assignResponsibilityList, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<VesselSpecificAttribute>, List<AssignHDMResponsibility>>(string.Format("api/v1/VesselHDMAPI/AssignResponsibilityToDefect?value={0}", QueryString.Value(value)), assignResponsibilityList, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, List<AssignHDMResponsibility>>(string.Format("api/v1/VesselHDMAPI/AssignResponsibilityToDefect?value={0}", QueryString.Value(value)), assignResponsibilityList, cancellationToken);
         }
 
         public Task<CopyComponentResponse> CanCopyHMMComponentDetails(string componentId, CancellationToken cancellationToken)
@@ -208,9 +208,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<HotelDefectReportWorkOrder, HotelDefectRWDDetailByIdRequest>("api/v1/VesselHDMAPI/GetHotelDefectRWDDetailById", request, cancellationToken);
         }
 
-        public Task<bool> GetHotelDefectRWDForEdit(GetHotelDefectRWDForEditRequest request, CancellationToken cancellationToken)
+        public Task<HotelDefectReportWorkOrder> GetHotelDefectRWDForEdit(GetHotelDefectRWDForEditRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, GetHotelDefectRWDForEditRequest>("api/v1/VesselHDMAPI/GetHotelDefectRWDForEdit", request, cancellationToken);
+            return this.PostAsJSon<HotelDefectReportWorkOrder, GetHotelDefectRWDForEditRequest>("api/v1/VesselHDMAPI/GetHotelDefectRWDForEdit", request, cancellationToken);
         }
 
         public Task<HotelDefectReportWorkOrder> GetHotelDefectWODetail(object request, CancellationToken cancellationToken)
@@ -398,9 +398,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<RescheduleHMMWorkOrder>, RescheduleHMMWorkOrder>(string.Format("api/v1/VesselHDMAPI/UpdateRescheduleHMMWorkOrder?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<PagedResponse<List<HotelDefectWorkBasketResponse>>> ValidateRescheduleHMMWorkOrder(ValidateRescheduleHMMWorkOrderRequest request, CancellationToken cancellationToken)
+        public Task<bool> ValidateRescheduleHMMWorkOrder(ValidateRescheduleHMMWorkOrderRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PagedResponse<List<HotelDefectWorkBasketResponse>>, ValidateRescheduleHMMWorkOrderRequest>("api/v1/VesselHDMAPI/ValidateRescheduleHMMWorkOrder", request, cancellationToken);
+            return this.PostAsJSon<bool, ValidateRescheduleHMMWorkOrderRequest>("api/v1/VesselHDMAPI/ValidateRescheduleHMMWorkOrder", request, cancellationToken);
         }
     }
 }

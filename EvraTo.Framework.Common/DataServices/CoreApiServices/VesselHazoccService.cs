@@ -135,9 +135,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<HazOccQuestionnaireResponse>("api/v1/VesselHazoccAPI/GetHazOccQuestionnaires?identifier={0}&value={1}", cancellationToken, QueryString.Value(identifier), QueryString.Value(value));
         }
 
-        public Task<UpdateResponse<bool>> GetHazOccReportDetail(string reportId, CancellationToken cancellationToken)
+        public Task<ReopenReportRequest> GetHazOccReportDetail(string reportId, CancellationToken cancellationToken)
         {
-            return this.Get<UpdateResponse<bool>>("api/v1/VesselHazoccAPI/GetHazOccReportDetail?reportId={0}", cancellationToken, QueryString.Value(reportId));
+            return this.Get<ReopenReportRequest>("api/v1/VesselHazoccAPI/GetHazOccReportDetail?reportId={0}", cancellationToken, QueryString.Value(reportId));
         }
 
         public Task<object> GetHazOccReports(HazOccPreviewRequest request, PagedRequest request2, CancellationToken cancellationToken)
@@ -285,9 +285,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<IncidentPreview>("api/v1/VesselHazoccAPI/GetIncidentPreviewById?parentReportId={0}", cancellationToken, QueryString.Value(parentReportId));
         }
 
-        public Task<PagedResponse<List<HazoccLinkResponse>>> GetIncidentPreviewsChildren(string reportId, CancellationToken cancellationToken)
+        public Task<List<HazoccLinkResponse>> GetIncidentPreviewsChildren(string reportId, CancellationToken cancellationToken)
         {
-            return this.Get<PagedResponse<List<HazoccLinkResponse>>>("api/v1/VesselHazoccAPI/GetIncidentPreviewsChildren?reportId={0}", cancellationToken, QueryString.Value(reportId));
+            return this.Get<List<HazoccLinkResponse>>("api/v1/VesselHazoccAPI/GetIncidentPreviewsChildren?reportId={0}", cancellationToken, QueryString.Value(reportId));
         }
 
         public Task<List<IncidentPreview>> GetIncidentPreviewsForParent(IncidentFilter hazOccFilter, string reportID, CancellationToken cancellationToken)
@@ -395,9 +395,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<NearMissSummary>("api/v1/VesselHazoccAPI/GetNearMissSummary?incidentId={0}", cancellationToken, QueryString.Value(incidentId));
         }
 
-        public Task<object> GetObservationSummary(string incidentId, CancellationToken cancellationToken)
+        public Task<ObservationSummary> GetObservationSummary(string incidentId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselHazoccAPI/GetObservationSummary?incidentId={0}", cancellationToken, QueryString.Value(incidentId));
+            return this.Get<ObservationSummary>("api/v1/VesselHazoccAPI/GetObservationSummary?incidentId={0}", cancellationToken, QueryString.Value(incidentId));
         }
 
         public Task<List<OfficeHazOccAttributeLookupResponse>> GetOfficeHazOccAttributeLookup(OfficeHazOccAttributeLookupRequest request, CancellationToken cancellationToken)

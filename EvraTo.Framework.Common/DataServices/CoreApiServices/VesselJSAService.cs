@@ -95,9 +95,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<JobSafetyAnalysisDashboardResponse>, JobSafetyAnalysisDashboardRequest>("api/v1/VesselJSAAPI/GetJSADashboardDetail", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> GetJSAHazardAdditionalDetail(string hazardId, CancellationToken cancellationToken)
+        public Task<JSAHazardDetail> GetJSAHazardAdditionalDetail(string hazardId, CancellationToken cancellationToken)
         {
-            return this.Get<UpdateResponse<bool>>("api/v1/VesselJSAAPI/GetJSAHazardAdditionalDetail?hazardId={0}", cancellationToken, QueryString.Value(hazardId));
+            return this.Get<JSAHazardDetail>("api/v1/VesselJSAAPI/GetJSAHazardAdditionalDetail?hazardId={0}", cancellationToken, QueryString.Value(hazardId));
         }
 
         public Task<object> GetJSAJobDetailById(string jobId, CancellationToken cancellationToken)
@@ -220,9 +220,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<VesselEPermitResponse>>, CorePagedRequest<VesselEPermitRequest>>("api/v1/VesselJSAAPI/GetVesselEPermitListing", corePagedRequest, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> GetVesselEPermits(CorePagedRequest<VesselEPermitRequest> vesselEPermitRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<VesselEPermitResponse>>> GetVesselEPermits(CorePagedRequest<VesselEPermitRequest> vesselEPermitRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, CorePagedRequest<VesselEPermitRequest>>("api/v1/VesselJSAAPI/GetVesselEPermits", vesselEPermitRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<VesselEPermitResponse>>, CorePagedRequest<VesselEPermitRequest>>("api/v1/VesselJSAAPI/GetVesselEPermits", vesselEPermitRequest, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> JSACloseJob(JSAJobDetailCloseRequest closeRequest, CancellationToken cancellationToken)

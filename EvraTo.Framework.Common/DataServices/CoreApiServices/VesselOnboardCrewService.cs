@@ -47,9 +47,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<UpdateResponse<bool>>("api/v1/VesselOnboardCrewAPI/DeleteAppraisalForm?afmId={0}&value={1}", cancellationToken, QueryString.Value(afmId), QueryString.Value(value));
         }
 
-        public Task<List<AccountStatusDetail>> GetAccountTransactionDetail(string accountHeaderId, CancellationToken cancellationToken)
+        public Task<AccountTransactionDetail> GetAccountTransactionDetail(string accountHeaderId, CancellationToken cancellationToken)
         {
-            return this.Get<List<AccountStatusDetail>>("api/v1/VesselOnboardCrewAPI/GetAccountTransactionDetail?accountHeaderId={0}", cancellationToken, QueryString.Value(accountHeaderId));
+            return this.Get<AccountTransactionDetail>("api/v1/VesselOnboardCrewAPI/GetAccountTransactionDetail?accountHeaderId={0}", cancellationToken, QueryString.Value(accountHeaderId));
         }
 
         public Task<List<OBAccountTransactionMapping>> GetAccountTransactionMappingForSummary(object request, CancellationToken cancellationToken)

@@ -19,7 +19,6 @@ using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Belvito;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Contracts.Custom.PMSPlan;
-using EvraTo.DataServices.Shared.Contracts.Vessel.Marine.PMS;
 using EvraTo.DataServices.Shared.Error;
 using EvraTo.DataServices.Shared.Seafarers;
 using EvraTo.Framework.AppUpdater.Helpers;
@@ -31,11 +30,11 @@ using EvraTo.Framework.Common.Model.Marine;
 using EvraTo.Framework.Common.Model.Marine.Common;
 using EvraTo.Framework.Common.Model.Marine.Data;
 using EvraTo.Framework.Common.Model.Marine.DefectManager;
-using EvraTo.Framework.Common.Model.Marine.DrillCampaignMaintainer;
 using EvraTo.Framework.Common.Model.Marine.LubeOilConsumption;
 using EvraTo.Framework.Common.Model.Marine.PMSComponent;
 using EvraTo.Framework.Common.Model.Marine.PMSInventory;
 using EvraTo.Framework.Common.Model.Marine.PMSJobs;
+using EvraTo.Framework.Common.Model.Marine.PMSSpares;
 using EvraTo.Framework.Common.Model.Marine.WorkPlanning;
 using EvraTo.Framework.Common.Model.Sentinel;
 using EvraTo.Framework.Common.Model.UserServiceAPI;
@@ -154,9 +153,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<UpdateResponse<bool>>("api/v1/VesselPMSAPI/DeletePurchaseBasketByCompId?componentId={0}", cancellationToken, QueryString.Value(componentId));
         }
 
-        public Task<bool?> DeletePurchaseBasketInventory(DeletePurchaseBasketInventoryRequest request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> DeletePurchaseBasketInventory(DeletePurchaseBasketInventoryRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool?, DeletePurchaseBasketInventoryRequest>("api/v1/VesselPMSAPI/DeletePurchaseBasketInventory", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, DeletePurchaseBasketInventoryRequest>("api/v1/VesselPMSAPI/DeletePurchaseBasketInventory", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> DeleteSpareSerialNumber(object entity, CancellationToken cancellationToken)
@@ -289,14 +288,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/GetCOWPendingToInformDutyOfficerDetail", request, cancellationToken);
         }
 
-        public Task<List<MappedSafetyPrecautionResponse>> GetCOWRelatedJobsForMapping(COWRelatedJobsDetailRequest request, CancellationToken cancellationToken)
+        public Task<List<COWRelatedJobsDetailResponse>> GetCOWRelatedJobsForMapping(COWRelatedJobsDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<MappedSafetyPrecautionResponse>, COWRelatedJobsDetailRequest>("api/v1/VesselPMSAPI/GetCOWRelatedJobsForMapping", request, cancellationToken);
+            return this.PostAsJSon<List<COWRelatedJobsDetailResponse>, COWRelatedJobsDetailRequest>("api/v1/VesselPMSAPI/GetCOWRelatedJobsForMapping", request, cancellationToken);
         }
 
-        public Task<List<MappedSafetyPrecautionResponse>> GetCOWRelatedJobsForMappingCount(COWRelatedJobsDetailRequest request, CancellationToken cancellationToken)
+        public Task<List<COWRelatedJobsDetailResponse>> GetCOWRelatedJobsForMappingCount(COWRelatedJobsDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<MappedSafetyPrecautionResponse>, COWRelatedJobsDetailRequest>("api/v1/VesselPMSAPI/GetCOWRelatedJobsForMappingCount", request, cancellationToken);
+            return this.PostAsJSon<List<COWRelatedJobsDetailResponse>, COWRelatedJobsDetailRequest>("api/v1/VesselPMSAPI/GetCOWRelatedJobsForMappingCount", request, cancellationToken);
         }
 
         public Task<COWRequiredLinkSummaryResponse> GetCOWRequiredLinkSummary(COWRequiredLinkSummaryRequest request, CancellationToken cancellationToken)
@@ -304,9 +303,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<COWRequiredLinkSummaryResponse, COWRequiredLinkSummaryRequest>("api/v1/VesselPMSAPI/GetCOWRequiredLinkSummary", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> GetCOWRiskFactorRules(COWRiskFactorRulesRequest request, CancellationToken cancellationToken)
+        public Task<COWRiskFactorRulesResponse> GetCOWRiskFactorRules(COWRiskFactorRulesRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, COWRiskFactorRulesRequest>("api/v1/VesselPMSAPI/GetCOWRiskFactorRules", request, cancellationToken);
+            return this.PostAsJSon<COWRiskFactorRulesResponse, COWRiskFactorRulesRequest>("api/v1/VesselPMSAPI/GetCOWRiskFactorRules", request, cancellationToken);
         }
 
         public Task<List<MaintenanceAttributeLookup>> GetCOWStatusFilter(CancellationToken cancellationToken)
@@ -369,9 +368,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselPMSAPI/GetComponentFuelTypeReadingHistoryDetail?runTimeHistoryId={0}", cancellationToken, QueryString.Value(runTimeHistoryId));
         }
 
-        public Task<List<CategoriesDetail>> GetComponentHeaderInfo(string componentId, CancellationToken cancellationToken)
+        public Task<ComponentSearchResponse> GetComponentHeaderInfo(string componentId, CancellationToken cancellationToken)
         {
-            return this.Get<List<CategoriesDetail>>("api/v1/VesselPMSAPI/GetComponentHeaderInfo?componentId={0}", cancellationToken, QueryString.Value(componentId));
+            return this.Get<ComponentSearchResponse>("api/v1/VesselPMSAPI/GetComponentHeaderInfo?componentId={0}", cancellationToken, QueryString.Value(componentId));
         }
 
         public Task<List<ComponentSearchResponse>> GetComponentList(string vesselId, CancellationToken cancellationToken)
@@ -474,14 +473,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<ComponentAttributeDetail>>("api/v1/VesselPMSAPI/GetFuelTypesForParentComponent", cancellationToken);
         }
 
-        public Task<List<VesselTechnicalOfficeResponse>> GetGlobalPartSearch(object searchRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<GlobalSpareSearchResponse>>> GetGlobalPartSearch(object searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<VesselTechnicalOfficeResponse>, object>("api/v1/VesselPMSAPI/GetGlobalPartSearch", searchRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<GlobalSpareSearchResponse>>, object>("api/v1/VesselPMSAPI/GetGlobalPartSearch", searchRequest, cancellationToken);
         }
 
-        public Task<List<VesselTechnicalOfficeResponse>> GetGlobalPartSearchForVesselPaged(object searchRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<GlobalSpareSearchResponse>>> GetGlobalPartSearchForVesselPaged(object searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<VesselTechnicalOfficeResponse>, object>("api/v1/VesselPMSAPI/GetGlobalPartSearchForVesselPaged", searchRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<GlobalSpareSearchResponse>>, object>("api/v1/VesselPMSAPI/GetGlobalPartSearchForVesselPaged", searchRequest, cancellationToken);
         }
 
         public Task<List<HierarchyComponentSpareCountResponse>> GetHierarchyComponentSpareCount(HierarchyComponentSpareCountRequest request, CancellationToken cancellationToken)
@@ -614,9 +613,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetLatestInventoryStockVerificationHistoryDetail", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> GetLatestWorkOrderAndRescheduleDataFromOffice(LatestWorkOrderRescheduleOfficeDataRequest request, CancellationToken cancellationToken)
+        public Task<LatestWorkOrderRescheduleOfficeData> GetLatestWorkOrderAndRescheduleDataFromOffice(LatestWorkOrderRescheduleOfficeDataRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, LatestWorkOrderRescheduleOfficeDataRequest>("api/v1/VesselPMSAPI/GetLatestWorkOrderAndRescheduleDataFromOffice", request, cancellationToken);
+            return this.PostAsJSon<LatestWorkOrderRescheduleOfficeData, LatestWorkOrderRescheduleOfficeDataRequest>("api/v1/VesselPMSAPI/GetLatestWorkOrderAndRescheduleDataFromOffice", request, cancellationToken);
         }
 
         public Task<List<CertificatePreview>> GetLinkedCertificateDefectCOCDetails(string dwoId, string vesselId, CancellationToken cancellationToken)
@@ -624,9 +623,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<CertificatePreview>>("api/v1/VesselPMSAPI/GetLinkedCertificateDefectCOCDetails?dwoId={0}&vesselId={1}", cancellationToken, QueryString.Value(dwoId), QueryString.Value(vesselId));
         }
 
-        public Task<UpdateResponse<bool>> GetLinkedHazoccDefectDetails(LinkedHazoccListRequest request, CancellationToken cancellationToken)
+        public Task<List<HazoccLinkResponse>> GetLinkedHazoccDefectDetails(LinkedHazoccListRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, LinkedHazoccListRequest>("api/v1/VesselPMSAPI/GetLinkedHazoccDefectDetails", request, cancellationToken);
+            return this.PostAsJSon<List<HazoccLinkResponse>, LinkedHazoccListRequest>("api/v1/VesselPMSAPI/GetLinkedHazoccDefectDetails", request, cancellationToken);
         }
 
         public Task<List<LinkedHazoccForComponentResponse>> GetLinkedHazoccForComponent(object request, CancellationToken cancellationToken)
@@ -654,9 +653,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, VesModuleAssociationDetail>("api/v1/VesselPMSAPI/GetLinkedWorkOrderHistoryDetails", request, cancellationToken);
         }
 
-        public Task<List<LinkedDrillCampaignResponse>> GetLinkedWorkOrders(LinkedModuleDetailRequest request, CancellationToken cancellationToken)
+        public Task<List<LinkedWorkOrderDetail>> GetLinkedWorkOrders(LinkedModuleDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<LinkedDrillCampaignResponse>, LinkedModuleDetailRequest>("api/v1/VesselPMSAPI/GetLinkedWorkOrders", request, cancellationToken);
+            return this.PostAsJSon<List<LinkedWorkOrderDetail>, LinkedModuleDetailRequest>("api/v1/VesselPMSAPI/GetLinkedWorkOrders", request, cancellationToken);
         }
 
         public Task<List<LinkedWorkOrderDetail>> GetLinkedWorkOrdersDetail(LinkedModuleDetailRequest linkedModuleRequest, CancellationToken cancellationToken)
@@ -664,9 +663,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<LinkedWorkOrderDetail>, LinkedModuleDetailRequest>("api/v1/VesselPMSAPI/GetLinkedWorkOrdersDetail", linkedModuleRequest, cancellationToken);
         }
 
-        public Task<List<ComponentParameterDetailResponse>> GetLubeOilComponentGradeDetails(string ptrId, string vesselId, CancellationToken cancellationToken)
+        public Task<List<LubeOilComponentGradeDetail>> GetLubeOilComponentGradeDetails(string ptrId, string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<List<ComponentParameterDetailResponse>>("api/v1/VesselPMSAPI/GetLubeOilComponentGradeDetails?ptrId={0}&vesselId={1}", cancellationToken, QueryString.Value(ptrId), QueryString.Value(vesselId));
+            return this.Get<List<LubeOilComponentGradeDetail>>("api/v1/VesselPMSAPI/GetLubeOilComponentGradeDetails?ptrId={0}&vesselId={1}", cancellationToken, QueryString.Value(ptrId), QueryString.Value(vesselId));
         }
 
         public Task<List<LubeOilConsumptionAuditLogDetail>> GetLubeOilConsumptionAuditLog(object request, CancellationToken cancellationToken)
@@ -719,14 +718,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<int?>("api/v1/VesselPMSAPI/GetLubeOilMappedComponentCount?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
-        public Task<UpdateResponse<bool>> GetLubeOilMappedComponents(string vesselId, CancellationToken cancellationToken)
+        public Task<List<LubeOilComponentDetailResponse>> GetLubeOilMappedComponents(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<UpdateResponse<bool>>("api/v1/VesselPMSAPI/GetLubeOilMappedComponents?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<List<LubeOilComponentDetailResponse>>("api/v1/VesselPMSAPI/GetLubeOilMappedComponents?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<UpdateResponse<bool>> GetLubeOilSetupStatistics(string vesselId, CancellationToken cancellationToken)
+        public Task<LubeOilSetupStatisticsDetail> GetLubeOilSetupStatistics(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<UpdateResponse<bool>>("api/v1/VesselPMSAPI/GetLubeOilSetupStatistics?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<LubeOilSetupStatisticsDetail>("api/v1/VesselPMSAPI/GetLubeOilSetupStatistics?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
         public Task<List<MaintenanceAttributeLookup>> GetMaintenanceAttributesBySearchParam(MaintenanceAttributeRequest request, CancellationToken cancellationToken)
@@ -769,9 +768,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<PMSAwatingApprovalDetail>>("api/v1/VesselPMSAPI/GetPMSAwatingApprovalDetail?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
-        public Task<List<MappedSafetyPrecautionResponse>> GetParentCOWDetailForEditReview(EditReviewParentCOWDetailRequest request, CancellationToken cancellationToken)
+        public Task<List<EditReviewParentCOWDetailRespone>> GetParentCOWDetailForEditReview(EditReviewParentCOWDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<MappedSafetyPrecautionResponse>, EditReviewParentCOWDetailRequest>("api/v1/VesselPMSAPI/GetParentCOWDetailForEditReview", request, cancellationToken);
+            return this.PostAsJSon<List<EditReviewParentCOWDetailRespone>, EditReviewParentCOWDetailRequest>("api/v1/VesselPMSAPI/GetParentCOWDetailForEditReview", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> GetParentCOWDetailForNavigation(string workPlanningId, CancellationToken cancellationToken)
@@ -779,9 +778,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<UpdateResponse<bool>>("api/v1/VesselPMSAPI/GetParentCOWDetailForNavigation?workPlanningId={0}", cancellationToken, QueryString.Value(workPlanningId));
         }
 
-        public Task<UpdateResponse<CalibrateComponentCounterRequest>> GetParentComponentFuelTypes(string vesselId, string componentId, CancellationToken cancellationToken)
+        public Task<List<SearchCounterResponse>> GetParentComponentFuelTypes(string vesselId, string componentId, CancellationToken cancellationToken)
         {
-            return this.Get<UpdateResponse<CalibrateComponentCounterRequest>>("api/v1/VesselPMSAPI/GetParentComponentFuelTypes?vesselId={0}&componentId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(componentId));
+            return this.Get<List<SearchCounterResponse>>("api/v1/VesselPMSAPI/GetParentComponentFuelTypes?vesselId={0}&componentId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(componentId));
         }
 
         public Task<object> GetParentCounterMeterDetail(object request, CancellationToken cancellationToken)
@@ -919,9 +918,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<SearchPartResponse>("api/v1/VesselPMSAPI/GetSparePartHeaderDetail?vesselInventoryId={0}", cancellationToken, QueryString.Value(vesselInventoryId));
         }
 
-        public Task<List<MaintenanceAttributeLookup>> GetSparePartsPaged(SearchSparePartRequest searchRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<SearchSparePartResponse>>> GetSparePartsPaged(SearchSparePartRequest searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<MaintenanceAttributeLookup>, SearchSparePartRequest>("api/v1/VesselPMSAPI/GetSparePartsPaged", searchRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<SearchSparePartResponse>>, SearchSparePartRequest>("api/v1/VesselPMSAPI/GetSparePartsPaged", searchRequest, cancellationToken);
         }
 
         public Task<List<SparePurchaseHistory>> GetSparePurchaseHistory(string vesselInventoryId, CancellationToken cancellationToken)
@@ -1054,9 +1053,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<WorkOrderAuditLogDetail>>, CorePagedRequest<GetWorkOrderAuditLogDetailRequest>>("api/v1/VesselPMSAPI/GetWorkOrderAuditLogDetail", request, cancellationToken);
         }
 
-        public Task<bool> GetWorkOrderHistoryDetailById(string pwhId, string vesselId, CancellationToken cancellationToken)
+        public Task<WorkHistoryResponse> GetWorkOrderHistoryDetailById(string pwhId, string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<bool>("api/v1/VesselPMSAPI/GetWorkOrderHistoryDetailById?pwhId={0}&vesselId={1}", cancellationToken, QueryString.Value(pwhId), QueryString.Value(vesselId));
+            return this.Get<WorkHistoryResponse>("api/v1/VesselPMSAPI/GetWorkOrderHistoryDetailById?pwhId={0}&vesselId={1}", cancellationToken, QueryString.Value(pwhId), QueryString.Value(vesselId));
         }
 
         public Task<WorkOrderHistoryDetail> GetWorkOrderHistoryDetails(string workOrderId, CancellationToken cancellationToken)
@@ -1249,9 +1248,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/SaveSpareValidationFromMarketplaceLog", request, cancellationToken);
         }
 
-        public Task<List<SaveVesParticularExtraInfoRequest>> SaveVesParticularExtraInfoDetails(List<SaveVesParticularExtraInfoRequest> request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveVesParticularExtraInfoDetails(List<SaveVesParticularExtraInfoRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<SaveVesParticularExtraInfoRequest>, List<SaveVesParticularExtraInfoRequest>>("api/v1/VesselPMSAPI/SaveVesParticularExtraInfoDetails", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, List<SaveVesParticularExtraInfoRequest>>("api/v1/VesselPMSAPI/SaveVesParticularExtraInfoDetails", request, cancellationToken);
         }
 
         public Task<UpdateResponse<LandingFormItemDetail>> ScrapLandedComponent(LandingFormItemDetail itemDetail, CancellationToken cancellationToken)
@@ -1329,9 +1328,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<string, object>("api/v1/VesselPMSAPI/UpdateHistoricalCounterReading", entity, cancellationToken);
         }
 
-        public Task<LandingFormDetail> UpdateLandingFormCompanyDetails(LandingFormCompanyDetailRequest request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> UpdateLandingFormCompanyDetails(LandingFormCompanyDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<LandingFormDetail, LandingFormCompanyDetailRequest>("api/v1/VesselPMSAPI/UpdateLandingFormCompanyDetails", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, LandingFormCompanyDetailRequest>("api/v1/VesselPMSAPI/UpdateLandingFormCompanyDetails", request, cancellationToken);
         }
 
         public Task<UpdateResponse<RescheduleWorkOrderDetail>> UpdateRangeWOReportedPerformanceStatus(RescheduleWorkOrderDetail entity, bool value, CancellationToken cancellationToken)

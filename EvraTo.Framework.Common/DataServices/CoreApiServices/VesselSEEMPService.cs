@@ -48,9 +48,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<SeempAuditLogDetail>>("api/v1/VesselSEEMPAPI/GetSeempAuditLogBySeempId?sphId={0}&vesId={1}", cancellationToken, QueryString.Value(sphId), QueryString.Value(vesId));
         }
 
-        public Task<bool> GetSeempHeaderById(string sphId, CancellationToken cancellationToken)
+        public Task<SeempHeaderResponse> GetSeempHeaderById(string sphId, CancellationToken cancellationToken)
         {
-            return this.Get<bool>("api/v1/VesselSEEMPAPI/GetSeempHeaderById?sphId={0}", cancellationToken, QueryString.Value(sphId));
+            return this.Get<SeempHeaderResponse>("api/v1/VesselSEEMPAPI/GetSeempHeaderById?sphId={0}", cancellationToken, QueryString.Value(sphId));
         }
 
         public Task<PagedResponse<List<SeempHeaderResponse>>> GetSeempHeaderPreviewsPaged(CorePagedRequest<SeempHeaderRequest> request, CancellationToken cancellationToken)

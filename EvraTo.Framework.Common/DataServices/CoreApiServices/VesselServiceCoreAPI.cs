@@ -123,9 +123,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<List<RENTEVIAEquipmentDetail>>, List<RENTEVIAEquipmentDetail>>("api/v1/VesselAPI/AddRENTEVIAEquipmentDetail", equipmentList, cancellationToken);
         }
 
-        public Task<List<AdvancedNotificationsResponse>> ApproveAdvancedNotification(string ennId, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> ApproveAdvancedNotification(string ennId, CancellationToken cancellationToken)
         {
-            return this.Get<List<AdvancedNotificationsResponse>>("api/v1/VesselAPI/ApproveAdvancedNotification?ennId={0}", cancellationToken, QueryString.Value(ennId));
+            return this.Get<UpdateResponse<bool>>("api/v1/VesselAPI/ApproveAdvancedNotification?ennId={0}", cancellationToken, QueryString.Value(ennId));
         }
 
         public Task<UpdateResponse<List<string>>> ApproveCrewMemberDetail(List<string> approveHours, bool value, CancellationToken cancellationToken)
@@ -153,9 +153,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<RescheduleWorkOrderDetail>, RescheduleRequest>("api/v1/VesselAPI/CancelWorkOrderRescheduleRequest", request, cancellationToken);
         }
 
-        public Task<List<PortInadequacyResponse>> ChangeEnvNotificationStatus(ChangeEnvNotificationStatusRequest request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> ChangeEnvNotificationStatus(ChangeEnvNotificationStatusRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<PortInadequacyResponse>, ChangeEnvNotificationStatusRequest>("api/v1/VesselAPI/ChangeEnvNotificationStatus", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, ChangeEnvNotificationStatusRequest>("api/v1/VesselAPI/ChangeEnvNotificationStatus", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> ChangeSpareLocation(object value, CancellationToken cancellationToken)
@@ -313,9 +313,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/DeactivateNonTradingPeriod", entity, cancellationToken);
         }
 
-        public Task<List<AdvancedNotificationsResponse>> DeleteAdvancedNotification(string ennId, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> DeleteAdvancedNotification(string ennId, CancellationToken cancellationToken)
         {
-            return this.Get<List<AdvancedNotificationsResponse>>("api/v1/VesselAPI/DeleteAdvancedNotification?ennId={0}", cancellationToken, QueryString.Value(ennId));
+            return this.Get<UpdateResponse<bool>>("api/v1/VesselAPI/DeleteAdvancedNotification?ennId={0}", cancellationToken, QueryString.Value(ennId));
         }
 
         public Task<UpdateResponse<bool>> DeleteCoverPhotograph(InspectionSectionRatingDocument coverPhotographDetails, CancellationToken cancellationToken)
@@ -383,9 +383,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<UpdateResponse<bool>>("api/v1/VesselAPI/DeletePcInventoryById?pciId={0}", cancellationToken, QueryString.Value(pciId));
         }
 
-        public Task<List<PortInadequacyResponse>> DeletePortInadequacyrecord(string enpId, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> DeletePortInadequacyrecord(string enpId, CancellationToken cancellationToken)
         {
-            return this.Get<List<PortInadequacyResponse>>("api/v1/VesselAPI/DeletePortInadequacyrecord?enpId={0}", cancellationToken, QueryString.Value(enpId));
+            return this.Get<UpdateResponse<bool>>("api/v1/VesselAPI/DeletePortInadequacyrecord?enpId={0}", cancellationToken, QueryString.Value(enpId));
         }
 
         public Task<UpdateResponse<bool>> DeletePosActivity(string posId, CancellationToken cancellationToken)
@@ -518,9 +518,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<DefectAdditionalJob>>, CorePagedRequest<DefectAdditionalJobRequest>>("api/v1/VesselAPI/GetAdditionalJobToMap", corePagedRequest, cancellationToken);
         }
 
-        public Task<bool> GetAdvanceNotificationLocation(CancellationToken cancellationToken)
+        public Task<List<string>> GetAdvanceNotificationLocation(CancellationToken cancellationToken)
         {
-            return this.Get<bool>("api/v1/VesselAPI/GetAdvanceNotificationLocation", cancellationToken);
+            return this.Get<List<string>>("api/v1/VesselAPI/GetAdvanceNotificationLocation", cancellationToken);
         }
 
         public Task<AdvancedNotificationDetail> GetAdvancedNotificationDetail(string advanceNotificationId, CancellationToken cancellationToken)
@@ -648,9 +648,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<BreaksAndBadWeatherDetail, object>("api/v1/VesselAPI/GetBreaksAndBadWeatherDetail", request, cancellationToken);
         }
 
-        public Task<PortActivityDetails> GetBunkerDetailById(string pbnId, CancellationToken cancellationToken)
+        public Task<BunkerDetail> GetBunkerDetailById(string pbnId, CancellationToken cancellationToken)
         {
-            return this.Get<PortActivityDetails>("api/v1/VesselAPI/GetBunkerDetailById?pbnId={0}", cancellationToken, QueryString.Value(pbnId));
+            return this.Get<BunkerDetail>("api/v1/VesselAPI/GetBunkerDetailById?pbnId={0}", cancellationToken, QueryString.Value(pbnId));
         }
 
         public Task<List<BunkerDetail>> GetBunkerDetails(string posId, CancellationToken cancellationToken)
@@ -688,14 +688,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<Lookup>>, CorePagedRequest<GetCargoTypesForVesselPagedRequest>>("api/v1/VesselAPI/GetCargoTypesForVesselPaged", pagedRequest, cancellationToken);
         }
 
-        public Task<DischargeTankSummaryResponse> GetCargoWasteDetail(string cargoDischargeId, CancellationToken cancellationToken)
+        public Task<CargoDischargeDetail> GetCargoWasteDetail(string cargoDischargeId, CancellationToken cancellationToken)
         {
-            return this.Get<DischargeTankSummaryResponse>("api/v1/VesselAPI/GetCargoWasteDetail?cargoDischargeId={0}", cancellationToken, QueryString.Value(cargoDischargeId));
+            return this.Get<CargoDischargeDetail>("api/v1/VesselAPI/GetCargoWasteDetail?cargoDischargeId={0}", cancellationToken, QueryString.Value(cargoDischargeId));
         }
 
-        public Task<bool> GetCargoWasteType(GetCargoWasteTypeRequest request, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetCargoWasteType(GetCargoWasteTypeRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, GetCargoWasteTypeRequest>("api/v1/VesselAPI/GetCargoWasteType", request, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, GetCargoWasteTypeRequest>("api/v1/VesselAPI/GetCargoWasteType", request, cancellationToken);
         }
 
         public Task<List<CatalogueSectionDetail>> GetCatalogueSectionDetail(string catalogueId, CancellationToken cancellationToken)
@@ -703,9 +703,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<CatalogueSectionDetail>>("api/v1/VesselAPI/GetCatalogueSectionDetail?catalogueId={0}", cancellationToken, QueryString.Value(catalogueId));
         }
 
-        public Task<List<WorkOrderHistoryForCompareReponse>> GetCbmHistoryParameterDetails(GetCbmHistoryParameterDetailsRequest request, CancellationToken cancellationToken)
+        public Task<FluidAnalysisDetails> GetCbmHistoryParameterDetails(GetCbmHistoryParameterDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<WorkOrderHistoryForCompareReponse>, GetCbmHistoryParameterDetailsRequest>("api/v1/VesselAPI/GetCbmHistoryParameterDetails", request, cancellationToken);
+            return this.PostAsJSon<FluidAnalysisDetails, GetCbmHistoryParameterDetailsRequest>("api/v1/VesselAPI/GetCbmHistoryParameterDetails", request, cancellationToken);
         }
 
         public Task<List<CBMTaskCondition>> GetCbmTaskConditionValues(GetCbmTaskConditionValuesRequest request, CancellationToken cancellationToken)
@@ -893,9 +893,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<InspectionSectionRatingDocument, InspectionRatingDocumentRequest>("api/v1/VesselAPI/GetCoverPhotographDetails", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> GetCrewClearHoursDate(ClearCrewHoursRequest crewClearHoursRequest, CancellationToken cancellationToken)
+        public Task<ClearCrewHoursResponse> GetCrewClearHoursDate(ClearCrewHoursRequest crewClearHoursRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, ClearCrewHoursRequest>("api/v1/VesselAPI/GetCrewClearHoursDate", crewClearHoursRequest, cancellationToken);
+            return this.PostAsJSon<ClearCrewHoursResponse, ClearCrewHoursRequest>("api/v1/VesselAPI/GetCrewClearHoursDate", crewClearHoursRequest, cancellationToken);
         }
 
         public Task<PagedResponse<List<CrewDailyHoursResponse>>> GetCrewDailyHoursDetail(CorePagedRequest<CrewWorkHistoryResquest> corePageRequest, CancellationToken cancellationToken)
@@ -1168,9 +1168,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<ELBFuelAttributeDetail>, GetELBParameterByGroupIdRequest>("api/v1/VesselAPI/GetELBConsumptionsByGroupId", request, cancellationToken);
         }
 
-        public Task<List<ControlPermission>> GetELBEventHeaderDetail(GetELBEventHeaderDetailRequest request, CancellationToken cancellationToken)
+        public Task<EngineLogbookEventHeaderResponse> GetELBEventHeaderDetail(GetELBEventHeaderDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<ControlPermission>, GetELBEventHeaderDetailRequest>("api/v1/VesselAPI/GetELBEventHeaderDetail", request, cancellationToken);
+            return this.PostAsJSon<EngineLogbookEventHeaderResponse, GetELBEventHeaderDetailRequest>("api/v1/VesselAPI/GetELBEventHeaderDetail", request, cancellationToken);
         }
 
         public Task<List<VesModuleAssociationDetail>> GetELBLinkedDrillCampaignDetail(EngineLogbookLogDateRequest request, CancellationToken cancellationToken)
@@ -1218,9 +1218,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/GetEformHistoryFormData?eformHistoryId={0}", cancellationToken, QueryString.Value(eformHistoryId));
         }
 
-        public Task<object> GetEformTemplateByteStream(string eformTemplateId, CancellationToken cancellationToken)
+        public Task<byte[]> GetEformTemplateByteStream(string eformTemplateId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetEformTemplateByteStream?eformTemplateId={0}", cancellationToken, QueryString.Value(eformTemplateId));
+            return this.Get<byte[]>("api/v1/VesselAPI/GetEformTemplateByteStream?eformTemplateId={0}", cancellationToken, QueryString.Value(eformTemplateId));
         }
 
         public Task<object> GetEformTemplatePaged(CorePagedRequest<EformTemplatesRequest> request, CancellationToken cancellationToken)
@@ -1238,9 +1238,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/VesselAPI/GetElbMeasurementUnitList", cancellationToken);
         }
 
-        public Task<List<VesselNotificationResponse>> GetEmissionDetails(EmissionDetailRequest request, CancellationToken cancellationToken)
+        public Task<List<EmissionDetailResponse>> GetEmissionDetails(EmissionDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<VesselNotificationResponse>, EmissionDetailRequest>("api/v1/VesselAPI/GetEmissionDetails", request, cancellationToken);
+            return this.PostAsJSon<List<EmissionDetailResponse>, EmissionDetailRequest>("api/v1/VesselAPI/GetEmissionDetails", request, cancellationToken);
         }
 
         public Task<object> GetEngineLogBookDefaultRemarks(EngineLogDetailsRequest request, CancellationToken cancellationToken)
@@ -1343,9 +1343,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<FindingActionLite>("api/v1/VesselAPI/GetFindingActionById?actionId={0}", cancellationToken, QueryString.Value(actionId));
         }
 
-        public Task<List<LinkedOrderRequisitionDetail>> GetFindingActionsByFindingId(string defId, CancellationToken cancellationToken)
+        public Task<List<FindingActionLite>> GetFindingActionsByFindingId(string defId, CancellationToken cancellationToken)
         {
-            return this.Get<List<LinkedOrderRequisitionDetail>>("api/v1/VesselAPI/GetFindingActionsByFindingId?defId={0}", cancellationToken, QueryString.Value(defId));
+            return this.Get<List<FindingActionLite>>("api/v1/VesselAPI/GetFindingActionsByFindingId?defId={0}", cancellationToken, QueryString.Value(defId));
         }
 
         public Task<List<FindingActionSummary>> GetFindingActionsByVesselIds(GetFindingActionsByVesselIdsRequest request, CancellationToken cancellationToken)
@@ -1433,9 +1433,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/GetGarbageDescriptionDetail", cancellationToken);
         }
 
-        public Task<List<CategoriesDetail>> GetGarbageDischargeDetail(string dischargeId, CancellationToken cancellationToken)
+        public Task<GarbageDischargeDetail> GetGarbageDischargeDetail(string dischargeId, CancellationToken cancellationToken)
         {
-            return this.Get<List<CategoriesDetail>>("api/v1/VesselAPI/GetGarbageDischargeDetail?dischargeId={0}", cancellationToken, QueryString.Value(dischargeId));
+            return this.Get<GarbageDischargeDetail>("api/v1/VesselAPI/GetGarbageDischargeDetail?dischargeId={0}", cancellationToken, QueryString.Value(dischargeId));
         }
 
         public Task<List<GenericHazardAnswerType>> GetGenericHazardAnswerTypes(bool value, CancellationToken cancellationToken)
@@ -1683,9 +1683,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<InspectionSystemAreaResponse>, InspectionSystemAreaRequest>("api/v1/VesselAPI/GetInspectionSystemAreas", request, cancellationToken);
         }
 
-        public Task<object> GetInspectionTemplateSectionHierarchyForVessel(InspectionTemplateSectionRequest request, CancellationToken cancellationToken)
+        public Task<List<VesInspectionTemplateSection>> GetInspectionTemplateSectionHierarchyForVessel(InspectionTemplateSectionRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, InspectionTemplateSectionRequest>("api/v1/VesselAPI/GetInspectionTemplateSectionHierarchyForVessel", request, cancellationToken);
+            return this.PostAsJSon<List<VesInspectionTemplateSection>, InspectionTemplateSectionRequest>("api/v1/VesselAPI/GetInspectionTemplateSectionHierarchyForVessel", request, cancellationToken);
         }
 
         public Task<InspectionTypeDetail> GetInspectionTypeAttributes(string inspectionTypeId, CancellationToken cancellationToken)
@@ -1988,14 +1988,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/VesselAPI/GetLubeOilGradeTypeSpecs", cancellationToken);
         }
 
-        public Task<DischargeTankSummaryResponse> GetMachineryWasteDetail(string dischargeId, CancellationToken cancellationToken)
+        public Task<MachineryDischargeDetail> GetMachineryWasteDetail(string dischargeId, CancellationToken cancellationToken)
         {
-            return this.Get<DischargeTankSummaryResponse>("api/v1/VesselAPI/GetMachineryWasteDetail?dischargeId={0}", cancellationToken, QueryString.Value(dischargeId));
+            return this.Get<MachineryDischargeDetail>("api/v1/VesselAPI/GetMachineryWasteDetail?dischargeId={0}", cancellationToken, QueryString.Value(dischargeId));
         }
 
-        public Task<List<OilItems>> GetMachineryWasteType(MachineryWasteTypeRequest request, CancellationToken cancellationToken)
+        public Task<List<MachineryWasteTypeResponse>> GetMachineryWasteType(MachineryWasteTypeRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<OilItems>, MachineryWasteTypeRequest>("api/v1/VesselAPI/GetMachineryWasteType", request, cancellationToken);
+            return this.PostAsJSon<List<MachineryWasteTypeResponse>, MachineryWasteTypeRequest>("api/v1/VesselAPI/GetMachineryWasteType", request, cancellationToken);
         }
 
         public Task<List<MaintenanceAttributeLookup>> GetMaintenanceAttributes(List<MaintenanceAttributeLookupCode> items, CancellationToken cancellationToken)
@@ -2118,9 +2118,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<ComponentCategoryTreeResponse>, ComponentCategoryTreeRequest>("api/v1/VesselAPI/GetMasterSysAreaComponentTree", request, cancellationToken);
         }
 
-        public Task<bool?> GetMaxRiskAndSafetyForHeader(MaxRiskAndSafetyHeaderRequest request, CancellationToken cancellationToken)
+        public Task<MaxRiskAndSafetyHeaderResponse> GetMaxRiskAndSafetyForHeader(MaxRiskAndSafetyHeaderRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool?, MaxRiskAndSafetyHeaderRequest>("api/v1/VesselAPI/GetMaxRiskAndSafetyForHeader", request, cancellationToken);
+            return this.PostAsJSon<MaxRiskAndSafetyHeaderResponse, MaxRiskAndSafetyHeaderRequest>("api/v1/VesselAPI/GetMaxRiskAndSafetyForHeader", request, cancellationToken);
         }
 
         public Task<object> GetMonthlyCommentHistory(CrewMonthHistoryRequest selectedcell, CancellationToken cancellationToken)
@@ -2188,9 +2188,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/VesselAPI/GetOilGradeTypes?robTypeId={0}", cancellationToken, QueryString.Value(robTypeId));
         }
 
-        public Task<bool> GetOilItemSubCode(GetOilItemSubCodeRequest request, CancellationToken cancellationToken)
+        public Task<List<OilItems>> GetOilItemSubCode(GetOilItemSubCodeRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, GetOilItemSubCodeRequest>("api/v1/VesselAPI/GetOilItemSubCode", request, cancellationToken);
+            return this.PostAsJSon<List<OilItems>, GetOilItemSubCodeRequest>("api/v1/VesselAPI/GetOilItemSubCode", request, cancellationToken);
         }
 
         public Task<VesselCrewMember> GetOnboardCrewDetailById(GetOnboardCrewDetailByIdRequest request, CancellationToken cancellationToken)
@@ -2383,9 +2383,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<WorkOrderHeaderDetail, object>("api/v1/VesselAPI/GetPostponeWorkOrderDetail", request, cancellationToken);
         }
 
-        public Task<bool?> GetPostponementSetupDetails(object value, CancellationToken cancellationToken)
+        public Task<PostponementSetupResponse> GetPostponementSetupDetails(object value, CancellationToken cancellationToken)
         {
-            return this.Get<bool?>("api/v1/VesselAPI/GetPostponementSetupDetails?value={0}", cancellationToken, QueryString.Value(value));
+            return this.Get<PostponementSetupResponse>("api/v1/VesselAPI/GetPostponementSetupDetails?value={0}", cancellationToken, QueryString.Value(value));
         }
 
         public Task<List<SelectedSectionInspectionDetail>> GetPreviousInspectionsForSelectedTemplateSection(object request, CancellationToken cancellationToken)
@@ -2468,9 +2468,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<InspectionRatingHeaderDetail, InspectionRatingHeaderRequest>("api/v1/VesselAPI/GetRatingHeaderDetail", request, cancellationToken);
         }
 
-        public Task<List<InspectionRatingQuestionDetail>> GetRatingPresentDetails(InspectionRatingPresentRequest request, CancellationToken cancellationToken)
+        public Task<InspectionRatingPresentDetail> GetRatingPresentDetails(InspectionRatingPresentRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<InspectionRatingQuestionDetail>, InspectionRatingPresentRequest>("api/v1/VesselAPI/GetRatingPresentDetails", request, cancellationToken);
+            return this.PostAsJSon<InspectionRatingPresentDetail, InspectionRatingPresentRequest>("api/v1/VesselAPI/GetRatingPresentDetails", request, cancellationToken);
         }
 
         public Task<List<InspectionRatingQuestionDetail>> GetRatingQuestionList(InspectionRatingQuestionRequest request, CancellationToken cancellationToken)
@@ -2648,9 +2648,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<RoundScheduleTaskHistoryResponse>>, CorePagedRequest<RoundScheduleTaskHistoryRequest>>("api/v1/VesselAPI/GetRoundScheduleTaskHistoryDetail", corePagedRequest, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> GetRoundWorkOrdersToPostpone(object value, CancellationToken cancellationToken)
+        public Task<PostponeRoundWOResponse> GetRoundWorkOrdersToPostpone(object value, CancellationToken cancellationToken)
         {
-            return this.Get<UpdateResponse<bool>>("api/v1/VesselAPI/GetRoundWorkOrdersToPostpone?value={0}", cancellationToken, QueryString.Value(value));
+            return this.Get<PostponeRoundWOResponse>("api/v1/VesselAPI/GetRoundWorkOrdersToPostpone?value={0}", cancellationToken, QueryString.Value(value));
         }
 
         public Task<List<JobsToTrigger>> GetScheduleTaskByComponent(GetScheduleTaskByComponentRequest request, CancellationToken cancellationToken)
@@ -2703,9 +2703,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<VesselInspectionTemplateDetail, object>("api/v1/VesselAPI/GetSectionDetailForEditVesselTemplate", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> GetSectionHierarchyList(string reportRatingId, CancellationToken cancellationToken)
+        public Task<List<SectionHierarchyResponse>> GetSectionHierarchyList(string reportRatingId, CancellationToken cancellationToken)
         {
-            return this.Get<UpdateResponse<bool>>("api/v1/VesselAPI/GetSectionHierarchyList?reportRatingId={0}", cancellationToken, QueryString.Value(reportRatingId));
+            return this.Get<List<SectionHierarchyResponse>>("api/v1/VesselAPI/GetSectionHierarchyList?reportRatingId={0}", cancellationToken, QueryString.Value(reportRatingId));
         }
 
         public Task<object> GetSectionImageDetail(object request, CancellationToken cancellationToken)
@@ -3023,14 +3023,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<ManagementVesselDetail>>, object>("api/v1/VesselAPI/GetUnMappedVesselsForTechFleet", request, cancellationToken);
         }
 
-        public Task<object> GetUnmappedInvLocationCount(object identifier, CancellationToken cancellationToken)
+        public Task<int> GetUnmappedInvLocationCount(object identifier, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetUnmappedInvLocationCount?identifier={0}", cancellationToken, QueryString.Value(identifier));
+            return this.Get<int>("api/v1/VesselAPI/GetUnmappedInvLocationCount?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
-        public Task<UnplannedWorkOrderDetail> GetUnplannedWOHeaderDetail(string componentId, CancellationToken cancellationToken)
+        public Task<UnplannedWorkOrderHeaderDetail> GetUnplannedWOHeaderDetail(string componentId, CancellationToken cancellationToken)
         {
-            return this.Get<UnplannedWorkOrderDetail>("api/v1/VesselAPI/GetUnplannedWOHeaderDetail?componentId={0}", cancellationToken, QueryString.Value(componentId));
+            return this.Get<UnplannedWorkOrderHeaderDetail>("api/v1/VesselAPI/GetUnplannedWOHeaderDetail?componentId={0}", cancellationToken, QueryString.Value(componentId));
         }
 
         public Task<List<UnsyncedCertificateCategories>> GetUnsyncedCertificateDetail(string vesselCertificateId, CancellationToken cancellationToken)
@@ -3398,9 +3398,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, GetVesselPositionListRequest>("api/v1/VesselAPI/GetVesselPositionList", request, cancellationToken);
         }
 
-        public Task<PortActivityDetails> GetVesselPreviewById(string vesselId, CancellationToken cancellationToken)
+        public Task<VesselPreview> GetVesselPreviewById(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<PortActivityDetails>("api/v1/VesselAPI/GetVesselPreviewById?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<VesselPreview>("api/v1/VesselAPI/GetVesselPreviewById?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
         public Task<PagedResponse<List<VesselPreview>>> GetVesselPreviewsPaged(CorePagedRequest<VesselPreviewFilter> corePageRequest, CancellationToken cancellationToken)
@@ -3518,9 +3518,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/GetVoyageDetails?id={0}", cancellationToken, QueryString.Value(id));
         }
 
-        public Task<bool> GetVoyageDetailsForHeader(object request, CancellationToken cancellationToken)
+        public Task<VesselVoyageResponse> GetVoyageDetailsForHeader(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/VesselAPI/GetVoyageDetailsForHeader", request, cancellationToken);
+            return this.PostAsJSon<VesselVoyageResponse, object>("api/v1/VesselAPI/GetVoyageDetailsForHeader", request, cancellationToken);
         }
 
         public Task<List<PosAuditLogDetail>> GetVoyageEventAuditLog(PosAuditLogDetailRequest request, CancellationToken cancellationToken)
@@ -3618,9 +3618,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<WorkOrderHistoryForCompareReponse>, WorkOrderHistoryForCompareRequest>("api/v1/VesselAPI/GetWorkOrderHistoryforCompare", request, cancellationToken);
         }
 
-        public Task<bool?> GetWorkOrderPlannedForRules(PMSRescheduleRulesRequest request, CancellationToken cancellationToken)
+        public Task<PMSRescheduleRulesResponse> GetWorkOrderPlannedForRules(PMSRescheduleRulesRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool?, PMSRescheduleRulesRequest>("api/v1/VesselAPI/GetWorkOrderPlannedForRules", request, cancellationToken);
+            return this.PostAsJSon<PMSRescheduleRulesResponse, PMSRescheduleRulesRequest>("api/v1/VesselAPI/GetWorkOrderPlannedForRules", request, cancellationToken);
         }
 
         public Task<List<Lookup>> GetWorkOrderReasons(bool canIncludeDefectReschedule, CancellationToken cancellationToken = default)
@@ -3913,9 +3913,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<ComponentRotationResponse>, ComponentRotationResponse>(string.Format("api/v1/VesselAPI/SaveComponentRotation?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<FileDialogParameters> SaveCoverPhotograph(InspectionSectionRatingDocument request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<InspectionSectionRatingDocument>> SaveCoverPhotograph(InspectionSectionRatingDocument request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<FileDialogParameters, InspectionSectionRatingDocument>("api/v1/VesselAPI/SaveCoverPhotograph", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<InspectionSectionRatingDocument>, InspectionSectionRatingDocument>("api/v1/VesselAPI/SaveCoverPhotograph", request, cancellationToken);
         }
 
         public Task<UpdateResponse<List<CrewMonthHistoryResponse>>> SaveCrewDailyHours(List<CrewMonthHistoryResponse> batchlist, bool refetchParameter, CancellationToken cancellationToken)
@@ -4008,9 +4008,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<SeaPassageDetail>, SeaPassageDetail>(string.Format("api/v1/VesselAPI/SaveFaopDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<List<LinkedOrderRequisitionDetail>> SaveFindingAction(FindingActionLite action, CancellationToken cancellationToken)
+        public Task<UpdateResponse<FindingActionLite>> SaveFindingAction(FindingActionLite action, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<LinkedOrderRequisitionDetail>, FindingActionLite>("api/v1/VesselAPI/SaveFindingAction", action, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<FindingActionLite>, FindingActionLite>("api/v1/VesselAPI/SaveFindingAction", action, cancellationToken);
         }
 
         public Task<bool> SaveFleetDetails(SaveFleetDetailsRequest request, CancellationToken cancellationToken)
@@ -4043,9 +4043,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, InspectionAuditLogLight>("api/v1/VesselAPI/SaveInspectionAuditLog", log, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> SaveInspectionComponentMapping(List<InspectionComponentMapping> mappedComponents, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<List<InspectionComponentMapping>>> SaveInspectionComponentMapping(List<InspectionComponentMapping> mappedComponents, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, List<InspectionComponentMapping>>(string.Format("api/v1/VesselAPI/SaveInspectionComponentMapping?value={0}", QueryString.Value(value)), mappedComponents, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<List<InspectionComponentMapping>>, List<InspectionComponentMapping>>(string.Format("api/v1/VesselAPI/SaveInspectionComponentMapping?value={0}", QueryString.Value(value)), mappedComponents, cancellationToken);
         }
 
         public Task<UpdateResponse<InspectionFindingLite>> SaveInspectionFinding(InspectionFindingLite findingEntity, CancellationToken cancellationToken)
@@ -4548,9 +4548,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, ValidatePlannedForRequest>("api/v1/VesselAPI/ValidatePlannedForWorkOrder", request, cancellationToken);
         }
 
-        public Task<bool?> ValidateRescheduleWorkOrder(ValidateRescheduleWorkOrderRequest request, CancellationToken cancellationToken)
+        public Task<bool> ValidateRescheduleWorkOrder(ValidateRescheduleWorkOrderRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool?, ValidateRescheduleWorkOrderRequest>("api/v1/VesselAPI/ValidateRescheduleWorkOrder", request, cancellationToken);
+            return this.PostAsJSon<bool, ValidateRescheduleWorkOrderRequest>("api/v1/VesselAPI/ValidateRescheduleWorkOrder", request, cancellationToken);
         }
 
         public Task<ValidateInspectionReportResponse> ValidateVesselInspectionReport(ValidateInspectionReportRequest reportRequest, CancellationToken cancellationToken)

@@ -5,8 +5,8 @@ using System.Threading.Tasks;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Model.Accounts;
 using EvraTo.Framework.Common.Model.Finance;
+using EvraTo.Framework.Common.Model.GlobalSettings;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -30,9 +30,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<VesselOwnerResponse>, object>("api/v1/VesselServiceOMNI/GetVesselDetails", request, cancellationToken);
         }
 
-        public Task<List<AccCompanyApplicableRateRes>> GetVesselReponsibility2(VesselResponsibilityRequest request, CancellationToken cancellationToken)
+        public Task<List<VesselResponsibilityResponse>> GetVesselReponsibility2(VesselResponsibilityRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<AccCompanyApplicableRateRes>, VesselResponsibilityRequest>("api/v1/VesselServiceOMNI/GetVesselReponsibility2", request, cancellationToken);
+            return this.PostAsJSon<List<VesselResponsibilityResponse>, VesselResponsibilityRequest>("api/v1/VesselServiceOMNI/GetVesselReponsibility2", request, cancellationToken);
         }
     }
 }

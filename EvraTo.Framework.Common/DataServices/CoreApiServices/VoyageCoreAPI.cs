@@ -4,12 +4,10 @@ using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.Common;
 using EvraTo.Contracts.Custom.VoyageReporting;
-using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.VoyageReporting;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Model.Marine.DaughterCraft;
 using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
@@ -39,14 +37,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VoyageAPI/GetBreakInPassagesList", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> GetLinkedPortCallBreakDetails(LinkedModuleDetailRequest request, CancellationToken cancellationToken)
+        public Task<List<PortcallHeaderDetailResponse>> GetLinkedPortCallBreakDetails(LinkedModuleDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, LinkedModuleDetailRequest>("api/v1/VoyageAPI/GetLinkedPortCallBreakDetails", request, cancellationToken);
+            return this.PostAsJSon<List<PortcallHeaderDetailResponse>, LinkedModuleDetailRequest>("api/v1/VoyageAPI/GetLinkedPortCallBreakDetails", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> GetLinkedPortCallHeaderDetails(LinkedModuleDetailRequest request, CancellationToken cancellationToken)
+        public Task<List<PortcallHeaderDetailResponse>> GetLinkedPortCallHeaderDetails(LinkedModuleDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, LinkedModuleDetailRequest>("api/v1/VoyageAPI/GetLinkedPortCallHeaderDetails", request, cancellationToken);
+            return this.PostAsJSon<List<PortcallHeaderDetailResponse>, LinkedModuleDetailRequest>("api/v1/VoyageAPI/GetLinkedPortCallHeaderDetails", request, cancellationToken);
         }
 
         public Task<List<GetOffHireVoyageReportRespose>> GetOffHireVoyageReportList(GetOffHireVoyageReportRequest request, CancellationToken cancellationToken)
@@ -54,9 +52,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<GetOffHireVoyageReportRespose>, GetOffHireVoyageReportRequest>("api/v1/VoyageAPI/GetOffHireVoyageReportList", request, cancellationToken);
         }
 
-        public Task<List<DaughterCraftDetailsResponse>> GetVoyageDashboardExtraInfoDetails(object request, CancellationToken cancellationToken)
+        public Task<List<VoyageDashboardDetailResponse>> GetVoyageDashboardExtraInfoDetails(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<DaughterCraftDetailsResponse>, object>("api/v1/VoyageAPI/GetVoyageDashboardExtraInfoDetails", request, cancellationToken);
+            return this.PostAsJSon<List<VoyageDashboardDetailResponse>, object>("api/v1/VoyageAPI/GetVoyageDashboardExtraInfoDetails", request, cancellationToken);
         }
     }
 }

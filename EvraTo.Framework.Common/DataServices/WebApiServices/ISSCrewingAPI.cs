@@ -71,7 +71,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSCrewingAPI/GetCellMaintainerDetailsByType
         /// </summary>
-        Task<List<UserAssignedCoyDetails>> GetCellMaintainerDetailsByType(CellMaintainerTypesRequest request, CancellationToken cancellationToken);
+        Task<List<CrewPoolDetailsAPI>> GetCellMaintainerDetailsByType(CellMaintainerTypesRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSCrewingAPI/GetComplianceTemplateDetailsById

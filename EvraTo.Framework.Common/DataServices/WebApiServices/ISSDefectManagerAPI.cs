@@ -19,7 +19,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSDefectManagerAPI/DeleteDefectWorkOrder
         /// </summary>
-        Task<UpdateResponse<CloseVoiRatingRequest>> DeleteDefectWorkOrder(List<DeleteDefectWorkOrderRequest> request, CancellationToken cancellationToken);
+        Task<UpdateResponse<DeleteDefectWorkOrderRequest>> DeleteDefectWorkOrder(List<DeleteDefectWorkOrderRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSDefectManagerAPI/GetDefectApproveRescheduleControlRights

@@ -3,7 +3,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.Contracts.Custom.Document;
-using EvraTo.Contracts.DtoClasses;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Common;
 using EvraTo.DataServices.Shared.Contracts;
@@ -65,7 +64,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSFinanceAPI/ConfirmSeafarerRecoveryCreditReceived
         /// </summary>
-        Task<PagedResponse<List<AcccompanyAuxMain>>> ConfirmSeafarerRecoveryCreditReceived(List<string> recoveryIds, CancellationToken cancellationToken);
+        Task<bool> ConfirmSeafarerRecoveryCreditReceived(List<string> recoveryIds, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/CopyConsolidatedPrepaymentVoucherDocProcess
@@ -710,6 +709,6 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSFinanceAPI/ValidateVesselVoucherDetails
         /// </summary>
-        Task<ValidateInterCoVoucherImportDetailsResponse> ValidateVesselVoucherDetails(ValidateVesselVoucherDetailsRequest request, CancellationToken cancellationToken);
+        Task<ValidateVesselVoucherDetailsResponse> ValidateVesselVoucherDetails(ValidateVesselVoucherDetailsRequest request, CancellationToken cancellationToken);
     }
 }

@@ -143,7 +143,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSMarineAPI/GetEPermitDetailsByEphId
         /// </summary>
-        Task<bool> GetEPermitDetailsByEphId(string ephId, CancellationToken cancellationToken);
+        Task<VesselEPermitDetails> GetEPermitDetailsByEphId(string ephId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetEPermitsMaintainerList
@@ -218,7 +218,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetJSALinkedWorkOrders
         /// </summary>
-        Task<object> GetJSALinkedWorkOrders(JSALinkedWorkOrderRequest request, CancellationToken cancellationToken);
+        Task<List<JsaLinkedWoDetailResponse>> GetJSALinkedWorkOrders(JSALinkedWorkOrderRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetJsaAttributeDetail
@@ -248,7 +248,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetLinkedBreakInPassageDetails
         /// </summary>
-        Task<UpdateResponse<bool>> GetLinkedBreakInPassageDetails(VesModuleAssociationDetail request, CancellationToken cancellationToken);
+        Task<List<BreakInHeaderResponse>> GetLinkedBreakInPassageDetails(VesModuleAssociationDetail request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetLinkedDefectWorkOrders
@@ -273,7 +273,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetLinkedMocTasks
         /// </summary>
-        Task<object> GetLinkedMocTasks(LinkedMocTaskDetailRequest request, CancellationToken cancellationToken);
+        Task<List<LinkedMocTaskDetailResponse>> GetLinkedMocTasks(LinkedMocTaskDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetLinkedOrdersCertificates

@@ -51,7 +51,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSMarinePMSInventoryAPI/GetMappedInventoryLocations
         /// </summary>
-        Task<object> GetMappedInventoryLocations(string vesselId, CancellationToken cancellationToken);
+        Task<List<VesselInventoryLocationDetail>> GetMappedInventoryLocations(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarinePMSInventoryAPI/GetMeasurementUnits

@@ -52,7 +52,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSMarineVesselPerformanceAPI/GetMainEngineTrialForEdit
         /// </summary>
-        Task<bool> GetMainEngineTrialForEdit(string trailId, CancellationToken cancellationToken);
+        Task<VesselPerformanceTrial> GetMainEngineTrialForEdit(string trailId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineVesselPerformanceAPI/GetMainEngineTrialsList

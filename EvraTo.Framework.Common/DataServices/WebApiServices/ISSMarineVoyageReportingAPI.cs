@@ -57,6 +57,6 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineVoyageReportingAPI/GetVoyageLandingPageDetail
         /// </summary>
-        Task<List<ReplicationDetailsForDashboardResponse>> GetVoyageLandingPageDetail(VoyageLandingPageRequest voyageRequest, CancellationToken cancellationToken);
+        Task<List<VoyageLandingPageDetails>> GetVoyageLandingPageDetail(VoyageLandingPageRequest voyageRequest, CancellationToken cancellationToken);
     }
 }

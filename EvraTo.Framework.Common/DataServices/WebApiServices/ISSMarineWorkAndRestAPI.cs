@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
-using EvraTo.Contracts.Custom.HazardousOccurrences;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.Model.Marine.WorkAndRestHours;
 
@@ -25,7 +24,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineWorkAndRestAPI/GetIllnessReports
         /// </summary>
-        Task<IllnessReportSummary> GetIllnessReports(MedicalLeaveRequest request, CancellationToken cancellationToken);
+        Task<List<MedicalLeaveResponse>> GetIllnessReports(MedicalLeaveRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineWorkAndRestAPI/SaveImportDrill
@@ -35,7 +34,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineWorkAndRestAPI/SaveMedicalLeave
         /// </summary>
-        Task<IllnessReportSummary> SaveMedicalLeave(SaveMedicalLeaveRequest request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveMedicalLeave(SaveMedicalLeaveRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineWorkAndRestAPI/SaveRemovedDrillHoursWithReason

@@ -94,7 +94,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSWorkPlanningAPI/GetMappedAuthorityCrewList
         /// </summary>
-        Task<UpdateResponse<bool>> GetMappedAuthorityCrewList(CertifiedCrewListRequest request, CancellationToken cancellationToken);
+        Task<List<CertifiedCrewListResponse>> GetMappedAuthorityCrewList(CertifiedCrewListRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSWorkPlanningAPI/GetMappedSafetyPrecaution
@@ -144,12 +144,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSWorkPlanningAPI/GetWorkPlanningDetailForCopy
         /// </summary>
-        Task<WorkOrderHeaderDetail> GetWorkPlanningDetailForCopy(string vesselId, string workPlanningId, CancellationToken cancellationToken);
+        Task<WorkPlanningDetailResponse> GetWorkPlanningDetailForCopy(string vesselId, string workPlanningId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSWorkPlanningAPI/GetWorkPlanningDetailForWorkOrder
         /// </summary>
-        Task<List<COWRelatedJobsDetailResponse>> GetWorkPlanningDetailForWorkOrder(WorkPlanningDetailForWorkOrderRequest request, CancellationToken cancellationToken);
+        Task<WorkPlanningDetailForWorkOrderResponse> GetWorkPlanningDetailForWorkOrder(WorkPlanningDetailForWorkOrderRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSWorkPlanningAPI/GetWorkPlanningHeaderDetail
@@ -234,6 +234,6 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSWorkPlanningAPI/UpdateWorkPlanningStatus
         /// </summary>
-        Task<bool> UpdateWorkPlanningStatus(UpdateWorkPlanningStatusRequest request, CancellationToken cancellationToken);
+        Task<UpdateResponse<UpdateWorkPlanningStatusRequest>> UpdateWorkPlanningStatus(UpdateWorkPlanningStatusRequest request, CancellationToken cancellationToken);
     }
 }

@@ -27,7 +27,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/VGroupDocumentAPI/DeleteDocument
         /// </summary>
-        Task<bool?> DeleteDocument(string cloudDocumentIdentifier, CancellationToken cancellationToken);
+        Task<bool> DeleteDocument(string cloudDocumentIdentifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VGroupDocumentAPI/DownloadCrewTemplate

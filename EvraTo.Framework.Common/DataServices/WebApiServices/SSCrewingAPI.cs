@@ -76,9 +76,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<object>("api/v1/SSCrewingAPI/GetCadetProgramDetails?crewId={0}", cancellationToken, QueryString.Value(crewId));
         }
 
-        public Task<List<UserAssignedCoyDetails>> GetCellMaintainerDetailsByType(CellMaintainerTypesRequest request, CancellationToken cancellationToken)
+        public Task<List<CrewPoolDetailsAPI>> GetCellMaintainerDetailsByType(CellMaintainerTypesRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<UserAssignedCoyDetails>, CellMaintainerTypesRequest>("api/v1/SSCrewingAPI/GetCellMaintainerDetailsByType", request, cancellationToken);
+            return this.PostAsJSon<List<CrewPoolDetailsAPI>, CellMaintainerTypesRequest>("api/v1/SSCrewingAPI/GetCellMaintainerDetailsByType", request, cancellationToken);
         }
 
         public Task<ComplianceTemplateMaintainerDetails> GetComplianceTemplateDetailsById(string templateId, CancellationToken cancellationToken)

@@ -24,9 +24,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         {
         }
 
-        public Task<UpdateResponse<CloseVoiRatingRequest>> DeleteDefectWorkOrder(List<DeleteDefectWorkOrderRequest> request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<DeleteDefectWorkOrderRequest>> DeleteDefectWorkOrder(List<DeleteDefectWorkOrderRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<CloseVoiRatingRequest>, List<DeleteDefectWorkOrderRequest>>("api/v1/SSDefectManagerAPI/DeleteDefectWorkOrder", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<DeleteDefectWorkOrderRequest>, List<DeleteDefectWorkOrderRequest>>("api/v1/SSDefectManagerAPI/DeleteDefectWorkOrder", request, cancellationToken);
         }
 
         public Task<List<string>> GetDefectApproveRescheduleControlRights(DefectWorkflowRequest request, CancellationToken cancellationToken)

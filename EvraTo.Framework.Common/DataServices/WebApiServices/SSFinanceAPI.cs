@@ -4,7 +4,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.Contracts.Custom.Document;
-using EvraTo.Contracts.DtoClasses;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Common;
 using EvraTo.DataServices.Shared.Contracts;
@@ -70,9 +69,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<bool, List<string>>("api/v1/SSFinanceAPI/ClearHOBScheduleDate", request, cancellationToken);
         }
 
-        public Task<PagedResponse<List<AcccompanyAuxMain>>> ConfirmSeafarerRecoveryCreditReceived(List<string> recoveryIds, CancellationToken cancellationToken)
+        public Task<bool> ConfirmSeafarerRecoveryCreditReceived(List<string> recoveryIds, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PagedResponse<List<AcccompanyAuxMain>>, List<string>>("api/v1/SSFinanceAPI/ConfirmSeafarerRecoveryCreditReceived", recoveryIds, cancellationToken);
+            return this.PostAsJSon<bool, List<string>>("api/v1/SSFinanceAPI/ConfirmSeafarerRecoveryCreditReceived", recoveryIds, cancellationToken);
         }
 
         public Task<string> CopyConsolidatedPrepaymentVoucherDocProcess(object consolidatedPrepaymentVoucherDetailReq, CancellationToken cancellationToken)
@@ -715,9 +714,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<object>("api/v1/SSFinanceAPI/ValidateVCAInvoiceGenerationV2?oahId={0}&coyId={1}", cancellationToken, QueryString.Value(oahId), QueryString.Value(coyId));
         }
 
-        public Task<ValidateInterCoVoucherImportDetailsResponse> ValidateVesselVoucherDetails(ValidateVesselVoucherDetailsRequest request, CancellationToken cancellationToken)
+        public Task<ValidateVesselVoucherDetailsResponse> ValidateVesselVoucherDetails(ValidateVesselVoucherDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<ValidateInterCoVoucherImportDetailsResponse, ValidateVesselVoucherDetailsRequest>("api/v1/SSFinanceAPI/ValidateVesselVoucherDetails", request, cancellationToken);
+            return this.PostAsJSon<ValidateVesselVoucherDetailsResponse, ValidateVesselVoucherDetailsRequest>("api/v1/SSFinanceAPI/ValidateVesselVoucherDetails", request, cancellationToken);
         }
     }
 }

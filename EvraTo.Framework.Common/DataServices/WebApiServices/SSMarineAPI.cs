@@ -148,9 +148,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/GetDocumentDetailForMapping", searchRequest, cancellationToken);
         }
 
-        public Task<bool> GetEPermitDetailsByEphId(string ephId, CancellationToken cancellationToken)
+        public Task<VesselEPermitDetails> GetEPermitDetailsByEphId(string ephId, CancellationToken cancellationToken)
         {
-            return this.Get<bool>("api/v1/SSMarineAPI/GetEPermitDetailsByEphId?ephId={0}", cancellationToken, QueryString.Value(ephId));
+            return this.Get<VesselEPermitDetails>("api/v1/SSMarineAPI/GetEPermitDetailsByEphId?ephId={0}", cancellationToken, QueryString.Value(ephId));
         }
 
         public Task<List<EPermitMaintainerResponse>> GetEPermitsMaintainerList(object request, CancellationToken cancellationToken)
@@ -223,9 +223,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<List<JobSafetyAnalysisDashboardResponse>, JobSafetyAnalysisDashboardRequest>("api/v1/SSMarineAPI/GetJSADashboardDetail", request, cancellationToken);
         }
 
-        public Task<object> GetJSALinkedWorkOrders(JSALinkedWorkOrderRequest request, CancellationToken cancellationToken)
+        public Task<List<JsaLinkedWoDetailResponse>> GetJSALinkedWorkOrders(JSALinkedWorkOrderRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, JSALinkedWorkOrderRequest>("api/v1/SSMarineAPI/GetJSALinkedWorkOrders", request, cancellationToken);
+            return this.PostAsJSon<List<JsaLinkedWoDetailResponse>, JSALinkedWorkOrderRequest>("api/v1/SSMarineAPI/GetJSALinkedWorkOrders", request, cancellationToken);
         }
 
         public Task<List<JsaAttributeLookupDetailResponse>> GetJsaAttributeDetail(List<string> lookupcodes, CancellationToken cancellationToken)
@@ -253,9 +253,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<int, object>("api/v1/SSMarineAPI/GetLinkOrdersTotalCount", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> GetLinkedBreakInPassageDetails(VesModuleAssociationDetail request, CancellationToken cancellationToken)
+        public Task<List<BreakInHeaderResponse>> GetLinkedBreakInPassageDetails(VesModuleAssociationDetail request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, VesModuleAssociationDetail>("api/v1/SSMarineAPI/GetLinkedBreakInPassageDetails", request, cancellationToken);
+            return this.PostAsJSon<List<BreakInHeaderResponse>, VesModuleAssociationDetail>("api/v1/SSMarineAPI/GetLinkedBreakInPassageDetails", request, cancellationToken);
         }
 
         public Task<List<LinkedDefectWorkOrderDetail>> GetLinkedDefectWorkOrders(LinkedModuleDetailRequest request, CancellationToken cancellationToken)
@@ -278,9 +278,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, LinkedJsaDefectDetailRequest>("api/v1/SSMarineAPI/GetLinkedJsaDefectDetails", request, cancellationToken);
         }
 
-        public Task<object> GetLinkedMocTasks(LinkedMocTaskDetailRequest request, CancellationToken cancellationToken)
+        public Task<List<LinkedMocTaskDetailResponse>> GetLinkedMocTasks(LinkedMocTaskDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, LinkedMocTaskDetailRequest>("api/v1/SSMarineAPI/GetLinkedMocTasks", request, cancellationToken);
+            return this.PostAsJSon<List<LinkedMocTaskDetailResponse>, LinkedMocTaskDetailRequest>("api/v1/SSMarineAPI/GetLinkedMocTasks", request, cancellationToken);
         }
 
         public Task<List<LinkedOrdersCertificateResponse>> GetLinkedOrdersCertificates(LinkedOrdersModuleDetailRequest request, CancellationToken cancellationToken)

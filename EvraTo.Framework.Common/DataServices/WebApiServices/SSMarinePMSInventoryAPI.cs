@@ -56,9 +56,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<List<LocationGroupTree>>("api/v1/SSMarinePMSInventoryAPI/GetLocationTreeForVessel?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
-        public Task<object> GetMappedInventoryLocations(string vesselId, CancellationToken cancellationToken)
+        public Task<List<VesselInventoryLocationDetail>> GetMappedInventoryLocations(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSMarinePMSInventoryAPI/GetMappedInventoryLocations?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<List<VesselInventoryLocationDetail>>("api/v1/SSMarinePMSInventoryAPI/GetMappedInventoryLocations?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
         public Task<object> GetMeasurementUnits()

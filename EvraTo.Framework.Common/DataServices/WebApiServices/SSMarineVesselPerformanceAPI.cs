@@ -57,9 +57,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<List<MainEngineMonthlyPerformancePreview>>("api/v1/SSMarineVesselPerformanceAPI/GetMainEngineMonthlyPerformanceList?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<bool> GetMainEngineTrialForEdit(string trailId, CancellationToken cancellationToken)
+        public Task<VesselPerformanceTrial> GetMainEngineTrialForEdit(string trailId, CancellationToken cancellationToken)
         {
-            return this.Get<bool>("api/v1/SSMarineVesselPerformanceAPI/GetMainEngineTrialForEdit?trailId={0}", cancellationToken, QueryString.Value(trailId));
+            return this.Get<VesselPerformanceTrial>("api/v1/SSMarineVesselPerformanceAPI/GetMainEngineTrialForEdit?trailId={0}", cancellationToken, QueryString.Value(trailId));
         }
 
         public Task<object> GetMainEngineTrialsList(string vesselId, CancellationToken cancellationToken)

@@ -62,9 +62,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<List<VesselApplicableFuelDetailsResponse>, VesselApplicableFuelDetailsRequest>("api/v1/SSMarineVoyageReportingAPI/GetVesselApplicableFuelDetails", request, cancellationToken);
         }
 
-        public Task<List<ReplicationDetailsForDashboardResponse>> GetVoyageLandingPageDetail(VoyageLandingPageRequest voyageRequest, CancellationToken cancellationToken)
+        public Task<List<VoyageLandingPageDetails>> GetVoyageLandingPageDetail(VoyageLandingPageRequest voyageRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<ReplicationDetailsForDashboardResponse>, VoyageLandingPageRequest>("api/v1/SSMarineVoyageReportingAPI/GetVoyageLandingPageDetail", voyageRequest, cancellationToken);
+            return this.PostAsJSon<List<VoyageLandingPageDetails>, VoyageLandingPageRequest>("api/v1/SSMarineVoyageReportingAPI/GetVoyageLandingPageDetail", voyageRequest, cancellationToken);
         }
     }
 }

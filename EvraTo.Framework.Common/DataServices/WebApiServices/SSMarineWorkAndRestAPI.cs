@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
-using EvraTo.Contracts.Custom.HazardousOccurrences;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.Model;
@@ -30,9 +29,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<List<WorkAndRestDrillResponse>, WorkAndRestDrillsRequest>("api/v1/SSMarineWorkAndRestAPI/GetDrillsBetweenDates", request, cancellationToken);
         }
 
-        public Task<IllnessReportSummary> GetIllnessReports(MedicalLeaveRequest request, CancellationToken cancellationToken)
+        public Task<List<MedicalLeaveResponse>> GetIllnessReports(MedicalLeaveRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<IllnessReportSummary, MedicalLeaveRequest>("api/v1/SSMarineWorkAndRestAPI/GetIllnessReports", request, cancellationToken);
+            return this.PostAsJSon<List<MedicalLeaveResponse>, MedicalLeaveRequest>("api/v1/SSMarineWorkAndRestAPI/GetIllnessReports", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> SaveImportDrill(SaveImportDrillRequest request, CancellationToken cancellationToken)
@@ -40,9 +39,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<UpdateResponse<bool>, SaveImportDrillRequest>("api/v1/SSMarineWorkAndRestAPI/SaveImportDrill", request, cancellationToken);
         }
 
-        public Task<IllnessReportSummary> SaveMedicalLeave(SaveMedicalLeaveRequest request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveMedicalLeave(SaveMedicalLeaveRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<IllnessReportSummary, SaveMedicalLeaveRequest>("api/v1/SSMarineWorkAndRestAPI/SaveMedicalLeave", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, SaveMedicalLeaveRequest>("api/v1/SSMarineWorkAndRestAPI/SaveMedicalLeave", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> SaveRemovedDrillHoursWithReason(object requests, CancellationToken cancellationToken)

@@ -99,9 +99,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<object>("api/v1/SSWorkPlanningAPI/GetLinkedWorkPlanningMoc?vesselId={0}&ppwId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(ppwId));
         }
 
-        public Task<UpdateResponse<bool>> GetMappedAuthorityCrewList(CertifiedCrewListRequest request, CancellationToken cancellationToken)
+        public Task<List<CertifiedCrewListResponse>> GetMappedAuthorityCrewList(CertifiedCrewListRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, CertifiedCrewListRequest>("api/v1/SSWorkPlanningAPI/GetMappedAuthorityCrewList", request, cancellationToken);
+            return this.PostAsJSon<List<CertifiedCrewListResponse>, CertifiedCrewListRequest>("api/v1/SSWorkPlanningAPI/GetMappedAuthorityCrewList", request, cancellationToken);
         }
 
         public Task<List<MappedSafetyPrecautionResponse>> GetMappedSafetyPrecaution(MappedSafetyPrecautionRequest request, CancellationToken cancellationToken)
@@ -149,14 +149,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<WorkPlanningDetailResponse>("api/v1/SSWorkPlanningAPI/GetWorkPlanningDetail?vesselId={0}&workPlanningId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(workPlanningId));
         }
 
-        public Task<WorkOrderHeaderDetail> GetWorkPlanningDetailForCopy(string vesselId, string workPlanningId, CancellationToken cancellationToken)
+        public Task<WorkPlanningDetailResponse> GetWorkPlanningDetailForCopy(string vesselId, string workPlanningId, CancellationToken cancellationToken)
         {
-            return this.Get<WorkOrderHeaderDetail>("api/v1/SSWorkPlanningAPI/GetWorkPlanningDetailForCopy?vesselId={0}&workPlanningId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(workPlanningId));
+            return this.Get<WorkPlanningDetailResponse>("api/v1/SSWorkPlanningAPI/GetWorkPlanningDetailForCopy?vesselId={0}&workPlanningId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(workPlanningId));
         }
 
-        public Task<List<COWRelatedJobsDetailResponse>> GetWorkPlanningDetailForWorkOrder(WorkPlanningDetailForWorkOrderRequest request, CancellationToken cancellationToken)
+        public Task<WorkPlanningDetailForWorkOrderResponse> GetWorkPlanningDetailForWorkOrder(WorkPlanningDetailForWorkOrderRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<COWRelatedJobsDetailResponse>, WorkPlanningDetailForWorkOrderRequest>("api/v1/SSWorkPlanningAPI/GetWorkPlanningDetailForWorkOrder", request, cancellationToken);
+            return this.PostAsJSon<WorkPlanningDetailForWorkOrderResponse, WorkPlanningDetailForWorkOrderRequest>("api/v1/SSWorkPlanningAPI/GetWorkPlanningDetailForWorkOrder", request, cancellationToken);
         }
 
         public Task<WorkPlanningHeaderDetailResponse> GetWorkPlanningHeaderDetail(string vesselId, string workPlanningId, CancellationToken cancellationToken)
@@ -239,9 +239,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SSWorkPlanningAPI/StopWorkPlanningJob", request, cancellationToken);
         }
 
-        public Task<bool> UpdateWorkPlanningStatus(UpdateWorkPlanningStatusRequest request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<UpdateWorkPlanningStatusRequest>> UpdateWorkPlanningStatus(UpdateWorkPlanningStatusRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, UpdateWorkPlanningStatusRequest>("api/v1/SSWorkPlanningAPI/UpdateWorkPlanningStatus", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<UpdateWorkPlanningStatusRequest>, UpdateWorkPlanningStatusRequest>("api/v1/SSWorkPlanningAPI/UpdateWorkPlanningStatus", request, cancellationToken);
         }
     }
 }

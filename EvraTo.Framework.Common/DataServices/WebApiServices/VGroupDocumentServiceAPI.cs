@@ -32,9 +32,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<CloudDocumentDetailsSearchResponse, CloudDocumentDetailsSearchRequest>("api/v1/VGroupDocumentAPI/CloudDocumentSearchFirst", cloudRequest, cancellationToken);
         }
 
-        public Task<bool?> DeleteDocument(string cloudDocumentIdentifier, CancellationToken cancellationToken)
+        public Task<bool> DeleteDocument(string cloudDocumentIdentifier, CancellationToken cancellationToken)
         {
-            return this.Get<bool?>("api/v1/VGroupDocumentAPI/DeleteDocument?cloudDocumentIdentifier={0}", cancellationToken, QueryString.Value(cloudDocumentIdentifier));
+            return this.Get<bool>("api/v1/VGroupDocumentAPI/DeleteDocument?cloudDocumentIdentifier={0}", cancellationToken, QueryString.Value(cloudDocumentIdentifier));
         }
 
         public Task<string> DownloadCrewTemplate(object fileName, ProgressIndicator progressIndicator, CustomQueueRequest customQueue, CancellationToken cancellationToken)
