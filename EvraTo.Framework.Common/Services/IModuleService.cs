@@ -30,6 +30,11 @@ namespace EvraTo.Framework.Common.Services
         VesselDetails VesselDetails { get; set; }
 
         /// <summary>
+        /// Gets or sets the signed-in user as the vessel's user list knows them.
+        /// </summary>
+        EvraTo.Contracts.DtoClasses.VesselUserMain VesselUserDetail { get; set; }
+
+        /// <summary>
         /// Gets the permission of the control <paramref name="securityKey"/> in <paramref name="moduleName"/>.
         /// </summary>
         ControlPermission GetSecurityKey(string moduleName, string securityKey);
@@ -38,6 +43,16 @@ namespace EvraTo.Framework.Common.Services
         /// Replaces the permissions of the signed-in user.
         /// </summary>
         void SetPermissions(IEnumerable<ControlPermission> permissions);
+
+        /// <summary>
+        /// Whether the user may run the report in <paramref name="fileName"/>.
+        /// </summary>
+        bool GetReportSecurityByFileName(string fileName);
+
+        /// <summary>
+        /// Replaces the reports the signed-in user may run.
+        /// </summary>
+        void SetReportPermissions(IEnumerable<ReportPermission> reportPermissions);
 
         /// <summary>
         /// Gets the modules available to the user, as the module list shows them.

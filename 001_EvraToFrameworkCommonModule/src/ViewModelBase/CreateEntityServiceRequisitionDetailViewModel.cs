@@ -10,7 +10,7 @@ using EvraTo.DataServices.ShipSure.DAL;
 using EvraTo.Contracts.Custom;
 using EvraTo.DataServices.Shared.ExceptionHandling;
 using EvraTo.DataServices.Shared.Contracts;
-using static EvraTo.Framework.Common.Model.Purchasing;
+using EvraTo.Framework.Common.Model.Purchasing;
 using EvraTo.Contracts.Web.CustomEntities.PurchasingControlSchema.CustomEntity;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using System.Threading.Tasks;
@@ -375,6 +375,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase {
         }
 
         /// <summary>
+        /// AddValidation rebuilds the whole rule set for a step, so leaving the step clears it.
+        /// </summary>
+        public void RemoveValidation(int stepIndex)
+        {
+            ResetValidation();
+        }
+
+        /// <summary>
         /// Swaps the rule set to the one for the given wizard step. ResetValidation runs first, so
         /// only the current step's rules are active and rules from a step already visited do not
         /// block later steps. Step 1 checks the order header and the auxiliaries, step 2 checks
@@ -551,6 +559,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase {
             }
             base.Cleanup();
         }
+        partial void OnAccountingCompanyIdChanged();
     }
     #endregion
 }

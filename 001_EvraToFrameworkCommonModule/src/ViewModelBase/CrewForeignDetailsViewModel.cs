@@ -446,7 +446,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion
 
         public CrewForeignDetailsViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
-    : base(new CrewForeignDetails(), context, canNavigate: true, isStartMarkingDirty: isStartMarkingDirty, isLongOperationEntity: true)
+    : base(new CrewForeignDetails(), context, isNew: true, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
         {
             
             // Runs after the base constructor has wrapped a fresh empty CrewForeignDetails, so the
@@ -555,5 +555,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         #endregion
+        partial void OnLanguageIdChanged();
+        partial void OnFirstNameChanged();
+        partial void OnMiddleNameChanged();
+        partial void OnLastNameChanged();
+        partial void OnHeightChanged();
+        partial void OnEyeColorChanged();
+        partial void OnSpecialMarksChanged();
+        partial void OnRegionChanged();
+        partial void OnTownChanged();
+        partial void OnCountryIdChanged();
+        partial void OnCountryChanged();
+        partial void OnRankDescriptionChanged();
     }
 }

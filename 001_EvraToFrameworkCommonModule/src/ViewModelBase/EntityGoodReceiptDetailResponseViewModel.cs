@@ -862,6 +862,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        partial void OnPreviouslyReceivedQuantityChanged();
         partial void OnPreviouslyReceivedQuantityChanged()
         {
             if (_isService)
@@ -873,6 +874,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        partial void OnPreviouslyReceivedUnitPriceChanging(ref decimal? value);
         partial void OnPreviouslyReceivedUnitPriceChanging(ref decimal? value)
         {
             if (value.HasValue)
@@ -1287,5 +1289,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         #endregion
+        partial void OnReceivedQtyChanged();
+        partial void OnDiscountPercentChanging(ref decimal? value);
+        partial void OnDiscountPercentChanged();
+        partial void OnPreviouslyReceivedUnitPriceChanged();
+        partial void OnPreviouslyReceivedQuantityChanging(ref int? value);
+        partial void OnQuotedAmountChanging(ref decimal? value);
+        partial void OnQuotedAmountChanged();
+        partial void OnPreviouslyReceivedTotalAmountChanging(ref decimal? value);
+        partial void OnPreviouslyReceivedTotalAmountChanged();
     }
 }

@@ -17,7 +17,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using EvraTo.Framework.Common.Messaging.Messages.Vessel.HDM.Tasks;
     using EvraTo.Framework.Common.Model;
     using EvraTo.Framework.Common.Module.Messaging.Messages.Vessel;
-    using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+    using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
     using EvraTo.Framework.Common.Module.ViewModel.HotelDefectManager;
     using EvraTo.Framework.Common.Module.ViewModel.HotelDefectManager.Job;
     using EvraTo.Framework.Common.Module.ViewModel.Lookups;
@@ -3019,5 +3019,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+        partial void OnIsCriticalChanged();
+        partial void OnLastCompleteDateChanged();
+        partial void OnLastRunningHoursChanged();
+        partial void OnLastRevolutionChanged();
+        partial void OnLastEventChanged();
     }
 }

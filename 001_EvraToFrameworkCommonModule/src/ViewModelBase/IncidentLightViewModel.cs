@@ -11,7 +11,7 @@ using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Commands;
 using EvraTo.Framework.Common.Extension;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.ViewModel;
@@ -61,7 +61,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private OnBoardCrewLookupControlViewModel _crewLookup;
         private string _newCrewId;
         private bool _isAccidentPartyEditable;
-        private List<DataServices.Shared.Contracts.Common.Lookup> _genderList;
+        private List<EvraTo.DataServices.Shared.Contracts.Common.Lookup> _genderList;
         private bool _isAccident;
         #endregion
         #region Properties
@@ -1420,5 +1420,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+        partial void OnClassificationIdChanged();
+        partial void OnDescriptionChanged();
+        partial void OnSeverityIdChanged();
+        partial void OnNotInCrewListChanged();
     }
 }

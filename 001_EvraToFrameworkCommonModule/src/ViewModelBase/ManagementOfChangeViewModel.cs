@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using EvraTo.Contracts.Custom.VesselDashboard;
     using EvraTo.Framework.Common.ViewModel;
     using EvraTo.Framework.Common.Module.ViewModel.Data;
-    using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+    using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
     using EvraTo.Contracts;
 
     #endregion
@@ -16,7 +16,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// This is the Viewmodel for <see cref="T:ManagementOfChange"/>.
     /// </summary>
-    public partial class ManagementOfChangeViewModel : BaseEntityWrapper<ManagementOfChange>
+    public partial class ManagementOfChangeViewModel : BaseEntityWrapper<EvraTo.Contracts.Custom.VesselDashboard.ManagementOfChange>
     {
         /// <summary>
         /// The action command method

@@ -10,7 +10,7 @@ using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Extensions;
 using EvraTo.Framework.Common.Helpers;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.OfficeManagementOfChange;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
@@ -495,5 +495,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
 
 
+        partial void OnSelectedJSAChanged();
+        partial void OnSelectedWorkOrderChanged();
+        partial void OnSelectedRequisitionChanged();
+        partial void OnSelectedDefectChanged();
+        partial void OnSelectedPermitChanged();
     }
 }

@@ -10,7 +10,7 @@ using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Module.Model;
 using EvraTo.Framework.Common.Module.Resources;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.UI;
@@ -36,7 +36,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// Cache of the senior officer lookup; while it is non-null, further requests skip the
         /// service call.
         /// </summary>
-        private List<DataServices.Shared.Contracts.Vessel.OnboardSeniorOfficer>
+        private List<EvraTo.DataServices.Shared.Contracts.Vessel.OnboardSeniorOfficer>
         _onBoardSeniorOfficer;
         private string _vesselMasterName;
         private string _chiefEnggName;

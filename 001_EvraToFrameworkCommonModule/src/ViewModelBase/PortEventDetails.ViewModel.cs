@@ -19,7 +19,7 @@ using EvraTo.Framework.Common.Module.ViewModel.LinkHazocc;
 using EvraTo.Framework.Common.ModuleNavigation;
 using EvraTo.Framework.Common.ModuleNavigation.HazOcs;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource.Helpers;
 
@@ -27,6 +27,7 @@ using GalaSoft.MvvmLight.Command;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.VoyageReporting;
 using SwellHeight = EvraTo.Contracts.DtoClasses.SwellHeight;
 using SwellLength = EvraTo.Contracts.DtoClasses.SwellLength;
+using Constants = EvraTo.Framework.Common.ModuleNavigation.Common.Constants;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -2375,6 +2376,20 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         #endregion
+        partial void OnForwardDraftChanged();
+        partial void OnMidDraftChanged();
+        partial void OnAftDraftChanged();
+        partial void OnSpeedOverGroundChanged();
+        partial void OnLastRobEventDateChanging(ref DateTime? value);
+        partial void OnLastRobEventDateChanged();
+        partial void OnReeferCountChanging(ref int? value);
+        partial void OnReeferCountChanged();
+        partial void OnNonReeferCountChanging(ref int? value);
+        partial void OnNonReeferCountChanged();
+        partial void OnNoOfSupernumerariesChanging(ref int? value);
+        partial void OnNoOfSupernumerariesChanged();
+        partial void OnDelayDurationChanging(ref decimal? value);
+        partial void OnDelayDurationChanged();
     }
 
 }

@@ -20,7 +20,7 @@ using static EvraTo.Framework.Common.Enums.Common.DynamicModuleEnum;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.AppraisalMaintainer
 {
-    public partial class QuestionLibraryToMapAppraisalFormsResponseViewModel : BaseEntityWrapper<Model.Marine.AppraisalMaintainer.QuestionLibraryToMapAppraisalFormsResponse>
+    public partial class QuestionLibraryToMapAppraisalFormsResponseViewModel : BaseEntityWrapper<EvraTo.Framework.Common.Model.Marine.AppraisalMaintainer.QuestionLibraryToMapAppraisalFormsResponse>
     {
         /// <summary>
         /// Each setter works only while an entity is wrapped. The Changing hook may adjust the
@@ -77,7 +77,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AppraisalMaintainer
 		/// argument is false here and true in the parameterless-entity constructor below. Unlike
 		/// that constructor, this one does not call OnCreated.
 		/// </summary>
-		public QuestionLibraryToMapAppraisalFormsResponseViewModel(Model.Marine.AppraisalMaintainer.QuestionLibraryToMapAppraisalFormsResponse entity, INavigationContext context, bool isStartMarkingDirty): base(entity, context, false, isStartMarkingDirty, true)
+		public QuestionLibraryToMapAppraisalFormsResponseViewModel(EvraTo.Framework.Common.Model.Marine.AppraisalMaintainer.QuestionLibraryToMapAppraisalFormsResponse entity, INavigationContext context, bool isStartMarkingDirty): base(entity, context, false, isStartMarkingDirty, true)
         {
             OnInitialised();
         }
@@ -85,7 +85,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AppraisalMaintainer
         /// <summary>
         /// Wraps a fresh, empty question entity and runs the creation hook before initialisation.
         /// </summary>
-        public QuestionLibraryToMapAppraisalFormsResponseViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new Model.Marine.AppraisalMaintainer.QuestionLibraryToMapAppraisalFormsResponse(), context, true, isStartMarkingDirty, true)
+        public QuestionLibraryToMapAppraisalFormsResponseViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new EvraTo.Framework.Common.Model.Marine.AppraisalMaintainer.QuestionLibraryToMapAppraisalFormsResponse(), context, true, isStartMarkingDirty, true)
         {
 			OnCreated();
             OnInitialised();
@@ -154,5 +154,35 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AppraisalMaintainer
 		}
 		#endregion
 
+		partial void OnAqmIdChanging(ref String value);
+		partial void OnAqmIdChanged();
+		partial void OnAfmIdChanging(ref String value);
+		partial void OnAfmIdChanged();
+		partial void OnAqlIdChanging(ref String value);
+		partial void OnAqlIdChanged();
+		partial void OnReferenceNumberChanging(ref String value);
+		partial void OnReferenceNumberChanged();
+		partial void OnQuestionNameChanging(ref String value);
+		partial void OnQuestionNameChanged();
+		partial void OnAalIdAnswerTypeChanging(ref String value);
+		partial void OnAalIdAnswerTypeChanged();
+		partial void OnAnswerTypeChanging(ref String value);
+		partial void OnAnswerTypeChanged();
+		partial void OnDescriptionChanging(ref String value);
+		partial void OnDescriptionChanged();
+		partial void OnSequenceNumberChanging(ref int? value);
+		partial void OnSequenceNumberChanged();
+		partial void OnIsRequiredChanging(ref bool value);
+		partial void OnIsRequiredChanged();
+		partial void OnIsCommentRequiredChanging(ref bool value);
+		partial void OnIsCommentRequiredChanged();
+		partial void OnMappedTemplateCountChanging(ref int? value);
+		partial void OnMappedTemplateCountChanged();
+		partial void OnIsDeletedChanging(ref bool value);
+		partial void OnIsDeletedChanged();
+		partial void OnQalIdChanging(ref String value);
+		partial void OnQalIdChanged();
+		partial void OnAnswerNameChanging(ref String value);
+		partial void OnAnswerNameChanged();
 	}
 }

@@ -8,13 +8,13 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using System.Globalization;
 using EvraTo.DataServices.Shared.Contracts;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
 {
-    public partial class VesselDocManDirectoryResponseViewModel : BaseEntityWrapper<Model.DocumentManager.VesselDocManDirectoryResponse>
+    public partial class VesselDocManDirectoryResponseViewModel : BaseEntityWrapper<EvraTo.Framework.Common.Model.DocumentManager.VesselDocManDirectoryResponse>
     {
         #region Declarations
         private FileSizeUnits _fileSizeUnit = FileSizeUnits.Byte;
@@ -213,7 +213,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
         /// marks the entry as neither a file nor a folder.
         /// </summary>
         public VesselDocManDirectoryResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
-            : base(new Model.DocumentManager.VesselDocManDirectoryResponse(), context, true, isStartMarkingDirty)
+            : base(new EvraTo.Framework.Common.Model.DocumentManager.VesselDocManDirectoryResponse(), context, true, isStartMarkingDirty)
         {
             OnCreated();
             OnInitialised();
@@ -607,5 +607,63 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
             base.Cleanup();
         }
         #endregion
+        partial void OnDmIdChanging(ref string value);
+        partial void OnDmIdChanged();
+        partial void OnFolderNameChanging(ref string value);
+        partial void OnFolderNameChanged();
+        partial void OnIsAutoDownloadChanging(ref bool? value);
+        partial void OnIsAutoDownloadChanged();
+        partial void OnParentIdChanging(ref string value);
+        partial void OnParentIdChanged();
+        partial void OnIsFolderSubscribedChanging(ref bool? value);
+        partial void OnIsFolderSubscribedChanged();
+        partial void OnUnreadFilesCountChanging(ref int? value);
+        partial void OnUnreadFilesCountChanged();
+        partial void OnDmfIdChanging(ref string value);
+        partial void OnDmfIdChanged();
+        partial void OnFileNameChanging(ref string value);
+        partial void OnFileNameChanged();
+        partial void OnDmcIdChanging(ref string value);
+        partial void OnDmcIdChanged();
+        partial void OnEttIdChanging(ref string value);
+        partial void OnEttIdChanged();
+        partial void OnFileStatusChanging(ref string value);
+        partial void OnFileStatusChanged();
+        partial void OnUpdatedOnChanging(ref DateTime? value);
+        partial void OnUpdatedOnChanged();
+        partial void OnUpdatedOnUTCChanging(ref DateTime? value);
+        partial void OnUpdatedOnUTCChanged();
+        partial void OnUpdatedByChanging(ref string value);
+        partial void OnUpdatedByChanged();
+        partial void OnFileTypeChanging(ref string value);
+        partial void OnFileTypeChanged();
+        partial void OnFileSizeChanging(ref int? value);
+        partial void OnFileSizeChanged();
+        partial void OnFileVersionChanging(ref int? value);
+        partial void OnFileVersionChanged();
+        partial void OnRoleIdChanging(ref string value);
+        partial void OnRoleIdChanged();
+        partial void OnRoleNameChanging(ref string value);
+        partial void OnRoleNameChanged();
+        partial void OnIsDocumentAvailableChanging(ref bool value);
+        partial void OnIsDocumentAvailableChanged();
+        partial void OnIsFileReadChanging(ref bool value);
+        partial void OnIsFileReadChanged();
+        partial void OnVlkIdCriticalityChanging(ref string value);
+        partial void OnVlkIdCriticalityChanged();
+        partial void OnVlkIdStatusChanging(ref string value);
+        partial void OnVlkIdStatusChanged();
+        partial void OnVersionNumberChanging(ref string value);
+        partial void OnVersionNumberChanged();
+        partial void OnIsControlledFolderChanging(ref bool value);
+        partial void OnIsControlledFolderChanged();
+        partial void OnDatIdChanging(ref string value);
+        partial void OnDatIdChanged();
+        partial void OnNotesChanging(ref string value);
+        partial void OnNotesChanged();
+        partial void OnDmfDocRefNoChanging(ref string value);
+        partial void OnDmfDocRefNoChanged();
+        partial void OnDmSequenceNoChanging(ref decimal? value);
+        partial void OnDmSequenceNoChanged();
     }
 }

@@ -10,7 +10,7 @@ using EvraTo.Framework.Common.Messaging;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Finance;
 using EvraTo.Framework.Common.Module.Model;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
@@ -152,7 +152,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityPOReports
                 // Cancels a lookup still running for an earlier selection.
                 this.ReleaseCurrentCancelationToken();
                 CancellationToken token = this.CreateCurrentCancelationToken();
-                DataServices.Shared.Contracts.Accounts.AccountingCompanyPreview entity = null;
+                EvraTo.DataServices.Shared.Contracts.Accounts.AccountingCompanyPreview entity = null;
                 this.AddIsBusy();
                 try
                 {
@@ -220,7 +220,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityPOReports
             if (reportRequest != null)
             {
                 // Always Excel, matching the report files chosen above.
-                reportRequest.ReportFormat = DataServices.Shared.Enumerations.Common.ReportExportTypes.Excel;
+                reportRequest.ReportFormat = EvraTo.DataServices.Shared.Enumerations.Common.ReportExportTypes.Excel;
                 foreach (var reportParameter in reportRequest.ReportParameters)
                 {
                     if (reportParameter.ParameterName.Contains("@coyId"))

@@ -759,7 +759,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
         /// isStartMarkingDirty is passed through to the base to decide whether edits are marked
         /// dirty straight away.
         /// </summary>
-        public OfficeAccidentSummaryViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new OfficeAccidentSummary(), context: context, isTrackingIsDirty: true, startMarkingDirty: isStartMarkingDirty)
+        public OfficeAccidentSummaryViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new OfficeAccidentSummary(), context: context, isNew: true, isStartMarkingDirty: isStartMarkingDirty)
         {
             // OnCreated runs before OnInitialised, so anything it sets on the entity is already in
             // place when the yes/no flags and comment panels are derived.
@@ -840,5 +840,59 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
             SetClosureComments();
         }
         #endregion
+        partial void OnImrIdChanging(ref string value);
+        partial void OnImrIdChanged();
+        partial void OnVesselIdChanging(ref string value);
+        partial void OnVesselIdChanged();
+        partial void OnReportDateChanging(ref DateTime? value);
+        partial void OnReportDateChanged();
+        partial void OnUpdatedDateChanging(ref DateTime? value);
+        partial void OnUpdatedDateChanged();
+        partial void OnCreatedByChanging(ref string value);
+        partial void OnCreatedByChanged();
+        partial void OnAccidentDateTimeChanging(ref DateTime? value);
+        partial void OnAccidentDateTimeChanged();
+        partial void OnSafetyOfficerChanging(ref string value);
+        partial void OnSafetyOfficerChanged();
+        partial void OnParentReportIdChanging(ref string value);
+        partial void OnParentReportIdChanged();
+        partial void OnClassificationIdChanging(ref string value);
+        partial void OnClassificationIdChanged();
+        partial void OnClassificationChanging(ref string value);
+        partial void OnClassificationChanged();
+        partial void OnMasterNameChanging(ref string value);
+        partial void OnMasterNameChanged();
+        partial void OnShipRefNoChanging(ref string value);
+        partial void OnShipRefNoChanged();
+        partial void OnPotentialSeverityIdChanging(ref string value);
+        partial void OnPotentialSeverityIdChanged();
+        partial void OnActualSeverityIdChanging(ref string value);
+        partial void OnActualSeverityIdChanged();
+        partial void OnDescriptionChanging(ref string value);
+        partial void OnDescriptionChanged();
+        partial void OnInvestigateNameChanging(ref string value);
+        partial void OnInvestigateNameChanged();
+        partial void OnInvestigateRankChanging(ref string value);
+        partial void OnInvestigateRankChanged();
+        partial void OnInvestigateRankNameChanging(ref string value);
+        partial void OnInvestigateRankNameChanged();
+        partial void OnInvestigateDateChanging(ref DateTime? value);
+        partial void OnInvestigateDateChanged();
+        partial void OnLogBookDateChanging(ref DateTime? value);
+        partial void OnLogBookDateChanged();
+        partial void OnIsAccidentWorkRelatedChanging(ref bool? value);
+        partial void OnIsAccidentWorkRelatedChanged();
+        partial void OnClosedDateChanging(ref DateTime? value);
+        partial void OnClosedDateChanged();
+        partial void OnMsqCommentsChanging(ref string value);
+        partial void OnMsqCommentsChanged();
+        partial void OnFleetManagerCommentsChanging(ref string value);
+        partial void OnFleetManagerCommentsChanged();
+        partial void OnReportTypeIdChanging(ref string value);
+        partial void OnReportTypeIdChanged();
+        partial void OnMsqCommentDateChanging(ref DateTime? value);
+        partial void OnMsqCommentDateChanged();
+        partial void OnFleetManagerCommentDateChanging(ref DateTime? value);
+        partial void OnFleetManagerCommentDateChanged();
     }
 }

@@ -11,7 +11,7 @@ using System.Data.Common;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
 {
-    public partial class ReopenOfficeReportRequestViewModel : BaseEntityWrapper<Shared.OfficeHazOcc.ReopenOfficeReportRequest>
+    public partial class ReopenOfficeReportRequestViewModel : BaseEntityWrapper<EvraTo.Framework.Common.Model.Marine.OfficeHazOcc.ReopenOfficeReportRequest>
     {
         /// <summary>
         /// The properties of the reopen request follow the same pattern: no entity means a null
@@ -181,10 +181,26 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
         /// override and no field validations.
         /// </summary>
         public ReopenOfficeReportRequestViewModel(INavigationContext context,
-                                bool isStartMarkingDirty) : base(new Shared.OfficeHazOcc.ReopenOfficeReportRequest(), context, true, isStartMarkingDirty, true)
+                                bool isStartMarkingDirty) : base(new EvraTo.Framework.Common.Model.Marine.OfficeHazOcc.ReopenOfficeReportRequest(), context, true, isStartMarkingDirty, true)
         {
             OnCreated();
             OnInitialised();
         }
+        partial void OnReportIdChanging(ref string value);
+        partial void OnReportIdChanged();
+        partial void OnCategoryChanging(ref string value);
+        partial void OnCategoryChanged();
+        partial void OnReportTypeChanging(ref string value);
+        partial void OnReportTypeChanged();
+        partial void OnShipReferenceNumberChanging(ref string value);
+        partial void OnShipReferenceNumberChanged();
+        partial void OnIncidentDateChanging(ref DateTime? value);
+        partial void OnIncidentDateChanged();
+        partial void OnReopenedByChanging(ref string value);
+        partial void OnReopenedByChanged();
+        partial void OnReopenCommentsChanging(ref string value);
+        partial void OnReopenCommentsChanged();
+        partial void OnStatusIdChanging(ref string value);
+        partial void OnStatusIdChanged();
     }
 }

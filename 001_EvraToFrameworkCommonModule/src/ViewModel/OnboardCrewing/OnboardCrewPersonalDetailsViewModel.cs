@@ -423,7 +423,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OnboardCrewing
         /// object.Equals boxes the nullable enum, so null is equal only to null and set values are
         /// compared by their enum value.
         /// </summary>
-        public Crew.ClothingSize? BoilerSuit
+        public EvraTo.DataServices.Shared.Enumerations.Crew.ClothingSize? BoilerSuit
         {
             get => Entity?.BoilerSuit;
             set
@@ -899,5 +899,61 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OnboardCrewing
             // leaves a trailing space ("Smith, Ann ") and a record with no names gives ", ".
             this.CrewFullName = this.LastName + ", " + this.FirstName + " " + this.MiddleName;
         }
+        partial void OnCrewIdChanging(ref string value);
+        partial void OnCrewIdChanged();
+        partial void OnRankChanging(ref string value);
+        partial void OnRankChanged();
+        partial void OnDateOfBirthChanging(ref DateTime? value);
+        partial void OnDateOfBirthChanged();
+        partial void OnNationalityChanging(ref string value);
+        partial void OnNationalityChanged();
+        partial void OnPCNChanging(ref string value);
+        partial void OnPCNChanged();
+        partial void OnCrewStatusChanging(ref string value);
+        partial void OnCrewStatusChanged();
+        partial void OnFirstNameChanging(ref string value);
+        partial void OnFirstNameChanged();
+        partial void OnLastNameChanging(ref string value);
+        partial void OnLastNameChanged();
+        partial void OnMiddleNameChanging(ref string value);
+        partial void OnMiddleNameChanged();
+        partial void OnTitleChanging(ref string value);
+        partial void OnTitleChanged();
+        partial void OnPlaceOfBirthChanging(ref string value);
+        partial void OnPlaceOfBirthChanged();
+        partial void OnCountryOfOriginChanging(ref string value);
+        partial void OnCountryOfOriginChanged();
+        partial void OnGenderChanging(ref string value);
+        partial void OnGenderChanged();
+        partial void OnNearestAirportChanging(ref string value);
+        partial void OnNearestAirportChanged();
+        partial void OnCompanyJoinedChanging(ref DateTime? value);
+        partial void OnCompanyJoinedChanged();
+        partial void OnCrewingOfficeChanging(ref string value);
+        partial void OnCrewingOfficeChanged();
+        partial void OnHeightChanging(ref int? value);
+        partial void OnHeightChanged();
+        partial void OnWeightChanging(ref int? value);
+        partial void OnWeightChanged();
+        partial void OnShoeSizeChanging(ref int? value);
+        partial void OnShoeSizeChanged();
+        partial void OnBoilerSuitChanging(ref EvraTo.DataServices.Shared.Enumerations.Crew.ClothingSize? value);
+        partial void OnBoilerSuitChanged();
+        partial void OnVesselIdChanging(ref string value);
+        partial void OnVesselIdChanged();
+        partial void OnNatIdChanging(ref string value);
+        partial void OnNatIdChanged();
+        partial void OnActiveChanging(ref bool value);
+        partial void OnActiveChanged();
+        partial void OnSasIdChanging(ref int value);
+        partial void OnSasIdChanged();
+        partial void OnContractIdChanging(ref string value);
+        partial void OnContractIdChanged();
+        partial void OnPayCentreIdChanging(ref string value);
+        partial void OnPayCentreIdChanged();
+        partial void OnIsInAPSChanging(ref bool? value);
+        partial void OnIsInAPSChanged();
+        partial void OnPayCentreChanging(ref string value);
+        partial void OnPayCentreChanged();
     }
 }

@@ -1269,7 +1269,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket
             }
             // Only the Completed job status shows as Reported in green. Every other status,
             // including a null StatusId, shows as Pending in yellow.
-            if(StatusId == EnumsHelper.GetKeyValue(DataServices.Shared.Enumerations.Vessel.JobStatus.Completed))
+            if(StatusId == EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Vessel.JobStatus.Completed))
             {
                 JobRwdStatus = "Reported";
                 JobRwdStatusColor = KPI.Green;
@@ -1313,7 +1313,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket
                     ComponentId = ComponentId,
                     ParentId = ID,
                     ShowBlueRibbonActions = true,
-                    SelectedVessel = new UserMenuItem() { Identifier = this._vesselId, UserMenuItemType = DataServices.Shared.Enumerations.Common.UserMenuItemType.Vessel }
+                    SelectedVessel = new UserMenuItem() { Identifier = this._vesselId, UserMenuItemType = EvraTo.DataServices.Shared.Enumerations.Common.UserMenuItemType.Vessel }
 
                 };
                 VMService.ModuleNavigationService.PlannedMaintenance.NavigateWorkOrder(pmsnparam);
@@ -1360,7 +1360,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket
                 // An approver entry appears only for plain reschedules, or when RescheduleType is
                 // blank. For other reschedule types the approval is not listed even if ApprovedBy
                 // is filled.
-                if(!string.IsNullOrWhiteSpace(result.ApprovedBy) && (string.IsNullOrWhiteSpace(RescheduleType) || RescheduleType == DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(ViewModel.Data.Enumerations.RescheduleType.Reschedule)))
+                if(!string.IsNullOrWhiteSpace(result.ApprovedBy) && (string.IsNullOrWhiteSpace(RescheduleType) || RescheduleType == EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(ViewModel.Data.Enumerations.RescheduleType.Reschedule)))
                 {
                     RescheduleHistoryList.Add(new RescheduleHistoryDetails(this.NavigationContext)
                     {
@@ -1409,5 +1409,111 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket
         }
 
         #endregion Other Events
+        partial void OnWorkOrderIdChanging(ref string value);
+        partial void OnWorkOrderIdChanged();
+        partial void OnPstIdChanging(ref string value);
+        partial void OnPstIdChanged();
+        partial void OnComponentIdChanging(ref string value);
+        partial void OnComponentIdChanged();
+        partial void OnSystemAreaIdChanging(ref string value);
+        partial void OnSystemAreaIdChanged();
+        partial void OnComponentNameChanging(ref string value);
+        partial void OnComponentNameChanged();
+        partial void OnJobIdChanging(ref string value);
+        partial void OnJobIdChanged();
+        partial void OnJobNameChanging(ref string value);
+        partial void OnJobNameChanged();
+        partial void OnStatusIdChanging(ref string value);
+        partial void OnStatusIdChanged();
+        partial void OnStatusShortCodeChanging(ref string value);
+        partial void OnStatusShortCodeChanged();
+        partial void OnStatusDescriptionChanging(ref string value);
+        partial void OnStatusDescriptionChanged();
+        partial void OnJobTypeIdChanging(ref string value);
+        partial void OnJobTypeIdChanged();
+        partial void OnJobTypeShortCodeChanging(ref string value);
+        partial void OnJobTypeShortCodeChanged();
+        partial void OnJobTypeDescriptionChanging(ref string value);
+        partial void OnJobTypeDescriptionChanged();
+        partial void OnResponsibleRankIdChanging(ref string value);
+        partial void OnResponsibleRankIdChanged();
+        partial void OnResponsibleRankShortCodeChanging(ref string value);
+        partial void OnResponsibleRankShortCodeChanged();
+        partial void OnResponsibleRankDescriptionChanging(ref string value);
+        partial void OnResponsibleRankDescriptionChanged();
+        partial void OnDueDateChanging(ref DateTime? value);
+        partial void OnDueDateChanged();
+        partial void OnToDueDateChanging(ref DateTime? value);
+        partial void OnToDueDateChanged();
+        partial void OnIntervalTypeIdChanging(ref string value);
+        partial void OnIntervalTypeIdChanged();
+        partial void OnIntervalValueChanging(ref int? value);
+        partial void OnIntervalValueChanged();
+        partial void OnToIntervalValueChanging(ref int? value);
+        partial void OnToIntervalValueChanged();
+        partial void OnIntervalShortCodeChanging(ref string value);
+        partial void OnIntervalShortCodeChanged();
+        partial void OnIntervalDescriptionChanging(ref string value);
+        partial void OnIntervalDescriptionChanged();
+        partial void OnLeftHoursChanging(ref int? value);
+        partial void OnLeftHoursChanged();
+        partial void OnRescheduleCountChanging(ref int? value);
+        partial void OnRescheduleCountChanged();
+        partial void OnIsCriticalChanging(ref bool value);
+        partial void OnIsCriticalChanged();
+        partial void OnCanRescheduleWOChanging(ref bool value);
+        partial void OnCanRescheduleWOChanged();
+        partial void OnPorIdChanging(ref string value);
+        partial void OnPorIdChanged();
+        partial void OnPorRequestIdChanging(ref string value);
+        partial void OnPorRequestIdChanged();
+        partial void OnRescheduleTypeChanging(ref string value);
+        partial void OnRescheduleTypeChanged();
+        partial void OnRescheduleStatusIdChanging(ref string value);
+        partial void OnRescheduleStatusIdChanged();
+        partial void OnRescheduleStatusShortCodeChanging(ref string value);
+        partial void OnRescheduleStatusShortCodeChanged();
+        partial void OnRescheduleStatusDescriptionChanging(ref string value);
+        partial void OnRescheduleStatusDescriptionChanged();
+        partial void OnOriginalIntervalChanging(ref int? value);
+        partial void OnOriginalIntervalChanged();
+        partial void OnRequestedIntervalChanging(ref int? value);
+        partial void OnRequestedIntervalChanged();
+        partial void OnApprovedIntervalChanging(ref int? value);
+        partial void OnApprovedIntervalChanged();
+        partial void OnOriginalFromIntervalChanging(ref int? value);
+        partial void OnOriginalFromIntervalChanged();
+        partial void OnRequestedFromIntervalChanging(ref int? value);
+        partial void OnRequestedFromIntervalChanged();
+        partial void OnApprovedFromIntervalChanging(ref int? value);
+        partial void OnApprovedFromIntervalChanged();
+        partial void OnOriginalDueDateChanging(ref DateTime? value);
+        partial void OnOriginalDueDateChanged();
+        partial void OnRequestedDueDateChanging(ref DateTime? value);
+        partial void OnRequestedDueDateChanged();
+        partial void OnApprovedDueDateChanging(ref DateTime? value);
+        partial void OnApprovedDueDateChanged();
+        partial void OnOriginalFromDueDateChanging(ref DateTime? value);
+        partial void OnOriginalFromDueDateChanged();
+        partial void OnRequestedFromDueDateChanging(ref DateTime? value);
+        partial void OnRequestedFromDueDateChanged();
+        partial void OnApprovedFromDueDateChanging(ref DateTime? value);
+        partial void OnApprovedFromDueDateChanged();
+        partial void OnIsDeletedChanging(ref bool value);
+        partial void OnIsDeletedChanged();
+        partial void OnComponentPositionChanging(ref string value);
+        partial void OnComponentPositionChanged();
+        partial void OnComponentMakerChanging(ref string value);
+        partial void OnComponentMakerChanged();
+        partial void OnComponentModelChanging(ref string value);
+        partial void OnComponentModelChanged();
+        partial void OnComponentClassCodeChanging(ref string value);
+        partial void OnComponentClassCodeChanged();
+        partial void OnWorkDoneDateChanging(ref DateTime? value);
+        partial void OnWorkDoneDateChanged();
+        partial void OnClosedDateChanging(ref DateTime? value);
+        partial void OnClosedDateChanged();
+        partial void OnPwhIdChanging(ref string value);
+        partial void OnPwhIdChanged();
     }
 }

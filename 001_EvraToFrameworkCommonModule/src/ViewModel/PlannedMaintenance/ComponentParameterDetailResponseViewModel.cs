@@ -2,7 +2,7 @@ using System;
 using System.Linq.Expressions;
 
 using EvraTo.Framework.Common.Model.Marine.PMSComponent;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 
@@ -215,5 +215,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
             RaiseExteralCommandChangesAction = null;
             base.Cleanup();
         }
+        partial void OnppvIdChanging(ref string value);
+        partial void OnppvIdChanged();
+        partial void OnptrIdChanging(ref string value);
+        partial void OnptrIdChanged();
+        partial void OnppsIdChanging(ref string value);
+        partial void OnppsIdChanged();
+        partial void OnppvValueChanging(ref string value);
+        partial void OnppvValueChanged();
+        partial void OnmlaIdSourceChanging(ref string value);
+        partial void OnmlaIdSourceChanged();
     }
 }

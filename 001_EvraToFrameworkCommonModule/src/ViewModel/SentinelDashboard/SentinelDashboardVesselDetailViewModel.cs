@@ -369,7 +369,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
         /// derived from data assigned after construction keeps these initial results.
         /// </summary>
         public SentinelDashboardVesselDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
-            : base(new SentinelDashboardVesselDetail(), context, persistentCollection: true, startMarkingDirty: isStartMarkingDirty, hasCollectionWrapper: true)
+            : base(new SentinelDashboardVesselDetail(), context, isNew: true, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
         {
             // OnCreated must run before OnInitialised so that any setup it does is in place before
             // the derived fields are computed.
@@ -477,10 +477,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
         {
             // Opens the certificates view filtered to this vessel by its VesselId.
             var parameter = new CertificatesStartParameter();
-            parameter.Filter.UserMenuItem = new DataServices.Shared.Contracts.Common.UserMenuItem()
+            parameter.Filter.UserMenuItem = new EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem()
             {
                 Identifier = VesselId,
-                UserMenuItemType = DataServices.Shared.Enumerations.Common.UserMenuItemType.Vessel
+                UserMenuItemType = EvraTo.DataServices.Shared.Enumerations.Common.UserMenuItemType.Vessel
             };
             // Fixed certificate number passed to the certificates view together with the vessel
             // filter.
@@ -489,5 +489,29 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
         }
 
 
+        partial void OnVesselIdChanging(ref String value);
+        partial void OnVesselIdChanged();
+        partial void OnVesselNameChanging(ref String value);
+        partial void OnVesselNameChanged();
+        partial void OnFleetIdChanging(ref String value);
+        partial void OnFleetIdChanged();
+        partial void OnFleetNameChanging(ref String value);
+        partial void OnFleetNameChanged();
+        partial void OnVesselModelTotalValueChanging(ref decimal? value);
+        partial void OnVesselModelTotalValueChanged();
+        partial void OnVesselModelTotalValueColorChanging(ref String value);
+        partial void OnVesselModelTotalValueColorChanged();
+        partial void OnNewToManagementChanging(ref bool? value);
+        partial void OnNewToManagementChanged();
+        partial void OnDrydockPeriodStartDateChanging(ref DateTime? value);
+        partial void OnDrydockPeriodStartDateChanged();
+        partial void OnDrydockPeriodEndDateChanging(ref DateTime? value);
+        partial void OnDrydockPeriodEndDateChanged();
+        partial void OnDrydockPortNameChanging(ref String value);
+        partial void OnDrydockPortNameChanged();
+        partial void OnDrydockPortCountryCodeChanging(ref String value);
+        partial void OnDrydockPortCountryCodeChanged();
+        partial void OnDrydockPortAlertAddedChanging(ref bool value);
+        partial void OnDrydockPortAlertAddedChanged();
     }
 }

@@ -315,7 +315,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         #endregion
 
         #region Save
-        protected override async Task<DataServices.Shared.Contracts.UpdateResponse<VesselContractSupplierDetails>> ExecuteSave(VesselContractSupplierDetails entity, CancellationToken token)
+        protected override async Task<EvraTo.DataServices.Shared.Contracts.UpdateResponse<VesselContractSupplierDetails>> ExecuteSave(VesselContractSupplierDetails entity, CancellationToken token)
         {
             VesselContractSupplierRequest request = new VesselContractSupplierRequest()
             {
@@ -328,7 +328,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         /// <summary>
         /// The record is detached by VcsId alone. The rest of the entity is not sent.
         /// </summary>
-        protected override async Task<DataServices.Shared.Contracts.UpdateResponse<VesselContractSupplierDetails>> ExecuteDelete(VesselContractSupplierDetails entity, CancellationToken token)
+        protected override async Task<EvraTo.DataServices.Shared.Contracts.UpdateResponse<VesselContractSupplierDetails>> ExecuteDelete(VesselContractSupplierDetails entity, CancellationToken token)
         {
             return await VMService.DataService.SSMarineAPI.DetachVesselContractSupplier(entity.VcsId, token);
         }
@@ -347,5 +347,18 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
             }
             base.Cleanup();
         }
+        partial void OnCstIdChanging(ref string value);
+        partial void OnCstIdChanged();
+        partial void OnVesIdChanging(ref string value);
+        partial void OnVesIdChanged();
+        partial void OnVcsCmpIdChanging(ref string value);
+        partial void OnVcsCmpIdChanged();
+        partial void OnVcsIdChanging(ref string value);
+        partial void OnVcsIdChanged();
+        partial void OnVcsStartDateChanging(ref System.DateTime? value);
+        partial void OnVcsStartDateChanged();
+        partial void OnVcsEndDateChanging(ref System.DateTime? value);
+        partial void OnVcsEndDateChanged();
+        partial void OnCompanyChanging(ref CompanyDetails value);
     }
 }

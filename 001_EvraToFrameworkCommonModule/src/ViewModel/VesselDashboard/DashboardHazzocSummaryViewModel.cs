@@ -179,10 +179,26 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselDashboard
         public DashboardHazzocSummaryViewModel(
             INavigationContext context,
             bool isStartMarkingDirty)
-            : base(new DashboardHazzocSummary(), context, isValidatable: true, isStartMarkingDirty: isStartMarkingDirty, createCollections: true)
+            : base(new DashboardHazzocSummary(), context, isNew: true, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
         {
             OnCreated();
             OnInitialised();
         }
+        partial void OnNearMissCountChanging(ref int value);
+        partial void OnNearMissCountChanged();
+        partial void OnUnsafeActsCountChanging(ref int value);
+        partial void OnUnsafeActsCountChanged();
+        partial void OnSafeActsCountChanging(ref int value);
+        partial void OnSafeActsCountChanged();
+        partial void OnLostTimeCountChanging(ref int value);
+        partial void OnLostTimeCountChanged();
+        partial void OnTotalRecordableCountChanging(ref int value);
+        partial void OnTotalRecordableCountChanged();
+        partial void OnFirstAidCountChanging(ref int value);
+        partial void OnFirstAidCountChanged();
+        partial void OnTotalIncidentsChanging(ref int value);
+        partial void OnTotalIncidentsChanged();
+        partial void OnOpenReportsGreaterThan15DaysCountChanging(ref int value);
+        partial void OnOpenReportsGreaterThan15DaysCountChanged();
     }
 }

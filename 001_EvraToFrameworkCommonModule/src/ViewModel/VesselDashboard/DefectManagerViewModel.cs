@@ -4,7 +4,7 @@ using EvraTo.Framework.Common.Model.Marine.VesselDashboard;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Model.Marine.VesselDashboard;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
@@ -12,7 +12,7 @@ using EvraTo.Framework.Common.Model.Marine.Enumerations;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.VesselDashboard
 {
-	public partial class DefectManagerViewModel : BaseEntityWrapper<DefectManager>
+	public partial class DefectManagerViewModel : BaseEntityWrapper<EvraTo.Framework.Common.Model.Marine.VesselDashboard.DefectManager>
 	{
 		/// <summary>
 		/// Invoked by ActionMethod. Cleanup clears it, so later calls to ActionMethod do nothing.
@@ -245,7 +245,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselDashboard
 		/// they are set.
 		/// </summary>
 		public DefectManagerViewModel(INavigationContext context, bool isStartMarkingDirty)
-						: base(new DefectManager(), context, true, isStartMarkingDirty)
+						: base(new EvraTo.Framework.Common.Model.Marine.VesselDashboard.DefectManager(), context, true, isStartMarkingDirty)
 		{
 
 			// OnCreated runs before OnInitialised, so anything set up at creation is already there
@@ -310,5 +310,27 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselDashboard
 			// Runs last, after this class's own references are gone.
 			base.Cleanup();
 		}
+		partial void OnDueCountChanging(ref Int32 value);
+		partial void OnDueCountChanged();
+		partial void OnOverdueCountChanging(ref Int32 value);
+		partial void OnOverdueCountChanged();
+		partial void OnTechnicalOpenDefectCountChanging(ref Int32 value);
+		partial void OnTechnicalOpenDefectCountChanged();
+		partial void OnTechnicalClosedDefectCountChanging(ref Int32 value);
+		partial void OnTechnicalClosedDefectCountChanged();
+		partial void OnOffHireRequiredCountChanging(ref Int32 value);
+		partial void OnOffHireRequiredCountChanged();
+		partial void OnDefectWithOpenOrderCountChanging(ref Int32 value);
+		partial void OnDefectWithOpenOrderCountChanged();
+		partial void OnDueInSevenDaysCountChanging(ref Int32 value);
+		partial void OnDueInSevenDaysCountChanged();
+		partial void OnCountTypeChanging(ref DefectManagerCountType value);
+		partial void OnCountTypeChanged();
+		partial void OnNewReportedInThirtyDaysCountChanging(ref Int32 value);
+		partial void OnNewReportedInThirtyDaysCountChanged();
+		partial void OnOpenCountChanging(ref Int32 value);
+		partial void OnOpenCountChanged();
+		partial void OnDueInThirtyDaysCountChanging(ref Int32 value);
+		partial void OnDueInThirtyDaysCountChanged();
 	}
 }

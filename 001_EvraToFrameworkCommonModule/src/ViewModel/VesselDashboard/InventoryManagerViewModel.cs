@@ -4,7 +4,7 @@ using System.Linq.Expressions;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Model.Marine.VesselDashboard;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Services;
 namespace EvraTo.Framework.Common.Module.ViewModel.VesselDashboard
 {
@@ -216,5 +216,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselDashboard
             base.Cleanup();
         }
         #endregion
+        partial void OnOrderInProcessCountChanging(ref int value);
+        partial void OnOrderInProcessCountChanged();
+        partial void OnOrderedCountChanging(ref int value);
+        partial void OnOrderedCountChanged();
+        partial void OnOrderDeliveryOnTheWayCountChanging(ref int value);
+        partial void OnOrderDeliveryOnTheWayCountChanged();
+        partial void OnRequestedInformationCountChanging(ref int value);
+        partial void OnRequestedInformationCountChanged();
     }
 }

@@ -10,7 +10,7 @@ using EvraTo.Framework.Common.Model.Marine.VesselDashboard;
 using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
 using EvraTo.Framework.Common.Module.Model;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.DaughterCraft;
 using EvraTo.Framework.Common.Module.ViewModel.VesselDashboard;
 using EvraTo.Framework.Common.Module.ViewModelBase;
@@ -220,7 +220,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
                 {
                     FilterStartDate = DateTime.Now.Date.AddMonths(-1),
                     FilterEndDate = DateTime.Now.Date.AddMonths(1),
-                    VesselDetail = new DataServices.Shared.Contracts.Vessel.VesselPreview
+                    VesselDetail = new EvraTo.DataServices.Shared.Contracts.Vessel.VesselPreview
                     {
                         Id = selectedCraft.VesselId,
                         Name = selectedCraft.VesselName

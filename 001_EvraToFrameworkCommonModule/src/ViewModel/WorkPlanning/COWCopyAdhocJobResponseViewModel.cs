@@ -11,7 +11,7 @@ using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.Framework.Resource.I18n;
 using System.Runtime.CompilerServices;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Model.Marine.WorkPlanning;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
@@ -693,9 +693,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
         public COWCopyAdhocJobResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
            : base(new COWCopyAdhocJobResponse(),
                 context,
-                isTrackChangesEnabled: true,
+                isNew: true,
                 isStartMarkingDirty: isStartMarkingDirty,
-                isInitNew: true)
+                validateOnPropertyChanged: true)
         {
             // OnCreated runs before OnInitialised, so anything it sets on the entity is already
             // visible when the derived display values are built.
@@ -808,5 +808,63 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
             this.VMService.ModuleNavigationService.PlannedMaintenance.NavigateToAddEditAdhocJobView(NavigationContext, adhocJobParameter);
         }
         #endregion Command Methods
+        partial void OnPpwIdChanging(ref string value);
+        partial void OnPpwIdChanged();
+        partial void OnVesIdChanging(ref string value);
+        partial void OnVesIdChanged();
+        partial void OnStatusIdChanging(ref string value);
+        partial void OnStatusIdChanged();
+        partial void OnStatusChanging(ref string value);
+        partial void OnStatusChanged();
+        partial void OnStatusColorChanging(ref string value);
+        partial void OnStatusColorChanged();
+        partial void OnJobNumberChanging(ref string value);
+        partial void OnJobNumberChanged();
+        partial void OnJobNameChanging(ref string value);
+        partial void OnJobNameChanged();
+        partial void OnPlannedDateChanging(ref DateTime? value);
+        partial void OnPlannedDateChanged();
+        partial void OnEstimatedCompletionDateChanging(ref DateTime? value);
+        partial void OnEstimatedCompletionDateChanged();
+        partial void OnHseMaxRiskFactorRatIdChanging(ref string value);
+        partial void OnHseMaxRiskFactorRatIdChanged();
+        partial void OnHseMaxRiskFactorDescChanging(ref string value);
+        partial void OnHseMaxRiskFactorDescChanged();
+        partial void OnHseMaxRiskFactorChanging(ref int? value);
+        partial void OnHseMaxRiskFactorChanged();
+        partial void OnMlaIdRiskFactorChanging(ref string value);
+        partial void OnMlaIdRiskFactorChanged();
+        partial void OnCowRiskFactorChanging(ref string value);
+        partial void OnCowRiskFactorChanged();
+        partial void OnCowRiskFactorDescriptionChanging(ref string value);
+        partial void OnCowRiskFactorDescriptionChanged();
+        partial void OnCowRiskFactorDetailsChanging(ref string value);
+        partial void OnCowRiskFactorDetailsChanged();
+        partial void OnSafetyPrecautionCountChanging(ref int? value);
+        partial void OnSafetyPrecautionCountChanged();
+        partial void OnPerformingAuthorityCrwIdChanging(ref string value);
+        partial void OnPerformingAuthorityCrwIdChanged();
+        partial void OnPerformingAuthorityCrwIdTpChanging(ref string value);
+        partial void OnPerformingAuthorityCrwIdTpChanged();
+        partial void OnPerformingAuthorityForenameChanging(ref string value);
+        partial void OnPerformingAuthorityForenameChanged();
+        partial void OnPerformingAuthorityMiddlenameChanging(ref string value);
+        partial void OnPerformingAuthorityMiddlenameChanged();
+        partial void OnPerformingAuthoritySurnameChanging(ref string value);
+        partial void OnPerformingAuthoritySurnameChanged();
+        partial void OnPerformingAuthorityRnkIdChanging(ref string value);
+        partial void OnPerformingAuthorityRnkIdChanged();
+        partial void OnPerformingAuthorityRnkShortCodeChanging(ref string value);
+        partial void OnPerformingAuthorityRnkShortCodeChanged();
+        partial void OnPerformingAuthorityRankChanging(ref string value);
+        partial void OnPerformingAuthorityRankChanged();
+        partial void OnActualCompletionDateChanging(ref DateTime? value);
+        partial void OnActualCompletionDateChanged();
+        partial void OnClosedDateChanging(ref DateTime? value);
+        partial void OnClosedDateChanged();
+        partial void OnClosedByIdChanging(ref string value);
+        partial void OnClosedByIdChanged();
+        partial void OnClosedByChanging(ref string value);
+        partial void OnClosedByChanged();
     }
 }

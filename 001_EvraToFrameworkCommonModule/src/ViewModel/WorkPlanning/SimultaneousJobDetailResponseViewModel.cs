@@ -25,7 +25,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
 
     #region ::EvraTo.Framework::
 
-    using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+    using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
     
     using EvraTo.Framework.Common.Model;
     using EvraTo.Framework.Common.Model.Marine.WorkPlanning;
@@ -1496,6 +1496,90 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
         }
         #endregion
 
+        partial void OnPpwIdChanging(ref string value);
+        partial void OnPpwIdChanged();
+        partial void OnJobNumberChanging(ref string value);
+        partial void OnJobNumberChanged();
+        partial void OnJobNameChanging(ref string value);
+        partial void OnJobNameChanged();
+        partial void OnPlanDateChanging(ref DateTime? value);
+        partial void OnPlanDateChanged();
+        partial void OnCompletionDateChanging(ref DateTime? value);
+        partial void OnCompletionDateChanged();
+        partial void OnJobDescriptionChanging(ref string value);
+        partial void OnJobDescriptionChanged();
+        partial void OnStatusIdChanging(ref string value);
+        partial void OnStatusIdChanged();
+        partial void OnStatusNameChanging(ref string value);
+        partial void OnStatusNameChanged();
+        partial void OnStatusColorChanging(ref string value);
+        partial void OnStatusColorChanged();
+        partial void OnLocationNameChanging(ref string value);
+        partial void OnLocationNameChanged();
+        partial void OnMaxRiskFactorChanging(ref int? value);
+        partial void OnMaxRiskFactorChanged();
+        partial void OnPerformingCrewIdChanging(ref string value);
+        partial void OnPerformingCrewIdChanged();
+        partial void OnPerformingCrewIdTpChanging(ref string value);
+        partial void OnPerformingCrewIdTpChanged();
+        partial void OnPerformingCrewForeNameChanging(ref string value);
+        partial void OnPerformingCrewForeNameChanged();
+        partial void OnPerformingCrewMiddleNameChanging(ref string value);
+        partial void OnPerformingCrewMiddleNameChanged();
+        partial void OnPerformingCrewSurNameChanging(ref string value);
+        partial void OnPerformingCrewSurNameChanged();
+        partial void OnPerformingCrewRankIdChanging(ref string value);
+        partial void OnPerformingCrewRankIdChanged();
+        partial void OnPerformingCrewRankShortCodeChanging(ref string value);
+        partial void OnPerformingCrewRankShortCodeChanged();
+        partial void OnPerformingCrewRankDescriptionChanging(ref string value);
+        partial void OnPerformingCrewRankDescriptionChanged();
+        partial void OnIsJsaRequiredChanging(ref bool value);
+        partial void OnIsJsaRequiredChanged();
+        partial void OnIsJsaMappedChanging(ref bool value);
+        partial void OnIsJsaMappedChanged();
+        partial void OnIsJsaApprovedChanging(ref bool value);
+        partial void OnIsJsaApprovedChanged();
+        partial void OnIsMocRequiredChanging(ref bool value);
+        partial void OnIsMocRequiredChanged();
+        partial void OnIsMocMappedChanging(ref bool value);
+        partial void OnIsMocMappedChanged();
+        partial void OnIsMocApprovedChanging(ref bool value);
+        partial void OnIsMocApprovedChanged();
+        partial void OnIsHseRequiredChanging(ref bool value);
+        partial void OnIsHseRequiredChanged();
+        partial void OnIsHseMappedChanging(ref bool value);
+        partial void OnIsHseMappedChanged();
+        partial void OnIsPermitRequiredChanging(ref bool value);
+        partial void OnIsPermitRequiredChanged();
+        partial void OnIsPermitMappedChanging(ref bool value);
+        partial void OnIsPermitMappedChanged();
+        partial void OnIsPerformingAuthoritySameChanging(ref bool value);
+        partial void OnIsPerformingAuthoritySameChanged();
+        partial void OnLocationIdChanging(ref string value);
+        partial void OnLocationIdChanged();
+        partial void OnLinkedJsaStatusIdChanging(ref string value);
+        partial void OnLinkedJsaStatusIdChanged();
+        partial void OnLinkedJsaStatusNameChanging(ref string value);
+        partial void OnLinkedJsaStatusNameChanged();
+        partial void OnMlaIdRiskFactorChanging(ref string value);
+        partial void OnMlaIdRiskFactorChanged();
+        partial void OnRiskFactorNameChanging(ref string value);
+        partial void OnRiskFactorNameChanged();
+        partial void OnRiskFactorDetailsChanging(ref string value);
+        partial void OnRiskFactorDetailsChanged();
+        partial void OnRiskFactorChanging(ref int? value);
+        partial void OnRiskFactorChanged();
+        partial void OnSourceTypeIdChanging(ref string value);
+        partial void OnSourceTypeIdChanged();
+        partial void OnJobTypeIdChanging(ref string value);
+        partial void OnJobTypeIdChanged();
+        partial void OnJobTypeChanging(ref string value);
+        partial void OnJobTypeChanged();
+        partial void OnJobTypeDescriptionChanging(ref string value);
+        partial void OnJobTypeDescriptionChanged();
+        partial void OnSourceIdChanging(ref string value);
+        partial void OnSourceIdChanged();
     }
 
 }

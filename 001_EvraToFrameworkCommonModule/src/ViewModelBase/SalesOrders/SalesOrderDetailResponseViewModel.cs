@@ -2,12 +2,12 @@ using System;
 using GalaSoft.MvvmLight;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.SalesOrders
 {
-    public partial class SalesOrderDetailResponseViewModel : BaseEntityWrapper<Model.Finance.SalesOrderDetailResponse>
+    public partial class SalesOrderDetailResponseViewModel : BaseEntityWrapper<EvraTo.Framework.Common.Model.Finance.SalesOrderDetailResponse>
     {
         public DateTime? CreatedDate
         {

@@ -5,7 +5,7 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.Basic;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Marine.PlannedMaintenance;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.ViewModel;
 
@@ -234,5 +234,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
 
       base.Cleanup();
     }
+      partial void OnHSENumberChanging(ref int? value);
+      partial void OnHSENumberChanged();
+      partial void OnAssessmentDateChanging(ref DateTime? value);
+      partial void OnAssessmentDateChanged();
   }
 }

@@ -8,7 +8,7 @@ using EvraTo.DataServices.Shared.Enumerations.Accounts;
 using EvraTo.DataServices.Shared.Enumerations.OCRCore;
 using EvraTo.Framework.Common.Extensions;
 using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.Module.ViewModelBase;
@@ -48,7 +48,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
                 AccountLookupControl.Filter = new ChartAccountDetailRequest()
                 {
                     ChartHeaderId = this.CHH_ID,
-                    ChdPosting = DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(AccountType.Both),
+                    ChdPosting = EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(AccountType.Both),
                     IsPayingAccount=false,
                     FetchOnlyActiveAccounts = true
                 };

@@ -11,7 +11,7 @@ using EvraTo.Framework.Common.ViewModel;
 
 using EvraTo.Framework.Common.Module.Service.Data;
 using EvraTo.Framework.Common.Module.ViewModel.Container;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.Scope;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.DataServices.Shared.Enumerations;
@@ -486,14 +486,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
 
                 if (result)
                 {
-                    VMService.DialogService.AlertOnUI(Model.MessageType.Success, string.Format("{0} saved sucessfully.", "Company Settings"));
+                    VMService.DialogService.AlertOnUI(EvraTo.Framework.Common.Model.MessageType.Success, string.Format("{0} saved sucessfully.", "Company Settings"));
                     // Reloads from the service so the editor shows the saved values and IsDirty is
                     // reset.
                     RefreshSettingsTab();
                 }
                 else
                 {
-                    VMService.DialogService.AlertOnUI(Model.MessageType.Error, string.Format("{0} save failed.", "Company Settings"));
+                    VMService.DialogService.AlertOnUI(EvraTo.Framework.Common.Model.MessageType.Error, string.Format("{0} save failed.", "Company Settings"));
                 }
             }
         }

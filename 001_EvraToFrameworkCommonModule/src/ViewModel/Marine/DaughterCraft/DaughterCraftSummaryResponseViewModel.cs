@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.Model.Marine.DaughterCraft;
 using EvraTo.Framework.Common.Module.ViewModel.Common;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.ModuleNavigation.VoyageReporting;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
@@ -1151,7 +1151,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft
             {
                 FilterStartDate = (FromDate != null) ? FromDate.Value.Date.AddMonths(-1) : (DateTime?)null,
                 FilterEndDate = (FromDate != null) ? FromDate.Value.Date.AddMonths(1) : (DateTime?)null,
-                VesselDetail = new DataServices.Shared.Contracts.Vessel.VesselPreview { Id = AssignedToId },
+                VesselDetail = new EvraTo.DataServices.Shared.Contracts.Vessel.VesselPreview { Id = AssignedToId },
                 VesselId = AssignedToId,
                 PosId = ActivityId,
                 PlaId = PlaId,
@@ -1255,5 +1255,93 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft
             };
             VMService.ModuleNavigationService.Vessel.NavigateToCraftSummaryInspectionDialog(NavigationContext, parameter);
         }
+        partial void OnCraftIdChanging(ref string value);
+        partial void OnCraftIdChanged();
+        partial void OnCraftNameChanging(ref string value);
+        partial void OnCraftNameChanged();
+        partial void OnCraftImoNumberChanging(ref string value);
+        partial void OnCraftImoNumberChanged();
+        partial void OnCraftTypeChanging(ref string value);
+        partial void OnCraftTypeChanged();
+        partial void OnCraftBuildDateChanging(ref DateTime? value);
+        partial void OnCraftBuildDateChanged();
+        partial void OnCraftAgeChanging(ref string value);
+        partial void OnCraftAgeChanged();
+        partial void OnAssignedToIdChanging(ref string value);
+        partial void OnAssignedToIdChanged();
+        partial void OnAssignedToNameChanging(ref string value);
+        partial void OnAssignedToNameChanged();
+        partial void OnFromPortIdChanging(ref string value);
+        partial void OnFromPortIdChanged();
+        partial void OnFromPortNameChanging(ref string value);
+        partial void OnFromPortNameChanged();
+        partial void OnToPortIdChanging(ref string value);
+        partial void OnToPortIdChanged();
+        partial void OnToPortNameChanging(ref string value);
+        partial void OnToPortNameChanged();
+        partial void OnFromDateChanging(ref DateTime? value);
+        partial void OnFromDateChanged();
+        partial void OnToDateChanging(ref DateTime? value);
+        partial void OnToDateChanged();
+        partial void OnFromStatusChanging(ref string value);
+        partial void OnFromStatusChanged();
+        partial void OnToStatusChanging(ref string value);
+        partial void OnToStatusChanged();
+        partial void OnFromCntCodeChanging(ref string value);
+        partial void OnFromCntCodeChanged();
+        partial void OnToCntCodeChanging(ref string value);
+        partial void OnToCntCodeChanged();
+        partial void OnActivityIdChanging(ref string value);
+        partial void OnActivityIdChanged();
+        partial void OnActivityNameChanging(ref string value);
+        partial void OnActivityNameChanged();
+        partial void OnActivityTypeChanging(ref string value);
+        partial void OnActivityTypeChanged();
+        partial void OnPlaIdChanging(ref string value);
+        partial void OnPlaIdChanged();
+        partial void OnIsSeaPassageEventChanging(ref bool? value);
+        partial void OnIsSeaPassageEventChanged();
+        partial void OnFromPortAlertAddedChanging(ref bool? value);
+        partial void OnFromPortAlertAddedChanged();
+        partial void OnToPortAlertAddedChanging(ref bool? value);
+        partial void OnToPortAlertAddedChanged();
+        partial void OnCompanyPortMappedChanging(ref bool? value);
+        partial void OnCompanyPortMappedChanged();
+        partial void OnPortAgentMappedChanging(ref bool? value);
+        partial void OnPortAgentMappedChanged();
+        partial void OnPortServiceMappedChanging(ref bool? value);
+        partial void OnPortServiceMappedChanged();
+        partial void OnExternalSourceNameChanging(ref string value);
+        partial void OnExternalSourceNameChanged();
+        partial void OnActivityStatusNameChanging(ref string value);
+        partial void OnActivityStatusNameChanged();
+        partial void OnPlkIdActivityStatusChanging(ref string value);
+        partial void OnPlkIdActivityStatusChanged();
+        partial void OnEstimatedDistanceChanging(ref float? value);
+        partial void OnEstimatedDistanceChanged();
+        partial void OnTotalDistanceChanging(ref float? value);
+        partial void OnTotalDistanceChanged();
+        partial void OnTimeSailedChanging(ref string value);
+        partial void OnTimeSailedChanged();
+        partial void OnLastReportedEventChanging(ref DateTime? value);
+        partial void OnLastReportedEventChanged();
+        partial void OnDateOfArrivalChanging(ref DateTime? value);
+        partial void OnDateOfArrivalChanged();
+        partial void OnWorkOrderOverdueCountChanging(ref int value);
+        partial void OnWorkOrderOverdueCountChanged();
+        partial void OnWorkOrderDueCountChanging(ref int value);
+        partial void OnWorkOrderDueCountChanged();
+        partial void OnDefectOverdueCountChanging(ref int value);
+        partial void OnDefectOverdueCountChanged();
+        partial void OnDefectOpenCountChanging(ref int value);
+        partial void OnDefectOpenCountChanged();
+        partial void OnCertificateOverdueCountChanging(ref int value);
+        partial void OnCertificateOverdueCountChanged();
+        partial void OnCertificateInRangeCountChanging(ref int value);
+        partial void OnCertificateInRangeCountChanged();
+        partial void OnInspectionFindingOutstandingCountChanging(ref int value);
+        partial void OnInspectionFindingOutstandingCountChanged();
+        partial void OnInspectionFindingOverdueCountChanging(ref int value);
+        partial void OnInspectionFindingOverdueCountChanged();
     }
 }

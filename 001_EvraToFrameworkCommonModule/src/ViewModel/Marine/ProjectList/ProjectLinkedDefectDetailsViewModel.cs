@@ -4,7 +4,7 @@ using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.Framework.Common.Constants;
 using EvraTo.Framework.Common.ExtensionMethods;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.Views.CPMS.Common;
 using EvraTo.Framework.Common.Resource;
 using EvraTo.Framework.Common.Services;
@@ -27,7 +27,6 @@ using EvraTo.Framework.Common.Module.Views.Operation.PTW;
 using EvraTo.Framework.Common.Module.Views.Operation.Hotwork;
 using EvraTo.Framework.Common.Module.Views.Operation.ConfinedSpace;
 
-using SymbolType = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.SymbolType;
 
 using View = EvraTo.Framework.Common.Module.Views.OnShore.Survey;
 using EvraTo.Framework.Common.Helper;
@@ -43,7 +42,7 @@ using CPMSContracts = EvraTo.DataServices.Shared.Contracts.CPMS;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Marine.ProjectList
 {
-	public partial class ProjectLinkedDefectDetailsViewModel: BaseEntityWrapper<Model.ProjectLinkedDefectDetails>
+	public partial class ProjectLinkedDefectDetailsViewModel: BaseEntityWrapper<EvraTo.Framework.Common.Model.ProjectLinkedDefectDetails>
 	{
 		#region Data Members
 
@@ -521,5 +520,35 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.ProjectList
 			_navigateToDefectLinkCommand = null;
 			base.Cleanup();
 		}
+		partial void OnvesIdChanging(ref System.String value);
+		partial void OnvesIdChanged();
+		partial void OndwoIdChanging(ref System.String value);
+		partial void OndwoIdChanged();
+		partial void OndefectNameChanging(ref System.String value);
+		partial void OndefectNameChanged();
+		partial void OndefectNumberChanging(ref System.String value);
+		partial void OndefectNumberChanged();
+		partial void OnstatusIdChanging(ref System.String value);
+		partial void OnstatusIdChanged();
+		partial void OnstatusChanging(ref System.String value);
+		partial void OnstatusChanged();
+		partial void OnstatusShortCodeChanging(ref System.String value);
+		partial void OnstatusShortCodeChanged();
+		partial void OnreportedDateChanging(ref System.DateTime? value);
+		partial void OnreportedDateChanged();
+		partial void OnestimatedCompleteDateChanging(ref System.DateTime? value);
+		partial void OnestimatedCompleteDateChanged();
+		partial void OncategoryChanging(ref System.String value);
+		partial void OncategoryChanged();
+		partial void OnsystemAreaChanging(ref System.String value);
+		partial void OnsystemAreaChanged();
+		partial void OnsubSystemAreaChanging(ref System.String value);
+		partial void OnsubSystemAreaChanged();
+		partial void OnsiteTypeDescriptionChanging(ref System.String value);
+		partial void OnsiteTypeDescriptionChanged();
+		partial void OnpriorityChanging(ref System.String value);
+		partial void OnpriorityChanged();
+		partial void OnaccIdChanging(ref System.String value);
+		partial void OnaccIdChanged();
 	}
 }

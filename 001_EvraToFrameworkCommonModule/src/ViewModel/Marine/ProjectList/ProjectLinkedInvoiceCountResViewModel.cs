@@ -2,7 +2,7 @@ using GalaSoft.MvvmLight.CommandWpf;
 using System;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Resource;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
@@ -14,7 +14,6 @@ using EvraTo.Framework.Common.Module.ViewModel.Common.SearchControl;
 using EvraTo.Framework.Common.Module.Views.Operation.PTW;
 using EvraTo.Framework.Common.Module.Views.Operation.Hotwork;
 using EvraTo.Framework.Common.Module.Views.Operation.ConfinedSpace;
-using SymbolType = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.SymbolType;
 using View = EvraTo.Framework.Common.Module.Views.OnShore.Survey;
 using EvraTo.Framework.Common.Helper;
 using EvraTo.DataServices.Shared.Dependency.Marine.Filtering;
@@ -25,7 +24,7 @@ using EvraTo.Framework.Common.Module.Views.CPMS.Masters;
 using EvraTo.Framework.Common.Module.Views.CatalogueManager;
 namespace EvraTo.Framework.Common.Module.ViewModel.Marine.ProjectList
 {
-    public partial class ProjectLinkedInvoiceCountResViewModel : BaseEntityWrapper<Model.ProjectLinkedInvoiceCountRes>
+    public partial class ProjectLinkedInvoiceCountResViewModel : BaseEntityWrapper<EvraTo.Framework.Common.Model.ProjectLinkedInvoiceCountRes>
     {
         #region Data Members
 
@@ -149,5 +148,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.ProjectList
 
             base.Cleanup();
         }
+        partial void OnPrjIdChanging(ref System.String value);
+        partial void OnPrjIdChanged();
+        partial void OnTotalCountChanging(ref System.Int32 value);
+        partial void OnTotalCountChanged();
     }
 }
