@@ -332,7 +332,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/DeleteInspection
         /// </summary>
-        Task<object> DeleteInspection(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<Inspection>> DeleteInspection(Inspection entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/DeleteInspectionFinding
@@ -1522,7 +1522,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetInspectionByInspectionId
         /// </summary>
-        Task<object> GetInspectionByInspectionId(string inspectionId, CancellationToken cancellationToken);
+        Task<Inspection> GetInspectionByInspectionId(string inspectionId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetInspectionFindingById
@@ -1877,7 +1877,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetJobRightPanelDetail
         /// </summary>
-        Task<object> GetJobRightPanelDetail(object jobId, CancellationToken cancellationToken);
+        Task<JobDetail> GetJobRightPanelDetail(object jobId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetJobSafetyAnalysisLookup
@@ -2517,7 +2517,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetReportFormMappedJobs
         /// </summary>
-        Task<object> GetReportFormMappedJobs(string pjlId, CancellationToken cancellationToken);
+        Task<List<JobDetail>> GetReportFormMappedJobs(string pjlId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetReportForms
@@ -4045,9 +4045,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<UpdateResponse<InspectionFindingLite>> SaveInspectionFinding(InspectionFindingLite findingEntity, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/VesselAPI/SaveInspectionNew
+        /// POST api/v1/VesselAPI/SaveInspectionNew
         /// </summary>
-        Task<object> SaveInspectionNew(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<Inspection>> SaveInspectionNew(Inspection entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveInspectionOmvScreening
@@ -4287,7 +4287,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselDetail
         /// </summary>
-        Task<object> SaveVesselDetail(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<Vessel>> SaveVesselDetail(Vessel entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselDocument

@@ -143,9 +143,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<ValidateInspectionReportResponse>("api/v1/MaintainerAPI/GetInspectionTemplateDetail?templateId={0}", cancellationToken, QueryString.Value(templateId));
         }
 
-        public Task<IList<InspectionTemplateScaleDetail>> GetInspectionTemplateScale(string inspectionTemplateId, CancellationToken cancellationToken)
+        public Task<List<InspectionTemplateScaleDetail>> GetInspectionTemplateScale(string inspectionTemplateId, CancellationToken cancellationToken)
         {
-            return this.Get<IList<InspectionTemplateScaleDetail>>("api/v1/MaintainerAPI/GetInspectionTemplateScale?inspectionTemplateId={0}", cancellationToken, QueryString.Value(inspectionTemplateId));
+            return this.Get<List<InspectionTemplateScaleDetail>>("api/v1/MaintainerAPI/GetInspectionTemplateScale?inspectionTemplateId={0}", cancellationToken, QueryString.Value(inspectionTemplateId));
         }
 
         public Task<InspectionTemplateSectionDetail> GetInspectionTemplateSectionDetail(string sectionId, CancellationToken cancellationToken)

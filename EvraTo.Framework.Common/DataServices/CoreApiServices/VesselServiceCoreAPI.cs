@@ -338,9 +338,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<FindingActionLite>, FindingActionLite>("api/v1/VesselAPI/DeleteFindingAction", selectedAction, cancellationToken);
         }
 
-        public Task<object> DeleteInspection(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<Inspection>> DeleteInspection(Inspection entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/DeleteInspection", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<Inspection>, Inspection>("api/v1/VesselAPI/DeleteInspection", entity, cancellationToken);
         }
 
         public Task<UpdateResponse<InspectionFindingLite>> DeleteInspectionFinding(InspectionFindingLite findingEntity, CancellationToken cancellationToken)
@@ -1528,9 +1528,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<InspectionAuditLogLight>>("api/v1/VesselAPI/GetInspectionAuditLogsByInspectionId?inspectionId={0}", cancellationToken, QueryString.Value(inspectionId));
         }
 
-        public Task<object> GetInspectionByInspectionId(string inspectionId, CancellationToken cancellationToken)
+        public Task<Inspection> GetInspectionByInspectionId(string inspectionId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetInspectionByInspectionId?inspectionId={0}", cancellationToken, QueryString.Value(inspectionId));
+            return this.Get<Inspection>("api/v1/VesselAPI/GetInspectionByInspectionId?inspectionId={0}", cancellationToken, QueryString.Value(inspectionId));
         }
 
         public Task<InspectionFindingLite> GetInspectionFindingById(string findingId, CancellationToken cancellationToken)
@@ -1883,9 +1883,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/VesselAPI/GetJobIntervalTypes?value={0}", cancellationToken, QueryString.Value(value));
         }
 
-        public Task<object> GetJobRightPanelDetail(object jobId, CancellationToken cancellationToken)
+        public Task<JobDetail> GetJobRightPanelDetail(object jobId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetJobRightPanelDetail?jobId={0}", cancellationToken, QueryString.Value(jobId));
+            return this.Get<JobDetail>("api/v1/VesselAPI/GetJobRightPanelDetail?jobId={0}", cancellationToken, QueryString.Value(jobId));
         }
 
         public Task<PagedResponse<List<JobSafetyAnalysisLookup>>> GetJobSafetyAnalysisLookup(CorePagedRequest<GetJobSafetyAnalysisLookupRequest> request, CancellationToken cancellationToken)
@@ -2523,9 +2523,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<RenteviaTankCapacityDetail>>("api/v1/VesselAPI/GetRenteviaTankCapacityDetail?vesselID={0}", cancellationToken, QueryString.Value(vesselID));
         }
 
-        public Task<object> GetReportFormMappedJobs(string pjlId, CancellationToken cancellationToken)
+        public Task<List<JobDetail>> GetReportFormMappedJobs(string pjlId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetReportFormMappedJobs?pjlId={0}", cancellationToken, QueryString.Value(pjlId));
+            return this.Get<List<JobDetail>>("api/v1/VesselAPI/GetReportFormMappedJobs?pjlId={0}", cancellationToken, QueryString.Value(pjlId));
         }
 
         public Task<PagedResponse<List<ReportFormDetail>>> GetReportForms(CorePagedRequest<ReportFormRequest> reportFormRequest, CancellationToken cancellationToken)
@@ -4053,9 +4053,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<InspectionFindingLite>, InspectionFindingLite>("api/v1/VesselAPI/SaveInspectionFinding", findingEntity, cancellationToken);
         }
 
-        public Task<object> SaveInspectionNew(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<Inspection>> SaveInspectionNew(Inspection entity, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/SaveInspectionNew?entity={0}", cancellationToken, QueryString.Value(entity));
+            return this.PostAsJSon<UpdateResponse<Inspection>, Inspection>("api/v1/VesselAPI/SaveInspectionNew", entity, cancellationToken);
         }
 
         public Task<UpdateResponse<InspectionOmvScreeningLite>> SaveInspectionOmvScreening(InspectionOmvScreeningLite screening, CancellationToken cancellationToken)
@@ -4293,9 +4293,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<VesselCrewTabDetail>, VesselCrewTabDetail>(string.Format("api/v1/VesselAPI/SaveVesselCrewTabDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveVesselDetail(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<Vessel>> SaveVesselDetail(Vessel entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<Vessel>, Vessel>(string.Format("api/v1/VesselAPI/SaveVesselDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<UpdateResponse<List<VesselDocument>>> SaveVesselDocument(List<VesselDocument> newDocuments, bool value, CancellationToken cancellationToken)
