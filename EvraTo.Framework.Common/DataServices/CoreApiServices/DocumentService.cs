@@ -37,9 +37,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<string, ProgressIndicator>(string.Format("api/v1/DocumentAPI/DownloadCloudDocument?ettId={0}&datId={1}&category={2}", QueryString.Value(ettId), QueryString.Value(datId), QueryString.Value(category)), progress, cancellationToken);
         }
 
-        public Task<object> DownloadDocumentsFromCloud(EvraTo.Framework.Common.DataServices.DocumentDownloadParameters documentDownloadParameters)
+        public Task<object> DownloadDocumentsFromCloud(DocumentDownloadParameters documentDownloadParameters)
         {
-            return this.PostAsJSon<object, EvraTo.Framework.Common.DataServices.DocumentDownloadParameters>("api/v1/DocumentAPI/DownloadDocumentsFromCloud", documentDownloadParameters, CancellationToken.None);
+            return this.PostAsJSon<object, DocumentDownloadParameters>("api/v1/DocumentAPI/DownloadDocumentsFromCloud", documentDownloadParameters, CancellationToken.None);
         }
 
         public Task<string> DownloadMOCCloudDocument(string ettId, string datId, DocumentCategory documentCategory, ProgressIndicator progressIndicator, CancellationToken cancellationToken, CustomQueueRequest request)

@@ -31,7 +31,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/DocumentAPI/DownloadDocumentsFromCloud
         /// </summary>
-        Task<object> DownloadDocumentsFromCloud(EvraTo.Framework.Common.DataServices.DocumentDownloadParameters documentDownloadParameters);
+        Task<object> DownloadDocumentsFromCloud(DocumentDownloadParameters documentDownloadParameters);
 
         /// <summary>
         /// POST api/v1/DocumentAPI/DownloadMOCCloudDocument
