@@ -1,7 +1,5 @@
-using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.CoreApiServices;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
-using EvraTo.Framework.Common.Model;
 using Unity;
 
 namespace EvraTo.Framework.Common.DataServices
