@@ -3,7 +3,7 @@ using Telerik.Windows.Data;
 
 namespace Telerik.Windows.Controls.GridView
 {
-    public class ColumnFilterDescriptor : IFilterDescriptor
+    public class ColumnFilterDescriptor : IFilterDescriptor, IColumnFilterDescriptor
     {
         private readonly GridViewColumn _column;
         private int _suspendCount;
