@@ -24,6 +24,11 @@ namespace Microsoft.Practices.Prism.Regions
         object ActiveView { get; }
 
         /// <summary>
+        /// The views active in the region: the view shown now, if any.
+        /// </summary>
+        IEnumerable<object> ActiveViews { get; }
+
+        /// <summary>
         /// Navigates to the view named <paramref name="source"/>.
         /// </summary>
         void RequestNavigate(string source, NavigationParameters navigationParameters);

@@ -36,6 +36,12 @@ namespace Microsoft.Practices.Prism.Regions
         /// <inheritdoc />
         public object ActiveView { get; private set; }
 
+        /// <inheritdoc />
+        public IEnumerable<object> ActiveViews
+        {
+            get { return ActiveView == null ? new object[0] : new[] { ActiveView }; }
+        }
+
         /// <summary>
         /// Raised after the active view changes.
         /// </summary>
