@@ -36,6 +36,50 @@ namespace EvraTo.Framework.Common.Module.Patterns.Tabs
         {
         }
 
+        /// <summary>
+        /// Hiding or showing a tab tells its collection, which moves the selection off a hidden tab.
+        /// </summary>
+        public override bool IsVisible
+        {
+            get { return base.IsVisible; }
+            set
+            {
+                if (base.IsVisible != value)
+                {
+                    base.IsVisible = value;
+                    VisiblityChanged(this, EventArgs.Empty);
+                }
+            }
+        }
+
+        public VChatViewModel ChatDetails
+        {
+            get { return _chatDetails; }
+            set { Set(() => ChatDetails, ref _chatDetails, value); }
+        }
+
+        public RecordLevelChatViewModel RecordLevelNavigation
+        {
+            get { return _recordLevelNavigation; }
+            set { Set(() => RecordLevelNavigation, ref _recordLevelNavigation, value); }
+        }
+
+        /// <summary>
+        /// Hands the tab a new parameter; a selected tab reloads now, the others when next selected.
+        /// The same parameter again still counts as a refresh.
+        /// </summary>
+        public void NavigateRefresh(object parameter)
+        {
+            if (Equals(Parameter, parameter))
+            {
+                OnParameterChanged();
+            }
+            else
+            {
+                Parameter = parameter;
+            }
+        }
+
         #region Fields
 
         private bool _requiresRefresh;
@@ -44,10 +88,6 @@ namespace EvraTo.Framework.Common.Module.Patterns.Tabs
 
         private List<string> _propertiesToValidate;
 
-        private string _title;
-        private object _parameter;
-        private bool _isSelected;
-        private bool _isVisible;
         private bool _canChangeTabOnDirty;
         private VChatViewModel _chatDetails;
         private RecordLevelChatViewModel _recordLevelNavigation;
@@ -72,8 +112,6 @@ namespace EvraTo.Framework.Common.Module.Patterns.Tabs
 
         public event EventHandler SelectedChanged = (a, b) => { };
 
-        bool _isTabValid = true;
-
         /// <summary>
         /// Chains to the four-argument constructor, which already subscribes to IsDirtyChanged, so
         /// this constructor adds a second subscription. Cleanup removes only one of them.
@@ -81,10 +119,10 @@ namespace EvraTo.Framework.Common.Module.Patterns.Tabs
         protected TabItemViewModel(INavigationContext navigationContext, string title, bool isSelected = false)
             : this(navigationContext,title,false,isSelected)
         {
-            _title = title;
-            _isSelected = isSelected;
-            _isVisible = true;
-            _isTabValid = true;
+            Title = title;
+            IsSelected = isSelected;
+            IsVisible = true;
+            IsTabValid = true;
             navigationContext.IsDirtyChanged += NavigationContextOnIsDirtyChanged;
         }
 
@@ -92,10 +130,10 @@ namespace EvraTo.Framework.Common.Module.Patterns.Tabs
             : base(navigationContext)
         {
             _propertiesToValidate = new List<string>();
-            _title = title;
-            _isSelected = isSelected;
-            _isVisible = true;
-            _isTabValid = true;
+            Title = title;
+            IsSelected = isSelected;
+            IsVisible = true;
+            IsTabValid = true;
             _canChangeTabOnDirty = canChangeTabOnDirty;
             navigationContext.IsDirtyChanged += NavigationContextOnIsDirtyChanged;
         }
@@ -108,9 +146,9 @@ namespace EvraTo.Framework.Common.Module.Patterns.Tabs
             : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
             _propertiesToValidate = new List<string>();
-            _title = "Design";
-            _isVisible = true;
-            _isTabValid = true;
+            Title = "Design";
+            IsVisible = true;
+            IsTabValid = true;
         }
 
         #endregion Constructors
@@ -202,7 +240,7 @@ namespace EvraTo.Framework.Common.Module.Patterns.Tabs
         /// <summary>
         /// A selected tab reloads right away; otherwise the reload waits until OnSelected.
         /// </summary>
-        private void OnParameterChanged()
+        protected override void OnParameterChanged()
         {
             if (IsSelected)
             {
@@ -246,7 +284,7 @@ namespace EvraTo.Framework.Common.Module.Patterns.Tabs
                 NavigationContext.IsDirtyChanged -= NavigationContextOnIsDirtyChanged;
             }
 
-            _parameter = null;
+            Parameter = null;
             base.Cleanup();
         }
 
