@@ -74,29 +74,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion
 
         #region Methods
-        /// <summary>
-        /// Set the From and To value
-        /// </summary>
-        /// <param name="fromValue">From value</param>
-        /// <param name="toValue">To value</param>
-        /// <param name="ttvId">Trigger type period row id for the trigger</param>
-        public void SetFromAndToValue(System.Nullable<decimal> fromValue, System.Nullable<decimal> toValue, string ttvId = null)
-        {
-            // The backing fields are written directly, so FromValue, ToValue and the entity keep
-            // their old values and nothing is marked dirty. Only the display of FormStandValue and
-            // ToStandValue is refreshed.
-            _formStandValue = fromValue;
-            _toStandValue = toValue;
-            // A null, empty or whitespace id keeps the current ConditionId.
-            if (!string.IsNullOrWhiteSpace(ttvId))
-            {
-                ConditionId = ttvId;
-            }
-            // Both notifications go out after both fields are set, so a listener on either one
-            // already sees the new pair.
-            RaisePropertyChanged(() => FormStandValue);
-            RaisePropertyChanged(() => ToStandValue);
-        }
         #endregion
 
         #region Entity binding

@@ -71,31 +71,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #region Private Method
 
-        /// <summary>
-        /// Only an internal discharge keeps its internal waste details. For any other discharge
-        /// they are cleared, so they are not saved.
-        /// </summary>
-        private void UpdateInternalDischargeDetailsBeforeSave(CargoDischargeDetail entity, ref InternalWasteDischarge internalWasteDetails)
-        {
-            if (InternalWasteDetail != null && IsInternal)
-            {
-                entity.InternalWasteDischarge = InternalWasteDetail.Entity;
-            }
-            else
-            {
-                entity.InternalWasteDischarge = null;
-            }
-
-            if (entity != null && IsInternal)
-            {
-                // For an internal discharge that has a from-discharge quantity, that quantity
-                // replaces the oil record's discharged quantity.
-                if (InternalWasteDetail != null && InternalWasteDetail.FromDischargeQty != null)
-                {
-                    OilRecordDetail.DischargedQuantity = InternalWasteDetail.FromDischargeQty;
-                }
-            }
-        }
 
         #endregion
         #region override Region

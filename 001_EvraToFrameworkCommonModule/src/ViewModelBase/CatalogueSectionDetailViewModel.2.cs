@@ -120,32 +120,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #region Partial Codes
 
         #region Constructors
-        /// <summary>Initializes a new instance of the <see cref="CatalogueSectionDetailViewModel"/> class.</summary>
-        /// <param name="entity">The source CatalogueSectionDetail.</param>
-        public CatalogueSectionDetailViewModel(CatalogueSectionDetail entity, INavigationContext context, Action onImageLoaded, string sectionsId)
-             : this(entity, context, false)
-        {
-            // This constructor chains with isStartMarkingDirty set to false before wiring the
-            // attachment list below.
-            _onImageLoaded = onImageLoaded;
-            // The list is scoped to the sectionsId argument, not to the entity's SectionId. It is
-            // limited to illustration documents of the catalogue submodule with inline editing
-            // off.
-            Attachments = new DocumentDetailCollectionViewModel(NavigationContext, new AttachmentParameters()
-            {
-                SourceId = sectionsId,
-                IsFinalSave = true,
-                Category = DocumentCategory.Illustration,
-                DocumentSubModule = SubModule.Catalouge,
-                IsInlineEditing = false,
-                EtxId = "GLAS00000117"
-            });
-            // The handler is attached after the collection is built. From then on, each finished
-            // refresh updates ImageAttachment.
-            Attachments.OnRefreshComplete = RefreshComplete;
-            ChildSectionGroup = new SpecialisedObservableCollection<CatalogueSectionDetailViewModel>();
-
-        }
 
         /// <summary>Initializes a new instance of the <see cref="CatalogueSectionDetailViewModel"/> class.</summary>
         /// <param name="entity">The source CatalogueSectionDetail.</param>

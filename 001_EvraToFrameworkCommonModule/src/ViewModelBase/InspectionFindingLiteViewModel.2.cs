@@ -23,20 +23,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public partial class InspectionFindingLiteViewModel : BaseEntityWrapper<EvraTo.Contracts.DtoClasses.InspectionFindingLite>
     {
-        public InspectionFindingLiteViewModel(INavigationContext navigationContext, Contracts.DtoClasses.InspectionFindingLite entity, bool isRootAndDirectClauseMandatory)
-            : this(entity, navigationContext)
-        {
-            // The chained constructor has already run OnInitialised by this point. When the flag
-            // is false, IsRootAndDirectClauseExists stays false rather than being computed.
-            if (isRootAndDirectClauseMandatory && Entity != null)
-            {
-                // A finding passes only when both groups have at least one entry: substandard acts
-                // or conditions, and human factors, job factors or control management failure.
-                // Acts alone gives false.
-                IsRootAndDirectClauseExists = (!string.IsNullOrEmpty(Entity.SubstandardActs) || !string.IsNullOrEmpty(Entity.SubstandardConditions))
-                    && (!string.IsNullOrEmpty(Entity.HumanFactors) || !string.IsNullOrEmpty(Entity.Jobfactors) || !string.IsNullOrEmpty(Entity.ControlManagementFailure));
-            }
-        }
 
         /// <summary>
         /// Starts marking dirty by default.

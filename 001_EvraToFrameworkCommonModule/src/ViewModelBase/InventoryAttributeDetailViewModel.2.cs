@@ -267,18 +267,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 Set(() => AttributeValueWithUnit, ref _attributeValueWithUnit, value);
             }
         }
-        /// <summary>
-        /// Chains with false for isStartMarkingDirty, unlike the two-argument entity overload,
-        /// which passes true.
-        /// </summary>
-        public InventoryAttributeDetailViewModel(InventoryAttributeDetail entity, INavigationContext navigationContext, string unit) : this(entity, navigationContext, false)
-        {
-            // The text is built from UnitName on the entity. Example: AttributeValue "12" with
-            // UnitName "bar" gives "12 bar". A null, empty or whitespace UnitName gives "12"
-            // alone. A null AttributeValue with "bar" gives " bar", because concatenating null
-            // adds nothing.
-            AttributeValueWithUnit = !string.IsNullOrWhiteSpace(UnitName) ? AttributeValue + " " + UnitName : AttributeValue;
-        }
         #endregion
     }
 }

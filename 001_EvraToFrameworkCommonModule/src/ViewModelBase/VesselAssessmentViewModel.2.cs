@@ -307,29 +307,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             Messenger.Default.Send(string.Empty, "ActivityDescription");
         }
 
-        /// <summary>
-        /// Sets LastAssessment to today's local date at midnight and NextAssessment that many
-        /// months later, or one month when the interval is null. AddMonths clamps to the month's
-        /// last day: on 31 January an interval of 1 gives the last day of February, and 12 on 15
-        /// March gives 15 March the next year. A negative interval puts the next date before today.
-        /// LastAssessment must be assigned first because NextAssessment is computed from it. Only
-        /// called while Entity is set, so both assignments write through, mark dirty and notify.
-        /// </summary>
-        private void OnIntervalChanging(ref Int32? value)
-        {
-            if (value.HasValue)
-            {
-                DateTime now = DateTime.Now;
-                LastAssessment = new DateTime(now.Year, now.Month, now.Day, 0, 0, 0);
-                NextAssessment = LastAssessment.AddMonths(value.Value);
-            }
-            else
-            {
-                DateTime now = DateTime.Now;
-                LastAssessment = new DateTime(now.Year, now.Month, now.Day, 0, 0, 0);
-                NextAssessment = LastAssessment.AddMonths(1);
-            }
-        }
 
         /// <summary>
         /// Only a non-blank identifier is copied into SystemAreaId. Setting null, or a lookup with

@@ -282,16 +282,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		{
 		}
 
-		/// <summary>
-		/// OnInitialised runs after the base constructor, so it sees the supplied entity. The
-		/// parameterless constructor skips it, which leaves the default labels and a hidden
-		/// activity status.
-		/// </summary>
-		public VesselPositionLookupViewModel(EvraTo.Contracts.Custom.Vessel.VesselPositionLookup entity, INavigationContext context, bool isStartMarkingDirty)
-			: base(entity, context, false, isStartMarkingDirty, true)
-		{
-			OnInitialised();
-		}
 
 		/// <summary>
 		/// Initializes a new instance of the <see cref="VesselPositionLookupViewModel"/> class

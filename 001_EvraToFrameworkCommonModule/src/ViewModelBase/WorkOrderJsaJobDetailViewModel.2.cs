@@ -422,36 +422,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion additional bindable properties
         #region private methods
 
-        /// <summary>
-        /// Method used to validate permit.
-        /// </summary>
-        /// <param name="permit">JSAAttributeDetail.</param>
-        private void ValidatePermit(EvraTo.Contracts.Custom.JobSafetyAnalysis.JSAAttributeDetail permit)
-        {
-            // A permit missing any of its three dates skips the window checks below, but the final
-            // line still marks it invalid.
-            bool doesHaveDates = permit.PermitRequestDateTime.HasValue && permit.ValidityFromDateTime.HasValue && permit.ValidityToDateTime.HasValue;
-
-            if (doesHaveDates)
-            {
-                // The permit request must not be later than the estimated end. With no
-                // EstimatedEndDate this is false, and the permit fails.
-                bool startsPriorToJob = this.EstimatedEndDate.HasValue && !(DateTime.Compare(permit.PermitRequestDateTime.Value, this.EstimatedEndDate.Value) > 0);
-                bool isValidFromJobStart = DateTime.Compare(permit.ValidityFromDateTime.Value, this.ProposedStartDate.Value) >= 0 && !(DateTime.Compare(permit.ValidityFromDateTime.Value, this.ProposedStartDate.Value) > 0);
-                // Validity must not end before the proposed start. An end equal to the start
-                // passes.
-                bool isValidToLaterThanJobStart = DateTime.Compare(permit.ValidityToDateTime.Value, this.ProposedStartDate.Value) >= 0;
-
-                // The result is ANDed with the running value. One failing permit therefore keeps
-                // HasValidPermits false for every later permit in the list.
-                this.HasValidPermits = startsPriorToJob && isValidFromJobStart && isValidToLaterThanJobStart && this.HasValidPermits;
-            }
-
-           // This runs for every permit whatever its dates: a blank PermitNumber or any missing
-           // date fails the job. Because of the AND, this line can only lower the flag, never
-           // restore it.
-           this.HasValidPermits = !string.IsNullOrWhiteSpace(permit.PermitNumber) && doesHaveDates && this.HasValidPermits;
-        }
 
         /// <summary>
         /// Method used to view job.

@@ -315,21 +315,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #endregion
 
-        /// <summary>
-        /// A null item, or one without an entity, clears the rank, which then fails the
-        /// responsibility validation.
-        /// </summary>
-        private void OnSelectedRankChanged(BaseScrollItem<EvraTo.DataServices.Shared.Contracts.Crew.SearchCrewRankResponse> selectedItem)
-        {
-            if (selectedItem != null && selectedItem.Entity != null)
-            {
-                this.NewResponsibleRankId = selectedItem.Entity.RankId;
-            }
-            else
-            {
-                this.NewResponsibleRankId = null;
-            }
-        }
 
         #region Validations
         #endregion

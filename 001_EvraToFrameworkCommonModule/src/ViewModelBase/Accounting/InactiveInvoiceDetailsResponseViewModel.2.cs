@@ -124,26 +124,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
                 }
             }
         }
-        public InactiveInvoiceDetailsResponseViewModel(InactiveInvoiceDetailsResponse entity, INavigationContext context, List<InactiveInvoiceDetailsResponse> inactiveInvoiceDetailList, RefreshAfterInvoiceActivated refreshAfterInvoiceActivated, Boolean isStartMarkingDirty)
-            : base(entity, context, false, isStartMarkingDirty)
-        {
-            // Children, their parent hookup and the refresh callback are set only when the list
-            // has items. A company with no invoices never triggers a refresh.
-            if (inactiveInvoiceDetailList != null && inactiveInvoiceDetailList.Any())
-            {
-                InactiveInvoiceResponseList = new SpecialisedObservableCollection<InactiveInvoiceDetailsResponseViewModel>(inactiveInvoiceDetailList.Select(y => new InactiveInvoiceDetailsResponseViewModel(y, NavigationContext, null, null, false)));
-
-                if (InactiveInvoiceResponseList != null && InactiveInvoiceResponseList.Any())
-                {
-                    foreach (var inactiveInvoice in InactiveInvoiceResponseList)
-                    {
-                        // Each child reports its tick changes back to this row.
-                        inactiveInvoice.SetAllInvoiceSelected += SetAllInvoiceSelectedOnSingleInvoiceSelection;
-                    }
-                }
-                this.RefreshAfterInvoiceIsActivated += refreshAfterInvoiceActivated;
-            }
-        }
         private void ShowInactiveInvoiceList(InactiveInvoiceDetailsResponseViewModel selectedCoy)
         {
             if (selectedCoy != null)
@@ -157,18 +137,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
             {
                 selectedCoy.IsSelected = false;
             }
-        }
-        /// <summary>
-        /// Writes the field, not the setter, so a bulk change does not call back to the parent once
-        /// per invoice. Through the setter, ticking the first of three children would make the
-        /// parent see "not all ticked" and reset IsSelectAllInvoices to false. The other two would
-        /// then be set to false.
-        /// </summary>
-        private void SetInactiveInvoiceSelected(Boolean setInactiveInvoiceSelectValue)
-        {
-            _isSelectInvoice = setInactiveInvoiceSelectValue;
-            RaisePropertyChanged(() => IsSelectInvoice);
-            RaiseCommandChanges();
         }
         public void RaiseActivateInvoiceCommandChanges()
         {

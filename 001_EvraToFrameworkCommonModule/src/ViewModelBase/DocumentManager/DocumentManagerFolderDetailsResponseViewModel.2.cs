@@ -433,16 +433,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.DocumentManager
             OnInitialised();
         }
 
-        public DocumentManagerFolderDetailsResponseViewModel(EvraTo.Framework.Common.Model.DocumentManager.DocumentManagerFolderDetailsResponse entity, INavigationContext context, bool isStartMarkingDirty, bool isNew)
-            : base(entity, context, isNew: isNew, isStartMarkingDirty: isStartMarkingDirty)
-        {
-            // OnCreated runs only for a new entity, and always before OnInitialised.
-            if (isNew)
-            {
-                OnCreated();
-            }
-            OnInitialised();
-        }
 
         /// <summary>
         /// Skips OnInitialised, so no folder-name validation is registered and HasParentDetails and

@@ -298,13 +298,5 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EPermitMaintainer
             CreateValidations();
         }
 
-        /// <summary>
-        /// Only adds, removes and resets reach here; flipping IsDeleted on a role does not raise
-        /// CollectionChanged.
-        /// </summary>
-        private void RolesCollectionChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
-        {
-            RaisePropertyChanged(() => RoleNamesList);
-        }
     }
 }

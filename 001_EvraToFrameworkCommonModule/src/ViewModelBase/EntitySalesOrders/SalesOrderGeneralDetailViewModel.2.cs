@@ -125,13 +125,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
 
         #region CTORS
 
-        public SalesOrderGeneralDetailViewModel(EvraTo.Framework.Common.Model.SalesOrder.SalesOrderGeneralDetail entity,
-           Services.INavigationContext context) : this(entity, context, true)
-        {
-            // Worked out once, at construction. Later edits to Note do not update it, and a note
-            // of only whitespace counts as absent.
-            IsNotesPresent = !string.IsNullOrWhiteSpace(Entity.Note);
-        }
 
         /// <summary>
         /// Unlike the two-argument form, this overload leaves IsNotesPresent false even when the

@@ -259,45 +259,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
 
 
         #region CommandMethods
-        /// <summary>
-        /// The command parameter becomes IsExcluded, so true asks for the excluded vessels and
-        /// false for the included ones. With a null or empty FrdId no request is made and the list
-        /// is left as it is.
-        /// </summary>
-        private async void GetAllVessels(Boolean isExcluded)
-        {
-            if (!string.IsNullOrEmpty(FrdId))
-            {
-                ReleaseCurrentCancelationToken();
-
-                CancellationToken token = CreateCurrentCancelationToken();
-                List<FRVesselsByFrdIdResponse> result = null;
-
-                // RemoveIsBusy sits in finally, so every AddIsBusy is matched whether the request
-                // succeeds, is cancelled or throws.
-                AddIsBusy();
-                try
-                {
-                    result = await VMService.DataService.SSFinanceAPI.GetFRVesselsByFrdId(
-                                                    new GetFRVesselsByFrdIdRequest() { FrdId = FrdId, IsExcluded = isExcluded }, token);
-
-                }
-                catch (OperationCanceledException)
-                {
-
-                }
-                finally
-                {
-                    RemoveIsBusy();
-                }
-
-                // A cancelled call leaves result null, and an empty result is skipped too, so in
-                // both cases the previous list stays shown. A new list is assigned rather than
-                // filled in place because a plain List raises no change when items are added.
-                if (result != null && result.Any())
-                    VesselDetailList = result.Select(x => new FRVesselsByFrdIdResponseViewModel(x, NavigationContext)).ToList();
-            }
-        }
 
 
         #endregion

@@ -155,15 +155,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Crew.Generated
 
         #region Methods
 
-        /// <summary>
-        /// Changes selection and refreshes the binding without raising IsSelectedChanged. A handler
-        /// that reacts to one row can therefore update other rows without re-entering itself.
-        /// </summary>
-        public void UpdateIsSelectedInternally(bool value)
-        {
-            _isSelected = value;
-            RaisePropertyChanged(() => IsSelected);
-        }
 
         #endregion
         #region Event Raisers
