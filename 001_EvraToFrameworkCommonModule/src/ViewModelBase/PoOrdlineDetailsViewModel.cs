@@ -5,6 +5,7 @@ using EvraTo.DataServices.Shared.Enumerations.Purchasing;
 using EvraTo.Framework.Common.Model;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.ViewModel;
+using PurchaseOrderStatus = EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderStatus;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

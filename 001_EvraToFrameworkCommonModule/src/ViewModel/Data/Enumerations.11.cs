@@ -1,6 +1,6 @@
 using EvraTo.DataServices.Shared.DataAttributes;
 using TorvalixJobStatus = EvraTo.DataServices.Shared.Enumerations.Crew.TorvalixJobStatus;
-using TorvalixJobStatusAttribute = EvraTo.Framework.Common.Module.ViewModel.CrewRiskAssessment.Attributes.TorvalixJobStatus;
+using TorvalixJobStatusAttribute = EvraTo.Framework.Common.Module.ViewModel.CrewRiskAssessment.Attributes.TorvalixJobStatusAttribute;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Data
 {
