@@ -51,14 +51,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #endregion
         #region override method
-        protected override Task<UpdateResponse<CargoDischargeDetail>> ExecuteSave(CargoDischargeDetail entity, CancellationToken token)
-        {
-            InternalWasteDischarge internalWasteDetails = null;
-            // The internal discharge must be attached or detached before the call below, because
-            // the entity as it stands is what gets sent.
-            UpdateInternalDischargeDetailsBeforeSave(entity, ref internalWasteDetails);
-            return VMService.DataService.VesselServiceCoreAPI.SaveCargoWasteDetail(entity, true, token);
-        }
         protected override string GetSuccessCreateMessage(CargoDischargeDetail entity)
         {
             return string.Format("{0} created successfully", "Oil / Oily Mixture Discharge");

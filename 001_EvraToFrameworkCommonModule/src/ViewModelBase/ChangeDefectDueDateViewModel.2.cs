@@ -17,12 +17,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     public partial class ChangeDefectDueDateViewModel : BaseEntityWrapper<ChangeDefectDueDate>
     {
 
-        protected override Task<UpdateResponse<ChangeDefectDueDate>> ExecuteSave(ChangeDefectDueDate entity, CancellationToken token)
-        {
-            // The cancellation token is passed straight through, so cancelling the save reaches
-            // the service call.
-            return this.VMService.DataService.VesselServiceCoreAPI.UpdateDefectDueDate(entity, false, token);
-        }
 
         protected override string GetSuccessSaveMessage(ChangeDefectDueDate entity)
         {

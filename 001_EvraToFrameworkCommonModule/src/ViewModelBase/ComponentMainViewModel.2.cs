@@ -265,34 +265,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #region Protected overrides
 
-        /// <summary>
-        /// Sends the entity to the vessel service and, on a non-null result, copies only the
-        /// server's PtrId back onto Entity. Reassigning the entity parameter does not replace
-        /// Entity, so no other field returned by the server reaches this view model.
-        /// </summary>
-        protected override async Task<UpdateResponse<ComponentMain>> ExecuteSave(ComponentMain entity, CancellationToken token)
-        {
-            var result = await VMService.DataService.VesselServiceCoreAPI.SaveComponentDetail(entity,
-                                                                               true,
-                                                                               token);
-
-            if (result != null && result.Result != null)
-            {
-                entity = result.Result;
-
-                // This writes Entity directly rather than going through the PtrId setter, so no
-                // dirty mark or PropertyChanged is raised before ClearIsDirty runs. A component
-                // created by this save then counts as existing wherever PtrId is checked, such as
-                // UnmapGrades and the lube oil prompt.
-                Entity.PtrId = result.Result.PtrId;
-
-                // Only a non-null response with a non-null Result clears the dirty state. Any
-                // other outcome leaves the view model dirty and returns the response unchanged to
-                // the caller.
-                ClearIsDirty();
-            }
-            return result;
-        }
 
         protected override string GetSuccessCreateMessage(ComponentMain entity)
         {

@@ -51,11 +51,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #region Overriden Methods
 
-        protected override Task<UpdateResponse<DefectTask>> ExecuteSave(DefectTask entity, CancellationToken token)
-        {
-            // New and edited tasks are saved through the same call.
-            return VMService.DataService.VesselServiceCoreAPI.AddEditDefectTask(entity, false, token);
-        }
 
         /// <summary>
         /// Shown after an existing task is saved. The create message below is shown for a new one.

@@ -49,13 +49,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #region Save Methods
 
-        /// <summary>
-        /// Returns the service response unchanged to the base save logic.
-        /// </summary>
-        protected override async Task<UpdateResponse<InsuranceClaimActions>> ExecuteSave(InsuranceClaimActions entity, CancellationToken token)
-        {
-            return await this.VMService.DataService.VesselServiceCoreAPI.SaveInsuranceClaimAction(entity, false, token);
-        }
 
         /// <summary>
         /// Message shown after an existing action is updated.

@@ -234,18 +234,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        /// <summary>
-        /// Deletes by VmpId through the vessel performance API. A null reply maps to null; any
-        /// other reply maps to a response carrying the entity passed in, not data from the reply.
-        /// </summary>
-        protected override async System.Threading.Tasks.Task<UpdateResponse<MainGeneratorPerformance>> ExecuteDelete(MainGeneratorPerformance entity, System.Threading.CancellationToken token)
-        {
-            UpdateResponse<VesselPerformance> result = await this.VMService.DataService.VesselServiceCoreAPI.DeleteVesselPerformance(entity.VmpId, token);
-            return result == null ? null : new UpdateResponse<MainGeneratorPerformance>
-            {
-                Result = entity
-            };
-        }
 
         protected override string GetConfirmDeleteMessage(MainGeneratorPerformance entity)
         {

@@ -167,19 +167,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion
 
         
-        /// <summary>
-        /// The description is written onto the entity before it goes to SaveFaopDetail, so any
-        /// description entered by the user is replaced. The change stays on the entity even if the
-        /// save fails or is cancelled.
-        /// </summary>
-        protected override Task<UpdateResponse<SeaPassageDetail>> ExecuteSave(SeaPassageDetail entity, CancellationToken token)
-        {
-            //Always update the description
-            UpdatePosDesc(entity);
-
-
-            return VMService.DataService.VesselServiceCoreAPI.SaveFaopDetail(entity, true, token);
-        }
      
         /// <summary>
         /// The message text is fixed; the entity argument is not used.

@@ -223,15 +223,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #region methods
-        /// <summary>
-        /// Execute Save
-        /// </summary>
-        protected override async Task<UpdateResponse<TransferManagementOfficeServiceRequest>> ExecuteSave(TransferManagementOfficeServiceRequest entity, System.Threading.CancellationToken token)
-        {
-            // Saves the entity argument supplied by the base class, not the Entity property. The
-            // awaited service response is returned unchanged.
-            return await VMService.DataService.VesselServiceCoreAPI.TransferManagementOfficeService(entity, true, token);
-        }
         #endregion methods
 
         #region messages

@@ -175,14 +175,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             this.AddValidations();
         }
-        /// <summary>
-        /// Passes the entity and the caller's token straight to the service. The false argument is
-        /// the same on every save.
-        /// </summary>
-        protected override Task<UpdateResponse<VesselAgreementUnionAndSubscription>> ExecuteSave(VesselAgreementUnionAndSubscription entity, System.Threading.CancellationToken token)
-        {
-            return this.VMService.DataService.VesselServiceCoreAPI.SaveVesselAgreement(entity, false, token);
-        }
 
         /// <summary>
         /// Fixed text; the entity argument is not used, in either this message or the save message.

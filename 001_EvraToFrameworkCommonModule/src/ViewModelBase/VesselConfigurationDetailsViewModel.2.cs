@@ -605,12 +605,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #region Base Overrides
 
-        protected async override System.Threading.Tasks.Task<UpdateResponse<VesselConfigurationDetails>> ExecuteSave(VesselConfigurationDetails entity, System.Threading.CancellationToken token)
-        {
-            // The entity and cancellation token go straight to the vessel service. This override
-            // adds no validation or mapping, and the service response is returned unchanged.
-            return await VMService.DataService.VesselServiceCoreAPI.SaveVesselConfigurationDetails(entity, token);
-        }
 
         protected override String GetSuccessSaveMessage(VesselConfigurationDetails entity)
         {

@@ -396,17 +396,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion
 
         #region UpdateEntity
-        /// <summary>
-        /// The accommodation rows and the alcohol flag live in the nested models and the list, not
-        /// the entity. They must be copied in before the service call, or the save sends stale
-        /// values.
-        /// </summary>
-        protected override System.Threading.Tasks.Task<UpdateResponse<VesselCrewTabDetail>> ExecuteSave(VesselCrewTabDetail entity, System.Threading.CancellationToken token)
-        {
-            UpdateAccommodationDetails();
-            UpdateAlcoholProhibited();
-            return VMService.DataService.VesselServiceCoreAPI.SaveVesselCrewTabDetail(entity, true, token);
-        }
 
         #endregion
 

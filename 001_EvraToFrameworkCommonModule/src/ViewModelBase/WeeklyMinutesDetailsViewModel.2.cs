@@ -170,25 +170,5 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             set { Set(() => MenuName, ref _menuName, value); }
         }
 
-        /// <summary>
-        /// A cancelled save is swallowed and yields null, so callers must accept a null response.
-        /// Any other exception propagates unchanged. The token is passed through so the service can
-        /// stop early.
-        /// </summary>
-        protected override async Task<UpdateResponse<WeeklyMinutesDetails>> ExecuteSave(WeeklyMinutesDetails entity, CancellationToken token)
-        {
-            UpdateResponse<WeeklyMinutesDetails> result = null;
-            try
-            {
-                result = await VMService.DataService.VesselWeeklyMinuteService.SaveVesselWeeklyMinutes(entity, token);
-            }
-            catch (OperationCanceledException)
-            {
-
-            }
-            // This is null when the save was cancelled before the service returned.
-            return result;
-
-        }
     }
 }

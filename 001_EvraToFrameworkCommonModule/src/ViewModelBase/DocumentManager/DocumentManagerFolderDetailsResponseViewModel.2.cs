@@ -606,10 +606,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.DocumentManager
             RaiseExternalChanges();
         }
 
-        protected async override Task<UpdateResponse<EvraTo.Framework.Common.Model.DocumentManager.DocumentManagerFolderDetailsResponse>> ExecuteSave(EvraTo.Framework.Common.Model.DocumentManager.DocumentManagerFolderDetailsResponse entity, CancellationToken token)
-        {
-            return await VMService.DataService.DocumentManagerAPI.SaveDocumentManagerFolderDetails(entity, token);
-        }
         protected override string GetSuccessCreateMessage(EvraTo.Framework.Common.Model.DocumentManager.DocumentManagerFolderDetailsResponse entity) => "Folder created successfully.";
         
         /// <summary>

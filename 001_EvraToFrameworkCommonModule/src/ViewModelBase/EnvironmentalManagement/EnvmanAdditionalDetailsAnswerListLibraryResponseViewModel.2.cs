@@ -210,19 +210,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EnvironmentalManagement
         private void OnIsActiveChanging(ref bool  value) { }
         private void OnIsActiveChanged() { }
 
-        protected override async Task<UpdateResponse<EnvmanAdditionalDetailsAnswerListLibraryResponse>> ExecuteSave(EnvmanAdditionalDetailsAnswerListLibraryResponse entity, CancellationToken token)
-        {
-            // Asks the service to refetch the entry after saving. The returned EllId is copied
-            // onto the live Entity so a newly created entry carries its assigned id.
-            var result = await VMService.DataService.VesselEnvManService.SaveUserDefinedList(new SaveEnvmanAdditionalDetailsAnswerListLibraryRequest { Request = entity, RefetchAfterSave = true }, token);
-            if (result != null && result.Result != null)
-            {
-                entity = result.Result;
-                Entity.EllId = result.Result.EllId;
-            }
-            // The service result is returned unchanged, including when it is null.
-            return result;
-        }
 
         protected override string GetSuccessSaveMessage(EnvmanAdditionalDetailsAnswerListLibraryResponse entity)
         {
@@ -234,18 +221,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EnvironmentalManagement
             return "User Defined list detail saved successfully.";
         }
 
-        protected override async Task<UpdateResponse<EnvmanAdditionalDetailsAnswerListLibraryResponse>> ExecuteDelete(EnvmanAdditionalDetailsAnswerListLibraryResponse entity, CancellationToken token)
-        {
-            // Only OperationSuccess is carried over; Result stays unset. If the service returns
-            // null, the response keeps its default values.
-            var result = await VMService.DataService.VesselEnvManService.DeleteUserDefinedList(entity.EllId, token);
-            var response = new UpdateResponse<EnvmanAdditionalDetailsAnswerListLibraryResponse>();
-            if (result != null)
-            {
-                response.OperationSuccess = result.OperationSuccess;
-            }
-            return response;
-        }
 
         protected override string GetConfirmDeleteMessage(EnvmanAdditionalDetailsAnswerListLibraryResponse entity)
         {

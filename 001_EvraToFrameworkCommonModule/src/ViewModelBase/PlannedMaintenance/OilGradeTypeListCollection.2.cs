@@ -51,40 +51,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintenance
 
         #region Methods
 
-        protected override async Task<ScrollResult<List<OilGradeTypeDetailViewModel>>> GetItems(PagedRequest request, CancellationToken token)
-        {
-
-            EvraTo.DataServices.Shared.PagedResponse<List<EvraTo.Contracts.Custom.PlannedMaintenance.OilGradeTypeDetail>> response = null;
-
-            var searchRequest = new GetOilGradeTypePagedServiceRequest()
-            {
-                searchText = this.SearchText,
-                oilGradeSpecificValues = this.OilGradeSpecificValues
-            };
-
-            AddIsBusy();
-            try
-            {
-                // The JSON round trip turns the base PagedRequest into the core request type. Only
-                // properties with matching names carry over. RequestEntity is set afterwards,
-                // because the source has none.
-                var pagedRequest = JsonConvert.DeserializeObject<CorePagedRequest<GetOilGradeTypePagedServiceRequest>>(JsonConvert.SerializeObject(request));
-                pagedRequest.RequestEntity = searchRequest;
-                response = await VMService.DataService.VesselPMSService.GetOilGradeTypePagedService(pagedRequest, token);
-            }
-            catch (OperationCanceledException) { }
-            finally { RemoveIsBusy(); }
-
-            if (response != null && response.Result != null)
-            {
-                // A row is checked only on an exact, case-sensitive string match of GrdId. Every
-                // row reports selection changes through the same RaiseChanges callback.
-                var data = response.Result.Select(x => new OilGradeTypeDetailViewModel(x, NavigationContext, false) { IsChecked = (_selectedIds != null && _selectedIds.Any(y => y == x.GrdId)), OnSelectedItemChange = RaiseChanges }).ToList();
-                return new ScrollResult<List<OilGradeTypeDetailViewModel>>(data, response.TotalPages, response.TotalRecords, response.PageSize, response.PageNumber);
-            }
-            else
-                return ScrollResult<List<OilGradeTypeDetailViewModel>>.EmptyResult();
-        }
         #endregion
         #region Event Methods
 
