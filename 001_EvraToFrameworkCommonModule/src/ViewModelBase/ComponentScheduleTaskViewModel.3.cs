@@ -905,20 +905,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
-        /// The wrapper passes false as the third base argument, whereas the constructor that
-        /// creates its own entity passes true. The last argument is true in both. The base
-        /// constructor completes before OnInitialised runs, so the wrapper is fully built when that
-        /// call happens.
-        /// </summary>
-        public ComponentScheduleTaskViewModel(ComponentScheduleTask entity, INavigationContext context, Boolean isStartMarkingDirty)
-            : base(entity, context, false, isStartMarkingDirty, true)
-        {
-            // OnInitialised is called only from the two constructors that hand an entity to the
-            // base. The parameterless constructor skips it.
-            OnInitialised();
-        }
-
-        /// <summary>
         /// This creates a new entity and passes true for isStartMarkingDirty.
         /// </summary>
         public ComponentScheduleTaskViewModel(INavigationContext context)
@@ -926,15 +912,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
         }
 
-        /// <summary>
-        /// The wrapper creates a fresh ComponentScheduleTask, so an entity is present from the
-        /// start and all setters take effect immediately.
-        /// </summary>
-        public ComponentScheduleTaskViewModel(INavigationContext context, Boolean isStartMarkingDirty)
-            : base(new ComponentScheduleTask(), context, true, isStartMarkingDirty, true)
-        {
-            OnInitialised();
-        }
         /// <summary>
         /// This constructor calls neither OnInitialised nor a base constructor that takes an
         /// entity. If Entity stays null, every getter returns its default and every setter is
