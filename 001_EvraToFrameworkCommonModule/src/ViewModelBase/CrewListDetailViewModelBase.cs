@@ -633,93 +633,28 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public KPI DaysForegroundColor => DaysLeft < 0 ? KPI.Negative : KPI.Positive;
 
-        /// <summary>
-        /// Equivalent to IsRelieverNotRequired or a non-blank TBASlotName or IsRelieverNameVisible.
-        /// The reliever block is hidden only when a reliever is required, has no TBA slot name and
-        /// its name is not visible.
-        /// </summary>
-        public bool IsRelieverInfoVisible => !(!IsRelieverNotRequired && string.IsNullOrWhiteSpace(TBASlotName)) || IsRelieverNameVisible;
 
-        /// <summary>
-        /// Officers sort before non-officers because of the leading 0 or 1. The rank sequence is
-        /// zero-padded to 13 digits so that string order matches numeric order; for example, an
-        /// officer of rank sequence 42 gives "00000000000042". Negative sequence numbers would
-        /// carry a minus sign and break that ordering.
-        /// </summary>
-        public string SortByIsOfficeAndRankSequenceNumber => $"{(IsOfficer ? 0 : 1)}{RankSequenceNumber:000000000000#}";
 
-        /// <summary>
-        /// A missing PMOS date always counts as missing. A missing end date is treated as tomorrow,
-        /// so only a present start date with no end date counts as valid. An end date of today is
-        /// still valid; only a date before today counts as expired.
-        /// </summary>
-        public bool IsPMOSDocExpiredOrMissing => PmosDate == null || (PmosEndDate ?? DateTime.Now.AddDays(1)).Date < DateTime.Now.Date;
 
-        /// <summary>
-        /// Hours come from TotalHours, not Hours, so a duration over a day shows as, for example,
-        /// 27:05 rather than wrapping to 03:05. Negative durations would produce a minus sign in
-        /// both parts.
-        /// </summary>
-        public string OnboardTravelTimeFormatted => OnboardTravelTime.HasValue ? $"{((int)OnboardTravelTime.Value.TotalHours).ToString("0#")}:{OnboardTravelTime.Value.Minutes.ToString("0#")}" : null;
-        public string RelieverTravelTimeFormatted => RelieverTravelTime.HasValue ? $"{((int)RelieverTravelTime.Value.TotalHours).ToString("0#")}:{RelieverTravelTime.Value.Minutes.ToString("0#")}" : null;
 
         public event Action<CrewListDetailViewModel, bool> IsCrewLineupAttachmentPopupOpenChanged;
 
         #region KPI Properties
 
-        /// <summary>
-        /// Loads lazily on first read. While the field stays null, every read triggers the load
-        /// again, so a load that leaves it null is retried on each binding refresh.
-        /// </summary>
-        public ProcessedExperienceResponse CrewProcessedExperience
-        {
-            get
-            {
-                if (_crewProcessedExperience == null)
-                {
-                    ShowCrewProcessedExperience();
-                }
-
-                return _crewProcessedExperience;
-            }
-        }
 
         #endregion
 
-        /// <summary>
-        /// All three identifiers must be non-blank before processed experience can be requested.
-        /// </summary>
-        public bool CanShowCrewProcessedExperience => !string.IsNullOrWhiteSpace(CrewId) && !string.IsNullOrWhiteSpace(VesselId) && !string.IsNullOrWhiteSpace(RankId);
         #region Commands
 
-        public RelayCommand<string> ShowPlannedRecordsCommand => _showPlannedRecordsCommand ?? (_showPlannedRecordsCommand = new RelayCommand<string>(ShowPlannedRecords));
-        public RelayCommand<string> ShowCrewRequirementDetails => _showCrewRequirementDetails ?? (_showCrewRequirementDetails = new RelayCommand<string>(ShowCrewRequirementData));
 
-        public RelayCommand NavigateToContractCommand => _navigateToContractCommand ?? (_navigateToContractCommand = new RelayCommand(NavigateToContract));
 
-        /// <summary>
-        /// Unlike most commands here, this one has a CanExecute predicate, so the button state
-        /// depends on CanShowCrewTasksList.
-        /// </summary>
-        public RelayCommand<bool> ShowCrewTasksCommand => _showCrewTasksCommand ?? (_showCrewTasksCommand = new RelayCommand<bool>(GetCrewTasksList, CanShowCrewTasksList));
 
-        public RelayCommand CreateWagesContractCommand => _createWagesContractCommand ?? (_createWagesContractCommand = new RelayCommand(CreateWagesContract));
 
-        public RelayCommand NavigateToPolicyAssigmentTabCommand => _navigateToPolicyAssigmentTabCommand ?? (_navigateToPolicyAssigmentTabCommand = new RelayCommand(NavigateToPolicyAssigmentTab));
 
-        public RelayCommand ClosePlanningDetailCommand => _closePlanningDetailCommand ?? (_closePlanningDetailCommand = new RelayCommand(ClosePlanningDetail));
 
-        public RelayCommand CloseEndorsedDetailsCommand => _closeEndorsedDetailsCommand ?? (_closeEndorsedDetailsCommand = new RelayCommand(CloseEndorsedDetails));
 
-        public RelayCommand PlanRelieverCommand => _planRelieverCommand ?? (_planRelieverCommand = new RelayCommand(PlanReliever));
-        public RelayCommand ShowLineupAttachmentCommand => _showLineupAttachmentCommand ?? (_showLineupAttachmentCommand = new RelayCommand(ShowLineupAttachment, CanShowLineupAttachment));
 
-        public RelayCommand<string> GetPlanningStatusCommand => _getPlanningStatusCommand ?? (_getPlanningStatusCommand = new RelayCommand<string>(GetPlanningStatus));
-        public RelayCommand ShowApproverDetailsCommand => _showTorvalixApproverDetailsCommand ?? (_showTorvalixApproverDetailsCommand = new RelayCommand(ShowApproverDetails, CanShowApproverDetails));
-        public RelayCommand ShowRelieverTravelStatusCommand => _showRelieverTravelStatusCommand ?? (_showRelieverTravelStatusCommand = new RelayCommand(ShowRelieverTravelStatus, CanShowRelieverTravelStatusCmd));
 
-        public RelayCommand ShowOnboardTravelStatusCommand => _showOnboardTravelStatusCommand ?? (_showOnboardTravelStatusCommand = new RelayCommand(ShowOnboardTravelStatus, CanShowOnboardTravelStatusCmd));
-        public RelayCommand NavigateToLineupTabCommand => _navigateToLineupTabCommand ?? (_navigateToLineupTabCommand = new RelayCommand(NavigateToLineupTab));
 
         #endregion Commands
 
@@ -746,21 +681,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             OnInitialised();
         }
 
-        /// <summary>
-        /// The two-argument this(...) call binds to a constructor not declared in this part of the
-        /// class. The registration is keyed by the token string, so senders must use exactly
-        /// "LineupCrewContractDetailsRefeshToken", spelling included. The registration keeps this
-        /// instance reachable from the default Messenger until it is unregistered.
-        /// </summary>
-        public CrewListDetailViewModel(
-            CrewListDetail entity,
-            INavigationContext navigationContext,
-            Action onIsCrewSelectedChanged)
-            : this(entity, navigationContext)
-        {
-            _onIsCrewSelectedChanged = onIsCrewSelectedChanged;
-            Messenger.Default.Register<CrewContractDetailMain>(this, "LineupCrewContractDetailsRefeshToken", OnLineUpCrewContractDetailsUpdated);
-        }
 
         #endregion
 

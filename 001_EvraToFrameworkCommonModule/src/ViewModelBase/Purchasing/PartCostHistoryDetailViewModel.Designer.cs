@@ -138,22 +138,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 			}
 		}
 
-		public Nullable<System.DateTime> OrderDate
-		{
-			get { return (Entity == null) ? (Nullable<System.DateTime>)null : Entity.OrderDate; }
-			set 
-			{ 
-				if (Entity != null)
-				{
-					if (!object.Equals(Entity.OrderDate, value))
-					{
-						Entity.OrderDate = value;
-						AddConditionalIsDirty();
-					}
-					RaisePropertyChanged(() => this.OrderDate);
-				}
-			}
-		}
 
 		public String OrderName
 		{
@@ -308,73 +292,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 			}
 		}
 
-		public Nullable<int> Quantity
-		{
-			get { return (Entity == null) ? (Nullable<int>)null : Entity.Quantity; }
-			set 
-			{ 
-				if (Entity != null)
-				{
-					if (!object.Equals(Entity.Quantity, value))
-					{
-						Entity.Quantity = value;
-						AddConditionalIsDirty();
-					}
-					RaisePropertyChanged(() => this.Quantity);
-				}
-			}
-		}
 
-		public Nullable<decimal> UnitDiscount
-		{
-			get { return (Entity == null) ? (Nullable<decimal>)null : Entity.UnitDiscount; }
-			set 
-			{ 
-				if (Entity != null)
-				{
-					if (!object.Equals(Entity.UnitDiscount, value))
-					{
-						Entity.UnitDiscount = value;
-						AddConditionalIsDirty();
-					}
-					RaisePropertyChanged(() => this.UnitDiscount);
-				}
-			}
-		}
 
-		public Nullable<decimal> UnitPrice
-		{
-			get { return (Entity == null) ? (Nullable<decimal>)null : Entity.UnitPrice; }
-			set 
-			{ 
-				if (Entity != null)
-				{
-					if (!object.Equals(Entity.UnitPrice, value))
-					{
-						Entity.UnitPrice = value;
-						AddConditionalIsDirty();
-					}
-					RaisePropertyChanged(() => this.UnitPrice);
-				}
-			}
-		}
 
-		public Nullable<decimal> UnitTotal
-		{
-			get { return (Entity == null) ? (Nullable<decimal>)null : Entity.UnitTotal; }
-			set 
-			{ 
-				if (Entity != null)
-				{
-					if (!object.Equals(Entity.UnitTotal, value))
-					{
-						Entity.UnitTotal = value;
-						AddConditionalIsDirty();
-					}
-					RaisePropertyChanged(() => this.UnitTotal);
-				}
-			}
-		}
 
 		public String UnitType
 		{

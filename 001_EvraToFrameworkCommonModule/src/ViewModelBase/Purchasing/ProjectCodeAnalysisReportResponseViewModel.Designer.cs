@@ -19,90 +19,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 	public partial class ProjectCodeAnalysisReportResponseViewModel : BaseEntityWrapper<ProjectCodeAnalysisReportResponse>
 	{
 		#region Property / Field
-		public Nullable<System.DateTime> EnteredDate
-		{
-			get { return (Entity == null) ? (Nullable<System.DateTime>)null : Entity.EnteredDate; }
-			set 
-			{ 
-				if (Entity != null)
-				{
-					if (!object.Equals(Entity.EnteredDate, value))
-					{
-						Entity.EnteredDate = value;
-						AddConditionalIsDirty();
-					}
-					RaisePropertyChanged(() => this.EnteredDate);
-				}
-			}
-		}
 
-		public Nullable<System.DateTime> OrdAuthDate
-		{
-			get { return (Entity == null) ? (Nullable<System.DateTime>)null : Entity.OrdAuthDate; }
-			set 
-			{ 
-				if (Entity != null)
-				{
-					if (!object.Equals(Entity.OrdAuthDate, value))
-					{
-						Entity.OrdAuthDate = value;
-						AddConditionalIsDirty();
-					}
-					RaisePropertyChanged(() => this.OrdAuthDate);
-				}
-			}
-		}
 
-		public Nullable<System.DateTime> OrdDate
-		{
-			get { return (Entity == null) ? (Nullable<System.DateTime>)null : Entity.OrdDate; }
-			set 
-			{ 
-				if (Entity != null)
-				{
-					if (!object.Equals(Entity.OrdDate, value))
-					{
-						Entity.OrdDate = value;
-						AddConditionalIsDirty();
-					}
-					RaisePropertyChanged(() => this.OrdDate);
-				}
-			}
-		}
 
-		public Nullable<System.DateTime> OrdReceiveDate
-		{
-			get { return (Entity == null) ? (Nullable<System.DateTime>)null : Entity.OrdReceiveDate; }
-			set 
-			{ 
-				if (Entity != null)
-				{
-					if (!object.Equals(Entity.OrdReceiveDate, value))
-					{
-						Entity.OrdReceiveDate = value;
-						AddConditionalIsDirty();
-					}
-					RaisePropertyChanged(() => this.OrdReceiveDate);
-				}
-			}
-		}
 
-		public Nullable<System.DateTime> DeliveryDate
-		{
-			get { return (Entity == null) ? (Nullable<System.DateTime>)null : Entity.DeliveryDate; }
-			set 
-			{ 
-				if (Entity != null)
-				{
-					if (!object.Equals(Entity.DeliveryDate, value))
-					{
-						Entity.DeliveryDate = value;
-						AddConditionalIsDirty();
-					}
-					RaisePropertyChanged(() => this.DeliveryDate);
-				}
-			}
-		}
 
 		public String CoyId
 		{
@@ -376,39 +296,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 			}
 		}
 
-		public Nullable<decimal> OrdAmount
-		{
-			get { return (Entity == null) ? (Nullable<decimal>)null : Entity.OrdAmount; }
-			set 
-			{ 
-				if (Entity != null)
-				{
-					if (!object.Equals(Entity.OrdAmount, value))
-					{
-						Entity.OrdAmount = value;
-						AddConditionalIsDirty();
-					}
-					RaisePropertyChanged(() => this.OrdAmount);
-				}
-			}
-		}
 
-		public Nullable<decimal> OrdAmountBase
-		{
-			get { return (Entity == null) ? (Nullable<decimal>)null : Entity.OrdAmountBase; }
-			set 
-			{ 
-				if (Entity != null)
-				{
-					if (!object.Equals(Entity.OrdAmountBase, value))
-					{
-						Entity.OrdAmountBase = value;
-						AddConditionalIsDirty();
-					}
-					RaisePropertyChanged(() => this.OrdAmountBase);
-				}
-			}
-		}
 		#endregion
 
 		#region Constructors
