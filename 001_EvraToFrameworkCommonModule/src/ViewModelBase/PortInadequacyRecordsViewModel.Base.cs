@@ -208,33 +208,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// The <see cref="MaxVolume" /> property's name.
         /// </summary>
         public const string MaxVolumePropertyName = "MaxVolume";
-        /// <summary>
-        /// This is the stored, non-nullable volume. The screen edits the nullable MaxVol copy
-        /// instead, so that an empty box can be shown.
-        /// </summary>
-        public decimal MaxVolume
-        {
-            get
-            {
-                return Entity?.MaxVolume ?? default(decimal);
-            }
-
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.MaxVolume, value))
-                    {
-                        Entity.MaxVolume = value;
-                        AddConditionalIsDirty();
-                        // A changed value is copied into MaxVol as it is, so zero shows as 0 here.
-                        // At initialisation, by contrast, zero becomes a blank.
-                        OnMaxVolumeChanged();
-                    }
-                    RaisePropertyChanged(() => MaxVolume);
-                }
-            }
-        }
         #endregion
 
         #region DischargeRejectedVolume
@@ -242,27 +215,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// The <see cref="DischargeRejectedVolume" /> property's name.
         /// </summary>
         public const string DischargeRejectedVolumePropertyName = "DischargeRejectedVolume";
-        public decimal DischargeRejectedVolume
-        {
-            get
-            {
-                return Entity?.DischargeRejectedVolume ?? default(decimal);
-            }
-
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.DischargeRejectedVolume, value))
-                    {
-                        Entity.DischargeRejectedVolume = value;
-                        AddConditionalIsDirty();
-                        OnDischargeRejectedVolumeChanged();
-                    }
-                    RaisePropertyChanged(() => DischargeRejectedVolume);
-                }
-            }
-        }
         #endregion
 
         #region PortFacilityAvailable
@@ -270,33 +222,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// The <see cref="PortFacilityAvailable" /> property's name.
         /// </summary>
         public const string PortFacilityAvailablePropertyName = "PortFacilityAvailable";
-        /// <summary>
-        /// This is a three-state answer: null means not yet answered. The
-        /// IsPortFacilityAvailable/IsPortFacilityUnAvailable pair is derived from it.
-        /// </summary>
-        public bool? PortFacilityAvailable
-        {
-            get
-            {
-                return Entity?.PortFacilityAvailable;
-            }
-
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.PortFacilityAvailable, value))
-                    {
-                        Entity.PortFacilityAvailable = value;
-                        AddConditionalIsDirty();
-                        // The dependent flags are raised and the related fields reset before
-                        // PortFacilityAvailable's own change is raised.
-                        OnPortFacilityAvailableChanged();
-                    }
-                    RaisePropertyChanged(() => PortFacilityAvailable);
-                }
-            }
-        }
         #endregion
 
         #region ProblemEncounteredId
@@ -333,31 +258,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// The <see cref="IssueReported" /> property's name.
         /// </summary>
         public const string IssueReportedPropertyName = "IssueReported";
-        /// <summary>
-        /// This is a three-state answer. Whenever it changes to false or null, ReportedTo and
-        /// ResponseRecord are cleared.
-        /// </summary>
-        public bool? IssueReported
-        {
-            get
-            {
-                return Entity?.IssueReported;
-            }
-
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.IssueReported, value))
-                    {
-                        Entity.IssueReported = value;
-                        AddConditionalIsDirty();
-                        OnIssueReportedChanged();
-                    }
-                    RaisePropertyChanged(() => IssueReported);
-                }
-            }
-        }
         #endregion
 
         #region ReportedTo
@@ -446,93 +346,18 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #region IsIssueReported
 
-        /// <summary>
-        /// This is one half of a radio pair over IssueReported. Null makes both halves false, so
-        /// neither button is checked until the user answers.
-        /// </summary>
-        public bool IsIssueReported
-        {
-            get
-            {
-                return (Entity != null && Entity.IssueReported.HasValue ? Entity.IssueReported.Value : false);
-            }
-
-            set
-            {
-                if (Entity != null)
-                {
-                    // Setting this to false writes IssueReported = false ("not reported"), not
-                    // null. For example, setting IsIssueReported to false makes IsIssueUnReported
-                    // true.
-                    IssueReported = value;
-                }
-            }
-        }
         #endregion
 
         #region IsIssueUnReported
 
-        public bool IsIssueUnReported
-        {
-            get
-            {
-                return (Entity != null && Entity.IssueReported.HasValue ? !Entity.IssueReported.Value : false);
-            }
-
-            set
-            {
-                if (Entity != null)
-                {
-                    // The value is inverted: IsIssueUnReported = true stores IssueReported =
-                    // false.
-                    IssueReported = !value;
-                }
-            }
-        }
         #endregion
 
         #region IsPortFacilityAvailable
 
-        /// <summary>
-        /// This is one half of a radio pair over PortFacilityAvailable. Null makes both halves
-        /// false.
-        /// </summary>
-        public bool IsPortFacilityAvailable
-        {
-            get
-            {
-                return (Entity != null && Entity.PortFacilityAvailable.HasValue ? Entity.PortFacilityAvailable.Value : false);
-            }
-
-            set
-            {
-                if (Entity != null)
-                {
-                    PortFacilityAvailable = value;
-                }
-            }
-        }
         #endregion
 
         #region IsPortFacilityUnAvailable
 
-        public bool IsPortFacilityUnAvailable
-        {
-            get
-            {
-                return (Entity != null && Entity.PortFacilityAvailable.HasValue ? !Entity.PortFacilityAvailable.Value : false);
-            }
-
-            set
-            {
-                if (Entity != null)
-                {
-                    // The value is inverted: IsPortFacilityUnAvailable = true stores
-                    // PortFacilityAvailable = false.
-                    PortFacilityAvailable = !value;
-                }
-            }
-        }
         #endregion
 
         #region MaxVol
@@ -542,11 +367,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public const string MaxVolPropertyName = "MaxVol";
 
-        /// <summary>
-        /// This is the editable copy of MaxVolume, seeded in OnInitialised. Null means the box is
-        /// blank.
-        /// </summary>
-        private decimal? _maxVol = null;
 
         public decimal? MaxVol
         {
@@ -577,11 +397,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public const string DischargeRejectedVolPropertyName = "DischargeRejectedVol";
 
-        /// <summary>
-        /// This is the editable copy of DischargeRejectedVolume, using the same seeding and dirty
-        /// rules as MaxVol.
-        /// </summary>
-        private  decimal? _dischargeRejectedVol = null;
 
         public decimal? DischargeRejectedVol
         {
@@ -605,23 +420,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #region MarpolDescription
 
-        public string MarpolDescription
-        {
-            get
-            {
-                // The description is computed on each read from EniId, not from Marpol. EniId's
-                // setter raises no change for this property.
-                if (Entity != null &&  !string.IsNullOrWhiteSpace(Entity.EniId))
-                { 
-                    // The key is first turned into an enum item and then parsed back by name.
-                    // Enum.Parse throws if that name is not a member of EnvironmentCategoriesType.
-                    var RawValue = (EnvironmentCategoriesType)(Enum.Parse(typeof(EnvironmentCategoriesType), Enumerations.EnumsHelper.GetEnumItemFromKeyValue(typeof(EnvironmentCategoriesType), Entity.EniId).ToString()));
-                    return Enumerations.EnumsHelper.GetDescription(RawValue);
-                }
-
-                return null;
-            }
-        }
         #endregion
 
         #region SelectedProblemEncountered
@@ -631,7 +429,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public const string SelectedProblemEncounteredPropertyName = "SelectedProblemEncountered";
 
-        private CategoriesDetail _selectedProblemEncountered = null;
 
         public CategoriesDetail SelectedProblemEncountered
         {
@@ -666,7 +463,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public const string SelectedWasteTypePropertyName = "SelectedWasteType";
 
-        private CategoriesDetail _selectedWasteType = null;
 
         public CategoriesDetail SelectedWasteType
         {
@@ -701,7 +497,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public const string MarpolTypePropertyName = "MarpolType";
 
-        private string _marpolType = null;
 
         public string MarpolType
         {

@@ -123,33 +123,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public const string StartDatePropertyName = "StartDate";
 
-        public DateTime? StartDate
-        {
-            get
-            {
-                return Entity?.StartDate;
-            }
-
-            set
-            {
-                if (Entity != null)
-                {
-                    // If the new start is later than the end, EndDate is moved first, to start
-                    // plus one month. For example, with start 1 Jan and end 10 Jan, setting start
-                    // to 20 Jan moves the end to 20 Feb. EndDate's own hook then compares against
-                    // the old start of 1 Jan and leaves the start alone.
-                    OnStartDateChanging(ref value);
-
-                    if (!object.Equals(Entity.StartDate, value))
-                    {
-                        Entity.StartDate = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => StartDate);
-                }
-            }
-        }
         #endregion
 
         #region EndDate
@@ -159,33 +132,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public const string EndDatePropertyName = "EndDate";
 
-        public DateTime? EndDate
-        {
-            get
-            {
-                return Entity?.EndDate;
-            }
-
-            set
-            {
-                if (Entity != null)
-                {
-                    // If the new end is earlier than the start, StartDate is moved first, to end
-                    // minus one month. For example, with start 10 Jan and end 20 Jan, setting end
-                    // to 5 Jan moves the start to 5 Dec. StartDate's hook then sees the old end of
-                    // 20 Jan and leaves the end alone.
-                    OnEndDateChanging(ref value);
-
-                    if (!object.Equals(Entity.EndDate, value))
-                    {
-                        Entity.EndDate = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => EndDate);
-                }
-            }
-        }
         #endregion
 
         #region VesselId
@@ -258,10 +204,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public const string PortLookupPropertyName = "PortLookup";
 
-        /// <summary>
-        /// This view model owns the lookup, which is cleaned up and released in Cleanup.
-        /// </summary>
-        private PortLookupControlViewModel _portLookup = null;
 
         public PortLookupControlViewModel PortLookup
         {
