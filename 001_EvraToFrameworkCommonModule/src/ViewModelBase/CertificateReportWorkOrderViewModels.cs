@@ -22,26 +22,6 @@ public partial class CertificateReportWorkOrderViewModel : BaseEntityWrapper<Con
 
     #region PureVirtual Implementation
 
-    /// <summary>
-    /// Reports the work order to the vessel service with the second argument set to true. On
-    /// failure or a null reply it returns null rather than throwing.
-    /// </summary>
-    protected override async Task<Contracts.UpdateResponse<ContractsCustom.PlannedMaintenance.CertificateReportWorkOrder>> ExecuteSave(ContractsCustom.PlannedMaintenance.CertificateReportWorkOrder entity, CancellationToken token)
-    {
-        var result = await VMService.DataService.VesselServiceCoreAPI.ReportCertificateWorkOrder(entity, true, token);
-
-        if (result is not null && result.OperationSuccess)
-        {
-            // The new history id goes onto Entity, while the response carries the entity passed
-            // in. The two are the same object only if the caller passed Entity.
-            Entity.WorkOrderHistoryId = result.Result.WorkOrderHistoryId;
-            return new Contracts.UpdateResponse<ContractsCustom.PlannedMaintenance.CertificateReportWorkOrder>()
-            {
-                Result = entity,
-            };
-        }
-        else return null;
-    }
 
     #endregion PureVirtual Implementation
     #region Properties

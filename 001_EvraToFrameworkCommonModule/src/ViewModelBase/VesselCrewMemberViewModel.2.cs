@@ -600,17 +600,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             this.Status = this.IsActive ? "Active" : "Inactive";
         }
 
-        /// <summary>
-        /// Callback from the rank lookup. A null selection clears both RnkId and Designation, which
-        /// then fails the rank check in the edit-crew rules.
-        /// </summary>
-        private void SelectedRankChanged(BaseScrollItem<EvraTo.DataServices.Shared.Contracts.Crew.SearchCrewRankResponse> selectedRank)
-        {
-            this.RankLookup.SelectedItem = selectedRank;
-            this.RnkId = selectedRank?.Entity?.RankId;
-            // Designation takes the rank's description. RankDescription is left unchanged.
-            this.Designation = selectedRank?.Entity?.RankDescription;
-        }
 
         #endregion
         #region EditCrew Module

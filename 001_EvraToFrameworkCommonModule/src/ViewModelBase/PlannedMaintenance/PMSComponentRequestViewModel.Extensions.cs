@@ -12,15 +12,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintenance
     {
         #region Extensibility methods.
 
-        /// <summary>
-        /// Method for adding any properties that require Database Validation.
-        /// </summary>
-        private void AddValidation()
-        {
-            // Null, empty or whitespace-only text produces the error message. Any other text
-            // produces String.Empty.
-            AddPropertyValidation(() => this.ReasonForChange, () => String.IsNullOrWhiteSpace(this.ReasonForChange) ? "Reason for change cannot be blank" : String.Empty);
-        }
 
         partial void OnCommentsChanged()
         {

@@ -42,13 +42,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.VoyageReporting
             IsVisible = isVisible;
         }
 
-        public static CategoricalAxisData<T> GetObjectInstanceFromBase64String(String objectInstanceAsBase64String)
-        {
-            // Input that is null or not valid Base64 throws here, before any JSON is read.
-            Byte[] decodedBytes = Convert.FromBase64String(objectInstanceAsBase64String);
-            String serialized = Encoding.UTF8.GetString(decodedBytes);
-            return JsonConvert.DeserializeObject<CategoricalAxisData<T>>(serialized);
-        }
 
         public override String ToString()
         {

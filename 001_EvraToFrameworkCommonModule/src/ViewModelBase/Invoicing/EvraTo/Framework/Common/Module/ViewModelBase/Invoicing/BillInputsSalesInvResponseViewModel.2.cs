@@ -196,29 +196,5 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
         {
         }
 
-        /// <summary>
-        /// Copies the chosen company onto the three customer fields together, or clears all three
-        /// together. A selection whose CompanyId is blank counts as no selection, so a name is
-        /// never kept without an id.
-        /// </summary>
-        private void CompanyLookup_SelectedItemChanged(
-          global::EvraTo.Framework.Common.ViewModel.BaseScrollItem<global::EvraTo.DataServices.Shared.Contracts.Common.CompanySearchResponse> selectedItem)
-        {
-            if (selectedItem != null && ((global::EvraTo.Framework.Common.ViewModel.BaseWrapper<global::EvraTo.DataServices.Shared.Contracts.Common.CompanySearchResponse>)selectedItem).Entity != null && !string.IsNullOrWhiteSpace(((global::EvraTo.Framework.Common.ViewModel.BaseWrapper<global::EvraTo.DataServices.Shared.Contracts.Common.CompanySearchResponse>)selectedItem).Entity.CompanyId))
-            {
-                // CompanyName and AccountingCompanyId are copied as they stand, even when null.
-                CustomerCompanyId = ((global::EvraTo.Framework.Common.ViewModel.BaseWrapper<global::EvraTo.DataServices.Shared.Contracts.Common.CompanySearchResponse>)selectedItem).Entity.CompanyId;
-                CustomerCmpName = ((global::EvraTo.Framework.Common.ViewModel.BaseWrapper<global::EvraTo.DataServices.Shared.Contracts.Common.CompanySearchResponse>)selectedItem).Entity.CompanyName;
-                CustomerCoyId = ((global::EvraTo.Framework.Common.ViewModel.BaseWrapper<global::EvraTo.DataServices.Shared.Contracts.Common.CompanySearchResponse>)selectedItem).Entity.AccountingCompanyId;
-            }
-            else
-            {
-                // Clearing goes through the setters. It marks dirty only where a value was set,
-                // and it raises change for each field.
-                CustomerCompanyId = null;
-                CustomerCmpName = null;
-                CustomerCoyId = null;
-            }
-        }
     }
 }
