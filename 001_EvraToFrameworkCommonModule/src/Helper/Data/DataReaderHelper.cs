@@ -67,6 +67,11 @@ namespace EvraTo.Framework.Common.Module.Helper.Data
     {
         private Telerik.Windows.Controls.RadGridView _gridView = null;
 
+        public GridViewDataProvider(Telerik.Windows.Controls.RadGridView gridView)
+        {
+            _gridView = gridView;
+        }
+
         public System.ComponentModel.ICollectionView GetGridViewInternalView()
         {
             var result = _gridView?.Items;
