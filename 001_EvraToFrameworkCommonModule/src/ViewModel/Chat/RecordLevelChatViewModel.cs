@@ -173,6 +173,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Chat
             }
         }
 
+        /// <summary>
+        /// Forgets the previous request, so a hidden panel or no selection shows nothing stale.
+        /// </summary>
+        protected override void Reset()
+        {
+            _notificationSearchRequest = null;
+            IsBrowserLoaded = false;
+        }
+
         protected override async Task Refresh(NotificationSearchRequest entity, CancellationToken token)
         {
             if (entity == null)

@@ -25,6 +25,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.InvoicePosting
         private string _voucherId;
         private Action _selectionChangedAction;
 
+        /// <summary>
+        /// The memos are handed in by the owning tab, so there is nothing to fetch here.
+        /// </summary>
+        public override System.Threading.Tasks.Task RefreshItems(System.Threading.CancellationToken token)
+        {
+            return System.Threading.Tasks.Task.CompletedTask;
+        }
+
         protected override void OnSelectedItemChanged()
         {
             // The base class updates the selection first, so the callback sees the new

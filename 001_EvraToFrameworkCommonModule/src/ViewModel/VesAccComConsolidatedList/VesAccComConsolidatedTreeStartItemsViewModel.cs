@@ -1,3 +1,4 @@
+using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.Attributes;
 using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
