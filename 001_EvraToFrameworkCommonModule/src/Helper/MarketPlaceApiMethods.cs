@@ -20,6 +20,14 @@ namespace EvraTo.Framework.Common.Module.Helper
     public partial class MarketPlaceApiMethods : BaseViewModel, IDisposable
     {
         /// <summary>
+        /// Disposing cleans up the view model.
+        /// </summary>
+        public void Dispose()
+        {
+            Cleanup();
+        }
+
+        /// <summary>
         /// Returns null for a blank vessel id or when the call is cancelled; other exceptions
         /// propagate.
         /// </summary>
