@@ -14,6 +14,35 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Crew
 
         private bool _isNodeExpandedViewModel;
         private bool _isNodeExpandedView;
+        private ITreeNode<ComplianceCoverageDocumentResponseViewModel> _parentNode;
+
+        public ComplianceCoverageDocumentResponseViewModel Node
+        {
+            get { return _node; }
+        }
+
+        public ITreeNode<ComplianceCoverageDocumentResponseViewModel> ParentNode
+        {
+            get { return _parentNode; }
+            set { Set(() => ParentNode, ref _parentNode, value); }
+        }
+
+        public ObservableCollection<ITreeNode<ComplianceCoverageDocumentResponseViewModel>> Children
+        {
+            get { return _children; }
+        }
+
+        public bool IsNodeExpandedViewModel
+        {
+            get { return _isNodeExpandedViewModel; }
+            set { Set(() => IsNodeExpandedViewModel, ref _isNodeExpandedViewModel, value); }
+        }
+
+        public bool IsNodeExpandedView
+        {
+            get { return _isNodeExpandedView; }
+            set { Set(() => IsNodeExpandedView, ref _isNodeExpandedView, value); }
+        }
 
         public string NodeDisplay
         {
@@ -40,6 +69,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Crew
         }
 
         #region Constructors
+        /// <summary>
+        /// A leaf node; the constructor that takes children adds them.
+        /// </summary>
+        public ComplianceCoverageDocumentResponseTreeNode(ComplianceCoverageDocumentResponseViewModel node)
+        {
+            _node = node;
+            _children = new ObservableCollection<ITreeNode<ComplianceCoverageDocumentResponseViewModel>>();
+        }
+
         public ComplianceCoverageDocumentResponseTreeNode(ComplianceCoverageDocumentResponseViewModel node, IEnumerable<ComplianceCoverageDocumentResponseTreeNode> children)
             : this(node)
         {
