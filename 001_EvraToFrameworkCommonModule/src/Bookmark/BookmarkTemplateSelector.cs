@@ -5,7 +5,17 @@ using System.Windows.Controls;
 namespace EvraTo.Framework.Common.Module.Bookmark
 {
     public partial class BookmarkTemplateSelector : DataTemplateSelector
-    {        
+    {
+        /// <summary>
+        /// Template of a top entry.
+        /// </summary>
+        public DataTemplate ParentBookmarkTemplate { get; set; }
+
+        /// <summary>
+        /// Template of a child entry.
+        /// </summary>
+        public DataTemplate ChildBookmarkTemplate { get; set; }
+
         #region Public Methods 
 
         /// <summary>
