@@ -64,7 +64,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSOrders
             {
                 // No status gives Inactive; with a status, Critical priority gives Critical and
                 // every other priority, including none, gives Active.
-                return Status == null ? EvraTo.Framework.Common.Model.KPI.Inactive : (PurchaseOrderPriority == EvraTo.Framework.Common.Model.Marine.Enumerations.PurchaseOrderPriority.Critical) ? EvraTo.Framework.Common.Model.KPI.Critical : EvraTo.Framework.Common.Model.KPI.Active;
+                return Status == null ? EvraTo.Framework.Common.Model.KPI.Inactive : (PurchaseOrderPriority == EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderPriority.Critical) ? EvraTo.Framework.Common.Model.KPI.Critical : EvraTo.Framework.Common.Model.KPI.Active;
             }
         }
         private bool _isDeleted;
@@ -446,7 +446,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSOrders
         }
         #endregion OrderTitle
         #region OrderType
-        public EvraTo.Framework.Common.Model.Marine.Enumerations.PurchaseOrderType OrderType
+        public EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderType OrderType
         {
             set
             {
@@ -619,11 +619,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSOrders
         }
         #endregion ExpectedDeliveryDate
         #region Status
-        public EvraTo.Framework.Common.Model.Marine.Enumerations.PurchaseOrderStatus? Status
+        public EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderStatus? Status
         {
             get
             {
-                return Entity == null ? default(EvraTo.Framework.Common.Model.Marine.Enumerations.PurchaseOrderStatus?) : Entity.Status;
+                return Entity == null ? default(EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderStatus?) : Entity.Status;
             }
             set
             {
@@ -646,11 +646,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSOrders
         }
         #endregion Status
         #region PurchaseOrderPriority
-        public EvraTo.Framework.Common.Model.Marine.Enumerations.PurchaseOrderPriority? PurchaseOrderPriority
+        public EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderPriority? PurchaseOrderPriority
         {
             get
             {
-                return Entity == null ? default(EvraTo.Framework.Common.Model.Marine.Enumerations.PurchaseOrderPriority?) : Entity.PurchaseOrderPriority;
+                return Entity == null ? default(EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderPriority?) : Entity.PurchaseOrderPriority;
             }
             set
             {
@@ -948,7 +948,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSOrders
         partial void OnOrderIdChanged();
         partial void OnOrderTitleChanging(ref string value);
         partial void OnOrderTitleChanged();
-        partial void OnOrderTypeChanging(ref EvraTo.Framework.Common.Model.Marine.Enumerations.PurchaseOrderType value);
+        partial void OnOrderTypeChanging(ref EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderType value);
         partial void OnOrderTypeChanged();
         partial void OnRequestedDateChanging(ref DateTime? value);
         partial void OnRequestedDateChanged();
@@ -962,9 +962,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSOrders
         partial void OnExpectedPortChanged();
         partial void OnExpectedDeliveryDateChanging(ref DateTime? value);
         partial void OnExpectedDeliveryDateChanged();
-        partial void OnStatusChanging(ref EvraTo.Framework.Common.Model.Marine.Enumerations.PurchaseOrderStatus? value);
+        partial void OnStatusChanging(ref EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderStatus? value);
         partial void OnStatusChanged();
-        partial void OnPurchaseOrderPriorityChanging(ref EvraTo.Framework.Common.Model.Marine.Enumerations.PurchaseOrderPriority? value);
+        partial void OnPurchaseOrderPriorityChanging(ref EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderPriority? value);
         partial void OnPurchaseOrderPriorityChanged();
         partial void OnPtrIdChanging(ref string value);
         partial void OnPtrIdChanged();
