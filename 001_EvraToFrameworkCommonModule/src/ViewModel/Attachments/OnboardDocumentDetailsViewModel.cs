@@ -500,13 +500,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Attachments
         /// <summary>
         /// Gets or sets the CloudDocumentStatus
         /// </summary>		
-        public Nullable<EvraTo.Framework.Common.ViewModel.Data.Enumerations.CloudUploadStatus> CloudDocumentStatus
+        public Nullable<EvraTo.DataServices.Shared.Enumerations.Document.CloudUploadStatus> CloudDocumentStatus
         {
             get
             {
                 // The status is nullable, so a missing Entity and an entity with no status both
                 // read as null.
-                return (this.Entity != null) ? this.Entity.CloudDocumentStatus : default(System.Nullable<EvraTo.Framework.Common.ViewModel.Data.Enumerations.CloudUploadStatus>);
+                return (this.Entity != null) ? this.Entity.CloudDocumentStatus : default(System.Nullable<EvraTo.DataServices.Shared.Enumerations.Document.CloudUploadStatus>);
             }
 
             set
