@@ -14,6 +14,7 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 #endregion Using Directives
 using Class = EvraTo.Contracts.Custom.JobSafetyAnalysis;
+using SummaryResidualRiskViewModel = EvraTo.Framework.Common.Module.ViewModel.Purchasing.SummaryResidualRiskViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -17,6 +17,7 @@ using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Module.ViewModel.VesselEPermit;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
+using SummaryResidualRiskViewModel = EvraTo.Framework.Common.Module.ViewModel.Purchasing.SummaryResidualRiskViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

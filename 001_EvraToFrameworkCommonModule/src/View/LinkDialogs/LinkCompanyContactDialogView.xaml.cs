@@ -2,6 +2,7 @@ namespace EvraTo.Framework.Common.Module.View.LinkDialogs
 {
    using System.Windows.Controls;
    using EvraTo.Framework.Common.Interface.ViewComponent;
+   using EvraTo.Framework.Common.Module.ViewModel.LinkDialogs;
 
    /// <summary>
    /// Interaction logic for LinkCompanyContactDialogView.xaml

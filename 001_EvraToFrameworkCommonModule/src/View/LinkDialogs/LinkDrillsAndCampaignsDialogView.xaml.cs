@@ -6,6 +6,7 @@ namespace EvraTo.Framework.Common.Module.View.LinkDialogs
    using Telerik.Windows.Controls;
    using Telerik.Windows.Controls.GridView;
    using EvraTo.Framework.Common.Interface.ViewComponent;
+   using EvraTo.Framework.Common.Module.ViewModel.LinkDialogs;
 
    /// <summary>
    /// Interaction logic for LinkDrillsAndCampaignsDialogView.xaml

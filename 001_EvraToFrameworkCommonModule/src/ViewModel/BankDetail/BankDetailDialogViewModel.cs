@@ -10,6 +10,7 @@ using System.Collections.Generic;
 using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
 using System.Linq;
+using SupplierCompanyBankAccountViewModel = EvraTo.Framework.Common.Module.ViewModel.Purchasing.SupplierCompanyBankAccountViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.BankDetail
 {

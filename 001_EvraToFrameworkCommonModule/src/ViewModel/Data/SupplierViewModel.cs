@@ -9,6 +9,7 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.Custom.Common;
 using GalaSoft.MvvmLight.Command;
+using SupplierAssessmentViewModel = EvraTo.Framework.Common.Module.ViewModel.Purchasing.SupplierAssessmentViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Data
 {

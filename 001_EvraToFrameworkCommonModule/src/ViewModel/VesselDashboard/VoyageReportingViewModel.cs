@@ -21,6 +21,7 @@ using EvraTo.Framework.Common.ProcessData.EnvironmentalManagement.SEEMP;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using VoyageReporting = EvraTo.Contracts.Custom.VesselDashboard.VoyageReporting;
+using VoyageActivityBadWeatherDetailViewModel = EvraTo.Framework.Common.Module.ViewModelBase.VoyageActivityBadWeatherDetailViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.VesselDashboard
 {
