@@ -13,7 +13,7 @@ namespace EvraTo.Framework.Common.Module.View.Reports
         /// Takes its model view as a constructor argument, so the view cannot be created without
         /// one; every binding in the markup resolves against it.
         /// </summary>
-        public DeclinedQuotesReportView(DeclinedQuotesReportModelView declinedQuotesReportModelView)
+        public DeclinedQuotesReportView(EvraTo.Framework.Common.Module.ViewModel.Reports.DeclinedQuotesReportViewModel declinedQuotesReportModelView)
         {
             InitializeComponent();
             base.DataContext = declinedQuotesReportModelView;

@@ -16,7 +16,7 @@ namespace EvraTo.Framework.Common.Module.View.Reports
         /// <summary>
         /// Builds the default delivery port screen around the given model view.
         /// </summary>
-        public DefaultPortNavigationView(DefaultPortNavigationModelView defaultPortNavigationModelView)
+        public DefaultPortNavigationView(EvraTo.Framework.Common.Module.ViewModel.Reports.DefaultPortNavigationViewModel defaultPortNavigationModelView)
         {
             InitializeComponent();
             base.DataContext = defaultPortNavigationModelView;

@@ -17,7 +17,7 @@ namespace EvraTo.Framework.Common.Module.View.Reports
         /// Office and export format are the only inputs; the model view passed in supplies every
         /// binding.
         /// </summary>
-        public DisputedInvoiceReportView(DisputedInvoiceReportModelView disputedInvoiceReportModelView)
+        public DisputedInvoiceReportView(EvraTo.Framework.Common.Module.ViewModel.Reports.DisputedInvoiceReportViewModel disputedInvoiceReportModelView)
         {
             InitializeComponent();
             base.DataContext = disputedInvoiceReportModelView;

@@ -17,7 +17,7 @@ namespace EvraTo.Framework.Common.Module.View.Reports
         /// Takes provider and date range for the hazardous-material extract from the given model
         /// view.
         /// </summary>
-        public IHMExtractReportView(IHMExtractReportModelView iHMExtractReportModelView)
+        public IHMExtractReportView(EvraTo.Framework.Common.Module.ViewModel.Reports.IHMExtractReportViewModel iHMExtractReportModelView)
         {
             InitializeComponent();
             base.DataContext = iHMExtractReportModelView;

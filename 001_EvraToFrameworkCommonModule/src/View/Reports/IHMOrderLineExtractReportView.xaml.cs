@@ -17,7 +17,7 @@ namespace EvraTo.Framework.Common.Module.View.Reports
         /// Order-line variant of the extract; same provider and date inputs, bound to its own model
         /// view.
         /// </summary>
-        public IHMOrderLineExtractReportView(IHMOrderLineExtractReportModelView iHMOrderLineExtractReportModelView)
+        public IHMOrderLineExtractReportView(EvraTo.Framework.Common.Module.ViewModel.Reports.IHMOrderLineExtractReportViewModel iHMOrderLineExtractReportModelView)
         {
             InitializeComponent();
             base.DataContext = iHMOrderLineExtractReportModelView;

@@ -16,7 +16,7 @@ namespace EvraTo.Framework.Common.Module.View.Reports
         /// <summary>
         /// Vendor variant of the extract, bound to the model view supplied by the caller.
         /// </summary>
-        public IHMVendorExtractReportView(IHMVendorExtractReportModelView iHMVendorExtractReportModelView)
+        public IHMVendorExtractReportView(EvraTo.Framework.Common.Module.ViewModel.Reports.IHMVendorExtractReportViewModel iHMVendorExtractReportModelView)
         {
             InitializeComponent();
             base.DataContext = iHMVendorExtractReportModelView;

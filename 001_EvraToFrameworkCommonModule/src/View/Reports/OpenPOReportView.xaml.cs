@@ -18,7 +18,7 @@ namespace EvraTo.Framework.Common.Module.View.Reports
         /// Open purchase order screen; its vessel lookup columns keep the visibility set in markup,
         /// unlike the declined quotes screen.
         /// </summary>
-        public OpenPOReportView(OpenPOReportModelView openPOReportModelView)
+        public OpenPOReportView(EvraTo.Framework.Common.Module.ViewModel.Reports.OpenPOReportViewModel openPOReportModelView)
         {
             InitializeComponent();
             base.DataContext = openPOReportModelView;
