@@ -18,7 +18,7 @@ namespace EvraTo.Framework.Common.Module.View.VNotification
         ///  Initializes a new instance of the <see cref="VNotificationHistoryView" /> class.
         /// </summary>
         /// <param name="viewModel">The view model.</param>
-        public VNotificationHistoryView(IVNotificationHistoryViewModel viewModel)
+        public VNotificationHistoryView(VNotificationHistoryViewModel viewModel)
         {
             ProviderFactory.Logging.Debug("Entered VNotificationHistoryView");
             InitializeComponent();

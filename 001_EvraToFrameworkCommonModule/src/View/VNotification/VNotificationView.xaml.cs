@@ -18,7 +18,7 @@ namespace EvraTo.Framework.Common.Module.View.VNotification
         ///  Initializes a new instance of the <see cref="VNotificationView" /> class.
         /// </summary>
         /// <param name="viewModel">The view model.</param>
-        public VNotificationView(IVNotificationViewModel viewModel)
+        public VNotificationView(VNotificationViewModel viewModel)
         {
             ProviderFactory.Logging.Debug("Entered VNotificationView");
             InitializeComponent();

@@ -16,7 +16,7 @@ namespace EvraTo.Framework.Common.Module.View.Voyage.CIIWithCorrection
         ///  Initializes a new instance of the <see cref="CIIWithCorrectionDialogView" /> class
         /// </summary>
         /// <param name="viewModel">The view model.</param>
-        public CIIWithCorrectionDialogView(ICIIWithCorrectionDialogViewModel viewModel)
+        public CIIWithCorrectionDialogView(EvraTo.Framework.Common.Module.ViewModel.Voyage.CIIWithCorrection.CIIWithCorrectionDialogViewModel viewModel)
         {
             // The view model is concatenated into the log text, so its ToString result is what
             // gets written; a null view model logs an empty value.

@@ -16,7 +16,7 @@ namespace EvraTo.Framework.Common.Module.View.Voyage.PortCall
         /// Initializes a new instance of the <see cref="PortCallAgentsDetailsView" /> class.
         /// </summary>
         /// <param name="viewModel">The view model.</param>
-        public PortCallAgentsDetailsView(IPortCallAgentsDetailsViewModel viewModel)
+        public PortCallAgentsDetailsView(EvraTo.Framework.Common.Module.ViewModel.Voyage.PortCall.PortCallAgentsDetailsViewModel viewModel)
         {
             ProviderFactory.Logging.Debug("Entered PortCallAgentsDetailsView()");
             InitializeComponent();
