@@ -105,8 +105,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSInventory
             {
                 //INITIAL WEATHER LOADED IN POSITION LIST OVERVIEW
                 this.BadWeatherDetails = this.Entity != null && this.Entity.WeatherDetail != null && this.Entity.WeatherDetail.Any() ?
-                    this.Entity.WeatherDetail.Where(obj => obj.IsBreakInPassage || obj.BadWeatherAlert).Select(obj => new ViewModel.VesselDashboard.VoyageActivityBadWeatherDetailViewModel(obj, this.NavigationContext)).ToList() :
-                    new List<ViewModel.VesselDashboard.VoyageActivityBadWeatherDetailViewModel>();
+                    this.Entity.WeatherDetail.Where(obj => obj.IsBreakInPassage || obj.BadWeatherAlert).Select(obj => new EvraTo.Framework.Common.Module.ViewModelBase.VoyageActivityBadWeatherDetailViewModel(obj, this.NavigationContext)).ToList() :
+                    new List<EvraTo.Framework.Common.Module.ViewModelBase.VoyageActivityBadWeatherDetailViewModel>();
 
                 //TOTAL DISTANCE
                 if (this.Entity != null)
@@ -120,14 +120,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSInventory
             {
                 // Each row is built locally and assigned once at the end, so the bound list raises
                 // a single change.
-                var weatherDetails = new List<ViewModel.VesselDashboard.VoyageActivityBadWeatherDetailViewModel>();
+                var weatherDetails = new List<EvraTo.Framework.Common.Module.ViewModelBase.VoyageActivityBadWeatherDetailViewModel>();
 
                 //FILL DELAYS
                 if (IsDelay == true)
                 {
                     // Delay row: the passage and log distances are zero. PosId and PlaId are set
                     // so the row can point back to this position.
-                    weatherDetails.Add(new ViewModel.VesselDashboard.VoyageActivityBadWeatherDetailViewModel(new EvraTo.Framework.Common.Model.Marine.VesselDashboard.VoyageActivityBadWeatherDetail()
+                    weatherDetails.Add(new EvraTo.Framework.Common.Module.ViewModelBase.VoyageActivityBadWeatherDetailViewModel(new EvraTo.Framework.Common.Model.Marine.VesselDashboard.VoyageActivityBadWeatherDetail()
                     {
                         IsBreakInPassage = this.IsDelay.GetValueOrDefault(),
                         DistanceOnPassage = 0.0M,
@@ -141,7 +141,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSInventory
                 {
                     // Lay-day row: the log distance depends on whether a delay row was also added,
                     // so its value follows IsDelay rather than this flag.
-                    weatherDetails.Add(new ViewModel.VesselDashboard.VoyageActivityBadWeatherDetailViewModel(new EvraTo.Framework.Common.Model.Marine.VesselDashboard.VoyageActivityBadWeatherDetail()
+                    weatherDetails.Add(new EvraTo.Framework.Common.Module.ViewModelBase.VoyageActivityBadWeatherDetailViewModel(new EvraTo.Framework.Common.Model.Marine.VesselDashboard.VoyageActivityBadWeatherDetail()
                     {
                         BadWeatherAlert = this.IsPortBadWeather.GetValueOrDefault(),
                         DistanceOnPassage = 0.0M,
