@@ -51,14 +51,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #endregion
         #region override method
-        protected override Task<UpdateResponse<CargoDischargeDetail>> ExecuteSave(CargoDischargeDetail entity, CancellationToken token)
-        {
-            InternalWasteDischarge internalWasteDetails = null;
-            // The internal discharge must be attached or detached before the call below, because
-            // the entity as it stands is what gets sent.
-            UpdateInternalDischargeDetailsBeforeSave(entity, ref internalWasteDetails);
-            return VMService.DataService.VesselServiceCoreAPI.SaveCargoWasteDetail(entity, true, token);
-        }
         protected override string GetSuccessCreateMessage(CargoDischargeDetail entity)
         {
             return string.Format("{0} created successfully", "Oil / Oily Mixture Discharge");
@@ -71,31 +63,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #region Private Method
 
-        /// <summary>
-        /// Only an internal discharge keeps its internal waste details. For any other discharge
-        /// they are cleared, so they are not saved.
-        /// </summary>
-        private void UpdateInternalDischargeDetailsBeforeSave(CargoDischargeDetail entity, ref InternalWasteDischarge internalWasteDetails)
-        {
-            if (InternalWasteDetail != null && IsInternal)
-            {
-                entity.InternalWasteDischarge = InternalWasteDetail.Entity;
-            }
-            else
-            {
-                entity.InternalWasteDischarge = null;
-            }
-
-            if (entity != null && IsInternal)
-            {
-                // For an internal discharge that has a from-discharge quantity, that quantity
-                // replaces the oil record's discharged quantity.
-                if (InternalWasteDetail != null && InternalWasteDetail.FromDischargeQty != null)
-                {
-                    OilRecordDetail.DischargedQuantity = InternalWasteDetail.FromDischargeQty;
-                }
-            }
-        }
 
         #endregion
         #region override Region

@@ -433,16 +433,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.DocumentManager
             OnInitialised();
         }
 
-        public DocumentManagerFolderDetailsResponseViewModel(EvraTo.Framework.Common.Model.DocumentManager.DocumentManagerFolderDetailsResponse entity, INavigationContext context, bool isStartMarkingDirty, bool isNew)
-            : base(entity, context, isNew: isNew, isStartMarkingDirty: isStartMarkingDirty)
-        {
-            // OnCreated runs only for a new entity, and always before OnInitialised.
-            if (isNew)
-            {
-                OnCreated();
-            }
-            OnInitialised();
-        }
 
         /// <summary>
         /// Skips OnInitialised, so no folder-name validation is registered and HasParentDetails and
@@ -616,10 +606,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.DocumentManager
             RaiseExternalChanges();
         }
 
-        protected async override Task<UpdateResponse<EvraTo.Framework.Common.Model.DocumentManager.DocumentManagerFolderDetailsResponse>> ExecuteSave(EvraTo.Framework.Common.Model.DocumentManager.DocumentManagerFolderDetailsResponse entity, CancellationToken token)
-        {
-            return await VMService.DataService.DocumentManagerAPI.SaveDocumentManagerFolderDetails(entity, token);
-        }
         protected override string GetSuccessCreateMessage(EvraTo.Framework.Common.Model.DocumentManager.DocumentManagerFolderDetailsResponse entity) => "Folder created successfully.";
         
         /// <summary>
