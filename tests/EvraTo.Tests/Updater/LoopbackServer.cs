@@ -28,6 +28,14 @@ namespace EvraTo.Tests.Updater
         /// </summary>
         public Task Serve(int count, HttpStatusCode status, string body)
         {
+            return Serve(count, request => body, status);
+        }
+
+        /// <summary>
+        /// Answers the next <paramref name="count"/> requests with the body <paramref name="answer"/> gives for each.
+        /// </summary>
+        public Task Serve(int count, Func<RecordedRequest, string> answer, HttpStatusCode status = HttpStatusCode.OK)
+        {
             return Task.Run(async () =>
             {
                 for (var i = 0; i < count; i++)
@@ -39,15 +47,16 @@ namespace EvraTo.Tests.Updater
                         requestBody = reader.ReadToEnd();
                     }
 
-                    Requests.Add(new RecordedRequest
+                    var recorded = new RecordedRequest
                     {
                         Method = context.Request.HttpMethod,
                         PathAndQuery = context.Request.Url.PathAndQuery,
                         Authorization = context.Request.Headers["Authorization"],
                         Body = requestBody
-                    });
+                    };
+                    Requests.Add(recorded);
 
-                    var bytes = Encoding.UTF8.GetBytes(body ?? string.Empty);
+                    var bytes = Encoding.UTF8.GetBytes(answer(recorded) ?? string.Empty);
                     context.Response.StatusCode = (int)status;
                     context.Response.ContentType = "application/json";
                     context.Response.ContentLength64 = bytes.Length;
