@@ -1,10 +1,15 @@
 using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.ComponentModel;
+using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.Events;
 using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.ValidationAttributes;
 using GalaSoft.MvvmLight.Command;
 
 namespace EvraTo.Framework.Common.ViewModel
@@ -17,7 +22,15 @@ namespace EvraTo.Framework.Common.ViewModel
     /// <typeparam name="T">The type of the wrapped entity.</typeparam>
     public abstract class BaseEntityWrapper<T> : BaseViewModel, IScrollItem
     {
+        private static readonly ConcurrentDictionary<Type, KeyValuePair<PropertyInfo, Attribute>[]> AttributeRules =
+            new ConcurrentDictionary<Type, KeyValuePair<PropertyInfo, Attribute>[]>();
+
+        private static readonly MethodInfo MemberwiseCloneMethod =
+            typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
+
         private readonly bool _validateOnPropertyChanged;
+        private readonly bool _startMarkingDirty;
+        private T _original;
         private T _entity;
         private bool _isNew;
         private bool _isMarkingDirty;
@@ -54,6 +67,9 @@ namespace EvraTo.Framework.Common.ViewModel
             _isNew = isNew;
             _isMarkingDirty = isStartMarkingDirty;
             _validateOnPropertyChanged = validateOnPropertyChanged;
+            _startMarkingDirty = isStartMarkingDirty;
+            _original = Snapshot(entity);
+            AddAttributeValidationRules();
             PropertyChanged += OnWrapperPropertyChanged;
         }
 
@@ -80,6 +96,7 @@ namespace EvraTo.Framework.Common.ViewModel
             set
             {
                 _entity = value;
+                _original = Snapshot(value);
                 OnEntityChanged();
                 RaisePropertyChanged(string.Empty);
             }
@@ -261,6 +278,8 @@ namespace EvraTo.Framework.Common.ViewModel
                         RaisePropertyChanged(string.Empty);
                     }
 
+                    _original = Snapshot(_entity);
+
                     IsNew = false;
                     ClearIsDirty();
                     LastOperationMessage = wasNew ? GetSuccessCreateMessage(Entity) : GetSuccessSaveMessage(Entity);
@@ -400,6 +419,84 @@ namespace EvraTo.Framework.Common.ViewModel
         }
 
         /// <summary>
+        /// Gets the navigation context the wrapper was created in.
+        /// </summary>
+        protected INavigationContext Context
+        {
+            get { return NavigationContext; }
+        }
+
+        /// <summary>
+        /// Gets whether the wrapper was created marking changes dirty.
+        /// </summary>
+        protected bool StartMarkingDirty
+        {
+            get { return _startMarkingDirty; }
+        }
+
+        /// <summary>
+        /// Adds the rules that the properties' attributes declare (<see cref="ValidationAttribute"/>: a value is
+        /// required; <see cref="NumberValidationAttribute"/>: sign, maximum and decimal places). Subclasses add their
+        /// own rules, or override it with nothing to validate nothing.
+        /// </summary>
+        public virtual void AddValidationRule()
+        {
+            AddAttributeValidationRules();
+        }
+
+        /// <summary>
+        /// Puts the values the entity had when it was loaded or last saved back into it and marks the wrapper clean.
+        /// </summary>
+        protected virtual void RevertChanges()
+        {
+            if (_original == null || _entity == null)
+            {
+                return;
+            }
+
+            CopyFields(_original, _entity);
+            RaisePropertyChanged(string.Empty);
+            ClearIsDirty();
+        }
+
+        /// <summary>
+        /// Copies the entity values of another wrapper of the same type into this wrapper's entity.
+        /// </summary>
+        /// <param name="source">The wrapper to copy from.</param>
+        protected void CopyValuesFrom(BaseEntityWrapper<T> source)
+        {
+            if (source == null || source.Entity == null || _entity == null)
+            {
+                return;
+            }
+
+            CopyFields(source.Entity, _entity);
+            RaisePropertyChanged(string.Empty);
+        }
+
+        /// <summary>
+        /// Wraps the given data: an entity of type <typeparamref name="T"/> becomes the wrapped entity; subclasses
+        /// map other objects.
+        /// </summary>
+        /// <param name="dataDetail">The data to wrap.</param>
+        protected virtual void SetClassObject(object dataDetail)
+        {
+            if (dataDetail is T)
+            {
+                SetEntity((T)dataDetail);
+            }
+        }
+
+        /// <summary>
+        /// Replaces the wrapped entity.
+        /// </summary>
+        /// <param name="entity">The new entity.</param>
+        protected void SetEntity(T entity)
+        {
+            Entity = entity;
+        }
+
+        /// <summary>
         /// Called when <see cref="Entity"/> is replaced.
         /// </summary>
         protected virtual void OnEntityChanged()
@@ -434,6 +531,60 @@ namespace EvraTo.Framework.Common.ViewModel
             finally
             {
                 _isRevalidating = false;
+            }
+        }
+
+        private void AddAttributeValidationRules()
+        {
+            var rules = AttributeRules.GetOrAdd(GetType(), type => type
+                .GetProperties(BindingFlags.Instance | BindingFlags.Public)
+                .Where(p => p.CanRead && p.GetIndexParameters().Length == 0)
+                .SelectMany(p => p.GetCustomAttributes(true).OfType<Attribute>()
+                    .Where(a => a is ValidationAttribute || a is NumberValidationAttribute)
+                    .Select(a => new KeyValuePair<PropertyInfo, Attribute>(p, a)))
+                .ToArray());
+            foreach (var rule in rules)
+            {
+                var property = rule.Key;
+                var required = rule.Value as ValidationAttribute;
+                if (required != null)
+                {
+                    ValidationRules[property.Name] = () => required.GetError(property.GetValue(this));
+                }
+                else
+                {
+                    var number = (NumberValidationAttribute)rule.Value;
+                    ValidationRules[property.Name] = () => number.GetError(property.GetValue(this), property.Name);
+                }
+            }
+        }
+
+        private static T Snapshot(T entity)
+        {
+            if (entity == null || typeof(T).IsValueType)
+            {
+                return entity;
+            }
+
+            return (T)MemberwiseCloneMethod.Invoke(entity, null);
+        }
+
+        private static void CopyFields(object source, object target)
+        {
+            for (var type = target.GetType(); type != null && type != typeof(object); type = type.BaseType)
+            {
+                if (!type.IsInstanceOfType(source))
+                {
+                    continue;
+                }
+
+                foreach (var field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (!field.IsInitOnly && !typeof(Delegate).IsAssignableFrom(field.FieldType))
+                    {
+                        field.SetValue(target, field.GetValue(source));
+                    }
+                }
             }
         }
 

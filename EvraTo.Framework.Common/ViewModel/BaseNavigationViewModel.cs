@@ -17,6 +17,8 @@ namespace EvraTo.Framework.Common.ViewModel
         private bool _isInitialised;
         private bool _isDataLoaded;
         private object _pageSource;
+        private string _pageTags;
+        private EvraTo.DataServices.Shared.Contracts.Common.User _userDetail;
         private RelayCommand _backCommand;
 
         /// <summary>
@@ -95,6 +97,24 @@ namespace EvraTo.Framework.Common.ViewModel
         }
 
         /// <summary>
+        /// Gets or sets the tags of the page the view shows, passed on to the chat about the page.
+        /// </summary>
+        public string PageTags
+        {
+            get { return _pageTags; }
+            set { Set(() => PageTags, ref _pageTags, value); }
+        }
+
+        /// <summary>
+        /// Gets or sets the signed-in user; filled from the user session when the view is first navigated to.
+        /// </summary>
+        public EvraTo.DataServices.Shared.Contracts.Common.User UserDetail
+        {
+            get { return _userDetail; }
+            set { Set(() => UserDetail, ref _userDetail, value); }
+        }
+
+        /// <summary>
         /// Gets or sets whether the data of the view has been loaded.
         /// </summary>
         public bool IsDataLoaded
@@ -128,6 +148,11 @@ namespace EvraTo.Framework.Common.ViewModel
             if (!_isInitialised)
             {
                 _isInitialised = true;
+                if (_userDetail == null && !IsInDesignMode && VMService?.UserSessionData != null)
+                {
+                    UserDetail = await VMService.UserSessionData.GetCurrentUser();
+                }
+
                 Initialise();
                 await InitialiseAsync(parameter);
             }

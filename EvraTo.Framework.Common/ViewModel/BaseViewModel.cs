@@ -31,6 +31,8 @@ namespace EvraTo.Framework.Common.ViewModel
         private bool _isTabValid = true;
         private string _title;
         private string _description;
+        private ViewModelPropertyMetadata _propertyMetadata;
+        private HashSet<string> _raisingDependents;
 
         /// <summary>
         /// Creates a view model that has no navigation context yet.
@@ -541,6 +543,78 @@ namespace EvraTo.Framework.Common.ViewModel
         /// </summary>
         protected virtual void OnIsSelectedChanged()
         {
+        }
+
+        /// <summary>
+        /// Raises the change of a property, on the dispatcher for a property marked
+        /// <see cref="Shared.Common.WpfDispatcherAttribute"/>, then the changes of the properties that depend on it
+        /// (<see cref="DependsOnAttribute"/>, <see cref="PropertyDependencyAttribute"/>).
+        /// </summary>
+        /// <param name="propertyName">The property name; empty for every property.</param>
+        public override void RaisePropertyChanged([System.Runtime.CompilerServices.CallerMemberName] string propertyName = null)
+        {
+            if (_propertyMetadata == null)
+            {
+                _propertyMetadata = ViewModelPropertyMetadata.For(GetType());
+            }
+
+            if (_propertyMetadata.IsEmpty || string.IsNullOrEmpty(propertyName))
+            {
+                base.RaisePropertyChanged(propertyName);
+                return;
+            }
+
+            if (_propertyMetadata.IsDispatcherProperty(propertyName))
+            {
+                RaisePropertyChangedOnDispatcher(propertyName);
+            }
+            else
+            {
+                base.RaisePropertyChanged(propertyName);
+            }
+
+            var dependents = _propertyMetadata.GetDependents(propertyName);
+            if (dependents.Count == 0)
+            {
+                return;
+            }
+
+            if (_raisingDependents == null)
+            {
+                _raisingDependents = new HashSet<string>(StringComparer.Ordinal);
+            }
+
+            if (!_raisingDependents.Add(propertyName))
+            {
+                return;
+            }
+
+            try
+            {
+                foreach (var dependent in dependents)
+                {
+                    RaisePropertyChanged(dependent);
+                }
+            }
+            finally
+            {
+                _raisingDependents.Remove(propertyName);
+            }
+        }
+
+        // Kept apart so that WPF is loaded only for a property that asks for the dispatcher.
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void RaisePropertyChangedOnDispatcher(string propertyName)
+        {
+            var dispatcher = System.Windows.Application.Current?.Dispatcher;
+            if (dispatcher != null && !dispatcher.CheckAccess())
+            {
+                dispatcher.Invoke(() => base.RaisePropertyChanged(propertyName));
+            }
+            else
+            {
+                base.RaisePropertyChanged(propertyName);
+            }
         }
 
         /// <summary>

@@ -1,0 +1,110 @@
+using System.Collections.Generic;
+using System.Linq;
+using EvraTo.Framework.Common.AppUtils;
+using EvraTo.Framework.Common.ValidationAttributes;
+using EvraTo.Framework.Common.ViewModel;
+using Xunit;
+
+namespace EvraTo.Tests.Core
+{
+    /// <summary>
+    /// What the property attributes make the entity wrapper do: dependent change notices, attribute rules, and
+    /// putting back the loaded values.
+    /// </summary>
+    public class WrapperAttributeTests
+    {
+        public sealed class Order
+        {
+            public string Name { get; set; }
+
+            public decimal? Weight { get; set; }
+        }
+
+        private sealed class OrderViewModel : BaseEntityWrapper<Order>
+        {
+            public OrderViewModel(Order entity) : base(entity, null, false, true, true)
+            {
+            }
+
+            [Validation(CustomValidationLevel.CustomUserLevel, "Name", AppMessages.VALIDATION_VIOLATION_MESSAGE)]
+            public string Name
+            {
+                get { return Entity?.Name; }
+                set
+                {
+                    Entity.Name = value;
+                    AddConditionalIsDirty();
+                    RaisePropertyChanged(() => Name);
+                }
+            }
+
+            [NumberValidation(Destination = NumberValidationType.MustNotBeZeroOrNegative, AllowSpecialNumber = true,
+                DecimalPlaceLimitType = NumberLimitType.Limited, DecimalPlace = 2)]
+            public decimal? Weight
+            {
+                get { return Entity?.Weight; }
+                set
+                {
+                    Entity.Weight = value;
+                    RaisePropertyChanged(() => Weight);
+                }
+            }
+
+            [DependsOn(nameof(Name))]
+            public string Caption
+            {
+                get { return "Order " + Name; }
+            }
+
+            [PropertyDependency("Caption")]
+            public int CaptionLength
+            {
+                get { return Caption.Length; }
+            }
+
+            public void Revert()
+            {
+                RevertChanges();
+            }
+        }
+
+        [Fact]
+        public void A_change_is_followed_by_the_changes_of_its_dependents()
+        {
+            var model = new OrderViewModel(new Order());
+            var raised = new List<string>();
+            model.PropertyChanged += (s, e) => raised.Add(e.PropertyName);
+
+            model.Name = "A";
+
+            Assert.Equal(new[] { "Name", "Caption", "CaptionLength" }, raised.SkipWhile(n => n != "Name"));
+        }
+
+        [Fact]
+        public void Attribute_rules_check_required_and_numeric_values()
+        {
+            var model = new OrderViewModel(new Order { Weight = 1.234m });
+
+            Assert.False(model.Validate());
+            Assert.Equal("Name is required.", model["Name"]);
+            Assert.Contains("decimal places", model["Weight"]);
+
+            model.Name = "A";
+            model.Weight = null;
+            Assert.True(model.Validate());
+        }
+
+        [Fact]
+        public void Revert_puts_back_the_loaded_values_and_clears_dirty()
+        {
+            var model = new OrderViewModel(new Order { Name = "Loaded" });
+            model.Name = "Edited";
+            Assert.True(model.IsDirty);
+
+            model.Revert();
+
+            Assert.Equal("Loaded", model.Name);
+            Assert.False(model.IsDirty);
+        }
+    }
+}
