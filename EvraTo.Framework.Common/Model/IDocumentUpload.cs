@@ -1,0 +1,20 @@
+using System.Threading.Tasks;
+
+namespace EvraTo.Framework.Common.Model
+{
+    /// <summary>
+    /// A document (attachment) that is uploaded by saving it.
+    /// </summary>
+    public interface IDocumentUpload
+    {
+        /// <summary>
+        /// Gets the name of the document's file.
+        /// </summary>
+        string FileName { get; }
+
+        /// <summary>
+        /// Uploads (saves) the document.
+        /// </summary>
+        Task Save();
+    }
+}

@@ -1,0 +1,73 @@
+using EvraTo.Framework.Common.ViewModel.Data.Enumerations;
+
+namespace EvraTo.Framework.Common.ViewModel.Chat
+{
+    /// <summary>
+    /// The chat (or feed of updates) about records: which records, of which category, on which channel.
+    /// </summary>
+    public class VChatViewModel : BaseViewModel
+    {
+        private MessageCategoryEnum _category;
+        private string _referenceIds;
+        private bool _isCreateButtonVisible;
+        private bool _isLoaded;
+
+        /// <summary>
+        /// Creates the chat of a channel.
+        /// </summary>
+        /// <param name="VUpdateMessageType">The channel of the updates.</param>
+        public VChatViewModel(UpdatesType VUpdateMessageType = UpdatesType.SOLMELIX00000001)
+        {
+            MessageType = VUpdateMessageType;
+        }
+
+        /// <summary>
+        /// Gets the channel of the updates.
+        /// </summary>
+        public UpdatesType MessageType { get; }
+
+        /// <summary>
+        /// Gets or sets the category of the records.
+        /// </summary>
+        public MessageCategoryEnum Category
+        {
+            get { return _category; }
+            set { Set(() => Category, ref _category, value); }
+        }
+
+        /// <summary>
+        /// Gets or sets the identifiers of the records the chat is about.
+        /// </summary>
+        public string ReferenceIds
+        {
+            get { return _referenceIds; }
+            set { Set(() => ReferenceIds, ref _referenceIds, value); }
+        }
+
+        /// <summary>
+        /// Gets or sets whether a new message can be started.
+        /// </summary>
+        public bool IsCreateButtonVisible
+        {
+            get { return _isCreateButtonVisible; }
+            set { Set(() => IsCreateButtonVisible, ref _isCreateButtonVisible, value); }
+        }
+
+        /// <summary>
+        /// Gets whether the chat has been loaded for its records.
+        /// </summary>
+        public bool IsLoaded
+        {
+            get { return _isLoaded; }
+            private set { Set(() => IsLoaded, ref _isLoaded, value); }
+        }
+
+        /// <summary>
+        /// Loads the chat for its records, once they are set.
+        /// </summary>
+        public void OnLoad()
+        {
+            IsLoaded = !string.IsNullOrEmpty(_referenceIds);
+        }
+    }
+}

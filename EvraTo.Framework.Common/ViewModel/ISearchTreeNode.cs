@@ -1,0 +1,9 @@
+namespace EvraTo.Framework.Common.ViewModel
+{
+    /// <summary>
+    /// A node of a tree that a search box filters.
+    /// </summary>
+    public interface ISearchTreeNode
+    {
+    }
+}
