@@ -175,5 +175,14 @@ namespace EvraTo.Framework.Common.Extensions
                 onException?.Invoke(ex);
             }
         }
+    
+
+        /// <summary>
+        /// Lets the task run without awaiting it; a failure goes to the error handler.
+        /// </summary>
+        public static void FireAndForgetSafeAsync(this Task task, EvraTo.Framework.Common.Services.IErrorHandlingService errorHandler)
+        {
+            task.FireAndForgetSafeAsync(errorHandler == null ? (Action<Exception>)null : errorHandler.HandleError);
+        }
     }
 }

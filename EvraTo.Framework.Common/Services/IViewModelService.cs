@@ -59,5 +59,23 @@ namespace EvraTo.Framework.Common.Services
         /// Gets the service that gives inspection analysis figures.
         /// </summary>
         IAnalysisInfoService AnalysisInfoService { get; }
+
+        /// <summary>
+        /// Gets the handler of failures of work nobody awaits.
+        /// </summary>
+        IErrorHandlingService ErrorHandlingService { get; }
+
+        /// <summary>
+        /// Gets the service that sends e-mail, or null when none is registered.
+        /// </summary>
+        EvraTo.DataServices.Shared.Interfaces.IMailService MailService { get; }
+
+        /// <summary>
+        /// Logs a failure of a module with its severity and alerts the user.
+        /// </summary>
+        /// <param name="exception">The failure.</param>
+        /// <param name="module">The module it happened in.</param>
+        /// <param name="severity">How severe it is.</param>
+        void HandleException(System.Exception exception, System.Enum module, System.Enum severity);
     }
 }

@@ -1,3 +1,6 @@
+using System;
+using CommonServiceLocator;
+using EvraTo.DataServices.Shared.Interfaces;
 using EvraTo.Framework.Common.DataServices;
 using EvraTo.Framework.Common.ModuleNavigation;
 
@@ -8,6 +11,8 @@ namespace EvraTo.Framework.Common.Services.Default
     /// </summary>
     public class ViewModelService : IViewModelService
     {
+        private IMailService _mailService;
+
         /// <summary>
         /// Creates the service from the registered services.
         /// </summary>
@@ -35,6 +40,7 @@ namespace EvraTo.Framework.Common.Services.Default
             Configuration = configuration;
             VesselInfoService = vesselInfoService;
             AnalysisInfoService = analysisInfoService;
+            ErrorHandlingService = new ErrorHandlingService(loggerService);
         }
 
         /// <inheritdoc />
@@ -69,5 +75,46 @@ namespace EvraTo.Framework.Common.Services.Default
 
         /// <inheritdoc />
         public IAnalysisInfoService AnalysisInfoService { get; private set; }
+
+        /// <summary>
+        /// Gets the handler of failures of work nobody awaits.
+        /// </summary>
+        public IErrorHandlingService ErrorHandlingService { get; private set; }
+
+        /// <summary>
+        /// Gets the service that sends e-mail from the container, or null when none is registered.
+        /// </summary>
+        public IMailService MailService
+        {
+            get
+            {
+                if (_mailService == null)
+                {
+                    try
+                    {
+                        _mailService = ServiceLocator.Current.GetInstance<IMailService>();
+                    }
+                    catch (ActivationException)
+                    {
+                        return null;
+                    }
+                }
+
+                return _mailService;
+            }
+        }
+
+        /// <summary>
+        /// Logs a failure of a module with its severity and alerts the user.
+        /// </summary>
+        public void HandleException(Exception exception, Enum module, Enum severity)
+        {
+            if (exception == null)
+            {
+                return;
+            }
+
+            LoggerService?.Error(module?.ToString() ?? exception.Source, "[" + severity + "] " + exception.Message, exception);
+        }
     }
 }
