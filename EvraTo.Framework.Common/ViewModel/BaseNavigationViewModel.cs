@@ -61,7 +61,7 @@ namespace EvraTo.Framework.Common.ViewModel
         protected BaseNavigationViewModel(string title, string description, INavigationContext navigationContext, BaseIconViewModel icon)
             : this(title, description, icon)
         {
-            NavigationContext = navigationContext;
+            NavigationContext = Services.Default.NavigationContext.From(navigationContext);
         }
 
         /// <summary>
@@ -136,7 +136,7 @@ namespace EvraTo.Framework.Common.ViewModel
         /// </summary>
         public virtual void HookContext(INavigationContext navigationContext)
         {
-            NavigationContext = navigationContext;
+            NavigationContext = Services.Default.NavigationContext.From(navigationContext);
         }
 
         /// <summary>

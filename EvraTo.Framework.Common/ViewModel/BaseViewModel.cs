@@ -6,6 +6,7 @@ using System.Linq.Expressions;
 using System.Threading;
 using CommonServiceLocator;
 using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.Services.Default;
 using GalaSoft.MvvmLight;
 using Microsoft.Practices.Prism.PubSubEvents;
 
@@ -19,7 +20,7 @@ namespace EvraTo.Framework.Common.ViewModel
     {
         private readonly string _id = Guid.NewGuid().ToString();
         private readonly Dictionary<string, Func<string>> _validationRules = new Dictionary<string, Func<string>>();
-        private INavigationContext _navigationContext;
+        private NavigationContext _navigationContext;
         private IViewModelService _vmService;
         private CancellationTokenSource _cancellationTokenSource;
         private object _parameter;
@@ -47,7 +48,7 @@ namespace EvraTo.Framework.Common.ViewModel
         /// <param name="navigationContext">The context of the view the model belongs to.</param>
         protected BaseViewModel(INavigationContext navigationContext)
         {
-            _navigationContext = navigationContext;
+            _navigationContext = Services.Default.NavigationContext.From(navigationContext);
         }
 
         /// <summary>
@@ -69,9 +70,11 @@ namespace EvraTo.Framework.Common.ViewModel
         }
 
         /// <summary>
-        /// Gets or sets the navigation context of the view this model belongs to.
+        /// Gets or sets the navigation context of the view this model belongs to. It is typed as the class, not
+        /// the interface, so that subclasses can write <c>NavigationContext.DesignContext()</c> (the static
+        /// member of the class of the same name) in their constructor initialisers.
         /// </summary>
-        public INavigationContext NavigationContext
+        public NavigationContext NavigationContext
         {
             get { return _navigationContext; }
             set { Set(() => NavigationContext, ref _navigationContext, value); }

@@ -105,6 +105,28 @@ namespace EvraTo.Framework.Common.Services.Default
             return new NavigationContext("Design", string.Empty);
         }
 
+        /// <summary>
+        /// Gets a context as this class, which every navigation context is (the view models type their
+        /// context by it).
+        /// </summary>
+        /// <param name="context">The context, or null.</param>
+        /// <exception cref="ArgumentException">The context is of another class.</exception>
+        public static NavigationContext From(INavigationContext context)
+        {
+            if (context == null)
+            {
+                return null;
+            }
+
+            var navigationContext = context as NavigationContext;
+            if (navigationContext == null)
+            {
+                throw new ArgumentException("A navigation context must be a " + typeof(NavigationContext).FullName + ".", nameof(context));
+            }
+
+            return navigationContext;
+        }
+
         /// <inheritdoc />
         public void AddIsDirty(object source = null)
         {
