@@ -6,6 +6,7 @@ using System.Linq.Expressions;
 using System.Threading;
 using CommonServiceLocator;
 using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.Services.Default;
 using GalaSoft.MvvmLight;
 using Microsoft.Practices.Prism.PubSubEvents;
 
@@ -19,7 +20,7 @@ namespace EvraTo.Framework.Common.ViewModel
     {
         private readonly string _id = Guid.NewGuid().ToString();
         private readonly Dictionary<string, Func<string>> _validationRules = new Dictionary<string, Func<string>>();
-        private INavigationContext _navigationContext;
+        private NavigationContext _navigationContext;
         private IViewModelService _vmService;
         private CancellationTokenSource _cancellationTokenSource;
         private object _parameter;
@@ -31,6 +32,8 @@ namespace EvraTo.Framework.Common.ViewModel
         private bool _isTabValid = true;
         private string _title;
         private string _description;
+        private ViewModelPropertyMetadata _propertyMetadata;
+        private HashSet<string> _raisingDependents;
 
         /// <summary>
         /// Creates a view model that has no navigation context yet.
@@ -45,7 +48,7 @@ namespace EvraTo.Framework.Common.ViewModel
         /// <param name="navigationContext">The context of the view the model belongs to.</param>
         protected BaseViewModel(INavigationContext navigationContext)
         {
-            _navigationContext = navigationContext;
+            _navigationContext = Services.Default.NavigationContext.From(navigationContext);
         }
 
         /// <summary>
@@ -67,9 +70,11 @@ namespace EvraTo.Framework.Common.ViewModel
         }
 
         /// <summary>
-        /// Gets or sets the navigation context of the view this model belongs to.
+        /// Gets or sets the navigation context of the view this model belongs to. It is typed as the class, not
+        /// the interface, so that subclasses can write <c>NavigationContext.DesignContext()</c> (the static
+        /// member of the class of the same name) in their constructor initialisers.
         /// </summary>
-        public INavigationContext NavigationContext
+        public NavigationContext NavigationContext
         {
             get { return _navigationContext; }
             set { Set(() => NavigationContext, ref _navigationContext, value); }
@@ -541,6 +546,78 @@ namespace EvraTo.Framework.Common.ViewModel
         /// </summary>
         protected virtual void OnIsSelectedChanged()
         {
+        }
+
+        /// <summary>
+        /// Raises the change of a property, on the dispatcher for a property marked
+        /// <see cref="Shared.Common.WpfDispatcherAttribute"/>, then the changes of the properties that depend on it
+        /// (<see cref="DependsOnAttribute"/>, <see cref="PropertyDependencyAttribute"/>).
+        /// </summary>
+        /// <param name="propertyName">The property name; empty for every property.</param>
+        public override void RaisePropertyChanged([System.Runtime.CompilerServices.CallerMemberName] string propertyName = null)
+        {
+            if (_propertyMetadata == null)
+            {
+                _propertyMetadata = ViewModelPropertyMetadata.For(GetType());
+            }
+
+            if (_propertyMetadata.IsEmpty || string.IsNullOrEmpty(propertyName))
+            {
+                base.RaisePropertyChanged(propertyName);
+                return;
+            }
+
+            if (_propertyMetadata.IsDispatcherProperty(propertyName))
+            {
+                RaisePropertyChangedOnDispatcher(propertyName);
+            }
+            else
+            {
+                base.RaisePropertyChanged(propertyName);
+            }
+
+            var dependents = _propertyMetadata.GetDependents(propertyName);
+            if (dependents.Count == 0)
+            {
+                return;
+            }
+
+            if (_raisingDependents == null)
+            {
+                _raisingDependents = new HashSet<string>(StringComparer.Ordinal);
+            }
+
+            if (!_raisingDependents.Add(propertyName))
+            {
+                return;
+            }
+
+            try
+            {
+                foreach (var dependent in dependents)
+                {
+                    RaisePropertyChanged(dependent);
+                }
+            }
+            finally
+            {
+                _raisingDependents.Remove(propertyName);
+            }
+        }
+
+        // Kept apart so that WPF is loaded only for a property that asks for the dispatcher.
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void RaisePropertyChangedOnDispatcher(string propertyName)
+        {
+            var dispatcher = System.Windows.Application.Current?.Dispatcher;
+            if (dispatcher != null && !dispatcher.CheckAccess())
+            {
+                dispatcher.Invoke(() => base.RaisePropertyChanged(propertyName));
+            }
+            else
+            {
+                base.RaisePropertyChanged(propertyName);
+            }
         }
 
         /// <summary>
