@@ -1,0 +1,9 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.DataServiceContracts.Common
+{
+    [DataContract]
+    public class Execute
+    {
+    }
+}

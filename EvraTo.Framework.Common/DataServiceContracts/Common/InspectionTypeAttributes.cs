@@ -1,0 +1,11 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.DataServiceContracts.Common
+{
+    [DataContract]
+    public class InspectionTypeAttributes
+    {
+        [DataMember]
+        public bool EndDateNonMandatory { get; set; }
+    }
+}

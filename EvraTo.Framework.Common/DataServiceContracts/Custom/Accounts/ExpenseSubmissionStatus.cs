@@ -1,0 +1,12 @@
+namespace EvraTo.Framework.Common.DataServiceContracts.Custom.Accounts
+{
+    public enum ExpenseSubmissionStatus
+    {
+        Fix,
+        Paid,
+        Hardship,
+        OnHold,
+        PayBackOnly,
+        Submitted,
+    }
+}

@@ -1,0 +1,11 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.DataServiceContracts.Custom.Accounts
+{
+    [DataContract]
+    public class MappedPrepaymentGLVoucherRequest
+    {
+        [DataMember]
+        public string IndId { get; set; }
+    }
+}

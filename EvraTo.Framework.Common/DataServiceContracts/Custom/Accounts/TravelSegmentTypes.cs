@@ -1,0 +1,9 @@
+namespace EvraTo.Framework.Common.DataServiceContracts.Custom.Accounts
+{
+    public enum TravelSegmentTypes
+    {
+        Flight,
+        Hotel,
+        Transfer,
+    }
+}

@@ -1,0 +1,9 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.DataServiceContracts.Custom.Common
+{
+    [DataContract]
+    public class FileUploadLabelRequest
+    {
+    }
+}

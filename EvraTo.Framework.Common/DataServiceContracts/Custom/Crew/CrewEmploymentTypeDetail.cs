@@ -1,0 +1,14 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.DataServiceContracts.Custom.Crew
+{
+    [DataContract]
+    public class CrewEmploymentTypeDetail
+    {
+        [DataMember]
+        public DateTime? LeaveStartDate { get; set; }
+        [DataMember]
+        public string LeaveType { get; set; }
+    }
+}

@@ -1,0 +1,12 @@
+namespace EvraTo.Framework.Common.DataServiceContracts.Custom.Crew
+{
+    public enum PRLLeaveTypeMaster
+    {
+        Onboard,
+        Adjustment,
+        Deduction,
+        LeaveEncashment,
+        Mobilization,
+        Service,
+    }
+}

@@ -1,0 +1,7 @@
+namespace EvraTo.Framework.Common.DataServiceContracts.Custom.HazardousOccurrences
+{
+    public enum HazOccEvalCodes
+    {
+        SR,
+    }
+}

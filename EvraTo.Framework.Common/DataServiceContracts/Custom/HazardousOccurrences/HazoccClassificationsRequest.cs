@@ -1,0 +1,11 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.DataServiceContracts.Custom.HazardousOccurrences
+{
+    [DataContract]
+    public class HazoccClassificationsRequest
+    {
+        [DataMember]
+        public string ReportTypeId { get; set; }
+    }
+}

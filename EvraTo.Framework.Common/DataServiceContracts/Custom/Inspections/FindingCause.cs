@@ -1,0 +1,11 @@
+namespace EvraTo.Framework.Common.DataServiceContracts.Custom.Inspections
+{
+    public enum FindingCause
+    {
+        ControlManagementFailure,
+        HumanFactors,
+        JobFactors,
+        SubstandardActs,
+        SubstandardConditions,
+    }
+}

@@ -1,0 +1,13 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.DataServiceContracts.Custom.Inspections
+{
+    [DataContract]
+    public class InspectionIsmCodeResponse
+    {
+        [DataMember]
+        public bool IsmId { get; set; }
+        [DataMember]
+        public string IsmCode { get; set; }
+    }
+}

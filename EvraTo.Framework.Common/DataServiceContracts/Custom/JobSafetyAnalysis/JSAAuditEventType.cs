@@ -1,0 +1,8 @@
+namespace EvraTo.Framework.Common.DataServiceContracts.Custom.JobSafetyAnalysis
+{
+    public enum JSAAuditEventType
+    {
+        ResponsibilityAcknowledge,
+        Version,
+    }
+}

@@ -1,0 +1,15 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.DataServiceContracts.Custom.PMSLibrary
+{
+    [DataContract]
+    public class GenericJobIntervalValue
+    {
+        [DataMember]
+        public bool IsCalendarBased { get; set; }
+        [DataMember]
+        public bool IsDeleted { get; set; }
+        [DataMember]
+        public string PjiId { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance
+{
+    [DataContract]
+    public class DangerousGoodsType
+    {
+        [DataMember]
+        public string DglParentId { get; set; }
+        [DataMember]
+        public string DglId { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance
+{
+    public enum InventoryReasonAttribute
+    {
+        AssetManagementProjectRequired,
+        InventoryAdjustment,
+        UpdateStockBalance,
+    }
+}

@@ -1,0 +1,13 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance
+{
+    [DataContract]
+    public class ReasonCodeResponse
+    {
+        [DataMember]
+        public decimal? Attribute { get; set; }
+        [DataMember]
+        public string MlaId { get; set; }
+    }
+}

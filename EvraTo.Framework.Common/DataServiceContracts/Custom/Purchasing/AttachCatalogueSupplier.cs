@@ -1,0 +1,23 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.DataServiceContracts.Custom.Purchasing
+{
+    [DataContract]
+    public class AttachCatalogueSupplier
+    {
+        [DataMember]
+        public string CatalogueId { get; set; }
+        [DataMember]
+        public string CatalogueSupplierId { get; set; }
+        [DataMember]
+        public string CompanyId { get; set; }
+        [DataMember]
+        public string CurrencyId { get; set; }
+        [DataMember]
+        public string PatIdQuality { get; set; }
+        [DataMember]
+        public string PortId { get; set; }
+        [DataMember]
+        public string SparePartId { get; set; }
+    }
+}

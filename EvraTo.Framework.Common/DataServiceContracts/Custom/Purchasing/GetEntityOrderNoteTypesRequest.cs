@@ -1,0 +1,11 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.DataServiceContracts.Custom.Purchasing
+{
+    [DataContract]
+    public class GetEntityOrderNoteTypesRequest
+    {
+        [DataMember]
+        public bool IsReplyPending { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.DataServiceContracts.Custom.Vessel
+{
+    [DataContract]
+    public class VesselCurrentFleetDetails
+    {
+        [DataMember]
+        public string FleetId { get; set; }
+    }
+}
