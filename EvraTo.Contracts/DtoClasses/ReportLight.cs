@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Runtime.Serialization;
+using EvraTo.Contracts.DtoClasses.ReportLightTypes;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 
 namespace EvraTo.Contracts.DtoClasses
@@ -8,7 +9,7 @@ namespace EvraTo.Contracts.DtoClasses
     public class ReportLight
     {
         [DataMember]
-        public List<object> ReportParameters { get; set; }
+        public List<ReportParameter> ReportParameters { get; set; }
         [DataMember]
         public ReportExportTypes ReportFormat { get; set; }
         [DataMember]

@@ -19,15 +19,25 @@ namespace EvraTo.Contracts.DtoClasses.ReportLightTypes
         [DataMember]
         public string RrpId { get; set; }
         [DataMember]
+        public string RrtId { get; set; }
+        [DataMember]
+        public string NcvId { get; set; }
+        [DataMember]
         public string Title { get; set; }
         [DataMember]
-        public string ValueSetMode { get; set; }
+        public int? DisplaySequence { get; set; }
         [DataMember]
-        public List<object> RptDependentParameters { get; set; }
+        public bool IsParameterOfBaseType { get; set; }
         [DataMember]
-        public string Hidden { get; set; }
+        public ValueSetMode ValueSetMode { get; set; }
         [DataMember]
-        public string NavigationContextVariable { get; set; }
+        public InputControlType InputControlType { get; set; }
+        [DataMember]
+        public List<RptDependentParameter> RptDependentParameters { get; set; }
+        [DataMember]
+        public bool Hidden { get; set; }
+        [DataMember]
+        public NavigationContextVariable NavigationContextVariable { get; set; }
         [DataMember]
         public bool IsNullable { get; set; }
     }

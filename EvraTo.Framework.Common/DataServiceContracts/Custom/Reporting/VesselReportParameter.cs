@@ -11,11 +11,11 @@ namespace EvraTo.Framework.Common.DataServiceContracts.Custom.Reporting
         [DataMember]
         public string ControlName { get; set; }
         [DataMember]
-        public decimal? DefaultValue { get; set; }
+        public string DefaultValue { get; set; }
         [DataMember]
-        public string DisplaySequence { get; set; }
+        public int? DisplaySequence { get; set; }
         [DataMember]
-        public string Hidden { get; set; }
+        public bool Hidden { get; set; }
         [DataMember]
         public VesselInputControlType InputControlType { get; set; }
         [DataMember]
