@@ -46,5 +46,11 @@ namespace EvraTo.Contracts.DtoClasses
         public DateTime? ManagementStartDate { get; set; }
         [DataMember]
         public int? LinkedCount { get; set; }
+        [DataMember]
+        public string Jsondata { get; set; }
+        [DataMember]
+        public bool IsLocked { get; set; }
+        [DataMember]
+        public string UnlockedBy { get; set; }
     }
 }

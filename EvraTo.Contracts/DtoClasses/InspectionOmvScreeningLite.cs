@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using EvraTo.Contracts.Custom.Inspections;
 using System;
 using System.Runtime.Serialization;
 
@@ -36,5 +38,7 @@ namespace EvraTo.Contracts.DtoClasses
         public string ScreeningType { get; set; }
         [DataMember]
         public string UpdatedBy { get; set; }
+        [DataMember]
+        public List<InspectionAttributeDetails> ScreeningReasons { get; set; }
     }
 }

@@ -42,5 +42,11 @@ namespace EvraTo.Contracts.DtoClasses
         public bool? IsDeleted { get; set; }
         [DataMember]
         public DateTime? UpdatedOn { get; set; }
+        [DataMember]
+        public string VesId { get; set; }
+        [DataMember]
+        public string VesName { get; set; }
+        [DataMember]
+        public string CoyId { get; set; }
     }
 }

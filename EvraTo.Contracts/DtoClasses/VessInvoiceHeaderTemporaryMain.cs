@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using EvraTo.Contracts.DtoClasses.VessInvoiceHeaderTemporaryMainTypes;
 using System;
 using System.Runtime.Serialization;
 
@@ -54,5 +56,9 @@ namespace EvraTo.Contracts.DtoClasses
         public decimal? Total { get; set; }
         [DataMember]
         public int PaymentTerm { get; set; }
+        [DataMember]
+        public List<VessInvoiceDetailTemporary> VessInvoiceDetailTemporaries { get; set; }
+        [DataMember]
+        public List<string> InvoiceDetailLinesIndIdToDelete { get; set; }
     }
 }

@@ -22,5 +22,9 @@ namespace EvraTo.Framework.Common.Model
         public string SpeedBeaufort { get; set; }
         [DataMember]
         public DateTime? WeatherDate { get; set; }
+        [DataMember]
+        public string VesselImo { get; set; }
+        [DataMember]
+        public string VesselName { get; set; }
     }
 }

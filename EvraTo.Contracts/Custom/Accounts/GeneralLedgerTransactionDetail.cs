@@ -112,5 +112,7 @@ namespace EvraTo.Contracts.Custom.Accounts
         public decimal? GltSortOrder { get; set; }
         [DataMember]
         public string GltVoyCode { get; set; }
+        [DataMember]
+        public string InvAstId { get; set; }
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Contracts.Custom.Accounts
@@ -19,5 +20,7 @@ namespace EvraTo.Contracts.Custom.Accounts
         public string ClientCoyId { get; set; }
         [DataMember]
         public bool isDirectInvoice { get; set; }
+        [DataMember]
+        public List<string> companyList { get; set; }
     }
 }

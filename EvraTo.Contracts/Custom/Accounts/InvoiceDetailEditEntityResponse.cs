@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using EvraTo.DataServices.Shared.Contracts.Accounts;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Contracts.Custom.Accounts
@@ -95,5 +97,9 @@ namespace EvraTo.Contracts.Custom.Accounts
         public string CrewServiceTypeId { get; set; }
         [DataMember]
         public int? Attribute { get; set; }
+        [DataMember]
+        public List<RecoveryEditEntityResponse> RecoveryDetails { get; set; }
+        [DataMember]
+        public List<string> DeletedInvoiceDetailRecoveryIds { get; set; }
     }
 }

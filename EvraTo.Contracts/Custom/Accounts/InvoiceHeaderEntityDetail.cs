@@ -199,5 +199,7 @@ namespace EvraTo.Contracts.Custom.Accounts
         public DepartmentEntityDetail Department { get; set; }
         [DataMember]
         public CmpCurrDetail Cmpcurr { get; set; }
+        [DataMember]
+        public List<InvoiceDetailEntityDetail> InvoiceDetailsRemovedEntitiesTracker { get; set; }
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 using EvraTo.Contracts.DtoClasses;
 
@@ -12,5 +13,7 @@ namespace EvraTo.Contracts.Custom.Accounts
         public InvoiceTemplateStringMain InvoiceTemplateString { get; set; }
         [DataMember]
         public InvoiceAccCompanyApinhOriginMain InvoiceAccCompanyApinhOrigin { get; set; }
+        [DataMember]
+        public List<InvoiceCompanyLogoMain> InvoiceCompanyLogo { get; set; }
     }
 }

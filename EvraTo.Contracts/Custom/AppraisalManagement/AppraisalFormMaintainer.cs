@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System;
 using System.Runtime.Serialization;
 
@@ -30,5 +31,7 @@ namespace EvraTo.Contracts.Custom.AppraisalManagement
         public DateTime? SubmittedOn { get; set; }
         [DataMember]
         public bool IsClientMapped { get; set; }
+        [DataMember]
+        public List<AppraisalScaleFactor> AppraisalScaleFactor { get; set; }
     }
 }

@@ -13,5 +13,7 @@ namespace EvraTo.Contracts.Custom.Crew
         public string ColorCodeDescription { get; set; }
         [DataMember]
         public string ColorCodeMatchId { get; set; }
+        [DataMember]
+        public string ColorCodeCategory { get; set; }
     }
 }

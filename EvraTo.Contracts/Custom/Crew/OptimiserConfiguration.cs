@@ -208,5 +208,9 @@ namespace EvraTo.Contracts.Custom.Crew
         public int AgeRestrictionLimit { get; set; }
         [DataMember]
         public bool IncludeTPACrew { get; set; }
+        [DataMember]
+        public List<string> BerthTypeId { get; set; }
+        [DataMember]
+        public List<string> RankCategoryForMinExperienceValues { get; set; }
     }
 }

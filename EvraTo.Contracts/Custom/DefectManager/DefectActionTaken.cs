@@ -20,5 +20,7 @@ namespace EvraTo.Contracts.Custom.DefectManager
         public string ReportedById { get; set; }
         [DataMember]
         public bool Cleared { get; set; }
+        [DataMember]
+        public bool IsSystemInput { get; set; }
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System;
 using System.Runtime.Serialization;
 
@@ -68,5 +69,7 @@ namespace EvraTo.Contracts.Custom.DefectManager
         public int? OffHireHours { get; set; }
         [DataMember]
         public int? OffHireMin { get; set; }
+        [DataMember]
+        public List<DefectActionTaken> ActionTaken { get; set; }
     }
 }

@@ -86,5 +86,9 @@ namespace EvraTo.Contracts.Custom.DefectManager
         public int? MaxRiskFactor { get; set; }
         [DataMember]
         public bool? IsOffHireLinked { get; set; }
+        [DataMember]
+        public string ComponentName { get; set; }
+        [DataMember]
+        public string Responsibility { get; set; }
     }
 }

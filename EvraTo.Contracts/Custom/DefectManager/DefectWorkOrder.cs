@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using EvraTo.Contracts.Custom.PlannedMaintenance;
 using System;
 using System.Runtime.Serialization;
 using EvraTo.Framework.Common.Model.Marine;
@@ -177,5 +179,17 @@ namespace EvraTo.Contracts.Custom.DefectManager
         public string Description { get; set; }
         [DataMember]
         public string Identifier { get; set; }
+        [DataMember]
+        public List<DefectAccessoryWork> AccessoryWork { get; set; }
+        [DataMember]
+        public List<DefectActionTaken> ActionTaken { get; set; }
+        [DataMember]
+        public List<DefectSpecification> Specification { get; set; }
+        [DataMember]
+        public List<DefectAdditionalJob> AdditionalJob { get; set; }
+        [DataMember]
+        public List<SearchPartResponse> RequiredParts { get; set; }
+        [DataMember]
+        public List<DefectRequisition> Requisition { get; set; }
     }
 }

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using EvraTo.Framework.Common.Model.Marine;
 using System;
 using System.Runtime.Serialization;
 
@@ -46,5 +48,7 @@ namespace EvraTo.Contracts.Custom.DefectManager
         public int LinkCertificateCount { get; set; }
         [DataMember]
         public int AttachmentCount { get; set; }
+        [DataMember]
+        public List<VesModuleAssociationDetail> LinkDetailList { get; set; }
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Contracts.Custom.EnvironmentalManagement
@@ -9,5 +10,7 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         public WasteDischargeDetail WasteDischargeDetail { get; set; }
         [DataMember]
         public string OilRecord { get; set; }
+        [DataMember]
+        public List<EnvironmentAdditionalDetailEventMappingResponse> AdditionalDetails { get; set; }
     }
 }

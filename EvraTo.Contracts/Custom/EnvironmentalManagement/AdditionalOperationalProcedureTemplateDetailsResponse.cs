@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Contracts.Custom.EnvironmentalManagement
@@ -7,5 +8,7 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
     {
         [DataMember]
         public WasteDischargeDetail WasteDischargeDetail { get; set; }
+        [DataMember]
+        public List<EnvironmentAdditionalDetailEventMappingResponse> AdditionalDetails { get; set; }
     }
 }

@@ -53,5 +53,7 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         public string PortIdentifier { get; set; }
         [DataMember]
         public string PortName { get; set; }
+        [DataMember]
+        public string EnnId { get; set; }
     }
 }

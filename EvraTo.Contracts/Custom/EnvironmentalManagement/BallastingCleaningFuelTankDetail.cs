@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Contracts.Custom.EnvironmentalManagement
@@ -13,5 +14,7 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         public string OilRecord { get; set; }
         [DataMember]
         public bool IsAutoApproved { get; set; }
+        [DataMember]
+        public List<BallastTankDetailResponse> BallastTankDetail { get; set; }
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System;
 using System.Runtime.Serialization;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
@@ -45,5 +46,9 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         public decimal? CargoCarried { get; set; }
         [DataMember]
         public string PortId { get; set; }
+        [DataMember]
+        public List<EnvironmentAdditionalDetailEventMappingResponse> AdditionalDetails { get; set; }
+        [DataMember]
+        public List<WasteTankDetailsResponse> TankDetails { get; set; }
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System;
 using System.Runtime.Serialization;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
@@ -71,5 +72,7 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         public string DischargeFrom { get; set; }
         [DataMember]
         public string PortIdentifier { get; set; }
+        [DataMember]
+        public List<ODSGasSupplytoShipDetail> PartDetail { get; set; }
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System;
 using System.Runtime.Serialization;
 
@@ -22,5 +23,7 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         public string SubstanceName { get; set; }
         [DataMember]
         public decimal? Mass { get; set; }
+        [DataMember]
+        public List<ODSEquipmentWorkOrderResponse> MappedWorkOrder { get; set; }
     }
 }

@@ -1,3 +1,4 @@
+using EvraTo.Framework.Common.Model.Marine;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
@@ -21,5 +22,9 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         public bool IsAutoApproved { get; set; }
         [DataMember]
         public DischargeType DischargeType { get; set; }
+        [DataMember]
+        public List<VesModuleAssociationDetail> DefectLinkingDetail { get; set; }
+        [DataMember]
+        public List<EnvironmentAdditionalDetailEventMappingResponse> AdditionalDetails { get; set; }
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Contracts.Custom.EnvironmentalManagement
@@ -11,5 +12,7 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         public string OilRecord { get; set; }
         [DataMember]
         public InternalWasteDischarge InternalWasteDischarge { get; set; }
+        [DataMember]
+        public List<EnvironmentAdditionalDetailEventMappingResponse> AdditionalDetails { get; set; }
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System;
 using System.Runtime.Serialization;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
@@ -37,5 +38,7 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         public string LandedItemDetail { get; set; }
         [DataMember]
         public string PortIdentifier { get; set; }
+        [DataMember]
+        public List<ODSGasSupplytoShipDetail> PartDetail { get; set; }
     }
 }

@@ -28,5 +28,11 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         public DateTime OnboardDate { get; set; }
         [DataMember]
         public decimal? OnboardMass { get; set; }
+        [DataMember]
+        public string DutyOfficeRank { get; set; }
+        [DataMember]
+        public string DutyOfficer { get; set; }
+        [DataMember]
+        public string DutyOfficerId { get; set; }
     }
 }

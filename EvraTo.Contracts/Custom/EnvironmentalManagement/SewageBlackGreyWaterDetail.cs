@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System;
 using System.Runtime.Serialization;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
@@ -87,5 +88,7 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         public string SpecialAreaDescription { get; set; }
         [DataMember]
         public string PortIdentifier { get; set; }
+        [DataMember]
+        public List<SewageTankDetailResponse> SewageTankDetail { get; set; }
     }
 }

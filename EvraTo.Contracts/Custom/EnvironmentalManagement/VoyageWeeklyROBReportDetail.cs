@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 
@@ -14,5 +15,7 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         public bool IsAutoApproved { get; set; }
         [DataMember]
         public DischargeType DischargeType { get; set; }
+        [DataMember]
+        public List<WasteROBTankDetailResponse> WasteROBDetail { get; set; }
     }
 }

@@ -123,5 +123,9 @@ namespace EvraTo.Contracts.Custom.GrossPayroll
         public bool IsApplyCertificatePayments { get; set; }
         [DataMember]
         public bool IsLeisure { get; set; }
+        [DataMember]
+        public List<ClientPayScaleItemDetail> ClientPayScaleItems { get; set; }
+        [DataMember]
+        public List<ClientMovementDetail> ClientMovementsDetail { get; set; }
     }
 }

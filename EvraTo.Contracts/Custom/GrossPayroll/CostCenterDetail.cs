@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Contracts.Custom.GrossPayroll
@@ -47,5 +48,7 @@ namespace EvraTo.Contracts.Custom.GrossPayroll
         public bool IsPaymentCard { get; set; }
         [DataMember]
         public bool AllowBankCharges { get; set; }
+        [DataMember]
+        public List<PayrollBankTemplate> BankFiles { get; set; }
     }
 }

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using EvraTo.Contracts.Custom.CrewOnBoard;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Contracts.Custom.GrossPayroll
@@ -59,5 +61,7 @@ namespace EvraTo.Contracts.Custom.GrossPayroll
         public bool SeniorityPay { get; set; }
         [DataMember]
         public bool IsNotInPayScaleTotal { get; set; }
+        [DataMember]
+        public List<OBAccountTransactionMapping> TransactionTypes { get; set; }
     }
 }

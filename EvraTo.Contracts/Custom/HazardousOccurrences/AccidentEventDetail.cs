@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System;
 using System.Runtime.Serialization;
 
@@ -68,5 +69,7 @@ namespace EvraTo.Contracts.Custom.HazardousOccurrences
         public decimal? CrewTimeWithCompany { get; set; }
         [DataMember]
         public decimal? CrewtimeInRank { get; set; }
+        [DataMember]
+        public List<HazoccAttributeDetail> PpesWorn { get; set; }
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System;
 using System.Runtime.Serialization;
 
@@ -26,5 +27,7 @@ namespace EvraTo.Contracts.Custom.HazardousOccurrences
         public string StatusId { get; set; }
         [DataMember]
         public DateTime? ClosedDate { get; set; }
+        [DataMember]
+        public List<HazoccAttributeDetail> HazoccAttributes { get; set; }
     }
 }

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using EvraTo.Contracts.Custom.Common;
 using System;
 using System.Runtime.Serialization;
 
@@ -122,5 +124,7 @@ namespace EvraTo.Contracts.Custom.HazardousOccurrences
         public string ReportID { get; set; }
         [DataMember]
         public string PortIdentifier { get; set; }
+        [DataMember]
+        public List<HierarchyExplorerMappingDetail> HierarchyExplorerMapping { get; set; }
     }
 }

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using EvraTo.Contracts.Custom.Common;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Contracts.Custom.HazardousOccurrences
@@ -39,5 +41,7 @@ namespace EvraTo.Contracts.Custom.HazardousOccurrences
         public bool IsProtestNoteIssued { get; set; }
         [DataMember]
         public bool DamageToThirdParty { get; set; }
+        [DataMember]
+        public List<HierarchyExplorerMappingDetail> HierarchyExplorerMapping { get; set; }
     }
 }

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using EvraTo.Contracts.DtoClasses;
 using System;
 using System.Runtime.Serialization;
 
@@ -40,5 +42,7 @@ namespace EvraTo.Contracts.Custom.HazardousOccurrences
         public bool SentToShoreDoctor { get; set; }
         [DataMember]
         public bool XRaysRecommended { get; set; }
+        [DataMember]
+        public List<IncidentVisit> Visits { get; set; }
     }
 }

@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using EvraTo.Contracts.Custom.PlannedMaintenance;
+using EvraTo.Contracts.Custom.Common;
 using System;
 using System.Runtime.Serialization;
 
@@ -62,5 +65,11 @@ namespace EvraTo.Contracts.Custom.HotelDefectManager
         public string MlaIdIconType { get; set; }
         [DataMember]
         public string WorkOrder { get; set; }
+        [DataMember]
+        public List<ComponentRunTimeDetail> ComponentRunTimeDetail { get; set; }
+        [DataMember]
+        public List<HierarchyExplorerMappingDetail> LinkedPMSComponents { get; set; }
+        [DataMember]
+        public List<MapDefectTypeToComponent> MapDefectTypeToComponentDetail { get; set; }
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 
@@ -40,5 +41,7 @@ namespace EvraTo.Contracts.Custom.HotelDefectManager
         public JobDescription JobDescription { get; set; }
         [DataMember]
         public string FormId { get; set; }
+        [DataMember]
+        public List<HDMWorkOrder> WorkOrderDetail { get; set; }
     }
 }

@@ -77,5 +77,7 @@ namespace EvraTo.Contracts.Custom.HotelDefectManager
         public string TechnicalDefectNumber { get; set; }
         [DataMember]
         public string PgrId { get; set; }
+        [DataMember]
+        public List<HotelDefectComponentSpares> RequiredSpares { get; set; }
     }
 }

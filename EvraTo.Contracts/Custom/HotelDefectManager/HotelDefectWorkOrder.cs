@@ -79,5 +79,7 @@ namespace EvraTo.Contracts.Custom.HotelDefectManager
         public bool IsTechicalDefect { get; set; }
         [DataMember]
         public string ShipContactDetails { get; set; }
+        [DataMember]
+        public List<HotelDefectComponentSpares> RequiredSpares { get; set; }
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System;
 using System.Runtime.Serialization;
 
@@ -16,5 +17,7 @@ namespace EvraTo.Contracts.Custom.InspectionComponent
         public string VesselId { get; set; }
         [DataMember]
         public string TplId { get; set; }
+        [DataMember]
+        public List<VesselInspectionTemplateSectionDetail> SectionDetail { get; set; }
     }
 }

@@ -91,5 +91,11 @@ namespace EvraTo.Contracts.Custom.JobSafetyAnalysis
         public bool IsWorkAuthorityResponsiblePerson { get; set; }
         [DataMember]
         public bool IsControlMeasuresAcknowledged { get; set; }
+        [DataMember]
+        public List<JSACrewDetail> CrewList { get; set; }
+        [DataMember]
+        public List<JSATaskBreakdownDetail> TaskBreakdownList { get; set; }
+        [DataMember]
+        public List<JSAComponentDetail> ComponentList { get; set; }
     }
 }

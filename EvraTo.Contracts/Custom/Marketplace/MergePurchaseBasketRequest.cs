@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using EvraTo.Contracts.Custom.PlannedMaintenance;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Contracts.Custom.Marketplace
@@ -9,5 +11,7 @@ namespace EvraTo.Contracts.Custom.Marketplace
         public string VesselId { get; set; }
         [DataMember]
         public string ComponentId { get; set; }
+        [DataMember]
+        public List<PurchaseBasketResponse> ItemsToMerge { get; set; }
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System;
 using System.Runtime.Serialization;
 
@@ -62,5 +63,7 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         public DateTime? FromDueDate { get; set; }
         [DataMember]
         public bool? IsComponentActiveWhileRWD { get; set; }
+        [DataMember]
+        public List<string> SupportingWorkOrderIds { get; set; }
     }
 }

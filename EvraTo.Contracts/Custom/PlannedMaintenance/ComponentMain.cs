@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using EvraTo.Contracts.Custom.HotelDefectManager;
 using System;
 using System.Runtime.Serialization;
 
@@ -148,5 +150,13 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         public string ScheduleTask { get; set; }
         [DataMember]
         public string ComponentRunTimeDetail { get; set; }
+        [DataMember]
+        public List<ComponentAttributeDetail> ComponentAttributes { get; set; }
+        [DataMember]
+        public List<ComponentAlternateNumberDetail> AlternateNumberDetails { get; set; }
+        [DataMember]
+        public List<MapDefectTypeToComponent> MapDefectTypeToComponentDetail { get; set; }
+        [DataMember]
+        public List<SearchSparePartResponse> MappedSpareParts { get; set; }
     }
 }

@@ -39,5 +39,7 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         public string OldJobTypeId { get; set; }
         [DataMember]
         public DateTime? OtherWorkOrderToUpdate { get; set; }
+        [DataMember]
+        public string JobDescriptionChangedStatus { get; set; }
     }
 }

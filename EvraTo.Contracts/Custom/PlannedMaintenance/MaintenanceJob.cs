@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Contracts.Custom.PlannedMaintenance
@@ -41,5 +42,11 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         public string ScheduleTask { get; set; }
         [DataMember]
         public decimal? JobIntervalValue { get; set; }
+        [DataMember]
+        public List<PPMJobParameterMap> RecommendedPermitList { get; set; }
+        [DataMember]
+        public List<RoundsJobParameter> Parameters { get; set; }
+        [DataMember]
+        public string PjcId { get; set; }
     }
 }

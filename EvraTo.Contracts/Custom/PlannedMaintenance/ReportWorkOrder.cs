@@ -273,5 +273,11 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         public string ComponentCounterReadings { get; set; }
         [DataMember]
         public string AssociatedJobs { get; set; }
+        [DataMember]
+        public List<WorkOrderHistoryCBMValue> WorkOrderHistoryCBMValues { get; set; }
+        [DataMember]
+        public List<string> ShipsWorkOrderId { get; set; }
+        [DataMember]
+        public List<JobsToTrigger> TriggeredJobs { get; set; }
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System;
 using System.Runtime.Serialization;
 
@@ -90,5 +91,7 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         public string MappedWorkOrder { get; set; }
         [DataMember]
         public string SupportingWorkOrders { get; set; }
+        [DataMember]
+        public List<HazardDetail> AdditionalHazardList { get; set; }
     }
 }

@@ -86,5 +86,9 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         public string RankId { get; set; }
         [DataMember]
         public string RankDescription { get; set; }
+        [DataMember]
+        public MappedSafetyPrecautionRequest MappedSafetyPrecaution { get; set; }
+        [DataMember]
+        public SaveRiskAssessmentDetailRequest SaveRiskAssessmentDetail { get; set; }
     }
 }

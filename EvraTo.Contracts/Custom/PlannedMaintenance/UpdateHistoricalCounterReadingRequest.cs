@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Contracts.Custom.PlannedMaintenance
@@ -17,5 +18,7 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         public UpdateHistoricalCounterReadingResponse CounterToUpdate { get; set; }
         [DataMember]
         public string ModuleData { get; set; }
+        [DataMember]
+        public List<RecentWorkOrderHistoryResponse> WorkOrderHistoryToUpdate { get; set; }
     }
 }

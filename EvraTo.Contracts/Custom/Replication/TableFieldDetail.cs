@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Contracts.Custom.Replication
@@ -37,5 +38,9 @@ namespace EvraTo.Contracts.Custom.Replication
         public int? TableSyncTypeId { get; set; }
         [DataMember]
         public string UpdateQuery { get; set; }
+        [DataMember]
+        public List<int> VesselIdentifierColumnsIdentifier { get; set; }
+        [DataMember]
+        public List<int> PrimaryKeyColumnsIdentifier { get; set; }
     }
 }

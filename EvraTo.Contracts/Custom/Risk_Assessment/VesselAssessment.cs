@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System;
 using System.Runtime.Serialization;
 
@@ -36,5 +37,7 @@ namespace EvraTo.Contracts.Custom.Risk_Assessment
         public string ReviewTeam { get; set; }
         [DataMember]
         public string RavId { get; set; }
+        [DataMember]
+        public List<HazardsDetail> VesselAssessmentHazardDetails { get; set; }
     }
 }

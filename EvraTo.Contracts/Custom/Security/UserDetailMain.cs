@@ -50,5 +50,9 @@ namespace EvraTo.Contracts.Custom.Security
         public string UserProfileType { get; set; }
         [DataMember]
         public bool IsEmailUsedforLogin { get; set; }
+        [DataMember]
+        public List<UserFleetDetail> UserFleet { get; set; }
+        [DataMember]
+        public List<UserFleetDetail> ClientFleet { get; set; }
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Contracts.Custom.Vessel
@@ -9,5 +10,11 @@ namespace EvraTo.Contracts.Custom.Vessel
         public string VesselId { get; set; }
         [DataMember]
         public string VesselManagementId { get; set; }
+        [DataMember]
+        public List<VesselManagementResponsibilityService> ResponsibilityServices { get; set; }
+        [DataMember]
+        public List<VesselManageFleetDetail> MappedFleets { get; set; }
+        [DataMember]
+        public List<VesselManagementOfficeService> OfficeServices { get; set; }
     }
 }

@@ -7,5 +7,7 @@ namespace EvraTo.Framework.Common.Model.Accounts
     {
         [DataMember]
         public string CntDesc { get; set; }
+        [DataMember]
+        public string CntId { get; set; }
     }
 }

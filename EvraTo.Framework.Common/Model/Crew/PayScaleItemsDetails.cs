@@ -30,5 +30,7 @@ namespace EvraTo.Framework.Common.Model.Crew
         {
             return (PayScaleItemsDetails)MemberwiseClone();
         }
+        [DataMember]
+        public bool IsCancelled { get; set; }
     }
 }

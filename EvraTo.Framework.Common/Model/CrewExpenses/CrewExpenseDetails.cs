@@ -95,5 +95,7 @@ namespace EvraTo.Framework.Common.Model.CrewExpenses
         public string ChartDescription { get; set; }
         [DataMember]
         public string AccountingCompanyId { get; set; }
+        [DataMember]
+        public List<CrewExpenseDetailsAttachments> ExpenseImages { get; set; }
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System;
 using System.Runtime.Serialization;
 
@@ -50,5 +51,9 @@ namespace EvraTo.Framework.Common.Model.CrewExpenses
         public string PaymentMethodId { get; set; }
         [DataMember]
         public int? ActivityId { get; set; }
+        [DataMember]
+        public List<CrewExpenseDetails> ExpenseDetails { get; set; }
+        [DataMember]
+        public decimal TotalValue { get; set; }
     }
 }

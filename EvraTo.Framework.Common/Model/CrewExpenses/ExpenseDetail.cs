@@ -67,5 +67,21 @@ namespace EvraTo.Framework.Common.Model.CrewExpenses
         public string AccountingCompanyId { get; set; }
         [DataMember]
         public string VesselName { get; set; }
+        [DataMember]
+        public string ApprovedOn { get; set; }
+        [DataMember]
+        public int ClientId { get; set; }
+        [DataMember]
+        public string CountryCode { get; set; }
+        [DataMember]
+        public bool IsCancelled { get; set; }
+        [DataMember]
+        public string OfficeNotes { get; set; }
+        [DataMember]
+        public string RejectedOn { get; set; }
+        [DataMember]
+        public DateTime? UpdatedOn { get; set; }
+        [DataMember]
+        public string UserNotes { get; set; }
     }
 }

@@ -56,5 +56,11 @@ namespace EvraTo.Framework.Common.Model.CrewExpenses
         public DateTime? UpdatedOn { get; set; }
         [DataMember]
         public string ActivityShortCode { get; set; }
+        [DataMember]
+        public string AccountingId { get; set; }
+        [DataMember]
+        public string VesselId { get; set; }
+        [DataMember]
+        public string VesselName { get; set; }
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System;
 using System.Runtime.Serialization;
 
@@ -58,5 +59,9 @@ namespace EvraTo.Framework.Common.Model.Finance
         public string InvoiceCreditNoteReasonCategoryId { get; set; }
         [DataMember]
         public int PaymentTerm { get; set; }
+        [DataMember]
+        public List<ConsolidatedVessInvoiceDetailResponse> ConsolidatedVessInvoiceDetailTemporaries { get; set; }
+        [DataMember]
+        public string InvoiceDetailLinesIndIdToDelete { get; set; }
     }
 }

@@ -52,5 +52,7 @@ namespace EvraTo.Framework.Common.Model.Marine
         public string VlkIdEventType { get; set; }
         [DataMember]
         public string EventType { get; set; }
+        [DataMember]
+        public string VotId { get; set; }
     }
 }

@@ -129,5 +129,7 @@ namespace EvraTo.Framework.Common.Model.Purchasing
         public int? PaymentTerm { get; set; }
         [DataMember]
         public decimal BaseCurrencyAmount { get; set; }
+        [DataMember]
+        public bool refetchAfterSave { get; set; }
     }
 }

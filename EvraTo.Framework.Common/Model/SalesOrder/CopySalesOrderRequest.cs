@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System;
 using System.Runtime.Serialization;
 
@@ -38,5 +39,7 @@ namespace EvraTo.Framework.Common.Model.SalesOrder
         public string Note { get; set; }
         [DataMember]
         public bool RefetchAfterSave { get; set; }
+        [DataMember]
+        public List<AddSalesOrderLineDetail> AddSalesOrderLineDetails { get; set; }
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Contracts.Custom.EnvironmentalManagement.EUMRV
@@ -9,5 +10,9 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement.EUMRV
         public string VesselId { get; set; }
         [DataMember]
         public VerifierInformation VerifierDetails { get; set; }
+        [DataMember]
+        public List<EmissionSources> EmissionSourceDetails { get; set; }
+        [DataMember]
+        public List<MonitoringMethods> MonitoringMethods { get; set; }
     }
 }

@@ -19,5 +19,7 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement.RENTEVIA
         public decimal? ServiceFO { get; set; }
         [DataMember]
         public bool? IsChangeOverApplicable { get; set; }
+        [DataMember]
+        public string VesselId { get; set; }
     }
 }

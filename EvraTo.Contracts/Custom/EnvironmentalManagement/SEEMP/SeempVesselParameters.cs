@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Contracts.Custom.EnvironmentalManagement.SEEMP
@@ -37,5 +38,9 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement.SEEMP
         public decimal? VcsShipAtBerth { get; set; }
         [DataMember]
         public decimal? VcsEexi { get; set; }
+        [DataMember]
+        public List<SeempVesParameter> VesselParameters { get; set; }
+        [DataMember]
+        public List<SeempVesselCategory> SeempVesselCategory { get; set; }
     }
 }

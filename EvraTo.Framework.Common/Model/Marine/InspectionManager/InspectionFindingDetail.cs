@@ -1,3 +1,4 @@
+using EvraTo.Contracts.Custom.Inspections;
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
@@ -130,5 +131,7 @@ namespace EvraTo.Framework.Common.Model.Marine.InspectionManager
         public string InspectionChapterReferenceIcrDescription { get; set; }
         [DataMember]
         public string InspectionChapterReferenceNtyId { get; set; }
+        [DataMember]
+        public List<InspectionAttributeDetails> AttributeDetail { get; set; }
     }
 }

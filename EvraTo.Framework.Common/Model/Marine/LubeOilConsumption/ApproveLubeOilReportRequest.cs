@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Framework.Common.Model.Marine.LubeOilConsumption
@@ -13,5 +14,7 @@ namespace EvraTo.Framework.Common.Model.Marine.LubeOilConsumption
         public string MlaIdStatus { get; set; }
         [DataMember]
         public string Remarks { get; set; }
+        [DataMember]
+        public List<LubeOilGradeConsumptionRobDetail> GradeRobData { get; set; }
     }
 }

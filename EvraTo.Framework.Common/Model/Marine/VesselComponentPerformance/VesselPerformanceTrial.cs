@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System;
 using System.Runtime.Serialization;
 
@@ -74,5 +75,7 @@ namespace EvraTo.Framework.Common.Model.Marine.VesselComponentPerformance
         public int? COBrandId { get; set; }
         [DataMember]
         public string FOFuelId { get; set; }
+        [DataMember]
+        public List<VesselPerformanceTrialLoadPointDetail> VesselPerformanceTrialLoadPointDetails { get; set; }
     }
 }

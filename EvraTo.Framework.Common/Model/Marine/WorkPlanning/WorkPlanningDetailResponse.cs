@@ -1,3 +1,4 @@
+using EvraTo.Contracts.Custom.PlannedMaintenance;
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
@@ -137,5 +138,11 @@ namespace EvraTo.Framework.Common.Model.Marine.WorkPlanning
         public string Attributes { get; set; }
         [DataMember]
         public string RequiredPermits { get; set; }
+        [DataMember]
+        public List<WorkPlanningChecklistResponse> Checklist { get; set; }
+        [DataMember]
+        public List<COWRelatedJobsDetailResponse> RelatedJobs { get; set; }
+        [DataMember]
+        public WorkPlanningCurrentUserDetail WorkPlanningCurrentUserDetail { get; set; }
     }
 }
