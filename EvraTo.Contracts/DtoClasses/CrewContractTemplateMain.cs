@@ -22,5 +22,7 @@ namespace EvraTo.Contracts.DtoClasses
         public int? TemplateSequence { get; set; }
         [DataMember]
         public bool UsesDynamicSignaturePosition { get; set; }
+        [DataMember]
+        public List<global::EvraTo.Contracts.DtoClasses.CrewContractTemplateMainTypes.CrewFormFieldTemplateMapping> CrewFormFieldTemplateMappings { get; set; }
     }
 }

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using EvraTo.Framework.Common.Model.Marine.VesselComponentPerformance;
 using System;
 using System.Runtime.Serialization;
 
@@ -90,5 +92,13 @@ namespace EvraTo.Contracts.DtoClasses
         public string Comments { get; set; }
         [DataMember]
         public bool IsGenerator { get; set; }
+        [DataMember]
+        public List<VesPerformanceEngineReading> VesPerformanceEngineReadings { get; set; }
+        [DataMember]
+        public List<VesPerformanceAirCooler> VesPerformanceAirCoolers { get; set; }
+        [DataMember]
+        public List<VesPerformanceCylinder> VesPerformanceCylinders { get; set; }
+        [DataMember]
+        public List<VesPerformanceTurboCharger> VesPerformanceTurboChargers { get; set; }
     }
 }

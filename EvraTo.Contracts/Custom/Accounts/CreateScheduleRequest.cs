@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Contracts.Custom.Accounts
@@ -17,5 +18,9 @@ namespace EvraTo.Contracts.Custom.Accounts
         public string InvoiceScheduleId { get; set; }
         [DataMember]
         public string CopyType { get; set; }
+        [DataMember]
+        public List<CreateScheduleChildInvoiceDetail> ChildInvoices { get; set; }
+        [DataMember]
+        public List<AuxiliaryParameter> AuxiliaryParameters { get; set; }
     }
 }

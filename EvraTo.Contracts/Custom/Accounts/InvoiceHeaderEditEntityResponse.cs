@@ -100,5 +100,7 @@ namespace EvraTo.Contracts.Custom.Accounts
         public decimal? NetValue { get; set; }
         [DataMember]
         public decimal? InhDiscountAmount { get; set; }
+        [DataMember]
+        public List<DeletedInvoiceDetails> DeletedInvoiceDetails { get; set; }
     }
 }

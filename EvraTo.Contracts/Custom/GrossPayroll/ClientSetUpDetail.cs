@@ -127,5 +127,7 @@ namespace EvraTo.Contracts.Custom.GrossPayroll
         public List<ClientPayScaleItemDetail> ClientPayScaleItems { get; set; }
         [DataMember]
         public List<ClientMovementDetail> ClientMovementsDetail { get; set; }
+        [DataMember]
+        public List<ClientExcludedStatusMappings> ClientConfigurableStatuses { get; set; }
     }
 }

@@ -71,5 +71,7 @@ namespace EvraTo.Contracts.Custom.HotelDefectManager
         public List<HierarchyExplorerMappingDetail> LinkedPMSComponents { get; set; }
         [DataMember]
         public List<MapDefectTypeToComponent> MapDefectTypeToComponentDetail { get; set; }
+        [DataMember]
+        public List<HDMComponentMappedSpares> MappedSpareParts { get; set; }
     }
 }

@@ -43,5 +43,7 @@ namespace EvraTo.Contracts.Custom.HotelDefectManager
         public string FormId { get; set; }
         [DataMember]
         public List<HDMWorkOrder> WorkOrderDetail { get; set; }
+        [DataMember]
+        public List<HotelDefectJobIntervalDetail> JobIntervalDetail { get; set; }
     }
 }

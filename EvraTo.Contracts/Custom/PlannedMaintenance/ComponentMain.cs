@@ -158,5 +158,7 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         public List<MapDefectTypeToComponent> MapDefectTypeToComponentDetail { get; set; }
         [DataMember]
         public List<SearchSparePartResponse> MappedSpareParts { get; set; }
+        [DataMember]
+        public List<ParticularSpecificValue> ParticularSpecificValue { get; set; }
     }
 }

@@ -1,3 +1,4 @@
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 
@@ -48,5 +49,7 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         public List<RoundsJobParameter> Parameters { get; set; }
         [DataMember]
         public string PjcId { get; set; }
+        [DataMember]
+        public List<PmsAttributeValueParameter> AdditionalParameter { get; set; }
     }
 }

@@ -279,5 +279,7 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         public List<string> ShipsWorkOrderId { get; set; }
         [DataMember]
         public List<JobsToTrigger> TriggeredJobs { get; set; }
+        [DataMember]
+        public List<ReportRelatedJob> RelatedJobs { get; set; }
     }
 }

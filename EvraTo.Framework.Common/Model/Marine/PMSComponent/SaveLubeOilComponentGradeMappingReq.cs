@@ -12,5 +12,7 @@ namespace EvraTo.Framework.Common.Model.Marine.PMSComponent
         public string PtrId { get; set; }
         [DataMember]
         public string VesId { get; set; }
+        [DataMember]
+        public List<SaveVesInventoryExtraInfoRequest> VesInventoryExtraInfoList { get; set; }
     }
 }

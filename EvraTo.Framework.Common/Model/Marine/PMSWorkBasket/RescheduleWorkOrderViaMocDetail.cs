@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System;
 using System.Runtime.Serialization;
 
@@ -20,5 +21,7 @@ namespace EvraTo.Framework.Common.Model.Marine.PMSWorkBasket
         public string MocId { get; set; }
         [DataMember]
         public DateTime? NextDueDate { get; set; }
+        [DataMember]
+        public List<RescheduleViaMocAssociatedJobsResponse> AssociatedJobsToReschedule { get; set; }
     }
 }

@@ -77,5 +77,7 @@ namespace EvraTo.Framework.Common.Model.Marine.VesselComponentPerformance
         public string FOFuelId { get; set; }
         [DataMember]
         public List<VesselPerformanceTrialLoadPointDetail> VesselPerformanceTrialLoadPointDetails { get; set; }
+        [DataMember]
+        public List<VesselPerformanceTrialEngineParameterDetail> VesselPerformanceTrialEngineParameterExtraDetails { get; set; }
     }
 }
