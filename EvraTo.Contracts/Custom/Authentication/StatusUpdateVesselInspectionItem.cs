@@ -1,0 +1,7 @@
+namespace EvraTo.Contracts.Custom.Authentication
+{
+    public enum StatusUpdateVesselInspectionItem
+    {
+        CreateProformaInvoice,
+    }
+}

@@ -1,0 +1,31 @@
+namespace EvraTo.Contracts.Custom.Authentication
+{
+    public enum VesselInspectionListColumns
+    {
+        ActualClosedFindings,
+        AverageClosingTime,
+        AverageClosingTimeWithTolerance,
+        CanceledDate,
+        DarReceivedWithinDays,
+        DaysElapsed,
+        DaysElapsedFlag,
+        DetentionStatus,
+        FollowupDate,
+        InspectingAuthority,
+        InspectionDate,
+        InspectionLocation,
+        InspectionType,
+        InspectionYear,
+        NoOfFindings,
+        NoOfFollowups,
+        NoOfInspectionClosingWithinDays,
+        NoOfOutsdFindings,
+        PercentageOfClosed,
+        PortState,
+        SIRE,
+        SequenceNo,
+        Status,
+        TotalClosingTime,
+        VesselName,
+    }
+}

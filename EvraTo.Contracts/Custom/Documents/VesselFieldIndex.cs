@@ -1,0 +1,7 @@
+namespace EvraTo.Contracts.Custom.Documents
+{
+    public enum VesselFieldIndex
+    {
+        VES_NAME,
+    }
+}

@@ -1,0 +1,9 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.MastersModule.CrewType
+{
+    [DataContract]
+    public class CrewChecklistSummaryResponse
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace EvraTo.Contracts.Resource.Enums
+{
+    public enum AmountKind
+    {
+        AmountStandard,
+    }
+}

@@ -1,0 +1,12 @@
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Response.Marine.VesselManagement
+{
+    [DataContract]
+    public class VesselDimensionRequest
+    {
+        [DataMember]
+        public List<object> VesselDetails { get; set; }
+    }
+}

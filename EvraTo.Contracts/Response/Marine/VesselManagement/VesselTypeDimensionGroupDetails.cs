@@ -1,0 +1,9 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Response.Marine.VesselManagement
+{
+    [DataContract]
+    public class VesselTypeDimensionGroupDetails
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace EvraTo.Contracts.Search.PlannedMaintenance
+{
+    public enum DateIntervalEnums
+    {
+        Month,
+    }
+}

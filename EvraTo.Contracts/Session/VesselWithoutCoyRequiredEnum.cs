@@ -1,0 +1,7 @@
+namespace EvraTo.Contracts.Session
+{
+    public enum VesselWithoutCoyRequiredEnum
+    {
+        Yes,
+    }
+}

@@ -1,0 +1,8 @@
+namespace EvraTo.Contracts.Vessel
+{
+    public enum ImportExportDocumentStatus
+    {
+        EmailDocDeleted,
+        RtefailedToDelete,
+    }
+}

@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.Accounts.Response
+{
+    [DataContract]
+    public class ProcessBotNonPoInvoiceResponse
+    {
+        [DataMember]
+        public List<ProcessBotNonPoInvoiceList> InvoiceErrorList { get; set; }
+        [DataMember]
+        public string RequestId { get; set; }
+    }
+}

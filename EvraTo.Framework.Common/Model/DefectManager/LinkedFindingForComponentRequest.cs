@@ -1,0 +1,15 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.DefectManager
+{
+    [DataContract]
+    public class LinkedFindingForComponentRequest
+    {
+        [DataMember]
+        public string ComponentId { get; set; }
+        [DataMember]
+        public string ParentComponentId { get; set; }
+        [DataMember]
+        public string VesselId { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.Document.SearchTasks
+{
+    [DataContract]
+    public class DocManLinkedModuleCountRequest
+    {
+        [DataMember]
+        public string FolderId { get; set; }
+    }
+}

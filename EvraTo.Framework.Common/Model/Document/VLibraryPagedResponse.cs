@@ -1,0 +1,12 @@
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.Document
+{
+    [DataContract]
+    public class VLibraryPagedResponse<T>
+    {
+        [DataMember]
+        public List<object> result { get; set; }
+    }
+}

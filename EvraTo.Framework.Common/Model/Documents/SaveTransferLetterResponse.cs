@@ -1,0 +1,11 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.Documents
+{
+    [DataContract]
+    public class SaveTransferLetterResponse
+    {
+        [DataMember]
+        public bool IsSaveSuccesful { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.Eform
+{
+    [DataContract]
+    public class DeleteEformByIdRequest
+    {
+        [DataMember]
+        public string EformHistoryId { get; set; }
+        [DataMember]
+        public string UserName { get; set; }
+    }
+}

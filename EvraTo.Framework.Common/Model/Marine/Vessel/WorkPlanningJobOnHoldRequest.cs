@@ -1,0 +1,17 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.Marine.Vessel
+{
+    [DataContract]
+    public class WorkPlanningJobOnHoldRequest
+    {
+        [DataMember]
+        public string CrwId { get; set; }
+        [DataMember]
+        public string PpwId { get; set; }
+        [DataMember]
+        public string RankId { get; set; }
+        [DataMember]
+        public string VesselId { get; set; }
+    }
+}

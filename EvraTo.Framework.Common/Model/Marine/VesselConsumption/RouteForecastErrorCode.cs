@@ -1,0 +1,7 @@
+namespace EvraTo.Framework.Common.Model.Marine.VesselConsumption
+{
+    public enum RouteForecastErrorCode
+    {
+        AisDifference,
+    }
+}

@@ -1,0 +1,11 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.MessageTypes
+{
+    [DataContract]
+    public class MDMCompanyNotesDetails
+    {
+        [DataMember]
+        public string NoteDescription { get; set; }
+    }
+}

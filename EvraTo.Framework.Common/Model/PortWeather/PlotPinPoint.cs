@@ -1,0 +1,23 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.PortWeather
+{
+    [DataContract]
+    public class PlotPinPoint
+    {
+        [DataMember]
+        public string Location { get; set; }
+        [DataMember]
+        public string ToolTip { get; set; }
+        [DataMember]
+        public string FillColour { get; set; }
+        [DataMember]
+        public string NoonReportConsumptionColour { get; set; }
+        [DataMember]
+        public string NoonReportSpeedColour { get; set; }
+        [DataMember]
+        public string NoonReportWeatherColour { get; set; }
+        [DataMember]
+        public string Tag { get; set; }
+    }
+}

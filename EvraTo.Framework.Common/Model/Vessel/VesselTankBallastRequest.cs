@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.Vessel
+{
+    [DataContract]
+    public class VesselTankBallastRequest
+    {
+        [DataMember]
+        public List<object> BallTankDetails { get; set; }
+        [DataMember]
+        public bool RefetchAfterSave { get; set; }
+    }
+}

@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.ModelBase.Item
+{
+    [DataContract]
+    public class EntPendingOrdCountRequest
+    {
+        [DataMember]
+        public string CoyId { get; set; }
+        [DataMember]
+        public List<string> EpiIds { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace EvraTo.Framework.Common.Models
+{
+    public enum MaintainerRiskAssessmentSource
+    {
+        PublishedJSABookDetail,
+    }
+}

@@ -1,0 +1,9 @@
+namespace EvraTo.Framework.Common.Models
+{
+    public enum TravelSegmentTypes
+    {
+        Flight,
+        Hotel,
+        Transfer,
+    }
+}
