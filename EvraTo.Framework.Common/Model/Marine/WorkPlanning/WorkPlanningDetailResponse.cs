@@ -144,5 +144,7 @@ namespace EvraTo.Framework.Common.Model.Marine.WorkPlanning
         public List<COWRelatedJobsDetailResponse> RelatedJobs { get; set; }
         [DataMember]
         public WorkPlanningCurrentUserDetail WorkPlanningCurrentUserDetail { get; set; }
+        [DataMember]
+        public List<WorkPlanningApprovalDetailResponse> ApprovalDetails { get; set; }
     }
 }
