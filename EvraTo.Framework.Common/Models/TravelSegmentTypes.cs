@@ -1,9 +1,0 @@
-namespace EvraTo.Framework.Common.Models
-{
-    public enum TravelSegmentTypes
-    {
-        Flight,
-        Hotel,
-        Transfer,
-    }
-}
