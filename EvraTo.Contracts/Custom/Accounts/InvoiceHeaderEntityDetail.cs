@@ -201,5 +201,7 @@ namespace EvraTo.Contracts.Custom.Accounts
         public CmpCurrDetail Cmpcurr { get; set; }
         [DataMember]
         public List<InvoiceDetailEntityDetail> InvoiceDetailsRemovedEntitiesTracker { get; set; }
+        [DataMember]
+        public List<InvoiceHDRExtraInfoEntityDetail> InvoiceHDRExtraInfos { get; set; }
     }
 }

@@ -9,5 +9,7 @@ namespace EvraTo.Framework.Common.Model.Accounts
         public string CoyId { get; set; }
         [DataMember]
         public bool? IsAccCompanyRateApplicable { get; set; }
+        [DataMember]
+        public bool IsAccRateApplicable { get; set; }
     }
 }

@@ -20,5 +20,6 @@ namespace EvraTo.Framework.Common.Model.Marine.Enumerations
         Moderate,
         OPS_Biggest_Concern,
         OPS_Concern,
+        VeryLow,
     }
 }
