@@ -1,3 +1,5 @@
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Contracts.Custom.PlannedMaintenance
@@ -41,5 +43,13 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         public string ScheduleTask { get; set; }
         [DataMember]
         public decimal? JobIntervalValue { get; set; }
+        [DataMember]
+        public List<PPMJobParameterMap> RecommendedPermitList { get; set; }
+        [DataMember]
+        public List<RoundsJobParameter> Parameters { get; set; }
+        [DataMember]
+        public string PjcId { get; set; }
+        [DataMember]
+        public List<PmsAttributeValueParameter> AdditionalParameter { get; set; }
     }
 }
