@@ -1,0 +1,11 @@
+namespace EvraTo.Framework.Common.Module.ViewModelBase.Enums
+{
+    /// <summary>
+    /// Who owns a crew document template: the system's own templates can't be edited.
+    /// </summary>
+    public enum DocumentTemplateType
+    {
+        System,
+        Custom
+    }
+}
