@@ -839,5 +839,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             InitialiseCleaning();
             InitialiseDedicatedCleanBallastTank();
         }
+
+        public CleanBallastTankDetailViewModel? DedicatedCleanBallastTank
+        {
+            get { return _dedicatedCleanBallastTank; }
+            set
+            {
+                _dedicatedCleanBallastTank = value;
+                RaisePropertyChanged(() => DedicatedCleanBallastTank);
+            }
+        }
     }
 }

@@ -869,5 +869,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion Public Methods
+
+        public List<ClientVesselDetail> VesselDetails
+        {
+            get { return _vesselDetails; }
+            set
+            {
+                _vesselDetails = value;
+                RaisePropertyChanged(() => VesselDetails);
+            }
+        }
     }
 }

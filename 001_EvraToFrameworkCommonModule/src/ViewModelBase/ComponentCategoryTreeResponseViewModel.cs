@@ -2181,6 +2181,60 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
 			base.Cleanup();
 		}
+
+        public string CategoryId
+        {
+            get { return Entity != null ? Entity.CategoryId : null; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CategoryId, value))
+                    {
+                        Entity.CategoryId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.CategoryId);
+                }
+            }
+        }
+
+        public string ComponentId
+        {
+            get { return Entity != null ? Entity.ComponentId : null; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ComponentId, value))
+                    {
+                        Entity.ComponentId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.ComponentId);
+                }
+            }
+        }
+
+        public SpecialisedObservableCollection<ComponentCategoryTreeResponseViewModel> ChildCategoryComponent
+        {
+            get { return _childCategoryComponent; }
+            set
+            {
+                _childCategoryComponent = value;
+                RaisePropertyChanged(() => ChildCategoryComponent);
+            }
+        }
+
+        public string ParentComponentId
+        {
+            get { return _parentComponentId; }
+            set
+            {
+                _parentComponentId = value;
+                RaisePropertyChanged(() => ParentComponentId);
+            }
+        }
 	}
 
 }

@@ -281,5 +281,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+
+        public int? InitialValue
+        {
+            get { return _initialValue; }
+            set
+            {
+                _initialValue = value;
+                RaisePropertyChanged(() => InitialValue);
+            }
+        }
     }
 }

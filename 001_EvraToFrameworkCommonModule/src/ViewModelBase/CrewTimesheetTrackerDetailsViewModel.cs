@@ -238,5 +238,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             ColorList = null;
         }
         #endregion
+
+        public SpecialisedObservableCollection<TimesheetGenericColumn> Columns
+        {
+            get { return _columns; }
+            set
+            {
+                _columns = value;
+                RaisePropertyChanged(() => Columns);
+            }
+        }
     }
 }

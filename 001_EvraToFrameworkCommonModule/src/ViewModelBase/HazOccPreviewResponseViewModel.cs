@@ -870,5 +870,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
       
+
+        public IncidentCommon IncidentCommon
+        {
+            get { return _incidentCommon; }
+            set
+            {
+                _incidentCommon = value;
+                RaisePropertyChanged(() => IncidentCommon);
+            }
+        }
+
+        public HazOccApplicableWorkflowDetail ApplicableWorkflowDetail
+        {
+            get { return _applicableWorkflowDetail; }
+            set
+            {
+                _applicableWorkflowDetail = value;
+                RaisePropertyChanged(() => ApplicableWorkflowDetail);
+            }
+        }
+
+        public List<HazoccReportCompletedByUserDetail> HazoccReportCompletedByUserDetails
+        {
+            get { return _hazoccReportCompletedByUserDetails; }
+            set
+            {
+                _hazoccReportCompletedByUserDetails = value;
+                RaisePropertyChanged(() => HazoccReportCompletedByUserDetails);
+            }
+        }
     }
 }

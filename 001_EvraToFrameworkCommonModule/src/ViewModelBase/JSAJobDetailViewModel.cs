@@ -1293,5 +1293,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         partial void OnCrwIdTpChanged();
         partial void OnWorkAuthorityCrewIdChanged();
         partial void OnWorkAuthorityCrewTempIdChanged();
+
+        public DateTime? ProposedStartDate
+        {
+            get { return _proposedStartDate; }
+            set
+            {
+                _proposedStartDate = value;
+                RaisePropertyChanged(() => ProposedStartDate);
+            }
+        }
+
+        public DateTime? ProposedStartTime
+        {
+            get { return _proposedStartTime; }
+            set
+            {
+                _proposedStartTime = value;
+                RaisePropertyChanged(() => ProposedStartTime);
+            }
+        }
+
+        public DateTime? EstimatedEndDate
+        {
+            get { return _estimatedEndDate; }
+            set
+            {
+                _estimatedEndDate = value;
+                RaisePropertyChanged(() => EstimatedEndDate);
+            }
+        }
     }
 }

@@ -931,5 +931,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         partial void OnForwardingAgentCmpIdChanged();
         partial void OnReceivedDateChanged();
         partial void OnSupplierAgentCmpIdChanged();
+
+        public DocumentDetailCollectionViewModel Attachments
+        {
+            get { return _attachments; }
+            set
+            {
+                _attachments = value;
+                RaisePropertyChanged(() => Attachments);
+            }
+        }
     }
 }

@@ -714,5 +714,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #endregion
         partial void OnIsJsaPermitChanged();
+
+        public string PjbId
+        {
+            get { return Entity != null ? Entity.PjbId : null; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PjbId, value))
+                    {
+                        Entity.PjbId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PjbId);
+                }
+            }
+        }
     }
 }

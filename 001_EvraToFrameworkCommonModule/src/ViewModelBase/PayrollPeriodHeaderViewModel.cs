@@ -308,5 +308,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+
+        public string PayPeriodStartAndEndDate
+        {
+            get { return _payPeriodStartAndEndDate; }
+            set
+            {
+                _payPeriodStartAndEndDate = value;
+                RaisePropertyChanged(() => PayPeriodStartAndEndDate);
+            }
+        }
     }
 }

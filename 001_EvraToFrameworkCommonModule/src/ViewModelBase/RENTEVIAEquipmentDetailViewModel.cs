@@ -672,5 +672,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             RaisePropertyChanged(() => ServiceFO);
             RaisePropertyChanged(() => RateOfConsumption);
         }
+
+        public string RENTEVIAEquipmentDetailID
+        {
+            get { return Entity != null ? Entity.RENTEVIAEquipmentDetailID : null; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.RENTEVIAEquipmentDetailID, value))
+                    {
+                        Entity.RENTEVIAEquipmentDetailID = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.RENTEVIAEquipmentDetailID);
+                }
+            }
+        }
     }
 }

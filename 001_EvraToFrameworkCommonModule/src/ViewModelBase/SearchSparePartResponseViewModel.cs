@@ -602,6 +602,40 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         #endregion
         partial void OnRequestedQuantityChanged();
+
+        public string MakerReferenceNumber
+        {
+            get { return Entity != null ? Entity.MakerReferenceNumber : null; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.MakerReferenceNumber, value))
+                    {
+                        Entity.MakerReferenceNumber = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.MakerReferenceNumber);
+                }
+            }
+        }
+
+        public string VesselInventoryName
+        {
+            get { return Entity != null ? Entity.VesselInventoryName : null; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.VesselInventoryName, value))
+                    {
+                        Entity.VesselInventoryName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.VesselInventoryName);
+                }
+            }
+        }
     }
     #endregion
 }

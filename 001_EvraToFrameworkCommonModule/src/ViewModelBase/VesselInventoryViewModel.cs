@@ -932,5 +932,39 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // The base cleanup runs last, after this object's own references are released.
             base.Cleanup();
         }
+
+        public string VesId
+        {
+            get { return Entity != null ? Entity.VesId : null; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.VesId, value))
+                    {
+                        Entity.VesId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.VesId);
+                }
+            }
+        }
+
+        public string VivId
+        {
+            get { return Entity != null ? Entity.VivId : null; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.VivId, value))
+                    {
+                        Entity.VivId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.VivId);
+                }
+            }
+        }
     }
 }

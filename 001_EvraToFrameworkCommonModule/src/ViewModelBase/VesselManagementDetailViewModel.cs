@@ -495,5 +495,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
             base.Cleanup();
         }
+
+        public string VesselManagementId
+        {
+            get { return Entity != null ? Entity.VesselManagementId : null; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.VesselManagementId, value))
+                    {
+                        Entity.VesselManagementId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.VesselManagementId);
+                }
+            }
+        }
     }
 }
