@@ -165,5 +165,35 @@ namespace EvraTo.Framework.Common.Module.Bookmark
         /// </summary>
         private string _ssmId;
         #endregion   
+
+        public string EphPermitNo
+        {
+            get { return _ephPermitNo; }
+            set
+            {
+                _ephPermitNo = value;
+                RaisePropertyChanged(() => EphPermitNo);
+            }
+        }
+
+        public string FileHtmlUrl
+        {
+            get { return _fileHtmlUrl; }
+            set
+            {
+                _fileHtmlUrl = value;
+                RaisePropertyChanged(() => FileHtmlUrl);
+            }
+        }
+
+        public IWpfWebBrowser WebBrowser
+        {
+            get { return _webBrowser; }
+            set
+            {
+                _webBrowser = value;
+                RaisePropertyChanged(() => WebBrowser);
+            }
+        }
     }
 }

@@ -611,6 +611,16 @@ namespace EvraTo.Framework.Common.Module.Helper
             }
         }
         #endregion
+
+        public string Directory
+        {
+            get { return _directory; }
+            set
+            {
+                _directory = value;
+                RaisePropertyChanged(() => Directory);
+            }
+        }
     }
 
 

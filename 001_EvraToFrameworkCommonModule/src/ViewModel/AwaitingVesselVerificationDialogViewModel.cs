@@ -425,5 +425,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel
             _pendingAcknowledgementCommand = null;
             base.Cleanup();
         }
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
     }
 }

@@ -149,5 +149,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
             base.Cleanup();
         }
+
+        public SpecialisedObservableCollection<AccountingCompanyBankDetailViewModel> BankDetailCollection
+        {
+            get { return _bankDetailCollection; }
+            set
+            {
+                _bankDetailCollection = value;
+                RaisePropertyChanged(() => BankDetailCollection);
+            }
+        }
     }
 }

@@ -1092,5 +1092,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+
+        public Action Action
+        {
+            get { return _action; }
+            set
+            {
+                _action = value;
+                RaisePropertyChanged(() => Action);
+            }
+        }
+
+        public SpecialisedObservableCollection<CrewServiceTypeResponse> CrewServiceTypeLists
+        {
+            get { return _crewServiceTypeLists; }
+            set
+            {
+                _crewServiceTypeLists = value;
+                RaisePropertyChanged(() => CrewServiceTypeLists);
+            }
+        }
     }
 }

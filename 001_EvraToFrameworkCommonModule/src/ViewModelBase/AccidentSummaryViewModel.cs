@@ -1272,5 +1272,105 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
             base.Cleanup();
         }
+
+        public string ClosureComments
+        {
+            get { return _closureComments; }
+            set
+            {
+                _closureComments = value;
+                RaisePropertyChanged(() => ClosureComments);
+            }
+        }
+
+        public bool IsClosureCommentVisible
+        {
+            get { return _isClosureCommentVisible; }
+            set
+            {
+                _isClosureCommentVisible = value;
+                RaisePropertyChanged(() => IsClosureCommentVisible);
+            }
+        }
+
+        public bool ShowOtherShipLocation
+        {
+            get { return _showOtherShipLocation; }
+            set
+            {
+                _showOtherShipLocation = value;
+                RaisePropertyChanged(() => ShowOtherShipLocation);
+            }
+        }
+
+        public bool WorkRelatedYes
+        {
+            get { return _workRelatedYes; }
+            set
+            {
+                _workRelatedYes = value;
+                RaisePropertyChanged(() => WorkRelatedYes);
+            }
+        }
+
+        public bool WorkRelatedNo
+        {
+            get { return _workRelatedNo; }
+            set
+            {
+                _workRelatedNo = value;
+                RaisePropertyChanged(() => WorkRelatedNo);
+            }
+        }
+
+        public bool AccidentRelatedYes
+        {
+            get { return _accidentRelatedYes; }
+            set
+            {
+                _accidentRelatedYes = value;
+                RaisePropertyChanged(() => AccidentRelatedYes);
+            }
+        }
+
+        public bool AccidentRelatedNo
+        {
+            get { return _accidentRelatedNo; }
+            set
+            {
+                _accidentRelatedNo = value;
+                RaisePropertyChanged(() => AccidentRelatedNo);
+            }
+        }
+
+        public List<string> ActionedByRoleNames
+        {
+            get { return _actionedByRoleNames; }
+            set
+            {
+                _actionedByRoleNames = value;
+                RaisePropertyChanged(() => ActionedByRoleNames);
+            }
+        }
+
+        public bool IsSingleApprovalClosureComment
+        {
+            get { return _isSingleApprovalClosureComment; }
+            set
+            {
+                _isSingleApprovalClosureComment = value;
+                RaisePropertyChanged(() => IsSingleApprovalClosureComment);
+            }
+        }
+
+        public bool IsTwoApprovalClosureComment
+        {
+            get { return _isTwoApprovalClosureComment; }
+            set
+            {
+                _isTwoApprovalClosureComment = value;
+                RaisePropertyChanged(() => IsTwoApprovalClosureComment);
+            }
+        }
     }
 }

@@ -389,6 +389,36 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             base.Cleanup();
         }
+
+        public decimal? OriginalAmount
+        {
+            get { return _originalAmount; }
+            set
+            {
+                _originalAmount = value;
+                RaisePropertyChanged(() => OriginalAmount);
+            }
+        }
+
+        public KPI BudgetCompletionStatusColor
+        {
+            get { return _budgetCompletionStatusColor; }
+            set
+            {
+                _budgetCompletionStatusColor = value;
+                RaisePropertyChanged(() => BudgetCompletionStatusColor);
+            }
+        }
+
+        public string BudgetCompletionStatusShortCode
+        {
+            get { return _budgetCompletionStatusShortCode; }
+            set
+            {
+                _budgetCompletionStatusShortCode = value;
+                RaisePropertyChanged(() => BudgetCompletionStatusShortCode);
+            }
+        }
     }
     #endregion
 }

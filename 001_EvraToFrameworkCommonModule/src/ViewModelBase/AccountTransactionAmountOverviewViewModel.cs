@@ -387,5 +387,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
             base.Cleanup();
         }
+
+        public string VesId
+        {
+            get { return _vesId; }
+            set
+            {
+                _vesId = value;
+                RaisePropertyChanged(() => VesId);
+            }
+        }
+
+        public Dictionary<string, object> Paramters
+        {
+            get { return _paramters; }
+            set
+            {
+                _paramters = value;
+                RaisePropertyChanged(() => Paramters);
+            }
+        }
     }
 }

@@ -549,5 +549,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // was skipped.
             RaisePropertyChanged(() => IsElectronicPaymentMode);
         }
+
+        public bool IsElectronicPaymentMode
+        {
+            get { return _isElectronicPaymentMode; }
+            set
+            {
+                _isElectronicPaymentMode = value;
+                RaisePropertyChanged(() => IsElectronicPaymentMode);
+            }
+        }
     }
 }

@@ -130,5 +130,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+
+        public WasteDischargeDetailViewModel WasteDischarge
+        {
+            get { return _wasteDischarge; }
+            set
+            {
+                _wasteDischarge = value;
+                RaisePropertyChanged(() => WasteDischarge);
+            }
+        }
     }
 }

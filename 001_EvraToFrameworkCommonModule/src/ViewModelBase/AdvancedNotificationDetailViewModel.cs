@@ -468,5 +468,65 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             RaisePropertyChanged(() => ArrivalDate);
             RaisePropertyChanged(() => ArrivalTime);
         }
+
+        public PortLookupControlViewModel PortToNotifyLookup
+        {
+            get { return _portToNotifyLookup; }
+            set
+            {
+                _portToNotifyLookup = value;
+                RaisePropertyChanged(() => PortToNotifyLookup);
+            }
+        }
+
+        public PortLookupControlViewModel LastDischargePortLookup
+        {
+            get { return _lastDischargePortLookup; }
+            set
+            {
+                _lastDischargePortLookup = value;
+                RaisePropertyChanged(() => LastDischargePortLookup);
+            }
+        }
+
+        public PortLookupControlViewModel LastPortLookup
+        {
+            get { return _lastPortLookup; }
+            set
+            {
+                _lastPortLookup = value;
+                RaisePropertyChanged(() => LastPortLookup);
+            }
+        }
+
+        public PortLookupControlViewModel NextDischargePortLookup
+        {
+            get { return _nextDischargePortLookup; }
+            set
+            {
+                _nextDischargePortLookup = value;
+                RaisePropertyChanged(() => NextDischargePortLookup);
+            }
+        }
+
+        public PortLookupControlViewModel NextPortLookup
+        {
+            get { return _nextPortLookup; }
+            set
+            {
+                _nextPortLookup = value;
+                RaisePropertyChanged(() => NextPortLookup);
+            }
+        }
+
+        public CompanyLookupControlViewModel PortAgencyLookup
+        {
+            get { return _portAgencyLookup; }
+            set
+            {
+                _portAgencyLookup = value;
+                RaisePropertyChanged(() => PortAgencyLookup);
+            }
+        }
     }
 }

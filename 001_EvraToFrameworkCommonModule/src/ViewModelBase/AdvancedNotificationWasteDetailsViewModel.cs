@@ -437,5 +437,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+
+        public bool IsMaxCapacityReadOnly
+        {
+            get { return _isMaxCapacityReadOnly; }
+            set
+            {
+                _isMaxCapacityReadOnly = value;
+                RaisePropertyChanged(() => IsMaxCapacityReadOnly);
+            }
+        }
+
+        public List<EvraTo.Contracts.Custom.EnvironmentalManagement.CategoriesDetail> DischargeTypeItems
+        {
+            get { return _dischargeTypeItems; }
+            set
+            {
+                _dischargeTypeItems = value;
+                RaisePropertyChanged(() => DischargeTypeItems);
+            }
+        }
     }
 }

@@ -134,5 +134,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 StartDate = value.Value.AddMonths(-1);
             }
         }
+
+        public PortLookupControlViewModel PortLookupControl
+        {
+            get { return _portLookupControl; }
+            set
+            {
+                _portLookupControl = value;
+                RaisePropertyChanged(() => PortLookupControl);
+            }
+        }
     }
 }

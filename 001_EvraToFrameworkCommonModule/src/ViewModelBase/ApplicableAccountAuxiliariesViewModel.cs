@@ -543,5 +543,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         #endregion
+
+        public String Account
+        {
+            get { return _account; }
+            set
+            {
+                _account = value;
+                RaisePropertyChanged(() => Account);
+            }
+        }
     }
 }

@@ -324,5 +324,55 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+
+        public bool IsTopLevel
+        {
+            get { return _isTopLevel; }
+            set
+            {
+                _isTopLevel = value;
+                RaisePropertyChanged(() => IsTopLevel);
+            }
+        }
+
+        public string DisplayText
+        {
+            get { return _displayText; }
+            set
+            {
+                _displayText = value;
+                RaisePropertyChanged(() => DisplayText);
+            }
+        }
+
+        public SpecialisedObservableCollection<ApplicableForRateScheduleResponseViewModel> ChildList
+        {
+            get { return _childList; }
+            set
+            {
+                _childList = value;
+                RaisePropertyChanged(() => ChildList);
+            }
+        }
+
+        public string InvoiceIssuingTooltipText
+        {
+            get { return _invoiceIssuingTooltipText; }
+            set
+            {
+                _invoiceIssuingTooltipText = value;
+                RaisePropertyChanged(() => InvoiceIssuingTooltipText);
+            }
+        }
+
+        public bool IsRechargePrecoding
+        {
+            get { return _isRechargePrecoding; }
+            set
+            {
+                _isRechargePrecoding = value;
+                RaisePropertyChanged(() => IsRechargePrecoding);
+            }
+        }
     }
 }

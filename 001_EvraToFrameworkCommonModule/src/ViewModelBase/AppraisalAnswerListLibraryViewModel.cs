@@ -360,5 +360,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         #endregion
 
+
+        public bool IsChildListValue
+        {
+            get { return _isChildListValue; }
+            set
+            {
+                _isChildListValue = value;
+                RaisePropertyChanged(() => IsChildListValue);
+            }
+        }
     }
 }

@@ -992,5 +992,75 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 VMService.ModuleNavigationService.OnboardCrewing.NavigateCrewAppraisalListing(NavigationContext, parameter);
             }
         }
+
+        public List<TeamResponsibilityDetailsResponse> CrewAppraiseeList
+        {
+            get { return _crewAppraiseeList; }
+            set
+            {
+                _crewAppraiseeList = value;
+                RaisePropertyChanged(() => CrewAppraiseeList);
+            }
+        }
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
+
+        public bool IsCrewTeamsStructureAccessible
+        {
+            get { return _isCrewTeamsStructureAccessible; }
+            set
+            {
+                _isCrewTeamsStructureAccessible = value;
+                RaisePropertyChanged(() => IsCrewTeamsStructureAccessible);
+            }
+        }
+
+        public bool IsLoginByMaster
+        {
+            get { return _isLoginByMaster; }
+            set
+            {
+                _isLoginByMaster = value;
+                RaisePropertyChanged(() => IsLoginByMaster);
+            }
+        }
+
+        public string CrewFullName
+        {
+            get { return _crewFullName; }
+            set
+            {
+                _crewFullName = value;
+                RaisePropertyChanged(() => CrewFullName);
+            }
+        }
+
+        public string Age
+        {
+            get { return _age; }
+            set
+            {
+                _age = value;
+                RaisePropertyChanged(() => Age);
+            }
+        }
+
+        public KPI NextAppraisalKPI
+        {
+            get { return _nextAppraisalKPI; }
+            set
+            {
+                _nextAppraisalKPI = value;
+                RaisePropertyChanged(() => NextAppraisalKPI);
+            }
+        }
     }
 }

@@ -339,6 +339,36 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion Validation
+
+        public SpecialisedObservableCollection<CrewAppraisalFormMaappedClient> ClientList
+        {
+            get { return _clientList; }
+            set
+            {
+                _clientList = value;
+                RaisePropertyChanged(() => ClientList);
+            }
+        }
+
+        public KPI StatusColor
+        {
+            get { return _statusColor; }
+            set
+            {
+                _statusColor = value;
+                RaisePropertyChanged(() => StatusColor);
+            }
+        }
+
+        public string StatusShortCode
+        {
+            get { return _statusShortCode; }
+            set
+            {
+                _statusShortCode = value;
+                RaisePropertyChanged(() => StatusShortCode);
+            }
+        }
     }
 
 }

@@ -454,5 +454,45 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         #endregion
+
+        public bool HasQuestionRemark
+        {
+            get { return _hasQuestionRemark; }
+            set
+            {
+                _hasQuestionRemark = value;
+                RaisePropertyChanged(() => HasQuestionRemark);
+            }
+        }
+
+        public Lookup SelectedUserDefinedListItem
+        {
+            get { return _selectedUserDefinedListItem; }
+            set
+            {
+                _selectedUserDefinedListItem = value;
+                RaisePropertyChanged(() => SelectedUserDefinedListItem);
+            }
+        }
+
+        public SpecialisedObservableCollection<Lookup> UserDefinedList
+        {
+            get { return _userDefinedList; }
+            set
+            {
+                _userDefinedList = value;
+                RaisePropertyChanged(() => UserDefinedList);
+            }
+        }
+
+        public SpecialisedObservableCollection<AppraisalAnswerListLibraryViewModel> UserDefinedListValues
+        {
+            get { return _userDefinedListValues; }
+            set
+            {
+                _userDefinedListValues = value;
+                RaisePropertyChanged(() => UserDefinedListValues);
+            }
+        }
     }
 }

@@ -155,5 +155,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			base.Cleanup();
 		} 
 		#endregion
+
+        public bool IsCourseFound
+        {
+            get { return _isCourseFound; }
+            set
+            {
+                _isCourseFound = value;
+                RaisePropertyChanged(() => IsCourseFound);
+            }
+        }
+
+        public string IsMandatoryValue
+        {
+            get { return _isMandatoryValue; }
+            set
+            {
+                _isMandatoryValue = value;
+                RaisePropertyChanged(() => IsMandatoryValue);
+            }
+        }
 	}
 }

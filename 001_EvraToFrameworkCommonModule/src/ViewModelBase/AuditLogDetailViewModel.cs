@@ -166,5 +166,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // This is always set. With no entity it becomes the date part of default(DateTime).
             LocalDate = new DateTime?(LogDateLocal.Date);
         }
+
+        public System.DateTime? LocalDate
+        {
+            get { return _localDate; }
+            set
+            {
+                _localDate = value;
+                RaisePropertyChanged(() => LocalDate);
+            }
+        }
     }   
 }

@@ -509,5 +509,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			base.Cleanup();
 		}
 		#endregion Private Methods
+
+        public bool IsInEditMode
+        {
+            get { return _isInEditMode; }
+            set
+            {
+                _isInEditMode = value;
+                RaisePropertyChanged(() => IsInEditMode);
+            }
+        }
+
+        public List<Lookup> GroupTypesList
+        {
+            get { return _groupTypesList; }
+            set
+            {
+                _groupTypesList = value;
+                RaisePropertyChanged(() => GroupTypesList);
+            }
+        }
 	}
 }

@@ -321,5 +321,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+
+        public SpecialisedObservableCollection<CatalogSupplierDetailsViewModel> SupplierList
+        {
+            get { return _supplierList; }
+            set
+            {
+                _supplierList = value;
+                RaisePropertyChanged(() => SupplierList);
+            }
+        }
     }
 }

@@ -194,5 +194,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+
+        public SpecialisedObservableCollection<EntCatalogueSupplierDetailsViewModel> SupplierList
+        {
+            get { return _supplierList; }
+            set
+            {
+                _supplierList = value;
+                RaisePropertyChanged(() => SupplierList);
+            }
+        }
     }
 }

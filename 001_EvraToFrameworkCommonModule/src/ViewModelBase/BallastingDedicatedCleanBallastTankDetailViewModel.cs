@@ -849,5 +849,45 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => DedicatedCleanBallastTank);
             }
         }
+
+        public AdditionalBallastCleaningTankViewModel? AdditionalBallastWater
+        {
+            get { return _additionalBallastWater; }
+            set
+            {
+                _additionalBallastWater = value;
+                RaisePropertyChanged(() => AdditionalBallastWater);
+            }
+        }
+
+        public CleanBallastTankDetailViewModel? ValvesSeperating
+        {
+            get { return _valvesSeperating; }
+            set
+            {
+                _valvesSeperating = value;
+                RaisePropertyChanged(() => ValvesSeperating);
+            }
+        }
+
+        public CleanBallastTankDetailViewModel? Cleaning
+        {
+            get { return _cleaning; }
+            set
+            {
+                _cleaning = value;
+                RaisePropertyChanged(() => Cleaning);
+            }
+        }
+
+        public Lookup? WasteTypeLookup
+        {
+            get { return _wasteTypeLookup; }
+            set
+            {
+                _wasteTypeLookup = value;
+                RaisePropertyChanged(() => WasteTypeLookup);
+            }
+        }
     }
 }

@@ -181,5 +181,55 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             /*Additional Custom Constructor Code can be added here*/
         }
+
+        public SpecialisedObservableCollection<BelvitoCategoryDetailViewModel> ChildBelvitoCategories
+        {
+            get { return _childBelvitoCategories; }
+            set
+            {
+                _childBelvitoCategories = value;
+                RaisePropertyChanged(() => ChildBelvitoCategories);
+            }
+        }
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
+
+        public bool IsExpanded
+        {
+            get { return _isExpanded; }
+            set
+            {
+                _isExpanded = value;
+                RaisePropertyChanged(() => IsExpanded);
+            }
+        }
+
+        public bool IsLoaded
+        {
+            get { return _isLoaded; }
+            set
+            {
+                _isLoaded = value;
+                RaisePropertyChanged(() => IsLoaded);
+            }
+        }
+
+        public bool IsLoadedOnDemand
+        {
+            get { return _isLoadedOnDemand; }
+            set
+            {
+                _isLoadedOnDemand = value;
+                RaisePropertyChanged(() => IsLoadedOnDemand);
+            }
+        }
     }
 }

@@ -1006,5 +1006,115 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             RaisePropertyChanged(() => PreferredReasonAdded);
         }
         #endregion
+
+        public decimal BaseTotalCost
+        {
+            get { return _baseTotalCost; }
+            set
+            {
+                _baseTotalCost = value;
+                RaisePropertyChanged(() => BaseTotalCost);
+            }
+        }
+
+        public decimal TotalCost
+        {
+            get { return _totalCost; }
+            set
+            {
+                _totalCost = value;
+                RaisePropertyChanged(() => TotalCost);
+            }
+        }
+
+        public bool IsItemsNotQuoted
+        {
+            get { return _isItemsNotQuoted; }
+            set
+            {
+                _isItemsNotQuoted = value;
+                RaisePropertyChanged(() => IsItemsNotQuoted);
+            }
+        }
+
+        public int NotQuotedItemsCount
+        {
+            get { return _notQuotedItemsCount; }
+            set
+            {
+                _notQuotedItemsCount = value;
+                RaisePropertyChanged(() => NotQuotedItemsCount);
+            }
+        }
+
+        public bool IsLowestPrice
+        {
+            get { return _isLowestPrice; }
+            set
+            {
+                _isLowestPrice = value;
+                RaisePropertyChanged(() => IsLowestPrice);
+            }
+        }
+
+        public SupplierRatingBreakdown RatingsBreakdown
+        {
+            get { return _ratingsBreakdown; }
+            set
+            {
+                _ratingsBreakdown = value;
+                RaisePropertyChanged(() => RatingsBreakdown);
+            }
+        }
+
+        public double AverageRating
+        {
+            get { return _averageRating; }
+            set
+            {
+                _averageRating = value;
+                RaisePropertyChanged(() => AverageRating);
+            }
+        }
+
+        public CompanyEntityDetails Company
+        {
+            get { return _company; }
+            set
+            {
+                _company = value;
+                RaisePropertyChanged(() => Company);
+            }
+        }
+
+        public CompanyEntityDetailsViewModel CompanySDocDetail
+        {
+            get { return _companySDocDetail; }
+            set
+            {
+                _companySDocDetail = value;
+                RaisePropertyChanged(() => CompanySDocDetail);
+            }
+        }
+
+        public SpecialisedObservableCollection<BelvitoProductSupplierQuoteViewModel> ProductQuotes
+        {
+            get { return _productQuotes; }
+            set
+            {
+                _productQuotes = value;
+                RaisePropertyChanged(() => ProductQuotes);
+            }
+        }
+
+        public bool PreferredReasonAdded
+        {
+            get { return _preferredReasonAdded; }
+            set
+            {
+                _preferredReasonAdded = value;
+                RaisePropertyChanged(() => PreferredReasonAdded);
+            }
+        }
     }
 }

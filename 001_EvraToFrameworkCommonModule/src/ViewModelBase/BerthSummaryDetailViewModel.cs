@@ -1502,5 +1502,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             GetNationalityTypeDescription();
         }
         #endregion
+
+        public string CrewFullName
+        {
+            get { return _crewFullName; }
+            set
+            {
+                _crewFullName = value;
+                RaisePropertyChanged(() => CrewFullName);
+            }
+        }
     }
 }

@@ -205,5 +205,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             base.Cleanup();
         }
+
+        public SpecialisedObservableCollection<LookupViewModel> SlotList
+        {
+            get { return _slotList; }
+            set
+            {
+                _slotList = value;
+                RaisePropertyChanged(() => SlotList);
+            }
+        }
+
+        public int SelectedItemsCount
+        {
+            get { return _selectedItemsCount; }
+            set
+            {
+                _selectedItemsCount = value;
+                RaisePropertyChanged(() => SelectedItemsCount);
+            }
+        }
+
+        public bool IsAllSlotsSelected
+        {
+            get { return _isAllSlotsSelected; }
+            set
+            {
+                _isAllSlotsSelected = value;
+                RaisePropertyChanged(() => IsAllSlotsSelected);
+            }
+        }
     }
 }

@@ -1162,5 +1162,95 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             return result;
         }
+
+        public DateTime? SelectedYear
+        {
+            get { return _selectedYear; }
+            set
+            {
+                _selectedYear = value;
+                RaisePropertyChanged(() => SelectedYear);
+            }
+        }
+
+        public DateTime? SelectedBuiltYear
+        {
+            get { return _selectedBuiltYear; }
+            set
+            {
+                _selectedBuiltYear = value;
+                RaisePropertyChanged(() => SelectedBuiltYear);
+            }
+        }
+
+        public string OptionAOfficersNationality
+        {
+            get { return _optionAOfficersNationality; }
+            set
+            {
+                _optionAOfficersNationality = value;
+                RaisePropertyChanged(() => OptionAOfficersNationality);
+            }
+        }
+
+        public string OptionARatingsNationality
+        {
+            get { return _optionARatingsNationality; }
+            set
+            {
+                _optionARatingsNationality = value;
+                RaisePropertyChanged(() => OptionARatingsNationality);
+            }
+        }
+
+        public string OptionBOfficersNationality
+        {
+            get { return _optionBOfficersNationality; }
+            set
+            {
+                _optionBOfficersNationality = value;
+                RaisePropertyChanged(() => OptionBOfficersNationality);
+            }
+        }
+
+        public string OptionBRatingsNationality
+        {
+            get { return _optionBRatingsNationality; }
+            set
+            {
+                _optionBRatingsNationality = value;
+                RaisePropertyChanged(() => OptionBRatingsNationality);
+            }
+        }
+
+        public string OptionCOfficersNationality
+        {
+            get { return _optionCOfficersNationality; }
+            set
+            {
+                _optionCOfficersNationality = value;
+                RaisePropertyChanged(() => OptionCOfficersNationality);
+            }
+        }
+
+        public string OptionCRatingsNationality
+        {
+            get { return _optionCRatingsNationality; }
+            set
+            {
+                _optionCRatingsNationality = value;
+                RaisePropertyChanged(() => OptionCRatingsNationality);
+            }
+        }
+
+        public bool IsEditSelectiveFields
+        {
+            get { return _isEditSelectiveFields; }
+            set
+            {
+                _isEditSelectiveFields = value;
+                RaisePropertyChanged(() => IsEditSelectiveFields);
+            }
+        }
     }
 }

@@ -688,5 +688,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 null,
                 false);
         }
+
+        public String Interval
+        {
+            get { return _interval; }
+            set
+            {
+                _interval = value;
+                RaisePropertyChanged(() => Interval);
+            }
+        }
     }
 }

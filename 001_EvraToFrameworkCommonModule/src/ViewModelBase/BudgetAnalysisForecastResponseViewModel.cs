@@ -423,5 +423,45 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // same as one that balances.
             IsVarianceZero = Variance == 0 || Variance == null;
         }
+
+        public Boolean IsExpanded
+        {
+            get { return _isExpanded; }
+            set
+            {
+                _isExpanded = value;
+                RaisePropertyChanged(() => IsExpanded);
+            }
+        }
+
+        public Boolean IsTotalRow
+        {
+            get { return _isTotalRow; }
+            set
+            {
+                _isTotalRow = value;
+                RaisePropertyChanged(() => IsTotalRow);
+            }
+        }
+
+        public Boolean IsNegative
+        {
+            get { return _isNegative; }
+            set
+            {
+                _isNegative = value;
+                RaisePropertyChanged(() => IsNegative);
+            }
+        }
+
+        public Boolean IsVarianceZero
+        {
+            get { return _isVarianceZero; }
+            set
+            {
+                _isVarianceZero = value;
+                RaisePropertyChanged(() => IsVarianceZero);
+            }
+        }
     }
 }

@@ -301,5 +301,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 OnCostPropertyChanged(this);
             }
         }
+
+        public Boolean IsRequiredCostChanges
+        {
+            get { return _isRequiredCostChanges; }
+            set
+            {
+                _isRequiredCostChanges = value;
+                RaisePropertyChanged(() => IsRequiredCostChanges);
+            }
+        }
     }
 }

@@ -469,5 +469,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         partial void OnBtcCostChanged();
         partial void OnBtcQuantityChanged();
         partial void OnBtcScoIdChanged();
+
+        public BudgetCrewTrainingCostItemsLookupControlViewModel CrewItemsList
+        {
+            get { return _crewItemsList; }
+            set
+            {
+                _crewItemsList = value;
+                RaisePropertyChanged(() => CrewItemsList);
+            }
+        }
     }
 }

@@ -1133,5 +1133,115 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             FromBuiltYear = DateTime.Now.Year - (int)ToVesselAge + 1;
         }
+
+        public EvraTo.DataServices.Shared.Contracts.Common.Lookup SelectedVesselType
+        {
+            get { return _selectedVesselType; }
+            set
+            {
+                _selectedVesselType = value;
+                RaisePropertyChanged(() => SelectedVesselType);
+            }
+        }
+
+        public EvraTo.DataServices.Shared.Contracts.Common.Lookup SelectedSubVesselType
+        {
+            get { return _selectedSubVesselType; }
+            set
+            {
+                _selectedSubVesselType = value;
+                RaisePropertyChanged(() => SelectedSubVesselType);
+            }
+        }
+
+        public EvraTo.DataServices.Shared.Contracts.Common.Lookup SelectedTradingArea
+        {
+            get { return _selectedTradingArea; }
+            set
+            {
+                _selectedTradingArea = value;
+                RaisePropertyChanged(() => SelectedTradingArea);
+            }
+        }
+
+        public EvraTo.DataServices.Shared.Contracts.Common.Lookup SelectedCBA
+        {
+            get { return _selectedCBA; }
+            set
+            {
+                _selectedCBA = value;
+                RaisePropertyChanged(() => SelectedCBA);
+            }
+        }
+
+        public EvraTo.DataServices.Shared.Contracts.Common.Lookup SelectedWageGroup
+        {
+            get { return _selectedWageGroup; }
+            set
+            {
+                _selectedWageGroup = value;
+                RaisePropertyChanged(() => SelectedWageGroup);
+            }
+        }
+
+        public EvraTo.DataServices.Shared.Contracts.Common.Lookup SelectedFlag
+        {
+            get { return _selectedFlag; }
+            set
+            {
+                _selectedFlag = value;
+                RaisePropertyChanged(() => SelectedFlag);
+            }
+        }
+
+        public EvraTo.DataServices.Shared.Contracts.Common.Lookup SelectedWageScale
+        {
+            get { return _selectedWageScale; }
+            set
+            {
+                _selectedWageScale = value;
+                RaisePropertyChanged(() => SelectedWageScale);
+            }
+        }
+
+        public EvraTo.DataServices.Shared.Contracts.Common.Lookup SelectedCostBasis
+        {
+            get { return _selectedCostBasis; }
+            set
+            {
+                _selectedCostBasis = value;
+                RaisePropertyChanged(() => SelectedCostBasis);
+            }
+        }
+
+        public DateTime? CrewBudgetYear
+        {
+            get { return _crewBudgetYear; }
+            set
+            {
+                _crewBudgetYear = value;
+                RaisePropertyChanged(() => CrewBudgetYear);
+            }
+        }
+
+        public DateTime? BudgetFromYear
+        {
+            get { return _budgetFromYear; }
+            set
+            {
+                _budgetFromYear = value;
+                RaisePropertyChanged(() => BudgetFromYear);
+            }
+        }
+
+        public DateTime? BudgetToYear
+        {
+            get { return _budgetToYear; }
+            set
+            {
+                _budgetToYear = value;
+                RaisePropertyChanged(() => BudgetToYear);
+            }
+        }
     }
 }

@@ -399,5 +399,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 AmountChanged();
             }
         }
+
+        public decimal PrincipalAmount
+        {
+            get { return _principalAmount; }
+            set
+            {
+                _principalAmount = value;
+                RaisePropertyChanged(() => PrincipalAmount);
+            }
+        }
+
+        public decimal? DailyAmount
+        {
+            get { return _dailyAmount; }
+            set
+            {
+                _dailyAmount = value;
+                RaisePropertyChanged(() => DailyAmount);
+            }
+        }
+
+        public int BudgetYear
+        {
+            get { return _budgetYear; }
+            set
+            {
+                _budgetYear = value;
+                RaisePropertyChanged(() => BudgetYear);
+            }
+        }
     }
 }

@@ -567,5 +567,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         partial void OnBgcCostChanged();
         partial void OnBgcQuantityChanged();
+
+        public BudgetCrewTrainingCostItemsLookupControlViewModel CrewItemsList
+        {
+            get { return _crewItemsList; }
+            set
+            {
+                _crewItemsList = value;
+                RaisePropertyChanged(() => CrewItemsList);
+            }
+        }
     }
 }

@@ -191,5 +191,45 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             base.Cleanup();
         }
+
+        public bool IsDuplicate
+        {
+            get { return _isDuplicate; }
+            set
+            {
+                _isDuplicate = value;
+                RaisePropertyChanged(() => IsDuplicate);
+            }
+        }
+
+        public string TemplateDataType
+        {
+            get { return _templateDataType; }
+            set
+            {
+                _templateDataType = value;
+                RaisePropertyChanged(() => TemplateDataType);
+            }
+        }
+
+        public bool IsValidKeyValueForDataType
+        {
+            get { return _isValidKeyValueForDataType; }
+            set
+            {
+                _isValidKeyValueForDataType = value;
+                RaisePropertyChanged(() => IsValidKeyValueForDataType);
+            }
+        }
+
+        public Lookup SelectedNationalityTrading
+        {
+            get { return _selectedNationalityTrading; }
+            set
+            {
+                _selectedNationalityTrading = value;
+                RaisePropertyChanged(() => SelectedNationalityTrading);
+            }
+        }
     }
 }

@@ -375,5 +375,45 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+
+        public KPI StatusColor
+        {
+            get { return _statusColor; }
+            set
+            {
+                _statusColor = value;
+                RaisePropertyChanged(() => StatusColor);
+            }
+        }
+
+        public string StatusDescription
+        {
+            get { return _statusDescription; }
+            set
+            {
+                _statusDescription = value;
+                RaisePropertyChanged(() => StatusDescription);
+            }
+        }
+
+        public string StatusShortCode
+        {
+            get { return _statusShortCode; }
+            set
+            {
+                _statusShortCode = value;
+                RaisePropertyChanged(() => StatusShortCode);
+            }
+        }
+
+        public DateTime? CloneFromYear
+        {
+            get { return _cloneFromYear; }
+            set
+            {
+                _cloneFromYear = value;
+                RaisePropertyChanged(() => CloneFromYear);
+            }
+        }
     }
 }

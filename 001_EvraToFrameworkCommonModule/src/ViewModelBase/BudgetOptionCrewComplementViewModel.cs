@@ -890,5 +890,45 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 IsContractChanged = true;
             }
         }
+
+        public object SelectedRank
+        {
+            get { return _selectedRank; }
+            set
+            {
+                _selectedRank = value;
+                RaisePropertyChanged(() => SelectedRank);
+            }
+        }
+
+        public object SelectedNationality
+        {
+            get { return _selectedNationality; }
+            set
+            {
+                _selectedNationality = value;
+                RaisePropertyChanged(() => SelectedNationality);
+            }
+        }
+
+        public Lookup SelectedNationalityItem
+        {
+            get { return _selectedNationalityItem; }
+            set
+            {
+                _selectedNationalityItem = value;
+                RaisePropertyChanged(() => SelectedNationalityItem);
+            }
+        }
+
+        public Lookup SelectedRankItem
+        {
+            get { return _selectedRankItem; }
+            set
+            {
+                _selectedRankItem = value;
+                RaisePropertyChanged(() => SelectedRankItem);
+            }
+        }
     }
 }

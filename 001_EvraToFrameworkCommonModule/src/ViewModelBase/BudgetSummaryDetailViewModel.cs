@@ -550,5 +550,65 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // leave a freshly created line marked as changed.
             ClearIsDirty();
         }
+
+        public decimal PerDay
+        {
+            get { return _perDay; }
+            set
+            {
+                _perDay = value;
+                RaisePropertyChanged(() => PerDay);
+            }
+        }
+
+        public decimal PerMonth
+        {
+            get { return _perMonth; }
+            set
+            {
+                _perMonth = value;
+                RaisePropertyChanged(() => PerMonth);
+            }
+        }
+
+        public string LowDollar
+        {
+            get { return _lowDollar; }
+            set
+            {
+                _lowDollar = value;
+                RaisePropertyChanged(() => LowDollar);
+            }
+        }
+
+        public string AverageDollar
+        {
+            get { return _averageDollar; }
+            set
+            {
+                _averageDollar = value;
+                RaisePropertyChanged(() => AverageDollar);
+            }
+        }
+
+        public string HighDollar
+        {
+            get { return _highDollar; }
+            set
+            {
+                _highDollar = value;
+                RaisePropertyChanged(() => HighDollar);
+            }
+        }
+
+        public decimal AmountInMillion
+        {
+            get { return _amountInMillion; }
+            set
+            {
+                _amountInMillion = value;
+                RaisePropertyChanged(() => AmountInMillion);
+            }
+        }
     }
 }

@@ -422,5 +422,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // context ID is passed as the token so the message is tied to this context.
             Messenger.Default.Send<EntityChangedMessage<BudgetTemplateHierarchyViewModel>>(new EntityChangedMessage<BudgetTemplateHierarchyViewModel>(this, ChangeTypes.Updated, NavigationContext?.ID ?? string.Empty));
         }        
+
+        public SpecialisedObservableCollection<BudgetTemplateHierarchyViewModel> ChildBudgetTemplateHierarchy
+        {
+            get { return _childBudgetTemplateHierarchy; }
+            set
+            {
+                _childBudgetTemplateHierarchy = value;
+                RaisePropertyChanged(() => ChildBudgetTemplateHierarchy);
+            }
+        }
     }
 }

@@ -860,5 +860,75 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+
+        public BudgetOptionDetailViewModel SelectedBudgetOption
+        {
+            get { return _selectedBudgetOption; }
+            set
+            {
+                _selectedBudgetOption = value;
+                RaisePropertyChanged(() => SelectedBudgetOption);
+            }
+        }
+
+        public BidRequestAdditionalDetailViewModel ApprovedBudgetDetail
+        {
+            get { return _approvedBudgetDetail; }
+            set
+            {
+                _approvedBudgetDetail = value;
+                RaisePropertyChanged(() => ApprovedBudgetDetail);
+            }
+        }
+
+        public DateTime? BudgetYear
+        {
+            get { return _budgetYear; }
+            set
+            {
+                _budgetYear = value;
+                RaisePropertyChanged(() => BudgetYear);
+            }
+        }
+
+        public DateTime? BudgetStartDate
+        {
+            get { return _budgetStartDate; }
+            set
+            {
+                _budgetStartDate = value;
+                RaisePropertyChanged(() => BudgetStartDate);
+            }
+        }
+
+        public DateTime? BudgetEndDate
+        {
+            get { return _budgetEndDate; }
+            set
+            {
+                _budgetEndDate = value;
+                RaisePropertyChanged(() => BudgetEndDate);
+            }
+        }
+
+        public decimal? BudgetPeriod
+        {
+            get { return _budgetPeriod; }
+            set
+            {
+                _budgetPeriod = value;
+                RaisePropertyChanged(() => BudgetPeriod);
+            }
+        }
+
+        public decimal CurrencyExchangeRate
+        {
+            get { return _currencyExchangeRate; }
+            set
+            {
+                _currencyExchangeRate = value;
+                RaisePropertyChanged(() => CurrencyExchangeRate);
+            }
+        }
     }
 }

@@ -635,5 +635,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         partial void OnAdditionalCrewChanged();
         partial void OnAccountIdChanged();
         partial void OnRemarksChanged();
+
+        public BudgetCrewTrainingCostItemsLookupControlViewModel CrewItemsList
+        {
+            get { return _crewItemsList; }
+            set
+            {
+                _crewItemsList = value;
+                RaisePropertyChanged(() => CrewItemsList);
+            }
+        }
     }
 }

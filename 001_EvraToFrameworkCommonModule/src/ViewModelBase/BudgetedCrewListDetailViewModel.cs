@@ -1856,5 +1856,65 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             base.Cleanup();
         }
+
+        public int? Duration
+        {
+            get { return _duration; }
+            set
+            {
+                _duration = value;
+                RaisePropertyChanged(() => Duration);
+            }
+        }
+
+        public DateTime? ValidToSelectableDateStart
+        {
+            get { return _validToSelectableDateStart; }
+            set
+            {
+                _validToSelectableDateStart = value;
+                RaisePropertyChanged(() => ValidToSelectableDateStart);
+            }
+        }
+
+        public string NationaityTypeBudgeted
+        {
+            get { return _nationaityTypeBudgeted; }
+            set
+            {
+                _nationaityTypeBudgeted = value;
+                RaisePropertyChanged(() => NationaityTypeBudgeted);
+            }
+        }
+
+        public string NationalitySubTypeBudgeted
+        {
+            get { return _nationalitySubTypeBudgeted; }
+            set
+            {
+                _nationalitySubTypeBudgeted = value;
+                RaisePropertyChanged(() => NationalitySubTypeBudgeted);
+            }
+        }
+
+        public bool ExternalRecruitement
+        {
+            get { return _externalRecruitement; }
+            set
+            {
+                _externalRecruitement = value;
+                RaisePropertyChanged(() => ExternalRecruitement);
+            }
+        }
+
+        public List<BerthDocumentDetails> MappedDocumentsList
+        {
+            get { return _mappedDocumentsList; }
+            set
+            {
+                _mappedDocumentsList = value;
+                RaisePropertyChanged(() => MappedDocumentsList);
+            }
+        }
     }
 }

@@ -848,5 +848,85 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion Cleanup
+
+        public PortEventConditionResponse PortEventConditionResponse
+        {
+            get { return _portEventConditionResponse; }
+            set
+            {
+                _portEventConditionResponse = value;
+                RaisePropertyChanged(() => PortEventConditionResponse);
+            }
+        }
+
+        public string StatusShortCode
+        {
+            get { return _statusShortCode; }
+            set
+            {
+                _statusShortCode = value;
+                RaisePropertyChanged(() => StatusShortCode);
+            }
+        }
+
+        public string Status
+        {
+            get { return _status; }
+            set
+            {
+                _status = value;
+                RaisePropertyChanged(() => Status);
+            }
+        }
+
+        public KPI StatusKPI
+        {
+            get { return _statusKPI; }
+            set
+            {
+                _statusKPI = value;
+                RaisePropertyChanged(() => StatusKPI);
+            }
+        }
+
+        public VesselApplicableFuelDetailsResponse GradeType
+        {
+            get { return _gradeType; }
+            set
+            {
+                _gradeType = value;
+                RaisePropertyChanged(() => GradeType);
+            }
+        }
+
+        public BunkeringType? BunkerType
+        {
+            get { return _bunkerType; }
+            set
+            {
+                _bunkerType = value;
+                RaisePropertyChanged(() => BunkerType);
+            }
+        }
+
+        public DocumentDetailCollectionViewModel Items
+        {
+            get { return _items; }
+            set
+            {
+                _items = value;
+                RaisePropertyChanged(() => Items);
+            }
+        }
+
+        public bool IsFromPortCallDialog
+        {
+            get { return _isFromPortCallDialog; }
+            set
+            {
+                _isFromPortCallDialog = value;
+                RaisePropertyChanged(() => IsFromPortCallDialog);
+            }
+        }
     }
 }

@@ -196,5 +196,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         #endregion
 
+
+        public BaseImageViewModel Thumbnail
+        {
+            get { return _thumbnail; }
+            set
+            {
+                _thumbnail = value;
+                RaisePropertyChanged(() => Thumbnail);
+            }
+        }
     }
 }

@@ -974,5 +974,95 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public KPI DaysForegroundColor
+        {
+            get { return _daysForegroundColor; }
+            set
+            {
+                _daysForegroundColor = value;
+                RaisePropertyChanged(() => DaysForegroundColor);
+            }
+        }
+
+        public string PlanningStatusShortCode
+        {
+            get { return _planningStatusShortCode; }
+            set
+            {
+                _planningStatusShortCode = value;
+                RaisePropertyChanged(() => PlanningStatusShortCode);
+            }
+        }
+
+        public string PlanningStatusDescription
+        {
+            get { return _planningStatusDescription; }
+            set
+            {
+                _planningStatusDescription = value;
+                RaisePropertyChanged(() => PlanningStatusDescription);
+            }
+        }
+
+        public string EmployementIcon
+        {
+            get { return _employementIcon; }
+            set
+            {
+                _employementIcon = value;
+                RaisePropertyChanged(() => EmployementIcon);
+            }
+        }
+
+        public string EmployementIconDescription
+        {
+            get { return _employementIconDescription; }
+            set
+            {
+                _employementIconDescription = value;
+                RaisePropertyChanged(() => EmployementIconDescription);
+            }
+        }
+
+        public KPI PlanningSearchTypeBackground
+        {
+            get { return _planningSearchTypeBackground; }
+            set
+            {
+                _planningSearchTypeBackground = value;
+                RaisePropertyChanged(() => PlanningSearchTypeBackground);
+            }
+        }
+
+        public string PlanningSearchTypeShortCode
+        {
+            get { return _planningSearchTypeShortCode; }
+            set
+            {
+                _planningSearchTypeShortCode = value;
+                RaisePropertyChanged(() => PlanningSearchTypeShortCode);
+            }
+        }
+
+        public string PlanningSearchTypeDescription
+        {
+            get { return _planningSearchTypeDescription; }
+            set
+            {
+                _planningSearchTypeDescription = value;
+                RaisePropertyChanged(() => PlanningSearchTypeDescription);
+            }
+        }
+
+        public Boolean IsPlanningSearchTypeShortCodeVisible
+        {
+            get { return _isPlanningSearchTypeShortCodeVisible; }
+            set
+            {
+                _isPlanningSearchTypeShortCodeVisible = value;
+                RaisePropertyChanged(() => IsPlanningSearchTypeShortCodeVisible);
+            }
+        }
     }
 }

@@ -557,6 +557,76 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #endregion
         partial void OnShipBolFigureChanged();
+
+        public bool IsVehicleCarrier
+        {
+            get { return _isVehicleCarrier; }
+            set
+            {
+                _isVehicleCarrier = value;
+                RaisePropertyChanged(() => IsVehicleCarrier);
+            }
+        }
+
+        public CallOutTempViewModel TempValue
+        {
+            get { return _tempValue; }
+            set
+            {
+                _tempValue = value;
+                RaisePropertyChanged(() => TempValue);
+            }
+        }
+
+        public bool IsCallOutOpen
+        {
+            get { return _isCallOutOpen; }
+            set
+            {
+                _isCallOutOpen = value;
+                RaisePropertyChanged(() => IsCallOutOpen);
+            }
+        }
+
+        public decimal? RemainingQty
+        {
+            get { return _remainingQty; }
+            set
+            {
+                _remainingQty = value;
+                RaisePropertyChanged(() => RemainingQty);
+            }
+        }
+
+        public bool IsOnArrival
+        {
+            get { return _isOnArrival; }
+            set
+            {
+                _isOnArrival = value;
+                RaisePropertyChanged(() => IsOnArrival);
+            }
+        }
+
+        public float? Capacity
+        {
+            get { return _capacity; }
+            set
+            {
+                _capacity = value;
+                RaisePropertyChanged(() => Capacity);
+            }
+        }
+
+        public MergedCellValueViewModel CompartmentNameMergedCellValue
+        {
+            get { return _compartmentNameMergedCellValue; }
+            set
+            {
+                _compartmentNameMergedCellValue = value;
+                RaisePropertyChanged(() => CompartmentNameMergedCellValue);
+            }
+        }
     }
 
     #endregion

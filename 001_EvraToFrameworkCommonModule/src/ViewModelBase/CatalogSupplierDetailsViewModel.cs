@@ -680,5 +680,65 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         partial void OnSparePartIDChanged();
         partial void OnPortIDChanged();
         partial void OnPatIdQualityChanged();
+
+        public bool IsSupplierExists
+        {
+            get { return _isSupplierExists; }
+            set
+            {
+                _isSupplierExists = value;
+                RaisePropertyChanged(() => IsSupplierExists);
+            }
+        }
+
+        public SparePartType SelectedSparePartType
+        {
+            get { return _selectedSparePartType; }
+            set
+            {
+                _selectedSparePartType = value;
+                RaisePropertyChanged(() => SelectedSparePartType);
+            }
+        }
+
+        public CmpCurrDetail SelectedCurrency
+        {
+            get { return _selectedCurrency; }
+            set
+            {
+                _selectedCurrency = value;
+                RaisePropertyChanged(() => SelectedCurrency);
+            }
+        }
+
+        public SupplierRatingBreakdown RatingsBreakdown
+        {
+            get { return _ratingsBreakdown; }
+            set
+            {
+                _ratingsBreakdown = value;
+                RaisePropertyChanged(() => RatingsBreakdown);
+            }
+        }
+
+        public double AverageRating
+        {
+            get { return _averageRating; }
+            set
+            {
+                _averageRating = value;
+                RaisePropertyChanged(() => AverageRating);
+            }
+        }
+
+        public bool IsApplicableForAllOffice
+        {
+            get { return _isApplicableForAllOffice; }
+            set
+            {
+                _isApplicableForAllOffice = value;
+                RaisePropertyChanged(() => IsApplicableForAllOffice);
+            }
+        }
     }
 }

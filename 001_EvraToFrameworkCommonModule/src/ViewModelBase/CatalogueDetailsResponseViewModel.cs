@@ -1184,5 +1184,75 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             _getMappedInventoryDetailCommand = null;
             base.Cleanup();
         }
+
+        public decimal? EstimatedCostValue
+        {
+            get { return _estimatedCostValue; }
+            set
+            {
+                _estimatedCostValue = value;
+                RaisePropertyChanged(() => EstimatedCostValue);
+            }
+        }
+
+        public decimal? BaseSupplierUnitCost
+        {
+            get { return _baseSupplierUnitCost; }
+            set
+            {
+                _baseSupplierUnitCost = value;
+                RaisePropertyChanged(() => BaseSupplierUnitCost);
+            }
+        }
+
+        public List<decimal> SupplierUnitCosts
+        {
+            get { return _supplierUnitCosts; }
+            set
+            {
+                _supplierUnitCosts = value;
+                RaisePropertyChanged(() => SupplierUnitCosts);
+            }
+        }
+
+        public ProgressIndicator Progress
+        {
+            get { return _progress; }
+            set
+            {
+                _progress = value;
+                RaisePropertyChanged(() => Progress);
+            }
+        }
+
+        public bool IsBelvitoProductImageAvailable
+        {
+            get { return _isBelvitoProductImageAvailable; }
+            set
+            {
+                _isBelvitoProductImageAvailable = value;
+                RaisePropertyChanged(() => IsBelvitoProductImageAvailable);
+            }
+        }
+
+        public PartDetailViewModel PartDetail
+        {
+            get { return _partDetail; }
+            set
+            {
+                _partDetail = value;
+                RaisePropertyChanged(() => PartDetail);
+            }
+        }
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
     }
 }

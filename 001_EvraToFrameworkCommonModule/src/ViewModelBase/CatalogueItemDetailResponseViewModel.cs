@@ -310,5 +310,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public DocumentDetailCollectionViewModel Attachments
+        {
+            get { return _attachments; }
+            set
+            {
+                _attachments = value;
+                RaisePropertyChanged(() => Attachments);
+            }
+        }
+
+        public DocumentDetailViewModel ImageAttachment
+        {
+            get { return _imageAttachment; }
+            set
+            {
+                _imageAttachment = value;
+                RaisePropertyChanged(() => ImageAttachment);
+            }
+        }
     }
 }

@@ -783,5 +783,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         partial void OnPartNameChanging(ref string value);
         partial void OnMakersRefChanging(ref string value);
         partial void OnDiscontinuedChanged();
+
+        public bool IsItemValid
+        {
+            get { return _isItemValid; }
+            set
+            {
+                _isItemValid = value;
+                RaisePropertyChanged(() => IsItemValid);
+            }
+        }
+
+        public DocumentDetailCollectionViewModel Items
+        {
+            get { return _items; }
+            set
+            {
+                _items = value;
+                RaisePropertyChanged(() => Items);
+            }
+        }
+
+        public SpecialisedObservableCollection<LookupViewModel> UOMList
+        {
+            get { return _uOMList; }
+            set
+            {
+                _uOMList = value;
+                RaisePropertyChanged(() => UOMList);
+            }
+        }
     }
 }

@@ -224,5 +224,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             _getRatingsBreakdownCommand = null;
             base.Cleanup();
         }
+
+        public SupplierRatingBreakdown RatingsBreakdown
+        {
+            get { return _ratingsBreakdown; }
+            set
+            {
+                _ratingsBreakdown = value;
+                RaisePropertyChanged(() => RatingsBreakdown);
+            }
+        }
+
+        public double AverageRating
+        {
+            get { return _averageRating; }
+            set
+            {
+                _averageRating = value;
+                RaisePropertyChanged(() => AverageRating);
+            }
+        }
     }
 }

@@ -153,5 +153,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
             base.Cleanup();
         }
+
+        public SpecialisedObservableCollection<CatalogueSystemAreaMappingDetailViewModel> Items
+        {
+            get { return _items; }
+            set
+            {
+                _items = value;
+                RaisePropertyChanged(() => Items);
+            }
+        }
     }
 }

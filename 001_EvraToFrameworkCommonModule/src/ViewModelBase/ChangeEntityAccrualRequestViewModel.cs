@@ -171,5 +171,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         partial void OnFreightBalanceChanged();
         partial void OnGoodsServiceBalanceChanged();
+
+        public bool IsJustificationRequired
+        {
+            get { return _isJustificationRequired; }
+            set
+            {
+                _isJustificationRequired = value;
+                RaisePropertyChanged(() => IsJustificationRequired);
+            }
+        }
     }
 }

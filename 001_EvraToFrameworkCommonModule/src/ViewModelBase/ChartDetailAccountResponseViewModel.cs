@@ -244,5 +244,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             AccountDisplayName = AccountId + " - " + AccountDescription;
         }
         
+
+        public string AccountTypeDescription
+        {
+            get { return _accountTypeDescription; }
+            set
+            {
+                _accountTypeDescription = value;
+                RaisePropertyChanged(() => AccountTypeDescription);
+            }
+        }
     }
 }

@@ -1853,5 +1853,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         partial void OnChdCurrTypeChanged();
         partial void OnChdFixedAssetChanging(ref byte value);
         partial void OnChdFixedAssetChanged();
+
+        public bool IsVessel
+        {
+            get { return _isVessel; }
+            set
+            {
+                _isVessel = value;
+                RaisePropertyChanged(() => IsVessel);
+            }
+        }
+
+        public bool IsAccountTypeAsset
+        {
+            get { return _isAccountTypeAsset; }
+            set
+            {
+                _isAccountTypeAsset = value;
+                RaisePropertyChanged(() => IsAccountTypeAsset);
+            }
+        }
+
+        public bool IsAccountTypeExpense
+        {
+            get { return _isAccountTypeExpense; }
+            set
+            {
+                _isAccountTypeExpense = value;
+                RaisePropertyChanged(() => IsAccountTypeExpense);
+            }
+        }
     }
 }

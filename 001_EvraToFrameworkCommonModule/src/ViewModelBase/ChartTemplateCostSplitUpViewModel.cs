@@ -422,5 +422,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         partial void OnDescriptionChanged();
         partial void OnCTSSequenceNumberChanged();
+
+        public bool IsDuplicate
+        {
+            get { return _isDuplicate; }
+            set
+            {
+                _isDuplicate = value;
+                RaisePropertyChanged(() => IsDuplicate);
+            }
+        }
+
+        public string GroupShortCode
+        {
+            get { return _groupShortCode; }
+            set
+            {
+                _groupShortCode = value;
+                RaisePropertyChanged(() => GroupShortCode);
+            }
+        }
     }
 }

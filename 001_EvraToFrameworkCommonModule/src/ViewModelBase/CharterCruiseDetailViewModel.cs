@@ -1269,5 +1269,125 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         #endregion Membery Copied From Entity Wrapper
+
+        public bool IsCruiseCharter
+        {
+            get { return _isCruiseCharter; }
+            set
+            {
+                _isCruiseCharter = value;
+                RaisePropertyChanged(() => IsCruiseCharter);
+            }
+        }
+
+        public bool IsProjectOrder
+        {
+            get { return _isProjectOrder; }
+            set
+            {
+                _isProjectOrder = value;
+                RaisePropertyChanged(() => IsProjectOrder);
+            }
+        }
+
+        public PortLookupControlViewModel StartPortLookup
+        {
+            get { return _startPortLookup; }
+            set
+            {
+                _startPortLookup = value;
+                RaisePropertyChanged(() => StartPortLookup);
+            }
+        }
+
+        public PortLookupControlViewModel EndPortLookup
+        {
+            get { return _endPortLookup; }
+            set
+            {
+                _endPortLookup = value;
+                RaisePropertyChanged(() => EndPortLookup);
+            }
+        }
+
+        public DocumentDetailCollectionViewModel Items
+        {
+            get { return _items; }
+            set
+            {
+                _items = value;
+                RaisePropertyChanged(() => Items);
+            }
+        }
+
+        public bool BallastMandatory
+        {
+            get { return _ballastMandatory; }
+            set
+            {
+                _ballastMandatory = value;
+                RaisePropertyChanged(() => BallastMandatory);
+            }
+        }
+
+        public bool LoadedMandatory
+        {
+            get { return _loadedMandatory; }
+            set
+            {
+                _loadedMandatory = value;
+                RaisePropertyChanged(() => LoadedMandatory);
+            }
+        }
+
+        public bool IsCharterNumberMandatory
+        {
+            get { return _isCharterNumberMandatory; }
+            set
+            {
+                _isCharterNumberMandatory = value;
+                RaisePropertyChanged(() => IsCharterNumberMandatory);
+            }
+        }
+
+        public bool IsWindForceMandatory
+        {
+            get { return _isWindForceMandatory; }
+            set
+            {
+                _isWindForceMandatory = value;
+                RaisePropertyChanged(() => IsWindForceMandatory);
+            }
+        }
+
+        public bool IsPassengerVessel
+        {
+            get { return _isPassengerVessel; }
+            set
+            {
+                _isPassengerVessel = value;
+                RaisePropertyChanged(() => IsPassengerVessel);
+            }
+        }
+
+        public bool IsOffShoreVessel
+        {
+            get { return _isOffShoreVessel; }
+            set
+            {
+                _isOffShoreVessel = value;
+                RaisePropertyChanged(() => IsOffShoreVessel);
+            }
+        }
+
+        public bool CanEditView
+        {
+            get { return _canEditView; }
+            set
+            {
+                _canEditView = value;
+                RaisePropertyChanged(() => CanEditView);
+            }
+        }
     }
 }

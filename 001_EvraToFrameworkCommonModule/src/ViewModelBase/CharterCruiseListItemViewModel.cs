@@ -537,5 +537,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             VMService.ModuleNavigationService.VoyageReporting.NavigateAttachmentsPopupView(NavigationContext,
                 parameter);
         }
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
     }
 }

@@ -336,5 +336,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 return KPI.Blank;
             }
         }
+
+        public string InvoiceStatusShortCode
+        {
+            get { return _invoiceStatusShortCode; }
+            set
+            {
+                _invoiceStatusShortCode = value;
+                RaisePropertyChanged(() => InvoiceStatusShortCode);
+            }
+        }
+
+        public bool IsComparatorInvoice
+        {
+            get { return _isComparatorInvoice; }
+            set
+            {
+                _isComparatorInvoice = value;
+                RaisePropertyChanged(() => IsComparatorInvoice);
+            }
+        }
     }
 }

@@ -914,5 +914,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion
         partial void OnStartDateChanged();
         partial void OnIsAttributeCheckedChanged();
+
+        public DateTime? StartDateTime
+        {
+            get { return _startDateTime; }
+            set
+            {
+                _startDateTime = value;
+                RaisePropertyChanged(() => StartDateTime);
+            }
+        }
+
+        public PortLookupControlViewModel PortLookupControl
+        {
+            get { return _portLookupControl; }
+            set
+            {
+                _portLookupControl = value;
+                RaisePropertyChanged(() => PortLookupControl);
+            }
+        }
+
+        public DateTime? MaxValidDate
+        {
+            get { return _maxValidDate; }
+            set
+            {
+                _maxValidDate = value;
+                RaisePropertyChanged(() => MaxValidDate);
+            }
+        }
     }
 }

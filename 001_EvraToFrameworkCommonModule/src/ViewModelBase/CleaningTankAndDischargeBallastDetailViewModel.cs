@@ -366,5 +366,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         #endregion
+
+        public WasteDischargeDetailViewModel WasteDischarge
+        {
+            get { return _wasteDischarge; }
+            set
+            {
+                _wasteDischarge = value;
+                RaisePropertyChanged(() => WasteDischarge);
+            }
+        }
+
+        public OilRecordViewModel OilRecordModel
+        {
+            get { return _oilRecordModel; }
+            set
+            {
+                _oilRecordModel = value;
+                RaisePropertyChanged(() => OilRecordModel);
+            }
+        }
     }
 }

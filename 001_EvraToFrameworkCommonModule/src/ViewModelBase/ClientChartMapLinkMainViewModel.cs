@@ -369,5 +369,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+
+        public AccountMasterLookupControlViewModel ToAccountMasterLookup
+        {
+            get { return _toAccountMasterLookup; }
+            set
+            {
+                _toAccountMasterLookup = value;
+                RaisePropertyChanged(() => ToAccountMasterLookup);
+            }
+        }
+
+        public AccountMasterLookupControlViewModel FromAccountMasterLookup
+        {
+            get { return _fromAccountMasterLookup; }
+            set
+            {
+                _fromAccountMasterLookup = value;
+                RaisePropertyChanged(() => FromAccountMasterLookup);
+            }
+        }
+
+        public bool IsEditItem
+        {
+            get { return _isEditItem; }
+            set
+            {
+                _isEditItem = value;
+                RaisePropertyChanged(() => IsEditItem);
+            }
+        }
     }
 }

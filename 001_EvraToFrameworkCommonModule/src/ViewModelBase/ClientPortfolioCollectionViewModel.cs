@@ -233,5 +233,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         #endregion
+
+        public string TextAlignment
+        {
+            get { return _textAlignment; }
+            set
+            {
+                _textAlignment = value;
+                RaisePropertyChanged(() => TextAlignment);
+            }
+        }
     }
 }

@@ -1335,5 +1335,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #region MutipleVessel         
         private bool? _mutipleVessel;
         #endregion
+
+        public bool HasMutipleVessel
+        {
+            get { return _hasMutipleVessel; }
+            set
+            {
+                _hasMutipleVessel = value;
+                RaisePropertyChanged(() => HasMutipleVessel);
+            }
+        }
     }
 }

@@ -680,5 +680,45 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private bool _enableVesselEmail;
         #endregion Properties
         partial void OnVesselIdentifierChanged();
+
+        public PayrollAllVesselLookupControlViewModel VesselNameLookup
+        {
+            get { return _vesselNameLookup; }
+            set
+            {
+                _vesselNameLookup = value;
+                RaisePropertyChanged(() => VesselNameLookup);
+            }
+        }
+
+        public string VesselNameWithCOY
+        {
+            get { return _vesselNameWithCOY; }
+            set
+            {
+                _vesselNameWithCOY = value;
+                RaisePropertyChanged(() => VesselNameWithCOY);
+            }
+        }
+
+        public bool IsVesslAlreadyMapped
+        {
+            get { return _isVesslAlreadyMapped; }
+            set
+            {
+                _isVesslAlreadyMapped = value;
+                RaisePropertyChanged(() => IsVesslAlreadyMapped);
+            }
+        }
+
+        public bool EnableVesselEmail
+        {
+            get { return _enableVesselEmail; }
+            set
+            {
+                _enableVesselEmail = value;
+                RaisePropertyChanged(() => EnableVesselEmail);
+            }
+        }
     }
 }

@@ -430,6 +430,116 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
 
 
+
+        public string NewCrewId
+        {
+            get { return _newCrewId; }
+            set
+            {
+                _newCrewId = value;
+                RaisePropertyChanged(() => NewCrewId);
+            }
+        }
+
+        public bool CrewNotFound
+        {
+            get { return _crewNotFound; }
+            set
+            {
+                _crewNotFound = value;
+                RaisePropertyChanged(() => CrewNotFound);
+            }
+        }
+
+        public bool IsShipStaffSelected
+        {
+            get { return _isShipStaffSelected; }
+            set
+            {
+                _isShipStaffSelected = value;
+                RaisePropertyChanged(() => IsShipStaffSelected);
+            }
+        }
+
+        public bool IsOfficeSelected
+        {
+            get { return _isOfficeSelected; }
+            set
+            {
+                _isOfficeSelected = value;
+                RaisePropertyChanged(() => IsOfficeSelected);
+            }
+        }
+
+        public bool IsThirdPartySelected
+        {
+            get { return _isThirdPartySelected; }
+            set
+            {
+                _isThirdPartySelected = value;
+                RaisePropertyChanged(() => IsThirdPartySelected);
+            }
+        }
+
+        public string CrewFirstName
+        {
+            get { return _crewFirstName; }
+            set
+            {
+                _crewFirstName = value;
+                RaisePropertyChanged(() => CrewFirstName);
+            }
+        }
+
+        public string CrewLastName
+        {
+            get { return _crewLastName; }
+            set
+            {
+                _crewLastName = value;
+                RaisePropertyChanged(() => CrewLastName);
+            }
+        }
+
+        public string ThirdPartyFirstName
+        {
+            get { return _thirdPartyFirstName; }
+            set
+            {
+                _thirdPartyFirstName = value;
+                RaisePropertyChanged(() => ThirdPartyFirstName);
+            }
+        }
+
+        public string ThirdPartyLastName
+        {
+            get { return _thirdPartyLastName; }
+            set
+            {
+                _thirdPartyLastName = value;
+                RaisePropertyChanged(() => ThirdPartyLastName);
+            }
+        }
+
+        public DateTime? IncidentDate
+        {
+            get { return _incidentDate; }
+            set
+            {
+                _incidentDate = value;
+                RaisePropertyChanged(() => IncidentDate);
+            }
+        }
+
+        public DateTime? ActionDate
+        {
+            get { return _actionDate; }
+            set
+            {
+                _actionDate = value;
+                RaisePropertyChanged(() => ActionDate);
+            }
+        }
     }
 
 }

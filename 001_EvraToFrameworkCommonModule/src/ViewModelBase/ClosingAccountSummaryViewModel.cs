@@ -267,5 +267,55 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
             base.Cleanup();
         }
+
+        public bool IsExpanded
+        {
+            get { return _isExpanded; }
+            set
+            {
+                _isExpanded = value;
+                RaisePropertyChanged(() => IsExpanded);
+            }
+        }
+
+        public decimal? TotalReceipts
+        {
+            get { return _totalReceipts; }
+            set
+            {
+                _totalReceipts = value;
+                RaisePropertyChanged(() => TotalReceipts);
+            }
+        }
+
+        public decimal? TotalPayments
+        {
+            get { return _totalPayments; }
+            set
+            {
+                _totalPayments = value;
+                RaisePropertyChanged(() => TotalPayments);
+            }
+        }
+
+        public decimal? BalanceCarryForward
+        {
+            get { return _balanceCarryForward; }
+            set
+            {
+                _balanceCarryForward = value;
+                RaisePropertyChanged(() => BalanceCarryForward);
+            }
+        }
+
+        public SpecialisedObservableCollection<OBCrewAccountTransactionDetailViewModel> AccountDetails
+        {
+            get { return _accountDetails; }
+            set
+            {
+                _accountDetails = value;
+                RaisePropertyChanged(() => AccountDetails);
+            }
+        }
     }
 }

@@ -588,5 +588,45 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             UnsyncCrewFullName = (!String.IsNullOrWhiteSpace(UnsyncCrewFullName) && !String.IsNullOrWhiteSpace(UnsyncCrewFirstName)) ? UnsyncCrewFullName + ", " + UnsyncCrewFirstName : !String.IsNullOrWhiteSpace(UnsyncCrewFirstName) ? UnsyncCrewFirstName : UnsyncCrewFullName;
             UnsyncCrewFullName = (!String.IsNullOrWhiteSpace(UnsyncCrewFullName) && !String.IsNullOrWhiteSpace(UnsyncCrewMiddelName)) ? UnsyncCrewFullName + " " + UnsyncCrewMiddelName : !String.IsNullOrWhiteSpace(UnsyncCrewMiddelName) ? UnsyncCrewMiddelName : UnsyncCrewFullName;
         }
+
+        public string SyncCrewFullName
+        {
+            get { return _syncCrewFullName; }
+            set
+            {
+                _syncCrewFullName = value;
+                RaisePropertyChanged(() => SyncCrewFullName);
+            }
+        }
+
+        public string UnsyncCrewFullName
+        {
+            get { return _unsyncCrewFullName; }
+            set
+            {
+                _unsyncCrewFullName = value;
+                RaisePropertyChanged(() => UnsyncCrewFullName);
+            }
+        }
+
+        public string ShipsureLoginEmail
+        {
+            get { return _shipsureLoginEmail; }
+            set
+            {
+                _shipsureLoginEmail = value;
+                RaisePropertyChanged(() => ShipsureLoginEmail);
+            }
+        }
+
+        public bool IsTempPCN
+        {
+            get { return _isTempPCN; }
+            set
+            {
+                _isTempPCN = value;
+                RaisePropertyChanged(() => IsTempPCN);
+            }
+        }
     }
 }

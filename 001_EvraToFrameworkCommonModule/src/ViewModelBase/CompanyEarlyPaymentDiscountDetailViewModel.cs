@@ -250,5 +250,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion
 
         #endregion
+
+        public int? DiscountDays
+        {
+            get { return _discountDays; }
+            set
+            {
+                _discountDays = value;
+                RaisePropertyChanged(() => DiscountDays);
+            }
+        }
+
+        public decimal? DiscountRate
+        {
+            get { return _discountRate; }
+            set
+            {
+                _discountRate = value;
+                RaisePropertyChanged(() => DiscountRate);
+            }
+        }
     }
 }

@@ -1592,5 +1592,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             OnInitialised();
         }
 
+
+        public bool CanUserUpdateDetails
+        {
+            get { return _canUserUpdateDetails; }
+            set
+            {
+                _canUserUpdateDetails = value;
+                RaisePropertyChanged(() => CanUserUpdateDetails);
+            }
+        }
+
+        public ProgressIndicator Progress
+        {
+            get { return _progress; }
+            set
+            {
+                _progress = value;
+                RaisePropertyChanged(() => Progress);
+            }
+        }
     }
 }

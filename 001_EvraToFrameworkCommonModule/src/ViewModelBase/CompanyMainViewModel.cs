@@ -930,5 +930,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+
+        public bool IsFaxRequired
+        {
+            get { return _isFaxRequired; }
+            set
+            {
+                _isFaxRequired = value;
+                RaisePropertyChanged(() => IsFaxRequired);
+            }
+        }
     }
 }

@@ -711,5 +711,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // Always required, whatever the hold state; an empty or all-whitespace value fails.
             this.AddPropertyValidation<string>((() => this.SupplierInvoiceMethodId), (Func<string>)(() => string.IsNullOrWhiteSpace(this.SupplierInvoiceMethodId) ? "SupplierInvoiceMethodId cannot be blank." : (string)null));
         }
+
+        public bool IsCompanyOnHold
+        {
+            get { return _isCompanyOnHold; }
+            set
+            {
+                _isCompanyOnHold = value;
+                RaisePropertyChanged(() => IsCompanyOnHold);
+            }
+        }
     }
 }

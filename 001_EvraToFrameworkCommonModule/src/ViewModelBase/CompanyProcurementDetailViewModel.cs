@@ -293,5 +293,95 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             AddPropertyValidation(() => PucId, () => IsOneTimeSupplier != null && IsOneTimeSupplier == true && string.IsNullOrWhiteSpace(PucId) ? "Supplier Category cannot be empty" : null);
         }
         #endregion
+
+        public string B2BuserId
+        {
+            get { return _b2BuserId; }
+            set
+            {
+                _b2BuserId = value;
+                RaisePropertyChanged(() => B2BuserId);
+            }
+        }
+
+        public bool IsPortEnabled
+        {
+            get { return _isPortEnabled; }
+            set
+            {
+                _isPortEnabled = value;
+                RaisePropertyChanged(() => IsPortEnabled);
+            }
+        }
+
+        public bool IsUseQuotes
+        {
+            get { return _isUseQuotes; }
+            set
+            {
+                _isUseQuotes = value;
+                RaisePropertyChanged(() => IsUseQuotes);
+            }
+        }
+
+        public bool IsUseInvoice
+        {
+            get { return _isUseInvoice; }
+            set
+            {
+                _isUseInvoice = value;
+                RaisePropertyChanged(() => IsUseInvoice);
+            }
+        }
+
+        public bool IsUsePoConfirm
+        {
+            get { return _isUsePoConfirm; }
+            set
+            {
+                _isUsePoConfirm = value;
+                RaisePropertyChanged(() => IsUsePoConfirm);
+            }
+        }
+
+        public bool IsUseFreight
+        {
+            get { return _isUseFreight; }
+            set
+            {
+                _isUseFreight = value;
+                RaisePropertyChanged(() => IsUseFreight);
+            }
+        }
+
+        public bool IsUseCatering
+        {
+            get { return _isUseCatering; }
+            set
+            {
+                _isUseCatering = value;
+                RaisePropertyChanged(() => IsUseCatering);
+            }
+        }
+
+        public string PucId
+        {
+            get { return _pucId; }
+            set
+            {
+                _pucId = value;
+                RaisePropertyChanged(() => PucId);
+            }
+        }
+
+        public bool IsB2BUsernameExists
+        {
+            get { return _isB2BUsernameExists; }
+            set
+            {
+                _isB2BUsernameExists = value;
+                RaisePropertyChanged(() => IsB2BUsernameExists);
+            }
+        }
     }
 }

@@ -778,5 +778,45 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             base.Cleanup();
         }
+
+        public bool IsCrewManagement
+        {
+            get { return _isCrewManagement; }
+            set
+            {
+                _isCrewManagement = value;
+                RaisePropertyChanged(() => IsCrewManagement);
+            }
+        }
+
+        public bool IsTechManagement
+        {
+            get { return _isTechManagement; }
+            set
+            {
+                _isTechManagement = value;
+                RaisePropertyChanged(() => IsTechManagement);
+            }
+        }
+
+        public Contracts.Custom.Common.SupplierRatingBreakdown RatingsBreakdown
+        {
+            get { return _ratingsBreakdown; }
+            set
+            {
+                _ratingsBreakdown = value;
+                RaisePropertyChanged(() => RatingsBreakdown);
+            }
+        }
+
+        public double AverageRating
+        {
+            get { return _averageRating; }
+            set
+            {
+                _averageRating = value;
+                RaisePropertyChanged(() => AverageRating);
+            }
+        }
     }
 }

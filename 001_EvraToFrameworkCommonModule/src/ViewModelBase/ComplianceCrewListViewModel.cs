@@ -1292,5 +1292,295 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion Cleanup
 
         #endregion Methods
+
+        public int StatutoryMandatoryNonCompliant
+        {
+            get { return _statutoryMandatoryNonCompliant; }
+            set
+            {
+                _statutoryMandatoryNonCompliant = value;
+                RaisePropertyChanged(() => StatutoryMandatoryNonCompliant);
+            }
+        }
+
+        public int PreJoiningMandatoryCompliant
+        {
+            get { return _preJoiningMandatoryCompliant; }
+            set
+            {
+                _preJoiningMandatoryCompliant = value;
+                RaisePropertyChanged(() => PreJoiningMandatoryCompliant);
+            }
+        }
+
+        public int PreJoiningMandatoryPartialCompliant
+        {
+            get { return _preJoiningMandatoryPartialCompliant; }
+            set
+            {
+                _preJoiningMandatoryPartialCompliant = value;
+                RaisePropertyChanged(() => PreJoiningMandatoryPartialCompliant);
+            }
+        }
+
+        public int PreJoiningMandatoryNonCompliant
+        {
+            get { return _preJoiningMandatoryNonCompliant; }
+            set
+            {
+                _preJoiningMandatoryNonCompliant = value;
+                RaisePropertyChanged(() => PreJoiningMandatoryNonCompliant);
+            }
+        }
+
+        public int OnboardMandatoryCompliant
+        {
+            get { return _onboardMandatoryCompliant; }
+            set
+            {
+                _onboardMandatoryCompliant = value;
+                RaisePropertyChanged(() => OnboardMandatoryCompliant);
+            }
+        }
+
+        public int OnboardMandatoryPartialCompliant
+        {
+            get { return _onboardMandatoryPartialCompliant; }
+            set
+            {
+                _onboardMandatoryPartialCompliant = value;
+                RaisePropertyChanged(() => OnboardMandatoryPartialCompliant);
+            }
+        }
+
+        public int OnboardMandatoryNonCompliant
+        {
+            get { return _onboardMandatoryNonCompliant; }
+            set
+            {
+                _onboardMandatoryNonCompliant = value;
+                RaisePropertyChanged(() => OnboardMandatoryNonCompliant);
+            }
+        }
+
+        public int NonMandatoryCompliant
+        {
+            get { return _nonMandatoryCompliant; }
+            set
+            {
+                _nonMandatoryCompliant = value;
+                RaisePropertyChanged(() => NonMandatoryCompliant);
+            }
+        }
+
+        public int NonMandatoryPartialCompliant
+        {
+            get { return _nonMandatoryPartialCompliant; }
+            set
+            {
+                _nonMandatoryPartialCompliant = value;
+                RaisePropertyChanged(() => NonMandatoryPartialCompliant);
+            }
+        }
+
+        public int NonMandatoryNonCompliant
+        {
+            get { return _nonMandatoryNonCompliant; }
+            set
+            {
+                _nonMandatoryNonCompliant = value;
+                RaisePropertyChanged(() => NonMandatoryNonCompliant);
+            }
+        }
+
+        public bool IsMandatoryNAVisible
+        {
+            get { return _isMandatoryNAVisible; }
+            set
+            {
+                _isMandatoryNAVisible = value;
+                RaisePropertyChanged(() => IsMandatoryNAVisible);
+            }
+        }
+
+        public bool IsMandatoryOverallCompliant
+        {
+            get { return _isMandatoryOverallCompliant; }
+            set
+            {
+                _isMandatoryOverallCompliant = value;
+                RaisePropertyChanged(() => IsMandatoryOverallCompliant);
+            }
+        }
+
+        public bool IsMandatoryOverallPartialCompliant
+        {
+            get { return _isMandatoryOverallPartialCompliant; }
+            set
+            {
+                _isMandatoryOverallPartialCompliant = value;
+                RaisePropertyChanged(() => IsMandatoryOverallPartialCompliant);
+            }
+        }
+
+        public bool IsMandatoryOverallNonCompliant
+        {
+            get { return _isMandatoryOverallNonCompliant; }
+            set
+            {
+                _isMandatoryOverallNonCompliant = value;
+                RaisePropertyChanged(() => IsMandatoryOverallNonCompliant);
+            }
+        }
+
+        public bool IsNonMandatoryNAVisible
+        {
+            get { return _isNonMandatoryNAVisible; }
+            set
+            {
+                _isNonMandatoryNAVisible = value;
+                RaisePropertyChanged(() => IsNonMandatoryNAVisible);
+            }
+        }
+
+        public bool IsNonMandatoryOverallPartialCompliant
+        {
+            get { return _isNonMandatoryOverallPartialCompliant; }
+            set
+            {
+                _isNonMandatoryOverallPartialCompliant = value;
+                RaisePropertyChanged(() => IsNonMandatoryOverallPartialCompliant);
+            }
+        }
+
+        public bool IsNonMandatoryOverallNonCompliant
+        {
+            get { return _isNonMandatoryOverallNonCompliant; }
+            set
+            {
+                _isNonMandatoryOverallNonCompliant = value;
+                RaisePropertyChanged(() => IsNonMandatoryOverallNonCompliant);
+            }
+        }
+
+        public bool IsNonMandatoryOverallCompliant
+        {
+            get { return _isNonMandatoryOverallCompliant; }
+            set
+            {
+                _isNonMandatoryOverallCompliant = value;
+                RaisePropertyChanged(() => IsNonMandatoryOverallCompliant);
+            }
+        }
+
+        public bool IsOverallNAVisible
+        {
+            get { return _isOverallNAVisible; }
+            set
+            {
+                _isOverallNAVisible = value;
+                RaisePropertyChanged(() => IsOverallNAVisible);
+            }
+        }
+
+        public bool IsCompliant
+        {
+            get { return _isCompliant; }
+            set
+            {
+                _isCompliant = value;
+                RaisePropertyChanged(() => IsCompliant);
+            }
+        }
+
+        public bool IsNonCompliant
+        {
+            get { return _isNonCompliant; }
+            set
+            {
+                _isNonCompliant = value;
+                RaisePropertyChanged(() => IsNonCompliant);
+            }
+        }
+
+        public bool IsPartialCompliant
+        {
+            get { return _isPartialCompliant; }
+            set
+            {
+                _isPartialCompliant = value;
+                RaisePropertyChanged(() => IsPartialCompliant);
+            }
+        }
+
+        public string ComplianceStatus
+        {
+            get { return _complianceStatus; }
+            set
+            {
+                _complianceStatus = value;
+                RaisePropertyChanged(() => ComplianceStatus);
+            }
+        }
+
+        public bool IsOnBoard
+        {
+            get { return _isOnBoard; }
+            set
+            {
+                _isOnBoard = value;
+                RaisePropertyChanged(() => IsOnBoard);
+            }
+        }
+
+        public int DaysLeft
+        {
+            get { return _daysLeft; }
+            set
+            {
+                _daysLeft = value;
+                RaisePropertyChanged(() => DaysLeft);
+            }
+        }
+
+        public bool IsOverDue
+        {
+            get { return _isOverDue; }
+            set
+            {
+                _isOverDue = value;
+                RaisePropertyChanged(() => IsOverDue);
+            }
+        }
+
+        public string PlanningStatusShortCode
+        {
+            get { return _planningStatusShortCode; }
+            set
+            {
+                _planningStatusShortCode = value;
+                RaisePropertyChanged(() => PlanningStatusShortCode);
+            }
+        }
+
+        public string PlanningStatusDescription
+        {
+            get { return _planningStatusDescription; }
+            set
+            {
+                _planningStatusDescription = value;
+                RaisePropertyChanged(() => PlanningStatusDescription);
+            }
+        }
+
+        public bool IsCrewOnboardLockVisible
+        {
+            get { return _isCrewOnboardLockVisible; }
+            set
+            {
+                _isCrewOnboardLockVisible = value;
+                RaisePropertyChanged(() => IsCrewOnboardLockVisible);
+            }
+        }
     }
 }

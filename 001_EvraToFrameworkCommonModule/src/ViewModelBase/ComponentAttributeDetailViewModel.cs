@@ -267,5 +267,85 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         #endregion
+
+        public bool IsTextBoxControl
+        {
+            get { return _isTextBoxControl; }
+            set
+            {
+                _isTextBoxControl = value;
+                RaisePropertyChanged(() => IsTextBoxControl);
+            }
+        }
+
+        public bool IsCheckBoxControl
+        {
+            get { return _isCheckBoxControl; }
+            set
+            {
+                _isCheckBoxControl = value;
+                RaisePropertyChanged(() => IsCheckBoxControl);
+            }
+        }
+
+        public bool IsNumericControl
+        {
+            get { return _isNumericControl; }
+            set
+            {
+                _isNumericControl = value;
+                RaisePropertyChanged(() => IsNumericControl);
+            }
+        }
+
+        public bool IsDateControl
+        {
+            get { return _isDateControl; }
+            set
+            {
+                _isDateControl = value;
+                RaisePropertyChanged(() => IsDateControl);
+            }
+        }
+
+        public string AttributeTextValue
+        {
+            get { return _attributeTextValue; }
+            set
+            {
+                _attributeTextValue = value;
+                RaisePropertyChanged(() => AttributeTextValue);
+            }
+        }
+
+        public bool AttributeBoolValue
+        {
+            get { return _attributeBoolValue; }
+            set
+            {
+                _attributeBoolValue = value;
+                RaisePropertyChanged(() => AttributeBoolValue);
+            }
+        }
+
+        public decimal? AttributeNumericValue
+        {
+            get { return _attributeNumericValue; }
+            set
+            {
+                _attributeNumericValue = value;
+                RaisePropertyChanged(() => AttributeNumericValue);
+            }
+        }
+
+        public DateTime? AttributeDateValue
+        {
+            get { return _attributeDateValue; }
+            set
+            {
+                _attributeDateValue = value;
+                RaisePropertyChanged(() => AttributeDateValue);
+            }
+        }
     }
 }

@@ -2235,6 +2235,196 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => ParentComponentId);
             }
         }
+
+        public bool IsFinalSystemAreaCheckRequired
+        {
+            get { return _isFinalSystemAreaCheckRequired; }
+            set
+            {
+                _isFinalSystemAreaCheckRequired = value;
+                RaisePropertyChanged(() => IsFinalSystemAreaCheckRequired);
+            }
+        }
+
+        public SystemAreaFunctionalType? FunctionalAreaType
+        {
+            get { return _functionalAreaType; }
+            set
+            {
+                _functionalAreaType = value;
+                RaisePropertyChanged(() => FunctionalAreaType);
+            }
+        }
+
+        public string TopLevelParentName
+        {
+            get { return _topLevelParentName; }
+            set
+            {
+                _topLevelParentName = value;
+                RaisePropertyChanged(() => TopLevelParentName);
+            }
+        }
+
+        public string TopLevelParentId
+        {
+            get { return _topLevelParentId; }
+            set
+            {
+                _topLevelParentId = value;
+                RaisePropertyChanged(() => TopLevelParentId);
+            }
+        }
+
+        public bool IsComponentView
+        {
+            get { return _isComponentView; }
+            set
+            {
+                _isComponentView = value;
+                RaisePropertyChanged(() => IsComponentView);
+            }
+        }
+
+        public bool IsExpanded
+        {
+            get { return _isExpanded; }
+            set
+            {
+                _isExpanded = value;
+                RaisePropertyChanged(() => IsExpanded);
+            }
+        }
+
+        public bool IsLoaded
+        {
+            get { return _isLoaded; }
+            set
+            {
+                _isLoaded = value;
+                RaisePropertyChanged(() => IsLoaded);
+            }
+        }
+
+        public bool IsLoadedOndemand
+        {
+            get { return _isLoadedOndemand; }
+            set
+            {
+                _isLoadedOndemand = value;
+                RaisePropertyChanged(() => IsLoadedOndemand);
+            }
+        }
+
+        public bool IsComponent
+        {
+            get { return _isComponent; }
+            set
+            {
+                _isComponent = value;
+                RaisePropertyChanged(() => IsComponent);
+            }
+        }
+
+        public bool IsLastComponent
+        {
+            get { return _isLastComponent; }
+            set
+            {
+                _isLastComponent = value;
+                RaisePropertyChanged(() => IsLastComponent);
+            }
+        }
+
+        public bool IsVessel
+        {
+            get { return _isVessel; }
+            set
+            {
+                _isVessel = value;
+                RaisePropertyChanged(() => IsVessel);
+            }
+        }
+
+        public bool IsParentSystemArea
+        {
+            get { return _isParentSystemArea; }
+            set
+            {
+                _isParentSystemArea = value;
+                RaisePropertyChanged(() => IsParentSystemArea);
+            }
+        }
+
+        public bool IsChildSystemArea
+        {
+            get { return _isChildSystemArea; }
+            set
+            {
+                _isChildSystemArea = value;
+                RaisePropertyChanged(() => IsChildSystemArea);
+            }
+        }
+
+        public bool IsTopLevelSystemArea
+        {
+            get { return _isTopLevelSystemArea; }
+            set
+            {
+                _isTopLevelSystemArea = value;
+                RaisePropertyChanged(() => IsTopLevelSystemArea);
+            }
+        }
+
+        public string TopLevelSystemAreaId
+        {
+            get { return _topLevelSystemAreaId; }
+            set
+            {
+                _topLevelSystemAreaId = value;
+                RaisePropertyChanged(() => TopLevelSystemAreaId);
+            }
+        }
+
+        public string AlternateSystemAreaName
+        {
+            get { return _alternateSystemAreaName; }
+            set
+            {
+                _alternateSystemAreaName = value;
+                RaisePropertyChanged(() => AlternateSystemAreaName);
+            }
+        }
+
+        public bool IsLinkedPmsComponent
+        {
+            get { return _isLinkedPmsComponent; }
+            set
+            {
+                _isLinkedPmsComponent = value;
+                RaisePropertyChanged(() => IsLinkedPmsComponent);
+            }
+        }
+
+        public bool IsBelvitoCatalogAvailable
+        {
+            get { return _isBelvitoCatalogAvailable; }
+            set
+            {
+                _isBelvitoCatalogAvailable = value;
+                RaisePropertyChanged(() => IsBelvitoCatalogAvailable);
+            }
+        }
+
+        public bool ShowBelvitoCatalogAvailableIcon
+        {
+            get { return _showBelvitoCatalogAvailableIcon; }
+            set
+            {
+                _showBelvitoCatalogAvailableIcon = value;
+                RaisePropertyChanged(() => ShowBelvitoCatalogAvailableIcon);
+            }
+        }
 	}
 
 }

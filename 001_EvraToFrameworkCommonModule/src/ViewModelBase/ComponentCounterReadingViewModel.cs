@@ -286,5 +286,65 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         #endregion
         partial void OnTotalMeterReadingChanged();
+
+        public SearchCounterHistoryResponseViewModel LastCounterReading
+        {
+            get { return _lastCounterReading; }
+            set
+            {
+                _lastCounterReading = value;
+                RaisePropertyChanged(() => LastCounterReading);
+            }
+        }
+
+        public string IntervalType
+        {
+            get { return _intervalType; }
+            set
+            {
+                _intervalType = value;
+                RaisePropertyChanged(() => IntervalType);
+            }
+        }
+
+        public string IntervalTypeId
+        {
+            get { return _intervalTypeId; }
+            set
+            {
+                _intervalTypeId = value;
+                RaisePropertyChanged(() => IntervalTypeId);
+            }
+        }
+
+        public DateTime? ReadingDate
+        {
+            get { return _readingDate; }
+            set
+            {
+                _readingDate = value;
+                RaisePropertyChanged(() => ReadingDate);
+            }
+        }
+
+        public bool IsReadingDateEdit
+        {
+            get { return _isReadingDateEdit; }
+            set
+            {
+                _isReadingDateEdit = value;
+                RaisePropertyChanged(() => IsReadingDateEdit);
+            }
+        }
+
+        public SpecialisedObservableCollection<ComponentFuelCounterReadingDetailViewModel> ComponentFuelCounterReadings
+        {
+            get { return _componentFuelCounterReadings; }
+            set
+            {
+                _componentFuelCounterReadings = value;
+                RaisePropertyChanged(() => ComponentFuelCounterReadings);
+            }
+        }
     }
 }

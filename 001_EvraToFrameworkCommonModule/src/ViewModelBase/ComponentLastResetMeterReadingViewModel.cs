@@ -248,5 +248,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             IsCalibrationRetainLastReading = MlaIdMeterCondition == EnumsHelper.GetKeyValue(ComponentMeterCondition.RetainLastReading);
         }
         #endregion
+
+        public bool IsMeterBroken
+        {
+            get { return _isMeterBroken; }
+            set
+            {
+                _isMeterBroken = value;
+                RaisePropertyChanged(() => IsMeterBroken);
+            }
+        }
+
+        public bool IsCalibrationResetToZero
+        {
+            get { return _isCalibrationResetToZero; }
+            set
+            {
+                _isCalibrationResetToZero = value;
+                RaisePropertyChanged(() => IsCalibrationResetToZero);
+            }
+        }
+
+        public bool IsCalibrationRetainLastReading
+        {
+            get { return _isCalibrationRetainLastReading; }
+            set
+            {
+                _isCalibrationRetainLastReading = value;
+                RaisePropertyChanged(() => IsCalibrationRetainLastReading);
+            }
+        }
     }
 }

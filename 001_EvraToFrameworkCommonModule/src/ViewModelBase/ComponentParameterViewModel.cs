@@ -460,5 +460,165 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
             base.Cleanup();
         }
+
+        public string DisplayText
+        {
+            get { return _displayText; }
+            set
+            {
+                _displayText = value;
+                RaisePropertyChanged(() => DisplayText);
+            }
+        }
+
+        public List<string> ParamIds
+        {
+            get { return _paramIds; }
+            set
+            {
+                _paramIds = value;
+                RaisePropertyChanged(() => ParamIds);
+            }
+        }
+
+        public bool IsDropDown
+        {
+            get { return _isDropDown; }
+            set
+            {
+                _isDropDown = value;
+                RaisePropertyChanged(() => IsDropDown);
+            }
+        }
+
+        public bool IsDropDownMethod
+        {
+            get { return _isDropDownMethod; }
+            set
+            {
+                _isDropDownMethod = value;
+                RaisePropertyChanged(() => IsDropDownMethod);
+            }
+        }
+
+        public bool IsPopupButton
+        {
+            get { return _isPopupButton; }
+            set
+            {
+                _isPopupButton = value;
+                RaisePropertyChanged(() => IsPopupButton);
+            }
+        }
+
+        public int RecordCount
+        {
+            get { return _recordCount; }
+            set
+            {
+                _recordCount = value;
+                RaisePropertyChanged(() => RecordCount);
+            }
+        }
+
+        public int RowIndex
+        {
+            get { return _rowIndex; }
+            set
+            {
+                _rowIndex = value;
+                RaisePropertyChanged(() => RowIndex);
+            }
+        }
+
+        public bool IsTextBox
+        {
+            get { return _isTextBox; }
+            set
+            {
+                _isTextBox = value;
+                RaisePropertyChanged(() => IsTextBox);
+            }
+        }
+
+        public bool IsCheckBox
+        {
+            get { return _isCheckBox; }
+            set
+            {
+                _isCheckBox = value;
+                RaisePropertyChanged(() => IsCheckBox);
+            }
+        }
+
+        public bool IsNumeric
+        {
+            get { return _isNumeric; }
+            set
+            {
+                _isNumeric = value;
+                RaisePropertyChanged(() => IsNumeric);
+            }
+        }
+
+        public bool IsLookup
+        {
+            get { return _isLookup; }
+            set
+            {
+                _isLookup = value;
+                RaisePropertyChanged(() => IsLookup);
+            }
+        }
+
+        public OilGradeTypeLookupControlViewModel OilGradeTypeLookup
+        {
+            get { return _oilGradeTypeLookup; }
+            set
+            {
+                _oilGradeTypeLookup = value;
+                RaisePropertyChanged(() => OilGradeTypeLookup);
+            }
+        }
+
+        public List<VesselAttributeDetail> DropdownList
+        {
+            get { return _dropdownList; }
+            set
+            {
+                _dropdownList = value;
+                RaisePropertyChanged(() => DropdownList);
+            }
+        }
+
+        public string ParameterTextValue
+        {
+            get { return _parameterTextValue; }
+            set
+            {
+                _parameterTextValue = value;
+                RaisePropertyChanged(() => ParameterTextValue);
+            }
+        }
+
+        public bool ParameterBoolValue
+        {
+            get { return _parameterBoolValue; }
+            set
+            {
+                _parameterBoolValue = value;
+                RaisePropertyChanged(() => ParameterBoolValue);
+            }
+        }
+
+        public decimal? ParameterNumericValue
+        {
+            get { return _parameterNumericValue; }
+            set
+            {
+                _parameterNumericValue = value;
+                RaisePropertyChanged(() => ParameterNumericValue);
+            }
+        }
     }
 }

@@ -291,5 +291,55 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => InitialValue);
             }
         }
+
+        public bool IsInherited
+        {
+            get { return _isInherited; }
+            set
+            {
+                _isInherited = value;
+                RaisePropertyChanged(() => IsInherited);
+            }
+        }
+
+        public int InheritedMaxInitialValue
+        {
+            get { return _inheritedMaxInitialValue; }
+            set
+            {
+                _inheritedMaxInitialValue = value;
+                RaisePropertyChanged(() => InheritedMaxInitialValue);
+            }
+        }
+
+        public bool IsRunningHours
+        {
+            get { return _isRunningHours; }
+            set
+            {
+                _isRunningHours = value;
+                RaisePropertyChanged(() => IsRunningHours);
+            }
+        }
+
+        public DateTime? InitialReadingDate
+        {
+            get { return _initialReadingDate; }
+            set
+            {
+                _initialReadingDate = value;
+                RaisePropertyChanged(() => InitialReadingDate);
+            }
+        }
+
+        public int? InitialForcastAverageValue
+        {
+            get { return _initialForcastAverageValue; }
+            set
+            {
+                _initialForcastAverageValue = value;
+                RaisePropertyChanged(() => InitialForcastAverageValue);
+            }
+        }
     }
 }

@@ -2666,5 +2666,285 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         partial void OnResponsibleRankIdChanged();
         partial void OnResponsibleRankChanged();
         partial void OnApproverRankIdChanged();
+
+        public bool IsNextDueDateVisible
+        {
+            get { return _isNextDueDateVisible; }
+            set
+            {
+                _isNextDueDateVisible = value;
+                RaisePropertyChanged(() => IsNextDueDateVisible);
+            }
+        }
+
+        public bool IsRoundJob
+        {
+            get { return _isRoundJob; }
+            set
+            {
+                _isRoundJob = value;
+                RaisePropertyChanged(() => IsRoundJob);
+            }
+        }
+
+        public bool HasRescheduleRequest
+        {
+            get { return _hasRescheduleRequest; }
+            set
+            {
+                _hasRescheduleRequest = value;
+                RaisePropertyChanged(() => HasRescheduleRequest);
+            }
+        }
+
+        public string RescheduleImportantNote
+        {
+            get { return _rescheduleImportantNote; }
+            set
+            {
+                _rescheduleImportantNote = value;
+                RaisePropertyChanged(() => RescheduleImportantNote);
+            }
+        }
+
+        public bool IsInRangeWorkOrder
+        {
+            get { return _isInRangeWorkOrder; }
+            set
+            {
+                _isInRangeWorkOrder = value;
+                RaisePropertyChanged(() => IsInRangeWorkOrder);
+            }
+        }
+
+        public bool IsCalendarRange
+        {
+            get { return _isCalendarRange; }
+            set
+            {
+                _isCalendarRange = value;
+                RaisePropertyChanged(() => IsCalendarRange);
+            }
+        }
+
+        public int? CalendarFromValue
+        {
+            get { return _calendarFromValue; }
+            set
+            {
+                _calendarFromValue = value;
+                RaisePropertyChanged(() => CalendarFromValue);
+            }
+        }
+
+        public int? CalendarToValue
+        {
+            get { return _calendarToValue; }
+            set
+            {
+                _calendarToValue = value;
+                RaisePropertyChanged(() => CalendarToValue);
+            }
+        }
+
+        public bool CanEditStaffRequired
+        {
+            get { return _canEditStaffRequired; }
+            set
+            {
+                _canEditStaffRequired = value;
+                RaisePropertyChanged(() => CanEditStaffRequired);
+            }
+        }
+
+        public bool CanEditCompletionDetails
+        {
+            get { return _canEditCompletionDetails; }
+            set
+            {
+                _canEditCompletionDetails = value;
+                RaisePropertyChanged(() => CanEditCompletionDetails);
+            }
+        }
+
+        public bool CanEditIntervalDetails
+        {
+            get { return _canEditIntervalDetails; }
+            set
+            {
+                _canEditIntervalDetails = value;
+                RaisePropertyChanged(() => CanEditIntervalDetails);
+            }
+        }
+
+        public bool CanEditLastCompletedDate
+        {
+            get { return _canEditLastCompletedDate; }
+            set
+            {
+                _canEditLastCompletedDate = value;
+                RaisePropertyChanged(() => CanEditLastCompletedDate);
+            }
+        }
+
+        public bool CanMapSpares
+        {
+            get { return _canMapSpares; }
+            set
+            {
+                _canMapSpares = value;
+                RaisePropertyChanged(() => CanMapSpares);
+            }
+        }
+
+        public bool CanMapCertificate
+        {
+            get { return _canMapCertificate; }
+            set
+            {
+                _canMapCertificate = value;
+                RaisePropertyChanged(() => CanMapCertificate);
+            }
+        }
+
+        public bool CanAddStaff
+        {
+            get { return _canAddStaff; }
+            set
+            {
+                _canAddStaff = value;
+                RaisePropertyChanged(() => CanAddStaff);
+            }
+        }
+
+        public bool CanEditRoundJobParameters
+        {
+            get { return _canEditRoundJobParameters; }
+            set
+            {
+                _canEditRoundJobParameters = value;
+                RaisePropertyChanged(() => CanEditRoundJobParameters);
+            }
+        }
+
+        public bool CanEditThermographicJobDetails
+        {
+            get { return _canEditThermographicJobDetails; }
+            set
+            {
+                _canEditThermographicJobDetails = value;
+                RaisePropertyChanged(() => CanEditThermographicJobDetails);
+            }
+        }
+
+        public bool CanEditVibrationJobDetails
+        {
+            get { return _canEditVibrationJobDetails; }
+            set
+            {
+                _canEditVibrationJobDetails = value;
+                RaisePropertyChanged(() => CanEditVibrationJobDetails);
+            }
+        }
+
+        public bool CanEditFuelOilJobDetails
+        {
+            get { return _canEditFuelOilJobDetails; }
+            set
+            {
+                _canEditFuelOilJobDetails = value;
+                RaisePropertyChanged(() => CanEditFuelOilJobDetails);
+            }
+        }
+
+        public bool CanEditLubeOilJobDetails
+        {
+            get { return _canEditLubeOilJobDetails; }
+            set
+            {
+                _canEditLubeOilJobDetails = value;
+                RaisePropertyChanged(() => CanEditLubeOilJobDetails);
+            }
+        }
+
+        public string ParameterAnalysisTaskTemplateId
+        {
+            get { return _parameterAnalysisTaskTemplateId; }
+            set
+            {
+                _parameterAnalysisTaskTemplateId = value;
+                RaisePropertyChanged(() => ParameterAnalysisTaskTemplateId);
+            }
+        }
+
+        public bool IsViewRescheduleHistoryVisible
+        {
+            get { return _isViewRescheduleHistoryVisible; }
+            set
+            {
+                _isViewRescheduleHistoryVisible = value;
+                RaisePropertyChanged(() => IsViewRescheduleHistoryVisible);
+            }
+        }
+
+        public bool CanLinkCertificates
+        {
+            get { return _canLinkCertificates; }
+            set
+            {
+                _canLinkCertificates = value;
+                RaisePropertyChanged(() => CanLinkCertificates);
+            }
+        }
+
+        public bool ApplicableForControlOfWork
+        {
+            get { return _applicableForControlOfWork; }
+            set
+            {
+                _applicableForControlOfWork = value;
+                RaisePropertyChanged(() => ApplicableForControlOfWork);
+            }
+        }
+
+        public bool CanUpdateApplicableForControlOfWork
+        {
+            get { return _canUpdateApplicableForControlOfWork; }
+            set
+            {
+                _canUpdateApplicableForControlOfWork = value;
+                RaisePropertyChanged(() => CanUpdateApplicableForControlOfWork);
+            }
+        }
+
+        public bool CanUpdateCriticalFlag
+        {
+            get { return _canUpdateCriticalFlag; }
+            set
+            {
+                _canUpdateCriticalFlag = value;
+                RaisePropertyChanged(() => CanUpdateCriticalFlag);
+            }
+        }
+
+        public bool CanUpdateLastScheduleTaskCounterReading
+        {
+            get { return _canUpdateLastScheduleTaskCounterReading; }
+            set
+            {
+                _canUpdateLastScheduleTaskCounterReading = value;
+                RaisePropertyChanged(() => CanUpdateLastScheduleTaskCounterReading);
+            }
+        }
+
+        public DocumentDetail PreviousComponentImage
+        {
+            get { return _previousComponentImage; }
+            set
+            {
+                _previousComponentImage = value;
+                RaisePropertyChanged(() => PreviousComponentImage);
+            }
+        }
     }
 }

@@ -125,5 +125,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             AddPropertyValidation(() => SelectedActionStatus, () => !SelectedActionStatus.HasValue ? "Field is mandatory." : null);
         }
         #endregion
+
+        public FailedRecordStatus? SelectedActionStatus
+        {
+            get { return _selectedActionStatus; }
+            set
+            {
+                _selectedActionStatus = value;
+                RaisePropertyChanged(() => SelectedActionStatus);
+            }
+        }
     }
 }

@@ -390,5 +390,45 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         private string _orderLineId;
+
+        public int? QuantityRequired
+        {
+            get { return _quantityRequired; }
+            set
+            {
+                _quantityRequired = value;
+                RaisePropertyChanged(() => QuantityRequired);
+            }
+        }
+
+        public decimal? EstimatedCostValue
+        {
+            get { return _estimatedCostValue; }
+            set
+            {
+                _estimatedCostValue = value;
+                RaisePropertyChanged(() => EstimatedCostValue);
+            }
+        }
+
+        public string CatalogItemSourceId
+        {
+            get { return _catalogItemSourceId; }
+            set
+            {
+                _catalogItemSourceId = value;
+                RaisePropertyChanged(() => CatalogItemSourceId);
+            }
+        }
+
+        public string VlkIdCatalogSource
+        {
+            get { return _vlkIdCatalogSource; }
+            set
+            {
+                _vlkIdCatalogSource = value;
+                RaisePropertyChanged(() => VlkIdCatalogSource);
+            }
+        }
     }
 }

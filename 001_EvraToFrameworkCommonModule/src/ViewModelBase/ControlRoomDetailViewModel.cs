@@ -1730,5 +1730,155 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
             base.Cleanup();
         }
+
+        public ControlRoomPackageDetailsCollectionViewModel CurrentRowPackageList
+        {
+            get { return _currentRowPackageList; }
+            set
+            {
+                _currentRowPackageList = value;
+                RaisePropertyChanged(() => CurrentRowPackageList);
+            }
+        }
+
+        public SitePackagesRequestViewModel DataPKGNotProcessed
+        {
+            get { return _dataPKGNotProcessed; }
+            set
+            {
+                _dataPKGNotProcessed = value;
+                RaisePropertyChanged(() => DataPKGNotProcessed);
+            }
+        }
+
+        public SitePackagesRequestViewModel StatusPKGNotProcessed
+        {
+            get { return _statusPKGNotProcessed; }
+            set
+            {
+                _statusPKGNotProcessed = value;
+                RaisePropertyChanged(() => StatusPKGNotProcessed);
+            }
+        }
+
+        public SitePackagesRequestViewModel MissingDataPackage
+        {
+            get { return _missingDataPackage; }
+            set
+            {
+                _missingDataPackage = value;
+                RaisePropertyChanged(() => MissingDataPackage);
+            }
+        }
+
+        public SitePackagesRequestViewModel MissingStatusPackage
+        {
+            get { return _missingStatusPackage; }
+            set
+            {
+                _missingStatusPackage = value;
+                RaisePropertyChanged(() => MissingStatusPackage);
+            }
+        }
+
+        public SitePackagesRequestViewModel HubDataPackageIn
+        {
+            get { return _hubDataPackageIn; }
+            set
+            {
+                _hubDataPackageIn = value;
+                RaisePropertyChanged(() => HubDataPackageIn);
+            }
+        }
+
+        public SitePackagesRequestViewModel HubDataPackageOut
+        {
+            get { return _hubDataPackageOut; }
+            set
+            {
+                _hubDataPackageOut = value;
+                RaisePropertyChanged(() => HubDataPackageOut);
+            }
+        }
+
+        public SitePackagesRequestViewModel HubStatusPackageIn
+        {
+            get { return _hubStatusPackageIn; }
+            set
+            {
+                _hubStatusPackageIn = value;
+                RaisePropertyChanged(() => HubStatusPackageIn);
+            }
+        }
+
+        public SitePackagesRequestViewModel HubStatusPackageOut
+        {
+            get { return _hubStatusPackageOut; }
+            set
+            {
+                _hubStatusPackageOut = value;
+                RaisePropertyChanged(() => HubStatusPackageOut);
+            }
+        }
+
+        public SitePackagesRequestViewModel HubDocumentPackageIn
+        {
+            get { return _hubDocumentPackageIn; }
+            set
+            {
+                _hubDocumentPackageIn = value;
+                RaisePropertyChanged(() => HubDocumentPackageIn);
+            }
+        }
+
+        public SitePackagesRequestViewModel HubDocumentPackageOut
+        {
+            get { return _hubDocumentPackageOut; }
+            set
+            {
+                _hubDocumentPackageOut = value;
+                RaisePropertyChanged(() => HubDocumentPackageOut);
+            }
+        }
+
+        public SitePackagesRequestViewModel MissingDocumentPackage
+        {
+            get { return _missingDocumentPackage; }
+            set
+            {
+                _missingDocumentPackage = value;
+                RaisePropertyChanged(() => MissingDocumentPackage);
+            }
+        }
+
+        public SitePackagesRequestViewModel DocumentPKGNotProcessed
+        {
+            get { return _documentPKGNotProcessed; }
+            set
+            {
+                _documentPKGNotProcessed = value;
+                RaisePropertyChanged(() => DocumentPKGNotProcessed);
+            }
+        }
+
+        public List<PiechartDetailsViewModel> VesselFreeDiskSpaceList
+        {
+            get { return _vesselFreeDiskSpaceList; }
+            set
+            {
+                _vesselFreeDiskSpaceList = value;
+                RaisePropertyChanged(() => VesselFreeDiskSpaceList);
+            }
+        }
+
+        public bool IsLatestShipsureVersion
+        {
+            get { return _isLatestShipsureVersion; }
+            set
+            {
+                _isLatestShipsureVersion = value;
+                RaisePropertyChanged(() => IsLatestShipsureVersion);
+            }
+        }
     }
 }

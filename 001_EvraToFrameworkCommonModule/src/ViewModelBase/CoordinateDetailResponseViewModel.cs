@@ -492,5 +492,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 Distance = Math.Round(Distance, 2);
             }
         }
+
+        public string LatitudeString
+        {
+            get { return _latitudeString; }
+            set
+            {
+                _latitudeString = value;
+                RaisePropertyChanged(() => LatitudeString);
+            }
+        }
+
+        public string LongitudeString
+        {
+            get { return _longitudeString; }
+            set
+            {
+                _longitudeString = value;
+                RaisePropertyChanged(() => LongitudeString);
+            }
+        }
+
+        public int? VesselRotationAngle
+        {
+            get { return _vesselRotationAngle; }
+            set
+            {
+                _vesselRotationAngle = value;
+                RaisePropertyChanged(() => VesselRotationAngle);
+            }
+        }
     }
 }

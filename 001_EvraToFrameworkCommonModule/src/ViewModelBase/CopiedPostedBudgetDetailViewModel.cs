@@ -499,5 +499,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // the members above are released.
             base.Cleanup();
         }
+
+        public SpecialisedObservableCollection<CopiedPostedBudgetDetailViewModel> ChildBaseCopiedPostedBudgetDetail
+        {
+            get { return _childBaseCopiedPostedBudgetDetail; }
+            set
+            {
+                _childBaseCopiedPostedBudgetDetail = value;
+                RaisePropertyChanged(() => ChildBaseCopiedPostedBudgetDetail);
+            }
+        }
     }
 }

@@ -395,5 +395,115 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         partial void OnCopyRootCauseChanged();
         partial void OnCopyInvestigationFindingChanging(ref bool value);
         partial void OnCopyInvestigationFindingChanged();
+
+        public string ChildTypeId
+        {
+            get { return _childTypeId; }
+            set
+            {
+                _childTypeId = value;
+                RaisePropertyChanged(() => ChildTypeId);
+            }
+        }
+
+        public string ChildCategoryId
+        {
+            get { return _childCategoryId; }
+            set
+            {
+                _childCategoryId = value;
+                RaisePropertyChanged(() => ChildCategoryId);
+            }
+        }
+
+        public bool ShowWitnessStatement
+        {
+            get { return _showWitnessStatement; }
+            set
+            {
+                _showWitnessStatement = value;
+                RaisePropertyChanged(() => ShowWitnessStatement);
+            }
+        }
+
+        public bool ShowInjuredStatement
+        {
+            get { return _showInjuredStatement; }
+            set
+            {
+                _showInjuredStatement = value;
+                RaisePropertyChanged(() => ShowInjuredStatement);
+            }
+        }
+
+        public bool ShowActions
+        {
+            get { return _showActions; }
+            set
+            {
+                _showActions = value;
+                RaisePropertyChanged(() => ShowActions);
+            }
+        }
+
+        public bool ShowNotification
+        {
+            get { return _showNotification; }
+            set
+            {
+                _showNotification = value;
+                RaisePropertyChanged(() => ShowNotification);
+            }
+        }
+
+        public bool ShowShipFinding
+        {
+            get { return _showShipFinding; }
+            set
+            {
+                _showShipFinding = value;
+                RaisePropertyChanged(() => ShowShipFinding);
+            }
+        }
+
+        public bool ShowQuestionaire
+        {
+            get { return _showQuestionaire; }
+            set
+            {
+                _showQuestionaire = value;
+                RaisePropertyChanged(() => ShowQuestionaire);
+            }
+        }
+
+        public bool ShowDirectCause
+        {
+            get { return _showDirectCause; }
+            set
+            {
+                _showDirectCause = value;
+                RaisePropertyChanged(() => ShowDirectCause);
+            }
+        }
+
+        public bool ShowRootCause
+        {
+            get { return _showRootCause; }
+            set
+            {
+                _showRootCause = value;
+                RaisePropertyChanged(() => ShowRootCause);
+            }
+        }
+
+        public bool ShowInvFinding
+        {
+            get { return _showInvFinding; }
+            set
+            {
+                _showInvFinding = value;
+                RaisePropertyChanged(() => ShowInvFinding);
+            }
+        }
     }
 }

@@ -316,5 +316,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #endregion
         partial void OnTemplateDescChanged();
+
+        public bool IsDuplicate
+        {
+            get { return _isDuplicate; }
+            set
+            {
+                _isDuplicate = value;
+                RaisePropertyChanged(() => IsDuplicate);
+            }
+        }
     }
 }

@@ -616,4 +616,24 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public List<SearchJobMapComponentResponseViewModel> MappedComponents
+        {
+            get { return _mappedComponents; }
+            set
+            {
+                _mappedComponents = value;
+                RaisePropertyChanged(() => MappedComponents);
+            }
+        }
+
+        public int MappedComponentsCount
+        {
+            get { return _mappedComponentsCount; }
+            set
+            {
+                _mappedComponentsCount = value;
+                RaisePropertyChanged(() => MappedComponentsCount);
+            }
+        }
     }}

@@ -256,5 +256,45 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+
+        public SpecialisedObservableCollection<CounterComponentTreeResponseViewModel> ChildCategoryComponent
+        {
+            get { return _childCategoryComponent; }
+            set
+            {
+                _childCategoryComponent = value;
+                RaisePropertyChanged(() => ChildCategoryComponent);
+            }
+        }
+
+        public Boolean IsComponent
+        {
+            get { return _isComponent; }
+            set
+            {
+                _isComponent = value;
+                RaisePropertyChanged(() => IsComponent);
+            }
+        }
+
+        public Boolean IsLoaded
+        {
+            get { return _isLoaded; }
+            set
+            {
+                _isLoaded = value;
+                RaisePropertyChanged(() => IsLoaded);
+            }
+        }
+
+        public Boolean IsLoadedOndemand
+        {
+            get { return _isLoadedOndemand; }
+            set
+            {
+                _isLoadedOndemand = value;
+                RaisePropertyChanged(() => IsLoadedOndemand);
+            }
+        }
     }
 }

@@ -176,5 +176,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         
         #endregion
+
+        public bool ResetCounterToZero
+        {
+            get { return _resetCounterToZero; }
+            set
+            {
+                _resetCounterToZero = value;
+                RaisePropertyChanged(() => ResetCounterToZero);
+            }
+        }
+
+        public bool RetainLastCounterReading
+        {
+            get { return _retainLastCounterReading; }
+            set
+            {
+                _retainLastCounterReading = value;
+                RaisePropertyChanged(() => RetainLastCounterReading);
+            }
+        }
     }
 }

@@ -180,5 +180,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         #endregion
+
+        public DocumentDetailCollectionViewModel Attachments
+        {
+            get { return _attachments; }
+            set
+            {
+                _attachments = value;
+                RaisePropertyChanged(() => Attachments);
+            }
+        }
     }
 }

@@ -696,5 +696,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         #endregion
+
+        public bool IsPscHighRiskYes
+        {
+            get { return _isPscHighRiskYes; }
+            set
+            {
+                _isPscHighRiskYes = value;
+                RaisePropertyChanged(() => IsPscHighRiskYes);
+            }
+        }
+
+        public bool IsPscHighRiskNo
+        {
+            get { return _isPscHighRiskNo; }
+            set
+            {
+                _isPscHighRiskNo = value;
+                RaisePropertyChanged(() => IsPscHighRiskNo);
+            }
+        }
     }
 }

@@ -1289,5 +1289,45 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         #endregion
+
+        public DateTime? SelectedProjectionYear
+        {
+            get { return _selectedProjectionYear; }
+            set
+            {
+                _selectedProjectionYear = value;
+                RaisePropertyChanged(() => SelectedProjectionYear);
+            }
+        }
+
+        public int? BudgetFromYear
+        {
+            get { return _budgetFromYear; }
+            set
+            {
+                _budgetFromYear = value;
+                RaisePropertyChanged(() => BudgetFromYear);
+            }
+        }
+
+        public string BudgetManagementTypeId
+        {
+            get { return _budgetManagementTypeId; }
+            set
+            {
+                _budgetManagementTypeId = value;
+                RaisePropertyChanged(() => BudgetManagementTypeId);
+            }
+        }
+
+        public int? Period
+        {
+            get { return _period; }
+            set
+            {
+                _period = value;
+                RaisePropertyChanged(() => Period);
+            }
+        }
     }
 }

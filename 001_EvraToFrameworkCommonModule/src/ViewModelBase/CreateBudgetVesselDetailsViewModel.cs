@@ -929,5 +929,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+
+        public EvraTo.DataServices.Shared.Contracts.Common.Lookup SelectedTradingArea
+        {
+            get { return _selectedTradingArea; }
+            set
+            {
+                _selectedTradingArea = value;
+                RaisePropertyChanged(() => SelectedTradingArea);
+            }
+        }
     }
 }

@@ -966,5 +966,215 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         partial void OnAccountingCompanyIdChanged();
+
+        public Lookup SelectedSparePartType
+        {
+            get { return _selectedSparePartType; }
+            set
+            {
+                _selectedSparePartType = value;
+                RaisePropertyChanged(() => SelectedSparePartType);
+            }
+        }
+
+        public ApplicableAccountAuxiliaries ApplicableAuxFlags
+        {
+            get { return _applicableAuxFlags; }
+            set
+            {
+                _applicableAuxFlags = value;
+                RaisePropertyChanged(() => ApplicableAuxFlags);
+            }
+        }
+
+        public string EntityVesselId
+        {
+            get { return _entityVesselId; }
+            set
+            {
+                _entityVesselId = value;
+                RaisePropertyChanged(() => EntityVesselId);
+            }
+        }
+
+        public string ExpenseId
+        {
+            get { return _expenseId; }
+            set
+            {
+                _expenseId = value;
+                RaisePropertyChanged(() => ExpenseId);
+            }
+        }
+
+        public string Aux7Id
+        {
+            get { return _aux7Id; }
+            set
+            {
+                _aux7Id = value;
+                RaisePropertyChanged(() => Aux7Id);
+            }
+        }
+
+        public string Aux8Id
+        {
+            get { return _aux8Id; }
+            set
+            {
+                _aux8Id = value;
+                RaisePropertyChanged(() => Aux8Id);
+            }
+        }
+
+        public string GroupId
+        {
+            get { return _groupId; }
+            set
+            {
+                _groupId = value;
+                RaisePropertyChanged(() => GroupId);
+            }
+        }
+
+        public string DepartmentId
+        {
+            get { return _departmentId; }
+            set
+            {
+                _departmentId = value;
+                RaisePropertyChanged(() => DepartmentId);
+            }
+        }
+
+        public string ProjectAuxId
+        {
+            get { return _projectAuxId; }
+            set
+            {
+                _projectAuxId = value;
+                RaisePropertyChanged(() => ProjectAuxId);
+            }
+        }
+
+        public string EmployeeId
+        {
+            get { return _employeeId; }
+            set
+            {
+                _employeeId = value;
+                RaisePropertyChanged(() => EmployeeId);
+            }
+        }
+
+        public string Aux9Id
+        {
+            get { return _aux9Id; }
+            set
+            {
+                _aux9Id = value;
+                RaisePropertyChanged(() => Aux9Id);
+            }
+        }
+
+        public string HfmC1
+        {
+            get { return _hfmC1; }
+            set
+            {
+                _hfmC1 = value;
+                RaisePropertyChanged(() => HfmC1);
+            }
+        }
+
+        public string HfmC3
+        {
+            get { return _hfmC3; }
+            set
+            {
+                _hfmC3 = value;
+                RaisePropertyChanged(() => HfmC3);
+            }
+        }
+
+        public bool IsConsumablesSelected
+        {
+            get { return _isConsumablesSelected; }
+            set
+            {
+                _isConsumablesSelected = value;
+                RaisePropertyChanged(() => IsConsumablesSelected);
+            }
+        }
+
+        public bool IsServicesSelected
+        {
+            get { return _isServicesSelected; }
+            set
+            {
+                _isServicesSelected = value;
+                RaisePropertyChanged(() => IsServicesSelected);
+            }
+        }
+
+        public string SupplierCompanyId
+        {
+            get { return _supplierCompanyId; }
+            set
+            {
+                _supplierCompanyId = value;
+                RaisePropertyChanged(() => SupplierCompanyId);
+            }
+        }
+
+        public string SupplierCurrency
+        {
+            get { return _supplierCurrency; }
+            set
+            {
+                _supplierCurrency = value;
+                RaisePropertyChanged(() => SupplierCurrency);
+            }
+        }
+
+        public string SupplierReferenceNumber
+        {
+            get { return _supplierReferenceNumber; }
+            set
+            {
+                _supplierReferenceNumber = value;
+                RaisePropertyChanged(() => SupplierReferenceNumber);
+            }
+        }
+
+        public decimal? UnitCost
+        {
+            get { return _unitCost; }
+            set
+            {
+                _unitCost = value;
+                RaisePropertyChanged(() => UnitCost);
+            }
+        }
+
+        public List<AvailableEntCatalogResponseViewModel> CatalogueList
+        {
+            get { return _catalogueList; }
+            set
+            {
+                _catalogueList = value;
+                RaisePropertyChanged(() => CatalogueList);
+            }
+        }
+
+        public bool IsFromInventory
+        {
+            get { return _isFromInventory; }
+            set
+            {
+                _isFromInventory = value;
+                RaisePropertyChanged(() => IsFromInventory);
+            }
+        }
     }
 }

@@ -794,5 +794,85 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			}
 			base.Cleanup();
 		}
+
+        public string CustomerAddress
+        {
+            get { return _customerAddress; }
+            set
+            {
+                _customerAddress = value;
+                RaisePropertyChanged(() => CustomerAddress);
+            }
+        }
+
+        public List<Lookup> CurrencyList
+        {
+            get { return _currencyList; }
+            set
+            {
+                _currencyList = value;
+                RaisePropertyChanged(() => CurrencyList);
+            }
+        }
+
+        public List<Lookup> FullCurrencyList
+        {
+            get { return _fullCurrencyList; }
+            set
+            {
+                _fullCurrencyList = value;
+                RaisePropertyChanged(() => FullCurrencyList);
+            }
+        }
+
+        public CompanyLookupControlViewModel CustomerLookup
+        {
+            get { return _customerLookup; }
+            set
+            {
+                _customerLookup = value;
+                RaisePropertyChanged(() => CustomerLookup);
+            }
+        }
+
+        public AccountingCompanyLookupControlViewModel AccountingCompanyLookup
+        {
+            get { return _accountingCompanyLookup; }
+            set
+            {
+                _accountingCompanyLookup = value;
+                RaisePropertyChanged(() => AccountingCompanyLookup);
+            }
+        }
+
+        public EntityProjectLookupControlViewModel ProjectLookupControl
+        {
+            get { return _projectLookupControl; }
+            set
+            {
+                _projectLookupControl = value;
+                RaisePropertyChanged(() => ProjectLookupControl);
+            }
+        }
+
+        public bool IsProjectEditable
+        {
+            get { return _isProjectEditable; }
+            set
+            {
+                _isProjectEditable = value;
+                RaisePropertyChanged(() => IsProjectEditable);
+            }
+        }
+
+        public bool IsSalesOrderLineAvailable
+        {
+            get { return _isSalesOrderLineAvailable; }
+            set
+            {
+                _isSalesOrderLineAvailable = value;
+                RaisePropertyChanged(() => IsSalesOrderLineAvailable);
+            }
+        }
 	}
 }

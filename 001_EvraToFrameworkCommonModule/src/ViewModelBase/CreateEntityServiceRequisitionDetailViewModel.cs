@@ -560,6 +560,116 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase {
             base.Cleanup();
         }
         partial void OnAccountingCompanyIdChanged();
+
+        public ApplicableAccountAuxiliaries ApplicableAuxFlags
+        {
+            get { return _applicableAuxFlags; }
+            set
+            {
+                _applicableAuxFlags = value;
+                RaisePropertyChanged(() => ApplicableAuxFlags);
+            }
+        }
+
+        public string EntityVesselId
+        {
+            get { return _entityVesselId; }
+            set
+            {
+                _entityVesselId = value;
+                RaisePropertyChanged(() => EntityVesselId);
+            }
+        }
+
+        public string ExpenseId
+        {
+            get { return _expenseId; }
+            set
+            {
+                _expenseId = value;
+                RaisePropertyChanged(() => ExpenseId);
+            }
+        }
+
+        public string Aux7Id
+        {
+            get { return _aux7Id; }
+            set
+            {
+                _aux7Id = value;
+                RaisePropertyChanged(() => Aux7Id);
+            }
+        }
+
+        public string Aux8Id
+        {
+            get { return _aux8Id; }
+            set
+            {
+                _aux8Id = value;
+                RaisePropertyChanged(() => Aux8Id);
+            }
+        }
+
+        public string GroupId
+        {
+            get { return _groupId; }
+            set
+            {
+                _groupId = value;
+                RaisePropertyChanged(() => GroupId);
+            }
+        }
+
+        public string DepartmentId
+        {
+            get { return _departmentId; }
+            set
+            {
+                _departmentId = value;
+                RaisePropertyChanged(() => DepartmentId);
+            }
+        }
+
+        public string ProjectAuxId
+        {
+            get { return _projectAuxId; }
+            set
+            {
+                _projectAuxId = value;
+                RaisePropertyChanged(() => ProjectAuxId);
+            }
+        }
+
+        public string EmployeeId
+        {
+            get { return _employeeId; }
+            set
+            {
+                _employeeId = value;
+                RaisePropertyChanged(() => EmployeeId);
+            }
+        }
+
+        public string Aux9Id
+        {
+            get { return _aux9Id; }
+            set
+            {
+                _aux9Id = value;
+                RaisePropertyChanged(() => Aux9Id);
+            }
+        }
+
+        public EntityPartSearchResponse ServiceDetails
+        {
+            get { return _serviceDetails; }
+            set
+            {
+                _serviceDetails = value;
+                RaisePropertyChanged(() => ServiceDetails);
+            }
+        }
     }
     #endregion
 }

@@ -668,5 +668,85 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         #endregion
+
+        public List<WarehouseOrderDetailsViewModel> SelectedOrders
+        {
+            get { return _selectedOrders; }
+            set
+            {
+                _selectedOrders = value;
+                RaisePropertyChanged(() => SelectedOrders);
+            }
+        }
+
+        public DeliveryAddressDetailsViewModel DeliveryTo
+        {
+            get { return _deliveryTo; }
+            set
+            {
+                _deliveryTo = value;
+                RaisePropertyChanged(() => DeliveryTo);
+            }
+        }
+
+        public DeliveryAddressDetailsViewModel FreightCarrier
+        {
+            get { return _freightCarrier; }
+            set
+            {
+                _freightCarrier = value;
+                RaisePropertyChanged(() => FreightCarrier);
+            }
+        }
+
+        public ManagementVesselDetail SelectedVessel
+        {
+            get { return _selectedVessel; }
+            set
+            {
+                _selectedVessel = value;
+                RaisePropertyChanged(() => SelectedVessel);
+            }
+        }
+
+        public Lookup SelectedFreightCode
+        {
+            get { return _selectedFreightCode; }
+            set
+            {
+                _selectedFreightCode = value;
+                RaisePropertyChanged(() => SelectedFreightCode);
+            }
+        }
+
+        public CmpCurrDetail Currency
+        {
+            get { return _currency; }
+            set
+            {
+                _currency = value;
+                RaisePropertyChanged(() => Currency);
+            }
+        }
+
+        public List<CmpCurrDetail> FreightCarrierCurrencyList
+        {
+            get { return _freightCarrierCurrencyList; }
+            set
+            {
+                _freightCarrierCurrencyList = value;
+                RaisePropertyChanged(() => FreightCarrierCurrencyList);
+            }
+        }
+
+        public AccountCodeLookupControlViewModel FreightCodeLookup
+        {
+            get { return _freightCodeLookup; }
+            set
+            {
+                _freightCodeLookup = value;
+                RaisePropertyChanged(() => FreightCodeLookup);
+            }
+        }
     }
 }

@@ -743,5 +743,65 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         partial void OnOverlapDaysChanged();
+
+        public bool IsNumberOfRotationSelected
+        {
+            get { return _isNumberOfRotationSelected; }
+            set
+            {
+                _isNumberOfRotationSelected = value;
+                RaisePropertyChanged(() => IsNumberOfRotationSelected);
+            }
+        }
+
+        public bool IsPlanUntilSelected
+        {
+            get { return _isPlanUntilSelected; }
+            set
+            {
+                _isPlanUntilSelected = value;
+                RaisePropertyChanged(() => IsPlanUntilSelected);
+            }
+        }
+
+        public bool IsStartAndEndDateSelected
+        {
+            get { return _isStartAndEndDateSelected; }
+            set
+            {
+                _isStartAndEndDateSelected = value;
+                RaisePropertyChanged(() => IsStartAndEndDateSelected);
+            }
+        }
+
+        public bool IsBerthDetailSelected
+        {
+            get { return _isBerthDetailSelected; }
+            set
+            {
+                _isBerthDetailSelected = value;
+                RaisePropertyChanged(() => IsBerthDetailSelected);
+            }
+        }
+
+        public bool CanBerthDetailSelected
+        {
+            get { return _canBerthDetailSelected; }
+            set
+            {
+                _canBerthDetailSelected = value;
+                RaisePropertyChanged(() => CanBerthDetailSelected);
+            }
+        }
+
+        public int OverlapGracePeriod
+        {
+            get { return _overlapGracePeriod; }
+            set
+            {
+                _overlapGracePeriod = value;
+                RaisePropertyChanged(() => OverlapGracePeriod);
+            }
+        }
     }
 }

@@ -860,5 +860,45 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			base.Cleanup();
 		}
 		#endregion
+
+        public CalloutViewModel<CrewAccountsPayableInvoiceViewModel, List<Lookup>> AccountDetails
+        {
+            get { return _accountDetails; }
+            set
+            {
+                _accountDetails = value;
+                RaisePropertyChanged(() => AccountDetails);
+            }
+        }
+
+        public CrewAllotmentBankDetailsViewModel BeneficaiaryDetails
+        {
+            get { return _beneficaiaryDetails; }
+            set
+            {
+                _beneficaiaryDetails = value;
+                RaisePropertyChanged(() => BeneficaiaryDetails);
+            }
+        }
+
+        public List<string> PostingValidationErrorsList
+        {
+            get { return _postingValidationErrorsList; }
+            set
+            {
+                _postingValidationErrorsList = value;
+                RaisePropertyChanged(() => PostingValidationErrorsList);
+            }
+        }
+
+        public bool IsNavigateToVesselGeneralLedger
+        {
+            get { return _isNavigateToVesselGeneralLedger; }
+            set
+            {
+                _isNavigateToVesselGeneralLedger = value;
+                RaisePropertyChanged(() => IsNavigateToVesselGeneralLedger);
+            }
+        }
 	}
 }

@@ -410,5 +410,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         partial void OnAirportTypeIdChanged();
         partial void OnIsPrimaryChanged();
+
+        public AirportLookupControlViewModel AirportLookup
+        {
+            get { return _airportLookup; }
+            set
+            {
+                _airportLookup = value;
+                RaisePropertyChanged(() => AirportLookup);
+            }
+        }
     }
 }

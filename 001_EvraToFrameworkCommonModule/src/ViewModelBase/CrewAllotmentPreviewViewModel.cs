@@ -909,5 +909,45 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             base.Cleanup();
         }
+
+        public string AllotmentType
+        {
+            get { return _allotmentType; }
+            set
+            {
+                _allotmentType = value;
+                RaisePropertyChanged(() => AllotmentType);
+            }
+        }
+
+        public bool IsDeductionPriorityReadOnly
+        {
+            get { return _isDeductionPriorityReadOnly; }
+            set
+            {
+                _isDeductionPriorityReadOnly = value;
+                RaisePropertyChanged(() => IsDeductionPriorityReadOnly);
+            }
+        }
+
+        public int? OldDeductionPriority
+        {
+            get { return _oldDeductionPriority; }
+            set
+            {
+                _oldDeductionPriority = value;
+                RaisePropertyChanged(() => OldDeductionPriority);
+            }
+        }
+
+        public SpecialisedObservableCollection<CrewSalaryTransferLetterDetailViewModel> SalaryTransferLetterList
+        {
+            get { return _salaryTransferLetterList; }
+            set
+            {
+                _salaryTransferLetterList = value;
+                RaisePropertyChanged(() => SalaryTransferLetterList);
+            }
+        }
     }
 }

@@ -1287,5 +1287,115 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         #endregion
+
+        public bool IsApproved
+        {
+            get { return _isApproved; }
+            set
+            {
+                _isApproved = value;
+                RaisePropertyChanged(() => IsApproved);
+            }
+        }
+
+        public SpecialisedObservableCollection<AllowanceGenericColumn> Columns
+        {
+            get { return _columns; }
+            set
+            {
+                _columns = value;
+                RaisePropertyChanged(() => Columns);
+            }
+        }
+
+        public bool IsLoaded
+        {
+            get { return _isLoaded; }
+            set
+            {
+                _isLoaded = value;
+                RaisePropertyChanged(() => IsLoaded);
+            }
+        }
+
+        public AllowanceTrackerType AllowanceTrackerType
+        {
+            get { return _allowanceTrackerType; }
+            set
+            {
+                _allowanceTrackerType = value;
+                RaisePropertyChanged(() => AllowanceTrackerType);
+            }
+        }
+
+        public bool HasCrewListAccess
+        {
+            get { return _hasCrewListAccess; }
+            set
+            {
+                _hasCrewListAccess = value;
+                RaisePropertyChanged(() => HasCrewListAccess);
+            }
+        }
+
+        public decimal? BasicWage
+        {
+            get { return _basicWage; }
+            set
+            {
+                _basicWage = value;
+                RaisePropertyChanged(() => BasicWage);
+            }
+        }
+
+        public EvraTo.Framework.Common.Model.KPI StatusColour
+        {
+            get { return _statusColour; }
+            set
+            {
+                _statusColour = value;
+                RaisePropertyChanged(() => StatusColour);
+            }
+        }
+
+        public string StatusShortCode
+        {
+            get { return _statusShortCode; }
+            set
+            {
+                _statusShortCode = value;
+                RaisePropertyChanged(() => StatusShortCode);
+            }
+        }
+
+        public EvraTo.Framework.Common.Model.KPI CrewPayrollStatusColour
+        {
+            get { return _crewPayrollStatusColour; }
+            set
+            {
+                _crewPayrollStatusColour = value;
+                RaisePropertyChanged(() => CrewPayrollStatusColour);
+            }
+        }
+
+        public string CrewPayrollStatusShortCode
+        {
+            get { return _crewPayrollStatusShortCode; }
+            set
+            {
+                _crewPayrollStatusShortCode = value;
+                RaisePropertyChanged(() => CrewPayrollStatusShortCode);
+            }
+        }
+
+        public decimal? AllowanceDaysNew
+        {
+            get { return _allowanceDaysNew; }
+            set
+            {
+                _allowanceDaysNew = value;
+                RaisePropertyChanged(() => AllowanceDaysNew);
+            }
+        }
     }
 }

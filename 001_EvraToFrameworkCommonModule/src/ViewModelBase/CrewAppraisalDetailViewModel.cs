@@ -516,5 +516,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         private string _appraiserFullName;
+
+        public string AppraiserFullName
+        {
+            get { return _appraiserFullName; }
+            set
+            {
+                _appraiserFullName = value;
+                RaisePropertyChanged(() => AppraiserFullName);
+            }
+        }
     }
 }

@@ -577,5 +577,85 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion
         partial void OnReportDateChanging(ref DateTime value);
         partial void OnReviewFromChanging(ref DateTime value);
+
+        public bool IsNewTemplate
+        {
+            get { return _isNewTemplate; }
+            set
+            {
+                _isNewTemplate = value;
+                RaisePropertyChanged(() => IsNewTemplate);
+            }
+        }
+
+        public List<Lookup> VesselAppraisersForRankList
+        {
+            get { return _vesselAppraisersForRankList; }
+            set
+            {
+                _vesselAppraisersForRankList = value;
+                RaisePropertyChanged(() => VesselAppraisersForRankList);
+            }
+        }
+
+        public List<Lookup> MasterCrewList
+        {
+            get { return _masterCrewList; }
+            set
+            {
+                _masterCrewList = value;
+                RaisePropertyChanged(() => MasterCrewList);
+            }
+        }
+
+        public SpecialisedObservableCollection<CrewAppraisalQuestionDetailsViewModel> CrewAppraisalQuestionsList
+        {
+            get { return _crewAppraisalQuestionsList; }
+            set
+            {
+                _crewAppraisalQuestionsList = value;
+                RaisePropertyChanged(() => CrewAppraisalQuestionsList);
+            }
+        }
+
+        public bool IsLockedForEdit
+        {
+            get { return _isLockedForEdit; }
+            set
+            {
+                _isLockedForEdit = value;
+                RaisePropertyChanged(() => IsLockedForEdit);
+            }
+        }
+
+        public string LockStatus
+        {
+            get { return _lockStatus; }
+            set
+            {
+                _lockStatus = value;
+                RaisePropertyChanged(() => LockStatus);
+            }
+        }
+
+        public bool EnableVesselAndMasterDropDown
+        {
+            get { return _enableVesselAndMasterDropDown; }
+            set
+            {
+                _enableVesselAndMasterDropDown = value;
+                RaisePropertyChanged(() => EnableVesselAndMasterDropDown);
+            }
+        }
+
+        public bool EnableDropDowns
+        {
+            get { return _enableDropDowns; }
+            set
+            {
+                _enableDropDowns = value;
+                RaisePropertyChanged(() => EnableDropDowns);
+            }
+        }
     }
 }

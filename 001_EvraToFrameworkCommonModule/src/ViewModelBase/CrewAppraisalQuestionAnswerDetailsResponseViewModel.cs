@@ -529,5 +529,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         private int _headerCount;
         #endregion
+
+        public int HeaderCount
+        {
+            get { return _headerCount; }
+            set
+            {
+                _headerCount = value;
+                RaisePropertyChanged(() => HeaderCount);
+            }
+        }
     }
 }

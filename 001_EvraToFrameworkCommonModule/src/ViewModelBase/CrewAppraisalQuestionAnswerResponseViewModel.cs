@@ -612,5 +612,45 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		}
 		#endregion
 
+
+        public SpecialisedObservableCollection<CrewAppraisalQuestionAnswerListViewModel> AnswerList
+        {
+            get { return _answerList; }
+            set
+            {
+                _answerList = value;
+                RaisePropertyChanged(() => AnswerList);
+            }
+        }
+
+        public string SelectedAnswersText
+        {
+            get { return _selectedAnswersText; }
+            set
+            {
+                _selectedAnswersText = value;
+                RaisePropertyChanged(() => SelectedAnswersText);
+            }
+        }
+
+        public CrewAppraisalQuestionAnswerListViewModel SelectedAnswer
+        {
+            get { return _selectedAnswer; }
+            set
+            {
+                _selectedAnswer = value;
+                RaisePropertyChanged(() => SelectedAnswer);
+            }
+        }
+
+        public int HeaderCount
+        {
+            get { return _headerCount; }
+            set
+            {
+                _headerCount = value;
+                RaisePropertyChanged(() => HeaderCount);
+            }
+        }
 	}
 }

@@ -325,5 +325,85 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+
+        public bool RatingHEF
+        {
+            get { return _ratingHEF; }
+            set
+            {
+                _ratingHEF = value;
+                RaisePropertyChanged(() => RatingHEF);
+            }
+        }
+
+        public bool RatingEFF
+        {
+            get { return _ratingEFF; }
+            set
+            {
+                _ratingEFF = value;
+                RaisePropertyChanged(() => RatingEFF);
+            }
+        }
+
+        public bool RatingIMP
+        {
+            get { return _ratingIMP; }
+            set
+            {
+                _ratingIMP = value;
+                RaisePropertyChanged(() => RatingIMP);
+            }
+        }
+
+        public bool RatingSIR
+        {
+            get { return _ratingSIR; }
+            set
+            {
+                _ratingSIR = value;
+                RaisePropertyChanged(() => RatingSIR);
+            }
+        }
+
+        public bool RatingSEF
+        {
+            get { return _ratingSEF; }
+            set
+            {
+                _ratingSEF = value;
+                RaisePropertyChanged(() => RatingSEF);
+            }
+        }
+
+        public bool RatingNA
+        {
+            get { return _ratingNA; }
+            set
+            {
+                _ratingNA = value;
+                RaisePropertyChanged(() => RatingNA);
+            }
+        }
+
+        public bool RatingTraining
+        {
+            get { return _ratingTraining; }
+            set
+            {
+                _ratingTraining = value;
+                RaisePropertyChanged(() => RatingTraining);
+            }
+        }
+
+        public bool IsNewTemplate
+        {
+            get { return _isNewTemplate; }
+            set
+            {
+                _isNewTemplate = value;
+                RaisePropertyChanged(() => IsNewTemplate);
+            }
+        }
     }
 }

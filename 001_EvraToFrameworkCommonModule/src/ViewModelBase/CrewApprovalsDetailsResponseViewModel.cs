@@ -1208,5 +1208,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+
+        public string CrewFullName
+        {
+            get { return _crewFullName; }
+            set
+            {
+                _crewFullName = value;
+                RaisePropertyChanged(() => CrewFullName);
+            }
+        }
+
+        public KPI DaysForegroundColor
+        {
+            get { return _daysForegroundColor; }
+            set
+            {
+                _daysForegroundColor = value;
+                RaisePropertyChanged(() => DaysForegroundColor);
+            }
+        }
     }
 }

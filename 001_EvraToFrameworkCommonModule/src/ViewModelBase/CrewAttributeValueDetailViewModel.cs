@@ -450,5 +450,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // apart.
             return null;
         }
+
+        public string AttributeValue
+        {
+            get { return _attributeValue; }
+            set
+            {
+                _attributeValue = value;
+                RaisePropertyChanged(() => AttributeValue);
+            }
+        }
     }
 }

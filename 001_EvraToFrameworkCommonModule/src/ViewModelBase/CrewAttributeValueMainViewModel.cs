@@ -455,5 +455,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         #endregion
+
+        public int SelectedAttributeDataType
+        {
+            get { return _selectedAttributeDataType; }
+            set
+            {
+                _selectedAttributeDataType = value;
+                RaisePropertyChanged(() => SelectedAttributeDataType);
+            }
+        }
+
+        public bool IsNullable
+        {
+            get { return _isNullable; }
+            set
+            {
+                _isNullable = value;
+                RaisePropertyChanged(() => IsNullable);
+            }
+        }
     }
 }

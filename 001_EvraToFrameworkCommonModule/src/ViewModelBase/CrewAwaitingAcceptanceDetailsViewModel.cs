@@ -681,6 +681,36 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         #endregion
+
+        public Lookup SelectedCrewCoordinator
+        {
+            get { return _selectedCrewCoordinator; }
+            set
+            {
+                _selectedCrewCoordinator = value;
+                RaisePropertyChanged(() => SelectedCrewCoordinator);
+            }
+        }
+
+        public string CrewFullName
+        {
+            get { return _crewFullName; }
+            set
+            {
+                _crewFullName = value;
+                RaisePropertyChanged(() => CrewFullName);
+            }
+        }
+
+        public string ContractDuration
+        {
+            get { return _contractDuration; }
+            set
+            {
+                _contractDuration = value;
+                RaisePropertyChanged(() => ContractDuration);
+            }
+        }
     }
 
 }

@@ -259,5 +259,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // it. Later changes to Total or Pending do not recompute it here.
             CompletedCount = Total - Pending;
         }
+
+        public int CompletedCount
+        {
+            get { return _completedCount; }
+            set
+            {
+                _completedCount = value;
+                RaisePropertyChanged(() => CompletedCount);
+            }
+        }
     }
 }

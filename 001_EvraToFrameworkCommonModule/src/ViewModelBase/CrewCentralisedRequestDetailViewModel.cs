@@ -1142,5 +1142,75 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #endregion
 
+
+        public MemoViewModel Memo
+        {
+            get { return _memo; }
+            set
+            {
+                _memo = value;
+                RaisePropertyChanged(() => Memo);
+            }
+        }
+
+        public string CrewStatus
+        {
+            get { return _crewStatus; }
+            set
+            {
+                _crewStatus = value;
+                RaisePropertyChanged(() => CrewStatus);
+            }
+        }
+
+        public EvraTo.Framework.Common.Model.KPI StatusColor
+        {
+            get { return _statusColor; }
+            set
+            {
+                _statusColor = value;
+                RaisePropertyChanged(() => StatusColor);
+            }
+        }
+
+        public string PlanningStatusShortCode
+        {
+            get { return _planningStatusShortCode; }
+            set
+            {
+                _planningStatusShortCode = value;
+                RaisePropertyChanged(() => PlanningStatusShortCode);
+            }
+        }
+
+        public string PlanningStatusDescription
+        {
+            get { return _planningStatusDescription; }
+            set
+            {
+                _planningStatusDescription = value;
+                RaisePropertyChanged(() => PlanningStatusDescription);
+            }
+        }
+
+        public UserLookupControlViewModel RequestedByUserLookup
+        {
+            get { return _requestedByUserLookup; }
+            set
+            {
+                _requestedByUserLookup = value;
+                RaisePropertyChanged(() => RequestedByUserLookup);
+            }
+        }
+
+        public BaseScrollItem<UserSearchResponse> SelectedRequestedByUser
+        {
+            get { return _selectedRequestedByUser; }
+            set
+            {
+                _selectedRequestedByUser = value;
+                RaisePropertyChanged(() => SelectedRequestedByUser);
+            }
+        }
     }
 }

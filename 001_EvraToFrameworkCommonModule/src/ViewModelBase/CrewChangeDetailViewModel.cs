@@ -2612,5 +2612,165 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion Dispose
         partial void OnIsSignOffChanged();
         partial void OnSignOnDateChanged();
+
+        public bool IsEditOnSignerRecordAllowed
+        {
+            get { return _isEditOnSignerRecordAllowed; }
+            set
+            {
+                _isEditOnSignerRecordAllowed = value;
+                RaisePropertyChanged(() => IsEditOnSignerRecordAllowed);
+            }
+        }
+
+        public bool IsEditOffSignerRecordAllowed
+        {
+            get { return _isEditOffSignerRecordAllowed; }
+            set
+            {
+                _isEditOffSignerRecordAllowed = value;
+                RaisePropertyChanged(() => IsEditOffSignerRecordAllowed);
+            }
+        }
+
+        public ImageSource OnSignerCrewImage
+        {
+            get { return _onSignerCrewImage; }
+            set
+            {
+                _onSignerCrewImage = value;
+                RaisePropertyChanged(() => OnSignerCrewImage);
+            }
+        }
+
+        public ImageSource OffSignerCrewImage
+        {
+            get { return _offSignerCrewImage; }
+            set
+            {
+                _offSignerCrewImage = value;
+                RaisePropertyChanged(() => OffSignerCrewImage);
+            }
+        }
+
+        public bool IsRankConflict
+        {
+            get { return _isRankConflict; }
+            set
+            {
+                _isRankConflict = value;
+                RaisePropertyChanged(() => IsRankConflict);
+            }
+        }
+
+        public bool IsSignOnRestricted
+        {
+            get { return _isSignOnRestricted; }
+            set
+            {
+                _isSignOnRestricted = value;
+                RaisePropertyChanged(() => IsSignOnRestricted);
+            }
+        }
+
+        public List<CrewTrainingNeedDetailViewModel> CrewTrainingNeedDetailList
+        {
+            get { return _crewTrainingNeedDetailList; }
+            set
+            {
+                _crewTrainingNeedDetailList = value;
+                RaisePropertyChanged(() => CrewTrainingNeedDetailList);
+            }
+        }
+
+        public bool IsAllPolicySigned
+        {
+            get { return _isAllPolicySigned; }
+            set
+            {
+                _isAllPolicySigned = value;
+                RaisePropertyChanged(() => IsAllPolicySigned);
+            }
+        }
+
+        public string NotToBeReEmployedIcon
+        {
+            get { return _notToBeReEmployedIcon; }
+            set
+            {
+                _notToBeReEmployedIcon = value;
+                RaisePropertyChanged(() => NotToBeReEmployedIcon);
+            }
+        }
+
+        public bool IsRelieverLocked
+        {
+            get { return _isRelieverLocked; }
+            set
+            {
+                _isRelieverLocked = value;
+                RaisePropertyChanged(() => IsRelieverLocked);
+            }
+        }
+
+        public string LockIconToolTip
+        {
+            get { return _lockIconToolTip; }
+            set
+            {
+                _lockIconToolTip = value;
+                RaisePropertyChanged(() => LockIconToolTip);
+            }
+        }
+
+        public DateTime? TransferDate
+        {
+            get { return _transferDate; }
+            set
+            {
+                _transferDate = value;
+                RaisePropertyChanged(() => TransferDate);
+            }
+        }
+
+        public bool IsSignedContractValidationVisible
+        {
+            get { return _isSignedContractValidationVisible; }
+            set
+            {
+                _isSignedContractValidationVisible = value;
+                RaisePropertyChanged(() => IsSignedContractValidationVisible);
+            }
+        }
+
+        public bool IsContractUploadedValidationVisible
+        {
+            get { return _isContractUploadedValidationVisible; }
+            set
+            {
+                _isContractUploadedValidationVisible = value;
+                RaisePropertyChanged(() => IsContractUploadedValidationVisible);
+            }
+        }
+
+        public bool IsCBAValidationVisible
+        {
+            get { return _isCBAValidationVisible; }
+            set
+            {
+                _isCBAValidationVisible = value;
+                RaisePropertyChanged(() => IsCBAValidationVisible);
+            }
+        }
+
+        public bool IsAPSValidationVisible
+        {
+            get { return _isAPSValidationVisible; }
+            set
+            {
+                _isAPSValidationVisible = value;
+                RaisePropertyChanged(() => IsAPSValidationVisible);
+            }
+        }
     }
 }

@@ -734,5 +734,55 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             set { Set(ref _isEditContactDetailAllowed, value); }
         }
         partial void OnCctIdChanged();
+
+        public bool IsIceEnabled
+        {
+            get { return _isIceEnabled; }
+            set
+            {
+                _isIceEnabled = value;
+                RaisePropertyChanged(() => IsIceEnabled);
+            }
+        }
+
+        public bool IsInternationalCodeReadOnly
+        {
+            get { return _isInternationalCodeReadOnly; }
+            set
+            {
+                _isInternationalCodeReadOnly = value;
+                RaisePropertyChanged(() => IsInternationalCodeReadOnly);
+            }
+        }
+
+        public bool IsHighlight
+        {
+            get { return _isHighlight; }
+            set
+            {
+                _isHighlight = value;
+                RaisePropertyChanged(() => IsHighlight);
+            }
+        }
+
+        public string LastValidatedByUserName
+        {
+            get { return _lastValidatedByUserName; }
+            set
+            {
+                _lastValidatedByUserName = value;
+                RaisePropertyChanged(() => LastValidatedByUserName);
+            }
+        }
+
+        public Lookup SelectedContactType
+        {
+            get { return _selectedContactType; }
+            set
+            {
+                _selectedContactType = value;
+                RaisePropertyChanged(() => SelectedContactType);
+            }
+        }
     }
 }

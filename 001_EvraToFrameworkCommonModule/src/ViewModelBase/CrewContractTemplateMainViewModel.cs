@@ -216,5 +216,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             });
         }
         partial void OnTemplateNameChanged();
+
+        public bool IsSignaturesRequired
+        {
+            get { return _isSignaturesRequired; }
+            set
+            {
+                _isSignaturesRequired = value;
+                RaisePropertyChanged(() => IsSignaturesRequired);
+            }
+        }
     }
 }

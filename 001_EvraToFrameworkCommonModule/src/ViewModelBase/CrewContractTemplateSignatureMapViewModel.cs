@@ -197,5 +197,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             HelloSignWidth = Width / HellosignWidthFactor;
             HelloSignHeight = Height / HellosignHeightFactor;
         }
+
+        public bool IsCrewSignature
+        {
+            get { return _isCrewSignature; }
+            set
+            {
+                _isCrewSignature = value;
+                RaisePropertyChanged(() => IsCrewSignature);
+            }
+        }
     }
 }

@@ -226,5 +226,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public bool IsYesNo
+        {
+            get { return _isYesNo; }
+            set
+            {
+                _isYesNo = value;
+                RaisePropertyChanged(() => IsYesNo);
+            }
+        }
+
+        public DateTime? AnswerDate
+        {
+            get { return _answerDate; }
+            set
+            {
+                _answerDate = value;
+                RaisePropertyChanged(() => AnswerDate);
+            }
+        }
+
+        public int? AnswerValue
+        {
+            get { return _answerValue; }
+            set
+            {
+                _answerValue = value;
+                RaisePropertyChanged(() => AnswerValue);
+            }
+        }
     }
 }

@@ -93,5 +93,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase {
             }
             base.Cleanup();
         }
+
+        public EvraTo.Framework.Common.ViewModel.BaseScrollItem<EvraTo.DataServices.Shared.Contracts.Common.UserSearchResponse> SelectedContactedBy
+        {
+            get { return _selectedContactedBy; }
+            set
+            {
+                _selectedContactedBy = value;
+                RaisePropertyChanged(() => SelectedContactedBy);
+            }
+        }
     }
 }

@@ -1245,5 +1245,45 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion
 
         #endregion Model properties pass-throughs
+
+        public string OnsignerPlanningStatusShortCode
+        {
+            get { return _onsignerPlanningStatusShortCode; }
+            set
+            {
+                _onsignerPlanningStatusShortCode = value;
+                RaisePropertyChanged(() => OnsignerPlanningStatusShortCode);
+            }
+        }
+
+        public string OnsignerPlanningStatusDescription
+        {
+            get { return _onsignerPlanningStatusDescription; }
+            set
+            {
+                _onsignerPlanningStatusDescription = value;
+                RaisePropertyChanged(() => OnsignerPlanningStatusDescription);
+            }
+        }
+
+        public bool IsOnsignerCrewLockIconVisible
+        {
+            get { return _isOnsignerCrewLockIconVisible; }
+            set
+            {
+                _isOnsignerCrewLockIconVisible = value;
+                RaisePropertyChanged(() => IsOnsignerCrewLockIconVisible);
+            }
+        }
+
+        public bool IsOffsignerCrewLockIconVisible
+        {
+            get { return _isOffsignerCrewLockIconVisible; }
+            set
+            {
+                _isOffsignerCrewLockIconVisible = value;
+                RaisePropertyChanged(() => IsOffsignerCrewLockIconVisible);
+            }
+        }
     }
 }

@@ -840,5 +840,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             base.Cleanup();
         }
+
+        public bool IsApproved
+        {
+            get { return _isApproved; }
+            set
+            {
+                _isApproved = value;
+                RaisePropertyChanged(() => IsApproved);
+            }
+        }
+
+        public bool IsExternalApprover
+        {
+            get { return _isExternalApprover; }
+            set
+            {
+                _isExternalApprover = value;
+                RaisePropertyChanged(() => IsExternalApprover);
+            }
+        }
+
+        public TimeSpan? TimeSpentForApproval
+        {
+            get { return _timeSpentForApproval; }
+            set
+            {
+                _timeSpentForApproval = value;
+                RaisePropertyChanged(() => TimeSpentForApproval);
+            }
+        }
     }
 }

@@ -763,5 +763,85 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #endregion
         partial void OnApprovedByChanged();
+
+        public string CrewFullName
+        {
+            get { return _crewFullName; }
+            set
+            {
+                _crewFullName = value;
+                RaisePropertyChanged(() => CrewFullName);
+            }
+        }
+
+        public TableAttribute SelectedStatus
+        {
+            get { return _selectedStatus; }
+            set
+            {
+                _selectedStatus = value;
+                RaisePropertyChanged(() => SelectedStatus);
+            }
+        }
+
+        public BaseScrollItem<UserSearchResponse> ApprovedByUser
+        {
+            get { return _approvedByUser; }
+            set
+            {
+                _approvedByUser = value;
+                RaisePropertyChanged(() => ApprovedByUser);
+            }
+        }
+
+        public string ApprovedById
+        {
+            get { return _approvedById; }
+            set
+            {
+                _approvedById = value;
+                RaisePropertyChanged(() => ApprovedById);
+            }
+        }
+
+        public SpecialisedObservableCollection<TableAttribute> StatusList
+        {
+            get { return _statusList; }
+            set
+            {
+                _statusList = value;
+                RaisePropertyChanged(() => StatusList);
+            }
+        }
+
+        public bool DisableApprover
+        {
+            get { return _disableApprover; }
+            set
+            {
+                _disableApprover = value;
+                RaisePropertyChanged(() => DisableApprover);
+            }
+        }
+
+        public bool DisableStatus
+        {
+            get { return _disableStatus; }
+            set
+            {
+                _disableStatus = value;
+                RaisePropertyChanged(() => DisableStatus);
+            }
+        }
+
+        public TimeSpan? TimeSpentForApproval
+        {
+            get { return _timeSpentForApproval; }
+            set
+            {
+                _timeSpentForApproval = value;
+                RaisePropertyChanged(() => TimeSpentForApproval);
+            }
+        }
     }
 }

@@ -448,5 +448,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             AddPropertyValidation(() => ExpiryDate, () => string.Empty);
         }
         #endregion
+
+        public bool IsNumberEntryChecked
+        {
+            get { return _isNumberEntryChecked; }
+            set
+            {
+                _isNumberEntryChecked = value;
+                RaisePropertyChanged(() => IsNumberEntryChecked);
+            }
+        }
+
+        public bool IsNumberEntryEnabled
+        {
+            get { return _isNumberEntryEnabled; }
+            set
+            {
+                _isNumberEntryEnabled = value;
+                RaisePropertyChanged(() => IsNumberEntryEnabled);
+            }
+        }
     }
 }

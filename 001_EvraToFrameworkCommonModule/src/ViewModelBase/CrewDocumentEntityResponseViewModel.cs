@@ -1242,5 +1242,95 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         partial void OnCrdCountryChanged();
         partial void OnCrdIssuedChanged();
+
+        public bool IsStatusMandatory
+        {
+            get { return _isStatusMandatory; }
+            set
+            {
+                _isStatusMandatory = value;
+                RaisePropertyChanged(() => IsStatusMandatory);
+            }
+        }
+
+        public Lookup SelectedCountry
+        {
+            get { return _selectedCountry; }
+            set
+            {
+                _selectedCountry = value;
+                RaisePropertyChanged(() => SelectedCountry);
+            }
+        }
+
+        public CrewDocumentStatus SelectedDocStatus
+        {
+            get { return _selectedDocStatus; }
+            set
+            {
+                _selectedDocStatus = value;
+                RaisePropertyChanged(() => SelectedDocStatus);
+            }
+        }
+
+        public TableAttribute SelectedDocCRAStatus
+        {
+            get { return _selectedDocCRAStatus; }
+            set
+            {
+                _selectedDocCRAStatus = value;
+                RaisePropertyChanged(() => SelectedDocCRAStatus);
+            }
+        }
+
+        public bool IsCovidVaccineTypeDocument
+        {
+            get { return _isCovidVaccineTypeDocument; }
+            set
+            {
+                _isCovidVaccineTypeDocument = value;
+                RaisePropertyChanged(() => IsCovidVaccineTypeDocument);
+            }
+        }
+
+        public bool? IsPartiallyVaccinated
+        {
+            get { return _isPartiallyVaccinated; }
+            set
+            {
+                _isPartiallyVaccinated = value;
+                RaisePropertyChanged(() => IsPartiallyVaccinated);
+            }
+        }
+
+        public bool AllowAutoCalculateExpiryDate
+        {
+            get { return _allowAutoCalculateExpiryDate; }
+            set
+            {
+                _allowAutoCalculateExpiryDate = value;
+                RaisePropertyChanged(() => AllowAutoCalculateExpiryDate);
+            }
+        }
+
+        public bool IsNumberEntryChecked
+        {
+            get { return _isNumberEntryChecked; }
+            set
+            {
+                _isNumberEntryChecked = value;
+                RaisePropertyChanged(() => IsNumberEntryChecked);
+            }
+        }
+
+        public bool IsPrimaryVisible
+        {
+            get { return _isPrimaryVisible; }
+            set
+            {
+                _isPrimaryVisible = value;
+                RaisePropertyChanged(() => IsPrimaryVisible);
+            }
+        }
     }
 }

@@ -777,5 +777,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+
+        public long? GradeId
+        {
+            get { return _gradeId; }
+            set
+            {
+                _gradeId = value;
+                RaisePropertyChanged(() => GradeId);
+            }
+        }
     }
 }

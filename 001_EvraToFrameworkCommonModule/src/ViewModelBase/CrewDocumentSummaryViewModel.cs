@@ -493,5 +493,55 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             base.Cleanup();
         }
+
+        public string CrewFullName
+        {
+            get { return _crewFullName; }
+            set
+            {
+                _crewFullName = value;
+                RaisePropertyChanged(() => CrewFullName);
+            }
+        }
+
+        public DateTime? CreatedDateFilter
+        {
+            get { return _createdDateFilter; }
+            set
+            {
+                _createdDateFilter = value;
+                RaisePropertyChanged(() => CreatedDateFilter);
+            }
+        }
+
+        public string PlanningStatusShortCode
+        {
+            get { return _planningStatusShortCode; }
+            set
+            {
+                _planningStatusShortCode = value;
+                RaisePropertyChanged(() => PlanningStatusShortCode);
+            }
+        }
+
+        public string PlanningStatusDescription
+        {
+            get { return _planningStatusDescription; }
+            set
+            {
+                _planningStatusDescription = value;
+                RaisePropertyChanged(() => PlanningStatusDescription);
+            }
+        }
+
+        public SpecialisedObservableCollection<CrewPlanningPreviewViewModel> CrewPlanningPreviewList
+        {
+            get { return _crewPlanningPreviewList; }
+            set
+            {
+                _crewPlanningPreviewList = value;
+                RaisePropertyChanged(() => CrewPlanningPreviewList);
+            }
+        }
     }
 }

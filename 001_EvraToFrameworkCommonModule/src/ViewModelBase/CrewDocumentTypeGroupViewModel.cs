@@ -143,5 +143,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             var task = this.VMService.DataService.CrewingDataserviceAPI.SaveCrewDocumentTypeGroup(entity, token);
             return task;
         }
+
+        public int? DocGroupSequenceNumber
+        {
+            get { return _docGroupSequenceNumber; }
+            set
+            {
+                _docGroupSequenceNumber = value;
+                RaisePropertyChanged(() => DocGroupSequenceNumber);
+            }
+        }
     }
 }

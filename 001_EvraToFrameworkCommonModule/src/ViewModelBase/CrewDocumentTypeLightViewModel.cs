@@ -771,5 +771,65 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
             base.Cleanup();
         }
+
+        public bool IsWarningDays
+        {
+            get { return _isWarningDays; }
+            set
+            {
+                _isWarningDays = value;
+                RaisePropertyChanged(() => IsWarningDays);
+            }
+        }
+
+        public bool InitialPrimaryValue
+        {
+            get { return _initialPrimaryValue; }
+            set
+            {
+                _initialPrimaryValue = value;
+                RaisePropertyChanged(() => InitialPrimaryValue);
+            }
+        }
+
+        public bool DoesEquivalentDocumentsExists
+        {
+            get { return _doesEquivalentDocumentsExists; }
+            set
+            {
+                _doesEquivalentDocumentsExists = value;
+                RaisePropertyChanged(() => DoesEquivalentDocumentsExists);
+            }
+        }
+
+        public bool DoesCoverageDocumentsExists
+        {
+            get { return _doesCoverageDocumentsExists; }
+            set
+            {
+                _doesCoverageDocumentsExists = value;
+                RaisePropertyChanged(() => DoesCoverageDocumentsExists);
+            }
+        }
+
+        public List<CrewTrainingMatrixFlagDocumentChild> CoverageDocumentsList
+        {
+            get { return _coverageDocumentsList; }
+            set
+            {
+                _coverageDocumentsList = value;
+                RaisePropertyChanged(() => CoverageDocumentsList);
+            }
+        }
+
+        public List<CrewTrainingMatrixDocumentEquivalent1> EquivalentDocumentsList
+        {
+            get { return _equivalentDocumentsList; }
+            set
+            {
+                _equivalentDocumentsList = value;
+                RaisePropertyChanged(() => EquivalentDocumentsList);
+            }
+        }
     }
 }

@@ -1492,5 +1492,125 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         #endregion
 
+
+        public bool IsPensionFundApplicable
+        {
+            get { return _isPensionFundApplicable; }
+            set
+            {
+                _isPensionFundApplicable = value;
+                RaisePropertyChanged(() => IsPensionFundApplicable);
+            }
+        }
+
+        public decimal? MaxTravelDays
+        {
+            get { return _maxTravelDays; }
+            set
+            {
+                _maxTravelDays = value;
+                RaisePropertyChanged(() => MaxTravelDays);
+            }
+        }
+
+        public decimal? MaxPensionFund
+        {
+            get { return _maxPensionFund; }
+            set
+            {
+                _maxPensionFund = value;
+                RaisePropertyChanged(() => MaxPensionFund);
+            }
+        }
+
+        public SpecialisedObservableCollection<CrewAccumulatorDetailViewModel> AccumulatorList
+        {
+            get { return _accumulatorList; }
+            set
+            {
+                _accumulatorList = value;
+                RaisePropertyChanged(() => AccumulatorList);
+            }
+        }
+
+        public bool IsSigningOff
+        {
+            get { return _isSigningOff; }
+            set
+            {
+                _isSigningOff = value;
+                RaisePropertyChanged(() => IsSigningOff);
+            }
+        }
+
+        public bool IsOverDue
+        {
+            get { return _isOverDue; }
+            set
+            {
+                _isOverDue = value;
+                RaisePropertyChanged(() => IsOverDue);
+            }
+        }
+
+        public string CrewFullName
+        {
+            get { return _crewFullName; }
+            set
+            {
+                _crewFullName = value;
+                RaisePropertyChanged(() => CrewFullName);
+            }
+        }
+
+        public string ClientId
+        {
+            get { return _clientId; }
+            set
+            {
+                _clientId = value;
+                RaisePropertyChanged(() => ClientId);
+            }
+        }
+
+        public DateTime? PayPeriodStartDate
+        {
+            get { return _payPeriodStartDate; }
+            set
+            {
+                _payPeriodStartDate = value;
+                RaisePropertyChanged(() => PayPeriodStartDate);
+            }
+        }
+
+        public string GroupByCrewNatBalance
+        {
+            get { return _groupByCrewNatBalance; }
+            set
+            {
+                _groupByCrewNatBalance = value;
+                RaisePropertyChanged(() => GroupByCrewNatBalance);
+            }
+        }
+
+        public DateTime? LogDate
+        {
+            get { return _logDate; }
+            set
+            {
+                _logDate = value;
+                RaisePropertyChanged(() => LogDate);
+            }
+        }
+
+        public string UpdatedBy
+        {
+            get { return _updatedBy; }
+            set
+            {
+                _updatedBy = value;
+                RaisePropertyChanged(() => UpdatedBy);
+            }
+        }
     }
 }

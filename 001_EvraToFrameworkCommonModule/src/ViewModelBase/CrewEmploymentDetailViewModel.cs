@@ -657,5 +657,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     ServiceEndDate.Value.ToString(Constants.ApplicationDateFormat);
             }
         }
+
+        public string ContractDetails
+        {
+            get { return _contractDetails; }
+            set
+            {
+                _contractDetails = value;
+                RaisePropertyChanged(() => ContractDetails);
+            }
+        }
     }
 }

@@ -786,5 +786,60 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         #endregion
+
+        public string FileName
+        {
+            get { return _fileName; }
+        }
+
+        public BaseImageViewModel Thumbnail
+        {
+            get { return _thumbnail; }
+            set
+            {
+                _thumbnail = value;
+                RaisePropertyChanged(() => Thumbnail);
+            }
+        }
+
+        public ProgressIndicator Progress
+        {
+            get { return _progress; }
+            set
+            {
+                _progress = value;
+                RaisePropertyChanged(() => Progress);
+            }
+        }
+
+        public UploadStates UploadState
+        {
+            get { return _uploadState; }
+            set
+            {
+                _uploadState = value;
+                RaisePropertyChanged(() => UploadState);
+            }
+        }
+
+        public bool IsDocumentUploaded
+        {
+            get { return _isDocumentUploaded; }
+            set
+            {
+                _isDocumentUploaded = value;
+                RaisePropertyChanged(() => IsDocumentUploaded);
+            }
+        }
+
+        public bool IsAttachmentFromAdditionalSection
+        {
+            get { return _isAttachmentFromAdditionalSection; }
+            set
+            {
+                _isAttachmentFromAdditionalSection = value;
+                RaisePropertyChanged(() => IsAttachmentFromAdditionalSection);
+            }
+        }
     }
 }

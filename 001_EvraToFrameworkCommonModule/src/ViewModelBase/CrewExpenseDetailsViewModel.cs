@@ -1415,5 +1415,115 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 OnExpenseLineCurrencyChanged(this);
             }
         }
+
+        public string SelectedExpenseCategory
+        {
+            get { return _selectedExpenseCategory; }
+            set
+            {
+                _selectedExpenseCategory = value;
+                RaisePropertyChanged(() => SelectedExpenseCategory);
+            }
+        }
+
+        public string SelectedExpenseActivity
+        {
+            get { return _selectedExpenseActivity; }
+            set
+            {
+                _selectedExpenseActivity = value;
+                RaisePropertyChanged(() => SelectedExpenseActivity);
+            }
+        }
+
+        public string SelectedCompanyType
+        {
+            get { return _selectedCompanyType; }
+            set
+            {
+                _selectedCompanyType = value;
+                RaisePropertyChanged(() => SelectedCompanyType);
+            }
+        }
+
+        public KPI ExpenseStatusColorCode
+        {
+            get { return _expenseStatusColorCode; }
+            set
+            {
+                _expenseStatusColorCode = value;
+                RaisePropertyChanged(() => ExpenseStatusColorCode);
+            }
+        }
+
+        public AccountingCompanyLookupControlViewModel EntityAccountingCompanyLookup
+        {
+            get { return _entityAccountingCompanyLookup; }
+            set
+            {
+                _entityAccountingCompanyLookup = value;
+                RaisePropertyChanged(() => EntityAccountingCompanyLookup);
+            }
+        }
+
+        public CrewExpenseAllVesselLookupControlViewModel VesselCompanyLookup
+        {
+            get { return _vesselCompanyLookup; }
+            set
+            {
+                _vesselCompanyLookup = value;
+                RaisePropertyChanged(() => VesselCompanyLookup);
+            }
+        }
+
+        public ChartDetailAccountLookupControlViewModel AccountLookup
+        {
+            get { return _accountLookup; }
+            set
+            {
+                _accountLookup = value;
+                RaisePropertyChanged(() => AccountLookup);
+            }
+        }
+
+        public DateTime? SelectedExpenseLineDate
+        {
+            get { return _selectedExpenseLineDate; }
+            set
+            {
+                _selectedExpenseLineDate = value;
+                RaisePropertyChanged(() => SelectedExpenseLineDate);
+            }
+        }
+
+        public AllEntityAccountingCompanyLookupControlViewModel AllEntityAccountingCompany
+        {
+            get { return _allEntityAccountingCompany; }
+            set
+            {
+                _allEntityAccountingCompany = value;
+                RaisePropertyChanged(() => AllEntityAccountingCompany);
+            }
+        }
+
+        public bool IsAccountCodeAssignedFromMappingDetails
+        {
+            get { return _isAccountCodeAssignedFromMappingDetails; }
+            set
+            {
+                _isAccountCodeAssignedFromMappingDetails = value;
+                RaisePropertyChanged(() => IsAccountCodeAssignedFromMappingDetails);
+            }
+        }
+
+        public string ReasonDescription
+        {
+            get { return _reasonDescription; }
+            set
+            {
+                _reasonDescription = value;
+                RaisePropertyChanged(() => ReasonDescription);
+            }
+        }
     }
 }

@@ -1015,5 +1015,45 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 CrewExpensePaymentMethodsDetails = null;
             }
         }
+
+        public CrewAssignmentDetailsViewModel SelectedCrewAssignmentDetails
+        {
+            get { return _selectedCrewAssignmentDetails; }
+            set
+            {
+                _selectedCrewAssignmentDetails = value;
+                RaisePropertyChanged(() => SelectedCrewAssignmentDetails);
+            }
+        }
+
+        public KPI ExpenseStatusColorCode
+        {
+            get { return _expenseStatusColorCode; }
+            set
+            {
+                _expenseStatusColorCode = value;
+                RaisePropertyChanged(() => ExpenseStatusColorCode);
+            }
+        }
+
+        public List<CrewExpensePaymentMethodsDetailsViewModel> CrewExpensePaymentMethodsDetails
+        {
+            get { return _crewExpensePaymentMethodsDetails; }
+            set
+            {
+                _crewExpensePaymentMethodsDetails = value;
+                RaisePropertyChanged(() => CrewExpensePaymentMethodsDetails);
+            }
+        }
+
+        public CrewExpensePaymentMethodsDetailsViewModel SelectedExpensePaymentMethodsDetails
+        {
+            get { return _selectedExpensePaymentMethodsDetails; }
+            set
+            {
+                _selectedExpensePaymentMethodsDetails = value;
+                RaisePropertyChanged(() => SelectedExpensePaymentMethodsDetails);
+            }
+        }
     }
 }

@@ -203,5 +203,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // 1 month and anything under 30 days gives 0.
             ExperienceInMonths = Convert.ToInt32(ExperienceInDays) / 30;
         }
+
+        public int? ExperienceInMonths
+        {
+            get { return _experienceInMonths; }
+            set
+            {
+                _experienceInMonths = value;
+                RaisePropertyChanged(() => ExperienceInMonths);
+            }
+        }
     }
 }

@@ -788,5 +788,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // The base cleanup runs last, after this row has dropped its own references.
             base.Cleanup();
         }
+
+        public string NotToBeReEmployedIcon
+        {
+            get { return _notToBeReEmployedIcon; }
+            set
+            {
+                _notToBeReEmployedIcon = value;
+                RaisePropertyChanged(() => NotToBeReEmployedIcon);
+            }
+        }
     }
 }

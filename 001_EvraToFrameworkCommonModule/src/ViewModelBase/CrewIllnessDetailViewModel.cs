@@ -1121,5 +1121,95 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             CreateValidations();
         }
         partial void OnCrewNotFoundChanged();
+
+        public RankLookupControlViewModel RankLookup
+        {
+            get { return _rankLookup; }
+            set
+            {
+                _rankLookup = value;
+                RaisePropertyChanged(() => RankLookup);
+            }
+        }
+
+        public OnBoardCrewLookupControlViewModel CrewLookup
+        {
+            get { return _crewLookup; }
+            set
+            {
+                _crewLookup = value;
+                RaisePropertyChanged(() => CrewLookup);
+            }
+        }
+
+        public string NewCrewId
+        {
+            get { return _newCrewId; }
+            set
+            {
+                _newCrewId = value;
+                RaisePropertyChanged(() => NewCrewId);
+            }
+        }
+
+        public bool IsCrewDetailsEditable
+        {
+            get { return _isCrewDetailsEditable; }
+            set
+            {
+                _isCrewDetailsEditable = value;
+                RaisePropertyChanged(() => IsCrewDetailsEditable);
+            }
+        }
+
+        public bool IsCrewLookupEnabled
+        {
+            get { return _isCrewLookupEnabled; }
+            set
+            {
+                _isCrewLookupEnabled = value;
+                RaisePropertyChanged(() => IsCrewLookupEnabled);
+            }
+        }
+
+        public List<MarineLookup> CrewNationality
+        {
+            get { return _crewNationality; }
+            set
+            {
+                _crewNationality = value;
+                RaisePropertyChanged(() => CrewNationality);
+            }
+        }
+
+        public List<MarineLookup> MaritalStatusLookup
+        {
+            get { return _maritalStatusLookup; }
+            set
+            {
+                _maritalStatusLookup = value;
+                RaisePropertyChanged(() => MaritalStatusLookup);
+            }
+        }
+
+        public List<Lookup> GenderList
+        {
+            get { return _genderList; }
+            set
+            {
+                _genderList = value;
+                RaisePropertyChanged(() => GenderList);
+            }
+        }
+
+        public List<Lookup> IllnessTypes
+        {
+            get { return _illnessTypes; }
+            set
+            {
+                _illnessTypes = value;
+                RaisePropertyChanged(() => IllnessTypes);
+            }
+        }
     }
 }

@@ -548,5 +548,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+
+        public bool IsOutcomeUnsuccessfull
+        {
+            get { return _isOutcomeUnsuccessfull; }
+            set
+            {
+                _isOutcomeUnsuccessfull = value;
+                RaisePropertyChanged(() => IsOutcomeUnsuccessfull);
+            }
+        }
+
+        public DS.TableAttribute SelectedRejectReason
+        {
+            get { return _selectedRejectReason; }
+            set
+            {
+                _selectedRejectReason = value;
+                RaisePropertyChanged(() => SelectedRejectReason);
+            }
+        }
     }
 }

@@ -1230,5 +1230,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion
         partial void OnBankChargesChanged();
         partial void OnSettledAmountChanging(ref decimal? value);
+
+        public CrewAllotmentBankDetailsViewModel BeneficaiaryDetails
+        {
+            get { return _beneficaiaryDetails; }
+            set
+            {
+                _beneficaiaryDetails = value;
+                RaisePropertyChanged(() => BeneficaiaryDetails);
+            }
+        }
+
+        public decimal? ExchangeDifferenceAmount
+        {
+            get { return _exchangeDifferenceAmount; }
+            set
+            {
+                _exchangeDifferenceAmount = value;
+                RaisePropertyChanged(() => ExchangeDifferenceAmount);
+            }
+        }
     }
 }

@@ -681,5 +681,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 ? lastName 
                 : string.Empty;
         }
+
+        public string OnboardBriefingByFullName
+        {
+            get { return _onboardBriefingByFullName; }
+            set
+            {
+                _onboardBriefingByFullName = value;
+                RaisePropertyChanged(() => OnboardBriefingByFullName);
+            }
+        }
+
+        public string OnshoreBriefingByFullName
+        {
+            get { return _onshoreBriefingByFullName; }
+            set
+            {
+                _onshoreBriefingByFullName = value;
+                RaisePropertyChanged(() => OnshoreBriefingByFullName);
+            }
+        }
     }
 }

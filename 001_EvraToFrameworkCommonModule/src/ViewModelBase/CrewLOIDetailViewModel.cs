@@ -1091,5 +1091,45 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         partial void OnJoiningDateChanged();
         partial void OnContractLengthChanged();
+
+        public string ResponseStatusDescription
+        {
+            get { return _responseStatusDescription; }
+            set
+            {
+                _responseStatusDescription = value;
+                RaisePropertyChanged(() => ResponseStatusDescription);
+            }
+        }
+
+        public string AssignmentDetailJSON
+        {
+            get { return _assignmentDetailJSON; }
+            set
+            {
+                _assignmentDetailJSON = value;
+                RaisePropertyChanged(() => AssignmentDetailJSON);
+            }
+        }
+
+        public string ExistingAssignmentNotificationId
+        {
+            get { return _existingAssignmentNotificationId; }
+            set
+            {
+                _existingAssignmentNotificationId = value;
+                RaisePropertyChanged(() => ExistingAssignmentNotificationId);
+            }
+        }
+
+        public bool IsResend
+        {
+            get { return _isResend; }
+            set
+            {
+                _isResend = value;
+                RaisePropertyChanged(() => IsResend);
+            }
+        }
     }
 }

@@ -628,5 +628,55 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             base.Cleanup();
         }
+
+        public DateTime? ArrivalTime
+        {
+            get { return _arrivalTime; }
+            set
+            {
+                _arrivalTime = value;
+                RaisePropertyChanged(() => ArrivalTime);
+            }
+        }
+
+        public DateTime? DepartureTime
+        {
+            get { return _departureTime; }
+            set
+            {
+                _departureTime = value;
+                RaisePropertyChanged(() => DepartureTime);
+            }
+        }
+
+        public List<CrewListDetailViewModel> OnsignerList
+        {
+            get { return _onsignerList; }
+            set
+            {
+                _onsignerList = value;
+                RaisePropertyChanged(() => OnsignerList);
+            }
+        }
+
+        public List<CrewListDetailViewModel> OffsignerList
+        {
+            get { return _offsignerList; }
+            set
+            {
+                _offsignerList = value;
+                RaisePropertyChanged(() => OffsignerList);
+            }
+        }
+
+        public bool IsCrewDateChanges
+        {
+            get { return _isCrewDateChanges; }
+            set
+            {
+                _isCrewDateChanges = value;
+                RaisePropertyChanged(() => IsCrewDateChanges);
+            }
+        }
     }
 }

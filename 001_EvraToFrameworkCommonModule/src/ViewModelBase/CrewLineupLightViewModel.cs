@@ -694,5 +694,55 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             base.Cleanup();
         }
+
+        public CrewType CrewType
+        {
+            get { return _crewType; }
+            set
+            {
+                _crewType = value;
+                RaisePropertyChanged(() => CrewType);
+            }
+        }
+
+        public BaseScrollItem<VesselDetails> SelectedVesselItem
+        {
+            get { return _selectedVesselItem; }
+            set
+            {
+                _selectedVesselItem = value;
+                RaisePropertyChanged(() => SelectedVesselItem);
+            }
+        }
+
+        public BaseScrollItem<UserSearchResponse> SelectedUserItem
+        {
+            get { return _selectedUserItem; }
+            set
+            {
+                _selectedUserItem = value;
+                RaisePropertyChanged(() => SelectedUserItem);
+            }
+        }
+
+        public string CallDateInDateFormat
+        {
+            get { return _callDateInDateFormat; }
+            set
+            {
+                _callDateInDateFormat = value;
+                RaisePropertyChanged(() => CallDateInDateFormat);
+            }
+        }
+
+        public Lookup MobilisationCell
+        {
+            get { return _mobilisationCell; }
+            set
+            {
+                _mobilisationCell = value;
+                RaisePropertyChanged(() => MobilisationCell);
+            }
+        }
     }
 }

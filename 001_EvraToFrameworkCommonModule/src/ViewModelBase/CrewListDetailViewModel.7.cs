@@ -281,5 +281,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion Other Method
+
+        public SpecialisedObservableCollection<CrewPlanningPreviewViewModel> CrewPlanningDetailList
+        {
+            get { return _crewPlanningDetailList; }
+            set
+            {
+                _crewPlanningDetailList = value;
+                RaisePropertyChanged(() => CrewPlanningDetailList);
+            }
+        }
     }
 }

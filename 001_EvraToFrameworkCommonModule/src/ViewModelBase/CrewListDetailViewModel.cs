@@ -1004,5 +1004,75 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+
+        public KPI PcnForegroundColor
+        {
+            get { return _pcnForegroundColor; }
+            set
+            {
+                _pcnForegroundColor = value;
+                RaisePropertyChanged(() => PcnForegroundColor);
+            }
+        }
+
+        public string CrewFullName
+        {
+            get { return _crewFullName; }
+            set
+            {
+                _crewFullName = value;
+                RaisePropertyChanged(() => CrewFullName);
+            }
+        }
+
+        public string PlanningStatusShortCode
+        {
+            get { return _planningStatusShortCode; }
+            set
+            {
+                _planningStatusShortCode = value;
+                RaisePropertyChanged(() => PlanningStatusShortCode);
+            }
+        }
+
+        public string PlanningStatusDescription
+        {
+            get { return _planningStatusDescription; }
+            set
+            {
+                _planningStatusDescription = value;
+                RaisePropertyChanged(() => PlanningStatusDescription);
+            }
+        }
+
+        public SpecialisedObservableCollection<CrewRecruitmentDetailsViewModel> CrewRequirementList
+        {
+            get { return _crewRequirementList; }
+            set
+            {
+                _crewRequirementList = value;
+                RaisePropertyChanged(() => CrewRequirementList);
+            }
+        }
+
+        public string ResponseStatusDescription
+        {
+            get { return _responseStatusDescription; }
+            set
+            {
+                _responseStatusDescription = value;
+                RaisePropertyChanged(() => ResponseStatusDescription);
+            }
+        }
+
+        public string RelieverFullName
+        {
+            get { return _relieverFullName; }
+            set
+            {
+                _relieverFullName = value;
+                RaisePropertyChanged(() => RelieverFullName);
+            }
+        }
     }
 }

@@ -1031,5 +1031,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
 			return VesselBuildYear.HasValue ? vesselAge.ToString() : string.Empty;
 		}
+
+        public KPI PaymentCardForegroundColor
+        {
+            get { return _paymentCardForegroundColor; }
+            set
+            {
+                _paymentCardForegroundColor = value;
+                RaisePropertyChanged(() => PaymentCardForegroundColor);
+            }
+        }
 	}
 }

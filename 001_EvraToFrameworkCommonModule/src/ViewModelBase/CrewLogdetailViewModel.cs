@@ -187,5 +187,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             LogDateFilter = LogDate.Date;
             this.RaisePropertyChanged(() => LogDateFilter);
         }
+
+        public DateTime? LogDateFilter
+        {
+            get { return _logDateFilter; }
+            set
+            {
+                _logDateFilter = value;
+                RaisePropertyChanged(() => LogDateFilter);
+            }
+        }
     }
 }

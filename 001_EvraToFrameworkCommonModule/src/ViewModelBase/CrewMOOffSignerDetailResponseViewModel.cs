@@ -1322,5 +1322,65 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             RaisePropertyChanged(() => FlightStatusFormat);
         }
         private bool _isLineUpPresent;
+
+        public CrewType CrewType
+        {
+            get { return _crewType; }
+            set
+            {
+                _crewType = value;
+                RaisePropertyChanged(() => CrewType);
+            }
+        }
+
+        public bool CanShowOnboardTravelConfirmed
+        {
+            get { return _canShowOnboardTravelConfirmed; }
+            set
+            {
+                _canShowOnboardTravelConfirmed = value;
+                RaisePropertyChanged(() => CanShowOnboardTravelConfirmed);
+            }
+        }
+
+        public TimeSpan? OnboardTravelTime
+        {
+            get { return _onboardTravelTime; }
+            set
+            {
+                _onboardTravelTime = value;
+                RaisePropertyChanged(() => OnboardTravelTime);
+            }
+        }
+
+        public bool CanShowOnboardTravelStatus
+        {
+            get { return _canShowOnboardTravelStatus; }
+            set
+            {
+                _canShowOnboardTravelStatus = value;
+                RaisePropertyChanged(() => CanShowOnboardTravelStatus);
+            }
+        }
+
+        public bool CanShowOnboardTravelCancelled
+        {
+            get { return _canShowOnboardTravelCancelled; }
+            set
+            {
+                _canShowOnboardTravelCancelled = value;
+                RaisePropertyChanged(() => CanShowOnboardTravelCancelled);
+            }
+        }
+
+        public bool IsLineUpPresent
+        {
+            get { return _isLineUpPresent; }
+            set
+            {
+                _isLineUpPresent = value;
+                RaisePropertyChanged(() => IsLineUpPresent);
+            }
+        }
     }
 }

@@ -382,5 +382,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		}
 
 		#endregion
+
+        public string CrewFullName
+        {
+            get { return _crewFullName; }
+            set
+            {
+                _crewFullName = value;
+                RaisePropertyChanged(() => CrewFullName);
+            }
+        }
 	}
 }

@@ -355,5 +355,85 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         partial void OnMedicalDeductibleChanged();
         partial void OnMedicalPaidByClubChanged();
         partial void OnMedTotalExpensesChanged();
+
+        public bool IsForceMedical
+        {
+            get { return _isForceMedical; }
+            set
+            {
+                _isForceMedical = value;
+                RaisePropertyChanged(() => IsForceMedical);
+            }
+        }
+
+        public bool IsMedicalRepatriation
+        {
+            get { return _isMedicalRepatriation; }
+            set
+            {
+                _isMedicalRepatriation = value;
+                RaisePropertyChanged(() => IsMedicalRepatriation);
+            }
+        }
+
+        public bool IsPiCase
+        {
+            get { return _isPiCase; }
+            set
+            {
+                _isPiCase = value;
+                RaisePropertyChanged(() => IsPiCase);
+            }
+        }
+
+        public bool IsWithDisabilityClaim
+        {
+            get { return _isWithDisabilityClaim; }
+            set
+            {
+                _isWithDisabilityClaim = value;
+                RaisePropertyChanged(() => IsWithDisabilityClaim);
+            }
+        }
+
+        public TableAttribute SelectedMedicalClaimMade
+        {
+            get { return _selectedMedicalClaimMade; }
+            set
+            {
+                _selectedMedicalClaimMade = value;
+                RaisePropertyChanged(() => SelectedMedicalClaimMade);
+            }
+        }
+
+        public TableAttribute SelectedMedicalClaimStatus
+        {
+            get { return _selectedMedicalClaimStatus; }
+            set
+            {
+                _selectedMedicalClaimStatus = value;
+                RaisePropertyChanged(() => SelectedMedicalClaimStatus);
+            }
+        }
+
+        public TableAttribute SelectedWorkStatus
+        {
+            get { return _selectedWorkStatus; }
+            set
+            {
+                _selectedWorkStatus = value;
+                RaisePropertyChanged(() => SelectedWorkStatus);
+            }
+        }
+
+        public Nullable<int> DaysToSignOff
+        {
+            get { return _daysToSignOff; }
+            set
+            {
+                _daysToSignOff = value;
+                RaisePropertyChanged(() => DaysToSignOff);
+            }
+        }
     }
 }

@@ -173,5 +173,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
        
+
+        public string TeamResp
+        {
+            get { return _teamResp; }
+            set
+            {
+                _teamResp = value;
+                RaisePropertyChanged(() => TeamResp);
+            }
+        }
     }
 }

@@ -529,5 +529,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+
+        public int MoDispensationExpiryDateLevel
+        {
+            get { return _moDispensationExpiryDateLevel; }
+            set
+            {
+                _moDispensationExpiryDateLevel = value;
+                RaisePropertyChanged(() => MoDispensationExpiryDateLevel);
+            }
+        }
+
+        public string CrewFullName
+        {
+            get { return _crewFullName; }
+            set
+            {
+                _crewFullName = value;
+                RaisePropertyChanged(() => CrewFullName);
+            }
+        }
+
+        public TimeSpan? TimeSpentForApproval
+        {
+            get { return _timeSpentForApproval; }
+            set
+            {
+                _timeSpentForApproval = value;
+                RaisePropertyChanged(() => TimeSpentForApproval);
+            }
+        }
     }
 }

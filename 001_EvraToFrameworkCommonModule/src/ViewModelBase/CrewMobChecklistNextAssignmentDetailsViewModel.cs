@@ -1334,5 +1334,65 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // Runs the initialisation hook once the base class has set up the entity and context.
             OnInitialised();
         }
+
+        public string PlanningStatusShortCode
+        {
+            get { return _planningStatusShortCode; }
+            set
+            {
+                _planningStatusShortCode = value;
+                RaisePropertyChanged(() => PlanningStatusShortCode);
+            }
+        }
+
+        public string PlanningStatusDescription
+        {
+            get { return _planningStatusDescription; }
+            set
+            {
+                _planningStatusDescription = value;
+                RaisePropertyChanged(() => PlanningStatusDescription);
+            }
+        }
+
+        public string PaymentCardProviderType
+        {
+            get { return _paymentCardProviderType; }
+            set
+            {
+                _paymentCardProviderType = value;
+                RaisePropertyChanged(() => PaymentCardProviderType);
+            }
+        }
+
+        public string MobilisationServiceNotes
+        {
+            get { return _mobilisationServiceNotes; }
+            set
+            {
+                _mobilisationServiceNotes = value;
+                RaisePropertyChanged(() => MobilisationServiceNotes);
+            }
+        }
+
+        public string PlanningServiceNotes
+        {
+            get { return _planningServiceNotes; }
+            set
+            {
+                _planningServiceNotes = value;
+                RaisePropertyChanged(() => PlanningServiceNotes);
+            }
+        }
+
+        public string OnboardServiceNotes
+        {
+            get { return _onboardServiceNotes; }
+            set
+            {
+                _onboardServiceNotes = value;
+                RaisePropertyChanged(() => OnboardServiceNotes);
+            }
+        }
     }
 }

@@ -563,5 +563,65 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // Rules are registered on every construction, after the answer fields are filled in.
             CreateValidationRules();
         }
+
+        public string AnswerString
+        {
+            get { return _answerString; }
+            set
+            {
+                _answerString = value;
+                RaisePropertyChanged(() => AnswerString);
+            }
+        }
+
+        public int? AnswerNumeric
+        {
+            get { return _answerNumeric; }
+            set
+            {
+                _answerNumeric = value;
+                RaisePropertyChanged(() => AnswerNumeric);
+            }
+        }
+
+        public DateTime? AnswerDate
+        {
+            get { return _answerDate; }
+            set
+            {
+                _answerDate = value;
+                RaisePropertyChanged(() => AnswerDate);
+            }
+        }
+
+        public bool? AnswerBitTrue
+        {
+            get { return _answerBitTrue; }
+            set
+            {
+                _answerBitTrue = value;
+                RaisePropertyChanged(() => AnswerBitTrue);
+            }
+        }
+
+        public bool? AnswerBitFalse
+        {
+            get { return _answerBitFalse; }
+            set
+            {
+                _answerBitFalse = value;
+                RaisePropertyChanged(() => AnswerBitFalse);
+            }
+        }
+
+        public bool? AnswerBitNA
+        {
+            get { return _answerBitNA; }
+            set
+            {
+                _answerBitNA = value;
+                RaisePropertyChanged(() => AnswerBitNA);
+            }
+        }
     }
 }

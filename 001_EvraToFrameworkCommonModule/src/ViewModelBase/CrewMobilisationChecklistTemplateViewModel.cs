@@ -268,5 +268,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+
+        public SpecialisedObservableCollection<CrewMobilisationChecklistQuestionViewModel> Questions
+        {
+            get { return _questions; }
+            set
+            {
+                _questions = value;
+                RaisePropertyChanged(() => Questions);
+            }
+        }
     }
 }

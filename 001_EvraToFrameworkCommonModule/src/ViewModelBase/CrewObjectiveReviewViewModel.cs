@@ -1095,5 +1095,155 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         #endregion
+
+        public bool IsTeamStructureApplicable
+        {
+            get { return _isTeamStructureApplicable; }
+            set
+            {
+                _isTeamStructureApplicable = value;
+                RaisePropertyChanged(() => IsTeamStructureApplicable);
+            }
+        }
+
+        public string ReviewByName
+        {
+            get { return _reviewByName; }
+            set
+            {
+                _reviewByName = value;
+                RaisePropertyChanged(() => ReviewByName);
+            }
+        }
+
+        public KPI ObjectiveStatusColor
+        {
+            get { return _objectiveStatusColor; }
+            set
+            {
+                _objectiveStatusColor = value;
+                RaisePropertyChanged(() => ObjectiveStatusColor);
+            }
+        }
+
+        public bool IsReviewCompletedCancelled
+        {
+            get { return _isReviewCompletedCancelled; }
+            set
+            {
+                _isReviewCompletedCancelled = value;
+                RaisePropertyChanged(() => IsReviewCompletedCancelled);
+            }
+        }
+
+        public ObjectiveReviewedByRanks? SelectedReviewer
+        {
+            get { return _selectedReviewer; }
+            set
+            {
+                _selectedReviewer = value;
+                RaisePropertyChanged(() => SelectedReviewer);
+            }
+        }
+
+        public bool IsSuperitendentSelected
+        {
+            get { return _isSuperitendentSelected; }
+            set
+            {
+                _isSuperitendentSelected = value;
+                RaisePropertyChanged(() => IsSuperitendentSelected);
+            }
+        }
+
+        public EvraTo.Framework.Common.ViewModel.SpecialisedObservableCollection<CrewReviewerDetailViewModel> CrewReviewerList
+        {
+            get { return _crewReviewerList; }
+            set
+            {
+                _crewReviewerList = value;
+                RaisePropertyChanged(() => CrewReviewerList);
+            }
+        }
+
+        public CrewReviewerDetailViewModel SelectedCrew
+        {
+            get { return _selectedCrew; }
+            set
+            {
+                _selectedCrew = value;
+                RaisePropertyChanged(() => SelectedCrew);
+            }
+        }
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
+
+        public List<ObjectiveReviewedByRanks> ReviewersList
+        {
+            get { return _reviewersList; }
+            set
+            {
+                _reviewersList = value;
+                RaisePropertyChanged(() => ReviewersList);
+            }
+        }
+
+        public bool IsObjCreatedFromOffice
+        {
+            get { return _isObjCreatedFromOffice; }
+            set
+            {
+                _isObjCreatedFromOffice = value;
+                RaisePropertyChanged(() => IsObjCreatedFromOffice);
+            }
+        }
+
+        public DateTime? ServiceStartDate
+        {
+            get { return _serviceStartDate; }
+            set
+            {
+                _serviceStartDate = value;
+                RaisePropertyChanged(() => ServiceStartDate);
+            }
+        }
+
+        public DateTime? ServiceEndDate
+        {
+            get { return _serviceEndDate; }
+            set
+            {
+                _serviceEndDate = value;
+                RaisePropertyChanged(() => ServiceEndDate);
+            }
+        }
+
+        public UserLookupControlViewModel SuperitendentUserLookup
+        {
+            get { return _superitendentUserLookup; }
+            set
+            {
+                _superitendentUserLookup = value;
+                RaisePropertyChanged(() => SuperitendentUserLookup);
+            }
+        }
+
+        public BaseScrollItem<UserSearchResponse> SelectedSuperitendentUser
+        {
+            get { return _selectedSuperitendentUser; }
+            set
+            {
+                _selectedSuperitendentUser = value;
+                RaisePropertyChanged(() => SelectedSuperitendentUser);
+            }
+        }
     }
 }

@@ -242,5 +242,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             ObjectiveSourceType = SourceTypeId.GetValueOrDefault(VesselSourceId) == VesselSourceId? "Vessel" : "Office";
         }
 
+
+        public string ObjectiveSourceType
+        {
+            get { return _objectiveSourceType; }
+            set
+            {
+                _objectiveSourceType = value;
+                RaisePropertyChanged(() => ObjectiveSourceType);
+            }
+        }
     }
 }

@@ -624,5 +624,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase {
       base.Cleanup();
     }
 
+
+        public string AppraiserFullName
+        {
+            get { return _appraiserFullName; }
+            set
+            {
+                _appraiserFullName = value;
+                RaisePropertyChanged(() => AppraiserFullName);
+            }
+        }
+
+        public bool IsInDraftMode
+        {
+            get { return _isInDraftMode; }
+            set
+            {
+                _isInDraftMode = value;
+                RaisePropertyChanged(() => IsInDraftMode);
+            }
+        }
   }
 }

@@ -370,5 +370,55 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             OnSelectionChanged = null;
             base.Cleanup();
         }
+
+        public SpecialisedObservableCollection<int> ResultPlanningCellDoughnut
+        {
+            get { return _resultPlanningCellDoughnut; }
+            set
+            {
+                _resultPlanningCellDoughnut = value;
+                RaisePropertyChanged(() => ResultPlanningCellDoughnut);
+            }
+        }
+
+        public bool IsPlanningCellSelected
+        {
+            get { return _isPlanningCellSelected; }
+            set
+            {
+                _isPlanningCellSelected = value;
+                RaisePropertyChanged(() => IsPlanningCellSelected);
+            }
+        }
+
+        public bool IsCheckBoxVisible
+        {
+            get { return _isCheckBoxVisible; }
+            set
+            {
+                _isCheckBoxVisible = value;
+                RaisePropertyChanged(() => IsCheckBoxVisible);
+            }
+        }
+
+        public string RequestId
+        {
+            get { return _requestId; }
+            set
+            {
+                _requestId = value;
+                RaisePropertyChanged(() => RequestId);
+            }
+        }
+
+        public SpecialisedObservableCollection<OptResultVesselSummaryViewModel> VesselSummaryList
+        {
+            get { return _vesselSummaryList; }
+            set
+            {
+                _vesselSummaryList = value;
+                RaisePropertyChanged(() => VesselSummaryList);
+            }
+        }
     }
 }

@@ -717,5 +717,45 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             _selectionChanged = null;
             base.Cleanup();
         }
+
+        public Action<CrewPaymentRunDetailViewModel> SelectionChanged
+        {
+            get { return _selectionChanged; }
+            set
+            {
+                _selectionChanged = value;
+                RaisePropertyChanged(() => SelectionChanged);
+            }
+        }
+
+        public CalloutViewModel<CrewPaymentRunDetailViewModel, List<Lookup>> AccountDetails
+        {
+            get { return _accountDetails; }
+            set
+            {
+                _accountDetails = value;
+                RaisePropertyChanged(() => AccountDetails);
+            }
+        }
+
+        public CrewAllotmentBankDetailsViewModel BeneficiaryDetails
+        {
+            get { return _beneficiaryDetails; }
+            set
+            {
+                _beneficiaryDetails = value;
+                RaisePropertyChanged(() => BeneficiaryDetails);
+            }
+        }
+
+        public bool IsNavigateToVesselGeneralLedger
+        {
+            get { return _isNavigateToVesselGeneralLedger; }
+            set
+            {
+                _isNavigateToVesselGeneralLedger = value;
+                RaisePropertyChanged(() => IsNavigateToVesselGeneralLedger);
+            }
+        }
     }
 }

@@ -3509,5 +3509,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         #endregion :: Public Methods ::
+
+        public BaseScrollItem<SearchCrewRankResponse> SelectedRankItem
+        {
+            get { return _selectedRankItem; }
+            set
+            {
+                _selectedRankItem = value;
+                RaisePropertyChanged(() => SelectedRankItem);
+            }
+        }
     }
 }

@@ -1682,5 +1682,85 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             NotToBeReEmployedIcon = NTBRStatusId == EnumsHelper.GetKeyValue(CrewNTBRStatus.MustNotLose) ? "AuthorisedGeometry" : "MarkAsIgnoredGeometry";
         }
 
+
+        public string IconToolTip
+        {
+            get { return _iconToolTip; }
+            set
+            {
+                _iconToolTip = value;
+                RaisePropertyChanged(() => IconToolTip);
+            }
+        }
+
+        public string Icons
+        {
+            get { return _icons; }
+            set
+            {
+                _icons = value;
+                RaisePropertyChanged(() => Icons);
+            }
+        }
+
+        public KPI EmploymentIconColor
+        {
+            get { return _employmentIconColor; }
+            set
+            {
+                _employmentIconColor = value;
+                RaisePropertyChanged(() => EmploymentIconColor);
+            }
+        }
+
+        public KPI CrewMobileDetailsIconForegroundColor
+        {
+            get { return _crewMobileDetailsIconForegroundColor; }
+            set
+            {
+                _crewMobileDetailsIconForegroundColor = value;
+                RaisePropertyChanged(() => CrewMobileDetailsIconForegroundColor);
+            }
+        }
+
+        public int? CrewAge
+        {
+            get { return _crewAge; }
+            set
+            {
+                _crewAge = value;
+                RaisePropertyChanged(() => CrewAge);
+            }
+        }
+
+        public KPI CrewPCNColor
+        {
+            get { return _crewPCNColor; }
+            set
+            {
+                _crewPCNColor = value;
+                RaisePropertyChanged(() => CrewPCNColor);
+            }
+        }
+
+        public bool IsShowIDOSDocument
+        {
+            get { return _isShowIDOSDocument; }
+            set
+            {
+                _isShowIDOSDocument = value;
+                RaisePropertyChanged(() => IsShowIDOSDocument);
+            }
+        }
+
+        public string NotToBeReEmployedIcon
+        {
+            get { return _notToBeReEmployedIcon; }
+            set
+            {
+                _notToBeReEmployedIcon = value;
+                RaisePropertyChanged(() => NotToBeReEmployedIcon);
+            }
+        }
     }
 }

@@ -604,5 +604,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             };
         }
 
+
+        public string ShortNote
+        {
+            get { return _shortNote; }
+            set
+            {
+                _shortNote = value;
+                RaisePropertyChanged(() => ShortNote);
+            }
+        }
+
+        public bool IsOverrideValidationFromSummary
+        {
+            get { return _isOverrideValidationFromSummary; }
+            set
+            {
+                _isOverrideValidationFromSummary = value;
+                RaisePropertyChanged(() => IsOverrideValidationFromSummary);
+            }
+        }
     }
 }

@@ -2251,5 +2251,125 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         #endregion
+
+        public bool IsStatusVisible
+        {
+            get { return _isStatusVisible; }
+            set
+            {
+                _isStatusVisible = value;
+                RaisePropertyChanged(() => IsStatusVisible);
+            }
+        }
+
+        public string PlanningStatusShortCode
+        {
+            get { return _planningStatusShortCode; }
+            set
+            {
+                _planningStatusShortCode = value;
+                RaisePropertyChanged(() => PlanningStatusShortCode);
+            }
+        }
+
+        public string PlanningStatusDescription
+        {
+            get { return _planningStatusDescription; }
+            set
+            {
+                _planningStatusDescription = value;
+                RaisePropertyChanged(() => PlanningStatusDescription);
+            }
+        }
+
+        public Lookup SelectedCrewCoordinator
+        {
+            get { return _selectedCrewCoordinator; }
+            set
+            {
+                _selectedCrewCoordinator = value;
+                RaisePropertyChanged(() => SelectedCrewCoordinator);
+            }
+        }
+
+        public string CrewFullName
+        {
+            get { return _crewFullName; }
+            set
+            {
+                _crewFullName = value;
+                RaisePropertyChanged(() => CrewFullName);
+            }
+        }
+
+        public string ContractDuration
+        {
+            get { return _contractDuration; }
+            set
+            {
+                _contractDuration = value;
+                RaisePropertyChanged(() => ContractDuration);
+            }
+        }
+
+        public Lookup SelectedMobilisationCell
+        {
+            get { return _selectedMobilisationCell; }
+            set
+            {
+                _selectedMobilisationCell = value;
+                RaisePropertyChanged(() => SelectedMobilisationCell);
+            }
+        }
+
+        public TimeSpan? OnboardTravelTime
+        {
+            get { return _onboardTravelTime; }
+            set
+            {
+                _onboardTravelTime = value;
+                RaisePropertyChanged(() => OnboardTravelTime);
+            }
+        }
+
+        public bool CanShowOnboardTravelStatus
+        {
+            get { return _canShowOnboardTravelStatus; }
+            set
+            {
+                _canShowOnboardTravelStatus = value;
+                RaisePropertyChanged(() => CanShowOnboardTravelStatus);
+            }
+        }
+
+        public bool CanShowOnboardTravelCancelled
+        {
+            get { return _canShowOnboardTravelCancelled; }
+            set
+            {
+                _canShowOnboardTravelCancelled = value;
+                RaisePropertyChanged(() => CanShowOnboardTravelCancelled);
+            }
+        }
+
+        public bool CanShowOnboardTravelConfirmed
+        {
+            get { return _canShowOnboardTravelConfirmed; }
+            set
+            {
+                _canShowOnboardTravelConfirmed = value;
+                RaisePropertyChanged(() => CanShowOnboardTravelConfirmed);
+            }
+        }
+
+        public bool IsLineUpPresent
+        {
+            get { return _isLineUpPresent; }
+            set
+            {
+                _isLineUpPresent = value;
+                RaisePropertyChanged(() => IsLineUpPresent);
+            }
+        }
     }
 }

@@ -1329,5 +1329,105 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         #endregion
         partial void OnMobilisationServiceNotesChanged();
+
+        public string PlanningStatusShortCode
+        {
+            get { return _planningStatusShortCode; }
+            set
+            {
+                _planningStatusShortCode = value;
+                RaisePropertyChanged(() => PlanningStatusShortCode);
+            }
+        }
+
+        public string PlanningStatusDescription
+        {
+            get { return _planningStatusDescription; }
+            set
+            {
+                _planningStatusDescription = value;
+                RaisePropertyChanged(() => PlanningStatusDescription);
+            }
+        }
+
+        public KPI PlanningSearchTypeBackground
+        {
+            get { return _planningSearchTypeBackground; }
+            set
+            {
+                _planningSearchTypeBackground = value;
+                RaisePropertyChanged(() => PlanningSearchTypeBackground);
+            }
+        }
+
+        public string PlanningSearchTypeShortCode
+        {
+            get { return _planningSearchTypeShortCode; }
+            set
+            {
+                _planningSearchTypeShortCode = value;
+                RaisePropertyChanged(() => PlanningSearchTypeShortCode);
+            }
+        }
+
+        public string PlanningSearchTypeDescription
+        {
+            get { return _planningSearchTypeDescription; }
+            set
+            {
+                _planningSearchTypeDescription = value;
+                RaisePropertyChanged(() => PlanningSearchTypeDescription);
+            }
+        }
+
+        public string PoolStatusDescription
+        {
+            get { return _poolStatusDescription; }
+            set
+            {
+                _poolStatusDescription = value;
+                RaisePropertyChanged(() => PoolStatusDescription);
+            }
+        }
+
+        public string VesselNameSFCTypeHeader
+        {
+            get { return _vesselNameSFCTypeHeader; }
+            set
+            {
+                _vesselNameSFCTypeHeader = value;
+                RaisePropertyChanged(() => VesselNameSFCTypeHeader);
+            }
+        }
+
+        public bool IsPlanningStatusTBA
+        {
+            get { return _isPlanningStatusTBA; }
+            set
+            {
+                _isPlanningStatusTBA = value;
+                RaisePropertyChanged(() => IsPlanningStatusTBA);
+            }
+        }
+
+        public List<TorvalixJobApproverDetailsViewModel> TorvalixJobApprovers
+        {
+            get { return _torvalixJobApprovers; }
+            set
+            {
+                _torvalixJobApprovers = value;
+                RaisePropertyChanged(() => TorvalixJobApprovers);
+            }
+        }
+
+        public bool IsCrewOnboardLockVisible
+        {
+            get { return _isCrewOnboardLockVisible; }
+            set
+            {
+                _isCrewOnboardLockVisible = value;
+                RaisePropertyChanged(() => IsCrewOnboardLockVisible);
+            }
+        }
     }
 }

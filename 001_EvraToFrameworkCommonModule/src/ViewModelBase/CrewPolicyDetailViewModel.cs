@@ -215,5 +215,45 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 PolicyStatusColor = KPI.None;
             }
         }
+
+        public bool IsHeaderSelected
+        {
+            get { return _isHeaderSelected; }
+            set
+            {
+                _isHeaderSelected = value;
+                RaisePropertyChanged(() => IsHeaderSelected);
+            }
+        }
+
+        public bool IsGroupSelected
+        {
+            get { return _isGroupSelected; }
+            set
+            {
+                _isGroupSelected = value;
+                RaisePropertyChanged(() => IsGroupSelected);
+            }
+        }
+
+        public KPI PolicyStatusColor
+        {
+            get { return _policyStatusColor; }
+            set
+            {
+                _policyStatusColor = value;
+                RaisePropertyChanged(() => PolicyStatusColor);
+            }
+        }
+
+        public bool CanSelect
+        {
+            get { return _canSelect; }
+            set
+            {
+                _canSelect = value;
+                RaisePropertyChanged(() => CanSelect);
+            }
+        }
     }
 }

@@ -3230,5 +3230,335 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 EmploymentIconColor = KPI.Gray;
             }
         }
+
+        public string PlanningRestrictedStatusDescription
+        {
+            get { return _planningRestrictedStatusDescription; }
+            set
+            {
+                _planningRestrictedStatusDescription = value;
+                RaisePropertyChanged(() => PlanningRestrictedStatusDescription);
+            }
+        }
+
+        public string CrewFullName
+        {
+            get { return _crewFullName; }
+            set
+            {
+                _crewFullName = value;
+                RaisePropertyChanged(() => CrewFullName);
+            }
+        }
+
+        public string RelieverCrewFullName
+        {
+            get { return _relieverCrewFullName; }
+            set
+            {
+                _relieverCrewFullName = value;
+                RaisePropertyChanged(() => RelieverCrewFullName);
+            }
+        }
+
+        public string ContractDuration
+        {
+            get { return _contractDuration; }
+            set
+            {
+                _contractDuration = value;
+                RaisePropertyChanged(() => ContractDuration);
+            }
+        }
+
+        public string RelieverPlanningStatusDescription
+        {
+            get { return _relieverPlanningStatusDescription; }
+            set
+            {
+                _relieverPlanningStatusDescription = value;
+                RaisePropertyChanged(() => RelieverPlanningStatusDescription);
+            }
+        }
+
+        public string RelieverPlanningStatusShortCode
+        {
+            get { return _relieverPlanningStatusShortCode; }
+            set
+            {
+                _relieverPlanningStatusShortCode = value;
+                RaisePropertyChanged(() => RelieverPlanningStatusShortCode);
+            }
+        }
+
+        public string RequirementStatus
+        {
+            get { return _requirementStatus; }
+            set
+            {
+                _requirementStatus = value;
+                RaisePropertyChanged(() => RequirementStatus);
+            }
+        }
+
+        public string CrewPlanningStatusDescription
+        {
+            get { return _crewPlanningStatusDescription; }
+            set
+            {
+                _crewPlanningStatusDescription = value;
+                RaisePropertyChanged(() => CrewPlanningStatusDescription);
+            }
+        }
+
+        public string CrewPlanningStatusShortCode
+        {
+            get { return _crewPlanningStatusShortCode; }
+            set
+            {
+                _crewPlanningStatusShortCode = value;
+                RaisePropertyChanged(() => CrewPlanningStatusShortCode);
+            }
+        }
+
+        public string BerthTypeDescription
+        {
+            get { return _berthTypeDescription; }
+            set
+            {
+                _berthTypeDescription = value;
+                RaisePropertyChanged(() => BerthTypeDescription);
+            }
+        }
+
+        public KPI PlanningSearchTypeBackground
+        {
+            get { return _planningSearchTypeBackground; }
+            set
+            {
+                _planningSearchTypeBackground = value;
+                RaisePropertyChanged(() => PlanningSearchTypeBackground);
+            }
+        }
+
+        public string PlanningSearchTypeShortCode
+        {
+            get { return _planningSearchTypeShortCode; }
+            set
+            {
+                _planningSearchTypeShortCode = value;
+                RaisePropertyChanged(() => PlanningSearchTypeShortCode);
+            }
+        }
+
+        public string PlanningSearchTypeDescription
+        {
+            get { return _planningSearchTypeDescription; }
+            set
+            {
+                _planningSearchTypeDescription = value;
+                RaisePropertyChanged(() => PlanningSearchTypeDescription);
+            }
+        }
+
+        public bool IsPlanningSearchTypeShortCodeVisible
+        {
+            get { return _isPlanningSearchTypeShortCodeVisible; }
+            set
+            {
+                _isPlanningSearchTypeShortCodeVisible = value;
+                RaisePropertyChanged(() => IsPlanningSearchTypeShortCodeVisible);
+            }
+        }
+
+        public int? DaysLeft
+        {
+            get { return _daysLeft; }
+            set
+            {
+                _daysLeft = value;
+                RaisePropertyChanged(() => DaysLeft);
+            }
+        }
+
+        public KPI DaysForegroundColor
+        {
+            get { return _daysForegroundColor; }
+            set
+            {
+                _daysForegroundColor = value;
+                RaisePropertyChanged(() => DaysForegroundColor);
+            }
+        }
+
+        public bool IsTBARecord
+        {
+            get { return _isTBARecord; }
+            set
+            {
+                _isTBARecord = value;
+                RaisePropertyChanged(() => IsTBARecord);
+            }
+        }
+
+        public bool IsOnboardTBA
+        {
+            get { return _isOnboardTBA; }
+            set
+            {
+                _isOnboardTBA = value;
+                RaisePropertyChanged(() => IsOnboardTBA);
+            }
+        }
+
+        public string OnboardTBASlotName
+        {
+            get { return _onboardTBASlotName; }
+            set
+            {
+                _onboardTBASlotName = value;
+                RaisePropertyChanged(() => OnboardTBASlotName);
+            }
+        }
+
+        public string OverlapBerthType
+        {
+            get { return _overlapBerthType; }
+            set
+            {
+                _overlapBerthType = value;
+                RaisePropertyChanged(() => OverlapBerthType);
+            }
+        }
+
+        public bool IsOverLapRecord
+        {
+            get { return _isOverLapRecord; }
+            set
+            {
+                _isOverLapRecord = value;
+                RaisePropertyChanged(() => IsOverLapRecord);
+            }
+        }
+
+        public string RelieverLineupDetailsDesc
+        {
+            get { return _relieverLineupDetailsDesc; }
+            set
+            {
+                _relieverLineupDetailsDesc = value;
+                RaisePropertyChanged(() => RelieverLineupDetailsDesc);
+            }
+        }
+
+        public string ResponseStatusDescription
+        {
+            get { return _responseStatusDescription; }
+            set
+            {
+                _responseStatusDescription = value;
+                RaisePropertyChanged(() => ResponseStatusDescription);
+            }
+        }
+
+        public string EmployementIcon
+        {
+            get { return _employementIcon; }
+            set
+            {
+                _employementIcon = value;
+                RaisePropertyChanged(() => EmployementIcon);
+            }
+        }
+
+        public KPI EmploymentIconColor
+        {
+            get { return _employmentIconColor; }
+            set
+            {
+                _employmentIconColor = value;
+                RaisePropertyChanged(() => EmploymentIconColor);
+            }
+        }
+
+        public string EmployementIconDescription
+        {
+            get { return _employementIconDescription; }
+            set
+            {
+                _employementIconDescription = value;
+                RaisePropertyChanged(() => EmployementIconDescription);
+            }
+        }
+
+        public string NotToBeReEmployedIcon
+        {
+            get { return _notToBeReEmployedIcon; }
+            set
+            {
+                _notToBeReEmployedIcon = value;
+                RaisePropertyChanged(() => NotToBeReEmployedIcon);
+            }
+        }
+
+        public bool IsCurrentOnboard
+        {
+            get { return _isCurrentOnboard; }
+            set
+            {
+                _isCurrentOnboard = value;
+                RaisePropertyChanged(() => IsCurrentOnboard);
+            }
+        }
+
+        public string RelieverContract
+        {
+            get { return _relieverContract; }
+            set
+            {
+                _relieverContract = value;
+                RaisePropertyChanged(() => RelieverContract);
+            }
+        }
+
+        public KPI OnboardCrewEmploymentIconColor
+        {
+            get { return _onboardCrewEmploymentIconColor; }
+            set
+            {
+                _onboardCrewEmploymentIconColor = value;
+                RaisePropertyChanged(() => OnboardCrewEmploymentIconColor);
+            }
+        }
+
+        public KPI RelieverEmploymentIconColor
+        {
+            get { return _relieverEmploymentIconColor; }
+            set
+            {
+                _relieverEmploymentIconColor = value;
+                RaisePropertyChanged(() => RelieverEmploymentIconColor);
+            }
+        }
+
+        public bool IsCrewOnboardLockVisible
+        {
+            get { return _isCrewOnboardLockVisible; }
+            set
+            {
+                _isCrewOnboardLockVisible = value;
+                RaisePropertyChanged(() => IsCrewOnboardLockVisible);
+            }
+        }
+
+        public bool IsCrewRelieverLockVisible
+        {
+            get { return _isCrewRelieverLockVisible; }
+            set
+            {
+                _isCrewRelieverLockVisible = value;
+                RaisePropertyChanged(() => IsCrewRelieverLockVisible);
+            }
+        }
     }
 }

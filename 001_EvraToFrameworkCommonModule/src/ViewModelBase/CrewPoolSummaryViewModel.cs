@@ -497,5 +497,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         #endregion
+
+        public bool IsShowVesselCount
+        {
+            get { return _isShowVesselCount; }
+            set
+            {
+                _isShowVesselCount = value;
+                RaisePropertyChanged(() => IsShowVesselCount);
+            }
+        }
+
+        public string PoolTypeDescription
+        {
+            get { return _poolTypeDescription; }
+            set
+            {
+                _poolTypeDescription = value;
+                RaisePropertyChanged(() => PoolTypeDescription);
+            }
+        }
+
+        public SpecialisedObservableCollection<CrewPoolUserDetail> PlanningCrewPoolUserDetailList
+        {
+            get { return _planningCrewPoolUserDetailList; }
+            set
+            {
+                _planningCrewPoolUserDetailList = value;
+                RaisePropertyChanged(() => PlanningCrewPoolUserDetailList);
+            }
+        }
     }
 }

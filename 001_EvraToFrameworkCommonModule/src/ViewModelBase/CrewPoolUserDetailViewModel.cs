@@ -418,5 +418,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         #endregion
+
+        public BaseScrollItem<UserSearchResponse> AssignedBy
+        {
+            get { return _assignedBy; }
+            set
+            {
+                _assignedBy = value;
+                RaisePropertyChanged(() => AssignedBy);
+            }
+        }
+
+        public List<Lookup> MemberRoleList
+        {
+            get { return _memberRoleList; }
+            set
+            {
+                _memberRoleList = value;
+                RaisePropertyChanged(() => MemberRoleList);
+            }
+        }
+
+        public Lookup SelectedMemberRole
+        {
+            get { return _selectedMemberRole; }
+            set
+            {
+                _selectedMemberRole = value;
+                RaisePropertyChanged(() => SelectedMemberRole);
+            }
+        }
     }
 }

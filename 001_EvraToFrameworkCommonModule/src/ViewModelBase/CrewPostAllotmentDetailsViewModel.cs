@@ -1252,5 +1252,55 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             GroupByPayCenterTemplateKey = new FundRequestGroupViewModel(this, FundRequestGroupType.PayCenter);
             GroupByPayPeriodTemplateKey = new FundRequestGroupViewModel(this, FundRequestGroupType.PayPeriod);
         }
+
+        public string CrewPayCenter
+        {
+            get { return _crewPayCenter; }
+            set
+            {
+                _crewPayCenter = value;
+                RaisePropertyChanged(() => CrewPayCenter);
+            }
+        }
+
+        public string CrewName
+        {
+            get { return _crewName; }
+            set
+            {
+                _crewName = value;
+                RaisePropertyChanged(() => CrewName);
+            }
+        }
+
+        public bool IsFundRequested
+        {
+            get { return _isFundRequested; }
+            set
+            {
+                _isFundRequested = value;
+                RaisePropertyChanged(() => IsFundRequested);
+            }
+        }
+
+        public bool IsTypePaymentCard
+        {
+            get { return _isTypePaymentCard; }
+            set
+            {
+                _isTypePaymentCard = value;
+                RaisePropertyChanged(() => IsTypePaymentCard);
+            }
+        }
+
+        public FundRequestGroupViewModel GroupByPayCenterTemplateKey
+        {
+            get { return _groupByPayCenterTemplateKey; }
+            set
+            {
+                _groupByPayCenterTemplateKey = value;
+                RaisePropertyChanged(() => GroupByPayCenterTemplateKey);
+            }
+        }
     }
 }

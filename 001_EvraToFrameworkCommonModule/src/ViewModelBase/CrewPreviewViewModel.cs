@@ -1320,5 +1320,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 ? string.Empty
                 : Title + " " + LastName + ", " + FirstName + " " + MiddleName;
         }
+
+        public string CrewFullName
+        {
+            get { return _crewFullName; }
+            set
+            {
+                _crewFullName = value;
+                RaisePropertyChanged(() => CrewFullName);
+            }
+        }
     }
 }

@@ -910,5 +910,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             PromotionRejectReasonNotes = null;
         }
         #endregion
+
+        public bool IsApproval
+        {
+            get { return _isApproval; }
+            set
+            {
+                _isApproval = value;
+                RaisePropertyChanged(() => IsApproval);
+            }
+        }
+
+        public bool IsPromotionRejected
+        {
+            get { return _isPromotionRejected; }
+            set
+            {
+                _isPromotionRejected = value;
+                RaisePropertyChanged(() => IsPromotionRejected);
+            }
+        }
     }
 }

@@ -1340,5 +1340,45 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         #endregion
+
+        public string CrewFullName
+        {
+            get { return _crewFullName; }
+            set
+            {
+                _crewFullName = value;
+                RaisePropertyChanged(() => CrewFullName);
+            }
+        }
+
+        public string CmsCoverageText
+        {
+            get { return _cmsCoverageText; }
+            set
+            {
+                _cmsCoverageText = value;
+                RaisePropertyChanged(() => CmsCoverageText);
+            }
+        }
+
+        public SpecialisedObservableCollection<CrewPlanningPreviewViewModel> CrewPlanningPreviewList
+        {
+            get { return _crewPlanningPreviewList; }
+            set
+            {
+                _crewPlanningPreviewList = value;
+                RaisePropertyChanged(() => CrewPlanningPreviewList);
+            }
+        }
+
+        public CrewAvailabilityNotificationMainViewModel CrewAvailabilityData
+        {
+            get { return _crewAvailabilityData; }
+            set
+            {
+                _crewAvailabilityData = value;
+                RaisePropertyChanged(() => CrewAvailabilityData);
+            }
+        }
     }
 }

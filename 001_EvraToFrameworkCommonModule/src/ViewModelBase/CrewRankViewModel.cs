@@ -736,5 +736,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         #endregion
+
+        public long? RankSequenceNumber
+        {
+            get { return _rankSequenceNumber; }
+            set
+            {
+                _rankSequenceNumber = value;
+                RaisePropertyChanged(() => RankSequenceNumber);
+            }
+        }
+
+        public CrewRank SelectedEquivalentRank
+        {
+            get { return _selectedEquivalentRank; }
+            set
+            {
+                _selectedEquivalentRank = value;
+                RaisePropertyChanged(() => SelectedEquivalentRank);
+            }
+        }
     }
 }

@@ -470,5 +470,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             }
         }
+
+        public string CrewFullName
+        {
+            get { return _crewFullName; }
+            set
+            {
+                _crewFullName = value;
+                RaisePropertyChanged(() => CrewFullName);
+            }
+        }
+
+        public bool IsCrewLockVisible
+        {
+            get { return _isCrewLockVisible; }
+            set
+            {
+                _isCrewLockVisible = value;
+                RaisePropertyChanged(() => IsCrewLockVisible);
+            }
+        }
     }
 }

@@ -290,5 +290,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
 
+
+        public Lookup _selectedFirstRank, SelectedSecondRank
+        {
+            get { return _selectedSecondRank; }
+            set
+            {
+                _selectedSecondRank = value;
+                RaisePropertyChanged(() => SelectedSecondRank);
+            }
+        }
     }
 }

@@ -1353,5 +1353,45 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         #endregion
+
+        public SpecialisedObservableCollection<CrewPlanningPreviewViewModel> CrewPlanningDetailList
+        {
+            get { return _crewPlanningDetailList; }
+            set
+            {
+                _crewPlanningDetailList = value;
+                RaisePropertyChanged(() => CrewPlanningDetailList);
+            }
+        }
+
+        public bool HasNationality
+        {
+            get { return _hasNationality; }
+            set
+            {
+                _hasNationality = value;
+                RaisePropertyChanged(() => HasNationality);
+            }
+        }
+
+        public string Nationalities
+        {
+            get { return _nationalities; }
+            set
+            {
+                _nationalities = value;
+                RaisePropertyChanged(() => Nationalities);
+            }
+        }
+
+        public string RequirementStatusDescription
+        {
+            get { return _requirementStatusDescription; }
+            set
+            {
+                _requirementStatusDescription = value;
+                RaisePropertyChanged(() => RequirementStatusDescription);
+            }
+        }
     }
 }

@@ -780,5 +780,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		}
 		partial void OnDateReceivedChanging(ref DateTime? value);
 		partial void OnJoiningDateChanging(ref DateTime? value);
+
+        public DateTime StartDateAllowedPastDays
+        {
+            get { return _startDateAllowedPastDays; }
+            set
+            {
+                _startDateAllowedPastDays = value;
+                RaisePropertyChanged(() => StartDateAllowedPastDays);
+            }
+        }
 	}
 }

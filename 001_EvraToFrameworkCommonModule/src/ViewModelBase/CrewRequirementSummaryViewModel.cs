@@ -444,5 +444,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             RaisePropertyChanged(() => HasNationality);
         }
 
+
+        public string RequirementStatusDescription
+        {
+            get { return _requirementStatusDescription; }
+            set
+            {
+                _requirementStatusDescription = value;
+                RaisePropertyChanged(() => RequirementStatusDescription);
+            }
+        }
+
+        public string Nationalities
+        {
+            get { return _nationalities; }
+            set
+            {
+                _nationalities = value;
+                RaisePropertyChanged(() => Nationalities);
+            }
+        }
+
+        public bool HasNationality
+        {
+            get { return _hasNationality; }
+            set
+            {
+                _hasNationality = value;
+                RaisePropertyChanged(() => HasNationality);
+            }
+        }
     }
 }

@@ -207,5 +207,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #endregion
 
+
+        public string FullName
+        {
+            get { return _fullName; }
+            set
+            {
+                _fullName = value;
+                RaisePropertyChanged(() => FullName);
+            }
+        }
     }
 }

@@ -2019,5 +2019,65 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion Instance methods
+
+        public string LinkedDescription
+        {
+            get { return _linkedDescription; }
+            set
+            {
+                _linkedDescription = value;
+                RaisePropertyChanged(() => LinkedDescription);
+            }
+        }
+
+        public string CloudStatusDescription
+        {
+            get { return _cloudStatusDescription; }
+            set
+            {
+                _cloudStatusDescription = value;
+                RaisePropertyChanged(() => CloudStatusDescription);
+            }
+        }
+
+        public double FileSizeInMB
+        {
+            get { return _fileSizeInMB; }
+            set
+            {
+                _fileSizeInMB = value;
+                RaisePropertyChanged(() => FileSizeInMB);
+            }
+        }
+
+        public BaseImageViewModel Thumbnail
+        {
+            get { return _thumbnail; }
+            set
+            {
+                _thumbnail = value;
+                RaisePropertyChanged(() => Thumbnail);
+            }
+        }
+
+        public bool IsAttachmentFromAdditionalSection
+        {
+            get { return _isAttachmentFromAdditionalSection; }
+            set
+            {
+                _isAttachmentFromAdditionalSection = value;
+                RaisePropertyChanged(() => IsAttachmentFromAdditionalSection);
+            }
+        }
+
+        public DateTime? ScannedDateFilter
+        {
+            get { return _scannedDateFilter; }
+            set
+            {
+                _scannedDateFilter = value;
+                RaisePropertyChanged(() => ScannedDateFilter);
+            }
+        }
     }
 }

@@ -464,5 +464,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #endregion
         partial void OnSctScoreChanged();
+
+        public DateTime? DateOfTest
+        {
+            get { return _dateOfTest; }
+            set
+            {
+                _dateOfTest = value;
+                RaisePropertyChanged(() => DateOfTest);
+            }
+        }
     }
 }

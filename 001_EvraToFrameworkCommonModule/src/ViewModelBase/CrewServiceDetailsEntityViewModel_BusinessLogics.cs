@@ -269,5 +269,75 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+
+        public string Notes
+        {
+            get { return _notes; }
+            set
+            {
+                _notes = value;
+                RaisePropertyChanged(() => Notes);
+            }
+        }
+
+        public bool IsEventExist
+        {
+            get { return _isEventExist; }
+            set
+            {
+                _isEventExist = value;
+                RaisePropertyChanged(() => IsEventExist);
+            }
+        }
+
+        public bool IsOnboard
+        {
+            get { return _isOnboard; }
+            set
+            {
+                _isOnboard = value;
+                RaisePropertyChanged(() => IsOnboard);
+            }
+        }
+
+        public string SelectedVmoId
+        {
+            get { return _selectedVmoId; }
+            set
+            {
+                _selectedVmoId = value;
+                RaisePropertyChanged(() => SelectedVmoId);
+            }
+        }
+
+        public string JobCode
+        {
+            get { return _jobCode; }
+            set
+            {
+                _jobCode = value;
+                RaisePropertyChanged(() => JobCode);
+            }
+        }
+
+        public string SgtIdSignOn
+        {
+            get { return _sgtIdSignOn; }
+            set
+            {
+                _sgtIdSignOn = value;
+                RaisePropertyChanged(() => SgtIdSignOn);
+            }
+        }
+
+        public VesselCostCentreDetailsViewModel SelectedVesselCostCentre
+        {
+            get { return _selectedVesselCostCentre; }
+            set
+            {
+                _selectedVesselCostCentre = value;
+                RaisePropertyChanged(() => SelectedVesselCostCentre);
+            }
+        }
     }
 }

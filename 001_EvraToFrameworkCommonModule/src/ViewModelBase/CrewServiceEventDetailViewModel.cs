@@ -497,5 +497,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             "This event is associated with a service record. You must update the relevant service record after deleting an event. You are about to delete this event. Would you like to continue?" :
             "You are about to delete this event. Would you like to continue?";
         #endregion
+
+        public DateTime? EventStartDate
+        {
+            get { return _eventStartDate; }
+            set
+            {
+                _eventStartDate = value;
+                RaisePropertyChanged(() => EventStartDate);
+            }
+        }
     }
 }

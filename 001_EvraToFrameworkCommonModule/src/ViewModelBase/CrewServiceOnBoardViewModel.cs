@@ -1475,5 +1475,115 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         partial void OnMobilisationServiceNotesChanged();
+
+        public int? DaysLeft
+        {
+            get { return _daysLeft; }
+            set
+            {
+                _daysLeft = value;
+                RaisePropertyChanged(() => DaysLeft);
+            }
+        }
+
+        public DateTime? ReliverSignOffDate
+        {
+            get { return _reliverSignOffDate; }
+            set
+            {
+                _reliverSignOffDate = value;
+                RaisePropertyChanged(() => ReliverSignOffDate);
+            }
+        }
+
+        public string OnboardNotes
+        {
+            get { return _onboardNotes; }
+            set
+            {
+                _onboardNotes = value;
+                RaisePropertyChanged(() => OnboardNotes);
+            }
+        }
+
+        public bool AgreedBySeafarer
+        {
+            get { return _agreedBySeafarer; }
+            set
+            {
+                _agreedBySeafarer = value;
+                RaisePropertyChanged(() => AgreedBySeafarer);
+            }
+        }
+
+        public long? ExtensionReasonId
+        {
+            get { return _extensionReasonId; }
+            set
+            {
+                _extensionReasonId = value;
+                RaisePropertyChanged(() => ExtensionReasonId);
+            }
+        }
+
+        public bool IsNotesMandatory
+        {
+            get { return _isNotesMandatory; }
+            set
+            {
+                _isNotesMandatory = value;
+                RaisePropertyChanged(() => IsNotesMandatory);
+            }
+        }
+
+        public bool IsExtensionReasonMandatory
+        {
+            get { return _isExtensionReasonMandatory; }
+            set
+            {
+                _isExtensionReasonMandatory = value;
+                RaisePropertyChanged(() => IsExtensionReasonMandatory);
+            }
+        }
+
+        public string ExtendedBy
+        {
+            get { return _extendedBy; }
+            set
+            {
+                _extendedBy = value;
+                RaisePropertyChanged(() => ExtendedBy);
+            }
+        }
+
+        public DateTime? ExtendedOn
+        {
+            get { return _extendedOn; }
+            set
+            {
+                _extendedOn = value;
+                RaisePropertyChanged(() => ExtendedOn);
+            }
+        }
+
+        public DateTime? SetExtensionValidUntil
+        {
+            get { return _setExtensionValidUntil; }
+            set
+            {
+                _setExtensionValidUntil = value;
+                RaisePropertyChanged(() => SetExtensionValidUntil);
+            }
+        }
+
+        public bool? SetIsExtensionApproved
+        {
+            get { return _setIsExtensionApproved; }
+            set
+            {
+                _setIsExtensionApproved = value;
+                RaisePropertyChanged(() => SetIsExtensionApproved);
+            }
+        }
     }
 }

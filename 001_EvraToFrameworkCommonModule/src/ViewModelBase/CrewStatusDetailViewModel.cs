@@ -608,5 +608,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion Public Properties
+
+        public bool IsStatusOverlap
+        {
+            get { return _isStatusOverlap; }
+            set
+            {
+                _isStatusOverlap = value;
+                RaisePropertyChanged(() => IsStatusOverlap);
+            }
+        }
+
+        public bool IsFutureOnshoreRecord
+        {
+            get { return _isFutureOnshoreRecord; }
+            set
+            {
+                _isFutureOnshoreRecord = value;
+                RaisePropertyChanged(() => IsFutureOnshoreRecord);
+            }
+        }
+
+        public PayPeriodDetailsViewModel PeriodDetails
+        {
+            get { return _periodDetails; }
+            set
+            {
+                _periodDetails = value;
+                RaisePropertyChanged(() => PeriodDetails);
+            }
+        }
     }
 }

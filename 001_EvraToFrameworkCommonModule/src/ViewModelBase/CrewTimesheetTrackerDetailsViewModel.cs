@@ -248,5 +248,65 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => Columns);
             }
         }
+
+        public decimal TotalOnboardDays
+        {
+            get { return _totalOnboardDays; }
+            set
+            {
+                _totalOnboardDays = value;
+                RaisePropertyChanged(() => TotalOnboardDays);
+            }
+        }
+
+        public bool IsApproved
+        {
+            get { return _isApproved; }
+            set
+            {
+                _isApproved = value;
+                RaisePropertyChanged(() => IsApproved);
+            }
+        }
+
+        public DateTime FromDate
+        {
+            get { return _fromDate; }
+            set
+            {
+                _fromDate = value;
+                RaisePropertyChanged(() => FromDate);
+            }
+        }
+
+        public List<CrewStatusColorDetail> ColorList
+        {
+            get { return _colorList; }
+            set
+            {
+                _colorList = value;
+                RaisePropertyChanged(() => ColorList);
+            }
+        }
+
+        public KPI CrewPayrollStatusColour
+        {
+            get { return _crewPayrollStatusColour; }
+            set
+            {
+                _crewPayrollStatusColour = value;
+                RaisePropertyChanged(() => CrewPayrollStatusColour);
+            }
+        }
+
+        public string CrewPayrollStatusShortCode
+        {
+            get { return _crewPayrollStatusShortCode; }
+            set
+            {
+                _crewPayrollStatusShortCode = value;
+                RaisePropertyChanged(() => CrewPayrollStatusShortCode);
+            }
+        }
     }
 }

@@ -850,5 +850,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             base.Cleanup();
         }
+
+        public bool IsCourseFound
+        {
+            get { return _isCourseFound; }
+            set
+            {
+                _isCourseFound = value;
+                RaisePropertyChanged(() => IsCourseFound);
+            }
+        }
+
+        public string VesselName
+        {
+            get { return _vesselName; }
+            set
+            {
+                _vesselName = value;
+                RaisePropertyChanged(() => VesselName);
+            }
+        }
     }
 }

@@ -761,5 +761,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         #endregion
+
+        public DocumentDetailCollectionViewModel AttachmentList
+        {
+            get { return _attachmentList; }
+            set
+            {
+                _attachmentList = value;
+                RaisePropertyChanged(() => AttachmentList);
+            }
+        }
+
+        public List<TransactionThresholdLimit> ThresholdLimits
+        {
+            get { return _thresholdLimits; }
+            set
+            {
+                _thresholdLimits = value;
+                RaisePropertyChanged(() => ThresholdLimits);
+            }
+        }
     }
 }

@@ -987,5 +987,135 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         partial void OnTriCostChanged();
         partial void OnOnSignerTargetCostChanged();
         partial void OnOffSignerTargetCostChanged();
+
+        public bool IsCrewOnSigner
+        {
+            get { return _isCrewOnSigner; }
+            set
+            {
+                _isCrewOnSigner = value;
+                RaisePropertyChanged(() => IsCrewOnSigner);
+            }
+        }
+
+        public bool IsApprovedByMandatory
+        {
+            get { return _isApprovedByMandatory; }
+            set
+            {
+                _isApprovedByMandatory = value;
+                RaisePropertyChanged(() => IsApprovedByMandatory);
+            }
+        }
+
+        public bool IsActualCostExceedsTargetCost
+        {
+            get { return _isActualCostExceedsTargetCost; }
+            set
+            {
+                _isActualCostExceedsTargetCost = value;
+                RaisePropertyChanged(() => IsActualCostExceedsTargetCost);
+            }
+        }
+
+        public bool IsVTRavelProvider
+        {
+            get { return _isVTRavelProvider; }
+            set
+            {
+                _isVTRavelProvider = value;
+                RaisePropertyChanged(() => IsVTRavelProvider);
+            }
+        }
+
+        public bool IsExternalProvider
+        {
+            get { return _isExternalProvider; }
+            set
+            {
+                _isExternalProvider = value;
+                RaisePropertyChanged(() => IsExternalProvider);
+            }
+        }
+
+        public bool IsFly2cProvider
+        {
+            get { return _isFly2cProvider; }
+            set
+            {
+                _isFly2cProvider = value;
+                RaisePropertyChanged(() => IsFly2cProvider);
+            }
+        }
+
+        public string FlightDetails
+        {
+            get { return _flightDetails; }
+            set
+            {
+                _flightDetails = value;
+                RaisePropertyChanged(() => FlightDetails);
+            }
+        }
+
+        public string HotelInstructions
+        {
+            get { return _hotelInstructions; }
+            set
+            {
+                _hotelInstructions = value;
+                RaisePropertyChanged(() => HotelInstructions);
+            }
+        }
+
+        public string TransferDetails
+        {
+            get { return _transferDetails; }
+            set
+            {
+                _transferDetails = value;
+                RaisePropertyChanged(() => TransferDetails);
+            }
+        }
+
+        public bool IsFlightDetailsAvailable
+        {
+            get { return _isFlightDetailsAvailable; }
+            set
+            {
+                _isFlightDetailsAvailable = value;
+                RaisePropertyChanged(() => IsFlightDetailsAvailable);
+            }
+        }
+
+        public bool IsHotelInstructionsAvailable
+        {
+            get { return _isHotelInstructionsAvailable; }
+            set
+            {
+                _isHotelInstructionsAvailable = value;
+                RaisePropertyChanged(() => IsHotelInstructionsAvailable);
+            }
+        }
+
+        public bool IsTransferDetailsAvailable
+        {
+            get { return _isTransferDetailsAvailable; }
+            set
+            {
+                _isTransferDetailsAvailable = value;
+                RaisePropertyChanged(() => IsTransferDetailsAvailable);
+            }
+        }
+
+        public bool IsFlightDetailsCheckboxEnable
+        {
+            get { return _isFlightDetailsCheckboxEnable; }
+            set
+            {
+                _isFlightDetailsCheckboxEnable = value;
+                RaisePropertyChanged(() => IsFlightDetailsCheckboxEnable);
+            }
+        }
     }
 }

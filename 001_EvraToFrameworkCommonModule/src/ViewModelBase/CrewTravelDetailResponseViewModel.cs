@@ -1198,6 +1198,66 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion
 
         
+
+        public DateTime? ETA
+        {
+            get { return _eTA; }
+            set
+            {
+                _eTA = value;
+                RaisePropertyChanged(() => ETA);
+            }
+        }
+
+        public DateTime? ETD
+        {
+            get { return _eTD; }
+            set
+            {
+                _eTD = value;
+                RaisePropertyChanged(() => ETD);
+            }
+        }
+
+        public string Pay
+        {
+            get { return _pay; }
+            set
+            {
+                _pay = value;
+                RaisePropertyChanged(() => Pay);
+            }
+        }
+
+        public string PayId
+        {
+            get { return _payId; }
+            set
+            {
+                _payId = value;
+                RaisePropertyChanged(() => PayId);
+            }
+        }
+
+        public bool IncludeInHeader
+        {
+            get { return _includeInHeader; }
+            set
+            {
+                _includeInHeader = value;
+                RaisePropertyChanged(() => IncludeInHeader);
+            }
+        }
+
+        public DateTime? EffectiveDate
+        {
+            get { return _effectiveDate; }
+            set
+            {
+                _effectiveDate = value;
+                RaisePropertyChanged(() => EffectiveDate);
+            }
+        }
     }
 
 }

@@ -778,5 +778,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }  
         }
 
+
+        public string ProviderTypeDescription
+        {
+            get { return _providerTypeDescription; }
+            set
+            {
+                _providerTypeDescription = value;
+                RaisePropertyChanged(() => ProviderTypeDescription);
+            }
+        }
+
+        public Lookup BookingStatus
+        {
+            get { return _bookingStatus; }
+            set
+            {
+                _bookingStatus = value;
+                RaisePropertyChanged(() => BookingStatus);
+            }
+        }
+
+        public string TravelTypeDescription
+        {
+            get { return _travelTypeDescription; }
+            set
+            {
+                _travelTypeDescription = value;
+                RaisePropertyChanged(() => TravelTypeDescription);
+            }
+        }
     }
 }

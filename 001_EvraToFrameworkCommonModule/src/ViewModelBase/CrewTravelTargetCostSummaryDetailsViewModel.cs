@@ -402,5 +402,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #endregion
 
+
+        public string CrewFullName
+        {
+            get { return _CrewFullName; }
+            set
+            {
+                _CrewFullName = value;
+                RaisePropertyChanged(() => CrewFullName);
+            }
+        }
+
+        public string FormatedTargetCost
+        {
+            get { return _formatedTargetCost; }
+            set
+            {
+                _formatedTargetCost = value;
+                RaisePropertyChanged(() => FormatedTargetCost);
+            }
+        }
+
+        public string FormattedActualCost
+        {
+            get { return _formattedActualCost; }
+            set
+            {
+                _formattedActualCost = value;
+                RaisePropertyChanged(() => FormattedActualCost);
+            }
+        }
     }
 }

@@ -635,5 +635,125 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             SetBooleanValuesToList();
             CreateValidations();
         }
+
+        public List<Lookup> YesNoList
+        {
+            get { return _yesNoList; }
+            set
+            {
+                _yesNoList = value;
+                RaisePropertyChanged(() => YesNoList);
+            }
+        }
+
+        public Lookup SelectedIsCrewSignedOff
+        {
+            get { return _selectedIsCrewSignedOff; }
+            set
+            {
+                _selectedIsCrewSignedOff = value;
+                RaisePropertyChanged(() => SelectedIsCrewSignedOff);
+            }
+        }
+
+        public Lookup SelectedIsTreatedAshore
+        {
+            get { return _selectedIsTreatedAshore; }
+            set
+            {
+                _selectedIsTreatedAshore = value;
+                RaisePropertyChanged(() => SelectedIsTreatedAshore);
+            }
+        }
+
+        public bool DrugAlcoholTestedYes
+        {
+            get { return _drugAlcoholTestedYes; }
+            set
+            {
+                _drugAlcoholTestedYes = value;
+                RaisePropertyChanged(() => DrugAlcoholTestedYes);
+            }
+        }
+
+        public bool DrugAlcoholTestedNo
+        {
+            get { return _drugAlcoholTestedNo; }
+            set
+            {
+                _drugAlcoholTestedNo = value;
+                RaisePropertyChanged(() => DrugAlcoholTestedNo);
+            }
+        }
+
+        public bool TestResultYes
+        {
+            get { return _testResultYes; }
+            set
+            {
+                _testResultYes = value;
+                RaisePropertyChanged(() => TestResultYes);
+            }
+        }
+
+        public bool TestResultNo
+        {
+            get { return _testResultNo; }
+            set
+            {
+                _testResultNo = value;
+                RaisePropertyChanged(() => TestResultNo);
+            }
+        }
+
+        public bool HasCrewResumedWorkYes
+        {
+            get { return _hasCrewResumedWorkYes; }
+            set
+            {
+                _hasCrewResumedWorkYes = value;
+                RaisePropertyChanged(() => HasCrewResumedWorkYes);
+            }
+        }
+
+        public bool HasCrewResumedWorkNo
+        {
+            get { return _hasCrewResumedWorkNo; }
+            set
+            {
+                _hasCrewResumedWorkNo = value;
+                RaisePropertyChanged(() => HasCrewResumedWorkNo);
+            }
+        }
+
+        public bool HoursComplaintYes
+        {
+            get { return _hoursComplaintYes; }
+            set
+            {
+                _hoursComplaintYes = value;
+                RaisePropertyChanged(() => HoursComplaintYes);
+            }
+        }
+
+        public bool HoursComplaintNo
+        {
+            get { return _hoursComplaintNo; }
+            set
+            {
+                _hoursComplaintNo = value;
+                RaisePropertyChanged(() => HoursComplaintNo);
+            }
+        }
+
+        public bool IsIllnessReport
+        {
+            get { return _isIllnessReport; }
+            set
+            {
+                _isIllnessReport = value;
+                RaisePropertyChanged(() => IsIllnessReport);
+            }
+        }
     }
 }

@@ -194,5 +194,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // Raised again here in case the LogDateFilter setter does not announce its own change.
             this.RaisePropertyChanged(() => LogDateFilter);
         }
+
+        public DateTime? LogDateFilter
+        {
+            get { return _logDateFilter; }
+            set
+            {
+                _logDateFilter = value;
+                RaisePropertyChanged(() => LogDateFilter);
+            }
+        }
     }
 }

@@ -513,5 +513,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			base.Cleanup();
 		}
 
+
+        public string CrewName
+        {
+            get { return _crewName; }
+            set
+            {
+                _crewName = value;
+                RaisePropertyChanged(() => CrewName);
+            }
+        }
 	}
 }

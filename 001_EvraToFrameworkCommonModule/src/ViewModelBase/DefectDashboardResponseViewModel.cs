@@ -539,5 +539,115 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // Holds a single entry with the value 1, the same as the system-area selection above.
             JobDivisionList = new List<int?>() { 1 };
         }
+
+        public bool IsJobDivisionVisible
+        {
+            get { return _isJobDivisionVisible; }
+            set
+            {
+                _isJobDivisionVisible = value;
+                RaisePropertyChanged(() => IsJobDivisionVisible);
+            }
+        }
+
+        public int VesselAge
+        {
+            get { return _vesselAge; }
+            set
+            {
+                _vesselAge = value;
+                RaisePropertyChanged(() => VesselAge);
+            }
+        }
+
+        public string VesselMasterName
+        {
+            get { return _vesselMasterName; }
+            set
+            {
+                _vesselMasterName = value;
+                RaisePropertyChanged(() => VesselMasterName);
+            }
+        }
+
+        public string ChiefEnggName
+        {
+            get { return _chiefEnggName; }
+            set
+            {
+                _chiefEnggName = value;
+                RaisePropertyChanged(() => ChiefEnggName);
+            }
+        }
+
+        public Dictionary<string, object> Paramters
+        {
+            get { return _paramters; }
+            set
+            {
+                _paramters = value;
+                RaisePropertyChanged(() => Paramters);
+            }
+        }
+
+        public List<int?> JobDivision
+        {
+            get { return _jobDivision; }
+            set
+            {
+                _jobDivision = value;
+                RaisePropertyChanged(() => JobDivision);
+            }
+        }
+
+        public List<int?> JobDivisionList
+        {
+            get { return _jobDivisionList; }
+            set
+            {
+                _jobDivisionList = value;
+                RaisePropertyChanged(() => JobDivisionList);
+            }
+        }
+
+        public SpecialisedObservableCollection<DefectCategoryViewModel> CategoriesList
+        {
+            get { return _categoriesList; }
+            set
+            {
+                _categoriesList = value;
+                RaisePropertyChanged(() => CategoriesList);
+            }
+        }
+
+        public SpecialisedObservableCollection<DefectSystemAreaViewModel> SystemAreaList
+        {
+            get { return _systemAreaList; }
+            set
+            {
+                _systemAreaList = value;
+                RaisePropertyChanged(() => SystemAreaList);
+            }
+        }
+
+        public SpecialisedObservableCollection<DefectSystemAreaViewModel> SelectedSystemAreaList
+        {
+            get { return _selectedSystemAreaList; }
+            set
+            {
+                _selectedSystemAreaList = value;
+                RaisePropertyChanged(() => SelectedSystemAreaList);
+            }
+        }
+
+        public bool IsSystemAreaVisible
+        {
+            get { return _isSystemAreaVisible; }
+            set
+            {
+                _isSystemAreaVisible = value;
+                RaisePropertyChanged(() => IsSystemAreaVisible);
+            }
+        }
     }
 }

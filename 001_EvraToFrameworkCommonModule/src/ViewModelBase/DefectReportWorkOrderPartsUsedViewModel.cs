@@ -941,5 +941,45 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         partial void OnRemarksChanged();
         partial void OnReorderQuantityChanged();
         partial void OnConsumptionRateChanged();
+
+        public bool IsRobBelowConsumptionRate
+        {
+            get { return _isRobBelowConsumptionRate; }
+            set
+            {
+                _isRobBelowConsumptionRate = value;
+                RaisePropertyChanged(() => IsRobBelowConsumptionRate);
+            }
+        }
+
+        public bool IsRobBelowWorkOrderAllocatedQuantity
+        {
+            get { return _isRobBelowWorkOrderAllocatedQuantity; }
+            set
+            {
+                _isRobBelowWorkOrderAllocatedQuantity = value;
+                RaisePropertyChanged(() => IsRobBelowWorkOrderAllocatedQuantity);
+            }
+        }
+
+        public string SpareAllocatedText
+        {
+            get { return _spareAllocatedText; }
+            set
+            {
+                _spareAllocatedText = value;
+                RaisePropertyChanged(() => SpareAllocatedText);
+            }
+        }
+
+        public bool IsTotalAllocatedQuantityGreaterThanROB
+        {
+            get { return _isTotalAllocatedQuantityGreaterThanROB; }
+            set
+            {
+                _isTotalAllocatedQuantityGreaterThanROB = value;
+                RaisePropertyChanged(() => IsTotalAllocatedQuantityGreaterThanROB);
+            }
+        }
     }
 }

@@ -1099,5 +1099,155 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             SetManageActionColor();
         }
         #endregion
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
+
+        public int? TotalRescheduleDays
+        {
+            get { return _totalRescheduleDays; }
+            set
+            {
+                _totalRescheduleDays = value;
+                RaisePropertyChanged(() => TotalRescheduleDays);
+            }
+        }
+
+        public CommonPortCallHeaderCallout PortCallout
+        {
+            get { return _portCallout; }
+            set
+            {
+                _portCallout = value;
+                RaisePropertyChanged(() => PortCallout);
+            }
+        }
+
+        public bool IsCocRequired
+        {
+            get { return _isCocRequired; }
+            set
+            {
+                _isCocRequired = value;
+                RaisePropertyChanged(() => IsCocRequired);
+            }
+        }
+
+        public KPI CocStatusKPI
+        {
+            get { return _cocStatusKPI; }
+            set
+            {
+                _cocStatusKPI = value;
+                RaisePropertyChanged(() => CocStatusKPI);
+            }
+        }
+
+        public string CocStatusTooltip
+        {
+            get { return _cocStatusTooltip; }
+            set
+            {
+                _cocStatusTooltip = value;
+                RaisePropertyChanged(() => CocStatusTooltip);
+            }
+        }
+
+        public bool IsShowReopenComment
+        {
+            get { return _isShowReopenComment; }
+            set
+            {
+                _isShowReopenComment = value;
+                RaisePropertyChanged(() => IsShowReopenComment);
+            }
+        }
+
+        public ReportWorkDoneReopenDetailViewModel DefectReopenDetails
+        {
+            get { return _defectReopenDetails; }
+            set
+            {
+                _defectReopenDetails = value;
+                RaisePropertyChanged(() => DefectReopenDetails);
+            }
+        }
+
+        public string FlagStatusTooltip
+        {
+            get { return _flagStatusTooltip; }
+            set
+            {
+                _flagStatusTooltip = value;
+                RaisePropertyChanged(() => FlagStatusTooltip);
+            }
+        }
+
+        public KPI FlagStatusKPI
+        {
+            get { return _flagStatusKPI; }
+            set
+            {
+                _flagStatusKPI = value;
+                RaisePropertyChanged(() => FlagStatusKPI);
+            }
+        }
+
+        public KPI MaxRiskColor
+        {
+            get { return _maxRiskColor; }
+            set
+            {
+                _maxRiskColor = value;
+                RaisePropertyChanged(() => MaxRiskColor);
+            }
+        }
+
+        public KPI ManageActionColor
+        {
+            get { return _manageActionColor; }
+            set
+            {
+                _manageActionColor = value;
+                RaisePropertyChanged(() => ManageActionColor);
+            }
+        }
+
+        public List<BreakInHeaderResponseViewModel> LinkedBreakInList
+        {
+            get { return _linkedBreakInList; }
+            set
+            {
+                _linkedBreakInList = value;
+                RaisePropertyChanged(() => LinkedBreakInList);
+            }
+        }
+
+        public bool IsAddHSEIconVisible
+        {
+            get { return _isAddHSEIconVisible; }
+            set
+            {
+                _isAddHSEIconVisible = value;
+                RaisePropertyChanged(() => IsAddHSEIconVisible);
+            }
+        }
+
+        public DefectAuditLogDetailViewModel RiskAndSafetyAcknowledgementDetail
+        {
+            get { return _riskAndSafetyAcknowledgementDetail; }
+            set
+            {
+                _riskAndSafetyAcknowledgementDetail = value;
+                RaisePropertyChanged(() => RiskAndSafetyAcknowledgementDetail);
+            }
+        }
     }
 }

@@ -2706,5 +2706,195 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         #endregion
         partial void OnGuaranteeClaimRequiredChanged();
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
+
+        public string CurrencyCode
+        {
+            get { return _currencyCode; }
+            set
+            {
+                _currencyCode = value;
+                RaisePropertyChanged(() => CurrencyCode);
+            }
+        }
+
+        public DefectWorkOrderAttribute SelectedSiteType
+        {
+            get { return _selectedSiteType; }
+            set
+            {
+                _selectedSiteType = value;
+                RaisePropertyChanged(() => SelectedSiteType);
+            }
+        }
+
+        public DefectWorkOrderAttribute SelectedStaffType
+        {
+            get { return _selectedStaffType; }
+            set
+            {
+                _selectedStaffType = value;
+                RaisePropertyChanged(() => SelectedStaffType);
+            }
+        }
+
+        public DefectWorkOrderAttribute SelectedPriority
+        {
+            get { return _selectedPriority; }
+            set
+            {
+                _selectedPriority = value;
+                RaisePropertyChanged(() => SelectedPriority);
+            }
+        }
+
+        public AccountCodeLookupControlViewModel AccountLookupControl
+        {
+            get { return _accountLookupControl; }
+            set
+            {
+                _accountLookupControl = value;
+                RaisePropertyChanged(() => AccountLookupControl);
+            }
+        }
+
+        public RankLookupControlViewModel RankLookupControl
+        {
+            get { return _rankLookupControl; }
+            set
+            {
+                _rankLookupControl = value;
+                RaisePropertyChanged(() => RankLookupControl);
+            }
+        }
+
+        public MarineProjectLookupControlViewModel ProjectLookupControl
+        {
+            get { return _projectLookupControl; }
+            set
+            {
+                _projectLookupControl = value;
+                RaisePropertyChanged(() => ProjectLookupControl);
+            }
+        }
+
+        public SpecialisedObservableCollection<DefectAccessoryWorkViewModel> AccessoryWorkList
+        {
+            get { return _accessoryWorkList; }
+            set
+            {
+                _accessoryWorkList = value;
+                RaisePropertyChanged(() => AccessoryWorkList);
+            }
+        }
+
+        public SpecificationDetailCollectionViewModel SpecificationDetails
+        {
+            get { return _specificationDetails; }
+            set
+            {
+                _specificationDetails = value;
+                RaisePropertyChanged(() => SpecificationDetails);
+            }
+        }
+
+        public DefectAdditionalJobCollectionViewModel AdditionalJobList
+        {
+            get { return _additionalJobList; }
+            set
+            {
+                _additionalJobList = value;
+                RaisePropertyChanged(() => AdditionalJobList);
+            }
+        }
+
+        public WorkOrderSpareCollectionViewModel PartList
+        {
+            get { return _partList; }
+            set
+            {
+                _partList = value;
+                RaisePropertyChanged(() => PartList);
+            }
+        }
+
+        public bool IsOffHireRequired
+        {
+            get { return _isOffHireRequired; }
+            set
+            {
+                _isOffHireRequired = value;
+                RaisePropertyChanged(() => IsOffHireRequired);
+            }
+        }
+
+        public BaseScrollItem<SearchCrewRankResponse> SelectedResponsibilityRank
+        {
+            get { return _selectedResponsibilityRank; }
+            set
+            {
+                _selectedResponsibilityRank = value;
+                RaisePropertyChanged(() => SelectedResponsibilityRank);
+            }
+        }
+
+        public bool IsCocApplicableForDefect
+        {
+            get { return _isCocApplicableForDefect; }
+            set
+            {
+                _isCocApplicableForDefect = value;
+                RaisePropertyChanged(() => IsCocApplicableForDefect);
+            }
+        }
+
+        public VoiRatingDetailResponse DefectCurrentVoiRating
+        {
+            get { return _defectCurrentVoiRating; }
+            set
+            {
+                _defectCurrentVoiRating = value;
+                RaisePropertyChanged(() => DefectCurrentVoiRating);
+            }
+        }
+
+        public InsuranceClaimLookupControlViewModel InsuranceClaimLookupControl
+        {
+            get { return _insuranceClaimLookupControl; }
+            set
+            {
+                _insuranceClaimLookupControl = value;
+                RaisePropertyChanged(() => InsuranceClaimLookupControl);
+            }
+        }
+
+        public ReportWorkDoneReopenDetailViewModel DefectReopenDetails
+        {
+            get { return _defectReopenDetails; }
+            set
+            {
+                _defectReopenDetails = value;
+                RaisePropertyChanged(() => DefectReopenDetails);
+            }
+        }
+
+        public HazoccLinkResponseViewModel LinkedOffhireIncident
+        {
+            get { return _linkedOffhireIncident; }
+            set
+            {
+                _linkedOffhireIncident = value;
+                RaisePropertyChanged(() => LinkedOffhireIncident);
+            }
+        }
     }
 }

@@ -281,5 +281,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
             base.Cleanup();
         }
+
+        public SpecialisedObservableCollection<LinkedDefectDetailsResponseViewModel> LinkedDefectList
+        {
+            get { return _linkedDefectList; }
+            set
+            {
+                _linkedDefectList = value;
+                RaisePropertyChanged(() => LinkedDefectList);
+            }
+        }
     }
 }

@@ -277,5 +277,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             this.NavigationContext);
 
         }
+
+        public string MakerId
+        {
+            get { return _makerId; }
+            set
+            {
+                _makerId = value;
+                RaisePropertyChanged(() => MakerId);
+            }
+        }
     }
 }

@@ -577,5 +577,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 WasteTypeCodeChanged(this, EventArgs.Empty);
             }
         }
+
+        public CleanBallastTankDetailViewModel ValvesSeperatingDetailModel
+        {
+            get { return _valvesSeperatingDetailModel; }
+            set
+            {
+                _valvesSeperatingDetailModel = value;
+                RaisePropertyChanged(() => ValvesSeperatingDetailModel);
+            }
+        }
+
+        public CleanBallastTankDetailViewModel DischargeCleanTankDetailModel
+        {
+            get { return _dischargeCleanTankDetailModel; }
+            set
+            {
+                _dischargeCleanTankDetailModel = value;
+                RaisePropertyChanged(() => DischargeCleanTankDetailModel);
+            }
+        }
+
+        public EvraTo.DataServices.Shared.Contracts.Common.Lookup WasteTypeLookup
+        {
+            get { return _wasteTypeLookup; }
+            set
+            {
+                _wasteTypeLookup = value;
+                RaisePropertyChanged(() => WasteTypeLookup);
+            }
+        }
     }
 }

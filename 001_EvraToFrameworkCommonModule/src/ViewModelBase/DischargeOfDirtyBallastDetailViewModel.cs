@@ -229,5 +229,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         #endregion
+
+        public WasteDischargeDetailViewModel WasteDischarge
+        {
+            get { return _wasteDischarge; }
+            set
+            {
+                _wasteDischarge = value;
+                RaisePropertyChanged(() => WasteDischarge);
+            }
+        }
+
+        public OilRecordViewModel OilRecordDetail
+        {
+            get { return _oilRecordDetail; }
+            set
+            {
+                _oilRecordDetail = value;
+                RaisePropertyChanged(() => OilRecordDetail);
+            }
+        }
+
+        public InternalWasteDischargeViewModel InternalWasteDetail
+        {
+            get { return _internalWasteDetail; }
+            set
+            {
+                _internalWasteDetail = value;
+                RaisePropertyChanged(() => InternalWasteDetail);
+            }
+        }
     }
 }

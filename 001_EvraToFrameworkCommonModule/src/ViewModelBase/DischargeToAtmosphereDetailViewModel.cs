@@ -1237,5 +1237,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion
 
         partial void OnFromDateChanged();
+
+        public DateTime? StartDateTime
+        {
+            get { return _startDateTime; }
+            set
+            {
+                _startDateTime = value;
+                RaisePropertyChanged(() => StartDateTime);
+            }
+        }
+
+        public PortLookupControlViewModel PortLookupControl
+        {
+            get { return _portLookupControl; }
+            set
+            {
+                _portLookupControl = value;
+                RaisePropertyChanged(() => PortLookupControl);
+            }
+        }
     }
 }

@@ -1802,5 +1802,125 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
       base.Cleanup();
     }
     #endregion
+
+        public bool IsTransferToOfficeEnabled
+        {
+            get { return _isTransferToOfficeEnabled; }
+            set
+            {
+                _isTransferToOfficeEnabled = value;
+                RaisePropertyChanged(() => IsTransferToOfficeEnabled);
+            }
+        }
+
+        public List<FileUploadLabelRequest> FileLabels
+        {
+            get { return _fileLabels; }
+            set
+            {
+                _fileLabels = value;
+                RaisePropertyChanged(() => FileLabels);
+            }
+        }
+
+        public string FileName
+        {
+            get { return _fileName; }
+            set
+            {
+                _fileName = value;
+                RaisePropertyChanged(() => FileName);
+            }
+        }
+
+        public BaseImageViewModel Thumbnail
+        {
+            get { return _thumbnail; }
+            set
+            {
+                _thumbnail = value;
+                RaisePropertyChanged(() => Thumbnail);
+            }
+        }
+
+        public ProgressIndicator Progress
+        {
+            get { return _progress; }
+            set
+            {
+                _progress = value;
+                RaisePropertyChanged(() => Progress);
+            }
+        }
+
+        public UploadStates UploadState
+        {
+            get { return _uploadState; }
+            set
+            {
+                _uploadState = value;
+                RaisePropertyChanged(() => UploadState);
+            }
+        }
+
+        public bool IsDocumentUploaded
+        {
+            get { return _isDocumentUploaded; }
+            set
+            {
+                _isDocumentUploaded = value;
+                RaisePropertyChanged(() => IsDocumentUploaded);
+            }
+        }
+
+        public string ParentId
+        {
+            get { return _parentId; }
+            set
+            {
+                _parentId = value;
+                RaisePropertyChanged(() => ParentId);
+            }
+        }
+
+        public bool IsCategoryMandatory
+        {
+            get { return _isCategoryMandatory; }
+            set
+            {
+                _isCategoryMandatory = value;
+                RaisePropertyChanged(() => IsCategoryMandatory);
+            }
+        }
+
+        public bool IsOpen
+        {
+            get { return _isOpen; }
+            set
+            {
+                _isOpen = value;
+                RaisePropertyChanged(() => IsOpen);
+            }
+        }
+
+        public bool? IsBookmarkedTitle
+        {
+            get { return _isBookmarkedTitle; }
+            set
+            {
+                _isBookmarkedTitle = value;
+                RaisePropertyChanged(() => IsBookmarkedTitle);
+            }
+        }
+
+        public bool IsBookmarkVCallouOpen
+        {
+            get { return _isBookmarkVCallouOpen; }
+            set
+            {
+                _isBookmarkVCallouOpen = value;
+                RaisePropertyChanged(() => IsBookmarkVCallouOpen);
+            }
+        }
   }
 }

@@ -216,5 +216,95 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public SpecialisedObservableCollection<DrillCampaignStatisticsResponseViewModel> NotPlannedDetail
+        {
+            get { return _notPlannedDetail; }
+            set
+            {
+                _notPlannedDetail = value;
+                RaisePropertyChanged(() => NotPlannedDetail);
+            }
+        }
+
+        public SpecialisedObservableCollection<DrillCampaignStatisticsResponseViewModel> DueDetail
+        {
+            get { return _dueDetail; }
+            set
+            {
+                _dueDetail = value;
+                RaisePropertyChanged(() => DueDetail);
+            }
+        }
+
+        public SpecialisedObservableCollection<DrillCampaignStatisticsResponseViewModel> OverdueDetail
+        {
+            get { return _overdueDetail; }
+            set
+            {
+                _overdueDetail = value;
+                RaisePropertyChanged(() => OverdueDetail);
+            }
+        }
+
+        public SpecialisedObservableCollection<DrillCampaignStatisticsResponseViewModel> SelectedDueDetail
+        {
+            get { return _selectedDueDetail; }
+            set
+            {
+                _selectedDueDetail = value;
+                RaisePropertyChanged(() => SelectedDueDetail);
+            }
+        }
+
+        public SpecialisedObservableCollection<DrillCampaignStatisticsResponseViewModel> SelectedOverdueDetail
+        {
+            get { return _selectedOverdueDetail; }
+            set
+            {
+                _selectedOverdueDetail = value;
+                RaisePropertyChanged(() => SelectedOverdueDetail);
+            }
+        }
+
+        public bool IsNotPlannedPieVisible
+        {
+            get { return _isNotPlannedPieVisible; }
+            set
+            {
+                _isNotPlannedPieVisible = value;
+                RaisePropertyChanged(() => IsNotPlannedPieVisible);
+            }
+        }
+
+        public bool IsDuePieVisible
+        {
+            get { return _isDuePieVisible; }
+            set
+            {
+                _isDuePieVisible = value;
+                RaisePropertyChanged(() => IsDuePieVisible);
+            }
+        }
+
+        public bool IsOverduePieVisible
+        {
+            get { return _isOverduePieVisible; }
+            set
+            {
+                _isOverduePieVisible = value;
+                RaisePropertyChanged(() => IsOverduePieVisible);
+            }
+        }
+
+        public int VesselAge
+        {
+            get { return _vesselAge; }
+            set
+            {
+                _vesselAge = value;
+                RaisePropertyChanged(() => VesselAge);
+            }
+        }
     }
 }

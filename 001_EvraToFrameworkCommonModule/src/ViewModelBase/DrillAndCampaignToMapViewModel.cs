@@ -119,5 +119,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public DrillCampaignMaintainerDetailViewModel DrillCampaignDetail
+        {
+            get { return _drillCampaignDetail; }
+            set
+            {
+                _drillCampaignDetail = value;
+                RaisePropertyChanged(() => DrillCampaignDetail);
+            }
+        }
     }
 }

@@ -222,5 +222,55 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             StatusSummaryList = new SpecialisedObservableCollection<DrillCampaignSummaryDetail>();
             VesselAge = SharedFunctions.CalculateVesselAge(VesselBuiltDate);
         }
+
+        public SpecialisedObservableCollection<DrillCampaignSummaryDetail> CategorySummaryList
+        {
+            get { return _categorySummaryList; }
+            set
+            {
+                _categorySummaryList = value;
+                RaisePropertyChanged(() => CategorySummaryList);
+            }
+        }
+
+        public SpecialisedObservableCollection<DrillCampaignSummaryDetail> StatusSummaryList
+        {
+            get { return _statusSummaryList; }
+            set
+            {
+                _statusSummaryList = value;
+                RaisePropertyChanged(() => StatusSummaryList);
+            }
+        }
+
+        public double VesselAge
+        {
+            get { return _vesselAge; }
+            set
+            {
+                _vesselAge = value;
+                RaisePropertyChanged(() => VesselAge);
+            }
+        }
+
+        public string VesselMasterName
+        {
+            get { return _vesselMasterName; }
+            set
+            {
+                _vesselMasterName = value;
+                RaisePropertyChanged(() => VesselMasterName);
+            }
+        }
+
+        public string ChiefEnggName
+        {
+            get { return _chiefEnggName; }
+            set
+            {
+                _chiefEnggName = value;
+                RaisePropertyChanged(() => ChiefEnggName);
+            }
+        }
     }
 }

@@ -193,5 +193,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // DcdId set with no reference gives "0".
             RefNo = !string.IsNullOrWhiteSpace(CampaignReferenceNumber) ? CampaignReferenceNumber : (string.IsNullOrWhiteSpace(DcdId) ? "V\\" : "") + ReferenceNumber.GetValueOrDefault();
         }
+
+        public string RefNo
+        {
+            get { return _refNo; }
+            set
+            {
+                _refNo = value;
+                RaisePropertyChanged(() => RefNo);
+            }
+        }
     }
 }

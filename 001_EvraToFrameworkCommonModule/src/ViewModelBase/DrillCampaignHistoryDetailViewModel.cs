@@ -1104,5 +1104,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion
         partial void OnCompletedDateChanged();
         partial void OnFromDateChanged();
+
+        public KPI StatusColor
+        {
+            get { return _statusColor; }
+            set
+            {
+                _statusColor = value;
+                RaisePropertyChanged(() => StatusColor);
+            }
+        }
+
+        public bool IsOverDue
+        {
+            get { return _isOverDue; }
+            set
+            {
+                _isOverDue = value;
+                RaisePropertyChanged(() => IsOverDue);
+            }
+        }
     }
 }

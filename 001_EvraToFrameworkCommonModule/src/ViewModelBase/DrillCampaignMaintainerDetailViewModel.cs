@@ -614,5 +614,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase {
 			VesselTrackerCount = TotalReportedVesselCount.ToString() + "/" + TotalVesselCount.ToString();
 		}
 		#endregion
+
+        public List<UserMenuItem> VesselGroups
+        {
+            get { return _vesselGroups; }
+            set
+            {
+                _vesselGroups = value;
+                RaisePropertyChanged(() => VesselGroups);
+            }
+        }
+
+        public KPI StatusColorCode
+        {
+            get { return _statusColorCode; }
+            set
+            {
+                _statusColorCode = value;
+                RaisePropertyChanged(() => StatusColorCode);
+            }
+        }
+
+        public string VesselTrackerCount
+        {
+            get { return _vesselTrackerCount; }
+            set
+            {
+                _vesselTrackerCount = value;
+                RaisePropertyChanged(() => VesselTrackerCount);
+            }
+        }
 	}
 }

@@ -385,5 +385,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         private KPI _statusColor;
         #endregion Custom
+
+        public string ReferenceNumberValue
+        {
+            get { return _referenceNumberValue; }
+            set
+            {
+                _referenceNumberValue = value;
+                RaisePropertyChanged(() => ReferenceNumberValue);
+            }
+        }
+
+        public KPI StatusColor
+        {
+            get { return _statusColor; }
+            set
+            {
+                _statusColor = value;
+                RaisePropertyChanged(() => StatusColor);
+            }
+        }
     }
 }

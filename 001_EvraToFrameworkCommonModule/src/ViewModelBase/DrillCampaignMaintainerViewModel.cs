@@ -1231,5 +1231,85 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         partial void OnDcdrefNoChanged();
         partial void OnDcdIntervalValueChanged();
+
+        public bool IsActivateMode
+        {
+            get { return _isActivateMode; }
+            set
+            {
+                _isActivateMode = value;
+                RaisePropertyChanged(() => IsActivateMode);
+            }
+        }
+
+        public string IntervalDescription
+        {
+            get { return _intervalDescription; }
+            set
+            {
+                _intervalDescription = value;
+                RaisePropertyChanged(() => IntervalDescription);
+            }
+        }
+
+        public Lookup SelectedIntervalType
+        {
+            get { return _selectedIntervalType; }
+            set
+            {
+                _selectedIntervalType = value;
+                RaisePropertyChanged(() => SelectedIntervalType);
+            }
+        }
+
+        public string ResponsibilityLabel
+        {
+            get { return _responsibilityLabel; }
+            set
+            {
+                _responsibilityLabel = value;
+                RaisePropertyChanged(() => ResponsibilityLabel);
+            }
+        }
+
+        public string StandingDrillLabel
+        {
+            get { return _standingDrillLabel; }
+            set
+            {
+                _standingDrillLabel = value;
+                RaisePropertyChanged(() => StandingDrillLabel);
+            }
+        }
+
+        public bool IsCampaignOverdue
+        {
+            get { return _isCampaignOverdue; }
+            set
+            {
+                _isCampaignOverdue = value;
+                RaisePropertyChanged(() => IsCampaignOverdue);
+            }
+        }
+
+        public bool IsDueDateMandatory
+        {
+            get { return _isDueDateMandatory; }
+            set
+            {
+                _isDueDateMandatory = value;
+                RaisePropertyChanged(() => IsDueDateMandatory);
+            }
+        }
+
+        public DayOfWeek? SelectedDay
+        {
+            get { return _selectedDay; }
+            set
+            {
+                _selectedDay = value;
+                RaisePropertyChanged(() => SelectedDay);
+            }
+        }
     }
 }

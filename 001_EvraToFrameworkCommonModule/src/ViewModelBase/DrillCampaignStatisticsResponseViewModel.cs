@@ -507,5 +507,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion Methods
+
+        public int ViewType
+        {
+            get { return _viewType; }
+            set
+            {
+                _viewType = value;
+                RaisePropertyChanged(() => ViewType);
+            }
+        }
+
+        public Dictionary<string, object> Paramters
+        {
+            get { return _paramters; }
+            set
+            {
+                _paramters = value;
+                RaisePropertyChanged(() => Paramters);
+            }
+        }
+
+        public ViewModel.Data.Enumerations.DrillAndCampaignLandingType DrillAndCampaignLandingType
+        {
+            get { return _drillAndCampaignLandingType; }
+            set
+            {
+                _drillAndCampaignLandingType = value;
+                RaisePropertyChanged(() => DrillAndCampaignLandingType);
+            }
+        }
     }
 }

@@ -981,5 +981,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         #endregion Event Raisers
+
+        public RankLookupControlViewModel RankLookup
+        {
+            get { return _rankLookup; }
+            set
+            {
+                _rankLookup = value;
+                RaisePropertyChanged(() => RankLookup);
+            }
+        }
     }
 }

@@ -291,5 +291,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 VesselTrackerStatusColor = KPI.Green;
 
         }
+
+        public KPI VesselTrackerStatusColor
+        {
+            get { return _vesselTrackerStatusColor; }
+            set
+            {
+                _vesselTrackerStatusColor = value;
+                RaisePropertyChanged(() => VesselTrackerStatusColor);
+            }
+        }
     }
 }

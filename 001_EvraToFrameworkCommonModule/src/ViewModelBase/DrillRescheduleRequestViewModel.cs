@@ -206,5 +206,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         partial void OnCommentChanged();
         partial void OnDueDateChanged();
+
+        public bool IsApproveReschedule
+        {
+            get { return _isApproveReschedule; }
+            set
+            {
+                _isApproveReschedule = value;
+                RaisePropertyChanged(() => IsApproveReschedule);
+            }
+        }
     }
 }

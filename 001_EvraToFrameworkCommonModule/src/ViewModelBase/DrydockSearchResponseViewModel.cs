@@ -629,5 +629,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+
+        public DrydockDetailResponseViewModel HeaderDetail
+        {
+            get { return _headerDetail; }
+            set
+            {
+                _headerDetail = value;
+                RaisePropertyChanged(() => HeaderDetail);
+            }
+        }
     }
 }

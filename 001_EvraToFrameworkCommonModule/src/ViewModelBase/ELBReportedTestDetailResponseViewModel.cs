@@ -419,5 +419,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         #endregion
+
+        public RankLookupControlViewModel RankLookup
+        {
+            get { return _rankLookup; }
+            set
+            {
+                _rankLookup = value;
+                RaisePropertyChanged(() => RankLookup);
+            }
+        }
+
+        public Lookup SelectedResultType
+        {
+            get { return _selectedResultType; }
+            set
+            {
+                _selectedResultType = value;
+                RaisePropertyChanged(() => SelectedResultType);
+            }
+        }
     }
 }

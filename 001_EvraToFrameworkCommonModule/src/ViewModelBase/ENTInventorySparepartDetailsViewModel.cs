@@ -782,6 +782,36 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
 
         partial void OnIsDangerousGoodsChanged();
+
+        public BaseScrollItem<CompanySearchResponse> SelectedRentedCompany
+        {
+            get { return _selectedRentedCompany; }
+            set
+            {
+                _selectedRentedCompany = value;
+                RaisePropertyChanged(() => SelectedRentedCompany);
+            }
+        }
+
+        public bool IsEstimatedCostAvailable
+        {
+            get { return _isEstimatedCostAvailable; }
+            set
+            {
+                _isEstimatedCostAvailable = value;
+                RaisePropertyChanged(() => IsEstimatedCostAvailable);
+            }
+        }
+
+        public bool IsLastSalesCostAvailable
+        {
+            get { return _isLastSalesCostAvailable; }
+            set
+            {
+                _isLastSalesCostAvailable = value;
+                RaisePropertyChanged(() => IsLastSalesCostAvailable);
+            }
+        }
     }
    
 }

@@ -481,5 +481,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         partial void OnReferenceNumberChanged();
+
+        public string EicId
+        {
+            get { return _eicId; }
+            set
+            {
+                _eicId = value;
+                RaisePropertyChanged(() => EicId);
+            }
+        }
+
+        public CompanyEntityDetailsViewModel Company
+        {
+            get { return _company; }
+            set
+            {
+                _company = value;
+                RaisePropertyChanged(() => Company);
+            }
+        }
     }
 }

@@ -210,5 +210,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         partial void OnReferenceNumberChanged();
         partial void OnInvoiceSupplierIdChanged();
+
+        public bool IsFreightOrder
+        {
+            get { return _isFreightOrder; }
+            set
+            {
+                _isFreightOrder = value;
+                RaisePropertyChanged(() => IsFreightOrder);
+            }
+        }
+
+        public DateTime? SupplierInvoiceDate
+        {
+            get { return _supplierInvoiceDate; }
+            set
+            {
+                _supplierInvoiceDate = value;
+                RaisePropertyChanged(() => SupplierInvoiceDate);
+            }
+        }
+
+        public bool IsComparatorInvoice
+        {
+            get { return _isComparatorInvoice; }
+            set
+            {
+                _isComparatorInvoice = value;
+                RaisePropertyChanged(() => IsComparatorInvoice);
+            }
+        }
     }
 }

@@ -1641,5 +1641,455 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             base.Cleanup();
         }
+
+        public bool IsSelectAllComponents
+        {
+            get { return _isSelectAllComponents; }
+            set
+            {
+                _isSelectAllComponents = value;
+                RaisePropertyChanged(() => IsSelectAllComponents);
+            }
+        }
+
+        public ApprovedJobDetailsButtonsViewModel NameApproval
+        {
+            get { return _nameApproval; }
+            set
+            {
+                _nameApproval = value;
+                RaisePropertyChanged(() => NameApproval);
+            }
+        }
+
+        public ApprovedJobDetailsButtonsViewModel TypeApproval
+        {
+            get { return _typeApproval; }
+            set
+            {
+                _typeApproval = value;
+                RaisePropertyChanged(() => TypeApproval);
+            }
+        }
+
+        public ApprovedJobDetailsButtonsViewModel IntervalApproval
+        {
+            get { return _intervalApproval; }
+            set
+            {
+                _intervalApproval = value;
+                RaisePropertyChanged(() => IntervalApproval);
+            }
+        }
+
+        public ApprovedJobDetailsButtonsViewModel DescriptionApproval
+        {
+            get { return _descriptionApproval; }
+            set
+            {
+                _descriptionApproval = value;
+                RaisePropertyChanged(() => DescriptionApproval);
+            }
+        }
+
+        public bool CanUpdateType
+        {
+            get { return _canUpdateType; }
+            set
+            {
+                _canUpdateType = value;
+                RaisePropertyChanged(() => CanUpdateType);
+            }
+        }
+
+        public bool CanUpdateInterval
+        {
+            get { return _canUpdateInterval; }
+            set
+            {
+                _canUpdateInterval = value;
+                RaisePropertyChanged(() => CanUpdateInterval);
+            }
+        }
+
+        public SpecialisedObservableCollection<MappedWorkOrderViewModel> OtherComponents
+        {
+            get { return _otherComponents; }
+            set
+            {
+                _otherComponents = value;
+                RaisePropertyChanged(() => OtherComponents);
+            }
+        }
+
+        public string PstId
+        {
+            get { return _pstId; }
+            set
+            {
+                _pstId = value;
+                RaisePropertyChanged(() => PstId);
+            }
+        }
+
+        public bool IsCounterTypeEnabled
+        {
+            get { return _isCounterTypeEnabled; }
+            set
+            {
+                _isCounterTypeEnabled = value;
+                RaisePropertyChanged(() => IsCounterTypeEnabled);
+            }
+        }
+
+        public Lookup SelectedJobType
+        {
+            get { return _selectedJobType; }
+            set
+            {
+                _selectedJobType = value;
+                RaisePropertyChanged(() => SelectedJobType);
+            }
+        }
+
+        public MaintenanceAttributeLookup SelectedJobIntervalType
+        {
+            get { return _selectedJobIntervalType; }
+            set
+            {
+                _selectedJobIntervalType = value;
+                RaisePropertyChanged(() => SelectedJobIntervalType);
+            }
+        }
+
+        public Lookup SelectedCalendarType
+        {
+            get { return _selectedCalendarType; }
+            set
+            {
+                _selectedCalendarType = value;
+                RaisePropertyChanged(() => SelectedCalendarType);
+            }
+        }
+
+        public Lookup SelectedCounterType
+        {
+            get { return _selectedCounterType; }
+            set
+            {
+                _selectedCounterType = value;
+                RaisePropertyChanged(() => SelectedCounterType);
+            }
+        }
+
+        public int? Calendar
+        {
+            get { return _calendar; }
+            set
+            {
+                _calendar = value;
+                RaisePropertyChanged(() => Calendar);
+            }
+        }
+
+        public int? Counter
+        {
+            get { return _counter; }
+            set
+            {
+                _counter = value;
+                RaisePropertyChanged(() => Counter);
+            }
+        }
+
+        public int? FromHours
+        {
+            get { return _fromHours; }
+            set
+            {
+                _fromHours = value;
+                RaisePropertyChanged(() => FromHours);
+            }
+        }
+
+        public int? ToHours
+        {
+            get { return _toHours; }
+            set
+            {
+                _toHours = value;
+                RaisePropertyChanged(() => ToHours);
+            }
+        }
+
+        public bool IsCalendarIntervalsVisible
+        {
+            get { return _isCalendarIntervalsVisible; }
+            set
+            {
+                _isCalendarIntervalsVisible = value;
+                RaisePropertyChanged(() => IsCalendarIntervalsVisible);
+            }
+        }
+
+        public bool IsCounterIntervalsVisible
+        {
+            get { return _isCounterIntervalsVisible; }
+            set
+            {
+                _isCounterIntervalsVisible = value;
+                RaisePropertyChanged(() => IsCounterIntervalsVisible);
+            }
+        }
+
+        public bool IsMultipleCountersVisible
+        {
+            get { return _isMultipleCountersVisible; }
+            set
+            {
+                _isMultipleCountersVisible = value;
+                RaisePropertyChanged(() => IsMultipleCountersVisible);
+            }
+        }
+
+        public bool IsRunningHoursRangeVisible
+        {
+            get { return _isRunningHoursRangeVisible; }
+            set
+            {
+                _isRunningHoursRangeVisible = value;
+                RaisePropertyChanged(() => IsRunningHoursRangeVisible);
+            }
+        }
+
+        public bool IsDescriptionOfEventsVisible
+        {
+            get { return _isDescriptionOfEventsVisible; }
+            set
+            {
+                _isDescriptionOfEventsVisible = value;
+                RaisePropertyChanged(() => IsDescriptionOfEventsVisible);
+            }
+        }
+
+        public bool IsRequestedCalendarIntervalsVisible
+        {
+            get { return _isRequestedCalendarIntervalsVisible; }
+            set
+            {
+                _isRequestedCalendarIntervalsVisible = value;
+                RaisePropertyChanged(() => IsRequestedCalendarIntervalsVisible);
+            }
+        }
+
+        public bool IsRequestedCounterIntervalsVisible
+        {
+            get { return _isRequestedCounterIntervalsVisible; }
+            set
+            {
+                _isRequestedCounterIntervalsVisible = value;
+                RaisePropertyChanged(() => IsRequestedCounterIntervalsVisible);
+            }
+        }
+
+        public bool IsRequestedMultipleCountersVisible
+        {
+            get { return _isRequestedMultipleCountersVisible; }
+            set
+            {
+                _isRequestedMultipleCountersVisible = value;
+                RaisePropertyChanged(() => IsRequestedMultipleCountersVisible);
+            }
+        }
+
+        public bool IsRequestedRunningHoursRangeVisible
+        {
+            get { return _isRequestedRunningHoursRangeVisible; }
+            set
+            {
+                _isRequestedRunningHoursRangeVisible = value;
+                RaisePropertyChanged(() => IsRequestedRunningHoursRangeVisible);
+            }
+        }
+
+        public bool IsRequestedDescriptionOfEventsVisible
+        {
+            get { return _isRequestedDescriptionOfEventsVisible; }
+            set
+            {
+                _isRequestedDescriptionOfEventsVisible = value;
+                RaisePropertyChanged(() => IsRequestedDescriptionOfEventsVisible);
+            }
+        }
+
+        public Lookup RequestedCalendarType
+        {
+            get { return _requestedCalendarType; }
+            set
+            {
+                _requestedCalendarType = value;
+                RaisePropertyChanged(() => RequestedCalendarType);
+            }
+        }
+
+        public Lookup RequestedCounterType
+        {
+            get { return _requestedCounterType; }
+            set
+            {
+                _requestedCounterType = value;
+                RaisePropertyChanged(() => RequestedCounterType);
+            }
+        }
+
+        public int? RequestedCounter
+        {
+            get { return _requestedCounter; }
+            set
+            {
+                _requestedCounter = value;
+                RaisePropertyChanged(() => RequestedCounter);
+            }
+        }
+
+        public int? RequestedCalendar
+        {
+            get { return _requestedCalendar; }
+            set
+            {
+                _requestedCalendar = value;
+                RaisePropertyChanged(() => RequestedCalendar);
+            }
+        }
+
+        public int? RequestedHours
+        {
+            get { return _requestedHours; }
+            set
+            {
+                _requestedHours = value;
+                RaisePropertyChanged(() => RequestedHours);
+            }
+        }
+
+        public int? RequestedRevolutions
+        {
+            get { return _requestedRevolutions; }
+            set
+            {
+                _requestedRevolutions = value;
+                RaisePropertyChanged(() => RequestedRevolutions);
+            }
+        }
+
+        public int? RequestedEvents
+        {
+            get { return _requestedEvents; }
+            set
+            {
+                _requestedEvents = value;
+                RaisePropertyChanged(() => RequestedEvents);
+            }
+        }
+
+        public string RequestedDescription
+        {
+            get { return _requestedDescription; }
+            set
+            {
+                _requestedDescription = value;
+                RaisePropertyChanged(() => RequestedDescription);
+            }
+        }
+
+        public string DescriptionOfEvents
+        {
+            get { return _descriptionOfEvents; }
+            set
+            {
+                _descriptionOfEvents = value;
+                RaisePropertyChanged(() => DescriptionOfEvents);
+            }
+        }
+
+        public int? RequestedFromHours
+        {
+            get { return _requestedFromHours; }
+            set
+            {
+                _requestedFromHours = value;
+                RaisePropertyChanged(() => RequestedFromHours);
+            }
+        }
+
+        public int? RequestedToHours
+        {
+            get { return _requestedToHours; }
+            set
+            {
+                _requestedToHours = value;
+                RaisePropertyChanged(() => RequestedToHours);
+            }
+        }
+
+        public bool IsCalendarRangeIntervalsVisible
+        {
+            get { return _isCalendarRangeIntervalsVisible; }
+            set
+            {
+                _isCalendarRangeIntervalsVisible = value;
+                RaisePropertyChanged(() => IsCalendarRangeIntervalsVisible);
+            }
+        }
+
+        public bool IsRequestedCalendarRangeIntervalsVisible
+        {
+            get { return _isRequestedCalendarRangeIntervalsVisible; }
+            set
+            {
+                _isRequestedCalendarRangeIntervalsVisible = value;
+                RaisePropertyChanged(() => IsRequestedCalendarRangeIntervalsVisible);
+            }
+        }
+
+        public int? CalendarFrom
+        {
+            get { return _calendarFrom; }
+            set
+            {
+                _calendarFrom = value;
+                RaisePropertyChanged(() => CalendarFrom);
+            }
+        }
+
+        public int? CalendarTo
+        {
+            get { return _calendarTo; }
+            set
+            {
+                _calendarTo = value;
+                RaisePropertyChanged(() => CalendarTo);
+            }
+        }
+
+        public int? RequestedCalendarFrom
+        {
+            get { return _requestedCalendarFrom; }
+            set
+            {
+                _requestedCalendarFrom = value;
+                RaisePropertyChanged(() => RequestedCalendarFrom);
+            }
+        }
+
+        public int? RequestedCalendarTo
+        {
+            get { return _requestedCalendarTo; }
+            set
+            {
+                _requestedCalendarTo = value;
+                RaisePropertyChanged(() => RequestedCalendarTo);
+            }
+        }
     }
 }

@@ -324,5 +324,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
 
+
+        public bool IsOverDue
+        {
+            get { return _isOverDue; }
+            set
+            {
+                _isOverDue = value;
+                RaisePropertyChanged(() => IsOverDue);
+            }
+        }
     }
 }

@@ -582,5 +582,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 					select x);
 			}
 		}
+
+        public List<EFormMaintainerAttributeDetailResponse> SelectedFormGroups
+        {
+            get { return _selectedFormGroups; }
+            set
+            {
+                _selectedFormGroups = value;
+                RaisePropertyChanged(() => SelectedFormGroups);
+            }
+        }
 	}
 }

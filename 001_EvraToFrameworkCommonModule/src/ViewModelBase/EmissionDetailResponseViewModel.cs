@@ -608,6 +608,26 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
 
         #endregion
+
+        public string CharterNumber
+        {
+            get { return _charterNumber; }
+            set
+            {
+                _charterNumber = value;
+                RaisePropertyChanged(() => CharterNumber);
+            }
+        }
+
+        public string VoyageTypeDescription
+        {
+            get { return _voyageTypeDescription; }
+            set
+            {
+                _voyageTypeDescription = value;
+                RaisePropertyChanged(() => VoyageTypeDescription);
+            }
+        }
     }
 
 

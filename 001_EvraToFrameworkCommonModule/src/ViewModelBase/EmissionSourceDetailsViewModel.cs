@@ -439,5 +439,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => IsDeleted);
             }
         }
+
+        public SpecialisedObservableCollection<MultiSelectDropdownItemViewModel<MultiSelectDropDownViewModel>> AdditionalColumnsPotentialFuelTypes
+        {
+            get { return _additionalColumnsPotentialFuelTypes; }
+            set
+            {
+                _additionalColumnsPotentialFuelTypes = value;
+                RaisePropertyChanged(() => AdditionalColumnsPotentialFuelTypes);
+            }
+        }
     }
 }

@@ -376,5 +376,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion
         partial void OnNameChanged();
         partial void OnTypeIdChanged();
+
+        public bool IsCatNameExist
+        {
+            get { return _isCatNameExist; }
+            set
+            {
+                _isCatNameExist = value;
+                RaisePropertyChanged(() => IsCatNameExist);
+            }
+        }
     }
 }

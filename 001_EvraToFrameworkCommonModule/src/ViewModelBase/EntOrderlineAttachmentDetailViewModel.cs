@@ -779,6 +779,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             }
         }
+
+        public ProgressIndicator Progress
+        {
+            get { return _progress; }
+            set
+            {
+                _progress = value;
+                RaisePropertyChanged(() => Progress);
+            }
+        }
     }
 
 

@@ -551,5 +551,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion Public & Overriden Methods
+
+        public SpecialisedObservableCollection<EntityCatalogItemSectionDetailViewModel> ChildSectionItems
+        {
+            get { return _childSectionItems; }
+            set
+            {
+                _childSectionItems = value;
+                RaisePropertyChanged(() => ChildSectionItems);
+            }
+        }
+
+        public string OldSectionName
+        {
+            get { return _oldSectionName; }
+            set
+            {
+                _oldSectionName = value;
+                RaisePropertyChanged(() => OldSectionName);
+            }
+        }
     }
 }

@@ -324,5 +324,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion Public & Overriden Methods
+
+        public DocumentDetailCollectionViewModel Attachments
+        {
+            get { return _attachments; }
+            set
+            {
+                _attachments = value;
+                RaisePropertyChanged(() => Attachments);
+            }
+        }
+
+        public DocumentDetailViewModel ImageAttachment
+        {
+            get { return _imageAttachment; }
+            set
+            {
+                _imageAttachment = value;
+                RaisePropertyChanged(() => ImageAttachment);
+            }
+        }
     }
 }

@@ -190,5 +190,45 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             IsLoadedOndemand = false;
         }
         #endregion
+
+        public SpecialisedObservableCollection<EntityComponentTreeResponseViewModel> ChildComponents
+        {
+            get { return _childComponents; }
+            set
+            {
+                _childComponents = value;
+                RaisePropertyChanged(() => ChildComponents);
+            }
+        }
+
+        public Boolean IsExpanded
+        {
+            get { return _isExpanded; }
+            set
+            {
+                _isExpanded = value;
+                RaisePropertyChanged(() => IsExpanded);
+            }
+        }
+
+        public Boolean IsLoaded
+        {
+            get { return _isLoaded; }
+            set
+            {
+                _isLoaded = value;
+                RaisePropertyChanged(() => IsLoaded);
+            }
+        }
+
+        public Boolean IsLoadedOndemand
+        {
+            get { return _isLoadedOndemand; }
+            set
+            {
+                _isLoadedOndemand = value;
+                RaisePropertyChanged(() => IsLoadedOndemand);
+            }
+        }
     }
 }

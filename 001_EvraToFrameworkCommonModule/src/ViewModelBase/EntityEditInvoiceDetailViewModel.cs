@@ -548,5 +548,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion
         partial void OnReferenceNumberChanged();
         partial void OnInvoiceSupplierIdChanged();
+
+        public DateTime? SupplierInvoiceDate
+        {
+            get { return _supplierInvoiceDate; }
+            set
+            {
+                _supplierInvoiceDate = value;
+                RaisePropertyChanged(() => SupplierInvoiceDate);
+            }
+        }
+
+        public bool IsComparatorInvoice
+        {
+            get { return _isComparatorInvoice; }
+            set
+            {
+                _isComparatorInvoice = value;
+                RaisePropertyChanged(() => IsComparatorInvoice);
+            }
+        }
     }
 }

@@ -1298,5 +1298,125 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         partial void OnQuotedAmountChanged();
         partial void OnPreviouslyReceivedTotalAmountChanging(ref decimal? value);
         partial void OnPreviouslyReceivedTotalAmountChanged();
+
+        public DateTime? GeneralLedgerCutoffDate
+        {
+            get { return _generalLedgerCutoffDate; }
+            set
+            {
+                _generalLedgerCutoffDate = value;
+                RaisePropertyChanged(() => GeneralLedgerCutoffDate);
+            }
+        }
+
+        public bool HasPreloadedAttachments
+        {
+            get { return _hasPreloadedAttachments; }
+            set
+            {
+                _hasPreloadedAttachments = value;
+                RaisePropertyChanged(() => HasPreloadedAttachments);
+            }
+        }
+
+        public bool HasDeleteButton
+        {
+            get { return _hasDeleteButton; }
+            set
+            {
+                _hasDeleteButton = value;
+                RaisePropertyChanged(() => HasDeleteButton);
+            }
+        }
+
+        public bool IsSelect
+        {
+            get { return _isSelect; }
+            set
+            {
+                _isSelect = value;
+                RaisePropertyChanged(() => IsSelect);
+            }
+        }
+
+        public EntitySparePartDetailViewModel EntityPartDetails
+        {
+            get { return _entityPartDetails; }
+            set
+            {
+                _entityPartDetails = value;
+                RaisePropertyChanged(() => EntityPartDetails);
+            }
+        }
+
+        public DocumentDetailCollectionViewModel Attachments
+        {
+            get { return _attachments; }
+            set
+            {
+                _attachments = value;
+                RaisePropertyChanged(() => Attachments);
+            }
+        }
+
+        public decimal? TotalReceivedAmount
+        {
+            get { return _totalReceivedAmount; }
+            set
+            {
+                _totalReceivedAmount = value;
+                RaisePropertyChanged(() => TotalReceivedAmount);
+            }
+        }
+
+        public decimal? BalanceAmount
+        {
+            get { return _balanceAmount; }
+            set
+            {
+                _balanceAmount = value;
+                RaisePropertyChanged(() => BalanceAmount);
+            }
+        }
+
+        public decimal? BalanceAmountWithoutDiscount
+        {
+            get { return _balanceAmountWithoutDiscount; }
+            set
+            {
+                _balanceAmountWithoutDiscount = value;
+                RaisePropertyChanged(() => BalanceAmountWithoutDiscount);
+            }
+        }
+
+        public List<Lookup> AuxiliaryList
+        {
+            get { return _auxiliaryList; }
+            set
+            {
+                _auxiliaryList = value;
+                RaisePropertyChanged(() => AuxiliaryList);
+            }
+        }
+
+        public int? PreviouslyDamagedQty
+        {
+            get { return _previouslyDamagedQty; }
+            set
+            {
+                _previouslyDamagedQty = value;
+                RaisePropertyChanged(() => PreviouslyDamagedQty);
+            }
+        }
+
+        public decimal? DiscountedUnitPrice
+        {
+            get { return _discountedUnitPrice; }
+            set
+            {
+                _discountedUnitPrice = value;
+                RaisePropertyChanged(() => DiscountedUnitPrice);
+            }
+        }
     }
 }

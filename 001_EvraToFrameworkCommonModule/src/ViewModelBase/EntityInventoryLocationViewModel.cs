@@ -160,5 +160,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             return string.Empty;
         }
+
+        public bool IsReadOnly
+        {
+            get { return _isReadOnly; }
+            set
+            {
+                _isReadOnly = value;
+                RaisePropertyChanged(() => IsReadOnly);
+            }
+        }
     }
 }

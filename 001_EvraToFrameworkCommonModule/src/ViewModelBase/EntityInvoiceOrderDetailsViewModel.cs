@@ -425,5 +425,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             _getCompanyDetailCommand = null;
             base.Cleanup();
         }
+
+        public CompanyEntityDetailsViewModel Company
+        {
+            get { return _company; }
+            set
+            {
+                _company = value;
+                RaisePropertyChanged(() => Company);
+            }
+        }
     }
 }

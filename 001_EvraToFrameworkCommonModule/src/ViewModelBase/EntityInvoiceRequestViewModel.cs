@@ -447,5 +447,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             return _isInvoiceAlreadyExists;
         }
         partial void OnSupplierReferenceNumberChanged();
+
+        public string UploadInvoiceFileName
+        {
+            get { return _uploadInvoiceFileName; }
+            set
+            {
+                _uploadInvoiceFileName = value;
+                RaisePropertyChanged(() => UploadInvoiceFileName);
+            }
+        }
+
+        public decimal? TotalInvoiceHeaderAmount
+        {
+            get { return _totalInvoiceHeaderAmount; }
+            set
+            {
+                _totalInvoiceHeaderAmount = value;
+                RaisePropertyChanged(() => TotalInvoiceHeaderAmount);
+            }
+        }
+
+        public decimal? TotalInvoiceHeaderAmountFromOrderLineToValidate
+        {
+            get { return _totalInvoiceHeaderAmountFromOrderLineToValidate; }
+            set
+            {
+                _totalInvoiceHeaderAmountFromOrderLineToValidate = value;
+                RaisePropertyChanged(() => TotalInvoiceHeaderAmountFromOrderLineToValidate);
+            }
+        }
     }
 }

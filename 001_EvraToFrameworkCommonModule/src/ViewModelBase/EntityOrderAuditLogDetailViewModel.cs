@@ -174,5 +174,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 this.LocalDate = this.LocalDateTime.Value.Date;
             }
         }
+
+        public DateTime? LocalDate
+        {
+            get { return _localDate; }
+            set
+            {
+                _localDate = value;
+                RaisePropertyChanged(() => LocalDate);
+            }
+        }
     }
 }

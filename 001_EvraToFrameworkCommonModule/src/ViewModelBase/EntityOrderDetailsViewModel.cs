@@ -457,5 +457,155 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             this.ValidationRules.Add(ObservableObject.GetPropertyName(() => this.HfmC1), () => this.ApplicableAuxFlags != null && this.ApplicableAuxFlags.Hfmc1.HasValue && this.ApplicableAuxFlags.Hfmc1.Value && string.IsNullOrWhiteSpace(this.HfmC1) ? "HFM C1 aux is mandatory." : null);
             this.ValidationRules.Add(ObservableObject.GetPropertyName(() => this.HfmC3), () => this.ApplicableAuxFlags != null && this.ApplicableAuxFlags.Hfmc3.HasValue && this.ApplicableAuxFlags.Hfmc3.Value && string.IsNullOrWhiteSpace(this.HfmC3) ? "HFM C3 aux is mandatory." : null);
         }
+
+        public DateTime? DeliveryDate
+        {
+            get { return _deliveryDate; }
+            set
+            {
+                _deliveryDate = value;
+                RaisePropertyChanged(() => DeliveryDate);
+            }
+        }
+
+        public string SelectedOrderType
+        {
+            get { return _selectedOrderType; }
+            set
+            {
+                _selectedOrderType = value;
+                RaisePropertyChanged(() => SelectedOrderType);
+            }
+        }
+
+        public string OrderName
+        {
+            get { return _orderName; }
+            set
+            {
+                _orderName = value;
+                RaisePropertyChanged(() => OrderName);
+            }
+        }
+
+        public ApplicableAccountAuxiliaries ApplicableAuxFlags
+        {
+            get { return _applicableAuxFlags; }
+            set
+            {
+                _applicableAuxFlags = value;
+                RaisePropertyChanged(() => ApplicableAuxFlags);
+            }
+        }
+
+        public string EntityVesselId
+        {
+            get { return _entityVesselId; }
+            set
+            {
+                _entityVesselId = value;
+                RaisePropertyChanged(() => EntityVesselId);
+            }
+        }
+
+        public string ExpenseId
+        {
+            get { return _expenseId; }
+            set
+            {
+                _expenseId = value;
+                RaisePropertyChanged(() => ExpenseId);
+            }
+        }
+
+        public string Aux7Id
+        {
+            get { return _aux7Id; }
+            set
+            {
+                _aux7Id = value;
+                RaisePropertyChanged(() => Aux7Id);
+            }
+        }
+
+        public string Aux8Id
+        {
+            get { return _aux8Id; }
+            set
+            {
+                _aux8Id = value;
+                RaisePropertyChanged(() => Aux8Id);
+            }
+        }
+
+        public string GroupId
+        {
+            get { return _groupId; }
+            set
+            {
+                _groupId = value;
+                RaisePropertyChanged(() => GroupId);
+            }
+        }
+
+        public string DepartmentId
+        {
+            get { return _departmentId; }
+            set
+            {
+                _departmentId = value;
+                RaisePropertyChanged(() => DepartmentId);
+            }
+        }
+
+        public string ProjectAuxId
+        {
+            get { return _projectAuxId; }
+            set
+            {
+                _projectAuxId = value;
+                RaisePropertyChanged(() => ProjectAuxId);
+            }
+        }
+
+        public string EmployeeId
+        {
+            get { return _employeeId; }
+            set
+            {
+                _employeeId = value;
+                RaisePropertyChanged(() => EmployeeId);
+            }
+        }
+
+        public string Aux9Id
+        {
+            get { return _aux9Id; }
+            set
+            {
+                _aux9Id = value;
+                RaisePropertyChanged(() => Aux9Id);
+            }
+        }
+
+        public string HfmC1
+        {
+            get { return _hfmC1; }
+            set
+            {
+                _hfmC1 = value;
+                RaisePropertyChanged(() => HfmC1);
+            }
+        }
+
+        public string HfmC3
+        {
+            get { return _hfmC3; }
+            set
+            {
+                _hfmC3 = value;
+                RaisePropertyChanged(() => HfmC3);
+            }
+        }
     }
 }

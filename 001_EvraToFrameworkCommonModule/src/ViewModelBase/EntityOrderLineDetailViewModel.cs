@@ -1320,5 +1320,125 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         #endregion
+
+        public bool IsCertificateRequiredEnabled
+        {
+            get { return _isCertificateRequiredEnabled; }
+            set
+            {
+                _isCertificateRequiredEnabled = value;
+                RaisePropertyChanged(() => IsCertificateRequiredEnabled);
+            }
+        }
+
+        public bool IsDangerousGoodsEnabled
+        {
+            get { return _isDangerousGoodsEnabled; }
+            set
+            {
+                _isDangerousGoodsEnabled = value;
+                RaisePropertyChanged(() => IsDangerousGoodsEnabled);
+            }
+        }
+
+        public EntitySparePartDetailViewModel EntityPartDetails
+        {
+            get { return _entityPartDetails; }
+            set
+            {
+                _entityPartDetails = value;
+                RaisePropertyChanged(() => EntityPartDetails);
+            }
+        }
+
+        public ChartDetailAccountLookupControlViewModel AccountLookupControl
+        {
+            get { return _accountLookupControl; }
+            set
+            {
+                _accountLookupControl = value;
+                RaisePropertyChanged(() => AccountLookupControl);
+            }
+        }
+
+        public ApplicableAccountAuxiliariesViewModel AccountFlag
+        {
+            get { return _accountFlag; }
+            set
+            {
+                _accountFlag = value;
+                RaisePropertyChanged(() => AccountFlag);
+            }
+        }
+
+        public int AuxiliaryCount
+        {
+            get { return _auxiliaryCount; }
+            set
+            {
+                _auxiliaryCount = value;
+                RaisePropertyChanged(() => AuxiliaryCount);
+            }
+        }
+
+        public AuxiliaryLookupsViewModel AuxiliaryLookups
+        {
+            get { return _auxiliaryLookups; }
+            set
+            {
+                _auxiliaryLookups = value;
+                RaisePropertyChanged(() => AuxiliaryLookups);
+            }
+        }
+
+        public bool IsAuxiliaryVisible
+        {
+            get { return _isAuxiliaryVisible; }
+            set
+            {
+                _isAuxiliaryVisible = value;
+                RaisePropertyChanged(() => IsAuxiliaryVisible);
+            }
+        }
+
+        public List<Lookup> AuxiliaryList
+        {
+            get { return _auxiliaryList; }
+            set
+            {
+                _auxiliaryList = value;
+                RaisePropertyChanged(() => AuxiliaryList);
+            }
+        }
+
+        public int AuxReadCount
+        {
+            get { return _auxReadCount; }
+            set
+            {
+                _auxReadCount = value;
+                RaisePropertyChanged(() => AuxReadCount);
+            }
+        }
+
+        public bool IsAuxLoading
+        {
+            get { return _isAuxLoading; }
+            set
+            {
+                _isAuxLoading = value;
+                RaisePropertyChanged(() => IsAuxLoading);
+            }
+        }
+
+        public int GRNIVouchersCount
+        {
+            get { return _gRNIVouchersCount; }
+            set
+            {
+                _gRNIVouchersCount = value;
+                RaisePropertyChanged(() => GRNIVouchersCount);
+            }
+        }
     }
 }

@@ -397,5 +397,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         partial void OnWarrentyEndDateChanged();
         partial void OnComponentNotesChanging(ref string value);
         partial void OnComponentNotesChanged();
+
+        public PpmMakerDetails MakerDetail
+        {
+            get { return _makerDetail; }
+            set
+            {
+                _makerDetail = value;
+                RaisePropertyChanged(() => MakerDetail);
+            }
+        }
     }
 }

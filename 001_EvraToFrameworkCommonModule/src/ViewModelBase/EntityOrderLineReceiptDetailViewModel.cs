@@ -444,5 +444,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             _showAuxDetailCommand = null;
             base.Cleanup();
         }
+
+        public List<Lookup> AuxiliaryList
+        {
+            get { return _auxiliaryList; }
+            set
+            {
+                _auxiliaryList = value;
+                RaisePropertyChanged(() => AuxiliaryList);
+            }
+        }
+
+        public int AuxReadCount
+        {
+            get { return _auxReadCount; }
+            set
+            {
+                _auxReadCount = value;
+                RaisePropertyChanged(() => AuxReadCount);
+            }
+        }
     }
 }

@@ -290,5 +290,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         partial void OnSupplierIdChanged();
         partial void OnAccountCodeChanged();
         partial void OnOrderTitleChanged();
+
+        public bool IsMinimumFiltersSelected
+        {
+            get { return _isMinimumFiltersSelected; }
+            set
+            {
+                _isMinimumFiltersSelected = value;
+                RaisePropertyChanged(() => IsMinimumFiltersSelected);
+            }
+        }
     }
 }

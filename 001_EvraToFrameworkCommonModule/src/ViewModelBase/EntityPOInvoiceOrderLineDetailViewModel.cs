@@ -2026,5 +2026,335 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion Cleanup
         partial void OnQuantityInvoicedChanged();
         partial void OnPOAccTypeChanged();
+
+        public List<Lookup> AuxiliaryList
+        {
+            get { return _auxiliaryList; }
+            set
+            {
+                _auxiliaryList = value;
+                RaisePropertyChanged(() => AuxiliaryList);
+            }
+        }
+
+        public bool IsFullyInvoiced
+        {
+            get { return _isFullyInvoiced; }
+            set
+            {
+                _isFullyInvoiced = value;
+                RaisePropertyChanged(() => IsFullyInvoiced);
+            }
+        }
+
+        public string AccountingCompanyId
+        {
+            get { return _accountingCompanyId; }
+            set
+            {
+                _accountingCompanyId = value;
+                RaisePropertyChanged(() => AccountingCompanyId);
+            }
+        }
+
+        public List<CompanyTypeEnum> CompanyTypeList
+        {
+            get { return _companyTypeList; }
+            set
+            {
+                _companyTypeList = value;
+                RaisePropertyChanged(() => CompanyTypeList);
+            }
+        }
+
+        public string RechargeCompanyName
+        {
+            get { return _rechargeCompanyName; }
+            set
+            {
+                _rechargeCompanyName = value;
+                RaisePropertyChanged(() => RechargeCompanyName);
+            }
+        }
+
+        public string SelectedCompanyType
+        {
+            get { return _selectedCompanyType; }
+            set
+            {
+                _selectedCompanyType = value;
+                RaisePropertyChanged(() => SelectedCompanyType);
+            }
+        }
+
+        public ChartHeader ChartHeader
+        {
+            get { return _chartHeader; }
+            set
+            {
+                _chartHeader = value;
+                RaisePropertyChanged(() => ChartHeader);
+            }
+        }
+
+        public string Currency
+        {
+            get { return _currency; }
+            set
+            {
+                _currency = value;
+                RaisePropertyChanged(() => Currency);
+            }
+        }
+
+        public string EntityVesselId
+        {
+            get { return _entityVesselId; }
+            set
+            {
+                _entityVesselId = value;
+                RaisePropertyChanged(() => EntityVesselId);
+            }
+        }
+
+        public string ExpenseId
+        {
+            get { return _expenseId; }
+            set
+            {
+                _expenseId = value;
+                RaisePropertyChanged(() => ExpenseId);
+            }
+        }
+
+        public string Aux7Id
+        {
+            get { return _aux7Id; }
+            set
+            {
+                _aux7Id = value;
+                RaisePropertyChanged(() => Aux7Id);
+            }
+        }
+
+        public string Aux8Id
+        {
+            get { return _aux8Id; }
+            set
+            {
+                _aux8Id = value;
+                RaisePropertyChanged(() => Aux8Id);
+            }
+        }
+
+        public string GroupId
+        {
+            get { return _groupId; }
+            set
+            {
+                _groupId = value;
+                RaisePropertyChanged(() => GroupId);
+            }
+        }
+
+        public string DepartmentId
+        {
+            get { return _departmentId; }
+            set
+            {
+                _departmentId = value;
+                RaisePropertyChanged(() => DepartmentId);
+            }
+        }
+
+        public string ProjectAuxId
+        {
+            get { return _projectAuxId; }
+            set
+            {
+                _projectAuxId = value;
+                RaisePropertyChanged(() => ProjectAuxId);
+            }
+        }
+
+        public string EmployeeId
+        {
+            get { return _employeeId; }
+            set
+            {
+                _employeeId = value;
+                RaisePropertyChanged(() => EmployeeId);
+            }
+        }
+
+        public string Aux9Id
+        {
+            get { return _aux9Id; }
+            set
+            {
+                _aux9Id = value;
+                RaisePropertyChanged(() => Aux9Id);
+            }
+        }
+
+        public string HfmC1
+        {
+            get { return _hfmC1; }
+            set
+            {
+                _hfmC1 = value;
+                RaisePropertyChanged(() => HfmC1);
+            }
+        }
+
+        public string HfmC3
+        {
+            get { return _hfmC3; }
+            set
+            {
+                _hfmC3 = value;
+                RaisePropertyChanged(() => HfmC3);
+            }
+        }
+
+        public AuxiliaryListLookupControlViewModel EntityVesselLookup
+        {
+            get { return _entityVesselLookup; }
+            set
+            {
+                _entityVesselLookup = value;
+                RaisePropertyChanged(() => EntityVesselLookup);
+            }
+        }
+
+        public AuxiliaryListLookupControlViewModel ExpenseAuxLookup
+        {
+            get { return _expenseAuxLookup; }
+            set
+            {
+                _expenseAuxLookup = value;
+                RaisePropertyChanged(() => ExpenseAuxLookup);
+            }
+        }
+
+        public AuxiliaryListLookupControlViewModel Aux7Lookup
+        {
+            get { return _aux7Lookup; }
+            set
+            {
+                _aux7Lookup = value;
+                RaisePropertyChanged(() => Aux7Lookup);
+            }
+        }
+
+        public AuxiliaryListLookupControlViewModel Aux8Lookup
+        {
+            get { return _aux8Lookup; }
+            set
+            {
+                _aux8Lookup = value;
+                RaisePropertyChanged(() => Aux8Lookup);
+            }
+        }
+
+        public AuxiliaryListLookupControlViewModel GroupLookup
+        {
+            get { return _groupLookup; }
+            set
+            {
+                _groupLookup = value;
+                RaisePropertyChanged(() => GroupLookup);
+            }
+        }
+
+        public AuxiliaryListLookupControlViewModel DepartmentLookup
+        {
+            get { return _departmentLookup; }
+            set
+            {
+                _departmentLookup = value;
+                RaisePropertyChanged(() => DepartmentLookup);
+            }
+        }
+
+        public AuxiliaryListLookupControlViewModel ProjectLookup
+        {
+            get { return _projectLookup; }
+            set
+            {
+                _projectLookup = value;
+                RaisePropertyChanged(() => ProjectLookup);
+            }
+        }
+
+        public AuxiliaryListLookupControlViewModel EmployeeLookup
+        {
+            get { return _employeeLookup; }
+            set
+            {
+                _employeeLookup = value;
+                RaisePropertyChanged(() => EmployeeLookup);
+            }
+        }
+
+        public AuxiliaryListLookupControlViewModel Aux9Lookup
+        {
+            get { return _aux9Lookup; }
+            set
+            {
+                _aux9Lookup = value;
+                RaisePropertyChanged(() => Aux9Lookup);
+            }
+        }
+
+        public AuxiliaryListLookupControlViewModel HfmC1Lookup
+        {
+            get { return _hfmC1Lookup; }
+            set
+            {
+                _hfmC1Lookup = value;
+                RaisePropertyChanged(() => HfmC1Lookup);
+            }
+        }
+
+        public AuxiliaryListLookupControlViewModel HfmC3Lookup
+        {
+            get { return _hfmC3Lookup; }
+            set
+            {
+                _hfmC3Lookup = value;
+                RaisePropertyChanged(() => HfmC3Lookup);
+            }
+        }
+
+        public ChartDetailAccountLookupControlViewModel AccountCodeLookup
+        {
+            get { return _accountCodeLookup; }
+            set
+            {
+                _accountCodeLookup = value;
+                RaisePropertyChanged(() => AccountCodeLookup);
+            }
+        }
+
+        public SpecialisedObservableCollection<Lookup> TaxCodeList
+        {
+            get { return _taxCodeList; }
+            set
+            {
+                _taxCodeList = value;
+                RaisePropertyChanged(() => TaxCodeList);
+            }
+        }
+
+        public bool IsForTax
+        {
+            get { return _isForTax; }
+            set
+            {
+                _isForTax = value;
+                RaisePropertyChanged(() => IsForTax);
+            }
+        }
     }
 }

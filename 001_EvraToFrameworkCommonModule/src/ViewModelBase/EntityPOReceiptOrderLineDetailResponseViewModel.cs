@@ -536,5 +536,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             _getSparePartDetailCommand = null;
             base.Cleanup();
         }
+
+        public EntitySparePartDetailViewModel EntityPartDetails
+        {
+            get { return _entityPartDetails; }
+            set
+            {
+                _entityPartDetails = value;
+                RaisePropertyChanged(() => EntityPartDetails);
+            }
+        }
     }
 }

@@ -318,5 +318,45 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private bool _isAuthoriseEnquiryStage;
         private bool _isEnquiryStage;
         #endregion Private Fields
+
+        public bool IsPurchaseOrder
+        {
+            get { return _isPurchaseOrder; }
+            set
+            {
+                _isPurchaseOrder = value;
+                RaisePropertyChanged(() => IsPurchaseOrder);
+            }
+        }
+
+        public bool IsRequisitionStage
+        {
+            get { return _isRequisitionStage; }
+            set
+            {
+                _isRequisitionStage = value;
+                RaisePropertyChanged(() => IsRequisitionStage);
+            }
+        }
+
+        public bool IsAuthoriseEnquiryStage
+        {
+            get { return _isAuthoriseEnquiryStage; }
+            set
+            {
+                _isAuthoriseEnquiryStage = value;
+                RaisePropertyChanged(() => IsAuthoriseEnquiryStage);
+            }
+        }
+
+        public bool IsEnquiryStage
+        {
+            get { return _isEnquiryStage; }
+            set
+            {
+                _isEnquiryStage = value;
+                RaisePropertyChanged(() => IsEnquiryStage);
+            }
+        }
     }
 }

@@ -624,5 +624,45 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // Base cleanup runs last, after this class's own references are released.
             base.Cleanup();
         }
+
+        public bool IsEmailSelected
+        {
+            get { return _isEmailSelected; }
+            set
+            {
+                _isEmailSelected = value;
+                RaisePropertyChanged(() => IsEmailSelected);
+            }
+        }
+
+        public string EnterEmailAddress
+        {
+            get { return _enterEmailAddress; }
+            set
+            {
+                _enterEmailAddress = value;
+                RaisePropertyChanged(() => EnterEmailAddress);
+            }
+        }
+
+        public CompanyEntityDetails Company
+        {
+            get { return _company; }
+            set
+            {
+                _company = value;
+                RaisePropertyChanged(() => Company);
+            }
+        }
+
+        public SpecialisedObservableCollection<EntityTechnicalDocumentViewModel> DocumentsList
+        {
+            get { return _documentsList; }
+            set
+            {
+                _documentsList = value;
+                RaisePropertyChanged(() => DocumentsList);
+            }
+        }
     }
 }

@@ -1213,5 +1213,115 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+
+        public EntitySparePartDetailViewModel EntityPartDetails
+        {
+            get { return _entityPartDetails; }
+            set
+            {
+                _entityPartDetails = value;
+                RaisePropertyChanged(() => EntityPartDetails);
+            }
+        }
+
+        public SpecialisedObservableCollection<PendingEntityOrderSpareDetailViewModel> PendingOrderList
+        {
+            get { return _pendingOrderList; }
+            set
+            {
+                _pendingOrderList = value;
+                RaisePropertyChanged(() => PendingOrderList);
+            }
+        }
+
+        public ChartDetailAccountLookupControlViewModel AccountCodeLookup
+        {
+            get { return _accountCodeLookup; }
+            set
+            {
+                _accountCodeLookup = value;
+                RaisePropertyChanged(() => AccountCodeLookup);
+            }
+        }
+
+        public bool ValidateAccId
+        {
+            get { return _validateAccId; }
+            set
+            {
+                _validateAccId = value;
+                RaisePropertyChanged(() => ValidateAccId);
+            }
+        }
+
+        public ApplicableAccountAuxiliariesViewModel AccountFlag
+        {
+            get { return _accountFlag; }
+            set
+            {
+                _accountFlag = value;
+                RaisePropertyChanged(() => AccountFlag);
+            }
+        }
+
+        public int AuxiliaryCount
+        {
+            get { return _auxiliaryCount; }
+            set
+            {
+                _auxiliaryCount = value;
+                RaisePropertyChanged(() => AuxiliaryCount);
+            }
+        }
+
+        public AuxiliaryLookupsViewModel AuxiliaryLookups
+        {
+            get { return _auxiliaryLookups; }
+            set
+            {
+                _auxiliaryLookups = value;
+                RaisePropertyChanged(() => AuxiliaryLookups);
+            }
+        }
+
+        public bool IsAuxiliaryVisible
+        {
+            get { return _isAuxiliaryVisible; }
+            set
+            {
+                _isAuxiliaryVisible = value;
+                RaisePropertyChanged(() => IsAuxiliaryVisible);
+            }
+        }
+
+        public string EciId
+        {
+            get { return _eciId; }
+            set
+            {
+                _eciId = value;
+                RaisePropertyChanged(() => EciId);
+            }
+        }
+
+        public List<decimal> SupplierUnitCosts
+        {
+            get { return _supplierUnitCosts; }
+            set
+            {
+                _supplierUnitCosts = value;
+                RaisePropertyChanged(() => SupplierUnitCosts);
+            }
+        }
+
+        public DocumentDetailCollectionViewModel Attachments
+        {
+            get { return _attachments; }
+            set
+            {
+                _attachments = value;
+                RaisePropertyChanged(() => Attachments);
+            }
+        }
     }
 }

@@ -424,5 +424,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // EpiId also yields just "SPK", so both paths give the same result.
             BarcodeText = "SPK" + (Entity != null ? Entity.EpiId : string.Empty);
         }
+
+        public string BarcodeText
+        {
+            get { return _barcodeText; }
+            set
+            {
+                _barcodeText = value;
+                RaisePropertyChanged(() => BarcodeText);
+            }
+        }
     }
 }

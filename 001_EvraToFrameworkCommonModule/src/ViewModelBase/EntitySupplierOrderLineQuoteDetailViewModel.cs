@@ -625,5 +625,45 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             base.Cleanup();
         }
+
+        public int? OrderLineQuantity
+        {
+            get { return _orderLineQuantity; }
+            set
+            {
+                _orderLineQuantity = value;
+                RaisePropertyChanged(() => OrderLineQuantity);
+            }
+        }
+
+        public decimal SubTotal
+        {
+            get { return _subTotal; }
+            set
+            {
+                _subTotal = value;
+                RaisePropertyChanged(() => SubTotal);
+            }
+        }
+
+        public decimal SubTotalBeforeDiscount
+        {
+            get { return _subTotalBeforeDiscount; }
+            set
+            {
+                _subTotalBeforeDiscount = value;
+                RaisePropertyChanged(() => SubTotalBeforeDiscount);
+            }
+        }
+
+        public EntitySparePartDetailViewModel EntityPartDetails
+        {
+            get { return _entityPartDetails; }
+            set
+            {
+                _entityPartDetails = value;
+                RaisePropertyChanged(() => EntityPartDetails);
+            }
+        }
     }
 }

@@ -1014,5 +1014,115 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         #endregion Custom Code End
+
+        public string OldCurrency
+        {
+            get { return _oldCurrency; }
+            set
+            {
+                _oldCurrency = value;
+                RaisePropertyChanged(() => OldCurrency);
+            }
+        }
+
+        public bool IsAddQuote
+        {
+            get { return _isAddQuote; }
+            set
+            {
+                _isAddQuote = value;
+                RaisePropertyChanged(() => IsAddQuote);
+            }
+        }
+
+        public decimal? SubTotal
+        {
+            get { return _subTotal; }
+            set
+            {
+                _subTotal = value;
+                RaisePropertyChanged(() => SubTotal);
+            }
+        }
+
+        public decimal SubTotalBeforeDiscount
+        {
+            get { return _subTotalBeforeDiscount; }
+            set
+            {
+                _subTotalBeforeDiscount = value;
+                RaisePropertyChanged(() => SubTotalBeforeDiscount);
+            }
+        }
+
+        public decimal? TotalDiscountedCost
+        {
+            get { return _totalDiscountedCost; }
+            set
+            {
+                _totalDiscountedCost = value;
+                RaisePropertyChanged(() => TotalDiscountedCost);
+            }
+        }
+
+        public EntitySupplierOrderLineQuoteCollection SupplierOrderLines
+        {
+            get { return _supplierOrderLines; }
+            set
+            {
+                _supplierOrderLines = value;
+                RaisePropertyChanged(() => SupplierOrderLines);
+            }
+        }
+
+        public bool ShowChangeCurrencyMessage
+        {
+            get { return _showChangeCurrencyMessage; }
+            set
+            {
+                _showChangeCurrencyMessage = value;
+                RaisePropertyChanged(() => ShowChangeCurrencyMessage);
+            }
+        }
+
+        public bool HazardousGoodsYes
+        {
+            get { return _hazardousGoodsYes; }
+            set
+            {
+                _hazardousGoodsYes = value;
+                RaisePropertyChanged(() => HazardousGoodsYes);
+            }
+        }
+
+        public bool HazardousGoodsNo
+        {
+            get { return _hazardousGoodsNo; }
+            set
+            {
+                _hazardousGoodsNo = value;
+                RaisePropertyChanged(() => HazardousGoodsNo);
+            }
+        }
+
+        public bool ProformaRequestedYes
+        {
+            get { return _proformaRequestedYes; }
+            set
+            {
+                _proformaRequestedYes = value;
+                RaisePropertyChanged(() => ProformaRequestedYes);
+            }
+        }
+
+        public bool ProformaRequestedNo
+        {
+            get { return _proformaRequestedNo; }
+            set
+            {
+                _proformaRequestedNo = value;
+                RaisePropertyChanged(() => ProformaRequestedNo);
+            }
+        }
     }
 }

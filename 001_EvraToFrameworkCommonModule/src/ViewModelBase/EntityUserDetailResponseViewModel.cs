@@ -346,5 +346,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // The base cleanup runs last, after the lookup has been released.
             base.Cleanup();
         }
+
+        public bool IsCommitted
+        {
+            get { return _isCommitted; }
+            set
+            {
+                _isCommitted = value;
+                RaisePropertyChanged(() => IsCommitted);
+            }
+        }
+
+        public UserLookupControlViewModel AvailableContactsLookup
+        {
+            get { return _availableContactsLookup; }
+            set
+            {
+                _availableContactsLookup = value;
+                RaisePropertyChanged(() => AvailableContactsLookup);
+            }
+        }
     }
 }

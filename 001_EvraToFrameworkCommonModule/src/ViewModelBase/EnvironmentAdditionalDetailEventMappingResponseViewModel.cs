@@ -814,5 +814,145 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			base.Cleanup();
 		}
 		partial void OnEllIdChanged();
+
+        public bool IsNumericControl
+        {
+            get { return _isNumericControl; }
+            set
+            {
+                _isNumericControl = value;
+                RaisePropertyChanged(() => IsNumericControl);
+            }
+        }
+
+        public bool IsYesNoControl
+        {
+            get { return _isYesNoControl; }
+            set
+            {
+                _isYesNoControl = value;
+                RaisePropertyChanged(() => IsYesNoControl);
+            }
+        }
+
+        public bool IsDateControl
+        {
+            get { return _isDateControl; }
+            set
+            {
+                _isDateControl = value;
+                RaisePropertyChanged(() => IsDateControl);
+            }
+        }
+
+        public bool IsTextboxControl
+        {
+            get { return _isTextboxControl; }
+            set
+            {
+                _isTextboxControl = value;
+                RaisePropertyChanged(() => IsTextboxControl);
+            }
+        }
+
+        public bool IsUserDefineListControl
+        {
+            get { return _isUserDefineListControl; }
+            set
+            {
+                _isUserDefineListControl = value;
+                RaisePropertyChanged(() => IsUserDefineListControl);
+            }
+        }
+
+        public bool IsViewMode
+        {
+            get { return _isViewMode; }
+            set
+            {
+                _isViewMode = value;
+                RaisePropertyChanged(() => IsViewMode);
+            }
+        }
+
+        public string RadioButtonGroupName
+        {
+            get { return _radioButtonGroupName; }
+            set
+            {
+                _radioButtonGroupName = value;
+                RaisePropertyChanged(() => RadioButtonGroupName);
+            }
+        }
+
+        public bool EarValue
+        {
+            get { return _earValue; }
+            set
+            {
+                _earValue = value;
+                RaisePropertyChanged(() => EarValue);
+            }
+        }
+
+        public bool IsRequired
+        {
+            get { return _isRequired; }
+            set
+            {
+                _isRequired = value;
+                RaisePropertyChanged(() => IsRequired);
+            }
+        }
+
+        public bool IsUsedByMaintainer
+        {
+            get { return _isUsedByMaintainer; }
+            set
+            {
+                _isUsedByMaintainer = value;
+                RaisePropertyChanged(() => IsUsedByMaintainer);
+            }
+        }
+
+        public SpecialisedObservableCollection<EnvmanAdditionalDetailsAnswerListLibraryResponseViewModel> UserDefinedListValues
+        {
+            get { return _userDefinedListValues; }
+            set
+            {
+                _userDefinedListValues = value;
+                RaisePropertyChanged(() => UserDefinedListValues);
+            }
+        }
+
+        public EnvmanAdditionalDetailsAnswerListLibraryResponseViewModel SelectedUserDefinedListValue
+        {
+            get { return _selectedUserDefinedListValue; }
+            set
+            {
+                _selectedUserDefinedListValue = value;
+                RaisePropertyChanged(() => SelectedUserDefinedListValue);
+            }
+        }
+
+        public EnvmanAdditionalDetailsAnswerListLibraryResponseViewModel SelectedUserDefinedListItem
+        {
+            get { return _selectedUserDefinedListItem; }
+            set
+            {
+                _selectedUserDefinedListItem = value;
+                RaisePropertyChanged(() => SelectedUserDefinedListItem);
+            }
+        }
+
+        public SpecialisedObservableCollection<EnvmanAdditionalDetailsAnswerListLibraryResponseViewModel> UserDefinedList
+        {
+            get { return _userDefinedList; }
+            set
+            {
+                _userDefinedList = value;
+                RaisePropertyChanged(() => UserDefinedList);
+            }
+        }
 	}
 }

@@ -403,5 +403,45 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         #endregion
         partial void OnEllIdChanged();
+
+        public bool IsUserDefinedAnswerType
+        {
+            get { return _isUserDefinedAnswerType; }
+            set
+            {
+                _isUserDefinedAnswerType = value;
+                RaisePropertyChanged(() => IsUserDefinedAnswerType);
+            }
+        }
+
+        public EnvmanAdditionalDetailsAnswerListLibraryResponseViewModel SelectedUserDefinedListItem
+        {
+            get { return _selectedUserDefinedListItem; }
+            set
+            {
+                _selectedUserDefinedListItem = value;
+                RaisePropertyChanged(() => SelectedUserDefinedListItem);
+            }
+        }
+
+        public SpecialisedObservableCollection<EnvmanAdditionalDetailsAnswerListLibraryResponseViewModel> UserDefinedList
+        {
+            get { return _userDefinedList; }
+            set
+            {
+                _userDefinedList = value;
+                RaisePropertyChanged(() => UserDefinedList);
+            }
+        }
+
+        public SpecialisedObservableCollection<EnvmanAdditionalDetailsAnswerListLibraryResponseViewModel> UserDefinedListValues
+        {
+            get { return _userDefinedListValues; }
+            set
+            {
+                _userDefinedListValues = value;
+                RaisePropertyChanged(() => UserDefinedListValues);
+            }
+        }
     }
 }

@@ -201,5 +201,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // Entity must be set here, and ID must be a valid GUID string, or this throws.
             Entity.UniqueIdentifier = new Guid(ID);
         }
+
+        public ProgressIndicator Progress
+        {
+            get { return _progress; }
+            set
+            {
+                _progress = value;
+                RaisePropertyChanged(() => Progress);
+            }
+        }
     }
 }

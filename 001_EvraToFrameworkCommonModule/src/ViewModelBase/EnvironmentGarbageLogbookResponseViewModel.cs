@@ -1038,5 +1038,45 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }           
         }        
         #endregion
+
+        public KPI DischargeStatusColor
+        {
+            get { return _dischargeStatusColor; }
+            set
+            {
+                _dischargeStatusColor = value;
+                RaisePropertyChanged(() => DischargeStatusColor);
+            }
+        }
+
+        public string DischargeStatus
+        {
+            get { return _dischargeStatus; }
+            set
+            {
+                _dischargeStatus = value;
+                RaisePropertyChanged(() => DischargeStatus);
+            }
+        }
+
+        public string DischargeStatusDescription
+        {
+            get { return _dischargeStatusDescription; }
+            set
+            {
+                _dischargeStatusDescription = value;
+                RaisePropertyChanged(() => DischargeStatusDescription);
+            }
+        }
+
+        public string VerifierFullName
+        {
+            get { return _verifierFullName; }
+            set
+            {
+                _verifierFullName = value;
+                RaisePropertyChanged(() => VerifierFullName);
+            }
+        }
     }
 }

@@ -276,6 +276,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
       IsCrewLink = !string.IsNullOrWhiteSpace(CrwId) || !string.IsNullOrWhiteSpace(CrwIdTp);
     }
 
+
+        public bool IsCrewLink
+        {
+            get { return _isCrewLink; }
+            set
+            {
+                _isCrewLink = value;
+                RaisePropertyChanged(() => IsCrewLink);
+            }
+        }
   }
 
 }

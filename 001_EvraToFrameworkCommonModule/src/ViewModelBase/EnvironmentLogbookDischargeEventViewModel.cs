@@ -520,5 +520,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 ActionCommand.RaiseCanExecuteChanged();
             }
         }
+
+        public RelayCommand ActionCommand
+        {
+            get { return _actionCommand; }
+            set
+            {
+                _actionCommand = value;
+                RaisePropertyChanged(() => ActionCommand);
+            }
+        }
+
+        public List<string> TankTypeList
+        {
+            get { return _tankTypeList; }
+            set
+            {
+                _tankTypeList = value;
+                RaisePropertyChanged(() => TankTypeList);
+            }
+        }
     }
 }

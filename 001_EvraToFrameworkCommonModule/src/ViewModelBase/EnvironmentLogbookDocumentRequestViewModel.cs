@@ -233,5 +233,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             OnAnnexureIdChangeAction?.Invoke();
         }
+
+        public bool IsAnnexureDetailVisible
+        {
+            get { return _isAnnexureDetailVisible; }
+            set
+            {
+                _isAnnexureDetailVisible = value;
+                RaisePropertyChanged(() => IsAnnexureDetailVisible);
+            }
+        }
     }
 }

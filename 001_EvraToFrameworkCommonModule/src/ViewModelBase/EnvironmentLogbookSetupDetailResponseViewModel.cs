@@ -451,5 +451,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+
+        public bool IsLogbookCheckEnable
+        {
+            get { return _isLogbookCheckEnable; }
+            set
+            {
+                _isLogbookCheckEnable = value;
+                RaisePropertyChanged(() => IsLogbookCheckEnable);
+            }
+        }
+
+        public DateTime? MinLogbookDate
+        {
+            get { return _minLogbookDate; }
+            set
+            {
+                _minLogbookDate = value;
+                RaisePropertyChanged(() => MinLogbookDate);
+            }
+        }
     }
 }

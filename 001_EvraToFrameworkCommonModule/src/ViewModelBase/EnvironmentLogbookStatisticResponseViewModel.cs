@@ -535,5 +535,45 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+
+        public EnvironmentLandingPageDetails ApprovalPending
+        {
+            get { return _approvalPending; }
+            set
+            {
+                _approvalPending = value;
+                RaisePropertyChanged(() => ApprovalPending);
+            }
+        }
+
+        public EnvironmentLandingPageDetails Reopened
+        {
+            get { return _reopened; }
+            set
+            {
+                _reopened = value;
+                RaisePropertyChanged(() => Reopened);
+            }
+        }
+
+        public EnvironmentLandingPageDetails Event
+        {
+            get { return _event; }
+            set
+            {
+                _event = value;
+                RaisePropertyChanged(() => Event);
+            }
+        }
+
+        public EnvironmentLandingPageDetails Pending
+        {
+            get { return _pending; }
+            set
+            {
+                _pending = value;
+                RaisePropertyChanged(() => Pending);
+            }
+        }
     }
 }

@@ -561,5 +561,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
 
         }
+
+        public KPI DischargeStatusColor
+        {
+            get { return _dischargeStatusColor; }
+            set
+            {
+                _dischargeStatusColor = value;
+                RaisePropertyChanged(() => DischargeStatusColor);
+            }
+        }
+
+        public string DischargeStatus
+        {
+            get { return _dischargeStatus; }
+            set
+            {
+                _dischargeStatus = value;
+                RaisePropertyChanged(() => DischargeStatus);
+            }
+        }
+
+        public string DischargeStatusDescription
+        {
+            get { return _dischargeStatusDescription; }
+            set
+            {
+                _dischargeStatusDescription = value;
+                RaisePropertyChanged(() => DischargeStatusDescription);
+            }
+        }
     }
 }

@@ -465,5 +465,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public List<EnvironmentVesselApplicableLogbookDetail> AuditList
+        {
+            get { return _auditList; }
+            set
+            {
+                _auditList = value;
+                RaisePropertyChanged(() => AuditList);
+            }
+        }
     }
 }

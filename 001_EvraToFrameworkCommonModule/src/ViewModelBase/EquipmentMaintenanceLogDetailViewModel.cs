@@ -989,5 +989,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             RaisePropertyChanged(() => EndOnlyTime);
         }       
         partial void OnFromDateChanged();
+
+        public PortLookupControlViewModel PortLookupControl
+        {
+            get { return _portLookupControl; }
+            set
+            {
+                _portLookupControl = value;
+                RaisePropertyChanged(() => PortLookupControl);
+            }
+        }
     }
 }

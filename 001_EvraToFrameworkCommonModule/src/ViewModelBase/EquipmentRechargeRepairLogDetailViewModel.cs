@@ -859,5 +859,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         #endregion
         partial void OnFromDateChanged();
+
+        public PortLookupControlViewModel PortLookupControl
+        {
+            get { return _portLookupControl; }
+            set
+            {
+                _portLookupControl = value;
+                RaisePropertyChanged(() => PortLookupControl);
+            }
+        }
     }
 }

@@ -225,5 +225,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             SetStatusColor(StatusEnum);
         }
+
+        public KPI EumrvStatusColor
+        {
+            get { return _eumrvStatusColor; }
+            set
+            {
+                _eumrvStatusColor = value;
+                RaisePropertyChanged(() => EumrvStatusColor);
+            }
+        }
+
+        public EUMRVStatus? StatusEnum
+        {
+            get { return _statusEnum; }
+            set
+            {
+                _statusEnum = value;
+                RaisePropertyChanged(() => StatusEnum);
+            }
+        }
     }
 }

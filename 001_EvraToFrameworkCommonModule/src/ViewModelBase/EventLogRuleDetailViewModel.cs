@@ -308,5 +308,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             });
         }
         #endregion
+
+        public bool? SelectedActionRequired
+        {
+            get { return _selectedActionRequired; }
+            set
+            {
+                _selectedActionRequired = value;
+                RaisePropertyChanged(() => SelectedActionRequired);
+            }
+        }
     }
 }

@@ -948,5 +948,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // The base cleanup runs last, after this class has released its own state.
             base.Cleanup();
         }
+
+        public int VesselAge
+        {
+            get { return _vesselAge; }
+            set
+            {
+                _vesselAge = value;
+                RaisePropertyChanged(() => VesselAge);
+            }
+        }
+
+        public string PayrollStatusName
+        {
+            get { return _payrollStatusName; }
+            set
+            {
+                _payrollStatusName = value;
+                RaisePropertyChanged(() => PayrollStatusName);
+            }
+        }
+
+        public KPI PeriodStatusColour
+        {
+            get { return _periodStatusColour; }
+            set
+            {
+                _periodStatusColour = value;
+                RaisePropertyChanged(() => PeriodStatusColour);
+            }
+        }
     }
 }

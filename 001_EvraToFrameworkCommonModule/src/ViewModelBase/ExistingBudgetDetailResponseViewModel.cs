@@ -403,5 +403,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public List<ExistingBudgetDetailResponseViewModel> Children
+        {
+            get { return _children; }
+            set
+            {
+                _children = value;
+                RaisePropertyChanged(() => Children);
+            }
+        }
     }
 }

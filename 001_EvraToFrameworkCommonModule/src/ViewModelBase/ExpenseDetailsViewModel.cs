@@ -1694,5 +1694,85 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion
         partial void OnActivityIdChanged();
         partial void OnCategoryIdChanged();
+
+        public string VesselName
+        {
+            get { return _vesselName; }
+            set
+            {
+                _vesselName = value;
+                RaisePropertyChanged(() => VesselName);
+            }
+        }
+
+        public string CoyId
+        {
+            get { return _coyId; }
+            set
+            {
+                _coyId = value;
+                RaisePropertyChanged(() => CoyId);
+            }
+        }
+
+        public string ForeName
+        {
+            get { return _foreName; }
+            set
+            {
+                _foreName = value;
+                RaisePropertyChanged(() => ForeName);
+            }
+        }
+
+        public string SurName
+        {
+            get { return _surName; }
+            set
+            {
+                _surName = value;
+                RaisePropertyChanged(() => SurName);
+            }
+        }
+
+        public CrewExpenseCategory LineCategoryListSelectedItem
+        {
+            get { return _lineCategoryListSelectedItem; }
+            set
+            {
+                _lineCategoryListSelectedItem = value;
+                RaisePropertyChanged(() => LineCategoryListSelectedItem);
+            }
+        }
+
+        public CrewExpenseCategory LineActivityListSelectedItem
+        {
+            get { return _lineActivityListSelectedItem; }
+            set
+            {
+                _lineActivityListSelectedItem = value;
+                RaisePropertyChanged(() => LineActivityListSelectedItem);
+            }
+        }
+
+        public Lookup CurListSelectedItem
+        {
+            get { return _curListSelectedItem; }
+            set
+            {
+                _curListSelectedItem = value;
+                RaisePropertyChanged(() => CurListSelectedItem);
+            }
+        }
+
+        public ChartDetailAccountLookupControlViewModel AccountLookupControl
+        {
+            get { return _accountLookupControl; }
+            set
+            {
+                _accountLookupControl = value;
+                RaisePropertyChanged(() => AccountLookupControl);
+            }
+        }
     }
 }

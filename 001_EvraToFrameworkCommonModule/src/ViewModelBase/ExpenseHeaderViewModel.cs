@@ -567,5 +567,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+
+        public String ForeName
+        {
+            get { return _foreName; }
+            set
+            {
+                _foreName = value;
+                RaisePropertyChanged(() => ForeName);
+            }
+        }
+
+        public String SurName
+        {
+            get { return _surName; }
+            set
+            {
+                _surName = value;
+                RaisePropertyChanged(() => SurName);
+            }
+        }
     }
 }

@@ -292,5 +292,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // Base cleanup runs last, after the fields owned by this line have been cleared.
             base.Cleanup();
         }
+
+        public string PayScaleItemName
+        {
+            get { return _payScaleItemName; }
+            set
+            {
+                _payScaleItemName = value;
+                RaisePropertyChanged(() => PayScaleItemName);
+            }
+        }
     }
 }

@@ -187,5 +187,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public WasteDischargeDetailViewModel WasteDischarge
+        {
+            get { return _wasteDischarge; }
+            set
+            {
+                _wasteDischarge = value;
+                RaisePropertyChanged(() => WasteDischarge);
+            }
+        }
+
+        public OilRecordViewModel OilRecordDetail
+        {
+            get { return _oilRecordDetail; }
+            set
+            {
+                _oilRecordDetail = value;
+                RaisePropertyChanged(() => OilRecordDetail);
+            }
+        }
     }
 }

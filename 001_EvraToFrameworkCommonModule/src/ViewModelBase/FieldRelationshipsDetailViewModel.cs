@@ -371,5 +371,45 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
 
         #endregion
+
+        public List<FieldDetails> FieldList
+        {
+            get { return _fieldList; }
+            set
+            {
+                _fieldList = value;
+                RaisePropertyChanged(() => FieldList);
+            }
+        }
+
+        public FieldDetails SelectedField
+        {
+            get { return _selectedField; }
+            set
+            {
+                _selectedField = value;
+                RaisePropertyChanged(() => SelectedField);
+            }
+        }
+
+        public List<TableDetail> TableList
+        {
+            get { return _tableList; }
+            set
+            {
+                _tableList = value;
+                RaisePropertyChanged(() => TableList);
+            }
+        }
+
+        public TableDetail SelectedTable
+        {
+            get { return _selectedTable; }
+            set
+            {
+                _selectedTable = value;
+                RaisePropertyChanged(() => SelectedTable);
+            }
+        }
     }
 }

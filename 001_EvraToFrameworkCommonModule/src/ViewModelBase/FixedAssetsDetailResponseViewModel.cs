@@ -695,5 +695,55 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         partial void OnDepreciationAmountChanged();
         partial void OnResidualValueChanged();
+
+        public bool IsDiposalDateVisible
+        {
+            get { return _isDiposalDateVisible; }
+            set
+            {
+                _isDiposalDateVisible = value;
+                RaisePropertyChanged(() => IsDiposalDateVisible);
+            }
+        }
+
+        public FixedAssetStatus? FixedAssetStatus
+        {
+            get { return _fixedAssetStatus; }
+            set
+            {
+                _fixedAssetStatus = value;
+                RaisePropertyChanged(() => FixedAssetStatus);
+            }
+        }
+
+        public bool IsTransfer
+        {
+            get { return _isTransfer; }
+            set
+            {
+                _isTransfer = value;
+                RaisePropertyChanged(() => IsTransfer);
+            }
+        }
+
+        public decimal CalculatedNetBookValue
+        {
+            get { return _calculatedNetBookValue; }
+            set
+            {
+                _calculatedNetBookValue = value;
+                RaisePropertyChanged(() => CalculatedNetBookValue);
+            }
+        }
+
+        public decimal? OldImpairmentAmount
+        {
+            get { return _oldImpairmentAmount; }
+            set
+            {
+                _oldImpairmentAmount = value;
+                RaisePropertyChanged(() => OldImpairmentAmount);
+            }
+        }
     }
 }

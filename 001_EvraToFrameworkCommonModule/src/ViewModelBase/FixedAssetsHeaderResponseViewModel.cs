@@ -1157,5 +1157,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+
+        public bool IsFixedAssetDetailExpanded
+        {
+            get { return _isFixedAssetDetailExpanded; }
+            set
+            {
+                _isFixedAssetDetailExpanded = value;
+                RaisePropertyChanged(() => IsFixedAssetDetailExpanded);
+            }
+        }
+
+        public bool IsFixedAssetDetailSelected
+        {
+            get { return _isFixedAssetDetailSelected; }
+            set
+            {
+                _isFixedAssetDetailSelected = value;
+                RaisePropertyChanged(() => IsFixedAssetDetailSelected);
+            }
+        }
+
+        public bool NoItemsFound
+        {
+            get { return _noItemsFound; }
+            set
+            {
+                _noItemsFound = value;
+                RaisePropertyChanged(() => NoItemsFound);
+            }
+        }
     }
 }

@@ -712,5 +712,45 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         partial void OnTravelDateChanged();
+
+        public string ErrorMessage
+        {
+            get { return _errorMessage; }
+            set
+            {
+                _errorMessage = value;
+                RaisePropertyChanged(() => ErrorMessage);
+            }
+        }
+
+        public bool CanSelectRow
+        {
+            get { return _canSelectRow; }
+            set
+            {
+                _canSelectRow = value;
+                RaisePropertyChanged(() => CanSelectRow);
+            }
+        }
+
+        public AirportLookupControlViewModel AirportLookup
+        {
+            get { return _airportLookup; }
+            set
+            {
+                _airportLookup = value;
+                RaisePropertyChanged(() => AirportLookup);
+            }
+        }
+
+        public bool IsExpired
+        {
+            get { return _isExpired; }
+            set
+            {
+                _isExpired = value;
+                RaisePropertyChanged(() => IsExpired);
+            }
+        }
     }
 }

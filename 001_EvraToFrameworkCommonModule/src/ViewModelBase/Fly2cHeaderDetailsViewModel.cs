@@ -513,5 +513,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // in a usable state.
             base.Cleanup();
         }
+
+        public AirportLookupControlViewModel ChangeAirportLookup
+        {
+            get { return _changeAirportLookup; }
+            set
+            {
+                _changeAirportLookup = value;
+                RaisePropertyChanged(() => ChangeAirportLookup);
+            }
+        }
+
+        public AirportLookupWrapper SelectedAirport
+        {
+            get { return _selectedAirport; }
+            set
+            {
+                _selectedAirport = value;
+                RaisePropertyChanged(() => SelectedAirport);
+            }
+        }
     }
 }

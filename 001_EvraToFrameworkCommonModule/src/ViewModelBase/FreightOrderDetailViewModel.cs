@@ -275,5 +275,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         #endregion
+
+        public SpecialisedObservableCollection<FreightCargoDetailViewModel> FreightCargoDetail
+        {
+            get { return _freightCargoDetail; }
+            set
+            {
+                _freightCargoDetail = value;
+                RaisePropertyChanged(() => FreightCargoDetail);
+            }
+        }
     }
 }

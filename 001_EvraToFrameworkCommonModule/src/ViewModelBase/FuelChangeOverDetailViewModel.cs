@@ -647,5 +647,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+
+        public DateTime LatestChangeOverDate
+        {
+            get { return _latestChangeOverDate; }
+            set
+            {
+                _latestChangeOverDate = value;
+                RaisePropertyChanged(() => LatestChangeOverDate);
+            }
+        }
     }
 }

@@ -335,5 +335,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #endregion
         #endregion
+
+        public UserLookupControlViewModel AvailableContactsLookup
+        {
+            get { return _availableContactsLookup; }
+            set
+            {
+                _availableContactsLookup = value;
+                RaisePropertyChanged(() => AvailableContactsLookup);
+            }
+        }
     }
 }

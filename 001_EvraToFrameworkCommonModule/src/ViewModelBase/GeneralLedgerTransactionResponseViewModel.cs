@@ -1393,5 +1393,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         #endregion
+
+        public AuxiliaryLookupsViewModel AuxiliaryEditable
+        {
+            get { return _auxiliaryEditable; }
+            set
+            {
+                _auxiliaryEditable = value;
+                RaisePropertyChanged(() => AuxiliaryEditable);
+            }
+        }
     }
 }

@@ -593,5 +593,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             });
         }
         #endregion
+
+        public bool IsCaptureCounterReadings
+        {
+            get { return _isCaptureCounterReadings; }
+            set
+            {
+                _isCaptureCounterReadings = value;
+                RaisePropertyChanged(() => IsCaptureCounterReadings);
+            }
+        }
+
+        public int ComponentNameMaxLength
+        {
+            get { return _componentNameMaxLength; }
+            set
+            {
+                _componentNameMaxLength = value;
+                RaisePropertyChanged(() => ComponentNameMaxLength);
+            }
+        }
+
+        public bool IsComponentNameIbuttonVisible
+        {
+            get { return _isComponentNameIbuttonVisible; }
+            set
+            {
+                _isComponentNameIbuttonVisible = value;
+                RaisePropertyChanged(() => IsComponentNameIbuttonVisible);
+            }
+        }
     }
 }

@@ -463,5 +463,45 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             base.Cleanup();
         }
+
+        public GenericHazardAnswerType SelectedAnswer
+        {
+            get { return _selectedAnswer; }
+            set
+            {
+                _selectedAnswer = value;
+                RaisePropertyChanged(() => SelectedAnswer);
+            }
+        }
+
+        public RiskTypeDetailViewModel SelectedLikelihood
+        {
+            get { return _selectedLikelihood; }
+            set
+            {
+                _selectedLikelihood = value;
+                RaisePropertyChanged(() => SelectedLikelihood);
+            }
+        }
+
+        public RiskTypeDetailViewModel SelectedSeverity
+        {
+            get { return _selectedSeverity; }
+            set
+            {
+                _selectedSeverity = value;
+                RaisePropertyChanged(() => SelectedSeverity);
+            }
+        }
+
+        public RiskTypeDetailViewModel SelectedRisk
+        {
+            get { return _selectedRisk; }
+            set
+            {
+                _selectedRisk = value;
+                RaisePropertyChanged(() => SelectedRisk);
+            }
+        }
     }
 }

@@ -747,5 +747,125 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+
+        public KPI LikelihoodColor
+        {
+            get { return _likelihoodColor; }
+            set
+            {
+                _likelihoodColor = value;
+                RaisePropertyChanged(() => LikelihoodColor);
+            }
+        }
+
+        public KPI SeverityColor
+        {
+            get { return _severityColor; }
+            set
+            {
+                _severityColor = value;
+                RaisePropertyChanged(() => SeverityColor);
+            }
+        }
+
+        public KPI RiskColor
+        {
+            get { return _riskColor; }
+            set
+            {
+                _riskColor = value;
+                RaisePropertyChanged(() => RiskColor);
+            }
+        }
+
+        public bool IsHazardVisible
+        {
+            get { return _isHazardVisible; }
+            set
+            {
+                _isHazardVisible = value;
+                RaisePropertyChanged(() => IsHazardVisible);
+            }
+        }
+
+        public SpecialisedObservableCollection<RiskTypeDetailMatrixViewModel> RiskMatrix
+        {
+            get { return _riskMatrix; }
+            set
+            {
+                _riskMatrix = value;
+                RaisePropertyChanged(() => RiskMatrix);
+            }
+        }
+
+        public RiskTypeViewModel SelectedLikelihood
+        {
+            get { return _selectedLikelihood; }
+            set
+            {
+                _selectedLikelihood = value;
+                RaisePropertyChanged(() => SelectedLikelihood);
+            }
+        }
+
+        public RiskTypeViewModel SelectedSeverity
+        {
+            get { return _selectedSeverity; }
+            set
+            {
+                _selectedSeverity = value;
+                RaisePropertyChanged(() => SelectedSeverity);
+            }
+        }
+
+        public RiskTypeViewModel SelectedRiskFactor
+        {
+            get { return _selectedRiskFactor; }
+            set
+            {
+                _selectedRiskFactor = value;
+                RaisePropertyChanged(() => SelectedRiskFactor);
+            }
+        }
+
+        public OperationalManualsCollectionViewModel OperationalManualsList
+        {
+            get { return _operationalManualsList; }
+            set
+            {
+                _operationalManualsList = value;
+                RaisePropertyChanged(() => OperationalManualsList);
+            }
+        }
+
+        public SafetyCardsCollectionViewModel SafetyCardsList
+        {
+            get { return _safetyCardsList; }
+            set
+            {
+                _safetyCardsList = value;
+                RaisePropertyChanged(() => SafetyCardsList);
+            }
+        }
+
+        public SafetyCardsCollectionViewModel SelectedSafetyCards
+        {
+            get { return _selectedSafetyCards; }
+            set
+            {
+                _selectedSafetyCards = value;
+                RaisePropertyChanged(() => SelectedSafetyCards);
+            }
+        }
+
+        public GenericHazardAnswerDetailCollectionViewModel HazardAnswers
+        {
+            get { return _hazardAnswers; }
+            set
+            {
+                _hazardAnswers = value;
+                RaisePropertyChanged(() => HazardAnswers);
+            }
+        }
     }
 }

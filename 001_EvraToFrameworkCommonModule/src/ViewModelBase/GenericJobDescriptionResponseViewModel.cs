@@ -333,5 +333,125 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
             base.Cleanup();
         }
+
+        public string Calendar
+        {
+            get { return _calendar; }
+            set
+            {
+                _calendar = value;
+                RaisePropertyChanged(() => Calendar);
+            }
+        }
+
+        public string CalendarType
+        {
+            get { return _calendarType; }
+            set
+            {
+                _calendarType = value;
+                RaisePropertyChanged(() => CalendarType);
+            }
+        }
+
+        public string CalendarTypeId
+        {
+            get { return _calendarTypeId; }
+            set
+            {
+                _calendarTypeId = value;
+                RaisePropertyChanged(() => CalendarTypeId);
+            }
+        }
+
+        public int MaxIntervalValue
+        {
+            get { return _maxIntervalValue; }
+            set
+            {
+                _maxIntervalValue = value;
+                RaisePropertyChanged(() => MaxIntervalValue);
+            }
+        }
+
+        public bool IsCalendar
+        {
+            get { return _isCalendar; }
+            set
+            {
+                _isCalendar = value;
+                RaisePropertyChanged(() => IsCalendar);
+            }
+        }
+
+        public bool IsRunningHours
+        {
+            get { return _isRunningHours; }
+            set
+            {
+                _isRunningHours = value;
+                RaisePropertyChanged(() => IsRunningHours);
+            }
+        }
+
+        public bool IsRevolution
+        {
+            get { return _isRevolution; }
+            set
+            {
+                _isRevolution = value;
+                RaisePropertyChanged(() => IsRevolution);
+            }
+        }
+
+        public bool IsEvents
+        {
+            get { return _isEvents; }
+            set
+            {
+                _isEvents = value;
+                RaisePropertyChanged(() => IsEvents);
+            }
+        }
+
+        public int? RunningHoursForm
+        {
+            get { return _runningHoursForm; }
+            set
+            {
+                _runningHoursForm = value;
+                RaisePropertyChanged(() => RunningHoursForm);
+            }
+        }
+
+        public int? RunningHoursTo
+        {
+            get { return _runningHoursTo; }
+            set
+            {
+                _runningHoursTo = value;
+                RaisePropertyChanged(() => RunningHoursTo);
+            }
+        }
+
+        public int? Revolution
+        {
+            get { return _revolution; }
+            set
+            {
+                _revolution = value;
+                RaisePropertyChanged(() => Revolution);
+            }
+        }
+
+        public int? Events
+        {
+            get { return _events; }
+            set
+            {
+                _events = value;
+                RaisePropertyChanged(() => Events);
+            }
+        }
     }
 }

@@ -1102,5 +1102,105 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         partial void OnPjcIdChanged();
         partial void OnIsJsaPermitChanged();
+
+        public bool IsCriticalityYes
+        {
+            get { return _isCriticalityYes; }
+            set
+            {
+                _isCriticalityYes = value;
+                RaisePropertyChanged(() => IsCriticalityYes);
+            }
+        }
+
+        public bool IsHseAssessmentYes
+        {
+            get { return _isHseAssessmentYes; }
+            set
+            {
+                _isHseAssessmentYes = value;
+                RaisePropertyChanged(() => IsHseAssessmentYes);
+            }
+        }
+
+        public bool IsHeadofDepartmentYes
+        {
+            get { return _isHeadofDepartmentYes; }
+            set
+            {
+                _isHeadofDepartmentYes = value;
+                RaisePropertyChanged(() => IsHeadofDepartmentYes);
+            }
+        }
+
+        public bool IsOfficeApprovalRequiredYes
+        {
+            get { return _isOfficeApprovalRequiredYes; }
+            set
+            {
+                _isOfficeApprovalRequiredYes = value;
+                RaisePropertyChanged(() => IsOfficeApprovalRequiredYes);
+            }
+        }
+
+        public bool IsAllComponentsCalendarBased
+        {
+            get { return _isAllComponentsCalendarBased; }
+            set
+            {
+                _isAllComponentsCalendarBased = value;
+                RaisePropertyChanged(() => IsAllComponentsCalendarBased);
+            }
+        }
+
+        public bool IsJsaRequiredYes
+        {
+            get { return _isJsaRequiredYes; }
+            set
+            {
+                _isJsaRequiredYes = value;
+                RaisePropertyChanged(() => IsJsaRequiredYes);
+            }
+        }
+
+        public bool IsJsaPermitYes
+        {
+            get { return _isJsaPermitYes; }
+            set
+            {
+                _isJsaPermitYes = value;
+                RaisePropertyChanged(() => IsJsaPermitYes);
+            }
+        }
+
+        public List<ConditionBasedMonitoringParameters> CbmTestParameters
+        {
+            get { return _cbmTestParameters; }
+            set
+            {
+                _cbmTestParameters = value;
+                RaisePropertyChanged(() => CbmTestParameters);
+            }
+        }
+
+        public bool IsRoundsJob
+        {
+            get { return _isRoundsJob; }
+            set
+            {
+                _isRoundsJob = value;
+                RaisePropertyChanged(() => IsRoundsJob);
+            }
+        }
+
+        public int JobNameMaxLength
+        {
+            get { return _jobNameMaxLength; }
+            set
+            {
+                _jobNameMaxLength = value;
+                RaisePropertyChanged(() => JobNameMaxLength);
+            }
+        }
     }
 }

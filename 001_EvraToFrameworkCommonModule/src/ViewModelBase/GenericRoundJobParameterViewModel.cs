@@ -333,5 +333,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+
+        public bool IsParameterText
+        {
+            get { return _isParameterText; }
+            set
+            {
+                _isParameterText = value;
+                RaisePropertyChanged(() => IsParameterText);
+            }
+        }
+
+        public bool IsParameterNumeric
+        {
+            get { return _isParameterNumeric; }
+            set
+            {
+                _isParameterNumeric = value;
+                RaisePropertyChanged(() => IsParameterNumeric);
+            }
+        }
     }
 }

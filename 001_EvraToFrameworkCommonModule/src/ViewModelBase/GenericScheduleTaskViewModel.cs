@@ -3190,5 +3190,145 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
 		#endregion
 		partial void OnManHoursAndCostValueChanged();
+
+        public int? RevolutionValue
+        {
+            get { return _revolutionValue; }
+            set
+            {
+                _revolutionValue = value;
+                RaisePropertyChanged(() => RevolutionValue);
+            }
+        }
+
+        public int? EventsValue
+        {
+            get { return _eventsValue; }
+            set
+            {
+                _eventsValue = value;
+                RaisePropertyChanged(() => EventsValue);
+            }
+        }
+
+        public int? CalendarFromValue
+        {
+            get { return _calendarFromValue; }
+            set
+            {
+                _calendarFromValue = value;
+                RaisePropertyChanged(() => CalendarFromValue);
+            }
+        }
+
+        public int? CalendarToValue
+        {
+            get { return _calendarToValue; }
+            set
+            {
+                _calendarToValue = value;
+                RaisePropertyChanged(() => CalendarToValue);
+            }
+        }
+
+        public bool IsDecriptionOfEventVisible
+        {
+            get { return _isDecriptionOfEventVisible; }
+            set
+            {
+                _isDecriptionOfEventVisible = value;
+                RaisePropertyChanged(() => IsDecriptionOfEventVisible);
+            }
+        }
+
+        public string DescriptionOfEvent
+        {
+            get { return _descriptionOfEvent; }
+            set
+            {
+                _descriptionOfEvent = value;
+                RaisePropertyChanged(() => DescriptionOfEvent);
+            }
+        }
+
+        public bool IsParamaterAnalysis
+        {
+            get { return _isParamaterAnalysis; }
+            set
+            {
+                _isParamaterAnalysis = value;
+                RaisePropertyChanged(() => IsParamaterAnalysis);
+            }
+        }
+
+        public bool ShowCMTParameters
+        {
+            get { return _showCMTParameters; }
+            set
+            {
+                _showCMTParameters = value;
+                RaisePropertyChanged(() => ShowCMTParameters);
+            }
+        }
+
+        public OilSourceParametersCollection OilParameterList
+        {
+            get { return _oilParameterList; }
+            set
+            {
+                _oilParameterList = value;
+                RaisePropertyChanged(() => OilParameterList);
+            }
+        }
+
+        public BaseScrollItem<Lookup> SelectedOilGrade
+        {
+            get { return _selectedOilGrade; }
+            set
+            {
+                _selectedOilGrade = value;
+                RaisePropertyChanged(() => SelectedOilGrade);
+            }
+        }
+
+        public SpecialisedObservableCollection<MaintenanceAttributeLookupViewModel> OilSourceList
+        {
+            get { return _oilSourceList; }
+            set
+            {
+                _oilSourceList = value;
+                RaisePropertyChanged(() => OilSourceList);
+            }
+        }
+
+        public OilGradeTypeLookupControlViewModel OilGradeTypeLookup
+        {
+            get { return _oilGradeTypeLookup; }
+            set
+            {
+                _oilGradeTypeLookup = value;
+                RaisePropertyChanged(() => OilGradeTypeLookup);
+            }
+        }
+
+        public List<Lookup> AnalyseByCompanyList
+        {
+            get { return _analyseByCompanyList; }
+            set
+            {
+                _analyseByCompanyList = value;
+                RaisePropertyChanged(() => AnalyseByCompanyList);
+            }
+        }
+
+        public List<Lookup> CbmTaskTemplates
+        {
+            get { return _cbmTaskTemplates; }
+            set
+            {
+                _cbmTaskTemplates = value;
+                RaisePropertyChanged(() => CbmTaskTemplates);
+            }
+        }
 	}
 }

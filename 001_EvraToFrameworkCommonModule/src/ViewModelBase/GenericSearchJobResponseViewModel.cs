@@ -579,5 +579,55 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
             base.Cleanup();
         }
+
+        public bool IsMappedComponents
+        {
+            get { return _isMappedComponents; }
+            set
+            {
+                _isMappedComponents = value;
+                RaisePropertyChanged(() => IsMappedComponents);
+            }
+        }
+
+        public string JsaTooltip
+        {
+            get { return _jsaTooltip; }
+            set
+            {
+                _jsaTooltip = value;
+                RaisePropertyChanged(() => JsaTooltip);
+            }
+        }
+
+        public string CalendarCounterValue
+        {
+            get { return _calendarCounterValue; }
+            set
+            {
+                _calendarCounterValue = value;
+                RaisePropertyChanged(() => CalendarCounterValue);
+            }
+        }
+
+        public bool IsCalendarRange
+        {
+            get { return _isCalendarRange; }
+            set
+            {
+                _isCalendarRange = value;
+                RaisePropertyChanged(() => IsCalendarRange);
+            }
+        }
+
+        public bool IsRunningHrsRange
+        {
+            get { return _isRunningHrsRange; }
+            set
+            {
+                _isRunningHrsRange = value;
+                RaisePropertyChanged(() => IsRunningHrsRange);
+            }
+        }
     }
 }

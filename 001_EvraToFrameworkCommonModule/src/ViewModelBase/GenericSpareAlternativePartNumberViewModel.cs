@@ -155,5 +155,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             AddPropertyValidation(() => this.ApnValue, () => string.IsNullOrWhiteSpace(ApnValue) ? "Alternative part value cannot be blank." : string.Empty);
         }
         partial void OnMlaIdChanged();
+
+        public bool IsDuplicate
+        {
+            get { return _isDuplicate; }
+            set
+            {
+                _isDuplicate = value;
+                RaisePropertyChanged(() => IsDuplicate);
+            }
+        }
     }
 }

@@ -893,6 +893,46 @@ public partial class GenericSpareDetailsViewModel : BaseEntityWrapper<GenericSpa
 
         // The base cleanup runs last, after this class has released its own references.
         base.Cleanup();
+
+        public int VesselStock
+        {
+            get { return _vesselStock; }
+            set
+            {
+                _vesselStock = value;
+                RaisePropertyChanged(() => VesselStock);
+            }
+        }
+
+        public bool IsEstimatedCostAvailable
+        {
+            get { return _isEstimatedCostAvailable; }
+            set
+            {
+                _isEstimatedCostAvailable = value;
+                RaisePropertyChanged(() => IsEstimatedCostAvailable);
+            }
+        }
+
+        public bool IsServiceUnitSelected
+        {
+            get { return _isServiceUnitSelected; }
+            set
+            {
+                _isServiceUnitSelected = value;
+                RaisePropertyChanged(() => IsServiceUnitSelected);
+            }
+        }
+
+        public bool IsErrorTraingleVisible
+        {
+            get { return _isErrorTraingleVisible; }
+            set
+            {
+                _isErrorTraingleVisible = value;
+                RaisePropertyChanged(() => IsErrorTraingleVisible);
+            }
+        }
     }
     partial void OnMakerReferenceNumberChanged();
     partial void OnDrawingPositionChanged();

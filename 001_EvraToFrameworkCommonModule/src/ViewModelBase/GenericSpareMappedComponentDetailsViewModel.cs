@@ -266,5 +266,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             return base.Validate();
         }
 
+
+        public bool IsErrorTriangleVisible
+        {
+            get { return _isErrorTriangleVisible; }
+            set
+            {
+                _isErrorTriangleVisible = value;
+                RaisePropertyChanged(() => IsErrorTriangleVisible);
+            }
+        }
+
+        public string ErrorMessage
+        {
+            get { return _errorMessage; }
+            set
+            {
+                _errorMessage = value;
+                RaisePropertyChanged(() => ErrorMessage);
+            }
+        }
     }
 }

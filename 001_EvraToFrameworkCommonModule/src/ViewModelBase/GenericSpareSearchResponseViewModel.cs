@@ -704,5 +704,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         partial void OnIsConsumableChanged();
+
+        public bool HasMultipleMappedComponents
+        {
+            get { return _hasMultipleMappedComponents; }
+            set
+            {
+                _hasMultipleMappedComponents = value;
+                RaisePropertyChanged(() => HasMultipleMappedComponents);
+            }
+        }
     }
 }

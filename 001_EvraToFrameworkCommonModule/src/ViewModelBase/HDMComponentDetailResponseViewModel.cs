@@ -218,5 +218,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			}
 		}
 		#endregion Private Methods
+
+        public PathGeometry Icon
+        {
+            get { return _icon; }
+            set
+            {
+                _icon = value;
+                RaisePropertyChanged(() => Icon);
+            }
+        }
+
+        public string ComponentNameAndPosition
+        {
+            get { return _componentNameAndPosition; }
+            set
+            {
+                _componentNameAndPosition = value;
+                RaisePropertyChanged(() => ComponentNameAndPosition);
+            }
+        }
 	}
 }

@@ -856,5 +856,45 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion
 
         #endregion
+
+        public bool IsCaptureCounterReadings
+        {
+            get { return _isCaptureCounterReadings; }
+            set
+            {
+                _isCaptureCounterReadings = value;
+                RaisePropertyChanged(() => IsCaptureCounterReadings);
+            }
+        }
+
+        public bool IsRunningHoursLastCounterReadingVisible
+        {
+            get { return _isRunningHoursLastCounterReadingVisible; }
+            set
+            {
+                _isRunningHoursLastCounterReadingVisible = value;
+                RaisePropertyChanged(() => IsRunningHoursLastCounterReadingVisible);
+            }
+        }
+
+        public bool IsRevolutionLastCounterReadingVisible
+        {
+            get { return _isRevolutionLastCounterReadingVisible; }
+            set
+            {
+                _isRevolutionLastCounterReadingVisible = value;
+                RaisePropertyChanged(() => IsRevolutionLastCounterReadingVisible);
+            }
+        }
+
+        public bool IsEventsCounterReadingVisible
+        {
+            get { return _isEventsCounterReadingVisible; }
+            set
+            {
+                _isEventsCounterReadingVisible = value;
+                RaisePropertyChanged(() => IsEventsCounterReadingVisible);
+            }
+        }
     }
 }

@@ -515,5 +515,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+
+        public List<HierarchyExplorerMappingDetail> PmsComponentDetails
+        {
+            get { return _pmsComponentDetails; }
+            set
+            {
+                _pmsComponentDetails = value;
+                RaisePropertyChanged(() => PmsComponentDetails);
+            }
+        }
     }
 }

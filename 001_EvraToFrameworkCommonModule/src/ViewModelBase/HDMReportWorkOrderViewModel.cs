@@ -1458,5 +1458,95 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         #endregion
+
+        public Lookup SelectedReason
+        {
+            get { return _selectedReason; }
+            set
+            {
+                _selectedReason = value;
+                RaisePropertyChanged(() => SelectedReason);
+            }
+        }
+
+        public SpecialisedObservableCollection<HDMReportWorkOrderRankViewModel> RankHourDetails
+        {
+            get { return _rankHourDetails; }
+            set
+            {
+                _rankHourDetails = value;
+                RaisePropertyChanged(() => RankHourDetails);
+            }
+        }
+
+        public Lookup SelectedBeforeCondition
+        {
+            get { return _selectedBeforeCondition; }
+            set
+            {
+                _selectedBeforeCondition = value;
+                RaisePropertyChanged(() => SelectedBeforeCondition);
+            }
+        }
+
+        public Lookup SelectedAfterCondition
+        {
+            get { return _selectedAfterCondition; }
+            set
+            {
+                _selectedAfterCondition = value;
+                RaisePropertyChanged(() => SelectedAfterCondition);
+            }
+        }
+
+        public SpecialisedObservableCollection<HotelDefectComponentSparesViewModel> SparePartsUsed
+        {
+            get { return _sparePartsUsed; }
+            set
+            {
+                _sparePartsUsed = value;
+                RaisePropertyChanged(() => SparePartsUsed);
+            }
+        }
+
+        public DocumentDetailCollectionViewModel Attachments
+        {
+            get { return _attachments; }
+            set
+            {
+                _attachments = value;
+                RaisePropertyChanged(() => Attachments);
+            }
+        }
+
+        public DateTime? PreviousDate
+        {
+            get { return _previousDate; }
+            set
+            {
+                _previousDate = value;
+                RaisePropertyChanged(() => PreviousDate);
+            }
+        }
+
+        public int? PreviousReading
+        {
+            get { return _previousReading; }
+            set
+            {
+                _previousReading = value;
+                RaisePropertyChanged(() => PreviousReading);
+            }
+        }
+
+        public int? MostRecentReading
+        {
+            get { return _mostRecentReading; }
+            set
+            {
+                _mostRecentReading = value;
+                RaisePropertyChanged(() => MostRecentReading);
+            }
+        }
     }
 }

@@ -462,5 +462,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         partial void OnRemarkChanged();
         partial void OnReorderQuantityChanged();
+
+        public bool IsQuantityRequiredGreaterThanROB
+        {
+            get { return _isQuantityRequiredGreaterThanROB; }
+            set
+            {
+                _isQuantityRequiredGreaterThanROB = value;
+                RaisePropertyChanged(() => IsQuantityRequiredGreaterThanROB);
+            }
+        }
     }
 }

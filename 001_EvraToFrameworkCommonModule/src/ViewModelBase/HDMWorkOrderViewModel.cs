@@ -3024,5 +3024,275 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         partial void OnLastRunningHoursChanged();
         partial void OnLastRevolutionChanged();
         partial void OnLastEventChanged();
+
+        public HdmRankCollectionViewModel StaffList
+        {
+            get { return _staffList; }
+            set
+            {
+                _staffList = value;
+                RaisePropertyChanged(() => StaffList);
+            }
+        }
+
+        public HdmRequiredSparesCollectionViewModel RequiredSpares
+        {
+            get { return _requiredSpares; }
+            set
+            {
+                _requiredSpares = value;
+                RaisePropertyChanged(() => RequiredSpares);
+            }
+        }
+
+        public string SharedObjectId
+        {
+            get { return _sharedObjectId; }
+            set
+            {
+                _sharedObjectId = value;
+                RaisePropertyChanged(() => SharedObjectId);
+            }
+        }
+
+        public string DescriptionOfEvent
+        {
+            get { return _descriptionOfEvent; }
+            set
+            {
+                _descriptionOfEvent = value;
+                RaisePropertyChanged(() => DescriptionOfEvent);
+            }
+        }
+
+        public bool IsFromComponents
+        {
+            get { return _isFromComponents; }
+            set
+            {
+                _isFromComponents = value;
+                RaisePropertyChanged(() => IsFromComponents);
+            }
+        }
+
+        public bool? IsValidScheduleTask
+        {
+            get { return _isValidScheduleTask; }
+            set
+            {
+                _isValidScheduleTask = value;
+                RaisePropertyChanged(() => IsValidScheduleTask);
+            }
+        }
+
+        public List<Lookup> CalendarBasedList
+        {
+            get { return _calendarBasedList; }
+            set
+            {
+                _calendarBasedList = value;
+                RaisePropertyChanged(() => CalendarBasedList);
+            }
+        }
+
+        public List<Lookup> CounterBasedList
+        {
+            get { return _counterBasedList; }
+            set
+            {
+                _counterBasedList = value;
+                RaisePropertyChanged(() => CounterBasedList);
+            }
+        }
+
+        public SpecialisedObservableCollection<MaintenanceAttributeLookup> JobIntervalTypeList
+        {
+            get { return _jobIntervalTypeList; }
+            set
+            {
+                _jobIntervalTypeList = value;
+                RaisePropertyChanged(() => JobIntervalTypeList);
+            }
+        }
+
+        public MaintenanceAttributeLookup SelectedJobIntervalType
+        {
+            get { return _selectedJobIntervalType; }
+            set
+            {
+                _selectedJobIntervalType = value;
+                RaisePropertyChanged(() => SelectedJobIntervalType);
+            }
+        }
+
+        public bool IsMultipleCounter
+        {
+            get { return _isMultipleCounter; }
+            set
+            {
+                _isMultipleCounter = value;
+                RaisePropertyChanged(() => IsMultipleCounter);
+            }
+        }
+
+        public int? Counter
+        {
+            get { return _counter; }
+            set
+            {
+                _counter = value;
+                RaisePropertyChanged(() => Counter);
+            }
+        }
+
+        public int? Calendar
+        {
+            get { return _calendar; }
+            set
+            {
+                _calendar = value;
+                RaisePropertyChanged(() => Calendar);
+            }
+        }
+
+        public int? RunningHoursFromValue
+        {
+            get { return _runningHoursFromValue; }
+            set
+            {
+                _runningHoursFromValue = value;
+                RaisePropertyChanged(() => RunningHoursFromValue);
+            }
+        }
+
+        public int? RunningHoursToValue
+        {
+            get { return _runningHoursToValue; }
+            set
+            {
+                _runningHoursToValue = value;
+                RaisePropertyChanged(() => RunningHoursToValue);
+            }
+        }
+
+        public int? RunningHoursValue
+        {
+            get { return _runningHoursValue; }
+            set
+            {
+                _runningHoursValue = value;
+                RaisePropertyChanged(() => RunningHoursValue);
+            }
+        }
+
+        public int? RevolutionValue
+        {
+            get { return _revolutionValue; }
+            set
+            {
+                _revolutionValue = value;
+                RaisePropertyChanged(() => RevolutionValue);
+            }
+        }
+
+        public int? EventsValue
+        {
+            get { return _eventsValue; }
+            set
+            {
+                _eventsValue = value;
+                RaisePropertyChanged(() => EventsValue);
+            }
+        }
+
+        public Lookup SelectedCounter
+        {
+            get { return _selectedCounter; }
+            set
+            {
+                _selectedCounter = value;
+                RaisePropertyChanged(() => SelectedCounter);
+            }
+        }
+
+        public Lookup SelectedCalendar
+        {
+            get { return _selectedCalendar; }
+            set
+            {
+                _selectedCalendar = value;
+                RaisePropertyChanged(() => SelectedCalendar);
+            }
+        }
+
+        public bool IsStandingWO
+        {
+            get { return _isStandingWO; }
+            set
+            {
+                _isStandingWO = value;
+                RaisePropertyChanged(() => IsStandingWO);
+            }
+        }
+
+        public bool IsNextDueDateVisible
+        {
+            get { return _isNextDueDateVisible; }
+            set
+            {
+                _isNextDueDateVisible = value;
+                RaisePropertyChanged(() => IsNextDueDateVisible);
+            }
+        }
+
+        public bool IsApproverRequired
+        {
+            get { return _isApproverRequired; }
+            set
+            {
+                _isApproverRequired = value;
+                RaisePropertyChanged(() => IsApproverRequired);
+            }
+        }
+
+        public SpecialisedObservableCollection<Lookup> ApproversList
+        {
+            get { return _approversList; }
+            set
+            {
+                _approversList = value;
+                RaisePropertyChanged(() => ApproversList);
+            }
+        }
+
+        public RankLookupControlViewModel RankLookup
+        {
+            get { return _rankLookup; }
+            set
+            {
+                _rankLookup = value;
+                RaisePropertyChanged(() => RankLookup);
+            }
+        }
+
+        public List<Lookup> DepartmentList
+        {
+            get { return _departmentList; }
+            set
+            {
+                _departmentList = value;
+                RaisePropertyChanged(() => DepartmentList);
+            }
+        }
+
+        public bool CanUpdateIntervalType
+        {
+            get { return _canUpdateIntervalType; }
+            set
+            {
+                _canUpdateIntervalType = value;
+                RaisePropertyChanged(() => CanUpdateIntervalType);
+            }
+        }
     }
 }

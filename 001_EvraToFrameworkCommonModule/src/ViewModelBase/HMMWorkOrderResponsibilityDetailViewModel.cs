@@ -491,5 +491,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #endregion
 
+
+        public SpecialisedObservableCollection<VCommonContracts.Lookup> ApproversList
+        {
+            get { return _approversList; }
+            set
+            {
+                _approversList = value;
+                RaisePropertyChanged(() => ApproversList);
+            }
+        }
+
+        public RankLookupControlViewModel RankLookup
+        {
+            get { return _rankLookup; }
+            set
+            {
+                _rankLookup = value;
+                RaisePropertyChanged(() => RankLookup);
+            }
+        }
     }
 }

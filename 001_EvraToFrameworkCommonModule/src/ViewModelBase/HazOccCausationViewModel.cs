@@ -115,5 +115,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 Name = "Management Failure";
             }
         }
+
+        public string Name
+        {
+            get { return _name; }
+            set
+            {
+                _name = value;
+                RaisePropertyChanged(() => Name);
+            }
+        }
     }
 }

@@ -951,5 +951,115 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         #endregion
         partial void OnCrewNotFoundChanged();
+
+        public RankLookupControlViewModel RankLookup
+        {
+            get { return _rankLookup; }
+            set
+            {
+                _rankLookup = value;
+                RaisePropertyChanged(() => RankLookup);
+            }
+        }
+
+        public List<MarineLookup> CrewNationality
+        {
+            get { return _crewNationality; }
+            set
+            {
+                _crewNationality = value;
+                RaisePropertyChanged(() => CrewNationality);
+            }
+        }
+
+        public MarineLookup SelectedCrewNationality
+        {
+            get { return _selectedCrewNationality; }
+            set
+            {
+                _selectedCrewNationality = value;
+                RaisePropertyChanged(() => SelectedCrewNationality);
+            }
+        }
+
+        public List<Lookup> GenderList
+        {
+            get { return _genderList; }
+            set
+            {
+                _genderList = value;
+                RaisePropertyChanged(() => GenderList);
+            }
+        }
+
+        public Lookup SelectedGender
+        {
+            get { return _selectedGender; }
+            set
+            {
+                _selectedGender = value;
+                RaisePropertyChanged(() => SelectedGender);
+            }
+        }
+
+        public List<MarineLookup> MaritalStatusLookup
+        {
+            get { return _maritalStatusLookup; }
+            set
+            {
+                _maritalStatusLookup = value;
+                RaisePropertyChanged(() => MaritalStatusLookup);
+            }
+        }
+
+        public MarineLookup SelectedMaritalStatus
+        {
+            get { return _selectedMaritalStatus; }
+            set
+            {
+                _selectedMaritalStatus = value;
+                RaisePropertyChanged(() => SelectedMaritalStatus);
+            }
+        }
+
+        public List<Lookup> InjuryTypeLookup
+        {
+            get { return _injuryTypeLookup; }
+            set
+            {
+                _injuryTypeLookup = value;
+                RaisePropertyChanged(() => InjuryTypeLookup);
+            }
+        }
+
+        public DateTime? NullReportDate
+        {
+            get { return _nullReportDate; }
+            set
+            {
+                _nullReportDate = value;
+                RaisePropertyChanged(() => NullReportDate);
+            }
+        }
+
+        public List<Lookup> BodyAreasLookup
+        {
+            get { return _bodyAreasLookup; }
+            set
+            {
+                _bodyAreasLookup = value;
+                RaisePropertyChanged(() => BodyAreasLookup);
+            }
+        }
+
+        public string NewCrewId
+        {
+            get { return _newCrewId; }
+            set
+            {
+                _newCrewId = value;
+                RaisePropertyChanged(() => NewCrewId);
+            }
+        }
     }
 }

@@ -358,5 +358,55 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             OtherSelectedChanged = null;
             base.Cleanup();
         }
+
+        public SpecialisedObservableCollection<HazOccQuestionsViewModel> SubStandardActs
+        {
+            get { return _subStandardActs; }
+            set
+            {
+                _subStandardActs = value;
+                RaisePropertyChanged(() => SubStandardActs);
+            }
+        }
+
+        public SpecialisedObservableCollection<HazOccQuestionsViewModel> SubStandardConditions
+        {
+            get { return _subStandardConditions; }
+            set
+            {
+                _subStandardConditions = value;
+                RaisePropertyChanged(() => SubStandardConditions);
+            }
+        }
+
+        public SpecialisedObservableCollection<DirectCauseItemViewModel> SelectedDirectCauses
+        {
+            get { return _selectedDirectCauses; }
+            set
+            {
+                _selectedDirectCauses = value;
+                RaisePropertyChanged(() => SelectedDirectCauses);
+            }
+        }
+
+        public bool IsOtherActSelected
+        {
+            get { return _isOtherActSelected; }
+            set
+            {
+                _isOtherActSelected = value;
+                RaisePropertyChanged(() => IsOtherActSelected);
+            }
+        }
+
+        public bool IsOtherConditionSelected
+        {
+            get { return _isOtherConditionSelected; }
+            set
+            {
+                _isOtherConditionSelected = value;
+                RaisePropertyChanged(() => IsOtherConditionSelected);
+            }
+        }
     }
 }

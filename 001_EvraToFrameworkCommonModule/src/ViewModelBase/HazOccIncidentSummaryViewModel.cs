@@ -1819,5 +1819,375 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+
+        public string ClosureComments
+        {
+            get { return _closureComments; }
+            set
+            {
+                _closureComments = value;
+                RaisePropertyChanged(() => ClosureComments);
+            }
+        }
+
+        public bool IsClosureCommentVisible
+        {
+            get { return _isClosureCommentVisible; }
+            set
+            {
+                _isClosureCommentVisible = value;
+                RaisePropertyChanged(() => IsClosureCommentVisible);
+            }
+        }
+
+        public List<IncidentClassifications> ClassificationLookup
+        {
+            get { return _classificationLookup; }
+            set
+            {
+                _classificationLookup = value;
+                RaisePropertyChanged(() => ClassificationLookup);
+            }
+        }
+
+        public IncidentClassifications SelectedClassification
+        {
+            get { return _selectedClassification; }
+            set
+            {
+                _selectedClassification = value;
+                RaisePropertyChanged(() => SelectedClassification);
+            }
+        }
+
+        public List<Lookup> SeverityLookup
+        {
+            get { return _severityLookup; }
+            set
+            {
+                _severityLookup = value;
+                RaisePropertyChanged(() => SeverityLookup);
+            }
+        }
+
+        public List<Lookup> EquipmentTypeLookup
+        {
+            get { return _equipmentTypeLookup; }
+            set
+            {
+                _equipmentTypeLookup = value;
+                RaisePropertyChanged(() => EquipmentTypeLookup);
+            }
+        }
+
+        public bool ShowEquipmentType
+        {
+            get { return _showEquipmentType; }
+            set
+            {
+                _showEquipmentType = value;
+                RaisePropertyChanged(() => ShowEquipmentType);
+            }
+        }
+
+        public bool ShowCollisionStationary
+        {
+            get { return _showCollisionStationary; }
+            set
+            {
+                _showCollisionStationary = value;
+                RaisePropertyChanged(() => ShowCollisionStationary);
+            }
+        }
+
+        public bool ShowShipsLocationOther
+        {
+            get { return _showShipsLocationOther; }
+            set
+            {
+                _showShipsLocationOther = value;
+                RaisePropertyChanged(() => ShowShipsLocationOther);
+            }
+        }
+
+        public List<Lookup> ReportLocations
+        {
+            get { return _reportLocations; }
+            set
+            {
+                _reportLocations = value;
+                RaisePropertyChanged(() => ReportLocations);
+            }
+        }
+
+        public List<Lookup> ShipsLocation
+        {
+            get { return _shipsLocation; }
+            set
+            {
+                _shipsLocation = value;
+                RaisePropertyChanged(() => ShipsLocation);
+            }
+        }
+
+        public List<Lookup> ManoeuvringOptions
+        {
+            get { return _manoeuvringOptions; }
+            set
+            {
+                _manoeuvringOptions = value;
+                RaisePropertyChanged(() => ManoeuvringOptions);
+            }
+        }
+
+        public bool ShowPort
+        {
+            get { return _showPort; }
+            set
+            {
+                _showPort = value;
+                RaisePropertyChanged(() => ShowPort);
+            }
+        }
+
+        public bool ShowLocationName
+        {
+            get { return _showLocationName; }
+            set
+            {
+                _showLocationName = value;
+                RaisePropertyChanged(() => ShowLocationName);
+            }
+        }
+
+        public bool ShowLongLat
+        {
+            get { return _showLongLat; }
+            set
+            {
+                _showLongLat = value;
+                RaisePropertyChanged(() => ShowLongLat);
+            }
+        }
+
+        public bool ShowManeuvering
+        {
+            get { return _showManeuvering; }
+            set
+            {
+                _showManeuvering = value;
+                RaisePropertyChanged(() => ShowManeuvering);
+            }
+        }
+
+        public string LocationLookupLabel
+        {
+            get { return _locationLookupLabel; }
+            set
+            {
+                _locationLookupLabel = value;
+                RaisePropertyChanged(() => LocationLookupLabel);
+            }
+        }
+
+        public PortLookupControlViewModel PortLookup
+        {
+            get { return _portLookup; }
+            set
+            {
+                _portLookup = value;
+                RaisePropertyChanged(() => PortLookup);
+            }
+        }
+
+        public HazOccControlViewModel HazOccLookup
+        {
+            get { return _hazOccLookup; }
+            set
+            {
+                _hazOccLookup = value;
+                RaisePropertyChanged(() => HazOccLookup);
+            }
+        }
+
+        public bool IsEquipmentFailureYes
+        {
+            get { return _isEquipmentFailureYes; }
+            set
+            {
+                _isEquipmentFailureYes = value;
+                RaisePropertyChanged(() => IsEquipmentFailureYes);
+            }
+        }
+
+        public bool IsEquipmentFailureNo
+        {
+            get { return _isEquipmentFailureNo; }
+            set
+            {
+                _isEquipmentFailureNo = value;
+                RaisePropertyChanged(() => IsEquipmentFailureNo);
+            }
+        }
+
+        public string ShipLocationLabel
+        {
+            get { return _shipLocationLabel; }
+            set
+            {
+                _shipLocationLabel = value;
+                RaisePropertyChanged(() => ShipLocationLabel);
+            }
+        }
+
+        public bool IsBlackoutOccurenceYes
+        {
+            get { return _isBlackoutOccurenceYes; }
+            set
+            {
+                _isBlackoutOccurenceYes = value;
+                RaisePropertyChanged(() => IsBlackoutOccurenceYes);
+            }
+        }
+
+        public bool IsBlackoutOccurenceNo
+        {
+            get { return _isBlackoutOccurenceNo; }
+            set
+            {
+                _isBlackoutOccurenceNo = value;
+                RaisePropertyChanged(() => IsBlackoutOccurenceNo);
+            }
+        }
+
+        public bool IsLossOfPropulsionYes
+        {
+            get { return _isLossOfPropulsionYes; }
+            set
+            {
+                _isLossOfPropulsionYes = value;
+                RaisePropertyChanged(() => IsLossOfPropulsionYes);
+            }
+        }
+
+        public bool IsLossOfPropulsionNo
+        {
+            get { return _isLossOfPropulsionNo; }
+            set
+            {
+                _isLossOfPropulsionNo = value;
+                RaisePropertyChanged(() => IsLossOfPropulsionNo);
+            }
+        }
+
+        public bool IsLossOfManoeuvrabilityYes
+        {
+            get { return _isLossOfManoeuvrabilityYes; }
+            set
+            {
+                _isLossOfManoeuvrabilityYes = value;
+                RaisePropertyChanged(() => IsLossOfManoeuvrabilityYes);
+            }
+        }
+
+        public bool IsLossOfManoeuvrabilityNo
+        {
+            get { return _isLossOfManoeuvrabilityNo; }
+            set
+            {
+                _isLossOfManoeuvrabilityNo = value;
+                RaisePropertyChanged(() => IsLossOfManoeuvrabilityNo);
+            }
+        }
+
+        public bool IsCargoRelatedYes
+        {
+            get { return _isCargoRelatedYes; }
+            set
+            {
+                _isCargoRelatedYes = value;
+                RaisePropertyChanged(() => IsCargoRelatedYes);
+            }
+        }
+
+        public bool IsCargoRelatedNo
+        {
+            get { return _isCargoRelatedNo; }
+            set
+            {
+                _isCargoRelatedNo = value;
+                RaisePropertyChanged(() => IsCargoRelatedNo);
+            }
+        }
+
+        public bool ShowCargoRelatedFlag
+        {
+            get { return _showCargoRelatedFlag; }
+            set
+            {
+                _showCargoRelatedFlag = value;
+                RaisePropertyChanged(() => ShowCargoRelatedFlag);
+            }
+        }
+
+        public bool ShowBlackoutOccurenceFlag
+        {
+            get { return _showBlackoutOccurenceFlag; }
+            set
+            {
+                _showBlackoutOccurenceFlag = value;
+                RaisePropertyChanged(() => ShowBlackoutOccurenceFlag);
+            }
+        }
+
+        public bool ShowLossOfPropulsionFlag
+        {
+            get { return _showLossOfPropulsionFlag; }
+            set
+            {
+                _showLossOfPropulsionFlag = value;
+                RaisePropertyChanged(() => ShowLossOfPropulsionFlag);
+            }
+        }
+
+        public bool ShowLossOfManoeuvrabilityFlag
+        {
+            get { return _showLossOfManoeuvrabilityFlag; }
+            set
+            {
+                _showLossOfManoeuvrabilityFlag = value;
+                RaisePropertyChanged(() => ShowLossOfManoeuvrabilityFlag);
+            }
+        }
+
+        public List<string> ActionedByRoleNames
+        {
+            get { return _actionedByRoleNames; }
+            set
+            {
+                _actionedByRoleNames = value;
+                RaisePropertyChanged(() => ActionedByRoleNames);
+            }
+        }
+
+        public bool IsSingleApprovalClosureComment
+        {
+            get { return _isSingleApprovalClosureComment; }
+            set
+            {
+                _isSingleApprovalClosureComment = value;
+                RaisePropertyChanged(() => IsSingleApprovalClosureComment);
+            }
+        }
+
+        public bool IsTwoApprovalClosureComment
+        {
+            get { return _isTwoApprovalClosureComment; }
+            set
+            {
+                _isTwoApprovalClosureComment = value;
+                RaisePropertyChanged(() => IsTwoApprovalClosureComment);
+            }
+        }
     }
 }

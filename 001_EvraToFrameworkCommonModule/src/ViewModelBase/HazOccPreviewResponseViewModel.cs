@@ -900,5 +900,115 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => HazoccReportCompletedByUserDetails);
             }
         }
+
+        public bool IsChildParentAvailable
+        {
+            get { return _isChildParentAvailable; }
+            set
+            {
+                _isChildParentAvailable = value;
+                RaisePropertyChanged(() => IsChildParentAvailable);
+            }
+        }
+
+        public KPI ReportStatusKPI
+        {
+            get { return _reportStatusKPI; }
+            set
+            {
+                _reportStatusKPI = value;
+                RaisePropertyChanged(() => ReportStatusKPI);
+            }
+        }
+
+        public bool IsPotentialSeverity
+        {
+            get { return _isPotentialSeverity; }
+            set
+            {
+                _isPotentialSeverity = value;
+                RaisePropertyChanged(() => IsPotentialSeverity);
+            }
+        }
+
+        public KPI SeverityKpi
+        {
+            get { return _severityKpi; }
+            set
+            {
+                _severityKpi = value;
+                RaisePropertyChanged(() => SeverityKpi);
+            }
+        }
+
+        public string ReportStatusShortCode
+        {
+            get { return _reportStatusShortCode; }
+            set
+            {
+                _reportStatusShortCode = value;
+                RaisePropertyChanged(() => ReportStatusShortCode);
+            }
+        }
+
+        public string ReportStatus
+        {
+            get { return _reportStatus; }
+            set
+            {
+                _reportStatus = value;
+                RaisePropertyChanged(() => ReportStatus);
+            }
+        }
+
+        public bool ShowActualSeverity
+        {
+            get { return _showActualSeverity; }
+            set
+            {
+                _showActualSeverity = value;
+                RaisePropertyChanged(() => ShowActualSeverity);
+            }
+        }
+
+        public bool ShowPotentialSeverity
+        {
+            get { return _showPotentialSeverity; }
+            set
+            {
+                _showPotentialSeverity = value;
+                RaisePropertyChanged(() => ShowPotentialSeverity);
+            }
+        }
+
+        public string WorkRelated
+        {
+            get { return _workRelated; }
+            set
+            {
+                _workRelated = value;
+                RaisePropertyChanged(() => WorkRelated);
+            }
+        }
+
+        public string ParentRecordDetail
+        {
+            get { return _parentRecordDetail; }
+            set
+            {
+                _parentRecordDetail = value;
+                RaisePropertyChanged(() => ParentRecordDetail);
+            }
+        }
+
+        public string ParentId
+        {
+            get { return _parentId; }
+            set
+            {
+                _parentId = value;
+                RaisePropertyChanged(() => ParentId);
+            }
+        }
     }
 }

@@ -625,5 +625,95 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         partial void OnJobCommentsChanged();
         partial void OnTrainingCommentsChanged();
         partial void OnSupervisionLevelChanged();
+
+        public bool LevelOfSecNone
+        {
+            get { return _levelOfSecNone; }
+            set
+            {
+                _levelOfSecNone = value;
+                RaisePropertyChanged(() => LevelOfSecNone);
+            }
+        }
+
+        public bool LevelOfSecDirect
+        {
+            get { return _levelOfSecDirect; }
+            set
+            {
+                _levelOfSecDirect = value;
+                RaisePropertyChanged(() => LevelOfSecDirect);
+            }
+        }
+
+        public bool LevelOfSecIndirect
+        {
+            get { return _levelOfSecIndirect; }
+            set
+            {
+                _levelOfSecIndirect = value;
+                RaisePropertyChanged(() => LevelOfSecIndirect);
+            }
+        }
+
+        public SpecialisedObservableCollection<HazOccQuestionsViewModel> PlanningAndPractice
+        {
+            get { return _planningAndPractice; }
+            set
+            {
+                _planningAndPractice = value;
+                RaisePropertyChanged(() => PlanningAndPractice);
+            }
+        }
+
+        public SpecialisedObservableCollection<HazOccQuestionsViewModel> JobFactors
+        {
+            get { return _jobFactors; }
+            set
+            {
+                _jobFactors = value;
+                RaisePropertyChanged(() => JobFactors);
+            }
+        }
+
+        public SpecialisedObservableCollection<HazOccQuestionsViewModel> ToolsAndEquipment
+        {
+            get { return _toolsAndEquipment; }
+            set
+            {
+                _toolsAndEquipment = value;
+                RaisePropertyChanged(() => ToolsAndEquipment);
+            }
+        }
+
+        public SpecialisedObservableCollection<HazOccQuestionsViewModel> TrainingAndSupervision
+        {
+            get { return _trainingAndSupervision; }
+            set
+            {
+                _trainingAndSupervision = value;
+                RaisePropertyChanged(() => TrainingAndSupervision);
+            }
+        }
+
+        public SpecialisedObservableCollection<HazOccQuestionsViewModel> TaskTypes
+        {
+            get { return _taskTypes; }
+            set
+            {
+                _taskTypes = value;
+                RaisePropertyChanged(() => TaskTypes);
+            }
+        }
+
+        public HazOccQuestionsViewModel SelectedTaskType
+        {
+            get { return _selectedTaskType; }
+            set
+            {
+                _selectedTaskType = value;
+                RaisePropertyChanged(() => SelectedTaskType);
+            }
+        }
     }
 }

@@ -290,5 +290,45 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         #endregion
+
+        public SpecialisedObservableCollection<HazOccRootCauseQuestionsViewModel> JobFactors
+        {
+            get { return _jobFactors; }
+            set
+            {
+                _jobFactors = value;
+                RaisePropertyChanged(() => JobFactors);
+            }
+        }
+
+        public SpecialisedObservableCollection<HazOccRootCauseQuestionsViewModel> HumanFactors
+        {
+            get { return _humanFactors; }
+            set
+            {
+                _humanFactors = value;
+                RaisePropertyChanged(() => HumanFactors);
+            }
+        }
+
+        public SpecialisedObservableCollection<HazOccRootCauseQuestionsViewModel> ManagementFactors
+        {
+            get { return _managementFactors; }
+            set
+            {
+                _managementFactors = value;
+                RaisePropertyChanged(() => ManagementFactors);
+            }
+        }
+
+        public SpecialisedObservableCollection<DirectCauseItemViewModel> SelectedCauses
+        {
+            get { return _selectedCauses; }
+            set
+            {
+                _selectedCauses = value;
+                RaisePropertyChanged(() => SelectedCauses);
+            }
+        }
     }
 }

@@ -687,6 +687,146 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion Custom Validations
+
+        public KPI LikelihoodColor
+        {
+            get { return _likelihoodColor; }
+            set
+            {
+                _likelihoodColor = value;
+                RaisePropertyChanged(() => LikelihoodColor);
+            }
+        }
+
+        public KPI SeverityColor
+        {
+            get { return _severityColor; }
+            set
+            {
+                _severityColor = value;
+                RaisePropertyChanged(() => SeverityColor);
+            }
+        }
+
+        public KPI RiskColor
+        {
+            get { return _riskColor; }
+            set
+            {
+                _riskColor = value;
+                RaisePropertyChanged(() => RiskColor);
+            }
+        }
+
+        public string RiskFactorDefinition
+        {
+            get { return _riskFactorDefinition; }
+            set
+            {
+                _riskFactorDefinition = value;
+                RaisePropertyChanged(() => RiskFactorDefinition);
+            }
+        }
+
+        public FurtherControlMeasureCollectionViewModel FurtherControlMeasuresList
+        {
+            get { return _furtherControlMeasuresList; }
+            set
+            {
+                _furtherControlMeasuresList = value;
+                RaisePropertyChanged(() => FurtherControlMeasuresList);
+            }
+        }
+
+        public RiskTypeViewModel SelectedLikelihood
+        {
+            get { return _selectedLikelihood; }
+            set
+            {
+                _selectedLikelihood = value;
+                RaisePropertyChanged(() => SelectedLikelihood);
+            }
+        }
+
+        public RiskTypeViewModel SelectedSeverity
+        {
+            get { return _selectedSeverity; }
+            set
+            {
+                _selectedSeverity = value;
+                RaisePropertyChanged(() => SelectedSeverity);
+            }
+        }
+
+        public RiskTypeViewModel SelectedRiskFactor
+        {
+            get { return _selectedRiskFactor; }
+            set
+            {
+                _selectedRiskFactor = value;
+                RaisePropertyChanged(() => SelectedRiskFactor);
+            }
+        }
+
+        public KPI RiskFactorColor
+        {
+            get { return _riskFactorColor; }
+            set
+            {
+                _riskFactorColor = value;
+                RaisePropertyChanged(() => RiskFactorColor);
+            }
+        }
+
+        public SpecialisedObservableCollection<RiskTypeDetailMatrixViewModel> RiskMatrix
+        {
+            get { return _riskMatrix; }
+            set
+            {
+                _riskMatrix = value;
+                RaisePropertyChanged(() => RiskMatrix);
+            }
+        }
+
+        public KPI InitialRiskColor
+        {
+            get { return _initialRiskColor; }
+            set
+            {
+                _initialRiskColor = value;
+                RaisePropertyChanged(() => InitialRiskColor);
+            }
+        }
+
+        public OperationalManualsCollectionViewModel OperationalManualsList
+        {
+            get { return _operationalManualsList; }
+            set
+            {
+                _operationalManualsList = value;
+                RaisePropertyChanged(() => OperationalManualsList);
+            }
+        }
+
+        public SafetyCardsCollectionViewModel SafetyCardsList
+        {
+            get { return _safetyCardsList; }
+            set
+            {
+                _safetyCardsList = value;
+                RaisePropertyChanged(() => SafetyCardsList);
+            }
+        }
+
+        public SafetyCardsCollectionViewModel SelectedSafetyCards
+        {
+            get { return _selectedSafetyCards; }
+            set
+            {
+                _selectedSafetyCards = value;
+                RaisePropertyChanged(() => SelectedSafetyCards);
+            }
+        }
     }
 
     #endregion Public ViewModel Methods

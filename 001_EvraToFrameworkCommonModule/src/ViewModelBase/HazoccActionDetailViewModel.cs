@@ -506,5 +506,35 @@ public partial class HazoccActionDetailViewModel : BaseEntityWrapper<HazoccActio
 
             return string.Empty;
         });
+
+        public bool IsShipStaffSelected
+        {
+            get { return _isShipStaffSelected; }
+            set
+            {
+                _isShipStaffSelected = value;
+                RaisePropertyChanged(() => IsShipStaffSelected);
+            }
+        }
+
+        public bool IsOfficeSelected
+        {
+            get { return _isOfficeSelected; }
+            set
+            {
+                _isOfficeSelected = value;
+                RaisePropertyChanged(() => IsOfficeSelected);
+            }
+        }
+
+        public bool IsThirdPartySelected
+        {
+            get { return _isThirdPartySelected; }
+            set
+            {
+                _isThirdPartySelected = value;
+                RaisePropertyChanged(() => IsThirdPartySelected);
+            }
+        }
     }
 }

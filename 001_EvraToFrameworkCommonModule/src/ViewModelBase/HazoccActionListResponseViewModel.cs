@@ -330,5 +330,25 @@ public class HazoccActionListResponseViewModel : BaseEntityWrapper<HazoccActionL
             IsInViewMode = true,
         };
         VMService.ModuleNavigationService.HazOcs.NavigateToAddEditHazoccActionView(NavigationContext, parameters);
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
+
+        public string VesselName
+        {
+            get { return _vesselName; }
+            set
+            {
+                _vesselName = value;
+                RaisePropertyChanged(() => VesselName);
+            }
+        }
     }
 }

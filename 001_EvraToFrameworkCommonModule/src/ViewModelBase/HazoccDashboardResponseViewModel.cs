@@ -1510,5 +1510,335 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #endregion
 
+
+        public int MaxValue
+        {
+            get { return _maxValue; }
+            set
+            {
+                _maxValue = value;
+                RaisePropertyChanged(() => MaxValue);
+            }
+        }
+
+        public int MajorStep
+        {
+            get { return _majorStep; }
+            set
+            {
+                _majorStep = value;
+                RaisePropertyChanged(() => MajorStep);
+            }
+        }
+
+        public bool IsIncidentTypeOpened
+        {
+            get { return _isIncidentTypeOpened; }
+            set
+            {
+                _isIncidentTypeOpened = value;
+                RaisePropertyChanged(() => IsIncidentTypeOpened);
+            }
+        }
+
+        public bool IsAccidentTypeOpened
+        {
+            get { return _isAccidentTypeOpened; }
+            set
+            {
+                _isAccidentTypeOpened = value;
+                RaisePropertyChanged(() => IsAccidentTypeOpened);
+            }
+        }
+
+        public bool IsThirdPartyTypeOpened
+        {
+            get { return _isThirdPartyTypeOpened; }
+            set
+            {
+                _isThirdPartyTypeOpened = value;
+                RaisePropertyChanged(() => IsThirdPartyTypeOpened);
+            }
+        }
+
+        public bool IsPassengerTypeOpened
+        {
+            get { return _isPassengerTypeOpened; }
+            set
+            {
+                _isPassengerTypeOpened = value;
+                RaisePropertyChanged(() => IsPassengerTypeOpened);
+            }
+        }
+
+        public bool IsClassificationsTypeOpened
+        {
+            get { return _isClassificationsTypeOpened; }
+            set
+            {
+                _isClassificationsTypeOpened = value;
+                RaisePropertyChanged(() => IsClassificationsTypeOpened);
+            }
+        }
+
+        public bool IsSecondClassificationTypeOpened
+        {
+            get { return _isSecondClassificationTypeOpened; }
+            set
+            {
+                _isSecondClassificationTypeOpened = value;
+                RaisePropertyChanged(() => IsSecondClassificationTypeOpened);
+            }
+        }
+
+        public bool IsOpenItemsOpened
+        {
+            get { return _isOpenItemsOpened; }
+            set
+            {
+                _isOpenItemsOpened = value;
+                RaisePropertyChanged(() => IsOpenItemsOpened);
+            }
+        }
+
+        public bool IsPendingActionsOpened
+        {
+            get { return _isPendingActionsOpened; }
+            set
+            {
+                _isPendingActionsOpened = value;
+                RaisePropertyChanged(() => IsPendingActionsOpened);
+            }
+        }
+
+        public bool IsStatisticsArrowOpened
+        {
+            get { return _isStatisticsArrowOpened; }
+            set
+            {
+                _isStatisticsArrowOpened = value;
+                RaisePropertyChanged(() => IsStatisticsArrowOpened);
+            }
+        }
+
+        public bool IsStatisticsSecondArrowOpened
+        {
+            get { return _isStatisticsSecondArrowOpened; }
+            set
+            {
+                _isStatisticsSecondArrowOpened = value;
+                RaisePropertyChanged(() => IsStatisticsSecondArrowOpened);
+            }
+        }
+
+        public string VesselMasterName
+        {
+            get { return _vesselMasterName; }
+            set
+            {
+                _vesselMasterName = value;
+                RaisePropertyChanged(() => VesselMasterName);
+            }
+        }
+
+        public string ChiefEnggName
+        {
+            get { return _chiefEnggName; }
+            set
+            {
+                _chiefEnggName = value;
+                RaisePropertyChanged(() => ChiefEnggName);
+            }
+        }
+
+        public Dictionary<string, object> Paramters
+        {
+            get { return _paramters; }
+            set
+            {
+                _paramters = value;
+                RaisePropertyChanged(() => Paramters);
+            }
+        }
+
+        public int VesselAge
+        {
+            get { return _vesselAge; }
+            set
+            {
+                _vesselAge = value;
+                RaisePropertyChanged(() => VesselAge);
+            }
+        }
+
+        public bool IsMedicalFatalityOpened
+        {
+            get { return _isMedicalFatalityOpened; }
+            set
+            {
+                _isMedicalFatalityOpened = value;
+                RaisePropertyChanged(() => IsMedicalFatalityOpened);
+            }
+        }
+
+        public bool IsIllnessOpened
+        {
+            get { return _isIllnessOpened; }
+            set
+            {
+                _isIllnessOpened = value;
+                RaisePropertyChanged(() => IsIllnessOpened);
+            }
+        }
+
+        public SpecialisedObservableCollection<LandingPageDetails> OpenIncidentLandingDetails
+        {
+            get { return _openIncidentLandingDetails; }
+            set
+            {
+                _openIncidentLandingDetails = value;
+                RaisePropertyChanged(() => OpenIncidentLandingDetails);
+            }
+        }
+
+        public SpecialisedObservableCollection<LandingPageDetails> OpenAccidentLandingDetails
+        {
+            get { return _openAccidentLandingDetails; }
+            set
+            {
+                _openAccidentLandingDetails = value;
+                RaisePropertyChanged(() => OpenAccidentLandingDetails);
+            }
+        }
+
+        public SpecialisedObservableCollection<LandingPageDetails> ThirdPartyAccidentLandingDetails
+        {
+            get { return _thirdPartyAccidentLandingDetails; }
+            set
+            {
+                _thirdPartyAccidentLandingDetails = value;
+                RaisePropertyChanged(() => ThirdPartyAccidentLandingDetails);
+            }
+        }
+
+        public SpecialisedObservableCollection<LandingPageDetails> PassengerAccidentLandingDetails
+        {
+            get { return _passengerAccidentLandingDetails; }
+            set
+            {
+                _passengerAccidentLandingDetails = value;
+                RaisePropertyChanged(() => PassengerAccidentLandingDetails);
+            }
+        }
+
+        public LandingPageDetails SafeConditionDetails
+        {
+            get { return _safeConditionDetails; }
+            set
+            {
+                _safeConditionDetails = value;
+                RaisePropertyChanged(() => SafeConditionDetails);
+            }
+        }
+
+        public LandingPageDetails UnsafeActDetails
+        {
+            get { return _unsafeActDetails; }
+            set
+            {
+                _unsafeActDetails = value;
+                RaisePropertyChanged(() => UnsafeActDetails);
+            }
+        }
+
+        public LandingPageDetails UnsafeConditionDetails
+        {
+            get { return _unsafeConditionDetails; }
+            set
+            {
+                _unsafeConditionDetails = value;
+                RaisePropertyChanged(() => UnsafeConditionDetails);
+            }
+        }
+
+        public LandingPageDetails OpenItems
+        {
+            get { return _openItems; }
+            set
+            {
+                _openItems = value;
+                RaisePropertyChanged(() => OpenItems);
+            }
+        }
+
+        public LandingPageDetails OpenActions
+        {
+            get { return _openActions; }
+            set
+            {
+                _openActions = value;
+                RaisePropertyChanged(() => OpenActions);
+            }
+        }
+
+        public LandingPageDetails NearMissDetails
+        {
+            get { return _nearMissDetails; }
+            set
+            {
+                _nearMissDetails = value;
+                RaisePropertyChanged(() => NearMissDetails);
+            }
+        }
+
+        public LandingPageDetails TRCDetails
+        {
+            get { return _tRCDetails; }
+            set
+            {
+                _tRCDetails = value;
+                RaisePropertyChanged(() => TRCDetails);
+            }
+        }
+
+        public LandingPageDetails MexpHrsDetails
+        {
+            get { return _mexpHrsDetails; }
+            set
+            {
+                _mexpHrsDetails = value;
+                RaisePropertyChanged(() => MexpHrsDetails);
+            }
+        }
+
+        public LandingPageDetails MyReviewsObj
+        {
+            get { return _myReviewsObj; }
+            set
+            {
+                _myReviewsObj = value;
+                RaisePropertyChanged(() => MyReviewsObj);
+            }
+        }
+
+        public LandingPageDetails CrewMedicalFatality
+        {
+            get { return _crewMedicalFatality; }
+            set
+            {
+                _crewMedicalFatality = value;
+                RaisePropertyChanged(() => CrewMedicalFatality);
+            }
+        }
+
+        public SpecialisedObservableCollection<LandingPageDetails> IllnessClassifications
+        {
+            get { return _illnessClassifications; }
+            set
+            {
+                _illnessClassifications = value;
+                RaisePropertyChanged(() => IllnessClassifications);
+            }
+        }
     }
 }

@@ -673,5 +673,75 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion
         partial void OnAssociationRelatedIdChanging(ref string value);
         partial void OnAssociationRelatedIdChanged();
+
+        public DateTime StartDate
+        {
+            get { return _startDate; }
+            set
+            {
+                _startDate = value;
+                RaisePropertyChanged(() => StartDate);
+            }
+        }
+
+        public DateTime EndDate
+        {
+            get { return _endDate; }
+            set
+            {
+                _endDate = value;
+                RaisePropertyChanged(() => EndDate);
+            }
+        }
+
+        public string FullDescription
+        {
+            get { return _fullDescription; }
+            set
+            {
+                _fullDescription = value;
+                RaisePropertyChanged(() => FullDescription);
+            }
+        }
+
+        public KPI ReportStatusKPI
+        {
+            get { return _reportStatusKPI; }
+            set
+            {
+                _reportStatusKPI = value;
+                RaisePropertyChanged(() => ReportStatusKPI);
+            }
+        }
+
+        public string ReportStatusShortCode
+        {
+            get { return _reportStatusShortCode; }
+            set
+            {
+                _reportStatusShortCode = value;
+                RaisePropertyChanged(() => ReportStatusShortCode);
+            }
+        }
+
+        public string ReportStatus
+        {
+            get { return _reportStatus; }
+            set
+            {
+                _reportStatus = value;
+                RaisePropertyChanged(() => ReportStatus);
+            }
+        }
+
+        public string ParentReport
+        {
+            get { return _parentReport; }
+            set
+            {
+                _parentReport = value;
+                RaisePropertyChanged(() => ParentReport);
+            }
+        }
     }
 }

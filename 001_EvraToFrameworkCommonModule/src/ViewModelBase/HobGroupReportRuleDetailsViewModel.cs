@@ -416,5 +416,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // Base cleanup runs last, after this class's own references are released.
             base.Cleanup();
         }
+
+        public HobReportMasterRuleDetailsViewModel SelectedMasterRule
+        {
+            get { return _selectedMasterRule; }
+            set
+            {
+                _selectedMasterRule = value;
+                RaisePropertyChanged(() => SelectedMasterRule);
+            }
+        }
     }
 }

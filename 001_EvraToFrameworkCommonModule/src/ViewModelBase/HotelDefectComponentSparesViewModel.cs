@@ -1014,5 +1014,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         partial void OnReorderQuantityChanged();
         partial void OnRemarkChanged();
         partial void OnQuantityUsedChanged();
+
+        public bool IsReorderQuantityValid
+        {
+            get { return _isReorderQuantityValid; }
+            set
+            {
+                _isReorderQuantityValid = value;
+                RaisePropertyChanged(() => IsReorderQuantityValid);
+            }
+        }
+
+        public bool IsRemarkValid
+        {
+            get { return _isRemarkValid; }
+            set
+            {
+                _isRemarkValid = value;
+                RaisePropertyChanged(() => IsRemarkValid);
+            }
+        }
     }
 }

@@ -549,5 +549,45 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         #endregion
+
+        public List<string> ColorList
+        {
+            get { return _colorList; }
+            set
+            {
+                _colorList = value;
+                RaisePropertyChanged(() => ColorList);
+            }
+        }
+
+        public string VesselMasterName
+        {
+            get { return _vesselMasterName; }
+            set
+            {
+                _vesselMasterName = value;
+                RaisePropertyChanged(() => VesselMasterName);
+            }
+        }
+
+        public string ChiefEnggName
+        {
+            get { return _chiefEnggName; }
+            set
+            {
+                _chiefEnggName = value;
+                RaisePropertyChanged(() => ChiefEnggName);
+            }
+        }
+
+        public int VesselAge
+        {
+            get { return _vesselAge; }
+            set
+            {
+                _vesselAge = value;
+                RaisePropertyChanged(() => VesselAge);
+            }
+        }
     }
 }

@@ -221,5 +221,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             return officeJobDescription;
         }
+
+        public string OfficeJobDescription
+        {
+            get { return _officeJobDescription; }
+            set
+            {
+                _officeJobDescription = value;
+                RaisePropertyChanged(() => OfficeJobDescription);
+            }
+        }
     }
 }

@@ -458,5 +458,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         partial void OnIsHSEAssessmentRequiredChanged();
         partial void OnIsOfficeApprovalRequiredChanged();
         partial void OnIsHODApprovalRequiredChanged();
+
+        public bool IsRoundsJob
+        {
+            get { return _isRoundsJob; }
+            set
+            {
+                _isRoundsJob = value;
+                RaisePropertyChanged(() => IsRoundsJob);
+            }
+        }
     }
 }

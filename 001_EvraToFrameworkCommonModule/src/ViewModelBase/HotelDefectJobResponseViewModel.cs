@@ -450,5 +450,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         #endregion Private Methods
+
+        public bool IsMappedComponents
+        {
+            get { return _isMappedComponents; }
+            set
+            {
+                _isMappedComponents = value;
+                RaisePropertyChanged(() => IsMappedComponents);
+            }
+        }
     }
 }

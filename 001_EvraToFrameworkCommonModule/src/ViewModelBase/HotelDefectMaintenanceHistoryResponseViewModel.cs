@@ -713,5 +713,45 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+
+        public string Responsibility
+        {
+            get { return _responsibility; }
+            set
+            {
+                _responsibility = value;
+                RaisePropertyChanged(() => Responsibility);
+            }
+        }
+
+        public bool IsOverDue
+        {
+            get { return _isOverDue; }
+            set
+            {
+                _isOverDue = value;
+                RaisePropertyChanged(() => IsOverDue);
+            }
+        }
+
+        public bool IsTemporaryFix
+        {
+            get { return _isTemporaryFix; }
+            set
+            {
+                _isTemporaryFix = value;
+                RaisePropertyChanged(() => IsTemporaryFix);
+            }
+        }
+
+        public string HdmOrPmsComponentName
+        {
+            get { return _hdmOrPmsComponentName; }
+            set
+            {
+                _hdmOrPmsComponentName = value;
+                RaisePropertyChanged(() => HdmOrPmsComponentName);
+            }
+        }
     }
 }

@@ -712,5 +712,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         partial void OnNewDueDateChanged();
         partial void OnRemarkChanged();
         partial void OnFixTypeIdChanged();
+
+        public bool IsNextDueDateEnabled
+        {
+            get { return _isNextDueDateEnabled; }
+            set
+            {
+                _isNextDueDateEnabled = value;
+                RaisePropertyChanged(() => IsNextDueDateEnabled);
+            }
+        }
     }
 }

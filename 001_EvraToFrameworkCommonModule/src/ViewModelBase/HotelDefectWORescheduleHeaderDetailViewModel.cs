@@ -209,5 +209,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         }
 
+
+        public string Interval
+        {
+            get { return _interval; }
+            set
+            {
+                _interval = value;
+                RaisePropertyChanged(() => Interval);
+            }
+        }
     }
 }

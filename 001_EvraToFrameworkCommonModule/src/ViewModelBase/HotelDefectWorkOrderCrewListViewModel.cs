@@ -269,5 +269,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             if (!string.IsNullOrWhiteSpace(CrewFirstName)) { CrewName = CrewName + CrewFirstName; }
         }
         partial void OnManHoursChanged();
+
+        public string CrewName
+        {
+            get { return _crewName; }
+            set
+            {
+                _crewName = value;
+                RaisePropertyChanged(() => CrewName);
+            }
+        }
+
+        public bool IsCrewSelectionEnable
+        {
+            get { return _isCrewSelectionEnable; }
+            set
+            {
+                _isCrewSelectionEnable = value;
+                RaisePropertyChanged(() => IsCrewSelectionEnable);
+            }
+        }
     }
 }

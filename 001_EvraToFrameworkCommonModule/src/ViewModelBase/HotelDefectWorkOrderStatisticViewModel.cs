@@ -151,5 +151,45 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         #endregion
+
+        public string BrushName
+        {
+            get { return _brushName; }
+            set
+            {
+                _brushName = value;
+                RaisePropertyChanged(() => BrushName);
+            }
+        }
+
+        public string SeparatorBrushName
+        {
+            get { return _separatorBrushName; }
+            set
+            {
+                _separatorBrushName = value;
+                RaisePropertyChanged(() => SeparatorBrushName);
+            }
+        }
+
+        public bool IsMaintenanceHistory
+        {
+            get { return _isMaintenanceHistory; }
+            set
+            {
+                _isMaintenanceHistory = value;
+                RaisePropertyChanged(() => IsMaintenanceHistory);
+            }
+        }
+
+        public bool IsClickable
+        {
+            get { return _isClickable; }
+            set
+            {
+                _isClickable = value;
+                RaisePropertyChanged(() => IsClickable);
+            }
+        }
     }
 }

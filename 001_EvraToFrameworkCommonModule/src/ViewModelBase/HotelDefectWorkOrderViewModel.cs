@@ -738,5 +738,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+
+        public bool IsDndApplicable
+        {
+            get { return _isDndApplicable; }
+            set
+            {
+                _isDndApplicable = value;
+                RaisePropertyChanged(() => IsDndApplicable);
+            }
+        }
     }
 }

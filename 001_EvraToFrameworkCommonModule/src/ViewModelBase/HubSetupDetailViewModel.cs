@@ -266,5 +266,55 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             });
         }
         #endregion
+
+        public DateTime? SelectedTransporterFrequency
+        {
+            get { return _selectedTransporterFrequency; }
+            set
+            {
+                _selectedTransporterFrequency = value;
+                RaisePropertyChanged(() => SelectedTransporterFrequency);
+            }
+        }
+
+        public DateTime? SelectedWriteStatusFrequency
+        {
+            get { return _selectedWriteStatusFrequency; }
+            set
+            {
+                _selectedWriteStatusFrequency = value;
+                RaisePropertyChanged(() => SelectedWriteStatusFrequency);
+            }
+        }
+
+        public DateTime? SelectedReadStatusFrequency
+        {
+            get { return _selectedReadStatusFrequency; }
+            set
+            {
+                _selectedReadStatusFrequency = value;
+                RaisePropertyChanged(() => SelectedReadStatusFrequency);
+            }
+        }
+
+        public DateTime? SelectedArchiveFrequency
+        {
+            get { return _selectedArchiveFrequency; }
+            set
+            {
+                _selectedArchiveFrequency = value;
+                RaisePropertyChanged(() => SelectedArchiveFrequency);
+            }
+        }
+
+        public DateTime? SelectedChangeLogFrequency
+        {
+            get { return _selectedChangeLogFrequency; }
+            set
+            {
+                _selectedChangeLogFrequency = value;
+                RaisePropertyChanged(() => SelectedChangeLogFrequency);
+            }
+        }
     }
 }

@@ -755,5 +755,65 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
 
+
+        public string ClosureComments
+        {
+            get { return _closureComments; }
+            set
+            {
+                _closureComments = value;
+                RaisePropertyChanged(() => ClosureComments);
+            }
+        }
+
+        public bool IsClosureCommentVisible
+        {
+            get { return _isClosureCommentVisible; }
+            set
+            {
+                _isClosureCommentVisible = value;
+                RaisePropertyChanged(() => IsClosureCommentVisible);
+            }
+        }
+
+        public HazOccControlViewModel ParentLookup
+        {
+            get { return _parentLookup; }
+            set
+            {
+                _parentLookup = value;
+                RaisePropertyChanged(() => ParentLookup);
+            }
+        }
+
+        public List<string> ActionedByRoleNames
+        {
+            get { return _actionedByRoleNames; }
+            set
+            {
+                _actionedByRoleNames = value;
+                RaisePropertyChanged(() => ActionedByRoleNames);
+            }
+        }
+
+        public bool IsSingleApprovalClosureComment
+        {
+            get { return _isSingleApprovalClosureComment; }
+            set
+            {
+                _isSingleApprovalClosureComment = value;
+                RaisePropertyChanged(() => IsSingleApprovalClosureComment);
+            }
+        }
+
+        public bool IsTwoApprovalClosureComment
+        {
+            get { return _isTwoApprovalClosureComment; }
+            set
+            {
+                _isTwoApprovalClosureComment = value;
+                RaisePropertyChanged(() => IsTwoApprovalClosureComment);
+            }
+        }
     }
 }

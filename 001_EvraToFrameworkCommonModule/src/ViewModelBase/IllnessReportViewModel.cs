@@ -1151,5 +1151,105 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         partial void OnNotInCrewListChanged();
+
+        public RankLookupControlViewModel RankLookup
+        {
+            get { return _rankLookup; }
+            set
+            {
+                _rankLookup = value;
+                RaisePropertyChanged(() => RankLookup);
+            }
+        }
+
+        public bool IsCrewIllnessReport
+        {
+            get { return _isCrewIllnessReport; }
+            set
+            {
+                _isCrewIllnessReport = value;
+                RaisePropertyChanged(() => IsCrewIllnessReport);
+            }
+        }
+
+        public bool IsCrewRankEnabled
+        {
+            get { return _isCrewRankEnabled; }
+            set
+            {
+                _isCrewRankEnabled = value;
+                RaisePropertyChanged(() => IsCrewRankEnabled);
+            }
+        }
+
+        public IncidentClassifications SelectedClassification
+        {
+            get { return _selectedClassification; }
+            set
+            {
+                _selectedClassification = value;
+                RaisePropertyChanged(() => SelectedClassification);
+            }
+        }
+
+        public OnBoardCrewLookupControlViewModel CrewLookup
+        {
+            get { return _crewLookup; }
+            set
+            {
+                _crewLookup = value;
+                RaisePropertyChanged(() => CrewLookup);
+            }
+        }
+
+        public VesselLookupControlViewModel VesselLookup
+        {
+            get { return _vesselLookup; }
+            set
+            {
+                _vesselLookup = value;
+                RaisePropertyChanged(() => VesselLookup);
+            }
+        }
+
+        public string NewCrewId
+        {
+            get { return _newCrewId; }
+            set
+            {
+                _newCrewId = value;
+                RaisePropertyChanged(() => NewCrewId);
+            }
+        }
+
+        public bool IsIllnessPartyEditable
+        {
+            get { return _isIllnessPartyEditable; }
+            set
+            {
+                _isIllnessPartyEditable = value;
+                RaisePropertyChanged(() => IsIllnessPartyEditable);
+            }
+        }
+
+        public List<Lookup> GenderList
+        {
+            get { return _genderList; }
+            set
+            {
+                _genderList = value;
+                RaisePropertyChanged(() => GenderList);
+            }
+        }
+
+        public bool VesselInManagement
+        {
+            get { return _vesselInManagement; }
+            set
+            {
+                _vesselInManagement = value;
+                RaisePropertyChanged(() => VesselInManagement);
+            }
+        }
     }
 }

@@ -992,5 +992,135 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         #endregion event subscriptions
+
+        public bool CanUpdateClassAttributes
+        {
+            get { return _canUpdateClassAttributes; }
+            set
+            {
+                _canUpdateClassAttributes = value;
+                RaisePropertyChanged(() => CanUpdateClassAttributes);
+            }
+        }
+
+        public ModelLookupControlViewModel ModelLookup
+        {
+            get { return _modelLookup; }
+            set
+            {
+                _modelLookup = value;
+                RaisePropertyChanged(() => ModelLookup);
+            }
+        }
+
+        public MakerLookupControlViewModel MakerLookup
+        {
+            get { return _makerLookup; }
+            set
+            {
+                _makerLookup = value;
+                RaisePropertyChanged(() => MakerLookup);
+            }
+        }
+
+        public DesignerLookupControlViewModel DesignerLookup
+        {
+            get { return _designerLookup; }
+            set
+            {
+                _designerLookup = value;
+                RaisePropertyChanged(() => DesignerLookup);
+            }
+        }
+
+        public List<MaintenanceAttributeLookupViewModel> AlternativeTypeList
+        {
+            get { return _alternativeTypeList; }
+            set
+            {
+                _alternativeTypeList = value;
+                RaisePropertyChanged(() => AlternativeTypeList);
+            }
+        }
+
+        public List<Lookup> DepartmentList
+        {
+            get { return _departmentList; }
+            set
+            {
+                _departmentList = value;
+                RaisePropertyChanged(() => DepartmentList);
+            }
+        }
+
+        public bool PgrIdDoesNotExist
+        {
+            get { return _pgrIdDoesNotExist; }
+            set
+            {
+                _pgrIdDoesNotExist = value;
+                RaisePropertyChanged(() => PgrIdDoesNotExist);
+            }
+        }
+
+        public bool EdtIdDoesNotExist
+        {
+            get { return _edtIdDoesNotExist; }
+            set
+            {
+                _edtIdDoesNotExist = value;
+                RaisePropertyChanged(() => EdtIdDoesNotExist);
+            }
+        }
+
+        public bool EdtIdDeleted
+        {
+            get { return _edtIdDeleted; }
+            set
+            {
+                _edtIdDeleted = value;
+                RaisePropertyChanged(() => EdtIdDeleted);
+            }
+        }
+
+        public bool MakerIdDoesNotExist
+        {
+            get { return _makerIdDoesNotExist; }
+            set
+            {
+                _makerIdDoesNotExist = value;
+                RaisePropertyChanged(() => MakerIdDoesNotExist);
+            }
+        }
+
+        public bool MakerIdDeleted
+        {
+            get { return _makerIdDeleted; }
+            set
+            {
+                _makerIdDeleted = value;
+                RaisePropertyChanged(() => MakerIdDeleted);
+            }
+        }
+
+        public bool ModelIdDoesNotExist
+        {
+            get { return _modelIdDoesNotExist; }
+            set
+            {
+                _modelIdDoesNotExist = value;
+                RaisePropertyChanged(() => ModelIdDoesNotExist);
+            }
+        }
+
+        public bool ModelIdDeleted
+        {
+            get { return _modelIdDeleted; }
+            set
+            {
+                _modelIdDeleted = value;
+                RaisePropertyChanged(() => ModelIdDeleted);
+            }
+        }
     }
 }

@@ -709,5 +709,85 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion
 
         partial void OnPjcIdChanged();
+
+        public string GuidelineTemplateId
+        {
+            get { return _guidelineTemplateId; }
+            set
+            {
+                _guidelineTemplateId = value;
+                RaisePropertyChanged(() => GuidelineTemplateId);
+            }
+        }
+
+        public string GuidelineDescription
+        {
+            get { return _guidelineDescription; }
+            set
+            {
+                _guidelineDescription = value;
+                RaisePropertyChanged(() => GuidelineDescription);
+            }
+        }
+
+        public string SystemAreaName
+        {
+            get { return _systemAreaName; }
+            set
+            {
+                _systemAreaName = value;
+                RaisePropertyChanged(() => SystemAreaName);
+            }
+        }
+
+        public bool PgrIdDoesNotExist
+        {
+            get { return _pgrIdDoesNotExist; }
+            set
+            {
+                _pgrIdDoesNotExist = value;
+                RaisePropertyChanged(() => PgrIdDoesNotExist);
+            }
+        }
+
+        public bool IsInvalid
+        {
+            get { return _isInvalid; }
+            set
+            {
+                _isInvalid = value;
+                RaisePropertyChanged(() => IsInvalid);
+            }
+        }
+
+        public string CriticalityId
+        {
+            get { return _criticalityId; }
+            set
+            {
+                _criticalityId = value;
+                RaisePropertyChanged(() => CriticalityId);
+            }
+        }
+
+        public ImportJobIntervalDetails Intervals
+        {
+            get { return _intervals; }
+            set
+            {
+                _intervals = value;
+                RaisePropertyChanged(() => Intervals);
+            }
+        }
+
+        public SpecialisedObservableCollection<MaintenanceAttributeLookup> IntervalTypes
+        {
+            get { return _intervalTypes; }
+            set
+            {
+                _intervalTypes = value;
+                RaisePropertyChanged(() => IntervalTypes);
+            }
+        }
     }
 }

@@ -495,5 +495,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         }
         #endregion
+
+        public DateTime? DateAction
+        {
+            get { return _dateAction; }
+            set
+            {
+                _dateAction = value;
+                RaisePropertyChanged(() => DateAction);
+            }
+        }
     }
 }

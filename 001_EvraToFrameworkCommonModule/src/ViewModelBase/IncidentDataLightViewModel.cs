@@ -888,5 +888,115 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // objects.
             base.Cleanup();
         }
+
+        public LandingPageDetails AllAccObj
+        {
+            get { return _allAccObj; }
+            set
+            {
+                _allAccObj = value;
+                RaisePropertyChanged(() => AllAccObj);
+            }
+        }
+
+        public LandingPageDetails UnSafeObj
+        {
+            get { return _unSafeObj; }
+            set
+            {
+                _unSafeObj = value;
+                RaisePropertyChanged(() => UnSafeObj);
+            }
+        }
+
+        public LandingPageDetails FirstAidObj
+        {
+            get { return _firstAidObj; }
+            set
+            {
+                _firstAidObj = value;
+                RaisePropertyChanged(() => FirstAidObj);
+            }
+        }
+
+        public LandingPageDetails LostTimeObj
+        {
+            get { return _lostTimeObj; }
+            set
+            {
+                _lostTimeObj = value;
+                RaisePropertyChanged(() => LostTimeObj);
+            }
+        }
+
+        public LandingPageDetails TotalIncidentsObj
+        {
+            get { return _totalIncidentsObj; }
+            set
+            {
+                _totalIncidentsObj = value;
+                RaisePropertyChanged(() => TotalIncidentsObj);
+            }
+        }
+
+        public LandingPageDetails NearMissesObj
+        {
+            get { return _nearMissesObj; }
+            set
+            {
+                _nearMissesObj = value;
+                RaisePropertyChanged(() => NearMissesObj);
+            }
+        }
+
+        public LandingPageDetails MyReviewsObj
+        {
+            get { return _myReviewsObj; }
+            set
+            {
+                _myReviewsObj = value;
+                RaisePropertyChanged(() => MyReviewsObj);
+            }
+        }
+
+        public LandingPageDetails MyActionsObj
+        {
+            get { return _myActionsObj; }
+            set
+            {
+                _myActionsObj = value;
+                RaisePropertyChanged(() => MyActionsObj);
+            }
+        }
+
+        public LandingPageDetails SafeObj
+        {
+            get { return _safeObj; }
+            set
+            {
+                _safeObj = value;
+                RaisePropertyChanged(() => SafeObj);
+            }
+        }
+
+        public string VesselMasterName
+        {
+            get { return _vesselMasterName; }
+            set
+            {
+                _vesselMasterName = value;
+                RaisePropertyChanged(() => VesselMasterName);
+            }
+        }
+
+        public string ChiefEnggName
+        {
+            get { return _chiefEnggName; }
+            set
+            {
+                _chiefEnggName = value;
+                RaisePropertyChanged(() => ChiefEnggName);
+            }
+        }
     }
 }

@@ -2299,5 +2299,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         }
         partial void OnInjPersonSpecsChanged();
+
+        public bool ShowSpecsWorn
+        {
+            get { return _showSpecsWorn; }
+            set
+            {
+                _showSpecsWorn = value;
+                RaisePropertyChanged(() => ShowSpecsWorn);
+            }
+        }
+
+        public List<MarineLookup> GenderList
+        {
+            get { return _genderList; }
+            set
+            {
+                _genderList = value;
+                RaisePropertyChanged(() => GenderList);
+            }
+        }
     }
 }

@@ -443,5 +443,45 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public List<Lookup> OperationsLookup
+        {
+            get { return _operationsLookup; }
+            set
+            {
+                _operationsLookup = value;
+                RaisePropertyChanged(() => OperationsLookup);
+            }
+        }
+
+        public List<Lookup> IncidentPollutionCatLookup
+        {
+            get { return _incidentPollutionCatLookup; }
+            set
+            {
+                _incidentPollutionCatLookup = value;
+                RaisePropertyChanged(() => IncidentPollutionCatLookup);
+            }
+        }
+
+        public Lookup SelectedSeaPollutionCat
+        {
+            get { return _selectedSeaPollutionCat; }
+            set
+            {
+                _selectedSeaPollutionCat = value;
+                RaisePropertyChanged(() => SelectedSeaPollutionCat);
+            }
+        }
+
+        public Lookup SelectedDeckPollutionCat
+        {
+            get { return _selectedDeckPollutionCat; }
+            set
+            {
+                _selectedDeckPollutionCat = value;
+                RaisePropertyChanged(() => SelectedDeckPollutionCat);
+            }
+        }
     }
 }

@@ -1424,5 +1424,125 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         partial void OnDescriptionChanged();
         partial void OnSeverityIdChanged();
         partial void OnNotInCrewListChanged();
+
+        public DateTime? NullReportDate
+        {
+            get { return _nullReportDate; }
+            set
+            {
+                _nullReportDate = value;
+                RaisePropertyChanged(() => NullReportDate);
+            }
+        }
+
+        public DateTime? NullOccuranceDate
+        {
+            get { return _nullOccuranceDate; }
+            set
+            {
+                _nullOccuranceDate = value;
+                RaisePropertyChanged(() => NullOccuranceDate);
+            }
+        }
+
+        public bool WorkRelatedYes
+        {
+            get { return _workRelatedYes; }
+            set
+            {
+                _workRelatedYes = value;
+                RaisePropertyChanged(() => WorkRelatedYes);
+            }
+        }
+
+        public bool WorkRelatedNo
+        {
+            get { return _workRelatedNo; }
+            set
+            {
+                _workRelatedNo = value;
+                RaisePropertyChanged(() => WorkRelatedNo);
+            }
+        }
+
+        public RankLookupControlViewModel RankLookup
+        {
+            get { return _rankLookup; }
+            set
+            {
+                _rankLookup = value;
+                RaisePropertyChanged(() => RankLookup);
+            }
+        }
+
+        public bool IsCrewAccidentReport
+        {
+            get { return _isCrewAccidentReport; }
+            set
+            {
+                _isCrewAccidentReport = value;
+                RaisePropertyChanged(() => IsCrewAccidentReport);
+            }
+        }
+
+        public bool IsCrewRankEnabled
+        {
+            get { return _isCrewRankEnabled; }
+            set
+            {
+                _isCrewRankEnabled = value;
+                RaisePropertyChanged(() => IsCrewRankEnabled);
+            }
+        }
+
+        public OnBoardCrewLookupControlViewModel CrewLookup
+        {
+            get { return _crewLookup; }
+            set
+            {
+                _crewLookup = value;
+                RaisePropertyChanged(() => CrewLookup);
+            }
+        }
+
+        public string NewCrewId
+        {
+            get { return _newCrewId; }
+            set
+            {
+                _newCrewId = value;
+                RaisePropertyChanged(() => NewCrewId);
+            }
+        }
+
+        public bool IsAccidentPartyEditable
+        {
+            get { return _isAccidentPartyEditable; }
+            set
+            {
+                _isAccidentPartyEditable = value;
+                RaisePropertyChanged(() => IsAccidentPartyEditable);
+            }
+        }
+
+        public List<EvraTo.DataServices.Shared.Contracts.Common.Lookup> GenderList
+        {
+            get { return _genderList; }
+            set
+            {
+                _genderList = value;
+                RaisePropertyChanged(() => GenderList);
+            }
+        }
+
+        public bool IsAccident
+        {
+            get { return _isAccident; }
+            set
+            {
+                _isAccident = value;
+                RaisePropertyChanged(() => IsAccident);
+            }
+        }
     }
 }

@@ -3406,5 +3406,195 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         partial void OnReportStatusIdChanging(ref string value);
         partial void OnShipLocationChanged();
+
+        public DateTime? ReportedDate
+        {
+            get { return _reportedDate; }
+            set
+            {
+                _reportedDate = value;
+                RaisePropertyChanged(() => ReportedDate);
+            }
+        }
+
+        public List<Lookup> Statuses
+        {
+            get { return _statuses; }
+            set
+            {
+                _statuses = value;
+                RaisePropertyChanged(() => Statuses);
+            }
+        }
+
+        public List<Lookup> ClassificationLookup
+        {
+            get { return _classificationLookup; }
+            set
+            {
+                _classificationLookup = value;
+                RaisePropertyChanged(() => ClassificationLookup);
+            }
+        }
+
+        public Lookup SelectedReportStatus
+        {
+            get { return _selectedReportStatus; }
+            set
+            {
+                _selectedReportStatus = value;
+                RaisePropertyChanged(() => SelectedReportStatus);
+            }
+        }
+
+        public Lookup SelectedClassification
+        {
+            get { return _selectedClassification; }
+            set
+            {
+                _selectedClassification = value;
+                RaisePropertyChanged(() => SelectedClassification);
+            }
+        }
+
+        public List<Lookup> GenderList
+        {
+            get { return _genderList; }
+            set
+            {
+                _genderList = value;
+                RaisePropertyChanged(() => GenderList);
+            }
+        }
+
+        public string LocationLookupLabel
+        {
+            get { return _locationLookupLabel; }
+            set
+            {
+                _locationLookupLabel = value;
+                RaisePropertyChanged(() => LocationLookupLabel);
+            }
+        }
+
+        public Lookup SelectedLocation
+        {
+            get { return _selectedLocation; }
+            set
+            {
+                _selectedLocation = value;
+                RaisePropertyChanged(() => SelectedLocation);
+            }
+        }
+
+        public string ClassificationDesc
+        {
+            get { return _classificationDesc; }
+            set
+            {
+                _classificationDesc = value;
+                RaisePropertyChanged(() => ClassificationDesc);
+            }
+        }
+
+        public string SeverityDesc
+        {
+            get { return _severityDesc; }
+            set
+            {
+                _severityDesc = value;
+                RaisePropertyChanged(() => SeverityDesc);
+            }
+        }
+
+        public List<Lookup> ReportLocations
+        {
+            get { return _reportLocations; }
+            set
+            {
+                _reportLocations = value;
+                RaisePropertyChanged(() => ReportLocations);
+            }
+        }
+
+        public List<Lookup> HazOccYesNoLoopUp
+        {
+            get { return _hazOccYesNoLoopUp; }
+            set
+            {
+                _hazOccYesNoLoopUp = value;
+                RaisePropertyChanged(() => HazOccYesNoLoopUp);
+            }
+        }
+
+        public bool ShowPort
+        {
+            get { return _showPort; }
+            set
+            {
+                _showPort = value;
+                RaisePropertyChanged(() => ShowPort);
+            }
+        }
+
+        public bool ShowLocationName
+        {
+            get { return _showLocationName; }
+            set
+            {
+                _showLocationName = value;
+                RaisePropertyChanged(() => ShowLocationName);
+            }
+        }
+
+        public bool ShowLongLat
+        {
+            get { return _showLongLat; }
+            set
+            {
+                _showLongLat = value;
+                RaisePropertyChanged(() => ShowLongLat);
+            }
+        }
+
+        public bool ShowManeuvering
+        {
+            get { return _showManeuvering; }
+            set
+            {
+                _showManeuvering = value;
+                RaisePropertyChanged(() => ShowManeuvering);
+            }
+        }
+
+        public bool ShowShipsLocationOther
+        {
+            get { return _showShipsLocationOther; }
+            set
+            {
+                _showShipsLocationOther = value;
+                RaisePropertyChanged(() => ShowShipsLocationOther);
+            }
+        }
+
+        public bool IsAshore
+        {
+            get { return _isAshore; }
+            set
+            {
+                _isAshore = value;
+                RaisePropertyChanged(() => IsAshore);
+            }
+        }
+
+        public bool IsOnBoard
+        {
+            get { return _isOnBoard; }
+            set
+            {
+                _isOnBoard = value;
+                RaisePropertyChanged(() => IsOnBoard);
+            }
+        }
     }
 }

@@ -584,5 +584,75 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
 		#endregion
 
+
+        public List<Lookup> CrewRanks
+        {
+            get { return _crewRanks; }
+            set
+            {
+                _crewRanks = value;
+                RaisePropertyChanged(() => CrewRanks);
+            }
+        }
+
+        public List<MarineLookup> CrewNationality
+        {
+            get { return _crewNationality; }
+            set
+            {
+                _crewNationality = value;
+                RaisePropertyChanged(() => CrewNationality);
+            }
+        }
+
+        public Lookup SelectedCrewRank
+        {
+            get { return _selectedCrewRank; }
+            set
+            {
+                _selectedCrewRank = value;
+                RaisePropertyChanged(() => SelectedCrewRank);
+            }
+        }
+
+        public string CrewRank
+        {
+            get { return _crewRank; }
+            set
+            {
+                _crewRank = value;
+                RaisePropertyChanged(() => CrewRank);
+            }
+        }
+
+        public MarineLookup SelectedCrewNationality
+        {
+            get { return _selectedCrewNationality; }
+            set
+            {
+                _selectedCrewNationality = value;
+                RaisePropertyChanged(() => SelectedCrewNationality);
+            }
+        }
+
+        public bool CrewNotFound
+        {
+            get { return _crewNotFound; }
+            set
+            {
+                _crewNotFound = value;
+                RaisePropertyChanged(() => CrewNotFound);
+            }
+        }
+
+        public string NewCrewId
+        {
+            get { return _newCrewId; }
+            set
+            {
+                _newCrewId = value;
+                RaisePropertyChanged(() => NewCrewId);
+            }
+        }
 	}
 }

@@ -530,5 +530,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         #endregion
+
+        public string Responsibility
+        {
+            get { return _responsibility; }
+            set
+            {
+                _responsibility = value;
+                RaisePropertyChanged(() => Responsibility);
+            }
+        }
     }
 }

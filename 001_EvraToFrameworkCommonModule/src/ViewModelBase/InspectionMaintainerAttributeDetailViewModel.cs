@@ -222,5 +222,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             OnSelected?.Invoke(this);
         }
         #endregion
+
+        public PathGeometry Icon
+        {
+            get { return _icon; }
+            set
+            {
+                _icon = value;
+                RaisePropertyChanged(() => Icon);
+            }
+        }
     }
 }

@@ -332,5 +332,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // count, e.g. "12 Month".
             this.IntervalDesc = this.DefaultInterval.GetValueOrDefault() > 0 ? this.DefaultInterval.Value.ToString() + " Month" : null;
         }
+
+        public string Location
+        {
+            get { return _location; }
+            set
+            {
+                _location = value;
+                RaisePropertyChanged(() => Location);
+            }
+        }
+
+        public string Interval
+        {
+            get { return _interval; }
+            set
+            {
+                _interval = value;
+                RaisePropertyChanged(() => Interval);
+            }
+        }
+
+        public string IntervalDesc
+        {
+            get { return _intervalDesc; }
+            set
+            {
+                _intervalDesc = value;
+                RaisePropertyChanged(() => IntervalDesc);
+            }
+        }
     }
 }

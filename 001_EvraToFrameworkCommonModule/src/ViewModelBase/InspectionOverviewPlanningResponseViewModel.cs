@@ -901,5 +901,95 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => InspectorDetails);
             }
         }
+
+        public string Location
+        {
+            get { return _location; }
+            set
+            {
+                _location = value;
+                RaisePropertyChanged(() => Location);
+            }
+        }
+
+        public string Interval
+        {
+            get { return _interval; }
+            set
+            {
+                _interval = value;
+                RaisePropertyChanged(() => Interval);
+            }
+        }
+
+        public string IntervalDesc
+        {
+            get { return _intervalDesc; }
+            set
+            {
+                _intervalDesc = value;
+                RaisePropertyChanged(() => IntervalDesc);
+            }
+        }
+
+        public string InspType
+        {
+            get { return _inspType; }
+            set
+            {
+                _inspType = value;
+                RaisePropertyChanged(() => InspType);
+            }
+        }
+
+        public string PortActivityFullName
+        {
+            get { return _portActivityFullName; }
+            set
+            {
+                _portActivityFullName = value;
+                RaisePropertyChanged(() => PortActivityFullName);
+            }
+        }
+
+        public bool IsSelectionEnable
+        {
+            get { return _isSelectionEnable; }
+            set
+            {
+                _isSelectionEnable = value;
+                RaisePropertyChanged(() => IsSelectionEnable);
+            }
+        }
+
+        public KPI PortAlertStatusKPI
+        {
+            get { return _portAlertStatusKPI; }
+            set
+            {
+                _portAlertStatusKPI = value;
+                RaisePropertyChanged(() => PortAlertStatusKPI);
+            }
+        }
+
+        public string PortAlertStatusTooltip
+        {
+            get { return _portAlertStatusTooltip; }
+            set
+            {
+                _portAlertStatusTooltip = value;
+                RaisePropertyChanged(() => PortAlertStatusTooltip);
+            }
+        }
+
+        public string InspectorDetails
+        {
+            get { return _inspectorDetails; }
+            set
+            {
+                _inspectorDetails = value;
+                RaisePropertyChanged(() => InspectorDetails);
+            }
+        }
     }
 }

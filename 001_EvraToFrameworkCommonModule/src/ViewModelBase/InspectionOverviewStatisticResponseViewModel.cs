@@ -484,5 +484,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // setter notification.
             RaisePropertyChanged(() => InspectorDetails);
         }
+
+        public string Location
+        {
+            get { return _location; }
+            set
+            {
+                _location = value;
+                RaisePropertyChanged(() => Location);
+            }
+        }
+
+        public string InspectorDetails
+        {
+            get { return _inspectorDetails; }
+            set
+            {
+                _inspectorDetails = value;
+                RaisePropertyChanged(() => InspectorDetails);
+            }
+        }
     }
 }

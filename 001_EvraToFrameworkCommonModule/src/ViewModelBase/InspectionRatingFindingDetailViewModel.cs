@@ -556,5 +556,95 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             SetIsAllCleared();
             SetManageActionColor();
         }
+
+        public string ParentId
+        {
+            get { return _parentId; }
+            set
+            {
+                _parentId = value;
+                RaisePropertyChanged(() => ParentId);
+            }
+        }
+
+        public string InspectionId
+        {
+            get { return _inspectionId; }
+            set
+            {
+                _inspectionId = value;
+                RaisePropertyChanged(() => InspectionId);
+            }
+        }
+
+        public string VesselName
+        {
+            get { return _vesselName; }
+            set
+            {
+                _vesselName = value;
+                RaisePropertyChanged(() => VesselName);
+            }
+        }
+
+        public string TechDefect
+        {
+            get { return _techDefect; }
+            set
+            {
+                _techDefect = value;
+                RaisePropertyChanged(() => TechDefect);
+            }
+        }
+
+        public bool IsPending
+        {
+            get { return _isPending; }
+            set
+            {
+                _isPending = value;
+                RaisePropertyChanged(() => IsPending);
+            }
+        }
+
+        public bool HasTechDefect
+        {
+            get { return _hasTechDefect; }
+            set
+            {
+                _hasTechDefect = value;
+                RaisePropertyChanged(() => HasTechDefect);
+            }
+        }
+
+        public Nullable<DateTime> InspectionClosedDate
+        {
+            get { return _inspectionClosedDate; }
+            set
+            {
+                _inspectionClosedDate = value;
+                RaisePropertyChanged(() => InspectionClosedDate);
+            }
+        }
+
+        public bool IsAllCleared
+        {
+            get { return _isAllCleared; }
+            set
+            {
+                _isAllCleared = value;
+                RaisePropertyChanged(() => IsAllCleared);
+            }
+        }
+
+        public KPI ManageActionColor
+        {
+            get { return _manageActionColor; }
+            set
+            {
+                _manageActionColor = value;
+                RaisePropertyChanged(() => ManageActionColor);
+            }
+        }
     }
 }

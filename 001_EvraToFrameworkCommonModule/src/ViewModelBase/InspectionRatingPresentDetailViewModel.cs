@@ -291,5 +291,115 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
+
+        public bool IsPerformanceIndexApplicable
+        {
+            get { return _isPerformanceIndexApplicable; }
+            set
+            {
+                _isPerformanceIndexApplicable = value;
+                RaisePropertyChanged(() => IsPerformanceIndexApplicable);
+            }
+        }
+
+        public bool ShowPerformanceIndex
+        {
+            get { return _showPerformanceIndex; }
+            set
+            {
+                _showPerformanceIndex = value;
+                RaisePropertyChanged(() => ShowPerformanceIndex);
+            }
+        }
+
+        public InspectionTemplateScaleDetail SelectedGeneralGrade
+        {
+            get { return _selectedGeneralGrade; }
+            set
+            {
+                _selectedGeneralGrade = value;
+                RaisePropertyChanged(() => SelectedGeneralGrade);
+            }
+        }
+
+        public InspectionTemplateScaleDetail SelectedPerformanceGrade
+        {
+            get { return _selectedPerformanceGrade; }
+            set
+            {
+                _selectedPerformanceGrade = value;
+                RaisePropertyChanged(() => SelectedPerformanceGrade);
+            }
+        }
+
+        public bool IsCommentRequired
+        {
+            get { return _isCommentRequired; }
+            set
+            {
+                _isCommentRequired = value;
+                RaisePropertyChanged(() => IsCommentRequired);
+            }
+        }
+
+        public bool IsGeneralRatingRequired
+        {
+            get { return _isGeneralRatingRequired; }
+            set
+            {
+                _isGeneralRatingRequired = value;
+                RaisePropertyChanged(() => IsGeneralRatingRequired);
+            }
+        }
+
+        public bool IsPerformanceRatingRequired
+        {
+            get { return _isPerformanceRatingRequired; }
+            set
+            {
+                _isPerformanceRatingRequired = value;
+                RaisePropertyChanged(() => IsPerformanceRatingRequired);
+            }
+        }
+
+        public bool IsViewMode
+        {
+            get { return _isViewMode; }
+            set
+            {
+                _isViewMode = value;
+                RaisePropertyChanged(() => IsViewMode);
+            }
+        }
+
+        public bool ShowGradingScale
+        {
+            get { return _showGradingScale; }
+            set
+            {
+                _showGradingScale = value;
+                RaisePropertyChanged(() => ShowGradingScale);
+            }
+        }
+
+        public bool ShowRatingDetails
+        {
+            get { return _showRatingDetails; }
+            set
+            {
+                _showRatingDetails = value;
+                RaisePropertyChanged(() => ShowRatingDetails);
+            }
+        }
     }
 }

@@ -214,5 +214,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             PotentialRiskFullDescription = PotentialRisk + " - " + PotensialRiskDescription;
         }
         #endregion
+
+        public string PotentialRiskFullDescription
+        {
+            get { return _potentialRiskFullDescription; }
+            set
+            {
+                _potentialRiskFullDescription = value;
+                RaisePropertyChanged(() => PotentialRiskFullDescription);
+            }
+        }
     }
 }

@@ -466,5 +466,55 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         #endregion
+
+        public List<string> InspectionIds
+        {
+            get { return _inspectionIds; }
+            set
+            {
+                _inspectionIds = value;
+                RaisePropertyChanged(() => InspectionIds);
+            }
+        }
+
+        public SpecialisedObservableCollection<InspectionReportRatingDetailViewModel> DetailsList
+        {
+            get { return _detailsList; }
+            set
+            {
+                _detailsList = value;
+                RaisePropertyChanged(() => DetailsList);
+            }
+        }
+
+        public bool IsCRBelowAverage
+        {
+            get { return _isCRBelowAverage; }
+            set
+            {
+                _isCRBelowAverage = value;
+                RaisePropertyChanged(() => IsCRBelowAverage);
+            }
+        }
+
+        public bool IsCRAboveAverage
+        {
+            get { return _isCRAboveAverage; }
+            set
+            {
+                _isCRAboveAverage = value;
+                RaisePropertyChanged(() => IsCRAboveAverage);
+            }
+        }
+
+        public bool IsGeneralStandardScaleBelowAverage
+        {
+            get { return _isGeneralStandardScaleBelowAverage; }
+            set
+            {
+                _isGeneralStandardScaleBelowAverage = value;
+                RaisePropertyChanged(() => IsGeneralStandardScaleBelowAverage);
+            }
+        }
     }
 }

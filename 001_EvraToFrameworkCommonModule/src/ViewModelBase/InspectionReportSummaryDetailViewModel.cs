@@ -138,5 +138,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         #endregion
+
+        public bool IsGeneralStandardScaleBelowAverage
+        {
+            get { return _isGeneralStandardScaleBelowAverage; }
+            set
+            {
+                _isGeneralStandardScaleBelowAverage = value;
+                RaisePropertyChanged(() => IsGeneralStandardScaleBelowAverage);
+            }
+        }
     }
 }

@@ -526,5 +526,85 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+
+        public string ParentId
+        {
+            get { return _parentId; }
+            set
+            {
+                _parentId = value;
+                RaisePropertyChanged(() => ParentId);
+            }
+        }
+
+        public string SectionId
+        {
+            get { return _sectionId; }
+            set
+            {
+                _sectionId = value;
+                RaisePropertyChanged(() => SectionId);
+            }
+        }
+
+        public string RatingId
+        {
+            get { return _ratingId; }
+            set
+            {
+                _ratingId = value;
+                RaisePropertyChanged(() => RatingId);
+            }
+        }
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
+
+        public string SectionName
+        {
+            get { return _sectionName; }
+            set
+            {
+                _sectionName = value;
+                RaisePropertyChanged(() => SectionName);
+            }
+        }
+
+        public SpecialisedObservableCollection<InspectionDocumentViewModel> Photographs
+        {
+            get { return _photographs; }
+            set
+            {
+                _photographs = value;
+                RaisePropertyChanged(() => Photographs);
+            }
+        }
+
+        public List<CloudEntityExtensionDetail> CloudEntityExtensionDetails
+        {
+            get { return _cloudEntityExtensionDetails; }
+            set
+            {
+                _cloudEntityExtensionDetails = value;
+                RaisePropertyChanged(() => CloudEntityExtensionDetails);
+            }
+        }
+
+        public int? MaxAttachmentSizeAllowed
+        {
+            get { return _maxAttachmentSizeAllowed; }
+            set
+            {
+                _maxAttachmentSizeAllowed = value;
+                RaisePropertyChanged(() => MaxAttachmentSizeAllowed);
+            }
+        }
     }
 }

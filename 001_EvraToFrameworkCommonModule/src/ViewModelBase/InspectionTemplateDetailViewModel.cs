@@ -422,5 +422,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion
         partial void OnIsPerformanceIndexApplicableChanged();
         partial void OnIsRiskRatingApplicableChanged();
+
+        public KPI StatusColor
+        {
+            get { return _statusColor; }
+            set
+            {
+                _statusColor = value;
+                RaisePropertyChanged(() => StatusColor);
+            }
+        }
     }
 }

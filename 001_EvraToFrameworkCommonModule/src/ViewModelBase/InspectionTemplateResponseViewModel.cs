@@ -462,5 +462,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public bool VesselMappingEnabled
+        {
+            get { return _vesselMappingEnabled; }
+            set
+            {
+                _vesselMappingEnabled = value;
+                RaisePropertyChanged(() => VesselMappingEnabled);
+            }
+        }
     }
 }

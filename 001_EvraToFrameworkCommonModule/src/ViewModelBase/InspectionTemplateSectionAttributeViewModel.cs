@@ -179,5 +179,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         partial void OnIsCheckedChanging(ref bool value);
         partial void OnIsDeletedChanging(ref bool value);
         partial void OnIsDeletedChanged();
+
+        public bool IsAttributeEnabled
+        {
+            get { return _isAttributeEnabled; }
+            set
+            {
+                _isAttributeEnabled = value;
+                RaisePropertyChanged(() => IsAttributeEnabled);
+            }
+        }
     }
 }

@@ -759,5 +759,145 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         #endregion
+
+        public SpecialisedObservableCollection<InspectionTemplateSectionDetailViewModel> ChildSections
+        {
+            get { return _childSections; }
+            set
+            {
+                _childSections = value;
+                RaisePropertyChanged(() => ChildSections);
+            }
+        }
+
+        public Boolean IsSection
+        {
+            get { return _isSection; }
+            set
+            {
+                _isSection = value;
+                RaisePropertyChanged(() => IsSection);
+            }
+        }
+
+        public Boolean IsSubSection
+        {
+            get { return _isSubSection; }
+            set
+            {
+                _isSubSection = value;
+                RaisePropertyChanged(() => IsSubSection);
+            }
+        }
+
+        public Boolean IsHierrachySubSection
+        {
+            get { return _isHierrachySubSection; }
+            set
+            {
+                _isHierrachySubSection = value;
+                RaisePropertyChanged(() => IsHierrachySubSection);
+            }
+        }
+
+        public ImageDetailListCollectionViewModel ImageDetailList
+        {
+            get { return _imageDetailList; }
+            set
+            {
+                _imageDetailList = value;
+                RaisePropertyChanged(() => ImageDetailList);
+            }
+        }
+
+        public MappedSystemAreaListCollectionViewModel MappedSystemAreaList
+        {
+            get { return _mappedSystemAreaList; }
+            set
+            {
+                _mappedSystemAreaList = value;
+                RaisePropertyChanged(() => MappedSystemAreaList);
+            }
+        }
+
+        public QuestionDetailListCollectionViewModel QuestionDetailList
+        {
+            get { return _questionDetailList; }
+            set
+            {
+                _questionDetailList = value;
+                RaisePropertyChanged(() => QuestionDetailList);
+            }
+        }
+
+        public List<SystemAreaHierarchyResponse> SystemAreaHierarchyList
+        {
+            get { return _systemAreaHierarchyList; }
+            set
+            {
+                _systemAreaHierarchyList = value;
+                RaisePropertyChanged(() => SystemAreaHierarchyList);
+            }
+        }
+
+        public SpecialisedObservableCollection<InspectionTemplateSectionAttributeViewModel> AdditionalAttributes
+        {
+            get { return _additionalAttributes; }
+            set
+            {
+                _additionalAttributes = value;
+                RaisePropertyChanged(() => AdditionalAttributes);
+            }
+        }
+
+        public int? MappedComponentCount
+        {
+            get { return _mappedComponentCount; }
+            set
+            {
+                _mappedComponentCount = value;
+                RaisePropertyChanged(() => MappedComponentCount);
+            }
+        }
+
+        public bool IsNotApplicableForVessel
+        {
+            get { return _isNotApplicableForVessel; }
+            set
+            {
+                _isNotApplicableForVessel = value;
+                RaisePropertyChanged(() => IsNotApplicableForVessel);
+            }
+        }
+
+        public bool IsExcludedFromInspection
+        {
+            get { return _isExcludedFromInspection; }
+            set
+            {
+                _isExcludedFromInspection = value;
+                RaisePropertyChanged(() => IsExcludedFromInspection);
+            }
+        }
+
+        public bool IsConductInspectionEnabled
+        {
+            get { return _isConductInspectionEnabled; }
+            set
+            {
+                _isConductInspectionEnabled = value;
+                RaisePropertyChanged(() => IsConductInspectionEnabled);
+            }
+        }
+
+        public InspectionTemplateSectionDetailViewModel ParentSection
+        {
+            get { return _parentSection; }
+            set
+            {
+                _parentSection = value;
+                RaisePropertyChanged(() => ParentSection);
+            }
+        }
     }
 }

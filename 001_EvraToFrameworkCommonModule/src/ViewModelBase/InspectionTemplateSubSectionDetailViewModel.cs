@@ -432,5 +432,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             _viewUserDefinedListDetailCommand = null;
             base.Cleanup();
         }
+
+        public SpecialisedObservableCollection<UserDefinedListLibraryResponseViewModel> UserDefinedListValues
+        {
+            get { return _userDefinedListValues; }
+            set
+            {
+                _userDefinedListValues = value;
+                RaisePropertyChanged(() => UserDefinedListValues);
+            }
+        }
     }
 }

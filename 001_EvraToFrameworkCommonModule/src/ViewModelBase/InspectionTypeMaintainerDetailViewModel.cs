@@ -975,5 +975,115 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         partial void OnIsRequiredNextDueDateChanged();
         partial void OnIsLocationRequiredChanging(ref bool? value);
         partial void OnIsLocationRequiredChanged();
+
+        public bool IsApplicableForVessel
+        {
+            get { return _isApplicableForVessel; }
+            set
+            {
+                _isApplicableForVessel = value;
+                RaisePropertyChanged(() => IsApplicableForVessel);
+            }
+        }
+
+        public bool IsApplicableForOffice
+        {
+            get { return _isApplicableForOffice; }
+            set
+            {
+                _isApplicableForOffice = value;
+                RaisePropertyChanged(() => IsApplicableForOffice);
+            }
+        }
+
+        public bool IsInspectionMandatory
+        {
+            get { return _isInspectionMandatory; }
+            set
+            {
+                _isInspectionMandatory = value;
+                RaisePropertyChanged(() => IsInspectionMandatory);
+            }
+        }
+
+        public bool IsIntervalApplicable
+        {
+            get { return _isIntervalApplicable; }
+            set
+            {
+                _isIntervalApplicable = value;
+                RaisePropertyChanged(() => IsIntervalApplicable);
+            }
+        }
+
+        public bool IsRatingApplicable
+        {
+            get { return _isRatingApplicable; }
+            set
+            {
+                _isRatingApplicable = value;
+                RaisePropertyChanged(() => IsRatingApplicable);
+            }
+        }
+
+        public bool IsUsedInMobileApplication
+        {
+            get { return _isUsedInMobileApplication; }
+            set
+            {
+                _isUsedInMobileApplication = value;
+                RaisePropertyChanged(() => IsUsedInMobileApplication);
+            }
+        }
+
+        public ClosureDocumentTypeEditableCollection TypeList
+        {
+            get { return _typeList; }
+            set
+            {
+                _typeList = value;
+                RaisePropertyChanged(() => TypeList);
+            }
+        }
+
+        public bool ShowOfficeRolesMapping
+        {
+            get { return _showOfficeRolesMapping; }
+            set
+            {
+                _showOfficeRolesMapping = value;
+                RaisePropertyChanged(() => ShowOfficeRolesMapping);
+            }
+        }
+
+        public bool IsEnableMapUnmapRoles
+        {
+            get { return _isEnableMapUnmapRoles; }
+            set
+            {
+                _isEnableMapUnmapRoles = value;
+                RaisePropertyChanged(() => IsEnableMapUnmapRoles);
+            }
+        }
+
+        public bool IsEnableMapUnmapVesselRoles
+        {
+            get { return _isEnableMapUnmapVesselRoles; }
+            set
+            {
+                _isEnableMapUnmapVesselRoles = value;
+                RaisePropertyChanged(() => IsEnableMapUnmapVesselRoles);
+            }
+        }
+
+        public bool ShowVesselRolesMapping
+        {
+            get { return _showVesselRolesMapping; }
+            set
+            {
+                _showVesselRolesMapping = value;
+                RaisePropertyChanged(() => ShowVesselRolesMapping);
+            }
+        }
     }
 }

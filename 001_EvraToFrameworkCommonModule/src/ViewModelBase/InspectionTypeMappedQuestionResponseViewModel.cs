@@ -305,5 +305,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
 
         }
+
+        public SpecialisedObservableCollection<UserDefinedListLibraryResponseViewModel> UserDefinedListValues
+        {
+            get { return _userDefinedListValues; }
+            set
+            {
+                _userDefinedListValues = value;
+                RaisePropertyChanged(() => UserDefinedListValues);
+            }
+        }
     }
 }

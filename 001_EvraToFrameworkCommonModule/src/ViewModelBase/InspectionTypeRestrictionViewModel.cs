@@ -388,5 +388,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         partial void OnItrDateChanged();
         partial void OnItrDeletedChanging(ref bool value);
         partial void OnItrDeletedChanged();
+
+        public string SelectedValue
+        {
+            get { return _selectedValue; }
+            set
+            {
+                _selectedValue = value;
+                RaisePropertyChanged(() => SelectedValue);
+            }
+        }
     }
 }

@@ -1026,5 +1026,65 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             _navigateVesselCommand = null;
             base.Cleanup();
         }
+
+        public string DefIntervalDesc
+        {
+            get { return _defIntervalDesc; }
+            set
+            {
+                _defIntervalDesc = value;
+                RaisePropertyChanged(() => DefIntervalDesc);
+            }
+        }
+
+        public string InitialIntervalDesc
+        {
+            get { return _initialIntervalDesc; }
+            set
+            {
+                _initialIntervalDesc = value;
+                RaisePropertyChanged(() => InitialIntervalDesc);
+            }
+        }
+
+        public SpecialisedObservableCollection<InspectionTypeFlagDetailsViewModel> CheckBoxList
+        {
+            get { return _checkBoxList; }
+            set
+            {
+                _checkBoxList = value;
+                RaisePropertyChanged(() => CheckBoxList);
+            }
+        }
+
+        public string VrpApplicableForName
+        {
+            get { return _vrpApplicableForName; }
+            set
+            {
+                _vrpApplicableForName = value;
+                RaisePropertyChanged(() => VrpApplicableForName);
+            }
+        }
+
+        public string OfficeRoleCountDescription
+        {
+            get { return _officeRoleCountDescription; }
+            set
+            {
+                _officeRoleCountDescription = value;
+                RaisePropertyChanged(() => OfficeRoleCountDescription);
+            }
+        }
+
+        public string VesselRoleCountDescription
+        {
+            get { return _vesselRoleCountDescription; }
+            set
+            {
+                _vesselRoleCountDescription = value;
+                RaisePropertyChanged(() => VesselRoleCountDescription);
+            }
+        }
     }
 }

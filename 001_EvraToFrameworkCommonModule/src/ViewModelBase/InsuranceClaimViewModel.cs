@@ -599,5 +599,55 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
 
         partial void OnDateChanged();
+
+        public SpecialisedObservableCollection<VesselPositionLookupViewModel> VesselPositionList
+        {
+            get { return _vesselPositionList; }
+            set
+            {
+                _vesselPositionList = value;
+                RaisePropertyChanged(() => VesselPositionList);
+            }
+        }
+
+        public VesselPositionLookupViewModel SelectedPort
+        {
+            get { return _selectedPort; }
+            set
+            {
+                _selectedPort = value;
+                RaisePropertyChanged(() => SelectedPort);
+            }
+        }
+
+        public bool IsPortSelected
+        {
+            get { return _isPortSelected; }
+            set
+            {
+                _isPortSelected = value;
+                RaisePropertyChanged(() => IsPortSelected);
+            }
+        }
+
+        public List<DefaultHomePortResponseViewModel> DefaultHomePortList
+        {
+            get { return _defaultHomePortList; }
+            set
+            {
+                _defaultHomePortList = value;
+                RaisePropertyChanged(() => DefaultHomePortList);
+            }
+        }
+
+        public PortPlanningHeaderDetailViewModel PortHeader
+        {
+            get { return _portHeader; }
+            set
+            {
+                _portHeader = value;
+                RaisePropertyChanged(() => PortHeader);
+            }
+        }
     }
 }

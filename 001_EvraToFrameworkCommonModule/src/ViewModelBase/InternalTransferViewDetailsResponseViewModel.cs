@@ -199,5 +199,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			base.Cleanup();
 		}
 		#endregion
+
+        public OilRecordViewModel OilRecordModel
+        {
+            get { return _oilRecordModel; }
+            set
+            {
+                _oilRecordModel = value;
+                RaisePropertyChanged(() => OilRecordModel);
+            }
+        }
+
+        public InternalWasteDischargeViewModel InternalWasteDischargeModel
+        {
+            get { return _internalWasteDischargeModel; }
+            set
+            {
+                _internalWasteDischargeModel = value;
+                RaisePropertyChanged(() => InternalWasteDischargeModel);
+            }
+        }
 	}
 }

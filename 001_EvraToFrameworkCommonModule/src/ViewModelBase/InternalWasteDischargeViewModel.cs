@@ -1156,5 +1156,165 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             base.Cleanup();
         }
+
+        public BallastTankDetailResponseViewModel SelectedCleaningTank
+        {
+            get { return _selectedCleaningTank; }
+            set
+            {
+                _selectedCleaningTank = value;
+                RaisePropertyChanged(() => SelectedCleaningTank);
+            }
+        }
+
+        public DateTime? StartDateTime
+        {
+            get { return _startDateTime; }
+            set
+            {
+                _startDateTime = value;
+                RaisePropertyChanged(() => StartDateTime);
+            }
+        }
+
+        public decimal? FromInitialQty
+        {
+            get { return _fromInitialQty; }
+            set
+            {
+                _fromInitialQty = value;
+                RaisePropertyChanged(() => FromInitialQty);
+            }
+        }
+
+        public decimal? FromFinalQty
+        {
+            get { return _fromFinalQty; }
+            set
+            {
+                _fromFinalQty = value;
+                RaisePropertyChanged(() => FromFinalQty);
+            }
+        }
+
+        public decimal? ToInitialQty
+        {
+            get { return _toInitialQty; }
+            set
+            {
+                _toInitialQty = value;
+                RaisePropertyChanged(() => ToInitialQty);
+            }
+        }
+
+        public decimal? ToFinalQty
+        {
+            get { return _toFinalQty; }
+            set
+            {
+                _toFinalQty = value;
+                RaisePropertyChanged(() => ToFinalQty);
+            }
+        }
+
+        public decimal? FromDischargeQty
+        {
+            get { return _fromDischargeQty; }
+            set
+            {
+                _fromDischargeQty = value;
+                RaisePropertyChanged(() => FromDischargeQty);
+            }
+        }
+
+        public decimal? ToDischargeQty
+        {
+            get { return _toDischargeQty; }
+            set
+            {
+                _toDischargeQty = value;
+                RaisePropertyChanged(() => ToDischargeQty);
+            }
+        }
+
+        public VesDischargeTankDetail SelectedFromTank
+        {
+            get { return _selectedFromTank; }
+            set
+            {
+                _selectedFromTank = value;
+                RaisePropertyChanged(() => SelectedFromTank);
+            }
+        }
+
+        public VesDischargeTankDetail SelectedToTank
+        {
+            get { return _selectedToTank; }
+            set
+            {
+                _selectedToTank = value;
+                RaisePropertyChanged(() => SelectedToTank);
+            }
+        }
+
+        public VesDischargeTankDetail SelectedTank
+        {
+            get { return _selectedTank; }
+            set
+            {
+                _selectedTank = value;
+                RaisePropertyChanged(() => SelectedTank);
+            }
+        }
+
+        public EvraTo.DataServices.Shared.Enumerations.Vessel.DischargeMethod DischargeMethod
+        {
+            get { return _dischargeMethod; }
+            set
+            {
+                _dischargeMethod = value;
+                RaisePropertyChanged(() => DischargeMethod);
+            }
+        }
+
+        public DateTime? MaxValidDate
+        {
+            get { return _maxValidDate; }
+            set
+            {
+                _maxValidDate = value;
+                RaisePropertyChanged(() => MaxValidDate);
+            }
+        }
+
+        public bool IsForCleaning
+        {
+            get { return _isForCleaning; }
+            set
+            {
+                _isForCleaning = value;
+                RaisePropertyChanged(() => IsForCleaning);
+            }
+        }
+
+        public decimal FromTankCapacity
+        {
+            get { return _fromTankCapacity; }
+            set
+            {
+                _fromTankCapacity = value;
+                RaisePropertyChanged(() => FromTankCapacity);
+            }
+        }
+
+        public decimal ToTankCapacity
+        {
+            get { return _toTankCapacity; }
+            set
+            {
+                _toTankCapacity = value;
+                RaisePropertyChanged(() => ToTankCapacity);
+            }
+        }
     }
 }

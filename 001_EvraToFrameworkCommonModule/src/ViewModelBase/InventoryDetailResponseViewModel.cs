@@ -610,5 +610,65 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			base.Cleanup();
 		}
 		partial void OnTotalLocationStockChanged();
+
+        public bool IsTotalSpareZero
+        {
+            get { return _isTotalSpareZero; }
+            set
+            {
+                _isTotalSpareZero = value;
+                RaisePropertyChanged(() => IsTotalSpareZero);
+            }
+        }
+
+        public string CriticalityMessage
+        {
+            get { return _criticalityMessage; }
+            set
+            {
+                _criticalityMessage = value;
+                RaisePropertyChanged(() => CriticalityMessage);
+            }
+        }
+
+        public bool IsSetToZero
+        {
+            get { return _isSetToZero; }
+            set
+            {
+                _isSetToZero = value;
+                RaisePropertyChanged(() => IsSetToZero);
+            }
+        }
+
+        public bool IsLocationReadOnly
+        {
+            get { return _isLocationReadOnly; }
+            set
+            {
+                _isLocationReadOnly = value;
+                RaisePropertyChanged(() => IsLocationReadOnly);
+            }
+        }
+
+        public bool IsCommentsRequired
+        {
+            get { return _isCommentsRequired; }
+            set
+            {
+                _isCommentsRequired = value;
+                RaisePropertyChanged(() => IsCommentsRequired);
+            }
+        }
+
+        public string MlaIdComment
+        {
+            get { return _mlaIdComment; }
+            set
+            {
+                _mlaIdComment = value;
+                RaisePropertyChanged(() => MlaIdComment);
+            }
+        }
 	}
 }

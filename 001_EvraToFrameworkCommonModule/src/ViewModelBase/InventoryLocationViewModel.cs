@@ -228,5 +228,65 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             base.Cleanup();
         }
+
+        public LocationLookupControlViewModel LocationLookup
+        {
+            get { return _locationLookup; }
+            set
+            {
+                _locationLookup = value;
+                RaisePropertyChanged(() => LocationLookup);
+            }
+        }
+
+        public bool IsReadOnly
+        {
+            get { return _isReadOnly; }
+            set
+            {
+                _isReadOnly = value;
+                RaisePropertyChanged(() => IsReadOnly);
+            }
+        }
+
+        public int? ReceivedQuantity
+        {
+            get { return _receivedQuantity; }
+            set
+            {
+                _receivedQuantity = value;
+                RaisePropertyChanged(() => ReceivedQuantity);
+            }
+        }
+
+        public int? Reconditioned
+        {
+            get { return _reconditioned; }
+            set
+            {
+                _reconditioned = value;
+                RaisePropertyChanged(() => Reconditioned);
+            }
+        }
+
+        public int? UsedNoValue
+        {
+            get { return _usedNoValue; }
+            set
+            {
+                _usedNoValue = value;
+                RaisePropertyChanged(() => UsedNoValue);
+            }
+        }
+
+        public int TotalReceivedQuantity
+        {
+            get { return _totalReceivedQuantity; }
+            set
+            {
+                _totalReceivedQuantity = value;
+                RaisePropertyChanged(() => TotalReceivedQuantity);
+            }
+        }
     }
 }

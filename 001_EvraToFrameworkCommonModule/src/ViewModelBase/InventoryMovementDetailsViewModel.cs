@@ -628,5 +628,55 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #endregion
 
+
+        public InventoryHistoryReason SelectedReason
+        {
+            get { return _selectedReason; }
+            set
+            {
+                _selectedReason = value;
+                RaisePropertyChanged(() => SelectedReason);
+            }
+        }
+
+        public ApplicableAccountAuxiliaries ApplicableAuxFlags
+        {
+            get { return _applicableAuxFlags; }
+            set
+            {
+                _applicableAuxFlags = value;
+                RaisePropertyChanged(() => ApplicableAuxFlags);
+            }
+        }
+
+        public string _entityVesselId, _expenseId, _aux7Id, _aux8Id, _groupId, _departmentId, _projectId, _employeeId, _aux9Id, _hfmC1, HfmC3
+        {
+            get { return _hfmC3; }
+            set
+            {
+                _hfmC3 = value;
+                RaisePropertyChanged(() => HfmC3);
+            }
+        }
+
+        public bool _isWarehouseEnabled, _isWarehouseRequired, _isMovReasEnb, _isMovReasReq, _isVesReq, _isOffReq, IsWareVis
+        {
+            get { return _isWareVis; }
+            set
+            {
+                _isWareVis = value;
+                RaisePropertyChanged(() => IsWareVis);
+            }
+        }
+
+        public bool IsJournalDateRequired
+        {
+            get { return _isJournalDateRequired; }
+            set
+            {
+                _isJournalDateRequired = value;
+                RaisePropertyChanged(() => IsJournalDateRequired);
+            }
+        }
     }
 }

@@ -852,5 +852,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         #endregion
 
+
+        public List<Lookup> AuxiliaryList
+        {
+            get { return _auxiliaryList; }
+            set
+            {
+                _auxiliaryList = value;
+                RaisePropertyChanged(() => AuxiliaryList);
+            }
+        }
     }
 }

@@ -233,5 +233,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             if (LogDate.HasValue)
                 LocalDate = LogDate.Value.Date.ToString(ApplicationDateFormat);
         }
+
+        public string LocalDate
+        {
+            get { return _localDate; }
+            set
+            {
+                _localDate = value;
+                RaisePropertyChanged(() => LocalDate);
+            }
+        }
     }
 }

@@ -1032,5 +1032,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         partial void OnIndAmountCurrChanging(ref decimal? value);
         partial void OnIndHasRecoveryLinesChanged();
+
+        public decimal? AdvanceAmount
+        {
+            get { return _advanceAmount; }
+            set
+            {
+                _advanceAmount = value;
+                RaisePropertyChanged(() => AdvanceAmount);
+            }
+        }
     }
 }

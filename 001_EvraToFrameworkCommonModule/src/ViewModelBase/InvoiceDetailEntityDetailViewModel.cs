@@ -1310,5 +1310,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion
         partial void OnIndAmountCurrChanging(ref decimal? value);
         partial void OnIndHasRecoveryLinesChanged();
+
+        public decimal? AdvanceAmount
+        {
+            get { return _advanceAmount; }
+            set
+            {
+                _advanceAmount = value;
+                RaisePropertyChanged(() => AdvanceAmount);
+            }
+        }
     }
 }

@@ -230,5 +230,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         partial void OnCoyIdChanged();
         partial void OnEndDateChanged();
         partial void OnScheduleNameChanged();
+
+        public DateTime? ScheduleStartDate
+        {
+            get { return _scheduleStartDate; }
+            set
+            {
+                _scheduleStartDate = value;
+                RaisePropertyChanged(() => ScheduleStartDate);
+            }
+        }
+
+        public DateTime? ScheduleEndDate
+        {
+            get { return _scheduleEndDate; }
+            set
+            {
+                _scheduleEndDate = value;
+                RaisePropertyChanged(() => ScheduleEndDate);
+            }
+        }
     }
 }

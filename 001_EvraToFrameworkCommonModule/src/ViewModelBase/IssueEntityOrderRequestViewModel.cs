@@ -437,5 +437,55 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
             base.Cleanup();
         }
+
+        public string SelectedCompanyId
+        {
+            get { return _selectedCompanyId; }
+            set
+            {
+                _selectedCompanyId = value;
+                RaisePropertyChanged(() => SelectedCompanyId);
+            }
+        }
+
+        public bool IsDeliveryDateLessThanLeadTime
+        {
+            get { return _isDeliveryDateLessThanLeadTime; }
+            set
+            {
+                _isDeliveryDateLessThanLeadTime = value;
+                RaisePropertyChanged(() => IsDeliveryDateLessThanLeadTime);
+            }
+        }
+
+        public DateTime SuggestedDeliveryDate
+        {
+            get { return _suggestedDeliveryDate; }
+            set
+            {
+                _suggestedDeliveryDate = value;
+                RaisePropertyChanged(() => SuggestedDeliveryDate);
+            }
+        }
+
+        public OrderDetailsForEntityIssueOrderViewModel SelectedIssueOrderDetail
+        {
+            get { return _selectedIssueOrderDetail; }
+            set
+            {
+                _selectedIssueOrderDetail = value;
+                RaisePropertyChanged(() => SelectedIssueOrderDetail);
+            }
+        }
+
+        public AuthorisedEntitySupplierViewModel AuthorisedSupplierDetails
+        {
+            get { return _authorisedSupplierDetails; }
+            set
+            {
+                _authorisedSupplierDetails = value;
+                RaisePropertyChanged(() => AuthorisedSupplierDetails);
+            }
+        }
     }
 }

@@ -436,5 +436,125 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
             base.Cleanup();
         }
+
+        public bool IsWarehouseReceipt
+        {
+            get { return _isWarehouseReceipt; }
+            set
+            {
+                _isWarehouseReceipt = value;
+                RaisePropertyChanged(() => IsWarehouseReceipt);
+            }
+        }
+
+        public DateTime? ReceivedDate
+        {
+            get { return _receivedDate; }
+            set
+            {
+                _receivedDate = value;
+                RaisePropertyChanged(() => ReceivedDate);
+            }
+        }
+
+        public string SelectedCompanyId
+        {
+            get { return _selectedCompanyId; }
+            set
+            {
+                _selectedCompanyId = value;
+                RaisePropertyChanged(() => SelectedCompanyId);
+            }
+        }
+
+        public bool IsDeliveryDateExceedFromDeparture
+        {
+            get { return _isDeliveryDateExceedFromDeparture; }
+            set
+            {
+                _isDeliveryDateExceedFromDeparture = value;
+                RaisePropertyChanged(() => IsDeliveryDateExceedFromDeparture);
+            }
+        }
+
+        public bool IsDeliveryDateLessThanLeadTime
+        {
+            get { return _isDeliveryDateLessThanLeadTime; }
+            set
+            {
+                _isDeliveryDateLessThanLeadTime = value;
+                RaisePropertyChanged(() => IsDeliveryDateLessThanLeadTime);
+            }
+        }
+
+        public bool IsAgentSelected
+        {
+            get { return _isAgentSelected; }
+            set
+            {
+                _isAgentSelected = value;
+                RaisePropertyChanged(() => IsAgentSelected);
+            }
+        }
+
+        public DateTime SuggestedDeliveryDate
+        {
+            get { return _suggestedDeliveryDate; }
+            set
+            {
+                _suggestedDeliveryDate = value;
+                RaisePropertyChanged(() => SuggestedDeliveryDate);
+            }
+        }
+
+        public DateTime? DepartureDateTime
+        {
+            get { return _departureDateTime; }
+            set
+            {
+                _departureDateTime = value;
+                RaisePropertyChanged(() => DepartureDateTime);
+            }
+        }
+
+        public DeliveryAddressDetailsViewModel SelectedDeliveryAddress
+        {
+            get { return _selectedDeliveryAddress; }
+            set
+            {
+                _selectedDeliveryAddress = value;
+                RaisePropertyChanged(() => SelectedDeliveryAddress);
+            }
+        }
+
+        public Lookup SelectedTransportMode
+        {
+            get { return _selectedTransportMode; }
+            set
+            {
+                _selectedTransportMode = value;
+                RaisePropertyChanged(() => SelectedTransportMode);
+            }
+        }
+
+        public SupplierOrderInfoDetail AuthorisedSupplierDetails
+        {
+            get { return _authorisedSupplierDetails; }
+            set
+            {
+                _authorisedSupplierDetails = value;
+                RaisePropertyChanged(() => AuthorisedSupplierDetails);
+            }
+        }
+
+        public OrderDetailsForIssueOrderViewModel SelectedIssueOrderDetail
+        {
+            get { return _selectedIssueOrderDetail; }
+            set
+            {
+                _selectedIssueOrderDetail = value;
+                RaisePropertyChanged(() => SelectedIssueOrderDetail);
+            }
+        }
     }
 }

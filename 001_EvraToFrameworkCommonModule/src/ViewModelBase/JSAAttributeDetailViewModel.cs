@@ -615,6 +615,66 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         #endregion
         partial void OnJslIdChanged();
+
+        public DateTime? ProposedStartDate
+        {
+            get { return _proposedStartDate; }
+            set
+            {
+                _proposedStartDate = value;
+                RaisePropertyChanged(() => ProposedStartDate);
+            }
+        }
+
+        public DateTime? EstimatedEndDate
+        {
+            get { return _estimatedEndDate; }
+            set
+            {
+                _estimatedEndDate = value;
+                RaisePropertyChanged(() => EstimatedEndDate);
+            }
+        }
+
+        public List<LookupViewModel> PermitTypeList
+        {
+            get { return _permitTypeList; }
+            set
+            {
+                _permitTypeList = value;
+                RaisePropertyChanged(() => PermitTypeList);
+            }
+        }
+
+        public bool IsDescriptionRequired
+        {
+            get { return _isDescriptionRequired; }
+            set
+            {
+                _isDescriptionRequired = value;
+                RaisePropertyChanged(() => IsDescriptionRequired);
+            }
+        }
+
+        public bool CanEditValidityToDateTime
+        {
+            get { return _canEditValidityToDateTime; }
+            set
+            {
+                _canEditValidityToDateTime = value;
+                RaisePropertyChanged(() => CanEditValidityToDateTime);
+            }
+        }
+
+        public bool CanEditValidityFromDateTime
+        {
+            get { return _canEditValidityFromDateTime; }
+            set
+            {
+                _canEditValidityFromDateTime = value;
+                RaisePropertyChanged(() => CanEditValidityFromDateTime);
+            }
+        }
     }
 }
 

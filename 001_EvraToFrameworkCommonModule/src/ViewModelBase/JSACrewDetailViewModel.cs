@@ -671,5 +671,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         partial void OnOtherCrewNameChanged();
         partial void OnOtherPositionChanged();
         partial void OnOtherCompanyChanged();
+
+        public string CrewName
+        {
+            get { return _crewName; }
+            set
+            {
+                _crewName = value;
+                RaisePropertyChanged(() => CrewName);
+            }
+        }
+
+        public bool IsCrewSelectionEnable
+        {
+            get { return _isCrewSelectionEnable; }
+            set
+            {
+                _isCrewSelectionEnable = value;
+                RaisePropertyChanged(() => IsCrewSelectionEnable);
+            }
+        }
     }
 }

@@ -814,5 +814,45 @@ OnInitialRiskCountChanged();
         }
 
         #endregion
+
+        public bool IsInitialRiskVisible
+        {
+            get { return _isInitialRiskVisible; }
+            set
+            {
+                _isInitialRiskVisible = value;
+                RaisePropertyChanged(() => IsInitialRiskVisible);
+            }
+        }
+
+        public KPI InitialRiskColor
+        {
+            get { return _initialRiskColor; }
+            set
+            {
+                _initialRiskColor = value;
+                RaisePropertyChanged(() => InitialRiskColor);
+            }
+        }
+
+        public KPI InitialLikelihoodColor
+        {
+            get { return _initialLikelihoodColor; }
+            set
+            {
+                _initialLikelihoodColor = value;
+                RaisePropertyChanged(() => InitialLikelihoodColor);
+            }
+        }
+
+        public KPI InitialSeverityColor
+        {
+            get { return _initialSeverityColor; }
+            set
+            {
+                _initialSeverityColor = value;
+                RaisePropertyChanged(() => InitialSeverityColor);
+            }
+        }
     }
 }

@@ -1323,5 +1323,165 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => EstimatedEndDate);
             }
         }
+
+        public Boolean IsOtherAttendeesVisible
+        {
+            get { return _isOtherAttendeesVisible; }
+            set
+            {
+                _isOtherAttendeesVisible = value;
+                RaisePropertyChanged(() => IsOtherAttendeesVisible);
+            }
+        }
+
+        public String NewCrewId
+        {
+            get { return _newCrewId; }
+            set
+            {
+                _newCrewId = value;
+                RaisePropertyChanged(() => NewCrewId);
+            }
+        }
+
+        public SpecialisedObservableCollection<JSAComponentDetail> ComponentList
+        {
+            get { return _componentList; }
+            set
+            {
+                _componentList = value;
+                RaisePropertyChanged(() => ComponentList);
+            }
+        }
+
+        public SpecialisedObservableCollection<JSAAttributeDetail> OfficeApprovalCollection
+        {
+            get { return _officeApprovalCollection; }
+            set
+            {
+                _officeApprovalCollection = value;
+                RaisePropertyChanged(() => OfficeApprovalCollection);
+            }
+        }
+
+        public SpecialisedObservableCollection<JSAAttributeDetail> SafetyPrecautionList
+        {
+            get { return _safetyPrecautionList; }
+            set
+            {
+                _safetyPrecautionList = value;
+                RaisePropertyChanged(() => SafetyPrecautionList);
+            }
+        }
+
+        public JSAAttributeDetail OtherSafetyPrecaution
+        {
+            get { return _otherSafetyPrecaution; }
+            set
+            {
+                _otherSafetyPrecaution = value;
+                RaisePropertyChanged(() => OtherSafetyPrecaution);
+            }
+        }
+
+        public SpecialisedObservableCollection<JSAHazardDetailViewModel> WorkActivityList
+        {
+            get { return _workActivityList; }
+            set
+            {
+                _workActivityList = value;
+                RaisePropertyChanged(() => WorkActivityList);
+            }
+        }
+
+        public DateTime? EstimatedEndTime
+        {
+            get { return _estimatedEndTime; }
+            set
+            {
+                _estimatedEndTime = value;
+                RaisePropertyChanged(() => EstimatedEndTime);
+            }
+        }
+
+        public String CommunicationProtocolId
+        {
+            get { return _communicationProtocolId; }
+            set
+            {
+                _communicationProtocolId = value;
+                RaisePropertyChanged(() => CommunicationProtocolId);
+            }
+        }
+
+        public String CommunicationProtocolDescription
+        {
+            get { return _communicationProtocolDescription; }
+            set
+            {
+                _communicationProtocolDescription = value;
+                RaisePropertyChanged(() => CommunicationProtocolDescription);
+            }
+        }
+
+        public String WorkAuthorisedCrewId
+        {
+            get { return _workAuthorisedCrewId; }
+            set
+            {
+                _workAuthorisedCrewId = value;
+                RaisePropertyChanged(() => WorkAuthorisedCrewId);
+            }
+        }
+
+        public Boolean IsWorkAuthorityResponsiblePersonYes
+        {
+            get { return _isWorkAuthorityResponsiblePersonYes; }
+            set
+            {
+                _isWorkAuthorityResponsiblePersonYes = value;
+                RaisePropertyChanged(() => IsWorkAuthorityResponsiblePersonYes);
+            }
+        }
+
+        public Boolean IsMeetingGuidelinesVisible
+        {
+            get { return _isMeetingGuidelinesVisible; }
+            set
+            {
+                _isMeetingGuidelinesVisible = value;
+                RaisePropertyChanged(() => IsMeetingGuidelinesVisible);
+            }
+        }
+
+        public SpecialisedObservableCollection<LinkedEPermitDetailResponseViewModel> EPermitsList
+        {
+            get { return _ePermitsList; }
+            set
+            {
+                _ePermitsList = value;
+                RaisePropertyChanged(() => EPermitsList);
+            }
+        }
+
+        public SpecialisedObservableCollection<JSAAttributeDetailViewModel> OldEPermitList
+        {
+            get { return _oldEPermitList; }
+            set
+            {
+                _oldEPermitList = value;
+                RaisePropertyChanged(() => OldEPermitList);
+            }
+        }
+
+        public Boolean IsCrewListVisible
+        {
+            get { return _isCrewListVisible; }
+            set
+            {
+                _isCrewListVisible = value;
+                RaisePropertyChanged(() => IsCrewListVisible);
+            }
+        }
     }
 }

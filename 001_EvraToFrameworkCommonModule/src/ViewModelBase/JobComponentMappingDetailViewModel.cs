@@ -873,5 +873,55 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
 
         partial void OnResponsibleDepartmentIdChanged();
+
+        public string CriticalityId
+        {
+            get { return _criticalityId; }
+            set
+            {
+                _criticalityId = value;
+                RaisePropertyChanged(() => CriticalityId);
+            }
+        }
+
+        public RankLookupControlViewModel RankLookup
+        {
+            get { return _rankLookup; }
+            set
+            {
+                _rankLookup = value;
+                RaisePropertyChanged(() => RankLookup);
+            }
+        }
+
+        public ImportJobIntervalDetails Intervals
+        {
+            get { return _intervals; }
+            set
+            {
+                _intervals = value;
+                RaisePropertyChanged(() => Intervals);
+            }
+        }
+
+        public List<SearchJobMapComponentResponseViewModel> MappedComponents
+        {
+            get { return _mappedComponents; }
+            set
+            {
+                _mappedComponents = value;
+                RaisePropertyChanged(() => MappedComponents);
+            }
+        }
+
+        public int MappedComponentsCount
+        {
+            get { return _mappedComponentsCount; }
+            set
+            {
+                _mappedComponentsCount = value;
+                RaisePropertyChanged(() => MappedComponentsCount);
+            }
+        }
     }
 }

@@ -872,5 +872,145 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         #endregion
         partial void OnBrefingByRankIdChanged();
+
+        public ObjectiveReviewedByRanks? SelectedReviewer
+        {
+            get { return _selectedReviewer; }
+            set
+            {
+                _selectedReviewer = value;
+                RaisePropertyChanged(() => SelectedReviewer);
+            }
+        }
+
+        public bool IsTeamStructureApplicable
+        {
+            get { return _isTeamStructureApplicable; }
+            set
+            {
+                _isTeamStructureApplicable = value;
+                RaisePropertyChanged(() => IsTeamStructureApplicable);
+            }
+        }
+
+        public bool IsSuperitendentSelected
+        {
+            get { return _isSuperitendentSelected; }
+            set
+            {
+                _isSuperitendentSelected = value;
+                RaisePropertyChanged(() => IsSuperitendentSelected);
+            }
+        }
+
+        public bool IsUserLookupVisible
+        {
+            get { return _isUserLookupVisible; }
+            set
+            {
+                _isUserLookupVisible = value;
+                RaisePropertyChanged(() => IsUserLookupVisible);
+            }
+        }
+
+        public bool IsCrewManagerSelected
+        {
+            get { return _isCrewManagerSelected; }
+            set
+            {
+                _isCrewManagerSelected = value;
+                RaisePropertyChanged(() => IsCrewManagerSelected);
+            }
+        }
+
+        public EvraTo.Framework.Common.ViewModel.SpecialisedObservableCollection<CrewReviewerDetailViewModel> CrewReviewerList
+        {
+            get { return _crewReviewerList; }
+            set
+            {
+                _crewReviewerList = value;
+                RaisePropertyChanged(() => CrewReviewerList);
+            }
+        }
+
+        public CrewReviewerDetailViewModel SelectedCrew
+        {
+            get { return _selectedCrew; }
+            set
+            {
+                _selectedCrew = value;
+                RaisePropertyChanged(() => SelectedCrew);
+            }
+        }
+
+        public bool IsObjCreatedFromOffice
+        {
+            get { return _isObjCreatedFromOffice; }
+            set
+            {
+                _isObjCreatedFromOffice = value;
+                RaisePropertyChanged(() => IsObjCreatedFromOffice);
+            }
+        }
+
+        public DateTime? ServiceStartDate
+        {
+            get { return _serviceStartDate; }
+            set
+            {
+                _serviceStartDate = value;
+                RaisePropertyChanged(() => ServiceStartDate);
+            }
+        }
+
+        public DateTime? ServiceEndDate
+        {
+            get { return _serviceEndDate; }
+            set
+            {
+                _serviceEndDate = value;
+                RaisePropertyChanged(() => ServiceEndDate);
+            }
+        }
+
+        public UserLookupControlViewModel SuperitendentUserLookup
+        {
+            get { return _superitendentUserLookup; }
+            set
+            {
+                _superitendentUserLookup = value;
+                RaisePropertyChanged(() => SuperitendentUserLookup);
+            }
+        }
+
+        public BaseScrollItem<UserSearchResponse> SelectedSuperitendentUser
+        {
+            get { return _selectedSuperitendentUser; }
+            set
+            {
+                _selectedSuperitendentUser = value;
+                RaisePropertyChanged(() => SelectedSuperitendentUser);
+            }
+        }
+
+        public bool IsPlanningManagerSelected
+        {
+            get { return _isPlanningManagerSelected; }
+            set
+            {
+                _isPlanningManagerSelected = value;
+                RaisePropertyChanged(() => IsPlanningManagerSelected);
+            }
+        }
+
+        public bool IsCrewReviewerSelected
+        {
+            get { return _isCrewReviewerSelected; }
+            set
+            {
+                _isCrewReviewerSelected = value;
+                RaisePropertyChanged(() => IsCrewReviewerSelected);
+            }
+        }
     }
 }

@@ -850,5 +850,155 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             CheckAllCrewAcknowledge = null;
             base.Cleanup();
         }
+
+        public bool IsClosureOverdue
+        {
+            get { return _isClosureOverdue; }
+            set
+            {
+                _isClosureOverdue = value;
+                RaisePropertyChanged(() => IsClosureOverdue);
+            }
+        }
+
+        public string JobNumber
+        {
+            get { return _jobNumber; }
+            set
+            {
+                _jobNumber = value;
+                RaisePropertyChanged(() => JobNumber);
+            }
+        }
+
+        public UserMenuItem SelectedVessel
+        {
+            get { return _selectedVessel; }
+            set
+            {
+                _selectedVessel = value;
+                RaisePropertyChanged(() => SelectedVessel);
+            }
+        }
+
+        public KPI JobStatusKPI
+        {
+            get { return _jobStatusKPI; }
+            set
+            {
+                _jobStatusKPI = value;
+                RaisePropertyChanged(() => JobStatusKPI);
+            }
+        }
+
+        public KPI RiskColor
+        {
+            get { return _riskColor; }
+            set
+            {
+                _riskColor = value;
+                RaisePropertyChanged(() => RiskColor);
+            }
+        }
+
+        public decimal JobSortNumber
+        {
+            get { return _jobSortNumber; }
+            set
+            {
+                _jobSortNumber = value;
+                RaisePropertyChanged(() => JobSortNumber);
+            }
+        }
+
+        public string JobStatusShortCode
+        {
+            get { return _jobStatusShortCode; }
+            set
+            {
+                _jobStatusShortCode = value;
+                RaisePropertyChanged(() => JobStatusShortCode);
+            }
+        }
+
+        public SpecialisedObservableCollection<JSAAttributeDetailViewModel> PermitsList
+        {
+            get { return _permitsList; }
+            set
+            {
+                _permitsList = value;
+                RaisePropertyChanged(() => PermitsList);
+            }
+        }
+
+        public bool HasPermits
+        {
+            get { return _hasPermits; }
+            set
+            {
+                _hasPermits = value;
+                RaisePropertyChanged(() => HasPermits);
+            }
+        }
+
+        public string Responsibility
+        {
+            get { return _responsibility; }
+            set
+            {
+                _responsibility = value;
+                RaisePropertyChanged(() => Responsibility);
+            }
+        }
+
+        public SpecialisedObservableCollection<LinkedEPermitDetailResponseViewModel> LinkedEPermits
+        {
+            get { return _linkedEPermits; }
+            set
+            {
+                _linkedEPermits = value;
+                RaisePropertyChanged(() => LinkedEPermits);
+            }
+        }
+
+        public SummaryResidualRiskViewModel InitialRisk
+        {
+            get { return _initialRisk; }
+            set
+            {
+                _initialRisk = value;
+                RaisePropertyChanged(() => InitialRisk);
+            }
+        }
+
+        public SummaryResidualRiskViewModel FinalRisk
+        {
+            get { return _finalRisk; }
+            set
+            {
+                _finalRisk = value;
+                RaisePropertyChanged(() => FinalRisk);
+            }
+        }
+
+        public string AcknowledgementStatus
+        {
+            get { return _acknowledgementStatus; }
+            set
+            {
+                _acknowledgementStatus = value;
+                RaisePropertyChanged(() => AcknowledgementStatus);
+            }
+        }
+
+        public KPI AcknowledgementStatusColor
+        {
+            get { return _acknowledgementStatusColor; }
+            set
+            {
+                _acknowledgementStatusColor = value;
+                RaisePropertyChanged(() => AcknowledgementStatusColor);
+            }
+        }
     }
 }

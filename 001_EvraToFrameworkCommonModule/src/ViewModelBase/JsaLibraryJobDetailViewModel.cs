@@ -327,5 +327,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public JSALibraryAttributeDetail OtherSafetyPrecaution
+        {
+            get { return _otherSafetyPrecaution; }
+            set
+            {
+                _otherSafetyPrecaution = value;
+                RaisePropertyChanged(() => OtherSafetyPrecaution);
+            }
+        }
+
+        public string CommunicationProtocolId
+        {
+            get { return _communicationProtocolId; }
+            set
+            {
+                _communicationProtocolId = value;
+                RaisePropertyChanged(() => CommunicationProtocolId);
+            }
+        }
+
+        public string CommunicationProtocol
+        {
+            get { return _communicationProtocol; }
+            set
+            {
+                _communicationProtocol = value;
+                RaisePropertyChanged(() => CommunicationProtocol);
+            }
+        }
     }
 }

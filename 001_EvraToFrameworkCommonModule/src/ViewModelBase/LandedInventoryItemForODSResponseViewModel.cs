@@ -702,5 +702,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         #endregion
+
+        public ODSGasPartSerialNumberDetailViewModel SerialNumberForDocuments
+        {
+            get { return _serialNumberForDocuments; }
+            set
+            {
+                _serialNumberForDocuments = value;
+                RaisePropertyChanged(() => SerialNumberForDocuments);
+            }
+        }
     }
 }

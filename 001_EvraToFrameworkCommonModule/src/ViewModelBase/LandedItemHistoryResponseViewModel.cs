@@ -200,5 +200,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         #endregion
+
+        public bool IsComponent
+        {
+            get { return _isComponent; }
+            set
+            {
+                _isComponent = value;
+                RaisePropertyChanged(() => IsComponent);
+            }
+        }
+
+        public bool IsButtonVisible
+        {
+            get { return _isButtonVisible; }
+            set
+            {
+                _isButtonVisible = value;
+                RaisePropertyChanged(() => IsButtonVisible);
+            }
+        }
+
+        public string PortWithCountryName
+        {
+            get { return _portWithCountryName; }
+            set
+            {
+                _portWithCountryName = value;
+                RaisePropertyChanged(() => PortWithCountryName);
+            }
+        }
     }
 }

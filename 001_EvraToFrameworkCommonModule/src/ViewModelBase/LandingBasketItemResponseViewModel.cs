@@ -1392,5 +1392,145 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // just before, so the reason check will see this null value until then.
             var _ = GetReasonsForLanding();
         }
+
+        public List<MaintenanceAttributeLookup> LandingReasons
+        {
+            get { return _landingReasons; }
+            set
+            {
+                _landingReasons = value;
+                RaisePropertyChanged(() => LandingReasons);
+            }
+        }
+
+        public MaintenanceAttributeLookup SelectedLandingReason
+        {
+            get { return _selectedLandingReason; }
+            set
+            {
+                _selectedLandingReason = value;
+                RaisePropertyChanged(() => SelectedLandingReason);
+            }
+        }
+
+        public string VesId
+        {
+            get { return _vesId; }
+            set
+            {
+                _vesId = value;
+                RaisePropertyChanged(() => VesId);
+            }
+        }
+
+        public bool IsCalloutOpen
+        {
+            get { return _isCalloutOpen; }
+            set
+            {
+                _isCalloutOpen = value;
+                RaisePropertyChanged(() => IsCalloutOpen);
+            }
+        }
+
+        public int? PackageNumber
+        {
+            get { return _packageNumber; }
+            set
+            {
+                _packageNumber = value;
+                RaisePropertyChanged(() => PackageNumber);
+            }
+        }
+
+        public SpecialisedObservableCollection<LandingBasketRequestedQtyDetailViewModel> RequestedQuantityDetail
+        {
+            get { return _requestedQuantityDetail; }
+            set
+            {
+                _requestedQuantityDetail = value;
+                RaisePropertyChanged(() => RequestedQuantityDetail);
+            }
+        }
+
+        public bool IsLandedQtyReadOnly
+        {
+            get { return _isLandedQtyReadOnly; }
+            set
+            {
+                _isLandedQtyReadOnly = value;
+                RaisePropertyChanged(() => IsLandedQtyReadOnly);
+            }
+        }
+
+        public bool IsNewItem
+        {
+            get { return _isNewItem; }
+            set
+            {
+                _isNewItem = value;
+                RaisePropertyChanged(() => IsNewItem);
+            }
+        }
+
+        public bool IsNewItemReadOnly
+        {
+            get { return _isNewItemReadOnly; }
+            set
+            {
+                _isNewItemReadOnly = value;
+                RaisePropertyChanged(() => IsNewItemReadOnly);
+            }
+        }
+
+        public bool IsItemAddedInlandingForm
+        {
+            get { return _isItemAddedInlandingForm; }
+            set
+            {
+                _isItemAddedInlandingForm = value;
+                RaisePropertyChanged(() => IsItemAddedInlandingForm);
+            }
+        }
+
+        public bool IsInventory
+        {
+            get { return _isInventory; }
+            set
+            {
+                _isInventory = value;
+                RaisePropertyChanged(() => IsInventory);
+            }
+        }
+
+        public bool IsComponent
+        {
+            get { return _isComponent; }
+            set
+            {
+                _isComponent = value;
+                RaisePropertyChanged(() => IsComponent);
+            }
+        }
+
+        public string LandingFormTypeId
+        {
+            get { return _landingFormTypeId; }
+            set
+            {
+                _landingFormTypeId = value;
+                RaisePropertyChanged(() => LandingFormTypeId);
+            }
+        }
+
+        public bool IsSelectionEnabled
+        {
+            get { return _isSelectionEnabled; }
+            set
+            {
+                _isSelectionEnabled = value;
+                RaisePropertyChanged(() => IsSelectionEnabled);
+            }
+        }
     }
 }

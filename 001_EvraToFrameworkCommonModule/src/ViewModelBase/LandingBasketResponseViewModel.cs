@@ -713,5 +713,45 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             CreateValidations();
         }
         #endregion Properties
+
+        public bool IsLandedQtyReadOnly
+        {
+            get { return _isLandedQtyReadOnly; }
+            set
+            {
+                _isLandedQtyReadOnly = value;
+                RaisePropertyChanged(() => IsLandedQtyReadOnly);
+            }
+        }
+
+        public MaintenanceAttributeLookup SelectedLandingReason
+        {
+            get { return _selectedLandingReason; }
+            set
+            {
+                _selectedLandingReason = value;
+                RaisePropertyChanged(() => SelectedLandingReason);
+            }
+        }
+
+        public bool IsLocationAvailable
+        {
+            get { return _isLocationAvailable; }
+            set
+            {
+                _isLocationAvailable = value;
+                RaisePropertyChanged(() => IsLocationAvailable);
+            }
+        }
+
+        public bool IsInventory
+        {
+            get { return _isInventory; }
+            set
+            {
+                _isInventory = value;
+                RaisePropertyChanged(() => IsInventory);
+            }
+        }
     }
 }

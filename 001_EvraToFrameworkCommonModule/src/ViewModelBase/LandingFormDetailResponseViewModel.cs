@@ -1002,6 +1002,76 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// Written directly by OnInitialised, which raises the LandingTypeText notification itself.
         /// </summary>
         private string _landingTypeText;
+
+        public KPI LandingFormStatusKPI
+        {
+            get { return _landingFormStatusKPI; }
+            set
+            {
+                _landingFormStatusKPI = value;
+                RaisePropertyChanged(() => LandingFormStatusKPI);
+            }
+        }
+
+        public bool ShowLandedText
+        {
+            get { return _showLandedText; }
+            set
+            {
+                _showLandedText = value;
+                RaisePropertyChanged(() => ShowLandedText);
+            }
+        }
+
+        public bool IsReceivedItem
+        {
+            get { return _isReceivedItem; }
+            set
+            {
+                _isReceivedItem = value;
+                RaisePropertyChanged(() => IsReceivedItem);
+            }
+        }
+
+        public bool ShowCancelledText
+        {
+            get { return _showCancelledText; }
+            set
+            {
+                _showCancelledText = value;
+                RaisePropertyChanged(() => ShowCancelledText);
+            }
+        }
+
+        public string PortWithCountryName
+        {
+            get { return _portWithCountryName; }
+            set
+            {
+                _portWithCountryName = value;
+                RaisePropertyChanged(() => PortWithCountryName);
+            }
+        }
+
+        public bool IsReturnToVessel
+        {
+            get { return _isReturnToVessel; }
+            set
+            {
+                _isReturnToVessel = value;
+                RaisePropertyChanged(() => IsReturnToVessel);
+            }
+        }
+
+        public string LandingTypeText
+        {
+            get { return _landingTypeText; }
+            set
+            {
+                _landingTypeText = value;
+                RaisePropertyChanged(() => LandingTypeText);
+            }
+        }
     }
 
 }

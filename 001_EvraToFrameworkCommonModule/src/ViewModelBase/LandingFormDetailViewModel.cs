@@ -941,5 +941,105 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => Attachments);
             }
         }
+
+        public CompanyEntityDetailsViewModel _landedWithCompanyDetails, _forwardingCompanyDetails, _supplierCompanyDetails, ReceivingCompanyDetails
+        {
+            get { return _receivingCompanyDetails; }
+            set
+            {
+                _receivingCompanyDetails = value;
+                RaisePropertyChanged(() => ReceivingCompanyDetails);
+            }
+        }
+
+        public PortPlanningHeaderDetailViewModel PortHeader
+        {
+            get { return _portHeader; }
+            set
+            {
+                _portHeader = value;
+                RaisePropertyChanged(() => PortHeader);
+            }
+        }
+
+        public PortPlanningHeaderDetailViewModel ReceivingPortHeader
+        {
+            get { return _receivingPortHeader; }
+            set
+            {
+                _receivingPortHeader = value;
+                RaisePropertyChanged(() => ReceivingPortHeader);
+            }
+        }
+
+        public string ParentId
+        {
+            get { return _parentId; }
+            set
+            {
+                _parentId = value;
+                RaisePropertyChanged(() => ParentId);
+            }
+        }
+
+        public bool NotInCompanyList
+        {
+            get { return _notInCompanyList; }
+            set
+            {
+                _notInCompanyList = value;
+                RaisePropertyChanged(() => NotInCompanyList);
+            }
+        }
+
+        public CompanyMainViewModel SupplierCompany
+        {
+            get { return _supplierCompany; }
+            set
+            {
+                _supplierCompany = value;
+                RaisePropertyChanged(() => SupplierCompany);
+            }
+        }
+
+        public bool SupplierNotInCompanyList
+        {
+            get { return _supplierNotInCompanyList; }
+            set
+            {
+                _supplierNotInCompanyList = value;
+                RaisePropertyChanged(() => SupplierNotInCompanyList);
+            }
+        }
+
+        public bool IsReceiveForm
+        {
+            get { return _isReceiveForm; }
+            set
+            {
+                _isReceiveForm = value;
+                RaisePropertyChanged(() => IsReceiveForm);
+            }
+        }
+
+        public LandingFormCompanyDetailViewModel FreightCompanyDetails
+        {
+            get { return _freightCompanyDetails; }
+            set
+            {
+                _freightCompanyDetails = value;
+                RaisePropertyChanged(() => FreightCompanyDetails);
+            }
+        }
+
+        public LandingFormCompanyDetailViewModel SupplierCompanyDetail
+        {
+            get { return _supplierCompanyDetail; }
+            set
+            {
+                _supplierCompanyDetail = value;
+                RaisePropertyChanged(() => SupplierCompanyDetail);
+            }
+        }
     }
 }

@@ -647,5 +647,45 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         protected virtual void OnReceivedQtyChanged() { }
         protected virtual void OnItemInitialised() { }
+
+        public MaintenanceAttributeLookup SelectedLandingReason
+        {
+            get { return _selectedLandingReason; }
+            set
+            {
+                _selectedLandingReason = value;
+                RaisePropertyChanged(() => SelectedLandingReason);
+            }
+        }
+
+        public PortPlanningHeaderDetailViewModel ReceivingPortHeader
+        {
+            get { return _receivingPortHeader; }
+            set
+            {
+                _receivingPortHeader = value;
+                RaisePropertyChanged(() => ReceivingPortHeader);
+            }
+        }
+
+        public CompanyEntityDetailsViewModel ReceivingCompanyDetails
+        {
+            get { return _receivingCompanyDetails; }
+            set
+            {
+                _receivingCompanyDetails = value;
+                RaisePropertyChanged(() => ReceivingCompanyDetails);
+            }
+        }
+
+        public bool _sameAsLandingDetails, ReceivingDetailsEnabled
+        {
+            get { return _receivingDetailsEnabled; }
+            set
+            {
+                _receivingDetailsEnabled = value;
+                RaisePropertyChanged(() => ReceivingDetailsEnabled);
+            }
+        }
     }
 }

@@ -305,5 +305,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+
+        public bool IsReadOnly
+        {
+            get { return _isReadOnly; }
+            set
+            {
+                _isReadOnly = value;
+                RaisePropertyChanged(() => IsReadOnly);
+            }
+        }
+
+        public LocationLookupControlViewModel LocationLookup
+        {
+            get { return _locationLookup; }
+            set
+            {
+                _locationLookup = value;
+                RaisePropertyChanged(() => LocationLookup);
+            }
+        }
     }
 }

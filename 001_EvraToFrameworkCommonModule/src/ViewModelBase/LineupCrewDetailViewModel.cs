@@ -3520,5 +3520,295 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // Base cleanup runs last, after this class's own references are released.
             base.Cleanup();
         }
+
+        public string OnSignerTravelTargetCostFormatted
+        {
+            get { return _onSignerTravelTargetCostFormatted; }
+            set
+            {
+                _onSignerTravelTargetCostFormatted = value;
+                RaisePropertyChanged(() => OnSignerTravelTargetCostFormatted);
+            }
+        }
+
+        public string ActualCostExceedsTargetCostMessage
+        {
+            get { return _actualCostExceedsTargetCostMessage; }
+            set
+            {
+                _actualCostExceedsTargetCostMessage = value;
+                RaisePropertyChanged(() => ActualCostExceedsTargetCostMessage);
+            }
+        }
+
+        public string PlanningStatusShortCode
+        {
+            get { return _planningStatusShortCode; }
+            set
+            {
+                _planningStatusShortCode = value;
+                RaisePropertyChanged(() => PlanningStatusShortCode);
+            }
+        }
+
+        public string PlanningStatusDescription
+        {
+            get { return _planningStatusDescription; }
+            set
+            {
+                _planningStatusDescription = value;
+                RaisePropertyChanged(() => PlanningStatusDescription);
+            }
+        }
+
+        public List<UserTaskDetailsViewModel> CrewTasksList
+        {
+            get { return _crewTasksList; }
+            set
+            {
+                _crewTasksList = value;
+                RaisePropertyChanged(() => CrewTasksList);
+            }
+        }
+
+        public EvraTo.DataServices.Shared.Contracts.Common.Lookup CrewContractStatus
+        {
+            get { return _crewContractStatus; }
+            set
+            {
+                _crewContractStatus = value;
+                RaisePropertyChanged(() => CrewContractStatus);
+            }
+        }
+
+        public CrewMobileDetailViewModel CrewMobileDetails
+        {
+            get { return _crewMobileDetails; }
+            set
+            {
+                _crewMobileDetails = value;
+                RaisePropertyChanged(() => CrewMobileDetails);
+            }
+        }
+
+        public string Office
+        {
+            get { return _office; }
+            set
+            {
+                _office = value;
+                RaisePropertyChanged(() => Office);
+            }
+        }
+
+        public bool IsAllPolicySigned
+        {
+            get { return _isAllPolicySigned; }
+            set
+            {
+                _isAllPolicySigned = value;
+                RaisePropertyChanged(() => IsAllPolicySigned);
+            }
+        }
+
+        public List<CrewCloudDocumentForLineupDetailViewModel> CrewCloudDocumentForLineupDetails
+        {
+            get { return _crewCloudDocumentForLineupDetails; }
+            set
+            {
+                _crewCloudDocumentForLineupDetails = value;
+                RaisePropertyChanged(() => CrewCloudDocumentForLineupDetails);
+            }
+        }
+
+        public List<TorvalixJobApproverDetailsViewModel> TorvalixJobApprovers
+        {
+            get { return _torvalixJobApprovers; }
+            set
+            {
+                _torvalixJobApprovers = value;
+                RaisePropertyChanged(() => TorvalixJobApprovers);
+            }
+        }
+
+        public bool CanShowOnboardTravelStatus
+        {
+            get { return _canShowOnboardTravelStatus; }
+            set
+            {
+                _canShowOnboardTravelStatus = value;
+                RaisePropertyChanged(() => CanShowOnboardTravelStatus);
+            }
+        }
+
+        public bool CanShowOnboardTravelCancelled
+        {
+            get { return _canShowOnboardTravelCancelled; }
+            set
+            {
+                _canShowOnboardTravelCancelled = value;
+                RaisePropertyChanged(() => CanShowOnboardTravelCancelled);
+            }
+        }
+
+        public bool CanShowRelieverTravelStatus
+        {
+            get { return _canShowRelieverTravelStatus; }
+            set
+            {
+                _canShowRelieverTravelStatus = value;
+                RaisePropertyChanged(() => CanShowRelieverTravelStatus);
+            }
+        }
+
+        public bool CanShowRelieverTravelConfirmed
+        {
+            get { return _canShowRelieverTravelConfirmed; }
+            set
+            {
+                _canShowRelieverTravelConfirmed = value;
+                RaisePropertyChanged(() => CanShowRelieverTravelConfirmed);
+            }
+        }
+
+        public bool CanShowRelieverTravelCancelled
+        {
+            get { return _canShowRelieverTravelCancelled; }
+            set
+            {
+                _canShowRelieverTravelCancelled = value;
+                RaisePropertyChanged(() => CanShowRelieverTravelCancelled);
+            }
+        }
+
+        public TimeSpan? OnboardTravelTime
+        {
+            get { return _onboardTravelTime; }
+            set
+            {
+                _onboardTravelTime = value;
+                RaisePropertyChanged(() => OnboardTravelTime);
+            }
+        }
+
+        public TimeSpan? RelieverTravelTime
+        {
+            get { return _relieverTravelTime; }
+            set
+            {
+                _relieverTravelTime = value;
+                RaisePropertyChanged(() => RelieverTravelTime);
+            }
+        }
+
+        public string OnboardAirportCodes
+        {
+            get { return _onboardAirportCodes; }
+            set
+            {
+                _onboardAirportCodes = value;
+                RaisePropertyChanged(() => OnboardAirportCodes);
+            }
+        }
+
+        public string OnboardAirportCodesDesc
+        {
+            get { return _onboardAirportCodesDesc; }
+            set
+            {
+                _onboardAirportCodesDesc = value;
+                RaisePropertyChanged(() => OnboardAirportCodesDesc);
+            }
+        }
+
+        public string RelieverAirportCodes
+        {
+            get { return _relieverAirportCodes; }
+            set
+            {
+                _relieverAirportCodes = value;
+                RaisePropertyChanged(() => RelieverAirportCodes);
+            }
+        }
+
+        public string RelieverAirportCodesDesc
+        {
+            get { return _relieverAirportCodesDesc; }
+            set
+            {
+                _relieverAirportCodesDesc = value;
+                RaisePropertyChanged(() => RelieverAirportCodesDesc);
+            }
+        }
+
+        public string CrewFullName
+        {
+            get { return _crewFullName; }
+            set
+            {
+                _crewFullName = value;
+                RaisePropertyChanged(() => CrewFullName);
+            }
+        }
+
+        public string OffsignerRelieverFullName
+        {
+            get { return _offsignerRelieverFullName; }
+            set
+            {
+                _offsignerRelieverFullName = value;
+                RaisePropertyChanged(() => OffsignerRelieverFullName);
+            }
+        }
+
+        public string OffsignerRelieverPlanningStatusShortCode
+        {
+            get { return _offsignerRelieverPlanningStatusShortCode; }
+            set
+            {
+                _offsignerRelieverPlanningStatusShortCode = value;
+                RaisePropertyChanged(() => OffsignerRelieverPlanningStatusShortCode);
+            }
+        }
+
+        public string OffsignerRelieverPlanningStatusDescription
+        {
+            get { return _offsignerRelieverPlanningStatusDescription; }
+            set
+            {
+                _offsignerRelieverPlanningStatusDescription = value;
+                RaisePropertyChanged(() => OffsignerRelieverPlanningStatusDescription);
+            }
+        }
+
+        public SpecialisedObservableCollection<CrewPlanningPreviewViewModel> CrewPlanningDetailList
+        {
+            get { return _crewPlanningDetailList; }
+            set
+            {
+                _crewPlanningDetailList = value;
+                RaisePropertyChanged(() => CrewPlanningDetailList);
+            }
+        }
+
+        public bool IsCrewOnboardLockVisible
+        {
+            get { return _isCrewOnboardLockVisible; }
+            set
+            {
+                _isCrewOnboardLockVisible = value;
+                RaisePropertyChanged(() => IsCrewOnboardLockVisible);
+            }
+        }
+
+        public bool IsCrewRelieverLockVisible
+        {
+            get { return _isCrewRelieverLockVisible; }
+            set
+            {
+                _isCrewRelieverLockVisible = value;
+                RaisePropertyChanged(() => IsCrewRelieverLockVisible);
+            }
+        }
     }
 }

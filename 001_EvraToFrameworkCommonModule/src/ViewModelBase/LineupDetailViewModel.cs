@@ -779,5 +779,135 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         #endregion    
+
+        public DateTime? ArrivalTime
+        {
+            get { return _arrivalTime; }
+            set
+            {
+                _arrivalTime = value;
+                RaisePropertyChanged(() => ArrivalTime);
+            }
+        }
+
+        public DateTime? DepartureTime
+        {
+            get { return _departureTime; }
+            set
+            {
+                _departureTime = value;
+                RaisePropertyChanged(() => DepartureTime);
+            }
+        }
+
+        public List<LineupCrewDetailViewModel> OnsignerList
+        {
+            get { return _onsignerList; }
+            set
+            {
+                _onsignerList = value;
+                RaisePropertyChanged(() => OnsignerList);
+            }
+        }
+
+        public List<LineupCrewDetailViewModel> OffsignerList
+        {
+            get { return _offsignerList; }
+            set
+            {
+                _offsignerList = value;
+                RaisePropertyChanged(() => OffsignerList);
+            }
+        }
+
+        public bool IsCrewDateChanges
+        {
+            get { return _isCrewDateChanges; }
+            set
+            {
+                _isCrewDateChanges = value;
+                RaisePropertyChanged(() => IsCrewDateChanges);
+            }
+        }
+
+        public int TravelOnsignerCompletedCount
+        {
+            get { return _travelOnsignerCompletedCount; }
+            set
+            {
+                _travelOnsignerCompletedCount = value;
+                RaisePropertyChanged(() => TravelOnsignerCompletedCount);
+            }
+        }
+
+        public int TravelOnsignerAcceptedCount
+        {
+            get { return _travelOnsignerAcceptedCount; }
+            set
+            {
+                _travelOnsignerAcceptedCount = value;
+                RaisePropertyChanged(() => TravelOnsignerAcceptedCount);
+            }
+        }
+
+        public int TravelOnsignerAwaitingApprovalCount
+        {
+            get { return _travelOnsignerAwaitingApprovalCount; }
+            set
+            {
+                _travelOnsignerAwaitingApprovalCount = value;
+                RaisePropertyChanged(() => TravelOnsignerAwaitingApprovalCount);
+            }
+        }
+
+        public int TravelOnsignerMissingCount
+        {
+            get { return _travelOnsignerMissingCount; }
+            set
+            {
+                _travelOnsignerMissingCount = value;
+                RaisePropertyChanged(() => TravelOnsignerMissingCount);
+            }
+        }
+
+        public int TravelOffsignerCompletedCount
+        {
+            get { return _travelOffsignerCompletedCount; }
+            set
+            {
+                _travelOffsignerCompletedCount = value;
+                RaisePropertyChanged(() => TravelOffsignerCompletedCount);
+            }
+        }
+
+        public int TravelOffsignerAcceptedCount
+        {
+            get { return _travelOffsignerAcceptedCount; }
+            set
+            {
+                _travelOffsignerAcceptedCount = value;
+                RaisePropertyChanged(() => TravelOffsignerAcceptedCount);
+            }
+        }
+
+        public int TravelOffsignerAwaitingApprovalCount
+        {
+            get { return _travelOffsignerAwaitingApprovalCount; }
+            set
+            {
+                _travelOffsignerAwaitingApprovalCount = value;
+                RaisePropertyChanged(() => TravelOffsignerAwaitingApprovalCount);
+            }
+        }
+
+        public int TravelOffsignerMissingCount
+        {
+            get { return _travelOffsignerMissingCount; }
+            set
+            {
+                _travelOffsignerMissingCount = value;
+                RaisePropertyChanged(() => TravelOffsignerMissingCount);
+            }
+        }
     }
 }

@@ -612,5 +612,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public EvraTo.Framework.Common.Model.KPI EventStatusColor
+        {
+            get { return _eventStatusColor; }
+            set
+            {
+                _eventStatusColor = value;
+                RaisePropertyChanged(() => EventStatusColor);
+            }
+        }
     }
 }

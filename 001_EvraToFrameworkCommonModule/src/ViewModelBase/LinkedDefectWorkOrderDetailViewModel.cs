@@ -574,6 +574,26 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 VMService.DialogService.AlertOnUI(MessageType.Error, "Unmapping Defect failed");
             }
         }
+
+        public bool IsCocRequired
+        {
+            get { return _isCocRequired; }
+            set
+            {
+                _isCocRequired = value;
+                RaisePropertyChanged(() => IsCocRequired);
+            }
+        }
+
+        public bool IsFinalDelete
+        {
+            get { return _isFinalDelete; }
+            set
+            {
+                _isFinalDelete = value;
+                RaisePropertyChanged(() => IsFinalDelete);
+            }
+        }
     }
 
 }

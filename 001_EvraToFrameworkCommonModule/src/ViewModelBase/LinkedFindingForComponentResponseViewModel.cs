@@ -536,5 +536,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 DateCleared = FindingClearDate
             };
         }
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
+
+        public bool IsAllCleared
+        {
+            get { return _isAllCleared; }
+            set
+            {
+                _isAllCleared = value;
+                RaisePropertyChanged(() => IsAllCleared);
+            }
+        }
+
+        public KPI ManageActionColor
+        {
+            get { return _manageActionColor; }
+            set
+            {
+                _manageActionColor = value;
+                RaisePropertyChanged(() => ManageActionColor);
+            }
+        }
     }
 }

@@ -371,5 +371,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             VMService.ModuleNavigationService.HazOcs.NavigateVesselStartExisting(hazOcsParameter);
 
         }
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
+
+        public KPI ReportStatusKPI
+        {
+            get { return _reportStatusKPI; }
+            set
+            {
+                _reportStatusKPI = value;
+                RaisePropertyChanged(() => ReportStatusKPI);
+            }
+        }
+
+        public string ReportStatusShortCode
+        {
+            get { return _reportStatusShortCode; }
+            set
+            {
+                _reportStatusShortCode = value;
+                RaisePropertyChanged(() => ReportStatusShortCode);
+            }
+        }
     }
 }

@@ -665,5 +665,95 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             SetClosureOverdue();
         }
         #endregion
+
+        public bool IsClosureOverdue
+        {
+            get { return _isClosureOverdue; }
+            set
+            {
+                _isClosureOverdue = value;
+                RaisePropertyChanged(() => IsClosureOverdue);
+            }
+        }
+
+        public KPI RiskColor
+        {
+            get { return _riskColor; }
+            set
+            {
+                _riskColor = value;
+                RaisePropertyChanged(() => RiskColor);
+            }
+        }
+
+        public string JobStatusShortCode
+        {
+            get { return _jobStatusShortCode; }
+            set
+            {
+                _jobStatusShortCode = value;
+                RaisePropertyChanged(() => JobStatusShortCode);
+            }
+        }
+
+        public KPI StatusColor
+        {
+            get { return _statusColor; }
+            set
+            {
+                _statusColor = value;
+                RaisePropertyChanged(() => StatusColor);
+            }
+        }
+
+        public bool HasPermits
+        {
+            get { return _hasPermits; }
+            set
+            {
+                _hasPermits = value;
+                RaisePropertyChanged(() => HasPermits);
+            }
+        }
+
+        public EvraTo.Framework.Common.ViewModel.SpecialisedObservableCollection<JSAAttributeDetailViewModel> PermitsList
+        {
+            get { return _permitsList; }
+            set
+            {
+                _permitsList = value;
+                RaisePropertyChanged(() => PermitsList);
+            }
+        }
+
+        public SpecialisedObservableCollection<LinkedEPermitDetailResponseViewModel> LinkedEPermits
+        {
+            get { return _linkedEPermits; }
+            set
+            {
+                _linkedEPermits = value;
+                RaisePropertyChanged(() => LinkedEPermits);
+            }
+        }
+
+        public EvraTo.DataServices.Shared.Enumerations.Vessel.JSAStatus JobStatus
+        {
+            get { return _jobStatus; }
+            set
+            {
+                _jobStatus = value;
+                RaisePropertyChanged(() => JobStatus);
+            }
+        }
+
+        public List<MOCLinksDetail> DuplicateLinks
+        {
+            get { return _duplicateLinks; }
+            set
+            {
+                _duplicateLinks = value;
+                RaisePropertyChanged(() => DuplicateLinks);
+            }
+        }
     }
 }

@@ -578,5 +578,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             _viewOrderCommand = null;
             base.Cleanup();
         }
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
+
+        public List<MOCLinksDetail> DuplicateLinks
+        {
+            get { return _duplicateLinks; }
+            set
+            {
+                _duplicateLinks = value;
+                RaisePropertyChanged(() => DuplicateLinks);
+            }
+        }
     }
 }

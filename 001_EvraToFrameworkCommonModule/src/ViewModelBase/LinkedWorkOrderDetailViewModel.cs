@@ -1129,5 +1129,235 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         #endregion Cleanup
+
+        public string Status
+        {
+            get { return _status; }
+            set
+            {
+                _status = value;
+                RaisePropertyChanged(() => Status);
+            }
+        }
+
+        public bool IsDue
+        {
+            get { return _isDue; }
+            set
+            {
+                _isDue = value;
+                RaisePropertyChanged(() => IsDue);
+            }
+        }
+
+        public bool IsCBMTriggeredJob
+        {
+            get { return _isCBMTriggeredJob; }
+            set
+            {
+                _isCBMTriggeredJob = value;
+                RaisePropertyChanged(() => IsCBMTriggeredJob);
+            }
+        }
+
+        public bool HasRoundsJobIcon
+        {
+            get { return _hasRoundsJobIcon; }
+            set
+            {
+                _hasRoundsJobIcon = value;
+                RaisePropertyChanged(() => HasRoundsJobIcon);
+            }
+        }
+
+        public bool IsOverDueVisible
+        {
+            get { return _isOverDueVisible; }
+            set
+            {
+                _isOverDueVisible = value;
+                RaisePropertyChanged(() => IsOverDueVisible);
+            }
+        }
+
+        public bool IsOverduePeriodVisible
+        {
+            get { return _isOverduePeriodVisible; }
+            set
+            {
+                _isOverduePeriodVisible = value;
+                RaisePropertyChanged(() => IsOverduePeriodVisible);
+            }
+        }
+
+        public bool IsPlanned
+        {
+            get { return _isPlanned; }
+            set
+            {
+                _isPlanned = value;
+                RaisePropertyChanged(() => IsPlanned);
+            }
+        }
+
+        public bool IsRescheduled
+        {
+            get { return _isRescheduled; }
+            set
+            {
+                _isRescheduled = value;
+                RaisePropertyChanged(() => IsRescheduled);
+            }
+        }
+
+        public bool IsPlannedOrRescheduled
+        {
+            get { return _isPlannedOrRescheduled; }
+            set
+            {
+                _isPlannedOrRescheduled = value;
+                RaisePropertyChanged(() => IsPlannedOrRescheduled);
+            }
+        }
+
+        public string RescheduleReqNoAndStatus
+        {
+            get { return _rescheduleReqNoAndStatus; }
+            set
+            {
+                _rescheduleReqNoAndStatus = value;
+                RaisePropertyChanged(() => RescheduleReqNoAndStatus);
+            }
+        }
+
+        public bool IsRunningHrsRangeWorkOrder
+        {
+            get { return _isRunningHrsRangeWorkOrder; }
+            set
+            {
+                _isRunningHrsRangeWorkOrder = value;
+                RaisePropertyChanged(() => IsRunningHrsRangeWorkOrder);
+            }
+        }
+
+        public bool IsCalendarRangeWorkOrder
+        {
+            get { return _isCalendarRangeWorkOrder; }
+            set
+            {
+                _isCalendarRangeWorkOrder = value;
+                RaisePropertyChanged(() => IsCalendarRangeWorkOrder);
+            }
+        }
+
+        public bool IsInRangeWorkOrder
+        {
+            get { return _isInRangeWorkOrder; }
+            set
+            {
+                _isInRangeWorkOrder = value;
+                RaisePropertyChanged(() => IsInRangeWorkOrder);
+            }
+        }
+
+        public bool IsTriggeredJob
+        {
+            get { return _isTriggeredJob; }
+            set
+            {
+                _isTriggeredJob = value;
+                RaisePropertyChanged(() => IsTriggeredJob);
+            }
+        }
+
+        public string MappedJsaId
+        {
+            get { return _mappedJsaId; }
+            set
+            {
+                _mappedJsaId = value;
+                RaisePropertyChanged(() => MappedJsaId);
+            }
+        }
+
+        public bool JsaRequired
+        {
+            get { return _jsaRequired; }
+            set
+            {
+                _jsaRequired = value;
+                RaisePropertyChanged(() => JsaRequired);
+            }
+        }
+
+        public bool JsaPermitRequired
+        {
+            get { return _jsaPermitRequired; }
+            set
+            {
+                _jsaPermitRequired = value;
+                RaisePropertyChanged(() => JsaPermitRequired);
+            }
+        }
+
+        public bool IsDeleted
+        {
+            get { return _isDeleted; }
+            set
+            {
+                _isDeleted = value;
+                RaisePropertyChanged(() => IsDeleted);
+            }
+        }
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
+
+        public bool IsDefectWorkOrder
+        {
+            get { return _isDefectWorkOrder; }
+            set
+            {
+                _isDefectWorkOrder = value;
+                RaisePropertyChanged(() => IsDefectWorkOrder);
+            }
+        }
+
+        public List<Framework.Common.Model.Marine.ManagementOfChange.MOCLinksDetail> DuplicateLinks
+        {
+            get { return _duplicateLinks; }
+            set
+            {
+                _duplicateLinks = value;
+                RaisePropertyChanged(() => DuplicateLinks);
+            }
+        }
+
+        public string AssociationTypeId
+        {
+            get { return _associationTypeId; }
+            set
+            {
+                _associationTypeId = value;
+                RaisePropertyChanged(() => AssociationTypeId);
+            }
+        }
+
+        public bool IsFinalDelete
+        {
+            get { return _isFinalDelete; }
+            set
+            {
+                _isFinalDelete = value;
+                RaisePropertyChanged(() => IsFinalDelete);
+            }
+        }
     }
 }

@@ -143,5 +143,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         #endregion
+
+        public OilRecordViewModel OilRecordModel
+        {
+            get { return _oilRecordModel; }
+            set
+            {
+                _oilRecordModel = value;
+                RaisePropertyChanged(() => OilRecordModel);
+            }
+        }
     }
 }

@@ -201,6 +201,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+
+        public Boolean IsLookupEnabled
+        {
+            get { return _isLookupEnabled; }
+            set
+            {
+                _isLookupEnabled = value;
+                RaisePropertyChanged(() => IsLookupEnabled);
+            }
+        }
     }
 }
 

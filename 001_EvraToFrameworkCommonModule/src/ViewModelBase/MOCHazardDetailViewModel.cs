@@ -761,5 +761,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #endregion
 
+
+        public bool IsInitialRiskVisible
+        {
+            get { return _isInitialRiskVisible; }
+            set
+            {
+                _isInitialRiskVisible = value;
+                RaisePropertyChanged(() => IsInitialRiskVisible);
+            }
+        }
+
+        public KPI InitialRiskColor
+        {
+            get { return _initialRiskColor; }
+            set
+            {
+                _initialRiskColor = value;
+                RaisePropertyChanged(() => InitialRiskColor);
+            }
+        }
     }
 }

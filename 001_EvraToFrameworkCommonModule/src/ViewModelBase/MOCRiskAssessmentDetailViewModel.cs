@@ -617,5 +617,65 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
 
 
+
+        public KPI RiskColor
+        {
+            get { return _riskColor; }
+            set
+            {
+                _riskColor = value;
+                RaisePropertyChanged(() => RiskColor);
+            }
+        }
+
+        public string RiskNumber
+        {
+            get { return _riskNumber; }
+            set
+            {
+                _riskNumber = value;
+                RaisePropertyChanged(() => RiskNumber);
+            }
+        }
+
+        public SpecialisedObservableCollection<MOCHazardDetailViewModel> HazardList
+        {
+            get { return _hazardList; }
+            set
+            {
+                _hazardList = value;
+                RaisePropertyChanged(() => HazardList);
+            }
+        }
+
+        public string ParentId
+        {
+            get { return _parentId; }
+            set
+            {
+                _parentId = value;
+                RaisePropertyChanged(() => ParentId);
+            }
+        }
+
+        public MOCHazardDetailViewModel SelectedHazard
+        {
+            get { return _selectedHazard; }
+            set
+            {
+                _selectedHazard = value;
+                RaisePropertyChanged(() => SelectedHazard);
+            }
+        }
+
+        public double Sum
+        {
+            get { return _sum; }
+            set
+            {
+                _sum = value;
+                RaisePropertyChanged(() => Sum);
+            }
+        }
     }
 }

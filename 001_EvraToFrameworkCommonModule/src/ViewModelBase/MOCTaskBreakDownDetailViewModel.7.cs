@@ -622,5 +622,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             IsWorkOrderVisible = linkType == TaskLinkType.WorkOrder;
             RaiseCommandChanges();
         }
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
     }
 }

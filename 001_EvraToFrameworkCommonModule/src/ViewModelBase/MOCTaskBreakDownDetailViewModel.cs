@@ -1231,5 +1231,75 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion
 
         #endregion
+
+        public bool IsVesselConfigEPermitChecked
+        {
+            get { return _isVesselConfigEPermitChecked; }
+            set
+            {
+                _isVesselConfigEPermitChecked = value;
+                RaisePropertyChanged(() => IsVesselConfigEPermitChecked);
+            }
+        }
+
+        public int JsaListCount
+        {
+            get { return _jsaListCount; }
+            set
+            {
+                _jsaListCount = value;
+                RaisePropertyChanged(() => JsaListCount);
+            }
+        }
+
+        public int DefectListCount
+        {
+            get { return _defectListCount; }
+            set
+            {
+                _defectListCount = value;
+                RaisePropertyChanged(() => DefectListCount);
+            }
+        }
+
+        public int WorkOrderListCount
+        {
+            get { return _workOrderListCount; }
+            set
+            {
+                _workOrderListCount = value;
+                RaisePropertyChanged(() => WorkOrderListCount);
+            }
+        }
+
+        public int RequisitionListCount
+        {
+            get { return _requisitionListCount; }
+            set
+            {
+                _requisitionListCount = value;
+                RaisePropertyChanged(() => RequisitionListCount);
+            }
+        }
+
+        public int PermitListCount
+        {
+            get { return _permitListCount; }
+            set
+            {
+                _permitListCount = value;
+                RaisePropertyChanged(() => PermitListCount);
+            }
+        }
+
+        public int EPermitListCount
+        {
+            get { return _ePermitListCount; }
+            set
+            {
+                _ePermitListCount = value;
+                RaisePropertyChanged(() => EPermitListCount);
+            }
+        }
     }
 }

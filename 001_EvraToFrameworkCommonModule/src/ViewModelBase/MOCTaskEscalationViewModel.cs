@@ -216,5 +216,65 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+
+        public string StatusShortCode
+        {
+            get { return _statusShortCode; }
+            set
+            {
+                _statusShortCode = value;
+                RaisePropertyChanged(() => StatusShortCode);
+            }
+        }
+
+        public KPI StatusColor
+        {
+            get { return _statusColor; }
+            set
+            {
+                _statusColor = value;
+                RaisePropertyChanged(() => StatusColor);
+            }
+        }
+
+        public List<MOCTaskBreakDownDetailViewModel> TasksList
+        {
+            get { return _tasksList; }
+            set
+            {
+                _tasksList = value;
+                RaisePropertyChanged(() => TasksList);
+            }
+        }
+
+        public List<MOCTaskBreakDownDetail> SaveTaskList
+        {
+            get { return _saveTaskList; }
+            set
+            {
+                _saveTaskList = value;
+                RaisePropertyChanged(() => SaveTaskList);
+            }
+        }
+
+        public string VesselName
+        {
+            get { return _vesselName; }
+            set
+            {
+                _vesselName = value;
+                RaisePropertyChanged(() => VesselName);
+            }
+        }
+
+        public List<MOCRiskAssessmentDetailViewModel> RiskAssessmentList
+        {
+            get { return _riskAssessmentList; }
+            set
+            {
+                _riskAssessmentList = value;
+                RaisePropertyChanged(() => RiskAssessmentList);
+            }
+        }
     }
 }

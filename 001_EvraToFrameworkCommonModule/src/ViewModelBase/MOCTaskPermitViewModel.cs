@@ -664,5 +664,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         partial void OnValidFromDateChanged();
         partial void OnValidToDateChanged();
         partial void OnIsDeletedChanged();
+
+        public DateTime? _validateFromDateOnly, _validateFromTimeOnly, _validateToDateOnly, ValidateToTimeOnly
+        {
+            get { return _validateToTimeOnly; }
+            set
+            {
+                _validateToTimeOnly = value;
+                RaisePropertyChanged(() => ValidateToTimeOnly);
+            }
+        }
+
+        public DocumentDetailCollectionViewModel DocumentItems
+        {
+            get { return _documentItems; }
+            set
+            {
+                _documentItems = value;
+                RaisePropertyChanged(() => DocumentItems);
+            }
+        }
+
+        public bool IsPermitValidityDateRequired
+        {
+            get { return _isPermitValidityDateRequired; }
+            set
+            {
+                _isPermitValidityDateRequired = value;
+                RaisePropertyChanged(() => IsPermitValidityDateRequired);
+            }
+        }
     }
 }

@@ -718,5 +718,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             CrewAvailibility = AvailableFrom.HasValue ? AvailableFrom.Value.ToString(Constants.ApplicationDateFormat) : "N/A";
         }
         #endregion
+
+        public string CrewFullName
+        {
+            get { return _crewFullName; }
+            set
+            {
+                _crewFullName = value;
+                RaisePropertyChanged(() => CrewFullName);
+            }
+        }
+
+        public string CrewAvailibility
+        {
+            get { return _crewAvailibility; }
+            set
+            {
+                _crewAvailibility = value;
+                RaisePropertyChanged(() => CrewAvailibility);
+            }
+        }
+
+        public string CrewContractLength
+        {
+            get { return _crewContractLength; }
+            set
+            {
+                _crewContractLength = value;
+                RaisePropertyChanged(() => CrewContractLength);
+            }
+        }
     }
 }

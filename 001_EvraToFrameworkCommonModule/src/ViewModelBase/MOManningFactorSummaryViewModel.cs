@@ -125,5 +125,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             ManningFactorTotalValue = Convert.ToDouble(OnboardCount + OnshoreCount);
            
         }
+
+        public double ManningFactorTotalValue
+        {
+            get { return _manningFactorTotalValue; }
+            set
+            {
+                _manningFactorTotalValue = value;
+                RaisePropertyChanged(() => ManningFactorTotalValue);
+            }
+        }
     }
 }

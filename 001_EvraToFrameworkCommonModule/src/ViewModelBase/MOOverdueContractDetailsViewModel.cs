@@ -430,5 +430,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // "2 Weeks".
             ExtensionLengthMerge = ServiceExtension.HasValue ? $"{ServiceExtension.Value} {ServiceExtensionUnit}" : "0";
         }
+
+        public string CrewFullName
+        {
+            get { return _crewFullName; }
+            set
+            {
+                _crewFullName = value;
+                RaisePropertyChanged(() => CrewFullName);
+            }
+        }
+
+        public string ExtensionLengthMerge
+        {
+            get { return _extensionLengthMerge; }
+            set
+            {
+                _extensionLengthMerge = value;
+                RaisePropertyChanged(() => ExtensionLengthMerge);
+            }
+        }
+
+        public string ContractLengthMerge
+        {
+            get { return _contractLengthMerge; }
+            set
+            {
+                _contractLengthMerge = value;
+                RaisePropertyChanged(() => ContractLengthMerge);
+            }
+        }
     }
 }

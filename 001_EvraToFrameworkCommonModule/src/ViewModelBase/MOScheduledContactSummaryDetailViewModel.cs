@@ -403,5 +403,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
               ? CrewLastName + ", " + CrewMiddleName + " " + CrewFirstName
               : "";
         }
+
+        public string CrewFullName
+        {
+            get { return _crewFullName; }
+            set
+            {
+                _crewFullName = value;
+                RaisePropertyChanged(() => CrewFullName);
+            }
+        }
     }
 }

@@ -553,5 +553,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // Base cleanup runs last, after this class has released its own references.
             base.Cleanup();
         }
+
+        public MasterPlannerPlanningCellFlags? CurrentSelectedItemType
+        {
+            get { return _currentSelectedItemType; }
+            set
+            {
+                _currentSelectedItemType = value;
+                RaisePropertyChanged(() => CurrentSelectedItemType);
+            }
+        }
+
+        public List<OptResultVesselSummary> VesselDetailsList
+        {
+            get { return _vesselDetailsList; }
+            set
+            {
+                _vesselDetailsList = value;
+                RaisePropertyChanged(() => VesselDetailsList);
+            }
+        }
     }
 }

@@ -786,5 +786,115 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             ActionCommandMethod = null;
             base.Cleanup();
         }
+
+        public int VesselAge
+        {
+            get { return _vesselAge; }
+            set
+            {
+                _vesselAge = value;
+                RaisePropertyChanged(() => VesselAge);
+            }
+        }
+
+        public string VesselMasterName
+        {
+            get { return _vesselMasterName; }
+            set
+            {
+                _vesselMasterName = value;
+                RaisePropertyChanged(() => VesselMasterName);
+            }
+        }
+
+        public string ChiefEnggName
+        {
+            get { return _chiefEnggName; }
+            set
+            {
+                _chiefEnggName = value;
+                RaisePropertyChanged(() => ChiefEnggName);
+            }
+        }
+
+        public Dictionary<string, object> Paramters
+        {
+            get { return _paramters; }
+            set
+            {
+                _paramters = value;
+                RaisePropertyChanged(() => Paramters);
+            }
+        }
+
+        public int LastUpdatedDays
+        {
+            get { return _lastUpdatedDays; }
+            set
+            {
+                _lastUpdatedDays = value;
+                RaisePropertyChanged(() => LastUpdatedDays);
+            }
+        }
+
+        public SpecialisedObservableCollection<WorkOrderJobTypeDetailViewModel> JobTypesList
+        {
+            get { return _jobTypesList; }
+            set
+            {
+                _jobTypesList = value;
+                RaisePropertyChanged(() => JobTypesList);
+            }
+        }
+
+        public SpecialisedObservableCollection<WorkOrderJobTypeDetailViewModel> SelectedJobTypeList
+        {
+            get { return _selectedJobTypeList; }
+            set
+            {
+                _selectedJobTypeList = value;
+                RaisePropertyChanged(() => SelectedJobTypeList);
+            }
+        }
+
+        public bool IsJobTypeVisible
+        {
+            get { return _isJobTypeVisible; }
+            set
+            {
+                _isJobTypeVisible = value;
+                RaisePropertyChanged(() => IsJobTypeVisible);
+            }
+        }
+
+        public SpecialisedObservableCollection<ReportedJobsViewModel> ReportedJobs
+        {
+            get { return _reportedJobs; }
+            set
+            {
+                _reportedJobs = value;
+                RaisePropertyChanged(() => ReportedJobs);
+            }
+        }
+
+        public List<int?> JobDivision
+        {
+            get { return _jobDivision; }
+            set
+            {
+                _jobDivision = value;
+                RaisePropertyChanged(() => JobDivision);
+            }
+        }
+
+        public List<int?> JobDivisionList
+        {
+            get { return _jobDivisionList; }
+            set
+            {
+                _jobDivisionList = value;
+                RaisePropertyChanged(() => JobDivisionList);
+            }
+        }
     }
 }

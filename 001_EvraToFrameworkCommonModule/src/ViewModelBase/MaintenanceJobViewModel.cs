@@ -731,5 +731,155 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public bool IsAllComponentsCalendarBased
+        {
+            get { return _isAllComponentsCalendarBased; }
+            set
+            {
+                _isAllComponentsCalendarBased = value;
+                RaisePropertyChanged(() => IsAllComponentsCalendarBased);
+            }
+        }
+
+        public bool IsCriticalityYes
+        {
+            get { return _isCriticalityYes; }
+            set
+            {
+                _isCriticalityYes = value;
+                RaisePropertyChanged(() => IsCriticalityYes);
+            }
+        }
+
+        public bool IsHseAssessmentYes
+        {
+            get { return _isHseAssessmentYes; }
+            set
+            {
+                _isHseAssessmentYes = value;
+                RaisePropertyChanged(() => IsHseAssessmentYes);
+            }
+        }
+
+        public bool IsHeadofDepartmentYes
+        {
+            get { return _isHeadofDepartmentYes; }
+            set
+            {
+                _isHeadofDepartmentYes = value;
+                RaisePropertyChanged(() => IsHeadofDepartmentYes);
+            }
+        }
+
+        public bool IsOfficeApprovalRequiredYes
+        {
+            get { return _isOfficeApprovalRequiredYes; }
+            set
+            {
+                _isOfficeApprovalRequiredYes = value;
+                RaisePropertyChanged(() => IsOfficeApprovalRequiredYes);
+            }
+        }
+
+        public bool IsJsaRequiredYes
+        {
+            get { return _isJsaRequiredYes; }
+            set
+            {
+                _isJsaRequiredYes = value;
+                RaisePropertyChanged(() => IsJsaRequiredYes);
+            }
+        }
+
+        public bool IsJsaPermitYes
+        {
+            get { return _isJsaPermitYes; }
+            set
+            {
+                _isJsaPermitYes = value;
+                RaisePropertyChanged(() => IsJsaPermitYes);
+            }
+        }
+
+        public bool IsCertificationRequiredYes
+        {
+            get { return _isCertificationRequiredYes; }
+            set
+            {
+                _isCertificationRequiredYes = value;
+                RaisePropertyChanged(() => IsCertificationRequiredYes);
+            }
+        }
+
+        public bool IsToolsJigsRequiredYes
+        {
+            get { return _isToolsJigsRequiredYes; }
+            set
+            {
+                _isToolsJigsRequiredYes = value;
+                RaisePropertyChanged(() => IsToolsJigsRequiredYes);
+            }
+        }
+
+        public bool ApplicableForControlOfWork
+        {
+            get { return _applicableForControlOfWork; }
+            set
+            {
+                _applicableForControlOfWork = value;
+                RaisePropertyChanged(() => ApplicableForControlOfWork);
+            }
+        }
+
+        public List<ConditionBasedMonitoringParameters> CbmTestParameters
+        {
+            get { return _cbmTestParameters; }
+            set
+            {
+                _cbmTestParameters = value;
+                RaisePropertyChanged(() => CbmTestParameters);
+            }
+        }
+
+        public bool IsRoundsJob
+        {
+            get { return _isRoundsJob; }
+            set
+            {
+                _isRoundsJob = value;
+                RaisePropertyChanged(() => IsRoundsJob);
+            }
+        }
+
+        public bool ShowCertificationTrainingGrid
+        {
+            get { return _showCertificationTrainingGrid; }
+            set
+            {
+                _showCertificationTrainingGrid = value;
+                RaisePropertyChanged(() => ShowCertificationTrainingGrid);
+            }
+        }
+
+        public int JobNameMaxLength
+        {
+            get { return _jobNameMaxLength; }
+            set
+            {
+                _jobNameMaxLength = value;
+                RaisePropertyChanged(() => JobNameMaxLength);
+            }
+        }
+
+        public bool IsReportEformSelected
+        {
+            get { return _isReportEformSelected; }
+            set
+            {
+                _isReportEformSelected = value;
+                RaisePropertyChanged(() => IsReportEformSelected);
+            }
+        }
     }
 }

@@ -540,5 +540,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
             base.Cleanup();
         }
+
+        public int SelectedCompanyCount
+        {
+            get { return _selectedCompanyCount; }
+            set
+            {
+                _selectedCompanyCount = value;
+                RaisePropertyChanged(() => SelectedCompanyCount);
+            }
+        }
+
+        public List<string> SelectedOffices
+        {
+            get { return _selectedOffices; }
+            set
+            {
+                _selectedOffices = value;
+                RaisePropertyChanged(() => SelectedOffices);
+            }
+        }
+
+        public List<MakerSupplierDetailViewModel> BindSupplierList
+        {
+            get { return _bindSupplierList; }
+            set
+            {
+                _bindSupplierList = value;
+                RaisePropertyChanged(() => BindSupplierList);
+            }
+        }
     }
 }

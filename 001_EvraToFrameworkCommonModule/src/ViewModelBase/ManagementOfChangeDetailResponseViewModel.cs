@@ -326,5 +326,75 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         partial void OnObjectOfChangeChanged();
+
+        public UserMenuItem SelectedVessel
+        {
+            get { return _selectedVessel; }
+            set
+            {
+                _selectedVessel = value;
+                RaisePropertyChanged(() => SelectedVessel);
+            }
+        }
+
+        public bool IsAwaitingDisplayed
+        {
+            get { return _isAwaitingDisplayed; }
+            set
+            {
+                _isAwaitingDisplayed = value;
+                RaisePropertyChanged(() => IsAwaitingDisplayed);
+            }
+        }
+
+        public KPI StatusKPI
+        {
+            get { return _statusKPI; }
+            set
+            {
+                _statusKPI = value;
+                RaisePropertyChanged(() => StatusKPI);
+            }
+        }
+
+        public KPI RiskColor
+        {
+            get { return _riskColor; }
+            set
+            {
+                _riskColor = value;
+                RaisePropertyChanged(() => RiskColor);
+            }
+        }
+
+        public string ReopenNote
+        {
+            get { return _reopenNote; }
+            set
+            {
+                _reopenNote = value;
+                RaisePropertyChanged(() => ReopenNote);
+            }
+        }
+
+        public string RejectNote
+        {
+            get { return _rejectNote; }
+            set
+            {
+                _rejectNote = value;
+                RaisePropertyChanged(() => RejectNote);
+            }
+        }
+
+        public SpecialisedObservableCollection<RescheduleViaMocAssociatedJobsResponseViewModel> AssociatedJobsToReschedule
+        {
+            get { return _associatedJobsToReschedule; }
+            set
+            {
+                _associatedJobsToReschedule = value;
+                RaisePropertyChanged(() => AssociatedJobsToReschedule);
+            }
+        }
     }
 }

@@ -1713,5 +1713,205 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         #endregion
+
+        public DateTime? ProposedStartDateTime
+        {
+            get { return _proposedStartDateTime; }
+            set
+            {
+                _proposedStartDateTime = value;
+                RaisePropertyChanged(() => ProposedStartDateTime);
+            }
+        }
+
+        public DateTime? EstimatedEndDateTime
+        {
+            get { return _estimatedEndDateTime; }
+            set
+            {
+                _estimatedEndDateTime = value;
+                RaisePropertyChanged(() => EstimatedEndDateTime);
+            }
+        }
+
+        public bool? IsTemporaryNullable
+        {
+            get { return _isTemporaryNullable; }
+            set
+            {
+                _isTemporaryNullable = value;
+                RaisePropertyChanged(() => IsTemporaryNullable);
+            }
+        }
+
+        public int AffectedAreaCount
+        {
+            get { return _affectedAreaCount; }
+            set
+            {
+                _affectedAreaCount = value;
+                RaisePropertyChanged(() => AffectedAreaCount);
+            }
+        }
+
+        public string AffectedAreaDetail
+        {
+            get { return _affectedAreaDetail; }
+            set
+            {
+                _affectedAreaDetail = value;
+                RaisePropertyChanged(() => AffectedAreaDetail);
+            }
+        }
+
+        public string ApprovalRequiredDetail
+        {
+            get { return _approvalRequiredDetail; }
+            set
+            {
+                _approvalRequiredDetail = value;
+                RaisePropertyChanged(() => ApprovalRequiredDetail);
+            }
+        }
+
+        public bool OffHireRequired
+        {
+            get { return _offHireRequired; }
+            set
+            {
+                _offHireRequired = value;
+                RaisePropertyChanged(() => OffHireRequired);
+            }
+        }
+
+        public SpecialisedObservableCollection<HierarchyExplorerMappingDetailViewModel> ComponentList
+        {
+            get { return _componentList; }
+            set
+            {
+                _componentList = value;
+                RaisePropertyChanged(() => ComponentList);
+            }
+        }
+
+        public string OffHirePeriodRequiredText
+        {
+            get { return _offHirePeriodRequiredText; }
+            set
+            {
+                _offHirePeriodRequiredText = value;
+                RaisePropertyChanged(() => OffHirePeriodRequiredText);
+            }
+        }
+
+        public List<MOCAttributeDetail> AffectedAreaList
+        {
+            get { return _affectedAreaList; }
+            set
+            {
+                _affectedAreaList = value;
+                RaisePropertyChanged(() => AffectedAreaList);
+            }
+        }
+
+        public KPI StatusColor
+        {
+            get { return _statusColor; }
+            set
+            {
+                _statusColor = value;
+                RaisePropertyChanged(() => StatusColor);
+            }
+        }
+
+        public MOCApproverStakeholderDetailViewModel ApproverDetails
+        {
+            get { return _approverDetails; }
+            set
+            {
+                _approverDetails = value;
+                RaisePropertyChanged(() => ApproverDetails);
+            }
+        }
+
+        public MOCApproverStakeholderDetailViewModel StakeholderDetails
+        {
+            get { return _stakeholderDetails; }
+            set
+            {
+                _stakeholderDetails = value;
+                RaisePropertyChanged(() => StakeholderDetails);
+            }
+        }
+
+        public SpecialisedObservableCollection<MOCApproverStakeholderDetailViewModel> StakeholderList
+        {
+            get { return _stakeholderList; }
+            set
+            {
+                _stakeholderList = value;
+                RaisePropertyChanged(() => StakeholderList);
+            }
+        }
+
+        public int ComponentListCount
+        {
+            get { return _componentListCount; }
+            set
+            {
+                _componentListCount = value;
+                RaisePropertyChanged(() => ComponentListCount);
+            }
+        }
+
+        public SpecialisedObservableCollection<MOCAttributeDetailViewModel> ApprovalRequiredList
+        {
+            get { return _approvalRequiredList; }
+            set
+            {
+                _approvalRequiredList = value;
+                RaisePropertyChanged(() => ApprovalRequiredList);
+            }
+        }
+
+        public bool ShowApprovalRequired
+        {
+            get { return _showApprovalRequired; }
+            set
+            {
+                _showApprovalRequired = value;
+                RaisePropertyChanged(() => ShowApprovalRequired);
+            }
+        }
+
+        public bool BudgetIsInPlace
+        {
+            get { return _budgetIsInPlace; }
+            set
+            {
+                _budgetIsInPlace = value;
+                RaisePropertyChanged(() => BudgetIsInPlace);
+            }
+        }
+
+        public bool BudgetNotInPlace
+        {
+            get { return _budgetNotInPlace; }
+            set
+            {
+                _budgetNotInPlace = value;
+                RaisePropertyChanged(() => BudgetNotInPlace);
+            }
+        }
+
+        public bool BudgetAndCostRequired
+        {
+            get { return _budgetAndCostRequired; }
+            set
+            {
+                _budgetAndCostRequired = value;
+                RaisePropertyChanged(() => BudgetAndCostRequired);
+            }
+        }
     }
 }

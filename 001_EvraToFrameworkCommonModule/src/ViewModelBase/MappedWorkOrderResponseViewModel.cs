@@ -274,5 +274,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         #endregion Methods
+
+        public UserMenuItem SelectedVessel
+        {
+            get { return _selectedVessel; }
+            set
+            {
+                _selectedVessel = value;
+                RaisePropertyChanged(() => SelectedVessel);
+            }
+        }
     }
 }

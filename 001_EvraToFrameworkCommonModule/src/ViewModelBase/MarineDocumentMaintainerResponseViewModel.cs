@@ -685,5 +685,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+
+        public bool IsAttachment
+        {
+            get { return _isAttachment; }
+            set
+            {
+                _isAttachment = value;
+                RaisePropertyChanged(() => IsAttachment);
+            }
+        }
+
+        public List<string> CategoryModuleList
+        {
+            get { return _categoryModuleList; }
+            set
+            {
+                _categoryModuleList = value;
+                RaisePropertyChanged(() => CategoryModuleList);
+            }
+        }
     }
 }

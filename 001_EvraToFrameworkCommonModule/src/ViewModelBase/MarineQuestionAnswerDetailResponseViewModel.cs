@@ -866,5 +866,165 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // final answer type.
             CreateValidations();
         }
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
+
+        public bool IsViewMode
+        {
+            get { return _isViewMode; }
+            set
+            {
+                _isViewMode = value;
+                RaisePropertyChanged(() => IsViewMode);
+            }
+        }
+
+        public bool IsNumericControl
+        {
+            get { return _isNumericControl; }
+            set
+            {
+                _isNumericControl = value;
+                RaisePropertyChanged(() => IsNumericControl);
+            }
+        }
+
+        public bool IsYesNoControl
+        {
+            get { return _isYesNoControl; }
+            set
+            {
+                _isYesNoControl = value;
+                RaisePropertyChanged(() => IsYesNoControl);
+            }
+        }
+
+        public bool IsDateControl
+        {
+            get { return _isDateControl; }
+            set
+            {
+                _isDateControl = value;
+                RaisePropertyChanged(() => IsDateControl);
+            }
+        }
+
+        public bool IsDropdownControl
+        {
+            get { return _isDropdownControl; }
+            set
+            {
+                _isDropdownControl = value;
+                RaisePropertyChanged(() => IsDropdownControl);
+            }
+        }
+
+        public bool IsTextboxControl
+        {
+            get { return _isTextboxControl; }
+            set
+            {
+                _isTextboxControl = value;
+                RaisePropertyChanged(() => IsTextboxControl);
+            }
+        }
+
+        public bool BooleanAnswerYes
+        {
+            get { return _booleanAnswerYes; }
+            set
+            {
+                _booleanAnswerYes = value;
+                RaisePropertyChanged(() => BooleanAnswerYes);
+            }
+        }
+
+        public bool BooleanAnswerNo
+        {
+            get { return _booleanAnswerNo; }
+            set
+            {
+                _booleanAnswerNo = value;
+                RaisePropertyChanged(() => BooleanAnswerNo);
+            }
+        }
+
+        public string RadioButtonGroupName
+        {
+            get { return _radioButtonGroupName; }
+            set
+            {
+                _radioButtonGroupName = value;
+                RaisePropertyChanged(() => RadioButtonGroupName);
+            }
+        }
+
+        public bool IsMandatoryQuestionPending
+        {
+            get { return _isMandatoryQuestionPending; }
+            set
+            {
+                _isMandatoryQuestionPending = value;
+                RaisePropertyChanged(() => IsMandatoryQuestionPending);
+            }
+        }
+
+        public bool IsQuestionDescriptionAdded
+        {
+            get { return _isQuestionDescriptionAdded; }
+            set
+            {
+                _isQuestionDescriptionAdded = value;
+                RaisePropertyChanged(() => IsQuestionDescriptionAdded);
+            }
+        }
+
+        public bool IsCommentAdded
+        {
+            get { return _isCommentAdded; }
+            set
+            {
+                _isCommentAdded = value;
+                RaisePropertyChanged(() => IsCommentAdded);
+            }
+        }
+
+        public bool IsUserDefinedAnswer
+        {
+            get { return _isUserDefinedAnswer; }
+            set
+            {
+                _isUserDefinedAnswer = value;
+                RaisePropertyChanged(() => IsUserDefinedAnswer);
+            }
+        }
+
+        public SpecialisedObservableCollection<UserDefinedListLibraryResponseViewModel> UserDefinedListValues
+        {
+            get { return _userDefinedListValues; }
+            set
+            {
+                _userDefinedListValues = value;
+                RaisePropertyChanged(() => UserDefinedListValues);
+            }
+        }
+
+        public UserDefinedListLibraryResponseViewModel SelectedUserDefinedListValue
+        {
+            get { return _selectedUserDefinedListValue; }
+            set
+            {
+                _selectedUserDefinedListValue = value;
+                RaisePropertyChanged(() => SelectedUserDefinedListValue);
+            }
+        }
     }
 }

@@ -231,5 +231,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+
+        public SpecialisedObservableCollection<MultiSelectDropdownItemViewModel<MultiSelectDropDownViewModel>> AdditionalColumns
+        {
+            get { return _additionalColumns; }
+            set
+            {
+                _additionalColumns = value;
+                RaisePropertyChanged(() => AdditionalColumns);
+            }
+        }
     }
 }

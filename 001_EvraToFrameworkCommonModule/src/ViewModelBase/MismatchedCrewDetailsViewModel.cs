@@ -767,5 +767,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         #endregion
+
+        public bool HasCrewListAccess
+        {
+            get { return _hasCrewListAccess; }
+            set
+            {
+                _hasCrewListAccess = value;
+                RaisePropertyChanged(() => HasCrewListAccess);
+            }
+        }
     }
 }

@@ -260,5 +260,65 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         #endregion
+
+        public string PlanningStatusShortCode
+        {
+            get { return _planningStatusShortCode; }
+            set
+            {
+                _planningStatusShortCode = value;
+                RaisePropertyChanged(() => PlanningStatusShortCode);
+            }
+        }
+
+        public string PlanningStatusDescription
+        {
+            get { return _planningStatusDescription; }
+            set
+            {
+                _planningStatusDescription = value;
+                RaisePropertyChanged(() => PlanningStatusDescription);
+            }
+        }
+
+        public string TravelTypeDescription
+        {
+            get { return _travelTypeDescription; }
+            set
+            {
+                _travelTypeDescription = value;
+                RaisePropertyChanged(() => TravelTypeDescription);
+            }
+        }
+
+        public string TravelFromTo
+        {
+            get { return _travelFromTo; }
+            set
+            {
+                _travelFromTo = value;
+                RaisePropertyChanged(() => TravelFromTo);
+            }
+        }
+
+        public string TravelFromToDescription
+        {
+            get { return _travelFromToDescription; }
+            set
+            {
+                _travelFromToDescription = value;
+                RaisePropertyChanged(() => TravelFromToDescription);
+            }
+        }
+
+        public string TravelTimeToAccept
+        {
+            get { return _travelTimeToAccept; }
+            set
+            {
+                _travelTimeToAccept = value;
+                RaisePropertyChanged(() => TravelTimeToAccept);
+            }
+        }
     }
 }

@@ -214,5 +214,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }, NavigationContext);
         }
         #endregion
+
+        public string MakerId
+        {
+            get { return _makerId; }
+            set
+            {
+                _makerId = value;
+                RaisePropertyChanged(() => MakerId);
+            }
+        }
     }
 }

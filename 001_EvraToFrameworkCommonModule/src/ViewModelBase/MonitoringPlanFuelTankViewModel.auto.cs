@@ -599,5 +599,55 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		#endregion
 
 
+
+        public bool IsIncluded
+        {
+            get { return _isIncluded; }
+            set
+            {
+                _isIncluded = value;
+                RaisePropertyChanged(() => IsIncluded);
+            }
+        }
+
+        public LookupViewModel SelectedUncertaintyLevel
+        {
+            get { return _selectedUncertaintyLevel; }
+            set
+            {
+                _selectedUncertaintyLevel = value;
+                RaisePropertyChanged(() => SelectedUncertaintyLevel);
+            }
+        }
+
+        public int MonitoringMethodCount
+        {
+            get { return _monitoringMethodCount; }
+            set
+            {
+                _monitoringMethodCount = value;
+                RaisePropertyChanged(() => MonitoringMethodCount);
+            }
+        }
+
+        public int MeasuringEquipmentCount
+        {
+            get { return _measuringEquipmentCount; }
+            set
+            {
+                _measuringEquipmentCount = value;
+                RaisePropertyChanged(() => MeasuringEquipmentCount);
+            }
+        }
+
+        public int DensityMethodCount
+        {
+            get { return _densityMethodCount; }
+            set
+            {
+                _densityMethodCount = value;
+                RaisePropertyChanged(() => DensityMethodCount);
+            }
+        }
     }
 }

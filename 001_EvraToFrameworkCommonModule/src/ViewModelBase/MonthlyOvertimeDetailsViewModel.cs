@@ -101,5 +101,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // user's regional settings rather than a fixed language.
             CurrentMonth = DateTimeFormatInfo.CurrentInfo.GetAbbreviatedMonthName(TransactionMonth);
         }
+
+        public string CurrentMonth
+        {
+            get { return _currentMonth; }
+            set
+            {
+                _currentMonth = value;
+                RaisePropertyChanged(() => CurrentMonth);
+            }
+        }
     }
 }

@@ -662,5 +662,55 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         #endregion
+
+        public string OldCusSupEntity
+        {
+            get { return _oldCusSupEntity; }
+            set
+            {
+                _oldCusSupEntity = value;
+                RaisePropertyChanged(() => OldCusSupEntity);
+            }
+        }
+
+        public bool ShowPostingEntityButton
+        {
+            get { return _showPostingEntityButton; }
+            set
+            {
+                _showPostingEntityButton = value;
+                RaisePropertyChanged(() => ShowPostingEntityButton);
+            }
+        }
+
+        public bool ShowCussupEntityButton
+        {
+            get { return _showCussupEntityButton; }
+            set
+            {
+                _showCussupEntityButton = value;
+                RaisePropertyChanged(() => ShowCussupEntityButton);
+            }
+        }
+
+        public bool ShowPostingAccountButton
+        {
+            get { return _showPostingAccountButton; }
+            set
+            {
+                _showPostingAccountButton = value;
+                RaisePropertyChanged(() => ShowPostingAccountButton);
+            }
+        }
+
+        public bool ShowCussupAccountButton
+        {
+            get { return _showCussupAccountButton; }
+            set
+            {
+                _showCussupAccountButton = value;
+                RaisePropertyChanged(() => ShowCussupAccountButton);
+            }
+        }
     }
 }

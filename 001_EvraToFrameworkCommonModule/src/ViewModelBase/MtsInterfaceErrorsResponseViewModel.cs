@@ -103,5 +103,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         #endregion
+
+        public bool IsError
+        {
+            get { return _isError; }
+            set
+            {
+                _isError = value;
+                RaisePropertyChanged(() => IsError);
+            }
+        }
+
+        public bool IsNotError
+        {
+            get { return _isNotError; }
+            set
+            {
+                _isNotError = value;
+                RaisePropertyChanged(() => IsNotError);
+            }
+        }
     }
 }

@@ -344,5 +344,45 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase {
         #endregion
 
         partial void OnImdIdChanged();
+
+        public List<Lookup> OperationsLookup
+        {
+            get { return _operationsLookup; }
+            set
+            {
+                _operationsLookup = value;
+                RaisePropertyChanged(() => OperationsLookup);
+            }
+        }
+
+        public List<HazOccStatDetailResponse> ConsequencesLookup
+        {
+            get { return _consequencesLookup; }
+            set
+            {
+                _consequencesLookup = value;
+                RaisePropertyChanged(() => ConsequencesLookup);
+            }
+        }
+
+        public List<IncidentType> ReportTypes
+        {
+            get { return _reportTypes; }
+            set
+            {
+                _reportTypes = value;
+                RaisePropertyChanged(() => ReportTypes);
+            }
+        }
+
+        public string Comment
+        {
+            get { return _comment; }
+            set
+            {
+                _comment = value;
+                RaisePropertyChanged(() => Comment);
+            }
+        }
     }
 }

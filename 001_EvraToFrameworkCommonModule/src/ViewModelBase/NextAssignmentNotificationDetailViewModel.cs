@@ -312,5 +312,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             });
         }
         #endregion
+
+        public bool IsOverDueVisible
+        {
+            get { return _isOverDueVisible; }
+            set
+            {
+                _isOverDueVisible = value;
+                RaisePropertyChanged(() => IsOverDueVisible);
+            }
+        }
     }
 }

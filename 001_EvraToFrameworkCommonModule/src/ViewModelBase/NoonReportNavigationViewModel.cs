@@ -2524,5 +2524,155 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         partial void OnSpaRouteChangedChanged();
         partial void OnSpeedChanged();
         partial void OnSteamDChanged();
+
+        public bool SpaRouteChangedYes
+        {
+            get { return _spaRouteChangedYes; }
+            set
+            {
+                _spaRouteChangedYes = value;
+                RaisePropertyChanged(() => SpaRouteChangedYes);
+            }
+        }
+
+        public bool SpaRouteChangedNo
+        {
+            get { return _spaRouteChangedNo; }
+            set
+            {
+                _spaRouteChangedNo = value;
+                RaisePropertyChanged(() => SpaRouteChangedNo);
+            }
+        }
+
+        public TimeSpan StoppageTime
+        {
+            get { return _stoppageTime; }
+            set
+            {
+                _stoppageTime = value;
+                RaisePropertyChanged(() => StoppageTime);
+            }
+        }
+
+        public DateTime? EventDateForValidation
+        {
+            get { return _eventDateForValidation; }
+            set
+            {
+                _eventDateForValidation = value;
+                RaisePropertyChanged(() => EventDateForValidation);
+            }
+        }
+
+        public DateTime? EventDateForValidationIDL
+        {
+            get { return _eventDateForValidationIDL; }
+            set
+            {
+                _eventDateForValidationIDL = value;
+                RaisePropertyChanged(() => EventDateForValidationIDL);
+            }
+        }
+
+        public DateTime? EndEventDateForValidationIDL
+        {
+            get { return _endEventDateForValidationIDL; }
+            set
+            {
+                _endEventDateForValidationIDL = value;
+                RaisePropertyChanged(() => EndEventDateForValidationIDL);
+            }
+        }
+
+        public DateTime? PreviousDate
+        {
+            get { return _previousDate; }
+            set
+            {
+                _previousDate = value;
+                RaisePropertyChanged(() => PreviousDate);
+            }
+        }
+
+        public float? TotalAvgSpeed
+        {
+            get { return _totalAvgSpeed; }
+            set
+            {
+                _totalAvgSpeed = value;
+                RaisePropertyChanged(() => TotalAvgSpeed);
+            }
+        }
+
+        public float BreakDist
+        {
+            get { return _breakDist; }
+            set
+            {
+                _breakDist = value;
+                RaisePropertyChanged(() => BreakDist);
+            }
+        }
+
+        public float? TotalDistance
+        {
+            get { return _totalDistance; }
+            set
+            {
+                _totalDistance = value;
+                RaisePropertyChanged(() => TotalDistance);
+            }
+        }
+
+        public float? TotalTimeSailedD
+        {
+            get { return _totalTimeSailedD; }
+            set
+            {
+                _totalTimeSailedD = value;
+                RaisePropertyChanged(() => TotalTimeSailedD);
+            }
+        }
+
+        public Lookup SelectedStartUTC
+        {
+            get { return _selectedStartUTC; }
+            set
+            {
+                _selectedStartUTC = value;
+                RaisePropertyChanged(() => SelectedStartUTC);
+            }
+        }
+
+        public string BusinessTime
+        {
+            get { return _businessTime; }
+            set
+            {
+                _businessTime = value;
+                RaisePropertyChanged(() => BusinessTime);
+            }
+        }
+
+        public float? BusinessTimeD
+        {
+            get { return _businessTimeD; }
+            set
+            {
+                _businessTimeD = value;
+                RaisePropertyChanged(() => BusinessTimeD);
+            }
+        }
+
+        public DateTime? EospDate
+        {
+            get { return _eospDate; }
+            set
+            {
+                _eospDate = value;
+                RaisePropertyChanged(() => EospDate);
+            }
+        }
     }
 }

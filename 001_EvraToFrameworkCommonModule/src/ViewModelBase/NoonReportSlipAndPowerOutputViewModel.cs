@@ -769,5 +769,75 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         partial void OnTotRevChanged();
         partial void OnTotRev1Changed();
         partial void OnTotRev2Changed();
+
+        public float? TimeOnPassage
+        {
+            get { return _timeOnPassage; }
+            set
+            {
+                _timeOnPassage = value;
+                RaisePropertyChanged(() => TimeOnPassage);
+            }
+        }
+
+        public float? DistanceOnPassage
+        {
+            get { return _distanceOnPassage; }
+            set
+            {
+                _distanceOnPassage = value;
+                RaisePropertyChanged(() => DistanceOnPassage);
+            }
+        }
+
+        public float? DistanceByEngine
+        {
+            get { return _distanceByEngine; }
+            set
+            {
+                _distanceByEngine = value;
+                RaisePropertyChanged(() => DistanceByEngine);
+            }
+        }
+
+        public float TotalMEConsumption
+        {
+            get { return _totalMEConsumption; }
+            set
+            {
+                _totalMEConsumption = value;
+                RaisePropertyChanged(() => TotalMEConsumption);
+            }
+        }
+
+        public float? MainEngineMCR
+        {
+            get { return _mainEngineMCR; }
+            set
+            {
+                _mainEngineMCR = value;
+                RaisePropertyChanged(() => MainEngineMCR);
+            }
+        }
+
+        public decimal? VesselMainEngineMCR
+        {
+            get { return _vesselMainEngineMCR; }
+            set
+            {
+                _vesselMainEngineMCR = value;
+                RaisePropertyChanged(() => VesselMainEngineMCR);
+            }
+        }
+
+        public decimal? MaxElectricalLoad
+        {
+            get { return _maxElectricalLoad; }
+            set
+            {
+                _maxElectricalLoad = value;
+                RaisePropertyChanged(() => MaxElectricalLoad);
+            }
+        }
     }
 }

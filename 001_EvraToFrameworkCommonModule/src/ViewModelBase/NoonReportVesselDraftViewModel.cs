@@ -262,5 +262,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         partial void OnSpaDraftMidDChanged();
         partial void OnSpaDrftAftDChanged();
         partial void OnSpaDrftFwdDChanged();
+
+        public float? MaxVesselDraft
+        {
+            get { return _maxVesselDraft; }
+            set
+            {
+                _maxVesselDraft = value;
+                RaisePropertyChanged(() => MaxVesselDraft);
+            }
+        }
     }
 }

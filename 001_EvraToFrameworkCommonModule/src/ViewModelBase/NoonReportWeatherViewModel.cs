@@ -633,5 +633,65 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
 
         }
+
+        public double? WindDirInDegs
+        {
+            get { return _windDirInDegs; }
+            set
+            {
+                _windDirInDegs = value;
+                RaisePropertyChanged(() => WindDirInDegs);
+            }
+        }
+
+        public decimal? SpeedOverGround
+        {
+            get { return _speedOverGround; }
+            set
+            {
+                _speedOverGround = value;
+                RaisePropertyChanged(() => SpeedOverGround);
+            }
+        }
+
+        public double? Angle
+        {
+            get { return _angle; }
+            set
+            {
+                _angle = value;
+                RaisePropertyChanged(() => Angle);
+            }
+        }
+
+        public double WaveAngle
+        {
+            get { return _waveAngle; }
+            set
+            {
+                _waveAngle = value;
+                RaisePropertyChanged(() => WaveAngle);
+            }
+        }
+
+        public bool? IsDiagonalWave
+        {
+            get { return _isDiagonalWave; }
+            set
+            {
+                _isDiagonalWave = value;
+                RaisePropertyChanged(() => IsDiagonalWave);
+            }
+        }
+
+        public bool? IsEastWestWave
+        {
+            get { return _isEastWestWave; }
+            set
+            {
+                _isEastWestWave = value;
+                RaisePropertyChanged(() => IsEastWestWave);
+            }
+        }
     }
 }

@@ -23,5 +23,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             Amount = Entity.OpeningBalance;
             _isInitialLoad = false;
         }
+
+        public System.Decimal? Amount
+        {
+            get { return _amount; }
+            set
+            {
+                _amount = value;
+                RaisePropertyChanged(() => Amount);
+            }
+        }
     }
 }

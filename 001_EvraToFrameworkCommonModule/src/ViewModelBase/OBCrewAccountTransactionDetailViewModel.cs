@@ -1208,5 +1208,65 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
             base.Cleanup();
         }
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
+
+        public OBAccountType AccountType
+        {
+            get { return _accountType; }
+            set
+            {
+                _accountType = value;
+                RaisePropertyChanged(() => AccountType);
+            }
+        }
+
+        public List<OBCrewTransactionExtraDetailsViewModel> SubDetails
+        {
+            get { return _subDetails; }
+            set
+            {
+                _subDetails = value;
+                RaisePropertyChanged(() => SubDetails);
+            }
+        }
+
+        public bool HasSubDetails
+        {
+            get { return _hasSubDetails; }
+            set
+            {
+                _hasSubDetails = value;
+                RaisePropertyChanged(() => HasSubDetails);
+            }
+        }
+
+        public List<OBCrewAccountTransactionDetailViewModel> OpeningBalanceList
+        {
+            get { return _openingBalanceList; }
+            set
+            {
+                _openingBalanceList = value;
+                RaisePropertyChanged(() => OpeningBalanceList);
+            }
+        }
+
+        public TransactionTypeExtraDetailViewModel ShowDetails
+        {
+            get { return _showDetails; }
+            set
+            {
+                _showDetails = value;
+                RaisePropertyChanged(() => ShowDetails);
+            }
+        }
     }
 }

@@ -635,5 +635,75 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
             base.Cleanup();
         }
+
+        public System.Nullable<decimal> LastAmount
+        {
+            get { return _lastAmount; }
+            set
+            {
+                _lastAmount = value;
+                RaisePropertyChanged(() => LastAmount);
+            }
+        }
+
+        public List<string> MissingCrewDetails
+        {
+            get { return _missingCrewDetails; }
+            set
+            {
+                _missingCrewDetails = value;
+                RaisePropertyChanged(() => MissingCrewDetails);
+            }
+        }
+
+        public bool IsAllotmentSelected
+        {
+            get { return _isAllotmentSelected; }
+            set
+            {
+                _isAllotmentSelected = value;
+                RaisePropertyChanged(() => IsAllotmentSelected);
+            }
+        }
+
+        public OnboardCrewing.MergedCellValueViewModel CrewNameMergedCellValue
+        {
+            get { return _crewNameMergedCellValue; }
+            set
+            {
+                _crewNameMergedCellValue = value;
+                RaisePropertyChanged(() => CrewNameMergedCellValue);
+            }
+        }
+
+        public string CrewFullName
+        {
+            get { return _crewFullName; }
+            set
+            {
+                _crewFullName = value;
+                RaisePropertyChanged(() => CrewFullName);
+            }
+        }
+
+        public OnboardCrewing.MergedCellValueViewModel CrewRankMergedCellValue
+        {
+            get { return _crewRankMergedCellValue; }
+            set
+            {
+                _crewRankMergedCellValue = value;
+                RaisePropertyChanged(() => CrewRankMergedCellValue);
+            }
+        }
+
+        public OnboardCrewing.MergedCellValueViewModel CrewNationalityMergeCellValue
+        {
+            get { return _crewNationalityMergeCellValue; }
+            set
+            {
+                _crewNationalityMergeCellValue = value;
+                RaisePropertyChanged(() => CrewNationalityMergeCellValue);
+            }
+        }
     }
 }

@@ -743,5 +743,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+
+        public decimal? LastAmount
+        {
+            get { return _lastAmount; }
+            set
+            {
+                _lastAmount = value;
+                RaisePropertyChanged(() => LastAmount);
+            }
+        }
+
+        public string CrewFullName
+        {
+            get { return _crewFullName; }
+            set
+            {
+                _crewFullName = value;
+                RaisePropertyChanged(() => CrewFullName);
+            }
+        }
     }
 }

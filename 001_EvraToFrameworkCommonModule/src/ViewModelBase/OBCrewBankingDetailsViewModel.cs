@@ -1116,5 +1116,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         #endregion
+
+        public string PayCentreId
+        {
+            get { return _payCentreId; }
+            set
+            {
+                _payCentreId = value;
+                RaisePropertyChanged(() => PayCentreId);
+            }
+        }
+
+        public bool? IsInAPS
+        {
+            get { return _isInAPS; }
+            set
+            {
+                _isInAPS = value;
+                RaisePropertyChanged(() => IsInAPS);
+            }
+        }
+
+        public bool IsPayCentreValidation
+        {
+            get { return _isPayCentreValidation; }
+            set
+            {
+                _isPayCentreValidation = value;
+                RaisePropertyChanged(() => IsPayCentreValidation);
+            }
+        }
     }
 }

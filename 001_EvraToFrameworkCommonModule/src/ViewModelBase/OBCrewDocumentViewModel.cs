@@ -382,5 +382,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             });
 
         }
+
+        public bool IsNumberEntryChecked
+        {
+            get { return _isNumberEntryChecked; }
+            set
+            {
+                _isNumberEntryChecked = value;
+                RaisePropertyChanged(() => IsNumberEntryChecked);
+            }
+        }
+
+        public bool IsSingleCrew
+        {
+            get { return _isSingleCrew; }
+            set
+            {
+                _isSingleCrew = value;
+                RaisePropertyChanged(() => IsSingleCrew);
+            }
+        }
     }
 }

@@ -1122,5 +1122,85 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         #endregion
 
+
+        public string CrewFullName
+        {
+            get { return _crewFullName; }
+            set
+            {
+                _crewFullName = value;
+                RaisePropertyChanged(() => CrewFullName);
+            }
+        }
+
+        public DateTime SelectedMonth
+        {
+            get { return _selectedMonth; }
+            set
+            {
+                _selectedMonth = value;
+                RaisePropertyChanged(() => SelectedMonth);
+            }
+        }
+
+        public PortLookupControlViewModel PortLookupControl
+        {
+            get { return _portLookupControl; }
+            set
+            {
+                _portLookupControl = value;
+                RaisePropertyChanged(() => PortLookupControl);
+            }
+        }
+
+        public PortLookupWrapper SelectedPort
+        {
+            get { return _selectedPort; }
+            set
+            {
+                _selectedPort = value;
+                RaisePropertyChanged(() => SelectedPort);
+            }
+        }
+
+        public DocumentDetailCollectionViewModel AttachmentList
+        {
+            get { return _attachmentList; }
+            set
+            {
+                _attachmentList = value;
+                RaisePropertyChanged(() => AttachmentList);
+            }
+        }
+
+        public bool IsCashAdvancePayment
+        {
+            get { return _isCashAdvancePayment; }
+            set
+            {
+                _isCashAdvancePayment = value;
+                RaisePropertyChanged(() => IsCashAdvancePayment);
+            }
+        }
+
+        public List<TransactionThresholdLimit> ThresholdLimits
+        {
+            get { return _thresholdLimits; }
+            set
+            {
+                _thresholdLimits = value;
+                RaisePropertyChanged(() => ThresholdLimits);
+            }
+        }
+
+        public CrewPayrollVCAStatusResponse CrewStatus
+        {
+            get { return _crewStatus; }
+            set
+            {
+                _crewStatus = value;
+                RaisePropertyChanged(() => CrewStatus);
+            }
+        }
     }
 }

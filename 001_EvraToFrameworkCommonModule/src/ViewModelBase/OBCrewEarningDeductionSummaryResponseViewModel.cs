@@ -924,5 +924,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             _maxTravelDays = maxTravelDays;
         }
         #endregion Validation
+
+        public Boolean? IsPFColumnVisible
+        {
+            get { return _isPFColumnVisible; }
+            set
+            {
+                _isPFColumnVisible = value;
+                RaisePropertyChanged(() => IsPFColumnVisible);
+            }
+        }
+
+        public String CrewFullName
+        {
+            get { return _crewFullName; }
+            set
+            {
+                _crewFullName = value;
+                RaisePropertyChanged(() => CrewFullName);
+            }
+        }
+
+        public CrewPayrollVCAStatusResponse CrewStatus
+        {
+            get { return _crewStatus; }
+            set
+            {
+                _crewStatus = value;
+                RaisePropertyChanged(() => CrewStatus);
+            }
+        }
     }
 }

@@ -1307,5 +1307,75 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion CLEANUP
+
+        public string CrewFullName
+        {
+            get { return _crewFullName; }
+            set
+            {
+                _crewFullName = value;
+                RaisePropertyChanged(() => CrewFullName);
+            }
+        }
+
+        public DateTime SelectedMonth
+        {
+            get { return _selectedMonth; }
+            set
+            {
+                _selectedMonth = value;
+                RaisePropertyChanged(() => SelectedMonth);
+            }
+        }
+
+        public string Category
+        {
+            get { return _category; }
+            set
+            {
+                _category = value;
+                RaisePropertyChanged(() => Category);
+            }
+        }
+
+        public MergedCellValueViewModel CrewNameMergedCellValue
+        {
+            get { return _crewNameMergedCellValue; }
+            set
+            {
+                _crewNameMergedCellValue = value;
+                RaisePropertyChanged(() => CrewNameMergedCellValue);
+            }
+        }
+
+        public MergedCellValueViewModel CrewRankMergedCellValue
+        {
+            get { return _crewRankMergedCellValue; }
+            set
+            {
+                _crewRankMergedCellValue = value;
+                RaisePropertyChanged(() => CrewRankMergedCellValue);
+            }
+        }
+
+        public MergedCellValueViewModel CrewDeptMergedCellValue
+        {
+            get { return _crewDeptMergedCellValue; }
+            set
+            {
+                _crewDeptMergedCellValue = value;
+                RaisePropertyChanged(() => CrewDeptMergedCellValue);
+            }
+        }
+
+        public DocumentDetailCollectionViewModel AttachmentList
+        {
+            get { return _attachmentList; }
+            set
+            {
+                _attachmentList = value;
+                RaisePropertyChanged(() => AttachmentList);
+            }
+        }
     }
 }

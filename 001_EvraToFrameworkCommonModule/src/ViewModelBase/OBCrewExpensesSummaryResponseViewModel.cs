@@ -423,6 +423,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
 
+
+        public string CrewFullName
+        {
+            get { return _crewFullName; }
+            set
+            {
+                _crewFullName = value;
+                RaisePropertyChanged(() => CrewFullName);
+            }
+        }
     }
 
 }

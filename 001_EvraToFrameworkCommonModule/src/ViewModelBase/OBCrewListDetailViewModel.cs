@@ -2426,5 +2426,185 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		partial void OnPcnNumberChanged();
 		partial void OnDateOfBirthChanged();
 		partial void OnEmailAddressChanged();
+
+        public bool IsViewMode
+        {
+            get { return _isViewMode; }
+            set
+            {
+                _isViewMode = value;
+                RaisePropertyChanged(() => IsViewMode);
+            }
+        }
+
+        public bool IsDueDateToValidate
+        {
+            get { return _isDueDateToValidate; }
+            set
+            {
+                _isDueDateToValidate = value;
+                RaisePropertyChanged(() => IsDueDateToValidate);
+            }
+        }
+
+        public bool DueDateValidateOnCurrentDate
+        {
+            get { return _dueDateValidateOnCurrentDate; }
+            set
+            {
+                _dueDateValidateOnCurrentDate = value;
+                RaisePropertyChanged(() => DueDateValidateOnCurrentDate);
+            }
+        }
+
+        public string PlanningStatusShortCode
+        {
+            get { return _planningStatusShortCode; }
+            set
+            {
+                _planningStatusShortCode = value;
+                RaisePropertyChanged(() => PlanningStatusShortCode);
+            }
+        }
+
+        public string PlanningStatusDescription
+        {
+            get { return _planningStatusDescription; }
+            set
+            {
+                _planningStatusDescription = value;
+                RaisePropertyChanged(() => PlanningStatusDescription);
+            }
+        }
+
+        public KPI PlanningStatusColour
+        {
+            get { return _planningStatusColour; }
+            set
+            {
+                _planningStatusColour = value;
+                RaisePropertyChanged(() => PlanningStatusColour);
+            }
+        }
+
+        public string CrewFullName
+        {
+            get { return _crewFullName; }
+            set
+            {
+                _crewFullName = value;
+                RaisePropertyChanged(() => CrewFullName);
+            }
+        }
+
+        public string RelieverFullName
+        {
+            get { return _relieverFullName; }
+            set
+            {
+                _relieverFullName = value;
+                RaisePropertyChanged(() => RelieverFullName);
+            }
+        }
+
+        public int? DaysLeft
+        {
+            get { return _daysLeft; }
+            set
+            {
+                _daysLeft = value;
+                RaisePropertyChanged(() => DaysLeft);
+            }
+        }
+
+        public bool IsCrewValid
+        {
+            get { return _isCrewValid; }
+            set
+            {
+                _isCrewValid = value;
+                RaisePropertyChanged(() => IsCrewValid);
+            }
+        }
+
+        public bool IsUnsycnCrewMember
+        {
+            get { return _isUnsycnCrewMember; }
+            set
+            {
+                _isUnsycnCrewMember = value;
+                RaisePropertyChanged(() => IsUnsycnCrewMember);
+            }
+        }
+
+        public bool IsUnsyncFromManage
+        {
+            get { return _isUnsyncFromManage; }
+            set
+            {
+                _isUnsyncFromManage = value;
+                RaisePropertyChanged(() => IsUnsyncFromManage);
+            }
+        }
+
+        public bool IsNewCrew
+        {
+            get { return _isNewCrew; }
+            set
+            {
+                _isNewCrew = value;
+                RaisePropertyChanged(() => IsNewCrew);
+            }
+        }
+
+        public bool IsNoAccessLabelInvisible
+        {
+            get { return _isNoAccessLabelInvisible; }
+            set
+            {
+                _isNoAccessLabelInvisible = value;
+                RaisePropertyChanged(() => IsNoAccessLabelInvisible);
+            }
+        }
+
+        public bool IsCrewSignedOff
+        {
+            get { return _isCrewSignedOff; }
+            set
+            {
+                _isCrewSignedOff = value;
+                RaisePropertyChanged(() => IsCrewSignedOff);
+            }
+        }
+
+        public bool IsEmailAddressReadonly
+        {
+            get { return _isEmailAddressReadonly; }
+            set
+            {
+                _isEmailAddressReadonly = value;
+                RaisePropertyChanged(() => IsEmailAddressReadonly);
+            }
+        }
+
+        public bool IsCrewSignOn
+        {
+            get { return _isCrewSignOn; }
+            set
+            {
+                _isCrewSignOn = value;
+                RaisePropertyChanged(() => IsCrewSignOn);
+            }
+        }
+
+        public bool IsMatchingIds
+        {
+            get { return _isMatchingIds; }
+            set
+            {
+                _isMatchingIds = value;
+                RaisePropertyChanged(() => IsMatchingIds);
+            }
+        }
 	}
 }

@@ -455,5 +455,95 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             });
         }
 
+
+        public string SuccessMessage
+        {
+            get { return _successMessage; }
+            set
+            {
+                _successMessage = value;
+                RaisePropertyChanged(() => SuccessMessage);
+            }
+        }
+
+        public bool IsCrewLookupEnable
+        {
+            get { return _isCrewLookupEnable; }
+            set
+            {
+                _isCrewLookupEnable = value;
+                RaisePropertyChanged(() => IsCrewLookupEnable);
+            }
+        }
+
+        public bool IsTransferToGalley
+        {
+            get { return _isTransferToGalley; }
+            set
+            {
+                _isTransferToGalley = value;
+                RaisePropertyChanged(() => IsTransferToGalley);
+            }
+        }
+
+        public bool IsSaved
+        {
+            get { return _isSaved; }
+            set
+            {
+                _isSaved = value;
+                RaisePropertyChanged(() => IsSaved);
+            }
+        }
+
+        public bool IsValidateAccountCurrencyAmount
+        {
+            get { return _isValidateAccountCurrencyAmount; }
+            set
+            {
+                _isValidateAccountCurrencyAmount = value;
+                RaisePropertyChanged(() => IsValidateAccountCurrencyAmount);
+            }
+        }
+
+        public bool IsReceiptType
+        {
+            get { return _isReceiptType; }
+            set
+            {
+                _isReceiptType = value;
+                RaisePropertyChanged(() => IsReceiptType);
+            }
+        }
+
+        public bool IsPayrollClosed
+        {
+            get { return _isPayrollClosed; }
+            set
+            {
+                _isPayrollClosed = value;
+                RaisePropertyChanged(() => IsPayrollClosed);
+            }
+        }
+
+        public bool IsEarningDeductionSubmitted
+        {
+            get { return _isEarningDeductionSubmitted; }
+            set
+            {
+                _isEarningDeductionSubmitted = value;
+                RaisePropertyChanged(() => IsEarningDeductionSubmitted);
+            }
+        }
+
+        public bool IsMappedToPayrollClient
+        {
+            get { return _isMappedToPayrollClient; }
+            set
+            {
+                _isMappedToPayrollClient = value;
+                RaisePropertyChanged(() => IsMappedToPayrollClient);
+            }
+        }
     }
 }

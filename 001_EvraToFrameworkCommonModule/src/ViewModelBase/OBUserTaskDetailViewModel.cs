@@ -518,5 +518,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 return null;
             });
         }
+
+        public KPI PriorityColor
+        {
+            get { return _priorityColor; }
+            set
+            {
+                _priorityColor = value;
+                RaisePropertyChanged(() => PriorityColor);
+            }
+        }
+
+        public string CrewFullName
+        {
+            get { return _crewFullName; }
+            set
+            {
+                _crewFullName = value;
+                RaisePropertyChanged(() => CrewFullName);
+            }
+        }
     }
 }

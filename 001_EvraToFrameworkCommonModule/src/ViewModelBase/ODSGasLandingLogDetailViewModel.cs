@@ -409,5 +409,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         #endregion
+
+        public PortLookupControlViewModel PortLookupControl
+        {
+            get { return _portLookupControl; }
+            set
+            {
+                _portLookupControl = value;
+                RaisePropertyChanged(() => PortLookupControl);
+            }
+        }
+
+        public SpecialisedObservableCollection<LandedInventoryItemForODSResponseViewModel> LandedItemDetailModel
+        {
+            get { return _landedItemDetailModel; }
+            set
+            {
+                _landedItemDetailModel = value;
+                RaisePropertyChanged(() => LandedItemDetailModel);
+            }
+        }
     }
 }

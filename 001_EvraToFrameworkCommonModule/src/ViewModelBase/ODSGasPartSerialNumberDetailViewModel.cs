@@ -469,5 +469,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+
+        public DocumentDetailCollectionViewModel DocumentItems
+        {
+            get { return _documentItems; }
+            set
+            {
+                _documentItems = value;
+                RaisePropertyChanged(() => DocumentItems);
+            }
+        }
+
+        public bool HasAttachments
+        {
+            get { return _hasAttachments; }
+            set
+            {
+                _hasAttachments = value;
+                RaisePropertyChanged(() => HasAttachments);
+            }
+        }
+
+        public LocationLookupControlViewModel LocationLookup
+        {
+            get { return _locationLookup; }
+            set
+            {
+                _locationLookup = value;
+                RaisePropertyChanged(() => LocationLookup);
+            }
+        }
     }
 }

@@ -297,5 +297,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             AddPropertyValidation(() => PrtId, () => string.IsNullOrWhiteSpace(PrtId) ? string.Format("{0} cannot be blank", "Port") : string.Empty);
         }
         #endregion
+
+        public PortLookupControlViewModel PortLookupControl
+        {
+            get { return _portLookupControl; }
+            set
+            {
+                _portLookupControl = value;
+                RaisePropertyChanged(() => PortLookupControl);
+            }
+        }
     }
 }

@@ -390,5 +390,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             AddPropertyValidation(() => PartName, () => string.IsNullOrWhiteSpace(PartName) ? "Part name cannot be blank." : string.Empty);
 
         }
+
+        public List<ODSGasPartSerialNumberDetailViewModel> PartSerialNumberDetailModel
+        {
+            get { return _partSerialNumberDetailModel; }
+            set
+            {
+                _partSerialNumberDetailModel = value;
+                RaisePropertyChanged(() => PartSerialNumberDetailModel);
+            }
+        }
     }
 }

@@ -783,5 +783,75 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             CreateValidation();
         }
         partial void OnObservationDateTimeChanged();
+
+        public string ClosureComments
+        {
+            get { return _closureComments; }
+            set
+            {
+                _closureComments = value;
+                RaisePropertyChanged(() => ClosureComments);
+            }
+        }
+
+        public bool IsClosureCommentVisible
+        {
+            get { return _isClosureCommentVisible; }
+            set
+            {
+                _isClosureCommentVisible = value;
+                RaisePropertyChanged(() => IsClosureCommentVisible);
+            }
+        }
+
+        public bool WorkStoppedYes
+        {
+            get { return _workStoppedYes; }
+            set
+            {
+                _workStoppedYes = value;
+                RaisePropertyChanged(() => WorkStoppedYes);
+            }
+        }
+
+        public bool WorkStoppedNo
+        {
+            get { return _workStoppedNo; }
+            set
+            {
+                _workStoppedNo = value;
+                RaisePropertyChanged(() => WorkStoppedNo);
+            }
+        }
+
+        public List<string> ActionedByRoleNames
+        {
+            get { return _actionedByRoleNames; }
+            set
+            {
+                _actionedByRoleNames = value;
+                RaisePropertyChanged(() => ActionedByRoleNames);
+            }
+        }
+
+        public bool IsSingleApprovalClosureComment
+        {
+            get { return _isSingleApprovalClosureComment; }
+            set
+            {
+                _isSingleApprovalClosureComment = value;
+                RaisePropertyChanged(() => IsSingleApprovalClosureComment);
+            }
+        }
+
+        public bool IsTwoApprovalClosureComment
+        {
+            get { return _isTwoApprovalClosureComment; }
+            set
+            {
+                _isTwoApprovalClosureComment = value;
+                RaisePropertyChanged(() => IsTwoApprovalClosureComment);
+            }
+        }
     }
 }

@@ -151,5 +151,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 return NormalHourCount.GetValueOrDefault() + OvertimeHourCount.GetValueOrDefault();
             }
         }
+
+        public KPI WorkAndRestStatusColour
+        {
+            get { return _workAndRestStatusColour; }
+            set
+            {
+                _workAndRestStatusColour = value;
+                RaisePropertyChanged(() => WorkAndRestStatusColour);
+            }
+        }
+
+        public string WorkAndRestStatusShortCode
+        {
+            get { return _workAndRestStatusShortCode; }
+            set
+            {
+                _workAndRestStatusShortCode = value;
+                RaisePropertyChanged(() => WorkAndRestStatusShortCode);
+            }
+        }
+
+        public string WorkAndRestStatusDescription
+        {
+            get { return _workAndRestStatusDescription; }
+            set
+            {
+                _workAndRestStatusDescription = value;
+                RaisePropertyChanged(() => WorkAndRestStatusDescription);
+            }
+        }
     }
 }

@@ -1263,5 +1263,105 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         partial void OnReviewedByNameChanged();
         partial void OnReviewNotesChanged();
         partial void OnReviewDateChanged();
+
+        public User User
+        {
+            get { return _user; }
+            set
+            {
+                _user = value;
+                RaisePropertyChanged(() => User);
+            }
+        }
+
+        public String ReviewByName
+        {
+            get { return _reviewByName; }
+            set
+            {
+                _reviewByName = value;
+                RaisePropertyChanged(() => ReviewByName);
+            }
+        }
+
+        public KPI ObjectiveStatusColor
+        {
+            get { return _objectiveStatusColor; }
+            set
+            {
+                _objectiveStatusColor = value;
+                RaisePropertyChanged(() => ObjectiveStatusColor);
+            }
+        }
+
+        public ObjectiveReviewedByRanks? SelectedReviewer
+        {
+            get { return _selectedReviewer; }
+            set
+            {
+                _selectedReviewer = value;
+                RaisePropertyChanged(() => SelectedReviewer);
+            }
+        }
+
+        public Boolean IsSuperitendentSelected
+        {
+            get { return _isSuperitendentSelected; }
+            set
+            {
+                _isSuperitendentSelected = value;
+                RaisePropertyChanged(() => IsSuperitendentSelected);
+            }
+        }
+
+        public SpecialisedObservableCollection<CrewReviewerDetailViewModel> CrewReviewerList
+        {
+            get { return _crewReviewerList; }
+            set
+            {
+                _crewReviewerList = value;
+                RaisePropertyChanged(() => CrewReviewerList);
+            }
+        }
+
+        public CrewReviewerDetailViewModel SelectedCrew
+        {
+            get { return _selectedCrew; }
+            set
+            {
+                _selectedCrew = value;
+                RaisePropertyChanged(() => SelectedCrew);
+            }
+        }
+
+        public List<ObjectiveReviewedByRanks> ReviewersList
+        {
+            get { return _reviewersList; }
+            set
+            {
+                _reviewersList = value;
+                RaisePropertyChanged(() => ReviewersList);
+            }
+        }
+
+        public UserLookupControlViewModel SuperitendentUserLookup
+        {
+            get { return _superitendentUserLookup; }
+            set
+            {
+                _superitendentUserLookup = value;
+                RaisePropertyChanged(() => SuperitendentUserLookup);
+            }
+        }
+
+        public BaseScrollItem<UserSearchResponse> SelectedSuperitendentUser
+        {
+            get { return _selectedSuperitendentUser; }
+            set
+            {
+                _selectedSuperitendentUser = value;
+                RaisePropertyChanged(() => SelectedSuperitendentUser);
+            }
+        }
     }
 }

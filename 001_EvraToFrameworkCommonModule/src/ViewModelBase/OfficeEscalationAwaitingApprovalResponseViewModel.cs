@@ -273,5 +273,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public EvraTo.Framework.Common.Model.KPI RiskColor
+        {
+            get { return _riskColor; }
+            set
+            {
+                _riskColor = value;
+                RaisePropertyChanged(() => RiskColor);
+            }
+        }
     }
 }

@@ -549,5 +549,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // up.
             base.Cleanup();
         }
+
+        public String VesselMasterName
+        {
+            get { return _vesselMasterName; }
+            set
+            {
+                _vesselMasterName = value;
+                RaisePropertyChanged(() => VesselMasterName);
+            }
+        }
+
+        public String ChiefEnggName
+        {
+            get { return _chiefEnggName; }
+            set
+            {
+                _chiefEnggName = value;
+                RaisePropertyChanged(() => ChiefEnggName);
+            }
+        }
     }
 }

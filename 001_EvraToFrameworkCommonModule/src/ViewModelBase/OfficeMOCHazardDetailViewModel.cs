@@ -859,5 +859,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         #endregion
+
+        public bool IsInitialRiskVisible
+        {
+            get { return _isInitialRiskVisible; }
+            set
+            {
+                _isInitialRiskVisible = value;
+                RaisePropertyChanged(() => IsInitialRiskVisible);
+            }
+        }
+
+        public KPI InitialRiskColor
+        {
+            get { return _initialRiskColor; }
+            set
+            {
+                _initialRiskColor = value;
+                RaisePropertyChanged(() => InitialRiskColor);
+            }
+        }
     }
 }

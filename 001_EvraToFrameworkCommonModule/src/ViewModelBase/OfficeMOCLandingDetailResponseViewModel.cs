@@ -491,5 +491,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         #endregion
+
+        public KPI StatusColor
+        {
+            get { return _statusColor; }
+            set
+            {
+                _statusColor = value;
+                RaisePropertyChanged(() => StatusColor);
+            }
+        }
+
+        public KPI RiskColor
+        {
+            get { return _riskColor; }
+            set
+            {
+                _riskColor = value;
+                RaisePropertyChanged(() => RiskColor);
+            }
+        }
     }
 }

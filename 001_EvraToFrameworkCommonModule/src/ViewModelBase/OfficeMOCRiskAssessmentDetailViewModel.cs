@@ -625,5 +625,55 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             base.Cleanup();
         }
+
+        public KPI RiskColor
+        {
+            get { return _riskColor; }
+            set
+            {
+                _riskColor = value;
+                RaisePropertyChanged(() => RiskColor);
+            }
+        }
+
+        public string RiskNumber
+        {
+            get { return _riskNumber; }
+            set
+            {
+                _riskNumber = value;
+                RaisePropertyChanged(() => RiskNumber);
+            }
+        }
+
+        public SpecialisedObservableCollection<OfficeMOCHazardDetailViewModel> HazardList
+        {
+            get { return _hazardList; }
+            set
+            {
+                _hazardList = value;
+                RaisePropertyChanged(() => HazardList);
+            }
+        }
+
+        public OfficeMOCHazardDetailViewModel SelectedHazard
+        {
+            get { return _selectedHazard; }
+            set
+            {
+                _selectedHazard = value;
+                RaisePropertyChanged(() => SelectedHazard);
+            }
+        }
+
+        public double Sum
+        {
+            get { return _sum; }
+            set
+            {
+                _sum = value;
+                RaisePropertyChanged(() => Sum);
+            }
+        }
     }
 }

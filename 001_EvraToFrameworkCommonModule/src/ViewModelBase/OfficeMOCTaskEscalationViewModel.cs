@@ -499,5 +499,65 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion Methods
+
+        public string StatusShortCode
+        {
+            get { return _statusShortCode; }
+            set
+            {
+                _statusShortCode = value;
+                RaisePropertyChanged(() => StatusShortCode);
+            }
+        }
+
+        public KPI StatusColor
+        {
+            get { return _statusColor; }
+            set
+            {
+                _statusColor = value;
+                RaisePropertyChanged(() => StatusColor);
+            }
+        }
+
+        public System.Collections.Generic.List<OfficeMOCTaskBreakDownDetailViewModel> TasksList
+        {
+            get { return _tasksList; }
+            set
+            {
+                _tasksList = value;
+                RaisePropertyChanged(() => TasksList);
+            }
+        }
+
+        public System.Collections.Generic.List<EvraTo.Contracts.Custom.OfficeManagementOfChange.OfficeMOCTaskBreakDownDetail> SaveTaskList
+        {
+            get { return _saveTaskList; }
+            set
+            {
+                _saveTaskList = value;
+                RaisePropertyChanged(() => SaveTaskList);
+            }
+        }
+
+        public string VesselName
+        {
+            get { return _vesselName; }
+            set
+            {
+                _vesselName = value;
+                RaisePropertyChanged(() => VesselName);
+            }
+        }
+
+        public System.Collections.Generic.List<OfficeMOCRiskAssessmentDetailViewModel> RiskAssessmentList
+        {
+            get { return _riskAssessmentList; }
+            set
+            {
+                _riskAssessmentList = value;
+                RaisePropertyChanged(() => RiskAssessmentList);
+            }
+        }
     }
 }

@@ -739,5 +739,65 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         partial void OnValidFromDateChanged();
         partial void OnValidToDateChanged();
         partial void OnIsDeletedChanged();
+
+        public DateTime? ValidateFromDateOnly
+        {
+            get { return _validateFromDateOnly; }
+            set
+            {
+                _validateFromDateOnly = value;
+                RaisePropertyChanged(() => ValidateFromDateOnly);
+            }
+        }
+
+        public DateTime? ValidateFromTimeOnly
+        {
+            get { return _validateFromTimeOnly; }
+            set
+            {
+                _validateFromTimeOnly = value;
+                RaisePropertyChanged(() => ValidateFromTimeOnly);
+            }
+        }
+
+        public DateTime? ValidateToDateOnly
+        {
+            get { return _validateToDateOnly; }
+            set
+            {
+                _validateToDateOnly = value;
+                RaisePropertyChanged(() => ValidateToDateOnly);
+            }
+        }
+
+        public DateTime? ValidateToTimeOnly
+        {
+            get { return _validateToTimeOnly; }
+            set
+            {
+                _validateToTimeOnly = value;
+                RaisePropertyChanged(() => ValidateToTimeOnly);
+            }
+        }
+
+        public DocumentDetailCollectionViewModel DocumentItems
+        {
+            get { return _documentItems; }
+            set
+            {
+                _documentItems = value;
+                RaisePropertyChanged(() => DocumentItems);
+            }
+        }
+
+        public bool IsPermitValidityDateRequired
+        {
+            get { return _isPermitValidityDateRequired; }
+            set
+            {
+                _isPermitValidityDateRequired = value;
+                RaisePropertyChanged(() => IsPermitValidityDateRequired);
+            }
+        }
     }
 }

@@ -608,5 +608,45 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         private bool _isChecked;
         #endregion
+
+        public string VesselMasterName
+        {
+            get { return _vesselMasterName; }
+            set
+            {
+                _vesselMasterName = value;
+                RaisePropertyChanged(() => VesselMasterName);
+            }
+        }
+
+        public string ChiefEnggName
+        {
+            get { return _chiefEnggName; }
+            set
+            {
+                _chiefEnggName = value;
+                RaisePropertyChanged(() => ChiefEnggName);
+            }
+        }
+
+        public Dictionary<string, object> Paramters
+        {
+            get { return _paramters; }
+            set
+            {
+                _paramters = value;
+                RaisePropertyChanged(() => Paramters);
+            }
+        }
+
+        public int VesselAge
+        {
+            get { return _vesselAge; }
+            set
+            {
+                _vesselAge = value;
+                RaisePropertyChanged(() => VesselAge);
+            }
+        }
     }
 }

@@ -759,5 +759,55 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         partial void OnObjectOfChangeChanged();
+
+        public EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem SelectedVessel
+        {
+            get { return _selectedVessel; }
+            set
+            {
+                _selectedVessel = value;
+                RaisePropertyChanged(() => SelectedVessel);
+            }
+        }
+
+        public bool IsAwaitingDisplayed
+        {
+            get { return _isAwaitingDisplayed; }
+            set
+            {
+                _isAwaitingDisplayed = value;
+                RaisePropertyChanged(() => IsAwaitingDisplayed);
+            }
+        }
+
+        public EvraTo.Framework.Common.Model.KPI StatusKPI
+        {
+            get { return _statusKPI; }
+            set
+            {
+                _statusKPI = value;
+                RaisePropertyChanged(() => StatusKPI);
+            }
+        }
+
+        public EvraTo.Framework.Common.Model.KPI RiskColor
+        {
+            get { return _riskColor; }
+            set
+            {
+                _riskColor = value;
+                RaisePropertyChanged(() => RiskColor);
+            }
+        }
+
+        public string StatusShortCode
+        {
+            get { return _statusShortCode; }
+            set
+            {
+                _statusShortCode = value;
+                RaisePropertyChanged(() => StatusShortCode);
+            }
+        }
     }
 }

@@ -1305,5 +1305,145 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         #endregion Methods
+
+        public DateTime? ProposedStartDateTime
+        {
+            get { return _proposedStartDateTime; }
+            set
+            {
+                _proposedStartDateTime = value;
+                RaisePropertyChanged(() => ProposedStartDateTime);
+            }
+        }
+
+        public DateTime? EstimatedEndDateTime
+        {
+            get { return _estimatedEndDateTime; }
+            set
+            {
+                _estimatedEndDateTime = value;
+                RaisePropertyChanged(() => EstimatedEndDateTime);
+            }
+        }
+
+        public bool? IsTemporaryNullable
+        {
+            get { return _isTemporaryNullable; }
+            set
+            {
+                _isTemporaryNullable = value;
+                RaisePropertyChanged(() => IsTemporaryNullable);
+            }
+        }
+
+        public int AffectedAreaCount
+        {
+            get { return _affectedAreaCount; }
+            set
+            {
+                _affectedAreaCount = value;
+                RaisePropertyChanged(() => AffectedAreaCount);
+            }
+        }
+
+        public string AffectedAreaDetail
+        {
+            get { return _affectedAreaDetail; }
+            set
+            {
+                _affectedAreaDetail = value;
+                RaisePropertyChanged(() => AffectedAreaDetail);
+            }
+        }
+
+        public string ApprovalRequiredDetail
+        {
+            get { return _approvalRequiredDetail; }
+            set
+            {
+                _approvalRequiredDetail = value;
+                RaisePropertyChanged(() => ApprovalRequiredDetail);
+            }
+        }
+
+        public bool OffHireRequired
+        {
+            get { return _offHireRequired; }
+            set
+            {
+                _offHireRequired = value;
+                RaisePropertyChanged(() => OffHireRequired);
+            }
+        }
+
+        public SpecialisedObservableCollection<HierarchyExplorerMappingDetailViewModel> ComponentList
+        {
+            get { return _componentList; }
+            set
+            {
+                _componentList = value;
+                RaisePropertyChanged(() => ComponentList);
+            }
+        }
+
+        public string OffHirePeriodRequiredText
+        {
+            get { return _offHirePeriodRequiredText; }
+            set
+            {
+                _offHirePeriodRequiredText = value;
+                RaisePropertyChanged(() => OffHirePeriodRequiredText);
+            }
+        }
+
+        public List<OfficeMOCAttributeDetail> AffectedAreaList
+        {
+            get { return _affectedAreaList; }
+            set
+            {
+                _affectedAreaList = value;
+                RaisePropertyChanged(() => AffectedAreaList);
+            }
+        }
+
+        public KPI StatusColor
+        {
+            get { return _statusColor; }
+            set
+            {
+                _statusColor = value;
+                RaisePropertyChanged(() => StatusColor);
+            }
+        }
+
+        public OfficeMOCApproverStakeholderDetailViewModel ApproverDetails
+        {
+            get { return _approverDetails; }
+            set
+            {
+                _approverDetails = value;
+                RaisePropertyChanged(() => ApproverDetails);
+            }
+        }
+
+        public OfficeMOCApproverStakeholderDetailViewModel StakeholderDetails
+        {
+            get { return _stakeholderDetails; }
+            set
+            {
+                _stakeholderDetails = value;
+                RaisePropertyChanged(() => StakeholderDetails);
+            }
+        }
+
+        public SpecialisedObservableCollection<OfficeMOCApproverStakeholderDetailViewModel> StakeholderList
+        {
+            get { return _stakeholderList; }
+            set
+            {
+                _stakeholderList = value;
+                RaisePropertyChanged(() => StakeholderList);
+            }
+        }
     }
 }

@@ -545,5 +545,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             this.CrewName = this.LastName + ", " + this.FirstName;
         }
         #endregion
+
+        public string CrewName
+        {
+            get { return _crewName; }
+            set
+            {
+                _crewName = value;
+                RaisePropertyChanged(() => CrewName);
+            }
+        }
+
+        public bool IsCrewSelectionEnable
+        {
+            get { return _isCrewSelectionEnable; }
+            set
+            {
+                _isCrewSelectionEnable = value;
+                RaisePropertyChanged(() => IsCrewSelectionEnable);
+            }
+        }
     }
 }

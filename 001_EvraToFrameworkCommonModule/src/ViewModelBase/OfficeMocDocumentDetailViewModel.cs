@@ -401,5 +401,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 Progress.ProgressComplete += ProgressIndicatorOnProgressComplete;
             }
         }
+
+        public ProgressIndicator Progress
+        {
+            get { return _progress; }
+            set
+            {
+                _progress = value;
+                RaisePropertyChanged(() => Progress);
+            }
+        }
     }
 }

@@ -411,5 +411,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
             base.Cleanup();
         }
+
+        public string CrewName
+        {
+            get { return _crewName; }
+            set
+            {
+                _crewName = value;
+                RaisePropertyChanged(() => CrewName);
+            }
+        }
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
+
+        public SpecialisedObservableCollection<OffSignersWorkAndRestCheckResponseViewModel> WorkAndRestDetails
+        {
+            get { return _workAndRestDetails; }
+            set
+            {
+                _workAndRestDetails = value;
+                RaisePropertyChanged(() => WorkAndRestDetails);
+            }
+        }
     }
 }

@@ -303,5 +303,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         #endregion
+
+        public Lookup WasteTypeLookup
+        {
+            get { return _wasteTypeLookup; }
+            set
+            {
+                _wasteTypeLookup = value;
+                RaisePropertyChanged(() => WasteTypeLookup);
+            }
+        }
+
+        public MachineryWasteTypeResponse WasteTypeResponse
+        {
+            get { return _wasteTypeResponse; }
+            set
+            {
+                _wasteTypeResponse = value;
+                RaisePropertyChanged(() => WasteTypeResponse);
+            }
+        }
+
+        public bool IsWasteTypeCodeNotToBeValidate
+        {
+            get { return _isWasteTypeCodeNotToBeValidate; }
+            set
+            {
+                _isWasteTypeCodeNotToBeValidate = value;
+                RaisePropertyChanged(() => IsWasteTypeCodeNotToBeValidate);
+            }
+        }
     }
 }

@@ -781,5 +781,55 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         partial void OnIsSignOffChanged();
         partial void OnIsWKRApproverChanged();
         partial void OnIsWKRDataAdminChanged();
+
+        public bool IsUnsycnCrewMember
+        {
+            get { return _isUnsycnCrewMember; }
+            set
+            {
+                _isUnsycnCrewMember = value;
+                RaisePropertyChanged(() => IsUnsycnCrewMember);
+            }
+        }
+
+        public bool IsUnsyncFromManage
+        {
+            get { return _isUnsyncFromManage; }
+            set
+            {
+                _isUnsyncFromManage = value;
+                RaisePropertyChanged(() => IsUnsyncFromManage);
+            }
+        }
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
+
+        public string CrewFullName
+        {
+            get { return _crewFullName; }
+            set
+            {
+                _crewFullName = value;
+                RaisePropertyChanged(() => CrewFullName);
+            }
+        }
+
+        public int? DaysLeft
+        {
+            get { return _daysLeft; }
+            set
+            {
+                _daysLeft = value;
+                RaisePropertyChanged(() => DaysLeft);
+            }
+        }
     }
 }

@@ -528,5 +528,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 FullNameWithRank = FullNameWithRank + @", " + RankShortCode;
             }
         }
+
+        public string FullName
+        {
+            get { return _fullName; }
+            set
+            {
+                _fullName = value;
+                RaisePropertyChanged(() => FullName);
+            }
+        }
+
+        public string FullNameWithRank
+        {
+            get { return _fullNameWithRank; }
+            set
+            {
+                _fullNameWithRank = value;
+                RaisePropertyChanged(() => FullNameWithRank);
+            }
+        }
+
+        public string CrewFullName
+        {
+            get { return _crewFullName; }
+            set
+            {
+                _crewFullName = value;
+                RaisePropertyChanged(() => CrewFullName);
+            }
+        }
     }
 }

@@ -562,5 +562,175 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public bool IsActualFlag
+        {
+            get { return _isActualFlag; }
+            set
+            {
+                _isActualFlag = value;
+                RaisePropertyChanged(() => IsActualFlag);
+            }
+        }
+
+        public decimal ActualLowAmount
+        {
+            get { return _actualLowAmount; }
+            set
+            {
+                _actualLowAmount = value;
+                RaisePropertyChanged(() => ActualLowAmount);
+            }
+        }
+
+        public decimal BudgetLowAmount
+        {
+            get { return _budgetLowAmount; }
+            set
+            {
+                _budgetLowAmount = value;
+                RaisePropertyChanged(() => BudgetLowAmount);
+            }
+        }
+
+        public decimal ActualHighAmount
+        {
+            get { return _actualHighAmount; }
+            set
+            {
+                _actualHighAmount = value;
+                RaisePropertyChanged(() => ActualHighAmount);
+            }
+        }
+
+        public decimal BudgetHighAmount
+        {
+            get { return _budgetHighAmount; }
+            set
+            {
+                _budgetHighAmount = value;
+                RaisePropertyChanged(() => BudgetHighAmount);
+            }
+        }
+
+        public decimal ActualAverageAmount
+        {
+            get { return _actualAverageAmount; }
+            set
+            {
+                _actualAverageAmount = value;
+                RaisePropertyChanged(() => ActualAverageAmount);
+            }
+        }
+
+        public decimal BudgetAverageAmount
+        {
+            get { return _budgetAverageAmount; }
+            set
+            {
+                _budgetAverageAmount = value;
+                RaisePropertyChanged(() => BudgetAverageAmount);
+            }
+        }
+
+        public decimal ActualMedianAmount
+        {
+            get { return _actualMedianAmount; }
+            set
+            {
+                _actualMedianAmount = value;
+                RaisePropertyChanged(() => ActualMedianAmount);
+            }
+        }
+
+        public decimal BudgetMedianAmount
+        {
+            get { return _budgetMedianAmount; }
+            set
+            {
+                _budgetMedianAmount = value;
+                RaisePropertyChanged(() => BudgetMedianAmount);
+            }
+        }
+
+        public decimal DiffrenceAmount
+        {
+            get { return _diffrenceAmount; }
+            set
+            {
+                _diffrenceAmount = value;
+                RaisePropertyChanged(() => DiffrenceAmount);
+            }
+        }
+
+        public decimal BCG
+        {
+            get { return _bCG; }
+            set
+            {
+                _bCG = value;
+                RaisePropertyChanged(() => BCG);
+            }
+        }
+
+        public decimal AldaVan
+        {
+            get { return _aldaVan; }
+            set
+            {
+                _aldaVan = value;
+                RaisePropertyChanged(() => AldaVan);
+            }
+        }
+
+        public decimal Low
+        {
+            get { return _low; }
+            set
+            {
+                _low = value;
+                RaisePropertyChanged(() => Low);
+            }
+        }
+
+        public decimal High
+        {
+            get { return _high; }
+            set
+            {
+                _high = value;
+                RaisePropertyChanged(() => High);
+            }
+        }
+
+        public decimal Median
+        {
+            get { return _median; }
+            set
+            {
+                _median = value;
+                RaisePropertyChanged(() => Median);
+            }
+        }
+
+        public decimal Average
+        {
+            get { return _average; }
+            set
+            {
+                _average = value;
+                RaisePropertyChanged(() => Average);
+            }
+        }
+
+        public decimal? ActualForecastAmount
+        {
+            get { return _actualForecastAmount; }
+            set
+            {
+                _actualForecastAmount = value;
+                RaisePropertyChanged(() => ActualForecastAmount);
+            }
+        }
     }
 }

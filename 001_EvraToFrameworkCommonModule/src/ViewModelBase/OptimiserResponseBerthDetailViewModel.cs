@@ -1037,5 +1037,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 LengthOfContractUnit = "D";
             }
         }
+
+        public string OnboardCrewFullName
+        {
+            get { return _onboardCrewFullName; }
+            set
+            {
+                _onboardCrewFullName = value;
+                RaisePropertyChanged(() => OnboardCrewFullName);
+            }
+        }
+
+        public double? LengthOfContract
+        {
+            get { return _lengthOfContract; }
+            set
+            {
+                _lengthOfContract = value;
+                RaisePropertyChanged(() => LengthOfContract);
+            }
+        }
+
+        public string LengthOfContractUnit
+        {
+            get { return _lengthOfContractUnit; }
+            set
+            {
+                _lengthOfContractUnit = value;
+                RaisePropertyChanged(() => LengthOfContractUnit);
+            }
+        }
     }
 }

@@ -225,5 +225,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RunTypeValue = EnumsHelper.HasValidEnumById<VesselPlanningType>(RunType.ToString()) ? EnumsHelper.GetDescription(EnumsHelper.GetEnumById<VesselPlanningType>(RunType.ToString())) : null;
             }
         }
+
+        public string RunTypeValue
+        {
+            get { return _runTypeValue; }
+            set
+            {
+                _runTypeValue = value;
+                RaisePropertyChanged(() => RunTypeValue);
+            }
+        }
     }
 }

@@ -172,5 +172,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // Integer counts are cast to double first, otherwise 3 / 12 would truncate to 0.
             ManningFactor = SolvedBerth == 0 ? 0 : (double)UnsolvedBerth / SolvedBerth;
         }
+
+        public double ManningFactor
+        {
+            get { return _manningFactor; }
+            set
+            {
+                _manningFactor = value;
+                RaisePropertyChanged(() => ManningFactor);
+            }
+        }
     }
 }

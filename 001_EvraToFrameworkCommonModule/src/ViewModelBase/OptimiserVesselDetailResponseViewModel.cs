@@ -582,5 +582,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+
+        public double ManningFactor
+        {
+            get { return _manningFactor; }
+            set
+            {
+                _manningFactor = value;
+                RaisePropertyChanged(() => ManningFactor);
+            }
+        }
+
+        public bool IsVesselEnabled
+        {
+            get { return _isVesselEnabled; }
+            set
+            {
+                _isVesselEnabled = value;
+                RaisePropertyChanged(() => IsVesselEnabled);
+            }
+        }
+
+        public bool IsVesselSelected
+        {
+            get { return _isVesselSelected; }
+            set
+            {
+                _isVesselSelected = value;
+                RaisePropertyChanged(() => IsVesselSelected);
+            }
+        }
     }
 }

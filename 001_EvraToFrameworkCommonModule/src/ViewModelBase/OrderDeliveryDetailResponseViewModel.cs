@@ -699,5 +699,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         #endregion
+
+        public SpecialisedObservableCollection<LinkedDefect> LinkedDefectList
+        {
+            get { return _linkedDefectList; }
+            set
+            {
+                _linkedDefectList = value;
+                RaisePropertyChanged(() => LinkedDefectList);
+            }
+        }
     }
 }

@@ -490,5 +490,85 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         #endregion
         #endregion
+
+        public ApplicableAccountAuxiliaries ApplicableAuxFlags
+        {
+            get { return _applicableAuxFlags; }
+            set
+            {
+                _applicableAuxFlags = value;
+                RaisePropertyChanged(() => ApplicableAuxFlags);
+            }
+        }
+
+        public string ClaimsIdentifier
+        {
+            get { return _claimsIdentifier; }
+            set
+            {
+                _claimsIdentifier = value;
+                RaisePropertyChanged(() => ClaimsIdentifier);
+            }
+        }
+
+        public string SeasonalIdentifier
+        {
+            get { return _seasonalIdentifier; }
+            set
+            {
+                _seasonalIdentifier = value;
+                RaisePropertyChanged(() => SeasonalIdentifier);
+            }
+        }
+
+        public string NationalityIdentifier
+        {
+            get { return _nationalityIdentifier; }
+            set
+            {
+                _nationalityIdentifier = value;
+                RaisePropertyChanged(() => NationalityIdentifier);
+            }
+        }
+
+        public string VesselManagementIdentifier
+        {
+            get { return _vesselManagementIdentifier; }
+            set
+            {
+                _vesselManagementIdentifier = value;
+                RaisePropertyChanged(() => VesselManagementIdentifier);
+            }
+        }
+
+        public string CrewRankIdentifier
+        {
+            get { return _crewRankIdentifier; }
+            set
+            {
+                _crewRankIdentifier = value;
+                RaisePropertyChanged(() => CrewRankIdentifier);
+            }
+        }
+
+        public string General1Identifier
+        {
+            get { return _general1Identifier; }
+            set
+            {
+                _general1Identifier = value;
+                RaisePropertyChanged(() => General1Identifier);
+            }
+        }
+
+        public string General3Identifier
+        {
+            get { return _general3Identifier; }
+            set
+            {
+                _general3Identifier = value;
+                RaisePropertyChanged(() => General3Identifier);
+            }
+        }
     }
 }

@@ -662,5 +662,135 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion Cleanup
+
+        public bool IsValidFlight
+        {
+            get { return _isValidFlight; }
+            set
+            {
+                _isValidFlight = value;
+                RaisePropertyChanged(() => IsValidFlight);
+            }
+        }
+
+        public DateTime? DepartureDate
+        {
+            get { return _departureDate; }
+            set
+            {
+                _departureDate = value;
+                RaisePropertyChanged(() => DepartureDate);
+            }
+        }
+
+        public DateTime? DepartureTime
+        {
+            get { return _departureTime; }
+            set
+            {
+                _departureTime = value;
+                RaisePropertyChanged(() => DepartureTime);
+            }
+        }
+
+        public DateTime? ArrivalTime
+        {
+            get { return _arrivalTime; }
+            set
+            {
+                _arrivalTime = value;
+                RaisePropertyChanged(() => ArrivalTime);
+            }
+        }
+
+        public DateTime? ArrivalDate
+        {
+            get { return _arrivalDate; }
+            set
+            {
+                _arrivalDate = value;
+                RaisePropertyChanged(() => ArrivalDate);
+            }
+        }
+
+        public int DepartureHour
+        {
+            get { return _departureHour; }
+            set
+            {
+                _departureHour = value;
+                RaisePropertyChanged(() => DepartureHour);
+            }
+        }
+
+        public int DepartureMin
+        {
+            get { return _departureMin; }
+            set
+            {
+                _departureMin = value;
+                RaisePropertyChanged(() => DepartureMin);
+            }
+        }
+
+        public int ArrivingHour
+        {
+            get { return _arrivingHour; }
+            set
+            {
+                _arrivingHour = value;
+                RaisePropertyChanged(() => ArrivingHour);
+            }
+        }
+
+        public int ArrivingMin
+        {
+            get { return _arrivingMin; }
+            set
+            {
+                _arrivingMin = value;
+                RaisePropertyChanged(() => ArrivingMin);
+            }
+        }
+
+        public AirportLookupControlViewModel ArrivalAirportLookupControl
+        {
+            get { return _arrivalAirportLookupControl; }
+            set
+            {
+                _arrivalAirportLookupControl = value;
+                RaisePropertyChanged(() => ArrivalAirportLookupControl);
+            }
+        }
+
+        public AirportLookupControlViewModel DepartureAirportLookupControl
+        {
+            get { return _departureAirportLookupControl; }
+            set
+            {
+                _departureAirportLookupControl = value;
+                RaisePropertyChanged(() => DepartureAirportLookupControl);
+            }
+        }
+
+        public string DisplayToAirport
+        {
+            get { return _displayToAirport; }
+            set
+            {
+                _displayToAirport = value;
+                RaisePropertyChanged(() => DisplayToAirport);
+            }
+        }
+
+        public string DisplayFromAirport
+        {
+            get { return _displayFromAirport; }
+            set
+            {
+                _displayFromAirport = value;
+                RaisePropertyChanged(() => DisplayFromAirport);
+            }
+        }
     }
 }

@@ -1290,5 +1290,45 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         partial void OnOperationImpactNameChanged();
         partial void OnOperationImpactDescChanging(ref string value);
         partial void OnOperationImpactDescChanged();
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
+
+        public PartDetailViewModel PartDetail
+        {
+            get { return _partDetail; }
+            set
+            {
+                _partDetail = value;
+                RaisePropertyChanged(() => PartDetail);
+            }
+        }
+
+        public string Suppliers
+        {
+            get { return _suppliers; }
+            set
+            {
+                _suppliers = value;
+                RaisePropertyChanged(() => Suppliers);
+            }
+        }
+
+        public bool IsBelvitoCatalogItemMapped
+        {
+            get { return _isBelvitoCatalogItemMapped; }
+            set
+            {
+                _isBelvitoCatalogItemMapped = value;
+                RaisePropertyChanged(() => IsBelvitoCatalogItemMapped);
+            }
+        }
     }
 }

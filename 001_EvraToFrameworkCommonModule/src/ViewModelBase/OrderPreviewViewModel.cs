@@ -1243,5 +1243,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion
 
         #endregion
+
+        public string AccountCodeDescription
+        {
+            get { return _accountCodeDescription; }
+            set
+            {
+                _accountCodeDescription = value;
+                RaisePropertyChanged(() => AccountCodeDescription);
+            }
+        }
     }
 }

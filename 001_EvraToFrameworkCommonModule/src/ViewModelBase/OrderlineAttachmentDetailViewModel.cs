@@ -846,5 +846,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         #endregion
         #endregion
+
+        public Framework.Common.ViewModel.ProgressIndicator Progress
+        {
+            get { return _progress; }
+            set
+            {
+                _progress = value;
+                RaisePropertyChanged(() => Progress);
+            }
+        }
     }
 }

@@ -318,5 +318,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         #endregion
+
+        public string BuyerId
+        {
+            get { return _buyerId; }
+            set
+            {
+                _buyerId = value;
+                RaisePropertyChanged(() => BuyerId);
+            }
+        }
+
+        public List<PurchaseOrderType> OrderType
+        {
+            get { return _orderType; }
+            set
+            {
+                _orderType = value;
+                RaisePropertyChanged(() => OrderType);
+            }
+        }
     }
 }

@@ -974,5 +974,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #endregion
         partial void OnOnboardDateChanged();
+
+        public DateTime? OnboardDateTime
+        {
+            get { return _onboardDateTime; }
+            set
+            {
+                _onboardDateTime = value;
+                RaisePropertyChanged(() => OnboardDateTime);
+            }
+        }
+
+        public WasteDischargeDetailViewModel WasteDischarge
+        {
+            get { return _wasteDischarge; }
+            set
+            {
+                _wasteDischarge = value;
+                RaisePropertyChanged(() => WasteDischarge);
+            }
+        }
+
+        public string DutyOfficerWithRank
+        {
+            get { return _dutyOfficerWithRank; }
+            set
+            {
+                _dutyOfficerWithRank = value;
+                RaisePropertyChanged(() => DutyOfficerWithRank);
+            }
+        }
     }
 }

@@ -206,5 +206,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+
+        public int LastCounterUpdateDays
+        {
+            get { return _lastCounterUpdateDays; }
+            set
+            {
+                _lastCounterUpdateDays = value;
+                RaisePropertyChanged(() => LastCounterUpdateDays);
+            }
+        }
     }
 }

@@ -240,5 +240,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			base.Cleanup();
 		}
 		#endregion Abstract Methods
+
+        public SpecialisedObservableCollection<PTOMPPMVesselComponentMappingDetailViewModel> Items
+        {
+            get { return _items; }
+            set
+            {
+                _items = value;
+                RaisePropertyChanged(() => Items);
+            }
+        }
 	}
 }

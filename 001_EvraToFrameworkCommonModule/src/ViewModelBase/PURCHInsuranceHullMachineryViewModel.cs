@@ -2528,5 +2528,65 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         #endregion
+
+        public CompanyLookupControlViewModel HullLookup
+        {
+            get { return _hullLookup; }
+            set
+            {
+                _hullLookup = value;
+                RaisePropertyChanged(() => HullLookup);
+            }
+        }
+
+        public CompanyLookupControlViewModel ReInsuredLookup
+        {
+            get { return _reInsuredLookup; }
+            set
+            {
+                _reInsuredLookup = value;
+                RaisePropertyChanged(() => ReInsuredLookup);
+            }
+        }
+
+        public CompanyLookupControlViewModel IvLeadLookup
+        {
+            get { return _ivLeadLookup; }
+            set
+            {
+                _ivLeadLookup = value;
+                RaisePropertyChanged(() => IvLeadLookup);
+            }
+        }
+
+        public CompanyLookupControlViewModel WarLeadLookup
+        {
+            get { return _warLeadLookup; }
+            set
+            {
+                _warLeadLookup = value;
+                RaisePropertyChanged(() => WarLeadLookup);
+            }
+        }
+
+        public CompanyLookupControlViewModel LohLeadLookup
+        {
+            get { return _lohLeadLookup; }
+            set
+            {
+                _lohLeadLookup = value;
+                RaisePropertyChanged(() => LohLeadLookup);
+            }
+        }
+
+        public List<Lookup> CurrencyList
+        {
+            get { return _currencyList; }
+            set
+            {
+                _currencyList = value;
+                RaisePropertyChanged(() => CurrencyList);
+            }
+        }
     }
 }

@@ -1176,5 +1176,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
       
         #endregion
+
+        public CompanyLookupControlViewModel PIClubLookup
+        {
+            get { return _pIClubLookup; }
+            set
+            {
+                _pIClubLookup = value;
+                RaisePropertyChanged(() => PIClubLookup);
+            }
+        }
+
+        public List<Lookup> CurrencyList
+        {
+            get { return _currencyList; }
+            set
+            {
+                _currencyList = value;
+                RaisePropertyChanged(() => CurrencyList);
+            }
+        }
     }
 }

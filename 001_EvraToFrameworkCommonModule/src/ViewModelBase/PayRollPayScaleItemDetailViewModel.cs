@@ -418,6 +418,36 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // Stays true once set; nothing here resets it.
             IsPayElementVaueUpdated = true;
         }
+
+        public decimal? OldPayItemValue
+        {
+            get { return _oldPayItemValue; }
+            set
+            {
+                _oldPayItemValue = value;
+                RaisePropertyChanged(() => OldPayItemValue);
+            }
+        }
+
+        public PayRollPayScaleItemDetail SelectedPayItem
+        {
+            get { return _selectedPayItem; }
+            set
+            {
+                _selectedPayItem = value;
+                RaisePropertyChanged(() => SelectedPayItem);
+            }
+        }
+
+        public SpecialisedObservableCollection<PayRollPayScaleItemDetail> PayItems
+        {
+            get { return _payItems; }
+            set
+            {
+                _payItems = value;
+                RaisePropertyChanged(() => PayItems);
+            }
+        }
     }
 
 }

@@ -740,5 +740,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
             return result;
         }
+
+        public int? PayscaleColumnId
+        {
+            get { return _payscaleColumnId; }
+            set
+            {
+                _payscaleColumnId = value;
+                RaisePropertyChanged(() => PayscaleColumnId);
+            }
+        }
     }
 }

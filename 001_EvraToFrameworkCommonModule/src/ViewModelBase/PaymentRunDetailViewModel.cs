@@ -770,5 +770,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
 
         }
+
+        public bool IsApplicableForDiscount
+        {
+            get { return _isApplicableForDiscount; }
+            set
+            {
+                _isApplicableForDiscount = value;
+                RaisePropertyChanged(() => IsApplicableForDiscount);
+            }
+        }
     }
 }

@@ -371,5 +371,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 Validate();
             }
         }
+
+        public DateTime? ContractStartDate
+        {
+            get { return _contractStartDate; }
+            set
+            {
+                _contractStartDate = value;
+                RaisePropertyChanged(() => ContractStartDate);
+            }
+        }
     }
 }

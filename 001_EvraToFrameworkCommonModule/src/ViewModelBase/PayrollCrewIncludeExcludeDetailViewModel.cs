@@ -640,5 +640,55 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         #endregion
+
+        public string CrewFullName
+        {
+            get { return _crewFullName; }
+            set
+            {
+                _crewFullName = value;
+                RaisePropertyChanged(() => CrewFullName);
+            }
+        }
+
+        public string StatusDescription
+        {
+            get { return _statusDescription; }
+            set
+            {
+                _statusDescription = value;
+                RaisePropertyChanged(() => StatusDescription);
+            }
+        }
+
+        public KPI StatusColour
+        {
+            get { return _statusColour; }
+            set
+            {
+                _statusColour = value;
+                RaisePropertyChanged(() => StatusColour);
+            }
+        }
+
+        public string StatusShortCode
+        {
+            get { return _statusShortCode; }
+            set
+            {
+                _statusShortCode = value;
+                RaisePropertyChanged(() => StatusShortCode);
+            }
+        }
+
+        public bool HasCrewListAccess
+        {
+            get { return _hasCrewListAccess; }
+            set
+            {
+                _hasCrewListAccess = value;
+                RaisePropertyChanged(() => HasCrewListAccess);
+            }
+        }
     }
 }

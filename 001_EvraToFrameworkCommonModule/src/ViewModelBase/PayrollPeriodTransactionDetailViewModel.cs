@@ -563,5 +563,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             base.Cleanup();
         }
+
+        public string PayScaleItemName
+        {
+            get { return _payScaleItemName; }
+            set
+            {
+                _payScaleItemName = value;
+                RaisePropertyChanged(() => PayScaleItemName);
+            }
+        }
     }
 }

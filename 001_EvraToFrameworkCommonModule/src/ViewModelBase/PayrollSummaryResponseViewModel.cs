@@ -684,5 +684,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 IsFileToMaster = false;
             }
         }
+
+        public decimal? FinalBalance
+        {
+            get { return _finalBalance; }
+            set
+            {
+                _finalBalance = value;
+                RaisePropertyChanged(() => FinalBalance);
+            }
+        }
+
+        public bool? IsFileToMaster
+        {
+            get { return _isFileToMaster; }
+            set
+            {
+                _isFileToMaster = value;
+                RaisePropertyChanged(() => IsFileToMaster);
+            }
+        }
+
+        public bool? IsFileToMasterSuccessfull
+        {
+            get { return _isFileToMasterSuccessfull; }
+            set
+            {
+                _isFileToMasterSuccessfull = value;
+                RaisePropertyChanged(() => IsFileToMasterSuccessfull);
+            }
+        }
     }
 }

@@ -363,5 +363,125 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // A blank device type is treated as a desktop.
             IsDeviceTypeDesktop = DeviceType == "Desktop" || string.IsNullOrWhiteSpace(DeviceType) ? true : false;
         }
+
+        public bool IsAgeOverdue
+        {
+            get { return _isAgeOverdue; }
+            set
+            {
+                _isAgeOverdue = value;
+                RaisePropertyChanged(() => IsAgeOverdue);
+            }
+        }
+
+        public int? MaxLimit
+        {
+            get { return _maxLimit; }
+            set
+            {
+                _maxLimit = value;
+                RaisePropertyChanged(() => MaxLimit);
+            }
+        }
+
+        public int? MinLimit
+        {
+            get { return _minLimit; }
+            set
+            {
+                _minLimit = value;
+                RaisePropertyChanged(() => MinLimit);
+            }
+        }
+
+        public bool IsAgeDue
+        {
+            get { return _isAgeDue; }
+            set
+            {
+                _isAgeDue = value;
+                RaisePropertyChanged(() => IsAgeDue);
+            }
+        }
+
+        public InventoryStatus? Status
+        {
+            get { return _status; }
+            set
+            {
+                _status = value;
+                RaisePropertyChanged(() => Status);
+            }
+        }
+
+        public KPI StatusColor
+        {
+            get { return _statusColor; }
+            set
+            {
+                _statusColor = value;
+                RaisePropertyChanged(() => StatusColor);
+            }
+        }
+
+        public string StatusDescription
+        {
+            get { return _statusDescription; }
+            set
+            {
+                _statusDescription = value;
+                RaisePropertyChanged(() => StatusDescription);
+            }
+        }
+
+        public string StatusCode
+        {
+            get { return _statusCode; }
+            set
+            {
+                _statusCode = value;
+                RaisePropertyChanged(() => StatusCode);
+            }
+        }
+
+        public string Age
+        {
+            get { return _age; }
+            set
+            {
+                _age = value;
+                RaisePropertyChanged(() => Age);
+            }
+        }
+
+        public bool IsAuditDateOverdue
+        {
+            get { return _isAuditDateOverdue; }
+            set
+            {
+                _isAuditDateOverdue = value;
+                RaisePropertyChanged(() => IsAuditDateOverdue);
+            }
+        }
+
+        public int? MaxAuidtDateLimit
+        {
+            get { return _maxAuidtDateLimit; }
+            set
+            {
+                _maxAuidtDateLimit = value;
+                RaisePropertyChanged(() => MaxAuidtDateLimit);
+            }
+        }
+
+        public bool IsDeviceTypeDesktop
+        {
+            get { return _isDeviceTypeDesktop; }
+            set
+            {
+                _isDeviceTypeDesktop = value;
+                RaisePropertyChanged(() => IsDeviceTypeDesktop);
+            }
+        }
     }
 }

@@ -504,5 +504,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             _viewSpareDetailCommand = null;
             base.Cleanup();
         }
+
+        public DocumentDetailCollectionViewModel Attachments
+        {
+            get { return _attachments; }
+            set
+            {
+                _attachments = value;
+                RaisePropertyChanged(() => Attachments);
+            }
+        }
     }
 }

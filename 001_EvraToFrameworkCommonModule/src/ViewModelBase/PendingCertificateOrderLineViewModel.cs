@@ -760,5 +760,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         #endregion
 
+
+        public DocumentDetailCollectionViewModel Attachments
+        {
+            get { return _attachments; }
+            set
+            {
+                _attachments = value;
+                RaisePropertyChanged(() => Attachments);
+            }
+        }
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
+
+        public bool IsNavigateOrderVisible
+        {
+            get { return _isNavigateOrderVisible; }
+            set
+            {
+                _isNavigateOrderVisible = value;
+                RaisePropertyChanged(() => IsNavigateOrderVisible);
+            }
+        }
     }
 }

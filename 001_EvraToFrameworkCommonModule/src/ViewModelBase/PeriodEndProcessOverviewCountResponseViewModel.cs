@@ -326,5 +326,45 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                                      entity.PoAccrualCount;
             }
         }
+
+        public int ControllerTotalCount
+        {
+            get { return _controllerTotalCount; }
+            set
+            {
+                _controllerTotalCount = value;
+                RaisePropertyChanged(() => ControllerTotalCount);
+            }
+        }
+
+        public int ExchangeRevalTotalCount
+        {
+            get { return _exchangeRevalTotalCount; }
+            set
+            {
+                _exchangeRevalTotalCount = value;
+                RaisePropertyChanged(() => ExchangeRevalTotalCount);
+            }
+        }
+
+        public int RollAndClearTotalCount
+        {
+            get { return _rollAndClearTotalCount; }
+            set
+            {
+                _rollAndClearTotalCount = value;
+                RaisePropertyChanged(() => RollAndClearTotalCount);
+            }
+        }
+
+        public int AccrualTotalCount
+        {
+            get { return _accrualTotalCount; }
+            set
+            {
+                _accrualTotalCount = value;
+                RaisePropertyChanged(() => AccrualTotalCount);
+            }
+        }
     }
 }

@@ -133,5 +133,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         #endregion
+
+        public int AllocatedQtyRequested
+        {
+            get { return _allocatedQtyRequested; }
+            set
+            {
+                _allocatedQtyRequested = value;
+                RaisePropertyChanged(() => AllocatedQtyRequested);
+            }
+        }
     }
 }

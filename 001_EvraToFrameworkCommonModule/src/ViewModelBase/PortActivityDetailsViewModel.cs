@@ -628,5 +628,45 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // a bound column shows no text.
             return null;
         }
+
+        public string OfficeVoyage
+        {
+            get { return _officeVoyage; }
+            set
+            {
+                _officeVoyage = value;
+                RaisePropertyChanged(() => OfficeVoyage);
+            }
+        }
+
+        public string FaopDateHeader
+        {
+            get { return _faopDateHeader; }
+            set
+            {
+                _faopDateHeader = value;
+                RaisePropertyChanged(() => FaopDateHeader);
+            }
+        }
+
+        public string BerthDateHeader
+        {
+            get { return _berthDateHeader; }
+            set
+            {
+                _berthDateHeader = value;
+                RaisePropertyChanged(() => BerthDateHeader);
+            }
+        }
+
+        public string UnBerthDateHeader
+        {
+            get { return _unBerthDateHeader; }
+            set
+            {
+                _unBerthDateHeader = value;
+                RaisePropertyChanged(() => UnBerthDateHeader);
+            }
+        }
     }
 }

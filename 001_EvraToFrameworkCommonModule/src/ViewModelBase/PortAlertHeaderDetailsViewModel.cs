@@ -226,5 +226,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         #endregion
+
+        public KPI AcknowledgedVesselColor
+        {
+            get { return _acknowledgedVesselColor; }
+            set
+            {
+                _acknowledgedVesselColor = value;
+                RaisePropertyChanged(() => AcknowledgedVesselColor);
+            }
+        }
+
+        public KPI AcknowledgedOfficeColor
+        {
+            get { return _acknowledgedOfficeColor; }
+            set
+            {
+                _acknowledgedOfficeColor = value;
+                RaisePropertyChanged(() => AcknowledgedOfficeColor);
+            }
+        }
     }
 }

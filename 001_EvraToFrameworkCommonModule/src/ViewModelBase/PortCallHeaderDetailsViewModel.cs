@@ -896,5 +896,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // Base cleanup runs last, after the members that may still use Entity are released.
             base.Cleanup();
         }
+
+        public PortCharterDetailViewModel CharterDetails
+        {
+            get { return _charterDetails; }
+            set
+            {
+                _charterDetails = value;
+                RaisePropertyChanged(() => CharterDetails);
+            }
+        }
     }
 }

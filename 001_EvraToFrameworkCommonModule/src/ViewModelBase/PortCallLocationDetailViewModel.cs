@@ -928,6 +928,316 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         partial void OnPosDate2Changing(ref DateTime? value);
         partial void OnPosDate3Changing(ref DateTime? value);
         partial void OnPosDate4Changing(ref DateTime? value);
+
+        public bool IsNoCharter
+        {
+            get { return _isNoCharter; }
+            set
+            {
+                _isNoCharter = value;
+                RaisePropertyChanged(() => IsNoCharter);
+            }
+        }
+
+        public string EospDateHeader
+        {
+            get { return _eospDateHeader; }
+            set
+            {
+                _eospDateHeader = value;
+                RaisePropertyChanged(() => EospDateHeader);
+            }
+        }
+
+        public string FaopDateHeader
+        {
+            get { return _faopDateHeader; }
+            set
+            {
+                _faopDateHeader = value;
+                RaisePropertyChanged(() => FaopDateHeader);
+            }
+        }
+
+        public string BerthDateHeader
+        {
+            get { return _berthDateHeader; }
+            set
+            {
+                _berthDateHeader = value;
+                RaisePropertyChanged(() => BerthDateHeader);
+            }
+        }
+
+        public string UnBerthDateHeader
+        {
+            get { return _unBerthDateHeader; }
+            set
+            {
+                _unBerthDateHeader = value;
+                RaisePropertyChanged(() => UnBerthDateHeader);
+            }
+        }
+
+        public CharterLookupViewModel ChartererLookupControl
+        {
+            get { return _chartererLookupControl; }
+            set
+            {
+                _chartererLookupControl = value;
+                RaisePropertyChanged(() => ChartererLookupControl);
+            }
+        }
+
+        public PortLookupControlViewModel PortLocationLookupControl
+        {
+            get { return _portLocationLookupControl; }
+            set
+            {
+                _portLocationLookupControl = value;
+                RaisePropertyChanged(() => PortLocationLookupControl);
+            }
+        }
+
+        public List<PosActivityType> PortCallLocTypeList
+        {
+            get { return _portCallLocTypeList; }
+            set
+            {
+                _portCallLocTypeList = value;
+                RaisePropertyChanged(() => PortCallLocTypeList);
+            }
+        }
+
+        public PosActivityType PortCallLocTypeSelectedItem
+        {
+            get { return _portCallLocTypeSelectedItem; }
+            set
+            {
+                _portCallLocTypeSelectedItem = value;
+                RaisePropertyChanged(() => PortCallLocTypeSelectedItem);
+            }
+        }
+
+        public bool IsHighAlert
+        {
+            get { return _isHighAlert; }
+            set
+            {
+                _isHighAlert = value;
+                RaisePropertyChanged(() => IsHighAlert);
+            }
+        }
+
+        public VoyageLookupControlViewModel VoyageLookupControl
+        {
+            get { return _voyageLookupControl; }
+            set
+            {
+                _voyageLookupControl = value;
+                RaisePropertyChanged(() => VoyageLookupControl);
+            }
+        }
+
+        public CompanyLookupControlViewModel Agent1Lookup
+        {
+            get { return _agent1Lookup; }
+            set
+            {
+                _agent1Lookup = value;
+                RaisePropertyChanged(() => Agent1Lookup);
+            }
+        }
+
+        public CompanyLookupControlViewModel Agent2Lookup
+        {
+            get { return _agent2Lookup; }
+            set
+            {
+                _agent2Lookup = value;
+                RaisePropertyChanged(() => Agent2Lookup);
+            }
+        }
+
+        public CompanyLookupControlViewModel Agent3Lookup
+        {
+            get { return _agent3Lookup; }
+            set
+            {
+                _agent3Lookup = value;
+                RaisePropertyChanged(() => Agent3Lookup);
+            }
+        }
+
+        public VesselAgentType? Agent1Type
+        {
+            get { return _agent1Type; }
+            set
+            {
+                _agent1Type = value;
+                RaisePropertyChanged(() => Agent1Type);
+            }
+        }
+
+        public VesselAgentType? Agent2Type
+        {
+            get { return _agent2Type; }
+            set
+            {
+                _agent2Type = value;
+                RaisePropertyChanged(() => Agent2Type);
+            }
+        }
+
+        public VesselAgentType? Agent3Type
+        {
+            get { return _agent3Type; }
+            set
+            {
+                _agent3Type = value;
+                RaisePropertyChanged(() => Agent3Type);
+            }
+        }
+
+        public string Agent1Id
+        {
+            get { return _agent1Id; }
+            set
+            {
+                _agent1Id = value;
+                RaisePropertyChanged(() => Agent1Id);
+            }
+        }
+
+        public string Agent2Id
+        {
+            get { return _agent2Id; }
+            set
+            {
+                _agent2Id = value;
+                RaisePropertyChanged(() => Agent2Id);
+            }
+        }
+
+        public string Agent3Id
+        {
+            get { return _agent3Id; }
+            set
+            {
+                _agent3Id = value;
+                RaisePropertyChanged(() => Agent3Id);
+            }
+        }
+
+        public bool IsPosDate1Editable
+        {
+            get { return _isPosDate1Editable; }
+            set
+            {
+                _isPosDate1Editable = value;
+                RaisePropertyChanged(() => IsPosDate1Editable);
+            }
+        }
+
+        public bool IsPosDate2Editable
+        {
+            get { return _isPosDate2Editable; }
+            set
+            {
+                _isPosDate2Editable = value;
+                RaisePropertyChanged(() => IsPosDate2Editable);
+            }
+        }
+
+        public bool IsPosDate3Editable
+        {
+            get { return _isPosDate3Editable; }
+            set
+            {
+                _isPosDate3Editable = value;
+                RaisePropertyChanged(() => IsPosDate3Editable);
+            }
+        }
+
+        public bool IsPosDate4Editable
+        {
+            get { return _isPosDate4Editable; }
+            set
+            {
+                _isPosDate4Editable = value;
+                RaisePropertyChanged(() => IsPosDate4Editable);
+            }
+        }
+
+        public bool IsMandatoryEtaEtc
+        {
+            get { return _isMandatoryEtaEtc; }
+            set
+            {
+                _isMandatoryEtaEtc = value;
+                RaisePropertyChanged(() => IsMandatoryEtaEtc);
+            }
+        }
+
+        public bool IsLinkSurveyService
+        {
+            get { return _isLinkSurveyService; }
+            set
+            {
+                _isLinkSurveyService = value;
+                RaisePropertyChanged(() => IsLinkSurveyService);
+            }
+        }
+
+        public bool IsVisibleAlertIndication
+        {
+            get { return _isVisibleAlertIndication; }
+            set
+            {
+                _isVisibleAlertIndication = value;
+                RaisePropertyChanged(() => IsVisibleAlertIndication);
+            }
+        }
+
+        public string PriorityId
+        {
+            get { return _priorityId; }
+            set
+            {
+                _priorityId = value;
+                RaisePropertyChanged(() => PriorityId);
+            }
+        }
+
+        public string Priority
+        {
+            get { return _priority; }
+            set
+            {
+                _priority = value;
+                RaisePropertyChanged(() => Priority);
+            }
+        }
+
+        public KPI PriorityKPI
+        {
+            get { return _priorityKPI; }
+            set
+            {
+                _priorityKPI = value;
+                RaisePropertyChanged(() => PriorityKPI);
+            }
+        }
+
+        public int AgentCount
+        {
+            get { return _agentCount; }
+            set
+            {
+                _agentCount = value;
+                RaisePropertyChanged(() => AgentCount);
+            }
+        }
     }
 
 }

@@ -803,5 +803,85 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion
         partial void OnDelayDurationChanging(ref decimal? value);
         partial void OnDelayDurationChanged();
+
+        public int TotalElapsedHours
+        {
+            get { return _totalElapsedHours; }
+            set
+            {
+                _totalElapsedHours = value;
+                RaisePropertyChanged(() => TotalElapsedHours);
+            }
+        }
+
+        public int TotalElapsedMinutes
+        {
+            get { return _totalElapsedMinutes; }
+            set
+            {
+                _totalElapsedMinutes = value;
+                RaisePropertyChanged(() => TotalElapsedMinutes);
+            }
+        }
+
+        public bool IsInComplete
+        {
+            get { return _isInComplete; }
+            set
+            {
+                _isInComplete = value;
+                RaisePropertyChanged(() => IsInComplete);
+            }
+        }
+
+        public string? FieldColor
+        {
+            get { return _fieldColor; }
+            set
+            {
+                _fieldColor = value;
+                RaisePropertyChanged(() => FieldColor);
+            }
+        }
+
+        public string? EllapsedTime
+        {
+            get { return _ellapsedTime; }
+            set
+            {
+                _ellapsedTime = value;
+                RaisePropertyChanged(() => EllapsedTime);
+            }
+        }
+
+        public SpecialisedObservableCollection<BunkeringFuelAdditionalColumn>? Columns
+        {
+            get { return _columns; }
+            set
+            {
+                _columns = value;
+                RaisePropertyChanged(() => Columns);
+            }
+        }
+
+        public EventVerificationDetailsResponseViewModel? VerificationDetails
+        {
+            get { return _verificationDetails; }
+            set
+            {
+                _verificationDetails = value;
+                RaisePropertyChanged(() => VerificationDetails);
+            }
+        }
+
+        public string? TooltipDelay
+        {
+            get { return _tooltipDelay; }
+            set
+            {
+                _tooltipDelay = value;
+                RaisePropertyChanged(() => TooltipDelay);
+            }
+        }
     }
 }

@@ -551,5 +551,55 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+
+        public List<AlertAcknowledgementRankResponse> MappedRank
+        {
+            get { return _mappedRank; }
+            set
+            {
+                _mappedRank = value;
+                RaisePropertyChanged(() => MappedRank);
+            }
+        }
+
+        public List<QuestionDetailsResponse> MappedQuestionList
+        {
+            get { return _mappedQuestionList; }
+            set
+            {
+                _mappedQuestionList = value;
+                RaisePropertyChanged(() => MappedQuestionList);
+            }
+        }
+
+        public DocumentDetailCollectionViewModel Attachments
+        {
+            get { return _attachments; }
+            set
+            {
+                _attachments = value;
+                RaisePropertyChanged(() => Attachments);
+            }
+        }
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
+
+        public SpecialisedObservableCollection<QuestionDetailsResponseViewModel> QuestionsList
+        {
+            get { return _questionsList; }
+            set
+            {
+                _questionsList = value;
+                RaisePropertyChanged(() => QuestionsList);
+            }
+        }
     }
 }

@@ -588,5 +588,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
                 this.VMService.ModuleNavigationService.DefectManager.NavigateToDefectManager(SelectedVessel, selectedUserFilters, DwoId);
         }
+
+        public bool IsErrorTriangleVisible
+        {
+            get { return _isErrorTriangleVisible; }
+            set
+            {
+                _isErrorTriangleVisible = value;
+                RaisePropertyChanged(() => IsErrorTriangleVisible);
+            }
+        }
     }
 }

@@ -2390,6 +2390,236 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         partial void OnNoOfSupernumerariesChanged();
         partial void OnDelayDurationChanging(ref decimal? value);
         partial void OnDelayDurationChanged();
+
+        public string VesselName
+        {
+            get { return _vesselName; }
+            set
+            {
+                _vesselName = value;
+                RaisePropertyChanged(() => VesselName);
+            }
+        }
+
+        public string ParentId
+        {
+            get { return _parentId; }
+            set
+            {
+                _parentId = value;
+                RaisePropertyChanged(() => ParentId);
+            }
+        }
+
+        public bool IsCommentsRequired
+        {
+            get { return _isCommentsRequired; }
+            set
+            {
+                _isCommentsRequired = value;
+                RaisePropertyChanged(() => IsCommentsRequired);
+            }
+        }
+
+        public bool IsReasonToValidate
+        {
+            get { return _isReasonToValidate; }
+            set
+            {
+                _isReasonToValidate = value;
+                RaisePropertyChanged(() => IsReasonToValidate);
+            }
+        }
+
+        public DateTime? FaopValidationDate
+        {
+            get { return _faopValidationDate; }
+            set
+            {
+                _faopValidationDate = value;
+                RaisePropertyChanged(() => FaopValidationDate);
+            }
+        }
+
+        public bool IsViewMode
+        {
+            get { return _isViewMode; }
+            set
+            {
+                _isViewMode = value;
+                RaisePropertyChanged(() => IsViewMode);
+            }
+        }
+
+        public bool IsOffHireTypeEnabled
+        {
+            get { return _isOffHireTypeEnabled; }
+            set
+            {
+                _isOffHireTypeEnabled = value;
+                RaisePropertyChanged(() => IsOffHireTypeEnabled);
+            }
+        }
+
+        public float? MaxVesselDraft
+        {
+            get { return _maxVesselDraft; }
+            set
+            {
+                _maxVesselDraft = value;
+                RaisePropertyChanged(() => MaxVesselDraft);
+            }
+        }
+
+        public string FaopValidationMessage
+        {
+            get { return _faopValidationMessage; }
+            set
+            {
+                _faopValidationMessage = value;
+                RaisePropertyChanged(() => FaopValidationMessage);
+            }
+        }
+
+        public string FaopValidationMaxMessage
+        {
+            get { return _faopValidationMaxMessage; }
+            set
+            {
+                _faopValidationMaxMessage = value;
+                RaisePropertyChanged(() => FaopValidationMaxMessage);
+            }
+        }
+
+        public bool IsFromDailyEventLog
+        {
+            get { return _isFromDailyEventLog; }
+            set
+            {
+                _isFromDailyEventLog = value;
+                RaisePropertyChanged(() => IsFromDailyEventLog);
+            }
+        }
+
+        public DateTime EventStartDate
+        {
+            get { return _eventStartDate; }
+            set
+            {
+                _eventStartDate = value;
+                RaisePropertyChanged(() => EventStartDate);
+            }
+        }
+
+        public bool IsNoonReportMandatory
+        {
+            get { return _isNoonReportMandatory; }
+            set
+            {
+                _isNoonReportMandatory = value;
+                RaisePropertyChanged(() => IsNoonReportMandatory);
+            }
+        }
+
+        public DateTime PreviousEventDate
+        {
+            get { return _previousEventDate; }
+            set
+            {
+                _previousEventDate = value;
+                RaisePropertyChanged(() => PreviousEventDate);
+            }
+        }
+
+        public bool IsDriftedYes
+        {
+            get { return _isDriftedYes; }
+            set
+            {
+                _isDriftedYes = value;
+                RaisePropertyChanged(() => IsDriftedYes);
+            }
+        }
+
+        public bool IsDriftedNo
+        {
+            get { return _isDriftedNo; }
+            set
+            {
+                _isDriftedNo = value;
+                RaisePropertyChanged(() => IsDriftedNo);
+            }
+        }
+
+        public int? ReeferCountCapacity
+        {
+            get { return _reeferCountCapacity; }
+            set
+            {
+                _reeferCountCapacity = value;
+                RaisePropertyChanged(() => ReeferCountCapacity);
+            }
+        }
+
+        public int? NonReeferCapacity
+        {
+            get { return _nonReeferCapacity; }
+            set
+            {
+                _nonReeferCapacity = value;
+                RaisePropertyChanged(() => NonReeferCapacity);
+            }
+        }
+
+        public HazoccLinkResponseViewModel LinkedOffhireIncident
+        {
+            get { return _linkedOffhireIncident; }
+            set
+            {
+                _linkedOffhireIncident = value;
+                RaisePropertyChanged(() => LinkedOffhireIncident);
+            }
+        }
+
+        public bool IsCreateIncidentReport
+        {
+            get { return _isCreateIncidentReport; }
+            set
+            {
+                _isCreateIncidentReport = value;
+                RaisePropertyChanged(() => IsCreateIncidentReport);
+            }
+        }
+
+        public bool IsLinkIncidentReport
+        {
+            get { return _isLinkIncidentReport; }
+            set
+            {
+                _isLinkIncidentReport = value;
+                RaisePropertyChanged(() => IsLinkIncidentReport);
+            }
+        }
+
+        public Guid LinkedItemGuid
+        {
+            get { return _linkedItemGuid; }
+            set
+            {
+                _linkedItemGuid = value;
+                RaisePropertyChanged(() => LinkedItemGuid);
+            }
+        }
+
+        public bool IsLinkOptionSelected
+        {
+            get { return _isLinkOptionSelected; }
+            set
+            {
+                _isLinkOptionSelected = value;
+                RaisePropertyChanged(() => IsLinkOptionSelected);
+            }
+        }
     }
 
 }

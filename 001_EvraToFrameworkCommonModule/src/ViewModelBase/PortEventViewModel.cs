@@ -592,5 +592,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             base.Cleanup();
         }
+
+        public string PersonInCharge
+        {
+            get { return _personInCharge; }
+            set
+            {
+                _personInCharge = value;
+                RaisePropertyChanged(() => PersonInCharge);
+            }
+        }
     }
 }

@@ -433,5 +433,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+
+        public GuidanceDocumentDetailViewModel GuidanceDocumentDetail
+        {
+            get { return _guidanceDocumentDetail; }
+            set
+            {
+                _guidanceDocumentDetail = value;
+                RaisePropertyChanged(() => GuidanceDocumentDetail);
+            }
+        }
     }
 }

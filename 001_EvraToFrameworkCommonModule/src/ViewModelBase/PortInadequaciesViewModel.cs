@@ -584,5 +584,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             RaisePropertyChanged(() => IsConfirm);
             RaisePropertyChanged(() => IsRefuse);
         }
+
+        public PortLookupControlViewModel PortLookup
+        {
+            get { return _portLookup; }
+            set
+            {
+                _portLookup = value;
+                RaisePropertyChanged(() => PortLookup);
+            }
+        }
+
+        public CompanyLookupControlViewModel CompanyLookup
+        {
+            get { return _companyLookup; }
+            set
+            {
+                _companyLookup = value;
+                RaisePropertyChanged(() => CompanyLookup);
+            }
+        }
     }
 }

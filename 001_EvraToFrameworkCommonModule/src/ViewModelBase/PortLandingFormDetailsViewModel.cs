@@ -511,5 +511,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 HasPortActivity = true;
             }
         }
+
+        public KPI LandingFormStatusKPI
+        {
+            get { return _landingFormStatusKPI; }
+            set
+            {
+                _landingFormStatusKPI = value;
+                RaisePropertyChanged(() => LandingFormStatusKPI);
+            }
+        }
+
+        public bool HasPortActivity
+        {
+            get { return _hasPortActivity; }
+            set
+            {
+                _hasPortActivity = value;
+                RaisePropertyChanged(() => HasPortActivity);
+            }
+        }
     }
 }

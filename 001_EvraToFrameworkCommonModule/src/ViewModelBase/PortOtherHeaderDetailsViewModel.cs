@@ -180,5 +180,105 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 AwaitingInadequacyColor = KPI.Maintenance;
             }
         }
+
+        public DateTime? ToDate
+        {
+            get { return _toDate; }
+            set
+            {
+                _toDate = value;
+                RaisePropertyChanged(() => ToDate);
+            }
+        }
+
+        public string PosId
+        {
+            get { return _posId; }
+            set
+            {
+                _posId = value;
+                RaisePropertyChanged(() => PosId);
+            }
+        }
+
+        public string PortId
+        {
+            get { return _portId; }
+            set
+            {
+                _portId = value;
+                RaisePropertyChanged(() => PortId);
+            }
+        }
+
+        public string PortName
+        {
+            get { return _portName; }
+            set
+            {
+                _portName = value;
+                RaisePropertyChanged(() => PortName);
+            }
+        }
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
+
+        public string CountryCode
+        {
+            get { return _countryCode; }
+            set
+            {
+                _countryCode = value;
+                RaisePropertyChanged(() => CountryCode);
+            }
+        }
+
+        public string CountryName
+        {
+            get { return _countryName; }
+            set
+            {
+                _countryName = value;
+                RaisePropertyChanged(() => CountryName);
+            }
+        }
+
+        public EvraTo.Framework.Common.Model.KPI AdvancedNotificationColor
+        {
+            get { return _advancedNotificationColor; }
+            set
+            {
+                _advancedNotificationColor = value;
+                RaisePropertyChanged(() => AdvancedNotificationColor);
+            }
+        }
+
+        public EvraTo.Framework.Common.Model.KPI InadequacyColor
+        {
+            get { return _inadequacyColor; }
+            set
+            {
+                _inadequacyColor = value;
+                RaisePropertyChanged(() => InadequacyColor);
+            }
+        }
+
+        public EvraTo.Framework.Common.Model.KPI AwaitingInadequacyColor
+        {
+            get { return _awaitingInadequacyColor; }
+            set
+            {
+                _awaitingInadequacyColor = value;
+                RaisePropertyChanged(() => AwaitingInadequacyColor);
+            }
+        }
     }
 }

@@ -1392,5 +1392,55 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public System.Action ExternalChanges;
         partial void OnStatusIdChanged();
+
+        public bool IsEndDateMandatory
+        {
+            get { return _isEndDateMandatory; }
+            set
+            {
+                _isEndDateMandatory = value;
+                RaisePropertyChanged(() => IsEndDateMandatory);
+            }
+        }
+
+        public RankLookupControlViewModel RankLookup
+        {
+            get { return _rankLookup; }
+            set
+            {
+                _rankLookup = value;
+                RaisePropertyChanged(() => RankLookup);
+            }
+        }
+
+        public OnBoardCrewLookupControlViewModel CrewLookup
+        {
+            get { return _crewLookup; }
+            set
+            {
+                _crewLookup = value;
+                RaisePropertyChanged(() => CrewLookup);
+            }
+        }
+
+        public SpecialisedObservableCollection<PortPlanningCommentViewModel> CommentList
+        {
+            get { return _commentList; }
+            set
+            {
+                _commentList = value;
+                RaisePropertyChanged(() => CommentList);
+            }
+        }
+
+        public string InspActivityType
+        {
+            get { return _inspActivityType; }
+            set
+            {
+                _inspActivityType = value;
+                RaisePropertyChanged(() => InspActivityType);
+            }
+        }
     }
 }

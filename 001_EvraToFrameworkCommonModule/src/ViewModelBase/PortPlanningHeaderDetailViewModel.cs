@@ -687,5 +687,45 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+
+        public int RemainingDays
+        {
+            get { return _remainingDays; }
+            set
+            {
+                _remainingDays = value;
+                RaisePropertyChanged(() => RemainingDays);
+            }
+        }
+
+        public bool IsActivityStatusVisible
+        {
+            get { return _isActivityStatusVisible; }
+            set
+            {
+                _isActivityStatusVisible = value;
+                RaisePropertyChanged(() => IsActivityStatusVisible);
+            }
+        }
+
+        public string StartDateLabel
+        {
+            get { return _startDateLabel; }
+            set
+            {
+                _startDateLabel = value;
+                RaisePropertyChanged(() => StartDateLabel);
+            }
+        }
+
+        public string EndDateLabel
+        {
+            get { return _endDateLabel; }
+            set
+            {
+                _endDateLabel = value;
+                RaisePropertyChanged(() => EndDateLabel);
+            }
+        }
     }
 }

@@ -1768,5 +1768,75 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     return EvraTo.Framework.Common.Model.KPI.KaryStaffVData;
             }
         }
+
+        public string Agent1Details
+        {
+            get { return _agent1Details; }
+            set
+            {
+                _agent1Details = value;
+                RaisePropertyChanged(() => Agent1Details);
+            }
+        }
+
+        public string Agent2Details
+        {
+            get { return _agent2Details; }
+            set
+            {
+                _agent2Details = value;
+                RaisePropertyChanged(() => Agent2Details);
+            }
+        }
+
+        public string Agent3Details
+        {
+            get { return _agent3Details; }
+            set
+            {
+                _agent3Details = value;
+                RaisePropertyChanged(() => Agent3Details);
+            }
+        }
+
+        public string YrdId
+        {
+            get { return _yrdId; }
+            set
+            {
+                _yrdId = value;
+                RaisePropertyChanged(() => YrdId);
+            }
+        }
+
+        public bool IsFromPortAlertIndication
+        {
+            get { return _isFromPortAlertIndication; }
+            set
+            {
+                _isFromPortAlertIndication = value;
+                RaisePropertyChanged(() => IsFromPortAlertIndication);
+            }
+        }
+
+        public string StartDateStatus
+        {
+            get { return _startDateStatus; }
+            set
+            {
+                _startDateStatus = value;
+                RaisePropertyChanged(() => StartDateStatus);
+            }
+        }
+
+        public string EndDateStatus
+        {
+            get { return _endDateStatus; }
+            set
+            {
+                _endDateStatus = value;
+                RaisePropertyChanged(() => EndDateStatus);
+            }
+        }
     }
 }

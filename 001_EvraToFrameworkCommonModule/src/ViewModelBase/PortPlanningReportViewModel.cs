@@ -1056,5 +1056,55 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+
+        public PortCharterDetailViewModel CharterDetails
+        {
+            get { return _charterDetails; }
+            set
+            {
+                _charterDetails = value;
+                RaisePropertyChanged(() => CharterDetails);
+            }
+        }
+
+        public string YrdId
+        {
+            get { return _yrdId; }
+            set
+            {
+                _yrdId = value;
+                RaisePropertyChanged(() => YrdId);
+            }
+        }
+
+        public bool IsVisibleAlertIndication
+        {
+            get { return _isVisibleAlertIndication; }
+            set
+            {
+                _isVisibleAlertIndication = value;
+                RaisePropertyChanged(() => IsVisibleAlertIndication);
+            }
+        }
+
+        public string StartDateLabel
+        {
+            get { return _startDateLabel; }
+            set
+            {
+                _startDateLabel = value;
+                RaisePropertyChanged(() => StartDateLabel);
+            }
+        }
+
+        public string EndDateLabel
+        {
+            get { return _endDateLabel; }
+            set
+            {
+                _endDateLabel = value;
+                RaisePropertyChanged(() => EndDateLabel);
+            }
+        }
     }
 }

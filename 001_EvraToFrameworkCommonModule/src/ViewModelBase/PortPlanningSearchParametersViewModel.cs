@@ -399,5 +399,65 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         #endregion Methods
+
+        public Boolean IsCreateTemplate
+        {
+            get { return _isCreateTemplate; }
+            set
+            {
+                _isCreateTemplate = value;
+                RaisePropertyChanged(() => IsCreateTemplate);
+            }
+        }
+
+        public Boolean IsUpdateTemplate
+        {
+            get { return _isUpdateTemplate; }
+            set
+            {
+                _isUpdateTemplate = value;
+                RaisePropertyChanged(() => IsUpdateTemplate);
+            }
+        }
+
+        public List<CountryListViewModel> CountryList
+        {
+            get { return _countryList; }
+            set
+            {
+                _countryList = value;
+                RaisePropertyChanged(() => CountryList);
+            }
+        }
+
+        public List<CountryListViewModel> DistinctCountries
+        {
+            get { return _distinctCountries; }
+            set
+            {
+                _distinctCountries = value;
+                RaisePropertyChanged(() => DistinctCountries);
+            }
+        }
+
+        public Boolean HasDisplayText
+        {
+            get { return _hasDisplayText; }
+            set
+            {
+                _hasDisplayText = value;
+                RaisePropertyChanged(() => HasDisplayText);
+            }
+        }
+
+        public Boolean HasMultipleCountries
+        {
+            get { return _hasMultipleCountries; }
+            set
+            {
+                _hasMultipleCountries = value;
+                RaisePropertyChanged(() => HasMultipleCountries);
+            }
+        }
     }
 }

@@ -119,5 +119,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             return IsNewTemplate ? GetSuccessCreateMessage(entity) : (entity != null && !String.IsNullOrWhiteSpace(entity.Name) ? $"Template '{entity.Name}' updated successfully." : $"Template updated successfully.");
         }
         #endregion Methods
+
+        public Boolean IsNewTemplate
+        {
+            get { return _isNewTemplate; }
+            set
+            {
+                _isNewTemplate = value;
+                RaisePropertyChanged(() => IsNewTemplate);
+            }
+        }
     }
 }

@@ -339,5 +339,85 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }            
         }
 
+
+        public decimal? FinalCalculatedPortConsumption
+        {
+            get { return _finalCalculatedPortConsumption; }
+            set
+            {
+                _finalCalculatedPortConsumption = value;
+                RaisePropertyChanged(() => FinalCalculatedPortConsumption);
+            }
+        }
+
+        public bool IsNegativeCalculatedPortConsumption
+        {
+            get { return _isNegativeCalculatedPortConsumption; }
+            set
+            {
+                _isNegativeCalculatedPortConsumption = value;
+                RaisePropertyChanged(() => IsNegativeCalculatedPortConsumption);
+            }
+        }
+
+        public decimal? FinalCalculatedOutBoundConsumption
+        {
+            get { return _finalCalculatedOutBoundConsumption; }
+            set
+            {
+                _finalCalculatedOutBoundConsumption = value;
+                RaisePropertyChanged(() => FinalCalculatedOutBoundConsumption);
+            }
+        }
+
+        public bool IsNegativeCalculatedOutBoundConsumption
+        {
+            get { return _isNegativeCalculatedOutBoundConsumption; }
+            set
+            {
+                _isNegativeCalculatedOutBoundConsumption = value;
+                RaisePropertyChanged(() => IsNegativeCalculatedOutBoundConsumption);
+            }
+        }
+
+        public decimal? FinalCalculatedInboundConumption
+        {
+            get { return _finalCalculatedInboundConumption; }
+            set
+            {
+                _finalCalculatedInboundConumption = value;
+                RaisePropertyChanged(() => FinalCalculatedInboundConumption);
+            }
+        }
+
+        public bool IsNegativeCalculatedInboundConumption
+        {
+            get { return _isNegativeCalculatedInboundConumption; }
+            set
+            {
+                _isNegativeCalculatedInboundConumption = value;
+                RaisePropertyChanged(() => IsNegativeCalculatedInboundConumption);
+            }
+        }
+
+        public decimal? CalculatedBunkeredQty
+        {
+            get { return _calculatedBunkeredQty; }
+            set
+            {
+                _calculatedBunkeredQty = value;
+                RaisePropertyChanged(() => CalculatedBunkeredQty);
+            }
+        }
+
+        public bool IsCalculatedBunkeredQtyIsNegative
+        {
+            get { return _isCalculatedBunkeredQtyIsNegative; }
+            set
+            {
+                _isCalculatedBunkeredQtyIsNegative = value;
+                RaisePropertyChanged(() => IsCalculatedBunkeredQtyIsNegative);
+            }
+        }
     }
 }

@@ -152,5 +152,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+
+        public SpecialisedObservableCollection<PortServiceDetailsViewModel> ChildServices
+        {
+            get { return _childServices; }
+            set
+            {
+                _childServices = value;
+                RaisePropertyChanged(() => ChildServices);
+            }
+        }
     }
 }

@@ -136,5 +136,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                                         return null;
                                     });
         }
+
+        public string FaopValidationMessage
+        {
+            get { return _faopValidationMessage; }
+            set
+            {
+                _faopValidationMessage = value;
+                RaisePropertyChanged(() => FaopValidationMessage);
+            }
+        }
     }
 }

@@ -322,5 +322,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // their setters do not update IsCrewLink.
             IsCrewLink = !string.IsNullOrWhiteSpace(CrwId) || !string.IsNullOrWhiteSpace(CrwIdTp);
         }
+
+        public bool IsCrewLink
+        {
+            get { return _isCrewLink; }
+            set
+            {
+                _isCrewLink = value;
+                RaisePropertyChanged(() => IsCrewLink);
+            }
+        }
     }
 }

@@ -727,5 +727,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             CheckForDuplicateFuelCorrectionType = null;
             base.Cleanup();
         }
+
+        public DateTime? PrevReportDate
+        {
+            get { return _prevReportDate; }
+            set
+            {
+                _prevReportDate = value;
+                RaisePropertyChanged(() => PrevReportDate);
+            }
+        }
+
+        public DateTime? CurrentNoonDate
+        {
+            get { return _currentNoonDate; }
+            set
+            {
+                _currentNoonDate = value;
+                RaisePropertyChanged(() => CurrentNoonDate);
+            }
+        }
     }
 }

@@ -908,5 +908,45 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         #endregion
+
+        public Lookup SelectedStartUTC
+        {
+            get { return _selectedStartUTC; }
+            set
+            {
+                _selectedStartUTC = value;
+                RaisePropertyChanged(() => SelectedStartUTC);
+            }
+        }
+
+        public bool IsNoCharter
+        {
+            get { return _isNoCharter; }
+            set
+            {
+                _isNoCharter = value;
+                RaisePropertyChanged(() => IsNoCharter);
+            }
+        }
+
+        public string EospDateHeader
+        {
+            get { return _eospDateHeader; }
+            set
+            {
+                _eospDateHeader = value;
+                RaisePropertyChanged(() => EospDateHeader);
+            }
+        }
+
+        public string FaopDateHeader
+        {
+            get { return _faopDateHeader; }
+            set
+            {
+                _faopDateHeader = value;
+                RaisePropertyChanged(() => FaopDateHeader);
+            }
+        }
     }
 }

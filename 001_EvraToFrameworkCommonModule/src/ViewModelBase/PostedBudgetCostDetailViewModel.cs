@@ -326,5 +326,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             base.Cleanup();
         }
+
+        public List<PostedBudgetCostDetailViewModel> Children
+        {
+            get { return _children; }
+            set
+            {
+                _children = value;
+                RaisePropertyChanged(() => Children);
+            }
+        }
+
+        public Boolean IsPrevCostSplitupVisible
+        {
+            get { return _isPrevCostSplitupVisible; }
+            set
+            {
+                _isPrevCostSplitupVisible = value;
+                RaisePropertyChanged(() => IsPrevCostSplitupVisible);
+            }
+        }
     }
 }

@@ -319,5 +319,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // " and with only a last name "Smith, ".
             CrewFullName = CrwLastName + ", " + CrwForeName;
         }
+
+        public string CrewFullName
+        {
+            get { return _crewFullName; }
+            set
+            {
+                _crewFullName = value;
+                RaisePropertyChanged(() => CrewFullName);
+            }
+        }
     }
 }

@@ -1068,5 +1068,45 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         #endregion Destruct
+
+        public List<LandingPagePiechartDetailsViewMopdel> OrderStageCountList
+        {
+            get { return _orderStageCountList; }
+            set
+            {
+                _orderStageCountList = value;
+                RaisePropertyChanged(() => OrderStageCountList);
+            }
+        }
+
+        public List<LandingPagePiechartDetailsViewMopdel> OrderTypeCountList
+        {
+            get { return _orderTypeCountList; }
+            set
+            {
+                _orderTypeCountList = value;
+                RaisePropertyChanged(() => OrderTypeCountList);
+            }
+        }
+
+        public List<LandingPagePiechartDetailsViewMopdel> OrderStatusCountList
+        {
+            get { return _orderStatusCountList; }
+            set
+            {
+                _orderStatusCountList = value;
+                RaisePropertyChanged(() => OrderStatusCountList);
+            }
+        }
+
+        public bool IsWarehouseActionVisible
+        {
+            get { return _isWarehouseActionVisible; }
+            set
+            {
+                _isWarehouseActionVisible = value;
+                RaisePropertyChanged(() => IsWarehouseActionVisible);
+            }
+        }
     }
 }

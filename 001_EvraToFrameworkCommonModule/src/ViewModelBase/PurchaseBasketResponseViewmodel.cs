@@ -975,5 +975,55 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion Methods
+
+        public decimal? EstimatedPrice
+        {
+            get { return _estimatedPrice; }
+            set
+            {
+                _estimatedPrice = value;
+                RaisePropertyChanged(() => EstimatedPrice);
+            }
+        }
+
+        public List<RequestedQuantityDetailViewModel> RequestedFromSourceList
+        {
+            get { return _requestedFromSourceList; }
+            set
+            {
+                _requestedFromSourceList = value;
+                RaisePropertyChanged(() => RequestedFromSourceList);
+            }
+        }
+
+        public List<PendingOrderDetailResponseViewModel> PendingOrderlist
+        {
+            get { return _pendingOrderlist; }
+            set
+            {
+                _pendingOrderlist = value;
+                RaisePropertyChanged(() => PendingOrderlist);
+            }
+        }
+
+        public bool IsPendingOrderCountZero
+        {
+            get { return _isPendingOrderCountZero; }
+            set
+            {
+                _isPendingOrderCountZero = value;
+                RaisePropertyChanged(() => IsPendingOrderCountZero);
+            }
+        }
+
+        public string MainComponentId
+        {
+            get { return _mainComponentId; }
+            set
+            {
+                _mainComponentId = value;
+                RaisePropertyChanged(() => MainComponentId);
+            }
+        }
     }
 }

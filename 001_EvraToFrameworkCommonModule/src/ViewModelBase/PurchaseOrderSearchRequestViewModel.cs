@@ -373,6 +373,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         partial void OnToOrderDateChanged();
         partial void OnVesselIdChanged();
         partial void OnSupplierIdChanged();
+
+        public bool IsMinimumFiltersSelected
+        {
+            get { return _isMinimumFiltersSelected; }
+            set
+            {
+                _isMinimumFiltersSelected = value;
+                RaisePropertyChanged(() => IsMinimumFiltersSelected);
+            }
+        }
     }
 
 

@@ -75,5 +75,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             base.Cleanup();
         }
+
+        public OrderDetails SplitOrderDetails
+        {
+            get { return _splitOrderDetails; }
+            set
+            {
+                _splitOrderDetails = value;
+                RaisePropertyChanged(() => SplitOrderDetails);
+            }
+        }
+
+        public OrderPreviewViewModel ParentOrder
+        {
+            get { return _parentOrder; }
+            set
+            {
+                _parentOrder = value;
+                RaisePropertyChanged(() => ParentOrder);
+            }
+        }
     }
 }

@@ -902,5 +902,65 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         #endregion
+
+        public PURCHInsuranceHullMachineryViewModel HmDetail
+        {
+            get { return _hmDetail; }
+            set
+            {
+                _hmDetail = value;
+                RaisePropertyChanged(() => HmDetail);
+            }
+        }
+
+        public PURCHInsurancePiclubViewModel PiClubDetail
+        {
+            get { return _piClubDetail; }
+            set
+            {
+                _piClubDetail = value;
+                RaisePropertyChanged(() => PiClubDetail);
+            }
+        }
+
+        public SpecialisedObservableCollection<Lookup> InsurancePlacedByList
+        {
+            get { return _insurancePlacedByList; }
+            set
+            {
+                _insurancePlacedByList = value;
+                RaisePropertyChanged(() => InsurancePlacedByList);
+            }
+        }
+
+        public CompanyLookupControlViewModel BrokerLookup
+        {
+            get { return _brokerLookup; }
+            set
+            {
+                _brokerLookup = value;
+                RaisePropertyChanged(() => BrokerLookup);
+            }
+        }
+
+        public CompanyLookupControlViewModel ClientLookup
+        {
+            get { return _clientLookup; }
+            set
+            {
+                _clientLookup = value;
+                RaisePropertyChanged(() => ClientLookup);
+            }
+        }
+
+        public VesselLookupControlForInsuranceViewModel VesselLookup
+        {
+            get { return _vesselLookup; }
+            set
+            {
+                _vesselLookup = value;
+                RaisePropertyChanged(() => VesselLookup);
+            }
+        }
     }
 }

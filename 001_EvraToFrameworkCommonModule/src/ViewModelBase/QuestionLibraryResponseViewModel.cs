@@ -595,5 +595,55 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         partial void OnVlkIdSourceChanging(ref string value);
         partial void OnVlkIdSourceChanged();
+
+        public UserDefinedListLibraryResponseViewModel SelectedUserDefinedListItem
+        {
+            get { return _selectedUserDefinedListItem; }
+            set
+            {
+                _selectedUserDefinedListItem = value;
+                RaisePropertyChanged(() => SelectedUserDefinedListItem);
+            }
+        }
+
+        public SpecialisedObservableCollection<UserDefinedListLibraryResponseViewModel> UserDefinedList
+        {
+            get { return _userDefinedList; }
+            set
+            {
+                _userDefinedList = value;
+                RaisePropertyChanged(() => UserDefinedList);
+            }
+        }
+
+        public SpecialisedObservableCollection<UserDefinedListLibraryResponseViewModel> UserDefinedListValues
+        {
+            get { return _userDefinedListValues; }
+            set
+            {
+                _userDefinedListValues = value;
+                RaisePropertyChanged(() => UserDefinedListValues);
+            }
+        }
+
+        public bool HasQuestionRemark
+        {
+            get { return _hasQuestionRemark; }
+            set
+            {
+                _hasQuestionRemark = value;
+                RaisePropertyChanged(() => HasQuestionRemark);
+            }
+        }
+
+        public bool IsUserDefinedAnswerType
+        {
+            get { return _isUserDefinedAnswerType; }
+            set
+            {
+                _isUserDefinedAnswerType = value;
+                RaisePropertyChanged(() => IsUserDefinedAnswerType);
+            }
+        }
     }
 }

@@ -689,5 +689,55 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
+
+        public string HeaderName
+        {
+            get { return _headerName; }
+            set
+            {
+                _headerName = value;
+                RaisePropertyChanged(() => HeaderName);
+            }
+        }
+
+        public ImageSource EquipmentImage
+        {
+            get { return _equipmentImage; }
+            set
+            {
+                _equipmentImage = value;
+                RaisePropertyChanged(() => EquipmentImage);
+            }
+        }
+
+        public string FilePath
+        {
+            get { return _filePath; }
+            set
+            {
+                _filePath = value;
+                RaisePropertyChanged(() => FilePath);
+            }
+        }
+
+        public DocumentDetailCollectionViewModel ImageCollection
+        {
+            get { return _imageCollection; }
+            set
+            {
+                _imageCollection = value;
+                RaisePropertyChanged(() => ImageCollection);
+            }
+        }
     }
 }

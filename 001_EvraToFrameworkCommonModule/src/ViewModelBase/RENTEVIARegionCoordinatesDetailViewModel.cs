@@ -97,5 +97,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // 12.3456789012345678 becomes about 12.345678901234567.
             LocationValue = new Location((Double)LatitudeCoordinate.Value, (Double)LongitudeCoordinate.Value);
         }
+
+        public Location LocationValue
+        {
+            get { return _locationValue; }
+            set
+            {
+                _locationValue = value;
+                RaisePropertyChanged(() => LocationValue);
+            }
+        }
     }
 }

@@ -698,5 +698,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         #endregion
 
+
+        public bool IsEmailSelected
+        {
+            get { return _isEmailSelected; }
+            set
+            {
+                _isEmailSelected = value;
+                RaisePropertyChanged(() => IsEmailSelected);
+            }
+        }
+
+        public bool IsPrintSelected
+        {
+            get { return _isPrintSelected; }
+            set
+            {
+                _isPrintSelected = value;
+                RaisePropertyChanged(() => IsPrintSelected);
+            }
+        }
     }
 }

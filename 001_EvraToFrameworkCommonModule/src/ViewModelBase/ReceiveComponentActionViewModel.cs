@@ -147,5 +147,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
 
+
+        public bool ResetToZero
+        {
+            get { return _resetToZero; }
+            set
+            {
+                _resetToZero = value;
+                RaisePropertyChanged(() => ResetToZero);
+            }
+        }
     }
 }

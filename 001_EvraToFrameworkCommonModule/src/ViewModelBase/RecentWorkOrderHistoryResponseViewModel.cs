@@ -758,5 +758,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // component ids together with the vessel context.
             VMService.ModuleNavigationService.PlannedMaintenance.NavigateWorkHistoryDetail(NavigationContext, serviceContext, PwoId, PwhId, PstId, PtrId);
         }
+
+        public string Interval
+        {
+            get { return _interval; }
+            set
+            {
+                _interval = value;
+                RaisePropertyChanged(() => Interval);
+            }
+        }
     }
 }

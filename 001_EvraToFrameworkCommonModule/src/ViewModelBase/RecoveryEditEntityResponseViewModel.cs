@@ -1168,5 +1168,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+
+        public string RecoveryType
+        {
+            get { return _recoveryType; }
+            set
+            {
+                _recoveryType = value;
+                RaisePropertyChanged(() => RecoveryType);
+            }
+        }
+
+        public int ReadOnlyAuxCount
+        {
+            get { return _readOnlyAuxCount; }
+            set
+            {
+                _readOnlyAuxCount = value;
+                RaisePropertyChanged(() => ReadOnlyAuxCount);
+            }
+        }
+
+        public List<Lookup> AuxiliaryList
+        {
+            get { return _auxiliaryList; }
+            set
+            {
+                _auxiliaryList = value;
+                RaisePropertyChanged(() => AuxiliaryList);
+            }
+        }
     }
 }

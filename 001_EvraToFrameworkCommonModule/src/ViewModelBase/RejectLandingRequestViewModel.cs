@@ -125,5 +125,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion Properties
+
+        public bool IsCommentRequired
+        {
+            get { return _isCommentRequired; }
+            set
+            {
+                _isCommentRequired = value;
+                RaisePropertyChanged(() => IsCommentRequired);
+            }
+        }
     }
 }

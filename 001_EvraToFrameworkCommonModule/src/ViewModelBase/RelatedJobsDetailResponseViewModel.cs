@@ -705,5 +705,115 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         #endregion
+
+        public Lookup SelectedReason
+        {
+            get { return _selectedReason; }
+            set
+            {
+                _selectedReason = value;
+                RaisePropertyChanged(() => SelectedReason);
+            }
+        }
+
+        public string ReasonForChangeInTimeline
+        {
+            get { return _reasonForChangeInTimeline; }
+            set
+            {
+                _reasonForChangeInTimeline = value;
+                RaisePropertyChanged(() => ReasonForChangeInTimeline);
+            }
+        }
+
+        public bool HseAssessmentAdded
+        {
+            get { return _hseAssessmentAdded; }
+            set
+            {
+                _hseAssessmentAdded = value;
+                RaisePropertyChanged(() => HseAssessmentAdded);
+            }
+        }
+
+        public List<ScheduleTaskHSERiskViewModel> Risks
+        {
+            get { return _risks; }
+            set
+            {
+                _risks = value;
+                RaisePropertyChanged(() => Risks);
+            }
+        }
+
+        public string JobDesc
+        {
+            get { return _jobDesc; }
+            set
+            {
+                _jobDesc = value;
+                RaisePropertyChanged(() => JobDesc);
+            }
+        }
+
+        public bool IsDefectJobCompletedEnable
+        {
+            get { return _isDefectJobCompletedEnable; }
+            set
+            {
+                _isDefectJobCompletedEnable = value;
+                RaisePropertyChanged(() => IsDefectJobCompletedEnable);
+            }
+        }
+
+        public bool IsNoteVisible
+        {
+            get { return _isNoteVisible; }
+            set
+            {
+                _isNoteVisible = value;
+                RaisePropertyChanged(() => IsNoteVisible);
+            }
+        }
+
+        public bool ShowChangeInTimeline
+        {
+            get { return _showChangeInTimeline; }
+            set
+            {
+                _showChangeInTimeline = value;
+                RaisePropertyChanged(() => ShowChangeInTimeline);
+            }
+        }
+
+        public DateTime? WorkDoneDate
+        {
+            get { return _workDoneDate; }
+            set
+            {
+                _workDoneDate = value;
+                RaisePropertyChanged(() => WorkDoneDate);
+            }
+        }
+
+        public SaveRiskAssessmentDetailRequest RiskAssessment
+        {
+            get { return _riskAssessment; }
+            set
+            {
+                _riskAssessment = value;
+                RaisePropertyChanged(() => RiskAssessment);
+            }
+        }
+
+        public MappedSafetyPrecautionRequest SafetyPrecautions
+        {
+            get { return _safetyPrecautions; }
+            set
+            {
+                _safetyPrecautions = value;
+                RaisePropertyChanged(() => SafetyPrecautions);
+            }
+        }
     }
 }

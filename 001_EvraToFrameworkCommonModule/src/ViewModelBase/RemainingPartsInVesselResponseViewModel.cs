@@ -370,5 +370,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
             base.Cleanup();
         }
+
+        public PartDetailViewModel PartDetail
+        {
+            get { return _partDetail; }
+            set
+            {
+                _partDetail = value;
+                RaisePropertyChanged(() => PartDetail);
+            }
+        }
     }
 }

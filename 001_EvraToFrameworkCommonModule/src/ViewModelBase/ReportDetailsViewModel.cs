@@ -265,5 +265,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             SelectedReportType = null;
             base.Cleanup();
         }
+
+        public bool IsReportFileRequired
+        {
+            get { return _isReportFileRequired; }
+            set
+            {
+                _isReportFileRequired = value;
+                RaisePropertyChanged(() => IsReportFileRequired);
+            }
+        }
     }
 }

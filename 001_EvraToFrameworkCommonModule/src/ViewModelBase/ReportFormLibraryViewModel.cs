@@ -346,5 +346,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             base.Cleanup();
         }
+
+        public List<string> SystemAreaList
+        {
+            get { return _systemAreaList; }
+            set
+            {
+                _systemAreaList = value;
+                RaisePropertyChanged(() => SystemAreaList);
+            }
+        }
+
+        public SpecialisedObservableCollection<GenericMaintenanceJobDetailViewModel> MappedJobs
+        {
+            get { return _mappedJobs; }
+            set
+            {
+                _mappedJobs = value;
+                RaisePropertyChanged(() => MappedJobs);
+            }
+        }
     }
 }

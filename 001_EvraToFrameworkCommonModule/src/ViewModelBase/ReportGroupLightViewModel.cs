@@ -239,5 +239,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         #endregion
+
+        public SpecialisedObservableCollection<ReportViewModel> Reports
+        {
+            get { return _reports; }
+            set
+            {
+                _reports = value;
+                RaisePropertyChanged(() => Reports);
+            }
+        }
+
+        public ReportGroupLightViewModel Parent
+        {
+            get { return _parent; }
+            set
+            {
+                _parent = value;
+                RaisePropertyChanged(() => Parent);
+            }
+        }
+
+        public string ReportPath
+        {
+            get { return _reportPath; }
+            set
+            {
+                _reportPath = value;
+                RaisePropertyChanged(() => ReportPath);
+            }
+        }
     }
 }

@@ -1184,5 +1184,45 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+
+        public ProgressIndicator Progress
+        {
+            get { return _progress; }
+            set
+            {
+                _progress = value;
+                RaisePropertyChanged(() => Progress);
+            }
+        }
+
+        public SpecialisedObservableCollection<ReportInput> Parameters
+        {
+            get { return _parameters; }
+            set
+            {
+                _parameters = value;
+                RaisePropertyChanged(() => Parameters);
+            }
+        }
+
+        public List<ReportExportTypeFiles> ExportTypes
+        {
+            get { return _exportTypes; }
+            set
+            {
+                _exportTypes = value;
+                RaisePropertyChanged(() => ExportTypes);
+            }
+        }
+
+        public ReportExportTypeFiles SelectedExportType
+        {
+            get { return _selectedExportType; }
+            set
+            {
+                _selectedExportType = value;
+                RaisePropertyChanged(() => SelectedExportType);
+            }
+        }
     }
 }

@@ -1027,5 +1027,125 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // while this row is torn down.
             base.Cleanup();
         }
+
+        public SpecialisedObservableCollection<string> DependentParametrFieldList
+        {
+            get { return _dependentParametrFieldList; }
+            set
+            {
+                _dependentParametrFieldList = value;
+                RaisePropertyChanged(() => DependentParametrFieldList);
+            }
+        }
+
+        public ReportStandardControl SelectedControlName
+        {
+            get { return _selectedControlName; }
+            set
+            {
+                _selectedControlName = value;
+                RaisePropertyChanged(() => SelectedControlName);
+            }
+        }
+
+        public ReportFetchFilterImplementation SelectedFetchImplementation
+        {
+            get { return _selectedFetchImplementation; }
+            set
+            {
+                _selectedFetchImplementation = value;
+                RaisePropertyChanged(() => SelectedFetchImplementation);
+            }
+        }
+
+        public ReportParameterTypeDetails SelectedParameterType
+        {
+            get { return _selectedParameterType; }
+            set
+            {
+                _selectedParameterType = value;
+                RaisePropertyChanged(() => SelectedParameterType);
+            }
+        }
+
+        public ReportFetchFilterImplementation SelectedFilterImplementation
+        {
+            get { return _selectedFilterImplementation; }
+            set
+            {
+                _selectedFilterImplementation = value;
+                RaisePropertyChanged(() => SelectedFilterImplementation);
+            }
+        }
+
+        public bool IsFetchImplementationRequired
+        {
+            get { return _isFetchImplementationRequired; }
+            set
+            {
+                _isFetchImplementationRequired = value;
+                RaisePropertyChanged(() => IsFetchImplementationRequired);
+            }
+        }
+
+        public bool IsParameterTypeRequired
+        {
+            get { return _isParameterTypeRequired; }
+            set
+            {
+                _isParameterTypeRequired = value;
+                RaisePropertyChanged(() => IsParameterTypeRequired);
+            }
+        }
+
+        public bool IsReadOnly
+        {
+            get { return _isReadOnly; }
+            set
+            {
+                _isReadOnly = value;
+                RaisePropertyChanged(() => IsReadOnly);
+            }
+        }
+
+        public ReportParameterDetails SelectedParentParameter
+        {
+            get { return _selectedParentParameter; }
+            set
+            {
+                _selectedParentParameter = value;
+                RaisePropertyChanged(() => SelectedParentParameter);
+            }
+        }
+
+        public SpecialisedObservableCollection<ReportParameterDetails> ParentParameterList
+        {
+            get { return _parentParameterList; }
+            set
+            {
+                _parentParameterList = value;
+                RaisePropertyChanged(() => ParentParameterList);
+            }
+        }
+
+        public SpecialisedObservableCollection<ReportParameterTypeDetails> ParameterTypeList
+        {
+            get { return _parameterTypeList; }
+            set
+            {
+                _parameterTypeList = value;
+                RaisePropertyChanged(() => ParameterTypeList);
+            }
+        }
+
+        public ReportFileParameters SelectedFileParameter
+        {
+            get { return _selectedFileParameter; }
+            set
+            {
+                _selectedFileParameter = value;
+                RaisePropertyChanged(() => SelectedFileParameter);
+            }
+        }
     }
 }

@@ -321,5 +321,45 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => NewToDueDate);
             }
         }
+
+        public string IntervalRangeLabel
+        {
+            get { return _intervalRangeLabel; }
+            set
+            {
+                _intervalRangeLabel = value;
+                RaisePropertyChanged(() => IntervalRangeLabel);
+            }
+        }
+
+        public string DueDateRangeLabel
+        {
+            get { return _dueDateRangeLabel; }
+            set
+            {
+                _dueDateRangeLabel = value;
+                RaisePropertyChanged(() => DueDateRangeLabel);
+            }
+        }
+
+        public decimal? CurrentIntervalValue
+        {
+            get { return _currentIntervalValue; }
+            set
+            {
+                _currentIntervalValue = value;
+                RaisePropertyChanged(() => CurrentIntervalValue);
+            }
+        }
+
+        public bool IsNextDueDateValid
+        {
+            get { return _isNextDueDateValid; }
+            set
+            {
+                _isNextDueDateValid = value;
+                RaisePropertyChanged(() => IsNextDueDateValid);
+            }
+        }
     }
 }

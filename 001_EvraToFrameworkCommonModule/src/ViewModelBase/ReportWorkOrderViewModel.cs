@@ -3865,5 +3865,365 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         partial void OnCounterReadingChanged();
         partial void OnWorkDoneDateChanged();
+
+        public Lookup SelectedBeforeCondition
+        {
+            get { return _selectedBeforeCondition; }
+            set
+            {
+                _selectedBeforeCondition = value;
+                RaisePropertyChanged(() => SelectedBeforeCondition);
+            }
+        }
+
+        public Lookup SelectedAfterCondition
+        {
+            get { return _selectedAfterCondition; }
+            set
+            {
+                _selectedAfterCondition = value;
+                RaisePropertyChanged(() => SelectedAfterCondition);
+            }
+        }
+
+        public Lookup SelectedReason
+        {
+            get { return _selectedReason; }
+            set
+            {
+                _selectedReason = value;
+                RaisePropertyChanged(() => SelectedReason);
+            }
+        }
+
+        public DateTime? PreviousDate
+        {
+            get { return _previousDate; }
+            set
+            {
+                _previousDate = value;
+                RaisePropertyChanged(() => PreviousDate);
+            }
+        }
+
+        public int? PreviousReading
+        {
+            get { return _previousReading; }
+            set
+            {
+                _previousReading = value;
+                RaisePropertyChanged(() => PreviousReading);
+            }
+        }
+
+        public int? MostRecentReading
+        {
+            get { return _mostRecentReading; }
+            set
+            {
+                _mostRecentReading = value;
+                RaisePropertyChanged(() => MostRecentReading);
+            }
+        }
+
+        public bool ShowCounterRunningHours
+        {
+            get { return _showCounterRunningHours; }
+            set
+            {
+                _showCounterRunningHours = value;
+                RaisePropertyChanged(() => ShowCounterRunningHours);
+            }
+        }
+
+        public bool ShowCounterRevolutions
+        {
+            get { return _showCounterRevolutions; }
+            set
+            {
+                _showCounterRevolutions = value;
+                RaisePropertyChanged(() => ShowCounterRevolutions);
+            }
+        }
+
+        public bool ShowCounterEvents
+        {
+            get { return _showCounterEvents; }
+            set
+            {
+                _showCounterEvents = value;
+                RaisePropertyChanged(() => ShowCounterEvents);
+            }
+        }
+
+        public bool IsJobSurveyCodeVisible
+        {
+            get { return _isJobSurveyCodeVisible; }
+            set
+            {
+                _isJobSurveyCodeVisible = value;
+                RaisePropertyChanged(() => IsJobSurveyCodeVisible);
+            }
+        }
+
+        public List<RelatedJobsDetailResponseViewModel> RelatedJobs
+        {
+            get { return _relatedJobs; }
+            set
+            {
+                _relatedJobs = value;
+                RaisePropertyChanged(() => RelatedJobs);
+            }
+        }
+
+        public DocumentDetailCollectionViewModel Attachments
+        {
+            get { return _attachments; }
+            set
+            {
+                _attachments = value;
+                RaisePropertyChanged(() => Attachments);
+            }
+        }
+
+        public DocumentDetailCollectionViewModel ImageAttachments
+        {
+            get { return _imageAttachments; }
+            set
+            {
+                _imageAttachments = value;
+                RaisePropertyChanged(() => ImageAttachments);
+            }
+        }
+
+        public DocumentDetailCollectionViewModel ComponentImageSource
+        {
+            get { return _componentImageSource; }
+            set
+            {
+                _componentImageSource = value;
+                RaisePropertyChanged(() => ComponentImageSource);
+            }
+        }
+
+        public int? LeftHours
+        {
+            get { return _leftHours; }
+            set
+            {
+                _leftHours = value;
+                RaisePropertyChanged(() => LeftHours);
+            }
+        }
+
+        public DateTime? ReportWorkDoneDate
+        {
+            get { return _reportWorkDoneDate; }
+            set
+            {
+                _reportWorkDoneDate = value;
+                RaisePropertyChanged(() => ReportWorkDoneDate);
+            }
+        }
+
+        public SpecialisedObservableCollection<SearchPartResponseViewModel> SparePartsUsed
+        {
+            get { return _sparePartsUsed; }
+            set
+            {
+                _sparePartsUsed = value;
+                RaisePropertyChanged(() => SparePartsUsed);
+            }
+        }
+
+        public SpecialisedObservableCollection<ScheduleTaskHSERiskViewModel> HseRisks
+        {
+            get { return _hseRisks; }
+            set
+            {
+                _hseRisks = value;
+                RaisePropertyChanged(() => HseRisks);
+            }
+        }
+
+        public bool IsPlannedWorkOrder
+        {
+            get { return _isPlannedWorkOrder; }
+            set
+            {
+                _isPlannedWorkOrder = value;
+                RaisePropertyChanged(() => IsPlannedWorkOrder);
+            }
+        }
+
+        public SpecialisedObservableCollection<WorkOrderRankViewModel> RankHourDetails
+        {
+            get { return _rankHourDetails; }
+            set
+            {
+                _rankHourDetails = value;
+                RaisePropertyChanged(() => RankHourDetails);
+            }
+        }
+
+        public bool IsLeftHoursVisible
+        {
+            get { return _isLeftHoursVisible; }
+            set
+            {
+                _isLeftHoursVisible = value;
+                RaisePropertyChanged(() => IsLeftHoursVisible);
+            }
+        }
+
+        public MappedJsaCalloutViewModel MappedJsa
+        {
+            get { return _mappedJsa; }
+            set
+            {
+                _mappedJsa = value;
+                RaisePropertyChanged(() => MappedJsa);
+            }
+        }
+
+        public SpecialisedObservableCollection<AssociatedJobViewModel> AssociatedJobs
+        {
+            get { return _associatedJobs; }
+            set
+            {
+                _associatedJobs = value;
+                RaisePropertyChanged(() => AssociatedJobs);
+            }
+        }
+
+        public bool IsRunningHrsRangeWorkOrder
+        {
+            get { return _isRunningHrsRangeWorkOrder; }
+            set
+            {
+                _isRunningHrsRangeWorkOrder = value;
+                RaisePropertyChanged(() => IsRunningHrsRangeWorkOrder);
+            }
+        }
+
+        public bool IsCalendarRangeWorkOrder
+        {
+            get { return _isCalendarRangeWorkOrder; }
+            set
+            {
+                _isCalendarRangeWorkOrder = value;
+                RaisePropertyChanged(() => IsCalendarRangeWorkOrder);
+            }
+        }
+
+        public bool IsInRangeWorkOrder
+        {
+            get { return _isInRangeWorkOrder; }
+            set
+            {
+                _isInRangeWorkOrder = value;
+                RaisePropertyChanged(() => IsInRangeWorkOrder);
+            }
+        }
+
+        public string AllocatedSpareText
+        {
+            get { return _allocatedSpareText; }
+            set
+            {
+                _allocatedSpareText = value;
+                RaisePropertyChanged(() => AllocatedSpareText);
+            }
+        }
+
+        public bool IsUnplannedTask
+        {
+            get { return _isUnplannedTask; }
+            set
+            {
+                _isUnplannedTask = value;
+                RaisePropertyChanged(() => IsUnplannedTask);
+            }
+        }
+
+        public KPI MaxRiskColor
+        {
+            get { return _maxRiskColor; }
+            set
+            {
+                _maxRiskColor = value;
+                RaisePropertyChanged(() => MaxRiskColor);
+            }
+        }
+
+        public SaveRiskAssessmentDetailRequest RiskAssessmentForNavigation
+        {
+            get { return _riskAssessmentForNavigation; }
+            set
+            {
+                _riskAssessmentForNavigation = value;
+                RaisePropertyChanged(() => RiskAssessmentForNavigation);
+            }
+        }
+
+        public CommonLinkedEPermitsCollectionViewModel EPermitsList
+        {
+            get { return _ePermitsList; }
+            set
+            {
+                _ePermitsList = value;
+                RaisePropertyChanged(() => EPermitsList);
+            }
+        }
+
+        public bool ShowEPermit
+        {
+            get { return _showEPermit; }
+            set
+            {
+                _showEPermit = value;
+                RaisePropertyChanged(() => ShowEPermit);
+            }
+        }
+
+        public List<LinkedWorkPlanningEPermitResponseViewModel> CowLinkedPermits
+        {
+            get { return _cowLinkedPermits; }
+            set
+            {
+                _cowLinkedPermits = value;
+                RaisePropertyChanged(() => CowLinkedPermits);
+            }
+        }
+
+        public bool ReportEformMappedToJob
+        {
+            get { return _reportEformMappedToJob; }
+            set
+            {
+                _reportEformMappedToJob = value;
+                RaisePropertyChanged(() => ReportEformMappedToJob);
+            }
+        }
+
+        public bool ReportEformHistoryAvailable
+        {
+            get { return _reportEformHistoryAvailable; }
+            set
+            {
+                _reportEformHistoryAvailable = value;
+                RaisePropertyChanged(() => ReportEformHistoryAvailable);
+            }
+        }
+
+        public SpecialisedObservableCollection<LinkedOrderRequisitionDetailViewModel> LinkedRequisition
+        {
+            get { return _linkedRequisition; }
+            set
+            {
+                _linkedRequisition = value;
+                RaisePropertyChanged(() => LinkedRequisition);
+            }
+        }
     }
 }

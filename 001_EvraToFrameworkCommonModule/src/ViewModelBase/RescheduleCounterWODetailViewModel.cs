@@ -847,5 +847,145 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         partial void OnExtendedByChanged();
         partial void OnApprovedExtendedByChanging(ref int? value);
         partial void OnApprovedExtendedByChanged();
+
+        public string WorkOrderId
+        {
+            get { return _workOrderId; }
+            set
+            {
+                _workOrderId = value;
+                RaisePropertyChanged(() => WorkOrderId);
+            }
+        }
+
+        public bool ShowRescheduledIntervalWarning
+        {
+            get { return _showRescheduledIntervalWarning; }
+            set
+            {
+                _showRescheduledIntervalWarning = value;
+                RaisePropertyChanged(() => ShowRescheduledIntervalWarning);
+            }
+        }
+
+        public bool ShowApprovedIntervalWarning
+        {
+            get { return _showApprovedIntervalWarning; }
+            set
+            {
+                _showApprovedIntervalWarning = value;
+                RaisePropertyChanged(() => ShowApprovedIntervalWarning);
+            }
+        }
+
+        public SpecialisedObservableCollection<RescheduleMappedWODetailViewModel> MappedComponents
+        {
+            get { return _mappedComponents; }
+            set
+            {
+                _mappedComponents = value;
+                RaisePropertyChanged(() => MappedComponents);
+            }
+        }
+
+        public SpecialisedObservableCollection<RescheduleLinkedWorkOrderViewModel> ComponentJobHistoryList
+        {
+            get { return _componentJobHistoryList; }
+            set
+            {
+                _componentJobHistoryList = value;
+                RaisePropertyChanged(() => ComponentJobHistoryList);
+            }
+        }
+
+        public RescheduleLinkedWorkOrderViewModel SelectedComponentJobHistory
+        {
+            get { return _selectedComponentJobHistory; }
+            set
+            {
+                _selectedComponentJobHistory = value;
+                RaisePropertyChanged(() => SelectedComponentJobHistory);
+            }
+        }
+
+        public Lookup SelectedReason
+        {
+            get { return _selectedReason; }
+            set
+            {
+                _selectedReason = value;
+                RaisePropertyChanged(() => SelectedReason);
+            }
+        }
+
+        public int? CurrentInterval
+        {
+            get { return _currentInterval; }
+            set
+            {
+                _currentInterval = value;
+                RaisePropertyChanged(() => CurrentInterval);
+            }
+        }
+
+        public bool IsSelectAllComponents
+        {
+            get { return _isSelectAllComponents; }
+            set
+            {
+                _isSelectAllComponents = value;
+                RaisePropertyChanged(() => IsSelectAllComponents);
+            }
+        }
+
+        public bool IsRequestedInterval
+        {
+            get { return _isRequestedInterval; }
+            set
+            {
+                _isRequestedInterval = value;
+                RaisePropertyChanged(() => IsRequestedInterval);
+            }
+        }
+
+        public SpecialisedObservableCollection<UnplannedWorkOrderDetailViewModel> SupportingWorkOrders
+        {
+            get { return _supportingWorkOrders; }
+            set
+            {
+                _supportingWorkOrders = value;
+                RaisePropertyChanged(() => SupportingWorkOrders);
+            }
+        }
+
+        public int JobHistoryCount
+        {
+            get { return _jobHistoryCount; }
+            set
+            {
+                _jobHistoryCount = value;
+                RaisePropertyChanged(() => JobHistoryCount);
+            }
+        }
+
+        public int SupportingWorkOrderCount
+        {
+            get { return _supportingWorkOrderCount; }
+            set
+            {
+                _supportingWorkOrderCount = value;
+                RaisePropertyChanged(() => SupportingWorkOrderCount);
+            }
+        }
+
+        public UnplannedWorkOrderDetailViewModel SelectedSupportingWO
+        {
+            get { return _selectedSupportingWO; }
+            set
+            {
+                _selectedSupportingWO = value;
+                RaisePropertyChanged(() => SelectedSupportingWO);
+            }
+        }
     }
 }

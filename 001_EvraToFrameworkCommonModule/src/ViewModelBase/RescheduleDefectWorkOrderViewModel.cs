@@ -507,5 +507,55 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             _navigateDryDockCommand = null;
             base.Cleanup();
         }
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
+
+        public SpecialisedObservableCollection<RescheduleHistoryDetails> RescheduleHistoryList
+        {
+            get { return _rescheduleHistoryList; }
+            set
+            {
+                _rescheduleHistoryList = value;
+                RaisePropertyChanged(() => RescheduleHistoryList);
+            }
+        }
+
+        public KPI StatusColour
+        {
+            get { return _statusColour; }
+            set
+            {
+                _statusColour = value;
+                RaisePropertyChanged(() => StatusColour);
+            }
+        }
+
+        public System.Collections.Generic.List<DefectRescheduleRulesResponse> RescheduleRules
+        {
+            get { return _rescheduleRules; }
+            set
+            {
+                _rescheduleRules = value;
+                RaisePropertyChanged(() => RescheduleRules);
+            }
+        }
+
+        public DrydockDetailResponse DrydockDetail
+        {
+            get { return _drydockDetail; }
+            set
+            {
+                _drydockDetail = value;
+                RaisePropertyChanged(() => DrydockDetail);
+            }
+        }
     }
 }

@@ -645,5 +645,45 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             return string.Empty;
         }
         #endregion
+
+        public SpecialisedObservableCollection<HmmRescheduleHistoryDetails> RescheduleHistoryList
+        {
+            get { return _rescheduleHistoryList; }
+            set
+            {
+                _rescheduleHistoryList = value;
+                RaisePropertyChanged(() => RescheduleHistoryList);
+            }
+        }
+
+        public string IntervalType
+        {
+            get { return _intervalType; }
+            set
+            {
+                _intervalType = value;
+                RaisePropertyChanged(() => IntervalType);
+            }
+        }
+
+        public int Interval
+        {
+            get { return _interval; }
+            set
+            {
+                _interval = value;
+                RaisePropertyChanged(() => Interval);
+            }
+        }
+
+        public KPI StatusColour
+        {
+            get { return _statusColour; }
+            set
+            {
+                _statusColour = value;
+                RaisePropertyChanged(() => StatusColour);
+            }
+        }
     }
 }

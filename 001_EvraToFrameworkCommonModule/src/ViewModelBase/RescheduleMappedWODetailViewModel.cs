@@ -1045,5 +1045,205 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 return string.Empty;
         }
         #endregion
+
+        public DateTime? ExtendedByNextDueDate
+        {
+            get { return _extendedByNextDueDate; }
+            set
+            {
+                _extendedByNextDueDate = value;
+                RaisePropertyChanged(() => ExtendedByNextDueDate);
+            }
+        }
+
+        public DateTime? MonthsNextDueDate
+        {
+            get { return _monthsNextDueDate; }
+            set
+            {
+                _monthsNextDueDate = value;
+                RaisePropertyChanged(() => MonthsNextDueDate);
+            }
+        }
+
+        public string PercentageExtensionLabel
+        {
+            get { return _percentageExtensionLabel; }
+            set
+            {
+                _percentageExtensionLabel = value;
+                RaisePropertyChanged(() => PercentageExtensionLabel);
+            }
+        }
+
+        public string MonthsExtensionLabel
+        {
+            get { return _monthsExtensionLabel; }
+            set
+            {
+                _monthsExtensionLabel = value;
+                RaisePropertyChanged(() => MonthsExtensionLabel);
+            }
+        }
+
+        public bool IsMonthsLabelVisible
+        {
+            get { return _isMonthsLabelVisible; }
+            set
+            {
+                _isMonthsLabelVisible = value;
+                RaisePropertyChanged(() => IsMonthsLabelVisible);
+            }
+        }
+
+        public bool IsCounterBased
+        {
+            get { return _isCounterBased; }
+            set
+            {
+                _isCounterBased = value;
+                RaisePropertyChanged(() => IsCounterBased);
+            }
+        }
+
+        public bool IsOverdue
+        {
+            get { return _isOverdue; }
+            set
+            {
+                _isOverdue = value;
+                RaisePropertyChanged(() => IsOverdue);
+            }
+        }
+
+        public bool IsCurrentMonthOverdue
+        {
+            get { return _isCurrentMonthOverdue; }
+            set
+            {
+                _isCurrentMonthOverdue = value;
+                RaisePropertyChanged(() => IsCurrentMonthOverdue);
+            }
+        }
+
+        public bool IsRequestedDueDateOverdue
+        {
+            get { return _isRequestedDueDateOverdue; }
+            set
+            {
+                _isRequestedDueDateOverdue = value;
+                RaisePropertyChanged(() => IsRequestedDueDateOverdue);
+            }
+        }
+
+        public bool IsRequestedDueDateCurrentMonthOverdue
+        {
+            get { return _isRequestedDueDateCurrentMonthOverdue; }
+            set
+            {
+                _isRequestedDueDateCurrentMonthOverdue = value;
+                RaisePropertyChanged(() => IsRequestedDueDateCurrentMonthOverdue);
+            }
+        }
+
+        public bool IsNewDueDateOverdue
+        {
+            get { return _isNewDueDateOverdue; }
+            set
+            {
+                _isNewDueDateOverdue = value;
+                RaisePropertyChanged(() => IsNewDueDateOverdue);
+            }
+        }
+
+        public bool IsNewDueDateCurrentMonthOverdue
+        {
+            get { return _isNewDueDateCurrentMonthOverdue; }
+            set
+            {
+                _isNewDueDateCurrentMonthOverdue = value;
+                RaisePropertyChanged(() => IsNewDueDateCurrentMonthOverdue);
+            }
+        }
+
+        public KPI StatusColour
+        {
+            get { return _statusColour; }
+            set
+            {
+                _statusColour = value;
+                RaisePropertyChanged(() => StatusColour);
+            }
+        }
+
+        public bool ExtendCounterInterval
+        {
+            get { return _extendCounterInterval; }
+            set
+            {
+                _extendCounterInterval = value;
+                RaisePropertyChanged(() => ExtendCounterInterval);
+            }
+        }
+
+        public decimal? ApproverExtendByDays
+        {
+            get { return _approverExtendByDays; }
+            set
+            {
+                _approverExtendByDays = value;
+                RaisePropertyChanged(() => ApproverExtendByDays);
+            }
+        }
+
+        public DateTime? DrydockEndDate
+        {
+            get { return _drydockEndDate; }
+            set
+            {
+                _drydockEndDate = value;
+                RaisePropertyChanged(() => DrydockEndDate);
+            }
+        }
+
+        public bool SetNewDueDateDirectly
+        {
+            get { return _setNewDueDateDirectly; }
+            set
+            {
+                _setNewDueDateDirectly = value;
+                RaisePropertyChanged(() => SetNewDueDateDirectly);
+            }
+        }
+
+        public DateTime? SelectedRequestedDueDate
+        {
+            get { return _selectedRequestedDueDate; }
+            set
+            {
+                _selectedRequestedDueDate = value;
+                RaisePropertyChanged(() => SelectedRequestedDueDate);
+            }
+        }
+
+        public DateTime? SelectedNewDueDate
+        {
+            get { return _selectedNewDueDate; }
+            set
+            {
+                _selectedNewDueDate = value;
+                RaisePropertyChanged(() => SelectedNewDueDate);
+            }
+        }
+
+        public bool IsRescheduleRequest
+        {
+            get { return _isRescheduleRequest; }
+            set
+            {
+                _isRescheduleRequest = value;
+                RaisePropertyChanged(() => IsRescheduleRequest);
+            }
+        }
     }
 }

@@ -2026,5 +2026,345 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         #endregion
+
+        public string ExtendedDaysNote
+        {
+            get { return _extendedDaysNote; }
+            set
+            {
+                _extendedDaysNote = value;
+                RaisePropertyChanged(() => ExtendedDaysNote);
+            }
+        }
+
+        public string VesselName
+        {
+            get { return _vesselName; }
+            set
+            {
+                _vesselName = value;
+                RaisePropertyChanged(() => VesselName);
+            }
+        }
+
+        public SpecialisedObservableCollection<RescheduleLinkedWorkOrderViewModel> ComponentJobHistoryList
+        {
+            get { return _componentJobHistoryList; }
+            set
+            {
+                _componentJobHistoryList = value;
+                RaisePropertyChanged(() => ComponentJobHistoryList);
+            }
+        }
+
+        public SpecialisedObservableCollection<UnplannedWorkOrderDetailViewModel> SupportingWorkOrders
+        {
+            get { return _supportingWorkOrders; }
+            set
+            {
+                _supportingWorkOrders = value;
+                RaisePropertyChanged(() => SupportingWorkOrders);
+            }
+        }
+
+        public SpecialisedObservableCollection<RescheduleHistoryDetails> RescheduleHistoryList
+        {
+            get { return _rescheduleHistoryList; }
+            set
+            {
+                _rescheduleHistoryList = value;
+                RaisePropertyChanged(() => RescheduleHistoryList);
+            }
+        }
+
+        public KPI StatusColour
+        {
+            get { return _statusColour; }
+            set
+            {
+                _statusColour = value;
+                RaisePropertyChanged(() => StatusColour);
+            }
+        }
+
+        public WorkOrderReasonDetail SelectedReason
+        {
+            get { return _selectedReason; }
+            set
+            {
+                _selectedReason = value;
+                RaisePropertyChanged(() => SelectedReason);
+            }
+        }
+
+        public string ReasonDescription
+        {
+            get { return _reasonDescription; }
+            set
+            {
+                _reasonDescription = value;
+                RaisePropertyChanged(() => ReasonDescription);
+            }
+        }
+
+        public RescheduleLinkedWorkOrderViewModel SelectedComponentJobHistory
+        {
+            get { return _selectedComponentJobHistory; }
+            set
+            {
+                _selectedComponentJobHistory = value;
+                RaisePropertyChanged(() => SelectedComponentJobHistory);
+            }
+        }
+
+        public int JobHistoryCount
+        {
+            get { return _jobHistoryCount; }
+            set
+            {
+                _jobHistoryCount = value;
+                RaisePropertyChanged(() => JobHistoryCount);
+            }
+        }
+
+        public UnplannedWorkOrderDetailViewModel SelectedSupportingWO
+        {
+            get { return _selectedSupportingWO; }
+            set
+            {
+                _selectedSupportingWO = value;
+                RaisePropertyChanged(() => SelectedSupportingWO);
+            }
+        }
+
+        public int SupportingWorkOrderCount
+        {
+            get { return _supportingWorkOrderCount; }
+            set
+            {
+                _supportingWorkOrderCount = value;
+                RaisePropertyChanged(() => SupportingWorkOrderCount);
+            }
+        }
+
+        public bool IsCounterBased
+        {
+            get { return _isCounterBased; }
+            set
+            {
+                _isCounterBased = value;
+                RaisePropertyChanged(() => IsCounterBased);
+            }
+        }
+
+        public bool IsRescheduleRequest
+        {
+            get { return _isRescheduleRequest; }
+            set
+            {
+                _isRescheduleRequest = value;
+                RaisePropertyChanged(() => IsRescheduleRequest);
+            }
+        }
+
+        public bool IsApprove
+        {
+            get { return _isApprove; }
+            set
+            {
+                _isApprove = value;
+                RaisePropertyChanged(() => IsApprove);
+            }
+        }
+
+        public bool IsReject
+        {
+            get { return _isReject; }
+            set
+            {
+                _isReject = value;
+                RaisePropertyChanged(() => IsReject);
+            }
+        }
+
+        public bool IsRevise
+        {
+            get { return _isRevise; }
+            set
+            {
+                _isRevise = value;
+                RaisePropertyChanged(() => IsRevise);
+            }
+        }
+
+        public string ParentComponentId
+        {
+            get { return _parentComponentId; }
+            set
+            {
+                _parentComponentId = value;
+                RaisePropertyChanged(() => ParentComponentId);
+            }
+        }
+
+        public string ParentSystemAreaId
+        {
+            get { return _parentSystemAreaId; }
+            set
+            {
+                _parentSystemAreaId = value;
+                RaisePropertyChanged(() => ParentSystemAreaId);
+            }
+        }
+
+        public bool IsViewMode
+        {
+            get { return _isViewMode; }
+            set
+            {
+                _isViewMode = value;
+                RaisePropertyChanged(() => IsViewMode);
+            }
+        }
+
+        public bool ShowRevisedExtendedField
+        {
+            get { return _showRevisedExtendedField; }
+            set
+            {
+                _showRevisedExtendedField = value;
+                RaisePropertyChanged(() => ShowRevisedExtendedField);
+            }
+        }
+
+        public int? ExtendedDays
+        {
+            get { return _extendedDays; }
+            set
+            {
+                _extendedDays = value;
+                RaisePropertyChanged(() => ExtendedDays);
+            }
+        }
+
+        public int? ApprovedExtendedDays
+        {
+            get { return _approvedExtendedDays; }
+            set
+            {
+                _approvedExtendedDays = value;
+                RaisePropertyChanged(() => ApprovedExtendedDays);
+            }
+        }
+
+        public bool ExtendCounterInterval
+        {
+            get { return _extendCounterInterval; }
+            set
+            {
+                _extendCounterInterval = value;
+                RaisePropertyChanged(() => ExtendCounterInterval);
+            }
+        }
+
+        public bool OverwriteRescheduleRules
+        {
+            get { return _overwriteRescheduleRules; }
+            set
+            {
+                _overwriteRescheduleRules = value;
+                RaisePropertyChanged(() => OverwriteRescheduleRules);
+            }
+        }
+
+        public bool SetNewDueDateDirectly
+        {
+            get { return _setNewDueDateDirectly; }
+            set
+            {
+                _setNewDueDateDirectly = value;
+                RaisePropertyChanged(() => SetNewDueDateDirectly);
+            }
+        }
+
+        public DateTime? DrydockEndDate
+        {
+            get { return _drydockEndDate; }
+            set
+            {
+                _drydockEndDate = value;
+                RaisePropertyChanged(() => DrydockEndDate);
+            }
+        }
+
+        public WorkOrderReasonDetail SelectedApproverReason
+        {
+            get { return _selectedApproverReason; }
+            set
+            {
+                _selectedApproverReason = value;
+                RaisePropertyChanged(() => SelectedApproverReason);
+            }
+        }
+
+        public string ApproverReasonId
+        {
+            get { return _approverReasonId; }
+            set
+            {
+                _approverReasonId = value;
+                RaisePropertyChanged(() => ApproverReasonId);
+            }
+        }
+
+        public List<WorkOrderReasonDetail> ReasonsList
+        {
+            get { return _reasonsList; }
+            set
+            {
+                _reasonsList = value;
+                RaisePropertyChanged(() => ReasonsList);
+            }
+        }
+
+        public string SelectedVdiId
+        {
+            get { return _selectedVdiId; }
+            set
+            {
+                _selectedVdiId = value;
+                RaisePropertyChanged(() => SelectedVdiId);
+            }
+        }
+
+        public DrydockDetailResponse DrydockDetail
+        {
+            get { return _drydockDetail; }
+            set
+            {
+                _drydockDetail = value;
+                RaisePropertyChanged(() => DrydockDetail);
+            }
+        }
+
+        public bool ShowSurveyAndServiceDetail
+        {
+            get { return _showSurveyAndServiceDetail; }
+            set
+            {
+                _showSurveyAndServiceDetail = value;
+                RaisePropertyChanged(() => ShowSurveyAndServiceDetail);
+            }
+        }
+
+        public bool SurveyAndServiceDetailAvailable
+        {
+            get { return _surveyAndServiceDetailAvailable; }
+            set
+            {
+                _surveyAndServiceDetailAvailable = value;
+                RaisePropertyChanged(() => SurveyAndServiceDetailAvailable);
+            }
+        }
     }
 }

@@ -221,5 +221,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // writes go through the setters and would otherwise leave the row marked dirty.
             SetStartMarkDirty();
         }
+
+        public SpecialisedObservableCollection<GenericHazardsDetailViewModel> HazardList
+        {
+            get { return _hazardList; }
+            set
+            {
+                _hazardList = value;
+                RaisePropertyChanged(() => HazardList);
+            }
+        }
+
+        public KPI RiskColor
+        {
+            get { return _riskColor; }
+            set
+            {
+                _riskColor = value;
+                RaisePropertyChanged(() => RiskColor);
+            }
+        }
+
+        public string RiskNumber
+        {
+            get { return _riskNumber; }
+            set
+            {
+                _riskNumber = value;
+                RaisePropertyChanged(() => RiskNumber);
+            }
+        }
     }
 }

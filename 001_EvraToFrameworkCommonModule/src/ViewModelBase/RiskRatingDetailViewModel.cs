@@ -201,5 +201,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RiskRatingFullDescription = StartRange.ToString() + " - " + RiskRatingDescription;
             }
         }
+
+        public string RiskRatingFullDescription
+        {
+            get { return _riskRatingFullDescription; }
+            set
+            {
+                _riskRatingFullDescription = value;
+                RaisePropertyChanged(() => RiskRatingFullDescription);
+            }
+        }
     }
 }

@@ -357,5 +357,45 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
             base.Cleanup();
         }
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
+
+        public UserMenuItem SelectedVessel
+        {
+            get { return _selectedVessel; }
+            set
+            {
+                _selectedVessel = value;
+                RaisePropertyChanged(() => SelectedVessel);
+            }
+        }
+
+        public string ScheduleTaskId
+        {
+            get { return _scheduleTaskId; }
+            set
+            {
+                _scheduleTaskId = value;
+                RaisePropertyChanged(() => ScheduleTaskId);
+            }
+        }
+
+        public string WorkOrderId
+        {
+            get { return _workOrderId; }
+            set
+            {
+                _workOrderId = value;
+                RaisePropertyChanged(() => WorkOrderId);
+            }
+        }
     }
 }

@@ -763,5 +763,55 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion Cleanup
+
+        public string ComponentId
+        {
+            get { return _componentId; }
+            set
+            {
+                _componentId = value;
+                RaisePropertyChanged(() => ComponentId);
+            }
+        }
+
+        public string SystemAreaId
+        {
+            get { return _systemAreaId; }
+            set
+            {
+                _systemAreaId = value;
+                RaisePropertyChanged(() => SystemAreaId);
+            }
+        }
+
+        public SpecialisedObservableCollection<ParameterGenericColumn> Columns
+        {
+            get { return _columns; }
+            set
+            {
+                _columns = value;
+                RaisePropertyChanged(() => Columns);
+            }
+        }
+
+        public SpecialisedObservableCollection<UnplannedWorkOrderDetailViewModel> ShipsWorkOrder
+        {
+            get { return _shipsWorkOrder; }
+            set
+            {
+                _shipsWorkOrder = value;
+                RaisePropertyChanged(() => ShipsWorkOrder);
+            }
+        }
+
+        public bool IsShipsWorkOrderCreated
+        {
+            get { return _isShipsWorkOrderCreated; }
+            set
+            {
+                _isShipsWorkOrderCreated = value;
+                RaisePropertyChanged(() => IsShipsWorkOrderCreated);
+            }
+        }
     }
 }

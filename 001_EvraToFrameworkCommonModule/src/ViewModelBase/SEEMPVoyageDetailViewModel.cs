@@ -1680,5 +1680,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     return null;
                 });
         }
+
+        public SpecialisedObservableCollection<BunkeringFuelAdditionalColumn> Columns
+        {
+            get { return _columns; }
+            set
+            {
+                _columns = value;
+                RaisePropertyChanged(() => Columns);
+            }
+        }
+
+        public string CharterId
+        {
+            get { return _charterId; }
+            set
+            {
+                _charterId = value;
+                RaisePropertyChanged(() => CharterId);
+            }
+        }
     }
 }

@@ -507,5 +507,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         #endregion
+
+        public CompanyEntityDetailsViewModel CustomerDetail
+        {
+            get { return _customerDetail; }
+            set
+            {
+                _customerDetail = value;
+                RaisePropertyChanged(() => CustomerDetail);
+            }
+        }
     }
 }

@@ -356,5 +356,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => NetAmount);
             }
         }
+
+        public decimal? NetAmount
+        {
+            get { return _netAmount; }
+            set
+            {
+                _netAmount = value;
+                RaisePropertyChanged(() => NetAmount);
+            }
+        }
     }
 }

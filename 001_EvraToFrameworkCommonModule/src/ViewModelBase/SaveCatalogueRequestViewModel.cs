@@ -728,5 +728,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         #endregion  Public methods and event handlers
+
+        public bool IsCatNameExist
+        {
+            get { return _isCatNameExist; }
+            set
+            {
+                _isCatNameExist = value;
+                RaisePropertyChanged(() => IsCatNameExist);
+            }
+        }
+
+        public bool IsSparePart
+        {
+            get { return _isSparePart; }
+            set
+            {
+                _isSparePart = value;
+                RaisePropertyChanged(() => IsSparePart);
+            }
+        }
     }
 }

@@ -423,5 +423,75 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             base.Cleanup();
         }
+
+        public int RiskLevel
+        {
+            get { return _riskLevel; }
+            set
+            {
+                _riskLevel = value;
+                RaisePropertyChanged(() => RiskLevel);
+            }
+        }
+
+        public KPI RiskColor
+        {
+            get { return _riskColor; }
+            set
+            {
+                _riskColor = value;
+                RaisePropertyChanged(() => RiskColor);
+            }
+        }
+
+        public string RiskLevelDescription
+        {
+            get { return _riskLevelDescription; }
+            set
+            {
+                _riskLevelDescription = value;
+                RaisePropertyChanged(() => RiskLevelDescription);
+            }
+        }
+
+        public BaseScrollItem<SearchCrewRankResponse> SelectedRank
+        {
+            get { return _selectedRank; }
+            set
+            {
+                _selectedRank = value;
+                RaisePropertyChanged(() => SelectedRank);
+            }
+        }
+
+        public MarineRankLookupControlViewModel RankLookup
+        {
+            get { return _rankLookup; }
+            set
+            {
+                _rankLookup = value;
+                RaisePropertyChanged(() => RankLookup);
+            }
+        }
+
+        public List<HseRiskType> ImpactList
+        {
+            get { return _impactList; }
+            set
+            {
+                _impactList = value;
+                RaisePropertyChanged(() => ImpactList);
+            }
+        }
+
+        public List<HseRiskType> LikelihoodList
+        {
+            get { return _likelihoodList; }
+            set
+            {
+                _likelihoodList = value;
+                RaisePropertyChanged(() => LikelihoodList);
+            }
+        }
     }
 }

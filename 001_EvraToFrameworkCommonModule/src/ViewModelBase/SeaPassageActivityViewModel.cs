@@ -341,5 +341,115 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         #endregion Clean up
+
+        public SpecialisedObservableCollection<SeaPassageReportDetailsViewModel> ActivityDetails
+        {
+            get { return _activityDetails; }
+            set
+            {
+                _activityDetails = value;
+                RaisePropertyChanged(() => ActivityDetails);
+            }
+        }
+
+        public float? TotalFreshWaterConsumptionDomestic
+        {
+            get { return _totalFreshWaterConsumptionDomestic; }
+            set
+            {
+                _totalFreshWaterConsumptionDomestic = value;
+                RaisePropertyChanged(() => TotalFreshWaterConsumptionDomestic);
+            }
+        }
+
+        public float? TotalFreshWaterConsumptionTechnial
+        {
+            get { return _totalFreshWaterConsumptionTechnial; }
+            set
+            {
+                _totalFreshWaterConsumptionTechnial = value;
+                RaisePropertyChanged(() => TotalFreshWaterConsumptionTechnial);
+            }
+        }
+
+        public float? TotalLubeOilConsumptionClo
+        {
+            get { return _totalLubeOilConsumptionClo; }
+            set
+            {
+                _totalLubeOilConsumptionClo = value;
+                RaisePropertyChanged(() => TotalLubeOilConsumptionClo);
+            }
+        }
+
+        public float? TotalLubeOilConsumptionCrankCase
+        {
+            get { return _totalLubeOilConsumptionCrankCase; }
+            set
+            {
+                _totalLubeOilConsumptionCrankCase = value;
+                RaisePropertyChanged(() => TotalLubeOilConsumptionCrankCase);
+            }
+        }
+
+        public float? TotalLubeOilConsumptionAux
+        {
+            get { return _totalLubeOilConsumptionAux; }
+            set
+            {
+                _totalLubeOilConsumptionAux = value;
+                RaisePropertyChanged(() => TotalLubeOilConsumptionAux);
+            }
+        }
+
+        public float? TotalGeneralLubOilConsumption
+        {
+            get { return _totalGeneralLubOilConsumption; }
+            set
+            {
+                _totalGeneralLubOilConsumption = value;
+                RaisePropertyChanged(() => TotalGeneralLubOilConsumption);
+            }
+        }
+
+        public float? TotalLNG
+        {
+            get { return _totalLNG; }
+            set
+            {
+                _totalLNG = value;
+                RaisePropertyChanged(() => TotalLNG);
+            }
+        }
+
+        public float? TotalLngCargo
+        {
+            get { return _totalLngCargo; }
+            set
+            {
+                _totalLngCargo = value;
+                RaisePropertyChanged(() => TotalLngCargo);
+            }
+        }
+
+        public SpecialisedObservableCollection<BunkeringFuelAdditionalColumn> AdditionalColumns
+        {
+            get { return _additionalColumns; }
+            set
+            {
+                _additionalColumns = value;
+                RaisePropertyChanged(() => AdditionalColumns);
+            }
+        }
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
     }
 }

@@ -1215,5 +1215,195 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         partial void OnToChanged();
         partial void OnApprovedHrsChanging(ref Nullable<decimal> value);
         partial void OnApprovedHrsChanged();
+
+        public String VesselName
+        {
+            get { return _vesselName; }
+            set
+            {
+                _vesselName = value;
+                RaisePropertyChanged(() => VesselName);
+            }
+        }
+
+        public String ParentId
+        {
+            get { return _parentId; }
+            set
+            {
+                _parentId = value;
+                RaisePropertyChanged(() => ParentId);
+            }
+        }
+
+        public EvraTo.DataServices.Shared.Contracts.Common.Lookup SelectedOffHireType
+        {
+            get { return _selectedOffHireType; }
+            set
+            {
+                _selectedOffHireType = value;
+                RaisePropertyChanged(() => SelectedOffHireType);
+            }
+        }
+
+        public bool IsDuplicate
+        {
+            get { return _isDuplicate; }
+            set
+            {
+                _isDuplicate = value;
+                RaisePropertyChanged(() => IsDuplicate);
+            }
+        }
+
+        public bool IsStoppageExceeded
+        {
+            get { return _isStoppageExceeded; }
+            set
+            {
+                _isStoppageExceeded = value;
+                RaisePropertyChanged(() => IsStoppageExceeded);
+            }
+        }
+
+        public EvraTo.Contracts.Custom.VoyageReporting.PosActivityType SelectedReason
+        {
+            get { return _selectedReason; }
+            set
+            {
+                _selectedReason = value;
+                RaisePropertyChanged(() => SelectedReason);
+            }
+        }
+
+        public Nullable<DateTime> PrevReportDate
+        {
+            get { return _prevReportDate; }
+            set
+            {
+                _prevReportDate = value;
+                RaisePropertyChanged(() => PrevReportDate);
+            }
+        }
+
+        public Nullable<DateTime> CurrentNoonDate
+        {
+            get { return _currentNoonDate; }
+            set
+            {
+                _currentNoonDate = value;
+                RaisePropertyChanged(() => CurrentNoonDate);
+            }
+        }
+
+        public Nullable<TimeSpan> BusinessTime
+        {
+            get { return _businessTime; }
+            set
+            {
+                _businessTime = value;
+                RaisePropertyChanged(() => BusinessTime);
+            }
+        }
+
+        public Boolean IsDriftedDistanceMandatory
+        {
+            get { return _isDriftedDistanceMandatory; }
+            set
+            {
+                _isDriftedDistanceMandatory = value;
+                RaisePropertyChanged(() => IsDriftedDistanceMandatory);
+            }
+        }
+
+        public Guid LinkedItemGuid
+        {
+            get { return _linkedItemGuid; }
+            set
+            {
+                _linkedItemGuid = value;
+                RaisePropertyChanged(() => LinkedItemGuid);
+            }
+        }
+
+        public Boolean IsLinkOptionSelected
+        {
+            get { return _isLinkOptionSelected; }
+            set
+            {
+                _isLinkOptionSelected = value;
+                RaisePropertyChanged(() => IsLinkOptionSelected);
+            }
+        }
+
+        public BreakInPassageLinksViewModel ActiveLink
+        {
+            get { return _activeLink; }
+            set
+            {
+                _activeLink = value;
+                RaisePropertyChanged(() => ActiveLink);
+            }
+        }
+
+        public List<PortEventAttributeDetail> FuelConsumption
+        {
+            get { return _fuelConsumption; }
+            set
+            {
+                _fuelConsumption = value;
+                RaisePropertyChanged(() => FuelConsumption);
+            }
+        }
+
+        public EvraTo.Framework.Common.ViewModel.SpecialisedObservableCollection<PortEventAttributeDetail> ConsumptionColumns
+        {
+            get { return _consumptionColumns; }
+            set
+            {
+                _consumptionColumns = value;
+                RaisePropertyChanged(() => ConsumptionColumns);
+            }
+        }
+
+        public bool IsCreateIncidentReport
+        {
+            get { return _isCreateIncidentReport; }
+            set
+            {
+                _isCreateIncidentReport = value;
+                RaisePropertyChanged(() => IsCreateIncidentReport);
+            }
+        }
+
+        public bool IsLinkIncidentReport
+        {
+            get { return _isLinkIncidentReport; }
+            set
+            {
+                _isLinkIncidentReport = value;
+                RaisePropertyChanged(() => IsLinkIncidentReport);
+            }
+        }
+
+        public HazoccLinkResponseViewModel LinkedOffhireIncident
+        {
+            get { return _linkedOffhireIncident; }
+            set
+            {
+                _linkedOffhireIncident = value;
+                RaisePropertyChanged(() => LinkedOffhireIncident);
+            }
+        }
+
+        public bool IsOffHireRequired
+        {
+            get { return _isOffHireRequired; }
+            set
+            {
+                _isOffHireRequired = value;
+                RaisePropertyChanged(() => IsOffHireRequired);
+            }
+        }
     }
 }

@@ -792,5 +792,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion
         #endregion
 
+
+        public string OfficeVoyage
+        {
+            get { return _officeVoyage; }
+            set
+            {
+                _officeVoyage = value;
+                RaisePropertyChanged(() => OfficeVoyage);
+            }
+        }
     }
 }

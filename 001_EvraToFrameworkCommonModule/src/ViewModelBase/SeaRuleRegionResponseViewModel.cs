@@ -238,5 +238,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         #endregion
+
+        public LocationCollection Points
+        {
+            get { return _points; }
+            set
+            {
+                _points = value;
+                RaisePropertyChanged(() => Points);
+            }
+        }
+
+        public System.Windows.Media.SolidColorBrush FillBrush
+        {
+            get { return _fillBrush; }
+            set
+            {
+                _fillBrush = value;
+                RaisePropertyChanged(() => FillBrush);
+            }
+        }
+
+        public System.Windows.Media.SolidColorBrush StrokeBrush
+        {
+            get { return _strokeBrush; }
+            set
+            {
+                _strokeBrush = value;
+                RaisePropertyChanged(() => StrokeBrush);
+            }
+        }
     }
 }

@@ -382,5 +382,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion Custom Properties
+
+        public ObservableCollection<Tuple<string, string>> RuleList
+        {
+            get { return _ruleList; }
+            set
+            {
+                _ruleList = value;
+                RaisePropertyChanged(() => RuleList);
+            }
+        }
     }
 }

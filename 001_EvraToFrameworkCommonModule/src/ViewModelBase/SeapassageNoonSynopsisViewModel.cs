@@ -400,5 +400,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             });
         }
         #endregion
+
+        public string TimeSp
+        {
+            get { return _timeSp; }
+            set
+            {
+                _timeSp = value;
+                RaisePropertyChanged(() => TimeSp);
+            }
+        }
+
+        public DateTime? PrevReportDate
+        {
+            get { return _prevReportDate; }
+            set
+            {
+                _prevReportDate = value;
+                RaisePropertyChanged(() => PrevReportDate);
+            }
+        }
+
+        public DateTime? CurrentNoonDate
+        {
+            get { return _currentNoonDate; }
+            set
+            {
+                _currentNoonDate = value;
+                RaisePropertyChanged(() => CurrentNoonDate);
+            }
+        }
     }
 }

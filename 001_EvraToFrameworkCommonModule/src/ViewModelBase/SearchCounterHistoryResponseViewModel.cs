@@ -362,5 +362,45 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             base.Cleanup();
         }
+
+        public bool IsMeterBroken
+        {
+            get { return _isMeterBroken; }
+            set
+            {
+                _isMeterBroken = value;
+                RaisePropertyChanged(() => IsMeterBroken);
+            }
+        }
+
+        public bool IsMeterCalibrated
+        {
+            get { return _isMeterCalibrated; }
+            set
+            {
+                _isMeterCalibrated = value;
+                RaisePropertyChanged(() => IsMeterCalibrated);
+            }
+        }
+
+        public bool IsEnabledForSelection
+        {
+            get { return _isEnabledForSelection; }
+            set
+            {
+                _isEnabledForSelection = value;
+                RaisePropertyChanged(() => IsEnabledForSelection);
+            }
+        }
+
+        public List<SearchCounterHistoryResponseViewModel> FuelTypeHistoryRecords
+        {
+            get { return _fuelTypeHistoryRecords; }
+            set
+            {
+                _fuelTypeHistoryRecords = value;
+                RaisePropertyChanged(() => FuelTypeHistoryRecords);
+            }
+        }
     }
 }

@@ -528,5 +528,85 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			base.Cleanup();
 		}
 		#endregion
+
+        public int MaxRunningHours
+        {
+            get { return _maxRunningHours; }
+            set
+            {
+                _maxRunningHours = value;
+                RaisePropertyChanged(() => MaxRunningHours);
+            }
+        }
+
+        public string IntervalTypeId
+        {
+            get { return _intervalTypeId; }
+            set
+            {
+                _intervalTypeId = value;
+                RaisePropertyChanged(() => IntervalTypeId);
+            }
+        }
+
+        public bool IsMeterBroken
+        {
+            get { return _isMeterBroken; }
+            set
+            {
+                _isMeterBroken = value;
+                RaisePropertyChanged(() => IsMeterBroken);
+            }
+        }
+
+        public bool IsMeterCalibrated
+        {
+            get { return _isMeterCalibrated; }
+            set
+            {
+                _isMeterCalibrated = value;
+                RaisePropertyChanged(() => IsMeterCalibrated);
+            }
+        }
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
+
+        public bool IsParentMeter
+        {
+            get { return _isParentMeter; }
+            set
+            {
+                _isParentMeter = value;
+                RaisePropertyChanged(() => IsParentMeter);
+            }
+        }
+
+        public SpecialisedObservableCollection<SearchCounterResponseViewModel> ComponentFuelModes
+        {
+            get { return _componentFuelModes; }
+            set
+            {
+                _componentFuelModes = value;
+                RaisePropertyChanged(() => ComponentFuelModes);
+            }
+        }
+
+        public List<ComponentFuelTypeReadingHistoryDetail> FuelTypeReadingHistory
+        {
+            get { return _fuelTypeReadingHistory; }
+            set
+            {
+                _fuelTypeReadingHistory = value;
+                RaisePropertyChanged(() => FuelTypeReadingHistory);
+            }
+        }
 	}
 }

@@ -549,5 +549,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
 
+
+        public int? RequestedOrderQty
+        {
+            get { return _requestedOrderQty; }
+            set
+            {
+                _requestedOrderQty = value;
+                RaisePropertyChanged(() => RequestedOrderQty);
+            }
+        }
+
+        public string Remark
+        {
+            get { return _remark; }
+            set
+            {
+                _remark = value;
+                RaisePropertyChanged(() => Remark);
+            }
+        }
     }
 }

@@ -801,5 +801,75 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         #endregion
+
+        public bool IsMappedComponents
+        {
+            get { return _isMappedComponents; }
+            set
+            {
+                _isMappedComponents = value;
+                RaisePropertyChanged(() => IsMappedComponents);
+            }
+        }
+
+        public string CalendarCounterValue
+        {
+            get { return _calendarCounterValue; }
+            set
+            {
+                _calendarCounterValue = value;
+                RaisePropertyChanged(() => CalendarCounterValue);
+            }
+        }
+
+        public string JsaTooltip
+        {
+            get { return _jsaTooltip; }
+            set
+            {
+                _jsaTooltip = value;
+                RaisePropertyChanged(() => JsaTooltip);
+            }
+        }
+
+        public bool IsCalendarRange
+        {
+            get { return _isCalendarRange; }
+            set
+            {
+                _isCalendarRange = value;
+                RaisePropertyChanged(() => IsCalendarRange);
+            }
+        }
+
+        public bool IsRunningHrsRange
+        {
+            get { return _isRunningHrsRange; }
+            set
+            {
+                _isRunningHrsRange = value;
+                RaisePropertyChanged(() => IsRunningHrsRange);
+            }
+        }
+
+        public bool IsRoundJob
+        {
+            get { return _isRoundJob; }
+            set
+            {
+                _isRoundJob = value;
+                RaisePropertyChanged(() => IsRoundJob);
+            }
+        }
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
     }
 }

@@ -793,5 +793,105 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         partial void OnQuantityUsedChanged();
         partial void OnReorderQuantityChanged();
         partial void OnIsRenewSparesChanged();
+
+        public bool IsQuantityRequiredGreaterThanROB
+        {
+            get { return _isQuantityRequiredGreaterThanROB; }
+            set
+            {
+                _isQuantityRequiredGreaterThanROB = value;
+                RaisePropertyChanged(() => IsQuantityRequiredGreaterThanROB);
+            }
+        }
+
+        public string MappedTo
+        {
+            get { return _mappedTo; }
+            set
+            {
+                _mappedTo = value;
+                RaisePropertyChanged(() => MappedTo);
+            }
+        }
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
+
+        public string SourceId
+        {
+            get { return _sourceId; }
+            set
+            {
+                _sourceId = value;
+                RaisePropertyChanged(() => SourceId);
+            }
+        }
+
+        public string SourceTypeId
+        {
+            get { return _sourceTypeId; }
+            set
+            {
+                _sourceTypeId = value;
+                RaisePropertyChanged(() => SourceTypeId);
+            }
+        }
+
+        public bool IsTotalAllocatedQuantityGreaterThanROB
+        {
+            get { return _isTotalAllocatedQuantityGreaterThanROB; }
+            set
+            {
+                _isTotalAllocatedQuantityGreaterThanROB = value;
+                RaisePropertyChanged(() => IsTotalAllocatedQuantityGreaterThanROB);
+            }
+        }
+
+        public bool IsRobBelowConsumptionRate
+        {
+            get { return _isRobBelowConsumptionRate; }
+            set
+            {
+                _isRobBelowConsumptionRate = value;
+                RaisePropertyChanged(() => IsRobBelowConsumptionRate);
+            }
+        }
+
+        public string SpareAllocatedText
+        {
+            get { return _spareAllocatedText; }
+            set
+            {
+                _spareAllocatedText = value;
+                RaisePropertyChanged(() => SpareAllocatedText);
+            }
+        }
+
+        public bool IsRobBelowWorkOrderAllocatedQuantity
+        {
+            get { return _isRobBelowWorkOrderAllocatedQuantity; }
+            set
+            {
+                _isRobBelowWorkOrderAllocatedQuantity = value;
+                RaisePropertyChanged(() => IsRobBelowWorkOrderAllocatedQuantity);
+            }
+        }
+
+        public decimal? TotalCost
+        {
+            get { return _totalCost; }
+            set
+            {
+                _totalCost = value;
+                RaisePropertyChanged(() => TotalCost);
+            }
+        }
     }
 }

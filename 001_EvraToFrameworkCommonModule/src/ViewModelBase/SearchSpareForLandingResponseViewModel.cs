@@ -446,5 +446,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // search result.
             VMService.ModuleNavigationService.PlannedMaintenance.NavigateAddOrEditSpares(NavigationContext, selectedData, this.VivId, this.PtrId, null, isReadOnly: true);
         }
+
+        public bool IsLocationAvailable
+        {
+            get { return _isLocationAvailable; }
+            set
+            {
+                _isLocationAvailable = value;
+                RaisePropertyChanged(() => IsLocationAvailable);
+            }
+        }
     }
 }

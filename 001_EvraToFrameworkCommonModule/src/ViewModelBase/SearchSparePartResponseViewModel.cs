@@ -636,6 +636,56 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public bool HasMultipleMappedComponents
+        {
+            get { return _hasMultipleMappedComponents; }
+            set
+            {
+                _hasMultipleMappedComponents = value;
+                RaisePropertyChanged(() => HasMultipleMappedComponents);
+            }
+        }
+
+        public string SpareType
+        {
+            get { return _spareType; }
+            set
+            {
+                _spareType = value;
+                RaisePropertyChanged(() => SpareType);
+            }
+        }
+
+        public bool IsRobBelowTotalAllocatedQuantity
+        {
+            get { return _isRobBelowTotalAllocatedQuantity; }
+            set
+            {
+                _isRobBelowTotalAllocatedQuantity = value;
+                RaisePropertyChanged(() => IsRobBelowTotalAllocatedQuantity);
+            }
+        }
+
+        public bool IsRobBelowTechMin
+        {
+            get { return _isRobBelowTechMin; }
+            set
+            {
+                _isRobBelowTechMin = value;
+                RaisePropertyChanged(() => IsRobBelowTechMin);
+            }
+        }
+
+        public bool IsRobBelowOperationalMin
+        {
+            get { return _isRobBelowOperationalMin; }
+            set
+            {
+                _isRobBelowOperationalMin = value;
+                RaisePropertyChanged(() => IsRobBelowOperationalMin);
+            }
+        }
     }
     #endregion
 }

@@ -343,5 +343,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // stored key and the enum member name may differ.
             return (T)Enum.Parse(typeof(T), Enums.EnumsHelper.GetEnumItemFromKeyValue(typeof(T), keyValue));
         }
+
+        public string SeempNumber
+        {
+            get { return _seempNumber; }
+            set
+            {
+                _seempNumber = value;
+                RaisePropertyChanged(() => SeempNumber);
+            }
+        }
+
+        public SeempStatus? SeempStatus
+        {
+            get { return _seempStatus; }
+            set
+            {
+                _seempStatus = value;
+                RaisePropertyChanged(() => SeempStatus);
+            }
+        }
     }
 }

@@ -393,5 +393,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         #endregion
+
+        public string SubCategoryNameUnit
+        {
+            get { return _subCategoryNameUnit; }
+            set
+            {
+                _subCategoryNameUnit = value;
+                RaisePropertyChanged(() => SubCategoryNameUnit);
+            }
+        }
+
+        public bool IsTargetNumeric
+        {
+            get { return _isTargetNumeric; }
+            set
+            {
+                _isTargetNumeric = value;
+                RaisePropertyChanged(() => IsTargetNumeric);
+            }
+        }
+
+        public string TargetNumeric
+        {
+            get { return _targetNumeric; }
+            set
+            {
+                _targetNumeric = value;
+                RaisePropertyChanged(() => TargetNumeric);
+            }
+        }
     }
 }

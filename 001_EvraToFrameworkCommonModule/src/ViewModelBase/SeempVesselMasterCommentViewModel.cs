@@ -374,5 +374,55 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => Comment);
             }
         }
+
+        public string TargetValueWithUnit
+        {
+            get { return _targetValueWithUnit; }
+            set
+            {
+                _targetValueWithUnit = value;
+                RaisePropertyChanged(() => TargetValueWithUnit);
+            }
+        }
+
+        public bool IsCommentRequired
+        {
+            get { return _isCommentRequired; }
+            set
+            {
+                _isCommentRequired = value;
+                RaisePropertyChanged(() => IsCommentRequired);
+            }
+        }
+
+        public bool IsEEDI
+        {
+            get { return _isEEDI; }
+            set
+            {
+                _isEEDI = value;
+                RaisePropertyChanged(() => IsEEDI);
+            }
+        }
+
+        public string NewUnit
+        {
+            get { return _newUnit; }
+            set
+            {
+                _newUnit = value;
+                RaisePropertyChanged(() => NewUnit);
+            }
+        }
+
+        public bool ShowEEDICertificate
+        {
+            get { return _showEEDICertificate; }
+            set
+            {
+                _showEEDICertificate = value;
+                RaisePropertyChanged(() => ShowEEDICertificate);
+            }
+        }
     }
 }

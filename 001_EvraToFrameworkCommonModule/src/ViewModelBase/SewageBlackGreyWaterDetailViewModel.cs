@@ -1580,5 +1580,95 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #endregion Private Methods
         partial void OnFromDateChanged();
+
+        public string SewageTypeLabel
+        {
+            get { return _sewageTypeLabel; }
+            set
+            {
+                _sewageTypeLabel = value;
+                RaisePropertyChanged(() => SewageTypeLabel);
+            }
+        }
+
+        public bool IsDirectlyOverboardYes
+        {
+            get { return _isDirectlyOverboardYes; }
+            set
+            {
+                _isDirectlyOverboardYes = value;
+                RaisePropertyChanged(() => IsDirectlyOverboardYes);
+            }
+        }
+
+        public bool IsApproveDischargeRateYes
+        {
+            get { return _isApproveDischargeRateYes; }
+            set
+            {
+                _isApproveDischargeRateYes = value;
+                RaisePropertyChanged(() => IsApproveDischargeRateYes);
+            }
+        }
+
+        public bool IsDirectlyOverboardNo
+        {
+            get { return _isDirectlyOverboardNo; }
+            set
+            {
+                _isDirectlyOverboardNo = value;
+                RaisePropertyChanged(() => IsDirectlyOverboardNo);
+            }
+        }
+
+        public bool IsPassengerVessel
+        {
+            get { return _isPassengerVessel; }
+            set
+            {
+                _isPassengerVessel = value;
+                RaisePropertyChanged(() => IsPassengerVessel);
+            }
+        }
+
+        public DateTime? MaxValidDate
+        {
+            get { return _maxValidDate; }
+            set
+            {
+                _maxValidDate = value;
+                RaisePropertyChanged(() => MaxValidDate);
+            }
+        }
+
+        public string ValidEvent
+        {
+            get { return _validEvent; }
+            set
+            {
+                _validEvent = value;
+                RaisePropertyChanged(() => ValidEvent);
+            }
+        }
+
+        public PortLookupControlViewModel PortLookupControl
+        {
+            get { return _portLookupControl; }
+            set
+            {
+                _portLookupControl = value;
+                RaisePropertyChanged(() => PortLookupControl);
+            }
+        }
+
+        public DateTime? StartDateTime
+        {
+            get { return _startDateTime; }
+            set
+            {
+                _startDateTime = value;
+                RaisePropertyChanged(() => StartDateTime);
+            }
+        }
     }
 }

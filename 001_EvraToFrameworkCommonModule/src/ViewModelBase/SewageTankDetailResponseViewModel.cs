@@ -373,5 +373,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         partial void OnInitialQuantityChanged();
+
+        public List<SewageTankDetailResponse> SewageTanks
+        {
+            get { return _sewageTanks; }
+            set
+            {
+                _sewageTanks = value;
+                RaisePropertyChanged(() => SewageTanks);
+            }
+        }
     }
 }

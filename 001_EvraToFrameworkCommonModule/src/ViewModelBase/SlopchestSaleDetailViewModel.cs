@@ -519,5 +519,45 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             base.Cleanup();
         }
+
+        public PortLookupControlViewModel PortNameLookup
+        {
+            get { return _portNameLookup; }
+            set
+            {
+                _portNameLookup = value;
+                RaisePropertyChanged(() => PortNameLookup);
+            }
+        }
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
+
+        public PortLookupWrapper SelectedPort
+        {
+            get { return _selectedPort; }
+            set
+            {
+                _selectedPort = value;
+                RaisePropertyChanged(() => SelectedPort);
+            }
+        }
+
+        public DocumentDetailCollectionViewModel AttachmentList
+        {
+            get { return _attachmentList; }
+            set
+            {
+                _attachmentList = value;
+                RaisePropertyChanged(() => AttachmentList);
+            }
+        }
     }
 }

@@ -742,5 +742,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // The base cleanup runs last, after this class's own references are cleared.
             base.Cleanup();
         }
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
+
+        public string PurchaseOrderStatusDescription
+        {
+            get { return _purchaseOrderStatusDescription; }
+            set
+            {
+                _purchaseOrderStatusDescription = value;
+                RaisePropertyChanged(() => PurchaseOrderStatusDescription);
+            }
+        }
     }
 }

@@ -164,5 +164,45 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         partial void OnStatisticChanged();
         partial void OnCountChanging(ref int value);
         partial void OnCountChanged();
+
+        public string BrushName
+        {
+            get { return _brushName; }
+            set
+            {
+                _brushName = value;
+                RaisePropertyChanged(() => BrushName);
+            }
+        }
+
+        public string SeparatorBrushName
+        {
+            get { return _separatorBrushName; }
+            set
+            {
+                _separatorBrushName = value;
+                RaisePropertyChanged(() => SeparatorBrushName);
+            }
+        }
+
+        public bool IsMaintenanceHistory
+        {
+            get { return _isMaintenanceHistory; }
+            set
+            {
+                _isMaintenanceHistory = value;
+                RaisePropertyChanged(() => IsMaintenanceHistory);
+            }
+        }
+
+        public bool IsClickable
+        {
+            get { return _isClickable; }
+            set
+            {
+                _isClickable = value;
+                RaisePropertyChanged(() => IsClickable);
+            }
+        }
     }
 }

@@ -1460,5 +1460,85 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
 			base.Cleanup();
 		}
+
+        public int NotQuotedItemsCount
+        {
+            get { return _notQuotedItemsCount; }
+            set
+            {
+                _notQuotedItemsCount = value;
+                RaisePropertyChanged(() => NotQuotedItemsCount);
+            }
+        }
+
+        public SpecialisedObservableCollection<SupplierOrderLineQuoteDetailViewModel> Items
+        {
+            get { return _items; }
+            set
+            {
+                _items = value;
+                RaisePropertyChanged(() => Items);
+            }
+        }
+
+        public bool IsLowestPrice
+        {
+            get { return _isLowestPrice; }
+            set
+            {
+                _isLowestPrice = value;
+                RaisePropertyChanged(() => IsLowestPrice);
+            }
+        }
+
+        public SupplierRatingBreakdown RatingsBreakdown
+        {
+            get { return _ratingsBreakdown; }
+            set
+            {
+                _ratingsBreakdown = value;
+                RaisePropertyChanged(() => RatingsBreakdown);
+            }
+        }
+
+        public double AverageRating
+        {
+            get { return _averageRating; }
+            set
+            {
+                _averageRating = value;
+                RaisePropertyChanged(() => AverageRating);
+            }
+        }
+
+        public EvraTo.Framework.Common.Model.Accounts.CompanyEntityDetails Company
+        {
+            get { return _company; }
+            set
+            {
+                _company = value;
+                RaisePropertyChanged(() => Company);
+            }
+        }
+
+        public CompanyEntityDetailsViewModel CompanySDocDetail
+        {
+            get { return _companySDocDetail; }
+            set
+            {
+                _companySDocDetail = value;
+                RaisePropertyChanged(() => CompanySDocDetail);
+            }
+        }
+
+        public string TermsAndConditionDocId
+        {
+            get { return _termsAndConditionDocId; }
+            set
+            {
+                _termsAndConditionDocId = value;
+                RaisePropertyChanged(() => TermsAndConditionDocId);
+            }
+        }
 	}
 }

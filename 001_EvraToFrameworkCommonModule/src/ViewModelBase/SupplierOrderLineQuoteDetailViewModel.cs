@@ -635,6 +635,76 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             base.Cleanup();
         }
+
+        public string SelectedDGDesc
+        {
+            get { return _selectedDGDesc; }
+            set
+            {
+                _selectedDGDesc = value;
+                RaisePropertyChanged(() => SelectedDGDesc);
+            }
+        }
+
+        public bool IsHazardousCheck
+        {
+            get { return _isHazardousCheck; }
+            set
+            {
+                _isHazardousCheck = value;
+                RaisePropertyChanged(() => IsHazardousCheck);
+            }
+        }
+
+        public Int32? OrderLineQuantity
+        {
+            get { return _orderLineQuantity; }
+            set
+            {
+                _orderLineQuantity = value;
+                RaisePropertyChanged(() => OrderLineQuantity);
+            }
+        }
+
+        public int ItemSequenceNumber
+        {
+            get { return _itemSequenceNumber; }
+            set
+            {
+                _itemSequenceNumber = value;
+                RaisePropertyChanged(() => ItemSequenceNumber);
+            }
+        }
+
+        public decimal SubTotalBeforeDiscount
+        {
+            get { return _subTotalBeforeDiscount; }
+            set
+            {
+                _subTotalBeforeDiscount = value;
+                RaisePropertyChanged(() => SubTotalBeforeDiscount);
+            }
+        }
+
+        public decimal SubTotal
+        {
+            get { return _subTotal; }
+            set
+            {
+                _subTotal = value;
+                RaisePropertyChanged(() => SubTotal);
+            }
+        }
+
+        public bool IsSupplierQtyMismatch
+        {
+            get { return _isSupplierQtyMismatch; }
+            set
+            {
+                _isSupplierQtyMismatch = value;
+                RaisePropertyChanged(() => IsSupplierQtyMismatch);
+            }
+        }
     }
     #endregion SupplierOrderLineQuoteDetailViewModel
 }

@@ -999,5 +999,175 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         #endregion Dispose
         #endregion Custom
+
+        public bool IsAddQuote
+        {
+            get { return _isAddQuote; }
+            set
+            {
+                _isAddQuote = value;
+                RaisePropertyChanged(() => IsAddQuote);
+            }
+        }
+
+        public decimal? SubTotal
+        {
+            get { return _subTotal; }
+            set
+            {
+                _subTotal = value;
+                RaisePropertyChanged(() => SubTotal);
+            }
+        }
+
+        public SparePartType SelectedSparePartType
+        {
+            get { return _selectedSparePartType; }
+            set
+            {
+                _selectedSparePartType = value;
+                RaisePropertyChanged(() => SelectedSparePartType);
+            }
+        }
+
+        public PurchaseIncoTermResponse SelectedIncoTerm
+        {
+            get { return _selectedIncoTerm; }
+            set
+            {
+                _selectedIncoTerm = value;
+                RaisePropertyChanged(() => SelectedIncoTerm);
+            }
+        }
+
+        public PortLookupWrapper OldPort
+        {
+            get { return _oldPort; }
+            set
+            {
+                _oldPort = value;
+                RaisePropertyChanged(() => OldPort);
+            }
+        }
+
+        public decimal SubTotalBeforeDiscount
+        {
+            get { return _subTotalBeforeDiscount; }
+            set
+            {
+                _subTotalBeforeDiscount = value;
+                RaisePropertyChanged(() => SubTotalBeforeDiscount);
+            }
+        }
+
+        public decimal? TotalDiscountedCost
+        {
+            get { return _totalDiscountedCost; }
+            set
+            {
+                _totalDiscountedCost = value;
+                RaisePropertyChanged(() => TotalDiscountedCost);
+            }
+        }
+
+        public bool IsPortRequired
+        {
+            get { return _isPortRequired; }
+            set
+            {
+                _isPortRequired = value;
+                RaisePropertyChanged(() => IsPortRequired);
+            }
+        }
+
+        public bool ShowChangeCurrencyMessage
+        {
+            get { return _showChangeCurrencyMessage; }
+            set
+            {
+                _showChangeCurrencyMessage = value;
+                RaisePropertyChanged(() => ShowChangeCurrencyMessage);
+            }
+        }
+
+        public string OldCurrency
+        {
+            get { return _oldCurrency; }
+            set
+            {
+                _oldCurrency = value;
+                RaisePropertyChanged(() => OldCurrency);
+            }
+        }
+
+        public List<CmpCurrDetail> SupplierCurrencyList
+        {
+            get { return _supplierCurrencyList; }
+            set
+            {
+                _supplierCurrencyList = value;
+                RaisePropertyChanged(() => SupplierCurrencyList);
+            }
+        }
+
+        public SupplierOrderLineQuoteCollection SupplierOrderLines
+        {
+            get { return _supplierOrderLines; }
+            set
+            {
+                _supplierOrderLines = value;
+                RaisePropertyChanged(() => SupplierOrderLines);
+            }
+        }
+
+        public bool HazardousGoodsYes
+        {
+            get { return _hazardousGoodsYes; }
+            set
+            {
+                _hazardousGoodsYes = value;
+                RaisePropertyChanged(() => HazardousGoodsYes);
+            }
+        }
+
+        public bool HazardousGoodsNo
+        {
+            get { return _hazardousGoodsNo; }
+            set
+            {
+                _hazardousGoodsNo = value;
+                RaisePropertyChanged(() => HazardousGoodsNo);
+            }
+        }
+
+        public bool ProformaRequestedYes
+        {
+            get { return _proformaRequestedYes; }
+            set
+            {
+                _proformaRequestedYes = value;
+                RaisePropertyChanged(() => ProformaRequestedYes);
+            }
+        }
+
+        public bool ProformaRequestedNo
+        {
+            get { return _proformaRequestedNo; }
+            set
+            {
+                _proformaRequestedNo = value;
+                RaisePropertyChanged(() => ProformaRequestedNo);
+            }
+        }
+
+        public Lookup SelectedCountry
+        {
+            get { return _selectedCountry; }
+            set
+            {
+                _selectedCountry = value;
+                RaisePropertyChanged(() => SelectedCountry);
+            }
+        }
     }
 }

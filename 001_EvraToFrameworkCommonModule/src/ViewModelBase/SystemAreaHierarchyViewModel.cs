@@ -185,5 +185,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
             base.Cleanup();
         }
+
+        public List<SystemAreaHierarchyViewModel> ChildSystemAreas
+        {
+            get { return _childSystemAreas; }
+            set
+            {
+                _childSystemAreas = value;
+                RaisePropertyChanged(() => ChildSystemAreas);
+            }
+        }
+
+        public bool CanSelect
+        {
+            get { return _canSelect; }
+            set
+            {
+                _canSelect = value;
+                RaisePropertyChanged(() => CanSelect);
+            }
+        }
     }
 }

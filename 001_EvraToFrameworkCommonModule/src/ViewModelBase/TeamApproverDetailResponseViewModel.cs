@@ -528,6 +528,46 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 this.CrewFullName = null;
             }
         }
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
+
+        public string TeamRole
+        {
+            get { return _teamRole; }
+            set
+            {
+                _teamRole = value;
+                RaisePropertyChanged(() => TeamRole);
+            }
+        }
+
+        public string WandRRole
+        {
+            get { return _wandRRole; }
+            set
+            {
+                _wandRRole = value;
+                RaisePropertyChanged(() => WandRRole);
+            }
+        }
+
+        public string CrewFullName
+        {
+            get { return _crewFullName; }
+            set
+            {
+                _crewFullName = value;
+                RaisePropertyChanged(() => CrewFullName);
+            }
+        }
     }
     #endregion
 }

@@ -295,5 +295,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 OnIsSelectedChanged = null;
             }
         }
+
+        public string CrewFullName
+        {
+            get { return _crewFullName; }
+            set
+            {
+                _crewFullName = value;
+                RaisePropertyChanged(() => CrewFullName);
+            }
+        }
     }
 }

@@ -847,5 +847,55 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+
+        public int CrewAge
+        {
+            get { return _crewAge; }
+            set
+            {
+                _crewAge = value;
+                RaisePropertyChanged(() => CrewAge);
+            }
+        }
+
+        public string CrewFullName
+        {
+            get { return _crewFullName; }
+            set
+            {
+                _crewFullName = value;
+                RaisePropertyChanged(() => CrewFullName);
+            }
+        }
+
+        public string PlanningStatusShortCode
+        {
+            get { return _planningStatusShortCode; }
+            set
+            {
+                _planningStatusShortCode = value;
+                RaisePropertyChanged(() => PlanningStatusShortCode);
+            }
+        }
+
+        public string NoOfAirportRhtId
+        {
+            get { return _noOfAirportRhtId; }
+            set
+            {
+                _noOfAirportRhtId = value;
+                RaisePropertyChanged(() => NoOfAirportRhtId);
+            }
+        }
+
+        public string TravelTimeRhtId
+        {
+            get { return _travelTimeRhtId; }
+            set
+            {
+                _travelTimeRhtId = value;
+                RaisePropertyChanged(() => TravelTimeRhtId);
+            }
+        }
     }
 }

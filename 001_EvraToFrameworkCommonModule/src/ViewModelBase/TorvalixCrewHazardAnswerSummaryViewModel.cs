@@ -972,5 +972,45 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion Methods
+
+        public RiskTypeDetailViewModel SelectedLikelihood
+        {
+            get { return _selectedLikelihood; }
+            set
+            {
+                _selectedLikelihood = value;
+                RaisePropertyChanged(() => SelectedLikelihood);
+            }
+        }
+
+        public RiskTypeDetailViewModel SelectedSeverity
+        {
+            get { return _selectedSeverity; }
+            set
+            {
+                _selectedSeverity = value;
+                RaisePropertyChanged(() => SelectedSeverity);
+            }
+        }
+
+        public RiskTypeDetailViewModel RiskFactor
+        {
+            get { return _riskFactor; }
+            set
+            {
+                _riskFactor = value;
+                RaisePropertyChanged(() => RiskFactor);
+            }
+        }
+
+        public string PlanningStatusShortCode
+        {
+            get { return _planningStatusShortCode; }
+            set
+            {
+                _planningStatusShortCode = value;
+                RaisePropertyChanged(() => PlanningStatusShortCode);
+            }
+        }
     }
 }

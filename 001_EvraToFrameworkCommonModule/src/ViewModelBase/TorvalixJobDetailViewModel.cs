@@ -652,5 +652,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         #endregion
+
+        public SpecialisedObservableCollection<TorvalixHazardDetailViewModel> WorkActivityList
+        {
+            get { return _workActivityList; }
+            set
+            {
+                _workActivityList = value;
+                RaisePropertyChanged(() => WorkActivityList);
+            }
+        }
+
+        public SpecialisedObservableCollection<TorvalixCrewDetailViewModel> CrewDetailsList
+        {
+            get { return _crewDetailsList; }
+            set
+            {
+                _crewDetailsList = value;
+                RaisePropertyChanged(() => CrewDetailsList);
+            }
+        }
+
+        public DateTime? ApprovalDateLimit
+        {
+            get { return _approvalDateLimit; }
+            set
+            {
+                _approvalDateLimit = value;
+                RaisePropertyChanged(() => ApprovalDateLimit);
+            }
+        }
     }
 }

@@ -538,5 +538,55 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
             base.Cleanup();
         }
+
+        public KPI RiskColor
+        {
+            get { return _riskColor; }
+            set
+            {
+                _riskColor = value;
+                RaisePropertyChanged(() => RiskColor);
+            }
+        }
+
+        public string RiskNumber
+        {
+            get { return _riskNumber; }
+            set
+            {
+                _riskNumber = value;
+                RaisePropertyChanged(() => RiskNumber);
+            }
+        }
+
+        public SpecialisedObservableCollection<TorvalixHazardDetailViewModel> HazardList
+        {
+            get { return _hazardList; }
+            set
+            {
+                _hazardList = value;
+                RaisePropertyChanged(() => HazardList);
+            }
+        }
+
+        public string ParentId
+        {
+            get { return _parentId; }
+            set
+            {
+                _parentId = value;
+                RaisePropertyChanged(() => ParentId);
+            }
+        }
+
+        public TorvalixHazardDetailViewModel SelectedHazard
+        {
+            get { return _selectedHazard; }
+            set
+            {
+                _selectedHazard = value;
+                RaisePropertyChanged(() => SelectedHazard);
+            }
+        }
     }
 }

@@ -370,6 +370,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
             #endregion
         }
+
+        public string CrewFullName
+        {
+            get { return _crewFullName; }
+            set
+            {
+                _crewFullName = value;
+                RaisePropertyChanged(() => CrewFullName);
+            }
+        }
     }
     #endregion
 }

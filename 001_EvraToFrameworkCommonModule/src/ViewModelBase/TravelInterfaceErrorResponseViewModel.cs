@@ -165,5 +165,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				IsError = true;
 			}
 		}
+
+        public bool IsAmended
+        {
+            get { return _isAmended; }
+            set
+            {
+                _isAmended = value;
+                RaisePropertyChanged(() => IsAmended);
+            }
+        }
+
+        public bool IsError
+        {
+            get { return _isError; }
+            set
+            {
+                _isError = value;
+                RaisePropertyChanged(() => IsError);
+            }
+        }
+
+        public bool IsNotError
+        {
+            get { return _isNotError; }
+            set
+            {
+                _isNotError = value;
+                RaisePropertyChanged(() => IsNotError);
+            }
+        }
 	}
 }

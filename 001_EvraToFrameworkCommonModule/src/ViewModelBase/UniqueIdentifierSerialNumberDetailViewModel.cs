@@ -712,5 +712,65 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion
         partial void OnInitialROBChanged();
         partial void OnRechargeRepairROBChanged();
+
+        public DocumentDetailCollectionViewModel DocumentItems
+        {
+            get { return _documentItems; }
+            set
+            {
+                _documentItems = value;
+                RaisePropertyChanged(() => DocumentItems);
+            }
+        }
+
+        public bool HasAttachments
+        {
+            get { return _hasAttachments; }
+            set
+            {
+                _hasAttachments = value;
+                RaisePropertyChanged(() => HasAttachments);
+            }
+        }
+
+        public bool IsAdded
+        {
+            get { return _isAdded; }
+            set
+            {
+                _isAdded = value;
+                RaisePropertyChanged(() => IsAdded);
+            }
+        }
+
+        public bool IsDischargedToAtmos
+        {
+            get { return _isDischargedToAtmos; }
+            set
+            {
+                _isDischargedToAtmos = value;
+                RaisePropertyChanged(() => IsDischargedToAtmos);
+            }
+        }
+
+        public LocationLookupControlViewModel LocationLookup
+        {
+            get { return _locationLookup; }
+            set
+            {
+                _locationLookup = value;
+                RaisePropertyChanged(() => LocationLookup);
+            }
+        }
+
+        public CompanyLookupControlViewModel CompanyLookup
+        {
+            get { return _companyLookup; }
+            set
+            {
+                _companyLookup = value;
+                RaisePropertyChanged(() => CompanyLookup);
+            }
+        }
     }
 }

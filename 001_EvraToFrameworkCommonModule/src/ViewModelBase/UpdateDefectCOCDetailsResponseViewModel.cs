@@ -814,5 +814,195 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         #endregion Methods
+
+        public bool IsFlagApprovalRequiredYes
+        {
+            get { return _isFlagApprovalRequiredYes; }
+            set
+            {
+                _isFlagApprovalRequiredYes = value;
+                RaisePropertyChanged(() => IsFlagApprovalRequiredYes);
+            }
+        }
+
+        public bool IsFlagApprovalRequiredNo
+        {
+            get { return _isFlagApprovalRequiredNo; }
+            set
+            {
+                _isFlagApprovalRequiredNo = value;
+                RaisePropertyChanged(() => IsFlagApprovalRequiredNo);
+            }
+        }
+
+        public bool HasInformedVesselFlagYes
+        {
+            get { return _hasInformedVesselFlagYes; }
+            set
+            {
+                _hasInformedVesselFlagYes = value;
+                RaisePropertyChanged(() => HasInformedVesselFlagYes);
+            }
+        }
+
+        public bool HasInformedVesselFlagNo
+        {
+            get { return _hasInformedVesselFlagNo; }
+            set
+            {
+                _hasInformedVesselFlagNo = value;
+                RaisePropertyChanged(() => HasInformedVesselFlagNo);
+            }
+        }
+
+        public bool IsCOEIssuedNo
+        {
+            get { return _isCOEIssuedNo; }
+            set
+            {
+                _isCOEIssuedNo = value;
+                RaisePropertyChanged(() => IsCOEIssuedNo);
+            }
+        }
+
+        public bool IsCOEIssuedYes
+        {
+            get { return _isCOEIssuedYes; }
+            set
+            {
+                _isCOEIssuedYes = value;
+                RaisePropertyChanged(() => IsCOEIssuedYes);
+            }
+        }
+
+        public bool IsClassApprovalRequiredYes
+        {
+            get { return _isClassApprovalRequiredYes; }
+            set
+            {
+                _isClassApprovalRequiredYes = value;
+                RaisePropertyChanged(() => IsClassApprovalRequiredYes);
+            }
+        }
+
+        public bool IsClassApprovalRequiredNo
+        {
+            get { return _isClassApprovalRequiredNo; }
+            set
+            {
+                _isClassApprovalRequiredNo = value;
+                RaisePropertyChanged(() => IsClassApprovalRequiredNo);
+            }
+        }
+
+        public bool HasInformedClassSocietyYes
+        {
+            get { return _hasInformedClassSocietyYes; }
+            set
+            {
+                _hasInformedClassSocietyYes = value;
+                RaisePropertyChanged(() => HasInformedClassSocietyYes);
+            }
+        }
+
+        public bool HasInformedClassSocietyNo
+        {
+            get { return _hasInformedClassSocietyNo; }
+            set
+            {
+                _hasInformedClassSocietyNo = value;
+                RaisePropertyChanged(() => HasInformedClassSocietyNo);
+            }
+        }
+
+        public bool IsCOCIssuedYes
+        {
+            get { return _isCOCIssuedYes; }
+            set
+            {
+                _isCOCIssuedYes = value;
+                RaisePropertyChanged(() => IsCOCIssuedYes);
+            }
+        }
+
+        public bool IsCOCIssuedNo
+        {
+            get { return _isCOCIssuedNo; }
+            set
+            {
+                _isCOCIssuedNo = value;
+                RaisePropertyChanged(() => IsCOCIssuedNo);
+            }
+        }
+
+        public bool IsRelevantClassStatusChangedYes
+        {
+            get { return _isRelevantClassStatusChangedYes; }
+            set
+            {
+                _isRelevantClassStatusChangedYes = value;
+                RaisePropertyChanged(() => IsRelevantClassStatusChangedYes);
+            }
+        }
+
+        public bool IsRelevantClassStatusChangedNo
+        {
+            get { return _isRelevantClassStatusChangedNo; }
+            set
+            {
+                _isRelevantClassStatusChangedNo = value;
+                RaisePropertyChanged(() => IsRelevantClassStatusChangedNo);
+            }
+        }
+
+        public bool ExpiryDateChanged
+        {
+            get { return _expiryDateChanged; }
+            set
+            {
+                _expiryDateChanged = value;
+                RaisePropertyChanged(() => ExpiryDateChanged);
+            }
+        }
+
+        public bool FlagExpiryDateChanged
+        {
+            get { return _flagExpiryDateChanged; }
+            set
+            {
+                _flagExpiryDateChanged = value;
+                RaisePropertyChanged(() => FlagExpiryDateChanged);
+            }
+        }
+
+        public bool IsCommentRequired
+        {
+            get { return _isCommentRequired; }
+            set
+            {
+                _isCommentRequired = value;
+                RaisePropertyChanged(() => IsCommentRequired);
+            }
+        }
+
+        public SpecialisedObservableCollection<InspectionFindingDetailSearchResponseViewModel> FindingList
+        {
+            get { return _findingList; }
+            set
+            {
+                _findingList = value;
+                RaisePropertyChanged(() => FindingList);
+            }
+        }
+
+        public SpecialisedObservableCollection<CommonVesselCertificatePreviewViewModel> CertificateList
+        {
+            get { return _certificateList; }
+            set
+            {
+                _certificateList = value;
+                RaisePropertyChanged(() => CertificateList);
+            }
+        }
     }
 }

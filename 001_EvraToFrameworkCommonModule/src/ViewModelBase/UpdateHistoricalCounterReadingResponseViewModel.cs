@@ -355,5 +355,65 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         partial void OnMeterReadingChanged();
+
+        public int? LastMeterReading
+        {
+            get { return _lastMeterReading; }
+            set
+            {
+                _lastMeterReading = value;
+                RaisePropertyChanged(() => LastMeterReading);
+            }
+        }
+
+        public int? LastCumulativeReading
+        {
+            get { return _lastCumulativeReading; }
+            set
+            {
+                _lastCumulativeReading = value;
+                RaisePropertyChanged(() => LastCumulativeReading);
+            }
+        }
+
+        public string IntervalTypeId
+        {
+            get { return _intervalTypeId; }
+            set
+            {
+                _intervalTypeId = value;
+                RaisePropertyChanged(() => IntervalTypeId);
+            }
+        }
+
+        public int? ParentCurrentReading
+        {
+            get { return _parentCurrentReading; }
+            set
+            {
+                _parentCurrentReading = value;
+                RaisePropertyChanged(() => ParentCurrentReading);
+            }
+        }
+
+        public int? ParentMeterReading
+        {
+            get { return _parentMeterReading; }
+            set
+            {
+                _parentMeterReading = value;
+                RaisePropertyChanged(() => ParentMeterReading);
+            }
+        }
+
+        public SpecialisedObservableCollection<UpdateHistoricalCounterReadingResponseViewModel> FuelTypeHistoryDetails
+        {
+            get { return _fuelTypeHistoryDetails; }
+            set
+            {
+                _fuelTypeHistoryDetails = value;
+                RaisePropertyChanged(() => FuelTypeHistoryDetails);
+            }
+        }
     }
 }

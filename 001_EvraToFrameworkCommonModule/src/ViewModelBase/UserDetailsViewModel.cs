@@ -531,5 +531,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // for login, so a non-blank Email with IsEmailUseForLogin false stays hidden there.
             this.IsEmailVisible = (!IsVesselView && !string.IsNullOrWhiteSpace(Email)) || (IsVesselView && this.IsEmailUseForLogin && !string.IsNullOrWhiteSpace(Email));
         }
+
+        public bool IsEmailVisible
+        {
+            get { return _isEmailVisible; }
+            set
+            {
+                _isEmailVisible = value;
+                RaisePropertyChanged(() => IsEmailVisible);
+            }
+        }
     }
 }

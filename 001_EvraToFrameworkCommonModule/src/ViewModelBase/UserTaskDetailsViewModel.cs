@@ -1259,5 +1259,185 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion Cleanup
+
+        public bool IsTaskCallOutOpen
+        {
+            get { return _isTaskCallOutOpen; }
+            set
+            {
+                _isTaskCallOutOpen = value;
+                RaisePropertyChanged(() => IsTaskCallOutOpen);
+            }
+        }
+
+        public KPI TaskPriorityColor
+        {
+            get { return _taskPriorityColor; }
+            set
+            {
+                _taskPriorityColor = value;
+                RaisePropertyChanged(() => TaskPriorityColor);
+            }
+        }
+
+        public KPI TaskStatusColor
+        {
+            get { return _taskStatusColor; }
+            set
+            {
+                _taskStatusColor = value;
+                RaisePropertyChanged(() => TaskStatusColor);
+            }
+        }
+
+        public string TaskStatusShortCode
+        {
+            get { return _taskStatusShortCode; }
+            set
+            {
+                _taskStatusShortCode = value;
+                RaisePropertyChanged(() => TaskStatusShortCode);
+            }
+        }
+
+        public List<UserTaskDetailsViewModel> UserTaskList
+        {
+            get { return _userTaskList; }
+            set
+            {
+                _userTaskList = value;
+                RaisePropertyChanged(() => UserTaskList);
+            }
+        }
+
+        public ImageSource CrewImage
+        {
+            get { return _crewImage; }
+            set
+            {
+                _crewImage = value;
+                RaisePropertyChanged(() => CrewImage);
+            }
+        }
+
+        public int ImageHeight
+        {
+            get { return _imageHeight; }
+            set
+            {
+                _imageHeight = value;
+                RaisePropertyChanged(() => ImageHeight);
+            }
+        }
+
+        public int ImageWidth
+        {
+            get { return _imageWidth; }
+            set
+            {
+                _imageWidth = value;
+                RaisePropertyChanged(() => ImageWidth);
+            }
+        }
+
+        public bool IsTaskUnassigned
+        {
+            get { return _isTaskUnassigned; }
+            set
+            {
+                _isTaskUnassigned = value;
+                RaisePropertyChanged(() => IsTaskUnassigned);
+            }
+        }
+
+        public UserTaskAssignedServiceDetailsViewModel AssignedServiceDetails
+        {
+            get { return _assignedServiceDetails; }
+            set
+            {
+                _assignedServiceDetails = value;
+                RaisePropertyChanged(() => AssignedServiceDetails);
+            }
+        }
+
+        public CrewMobTaskAdditionalDetailsResponse AdditionalDetails
+        {
+            get { return _additionalDetails; }
+            set
+            {
+                _additionalDetails = value;
+                RaisePropertyChanged(() => AdditionalDetails);
+            }
+        }
+
+        public bool IsAdditionalDetailsCallOutBusy
+        {
+            get { return _isAdditionalDetailsCallOutBusy; }
+            set
+            {
+                _isAdditionalDetailsCallOutBusy = value;
+                RaisePropertyChanged(() => IsAdditionalDetailsCallOutBusy);
+            }
+        }
+
+        public string PlanningStatusShortCode
+        {
+            get { return _planningStatusShortCode; }
+            set
+            {
+                _planningStatusShortCode = value;
+                RaisePropertyChanged(() => PlanningStatusShortCode);
+            }
+        }
+
+        public string PlanningStatusDescription
+        {
+            get { return _planningStatusDescription; }
+            set
+            {
+                _planningStatusDescription = value;
+                RaisePropertyChanged(() => PlanningStatusDescription);
+            }
+        }
+
+        public string ResponseDataTypeDescription
+        {
+            get { return _responseDataTypeDescription; }
+            set
+            {
+                _responseDataTypeDescription = value;
+                RaisePropertyChanged(() => ResponseDataTypeDescription);
+            }
+        }
+
+        public string CrewFullName
+        {
+            get { return _crewFullName; }
+            set
+            {
+                _crewFullName = value;
+                RaisePropertyChanged(() => CrewFullName);
+            }
+        }
+
+        public bool IsImageDisplayed
+        {
+            get { return _isImageDisplayed; }
+            set
+            {
+                _isImageDisplayed = value;
+                RaisePropertyChanged(() => IsImageDisplayed);
+            }
+        }
+
+        public string TaskTypeTitleForDisplay
+        {
+            get { return _taskTypeTitleForDisplay; }
+            set
+            {
+                _taskTypeTitleForDisplay = value;
+                RaisePropertyChanged(() => TaskTypeTitleForDisplay);
+            }
+        }
     }
 }

@@ -128,5 +128,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		}
 
 		#endregion
+
+        public string UserNameInitialLetter
+        {
+            get { return _userNameInitialLetter; }
+            set
+            {
+                _userNameInitialLetter = value;
+                RaisePropertyChanged(() => UserNameInitialLetter);
+            }
+        }
+
+        public bool IsCompletedTaskEvent
+        {
+            get { return _isCompletedTaskEvent; }
+            set
+            {
+                _isCompletedTaskEvent = value;
+                RaisePropertyChanged(() => IsCompletedTaskEvent);
+            }
+        }
 	}
 }

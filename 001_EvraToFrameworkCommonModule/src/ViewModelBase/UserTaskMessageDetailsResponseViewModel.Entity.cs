@@ -182,5 +182,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
 
         }
+
+        public bool IsFile
+        {
+            get { return _isFile; }
+            set
+            {
+                _isFile = value;
+                RaisePropertyChanged(() => IsFile);
+            }
+        }
+
+        public System.DateTime MessageDateLocal
+        {
+            get { return _messageDateLocal; }
+            set
+            {
+                _messageDateLocal = value;
+                RaisePropertyChanged(() => MessageDateLocal);
+            }
+        }
     }
 }

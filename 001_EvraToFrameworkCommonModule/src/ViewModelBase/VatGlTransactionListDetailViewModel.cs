@@ -169,5 +169,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             base.Cleanup();
         }
+
+        public SpecialisedObservableCollection<VatGlTransactionListDetailViewModel> TransactionList
+        {
+            get { return _transactionList; }
+            set
+            {
+                _transactionList = value;
+                RaisePropertyChanged(() => TransactionList);
+            }
+        }
     }
 }

@@ -608,5 +608,85 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => this.IsExcludedFromInspection);
             }
         }
+
+        public SpecialisedObservableCollection<VesInspectionTemplateSectionViewModel> ChildSections
+        {
+            get { return _childSections; }
+            set
+            {
+                _childSections = value;
+                RaisePropertyChanged(() => ChildSections);
+            }
+        }
+
+        public bool IsSection
+        {
+            get { return _isSection; }
+            set
+            {
+                _isSection = value;
+                RaisePropertyChanged(() => IsSection);
+            }
+        }
+
+        public bool IsSubSection
+        {
+            get { return _isSubSection; }
+            set
+            {
+                _isSubSection = value;
+                RaisePropertyChanged(() => IsSubSection);
+            }
+        }
+
+        public bool IsHierrachySubSection
+        {
+            get { return _isHierrachySubSection; }
+            set
+            {
+                _isHierrachySubSection = value;
+                RaisePropertyChanged(() => IsHierrachySubSection);
+            }
+        }
+
+        public int? MappedComponentCount
+        {
+            get { return _mappedComponentCount; }
+            set
+            {
+                _mappedComponentCount = value;
+                RaisePropertyChanged(() => MappedComponentCount);
+            }
+        }
+
+        public bool IsNotApplicableForVessel
+        {
+            get { return _isNotApplicableForVessel; }
+            set
+            {
+                _isNotApplicableForVessel = value;
+                RaisePropertyChanged(() => IsNotApplicableForVessel);
+            }
+        }
+
+        public bool IsExcludedFromInspection
+        {
+            get { return _isExcludedFromInspection; }
+            set
+            {
+                _isExcludedFromInspection = value;
+                RaisePropertyChanged(() => IsExcludedFromInspection);
+            }
+        }
+
+        public VesInspectionTemplateSectionViewModel ParentSection
+        {
+            get { return _parentSection; }
+            set
+            {
+                _parentSection = value;
+                RaisePropertyChanged(() => ParentSection);
+            }
+        }
     }
 }

@@ -312,5 +312,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
 
+
+        public bool CanUserUpdateDetails
+        {
+            get { return _canUserUpdateDetails; }
+            set
+            {
+                _canUserUpdateDetails = value;
+                RaisePropertyChanged(() => CanUserUpdateDetails);
+            }
+        }
     }
 }

@@ -357,5 +357,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
             base.Cleanup();
         }
+
+        public CompanyLookupControlViewModel ThirdPartyAgentLookup
+        {
+            get { return _thirdPartyAgentLookup; }
+            set
+            {
+                _thirdPartyAgentLookup = value;
+                RaisePropertyChanged(() => ThirdPartyAgentLookup);
+            }
+        }
     }
 }

@@ -535,5 +535,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         partial void OnBaleChanged();
         partial void OnGrainChanged();
+
+        public bool IsDuplicate
+        {
+            get { return _isDuplicate; }
+            set
+            {
+                _isDuplicate = value;
+                RaisePropertyChanged(() => IsDuplicate);
+            }
+        }
     }
 }

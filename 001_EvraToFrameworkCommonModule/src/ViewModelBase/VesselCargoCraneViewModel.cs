@@ -359,5 +359,45 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         partial void OnSafeWorkingLoadChanged();
+
+        public DesignerLookupControlViewModel DesignerLookup
+        {
+            get { return _designerLookup; }
+            set
+            {
+                _designerLookup = value;
+                RaisePropertyChanged(() => DesignerLookup);
+            }
+        }
+
+        public bool IsDuplicate
+        {
+            get { return _isDuplicate; }
+            set
+            {
+                _isDuplicate = value;
+                RaisePropertyChanged(() => IsDuplicate);
+            }
+        }
+
+        public MakerLookupControlViewModel MakerLookup
+        {
+            get { return _makerLookup; }
+            set
+            {
+                _makerLookup = value;
+                RaisePropertyChanged(() => MakerLookup);
+            }
+        }
+
+        public ModelLookupControlViewModel TypeLookup
+        {
+            get { return _typeLookup; }
+            set
+            {
+                _typeLookup = value;
+                RaisePropertyChanged(() => TypeLookup);
+            }
+        }
     }
 }

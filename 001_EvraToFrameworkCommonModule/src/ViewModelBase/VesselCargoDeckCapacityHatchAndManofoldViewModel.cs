@@ -298,5 +298,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         partial void OnDistanceFromMidshiftChanged();
         partial void OnHeightOfDeckChanged();
+
+        public List<Lookup> HoldVentilation
+        {
+            get { return _holdVentilation; }
+            set
+            {
+                _holdVentilation = value;
+                RaisePropertyChanged(() => HoldVentilation);
+            }
+        }
     }
 }

@@ -338,5 +338,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
             base.Cleanup();
         }
+
+        public bool IsParentForSave
+        {
+            get { return _isParentForSave; }
+            set
+            {
+                _isParentForSave = value;
+                RaisePropertyChanged(() => IsParentForSave);
+            }
+        }
+
+        public List<VesselCertificateDetailViewModel> ChildCertificates
+        {
+            get { return _childCertificates; }
+            set
+            {
+                _childCertificates = value;
+                RaisePropertyChanged(() => ChildCertificates);
+            }
+        }
+
+        public bool IsEnabled
+        {
+            get { return _isEnabled; }
+            set
+            {
+                _isEnabled = value;
+                RaisePropertyChanged(() => IsEnabled);
+            }
+        }
     }
 }

@@ -380,5 +380,65 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+
+        public AccountCodeLookupControlViewModel AccountCodeLookup
+        {
+            get { return _accountCodeLookup; }
+            set
+            {
+                _accountCodeLookup = value;
+                RaisePropertyChanged(() => AccountCodeLookup);
+            }
+        }
+
+        public bool IsCurrencyEnable
+        {
+            get { return _isCurrencyEnable; }
+            set
+            {
+                _isCurrencyEnable = value;
+                RaisePropertyChanged(() => IsCurrencyEnable);
+            }
+        }
+
+        public bool IsRollingPoChecked
+        {
+            get { return _isRollingPoChecked; }
+            set
+            {
+                _isRollingPoChecked = value;
+                RaisePropertyChanged(() => IsRollingPoChecked);
+            }
+        }
+
+        public bool IsSameAsContractChecked
+        {
+            get { return _isSameAsContractChecked; }
+            set
+            {
+                _isSameAsContractChecked = value;
+                RaisePropertyChanged(() => IsSameAsContractChecked);
+            }
+        }
+
+        public bool IsSaveFailed
+        {
+            get { return _isSaveFailed; }
+            set
+            {
+                _isSaveFailed = value;
+                RaisePropertyChanged(() => IsSaveFailed);
+            }
+        }
+
+        public DateTime? EndDateSelectedValue
+        {
+            get { return _endDateSelectedValue; }
+            set
+            {
+                _endDateSelectedValue = value;
+                RaisePropertyChanged(() => EndDateSelectedValue);
+            }
+        }
     }
 }

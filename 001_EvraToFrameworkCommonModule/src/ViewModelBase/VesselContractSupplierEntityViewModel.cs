@@ -266,5 +266,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
             base.Cleanup();
         }
+
+        public CompanyLookupControlViewModel CompanyLookupData
+        {
+            get { return _companyLookupData; }
+            set
+            {
+                _companyLookupData = value;
+                RaisePropertyChanged(() => CompanyLookupData);
+            }
+        }
     }
 }

@@ -511,5 +511,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         #endregion
      
+
+        public bool IsNavigateVoucher
+        {
+            get { return _isNavigateVoucher; }
+            set
+            {
+                _isNavigateVoucher = value;
+                RaisePropertyChanged(() => IsNavigateVoucher);
+            }
+        }
     }
 }

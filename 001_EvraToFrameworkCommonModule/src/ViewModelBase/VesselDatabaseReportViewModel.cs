@@ -285,5 +285,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+
+        public Dictionary<string, double?> ShipsureSpaceDetails
+        {
+            get { return _shipsureSpaceDetails; }
+            set
+            {
+                _shipsureSpaceDetails = value;
+                RaisePropertyChanged(() => ShipsureSpaceDetails);
+            }
+        }
+
+        public Dictionary<string, double?> ReplicationSpaceDetails
+        {
+            get { return _replicationSpaceDetails; }
+            set
+            {
+                _replicationSpaceDetails = value;
+                RaisePropertyChanged(() => ReplicationSpaceDetails);
+            }
+        }
     }
 }

@@ -726,5 +726,165 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #endregion
 
+
+        public Dictionary<string, object> Paramters
+        {
+            get { return _paramters; }
+            set
+            {
+                _paramters = value;
+                RaisePropertyChanged(() => Paramters);
+            }
+        }
+
+        public int AttachmentOutstandingCount
+        {
+            get { return _attachmentOutstandingCount; }
+            set
+            {
+                _attachmentOutstandingCount = value;
+                RaisePropertyChanged(() => AttachmentOutstandingCount);
+            }
+        }
+
+        public List<SEEMPDetailResponseViewModel> PreviousSeempDetails
+        {
+            get { return _previousSeempDetails; }
+            set
+            {
+                _previousSeempDetails = value;
+                RaisePropertyChanged(() => PreviousSeempDetails);
+            }
+        }
+
+        public DateTime DueDate
+        {
+            get { return _dueDate; }
+            set
+            {
+                _dueDate = value;
+                RaisePropertyChanged(() => DueDate);
+            }
+        }
+
+        public EnvironmentLandingPageDetails Garbage
+        {
+            get { return _garbage; }
+            set
+            {
+                _garbage = value;
+                RaisePropertyChanged(() => Garbage);
+            }
+        }
+
+        public EnvironmentLandingPageDetails Sewage
+        {
+            get { return _sewage; }
+            set
+            {
+                _sewage = value;
+                RaisePropertyChanged(() => Sewage);
+            }
+        }
+
+        public EnvironmentLandingPageDetails WaterBallast
+        {
+            get { return _waterBallast; }
+            set
+            {
+                _waterBallast = value;
+                RaisePropertyChanged(() => WaterBallast);
+            }
+        }
+
+        public bool IsHeaderSelected
+        {
+            get { return _isHeaderSelected; }
+            set
+            {
+                _isHeaderSelected = value;
+                RaisePropertyChanged(() => IsHeaderSelected);
+            }
+        }
+
+        public EnvironmentLandingPageDetails Inadequacies
+        {
+            get { return _inadequacies; }
+            set
+            {
+                _inadequacies = value;
+                RaisePropertyChanged(() => Inadequacies);
+            }
+        }
+
+        public EnvironmentLandingPageDetails AttachmentOutstanding
+        {
+            get { return _attachmentOutstanding; }
+            set
+            {
+                _attachmentOutstanding = value;
+                RaisePropertyChanged(() => AttachmentOutstanding);
+            }
+        }
+
+        public double VesselAge
+        {
+            get { return _vesselAge; }
+            set
+            {
+                _vesselAge = value;
+                RaisePropertyChanged(() => VesselAge);
+            }
+        }
+
+        public string VesselMasterName
+        {
+            get { return _vesselMasterName; }
+            set
+            {
+                _vesselMasterName = value;
+                RaisePropertyChanged(() => VesselMasterName);
+            }
+        }
+
+        public string ChiefEnggName
+        {
+            get { return _chiefEnggName; }
+            set
+            {
+                _chiefEnggName = value;
+                RaisePropertyChanged(() => ChiefEnggName);
+            }
+        }
+
+        public bool? IsElectronicLogbookActivated
+        {
+            get { return _isElectronicLogbookActivated; }
+            set
+            {
+                _isElectronicLogbookActivated = value;
+                RaisePropertyChanged(() => IsElectronicLogbookActivated);
+            }
+        }
+
+        public string ActivationMessage
+        {
+            get { return _activationMessage; }
+            set
+            {
+                _activationMessage = value;
+                RaisePropertyChanged(() => ActivationMessage);
+            }
+        }
+
+        public string ActivationDescription
+        {
+            get { return _activationDescription; }
+            set
+            {
+                _activationDescription = value;
+                RaisePropertyChanged(() => ActivationDescription);
+            }
+        }
     }
 }

@@ -1526,5 +1526,65 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             base.Cleanup();
         }
+
+        public SpecialisedObservableCollection<VesselInsurancePlacedBy> InsurancePlacedByList
+        {
+            get { return _insurancePlacedByList; }
+            set
+            {
+                _insurancePlacedByList = value;
+                RaisePropertyChanged(() => InsurancePlacedByList);
+            }
+        }
+
+        public CompanyLookupControlViewModel BrokerLookup
+        {
+            get { return _brokerLookup; }
+            set
+            {
+                _brokerLookup = value;
+                RaisePropertyChanged(() => BrokerLookup);
+            }
+        }
+
+        public CompanyLookupControlViewModel HullLookup
+        {
+            get { return _hullLookup; }
+            set
+            {
+                _hullLookup = value;
+                RaisePropertyChanged(() => HullLookup);
+            }
+        }
+
+        public CompanyLookupControlViewModel PIClubLookup
+        {
+            get { return _pIClubLookup; }
+            set
+            {
+                _pIClubLookup = value;
+                RaisePropertyChanged(() => PIClubLookup);
+            }
+        }
+
+        public CompanyLookupControlViewModel FDDClubLookup
+        {
+            get { return _fDDClubLookup; }
+            set
+            {
+                _fDDClubLookup = value;
+                RaisePropertyChanged(() => FDDClubLookup);
+            }
+        }
+
+        public bool IsVesselLeavingManagement
+        {
+            get { return _isVesselLeavingManagement; }
+            set
+            {
+                _isVesselLeavingManagement = value;
+                RaisePropertyChanged(() => IsVesselLeavingManagement);
+            }
+        }
     }
 }

@@ -99,5 +99,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         partial void OnCogChanged();
         partial void OnSogChanging(ref float value);
         partial void OnSogChanged();
+
+        public double SogKnots
+        {
+            get { return _sogKnots; }
+            set
+            {
+                _sogKnots = value;
+                RaisePropertyChanged(() => SogKnots);
+            }
+        }
     }
 }

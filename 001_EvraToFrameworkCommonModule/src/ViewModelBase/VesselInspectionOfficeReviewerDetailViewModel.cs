@@ -266,5 +266,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             base.Cleanup();
         }
+
+        public UserLookupControlViewModel UserDetailLookup
+        {
+            get { return _userDetailLookup; }
+            set
+            {
+                _userDetailLookup = value;
+                RaisePropertyChanged(() => UserDetailLookup);
+            }
+        }
+
+        public int SequenceNumber
+        {
+            get { return _sequenceNumber; }
+            set
+            {
+                _sequenceNumber = value;
+                RaisePropertyChanged(() => SequenceNumber);
+            }
+        }
     }
 }

@@ -514,5 +514,45 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         #endregion
+
+        public decimal? MinimumValue
+        {
+            get { return _minimumValue; }
+            set
+            {
+                _minimumValue = value;
+                RaisePropertyChanged(() => MinimumValue);
+            }
+        }
+
+        public decimal? MaximumValue
+        {
+            get { return _maximumValue; }
+            set
+            {
+                _maximumValue = value;
+                RaisePropertyChanged(() => MaximumValue);
+            }
+        }
+
+        public SpecialisedObservableCollection<VesselInspectionTemplateSectionDetailViewModel> ChildSectionDetail
+        {
+            get { return _childSectionDetail; }
+            set
+            {
+                _childSectionDetail = value;
+                RaisePropertyChanged(() => ChildSectionDetail);
+            }
+        }
+
+        public bool HasChildRatings
+        {
+            get { return _hasChildRatings; }
+            set
+            {
+                _hasChildRatings = value;
+                RaisePropertyChanged(() => HasChildRatings);
+            }
+        }
     }
 }

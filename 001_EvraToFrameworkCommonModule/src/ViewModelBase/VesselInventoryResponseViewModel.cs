@@ -127,5 +127,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // The base cleanup runs last, after the callbacks are already cleared.
             base.Cleanup();
         }
+
+        public decimal? EstimatedCostValue
+        {
+            get { return _estimatedCostValue; }
+            set
+            {
+                _estimatedCostValue = value;
+                RaisePropertyChanged(() => EstimatedCostValue);
+            }
+        }
     }
 }

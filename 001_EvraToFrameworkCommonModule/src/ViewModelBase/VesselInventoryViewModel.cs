@@ -966,5 +966,105 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public int AssociatedBarcodesCount
+        {
+            get { return _associatedBarcodesCount; }
+            set
+            {
+                _associatedBarcodesCount = value;
+                RaisePropertyChanged(() => AssociatedBarcodesCount);
+            }
+        }
+
+        public int VesselStock
+        {
+            get { return _vesselStock; }
+            set
+            {
+                _vesselStock = value;
+                RaisePropertyChanged(() => VesselStock);
+            }
+        }
+
+        public string SpareType
+        {
+            get { return _spareType; }
+            set
+            {
+                _spareType = value;
+                RaisePropertyChanged(() => SpareType);
+            }
+        }
+
+        public bool IsCertificateSelected
+        {
+            get { return _isCertificateSelected; }
+            set
+            {
+                _isCertificateSelected = value;
+                RaisePropertyChanged(() => IsCertificateSelected);
+            }
+        }
+
+        public bool IsDangerousGoodsSelected
+        {
+            get { return _isDangerousGoodsSelected; }
+            set
+            {
+                _isDangerousGoodsSelected = value;
+                RaisePropertyChanged(() => IsDangerousGoodsSelected);
+            }
+        }
+
+        public bool IsEstimatedCostAvailable
+        {
+            get { return _isEstimatedCostAvailable; }
+            set
+            {
+                _isEstimatedCostAvailable = value;
+                RaisePropertyChanged(() => IsEstimatedCostAvailable);
+            }
+        }
+
+        public bool IsServiceUnitSelected
+        {
+            get { return _isServiceUnitSelected; }
+            set
+            {
+                _isServiceUnitSelected = value;
+                RaisePropertyChanged(() => IsServiceUnitSelected);
+            }
+        }
+
+        public bool IsErrorTraingleVisible
+        {
+            get { return _isErrorTraingleVisible; }
+            set
+            {
+                _isErrorTraingleVisible = value;
+                RaisePropertyChanged(() => IsErrorTraingleVisible);
+            }
+        }
+
+        public bool IsValidatedFromShipsureCatalogue
+        {
+            get { return _isValidatedFromShipsureCatalogue; }
+            set
+            {
+                _isValidatedFromShipsureCatalogue = value;
+                RaisePropertyChanged(() => IsValidatedFromShipsureCatalogue);
+            }
+        }
+
+        public bool IsValidatedFromMarketPlace
+        {
+            get { return _isValidatedFromMarketPlace; }
+            set
+            {
+                _isValidatedFromMarketPlace = value;
+                RaisePropertyChanged(() => IsValidatedFromMarketPlace);
+            }
+        }
     }
 }

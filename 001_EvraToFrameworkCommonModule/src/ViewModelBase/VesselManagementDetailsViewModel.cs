@@ -1101,5 +1101,245 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+
+        public bool IsOfficeLimitMandatory
+        {
+            get { return _isOfficeLimitMandatory; }
+            set
+            {
+                _isOfficeLimitMandatory = value;
+                RaisePropertyChanged(() => IsOfficeLimitMandatory);
+            }
+        }
+
+        public bool IsInvoiceTypeEnabled
+        {
+            get { return _isInvoiceTypeEnabled; }
+            set
+            {
+                _isInvoiceTypeEnabled = value;
+                RaisePropertyChanged(() => IsInvoiceTypeEnabled);
+            }
+        }
+
+        public bool FundingAvailable
+        {
+            get { return _fundingAvailable; }
+            set
+            {
+                _fundingAvailable = value;
+                RaisePropertyChanged(() => FundingAvailable);
+            }
+        }
+
+        public VesselManagementTypeViewModel SelectedManagementOfficeType
+        {
+            get { return _selectedManagementOfficeType; }
+            set
+            {
+                _selectedManagementOfficeType = value;
+                RaisePropertyChanged(() => SelectedManagementOfficeType);
+            }
+        }
+
+        public CompanySearchResponseViewModel GroupEffectiveClientDetail
+        {
+            get { return _groupEffectiveClientDetail; }
+            set
+            {
+                _groupEffectiveClientDetail = value;
+                RaisePropertyChanged(() => GroupEffectiveClientDetail);
+            }
+        }
+
+        public CompanyLookupControlViewModel OwnerLookup
+        {
+            get { return _ownerLookup; }
+            set
+            {
+                _ownerLookup = value;
+                RaisePropertyChanged(() => OwnerLookup);
+            }
+        }
+
+        public CompanyLookupControlViewModel BeneficiaryOwnerLookup
+        {
+            get { return _beneficiaryOwnerLookup; }
+            set
+            {
+                _beneficiaryOwnerLookup = value;
+                RaisePropertyChanged(() => BeneficiaryOwnerLookup);
+            }
+        }
+
+        public CompanyLookupControlViewModel RegisteredOwnerLookup
+        {
+            get { return _registeredOwnerLookup; }
+            set
+            {
+                _registeredOwnerLookup = value;
+                RaisePropertyChanged(() => RegisteredOwnerLookup);
+            }
+        }
+
+        public CompanyLookupControlViewModel ShipManagmentContactCompanyLookup
+        {
+            get { return _shipManagmentContactCompanyLookup; }
+            set
+            {
+                _shipManagmentContactCompanyLookup = value;
+                RaisePropertyChanged(() => ShipManagmentContactCompanyLookup);
+            }
+        }
+
+        public bool IsGenerateCompany
+        {
+            get { return _isGenerateCompany; }
+            set
+            {
+                _isGenerateCompany = value;
+                RaisePropertyChanged(() => IsGenerateCompany);
+            }
+        }
+
+        public bool CanUpdateCompanyDetails
+        {
+            get { return _canUpdateCompanyDetails; }
+            set
+            {
+                _canUpdateCompanyDetails = value;
+                RaisePropertyChanged(() => CanUpdateCompanyDetails);
+            }
+        }
+
+        public bool CanEditAuxCode
+        {
+            get { return _canEditAuxCode; }
+            set
+            {
+                _canEditAuxCode = value;
+                RaisePropertyChanged(() => CanEditAuxCode);
+            }
+        }
+
+        public bool CanChangeGenerateCompany
+        {
+            get { return _canChangeGenerateCompany; }
+            set
+            {
+                _canChangeGenerateCompany = value;
+                RaisePropertyChanged(() => CanChangeGenerateCompany);
+            }
+        }
+
+        public bool GeneratingCompanyDetailsApplicable
+        {
+            get { return _generatingCompanyDetailsApplicable; }
+            set
+            {
+                _generatingCompanyDetailsApplicable = value;
+                RaisePropertyChanged(() => GeneratingCompanyDetailsApplicable);
+            }
+        }
+
+        public VesselManagementCompanyDetailViewModel ManagementCompanyDetail
+        {
+            get { return _managementCompanyDetail; }
+            set
+            {
+                _managementCompanyDetail = value;
+                RaisePropertyChanged(() => ManagementCompanyDetail);
+            }
+        }
+
+        public CompanyLookupControlViewModel EffectiveGroupClientLookup
+        {
+            get { return _effectiveGroupClientLookup; }
+            set
+            {
+                _effectiveGroupClientLookup = value;
+                RaisePropertyChanged(() => EffectiveGroupClientLookup);
+            }
+        }
+
+        public SpecialisedObservableCollection<CompanySearchResponseViewModel> GroupEffectiveClients
+        {
+            get { return _groupEffectiveClients; }
+            set
+            {
+                _groupEffectiveClients = value;
+                RaisePropertyChanged(() => GroupEffectiveClients);
+            }
+        }
+
+        public CompanySearchResponseViewModel SelectedGroupEffectiveClientDetail
+        {
+            get { return _selectedGroupEffectiveClientDetail; }
+            set
+            {
+                _selectedGroupEffectiveClientDetail = value;
+                RaisePropertyChanged(() => SelectedGroupEffectiveClientDetail);
+            }
+        }
+
+        public bool HasEffectiveGroupClients
+        {
+            get { return _hasEffectiveGroupClients; }
+            set
+            {
+                _hasEffectiveGroupClients = value;
+                RaisePropertyChanged(() => HasEffectiveGroupClients);
+            }
+        }
+
+        public bool ShowStartDateDocs
+        {
+            get { return _showStartDateDocs; }
+            set
+            {
+                _showStartDateDocs = value;
+                RaisePropertyChanged(() => ShowStartDateDocs);
+            }
+        }
+
+        public bool ShowEndDateDocs
+        {
+            get { return _showEndDateDocs; }
+            set
+            {
+                _showEndDateDocs = value;
+                RaisePropertyChanged(() => ShowEndDateDocs);
+            }
+        }
+
+        public bool IsclientMandatory
+        {
+            get { return _isclientMandatory; }
+            set
+            {
+                _isclientMandatory = value;
+                RaisePropertyChanged(() => IsclientMandatory);
+            }
+        }
+
+        public bool IsTechOffMandatory
+        {
+            get { return _isTechOffMandatory; }
+            set
+            {
+                _isTechOffMandatory = value;
+                RaisePropertyChanged(() => IsTechOffMandatory);
+            }
+        }
+
+        public bool IsTechFleetMandatory
+        {
+            get { return _isTechFleetMandatory; }
+            set
+            {
+                _isTechFleetMandatory = value;
+                RaisePropertyChanged(() => IsTechFleetMandatory);
+            }
+        }
     }
 }

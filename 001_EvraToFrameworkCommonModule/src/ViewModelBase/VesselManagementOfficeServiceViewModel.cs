@@ -412,5 +412,75 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion Methods
+
+        public CompanyLookupControlViewModel CompanyLookup
+        {
+            get { return _companyLookup; }
+            set
+            {
+                _companyLookup = value;
+                RaisePropertyChanged(() => CompanyLookup);
+            }
+        }
+
+        public DateTime? ManagementStartDate
+        {
+            get { return _managementStartDate; }
+            set
+            {
+                _managementStartDate = value;
+                RaisePropertyChanged(() => ManagementStartDate);
+            }
+        }
+
+        public DateTime? ManagementEndDate
+        {
+            get { return _managementEndDate; }
+            set
+            {
+                _managementEndDate = value;
+                RaisePropertyChanged(() => ManagementEndDate);
+            }
+        }
+
+        public DateTime? ProcurementStartDate
+        {
+            get { return _procurementStartDate; }
+            set
+            {
+                _procurementStartDate = value;
+                RaisePropertyChanged(() => ProcurementStartDate);
+            }
+        }
+
+        public DateTime? ProcurementEndDate
+        {
+            get { return _procurementEndDate; }
+            set
+            {
+                _procurementEndDate = value;
+                RaisePropertyChanged(() => ProcurementEndDate);
+            }
+        }
+
+        public DateTime? EstimatedManagementStartDate
+        {
+            get { return _estimatedManagementStartDate; }
+            set
+            {
+                _estimatedManagementStartDate = value;
+                RaisePropertyChanged(() => EstimatedManagementStartDate);
+            }
+        }
+
+        public DateTime? EstimatedManagementEndDate
+        {
+            get { return _estimatedManagementEndDate; }
+            set
+            {
+                _estimatedManagementEndDate = value;
+                RaisePropertyChanged(() => EstimatedManagementEndDate);
+            }
+        }
     }
 }

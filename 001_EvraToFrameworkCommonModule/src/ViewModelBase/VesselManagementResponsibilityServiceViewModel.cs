@@ -511,5 +511,105 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
             base.Cleanup();
         }
+
+        public DateTime? ManagementStartDate
+        {
+            get { return _managementStartDate; }
+            set
+            {
+                _managementStartDate = value;
+                RaisePropertyChanged(() => ManagementStartDate);
+            }
+        }
+
+        public DateTime? ManagementEndDate
+        {
+            get { return _managementEndDate; }
+            set
+            {
+                _managementEndDate = value;
+                RaisePropertyChanged(() => ManagementEndDate);
+            }
+        }
+
+        public UserLookupControlViewModel UserLookupControl
+        {
+            get { return _userLookupControl; }
+            set
+            {
+                _userLookupControl = value;
+                RaisePropertyChanged(() => UserLookupControl);
+            }
+        }
+
+        public SpecialisedObservableCollection<CommonSearchableDropDownItem> EmailFeaturesList
+        {
+            get { return _emailFeaturesList; }
+            set
+            {
+                _emailFeaturesList = value;
+                RaisePropertyChanged(() => EmailFeaturesList);
+            }
+        }
+
+        public VesselManagementResponsibilityServiceViewModel UpcomingDetails
+        {
+            get { return _upcomingDetails; }
+            set
+            {
+                _upcomingDetails = value;
+                RaisePropertyChanged(() => UpcomingDetails);
+            }
+        }
+
+        public bool HasUpcomingDetails
+        {
+            get { return _hasUpcomingDetails; }
+            set
+            {
+                _hasUpcomingDetails = value;
+                RaisePropertyChanged(() => HasUpcomingDetails);
+            }
+        }
+
+        public DateTime? ProcurementStartDate
+        {
+            get { return _procurementStartDate; }
+            set
+            {
+                _procurementStartDate = value;
+                RaisePropertyChanged(() => ProcurementStartDate);
+            }
+        }
+
+        public DateTime? ProcurementEndDate
+        {
+            get { return _procurementEndDate; }
+            set
+            {
+                _procurementEndDate = value;
+                RaisePropertyChanged(() => ProcurementEndDate);
+            }
+        }
+
+        public DateTime? EstimatedManagementStartDate
+        {
+            get { return _estimatedManagementStartDate; }
+            set
+            {
+                _estimatedManagementStartDate = value;
+                RaisePropertyChanged(() => EstimatedManagementStartDate);
+            }
+        }
+
+        public DateTime? EstimatedManagementEndDate
+        {
+            get { return _estimatedManagementEndDate; }
+            set
+            {
+                _estimatedManagementEndDate = value;
+                RaisePropertyChanged(() => EstimatedManagementEndDate);
+            }
+        }
     }
 }

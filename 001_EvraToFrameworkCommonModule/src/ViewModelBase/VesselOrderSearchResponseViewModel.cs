@@ -421,5 +421,55 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             base.Cleanup();
         }
+
+        public string CoyIdOrderNo
+        {
+            get { return _coyIdOrderNo; }
+            set
+            {
+                _coyIdOrderNo = value;
+                RaisePropertyChanged(() => CoyIdOrderNo);
+            }
+        }
+
+        public string CoyIdFONumber
+        {
+            get { return _coyIdFONumber; }
+            set
+            {
+                _coyIdFONumber = value;
+                RaisePropertyChanged(() => CoyIdFONumber);
+            }
+        }
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
+
+        public List<LinkedDefectViewModel> MappedDefects
+        {
+            get { return _mappedDefects; }
+            set
+            {
+                _mappedDefects = value;
+                RaisePropertyChanged(() => MappedDefects);
+            }
+        }
+
+        public bool HasPendingCertificates
+        {
+            get { return _hasPendingCertificates; }
+            set
+            {
+                _hasPendingCertificates = value;
+                RaisePropertyChanged(() => HasPendingCertificates);
+            }
+        }
     }
 }

@@ -263,5 +263,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion Cleanup
+
+        public string BuyerId
+        {
+            get { return _buyerId; }
+            set
+            {
+                _buyerId = value;
+                RaisePropertyChanged(() => BuyerId);
+            }
+        }
+
+        public List<PurchaseOrderType> OrderType
+        {
+            get { return _orderType; }
+            set
+            {
+                _orderType = value;
+                RaisePropertyChanged(() => OrderType);
+            }
+        }
     }
 }

@@ -126,5 +126,45 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 PayscaleStatusColour = "#FFCA2B";
             }
         }
+
+        public string PayrollStatusDescription
+        {
+            get { return _payrollStatusDescription; }
+            set
+            {
+                _payrollStatusDescription = value;
+                RaisePropertyChanged(() => PayrollStatusDescription);
+            }
+        }
+
+        public KPI PayrollStatusColour
+        {
+            get { return _payrollStatusColour; }
+            set
+            {
+                _payrollStatusColour = value;
+                RaisePropertyChanged(() => PayrollStatusColour);
+            }
+        }
+
+        public string PayrollStatusShortCode
+        {
+            get { return _payrollStatusShortCode; }
+            set
+            {
+                _payrollStatusShortCode = value;
+                RaisePropertyChanged(() => PayrollStatusShortCode);
+            }
+        }
+
+        public string PayscaleStatusColour
+        {
+            get { return _payscaleStatusColour; }
+            set
+            {
+                _payscaleStatusColour = value;
+                RaisePropertyChanged(() => PayscaleStatusColour);
+            }
+        }
     }
 }

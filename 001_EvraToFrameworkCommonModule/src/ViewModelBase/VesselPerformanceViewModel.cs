@@ -880,5 +880,55 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         partial void OnTrueWindDirectionChanged();
         partial void OnWindDirectionChanged();
         partial void OnWindSpeedChanged();
+
+        public DateTime? PerformanceTrialDate
+        {
+            get { return _performanceTrialDate; }
+            set
+            {
+                _performanceTrialDate = value;
+                RaisePropertyChanged(() => PerformanceTrialDate);
+            }
+        }
+
+        public int? StartTimeHours
+        {
+            get { return _startTimeHours; }
+            set
+            {
+                _startTimeHours = value;
+                RaisePropertyChanged(() => StartTimeHours);
+            }
+        }
+
+        public int? StartTimeMinutes
+        {
+            get { return _startTimeMinutes; }
+            set
+            {
+                _startTimeMinutes = value;
+                RaisePropertyChanged(() => StartTimeMinutes);
+            }
+        }
+
+        public int? EndTimeHours
+        {
+            get { return _endTimeHours; }
+            set
+            {
+                _endTimeHours = value;
+                RaisePropertyChanged(() => EndTimeHours);
+            }
+        }
+
+        public int? EndTimeMinutes
+        {
+            get { return _endTimeMinutes; }
+            set
+            {
+                _endTimeMinutes = value;
+                RaisePropertyChanged(() => EndTimeMinutes);
+            }
+        }
     }
 }

@@ -668,5 +668,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion
         partial void OnRuleTypeChanged();
         partial void OnApprovedByChanged();
+
+        public string SelectedCoverage
+        {
+            get { return _selectedCoverage; }
+            set
+            {
+                _selectedCoverage = value;
+                RaisePropertyChanged(() => SelectedCoverage);
+            }
+        }
+
+        public Lookup SelectedSubType
+        {
+            get { return _selectedSubType; }
+            set
+            {
+                _selectedSubType = value;
+                RaisePropertyChanged(() => SelectedSubType);
+            }
+        }
+
+        public VesselPlanningApprovalDetailsCollection ApprovalDetailsList
+        {
+            get { return _approvalDetailsList; }
+            set
+            {
+                _approvalDetailsList = value;
+                RaisePropertyChanged(() => ApprovalDetailsList);
+            }
+        }
     }
 }

@@ -808,5 +808,85 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         #endregion Methods
 
+
+        public SpecialisedObservableCollection<int> FleetLandingDoughnutData
+        {
+            get { return _fleetLandingDoughnutData; }
+            set
+            {
+                _fleetLandingDoughnutData = value;
+                RaisePropertyChanged(() => FleetLandingDoughnutData);
+            }
+        }
+
+        public CrewListVesselSummary VesselSummary
+        {
+            get { return _vesselSummary; }
+            set
+            {
+                _vesselSummary = value;
+                RaisePropertyChanged(() => VesselSummary);
+            }
+        }
+
+        public bool ArrowFlagUnplannedBerth
+        {
+            get { return _arrowFlagUnplannedBerth; }
+            set
+            {
+                _arrowFlagUnplannedBerth = value;
+                RaisePropertyChanged(() => ArrowFlagUnplannedBerth);
+            }
+        }
+
+        public bool ArrowFlagNan
+        {
+            get { return _arrowFlagNan; }
+            set
+            {
+                _arrowFlagNan = value;
+                RaisePropertyChanged(() => ArrowFlagNan);
+            }
+        }
+
+        public bool ArrowFlagCustomerApproval
+        {
+            get { return _arrowFlagCustomerApproval; }
+            set
+            {
+                _arrowFlagCustomerApproval = value;
+                RaisePropertyChanged(() => ArrowFlagCustomerApproval);
+            }
+        }
+
+        public bool ArrowFlagRecruitment
+        {
+            get { return _arrowFlagRecruitment; }
+            set
+            {
+                _arrowFlagRecruitment = value;
+                RaisePropertyChanged(() => ArrowFlagRecruitment);
+            }
+        }
+
+        public bool ArrowFlagEscalation
+        {
+            get { return _arrowFlagEscalation; }
+            set
+            {
+                _arrowFlagEscalation = value;
+                RaisePropertyChanged(() => ArrowFlagEscalation);
+            }
+        }
+
+        public FleetLandingVesselDetailFlags SelectedFlag
+        {
+            get { return _selectedFlag; }
+            set
+            {
+                _selectedFlag = value;
+                RaisePropertyChanged(() => SelectedFlag);
+            }
+        }
     }
 }

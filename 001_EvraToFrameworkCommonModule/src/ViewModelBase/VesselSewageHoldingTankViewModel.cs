@@ -223,5 +223,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     });
         }
         partial void OnSpecificGravityChanged();
+
+        public bool IsDuplicate
+        {
+            get { return _isDuplicate; }
+            set
+            {
+                _isDuplicate = value;
+                RaisePropertyChanged(() => IsDuplicate);
+            }
+        }
     }
 }

@@ -514,6 +514,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #region Other Methods    
 
         #endregion
+
+        public int VesselAge
+        {
+            get { return _vesselAge; }
+            set
+            {
+                _vesselAge = value;
+                RaisePropertyChanged(() => VesselAge);
+            }
+        }
     }
 
 }

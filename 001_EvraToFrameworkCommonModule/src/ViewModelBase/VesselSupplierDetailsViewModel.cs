@@ -178,5 +178,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             base.Cleanup();
         }
+
+        public CompanyEntityDetails Company
+        {
+            get { return _company; }
+            set
+            {
+                _company = value;
+                RaisePropertyChanged(() => Company);
+            }
+        }
+
+        public SpecialisedObservableCollection<WarehouseOrderDetailsViewModel> SelectedSupplierOrderList
+        {
+            get { return _selectedSupplierOrderList; }
+            set
+            {
+                _selectedSupplierOrderList = value;
+                RaisePropertyChanged(() => SelectedSupplierOrderList);
+            }
+        }
     }
 }

@@ -375,5 +375,85 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             base.Cleanup();
         }
+
+        public CompanyLookupControlViewModel RegistryOwnerCompanyLookup
+        {
+            get { return _registryOwnerCompanyLookup; }
+            set
+            {
+                _registryOwnerCompanyLookup = value;
+                RaisePropertyChanged(() => RegistryOwnerCompanyLookup);
+            }
+        }
+
+        public CompanyLookupControlViewModel BeneficiaryOwnerCompanyLookup
+        {
+            get { return _beneficiaryOwnerCompanyLookup; }
+            set
+            {
+                _beneficiaryOwnerCompanyLookup = value;
+                RaisePropertyChanged(() => BeneficiaryOwnerCompanyLookup);
+            }
+        }
+
+        public PortLookupControlViewModel PortLookupControl
+        {
+            get { return _portLookupControl; }
+            set
+            {
+                _portLookupControl = value;
+                RaisePropertyChanged(() => PortLookupControl);
+            }
+        }
+
+        public CompanyLookupControlViewModel ClassSocietyLookup
+        {
+            get { return _classSocietyLookup; }
+            set
+            {
+                _classSocietyLookup = value;
+                RaisePropertyChanged(() => ClassSocietyLookup);
+            }
+        }
+
+        public CompanyLookupControlViewModel ClientLookup
+        {
+            get { return _clientLookup; }
+            set
+            {
+                _clientLookup = value;
+                RaisePropertyChanged(() => ClientLookup);
+            }
+        }
+
+        public CompanyLookupControlViewModel PiClubLookup
+        {
+            get { return _piClubLookup; }
+            set
+            {
+                _piClubLookup = value;
+                RaisePropertyChanged(() => PiClubLookup);
+            }
+        }
+
+        public List<VesselSummary> VesselSummaryDetailsList
+        {
+            get { return _vesselSummaryDetailsList; }
+            set
+            {
+                _vesselSummaryDetailsList = value;
+                RaisePropertyChanged(() => VesselSummaryDetailsList);
+            }
+        }
+
+        public bool IsBlank
+        {
+            get { return _isBlank; }
+            set
+            {
+                _isBlank = value;
+                RaisePropertyChanged(() => IsBlank);
+            }
+        }
     }
 }

@@ -506,5 +506,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         #endregion
 
+
+        public SpecialisedObservableCollection<ViewPostedBudgetDetailViewModel> ChildBaseCopiedPostedBudgetDetail
+        {
+            get { return _childBaseCopiedPostedBudgetDetail; }
+            set
+            {
+                _childBaseCopiedPostedBudgetDetail = value;
+                RaisePropertyChanged(() => ChildBaseCopiedPostedBudgetDetail);
+            }
+        }
     }
 }

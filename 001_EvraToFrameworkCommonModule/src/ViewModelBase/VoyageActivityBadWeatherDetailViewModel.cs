@@ -549,5 +549,95 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         #endregion
+
+        public BreaksAndBadWeatherDetailViewModel BreaksAndBadWeatherDetail
+        {
+            get { return _breaksAndBadWeatherDetail; }
+            set
+            {
+                _breaksAndBadWeatherDetail = value;
+                RaisePropertyChanged(() => BreaksAndBadWeatherDetail);
+            }
+        }
+
+        public BreaksAndBadWeatherDetailViewModel BreakDetail
+        {
+            get { return _breakDetail; }
+            set
+            {
+                _breakDetail = value;
+                RaisePropertyChanged(() => BreakDetail);
+            }
+        }
+
+        public BreaksAndBadWeatherDetailViewModel BadWeatherDetail
+        {
+            get { return _badWeatherDetail; }
+            set
+            {
+                _badWeatherDetail = value;
+                RaisePropertyChanged(() => BadWeatherDetail);
+            }
+        }
+
+        public string VesId
+        {
+            get { return _vesId; }
+            set
+            {
+                _vesId = value;
+                RaisePropertyChanged(() => VesId);
+            }
+        }
+
+        public string PlaId
+        {
+            get { return _plaId; }
+            set
+            {
+                _plaId = value;
+                RaisePropertyChanged(() => PlaId);
+            }
+        }
+
+        public List<VoyageActivityDelayViewModel> Delays
+        {
+            get { return _delays; }
+            set
+            {
+                _delays = value;
+                RaisePropertyChanged(() => Delays);
+            }
+        }
+
+        public VoyageEventBadWeatherDetailsWrapperViewModel PortBadWeatherDetails
+        {
+            get { return _portBadWeatherDetails; }
+            set
+            {
+                _portBadWeatherDetails = value;
+                RaisePropertyChanged(() => PortBadWeatherDetails);
+            }
+        }
+
+        public decimal? Distance
+        {
+            get { return _distance; }
+            set
+            {
+                _distance = value;
+                RaisePropertyChanged(() => Distance);
+            }
+        }
+
+        public JourneyRoutesWeather RouteForecastAlert
+        {
+            get { return _routeForecastAlert; }
+            set
+            {
+                _routeForecastAlert = value;
+                RaisePropertyChanged(() => RouteForecastAlert);
+            }
+        }
     }
 }

@@ -1581,5 +1581,335 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         partial void OnPosDate3Changed();
         partial void OnPosDate4Changing(ref DateTime? value);
         partial void OnPosDate4Changed();
+
+        public bool IsActivityStatusVisible
+        {
+            get { return _isActivityStatusVisible; }
+            set
+            {
+                _isActivityStatusVisible = value;
+                RaisePropertyChanged(() => IsActivityStatusVisible);
+            }
+        }
+
+        public bool IsBunkeringCallOutCloseLCV
+        {
+            get { return _isBunkeringCallOutCloseLCV; }
+            set
+            {
+                _isBunkeringCallOutCloseLCV = value;
+                RaisePropertyChanged(() => IsBunkeringCallOutCloseLCV);
+            }
+        }
+
+        public bool IsIceOperationCalloutClose
+        {
+            get { return _isIceOperationCalloutClose; }
+            set
+            {
+                _isIceOperationCalloutClose = value;
+                RaisePropertyChanged(() => IsIceOperationCalloutClose);
+            }
+        }
+
+        public bool IsBerthMissingCalloutClose
+        {
+            get { return _isBerthMissingCalloutClose; }
+            set
+            {
+                _isBerthMissingCalloutClose = value;
+                RaisePropertyChanged(() => IsBerthMissingCalloutClose);
+            }
+        }
+
+        public bool IsFromPortCallDialog
+        {
+            get { return _isFromPortCallDialog; }
+            set
+            {
+                _isFromPortCallDialog = value;
+                RaisePropertyChanged(() => IsFromPortCallDialog);
+            }
+        }
+
+        public string FromStatus
+        {
+            get { return _fromStatus; }
+            set
+            {
+                _fromStatus = value;
+                RaisePropertyChanged(() => FromStatus);
+            }
+        }
+
+        public string ToStatus
+        {
+            get { return _toStatus; }
+            set
+            {
+                _toStatus = value;
+                RaisePropertyChanged(() => ToStatus);
+            }
+        }
+
+        public DateTime? FromDate
+        {
+            get { return _fromDate; }
+            set
+            {
+                _fromDate = value;
+                RaisePropertyChanged(() => FromDate);
+            }
+        }
+
+        public DateTime? ToDate
+        {
+            get { return _toDate; }
+            set
+            {
+                _toDate = value;
+                RaisePropertyChanged(() => ToDate);
+            }
+        }
+
+        public string ActivityName
+        {
+            get { return _activityName; }
+            set
+            {
+                _activityName = value;
+                RaisePropertyChanged(() => ActivityName);
+            }
+        }
+
+        public string FromPort
+        {
+            get { return _fromPort; }
+            set
+            {
+                _fromPort = value;
+                RaisePropertyChanged(() => FromPort);
+            }
+        }
+
+        public string ToPort
+        {
+            get { return _toPort; }
+            set
+            {
+                _toPort = value;
+                RaisePropertyChanged(() => ToPort);
+            }
+        }
+
+        public bool CanShowWeatherDetails
+        {
+            get { return _canShowWeatherDetails; }
+            set
+            {
+                _canShowWeatherDetails = value;
+                RaisePropertyChanged(() => CanShowWeatherDetails);
+            }
+        }
+
+        public List<BadWeatherDetailViewModel> BadWeatherDetails
+        {
+            get { return _badWeatherDetails; }
+            set
+            {
+                _badWeatherDetails = value;
+                RaisePropertyChanged(() => BadWeatherDetails);
+            }
+        }
+
+        public VoyageEventBadWeatherDetailsWrapperViewModel BadWeatherDetailsList
+        {
+            get { return _badWeatherDetailsList; }
+            set
+            {
+                _badWeatherDetailsList = value;
+                RaisePropertyChanged(() => BadWeatherDetailsList);
+            }
+        }
+
+        public int AgentCount
+        {
+            get { return _agentCount; }
+            set
+            {
+                _agentCount = value;
+                RaisePropertyChanged(() => AgentCount);
+            }
+        }
+
+        public bool IsBunkeringOrRobMissing
+        {
+            get { return _isBunkeringOrRobMissing; }
+            set
+            {
+                _isBunkeringOrRobMissing = value;
+                RaisePropertyChanged(() => IsBunkeringOrRobMissing);
+            }
+        }
+
+        public bool IsROBMissingWithReason
+        {
+            get { return _isROBMissingWithReason; }
+            set
+            {
+                _isROBMissingWithReason = value;
+                RaisePropertyChanged(() => IsROBMissingWithReason);
+            }
+        }
+
+        public List<VoyageActivitySpecificDetailsResponseViewModel> BunkeringRobMissingList
+        {
+            get { return _bunkeringRobMissingList; }
+            set
+            {
+                _bunkeringRobMissingList = value;
+                RaisePropertyChanged(() => BunkeringRobMissingList);
+            }
+        }
+
+        public DateTime? LcvStartDate
+        {
+            get { return _lcvStartDate; }
+            set
+            {
+                _lcvStartDate = value;
+                RaisePropertyChanged(() => LcvStartDate);
+            }
+        }
+
+        public SpecialisedObservableCollection<BunkerDetailViewModel> BunkeringDetails
+        {
+            get { return _bunkeringDetails; }
+            set
+            {
+                _bunkeringDetails = value;
+                RaisePropertyChanged(() => BunkeringDetails);
+            }
+        }
+
+        public SpecialisedObservableCollection<PosSpecificEventListResponse> IceOperationDetails
+        {
+            get { return _iceOperationDetails; }
+            set
+            {
+                _iceOperationDetails = value;
+                RaisePropertyChanged(() => IceOperationDetails);
+            }
+        }
+
+        public PortEventConditionResponse PortEventConditionResponse
+        {
+            get { return _portEventConditionResponse; }
+            set
+            {
+                _portEventConditionResponse = value;
+                RaisePropertyChanged(() => PortEventConditionResponse);
+            }
+        }
+
+        public bool? IsPortAcknowledged
+        {
+            get { return _isPortAcknowledged; }
+            set
+            {
+                _isPortAcknowledged = value;
+                RaisePropertyChanged(() => IsPortAcknowledged);
+            }
+        }
+
+        public string PortAlertText
+        {
+            get { return _portAlertText; }
+            set
+            {
+                _portAlertText = value;
+                RaisePropertyChanged(() => PortAlertText);
+            }
+        }
+
+        public string YrdId
+        {
+            get { return _yrdId; }
+            set
+            {
+                _yrdId = value;
+                RaisePropertyChanged(() => YrdId);
+            }
+        }
+
+        public KPI FromPortAlertStatusKPI
+        {
+            get { return _fromPortAlertStatusKPI; }
+            set
+            {
+                _fromPortAlertStatusKPI = value;
+                RaisePropertyChanged(() => FromPortAlertStatusKPI);
+            }
+        }
+
+        public KPI ToPortAlertStatusKPI
+        {
+            get { return _toPortAlertStatusKPI; }
+            set
+            {
+                _toPortAlertStatusKPI = value;
+                RaisePropertyChanged(() => ToPortAlertStatusKPI);
+            }
+        }
+
+        public string FromPortAlertStatusTooltip
+        {
+            get { return _fromPortAlertStatusTooltip; }
+            set
+            {
+                _fromPortAlertStatusTooltip = value;
+                RaisePropertyChanged(() => FromPortAlertStatusTooltip);
+            }
+        }
+
+        public string ToPortAlertStatusTooltip
+        {
+            get { return _toPortAlertStatusTooltip; }
+            set
+            {
+                _toPortAlertStatusTooltip = value;
+                RaisePropertyChanged(() => ToPortAlertStatusTooltip);
+            }
+        }
+
+        public bool IsVisibleFromPortAlertIndication
+        {
+            get { return _isVisibleFromPortAlertIndication; }
+            set
+            {
+                _isVisibleFromPortAlertIndication = value;
+                RaisePropertyChanged(() => IsVisibleFromPortAlertIndication);
+            }
+        }
+
+        public bool IsVisibleToPortAlertIndication
+        {
+            get { return _isVisibleToPortAlertIndication; }
+            set
+            {
+                _isVisibleToPortAlertIndication = value;
+                RaisePropertyChanged(() => IsVisibleToPortAlertIndication);
+            }
+        }
+
+        public bool IsEnableAcknowledgement
+        {
+            get { return _isEnableAcknowledgement; }
+            set
+            {
+                _isEnableAcknowledgement = value;
+                RaisePropertyChanged(() => IsEnableAcknowledgement);
+            }
+        }
     }
 }

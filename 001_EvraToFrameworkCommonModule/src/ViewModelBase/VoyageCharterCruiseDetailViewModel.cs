@@ -283,5 +283,45 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // details.
             base.VMService.ModuleNavigationService.VoyageReporting.NavigateAttachmentsPopupView(base.NavigationContext, attachmentParameter);
         }
+
+        public bool HasOrders
+        {
+            get { return _hasOrders; }
+            set
+            {
+                _hasOrders = value;
+                RaisePropertyChanged(() => HasOrders);
+            }
+        }
+
+        public bool HasCPDates
+        {
+            get { return _hasCPDates; }
+            set
+            {
+                _hasCPDates = value;
+                RaisePropertyChanged(() => HasCPDates);
+            }
+        }
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
+
+        public bool IsCharterOverlapped
+        {
+            get { return _isCharterOverlapped; }
+            set
+            {
+                _isCharterOverlapped = value;
+                RaisePropertyChanged(() => IsCharterOverlapped);
+            }
+        }
     }
 }

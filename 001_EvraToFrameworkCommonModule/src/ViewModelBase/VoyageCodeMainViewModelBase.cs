@@ -331,5 +331,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			
 		}
 		#endregion
+
+        public Nullable<System.DateTime> StartDate
+        {
+            get { return _startDate; }
+            set
+            {
+                _startDate = value;
+                RaisePropertyChanged(() => StartDate);
+            }
+        }
 	}
 }

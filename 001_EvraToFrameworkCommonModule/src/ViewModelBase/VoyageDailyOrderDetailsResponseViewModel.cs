@@ -218,5 +218,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
             base.Cleanup();
         }
+
+        public bool IsConsumptionGridVisible
+        {
+            get { return _isConsumptionGridVisible; }
+            set
+            {
+                _isConsumptionGridVisible = value;
+                RaisePropertyChanged(() => IsConsumptionGridVisible);
+            }
+        }
+
+        public SpecialisedObservableCollection<BunkeringFuelAdditionalColumn> Columns
+        {
+            get { return _columns; }
+            set
+            {
+                _columns = value;
+                RaisePropertyChanged(() => Columns);
+            }
+        }
     }
 }

@@ -66,5 +66,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
        
+
+        public bool PreviousData
+        {
+            get { return _previousData; }
+            set
+            {
+                _previousData = value;
+                RaisePropertyChanged(() => PreviousData);
+            }
+        }
     }
 }

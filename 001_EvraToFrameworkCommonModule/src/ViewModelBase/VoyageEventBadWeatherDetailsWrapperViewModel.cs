@@ -50,5 +50,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         }
         #endregion
+
+        public List<VoyageEventBadWeatherDetailsViewModel> BadWeatherDetails
+        {
+            get { return _badWeatherDetails; }
+            set
+            {
+                _badWeatherDetails = value;
+                RaisePropertyChanged(() => BadWeatherDetails);
+            }
+        }
     }
 }

@@ -2622,5 +2622,275 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
       base.Cleanup();
     }
     #endregion
+
+        public List<JourneyRoutesWeather> RouteForecastAlerts
+        {
+            get { return _routeForecastAlerts; }
+            set
+            {
+                _routeForecastAlerts = value;
+                RaisePropertyChanged(() => RouteForecastAlerts);
+            }
+        }
+
+        public bool IsSpeedPerformanceRed
+        {
+            get { return _isSpeedPerformanceRed; }
+            set
+            {
+                _isSpeedPerformanceRed = value;
+                RaisePropertyChanged(() => IsSpeedPerformanceRed);
+            }
+        }
+
+        public bool IsConsumptionPerformanceRed
+        {
+            get { return _isConsumptionPerformanceRed; }
+            set
+            {
+                _isConsumptionPerformanceRed = value;
+                RaisePropertyChanged(() => IsConsumptionPerformanceRed);
+            }
+        }
+
+        public bool IsReplicationAmber
+        {
+            get { return _isReplicationAmber; }
+            set
+            {
+                _isReplicationAmber = value;
+                RaisePropertyChanged(() => IsReplicationAmber);
+            }
+        }
+
+        public bool IsReplicationRed
+        {
+            get { return _isReplicationRed; }
+            set
+            {
+                _isReplicationRed = value;
+                RaisePropertyChanged(() => IsReplicationRed);
+            }
+        }
+
+        public bool IsAisDifference
+        {
+            get { return _isAisDifference; }
+            set
+            {
+                _isAisDifference = value;
+                RaisePropertyChanged(() => IsAisDifference);
+            }
+        }
+
+        public List<VoyageActivityBadWeatherDetailViewModel> BadWeatherDetails
+        {
+            get { return _badWeatherDetails; }
+            set
+            {
+                _badWeatherDetails = value;
+                RaisePropertyChanged(() => BadWeatherDetails);
+            }
+        }
+
+        public double VesselAge
+        {
+            get { return _vesselAge; }
+            set
+            {
+                _vesselAge = value;
+                RaisePropertyChanged(() => VesselAge);
+            }
+        }
+
+        public string VesselProfileTypeIcon
+        {
+            get { return _vesselProfileTypeIcon; }
+            set
+            {
+                _vesselProfileTypeIcon = value;
+                RaisePropertyChanged(() => VesselProfileTypeIcon);
+            }
+        }
+
+        public string VesselMasterName
+        {
+            get { return _vesselMasterName; }
+            set
+            {
+                _vesselMasterName = value;
+                RaisePropertyChanged(() => VesselMasterName);
+            }
+        }
+
+        public string ChiefEnggName
+        {
+            get { return _chiefEnggName; }
+            set
+            {
+                _chiefEnggName = value;
+                RaisePropertyChanged(() => ChiefEnggName);
+            }
+        }
+
+        public List<RobDetailViewModel> FuelDetailList
+        {
+            get { return _fuelDetailList; }
+            set
+            {
+                _fuelDetailList = value;
+                RaisePropertyChanged(() => FuelDetailList);
+            }
+        }
+
+        public List<RobDetailViewModel> FreshWaterDetailList
+        {
+            get { return _freshWaterDetailList; }
+            set
+            {
+                _freshWaterDetailList = value;
+                RaisePropertyChanged(() => FreshWaterDetailList);
+            }
+        }
+
+        public List<RobDetailViewModel> WasteDetailList
+        {
+            get { return _wasteDetailList; }
+            set
+            {
+                _wasteDetailList = value;
+                RaisePropertyChanged(() => WasteDetailList);
+            }
+        }
+
+        public List<CompanyEntityDetails> Agents
+        {
+            get { return _agents; }
+            set
+            {
+                _agents = value;
+                RaisePropertyChanged(() => Agents);
+            }
+        }
+
+        public string EospDateHeader
+        {
+            get { return _eospDateHeader; }
+            set
+            {
+                _eospDateHeader = value;
+                RaisePropertyChanged(() => EospDateHeader);
+            }
+        }
+
+        public string FaopDateHeader
+        {
+            get { return _faopDateHeader; }
+            set
+            {
+                _faopDateHeader = value;
+                RaisePropertyChanged(() => FaopDateHeader);
+            }
+        }
+
+        public string BerthDateHeader
+        {
+            get { return _berthDateHeader; }
+            set
+            {
+                _berthDateHeader = value;
+                RaisePropertyChanged(() => BerthDateHeader);
+            }
+        }
+
+        public string UnBerthDateHeader
+        {
+            get { return _unBerthDateHeader; }
+            set
+            {
+                _unBerthDateHeader = value;
+                RaisePropertyChanged(() => UnBerthDateHeader);
+            }
+        }
+
+        public string EospSeapassageHeader
+        {
+            get { return _eospSeapassageHeader; }
+            set
+            {
+                _eospSeapassageHeader = value;
+                RaisePropertyChanged(() => EospSeapassageHeader);
+            }
+        }
+
+        public decimal? FuelTypeFirstComsumption
+        {
+            get { return _fuelTypeFirstComsumption; }
+            set
+            {
+                _fuelTypeFirstComsumption = value;
+                RaisePropertyChanged(() => FuelTypeFirstComsumption);
+            }
+        }
+
+        public decimal? ChtFuelTypeFirstComsumption
+        {
+            get { return _chtFuelTypeFirstComsumption; }
+            set
+            {
+                _chtFuelTypeFirstComsumption = value;
+                RaisePropertyChanged(() => ChtFuelTypeFirstComsumption);
+            }
+        }
+
+        public string FuelTypeFirstLabel
+        {
+            get { return _fuelTypeFirstLabel; }
+            set
+            {
+                _fuelTypeFirstLabel = value;
+                RaisePropertyChanged(() => FuelTypeFirstLabel);
+            }
+        }
+
+        public decimal? FuelTypeSecondComsumption
+        {
+            get { return _fuelTypeSecondComsumption; }
+            set
+            {
+                _fuelTypeSecondComsumption = value;
+                RaisePropertyChanged(() => FuelTypeSecondComsumption);
+            }
+        }
+
+        public decimal? ChtFuelTypeSecondComsumption
+        {
+            get { return _chtFuelTypeSecondComsumption; }
+            set
+            {
+                _chtFuelTypeSecondComsumption = value;
+                RaisePropertyChanged(() => ChtFuelTypeSecondComsumption);
+            }
+        }
+
+        public string FuelTypeSecondLabel
+        {
+            get { return _fuelTypeSecondLabel; }
+            set
+            {
+                _fuelTypeSecondLabel = value;
+                RaisePropertyChanged(() => FuelTypeSecondLabel);
+            }
+        }
+
+        public EvraTo.Framework.Common.ViewModel.SpecialisedObservableCollection<VesselInsightInfoViewModel> PolstarDetails
+        {
+            get { return _polstarDetails; }
+            set
+            {
+                _polstarDetails = value;
+                RaisePropertyChanged(() => PolstarDetails);
+            }
+        }
   }
 }

@@ -2206,5 +2206,175 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             InitialiseFuelDetailList();
         }
         #endregion Methods
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
+
+        public string EospDateHeader
+        {
+            get { return _eospDateHeader; }
+            set
+            {
+                _eospDateHeader = value;
+                RaisePropertyChanged(() => EospDateHeader);
+            }
+        }
+
+        public string FaopDateHeader
+        {
+            get { return _faopDateHeader; }
+            set
+            {
+                _faopDateHeader = value;
+                RaisePropertyChanged(() => FaopDateHeader);
+            }
+        }
+
+        public string BerthDateHeader
+        {
+            get { return _berthDateHeader; }
+            set
+            {
+                _berthDateHeader = value;
+                RaisePropertyChanged(() => BerthDateHeader);
+            }
+        }
+
+        public string UnBerthDateHeader
+        {
+            get { return _unBerthDateHeader; }
+            set
+            {
+                _unBerthDateHeader = value;
+                RaisePropertyChanged(() => UnBerthDateHeader);
+            }
+        }
+
+        public string EospSeapassageHeader
+        {
+            get { return _eospSeapassageHeader; }
+            set
+            {
+                _eospSeapassageHeader = value;
+                RaisePropertyChanged(() => EospSeapassageHeader);
+            }
+        }
+
+        public string VesselProfileTypeIcon
+        {
+            get { return _vesselProfileTypeIcon; }
+            set
+            {
+                _vesselProfileTypeIcon = value;
+                RaisePropertyChanged(() => VesselProfileTypeIcon);
+            }
+        }
+
+        public List<EvraTo.Framework.Common.Model.Accounts.CompanyEntityDetails> Agents
+        {
+            get { return _agents; }
+            set
+            {
+                _agents = value;
+                RaisePropertyChanged(() => Agents);
+            }
+        }
+
+        public List<VoyageActivityBadWeatherDetailViewModel> BadWeatherDetails
+        {
+            get { return _badWeatherDetails; }
+            set
+            {
+                _badWeatherDetails = value;
+                RaisePropertyChanged(() => BadWeatherDetails);
+            }
+        }
+
+        public List<RobDetailViewModel> CurrentRobList
+        {
+            get { return _currentRobList; }
+            set
+            {
+                _currentRobList = value;
+                RaisePropertyChanged(() => CurrentRobList);
+            }
+        }
+
+        public List<RobDetailViewModel> FreshWaterList
+        {
+            get { return _freshWaterList; }
+            set
+            {
+                _freshWaterList = value;
+                RaisePropertyChanged(() => FreshWaterList);
+            }
+        }
+
+        public decimal? FuelTypeFirstComsumption
+        {
+            get { return _fuelTypeFirstComsumption; }
+            set
+            {
+                _fuelTypeFirstComsumption = value;
+                RaisePropertyChanged(() => FuelTypeFirstComsumption);
+            }
+        }
+
+        public decimal? ChtFuelTypeFirstComsumption
+        {
+            get { return _chtFuelTypeFirstComsumption; }
+            set
+            {
+                _chtFuelTypeFirstComsumption = value;
+                RaisePropertyChanged(() => ChtFuelTypeFirstComsumption);
+            }
+        }
+
+        public string FuelTypeFirstLabel
+        {
+            get { return _fuelTypeFirstLabel; }
+            set
+            {
+                _fuelTypeFirstLabel = value;
+                RaisePropertyChanged(() => FuelTypeFirstLabel);
+            }
+        }
+
+        public decimal? FuelTypeSecondComsumption
+        {
+            get { return _fuelTypeSecondComsumption; }
+            set
+            {
+                _fuelTypeSecondComsumption = value;
+                RaisePropertyChanged(() => FuelTypeSecondComsumption);
+            }
+        }
+
+        public decimal? ChtFuelTypeSecondComsumption
+        {
+            get { return _chtFuelTypeSecondComsumption; }
+            set
+            {
+                _chtFuelTypeSecondComsumption = value;
+                RaisePropertyChanged(() => ChtFuelTypeSecondComsumption);
+            }
+        }
+
+        public string FuelTypeSecondLabel
+        {
+            get { return _fuelTypeSecondLabel; }
+            set
+            {
+                _fuelTypeSecondLabel = value;
+                RaisePropertyChanged(() => FuelTypeSecondLabel);
+            }
+        }
     }
 }

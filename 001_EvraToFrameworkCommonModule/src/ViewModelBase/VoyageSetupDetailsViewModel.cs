@@ -1240,6 +1240,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         #endregion
+
+        public bool CanEditVoyageSetup
+        {
+            get { return _canEditVoyageSetup; }
+            set
+            {
+                _canEditVoyageSetup = value;
+                RaisePropertyChanged(() => CanEditVoyageSetup);
+            }
+        }
     }
     #endregion
 }

@@ -650,5 +650,70 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             CleanupOrders();
             base.Cleanup();
         }
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+        }
+
+        public bool IsOpen
+        {
+            get { return _isOpen; }
+            set
+            {
+                _isOpen = value;
+                RaisePropertyChanged(() => IsOpen);
+            }
+        }
+
+        public SpecialisedObservableCollection<WarehouseOrderDetailsViewModel> WarehouseOrders
+        {
+            get { return _warehouseOrders; }
+            set
+            {
+                _warehouseOrders = value;
+                RaisePropertyChanged(() => WarehouseOrders);
+            }
+        }
+
+        public bool ShowAll
+        {
+            get { return _showAll; }
+            set
+            {
+                _showAll = value;
+                RaisePropertyChanged(() => ShowAll);
+            }
+        }
+
+        public SpecialisedObservableCollection<WarehouseOrderDetailsViewModel> SelectedWarehouseOrderList
+        {
+            get { return _selectedWarehouseOrderList; }
+            set
+            {
+                _selectedWarehouseOrderList = value;
+                RaisePropertyChanged(() => SelectedWarehouseOrderList);
+            }
+        }
+
+        public SpecialisedObservableCollection<WarehouseOrderDetailsViewModel> FilteredWarehouseOrderList
+        {
+            get { return _filteredWarehouseOrderList; }
+            set
+            {
+                _filteredWarehouseOrderList = value;
+                RaisePropertyChanged(() => FilteredWarehouseOrderList);
+            }
+        }
+
+        public CompanyEntityDetails Company
+        {
+            get { return _company; }
+            set
+            {
+                _company = value;
+                RaisePropertyChanged(() => Company);
+            }
+        }
     }
 }

@@ -1094,5 +1094,85 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         partial void OnStartDateChanged();
+
+        public DateTime? MaxValidDate
+        {
+            get { return _maxValidDate; }
+            set
+            {
+                _maxValidDate = value;
+                RaisePropertyChanged(() => MaxValidDate);
+            }
+        }
+
+        public string ValidEvent
+        {
+            get { return _validEvent; }
+            set
+            {
+                _validEvent = value;
+                RaisePropertyChanged(() => ValidEvent);
+            }
+        }
+
+        public bool IsToDateNeedToValidate
+        {
+            get { return _isToDateNeedToValidate; }
+            set
+            {
+                _isToDateNeedToValidate = value;
+                RaisePropertyChanged(() => IsToDateNeedToValidate);
+            }
+        }
+
+        public PortLookupControlViewModel PortLookupControl
+        {
+            get { return _portLookupControl; }
+            set
+            {
+                _portLookupControl = value;
+                RaisePropertyChanged(() => PortLookupControl);
+            }
+        }
+
+        public DateTime? StartDateTime
+        {
+            get { return _startDateTime; }
+            set
+            {
+                _startDateTime = value;
+                RaisePropertyChanged(() => StartDateTime);
+            }
+        }
+
+        public DischargeType DischargeTypeSelected
+        {
+            get { return _dischargeTypeSelected; }
+            set
+            {
+                _dischargeTypeSelected = value;
+                RaisePropertyChanged(() => DischargeTypeSelected);
+            }
+        }
+
+        public string ComponentName
+        {
+            get { return _componentName; }
+            set
+            {
+                _componentName = value;
+                RaisePropertyChanged(() => ComponentName);
+            }
+        }
+
+        public string RemarkHeader
+        {
+            get { return _remarkHeader; }
+            set
+            {
+                _remarkHeader = value;
+                RaisePropertyChanged(() => RemarkHeader);
+            }
+        }
     }
 }

@@ -3322,5 +3322,355 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+
+        public bool IsOverDueVisible
+        {
+            get { return _isOverDueVisible; }
+            set
+            {
+                _isOverDueVisible = value;
+                RaisePropertyChanged(() => IsOverDueVisible);
+            }
+        }
+
+        public bool IsOverduePeriodVisible
+        {
+            get { return _isOverduePeriodVisible; }
+            set
+            {
+                _isOverduePeriodVisible = value;
+                RaisePropertyChanged(() => IsOverduePeriodVisible);
+            }
+        }
+
+        public SpecialisedObservableCollection<WorkOrderRankViewModel> RankHourDetails
+        {
+            get { return _rankHourDetails; }
+            set
+            {
+                _rankHourDetails = value;
+                RaisePropertyChanged(() => RankHourDetails);
+            }
+        }
+
+        public bool IsDue
+        {
+            get { return _isDue; }
+            set
+            {
+                _isDue = value;
+                RaisePropertyChanged(() => IsDue);
+            }
+        }
+
+        public string Interval
+        {
+            get { return _interval; }
+            set
+            {
+                _interval = value;
+                RaisePropertyChanged(() => Interval);
+            }
+        }
+
+        public bool IsCBMTriggeredJob
+        {
+            get { return _isCBMTriggeredJob; }
+            set
+            {
+                _isCBMTriggeredJob = value;
+                RaisePropertyChanged(() => IsCBMTriggeredJob);
+            }
+        }
+
+        public MappedJsaCalloutViewModel MappedJsa
+        {
+            get { return _mappedJsa; }
+            set
+            {
+                _mappedJsa = value;
+                RaisePropertyChanged(() => MappedJsa);
+            }
+        }
+
+        public bool HasRoundsJobIcon
+        {
+            get { return _hasRoundsJobIcon; }
+            set
+            {
+                _hasRoundsJobIcon = value;
+                RaisePropertyChanged(() => HasRoundsJobIcon);
+            }
+        }
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
+
+        public string VesselName
+        {
+            get { return _vesselName; }
+            set
+            {
+                _vesselName = value;
+                RaisePropertyChanged(() => VesselName);
+            }
+        }
+
+        public bool IsPlanned
+        {
+            get { return _isPlanned; }
+            set
+            {
+                _isPlanned = value;
+                RaisePropertyChanged(() => IsPlanned);
+            }
+        }
+
+        public bool IsRescheduled
+        {
+            get { return _isRescheduled; }
+            set
+            {
+                _isRescheduled = value;
+                RaisePropertyChanged(() => IsRescheduled);
+            }
+        }
+
+        public bool IsPlannedOrRescheduled
+        {
+            get { return _isPlannedOrRescheduled; }
+            set
+            {
+                _isPlannedOrRescheduled = value;
+                RaisePropertyChanged(() => IsPlannedOrRescheduled);
+            }
+        }
+
+        public string RescheduleReqNoAndStatus
+        {
+            get { return _rescheduleReqNoAndStatus; }
+            set
+            {
+                _rescheduleReqNoAndStatus = value;
+                RaisePropertyChanged(() => RescheduleReqNoAndStatus);
+            }
+        }
+
+        public bool IsRunningHrsRangeWorkOrder
+        {
+            get { return _isRunningHrsRangeWorkOrder; }
+            set
+            {
+                _isRunningHrsRangeWorkOrder = value;
+                RaisePropertyChanged(() => IsRunningHrsRangeWorkOrder);
+            }
+        }
+
+        public bool IsCalendarRangeWorkOrder
+        {
+            get { return _isCalendarRangeWorkOrder; }
+            set
+            {
+                _isCalendarRangeWorkOrder = value;
+                RaisePropertyChanged(() => IsCalendarRangeWorkOrder);
+            }
+        }
+
+        public bool IsInRangeWorkOrder
+        {
+            get { return _isInRangeWorkOrder; }
+            set
+            {
+                _isInRangeWorkOrder = value;
+                RaisePropertyChanged(() => IsInRangeWorkOrder);
+            }
+        }
+
+        public bool IsTriggeredJob
+        {
+            get { return _isTriggeredJob; }
+            set
+            {
+                _isTriggeredJob = value;
+                RaisePropertyChanged(() => IsTriggeredJob);
+            }
+        }
+
+        public bool IsCocRequired
+        {
+            get { return _isCocRequired; }
+            set
+            {
+                _isCocRequired = value;
+                RaisePropertyChanged(() => IsCocRequired);
+            }
+        }
+
+        public KPI CocStatusKPI
+        {
+            get { return _cocStatusKPI; }
+            set
+            {
+                _cocStatusKPI = value;
+                RaisePropertyChanged(() => CocStatusKPI);
+            }
+        }
+
+        public bool IsFlagRequired
+        {
+            get { return _isFlagRequired; }
+            set
+            {
+                _isFlagRequired = value;
+                RaisePropertyChanged(() => IsFlagRequired);
+            }
+        }
+
+        public KPI FlagStatusKPI
+        {
+            get { return _flagStatusKPI; }
+            set
+            {
+                _flagStatusKPI = value;
+                RaisePropertyChanged(() => FlagStatusKPI);
+            }
+        }
+
+        public bool HasRescheduleWorkOrderViaMocLinked
+        {
+            get { return _hasRescheduleWorkOrderViaMocLinked; }
+            set
+            {
+                _hasRescheduleWorkOrderViaMocLinked = value;
+                RaisePropertyChanged(() => HasRescheduleWorkOrderViaMocLinked);
+            }
+        }
+
+        public KPI HseRiskFactorStatus
+        {
+            get { return _hseRiskFactorStatus; }
+            set
+            {
+                _hseRiskFactorStatus = value;
+                RaisePropertyChanged(() => HseRiskFactorStatus);
+            }
+        }
+
+        public string HseStatusDescription
+        {
+            get { return _hseStatusDescription; }
+            set
+            {
+                _hseStatusDescription = value;
+                RaisePropertyChanged(() => HseStatusDescription);
+            }
+        }
+
+        public bool IsShowReopenComment
+        {
+            get { return _isShowReopenComment; }
+            set
+            {
+                _isShowReopenComment = value;
+                RaisePropertyChanged(() => IsShowReopenComment);
+            }
+        }
+
+        public ReportWorkDoneReopenDetailViewModel DefectReopenDetails
+        {
+            get { return _defectReopenDetails; }
+            set
+            {
+                _defectReopenDetails = value;
+                RaisePropertyChanged(() => DefectReopenDetails);
+            }
+        }
+
+        public SpecialisedObservableCollection<ComponentAlternativeNumberResponseViewModel> AlternativeNumberDetail
+        {
+            get { return _alternativeNumberDetail; }
+            set
+            {
+                _alternativeNumberDetail = value;
+                RaisePropertyChanged(() => AlternativeNumberDetail);
+            }
+        }
+
+        public bool IsVisibleAlternativeNumber
+        {
+            get { return _isVisibleAlternativeNumber; }
+            set
+            {
+                _isVisibleAlternativeNumber = value;
+                RaisePropertyChanged(() => IsVisibleAlternativeNumber);
+            }
+        }
+
+        public KPI MaxRiskColor
+        {
+            get { return _maxRiskColor; }
+            set
+            {
+                _maxRiskColor = value;
+                RaisePropertyChanged(() => MaxRiskColor);
+            }
+        }
+
+        public List<BreakInHeaderResponseViewModel> LinkedBreakInList
+        {
+            get { return _linkedBreakInList; }
+            set
+            {
+                _linkedBreakInList = value;
+                RaisePropertyChanged(() => LinkedBreakInList);
+            }
+        }
+
+        public string ComponentAlternativeNumberDisplayText
+        {
+            get { return _componentAlternativeNumberDisplayText; }
+            set
+            {
+                _componentAlternativeNumberDisplayText = value;
+                RaisePropertyChanged(() => ComponentAlternativeNumberDisplayText);
+            }
+        }
+
+        public COWJobStopWorkDetailRes PreviousStopWorkDetails
+        {
+            get { return _previousStopWorkDetails; }
+            set
+            {
+                _previousStopWorkDetails = value;
+                RaisePropertyChanged(() => PreviousStopWorkDetails);
+            }
+        }
+
+        public bool ReportEformMappedToJob
+        {
+            get { return _reportEformMappedToJob; }
+            set
+            {
+                _reportEformMappedToJob = value;
+                RaisePropertyChanged(() => ReportEformMappedToJob);
+            }
+        }
+
+        public bool IsReportFormHistoryComplete
+        {
+            get { return _isReportFormHistoryComplete; }
+            set
+            {
+                _isReportFormHistoryComplete = value;
+                RaisePropertyChanged(() => IsReportFormHistoryComplete);
+            }
+        }
     }
 }

@@ -982,5 +982,45 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         #endregion
+
+        public string _workOrderType, WorkOrderTypeShortCode
+        {
+            get { return _workOrderTypeShortCode; }
+            set
+            {
+                _workOrderTypeShortCode = value;
+                RaisePropertyChanged(() => WorkOrderTypeShortCode);
+            }
+        }
+
+        public bool _isSelected, _isWorkOrderClosed, ReportEformHistoryAvailable
+        {
+            get { return _reportEformHistoryAvailable; }
+            set
+            {
+                _reportEformHistoryAvailable = value;
+                RaisePropertyChanged(() => ReportEformHistoryAvailable);
+            }
+        }
+
+        public int? DaysDifference
+        {
+            get { return _daysDifference; }
+            set
+            {
+                _daysDifference = value;
+                RaisePropertyChanged(() => DaysDifference);
+            }
+        }
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
     }
 }

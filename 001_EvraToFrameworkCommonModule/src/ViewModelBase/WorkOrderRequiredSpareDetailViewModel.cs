@@ -868,5 +868,65 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion
 
         partial void OnQuantityRequiredChanged();
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
+
+        public string ComponentId
+        {
+            get { return _componentId; }
+            set
+            {
+                _componentId = value;
+                RaisePropertyChanged(() => ComponentId);
+            }
+        }
+
+        public string SourceTypeId
+        {
+            get { return _sourceTypeId; }
+            set
+            {
+                _sourceTypeId = value;
+                RaisePropertyChanged(() => SourceTypeId);
+            }
+        }
+
+        public bool IsQuantityRequiredGreaterThanROB
+        {
+            get { return _isQuantityRequiredGreaterThanROB; }
+            set
+            {
+                _isQuantityRequiredGreaterThanROB = value;
+                RaisePropertyChanged(() => IsQuantityRequiredGreaterThanROB);
+            }
+        }
+
+        public bool IsTotalAllocatedQuantityGreaterThanROB
+        {
+            get { return _isTotalAllocatedQuantityGreaterThanROB; }
+            set
+            {
+                _isTotalAllocatedQuantityGreaterThanROB = value;
+                RaisePropertyChanged(() => IsTotalAllocatedQuantityGreaterThanROB);
+            }
+        }
+
+        public decimal? TotalCost
+        {
+            get { return _totalCost; }
+            set
+            {
+                _totalCost = value;
+                RaisePropertyChanged(() => TotalCost);
+            }
+        }
     }
 }

@@ -155,5 +155,45 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             return KPI.Amber;
         }
         #endregion
+
+        public string Interval
+        {
+            get { return _interval; }
+            set
+            {
+                _interval = value;
+                RaisePropertyChanged(() => Interval);
+            }
+        }
+
+        public KPI RescheduleStatusKPI
+        {
+            get { return _rescheduleStatusKPI; }
+            set
+            {
+                _rescheduleStatusKPI = value;
+                RaisePropertyChanged(() => RescheduleStatusKPI);
+            }
+        }
+
+        public bool IsRunningHoursRange
+        {
+            get { return _isRunningHoursRange; }
+            set
+            {
+                _isRunningHoursRange = value;
+                RaisePropertyChanged(() => IsRunningHoursRange);
+            }
+        }
+
+        public bool IsCalendarRange
+        {
+            get { return _isCalendarRange; }
+            set
+            {
+                _isCalendarRange = value;
+                RaisePropertyChanged(() => IsCalendarRange);
+            }
+        }
     }
 }

@@ -220,5 +220,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion Methods
+
+        public StepDetailRolesCollection RoleList
+        {
+            get { return _roleList; }
+            set
+            {
+                _roleList = value;
+                RaisePropertyChanged(() => RoleList);
+            }
+        }
     }
 }

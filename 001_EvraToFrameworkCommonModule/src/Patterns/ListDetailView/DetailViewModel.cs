@@ -196,5 +196,35 @@ namespace EvraTo.Framework.Common.Module.Patterns.ListDetailView
         }
 
         #endregion IDispose
+
+        public RecordLevelChatViewModel RecordLevelNavigation
+        {
+            get { return _recordLevelNavigation; }
+            set
+            {
+                _recordLevelNavigation = value;
+                RaisePropertyChanged(() => RecordLevelNavigation);
+            }
+        }
+
+        public INavigationChildCollection Items
+        {
+            get { return _items; }
+            set
+            {
+                _items = value;
+                RaisePropertyChanged(() => Items);
+            }
+        }
+
+        public VChatViewModel ChatDetails
+        {
+            get { return _chatDetails; }
+            set
+            {
+                _chatDetails = value;
+                RaisePropertyChanged(() => ChatDetails);
+            }
+        }
     }
 }

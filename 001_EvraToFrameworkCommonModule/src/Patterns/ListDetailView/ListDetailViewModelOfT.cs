@@ -73,5 +73,25 @@ namespace EvraTo.Framework.Common.Module.Patterns.ListDetailView
 
             base.Cleanup();
         }
+
+        public INavigationChildCollection SideList
+        {
+            get { return _sideList; }
+            set
+            {
+                _sideList = value;
+                RaisePropertyChanged(() => SideList);
+            }
+        }
+
+        public INavigationChild Detail
+        {
+            get { return _detail; }
+            set
+            {
+                _detail = value;
+                RaisePropertyChanged(() => Detail);
+            }
+        }
     }
 }

@@ -52,5 +52,15 @@ namespace EvraTo.Framework.Common.Module.Patterns.NavigationDetailView
 
             base.Cleanup();
         }
+
+        public INavigationChild Detail
+        {
+            get { return _detail; }
+            set
+            {
+                _detail = value;
+                RaisePropertyChanged(() => Detail);
+            }
+        }
     }
 }

@@ -320,5 +320,25 @@ namespace EvraTo.Framework.Common.Module.Patterns.TemplatesView
 
             base.Cleanup();
         }
+
+        public string UserId
+        {
+            get { return _userId; }
+            set
+            {
+                _userId = value;
+                RaisePropertyChanged(() => UserId);
+            }
+        }
+
+        public string SearchText
+        {
+            get { return _searchText; }
+            set
+            {
+                _searchText = value;
+                RaisePropertyChanged(() => SearchText);
+            }
+        }
     }
 }

@@ -317,6 +317,46 @@ namespace EvraTo.Framework.Common.Module.Patterns.Wizard
             }
             base.Cleanup();
         }
+
+        public object SharedData
+        {
+            get { return _sharedData; }
+            set
+            {
+                _sharedData = value;
+                RaisePropertyChanged(() => SharedData);
+            }
+        }
+
+        public SpecialisedObservableCollection<WizardStepViewModel> Steps
+        {
+            get { return _steps; }
+            set
+            {
+                _steps = value;
+                RaisePropertyChanged(() => Steps);
+            }
+        }
+
+        public WizardStepViewModel CurrentStep
+        {
+            get { return _currentStep; }
+            set
+            {
+                _currentStep = value;
+                RaisePropertyChanged(() => CurrentStep);
+            }
+        }
+
+        public string NextLabel
+        {
+            get { return _nextLabel; }
+            set
+            {
+                _nextLabel = value;
+                RaisePropertyChanged(() => NextLabel);
+            }
+        }
     }
 
     /// <summary>
@@ -601,6 +641,46 @@ namespace EvraTo.Framework.Common.Module.Patterns.Wizard
                 cleanup = null;
             }
             base.Cleanup();
+        }
+
+        public T SharedData
+        {
+            get { return _sharedData; }
+            set
+            {
+                _sharedData = value;
+                RaisePropertyChanged(() => SharedData);
+            }
+        }
+
+        public SpecialisedObservableCollection<WizardStepViewModel<T>> Steps
+        {
+            get { return _steps; }
+            set
+            {
+                _steps = value;
+                RaisePropertyChanged(() => Steps);
+            }
+        }
+
+        public WizardStepViewModel<T> CurrentStep
+        {
+            get { return _currentStep; }
+            set
+            {
+                _currentStep = value;
+                RaisePropertyChanged(() => CurrentStep);
+            }
+        }
+
+        public string NextLabel
+        {
+            get { return _nextLabel; }
+            set
+            {
+                _nextLabel = value;
+                RaisePropertyChanged(() => NextLabel);
+            }
         }
     }
 }

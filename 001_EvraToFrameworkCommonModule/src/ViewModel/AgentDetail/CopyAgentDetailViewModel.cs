@@ -242,5 +242,75 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AgentDetail
             base.Cleanup();
         }
         #endregion
+
+        public string PosId
+        {
+            get { return _posId; }
+            set
+            {
+                _posId = value;
+                RaisePropertyChanged(() => PosId);
+            }
+        }
+
+        public string PortId
+        {
+            get { return _portId; }
+            set
+            {
+                _portId = value;
+                RaisePropertyChanged(() => PortId);
+            }
+        }
+
+        public PortHeaderDetailsViewModel PortHeaderDetails
+        {
+            get { return _portHeaderDetails; }
+            set
+            {
+                _portHeaderDetails = value;
+                RaisePropertyChanged(() => PortHeaderDetails);
+            }
+        }
+
+        public PortPlanningHeaderDetailViewModel PortActivityDetail
+        {
+            get { return _portActivityDetail; }
+            set
+            {
+                _portActivityDetail = value;
+                RaisePropertyChanged(() => PortActivityDetail);
+            }
+        }
+
+        public SpecialisedObservableCollection<AgentDetailResponseViewModel> Agents
+        {
+            get { return _agents; }
+            set
+            {
+                _agents = value;
+                RaisePropertyChanged(() => Agents);
+            }
+        }
+
+        public bool HasAgents
+        {
+            get { return _hasAgents; }
+            set
+            {
+                _hasAgents = value;
+                RaisePropertyChanged(() => HasAgents);
+            }
+        }
+
+        public bool IsOffshoreVessel
+        {
+            get { return _isOffshoreVessel; }
+            set
+            {
+                _isOffshoreVessel = value;
+                RaisePropertyChanged(() => IsOffshoreVessel);
+            }
+        }
     }
 }

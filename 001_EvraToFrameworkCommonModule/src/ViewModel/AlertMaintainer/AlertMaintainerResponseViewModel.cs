@@ -581,5 +581,45 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AlertMaintainer
         partial void OnCreatedByChanged();
         partial void OnReviewCommentChanging(ref string value);
         partial void OnReviewCommentChanged();
+
+        public bool IsActive
+        {
+            get { return _isActive; }
+            set
+            {
+                _isActive = value;
+                RaisePropertyChanged(() => IsActive);
+            }
+        }
+
+        public List<CountryPortResponse> MappedCountryPortList
+        {
+            get { return _mappedCountryPortList; }
+            set
+            {
+                _mappedCountryPortList = value;
+                RaisePropertyChanged(() => MappedCountryPortList);
+            }
+        }
+
+        public List<AlertAcknowledgementRankResponse> MappedRanksList
+        {
+            get { return _mappedRanksList; }
+            set
+            {
+                _mappedRanksList = value;
+                RaisePropertyChanged(() => MappedRanksList);
+            }
+        }
+
+        public List<QuestionDetailsResponse> MappedQuestionList
+        {
+            get { return _mappedQuestionList; }
+            set
+            {
+                _mappedQuestionList = value;
+                RaisePropertyChanged(() => MappedQuestionList);
+            }
+        }
     }
 }

@@ -220,5 +220,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AlertMaintainer
 		partial void OnMappedCountriesChanged();
 		partial void OnStatusIdChanging(ref string value);
 		partial void OnStatusIdChanged();
+
+        public bool IsActive
+        {
+            get { return _isActive; }
+            set
+            {
+                _isActive = value;
+                RaisePropertyChanged(() => IsActive);
+            }
+        }
 	}
 }

@@ -253,5 +253,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AlertMaintainer
         partial void OnIsDeletedChanged();
         partial void OnParam1Changing(ref string value);
         partial void OnParam1Changed();
+
+        public bool IsAttachmentRequired
+        {
+            get { return _isAttachmentRequired; }
+            set
+            {
+                _isAttachmentRequired = value;
+                RaisePropertyChanged(() => IsAttachmentRequired);
+            }
+        }
+
+        public bool IsCommentRequired
+        {
+            get { return _isCommentRequired; }
+            set
+            {
+                _isCommentRequired = value;
+                RaisePropertyChanged(() => IsCommentRequired);
+            }
+        }
     }
 }

@@ -426,5 +426,75 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AppraisalMaintainer
         partial void OnRnkIdChanged();
         partial void OnIsForOfficePurposeChanging(ref bool value);
         partial void OnIsForOfficePurposeChanged();
+
+        public bool CanEditComment
+        {
+            get { return _canEditComment; }
+            set
+            {
+                _canEditComment = value;
+                RaisePropertyChanged(() => CanEditComment);
+            }
+        }
+
+        public bool IsCrewMaintainer
+        {
+            get { return _isCrewMaintainer; }
+            set
+            {
+                _isCrewMaintainer = value;
+                RaisePropertyChanged(() => IsCrewMaintainer);
+            }
+        }
+
+        public SpecialisedObservableCollection<MultiSelectDropdownItemViewModel<MultiSelectDropdownWrapper<Lookup>>> FilledByList
+        {
+            get { return _filledByList; }
+            set
+            {
+                _filledByList = value;
+                RaisePropertyChanged(() => FilledByList);
+            }
+        }
+
+        public Lookup SelectedCategory
+        {
+            get { return _selectedCategory; }
+            set
+            {
+                _selectedCategory = value;
+                RaisePropertyChanged(() => SelectedCategory);
+            }
+        }
+
+        public Lookup SelectedCommentType
+        {
+            get { return _selectedCommentType; }
+            set
+            {
+                _selectedCommentType = value;
+                RaisePropertyChanged(() => SelectedCommentType);
+            }
+        }
+
+        public CrewAppraisalCommentEditableCollection CrewAppraisalComments
+        {
+            get { return _crewAppraisalComments; }
+            set
+            {
+                _crewAppraisalComments = value;
+                RaisePropertyChanged(() => CrewAppraisalComments);
+            }
+        }
+
+        public string TextBoxTypeAppraisalComment
+        {
+            get { return _textBoxTypeAppraisalComment; }
+            set
+            {
+                _textBoxTypeAppraisalComment = value;
+                RaisePropertyChanged(() => TextBoxTypeAppraisalComment);
+            }
+        }
     }
 }

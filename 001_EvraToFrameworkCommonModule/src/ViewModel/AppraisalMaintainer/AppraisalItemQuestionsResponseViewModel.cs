@@ -306,5 +306,65 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AppraisalMaintainer
         partial void OnSortOrderChanged();
         partial void OnIsDeletedChanging(ref bool? value);
         partial void OnIsDeletedChanged();
+
+        public List<AppraisalItemDetailsResponseViewModel> ScaleList
+        {
+            get { return _scaleList; }
+            set
+            {
+                _scaleList = value;
+                RaisePropertyChanged(() => ScaleList);
+            }
+        }
+
+        public string ParentLevel
+        {
+            get { return _parentLevel; }
+            set
+            {
+                _parentLevel = value;
+                RaisePropertyChanged(() => ParentLevel);
+            }
+        }
+
+        public List<ScaleGenericColumn> Columns
+        {
+            get { return _columns; }
+            set
+            {
+                _columns = value;
+                RaisePropertyChanged(() => Columns);
+            }
+        }
+
+        public bool IsViewMode
+        {
+            get { return _isViewMode; }
+            set
+            {
+                _isViewMode = value;
+                RaisePropertyChanged(() => IsViewMode);
+            }
+        }
+
+        public string Comments
+        {
+            get { return _comments; }
+            set
+            {
+                _comments = value;
+                RaisePropertyChanged(() => Comments);
+            }
+        }
+
+        public bool CanEditComment
+        {
+            get { return _canEditComment; }
+            set
+            {
+                _canEditComment = value;
+                RaisePropertyChanged(() => CanEditComment);
+            }
+        }
     }
 }

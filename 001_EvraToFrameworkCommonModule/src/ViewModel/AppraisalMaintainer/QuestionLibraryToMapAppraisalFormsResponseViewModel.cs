@@ -184,5 +184,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AppraisalMaintainer
 		partial void OnQalIdChanged();
 		partial void OnAnswerNameChanging(ref String value);
 		partial void OnAnswerNameChanged();
+
+        public SpecialisedObservableCollection<AppraisalAnswerListLibraryViewModel> UserDefinedListValues
+        {
+            get { return _userDefinedListValues; }
+            set
+            {
+                _userDefinedListValues = value;
+                RaisePropertyChanged(() => UserDefinedListValues);
+            }
+        }
 	}
 }

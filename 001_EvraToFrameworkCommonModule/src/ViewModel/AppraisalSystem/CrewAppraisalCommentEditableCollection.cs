@@ -85,5 +85,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AppraisalSystem
                 this.OnCommentsCollectionChanged = null;
             base.Cleanup();
         }
+
+        public int ActualItemsCount
+        {
+            get { return _actualItemsCount; }
+            set
+            {
+                _actualItemsCount = value;
+                RaisePropertyChanged(() => ActualItemsCount);
+            }
+        }
     }
 }

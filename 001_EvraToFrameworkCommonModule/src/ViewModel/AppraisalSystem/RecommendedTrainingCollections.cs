@@ -141,5 +141,55 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AppraisalSystem
             }
             base.Cleanup();
         }
+
+        public SpecialisedObservableCollection<AppraisalItemDetailsResponseViewModel> RatingList
+        {
+            get { return _ratingList; }
+            set
+            {
+                _ratingList = value;
+                RaisePropertyChanged(() => RatingList);
+            }
+        }
+
+        public string SetId
+        {
+            get { return _setId; }
+            set
+            {
+                _setId = value;
+                RaisePropertyChanged(() => SetId);
+            }
+        }
+
+        public DateTime SignOnDate
+        {
+            get { return _signOnDate; }
+            set
+            {
+                _signOnDate = value;
+                RaisePropertyChanged(() => SignOnDate);
+            }
+        }
+
+        public DateTime SignedOffDate
+        {
+            get { return _signedOffDate; }
+            set
+            {
+                _signedOffDate = value;
+                RaisePropertyChanged(() => SignedOffDate);
+            }
+        }
+
+        public string AfmId
+        {
+            get { return _afmId; }
+            set
+            {
+                _afmId = value;
+                RaisePropertyChanged(() => AfmId);
+            }
+        }
     }
 }

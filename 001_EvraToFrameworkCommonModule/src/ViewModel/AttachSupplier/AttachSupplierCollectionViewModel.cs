@@ -90,5 +90,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AttachSupplier
             SetSelectedSupplierInParent = null;
             base.Cleanup();
         }
+
+        public CompanySearchRequest CurrentCompanySearchRequest
+        {
+            get { return _currentCompanySearchRequest; }
+            set
+            {
+                _currentCompanySearchRequest = value;
+                RaisePropertyChanged(() => CurrentCompanySearchRequest);
+            }
+        }
     }
 }

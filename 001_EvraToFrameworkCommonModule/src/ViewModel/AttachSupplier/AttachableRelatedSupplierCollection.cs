@@ -98,5 +98,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AttachSupplier
             SetSelectedSupplierInParent = null;
             base.Cleanup();
         }
+
+        public AttachedSupplierSearchRequest AttachCompanySearchRequest
+        {
+            get { return _attachCompanySearchRequest; }
+            set
+            {
+                _attachCompanySearchRequest = value;
+                RaisePropertyChanged(() => AttachCompanySearchRequest);
+            }
+        }
     }
 }

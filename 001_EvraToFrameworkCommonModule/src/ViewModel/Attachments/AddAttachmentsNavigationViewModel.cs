@@ -329,5 +329,45 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Attachments
 
 
         #endregion
+
+        public DocumentDataViewModel Attachment
+        {
+            get { return _attachment; }
+            set
+            {
+                _attachment = value;
+                RaisePropertyChanged(() => Attachment);
+            }
+        }
+
+        public bool IsCategoryVisible
+        {
+            get { return _isCategoryVisible; }
+            set
+            {
+                _isCategoryVisible = value;
+                RaisePropertyChanged(() => IsCategoryVisible);
+            }
+        }
+
+        public bool ShowApplicableToOffice
+        {
+            get { return _showApplicableToOffice; }
+            set
+            {
+                _showApplicableToOffice = value;
+                RaisePropertyChanged(() => ShowApplicableToOffice);
+            }
+        }
+
+        public bool IsFinalSave
+        {
+            get { return _isFinalSave; }
+            set
+            {
+                _isFinalSave = value;
+                RaisePropertyChanged(() => IsFinalSave);
+            }
+        }
     }
 }

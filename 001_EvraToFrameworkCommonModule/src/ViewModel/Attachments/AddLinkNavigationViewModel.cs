@@ -674,5 +674,65 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Attachments
             base.Cleanup();
         }
         #endregion
+
+        public bool _isCancel, _isAuditLog, _isCategoryVisible, IsFinalSave
+        {
+            get { return _isFinalSave; }
+            set
+            {
+                _isFinalSave = value;
+                RaisePropertyChanged(() => IsFinalSave);
+            }
+        }
+
+        public DocumentDetailViewModel LinkDetail
+        {
+            get { return _linkDetail; }
+            set
+            {
+                _linkDetail = value;
+                RaisePropertyChanged(() => LinkDetail);
+            }
+        }
+
+        public List<SubModuleCategory> DocumentCategoryTypes
+        {
+            get { return _documentCategoryTypes; }
+            set
+            {
+                _documentCategoryTypes = value;
+                RaisePropertyChanged(() => DocumentCategoryTypes);
+            }
+        }
+
+        public string SaveButtonLabel
+        {
+            get { return _saveButtonLabel; }
+            set
+            {
+                _saveButtonLabel = value;
+                RaisePropertyChanged(() => SaveButtonLabel);
+            }
+        }
+
+        public AttachmentParameters Parameters
+        {
+            get { return _parameters; }
+            set
+            {
+                _parameters = value;
+                RaisePropertyChanged(() => Parameters);
+            }
+        }
+
+        public bool IsDocManTypePdf
+        {
+            get { return _isDocManTypePdf; }
+            set
+            {
+                _isDocManTypePdf = value;
+                RaisePropertyChanged(() => IsDocManTypePdf);
+            }
+        }
     }
 }

@@ -62,5 +62,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Attachments
             }
             base.Cleanup();
         }
+
+        public AttachmentParameters AttachmentParameters
+        {
+            get { return _attachmentParameters; }
+            set { _attachmentParameters = value; }
+        }
     }
 }

@@ -214,5 +214,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AuxiliaryControls
             base.Cleanup();
         }
         #endregion
+
+        public ApplicableAccountAuxiliariesViewModel Flags
+        {
+            get { return _flags; }
+            set
+            {
+                _flags = value;
+                RaisePropertyChanged(() => Flags);
+            }
+        }
+
+        public AuxiliaryDetailViewModel AuxiliaryDetailsResult
+        {
+            get { return _auxiliaryDetailsResult; }
+            set
+            {
+                _auxiliaryDetailsResult = value;
+                RaisePropertyChanged(() => AuxiliaryDetailsResult);
+            }
+        }
     }
 }

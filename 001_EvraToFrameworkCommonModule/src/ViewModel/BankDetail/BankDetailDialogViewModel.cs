@@ -104,5 +104,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.BankDetail
             
             base.Cleanup();
         }
+
+        public SpecialisedObservableCollection<SupplierCompanyBankAccountViewModel> BankAccounts
+        {
+            get { return _bankAccounts; }
+            set
+            {
+                _bankAccounts = value;
+                RaisePropertyChanged(() => BankAccounts);
+            }
+        }
+
+        public SupplierCompanyBankAccountViewModel SelectedBank
+        {
+            get { return _selectedBank; }
+            set
+            {
+                _selectedBank = value;
+                RaisePropertyChanged(() => SelectedBank);
+            }
+        }
     }
 }

@@ -473,5 +473,85 @@ namespace EvraTo.Framework.Common.Module.ViewModel.BlockSpares
                 CloseAfterSave();
             }
         }
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
+
+        public string ComponentId
+        {
+            get { return _componentId; }
+            set
+            {
+                _componentId = value;
+                RaisePropertyChanged(() => ComponentId);
+            }
+        }
+
+        public VesselHeaderDetailViewModel VesselHeaderDetail
+        {
+            get { return _vesselHeaderDetail; }
+            set
+            {
+                _vesselHeaderDetail = value;
+                RaisePropertyChanged(() => VesselHeaderDetail);
+            }
+        }
+
+        public List<ComponentHierarchyResponseViewModel> ComponentHierarchy
+        {
+            get { return _componentHierarchy; }
+            set
+            {
+                _componentHierarchy = value;
+                RaisePropertyChanged(() => ComponentHierarchy);
+            }
+        }
+
+        public ComponentSearchResponseViewModel ComponentDetails
+        {
+            get { return _componentDetails; }
+            set
+            {
+                _componentDetails = value;
+                RaisePropertyChanged(() => ComponentDetails);
+            }
+        }
+
+        public WorkOrderHeaderDetailViewModel WorkOrderHeaderDetails
+        {
+            get { return _workOrderHeaderDetails; }
+            set
+            {
+                _workOrderHeaderDetails = value;
+                RaisePropertyChanged(() => WorkOrderHeaderDetails);
+            }
+        }
+
+        public string ImportantNote
+        {
+            get { return _importantNote; }
+            set
+            {
+                _importantNote = value;
+                RaisePropertyChanged(() => ImportantNote);
+            }
+        }
+
+        public WorkOrderRequiredPartCollection PartList
+        {
+            get { return _partList; }
+            set
+            {
+                _partList = value;
+                RaisePropertyChanged(() => PartList);
+            }
+        }
     }
 }

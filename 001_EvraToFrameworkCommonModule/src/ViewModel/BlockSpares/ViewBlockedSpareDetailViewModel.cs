@@ -279,5 +279,95 @@ namespace EvraTo.Framework.Common.Module.ViewModel.BlockSpares
             _navigateVesselCommand = null;
             base.Cleanup();
         }
+
+        public string SourceId
+        {
+            get { return _sourceId; }
+            set
+            {
+                _sourceId = value;
+                RaisePropertyChanged(() => SourceId);
+            }
+        }
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
+
+        public string ComponentId
+        {
+            get { return _componentId; }
+            set
+            {
+                _componentId = value;
+                RaisePropertyChanged(() => ComponentId);
+            }
+        }
+
+        public string InventoryId
+        {
+            get { return _inventoryId; }
+            set
+            {
+                _inventoryId = value;
+                RaisePropertyChanged(() => InventoryId);
+            }
+        }
+
+        public string SourceTypeId
+        {
+            get { return _sourceTypeId; }
+            set
+            {
+                _sourceTypeId = value;
+                RaisePropertyChanged(() => SourceTypeId);
+            }
+        }
+
+        public VesselPreviewViewModel VesselHeaderDetail
+        {
+            get { return _vesselHeaderDetail; }
+            set
+            {
+                _vesselHeaderDetail = value;
+                RaisePropertyChanged(() => VesselHeaderDetail);
+            }
+        }
+
+        public SearchPartResponseViewModel SpareHeaderDetails
+        {
+            get { return _spareHeaderDetails; }
+            set
+            {
+                _spareHeaderDetails = value;
+                RaisePropertyChanged(() => SpareHeaderDetails);
+            }
+        }
+
+        public string ImportantNote
+        {
+            get { return _importantNote; }
+            set
+            {
+                _importantNote = value;
+                RaisePropertyChanged(() => ImportantNote);
+            }
+        }
+
+        public BlockedSpareDetailEntityCollection WorkOrders
+        {
+            get { return _workOrders; }
+            set
+            {
+                _workOrders = value;
+                RaisePropertyChanged(() => WorkOrders);
+            }
+        }
     }
 }

@@ -266,5 +266,55 @@ namespace EvraTo.Framework.Common.Module.ViewModel.BlockSpares
             TotalCostSpares = Items.Where(x => x.TotalCost.HasValue).Sum(x => x.TotalCost.GetValueOrDefault());
         }
         #endregion
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
+
+        public string ComponentId
+        {
+            get { return _componentId; }
+            set
+            {
+                _componentId = value;
+                RaisePropertyChanged(() => ComponentId);
+            }
+        }
+
+        public string WorkOrderId
+        {
+            get { return _workOrderId; }
+            set
+            {
+                _workOrderId = value;
+                RaisePropertyChanged(() => WorkOrderId);
+            }
+        }
+
+        public bool IsAnyMarkedForOrder
+        {
+            get { return _isAnyMarkedForOrder; }
+            set
+            {
+                _isAnyMarkedForOrder = value;
+                RaisePropertyChanged(() => IsAnyMarkedForOrder);
+            }
+        }
+
+        public decimal? TotalCostSpares
+        {
+            get { return _totalCostSpares; }
+            set
+            {
+                _totalCostSpares = value;
+                RaisePropertyChanged(() => TotalCostSpares);
+            }
+        }
     }
 }

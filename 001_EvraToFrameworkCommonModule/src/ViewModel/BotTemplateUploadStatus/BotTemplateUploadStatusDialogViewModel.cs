@@ -320,5 +320,55 @@ namespace EvraTo.Framework.Common.Module.ViewModel.BotTemplateUploadStatus
             }
         }
         #endregion
+
+        public string FnlTypeId
+        {
+            get { return _fnlTypeId; }
+            set
+            {
+                _fnlTypeId = value;
+                RaisePropertyChanged(() => FnlTypeId);
+            }
+        }
+
+        public DateTime? FromDate
+        {
+            get { return _fromDate; }
+            set
+            {
+                _fromDate = value;
+                RaisePropertyChanged(() => FromDate);
+            }
+        }
+
+        public DateTime? ToDate
+        {
+            get { return _toDate; }
+            set
+            {
+                _toDate = value;
+                RaisePropertyChanged(() => ToDate);
+            }
+        }
+
+        public string FileName
+        {
+            get { return _fileName; }
+            set
+            {
+                _fileName = value;
+                RaisePropertyChanged(() => FileName);
+            }
+        }
+
+        public List<WebworkerBatchDetailResponseViewModel> BatchList
+        {
+            get { return _batchList; }
+            set
+            {
+                _batchList = value;
+                RaisePropertyChanged(() => BatchList);
+            }
+        }
     }
 }

@@ -163,5 +163,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CIIMaintainer
             base.Cleanup();
         }
         #endregion Others
+
+        public bool CanAddEditCII
+        {
+            get { return _canAddEditCII; }
+            set
+            {
+                _canAddEditCII = value;
+                RaisePropertyChanged(() => CanAddEditCII);
+            }
+        }
+
+        public EvraTo.Framework.Common.Model.Marine.Maintainer.CIIMaintainer.MappedCIIVesselsRequest Request
+        {
+            get { return _request; }
+            set
+            {
+                _request = value;
+                RaisePropertyChanged(() => Request);
+            }
+        }
     }
 }

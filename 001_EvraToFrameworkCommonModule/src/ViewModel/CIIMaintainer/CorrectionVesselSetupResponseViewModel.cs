@@ -368,5 +368,35 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CIIMaintainer
         partial void OnVesselDetailChanged();
         partial void OnVesselIdChanging(ref string value);
         partial void OnVesselIdChanged();
+
+        public SpecialisedObservableCollection<VesselYearlyVesselReferenceCIIResponseViewModel> VesselReferenceCIIResponseCollection
+        {
+            get { return _vesselReferenceCIIResponseCollection; }
+            set
+            {
+                _vesselReferenceCIIResponseCollection = value;
+                RaisePropertyChanged(() => VesselReferenceCIIResponseCollection);
+            }
+        }
+
+        public CIICalculationFactorsResponseViewModel CIICalculationFactorsResponseViewModel
+        {
+            get { return _CIICalculationFactorsResponseViewModel; }
+            set
+            {
+                _CIICalculationFactorsResponseViewModel = value;
+                RaisePropertyChanged(() => CIICalculationFactorsResponseViewModel);
+            }
+        }
+
+        public bool DefaultCIIChanged
+        {
+            get { return _defaultCIIChanged; }
+            set
+            {
+                _defaultCIIChanged = value;
+                RaisePropertyChanged(() => DefaultCIIChanged);
+            }
+        }
     }
 }

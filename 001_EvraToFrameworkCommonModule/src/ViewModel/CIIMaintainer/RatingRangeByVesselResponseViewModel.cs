@@ -265,5 +265,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CIIMaintainer
         partial void OnRatingFromChanged();
         partial void OnRatingToChanging(ref decimal? value);
         partial void OnRatingToChanged();
+
+        public string RatingToString
+        {
+            get { return _ratingToString; }
+            set
+            {
+                _ratingToString = value;
+                RaisePropertyChanged(() => RatingToString);
+            }
+        }
     }
 }

@@ -1295,6 +1295,96 @@ public partial class CatalogueItemDetailsResponseViewModel : BaseEntityWrapper<C
         {
             RaiseQuantityRequiredChanged.Invoke(this);
         }
+
+        public ProgressIndicator Progress
+        {
+            get { return _progress; }
+            set
+            {
+                _progress = value;
+                RaisePropertyChanged(() => Progress);
+            }
+        }
+
+        public decimal? EstimatedCostValue
+        {
+            get { return _estimatedCostValue; }
+            set
+            {
+                _estimatedCostValue = value;
+                RaisePropertyChanged(() => EstimatedCostValue);
+            }
+        }
+
+        public decimal? BaseSupplierUnitCost
+        {
+            get { return _baseSupplierUnitCost; }
+            set
+            {
+                _baseSupplierUnitCost = value;
+                RaisePropertyChanged(() => BaseSupplierUnitCost);
+            }
+        }
+
+        public List<decimal> SupplierUnitCosts
+        {
+            get { return _supplierUnitCosts; }
+            set
+            {
+                _supplierUnitCosts = value;
+                RaisePropertyChanged(() => SupplierUnitCosts);
+            }
+        }
+
+        public bool IsBelvitoProductImageAvailable
+        {
+            get { return _isBelvitoProductImageAvailable; }
+            set
+            {
+                _isBelvitoProductImageAvailable = value;
+                RaisePropertyChanged(() => IsBelvitoProductImageAvailable);
+            }
+        }
+
+        public PartDetailViewModel PartDetail
+        {
+            get { return _partDetail; }
+            set
+            {
+                _partDetail = value;
+                RaisePropertyChanged(() => PartDetail);
+            }
+        }
+
+        public int QuantityRequired
+        {
+            get { return _quantityRequired; }
+            set
+            {
+                _quantityRequired = value;
+                RaisePropertyChanged(() => QuantityRequired);
+            }
+        }
+
+        public bool HasImage
+        {
+            get { return _hasImage; }
+            set
+            {
+                _hasImage = value;
+                RaisePropertyChanged(() => HasImage);
+            }
+        }
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
     }
 
 }

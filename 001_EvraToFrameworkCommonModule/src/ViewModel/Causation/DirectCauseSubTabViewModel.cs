@@ -368,5 +368,100 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Causation
    }
    base.Cleanup();
   }
+
+        public string SourceId
+        {
+            get { return _sourceId; }
+        }
+
+        public ExpanderHeaderViewModel SubStandardActsHeader
+        {
+            get { return _subStandardActsHeader; }
+            set
+            {
+                _subStandardActsHeader = value;
+                RaisePropertyChanged(() => SubStandardActsHeader);
+            }
+        }
+
+        public ExpanderHeaderViewModel SubStandardConditionsHeader
+        {
+            get { return _subStandardConditionsHeader; }
+            set
+            {
+                _subStandardConditionsHeader = value;
+                RaisePropertyChanged(() => SubStandardConditionsHeader);
+            }
+        }
+
+        public bool IsOtherActEnabled
+        {
+            get { return _isOtherActEnabled; }
+            set
+            {
+                _isOtherActEnabled = value;
+                RaisePropertyChanged(() => IsOtherActEnabled);
+            }
+        }
+
+        public bool IsOtherConditionEnabled
+        {
+            get { return _isOtherConditionEnabled; }
+            set
+            {
+                _isOtherConditionEnabled = value;
+                RaisePropertyChanged(() => IsOtherConditionEnabled);
+            }
+        }
+
+        public SpecialisedObservableCollection<DefectRootCauseViewModel> DirectCause
+        {
+            get { return _directCause; }
+            set
+            {
+                _directCause = value;
+                RaisePropertyChanged(() => DirectCause);
+            }
+        }
+
+        public SpecialisedObservableCollection<DefectRootCauseViewModel> SelectedDirectCause
+        {
+            get { return _selectedDirectCause; }
+            set
+            {
+                _selectedDirectCause = value;
+                RaisePropertyChanged(() => SelectedDirectCause);
+            }
+        }
+
+        public string SubStandardConditionComment
+        {
+            get { return _subStandardConditionComment; }
+            set
+            {
+                _subStandardConditionComment = value;
+                RaisePropertyChanged(() => SubStandardConditionComment);
+            }
+        }
+
+        public string SubStandardActComment
+        {
+            get { return _subStandardActComment; }
+            set
+            {
+                _subStandardActComment = value;
+                RaisePropertyChanged(() => SubStandardActComment);
+            }
+        }
+
+        public bool IsViewMode
+        {
+            get { return _isViewMode; }
+            set
+            {
+                _isViewMode = value;
+                RaisePropertyChanged(() => IsViewMode);
+            }
+        }
  }
 }

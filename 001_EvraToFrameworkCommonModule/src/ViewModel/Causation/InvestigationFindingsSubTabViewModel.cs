@@ -105,5 +105,35 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Causation
                 ExternalChanges();
             }
         }
+
+        public string InvestigationAnalysis
+        {
+            get { return _investigationAnalysis; }
+            set
+            {
+                _investigationAnalysis = value;
+                RaisePropertyChanged(() => InvestigationAnalysis);
+            }
+        }
+
+        public string InvestigationConclusion
+        {
+            get { return _investigationConclusion; }
+            set
+            {
+                _investigationConclusion = value;
+                RaisePropertyChanged(() => InvestigationConclusion);
+            }
+        }
+
+        public bool IsViewMode
+        {
+            get { return _isViewMode; }
+            set
+            {
+                _isViewMode = value;
+                RaisePropertyChanged(() => IsViewMode);
+            }
+        }
     }
 }

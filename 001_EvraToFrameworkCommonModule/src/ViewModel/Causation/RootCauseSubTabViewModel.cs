@@ -347,5 +347,75 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Causation
         }
 
         #endregion        
+
+        public string SourceId
+        {
+            get { return _sourceId; }
+            set
+            {
+                _sourceId = value;
+                RaisePropertyChanged(() => SourceId);
+            }
+        }
+
+        public ExpanderHeaderViewModel HumanFactorsHeader
+        {
+            get { return _humanFactorsHeader; }
+            set
+            {
+                _humanFactorsHeader = value;
+                RaisePropertyChanged(() => HumanFactorsHeader);
+            }
+        }
+
+        public ExpanderHeaderViewModel JobFactorsHeader
+        {
+            get { return _jobFactorsHeader; }
+            set
+            {
+                _jobFactorsHeader = value;
+                RaisePropertyChanged(() => JobFactorsHeader);
+            }
+        }
+
+        public ExpanderHeaderViewModel ManagementFailureHeader
+        {
+            get { return _managementFailureHeader; }
+            set
+            {
+                _managementFailureHeader = value;
+                RaisePropertyChanged(() => ManagementFailureHeader);
+            }
+        }
+
+        public SpecialisedObservableCollection<DefectRootCauseViewModel> RootCause
+        {
+            get { return _rootCause; }
+            set
+            {
+                _rootCause = value;
+                RaisePropertyChanged(() => RootCause);
+            }
+        }
+
+        public SpecialisedObservableCollection<DefectRootCauseViewModel> SelectedRootCause
+        {
+            get { return _selectedRootCause; }
+            set
+            {
+                _selectedRootCause = value;
+                RaisePropertyChanged(() => SelectedRootCause);
+            }
+        }
+
+        public bool IsViewMode
+        {
+            get { return _isViewMode; }
+            set
+            {
+                _isViewMode = value;
+                RaisePropertyChanged(() => IsViewMode);
+            }
+        }
     }
 }

@@ -1554,5 +1554,65 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CertificatesDashboard
         partial void OnCIIAttainedValueChanged();
         partial void OnPLKIDRecordTypeChanging(ref string value);
         partial void OnPLKIDRecordTypeChanged();
+
+        public int VesselAge
+        {
+            get { return _vesselAge; }
+            set
+            {
+                _vesselAge = value;
+                RaisePropertyChanged(() => VesselAge);
+            }
+        }
+
+        public string VesselMasterName
+        {
+            get { return _vesselMasterName; }
+            set
+            {
+                _vesselMasterName = value;
+                RaisePropertyChanged(() => VesselMasterName);
+            }
+        }
+
+        public string ChiefEnggName
+        {
+            get { return _chiefEnggName; }
+            set
+            {
+                _chiefEnggName = value;
+                RaisePropertyChanged(() => ChiefEnggName);
+            }
+        }
+
+        public Dictionary<string, object> Parameters
+        {
+            get { return _parameters; }
+            set
+            {
+                _parameters = value;
+                RaisePropertyChanged(() => Parameters);
+            }
+        }
+
+        public bool HasOtherRatings
+        {
+            get { return _hasOtherRatings; }
+            set
+            {
+                _hasOtherRatings = value;
+                RaisePropertyChanged(() => HasOtherRatings);
+            }
+        }
+
+        public VesselHeaderCraftDetailsResponseViewModel CraftDetails
+        {
+            get { return _craftDetails; }
+            set
+            {
+                _craftDetails = value;
+                RaisePropertyChanged(() => CraftDetails);
+            }
+        }
     }
 }

@@ -141,5 +141,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Chat
             }
         }
         #endregion
+
+        public IWpfWebBrowser WebBrowser
+        {
+            get { return _webBrowser; }
+            set
+            {
+                _webBrowser = value;
+                RaisePropertyChanged(() => WebBrowser);
+            }
+        }
+
+        public string FileHtmlUrl
+        {
+            get { return _fileHtmlUrl; }
+            set
+            {
+                _fileHtmlUrl = value;
+                RaisePropertyChanged(() => FileHtmlUrl);
+            }
+        }
     }
 }

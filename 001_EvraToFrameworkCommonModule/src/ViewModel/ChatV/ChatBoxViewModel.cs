@@ -157,5 +157,65 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ChatV
             IsOpen = false;
             base.Cleanup();
         }
+
+        public string Url
+        {
+            get { return _url; }
+            set
+            {
+                _url = value;
+                RaisePropertyChanged(() => Url);
+            }
+        }
+
+        public bool IsOpen
+        {
+            get { return _isOpen; }
+            set
+            {
+                _isOpen = value;
+                RaisePropertyChanged(() => IsOpen);
+            }
+        }
+
+        public int ChannelId
+        {
+            get { return _channelId; }
+            set
+            {
+                _channelId = value;
+                RaisePropertyChanged(() => ChannelId);
+            }
+        }
+
+        public bool IsHidden
+        {
+            get { return _isHidden; }
+            set
+            {
+                _isHidden = value;
+                RaisePropertyChanged(() => IsHidden);
+            }
+        }
+
+        public WindowState WindowState
+        {
+            get { return _windowState; }
+            set
+            {
+                _windowState = value;
+                RaisePropertyChanged(() => WindowState);
+            }
+        }
+
+        public IWpfWebBrowser WebBrowser
+        {
+            get { return _webBrowser; }
+            set
+            {
+                _webBrowser = value;
+                RaisePropertyChanged(() => WebBrowser);
+            }
+        }
     }
 }

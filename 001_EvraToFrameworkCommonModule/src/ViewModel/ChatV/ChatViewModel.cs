@@ -473,5 +473,60 @@ public partial class ChatViewModel : BaseViewModel
         CleanupObjects();
 
         base.Cleanup();
+
+        public string Url
+        {
+            get { return _url; }
+        }
+
+        public bool IsInit
+        {
+            get { return _isInit; }
+            set
+            {
+                _isInit = value;
+                RaisePropertyChanged(() => IsInit);
+            }
+        }
+
+        public bool IsChatVisible
+        {
+            get { return _isChatVisible; }
+            set
+            {
+                _isChatVisible = value;
+                RaisePropertyChanged(() => IsChatVisible);
+            }
+        }
+
+        public ObservableCollection<ChatBoxViewModel> VChatBoxes
+        {
+            get { return _vChatBoxes; }
+            set
+            {
+                _vChatBoxes = value;
+                RaisePropertyChanged(() => VChatBoxes);
+            }
+        }
+
+        public CefSharp.Wpf.IWpfWebBrowser WebBrowser
+        {
+            get { return _webBrowser; }
+            set
+            {
+                _webBrowser = value;
+                RaisePropertyChanged(() => WebBrowser);
+            }
+        }
+
+        public VChatReferences VChatReferences
+        {
+            get { return _vChatReferences; }
+            set
+            {
+                _vChatReferences = value;
+                RaisePropertyChanged(() => VChatReferences);
+            }
+        }
     }
 }

@@ -173,5 +173,30 @@ public partial class VChatMaximiseViewModel : BaseNavigationViewModel
         }
 
         base.Cleanup();
+
+        public string Url
+        {
+            get { return _url; }
+        }
+
+        public CefSharp.Wpf.IWpfWebBrowser WebBrowser
+        {
+            get { return _webBrowser; }
+            set
+            {
+                _webBrowser = value;
+                RaisePropertyChanged(() => WebBrowser);
+            }
+        }
+
+        public VChatReferences VChatReferences
+        {
+            get { return _vChatReferences; }
+            set
+            {
+                _vChatReferences = value;
+                RaisePropertyChanged(() => VChatReferences);
+            }
+        }
     }
 }

@@ -249,5 +249,75 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonAddCrew
             _openTeamHierarchyCommand = null;
             base.Cleanup();
         }
+
+        public string ParentId
+        {
+            get { return _parentId; }
+            set
+            {
+                _parentId = value;
+                RaisePropertyChanged(() => ParentId);
+            }
+        }
+
+        public VesselCrewTeamHierarchyResponse SelectedTeam
+        {
+            get { return _selectedTeam; }
+            set
+            {
+                _selectedTeam = value;
+                RaisePropertyChanged(() => SelectedTeam);
+            }
+        }
+
+        public bool IsTeamStructureApplicable
+        {
+            get { return _isTeamStructureApplicable; }
+            set
+            {
+                _isTeamStructureApplicable = value;
+                RaisePropertyChanged(() => IsTeamStructureApplicable);
+            }
+        }
+
+        public CommonSelectCrewCollectionViewModel CrewMemberList
+        {
+            get { return _crewMemberList; }
+            set
+            {
+                _crewMemberList = value;
+                RaisePropertyChanged(() => CrewMemberList);
+            }
+        }
+
+        public bool IsSelectAllRecords
+        {
+            get { return _isSelectAllRecords; }
+            set
+            {
+                _isSelectAllRecords = value;
+                RaisePropertyChanged(() => IsSelectAllRecords);
+            }
+        }
+
+        public bool CanSelectAll
+        {
+            get { return _canSelectAll; }
+            set
+            {
+                _canSelectAll = value;
+                RaisePropertyChanged(() => CanSelectAll);
+            }
+        }
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
     }
 }

@@ -613,5 +613,135 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonAddSurveyAndServices
         }
 
 
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
+
+        public VesselDryDockIwsdetailViewModel SurveyAndServiceDetails
+        {
+            get { return _surveyAndServiceDetails; }
+            set
+            {
+                _surveyAndServiceDetails = value;
+                RaisePropertyChanged(() => SurveyAndServiceDetails);
+            }
+        }
+
+        public string SelectedPortName
+        {
+            get { return _selectedPortName; }
+            set
+            {
+                _selectedPortName = value;
+                RaisePropertyChanged(() => SelectedPortName);
+            }
+        }
+
+        public VesselHeaderDetailViewModel VesselHeaderDetail
+        {
+            get { return _vesselHeaderDetail; }
+            set
+            {
+                _vesselHeaderDetail = value;
+                RaisePropertyChanged(() => VesselHeaderDetail);
+            }
+        }
+
+        public bool IsViewMode
+        {
+            get { return _isViewMode; }
+            set
+            {
+                _isViewMode = value;
+                RaisePropertyChanged(() => IsViewMode);
+            }
+        }
+
+        public YardLookupControlViewModel YardLookup
+        {
+            get { return _yardLookup; }
+            set
+            {
+                _yardLookup = value;
+                RaisePropertyChanged(() => YardLookup);
+            }
+        }
+
+        public List<Lookup> DryDockTypeList
+        {
+            get { return _dryDockTypeList; }
+            set
+            {
+                _dryDockTypeList = value;
+                RaisePropertyChanged(() => DryDockTypeList);
+            }
+        }
+
+        public bool IsEditMode
+        {
+            get { return _isEditMode; }
+            set
+            {
+                _isEditMode = value;
+                RaisePropertyChanged(() => IsEditMode);
+            }
+        }
+
+        public PortLookupControlViewModel PortLookupControl
+        {
+            get { return _portLookupControl; }
+            set
+            {
+                _portLookupControl = value;
+                RaisePropertyChanged(() => PortLookupControl);
+            }
+        }
+
+        public bool IsHullCleaning
+        {
+            get { return _isHullCleaning; }
+            set
+            {
+                _isHullCleaning = value;
+                RaisePropertyChanged(() => IsHullCleaning);
+            }
+        }
+
+        public bool IsPropellerPolish
+        {
+            get { return _isPropellerPolish; }
+            set
+            {
+                _isPropellerPolish = value;
+                RaisePropertyChanged(() => IsPropellerPolish);
+            }
+        }
+
+        public bool IsHullInspection
+        {
+            get { return _isHullInspection; }
+            set
+            {
+                _isHullInspection = value;
+                RaisePropertyChanged(() => IsHullInspection);
+            }
+        }
+
+        public bool IsWaterSurvey
+        {
+            get { return _isWaterSurvey; }
+            set
+            {
+                _isWaterSurvey = value;
+                RaisePropertyChanged(() => IsWaterSurvey);
+            }
+        }
     }
 }

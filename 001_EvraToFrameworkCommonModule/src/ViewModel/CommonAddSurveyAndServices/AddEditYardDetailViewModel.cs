@@ -484,5 +484,95 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonAddSurveyAndServices
         }
 
         #endregion Reset Method
+
+        public CompanyPortMapResponse SelectedCompanyOnPort
+        {
+            get { return _selectedCompanyOnPort; }
+            set
+            {
+                _selectedCompanyOnPort = value;
+                RaisePropertyChanged(() => SelectedCompanyOnPort);
+            }
+        }
+
+        public DocumentDetailCollectionViewModel Items
+        {
+            get { return _items; }
+            set
+            {
+                _items = value;
+                RaisePropertyChanged(() => Items);
+            }
+        }
+
+        public YardDetailViewModel Yard
+        {
+            get { return _yard; }
+            set
+            {
+                _yard = value;
+                RaisePropertyChanged(() => Yard);
+            }
+        }
+
+        public PortDetailsViewModel PortDetail
+        {
+            get { return _portDetail; }
+            set
+            {
+                _portDetail = value;
+                RaisePropertyChanged(() => PortDetail);
+            }
+        }
+
+        public YardBerthDetailCollection YardBerthDetailList
+        {
+            get { return _yardBerthDetailList; }
+            set
+            {
+                _yardBerthDetailList = value;
+                RaisePropertyChanged(() => YardBerthDetailList);
+            }
+        }
+
+        public List<string> LongitudeDirectionList
+        {
+            get { return _longitudeDirectionList; }
+            set
+            {
+                _longitudeDirectionList = value;
+                RaisePropertyChanged(() => LongitudeDirectionList);
+            }
+        }
+
+        public List<string> LatitudeDirectionList
+        {
+            get { return _latitudeDirectionList; }
+            set
+            {
+                _latitudeDirectionList = value;
+                RaisePropertyChanged(() => LatitudeDirectionList);
+            }
+        }
+
+        public bool IsInEditMode
+        {
+            get { return _isInEditMode; }
+            set
+            {
+                _isInEditMode = value;
+                RaisePropertyChanged(() => IsInEditMode);
+            }
+        }
+
+        public CompanyLookupControlViewModel CompanyLookup
+        {
+            get { return _companyLookup; }
+            set
+            {
+                _companyLookup = value;
+                RaisePropertyChanged(() => CompanyLookup);
+            }
+        }
     }
 }

@@ -238,5 +238,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonAddSurveyAndServices
 
             base.Cleanup();
         }
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
+
+        public bool RequiredAllSurveyAndServices
+        {
+            get { return _requiredAllSurveyAndServices; }
+            set
+            {
+                _requiredAllSurveyAndServices = value;
+                RaisePropertyChanged(() => RequiredAllSurveyAndServices);
+            }
+        }
     }
 }

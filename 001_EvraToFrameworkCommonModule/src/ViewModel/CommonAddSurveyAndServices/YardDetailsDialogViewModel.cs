@@ -254,5 +254,85 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonAddSurveyAndServices
 
             base.Cleanup();
         }
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
+
+        public VesselHeaderDetailViewModel VesselHeaderDetail
+        {
+            get { return _vesselHeaderDetail; }
+            set
+            {
+                _vesselHeaderDetail = value;
+                RaisePropertyChanged(() => VesselHeaderDetail);
+            }
+        }
+
+        public DocumentDetailCollectionViewModel Items
+        {
+            get { return _items; }
+            set
+            {
+                _items = value;
+                RaisePropertyChanged(() => Items);
+            }
+        }
+
+        public YardDetailViewModel Yard
+        {
+            get { return _yard; }
+            set
+            {
+                _yard = value;
+                RaisePropertyChanged(() => Yard);
+            }
+        }
+
+        public YardBerthDetailCollection YardBerthDetailList
+        {
+            get { return _yardBerthDetailList; }
+            set
+            {
+                _yardBerthDetailList = value;
+                RaisePropertyChanged(() => YardBerthDetailList);
+            }
+        }
+
+        public List<string> LongitudeDirectionList
+        {
+            get { return _longitudeDirectionList; }
+            set
+            {
+                _longitudeDirectionList = value;
+                RaisePropertyChanged(() => LongitudeDirectionList);
+            }
+        }
+
+        public List<string> LatitudeDirectionList
+        {
+            get { return _latitudeDirectionList; }
+            set
+            {
+                _latitudeDirectionList = value;
+                RaisePropertyChanged(() => LatitudeDirectionList);
+            }
+        }
+
+        public CompanyResponse CompanyInfo
+        {
+            get { return _companyInfo; }
+            set
+            {
+                _companyInfo = value;
+                RaisePropertyChanged(() => CompanyInfo);
+            }
+        }
     }
 }

@@ -78,5 +78,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonAddThirdPartyCrew
             _addThirdPartyCrewCommand = null;
             base.Cleanup();
         }
+
+        public CommonAddThirdPartyCrewCollectionViewModel ThirdPartyCrewList
+        {
+            get { return _thirdPartyCrewList; }
+            set
+            {
+                _thirdPartyCrewList = value;
+                RaisePropertyChanged(() => ThirdPartyCrewList);
+            }
+        }
     }
 }

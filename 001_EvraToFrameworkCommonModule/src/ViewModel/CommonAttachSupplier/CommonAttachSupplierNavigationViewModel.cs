@@ -610,5 +610,205 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonAttachSupplier
         }
 
         #endregion
+
+        public string ParentId
+        {
+            get { return _parentId; }
+            set
+            {
+                _parentId = value;
+                RaisePropertyChanged(() => ParentId);
+            }
+        }
+
+        public bool IsApplicable
+        {
+            get { return _isApplicable; }
+            set
+            {
+                _isApplicable = value;
+                RaisePropertyChanged(() => IsApplicable);
+            }
+        }
+
+        public int SelectedCompanyCount
+        {
+            get { return _selectedCompanyCount; }
+            set
+            {
+                _selectedCompanyCount = value;
+                RaisePropertyChanged(() => SelectedCompanyCount);
+            }
+        }
+
+        public ProgressIndicator Progress
+        {
+            get { return _progress; }
+            set
+            {
+                _progress = value;
+                RaisePropertyChanged(() => Progress);
+            }
+        }
+
+        public string CommodityType
+        {
+            get { return _commodityType; }
+            set
+            {
+                _commodityType = value;
+                RaisePropertyChanged(() => CommodityType);
+            }
+        }
+
+        public string CompanyName
+        {
+            get { return _companyName; }
+            set
+            {
+                _companyName = value;
+                RaisePropertyChanged(() => CompanyName);
+            }
+        }
+
+        public string ContractType
+        {
+            get { return _contractType; }
+            set
+            {
+                _contractType = value;
+                RaisePropertyChanged(() => ContractType);
+            }
+        }
+
+        public SupplierContractType? SupplierType
+        {
+            get { return _supplierType; }
+            set
+            {
+                _supplierType = value;
+                RaisePropertyChanged(() => SupplierType);
+            }
+        }
+
+        public List<Lookup> Countries
+        {
+            get { return _countries; }
+            set
+            {
+                _countries = value;
+                RaisePropertyChanged(() => Countries);
+            }
+        }
+
+        public List<Lookup> ContractTypes
+        {
+            get { return _contractTypes; }
+            set
+            {
+                _contractTypes = value;
+                RaisePropertyChanged(() => ContractTypes);
+            }
+        }
+
+        public List<Lookup> CommodityTypes
+        {
+            get { return _commodityTypes; }
+            set
+            {
+                _commodityTypes = value;
+                RaisePropertyChanged(() => CommodityTypes);
+            }
+        }
+
+        public List<SupplierContractType> SupplierContractTypes
+        {
+            get { return _supplierContractTypes; }
+            set
+            {
+                _supplierContractTypes = value;
+                RaisePropertyChanged(() => SupplierContractTypes);
+            }
+        }
+
+        public CompanySearchResponseViewModel SelectedSupplier
+        {
+            get { return _selectedSupplier; }
+            set
+            {
+                _selectedSupplier = value;
+                RaisePropertyChanged(() => SelectedSupplier);
+            }
+        }
+
+        public AttachSupplier.AttachSupplierCollectionViewModel SupplierList
+        {
+            get { return _supplierList; }
+            set
+            {
+                _supplierList = value;
+                RaisePropertyChanged(() => SupplierList);
+            }
+        }
+
+        public CompanySearchRequest SelectedCompanyFilters
+        {
+            get { return _selectedCompanyFilters; }
+            set
+            {
+                _selectedCompanyFilters = value;
+                RaisePropertyChanged(() => SelectedCompanyFilters);
+            }
+        }
+
+        public CompanyLookupControlViewModel CompanyLookup
+        {
+            get { return _companyLookup; }
+            set
+            {
+                _companyLookup = value;
+                RaisePropertyChanged(() => CompanyLookup);
+            }
+        }
+
+        public CompanyLookupControlViewModel PurchasingOffice
+        {
+            get { return _purchasingOffice; }
+            set
+            {
+                _purchasingOffice = value;
+                RaisePropertyChanged(() => PurchasingOffice);
+            }
+        }
+
+        public SpecialisedObservableCollection<CmpCurrDetail> CurrencyList
+        {
+            get { return _currencyList; }
+            set
+            {
+                _currencyList = value;
+                RaisePropertyChanged(() => CurrencyList);
+            }
+        }
+
+        public CmpCurrDetail SelectedCurrency
+        {
+            get { return _selectedCurrency; }
+            set
+            {
+                _selectedCurrency = value;
+                RaisePropertyChanged(() => SelectedCurrency);
+            }
+        }
+
+        public List<string> SelectedOffices
+        {
+            get { return _selectedOffices; }
+            set
+            {
+                _selectedOffices = value;
+                RaisePropertyChanged(() => SelectedOffices);
+            }
+        }
     }
 }

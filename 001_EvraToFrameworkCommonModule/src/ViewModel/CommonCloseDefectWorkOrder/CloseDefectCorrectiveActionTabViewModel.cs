@@ -62,5 +62,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonCloseDefectWorkOrder
             base.Cleanup();
         }
         #endregion
+
+        public MarineCorrectiveActionDetailCollection MarineCorrectiveActionDetails
+        {
+            get { return _marineCorrectiveActionDetails; }
+            set
+            {
+                _marineCorrectiveActionDetails = value;
+                RaisePropertyChanged(() => MarineCorrectiveActionDetails);
+            }
+        }
     }
 }

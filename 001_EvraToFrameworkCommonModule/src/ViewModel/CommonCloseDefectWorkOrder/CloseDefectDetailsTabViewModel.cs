@@ -378,5 +378,115 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonCloseDefectWorkOrder
             // base.Cleanup runs last, after every owned child has been released.
             base.Cleanup();
         }
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
+
+        public bool IsApprovalDetailsVisible
+        {
+            get { return _isApprovalDetailsVisible; }
+            set
+            {
+                _isApprovalDetailsVisible = value;
+                RaisePropertyChanged(() => IsApprovalDetailsVisible);
+            }
+        }
+
+        public UpdateDefectCOCDetailsResponseViewModel DefectCOCDetails
+        {
+            get { return _defectCOCDetails; }
+            set
+            {
+                _defectCOCDetails = value;
+                RaisePropertyChanged(() => DefectCOCDetails);
+            }
+        }
+
+        public PreviewReportedDefectWorkOrderViewModel DefectsDetails
+        {
+            get { return _defectsDetails; }
+            set
+            {
+                _defectsDetails = value;
+                RaisePropertyChanged(() => DefectsDetails);
+            }
+        }
+
+        public DefectReportWorkOrderViewModel DefectWorkOrderDetail
+        {
+            get { return _defectWorkOrderDetail; }
+            set
+            {
+                _defectWorkOrderDetail = value;
+                RaisePropertyChanged(() => DefectWorkOrderDetail);
+            }
+        }
+
+        public List<DefectWorkOrderAttribute> ImpactList
+        {
+            get { return _impactList; }
+            set
+            {
+                _impactList = value;
+                RaisePropertyChanged(() => ImpactList);
+            }
+        }
+
+        public List<DefectWorkOrderAttribute> OffHirePeriodList
+        {
+            get { return _offHirePeriodList; }
+            set
+            {
+                _offHirePeriodList = value;
+                RaisePropertyChanged(() => OffHirePeriodList);
+            }
+        }
+
+        public List<Lookup> OffHireTypeList
+        {
+            get { return _offHireTypeList; }
+            set
+            {
+                _offHireTypeList = value;
+                RaisePropertyChanged(() => OffHireTypeList);
+            }
+        }
+
+        public DefectDetail DefectDetails
+        {
+            get { return _defectDetails; }
+            set
+            {
+                _defectDetails = value;
+                RaisePropertyChanged(() => DefectDetails);
+            }
+        }
+
+        public Framework.Common.ViewModel.SpecialisedObservableCollection<DefectReportWorkOrderPartsUsedViewModel> PartsUsed
+        {
+            get { return _partsUsed; }
+            set
+            {
+                _partsUsed = value;
+                RaisePropertyChanged(() => PartsUsed);
+            }
+        }
+
+        public bool ShowOtherSymptoms
+        {
+            get { return _showOtherSymptoms; }
+            set
+            {
+                _showOtherSymptoms = value;
+                RaisePropertyChanged(() => ShowOtherSymptoms);
+            }
+        }
     }
 }

@@ -374,5 +374,95 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonCloseDefectWorkOrder
             _closeDefectCommand = null;
             base.Cleanup();
         }
+
+        public string ComponentId
+        {
+            get { return _componentId; }
+            set
+            {
+                _componentId = value;
+                RaisePropertyChanged(() => ComponentId);
+            }
+        }
+
+        public string SystemAreaId
+        {
+            get { return _systemAreaId; }
+            set
+            {
+                _systemAreaId = value;
+                RaisePropertyChanged(() => SystemAreaId);
+            }
+        }
+
+        public string DwoId
+        {
+            get { return _dwoId; }
+            set
+            {
+                _dwoId = value;
+                RaisePropertyChanged(() => DwoId);
+            }
+        }
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
+
+        public VesselHeaderDetailViewModel VesselHeaderDetail
+        {
+            get { return _vesselHeaderDetail; }
+            set
+            {
+                _vesselHeaderDetail = value;
+                RaisePropertyChanged(() => VesselHeaderDetail);
+            }
+        }
+
+        public DefectDetail DefectDetails
+        {
+            get { return _defectDetails; }
+            set
+            {
+                _defectDetails = value;
+                RaisePropertyChanged(() => DefectDetails);
+            }
+        }
+
+        public PreviewReportedDefectWorkOrder DefectsDetails
+        {
+            get { return _defectsDetails; }
+            set
+            {
+                _defectsDetails = value;
+                RaisePropertyChanged(() => DefectsDetails);
+            }
+        }
+
+        public string SystemAreaPath
+        {
+            get { return _systemAreaPath; }
+            set
+            {
+                _systemAreaPath = value;
+                RaisePropertyChanged(() => SystemAreaPath);
+            }
+        }
+
+        public TabCollectionViewModel TabItems
+        {
+            get { return _tabItems; }
+            set
+            {
+                _tabItems = value;
+                RaisePropertyChanged(() => TabItems);
+            }
+        }
     }
 }

@@ -485,5 +485,65 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonCopyJobToVessel
             base.Cleanup();
         }
         #endregion
+
+        public GenericJobDetailViewModel SharedObject
+        {
+            get { return _sharedObject; }
+            set
+            {
+                _sharedObject = value;
+                RaisePropertyChanged(() => SharedObject);
+            }
+        }
+
+        public SpecialisedObservableCollection<CopyToVesselRequestViewModel> SelectedVessels
+        {
+            get { return _selectedVessels; }
+            set
+            {
+                _selectedVessels = value;
+                RaisePropertyChanged(() => SelectedVessels);
+            }
+        }
+
+        public string RankId
+        {
+            get { return _rankId; }
+            set
+            {
+                _rankId = value;
+                RaisePropertyChanged(() => RankId);
+            }
+        }
+
+        public string ApproverRankId
+        {
+            get { return _approverRankId; }
+            set
+            {
+                _approverRankId = value;
+                RaisePropertyChanged(() => ApproverRankId);
+            }
+        }
+
+        public string ResponsibleDepartmentId
+        {
+            get { return _responsibleDepartmentId; }
+            set
+            {
+                _responsibleDepartmentId = value;
+                RaisePropertyChanged(() => ResponsibleDepartmentId);
+            }
+        }
+
+        public bool IsCritical
+        {
+            get { return _isCritical; }
+            set
+            {
+                _isCritical = value;
+                RaisePropertyChanged(() => IsCritical);
+            }
+        }
     }
 }

@@ -702,5 +702,185 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonCopyJobToVessel
         }
 
         #endregion
+
+        public bool IsVesselApproverEnabled
+        {
+            get { return _isVesselApproverEnabled; }
+            set
+            {
+                _isVesselApproverEnabled = value;
+                RaisePropertyChanged(() => IsVesselApproverEnabled);
+            }
+        }
+
+        public bool IsOfficeApproverEnabled
+        {
+            get { return _isOfficeApproverEnabled; }
+            set
+            {
+                _isOfficeApproverEnabled = value;
+                RaisePropertyChanged(() => IsOfficeApproverEnabled);
+            }
+        }
+
+        public bool CanSelectRoundsJob
+        {
+            get { return _canSelectRoundsJob; }
+            set
+            {
+                _canSelectRoundsJob = value;
+                RaisePropertyChanged(() => CanSelectRoundsJob);
+            }
+        }
+
+        public bool IsPermitRequiredEnabled
+        {
+            get { return _isPermitRequiredEnabled; }
+            set
+            {
+                _isPermitRequiredEnabled = value;
+                RaisePropertyChanged(() => IsPermitRequiredEnabled);
+            }
+        }
+
+        public SpecialisedObservableCollection<SymptomsWrapper<Lookup>> PermitTypeList
+        {
+            get { return _permitTypeList; }
+            set
+            {
+                _permitTypeList = value;
+                RaisePropertyChanged(() => PermitTypeList);
+            }
+        }
+
+        public bool IsRecommendedPermitsVisible
+        {
+            get { return _isRecommendedPermitsVisible; }
+            set
+            {
+                _isRecommendedPermitsVisible = value;
+                RaisePropertyChanged(() => IsRecommendedPermitsVisible);
+            }
+        }
+
+        public SpecialisedObservableCollection<Lookup> SelectedPermits
+        {
+            get { return _selectedPermits; }
+            set
+            {
+                _selectedPermits = value;
+                RaisePropertyChanged(() => SelectedPermits);
+            }
+        }
+
+        public SpecialisedObservableCollection<Lookup> ApproversList
+        {
+            get { return _approversList; }
+            set
+            {
+                _approversList = value;
+                RaisePropertyChanged(() => ApproversList);
+            }
+        }
+
+        public OilGradeTypeLookupControlViewModel OilGradeTypeLookup
+        {
+            get { return _oilGradeTypeLookup; }
+            set
+            {
+                _oilGradeTypeLookup = value;
+                RaisePropertyChanged(() => OilGradeTypeLookup);
+            }
+        }
+
+        public SpecialisedObservableCollection<Lookup> AnalyseByCompanyList
+        {
+            get { return _analyseByCompanyList; }
+            set
+            {
+                _analyseByCompanyList = value;
+                RaisePropertyChanged(() => AnalyseByCompanyList);
+            }
+        }
+
+        public SpecialisedObservableCollection<MaintenanceAttributeLookupViewModel> OilSourceList
+        {
+            get { return _oilSourceList; }
+            set
+            {
+                _oilSourceList = value;
+                RaisePropertyChanged(() => OilSourceList);
+            }
+        }
+
+        public string OilGradeSourceId
+        {
+            get { return _oilGradeSourceId; }
+            set
+            {
+                _oilGradeSourceId = value;
+                RaisePropertyChanged(() => OilGradeSourceId);
+            }
+        }
+
+        public string SelectedAnalysisByCompanyId
+        {
+            get { return _selectedAnalysisByCompanyId; }
+            set
+            {
+                _selectedAnalysisByCompanyId = value;
+                RaisePropertyChanged(() => SelectedAnalysisByCompanyId);
+            }
+        }
+
+        public BaseScrollItem<Lookup> SelectedOilGrade
+        {
+            get { return _selectedOilGrade; }
+            set
+            {
+                _selectedOilGrade = value;
+                RaisePropertyChanged(() => SelectedOilGrade);
+            }
+        }
+
+        public List<Lookup> CbmTaskTemplates
+        {
+            get { return _cbmTaskTemplates; }
+            set
+            {
+                _cbmTaskTemplates = value;
+                RaisePropertyChanged(() => CbmTaskTemplates);
+            }
+        }
+
+        public string TtcId
+        {
+            get { return _ttcId; }
+            set
+            {
+                _ttcId = value;
+                RaisePropertyChanged(() => TtcId);
+            }
+        }
+
+        public SpecialisedObservableCollection<MaintenanceAttributeLookup> OriginalSourceList
+        {
+            get { return _originalSourceList; }
+            set
+            {
+                _originalSourceList = value;
+                RaisePropertyChanged(() => OriginalSourceList);
+            }
+        }
+
+        public string OriginalSourceIdentifier
+        {
+            get { return _originalSourceIdentifier; }
+            set
+            {
+                _originalSourceIdentifier = value;
+                RaisePropertyChanged(() => OriginalSourceIdentifier);
+            }
+        }
     }
 }

@@ -113,5 +113,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonCopyJobToVessel
             base.Cleanup();
         }
         #endregion
+
+        public CommonCopyToVesselViewModel VesselsView
+        {
+            get { return _vesselsView; }
+            set
+            {
+                _vesselsView = value;
+                RaisePropertyChanged(() => VesselsView);
+            }
+        }
     }
 }

@@ -462,5 +462,35 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonLinkCertificate
         /// given, and the comparison is case-sensitive.
         /// </summary>
         private bool IsCertificateNumberMatch(CommonVesselCertificatePreviewViewModel certificate) => certificate.Entity.CertificateNumber.Trim() == Parameter.CertificateNumber;
+
+        public CertificatePreviewFilter Filter
+        {
+            get { return _filter; }
+            set
+            {
+                _filter = value;
+                RaisePropertyChanged(() => Filter);
+            }
+        }
+
+        public string SelectedVesselCertificateId
+        {
+            get { return _selectedVesselCertificateId; }
+            set
+            {
+                _selectedVesselCertificateId = value;
+                RaisePropertyChanged(() => SelectedVesselCertificateId);
+            }
+        }
+
+        public bool IsOpen
+        {
+            get { return _isOpen; }
+            set
+            {
+                _isOpen = value;
+                RaisePropertyChanged(() => IsOpen);
+            }
+        }
     }
 }

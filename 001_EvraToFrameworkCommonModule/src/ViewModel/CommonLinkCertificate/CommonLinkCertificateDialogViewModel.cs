@@ -342,5 +342,85 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonLinkCertificate
             _saveCommand = null;
             base.Cleanup();
         }
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
+
+        public CommonCertificatesScrollCollectionViewModel Certificates
+        {
+            get { return _certificates; }
+            set
+            {
+                _certificates = value;
+                RaisePropertyChanged(() => Certificates);
+            }
+        }
+
+        public DateTime? FromDate
+        {
+            get { return _fromDate; }
+            set
+            {
+                _fromDate = value;
+                RaisePropertyChanged(() => FromDate);
+            }
+        }
+
+        public DateTime? ToDate
+        {
+            get { return _toDate; }
+            set
+            {
+                _toDate = value;
+                RaisePropertyChanged(() => ToDate);
+            }
+        }
+
+        public List<Lookup> TypeList
+        {
+            get { return _typeList; }
+            set
+            {
+                _typeList = value;
+                RaisePropertyChanged(() => TypeList);
+            }
+        }
+
+        public Lookup SelectedType
+        {
+            get { return _selectedType; }
+            set
+            {
+                _selectedType = value;
+                RaisePropertyChanged(() => SelectedType);
+            }
+        }
+
+        public bool IsDatesEnabled
+        {
+            get { return _isDatesEnabled; }
+            set
+            {
+                _isDatesEnabled = value;
+                RaisePropertyChanged(() => IsDatesEnabled);
+            }
+        }
+
+        public bool IsSingleSelect
+        {
+            get { return _isSingleSelect; }
+            set
+            {
+                _isSingleSelect = value;
+                RaisePropertyChanged(() => IsSingleSelect);
+            }
+        }
     }
 }

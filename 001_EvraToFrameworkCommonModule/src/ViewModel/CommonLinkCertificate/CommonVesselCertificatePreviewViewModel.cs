@@ -381,5 +381,85 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonLinkCertificate
             _unlinkCommand = null;
             base.Cleanup();
         }
+
+        public string ChangedDetailsMessage
+        {
+            get { return _changedDetailsMessage; }
+            set
+            {
+                _changedDetailsMessage = value;
+                RaisePropertyChanged(() => ChangedDetailsMessage);
+            }
+        }
+
+        public bool IsPermanentCertificate
+        {
+            get { return _isPermanentCertificate; }
+            set
+            {
+                _isPermanentCertificate = value;
+                RaisePropertyChanged(() => IsPermanentCertificate);
+            }
+        }
+
+        public PortLookupWrapper SelectedPort
+        {
+            get { return _selectedPort; }
+            set
+            {
+                _selectedPort = value;
+                RaisePropertyChanged(() => SelectedPort);
+            }
+        }
+
+        public string SelectedPortName
+        {
+            get { return _selectedPortName; }
+            set
+            {
+                _selectedPortName = value;
+                RaisePropertyChanged(() => SelectedPortName);
+            }
+        }
+
+        public string CertCombinedNumber
+        {
+            get { return _certCombinedNumber; }
+            set
+            {
+                _certCombinedNumber = value;
+                RaisePropertyChanged(() => CertCombinedNumber);
+            }
+        }
+
+        public PortLookupControlViewModel PortLookupLocation
+        {
+            get { return _portLookupLocation; }
+            set
+            {
+                _portLookupLocation = value;
+                RaisePropertyChanged(() => PortLookupLocation);
+            }
+        }
+
+        public bool IsFromIncompleteCertificate
+        {
+            get { return _isFromIncompleteCertificate; }
+            set
+            {
+                _isFromIncompleteCertificate = value;
+                RaisePropertyChanged(() => IsFromIncompleteCertificate);
+            }
+        }
+
+        public CommonPortCallHeaderCallout PortCallout
+        {
+            get { return _portCallout; }
+            set
+            {
+                _portCallout = value;
+                RaisePropertyChanged(() => PortCallout);
+            }
+        }
     }
 }

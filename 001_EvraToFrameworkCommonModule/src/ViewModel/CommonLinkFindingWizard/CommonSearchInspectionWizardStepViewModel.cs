@@ -382,5 +382,85 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonLinkFindingWizard
             base.Cleanup();
         }
         #endregion
+
+        public List<InspectionTypeDetailResponse> AllInspectionTypes
+        {
+            get { return _allInspectionTypes; }
+            set
+            {
+                _allInspectionTypes = value;
+                RaisePropertyChanged(() => AllInspectionTypes);
+            }
+        }
+
+        public DateTime? FromDate
+        {
+            get { return _fromDate; }
+            set
+            {
+                _fromDate = value;
+                RaisePropertyChanged(() => FromDate);
+            }
+        }
+
+        public DateTime? ToDate
+        {
+            get { return _toDate; }
+            set
+            {
+                _toDate = value;
+                RaisePropertyChanged(() => ToDate);
+            }
+        }
+
+        public bool IsFromDefect
+        {
+            get { return _isFromDefect; }
+            set
+            {
+                _isFromDefect = value;
+                RaisePropertyChanged(() => IsFromDefect);
+            }
+        }
+
+        public CommonViewNavigationParameter StartParam
+        {
+            get { return _startParam; }
+            set
+            {
+                _startParam = value;
+                RaisePropertyChanged(() => StartParam);
+            }
+        }
+
+        public VesselPreviewViewModel VesselHeaderDetail
+        {
+            get { return _vesselHeaderDetail; }
+            set
+            {
+                _vesselHeaderDetail = value;
+                RaisePropertyChanged(() => VesselHeaderDetail);
+            }
+        }
+
+        public LinkInspectionDetailsScrollCollection InspectionDetails
+        {
+            get { return _inspectionDetails; }
+            set
+            {
+                _inspectionDetails = value;
+                RaisePropertyChanged(() => InspectionDetails);
+            }
+        }
+
+        public bool IsAllSelected
+        {
+            get { return _isAllSelected; }
+            set
+            {
+                _isAllSelected = value;
+                RaisePropertyChanged(() => IsAllSelected);
+            }
+        }
     }
 }

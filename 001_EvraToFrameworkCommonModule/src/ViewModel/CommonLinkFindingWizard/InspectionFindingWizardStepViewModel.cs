@@ -318,5 +318,90 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonLinkFindingWizard
             _searchCommand = null;
             base.Cleanup();
         }
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+        }
+
+        public CommonViewNavigationParameter SharedData
+        {
+            get { return _sharedData; }
+            set
+            {
+                _sharedData = value;
+                RaisePropertyChanged(() => SharedData);
+            }
+        }
+
+        public InspectionFindingTypeDetail SelectedFindingType
+        {
+            get { return _selectedFindingType; }
+            set
+            {
+                _selectedFindingType = value;
+                RaisePropertyChanged(() => SelectedFindingType);
+            }
+        }
+
+        public string VesRefNo
+        {
+            get { return _vesRefNo; }
+            set
+            {
+                _vesRefNo = value;
+                RaisePropertyChanged(() => VesRefNo);
+            }
+        }
+
+        public string ChapterRefNo
+        {
+            get { return _chapterRefNo; }
+            set
+            {
+                _chapterRefNo = value;
+                RaisePropertyChanged(() => ChapterRefNo);
+            }
+        }
+
+        public SpecialisedObservableCollection<InspectionFindingSearchResponseViewModel> Findings
+        {
+            get { return _findings; }
+            set
+            {
+                _findings = value;
+                RaisePropertyChanged(() => Findings);
+            }
+        }
+
+        public bool IsSingleSelect
+        {
+            get { return _isSingleSelect; }
+            set
+            {
+                _isSingleSelect = value;
+                RaisePropertyChanged(() => IsSingleSelect);
+            }
+        }
+
+        public Dictionary<int, string> FindingFilters
+        {
+            get { return _findingFilters; }
+            set
+            {
+                _findingFilters = value;
+                RaisePropertyChanged(() => FindingFilters);
+            }
+        }
+
+        public KeyValuePair<int, string> SelectedFilter
+        {
+            get { return _selectedFilter; }
+            set
+            {
+                _selectedFilter = value;
+                RaisePropertyChanged(() => SelectedFilter);
+            }
+        }
     }
 }

@@ -233,5 +233,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonLinkJobMaintainer
             }
             base.Cleanup();
         }
+
+        public string CategoryId
+        {
+            get { return _categoryId; }
+            set
+            {
+                _categoryId = value;
+                RaisePropertyChanged(() => CategoryId);
+            }
+        }
     }
 }

@@ -815,5 +815,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMaintainerRA
         partial void OnIsDeletedChanged();
         partial void OnReportedDateChanging(ref DateTime? value);
         partial void OnReportedDateChanged();
+
+        public KPI InitialRiskColor
+        {
+            get { return _initialRiskColor; }
+            set
+            {
+                _initialRiskColor = value;
+                RaisePropertyChanged(() => InitialRiskColor);
+            }
+        }
+
+        public bool IsInitialRiskVisible
+        {
+            get { return _isInitialRiskVisible; }
+            set
+            {
+                _isInitialRiskVisible = value;
+                RaisePropertyChanged(() => IsInitialRiskVisible);
+            }
+        }
     }
 }

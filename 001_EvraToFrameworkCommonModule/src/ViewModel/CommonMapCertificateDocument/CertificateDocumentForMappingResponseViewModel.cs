@@ -167,5 +167,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMapCertificateDocument
         partial void OnCdtIdChanged();
         partial void OnGroupChanging(ref string value);
         partial void OnGroupChanged();
+
+        public SpecialisedObservableCollection<MaintenanceAttributeLookup> SelectedRequiredByList
+        {
+            get { return _selectedRequiredByList; }
+            set
+            {
+                _selectedRequiredByList = value;
+                RaisePropertyChanged(() => SelectedRequiredByList);
+            }
+        }
+
+        public List<CertificateMappingDetail> CertificateMappingDetail
+        {
+            get { return _certificateMappingDetail; }
+            set
+            {
+                _certificateMappingDetail = value;
+                RaisePropertyChanged(() => CertificateMappingDetail);
+            }
+        }
     }
 }

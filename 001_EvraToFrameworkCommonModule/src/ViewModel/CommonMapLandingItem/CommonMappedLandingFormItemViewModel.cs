@@ -135,5 +135,35 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMapLandingItem
 
             base.Cleanup();
         }
+
+        public VesselHeaderDetailViewModel VesselHeaderDetail
+        {
+            get { return _vesselHeaderDetail; }
+            set
+            {
+                _vesselHeaderDetail = value;
+                RaisePropertyChanged(() => VesselHeaderDetail);
+            }
+        }
+
+        public SpecialisedObservableCollection<LandingFormItemDetailViewModel> LandingItemsList
+        {
+            get { return _landingItemsList; }
+            set
+            {
+                _landingItemsList = value;
+                RaisePropertyChanged(() => LandingItemsList);
+            }
+        }
+
+        public LandingFormDetailViewModel LandingDetails
+        {
+            get { return _landingDetails; }
+            set
+            {
+                _landingDetails = value;
+                RaisePropertyChanged(() => LandingDetails);
+            }
+        }
     }
 }

@@ -152,5 +152,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMapLandingItem
 
             base.Cleanup();
         }
+
+        public CommonLandingFormDetailScrollCollection LandingFormDetailsList
+        {
+            get { return _landingFormDetailsList; }
+            set
+            {
+                _landingFormDetailsList = value;
+                RaisePropertyChanged(() => LandingFormDetailsList);
+            }
+        }
     }
 }

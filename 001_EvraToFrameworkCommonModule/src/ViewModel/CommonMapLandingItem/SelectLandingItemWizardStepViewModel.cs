@@ -187,5 +187,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMapLandingItem
 
             base.Cleanup();
         }
+
+        public SpecialisedObservableCollection<LandingFormItemDetailViewModel> LandingItemsList
+        {
+            get { return _landingItemsList; }
+            set
+            {
+                _landingItemsList = value;
+                RaisePropertyChanged(() => LandingItemsList);
+            }
+        }
     }
 }

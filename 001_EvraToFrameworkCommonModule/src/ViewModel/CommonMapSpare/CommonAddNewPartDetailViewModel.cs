@@ -320,5 +320,45 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMapSpare
 
         #endregion
 
+
+        public CommonAddNewPartGeneralTabViewModel GeneralTab
+        {
+            get { return _generalTab; }
+            set
+            {
+                _generalTab = value;
+                RaisePropertyChanged(() => GeneralTab);
+            }
+        }
+
+        public TabCollectionViewModel TabItems
+        {
+            get { return _tabItems; }
+            set
+            {
+                _tabItems = value;
+                RaisePropertyChanged(() => TabItems);
+            }
+        }
+
+        public VesselInventoryViewModel PartDetails
+        {
+            get { return _partDetails; }
+            set
+            {
+                _partDetails = value;
+                RaisePropertyChanged(() => PartDetails);
+            }
+        }
+
+        public OrderLineParameters Parameters
+        {
+            get { return _parameters; }
+            set
+            {
+                _parameters = value;
+                RaisePropertyChanged(() => Parameters);
+            }
+        }
     }
 }

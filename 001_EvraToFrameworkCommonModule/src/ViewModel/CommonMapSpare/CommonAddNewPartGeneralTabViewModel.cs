@@ -599,5 +599,105 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMapSpare
             base.Cleanup();
         }
         #endregion
+
+        public bool IsValidateInCatalogueVisible
+        {
+            get { return _isValidateInCatalogueVisible; }
+            set
+            {
+                _isValidateInCatalogueVisible = value;
+                RaisePropertyChanged(() => IsValidateInCatalogueVisible);
+            }
+        }
+
+        public bool IsCatalogueIdAvailable
+        {
+            get { return _isCatalogueIdAvailable; }
+            set
+            {
+                _isCatalogueIdAvailable = value;
+                RaisePropertyChanged(() => IsCatalogueIdAvailable);
+            }
+        }
+
+        public string VesselCurrency
+        {
+            get { return _vesselCurrency; }
+            set
+            {
+                _vesselCurrency = value;
+                RaisePropertyChanged(() => VesselCurrency);
+            }
+        }
+
+        public List<Lookup> DangerousGoods
+        {
+            get { return _dangerousGoods; }
+            set
+            {
+                _dangerousGoods = value;
+                RaisePropertyChanged(() => DangerousGoods);
+            }
+        }
+
+        public List<Lookup> UnitList
+        {
+            get { return _unitList; }
+            set
+            {
+                _unitList = value;
+                RaisePropertyChanged(() => UnitList);
+            }
+        }
+
+        public CommonAdjustStockDetailCollectionViewModel StockDetailList
+        {
+            get { return _stockDetailList; }
+            set
+            {
+                _stockDetailList = value;
+                RaisePropertyChanged(() => StockDetailList);
+            }
+        }
+
+        public CommonAlternativePartCollectionViewModel AlternativePartNumberList
+        {
+            get { return _alternativePartNumberList; }
+            set
+            {
+                _alternativePartNumberList = value;
+                RaisePropertyChanged(() => AlternativePartNumberList);
+            }
+        }
+
+        public CommonSparesMappedComponentListViewModel MappedComponentsList
+        {
+            get { return _mappedComponentsList; }
+            set
+            {
+                _mappedComponentsList = value;
+                RaisePropertyChanged(() => MappedComponentsList);
+            }
+        }
+
+        public bool IsCriticalEnabled
+        {
+            get { return _isCriticalEnabled; }
+            set
+            {
+                _isCriticalEnabled = value;
+                RaisePropertyChanged(() => IsCriticalEnabled);
+            }
+        }
+
+        public List<MaintenanceAttributeLookup> PartTypeList
+        {
+            get { return _partTypeList; }
+            set
+            {
+                _partTypeList = value;
+                RaisePropertyChanged(() => PartTypeList);
+            }
+        }
     }
 }

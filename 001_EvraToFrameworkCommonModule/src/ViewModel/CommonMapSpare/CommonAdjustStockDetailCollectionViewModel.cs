@@ -263,5 +263,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMapSpare
             base.Cleanup();
         }
         #endregion
+
+        public List<MaintenanceAttributeLookupViewModel> ConditionList
+        {
+            get { return _conditionList; }
+            set
+            {
+                _conditionList = value;
+                RaisePropertyChanged(() => ConditionList);
+            }
+        }
     }
 }

@@ -197,5 +197,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMapSpare
             base.Cleanup();
         }
         #endregion
+
+        public List<MaintenanceAttributeLookupViewModel> AlternativeTypeList
+        {
+            get { return _alternativeTypeList; }
+            set
+            {
+                _alternativeTypeList = value;
+                RaisePropertyChanged(() => AlternativeTypeList);
+            }
+        }
     }
 }

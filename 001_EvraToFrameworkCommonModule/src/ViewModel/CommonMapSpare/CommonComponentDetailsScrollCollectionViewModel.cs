@@ -433,5 +433,85 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMapSpare
         }
         #endregion
         partial void OnSelectedComponentChanged();
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
+
+        public string ComponentId
+        {
+            get { return _componentId; }
+            set
+            {
+                _componentId = value;
+                RaisePropertyChanged(() => ComponentId);
+            }
+        }
+
+        public string TopSystemAreaId
+        {
+            get { return _topSystemAreaId; }
+            set
+            {
+                _topSystemAreaId = value;
+                RaisePropertyChanged(() => TopSystemAreaId);
+            }
+        }
+
+        public string ModuleId
+        {
+            get { return _moduleId; }
+            set
+            {
+                _moduleId = value;
+                RaisePropertyChanged(() => ModuleId);
+            }
+        }
+
+        public string ComponentName
+        {
+            get { return _componentName; }
+            set
+            {
+                _componentName = value;
+                RaisePropertyChanged(() => ComponentName);
+            }
+        }
+
+        public bool IsSearchAllText
+        {
+            get { return _isSearchAllText; }
+            set
+            {
+                _isSearchAllText = value;
+                RaisePropertyChanged(() => IsSearchAllText);
+            }
+        }
+
+        public SpecialisedObservableCollection<Criticality> Criticality
+        {
+            get { return _criticality; }
+            set
+            {
+                _criticality = value;
+                RaisePropertyChanged(() => Criticality);
+            }
+        }
+
+        public Criticality? SelectedCriticality
+        {
+            get { return _selectedCriticality; }
+            set
+            {
+                _selectedCriticality = value;
+                RaisePropertyChanged(() => SelectedCriticality);
+            }
+        }
     }
 }

@@ -203,5 +203,65 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMapSpare
             base.Cleanup();
         }
         #endregion
+
+        public CommonSparesMappedComponentListViewModel MappedComponentsList
+        {
+            get { return _mappedComponentsList; }
+            set
+            {
+                _mappedComponentsList = value;
+                RaisePropertyChanged(() => MappedComponentsList);
+            }
+        }
+
+        public string BarcodeText
+        {
+            get { return _barcodeText; }
+            set
+            {
+                _barcodeText = value;
+                RaisePropertyChanged(() => BarcodeText);
+            }
+        }
+
+        public string SelectedUnit
+        {
+            get { return _selectedUnit; }
+            set
+            {
+                _selectedUnit = value;
+                RaisePropertyChanged(() => SelectedUnit);
+            }
+        }
+
+        public CommonAlternativePartCollectionViewModel AlternativePartNumberList
+        {
+            get { return _alternativePartNumberList; }
+            set
+            {
+                _alternativePartNumberList = value;
+                RaisePropertyChanged(() => AlternativePartNumberList);
+            }
+        }
+
+        public CommonStockDetailCollectionViewModel StockDetailList
+        {
+            get { return _stockDetailList; }
+            set
+            {
+                _stockDetailList = value;
+                RaisePropertyChanged(() => StockDetailList);
+            }
+        }
+
+        public VesselInventoryViewModel SparePartDetail
+        {
+            get { return _sparePartDetail; }
+            set
+            {
+                _sparePartDetail = value;
+                RaisePropertyChanged(() => SparePartDetail);
+            }
+        }
     }
 }

@@ -422,5 +422,55 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMapSpare
         }
 
         #endregion Clean up
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
+
+        public bool UseTreeWithComponentHierarchy
+        {
+            get { return _useTreeWithComponentHierarchy; }
+            set
+            {
+                _useTreeWithComponentHierarchy = value;
+                RaisePropertyChanged(() => UseTreeWithComponentHierarchy);
+            }
+        }
+
+        public SpecialisedObservableCollection<ComponentCategoryTreeResponseViewModel> CategoryComponent
+        {
+            get { return _categoryComponent; }
+            set
+            {
+                _categoryComponent = value;
+                RaisePropertyChanged(() => CategoryComponent);
+            }
+        }
+
+        public ComponentCategoryTreeResponseViewModel SelectedCategoryComponent
+        {
+            get { return _selectedCategoryComponent; }
+            set
+            {
+                _selectedCategoryComponent = value;
+                RaisePropertyChanged(() => SelectedCategoryComponent);
+            }
+        }
+
+        public bool IsJobDetails
+        {
+            get { return _isJobDetails; }
+            set
+            {
+                _isJobDetails = value;
+                RaisePropertyChanged(() => IsJobDetails);
+            }
+        }
     }
 }

@@ -493,5 +493,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMapSpare
         }
 
         #endregion
+
+        public CommonAddNewPartDetailViewModel NewPartDetails
+        {
+            get { return _newPartDetails; }
+            set
+            {
+                _newPartDetails = value;
+                RaisePropertyChanged(() => NewPartDetails);
+            }
+        }
     }
 }

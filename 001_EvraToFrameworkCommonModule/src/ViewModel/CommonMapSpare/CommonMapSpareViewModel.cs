@@ -114,5 +114,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMapSpare
             }
             base.Cleanup();
         }
+
+        public CommonSpareScrollCollectionViewModel PartList
+        {
+            get { return _partList; }
+            set
+            {
+                _partList = value;
+                RaisePropertyChanged(() => PartList);
+            }
+        }
     }
 }

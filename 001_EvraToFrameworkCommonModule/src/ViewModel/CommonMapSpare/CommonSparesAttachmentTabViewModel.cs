@@ -173,5 +173,35 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMapSpare
             base.Cleanup();
         }
         #endregion
+
+        public DocumentDetailCollectionViewModel Items
+        {
+            get { return _items; }
+            set
+            {
+                _items = value;
+                RaisePropertyChanged(() => Items);
+            }
+        }
+
+        public SpecialisedObservableCollection<OrderlineAttachmentDetailViewModel> PolAttachment
+        {
+            get { return _polAttachment; }
+            set
+            {
+                _polAttachment = value;
+                RaisePropertyChanged(() => PolAttachment);
+            }
+        }
+
+        public VesselInventoryViewModel SharedObject
+        {
+            get { return _sharedObject; }
+            set
+            {
+                _sharedObject = value;
+                RaisePropertyChanged(() => SharedObject);
+            }
+        }
     }
 }

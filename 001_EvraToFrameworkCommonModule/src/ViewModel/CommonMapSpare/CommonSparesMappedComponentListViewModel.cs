@@ -281,5 +281,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMapSpare
         }
         #endregion
 
+
+        public bool IsAllSelected
+        {
+            get { return _isAllSelected; }
+            set
+            {
+                _isAllSelected = value;
+                RaisePropertyChanged(() => IsAllSelected);
+            }
+        }
+
+        public int DisplayItemsCount
+        {
+            get { return _displayItemsCount; }
+            set
+            {
+                _displayItemsCount = value;
+                RaisePropertyChanged(() => DisplayItemsCount);
+            }
+        }
     }
 }

@@ -301,5 +301,45 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMapSpare
             _deleteStockLocationCommand = null;
             base.Cleanup();
         }
+
+        public string VesselInventoryId
+        {
+            get { return _vesselInventoryId; }
+            set
+            {
+                _vesselInventoryId = value;
+                RaisePropertyChanged(() => VesselInventoryId);
+            }
+        }
+
+        public List<MaintenanceAttributeLookupViewModel> ConditionList
+        {
+            get { return _conditionList; }
+            set
+            {
+                _conditionList = value;
+                RaisePropertyChanged(() => ConditionList);
+            }
+        }
+
+        public LocationLookupControlViewModel LocationLookup
+        {
+            get { return _locationLookup; }
+            set
+            {
+                _locationLookup = value;
+                RaisePropertyChanged(() => LocationLookup);
+            }
+        }
+
+        public int StockDetailCount
+        {
+            get { return _stockDetailCount; }
+            set
+            {
+                _stockDetailCount = value;
+                RaisePropertyChanged(() => StockDetailCount);
+            }
+        }
     }
 }

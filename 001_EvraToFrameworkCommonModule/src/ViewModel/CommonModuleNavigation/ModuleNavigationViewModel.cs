@@ -60,5 +60,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonModuleNavigation
         #endregion
 
 
+
+        public string NavigationType
+        {
+            get { return _navigationType; }
+            set
+            {
+                _navigationType = value;
+                RaisePropertyChanged(() => NavigationType);
+            }
+        }
     }
 }

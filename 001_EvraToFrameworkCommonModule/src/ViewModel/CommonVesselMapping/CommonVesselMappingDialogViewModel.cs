@@ -137,5 +137,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonVesselMapping
 
         #endregion
 
+
+        public CommonVesselTypeMapper VesselMapper
+        {
+            get { return _vesselMapper; }
+            set
+            {
+                _vesselMapper = value;
+                RaisePropertyChanged(() => VesselMapper);
+            }
+        }
+
+        public bool IsViewMode
+        {
+            get { return _isViewMode; }
+            set
+            {
+                _isViewMode = value;
+                RaisePropertyChanged(() => IsViewMode);
+            }
+        }
     }
 }

@@ -75,6 +75,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyDetail
 
             base.Cleanup();
         }
+
+        public VesselManagementCompanyDetailViewModel VesselManagementContractSetup
+        {
+            get { return _vesselManagementContractSetup; }
+            set
+            {
+                _vesselManagementContractSetup = value;
+                RaisePropertyChanged(() => VesselManagementContractSetup);
+            }
+        }
     }
 
 }

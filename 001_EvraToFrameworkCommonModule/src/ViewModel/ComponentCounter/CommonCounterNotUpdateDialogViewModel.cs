@@ -102,5 +102,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ComponentCounter
         }
 
         #endregion
+
+        public SpecialisedObservableCollection<NonUpdatedCounterComponentResponseViewModel> ComponentList
+        {
+            get { return _componentList; }
+            set
+            {
+                _componentList = value;
+                RaisePropertyChanged(() => ComponentList);
+            }
+        }
     }
 }

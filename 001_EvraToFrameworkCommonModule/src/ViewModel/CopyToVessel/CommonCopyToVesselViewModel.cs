@@ -885,5 +885,85 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CopyToVessel
             base.Cleanup();
         }
 
+
+        public List<Tuple<string, string>> ParentChildIdPairs
+        {
+            get { return _parentChildIdPairs; }
+            set
+            {
+                _parentChildIdPairs = value;
+                RaisePropertyChanged(() => ParentChildIdPairs);
+            }
+        }
+
+        public DrillCampaignMaintainerViewModel SharedObject
+        {
+            get { return _sharedObject; }
+            set
+            {
+                _sharedObject = value;
+                RaisePropertyChanged(() => SharedObject);
+            }
+        }
+
+        public bool IsViewMode
+        {
+            get { return _isViewMode; }
+            set
+            {
+                _isViewMode = value;
+                RaisePropertyChanged(() => IsViewMode);
+            }
+        }
+
+        public CommonVesselGroupItemsViewModel VesselGroups
+        {
+            get { return _vesselGroups; }
+            set
+            {
+                _vesselGroups = value;
+                RaisePropertyChanged(() => VesselGroups);
+            }
+        }
+
+        public SpecialisedObservableCollection<CommonVesselMappingHeaderItemViewModel> SelectedVesselGroups
+        {
+            get { return _selectedVesselGroups; }
+            set
+            {
+                _selectedVesselGroups = value;
+                RaisePropertyChanged(() => SelectedVesselGroups);
+            }
+        }
+
+        public bool ShowSelectedVessel
+        {
+            get { return _showSelectedVessel; }
+            set
+            {
+                _showSelectedVessel = value;
+                RaisePropertyChanged(() => ShowSelectedVessel);
+            }
+        }
+
+        public string CampaignOverdueMessage
+        {
+            get { return _campaignOverdueMessage; }
+            set
+            {
+                _campaignOverdueMessage = value;
+                RaisePropertyChanged(() => CampaignOverdueMessage);
+            }
+        }
+
+        public bool IsTabEnabled
+        {
+            get { return _isTabEnabled; }
+            set
+            {
+                _isTabEnabled = value;
+                RaisePropertyChanged(() => IsTabEnabled);
+            }
+        }
     }
 }

@@ -819,5 +819,195 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CreateEntityMemo
             _parameter = null;
             base.Cleanup();
         }
+
+        public string SelectedUser
+        {
+            get { return _selectedUser; }
+            set
+            {
+                _selectedUser = value;
+                RaisePropertyChanged(() => SelectedUser);
+            }
+        }
+
+        public EntityOrderNoteRequestViewModel OrderNoteDetail
+        {
+            get { return _orderNoteDetail; }
+            set
+            {
+                _orderNoteDetail = value;
+                RaisePropertyChanged(() => OrderNoteDetail);
+            }
+        }
+
+        public bool IncludeOrderNotes
+        {
+            get { return _includeOrderNotes; }
+            set
+            {
+                _includeOrderNotes = value;
+                RaisePropertyChanged(() => IncludeOrderNotes);
+            }
+        }
+
+        public string CcEmail
+        {
+            get { return _ccEmail; }
+            set
+            {
+                _ccEmail = value;
+                RaisePropertyChanged(() => CcEmail);
+            }
+        }
+
+        public ObservableCollection<string> ToCCRecipients
+        {
+            get { return _toCCRecipients; }
+            set
+            {
+                _toCCRecipients = value;
+                RaisePropertyChanged(() => ToCCRecipients);
+            }
+        }
+
+        public SpecialisedObservableCollection<Lookup> RecipientList
+        {
+            get { return _recipientList; }
+            set
+            {
+                _recipientList = value;
+                RaisePropertyChanged(() => RecipientList);
+            }
+        }
+
+        public List<Lookup> Categories
+        {
+            get { return _categories; }
+            set
+            {
+                _categories = value;
+                RaisePropertyChanged(() => Categories);
+            }
+        }
+
+        public string OrderNotes
+        {
+            get { return _orderNotes; }
+            set
+            {
+                _orderNotes = value;
+                RaisePropertyChanged(() => OrderNotes);
+            }
+        }
+
+        public bool IsUserLookupVisible
+        {
+            get { return _isUserLookupVisible; }
+            set
+            {
+                _isUserLookupVisible = value;
+                RaisePropertyChanged(() => IsUserLookupVisible);
+            }
+        }
+
+        public Lookup SelectedRecipient
+        {
+            get { return _selectedRecipient; }
+            set
+            {
+                _selectedRecipient = value;
+                RaisePropertyChanged(() => SelectedRecipient);
+            }
+        }
+
+        public UserLookupControlViewModel UsersLookup
+        {
+            get { return _usersLookup; }
+            set
+            {
+                _usersLookup = value;
+                RaisePropertyChanged(() => UsersLookup);
+            }
+        }
+
+        public UserSearchResponse SelectedRecipientDetails
+        {
+            get { return _selectedRecipientDetails; }
+            set
+            {
+                _selectedRecipientDetails = value;
+                RaisePropertyChanged(() => SelectedRecipientDetails);
+            }
+        }
+
+        public string SelectedRecipientDetailsUserEmail
+        {
+            get { return _selectedRecipientDetailsUserEmail; }
+            set
+            {
+                _selectedRecipientDetailsUserEmail = value;
+                RaisePropertyChanged(() => SelectedRecipientDetailsUserEmail);
+            }
+        }
+
+        public bool IsReplyPending
+        {
+            get { return _isReplyPending; }
+            set
+            {
+                _isReplyPending = value;
+                RaisePropertyChanged(() => IsReplyPending);
+            }
+        }
+
+        public List<Lookup> UserEmail
+        {
+            get { return _userEmail; }
+            set
+            {
+                _userEmail = value;
+                RaisePropertyChanged(() => UserEmail);
+            }
+        }
+
+        public bool IsPoLevelAuthorisation
+        {
+            get { return _isPoLevelAuthorisation; }
+            set
+            {
+                _isPoLevelAuthorisation = value;
+                RaisePropertyChanged(() => IsPoLevelAuthorisation);
+            }
+        }
+
+        public bool IsAuthRequiredCategory
+        {
+            get { return _isAuthRequiredCategory; }
+            set
+            {
+                _isAuthRequiredCategory = value;
+                RaisePropertyChanged(() => IsAuthRequiredCategory);
+            }
+        }
+
+        public bool IsBudgetExceed
+        {
+            get { return _isBudgetExceed; }
+            set
+            {
+                _isBudgetExceed = value;
+                RaisePropertyChanged(() => IsBudgetExceed);
+            }
+        }
+
+        public string Justification
+        {
+            get { return _justification; }
+            set
+            {
+                _justification = value;
+                RaisePropertyChanged(() => Justification);
+            }
+        }
     }
 }

@@ -1402,5 +1402,245 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CreateInvoiceManually
             base.Cleanup();
         }
         #endregion
+
+        public RelatedCompanyLookupControlViewModel SupplierLookup
+        {
+            get { return _supplierLookup; }
+            set
+            {
+                _supplierLookup = value;
+                RaisePropertyChanged(() => SupplierLookup);
+            }
+        }
+
+        public string InvoiceSupplierId
+        {
+            get { return _invoiceSupplierId; }
+            set
+            {
+                _invoiceSupplierId = value;
+                RaisePropertyChanged(() => InvoiceSupplierId);
+            }
+        }
+
+        public int? CreditDays
+        {
+            get { return _creditDays; }
+            set
+            {
+                _creditDays = value;
+                RaisePropertyChanged(() => CreditDays);
+            }
+        }
+
+        public string VesselName
+        {
+            get { return _vesselName; }
+            set
+            {
+                _vesselName = value;
+                RaisePropertyChanged(() => VesselName);
+            }
+        }
+
+        public string SupplierName
+        {
+            get { return _supplierName; }
+            set
+            {
+                _supplierName = value;
+                RaisePropertyChanged(() => SupplierName);
+            }
+        }
+
+        public decimal? GoodsValue
+        {
+            get { return _goodsValue; }
+            set
+            {
+                _goodsValue = value;
+                RaisePropertyChanged(() => GoodsValue);
+            }
+        }
+
+        public decimal? Freight
+        {
+            get { return _freight; }
+            set
+            {
+                _freight = value;
+                RaisePropertyChanged(() => Freight);
+            }
+        }
+
+        public decimal? Tax1
+        {
+            get { return _tax1; }
+            set
+            {
+                _tax1 = value;
+                RaisePropertyChanged(() => Tax1);
+            }
+        }
+
+        public decimal? Tax2
+        {
+            get { return _tax2; }
+            set
+            {
+                _tax2 = value;
+                RaisePropertyChanged(() => Tax2);
+            }
+        }
+
+        public decimal? Tax3
+        {
+            get { return _tax3; }
+            set
+            {
+                _tax3 = value;
+                RaisePropertyChanged(() => Tax3);
+            }
+        }
+
+        public decimal? TotalAmount
+        {
+            get { return _totalAmount; }
+            set
+            {
+                _totalAmount = value;
+                RaisePropertyChanged(() => TotalAmount);
+            }
+        }
+
+        public DateTime? InvoiceDate
+        {
+            get { return _invoiceDate; }
+            set
+            {
+                _invoiceDate = value;
+                RaisePropertyChanged(() => InvoiceDate);
+            }
+        }
+
+        public bool IsInvoiceForSelectedOrder
+        {
+            get { return _isInvoiceForSelectedOrder; }
+            set
+            {
+                _isInvoiceForSelectedOrder = value;
+                RaisePropertyChanged(() => IsInvoiceForSelectedOrder);
+            }
+        }
+
+        public bool IsFreightOrder
+        {
+            get { return _isFreightOrder; }
+            set
+            {
+                _isFreightOrder = value;
+                RaisePropertyChanged(() => IsFreightOrder);
+            }
+        }
+
+        public string AccountingCompanyId
+        {
+            get { return _accountingCompanyId; }
+            set
+            {
+                _accountingCompanyId = value;
+                RaisePropertyChanged(() => AccountingCompanyId);
+            }
+        }
+
+        public string OrderNumber
+        {
+            get { return _orderNumber; }
+            set
+            {
+                _orderNumber = value;
+                RaisePropertyChanged(() => OrderNumber);
+            }
+        }
+
+        public string InvoiceNumber
+        {
+            get { return _invoiceNumber; }
+            set
+            {
+                _invoiceNumber = value;
+                RaisePropertyChanged(() => InvoiceNumber);
+            }
+        }
+
+        public string UploadInvoiceFileName
+        {
+            get { return _uploadInvoiceFileName; }
+            set
+            {
+                _uploadInvoiceFileName = value;
+                RaisePropertyChanged(() => UploadInvoiceFileName);
+            }
+        }
+
+        public string PurchaseOrderFormattedAccruals
+        {
+            get { return _purchaseOrderFormattedAccruals; }
+            set
+            {
+                _purchaseOrderFormattedAccruals = value;
+                RaisePropertyChanged(() => PurchaseOrderFormattedAccruals);
+            }
+        }
+
+        public bool IsTaxesApplicable
+        {
+            get { return _isTaxesApplicable; }
+            set
+            {
+                _isTaxesApplicable = value;
+                RaisePropertyChanged(() => IsTaxesApplicable);
+            }
+        }
+
+        public List<string> CurrencyList
+        {
+            get { return _currencyList; }
+            set
+            {
+                _currencyList = value;
+                RaisePropertyChanged(() => CurrencyList);
+            }
+        }
+
+        public string SelectedCurrency
+        {
+            get { return _selectedCurrency; }
+            set
+            {
+                _selectedCurrency = value;
+                RaisePropertyChanged(() => SelectedCurrency);
+            }
+        }
+
+        public bool IsCreditNote
+        {
+            get { return _isCreditNote; }
+            set
+            {
+                _isCreditNote = value;
+                RaisePropertyChanged(() => IsCreditNote);
+            }
+        }
+
+        public JournalType JournalType
+        {
+            get { return _journalType; }
+            set
+            {
+                _journalType = value;
+                RaisePropertyChanged(() => JournalType);
+            }
+        }
     }
 }

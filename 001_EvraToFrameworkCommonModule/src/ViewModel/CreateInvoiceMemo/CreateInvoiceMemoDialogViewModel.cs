@@ -368,5 +368,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CreateInvoiceMemo
 
             base.Cleanup();
         }
+
+        public bool IsForCrewAccountsPayable
+        {
+            get { return _isForCrewAccountsPayable; }
+            set
+            {
+                _isForCrewAccountsPayable = value;
+                RaisePropertyChanged(() => IsForCrewAccountsPayable);
+            }
+        }
+
+        public CreateInvoiceMemoViewModel CreateMemoView
+        {
+            get { return _createMemoView; }
+            set
+            {
+                _createMemoView = value;
+                RaisePropertyChanged(() => CreateMemoView);
+            }
+        }
     }
 }

@@ -543,5 +543,105 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CreateInvoiceMemo
             base.Cleanup();
         }
         #endregion
+
+        public string RepliedToMemoId
+        {
+            get { return _repliedToMemoId; }
+            set
+            {
+                _repliedToMemoId = value;
+                RaisePropertyChanged(() => RepliedToMemoId);
+            }
+        }
+
+        public UserLookupControlViewModel UsersLookup
+        {
+            get { return _usersLookup; }
+            set
+            {
+                _usersLookup = value;
+                RaisePropertyChanged(() => UsersLookup);
+            }
+        }
+
+        public List<MemoRecipientType> RecipientList
+        {
+            get { return _recipientList; }
+            set
+            {
+                _recipientList = value;
+                RaisePropertyChanged(() => RecipientList);
+            }
+        }
+
+        public bool IsUserLookupVisible
+        {
+            get { return _isUserLookupVisible; }
+            set
+            {
+                _isUserLookupVisible = value;
+                RaisePropertyChanged(() => IsUserLookupVisible);
+            }
+        }
+
+        public MemoRecipientType? SelectedRecipient
+        {
+            get { return _selectedRecipient; }
+            set
+            {
+                _selectedRecipient = value;
+                RaisePropertyChanged(() => SelectedRecipient);
+            }
+        }
+
+        public SpecialisedObservableCollection<MemoNoteTypeResponse> MemoTypeList
+        {
+            get { return _memoTypeList; }
+            set
+            {
+                _memoTypeList = value;
+                RaisePropertyChanged(() => MemoTypeList);
+            }
+        }
+
+        public MemoNoteTypeResponse SelectedMemoNoteType
+        {
+            get { return _selectedMemoNoteType; }
+            set
+            {
+                _selectedMemoNoteType = value;
+                RaisePropertyChanged(() => SelectedMemoNoteType);
+            }
+        }
+
+        public string SelectedUser
+        {
+            get { return _selectedUser; }
+            set
+            {
+                _selectedUser = value;
+                RaisePropertyChanged(() => SelectedUser);
+            }
+        }
+
+        public UserSearchResponse SelectedRecipientDetails
+        {
+            get { return _selectedRecipientDetails; }
+            set
+            {
+                _selectedRecipientDetails = value;
+                RaisePropertyChanged(() => SelectedRecipientDetails);
+            }
+        }
+
+        public string CcEmail
+        {
+            get { return _ccEmail; }
+            set
+            {
+                _ccEmail = value;
+                RaisePropertyChanged(() => CcEmail);
+            }
+        }
     }
 }

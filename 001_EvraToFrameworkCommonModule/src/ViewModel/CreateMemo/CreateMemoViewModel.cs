@@ -1002,5 +1002,155 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CreateMemo
         }
 
         #endregion
+
+        public bool IsReplied
+        {
+            get { return _isReplied; }
+            set
+            {
+                _isReplied = value;
+                RaisePropertyChanged(() => IsReplied);
+            }
+        }
+
+        public string SupplierId
+        {
+            get { return _supplierId; }
+            set
+            {
+                _supplierId = value;
+                RaisePropertyChanged(() => SupplierId);
+            }
+        }
+
+        public List<RecipientType> RecipientList
+        {
+            get { return _recipientList; }
+            set
+            {
+                _recipientList = value;
+                RaisePropertyChanged(() => RecipientList);
+            }
+        }
+
+        public RecipientType? SelectedRecipient
+        {
+            get { return _selectedRecipient; }
+            set
+            {
+                _selectedRecipient = value;
+                RaisePropertyChanged(() => SelectedRecipient);
+            }
+        }
+
+        public SpecialisedObservableCollection<OrderNoteTypeDetailsViewModel> OrderNoteTypeList
+        {
+            get { return _orderNoteTypeList; }
+            set
+            {
+                _orderNoteTypeList = value;
+                RaisePropertyChanged(() => OrderNoteTypeList);
+            }
+        }
+
+        public MemoRecipientDetailViewModel SelectedRecipientDetails
+        {
+            get { return _selectedRecipientDetails; }
+            set
+            {
+                _selectedRecipientDetails = value;
+                RaisePropertyChanged(() => SelectedRecipientDetails);
+            }
+        }
+
+        public bool IncludeOrderNotes
+        {
+            get { return _includeOrderNotes; }
+            set
+            {
+                _includeOrderNotes = value;
+                RaisePropertyChanged(() => IncludeOrderNotes);
+            }
+        }
+
+        public string EnterEmailAddress
+        {
+            get { return _enterEmailAddress; }
+            set
+            {
+                _enterEmailAddress = value;
+                RaisePropertyChanged(() => EnterEmailAddress);
+            }
+        }
+
+        public string OrderNotes
+        {
+            get { return _orderNotes; }
+            set
+            {
+                _orderNotes = value;
+                RaisePropertyChanged(() => OrderNotes);
+            }
+        }
+
+        public bool IsEmailAvailable
+        {
+            get { return _isEmailAvailable; }
+            set
+            {
+                _isEmailAvailable = value;
+                RaisePropertyChanged(() => IsEmailAvailable);
+            }
+        }
+
+        public SupplierOrderDetailViewModel CompanyDetail
+        {
+            get { return _companyDetail; }
+            set
+            {
+                _companyDetail = value;
+                RaisePropertyChanged(() => CompanyDetail);
+            }
+        }
+
+        public bool IsSupplierSelected
+        {
+            get { return _isSupplierSelected; }
+            set
+            {
+                _isSupplierSelected = value;
+                RaisePropertyChanged(() => IsSupplierSelected);
+            }
+        }
+
+        public OrderNoteDetailsViewModel OrderNoteDetail
+        {
+            get { return _orderNoteDetail; }
+            set
+            {
+                _orderNoteDetail = value;
+                RaisePropertyChanged(() => OrderNoteDetail);
+            }
+        }
+
+        public bool IsReturnOfGoods
+        {
+            get { return _isReturnOfGoods; }
+            set
+            {
+                _isReturnOfGoods = value;
+                RaisePropertyChanged(() => IsReturnOfGoods);
+            }
+        }
+
+        public bool IsDisabledOrderNoteType
+        {
+            get { return _isDisabledOrderNoteType; }
+            set
+            {
+                _isDisabledOrderNoteType = value;
+                RaisePropertyChanged(() => IsDisabledOrderNoteType);
+            }
+        }
     }
 }

@@ -710,5 +710,165 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CreateMemo
         }
 
         #endregion Public Methods
+
+        public OrderMemoDetailViewModel OrderMemo
+        {
+            get { return _orderMemo; }
+            set
+            {
+                _orderMemo = value;
+                RaisePropertyChanged(() => OrderMemo);
+            }
+        }
+
+        public bool IsReplied
+        {
+            get { return _isReplied; }
+            set
+            {
+                _isReplied = value;
+                RaisePropertyChanged(() => IsReplied);
+            }
+        }
+
+        public string SupplierId
+        {
+            get { return _supplierId; }
+            set
+            {
+                _supplierId = value;
+                RaisePropertyChanged(() => SupplierId);
+            }
+        }
+
+        public SupplierOrderDetailViewModel CompanyDetail
+        {
+            get { return _companyDetail; }
+            set
+            {
+                _companyDetail = value;
+                RaisePropertyChanged(() => CompanyDetail);
+            }
+        }
+
+        public bool IsNoneCommunicate
+        {
+            get { return _isNoneCommunicate; }
+            set
+            {
+                _isNoneCommunicate = value;
+                RaisePropertyChanged(() => IsNoneCommunicate);
+            }
+        }
+
+        public List<RecipientType> RecipientList
+        {
+            get { return _recipientList; }
+            set
+            {
+                _recipientList = value;
+                RaisePropertyChanged(() => RecipientList);
+            }
+        }
+
+        public RecipientType? SelectedRecipient
+        {
+            get { return _selectedRecipient; }
+            set
+            {
+                _selectedRecipient = value;
+                RaisePropertyChanged(() => SelectedRecipient);
+            }
+        }
+
+        public bool IsSupplierSelected
+        {
+            get { return _isSupplierSelected; }
+            set
+            {
+                _isSupplierSelected = value;
+                RaisePropertyChanged(() => IsSupplierSelected);
+            }
+        }
+
+        public MemoRecipientDetailViewModel SelectedRecipientDetails
+        {
+            get { return _selectedRecipientDetails; }
+            set
+            {
+                _selectedRecipientDetails = value;
+                RaisePropertyChanged(() => SelectedRecipientDetails);
+            }
+        }
+
+        public bool IsEmailCommunicate
+        {
+            get { return _isEmailCommunicate; }
+            set
+            {
+                _isEmailCommunicate = value;
+                RaisePropertyChanged(() => IsEmailCommunicate);
+            }
+        }
+
+        public bool IsEmailAvailable
+        {
+            get { return _isEmailAvailable; }
+            set
+            {
+                _isEmailAvailable = value;
+                RaisePropertyChanged(() => IsEmailAvailable);
+            }
+        }
+
+        public string CommunicationType
+        {
+            get { return _communicationType; }
+            set
+            {
+                _communicationType = value;
+                RaisePropertyChanged(() => CommunicationType);
+            }
+        }
+
+        public string EnterEmailAddress
+        {
+            get { return _enterEmailAddress; }
+            set
+            {
+                _enterEmailAddress = value;
+                RaisePropertyChanged(() => EnterEmailAddress);
+            }
+        }
+
+        public SpecialisedObservableCollection<OrderNoteTypeDetailsViewModel> OrderNoteTypeList
+        {
+            get { return _orderNoteTypeList; }
+            set
+            {
+                _orderNoteTypeList = value;
+                RaisePropertyChanged(() => OrderNoteTypeList);
+            }
+        }
+
+        public string OrderNotes
+        {
+            get { return _orderNotes; }
+            set
+            {
+                _orderNotes = value;
+                RaisePropertyChanged(() => OrderNotes);
+            }
+        }
+
+        public bool IsCommunicationVisible
+        {
+            get { return _isCommunicationVisible; }
+            set
+            {
+                _isCommunicationVisible = value;
+                RaisePropertyChanged(() => IsCommunicationVisible);
+            }
+        }
     }
 }

@@ -376,5 +376,115 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Crew
             Closed -= AddDisputeMemoDialogViewModel_Closed;
             base.Cleanup();
         }
+
+        public string MemoNotes
+        {
+            get { return _memoNotes; }
+            set
+            {
+                _memoNotes = value;
+                RaisePropertyChanged(() => MemoNotes);
+            }
+        }
+
+        public string CrewFullName
+        {
+            get { return _crewFullName; }
+            set
+            {
+                _crewFullName = value;
+                RaisePropertyChanged(() => CrewFullName);
+            }
+        }
+
+        public DateTime? StartDate
+        {
+            get { return _startDate; }
+            set
+            {
+                _startDate = value;
+                RaisePropertyChanged(() => StartDate);
+            }
+        }
+
+        public DateTime? EndDate
+        {
+            get { return _endDate; }
+            set
+            {
+                _endDate = value;
+                RaisePropertyChanged(() => EndDate);
+            }
+        }
+
+        public SpecialisedObservableCollection<CrewApprovalMemoDetailViewModel> Memos
+        {
+            get { return _memos; }
+            set
+            {
+                _memos = value;
+                RaisePropertyChanged(() => Memos);
+            }
+        }
+
+        public List<TableAttribute> ReleasedSubStatus
+        {
+            get { return _releasedSubStatus; }
+            set
+            {
+                _releasedSubStatus = value;
+                RaisePropertyChanged(() => ReleasedSubStatus);
+            }
+        }
+
+        public TableAttribute SelectedReleasedSubStatus
+        {
+            get { return _selectedReleasedSubStatus; }
+            set
+            {
+                _selectedReleasedSubStatus = value;
+                RaisePropertyChanged(() => SelectedReleasedSubStatus);
+            }
+        }
+
+        public String PlanningStatusShortCode
+        {
+            get { return _planningStatusShortCode; }
+            set
+            {
+                _planningStatusShortCode = value;
+                RaisePropertyChanged(() => PlanningStatusShortCode);
+            }
+        }
+
+        public String PlanningStatusDescription
+        {
+            get { return _planningStatusDescription; }
+            set
+            {
+                _planningStatusDescription = value;
+                RaisePropertyChanged(() => PlanningStatusDescription);
+            }
+        }
+
+        public bool IsSubStatusDropDownVisisble
+        {
+            get { return _isSubStatusDropDownVisisble; }
+            set
+            {
+                _isSubStatusDropDownVisisble = value;
+                RaisePropertyChanged(() => IsSubStatusDropDownVisisble);
+            }
+        }
+
+        public bool IsSubStatusRequired
+        {
+            get { return _isSubStatusRequired; }
+            set
+            {
+                _isSubStatusRequired = value;
+                RaisePropertyChanged(() => IsSubStatusRequired);
+            }
+        }
     }
 }

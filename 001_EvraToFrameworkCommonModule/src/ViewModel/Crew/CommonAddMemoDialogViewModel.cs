@@ -567,5 +567,105 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Crew
 
         #endregion
 
+
+        public string FkMatchId
+        {
+            get { return _fkMatchId; }
+            set
+            {
+                _fkMatchId = value;
+                RaisePropertyChanged(() => FkMatchId);
+            }
+        }
+
+        public string CrewId
+        {
+            get { return _crewId; }
+            set
+            {
+                _crewId = value;
+                RaisePropertyChanged(() => CrewId);
+            }
+        }
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
+
+        public MemoViewModel Memo
+        {
+            get { return _memo; }
+            set
+            {
+                _memo = value;
+                RaisePropertyChanged(() => Memo);
+            }
+        }
+
+        public CrewMemoType CrewMemoType
+        {
+            get { return _crewMemoType; }
+            set
+            {
+                _crewMemoType = value;
+                RaisePropertyChanged(() => CrewMemoType);
+            }
+        }
+
+        public CrewCentralisedRequestMemoDetails CentralisedRequestDetails
+        {
+            get { return _centralisedRequestDetails; }
+            set
+            {
+                _centralisedRequestDetails = value;
+                RaisePropertyChanged(() => CentralisedRequestDetails);
+            }
+        }
+
+        public EvraTo.Framework.Common.Module.ViewModelBase.RecruitmentMemoHeaderDetailsViewModel RecruitmentDetails
+        {
+            get { return _recruitmentDetails; }
+            set
+            {
+                _recruitmentDetails = value;
+                RaisePropertyChanged(() => RecruitmentDetails);
+            }
+        }
+
+        public CrewRecruitmentTrackingDetails RecruitmentTrackingDetails
+        {
+            get { return _recruitmentTrackingDetails; }
+            set
+            {
+                _recruitmentTrackingDetails = value;
+                RaisePropertyChanged(() => RecruitmentTrackingDetails);
+            }
+        }
+
+        public CadetProgramDetailsForTimelineResponse CadetTrackingDetails
+        {
+            get { return _cadetTrackingDetails; }
+            set
+            {
+                _cadetTrackingDetails = value;
+                RaisePropertyChanged(() => CadetTrackingDetails);
+            }
+        }
+
+        public OperationalWorkingCrewListResponse OWLPersonalDetails
+        {
+            get { return _oWLPersonalDetails; }
+            set
+            {
+                _oWLPersonalDetails = value;
+                RaisePropertyChanged(() => OWLPersonalDetails);
+            }
+        }
     }
 }

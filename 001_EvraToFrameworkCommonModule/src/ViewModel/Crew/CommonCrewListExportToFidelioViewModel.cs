@@ -186,5 +186,35 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Crew
         }
 
         #endregion
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
+
+        public DateTime? ReportFromDate
+        {
+            get { return _reportFromDate; }
+            set
+            {
+                _reportFromDate = value;
+                RaisePropertyChanged(() => ReportFromDate);
+            }
+        }
+
+        public bool IsAllOnboard
+        {
+            get { return _isAllOnboard; }
+            set
+            {
+                _isAllOnboard = value;
+                RaisePropertyChanged(() => IsAllOnboard);
+            }
+        }
     }
 }

@@ -212,5 +212,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Crew
         #endregion
 
 
+
+        public CrewRankScrollCollectionViewModel RanksToRemoveList
+        {
+            get { return _ranksToRemoveList; }
+            set
+            {
+                _ranksToRemoveList = value;
+                RaisePropertyChanged(() => RanksToRemoveList);
+            }
+        }
+
+        public bool IsForComplliance
+        {
+            get { return _isForComplliance; }
+            set
+            {
+                _isForComplliance = value;
+                RaisePropertyChanged(() => IsForComplliance);
+            }
+        }
     }
 }

@@ -113,5 +113,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Crew
             this.CloseAfterSave();
         }
         #endregion
+
+        public string SelectedWorkingListTypeId
+        {
+            get { return _selectedWorkingListTypeId; }
+            set
+            {
+                _selectedWorkingListTypeId = value;
+                RaisePropertyChanged(() => SelectedWorkingListTypeId);
+            }
+        }
+
+        public List<Lookup> WorkingListTypes
+        {
+            get { return _workingListTypes; }
+            set
+            {
+                _workingListTypes = value;
+                RaisePropertyChanged(() => WorkingListTypes);
+            }
+        }
     }
 }

@@ -255,5 +255,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Crew
             base.Cleanup();
         }
         #endregion
+
+        public string MemoNotes
+        {
+            get { return _memoNotes; }
+            set
+            {
+                _memoNotes = value;
+                RaisePropertyChanged(() => MemoNotes);
+            }
+        }
+
+        public SpecialisedObservableCollection<Framework.Common.Module.ViewModelBase.MemoDetailViewModel> Memos
+        {
+            get { return _memos; }
+            set
+            {
+                _memos = value;
+                RaisePropertyChanged(() => Memos);
+            }
+        }
     }
 }

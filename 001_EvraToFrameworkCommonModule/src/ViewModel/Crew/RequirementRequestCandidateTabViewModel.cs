@@ -156,5 +156,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Crew
         }
 
         #endregion
+
+        public TabCollectionViewModel Items
+        {
+            get { return _items; }
+            set
+            {
+                _items = value;
+                RaisePropertyChanged(() => Items);
+            }
+        }
+
+        public bool IsExpanded
+        {
+            get { return _isExpanded; }
+            set
+            {
+                _isExpanded = value;
+                RaisePropertyChanged(() => IsExpanded);
+            }
+        }
     }
 }

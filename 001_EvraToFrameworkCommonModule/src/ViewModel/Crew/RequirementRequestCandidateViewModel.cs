@@ -249,5 +249,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Crew
             }
             base.Cleanup();
         }
+
+        public SpecialisedObservableCollection<CrewRecruitmentDetailsWrapper> CrewList
+        {
+            get { return _crewList; }
+            set
+            {
+                _crewList = value;
+                RaisePropertyChanged(() => CrewList);
+            }
+        }
     }
 }

@@ -488,5 +488,125 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Crew
         private RelayCommand _showBiodataPageCommand;
 
         #endregion
+
+        public string SelectedWorkingListTypeId
+        {
+            get { return _selectedWorkingListTypeId; }
+            set
+            {
+                _selectedWorkingListTypeId = value;
+                RaisePropertyChanged(() => SelectedWorkingListTypeId);
+            }
+        }
+
+        public List<Lookup> WorkingListTypes
+        {
+            get { return _workingListTypes; }
+            set
+            {
+                _workingListTypes = value;
+                RaisePropertyChanged(() => WorkingListTypes);
+            }
+        }
+
+        public Lookup UserSelectedWorkingListType
+        {
+            get { return _userSelectedWorkingListType; }
+            set
+            {
+                _userSelectedWorkingListType = value;
+                RaisePropertyChanged(() => UserSelectedWorkingListType);
+            }
+        }
+
+        public bool IsRecentWorkingListSelected
+        {
+            get { return _isRecentWorkingListSelected; }
+            set
+            {
+                _isRecentWorkingListSelected = value;
+                RaisePropertyChanged(() => IsRecentWorkingListSelected);
+            }
+        }
+
+        public bool IsStandardWorkingListSelected
+        {
+            get { return _isStandardWorkingListSelected; }
+            set
+            {
+                _isStandardWorkingListSelected = value;
+                RaisePropertyChanged(() => IsStandardWorkingListSelected);
+            }
+        }
+
+        public bool IsMobilisationWorkingListSelected
+        {
+            get { return _isMobilisationWorkingListSelected; }
+            set
+            {
+                _isMobilisationWorkingListSelected = value;
+                RaisePropertyChanged(() => IsMobilisationWorkingListSelected);
+            }
+        }
+
+        public bool IsOperationalWorkingListSelected
+        {
+            get { return _isOperationalWorkingListSelected; }
+            set
+            {
+                _isOperationalWorkingListSelected = value;
+                RaisePropertyChanged(() => IsOperationalWorkingListSelected);
+            }
+        }
+
+        public WorkingListViewModel WorkingList
+        {
+            get { return _workingList; }
+            set
+            {
+                _workingList = value;
+                RaisePropertyChanged(() => WorkingList);
+            }
+        }
+
+        public bool IsWorkingListButtonEnable
+        {
+            get { return _isWorkingListButtonEnable; }
+            set
+            {
+                _isWorkingListButtonEnable = value;
+                RaisePropertyChanged(() => IsWorkingListButtonEnable);
+            }
+        }
+
+        public int WorkingListCount
+        {
+            get { return _workingListCount; }
+            set
+            {
+                _workingListCount = value;
+                RaisePropertyChanged(() => WorkingListCount);
+            }
+        }
+
+        public bool IsWorkingListOpen
+        {
+            get { return _isWorkingListOpen; }
+            set
+            {
+                _isWorkingListOpen = value;
+                RaisePropertyChanged(() => IsWorkingListOpen);
+            }
+        }
+
+        public bool IsAnyOWLTypeItemExists
+        {
+            get { return _isAnyOWLTypeItemExists; }
+            set
+            {
+                _isAnyOWLTypeItemExists = value;
+                RaisePropertyChanged(() => IsAnyOWLTypeItemExists);
+            }
+        }
     }
 }

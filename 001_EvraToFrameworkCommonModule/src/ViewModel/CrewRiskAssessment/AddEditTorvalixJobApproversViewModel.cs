@@ -237,5 +237,35 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CrewRiskAssessment
 			base.Cleanup();
 		}
 
+
+        public List<TorvalixJobApproverDetailsViewModel> ApplicableRoles
+        {
+            get { return _applicableRoles; }
+            set
+            {
+                _applicableRoles = value;
+                RaisePropertyChanged(() => ApplicableRoles);
+            }
+        }
+
+        public int SelectedApproversCount
+        {
+            get { return _selectedApproversCount; }
+            set
+            {
+                _selectedApproversCount = value;
+                RaisePropertyChanged(() => SelectedApproversCount);
+            }
+        }
+
+        public bool IsEditMode
+        {
+            get { return _isEditMode; }
+            set
+            {
+                _isEditMode = value;
+                RaisePropertyChanged(() => IsEditMode);
+            }
+        }
 	}
 }

@@ -178,5 +178,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CrewTeamHierarchy
 
             base.Cleanup();
         }
+
+        public String VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
     }
 }

@@ -107,5 +107,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Dashboard
 
             base.Cleanup();
         }
+
+        public MenuItem Dashboard
+        {
+            get { return _dashboard; }
+            set
+            {
+                _dashboard = value;
+                RaisePropertyChanged(() => Dashboard);
+            }
+        }
     }
 }

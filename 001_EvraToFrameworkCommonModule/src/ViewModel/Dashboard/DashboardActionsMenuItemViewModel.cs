@@ -92,5 +92,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Dashboard
 
             base.Cleanup();
         }
+
+        public MenuItem Actions
+        {
+            get { return _actions; }
+            set
+            {
+                _actions = value;
+                RaisePropertyChanged(() => Actions);
+            }
+        }
     }
 }

@@ -844,5 +844,445 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Dashboard
         }
         #endregion
 
+
+        public List<PositionViewModel> VesselCompletePlot
+        {
+            get { return _vesselCompletePlot; }
+            set
+            {
+                _vesselCompletePlot = value;
+                RaisePropertyChanged(() => VesselCompletePlot);
+            }
+        }
+
+        public List<PositionViewModel> VesselFuturePlot
+        {
+            get { return _vesselFuturePlot; }
+            set
+            {
+                _vesselFuturePlot = value;
+                RaisePropertyChanged(() => VesselFuturePlot);
+            }
+        }
+
+        public List<MapLine> VesselFuturePlotWeather
+        {
+            get { return _vesselFuturePlotWeather; }
+            set
+            {
+                _vesselFuturePlotWeather = value;
+                RaisePropertyChanged(() => VesselFuturePlotWeather);
+            }
+        }
+
+        public ObservableCollection<MapLine> SeaRoutesWeatherFuturePlotRed
+        {
+            get { return _seaRoutesWeatherFuturePlotRed; }
+            set
+            {
+                _seaRoutesWeatherFuturePlotRed = value;
+                RaisePropertyChanged(() => SeaRoutesWeatherFuturePlotRed);
+            }
+        }
+
+        public ObservableCollection<MapLine> SeaRoutesWeatherFuturePlotOrange
+        {
+            get { return _seaRoutesWeatherFuturePlotOrange; }
+            set
+            {
+                _seaRoutesWeatherFuturePlotOrange = value;
+                RaisePropertyChanged(() => SeaRoutesWeatherFuturePlotOrange);
+            }
+        }
+
+        public ObservableCollection<MapLine> SeaRoutesWeatherFuturePlotYellow
+        {
+            get { return _seaRoutesWeatherFuturePlotYellow; }
+            set
+            {
+                _seaRoutesWeatherFuturePlotYellow = value;
+                RaisePropertyChanged(() => SeaRoutesWeatherFuturePlotYellow);
+            }
+        }
+
+        public ObservableCollection<MapLine> SeaRoutesWeatherFuturePlotGreen
+        {
+            get { return _seaRoutesWeatherFuturePlotGreen; }
+            set
+            {
+                _seaRoutesWeatherFuturePlotGreen = value;
+                RaisePropertyChanged(() => SeaRoutesWeatherFuturePlotGreen);
+            }
+        }
+
+        public bool IsLoaded
+        {
+            get { return _isLoaded; }
+            set
+            {
+                _isLoaded = value;
+                RaisePropertyChanged(() => IsLoaded);
+            }
+        }
+
+        public string PositionPopupLabel
+        {
+            get { return _positionPopupLabel; }
+            set
+            {
+                _positionPopupLabel = value;
+                RaisePropertyChanged(() => PositionPopupLabel);
+            }
+        }
+
+        public double Angle
+        {
+            get { return _angle; }
+            set
+            {
+                _angle = value;
+                RaisePropertyChanged(() => Angle);
+            }
+        }
+
+        public double SpeedReported
+        {
+            get { return _speedReported; }
+            set
+            {
+                _speedReported = value;
+                RaisePropertyChanged(() => SpeedReported);
+            }
+        }
+
+        public List<PositionViewModel> Positions
+        {
+            get { return _positions; }
+            set
+            {
+                _positions = value;
+                RaisePropertyChanged(() => Positions);
+            }
+        }
+
+        public double AirPressure
+        {
+            get { return _AirPressure; }
+            set
+            {
+                _AirPressure = value;
+                RaisePropertyChanged(() => AirPressure);
+            }
+        }
+
+        public int WindDirection
+        {
+            get { return _WindDirection; }
+            set
+            {
+                _WindDirection = value;
+                RaisePropertyChanged(() => WindDirection);
+            }
+        }
+
+        public double WindSpeed
+        {
+            get { return _WindSpeed; }
+            set
+            {
+                _WindSpeed = value;
+                RaisePropertyChanged(() => WindSpeed);
+            }
+        }
+
+        public int WaveDirection
+        {
+            get { return _waveDirection; }
+            set
+            {
+                _waveDirection = value;
+                RaisePropertyChanged(() => WaveDirection);
+            }
+        }
+
+        public int WaveHeight
+        {
+            get { return _waveHeight; }
+            set
+            {
+                _waveHeight = value;
+                RaisePropertyChanged(() => WaveHeight);
+            }
+        }
+
+        public DateTime ForecastTime
+        {
+            get { return _ForecastTime; }
+            set
+            {
+                _ForecastTime = value;
+                RaisePropertyChanged(() => ForecastTime);
+            }
+        }
+
+        public int WindowWidth
+        {
+            get { return _WindowWidth; }
+            set
+            {
+                _WindowWidth = value;
+                RaisePropertyChanged(() => WindowWidth);
+            }
+        }
+
+        public int WindowHeight
+        {
+            get { return _WindowHeight; }
+            set
+            {
+                _WindowHeight = value;
+                RaisePropertyChanged(() => WindowHeight);
+            }
+        }
+
+        public bool HasReplicationIssue
+        {
+            get { return _hasReplicationIssue; }
+            set
+            {
+                _hasReplicationIssue = value;
+                RaisePropertyChanged(() => HasReplicationIssue);
+            }
+        }
+
+        public string ReplicationType
+        {
+            get { return _replicationType; }
+            set
+            {
+                _replicationType = value;
+                RaisePropertyChanged(() => ReplicationType);
+            }
+        }
+
+        public DateTime LastReplicated
+        {
+            get { return _lastReplicated; }
+            set
+            {
+                _lastReplicated = value;
+                RaisePropertyChanged(() => LastReplicated);
+            }
+        }
+
+        public bool IsJourneyComplete
+        {
+            get { return _isJourneyComplete; }
+            set
+            {
+                _isJourneyComplete = value;
+                RaisePropertyChanged(() => IsJourneyComplete);
+            }
+        }
+
+        public string FromPortName
+        {
+            get { return _fromPortName; }
+            set
+            {
+                _fromPortName = value;
+                RaisePropertyChanged(() => FromPortName);
+            }
+        }
+
+        public string ToPortId
+        {
+            get { return _toPortId; }
+            set
+            {
+                _toPortId = value;
+                RaisePropertyChanged(() => ToPortId);
+            }
+        }
+
+        public string ToPortName
+        {
+            get { return _toPortName; }
+            set
+            {
+                _toPortName = value;
+                RaisePropertyChanged(() => ToPortName);
+            }
+        }
+
+        public DateTime? FaopDate
+        {
+            get { return _faopDate; }
+            set
+            {
+                _faopDate = value;
+                RaisePropertyChanged(() => FaopDate);
+            }
+        }
+
+        public DateTime? EospDate
+        {
+            get { return _eospDate; }
+            set
+            {
+                _eospDate = value;
+                RaisePropertyChanged(() => EospDate);
+            }
+        }
+
+        public double CharterSpeed
+        {
+            get { return _charterSpeed; }
+            set
+            {
+                _charterSpeed = value;
+                RaisePropertyChanged(() => CharterSpeed);
+            }
+        }
+
+        public double CharterFuel
+        {
+            get { return _charterFuel; }
+            set
+            {
+                _charterFuel = value;
+                RaisePropertyChanged(() => CharterFuel);
+            }
+        }
+
+        public double AverageSpeed
+        {
+            get { return _averageSpeed; }
+            set
+            {
+                _averageSpeed = value;
+                RaisePropertyChanged(() => AverageSpeed);
+            }
+        }
+
+        public double AverageFuel
+        {
+            get { return _averageFuel; }
+            set
+            {
+                _averageFuel = value;
+                RaisePropertyChanged(() => AverageFuel);
+            }
+        }
+
+        public bool IsCharterWeatherExpanded
+        {
+            get { return _isCharterWeatherExpanded; }
+            set
+            {
+                _isCharterWeatherExpanded = value;
+                RaisePropertyChanged(() => IsCharterWeatherExpanded);
+            }
+        }
+
+        public bool HasToPortAlert
+        {
+            get { return _hasToPortAlert; }
+            set
+            {
+                _hasToPortAlert = value;
+                RaisePropertyChanged(() => HasToPortAlert);
+            }
+        }
+
+        public List<Lookup> VesseRoutDetails
+        {
+            get { return _vesseRoutDetails; }
+            set
+            {
+                _vesseRoutDetails = value;
+                RaisePropertyChanged(() => VesseRoutDetails);
+            }
+        }
+
+        public DateTime? NextPortDate
+        {
+            get { return _nextPortDate; }
+            set
+            {
+                _nextPortDate = value;
+                RaisePropertyChanged(() => NextPortDate);
+            }
+        }
+
+        public string PlaId
+        {
+            get { return _plaId; }
+            set
+            {
+                _plaId = value;
+                RaisePropertyChanged(() => PlaId);
+            }
+        }
+
+        public DateTime? ToPortDate
+        {
+            get { return _toPortDate; }
+            set
+            {
+                _toPortDate = value;
+                RaisePropertyChanged(() => ToPortDate);
+            }
+        }
+
+        public string NextPortId
+        {
+            get { return _nextPortId; }
+            set
+            {
+                _nextPortId = value;
+                RaisePropertyChanged(() => NextPortId);
+            }
+        }
+
+        public string NextPortName
+        {
+            get { return _nextPortName; }
+            set
+            {
+                _nextPortName = value;
+                RaisePropertyChanged(() => NextPortName);
+            }
+        }
+
+        public string ToCntCode
+        {
+            get { return _toCntCode; }
+            set
+            {
+                _toCntCode = value;
+                RaisePropertyChanged(() => ToCntCode);
+            }
+        }
+
+        public string NextPortCntCode
+        {
+            get { return _nextPortCntCode; }
+            set
+            {
+                _nextPortCntCode = value;
+                RaisePropertyChanged(() => NextPortCntCode);
+            }
+        }
+
+        public bool IsBarbs
+        {
+            get { return _isBarbs; }
+            set
+            {
+                _isBarbs = value;
+                RaisePropertyChanged(() => IsBarbs);
+            }
+        }
     }
 }

@@ -444,5 +444,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
 			_clearCommand = null;
 			base.Cleanup();
 		}
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
 	}
 }

@@ -35,5 +35,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             else
                 return base.GetLogFileDownloadRequest();
         }
+
+        public string DmcId
+        {
+            get { return _dmcId; }
+            set
+            {
+                _dmcId = value;
+                RaisePropertyChanged(() => DmcId);
+            }
+        }
     }
 }

@@ -141,5 +141,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             }
             base.Cleanup();
         }
+
+        public string SourceId
+        {
+            get { return _sourceId; }
+            set
+            {
+                _sourceId = value;
+                RaisePropertyChanged(() => SourceId);
+            }
+        }
     }
 }

@@ -129,5 +129,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             base.Cleanup();
         }
         #endregion
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
+
+        public string PosId
+        {
+            get { return _posId; }
+            set
+            {
+                _posId = value;
+                RaisePropertyChanged(() => PosId);
+            }
+        }
     }
 }

@@ -314,5 +314,35 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             OnPartAdded = null;
             base.Cleanup();
         }
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
+
+        public string SourceId
+        {
+            get { return _sourceId; }
+            set
+            {
+                _sourceId = value;
+                RaisePropertyChanged(() => SourceId);
+            }
+        }
+
+        public string SourceTypeId
+        {
+            get { return _sourceTypeId; }
+            set
+            {
+                _sourceTypeId = value;
+                RaisePropertyChanged(() => SourceTypeId);
+            }
+        }
     }
 }

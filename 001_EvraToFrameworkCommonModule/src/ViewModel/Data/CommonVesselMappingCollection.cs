@@ -248,5 +248,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             _marineVesselsList = null;
             base.Cleanup();
         }
+
+        public string SourceId
+        {
+            get { return _sourceId; }
+            set
+            {
+                _sourceId = value;
+                RaisePropertyChanged(() => SourceId);
+            }
+        }
     }
 }

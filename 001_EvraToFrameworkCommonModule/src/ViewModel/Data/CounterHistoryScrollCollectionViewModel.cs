@@ -119,5 +119,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             }
             return ScrollResult<List<SearchCounterHistoryResponseViewModel>>.EmptyResult();
         }
+
+        public string ComponentRunTimeId
+        {
+            get { return _componentRunTimeId; }
+            set
+            {
+                _componentRunTimeId = value;
+                RaisePropertyChanged(() => ComponentRunTimeId);
+            }
+        }
+
+        public bool IsReturnAllRecords
+        {
+            get { return _isReturnAllRecords; }
+            set
+            {
+                _isReturnAllRecords = value;
+                RaisePropertyChanged(() => IsReturnAllRecords);
+            }
+        }
     }
 }

@@ -136,5 +136,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
 			}
 			base.Cleanup();
 		}
+
+        public bool IsShoreStaff
+        {
+            get { return _isShoreStaff; }
+            set
+            {
+                _isShoreStaff = value;
+                RaisePropertyChanged(() => IsShoreStaff);
+            }
+        }
 	}
 }

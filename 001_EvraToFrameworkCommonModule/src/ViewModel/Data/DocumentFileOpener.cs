@@ -690,6 +690,46 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
                 }
             });
         }
+
+        public string EttId
+        {
+            get { return _ettId; }
+            set
+            {
+                _ettId = value;
+                RaisePropertyChanged(() => EttId);
+            }
+        }
+
+        public string DmcId
+        {
+            get { return _dmcId; }
+            set
+            {
+                _dmcId = value;
+                RaisePropertyChanged(() => DmcId);
+            }
+        }
+
+        public string FileName
+        {
+            get { return _fileName; }
+            set
+            {
+                _fileName = value;
+                RaisePropertyChanged(() => FileName);
+            }
+        }
+
+        public bool IsControlledFolder
+        {
+            get { return _isControlledFolder; }
+            set
+            {
+                _isControlledFolder = value;
+                RaisePropertyChanged(() => IsControlledFolder);
+            }
+        }
     }
 
 }

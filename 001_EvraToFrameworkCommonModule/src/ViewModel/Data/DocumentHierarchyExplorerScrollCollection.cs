@@ -455,5 +455,45 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             base.Cleanup();
         }
         #endregion Methods
+
+        public User User
+        {
+            get { return _user; }
+            set
+            {
+                _user = value;
+                RaisePropertyChanged(() => User);
+            }
+        }
+
+        public bool HasViewAllFolderRights
+        {
+            get { return _hasViewAllFolderRights; }
+            set
+            {
+                _hasViewAllFolderRights = value;
+                RaisePropertyChanged(() => HasViewAllFolderRights);
+            }
+        }
+
+        public List<string> DocumentTypeList
+        {
+            get { return _documentTypeList; }
+            set
+            {
+                _documentTypeList = value;
+                RaisePropertyChanged(() => DocumentTypeList);
+            }
+        }
+
+        public string FolderId
+        {
+            get { return _folderId; }
+            set
+            {
+                _folderId = value;
+                RaisePropertyChanged(() => FolderId);
+            }
+        }
     }
 }

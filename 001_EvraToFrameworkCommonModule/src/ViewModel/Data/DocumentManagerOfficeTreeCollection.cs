@@ -1289,5 +1289,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             base.Cleanup();
         }
         partial void OnSelectedTreeNodeChanged();
+
+        public User User
+        {
+            get { return _user; }
+            set
+            {
+                _user = value;
+                RaisePropertyChanged(() => User);
+            }
+        }
+
+        public string ParentId
+        {
+            get { return _parentId; }
+            set
+            {
+                _parentId = value;
+                RaisePropertyChanged(() => ParentId);
+            }
+        }
     }
 }

@@ -315,5 +315,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             _openRechargeRecoveryCommand = null;
             base.Cleanup();
         }
+
+        public string AccountingCompanyId
+        {
+            get { return _accountingCompanyId; }
+            set
+            {
+                _accountingCompanyId = value;
+                RaisePropertyChanged(() => AccountingCompanyId);
+            }
+        }
+
+        public string OrderNumber
+        {
+            get { return _orderNumber; }
+            set
+            {
+                _orderNumber = value;
+                RaisePropertyChanged(() => OrderNumber);
+            }
+        }
     }
 }

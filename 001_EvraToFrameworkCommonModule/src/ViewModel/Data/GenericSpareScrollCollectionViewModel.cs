@@ -513,5 +513,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             base.Cleanup();
         }
         #endregion
+
+        public string PtrId
+        {
+            get { return _ptrId; }
+            set
+            {
+                _ptrId = value;
+                RaisePropertyChanged(() => PtrId);
+            }
+        }
     }
 }

@@ -296,5 +296,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         }
         #endregion
 
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
     }
 }

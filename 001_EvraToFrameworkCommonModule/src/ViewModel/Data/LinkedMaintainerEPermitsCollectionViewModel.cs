@@ -136,5 +136,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             _addPermitsCommand = null;
             base.Cleanup();
         }
+
+        public string SourceId
+        {
+            get { return _sourceId; }
+            set
+            {
+                _sourceId = value;
+                RaisePropertyChanged(() => SourceId);
+            }
+        }
     }
 }

@@ -107,5 +107,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             base.Cleanup();
         }
         #endregion
+
+        public string FolderPath
+        {
+            get { return _folderPath; }
+            set
+            {
+                _folderPath = value;
+                RaisePropertyChanged(() => FolderPath);
+            }
+        }
     }
 }

@@ -233,5 +233,55 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             this._openAttachmentCommand = (RelayCommand<QuestionDetailsResponseViewModel>)null;
             base.Cleanup();
         }
+
+        public string PortId
+        {
+            get { return _portId; }
+            set
+            {
+                _portId = value;
+                RaisePropertyChanged(() => PortId);
+            }
+        }
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
+
+        public List<string> PosIds
+        {
+            get { return _posIds; }
+            set
+            {
+                _posIds = value;
+                RaisePropertyChanged(() => PosIds);
+            }
+        }
+
+        public DateTime? StartDate
+        {
+            get { return _startDate; }
+            set
+            {
+                _startDate = value;
+                RaisePropertyChanged(() => StartDate);
+            }
+        }
+
+        public DateTime? EndDate
+        {
+            get { return _endDate; }
+            set
+            {
+                _endDate = value;
+                RaisePropertyChanged(() => EndDate);
+            }
+        }
     }
 }

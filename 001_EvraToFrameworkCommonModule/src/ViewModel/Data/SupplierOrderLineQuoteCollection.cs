@@ -73,5 +73,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
 
             return ScrollResult<List<BaseScrollItem<SupplierOrderLineQuoteDetailViewModel>>>.EmptyResult();
         }
+
+        public string SupplierOrderId
+        {
+            get { return _supplierOrderId; }
+            set
+            {
+                _supplierOrderId = value;
+                RaisePropertyChanged(() => SupplierOrderId);
+            }
+        }
+
+        public OrderLineQuoteType OrderLineQuoteType
+        {
+            get { return _orderLineQuoteType; }
+            set
+            {
+                _orderLineQuoteType = value;
+                RaisePropertyChanged(() => OrderLineQuoteType);
+            }
+        }
     }
 }

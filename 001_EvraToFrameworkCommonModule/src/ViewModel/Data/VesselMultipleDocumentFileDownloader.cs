@@ -590,5 +590,65 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
 
             base.Cleanup();
         }
+
+        public string EttId
+        {
+            get { return _ettId; }
+            set
+            {
+                _ettId = value;
+                RaisePropertyChanged(() => EttId);
+            }
+        }
+
+        public string DmcId
+        {
+            get { return _dmcId; }
+            set
+            {
+                _dmcId = value;
+                RaisePropertyChanged(() => DmcId);
+            }
+        }
+
+        public string DmfId
+        {
+            get { return _dmfId; }
+            set
+            {
+                _dmfId = value;
+                RaisePropertyChanged(() => DmfId);
+            }
+        }
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
+
+        public string FileName
+        {
+            get { return _fileName; }
+            set
+            {
+                _fileName = value;
+                RaisePropertyChanged(() => FileName);
+            }
+        }
+
+        public bool IsControlledFolder
+        {
+            get { return _isControlledFolder; }
+            set
+            {
+                _isControlledFolder = value;
+                RaisePropertyChanged(() => IsControlledFolder);
+            }
+        }
     }
 }

@@ -646,5 +646,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
 		}
 
 		#endregion
+
+        public Dictionary<string, object> ParametersData
+        {
+            get { return _parametersData; }
+            set
+            {
+                _parametersData = value;
+                RaisePropertyChanged(() => ParametersData);
+            }
+        }
+
+        public System.Enum Type
+        {
+            get { return _type; }
+            set
+            {
+                _type = value;
+                RaisePropertyChanged(() => Type);
+            }
+        }
 	}
 }

@@ -405,5 +405,45 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
 
             base.Cleanup();
         }
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
+
+        public string ComponentId
+        {
+            get { return _componentId; }
+            set
+            {
+                _componentId = value;
+                RaisePropertyChanged(() => ComponentId);
+            }
+        }
+
+        public string SystemAreaId
+        {
+            get { return _systemAreaId; }
+            set
+            {
+                _systemAreaId = value;
+                RaisePropertyChanged(() => SystemAreaId);
+            }
+        }
+
+        public string DwoId
+        {
+            get { return _dwoId; }
+            set
+            {
+                _dwoId = value;
+                RaisePropertyChanged(() => DwoId);
+            }
+        }
     }
 }

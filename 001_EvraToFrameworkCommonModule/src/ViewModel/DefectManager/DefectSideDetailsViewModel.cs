@@ -619,5 +619,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         }
 
         #endregion Private Methods
+
+        public string DwoId
+        {
+            get { return _dwoId; }
+            set
+            {
+                _dwoId = value;
+                RaisePropertyChanged(() => DwoId);
+            }
+        }
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
     }
 }

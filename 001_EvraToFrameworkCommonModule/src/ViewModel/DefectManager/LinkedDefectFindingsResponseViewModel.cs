@@ -778,5 +778,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         partial void OnRoleNameChanged();
         partial void OnThirdPartyPositionChanging(ref string value);
         partial void OnThirdPartyPositionChanged();
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
     }
 }

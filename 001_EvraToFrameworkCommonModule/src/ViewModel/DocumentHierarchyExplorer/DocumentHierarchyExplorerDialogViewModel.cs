@@ -1531,5 +1531,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentHierarchyExplorer
         }
         #endregion
         partial void OnSelectedFileChanged();
+
+        public User User
+        {
+            get { return _user; }
+            set
+            {
+                _user = value;
+                RaisePropertyChanged(() => User);
+            }
+        }
     }
 }

@@ -520,5 +520,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
 
             base.Cleanup();
         }
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
     }
 }

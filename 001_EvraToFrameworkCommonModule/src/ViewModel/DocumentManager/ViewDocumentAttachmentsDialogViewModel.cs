@@ -399,5 +399,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
 
 		#endregion Private Members
 
+
+        public DocumentFileType DocumentFileType
+        {
+            get { return _documentFileType; }
+            set
+            {
+                _documentFileType = value;
+                RaisePropertyChanged(() => DocumentFileType);
+            }
+        }
 	}
 }

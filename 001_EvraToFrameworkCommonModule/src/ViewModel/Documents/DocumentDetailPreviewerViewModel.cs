@@ -88,5 +88,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Documents
             }
             return null;
         }
+
+        public string EttId
+        {
+            get { return _ettId; }
+            set
+            {
+                _ettId = value;
+                RaisePropertyChanged(() => EttId);
+            }
+        }
+
+        public DocumentCategory DocumentCategory
+        {
+            get { return _documentCategory; }
+            set
+            {
+                _documentCategory = value;
+                RaisePropertyChanged(() => DocumentCategory);
+            }
+        }
     }
 }

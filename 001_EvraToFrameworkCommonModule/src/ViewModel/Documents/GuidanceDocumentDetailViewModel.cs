@@ -112,5 +112,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Documents
 
             base.Cleanup();
         }
+
+        public AttachmentParameters AttachmentParameters
+        {
+            get { return _attachmentParameters; }
+            set
+            {
+                _attachmentParameters = value;
+                RaisePropertyChanged(() => AttachmentParameters);
+            }
+        }
+
+        public string BookmarkTitle
+        {
+            get { return _bookmarkTitle; }
+            set
+            {
+                _bookmarkTitle = value;
+                RaisePropertyChanged(() => BookmarkTitle);
+            }
+        }
     }
 }

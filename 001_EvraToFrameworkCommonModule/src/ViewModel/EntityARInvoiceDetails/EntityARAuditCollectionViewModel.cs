@@ -80,5 +80,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityARInvoiceDetails
             // object, never null.
             return ScrollResult<List<InvoiceAuditLogDetailViewModel>>.EmptyResult();
         }
+
+        public string CoyId
+        {
+            get { return _coyId; }
+            set
+            {
+                _coyId = value;
+                RaisePropertyChanged(() => CoyId);
+            }
+        }
     }
 }

@@ -928,5 +928,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityCreateInvoiceManually
             }
             base.Cleanup();
         }
+
+        public JournalType JournalType
+        {
+            get { return _journalType; }
+            set
+            {
+                _journalType = value;
+                RaisePropertyChanged(() => JournalType);
+            }
+        }
     }
 }

@@ -223,6 +223,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityCreateInvoiceManually
 
         #endregion [ Cleanup ]
 
+
+        public string CurId
+        {
+            get { return _curId; }
+            set
+            {
+                _curId = value;
+                RaisePropertyChanged(() => CurId);
+            }
+        }
     }
 
 }

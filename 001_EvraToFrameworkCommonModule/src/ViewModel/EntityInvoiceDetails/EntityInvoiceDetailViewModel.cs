@@ -88,6 +88,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityInvoiceDetails
 
         #endregion
 
+
+        public bool ShowVChat
+        {
+            get { return _showVChat; }
+            set
+            {
+                _showVChat = value;
+                RaisePropertyChanged(() => ShowVChat);
+            }
+        }
     }
 
 }

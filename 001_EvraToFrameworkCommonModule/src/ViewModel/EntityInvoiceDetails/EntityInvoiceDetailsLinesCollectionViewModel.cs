@@ -251,5 +251,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityInvoiceDetails
             }
             base.OnSelectedItemChanged();
         }
+
+        public string CoyId
+        {
+            get { return _coyId; }
+            set
+            {
+                _coyId = value;
+                RaisePropertyChanged(() => CoyId);
+            }
+        }
     }
 }

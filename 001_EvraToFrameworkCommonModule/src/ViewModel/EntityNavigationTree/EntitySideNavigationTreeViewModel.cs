@@ -389,5 +389,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityNavigationTree
             }
             base.Cleanup();
         }
+
+        public EntityAccountingCompanyPreviewViewModel EntityAccountingCompanyPreviewViewModel
+        {
+            get { return _entityAccountingCompanyPreviewViewModel; }
+            set
+            {
+                _entityAccountingCompanyPreviewViewModel = value;
+                RaisePropertyChanged(() => EntityAccountingCompanyPreviewViewModel);
+            }
+        }
     }
 }

@@ -378,5 +378,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Filters
             }
             base.OnIsSelectedChanged();
         }
+
+        public AccountingCompanyPreviewWrapperViewModel AccountingCompanyPreviewWrapperViewModel
+        {
+            get { return _accountingCompanyPreviewWrapperViewModel; }
+            set
+            {
+                _accountingCompanyPreviewWrapperViewModel = value;
+                RaisePropertyChanged(() => AccountingCompanyPreviewWrapperViewModel);
+            }
+        }
     }
 }

@@ -455,5 +455,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.FleetLookup
         }
 
         #endregion Cleanup
+
+        public List<Tuple<string, string>> ParentChildIdPairs
+        {
+            get { return _parentChildIdPairs; }
+            set
+            {
+                _parentChildIdPairs = value;
+                RaisePropertyChanged(() => ParentChildIdPairs);
+            }
+        }
     }
 }

@@ -1740,5 +1740,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Forms
         private bool _isGridEdit;
 
         private dynamic _selectedItem;
+
+        public FormTemplateLight FormTemplateLight
+        {
+            get { return _formTemplateLight; }
+            set
+            {
+                _formTemplateLight = value;
+                RaisePropertyChanged(() => FormTemplateLight);
+            }
+        }
     }
 }

@@ -565,5 +565,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Forms
         }
         #endregion // Public Methods
 
+
+        public FormLight Form
+        {
+            get { return _form; }
+            set
+            {
+                _form = value;
+                RaisePropertyChanged(() => Form);
+            }
+        }
     }
 }

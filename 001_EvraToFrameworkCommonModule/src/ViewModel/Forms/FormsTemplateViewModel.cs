@@ -614,5 +614,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Forms
             PropertyChanged -= FormsTemplateViewModel_PropertyChanged;
             base.Cleanup();
         }
+
+        public FormGroup FormGroup
+        {
+            get { return _formGroup; }
+            set
+            {
+                _formGroup = value;
+                RaisePropertyChanged(() => FormGroup);
+            }
+        }
     }
 }

@@ -136,6 +136,26 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Forms
             base.Cleanup();
         }
         #endregion
+
+        public string FormId
+        {
+            get { return _formId; }
+            set
+            {
+                _formId = value;
+                RaisePropertyChanged(() => FormId);
+            }
+        }
+
+        public string GroupingId
+        {
+            get { return _groupingId; }
+            set
+            {
+                _groupingId = value;
+                RaisePropertyChanged(() => GroupingId);
+            }
+        }
     }
 
 }

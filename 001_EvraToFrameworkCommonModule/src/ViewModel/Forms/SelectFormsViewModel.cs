@@ -166,5 +166,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Forms
             base.Cleanup();
         }
         #endregion
+
+        public string ParentId
+        {
+            get { return _parentId; }
+            set
+            {
+                _parentId = value;
+                RaisePropertyChanged(() => ParentId);
+            }
+        }
     }
 }

@@ -613,5 +613,45 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HazOcc
         }
 
         #endregion Cleanup
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
+
+        public string ComponentId
+        {
+            get { return _componentId; }
+            set
+            {
+                _componentId = value;
+                RaisePropertyChanged(() => ComponentId);
+            }
+        }
+
+        public string PmsLibraryJobId
+        {
+            get { return _pmsLibraryJobId; }
+            set
+            {
+                _pmsLibraryJobId = value;
+                RaisePropertyChanged(() => PmsLibraryJobId);
+            }
+        }
+
+        public string SystemAreaId
+        {
+            get { return _systemAreaId; }
+            set
+            {
+                _systemAreaId = value;
+                RaisePropertyChanged(() => SystemAreaId);
+            }
+        }
     }
 }

@@ -578,5 +578,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HierarchyExplorer
         }
 
         #endregion Cleanup
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
+
+        public SystemAreaTreeSearchRequest SystemAreaTreeSearchRequest
+        {
+            get { return _systemAreaTreeSearchRequest; }
+            set
+            {
+                _systemAreaTreeSearchRequest = value;
+                RaisePropertyChanged(() => SystemAreaTreeSearchRequest);
+            }
+        }
     }
 }

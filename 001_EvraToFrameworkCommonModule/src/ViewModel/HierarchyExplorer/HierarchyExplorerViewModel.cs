@@ -1597,5 +1597,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HierarchyExplorer
             _showSelectedComponentsCommand = null;
             base.Cleanup();
         }
+
+        public bool UseTreeWithComponentHierarchy
+        {
+            get { return _useTreeWithComponentHierarchy; }
+            set
+            {
+                _useTreeWithComponentHierarchy = value;
+                RaisePropertyChanged(() => UseTreeWithComponentHierarchy);
+            }
+        }
+
+        public string ComponentId
+        {
+            get { return _componentId; }
+            set
+            {
+                _componentId = value;
+                RaisePropertyChanged(() => ComponentId);
+            }
+        }
     }
 }

@@ -533,5 +533,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ImageViewer
             _openImageCommand = null;
             base.Cleanup();
         }
+
+        public string DatId
+        {
+            get { return _datId; }
+            set
+            {
+                _datId = value;
+                RaisePropertyChanged(() => DatId);
+            }
+        }
+
+        public string _ssmId, DctId
+        {
+            get { return _dctId; }
+            set
+            {
+                _dctId = value;
+                RaisePropertyChanged(() => DctId);
+            }
+        }
     }
 }

@@ -255,5 +255,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.InspectionMaintainer
         }
 
         #endregion
+
+        public string ParentId
+        {
+            get { return _parentId; }
+            set
+            {
+                _parentId = value;
+                RaisePropertyChanged(() => ParentId);
+            }
+        }
     }
 }

@@ -297,5 +297,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.InspectionManager
             }
             base.Cleanup();
         }
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
     }
 }

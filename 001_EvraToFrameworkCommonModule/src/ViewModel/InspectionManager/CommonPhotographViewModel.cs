@@ -735,5 +735,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.InspectionManager
             base.Cleanup();
         }
         partial void OnSelectedStatusChanged();
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
+
+        public string InspectionId
+        {
+            get { return _inspectionId; }
+            set
+            {
+                _inspectionId = value;
+                RaisePropertyChanged(() => InspectionId);
+            }
+        }
     }
 }

@@ -2085,5 +2085,105 @@ namespace EvraTo.Framework.Common.Module.ViewModel.InspectionManager
         }
 
         #endregion
+
+        public Action OnSaveAction
+        {
+            get { return _onSaveAction; }
+            set
+            {
+                _onSaveAction = value;
+                RaisePropertyChanged(() => OnSaveAction);
+            }
+        }
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
+
+        public string InspectionId
+        {
+            get { return _inspectionId; }
+            set
+            {
+                _inspectionId = value;
+                RaisePropertyChanged(() => InspectionId);
+            }
+        }
+
+        public string InspectionTypeId
+        {
+            get { return _inspectionTypeId; }
+            set
+            {
+                _inspectionTypeId = value;
+                RaisePropertyChanged(() => InspectionTypeId);
+            }
+        }
+
+        public string ParentViewId
+        {
+            get { return _parentViewId; }
+            set
+            {
+                _parentViewId = value;
+                RaisePropertyChanged(() => ParentViewId);
+            }
+        }
+
+        public DateTime? InspectionClosedDate
+        {
+            get { return _inspectionClosedDate; }
+            set
+            {
+                _inspectionClosedDate = value;
+                RaisePropertyChanged(() => InspectionClosedDate);
+            }
+        }
+
+        public string InspectionReportStatusId
+        {
+            get { return _inspectionReportStatusId; }
+            set
+            {
+                _inspectionReportStatusId = value;
+                RaisePropertyChanged(() => InspectionReportStatusId);
+            }
+        }
+
+        public bool IsTemplateGradingScaleApplicable
+        {
+            get { return _isTemplateGradingScaleApplicable; }
+            set
+            {
+                _isTemplateGradingScaleApplicable = value;
+                RaisePropertyChanged(() => IsTemplateGradingScaleApplicable);
+            }
+        }
+
+        public bool IsRootAndDirectCauseMandatory
+        {
+            get { return _isRootAndDirectCauseMandatory; }
+            set
+            {
+                _isRootAndDirectCauseMandatory = value;
+                RaisePropertyChanged(() => IsRootAndDirectCauseMandatory);
+            }
+        }
+
+        public int? VstVersionNo
+        {
+            get { return _vstVersionNo; }
+            set
+            {
+                _vstVersionNo = value;
+                RaisePropertyChanged(() => VstVersionNo);
+            }
+        }
     }
 }

@@ -288,5 +288,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.InvoicePosting
             Messenger.Default.Unregister<CreateMemoSource>(this, MemoCreated);
             base.Cleanup();
         }
+
+        public bool FetchVesInvAuditLogs
+        {
+            get { return _fetchVesInvAuditLogs; }
+            set
+            {
+                _fetchVesInvAuditLogs = value;
+                RaisePropertyChanged(() => FetchVesInvAuditLogs);
+            }
+        }
     }
 }

@@ -509,5 +509,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.InvoicePosting
 
             base.Cleanup();
         }
+
+        public JournalType JournalType
+        {
+            get { return _journalType; }
+            set
+            {
+                _journalType = value;
+                RaisePropertyChanged(() => JournalType);
+            }
+        }
     }
 }

@@ -101,5 +101,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.InvoicePosting
         }
 
         #endregion
+
+        public bool ShowVChat
+        {
+            get { return _showVChat; }
+            set
+            {
+                _showVChat = value;
+                RaisePropertyChanged(() => ShowVChat);
+            }
+        }
     }
 }

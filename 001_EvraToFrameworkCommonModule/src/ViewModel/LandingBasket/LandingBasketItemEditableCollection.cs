@@ -249,5 +249,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LandingBasket
         }
 
         #endregion
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
     }
 }

@@ -597,5 +597,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LandingPort
         }
 
         #endregion
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
     }
 }

@@ -263,5 +263,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LinkDialogs
             }
         }
         #endregion
+
+        public VesModuleAssociationDetail SourceId
+        {
+            get { return _sourceId; }
+            set
+            {
+                _sourceId = value;
+                RaisePropertyChanged(() => SourceId);
+            }
+        }
     }
 }

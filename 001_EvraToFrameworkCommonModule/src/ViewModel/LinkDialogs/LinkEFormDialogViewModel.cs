@@ -723,5 +723,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LinkDialogs
         private RelayCommand _searchFormCommand;
         private RelayCommand _clearSearchCommand;
         #endregion Command Section
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
     }
 }

@@ -664,5 +664,35 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LinkDialogs
 
             base.Cleanup();
         }
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
+
+        public string SourceName
+        {
+            get { return _sourceName; }
+            set
+            {
+                _sourceName = value;
+                RaisePropertyChanged(() => SourceName);
+            }
+        }
+
+        public string SsmId
+        {
+            get { return _ssmId; }
+            set
+            {
+                _ssmId = value;
+                RaisePropertyChanged(() => SsmId);
+            }
+        }
     }
 }

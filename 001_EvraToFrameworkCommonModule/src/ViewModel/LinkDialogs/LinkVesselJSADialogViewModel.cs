@@ -905,5 +905,75 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LinkDialogs
         }
         #endregion
         partial void OnSelectedJobChanged();
+
+        public List<PPMJobParameterMap> RecommendedPermits
+        {
+            get { return _recommendedPermits; }
+            set
+            {
+                _recommendedPermits = value;
+                RaisePropertyChanged(() => RecommendedPermits);
+            }
+        }
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
+
+        public string ParentId
+        {
+            get { return _parentId; }
+            set
+            {
+                _parentId = value;
+                RaisePropertyChanged(() => ParentId);
+            }
+        }
+
+        public string WorkOrderId
+        {
+            get { return _workOrderId; }
+            set
+            {
+                _workOrderId = value;
+                RaisePropertyChanged(() => WorkOrderId);
+            }
+        }
+
+        public string ComponentId
+        {
+            get { return _componentId; }
+            set
+            {
+                _componentId = value;
+                RaisePropertyChanged(() => ComponentId);
+            }
+        }
+
+        public string JobId
+        {
+            get { return _jobId; }
+            set
+            {
+                _jobId = value;
+                RaisePropertyChanged(() => JobId);
+            }
+        }
+
+        public string SourceName
+        {
+            get { return _sourceName; }
+            set
+            {
+                _sourceName = value;
+                RaisePropertyChanged(() => SourceName);
+            }
+        }
     }
 }

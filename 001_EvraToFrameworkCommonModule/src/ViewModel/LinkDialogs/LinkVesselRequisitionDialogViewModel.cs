@@ -831,5 +831,55 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LinkDialogs
             base.RaiseCommandChanges();
         }
         #endregion method
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
+
+        public string ComponentId
+        {
+            get { return _componentId; }
+            set
+            {
+                _componentId = value;
+                RaisePropertyChanged(() => ComponentId);
+            }
+        }
+
+        public string HierarchyTemplateId
+        {
+            get { return _hierarchyTemplateId; }
+            set
+            {
+                _hierarchyTemplateId = value;
+                RaisePropertyChanged(() => HierarchyTemplateId);
+            }
+        }
+
+        public bool UseTreeWithComponentHierarchy
+        {
+            get { return _useTreeWithComponentHierarchy; }
+            set
+            {
+                _useTreeWithComponentHierarchy = value;
+                RaisePropertyChanged(() => UseTreeWithComponentHierarchy);
+            }
+        }
+
+        public VesModuleAssociationDetail SourceId
+        {
+            get { return _sourceId; }
+            set
+            {
+                _sourceId = value;
+                RaisePropertyChanged(() => SourceId);
+            }
+        }
     }
 }

@@ -1350,5 +1350,45 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LinkDialogs
         }
         partial void OnSelectedJobTypeChanged();
         partial void OnSelectedStatusChanged();
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
+
+        public string ComponentId
+        {
+            get { return _componentId; }
+            set
+            {
+                _componentId = value;
+                RaisePropertyChanged(() => ComponentId);
+            }
+        }
+
+        public string SystemAreaId
+        {
+            get { return _systemAreaId; }
+            set
+            {
+                _systemAreaId = value;
+                RaisePropertyChanged(() => SystemAreaId);
+            }
+        }
+
+        public bool UseTreeWithComponentHierarchy
+        {
+            get { return _useTreeWithComponentHierarchy; }
+            set
+            {
+                _useTreeWithComponentHierarchy = value;
+                RaisePropertyChanged(() => UseTreeWithComponentHierarchy);
+            }
+        }
     }
 }

@@ -213,5 +213,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LinkDialogs
         }
         #endregion
 
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
     }
 }

@@ -706,5 +706,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LinkHazocc
             base.Cleanup();
         }
         partial void OnSelectedReportedTypeChanged();
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
     }
 }

@@ -563,5 +563,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LinkSpares
             }
             base.Cleanup();
         }
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
     }
 }

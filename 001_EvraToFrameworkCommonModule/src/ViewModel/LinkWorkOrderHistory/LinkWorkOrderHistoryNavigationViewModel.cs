@@ -681,5 +681,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LinkWorkOrderHistory
         }
 
         #endregion
+
+        public bool UseTreeWithComponentHierarchy
+        {
+            get { return _useTreeWithComponentHierarchy; }
+            set
+            {
+                _useTreeWithComponentHierarchy = value;
+                RaisePropertyChanged(() => UseTreeWithComponentHierarchy);
+            }
+        }
     }
 }

@@ -46,5 +46,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
 
             return ScrollResult<List<CertificateLookupWrapper>>.EmptyResult();
         }
+
+        public string VesselTypeId
+        {
+            get { return _vesselTypeId; }
+            set
+            {
+                _vesselTypeId = value;
+                RaisePropertyChanged(() => VesselTypeId);
+            }
+        }
     }
 }

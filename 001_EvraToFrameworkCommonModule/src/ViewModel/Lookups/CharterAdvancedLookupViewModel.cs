@@ -343,5 +343,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
             }, NavigationContext)));
         }
         #endregion
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
+
+        public bool IsAdvancePortPlanning
+        {
+            get { return _isAdvancePortPlanning; }
+            set
+            {
+                _isAdvancePortPlanning = value;
+                RaisePropertyChanged(() => IsAdvancePortPlanning);
+            }
+        }
     }
 }

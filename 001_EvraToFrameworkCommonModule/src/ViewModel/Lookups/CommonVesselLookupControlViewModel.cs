@@ -244,5 +244,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
                 SelectedItem = vessel;
             }
         }
+
+        public bool FetchOnlyActivatedAccountingCompanies
+        {
+            get { return _fetchOnlyActivatedAccountingCompanies; }
+        }
+
+        public bool? FetchOnlyActivatedCoys
+        {
+            get { return _fetchOnlyActivatedCoys; }
+        }
     }
 }

@@ -238,5 +238,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
 
             base.Cleanup();
         }
+
+        public bool IsVesselInPurchasingManagement
+        {
+            get { return _isVesselInPurchasingManagement; }
+            set
+            {
+                _isVesselInPurchasingManagement = value;
+                RaisePropertyChanged(() => IsVesselInPurchasingManagement);
+            }
+        }
+
+        public bool FetchOnlyActivatedAccountingCompanies
+        {
+            get { return _fetchOnlyActivatedAccountingCompanies; }
+            set
+            {
+                _fetchOnlyActivatedAccountingCompanies = value;
+                RaisePropertyChanged(() => FetchOnlyActivatedAccountingCompanies);
+            }
+        }
     }
 }

@@ -58,5 +58,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
 
             return ScrollResult<List<BaseScrollItem<Lookup>>>.EmptyResult();
         }
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
     }
 }

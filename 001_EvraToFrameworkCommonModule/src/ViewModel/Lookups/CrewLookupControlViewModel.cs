@@ -207,5 +207,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
             base.Cleanup();
         }
 
+
+        public Action<BaseScrollItem<CrewSearchResultViewModel>> SelectionAction
+        {
+            get { return _selectionAction; }
+            set
+            {
+                _selectionAction = value;
+                RaisePropertyChanged(() => SelectionAction);
+            }
+        }
     }
 }

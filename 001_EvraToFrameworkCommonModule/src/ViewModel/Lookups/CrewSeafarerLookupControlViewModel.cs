@@ -136,6 +136,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
             }
             base.Cleanup();
         }
+
+        public System.Action<BaseScrollItem<CrewSearchResultViewModel>> SelectionAction
+        {
+            get { return _selectionAction; }
+            set
+            {
+                _selectionAction = value;
+                RaisePropertyChanged(() => SelectionAction);
+            }
+        }
     }
 
 }

@@ -236,5 +236,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         }
 
         #endregion
+
+        public Action<BaseScrollItem<OnboardCrewSearchResponseViewModel>> SelectionAction
+        {
+            get { return _selectionAction; }
+            set
+            {
+                _selectionAction = value;
+                RaisePropertyChanged(() => SelectionAction);
+            }
+        }
     }
 }

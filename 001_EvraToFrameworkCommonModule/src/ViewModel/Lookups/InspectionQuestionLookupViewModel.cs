@@ -68,5 +68,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
 
             return ScrollResult<List<BaseScrollItem<InspectionReferenceQuestionResponseViewModel>>>.EmptyResult();
         }
+
+        public string VesselTypeId
+        {
+            get { return _vesselTypeId; }
+            set
+            {
+                _vesselTypeId = value;
+                RaisePropertyChanged(() => VesselTypeId);
+            }
+        }
     }
 }

@@ -108,5 +108,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         }
 
         #endregion LookupLogic
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
     }
 }

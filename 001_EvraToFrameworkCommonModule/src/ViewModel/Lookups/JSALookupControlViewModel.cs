@@ -115,5 +115,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
             Messenger.Default.Unregister<SelectionMessage<BaseScrollItem<JobSafetyAnalysisLookup>>>(this, "JSALookupToken", SelectedItemChanged);
             base.Cleanup();
         }
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
     }
 }

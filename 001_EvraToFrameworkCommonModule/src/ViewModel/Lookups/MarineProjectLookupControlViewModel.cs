@@ -101,5 +101,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
             Messenger.Default.Unregister<SelectionMessage<ProjectLookupSearchResponseViewModel>>(this, SelectedItemChanged);
             base.Cleanup();
         }
+
+        public String VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
     }
 }

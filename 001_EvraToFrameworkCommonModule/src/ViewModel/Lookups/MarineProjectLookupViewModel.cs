@@ -164,5 +164,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
             base.Cleanup();
         }
         #endregion
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
     }
 }

@@ -117,5 +117,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
 
             base.Cleanup();
         }
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
+
+        public List<string> StatusIds
+        {
+            get { return _statusIds; }
+            set
+            {
+                _statusIds = value;
+                RaisePropertyChanged(() => StatusIds);
+            }
+        }
     }
 }

@@ -614,5 +614,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
             base.Cleanup();
         }
         #endregion Private Methods
+
+        public string SourceName
+        {
+            get { return _sourceName; }
+            set
+            {
+                _sourceName = value;
+                RaisePropertyChanged(() => SourceName);
+            }
+        }
     }
 }

@@ -241,5 +241,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
             base.Cleanup();
         }
         #endregion
+
+        public Action<BaseScrollItem<OnboardCrewSearchResponseViewModel>> SelectionAction
+        {
+            get { return _selectionAction; }
+            set
+            {
+                _selectionAction = value;
+                RaisePropertyChanged(() => SelectionAction);
+            }
+        }
     }
 }

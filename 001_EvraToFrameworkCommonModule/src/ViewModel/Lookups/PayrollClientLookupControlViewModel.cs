@@ -109,5 +109,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
             _selectionAction = null;
             base.Cleanup();
         }
+
+        public Action<BaseScrollItem<ClientSetUpResponseViewModel>> SelectionAction
+        {
+            get { return _selectionAction; }
+            set
+            {
+                _selectionAction = value;
+                RaisePropertyChanged(() => SelectionAction);
+            }
+        }
     }
 }

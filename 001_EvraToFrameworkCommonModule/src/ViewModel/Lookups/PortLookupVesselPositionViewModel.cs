@@ -66,5 +66,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
             var emptyResult = new List<PositionListViewModel>();
             return emptyResult;
         }
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
     }
 }

@@ -87,5 +87,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
             Messenger.Default.Unregister<SelectionMessage<ProjectLookupSearchResponseViewModel>>(this, this.SelectedItemChanged);
             base.Cleanup();
         }
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
     } 
 }

@@ -240,5 +240,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
             if (selected != null)
                 SelectedItem = selected;
         }
+
+        public bool FetchOnlyActivatedAccountingCompanies
+        {
+            get { return _fetchOnlyActivatedAccountingCompanies; }
+        }
+
+        public bool? FetchOnlyActivatedCoys
+        {
+            get { return _fetchOnlyActivatedCoys; }
+        }
     }
 }

@@ -317,5 +317,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
             }
             base.Cleanup();
         }
+
+        public bool FetchOnlyActivatedAccountingCompanies
+        {
+            get { return _fetchOnlyActivatedAccountingCompanies; }
+        }
+
+        public bool? FetchOnlyActivatedCoys
+        {
+            get { return _fetchOnlyActivatedCoys; }
+        }
     }
 }

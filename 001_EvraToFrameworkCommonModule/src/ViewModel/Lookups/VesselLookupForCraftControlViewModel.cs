@@ -140,5 +140,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         }
         
         #endregion
+
+        public string AssignmentTypeId
+        {
+            get { return _assignmentTypeId; }
+            set
+            {
+                _assignmentTypeId = value;
+                RaisePropertyChanged(() => AssignmentTypeId);
+            }
+        }
     }
 }

@@ -331,5 +331,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         }
 
         #endregion Private Methods
+
+        public bool IsVesselInPurchasingManagement
+        {
+            get { return _isVesselInPurchasingManagement; }
+            set
+            {
+                _isVesselInPurchasingManagement = value;
+                RaisePropertyChanged(() => IsVesselInPurchasingManagement);
+            }
+        }
+
+        public bool FetchOnlyActivatedAccountingCompanies
+        {
+            get { return _fetchOnlyActivatedAccountingCompanies; }
+            set
+            {
+                _fetchOnlyActivatedAccountingCompanies = value;
+                RaisePropertyChanged(() => FetchOnlyActivatedAccountingCompanies);
+            }
+        }
     }
 }

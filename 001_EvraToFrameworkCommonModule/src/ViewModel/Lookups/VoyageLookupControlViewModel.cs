@@ -160,5 +160,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
             Messenger.Default.Unregister<string>(this, ID, SetSelectedItem);
             base.Cleanup();
         }
+
+        public bool IsAdvancePortPlanning
+        {
+            get { return _isAdvancePortPlanning; }
+            set
+            {
+                _isAdvancePortPlanning = value;
+                RaisePropertyChanged(() => IsAdvancePortPlanning);
+            }
+        }
     }
 }

@@ -497,5 +497,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
 
 			base.Cleanup();
 		}
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
+
+        public string ParentId
+        {
+            get { return _parentId; }
+            set
+            {
+                _parentId = value;
+                RaisePropertyChanged(() => ParentId);
+            }
+        }
     }
 }

@@ -420,5 +420,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.MapUnmapRoles
 
         #endregion
 
+
+        public List<DocumentManagerRoleMappingDetail> SubFoldersRoleMappingDetail
+        {
+            get { return _subFoldersRoleMappingDetail; }
+            set
+            {
+                _subFoldersRoleMappingDetail = value;
+                RaisePropertyChanged(() => SubFoldersRoleMappingDetail);
+            }
+        }
     }
 }

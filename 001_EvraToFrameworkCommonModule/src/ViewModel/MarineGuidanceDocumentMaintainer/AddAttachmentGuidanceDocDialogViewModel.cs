@@ -329,5 +329,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.MarineGuidanceDocumentMaintai
             _browseCommand = null;
             base.Cleanup();
         }
+
+        public string DctId
+        {
+            get { return _dctId; }
+            set
+            {
+                _dctId = value;
+                RaisePropertyChanged(() => DctId);
+            }
+        }
     }
 }

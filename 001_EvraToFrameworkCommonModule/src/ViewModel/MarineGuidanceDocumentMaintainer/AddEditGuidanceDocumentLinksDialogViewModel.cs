@@ -540,5 +540,65 @@ namespace EvraTo.Framework.Common.Module.ViewModel.MarineGuidanceDocumentMaintai
         }
 
         #endregion
+
+        public string DocumentCategoryTypeId
+        {
+            get { return _documentCategoryTypeId; }
+            set
+            {
+                _documentCategoryTypeId = value;
+                RaisePropertyChanged(() => DocumentCategoryTypeId);
+            }
+        }
+
+        public string SubModuleId
+        {
+            get { return _subModuleId; }
+            set
+            {
+                _subModuleId = value;
+                RaisePropertyChanged(() => SubModuleId);
+            }
+        }
+
+        public DocumentCategory DocumentCategory
+        {
+            get { return _documentCategory; }
+            set
+            {
+                _documentCategory = value;
+                RaisePropertyChanged(() => DocumentCategory);
+            }
+        }
+
+        public string SourceId
+        {
+            get { return _sourceId; }
+            set
+            {
+                _sourceId = value;
+                RaisePropertyChanged(() => SourceId);
+            }
+        }
+
+        public string ParentId
+        {
+            get { return _parentId; }
+            set
+            {
+                _parentId = value;
+                RaisePropertyChanged(() => ParentId);
+            }
+        }
+
+        public string EtxId
+        {
+            get { return _etxId; }
+            set
+            {
+                _etxId = value;
+                RaisePropertyChanged(() => EtxId);
+            }
+        }
     }
 }

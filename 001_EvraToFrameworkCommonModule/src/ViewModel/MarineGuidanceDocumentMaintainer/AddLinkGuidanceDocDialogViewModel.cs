@@ -437,5 +437,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.MarineGuidanceDocumentMaintai
             base.Cleanup();
         }
         partial void OnIsWebLinkSelectedChanged();
+
+        public string DctId
+        {
+            get { return _dctId; }
+            set
+            {
+                _dctId = value;
+                RaisePropertyChanged(() => DctId);
+            }
+        }
     }
 }

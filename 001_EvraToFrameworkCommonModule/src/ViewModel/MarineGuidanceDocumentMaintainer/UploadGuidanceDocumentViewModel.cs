@@ -462,5 +462,85 @@ namespace EvraTo.Framework.Common.Module.ViewModel.MarineGuidanceDocumentMaintai
         }
 
         #endregion
+
+        public string DocumentCategoryTypeId
+        {
+            get { return _documentCategoryTypeId; }
+            set
+            {
+                _documentCategoryTypeId = value;
+                RaisePropertyChanged(() => DocumentCategoryTypeId);
+            }
+        }
+
+        public DocumentCategory DocumentCategory
+        {
+            get { return _documentCategory; }
+            set
+            {
+                _documentCategory = value;
+                RaisePropertyChanged(() => DocumentCategory);
+            }
+        }
+
+        public string SourceId
+        {
+            get { return _sourceId; }
+            set
+            {
+                _sourceId = value;
+                RaisePropertyChanged(() => SourceId);
+            }
+        }
+
+        public string ParentId
+        {
+            get { return _parentId; }
+            set
+            {
+                _parentId = value;
+                RaisePropertyChanged(() => ParentId);
+            }
+        }
+
+        public string EtxId
+        {
+            get { return _etxId; }
+            set
+            {
+                _etxId = value;
+                RaisePropertyChanged(() => EtxId);
+            }
+        }
+
+        public string FileFilter
+        {
+            get { return _fileFilter; }
+            set
+            {
+                _fileFilter = value;
+                RaisePropertyChanged(() => FileFilter);
+            }
+        }
+
+        public string UserName
+        {
+            get { return _userName; }
+            set
+            {
+                _userName = value;
+                RaisePropertyChanged(() => UserName);
+            }
+        }
+
+        public MarineDocumentMaintainerResponseViewModel DocumentCategoryHeader
+        {
+            get { return _documentCategoryHeader; }
+            set
+            {
+                _documentCategoryHeader = value;
+                RaisePropertyChanged(() => DocumentCategoryHeader);
+            }
+        }
     }
 }

@@ -415,5 +415,35 @@ namespace EvraTo.Framework.Common.Module.ViewModel.MarineGuidanceDocumentMaintai
             _addGuidanceDocumentCommand = null;
             base.Cleanup();
         }
+
+        public DocumentCategory DocumentCategory
+        {
+            get { return _documentCategory; }
+            set
+            {
+                _documentCategory = value;
+                RaisePropertyChanged(() => DocumentCategory);
+            }
+        }
+
+        public string SourceId
+        {
+            get { return _sourceId; }
+            set
+            {
+                _sourceId = value;
+                RaisePropertyChanged(() => SourceId);
+            }
+        }
+
+        public string EtxId
+        {
+            get { return _etxId; }
+            set
+            {
+                _etxId = value;
+                RaisePropertyChanged(() => EtxId);
+            }
+        }
     }
 }

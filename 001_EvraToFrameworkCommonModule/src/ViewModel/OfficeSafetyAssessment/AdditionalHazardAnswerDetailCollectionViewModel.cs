@@ -411,5 +411,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeSafetyAssessment
             this.ExternalRaiseCommand = null;
             base.Cleanup();
         }
+
+        public TorvalixHazardDetail TorvalixHazardDetail
+        {
+            get { return _torvalixHazardDetail; }
+            set
+            {
+                _torvalixHazardDetail = value;
+                RaisePropertyChanged(() => TorvalixHazardDetail);
+            }
+        }
     }
 }

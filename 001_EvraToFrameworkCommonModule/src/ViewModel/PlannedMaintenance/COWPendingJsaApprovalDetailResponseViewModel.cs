@@ -1321,5 +1321,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
         partial void OnWorkOrderStatusIdChanged();
         partial void OnWorkOrderStatusChanging(ref string value);
         partial void OnWorkOrderStatusChanged();
+
+        public WorkPlanningCurrentUserDetail UserAuthorityDetail
+        {
+            get { return _userAuthorityDetail; }
+            set
+            {
+                _userAuthorityDetail = value;
+                RaisePropertyChanged(() => UserAuthorityDetail);
+            }
+        }
     }
 }

@@ -414,5 +414,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
             base.Cleanup();
         }
 
+
+        public string ComponentId
+        {
+            get { return _componentId; }
+            set
+            {
+                _componentId = value;
+                RaisePropertyChanged(() => ComponentId);
+            }
+        }
     }
 }

@@ -536,5 +536,35 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance {
             base.Cleanup();
         }
         #endregion Functions
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
+
+        public string ComponentId
+        {
+            get { return _componentId; }
+            set
+            {
+                _componentId = value;
+                RaisePropertyChanged(() => ComponentId);
+            }
+        }
+
+        public string SystemAreaId
+        {
+            get { return _systemAreaId; }
+            set
+            {
+                _systemAreaId = value;
+                RaisePropertyChanged(() => SystemAreaId);
+            }
+        }
     }
 }

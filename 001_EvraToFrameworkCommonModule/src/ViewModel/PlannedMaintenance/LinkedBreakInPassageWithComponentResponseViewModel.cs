@@ -1038,5 +1038,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
             base.Cleanup();
         }
         #endregion
+
+        public PortActivityDetailsViewModel PortDetails
+        {
+            get { return _portDetails; }
+            set
+            {
+                _portDetails = value;
+                RaisePropertyChanged(() => PortDetails);
+            }
+        }
+
+        public PortCallHeaderDetail PortCallHeaderDetail
+        {
+            get { return _portCallHeaderDetail; }
+            set
+            {
+                _portCallHeaderDetail = value;
+                RaisePropertyChanged(() => PortCallHeaderDetail);
+            }
+        }
     }
 }

@@ -769,5 +769,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
 
 
         #endregion
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
+
+        public string PtrId
+        {
+            get { return _ptrId; }
+            set
+            {
+                _ptrId = value;
+                RaisePropertyChanged(() => PtrId);
+            }
+        }
     }
 }

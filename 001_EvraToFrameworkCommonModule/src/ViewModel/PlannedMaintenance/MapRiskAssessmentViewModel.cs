@@ -501,5 +501,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
             base.Cleanup();
         }
         #endregion
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
     }
 }

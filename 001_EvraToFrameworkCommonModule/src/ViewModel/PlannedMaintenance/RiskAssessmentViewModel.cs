@@ -1726,6 +1726,26 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
             base.Cleanup();
         }
         #endregion
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
+
+        public string SourceId
+        {
+            get { return _sourceId; }
+            set
+            {
+                _sourceId = value;
+                RaisePropertyChanged(() => SourceId);
+            }
+        }
     }
 
 }

@@ -344,5 +344,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Port
         }
         #endregion Private Methods   
         partial void OnHasAcknowledgeChanged();
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
     }
 }

@@ -555,5 +555,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Port
            
             base.Cleanup();
         }
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
+
+        public List<string> SelectedIds
+        {
+            get { return _selectedIds; }
+            set
+            {
+                _selectedIds = value;
+                RaisePropertyChanged(() => SelectedIds);
+            }
+        }
     }
 }

@@ -417,5 +417,45 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Port
 
             base.Cleanup();            
         }
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
+
+        public string PpaId
+        {
+            get { return _ppaId; }
+            set
+            {
+                _ppaId = value;
+                RaisePropertyChanged(() => PpaId);
+            }
+        }
+
+        public string PosId
+        {
+            get { return _posId; }
+            set
+            {
+                _posId = value;
+                RaisePropertyChanged(() => PosId);
+            }
+        }
+
+        public EvraTo.DataServices.Shared.Enumerations.Vessel.PortPlanningPosponeModules PosponeModule
+        {
+            get { return _posponeModule; }
+            set
+            {
+                _posponeModule = value;
+                RaisePropertyChanged(() => PosponeModule);
+            }
+        }
     }
 }

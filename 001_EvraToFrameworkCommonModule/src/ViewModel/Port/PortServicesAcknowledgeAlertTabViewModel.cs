@@ -599,5 +599,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Port
             base.Cleanup();
         }
         #endregion
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
     }
 }

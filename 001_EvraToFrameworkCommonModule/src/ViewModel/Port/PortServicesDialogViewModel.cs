@@ -581,5 +581,35 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Port
             base.Cleanup();
         }
         #endregion Overriden Methods
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
+
+        public bool IsPortPlanningVesselView
+        {
+            get { return _isPortPlanningVesselView; }
+            set
+            {
+                _isPortPlanningVesselView = value;
+                RaisePropertyChanged(() => IsPortPlanningVesselView);
+            }
+        }
+
+        public bool IsFromPortPlanningHeader
+        {
+            get { return _isFromPortPlanningHeader; }
+            set
+            {
+                _isFromPortPlanningHeader = value;
+                RaisePropertyChanged(() => IsFromPortPlanningHeader);
+            }
+        }
     }
 }

@@ -299,5 +299,45 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Port
 
             base.Cleanup();
         }
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
+
+        public string PatId
+        {
+            get { return _patId; }
+            set
+            {
+                _patId = value;
+                RaisePropertyChanged(() => PatId);
+            }
+        }
+
+        public DateTime? StartDate
+        {
+            get { return _startDate; }
+            set
+            {
+                _startDate = value;
+                RaisePropertyChanged(() => StartDate);
+            }
+        }
+
+        public string PosId
+        {
+            get { return _posId; }
+            set
+            {
+                _posId = value;
+                RaisePropertyChanged(() => PosId);
+            }
+        }
     }
 }

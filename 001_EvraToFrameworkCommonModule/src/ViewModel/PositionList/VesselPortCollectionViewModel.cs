@@ -160,5 +160,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PositionList
 
         }
         #endregion
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+        }
     }
 }

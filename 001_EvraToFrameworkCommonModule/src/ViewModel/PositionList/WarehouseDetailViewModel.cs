@@ -282,5 +282,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PositionList
             }
         }
         #endregion
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+        }
+
+        public string VesselName
+        {
+            get { return _vesselName; }
+        }
     }
 }

@@ -572,5 +572,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PurchaseOrderTracker
         {
             get { return _orderStage != PurchaseOrderStage.SoftDelete; }
         }
+
+        public string AccountingCompanyId
+        {
+            get { return _accountingCompanyId; }
+            set
+            {
+                _accountingCompanyId = value;
+                RaisePropertyChanged(() => AccountingCompanyId);
+            }
+        }
+
+        public string OrderNumber
+        {
+            get { return _orderNumber; }
+            set
+            {
+                _orderNumber = value;
+                RaisePropertyChanged(() => OrderNumber);
+            }
+        }
     }
 }

@@ -166,5 +166,45 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PurchaseOrderTracker
 
             base.Cleanup();
         }
+
+        public string OrderNumber
+        {
+            get { return _orderNumber; }
+            set
+            {
+                _orderNumber = value;
+                RaisePropertyChanged(() => OrderNumber);
+            }
+        }
+
+        public PurchaseOrderStatus? OrderStatus
+        {
+            get { return _orderStatus; }
+            set
+            {
+                _orderStatus = value;
+                RaisePropertyChanged(() => OrderStatus);
+            }
+        }
+
+        public PurchaseOrderStage OrderStage
+        {
+            get { return _orderStage; }
+            set
+            {
+                _orderStage = value;
+                RaisePropertyChanged(() => OrderStage);
+            }
+        }
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
     }
 }

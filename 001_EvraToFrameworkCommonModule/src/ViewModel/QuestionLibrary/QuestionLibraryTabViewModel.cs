@@ -117,5 +117,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.QuestionLibrary
 
             base.Cleanup();
         }
+
+        public string VlkIdSource
+        {
+            get { return _vlkIdSource; }
+            set
+            {
+                _vlkIdSource = value;
+                RaisePropertyChanged(() => VlkIdSource);
+            }
+        }
     }
 }

@@ -244,5 +244,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.QuestionLibrary
             _searchCommand = null;
             base.Cleanup();
         }
+
+        public string VlkIdSource
+        {
+            get { return _vlkIdSource; }
+            set
+            {
+                _vlkIdSource = value;
+                RaisePropertyChanged(() => VlkIdSource);
+            }
+        }
     }
 }

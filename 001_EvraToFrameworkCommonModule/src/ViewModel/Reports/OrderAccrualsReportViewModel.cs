@@ -413,5 +413,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
         }
 
         #endregion
+
+        public string VesselName
+        {
+            get { return _vesselName; }
+            set
+            {
+                _vesselName = value;
+                RaisePropertyChanged(() => VesselName);
+            }
+        }
     }
 }

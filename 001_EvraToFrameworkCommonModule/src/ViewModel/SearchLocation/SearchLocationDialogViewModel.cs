@@ -308,5 +308,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SearchLocation
             base.Cleanup();
         }
         partial void OnSelectedMappedLocationChanged();
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
+
+        public List<string> LocationGroupIds
+        {
+            get { return _locationGroupIds; }
+            set
+            {
+                _locationGroupIds = value;
+                RaisePropertyChanged(() => LocationGroupIds);
+            }
+        }
     }
 }

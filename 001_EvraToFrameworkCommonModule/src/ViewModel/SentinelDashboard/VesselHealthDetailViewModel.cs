@@ -517,5 +517,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
             base.Cleanup();
         }
         #endregion
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
     }
 }

@@ -207,5 +207,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Spares
             base.Cleanup();
         }
         #endregion
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
     }
 }

@@ -520,5 +520,35 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Spares
             base.Cleanup();
         }
         #endregion
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
+
+        public string SourceId
+        {
+            get { return _sourceId; }
+            set
+            {
+                _sourceId = value;
+                RaisePropertyChanged(() => SourceId);
+            }
+        }
+
+        public string SourceTypeId
+        {
+            get { return _sourceTypeId; }
+            set
+            {
+                _sourceTypeId = value;
+                RaisePropertyChanged(() => SourceTypeId);
+            }
+        }
     }
 }

@@ -583,5 +583,65 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Spares
             base.Cleanup();
         }
         #endregion
+
+        public bool ShowNoOfSpares
+        {
+            get { return _showNoOfSpares; }
+            set
+            {
+                _showNoOfSpares = value;
+                RaisePropertyChanged(() => ShowNoOfSpares);
+            }
+        }
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
+
+        public string VesselName
+        {
+            get { return _vesselName; }
+            set
+            {
+                _vesselName = value;
+                RaisePropertyChanged(() => VesselName);
+            }
+        }
+
+        public string ParentId
+        {
+            get { return _parentId; }
+            set
+            {
+                _parentId = value;
+                RaisePropertyChanged(() => ParentId);
+            }
+        }
+
+        public string ComponentId
+        {
+            get { return _componentId; }
+            set
+            {
+                _componentId = value;
+                RaisePropertyChanged(() => ComponentId);
+            }
+        }
+
+        public string ComponentName
+        {
+            get { return _componentName; }
+            set
+            {
+                _componentName = value;
+                RaisePropertyChanged(() => ComponentName);
+            }
+        }
     }
 }

@@ -549,5 +549,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SupportingDocuments
         }
 
         #endregion
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
     }
 }

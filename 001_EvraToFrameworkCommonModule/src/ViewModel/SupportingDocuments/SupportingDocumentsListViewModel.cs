@@ -364,5 +364,20 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SupportingDocuments
 
             base.Cleanup();
         }
+
+        public SubModule SubModule
+        {
+            get { return _subModule; }
+        }
+
+        public string AccountingCompanyId
+        {
+            get { return _accountingCompanyId; }
+            set
+            {
+                _accountingCompanyId = value;
+                RaisePropertyChanged(() => AccountingCompanyId);
+            }
+        }
     }
 }

@@ -225,5 +225,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.TrackAndPendingOrder
 
             base.Cleanup();
         }
+
+        public string CoyId
+        {
+            get { return _coyId; }
+            set
+            {
+                _coyId = value;
+                RaisePropertyChanged(() => CoyId);
+            }
+        }
+
+        public string VesId
+        {
+            get { return _vesId; }
+            set
+            {
+                _vesId = value;
+                RaisePropertyChanged(() => VesId);
+            }
+        }
     }
 }

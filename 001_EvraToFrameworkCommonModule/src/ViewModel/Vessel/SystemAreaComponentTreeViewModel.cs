@@ -630,5 +630,55 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
             base.Cleanup();
         }
         
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
+
+        public string SystemAreaId
+        {
+            get { return _systemAreaId; }
+            set
+            {
+                _systemAreaId = value;
+                RaisePropertyChanged(() => SystemAreaId);
+            }
+        }
+
+        public string HierarchyTemplateId
+        {
+            get { return _hierarchyTemplateId; }
+            set
+            {
+                _hierarchyTemplateId = value;
+                RaisePropertyChanged(() => HierarchyTemplateId);
+            }
+        }
+
+        public bool UseTreeWithComponentHierarchy
+        {
+            get { return _useTreeWithComponentHierarchy; }
+            set
+            {
+                _useTreeWithComponentHierarchy = value;
+                RaisePropertyChanged(() => UseTreeWithComponentHierarchy);
+            }
+        }
+
+        public string ComponentId
+        {
+            get { return _componentId; }
+            set
+            {
+                _componentId = value;
+                RaisePropertyChanged(() => ComponentId);
+            }
+        }
     }
 }

@@ -622,5 +622,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselAccountingCompanyList
 
             base.Cleanup();
         }
+
+        public bool IsFromElectronicPaymentBatchProcess
+        {
+            get { return _isFromElectronicPaymentBatchProcess; }
+            set
+            {
+                _isFromElectronicPaymentBatchProcess = value;
+                RaisePropertyChanged(() => IsFromElectronicPaymentBatchProcess);
+            }
+        }
+
+        public string PayrunNumber
+        {
+            get { return _payrunNumber; }
+            set
+            {
+                _payrunNumber = value;
+                RaisePropertyChanged(() => PayrunNumber);
+            }
+        }
     }
 }

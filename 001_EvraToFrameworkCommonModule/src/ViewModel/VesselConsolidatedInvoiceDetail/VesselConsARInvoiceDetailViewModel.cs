@@ -62,5 +62,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselConsolidatedInvoiceDeta
 
 
         #endregion
+
+        public bool ShowVChat
+        {
+            get { return _showVChat; }
+            set
+            {
+                _showVChat = value;
+                RaisePropertyChanged(() => ShowVChat);
+            }
+        }
     }
 }

@@ -281,5 +281,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselConsolidatedInvoiceDeta
             base.Cleanup();
         }
         #endregion Diposable Support - Cleanup all objects here
+
+        public JournalType? JournalType
+        {
+            get { return _journalType; }
+            set
+            {
+                _journalType = value;
+                RaisePropertyChanged(() => JournalType);
+            }
+        }
     }
 }

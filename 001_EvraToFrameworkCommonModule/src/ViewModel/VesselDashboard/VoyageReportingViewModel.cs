@@ -3707,5 +3707,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselDashboard
         partial void OnToPortPriorityIdChanged();
         partial void OnNextPortPriorityIdChanging(ref string value);
         partial void OnNextPortPriorityIdChanged();
+
+        public String VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
     }
 }

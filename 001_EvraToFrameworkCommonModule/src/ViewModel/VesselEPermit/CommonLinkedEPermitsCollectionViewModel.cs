@@ -479,5 +479,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselEPermit
             _linkPermitsCommand = null;
             base.Cleanup();
         }
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
     }
 }

@@ -237,5 +237,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselOperationalIndex
         }
 
         #endregion Methods
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
     }
 }

@@ -656,6 +656,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselOperationalIndex
         }
 
         #endregion
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
     }
 
 }

@@ -62,5 +62,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselOperationalIndex
         }
 
         #endregion
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
     }
 }

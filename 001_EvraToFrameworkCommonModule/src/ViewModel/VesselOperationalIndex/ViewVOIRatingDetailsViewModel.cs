@@ -255,6 +255,26 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselOperationalIndex
         }
 
         #endregion
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
+
+        public string RatingId
+        {
+            get { return _ratingId; }
+            set
+            {
+                _ratingId = value;
+                RaisePropertyChanged(() => RatingId);
+            }
+        }
     }
 
 }

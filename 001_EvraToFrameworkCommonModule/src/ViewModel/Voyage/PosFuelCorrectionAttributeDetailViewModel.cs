@@ -1290,5 +1290,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         partial void OnPlkTypeIdChanged();
         partial void OnPlkUnitIdChanging(ref string value);
         partial void OnPlkUnitIdChanged();
+
+        public bool IsFromSeaPassage
+        {
+            get { return _isFromSeaPassage; }
+            set
+            {
+                _isFromSeaPassage = value;
+                RaisePropertyChanged(() => IsFromSeaPassage);
+            }
+        }
     }
 }

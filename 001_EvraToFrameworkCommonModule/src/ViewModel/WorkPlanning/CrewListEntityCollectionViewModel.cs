@@ -333,5 +333,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
 		}
 
 		#endregion
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
 	}
 }

@@ -90,5 +90,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
         }
 
         #endregion
+
+        public VesselEntityType? VesselEntityType
+        {
+            get { return _vesselEntityType; }
+            set
+            {
+                _vesselEntityType = value;
+                RaisePropertyChanged(() => VesselEntityType);
+            }
+        }
     }
 }

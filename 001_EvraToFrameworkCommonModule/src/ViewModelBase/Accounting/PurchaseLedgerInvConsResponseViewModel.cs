@@ -573,5 +573,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
             base.Cleanup();
         }
         #endregion
+
+        public CompanyEntityDetailsViewModel SupplierDetail
+        {
+            get { return _supplierDetail; }
+            set
+            {
+                _supplierDetail = value;
+                RaisePropertyChanged(() => SupplierDetail);
+            }
+        }
     }
 }

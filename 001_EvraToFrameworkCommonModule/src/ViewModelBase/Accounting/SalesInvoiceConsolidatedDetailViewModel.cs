@@ -566,5 +566,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
         }
 
         #endregion
+
+        public CompanyEntityDetailsViewModel CustomerDetail
+        {
+            get { return _customerDetail; }
+            set
+            {
+                _customerDetail = value;
+                RaisePropertyChanged(() => CustomerDetail);
+            }
+        }
     }
 }

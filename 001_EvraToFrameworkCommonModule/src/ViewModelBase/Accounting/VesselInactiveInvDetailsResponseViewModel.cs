@@ -284,5 +284,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
 
             base.Cleanup();
         }
+
+        public SpecialisedObservableCollection<VesselInactiveInvDetailsResponseViewModel> InactiveInvoiceResponseList
+        {
+            get { return _inactiveInvoiceResponseList; }
+            set
+            {
+                _inactiveInvoiceResponseList = value;
+                RaisePropertyChanged(() => InactiveInvoiceResponseList);
+            }
+        }
+
+        public bool IsSelectAllInvoices
+        {
+            get { return _isSelectAllInvoices; }
+            set
+            {
+                _isSelectAllInvoices = value;
+                RaisePropertyChanged(() => IsSelectAllInvoices);
+            }
+        }
+
+        public bool IsSelectInvoice
+        {
+            get { return _isSelectInvoice; }
+            set
+            {
+                _isSelectInvoice = value;
+                RaisePropertyChanged(() => IsSelectInvoice);
+            }
+        }
     }
 }

@@ -291,5 +291,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
 
             base.Cleanup();
         }
+
+        public bool IsSelectAllInv
+        {
+            get { return _isSelectAllInv; }
+            set
+            {
+                _isSelectAllInv = value;
+                RaisePropertyChanged(() => IsSelectAllInv);
+            }
+        }
+
+        public bool IsSelectInv
+        {
+            get { return _isSelectInv; }
+            set
+            {
+                _isSelectInv = value;
+                RaisePropertyChanged(() => IsSelectInv);
+            }
+        }
+
+        public SpecialisedObservableCollection<VesselSalesInvToRegenerateDocResponseViewModel> RegenerateDocList
+        {
+            get { return _regenerateDocList; }
+            set
+            {
+                _regenerateDocList = value;
+                RaisePropertyChanged(() => RegenerateDocList);
+            }
+        }
     }
 }

@@ -85,5 +85,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
         }
 
         #endregion
+
+        public string VoucherNo
+        {
+            get { return _voucherNo; }
+            set
+            {
+                _voucherNo = value;
+                RaisePropertyChanged(() => VoucherNo);
+            }
+        }
+
+        public string FilteredDate
+        {
+            get { return _filteredDate; }
+            set
+            {
+                _filteredDate = value;
+                RaisePropertyChanged(() => FilteredDate);
+            }
+        }
     }
 }

@@ -159,5 +159,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Crew
             this.Text = this.Text?.Trim();
             this.Url = this.Url?.Trim();
         }
+
+        public Nullable<DateTime> StartDateUTC
+        {
+            get { return _startDateUTC; }
+            set
+            {
+                _startDateUTC = value;
+                RaisePropertyChanged(() => StartDateUTC);
+            }
+        }
+
+        public Nullable<DateTime> EndDateUTC
+        {
+            get { return _endDateUTC; }
+            set
+            {
+                _endDateUTC = value;
+                RaisePropertyChanged(() => EndDateUTC);
+            }
+        }
     }
 }

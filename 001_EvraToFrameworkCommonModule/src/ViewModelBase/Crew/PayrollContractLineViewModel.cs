@@ -60,5 +60,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Crew
                 return message;
             });
         }
+
+        public SpecialisedObservableCollection<Lookup> ContractItemNamesList
+        {
+            get { return _contractItemNamesList; }
+            set
+            {
+                _contractItemNamesList = value;
+                RaisePropertyChanged(() => ContractItemNamesList);
+            }
+        }
+
+        public Lookup SelectedItem
+        {
+            get { return _selectedItem; }
+            set
+            {
+                _selectedItem = value;
+                RaisePropertyChanged(() => SelectedItem);
+            }
+        }
     }
 }

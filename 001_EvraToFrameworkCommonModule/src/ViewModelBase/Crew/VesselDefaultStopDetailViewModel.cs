@@ -195,5 +195,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Crew
             base.Cleanup();
         }
         #endregion
+
+        public PortLookupControlViewModel VesselPort
+        {
+            get { return _vesselPort; }
+            set
+            {
+                _vesselPort = value;
+                RaisePropertyChanged(() => VesselPort);
+            }
+        }
+
+        public PortLookupWrapper SelectedPortItem
+        {
+            get { return _selectedPortItem; }
+            set
+            {
+                _selectedPortItem = value;
+                RaisePropertyChanged(() => SelectedPortItem);
+            }
+        }
     }
 }

@@ -68,5 +68,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.DatabaseReplication
 
             return ScrollResult<List<PackageDetailViewModel>>.EmptyResult();
         }
+
+        public SitePackagesRequest SitePackagesRequest
+        {
+            get { return _sitePackagesRequest; }
+            set
+            {
+                _sitePackagesRequest = value;
+                RaisePropertyChanged(() => SitePackagesRequest);
+            }
+        }
     }
 }

@@ -164,5 +164,55 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Documents
                 _thumbnail = null;
             }
         }
+
+        public List<Lookup> CategoryLookup
+        {
+            get { return _categoryLookup; }
+            set
+            {
+                _categoryLookup = value;
+                RaisePropertyChanged(() => CategoryLookup);
+            }
+        }
+
+        public bool ShowCategory
+        {
+            get { return _showCategory; }
+            set
+            {
+                _showCategory = value;
+                RaisePropertyChanged(() => ShowCategory);
+            }
+        }
+
+        public string FileName
+        {
+            get { return _fileName; }
+            set
+            {
+                _fileName = value;
+                RaisePropertyChanged(() => FileName);
+            }
+        }
+
+        public UploadStates UploadState
+        {
+            get { return _uploadState; }
+            set
+            {
+                _uploadState = value;
+                RaisePropertyChanged(() => UploadState);
+            }
+        }
+
+        public BaseImageViewModel Thumbnail
+        {
+            get { return _thumbnail; }
+            set
+            {
+                _thumbnail = value;
+                RaisePropertyChanged(() => Thumbnail);
+            }
+        }
     }
 }

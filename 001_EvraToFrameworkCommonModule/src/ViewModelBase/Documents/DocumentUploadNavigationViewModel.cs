@@ -58,5 +58,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Documents
                 _documents = null;
             }
         }
+
+        public SpecialisedObservableCollection<CloudDocumentViewModel> Documents
+        {
+            get { return _documents; }
+            set
+            {
+                _documents = value;
+                RaisePropertyChanged(() => Documents);
+            }
+        }
+
+        public CloudDocumentViewModel SelectedDocument
+        {
+            get { return _selectedDocument; }
+            set
+            {
+                _selectedDocument = value;
+                RaisePropertyChanged(() => SelectedDocument);
+            }
+        }
     }
 }

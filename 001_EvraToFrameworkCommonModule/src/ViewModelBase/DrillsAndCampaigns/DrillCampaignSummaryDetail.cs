@@ -100,5 +100,45 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.DrillsAndCampaigns
         }
 
         #endregion Constructor
+
+        public KPI KpiColorType
+        {
+            get { return _kpiColorType; }
+            set
+            {
+                _kpiColorType = value;
+                RaisePropertyChanged(() => KpiColorType);
+            }
+        }
+
+        public Enum EnumType
+        {
+            get { return _enumType; }
+            set
+            {
+                _enumType = value;
+                RaisePropertyChanged(() => EnumType);
+            }
+        }
+
+        public int TypeValue
+        {
+            get { return _typeValue; }
+            set
+            {
+                _typeValue = value;
+                RaisePropertyChanged(() => TypeValue);
+            }
+        }
+
+        public string VesId
+        {
+            get { return _vesId; }
+            set
+            {
+                _vesId = value;
+                RaisePropertyChanged(() => VesId);
+            }
+        }
     }
 }

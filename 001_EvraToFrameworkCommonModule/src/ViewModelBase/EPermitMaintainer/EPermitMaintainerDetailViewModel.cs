@@ -372,5 +372,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EPermitMaintainer
         }
         partial void OnMappedVesselTypeCountChanging(ref int? value);
         partial void OnMappedVesselTypeCountChanged();
+
+        public CommonEPermitSectionCollection SectionList
+        {
+            get { return _sectionList; }
+            set
+            {
+                _sectionList = value;
+                RaisePropertyChanged(() => SectionList);
+            }
+        }
+
+        public CommonEPermitSectionCollection CowSectionList
+        {
+            get { return _cowSectionList; }
+            set
+            {
+                _cowSectionList = value;
+                RaisePropertyChanged(() => CowSectionList);
+            }
+        }
+
+        public bool IsVersionMode
+        {
+            get { return _isVersionMode; }
+            set
+            {
+                _isVersionMode = value;
+                RaisePropertyChanged(() => IsVersionMode);
+            }
+        }
     }
 }

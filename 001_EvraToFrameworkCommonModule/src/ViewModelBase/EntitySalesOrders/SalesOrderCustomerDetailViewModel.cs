@@ -177,5 +177,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
         }
 
         #endregion
+
+        public string CustomerName
+        {
+            get { return _customerName; }
+            set
+            {
+                _customerName = value;
+                RaisePropertyChanged(() => CustomerName);
+            }
+        }
+
+        public string CustomerAddress
+        {
+            get { return _customerAddress; }
+            set
+            {
+                _customerAddress = value;
+                RaisePropertyChanged(() => CustomerAddress);
+            }
+        }
+
+        public string CmpId
+        {
+            get { return _cmpId; }
+            set
+            {
+                _cmpId = value;
+                RaisePropertyChanged(() => CmpId);
+            }
+        }
     }
 }

@@ -386,5 +386,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
         public bool IsSelect { get => _isSelect; set => _isSelect = value; }
         public int? PreviouslyShippedQuantity { get => _previouslyShippedQuantity; set => _previouslyShippedQuantity = value; }
         public bool IsShippedOrderEnable { get => _isShippedOrderEnable; set => _isShippedOrderEnable = value; }
+
+        public List<PurchasingAttributeLookupCodeDetail> OrderLineStatusList
+        {
+            get { return _orderLineStatusList; }
+            set
+            {
+                _orderLineStatusList = value;
+                RaisePropertyChanged(() => OrderLineStatusList);
+            }
+        }
+
+        public string OrderLineStatus
+        {
+            get { return _orderLineStatus; }
+            set
+            {
+                _orderLineStatus = value;
+                RaisePropertyChanged(() => OrderLineStatus);
+            }
+        }
     }
 }

@@ -348,5 +348,65 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EnvironmentalManagement
 
         }
 
+
+        public DateTime? StartDateOnly
+        {
+            get { return _startDateOnly; }
+            set
+            {
+                _startDateOnly = value;
+                RaisePropertyChanged(() => StartDateOnly);
+            }
+        }
+
+        public DateTime? StartTime
+        {
+            get { return _startTime; }
+            set
+            {
+                _startTime = value;
+                RaisePropertyChanged(() => StartTime);
+            }
+        }
+
+        public DateTime? EndDateOnly
+        {
+            get { return _endDateOnly; }
+            set
+            {
+                _endDateOnly = value;
+                RaisePropertyChanged(() => EndDateOnly);
+            }
+        }
+
+        public DateTime? EndTime
+        {
+            get { return _endTime; }
+            set
+            {
+                _endTime = value;
+                RaisePropertyChanged(() => EndTime);
+            }
+        }
+
+        public DateTime? DateToValidate
+        {
+            get { return _dateToValidate; }
+            set
+            {
+                _dateToValidate = value;
+                RaisePropertyChanged(() => DateToValidate);
+            }
+        }
+
+        public decimal? MaxHours
+        {
+            get { return _maxHours; }
+            set
+            {
+                _maxHours = value;
+                RaisePropertyChanged(() => MaxHours);
+            }
+        }
     }
 }

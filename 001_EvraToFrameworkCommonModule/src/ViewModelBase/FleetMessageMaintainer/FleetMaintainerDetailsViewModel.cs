@@ -125,5 +125,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FleetMessageMaintainer
 
         #endregion
 
+
+        public List<FleetMsgResponse> FleetMsgList
+        {
+            get { return _fleetMsgList; }
+            set
+            {
+                _fleetMsgList = value;
+                RaisePropertyChanged(() => FleetMsgList);
+            }
+        }
     }
 }

@@ -301,5 +301,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
 		}
 
 		#endregion
+
+        public bool IsCurrMandatory
+        {
+            get { return _isCurrMandatory; }
+            set
+            {
+                _isCurrMandatory = value;
+                RaisePropertyChanged(() => IsCurrMandatory);
+            }
+        }
+
+        public ChartDetailCurrencyType? AccountCodeCurrencyType
+        {
+            get { return _accountCodeCurrencyType; }
+            set
+            {
+                _accountCodeCurrencyType = value;
+                RaisePropertyChanged(() => AccountCodeCurrencyType);
+            }
+        }
 	}
 }

@@ -403,5 +403,245 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Inspections
         }
 
         #endregion
+
+        public string PscDefRateTooltip
+        {
+            get { return _pscDefRateTooltip; }
+            set
+            {
+                _pscDefRateTooltip = value;
+                RaisePropertyChanged(() => PscDefRateTooltip);
+            }
+        }
+
+        public string OmvDefRateTooltip
+        {
+            get { return _omvDefRateTooltip; }
+            set
+            {
+                _omvDefRateTooltip = value;
+                RaisePropertyChanged(() => OmvDefRateTooltip);
+            }
+        }
+
+        public string AvgRiskTooltip
+        {
+            get { return _avgRiskTooltip; }
+            set
+            {
+                _avgRiskTooltip = value;
+                RaisePropertyChanged(() => AvgRiskTooltip);
+            }
+        }
+
+        public Dictionary<string, object> Paramters
+        {
+            get { return _paramters; }
+            set
+            {
+                _paramters = value;
+                RaisePropertyChanged(() => Paramters);
+            }
+        }
+
+        public int VesselAge
+        {
+            get { return _vesselAge; }
+            set
+            {
+                _vesselAge = value;
+                RaisePropertyChanged(() => VesselAge);
+            }
+        }
+
+        public string VesselMasterName
+        {
+            get { return _vesselMasterName; }
+            set
+            {
+                _vesselMasterName = value;
+                RaisePropertyChanged(() => VesselMasterName);
+            }
+        }
+
+        public string ChiefEnggName
+        {
+            get { return _chiefEnggName; }
+            set
+            {
+                _chiefEnggName = value;
+                RaisePropertyChanged(() => ChiefEnggName);
+            }
+        }
+
+        public LandingPageDetails InspectionDue
+        {
+            get { return _inspectionDue; }
+            set
+            {
+                _inspectionDue = value;
+                RaisePropertyChanged(() => InspectionDue);
+            }
+        }
+
+        public LandingPageDetails PSCInspection
+        {
+            get { return _PSCInspection; }
+            set
+            {
+                _PSCInspection = value;
+                RaisePropertyChanged(() => PSCInspection);
+            }
+        }
+
+        public LandingPageDetails PSCOpenInspection
+        {
+            get { return _PSCOpenInspection; }
+            set
+            {
+                _PSCOpenInspection = value;
+                RaisePropertyChanged(() => PSCOpenInspection);
+            }
+        }
+
+        public LandingPageDetails OMVInspection
+        {
+            get { return _OMVInspection; }
+            set
+            {
+                _OMVInspection = value;
+                RaisePropertyChanged(() => OMVInspection);
+            }
+        }
+
+        public LandingPageDetails OMVOpenInspection
+        {
+            get { return _OMVOpenInspection; }
+            set
+            {
+                _OMVOpenInspection = value;
+                RaisePropertyChanged(() => OMVOpenInspection);
+            }
+        }
+
+        public LandingPageDetails VIRInspection
+        {
+            get { return _VIRInspection; }
+            set
+            {
+                _VIRInspection = value;
+                RaisePropertyChanged(() => VIRInspection);
+            }
+        }
+
+        public LandingPageDetails VIROpenInspection
+        {
+            get { return _VIROpenInspection; }
+            set
+            {
+                _VIROpenInspection = value;
+                RaisePropertyChanged(() => VIROpenInspection);
+            }
+        }
+
+        public LandingPageDetails VIRLastInspection
+        {
+            get { return _VIRLastInspection; }
+            set
+            {
+                _VIRLastInspection = value;
+                RaisePropertyChanged(() => VIRLastInspection);
+            }
+        }
+
+        public LandingPageDetails DetentionDetail
+        {
+            get { return _detentionDetail; }
+            set
+            {
+                _detentionDetail = value;
+                RaisePropertyChanged(() => DetentionDetail);
+            }
+        }
+
+        public LandingPageDetails InspectionOverdue
+        {
+            get { return _inspectionOverdue; }
+            set
+            {
+                _inspectionOverdue = value;
+                RaisePropertyChanged(() => InspectionOverdue);
+            }
+        }
+
+        public LandingPageDetails InspectionNeverDone
+        {
+            get { return _inspectionNeverDone; }
+            set
+            {
+                _inspectionNeverDone = value;
+                RaisePropertyChanged(() => InspectionNeverDone);
+            }
+        }
+
+        public LandingPageDetails InspectionFindingOutstanding
+        {
+            get { return _inspectionFindingOutstanding; }
+            set
+            {
+                _inspectionFindingOutstanding = value;
+                RaisePropertyChanged(() => InspectionFindingOutstanding);
+            }
+        }
+
+        public LandingPageDetails InspectionFindingOverdue
+        {
+            get { return _inspectionFindingOverdue; }
+            set
+            {
+                _inspectionFindingOverdue = value;
+                RaisePropertyChanged(() => InspectionFindingOverdue);
+            }
+        }
+
+        public LandingPageDetails PendingClosureByOffice
+        {
+            get { return _pendingClosureByOffice; }
+            set
+            {
+                _pendingClosureByOffice = value;
+                RaisePropertyChanged(() => PendingClosureByOffice);
+            }
+        }
+
+        public LandingPageDetails AuditInspectionFindingOutstanding
+        {
+            get { return _auditInspectionFindingOutstanding; }
+            set
+            {
+                _auditInspectionFindingOutstanding = value;
+                RaisePropertyChanged(() => AuditInspectionFindingOutstanding);
+            }
+        }
+
+        public LandingPageDetails AuditInspectionFindingOverdue
+        {
+            get { return _auditInspectionFindingOverdue; }
+            set
+            {
+                _auditInspectionFindingOverdue = value;
+                RaisePropertyChanged(() => AuditInspectionFindingOverdue);
+            }
+        }
+
+        public LandingPageDetails AuditPendingClosureByOffice
+        {
+            get { return _auditPendingClosureByOffice; }
+            set
+            {
+                _auditPendingClosureByOffice = value;
+                RaisePropertyChanged(() => AuditPendingClosureByOffice);
+            }
+        }
     }
 }

@@ -321,5 +321,105 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Inspections
         }
         #endregion
 
+
+        public bool IsDefectLinked
+        {
+            get { return _isDefectLinked; }
+            set
+            {
+                _isDefectLinked = value;
+                RaisePropertyChanged(() => IsDefectLinked);
+            }
+        }
+
+        public InspectionTypes InspectionType
+        {
+            get { return _inspectionType; }
+            set
+            {
+                _inspectionType = value;
+                RaisePropertyChanged(() => InspectionType);
+            }
+        }
+
+        public string PriorityFilter
+        {
+            get { return _priorityFilter; }
+            set
+            {
+                _priorityFilter = value;
+                RaisePropertyChanged(() => PriorityFilter);
+            }
+        }
+
+        public bool IsClosed
+        {
+            get { return _isClosed; }
+            set
+            {
+                _isClosed = value;
+                RaisePropertyChanged(() => IsClosed);
+            }
+        }
+
+        public SpecialisedObservableCollection<string> RequiredDocumentTypeList
+        {
+            get { return _requiredDocumentTypeList; }
+            set
+            {
+                _requiredDocumentTypeList = value;
+                RaisePropertyChanged(() => RequiredDocumentTypeList);
+            }
+        }
+
+        public string NextDueDateLabel
+        {
+            get { return _nextDueDateLabel; }
+            set
+            {
+                _nextDueDateLabel = value;
+                RaisePropertyChanged(() => NextDueDateLabel);
+            }
+        }
+
+        public string ScreeningStatusId
+        {
+            get { return _screeningStatusId; }
+            set
+            {
+                _screeningStatusId = value;
+                RaisePropertyChanged(() => ScreeningStatusId);
+            }
+        }
+
+        public string ScreeningStatus
+        {
+            get { return _screeningStatus; }
+            set
+            {
+                _screeningStatus = value;
+                RaisePropertyChanged(() => ScreeningStatus);
+            }
+        }
+
+        public string ScreeningCompany
+        {
+            get { return _screeningCompany; }
+            set
+            {
+                _screeningCompany = value;
+                RaisePropertyChanged(() => ScreeningCompany);
+            }
+        }
+
+        public DateTime? ScreeningDate
+        {
+            get { return _screeningDate; }
+            set
+            {
+                _screeningDate = value;
+                RaisePropertyChanged(() => ScreeningDate);
+            }
+        }
     }
 }

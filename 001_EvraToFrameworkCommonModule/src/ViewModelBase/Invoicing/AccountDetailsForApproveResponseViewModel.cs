@@ -296,5 +296,65 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
 
             base.Cleanup();
         }
+
+        public string ReasonDescription
+        {
+            get { return _reasonDescription; }
+            set
+            {
+                _reasonDescription = value;
+                RaisePropertyChanged(() => ReasonDescription);
+            }
+        }
+
+        public bool IsEttPresent
+        {
+            get { return _isEttPresent; }
+            set
+            {
+                _isEttPresent = value;
+                RaisePropertyChanged(() => IsEttPresent);
+            }
+        }
+
+        public bool IsDocAdded
+        {
+            get { return _isDocAdded; }
+            set
+            {
+                _isDocAdded = value;
+                RaisePropertyChanged(() => IsDocAdded);
+            }
+        }
+
+        public LookupViewModel SelectedReason
+        {
+            get { return _selectedReason; }
+            set
+            {
+                _selectedReason = value;
+                RaisePropertyChanged(() => SelectedReason);
+            }
+        }
+
+        public SpecialisedObservableCollection<LookupViewModel> Reasons
+        {
+            get { return _reasons; }
+            set
+            {
+                _reasons = value;
+                RaisePropertyChanged(() => Reasons);
+            }
+        }
+
+        public bool IsReadOnly
+        {
+            get { return _isReadOnly; }
+            set
+            {
+                _isReadOnly = value;
+                RaisePropertyChanged(() => IsReadOnly);
+            }
+        }
     }
 }

@@ -78,5 +78,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
 			this.AddValidationRules();
 		}
 		#endregion
+
+        public CompanyLookupControlViewModel CompanyLookup
+        {
+            get { return _companyLookup; }
+            set
+            {
+                _companyLookup = value;
+                RaisePropertyChanged(() => CompanyLookup);
+            }
+        }
 	}
 }

@@ -1078,5 +1078,125 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
             _downloadInvoiceDocumentCommand = null;
             base.Cleanup();
         }
+
+        public List<FNAttributeLookupCodeDetails> RecoveryActionList
+        {
+            get { return _recoveryActionList; }
+            set
+            {
+                _recoveryActionList = value;
+                RaisePropertyChanged(() => RecoveryActionList);
+            }
+        }
+
+        public FNAttributeLookupCodeDetails SelectedRecoveryAction
+        {
+            get { return _selectedRecoveryAction; }
+            set
+            {
+                _selectedRecoveryAction = value;
+                RaisePropertyChanged(() => SelectedRecoveryAction);
+            }
+        }
+
+        public ChartDetailAccountLookupControlViewModel AccountLookup
+        {
+            get { return _accountLookup; }
+            set
+            {
+                _accountLookup = value;
+                RaisePropertyChanged(() => AccountLookup);
+            }
+        }
+
+        public ApplicableAccountAuxiliariesViewModel AccountAuxFlags
+        {
+            get { return _accountAuxFlags; }
+            set
+            {
+                _accountAuxFlags = value;
+                RaisePropertyChanged(() => AccountAuxFlags);
+            }
+        }
+
+        public int AuxiliaryCount
+        {
+            get { return _auxiliaryCount; }
+            set
+            {
+                _auxiliaryCount = value;
+                RaisePropertyChanged(() => AuxiliaryCount);
+            }
+        }
+
+        public AuxiliaryLookupsViewModel AuxiliaryLookups
+        {
+            get { return _auxiliaryLookups; }
+            set
+            {
+                _auxiliaryLookups = value;
+                RaisePropertyChanged(() => AuxiliaryLookups);
+            }
+        }
+
+        public bool IsAuxiliaryVisible
+        {
+            get { return _isAuxiliaryVisible; }
+            set
+            {
+                _isAuxiliaryVisible = value;
+                RaisePropertyChanged(() => IsAuxiliaryVisible);
+            }
+        }
+
+        public bool IsVesselAuxAvailable
+        {
+            get { return _isVesselAuxAvailable; }
+            set
+            {
+                _isVesselAuxAvailable = value;
+                RaisePropertyChanged(() => IsVesselAuxAvailable);
+            }
+        }
+
+        public bool IsSuspenseRecoveryCrewOnboard
+        {
+            get { return _isSuspenseRecoveryCrewOnboard; }
+            set
+            {
+                _isSuspenseRecoveryCrewOnboard = value;
+                RaisePropertyChanged(() => IsSuspenseRecoveryCrewOnboard);
+            }
+        }
+
+        public DateTime? SignOn
+        {
+            get { return _signOn; }
+            set
+            {
+                _signOn = value;
+                RaisePropertyChanged(() => SignOn);
+            }
+        }
+
+        public DateTime? SignOff
+        {
+            get { return _signOff; }
+            set
+            {
+                _signOff = value;
+                RaisePropertyChanged(() => SignOff);
+            }
+        }
+
+        public string LineReference
+        {
+            get { return _lineReference; }
+            set
+            {
+                _lineReference = value;
+                RaisePropertyChanged(() => LineReference);
+            }
+        }
     }
 }

@@ -132,5 +132,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
 		}
 
 		#endregion
+
+        public CompanyLookupControlViewModel CompanyLookup
+        {
+            get { return _companyLookup; }
+            set
+            {
+                _companyLookup = value;
+                RaisePropertyChanged(() => CompanyLookup);
+            }
+        }
 	}
 }

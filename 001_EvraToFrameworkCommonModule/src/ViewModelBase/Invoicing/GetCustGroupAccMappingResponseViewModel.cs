@@ -891,5 +891,55 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
             }
         }
         #endregion
+
+        public string CoyId
+        {
+            get { return _coyId; }
+            set
+            {
+                _coyId = value;
+                RaisePropertyChanged(() => CoyId);
+            }
+        }
+
+        public string ChartHeaderId
+        {
+            get { return _chartHeaderId; }
+            set
+            {
+                _chartHeaderId = value;
+                RaisePropertyChanged(() => ChartHeaderId);
+            }
+        }
+
+        public List<Lookup> AuxiliaryList
+        {
+            get { return _auxiliaryList; }
+            set
+            {
+                _auxiliaryList = value;
+                RaisePropertyChanged(() => AuxiliaryList);
+            }
+        }
+
+        public ChartDetailAccountLookupControlViewModel AccountLookup
+        {
+            get { return _accountLookup; }
+            set
+            {
+                _accountLookup = value;
+                RaisePropertyChanged(() => AccountLookup);
+            }
+        }
+
+        public AuxiliaryLookupsViewModel AuxiliaryLookups
+        {
+            get { return _auxiliaryLookups; }
+            set
+            {
+                _auxiliaryLookups = value;
+                RaisePropertyChanged(() => AuxiliaryLookups);
+            }
+        }
     }
 }

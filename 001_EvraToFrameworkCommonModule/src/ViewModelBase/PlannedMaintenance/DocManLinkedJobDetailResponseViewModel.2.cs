@@ -676,5 +676,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintenance
         partial void OnCertificationAndTrainingRequiredChanging(ref bool value);
         partial void OnCertificationAndTrainingRequiredChanged();
         #endregion
+
+        public bool IsCalendarRange
+        {
+            get { return _isCalendarRange; }
+            set
+            {
+                _isCalendarRange = value;
+                RaisePropertyChanged(() => IsCalendarRange);
+            }
+        }
     }
 }

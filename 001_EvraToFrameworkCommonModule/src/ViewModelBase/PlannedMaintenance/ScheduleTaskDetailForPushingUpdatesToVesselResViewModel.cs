@@ -385,5 +385,195 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintenance
         partial void OnNextDueDateChanged();
         partial void OnFromRangeDueDateChanging(ref DateTime? value);
         partial void OnFromRangeDueDateChanged();
+
+        public int? RunningHoursValue
+        {
+            get { return _runningHoursValue; }
+            set
+            {
+                _runningHoursValue = value;
+                RaisePropertyChanged(() => RunningHoursValue);
+            }
+        }
+
+        public int? RevolutionValue
+        {
+            get { return _revolutionValue; }
+            set
+            {
+                _revolutionValue = value;
+                RaisePropertyChanged(() => RevolutionValue);
+            }
+        }
+
+        public int? RunningHoursFromValue
+        {
+            get { return _runningHoursFromValue; }
+            set
+            {
+                _runningHoursFromValue = value;
+                RaisePropertyChanged(() => RunningHoursFromValue);
+            }
+        }
+
+        public int? RunningHoursToValue
+        {
+            get { return _runningHoursToValue; }
+            set
+            {
+                _runningHoursToValue = value;
+                RaisePropertyChanged(() => RunningHoursToValue);
+            }
+        }
+
+        public int? EventsValue
+        {
+            get { return _eventsValue; }
+            set
+            {
+                _eventsValue = value;
+                RaisePropertyChanged(() => EventsValue);
+            }
+        }
+
+        public bool IsRunningHoursVisible
+        {
+            get { return _isRunningHoursVisible; }
+            set
+            {
+                _isRunningHoursVisible = value;
+                RaisePropertyChanged(() => IsRunningHoursVisible);
+            }
+        }
+
+        public bool IsRevolutionVisible
+        {
+            get { return _isRevolutionVisible; }
+            set
+            {
+                _isRevolutionVisible = value;
+                RaisePropertyChanged(() => IsRevolutionVisible);
+            }
+        }
+
+        public bool IsEventsVisible
+        {
+            get { return _isEventsVisible; }
+            set
+            {
+                _isEventsVisible = value;
+                RaisePropertyChanged(() => IsEventsVisible);
+            }
+        }
+
+        public bool IsCalendarBased
+        {
+            get { return _isCalendarBased; }
+            set
+            {
+                _isCalendarBased = value;
+                RaisePropertyChanged(() => IsCalendarBased);
+            }
+        }
+
+        public bool IsCounterBased
+        {
+            get { return _isCounterBased; }
+            set
+            {
+                _isCounterBased = value;
+                RaisePropertyChanged(() => IsCounterBased);
+            }
+        }
+
+        public bool IsMultipleCounter
+        {
+            get { return _isMultipleCounter; }
+            set
+            {
+                _isMultipleCounter = value;
+                RaisePropertyChanged(() => IsMultipleCounter);
+            }
+        }
+
+        public bool IsCalendarVsSingleCounter
+        {
+            get { return _isCalendarVsSingleCounter; }
+            set
+            {
+                _isCalendarVsSingleCounter = value;
+                RaisePropertyChanged(() => IsCalendarVsSingleCounter);
+            }
+        }
+
+        public bool IsRunningHoursRange
+        {
+            get { return _isRunningHoursRange; }
+            set
+            {
+                _isRunningHoursRange = value;
+                RaisePropertyChanged(() => IsRunningHoursRange);
+            }
+        }
+
+        public bool IsCalendarRange
+        {
+            get { return _isCalendarRange; }
+            set
+            {
+                _isCalendarRange = value;
+                RaisePropertyChanged(() => IsCalendarRange);
+            }
+        }
+
+        public int? CalendarFromValue
+        {
+            get { return _calendarFromValue; }
+            set
+            {
+                _calendarFromValue = value;
+                RaisePropertyChanged(() => CalendarFromValue);
+            }
+        }
+
+        public int? CalendarToValue
+        {
+            get { return _calendarToValue; }
+            set
+            {
+                _calendarToValue = value;
+                RaisePropertyChanged(() => CalendarToValue);
+            }
+        }
+
+        public int? Calendar
+        {
+            get { return _calendar; }
+            set
+            {
+                _calendar = value;
+                RaisePropertyChanged(() => Calendar);
+            }
+        }
+
+        public int? Counter
+        {
+            get { return _counter; }
+            set
+            {
+                _counter = value;
+                RaisePropertyChanged(() => Counter);
+            }
+        }
+
+        public string CalendarName
+        {
+            get { return _calendarName; }
+            set
+            {
+                _calendarName = value;
+                RaisePropertyChanged(() => CalendarName);
+            }
+        }
     }
 }

@@ -703,5 +703,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintenance
         }
         #endregion Methods...
 
+
+        public string VesselName
+        {
+            get { return _vesselName; }
+            set
+            {
+                _vesselName = value;
+                RaisePropertyChanged(() => VesselName);
+            }
+        }
     }
 }

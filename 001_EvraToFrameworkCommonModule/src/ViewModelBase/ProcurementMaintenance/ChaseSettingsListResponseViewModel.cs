@@ -255,6 +255,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.ProcurementMaintenance
                     }
                 });
         }
+
+        public Action Action
+        {
+            get { return _action; }
+            set
+            {
+                _action = value;
+                RaisePropertyChanged(() => Action);
+            }
+        }
     }
 
 }

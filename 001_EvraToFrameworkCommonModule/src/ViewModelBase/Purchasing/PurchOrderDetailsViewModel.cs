@@ -1216,5 +1216,45 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
             AddValidationRules();
         }
         #endregion
+
+        public EvraTo.DataServices.Shared.Contracts.Accounts.ApplicableAccountAuxiliaries ApplicableAuxFlags
+        {
+            get { return _applicableAuxFlags; }
+            set
+            {
+                _applicableAuxFlags = value;
+                RaisePropertyChanged(() => ApplicableAuxFlags);
+            }
+        }
+
+        public bool IsOrdApplicableForDryDock
+        {
+            get { return _isOrdApplicableForDryDock; }
+            set
+            {
+                _isOrdApplicableForDryDock = value;
+                RaisePropertyChanged(() => IsOrdApplicableForDryDock);
+            }
+        }
+
+        public bool CanShowReasonAndJustification
+        {
+            get { return _canShowReasonAndJustification; }
+            set
+            {
+                _canShowReasonAndJustification = value;
+                RaisePropertyChanged(() => CanShowReasonAndJustification);
+            }
+        }
+
+        public bool IsOrdRollingPo
+        {
+            get { return _isOrdRollingPo; }
+            set
+            {
+                _isOrdRollingPo = value;
+                RaisePropertyChanged(() => IsOrdRollingPo);
+            }
+        }
     }
 }

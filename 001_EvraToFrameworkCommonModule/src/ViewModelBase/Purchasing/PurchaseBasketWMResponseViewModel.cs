@@ -314,5 +314,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 
             base.Cleanup();
         }
+
+        public List<PendingOrderDetailResponseViewModel> PendingOrderlist
+        {
+            get { return _pendingOrderlist; }
+            set
+            {
+                _pendingOrderlist = value;
+                RaisePropertyChanged(() => PendingOrderlist);
+            }
+        }
+
+        public bool IsPendingOrderCountZero
+        {
+            get { return _isPendingOrderCountZero; }
+            set
+            {
+                _isPendingOrderCountZero = value;
+                RaisePropertyChanged(() => IsPendingOrderCountZero);
+            }
+        }
     }
 }

@@ -1042,5 +1042,175 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
             this.RaisedCommandChanges = null;
             base.Cleanup();
         }
+
+        public EvraTo.Framework.Common.Module.ViewModel.Lookups.PortLookupControlViewModel PortLookupControl
+        {
+            get { return _portLookupControl; }
+            set
+            {
+                _portLookupControl = value;
+                RaisePropertyChanged(() => PortLookupControl);
+            }
+        }
+
+        public EvraTo.Framework.Common.Module.ViewModel.Lookups.PortLookupControlViewModel SecondaryPortLookupControl
+        {
+            get { return _secondaryPortLookupControl; }
+            set
+            {
+                _secondaryPortLookupControl = value;
+                RaisePropertyChanged(() => SecondaryPortLookupControl);
+            }
+        }
+
+        public EvraTo.Framework.Common.Module.ViewModel.Lookups.CompanyLookupControlViewModel CompanyLookup
+        {
+            get { return _companyLookup; }
+            set
+            {
+                _companyLookup = value;
+                RaisePropertyChanged(() => CompanyLookup);
+            }
+        }
+
+        public bool SplitOrder
+        {
+            get { return _splitOrder; }
+            set
+            {
+                _splitOrder = value;
+                RaisePropertyChanged(() => SplitOrder);
+            }
+        }
+
+        public bool MarketPlace
+        {
+            get { return _marketPlace; }
+            set
+            {
+                _marketPlace = value;
+                RaisePropertyChanged(() => MarketPlace);
+            }
+        }
+
+        public bool IsVarianceApproval
+        {
+            get { return _isVarianceApproval; }
+            set
+            {
+                _isVarianceApproval = value;
+                RaisePropertyChanged(() => IsVarianceApproval);
+            }
+        }
+
+        public bool IsReqFoAuth
+        {
+            get { return _isReqFoAuth; }
+            set
+            {
+                _isReqFoAuth = value;
+                RaisePropertyChanged(() => IsReqFoAuth);
+            }
+        }
+
+        public bool WarehouseAutomation
+        {
+            get { return _warehouseAutomation; }
+            set
+            {
+                _warehouseAutomation = value;
+                RaisePropertyChanged(() => WarehouseAutomation);
+            }
+        }
+
+        public bool ExcludeBudget
+        {
+            get { return _excludeBudget; }
+            set
+            {
+                _excludeBudget = value;
+                RaisePropertyChanged(() => ExcludeBudget);
+            }
+        }
+
+        public SparePartType SelectedSparePartPrefrence
+        {
+            get { return _selectedSparePartPrefrence; }
+            set
+            {
+                _selectedSparePartPrefrence = value;
+                RaisePropertyChanged(() => SelectedSparePartPrefrence);
+            }
+        }
+
+        public SparePartType SelectedConsumablePrefrence
+        {
+            get { return _selectedConsumablePrefrence; }
+            set
+            {
+                _selectedConsumablePrefrence = value;
+                RaisePropertyChanged(() => SelectedConsumablePrefrence);
+            }
+        }
+
+        public bool AutoSpareReq
+        {
+            get { return _autoSpareReq; }
+            set
+            {
+                _autoSpareReq = value;
+                RaisePropertyChanged(() => AutoSpareReq);
+            }
+        }
+
+        public bool AutoServiceReq
+        {
+            get { return _autoServiceReq; }
+            set
+            {
+                _autoServiceReq = value;
+                RaisePropertyChanged(() => AutoServiceReq);
+            }
+        }
+
+        public SpecialisedObservableCollection<SparePartType> SparePartTypeList
+        {
+            get { return _sparePartTypeList; }
+            set
+            {
+                _sparePartTypeList = value;
+                RaisePropertyChanged(() => SparePartTypeList);
+            }
+        }
+
+        public SpecialisedObservableCollection<SparePartType> ConsumableTypeList
+        {
+            get { return _consumableTypeList; }
+            set
+            {
+                _consumableTypeList = value;
+                RaisePropertyChanged(() => ConsumableTypeList);
+            }
+        }
+
+        public bool IsShowWHDetails
+        {
+            get { return _isShowWHDetails; }
+            set
+            {
+                _isShowWHDetails = value;
+                RaisePropertyChanged(() => IsShowWHDetails);
+            }
+        }
+
+        public bool IsEnableFleetSpares
+        {
+            get { return _isEnableFleetSpares; }
+            set
+            {
+                _isEnableFleetSpares = value;
+                RaisePropertyChanged(() => IsEnableFleetSpares);
+            }
+        }
     }
 }

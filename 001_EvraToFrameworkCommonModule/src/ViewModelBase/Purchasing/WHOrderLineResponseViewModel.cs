@@ -424,5 +424,85 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
             base.Cleanup();
         }
         #endregion
+
+        public int? PrevRecQty
+        {
+            get { return _prevRecQty; }
+            set
+            {
+                _prevRecQty = value;
+                RaisePropertyChanged(() => PrevRecQty);
+            }
+        }
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
+
+        public bool HasPreloadedAttachments
+        {
+            get { return _hasPreloadedAttachments; }
+            set
+            {
+                _hasPreloadedAttachments = value;
+                RaisePropertyChanged(() => HasPreloadedAttachments);
+            }
+        }
+
+        public bool HasDeleteButton
+        {
+            get { return _hasDeleteButton; }
+            set
+            {
+                _hasDeleteButton = value;
+                RaisePropertyChanged(() => HasDeleteButton);
+            }
+        }
+
+        public DocumentDetailCollectionViewModel Attachments
+        {
+            get { return _attachments; }
+            set
+            {
+                _attachments = value;
+                RaisePropertyChanged(() => Attachments);
+            }
+        }
+
+        public bool IsSelect
+        {
+            get { return _isSelect; }
+            set
+            {
+                _isSelect = value;
+                RaisePropertyChanged(() => IsSelect);
+            }
+        }
+
+        public bool PoorQuality
+        {
+            get { return _poorQuality; }
+            set
+            {
+                _poorQuality = value;
+                RaisePropertyChanged(() => PoorQuality);
+            }
+        }
+
+        public bool HasPartDetailViewRights
+        {
+            get { return _hasPartDetailViewRights; }
+            set
+            {
+                _hasPartDetailViewRights = value;
+                RaisePropertyChanged(() => HasPartDetailViewRights);
+            }
+        }
     }
 }

@@ -539,5 +539,175 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
         }
 
         #endregion
+
+        public VesselLookupControlViewModel VesselLookup
+        {
+            get { return _vesselLookup; }
+            set
+            {
+                _vesselLookup = value;
+                RaisePropertyChanged(() => VesselLookup);
+            }
+        }
+
+        public VesselLookupControlViewModel WareLookupControl
+        {
+            get { return _wareLookupControl; }
+            set
+            {
+                _wareLookupControl = value;
+                RaisePropertyChanged(() => WareLookupControl);
+            }
+        }
+
+        public bool IsRobBelowTotalAllocatedQuantity
+        {
+            get { return _isRobBelowTotalAllocatedQuantity; }
+            set
+            {
+                _isRobBelowTotalAllocatedQuantity = value;
+                RaisePropertyChanged(() => IsRobBelowTotalAllocatedQuantity);
+            }
+        }
+
+        public bool IsCommentsRequired
+        {
+            get { return _isCommentsRequired; }
+            set
+            {
+                _isCommentsRequired = value;
+                RaisePropertyChanged(() => IsCommentsRequired);
+            }
+        }
+
+        public string MlaIdComment
+        {
+            get { return _mlaIdComment; }
+            set
+            {
+                _mlaIdComment = value;
+                RaisePropertyChanged(() => MlaIdComment);
+            }
+        }
+
+        public string AdjustComment
+        {
+            get { return _adjustComment; }
+            set
+            {
+                _adjustComment = value;
+                RaisePropertyChanged(() => AdjustComment);
+            }
+        }
+
+        public ReasonCodeResponse SelectedCommentCategory
+        {
+            get { return _selectedCommentCategory; }
+            set
+            {
+                _selectedCommentCategory = value;
+                RaisePropertyChanged(() => SelectedCommentCategory);
+            }
+        }
+
+        public bool IsProjectRequired
+        {
+            get { return _isProjectRequired; }
+            set
+            {
+                _isProjectRequired = value;
+                RaisePropertyChanged(() => IsProjectRequired);
+            }
+        }
+
+        public bool IsVesselRequired
+        {
+            get { return _isVesselRequired; }
+            set
+            {
+                _isVesselRequired = value;
+                RaisePropertyChanged(() => IsVesselRequired);
+            }
+        }
+
+        public bool IsWareRequired
+        {
+            get { return _isWareRequired; }
+            set
+            {
+                _isWareRequired = value;
+                RaisePropertyChanged(() => IsWareRequired);
+            }
+        }
+
+        public string PrjId
+        {
+            get { return _prjId; }
+            set
+            {
+                _prjId = value;
+                RaisePropertyChanged(() => PrjId);
+            }
+        }
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
+
+        public string WareId
+        {
+            get { return _wareId; }
+            set
+            {
+                _wareId = value;
+                RaisePropertyChanged(() => WareId);
+            }
+        }
+
+        public string ReasonDescription
+        {
+            get { return _reasonDescription; }
+            set
+            {
+                _reasonDescription = value;
+                RaisePropertyChanged(() => ReasonDescription);
+            }
+        }
+
+        public string PrjDescription
+        {
+            get { return _prjDescription; }
+            set
+            {
+                _prjDescription = value;
+                RaisePropertyChanged(() => PrjDescription);
+            }
+        }
+
+        public string VesselName
+        {
+            get { return _vesselName; }
+            set
+            {
+                _vesselName = value;
+                RaisePropertyChanged(() => VesselName);
+            }
+        }
+
+        public string WarehouseName
+        {
+            get { return _warehouseName; }
+            set
+            {
+                _warehouseName = value;
+                RaisePropertyChanged(() => WarehouseName);
+            }
+        }
     }
 }

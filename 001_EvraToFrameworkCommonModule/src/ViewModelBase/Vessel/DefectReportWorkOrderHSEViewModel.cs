@@ -238,5 +238,45 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
       partial void OnHSENumberChanged();
       partial void OnAssessmentDateChanging(ref DateTime? value);
       partial void OnAssessmentDateChanged();
+
+        public int RiskLevel
+        {
+            get { return _riskLevel; }
+            set
+            {
+                _riskLevel = value;
+                RaisePropertyChanged(() => RiskLevel);
+            }
+        }
+
+        public KPI RiskColor
+        {
+            get { return _riskColor; }
+            set
+            {
+                _riskColor = value;
+                RaisePropertyChanged(() => RiskColor);
+            }
+        }
+
+        public string RiskLevelDescription
+        {
+            get { return _riskLevelDescription; }
+            set
+            {
+                _riskLevelDescription = value;
+                RaisePropertyChanged(() => RiskLevelDescription);
+            }
+        }
+
+        public RankLookupControlViewModel RankLookup
+        {
+            get { return _rankLookup; }
+            set
+            {
+                _rankLookup = value;
+                RaisePropertyChanged(() => RankLookup);
+            }
+        }
   }
 }

@@ -48,5 +48,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
     #endregion
 
 
+
+        public bool HasEngine
+        {
+            get { return _hasEngine; }
+            set
+            {
+                _hasEngine = value;
+                RaisePropertyChanged(() => HasEngine);
+            }
+        }
   }
 }

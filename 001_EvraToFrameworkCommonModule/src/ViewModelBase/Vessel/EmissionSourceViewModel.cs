@@ -102,5 +102,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
 
       base.Cleanup();
     }
+
+        public string MethodId
+        {
+            get { return _methodId; }
+            set
+            {
+                _methodId = value;
+                RaisePropertyChanged(() => MethodId);
+            }
+        }
+
+        public List<EmissionSourceGenericColumn> Columns
+        {
+            get { return _columns; }
+            set
+            {
+                _columns = value;
+                RaisePropertyChanged(() => Columns);
+            }
+        }
   }
 }

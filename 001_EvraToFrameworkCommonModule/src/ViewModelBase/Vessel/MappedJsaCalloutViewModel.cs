@@ -279,5 +279,85 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
             base.Cleanup();
         }
         #endregion Methods
+
+        public string WorkOrderId
+        {
+            get { return _workOrderId; }
+            set
+            {
+                _workOrderId = value;
+                RaisePropertyChanged(() => WorkOrderId);
+            }
+        }
+
+        public string WorkOrderHistoryId
+        {
+            get { return _workOrderHistoryId; }
+            set
+            {
+                _workOrderHistoryId = value;
+                RaisePropertyChanged(() => WorkOrderHistoryId);
+            }
+        }
+
+        public string JsaTooltip
+        {
+            get { return _jsaTooltip; }
+            set
+            {
+                _jsaTooltip = value;
+                RaisePropertyChanged(() => JsaTooltip);
+            }
+        }
+
+        public bool HasMappedJsa
+        {
+            get { return _hasMappedJsa; }
+            set
+            {
+                _hasMappedJsa = value;
+                RaisePropertyChanged(() => HasMappedJsa);
+            }
+        }
+
+        public bool IsJsaToBeMapped
+        {
+            get { return _isJsaToBeMapped; }
+            set
+            {
+                _isJsaToBeMapped = value;
+                RaisePropertyChanged(() => IsJsaToBeMapped);
+            }
+        }
+
+        public SpecialisedObservableCollection<JSAAttributeDetailViewModel> PermitsList
+        {
+            get { return _permitsList; }
+            set
+            {
+                _permitsList = value;
+                RaisePropertyChanged(() => PermitsList);
+            }
+        }
+
+        public SpecialisedObservableCollection<LinkedEPermitDetailResponseViewModel> EPermitList
+        {
+            get { return _ePermitList; }
+            set
+            {
+                _ePermitList = value;
+                RaisePropertyChanged(() => EPermitList);
+            }
+        }
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
     }
 }

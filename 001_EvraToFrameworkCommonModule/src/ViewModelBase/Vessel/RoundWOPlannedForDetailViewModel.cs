@@ -202,5 +202,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
         partial void OnLastCompletedDateChanged();
         partial void OnRequestedDueDateChanging(ref DateTime? value);
         partial void OnRequestedDueDateChanged();
+
+        public string ErrorMessage
+        {
+            get { return _errorMessage; }
+            set
+            {
+                _errorMessage = value;
+                RaisePropertyChanged(() => ErrorMessage);
+            }
+        }
+
+        public bool IsInValid
+        {
+            get { return _isInValid; }
+            set
+            {
+                _isInValid = value;
+                RaisePropertyChanged(() => IsInValid);
+            }
+        }
+
+        public bool IsSelectionEnabled
+        {
+            get { return _isSelectionEnabled; }
+            set
+            {
+                _isSelectionEnabled = value;
+                RaisePropertyChanged(() => IsSelectionEnabled);
+            }
+        }
     }
 }

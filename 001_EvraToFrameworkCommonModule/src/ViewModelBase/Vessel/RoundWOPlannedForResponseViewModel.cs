@@ -229,5 +229,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
         partial void OnDueIntervalChanging(ref int? value);
         partial void OnDueIntervalChanged();
         partial void OnRequestedPlannedForDateChanging(ref DateTime? value);
+
+        public SpecialisedObservableCollection<RoundWOPlannedForDetailViewModel> RoundWorkOrders
+        {
+            get { return _roundWorkOrders; }
+            set
+            {
+                _roundWorkOrders = value;
+                RaisePropertyChanged(() => RoundWorkOrders);
+            }
+        }
+
+        public bool IsSelectAll
+        {
+            get { return _isSelectAll; }
+            set
+            {
+                _isSelectAll = value;
+                RaisePropertyChanged(() => IsSelectAll);
+            }
+        }
     }
 }

@@ -347,6 +347,36 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
             base.Cleanup();
         }
         #endregion
+
+        public int TotalRowCount
+        {
+            get { return _totalRowCount; }
+            set
+            {
+                _totalRowCount = value;
+                RaisePropertyChanged(() => TotalRowCount);
+            }
+        }
+
+        public int TotalManHours
+        {
+            get { return _totalManHours; }
+            set
+            {
+                _totalManHours = value;
+                RaisePropertyChanged(() => TotalManHours);
+            }
+        }
+
+        public bool IsSelectAllStaff
+        {
+            get { return _isSelectAllStaff; }
+            set
+            {
+                _isSelectAllStaff = value;
+                RaisePropertyChanged(() => IsSelectAllStaff);
+            }
+        }
     }
 
 

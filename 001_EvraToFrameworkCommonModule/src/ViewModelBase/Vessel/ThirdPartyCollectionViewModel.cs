@@ -319,5 +319,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
             base.Cleanup();
         }
         #endregion
+
+        public int TotalRowCount
+        {
+            get { return _totalRowCount; }
+            set
+            {
+                _totalRowCount = value;
+                RaisePropertyChanged(() => TotalRowCount);
+            }
+        }
+
+        public int TotalManHours
+        {
+            get { return _totalManHours; }
+            set
+            {
+                _totalManHours = value;
+                RaisePropertyChanged(() => TotalManHours);
+            }
+        }
+
+        public bool IsSelectAllThirdParty
+        {
+            get { return _isSelectAllThirdParty; }
+            set
+            {
+                _isSelectAllThirdParty = value;
+                RaisePropertyChanged(() => IsSelectAllThirdParty);
+            }
+        }
     }
 }

@@ -1223,5 +1223,85 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.VoyageReporting
             // Base cleanup runs last, after this view model's own resources are released.
             base.Cleanup();
         }
+
+        public SpecialisedObservableCollection<BunkeringFuelAdditionalColumn> Columns
+        {
+            get { return _columns; }
+            set
+            {
+                _columns = value;
+                RaisePropertyChanged(() => Columns);
+            }
+        }
+
+        public string RouteChangedMessage
+        {
+            get { return _routeChangedMessage; }
+            set
+            {
+                _routeChangedMessage = value;
+                RaisePropertyChanged(() => RouteChangedMessage);
+            }
+        }
+
+        public bool? IsBallastActivity
+        {
+            get { return _isBallastActivity; }
+            set
+            {
+                _isBallastActivity = value;
+                RaisePropertyChanged(() => IsBallastActivity);
+            }
+        }
+
+        public decimal? OtherConsumption
+        {
+            get { return _otherConsumption; }
+            set
+            {
+                _otherConsumption = value;
+                RaisePropertyChanged(() => OtherConsumption);
+            }
+        }
+
+        public List<PortEventAttributeData> OtherConsumptionList
+        {
+            get { return _otherConsumptionList; }
+            set
+            {
+                _otherConsumptionList = value;
+                RaisePropertyChanged(() => OtherConsumptionList);
+            }
+        }
+
+        public EventVerificationDetailsResponseViewModel VerificationDetails
+        {
+            get { return _verificationDetails; }
+            set
+            {
+                _verificationDetails = value;
+                RaisePropertyChanged(() => VerificationDetails);
+            }
+        }
+
+        public bool IsAverageSpeedError
+        {
+            get { return _isAverageSpeedError; }
+            set
+            {
+                _isAverageSpeedError = value;
+                RaisePropertyChanged(() => IsAverageSpeedError);
+            }
+        }
+
+        public bool IsWindForceError
+        {
+            get { return _isWindForceError; }
+            set
+            {
+                _isWindForceError = value;
+                RaisePropertyChanged(() => IsWindForceError);
+            }
+        }
     }
 }

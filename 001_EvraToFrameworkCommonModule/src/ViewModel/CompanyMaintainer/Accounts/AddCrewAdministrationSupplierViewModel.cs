@@ -156,5 +156,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
             base.Cleanup();
         }
         #endregion
+
+        public CrewAdministrationSupplierDetailsViewModel AdministrationDetails
+        {
+            get { return _administrationDetails; }
+            set
+            {
+                _administrationDetails = value;
+                RaisePropertyChanged(() => AdministrationDetails);
+            }
+        }
+
+        public List<Lookup> ServiceTypes
+        {
+            get { return _serviceTypes; }
+            set
+            {
+                _serviceTypes = value;
+                RaisePropertyChanged(() => ServiceTypes);
+            }
+        }
     }
 }

@@ -235,5 +235,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
             base.Cleanup();
         }
         #endregion
+
+        public AssignedCustomerCollectionViewModel AssignedCustomers
+        {
+            get { return _assignedCustomers; }
+            set
+            {
+                _assignedCustomers = value;
+                RaisePropertyChanged(() => AssignedCustomers);
+            }
+        }
+
+        public SpecialisedObservableCollection<Lookup> AccountingCompanyTypesList
+        {
+            get { return _accountingCompanyTypesList; }
+            set
+            {
+                _accountingCompanyTypesList = value;
+                RaisePropertyChanged(() => AccountingCompanyTypesList);
+            }
+        }
     }
 }

@@ -213,5 +213,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
             base.Cleanup();
         }
         #endregion
+
+        public AssignedEmailCollectionViewModel AssignedEmails
+        {
+            get { return _assignedEmails; }
+            set
+            {
+                _assignedEmails = value;
+                RaisePropertyChanged(() => AssignedEmails);
+            }
+        }
+
+        public SpecialisedObservableCollection<Lookup> OCRTypesList
+        {
+            get { return _oCRTypesList; }
+            set
+            {
+                _oCRTypesList = value;
+                RaisePropertyChanged(() => OCRTypesList);
+            }
+        }
     }
 }

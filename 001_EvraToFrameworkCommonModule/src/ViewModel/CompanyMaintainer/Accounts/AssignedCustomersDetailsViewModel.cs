@@ -677,6 +677,56 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
              }
         }
        }
+
+        public bool IsCompanyTypeSelectedEntity
+        {
+            get { return _isCompanyTypeSelectedEntity; }
+            set
+            {
+                _isCompanyTypeSelectedEntity = value;
+                RaisePropertyChanged(() => IsCompanyTypeSelectedEntity);
+            }
+        }
+
+        public VesselLookupControlViewModel VesselCompanyLookup
+        {
+            get { return _VesselCompanyLookup; }
+            set
+            {
+                _VesselCompanyLookup = value;
+                RaisePropertyChanged(() => VesselCompanyLookup);
+            }
+        }
+
+        public EvraTo.DataServices.Shared.Contracts.Common.Lookup CompanyTypeSelectedItem
+        {
+            get { return _companyTypeSelectedItem; }
+            set
+            {
+                _companyTypeSelectedItem = value;
+                RaisePropertyChanged(() => CompanyTypeSelectedItem);
+            }
+        }
+
+        public ChartDetailAccountLookupControlViewModel AccountLookupControl
+        {
+            get { return _accountLookupControl; }
+            set
+            {
+                _accountLookupControl = value;
+                RaisePropertyChanged(() => AccountLookupControl);
+            }
+        }
+
+        public bool IsAccountCodeLookUpVisible
+        {
+            get { return _isAccountCodeLookUpVisible; }
+            set
+            {
+                _isAccountCodeLookUpVisible = value;
+                RaisePropertyChanged(() => IsAccountCodeLookUpVisible);
+            }
+        }
     }
 }
 #endregion

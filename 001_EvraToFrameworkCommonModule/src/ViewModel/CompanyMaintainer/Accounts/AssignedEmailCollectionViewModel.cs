@@ -201,5 +201,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
 
             base.Cleanup();
         }
+
+        public EvraTo.DataServices.Shared.Contracts.Common.Lookup OCRTypeSelectedItem
+        {
+            get { return _oCRTypeSelectedItem; }
+            set
+            {
+                _oCRTypeSelectedItem = value;
+                RaisePropertyChanged(() => OCRTypeSelectedItem);
+            }
+        }
     }
 }

@@ -1053,5 +1053,205 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
             base.Cleanup();
         }   
         #endregion
+
+        public string CompanyId
+        {
+            get { return _companyId; }
+            set
+            {
+                _companyId = value;
+                RaisePropertyChanged(() => CompanyId);
+            }
+        }
+
+        public string BankAccountId
+        {
+            get { return _bankAccountId; }
+            set
+            {
+                _bankAccountId = value;
+                RaisePropertyChanged(() => BankAccountId);
+            }
+        }
+
+        public string VixBankDetailId
+        {
+            get { return _vixBankDetailId; }
+            set
+            {
+                _vixBankDetailId = value;
+                RaisePropertyChanged(() => VixBankDetailId);
+            }
+        }
+
+        public VixAccountDetailsViewModel CompanyBankDetail
+        {
+            get { return _companyBankDetail; }
+            set
+            {
+                _companyBankDetail = value;
+                RaisePropertyChanged(() => CompanyBankDetail);
+            }
+        }
+
+        public VixBankDetailViewModel BankDetails
+        {
+            get { return _bankDetails; }
+            set
+            {
+                _bankDetails = value;
+                RaisePropertyChanged(() => BankDetails);
+            }
+        }
+
+        public VixBankDetailViewModel RequestedChanges
+        {
+            get { return _requestedChanges; }
+            set
+            {
+                _requestedChanges = value;
+                RaisePropertyChanged(() => RequestedChanges);
+            }
+        }
+
+        public bool IsView
+        {
+            get { return _isView; }
+            set
+            {
+                _isView = value;
+                RaisePropertyChanged(() => IsView);
+            }
+        }
+
+        public bool IsEdit
+        {
+            get { return _isEdit; }
+            set
+            {
+                _isEdit = value;
+                RaisePropertyChanged(() => IsEdit);
+            }
+        }
+
+        public bool IsIbanCopyDetails
+        {
+            get { return _isIbanCopyDetails; }
+            set
+            {
+                _isIbanCopyDetails = value;
+                RaisePropertyChanged(() => IsIbanCopyDetails);
+            }
+        }
+
+        public bool IsIbanCopyDetailsRequestedChange
+        {
+            get { return _isIbanCopyDetailsRequestedChange; }
+            set
+            {
+                _isIbanCopyDetailsRequestedChange = value;
+                RaisePropertyChanged(() => IsIbanCopyDetailsRequestedChange);
+            }
+        }
+
+        public string VettingRequestId
+        {
+            get { return _vettingRequestId; }
+            set
+            {
+                _vettingRequestId = value;
+                RaisePropertyChanged(() => VettingRequestId);
+            }
+        }
+
+        public bool IsVettingRequestCreated
+        {
+            get { return _isVettingRequestCreated; }
+            set
+            {
+                _isVettingRequestCreated = value;
+                RaisePropertyChanged(() => IsVettingRequestCreated);
+            }
+        }
+
+        public bool IsExistingEntryLocked
+        {
+            get { return _isExistingEntryLocked; }
+            set
+            {
+                _isExistingEntryLocked = value;
+                RaisePropertyChanged(() => IsExistingEntryLocked);
+            }
+        }
+
+        public bool IsDefaultCurrencyLocked
+        {
+            get { return _isDefaultCurrencyLocked; }
+            set
+            {
+                _isDefaultCurrencyLocked = value;
+                RaisePropertyChanged(() => IsDefaultCurrencyLocked);
+            }
+        }
+
+        public bool IsEditLocked
+        {
+            get { return _isEditLocked; }
+            set
+            {
+                _isEditLocked = value;
+                RaisePropertyChanged(() => IsEditLocked);
+            }
+        }
+
+        public bool IsAddHidden
+        {
+            get { return _isAddHidden; }
+            set
+            {
+                _isAddHidden = value;
+                RaisePropertyChanged(() => IsAddHidden);
+            }
+        }
+
+        public TableAttribute SelectedBankValidationStatus
+        {
+            get { return _selectedBankValidationStatus; }
+            set
+            {
+                _selectedBankValidationStatus = value;
+                RaisePropertyChanged(() => SelectedBankValidationStatus);
+            }
+        }
+
+        public bool IsAdd
+        {
+            get { return _isAdd; }
+            set
+            {
+                _isAdd = value;
+                RaisePropertyChanged(() => IsAdd);
+            }
+        }
+
+        public SpecialisedObservableCollection<Lookup> ChildBankList
+        {
+            get { return _childBankList; }
+            set
+            {
+                _childBankList = value;
+                RaisePropertyChanged(() => ChildBankList);
+            }
+        }
+
+        public List<PurposeCodeResponse> PurposeCodeDetails
+        {
+            get { return _purposeCodeDetails; }
+            set
+            {
+                _purposeCodeDetails = value;
+                RaisePropertyChanged(() => PurposeCodeDetails);
+            }
+        }
     }
 }

@@ -115,5 +115,35 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
             base.Cleanup();
         }
 
+
+        public IBANValidateResponse IBanDetails
+        {
+            get { return _iBanDetails; }
+            set
+            {
+                _iBanDetails = value;
+                RaisePropertyChanged(() => IBanDetails);
+            }
+        }
+
+        public bool IsIbanValid
+        {
+            get { return _isIbanValid; }
+            set
+            {
+                _isIbanValid = value;
+                RaisePropertyChanged(() => IsIbanValid);
+            }
+        }
+
+        public DataTable SepaDetails
+        {
+            get { return _sepaDetails; }
+            set
+            {
+                _sepaDetails = value;
+                RaisePropertyChanged(() => SepaDetails);
+            }
+        }
     }
 }

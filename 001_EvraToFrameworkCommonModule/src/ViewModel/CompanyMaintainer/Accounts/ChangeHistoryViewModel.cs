@@ -203,5 +203,65 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
             _openIbanHistoryCommand = null;
             base.Cleanup();
         }
+
+        public string BankAccountId
+        {
+            get { return _bankAccountId; }
+            set
+            {
+                _bankAccountId = value;
+                RaisePropertyChanged(() => BankAccountId);
+            }
+        }
+
+        public List<VixAccountDetailsViewModel> CompanyBankDetail
+        {
+            get { return _companyBankDetail; }
+            set
+            {
+                _companyBankDetail = value;
+                RaisePropertyChanged(() => CompanyBankDetail);
+            }
+        }
+
+        public VixBankDetailViewModel BankDetails
+        {
+            get { return _bankDetails; }
+            set
+            {
+                _bankDetails = value;
+                RaisePropertyChanged(() => BankDetails);
+            }
+        }
+
+        public VixBankDetailViewModel RequestedChanges
+        {
+            get { return _requestedChanges; }
+            set
+            {
+                _requestedChanges = value;
+                RaisePropertyChanged(() => RequestedChanges);
+            }
+        }
+
+        public List<Lookup> CurrencyList
+        {
+            get { return _currencyList; }
+            set
+            {
+                _currencyList = value;
+                RaisePropertyChanged(() => CurrencyList);
+            }
+        }
+
+        public bool IsView
+        {
+            get { return _isView; }
+            set
+            {
+                _isView = value;
+                RaisePropertyChanged(() => IsView);
+            }
+        }
     }
 }

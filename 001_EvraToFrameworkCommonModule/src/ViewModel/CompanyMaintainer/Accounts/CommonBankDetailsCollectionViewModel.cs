@@ -281,5 +281,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
                 && !string.IsNullOrWhiteSpace(SelectedItem.Entity.BankDetail.Iban)
                 && !string.IsNullOrWhiteSpace(SelectedItem.Entity.BankDetail.BankDetailId);
         }
+
+        public bool IsReadOnly
+        {
+            get { return _isReadOnly; }
+            set
+            {
+                _isReadOnly = value;
+                RaisePropertyChanged(() => IsReadOnly);
+            }
+        }
     }
 }

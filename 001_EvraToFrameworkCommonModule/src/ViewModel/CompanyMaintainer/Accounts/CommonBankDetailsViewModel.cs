@@ -181,5 +181,45 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
             base.Cleanup();
         }
         #endregion
+
+        public CommonBankDetailsCollectionViewModel BankDetails
+        {
+            get { return _bankDetails; }
+            set
+            {
+                _bankDetails = value;
+                RaisePropertyChanged(() => BankDetails);
+            }
+        }
+
+        public MenuItem BankDetailsAction
+        {
+            get { return _bankDetailsAction; }
+            set
+            {
+                _bankDetailsAction = value;
+                RaisePropertyChanged(() => BankDetailsAction);
+            }
+        }
+
+        public bool HasEMPL
+        {
+            get { return _hasEMPL; }
+            set
+            {
+                _hasEMPL = value;
+                RaisePropertyChanged(() => HasEMPL);
+            }
+        }
+
+        public bool IsInitialLoad
+        {
+            get { return _isInitialLoad; }
+            set
+            {
+                _isInitialLoad = value;
+                RaisePropertyChanged(() => IsInitialLoad);
+            }
+        }
     }
 }

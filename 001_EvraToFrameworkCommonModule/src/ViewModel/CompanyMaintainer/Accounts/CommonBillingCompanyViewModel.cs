@@ -557,5 +557,95 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
             base.Cleanup();
         }
         #endregion
+
+        public string CompanyId
+        {
+            get { return _companyId; }
+            set
+            {
+                _companyId = value;
+                RaisePropertyChanged(() => CompanyId);
+            }
+        }
+
+        public List<Lookup> CountryList
+        {
+            get { return _countryList; }
+            set
+            {
+                _countryList = value;
+                RaisePropertyChanged(() => CountryList);
+            }
+        }
+
+        public Lookup SelectedCountry
+        {
+            get { return _selectedCountry; }
+            set
+            {
+                _selectedCountry = value;
+                RaisePropertyChanged(() => SelectedCountry);
+            }
+        }
+
+        public List<PreferredCommunication> PreferredCommunicationList
+        {
+            get { return _preferredCommunicationList; }
+            set
+            {
+                _preferredCommunicationList = value;
+                RaisePropertyChanged(() => PreferredCommunicationList);
+            }
+        }
+
+        public PreferredCommunication? SelectedPreferredCommunication
+        {
+            get { return _selectedPreferredCommunication; }
+            set
+            {
+                _selectedPreferredCommunication = value;
+                RaisePropertyChanged(() => SelectedPreferredCommunication);
+            }
+        }
+
+        public EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer.BillingAddress CompanyDetails
+        {
+            get { return _companyDetails; }
+            set
+            {
+                _companyDetails = value;
+                RaisePropertyChanged(() => CompanyDetails);
+            }
+        }
+
+        public bool IsEmailRequired
+        {
+            get { return _isEmailRequired; }
+            set
+            {
+                _isEmailRequired = value;
+                RaisePropertyChanged(() => IsEmailRequired);
+            }
+        }
+
+        public bool IsFaxRequired
+        {
+            get { return _isFaxRequired; }
+            set
+            {
+                _isFaxRequired = value;
+                RaisePropertyChanged(() => IsFaxRequired);
+            }
+        }
+
+        public bool HasPermission
+        {
+            get { return _hasPermission; }
+            set
+            {
+                _hasPermission = value;
+                RaisePropertyChanged(() => HasPermission);
+            }
+        }
     }
 }

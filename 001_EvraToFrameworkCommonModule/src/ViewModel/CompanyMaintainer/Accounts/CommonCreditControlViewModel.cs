@@ -380,5 +380,55 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
             base.Cleanup();
         }
         #endregion
+
+        public string CompanyId
+        {
+            get { return _companyId; }
+            set
+            {
+                _companyId = value;
+                RaisePropertyChanged(() => CompanyId);
+            }
+        }
+
+        public CreditControlDetailsViewModel CreditControlDetails
+        {
+            get { return _creditControlDetails; }
+            set
+            {
+                _creditControlDetails = value;
+                RaisePropertyChanged(() => CreditControlDetails);
+            }
+        }
+
+        public List<CreditControlDetails> CreditControlHistoryDetails
+        {
+            get { return _creditControlHistoryDetails; }
+            set
+            {
+                _creditControlHistoryDetails = value;
+                RaisePropertyChanged(() => CreditControlHistoryDetails);
+            }
+        }
+
+        public List<PurchasingAttributeLookupCodeDetail> CompanyHoldReasons
+        {
+            get { return _companyHoldReasons; }
+            set
+            {
+                _companyHoldReasons = value;
+                RaisePropertyChanged(() => CompanyHoldReasons);
+            }
+        }
+
+        public string GroupCurrency
+        {
+            get { return _groupCurrency; }
+            set
+            {
+                _groupCurrency = value;
+                RaisePropertyChanged(() => GroupCurrency);
+            }
+        }
     }
 }

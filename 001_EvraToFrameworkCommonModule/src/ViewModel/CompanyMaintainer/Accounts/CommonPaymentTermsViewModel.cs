@@ -1160,5 +1160,245 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
             base.Cleanup();
         }
         #endregion
+
+        public bool IsAddEditDefaultHfmApplicable
+        {
+            get { return _isAddEditDefaultHfmApplicable; }
+            set
+            {
+                _isAddEditDefaultHfmApplicable = value;
+                RaisePropertyChanged(() => IsAddEditDefaultHfmApplicable);
+            }
+        }
+
+        public bool IsEnableLookup
+        {
+            get { return _isEnableLookup; }
+            set
+            {
+                _isEnableLookup = value;
+                RaisePropertyChanged(() => IsEnableLookup);
+            }
+        }
+
+        public AuxiliaryListLookupControlViewModel HfmC1Lookup
+        {
+            get { return _hfmC1Lookup; }
+            set
+            {
+                _hfmC1Lookup = value;
+                RaisePropertyChanged(() => HfmC1Lookup);
+            }
+        }
+
+        public AuxiliaryListLookupControlViewModel HfmC3Lookup
+        {
+            get { return _hfmC3Lookup; }
+            set
+            {
+                _hfmC3Lookup = value;
+                RaisePropertyChanged(() => HfmC3Lookup);
+            }
+        }
+
+        public CommonEarlyPaymentDiscountCollectionViewModel DiscountCollection
+        {
+            get { return _discountCollection; }
+            set
+            {
+                _discountCollection = value;
+                RaisePropertyChanged(() => DiscountCollection);
+            }
+        }
+
+        public AccountPayableGroupDetailsCollectionViewModel AccountPayableGroupsList
+        {
+            get { return _accountPayableGroupsList; }
+            set
+            {
+                _accountPayableGroupsList = value;
+                RaisePropertyChanged(() => AccountPayableGroupsList);
+            }
+        }
+
+        public List<EvraTo.Contracts.Custom.Purchasing.PurchasingAttributeLookupCodeDetail> CompanyHoldReasons
+        {
+            get { return _companyHoldReasons; }
+            set
+            {
+                _companyHoldReasons = value;
+                RaisePropertyChanged(() => CompanyHoldReasons);
+            }
+        }
+
+        public string CompanyId
+        {
+            get { return _companyId; }
+            set
+            {
+                _companyId = value;
+                RaisePropertyChanged(() => CompanyId);
+            }
+        }
+
+        public List<Lookup> CountryList
+        {
+            get { return _countryList; }
+            set
+            {
+                _countryList = value;
+                RaisePropertyChanged(() => CountryList);
+            }
+        }
+
+        public List<Enumeration.PreferredCommunication> PreferredCommunicationList
+        {
+            get { return _preferredCommunicationList; }
+            set
+            {
+                _preferredCommunicationList = value;
+                RaisePropertyChanged(() => PreferredCommunicationList);
+            }
+        }
+
+        public Enumeration.PreferredCommunication? SelectedPreferredCommunication
+        {
+            get { return _selectedPreferredCommunication; }
+            set
+            {
+                _selectedPreferredCommunication = value;
+                RaisePropertyChanged(() => SelectedPreferredCommunication);
+            }
+        }
+
+        public bool IsEmailRequired
+        {
+            get { return _isEmailRequired; }
+            set
+            {
+                _isEmailRequired = value;
+                RaisePropertyChanged(() => IsEmailRequired);
+            }
+        }
+
+        public bool IsFaxRequired
+        {
+            get { return _isFaxRequired; }
+            set
+            {
+                _isFaxRequired = value;
+                RaisePropertyChanged(() => IsFaxRequired);
+            }
+        }
+
+        public LocationLookupControlViewModel LocationLookup
+        {
+            get { return _locationLookup; }
+            set
+            {
+                _locationLookup = value;
+                RaisePropertyChanged(() => LocationLookup);
+            }
+        }
+
+        public bool HasPermission
+        {
+            get { return _hasPermission; }
+            set
+            {
+                _hasPermission = value;
+                RaisePropertyChanged(() => HasPermission);
+            }
+        }
+
+        public string CmpAlternateCode
+        {
+            get { return _cmpAlternateCode; }
+            set
+            {
+                _cmpAlternateCode = value;
+                RaisePropertyChanged(() => CmpAlternateCode);
+            }
+        }
+
+        public string CmpAuxiliaryCode
+        {
+            get { return _cmpAuxiliaryCode; }
+            set
+            {
+                _cmpAuxiliaryCode = value;
+                RaisePropertyChanged(() => CmpAuxiliaryCode);
+            }
+        }
+
+        public string CmpCoyId
+        {
+            get { return _cmpCoyId; }
+            set
+            {
+                _cmpCoyId = value;
+                RaisePropertyChanged(() => CmpCoyId);
+            }
+        }
+
+        public string CmpHoldingCoy
+        {
+            get { return _cmpHoldingCoy; }
+            set
+            {
+                _cmpHoldingCoy = value;
+                RaisePropertyChanged(() => CmpHoldingCoy);
+            }
+        }
+
+        public bool IsHoldDetailsEnabled
+        {
+            get { return _isHoldDetailsEnabled; }
+            set
+            {
+                _isHoldDetailsEnabled = value;
+                RaisePropertyChanged(() => IsHoldDetailsEnabled);
+            }
+        }
+
+        public List<VettingAttributeDetails> SupplierInvoicingMethodList
+        {
+            get { return _supplierInvoicingMethodList; }
+            set
+            {
+                _supplierInvoicingMethodList = value;
+                RaisePropertyChanged(() => SupplierInvoicingMethodList);
+            }
+        }
+
+        public VettingAttributeDetails SelectedSupplierInvoice
+        {
+            get { return _selectedSupplierInvoice; }
+            set
+            {
+                _selectedSupplierInvoice = value;
+                RaisePropertyChanged(() => SelectedSupplierInvoice);
+            }
+        }
+
+        public SpecialisedObservableCollection<CrewAdministrationSupplierDetails> AdministrationSupplierDetails
+        {
+            get { return _administrationSupplierDetails; }
+            set
+            {
+                _administrationSupplierDetails = value;
+                RaisePropertyChanged(() => AdministrationSupplierDetails);
+            }
+        }
+
+        public string GroupCurrency
+        {
+            get { return _groupCurrency; }
+            set
+            {
+                _groupCurrency = value;
+                RaisePropertyChanged(() => GroupCurrency);
+            }
+        }
     }
 }

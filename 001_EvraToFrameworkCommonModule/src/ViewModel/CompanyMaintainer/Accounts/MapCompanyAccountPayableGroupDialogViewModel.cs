@@ -326,5 +326,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
 
             base.Cleanup();
         }
+
+        public string CompanyId
+        {
+            get { return _companyId; }
+            set
+            {
+                _companyId = value;
+                RaisePropertyChanged(() => CompanyId);
+            }
+        }
+
+        public AccountPayableGroupDetailsCollectionViewModel AccountPayableGroupDetailsList
+        {
+            get { return _accountPayableGroupDetailsList; }
+            set
+            {
+                _accountPayableGroupDetailsList = value;
+                RaisePropertyChanged(() => AccountPayableGroupDetailsList);
+            }
+        }
     }
 }

@@ -168,5 +168,175 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
             AddPropertyValidation(() => BankDetail.AccountNumber, () => IsChildBank || BankDetail != null && (string.IsNullOrWhiteSpace(BankDetail.BankDetailId)) && !string.IsNullOrWhiteSpace(CmbIdChildBank) ? string.Empty : string.IsNullOrWhiteSpace(BankDetail.AccountNumber) ? "Account number is missing." : string.Empty);
         }
         #endregion
+
+        public CompanyBankDetailGroupData BankGroup
+        {
+            get { return _bankGroup; }
+            set
+            {
+                _bankGroup = value;
+                RaisePropertyChanged(() => BankGroup);
+            }
+        }
+
+        public CommonBankDetailsCollectionViewModel Items
+        {
+            get { return _items; }
+            set
+            {
+                _items = value;
+                RaisePropertyChanged(() => Items);
+            }
+        }
+
+        public bool IsExpanded
+        {
+            get { return _isExpanded; }
+            set
+            {
+                _isExpanded = value;
+                RaisePropertyChanged(() => IsExpanded);
+            }
+        }
+
+        public bool IsVettingRequestCreated
+        {
+            get { return _isVettingRequestCreated; }
+            set
+            {
+                _isVettingRequestCreated = value;
+                RaisePropertyChanged(() => IsVettingRequestCreated);
+            }
+        }
+
+        public bool IsIbanChanged
+        {
+            get { return _isIbanChanged; }
+            set
+            {
+                _isIbanChanged = value;
+                RaisePropertyChanged(() => IsIbanChanged);
+            }
+        }
+
+        public bool IsNameChanged
+        {
+            get { return _isNameChanged; }
+            set
+            {
+                _isNameChanged = value;
+                RaisePropertyChanged(() => IsNameChanged);
+            }
+        }
+
+        public bool IsBeneficiaryChanged
+        {
+            get { return _isBeneficiaryChanged; }
+            set
+            {
+                _isBeneficiaryChanged = value;
+                RaisePropertyChanged(() => IsBeneficiaryChanged);
+            }
+        }
+
+        public bool IsAddressChanged
+        {
+            get { return _isAddressChanged; }
+            set
+            {
+                _isAddressChanged = value;
+                RaisePropertyChanged(() => IsAddressChanged);
+            }
+        }
+
+        public bool IsTownChanged
+        {
+            get { return _isTownChanged; }
+            set
+            {
+                _isTownChanged = value;
+                RaisePropertyChanged(() => IsTownChanged);
+            }
+        }
+
+        public bool IsPostCodeChanged
+        {
+            get { return _isPostCodeChanged; }
+            set
+            {
+                _isPostCodeChanged = value;
+                RaisePropertyChanged(() => IsPostCodeChanged);
+            }
+        }
+
+        public bool IsCountryChanged
+        {
+            get { return _isCountryChanged; }
+            set
+            {
+                _isCountryChanged = value;
+                RaisePropertyChanged(() => IsCountryChanged);
+            }
+        }
+
+        public bool IsDescriptionChanged
+        {
+            get { return _isDescriptionChanged; }
+            set
+            {
+                _isDescriptionChanged = value;
+                RaisePropertyChanged(() => IsDescriptionChanged);
+            }
+        }
+
+        public bool IsAccountNumberChanged
+        {
+            get { return _isAccountNumberChanged; }
+            set
+            {
+                _isAccountNumberChanged = value;
+                RaisePropertyChanged(() => IsAccountNumberChanged);
+            }
+        }
+
+        public bool IsCurrencyChanged
+        {
+            get { return _isCurrencyChanged; }
+            set
+            {
+                _isCurrencyChanged = value;
+                RaisePropertyChanged(() => IsCurrencyChanged);
+            }
+        }
+
+        public bool IsSortCodeChanged
+        {
+            get { return _isSortCodeChanged; }
+            set
+            {
+                _isSortCodeChanged = value;
+                RaisePropertyChanged(() => IsSortCodeChanged);
+            }
+        }
+
+        public bool IsSwiftCodeChanged
+        {
+            get { return _isSwiftCodeChanged; }
+            set
+            {
+                _isSwiftCodeChanged = value;
+                RaisePropertyChanged(() => IsSwiftCodeChanged);
+            }
+        }
+
+        public bool IsDefaultCurrencyChanged
+        {
+            get { return _isDefaultCurrencyChanged; }
+            set
+            {
+                _isDefaultCurrencyChanged = value;
+                RaisePropertyChanged(() => IsDefaultCurrencyChanged);
+            }
+        }
     }
 }

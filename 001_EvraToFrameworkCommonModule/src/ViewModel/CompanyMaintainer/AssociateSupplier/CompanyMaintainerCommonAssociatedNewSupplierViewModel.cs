@@ -409,5 +409,145 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.AssociateSu
                 CurrencyList = null;
             }
         }
+
+        public string CommodityType
+        {
+            get { return _commodityType; }
+            set
+            {
+                _commodityType = value;
+                RaisePropertyChanged(() => CommodityType);
+            }
+        }
+
+        public string CompanyName
+        {
+            get { return _companyName; }
+            set
+            {
+                _companyName = value;
+                RaisePropertyChanged(() => CompanyName);
+            }
+        }
+
+        public string ContractType
+        {
+            get { return _contractType; }
+            set
+            {
+                _contractType = value;
+                RaisePropertyChanged(() => ContractType);
+            }
+        }
+
+        public SupplierContractType? SupplierType
+        {
+            get { return _supplierType; }
+            set
+            {
+                _supplierType = value;
+                RaisePropertyChanged(() => SupplierType);
+            }
+        }
+
+        public List<Lookup> Countries
+        {
+            get { return _countries; }
+            set
+            {
+                _countries = value;
+                RaisePropertyChanged(() => Countries);
+            }
+        }
+
+        public List<Lookup> ContractTypes
+        {
+            get { return _contractTypes; }
+            set
+            {
+                _contractTypes = value;
+                RaisePropertyChanged(() => ContractTypes);
+            }
+        }
+
+        public List<Lookup> CommodityTypes
+        {
+            get { return _commodityTypes; }
+            set
+            {
+                _commodityTypes = value;
+                RaisePropertyChanged(() => CommodityTypes);
+            }
+        }
+
+        public List<SupplierContractType> SupplierContractTypes
+        {
+            get { return _supplierContractTypes; }
+            set
+            {
+                _supplierContractTypes = value;
+                RaisePropertyChanged(() => SupplierContractTypes);
+            }
+        }
+
+        public CompanySearchResponseViewModel SelectedCompany
+        {
+            get { return _selectedCompany; }
+            set
+            {
+                _selectedCompany = value;
+                RaisePropertyChanged(() => SelectedCompany);
+            }
+        }
+
+        public AttachSupplierCollectionViewModel SupplierList
+        {
+            get { return _supplierList; }
+            set
+            {
+                _supplierList = value;
+                RaisePropertyChanged(() => SupplierList);
+            }
+        }
+
+        public CompanySearchRequest SelectedCompanyFilters
+        {
+            get { return _selectedCompanyFilters; }
+            set
+            {
+                _selectedCompanyFilters = value;
+                RaisePropertyChanged(() => SelectedCompanyFilters);
+            }
+        }
+
+        public AllPostingAccountCodeLookupControlViewModel AccountLookupControl
+        {
+            get { return _accountLookupControl; }
+            set
+            {
+                _accountLookupControl = value;
+                RaisePropertyChanged(() => AccountLookupControl);
+            }
+        }
+
+        public SpecialisedObservableCollection<CmpCurrDetail> CurrencyList
+        {
+            get { return _currencyList; }
+            set
+            {
+                _currencyList = value;
+                RaisePropertyChanged(() => CurrencyList);
+            }
+        }
+
+        public CmpCurrDetail SelectedCurrency
+        {
+            get { return _selectedCurrency; }
+            set
+            {
+                _selectedCurrency = value;
+                RaisePropertyChanged(() => SelectedCurrency);
+            }
+        }
     }
 }

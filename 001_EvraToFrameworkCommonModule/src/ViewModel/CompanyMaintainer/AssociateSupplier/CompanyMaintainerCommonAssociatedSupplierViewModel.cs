@@ -79,5 +79,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.AssociateSu
             _currentParameter = null;
             base.Cleanup();
         }
+
+        public CommonAssociateSupplierCollectionViewModel AssoicatedSupplierList
+        {
+            get { return _assoicatedSupplierList; }
+            set
+            {
+                _assoicatedSupplierList = value;
+                RaisePropertyChanged(() => AssoicatedSupplierList);
+            }
+        }
     }
 }

@@ -444,5 +444,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.AuditLog
         }
 
         #endregion Abstract Methods
+
+        public string ExportFileName
+        {
+            get { return _exportFileName; }
+            set
+            {
+                _exportFileName = value;
+                RaisePropertyChanged(() => ExportFileName);
+            }
+        }
+
+        public List<CompanyAuditLogViewModel> AuditLogList
+        {
+            get { return _auditLogList; }
+            set
+            {
+                _auditLogList = value;
+                RaisePropertyChanged(() => AuditLogList);
+            }
+        }
     }
 }

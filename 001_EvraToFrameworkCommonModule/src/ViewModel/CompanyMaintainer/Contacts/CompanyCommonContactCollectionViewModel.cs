@@ -131,6 +131,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Contacts
             }
             base.Cleanup();
         }
+
+        public bool IsReadOnly
+        {
+            get { return _isReadOnly; }
+            set
+            {
+                _isReadOnly = value;
+                RaisePropertyChanged(() => IsReadOnly);
+            }
+        }
     }
 
 }

@@ -359,5 +359,95 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Contacts
 
             base.Cleanup();
         }
+
+        public SpecialisedObservableCollection<Lookup> DepartmentList
+        {
+            get { return _departmentList; }
+            set
+            {
+                _departmentList = value;
+                RaisePropertyChanged(() => DepartmentList);
+            }
+        }
+
+        public List<CmpContactType> AccountTypeList
+        {
+            get { return _accountTypeList; }
+            set
+            {
+                _accountTypeList = value;
+                RaisePropertyChanged(() => AccountTypeList);
+            }
+        }
+
+        public CmpContactType SelectedAccountType
+        {
+            get { return _selectedAccountType; }
+            set
+            {
+                _selectedAccountType = value;
+                RaisePropertyChanged(() => SelectedAccountType);
+            }
+        }
+
+        public Lookup SelectedDepartment
+        {
+            get { return _selectedDepartment; }
+            set
+            {
+                _selectedDepartment = value;
+                RaisePropertyChanged(() => SelectedDepartment);
+            }
+        }
+
+        public string Position
+        {
+            get { return _position; }
+            set
+            {
+                _position = value;
+                RaisePropertyChanged(() => Position);
+            }
+        }
+
+        public string FirstName
+        {
+            get { return _firstName; }
+            set
+            {
+                _firstName = value;
+                RaisePropertyChanged(() => FirstName);
+            }
+        }
+
+        public string LastName
+        {
+            get { return _lastName; }
+            set
+            {
+                _lastName = value;
+                RaisePropertyChanged(() => LastName);
+            }
+        }
+
+        public string Email
+        {
+            get { return _email; }
+            set
+            {
+                _email = value;
+                RaisePropertyChanged(() => Email);
+            }
+        }
+
+        public CompanyContactViewModel CurrentCompanyContactEntity
+        {
+            get { return _currentCompanyContactEntity; }
+            set
+            {
+                _currentCompanyContactEntity = value;
+                RaisePropertyChanged(() => CurrentCompanyContactEntity);
+            }
+        }
     }
 }

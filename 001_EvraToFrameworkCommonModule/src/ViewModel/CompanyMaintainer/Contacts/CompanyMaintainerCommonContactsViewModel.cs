@@ -68,5 +68,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Contacts
             _currentParameter = null;
             base.Cleanup();
         }
+
+        public CompanyCommonContactCollectionViewModel CompanyContactList
+        {
+            get { return _companyContactList; }
+            set
+            {
+                _companyContactList = value;
+                RaisePropertyChanged(() => CompanyContactList);
+            }
+        }
     }
 }

@@ -186,5 +186,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.CoveredPort
 
             base.RaiseCommandChanges();
         }
+
+        public string CompanyId
+        {
+            get { return _companyId; }
+            set
+            {
+                _companyId = value;
+                RaisePropertyChanged(() => CompanyId);
+            }
+        }
     }
 }

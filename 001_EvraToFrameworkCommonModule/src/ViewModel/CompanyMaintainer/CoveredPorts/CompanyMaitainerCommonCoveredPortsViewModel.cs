@@ -76,5 +76,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.CoveredPort
             _currentParameter = null;
             base.Cleanup();
         }
+
+        public CommonCoveredPortsCollectionViewModel CoveredPorts
+        {
+            get { return _coveredPorts; }
+            set
+            {
+                _coveredPorts = value;
+                RaisePropertyChanged(() => CoveredPorts);
+            }
+        }
     }
 }

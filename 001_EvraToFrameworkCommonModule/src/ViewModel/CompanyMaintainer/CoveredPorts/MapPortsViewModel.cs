@@ -312,5 +312,55 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.CoveredPort
             }
             base.Cleanup();
         }
+
+        public string CompanyId
+        {
+            get { return _companyId; }
+            set
+            {
+                _companyId = value;
+                RaisePropertyChanged(() => CompanyId);
+            }
+        }
+
+        public List<LookupViewModel> CountryList
+        {
+            get { return _countryList; }
+            set
+            {
+                _countryList = value;
+                RaisePropertyChanged(() => CountryList);
+            }
+        }
+
+        public LookupViewModel SelectedCountry
+        {
+            get { return _selectedCountry; }
+            set
+            {
+                _selectedCountry = value;
+                RaisePropertyChanged(() => SelectedCountry);
+            }
+        }
+
+        public CommonCompanyPortsDragDropCollectionViewModel AvailablePorts
+        {
+            get { return _availablePorts; }
+            set
+            {
+                _availablePorts = value;
+                RaisePropertyChanged(() => AvailablePorts);
+            }
+        }
+
+        public CommonCompanyPortsDragDropCollectionViewModel MappedPorts
+        {
+            get { return _mappedPorts; }
+            set
+            {
+                _mappedPorts = value;
+                RaisePropertyChanged(() => MappedPorts);
+            }
+        }
     }
 }

@@ -170,5 +170,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.CurrencyAnd
             base.Cleanup();
         }
         #endregion
+
+        public string Reason
+        {
+            get { return _reason; }
+            set
+            {
+                _reason = value;
+                RaisePropertyChanged(() => Reason);
+            }
+        }
     }
 }

@@ -159,5 +159,45 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.CurrencyAnd
             base.Cleanup();
         }
         #endregion
+
+        public DateTime? StartDate
+        {
+            get { return _startDate; }
+            set
+            {
+                _startDate = value;
+                RaisePropertyChanged(() => StartDate);
+            }
+        }
+
+        public DateTime? EndDate
+        {
+            get { return _endDate; }
+            set
+            {
+                _endDate = value;
+                RaisePropertyChanged(() => EndDate);
+            }
+        }
+
+        public VettingCategoryDetails Category
+        {
+            get { return _category; }
+            set
+            {
+                _category = value;
+                RaisePropertyChanged(() => Category);
+            }
+        }
+
+        public SpecialisedObservableCollection<CommonServiceDetailsWrapper> HistoryList
+        {
+            get { return _historyList; }
+            set
+            {
+                _historyList = value;
+                RaisePropertyChanged(() => HistoryList);
+            }
+        }
     }
 }

@@ -324,5 +324,55 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.CurrencyAnd
             base.Cleanup();
         }
         #endregion
+
+        public string CompanyId
+        {
+            get { return _companyId; }
+            set
+            {
+                _companyId = value;
+                RaisePropertyChanged(() => CompanyId);
+            }
+        }
+
+        public SpecialisedObservableCollection<Lookup> AvailableCommoditiesList
+        {
+            get { return _availableCommoditiesList; }
+            set
+            {
+                _availableCommoditiesList = value;
+                RaisePropertyChanged(() => AvailableCommoditiesList);
+            }
+        }
+
+        public Lookup SelectedAvailableCommodity
+        {
+            get { return _selectedAvailableCommodity; }
+            set
+            {
+                _selectedAvailableCommodity = value;
+                RaisePropertyChanged(() => SelectedAvailableCommodity);
+            }
+        }
+
+        public SpecialisedObservableCollection<Lookup> MappedCommoditiesList
+        {
+            get { return _mappedCommoditiesList; }
+            set
+            {
+                _mappedCommoditiesList = value;
+                RaisePropertyChanged(() => MappedCommoditiesList);
+            }
+        }
+
+        public Lookup SelectedMappedCommodity
+        {
+            get { return _selectedMappedCommodity; }
+            set
+            {
+                _selectedMappedCommodity = value;
+                RaisePropertyChanged(() => SelectedMappedCommodity);
+            }
+        }
     }
 }

@@ -290,5 +290,45 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.CurrencyAnd
             // The base cleanup runs last, after this view model has released its own state.
             base.Cleanup();
         }
+
+        public string CompanyId
+        {
+            get { return _companyId; }
+            set
+            {
+                _companyId = value;
+                RaisePropertyChanged(() => CompanyId);
+            }
+        }
+
+        public Lookup SelectedAvailableContract
+        {
+            get { return _selectedAvailableContract; }
+            set
+            {
+                _selectedAvailableContract = value;
+                RaisePropertyChanged(() => SelectedAvailableContract);
+            }
+        }
+
+        public SpecialisedObservableCollection<Lookup> MappedContractList
+        {
+            get { return _mappedContractList; }
+            set
+            {
+                _mappedContractList = value;
+                RaisePropertyChanged(() => MappedContractList);
+            }
+        }
+
+        public Lookup SelectedMappedContract
+        {
+            get { return _selectedMappedContract; }
+            set
+            {
+                _selectedMappedContract = value;
+                RaisePropertyChanged(() => SelectedMappedContract);
+            }
+        }
     }
 }

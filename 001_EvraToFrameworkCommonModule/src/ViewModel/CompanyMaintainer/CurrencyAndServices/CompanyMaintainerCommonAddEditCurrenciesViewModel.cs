@@ -327,5 +327,35 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.CurrencyAnd
         }
 
         #endregion
+
+        public string CompanyId
+        {
+            get { return _companyId; }
+            set
+            {
+                _companyId = value;
+                RaisePropertyChanged(() => CompanyId);
+            }
+        }
+
+        public SpecialisedObservableCollection<CompanyCurrency> AvailableCurrencyList
+        {
+            get { return _availableCurrencyList; }
+            set
+            {
+                _availableCurrencyList = value;
+                RaisePropertyChanged(() => AvailableCurrencyList);
+            }
+        }
+
+        public SpecialisedObservableCollection<CompanyCurrency> MappedCurrencyList
+        {
+            get { return _mappedCurrencyList; }
+            set
+            {
+                _mappedCurrencyList = value;
+                RaisePropertyChanged(() => MappedCurrencyList);
+            }
+        }
     }
 }

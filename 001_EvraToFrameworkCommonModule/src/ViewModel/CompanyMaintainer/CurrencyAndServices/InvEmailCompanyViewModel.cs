@@ -34,5 +34,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.CurrencyAnd
 
             base.Cleanup();
         }
+
+        public CompanyDetails CompanyDetail
+        {
+            get { return _companyDetail; }
+            set
+            {
+                _companyDetail = value;
+                RaisePropertyChanged(() => CompanyDetail);
+            }
+        }
     }
 }

@@ -113,5 +113,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.DeliveryAdd
                 this.Clear();
             }
         }
+
+        public string CompanyId
+        {
+            get { return _companyId; }
+        }
     }
 }

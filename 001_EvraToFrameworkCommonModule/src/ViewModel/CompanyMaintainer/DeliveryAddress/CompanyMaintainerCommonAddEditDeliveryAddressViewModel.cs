@@ -387,5 +387,115 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.DeliveryAdd
             base.Cleanup();
         }
         #endregion
+
+        public CompanyDeliveryAddressViewModel CurrentDeliveryAddress
+        {
+            get { return _currentDeliveryAddress; }
+            set
+            {
+                _currentDeliveryAddress = value;
+                RaisePropertyChanged(() => CurrentDeliveryAddress);
+            }
+        }
+
+        public List<CountryDetails> CountryList
+        {
+            get { return _countryList; }
+            set
+            {
+                _countryList = value;
+                RaisePropertyChanged(() => CountryList);
+            }
+        }
+
+        public List<string> LatitudeIndicator
+        {
+            get { return _latitudeIndicator; }
+            set
+            {
+                _latitudeIndicator = value;
+                RaisePropertyChanged(() => LatitudeIndicator);
+            }
+        }
+
+        public List<string> LongitudeIndicator
+        {
+            get { return _longitudeIndicator; }
+            set
+            {
+                _longitudeIndicator = value;
+                RaisePropertyChanged(() => LongitudeIndicator);
+            }
+        }
+
+        public string SelectedLatitudeIndicator
+        {
+            get { return _selectedLatitudeIndicator; }
+            set
+            {
+                _selectedLatitudeIndicator = value;
+                RaisePropertyChanged(() => SelectedLatitudeIndicator);
+            }
+        }
+
+        public string SelectedLongitudeIndicator
+        {
+            get { return _selectedLongitudeIndicator; }
+            set
+            {
+                _selectedLongitudeIndicator = value;
+                RaisePropertyChanged(() => SelectedLongitudeIndicator);
+            }
+        }
+
+        public CountryDetails SelectedCountry
+        {
+            get { return _selectedCountry; }
+            set
+            {
+                _selectedCountry = value;
+                RaisePropertyChanged(() => SelectedCountry);
+            }
+        }
+
+        public string CompanyAddress
+        {
+            get { return _companyAddress; }
+            set
+            {
+                _companyAddress = value;
+                RaisePropertyChanged(() => CompanyAddress);
+            }
+        }
+
+        public string Town
+        {
+            get { return _town; }
+            set
+            {
+                _town = value;
+                RaisePropertyChanged(() => Town);
+            }
+        }
+
+        public string PostCode
+        {
+            get { return _postCode; }
+            set
+            {
+                _postCode = value;
+                RaisePropertyChanged(() => PostCode);
+            }
+        }
+
+        public string Email
+        {
+            get { return _email; }
+            set
+            {
+                _email = value;
+                RaisePropertyChanged(() => Email);
+            }
+        }
     }
 }

@@ -67,5 +67,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.DeliveryAdd
             _currentParameter = null;
             base.Cleanup();
         }
+
+        public CommonDeliveryAddressCollectionViewModel DeliveryAddressList
+        {
+            get { return _deliveryAddressList; }
+            set
+            {
+                _deliveryAddressList = value;
+                RaisePropertyChanged(() => DeliveryAddressList);
+            }
+        }
+
+        public bool IsReadOnly
+        {
+            get { return _isReadOnly; }
+            set
+            {
+                _isReadOnly = value;
+                RaisePropertyChanged(() => IsReadOnly);
+            }
+        }
     }
 }

@@ -319,5 +319,35 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Details
         }
 
         #endregion
+
+        public SpecialisedObservableCollection<Lookup> AvailableClientsList
+        {
+            get { return _availableClientsList; }
+            set
+            {
+                _availableClientsList = value;
+                RaisePropertyChanged(() => AvailableClientsList);
+            }
+        }
+
+        public SpecialisedObservableCollection<Lookup> MappedClientsList
+        {
+            get { return _mappedClientsList; }
+            set
+            {
+                _mappedClientsList = value;
+                RaisePropertyChanged(() => MappedClientsList);
+            }
+        }
+
+        public string SearchText
+        {
+            get { return _searchText; }
+            set
+            {
+                _searchText = value;
+                RaisePropertyChanged(() => SearchText);
+            }
+        }
     }
 }

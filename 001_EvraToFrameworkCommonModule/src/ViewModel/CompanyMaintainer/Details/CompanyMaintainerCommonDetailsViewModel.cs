@@ -1306,5 +1306,235 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Details
         }
         #endregion
         #endregion
+
+        public List<Lookup> CountryList
+        {
+            get { return _countryList; }
+            set
+            {
+                _countryList = value;
+                RaisePropertyChanged(() => CountryList);
+            }
+        }
+
+        public bool CanEditCompanyDetails
+        {
+            get { return _canEditCompanyDetails; }
+            set
+            {
+                _canEditCompanyDetails = value;
+                RaisePropertyChanged(() => CanEditCompanyDetails);
+            }
+        }
+
+        public List<Enumeration.PreferredCommunication> PreferredCommunicationList
+        {
+            get { return _preferredCommunicationList; }
+            set
+            {
+                _preferredCommunicationList = value;
+                RaisePropertyChanged(() => PreferredCommunicationList);
+            }
+        }
+
+        public Enumeration.PreferredCommunication? SelectedPreferredCommunication
+        {
+            get { return _selectedPreferredCommunication; }
+            set
+            {
+                _selectedPreferredCommunication = value;
+                RaisePropertyChanged(() => SelectedPreferredCommunication);
+            }
+        }
+
+        public CompanyMainViewModel CompanyDetails
+        {
+            get { return _companyDetails; }
+            set
+            {
+                _companyDetails = value;
+                RaisePropertyChanged(() => CompanyDetails);
+            }
+        }
+
+        public string ImagePath
+        {
+            get { return _imagePath; }
+            set
+            {
+                _imagePath = value;
+                RaisePropertyChanged(() => ImagePath);
+            }
+        }
+
+        public ImageSource CompanyLogo
+        {
+            get { return _companyLogo; }
+            set
+            {
+                _companyLogo = value;
+                RaisePropertyChanged(() => CompanyLogo);
+            }
+        }
+
+        public bool IsLogoAvailable
+        {
+            get { return _isLogoAvailable; }
+            set
+            {
+                _isLogoAvailable = value;
+                RaisePropertyChanged(() => IsLogoAvailable);
+            }
+        }
+
+        public bool IsShowOther
+        {
+            get { return _isShowOther; }
+            set
+            {
+                _isShowOther = value;
+                RaisePropertyChanged(() => IsShowOther);
+            }
+        }
+
+        public bool IsShowInvoice
+        {
+            get { return _isShowInvoice; }
+            set
+            {
+                _isShowInvoice = value;
+                RaisePropertyChanged(() => IsShowInvoice);
+            }
+        }
+
+        public bool IsShowRFQ
+        {
+            get { return _isShowRFQ; }
+            set
+            {
+                _isShowRFQ = value;
+                RaisePropertyChanged(() => IsShowRFQ);
+            }
+        }
+
+        public bool IsHideField
+        {
+            get { return _isHideField; }
+            set
+            {
+                _isHideField = value;
+                RaisePropertyChanged(() => IsHideField);
+            }
+        }
+
+        public bool IsAllowSetupDetailsToEdit
+        {
+            get { return _isAllowSetupDetailsToEdit; }
+            set
+            {
+                _isAllowSetupDetailsToEdit = value;
+                RaisePropertyChanged(() => IsAllowSetupDetailsToEdit);
+            }
+        }
+
+        public bool IsEdit
+        {
+            get { return _isEdit; }
+            set
+            {
+                _isEdit = value;
+                RaisePropertyChanged(() => IsEdit);
+            }
+        }
+
+        public List<Lookup> PrimaryCategory
+        {
+            get { return _primaryCategory; }
+            set
+            {
+                _primaryCategory = value;
+                RaisePropertyChanged(() => PrimaryCategory);
+            }
+        }
+
+        public List<VettingDefaultTemplate> DocumentTemplateDetails
+        {
+            get { return _documentTemplateDetails; }
+            set
+            {
+                _documentTemplateDetails = value;
+                RaisePropertyChanged(() => DocumentTemplateDetails);
+            }
+        }
+
+        public VettingDefaultTemplate SelectedDocumentTemplate
+        {
+            get { return _selectedDocumentTemplate; }
+            set
+            {
+                _selectedDocumentTemplate = value;
+                RaisePropertyChanged(() => SelectedDocumentTemplate);
+            }
+        }
+
+        public SpecialisedObservableCollection<Lookup> SupplierCategory
+        {
+            get { return _supplierCategory; }
+            set
+            {
+                _supplierCategory = value;
+                RaisePropertyChanged(() => SupplierCategory);
+            }
+        }
+
+        public bool IsEVESSServiceSelected
+        {
+            get { return _isEVESSServiceSelected; }
+            set
+            {
+                _isEVESSServiceSelected = value;
+                RaisePropertyChanged(() => IsEVESSServiceSelected);
+            }
+        }
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
+
+        public string VesselName
+        {
+            get { return _vesselName; }
+            set
+            {
+                _vesselName = value;
+                RaisePropertyChanged(() => VesselName);
+            }
+        }
+
+        public bool IsDocumentTemplateDisabled
+        {
+            get { return _isDocumentTemplateDisabled; }
+            set
+            {
+                _isDocumentTemplateDisabled = value;
+                RaisePropertyChanged(() => IsDocumentTemplateDisabled);
+            }
+        }
+
+        public List<Lookup> MappedClientsList
+        {
+            get { return _mappedClientsList; }
+            set
+            {
+                _mappedClientsList = value;
+                RaisePropertyChanged(() => MappedClientsList);
+            }
+        }
     }
 }

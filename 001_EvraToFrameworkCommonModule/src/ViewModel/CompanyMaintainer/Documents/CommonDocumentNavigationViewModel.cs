@@ -168,5 +168,35 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Documents
             _refresh = null;
             base.Cleanup();
         }
+
+        public List<SubModuleCategory> DocumentCategoryTypes
+        {
+            get { return _documentCategoryTypes; }
+            set
+            {
+                _documentCategoryTypes = value;
+                RaisePropertyChanged(() => DocumentCategoryTypes);
+            }
+        }
+
+        public CommonDocumentDataViewModel Attachment
+        {
+            get { return _attachment; }
+            set
+            {
+                _attachment = value;
+                RaisePropertyChanged(() => Attachment);
+            }
+        }
+
+        public bool IsAdding
+        {
+            get { return _isAdding; }
+            set
+            {
+                _isAdding = value;
+                RaisePropertyChanged(() => IsAdding);
+            }
+        }
     }
 }

@@ -524,5 +524,40 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Documents
 
             base.Cleanup();
         }
+
+        public string FileName
+        {
+            get { return _fileName; }
+        }
+
+        public BaseImageViewModel Thumbnail
+        {
+            get { return _thumbnail; }
+            set
+            {
+                _thumbnail = value;
+                RaisePropertyChanged(() => Thumbnail);
+            }
+        }
+
+        public ProgressIndicator Progress
+        {
+            get { return _progress; }
+            set
+            {
+                _progress = value;
+                RaisePropertyChanged(() => Progress);
+            }
+        }
+
+        public UploadStates UploadState
+        {
+            get { return _uploadState; }
+            set
+            {
+                _uploadState = value;
+                RaisePropertyChanged(() => UploadState);
+            }
+        }
     }
 }

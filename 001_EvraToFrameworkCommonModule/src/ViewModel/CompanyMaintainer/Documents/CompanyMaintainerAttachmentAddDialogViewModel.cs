@@ -180,5 +180,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Documents
             base.Cleanup();
         }
         #endregion
+
+        public string CompanyId
+        {
+            get { return _companyId; }
+            set
+            {
+                _companyId = value;
+                RaisePropertyChanged(() => CompanyId);
+            }
+        }
     }
 }

@@ -463,5 +463,85 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Documents
       
         #endregion
 
+
+        public string CompanyVettingTitleId
+        {
+            get { return _companyVettingTitleId; }
+            set
+            {
+                _companyVettingTitleId = value;
+                RaisePropertyChanged(() => CompanyVettingTitleId);
+            }
+        }
+
+        public string CompanyId
+        {
+            get { return _companyId; }
+            set
+            {
+                _companyId = value;
+                RaisePropertyChanged(() => CompanyId);
+            }
+        }
+
+        public string DocumentTypeId
+        {
+            get { return _documentTypeId; }
+            set
+            {
+                _documentTypeId = value;
+                RaisePropertyChanged(() => DocumentTypeId);
+            }
+        }
+
+        public ApplicableDocumentTypeResponseDTO DocType
+        {
+            get { return _docType; }
+            set
+            {
+                _docType = value;
+                RaisePropertyChanged(() => DocType);
+            }
+        }
+
+        public string FileName
+        {
+            get { return _fileName; }
+            set
+            {
+                _fileName = value;
+                RaisePropertyChanged(() => FileName);
+            }
+        }
+
+        public BaseImageViewModel Thumbnail
+        {
+            get { return _thumbnail; }
+            set
+            {
+                _thumbnail = value;
+                RaisePropertyChanged(() => Thumbnail);
+            }
+        }
+
+        public ProgressIndicator Progress
+        {
+            get { return _progress; }
+            set
+            {
+                _progress = value;
+                RaisePropertyChanged(() => Progress);
+            }
+        }
+
+        public UploadStates UploadState
+        {
+            get { return _uploadState; }
+            set
+            {
+                _uploadState = value;
+                RaisePropertyChanged(() => UploadState);
+            }
+        }
     }
 }

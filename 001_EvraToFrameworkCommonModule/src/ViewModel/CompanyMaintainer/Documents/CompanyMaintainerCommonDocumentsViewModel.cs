@@ -80,5 +80,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Documents
             }
             base.Cleanup();
         }
+
+        public CommonDocumentCollectionViewModel Documents
+        {
+            get { return _documents; }
+            set
+            {
+                _documents = value;
+                RaisePropertyChanged(() => Documents);
+            }
+        }
+
+        public bool IsReadOnly
+        {
+            get { return _isReadOnly; }
+            set
+            {
+                _isReadOnly = value;
+                RaisePropertyChanged(() => IsReadOnly);
+            }
+        }
     }
 }

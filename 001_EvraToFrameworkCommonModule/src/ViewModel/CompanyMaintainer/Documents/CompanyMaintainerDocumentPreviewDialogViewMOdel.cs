@@ -327,6 +327,26 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Documents
         }
 
         #endregion
+
+        public string CompanyId
+        {
+            get { return _companyId; }
+            set
+            {
+                _companyId = value;
+                RaisePropertyChanged(() => CompanyId);
+            }
+        }
+
+        public CompanyMaintainerDocumentPreviewViewModel DocumentDetails
+        {
+            get { return _documentDetails; }
+            set
+            {
+                _documentDetails = value;
+                RaisePropertyChanged(() => DocumentDetails);
+            }
+        }
     }
 
 }

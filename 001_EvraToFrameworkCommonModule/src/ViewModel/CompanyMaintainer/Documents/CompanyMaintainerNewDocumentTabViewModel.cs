@@ -968,5 +968,105 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Documents
             base.Cleanup();
         }
         #endregion
+
+        public string CompanyId
+        {
+            get { return _companyId; }
+            set
+            {
+                _companyId = value;
+                RaisePropertyChanged(() => CompanyId);
+            }
+        }
+
+        public SpecialisedObservableCollection<DocumentDetailsDTO> AttachmentList
+        {
+            get { return _attachmentList; }
+            set
+            {
+                _attachmentList = value;
+                RaisePropertyChanged(() => AttachmentList);
+            }
+        }
+
+        public CompanyMaintainerDocumentPreviewViewModel DocumentDetails
+        {
+            get { return _documentDetails; }
+            set
+            {
+                _documentDetails = value;
+                RaisePropertyChanged(() => DocumentDetails);
+            }
+        }
+
+        public bool IsShowActiveDocuments
+        {
+            get { return _isShowActiveDocuments; }
+            set
+            {
+                _isShowActiveDocuments = value;
+                RaisePropertyChanged(() => IsShowActiveDocuments);
+            }
+        }
+
+        public int ActiveAttachmentCount
+        {
+            get { return _activeAttachmentCount; }
+            set
+            {
+                _activeAttachmentCount = value;
+                RaisePropertyChanged(() => ActiveAttachmentCount);
+            }
+        }
+
+        public int ArchivedeAttachmentCount
+        {
+            get { return _archivedeAttachmentCount; }
+            set
+            {
+                _archivedeAttachmentCount = value;
+                RaisePropertyChanged(() => ArchivedeAttachmentCount);
+            }
+        }
+
+        public bool IsFromMDMValidator
+        {
+            get { return _isFromMDMValidator; }
+            set
+            {
+                _isFromMDMValidator = value;
+                RaisePropertyChanged(() => IsFromMDMValidator);
+            }
+        }
+
+        public bool IsShowAddDocumentButton
+        {
+            get { return _isShowAddDocumentButton; }
+            set
+            {
+                _isShowAddDocumentButton = value;
+                RaisePropertyChanged(() => IsShowAddDocumentButton);
+            }
+        }
+
+        public bool IsShowEditDocumentButton
+        {
+            get { return _isShowEditDocumentButton; }
+            set
+            {
+                _isShowEditDocumentButton = value;
+                RaisePropertyChanged(() => IsShowEditDocumentButton);
+            }
+        }
+
+        public bool IsShowDeleteDocumentButton
+        {
+            get { return _isShowDeleteDocumentButton; }
+            set
+            {
+                _isShowDeleteDocumentButton = value;
+                RaisePropertyChanged(() => IsShowDeleteDocumentButton);
+            }
+        }
     }
 }

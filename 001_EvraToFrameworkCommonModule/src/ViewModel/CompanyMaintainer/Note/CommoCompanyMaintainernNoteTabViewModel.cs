@@ -225,5 +225,45 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Note
         }
 
         #endregion
+
+        public User User
+        {
+            get { return _user; }
+            set
+            {
+                _user = value;
+                RaisePropertyChanged(() => User);
+            }
+        }
+
+        public SpecialisedObservableCollection<MDMCompanyNotesDetails> NotesDetail
+        {
+            get { return _notesDetail; }
+            set
+            {
+                _notesDetail = value;
+                RaisePropertyChanged(() => NotesDetail);
+            }
+        }
+
+        public string NoteText
+        {
+            get { return _noteText; }
+            set
+            {
+                _noteText = value;
+                RaisePropertyChanged(() => NoteText);
+            }
+        }
+
+        public string SaveNoteButtonContent
+        {
+            get { return _saveNoteButtonContent; }
+            set
+            {
+                _saveNoteButtonContent = value;
+                RaisePropertyChanged(() => SaveNoteButtonContent);
+            }
+        }
     }
 }

@@ -112,5 +112,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Procurement
             _searchSupplierDeliveryCommand = null;
             base.Cleanup();
         }
+
+        public VesselDeliveryFeedbackDetailRequestViewModel SupplierRequest
+        {
+            get { return _supplierRequest; }
+            set
+            {
+                _supplierRequest = value;
+                RaisePropertyChanged(() => SupplierRequest);
+            }
+        }
     }
 }

@@ -1308,5 +1308,185 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Procurement
 
             base.Cleanup();
         }
+
+        public SpecialisedObservableCollection<Lookup> SupplierCategory
+        {
+            get { return _supplierCategory; }
+            set
+            {
+                _supplierCategory = value;
+                RaisePropertyChanged(() => SupplierCategory);
+            }
+        }
+
+        public bool HasPurchasingRights
+        {
+            get { return _hasPurchasingRights; }
+            set
+            {
+                _hasPurchasingRights = value;
+                RaisePropertyChanged(() => HasPurchasingRights);
+            }
+        }
+
+        public bool HasMakerAttached
+        {
+            get { return _hasMakerAttached; }
+            set
+            {
+                _hasMakerAttached = value;
+                RaisePropertyChanged(() => HasMakerAttached);
+            }
+        }
+
+        public bool CanEditCompanyProcuremntDetails
+        {
+            get { return _canEditCompanyProcuremntDetails; }
+            set
+            {
+                _canEditCompanyProcuremntDetails = value;
+                RaisePropertyChanged(() => CanEditCompanyProcuremntDetails);
+            }
+        }
+
+        public List<ProcurementMethod> ProcurementMethodList
+        {
+            get { return _procurementMethodList; }
+            set
+            {
+                _procurementMethodList = value;
+                RaisePropertyChanged(() => ProcurementMethodList);
+            }
+        }
+
+        public ProcurementMethod? SelectedProcurementMethod
+        {
+            get { return _selectedProcurementMethod; }
+            set
+            {
+                _selectedProcurementMethod = value;
+                RaisePropertyChanged(() => SelectedProcurementMethod);
+            }
+        }
+
+        public CompanyProcurementDetailViewModel ProcurementDetail
+        {
+            get { return _procurementDetail; }
+            set
+            {
+                _procurementDetail = value;
+                RaisePropertyChanged(() => ProcurementDetail);
+            }
+        }
+
+        public SpecialisedObservableCollection<CatalogueHeaderDetailViewModel> MappedCataloguesList
+        {
+            get { return _mappedCataloguesList; }
+            set
+            {
+                _mappedCataloguesList = value;
+                RaisePropertyChanged(() => MappedCataloguesList);
+            }
+        }
+
+        public CatalogueHeaderDetailViewModel SelectedCatalog
+        {
+            get { return _selectedCatalog; }
+            set
+            {
+                _selectedCatalog = value;
+                RaisePropertyChanged(() => SelectedCatalog);
+            }
+        }
+
+        public DateTime FromDate
+        {
+            get { return _fromDate; }
+            set
+            {
+                _fromDate = value;
+                RaisePropertyChanged(() => FromDate);
+            }
+        }
+
+        public DateTime ToDate
+        {
+            get { return _toDate; }
+            set
+            {
+                _toDate = value;
+                RaisePropertyChanged(() => ToDate);
+            }
+        }
+
+        public CompanyProcurementStatisticsResponse CompanyProcurementStatistics
+        {
+            get { return _companyProcurementStatistics; }
+            set
+            {
+                _companyProcurementStatistics = value;
+                RaisePropertyChanged(() => CompanyProcurementStatistics);
+            }
+        }
+
+        public int IssuedRQFCount
+        {
+            get { return _issuedRQFCount; }
+            set
+            {
+                _issuedRQFCount = value;
+                RaisePropertyChanged(() => IssuedRQFCount);
+            }
+        }
+
+        public int IssuedPOCount
+        {
+            get { return _issuedPOCount; }
+            set
+            {
+                _issuedPOCount = value;
+                RaisePropertyChanged(() => IssuedPOCount);
+            }
+        }
+
+        public CommonVesselDeliveryFeedbackScrollCollection SupplierFeedbackCollection
+        {
+            get { return _supplierFeedbackCollection; }
+            set
+            {
+                _supplierFeedbackCollection = value;
+                RaisePropertyChanged(() => SupplierFeedbackCollection);
+            }
+        }
+
+        public string GroupCurrency
+        {
+            get { return _groupCurrency; }
+            set
+            {
+                _groupCurrency = value;
+                RaisePropertyChanged(() => GroupCurrency);
+            }
+        }
+
+        public List<CloudEntityExtensionDetail> CloudEntityExtensionDetails
+        {
+            get { return _cloudEntityExtensionDetails; }
+            set
+            {
+                _cloudEntityExtensionDetails = value;
+                RaisePropertyChanged(() => CloudEntityExtensionDetails);
+            }
+        }
+
+        public ProgressIndicator Progress
+        {
+            get { return _progress; }
+            set
+            {
+                _progress = value;
+                RaisePropertyChanged(() => Progress);
+            }
+        }
     }
 }

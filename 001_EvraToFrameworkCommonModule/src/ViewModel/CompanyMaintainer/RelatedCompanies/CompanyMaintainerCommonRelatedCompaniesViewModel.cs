@@ -341,5 +341,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.RelatedComp
             base.Cleanup();
         }
         #endregion
+
+        public CommonRelatedCompanyFilterItem RelatedCompanies
+        {
+            get { return _relatedCompanies; }
+            set
+            {
+                _relatedCompanies = value;
+                RaisePropertyChanged(() => RelatedCompanies);
+            }
+        }
+
+        public FilterItemTree<UserMenuItem> SelectedItem
+        {
+            get { return _selectedItem; }
+            set
+            {
+                _selectedItem = value;
+                RaisePropertyChanged(() => SelectedItem);
+            }
+        }
     }
 }

@@ -138,5 +138,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.RelatedComp
             }
             base.Cleanup();
         }
+
+        public List<RelatedCompanyMappingWrapper> SelectedMappingCompany
+        {
+            get { return _selectedMappingCompany; }
+            set
+            {
+                _selectedMappingCompany = value;
+                RaisePropertyChanged(() => SelectedMappingCompany);
+            }
+        }
     }
 }

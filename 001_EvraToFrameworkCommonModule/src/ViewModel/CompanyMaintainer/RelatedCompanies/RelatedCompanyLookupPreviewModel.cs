@@ -169,5 +169,45 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.RelatedComp
             base.Cleanup();
         }
         #endregion
+
+        public bool IsFullTextSearch
+        {
+            get { return _isFullTextSearch; }
+            set
+            {
+                _isFullTextSearch = value;
+                RaisePropertyChanged(() => IsFullTextSearch);
+            }
+        }
+
+        public string SelectedCompanyType
+        {
+            get { return _selectedCompanyType; }
+            set
+            {
+                _selectedCompanyType = value;
+                RaisePropertyChanged(() => SelectedCompanyType);
+            }
+        }
+
+        public string CountryId
+        {
+            get { return _countryId; }
+            set
+            {
+                _countryId = value;
+                RaisePropertyChanged(() => CountryId);
+            }
+        }
+
+        public List<CompanyLookupWrapper> SelectedMappingCompany
+        {
+            get { return _selectedMappingCompany; }
+            set
+            {
+                _selectedMappingCompany = value;
+                RaisePropertyChanged(() => SelectedMappingCompany);
+            }
+        }
     }
 }

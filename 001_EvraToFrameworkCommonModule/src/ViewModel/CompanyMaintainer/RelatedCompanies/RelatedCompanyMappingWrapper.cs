@@ -30,5 +30,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.RelatedComp
         {
             get { return !IsPreMapped; }
         }
+
+        public bool IsPreMapped
+        {
+            get { return _isPreMapped; }
+            set
+            {
+                _isPreMapped = value;
+                RaisePropertyChanged(() => IsPreMapped);
+            }
+        }
     }
 }

@@ -61,6 +61,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data.FinanceOverview
             }
             base.Cleanup();
         }
+
+        public DefectiveOrderDetailsRequest SearchRequest
+        {
+            get { return _searchRequest; }
+            set
+            {
+                _searchRequest = value;
+                RaisePropertyChanged(() => SearchRequest);
+            }
+        }
     }
 
 }

@@ -645,5 +645,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data.FinanceOverview
             base.Cleanup();
         }
         #endregion
+
+        public bool IsInitiallyApproved
+        {
+            get { return _isInitiallyApproved; }
+            set
+            {
+                _isInitiallyApproved = value;
+                RaisePropertyChanged(() => IsInitiallyApproved);
+            }
+        }
+
+        public CrewAllotmentBankDetailsViewModel BeneficaiaryDetails
+        {
+            get { return _beneficaiaryDetails; }
+            set
+            {
+                _beneficaiaryDetails = value;
+                RaisePropertyChanged(() => BeneficaiaryDetails);
+            }
+        }
     }
 }

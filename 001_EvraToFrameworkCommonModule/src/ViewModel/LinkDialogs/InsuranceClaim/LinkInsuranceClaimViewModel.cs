@@ -249,5 +249,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LinkDialogs.InsuranceClaim
 
             base.Cleanup();
         }
+
+        public string RelatedId
+        {
+            get { return _relatedId; }
+            set
+            {
+                _relatedId = value;
+                RaisePropertyChanged(() => RelatedId);
+            }
+        }
     }
 }

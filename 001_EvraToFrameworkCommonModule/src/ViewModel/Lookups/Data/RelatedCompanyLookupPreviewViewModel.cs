@@ -123,5 +123,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
             SelectedCompanyType = null;
             base.Cleanup();
         }
+
+        public bool IsClientBasedSupplier
+        {
+            get { return _isClientBasedSupplier; }
+            set
+            {
+                _isClientBasedSupplier = value;
+                RaisePropertyChanged(() => IsClientBasedSupplier);
+            }
+        }
     }
 }

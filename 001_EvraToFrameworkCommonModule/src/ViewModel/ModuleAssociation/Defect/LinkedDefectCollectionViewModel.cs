@@ -345,5 +345,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ModuleAssociation.Defect
             this._linkDefectCommand = null;
             base.Cleanup();
         }
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
     }
 }

@@ -270,5 +270,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ModuleAssociation.DrillAndCam
             
             base.Cleanup();
         }
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
     }
 }

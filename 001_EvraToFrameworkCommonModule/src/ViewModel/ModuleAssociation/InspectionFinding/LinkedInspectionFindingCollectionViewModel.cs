@@ -240,5 +240,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ModuleAssociation.InspectionF
             _linkFindingsCommand = null;
             base.Cleanup();
         }
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
     }
 }

@@ -185,5 +185,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ModuleAssociation.InsuranceCl
             base.Cleanup();
         }
         #endregion
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
     }
 }

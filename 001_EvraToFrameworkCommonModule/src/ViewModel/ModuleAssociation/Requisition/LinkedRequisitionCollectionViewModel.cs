@@ -214,5 +214,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ModuleAssociation.Requisition
             _linkRequisitionCommand = null;
             base.Cleanup();
         }
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
     }
 }

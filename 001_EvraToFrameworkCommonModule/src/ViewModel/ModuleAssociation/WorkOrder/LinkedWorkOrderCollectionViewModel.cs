@@ -235,5 +235,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ModuleAssociation.WorkOrder
             _linkWorkOrderCommand = null;
             base.Cleanup();
         }
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
     }
 }

@@ -455,5 +455,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance.SafetyPrec
         }
 
 
+
+        public string SourceId
+        {
+            get { return _sourceId; }
+            set
+            {
+                _sourceId = value;
+                RaisePropertyChanged(() => SourceId);
+            }
+        }
     }
 }

@@ -573,5 +573,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Port.VesselAlertAcknowledgeme
         #endregion // Methods
         partial void OnSelectedAlertChanged();
         partial void OnSelectedPendingCountChanged();
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
+
+        public bool HasOnlyPendingAlerts
+        {
+            get { return _hasOnlyPendingAlerts; }
+            set
+            {
+                _hasOnlyPendingAlerts = value;
+                RaisePropertyChanged(() => HasOnlyPendingAlerts);
+            }
+        }
     }
 }

@@ -1994,6 +1994,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
         partial void OnAdditionalInfoReceivedDateChanged();
         partial void OnClarificationRequestedDateChanging(ref DateTime? value);
         partial void OnClarificationRequestedDateChanged();
+
+        public PortActivityDetailsViewModel PortDetails
+        {
+            get { return _portDetails; }
+            set
+            {
+                _portDetails = value;
+                RaisePropertyChanged(() => PortDetails);
+            }
+        }
     }
 
 

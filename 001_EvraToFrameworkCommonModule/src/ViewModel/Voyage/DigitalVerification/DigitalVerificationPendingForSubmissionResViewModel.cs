@@ -2273,5 +2273,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
         partial void OntotalRecordCountChanged();
         partial void OnciiWithCorrectionChanging(ref System.Boolean value);
         partial void OnciiWithCorrectionChanged();
+
+        public PortActivityDetailsViewModel PortDetails
+        {
+            get { return _portDetails; }
+            set
+            {
+                _portDetails = value;
+                RaisePropertyChanged(() => PortDetails);
+            }
+        }
+
+        public PortCallHeaderDetail PortCallHeaderDetail
+        {
+            get { return _portCallHeaderDetail; }
+            set
+            {
+                _portCallHeaderDetail = value;
+                RaisePropertyChanged(() => PortCallHeaderDetail);
+            }
+        }
     }
 }

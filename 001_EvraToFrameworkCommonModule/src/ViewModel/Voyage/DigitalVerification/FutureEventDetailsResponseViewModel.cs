@@ -954,5 +954,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
         partial void OnActivityTypeIdChanged();
         partial void OnEventViewNameChanging(ref string value);
         partial void OnEventViewNameChanged();
+
+        public PortActivityDetailsViewModel PortDetails
+        {
+            get { return _portDetails; }
+            set
+            {
+                _portDetails = value;
+                RaisePropertyChanged(() => PortDetails);
+            }
+        }
+
+        public PortCallHeaderDetail PortCallHeaderDetail
+        {
+            get { return _portCallHeaderDetail; }
+            set
+            {
+                _portCallHeaderDetail = value;
+                RaisePropertyChanged(() => PortCallHeaderDetail);
+            }
+        }
     }
 }

@@ -2836,5 +2836,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
         partial void OnbatchToPortUNCTADChanged();
         partial void OnbatchToPortAlertAddedChanging(ref bool value);
         partial void OnbatchToPortAlertAddedChanged();
+
+        public PortActivityDetailsViewModel PortDetails
+        {
+            get { return _portDetails; }
+            set
+            {
+                _portDetails = value;
+                RaisePropertyChanged(() => PortDetails);
+            }
+        }
+
+        public PortCallHeaderDetail PortCallHeaderDetail
+        {
+            get { return _portCallHeaderDetail; }
+            set
+            {
+                _portCallHeaderDetail = value;
+                RaisePropertyChanged(() => PortCallHeaderDetail);
+            }
+        }
     }
 }

@@ -1517,5 +1517,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
         partial void OnReopenCountChanged();
         partial void OnEventViewNameChanging(ref String value);
         partial void OnEventViewNameChanged();
+
+        public PortActivityDetailsViewModel PortDetails
+        {
+            get { return _portDetails; }
+            set
+            {
+                _portDetails = value;
+                RaisePropertyChanged(() => PortDetails);
+            }
+        }
+
+        public PortCallHeaderDetail HeaderDates
+        {
+            get { return _headerDates; }
+            set
+            {
+                _headerDates = value;
+                RaisePropertyChanged(() => HeaderDates);
+            }
+        }
     }
 }

@@ -175,5 +175,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.PortCall
             _portCallAgentDetail = null;
             base.Cleanup();
         }
+
+        public PortCallAgentDetail PortCallAgentDetail
+        {
+            get { return _portCallAgentDetail; }
+            set
+            {
+                _portCallAgentDetail = value;
+                RaisePropertyChanged(() => PortCallAgentDetail);
+            }
+        }
     }
 }

@@ -118,5 +118,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Reports.Data
                 _raiseCommandChanges = null;
             }
         }
+
+        public VesselFilters VesselFilter
+        {
+            get { return _vesselFilter; }
+            set { _vesselFilter = value; }
+        }
+
+        public VesselFilterItem SelectedTreeItem
+        {
+            get { return _selectedTreeItem; }
+            set { _selectedTreeItem = value; }
+        }
     }
 }

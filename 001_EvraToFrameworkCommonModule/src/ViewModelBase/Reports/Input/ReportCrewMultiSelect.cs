@@ -128,5 +128,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Reports.Input
                 this.SelectedCrewChanged(param);
             }
         }
+
+        public SpecialisedObservableCollection<ReportCrewControlResponseViewModel> MappedCrews
+        {
+            get { return _mappedCrews; }
+            set
+            {
+                _mappedCrews = value;
+                RaisePropertyChanged(() => MappedCrews);
+            }
+        }
+
+        public string Text
+        {
+            get { return _text; }
+            set
+            {
+                _text = value;
+                RaisePropertyChanged(() => Text);
+            }
+        }
     }
 }

@@ -237,5 +237,55 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Reports.Input
 
             base.RaiseCommandChanges();
         }
+
+        public string FirstName
+        {
+            get { return _firstName; }
+            set
+            {
+                _firstName = value;
+                RaisePropertyChanged(() => FirstName);
+            }
+        }
+
+        public string LastName
+        {
+            get { return _lastName; }
+            set
+            {
+                _lastName = value;
+                RaisePropertyChanged(() => LastName);
+            }
+        }
+
+        public string PCN
+        {
+            get { return _pCN; }
+            set
+            {
+                _pCN = value;
+                RaisePropertyChanged(() => PCN);
+            }
+        }
+
+        public CrewMappingCollectionViewModel AvailableCrewList
+        {
+            get { return _availableCrewList; }
+            set
+            {
+                _availableCrewList = value;
+                RaisePropertyChanged(() => AvailableCrewList);
+            }
+        }
+
+        public CrewMappingCollectionViewModel MappedCrewList
+        {
+            get { return _mappedCrewList; }
+            set
+            {
+                _mappedCrewList = value;
+                RaisePropertyChanged(() => MappedCrewList);
+            }
+        }
     }
 }

@@ -55,5 +55,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Reports.Input
                 this.SelectedCrewChanged(param);
             }
         }
+
+        public string Text
+        {
+            get { return _text; }
+            set
+            {
+                _text = value;
+                RaisePropertyChanged(() => Text);
+            }
+        }
     }
 }

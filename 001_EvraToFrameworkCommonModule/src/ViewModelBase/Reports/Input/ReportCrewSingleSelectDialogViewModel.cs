@@ -185,5 +185,55 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Reports.Input
 
             this._clearSelectedItemsCommand = null;
         }
+
+        public string FirstName
+        {
+            get { return _firstName; }
+            set
+            {
+                _firstName = value;
+                RaisePropertyChanged(() => FirstName);
+            }
+        }
+
+        public string LastName
+        {
+            get { return _lastName; }
+            set
+            {
+                _lastName = value;
+                RaisePropertyChanged(() => LastName);
+            }
+        }
+
+        public string PCN
+        {
+            get { return _pCN; }
+            set
+            {
+                _pCN = value;
+                RaisePropertyChanged(() => PCN);
+            }
+        }
+
+        public SpecialisedObservableCollection<ReportCrewControlResponseViewModel> CrewList
+        {
+            get { return _crewList; }
+            set
+            {
+                _crewList = value;
+                RaisePropertyChanged(() => CrewList);
+            }
+        }
+
+        public ReportCrewControlResponseViewModel SelectedCrew
+        {
+            get { return _selectedCrew; }
+            set
+            {
+                _selectedCrew = value;
+                RaisePropertyChanged(() => SelectedCrew);
+            }
+        }
     }
 }

@@ -141,5 +141,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Reports.Input
                 SelectedItem = Items.Where(x => x.ValueId == value || x.Description == value).FirstOrDefault();
             }
         }
+
+        public GeneralParameterValueResponseViewModel SelectedItem
+        {
+            get { return _selectedItem; }
+            set
+            {
+                _selectedItem = value;
+                RaisePropertyChanged(() => SelectedItem);
+            }
+        }
     }
 }

@@ -56,5 +56,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Reports.Input
                 this.SetValuesForCustomDataType(new UserMenuItem(), this.ContextVariableValue.FirstOrDefault().Identifier);
             }
         }
+
+        public string Text
+        {
+            get { return _text; }
+            set
+            {
+                _text = value;
+                RaisePropertyChanged(() => Text);
+            }
+        }
     }
 }

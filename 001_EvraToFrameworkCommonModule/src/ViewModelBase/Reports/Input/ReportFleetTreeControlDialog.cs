@@ -87,5 +87,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Reports.Input
 
             this._clearSelectedItemsCommand = null;
         }
+
+        public FleetTreeListViewModel ListViewModel
+        {
+            get { return _listViewModel; }
+            set
+            {
+                _listViewModel = value;
+                RaisePropertyChanged(() => ListViewModel);
+            }
+        }
     }
 }

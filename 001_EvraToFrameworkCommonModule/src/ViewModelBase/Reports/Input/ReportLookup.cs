@@ -36,5 +36,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Reports.Input
             }
            
         }      
+
+        public ILookup Lookup
+        {
+            get { return _lookup; }
+            set
+            {
+                _lookup = value;
+                RaisePropertyChanged(() => Lookup);
+            }
+        }
     }
 }

@@ -42,5 +42,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Reports.Input
                 Text = ContextVariableValue.FirstOrDefault().Identifier;
             }
         }
+
+        public string Text
+        {
+            get { return _text; }
+            set
+            {
+                _text = value;
+                RaisePropertyChanged(() => Text);
+            }
+        }
+
+        public bool IsReadOnly
+        {
+            get { return _isReadOnly; }
+            set
+            {
+                _isReadOnly = value;
+                RaisePropertyChanged(() => IsReadOnly);
+            }
+        }
     }
 }

@@ -309,5 +309,45 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts.Ma
         }
 
         #endregion
+
+        public CommonOfficeAvailableMappedCollectionViewModel AvailableOffices
+        {
+            get { return _availableOffices; }
+            set
+            {
+                _availableOffices = value;
+                RaisePropertyChanged(() => AvailableOffices);
+            }
+        }
+
+        public CompanyEarlyPaymentDiscountDetailViewModel DiscountDetail
+        {
+            get { return _discountDetail; }
+            set
+            {
+                _discountDetail = value;
+                RaisePropertyChanged(() => DiscountDetail);
+            }
+        }
+
+        public CompanyEntityDetails CompanyDetail
+        {
+            get { return _companyDetail; }
+            set
+            {
+                _companyDetail = value;
+                RaisePropertyChanged(() => CompanyDetail);
+            }
+        }
+
+        public bool IsForAllOffices
+        {
+            get { return _isForAllOffices; }
+            set
+            {
+                _isForAllOffices = value;
+                RaisePropertyChanged(() => IsForAllOffices);
+            }
+        }
     }
 }

@@ -269,5 +269,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts.Ma
             _raiseCommandChanges = null;
             base.Cleanup();
         }
+
+        public int DicountNotDeletedCount
+        {
+            get { return _dicountNotDeletedCount; }
+            set
+            {
+                _dicountNotDeletedCount = value;
+                RaisePropertyChanged(() => DicountNotDeletedCount);
+            }
+        }
     }
 }

@@ -178,5 +178,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts.Ma
             }
             base.Cleanup();
         }
+
+        public CommonOfficeAvailableMappedCollectionViewModel MappedOffices
+        {
+            get { return _mappedOffices; }
+            set
+            {
+                _mappedOffices = value;
+                RaisePropertyChanged(() => MappedOffices);
+            }
+        }
     }
 }

@@ -121,5 +121,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts.Ma
             }
             base.Cleanup();
         }
+
+        public CommonEarlyPaymentDiscountCollectionViewModel DiscountCollection
+        {
+            get { return _discountCollection; }
+            set
+            {
+                _discountCollection = value;
+                RaisePropertyChanged(() => DiscountCollection);
+            }
+        }
     }
 }

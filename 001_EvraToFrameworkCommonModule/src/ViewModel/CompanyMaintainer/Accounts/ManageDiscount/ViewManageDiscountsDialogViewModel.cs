@@ -125,5 +125,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts.Ma
             }
             base.Cleanup();
         }
+
+        public CompanyEntityDetails CompanyDetail
+        {
+            get { return _companyDetail; }
+            set
+            {
+                _companyDetail = value;
+                RaisePropertyChanged(() => CompanyDetail);
+            }
+        }
     }
 }

@@ -271,5 +271,15 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data {
         }
 
         #endregion
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
     }
 }
