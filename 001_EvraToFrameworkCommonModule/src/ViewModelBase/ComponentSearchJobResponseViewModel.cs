@@ -171,5 +171,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             base.Cleanup();
         }
+
+        public bool IsCalendarRange
+        {
+            get { return _isCalendarRange; }
+            set
+            {
+                _isCalendarRange = value;
+                RaisePropertyChanged(() => IsCalendarRange);
+            }
+        }
     }
 }

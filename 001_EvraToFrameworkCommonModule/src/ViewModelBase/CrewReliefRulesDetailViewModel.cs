@@ -291,7 +291,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
 
-        public Lookup _selectedFirstRank, SelectedSecondRank
+        public Lookup SelectedFirstRank
+        {
+            get { return _selectedFirstRank; }
+            set
+            {
+                _selectedFirstRank = value;
+                RaisePropertyChanged(() => SelectedFirstRank);
+            }
+        }
+
+        public Lookup SelectedSecondRank
         {
             get { return _selectedSecondRank; }
             set

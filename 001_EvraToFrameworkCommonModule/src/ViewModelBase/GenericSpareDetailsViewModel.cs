@@ -893,6 +893,14 @@ public partial class GenericSpareDetailsViewModel : BaseEntityWrapper<GenericSpa
 
         // The base cleanup runs last, after this class has released its own references.
         base.Cleanup();
+    }
+    partial void OnMakerReferenceNumberChanged();
+    partial void OnDrawingPositionChanged();
+    partial void OnPlateSheetNumberChanged();
+    partial void OnIsCertificateRequiredChanged();
+    partial void OnIsDangerousGoodsChanged();
+    partial void OnMeasurementUnitChanged();
+    partial void OnIsCriticalChanged();
 
         public int VesselStock
         {
@@ -933,12 +941,4 @@ public partial class GenericSpareDetailsViewModel : BaseEntityWrapper<GenericSpa
                 RaisePropertyChanged(() => IsErrorTraingleVisible);
             }
         }
-    }
-    partial void OnMakerReferenceNumberChanged();
-    partial void OnDrawingPositionChanged();
-    partial void OnPlateSheetNumberChanged();
-    partial void OnIsCertificateRequiredChanged();
-    partial void OnIsDangerousGoodsChanged();
-    partial void OnMeasurementUnitChanged();
-    partial void OnIsCriticalChanged();
 }

@@ -506,6 +506,7 @@ public partial class HazoccActionDetailViewModel : BaseEntityWrapper<HazoccActio
 
             return string.Empty;
         });
+    }
 
         public bool IsShipStaffSelected
         {
@@ -536,5 +537,4 @@ public partial class HazoccActionDetailViewModel : BaseEntityWrapper<HazoccActio
                 RaisePropertyChanged(() => IsThirdPartySelected);
             }
         }
-    }
 }

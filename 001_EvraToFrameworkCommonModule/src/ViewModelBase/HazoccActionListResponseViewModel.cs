@@ -330,6 +330,7 @@ public class HazoccActionListResponseViewModel : BaseEntityWrapper<HazoccActionL
             IsInViewMode = true,
         };
         VMService.ModuleNavigationService.HazOcs.NavigateToAddEditHazoccActionView(NavigationContext, parameters);
+    }
 
         public string VesselId
         {
@@ -350,5 +351,4 @@ public class HazoccActionListResponseViewModel : BaseEntityWrapper<HazoccActionL
                 RaisePropertyChanged(() => VesselName);
             }
         }
-    }
 }

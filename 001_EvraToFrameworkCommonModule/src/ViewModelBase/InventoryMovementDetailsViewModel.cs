@@ -649,7 +649,97 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public string _entityVesselId, _expenseId, _aux7Id, _aux8Id, _groupId, _departmentId, _projectId, _employeeId, _aux9Id, _hfmC1, HfmC3
+        public string ExpenseId
+        {
+            get { return _expenseId; }
+            set
+            {
+                _expenseId = value;
+                RaisePropertyChanged(() => ExpenseId);
+            }
+        }
+
+        public string Aux7Id
+        {
+            get { return _aux7Id; }
+            set
+            {
+                _aux7Id = value;
+                RaisePropertyChanged(() => Aux7Id);
+            }
+        }
+
+        public string Aux8Id
+        {
+            get { return _aux8Id; }
+            set
+            {
+                _aux8Id = value;
+                RaisePropertyChanged(() => Aux8Id);
+            }
+        }
+
+        public string GroupId
+        {
+            get { return _groupId; }
+            set
+            {
+                _groupId = value;
+                RaisePropertyChanged(() => GroupId);
+            }
+        }
+
+        public string DepartmentId
+        {
+            get { return _departmentId; }
+            set
+            {
+                _departmentId = value;
+                RaisePropertyChanged(() => DepartmentId);
+            }
+        }
+
+        public string ProjectId
+        {
+            get { return _projectId; }
+            set
+            {
+                _projectId = value;
+                RaisePropertyChanged(() => ProjectId);
+            }
+        }
+
+        public string EmployeeId
+        {
+            get { return _employeeId; }
+            set
+            {
+                _employeeId = value;
+                RaisePropertyChanged(() => EmployeeId);
+            }
+        }
+
+        public string Aux9Id
+        {
+            get { return _aux9Id; }
+            set
+            {
+                _aux9Id = value;
+                RaisePropertyChanged(() => Aux9Id);
+            }
+        }
+
+        public string HfmC1
+        {
+            get { return _hfmC1; }
+            set
+            {
+                _hfmC1 = value;
+                RaisePropertyChanged(() => HfmC1);
+            }
+        }
+
+        public string HfmC3
         {
             get { return _hfmC3; }
             set
@@ -659,7 +749,57 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public bool _isWarehouseEnabled, _isWarehouseRequired, _isMovReasEnb, _isMovReasReq, _isVesReq, _isOffReq, IsWareVis
+        public bool IsWarehouseRequired
+        {
+            get { return _isWarehouseRequired; }
+            set
+            {
+                _isWarehouseRequired = value;
+                RaisePropertyChanged(() => IsWarehouseRequired);
+            }
+        }
+
+        public bool IsMovReasEnb
+        {
+            get { return _isMovReasEnb; }
+            set
+            {
+                _isMovReasEnb = value;
+                RaisePropertyChanged(() => IsMovReasEnb);
+            }
+        }
+
+        public bool IsMovReasReq
+        {
+            get { return _isMovReasReq; }
+            set
+            {
+                _isMovReasReq = value;
+                RaisePropertyChanged(() => IsMovReasReq);
+            }
+        }
+
+        public bool IsVesReq
+        {
+            get { return _isVesReq; }
+            set
+            {
+                _isVesReq = value;
+                RaisePropertyChanged(() => IsVesReq);
+            }
+        }
+
+        public bool IsOffReq
+        {
+            get { return _isOffReq; }
+            set
+            {
+                _isOffReq = value;
+                RaisePropertyChanged(() => IsOffReq);
+            }
+        }
+
+        public bool IsWareVis
         {
             get { return _isWareVis; }
             set

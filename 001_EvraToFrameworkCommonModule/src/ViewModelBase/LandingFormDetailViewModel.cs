@@ -942,7 +942,37 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public CompanyEntityDetailsViewModel _landedWithCompanyDetails, _forwardingCompanyDetails, _supplierCompanyDetails, ReceivingCompanyDetails
+        public CompanyEntityDetailsViewModel LandedWithCompanyDetails
+        {
+            get { return _landedWithCompanyDetails; }
+            set
+            {
+                _landedWithCompanyDetails = value;
+                RaisePropertyChanged(() => LandedWithCompanyDetails);
+            }
+        }
+
+        public CompanyEntityDetailsViewModel ForwardingCompanyDetails
+        {
+            get { return _forwardingCompanyDetails; }
+            set
+            {
+                _forwardingCompanyDetails = value;
+                RaisePropertyChanged(() => ForwardingCompanyDetails);
+            }
+        }
+
+        public CompanyEntityDetailsViewModel SupplierCompanyDetails
+        {
+            get { return _supplierCompanyDetails; }
+            set
+            {
+                _supplierCompanyDetails = value;
+                RaisePropertyChanged(() => SupplierCompanyDetails);
+            }
+        }
+
+        public CompanyEntityDetailsViewModel ReceivingCompanyDetails
         {
             get { return _receivingCompanyDetails; }
             set

@@ -658,6 +658,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public bool IsCalloutOpen
+        {
+            get { return _isCalloutOpen; }
+            set
+            {
+                _isCalloutOpen = value;
+                RaisePropertyChanged(() => IsCalloutOpen);
+            }
+        }
+
         public PortPlanningHeaderDetailViewModel ReceivingPortHeader
         {
             get { return _receivingPortHeader; }
@@ -678,7 +688,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public bool _sameAsLandingDetails, ReceivingDetailsEnabled
+        public bool ReceivingDetailsEnabled
         {
             get { return _receivingDetailsEnabled; }
             set

@@ -516,5 +516,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 TaskEPermits = new SpecialisedObservableCollection<LinkedEPermitDetailResponseViewModel>(NavigationContext);
             }
         }
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
     }
 }

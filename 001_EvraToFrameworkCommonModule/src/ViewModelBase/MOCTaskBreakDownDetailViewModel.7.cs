@@ -622,15 +622,5 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             IsWorkOrderVisible = linkType == TaskLinkType.WorkOrder;
             RaiseCommandChanges();
         }
-
-        public string VesselId
-        {
-            get { return _vesselId; }
-            set
-            {
-                _vesselId = value;
-                RaisePropertyChanged(() => VesselId);
-            }
-        }
     }
 }

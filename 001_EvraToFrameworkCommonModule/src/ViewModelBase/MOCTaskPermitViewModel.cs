@@ -665,7 +665,37 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         partial void OnValidToDateChanged();
         partial void OnIsDeletedChanged();
 
-        public DateTime? _validateFromDateOnly, _validateFromTimeOnly, _validateToDateOnly, ValidateToTimeOnly
+        public DateTime? ValidateFromDateOnly
+        {
+            get { return _validateFromDateOnly; }
+            set
+            {
+                _validateFromDateOnly = value;
+                RaisePropertyChanged(() => ValidateFromDateOnly);
+            }
+        }
+
+        public DateTime? ValidateFromTimeOnly
+        {
+            get { return _validateFromTimeOnly; }
+            set
+            {
+                _validateFromTimeOnly = value;
+                RaisePropertyChanged(() => ValidateFromTimeOnly);
+            }
+        }
+
+        public DateTime? ValidateToDateOnly
+        {
+            get { return _validateToDateOnly; }
+            set
+            {
+                _validateToDateOnly = value;
+                RaisePropertyChanged(() => ValidateToDateOnly);
+            }
+        }
+
+        public DateTime? ValidateToTimeOnly
         {
             get { return _validateToTimeOnly; }
             set

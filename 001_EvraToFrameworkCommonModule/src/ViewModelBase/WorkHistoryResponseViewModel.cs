@@ -983,7 +983,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         #endregion
 
-        public string _workOrderType, WorkOrderTypeShortCode
+        public string WorkOrderType
+        {
+            get { return _workOrderType; }
+            set
+            {
+                _workOrderType = value;
+                RaisePropertyChanged(() => WorkOrderType);
+            }
+        }
+
+        public string WorkOrderTypeShortCode
         {
             get { return _workOrderTypeShortCode; }
             set
@@ -993,7 +1003,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public bool _isSelected, _isWorkOrderClosed, ReportEformHistoryAvailable
+        public bool IsWorkOrderClosed
+        {
+            get { return _isWorkOrderClosed; }
+            set
+            {
+                _isWorkOrderClosed = value;
+                RaisePropertyChanged(() => IsWorkOrderClosed);
+            }
+        }
+
+        public bool ReportEformHistoryAvailable
         {
             get { return _reportEformHistoryAvailable; }
             set

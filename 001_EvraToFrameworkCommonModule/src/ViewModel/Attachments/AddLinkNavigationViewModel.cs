@@ -675,7 +675,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Attachments
         }
         #endregion
 
-        public bool _isCancel, _isAuditLog, _isCategoryVisible, IsFinalSave
+        public bool IsCategoryVisible
+        {
+            get { return _isCategoryVisible; }
+            set
+            {
+                _isCategoryVisible = value;
+                RaisePropertyChanged(() => IsCategoryVisible);
+            }
+        }
+
+        public bool IsFinalSave
         {
             get { return _isFinalSave; }
             set
@@ -722,6 +732,26 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Attachments
             {
                 _parameters = value;
                 RaisePropertyChanged(() => Parameters);
+            }
+        }
+
+        public bool HasDocumentManagerLinking
+        {
+            get { return _hasDocumentManagerLinking; }
+            set
+            {
+                _hasDocumentManagerLinking = value;
+                RaisePropertyChanged(() => HasDocumentManagerLinking);
+            }
+        }
+
+        public bool IsWebLinkSelected
+        {
+            get { return _isWebLinkSelected; }
+            set
+            {
+                _isWebLinkSelected = value;
+                RaisePropertyChanged(() => IsWebLinkSelected);
             }
         }
 

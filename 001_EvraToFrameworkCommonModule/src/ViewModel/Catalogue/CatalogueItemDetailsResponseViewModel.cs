@@ -1295,6 +1295,8 @@ public partial class CatalogueItemDetailsResponseViewModel : BaseEntityWrapper<C
         {
             RaiseQuantityRequiredChanged.Invoke(this);
         }
+    }
+
 
         public ProgressIndicator Progress
         {
@@ -1385,6 +1387,4 @@ public partial class CatalogueItemDetailsResponseViewModel : BaseEntityWrapper<C
                 RaisePropertyChanged(() => VesselId);
             }
         }
-    }
-
 }

@@ -473,6 +473,7 @@ public partial class ChatViewModel : BaseViewModel
         CleanupObjects();
 
         base.Cleanup();
+    }
 
         public string Url
         {
@@ -528,5 +529,4 @@ public partial class ChatViewModel : BaseViewModel
                 RaisePropertyChanged(() => VChatReferences);
             }
         }
-    }
 }

@@ -203,6 +203,7 @@ public partial class CreateVChatViewModel : BaseNavigationViewModel
         }
 
         base.Cleanup();
+    }
 
         public string Url
         {
@@ -228,5 +229,4 @@ public partial class CreateVChatViewModel : BaseNavigationViewModel
                 RaisePropertyChanged(() => VChatReferences);
             }
         }
-    }
 }

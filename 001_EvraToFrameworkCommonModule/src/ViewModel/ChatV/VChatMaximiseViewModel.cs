@@ -173,6 +173,7 @@ public partial class VChatMaximiseViewModel : BaseNavigationViewModel
         }
 
         base.Cleanup();
+    }
 
         public string Url
         {
@@ -198,5 +199,4 @@ public partial class VChatMaximiseViewModel : BaseNavigationViewModel
                 RaisePropertyChanged(() => VChatReferences);
             }
         }
-    }
 }

@@ -534,6 +534,26 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ImageViewer
             base.Cleanup();
         }
 
+        public string SourceId
+        {
+            get { return _sourceId; }
+            set
+            {
+                _sourceId = value;
+                RaisePropertyChanged(() => SourceId);
+            }
+        }
+
+        public string FilePath
+        {
+            get { return _filePath; }
+            set
+            {
+                _filePath = value;
+                RaisePropertyChanged(() => FilePath);
+            }
+        }
+
         public string DatId
         {
             get { return _datId; }
@@ -544,7 +564,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ImageViewer
             }
         }
 
-        public string _ssmId, DctId
+        public string SsmId
+        {
+            get { return _ssmId; }
+            set
+            {
+                _ssmId = value;
+                RaisePropertyChanged(() => SsmId);
+            }
+        }
+
+        public string DctId
         {
             get { return _dctId; }
             set

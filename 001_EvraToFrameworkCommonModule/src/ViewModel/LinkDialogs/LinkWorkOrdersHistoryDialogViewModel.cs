@@ -654,5 +654,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LinkDialogs
             base.Cleanup();
         }
         #endregion
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
     }
 }

@@ -1509,26 +1509,6 @@ public partial class DigitalVerificationPendingForSubmissionResponseViewModel : 
         _viewVerificationWithEngineStepDetailCommand = default;
         _viewCharterDetailsCommand = default;
         base.Cleanup();
-
-        public PortActivityDetailsViewModel PortDetails
-        {
-            get { return _portDetails; }
-            set
-            {
-                _portDetails = value;
-                RaisePropertyChanged(() => PortDetails);
-            }
-        }
-
-        public PortCallHeaderDetail PortCallHeaderDetail
-        {
-            get { return _portCallHeaderDetail; }
-            set
-            {
-                _portCallHeaderDetail = value;
-                RaisePropertyChanged(() => PortCallHeaderDetail);
-            }
-        }
     }
     partial void OnPosIdChanging(ref string value);
     partial void OnPosIdChanged();
@@ -1648,4 +1628,24 @@ public partial class DigitalVerificationPendingForSubmissionResponseViewModel : 
     partial void OnActivityToStatusChanged();
     partial void OnActivityTypeIdChanging(ref string value);
     partial void OnActivityTypeIdChanged();
+
+        public PortActivityDetailsViewModel PortDetails
+        {
+            get { return _portDetails; }
+            set
+            {
+                _portDetails = value;
+                RaisePropertyChanged(() => PortDetails);
+            }
+        }
+
+        public PortCallHeaderDetail PortCallHeaderDetail
+        {
+            get { return _portCallHeaderDetail; }
+            set
+            {
+                _portCallHeaderDetail = value;
+                RaisePropertyChanged(() => PortCallHeaderDetail);
+            }
+        }
 }
