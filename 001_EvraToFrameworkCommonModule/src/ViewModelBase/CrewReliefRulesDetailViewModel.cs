@@ -290,5 +290,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
 
+
+        public Lookup SelectedFirstRank
+        {
+            get { return _selectedFirstRank; }
+            set
+            {
+                _selectedFirstRank = value;
+                RaisePropertyChanged(() => SelectedFirstRank);
+            }
+        }
+
+        public Lookup SelectedSecondRank
+        {
+            get { return _selectedSecondRank; }
+            set
+            {
+                _selectedSecondRank = value;
+                RaisePropertyChanged(() => SelectedSecondRank);
+            }
+        }
     }
 }

@@ -901,4 +901,44 @@ public partial class GenericSpareDetailsViewModel : BaseEntityWrapper<GenericSpa
     partial void OnIsDangerousGoodsChanged();
     partial void OnMeasurementUnitChanged();
     partial void OnIsCriticalChanged();
+
+        public int VesselStock
+        {
+            get { return _vesselStock; }
+            set
+            {
+                _vesselStock = value;
+                RaisePropertyChanged(() => VesselStock);
+            }
+        }
+
+        public bool IsEstimatedCostAvailable
+        {
+            get { return _isEstimatedCostAvailable; }
+            set
+            {
+                _isEstimatedCostAvailable = value;
+                RaisePropertyChanged(() => IsEstimatedCostAvailable);
+            }
+        }
+
+        public bool IsServiceUnitSelected
+        {
+            get { return _isServiceUnitSelected; }
+            set
+            {
+                _isServiceUnitSelected = value;
+                RaisePropertyChanged(() => IsServiceUnitSelected);
+            }
+        }
+
+        public bool IsErrorTraingleVisible
+        {
+            get { return _isErrorTraingleVisible; }
+            set
+            {
+                _isErrorTraingleVisible = value;
+                RaisePropertyChanged(() => IsErrorTraingleVisible);
+            }
+        }
 }

@@ -647,5 +647,55 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         protected virtual void OnReceivedQtyChanged() { }
         protected virtual void OnItemInitialised() { }
+
+        public MaintenanceAttributeLookup SelectedLandingReason
+        {
+            get { return _selectedLandingReason; }
+            set
+            {
+                _selectedLandingReason = value;
+                RaisePropertyChanged(() => SelectedLandingReason);
+            }
+        }
+
+        public bool IsCalloutOpen
+        {
+            get { return _isCalloutOpen; }
+            set
+            {
+                _isCalloutOpen = value;
+                RaisePropertyChanged(() => IsCalloutOpen);
+            }
+        }
+
+        public PortPlanningHeaderDetailViewModel ReceivingPortHeader
+        {
+            get { return _receivingPortHeader; }
+            set
+            {
+                _receivingPortHeader = value;
+                RaisePropertyChanged(() => ReceivingPortHeader);
+            }
+        }
+
+        public CompanyEntityDetailsViewModel ReceivingCompanyDetails
+        {
+            get { return _receivingCompanyDetails; }
+            set
+            {
+                _receivingCompanyDetails = value;
+                RaisePropertyChanged(() => ReceivingCompanyDetails);
+            }
+        }
+
+        public bool ReceivingDetailsEnabled
+        {
+            get { return _receivingDetailsEnabled; }
+            set
+            {
+                _receivingDetailsEnabled = value;
+                RaisePropertyChanged(() => ReceivingDetailsEnabled);
+            }
+        }
     }
 }

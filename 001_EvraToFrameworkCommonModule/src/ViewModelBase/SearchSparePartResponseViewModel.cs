@@ -602,6 +602,90 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         #endregion
         partial void OnRequestedQuantityChanged();
+
+        public string MakerReferenceNumber
+        {
+            get { return Entity != null ? Entity.MakerReferenceNumber : null; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.MakerReferenceNumber, value))
+                    {
+                        Entity.MakerReferenceNumber = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.MakerReferenceNumber);
+                }
+            }
+        }
+
+        public string VesselInventoryName
+        {
+            get { return Entity != null ? Entity.VesselInventoryName : null; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.VesselInventoryName, value))
+                    {
+                        Entity.VesselInventoryName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.VesselInventoryName);
+                }
+            }
+        }
+
+        public bool HasMultipleMappedComponents
+        {
+            get { return _hasMultipleMappedComponents; }
+            set
+            {
+                _hasMultipleMappedComponents = value;
+                RaisePropertyChanged(() => HasMultipleMappedComponents);
+            }
+        }
+
+        public string SpareType
+        {
+            get { return _spareType; }
+            set
+            {
+                _spareType = value;
+                RaisePropertyChanged(() => SpareType);
+            }
+        }
+
+        public bool IsRobBelowTotalAllocatedQuantity
+        {
+            get { return _isRobBelowTotalAllocatedQuantity; }
+            set
+            {
+                _isRobBelowTotalAllocatedQuantity = value;
+                RaisePropertyChanged(() => IsRobBelowTotalAllocatedQuantity);
+            }
+        }
+
+        public bool IsRobBelowTechMin
+        {
+            get { return _isRobBelowTechMin; }
+            set
+            {
+                _isRobBelowTechMin = value;
+                RaisePropertyChanged(() => IsRobBelowTechMin);
+            }
+        }
+
+        public bool IsRobBelowOperationalMin
+        {
+            get { return _isRobBelowOperationalMin; }
+            set
+            {
+                _isRobBelowOperationalMin = value;
+                RaisePropertyChanged(() => IsRobBelowOperationalMin);
+            }
+        }
     }
     #endregion
 }

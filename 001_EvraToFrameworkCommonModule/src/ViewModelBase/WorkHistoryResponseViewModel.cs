@@ -982,5 +982,65 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         #endregion
+
+        public string WorkOrderType
+        {
+            get { return _workOrderType; }
+            set
+            {
+                _workOrderType = value;
+                RaisePropertyChanged(() => WorkOrderType);
+            }
+        }
+
+        public string WorkOrderTypeShortCode
+        {
+            get { return _workOrderTypeShortCode; }
+            set
+            {
+                _workOrderTypeShortCode = value;
+                RaisePropertyChanged(() => WorkOrderTypeShortCode);
+            }
+        }
+
+        public bool IsWorkOrderClosed
+        {
+            get { return _isWorkOrderClosed; }
+            set
+            {
+                _isWorkOrderClosed = value;
+                RaisePropertyChanged(() => IsWorkOrderClosed);
+            }
+        }
+
+        public bool ReportEformHistoryAvailable
+        {
+            get { return _reportEformHistoryAvailable; }
+            set
+            {
+                _reportEformHistoryAvailable = value;
+                RaisePropertyChanged(() => ReportEformHistoryAvailable);
+            }
+        }
+
+        public int? DaysDifference
+        {
+            get { return _daysDifference; }
+            set
+            {
+                _daysDifference = value;
+                RaisePropertyChanged(() => DaysDifference);
+            }
+        }
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
     }
 }

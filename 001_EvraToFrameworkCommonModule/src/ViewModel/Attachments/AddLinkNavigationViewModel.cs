@@ -674,5 +674,95 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Attachments
             base.Cleanup();
         }
         #endregion
+
+        public bool IsCategoryVisible
+        {
+            get { return _isCategoryVisible; }
+            set
+            {
+                _isCategoryVisible = value;
+                RaisePropertyChanged(() => IsCategoryVisible);
+            }
+        }
+
+        public bool IsFinalSave
+        {
+            get { return _isFinalSave; }
+            set
+            {
+                _isFinalSave = value;
+                RaisePropertyChanged(() => IsFinalSave);
+            }
+        }
+
+        public DocumentDetailViewModel LinkDetail
+        {
+            get { return _linkDetail; }
+            set
+            {
+                _linkDetail = value;
+                RaisePropertyChanged(() => LinkDetail);
+            }
+        }
+
+        public List<SubModuleCategory> DocumentCategoryTypes
+        {
+            get { return _documentCategoryTypes; }
+            set
+            {
+                _documentCategoryTypes = value;
+                RaisePropertyChanged(() => DocumentCategoryTypes);
+            }
+        }
+
+        public string SaveButtonLabel
+        {
+            get { return _saveButtonLabel; }
+            set
+            {
+                _saveButtonLabel = value;
+                RaisePropertyChanged(() => SaveButtonLabel);
+            }
+        }
+
+        public AttachmentParameters Parameters
+        {
+            get { return _parameters; }
+            set
+            {
+                _parameters = value;
+                RaisePropertyChanged(() => Parameters);
+            }
+        }
+
+        public bool HasDocumentManagerLinking
+        {
+            get { return _hasDocumentManagerLinking; }
+            set
+            {
+                _hasDocumentManagerLinking = value;
+                RaisePropertyChanged(() => HasDocumentManagerLinking);
+            }
+        }
+
+        public bool IsWebLinkSelected
+        {
+            get { return _isWebLinkSelected; }
+            set
+            {
+                _isWebLinkSelected = value;
+                RaisePropertyChanged(() => IsWebLinkSelected);
+            }
+        }
+
+        public bool IsDocManTypePdf
+        {
+            get { return _isDocManTypePdf; }
+            set
+            {
+                _isDocManTypePdf = value;
+                RaisePropertyChanged(() => IsDocManTypePdf);
+            }
+        }
     }
 }

@@ -533,5 +533,55 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ImageViewer
             _openImageCommand = null;
             base.Cleanup();
         }
+
+        public string SourceId
+        {
+            get { return _sourceId; }
+            set
+            {
+                _sourceId = value;
+                RaisePropertyChanged(() => SourceId);
+            }
+        }
+
+        public string FilePath
+        {
+            get { return _filePath; }
+            set
+            {
+                _filePath = value;
+                RaisePropertyChanged(() => FilePath);
+            }
+        }
+
+        public string DatId
+        {
+            get { return _datId; }
+            set
+            {
+                _datId = value;
+                RaisePropertyChanged(() => DatId);
+            }
+        }
+
+        public string SsmId
+        {
+            get { return _ssmId; }
+            set
+            {
+                _ssmId = value;
+                RaisePropertyChanged(() => SsmId);
+            }
+        }
+
+        public string DctId
+        {
+            get { return _dctId; }
+            set
+            {
+                _dctId = value;
+                RaisePropertyChanged(() => DctId);
+            }
+        }
     }
 }
