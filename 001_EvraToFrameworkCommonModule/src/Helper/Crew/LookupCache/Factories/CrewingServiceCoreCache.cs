@@ -1,3 +1,4 @@
+using EvraTo.Framework.Common.Module.Helper.Crew.LookupCache.Interfaces;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
@@ -48,5 +49,13 @@ public class CrewingServiceCoreCache
     private Task<List<Lookup>> FetchVesselWageGroupTypesLookupAsync(CancellationToken token)
     {
         return _base.VMService.DataService.CrewingDataserviceAPI.GetVesselWageGroupTypes(token);
+    }
+
+    /// <summary>
+    /// The pay scale item names.
+    /// </summary>
+    public ILookupCache<PayRollPayScaleItemDetail> PayscaleItemNames
+    {
+        get { return _base.GetCache<PayRollPayScaleItemDetail>(ApiName, PayScaleItemNamesLookup); }
     }
 }

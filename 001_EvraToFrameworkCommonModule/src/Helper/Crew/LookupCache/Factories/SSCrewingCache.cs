@@ -1,3 +1,4 @@
+using EvraTo.Framework.Common.Module.Helper.Crew.LookupCache.Interfaces;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
@@ -24,5 +25,13 @@ public class SSCrewingCache
     {
         // An empty request object fetches all document types.
         return _base.VMService.DataService.SSCrewingAPI.GetCrewDocumentType(new CrewDocumentTypeRequest(), token);
+    }
+
+    /// <summary>
+    /// The crew document types.
+    /// </summary>
+    public ILookupCache<CrewDocumentTypeLookup> CrewDocumentType
+    {
+        get { return _base.GetCache<CrewDocumentTypeLookup>(ApiName, CrewDocumentTypeLookup); }
     }
 }

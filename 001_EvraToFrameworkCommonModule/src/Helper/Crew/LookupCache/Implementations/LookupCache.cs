@@ -216,4 +216,32 @@ internal partial class LookupCache<T> : ILookupCache<T>, IDisposable
 
         return Encoding.UTF8.GetString(outMs.ToArray());
     }
+
+    /// <summary>
+    /// The expiry timer drops the cached payload; the next read reloads it.
+    /// </summary>
+    private void TimerCallback(object state)
+    {
+        if (_disposed)
+        {
+            return;
+        }
+
+        try
+        {
+            Invalidate();
+        }
+        catch (ObjectDisposedException)
+        {
+            // Disposed while the timer was firing: nothing left to drop.
+        }
+    }
+
+    private void ThrowIfDisposed()
+    {
+        if (_disposed)
+        {
+            throw new ObjectDisposedException(nameof(LookupCache<T>), $"The lookup cache '{_lookupName}' has been disposed.");
+        }
+    }
 }
