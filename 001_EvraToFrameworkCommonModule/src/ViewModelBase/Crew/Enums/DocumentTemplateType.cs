@@ -1,4 +1,4 @@
-namespace EvraTo.Framework.Common.Module.ViewModelBase.Enums
+namespace EvraTo.Framework.Common.Module.ViewModelBase.Crew.Enums
 {
     /// <summary>
     /// Who owns a crew document template: the system's own templates can't be edited.
