@@ -2425,6 +2425,23 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => ShowBelvitoCatalogAvailableIcon);
             }
         }
+
+        public string PmsPtrId
+        {
+            get { return Entity != null ? Entity.PmsPtrId : null; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PmsPtrId, value))
+                    {
+                        Entity.PmsPtrId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PmsPtrId);
+                }
+            }
+        }
 	}
 
 }

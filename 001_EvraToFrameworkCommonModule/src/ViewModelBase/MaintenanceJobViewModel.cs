@@ -881,5 +881,56 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => IsReportEformSelected);
             }
         }
+
+        public string PjlId
+        {
+            get { return Entity != null ? Entity.PjlId : null; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PjlId, value))
+                    {
+                        Entity.PjlId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PjlId);
+                }
+            }
+        }
+
+        public string VesId
+        {
+            get { return Entity != null ? Entity.VesId : null; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.VesId, value))
+                    {
+                        Entity.VesId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.VesId);
+                }
+            }
+        }
+
+        public string EtpId
+        {
+            get { return Entity != null ? Entity.EtpId : null; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.EtpId, value))
+                    {
+                        Entity.EtpId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.EtpId);
+                }
+            }
+        }
     }
 }

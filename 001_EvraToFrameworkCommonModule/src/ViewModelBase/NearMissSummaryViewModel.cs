@@ -735,5 +735,39 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => IsTwoApprovalClosureComment);
             }
         }
+
+        public string FirstApprovalClosureComment
+        {
+            get { return Entity != null ? Entity.FirstApprovalClosureComment : null; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.FirstApprovalClosureComment, value))
+                    {
+                        Entity.FirstApprovalClosureComment = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.FirstApprovalClosureComment);
+                }
+            }
+        }
+
+        public string SecondApprovalClosureComment
+        {
+            get { return Entity != null ? Entity.SecondApprovalClosureComment : null; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.SecondApprovalClosureComment, value))
+                    {
+                        Entity.SecondApprovalClosureComment = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.SecondApprovalClosureComment);
+                }
+            }
+        }
     }
 }

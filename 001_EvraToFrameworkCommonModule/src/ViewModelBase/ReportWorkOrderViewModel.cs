@@ -4225,5 +4225,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => LinkedRequisition);
             }
         }
+
+        public string WorkPlanningId
+        {
+            get { return Entity != null ? Entity.WorkPlanningId : null; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.WorkPlanningId, value))
+                    {
+                        Entity.WorkPlanningId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.WorkPlanningId);
+                }
+            }
+        }
     }
 }

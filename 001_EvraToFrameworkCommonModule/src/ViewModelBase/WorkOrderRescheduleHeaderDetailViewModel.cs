@@ -195,5 +195,73 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => IsCalendarRange);
             }
         }
+
+        public string PorId
+        {
+            get { return Entity != null ? Entity.PorId : null; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PorId, value))
+                    {
+                        Entity.PorId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PorId);
+                }
+            }
+        }
+
+        public string DueDateIntervalTypeId
+        {
+            get { return Entity != null ? Entity.DueDateIntervalTypeId : null; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.DueDateIntervalTypeId, value))
+                    {
+                        Entity.DueDateIntervalTypeId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.DueDateIntervalTypeId);
+                }
+            }
+        }
+
+        public string PorRequestId
+        {
+            get { return Entity != null ? Entity.PorRequestId : null; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PorRequestId, value))
+                    {
+                        Entity.PorRequestId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PorRequestId);
+                }
+            }
+        }
+
+        public string RescheduleStatusId
+        {
+            get { return Entity != null ? Entity.RescheduleStatusId : null; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.RescheduleStatusId, value))
+                    {
+                        Entity.RescheduleStatusId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.RescheduleStatusId);
+                }
+            }
+        }
     }
 }
