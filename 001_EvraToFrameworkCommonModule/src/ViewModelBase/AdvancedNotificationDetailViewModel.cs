@@ -528,5 +528,209 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => PortAgencyLookup);
             }
         }
+
+        public string LastDischargePort
+        {
+            get { return Entity != null ? Entity.LastDischargePort : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.LastDischargePort, value))
+                    {
+                        Entity.LastDischargePort = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.LastDischargePort);
+                }
+            }
+        }
+
+        public string Location
+        {
+            get { return Entity != null ? Entity.Location : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.Location, value))
+                    {
+                        Entity.Location = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.Location);
+                }
+            }
+        }
+
+        public string PortToNotify
+        {
+            get { return Entity != null ? Entity.PortToNotify : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PortToNotify, value))
+                    {
+                        Entity.PortToNotify = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PortToNotify);
+                }
+            }
+        }
+
+        public string AgencyAddress
+        {
+            get { return Entity != null ? Entity.AgencyAddress : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.AgencyAddress, value))
+                    {
+                        Entity.AgencyAddress = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.AgencyAddress);
+                }
+            }
+        }
+
+        public string AgencyEmail
+        {
+            get { return Entity != null ? Entity.AgencyEmail : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.AgencyEmail, value))
+                    {
+                        Entity.AgencyEmail = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.AgencyEmail);
+                }
+            }
+        }
+
+        public string AgencyId
+        {
+            get { return Entity != null ? Entity.AgencyId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.AgencyId, value))
+                    {
+                        Entity.AgencyId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.AgencyId);
+                }
+            }
+        }
+
+        public string AgencyName
+        {
+            get { return Entity != null ? Entity.AgencyName : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.AgencyName, value))
+                    {
+                        Entity.AgencyName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.AgencyName);
+                }
+            }
+        }
+
+        public string LastDischargePortId
+        {
+            get { return Entity != null ? Entity.LastDischargePortId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.LastDischargePortId, value))
+                    {
+                        Entity.LastDischargePortId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.LastDischargePortId);
+                }
+            }
+        }
+
+        public string LastPort
+        {
+            get { return Entity != null ? Entity.LastPort : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.LastPort, value))
+                    {
+                        Entity.LastPort = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.LastPort);
+                }
+            }
+        }
+
+        public string NextDischargePort
+        {
+            get { return Entity != null ? Entity.NextDischargePort : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.NextDischargePort, value))
+                    {
+                        Entity.NextDischargePort = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.NextDischargePort);
+                }
+            }
+        }
+
+        public string NextPort
+        {
+            get { return Entity != null ? Entity.NextPort : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.NextPort, value))
+                    {
+                        Entity.NextPort = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.NextPort);
+                }
+            }
+        }
+
+        public string PortToNotifyId
+        {
+            get { return Entity != null ? Entity.PortToNotifyId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PortToNotifyId, value))
+                    {
+                        Entity.PortToNotifyId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PortToNotifyId);
+                }
+            }
+        }
     }
 }

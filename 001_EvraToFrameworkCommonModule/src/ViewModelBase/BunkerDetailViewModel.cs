@@ -928,5 +928,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => IsFromPortCallDialog);
             }
         }
+
+        public string PlkIdBunkerActivtyType
+        {
+            get { return Entity != null ? Entity.PlkIdBunkerActivtyType : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PlkIdBunkerActivtyType, value))
+                    {
+                        Entity.PlkIdBunkerActivtyType = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PlkIdBunkerActivtyType);
+                }
+            }
+        }
     }
 }

@@ -501,5 +501,56 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             else
                 this.SelectableStartDate = null;
         }
+
+        public string VesselCertificateId
+        {
+            get { return Entity != null ? Entity.VesselCertificateId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.VesselCertificateId, value))
+                    {
+                        Entity.VesselCertificateId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.VesselCertificateId);
+                }
+            }
+        }
+
+        public string VesselId
+        {
+            get { return Entity != null ? Entity.VesselId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.VesselId, value))
+                    {
+                        Entity.VesselId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.VesselId);
+                }
+            }
+        }
+
+        public string CertificateRangeType
+        {
+            get { return Entity != null ? Entity.CertificateRangeType : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CertificateRangeType, value))
+                    {
+                        Entity.CertificateRangeType = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.CertificateRangeType);
+                }
+            }
+        }
     }
 }

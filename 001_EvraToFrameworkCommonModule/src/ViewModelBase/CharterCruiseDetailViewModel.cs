@@ -1389,5 +1389,175 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => CanEditView);
             }
         }
+
+        public string CharterType
+        {
+            get { return Entity != null ? Entity.CharterType : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CharterType, value))
+                    {
+                        Entity.CharterType = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.CharterType);
+                }
+            }
+        }
+
+        public string ChtCharterer
+        {
+            get { return Entity != null ? Entity.ChtCharterer : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ChtCharterer, value))
+                    {
+                        Entity.ChtCharterer = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.ChtCharterer);
+                }
+            }
+        }
+
+        public string ChtChartererRef
+        {
+            get { return Entity != null ? Entity.ChtChartererRef : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ChtChartererRef, value))
+                    {
+                        Entity.ChtChartererRef = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.ChtChartererRef);
+                }
+            }
+        }
+
+        public string ChtId
+        {
+            get { return Entity != null ? Entity.ChtId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ChtId, value))
+                    {
+                        Entity.ChtId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.ChtId);
+                }
+            }
+        }
+
+        public string EndPort
+        {
+            get { return Entity != null ? Entity.EndPort : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.EndPort, value))
+                    {
+                        Entity.EndPort = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.EndPort);
+                }
+            }
+        }
+
+        public string Number
+        {
+            get { return Entity != null ? Entity.Number : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.Number, value))
+                    {
+                        Entity.Number = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.Number);
+                }
+            }
+        }
+
+        public string StartPort
+        {
+            get { return Entity != null ? Entity.StartPort : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.StartPort, value))
+                    {
+                        Entity.StartPort = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.StartPort);
+                }
+            }
+        }
+
+        public string VesId
+        {
+            get { return Entity != null ? Entity.VesId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.VesId, value))
+                    {
+                        Entity.VesId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.VesId);
+                }
+            }
+        }
+
+        public string WindForce
+        {
+            get { return Entity != null ? Entity.WindForce : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.WindForce, value))
+                    {
+                        Entity.WindForce = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.WindForce);
+                }
+            }
+        }
+
+        public List<object> PosCharterHistories
+        {
+            get { return Entity != null ? Entity.PosCharterHistories : default(List<object>); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PosCharterHistories, value))
+                    {
+                        Entity.PosCharterHistories = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PosCharterHistories);
+                }
+            }
+        }
     }
 }

@@ -2442,6 +2442,74 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public string Name
+        {
+            get { return Entity != null ? Entity.Name : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.Name, value))
+                    {
+                        Entity.Name = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.Name);
+                }
+            }
+        }
+
+        public bool HasChild
+        {
+            get { return Entity != null ? Entity.HasChild : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.HasChild, value))
+                    {
+                        Entity.HasChild = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.HasChild);
+                }
+            }
+        }
+
+        public string ParentId
+        {
+            get { return Entity != null ? Entity.ParentId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ParentId, value))
+                    {
+                        Entity.ParentId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.ParentId);
+                }
+            }
+        }
+
+        public string SyaId
+        {
+            get { return Entity != null ? Entity.SyaId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.SyaId, value))
+                    {
+                        Entity.SyaId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.SyaId);
+                }
+            }
+        }
 	}
 
 }

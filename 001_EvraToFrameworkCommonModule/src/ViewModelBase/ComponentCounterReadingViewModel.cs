@@ -346,5 +346,39 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => ComponentFuelCounterReadings);
             }
         }
+
+        public int RunningHours
+        {
+            get { return Entity != null ? Entity.RunningHours : default(int); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.RunningHours, value))
+                    {
+                        Entity.RunningHours = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.RunningHours);
+                }
+            }
+        }
+
+        public int TotalRunningHours
+        {
+            get { return Entity != null ? Entity.TotalRunningHours : default(int); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.TotalRunningHours, value))
+                    {
+                        Entity.TotalRunningHours = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.TotalRunningHours);
+                }
+            }
+        }
     }
 }

@@ -341,5 +341,39 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => InitialForcastAverageValue);
             }
         }
+
+        public string PjiId
+        {
+            get { return Entity != null ? Entity.PjiId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PjiId, value))
+                    {
+                        Entity.PjiId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PjiId);
+                }
+            }
+        }
+
+        public string PprId
+        {
+            get { return Entity != null ? Entity.PprId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PprId, value))
+                    {
+                        Entity.PprId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PprId);
+                }
+            }
+        }
     }
 }

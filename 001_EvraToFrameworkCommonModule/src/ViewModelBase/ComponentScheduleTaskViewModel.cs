@@ -2946,5 +2946,73 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => PreviousComponentImage);
             }
         }
+
+        public string JobIntervalType
+        {
+            get { return Entity != null ? Entity.JobIntervalType : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.JobIntervalType, value))
+                    {
+                        Entity.JobIntervalType = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.JobIntervalType);
+                }
+            }
+        }
+
+        public string PjbId
+        {
+            get { return Entity != null ? Entity.PjbId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PjbId, value))
+                    {
+                        Entity.PjbId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PjbId);
+                }
+            }
+        }
+
+        public string ResponsibleDepartmentId
+        {
+            get { return Entity != null ? Entity.ResponsibleDepartmentId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ResponsibleDepartmentId, value))
+                    {
+                        Entity.ResponsibleDepartmentId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.ResponsibleDepartmentId);
+                }
+            }
+        }
+
+        public string PstId
+        {
+            get { return Entity != null ? Entity.PstId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PstId, value))
+                    {
+                        Entity.PstId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PstId);
+                }
+            }
+        }
     }
 }

@@ -831,5 +831,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => EquivalentDocumentsList);
             }
         }
+
+        public string CrewTrainingMatrixDocumentEquivalent1
+        {
+            get { return Entity != null ? Entity.CrewTrainingMatrixDocumentEquivalent1 : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CrewTrainingMatrixDocumentEquivalent1, value))
+                    {
+                        Entity.CrewTrainingMatrixDocumentEquivalent1 = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.CrewTrainingMatrixDocumentEquivalent1);
+                }
+            }
+        }
     }
 }

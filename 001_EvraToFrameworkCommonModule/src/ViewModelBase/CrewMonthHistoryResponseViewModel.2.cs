@@ -1702,6 +1702,23 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // Same as the constructor above, without setting the date.
             _onIsWorkAndRestRecordUpdated = onIsWorkAndRestRecordUpdated;
         }
+
+        public List<CrewErrors> CrewErrors
+        {
+            get { return Entity != null ? Entity.CrewErrors : default(List<CrewErrors>); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CrewErrors, value))
+                    {
+                        Entity.CrewErrors = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.CrewErrors);
+                }
+            }
+        }
     }
 
 

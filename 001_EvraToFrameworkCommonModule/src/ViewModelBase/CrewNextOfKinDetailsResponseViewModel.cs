@@ -875,5 +875,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+
+        public string AddressMaster
+        {
+            get { return Entity != null ? Entity.AddressMaster : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.AddressMaster, value))
+                    {
+                        Entity.AddressMaster = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.AddressMaster);
+                }
+            }
+        }
     }
 }

@@ -1249,5 +1249,124 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => RiskAndSafetyAcknowledgementDetail);
             }
         }
+
+        public string DwoId
+        {
+            get { return Entity != null ? Entity.DwoId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.DwoId, value))
+                    {
+                        Entity.DwoId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.DwoId);
+                }
+            }
+        }
+
+        public string StatusId
+        {
+            get { return Entity != null ? Entity.StatusId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.StatusId, value))
+                    {
+                        Entity.StatusId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.StatusId);
+                }
+            }
+        }
+
+        public string Status
+        {
+            get { return Entity != null ? Entity.Status : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.Status, value))
+                    {
+                        Entity.Status = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.Status);
+                }
+            }
+        }
+
+        public string GuaranteeClaimCode
+        {
+            get { return Entity != null ? Entity.GuaranteeClaimCode : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.GuaranteeClaimCode, value))
+                    {
+                        Entity.GuaranteeClaimCode = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.GuaranteeClaimCode);
+                }
+            }
+        }
+
+        public string PgrId
+        {
+            get { return Entity != null ? Entity.PgrId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PgrId, value))
+                    {
+                        Entity.PgrId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PgrId);
+                }
+            }
+        }
+
+        public string PtrId
+        {
+            get { return Entity != null ? Entity.PtrId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PtrId, value))
+                    {
+                        Entity.PtrId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PtrId);
+                }
+            }
+        }
+
+        public string DalIdCocStatus
+        {
+            get { return Entity != null ? Entity.DalIdCocStatus : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.DalIdCocStatus, value))
+                    {
+                        Entity.DalIdCocStatus = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.DalIdCocStatus);
+                }
+            }
+        }
     }
 }

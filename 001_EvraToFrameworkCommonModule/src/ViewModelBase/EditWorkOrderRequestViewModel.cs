@@ -2091,5 +2091,158 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => RequestedCalendarTo);
             }
         }
+
+        public string IntervalChangedStatus
+        {
+            get { return Entity != null ? Entity.IntervalChangedStatus : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.IntervalChangedStatus, value))
+                    {
+                        Entity.IntervalChangedStatus = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.IntervalChangedStatus);
+                }
+            }
+        }
+
+        public string JobNameChangedStatus
+        {
+            get { return Entity != null ? Entity.JobNameChangedStatus : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.JobNameChangedStatus, value))
+                    {
+                        Entity.JobNameChangedStatus = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.JobNameChangedStatus);
+                }
+            }
+        }
+
+        public string JobTypeChangedStatus
+        {
+            get { return Entity != null ? Entity.JobTypeChangedStatus : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.JobTypeChangedStatus, value))
+                    {
+                        Entity.JobTypeChangedStatus = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.JobTypeChangedStatus);
+                }
+            }
+        }
+
+        public string NewJobName
+        {
+            get { return Entity != null ? Entity.NewJobName : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.NewJobName, value))
+                    {
+                        Entity.NewJobName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.NewJobName);
+                }
+            }
+        }
+
+        public string NewIntervalTypeId
+        {
+            get { return Entity != null ? Entity.NewIntervalTypeId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.NewIntervalTypeId, value))
+                    {
+                        Entity.NewIntervalTypeId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.NewIntervalTypeId);
+                }
+            }
+        }
+
+        public string NewJobTypeId
+        {
+            get { return Entity != null ? Entity.NewJobTypeId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.NewJobTypeId, value))
+                    {
+                        Entity.NewJobTypeId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.NewJobTypeId);
+                }
+            }
+        }
+
+        public string OldIntervalTypeId
+        {
+            get { return Entity != null ? Entity.OldIntervalTypeId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.OldIntervalTypeId, value))
+                    {
+                        Entity.OldIntervalTypeId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.OldIntervalTypeId);
+                }
+            }
+        }
+
+        public string OldJobName
+        {
+            get { return Entity != null ? Entity.OldJobName : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.OldJobName, value))
+                    {
+                        Entity.OldJobName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.OldJobName);
+                }
+            }
+        }
+
+        public string OldJobTypeId
+        {
+            get { return Entity != null ? Entity.OldJobTypeId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.OldJobTypeId, value))
+                    {
+                        Entity.OldJobTypeId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.OldJobTypeId);
+                }
+            }
+        }
     }
 }

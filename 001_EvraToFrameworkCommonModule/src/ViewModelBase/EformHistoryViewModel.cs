@@ -334,5 +334,39 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => IsOverDue);
             }
         }
+
+        public string KeyName
+        {
+            get { return Entity != null ? Entity.KeyName : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.KeyName, value))
+                    {
+                        Entity.KeyName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.KeyName);
+                }
+            }
+        }
+
+        public string TemplateDescription
+        {
+            get { return Entity != null ? Entity.TemplateDescription : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.TemplateDescription, value))
+                    {
+                        Entity.TemplateDescription = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.TemplateDescription);
+                }
+            }
+        }
     }
 }

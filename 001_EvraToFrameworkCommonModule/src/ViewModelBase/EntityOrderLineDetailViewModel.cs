@@ -1440,5 +1440,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => GRNIVouchersCount);
             }
         }
+
+        public string Auxiliary
+        {
+            get { return Entity != null ? Entity.Auxiliary : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.Auxiliary, value))
+                    {
+                        Entity.Auxiliary = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.Auxiliary);
+                }
+            }
+        }
     }
 }

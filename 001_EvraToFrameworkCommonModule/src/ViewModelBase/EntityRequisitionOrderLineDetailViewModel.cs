@@ -1323,5 +1323,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => Attachments);
             }
         }
+
+        public string Auxiliary
+        {
+            get { return Entity != null ? Entity.Auxiliary : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.Auxiliary, value))
+                    {
+                        Entity.Auxiliary = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.Auxiliary);
+                }
+            }
+        }
     }
 }

@@ -211,5 +211,39 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => Progress);
             }
         }
+
+        public string FilePath
+        {
+            get { return Entity != null ? Entity.FilePath : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.FilePath, value))
+                    {
+                        Entity.FilePath = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.FilePath);
+                }
+            }
+        }
+
+        public string EmdId
+        {
+            get { return Entity != null ? Entity.EmdId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.EmdId, value))
+                    {
+                        Entity.EmdId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.EmdId);
+                }
+            }
+        }
     }
 }

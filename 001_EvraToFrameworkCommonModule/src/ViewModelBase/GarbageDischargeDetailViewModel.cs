@@ -520,5 +520,56 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         #endregion
+
+        public WasteDischargeDetail WasteDischargeDetail
+        {
+            get { return Entity != null ? Entity.WasteDischargeDetail : default(WasteDischargeDetail); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.WasteDischargeDetail, value))
+                    {
+                        Entity.WasteDischargeDetail = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.WasteDischargeDetail);
+                }
+            }
+        }
+
+        public string VoyId
+        {
+            get { return Entity != null ? Entity.VoyId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.VoyId, value))
+                    {
+                        Entity.VoyId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.VoyId);
+                }
+            }
+        }
+
+        public string CategoryId
+        {
+            get { return Entity != null ? Entity.CategoryId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CategoryId, value))
+                    {
+                        Entity.CategoryId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.CategoryId);
+                }
+            }
+        }
     }
 }

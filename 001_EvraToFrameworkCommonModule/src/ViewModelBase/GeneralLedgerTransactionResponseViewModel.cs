@@ -1403,5 +1403,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => AuxiliaryEditable);
             }
         }
+
+        public string Auxiliary
+        {
+            get { return Entity != null ? Entity.Auxiliary : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.Auxiliary, value))
+                    {
+                        Entity.Auxiliary = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.Auxiliary);
+                }
+            }
+        }
     }
 }

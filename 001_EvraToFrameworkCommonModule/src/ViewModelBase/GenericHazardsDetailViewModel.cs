@@ -867,5 +867,175 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => HazardAnswers);
             }
         }
+
+        public bool RghActive
+        {
+            get { return Entity != null ? Entity.RghActive : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.RghActive, value))
+                    {
+                        Entity.RghActive = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.RghActive);
+                }
+            }
+        }
+
+        public string RghLikelihood
+        {
+            get { return Entity != null ? Entity.RghLikelihood : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.RghLikelihood, value))
+                    {
+                        Entity.RghLikelihood = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.RghLikelihood);
+                }
+            }
+        }
+
+        public string RghLikelihoodDescription
+        {
+            get { return Entity != null ? Entity.RghLikelihoodDescription : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.RghLikelihoodDescription, value))
+                    {
+                        Entity.RghLikelihoodDescription = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.RghLikelihoodDescription);
+                }
+            }
+        }
+
+        public int? RghRiskCount
+        {
+            get { return Entity != null ? Entity.RghRiskCount : default(int?); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.RghRiskCount, value))
+                    {
+                        Entity.RghRiskCount = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.RghRiskCount);
+                }
+            }
+        }
+
+        public string RghRiskFactor
+        {
+            get { return Entity != null ? Entity.RghRiskFactor : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.RghRiskFactor, value))
+                    {
+                        Entity.RghRiskFactor = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.RghRiskFactor);
+                }
+            }
+        }
+
+        public string RghSeverity
+        {
+            get { return Entity != null ? Entity.RghSeverity : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.RghSeverity, value))
+                    {
+                        Entity.RghSeverity = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.RghSeverity);
+                }
+            }
+        }
+
+        public string RghSeverityDescription
+        {
+            get { return Entity != null ? Entity.RghSeverityDescription : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.RghSeverityDescription, value))
+                    {
+                        Entity.RghSeverityDescription = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.RghSeverityDescription);
+                }
+            }
+        }
+
+        public string RghConsequences
+        {
+            get { return Entity != null ? Entity.RghConsequences : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.RghConsequences, value))
+                    {
+                        Entity.RghConsequences = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.RghConsequences);
+                }
+            }
+        }
+
+        public string RghControls
+        {
+            get { return Entity != null ? Entity.RghControls : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.RghControls, value))
+                    {
+                        Entity.RghControls = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.RghControls);
+                }
+            }
+        }
+
+        public string RghDescription
+        {
+            get { return Entity != null ? Entity.RghDescription : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.RghDescription, value))
+                    {
+                        Entity.RghDescription = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.RghDescription);
+                }
+            }
+        }
     }
 }

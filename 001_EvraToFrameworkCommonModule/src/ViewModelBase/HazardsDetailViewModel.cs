@@ -827,6 +827,210 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => SelectedSafetyCards);
             }
         }
+
+        public string HazardRiskFactor
+        {
+            get { return Entity != null ? Entity.HazardRiskFactor : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.HazardRiskFactor, value))
+                    {
+                        Entity.HazardRiskFactor = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.HazardRiskFactor);
+                }
+            }
+        }
+
+        public string HazardDescription
+        {
+            get { return Entity != null ? Entity.HazardDescription : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.HazardDescription, value))
+                    {
+                        Entity.HazardDescription = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.HazardDescription);
+                }
+            }
+        }
+
+        public string HazardLikelihoodDescription
+        {
+            get { return Entity != null ? Entity.HazardLikelihoodDescription : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.HazardLikelihoodDescription, value))
+                    {
+                        Entity.HazardLikelihoodDescription = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.HazardLikelihoodDescription);
+                }
+            }
+        }
+
+        public string HazardseverityDescription
+        {
+            get { return Entity != null ? Entity.HazardseverityDescription : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.HazardseverityDescription, value))
+                    {
+                        Entity.HazardseverityDescription = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.HazardseverityDescription);
+                }
+            }
+        }
+
+        public int RiskCount
+        {
+            get { return Entity != null ? Entity.RiskCount : default(int); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.RiskCount, value))
+                    {
+                        Entity.RiskCount = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.RiskCount);
+                }
+            }
+        }
+
+        public string HazardConsequences
+        {
+            get { return Entity != null ? Entity.HazardConsequences : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.HazardConsequences, value))
+                    {
+                        Entity.HazardConsequences = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.HazardConsequences);
+                }
+            }
+        }
+
+        public string HazardControls
+        {
+            get { return Entity != null ? Entity.HazardControls : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.HazardControls, value))
+                    {
+                        Entity.HazardControls = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.HazardControls);
+                }
+            }
+        }
+
+        public int InitialRiskCount
+        {
+            get { return Entity != null ? Entity.InitialRiskCount : default(int); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.InitialRiskCount, value))
+                    {
+                        Entity.InitialRiskCount = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.InitialRiskCount);
+                }
+            }
+        }
+
+        public string HazardInitialLikelihoodId
+        {
+            get { return Entity != null ? Entity.HazardInitialLikelihoodId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.HazardInitialLikelihoodId, value))
+                    {
+                        Entity.HazardInitialLikelihoodId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.HazardInitialLikelihoodId);
+                }
+            }
+        }
+
+        public string HazardInitialSeverityId
+        {
+            get { return Entity != null ? Entity.HazardInitialSeverityId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.HazardInitialSeverityId, value))
+                    {
+                        Entity.HazardInitialSeverityId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.HazardInitialSeverityId);
+                }
+            }
+        }
+
+        public string HazardLikelihoodId
+        {
+            get { return Entity != null ? Entity.HazardLikelihoodId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.HazardLikelihoodId, value))
+                    {
+                        Entity.HazardLikelihoodId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.HazardLikelihoodId);
+                }
+            }
+        }
+
+        public string HazardSeverityId
+        {
+            get { return Entity != null ? Entity.HazardSeverityId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.HazardSeverityId, value))
+                    {
+                        Entity.HazardSeverityId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.HazardSeverityId);
+                }
+            }
+        }
     }
 
     #endregion Public ViewModel Methods

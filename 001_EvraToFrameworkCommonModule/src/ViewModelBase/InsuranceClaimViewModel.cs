@@ -649,5 +649,73 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => PortHeader);
             }
         }
+
+        public string Name
+        {
+            get { return Entity != null ? Entity.Name : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.Name, value))
+                    {
+                        Entity.Name = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.Name);
+                }
+            }
+        }
+
+        public string AccNumber
+        {
+            get { return Entity != null ? Entity.AccNumber : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.AccNumber, value))
+                    {
+                        Entity.AccNumber = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.AccNumber);
+                }
+            }
+        }
+
+        public string Id
+        {
+            get { return Entity != null ? Entity.Id : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.Id, value))
+                    {
+                        Entity.Id = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.Id);
+                }
+            }
+        }
+
+        public string Number
+        {
+            get { return Entity != null ? Entity.Number : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.Number, value))
+                    {
+                        Entity.Number = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.Number);
+                }
+            }
+        }
     }
 }

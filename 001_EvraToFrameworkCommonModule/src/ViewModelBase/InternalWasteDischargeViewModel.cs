@@ -1316,5 +1316,124 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => ToTankCapacity);
             }
         }
+
+        public string FromTankId
+        {
+            get { return Entity != null ? Entity.FromTankId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.FromTankId, value))
+                    {
+                        Entity.FromTankId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.FromTankId);
+                }
+            }
+        }
+
+        public string ToTankId
+        {
+            get { return Entity != null ? Entity.ToTankId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ToTankId, value))
+                    {
+                        Entity.ToTankId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.ToTankId);
+                }
+            }
+        }
+
+        public string EndLatIndicator
+        {
+            get { return Entity != null ? Entity.EndLatIndicator : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.EndLatIndicator, value))
+                    {
+                        Entity.EndLatIndicator = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.EndLatIndicator);
+                }
+            }
+        }
+
+        public string EndLongIndicator
+        {
+            get { return Entity != null ? Entity.EndLongIndicator : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.EndLongIndicator, value))
+                    {
+                        Entity.EndLongIndicator = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.EndLongIndicator);
+                }
+            }
+        }
+
+        public string StartLatIndicator
+        {
+            get { return Entity != null ? Entity.StartLatIndicator : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.StartLatIndicator, value))
+                    {
+                        Entity.StartLatIndicator = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.StartLatIndicator);
+                }
+            }
+        }
+
+        public string StartLongIndicator
+        {
+            get { return Entity != null ? Entity.StartLongIndicator : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.StartLongIndicator, value))
+                    {
+                        Entity.StartLongIndicator = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.StartLongIndicator);
+                }
+            }
+        }
+
+        public string PortName
+        {
+            get { return Entity != null ? Entity.PortName : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PortName, value))
+                    {
+                        Entity.PortName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PortName);
+                }
+            }
+        }
     }
 }

@@ -670,5 +670,90 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => MlaIdComment);
             }
         }
+
+        public string PltId
+        {
+            get { return Entity != null ? Entity.PltId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PltId, value))
+                    {
+                        Entity.PltId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PltId);
+                }
+            }
+        }
+
+        public string AdjustComment
+        {
+            get { return Entity != null ? Entity.AdjustComment : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.AdjustComment, value))
+                    {
+                        Entity.AdjustComment = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.AdjustComment);
+                }
+            }
+        }
+
+        public string PilId
+        {
+            get { return Entity != null ? Entity.PilId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PilId, value))
+                    {
+                        Entity.PilId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PilId);
+                }
+            }
+        }
+
+        public string ReconditionedPilId
+        {
+            get { return Entity != null ? Entity.ReconditionedPilId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ReconditionedPilId, value))
+                    {
+                        Entity.ReconditionedPilId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.ReconditionedPilId);
+                }
+            }
+        }
+
+        public string UsedStockPilId
+        {
+            get { return Entity != null ? Entity.UsedStockPilId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.UsedStockPilId, value))
+                    {
+                        Entity.UsedStockPilId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.UsedStockPilId);
+                }
+            }
+        }
 	}
 }

@@ -932,5 +932,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public string ScheduleTask
+        {
+            get { return Entity != null ? Entity.ScheduleTask : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ScheduleTask, value))
+                    {
+                        Entity.ScheduleTask = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.ScheduleTask);
+                }
+            }
+        }
     }
 }

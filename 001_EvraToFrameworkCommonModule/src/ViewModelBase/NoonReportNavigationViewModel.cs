@@ -2674,5 +2674,73 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => EospDate);
             }
         }
+
+        public string PlaId
+        {
+            get { return Entity != null ? Entity.PlaId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PlaId, value))
+                    {
+                        Entity.PlaId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PlaId);
+                }
+            }
+        }
+
+        public string Lat3
+        {
+            get { return Entity != null ? Entity.Lat3 : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.Lat3, value))
+                    {
+                        Entity.Lat3 = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.Lat3);
+                }
+            }
+        }
+
+        public string Long3
+        {
+            get { return Entity != null ? Entity.Long3 : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.Long3, value))
+                    {
+                        Entity.Long3 = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.Long3);
+                }
+            }
+        }
+
+        public string SpaSecurity
+        {
+            get { return Entity != null ? Entity.SpaSecurity : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.SpaSecurity, value))
+                    {
+                        Entity.SpaSecurity = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.SpaSecurity);
+                }
+            }
+        }
     }
 }

@@ -668,5 +668,90 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => UnBerthDateHeader);
             }
         }
+
+        public string ChtCompanyCode
+        {
+            get { return Entity != null ? Entity.ChtCompanyCode : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ChtCompanyCode, value))
+                    {
+                        Entity.ChtCompanyCode = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.ChtCompanyCode);
+                }
+            }
+        }
+
+        public string ChtNum
+        {
+            get { return Entity != null ? Entity.ChtNum : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ChtNum, value))
+                    {
+                        Entity.ChtNum = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.ChtNum);
+                }
+            }
+        }
+
+        public string ChtType
+        {
+            get { return Entity != null ? Entity.ChtType : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ChtType, value))
+                    {
+                        Entity.ChtType = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.ChtType);
+                }
+            }
+        }
+
+        public string ChtVessel
+        {
+            get { return Entity != null ? Entity.ChtVessel : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ChtVessel, value))
+                    {
+                        Entity.ChtVessel = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.ChtVessel);
+                }
+            }
+        }
+
+        public string ChtVoyage
+        {
+            get { return Entity != null ? Entity.ChtVoyage : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ChtVoyage, value))
+                    {
+                        Entity.ChtVoyage = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.ChtVoyage);
+                }
+            }
+        }
     }
 }

@@ -1238,6 +1238,91 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => AgentCount);
             }
         }
+
+        public string CharterId
+        {
+            get { return Entity != null ? Entity.CharterId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CharterId, value))
+                    {
+                        Entity.CharterId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.CharterId);
+                }
+            }
+        }
+
+        public string CharterName
+        {
+            get { return Entity != null ? Entity.CharterName : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CharterName, value))
+                    {
+                        Entity.CharterName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.CharterName);
+                }
+            }
+        }
+
+        public int? CharterNumber
+        {
+            get { return Entity != null ? Entity.CharterNumber : default(int?); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CharterNumber, value))
+                    {
+                        Entity.CharterNumber = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.CharterNumber);
+                }
+            }
+        }
+
+        public string CharterType
+        {
+            get { return Entity != null ? Entity.CharterType : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CharterType, value))
+                    {
+                        Entity.CharterType = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.CharterType);
+                }
+            }
+        }
+
+        public string CharterVessel
+        {
+            get { return Entity != null ? Entity.CharterVessel : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CharterVessel, value))
+                    {
+                        Entity.CharterVessel = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.CharterVessel);
+                }
+            }
+        }
     }
 
 }

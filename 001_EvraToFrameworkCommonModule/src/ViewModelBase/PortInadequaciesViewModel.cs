@@ -604,5 +604,73 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => CompanyLookup);
             }
         }
+
+        public string Berth
+        {
+            get { return Entity != null ? Entity.Berth : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.Berth, value))
+                    {
+                        Entity.Berth = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.Berth);
+                }
+            }
+        }
+
+        public string CompanyName
+        {
+            get { return Entity != null ? Entity.CompanyName : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CompanyName, value))
+                    {
+                        Entity.CompanyName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.CompanyName);
+                }
+            }
+        }
+
+        public string Port
+        {
+            get { return Entity != null ? Entity.Port : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.Port, value))
+                    {
+                        Entity.Port = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.Port);
+                }
+            }
+        }
+
+        public string CompanyId
+        {
+            get { return Entity != null ? Entity.CompanyId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CompanyId, value))
+                    {
+                        Entity.CompanyId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.CompanyId);
+                }
+            }
+        }
     }
 }

@@ -747,5 +747,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => CurrentNoonDate);
             }
         }
+
+        public List<object> AttributeDetails
+        {
+            get { return Entity != null ? Entity.AttributeDetails : default(List<object>); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.AttributeDetails, value))
+                    {
+                        Entity.AttributeDetails = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.AttributeDetails);
+                }
+            }
+        }
     }
 }

@@ -739,5 +739,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => ImageCollection);
             }
         }
+
+        public string EquipmentTypeID
+        {
+            get { return Entity != null ? Entity.EquipmentTypeID : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.EquipmentTypeID, value))
+                    {
+                        Entity.EquipmentTypeID = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.EquipmentTypeID);
+                }
+            }
+        }
     }
 }

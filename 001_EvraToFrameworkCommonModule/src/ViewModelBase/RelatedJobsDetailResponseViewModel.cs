@@ -815,5 +815,141 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => SafetyPrecautions);
             }
         }
+
+        public int Interval
+        {
+            get { return Entity != null ? Entity.Interval : default(int); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.Interval, value))
+                    {
+                        Entity.Interval = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.Interval);
+                }
+            }
+        }
+
+        public string IntervalType
+        {
+            get { return Entity != null ? Entity.IntervalType : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.IntervalType, value))
+                    {
+                        Entity.IntervalType = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.IntervalType);
+                }
+            }
+        }
+
+        public string JobGuidelineText
+        {
+            get { return Entity != null ? Entity.JobGuidelineText : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.JobGuidelineText, value))
+                    {
+                        Entity.JobGuidelineText = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.JobGuidelineText);
+                }
+            }
+        }
+
+        public bool IsJobCompleted
+        {
+            get { return Entity != null ? Entity.IsJobCompleted : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.IsJobCompleted, value))
+                    {
+                        Entity.IsJobCompleted = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.IsJobCompleted);
+                }
+            }
+        }
+
+        public string PwoId
+        {
+            get { return Entity != null ? Entity.PwoId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PwoId, value))
+                    {
+                        Entity.PwoId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PwoId);
+                }
+            }
+        }
+
+        public string JobDescription
+        {
+            get { return Entity != null ? Entity.JobDescription : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.JobDescription, value))
+                    {
+                        Entity.JobDescription = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.JobDescription);
+                }
+            }
+        }
+
+        public string PstId
+        {
+            get { return Entity != null ? Entity.PstId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PstId, value))
+                    {
+                        Entity.PstId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PstId);
+                }
+            }
+        }
+
+        public string PwhId
+        {
+            get { return Entity != null ? Entity.PwhId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PwhId, value))
+                    {
+                        Entity.PwhId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PwhId);
+                }
+            }
+        }
     }
 }

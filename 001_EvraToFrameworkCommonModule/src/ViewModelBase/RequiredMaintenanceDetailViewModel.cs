@@ -147,5 +147,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+
+        public List<TaskIntervalValue> TaskIntervalValue
+        {
+            get { return Entity != null ? Entity.TaskIntervalValue : default(List<TaskIntervalValue>); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.TaskIntervalValue, value))
+                    {
+                        Entity.TaskIntervalValue = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.TaskIntervalValue);
+                }
+            }
+        }
     }
 }

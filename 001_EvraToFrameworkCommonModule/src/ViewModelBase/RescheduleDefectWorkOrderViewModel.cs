@@ -557,5 +557,90 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => DrydockDetail);
             }
         }
+
+        public string ApproverComment
+        {
+            get { return Entity != null ? Entity.ApproverComment : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ApproverComment, value))
+                    {
+                        Entity.ApproverComment = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.ApproverComment);
+                }
+            }
+        }
+
+        public string RequesterComment
+        {
+            get { return Entity != null ? Entity.RequesterComment : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.RequesterComment, value))
+                    {
+                        Entity.RequesterComment = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.RequesterComment);
+                }
+            }
+        }
+
+        public string RescheduleStatus
+        {
+            get { return Entity != null ? Entity.RescheduleStatus : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.RescheduleStatus, value))
+                    {
+                        Entity.RescheduleStatus = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.RescheduleStatus);
+                }
+            }
+        }
+
+        public string DwoId
+        {
+            get { return Entity != null ? Entity.DwoId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.DwoId, value))
+                    {
+                        Entity.DwoId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.DwoId);
+                }
+            }
+        }
+
+        public string DorId
+        {
+            get { return Entity != null ? Entity.DorId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.DorId, value))
+                    {
+                        Entity.DorId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.DorId);
+                }
+            }
+        }
     }
 }

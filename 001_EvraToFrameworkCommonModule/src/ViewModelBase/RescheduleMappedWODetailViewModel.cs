@@ -1245,5 +1245,39 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => IsRescheduleRequest);
             }
         }
+
+        public string PwoId
+        {
+            get { return Entity != null ? Entity.PwoId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PwoId, value))
+                    {
+                        Entity.PwoId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PwoId);
+                }
+            }
+        }
+
+        public string RescheduleStatusId
+        {
+            get { return Entity != null ? Entity.RescheduleStatusId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.RescheduleStatusId, value))
+                    {
+                        Entity.RescheduleStatusId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.RescheduleStatusId);
+                }
+            }
+        }
     }
 }

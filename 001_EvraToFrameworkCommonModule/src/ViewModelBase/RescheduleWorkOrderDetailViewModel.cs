@@ -2366,5 +2366,158 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => SurveyAndServiceDetailAvailable);
             }
         }
+
+        public string RescheduleStatusId
+        {
+            get { return Entity != null ? Entity.RescheduleStatusId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.RescheduleStatusId, value))
+                    {
+                        Entity.RescheduleStatusId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.RescheduleStatusId);
+                }
+            }
+        }
+
+        public string PjiId
+        {
+            get { return Entity != null ? Entity.PjiId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PjiId, value))
+                    {
+                        Entity.PjiId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PjiId);
+                }
+            }
+        }
+
+        public string ApproverComment
+        {
+            get { return Entity != null ? Entity.ApproverComment : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ApproverComment, value))
+                    {
+                        Entity.ApproverComment = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.ApproverComment);
+                }
+            }
+        }
+
+        public string RequesterComment
+        {
+            get { return Entity != null ? Entity.RequesterComment : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.RequesterComment, value))
+                    {
+                        Entity.RequesterComment = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.RequesterComment);
+                }
+            }
+        }
+
+        public string PorId
+        {
+            get { return Entity != null ? Entity.PorId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PorId, value))
+                    {
+                        Entity.PorId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PorId);
+                }
+            }
+        }
+
+        public string RevisitComment
+        {
+            get { return Entity != null ? Entity.RevisitComment : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.RevisitComment, value))
+                    {
+                        Entity.RevisitComment = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.RevisitComment);
+                }
+            }
+        }
+
+        public string PorRequestId
+        {
+            get { return Entity != null ? Entity.PorRequestId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PorRequestId, value))
+                    {
+                        Entity.PorRequestId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PorRequestId);
+                }
+            }
+        }
+
+        public string VesselId
+        {
+            get { return Entity != null ? Entity.VesselId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.VesselId, value))
+                    {
+                        Entity.VesselId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.VesselId);
+                }
+            }
+        }
+
+        public string PwrId
+        {
+            get { return Entity != null ? Entity.PwrId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PwrId, value))
+                    {
+                        Entity.PwrId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PwrId);
+                }
+            }
+        }
     }
 }

@@ -493,5 +493,124 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => LikelihoodList);
             }
         }
+
+        public string ImpactId
+        {
+            get { return Entity != null ? Entity.ImpactId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ImpactId, value))
+                    {
+                        Entity.ImpactId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.ImpactId);
+                }
+            }
+        }
+
+        public string LikelehoodId
+        {
+            get { return Entity != null ? Entity.LikelehoodId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.LikelehoodId, value))
+                    {
+                        Entity.LikelehoodId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.LikelehoodId);
+                }
+            }
+        }
+
+        public string Rank
+        {
+            get { return Entity != null ? Entity.Rank : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.Rank, value))
+                    {
+                        Entity.Rank = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.Rank);
+                }
+            }
+        }
+
+        public string RnkId
+        {
+            get { return Entity != null ? Entity.RnkId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.RnkId, value))
+                    {
+                        Entity.RnkId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.RnkId);
+                }
+            }
+        }
+
+        public string VesselTaskRiskControlsRequired
+        {
+            get { return Entity != null ? Entity.VesselTaskRiskControlsRequired : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.VesselTaskRiskControlsRequired, value))
+                    {
+                        Entity.VesselTaskRiskControlsRequired = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.VesselTaskRiskControlsRequired);
+                }
+            }
+        }
+
+        public string VesselTaskRiskHazard
+        {
+            get { return Entity != null ? Entity.VesselTaskRiskHazard : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.VesselTaskRiskHazard, value))
+                    {
+                        Entity.VesselTaskRiskHazard = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.VesselTaskRiskHazard);
+                }
+            }
+        }
+
+        public string Likelihood
+        {
+            get { return Entity != null ? Entity.Likelihood : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.Likelihood, value))
+                    {
+                        Entity.Likelihood = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.Likelihood);
+                }
+            }
+        }
     }
 }

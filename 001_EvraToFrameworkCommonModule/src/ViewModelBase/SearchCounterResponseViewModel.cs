@@ -608,5 +608,107 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => FuelTypeReadingHistory);
             }
         }
+
+        public string ComponentId
+        {
+            get { return Entity != null ? Entity.ComponentId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ComponentId, value))
+                    {
+                        Entity.ComponentId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.ComponentId);
+                }
+            }
+        }
+
+        public string ComponentRunTimeId
+        {
+            get { return Entity != null ? Entity.ComponentRunTimeId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ComponentRunTimeId, value))
+                    {
+                        Entity.ComponentRunTimeId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.ComponentRunTimeId);
+                }
+            }
+        }
+
+        public string MlaIdMeterMode
+        {
+            get { return Entity != null ? Entity.MlaIdMeterMode : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.MlaIdMeterMode, value))
+                    {
+                        Entity.MlaIdMeterMode = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.MlaIdMeterMode);
+                }
+            }
+        }
+
+        public int LastRunTime
+        {
+            get { return Entity != null ? Entity.LastRunTime : default(int); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.LastRunTime, value))
+                    {
+                        Entity.LastRunTime = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.LastRunTime);
+                }
+            }
+        }
+
+        public string RunTimeHistoryId
+        {
+            get { return Entity != null ? Entity.RunTimeHistoryId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.RunTimeHistoryId, value))
+                    {
+                        Entity.RunTimeHistoryId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.RunTimeHistoryId);
+                }
+            }
+        }
+
+        public string MeterConditionId
+        {
+            get { return Entity != null ? Entity.MeterConditionId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.MeterConditionId, value))
+                    {
+                        Entity.MeterConditionId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.MeterConditionId);
+                }
+            }
+        }
 	}
 }

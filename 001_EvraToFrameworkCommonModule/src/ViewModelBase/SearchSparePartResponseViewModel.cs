@@ -686,6 +686,142 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => IsRobBelowOperationalMin);
             }
         }
+
+        public string DrawingPosition
+        {
+            get { return Entity != null ? Entity.DrawingPosition : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.DrawingPosition, value))
+                    {
+                        Entity.DrawingPosition = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.DrawingPosition);
+                }
+            }
+        }
+
+        public string MeasurementUnit
+        {
+            get { return Entity != null ? Entity.MeasurementUnit : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.MeasurementUnit, value))
+                    {
+                        Entity.MeasurementUnit = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.MeasurementUnit);
+                }
+            }
+        }
+
+        public string VivId
+        {
+            get { return Entity != null ? Entity.VivId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.VivId, value))
+                    {
+                        Entity.VivId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.VivId);
+                }
+            }
+        }
+
+        public int MappedComponentsCount
+        {
+            get { return Entity != null ? Entity.MappedComponentsCount : default(int); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.MappedComponentsCount, value))
+                    {
+                        Entity.MappedComponentsCount = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.MappedComponentsCount);
+                }
+            }
+        }
+
+        public string VesId
+        {
+            get { return Entity != null ? Entity.VesId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.VesId, value))
+                    {
+                        Entity.VesId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.VesId);
+                }
+            }
+        }
+
+        public string PtrId
+        {
+            get { return Entity != null ? Entity.PtrId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PtrId, value))
+                    {
+                        Entity.PtrId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PtrId);
+                }
+            }
+        }
+
+        public string ParentPtrId
+        {
+            get { return Entity != null ? Entity.ParentPtrId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ParentPtrId, value))
+                    {
+                        Entity.ParentPtrId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.ParentPtrId);
+                }
+            }
+        }
+
+        public string Remark
+        {
+            get { return Entity != null ? Entity.Remark : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.Remark, value))
+                    {
+                        Entity.Remark = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.Remark);
+                }
+            }
+        }
     }
     #endregion
 }

@@ -415,5 +415,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => FuelTypeHistoryDetails);
             }
         }
+
+        public string MlaIdMeterMode
+        {
+            get { return Entity != null ? Entity.MlaIdMeterMode : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.MlaIdMeterMode, value))
+                    {
+                        Entity.MlaIdMeterMode = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.MlaIdMeterMode);
+                }
+            }
+        }
     }
 }

@@ -545,5 +545,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => IsDuplicate);
             }
         }
+
+        public string HoldName
+        {
+            get { return Entity != null ? Entity.HoldName : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.HoldName, value))
+                    {
+                        Entity.HoldName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.HoldName);
+                }
+            }
+        }
     }
 }

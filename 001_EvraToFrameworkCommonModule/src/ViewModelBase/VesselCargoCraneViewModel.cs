@@ -399,5 +399,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => TypeLookup);
             }
         }
+
+        public string CraneName
+        {
+            get { return Entity != null ? Entity.CraneName : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CraneName, value))
+                    {
+                        Entity.CraneName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.CraneName);
+                }
+            }
+        }
     }
 }

@@ -308,5 +308,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => HoldVentilation);
             }
         }
+
+        public string Dimensions
+        {
+            get { return Entity != null ? Entity.Dimensions : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.Dimensions, value))
+                    {
+                        Entity.Dimensions = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.Dimensions);
+                }
+            }
+        }
     }
 }

@@ -285,5 +285,73 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => IsDuplicate);
             }
         }
+
+        public string TankName
+        {
+            get { return Entity != null ? Entity.TankName : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.TankName, value))
+                    {
+                        Entity.TankName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.TankName);
+                }
+            }
+        }
+
+        public string ThtId
+        {
+            get { return Entity != null ? Entity.ThtId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ThtId, value))
+                    {
+                        Entity.ThtId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.ThtId);
+                }
+            }
+        }
+
+        public string VctId
+        {
+            get { return Entity != null ? Entity.VctId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.VctId, value))
+                    {
+                        Entity.VctId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.VctId);
+                }
+            }
+        }
+
+        public string VloIdTankLocation
+        {
+            get { return Entity != null ? Entity.VloIdTankLocation : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.VloIdTankLocation, value))
+                    {
+                        Entity.VloIdTankLocation = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.VloIdTankLocation);
+                }
+            }
+        }
     }
 }

@@ -440,5 +440,90 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => EndDateSelectedValue);
             }
         }
+
+        public string CmpId
+        {
+            get { return Entity != null ? Entity.CmpId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CmpId, value))
+                    {
+                        Entity.CmpId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.CmpId);
+                }
+            }
+        }
+
+        public string VesselId
+        {
+            get { return Entity != null ? Entity.VesselId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.VesselId, value))
+                    {
+                        Entity.VesselId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.VesselId);
+                }
+            }
+        }
+
+        public string Area
+        {
+            get { return Entity != null ? Entity.Area : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.Area, value))
+                    {
+                        Entity.Area = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.Area);
+                }
+            }
+        }
+
+        public string CurrenyId
+        {
+            get { return Entity != null ? Entity.CurrenyId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CurrenyId, value))
+                    {
+                        Entity.CurrenyId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.CurrenyId);
+                }
+            }
+        }
+
+        public string VcsId
+        {
+            get { return Entity != null ? Entity.VcsId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.VcsId, value))
+                    {
+                        Entity.VcsId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.VcsId);
+                }
+            }
+        }
     }
 }

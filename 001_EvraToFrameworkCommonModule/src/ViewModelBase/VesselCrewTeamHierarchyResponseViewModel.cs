@@ -152,5 +152,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
 
         }
+
+        public string ChildDetail
+        {
+            get { return Entity != null ? Entity.ChildDetail : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ChildDetail, value))
+                    {
+                        Entity.ChildDetail = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.ChildDetail);
+                }
+            }
+        }
     }
 }

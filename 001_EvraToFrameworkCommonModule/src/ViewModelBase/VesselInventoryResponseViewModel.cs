@@ -137,5 +137,73 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => EstimatedCostValue);
             }
         }
+
+        public string CatalogueId
+        {
+            get { return Entity != null ? Entity.CatalogueId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CatalogueId, value))
+                    {
+                        Entity.CatalogueId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.CatalogueId);
+                }
+            }
+        }
+
+        public string UnitCost
+        {
+            get { return Entity != null ? Entity.UnitCost : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.UnitCost, value))
+                    {
+                        Entity.UnitCost = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.UnitCost);
+                }
+            }
+        }
+
+        public string CatalogItemSourceId
+        {
+            get { return Entity != null ? Entity.CatalogItemSourceId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CatalogItemSourceId, value))
+                    {
+                        Entity.CatalogItemSourceId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.CatalogItemSourceId);
+                }
+            }
+        }
+
+        public string VlkIdCatalogSource
+        {
+            get { return Entity != null ? Entity.VlkIdCatalogSource : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.VlkIdCatalogSource, value))
+                    {
+                        Entity.VlkIdCatalogSource = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.VlkIdCatalogSource);
+                }
+            }
+        }
     }
 }

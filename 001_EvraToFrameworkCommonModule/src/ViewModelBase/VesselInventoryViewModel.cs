@@ -1066,5 +1066,311 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => IsValidatedFromMarketPlace);
             }
         }
+
+        public string DrawingPosition
+        {
+            get { return Entity != null ? Entity.DrawingPosition : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.DrawingPosition, value))
+                    {
+                        Entity.DrawingPosition = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.DrawingPosition);
+                }
+            }
+        }
+
+        public bool IsConsumable
+        {
+            get { return Entity != null ? Entity.IsConsumable : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.IsConsumable, value))
+                    {
+                        Entity.IsConsumable = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.IsConsumable);
+                }
+            }
+        }
+
+        public string MakerReferenceNumber
+        {
+            get { return Entity != null ? Entity.MakerReferenceNumber : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.MakerReferenceNumber, value))
+                    {
+                        Entity.MakerReferenceNumber = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.MakerReferenceNumber);
+                }
+            }
+        }
+
+        public string PlateSheetNumber
+        {
+            get { return Entity != null ? Entity.PlateSheetNumber : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PlateSheetNumber, value))
+                    {
+                        Entity.PlateSheetNumber = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PlateSheetNumber);
+                }
+            }
+        }
+
+        public string MeasurementUnit
+        {
+            get { return Entity != null ? Entity.MeasurementUnit : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.MeasurementUnit, value))
+                    {
+                        Entity.MeasurementUnit = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.MeasurementUnit);
+                }
+            }
+        }
+
+        public string VesselInventoryName
+        {
+            get { return Entity != null ? Entity.VesselInventoryName : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.VesselInventoryName, value))
+                    {
+                        Entity.VesselInventoryName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.VesselInventoryName);
+                }
+            }
+        }
+
+        public string DglId
+        {
+            get { return Entity != null ? Entity.DglId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.DglId, value))
+                    {
+                        Entity.DglId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.DglId);
+                }
+            }
+        }
+
+        public string MlaIdOperationType
+        {
+            get { return Entity != null ? Entity.MlaIdOperationType : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.MlaIdOperationType, value))
+                    {
+                        Entity.MlaIdOperationType = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.MlaIdOperationType);
+                }
+            }
+        }
+
+        public string CatalogueItemId
+        {
+            get { return Entity != null ? Entity.CatalogueItemId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CatalogueItemId, value))
+                    {
+                        Entity.CatalogueItemId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.CatalogueItemId);
+                }
+            }
+        }
+
+        public string CatalogueName
+        {
+            get { return Entity != null ? Entity.CatalogueName : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CatalogueName, value))
+                    {
+                        Entity.CatalogueName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.CatalogueName);
+                }
+            }
+        }
+
+        public string WeightMeasurementUnitId
+        {
+            get { return Entity != null ? Entity.WeightMeasurementUnitId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.WeightMeasurementUnitId, value))
+                    {
+                        Entity.WeightMeasurementUnitId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.WeightMeasurementUnitId);
+                }
+            }
+        }
+
+        public string VolumeMeasuementUnitId
+        {
+            get { return Entity != null ? Entity.VolumeMeasuementUnitId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.VolumeMeasuementUnitId, value))
+                    {
+                        Entity.VolumeMeasuementUnitId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.VolumeMeasuementUnitId);
+                }
+            }
+        }
+
+        public string MlaIdShelfLifeDuration
+        {
+            get { return Entity != null ? Entity.MlaIdShelfLifeDuration : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.MlaIdShelfLifeDuration, value))
+                    {
+                        Entity.MlaIdShelfLifeDuration = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.MlaIdShelfLifeDuration);
+                }
+            }
+        }
+
+        public string PartTypeId
+        {
+            get { return Entity != null ? Entity.PartTypeId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PartTypeId, value))
+                    {
+                        Entity.PartTypeId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PartTypeId);
+                }
+            }
+        }
+
+        public string EncIdRefrigerantType
+        {
+            get { return Entity != null ? Entity.EncIdRefrigerantType : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.EncIdRefrigerantType, value))
+                    {
+                        Entity.EncIdRefrigerantType = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.EncIdRefrigerantType);
+                }
+            }
+        }
+
+        public string SubstanceName
+        {
+            get { return Entity != null ? Entity.SubstanceName : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.SubstanceName, value))
+                    {
+                        Entity.SubstanceName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.SubstanceName);
+                }
+            }
+        }
+
+        public string VlkIdCatalogSource
+        {
+            get { return Entity != null ? Entity.VlkIdCatalogSource : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.VlkIdCatalogSource, value))
+                    {
+                        Entity.VlkIdCatalogSource = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.VlkIdCatalogSource);
+                }
+            }
+        }
+
+        public string CatalogItemSourceId
+        {
+            get { return Entity != null ? Entity.CatalogItemSourceId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CatalogItemSourceId, value))
+                    {
+                        Entity.CatalogItemSourceId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.CatalogItemSourceId);
+                }
+            }
+        }
     }
 }

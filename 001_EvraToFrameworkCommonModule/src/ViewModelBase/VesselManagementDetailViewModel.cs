@@ -512,5 +512,73 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public string OwnerId
+        {
+            get { return Entity != null ? Entity.OwnerId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.OwnerId, value))
+                    {
+                        Entity.OwnerId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.OwnerId);
+                }
+            }
+        }
+
+        public string BeneficiaryOwnerId
+        {
+            get { return Entity != null ? Entity.BeneficiaryOwnerId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.BeneficiaryOwnerId, value))
+                    {
+                        Entity.BeneficiaryOwnerId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.BeneficiaryOwnerId);
+                }
+            }
+        }
+
+        public string RegisteredOwnerId
+        {
+            get { return Entity != null ? Entity.RegisteredOwnerId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.RegisteredOwnerId, value))
+                    {
+                        Entity.RegisteredOwnerId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.RegisteredOwnerId);
+                }
+            }
+        }
+
+        public string EffectiveGroupClientId
+        {
+            get { return Entity != null ? Entity.EffectiveGroupClientId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.EffectiveGroupClientId, value))
+                    {
+                        Entity.EffectiveGroupClientId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.EffectiveGroupClientId);
+                }
+            }
+        }
     }
 }

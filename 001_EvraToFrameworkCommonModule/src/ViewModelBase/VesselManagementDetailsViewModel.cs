@@ -1341,5 +1341,175 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => IsTechFleetMandatory);
             }
         }
+
+        public string VesselManagementId
+        {
+            get { return Entity != null ? Entity.VesselManagementId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.VesselManagementId, value))
+                    {
+                        Entity.VesselManagementId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.VesselManagementId);
+                }
+            }
+        }
+
+        public CompanySearchResponse BeneficiaryOwner
+        {
+            get { return Entity != null ? Entity.BeneficiaryOwner : default(CompanySearchResponse); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.BeneficiaryOwner, value))
+                    {
+                        Entity.BeneficiaryOwner = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.BeneficiaryOwner);
+                }
+            }
+        }
+
+        public CompanySearchResponse GroupEffectiveClient
+        {
+            get { return Entity != null ? Entity.GroupEffectiveClient : default(CompanySearchResponse); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.GroupEffectiveClient, value))
+                    {
+                        Entity.GroupEffectiveClient = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.GroupEffectiveClient);
+                }
+            }
+        }
+
+        public string ManagementCompany
+        {
+            get { return Entity != null ? Entity.ManagementCompany : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ManagementCompany, value))
+                    {
+                        Entity.ManagementCompany = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.ManagementCompany);
+                }
+            }
+        }
+
+        public string ManagementOfficeTypeId
+        {
+            get { return Entity != null ? Entity.ManagementOfficeTypeId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ManagementOfficeTypeId, value))
+                    {
+                        Entity.ManagementOfficeTypeId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.ManagementOfficeTypeId);
+                }
+            }
+        }
+
+        public CompanySearchResponse RegisteredOwner
+        {
+            get { return Entity != null ? Entity.RegisteredOwner : default(CompanySearchResponse); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.RegisteredOwner, value))
+                    {
+                        Entity.RegisteredOwner = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.RegisteredOwner);
+                }
+            }
+        }
+
+        public string VesselId
+        {
+            get { return Entity != null ? Entity.VesselId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.VesselId, value))
+                    {
+                        Entity.VesselId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.VesselId);
+                }
+            }
+        }
+
+        public string VesselName
+        {
+            get { return Entity != null ? Entity.VesselName : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.VesselName, value))
+                    {
+                        Entity.VesselName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.VesselName);
+                }
+            }
+        }
+
+        public CompanySearchResponse VesselOwner
+        {
+            get { return Entity != null ? Entity.VesselOwner : default(CompanySearchResponse); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.VesselOwner, value))
+                    {
+                        Entity.VesselOwner = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.VesselOwner);
+                }
+            }
+        }
+
+        public string CompanyId
+        {
+            get { return Entity != null ? Entity.CompanyId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CompanyId, value))
+                    {
+                        Entity.CompanyId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.CompanyId);
+                }
+            }
+        }
     }
 }

@@ -611,5 +611,56 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => EstimatedManagementEndDate);
             }
         }
+
+        public string ResponsibilityTypeId
+        {
+            get { return Entity != null ? Entity.ResponsibilityTypeId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ResponsibilityTypeId, value))
+                    {
+                        Entity.ResponsibilityTypeId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.ResponsibilityTypeId);
+                }
+            }
+        }
+
+        public string ResponsibilityType
+        {
+            get { return Entity != null ? Entity.ResponsibilityType : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ResponsibilityType, value))
+                    {
+                        Entity.ResponsibilityType = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.ResponsibilityType);
+                }
+            }
+        }
+
+        public string DepartmentId
+        {
+            get { return Entity != null ? Entity.DepartmentId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.DepartmentId, value))
+                    {
+                        Entity.DepartmentId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.DepartmentId);
+                }
+            }
+        }
     }
 }

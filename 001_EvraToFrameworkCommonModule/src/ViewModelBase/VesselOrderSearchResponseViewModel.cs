@@ -471,5 +471,124 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => HasPendingCertificates);
             }
         }
+
+        public string CoyId
+        {
+            get { return Entity != null ? Entity.CoyId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CoyId, value))
+                    {
+                        Entity.CoyId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.CoyId);
+                }
+            }
+        }
+
+        public string OrderNumber
+        {
+            get { return Entity != null ? Entity.OrderNumber : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.OrderNumber, value))
+                    {
+                        Entity.OrderNumber = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.OrderNumber);
+                }
+            }
+        }
+
+        public string OrdId
+        {
+            get { return Entity != null ? Entity.OrdId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.OrdId, value))
+                    {
+                        Entity.OrdId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.OrdId);
+                }
+            }
+        }
+
+        public string SystemAreaId
+        {
+            get { return Entity != null ? Entity.SystemAreaId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.SystemAreaId, value))
+                    {
+                        Entity.SystemAreaId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.SystemAreaId);
+                }
+            }
+        }
+
+        public string ComponentId
+        {
+            get { return Entity != null ? Entity.ComponentId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ComponentId, value))
+                    {
+                        Entity.ComponentId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.ComponentId);
+                }
+            }
+        }
+
+        public string FreightOrderNumber
+        {
+            get { return Entity != null ? Entity.FreightOrderNumber : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.FreightOrderNumber, value))
+                    {
+                        Entity.FreightOrderNumber = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.FreightOrderNumber);
+                }
+            }
+        }
+
+        public string CertificateStatus
+        {
+            get { return Entity != null ? Entity.CertificateStatus : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CertificateStatus, value))
+                    {
+                        Entity.CertificateStatus = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.CertificateStatus);
+                }
+            }
+        }
     }
 }

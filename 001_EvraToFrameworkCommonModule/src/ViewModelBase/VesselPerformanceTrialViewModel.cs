@@ -408,5 +408,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // place typed as spaces alone is rejected.
             AddPropertyValidation(() => Place, () => string.IsNullOrWhiteSpace(Place) ? "Trial place cannot be blank" : string.Empty);
         }            
+
+        public string Place
+        {
+            get { return Entity != null ? Entity.Place : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.Place, value))
+                    {
+                        Entity.Place = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.Place);
+                }
+            }
+        }
     }
 }

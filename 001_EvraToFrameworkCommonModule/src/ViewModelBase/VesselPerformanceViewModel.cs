@@ -930,5 +930,107 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => EndTimeMinutes);
             }
         }
+
+        public string CargoDetailId
+        {
+            get { return Entity != null ? Entity.CargoDetailId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CargoDetailId, value))
+                    {
+                        Entity.CargoDetailId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.CargoDetailId);
+                }
+            }
+        }
+
+        public string EndLatitudeDirection
+        {
+            get { return Entity != null ? Entity.EndLatitudeDirection : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.EndLatitudeDirection, value))
+                    {
+                        Entity.EndLatitudeDirection = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.EndLatitudeDirection);
+                }
+            }
+        }
+
+        public string EndLongitudeDirection
+        {
+            get { return Entity != null ? Entity.EndLongitudeDirection : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.EndLongitudeDirection, value))
+                    {
+                        Entity.EndLongitudeDirection = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.EndLongitudeDirection);
+                }
+            }
+        }
+
+        public string StartLatitudeDirection
+        {
+            get { return Entity != null ? Entity.StartLatitudeDirection : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.StartLatitudeDirection, value))
+                    {
+                        Entity.StartLatitudeDirection = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.StartLatitudeDirection);
+                }
+            }
+        }
+
+        public string StartLongitudeDirection
+        {
+            get { return Entity != null ? Entity.StartLongitudeDirection : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.StartLongitudeDirection, value))
+                    {
+                        Entity.StartLongitudeDirection = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.StartLongitudeDirection);
+                }
+            }
+        }
+
+        public string SwellDirectionId
+        {
+            get { return Entity != null ? Entity.SwellDirectionId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.SwellDirectionId, value))
+                    {
+                        Entity.SwellDirectionId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.SwellDirectionId);
+                }
+            }
+        }
     }
 }

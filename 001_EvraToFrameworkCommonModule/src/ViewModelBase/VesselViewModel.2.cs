@@ -455,5 +455,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => IsBlank);
             }
         }
+
+        public string Imonumber
+        {
+            get { return Entity != null ? Entity.Imonumber : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.Imonumber, value))
+                    {
+                        Entity.Imonumber = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.Imonumber);
+                }
+            }
+        }
     }
 }

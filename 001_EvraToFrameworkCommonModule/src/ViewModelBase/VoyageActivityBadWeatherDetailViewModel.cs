@@ -639,5 +639,56 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => RouteForecastAlert);
             }
         }
+
+        public bool BadWeatherAlert
+        {
+            get { return Entity != null ? Entity.BadWeatherAlert : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.BadWeatherAlert, value))
+                    {
+                        Entity.BadWeatherAlert = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.BadWeatherAlert);
+                }
+            }
+        }
+
+        public bool IsBreakInPassage
+        {
+            get { return Entity != null ? Entity.IsBreakInPassage : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.IsBreakInPassage, value))
+                    {
+                        Entity.IsBreakInPassage = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.IsBreakInPassage);
+                }
+            }
+        }
+
+        public string SpaId
+        {
+            get { return Entity != null ? Entity.SpaId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.SpaId, value))
+                    {
+                        Entity.SpaId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.SpaId);
+                }
+            }
+        }
     }
 }

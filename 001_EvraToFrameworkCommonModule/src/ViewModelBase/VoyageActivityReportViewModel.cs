@@ -1911,5 +1911,107 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => IsEnableAcknowledgement);
             }
         }
+
+        public string ActivityId
+        {
+            get { return Entity != null ? Entity.ActivityId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ActivityId, value))
+                    {
+                        Entity.ActivityId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.ActivityId);
+                }
+            }
+        }
+
+        public string ChtId
+        {
+            get { return Entity != null ? Entity.ChtId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ChtId, value))
+                    {
+                        Entity.ChtId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.ChtId);
+                }
+            }
+        }
+
+        public string VoyId
+        {
+            get { return Entity != null ? Entity.VoyId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.VoyId, value))
+                    {
+                        Entity.VoyId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.VoyId);
+                }
+            }
+        }
+
+        public bool IsVesselLoadedFlag
+        {
+            get { return Entity != null ? Entity.IsVesselLoadedFlag : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.IsVesselLoadedFlag, value))
+                    {
+                        Entity.IsVesselLoadedFlag = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.IsVesselLoadedFlag);
+                }
+            }
+        }
+
+        public string ActivityStatusName
+        {
+            get { return Entity != null ? Entity.ActivityStatusName : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ActivityStatusName, value))
+                    {
+                        Entity.ActivityStatusName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.ActivityStatusName);
+                }
+            }
+        }
+
+        public bool IsSeaPassageEvent
+        {
+            get { return Entity != null ? Entity.IsSeaPassageEvent : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.IsSeaPassageEvent, value))
+                    {
+                        Entity.IsSeaPassageEvent = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.IsSeaPassageEvent);
+                }
+            }
+        }
     }
 }

@@ -2892,5 +2892,311 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => PolstarDetails);
             }
         }
+
+        public string PLA_ID
+        {
+            get { return Entity != null ? Entity.PLA_ID : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PLA_ID, value))
+                    {
+                        Entity.PLA_ID = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PLA_ID);
+                }
+            }
+        }
+
+        public string NextPortId
+        {
+            get { return Entity != null ? Entity.NextPortId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.NextPortId, value))
+                    {
+                        Entity.NextPortId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.NextPortId);
+                }
+            }
+        }
+
+        public string ToPortId
+        {
+            get { return Entity != null ? Entity.ToPortId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ToPortId, value))
+                    {
+                        Entity.ToPortId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.ToPortId);
+                }
+            }
+        }
+
+        public string VES_ID
+        {
+            get { return Entity != null ? Entity.VES_ID : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.VES_ID, value))
+                    {
+                        Entity.VES_ID = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.VES_ID);
+                }
+            }
+        }
+
+        public string VesselImoNumber
+        {
+            get { return Entity != null ? Entity.VesselImoNumber : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.VesselImoNumber, value))
+                    {
+                        Entity.VesselImoNumber = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.VesselImoNumber);
+                }
+            }
+        }
+
+        public string CharterId
+        {
+            get { return Entity != null ? Entity.CharterId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CharterId, value))
+                    {
+                        Entity.CharterId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.CharterId);
+                }
+            }
+        }
+
+        public string FromPortId
+        {
+            get { return Entity != null ? Entity.FromPortId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.FromPortId, value))
+                    {
+                        Entity.FromPortId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.FromPortId);
+                }
+            }
+        }
+
+        public string VoyId
+        {
+            get { return Entity != null ? Entity.VoyId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.VoyId, value))
+                    {
+                        Entity.VoyId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.VoyId);
+                }
+            }
+        }
+
+        public int? AwtVesselConfirmationCount
+        {
+            get { return Entity != null ? Entity.AwtVesselConfirmationCount : default(int?); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.AwtVesselConfirmationCount, value))
+                    {
+                        Entity.AwtVesselConfirmationCount = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.AwtVesselConfirmationCount);
+                }
+            }
+        }
+
+        public int? AwtOfficeConfirmationCount
+        {
+            get { return Entity != null ? Entity.AwtOfficeConfirmationCount : default(int?); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.AwtOfficeConfirmationCount, value))
+                    {
+                        Entity.AwtOfficeConfirmationCount = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.AwtOfficeConfirmationCount);
+                }
+            }
+        }
+
+        public string POS_ID
+        {
+            get { return Entity != null ? Entity.POS_ID : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.POS_ID, value))
+                    {
+                        Entity.POS_ID = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.POS_ID);
+                }
+            }
+        }
+
+        public string EospStatus
+        {
+            get { return Entity != null ? Entity.EospStatus : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.EospStatus, value))
+                    {
+                        Entity.EospStatus = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.EospStatus);
+                }
+            }
+        }
+
+        public string BerthStatus
+        {
+            get { return Entity != null ? Entity.BerthStatus : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.BerthStatus, value))
+                    {
+                        Entity.BerthStatus = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.BerthStatus);
+                }
+            }
+        }
+
+        public string UnBerthStatus
+        {
+            get { return Entity != null ? Entity.UnBerthStatus : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.UnBerthStatus, value))
+                    {
+                        Entity.UnBerthStatus = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.UnBerthStatus);
+                }
+            }
+        }
+
+        public string FaopStatus
+        {
+            get { return Entity != null ? Entity.FaopStatus : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.FaopStatus, value))
+                    {
+                        Entity.FaopStatus = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.FaopStatus);
+                }
+            }
+        }
+
+        public string VesselProfileType
+        {
+            get { return Entity != null ? Entity.VesselProfileType : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.VesselProfileType, value))
+                    {
+                        Entity.VesselProfileType = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.VesselProfileType);
+                }
+            }
+        }
+
+        public string LantitudeDirection
+        {
+            get { return Entity != null ? Entity.LantitudeDirection : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.LantitudeDirection, value))
+                    {
+                        Entity.LantitudeDirection = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.LantitudeDirection);
+                }
+            }
+        }
+
+        public string LongitudeDirection
+        {
+            get { return Entity != null ? Entity.LongitudeDirection : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.LongitudeDirection, value))
+                    {
+                        Entity.LongitudeDirection = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.LongitudeDirection);
+                }
+            }
+        }
   }
 }

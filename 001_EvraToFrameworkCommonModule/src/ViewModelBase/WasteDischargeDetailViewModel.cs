@@ -1174,5 +1174,175 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => RemarkHeader);
             }
         }
+
+        public string DischargeType
+        {
+            get { return Entity != null ? Entity.DischargeType : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.DischargeType, value))
+                    {
+                        Entity.DischargeType = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.DischargeType);
+                }
+            }
+        }
+
+        public string CertifiedBy
+        {
+            get { return Entity != null ? Entity.CertifiedBy : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CertifiedBy, value))
+                    {
+                        Entity.CertifiedBy = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.CertifiedBy);
+                }
+            }
+        }
+
+        public string EndLatDirection
+        {
+            get { return Entity != null ? Entity.EndLatDirection : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.EndLatDirection, value))
+                    {
+                        Entity.EndLatDirection = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.EndLatDirection);
+                }
+            }
+        }
+
+        public string EndLongDirection
+        {
+            get { return Entity != null ? Entity.EndLongDirection : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.EndLongDirection, value))
+                    {
+                        Entity.EndLongDirection = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.EndLongDirection);
+                }
+            }
+        }
+
+        public string PortId
+        {
+            get { return Entity != null ? Entity.PortId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PortId, value))
+                    {
+                        Entity.PortId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PortId);
+                }
+            }
+        }
+
+        public string Remarks
+        {
+            get { return Entity != null ? Entity.Remarks : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.Remarks, value))
+                    {
+                        Entity.Remarks = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.Remarks);
+                }
+            }
+        }
+
+        public string StartLatDirection
+        {
+            get { return Entity != null ? Entity.StartLatDirection : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.StartLatDirection, value))
+                    {
+                        Entity.StartLatDirection = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.StartLatDirection);
+                }
+            }
+        }
+
+        public string StartLongDirection
+        {
+            get { return Entity != null ? Entity.StartLongDirection : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.StartLongDirection, value))
+                    {
+                        Entity.StartLongDirection = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.StartLongDirection);
+                }
+            }
+        }
+
+        public string VoyId
+        {
+            get { return Entity != null ? Entity.VoyId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.VoyId, value))
+                    {
+                        Entity.VoyId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.VoyId);
+                }
+            }
+        }
+
+        public string PortName
+        {
+            get { return Entity != null ? Entity.PortName : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PortName, value))
+                    {
+                        Entity.PortName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PortName);
+                }
+            }
+        }
     }
 }

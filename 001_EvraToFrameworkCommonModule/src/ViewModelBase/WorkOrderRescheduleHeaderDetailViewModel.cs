@@ -263,5 +263,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public string IntervalTypeShortName
+        {
+            get { return Entity != null ? Entity.IntervalTypeShortName : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.IntervalTypeShortName, value))
+                    {
+                        Entity.IntervalTypeShortName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.IntervalTypeShortName);
+                }
+            }
+        }
     }
 }

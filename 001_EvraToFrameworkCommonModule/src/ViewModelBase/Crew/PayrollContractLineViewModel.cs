@@ -80,5 +80,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Crew
                 RaisePropertyChanged(() => SelectedItem);
             }
         }
+
+        public string ContractItemNameId
+        {
+            get { return Entity != null ? Entity.ContractItemNameId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ContractItemNameId, value))
+                    {
+                        Entity.ContractItemNameId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.ContractItemNameId);
+                }
+            }
+        }
     }
 }

@@ -214,5 +214,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Documents
                 RaisePropertyChanged(() => Thumbnail);
             }
         }
+
+        public string DocumentCategory
+        {
+            get { return Entity != null ? Entity.DocumentCategory : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.DocumentCategory, value))
+                    {
+                        Entity.DocumentCategory = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.DocumentCategory);
+                }
+            }
+        }
     }
 }

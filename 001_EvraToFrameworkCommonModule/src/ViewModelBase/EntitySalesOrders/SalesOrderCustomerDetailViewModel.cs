@@ -207,5 +207,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
                 RaisePropertyChanged(() => CmpId);
             }
         }
+
+        public string CustCmpId
+        {
+            get { return Entity != null ? Entity.CustCmpId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CustCmpId, value))
+                    {
+                        Entity.CustCmpId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.CustCmpId);
+                }
+            }
+        }
     }
 }

@@ -88,5 +88,56 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
                 RaisePropertyChanged(() => CompanyLookup);
             }
         }
+
+        public string CustCmpId
+        {
+            get { return Entity != null ? Entity.CustCmpId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CustCmpId, value))
+                    {
+                        Entity.CustCmpId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.CustCmpId);
+                }
+            }
+        }
+
+        public string CustCmpCoyId
+        {
+            get { return Entity != null ? Entity.CustCmpCoyId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CustCmpCoyId, value))
+                    {
+                        Entity.CustCmpCoyId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.CustCmpCoyId);
+                }
+            }
+        }
+
+        public string CustCmpDesc
+        {
+            get { return Entity != null ? Entity.CustCmpDesc : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CustCmpDesc, value))
+                    {
+                        Entity.CustCmpDesc = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.CustCmpDesc);
+                }
+            }
+        }
 	}
 }

@@ -1198,5 +1198,260 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
                 RaisePropertyChanged(() => LineReference);
             }
         }
+
+        public string Account
+        {
+            get { return Entity != null ? Entity.Account : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.Account, value))
+                    {
+                        Entity.Account = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.Account);
+                }
+            }
+        }
+
+        public string EntityVesselShortCode
+        {
+            get { return Entity != null ? Entity.EntityVesselShortCode : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.EntityVesselShortCode, value))
+                    {
+                        Entity.EntityVesselShortCode = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.EntityVesselShortCode);
+                }
+            }
+        }
+
+        public string Aux7ShortCode
+        {
+            get { return Entity != null ? Entity.Aux7ShortCode : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.Aux7ShortCode, value))
+                    {
+                        Entity.Aux7ShortCode = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.Aux7ShortCode);
+                }
+            }
+        }
+
+        public string Aux8ShortCode
+        {
+            get { return Entity != null ? Entity.Aux8ShortCode : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.Aux8ShortCode, value))
+                    {
+                        Entity.Aux8ShortCode = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.Aux8ShortCode);
+                }
+            }
+        }
+
+        public string Aux9ShortCode
+        {
+            get { return Entity != null ? Entity.Aux9ShortCode : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.Aux9ShortCode, value))
+                    {
+                        Entity.Aux9ShortCode = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.Aux9ShortCode);
+                }
+            }
+        }
+
+        public string ExpenseShortCode
+        {
+            get { return Entity != null ? Entity.ExpenseShortCode : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ExpenseShortCode, value))
+                    {
+                        Entity.ExpenseShortCode = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.ExpenseShortCode);
+                }
+            }
+        }
+
+        public string GroupShortCode
+        {
+            get { return Entity != null ? Entity.GroupShortCode : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.GroupShortCode, value))
+                    {
+                        Entity.GroupShortCode = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.GroupShortCode);
+                }
+            }
+        }
+
+        public string Hfmc1ShortCode
+        {
+            get { return Entity != null ? Entity.Hfmc1ShortCode : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.Hfmc1ShortCode, value))
+                    {
+                        Entity.Hfmc1ShortCode = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.Hfmc1ShortCode);
+                }
+            }
+        }
+
+        public string Hfmc3ShortCode
+        {
+            get { return Entity != null ? Entity.Hfmc3ShortCode : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.Hfmc3ShortCode, value))
+                    {
+                        Entity.Hfmc3ShortCode = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.Hfmc3ShortCode);
+                }
+            }
+        }
+
+        public string DepartmentShortCode
+        {
+            get { return Entity != null ? Entity.DepartmentShortCode : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.DepartmentShortCode, value))
+                    {
+                        Entity.DepartmentShortCode = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.DepartmentShortCode);
+                }
+            }
+        }
+
+        public string EmployeeShortCode
+        {
+            get { return Entity != null ? Entity.EmployeeShortCode : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.EmployeeShortCode, value))
+                    {
+                        Entity.EmployeeShortCode = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.EmployeeShortCode);
+                }
+            }
+        }
+
+        public string ProjectShortCode
+        {
+            get { return Entity != null ? Entity.ProjectShortCode : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ProjectShortCode, value))
+                    {
+                        Entity.ProjectShortCode = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.ProjectShortCode);
+                }
+            }
+        }
+
+        public string InvDocumentId
+        {
+            get { return Entity != null ? Entity.InvDocumentId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.InvDocumentId, value))
+                    {
+                        Entity.InvDocumentId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.InvDocumentId);
+                }
+            }
+        }
+
+        public string CloudDocumentId
+        {
+            get { return Entity != null ? Entity.CloudDocumentId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CloudDocumentId, value))
+                    {
+                        Entity.CloudDocumentId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.CloudDocumentId);
+                }
+            }
+        }
+
+        public string Auxiliary
+        {
+            get { return Entity != null ? Entity.Auxiliary : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.Auxiliary, value))
+                    {
+                        Entity.Auxiliary = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.Auxiliary);
+                }
+            }
+        }
     }
 }

@@ -142,5 +142,56 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
                 RaisePropertyChanged(() => CompanyLookup);
             }
         }
+
+        public string CustomerCompanyId
+        {
+            get { return Entity != null ? Entity.CustomerCompanyId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CustomerCompanyId, value))
+                    {
+                        Entity.CustomerCompanyId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.CustomerCompanyId);
+                }
+            }
+        }
+
+        public string CustomerCoyId
+        {
+            get { return Entity != null ? Entity.CustomerCoyId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CustomerCoyId, value))
+                    {
+                        Entity.CustomerCoyId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.CustomerCoyId);
+                }
+            }
+        }
+
+        public string CustomerCompanyName
+        {
+            get { return Entity != null ? Entity.CustomerCompanyName : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CustomerCompanyName, value))
+                    {
+                        Entity.CustomerCompanyName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.CustomerCompanyName);
+                }
+            }
+        }
 	}
 }

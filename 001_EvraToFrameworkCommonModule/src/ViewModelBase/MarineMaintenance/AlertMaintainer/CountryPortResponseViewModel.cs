@@ -144,5 +144,73 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.MarineMaintenance.AlertMa
             base.Cleanup();
         }
         #endregion
+
+        public string CountryId
+        {
+            get { return Entity != null ? Entity.CountryId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CountryId, value))
+                    {
+                        Entity.CountryId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.CountryId);
+                }
+            }
+        }
+
+        public string CountryName
+        {
+            get { return Entity != null ? Entity.CountryName : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CountryName, value))
+                    {
+                        Entity.CountryName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.CountryName);
+                }
+            }
+        }
+
+        public int NumberOfPorts
+        {
+            get { return Entity != null ? Entity.NumberOfPorts : default(int); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.NumberOfPorts, value))
+                    {
+                        Entity.NumberOfPorts = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.NumberOfPorts);
+                }
+            }
+        }
+
+        public string NoOfPortText
+        {
+            get { return Entity != null ? Entity.NoOfPortText : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.NoOfPortText, value))
+                    {
+                        Entity.NoOfPortText = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.NoOfPortText);
+                }
+            }
+        }
     }
 }
