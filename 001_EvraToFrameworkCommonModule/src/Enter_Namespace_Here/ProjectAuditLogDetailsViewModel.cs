@@ -1,4 +1,3 @@
-using EvraTo.Framework.Common.Helper;
 using EvraTo.Framework.Common.Model.Marine.Maintainer.Project;
 using EvraTo.Framework.Common.ViewModel;
 using System;

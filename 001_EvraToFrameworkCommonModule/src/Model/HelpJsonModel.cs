@@ -1,7 +1,6 @@
 using Newtonsoft.Json.Linq;
 using System;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Services.Data;
 using EvraTo.Framework.Common.ViewModel;
 using System.Text.RegularExpressions;
 namespace EvraTo.Framework.Common.Module.Model

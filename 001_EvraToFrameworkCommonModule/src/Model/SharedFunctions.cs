@@ -25,7 +25,6 @@ using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.Shared.Enumerations.Purchasing;
 using EvraTo.Framework.Common.DataServices;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.Reporting;
-using EvraTo.Framework.Common.FrameworkConstants;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.BaseContracts;
 using EvraTo.Framework.Common.Model.DocumentAPI;

@@ -1,8 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using Telerik.Windows.Controls;
-using EvraTo.Framework.Core;
-using EvraTo.Framework.Common.Module.Resources;
 
 namespace EvraTo.Framework.Common.Module.View
 {

@@ -7,7 +7,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Navigation;
-using EvraTo.Framework.Common.Module.Resources;
 using EvraTo.Framework.Common.Module.ViewModel;
 using EvraTo.Framework.Resource.NotificationLog;
 

@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using EvraTo.Framework.Common.Module.ViewModel;
-using EvraTo.Framework.Common.Module.ViewModel.DataModel;
 using EvraTo.Framework.Resource.Controls;
 
 namespace EvraTo.Framework.Common.Module.View

@@ -1,5 +1,4 @@
 using System.Windows.Controls;
-using EvraTo.ResourceStrings;
 
 namespace EvraTo.Framework.Common.Module.View
 {

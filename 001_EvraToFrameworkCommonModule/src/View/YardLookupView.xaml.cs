@@ -1,6 +1,5 @@
 using System.Windows.Controls;
 using EvraTo.Framework.Resource.Controls;
-using EvraTo.ResourceStrings;
 
 namespace EvraTo.Framework.Common.Module.View
 {

@@ -11,11 +11,9 @@ using EvraTo.DataServices.Shared.Contracts.Vessel;
 using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Framework.Common.Module.Helper;
 using EvraTo.Framework.Common.Module.Model;
-using EvraTo.Framework.Common.Module.Service;
 using EvraTo.Framework.Common.Module.ViewModel.Vessel;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ModuleNavigation.HazOcs;
-using EvraTo.Framework.Common.ModuleNavigation.VesselManagement.Parameter;
 using EvraTo.Framework.Common.ModuleNavigation.VoyageReporting;
 using EvraTo.Framework.Common.ViewModel;
 

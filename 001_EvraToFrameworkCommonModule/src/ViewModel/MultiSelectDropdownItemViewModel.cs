@@ -2,7 +2,6 @@
 
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Service;
 using EvraTo.Framework.Common.ViewModel;
 
 #endregion Using

@@ -4,11 +4,7 @@ using System.Linq.Expressions;
 using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
-using EvraTo.Framework.Common.Auxiliary;
-using EvraTo.Framework.Common.Factories;
-using EvraTo.Framework.Common.PublishEvents;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Validation;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

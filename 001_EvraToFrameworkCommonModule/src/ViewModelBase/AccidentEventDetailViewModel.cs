@@ -9,7 +9,6 @@ using EvraTo.Framework.Common;
 using EvraTo.Framework.Common.ViewModel;
 using GalaSoft.MvvmLight.Command;
 using System.Windows;
-using EvraTo.Common.Graphics.Helpers;
 using EvraTo.Framework.Common.Services;
 using System.Threading;
 

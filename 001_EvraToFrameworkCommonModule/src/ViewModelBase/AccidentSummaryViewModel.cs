@@ -5,7 +5,6 @@ using System.Linq.Expressions;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.HazardousOccurrences;
-using EvraTo.DataServices.ShipSure.DAL.CollectionClasses;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;

@@ -8,7 +8,6 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.Framework.Common.Enums;
 #endregion
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

@@ -1,4 +1,3 @@
-using EvraTo.Framework.Common.StaticBase;
 using System;
 using EvraTo.DataServices.Shared;
 using SD.LLBLGen.Pro.ORMSupportClasses;
@@ -7,9 +6,6 @@ using System.Linq.Expressions;
 using System.Reflection;
 using SD.LLBLGen.Pro.LinqSupportClasses;
 using EvraTo.DataServices.Shared.Utilities;
-using EvraTo.Contracts.EntityClasses;
-using System.Linq.Dynamic;
-using EvraTo.Framework.Common.StaticBase;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
 using EvraTo.Framework.Common.ViewModel;
 

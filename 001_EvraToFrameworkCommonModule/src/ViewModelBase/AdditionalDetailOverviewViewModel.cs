@@ -1,7 +1,6 @@
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     using EvraTo.Contracts.Custom.CrewOnBoard;
-    using EvraTo.Framework.Common.Commands;
     using EvraTo.Framework.Common.Services;
     using EvraTo.Framework.Common.ViewModel;
 

@@ -3,10 +3,8 @@ using System.Threading;
 using System.Threading.Tasks;
 using Telerik.Windows.Controls;
 using EvraTo.DataServices.Shared.Contracts;
-using EvraTo.Framework.Common.Dialog;
 using EvraTo.Framework.Common.Model.Accounts;
 using EvraTo.Framework.Common.Module.Utility;
-using EvraTo.Framework.Common.Prism.Contracts;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource;
 

@@ -4,11 +4,7 @@ using System;
 using System.ComponentModel;
 using EvraTo.Contracts.Custom.Replication;
 using EvraTo.Contracts.Enums;
-using EvraTo.DataServices.ShipSure.DAL.CollectionClasses;
-using EvraTo.DataServices.ShipSure.DAL.DaoClasses;
 using EvraTo.DataServices.ShipSure.DAL.HelperClasses;
-using EvraTo.Framework.Common.Configuration;
-using EvraTo.Framework.Common.ServerConnectivity;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

@@ -8,7 +8,6 @@ using EvraTo.Contracts.Custom.Maintainer;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.Model.Maintainer.Enums;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance;
 using EvraTo.Framework.Common.Services;

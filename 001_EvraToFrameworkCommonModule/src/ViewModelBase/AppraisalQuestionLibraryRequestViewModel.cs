@@ -5,16 +5,9 @@ using System.Windows.Controls;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.Custom.Maintainer;
-using EvraTo.Contracts.Entity.Maintainer;
 using GalaSoft.MvvmLight.CommandWpf;
-using EvraTo.Framework.Common.Constants;
-using EvraTo.Framework.Common.MVVM;
-using EvraTo.Framework.Common.ViewModel.MessageBoxOption;
-using EvraTo.Framework.Common.Service;
 using EvraTo.Framework.Resource.UserControls.MiscUserControls.PictureUpload;
 using EvraTo.Framework.Resource.UserControls.MiscUserControls.AttachmentUpload;
-using EvraTo.Framework.Common.Module.ViewModelBase.BaseViewModel.CompanyCompliance;
-using EvraTo.DataServices.Shared.AJAXTypes.DataHandlers;
 using GalaSoft.MvvmLight.Command;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

@@ -11,11 +11,9 @@ using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Maintainer;
 using EvraTo.Framework.Common.Helpers;
-using EvraTo.Framework.Common.Model.List;
 using EvraTo.Framework.Common.Module.Model;
 using EvraTo.Framework.Common.ViewModel;
 using GalaSoft.MvvmLight.Command;
-using EvraTo.Framework.Common.ModuleNavigation.Maintainer;
 using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

@@ -1,8 +1,6 @@
 using System.Linq.Expressions;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.DataServices.Shared.Enumerations.PlannedMaintenance;
-using EvraTo.DataServices.ShipSure.Security.Services.Users;
-using EvraTo.Framework.Common.Security;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 

@@ -4,17 +4,11 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
 using EvraTo.DataServices.Shared.Contracts.CargoOps;
-using EvraTo.Framework.Common.Attribute;
-using EvraTo.Framework.Common.Dialog;
 using EvraTo.Framework.Common.Model.Accounts;
-using EvraTo.Framework.Common.Model.BaseData;
 using EvraTo.Framework.Common.Model.Purchasing;
 using EvraTo.Framework.Common.Module.Patterns.Wizard;
 using EvraTo.Framework.Common.Module.Utility;
-using EvraTo.Framework.Common.Prism.Contracts;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Base;
-using EvraTo.Framework.Common.ViewModel.Model;
 using EvraTo.Framework.Resource;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

@@ -4,7 +4,6 @@ using System.Linq;
 using EvraTo.Contracts.Custom.HotelDefectManager;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.Framework.Common.Mediators;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource;
 

@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.Catalogue;
 using EvraTo.Contracts.Custom.Purchasing;
 using EvraTo.Framework.Common.Model.Purchasing;
-using EvraTo.Framework.Common.Service;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

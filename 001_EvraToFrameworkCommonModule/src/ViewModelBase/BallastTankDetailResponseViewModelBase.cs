@@ -1,6 +1,4 @@
 using EvraTo.Contracts.Custom.EnvironmentalManagement;
-using EvraTo.Contracts.DTO.EnvironmentalManagement;
-using EvraTo.DataServices.Services;
 using EvraTo.Framework.Common.ViewModel;
 using System.Linq.Expressions;
 

@@ -8,7 +8,6 @@ using SD.LLBLGen.Pro.ORMSupportClasses;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.DataServices.ShipSure.DAL.EntityClasses;
 using EvraTo.DataServices.ShipSure.DAL.FactoryClasses;
-using EvraTo.DataServices.ShipSure.DAL.RelationClasses;
 using EvraTo.DataServices.ShipSure.DAL.HelperClasses;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

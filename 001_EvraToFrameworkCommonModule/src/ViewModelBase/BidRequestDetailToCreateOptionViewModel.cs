@@ -3,7 +3,6 @@ using GalaSoft.MvvmLight.CommandWpf;
 using System;
 using System.Linq.Expressions;
 using EvraTo.Contracts.Custom.Budget;
-using EvraTo.Framework.Common.ViewModelService;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using static EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Contracts.Custom.Budget.BidRequestDetailToCreateOption>;

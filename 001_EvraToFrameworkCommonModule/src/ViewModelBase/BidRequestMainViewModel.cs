@@ -4,10 +4,8 @@ using System.Linq;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.Contracts.DtoClasses.BidRequestMainTypes;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.Extensions;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Resources;
 
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

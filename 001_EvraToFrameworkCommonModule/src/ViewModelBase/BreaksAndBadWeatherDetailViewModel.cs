@@ -4,10 +4,7 @@ using System.Linq;
 using Microsoft.Practices.ObjectBuilder2;
 using EvraTo.Contracts.Custom.VoyageReporting;
 using EvraTo.DataServices.Shared.Enumerations.Common;
-using EvraTo.DataServices.Shared.Enumerations.Voyage;
-using EvraTo.Framework.Common.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelBase.VoyageReporting;
-using EvraTo.Framework.Common.ServiceContracts.Vessel;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 

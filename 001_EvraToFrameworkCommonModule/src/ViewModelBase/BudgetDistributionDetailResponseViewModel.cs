@@ -1,7 +1,6 @@
 using System;
 using System.Globalization;
 using System.Linq.Expressions;
-using EvraTo.Framework.Common.Implementation;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.Budget;
 

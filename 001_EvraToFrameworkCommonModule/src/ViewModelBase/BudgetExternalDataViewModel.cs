@@ -1,6 +1,5 @@
 using System;
 using System.Linq.Expressions;
-using EvraTo.Framework.Common.Implementation;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.Custom.Budget;
 

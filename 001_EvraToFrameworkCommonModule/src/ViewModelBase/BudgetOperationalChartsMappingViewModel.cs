@@ -7,7 +7,6 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.Custom;
 using EvraTo.Framework.Common.Resources.Languages;
 using EvraTo.Contracts.Resources;
-using EvraTo.Framework.Common.Binding;
 using EvraTo.Framework.Common.DataServices;
 using Telerik.Windows.Controls;
 

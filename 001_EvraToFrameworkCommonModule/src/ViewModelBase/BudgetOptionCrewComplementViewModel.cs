@@ -5,7 +5,6 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.Custom.Budget;
 using EvraTo.Framework.Common.Services;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.Framework.Common.Utilities;
 using System.Reflection;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

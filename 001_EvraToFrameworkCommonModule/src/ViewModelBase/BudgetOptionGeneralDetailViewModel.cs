@@ -1,21 +1,10 @@
 using System;
 using System.Linq;
-using EvraTo.Framework.Common.Constants;
-using EvraTo.Framework.Common.Module.CustomFilterUI.Entities;
-using EvraTo.Framework.Common.Module.Helpers;
-using EvraTo.Framework.Common.Module.Models.ViewModel;
-using EvraTo.Framework.Common.Module.ViewModels.Base;
-using EvraTo.Framework.Common.Module.ViewModels.Lookup;
 using EvraTo.Framework.Common.Services;
-using EvraTo.DataServices.SDContracts;
 using EvraTo.DataServices.ShipSure.DAL.HelperClasses;
 using EvraTo.DataServices.ShipSure.DAL.Linq;
-using EvraTo.DataServices.ShipSure.DAL.Linq.Agents;
-using EvraTo.DataServices.ShipSure.DAL.Linq.Common;
 using System.Collections.Generic;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.Constants.Modules;
-using EvraTo.Framework.Common.Module.Shared.Constants;
 using EvraTo.Contracts.Custom.Budget;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

@@ -2,8 +2,6 @@ using System;
 using System.Linq;
 using EvraTo.Contracts.Custom.Budget;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
-using EvraTo.Framework.Common.Messaging.BaseMessaging;
-using EvraTo.Framework.Common.Module.Infrastructure.Common.Mail;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;

@@ -6,22 +6,15 @@ using System.Linq.Expressions;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel;
 using EvraTo.DataServices.Shared;
-using EvraTo.Framework.Common.Module.Contracts;
-using EvraTo.Framework.Common.ViewModel.Core;
 using EvraTo.DataServices.Shared.Contracts.Crew;
-using EvraTo.Framework.Common.View.Controls.Controls;
-using EvraTo.DataServices.Shared.Contracts.ExceptionHandling;
-using EvraTo.Framework.Common.Exceptions;
 using Telerik.Windows.Documents.Spreadsheet.Model;
 using Telerik.Windows.Controls;
-using EvraTo.Framework.Common.Contracts;
 using EvraTo.DataServices.Shared.Enumerations;
 using System.Windows.Documents;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Services;
 using Microsoft.Practices.Prism.Commands;
 using GalaSoft.MvvmLight.Command;
-using EvraTo.Framework.Common.DataService;
 using EvraTo.Framework.Common.Model.Crew;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

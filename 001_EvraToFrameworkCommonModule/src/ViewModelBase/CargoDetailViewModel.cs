@@ -9,7 +9,6 @@ using System.Linq;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using System.Linq.Expressions;
 using EvraTo.Framework.Common.Module.ViewModelBase.OnboardCrewing;
-using EvraTo.DataServices.Shared.Contracts.Port;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

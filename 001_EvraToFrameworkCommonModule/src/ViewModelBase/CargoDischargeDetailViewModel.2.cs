@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Threading.Tasks;
-using EvraTo.DataServices.Shared.ViewModelBase;
 using EvraTo.Contracts.Custom;
 using System.Linq.Expressions;
 using EvraTo.Framework.Common.ViewModel;
@@ -9,7 +8,6 @@ using EvraTo.Framework.Common.Services;
 using System.Threading;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Contracts.Custom.EnvironmentalManagement;
-using EvraTo.Framework.Common.Module.Message;
 using EvraTo.DataServices.Shared.Enumerations;
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

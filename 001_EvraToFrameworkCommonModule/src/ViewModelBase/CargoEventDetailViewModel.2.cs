@@ -9,7 +9,6 @@ using System.Threading;
 using EvraTo.DataServices.Shared.Contracts;
 using System.Collections.Generic;
 using System.Linq;
-using EvraTo.Contracts.Common.Custom;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.VoyageReporting;

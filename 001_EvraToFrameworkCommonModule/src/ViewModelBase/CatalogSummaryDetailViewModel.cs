@@ -2,7 +2,6 @@ using EvraTo.Contracts.Custom.Catalogue;
 using EvraTo.Framework.Common.ViewModel;
 using System.Reflection;
 using EvraTo.Contracts;
-using EvraTo.Contracts.Generic;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -5,17 +5,14 @@ using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.Common;
 using EvraTo.Contracts.Custom.Purchasing;
 using EvraTo.Contracts.Custom.Accounts;
-using EvraTo.Framework.Common.Integrator.Services;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.ViewModel;
 using System.Threading;
-using EvraTo.Framework.ResourceMessage;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.Purchasing;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.Framework.Common.DataServices.CoreApiServices;
-using EvraTo.Framework.Common.DataServices.DataClasses.CoreAPIRequests;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -11,7 +11,6 @@ using EvraTo.Framework.Common.Module.ViewModel.Attachments;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
 using EvraTo.DataServices.Shared.Constants;
-using EvraTo.Framework.Common.ModuleNavigation.Data;
 using EvraTo.Framework.Common.Model.Data;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.ModuleNavigation;

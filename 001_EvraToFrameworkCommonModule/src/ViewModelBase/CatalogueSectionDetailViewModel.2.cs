@@ -3,17 +3,14 @@ using System;
 using System.Linq;
 using EvraTo.Contracts.Custom.Catalogue;
 using EvraTo.DataServices.Shared.Contracts;
-using EvraTo.DataServices.Shared.Contracts.Shipsure;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.Shared.Enumerations.Document;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Msgs;
 using EvraTo.Framework.Resource;
 using Telerik.Windows.Controls;
 using EvraTo.Framework.Common.Module.ViewModel.Attachments;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
-using EvraTo.Framework.Common.Module.ViewModelBase.Attachments;
 using EvraTo.Framework.Common;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

@@ -1,10 +1,8 @@
 using System;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
 using EvraTo.DataServices.Shared.Enumerations.Common;
-using EvraTo.Framework.Common.DataService;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Msgs;
 using EvraTo.Framework.Resource;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

@@ -1,4 +1,3 @@
-using EvraTo.Contracts.Common.Custom;
 using EvraTo.Contracts.Custom.Certificates;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Enumerations;

@@ -1,10 +1,8 @@
 using System;
 using EvraTo.Contracts.Custom.DefectManager;
-using EvraTo.DataServices.Api.Common.CoreAPI;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.Framework.Common.Events;
-using EvraTo.Framework.Common.Module.ViewModel.Defect;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

@@ -2,7 +2,6 @@ using System;
 using System.Linq.Expressions;
 using System.Threading.Tasks;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.DataServices.Shared.ServiceResponseBase;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Contracts.DtoClasses;
 using System.Threading;

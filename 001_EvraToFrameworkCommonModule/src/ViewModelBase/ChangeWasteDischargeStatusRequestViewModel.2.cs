@@ -1,5 +1,4 @@
 using System;
-using EvraTo.DataServices.Shared.ViewModelBase;
 using EvraTo.Contracts.Custom;
 using System.Linq.Expressions;
 using EvraTo.Framework.Common.ViewModel;

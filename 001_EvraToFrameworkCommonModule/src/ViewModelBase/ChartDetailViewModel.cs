@@ -3,12 +3,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using EvraTo.Contracts.DtoClasses;
     using EvraTo.DataServices.Shared.Enumerations;
     using EvraTo.DataServices.Shared.Enumerations.Accounts;
-    using EvraTo.DataServices.ShipSure.DAL.Enumerations;
     using EvraTo.DataServices.ShipSure.DAL.EntityClasses;
     using EvraTo.Framework.Common.Services;
     using EvraTo.Framework.Common.ViewModel;
     using System;
-    using EvraTo.DataServices.Shared.ExtensionMethods;
 
     public partial class ChartDetailViewModel : BaseEntityWrapper<ChartDetail>
     {

@@ -1,6 +1,4 @@
 using System;
-using EvraTo.DataServices.ShipSure.DAL.CollectionClasses;
-using EvraTo.DataServices.ShipSure.DAL.DaoClasses;
 using EvraTo.DataServices.ShipSure.DAL.EntityClasses;
 using EvraTo.DataServices.ShipSure.DAL.FactoryClasses;
 using EvraTo.DataServices.ShipSure.DAL.HelperClasses;

@@ -2,17 +2,14 @@ using System;
 using System.Windows;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.DialogViewModel;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
 using GalaSoft.MvvmLight.Command;
-using EvraTo.Framework.ViewModel.DataManagement.EntityVMs;
 using System.Windows.Controls;
 using EvraTo.Contracts;
 using System.Security.Policy;
 using EvraTo.Framework.Common.Interface;
 using EvraTo.Contracts.DtoClasses.ChartHeaderTypes;
-using EvraTo.Framework.Common.UnityHelper;
 
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

@@ -4,7 +4,6 @@ using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
 
 using EvraTo.Contracts;
-using EvraTo.Contracts.CommonTypes;
 using EvraTo.Contracts.Custom.VoyageReporting;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.DataServices.Shared.Contracts.Common;

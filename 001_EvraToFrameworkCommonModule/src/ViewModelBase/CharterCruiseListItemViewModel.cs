@@ -1,15 +1,9 @@
 using System;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ErrorManager;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Contracts.DataServices;
-using EvraTo.DataServices.Shared.Contracts.VesselOperations;
 using EvraTo.Contracts.DataServices.Queries.VesselOperations;
-using EvraTo.Framework.Common.Popup;
-using EvraTo.Framework.Common.Message;
-using EvraTo.Contracts.DataServices.Queries.Common;
 using GalaSoft.MvvmLight.Messaging;
-using EvraTo.Framework.Common.Constants;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.Framework.Common.ModuleNavigation.VoyageReporting;
 

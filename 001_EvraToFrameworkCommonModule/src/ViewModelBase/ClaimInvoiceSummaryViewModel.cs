@@ -6,7 +6,6 @@ using EvraTo.Contracts;
 using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
-using EvraTo.DataServices.Shared.Enumerations.Ship;
 using EvraTo.DataServices.Shared.UserIdentity;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Services;

@@ -2,7 +2,6 @@ using System;
 using System.Linq.Expressions; 
 using EvraTo.DataServices.Shared.Contracts.Accounts; 
 using EvraTo.Framework.Common.Model; 
-using EvraTo.Framework.Common.Utility; 
 using EvraTo.Framework.Common.ViewModel; 
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

@@ -1,8 +1,6 @@
 using System;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.GrossPayroll;
-using EvraTo.Contracts.Custom.PrincipalDb;
-using EvraTo.DataServices.LLBL;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.ShipSure;
 using EvraTo.DataServices.ShipSure.DAL;
@@ -13,16 +11,13 @@ using EvraTo.Framework.Resource.Helpers;
 using System.Threading;
 using GalaSoft.MvvmLight;
 using System.Windows;
-using EvraTo.Contracts.Custom.PayloadReactPortal;
 using Newtonsoft.Json;
 using System.Management;
 using System.Diagnostics;
 using System.Windows.Controls;
 using System.Text.RegularExpressions;
 using Telerik.Windows.Controls;
-using EvraTo.DataServices.PayloadServices;
 using Telerik.Windows.Documents.Spreadsheet.Utilities;
-using EvraTo.DataServices.ShipSureServices;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Linq.Expressions;
 using System.Threading;
-using EvraTo.Contracts.Custom.CommonEntity;
 using EvraTo.Contracts.Custom.GrossPayroll;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
 using EvraTo.Framework.Common.Module.ViewModel;

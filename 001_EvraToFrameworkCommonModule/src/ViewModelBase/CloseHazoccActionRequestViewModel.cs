@@ -3,7 +3,6 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Contracts.Custom.HazardousOccurrences;
 using System.Linq.Expressions;
 using EvraTo.Framework.Resource;
-using EvraTo.Framework.Common.Common;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

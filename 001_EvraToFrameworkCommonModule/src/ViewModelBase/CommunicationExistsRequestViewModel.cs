@@ -1,11 +1,7 @@
 namespace EvraTo.Framework.Common.Module.ViewModelBase {
     using EvraTo.Framework.Common.Services;
     using EvraTo.Framework.Common.ViewModel;
-    using EvraTo.Framework.Common.ViewModel.ModelValidation;
-    using EvraTo.Framework.Common.ViewModel.ViewModelValidation;
-    using EvraTo.Framework.Common.ViewModel.ViewValidation;
     using EvraTo.DataServices.Shared.Contracts.Vessel;
-    using EvraTo.DataServices.Shared.Entities.Vessel;
     using System;
     
     /// <summary>

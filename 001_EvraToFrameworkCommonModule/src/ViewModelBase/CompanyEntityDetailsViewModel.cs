@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using Telerik.Windows.Controls;
 using EvraTo.DataServices.Shared.Enumerations.Document;
-using EvraTo.DataServices.Shared.Extensions;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Accounts;
 using EvraTo.Framework.Common.Services;

@@ -4,11 +4,9 @@ using System.Linq.Expressions;
 using System.Threading.Tasks;
 using CommonServiceLocator;
 using EvraTo.Contracts.DtoClasses;
-using EvraTo.Framework.Common.Util;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Purchasing;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Wrappers;
 using EvraTo.Framework.Resource;
 using EvraTo.Contracts.DtoClasses.CompanyProcurementDetailTypes;
 

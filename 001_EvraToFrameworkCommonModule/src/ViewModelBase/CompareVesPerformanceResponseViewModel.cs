@@ -1,9 +1,6 @@
 namespace EvraTo.Framework.Common.Module.ViewModelBase {
     using EvraTo.Framework.Common.Services;
     using EvraTo.Framework.Common.ViewModel;
-    using EvraTo.Framework.Common.ViewModel.ModelValidation;
-    using EvraTo.Framework.Common.ViewModel.ViewModelValidation;
-    using EvraTo.Framework.Common.ViewModel.ViewValidation;
     using EvraTo.Contracts.Custom.Performance;
     using EvraTo.DataServices.Shared.Enumerations.Vessel;
     

@@ -2,12 +2,9 @@ using System;
 using System.Linq.Expressions;
 using CommonServiceLocator;
 using EvraTo.DataServices.Shared.Contracts.Purchasing;
-using EvraTo.Framework.Common.Contracts;
-using EvraTo.Framework.Common.Util;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Purchasing;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Wrappers;
 using EvraTo.Framework.Resource;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

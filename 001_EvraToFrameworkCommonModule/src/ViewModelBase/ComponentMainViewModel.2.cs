@@ -12,7 +12,6 @@ using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.LubeOil;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
-using EvraTo.Framework.Common.Enumerations;
 using EvraTo.Framework.Common.Extensions;
 using EvraTo.Framework.Common.Services;
 using System;

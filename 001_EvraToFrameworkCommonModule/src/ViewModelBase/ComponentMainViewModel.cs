@@ -11,7 +11,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using EvraTo.DataServices.Shared.Enumerations;
     using EvraTo.DataServices.Shared.Enumerations.Vessel;
     using EvraTo.DataServices.Shared.Utilities;
-    using EvraTo.DataServices.VesselServiceCoreAPI.Contracts;
     using EvraTo.Framework.Common.Model;
     using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
     using EvraTo.Contracts.Custom.PlannedMaintenance;

@@ -1,11 +1,8 @@
 using GalaSoft.MvvmLight;
 using System;
 using System.Linq.Expressions;
-using EvraTo.Common.Framework.Module.Common;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
-using EvraTo.DataServices.ShipSure.DAL.Library;
 using EvraTo.Framework.Common;
-using EvraTo.Framework.Common.Entity;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 

@@ -6,15 +6,11 @@ using System.Linq.Expressions;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using GalaSoft.MvvmLight.Command;
-using EvraTo.Framework.Common.Common;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
 using EvraTo.Framework.Common.Command;
-using EvraTo.DataServices.Shared.Contracts.Services;
-using EvraTo.Framework.Common.Controller;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using Telerik.Windows.Controls;
 using System.Windows;
-using EvraTo.Framework.Common.Module.Model.Data;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

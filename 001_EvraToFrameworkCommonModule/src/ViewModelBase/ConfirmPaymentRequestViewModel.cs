@@ -5,7 +5,6 @@ using System.ComponentModel.DataAnnotations;
 using EvraTo.DataServices.Shared.Contracts.UserRole;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Infrastructure.Common;
 using EvraTo.Contracts.Custom.Accounts;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

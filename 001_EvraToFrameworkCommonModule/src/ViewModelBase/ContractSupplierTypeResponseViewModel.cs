@@ -8,12 +8,9 @@ using EvraTo.DataServices.Shared.Contracts.Crew;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Crew;
-using EvraTo.Framework.Common.Common;
 using EvraTo.Framework.Resource;
 using EvraTo.DataServices.Shared.Contracts;
-using EvraTo.Framework.Common.Service;
 using EvraTo.Framework.Common.ViewModel.Data;
-using EvraTo.DataServices.Shared.Contracts.Document;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

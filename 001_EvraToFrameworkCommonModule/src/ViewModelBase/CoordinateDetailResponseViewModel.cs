@@ -3,8 +3,6 @@ using GalaSoft.MvvmLight.Command;
 using System.Linq.Expressions;
 using EvraTo.Contracts.Custom.EnvironmentalManagement.Map;
 using EvraTo.DataServices.Shared;
-using EvraTo.DataServices.Shared.Input;
-using EvraTo.Framework.Common.Exceptions;
 using EvraTo.Framework.Common.ViewModel;
 using Telerik.Windows.Controls.Map;
 using Location = Telerik.Windows.Controls.Map.Location;

@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel.DataAnnotations;
 using EvraTo.Contracts.Custom.PMSLibrary;
-using EvraTo.Framework.Common.DataContract.Common;
 using EvraTo.Framework.Common.ViewModel;
 
 

@@ -3,12 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
-using EvraTo.Contracts.MasterModule;
-using EvraTo.DataServices.Shared.Entities.Common;
-using EvraTo.DataServices.Shared.Entities.Vessel;
-using EvraTo.DataServices.Shared.Entities.VesselPMS;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Services.Interface;
 using EvraTo.Framework.Common.ViewModel;
 using System.Threading;
 

@@ -1,8 +1,5 @@
 using System;
-using EvraTo.Contracts.Custom.CrewList;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
-using EvraTo.DataServices.Shared.Entities.CrewList;
-using EvraTo.DataServices.Shared.Entities.VesselPMS;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Services;

@@ -3,21 +3,14 @@ using System.Linq.Expressions;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.Custom.Maintainer;
-using EvraTo.Contracts.Entity.Maintainer;
 using GalaSoft.MvvmLight.CommandWpf;
-using EvraTo.Framework.Common.Constants;
-using EvraTo.Framework.Common.MVVM;
-using EvraTo.Framework.Common.ViewModel.MessageBoxOption;
-using EvraTo.Framework.Common.Service;
 using System.Windows;
 using System.Windows.Controls;
-using EvraTo.Framework.Common.Module.Message;
 using EvraTo.Framework.Resource.UserControls.MiscUserControls.PictureUpload;
 using EvraTo.Framework.Resource.UserControls.MiscUserControls.AttachmentUpload;
 using System.Windows.Documents.Serialization;
 using EvraTo.DataServices.ShipSure.DAL;
 using Newtonsoft.Json;
-using EvraTo.Framework.Common.Module.ViewModel.BaseViewModel.Company;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -7,16 +7,9 @@ using EvraTo.Contracts;
 using EvraTo.Contracts.Custom;
 using EvraTo.Contracts.Custom.PortPlanning;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.Framework.Common.Converter;
-using EvraTo.Framework.Common.Extension;
-using EvraTo.Framework.Common.Helper;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Model.FileBrowser.Enumerations;
-using EvraTo.Framework.Common.Model.Marine.Constants;
 using EvraTo.Framework.Common.Model.Marine.Enumerations;
-using EvraTo.Framework.Common.Service.Navigation;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Resource.Module.LocalizedStringResource;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

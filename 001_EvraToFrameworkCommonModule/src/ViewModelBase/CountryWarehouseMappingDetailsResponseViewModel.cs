@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.CompilerServices;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.Service;
 
 using EvraTo.Framework.Common.Model.Purchasing;
 

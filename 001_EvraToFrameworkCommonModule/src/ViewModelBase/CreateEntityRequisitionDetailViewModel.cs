@@ -9,8 +9,6 @@ using EvraTo.Contracts.Custom.Purchasing;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.Contracts.Documents;
-using EvraTo.DataServices.Shared.Contracts.Inventory;
 using EvraTo.DataServices.Shared.Contracts.Imo;
 using EvraTo.DataServices.Shared.Contracts.Purchasing;
 using EvraTo.DataServices.Shared.Enumerations;
@@ -22,7 +20,6 @@ using EvraTo.Framework.Common.Module.ViewModelBase.Purchasing;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Model.Purchasing;
-using EvraTo.DataServices.Shared.Contracts.Purchasing.Reports;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -7,23 +7,19 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Purchasing;
 using EvraTo.Framework.Common.Model.SalesOrder;
 using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer;
-using EvraTo.Framework.Common.Models.NotificationContext;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.DataServices.Shared.Contracts.AccountingBase;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.Model.Accounts;
-using EvraTo.Framework.Common.Model.SalesOrder.SalesOrderEnum;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using System.Threading;
 using EvraTo.Framework.Common.Model.NotificationContext;
 using EvraTo.Contracts.Custom.Accounts;
 using GalaSoft.MvvmLight;
-using EvraTo.Framework.Common.Model.ShipsureMaintainer.IssueManagerMaintainer;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

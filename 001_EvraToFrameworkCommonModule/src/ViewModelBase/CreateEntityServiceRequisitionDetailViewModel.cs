@@ -8,18 +8,15 @@ using System.Linq.Expressions;
 using EvraTo.Contracts.Custom.EntityPurchasing;
 using EvraTo.DataServices.ShipSure.DAL;
 using EvraTo.Contracts.Custom;
-using EvraTo.DataServices.Shared.ExceptionHandling;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.Model.Purchasing;
 using EvraTo.Contracts.Web.CustomEntities.PurchasingControlSchema.CustomEntity;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.Purchasing;
-using EvraTo.Contracts.Entities.ShipSureDB;
 using EvraTo.Framework.Resource;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
 using Telerik.Windows.Controls;
-using EvraTo.Framework.Common.Consts;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Module.Patterns.Wizard;
 

@@ -5,8 +5,6 @@ using System.Linq;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Contracts.Purchasing;
 using EvraTo.DataServices.Shared.Enumerations.Common;
-using EvraTo.Framework.Common.DataService;
-using EvraTo.Framework.Common.ErrorLogger;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.Module.ViewModelBase.Purchasing.Generated;
@@ -16,9 +14,6 @@ using GalaSoft.MvvmLight.CommandWpf;
 using EvraTo.Framework.Common.Module.Patterns.Wizard;
 using EvraTo.Framework.Resource.Purchasing;
 using EvraTo.Contracts.Custom.Purchasing;
-using EvraTo.Framework.Common.Module.Services;
-using EvraTo.Contracts.Service.Engine;
-using EvraTo.Framework.Common.Message;
 using WeakReferenceMessenger = GalaSoft.MvvmLight.Messaging.Messenger;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq.Expressions;
 using System.Windows;
 using System.ComponentModel;
-using EvraTo.Framework.Common.Contract.Base;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Services;
 using System.Threading;

@@ -8,8 +8,6 @@ using EvraTo.Contracts.Custom.Crew;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
-using EvraTo.DataServices.Shared.Enum;
-using EvraTo.Framework.Common.Filters;
 using EvraTo.Framework.Common.Helpers;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Crew;

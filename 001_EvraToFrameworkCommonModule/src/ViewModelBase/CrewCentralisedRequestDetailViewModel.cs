@@ -17,9 +17,7 @@ using EvraTo.Framework.Common.Events;
 using EvraTo.Framework.Common.Extensions;
 using EvraTo.Framework.Common.Module.ViewModel.Crew;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
-using EvraTo.Framework.Common.Module.ViewModel.Lookups.Args;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Lookups.Interface;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 

@@ -2,7 +2,6 @@ using GalaSoft.MvvmLight.Command;
 using System.Linq.Expressions;
 using EvraTo.Contracts.Custom.Crew;
 using EvraTo.Contracts.Custom.Event.Crew;
-using EvraTo.Framework.Common.Const;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource.SDMessageHandling;

@@ -2,9 +2,7 @@ using System;
 using System.Linq.Expressions;
 using EvraTo.Contracts;
 using EvraTo.Contracts.Custom.WorkAndRest;
-using EvraTo.DataServices.ShipSure.Types;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Utilities.Extensions;
 using EvraTo.Framework.Common.ViewModel;
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

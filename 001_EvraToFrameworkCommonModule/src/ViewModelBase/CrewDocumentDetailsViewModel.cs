@@ -7,7 +7,6 @@ using EvraTo.Framework.Common.Model.Administration.Port;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Crew;
-using EvraTo.Framework.Common.Model.Administration.Country;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -6,7 +6,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.Contracts.DtoClasses.CrewDocumentTypeLightTypes;
-using EvraTo.Contracts.DtoClasses.CrewDocumentTypeLightTypes.CrewTrainingMatrixFlagDocumentParentTypes;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Services;

@@ -6,20 +6,13 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using GalaSoft.MvvmLight.CommandWpf;
 using EvraTo.DataServices.Shared;
-using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data.PickLists;
-using EvraTo.Framework.Common.Module.ViewModel.Maintenance.CrewMaintenance;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
-using EvraTo.Contracts.Custom.Maintenance.Crew;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Contracts.Custom.Maintenance.Vessel;
-using EvraTo.DataServices.Shared.Enumerations.Maintenance;
-using EvraTo.Framework.Common.Services.Data;
-using EvraTo.Framework.Common.Constants;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

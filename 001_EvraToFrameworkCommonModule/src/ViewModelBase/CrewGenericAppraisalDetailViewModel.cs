@@ -1,10 +1,8 @@
 using EvraTo.Contracts.Custom.Crew;
-using EvraTo.DataServices.CrewingDataserviceAPI;
 using EvraTo.DataServices.Shared.Enumerations;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations; 
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.Framework.Common.Uimessages;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Services;
 using System;

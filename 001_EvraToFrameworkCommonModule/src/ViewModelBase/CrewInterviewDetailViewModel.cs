@@ -1,9 +1,7 @@
 using EvraTo.Contracts.Custom.Crew;
-using EvraTo.DataServices.CrewingDataserviceAPI;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Enumerations;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
-using EvraTo.Framework.Common.Module.ViewModelCommon;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using System;

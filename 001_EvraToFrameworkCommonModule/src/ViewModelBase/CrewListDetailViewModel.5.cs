@@ -8,11 +8,9 @@ using EvraTo.Contracts.DtoClasses;
 using EvraTo.DataServices.Shared.Contracts.Crew;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Crew;
-using EvraTo.Framework.Common.Enumerations;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.Module.Common;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -10,34 +10,15 @@ using EvraTo.Contracts;
 using EvraTo.Contracts.Custom.Crew;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.DataServices.Shared.Contracts;
-using EvraTo.DataServices.Shared.Contracts.ApproveAndAcknowledge;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Contracts.Crew;
-using EvraTo.DataServices.Shared.Contracts.ExternalSystem;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.DataServices.Shared.Enumerations.ApproveAndAcknowledge;
 using EvraTo.DataServices.Shared.Enumerations.Crew;
-using EvraTo.DataServices.Shared.Enumerations.VSManager.JobApprovals;
-using EvraTo.DataServices.Shared.ModuleFactories;
-using EvraTo.Framework.Common.ExtensionMethods;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Crew;
-using EvraTo.Framework.Common.Model.Documents.CVIExport;
-using EvraTo.Framework.Common.Model.DynamicLeftNav;
-using EvraTo.Framework.Common.Model.TaskSchedule;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.StaticResources;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.StaticData;
-using EvraTo.Framework.Common.ViewModel.Workspace;
-using EvraTo.Framework.Common.ViewModel.Workspace.Crew;
-using EvraTo.Framework.Common.ViewModel.Workspace.Planning;
-using EvraTo.Framework.Domain.Entities;
 using EvraTo.Framework.Resource;
-using EvraTo.Framework.Settings.Services;
-using EvraTo.Framework.ViewModel;
-using EvraTo.ServiceClients;
-using EvraTo.ServiceClients.Enumerations;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -6,12 +6,8 @@ using Telerik.Windows.Controls;
 using Telerik.Windows.Data;
 
 using EvraTo.DataServices.Shared.Contracts.Crew;
-using EvraTo.Framework.Common.Knockout;
-using EvraTo.Framework.Common.Enumerations;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Static;
-using EvraTo.Framework.Common.Validation;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Data;
 
@@ -23,14 +19,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using GalaSoft.MvvmLight.Command;
     using GalaSoft.MvvmLight.Messaging;
     using EvraTo.Framework.Common.Model.Crew;
-    using ViewModel.Module.Document;
     using EvraTo.Contracts.DtoClasses;
-    using EvraTo.Framework.Common.Contracts.Data;
     using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
-    using EvraTo.Framework.Common.Module.ViewModel.Module.Crew;
-    using EvraTo.Framework.Common.Module.ViewModel.Module.OfficeCalendar;
-    using Validation.CrewingDetail;
-    using EvraTo.Framework.Common.Static.Const.Crew.PlanningEndorsed;
     using StringComparison = System.StringComparison;
 
     public partial class CrewListDetailViewModel : BaseEntityWrapper<CrewListDetail>, IDragData

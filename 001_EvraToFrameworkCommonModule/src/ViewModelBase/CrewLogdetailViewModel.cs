@@ -6,8 +6,6 @@ using CommonServiceLocator;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
 
-using EvraTo.Framework.Common.Event;
-using EvraTo.Framework.Common.Contracts;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Services;
 using EvraTo.DataServices.Shared.Data;

@@ -1,12 +1,9 @@
 using System;
 using System.Linq.Expressions;
-using EvraTo.Contracts.AppraisalManagement;
 using EvraTo.Contracts.Custom.AppraisalManagement;
 using EvraTo.DataServices.ShipSure.DAL.HelperClasses;
-using EvraTo.DataServices.Shared.Contracts.HR;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Messaging;
-using EvraTo.Framework.Common.Module.HR;
 using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

@@ -3,13 +3,9 @@ using System;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.Crew;
 using EvraTo.Contracts.Models.Crew;
-using EvraTo.Contracts.Models.Crew.Outgoing;
-using EvraTo.DataServices.APIHelper.Custom.Crew;
-using EvraTo.DataServices.DAL.Crew.Custom;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Crew;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Themes;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource;
 

@@ -5,14 +5,10 @@ using System.Windows;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using CefSharp.Wpf;
-using EvraTo.DataServices.Shared.DAL;
 using EvraTo.Framework.Resource.Resource.Common.Alert;
-using EvraTo.Framework.Common.MessageContracts.RequestMessages.Custom.VoyageReporting;
-using EvraTo.Framework.Common.MessageContracts.ResponseMessages.Custom.VoyageReporting;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Contracts.Custom.VoyageReporting.ReportView;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Contracts.Custom.WorkAndRest;
 

@@ -6,13 +6,11 @@ using GalaSoft.MvvmLight.Command;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using EvraTo.Framework.Common.Helper;
 using EvraTo.Framework.Common.Services;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
 using EvraTo.DataServices.Shared.Contracts.Ship;
-using EvraTo.DataServices.Shared.Contracts.GrossPayroll;
 using EvraTo.Contracts.Custom.GrossPayroll;
 using EvraTo.Framework.Common.Module.Helper;
 

@@ -6,16 +6,10 @@ using EvraTo.Framework.Common.Model.Crew;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Contracts.CrewDataContracts;
 using SD.LLBLGen.Pro.ORMSupportClasses;
-using EvraTo.Framework.Common.Module.LLBL.ADODB.EntityClasses;
 using EvraTo.DataServices.Shared.Enumerations.Crew;
-using EvraTo.Framework.Common.Support;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Resource;
 using System.Windows;
-using EvraTo.DataServices.MessageService.WebCalls;
-using EvraTo.DataServices.Shared.Models.Shared;
-using EvraTo.Framework.Common.Module.LLBL.ADODB.DatabaseSpecific;
-using EvraTo.Framework.Common.Module.LLBL.ADODB.FactoryClasses;
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     /// <summary>

@@ -1,6 +1,5 @@
 using System;
 using EvraTo.Contracts.Custom.Crew;
-using EvraTo.DataServices.DAL.EntityClasses;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Crew;
 using EvraTo.Framework.Common.Model;
@@ -8,7 +7,6 @@ using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource;
 using Telerik.Windows.Controls;
-using EvraTo.Framework.Common.TelerikHelper;
 using System.Windows.Controls;
 using EvraTo.Framework.Common.Services;
 

@@ -5,7 +5,6 @@ using System.Runtime.CompilerServices;
 using System.Text.RegularExpressions;
 using System.Windows;
 using EvraTo.Contracts.Custom.Crew;
-using EvraTo.DataServices.Shared.Contracts.Crewing;
 using EvraTo.Framework.Common.Extensions;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;

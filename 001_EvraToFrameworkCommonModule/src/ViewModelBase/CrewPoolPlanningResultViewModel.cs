@@ -3,7 +3,6 @@
 using System;
 
 using EvraTo.Contracts.Custom.Crew;
-using EvraTo.Framework.Common.Helper.Data.Service;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module.Helper.Data.Interface.ContextMenu;
 using EvraTo.Framework.Common.Services;

@@ -3,11 +3,9 @@ using System.Collections.Generic;
 
 using EvraTo.DataServices;
 using EvraTo.Contracts;
-using EvraTo.Contracts.Referral;
 using EvraTo.Framework.Common;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.DataServices.Common.DataProviders;
 using EvraTo.Contracts.Custom.Crew;
 using EvraTo.DataServices.Shared.Enumerations.Crew;
 

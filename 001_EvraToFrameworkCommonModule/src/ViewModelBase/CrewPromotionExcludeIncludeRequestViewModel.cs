@@ -2,11 +2,9 @@ using System;
 
 using EvraTo.DataServices;
 using EvraTo.Contracts;
-using EvraTo.Contracts.Referral;
 using EvraTo.Framework.Common;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.DataServices.Common.DataProviders;
 using EvraTo.Contracts.Custom.Crew;
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

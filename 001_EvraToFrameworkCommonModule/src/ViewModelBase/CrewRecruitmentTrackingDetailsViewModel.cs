@@ -3,15 +3,10 @@ using EvraTo.Contracts.Custom.Crew;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.Model.Crew;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.DataServices.Shared.Contracts.HR;
 using GalaSoft.MvvmLight.Command;
 using System.Windows;
-using EvraTo.Services.CacheService;
 using EvraTo.DataServices.ShipSure.DAL.EntityClasses;
-using EvraTo.Framework.Common.ViewModelBase;
-using EvraTo.DataServices.Shared.Contracts.Computation;
 using EvraTo.Framework.Common.Services;
-using EvraTo.DataServices.Shared.Contracts.Custom.Crew;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

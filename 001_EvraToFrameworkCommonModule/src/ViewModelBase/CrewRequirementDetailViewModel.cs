@@ -33,11 +33,9 @@ using EvraTo.DataServices.Shared.Enumerations;
 #endregion
 
 #region EvraTo.Framework.Common (External References)
-using EvraTo.Framework.Common.Logging;
 using EvraTo.Framework.Common.Model.Crew;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.Constant.Framework;
 #endregion
 
 #endregion End of Using

@@ -26,11 +26,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
     using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
     using EvraTo.Framework.Common.ModuleNavigation.Crew;
-    using EvraTo.Framework.Common.PrismDialog;
     using EvraTo.Framework.Common.Services;
     using EvraTo.Framework.Common.ViewModel;
-    using EvraTo.Framework.Common.ViewModel.Comparers;
-    using EvraTo.Framework.Common.ViewModel.PrismDialog.Comparares;
     using EvraTo.Framework.Resource.Helpers;
 
     using CrewScannedDocDetails = EvraTo.Contracts.Custom.Crew.CrewScannedDocDetails;
@@ -42,7 +39,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using GalaSoft.MvvmLight.Messaging;
 
     using EvraTo.Framework.Common.Helpers;
-    using EvraTo.Framework.Common.ViewModel.SearchBar.EnumerationEventArgs;
 
     /// <summary>
     /// Represents the class that is used to manage the attachments of a seafarer in the application.

@@ -7,7 +7,6 @@ using System.Windows.Controls.Primitives;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Contracts.DtoClasses;
-using EvraTo.Contracts.DtoClasses.CrewServiceOnBoardTypes;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Crew;

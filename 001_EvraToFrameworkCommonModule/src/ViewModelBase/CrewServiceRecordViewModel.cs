@@ -7,14 +7,12 @@ using Sdcontracts;
 
 using EvraTo.Contracts.Custom;
 using EvraTo.Contracts.Custom.Crew;
-using EvraTo.DataServices.EntityClasses;
 using EvraTo.DataServices.ShipSure.DAL.DataAccess;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Crew;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource;
-using EvraTo.DataServices.HelperClasses;
 using SD.LLBLGen.Pro.ORMSupportClasses;
 using EvraTo.DataServices.Shared.Enumerations.Crew;
 using EvraTo.DataServices.Shared.Enumerations;

@@ -6,12 +6,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
     using CommonServiceLocator;
 
-    using EvraTo.Common.Services;
     using EvraTo.Contracts.Custom.ZENNOZA;
     using EvraTo.DataServices.Shared.Enumerations.GrossPayroll;
     using EvraTo.Framework.Common.Services;
     using EvraTo.Framework.Common.ViewModel;
-    using EvraTo.Framework.Common.Module.Base;
     #endregion
 
     /// <summary>

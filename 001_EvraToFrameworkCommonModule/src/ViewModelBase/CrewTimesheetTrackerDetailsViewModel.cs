@@ -4,7 +4,6 @@ using System.Windows;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Module.Base;
 using System.Collections.Generic;
 using EvraTo.Framework.Common.Module.ViewModel.GrossPayroll;
 using EvraTo.DataServices.Shared.Enumerations.GrossPayroll;

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.Custom.Crew;
 using System.Linq;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Helpers;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -1,11 +1,7 @@
 using System;
 using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.Contracts.DtoClasses;
-using EvraTo.DataServices.MasterData;
-using EvraTo.Framework.Common.Constants;
-using EvraTo.Framework.Common.Constants.Enum;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Utilities;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource;
 

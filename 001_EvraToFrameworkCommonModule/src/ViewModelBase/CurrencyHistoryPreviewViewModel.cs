@@ -1,6 +1,4 @@
 using GalaSoft.MvvmLight.Command;
-using EvraTo.Framework.Common.DomainModel;
-using EvraTo.Framework.Common.Helper;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.DataServices.Shared.Contracts.Accounts;

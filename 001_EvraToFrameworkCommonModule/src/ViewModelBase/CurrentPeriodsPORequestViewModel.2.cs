@@ -4,26 +4,18 @@ using EvraTo.Framework.Common.Model.Marine.VesselDetails;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.ViewModel.Authentication;
 using Telerik.Windows.Controls.GridView;
 using GalaSoft.MvvmLight.CommandWpf;
 using EvraTo.DataServices.ShipSure.DAL;
-using EvraTo.Framework.Common.DAL;
 using System.Collections.Generic;
 using System.Linq.Expressions;
-using EvraTo.Framework.Common.Attachment;
-using EvraTo.Framework.Common.ViewModel.AppTables;
 using System.Reflection;
 using Spire.Doc;
 using Spire.Doc.Documents;
 using Spire.Pdf;
-using EvraTo.Framework.Common.Model.Management;
-using EvraTo.Framework.Common.Model.WeatherRoute;
 using EvraTo.Framework.Common.View;
-using XmlTranslationUtil;
 using EvraTo.Framework.Common.Model.Enums;
 using EvraTo.Framework.Common.Model.Vessel;
-using EvraTo.Framework.Common.Model.AppTables;
 using EvraTo.Framework.Common.Model.Marine.VesselDetails;
 namespace EvraTo.Framework.Common.Module.ViewModelBase 
 {

@@ -5,24 +5,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 	using System;
 	using EvraTo.Framework.Common.ViewModel;
 	using EvraTo.Framework.Common.Services;
-    using EvraTo.Framework.Common.Model.Marine.DefectManage;
 
     using EvraTo.Framework.Resource;
-    using EvraTo.Framework.Common.UI.Attributes;
 	using EvraTo.Framework.Common.ViewModel.Data;
 
 	using EvraTo.DataServices.Shared.Enumerations;
-	using EvraTo.DataServices.Shared.Enumerations.ShipSure.Module;
-	using EvraTo.DataServices.Shared.UserInterface;
-	using EvraTo.DataServices.Shared.Enumerations.ShipSure.Dashboard;
-	using EvraTo.DataServices.Shared.Enumerations.ShipSure;
-	using EvraTo.Contracts.Custom.Crewing;
 
 	using GalaSoft.MvvmLight.Command;
     using GalaSoft.MvvmLight.Messaging;
 
     using EvraTo.Framework.Common.Model.Marine.VesselDetails;
-    using EvraTo.Framework.Common.Module.ViewModel.CrewListManager;
     using Ctm = EvraTo.Contracts.Custom.DefectManager;
 
     #endregion

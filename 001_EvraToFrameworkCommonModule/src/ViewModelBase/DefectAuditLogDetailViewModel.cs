@@ -1,7 +1,6 @@
 using System;
 using EvraTo.Contracts.Custom.DefectManager;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.Contracts.Custom.CompanyContact;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 

@@ -2,8 +2,6 @@ using System;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Services;
 using System.Linq.Expressions;
-using EvraTo.Framework.Common.Entity;
-using EvraTo.DataServices.Shared.SP.Marine.Parameters;
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     /// <summary>

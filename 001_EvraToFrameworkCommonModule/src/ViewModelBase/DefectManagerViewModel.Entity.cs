@@ -2,7 +2,6 @@ using System;
 using System.Linq.Expressions;
 using EvraTo.Contracts.Custom.VesselDashboard;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.Framework.Common.Module.Generic;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.ViewModel;

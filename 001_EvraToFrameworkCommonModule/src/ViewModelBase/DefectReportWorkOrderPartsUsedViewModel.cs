@@ -1,10 +1,8 @@
 using GalaSoft.MvvmLight.Command;
 using System;
 using EvraTo.Contracts.Custom.DefectManager;
-using EvraTo.Contracts.FeatureManagement;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations.Common;
-using EvraTo.Framework.Common.EventAggregatorPayload;
 using EvraTo.Framework.Common.Events;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
 using EvraTo.Framework.Common.ViewModel;

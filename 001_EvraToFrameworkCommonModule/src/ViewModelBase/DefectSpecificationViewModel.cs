@@ -2,8 +2,6 @@ using GalaSoft.MvvmLight.Command;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.DefectManager;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Module.Extension;
-using EvraTo.Framework.Common.Service;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

@@ -20,7 +20,6 @@ using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.ModuleNavigation.DefectManager;
 using EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
-using EvraTo.Framework.Common.Services.ViewModelService;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Data;
 using EvraTo.Framework.Common.ViewModel.Data.Enumerations;

@@ -6,7 +6,6 @@ using EvraTo.Contracts.Custom.DefectManager;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.AsyncModels;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

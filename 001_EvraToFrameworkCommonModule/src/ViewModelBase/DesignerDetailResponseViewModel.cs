@@ -11,7 +11,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using EvraTo.Contracts.Custom.MakerMaintainer;
     using EvraTo.DataServices.Shared.Contracts;
     using EvraTo.Framework.Common;
-    using EvraTo.Framework.Common.Module.ViewModel.Constants.Common;
     using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
     using EvraTo.Framework.Common.Services;
     using EvraTo.Framework.Common.ViewModel;

@@ -11,7 +11,6 @@ using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.ModuleNavigation.DrillsAndCampaigns;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModelDecription;
 using EvraTo.Framework.Resource.Images;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

@@ -15,18 +15,11 @@ using EvraTo.DataServices.Shared.Models;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Model;
-using EvraTo.DataServices.Shared.Entities;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
-using EvraTo.DataServices.Shared.Interfaces.Vessel;
-using EvraTo.Framework.Common.Engines;
 using EvraTo.DataServices.Shared.Utility;
 using VesselEnums = EvraTo.DataServices.Shared.Enumerations.Vessel;
-using EvraTo.DataServices.Shared.Entities.Common;
-using EvraTo.DataServices.Shared.Entities.SD;
 using EvraTo.DataServices.Shared.Enumerations.Common;
-using EvraTo.Framework.Common.Constants;
-using EvraTo.Contracts.Custom.VesselDrillAndCampaign;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase {
 	public partial class DrillCampaignMaintainerDetailViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Contracts.Custom.DrillCampaign.DrillCampaignMaintainerDetail> {

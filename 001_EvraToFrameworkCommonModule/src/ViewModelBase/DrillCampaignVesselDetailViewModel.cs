@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using EvraTo.Contracts.Custom.DrillCampaign;
 using EvraTo.DataServices.Shared.Contracts;
-using EvraTo.DataServices.Shared.Enumerations.Engine;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.ViewModel;

@@ -1,13 +1,9 @@
 using GalaSoft.MvvmLight.CommandWpf;
 using EvraTo.Contracts.Custom.EntityPurchasing;
-using EvraTo.Framework.Common.APIService.SdContracts.RequestResponse;
-using EvraTo.Framework.Common.Constants;
 using EvraTo.Framework.Common.DataServices;
 using EvraTo.Framework.Common.Helpers;
 using EvraTo.Framework.Common.Model.Purchasing;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Collections;
-using EvraTo.Framework.Common.ViewModel.General;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

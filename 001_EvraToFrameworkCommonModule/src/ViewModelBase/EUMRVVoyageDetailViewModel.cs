@@ -6,22 +6,16 @@ using GalaSoft.MvvmLight.CommandWpf;
 using EvraTo.DataServices.ShipSure.DAL.EntityClasses;
 using EvraTo.DataServices.ShipSure.DAL.HelperClasses;
 using EvraTo.DataServices.ShipSure.DAL.FactoryClasses;
-using EvraTo.Framework.Common.Resource;
 using Telerik.Windows.Controls;
 using System.Windows.Controls;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.Enumeration;
 using EvraTo.Contracts.DtoClasses;
-using EvraTo.DataServices.ShipSure.DAL.CollectionClasses;
 using EvraTo.DataServices.Shared;
 using System.Drawing.Imaging;
 using System.Windows;
 using SD.LLBLGen.Pro.ORMSupportClasses;
-using EvraTo.DataServices.ShipSure.DAL.RelationClasses;
 using System.Diagnostics.Contracts;
-using EvraTo.Contracts.WCFClasses;
 using EvraTo.Contracts.DtoClasses.EUMRVVoyageTypes;
-using EvraTo.Contracts.Enumeration;
 using EvraTo.Framework.Common.View;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

@@ -5,8 +5,6 @@ using EvraTo.Framework.Common.DataServices.CoreApiServices;
 using EvraTo.Framework.Common.Model.Accounts;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Contracts.Custom.AccountPayables;
-using EvraTo.Contracts.Custom.EntityPayables;
 using EvraTo.Contracts.Custom.EntityPurchasing;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

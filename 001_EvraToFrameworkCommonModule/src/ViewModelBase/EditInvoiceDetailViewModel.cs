@@ -6,16 +6,10 @@ using Microsoft.Practices.Prism.Regions;
 using EvraTo.DataServices.Shared.Contracts.Purchasing;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.APIService.SdContracts.RequestResponse;
-using EvraTo.Framework.Common.Constants;
 using EvraTo.Framework.Common.DataServices;
 using EvraTo.Framework.Common.Helpers;
 using EvraTo.Framework.Common.Model.Purchasing;
-using EvraTo.Framework.Common.View.General;
-using EvraTo.Framework.Common.View.Purchasing;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Collections;
-using EvraTo.Framework.Common.ViewModel.General;
 using GalaSoft.MvvmLight;
 using EvraTo.Contracts.Custom.Accounts;
 

@@ -1,7 +1,5 @@
 using System;
 using EvraTo.Contracts.DtoClasses;
-using EvraTo.Framework.Common.Constants;
-using EvraTo.Framework.Common.Enumerations;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel;
 

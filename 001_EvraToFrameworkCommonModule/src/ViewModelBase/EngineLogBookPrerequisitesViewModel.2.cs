@@ -1,11 +1,9 @@
 using System;
 using System.Windows;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
-using EvraTo.Framework.Common.ViewModelBase.DataEntry;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Services;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
-using EvraTo.DataServices.Shared.Values;
 using EvraTo.Contracts.Custom;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

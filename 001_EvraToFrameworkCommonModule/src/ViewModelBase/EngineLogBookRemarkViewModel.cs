@@ -6,7 +6,6 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using System.Windows;
-using EvraTo.Framework.Common.Module.View.EngineLogBook;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

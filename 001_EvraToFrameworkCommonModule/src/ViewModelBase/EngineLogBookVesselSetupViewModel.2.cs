@@ -3,7 +3,6 @@ using System.Windows;
 using EvraTo.Framework.Common.Model.EngineLogBook;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModelBase.DataEntry;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using EvraTo.Contracts.Custom.EngineLogbook;
 using EvraTo.DataServices.Shared.Enumerations.Document;
-using EvraTo.Framework.Common.Resource;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Windows;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.ViewModelBase.DataEntry;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.Custom.VoyageReporting;
 

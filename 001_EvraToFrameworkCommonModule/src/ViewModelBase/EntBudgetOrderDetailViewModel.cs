@@ -2,15 +2,10 @@ using System;
 
 using GalaSoft.MvvmLight.CommandWpf;
 using EvraTo.DataServices.Shared.Contracts.Purchasing;
-using EvraTo.DataServices.Shared.Enumerations.Entity;
-using EvraTo.Framework.Common.APIService.SdContracts.RequestResponse;
-using EvraTo.Framework.Common.Constants;
 using EvraTo.Framework.Common.DataServices;
 using EvraTo.Framework.Common.Helpers;
 using EvraTo.Framework.Common.Model.Purchasing;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Collections;
-using EvraTo.Framework.Common.ViewModel.General;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

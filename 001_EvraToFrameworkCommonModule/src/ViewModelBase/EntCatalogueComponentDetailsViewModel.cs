@@ -1,7 +1,6 @@
 using EvraTo.Contracts;
 using EvraTo.Contracts.Custom.EntityCatalogue;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ServicesAccess;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

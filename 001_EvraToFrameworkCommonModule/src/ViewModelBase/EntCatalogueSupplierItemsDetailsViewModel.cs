@@ -1,22 +1,14 @@
 using EvraTo.Contracts.Custom.EntityCatalogue;
-using CommonServices;
 using GalaSoft.MvvmLight.Command;
 using System;
 using System.ComponentModel.DataAnnotations;
 using EvraTo.Contracts.Custom.Common;
 using EvraTo.Contracts.Custom.Framework;
-using EvraTo.Contracts.Custom.Sdk;
 using EvraTo.DataServices.Shared.Enumerations.Common;
-using EvraTo.Framework.Common.Common;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.Purchasing;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Repository;
-using EvraTo.Framework.Common.Repository.Mapper;
-using EvraTo.Framework.Common.Service;
 using EvraTo.Framework.Common.View;
-using EvraTo.Framework.Common.View.Base;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Base;
 using EvraTo.Framework.Resource.Helpers;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

@@ -8,12 +8,10 @@ using System.ComponentModel;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Contracts.Custom.EntityPurchasing;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.Module.Events;
 using EvraTo.Framework.Resource.Language;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Common;
-using EvraTo.DataServices.Shared.Enumerations.Internationalization;
 using EvraTo.DataServices.Shared.Enumerations.Document;
 using DocumentTypes = EvraTo.DataServices.Shared.Enumerations.Common.DocumentType;
 

@@ -2,7 +2,6 @@ using System;
 using System.Linq.Expressions;
 
 using EvraTo.Contracts.Custom.EntityPurchasing;
-using EvraTo.Contracts.View.EntityPurchasing;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Purchasing;
 using EvraTo.Framework.Common.Model;

@@ -1,4 +1,3 @@
-using Contracts.Enums;
 using System;
 using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.Framework.Common.ViewModel;

@@ -6,13 +6,9 @@ using System.Timers;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Resource;
-using EvraTo.DataServices.MasterData;
-using EvraTo.DataServices.ProjectX;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.Contracts.Custom.MasterData;
-using EvraTo.DataServices.ADAM;
-using EvraTo.Framework.Common.Constants;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

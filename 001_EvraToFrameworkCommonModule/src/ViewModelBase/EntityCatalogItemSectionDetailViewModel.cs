@@ -7,8 +7,6 @@ using GalaSoft.MvvmLight.Messaging;
 using Telerik.Windows.Controls;
 using EvraTo.Contracts.Custom.EntityPurchasing;
 using EvraTo.Framework.Common.Module;
-using EvraTo.Framework.Common.Module.StaticClasses;
-using EvraTo.Framework.Common.Module.Utilities;
 using EvraTo.Framework.Common.Module.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel.Attachments;
 using EvraTo.Framework.Common.ViewModel;

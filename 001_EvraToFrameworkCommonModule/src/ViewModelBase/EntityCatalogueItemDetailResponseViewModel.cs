@@ -1,7 +1,5 @@
 using System.Reflection;
 using EvraTo.Contracts.Custom.EntityCatalogue;
-using EvraTo.Framework.Common.Module.StaticClasses;
-using EvraTo.Framework.Common.Module.Utilities;
 using EvraTo.Framework.Common.Module.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel.Attachments;
 using EvraTo.Framework.Common.ViewModel;

@@ -7,7 +7,6 @@ using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel.Attachments;
-using EvraTo.Framework.Common.Module.View.UControl;
 using GalaSoft.MvvmLight.Command;
 using System.Collections.Concurrent;
 using EvraTo.Framework.Common.Model.Purchasing;

@@ -1,7 +1,5 @@
 using System;
 using System.Linq.Expressions;
-using Control.Helper;
-using EvraTo.Contracts.Custom.EntityAccounts;
 using EvraTo.Contracts.Custom.EntityPurchasing;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
 using EvraTo.Framework.Common.Services;

@@ -1,6 +1,5 @@
 using System;
 using System.Linq.Expressions;
-using Control.Helper;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Contracts.Custom.EntityPurchasing;

@@ -11,7 +11,6 @@ using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Contracts.Enumerations;
 using EvraTo.Framework.Common.Model.Purchasing;
 using System.Diagnostics.CodeAnalysis;
 using System.Collections.Generic;

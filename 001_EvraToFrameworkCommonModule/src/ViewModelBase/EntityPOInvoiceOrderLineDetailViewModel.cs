@@ -24,13 +24,11 @@ using EvraTo.DataServices.Shared.Enumerations.Accounts;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Resource.Common;
 using EvraTo.DataServices.Shared.Enumerations.Purchasing;
-using EvraTo.Framework.Common.Module.ModuleNavigation.AccPurchase;
 using System.ComponentModel;
 using EvraTo.Framework.Common.Model.Accounts;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Helpers;
-using EvraTo.Framework.Common.DataServices.API;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -2,15 +2,9 @@ using GalaSoft.MvvmLight.Command;
 using System;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.EntityPurchasing;
-using EvraTo.DataServices.Contracts;
-using EvraTo.Framework.Common.Enums;
-using EvraTo.Framework.Common.Helper;
-using EvraTo.Framework.Common.Logger;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module.ViewModel;
-using EvraTo.Framework.Common.Module.ViewModel.EntityPurchasing;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Infrastructure.NavigationHelper;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Windows;
-using EvraTo.Framework.Common.Service.IServices.Purchase;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.Custom.EntityPurchasing;
 

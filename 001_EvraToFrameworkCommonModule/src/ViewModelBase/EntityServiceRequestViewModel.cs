@@ -17,14 +17,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using EvraTo.Contracts.Custom.EntityPurchasing;
     using EvraTo.DataServices.Shared.Contracts;
     using EvraTo.Framework.Common.Events;
-    using EvraTo.Framework.Common.Model.DataServices;
     using EvraTo.Framework.Common.Model.Purchasing;
-    using EvraTo.Framework.Common.Model.RemoteVessel;
     using EvraTo.Framework.Common.Services;
     using EvraTo.Framework.Common.ViewModel;
-    using EvraTo.SDContracts.Contract;
-    using EvraTo.Contracts.SDMaintainerService;
-    using EvraTo.Framework.Common.Model.Maintenance;
 
     /// <summary>
     /// View model for EntityServiceRequest

@@ -1,6 +1,5 @@
 using EvraTo.Contracts.Custom.EntityPurchasing;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.Contracts.Custom.CompanyContact;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 

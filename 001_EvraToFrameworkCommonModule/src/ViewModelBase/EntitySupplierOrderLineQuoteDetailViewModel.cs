@@ -1,12 +1,10 @@
 using System;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.Custom.EntityPurchasing;
-using EvraTo.Framework.Common.Utils;
 using System.Threading.Tasks;
 using System.Threading;
 using GalaSoft.MvvmLight.Messaging;
 using GalaSoft.MvvmLight.Command;
-using EvraTo.Framework.Common.Module.Message;
 using System.Linq.Expressions;
 using EvraTo.Framework.Common.Model;
 using System.Collections.Generic;

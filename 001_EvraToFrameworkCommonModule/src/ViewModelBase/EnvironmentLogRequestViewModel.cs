@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.ViewModelBase.DataEntry;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.Custom.EnvironmentalManagement;
 

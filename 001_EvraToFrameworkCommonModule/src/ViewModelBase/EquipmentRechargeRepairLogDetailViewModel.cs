@@ -6,16 +6,12 @@ using EvraTo.Contracts.Custom.EnvironmentalManagement;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
-using EvraTo.Enumerations.BusinessEntityGroup;
-using EvraTo.Framework.Common.Commands;
 using EvraTo.Framework.Common.Messaging;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Helpers;
 using EvraTo.Framework.Resource;
-using EvraTo.Services.Enumerations;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

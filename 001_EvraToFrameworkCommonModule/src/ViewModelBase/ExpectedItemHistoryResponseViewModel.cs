@@ -2,7 +2,6 @@ using GalaSoft.MvvmLight;
 using System;
 using EvraTo.Contracts.Custom.LandingForm;
 using EvraTo.Framework.Common.Interface;
-using EvraTo.Framework.Common.Type;
 using EvraTo.Framework.Common.ViewModel;
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -13,14 +13,12 @@ using System.ComponentModel;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Threading.Tasks;
-using EvraTo.Contracts.Accounts;
 using EvraTo.Contracts.Common;
 using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Helpers;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.Enumerations.LookupListCore;
 
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

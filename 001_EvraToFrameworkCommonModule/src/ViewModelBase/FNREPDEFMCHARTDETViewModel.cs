@@ -1,8 +1,6 @@
 using System.Linq.Expressions;
 using EvraTo.Contracts.DtoClasses.ReportDefinitionMasterChartMainTypes;
-using EvraTo.Framework.Common.UI;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.Exceptions;
 using EvraTo.Framework.Common.Extensions;
 using EvraTo.Framework.Common.Services;
 using Telerik.Windows.Controls;

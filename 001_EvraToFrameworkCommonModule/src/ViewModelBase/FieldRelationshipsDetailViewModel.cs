@@ -5,7 +5,6 @@ using System.Linq.Expressions;
 using System.Threading.Tasks;
 using GalaSoft.MvvmLight;
 using EvraTo.Contracts.Custom.Replication;
-using EvraTo.Framework.Common.Domain.Collections;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 

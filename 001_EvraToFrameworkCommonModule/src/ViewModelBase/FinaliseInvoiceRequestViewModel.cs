@@ -2,10 +2,8 @@ using System;
 using System.Windows;
 using Telerik.Windows.Controls;
 using EvraTo.Contracts.Custom.Accounts;
-using EvraTo.Framework.Common.Exceptions;
 using EvraTo.Framework.Common.Extensions;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.UI;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

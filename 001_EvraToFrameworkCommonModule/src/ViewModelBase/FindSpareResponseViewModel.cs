@@ -2,7 +2,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     using System;
     using EvraTo.Contracts.Custom.PlannedMaintenance;
-    using EvraTo.DataServices.Shared.Contracts.Inventory;
     using EvraTo.DataServices.Shared.Enumerations.Vessel;
     using EvraTo.Framework.Common.ViewModel;
 

@@ -1,5 +1,4 @@
 using System;
-using EvraTo.Contracts.DtoClasses.FleetTypes.FleetVesselTypes;
 
 
 

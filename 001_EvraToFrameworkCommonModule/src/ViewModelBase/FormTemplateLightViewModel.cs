@@ -1,13 +1,9 @@
 using System;
 using EvraTo.Contracts.Custom.Common;
-using EvraTo.DataServices.ShipSure.Custom;
-using EvraTo.DataServices.ShipSure.Shared;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource;
-using EvraTo.Framework.Common.Common;
 using Telerik.Windows.Controls;
-using EvraTo.Framework.Common.Custom.HazardousOccurrences;
 
 using Telerik.Windows.Controls.GridView;
 using System.Windows.Controls;

@@ -2,37 +2,22 @@ using Unity;
 using SD.LLBLGen.Pro.ORMSupportClasses;
 using System;
 using EvraTo.Contracts.Custom.Common;
-using EvraTo.Contracts.Custom.Reporting.Common;
 
-using EvraTo.DataServices.ShipSure.Common;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.UnityContainer;
-using EvraTo.Framework.Common.Custom;
-using EvraTo.Framework.Common.Common;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
 using EvraTo.Framework.Common.ViewModel;
 using Telerik.Windows.Controls.Charting;
 using Telerik.Windows.Controls.TreeListView;
-using EvraTo.Framework.Common.Module.Common;
 using EvraTo.Framework.Resource;
 using Telerik.Windows.Documents.FormatProviders.Html;
-using EvraTo.DataServices.ShipSure.Shared;
-using EvraTo.Contracts.ResourcemanagemetClasses;
-using EvraTo.Contracts.Custom.CommonListController;
 using EvraTo.Contracts.DtoClasses;
 using System.Windows;
-using EvraTo.DataServices.ShipSure.Custom;
 using Telerik.Windows.Controls.GridView.Data;
-using EvraTo.DataServices.Pdf;
 using Microsoft.Win32;
-using EvraTo.Contracts.Custom.KPIManagement;
-using EvraTo.Contracts.Custom.TrendAnalysis;
-using EvraTo.Contracts.Custom.PerformanceEvaluation;
 
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Contracts.Custom.HazardousOccurrences;
-using EvraTo.Contracts.Custom.Incident;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -7,14 +7,10 @@ using EvraTo.Contracts.Custom.VoyageReporting;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Constants;
 using EvraTo.Contracts.Custom.PreArrivalPlanning;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.ShipSure.DAL.EntityClasses;
-using EvraTo.Contracts.Custom.PreAdvice;
-using EvraTo.Framework.Common.Module.ViewModelBase.VesselView;
 using System.Windows.Controls.Primitives;
-using EvraTo.Framework.Controls.Wpf.DialogControl;
 using EvraTo.Contracts.Custom.PortPlanning;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

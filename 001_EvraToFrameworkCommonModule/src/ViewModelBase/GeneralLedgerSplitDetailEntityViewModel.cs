@@ -2,17 +2,11 @@ using System;
 using EvraTo.DataServices.ShipSure.DAL.EntityClasses;
 using EvraTo.DataServices.ShipSure.DAL.HelperClasses;
 using EvraTo.DataServices.ShipSure.DAL.FactoryClasses;
-using EvraTo.DataServices.ShipSure.DAL.CollectionClasses;
 using SD.LLBLGen.Pro.ORMSupportClasses;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.DataAccessLayer;
 using EvraTo.Framework.Resource;
 using Telerik.Windows.Controls;
-using EvraTo.Framework.Common.Service;
-using EvraTo.Framework.Common.Module.Constants;
 using Telerik.Windows.Documents.Spreadsheet.Expressions.Functions;
-using EvraTo.Framework.Common.Encryption;
-using EvraTo.Framework.Common.DatabaseService;
 using Telerik.Windows.Controls.TreeView;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

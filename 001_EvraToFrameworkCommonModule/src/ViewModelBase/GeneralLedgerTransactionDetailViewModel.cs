@@ -1,6 +1,5 @@
 using System;
 using EvraTo.Contracts.Custom.Accounts;
-using EvraTo.Framework.Common.Resource;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource;
 using Telerik.Windows.Controls;

@@ -2,17 +2,12 @@ using GalaSoft.MvvmLight.Messaging;
 using System;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
-using EvraTo.Framework.Common.Events.Lookups;
 using EvraTo.Framework.Common.Module.ViewModel.AuxiliaryControls;
-using EvraTo.Framework.Common.Module.ViewModel.AuxiliaryControls.Interfaces;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.Framework.Resource;
-using EvraTo.DataServices.Shared.Contracts.Miscellaneous;
-using EvraTo.Framework.Common.Module.ViewModel.Lookups.Common.Auxiliary;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Module.ViewModel.GridViewModels.AuxiliaryLookupGridViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -3,7 +3,6 @@ using EvraTo.Contracts;
 using EvraTo.Contracts.Custom.Crew;
 using EvraTo.Framework.Common.Attributes;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Utilities;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;

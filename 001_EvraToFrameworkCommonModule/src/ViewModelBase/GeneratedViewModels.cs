@@ -5,11 +5,9 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Models;
 using EvraTo.DataServices.Shared.Helpers;
 using EvraTo.DataServices.Shared.Interface;
-using EvraTo.Framework.Common.Helper;
 using System.Linq.Expressions;
 using EvraTo.DataServices.Shared.Constants;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Module.Services;
 using System.Linq;
 
 #region Other Types

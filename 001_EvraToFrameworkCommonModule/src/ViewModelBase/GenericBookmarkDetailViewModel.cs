@@ -2,7 +2,6 @@ using System;
 using System.Linq.Expressions;
 using EvraTo.Contracts.Custom.Risk_Assessment;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.Framework.Common.DataServices.BaseApiServices;
 using EvraTo.Framework.Common.Helpers;
 using EvraTo.Framework.Common.ViewModel;
 

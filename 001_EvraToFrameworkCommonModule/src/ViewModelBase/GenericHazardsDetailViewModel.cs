@@ -9,7 +9,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using System.Threading.Tasks;
     using Contracts.Custom.Risk_Assessment;
     using Common.Extensions;
-    using Common.Interfaces;
     using static Common.Module.ViewModel.Data.Enumerations;
     using Common.Module.ViewModel.Vessel;
     using Common.Services;

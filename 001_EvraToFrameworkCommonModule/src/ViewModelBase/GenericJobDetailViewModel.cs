@@ -1,12 +1,9 @@
 using CefSharp;
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Contracts.Custom.PMSLibrary;
-using EvraTo.Contracts.Custom.PMSLibrary.SelectList;
-using EvraTo.Contracts.Custom.Purchase;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
-using EvraTo.Framework.Common.EventArguments;
 using EvraTo.Framework.Common.Extensions;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Model;

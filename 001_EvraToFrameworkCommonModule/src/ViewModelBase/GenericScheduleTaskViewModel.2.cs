@@ -12,7 +12,6 @@ using EvraTo.DataServices.Shared.Contracts.Crew;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.PlannedMaintenance;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
-using EvraTo.DataServices.Shared.ExtensionMethod;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
@@ -20,7 +19,6 @@ using EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance;
 using EvraTo.Framework.Common.Module.ViewModel.PMSLibrary;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.Workflow.Base;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -1,16 +1,13 @@
 using System.Windows;
 using EvraTo.Contracts.Models.Interfaces;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.Comparators;
 using EvraTo.Framework.Common.Models;
 using GalaSoft.MvvmLight.Command;
 using System;
-using EvraTo.Contracts.Managers;
 using EvraTo.Framework.Resource;
 using EvraTo.Framework.Common.Extensions;
 using System.Linq.Expressions;
 using EvraTo.Contracts.Custom.PMSLibrary;
-using EvraTo.Framework.Common.ViewModelBase;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase{
 	/// <summary>

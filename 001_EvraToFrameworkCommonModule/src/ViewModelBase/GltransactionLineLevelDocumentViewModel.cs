@@ -1,7 +1,6 @@
 using GalaSoft.MvvmLight;
 using System;
 using EvraTo.Contracts.Custom.Document;
-using EvraTo.DataServices.Shared.Enumerations.PreSeaDataUpload;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.Custom.Accounts;
 

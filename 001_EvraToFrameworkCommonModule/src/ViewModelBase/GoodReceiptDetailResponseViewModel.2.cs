@@ -8,7 +8,6 @@ using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.Wrapper.Data;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
@@ -16,8 +15,6 @@ using EvraTo.Framework.Common.Module.ViewModel.Attachments;
 using EvraTo.Framework.Resource.Constant;
 using DataService = EvraTo.DataServices.Shared.Services;
 using EvraTo.Framework.Common.Model;
-using EvraTo.ExtensionMethods.Cache;
-using EvraTo.ExtensionMethods.Collections;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Module.ViewModel.ViewAttachments.AttachmentViewModels;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
@@ -27,8 +24,6 @@ using EvraTo.DataServices.Shared.Enumerations.PlannedMaintenance;
 using EvraTo.DataServices.Shared.Enumerations.Document;
 using EvraTo.DataServices.Shared.Enumerations.Purchasing;
 using EvraTo.DataServices.Shared.Enumerations.Common;
-using EvraTo.DataServices.Shared.Enumerations.Error;
-using EvraTo.DataServices.Shared.Enumerations.ShipSure;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

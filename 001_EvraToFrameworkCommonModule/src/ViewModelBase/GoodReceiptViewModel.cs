@@ -4,7 +4,6 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Resource;
-using EvraTo.Framework.Common.Module.Views.PlannedMaintenances;
 using EvraTo.DataServices.Shared.Enumerations.Purchasing;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

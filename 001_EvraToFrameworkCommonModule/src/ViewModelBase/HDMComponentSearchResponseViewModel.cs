@@ -8,8 +8,6 @@ using EvraTo.Contracts.Custom.Common;
 using EvraTo.Contracts.Custom.HotelDefectManager;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.DataServices.Shared.Enumerations.Common;
-using EvraTo.DataServices.Shared.Enumerations.HotelDefectManager;
-using EvraTo.Framework.Common.DataLoad;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

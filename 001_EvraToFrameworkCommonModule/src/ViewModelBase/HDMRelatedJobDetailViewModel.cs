@@ -1,8 +1,6 @@
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     using System;
-    using EvraTo.DataService.Contracts;
-    using EvraTo.Framework.Common.ErrorHandling;
     using EvraTo.Framework.Common.ViewModel;
     /// <summary>
     /// Wraps one hotel defect related-job record for binding. It uses the same write-through

@@ -1,10 +1,8 @@
 using System;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.Custom.HotelDefectManager;
-using EvraTo.Contracts.VesselPlanning;
 using EvraTo.DataServices.Shared.Enumerations.Document;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.Contracts.Crew;
 using EvraTo.DataServices.Shared.Enumerations.Crew;
 using System.Collections.Generic;
 using System.Linq;
@@ -13,28 +11,15 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
 using EvraTo.DataServices.Shared.Contracts;
-using EvraTo.DataServices.Shared.Contracts.Common.ForOnboardCopy;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Common;
-using EvraTo.DataServices.Shared.Enumerations.Email;
-using EvraTo.Framework.Common.Editor.ViewModel;
-using EvraTo.Framework.Common.Enumerations;
-using EvraTo.Framework.Common.Module.SecondaryWindow;
 using EvraTo.Framework.Common.Module.ViewModel.Attachments;
-using EvraTo.Framework.Common.Module.ViewModel.Dialog;
 using EvraTo.Framework.Common.Module.ViewModel.HotelDefectManager;
 using EvraTo.Framework.Common.Module.ViewModelBase.HotelDefectManager;
-using EvraTo.Framework.Common.NavigationService;
-using EvraTo.Framework.Common.NavigationService.Common;
-using EvraTo.Framework.Common.Utility;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
-using EvraTo.Contracts.ShipReporting.HSEReporting;
-using EvraTo.DataServices.Shared.Services;
-using EvraTo.Contracts.Document;
 using Telerik.Windows.Documents.Spreadsheet.Model;
 using EvraTo.Contracts.Custom.Forms;
-using EvraTo.Contracts.ShipReporting;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

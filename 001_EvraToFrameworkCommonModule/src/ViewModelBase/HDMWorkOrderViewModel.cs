@@ -14,12 +14,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using EvraTo.DataServices.Shared.Enumerations;
     using EvraTo.DataServices.Shared.Enumerations.Vessel;
     using EvraTo.Framework.Common.Messaging;
-    using EvraTo.Framework.Common.Messaging.Messages.Vessel.HDM.Tasks;
     using EvraTo.Framework.Common.Model;
-    using EvraTo.Framework.Common.Module.Messaging.Messages.Vessel;
     using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
     using EvraTo.Framework.Common.Module.ViewModel.HotelDefectManager;
-    using EvraTo.Framework.Common.Module.ViewModel.HotelDefectManager.Job;
     using EvraTo.Framework.Common.Module.ViewModel.Lookups;
     using EvraTo.Framework.Common.ViewModel;
     using EvraTo.Contracts.Custom.HotelDefectManager;

@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.HazardousOccurrences;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.DataServices.Shared.Contracts;
-using EvraTo.Framework.Common.Messages;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -8,7 +8,6 @@ using System.Threading.Tasks;
 using GalaSoft.MvvmLight.Command;
 using Telerik.Windows.Controls;
 using EvraTo.Contracts.Custom.Risk_Assessment;
-using EvraTo.Contracts.Engines;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.DataServices.Shared.Helpers;

@@ -5,8 +5,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.Common;
-using EvraTo.Framework.Common.Enumerations;
-using EvraTo.Framework.Common.Framework;
 using EvraTo.Framework.Common.ModuleNavigation.HazOcs;
 using EvraTo.Framework.Common.View;
 using EvraTo.Framework.Common.ViewModel;

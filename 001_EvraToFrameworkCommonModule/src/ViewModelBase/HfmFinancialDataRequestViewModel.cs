@@ -1,6 +1,5 @@
 using GalaSoft.MvvmLight;
 using System;
-using EvraTo.DataServices.Shared.Enumerations.PreSeaDataUpload;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.Custom.Accounts;
 

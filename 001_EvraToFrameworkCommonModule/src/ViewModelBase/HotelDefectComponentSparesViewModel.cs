@@ -5,7 +5,6 @@ using System.Linq.Expressions;
 using System.Windows;
 using EvraTo.Contracts.Custom.HotelDefectManager;
 using EvraTo.DataServices.Shared;
-using EvraTo.Framework.Common.Config;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 

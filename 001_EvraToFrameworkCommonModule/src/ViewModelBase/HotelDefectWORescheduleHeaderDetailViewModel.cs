@@ -1,9 +1,5 @@
 using GalaSoft.MvvmLight.Command;
 using System;
-using EvraTo.Contracts.Shared;
-using EvraTo.Framework.Common.Commands;
-using EvraTo.Framework.Common.Extentions;
-using EvraTo.Resources;
 using EvraTo.Framework.Common.ViewModel;
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Contracts.Custom.HotelDefectManager;

@@ -1,6 +1,5 @@
 using GalaSoft.MvvmLight;
 using System;
-using EvraTo.Framework.Common.Enums;
 using EvraTo.Framework.Common.Module.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.ViewModel;

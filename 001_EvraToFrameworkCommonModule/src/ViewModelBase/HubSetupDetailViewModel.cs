@@ -4,11 +4,9 @@ using System.Windows;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Contracts.Custom.Replication;
 using EvraTo.Contracts.Enums;
-using EvraTo.Framework.Common.CoreAPIService;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.Shared.Enumerations.Replication;
-using EvraTo.Framework.Common.Domain.Collections;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

@@ -2,9 +2,7 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.Custom.Purchasing;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using System;
-using EvraTo.Framework.Common.Module.Views.Purchasing;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.Framework.Common.UserMessage;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

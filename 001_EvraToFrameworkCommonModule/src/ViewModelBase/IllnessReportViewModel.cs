@@ -16,16 +16,11 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Crew;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Model.VesselDetails;
-using EvraTo.Framework.Common.Module.Services.InboxSync;
-using EvraTo.Framework.Common.Module.ViewModel.Administration;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Base;
-using EvraTo.Framework.Common.ViewModel.Base.Commands;
-using EvraTo.Framework.Common.ViewModel.V4;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -13,15 +13,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using EvraTo.DataServices.Shared.Common;
 
     using System.Windows;
-    using System.ServiceProcess;
     using System.Windows.Controls;
     using Contracts;
 
     using Telerik.Windows.Controls;
 
-    using EvraTo.Common.ApiServices;
-    using EvraTo.Common.ApiServices.ApiResponse;
-    using EvraTo.DataServices.Shared.Enums.FileManagement;
     using System.Threading;
 
     public partial class IncidentDetailedIncViewModel : BaseEntityWrapper<IncidentDetailedInc>

@@ -9,8 +9,6 @@ using EvraTo.Contracts;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
-using EvraTo.Framework.Common.Commands;
-using EvraTo.Framework.Common.Extension;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
@@ -18,9 +16,6 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Contracts.Custom.WorkAndRest;
 using EvraTo.DataServices.Shared.Contracts.Crew;
-using EvraTo.Framework.Common.ViewModel.Lookups.Inventory;
-using EvraTo.DataServices.Shared.Contracts.Inventory;
-using EvraTo.Framework.Common.Module.ViewModel.Inventory;
 using EvraTo.DataServices.Shared.Enumerations.Crew;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

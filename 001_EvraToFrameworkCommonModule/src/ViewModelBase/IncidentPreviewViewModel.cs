@@ -11,7 +11,6 @@ using EvraTo.Contracts.Custom.HazardousOccurrences;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource.Message;
 using EvraTo.DataServices.Shared.Constants;
-using EvraTo.DataServices.Shared.Enumerations.Company;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Contracts.DtoClasses;

@@ -9,7 +9,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using EvraTo.Contracts.DtoClasses;
     using EvraTo.DataServices.Shared.Contracts.Common;
     using EvraTo.DataServices.Shared.Contracts.HazardousOccurrences;
-    using EvraTo.DataServices.Shared.Contracts.Vessel.HazardousOccurrences;
     using EvraTo.DataServices.Shared.Enumerations;
     using EvraTo.DataServices.Shared.Enumerations.Vessel;
     using EvraTo.Framework.Common.Module.ViewModel.Lookups;

@@ -3,9 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using EvraTo.Contracts.Custom.InspectionComponent;
-using EvraTo.Contracts.Custom.Model;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.Messages;
 using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

@@ -11,7 +11,6 @@ using EvraTo.Contracts.DtoClasses;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.DataServiceContracts.Vessel.Inspections;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Common;

@@ -2,7 +2,6 @@ using System;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Contracts.Custom.Inspections;
 using EvraTo.DataServices.Shared.Interface;
-using EvraTo.Contracts.Custom.Generic;
 using GalaSoft.MvvmLight.Command;
 using static EvraTo.Framework.Common.Module.Model.Enums;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;

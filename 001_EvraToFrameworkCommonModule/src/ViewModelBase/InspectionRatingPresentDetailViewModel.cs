@@ -3,7 +3,6 @@ using System.Linq;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Contracts.Custom.Inspections;
 using EvraTo.DataServices.Shared.Interface;
-using EvraTo.Contracts.Custom.Generic;
 using GalaSoft.MvvmLight.Command;
 using static EvraTo.Framework.Common.Module.Model.Enums;
 using GalaSoft.MvvmLight.Messaging;

@@ -2,7 +2,6 @@ using GalaSoft.MvvmLight.Command;
 using System.Collections.Generic;
 using System.Linq;
 using EvraTo.Contracts.Custom.Inspections;
-using EvraTo.Framework.Common.Entities;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

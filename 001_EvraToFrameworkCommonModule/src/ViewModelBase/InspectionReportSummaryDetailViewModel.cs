@@ -1,5 +1,4 @@
 using EvraTo.Contracts.Custom.Inspections;
-using EvraTo.Framework.Common.Entities;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

@@ -1,6 +1,5 @@
 using System;
 using EvraTo.Contracts.Custom.Inspections;
-using EvraTo.Framework.Common.Entities;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

@@ -4,7 +4,6 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.Messages;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -6,7 +6,6 @@ using EvraTo.Contracts.Custom.Maintainer;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.Messages;
 using GalaSoft.MvvmLight.Command;
 using SectionDetailType = EvraTo.DataServices.Shared.Enumerations.Marine.SectionDetailType;
 

@@ -3,7 +3,6 @@ using System;
 using EvraTo.Framework.Common.Services;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Maintainer;
-using EvraTo.Framework.Common.Services.Data;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance;

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using CommonServiceLocator;
-using EvraTo.Contracts.Common.Purchasing;
 using EvraTo.Contracts.Custom.PortPlanning;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.DataServices.Shared.Contracts;

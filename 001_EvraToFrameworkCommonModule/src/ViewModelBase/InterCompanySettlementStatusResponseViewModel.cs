@@ -2,7 +2,6 @@ using GalaSoft.MvvmLight;
 using System;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
-using EvraTo.DataServices.Shared.Enumerations.PreSeaDataUpload;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.Custom.Accounts;
 

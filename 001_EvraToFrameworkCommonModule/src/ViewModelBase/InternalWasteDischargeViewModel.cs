@@ -1,7 +1,6 @@
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     using GalaSoft.MvvmLight.CommandWpf;
-    using EvraTo.Contracts.Custom.Communication;
     using EvraTo.Contracts.Custom.EnvironmentalManagement;
     using EvraTo.DataServices.Shared.Constants;
     using EvraTo.DataServices.Shared.Enumerations;
@@ -9,8 +8,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using EvraTo.Framework.Common.Model;
     using EvraTo.Framework.Common.Services;
     using EvraTo.Framework.Common.ViewModel;
-    using EvraTo.Framework.Common.ViewModel.CommonWaitloaderProgress;
-    using EvraTo.Framework.Common.ViewModel.DataContainer.Events;
     using EvraTo.Framework.Common.Module.ViewModel.Lookups;
     using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
     using System;

@@ -1,7 +1,6 @@
 using System.Linq.Expressions;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.Contracts.Permission;
 using EvraTo.DataServices.Shared.Contracts.Reporting;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;

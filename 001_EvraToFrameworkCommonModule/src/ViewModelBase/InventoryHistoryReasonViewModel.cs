@@ -1,9 +1,6 @@
 using System;
 using EvraTo.DataServices.Shared.Contracts;
-using EvraTo.Framework.Common.Custom.AccountsPayable;
-using EvraTo.Framework.Common.Model.BaseData;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Model;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {  

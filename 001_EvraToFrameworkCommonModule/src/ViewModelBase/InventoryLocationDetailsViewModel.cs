@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel.DataAnnotations;
 using System.Runtime.CompilerServices;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.Service;
 using EvraTo.Contracts;
 using EvraTo.Contracts.Custom.EntityPurchasing;
 

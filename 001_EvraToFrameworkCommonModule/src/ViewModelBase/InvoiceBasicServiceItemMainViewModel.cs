@@ -12,21 +12,12 @@ using System.Reflection;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
-using EvraTo.DataServices.Contracts;
-using EvraTo.DataServices.Contracts.Direct;
-using EvraTo.DataServices.Contracts.Error;
-using EvraTo.DataServices.Contracts.Repository;
-using EvraTo.DataServices.Contracts.ShoreServices;
-using EvraTo.DataServices.Contracts.SpiService;
-using EvraTo.DataServices.Contracts.Services;
-using EvraTo.Framework.Common.Extentions;
 
 using EvraTo.Contracts.DtoClasses;
 
 using EvraTo.Framework.Common.Services;
 
 
-using EvraTo.DataServices.Contracts.Archive;
 #endregion
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

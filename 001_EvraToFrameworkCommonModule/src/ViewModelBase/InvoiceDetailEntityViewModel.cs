@@ -4,7 +4,6 @@ using System.Windows;
 using System.Linq.Expressions;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Module.Contracts.ServiceContracts;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -13,8 +13,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using EvraTo.Framework.Resource;
     using System.Windows;
     using Telerik.Windows.Controls;
-    using EvraTo.Common.Services.Resource;
-    using EvraTo.Framework.Common.Control;
     #endregion
     /// <summary>
     /// Class provides property change and validation support for object InvoiceDetail.

@@ -2,10 +2,8 @@ using System;
 using EvraTo.Framework.Common.ViewModel;
 
 using EvraTo.DataServices.ShipSure.DAL.EntityClasses;
-using EvraTo.DataServices.ShipSure.DAL.CollectionClasses;
 using EvraTo.DataServices.ShipSure.DAL.HelperClasses;
 using EvraTo.DataServices.ShipSure.DAL.FactoryClasses;
-using EvraTo.DataServices.ShipSure.DAL.DaoClasses;
 using Telerik.Windows.Data;
 using System.Windows;
 

@@ -1,7 +1,6 @@
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Contracts.Custom.JobSafetyAnalysis;
-using EvraTo.Framework.Common.Resx;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

@@ -5,16 +5,12 @@ using System.Linq.Expressions;
 using GalaSoft.MvvmLight.Command;
 using Unity;
 using EvraTo.DataServices.Shared.Contracts.Crew;
-using EvraTo.Framework.Common.Module.View.Forms.Schedule;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Contracts.Constants;
-using EvraTo.Contracts.Custom.CrewReliefPlan;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.DataServices.Shared;
-using EvraTo.DataServices.Shared.Adapter;
 using EvraTo.DataServices.Shared.Enumerations;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 using Telerik.Windows.Controls;
 using EvraTo.Contracts.Custom.DefectManager;
-using EvraTo.Framework.Common.Services.Catalog;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using System.Net.Configuration;

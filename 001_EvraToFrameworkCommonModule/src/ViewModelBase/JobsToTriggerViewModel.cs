@@ -4,7 +4,6 @@ using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.Contracts.Custom.Vessel;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.Contracts.WorkOrder;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;

@@ -11,22 +11,16 @@ using EvraTo.Framework.Common.ViewModel;
 //Using Custom
 using EvraTo.DataServices.ShipSure.DAL.HelperClasses;
 using EvraTo.DataServices.ShipSure.DAL.EntityClasses;
-using EvraTo.DataServices.ShipSure.DAL.CollectionClasses;
 
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.ExceptionHandling.Exceptions;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.DataServices.Shared.Enumerations.Common;
-using EvraTo.DataServices.Shared.Enumerations.Purchase;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Contracts.Custom.AppraisalManagement;
-using EvraTo.Framework.Common.ViewModel.Collections;
-using EvraTo.Framework.Common.Module.ViewModel.MenuItems;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Helpers;
-using EvraTo.Framework.Common.Services.Crewing;
 using EvraTo.Contracts.Custom.CrewOnBoard;
 using EvraTo.Framework.Common.Model.Crew;
 

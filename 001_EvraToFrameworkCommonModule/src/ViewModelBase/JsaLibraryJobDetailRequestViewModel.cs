@@ -3,7 +3,6 @@ using System.Linq;
 using EvraTo.Contracts.Custom;
 using EvraTo.Contracts.Custom.JobSafetyAnalysis;
 using EvraTo.Contracts.Custom.JSALibrary;
-using EvraTo.DataServices.Shared.Enumerations.JobSafetyAnalysis;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.ViewModel;

@@ -4,7 +4,6 @@ using System.Linq.Expressions;
 using EvraTo.Contracts.Custom.EnvironmentalManagement;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.Model;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

@@ -1,14 +1,10 @@
 using GalaSoft.MvvmLight.Command;
 using System;
-using EvraTo.DataServices.ShipSure.BLL;
 using EvraTo.DataServices.ShipSure.DAL;
 using EvraTo.DataServices.ShipSure.DAL.EntityClasses;
-using EvraTo.Framework.Common.Entity;
 using EvraTo.Framework.Resource;
 using System.Linq.Expressions;
 using EvraTo.DataServices.Shared.Enumerations.Common;
-using EvraTo.Common;
-using EvraTo.Framework.Common.Entity.EntityWrappers.Common;
 using System.Windows;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;

@@ -14,8 +14,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using System.ComponentModel;
     using System.Windows;
     using Telerik.Windows.Controls;
-    using EvraTo.Common.Services.Resource;
-    using EvraTo.Framework.Common.Control;
     #endregion
     /// <summary>
     /// Class provides property change and validation support for object LedgerAuditLog.

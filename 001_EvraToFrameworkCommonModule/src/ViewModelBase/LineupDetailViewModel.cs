@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
-using EvraTo.Framework.Common.Constant;
 using EvraTo.Framework.Common.Model.Crew;
 using EvraTo.Framework.Common.Services;
 using MemoDetail = EvraTo.Contracts.Custom.Crew.MemoDetail;

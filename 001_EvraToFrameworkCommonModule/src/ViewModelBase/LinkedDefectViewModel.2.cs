@@ -2,10 +2,8 @@ using System;
 using System.Windows.Forms;
 using Telerik.Windows.Controls;
 using EvraTo.Contracts.Custom.DefectManager;
-using EvraTo.Framework.Common.Services.Navigation;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.Services.Catalog;
 using System.ComponentModel;
 using GalaSoft.MvvmLight.Command;
 

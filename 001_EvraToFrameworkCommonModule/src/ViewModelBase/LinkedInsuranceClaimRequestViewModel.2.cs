@@ -1,6 +1,5 @@
 using System;
 using EvraTo.Contracts.Custom.Insurance;
-using EvraTo.Framework.Common.Module.Resources;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Services;
 

@@ -3,16 +3,12 @@ using System.Linq.Expressions;
 using System.Windows;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Contracts.Custom.DefectManager;
-using EvraTo.Contracts.Custom.DefectManager.Action;
 using EvraTo.Contracts.Custom.Insurance;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.DataServices.Shared.Processing;
 using EvraTo.Framework.Common.Module.Model;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.View.Controls;
-using EvraTo.Framework.Common.View.Controls.WindowControls;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource;
 

@@ -14,7 +14,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using EvraTo.DataServices.Shared.Enumerations;
     using EvraTo.DataServices.Shared.Enumerations.Common;
     using EvraTo.DataServices.Shared.Enumerations.Vessel;
-    using EvraTo.DataServices.Shared.SelectionInfoService;
     using EvraTo.Framework.Common.Model;
     using EvraTo.Framework.Common.Model.VesselSharedService;
     using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;

@@ -6,7 +6,6 @@ using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.ModuleNavigation.VoyageReporting;
-using EvraTo.Framework.Common.Utility;
 using EvraTo.Framework.Common.ViewModel;
 using LinkedDefectWorkOrderDetail = EvraTo.Contracts.Custom.Common.LinkedDefectWorkOrderDetail;
 

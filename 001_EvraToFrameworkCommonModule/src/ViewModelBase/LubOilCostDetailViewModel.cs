@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using EvraTo.Contracts.Custom.Budget;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.Caching;
 using EvraTo.Framework.Common.Helpers;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

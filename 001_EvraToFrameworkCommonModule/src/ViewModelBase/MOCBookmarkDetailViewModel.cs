@@ -2,7 +2,6 @@ using System.Diagnostics;
 using System.Windows;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Contracts.Custom.ManagementOfChange;
-using EvraTo.Framework.Common.Resx;
 using EvraTo.Framework.Common.ViewModel;
 
 

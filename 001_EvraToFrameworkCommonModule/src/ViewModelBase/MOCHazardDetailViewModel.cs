@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.Utility;
 using EvraTo.Contracts.Custom.ManagementOfChange;
 using EvraTo.Framework.Common.Model;
 using EvraTo.DataServices.Shared.Contracts;

@@ -2,8 +2,6 @@ using System;
 
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.Utility;
-using EvraTo.Framework.Common.SecurityContext;
 using EvraTo.Contracts.Custom.ManagementOfChange;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

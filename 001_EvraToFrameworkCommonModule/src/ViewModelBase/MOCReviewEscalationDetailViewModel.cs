@@ -1,7 +1,6 @@
 using System;
 
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.Utility;
 using EvraTo.Contracts.Custom.ManagementOfChange;
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

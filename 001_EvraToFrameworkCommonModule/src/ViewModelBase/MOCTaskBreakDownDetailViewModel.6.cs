@@ -14,7 +14,6 @@ using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.Vessel;
 using EvraTo.Framework.Common.Module.ViewModelBase.ManagementOfChange;
 using EvraTo.Framework.Common.Module.ViewModelBase.Vessel;
-using EvraTo.Framework.Common.Service;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Resource.Properties;

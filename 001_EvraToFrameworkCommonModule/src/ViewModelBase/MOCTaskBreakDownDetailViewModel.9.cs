@@ -6,7 +6,6 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel.Attachments;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.ManagementOfChange;
 using EvraTo.Framework.Common.Module.ViewModel.VesselEPermit;
 using EvraTo.Framework.Common.Services;
@@ -14,21 +13,10 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource;
 using EvraTo.Framework.Resource.Properties;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.Contracts.CustomEntityResponse.JSA;
 using EvraTo.Framework.Common.Module.ViewModel.JSA;
-using EvraTo.DataServices.Shared.Contracts.JSA;
 using GalaSoft.MvvmLight.Messaging;
-using EvraTo.DataServices.Shared.Contracts.Coc;
-using EvraTo.DataServices.Shared.Contracts.LinkedEntities;
-using EvraTo.Framework.Common.Helper.Command;
-using EvraTo.Framework.Common.Helper;
-using EvraTo.Framework.Common.Module.ViewModel.VesselRequisition;
-using EvraTo.Framework.Common.Module.ViewModel.DefectRectificationList;
-using EvraTo.Framework.Common.Module.ViewModel.WorkOrder;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
-using EvraTo.DataServices.Shared.Enumerations.Experience;
-using EvraTo.Framework.Common.Module.ViewModel.Enumarations;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

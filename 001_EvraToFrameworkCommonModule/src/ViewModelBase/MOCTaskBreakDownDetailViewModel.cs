@@ -11,14 +11,6 @@ using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.ManagementOfChange;
 using EvraTo.Framework.Common.Module.ViewModel.VesselEPermit;
 using GalaSoft.MvvmLight.Command;
-using EvraTo.Contracts.Custom.JSA;
-using EvraTo.Contracts.Requisition;
-using EvraTo.Contracts.Custom.MOCDefectWorkOrder;
-using EvraTo.Contracts.Vessel.ePermits.ePermitDetails;
-using EvraTo.Contracts.Custom.DefectWorkOrder;
-using EvraTo.Contracts.Vms;
-using EvraTo.Contracts.Custom.ManagementOfChange.MOCPermitEDM;
-using EvraTo.Contracts.Custom.ManagementOfChange.MOCPermitRiskAssessmentEDM;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

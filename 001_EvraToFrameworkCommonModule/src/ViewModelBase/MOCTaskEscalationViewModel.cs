@@ -3,7 +3,6 @@ using System.Linq;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Contracts.Custom.ManagementOfChange;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.ModuleConstants.Enums;
 using EvraTo.Framework.Common.ModuleNavigation.ManagementOfChange;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.DataServices.Shared.Contracts.Common;

@@ -3,7 +3,6 @@ using EvraTo.Contracts.Custom.ManagementOfChange;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Document;
 using EvraTo.Framework.Common.Model.Common;
-using EvraTo.Framework.Common.Module.ModuleBase;
 using EvraTo.Framework.Common.Module.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel.Attachments;
 using EvraTo.Framework.Common.ModuleNavigation.Common;

@@ -6,9 +6,6 @@ using System.Windows;
 using System.Linq.Expressions;
 using EvraTo.Contracts.Custom.Crew;
 using EvraTo.Framework.Common.Services;
-using EvraTo.DataServices.Helper;
-using EvraTo.CrewManagementService.Helper;
-using EvraTo.DataServices.Helper.Helper;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

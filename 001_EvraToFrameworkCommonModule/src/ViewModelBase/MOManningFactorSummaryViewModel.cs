@@ -7,10 +7,7 @@ using System.Linq.Expressions;
 using EvraTo.Contracts.Custom.Crew;
 using EvraTo.Framework.Common.Module.Model;
 using EvraTo.Framework.Common.Services;
-using EvraTo.CrewManagementService.Helper;
 using System.Windows.Controls;
-using EvraTo.DataServices.Helper;
-using EvraTo.DataServices.Helper.Helper;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -3,12 +3,9 @@ using Telerik.Windows.Controls;
 using GalaSoft.MvvmLight.Command;
 using System.Linq.Expressions;
 using System.Windows;
-using EvraTo.CrewManagementService.Helper;
 using EvraTo.Contracts.Custom.Crew;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.DataServices.Helper;
-using EvraTo.DataServices.Helper.Helper;
 
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

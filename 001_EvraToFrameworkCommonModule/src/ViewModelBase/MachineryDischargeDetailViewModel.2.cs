@@ -3,7 +3,6 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.EnvironmentalManagement;
-using EvraTo.Framework.Common.Extension;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 namespace EvraTo.Framework.Common.Module.ViewModelBase

@@ -1,6 +1,5 @@
 using System;
 using EvraTo.Contracts.Custom.EnvironmentalManagement;
-using EvraTo.Framework.Common.Module.Resources;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Services;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;

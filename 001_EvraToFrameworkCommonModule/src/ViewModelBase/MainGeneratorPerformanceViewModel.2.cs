@@ -4,16 +4,11 @@ using System.Windows;
 using System.Linq.Expressions;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.Contracts.Custom.Performance;
-using EvraTo.Framework.Common.Module.Common;
-using EvraTo.Framework.Common.Module.Resources;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Services;
 using EvraTo.DataServices.Shared.Contracts;
-using EvraTo.Framework.Common.Module.Common.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel.VesselDashboard;
-using EvraTo.Framework.Common.Module.Services;
 using EvraTo.Framework.Common.Module.ViewModel;
-using EvraTo.Framework.Common.Regions;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -9,7 +9,6 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.DataServices.Shared;
-using EvraTo.Framework.Common.ViewModel.Contextual;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -11,10 +11,7 @@ using EvraTo.Contracts.Custom.Replication;
 using Unity;
 using Microsoft.Practices.Prism.Events;
 using Microsoft.Practices.Prism.Regions;
-using EvraTo.Contracts.Common.Documents;
-using EvraTo.Contracts.Extensions.LLBLGen.EntityClasses;
 using EvraTo.Framework.Resource;
-using EvraTo.Framework.Common.Common;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

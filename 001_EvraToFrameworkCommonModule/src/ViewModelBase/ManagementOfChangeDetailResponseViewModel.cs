@@ -5,14 +5,12 @@ using System.Reflection;
 using EvraTo.Contracts.Custom.ManagementOfChange;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Contracts.Custom.ManagementProcessRevision;
-using EvraTo.DataServices.Shared.Contracts.EvraTo.PMSWorkBasket;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Resources;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -3,7 +3,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using GalaSoft.MvvmLight;
     using System;
     using EvraTo.Contracts.Custom.VesselDashboard;
-    using EvraTo.Contracts.ModuleAdmin;
     using EvraTo.Framework.Common.Module.ViewModel.Data;
     using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
     using EvraTo.Framework.Common.Services;

@@ -1,11 +1,8 @@
 using System;
 using EvraTo.Contracts.Common;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
-using EvraTo.Framework.Common.Constants;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Validations;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.Module.Proxy;
 using System.Linq.Expressions;
 using GalaSoft.MvvmLight.CommandWpf;
 using GalaSoft.MvvmLight.Messaging;

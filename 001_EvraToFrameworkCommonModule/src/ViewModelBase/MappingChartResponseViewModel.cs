@@ -1,5 +1,4 @@
 using EvraTo.Contracts.Custom.Accounts;
-using EvraTo.Framework.Common.Enums;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.ViewModel;
 using System;
@@ -8,10 +7,7 @@ using EvraTo.DataServices.Shared.Enumerations.Accounts;
 using System.ComponentModel.DataAnnotations;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.DataServices.Shared.Enumerations.SanctionCompliant;
-using EvraTo.Framework.Common.ViewModel.Validators;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.Framework.Common.Module.Behaviors;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

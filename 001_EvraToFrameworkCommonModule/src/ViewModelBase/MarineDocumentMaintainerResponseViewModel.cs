@@ -6,8 +6,6 @@ using EvraTo.Contracts.Custom.MarineDocumentMaintainer;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.Shared.Enumerations.Document;
-using EvraTo.DataServices.Shared.Hybrid;
-using EvraTo.DataServices.Shared.Hybrid.Clauses;
 using EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance;
 using EvraTo.Framework.Common.Module.Model;
 using EvraTo.Framework.Common.Services;

@@ -1,5 +1,4 @@
 using EvraTo.DataServices.Shared.Contracts.Accounts;
-using EvraTo.DataServices.Shared.Enumerations.SanctionCompliant;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.ViewModel;
 using System;

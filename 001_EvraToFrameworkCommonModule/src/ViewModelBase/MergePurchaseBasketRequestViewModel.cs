@@ -3,16 +3,11 @@ using EvraTo.Contracts.Custom.Common;
 using EvraTo.Contracts.Custom.Marketplace;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 
-using EvraTo.DataServices.Shared.Enumerations.ProductManagement;
 
-using EvraTo.Contracts.Custom.PurchaseOrder;
 
-using EvraTo.Contracts.Module.PlannedMaintenance;
-using EvraTo.DataServices.Shared.Contracts.SDoc;
 using EvraTo.DataServices.Shared.Contracts.Belvito;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.ValidationRules;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

@@ -1,6 +1,5 @@
 using GalaSoft.MvvmLight.Command;
 using System;
-using EvraTo.Framework.Common.Model.ManagementofChange;
 using EvraTo.Framework.Common.ViewModel;
 using Microsoft.Win32;
 using EvraTo.Contracts.DtoClasses;

@@ -3,7 +3,6 @@ using System.Threading;
 using System.Threading.Tasks;
 
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.Utility;
 using EvraTo.Contracts.Custom.ManagementOfChange;
 using EvraTo.DataServices.Shared.Contracts;
 using GalaSoft.MvvmLight.Messaging;

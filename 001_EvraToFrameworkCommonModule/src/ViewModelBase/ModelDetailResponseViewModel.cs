@@ -3,7 +3,6 @@ using System;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.MakerMaintainer;
-using EvraTo.Contracts.Custom.ModelMaintainer;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance;
 using EvraTo.Framework.Common.Services;

@@ -2,19 +2,11 @@ using System;
 using System.Windows;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.CustomModels;
-using EvraTo.Framework.Common.Enums;
-using EvraTo.Contracts.Custom.Delivery;
-using EvraTo.Contracts.Custom.Package;
-using EvraTo.Contracts.EntityHelpers;
 using GalaSoft.MvvmLight.CommandWpf;
-using EvraTo.Framework.Common.Constants;
 using TelerikInput = Telerik.Windows.Controls;
 using EvraTo.Contracts.Custom.Announcement;
 using EvraTo.Contracts;
 using System.Globalization;
-using EvraTo.Contracts.Module.Master;
-using EvraTo.Framework.Common.Constants.Message;
 using EvraTo.Contracts.Custom.WorkAndRest;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

@@ -6,9 +6,6 @@ using GalaSoft.MvvmLight.Command;
 
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.ViewModel.Helpers;
-using EvraTo.Framework.Common.Services.Account;
-using EvraTo.Framework.Common.Resource;
 
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 

@@ -2,7 +2,6 @@ using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.Contracts.Custom;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Request;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

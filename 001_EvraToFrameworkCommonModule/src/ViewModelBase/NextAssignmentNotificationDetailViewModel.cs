@@ -2,7 +2,6 @@ using EvraTo.Contracts.Custom.CrewOnBoard;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Contracts;
-using EvraTo.Framework.Common.CustomModels;
 using EvraTo.Framework.Common.Helpers;
 using System;
 using EvraTo.DataServices.Shared.Enumerations.Crew;

@@ -15,9 +15,6 @@ using EvraTo.Contracts.DtoClasses;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Resource.Models.Common;
-using EvraTo.Framework.Common.Enumerations.Interfaces;
-using EvraTo.Framework.Common.Enumerations.PositionReporting;
-using EvraTo.Framework.Common.Enumerations.VoyageReporting;
 using EvraTo.DataServices.Shared.Contracts;
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

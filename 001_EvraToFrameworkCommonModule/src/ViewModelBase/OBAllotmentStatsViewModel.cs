@@ -3,17 +3,10 @@ using System.Windows;
 using EvraTo.Contracts.Custom.CrewOnBoard;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.CustomModels;
-using EvraTo.Framework.Common.Enums;
-using EvraTo.Contracts.Custom.Delivery;
-using EvraTo.Contracts.Custom.Package;
-using EvraTo.Contracts.EntityHelpers;
 using GalaSoft.MvvmLight.CommandWpf;
-using EvraTo.Framework.Common.Constants;
 using TelerikInput = Telerik.Windows.Controls;
 using EvraTo.Contracts.Custom.Announcement;
 using EvraTo.Contracts;
-using EvraTo.Contracts.Custom.Maintenance;
 using EvraTo.Contracts.Custom.CrewFileExport;
 using EvraTo.Contracts.Custom.Common;
 

@@ -3,9 +3,7 @@ using EvraTo.Contracts.Custom.CrewOnBoard;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Contracts;
-using EvraTo.Framework.Common.CustomModels;
 using EvraTo.Framework.Common.Helpers;
-using EvraTo.Contracts.EntityHelpers;
 using Telerik.Windows.Controls.GridView;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

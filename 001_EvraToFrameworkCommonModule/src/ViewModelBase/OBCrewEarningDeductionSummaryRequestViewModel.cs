@@ -4,25 +4,15 @@ using System.Linq.Expressions;
 using System.Runtime.ExceptionServices;
 using System.Threading;
 using System.Threading.Tasks;
-using EvraTo.ApplicationSystems.Common;
-using EvraTo.Cache.Services;
 using EvraTo.Contracts;
 using EvraTo.Contracts.Custom.CrewOnBoard;
 using EvraTo.DataServices.Shared.Codes;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Enumerations.Common;
-using EvraTo.DataServices.Shared.Enumerations.Container;
-using EvraTo.DataServices.Shared.Enumerations.FMS;
-using EvraTo.DataServices.Shared.Enumerations.QUA;
-using EvraTo.DataServices.Shared.Enumerations.Report;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.DataServices.Shared.Helpers;
-using EvraTo.DataServices.ViewModel;
-using EvraTo.DataServices.ViewModel.Custom;
 using EvraTo.Framework.Common.Events;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Notification.Interface;
-using EvraTo.IO.Services.Transmission;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -5,9 +5,6 @@ using GalaSoft.MvvmLight.Command;
 using EvraTo.Contracts.Custom.CrewOnBoard;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Crew;
-using EvraTo.DataServices.ShipSure.Validations;
-using EvraTo.DataServices.ShipSure.ValidationsFramework;
-using EvraTo.Framework.Common.Module.ViewModel.Data.ApplicationLog;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.ModuleNavigation;
@@ -16,7 +13,6 @@ using EvraTo.Framework.Common.ModuleNavigation.OnboardCrewing;
 using EvraTo.Framework.Common.ModuleNavigation.Vessel;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Data.Common;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -8,12 +8,8 @@ using Telerik.Windows.Controls;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.Model.Purchasing;
 using EvraTo.Contracts.Custom.PortPlanning;
-using EvraTo.Framework.Common.Model.CrewOnBoard;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Model.Support;
-using EvraTo.Shared;
 using EvraTo.Contracts.Custom.CrewOnBoard;
-using EvraTo.Contracts.Custom.SharedAPI;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

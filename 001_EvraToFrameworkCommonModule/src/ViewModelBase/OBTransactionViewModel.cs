@@ -7,7 +7,6 @@ using System.Reflection;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Models;
 using EvraTo.DataServices.Shared;
-using EvraTo.Framework.Common.Utilities;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Contracts.Models.CrewOnboard;

@@ -5,9 +5,7 @@ using System;
 using System.Linq;
 using EvraTo.Contracts.Custom.CrewOnBoard;
 using EvraTo.DataServices.Shared.Enumerations.Crew;
-using EvraTo.Framework.Common.Enumeration;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Module.Modules.CrewOnboard.ViewModels;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource;
 #endregion

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using EvraTo.Contracts.Custom.EnvironmentalManagement;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
-using EvraTo.Framework.Common.Constants;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource;
 

@@ -5,10 +5,8 @@ using EvraTo.Framework.Common.ViewModel;
 using ComponentModel = System.ComponentModel;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.ViewModelUtility;
 using EvraTo.Framework.Common.Shared;
 using GalaSoft.MvvmLight.Command;
-using EvraTo.Message.Service;
 using EvraTo.DataServices.Shared.Enumerations;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

@@ -1,9 +1,7 @@
 using System;
 using System.Linq.Expressions;
-using EvraTo.Framework.Common.Enums;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Contracts.Custom.Vessel.ProjectEnpro;
 using EvraTo.Contracts.Custom.Vessel.PMS;
 using EvraTo.Contracts.Custom.OfficeManagementOfChange;
 using EvraTo.DataServices.Shared.Enumerations;

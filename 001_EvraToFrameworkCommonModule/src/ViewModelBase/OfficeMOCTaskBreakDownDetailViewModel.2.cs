@@ -22,7 +22,6 @@ using EvraTo.Framework.Common.Module.ViewModel.Attachments;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Framework.Common.Messaging;
-using EvraTo.Framework.Common.Messaging.Office;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

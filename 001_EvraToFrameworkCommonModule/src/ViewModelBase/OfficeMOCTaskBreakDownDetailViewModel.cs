@@ -21,7 +21,6 @@ using EvraTo.Contracts.Custom.OfficeManagementOfChange;
 
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module.ViewModel.Attachments;
-using EvraTo.Framework.Common.Module.ViewModel.Common;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.OfficeManagementOfChange;

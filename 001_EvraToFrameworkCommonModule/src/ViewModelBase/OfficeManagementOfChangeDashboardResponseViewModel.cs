@@ -8,12 +8,10 @@ using EvraTo.Contracts.Custom.OfficeManagementOfChange;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Module.Model;
-using EvraTo.Framework.Common.Module.Resources;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.UI;
 using OfficeManagementOfChangeDashboardResponse = EvraTo.Framework.Common.Model.Marine.OfficeMoc.OfficeManagementOfChangeDashboardResponse;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

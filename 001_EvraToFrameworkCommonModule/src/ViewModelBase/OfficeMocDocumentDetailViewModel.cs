@@ -6,14 +6,11 @@ using System.Threading.Tasks;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Contracts.Custom.Document;
 using EvraTo.Contracts.Custom.OfficeManagementOfChange;
-using EvraTo.DataServices.Shared.Competency;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Document;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
-using EvraTo.DataServices.Shared.File.Models;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Module.ViewModelBase.Helper;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

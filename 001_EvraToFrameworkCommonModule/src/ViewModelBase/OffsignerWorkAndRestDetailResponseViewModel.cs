@@ -6,8 +6,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.CrewOnBoard;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.DataServices.Shared.Enumerations.FiltrationEnums;
-using EvraTo.Framework.Common.Enumeration;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource;

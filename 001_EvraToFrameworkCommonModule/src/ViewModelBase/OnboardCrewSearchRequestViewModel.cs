@@ -1,6 +1,4 @@
 using EvraTo.Contracts.Custom.Vessel;
-using EvraTo.DataServices.Shared.NetCore.RequestResponse;
-using EvraTo.DataServices.Shared.RequestResponse;
 using EvraTo.Framework.Common.ViewModel;
 using System;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Linq.Expressions;
 using EvraTo.Contracts.Custom.Vessel;
-using EvraTo.Framework.Common.Validation;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

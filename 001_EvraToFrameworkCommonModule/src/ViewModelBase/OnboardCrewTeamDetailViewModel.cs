@@ -1,6 +1,5 @@
 using System.Linq.Expressions;
 using EvraTo.Contracts.Custom.CrewOBTeamStructure;
-using EvraTo.Framework.Common.Validation;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.Custom.Common;
 

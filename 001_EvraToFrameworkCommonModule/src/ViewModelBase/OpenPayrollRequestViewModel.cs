@@ -4,10 +4,8 @@ using EvraTo.Contracts.Custom.GrossPayroll;
 using EvraTo.DataServices.Shared.Enumerations.GrossPayroll;
 using EvraTo.Contracts;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Command;
 using EvraTo.Framework.Resource.Properties;
 using System.Collections.Generic;
-using EvraTo.DataServices.Shared.Model;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

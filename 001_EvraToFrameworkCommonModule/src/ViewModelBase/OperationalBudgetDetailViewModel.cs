@@ -4,13 +4,9 @@ using System;
 using System.Linq.Expressions;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
-using EvraTo.Framework.Common.Interfaces;
-using EvraTo.Framework.Common.ViewModel.Validators;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Enums;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.Framework.Common.Module.Behaviors;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

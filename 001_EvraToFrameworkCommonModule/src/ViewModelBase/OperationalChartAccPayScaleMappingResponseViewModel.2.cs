@@ -1,6 +1,5 @@
 using System.Windows;
 using EvraTo.Contracts.Custom.Budget;
-using EvraTo.Framework.Common.Enumerations;
 using Telerik.Windows.Documents.Core.Data;
 using Telerik.Windows.Documents.Media;
 using System;

@@ -1,35 +1,21 @@
 using System;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Services;
-using EvraTo.DataServices.Shared.Contracts.Voyage;
 using System.Collections.Generic;
 using System.Linq;
-using EvraTo.DataServices.Shared.Enumerations.Procure;
-using EvraTo.DataServices.Shared.Contracts.Warehouse;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.Contracts.Product;
-using EvraTo.DataServices.Shared.Contracts.Procure;
-using EvraTo.DataServices.Shared.Enumerations.Voyage;
-using EvraTo.DataServices.Shared.Enumerations.Invoice;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.DataServices.Shared.Enumerations.Common;
-using EvraTo.DataServices.Shared.Enumerations.Product;
 using EvraTo.DataServices.Shared.Enumerations.Crew;
-using EvraTo.DataServices.Shared.Enumerations.Warehouse;
 using EvraTo.DataServices.Shared.Interfaces;
 
-using EvraTo.DataServices.ShipSure.DAL.CollectionClasses;
 using EvraTo.DataServices.ShipSure.DAL;
 using EvraTo.DataServices.ShipSure.DAL.FactoryClasses;
 using EvraTo.DataServices.ShipSure.DAL.HelperClasses;
 using EvraTo.DataServices.ShipSure.DAL.EntityClasses;
 using EvraTo.Contracts;
 using EvraTo.Contracts.Custom.Crew;
-using EvraTo.Framework.Common.Constant;
-using EvraTo.Framework.Common.Enumerations;
 using EvraTo.Framework.Common.Interface;
-using EvraTo.DataServices.ShipSure.DAL.RelationClasses;
-using EvraTo.Framework.Common.ViewModelBase;
 
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

@@ -3,7 +3,6 @@ using Microsoft.Practices.Prism.Events;
 using System;
 using System.Windows;
 using EvraTo.Contracts.Custom.Crew;
-using EvraTo.Framework.Common.Contracts;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using EvraTo.DataServices.Shared.Contracts.Purchasing;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.DataServices.Shared.Extensions;
 using System.Linq.Expressions;
 using System.Threading;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.Purchasing;

@@ -4,13 +4,11 @@ using System.Threading.Tasks;
 using EvraTo.DataServices.Shared.Contracts.Purchasing;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.DataServices.Shared.Extensions;
 using System.Linq.Expressions;
 using System.Threading;
 using EvraTo.Framework.Common.Model;
 using EvraTo.DataServices.Shared.Enumerations.Purchasing;
 using CefSharp;
-using EvraTo.Framework.Common.Module.Common;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

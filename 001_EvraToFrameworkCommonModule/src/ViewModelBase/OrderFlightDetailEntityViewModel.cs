@@ -7,11 +7,9 @@ using GalaSoft.MvvmLight.Command;
 using System.Linq;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
-using EvraTo.DataServices.Shared.Contracts.Product;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Resource;
 using System.Linq.Expressions;
-using EvraTo.Framework.Common.Helper;
 using EvraTo.DataServices.ShipSure.DAL.HelperClasses;
 using EvraTo.DataServices.Shared.Contracts.Supplier;
 

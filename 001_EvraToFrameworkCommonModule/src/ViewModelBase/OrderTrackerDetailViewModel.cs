@@ -1,5 +1,4 @@
 using System;
-using EvraTo.Contracts.Interfaces;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.Framework.Common.ViewModel;
 using System.Linq.Expressions;
@@ -9,32 +8,11 @@ using System.Windows;
 using GalaSoft.MvvmLight;
 
 
-using EvraTo.DataServices.Dto;
 using Microsoft.Practices.Prism.PubSubEvents;
-using EvraTo.Framework.Common.Events.AECommandHistory;
 using CommonServiceLocator;
-using EvraTo.Framework.Common.Messages;
-using EvraTo.Framework.Common.Service;
-using EvraTo.Framework.Common.Events.AEInitializeComplete;
 
-using EvraTo.Framework.Common.ViewModel.MasterData;
-using EvraTo.Framework.Common.ViewModel.AccountAndSupply;
-using EvraTo.DataServices.ShipSure.Dto;
-using EvraTo.Framework.Common.ViewModel.InventoryStock;
 using EvraTo.DataServices.Shared.Enumerations.Common;
-using EvraTo.Framework.Common.Events.AEEventReset;
 using System.Windows.Threading;
-using EvraTo.Framework.Common.PlannedMaintenance;
-using EvraTo.Framework.Common.PlannedMaintenance.ViewModels;
-using EvraTo.Framework.ApplicationCore.BaseClasses;
-using EvraTo.Contracts.Custom.ShipSure;
-using EvraTo.Framework.Common.Module.Services;
-using EvraTo.Framework.Common.Module.Services.OrderTracker;
-using EvraTo.Framework.ApplicationCore.Global;
-using EvraTo.Framework.ApplicationCore;
-using EvraTo.DataServices.Shared.Enumerations.ShipSure;
-using EvraTo.Framework.Common.Module.Services.Report;
-using EvraTo.Framework.Common.Module.ViewModelBase.ShipSure;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

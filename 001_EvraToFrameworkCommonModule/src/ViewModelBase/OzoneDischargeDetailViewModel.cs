@@ -10,17 +10,12 @@ using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Contracts.Custom.EnvironmentalManagement;
 using EvraTo.Contracts;
 using Telerik.Windows.Controls;
-using EvraTo.DataServices.Shared.Entities;
 using System.ComponentModel.DataAnnotations;
-using EvraTo.DataServices.Custom.ShipSure;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.DataServices.Shared.Enumerations.Common;
-using EvraTo.DataServices.Custom.ShipSure.Linq;
 using SD.LLBLGen.Pro.ORMSupportClasses;
 using EvraTo.Framework.Resource;
 using System.Security;
-using EvraTo.DataServices.Custom.ShipSure.DAL.HelperClasses;
-using Sdcontracts.Vessel.Contracts;
 #endregion
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

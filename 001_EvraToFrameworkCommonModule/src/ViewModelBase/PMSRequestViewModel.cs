@@ -1,8 +1,6 @@
 using GalaSoft.MvvmLight.CommandWpf;
 using System;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
-using EvraTo.DataServices.Shared.NetCore.RequestResponse;
-using EvraTo.DataServices.Shared.RequestResponse;
 using EvraTo.Framework.Common.Module.Model;
 using EvraTo.Framework.Common.ViewModel;
 using Telerik.Windows.Documents.FormatProviders.Html;

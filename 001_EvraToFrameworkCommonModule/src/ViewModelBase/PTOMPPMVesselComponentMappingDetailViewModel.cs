@@ -2,11 +2,9 @@ using System;
 using System.Windows;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
-using EvraTo.DataServices.Shared.Contracts.PMS;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts.ProcurementTOM;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.DataServices.Shared.AppConstants;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

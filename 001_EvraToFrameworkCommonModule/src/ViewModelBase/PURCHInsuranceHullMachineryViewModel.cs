@@ -9,9 +9,6 @@ using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Helpers;
-using EvraTo.Framework.Common.ViewModel.Validation;
-using EvraTo.Framework.Common.ViewModel.Wrappers;
 using EvraTo.Framework.Resource.Common;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

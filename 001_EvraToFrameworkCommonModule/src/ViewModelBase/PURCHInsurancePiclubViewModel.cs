@@ -6,11 +6,9 @@ using System.Threading.Tasks;
 
 using GalaSoft.MvvmLight.Messaging;
 
-using EvraTo.Contracts.ControllerContracts.VslPurchasingVesselInsuranceTypes.Response;
 using EvraTo.Contracts.DtoClasses.PurchasingVesselInsuranceTypes;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations.Common;
-using EvraTo.DataServices.ShipSure.Service.Contracts;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.ViewModel;

@@ -2,22 +2,13 @@ using CefSharp;
 using GalaSoft.MvvmLight;
 using EvraTo.Contracts.Custom;
 using EvraTo.Contracts.Custom.Crew;
-using EvraTo.ErrorLogService;
-using EvraTo.Framework.Common.DataAccess.AdhocTables;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Module.Factories;
 using EvraTo.Framework.Common.Module.Patterns.Wizard;
-using EvraTo.Framework.Common.Module.Permissions;
-using EvraTo.Framework.Common.Module.Util;
-using EvraTo.Framework.Common.Service.CommonObjects;
-using EvraTo.Framework.Common.Util;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Controls;
 using EvraTo.Framework.Resource;
 using Unity;
 using System;
 using System.Windows;
-using EvraTo.Framework.Common.DataAccess.AdhocData;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

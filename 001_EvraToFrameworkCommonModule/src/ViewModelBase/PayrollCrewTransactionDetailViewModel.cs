@@ -4,15 +4,11 @@ using System.Linq.Expressions;
 using System.ComponentModel;
 using SD.LLBLGen.Pro.ORMSupportClasses;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.FactoryInterfaces;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Contracts.Custom.DataAccess;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using System.Timers;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 
-using VS.Common;
-using EvraTo.Framework.Common.Module.CommonHelpers;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

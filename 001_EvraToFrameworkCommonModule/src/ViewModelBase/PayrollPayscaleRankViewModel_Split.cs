@@ -2,10 +2,8 @@ using System;
 using System.ComponentModel;
 using System.Linq.Expressions;
 using EvraTo.Contracts.Common;
-using EvraTo.Contracts.Common.Module;
 using EvraTo.Contracts.Custom.Crew;
 using EvraTo.Framework.Common.Module.ViewModel.Crew;
-using EvraTo.Framework.Common.Properties;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 

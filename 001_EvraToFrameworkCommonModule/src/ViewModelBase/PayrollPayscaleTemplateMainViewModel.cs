@@ -3,8 +3,6 @@ using EvraTo.Contracts.DtoClasses;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Exceptions;
-using EvraTo.Framework.Common.Common;
-using EvraTo.Framework.Common.Common.Helpers;
 using EvraTo.Framework.Common.Model.Crew;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;

@@ -2,15 +2,11 @@ using System;
 using System.Linq.Expressions;
 using EvraTo.Contracts.Custom.Crew;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Services.ExceptionHandling;
-using EvraTo.Framework.Common.Util;
 using EvraTo.Framework.Common.ViewModel;
 using Telerik.Windows.Controls;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.Framework.Common.Util.Constant;
 using EvraTo.Framework.Resource.Message;
 using Telerik.Windows.Controls.Input;
-using EvraTo.Framework.Common.Adapter;
 using EvraTo.Contracts.Enums;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

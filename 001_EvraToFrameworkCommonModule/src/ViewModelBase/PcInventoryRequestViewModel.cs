@@ -1,8 +1,6 @@
 using GalaSoft.MvvmLight.Command;
 using System;
 using EvraTo.Contracts.Custom.PcInventory;
-using EvraTo.DataServices.Shared.NetCore.RequestResponse;
-using EvraTo.DataServices.Shared.RequestResponse;
 using EvraTo.Framework.Common.ViewModel;
 
 

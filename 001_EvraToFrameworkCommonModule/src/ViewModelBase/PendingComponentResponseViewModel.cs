@@ -1,7 +1,5 @@
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
-using EvraTo.DataServices.Shared.NetCore.RequestResponse;
-using EvraTo.DataServices.Shared.RequestResponse;
 using EvraTo.Framework.Common.ViewModel;
 using System;
 

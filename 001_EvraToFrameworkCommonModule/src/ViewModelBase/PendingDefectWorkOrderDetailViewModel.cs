@@ -1,7 +1,5 @@
 using System;
 using EvraTo.Contracts.Custom.DefectManager;
-using EvraTo.DataServices.Shared.NetCore.RequestResponse;
-using EvraTo.DataServices.Shared.RequestResponse;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

@@ -4,7 +4,6 @@ using EvraTo.Contracts.Custom.Crew;
 using EvraTo.Contracts.Enums;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Crew;
-using EvraTo.Framework.Common.Adapter;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource.Message;

@@ -5,15 +5,9 @@ using EvraTo.Contracts.Custom.VoyageReporting;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Constants;
 using EvraTo.Contracts.Custom.PortPlanning;
-using EvraTo.Framework.Common.Services.Event;
-using EvraTo.Framework.Common.Services.Event.Data;
 using EvraTo.DataServices.Shared;
-using EvraTo.Framework.Common.Module.ViewModelBase.VesselView;
 using System.Windows.Controls.Primitives;
-using EvraTo.Framework.Controls.Wpf.DialogControl;
-using EvraTo.Framework.Common.Enumerations;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

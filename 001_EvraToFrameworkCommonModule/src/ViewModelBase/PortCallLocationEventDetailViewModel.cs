@@ -8,7 +8,6 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Marine.SignalR;
 using EvraTo.DataServices.Shared.Enumerations.VoyageReporting;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.VoyageReporting;
-using EvraTo.Framework.Common.Model.Marine.Interface;
 using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
 using EvraTo.Framework.Common.Module.ViewModel.Voyage;
 using EvraTo.Framework.Common.Module.ViewModelBase.VoyageReporting;

@@ -11,11 +11,9 @@ using EvraTo.Framework.Common.Model.AlertMaintainer;
 using EvraTo.Framework.Common.Model.Marine;
 using EvraTo.Framework.Common.Model.Marine.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.Attachments;
-using EvraTo.Framework.Common.Module.ViewModel.ClarificationNotes;
 using EvraTo.Framework.Common.Module.ViewModel.AlertMaintainer;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Utility.ClarificationNotes;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

@@ -1,8 +1,6 @@
 using System;
 using EvraTo.Contracts.Custom.VoyageReporting;
 using EvraTo.DataServices.Shared.Enumerations.VoyageReporting;
-using EvraTo.DataServices.Shared.RequestResponse;
-using EvraTo.Framework.Common.Module.ViewModelAdapter;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

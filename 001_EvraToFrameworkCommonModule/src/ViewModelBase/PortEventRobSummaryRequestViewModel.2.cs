@@ -3,7 +3,6 @@ using System;
 using Telerik.Windows.Controls;
 using EvraTo.Contracts.Custom.VoyageReporting;
 using EvraTo.Contracts.DtoClasses;
-using EvraTo.Framework.Common.Globalisation;
 using EvraTo.Framework.Common.Module.ViewModel.Attachments;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;

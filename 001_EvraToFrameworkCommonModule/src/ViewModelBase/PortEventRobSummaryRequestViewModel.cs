@@ -3,8 +3,6 @@ using System;
 using EvraTo.Contracts.Custom.VoyageReporting;
 using EvraTo.DataServices.Shared.Contracts.VoyageReporting;
 using EvraTo.DataServices.Shared.Enumerations.VoyageReporting;
-using EvraTo.DataServices.Shared.NetCore.RequestResponse;
-using EvraTo.DataServices.Shared.RequestResponse;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

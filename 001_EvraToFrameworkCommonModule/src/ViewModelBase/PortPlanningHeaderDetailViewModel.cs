@@ -9,7 +9,6 @@ using EvraTo.DataServices.Shared.Enumerations.PositionList;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.ModuleNavigation.VoyageReporting;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Utilities;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

@@ -4,17 +4,13 @@ using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Helpers;
 using EvraTo.Contracts.Custom.VoyageReporting;
 using EvraTo.Contracts.DtoClasses;
-using EvraTo.DataServices.Shared.DataViewModel;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Services;
 using TelerikMessageBox = Telerik.Windows.Controls.RadWindow;
 using ButtonSettings = EvraTo.Framework.Common.Services.UI.ButtonSettings;
 using Telerik.Windows.Controls;
 using System.Xml.Serialization;
-using EvraTo.Framework.Common.Services.UI;
 using Aspose.Words;
-using EvraTo.Entities;
-using EvraTo.DataServices.Entities;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Linq.Expressions;
-using EvraTo.Contracts.DtoClasses.CharterCruiseDetailTypes;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.VoyageReporting;
 using EvraTo.Framework.Common.Model;

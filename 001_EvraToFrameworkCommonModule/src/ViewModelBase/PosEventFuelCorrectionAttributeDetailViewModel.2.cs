@@ -2,7 +2,6 @@ using GalaSoft.MvvmLight.CommandWpf;
 using System;
 using Telerik.Windows.Controls;
 using EvraTo.Contracts.Custom.VoyageReporting;
-using EvraTo.Framework.Common.Globalisation;
 using EvraTo.Framework.Common.Module.ViewModel.Attachments;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;

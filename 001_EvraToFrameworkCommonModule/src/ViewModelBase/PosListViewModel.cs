@@ -3,16 +3,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using System;
     using System.Linq;
     using GalaSoft.MvvmLight.CommandWpf;
-    using EvraTo.Framework.Common.Helper;
     using EvraTo.Framework.Common.Model;
-    using EvraTo.Framework.Common.Module.StaticData;
     using EvraTo.Framework.Common.ViewModel;
     using EvraTo.DataServices.Shared.Enumerations.VoyageReporting;
 
     using Contracts;
-    using Contracts.Custom.Voyage;
     using Contracts.DtoClasses;
-    using Contracts.EntityClasses;
     using System.Threading.Tasks;
     using System.Threading;
     using EvraTo.DataServices.Shared;

@@ -8,14 +8,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using GalaSoft.MvvmLight;
     using GalaSoft.MvvmLight.Command;
     using EvraTo.Framework.Common;
-    using EvraTo.Framework.Common.Enumerations;
-    using EvraTo.Framework.Common.ModuleNavigation.Plan;
-    using EvraTo.Framework.Common.Properties;
     using EvraTo.Framework.Common.Services;
 	using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.Custom.VoyageReporting;
-using EvraTo.DataServices.Shared.Constants.VProSys;
-        using EvraTo.Framework.Common.FormInterface.Validation;
 
     using EvraTo.Framework.Common.Module.ViewModel.Attachments;
 

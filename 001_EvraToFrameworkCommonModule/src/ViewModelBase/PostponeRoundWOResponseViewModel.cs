@@ -3,9 +3,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using System;
     using System.Linq;
     using EvraTo.Contracts.Custom.PlannedMaintenance;
-    using EvraTo.Framework.Common.Helper;
     using EvraTo.Framework.Common.ViewModel;
-    using EvraTo.DataServices.Shared.Contracts.PlannedMaintenance;
     using EvraTo.Framework.Common.Module.ViewModel;
     using EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance.Postpone;
     using EvraTo.Framework.Common.Model;

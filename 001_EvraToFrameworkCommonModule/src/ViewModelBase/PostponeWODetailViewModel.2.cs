@@ -8,7 +8,6 @@ using EvraTo.Contracts;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
-using EvraTo.DataServices.Shared.EntityServices.VesselCore;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -8,7 +8,6 @@ using EvraTo.Contracts.Custom.Marine.PrimaryCharterDetail;
 using EvraTo.Contracts.Custom.UserMangement;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
-using EvraTo.ENUMLibrary;
 using EvraTo.Framework.Common.ModuleNavigation.VoyageReporting;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.ContractsExtensions;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.Framework.Common.ViewModel;
 

@@ -6,14 +6,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using GalaSoft.MvvmLight.Command;
     using EvraTo.DataServices.Shared.Contracts.Common;
     using EvraTo.DataServices.Shared.Enumerations.Accounts;
-    using EvraTo.DataServices.Shared.Binding.Contracts;
-    using EvraTo.DataServices.Shared.Binding.Contracts.Accounts;
-    using EvraTo.DataServices.Shared.Binding.Contracts.Common;
-    using EvraTo.Framework.Common.Binding.Services;
     using EvraTo.Framework.Common.Services;
     using EvraTo.Framework.Common.ViewModel;
-    using EvraTo.Framework.Common.Binding.Services.Entity;
-    using EvraTo.Framework.Common.Binding.Extensions;
 
     /// <summary>
     /// Bindable wrapper over a PurchaseLedgerInvoiceSearchRequest. Every property follows one

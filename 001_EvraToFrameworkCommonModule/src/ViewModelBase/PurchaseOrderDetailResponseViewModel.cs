@@ -1,6 +1,5 @@
 using System;
 using EvraTo.Contracts.Custom.Purchasing;
-using EvraTo.Framework.Common.Generic.Validation;
 using EvraTo.Framework.Common.ViewModel;
 using DS=EvraTo.DataServices.Shared.Enumerations.Purchasing;
 namespace EvraTo.Framework.Common.Module.ViewModelBase

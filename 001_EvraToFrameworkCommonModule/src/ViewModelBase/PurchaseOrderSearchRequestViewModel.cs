@@ -1,7 +1,6 @@
 using System;
 using System.Linq.Expressions;
 using EvraTo.DataServices.Shared.Contracts.Purchasing;
-using EvraTo.Framework.Common.Generic.Validation;
 using EvraTo.Framework.Common.ViewModel;
 using DS=EvraTo.DataServices.Shared.Enumerations.Purchasing;
 namespace EvraTo.Framework.Common.Module.ViewModelBase

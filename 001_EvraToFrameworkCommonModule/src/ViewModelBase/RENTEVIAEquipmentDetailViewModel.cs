@@ -10,22 +10,17 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
-using EvraTo.Framework.Common.Helper;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Model.ComponentImageAPI;
 using EvraTo.Framework.Common.Model.DocumentAPI;
 using EvraTo.Framework.Common.Module.Model;
 using EvraTo.Framework.Common.Module.ViewModel.Attachments;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
-using EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.Common;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.Common;
 using EvraTo.Contracts.Custom.EnvironmentalManagement.RENTEVIA;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.Shared.Enumerations.Document;
-using EvraTo.DataServices.Shared.Enumerations.Environment;
-using EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.RENTEVIA;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -2,7 +2,6 @@ using GalaSoft.MvvmLight.Command;
 using System;
 using System.Linq.Expressions;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
-using EvraTo.Contracts.Entities;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;

@@ -11,10 +11,8 @@ using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.DataAttributes;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Common;
-using EvraTo.Framework.Common.Behavior;
 using EvraTo.Framework.Common.Model.Purchasing;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Validation;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource;
 

@@ -2,7 +2,6 @@ using EvraTo.Contracts.Custom.Crew;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Crew;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModelBase;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -9,14 +9,12 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using EvraTo.Framework.Common.Module.Helpers;
 using EvraTo.Contracts;
 using EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance.SafetyPrecaution;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintenance;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
-using EvraTo.Framework.Common.Module.ViewModelBase.WorkOrderHistory;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

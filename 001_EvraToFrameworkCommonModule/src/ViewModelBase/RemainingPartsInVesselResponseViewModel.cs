@@ -3,7 +3,6 @@ using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.Service;
 
 using EvraTo.Framework.Common.Model.Purchasing;
 using System.Collections.Generic;

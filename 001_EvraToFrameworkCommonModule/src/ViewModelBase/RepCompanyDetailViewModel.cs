@@ -1,7 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
 using EvraTo.Contracts;
 using EvraTo.Contracts.Custom.Replication;
-using EvraTo.DataServices.Shared.DTO.Filters;
 using EvraTo.DataServices.Shared.Enumerations.Replication;
 using EvraTo.Framework.Common.ViewModel;
 

@@ -3,14 +3,11 @@ using EvraTo.Contracts.DtoClasses;
 using EvraTo.Framework.Resource;
 using Telerik.Windows.Controls;
 using EvraTo.Framework.Common.Extensions;
-using EvraTo.Framework.Common.Enums;
-using EvraTo.Framework.Common.Common;
 using EvraTo.Framework.Common.Services;
 using EvraTo.DataServices.ShipSure.DAL.EntityClasses;
 using EvraTo.DataServices.ShipSure.DAL.Linq;
 using EvraTo.DataServices.ShipSure.DAL.HelperClasses;
 using SD.LLBLGen.Pro.ORMSupportClasses;
-using EvraTo.Contracts.HelperClasses;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -4,7 +4,6 @@ using System.Linq.Expressions;
 using System.Threading.Tasks;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Contracts.Custom.Reporting;
-using EvraTo.Contracts.Descriptors;
 using EvraTo.DataServices.Shared;
 using EvraTo.Framework.Common;
 using EvraTo.Framework.Common.Model;

@@ -1,11 +1,9 @@
 using System;
 using GalaSoft.MvvmLight.Command;
 using Newtonsoft.Json;
-using EvraTo.Chemical.Model;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
-using EvraTo.Framework.Common.Utility.Attributes;
 using EvraTo.Framework.Common.Model.VesselDetails;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase 

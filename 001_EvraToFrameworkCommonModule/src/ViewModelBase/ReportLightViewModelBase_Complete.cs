@@ -23,7 +23,6 @@ using EvraTo.Framework.Common.Module.ViewModel.VesselReports;
 using EvraTo.Framework.Common.ViewModel;
 
 using Newtonsoft.Json;
-using ShipSureDAL.EntityClasses;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Framework.Common;
 using EvraTo.Framework.Common.Services;

@@ -1,7 +1,5 @@
 using System;
 
-using EvraTo.Framework.Common.Entities;
-using EvraTo.Framework.Common.Logging;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 

@@ -11,7 +11,6 @@ using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module.ViewModel.Attachments;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.WCF;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -1,8 +1,6 @@
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     using System;
-    using EvraTo.DataService.Contracts;
-    using EvraTo.Framework.Common.ErrorHandling;
     using EvraTo.Framework.Common.ViewModel;
     /// <summary>
     /// Wraps one drill campaign reschedule-approval record for binding. Every property follows the

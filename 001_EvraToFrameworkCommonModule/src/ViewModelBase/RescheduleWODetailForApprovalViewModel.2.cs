@@ -6,12 +6,9 @@ using EvraTo.Framework.Common;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel;
-using EvraTo.Framework.Common.Service;
 using GalaSoft.MvvmLight;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
-using EvraTo.Framework.Common.EventHandler;
-using EvraTo.Framework.Common.LookupViewModel;
 using EvraTo.Contracts.Custom;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

@@ -6,13 +6,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using System.Windows;
     using Telerik.Windows.Controls;
     using EvraTo.Contracts.Custom.PlannedMaintenance;
-    using EvraTo.Contracts.Custom.PlannedMaintenanceViewModel;
     using EvraTo.DataServices.Shared.Enumerations;
     using EvraTo.DataServices.Shared.Enumerations.Vessel;
     using EvraTo.DataServices.Shared.ViewModel;
-    using EvraTo.Framework.Common.DAO.PlannedMaintenance;
     using EvraTo.Framework.Common.ViewModel;
-    using EvraTo.Framework.Common.ViewModel.PlannedMaintenance;
     using EvraTo.Framework.Resource;
 
     public partial class RescheduleWODetailForApprovalViewModel : BaseEntityWrapper<RescheduleWODetailForApproval>

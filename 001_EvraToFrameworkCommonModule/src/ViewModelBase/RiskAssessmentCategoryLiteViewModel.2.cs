@@ -13,7 +13,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using EvraTo.Framework.Resource;
 
     using System.Linq.Expressions;
-    using EvraTo.Framework.Common.AppUtils.Helpers;
     // Use only if defined in class 
     [EvraTo.Framework.Common.MvvmHelper.ViewModelPropertyConfigurer(typeof(EvraTo.Contracts.DtoClasses.RiskAssessmentCategoryLite))]
         

@@ -1,6 +1,4 @@
 using EvraTo.Contracts.DtoClasses;
-using EvraTo.DataServices.Shared.Attributes;
-using EvraTo.DataServices.Shared.Enumerations.RiskAssessment;
 using EvraTo.Framework.Common.Table;
 using EvraTo.Framework.Common.ViewModel;
 

@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using GalaSoft.MvvmLight.CommandWpf;
 using EvraTo.Contracts.Custom.Risk_Assessment;
 using EvraTo.DataServices.Shared.Contracts;
-using EvraTo.Framework.Common.Messages;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 

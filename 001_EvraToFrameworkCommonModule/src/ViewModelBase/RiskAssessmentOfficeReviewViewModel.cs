@@ -3,11 +3,8 @@ using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.Risk_Assessment;
 using EvraTo.DataServices.Shared.Contracts;
-using EvraTo.DataServices.Shared.Services;
-using EvraTo.Framework.Common.MVVM;
 using EvraTo.Framework.Common.Table;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Decorators;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

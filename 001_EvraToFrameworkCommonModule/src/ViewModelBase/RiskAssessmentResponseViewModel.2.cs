@@ -9,7 +9,6 @@ using GalaSoft.MvvmLight.Command;
 using EvraTo.Contracts.Custom.Risk_Assessment;
 using EvraTo.DataServices.ShipSure.DAL;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
-using EvraTo.DataServices.Shared.Dto.Custom.VesselRegistry;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Model;

@@ -17,27 +17,21 @@ using EvraTo.Framework.Common.Helpers;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Messaging;
 
-using EvraTo.Framework.Common.Framework.ModuleBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Contracts.Common;
 
 using EvraTo.Framework.Common.ModuleNavigation.Common;
-using EvraTo.Framework.Common.ModuleNavigation.DocFetch;
 using EvraTo.Framework.Common.Module.ViewModel.Attachments;
 using EvraTo.DataServices.Shared.Enumerations.Document;
-using EvraTo.Contracts.Common.PlannedMaintenance;
-using EvraTo.Contracts.Common.Document;
 using EvraTo.DataServices.Shared.Helpers;
 using CommonServiceLocator;
 
 using EvraTo.Framework.Common.DataServices;
 using EvraTo.DataServices.ShipSure.DAL.HelperClasses;
-using EvraTo.Framework.Common.FileIO;
 using EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance.MapRA;
-using EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance.EFormBuilder;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -12,7 +12,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using Newtonsoft.Json.Linq;
 
     using EvraTo.DataServices.Shared.Contracts;
-    using EvraTo.DataServices.Shared.Contracts.PlannedMaintenance;
     using EvraTo.DataServices.Shared.Enumerations;
     using EvraTo.DataServices.Shared.Enumerations.Common;
     using EvraTo.DataServices.Shared.Enumerations.Document;

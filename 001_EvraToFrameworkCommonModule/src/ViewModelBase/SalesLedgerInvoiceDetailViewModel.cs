@@ -1,15 +1,11 @@
 using EvraTo.DataServices.Shared.Contracts.Accounts;
-using EvraTo.Framework.Common.Extension;
 using System;
-using EvraTo.Framework.Common.Context;
 using EvraTo.Framework.Common.ViewModel;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using System.Windows;
 using System.ComponentModel;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Ship;
-using EvraTo.Framework.Common.Helper;
 using System.Windows.Controls;
 using EvraTo.Framework.Resource.Resources;
 using SDSD = System.Data.SqlTypes;

@@ -5,7 +5,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using System.Linq;
 
     using EvraTo.DataServices.Shared.Contracts;
-    using EvraTo.DataServices.Shared.Contracts.PlannedMaintenance;
     using EvraTo.DataServices.Shared.Enumerations;
     using EvraTo.Framework.Common.Model;
     using EvraTo.Framework.Common.Module.ViewModel;

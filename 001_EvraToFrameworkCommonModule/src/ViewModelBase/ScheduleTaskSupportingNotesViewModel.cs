@@ -3,7 +3,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using System;
     using System.Threading.Tasks;
     using EvraTo.DataServices.Shared.Contracts;
-    using EvraTo.DataServices.Shared.Contracts.PlannedMaintenance;
     using EvraTo.Framework.Common.Module.ViewModel;
     using EvraTo.Framework.Common.ViewModel;
 

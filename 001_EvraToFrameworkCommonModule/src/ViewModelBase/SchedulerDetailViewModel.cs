@@ -8,7 +8,6 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common;
 using EvraTo.Framework.Common.Model;
 using GalaSoft.MvvmLight.Command;
-using System.ServiceProcess;
 using EvraTo.DataServices.Shared.Enumerations;
 using System.Diagnostics;
 

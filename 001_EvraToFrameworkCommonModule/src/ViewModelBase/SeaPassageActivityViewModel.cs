@@ -6,8 +6,6 @@ using EvraTo.Contracts.Custom.VoyageReporting;
 using EvraTo.Contracts.Custom.VoyageReporting.Interfaces;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.VoyageReporting;
-using EvraTo.DataServices.Shared.Model;
-using EvraTo.Framework.Common.Constants;
 using EvraTo.Framework.Common.Module.ViewModelBase.VoyageReporting;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource;

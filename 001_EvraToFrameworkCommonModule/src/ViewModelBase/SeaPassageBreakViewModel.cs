@@ -14,7 +14,6 @@ using EvraTo.Contracts.DtoClasses;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.Framework.Common.Module.ViewModel.LinkHazocc;
 using EvraTo.Framework.Common.ModuleNavigation.HazOcs;
-using EvraTo.Contracts.Custom.Hazocc;
 using EvraTo.Framework.Resource.Helpers;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.VoyageReporting;

@@ -5,7 +5,6 @@ using EvraTo.DataServices.ShipSure.DAL.TypedViewClasses;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.Custom.VoyageReporting;
-using EvraTo.DataServices.Shared.Contracts.Core;
 using System.Threading;
 using EvraTo.Contracts.DtoClasses;
 

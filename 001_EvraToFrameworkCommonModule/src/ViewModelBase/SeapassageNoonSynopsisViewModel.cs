@@ -4,7 +4,6 @@ using GalaSoft.MvvmLight;
 using EvraTo.Contracts.Custom.VoyageReporting;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Ioc;
 using EvraTo.Framework.Resource.Helpers;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

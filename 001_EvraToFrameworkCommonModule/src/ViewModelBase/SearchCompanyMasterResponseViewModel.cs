@@ -4,7 +4,6 @@ using System.Reflection;
 using System.Windows;
 using System.Windows.Controls;
 using EvraTo.DataServices.Shared.Contracts.Purchasing;
-using EvraTo.DataServices.ShipSure.Contracts.Purchasing;
 using EvraTo.Framework.Common.ViewModel;
 using Telerik.Windows.Controls.ImageEditor.CommandButtons;
 using Telerik.Windows.Controls;

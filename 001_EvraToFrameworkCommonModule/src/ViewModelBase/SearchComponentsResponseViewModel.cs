@@ -9,7 +9,6 @@ using EvraTo.Contracts.Custom.HotelDefectManager;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.DataServices.CoreApiServices;
-using EvraTo.Framework.Common.Model.PMSComponent;
 using EvraTo.Framework.Common.Model.VesselHDM;
 using EvraTo.Framework.Common.Module.ViewModel.PMSComponent;
 using EvraTo.Framework.Common.ViewModel;

@@ -4,10 +4,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using System.Linq.Expressions;
     using System.ComponentModel.DataAnnotations;
     using EvraTo.Framework.Common.ViewModel;
-    using EvraTo.Framework.Common.ValidationRules;
     using EvraTo.Framework.Common.Services;
     using EvraTo.DataServices.Shared.Enumerations.Vessel;
-    using EvraTo.Framework.Common.ValidationRules.MessageLocalization;
     using EvraTo.Contracts.Custom.PlannedMaintenance;
     using EvraTo.Framework.Resource.PlannedMaintenance;
     

@@ -1,14 +1,10 @@
 using System;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
-using EvraTo.Contracts.FormService;
-using EvraTo.Contracts.LongtermPlanner;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.PlannedMaintenance;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
-using EvraTo.Framework.Common.CustomException;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Utilities;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Framework.Common.ModuleNavigation;
 using EvraTo.Framework.Common.ViewModel;

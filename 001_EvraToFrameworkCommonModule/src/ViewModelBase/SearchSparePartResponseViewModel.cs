@@ -1,15 +1,11 @@
 using System;
 using System.Collections.Generic;
 using GalaSoft.MvvmLight.Command;
-using EvraTo.Contracts.Custom.PMS;
-using EvraTo.DataServices.Shared.Enumerations.Cash;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.Custom.Common;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
-using EvraTo.Contracts.Custom.PurchaseAndStore;
-using EvraTo.DataServices.Shared.Helpers.Common;
 using EvraTo.Framework.Common.ModuleNavigation;
 using EvraTo.Framework.Resource;
 using EvraTo.DataServices.Shared.Contracts.Common;

@@ -1,13 +1,10 @@
 using System;
 using System.Linq.Expressions;
 using Unity;
-using EvraTo.DataServices.Shared.Enumerations.EnvironmentalManagement;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Contracts.Custom.EnvironmentalManagement.SEEMP;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.Components;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Helper;
 using EvraTo.Framework.Common.Model;
 using Telerik.Windows.Data;
 

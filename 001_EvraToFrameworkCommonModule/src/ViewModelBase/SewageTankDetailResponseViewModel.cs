@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
 using EvraTo.Contracts.Custom.EnvironmentalManagement;
-using EvraTo.DataServices.Shared.Types;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Type;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

@@ -2,7 +2,6 @@ using System;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Contracts.Custom.Inspections;
-using EvraTo.Framework.Common.Helper;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 

@@ -1,8 +1,6 @@
 using EvraTo.Contracts.Custom.PMSLibrary;
 using EvraTo.Contracts.Custom.VesselDatabaseMaintainer;
 using EvraTo.Contracts.LL;
-using EvraTo.DataServices.DAL;
-using EvraTo.DataServices.DAL.Data.HelperClasses;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.DataServices.Shared.Helpers;

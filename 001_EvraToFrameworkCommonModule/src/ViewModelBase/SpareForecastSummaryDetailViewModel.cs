@@ -2,7 +2,6 @@ using GalaSoft.MvvmLight.Command;
 using System;
 using EvraTo.Contracts.Custom.SpareForecast;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.Contracts.Framework;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.Framework.Common.ModuleNavigation;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;

@@ -3,7 +3,6 @@ using System.Linq.Expressions;
 using System.Windows;
 using EvraTo.DataServices.Shared.Contracts.Purchasing;
 using EvraTo.Framework.Common.Helpers;
-using EvraTo.Framework.Common.Helpers.Extensions;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;

@@ -16,7 +16,6 @@ using EvraTo.DataServices.Shared.Enumerations.Purchasing;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Contracts.Custom.Accounts;
-using EvraTo.Framework.Common.Patterns;
 using EvraTo.Framework.Common.Module.Patterns.Wizard;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

@@ -2,24 +2,17 @@
 
 using GalaSoft.MvvmLight;
 using EvraTo.Contracts.Custom.OfficeSafetyAnalysis;
-using EvraTo.ErrorLogService;
 using EvraTo.Framework.Common.Module.Patterns.Wizard;
-using EvraTo.Framework.Common.Module.Permissions;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Service.CommonObjects;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Controls;
 using System;
 using System.Windows.Controls;
 using Telerik.Windows.Controls;
-using EvraTo.Framework.Common.DataAccess.AdhocTables;
 using EvraTo.Framework.Resource;
 using Telerik.Windows.Documents.Fixed.Model.Editing.Tables;
 using Telerik.Windows.Controls.GridView;
-using EvraTo.Framework.Common.DataAccess.AdhocData;
 using System.Windows;
 using EvraTo.Contracts.Custom;
-using EvraTo.Contracts.Custom.Misc;
 
 #endregion
 

@@ -3,8 +3,6 @@ using System.Windows.Controls;
 using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.DataServices.Interfaces.Service;
-using EvraTo.Framework.Common.Services.DataGrid;
 using EvraTo.Framework.Resource;
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -4,7 +4,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using System;
     using EvraTo.Contracts.Custom.VoyageReporting.TRES;
 
-    using EvraTo.Framework.Common.Properties;
     using EvraTo.Framework.Common.Services;
     using EvraTo.Framework.Common.ViewModel;
 

@@ -3,7 +3,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using System;
     using EvraTo.DataServices.Shared.Contracts.Vessel;
 
-    using EvraTo.Framework.Common.Properties;
     using EvraTo.Framework.Common.Services;
     using EvraTo.Framework.Common.ViewModel;
 

@@ -11,7 +11,6 @@ using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.Shared.Enumerations.Document;
 using EvraTo.DataServices.Shared.Contracts;
-using EvraTo.Contracts.Custom.EnvironmentalManagement.Historical;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

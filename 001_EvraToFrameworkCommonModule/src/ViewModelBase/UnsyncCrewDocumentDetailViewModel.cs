@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel.Composition;
 using System.ComponentModel.DataAnnotations;
 using System.Windows;
 using GalaSoft.MvvmLight;
@@ -8,13 +7,9 @@ using System.Dynamic;
 using EvraTo.Contracts.Custom.CrewOnBoard;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel;
-using EvraTo.Framework.Common.Module.Crew.Command;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
-using EvraTo.Framework.Common.Services.Common;
-using EvraTo.Framework.Common.Services.Crew;
 using EvraTo.DataServices.Shared.Enumerations;
 using Telerik.Windows.Controls.Navigation;
-using EvraTo.Framework.Common.Services.Common.Command;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

@@ -2,7 +2,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     using EvraTo.DataServices.Shared.Enumerations.Vessel;
 
-    using EvraTo.Framework.Common.Properties;
     using EvraTo.Framework.Common.Services;
     using EvraTo.Framework.Common.ViewModel;
 

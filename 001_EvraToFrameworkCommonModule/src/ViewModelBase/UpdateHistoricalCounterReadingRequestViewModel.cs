@@ -1,7 +1,5 @@
 using System;
-using EvraTo.Contracts.ObjectModel;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Contracts.Entity.ModuleData.PlannedMaintenance;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -3,8 +3,6 @@ using GalaSoft.MvvmLight;
 using EvraTo.Contracts.Custom.Security;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Exceptions;
-using EvraTo.DataServices.Shared.DAC;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

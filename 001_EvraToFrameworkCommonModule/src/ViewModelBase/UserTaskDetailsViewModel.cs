@@ -12,7 +12,6 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Crew;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
-using EvraTo.Framework.Common.Module.ViewModel.Helpers;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using GalaSoft.MvvmLight.Command;

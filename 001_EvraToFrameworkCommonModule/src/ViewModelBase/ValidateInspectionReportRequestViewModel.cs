@@ -5,10 +5,8 @@ using EvraTo.Contracts;
 using System.Linq.Expressions;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.DataServices.ShipSure.DAL.HelperClasses;
-using EvraTo.DataServices.ShipSure.DAL.CollectionClasses;
 using EvraTo.DataServices.ShipSure.DAL.EntityClasses;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
-using EvraTo.DataServices.Shared.Enumerations.Inspections;
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     class ValidateInspectionReportRequestViewModel

@@ -1,16 +1,10 @@
 using EvraTo.Contracts.Custom.Inspections;
-using EvraTo.DataServices.Shared.ExtendedClasses;
 using System.Linq.Expressions;
 using EvraTo.DataServices.Shared.Data;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Helpers;
-using EvraTo.DataServices.Shared.Widgets;
 using EvraTo.Framework.Common.Interface;
-using EvraTo.Framework.Common.ListWrapper;
-using EvraTo.Framework.Common.Managers;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.DataServices.Shared.Data.Widgets;
-using EvraTo.Framework.Common.Service;
 using Telerik.Windows.Documents.FormatProviders;
 using Telerik.Windows.Documents.FormatProviders.Html;
 using Telerik.Windows.Documents.FormatProviders.Txt;

@@ -2,25 +2,15 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using EvraTo.Contracts.Custom.InspectionComponent;
-using EvraTo.DataServices.Shared.ExtendedClasses;
 using System.Linq.Expressions;
 using EvraTo.DataServices.Shared.Data;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.DataServices.Shared.Helpers;
-using EvraTo.DataServices.Shared.Widgets;
 using EvraTo.Framework.Common.Interface;
-using EvraTo.Framework.Common.ListWrapper;
-using EvraTo.Framework.Common.Managers;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.DataServices.Shared.Data.Widgets;
-using EvraTo.Framework.Common.Service;
 using EvraTo.Contracts.Custom.Vessel;
-using EvraTo.Contracts.Custom.Fleet;
-using EvraTo.Contracts.Custom.Components;
 using EvraTo.Contracts.Custom.Maintainer;
-using EvraTo.Contracts.Custom.Office;
-using EvraTo.Contracts.KeyValueMapping;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

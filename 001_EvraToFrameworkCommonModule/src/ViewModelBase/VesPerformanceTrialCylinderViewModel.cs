@@ -1,8 +1,6 @@
 using GalaSoft.MvvmLight.CommandWpf;
 using System;
 using System.Linq.Expressions;
-using EvraTo.Contracts.DtoClasses.VesselPerformanceTrialTypes.VesselPerformanceTrialLoadPointDetailTypes;
-using EvraTo.Contracts.Grid;
 using EvraTo.Framework.Common.ViewModel;
 using VesPerformanceTrialCylinder = EvraTo.Framework.Common.Model.Marine.VesselComponentPerformance.VesPerformanceTrialCylinder;
 

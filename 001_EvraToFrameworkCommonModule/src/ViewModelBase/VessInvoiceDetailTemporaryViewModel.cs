@@ -5,9 +5,7 @@ using CommonServiceLocator;
 using SD.LLBLGen.Pro.ORMSupportClasses;
 using System;
 using EvraTo.Contracts.DtoClasses.VessInvoiceHeaderTemporaryMainTypes;
-using EvraTo.Framework.Common.CommonMethods;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Utility;
 
 #endregion
 

@@ -1,7 +1,6 @@
 using EvraTo.Contracts.Custom.Vessel;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common;
-using EvraTo.Framework.Common.Heirarchy;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource;
 

@@ -6,15 +6,12 @@ using System.Linq.Expressions;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.Risk_Assessment;
-using EvraTo.DataServices.DAL.ADHOCS;
-using EvraTo.DataServices.DAL.Custom;
 
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.ShipSure.DAL;
 
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Services.Interface;
 
 using EvraTo.Framework.Common.ViewModel;
 

@@ -1,7 +1,5 @@
 using System;
 using System.Linq.Expressions;
-using EvraTo.DataServices.DAL.ADHOCS;
-using EvraTo.DataServices.DAL.Custom;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Custom;
 using EvraTo.DataServices.ShipSure.DAL;

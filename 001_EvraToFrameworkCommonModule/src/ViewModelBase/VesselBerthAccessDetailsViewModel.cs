@@ -10,15 +10,10 @@ using CommonServiceLocator;
 using EvraTo.DataServices.Shared.Enumerations.Crew;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModeService;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Contracts.Crew;
-using EvraTo.DataServices.Shared.Contracts.Planning;
-using EvraTo.DataServices.ShipSure.DAL.Planning.Enumerations.RDCTaskAssignmentJob;
-using EvraTo.Framework.Common.ViewModel.Reports;
-using EvraTo.Framework.Common.ViewModeService.Interfaces;
 using Telerik.Windows.Data;
 using EvraTo.Contracts.Custom.Crew;
 

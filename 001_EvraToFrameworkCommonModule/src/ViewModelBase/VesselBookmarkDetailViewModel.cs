@@ -2,8 +2,6 @@ using System;
 using System.Linq.Expressions;
 using EvraTo.Contracts;
 using EvraTo.Contracts.Custom.Risk_Assessment;
-using EvraTo.DataServices.DAL.ADHOCS;
-using EvraTo.DataServices.DAL.Custom;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.ShipSure.DAL;
 using EvraTo.Framework.Common.Services;

@@ -1,7 +1,6 @@
 using System;
 using System.Linq.Expressions;
 using EvraTo.Contracts.DtoClasses;
-using EvraTo.Framework.Common.Enums;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

@@ -1,23 +1,17 @@
 using System;
 using System.Collections.Generic;
-using System.ComponentModel.Composition;
 using System.ComponentModel.DataAnnotations;
 using System.Windows;
 using GalaSoft.MvvmLight;
 
 using EvraTo.Framework.Common.Model.VesselOnboardCrew;
-using EvraTo.Contracts.Accounts;
 using EvraTo.Contracts.Custom.CrewOnBoard;
 using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
-using EvraTo.Framework.Common.Services.Common;
-using EvraTo.Framework.Common.Services.Crew;
-using EvraTo.Framework.Common.Module.Crew.Command;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
-using EvraTo.DataServices.Shared.Communication;
 using EvraTo.Framework.Resource;
 using EvraTo.DataServices.Shared.ModelContracts;
 

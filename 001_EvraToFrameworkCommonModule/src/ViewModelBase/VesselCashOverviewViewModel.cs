@@ -1,12 +1,10 @@
 using System;
-using System.ComponentModel.Composition;
 using System.ComponentModel.DataAnnotations;
 using System.Windows;
 using GalaSoft.MvvmLight;
 
 using EvraTo.Contracts.Custom.CrewOnBoard;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.Services.Crew;
 using EvraTo.Framework.Common.Module.ViewModel;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 

@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel.Composition;
 using System.ComponentModel.DataAnnotations;
 using System.Windows;
 using GalaSoft.MvvmLight;
@@ -7,13 +6,8 @@ using GalaSoft.MvvmLight;
 using EvraTo.Contracts.Custom.CrewOnBoard;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel;
-using EvraTo.Framework.Common.Module.Crew.Command;
-using EvraTo.DataServices.Shared.Enumerations.OnBoardCrew;
-using EvraTo.DataServices.Shared.Communication;
 using EvraTo.DataServices.Shared.ModelContracts;
 using EvraTo.Framework.Resource;
-using EvraTo.Framework.Common.Services.Common;
-using EvraTo.Framework.Common.Services.Crew;
 using EvraTo.DataServices.Shared.Enumerations;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

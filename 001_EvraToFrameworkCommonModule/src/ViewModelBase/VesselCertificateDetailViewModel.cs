@@ -5,7 +5,6 @@ using EvraTo.DataServices.Shared.Contracts.Vessel;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.ViewModel;
 using GalaSoft.MvvmLight.Messaging;
-using EvraTo.Framework.Common.Event;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -4,7 +4,6 @@ using System.Linq.Expressions;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.DataServices.ShipSure.DAL.EntityClasses;
-using EvraTo.Framework.Common.Helper.Validations;
 using EvraTo.DataServices.Shared.Enumerations;
 using UnitType = EvraTo.DataServices.Shared.Enumerations.Vessel.UnitType;
 using RestrictionOperator = EvraTo.DataServices.Shared.Enumerations.Vessel.RestrictionOperator;

@@ -6,7 +6,6 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Contracts;
 using EvraTo.DataServices.Shared;
 using GalaSoft.MvvmLight.Messaging;
-using EvraTo.Framework.Common.Services.Messenger;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.Custom.Accounts;
 namespace EvraTo.Framework.Common.Module.ViewModelBase

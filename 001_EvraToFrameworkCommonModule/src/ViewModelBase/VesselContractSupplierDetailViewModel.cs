@@ -17,14 +17,10 @@ using static EvraTo.Framework.Common.Module.ViewModel.Crew.Enumeration;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.Framework.Common.Helper;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Crew;
-using EvraTo.Framework.Common.Module.Security.PermissionHandling;
-using EvraTo.Framework.Common.Module.Services;
 using EvraTo.Framework.Common.Module.ViewModel;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.ResourceHelper;
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class VesselContractSupplierDetailViewModel : BaseEntityWrapper<VesselContractSupplierDetail>

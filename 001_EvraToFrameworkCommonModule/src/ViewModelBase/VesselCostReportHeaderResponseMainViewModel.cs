@@ -7,7 +7,6 @@ using EvraTo.Contracts;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
 using GalaSoft.MvvmLight.Messaging;
-using EvraTo.Framework.Common.Services.Messenger;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.Custom.Accounts;
 namespace EvraTo.Framework.Common.Module.ViewModelBase

@@ -6,17 +6,12 @@ using System.Threading.Tasks;
 using System.Windows;
 using EvraTo.Contracts.Custom.Common;
 using EvraTo.Contracts.DtoClasses;
-using EvraTo.Contracts.DtoClasses.CommonTypes;
 using EvraTo.Contracts.DtoClasses.VesselCrewTabDetailTypes;
 using EvraTo.DataServices.Shared.Contracts;
-using EvraTo.Framework.Common.Helper;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Module.Security.PermissionHandling;
-using EvraTo.Framework.Common.Module.Services;
 using EvraTo.Framework.Common.Module.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.ResourceHelper;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

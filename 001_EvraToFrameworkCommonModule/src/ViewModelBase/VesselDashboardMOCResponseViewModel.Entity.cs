@@ -1,5 +1,4 @@
 using EvraTo.Contracts.Custom.VesselDashboard;
-using EvraTo.Framework.Common.Module.Generic;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.ViewModel;
 using System;

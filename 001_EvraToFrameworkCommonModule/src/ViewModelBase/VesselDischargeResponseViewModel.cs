@@ -10,25 +10,18 @@ using System.Linq;
 
 using EvraTo.Contracts.Custom.EnvironmentalManagement;
 
-using EvraTo.DataServices.Shared.Enumerations.Data;
 
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
-using EvraTo.DataServices.Shared.Enumerations.Notification;
 using EvraTo.Framework.Common.Attributes;
 using EvraTo.Framework.Common.Extensions;
-using EvraTo.Framework.Common.Module.ViewModelBase.Authentication;
 using static EvraTo.Framework.Common.Module.ViewModelBase.EnvironmentalManagement.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelBase.EnvironmentalManagement;
-using EvraTo.Framework.Common.Module.ViewModelBase.Module;
-using EvraTo.Framework.Common.ViewModel.AsyncGetter;
 using EvraTo.Framework.Resource.Loc;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Contracts;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.Framework.Common.Module.ViewModelBase.OffHire;
 using EvraTo.Framework.Common.Module.Model;
 using EvraTo.DataServices.Shared.Helpers;
-using EvraTo.DataServices.Shared.Helpers.Files;
 using EvraTo.Framework.Common.Helpers;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel.Data;

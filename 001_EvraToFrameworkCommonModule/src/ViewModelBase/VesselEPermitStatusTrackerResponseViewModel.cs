@@ -4,7 +4,6 @@ using GalaSoft.MvvmLight;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Model.Marine.VesselEPermit;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.Framework.Common.Diagnostics;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Services;

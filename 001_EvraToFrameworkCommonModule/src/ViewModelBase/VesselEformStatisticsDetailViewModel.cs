@@ -2,12 +2,9 @@ using System;
 using System.Linq.Expressions;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Resource;
-using EvraTo.Framework.Common.Event;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.Service;
 using EvraTo.Framework.Common.Services;
 using EvraTo.DataServices;
-using EvraTo.Framework.Common.Services.DataServices;
 using EvraTo.Framework.Common.Module;
 using EvraTo.Contracts.Custom.Vessel;
 

@@ -1,12 +1,9 @@
 using EvraTo.Contracts.Custom.EnvironmentalManagement;
-using EvraTo.Contracts.Custom.EnvironmentalManagement.Historical;
-using EvraTo.Contracts.Custom.VosEquipmentManagement;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.Shared.Enumerations.Document;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
-using EvraTo.Framework.Common.Module.ModuleNavigation.VosEquipment.Common;
 using EvraTo.Framework.Common.Module.ViewModel.Attachments;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;

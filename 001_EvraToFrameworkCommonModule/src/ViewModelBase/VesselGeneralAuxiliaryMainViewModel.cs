@@ -8,7 +8,6 @@ using EvraTo.DataServices.Shared;
 using GalaSoft.MvvmLight.CommandWpf;
 using GalaSoft.MvvmLight.Messaging;
 using Telerik.Windows.Controls;
-using EvraTo.Framework.Common.Services.Messenger;
 using EvraTo.Framework.Common.ViewModel;
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

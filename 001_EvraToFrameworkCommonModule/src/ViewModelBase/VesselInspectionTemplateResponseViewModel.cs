@@ -3,7 +3,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using System;
     using System.Linq.Expressions;
     using EvraTo.Contracts.Custom.InspectionComponent;
-    using EvraTo.Framework.Common.DataServiceContracts.Custom.MACommon;
     using EvraTo.Framework.Common.ViewModel;
 
     /// <summary>

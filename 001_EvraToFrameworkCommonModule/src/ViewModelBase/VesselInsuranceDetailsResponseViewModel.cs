@@ -6,7 +6,6 @@ using System.Collections.Concurrent;
 using GalaSoft.MvvmLight;
 using SD.LLBLGen.Pro.ORMSupportClasses;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.ViewModel.Commands;
 using EvraTo.Framework.Resource.Resx;
 using EvraTo.Framework.Resource.Views;
 

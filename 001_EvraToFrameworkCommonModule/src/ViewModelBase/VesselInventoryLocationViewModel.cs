@@ -6,14 +6,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using System.Runtime.CompilerServices;
     using EvraTo.Contracts.Custom.PlannedMaintenance;
     using EvraTo.DataServices.Shared.Contracts.Common;
-    using EvraTo.Framework.Common.CommonServices;
     using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
-    using EvraTo.Framework.Common.Exceptions;
     using EvraTo.Framework.Common.Helpers;
     using EvraTo.Framework.Common.Module.ViewModel;
     using EvraTo.Framework.Common.Module.ViewModel.Lookups;
     using EvraTo.Framework.Common.Module.ViewModel.Marine;
-    using EvraTo.Framework.Common.Module.ViewModelBase.Navigation;
     using EvraTo.Framework.Common.Module.ViewModelBase.VesselPMS;
     using EvraTo.Framework.Common.Services;
     using EvraTo.Framework.Common.ViewModel;

@@ -2,15 +2,11 @@ using GalaSoft.MvvmLight;
 using EvraTo.Framework.Common.Services;
 using System;
 using SD.LLBLGen.Pro.ORMSupportClasses;
-using EvraTo.Framework.Common.BusinessLayer;
 using System.Linq.Expressions;
 using System.Reflection;
-using EvraTo.Framework.Common.Module.Behavior;
 using EvraTo.Contracts;
-using EvraTo.Framework.Common.InputValidation;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource;
-using EvraTo.Contracts.Custom.StoreInventory;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

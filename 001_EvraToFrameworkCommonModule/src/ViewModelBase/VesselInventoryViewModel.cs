@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
-using EvraTo.Framework.Common.Report;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource.Properties;
 using EvraTo.DataServices.Shared.Contracts;
@@ -14,14 +13,8 @@ using System.Linq.Expressions;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using GalaSoft.MvvmLight.Command;
 using System.Threading;
-using EvraTo.Framework.Common.Class;
-using EvraTo.Contracts.Custom.PlannedMaintenance.View;
 using EvraTo.Contracts;
-using EvraTo.Framework.Common.Module.ViewModel.Shipsure;
 using EvraTo.Framework.Resource.Dialogs;
-using EvraTo.Framework.Common.Extension;
-using EvraTo.Contracts.Custom.PlannedMaintenance.Request;
-using EvraTo.Framework.Common.Dialog;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -10,7 +10,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using EvraTo.Contracts.DtoClasses;
     using EvraTo.DataServices.Shared;
     using GalaSoft.MvvmLight.Messaging;
-    using EvraTo.Framework.Common.Services.Messenger;
     using EvraTo.Framework.Common.ViewModel;
     #endregion
     /// <summary>

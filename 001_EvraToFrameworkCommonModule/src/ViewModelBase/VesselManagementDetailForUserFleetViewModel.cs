@@ -3,7 +3,6 @@ using GalaSoft.MvvmLight;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.DataServices.Shared.DAC;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -17,9 +17,7 @@ using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Marine;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.MainView;
 using EvraTo.Contracts.Custom.Vessel;
-using EvraTo.DataServices.Shared.Model.Marine;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -1,6 +1,5 @@
 using System.Diagnostics.CodeAnalysis;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.ValidationManager;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.Custom.Vessel;
 

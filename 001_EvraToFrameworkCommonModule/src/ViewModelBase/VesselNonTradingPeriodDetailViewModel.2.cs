@@ -5,8 +5,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.Vessel;
 using EvraTo.DataServices.Shared.Contracts;
-using EvraTo.Framework.Common.Commands;
-using EvraTo.Framework.Common.Module.View.Segment;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using static EvraTo.DataServices.Shared.Helper.Constants;

@@ -3,9 +3,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.Vessel;
 using EvraTo.DataServices.Shared.Contracts;
-using EvraTo.Framework.Common.Security;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Validation;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.CommandWpf;
 

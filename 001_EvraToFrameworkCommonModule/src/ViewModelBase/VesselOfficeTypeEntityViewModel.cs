@@ -3,7 +3,6 @@ using System.Linq.Expressions;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.DataServices.ShipSure.DAL.EntityClasses;
-using EvraTo.Framework.Common.Helper.Validations;
 using EvraTo.DataServices.Shared.Enumerations;
 using UnitType = EvraTo.DataServices.Shared.Enumerations.Vessel.UnitType;
 using RestrictionOperator = EvraTo.DataServices.Shared.Enumerations.Vessel.RestrictionOperator;
@@ -11,12 +10,8 @@ using CertificateRestriction = EvraTo.DataServices.ShipSure.DAL.EntityClasses.Ve
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Module.Helper.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Enumerations;
-using EvraTo.Framework.Common.Services.VIMSWebServices;
-using EvraTo.Framework.Common.ViewModel.ProcessViewModels;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
-using EvraTo.DataServices.ShipSure.DAL.RelationClasses;
 using SD.LLBLGen.Pro.ORMSupportClasses;
 using System.Linq;
 

@@ -7,7 +7,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using EvraTo.Framework.Common.ViewModel;
 	using EvraTo.Framework.Common.Model;
 	using EvraTo.DataServices.Shared.Contracts.Vessel;
-	using EvraTo.Framework.Common.Model.LifeboatDetails;
     using EvraTo.Framework.Common.Model.VesselDetails;
 	using EvraTo.DataServices.ShipSure.DAL;
 	

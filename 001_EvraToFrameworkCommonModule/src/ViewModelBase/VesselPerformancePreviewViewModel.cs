@@ -5,12 +5,9 @@ using System.Threading.Tasks;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Contracts.Custom.Performance;
 using EvraTo.DataServices.Shared.Contracts;
-using EvraTo.Framework.Common.Service;
 using EvraTo.Framework.Common.Module.ViewModel.VesselDashboard;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.VesselService;
 using EvraTo.Contracts.DtoClasses;
-using EvraTo.Framework.Common.Helper;
 using System.Windows;
 using Telerik.Windows.Controls;
 

@@ -1,7 +1,6 @@
 using System;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Contracts.DtoClasses;
-using EvraTo.Framework.Common.Helper;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
 

@@ -5,7 +5,6 @@ using EvraTo.Contracts;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.Contracts.Enums;
 using EvraTo.DataServices.Shared.Contracts;
-using EvraTo.Framework.Common.Messages;
 using EvraTo.Framework.Common.ViewModel;
 using VesselPerformanceTrial = EvraTo.Framework.Common.Model.Marine.VesselComponentPerformance.VesselPerformanceTrial;
 

@@ -11,7 +11,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using EvraTo.Framework.Common.ViewModel;
     using EvraTo.Contracts.DtoClasses;
     using EvraTo.DataServices.Shared;
-    using EvraTo.Framework.Common.Messages.FuelConsumption;
     using EvraTo.DataServices.Shared.Contracts;
     using EvraTo.DataServices.Shared.Helpers;
 

@@ -7,7 +7,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using System.Threading;
     using System.Threading.Tasks;
     using EvraTo.Contracts.Custom.Crew;
-    using EvraTo.DataServices.ShipSure.DAL.CollectionClasses;
     using EvraTo.Framework.Common.ViewModel;
     using EvraTo.Framework.Common.Module.ViewModelBase.Crew;
 

@@ -8,8 +8,6 @@ using EvraTo.DataServices.Shared.Contracts.Vessel;
 using EvraTo.DataServices.Shared.Contracts.VoyageReporting;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.PositionList;
-using EvraTo.DataServices.Shared.Interfaces.Core.VoyageReporting;
-using EvraTo.DataServices.Shared.Interfaces.VoyageReporting;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.ModuleNavigation.VoyageReporting;
 using EvraTo.Framework.Common.Services;

@@ -5,7 +5,6 @@ using GalaSoft.MvvmLight;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Validation;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

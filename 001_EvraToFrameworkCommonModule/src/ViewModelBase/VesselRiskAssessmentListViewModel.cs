@@ -1,7 +1,6 @@
 using System;
 using EvraTo.Contracts.Custom.Risk_Assessment;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.Framework.Common.BaseClasses;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.ViewModel;
 

@@ -10,7 +10,6 @@ using EvraTo.Framework.Common.Extensions;
 using EvraTo.Framework.Common.Model.Accounts;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Utils.CefSharpManager;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource.Common.Models.Ledger;
 using EvraTo.Framework.Common.Model;

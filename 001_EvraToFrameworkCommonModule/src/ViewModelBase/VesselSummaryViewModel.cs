@@ -2,10 +2,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     using GalaSoft.MvvmLight.Command;
     using System;
-    using EvraTo.Framework.Common.Configuration;
-    using EvraTo.Framework.Common.ServerConnectivity;
     using EvraTo.Framework.Common.ViewModel;
-    using EvraTo.Contracts.Custom.Operation;
     using EvraTo.DataServices.Shared.Contracts.Vessel;
     using EvraTo.Contracts;
 

@@ -7,7 +7,6 @@ using EvraTo.Contracts.Custom.OfficeSafetyAnalysis;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Crew;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
-using EvraTo.Framework.Common.Contracts;
 using EvraTo.Framework.Common.ModuleNavigation.CrewRiskAssessment;
 using EvraTo.Framework.Common.ViewModel;
 

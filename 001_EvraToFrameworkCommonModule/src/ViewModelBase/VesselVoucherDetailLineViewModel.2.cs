@@ -4,12 +4,9 @@ using System.Text;
 using System.Linq.Expressions;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Resource;
-using EvraTo.Framework.Common.Event;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.Service;
 using EvraTo.Framework.Common.Services;
 using EvraTo.DataServices;
-using EvraTo.Framework.Common.Services.DataServices;
 using EvraTo.Framework.Common.Module;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

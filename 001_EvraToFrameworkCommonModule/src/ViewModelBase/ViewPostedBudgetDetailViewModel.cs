@@ -6,11 +6,7 @@ using SD.LLBLGen.Pro.ORMSupportClasses;
 using System;
 using System.ComponentModel;
 using EvraTo.Contracts.Custom.Accounts;
-using EvraTo.Framework.Common.CommonMethods;
-using EvraTo.Framework.Common.MasterEntryModule.View;
-using EvraTo.Framework.Common.MasterEntryModule.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Utility;
 
 #endregion
 

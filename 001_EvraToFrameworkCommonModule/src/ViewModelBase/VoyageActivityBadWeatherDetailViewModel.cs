@@ -8,7 +8,6 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.VesselDetails;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModelBase.VoyageReporting;
-using EvraTo.Framework.Common.Base;
 using GalaSoft.MvvmLight.Command;
 using VoyageActivityBadWeatherDetail = EvraTo.Framework.Common.Model.Marine.VesselDashboard.VoyageActivityBadWeatherDetail;
 

@@ -15,7 +15,6 @@ using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Contracts.Custom.DefectManager;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
 using EvraTo.Framework.Common.ModuleNavigation.DefectManager;
-using EvraTo.Framework.Common.ModuleNavigation.Helper;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

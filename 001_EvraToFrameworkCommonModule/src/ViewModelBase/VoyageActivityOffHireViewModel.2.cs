@@ -3,7 +3,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using GalaSoft.MvvmLight.Command;
     using System;
     using System.Collections.Generic;
-    using EvraTo.Contracts.Custom.PortCallManagement;
     using EvraTo.Contracts.Custom.VoyageReporting;
     using EvraTo.DataServices.Shared.Enumerations;
     using EvraTo.DataServices.ShipSure.DAL;

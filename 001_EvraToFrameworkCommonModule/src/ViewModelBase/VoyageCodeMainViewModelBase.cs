@@ -12,18 +12,14 @@
 //----------------------------------------------------------------------------------------------------
 
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.DataHelper;
-using EvraTo.Framework.Common.Validator;
 using EvraTo.Framework.Common.Services;
 using System;
 using System.Linq;
 using System.Linq.Expressions;
 using System.ComponentModel;
-using EvraTo.DataServices.Shared.DtoClasses;
 using SD.LLBLGen.Pro.ORMSupportClasses;
 using System.ComponentModel.DataAnnotations;
 using GalaSoft.MvvmLight.Command;
-using EvraTo.DataServices.Contracts.Helpers.RulesEngine;
 using EvraTo.Framework.Common.Module;
 using EvraTo.Framework.Resource;
 using EvraTo.Contracts.DtoClasses;

@@ -12,8 +12,6 @@
 //----------------------------------------------------------------------------------------------------
 
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.DataHelper;
-using EvraTo.Framework.Common.Validator;
 using System;
 using System.Linq;
 using System.Linq.Expressions;
@@ -22,7 +20,6 @@ using EvraTo.DataServices.Shared.Contracts;
 using SD.LLBLGen.Pro.ORMSupportClasses;
 using System.ComponentModel.DataAnnotations;
 using GalaSoft.MvvmLight.Command;
-using EvraTo.DataServices.Contracts.Helpers.RulesEngine;
 using EvraTo.Framework.Common.Module;
 using EvraTo.Framework.Resource;
 using EvraTo.Contracts;

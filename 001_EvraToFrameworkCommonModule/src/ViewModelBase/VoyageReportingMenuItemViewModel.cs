@@ -4,7 +4,6 @@ using GalaSoft.MvvmLight;
 
 using EvraTo.Contracts.Custom.VoyageReporting;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.Navigation;
 using EvraTo.Framework.Resource;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

@@ -2,8 +2,6 @@ using GalaSoft.MvvmLight.Command;
 using System;
 using System.Linq;
 using EvraTo.Contracts.Custom.VoyageReporting;
-using EvraTo.Framework.Common.Enumeration;
-using EvraTo.Framework.Common.Shared.Interfaces;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.VoyageReporting;

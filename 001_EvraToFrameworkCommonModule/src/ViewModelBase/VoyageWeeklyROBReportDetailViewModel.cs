@@ -2,7 +2,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.EnvironmentalManagement;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.Contracts.Request;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Module.ViewModel.Attachments;
@@ -11,9 +10,6 @@ using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.DataServices.Shared;
-using EvraTo.DataServices.Shared.Contracts.Response;
-using EvraTo.Framework.Common.Module.ModuleNavigation.WeeklyROB.Common;
-using EvraTo.Framework.Common.Data;
 using EvraTo.DataServices.Shared.Enumerations.Document;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

@@ -4,7 +4,6 @@ using EvraTo.Contracts.Custom.WeeklyMinutes;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Base;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

@@ -2,7 +2,6 @@ using System;
 using System.Linq.Expressions;
 using EvraTo.Contracts.Custom.Risk_Assessment;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Utilities;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

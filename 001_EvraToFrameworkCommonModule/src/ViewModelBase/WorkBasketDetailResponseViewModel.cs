@@ -17,16 +17,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using EvraTo.Framework.Common.Model.Marine.PMSComponent;
     using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
     using EvraTo.Framework.Common.Module.ViewModel.DefectManager;
-    using EvraTo.Framework.Common.Module.ViewModel.Marine.Enumerations;
     using EvraTo.Framework.Common.Module.ViewModel.PMSComponent;
-    using EvraTo.Framework.Common.Module.ViewModel.Registry.Enumerations;
     using EvraTo.Framework.Common.Module.ViewModel.Voyage;
-    using EvraTo.Framework.Common.Module.ViewModelBase.ShipWorkOrderProgress;
     using EvraTo.Framework.Common.Module.ViewModelBase.Vessel;
     using EvraTo.Framework.Common.ModuleNavigation.Common;
     using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
     using EvraTo.Framework.Common.ViewModel;
-    using EvraTo.ModuleAndFeatureConstants;
 
     public partial class WorkBasketDetailResponseViewModel: BaseEntityWrapper<WorkBasketDetailResponse>
     {

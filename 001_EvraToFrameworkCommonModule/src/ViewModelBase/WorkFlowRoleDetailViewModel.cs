@@ -1,6 +1,5 @@
 using EvraTo.Contracts.Custom.WorkFlowMaintainer;
 using EvraTo.Contracts.LL;
-using EvraTo.DataServices.DAL.Data;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;

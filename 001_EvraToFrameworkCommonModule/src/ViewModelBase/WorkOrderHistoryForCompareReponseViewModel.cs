@@ -4,23 +4,12 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
-using EvraTo.DataServices.Shared.Cloud;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.Contracts.Filter;
-using EvraTo.DataServices.Shared.Contracts.MessageLogger;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.DataServices.Shared.Enumerations.Certificates;
 using EvraTo.DataServices.Shared.Enumerations.Common;
-using EvraTo.DataServices.Shared.Enumerations.CustomReports;
 using EvraTo.DataServices.Shared.Enumerations.Document;
-using EvraTo.DataServices.Shared.Enumerations.Entity;
-using EvraTo.DataServices.Shared.Enumerations.ShipSure.PMS;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
-using EvraTo.DataServices.Shared.Events;
-using EvraTo.Framework.Common.Module.Infrastructure;
 using EvraTo.Framework.Common.Module.ViewModel;
-using EvraTo.Framework.Common.Module.ViewModel.RecordDocuments;
-using EvraTo.Framework.Common.Resource.Lang;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

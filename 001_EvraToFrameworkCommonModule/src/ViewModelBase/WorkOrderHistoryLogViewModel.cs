@@ -5,19 +5,13 @@ using GalaSoft.MvvmLight.Command;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.DataServices.Shared.Common;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.Contracts.Filter;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Common;
-using EvraTo.DataServices.Shared.Enumerations.CustomReports;
 using EvraTo.DataServices.Shared.Enumerations.Document;
-using EvraTo.DataServices.Shared.Enumerations.Entity;
-using EvraTo.DataServices.Shared.Enumerations.ShipSure.PMS;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
-using EvraTo.Framework.Common.Module.Infrastructure;
 using EvraTo.Framework.Common.Module.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance;
 using EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintenance;
-using EvraTo.Framework.Common.Resource.Lang;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

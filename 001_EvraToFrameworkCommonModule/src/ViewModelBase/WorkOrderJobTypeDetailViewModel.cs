@@ -5,7 +5,6 @@ using EvraTo.Framework.Common.Extensions;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module.Helper.Data;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Enumerations;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.DataServices.Shared.Enumerations;
 using PlannedMaintenanceType = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.PlannedMaintenanceType;

@@ -1,13 +1,11 @@
 using System;
 using EvraTo.Contracts;
-using EvraTo.Framework.Common.Helper;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using System.Linq.Expressions;
 using System.Windows;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
-using EvraTo.DataServices.Shared.Interfaces.Services;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;

@@ -5,7 +5,6 @@ using EvraTo.Contracts.Custom.WorkFlowMaintainer;
 using EvraTo.Framework.Common.Extensions;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.Helper;
 using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

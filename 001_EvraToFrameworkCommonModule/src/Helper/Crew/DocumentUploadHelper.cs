@@ -7,7 +7,6 @@ using System.Windows;
 using EvraTo.Contracts.Custom.Crew;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.DocumentAPI;
-using EvraTo.Framework.Common.ViewModel.Base;
 using EvraTo.Framework.Common.Extensions;
 using System.IO;
 

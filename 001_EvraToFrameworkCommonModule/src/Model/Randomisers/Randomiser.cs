@@ -6,11 +6,8 @@ using System.Xml;
 using System.Xml.Serialization;
 using Unity;
 using EvraTo.DataServices.Shared;
-using EvraTo.DataServices.Shared.Contracts.AuthAccessLeveling;
-using EvraTo.DataServices.Shared.Enumerations.Navigation;
 using EvraTo.DataServices.ShipSure.DAL.HelperClasses;
 using EvraTo.Framework.Common.DataServices;
-using EvraTo.Framework.Common.Model.Customer;
 using EvraTo.Framework.Resource;
 using EvraTo.DataServices.ShipSure.DAL.EntityClasses;
 

@@ -1,6 +1,5 @@
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
-using EvraTo.Framework.Common.Services.Messaging;
 using EvraTo.Framework.Common.Messaging;
 using EvraTo.Framework.Common.Models;
 using EvraTo.Framework.Common.ViewModel;

@@ -9,7 +9,6 @@ using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.Messaging;
-using EvraTo.Framework.Common.Module.Extensions;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Models;
 using EvraTo.Framework.Common.ViewModel;

@@ -5,17 +5,13 @@ using System.Threading.Tasks;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.DataServices.Shared;
 using EvraTo.Framework.Common.Messaging;
-using EvraTo.Framework.Common.Module.Extensions;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Module.Resources;
 using EvraTo.Contracts.Custom.Common;
 using GalaSoft.MvvmLight.Messaging;
 using System.Threading;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Module.Contracts;
-using EvraTo.Framework.Common.Services.Data;
 using Telerik.Windows.Documents.Spreadsheet.Functions;
 
 namespace EvraTo.Framework.Common.Module.Patterns.TemplatesView

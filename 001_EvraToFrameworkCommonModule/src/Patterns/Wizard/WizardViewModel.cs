@@ -5,7 +5,6 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
-using EvraTo.Framework.Common.Services.Dialog;
 
 namespace EvraTo.Framework.Common.Module.Patterns.Wizard
 {

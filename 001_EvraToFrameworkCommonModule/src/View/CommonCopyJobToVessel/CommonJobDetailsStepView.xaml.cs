@@ -3,8 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using Telerik.Windows.Controls;
 using EvraTo.Contracts;
-using EvraTo.DataServices.Shared.Contracts.RankExtension;
-using EvraTo.DataServices.Shared.Enums;
 using EvraTo.Framework.Common.Module.ViewModel.CommonCopyJobToVessel;
 using EvraTo.Framework.Resource;
 using Utilities = EvraTo.Framework.Resource.Utilities;

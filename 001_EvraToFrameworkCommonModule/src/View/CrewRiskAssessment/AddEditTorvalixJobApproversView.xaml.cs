@@ -1,6 +1,5 @@
 #region
 
-using EvraTo.Framework.Common.ViewModel.CrewRiskAssessment;
 
 #endregion
 using System.Windows.Controls;

@@ -2,8 +2,6 @@ namespace EvraTo.Framework.Common.Module.View.EntityARInvoiceDetails
 {
     using System.Windows.Controls;
     using System.Windows.Navigation;
-    using EvraTo.Framework.Common.AppStart;
-    using EvraTo.Framework.Common.Domain;
 
     /// <summary>
     /// Interaction logic for EntityARInvoiceDetailTabView.xaml

@@ -1,10 +1,6 @@
 using System.Windows.Controls;
-using EvraTo.DataServices.Memo.DTO;
-using EvraTo.Framework.Common.UserInterface.View.Helper;
 using EvraTo.Framework.Resource.Controls;
-using EvraTo.Framework.Common.UserInterface.ViewModels.ViewModels;
 using Telerik.Windows.Controls;
-using DataServices.Constants;
 using EvraTo.Framework.Resource.Models.Search;
 using Telerik.Windows.Controls.GridView;
 using System.Windows;

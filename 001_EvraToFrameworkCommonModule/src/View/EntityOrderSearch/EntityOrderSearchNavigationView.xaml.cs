@@ -1,10 +1,7 @@
 using System.Windows.Controls;
-using EvraTo.Framework.Common.UserInterface.View.Helper;
-using EvraTo.Framework.Common.UserInterface.ViewModels.ViewModels;
 using EvraTo.Framework.Common.Module.ViewModel.EntityOrderSearch;
 using EvraTo.Framework.Resource.Controls;
 using EvraTo.Framework.Resource.Models.Search;
-using DataServices.Constants;
 using Telerik.Windows.Controls.GridViewHierarchy;
 using Telerik.Windows.Controls;
 

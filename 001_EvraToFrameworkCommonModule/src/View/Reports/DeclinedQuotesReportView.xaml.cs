@@ -1,8 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using Telerik.Windows.Controls;
-using EvraTo.Framework.Common.Gateway;
-using EvraTo.Framework.Common.ViewModel.Reports;
 using EvraTo.Framework.Resource;
 
 namespace EvraTo.Framework.Common.Module.View.Reports

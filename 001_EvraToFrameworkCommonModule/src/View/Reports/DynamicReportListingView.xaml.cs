@@ -1,8 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 
-using EvraTo.Framework.Common.ViewModel.Reports;
-using EvraTo.Framework.Common.Gateway;
 
 namespace EvraTo.Framework.Common.Module.View.Reports
 {

@@ -3,8 +3,6 @@ using System.Windows.Controls;
 
 using EvraTo.Framework.Resource;
 using Telerik.Windows.Controls;
-using EvraTo.Framework.Common.ViewModel.Reports;
-using EvraTo.Framework.Common.Gateway;
 
 namespace EvraTo.Framework.Common.Module.View.Reports
 {

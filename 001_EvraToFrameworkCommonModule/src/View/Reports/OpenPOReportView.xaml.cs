@@ -2,9 +2,7 @@ using System.Windows;
 using System.Windows.Controls;
 using EvraTo.Framework.Resource.Controls;
 using EvraTo.Framework.Resource;
-using EvraTo.Framework.Common.ViewModel.Reports;
 using Telerik.Windows.Controls;
-using EvraTo.Framework.Common.Gateway;
 
 
 namespace EvraTo.Framework.Common.Module.View.Reports

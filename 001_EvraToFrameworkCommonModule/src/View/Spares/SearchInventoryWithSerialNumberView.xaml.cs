@@ -1,8 +1,5 @@
 using System.Windows.Controls;
 using Telerik.Windows.Controls;
-using EvraTo.Framework.BusinessRuleCollection.Contracts;
-using EvraTo.Framework.BusinessRuleCollection.FormElement;
-using EvraTo.Framework.Contracts.Utilities;
 using EvraTo.Framework.Resource.ViewModel;
 using EvraTo.Framework.Resource.ViewModel.Helpers;
 namespace EvraTo.Framework.Common.Module.View.Spares

@@ -1,9 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using Telerik.Windows.Controls;
-using EvraTo.Framework.BusinessRuleCollection.Contracts;
-using EvraTo.Framework.BusinessRuleCollection.FormElement;
-using EvraTo.Framework.Contracts.Utilities;
 using EvraTo.Framework.Resource.ViewModel.Helpers;
 namespace EvraTo.Framework.Common.Module.View.Spares
 {

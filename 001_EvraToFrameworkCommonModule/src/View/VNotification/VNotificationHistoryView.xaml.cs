@@ -2,7 +2,6 @@
 using System.Diagnostics;
 using System.Windows.Controls;
 using EvraTo.Framework.Common.Module.Provider;
-using EvraTo.Framework.Common.Module.ShortCut;
 using EvraTo.Framework.Common.Module.ViewModel.VNotification;
 using EvraTo.Framework.Resource.Controls;
 #endregion

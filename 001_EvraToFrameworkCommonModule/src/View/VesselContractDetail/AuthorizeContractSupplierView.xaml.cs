@@ -1,8 +1,5 @@
 using System.Windows.Controls;
 using Telerik.Windows.Controls;
-using EvraTo.Framework.Common.Management.VesselDetailTabManagement.Maintenance;
-using EvraTo.Framework.Common.ObjectModel.GridView;
-using EvraTo.Framework.Common.Utility;
 using EvraTo.Framework.Resource.Controls;
 using EvraTo.Framework.Resource.Utils;
 

@@ -3,14 +3,11 @@ using EvraTo.Framework.Common.Module.Provider;
 using EvraTo.Framework.Common.Module.ViewModel.ViewAttachments;
 using EvraTo.Framework.Resource.Controls;
 using GalaSoft.MvvmLight.Messaging;
-using EvraTo.Messages;
-using EvraTo.Framework.Common.Module.ShortCut;
 using EvraTo.Framework.Resource.Events;
 using System.Windows;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Documents.FormatProviders.Html;
 using SD.LLBLGen.Pro.ORMSupportClasses;
-using EvraTo.SDContracts;
 
 namespace EvraTo.Framework.Common.Module.View.ViewAttachments
 {

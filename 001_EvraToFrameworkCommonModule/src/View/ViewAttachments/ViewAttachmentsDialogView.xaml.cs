@@ -3,13 +3,10 @@ using EvraTo.Framework.Common.Module.Provider;
 using EvraTo.Framework.Common.Module.ViewModel.ViewAttachments;
 using EvraTo.Framework.Resource.Controls;
 using GalaSoft.MvvmLight.Messaging;
-using EvraTo.Messages;
-using EvraTo.Framework.Common.Module.ShortCut;
 using EvraTo.Framework.Resource.Events;
 using System.Windows;
 using Telerik.Windows.Controls;
 using SD.LLBLGen.Pro.ORMSupportClasses;
-using EvraTo.SDContracts;
 
 namespace EvraTo.Framework.Common.Module.View.ViewAttachments
 {

@@ -1,12 +1,9 @@
 #region Namespaces
 using System.Windows.Controls;
 using EvraTo.Framework.Common.Module.Provider;
-using EvraTo.Framework.Common.Module.ShortCut;
 using EvraTo.Framework.Common.Module.ViewModel.ViewComparatorInvoice;
 using SD.LLBLGen.Pro.ORMSupportClasses;
 using EvraTo.Contracts;
-using EvraTo.SDContracts;
-using EvraTo.Messages;
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Framework.Resource.Controls;
 using EvraTo.Framework.Resource.Events;

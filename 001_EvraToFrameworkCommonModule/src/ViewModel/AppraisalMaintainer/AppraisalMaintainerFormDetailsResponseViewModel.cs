@@ -4,24 +4,10 @@ using System.Threading.Tasks;
 
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Contracts;
-using EvraTo.Contracts.Custom.CrewOnboard;
 using EvraTo.DataServices.Shared.Contracts;
-using EvraTo.Framework.Common.Constants;
-using EvraTo.Framework.Common.Entity;
-using EvraTo.Framework.Common.Entity.Constants;
-using EvraTo.Framework.Common.Enums.Common;
-using EvraTo.Framework.Common.FilterSort;
-using EvraTo.Framework.Common.Module.View.AppraisalMaintainer;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Utilities;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Common.SignaturePad;
-using EvraTo.Framework.Common.ViewModel.CrewPlanner.ReliefPlanning;
-using EvraTo.Framework.Common.ViewModel.EventManagement;
-using EvraTo.Framework.Common.ViewModel.ExecutiveDashboard;
-using EvraTo.Framework.Common.ViewModel.Vessels.ElectronicLogbook.Common_Logbook;
-using EvraTo.Framework.Common.ViewModel.VoyageReport;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.AppraisalMaintainer
 {

@@ -3,7 +3,6 @@ using System;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.AppraisalManagement;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Module.Utilities;
 using EvraTo.Framework.Common.Module.ViewModel.AppraisalMaintainer;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ModuleNavigation.OnboardCrewing;

@@ -5,8 +5,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.Document;
 using EvraTo.DataServices.Shared.Enumerations.Common;
-using EvraTo.Framework.Common.Enumeration.Resource;
-using EvraTo.Framework.Common.Messages;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Document;
 using EvraTo.Framework.Common.Model.Marine.Document;

@@ -5,8 +5,6 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Contracts.Custom.Document;
 using System.Linq;
-using EvraTo.Framework.Common.Enumerations.Document;
-using EvraTo.Framework.Common.Enumerations.Common;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Attachments

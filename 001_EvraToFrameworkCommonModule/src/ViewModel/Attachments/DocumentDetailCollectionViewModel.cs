@@ -27,8 +27,6 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.Shared.Enumerations.Document;
 using EvraTo.Contracts.Custom.Document;
-using EvraTo.Contracts.DataTransferObject;
-using EvraTo.Framework.Common.Model.Marine.Administration;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Attachments

@@ -1,16 +1,12 @@
 using System;
 using System.Threading.Tasks;
-using EvraTo.Framework.Common.Module.Interface;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
-using EvraTo.Framework.Common.Module.View.AuxiliaryControls;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
-using EvraTo.Framework.Common.Module.ExceptionManagement;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Module.ViewModel.Components.Common.ChangeAccountingCompany.Lookups;
 using System.Threading;
 using DesignNavigationContext = EvraTo.Framework.Common.Services.Default.NavigationContext;
 

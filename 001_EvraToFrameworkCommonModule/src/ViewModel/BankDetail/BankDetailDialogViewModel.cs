@@ -4,7 +4,6 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Accounts;
 using EvraTo.Framework.Common.Model.Finance;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Services.Dialog;
 using EvraTo.Framework.Common.ViewModel;
 using System.Collections.Generic;
 using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer;

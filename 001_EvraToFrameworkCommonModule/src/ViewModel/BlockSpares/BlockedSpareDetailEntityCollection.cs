@@ -1,10 +1,8 @@
 using System;
 using System.Threading;
 using System.Threading.Tasks;
-using EvraTo.Framework.Common.ModuleNavigation.Marine;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.Module.DialogService.Marine;
 using EvraTo.Framework.Common.Model.VesselDetails;
 using System.Collections.Generic;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;

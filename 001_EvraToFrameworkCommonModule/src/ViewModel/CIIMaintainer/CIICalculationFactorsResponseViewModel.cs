@@ -1,8 +1,6 @@
 using System;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.DataServices.Shared.Contracts;
-using EvraTo.Framework.Common.EntityServices.CommonTypes;
-using EvraTo.Framework.Common.EntityServices.Interfaces;
 using EvraTo.Framework.Common.Model.Marine.Maintainer.CIIMaintainer;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;

@@ -9,11 +9,8 @@ using EvraTo.Framework.Common.ViewModel;
 using Microsoft.Practices.ObjectBuilder2;
 using GalaSoft.MvvmLight.Command;
 using System.Threading.Tasks;
-using EvraTo.Framework.Common.Service;
 using System.Threading;
-using EvraTo.DataServices.Proxy;
 using EvraTo.DataServices.Shared.Contracts;
-using EvraTo.DataServices.Aop.PostSharp;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.CIIMaintainer
 {

@@ -6,10 +6,7 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using Microsoft.Practices.ObjectBuilder2;
 using GalaSoft.MvvmLight.Command;
-using EvraTo.Framework.Common.EventAggregator;
-using EvraTo.Framework.Common.Constant;
 using EvraTo.Framework.Common.Events;
-using EvraTo.DataServices.Aop.PostSharp;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.CIIMaintainer
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Linq.Expressions;
-using EvraTo.Framework.Common.EntityServices.Interfaces;
 using EvraTo.Framework.Common.Model.Marine.Maintainer.CIIMaintainer;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;

@@ -5,7 +5,6 @@ using EvraTo.Framework.Common.Module.ViewModel.CIIMaintainer;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using Microsoft.Practices.ObjectBuilder2;
-using EvraTo.DataServices.Aop.PostSharp;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.CIIMaintainer
 {

@@ -6,7 +6,6 @@ using System.Windows;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.DataServices.Shared.Contracts.Purchasing;
 using EvraTo.DataServices.Shared.Enumerations.Document;
-using EvraTo.DataServices.Shared.Messages.Purchasing;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Catalogue;
 using EvraTo.Framework.Common.Model.Purchasing;

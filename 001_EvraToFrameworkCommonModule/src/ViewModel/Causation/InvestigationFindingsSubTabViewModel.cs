@@ -2,7 +2,6 @@
 
 using System;
 using System.Linq.Expressions;
-using EvraTo.Framework.Common.Model.Exceptions;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Services;
 

@@ -7,7 +7,6 @@ using System.Text;
 using System.Windows;
 using CefSharp.Wpf;
 using EvraTo.Framework.Common.Messaging;
-using EvraTo.Framework.Common.Model.Application;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel.Data.Enumerations;

@@ -6,19 +6,14 @@ using CefSharp;
 using CefSharp.Wpf;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.Chromium;
-using EvraTo.Framework.Common.Constants.Constants.SharedModule.V.Chat;
 using EvraTo.Framework.Common.Helpers;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Icons;
-using EvraTo.Framework.Common.Model.Interfaces;
-using EvraTo.Framework.Common.Model.Status;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Chat;
 using EvraTo.Framework.Resource;
-using EvraTo.Framework.Common.ModuleNavigation.Interfaces;
-using EvraTo.Framework.Common.Module.ViewModel.Notification;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.ChatV;
 

@@ -16,7 +16,6 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Model.VesselDetails;
 using EvraTo.Contracts.Custom.CrewOBTeamStructure;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.ViewModelBase;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.CommonAddCrew
 {

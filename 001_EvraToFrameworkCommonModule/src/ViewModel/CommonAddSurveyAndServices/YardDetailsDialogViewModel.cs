@@ -7,7 +7,6 @@ using GalaSoft.MvvmLight.Command;
 using Microsoft.Practices.ObjectBuilder2;
 using EvraTo.Contracts.Custom.CompanyMaintainer;
 using EvraTo.DataServices.Shared.Enumerations.Document;
-using EvraTo.DataServices.Shared.Enumerations.Port;
 using EvraTo.Framework.Common.Model.Port;
 using EvraTo.Framework.Common.Module.ViewModel.Attachments;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
@@ -18,7 +17,6 @@ using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.DataServices.Shared.Enumerations.Common;
-using EvraTo.Framework.Common.ModuleNavigation.Document;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.CommonAddSurveyAndServices
 {

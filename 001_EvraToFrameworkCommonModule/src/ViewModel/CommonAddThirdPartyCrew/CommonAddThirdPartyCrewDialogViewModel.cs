@@ -5,7 +5,6 @@ using System.Linq;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Model.ShipSure;
 using EvraTo.Framework.Common.Model.ThirdPartyCrew;
 using EvraTo.Framework.Common.Module.ViewModel.ThirdPartyCrew;
 using EvraTo.Framework.Common.Module.ViewModelBase;

@@ -15,7 +15,6 @@ using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Module.Patterns.Wizard;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Helpers;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.CommonCopyJobToVessel
 {

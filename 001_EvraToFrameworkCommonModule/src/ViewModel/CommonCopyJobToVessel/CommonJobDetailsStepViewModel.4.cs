@@ -2,21 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
-using EvraTo.Contracts.Common.ShoreAttribute;
-using EvraTo.Contracts.Custom.CommonJob;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
-using EvraTo.Contracts.Custom.PMS;
 using EvraTo.Contracts.Custom.PMSLibrary;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.Framework.Common.Constants;
-using EvraTo.Framework.Common.Module.Constants;
-using EvraTo.Framework.Common.Module.Converter;
-using EvraTo.Framework.Common.Module.Resource.Constants;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Resource.Constants;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.CommonCopyJobToVessel

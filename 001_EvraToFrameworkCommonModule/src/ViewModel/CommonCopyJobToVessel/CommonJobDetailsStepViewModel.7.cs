@@ -1,22 +1,11 @@
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
 using System.Windows.Controls;
-using EvraTo.AppConstant;
-using EvraTo.Framework.Common.CustomMessageBox;
-using EvraTo.Framework.Common.Enumerations.Reports;
 using EvraTo.Framework.Common.Model.Marine.Common;
-using EvraTo.Framework.Common.Model.PMS;
-using EvraTo.Framework.Common.Module.ModuleNavigation;
-using EvraTo.Framework.Common.Module.Navigation;
-using EvraTo.Framework.Common.Module.View.CommonJob;
-using EvraTo.Framework.Common.Module.ViewModel.CommonViewModel;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.RequestResponse;
-using EvraTo.Framework.Common.ReusableMessageToken;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.DataServices.Marine;
 using EvraTo.Framework.Resource;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.CommonCopyJobToVessel

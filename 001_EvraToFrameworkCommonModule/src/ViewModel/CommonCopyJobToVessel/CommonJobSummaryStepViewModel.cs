@@ -1,11 +1,9 @@
 using GalaSoft.MvvmLight.Command;
-using EvraTo.Framework.Common.Module.Navigation;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.DataServices.Marine;
 using EvraTo.Framework.Resource;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.CommonCopyJobToVessel

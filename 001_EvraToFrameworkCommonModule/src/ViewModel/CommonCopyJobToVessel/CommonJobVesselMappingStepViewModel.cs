@@ -1,9 +1,6 @@
 using GalaSoft.MvvmLight.Command;
 using System;
 using System.Linq;
-using EvraTo.Framework.Common.CustomMessageBox;
-using EvraTo.Framework.Common.Model.PMS;
-using EvraTo.Framework.Common.Module.ModuleNavigation;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;

@@ -1,5 +1,4 @@
 using CommonServiceLocator;
-using EvraTo.Common;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
 using EvraTo.DataServices.Shared.Enumerations;

@@ -13,10 +13,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using EvraTo.DataServices.Shared.Contracts.Audit;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.Framework.Common.ModuleNavigation.Certificates;
-using EvraTo.Framework.Common.Services.ModuleNavigation;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.CommonLinkCertificate

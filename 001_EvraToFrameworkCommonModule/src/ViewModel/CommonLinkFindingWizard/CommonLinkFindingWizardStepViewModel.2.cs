@@ -4,7 +4,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonLinkFindingWizard
     using EvraTo.DataServices.Shared.Contracts;
     using EvraTo.DataServices.Shared.Contracts.Common;
     using EvraTo.DataServices.Shared.Enumerations.Common;
-    using EvraTo.Contracts.Custom.Component;
     using EvraTo.Contracts.Custom.DefectManager;
     using EvraTo.Framework.Common.Module.Patterns.Wizard;
     using EvraTo.Framework.Common.Module.ViewModelBase;

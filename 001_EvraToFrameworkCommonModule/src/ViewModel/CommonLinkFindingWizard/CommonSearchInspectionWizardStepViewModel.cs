@@ -5,28 +5,19 @@ using System.Linq;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.DefectManager;
 using EvraTo.Contracts.Custom.Inspections;
-using EvraTo.Contracts.Custom.Inspections.DefectDetails;
 using EvraTo.Contracts.Custom.Vessel;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.Contracts.Vessel.Component;
-using EvraTo.DataServices.Shared.Contracts.Vessel.Defects;
-using EvraTo.DataServices.Shared.Contracts.Vessel.Inspections;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.Framework.Common.DataServices;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.Module.Patterns.Wizard;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Defects.Common;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Vessel;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Wizard;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Module.ViewModelBase.Inspections;
-using EvraTo.Framework.Common.ModuleNavigation.Component;
 using EvraTo.Framework.Common.ModuleNavigation.Inspection;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModelBase.Extensions;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 
 

@@ -9,11 +9,9 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.EvraToService;
 using EvraTo.Contracts.Custom.LandingForm;
 using System.Threading;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
-using EvraTo.Framework.Common.Helper;
 using EvraTo.Framework.Common.Model.VesselDetails;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.CommonMapLandingItem

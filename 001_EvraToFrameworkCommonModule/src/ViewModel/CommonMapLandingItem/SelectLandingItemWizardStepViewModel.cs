@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.LandingForm;
-using EvraTo.Framework.Common.Helper;
 using EvraTo.Framework.Common.Module.Patterns.Wizard;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;
 using EvraTo.Framework.Common.Module.ViewModelBase;

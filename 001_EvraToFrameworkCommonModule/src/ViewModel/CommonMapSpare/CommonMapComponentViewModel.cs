@@ -16,7 +16,6 @@ using EvraTo.Contracts.Custom.Common;
 using Newtonsoft.Json;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.VesselDetails;
-using EvraTo.Framework.Common.Module.ViewModel.Common;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.CommonMapSpare
 {

@@ -12,7 +12,6 @@ using GalaSoft.MvvmLight.Threading;
 using System.Linq;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.Framework.Common.Events;
-using EvraTo.Framework.Common.Module.ViewModel.Common;
 using System.Collections.Generic;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.CommonMapSpare

@@ -4,13 +4,10 @@ using GalaSoft.MvvmLight.Views;
 using System;
 using System.Collections.Generic;
 using System.Windows;
-using EvraTo.Contracts.Custom.EnquiryRFQ;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.DataServices.Shared.Enumerations.Common;
-using EvraTo.DataServices.Shared.Enumerations.Personnel;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Model.EnquiryRFQ;
 using EvraTo.Framework.Common.Model.PlannedMaintenance;
 using EvraTo.Framework.Common.Model.Purchasing;
 using EvraTo.Framework.Common.Module.ViewModel.Attachments;
@@ -22,9 +19,6 @@ using EvraTo.DataServices.Shared.Enumerations.Document;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Contracts.Custom.Purchasing;
-using SmartDocument;
-using EvraTo.DataServices.Shared.Enumerations.Quoatation;
-using EvraTo.DataServices.Shared.Enumerations.Stock;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.CommonMapSpare
 {

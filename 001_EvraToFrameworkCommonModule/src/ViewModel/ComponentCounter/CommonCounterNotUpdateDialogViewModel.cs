@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
-using EvraTo.Framework.Common.Messages;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services.Default;

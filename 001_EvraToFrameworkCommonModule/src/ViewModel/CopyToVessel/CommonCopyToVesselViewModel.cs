@@ -11,10 +11,7 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
 using System.Threading;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.DataServices.Shared.DAL.ORM.Entity;
 using SD.LLBLGen.Pro.ORMSupportClasses;
-using EvraTo.Framework.Common.Utility.Helpers;
-using EvraTo.Framework.Common.Services.MVVMService;
 using Telerik.Windows.Controls.GridView;
 using EvraTo.Contracts.Custom.PMSLibrary;
 using EvraTo.Contracts.Custom.DrillCampaign;
@@ -23,7 +20,6 @@ using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
-using EvraTo.Framework.Common.Utility.Extensions;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.CopyToVessel
 {

@@ -18,7 +18,6 @@ using EvraTo.Framework.Common.DataServiceContracts.Custom.Purchasing;
 using EvraTo.Framework.Common.Messaging;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Purchasing;
-using EvraTo.Framework.Common.Module.ICommands;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.Module.ViewModelBase;

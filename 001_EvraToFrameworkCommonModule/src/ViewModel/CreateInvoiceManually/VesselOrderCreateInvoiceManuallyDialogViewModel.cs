@@ -19,7 +19,6 @@ using EvraTo.DataServices.ShipSure.DAL.EntityClasses;
 using EvraTo.Framework.Common.DataServices.CoreApiServices;
 using EvraTo.Framework.Common.Messaging;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Model.ApplicationSettingsColumnLayout;
 using EvraTo.Framework.Common.Model.DocumentAPI;
 using EvraTo.Framework.Common.Model.Finance;
 using EvraTo.Framework.Common.Model.Icons;
@@ -29,16 +28,11 @@ using EvraTo.Framework.Common.Model.VesselDetails;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
-using EvraTo.Framework.Common.Tutorials;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
 using BaseNavigationViewModel = EvraTo.Framework.Common.ViewModel.BaseNavigationViewModel;
 using EvraTo.Framework.Common.Model.Accounts;
-using EvraTo.Framework.Common.Model.IntegrationMaintenanceModel;
-using EvraTo.Framework.Common.Module.ViewModel.Accounts;
 using EvraTo.Framework.Common.Model.Common;
-using EvraTo.Framework.Common.ViewModel.Components.BunkerPlanning.VesselEfficiency;
-using EvraTo.Framework.Common.Module.ViewModel.Common;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.CreateInvoiceManually
 {

@@ -12,7 +12,6 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.Framework.Common.ViewModel.Crew;
 using EvraTo.Framework.Common.Model.Crew.SharedResult;
 using EvraTo.DataServices.Shared.Enumerations.Crew;
 

@@ -1,7 +1,5 @@
 namespace EvraTo.Framework.Common.Module.ViewModel.Crew
 {
-    using CommonServices.Locator;
-    using MessageBox;
     using ModuleNavigation.Common;
     using Common.Module.ViewModelBase;
     using Framework.Common.ViewModel;
@@ -10,17 +8,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Crew
     using EvraTo.Framework.Common.Model.Icons;
     using System.Linq;
     using System.Collections.Generic;
-    using Data.ShipSure.DataAccess.Linq;
-    using EvraTo.DataServices.Shared.Enumerations.Dataai;
-    using EvraTo.DataServices.Shared.Contracts.Shared;
-    using EvraTo.Resource.Common.Resources.Generic;
     using EvraTo.DataServices.Shared.Enumerations;
     using EvraTo.DataServices.Shared.Enumerations.Crew;
     using EvraTo.DataServices.Shared.Contracts.Common;
-    using EvraTo.Contracts.Common.Crewing;
-    using EvraTo.Framework.Common.Model.Messages;
     using EvraTo.Framework.Common.Extensions;
-    using EvraTo.Framework.Common.Module.ModuleServices;
 
     public partial class GetWorkingListTypeFromUserViewModel : BaseNavigationViewModel
     {

@@ -1,7 +1,5 @@
 namespace EvraTo.Framework.Common.Module.ViewModel.Crew
 {
-    using CommonServices.Locator;
-    using MessageBox;
     using ModuleNavigation.Common;
     using Common.Module.ViewModelBase;
     using Framework.Common.ViewModel;
@@ -11,19 +9,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Crew
     using System.Linq;
     using System.Collections.Generic;
     using System.Threading.Tasks;
-    using Data.ShipSure.DataAccess.Linq;
-    using EvraTo.DataServices.Shared.Enumerations.Dataai;
-    using EvraTo.DataServices.Shared.Contracts.Shared;
-    using EvraTo.Resource.Common.Resources.Generic;
     using EvraTo.DataServices.Shared.Enumerations;
     using EvraTo.DataServices.Shared.Enumerations.Crew;
     using EvraTo.Framework.Common.Services;
     using System;
     using System.Threading;
     using Contracts.Custom.Crew;
-    using Framework.Common.Module.ModuleServices;
-    using Model.Messages;
-    using EvraTo.DataServices.Shared.Enumerations.System;
     public partial class MemoViewModel : BaseViewModel
 	{
 		#region Private Members

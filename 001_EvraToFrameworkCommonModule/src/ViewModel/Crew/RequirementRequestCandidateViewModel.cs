@@ -1,7 +1,5 @@
 namespace EvraTo.Framework.Common.Module.ViewModel.Crew
 {
-    using CommonServices.Locator;
-    using MessageBox;
     using ModuleNavigation.Common;
     using ModuleNavigation.Crew;
     using Common.Module.ViewModelBase;
@@ -12,22 +10,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Crew
     using System.Linq;
     using System.Collections.Generic;
     using System.Threading.Tasks;
-    using Data.ShipSure.DataAccess.Linq;
-    using EvraTo.DataServices.Shared.Enumerations.Dataai;
-    using EvraTo.DataServices.Shared.Contracts.Shared;
-    using EvraTo.Resource.Common.Resources.Generic;
     using EvraTo.DataServices.Shared.Enumerations.Crew;
     using Contracts.Custom.Crew;
     using GalaSoft.MvvmLight.Messaging;
-    using ShipSure.DataAccess;
-    using EvraTo.Framework.Common.Domain.CrewingPortal;
     using Framework.Common.Services;
     using Framework.Common.Module.Patterns.Tabs;
-    using Framework.Common.Constants.ShipSure;
-    using Framework.Common.Constants.ShipSure.Crew;
     using Framework.Common.ViewModel.Menu;
-    using Framework.Common.Converters;
-    using Framework.Common.Interfaces;
     using Framework.Common.Extensions;
 
     public partial class RequirementRequestCandidateViewModel : TabItemViewModel<CrewRequirementDetailViewModel>

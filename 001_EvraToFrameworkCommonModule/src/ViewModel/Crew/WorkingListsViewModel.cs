@@ -15,7 +15,6 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Crew;
 using EvraTo.Framework.Common.Messaging;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Module.Helpers;
 using EvraTo.Framework.Common.Module.ViewModel.Crew.UserPreference;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;

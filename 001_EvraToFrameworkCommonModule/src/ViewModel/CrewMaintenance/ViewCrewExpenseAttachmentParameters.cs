@@ -1,5 +1,4 @@
 using GalaSoft.MvvmLight.Command;
-using EvraTo.Framework.Common.Model.Settings;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.ViewModel;
 

@@ -8,7 +8,6 @@ using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.CrewOBTeamStructure;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
 using EvraTo.Framework.Common.Model.Icons;
-using EvraTo.Framework.Common.Module.Message;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.ViewModel;

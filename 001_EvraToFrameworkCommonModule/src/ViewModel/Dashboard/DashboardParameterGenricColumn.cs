@@ -1,12 +1,8 @@
 using System;
 using Telerik.Windows.Controls.GridView;
 using System.Reflection;
-using EvraTo.DataServices.Shared.Entities.ShipSure.Client;
-using EvraTo.Framework.Common.ViewModel.Grids;
 using EvraTo.Framework.Resource;
 using EvraTo.Framework.Resource.Controls;
-using EvraTo.Framework.Common.Model.Base;
-using EvraTo.Framework.Common.Model.Entities;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Dashboard

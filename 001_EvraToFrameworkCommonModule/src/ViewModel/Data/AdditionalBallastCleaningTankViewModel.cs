@@ -1,7 +1,5 @@
 using System;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
-using EvraTo.Framework.Common.Localization;
-using EvraTo.Framework.Common.Module.Models.Lookups.Data;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Data

@@ -4,7 +4,6 @@ using System.Linq;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Contracts.Custom.DefectManager;
-using EvraTo.DataServices.Shared.Exceptions;
 using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services.Default;
@@ -16,14 +15,10 @@ using EvraTo.DataServices.Shared.Contracts;
 using System.Threading.Tasks;
 using System.Threading;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Control;
-using EvraTo.Framework.Common.Module.Controls.Common;
 using System.Windows;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Contracts.Common;
-using EvraTo.Framework.Common.Module.Controls.Lookup;
 using EvraTo.Framework.Resource;
-using EvraTo.DataServices.Shared.Enumerations.Sds;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Data
 {

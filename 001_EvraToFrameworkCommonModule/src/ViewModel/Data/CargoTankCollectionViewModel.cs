@@ -4,16 +4,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
     using System;
     using System.Collections.Generic;
     using EvraTo.Framework.Common.ViewModel;
-    using EvraTo.Framework.Common.ViewModel.Row;
     using EvraTo.Framework.Common.Services;
     using EvraTo.Framework.Resource;
     using EvraTo.Framework.Common.Model.Icons;
-    using EvraTo.Framework.Common.Model.SailingDetailsModels;
     using EvraTo.Contracts.DtoClasses;
     using EvraTo.Framework.Common.Module.ViewModelBase;
     using EvraTo.Framework.Common.ViewModel.Menu;
-    using EvraTo.Framework.Common.Module.Services;
-    using EvraTo.Framework.Common.ViewModel.RibbonService;
 
     /// <summary>
     /// Cargo tank collection.

@@ -8,11 +8,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
     using GalaSoft.MvvmLight.Messaging;
     using EvraTo.Contracts.Custom.Catalogue;
     using EvraTo.Framework.Common.Extensions;
-    using EvraTo.Framework.Common.Messaging.Common;
-    using EvraTo.Framework.Common.Messaging.Requisition;
     using EvraTo.Framework.Common.Model.Common;
     using EvraTo.Framework.Common.Model.Enums;
-    using EvraTo.Framework.Common.Model.Requisition;
     using EvraTo.Framework.Common.Services;
     using EvraTo.Framework.Common.ViewModel;
     using EvraTo.Framework.Resource;

@@ -1,9 +1,7 @@
 namespace EvraTo.Framework.Common.Module.ViewModel.Data
 {
     using System;
-    using EvraTo.Contracts.Custom.Certificate;
     using EvraTo.Framework.Common.Module.ViewModelBase;
-    using EvraTo.Framework.Common.Module.ViewModel.Tasks;
     using EvraTo.Framework.Common.Services;
 
 	public class CertificatePortPlanningTaskItem : CommonPortPlanningTaskItem

@@ -1,9 +1,6 @@
-using EvraTo.Framework.Common.Helper;
-using EvraTo.Framework.Common.Interfaces;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.DocumentManager;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.ViewModel.Marine;
 using EvraTo.Framework.Resource;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Data

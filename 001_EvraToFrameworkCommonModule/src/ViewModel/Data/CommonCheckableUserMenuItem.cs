@@ -7,19 +7,14 @@ using GalaSoft.MvvmLight.CommandWpf;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.Framework.Common.Helper;
 using EvraTo.Framework.Common.Model.DocumentManager;
-using EvraTo.Framework.Common.Module.ViewModels.Marine.Shared;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Data.MainBrowser;
 using EvraTo.Framework.Resource;
 using EvraTo.Framework.Common.Model.Common;
-using EvraTo.Framework.Common.Module.View.Template;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Module.ViewModelBase.DocumentManager;
 using VSPLMarCrewServices = EvraTo.DataServices.Shared.Contracts.Maintainer;
-using EvraTo.Framework.Common.Module.Views.Marine.AddWorkflow;
 using System.Windows;
 namespace EvraTo.Framework.Common.Module.ViewModel.Data
 {

@@ -8,7 +8,6 @@ using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.DocumentManager;
 using EvraTo.Framework.Common.Model.Marine.Shared;
-using EvraTo.Framework.Common.Module.ViewModelBase.General;
 using EvraTo.Framework.Common.Module.ViewModel.Shared;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Resource;

@@ -3,7 +3,6 @@ using System;
 using EvraTo.Contracts;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.ServiceProvider;
 using GalaSoft.MvvmLight.Command;
 
 using EvraTo.Framework.Common.ViewModel;

@@ -5,7 +5,6 @@ using System.Linq;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Common;
-using EvraTo.DataServices.Shared.Extensions;
 using EvraTo.Framework.Common.ViewModel;
 using UserMenuItemType = EvraTo.DataServices.Shared.Enumerations.Common.UserMenuItemType;
 

@@ -1,5 +1,4 @@
 using System;
-using EvraTo.DataServices.Shared.Contracts.Compliance;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.ViewModel;
 

@@ -7,7 +7,6 @@ using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Module.ViewModelBase.Data;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 

@@ -12,13 +12,9 @@ using EvraTo.Contracts.DtoClasses;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
 using GalaSoft.MvvmLight.Command;
-using CommonLogging;
 using CommonServiceLocator;
-using EvraTo.Framework.Common.Resource;
 using Directory = System.IO.Directory;
-using EvraTo.DataServices.Shared.Extensions;
 using EvraTo.Contracts.Custom.Document;
-using EvraTo.DataServices.Exceptions;
 using Point = System.Drawing.Point;
 using GalaSoft.MvvmLight.Threading;
 

@@ -6,17 +6,11 @@ using EvraTo.Framework.Common.ViewModel;
 using GalaSoft.MvvmLight;
 using EvraTo.Framework.Common.Model;
 using GalaSoft.MvvmLight.Command;
-using EvraTo.DataServices.Exceptions;
-using EvraTo.Framework.Common.ModuleNavigation.Component;
 using EvraTo.Framework.Common.Services;
-using CommonLogging;
 using EvraTo.Framework.Common.Module.ViewModel.Vessel;
 using EvraTo.DataServices.Shared;
 using EvraTo.Framework.Resource;
-using EvraTo.Contracts.Custom.Notification;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Module.ViewModelBase.CrewSearch;
-using EvraTo.DataServices.Shared.Custom.Environment;
 using EvraTo.DataServices.Shared.Contracts;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Data

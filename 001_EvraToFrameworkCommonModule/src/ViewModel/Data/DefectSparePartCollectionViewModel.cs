@@ -10,7 +10,6 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Contracts.Custom.DefectManager;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Messaging;
-using EvraTo.DataServices.Shared.Controllers.DefectManager;
 using EvraTo.Contracts.Common;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.Framework.Common.ModuleNavigation.Common;

@@ -15,7 +15,6 @@ using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Module.ViewModel.DocumentManager;
 using EvraTo.Framework.Common.Model.DocumentManager;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.Framework.Common.Module.Enumerations;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.DataServices.Shared.Enumerations.Document;
 using EvraTo.DataServices.Shared.Contracts.Common;

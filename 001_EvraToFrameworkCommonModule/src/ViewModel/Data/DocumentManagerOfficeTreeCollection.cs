@@ -13,7 +13,6 @@ using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using Microsoft.Practices.ObjectBuilder2;
-using EvraTo.Framework.Common.Module.ViewModel.Document.FileExplorer;
 using EvraTo.Framework.Common.ModuleNavigation.DocumentManager;
 using System.Threading.Tasks;
 using System.Threading;
@@ -21,8 +20,6 @@ using EvraTo.DataServices.Shared.Contracts.Common;
 using System.Windows.Input;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.Framework.Common.Model.UserTask;
-using EvraTo.Framework.Common.Module.ViewModel.Document.Filters;
 using DocumentManagerRoleMappingDetail = EvraTo.Framework.Common.Model.Marine.VoyageReporting.DocumentManagerRoleMappingDetail;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Data

@@ -8,14 +8,12 @@ using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using System.Windows;
 using EvraTo.Framework.Common.DataServices;
-using EvraTo.Framework.Common.Module.ViewModel.MenuManagement;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Framework.Common.Model.DocumentManager;
 using EvraTo.Framework.Common.Model.SharedAPI;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.MenuManagement;
 using EvraTo.Framework.Resource.Resx.English.Locale;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Data

@@ -2,10 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using EvraTo.Framework.Common.Module.ViewModel.AttachmentHelper;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.Module.ViewModel.MenuManagement;
 using EvraTo.Framework.Common.Model;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Data

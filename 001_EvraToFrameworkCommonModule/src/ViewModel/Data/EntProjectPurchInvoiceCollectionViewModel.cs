@@ -5,16 +5,11 @@ using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
-using EvraTo.Framework.Common.AttachedProperties;
 using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Framework.Common.Model.Purchasing;
 using EvraTo.Framework.Common.Model.SalesOrder;
-using EvraTo.Framework.Common.Model.View;
 using EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders;
-using EvraTo.Framework.Common.Module.ViewModelBase.EntityTasksList;
-using EvraTo.Framework.Common.Module.ViewModelBase.Tasks;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.TaskList;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Data {
     /// <summary>

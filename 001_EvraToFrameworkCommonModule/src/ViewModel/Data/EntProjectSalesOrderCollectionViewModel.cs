@@ -5,17 +5,10 @@ using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
-using EvraTo.Framework.Common.AttachedProperties;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.SalesOrder;
-using EvraTo.Framework.Common.Model.View;
 using EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders;
-using EvraTo.Framework.Common.Module.ViewModelBase.EntityTasksList;
-using EvraTo.Framework.Common.Module.ViewModelBase.SalesOrder;
-using EvraTo.Framework.Common.Module.ViewModelBase.Tasks;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.TaskList;
-using EvraTo.Framework.Common.ViewModelBase.EntitySalesOrders;
 using static EvraTo.Framework.Common.ViewModelBase.EntitySalesOrders.SparePartsPRSearchViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Data {

@@ -2,15 +2,9 @@ using System;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
 using EvraTo.DataServices.Shared.Enumerations.Common;
-using EvraTo.Framework.Common.ContractWrappers.Accounts;
-using EvraTo.Framework.Common.Enumerations;
 using EvraTo.Framework.Common.Helpers;
-using EvraTo.Framework.Common.Module.ViewModel.Accounts;
-using EvraTo.Framework.Common.Module.ViewModel.EntityDetail;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
-using EvraTo.Framework.Common.Utilities;
-using EvraTo.Resource;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Data

@@ -9,7 +9,6 @@ using EvraTo.Contracts.Custom.SpareMaintainer;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.Framework.Common.Module.ViewModel.Custom;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;

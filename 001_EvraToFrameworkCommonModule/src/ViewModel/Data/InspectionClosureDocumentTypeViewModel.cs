@@ -4,7 +4,6 @@ using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Data
 {
-    using EvraTo.Framework.Common.Utility;
 
     /// <summary>
     /// The inspection closure document type view model.

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using EvraTo.DataServices.ShipSure.DAL.EntityClasses;
-using EvraTo.DataServices.ShipSure.DAL.CollectionClasses;
 using EvraTo.DataServices.ShipSure.DAL.HelperClasses;
 using EvraTo.DataServices.ShipSure.DAL.FactoryClasses;
 using EvraTo.Framework.Common.Services;

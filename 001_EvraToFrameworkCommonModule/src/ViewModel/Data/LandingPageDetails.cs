@@ -1,7 +1,6 @@
 using GalaSoft.MvvmLight.Command;
 using System;
 using System.Collections.Generic;
-using EvraTo.DataServices.Shared.Enumerations.Dashboard;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Data

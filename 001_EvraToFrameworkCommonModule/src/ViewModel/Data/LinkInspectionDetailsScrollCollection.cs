@@ -8,7 +8,6 @@ using System.Threading.Tasks;
 using EvraTo.Contracts;
 using EvraTo.Contracts.Custom.Vessel;
 using EvraTo.Framework.Common.Model.Common;
-using EvraTo.Framework.Common.Module.Utilities;
 using EvraTo.Framework.Common.Module.ViewModelBase.Inspections;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;

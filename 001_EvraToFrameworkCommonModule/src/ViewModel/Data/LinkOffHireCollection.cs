@@ -12,7 +12,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
     using EvraTo.Contracts;
 
     using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
-    using EvraTo.Framework.Common.Module.Utilities;
     using EvraTo.Framework.Common.Module.ViewModelBase.VoyageReporting;
     using EvraTo.DataServices.Shared.Contracts;
     using EvraTo.DataServices.Shared.Contracts.VoyageReporting;

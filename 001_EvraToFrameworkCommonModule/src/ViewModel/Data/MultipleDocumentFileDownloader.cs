@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Module.ViewModel.CommonFileDocumentManager;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Data
 {

@@ -7,8 +7,6 @@ using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Contracts.Purchasing;
 using EvraTo.DataServices.Shared.Enumerations.Purchasing;
-using EvraTo.Framework.Common.Model.Marine.Maintainer.CatalogMaintainer;
-using EvraTo.Framework.Common.Model.Marine.Maintainer.PlaneedMaintainer.VesselPMS;
 using EvraTo.Framework.Common.Model.Marine.Maintainer.PortOrLocationMaintainer;
 using EvraTo.Framework.Common.Model.Marine.PMSOrders;
 using EvraTo.Framework.Common.Module.ViewModel.PMSOrders;

@@ -4,7 +4,6 @@ using System.Linq;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
-using EvraTo.Framework.Common.Module.ModuleService;
 using EvraTo.Framework.Common.Module.ViewModel.Attachments;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
@@ -17,7 +16,6 @@ using EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm;
 using System.Threading;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using GalaSoft.MvvmLight.Messaging;
-using EvraTo.Framework.Common.Module.ModuleNavigation.PlannedMaintenance;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Data
 {

@@ -6,7 +6,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
     using System.Threading.Tasks;
     using GalaSoft.MvvmLight.Command;
     using EvraTo.DataServices.Shared.Contracts;
-    using EvraTo.DataServices.Shared.Contracts.Shipsure;
     using EvraTo.Framework.Common.Model.Port;
     using EvraTo.Framework.Common.Module.ViewModel.Port;
     using EvraTo.Framework.Common.Module.ViewModelBase;

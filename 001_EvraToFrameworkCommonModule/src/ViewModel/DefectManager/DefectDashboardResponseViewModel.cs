@@ -8,17 +8,13 @@ using EvraTo.Framework.Common.Model.Marine.DaughterCraft;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.Module.ViewModel.Office;
 using GalaSoft.MvvmLight.Command;
-using EvraTo.Framework.Common.Module.ModuleNavigation;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Contracts.Custom.DefectManager;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
 using EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard;
-using EvraTo.Framework.Common.ViewModel.Dashboard;
 using EvraTo.Framework.Common.Module.ViewModel.DaughterCraft;
-using EvraTo.Framework.Common.LeftRightMenu.ViewModel;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager

@@ -4,25 +4,21 @@ using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.Common;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.DataServices.Shared.Enumerations.HotelDefectManager;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Marine.Common;
 using EvraTo.Framework.Common.Model.Marine.DefectManager;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.Enumerations;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.ModuleNavigation.DefectManager;
 using EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModelBase;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Contracts.Custom.DefectManager;
 using DefectResponsibilityextension = EvraTo.Framework.Common.Module.Extension.DefectResponsibilityViewModelExensions;
 using EvraTo.Framework.Common.ViewModel.Data;
-using EvraTo.Contracts.NG.DefectManager;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
 {

@@ -6,15 +6,10 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Model;
 
 using EvraTo.DataServices.Shared;
-using EvraTo.Framework.Common.Core.ExtensionMethods;
 using EvraTo.Framework.Common.Model.Marine.DefectManager;
-using EvraTo.Framework.Event;
-using EvraTo.Framework.Common.Services.Converter;
 
 using Microsoft.Practices.Prism.Composition;
 using Telerik.Windows.Controls.ChartView;
-using EvraTo.Framework.Common.ViewModel.Marine.DefectManager;
-using EvraTo.Framework.Common.Module.ConditionalStyle.ColumnProperty;
 using static EvraTo.Framework.Common.Module.ConditionalStyle.ColumnProperty.ColumnPropHelper;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager

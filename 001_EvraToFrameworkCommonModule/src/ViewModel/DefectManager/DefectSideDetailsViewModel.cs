@@ -5,10 +5,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
     using EvraTo.Framework.Common.Model.Marine.DefectManager;
     using EvraTo.Framework.Common.Model.VesselDetails;
     using EvraTo.Framework.Common.Module.Model;
-    using EvraTo.Framework.Common.Module.Model.Custom;
-    using EvraTo.Framework.Common.Module.Model.Entity;
-    using EvraTo.Framework.Common.Module.Model.View;
-    using EvraTo.Framework.Common.Module.Service;
     using EvraTo.Framework.Common.Module.ViewModelBase;
     using EvraTo.Framework.Common.Services;
     using EvraTo.Framework.Common.ViewModel;
@@ -21,7 +17,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
     using EvraTo.Contracts.Custom.PlannedMaintenance;
     using EvraTo.Framework.Common.Module.ViewModel.Data;
     using View = EvraTo.Framework.Common.Module.View;
-    using EvraTo.Framework.Common.Module.ControlServices;
 
     /// <summary>
     /// Class DefectSideDetailsViewModel.

@@ -4,7 +4,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.Framework.Common.CloudModel.VesselShared;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.DocumentManager;
 using EvraTo.Framework.Common.Module.ViewModel.Data;

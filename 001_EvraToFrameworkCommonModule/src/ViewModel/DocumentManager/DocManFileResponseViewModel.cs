@@ -11,7 +11,6 @@ using EvraTo.Framework.Common.Module.ViewModel.Data;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Resources.Localization;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Services.Data;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource;
 using Telerik.Windows.Data;

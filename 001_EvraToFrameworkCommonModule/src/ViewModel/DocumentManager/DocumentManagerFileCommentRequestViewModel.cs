@@ -7,17 +7,12 @@ using EvraTo.DataServices.Shared.Contracts;
 using System.Threading.Tasks;
 using System.Linq.Expressions;
 using EvraTo.DataServices.Shared;
-using EvraTo.DataServices.Shared.Annotations;
-using EvraTo.Framework.Common.Annotations;
 using EvraTo.Framework.Common.Model.DocumentManager;
 using EvraTo.Framework.Common.Model.DocumentAPI;
-using EvraTo.Framework.Common.Module.View.Document;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.View.Document;
 using Telerik.Windows.Controls;
 using System.Windows;
 using CefSharp.DevTools;
-using EvraTo.Framework.Common.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager

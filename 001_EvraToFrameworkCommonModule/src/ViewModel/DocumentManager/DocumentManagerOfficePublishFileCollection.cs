@@ -1,10 +1,6 @@
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations.Document;
-using EvraTo.DataServices.Shared.Handlers.Document;
-using EvraTo.DataServices.Shared.Services.Common;
-using EvraTo.DataServices.Shared.Services.Document;
-using EvraTo.Framework.Common.ContractWrappers.Document;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Services;
 

@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Framework.Common.Extensions;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.MessageBox;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.DocumentManager;
 using EvraTo.Framework.Common.Model.Icons;

@@ -3,7 +3,6 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Model.Marine.DrillCampaignMaintainer;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Model.VesselContract;
-using EvraTo.Framework.Common.Model.DrillMasterFile;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.DrillCampaignMaintainer
 {

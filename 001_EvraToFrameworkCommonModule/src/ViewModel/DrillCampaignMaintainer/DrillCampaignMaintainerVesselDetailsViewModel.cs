@@ -4,7 +4,6 @@ using EvraTo.Framework.Common.Model.Marine.DrillCampaignMaintainer;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Model.VesselContract;
 using System.Linq;
-using EvraTo.Framework.Common.Model.DrillMasterFile;
 using DrillCampaignMaintainerVesselDetails = EvraTo.Contracts.Custom.DrillCampaign.DrillCampaignMaintainerVesselDetails;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.DrillCampaignMaintainer

@@ -3,7 +3,6 @@ using System.Linq.Expressions;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.Contracts.Enums;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Model.Marine.MMS;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 

@@ -4,8 +4,6 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Marine.EPermitMaintainer;
 using GalaSoft.MvvmLight.Command;
-using EvraTo.Framework.Common.ViewModel.MailModel;
-using EvraTo.Framework.Common.ModuleNavigation.EmailContentLibrary;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.EPermitMaintainer
 {

@@ -5,8 +5,6 @@ using EvraTo.Contracts.DtoClasses;
 using EvraTo.Contracts.Enums;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Model.CrewPlanning;
-using EvraTo.Framework.Common.Model.MV.Quantity;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using System.Threading.Tasks;

@@ -3,7 +3,6 @@ using System;
 using System.Linq;
 using System.Threading.Tasks;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.Framework.Common.Interfaces;
 using EvraTo.Framework.Common.Model.Marine.Eforms;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;

@@ -8,9 +8,7 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Finance;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Services.Interfaces;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Design;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.EntityARInvoiceDetails
 {

@@ -7,7 +7,6 @@ using System.Windows;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Contracts.DtoClasses;
-using EvraTo.Framework.Common.Biz.Model;
 
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModel.Data;

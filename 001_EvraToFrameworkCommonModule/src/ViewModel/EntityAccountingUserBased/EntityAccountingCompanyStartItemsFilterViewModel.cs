@@ -1,9 +1,7 @@
 using System;
-using EvraTo.Framework.Common.Module.ViewModel.Accounting.Data;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.UIServices;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.EntityAccountingUserBased

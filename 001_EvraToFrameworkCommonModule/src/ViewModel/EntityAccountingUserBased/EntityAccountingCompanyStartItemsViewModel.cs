@@ -10,8 +10,6 @@ using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.Messages;
-using EvraTo.Framework.Common.Enums;
 using EvraTo.Framework.Common.Interface;
 using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Framework.Common.Model.Dashboards.FinanceDashboard;

@@ -7,17 +7,13 @@ using GalaSoft.MvvmLight.Command;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using System.Windows.Controls;
-using EvraTo.Contracts.Commercial;
 using EvraTo.Contracts.Custom.EntityPurchasing;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
-using EvraTo.DataServices.Shared.Contracts.Commercial.Address;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
-using EvraTo.DataServices.Shared.Enumerations.Commercial;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Module.ViewModel.EntityCommercial;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;

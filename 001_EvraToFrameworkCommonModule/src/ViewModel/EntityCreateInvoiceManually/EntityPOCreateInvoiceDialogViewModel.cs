@@ -13,7 +13,6 @@ using System.Windows.Interop;
 using EvraTo.Contracts.Custom.EntityPurchasing;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.Contracts.HumanResources;
 using EvraTo.DataServices.Shared.Contracts.Purchasing;
 using EvraTo.Framework.Common.Messaging;
 using EvraTo.Framework.Common.Model;

@@ -8,7 +8,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Module.ViewModel.Control;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.Services;

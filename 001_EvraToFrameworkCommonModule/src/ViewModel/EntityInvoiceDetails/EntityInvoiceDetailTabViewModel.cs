@@ -25,7 +25,6 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Data.Enumerations;
-using EvraTo.Framework.Common.ViewModel.Messaging.SharedMessages;
 using EvraTo.Framework.Resource;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.EntityInvoiceDetails

@@ -1,6 +1,5 @@
 using EvraTo.DataServices.Shared.Contracts.Accounts;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Module.ViewModel.ActionHandler;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module.Patterns;
 using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
@@ -11,14 +10,9 @@ using EvraTo.Framework.Common.Messaging;
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Framework.Resource;
 using GalaSoft.MvvmLight.Command;
-using EvraTo.Framework.Common.Validation;
 using EvraTo.DataServices.Shared.Interfaces;
-using EvraTo.Framework.Common.Module.ViewModel.Colors;
 using EvraTo.Framework.Common.Model.Icons;
-using EvraTo.Framework.Common.ViewModel.Model;
-using EvraTo.Framework.Common.Module.ViewModel.Lookup;
 using EvraTo.DataServices.Shared.Helpers;
-using EvraTo.Framework.Common.Module.ViewModel.Actions;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.EntityInvoiceDetails
 {

@@ -1,18 +1,13 @@
 using System;
 using System.Threading;
 using System.Threading.Tasks;
-using EvraTo.Contracts.ClientDTOs;
-using EvraTo.Contracts.ClientDTOs.HelperClasses;
-using EvraTo.Contracts.ClientDTOs.IEntityInterfaces;
 using EvraTo.Contracts.Custom.Documents;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Interfaces;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.DataServices.ShippingDataManager;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Validation;
 using EvraTo.Framework.Common.Module.Patterns;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.DataServices.Shared.Contracts.Accounts;

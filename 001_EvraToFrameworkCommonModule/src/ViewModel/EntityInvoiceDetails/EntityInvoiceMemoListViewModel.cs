@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Module.ViewModel.MessageBoxButton;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 

@@ -1,7 +1,6 @@
 using System;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Module.ViewModel.ActionHandler;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module.Patterns;
 using EvraTo.Framework.Common.Services;
@@ -11,9 +10,7 @@ using EvraTo.Framework.Common.Messaging;
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Framework.Resource;
 using GalaSoft.MvvmLight.Command;
-using EvraTo.Framework.Common.Validation;
 using EvraTo.DataServices.Shared.Interfaces;
-using EvraTo.Framework.Common.Module.ViewModel.Colors;
 using EvraTo.DataServices.Shared.Helpers;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.EntityInvoiceDetails

@@ -4,7 +4,6 @@ using System.Linq;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
-using EvraTo.Framework.Common.IOC;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.ViewModel;
@@ -12,7 +11,6 @@ using EvraTo.DataServices.Shared.Contracts.Accounts;
 using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.DataServices.Shared.Contracts.Purchasing;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
-using EvraTo.Contracts.Basic.Miscellaneous;
 using EvraTo.Framework.Common.Module.ViewModel.EntityInvoiceMemo;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.EntityInvoiceMemo

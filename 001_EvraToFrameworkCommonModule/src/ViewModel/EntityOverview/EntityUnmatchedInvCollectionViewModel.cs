@@ -9,7 +9,6 @@ using EvraTo.DataServices.Shared.Enumerations.Accounts;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.Shared.Enumerations.Purchasing;
 using EvraTo.Framework.Common.Model.Common;
-using EvraTo.Framework.Common.Model.Custom;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Contracts.Custom.EntityPurchasing;
 using EvraTo.Framework.Common.Model.Purchasing;

@@ -1,13 +1,8 @@
 using System.Collections.Generic;
-using System.ComponentModel.Composition;
 using System.Linq;
-using EvraTo.Contracts.MainClasses.IndentState;
 using EvraTo.Framework.Common.Attributes;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Model.V2.Business;
-using EvraTo.Framework.Common.Module.Enumerations;
 using System.Dynamic;
-using EvraTo.Utilities;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
 using EvraTo.Framework.Common.ViewModel;
@@ -18,7 +13,6 @@ using EvraTo.DataServices.Shared;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Extensions;
 using EvraTo.Framework.Common.Model.Common;
-using EvraTo.Framework.Common.ViewModel.Navigation.Scrolls;
 using EvraTo.Contracts.Custom.EntityPurchasing;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.EntityPOOrderSearch

@@ -2,16 +2,13 @@ using EvraTo.Contracts.DtoClasses;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.Attributes;
 using EvraTo.Framework.Common.Extensions;
-using EvraTo.Framework.Common.Logging;
 using EvraTo.Framework.Common.Messaging;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Navigation;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using EvraTo.Framework.Common.Exceptions;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
@@ -19,12 +16,8 @@ using System;
 using EvraTo.Contracts.DtoClasses.ReportLightTypes;
 using System.Linq;
 using EvraTo.DataServices.Shared.Enumerations.Common;
-using EvraTo.Framework.Common.Module.Enumerations.GRNInvsEnterEdit;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
 using System.Windows.Controls;
-using EvraTo.Framework.Common.Module.ViewModel.MainVessels;
-using EvraTo.Framework.Common.Module.ViewModel.MainVessels.Certificates;
-using EvraTo.Framework.Common.ViewModel.CommandWrappers;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.EntityPOReports
 {

@@ -4,7 +4,6 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Marine.EnvironmentManager;
-using EvraTo.Framework.Common.Model.Marine.WorkOrderManager;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Services;
 using SEEMPDetailResponse = EvraTo.Contracts.Custom.EnvironmentalManagement.SEEMP.SEEMPDetailResponse;

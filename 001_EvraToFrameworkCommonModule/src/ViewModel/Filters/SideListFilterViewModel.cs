@@ -17,7 +17,6 @@ using EvraTo.Framework.Common.Module.Model;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.Framework.Common.Module.ViewModel.SearchVM;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Filters
 {

@@ -7,7 +7,6 @@ using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Contracts.DtoClasses.FormTemplateTypes.FormTemplateControlTypes;
 using EvraTo.Framework.Common.Model.Icons;
-using EvraTo.Framework.Common.Module.Classes;
 using EvraTo.Framework.Common.Module.ViewModel.Forms.Data;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;

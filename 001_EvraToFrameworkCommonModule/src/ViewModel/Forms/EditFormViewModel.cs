@@ -16,7 +16,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Forms
     using EvraTo.Framework.Common.Model;
     using EvraTo.Framework.Common.Model.Icons;
     using EvraTo.Framework.Common.Module.ViewModel.Forms.Data;
-    using EvraTo.Framework.Common.Module.ViewModel.Forms.Template;
     using EvraTo.Framework.Common.Module.ViewModelBase.Forms;
     using EvraTo.Framework.Common.Services;
     using EvraTo.Framework.Common.ViewModel;

@@ -3,7 +3,6 @@ using Unity;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Model.Security;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Module.FilterService;
 using EvraTo.Framework.Common.Model.Marine.HazOcc;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.HazOcc

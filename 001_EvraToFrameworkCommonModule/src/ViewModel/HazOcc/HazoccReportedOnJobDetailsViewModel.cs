@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Linq.Expressions;
 using EvraTo.Contracts.Custom.HazardousOccurrences;
-using EvraTo.Framework.Common.Base;
 using EvraTo.Framework.Common.Model.Marine.HazOcc;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using EvraTo.Contracts.Custom.HazardousOccurrences;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
-using EvraTo.Framework.Common.Annotations;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.ModuleNavigation.HazOcs;
 using EvraTo.Framework.Common.Services;

@@ -8,14 +8,12 @@ using GalaSoft.MvvmLight.Command;
 using SD.LLBLGen.Pro.ORMSupportClasses;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.Framework.Common.Model.Marine;
-using EvraTo.Framework.Common.Model.Marine.PlannedMaintenance;
 using EvraTo.Framework.Common.Model.Marine.HazOcc;
 using EvraTo.Framework.Common.Model.VesselDetails;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintenance;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.Module.ViewModelBase.HazOcc;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.HazOcc

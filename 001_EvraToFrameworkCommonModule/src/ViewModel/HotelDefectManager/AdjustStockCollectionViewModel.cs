@@ -1,4 +1,3 @@
-using EvraTo.Contracts.Custom.Office.Update;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Common;
@@ -16,7 +15,6 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Framework.Common.Model.Icons;
-using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.Manager;
 using DesignNavigationContext = EvraTo.Framework.Common.Services.Default.NavigationContext;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.HotelDefectManager

@@ -6,13 +6,11 @@ using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.HotelDefectManager;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Model.Customization.EditProvider;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.ContextMenu;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using Menu = EvraTo.Framework.Common.ViewModel.Menu.Menu;
 

@@ -11,10 +11,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HotelDefectManager
     using EvraTo.DataServices.Shared;
     using EvraTo.DataServices.Shared.Contracts;
     using EvraTo.DataServices.Shared.Enumerations.Purchasing;
-    using EvraTo.Framework.Common.Contracts;
     using EvraTo.Framework.Common.Model.BaseContracts;
     using EvraTo.Framework.Common.Model.Marine.PMSOrders;
-    using EvraTo.Framework.Common.ModuleNavigation.CorporateToVessel;
     using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
     using EvraTo.Framework.Common.Module.ViewModel.PMSOrders;
     using EvraTo.Framework.Common.ViewModel;

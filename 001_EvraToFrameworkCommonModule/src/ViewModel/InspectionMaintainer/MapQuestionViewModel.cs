@@ -6,23 +6,19 @@ using Telerik.Windows.Controls;
 using EvraTo.Contracts.Custom.Maintainer;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Marine;
-using EvraTo.Framework.Common.Handler;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ModuleNavigation;
 using EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance;
-using EvraTo.Framework.Common.Util.Helper;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Resource.Maintainer.InspectionType;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
-using EvraTo.Framework.Common.Util;
 using GalaSoft.MvvmLight;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.Module.ViewModel.QuestionLibrary;
 using EvraTo.Framework.Common.Services.Default;
-using EvraTo.Framework.Common.ViewModel.MaintainerBase;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.InspectionMaintainer
 {

@@ -7,13 +7,8 @@ using System.Linq;
 using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Runtime.CompilerServices;
-using EvraTo.Classes;
-using EvraTo.CEF.Enumerations;
-using EvraTo.Framework.Common.Extension;
-using EvraTo.Framework.Common.Framework;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Marine.Maintainer.InspectionTemplate;
-using EvraTo.Framework.Common.Model.VMon;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance;
 using EvraTo.Framework.Common.ViewModel;
@@ -23,10 +18,8 @@ using EvraTo.Contracts.Custom.Maintainer;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
-using EvraTo.Framework.Common.Module.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.ViewModelBase;
 using EvraTo.Framework.Resource.Maintainer;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.InspectionMaintainer

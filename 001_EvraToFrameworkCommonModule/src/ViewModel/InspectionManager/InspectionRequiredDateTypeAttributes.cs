@@ -1,10 +1,6 @@
 using EvraTo.Framework.Common.ViewModel;
 using System.Security.Cryptography.X509Certificates;
-using EvraTo.DataServices.Shared.DTO.SRTPrediction;
-using EvraTo.DataServices.Shared.Collections;
 using EvraTo.Framework.Common.Model.Marine.InspectionManager;
-using EvraTo.Framework.Common.Model.Administration.Company.System;
-using EvraTo.Framework.Common.Model.Administration.General;
 namespace EvraTo.Framework.Common.Module.ViewModel.InspectionManager
 {
     /// <summary>

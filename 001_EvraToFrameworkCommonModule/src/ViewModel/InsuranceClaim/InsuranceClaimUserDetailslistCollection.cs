@@ -5,16 +5,12 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using EvraTo.Framework.Common.ExceptionHandling.ConstantsEnums;
 using EvraTo.Framework.Common.Extensions;
-using EvraTo.Framework.Common.Module.ViewModel.SetupAndConfiguration.Vessels;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Marine.InsuranceClaim;
 using EvraTo.Framework.Common.Model.Marine.Vessel;
-using EvraTo.Framework.Common.ViewModel.Navigation;
 using EvraTo.Framework.Resource;
 
-using EvraTo.DataServices.Shared.Request.Vessel;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;

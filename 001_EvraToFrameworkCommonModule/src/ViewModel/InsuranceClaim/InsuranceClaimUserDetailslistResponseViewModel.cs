@@ -2,28 +2,18 @@ using GalaSoft.MvvmLight.CommandWpf;
 using CommonServiceLocator;
 using EvraTo.Framework.Common.ViewModel;
 using System;
-using EvraTo.Framework.Common.Conversion;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Model.Marine.Maintenance;
 using EvraTo.Framework.Common.Model.Common;
 using Unity;
-using EvraTo.Framework.Common.Model.Marine.Logbook;
-using EvraTo.Framework.Common.Header;
 using System.Xml.Serialization;
-using EvraTo.Framework.Common.ViewModel.Navigation;
-using EvraTo.Framework.Common.ViewModel.Navigation.NavigationMenuModel;
-using EvraTo.Framework.Common.Helper.BaseClasses;
-using EvraTo.Framework.Common.Helper.Common;
 using EvraTo.Framework.Common.Model.Marine.InsuranceClaim;
 using EvraTo.Framework.Common.Extensions;
 
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.Request.Vessel;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.DataServices.Shared.Response.Common;
 
 
 namespace EvraTo.Framework.Common.Module.ViewModel.InsuranceClaim

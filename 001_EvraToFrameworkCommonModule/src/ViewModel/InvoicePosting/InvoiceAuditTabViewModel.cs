@@ -10,9 +10,7 @@ using Telerik.Windows.Documents.Spreadsheet.Model;
 using EvraTo.Contracts.Custom.Document;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
-using EvraTo.DataServices.Shared.Contracts.Accounts.MasterConfiguration;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.DataServices.Shared.Shared;
 using EvraTo.Framework.Common.Messaging;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Finance;
@@ -20,7 +18,6 @@ using EvraTo.Framework.Common.Module.Helper.Data;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Services.Finance.Interface;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource.Controls;
 

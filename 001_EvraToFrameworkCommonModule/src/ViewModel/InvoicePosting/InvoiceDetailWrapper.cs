@@ -16,7 +16,6 @@ using EvraTo.DataServices.ShipSure.DAL.HelperClasses;
 using EvraTo.Framework.Common.Model.Accounts;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Patterns.Wrapper;
 
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;

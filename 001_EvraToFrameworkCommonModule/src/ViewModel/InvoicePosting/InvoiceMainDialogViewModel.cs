@@ -4,7 +4,6 @@ using System.Linq.Expressions;
 
 using EvraTo.DataServices.Shared.Contracts.Accounts;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
-using EvraTo.DataServices.Shared.Enumerations.Framework;
 
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Model.Icons;

@@ -13,7 +13,6 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Contracts;
 using EvraTo.DataServices.Shared.Enumerations.Common;
-using EvraTo.Framework.Common.Navigation;
 using EvraTo.Contracts.DtoClasses;
 using System.Collections.Generic;
 

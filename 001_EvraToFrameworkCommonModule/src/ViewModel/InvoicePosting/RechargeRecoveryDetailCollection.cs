@@ -3,24 +3,18 @@ using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.DataServices.ShipSure.DAL.EntityClasses;
 using EvraTo.Framework.Common.Messaging;
 using EvraTo.Framework.Common.Module.Helper.Data;
-using EvraTo.Framework.Common.Module.Patterns.MainDataGrid;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource.Controls;
 using EvraTo.DataServices.Shared.Enumerations.Common;
-using EvraTo.Framework.Common.EntityConversion;
 using System.Linq;
 using EvraTo.DataServices.Shared.Enumerations;
 using System.ComponentModel.DataAnnotations;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
-using EvraTo.Framework.Common.Module.View.ModuleView.Accounts.Tabs;
-using EvraTo.DataServices.Shared.Shared;
 using EvraTo.DataServices.ShipSure.DAL.HelperClasses;
 using EvraTo.DataServices.ShipSure.DAL.FactoryClasses;
-using EvraTo.DataServices.ShipSure.DAL.DaoClasses;
-using EvraTo.Framework.Common.Module.ViewModel.Common;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.InvoicePosting
 {

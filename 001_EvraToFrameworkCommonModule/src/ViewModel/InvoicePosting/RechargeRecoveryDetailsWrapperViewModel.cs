@@ -14,17 +14,10 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Resource.Enumerations;
 using EvraTo.Framework.Resource.Controls;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
-using EvraTo.Framework.Common.Module.Services;
-using EvraTo.DataServices.Shared.Enumerations.Finance;
 using EvraTo.Framework.Common.Model.Finance;
-using EvraTo.Framework.Common.Module.View.DraggablePopups;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
 using RechargeVM = EvraTo.Framework.Common.Module.View.DraggablePopups.RechargeVM;
-using EvraTo.Framework.Common.Module.View.DraggablePopups.CommonDialog;
 using GalaSoft.MvvmLight.Command;
-using EvraTo.DataServices.ShipSure.DAL.DaoClasses;
-using EvraTo.Framework.Common.Module.ViewModel.Common;
-using EvraTo.Framework.Common.Module.GlobalFactory;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.InvoicePosting
 {

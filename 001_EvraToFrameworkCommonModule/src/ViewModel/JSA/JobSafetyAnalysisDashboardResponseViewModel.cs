@@ -10,7 +10,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.JSA
 	using SD.LLBLGen.Pro.ORMSupportClasses;
 	using EvraTo.DataServices.Shared.Contracts.Vessel;
 	using GalaSoft.MvvmLight.Command;
-	using EvraTo.Framework.Common.ModuleNavigation.Shared;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;

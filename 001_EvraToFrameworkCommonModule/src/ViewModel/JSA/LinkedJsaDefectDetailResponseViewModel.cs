@@ -4,10 +4,8 @@ using System;
 using EvraTo.Contracts.Custom.Common;
 using EvraTo.Framework.Common.Messaging;
 using EvraTo.Framework.Common.Model.Marine.JSA;
-using EvraTo.Framework.Common.Module.Patterns.Navigation;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Services.Marine.Interface;
 using EvraTo.Framework.Common.Module;
 using EvraTo.Framework.Common.ViewModel;
 

@@ -13,7 +13,6 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Marine;
 using EvraTo.Framework.Common.Model.Marine.JSA;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
-using EvraTo.Framework.Common.Module.Patterns.Window;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;

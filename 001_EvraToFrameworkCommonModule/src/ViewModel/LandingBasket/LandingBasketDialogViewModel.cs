@@ -8,7 +8,6 @@ using EvraTo.Contracts.Custom.LandingBasket;
 using EvraTo.Contracts.Custom.LandingForm;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
-using EvraTo.Framework.Common.Model.InventoryManagement;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;
 using EvraTo.Framework.Common.Module.ViewModelBase;

@@ -7,7 +7,6 @@ using System.Linq;
 using EvraTo.Contracts.Custom.LandingBasket;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
-using EvraTo.DataServices.Shared.Enumerations.Workflow;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ModuleNavigation;
 using EvraTo.Framework.Common.ModuleNavigation.Common;

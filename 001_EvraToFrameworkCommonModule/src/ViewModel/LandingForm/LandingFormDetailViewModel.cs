@@ -1,12 +1,10 @@
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
-using EvraTo.Contracts.ApiClientReference;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Accounts;
 using EvraTo.Framework.Common.Model.Marine.LandingForm;
 using EvraTo.Framework.Common.Module.ViewModel.Attachments;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Module.ViewModelDataService;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm;
 using EvraTo.Framework.Common.Services;

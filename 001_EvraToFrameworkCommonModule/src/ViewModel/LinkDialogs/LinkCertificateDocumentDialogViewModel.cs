@@ -16,7 +16,6 @@ using EvraTo.Framework.Common.Module.ViewModel.CommonMapCertificateDocument;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Common;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.LinkDialogs
 {

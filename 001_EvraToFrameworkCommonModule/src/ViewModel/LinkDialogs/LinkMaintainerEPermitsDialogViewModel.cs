@@ -5,7 +5,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using EvraTo.Framework.Common.Model.Marine.EPermitMaintainer;
 using EvraTo.Framework.Common.Module.ViewModelBase.EPermitMaintainer;
-using EvraTo.Framework.Common.Services.Contracts;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.LinkDialogs

@@ -9,7 +9,6 @@ using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModelService;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.LinkDialogs
 {

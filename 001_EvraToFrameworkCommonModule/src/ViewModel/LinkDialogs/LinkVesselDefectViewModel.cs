@@ -7,13 +7,8 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
-using EvraTo.Contracts.Custom.Advisory;
-using EvraTo.Contracts.Custom.DefectBasket;
-using EvraTo.Contracts.Custom.VesselDetails;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.DataServices.CoreApiServices;
-using EvraTo.Framework.Common.DataServices.Data;
-using EvraTo.Framework.Common.DataServices.Services;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.VesselDetails;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
@@ -29,7 +24,6 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.Contracts.Custom.Common;
-using EvraTo.Framework.Common.Model.Advisory.Common;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.LinkDialogs
 {

@@ -11,19 +11,16 @@ using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
-using EvraTo.Framework.Common.Common;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Marine;
 using EvraTo.Framework.Common.Model.Marine.Common;
 using EvraTo.Framework.Common.Model.Marine.PMSWorkBasket;
 using EvraTo.Framework.Common.Model.VesselDetails;
-using EvraTo.Framework.Common.Model.WorkOrder;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.ModuleNavigation.ManagementOfChange;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Interface;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.LinkDialogs
 {

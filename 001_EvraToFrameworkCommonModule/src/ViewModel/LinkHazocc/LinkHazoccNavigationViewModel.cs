@@ -7,7 +7,6 @@ using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Module.Views;
 using EvraTo.Framework.Common.Model.Marine.Common;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource;

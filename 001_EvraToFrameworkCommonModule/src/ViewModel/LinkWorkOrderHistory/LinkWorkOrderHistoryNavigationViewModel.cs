@@ -14,15 +14,12 @@ using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.Foundation.Common.Interface.ResultProcessingApis;
-using EvraTo.ComponentModel.Result;
 using EvraTo.Framework.Common.DataServices.CoreApiServices;
 using EvraTo.Framework.Common.Model.VesselDetails;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
 using EvraTo.Contracts.Custom.Common;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
-using EvraTo.Framework.Common.ViewModel.Helpers;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.LinkWorkOrderHistory
 {

@@ -2,11 +2,9 @@ using GalaSoft.MvvmLight.Command;
 using System;
 using System.Linq;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
-using EvraTo.DataServices.Shared.Contracts.Accounts.VesselAccountShortCode;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.DataServices.Shared.Extensions;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Lookups

@@ -16,8 +16,6 @@ using System.Threading.Tasks;
 using EvraTo.Framework.Common.Extensions;
 using EvraTo.Framework.Common.Services;
 using EvraTo.DataServices.Shared.Enumerations;
-using CommonTypes.Adapters;
-using EvraTo.Utility;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
 {

@@ -6,16 +6,12 @@ using System.Threading.Tasks;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
-using EvraTo.Framework.Common.Module.Messaging;
 using EvraTo.Framework.Common.Messaging;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.Module.ModuleHelper;
-using EvraTo.Framework.Common.Module.ViewModel.Base;
 using GalaSoft.MvvmLight.Messaging;
 using GalaSoft.MvvmLight.Command;
-using EvraTo.Framework.Common.Module.ModuleNavigation.SalesOrder;
 using EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders;
 using EvraTo.Framework.Common.Model.SalesOrder;
 

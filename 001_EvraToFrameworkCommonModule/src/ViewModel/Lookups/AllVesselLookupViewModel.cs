@@ -9,7 +9,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using EvraTo.DataServices.Shared.Contracts.Custom.Crew;
 using System.Windows.Media.Media3D;
 using System.Threading;
 

@@ -1,6 +1,3 @@
-using CommonTypes.Adapters;
-using CommonTypes.Enums;
-using CommonTypes.Extensions;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.DataServices.Shared.Contracts.Common;

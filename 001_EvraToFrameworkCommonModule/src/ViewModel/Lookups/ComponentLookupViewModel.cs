@@ -2,8 +2,6 @@ using GalaSoft.MvvmLight.Command;
 using System;
 using System.Linq;
 using EvraTo.Framework.Common.Model.Icons;
-using EvraTo.Framework.Common.Module.ModuleNavigationService.ServiceInterface.Common;
-using EvraTo.Framework.Common.Module.Services;
 using EvraTo.DataServices.Shared.Contracts.Purchasing;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.ViewModel;
@@ -12,8 +10,6 @@ using static EvraTo.Framework.Common.Module.ViewModel.Lookups.Data.Enumerations;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.Model.Lookups;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
-using EvraTo.Framework.Common.Base;
-using EvraTo.Framework.Common.Model.Module;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.Services;
 

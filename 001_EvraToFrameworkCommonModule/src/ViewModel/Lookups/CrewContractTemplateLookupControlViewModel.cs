@@ -6,12 +6,10 @@ using System.Linq;
 using System.Threading.Tasks;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
-using EvraTo.DataServices.Shared.Contracts.Lookup;
 using EvraTo.Framework.Common.Model.Crew;
 using EvraTo.Framework.Common.Model.Lookups.Common;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Utils;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource;
 

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.Crew;
-using EvraTo.Contracts.Data.Lookups.Crew;
 using EvraTo.DataServices.Shared.Enumerations.Crew;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;

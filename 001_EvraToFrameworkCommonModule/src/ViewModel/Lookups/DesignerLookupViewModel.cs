@@ -4,7 +4,6 @@ using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.Framework.Common.Module.ModuleNavigationService.ServiceInterface.Common;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Lookups

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using EvraTo.Framework.Common.Messages;
 using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.Module.ViewModelBase;
@@ -14,7 +13,6 @@ using System.Threading;
 
 using EvraTo.DataServices.Shared.Contracts;
 using GalaSoft.MvvmLight.Command;
-using EvraTo.DataServices.Shared.Contracts.Purchase;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Lookups

@@ -6,7 +6,6 @@ using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.Model.Common;
 using GalaSoft.MvvmLight.Messaging;
-using EvraTo.DataServices.Shared.Contracts.Purchase;
 using System.Linq.Expressions;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
 

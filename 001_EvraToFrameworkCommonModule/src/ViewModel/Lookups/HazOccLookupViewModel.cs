@@ -8,7 +8,6 @@ using EvraTo.Contracts.Custom.HazardousOccurrences;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.Framework.Common.Messaging;
-using EvraTo.Framework.Common.Module.ViewModel.HazardousEvents;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.ViewModel;
 

@@ -11,7 +11,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using EvraTo.Framework.Common.Model.Common;
-using EvraTo.Framework.Common.Module.ViewModelBase.VesselDetails;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
 {

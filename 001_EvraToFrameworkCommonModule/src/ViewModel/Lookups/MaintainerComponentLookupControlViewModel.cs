@@ -9,11 +9,9 @@ using EvraTo.DataServices.Shared;
 using EvraTo.Framework.Common.Model.Marine;
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Framework.Common.Messaging;
-using EvraTo.Framework.Common.Model.ComponentMaintainers;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Contracts.Custom.ComponentMaintainer;
-using EvraTo.Framework.Common.Module.ViewModel.ComponentMaintainer;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.Services;
 

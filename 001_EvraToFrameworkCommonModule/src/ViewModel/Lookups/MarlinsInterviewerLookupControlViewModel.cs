@@ -8,14 +8,10 @@ using System.Threading.Tasks;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.Contracts.ShipSure;
 using EvraTo.Framework.Common.Messaging;
-using EvraTo.Framework.Common.ModuleNavigation.ShipSure;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource.Resources.Languages;
 using EvraTo.Framework.Common.Extensions;
-using EvraTo.Framework.Common.Model.ShipSure;
-using EvraTo.DataServices.Shared.Contracts.FilterRequest;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
 {

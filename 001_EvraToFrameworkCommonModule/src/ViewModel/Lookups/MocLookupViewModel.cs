@@ -15,21 +15,16 @@ using MocPreview = EvraTo.Framework.Common.Module.ViewModel.Lookups.Data.MocLook
 
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Services.Default;
-using EvraTo.Framework.Common.ViewModel.Services;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using System.ComponentModel;
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Framework.Common.Messaging;
-using EvraTo.Contracts.VesselModelManager;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
-using EvraTo.Common.Info;
 using EvraTo.Framework.Common.Model.Marine;
 using EvraTo.Framework.Common.Model.Marine.Common;
 using EvraTo.Framework.Common.Model.Lookups;
 using EvraTo.Framework.Common.Model.Marine.PMSWorkBasket;
-using EvraTo.Framework.Common.Module.ViewModel.Defect;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
-using EvraTo.Common.Extensions;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Contracts.Custom.ManagementOfChange;
 

@@ -7,7 +7,6 @@ using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.Contracts.FileRegistry;
 using EvraTo.Framework.Common.Messaging;
 using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Framework.Common.ModuleNavigation.Common;

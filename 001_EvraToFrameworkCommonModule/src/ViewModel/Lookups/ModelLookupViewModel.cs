@@ -1,7 +1,6 @@
 using System;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.Enumerations.FileRegistry;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.ModuleNavigation.Common;

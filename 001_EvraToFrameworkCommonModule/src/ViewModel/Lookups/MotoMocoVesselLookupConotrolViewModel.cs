@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.Contracts.FileRegistry;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.Services;

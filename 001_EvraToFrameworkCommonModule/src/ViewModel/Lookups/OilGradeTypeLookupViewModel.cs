@@ -7,7 +7,6 @@ using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
 using System;
 using EvraTo.Framework.Common.Model.Icons;
-using EvraTo.Framework.Common.Services.Default.Dialog;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
 {

@@ -14,7 +14,6 @@ using EvraTo.Framework.Common.Messaging;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.ServiceExtensions.MVVMService;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
 {

@@ -9,7 +9,6 @@ using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.ServiceExtensions.MVVMService;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
 {

@@ -11,7 +11,6 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Model.Lookups;
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Framework.Common.Model.Icons;
-using EvraTo.Framework.Common.Services.Navigation;
 
 
 

@@ -6,7 +6,6 @@ using GalaSoft.MvvmLight.Command;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.Framework.Common.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.ViewModel;
 

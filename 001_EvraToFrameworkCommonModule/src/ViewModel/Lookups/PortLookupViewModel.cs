@@ -14,7 +14,6 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Resource.Enumeration.Common;
 using EvraTo.DataServices.Shared.Enumerations.VoyageReporting;
 using EvraTo.Contracts.Custom.VoyageReporting;
-using EvraTo.Framework.Common.Constant;
 using EvraTo.Framework.Common.Model.Crew;
 using EvraTo.Framework.Resource.Extension;
 

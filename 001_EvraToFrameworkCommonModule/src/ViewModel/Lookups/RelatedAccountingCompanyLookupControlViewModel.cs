@@ -5,7 +5,6 @@ using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
-using EvraTo.Framework.Common.MessageBox;
 using System.Threading;
 using System.Linq;
 using System.Collections.Generic;

@@ -15,7 +15,6 @@ using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Services;
 using System;
-using EvraTo.Framework.Common.Services.Interface;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
 {

@@ -9,7 +9,6 @@ using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Wrappers;
 using EvraTo.Framework.Common.Services.Default;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Lookups

@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.Replication;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
-using EvraTo.DataServices.Shared.Contracts.Reports;
 using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;

@@ -7,7 +7,6 @@ using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.Common;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.Contracts.Crew_Procrument;
 using EvraTo.DataServices.Shared.Contracts.Purchasing;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;

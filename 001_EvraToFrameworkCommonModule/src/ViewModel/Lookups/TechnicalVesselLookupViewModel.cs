@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using EvraTo.Framework.Common.Messaging;
-using EvraTo.Framework.Common.ModuleNavigation.Technical;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;

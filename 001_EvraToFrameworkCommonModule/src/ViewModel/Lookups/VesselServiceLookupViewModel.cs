@@ -4,12 +4,9 @@ using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using GalaSoft.MvvmLight.Command;
 using System;
 using System.Collections.Generic;
-using EvraTo.Framework.VesselData.Model;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Services.Navigation;
-using EvraTo.Framework.Common.Services.ModuleNavigation;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
 {

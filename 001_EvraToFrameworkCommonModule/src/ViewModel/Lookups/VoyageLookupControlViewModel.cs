@@ -6,8 +6,6 @@ using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Services.Navigation;
-using EvraTo.Framework.Common.Services.Resources;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -11,14 +11,10 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Icons;
 using GalaSoft.MvvmLight;
-using EvraTo.Framework.Common.Module.Views;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Resource.Services.Default;
 using System.Reflection;
-using EvraTo.Framework.Common.ViewModel.V3.Security;
-using EvraTo.Framework.Common.Module.Resource;
-using EvraTo.Framework.Common.Services.Default.V3;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.Module.Helper;
 

@@ -1,7 +1,5 @@
 using System;
 using GalaSoft.MvvmLight.Command;
-using EvraTo.DataServices.Shared.Contracts.VesselOperation;
-using EvraTo.Framework.Common.Misc.ItemsLoading;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;

@@ -3,16 +3,12 @@ using System.Threading;
 using System.Threading.Tasks;
 using GalaSoft.MvvmLight;
 using System.Windows;
-using EvraTo.Framework.Common.Enums;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Marine.Common;
 using EvraTo.Framework.Common.Module.ViewModel.CommonMaintainerRA;
-using EvraTo.Framework.Common.Resx;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
-using EvraTo.Framework.Common.Services.Marine.Common;
 using EvraTo.Framework.Common.Shared;
-using EvraTo.Framework.Common.Models.Shared;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.MaintainerRA

@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Contracts.Custom.JSALibrary;
-using EvraTo.Contracts.Custom.Marine.Response;
 using EvraTo.Contracts.Custom.Risk_Assessment;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations;

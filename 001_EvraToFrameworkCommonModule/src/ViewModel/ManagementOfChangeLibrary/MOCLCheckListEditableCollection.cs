@@ -11,8 +11,6 @@ using EvraTo.Framework.Common.ViewModel;
 using GalaSoft.MvvmLight.Threading;
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Framework.Common.Helpers;
-using EvraTo.Framework.Common.Services.Security;
-using EvraTo.Framework.Common.Model.Report;
 using EvraTo.Framework.Common.Model.Marine.MOCLibrary;
 using EvraTo.Framework.Common.Model.Marine;
 using Telerik.Windows.Controls;

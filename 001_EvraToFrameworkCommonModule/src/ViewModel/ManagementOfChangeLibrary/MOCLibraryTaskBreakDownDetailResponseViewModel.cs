@@ -12,7 +12,6 @@ using GalaSoft.MvvmLight.Messaging;
 using Newtonsoft.Json;
 
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Model.EntityLegacy;
 using EvraTo.Framework.Common.Model.Marine.MOCLibrary;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
@@ -21,8 +20,6 @@ using EvraTo.Framework.Common.Module.ViewModel.ManagementOfChange;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.DataServices.Shared.Contracts.Vessel.MOCRequest;
-using EvraTo.DataServices.Shared.Contracts.Vessel.MOCLibrary;
 
 #endregion
 

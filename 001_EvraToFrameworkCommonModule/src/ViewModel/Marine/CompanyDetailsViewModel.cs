@@ -8,22 +8,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine
     using EvraTo.Framework.Common.Services;
     using EvraTo.Framework.Common.Model.Marine.Common;
     using GalaSoft.MvvmLight.Command;
-    using EvraTo.Framework.Common.EventAggregateEvents;
     using System.Reflection;
     using EvraTo.Framework.Common.Core;
     using EvraTo.Framework.Common.Core;
-    using EvraTo.Framework.Common.Exceptions;
     using System.Windows;
     using Telerik.Windows.Controls;
-    using EvraTo.Framework.Common.Module.View.Marine;
     using System.Windows.Controls;
-    using EvraTo.Framework.Statutory;
     using static Telerik.Charting.Styles.Palette;
-    using EvraTo.Framework.Common.Module.EventArg;
     using EvraTo.DataServices.Shared.Enumerations.Document;
     using System.Threading;
-    using Telerik.Windows.Zip;
-    using EvraTo.Framework.Common.Module.View.Events.EventArgs;
 
 public partial class CompanyDetailsViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.DataServices.Shared.Contracts.Purchasing.CompanyDetails>
  {

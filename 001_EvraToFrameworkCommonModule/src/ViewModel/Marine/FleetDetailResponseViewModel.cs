@@ -4,11 +4,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine
     using System.Linq.Expressions;
     using EvraTo.Framework.Common.Services;
     using EvraTo.Framework.Common.Model;
-    using EvraTo.Framework.Common.Model.CodeLists;
     using EvraTo.Framework.Common.Model.Marine;
     using GalaSoft.MvvmLight.Command;
     using Telerik.Windows.Controls;
-    using EvraTo.Framework.Common.Module.View.Marine;
 
 public partial class FleetDetailResponseViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Framework.Common.Model.Marine.FleetDetailResponse>
  {

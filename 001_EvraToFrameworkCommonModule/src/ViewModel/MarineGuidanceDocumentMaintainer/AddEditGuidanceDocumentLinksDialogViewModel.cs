@@ -1,10 +1,6 @@
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
 using Microsoft.Practices.ObjectBuilder2;
-using EvraTo.Contracts.Common.File;
-using EvraTo.Contracts.Common.FileDetail;
-using EvraTo.Contracts.Common.Folder;
-using EvraTo.Contracts.Common.Job;
 using EvraTo.Contracts.Custom.Document;
 using EvraTo.Contracts.Custom.MarineDocumentMaintainer;
 using EvraTo.DataServices.Shared;
@@ -18,7 +14,6 @@ using EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance;
 using EvraTo.Framework.Common.Module.ViewModel.Attachments;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Common;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -17,7 +17,6 @@ using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.Shared.Enumerations.Document;
 using EvraTo.Framework.Common.Module.ViewModel.Attachments;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
-using EvraTo.Framework.Common.Module.ViewModel.GuidanceManager;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.MarineGuidanceDocumentMaintainer
 {

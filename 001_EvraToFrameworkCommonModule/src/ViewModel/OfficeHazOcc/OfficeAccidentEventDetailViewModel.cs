@@ -4,19 +4,13 @@ using System.Globalization;
 using System.Linq.Expressions;
 using System.Threading.Tasks;
 using EvraTo.DataServices.Shared.Contracts;
-using EvraTo.DataServices.Shared.Messages;
 using EvraTo.Framework.Common.Model.Marine.OfficeHazOcc;
-using EvraTo.Framework.Common.Module.ViewModel.DeckMenu;
 using EvraTo.Framework.Common.Module;
-using EvraTo.Framework.Common.Module.ViewModel.DeckHazOcc;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.AccessControl;
-using EvraTo.Framework.Common.Services.MessageServices;
 using System.Security;
 using System.Security.Permissions;
 using System.Threading;
-using EvraTo.Framework.Common.Services.EcdisService;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
 {

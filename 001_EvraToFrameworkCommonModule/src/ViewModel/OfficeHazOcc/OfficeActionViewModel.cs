@@ -15,21 +15,15 @@ using EvraTo.Framework.Common.Model;
 
 using EvraTo.Framework.Common.ViewModel;
 
-using EvraTo.Framework.Common.ViewModel.Convertor;
 
 using EvraTo.Framework.Common.Model.Marine.OfficeHazOcc;
 
-using EvraTo.Framework.Common.Bootstrap;
 
-using EvraTo.Framework.Common.ViewModel.RPSViewModel;
 
-using EvraTo.Framework.Model.Marine;
 
-using EvraTo.Framework.ViewModel.Convertor;
 
 using EvraTo.DataServices.Shared.Contracts;
 
-using EvraTo.DataServices.Shared.Contracts.Accounting;
 
 using EvraTo.Framework.Common.Services;
 

@@ -31,22 +31,16 @@ using EvraTo.Framework.Common.Services;
 
 using EvraTo.DataServices.Shared.Contracts;
 
-using EvraTo.Framework.Common.ViewModel.RPSViewModel;
-
-using EvraTo.Framework.Common.ViewModel.Convertor;
-
-using EvraTo.Framework.Common.Bootstrap;
 
 
-using EvraTo.Framework.Base;
 
-using EvraTo.Framework.Common.Module.View.Marine;
+
+
 
 using EvraTo.DataServices.Shared.Contracts.Common;
 
 using System.Windows.Controls;
 
-using EvraTo.Framework.Common.Module.View.TankerManagement;
 
 using FocusExtension = EvraTo.Framework.Common.Model.Marine.FocusExtension;
 

@@ -12,7 +12,6 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Marine.OfficeHazOcc;
 using EvraTo.Framework.Common.Model.SharedAPI;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Utils;
 using EvraTo.Framework.Common.ViewModel;
 using OfficeHazOccModel = EvraTo.Framework.Common.Model.Marine.OfficeHazOcc;
 namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc

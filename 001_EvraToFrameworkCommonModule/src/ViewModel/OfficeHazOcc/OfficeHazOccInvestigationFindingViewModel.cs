@@ -4,7 +4,6 @@ using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Marine.OfficeHazOcc;
 using EvraTo.Framework.Common.Model.Marine.OfficeHazOcc;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Utils;
 using EvraTo.Framework.Common.ViewModel;
 using OfficeHazOccModel = EvraTo.Framework.Common.Model.Marine.OfficeHazOcc;
 namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc

@@ -7,7 +7,6 @@ using System.Threading.Tasks;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Helpers;
-using EvraTo.Framework.Common.Helper;
 using EvraTo.Framework.Common.Model.Marine.OfficeHazOcc;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.ViewModel;

@@ -7,7 +7,6 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Model.Marine.OfficeHazOcc;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.Framework.Common.ViewModel.Common;
 using EvraTo.DataServices.Shared.Contracts;
 using HazOccQuestionnaireResponse = EvraTo.Contracts.Custom.HazardousOccurrences.HazOccQuestionnaireResponse;
 

@@ -4,7 +4,6 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Attributes;
 using System.ComponentModel.DataAnnotations;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Manager;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
 {

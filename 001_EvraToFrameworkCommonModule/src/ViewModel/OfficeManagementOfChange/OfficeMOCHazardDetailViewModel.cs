@@ -4,12 +4,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeManagementOfChange
     using GalaSoft.MvvmLight.Messaging;
     using CommonServiceLocator;
     using System;
-    using System.ComponentModel.Composition;
     using EvraTo.Contracts.Custom.OfficeManagementOfChange;
     using EvraTo.Framework.Common.Model.Marine.OfficeMoc;
     using EvraTo.Framework.Common.Services;
     using EvraTo.Framework.Common.ViewModel;
-    using EvraTo.Framework.Common.ViewModelBase;
     using EvraTo.Framework.Resource.Marine.OfficeManagementOfChange;
 
     /* Wrapper for the Model, entity : OfficeMOCHazardDetail */

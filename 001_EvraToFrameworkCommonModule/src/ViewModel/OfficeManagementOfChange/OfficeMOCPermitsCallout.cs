@@ -3,7 +3,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeManagementOfChange
     using GalaSoft.MvvmLight.Command;
     using System;
     using System.Collections.Generic;
-    using System.ComponentModel.Composition;
     using System.Linq;
     using System.Threading.Tasks;
 

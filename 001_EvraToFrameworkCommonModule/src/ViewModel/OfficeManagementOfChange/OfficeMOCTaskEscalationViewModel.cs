@@ -11,7 +11,6 @@ using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.ModuleNavigation.OfficeManagementOfChange;
-using EvraTo.Framework.Common.Model.Resources;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Framework.Common.Events;
 using OfficeMOCTaskBreakDownDetail = EvraTo.Contracts.Custom.OfficeManagementOfChange.OfficeMOCTaskBreakDownDetail;

@@ -1,8 +1,6 @@
 using GalaSoft.MvvmLight.Command;
 using System;
 using System.Diagnostics.CodeAnalysis;
-using EvraTo.DataServices.Shared.Services;
-using EvraTo.Framework.Common.Module.Service;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 

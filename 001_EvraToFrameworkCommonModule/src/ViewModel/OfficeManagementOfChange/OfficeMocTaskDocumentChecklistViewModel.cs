@@ -2,7 +2,6 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Command;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
-using EvraTo.Framework.Common.Model.Resources;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Model.Marine.OfficeMoc;
 using System;
@@ -12,7 +11,6 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Events;
 using EvraTo.Framework.Common.Model.Admin;
 using EvraTo.Framework.Common.ModuleNavigation.OfficeManagementOfChange;
-using EvraTo.Framework.Common.Services.ModuleNavigationServices;
 using EvraTo.DataServices.Shared.Contracts.Common;
 namespace EvraTo.Framework.Common.Module.ViewModel.OfficeManagementOfChange
 {

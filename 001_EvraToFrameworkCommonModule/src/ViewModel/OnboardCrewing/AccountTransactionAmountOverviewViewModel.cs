@@ -2,26 +2,18 @@ using System;
 using System.Collections.Generic;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.DataServices.Shared.Enumerations;
-using Entities.Shared;
 using System.Windows;
-using EvraTo.DataServices.Shared.Reports;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Infra;
 using EvraTo.Framework.Resource;
 using Input = Telerik.Windows.Controls.Input;
 using Model = EvraTo.Framework.Common.Model;
 using ModelMarine = EvraTo.Framework.Common.Model.Marine;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.Services;
-using EvraTo.Contracts.Providers;
 using System.ComponentModel;
 using EvraTo.Framework.Common.DataServices;
 using System.Linq.Expressions;
 using CoreMarine = EvraTo.Framework.Common.DataModel.Marine;
 using EvraTo.Contracts;
-using EvraTo.DataServices.ShipSure.DAL.Reports;
-using EvraTo.Framework.Common.DataModel.Marine;
-using EvraTo.Framework.Common.DataModel.Marine.Vetting;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.OnboardCrewing
 {

@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.Framework.Common.Interfaces.IHelper;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Marine.OnboardCrewing;
 using EvraTo.Framework.Common.Services;

@@ -17,8 +17,6 @@ using Telerik.Windows.Documents.Spreadsheet.FormatProviders.OpenXml.Xlsx;
 using Telerik.Windows.Documents.Spreadsheet.Model;
 using Telerik.Windows.Documents.Spreadsheet.PropertySystem;
 using EvraTo.Contracts.Custom.Common;
-using EvraTo.DataServices.Shared.Methods.Procedures;
-using EvraTo.DataServices.ShipSure.Methods;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Module.ViewModelBase;

@@ -5,8 +5,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.Common;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Model.DataDelegate;
-using EvraTo.Framework.Common.Model.Layout;
 using EvraTo.Framework.Common.ModuleNavigation;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.Module.ViewModelBase;

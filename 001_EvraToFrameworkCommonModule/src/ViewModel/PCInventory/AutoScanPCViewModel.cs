@@ -12,7 +12,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using GalaSoft.MvvmLight.Command;
 using CommonServiceLocator;
-using EvraTo.Contracts.Custom.MenuPermission;
 using EvraTo.Contracts.Custom.PcInventory;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations;

@@ -1,4 +1,3 @@
-using EvraTo.Framework.Common.Model.PMSComponent;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 

@@ -4,7 +4,6 @@ using System.Threading;
 using EvraTo.Contracts.Custom.Common;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Marine.PMSComponent;
-using EvraTo.Framework.Common.Model.PMSComponent;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 

@@ -8,8 +8,6 @@ using EvraTo.Contracts.Custom.PMSLibrary;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Module.ViewModelCommon;
-using EvraTo.Framework.Common.Module.ViewModelPlanner;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;

@@ -7,7 +7,6 @@ using EvraTo.Framework.Common.Messaging;
 using EvraTo.Framework.Common.Model.Marine;
 using EvraTo.Framework.Common.Model.Marine.PMSOrders;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;
-using EvraTo.Framework.Common.Patterns.Wizard;
 using EvraTo.Framework.Common.ViewModel;
 using System;
 using System.Windows;

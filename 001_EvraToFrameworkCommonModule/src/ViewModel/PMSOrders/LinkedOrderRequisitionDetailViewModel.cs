@@ -4,7 +4,6 @@ using EvraTo.Framework.Common.ModuleNavigation;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.ModuleViewModel.PlannedMaintenance;
 using EvraTo.Framework.Resource.Resource;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Framework.Common.Model.VesselSharedService;

@@ -2,13 +2,10 @@ using System;
 using System.Collections.Generic;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
-using EvraTo.DataServices.Shared.Model;
-using EvraTo.Framework.Common.ComponentModel;
 using EvraTo.Framework.Common.Helpers;
 using EvraTo.Framework.Common.Model.Marine.PMSOrders;
 using EvraTo.Framework.Common.Services;
 using System.Linq.Expressions;
-using EvraTo.Framework.Common.IdentityAwareness;
 using System.Linq;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.PMSOrders

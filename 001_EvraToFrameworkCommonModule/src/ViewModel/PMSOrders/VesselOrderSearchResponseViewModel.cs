@@ -8,7 +8,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSOrders
     using GalaSoft.MvvmLight.Command;
     using EvraTo.DataServices.Shared.Enumerations;
     using EvraTo.DataServices.Shared.Enumerations.Common;
-    using EvraTo.DataServices.Shared.Enumerations.Marine.Vessel;
     using EvraTo.DataServices.Shared.Enumerations.Purchasing;
     using EvraTo.DataServices.Shared.Enumerations.Vessel;
     using EvraTo.Framework.Common.Model;

@@ -5,7 +5,6 @@ using EvraTo.Framework.Common.Model.Marine.PMSWorkBasket;
 using EvraTo.Framework.Common.Services;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
-using EvraTo.DataServices.Shared.Enumerations.DataServices;
 using GalaSoft.MvvmLight;
 using System.Threading;
 using EvraTo.DataServices.Shared.Contracts;

@@ -6,9 +6,6 @@ using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Model.Marine.PMSWorkBasket;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Services.PersistenceService;
-using EvraTo.Framework.Common.Services.ServiceAgent.WebMethod;
-using EvraTo.Framework.Common.Services.SessionService;
 using EvraTo.Framework.Common.ViewModel;
 using JobsToTrigger = EvraTo.Contracts.Custom.PlannedMaintenance.JobsToTrigger;
 

@@ -2,35 +2,15 @@ using GalaSoft.MvvmLight.Messaging;
 using GalaSoft.MvvmLight.Threading;
 using System;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.Enumerations.Auth;
 using EvraTo.DataServices.Shared.Enumerations.Common;
-using EvraTo.Framework.Common.Dal.LLBLGenHelpers;
-using EvraTo.Framework.Common.Enumerations.Auth;
-using EvraTo.Framework.Common.Enumerations.Common;
 using EvraTo.Framework.Common.Model.Admin;
-using EvraTo.Framework.Common.Model.Admin.Crew;
-using EvraTo.Framework.Common.Model.Auth;
 using EvraTo.Framework.Common.Model.Common;
-using EvraTo.Framework.Common.Model.Defect;
-using EvraTo.Framework.Common.Model.Inspection;
-using EvraTo.Framework.Common.Model.Insurance;
 using EvraTo.Framework.Common.Model.Marine;
 using EvraTo.Framework.Common.Model.Marine.PMSWorkBasket;
-using EvraTo.Framework.Common.Model.Planner;
-using EvraTo.Framework.Common.Service;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Admin;
-using EvraTo.Framework.Common.ViewModel.Auth;
-using EvraTo.Framework.Common.ViewModel.Common;
-using EvraTo.Framework.Common.ViewModel.Defect;
-using EvraTo.Framework.Common.ViewModel.Inspection;
-using EvraTo.Framework.Common.ViewModel.Marine;
-using EvraTo.Framework.Common.ViewModel.Marine.PMSWorkBasket;
-using EvraTo.Framework.Common.ViewModel.Planner;
 using EvraTo.Framework.Resource.Localization;
 using Sdcontracts;
-using EvraTo.Framework.Common.ViewModel.Report;
 
 
 namespace EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket

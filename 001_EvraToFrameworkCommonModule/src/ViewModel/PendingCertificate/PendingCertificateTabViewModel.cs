@@ -12,7 +12,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PendingCertificate
     using EvraTo.Framework.Common.Module.Patterns.Tabs;
     using EvraTo.Framework.Common.Module.Utility;
     using EvraTo.Framework.Common.Services.Default;
-    using EvraTo.Framework.Common.Services.Interface.ApplicationDialog;
     using EvraTo.Framework.Common.Model;
     using EvraTo.Framework.Resource.Controls;
     using EvraTo.Framework.Common.Module.Helper.Data;
@@ -25,7 +24,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PendingCertificate
     using Telerik.Windows.Documents.FormatProviders.Html;
     using EvraTo.Framework.Common.Module.Helper;
     using EvraTo.Framework.Common.Services;
-    using EvraTo.Framework.Common.Module.Dialogs.COSSVSummaryTemplate;
 
     public abstract partial class PendingCertificateTabViewModel : TabItemViewModel
     {

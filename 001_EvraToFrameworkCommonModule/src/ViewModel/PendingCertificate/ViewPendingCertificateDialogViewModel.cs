@@ -8,10 +8,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PendingCertificate
     using EvraTo.Framework.Common.ViewModel;
     using EvraTo.Framework.Common.Module.Patterns.Tabs;
     using EvraTo.Framework.Common.Module.ViewModel.PendingCertificate;
-    using EvraTo.Framework.Common.Services.ApplicationDialog;
     using EvraTo.Framework.Common.Services.Default;
     using EvraTo.Framework.Common.Model;
-    using EvraTo.Framework.Common.Services.Interface.ApplicationDialog;
     using EvraTo.Framework.Common.Model.Icons;
     using EvraTo.Framework.Common.Services;
 

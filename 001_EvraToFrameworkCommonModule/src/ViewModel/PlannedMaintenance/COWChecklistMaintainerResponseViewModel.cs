@@ -7,7 +7,6 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Services;
 
 using EvraTo.Contracts.Custom.PlannedMaintenance;
-using EvraTo.Contracts.Custom.Marine.WorkPlanning;
 using EvraTo.Contracts.Custom.Marine.COWDocumentManagement;
 
 using Newtonsoft.Json;

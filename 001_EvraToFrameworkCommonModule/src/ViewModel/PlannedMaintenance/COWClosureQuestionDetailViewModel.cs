@@ -4,10 +4,7 @@ using System.Collections.Generic;
 using EvraTo.Framework.Common.ViewModel;
 
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Model.Marine.PlannedMaintenance;
 
-using EvraTo.Contracts.Custom.SHE.Inspection;
-using EvraTo.Contracts.Custom.Marine.WorkPlanning;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance

@@ -3,73 +3,7 @@ using Telerik.Windows.Data;
 using Telerik.Windows.Controls.GridView;
 using RelayCommand = GalaSoft.MvvmLight.CommandWpf.RelayCommand;
 using GalaSoft.MvvmLight.Command;
-using EvraTo.Contracts.Entity.Operation;
-using EvraTo.Contracts.Entity.Statistics;
-using EvraTo.Contracts.Entity.Masters;
-using EvraTo.Contracts.Entity.Masters.FleetOwners;
-using EvraTo.Contracts.Entity.Masters.VesselLayouts;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.Contracts.Entity.Masters.VesselEquipments;
-using EvraTo.Contracts.Entity.Masters.Equipments;
-using EvraTo.Contracts.Entity.Masters.Localisation;
-using EvraTo.Contracts.Entity.Task;
-using EvraTo.Contracts.Entity.Defect;
-using EvraTo.Contracts.Entity.Code;
-using EvraTo.Contracts.Entity.Approval;
-using EvraTo.Contracts.Entity.Document;
-using EvraTo.Contracts.Entity.FormVersion;
-using EvraTo.Contracts.Entity.Form;
-using EvraTo.Contracts.Entity.Permit;
-using EvraTo.Contracts.Entity.FormConfiguration;
-using EvraTo.Contracts.Entity.Masters.VesselEquipmentPartNumbers;
-using EvraTo.Contracts.Entity.Supplier;
-using EvraTo.Contracts.Entity.InspectionItem;
-using EvraTo.Contracts.Entity.InspectionItemAnswer;
-using EvraTo.Contracts.Entity.Inspection;
-using EvraTo.Contracts.Entity.Supplier.ServiceCatalog;
-using EvraTo.Contracts.Entity.Comments;
-using EvraTo.Contracts.Entity.InspectionItemTemplate;
-using EvraTo.Contracts.Entity.SpecialSurvey;
-using EvraTo.Contracts.Entity.WaveFFireFight;
-using EvraTo.Contracts.Entity.WaveFFireFightCabinPurpose;
-using EvraTo.Contracts.Entity.WaveFFireFightVesselCategory;
-using EvraTo.Contracts.Entity.InspectionForm;
-using EvraTo.Contracts.Entity.Masters.VesselEquipmentPartNumberComponents;
-using EvraTo.Contracts.Entity.Masters.ComponentPartNumbers;
-using EvraTo.Contracts.Entity.ServiceReport;
-using EvraTo.Contracts.Entity.Workflow;
-using EvraTo.Contracts.Entity.Workflow.WorkflowStatus;
-using EvraTo.Contracts.Entity.Workflow.WorkflowTimeLapse;
-using EvraTo.Contracts.Entity.Masters.Vessel;
-using EvraTo.Contracts.Entity.Masters.Compliances;
-using EvraTo.Contracts.Entity.Masters.VesselCompliance;
-using EvraTo.Contracts.Entity.Masters.VesselQualityCategory;
-using EvraTo.Contracts.Entity.Observation;
-using EvraTo.Contracts.Entity.Audit;
-using EvraTo.Contracts.Entity.InspectionPlan;
-using EvraTo.Contracts.Entity.FormPlan;
-using EvraTo.Contracts.Entity.Noon;
-using EvraTo.Contracts.Entity.Masters.DefectCategory;
-using EvraTo.Contracts.Entity.Schedules;
-using EvraTo.Contracts.Entity.InspectionSection;
-using EvraTo.Contracts.Entity.ProductCatalog;
-using EvraTo.Contracts.Entity.SyncChangeRecord;
-using EvraTo.Contracts.Entity.SupplierMaster;
-using EvraTo.Contracts.Entity.Mail;
-using EvraTo.Contracts.Entity.SAL;
-using EvraTo.Contracts.Entity.Template;
-using EvraTo.Contracts.Entity.PendingMail;
-using EvraTo.Contracts.Entity.Survey;
-using EvraTo.Contracts.Entity.Masters.VesselModel;
-using EvraTo.Contracts.Entity.Survey.DocumentTemplate;
-using EvraTo.Contracts.Entity.Survey.SpecialCategory;
-using EvraTo.Contracts.Entity.Survey.VesselCertificate;
-using EvraTo.Contracts.Entity.SpareItem;
-using EvraTo.Contracts.Entity.Documents;
-using EvraTo.Contracts.Entity.Documents.DocumentPackageFiles;
-using EvraTo.Contracts.Entity.ChangeOfManagement;
-using EvraTo.DataServices.Shared.Enumerations.Task;
-using EvraTo.Contracts.Entity.PublishingMaster;
 
 
 
@@ -77,10 +11,7 @@ using EvraTo.Framework.Common.ViewModel.Data;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Extensions;
-using EvraTo.Framework.Common.Misc;
 using EvraTo.DataServices.Shared.Enumerations.Common;
-using EvraTo.DataServices.Shared.Extensions;
-using EvraTo.Contracts.Custom.PlannedMaintenance.PlanningTask;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 
 
@@ -97,7 +28,6 @@ using EvraTo.Contracts.Custom.PlannedMaintenance;
 
 
 
-using EvraTo.Framework.Common.Module.Misc.Statistics;
 namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
 {
 	public partial class ControlOfWorkDashboardDetailsViewModel :EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Contracts.Custom.PlannedMaintenance.ControlOfWorkDashboardDetails>{

@@ -6,10 +6,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
     using EvraTo.Contracts.Custom.Common;
     using EvraTo.Contracts.Custom.Job;
     using EvraTo.DataServices.Shared;
-    using EvraTo.DataServices.Shared.Commands;
-    using EvraTo.DataServices.Shared.Queries;
     using EvraTo.Framework.Common.Command;
-    using EvraTo.Framework.Common.DataAccess;
     using Telerik.Windows.Controls;
     using EvraTo.Framework.Common.ViewModel;
     using EvraTo.Framework.Resource.Command;

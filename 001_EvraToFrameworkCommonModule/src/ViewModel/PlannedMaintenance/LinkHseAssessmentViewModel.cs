@@ -2,7 +2,6 @@ using GalaSoft.MvvmLight.Command;
 using System;
 using System.Threading.Tasks;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.Enumerations.Administration;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Model.Icons;

@@ -4,15 +4,10 @@ using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
-using EvraTo.DataServices.CommonService;
 using EvraTo.Framework.Common.DataServices;
-using EvraTo.Framework.Common.Model.Marine.PartsInventory;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Validation;
 using EvraTo.Framework.Common.ViewModel;
 using System.Linq.Expressions;
-using EvraTo.DataServices.MarineService;
-using EvraTo.Framework.Common.View.Marine.PlannedMaintanence;
 using EvraTo.Framework.Common.Model.Marine.PMSInventory;
 
 #endregion

@@ -7,8 +7,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
     using System.Linq;
     using EvraTo.DataServices.Shared.Enumerations;
     using EvraTo.DataServices.Shared.Enumerations.Common;
-    using EvraTo.DataServices.Shared.Enumerations.Local;
-    using EvraTo.DataServices.Shared.Enumerations.Local.Compliance;
     using EvraTo.Framework.Common.Model;
     using EvraTo.Framework.Common.Model.Marine;
     using EvraTo.Framework.Common.Model.Marine.PMSInventory;

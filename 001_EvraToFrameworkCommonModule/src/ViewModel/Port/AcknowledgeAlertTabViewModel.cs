@@ -2,14 +2,9 @@ using GalaSoft.MvvmLight.Command;
 using System;
 using System.Linq;
 using EvraTo.Contracts.Custom.Maintainer;
-using EvraTo.Framework.Common.Messaging.MessageBoxes;
-using EvraTo.Framework.Common.Messaging.Messages;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Maintainers;
-using EvraTo.Framework.Common.MVVMHelpers;
-using EvraTo.Framework.Common.MVVMHelpers.Attributes;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Resource.Encoding;
 

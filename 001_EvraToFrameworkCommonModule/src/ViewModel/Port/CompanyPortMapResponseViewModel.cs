@@ -3,7 +3,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Contracts.Custom.CompanyMaintainer;
-using EvraTo.Framework.Common.DataServiceContracts.MaintainerService;
 using EvraTo.Framework.Common.Model.Port;
 using EvraTo.Framework.Common.ViewModel;
 

@@ -1,7 +1,6 @@
 using GalaSoft.MvvmLight.Command;
 using System.Threading;
 using System.Threading.Tasks;
-using EvraTo.Framework.Common.Infrastructure;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource;

@@ -1,9 +1,7 @@
 using System.Linq.Expressions;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.Interface;
-using EvraTo.Framework.Common.Model.Generic;
 using EvraTo.Framework.Common.Model.Port;
-using EvraTo.Framework.Common.Module.ViewModel.UDC;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 

@@ -2,7 +2,6 @@ using System;
 using System.Linq.Expressions;
 
 using EvraTo.Framework.Common.Model.Marine.Maintainer.PortOrLocationMaintainer;
-using EvraTo.Framework.Common.Repository.WrapperRepository;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 namespace EvraTo.Framework.Common.Module.ViewModel.PortOrLocationMaintainer

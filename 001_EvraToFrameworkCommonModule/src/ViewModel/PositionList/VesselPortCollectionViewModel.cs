@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.Services;
-using EvraTo.DataServices.ShipSure.API;
 using System.Threading;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
 using EvraTo.Framework.Common.Module.ViewModelBase;

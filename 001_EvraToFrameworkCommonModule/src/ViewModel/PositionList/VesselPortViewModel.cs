@@ -2,25 +2,19 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Input;
-using EvraTo.DataServices.ShipSure.API;
 using EvraTo.DataServices.ShipSure.DAL;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.ViewModel;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Module.View.PositionList.Orders;
 using EvraTo.Framework.Resource;
 using System.Threading;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Common.Module.ViewModel.ShipSidePCReporting.ActionReports;
-using EvraTo.Framework.Common.Module.ViewModel.PositionList.Orders;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Model.Dictionaries;
 using EvraTo.Framework.Common.Model.VesselDetails;
 using EvraTo.Framework.Common.Model.Common;
-using EvraTo.DataServices.Shared.Contracts.Purchase;
 using Telerik.Windows.Controls.Map;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.PositionList

@@ -11,7 +11,6 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.Framework.Common.Model;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
-using EvraTo.Framework.Common.Extended;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
 using EvraTo.Framework.Common.Model.Icons;

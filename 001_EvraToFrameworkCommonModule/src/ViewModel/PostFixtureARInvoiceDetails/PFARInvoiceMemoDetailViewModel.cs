@@ -1,6 +1,5 @@
 using System;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
-using EvraTo.Framework.Common.Extended;
 using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.PostFixtureARInvoiceDetails

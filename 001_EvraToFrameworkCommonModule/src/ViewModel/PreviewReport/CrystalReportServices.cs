@@ -6,7 +6,6 @@ using EvraTo.Contracts.Custom.Document;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.Contracts.DtoClasses.ReportLightTypes;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.Reporting;
-using EvraTo.Framework.Common.Model.Custom;
 using EvraTo.Framework.Common.ViewModel;
 using CustomQueueRequest = EvraTo.Framework.Common.Model.CustomQueueRequest;
 

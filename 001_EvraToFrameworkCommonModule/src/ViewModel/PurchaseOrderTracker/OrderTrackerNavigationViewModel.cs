@@ -6,8 +6,6 @@ using System.Threading.Tasks;
 using EvraTo.DataServices.Shared.Contracts.Purchasing;
 using EvraTo.DataServices.Shared.Enumerations.Purchasing;
 using EvraTo.Framework.Common.DataServiceContracts.Purchasing;
-using EvraTo.Framework.Common.Model.Custom;
-using EvraTo.Framework.Common.Module.ViewModel.FinanceDocument;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
 

@@ -5,7 +5,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.Maintainer;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.Framework.Common.Module.ViewModel.QuestionLibrary.Patterns;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
 

@@ -8,7 +8,6 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Maintainer;
 using EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
-using EvraTo.Framework.Common.Module.ViewModel.QuestionLibrary.Patterns;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
 

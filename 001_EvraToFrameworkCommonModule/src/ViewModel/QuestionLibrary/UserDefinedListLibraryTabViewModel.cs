@@ -1,6 +1,5 @@
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.ViewModelBase;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.QuestionLibrary
 {

@@ -16,7 +16,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
     using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
     using EvraTo.Framework.Common.Module.ViewModelBase;
     using EvraTo.Framework.Common.ViewModel;
-    using EvraTo.Framework.Common.ViewModel.Commands;
 
     public partial class ShipProfileNavigationViewModel : BaseNavigationViewModel
     {

@@ -16,7 +16,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
     using EvraTo.Framework.Common.Module.ViewModel.Lookups;
     using EvraTo.Framework.Common.Module.ViewModel.VesselReports;
     using EvraTo.Framework.Common.ViewModel;
-    using EvraTo.Framework.Common.ViewModel.Commands;
 
     #region VesselInspectionListReportViewModel Class
 

@@ -1,5 +1,4 @@
 using EvraTo.DataServices.Shared.Constants;
-using EvraTo.Framework.Common.Utilities;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Reports
 {

@@ -3,7 +3,6 @@ using System.Linq.Expressions;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel;
-using EvraTo.Framework.Common.Resource;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.SharedAPI;
 using EvraTo.Framework.Common.Helpers;

@@ -7,8 +7,6 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Dashboards.HSEQManager;
 using EvraTo.Framework.Common.Model.Shared;
 using EvraTo.Framework.Common.Module.ViewModel;
-using EvraTo.Framework.Common.Module.ViewModel.MasterList;
-using EvraTo.Framework.Common.Module.ViewModel.OneView;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 

@@ -10,7 +10,6 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Dashboards.HSEQManager;
 using EvraTo.Framework.Common.Module.ViewModel.CommonModuleNavigation;
 using EvraTo.Framework.Common.Services.Default;
-using EvraTo.Framework.Common.Types;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard

@@ -3,7 +3,6 @@ using Spire.Pdf.Exporting.XPS.Schema;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using EvraTo.Contracts.Schema.Marine;
 using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Module.ViewModelBase;

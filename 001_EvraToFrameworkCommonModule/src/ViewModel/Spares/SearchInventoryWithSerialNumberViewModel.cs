@@ -11,7 +11,6 @@ using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Messaging;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Icons;
-using EvraTo.Framework.Common.Module.Data;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ModuleNavigation;

@@ -17,7 +17,6 @@ using EvraTo.Framework.Common;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.ModuleNavigation;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
-using EvraTo.Framework.Common.Model.Navigation;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;
@@ -25,7 +24,6 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Module.Model;
 using EvraTo.Contracts;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
-using EvraTo.Contracts.APIModel;
 using EvraTo.Contracts.Custom.Purchasing;
 using EvraTo.Framework.Common.Model.DocumentAPI;
 

@@ -1,11 +1,9 @@
 using System;
 using System.Linq.Expressions;
 using EvraTo.DataServices.Shared;
-using EvraTo.DataServices.Shared.Entities;
 using EvraTo.Framework.Common.Model.ThirdPartyCrew;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Handler;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.ThirdPartyCrew
 {

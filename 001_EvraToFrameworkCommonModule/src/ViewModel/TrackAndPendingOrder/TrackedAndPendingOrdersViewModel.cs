@@ -8,7 +8,6 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Module.ViewModel;
-using EvraTo.Framework.Common.NavigationService;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.TrackAndPendingOrder
 {

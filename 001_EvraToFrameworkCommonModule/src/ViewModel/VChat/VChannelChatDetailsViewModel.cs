@@ -10,7 +10,6 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.Chromium;
 using EvraTo.Framework.Common.Helpers;
 using EvraTo.Framework.Common.Module.View.VChat;
-using EvraTo.Framework.Common.Module.ViewModel.ChatDrillDown;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.ModuleNavigation.Common;

@@ -9,7 +9,6 @@ using EvraTo.Framework.Common.Chromium;
 using EvraTo.Framework.Common.Helpers;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
-using EvraTo.Framework.Common.Module.ViewModel.SliderNotificationContainer;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.VChatUtilities;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using EvraTo.Framework.Common.Contract.Common;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Services;
 using GalaSoft.MvvmLight.Command;

@@ -7,17 +7,11 @@ using System.Threading;
 
 using EvraTo.DataServices.Shared;
 using EvraTo.Framework.Common.Messaging;
-using EvraTo.Framework.Common.Model.Module.ViewModelModels;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Attributes;
 using EvraTo.Framework.Resource.Properties;
-using EvraTo.Contracts.Procedure;
-using EvraTo.Contracts.Procedure.Enumerations;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Helpers;
-using EvraTo.Contracts.Custom.Risk;
-using EvraTo.Framework.Common.Module.ViewModel.RAAnalysis;
 using EvraTo.DataServices.Shared.Contracts;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Vessel

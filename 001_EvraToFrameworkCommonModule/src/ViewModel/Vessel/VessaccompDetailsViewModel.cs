@@ -7,7 +7,6 @@ using EvraTo.Framework.Common.Model.Marine.VesselDetails;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource;
-using EvraTo.Framework.Common.Module.Helpers;
 namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
 {
     public partial class VessaccompDetailsViewModel : BaseEntityWrapper<VessaccompDetails>

@@ -2,7 +2,6 @@ using GalaSoft.MvvmLight;
 using EvraTo.Framework.Common.Model.Marine.VesselDetails;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Interfaces;
 using EvraTo.Framework.Resource;
 using EvraTo.Framework.Common.Model.Marine.Common;
 using EvraTo.DataServices.Shared.Contracts.Common;
@@ -14,7 +13,6 @@ using System;
 using EvraTo.Framework.Resource.Helpers;
 using System.Threading;
 using System.Threading.Tasks;
-using EvraTo.Framework.Common.Services.Interface;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
 {

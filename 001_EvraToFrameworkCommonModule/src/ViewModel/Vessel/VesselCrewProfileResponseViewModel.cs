@@ -2,7 +2,6 @@ using GalaSoft.MvvmLight;
 using EvraTo.Framework.Common.Model.Marine.VesselDetails;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Interfaces;
 using EvraTo.Framework.Resource;
 using EvraTo.Contracts.Custom.Common;
 using System.Collections.Generic;

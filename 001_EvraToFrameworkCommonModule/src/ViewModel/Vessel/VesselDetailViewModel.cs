@@ -5,10 +5,8 @@ using System.Threading.Tasks;
 using System.Collections.Generic;
 using System.Threading;
 using GalaSoft.MvvmLight.CommandWpf;
-using EvraTo.Framework.Common.Module.Events;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Vessel.Certificate;
 using EvraTo.Framework.Common.Model.Marine.Common;
 using CompanyModel = EvraTo.DataServices.Shared.Contracts.Purchasing.CompanyDetails;
 using EvraTo.Framework.Common.Model.Marine.VesselDetails;
@@ -23,8 +21,6 @@ using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Common;
-using EvraTo.Framework.Common.Services.CrewChange;
-using EvraTo.Framework.Common.Model.Marine.VesselDetails.VesselAccomplishment;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
 {

@@ -11,8 +11,6 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
-using EvraTo.Framework.Common.UserExceptions;
-using EvraTo.Framework.Common.Model.User.Enums;
 using EvraTo.Framework.Common.Model.Marine.VesselDetails;
 using EvraTo.Framework.Common.Model.Marine.Common;
 using EvraTo.DataServices.Shared.Contracts.Common;

@@ -3,14 +3,11 @@ using System.Linq.Expressions;
 using System.Windows.Controls;
 using Microsoft.Practices.Prism.Commands;
 using Telerik.Windows.Controls;
-using EvraTo.Framework.Common.Constants;
 using EvraTo.Framework.Common.Controls;
 using EvraTo.Framework.Common.Model.Marine.CertificateManager;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.Packaging.Compression;
 using EvraTo.Framework.Resource;
-using EvraTo.Framework.Common.Contracts;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.VesselCertificates
 {

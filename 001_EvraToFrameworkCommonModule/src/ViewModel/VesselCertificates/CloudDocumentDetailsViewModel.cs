@@ -1,8 +1,6 @@
-using EvraTo.Framework.Common.Packaging;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Controls;
-using EvraTo.Framework.Common.Constants;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.VesselCertificates
 {

@@ -8,7 +8,6 @@ using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Model.Marine.VesselComponentPerformance;
 using EvraTo.DataServices.Shared.Contracts;
-using EvraTo.DataServices.Shared.Helpers.Logging;
 using EvraTo.Framework.Resource;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;

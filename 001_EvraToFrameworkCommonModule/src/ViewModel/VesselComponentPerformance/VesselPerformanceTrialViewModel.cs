@@ -4,8 +4,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
 
     using System;
     using GalaSoft.MvvmLight.CommandWpf;
-    using Model.Admin;
-    using Module.ViewModel.Admin;
     using Services;
     using Common.ViewModel;
     using System.Threading.Tasks;
@@ -13,12 +11,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
     using Helpers;
     using System.Threading;
     using EvraTo.Framework.Common.Model.Common;
-    using Controls.Models;
-    using Model.GridViewHelpers;
     using EvraTo.DataServices.Shared.Contracts.Vessel;
     using Module.ViewModel.Marine;
-    using Module.ViewModel.Marine.VesselComponentPerformance;
-    using Module.ViewModel.Sts;
 
     public partial class VesselPerformanceTrialViewModel
     {

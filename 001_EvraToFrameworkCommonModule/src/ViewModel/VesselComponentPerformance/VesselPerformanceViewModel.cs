@@ -8,7 +8,6 @@ using System.Windows.Controls;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Helpers;
 using EvraTo.Framework.Common.Model.Marine.VesselComponentPerformance;
-using EvraTo.Framework.Common.Module.Model.Helpers;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using VesselPerformance = EvraTo.Contracts.DtoClasses.VesselPerformance;

@@ -9,7 +9,6 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using System.Linq;
 using System;
-using EvraTo.DataServices.Shared.Contracts.CommonMaintainers;
 using System.Collections.Generic;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.VesselConsolidatedInvoiceDetail

@@ -16,8 +16,6 @@ using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Model.Marine.VesselDetails;
 using EvraTo.Framework.Common.Model.SharedAPI;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;
-using EvraTo.Framework.Common.Validation;
-using EvraTo.Framework.Common.ViewModel.Base;
 using EvraTo.Framework.Resource.Message;
 using EvraTo.Contracts.Custom.Vessel;
 

@@ -1,12 +1,9 @@
 using System;
 using System.Linq.Expressions;
 using Telerik.Windows.Controls.Docking;
-using EvraTo.Framework.Common.Helper;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.Utilities;
-using EvraTo.Framework.Common.Service;
 using EvraTo.Framework.Resource;
 using FrameworkModel = EvraTo.Framework.Common.Model;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;

@@ -17,7 +17,6 @@ using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.Voyage;
 using EvraTo.Framework.Common.Module.ViewModelBase.VoyageReporting;
 using EvraTo.Framework.Common.ModuleNavigation.VoyageReporting;
-using EvraTo.Framework.Common.ProcessData.EnvironmentalManagement.SEEMP;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using VoyageReporting = EvraTo.Contracts.Custom.VesselDashboard.VoyageReporting;

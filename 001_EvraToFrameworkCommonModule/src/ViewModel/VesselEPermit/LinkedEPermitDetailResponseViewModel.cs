@@ -6,7 +6,6 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Marine.VesselEPermit;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Collections.ManyToMany.Interface;
 using EvraTo.Framework.Common;
 using System.Drawing.Design;
 using Telerik.Windows.Controls.PropertyGridView;

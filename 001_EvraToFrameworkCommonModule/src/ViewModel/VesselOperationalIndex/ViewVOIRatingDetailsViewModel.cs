@@ -5,17 +5,13 @@ using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Data;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
-using EvraTo.Framework.Common.Model.Aggregate;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Model.Marine.Vessel;
 using EvraTo.Framework.Common.Model.Marine.VesselOperationalIndex;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Model.Marine.VesselRating;
-using EvraTo.Framework.Common.Module.ViewModel.VesselRating;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.ModuleNavigation.Vessel;
-using EvraTo.Framework.Common.ProxyObjectService;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource.StringResources;
 

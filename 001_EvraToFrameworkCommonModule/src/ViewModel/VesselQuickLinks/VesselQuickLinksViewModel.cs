@@ -5,7 +5,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.ToEnums.Common;
 using EvraTo.Framework.Common.ViewModel;
 using CommonServiceLocator;
 using EvraTo.Framework.Common.Model.SharedAPI;

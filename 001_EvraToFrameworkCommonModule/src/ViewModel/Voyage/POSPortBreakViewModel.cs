@@ -15,7 +15,6 @@ using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.DataServices.Shared.Enumerations.VoyageReporting;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.VoyageReporting;
 using EvraTo.Framework.Common.ModuleNavigation.HazOcs;
-using EvraTo.Framework.Common.Module.ModuleNavigation.Port;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Module.ViewModel.Port;
 using EvraTo.Framework.Common.Module.ViewModelBase;

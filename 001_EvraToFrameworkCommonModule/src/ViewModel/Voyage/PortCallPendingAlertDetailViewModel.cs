@@ -6,7 +6,6 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Marine.Enumerations;
 using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
-using EvraTo.Framework.Common.Model.TCC.Operations;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.ModuleNavigation.VoyageReporting;
 using EvraTo.Framework.Common.Services;

@@ -7,7 +7,6 @@ using EvraTo.Framework.Resource;
 using EvraTo.Framework.Common.Module;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Interfaces;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
 {

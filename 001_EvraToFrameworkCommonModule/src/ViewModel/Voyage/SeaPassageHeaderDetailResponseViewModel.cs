@@ -4,8 +4,6 @@ using GalaSoft.MvvmLight.Command;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
-using EvraTo.Framework.Common.Base;
-using EvraTo.Framework.Common.Services.DataAccess.Parameters;
 using EvraTo.Framework.Resource;
 using EvraTo.Framework.Common.ModuleNavigation.VoyageReporting;
 using Microsoft.Practices.ObjectBuilder2;

@@ -1,8 +1,6 @@
 using System;
 using System.Linq.Expressions;
 using System.Runtime.Serialization;
-using EvraTo.Framework.Common.Helper;
-using EvraTo.Framework.Common.Messages;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource.Controls;

@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using EvraTo.Framework.Common.DataServices.VoyageReporting;
 using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Voyage;
 using EvraTo.Framework.Common.Module.Helper;
 using EvraTo.Framework.Resource;
 using EvraTo.DataServices.ShipSure.DAL.EntityClasses;

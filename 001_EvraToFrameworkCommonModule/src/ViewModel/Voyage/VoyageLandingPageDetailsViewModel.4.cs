@@ -5,23 +5,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
     using GalaSoft.MvvmLight.Command;
 
     using EvraTo.DataServices.ShipSure.DAL.EntityClasses;
-    using EvraTo.Framework.Common.Helper;
-    using EvraTo.Framework.Common.Module.Data.VoyagesAndActivities;
     using EvraTo.Framework.Common.Module.ViewModel.DaughterCraft;
     using EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard;
     using EvraTo.Framework.Common.Module.ViewModel.VesselDashboard;
     using EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification;
     using EvraTo.Framework.Common.Module.ViewModelBase;
-    using EvraTo.Framework.Common.Module.ViewModelBase.Accounts.CompanyManagement;
     using EvraTo.Framework.Common.Module.ViewModelBase.VoyageReporting;
-    using EvraTo.Framework.Common.Module.Views.Voyages;
     using EvraTo.Framework.Common.Services;
     using EvraTo.Framework.Common.Model;
     using EvraTo.Framework.Common.Model.Accounts;
-    using EvraTo.Framework.Common.Model.Marine.VesselManagement;
     using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
     using EvraTo.Framework.Common.ViewModel;
-    using EvraTo.Framework.Common.ViewModelBase.Marine.VessleManagement;
     using EvraTo.Framework.Resource;
 
     public partial class VoyageLandingPageDetailsViewModel : BaseEntityWrapper<VoyageLandingPageDetails>

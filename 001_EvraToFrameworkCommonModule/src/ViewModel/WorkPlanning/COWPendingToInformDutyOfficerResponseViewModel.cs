@@ -5,22 +5,13 @@ using System.Linq.Expressions;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
-using EvraTo.Framework.Common.Configuration.Messages;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Marine.WorkPlanning;
-using EvraTo.Framework.Common.Module.ViewModel.Common;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Lookup;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Mapper;
 using EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
-using EvraTo.Framework.Common.Navigation;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.View.Navigation;
-using EvraTo.Framework.Common.View.Validators.PlannedMaintenance.AddEdit;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Resource.BusinessRuleMessages;
-using EvraTo.Resource.LocalizedMessages.Marine;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
 {

@@ -3,8 +3,6 @@ using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.Framework.Common.Enums;
-using EvraTo.Framework.Common.Model.Marine.Results;
 using EvraTo.Framework.Common.Model.Marine.WorkPlanning;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;

@@ -4,7 +4,6 @@ using GalaSoft.MvvmLight.CommandWpf;
 using EvraTo.Framework.Common.Model.Marine.Common;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Model.Marine.WorkPlanning;
-using EvraTo.Framework.Common.Resource;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource;
 using EvraTo.Framework.Resource.Helpers;

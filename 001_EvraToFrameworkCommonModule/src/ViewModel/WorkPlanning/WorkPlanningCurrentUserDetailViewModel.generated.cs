@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel.DataAnnotations;
 using GalaSoft.MvvmLight.CommandWpf;
 using EvraTo.Framework.Common.Model.Marine.WorkPlanning;
-using EvraTo.Framework.Common.Resource;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 

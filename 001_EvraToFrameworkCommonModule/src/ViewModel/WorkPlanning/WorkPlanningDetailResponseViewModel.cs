@@ -9,7 +9,6 @@ using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using Newtonsoft.Json;
-using EvraTo.Framework.Common.Model.Marine.Maintainer.QuestionLibrary;
 using EvraTo.Framework.Common.Model.Marine.EPermitMaintainer;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning

@@ -8,34 +8,20 @@ using System.Linq;
 using System.Threading.Tasks;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Marine.WorkPlanning;
-using EvraTo.Framework.Common.Module.ModuleNavigation;
-using EvraTo.Framework.Common.Module.ModuleNavigation.Common;
-using EvraTo.Framework.Common.Module.ModuleNavigation.Vessel;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
-using EvraTo.Framework.Common.Module.ViewModel.QuickCreate;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Module.ViewModelBase.Vessel;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.File;
-using EvraTo.Framework.Common.ViewModelBase;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.Contracts.Custom.Vessel;
-using EvraTo.Framework.Common.Model.Marine.Crew;
 using EvraTo.Framework.Common.Model.Marine.Common;
 using EvraTo.Contracts.Custom.Common;
-using EvraTo.Framework.Common.StageFileCopy;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.Framework.Common.Module.ViewModelBase.Common;
 using EvraTo.Contracts.Custom.JSAPermit;
-using EvraTo.Framework.Common.Module.ViewModel.SearchView;
-using EvraTo.Framework.Common.Module.ViewModel.Common;
-using EvraTo.Contracts.Custom.TableStorage;
-using EvraTo.Contracts.Custom.TableStorageAudit;
-using EvraTo.Framework.Common.Model.Marine.ScheduledTask;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
 {

@@ -13,7 +13,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.YTDBudget
     using YtdBudgetDetailResponse = DataServiceContracts.Custom.Purchasing.YtdBudgetDetailResponse;
 
     using BudgetDistributionDetailResponse = EvraTo.Framework.Common.DataServiceContracts.Custom.Budget.BudgetDistributionDetailResponse;
-    using EvraTo.DataServices.Shared.Contracts.Budget.Response;
     using Telerik.Windows.Controls;
     using EvraTo.Contracts.Custom.Budget;
 

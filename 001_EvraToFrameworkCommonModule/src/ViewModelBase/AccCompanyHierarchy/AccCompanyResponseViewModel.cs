@@ -6,13 +6,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.AccCompanyHierarchy
 	using System.Linq.Expressions;
 	using EvraTo.Framework.Common.ViewModel;
 	using EvraTo.Framework.Resource;
-	using EvraTo.Framework.Common.Module.ViewModel.Core;
 	using EvraTo.Framework.Common;
 	
 	using EvraTo.Framework.Common.Services;
 	using EvraTo.Framework.Common.Module;
 	
-	using EvraTo.Framework.Common.ViewModel.Dialog;
 	
 	/// <summary>
 	/// Wraps one accounting company entry for the company hierarchy screens. All three values live

@@ -6,7 +6,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.AccCompanyHierarchy
 	using System.Linq.Expressions;
 	using EvraTo.Framework.Common.ViewModel;
 	using EvraTo.Framework.Resource;
-	using EvraTo.Framework.Common.Module.ViewModel.Core;
 	using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 	using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 	using EvraTo.Framework.Common;
@@ -14,7 +13,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.AccCompanyHierarchy
 	using EvraTo.Framework.Common.Services;
 	using EvraTo.Framework.Common.Module;
 	
-	using EvraTo.Framework.Common.ViewModel.Dialog;
 	
 	/// <summary>
 	/// Edits one parent/child accounting company link. The child company is chosen through a vessel

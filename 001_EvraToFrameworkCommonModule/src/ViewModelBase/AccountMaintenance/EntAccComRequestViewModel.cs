@@ -1,18 +1,13 @@
 using System;
-using EvraTo.Framework.Common.ViewModel.ServiceListAtt;
 using EvraTo.Framework.Common.Model.Finance;
 using System.Reflection;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.ServiceInterface;
 using System.Windows.Controls.Primitives;
 using System.Windows;
 using EvraTo.Framework.Common.Module.ViewModel;
-using EvraTo.Framework.Common.ModuleNavigation.Tasks;
 using EvraTo.Framework.Resource;
-using EvraTo.Framework.Common.ViewModel.Lookups.Data;
-using EvraTo.Framework.Common.ModuleNavigation.Documents.Constants;
 using EvraTo.DataServices.Shared.Contracts;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.AccountMaintenance

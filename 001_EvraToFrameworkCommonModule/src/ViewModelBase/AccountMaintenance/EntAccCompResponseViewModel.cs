@@ -1,14 +1,8 @@
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.Framework.Common.Model.ShipSure;
-using EvraTo.Framework.Common.Model.ShipSure.HFM;
-using EvraTo.Framework.Common.Model.ShipSure.IM;
-using EvraTo.Framework.Common.Model.ShipSure.PSC;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Module.Lookups;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Services.UI;
 using EvraTo.Framework.Common.ViewModel;
 using System;
 using EvraTo.Framework.Common.Model.Common;

@@ -5,7 +5,6 @@ using EvraTo.Framework.Common.Model.Finance;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Services.UI;
 using EvraTo.Framework.Common.ViewModel;
 using System;
 using System.Collections.Generic;

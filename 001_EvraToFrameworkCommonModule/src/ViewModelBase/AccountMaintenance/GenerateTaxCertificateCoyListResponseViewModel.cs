@@ -1,11 +1,9 @@
 using System;
-using EvraTo.Framework.Common.ViewModel.ServiceListAtt;
 using EvraTo.Framework.Common.Model.Finance;
 using System.Reflection;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.ServiceInterface;
 using EvraTo.Framework.Common.Module.ViewModel;
 using EvraTo.Framework.Resource;
 

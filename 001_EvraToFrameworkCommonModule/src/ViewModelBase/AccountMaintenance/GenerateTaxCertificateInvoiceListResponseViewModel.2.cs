@@ -1,23 +1,14 @@
 using System;
-using EvraTo.Framework.Common.ViewModel.ServiceListAtt;
 using EvraTo.Framework.Common.Model.Finance;
 using System.Reflection;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.ServiceInterface;
 using EvraTo.Framework.Common.Module.ViewModel;
 using EvraTo.Framework.Resource;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Contracts;
-using EvraTo.Framework.Common.ViewModel.Payments;
 using EvraTo.Framework.Common.Controls;
-using EvraTo.DataServices.Shared.Enumerations.Finance;
-using EvraTo.Framework.Common.ModuleNavigation.Tasks;
-using EvraTo.Framework.Common.ModuleNavigation.Tasks.Constants;
-using EvraTo.Framework.Common.ModuleMessenger;
-using EvraTo.Framework.Common.ModuleNavigation.Payments.Constants;
-using EvraTo.Framework.Common.Services.DialogService;
 using EvraTo.Framework.Common.ModuleNavigation.AccountsReceivable;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.AccountMaintenance

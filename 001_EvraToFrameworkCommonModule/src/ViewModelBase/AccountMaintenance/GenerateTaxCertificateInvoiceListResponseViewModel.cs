@@ -1,13 +1,7 @@
 using EvraTo.Framework.Common.Model.Finance;
-using EvraTo.Framework.Common.Module.Helpers;
-using EvraTo.Framework.Common.Module.ViewModel.Accounts;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Services.UI;
-using EvraTo.Framework.Common.Services.UI.ViewModelCommands;
 using EvraTo.Framework.Common.ViewModel;
-using GalaSoft.MvvmLight.CommandWrappers;
 using System;
-using EvraTo.Framework.Common.Module.ViewModel.AccountsReceivable;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.DataServices.Shared.Contracts.Crew;
@@ -16,10 +10,6 @@ using System.Windows;
 using System.Security.Claims;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using Telerik.Windows.Controls;
-using EvraTo.Framework.Common.Module.ViewModelBase.Lookups;
-using EvraTo.DataServices.Shared.Contracts.Accounting;
-using EvraTo.Framework.Common.Module.ViewModelBase.FileUpload;
-using EvraTo.Framework.Common.Model.ShipSure.HFM;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.AccountMaintenance
 {

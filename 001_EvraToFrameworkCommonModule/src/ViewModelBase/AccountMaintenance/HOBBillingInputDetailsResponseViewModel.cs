@@ -1,6 +1,5 @@
 using EvraTo.Framework.Common.Model.Finance;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Services.UI;
 using EvraTo.Framework.Common.ViewModel;
 using System;
 

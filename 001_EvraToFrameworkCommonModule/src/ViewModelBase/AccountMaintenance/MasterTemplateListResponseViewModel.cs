@@ -1,7 +1,6 @@
 using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Framework.Common.Model.Finance;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Services.UI;
 using EvraTo.Framework.Common.ViewModel;
 using System;
 using KPI = EvraTo.Framework.Common.Model.KPI;

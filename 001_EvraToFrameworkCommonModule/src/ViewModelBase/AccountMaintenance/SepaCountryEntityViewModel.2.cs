@@ -5,9 +5,7 @@ using EvraTo.Framework.Common.Extensions;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Contracts;
 using EvraTo.Framework.Common.Model.Finance;
-using EvraTo.Framework.Common.Module.ViewModel.Setup.VesselManagement;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Services.Contracts;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.AccountMaintenance
 {

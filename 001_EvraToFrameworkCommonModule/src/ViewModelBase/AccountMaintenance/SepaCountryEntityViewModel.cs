@@ -1,7 +1,6 @@
 using EvraTo.Framework.Common.Model.Finance;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Services.UI;
 
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.AccountMaintenance

@@ -7,11 +7,8 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Contracts;
 using EvraTo.Framework.Common.Model.Finance;
 using EvraTo.Framework.Common.Model.MetaFields;
-using EvraTo.Framework.Common.Module.ViewModel.Setup.VesselManagement;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Services.Contracts;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.Services.ExceptionHelper;
 namespace EvraTo.Framework.Common.Module.ViewModelBase.AccountMaintenance 
 {
     /// <summary>

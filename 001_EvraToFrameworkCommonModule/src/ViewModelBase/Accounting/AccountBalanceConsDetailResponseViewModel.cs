@@ -1,18 +1,11 @@
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
-using EvraTo.Framework.Common.Enumerations;
 using EvraTo.Framework.Common.Model.Finance;
-using EvraTo.Framework.Common.Module.Helpers;
 using EvraTo.Framework.Common.Module.ViewModel;
-using EvraTo.Framework.Common.Module.ViewModel.Accounts;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Services.UI.ViewModelCommands;
 using EvraTo.Framework.Common.ViewModel;
-using GalaSoft.MvvmLight.CommandWrappers;
 using System;
 using EvraTo.Contracts.Custom.Accounts;
-using EvraTo.Contracts.Custom.Accounting;
-using EvraTo.Framework.Common.Services.UI.ViewBoxService;
 using Telerik.Windows.Controls;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting

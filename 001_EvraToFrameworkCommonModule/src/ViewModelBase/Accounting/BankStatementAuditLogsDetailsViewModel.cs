@@ -2,8 +2,6 @@ using System;
 using System.Windows;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Framework.Common.Model.Finance;
-using EvraTo.DataServices.ShipSure.Definition.ResponseService.Accounting;
-using EvraTo.DataServices.ShipSure.Definition.RequestService.Accounting;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.ViewModel;
 using System.Linq.Expressions;

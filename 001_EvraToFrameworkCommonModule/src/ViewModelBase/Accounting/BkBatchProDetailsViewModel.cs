@@ -1,7 +1,6 @@
 using GalaSoft.MvvmLight.Command;
 using System;
 using System.Linq.Expressions;
-using EvraTo.DataServices.ShipSure.Definition.ResponseService.Accounting;
 using EvraTo.Framework.Common.Model.Finance;
 using EvraTo.Framework.Common.ViewModel;
 

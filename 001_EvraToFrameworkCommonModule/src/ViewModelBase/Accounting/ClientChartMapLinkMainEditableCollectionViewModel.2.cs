@@ -4,9 +4,6 @@ using System.Linq;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.Accounts;
-using EvraTo.Framework.Common.DataServiceContracts.Custom.WebDataContracts;
-using EvraTo.Framework.Common.Miscellaneous;
-using EvraTo.Framework.Common.Miscellaneous.Helpers;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using System.Threading.Tasks;
@@ -15,8 +12,6 @@ using System.Collections;
 using EntityGenerationClass = EvraTo.Framework.Common.Miscellaneous.EntityGenerationClass;
 using EvraTo.Framework.Common.Module.ViewModelBase.Accounting;
 using Telerik.Windows.Controls;
-using EvraTo.DataServices.Accounts;
-using EvraTo.Framework.Common.DataServiceContracts.ConstantData;
 using EvraTo.Framework.Common.DataServiceContracts.Custom;
 using System.Collections.Specialized;
 

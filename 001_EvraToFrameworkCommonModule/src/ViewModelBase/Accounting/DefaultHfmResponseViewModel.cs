@@ -1,8 +1,6 @@
 using GalaSoft.MvvmLight.Command;
 using System.Linq.Expressions;
 using System.Windows;
-using EvraTo.DataServices.ShipSure.Definition.RequestService.Accounting;
-using EvraTo.DataServices.ShipSure.Definition.ResponseService.Accounting;
 using EvraTo.Framework.Common.Model.Finance;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.ViewModel;

@@ -1,8 +1,6 @@
 using System;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Framework.Common.Model.Finance;
-using EvraTo.DataServices.ShipSure.Definition.ResponseService.Accounting;
-using EvraTo.DataServices.ShipSure.Definition.RequestService.Accounting;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.ViewModel;
 using System.Linq.Expressions;

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq.Expressions;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Framework.Common.Model.Accounts;
-using EvraTo.DataServices.ShipSure.Definition.ResponseService.Accounting;
-using EvraTo.DataServices.ShipSure.Definition.RequestService.Accounting;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.ViewModel;
 

@@ -2,8 +2,6 @@ using GalaSoft.MvvmLight.Command;
 using System;
 using System.Linq.Expressions;
 using System.Windows;
-using EvraTo.DataServices.ShipSure.Definition.RequestService.Accounting;
-using EvraTo.DataServices.ShipSure.Definition.ResponseService.Accounting;
 using EvraTo.Framework.Common.Model.Accounts;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.ViewModel;

@@ -5,7 +5,6 @@ using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.ViewModel;
 using System.Linq.Expressions;
 using EvraTo.Framework.Resource;
-using EvraTo.Framework.Common.Constants;
 using EvraTo.Framework.Common.Model;
 using GalaSoft.MvvmLight.Command;
 using System.Windows;

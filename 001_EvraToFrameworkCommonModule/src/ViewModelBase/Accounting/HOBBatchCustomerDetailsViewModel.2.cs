@@ -4,7 +4,6 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using System.Linq.Expressions;
 using EvraTo.Framework.Resource;
-using EvraTo.Framework.Common.Constants;
 using EvraTo.Framework.Common.Model;
 using GalaSoft.MvvmLight.Command;
 using System.Windows;

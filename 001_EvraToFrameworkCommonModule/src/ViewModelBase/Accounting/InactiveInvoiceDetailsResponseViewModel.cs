@@ -4,16 +4,12 @@ using System.ComponentModel.DataAnnotations;
 using System.Linq;
 using System.Threading.Tasks;
 using GalaSoft.MvvmLight.Command;
-using EvraTo.Framework.Common.Extension.ValidationExtensions;
-using EvraTo.Framework.Common.Helper;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Finance;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Services.NavigationParam;
 using EvraTo.Framework.Common.ValidationAttributes;
 using EvraTo.Framework.Common.View;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.WPF.Helper;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
 {

@@ -1,8 +1,6 @@
 using System;
 using System.ComponentModel.DataAnnotations;
 using EvraTo.Contracts.DtoClasses;
-using EvraTo.Framework.Common.Extension.ValidationExtensions;
-using EvraTo.Framework.Common.Module.DataTransferObjectBase.Accounting;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ValidationAttributes;
 using EvraTo.Framework.Common.ViewModel;

@@ -1,7 +1,5 @@
 using System;
 
-using System.ComponentModel.Composition;
-using EvraTo.Framework.Common.Miscellaneous;
 
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting {

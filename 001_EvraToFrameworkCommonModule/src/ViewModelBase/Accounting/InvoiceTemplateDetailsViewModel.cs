@@ -4,8 +4,6 @@ using System.Windows;
 using EvraTo.Framework.Common;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.Entity;
-using EvraTo.Framework.Common.Entity.HelperClass;
 using EvraTo.Framework.Resource.Resources.Tooling;
 using EvraTo.Framework.Common.Model.Finance;
 

@@ -5,7 +5,6 @@ using System.Linq.Expressions;
 using GalaSoft.MvvmLight.Command;
 
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.Contracts.Finance;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.Model.Finance;
 using EvraTo.Framework.Common.ViewModel;

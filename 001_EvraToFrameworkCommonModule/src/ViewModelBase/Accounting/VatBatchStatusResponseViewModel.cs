@@ -8,7 +8,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
     using EvraTo.DataServices.Shared.Enumerations.Accounts;
     using EvraTo.Framework.Common.Model;
     using EvraTo.Framework.Common.Model.Finance;
-    using EvraTo.Framework.Common.Module.Views.Accounting;
     using EvraTo.Framework.Common.ViewModel;
     using EvraTo.Framework.Resource;
 

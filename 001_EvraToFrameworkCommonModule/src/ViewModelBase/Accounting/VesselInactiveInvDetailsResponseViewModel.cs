@@ -7,8 +7,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
     using System.Threading.Tasks;
     using GalaSoft.MvvmLight.Command;
     using EvraTo.Framework.Common.ViewModel;
-    using EvraTo.Framework.Common.Common;
-    using EvraTo.Framework.Common.Common.OperationOutcomes.PortageBill;
     using System;
     using EvraTo.Framework.Common.Model;
     using EvraTo.Framework.Common.Model.Finance;
@@ -18,9 +16,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
     using EvraTo.DataServices.ShipSure.DAL.EntityClasses;
     using System.Collections.Generic;
     using EvraTo.Framework.Common.Services;
-    using EvraTo.DataServices.Shared.Enumerations.AccountConstructor;
     using EvraTo.DataServices.ShipSure.DAL.HelperClasses;
-    using EvraTo.DataServices.Shared.Enumerations.Masters;
     using EvraTo.DataServices.Shared.Enumerations;
     using SD.LLBLGen.Pro.ORMSupportClasses;
     public partial class VesselInactiveInvDetailsResponseViewModel : BaseEntityWrapper<VesselConsLockedInvWithoutBatchResponse>

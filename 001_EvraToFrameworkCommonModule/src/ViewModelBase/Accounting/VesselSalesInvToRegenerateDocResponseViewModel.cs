@@ -6,7 +6,6 @@ using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Finance;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Vessel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
 {

@@ -1,7 +1,6 @@
 using EvraTo.Contracts.Custom;
 using EvraTo.Contracts.Custom.Budget;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.ValueConverter;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.Budget
 {

@@ -2,17 +2,9 @@ using System;
 using EvraTo.Contracts.Custom.Budget;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.DataServices.Data.Helper;
-using EvraTo.Contracts.Custom.Search;
-using EvraTo.Framework.Common.DAL.Helper;
 using Telerik.Windows.Controls.Data.DataForm;
-using EvraTo.DataServices.Helper;
 using System.Windows.Controls;
-using EvraTo.Framework.Common.DataSchema;
-using EvraTo.DataServices.Data.Helper.Grid;
-using EvraTo.DataServices.Data.Helper.DataService;
 using EvraTo.Framework.Resource;
-using EvraTo.Framework.Common.ViewModel.Common.Helper;
 using Telerik.Windows.Documents.Spreadsheet.Expressions.Functions;
 using Telerik.Windows.Data;
 

@@ -1,5 +1,4 @@
 using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer;
-using EvraTo.Framework.Common.Service.ExceptionHandler;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 

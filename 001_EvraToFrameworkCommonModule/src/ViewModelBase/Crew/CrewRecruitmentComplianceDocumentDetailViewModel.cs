@@ -3,7 +3,6 @@ using System.Linq.Expressions;
 using EvraTo.Framework.Common.Model.Crew;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Command;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.Crew
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using EvraTo.Framework.Common.Model.Crew;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Base;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.Crew
 {

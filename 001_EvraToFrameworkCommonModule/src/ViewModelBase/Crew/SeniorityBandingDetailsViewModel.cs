@@ -4,7 +4,6 @@ using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.Model.Crew;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Base;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.Crew
 {

@@ -6,7 +6,6 @@ using EvraTo.Contracts.Custom.AppraisalManagement;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
-using EvraTo.Framework.Common.Media.Resources.LocalizationResources;
 using EvraTo.Framework.Common.Module.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel.AppraisalSystem;
 using EvraTo.Framework.Common.Module.ViewModel.Data;

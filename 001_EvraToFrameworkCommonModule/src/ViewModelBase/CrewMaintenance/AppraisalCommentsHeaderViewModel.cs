@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using EvraTo.Contracts.Custom.AppraisalManagement;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.Framework.Common.Model.CrewMaintenance;
 using EvraTo.Framework.Common.Module.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel.AppraisalSystem;
 using EvraTo.Framework.Common.Module.ViewModel.Data;

@@ -1,5 +1,4 @@
 using EvraTo.Contracts.Custom.AppraisalManagement;
-using EvraTo.Framework.Common.Model.CrewMaintenance;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.CrewMaintenance

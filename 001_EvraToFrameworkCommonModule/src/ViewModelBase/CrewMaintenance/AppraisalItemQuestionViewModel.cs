@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using EvraTo.Contracts.Custom.AppraisalManagement;
-using EvraTo.Framework.Common.Model.CrewMaintenance;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.ViewModel;
 

@@ -1,7 +1,6 @@
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Contracts.Custom.AppraisalManagement;
-using EvraTo.Framework.Common.Messages;
 using EvraTo.Framework.Common.ViewModel;
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,5 @@
 using EvraTo.Contracts.Custom.AppraisalManagement;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.Framework.Common.Model.CrewMaintenance;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.CrewMaintenance

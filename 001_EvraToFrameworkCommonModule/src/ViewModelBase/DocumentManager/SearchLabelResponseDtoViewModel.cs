@@ -3,7 +3,6 @@ using System.Linq.Expressions;
 using EvraTo.Framework.Common.Model.DocumentManager;
 using EvraTo.Framework.Common.Model.Marine.NodeJs.DocumentManager;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Marine.DocumentManager;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.DocumentManager {
     public partial class SearchLabelResponseDtoViewModel : BaseEntityWrapper<SearchLabelResponseDto> {

@@ -6,13 +6,8 @@ using EvraTo.Framework.Common.Model.Marine.EPermitMaintainer;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.Data;
-using EvraTo.Contracts.Data.Model;
-using EvraTo.Contracts.Service;
 using EvraTo.Framework.Common.Resources;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.DataServices.Shared.Enumerations.MarineModule;
-using EvraTo.Framework.Common.Parameters;
-using EvraTo.Framework.Common.Parameters.Marine;
 using EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.EPermitMaintainer

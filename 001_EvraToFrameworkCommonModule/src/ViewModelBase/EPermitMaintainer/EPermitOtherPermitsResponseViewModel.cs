@@ -6,11 +6,6 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Resources;
 using EvraTo.Contracts.Data;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.Contracts.Data.Model;
-using EvraTo.Contracts.Service;
-using EvraTo.DataServices.Shared.Enumerations.MarineModule;
-using EvraTo.Framework.Common.Parameters;
-using EvraTo.Framework.Common.Parameters.Marine;
 using EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.EPermitMaintainer

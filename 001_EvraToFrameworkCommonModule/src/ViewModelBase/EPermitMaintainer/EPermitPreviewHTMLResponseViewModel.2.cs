@@ -8,9 +8,6 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Resources;
 using EvraTo.Contracts.Data;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.Contracts.Data.Model;
-using EvraTo.Contracts.Service;
-using EvraTo.DataServices.Shared.Enumerations.MarineModule;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 

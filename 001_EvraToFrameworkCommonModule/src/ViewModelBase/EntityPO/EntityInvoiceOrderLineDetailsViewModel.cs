@@ -7,14 +7,10 @@ using System.Collections.Generic;
 using GalaSoft.MvvmLight.Command;
 using System.Threading;
 using EvraTo.Framework.Resource.Enumerations;
-using EvraTo.Framework.Common.DataServices.CoreAPI;
 using EvraTo.Framework.Common.DataServices.CoreApiServices;
 using EvraTo.Framework.Common.Model.Purchasing;
-using EvraTo.Framework.Common.Module.Service;
-using EvraTo.Framework.Common.Module.Shared.Controls.Message;
 using EvraTo.Framework.Common.Module.ViewModel;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Location;
 using Telerik.Windows.Controls;
 using System.Linq;
 

@@ -5,23 +5,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
     using Microsoft.Practices.Prism.Commands;
     using System.ComponentModel.DataAnnotations;
     using EvraTo.DataServices.Shared.Enumerations;
-    using EvraTo.DataServices.Shared.ServiceContracts.APIs;
-    using EvraTo.Framework.Common.SDIService;
     using EvraTo.Framework.Common.Services;
     using EvraTo.Framework.Common.ViewModel;
     using EvraTo.Framework.Resource;
-    using EvraTo.Framework.Common.Module.ViewModelBase.PortalUser;
-    using EvraTo.Framework.Common.Model.V2;
     using Model;
     using EvraTo.DataServices.Shared;
     using Telerik.Windows.Controls;
-    using EvraTo.Framework.UI.Common;
     using System.Windows;
-    using EvraTo.Framework.Common.Module.Adapters;
     using IMS = EvraTo.DataServices.Shared.Enumerations.IMS;
     using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
     using Newtonsoft.Json;
-    using Contracts.BusinessPartner;
 
     /// <summary>
     /// Wraps one dashboard sales quote detail row. The properties follow the same rule as the other

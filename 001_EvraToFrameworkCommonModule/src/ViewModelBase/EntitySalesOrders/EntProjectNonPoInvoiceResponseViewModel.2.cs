@@ -7,7 +7,6 @@ using EvraTo.Contracts.Custom.Purchasing;
 using EvraTo.Framework.Common.Model;
 using EvraTo.DataServices.Shared.Enumerations;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
-using EvraTo.Contracts.Custom.SalesOrder;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
 {

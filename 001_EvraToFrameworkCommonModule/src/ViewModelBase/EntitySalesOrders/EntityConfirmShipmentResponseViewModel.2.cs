@@ -7,26 +7,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
     using System.ComponentModel.DataAnnotations;
     using EvraTo.DataServices.Shared.Enumerations;
     using EvraTo.DataServices.Shared.Enumerations.Purchasing;
-    using EvraTo.DataServices.Shared.ServiceContracts.APIs;
-    using EvraTo.Framework.Common.SDIService;
     using EvraTo.Framework.Common.Services;
     using EvraTo.Framework.Common.ViewModel;
     using EvraTo.Framework.Resource;
-    using EvraTo.Framework.Common.Module.ViewModelBase.PortalUser;
-    using EvraTo.Framework.Common.Model.V2;
     using EvraTo.Framework.Common.Model.Purchasing;
     using Model;
     using System.Collections.Generic;
     using EvraTo.DataServices.Shared;
     using Telerik.Windows.Controls;
-    using EvraTo.Framework.UI.Common;
     using System.Windows;
-    using EvraTo.Framework.Common.Module.Adapters;
     using IMS = EvraTo.DataServices.Shared.Enumerations.IMS;
     using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
     using Newtonsoft.Json;
     using System.Linq;
-    using Contracts.BusinessPartner;
     using Contracts.Custom.Purchasing;
     using KPI = EvraTo.Framework.Common.Model.KPI;
 

@@ -1,16 +1,13 @@
 using System;
-using EvraTo.Contracts.Custom.EntityAccounting;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.SalesOrder;
 using EvraTo.Framework.Common.Model.Accounts;
 using Telerik.Windows.Data;
-using EvraTo.Framework.Common.UnitOfWork;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
 using EvraTo.DataServices.ShipSure.DAL;
 using EvraTo.DataServices.ShipSure.DAL.EntityClasses;
 using EvraTo.DataServices.ShipSure.DAL.HelperClasses;
 using EvraTo.DataServices.ShipSure.DAL.Linq;
-using EvraTo.DataServices.ShipSure.DAL.CollectionClasses;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Contracts;
@@ -19,7 +16,6 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.DataServices.Shared.Enumerations;
 using System.Collections.Generic;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
-using EvraTo.Framework.Common.Navigation;
 using EvraTo.Framework.Resource;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders

@@ -8,7 +8,6 @@ using EvraTo.Contracts.Custom.EntityPurchasing;
 using EvraTo.Contracts.Custom.Purchasing;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.DataServices.Shared.ModelHelper;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.SalesOrder;

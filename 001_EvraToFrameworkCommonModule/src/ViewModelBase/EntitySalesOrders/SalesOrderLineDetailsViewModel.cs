@@ -1,19 +1,16 @@
 using System;
 using System.Linq;
-using EvraTo.Contracts.Custom.EntityAccounting;
 using EvraTo.Contracts.Custom.EntityPurchasing;
 using EvraTo.Contracts.Custom.Purchasing;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.SalesOrder;
 using Telerik.Windows.Data;
 using Telerik.Windows.Controls;
-using EvraTo.Framework.Common.UnitOfWork;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
 using EvraTo.DataServices.ShipSure.DAL;
 using EvraTo.DataServices.ShipSure.DAL.EntityClasses;
 using EvraTo.DataServices.ShipSure.DAL.HelperClasses;
 using EvraTo.DataServices.ShipSure.DAL.Linq;
-using EvraTo.DataServices.ShipSure.DAL.CollectionClasses;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using System.Threading.Tasks;
@@ -24,8 +21,6 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.DataServices.Shared.Enumerations;
 using System.Collections.Generic;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
-using EvraTo.Framework.Common.Module.HelperClasses;
-using EvraTo.Framework.Common.Module.Command;
 using EvraTo.Framework.Resource;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders

@@ -1,12 +1,10 @@
 using System;
-using EvraTo.Contracts.Custom.EntityAccounting;
 using EvraTo.Framework.Common.Model.SalesOrder;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
 using EvraTo.DataServices.ShipSure.DAL;
 using EvraTo.DataServices.ShipSure.DAL.EntityClasses;
 using EvraTo.DataServices.ShipSure.DAL.HelperClasses;
 using EvraTo.DataServices.ShipSure.DAL.Linq;
-using EvraTo.DataServices.ShipSure.DAL.CollectionClasses;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Contracts;

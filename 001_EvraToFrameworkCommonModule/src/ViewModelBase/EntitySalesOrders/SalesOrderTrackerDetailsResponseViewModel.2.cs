@@ -1,8 +1,6 @@
 using System;
-using EvraTo.Framework.Common.Model.Base;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Syncronization;
 using EvraTo.Framework.Common.Module;
 using EvraTo.Framework.Common.Model.SalesOrder;
 

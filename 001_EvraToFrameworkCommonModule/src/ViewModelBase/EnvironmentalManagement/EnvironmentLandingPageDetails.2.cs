@@ -1,7 +1,5 @@
 using System;
 using System.Linq.Expressions;
-using EvraTo.Framework.Common.Enums;
-using EvraTo.Framework.Common.View.EnvironmentalManagement;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.DataServiceContracts.EnvironmentalManagement;
 using GalaSoft.MvvmLight.Command;

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Linq.Expressions;
 using System.Threading;
 using System.Threading.Tasks;
-using EvraTo.Framework.Common.Message;
 using EvraTo.Framework.Common.Model.Finance;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;

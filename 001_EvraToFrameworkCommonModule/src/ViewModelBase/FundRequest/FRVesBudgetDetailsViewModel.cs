@@ -2,7 +2,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
 {
     using System;
     using System.Linq.Expressions;
-    using EvraTo.Framework.Common.SmartLink;
     using EvraTo.Framework.Common.ViewModel;
     using EvraTo.Framework.Common.Model.Finance;
     using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;

@@ -5,14 +5,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
 	using System;
 	using System.Collections.Generic;
 	using System.Linq;
-	using EvraTo.Framework.Common.Contracts.Integration;
 	using EvraTo.Framework.Common.Helpers;
 	using EvraTo.Framework.Common.Model.Finance;
-	using EvraTo.Framework.Common.Utility;
 	using EvraTo.Framework.Common.ViewModel;
-	using EvraTo.Framework.Common.ViewModel.Extensions;
 
-	using Model.ShipSure.QueryHelper;
 	using Contracts;
 
 	public partial class FunReqExclusionDetailsViewModel: BaseEntityWrapper<EvraTo.Framework.Common.Model.Finance.FunReqExclusionDetails>

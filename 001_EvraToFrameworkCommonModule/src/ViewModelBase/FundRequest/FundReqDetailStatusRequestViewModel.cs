@@ -7,7 +7,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
     using EvraTo.Framework.Common.Model;
     using EvraTo.Framework.Common.Model.Finance;
     using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
-    using EvraTo.Framework.Common.Resx;
     using EvraTo.Framework.Common.ViewModel;
     public partial class FundReqDetailStatusRequestViewModel : BaseEntityWrapper<FundReqDetailStatusRequest>
     {

@@ -1,5 +1,4 @@
 using System;
-using EvraTo.Framework.Common.Enums;
 using EvraTo.Framework.Common.Model.Finance;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;

@@ -3,11 +3,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.GrossPayroll
 	using System;
 	using System.Reflection;
 	using SD.LLBLGen.Pro.ORMSupportClasses;	
-	using EvraTo.Framework.Common.Common;
 	using EvraTo.Framework.Common.Model;
 	using EvraTo.Framework.Common.Services;
 	using EvraTo.Framework.Common.ViewModel;
-	using EvraTo.Framework.Common.Module.Helpers;
 	using System.Linq.Expressions;
 	using System.Windows;
     using VSCG = EvraTo.Contracts.Custom.GrossPayroll;

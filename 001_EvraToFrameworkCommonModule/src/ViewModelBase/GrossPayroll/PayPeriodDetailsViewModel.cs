@@ -7,8 +7,6 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.GrossPayroll;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.GrossPayroll;
-using EvraTo.Framework.Common.Model.Marine.ConditionAssessment;
-using EvraTo.Framework.Common.Module.Utilities;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.ViewModel;
 

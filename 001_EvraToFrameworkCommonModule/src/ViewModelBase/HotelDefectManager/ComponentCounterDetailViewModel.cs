@@ -1,16 +1,7 @@
-using EvraTo.Framework.Common.Module.Service.Maintenance;
 using System;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.Contracts.Maintenance;
-using EvraTo.DataServices.Shared.Contracts.Travel;
-using EvraTo.DataServices.Shared.Enumerations.Hotel;
-using EvraTo.Framework.Common.Controls.Model;
-using EvraTo.Framework.Common.Module.Common.MaintenanceManager;
-using EvraTo.Framework.Common.Module.Service.HotelDefectManager;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
-using EvraTo.Framework.Common.Module.ViewModel.Miscellaneous;
-using EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance.Migrations.HotDefect;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.Custom.PlannedMaintenance;

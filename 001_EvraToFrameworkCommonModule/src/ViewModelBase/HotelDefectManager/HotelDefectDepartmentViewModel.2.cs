@@ -4,7 +4,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.HotelDefectManager {
 	using System.Linq;
 	using EvraTo.Contracts.Custom;
 	using EvraTo.Contracts.Custom.HotelDefectManager;
-	using EvraTo.Framework.Common.Module.Message;
 	using EvraTo.Framework.Common.Module.ViewModel.Data;
 	using EvraTo.Framework.Common.ViewModel;
 	using EvraTo.Framework.Resource;

@@ -1,17 +1,11 @@
 using System;
 using System.Collections.Generic;
 using EvraTo.Contracts.Custom.HotelDefectManager;
-using EvraTo.Contracts.Forms;
-using EvraTo.Framework.Common.Module.Controls;
-using EvraTo.Framework.Common.Module.Crew;
-using EvraTo.Framework.Common.Module.ViewModel.Common;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.HotelDefectManager;
-using EvraTo.Framework.Common.Module.ViewModel.OfficeManager;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Reports;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.HotelDefectManager
 {

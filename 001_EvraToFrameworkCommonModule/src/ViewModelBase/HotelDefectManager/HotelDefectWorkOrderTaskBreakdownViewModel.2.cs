@@ -2,7 +2,6 @@ using System;
 
 using EvraTo.Contracts.Custom;
 using EvraTo.Contracts.Custom.HotelDefectManager;
-using EvraTo.Framework.Common.Module.ViewModelBase.Administration;
 using EvraTo.Framework.Common.Module.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Services;

@@ -2,7 +2,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.HotelDefectManager {
 	using System;
 	using EvraTo.Contracts.Custom;
 	using EvraTo.Contracts.Custom.HotelDefectManager;
-	using EvraTo.Framework.Common.Message;
 
 	/// <summary>
 	/// Wraps one RoundsWorkOrder row. A remark is required only while the row is selected. The

@@ -1,7 +1,5 @@
 using System;
 using EvraTo.Contracts.Custom.HotelDefectManager;
-using EvraTo.Framework.Common.Module.Common.HotelDefectManager;
-using EvraTo.Framework.Common.Module.ViewModel.Workflow;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.HotelDefectManager

@@ -1,5 +1,4 @@
 using EvraTo.Contracts.Custom.Common;
-using EvraTo.Framework.Common.Module.ViewModel.Common;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.HotelDefectManager

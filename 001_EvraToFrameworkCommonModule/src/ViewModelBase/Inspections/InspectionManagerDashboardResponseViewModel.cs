@@ -11,15 +11,11 @@ using EvraTo.Framework.Common.Module.ViewModel.Data;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.Model;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.DataServices.Vessel;
 using EvraTo.Framework.Resource;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Contracts.Custom.Common;
 using EvraTo.Contracts.Custom.Vessel;
-using EvraTo.Core.ObjectModel;
 using EvraTo.DataServices.Shared;
-using EvraTo.DataServices.Shared.Contracts.Inspection;
-using EvraTo.DataServices.Shared.Contracts.Audit;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.Inspections
 {

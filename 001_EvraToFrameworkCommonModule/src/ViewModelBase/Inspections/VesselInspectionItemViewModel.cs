@@ -2,36 +2,24 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
-using EvraTo.DataServices.Shared.Enumerations.Sire;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using System.Text.RegularExpressions;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.DataServices.Shared.Enumerations.Common;
-using EvraTo.Framework.Common.Module.ViewModel.Common;
-using EvraTo.DataServices.Shared.Enumerations.Investigation;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.Module.ViewModel.HumanResource;
 using EvraTo.Contracts.Common;
 using EvraTo.Contracts.Custom.Inspections;
 using GalaSoft.MvvmLight;
 using Newtonsoft.Json;
 using EvraTo.Framework.Common.Module.ViewModel.InspectionManager;
 using EvraTo.Framework.Common.Module.ViewModel.HotelDefectManager;
-using EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance.Component;
 using EvraTo.Framework.Common.Module.ViewModel.DaughterCraft;
-using EvraTo.Framework.Common.Module.ViewModel.NonConformity;
-using EvraTo.Framework.Common.Module.ViewModel.Defect;
-using EvraTo.Framework.Common.Module.ViewModel.OfficeManager;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
-using EvraTo.Contracts.Custom.Miscellaneous;
 using EvraTo.Contracts.Custom.HotelDefectManager;
 using static EvraTo.Framework.Common.Controls.VrfImageEditor;
-using EvraTo.Framework.Common.Module.ViewModel.MiscellaneousReport;
-using EvraTo.Framework.Common.Module.ViewModel.Maintenance;
 using System.Windows;
-using EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance.HowToGetJob;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.Inspections
 {

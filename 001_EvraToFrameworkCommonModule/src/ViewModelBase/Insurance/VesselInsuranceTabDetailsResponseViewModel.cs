@@ -1,6 +1,5 @@
 using System;
 using EvraTo.Framework.Common.Model.Marine.VesselDetails;
-using EvraTo.Framework.Common.Validation;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.Insurance

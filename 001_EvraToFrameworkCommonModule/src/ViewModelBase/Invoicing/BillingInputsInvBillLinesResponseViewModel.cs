@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Framework.Common.Model.Finance;
-using EvraTo.Framework.Common.Module.ViewModelBase.Invoice;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 

@@ -2,7 +2,6 @@ using EvraTo.Contracts;
 using EvraTo.Contracts.Custom;
 using EvraTo.Contracts.Custom.EntityPurchasing;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
-using EvraTo.Framework.Common.Enums;
 using EvraTo.Framework.Common.Model;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing

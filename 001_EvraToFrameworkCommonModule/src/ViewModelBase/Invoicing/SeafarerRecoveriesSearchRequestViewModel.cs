@@ -2,7 +2,6 @@ using GalaSoft.MvvmLight.CommandWpf;
 using System;
 using System.Windows;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.Contracts.Finance;
 using EvraTo.DataServices.Shared.DataAttributes;
 using EvraTo.Framework.Common.Model.Finance;
 using EvraTo.Framework.Common.ViewModel;

@@ -7,7 +7,6 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.ShipSure.DAL.EntityClasses;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Module.Models;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
 {

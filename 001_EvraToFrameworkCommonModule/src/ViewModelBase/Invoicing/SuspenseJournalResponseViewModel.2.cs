@@ -3,7 +3,6 @@ using GalaSoft.MvvmLight.Command;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.ShipSure.DAL.EntityClasses;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Module.Models;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
 {

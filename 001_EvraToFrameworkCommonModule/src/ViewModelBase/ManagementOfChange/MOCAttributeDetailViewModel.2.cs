@@ -13,7 +13,6 @@ using EvraTo.Framework.Common.Module.ViewModel.Attachments;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModelBase;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.ManagementOfChange {
 

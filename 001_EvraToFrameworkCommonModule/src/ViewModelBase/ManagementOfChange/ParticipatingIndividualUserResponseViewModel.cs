@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using EvraTo.Framework.Common.Model.Marine.ManagementOfChange;
-using EvraTo.DataServices.Shared.Contracts.Auth;
 using EvraTo.Framework.Common.Module.ViewModel.Attachments;
 using EvraTo.Framework.Common.ViewModel;
 

@@ -1,11 +1,9 @@
 #region Using Directives
 using System;
 using GalaSoft.MvvmLight.Command;
-using EvraTo.Framework.Common.Helper;
 using EvraTo.Framework.Common.Model.Marine.PMSComponent;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.Services.ViewModelService;
 using System.Windows;
 using Telerik.Windows.Controls;
 #endregion

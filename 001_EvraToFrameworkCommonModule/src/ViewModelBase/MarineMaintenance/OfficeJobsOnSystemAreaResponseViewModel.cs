@@ -3,7 +3,6 @@ using System;
 using System.Linq.Expressions;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
-using EvraTo.Framework.Common.Model.CBM;
 using EvraTo.Framework.Common.Model.PMSBuilder;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Data;

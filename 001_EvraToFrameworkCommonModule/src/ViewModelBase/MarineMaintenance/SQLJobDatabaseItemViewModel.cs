@@ -2,7 +2,6 @@ using EvraTo.Framework.Common.Module.ViewModel.Data;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.DataServices.Shared.Enumerations.Maintenance;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using System;
 

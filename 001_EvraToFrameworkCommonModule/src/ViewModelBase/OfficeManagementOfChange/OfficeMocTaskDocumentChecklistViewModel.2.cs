@@ -1,7 +1,6 @@
 using System;
 using System.Linq.Expressions;
 using EvraTo.Contracts.Custom.OfficeManagementOfChange;
-using EvraTo.Framework.Common.Resource;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 

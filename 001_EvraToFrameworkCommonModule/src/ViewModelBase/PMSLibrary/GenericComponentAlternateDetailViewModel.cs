@@ -4,13 +4,9 @@ using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.Marine.WorkPermit;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.Vessel;
-using EvraTo.Framework.Common.Localization;
-using EvraTo.Framework.Common.Model.Marine.WorkPermit;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.StaticClasses;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource.Localization;
-using EvraTo.Contracts.Custom.WorkPermit;
 using EvraTo.Contracts.Custom.PMSLibrary;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.PMSLibrary

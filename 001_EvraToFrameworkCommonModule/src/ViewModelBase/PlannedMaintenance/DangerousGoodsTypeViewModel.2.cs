@@ -7,9 +7,7 @@ using GalaSoft.MvvmLight.CommandWpf;
 using System.Windows;
 using EvraTo.Framework.Common.ViewModel;
 
-using EvraTo.Framework.Common.Module.Serializer;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.ViewModel.PlannedMaintenance;
 
 #pragma warning disable 1591
 namespace EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintenance

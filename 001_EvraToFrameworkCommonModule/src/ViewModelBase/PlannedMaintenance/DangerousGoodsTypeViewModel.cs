@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
-using EvraTo.Contracts.Custom.Marine.Timesheet.TimesheetV2;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;

@@ -7,7 +7,6 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Resource;
 using EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintenance;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Utility;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Documents.Spreadsheet.FormatProviders.OpenXml.Exporting;
 using Telerik.Windows.Controls.GridView;

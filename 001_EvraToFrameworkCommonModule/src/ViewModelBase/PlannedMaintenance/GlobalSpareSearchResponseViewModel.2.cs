@@ -1,11 +1,9 @@
 #region Using Directives
 using GalaSoft.MvvmLight.Command;
 using System;
-using EvraTo.Framework.Common.Helper;
 using EvraTo.Framework.Common.Model.Marine.PMSSpares;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.Services.ViewModelService;
 using System.Windows;
 using Telerik.Windows.Controls;
 #endregion

@@ -6,7 +6,6 @@ using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Model.Marine.PMSSpares;
-using EvraTo.Framework.Common.ModuleResource;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Data;
 using dsEnums = EvraTo.DataServices.Shared.Enumerations;

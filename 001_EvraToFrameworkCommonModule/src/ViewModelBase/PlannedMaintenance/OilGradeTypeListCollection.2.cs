@@ -9,15 +9,10 @@ using EvraTo.Contracts.Custom.Common;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
-using EvraTo.DataServices.Shared.Enumerations.Master;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Core;
-using EvraTo.Framework.Common.DataAccess;
-using EvraTo.Framework.Common.Domain.Vessel;
-using EvraTo.Framework.Common.Helper;
 using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Services.ViewModelService;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintenance

@@ -2,7 +2,6 @@ using GalaSoft.MvvmLight.Command;
 using System;
 using System.Linq.Expressions;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
-using EvraTo.Framework.Common.Model.Marine.PMSWork;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Data;
 

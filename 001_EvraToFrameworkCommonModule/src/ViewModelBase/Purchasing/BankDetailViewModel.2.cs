@@ -1,6 +1,5 @@
 using System;
 using System.Linq.Expressions;
-using EvraTo.Contracts.DtoClasses.CompanyBankDetailTypes;
 using EvraTo.Framework.Common.Services;
 using static EvraTo.Contracts.DtoClasses.CompanyBankDetailTypes.BankDetailTypes;
 

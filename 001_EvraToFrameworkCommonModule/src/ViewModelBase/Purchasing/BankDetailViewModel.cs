@@ -2,7 +2,6 @@ using System;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 {
-    using EvraTo.Contracts.DtoClasses.CompanyBankDetailTypes;
     using EvraTo.Framework.Common.ViewModel;
 
     /// <summary>

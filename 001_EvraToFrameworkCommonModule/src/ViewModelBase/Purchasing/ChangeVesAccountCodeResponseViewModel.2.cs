@@ -1,7 +1,6 @@
 using GalaSoft.MvvmLight;
 using System;
 using System.Linq.Expressions;
-using EvraTo.DataServices.Shared.Enumerations.ChannelQueries;
 using EvraTo.DataServices.Shared.Enumerations.Purchasing;
 using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer;
 using EvraTo.Framework.Common.ViewModel;

@@ -4,7 +4,6 @@ using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common;
-using EvraTo.Framework.Common.Messages;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.Helpers;
 using EvraTo.DataServices.Shared.Contracts.Accounts;

@@ -2,7 +2,6 @@ using GalaSoft.MvvmLight.Command;
 using System;
 using EvraTo.DataServices.ShipSure.DAL;
 using EvraTo.Framework.Common.Model.Purchasing;
-using EvraTo.Framework.Common.Reports;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 

@@ -1,5 +1,4 @@
 using GalaSoft.MvvmLight;
-using EvraTo.Contracts.DtoClasses.CompanyBankDetailTypes;
 using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer;
 using EvraTo.Framework.Common.ViewModel;
 

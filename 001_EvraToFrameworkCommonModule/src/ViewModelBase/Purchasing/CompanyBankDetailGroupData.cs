@@ -1,4 +1,3 @@
-using EvraTo.Contracts.DtoClasses.CompanyBankDetailTypes;
 using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer;
 using EvraTo.Framework.Common.ViewModel;
 

@@ -1,13 +1,11 @@
 using GalaSoft.MvvmLight.Command;
 using System;
 using System.Threading.Tasks;
-using EvraTo.Contracts.Model;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Accounts;
 using EvraTo.Framework.Common.Model.Purchasing;
-using EvraTo.Framework.Common.Reports;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 

@@ -3,10 +3,8 @@ using System;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.ShipSure.DAL;
 using EvraTo.Framework.Common.Model.Purchasing;
-using EvraTo.Framework.Common.QueryParams;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Model;
 using EvraTo.Framework.Resource;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing

@@ -7,9 +7,7 @@ using EvraTo.Framework.Common.Module;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Model;
 using EvraTo.DataServices.Shared.Enumerations.Purchasing;
-using EvraTo.Framework.Common.Messages;
 using GalaSoft.MvvmLight.Messaging;
-using EvraTo.Framework.Common.Model.GlobalEnums;
 using EvraTo.Framework.Common.Model.Purchasing;
 
 

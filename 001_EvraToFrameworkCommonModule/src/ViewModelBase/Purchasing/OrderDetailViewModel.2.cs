@@ -2,10 +2,8 @@ using GalaSoft.MvvmLight.CommandWpf;
 using System;
 using EvraTo.DataServices.Shared;
 using EvraTo.Framework.Common.Model.Purchasing;
-using EvraTo.Framework.Common.QueryParams;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Model;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 {

@@ -3,14 +3,11 @@ using GalaSoft.MvvmLight;
 using System.Linq.Expressions;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.Localization.Resource;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.Model.Purchasing;
-using EvraTo.Contracts.BusinessEntities.Common;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.Common;
 using EvraTo.DataServices.Shared;
 //DataServiceProvider Namespace as per Dataservice reference
-using EvraTo.Framework.Common.DataServiceContracts.Custom.Common.Sdcontracts;
 namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 {
     /// <summary>

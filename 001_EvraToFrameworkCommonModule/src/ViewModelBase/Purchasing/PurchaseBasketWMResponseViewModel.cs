@@ -5,11 +5,8 @@ using System.Threading.Tasks;
 using EvraTo.Framework.Common.ViewModel;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
-using EvraTo.DataServices.Shared.Auth;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations.Common;
-using EvraTo.DataServices.ShipSure.Services;
-using EvraTo.Framework.Common.Contracts;
 using EvraTo.Framework.Common.Model.Purchasing;
 namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 {

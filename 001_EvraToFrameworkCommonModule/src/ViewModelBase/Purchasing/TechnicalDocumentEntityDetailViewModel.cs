@@ -1,6 +1,5 @@
 using System;
 using SD.LLBLGen.Pro.ORMSupportClasses;
-using EvraTo.Framework.Common.Model.Communications;
 using EvraTo.Framework.Common.Model.Purchasing;
 using EvraTo.Framework.Common.ViewModel;
 

@@ -7,8 +7,6 @@
     using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
     using EvraTo.Framework.Common.Services;
     using EvraTo.Framework.Common.ViewModel;
-    using EvraTo.Framework.Common.ViewModel.Stores.ForCommon;
-    using EvraTo.Framework.Common.ViewModel.Stores.ForSystem;
 #endregion
 namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 {

@@ -4,8 +4,6 @@
     using EvraTo.Framework.Common.Model.Purchasing;
     using EvraTo.Framework.Common.Services;
     using EvraTo.Framework.Common.ViewModel;
-    using EvraTo.Framework.Common.ViewModel.Stores.ForCommon;
-    using EvraTo.Framework.Common.ViewModel.Stores.ForSystem;
 #endregion
 namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 {

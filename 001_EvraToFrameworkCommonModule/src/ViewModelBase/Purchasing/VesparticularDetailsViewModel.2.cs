@@ -8,14 +8,9 @@ using GalaSoft.MvvmLight.Command;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.Shared.Enumerations;
 using System.Linq;
-using EvraTo.DataServices.Shared.DataContract.Purchasing;
 using EvraTo.Framework.Common.Model.Purchasing;
-using EvraTo.Framework.Common.Popups;
-using EvraTo.Framework.Common.Model.DTO.Common;
 using System.Threading;
 using System.Threading.Tasks;
-using EvraTo.Framework.Common.Comparers;
-using EvraTo.Framework.Common.Model.DTO.SOA;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 {

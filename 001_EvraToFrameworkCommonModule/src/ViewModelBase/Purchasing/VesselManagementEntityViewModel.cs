@@ -5,8 +5,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 	using EvraTo.Framework.Common.Model.Finance;
 	using EvraTo.Framework.Common.Services;
 	using EvraTo.Framework.Common.ViewModel;
-	using EvraTo.Framework.Common.ViewModel.Stores.ForCommon;
-	using EvraTo.Framework.Common.ViewModel.Stores.ForSystem;
 
 	/// <summary>
 	/// Wraps VesselManagementDetailsResponse. Unlike the other purchasing wrappers, it has no

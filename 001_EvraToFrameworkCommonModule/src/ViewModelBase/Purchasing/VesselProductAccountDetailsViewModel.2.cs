@@ -7,18 +7,11 @@ using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.Framework.Common.Main;
 using EvraTo.Framework.Common.Model.Common;
 using System.Linq;
-using EvraTo.DataServices.Shared.DataContract.Purchasing;
 using EvraTo.Framework.Common.Model.Purchasing;
-using EvraTo.Framework.Common.Popups;
-using EvraTo.Framework.Common.Model.DTO.Common;
 using System.Threading;
 using System.Threading.Tasks;
-using EvraTo.Framework.Common.Comparers;
-using EvraTo.Framework.Common.Model.DTO.SOA;
-using EvraTo.Framework.Common.Controls.Common;
 using EvraTo.Contracts.Custom.Common;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing

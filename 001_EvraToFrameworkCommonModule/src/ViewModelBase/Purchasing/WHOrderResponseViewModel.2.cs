@@ -3,12 +3,9 @@ using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using Telerik.Windows.Controls;
 using EvraTo.DataServices.Shared.Enumerations.Purchasing;
-using EvraTo.Framework.Common.IService.ModuleNavigation;
 using EvraTo.Framework.Common.Model.Purchasing;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using Sdcontracts.Enums.ProcurementBudget;
-using Contracts.Enums;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 {

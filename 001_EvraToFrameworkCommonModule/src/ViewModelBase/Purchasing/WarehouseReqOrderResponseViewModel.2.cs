@@ -1,5 +1,3 @@
-using Contracts.Enums;
-using Sdcontracts.Enums.ProcurementBudget;
 using System;
 using System.Collections.Generic;
 using EvraTo.Framework.Common.Model.Purchasing;

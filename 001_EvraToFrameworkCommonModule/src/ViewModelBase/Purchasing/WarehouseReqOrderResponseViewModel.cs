@@ -1,6 +1,4 @@
 using System;
-using Sdcontracts.Enums.ProcurementBudget;
-using Contracts.Enums;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 {

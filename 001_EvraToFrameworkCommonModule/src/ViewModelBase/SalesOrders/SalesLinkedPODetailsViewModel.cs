@@ -3,10 +3,8 @@ using System.Threading.Tasks;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.EntityPurchasing;
-using EvraTo.Framework.Common.Module.ViewModelBase.Account;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.Services.Purchasing;
 using INavigationService = EvraTo.Framework.Common.Services.INavigationService;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.SalesOrders

@@ -1,7 +1,6 @@
 using System;
 using System.Linq.Expressions;
 using GalaSoft.MvvmLight;
-using EvraTo.Framework.Common.Model.ErrorHandling;
 using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer;
 using EvraTo.Framework.Common.ViewModel;
 

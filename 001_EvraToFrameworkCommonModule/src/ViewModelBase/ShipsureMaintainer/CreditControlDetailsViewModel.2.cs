@@ -8,8 +8,6 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer;
 using EvraTo.Framework.Common.Model.ShipsureMaintainer;
 using Unity;
-using EvraTo.Framework.Common.Model.ShipSureOperator;
-using EvraTo.Framework.Common.Common;
 
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.ShipsureMaintainer

@@ -9,8 +9,6 @@ using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer;
 using System.ComponentModel;
 using EvraTo.Framework.Common.Model.ShipsureMaintainer;
 using Unity;
-using EvraTo.Framework.Common.Model.ShipSureOperator;
-using EvraTo.Framework.Common.Common;
 
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.ShipsureMaintainer

@@ -1,6 +1,4 @@
 using GalaSoft.MvvmLight.CommandWpf;
-using EvraTo.Framework.Common.Cancellation;
-using EvraTo.Framework.Common.Mapping.ShipsureMaintainer.CompanyMaintainer;
 using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer;
 using EvraTo.Framework.Common.Module.ViewModelBase.ShipsureMaintainer;
 using EvraTo.Framework.Common.Services;

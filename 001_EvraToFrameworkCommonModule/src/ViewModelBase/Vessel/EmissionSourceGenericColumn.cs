@@ -1,5 +1,4 @@
 using System;
-using EvraTo.Framework.Common.Basic;
 using EvraTo.Framework.Resource.Controls;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel

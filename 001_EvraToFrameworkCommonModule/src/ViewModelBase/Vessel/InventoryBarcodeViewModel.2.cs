@@ -1,6 +1,5 @@
 using System;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
-using EvraTo.Framework.Base;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Linq.Expressions;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
-using EvraTo.Framework.Common.Basic;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel

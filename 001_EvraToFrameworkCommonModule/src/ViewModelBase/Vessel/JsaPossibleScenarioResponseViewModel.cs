@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using EvraTo.Framework.Base;
 using EvraTo.Framework.Common.Model.Marine.JSA;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;

@@ -1,16 +1,11 @@
 using System.Linq;
 using EvraTo.DataServices.ShipSure.DAL.HelperClasses;
 using EvraTo.DataServices.Shared.Contracts.Crew;
-using EvraTo.DataServices.Shared.Contracts.Search;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
-using EvraTo.Framework.Common.Basic;
-using EvraTo.Framework.Common.Enum;
 using EvraTo.Framework.Common.Model.Marine.JSA;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.ViewModel;
 using Unity;
-using EvraTo.DataServices.Shared.Contracts.MetadataGateway;
-using EvraTo.DataServices.Shared.Contracts.Vessel.Jsa;
 using System.Collections.Generic;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel

@@ -1,5 +1,4 @@
 using System;
-using EvraTo.Framework.Base;
 using EvraTo.Framework.Common.Model.Marine.JSA;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;

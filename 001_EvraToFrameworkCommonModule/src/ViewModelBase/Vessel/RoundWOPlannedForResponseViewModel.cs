@@ -7,7 +7,6 @@ using EvraTo.DataServices.Shared;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.Routines;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
 {

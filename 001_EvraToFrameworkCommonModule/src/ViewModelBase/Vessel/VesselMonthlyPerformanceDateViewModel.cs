@@ -2,7 +2,6 @@ using System;
 using System.Windows.Markup;
 using EvraTo.Contracts.Custom.Performance;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Model.Entities;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel

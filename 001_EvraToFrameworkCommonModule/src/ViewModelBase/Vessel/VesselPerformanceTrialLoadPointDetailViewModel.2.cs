@@ -7,7 +7,6 @@ using Telerik.Windows.Data;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Services;
 
-using EvraTo.Contracts.DtoClasses.VesselPerformanceTrialTypes;
 using VesselPerformanceTrialLoadPointDetail = EvraTo.Framework.Common.Model.Marine.VesselComponentPerformance.VesselPerformanceTrialLoadPointDetail;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel

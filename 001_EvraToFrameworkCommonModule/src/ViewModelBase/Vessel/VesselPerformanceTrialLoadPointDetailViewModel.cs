@@ -1,4 +1,3 @@
-using EvraTo.Contracts.DtoClasses.VesselPerformanceTrialTypes;
 using EvraTo.Framework.Common.ViewModel;
 using VesselPerformanceTrialLoadPointDetail = EvraTo.Framework.Common.Model.Marine.VesselComponentPerformance.VesselPerformanceTrialLoadPointDetail;
 

@@ -10,7 +10,6 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.DataServices.ShipSure.DAL.HelperClasses;
 using EvraTo.DataServices.ShipSure.DAL.FactoryClasses;
 using EvraTo.DataServices.ShipSure.DAL.EntityClasses;
-using EvraTo.DataServices.ShipSure.DAL.CollectionClasses;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
 {

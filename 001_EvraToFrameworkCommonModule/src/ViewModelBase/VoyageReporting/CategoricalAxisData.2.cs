@@ -1,9 +1,6 @@
 using System;
 using System.Text;
 using Newtonsoft.Json;
-using EvraTo.Framework.Common.MessageContracts.RequestMessages.Custom.VoyageReporting;
-using EvraTo.Framework.Common.MessageContracts.ResponseMessages.Custom.VoyageReporting;
-using EvraTo.DataServices.Shared.SharedInterfaces.Vessel;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.DataServiceContracts.Custom;
 using EvraTo.Framework.Common.ViewModel;

@@ -1,7 +1,5 @@
 using System;
-using EvraTo.Contracts.Custom.Lookups;
 using EvraTo.Contracts.Custom.VoyageReporting;
-using EvraTo.Framework.Common.Constant.CustomLookupType;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 

@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
-using EvraTo.Framework.Common.Logging;
 using EvraTo.Framework.Common.Module.Helper.Data.Interface.GridView;
 using EvraTo.Framework.Common.ViewModel;
 

@@ -1,9 +1,4 @@
 using Telerik.Windows.Controls;
-using EvraTo.Framework.Common.Module.Commands;
-using EvraTo.Framework.Common.Module.Controller;
-using EvraTo.Framework.Common.Module.Event;
-using EvraTo.Framework.Common.Module.Events;
-using EvraTo.Framework.Common.Module.LocalizedResources;
 using EvraTo.Framework.Common.Module.ViewModel;
 using System.Windows;
 using System.Windows.Controls;
@@ -13,13 +8,10 @@ using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Messaging;
 using CommonServiceLocator;
 using Telerik.Windows.Controls;
-using EvraTo.Framework.Common.Module.Common.Constants;
 using static EvraTo.Framework.Common.Module.Messages;
 using EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.AssociateSupplier;
 using EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.RelatedCompanies;
 using EvraTo.Framework.Resource.Support;
-using EvraTo.DataServices.Shared.DTO.CompanySupplier;
-using EvraTo.DataServices.Shared.DTO.AuthUser;
 using EvraTo.DataServices.Shared.Common;
 using EvraTo.Framework.Resource.Controller;
 

@@ -1,6 +1,4 @@
 using System.Windows.Controls;
-using EvraTo.Framework.Common.Core.Infrastructure;
-using EvraTo.Framework.Common.Core.ViewModel.CompanyMaintainer;
 using EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Details;
 using EvraTo.Framework.Common.Shared;
 

@@ -1,13 +1,9 @@
-using EvraTo.Framework.Common.Module.Common.Constants;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Media.Animation;
 using GalaSoft.MvvmLight.Messaging;
 using Telerik.Windows.Controls;
-using EvraTo.Framework.Common.Module.Controller;
-using EvraTo.Framework.Common.Module.Event;
-using EvraTo.Framework.Common.Module.Events;
 using EvraTo.Framework.Common.Module.View;
 using EvraTo.Framework.Common.Module.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Documents;

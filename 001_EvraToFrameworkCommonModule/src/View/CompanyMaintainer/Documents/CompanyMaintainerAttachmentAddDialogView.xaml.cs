@@ -1,9 +1,3 @@
-using EvraTo.Framework.Common.Module.Common.Constants;
-using EvraTo.Framework.Common.Module.Common.Util;
-using EvraTo.Framework.Common.Module.Controller;
-using EvraTo.Framework.Common.Module.Event;
-using EvraTo.Framework.Common.Module.Events;
-using EvraTo.Framework.Common.Module.LocalizedResources;
 using EvraTo.Framework.Common.Module.View;
 using EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Documents;
 using System.Windows;
@@ -12,17 +6,11 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Media.Animation;
 using GalaSoft.MvvmLight.Messaging;
 using Telerik.Windows.Controls;
-using EvraTo.Framework.Common.Module.Common.Constants;
-using EvraTo.Framework.Common.Module.Event;
-using EvraTo.Framework.Common.Module.Events;
 using static EvraTo.Framework.Common.Module.Messages;
 using EvraTo.Framework.Common.Module.View;
 using EvraTo.Framework.Common.Module.ViewModel;
-using EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.CompanySupplierScope;
 using EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Documents;
 using EvraTo.Framework.Resource.Support;
-using EvraTo.DataServices.Shared.DTO.CompanySupplier;
-using EvraTo.DataServices.Shared.DTO.AuthUser;
 using EvraTo.DataServices.Shared.Common;
 using EvraTo.Framework.Resource.Controller;
 

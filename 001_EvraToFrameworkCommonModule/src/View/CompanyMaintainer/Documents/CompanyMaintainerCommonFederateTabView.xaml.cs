@@ -6,11 +6,8 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Media.Animation;
 using GalaSoft.MvvmLight.Messaging;
 using CommonServiceLocator;
-using EvraTo.Framework.Common.Module.Common.Constants;
 using EvraTo.Framework.Common.Module.View;
 using EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Documents;
-using EvraTo.DataServices.Shared.DTO.CompanySupplier;
-using EvraTo.DataServices.Shared.DTO.AuthUser;
 using EvraTo.DataServices.Shared.Common;
 using EvraTo.Framework.Resource.Controller;
 

@@ -1,7 +1,4 @@
 using Telerik.Windows.Controls;
-using EvraTo.Framework.Common.Module.Commands;
-using EvraTo.Framework.Common.Module.Controller;
-using EvraTo.Framework.Common.Module.Event;
 using EvraTo.Framework.Common.Module.ViewModel;
 using System.Windows;
 using System.Windows.Controls;
@@ -14,8 +11,6 @@ using Telerik.Windows.Controls;
 using static EvraTo.Framework.Common.Module.Messages;
 using EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.RelatedCompanies;
 using EvraTo.Framework.Resource.Support;
-using EvraTo.DataServices.Shared.DTO.CompanySupplier;
-using EvraTo.DataServices.Shared.DTO.AuthUser;
 using EvraTo.DataServices.Shared.Common;
 using EvraTo.Framework.Resource.Controller;
 

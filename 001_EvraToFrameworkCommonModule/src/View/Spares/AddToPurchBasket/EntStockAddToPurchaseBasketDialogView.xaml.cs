@@ -1,8 +1,5 @@
 using System.Windows.Controls;
-using SD.Tools.BCLExtensions.SystemRelated;
 using Telerik.Windows.Controls;
-using EvraTo.Framework.BusinessRuleCollection.Contracts;
-using EvraTo.Framework.BusinessRuleCollection.FormElement;
 namespace EvraTo.Framework.Common.Module.View.Spares.AddToPurchBasket
 {
     public partial class EntStockAddToPurchaseBasketDialogView : UserControl

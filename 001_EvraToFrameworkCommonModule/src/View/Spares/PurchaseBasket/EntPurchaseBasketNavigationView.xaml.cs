@@ -1,5 +1,4 @@
 using System.Windows.Controls;
-using SD.Tools.BCLExtensions.SystemRelated;
 namespace EvraTo.Framework.Common.Module.View.Spares.PurchaseBasket
 {
     public partial class EntPurchaseBasketNavigationView : UserControl

@@ -1,11 +1,9 @@
 #region Namespaces
 using System.Windows.Controls;
 using EvraTo.Framework.Common.Module.Provider;
-using EvraTo.Framework.Common.Module.ShortCut;
 using EvraTo.Framework.Common.Module.ViewModel.Voyage.PortCall;
 using SD.LLBLGen.Pro.ORMSupportClasses;
 using GalaSoft.MvvmLight.Messaging;
-using EvraTo.Messages;
 #endregion
 namespace EvraTo.Framework.Common.Module.View.Voyage.PortCall
 {

@@ -5,7 +5,6 @@ using EvraTo.DataServices.Shared.Contracts.Accounts;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
-using EvraTo.DataServices.Shared.Enumerations.OCRCore;
 using EvraTo.Framework.Common.Extensions;
 using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;

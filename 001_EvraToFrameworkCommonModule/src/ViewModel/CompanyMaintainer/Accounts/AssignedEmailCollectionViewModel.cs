@@ -10,11 +10,9 @@ using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer;
-using EvraTo.Framework.Common.Module.Resources;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.VolumeResultDetails;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
 {

@@ -8,11 +8,9 @@ using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Contracts.ShipCoreSetup;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Company.NodeJs;
-using EvraTo.Framework.Common.Model.Company.Request;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer;
 using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer.Request;
-using EvraTo.Framework.Common.Model.VetService;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModelBase.ShipsureMaintainer;
 

@@ -11,7 +11,6 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module.ViewModelBase.Purchasing;
 using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer;
 using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer.Request;
-using EvraTo.Framework.Common.Module.Patterns.Common;
 using EvraTo.Framework.Common.Module.ViewModelBase.ShipsureMaintainer;
 using static EvraTo.Framework.Common.Module.Statics.ShipsureMaintainerResources;
 

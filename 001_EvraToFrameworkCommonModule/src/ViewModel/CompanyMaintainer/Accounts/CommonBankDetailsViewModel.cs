@@ -5,7 +5,6 @@ using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel.Menu;
-using EvraTo.Framework.Common.Module.Statics;
 using EvraTo.Framework.Common.Module.ViewModelBase.Purchasing;
 using EvraTo.Framework.Common.Module.ViewModelBase.ShipsureMaintainer;
 using static EvraTo.Framework.Common.Module.Statics.ShipsureMaintainerResources;

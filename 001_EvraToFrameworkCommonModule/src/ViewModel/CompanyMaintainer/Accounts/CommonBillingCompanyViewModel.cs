@@ -7,7 +7,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Linq;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.Mapper;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Services;
 
@@ -20,12 +19,8 @@ using EvraTo.DataServices.Shared.Enumerations.Purchasing;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.Model.Purchasing;
-using EvraTo.Framework.Common.Model.FrameWork;
-using EvraTo.Framework.Common.Enumerations.Application;
 using EvraTo.Framework.Common.DataServices.CoreApiServices;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
-using EvraTo.DataServices.Shared.Enumerations.Lookups;
-using EvraTo.DataServices.Shared.Contracts.Yard;
 using EvraTo.Contracts.Custom.Purchasing;
 
 

@@ -9,10 +9,7 @@ using EvraTo.Contracts.Shipsure.CommonOCR;
 using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer;
 using EvraTo.Framework.Common.ViewModel;
 
-using EvraTo.Framework.Common.Module.Service.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Container;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
-using EvraTo.Framework.Common.Module.ViewModel.Scope;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelBase.CompanyMaintainer.Accounts;

@@ -1,7 +1,5 @@
 using System;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.Contracts.Vetting;
-using EvraTo.DataServices.Shared.Enumerations.Vetting;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.AssociateSupplier

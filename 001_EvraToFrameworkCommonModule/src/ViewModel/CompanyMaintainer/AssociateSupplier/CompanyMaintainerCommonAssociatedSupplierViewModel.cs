@@ -1,8 +1,6 @@
 using GalaSoft.MvvmLight;
-using GalaSoft.MvvmLight.DataAnnotations;
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.Framework.Common.MessageModel;
 using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModel.AttachSupplier;

@@ -3,8 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using EvraTo.Framework.Common.DynamicClass;
-using EvraTo.Framework.Common.Module.Patterns.Worklist;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
@@ -12,7 +10,6 @@ using EvraTo.Framework.Common.ViewModel.Menu;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.AuditLog
 {
-    using EvraTo.Framework.Common.Module.Patterns.Worklist;
     using EvraTo.Framework.Common.ViewModel.Menu;
     using MenuItem = EvraTo.Framework.Common.ViewModel.Menu.MenuItem;
     using System.Windows;
@@ -24,7 +21,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.AuditLog
     using System.Globalization;
     using EvraTo.Framework.Common.Module.Patterns.Tabs;
     using EvraTo.DataServices.Shared.Common;
-    using EvraTo.Contracts.Custom.LogEntry;
     using EvraTo.Framework.Common.Model;
     using EvraTo.Framework.Resource.Helpers;
     using Telerik.Windows.Documents.Spreadsheet.FormatProviders;

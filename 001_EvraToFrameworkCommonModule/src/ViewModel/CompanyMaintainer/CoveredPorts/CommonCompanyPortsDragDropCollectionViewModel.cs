@@ -5,13 +5,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.CoveredPort
     using System.Threading.Tasks;
     using System.Collections.Generic;
     using System;
-    using EvraTo.DataServices.Purchasing.DAL.DatabaseSpecific;
     using EvraTo.Framework.Common.Module.ViewModelBase;
     using EvraTo.Framework.Common.Services;
     using EvraTo.Framework.Common.ViewModel;
-    using EvraTo.DataServices.Purchasing.DAL.EntityClasses;
-    using EvraTo.DataServices.Resource;
-    using EvraTo.Frameworrk.Common.Model.Common.File;
     using EvraTo.Framework.Common.Model;
     using EvraTo.Contracts.DtoClasses;
     public partial class CommonCompanyPortsDragDropCollectionViewModel : SpecialisedObservableCollection<CompanyPortsViewModel>, IDropTarget

@@ -6,13 +6,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.CoveredPort
     using System.Threading;
     using System.Threading.Tasks;
     using GalaSoft.MvvmLight.Command;
-    using EvraTo.DataServices.Document.DAL.CustomEntities;
     using EvraTo.Framework.Common.Module.ViewModelBase;
     using EvraTo.Framework.Common.Services;
     using EvraTo.Framework.Common.ViewModel;
-    using EvraTo.DataServices.Purchasing.DAL.CustomEntities;
-    using EvraTo.DataServices.Resource;
-    using EvraTo.Frameworrk.Common.Model.Common.File;
     using EvraTo.Framework.Common.Model;
     using EvraTo.Contracts.DtoClasses;
     using EvraTo.Framework.Common.Model.Purchasing;

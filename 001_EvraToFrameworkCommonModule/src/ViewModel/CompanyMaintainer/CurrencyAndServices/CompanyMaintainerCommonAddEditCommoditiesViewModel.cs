@@ -10,7 +10,6 @@ using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Model.Purchasing;
-using EvraTo.Framework.Common.Module.ViewModel.Masters;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 

@@ -24,7 +24,6 @@ using EvraTo.Framework.Common.Model.Company.NodeJs;
 using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer;
 using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer.Request;
 using EvraTo.DataServices.Shared;
-using EvraTo.Framework.Common.Module.ViewModel.Module;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Details
 {

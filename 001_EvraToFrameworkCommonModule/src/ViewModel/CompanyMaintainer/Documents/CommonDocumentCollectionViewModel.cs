@@ -5,14 +5,11 @@ using System.Threading;
 using System.Threading.Tasks;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Contracts.Custom.Purchasing;
-using EvraTo.Framework.Common.Factory;
 using EvraTo.Framework.Common.Helpers;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.DocumentAPI;
 using EvraTo.Framework.Common.Model.Icons;
-using EvraTo.Framework.Common.Resource;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.DataStore;
 using EvraTo.Framework.Common.ViewModel.Menu;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Documents

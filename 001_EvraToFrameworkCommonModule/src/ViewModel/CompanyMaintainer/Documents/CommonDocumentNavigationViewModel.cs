@@ -11,7 +11,6 @@ using EvraTo.Framework.Common.Model.DocumentAPI;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Model.Marine.Document;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.DataStore;
 
 
 namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Documents

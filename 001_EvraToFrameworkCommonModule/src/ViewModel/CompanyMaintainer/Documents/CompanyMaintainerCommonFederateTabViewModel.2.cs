@@ -5,7 +5,6 @@ using System.Configuration;
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Module.Utilities;
 using EvraTo.Framework.Common.Model.VUtilities;
 using DataServices = EvraTo.DataServices.Shared;
 using CefSharp;

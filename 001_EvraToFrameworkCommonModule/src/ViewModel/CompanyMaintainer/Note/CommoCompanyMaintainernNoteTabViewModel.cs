@@ -6,7 +6,6 @@ using GalaSoft.MvvmLight.Command;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.MessageTypes;
-using EvraTo.Framework.Common.Model.MessageTypes.UserAccounts;
 using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer;
 using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer.Request;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;

@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Procurement
     using System.Threading;
     using System.Threading.Tasks;
 
-    using Enumeration;
+    using static Enumeration;
 
     using GalaSoft.MvvmLight.Command;
 

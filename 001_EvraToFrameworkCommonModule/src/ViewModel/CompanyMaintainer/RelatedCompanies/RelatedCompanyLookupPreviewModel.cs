@@ -13,7 +13,6 @@ using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer.Request;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.DataServices.Shared.Extensions;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.RelatedCompanies
 {

@@ -9,8 +9,6 @@ using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Data.Finance;
-using EvraTo.Framework.Common.ViewModel.Data.Finance.AccountsReceivable;
 
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Data.FinanceOverview

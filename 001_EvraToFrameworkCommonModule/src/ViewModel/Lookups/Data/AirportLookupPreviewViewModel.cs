@@ -11,8 +11,6 @@ using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.Model.Crew;
 using System.Windows;
 using EvraTo.DataServices.Shared.Contracts.Purchasing;
-using EvraTo.Framework.Common.Module.ViewModel.Common;
-using EvraTo.Framework.Common.ViewModel.Base;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
 {

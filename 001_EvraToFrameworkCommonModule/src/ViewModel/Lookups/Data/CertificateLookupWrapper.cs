@@ -7,7 +7,6 @@ using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Contracts.Crew;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Common;
-using EvraTo.Framework.Common.ViewModel.Base;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
 {

@@ -8,8 +8,6 @@ using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Common;
-using EvraTo.Framework.Common.Model.Common.Request;
-using EvraTo.Framework.Common.Module.ViewModel.Accounts.AccountQuery;
 using EvraTo.Framework.Common.Module.ViewModel.Vessel;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using EvraTo.DataServices.ShipSure.DAL.EntityClasses;
-using EvraTo.Framework.Common.Module.Helper.VoyageReporting;
 using EvraTo.Framework.Common.Module.Model.Randomisers;
 using EvraTo.Framework.Common.ViewModel;
 

@@ -7,7 +7,6 @@ using EvraTo.Contracts.Custom.VoyageReporting;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
 using EvraTo.Framework.Common.Model.Common;
-using EvraTo.Framework.Common.Module.Helper.VoyageReporting;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
 

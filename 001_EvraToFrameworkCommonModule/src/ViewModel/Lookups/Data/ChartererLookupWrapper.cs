@@ -1,5 +1,4 @@
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.Framework.Common.Module.Helper.VoyageReporting;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;

@@ -11,7 +11,6 @@ using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer.Request
 using EvraTo.Framework.Common.ViewModel;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using System.Collections.Generic;
-using EvraTo.Framework.Common.ViewModel.Base;
 using System;
 using System.Threading;
 

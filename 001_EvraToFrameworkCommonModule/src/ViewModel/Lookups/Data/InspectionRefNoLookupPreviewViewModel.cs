@@ -1,5 +1,3 @@
-using EvraTo.DataServices.Shared.Contracts.Vetting;
-using EvraTo.Framework.Common.Module.Helper.VoyageReporting;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
 using System;

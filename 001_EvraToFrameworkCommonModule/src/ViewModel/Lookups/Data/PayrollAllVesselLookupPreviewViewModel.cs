@@ -8,11 +8,8 @@ using EvraTo.DataServices.Shared.Contracts;
 using System;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
 using EvraTo.Framework.Common.Model.Common;
-using EvraTo.DataServices.Shared.Contracts.Banking;
-using EvraTo.Framework.Common.Model.Kpi;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using static CommonServiceLocator.ServiceLocator;
-using EvraTo.Framework.Common.IService;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
 {

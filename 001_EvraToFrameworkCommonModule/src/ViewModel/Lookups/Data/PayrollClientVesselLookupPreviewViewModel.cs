@@ -7,7 +7,6 @@ using System.Linq;
 using EvraTo.DataServices.Shared.Contracts;
 using System;
 using EvraTo.Contracts.Custom.GrossPayroll;
-using EvraTo.Framework.Common.ViewModel.DD;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 

@@ -7,7 +7,6 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Model.Crew;
 using EvraTo.Framework.Common.Model.Marine.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.Framework.Common.ViewModel.Base;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
 {

@@ -8,7 +8,6 @@ using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Crew;
 using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Base;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
 {

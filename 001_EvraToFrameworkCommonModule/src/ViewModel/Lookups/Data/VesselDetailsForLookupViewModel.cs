@@ -1,10 +1,5 @@
 using System;
-using EvraTo.Framework.Common.CustomAttribute;
-using EvraTo.Framework.Common.CustomAttributes;
 using EvraTo.Framework.Common.DataServices;
-using EvraTo.Framework.Common.DataServices.Interface;
-using EvraTo.Framework.Common.Helper;
-using EvraTo.Framework.Common.Module.Resources;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.ViewModel;
 

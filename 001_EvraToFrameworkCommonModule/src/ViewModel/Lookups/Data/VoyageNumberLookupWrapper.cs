@@ -1,6 +1,5 @@
 using System.ComponentModel.DataAnnotations;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.ContractWrapper.Common;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace  EvraTo.Framework.Common.Module.ViewModel.Lookups.Data

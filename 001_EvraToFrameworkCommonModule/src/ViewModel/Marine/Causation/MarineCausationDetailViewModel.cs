@@ -4,8 +4,6 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Vessel;
 using System.Linq.Expressions;
-using EvraTo.Framework.Common.Event;
-using EvraTo.Framework.Common.Security;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;

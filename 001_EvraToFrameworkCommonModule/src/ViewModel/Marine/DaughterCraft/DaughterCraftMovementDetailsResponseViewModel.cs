@@ -10,8 +10,6 @@ using GalaSoft.MvvmLight.Command;
 
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Repository;
-using EvraTo.Framework.Common.Security;
 using EvraTo.Framework.Resource;
 using EvraTo.Framework.Common.Model.Marine.DaughterCraft;
 

@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.Model.Marine.DaughterCraft;
-using EvraTo.Framework.Common.Module.ViewModel.Common;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.ModuleNavigation.VoyageReporting;
 using EvraTo.Framework.Common.Services;

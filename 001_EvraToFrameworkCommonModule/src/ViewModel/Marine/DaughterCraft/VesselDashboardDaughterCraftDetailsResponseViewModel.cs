@@ -9,7 +9,6 @@ using GalaSoft.MvvmLight.Command;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using System.Collections.Generic;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
-using EvraTo.Framework.Common.Filter;
 using EvraTo.Contracts.Custom.DefectManager;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using Telerik.Windows.Controls;

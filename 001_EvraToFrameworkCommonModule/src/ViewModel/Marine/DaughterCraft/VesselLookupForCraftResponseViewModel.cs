@@ -5,7 +5,6 @@ using EvraTo.Framework.Common.ViewModel;
 
 using EvraTo.Framework.Common.Model.DryDocking;
 
-using EvraTo.Framework.Common.Model.Marine.DryDocking;
 using EvraTo.Framework.Common.Model.Marine.DaughterCraft;
 
 using EvraTo.DataServices.Shared.Enumerations.Vessel;

@@ -1,13 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using EvraTo.Framework.Common.ErrorHandlers;
 using EvraTo.Framework.Common.Model.DryDocking;
 using EvraTo.Framework.Common.Model.Marine.DaughterCraft;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
-using EvraTo.Framework.Common.Model.Marine.DryDocking;
 using EvraTo.Framework.Common.Model.Vessel;
 using EvraTo.Framework.Common.Module.ViewModel.DaughterCraft;
 

@@ -4,7 +4,6 @@ using GalaSoft.MvvmLight.Messaging;
 using System;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
-using EvraTo.DataServices.Shared.Enumerations.WorkOrder;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Marine.DrillCampaignMaintainer;
 using EvraTo.Framework.Common.Model.VesselSharedService;

@@ -7,8 +7,6 @@ using EvraTo.DataServices.Shared.Enumerations.Vessel;
 
 using EvraTo.Framework.Common.Model.Marine.LubeOilConsumption;
 using System.Linq.Expressions;
-using EvraTo.Framework.Common.Event;
-using EvraTo.Framework.Common.Security;
 using EvraTo.DataServices.Shared.Enumerations;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Marine.LubeOilConsumption

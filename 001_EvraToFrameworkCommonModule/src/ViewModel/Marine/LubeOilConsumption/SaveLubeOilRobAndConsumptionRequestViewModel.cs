@@ -2,10 +2,7 @@ using System;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.DataServices.Shared.Contracts;
-using EvraTo.Framework.Common.Message.Marine.LubeOilConsumption;
 using EvraTo.Framework.Common.Model.Marine.LubeOilConsumption;
-using EvraTo.Framework.Common.Module.Framework;
-using EvraTo.Framework.Common.Module.View.Marine.LubeOilConsumption;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 

@@ -1,13 +1,5 @@
 using System;
-using EvraTo.Framework.Common.Enums.Marine;
-using EvraTo.Framework.Common.Enums.SessionState;
-using EvraTo.Framework.Common.Message.ApplicationPMS;
-using EvraTo.Framework.Common.Message.Marine.LubeOilConsumption;
-using EvraTo.Framework.Common.Model.ApplicationPMS;
 using EvraTo.Framework.Common.Model.Marine.LubeOilConsumption;
-using EvraTo.Framework.Common.Module.Framework;
-using EvraTo.Framework.Common.Module.View.DesktopAlert;
-using EvraTo.Framework.Common.Module.View.Marine.LubeOilConsumption;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource.GeneralMessages.DesktopAlert;

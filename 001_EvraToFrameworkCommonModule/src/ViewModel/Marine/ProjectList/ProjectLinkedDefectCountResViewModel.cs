@@ -1,15 +1,9 @@
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.Contracts.RemoteServices;
 using EvraTo.DataServices.Shared.Enumerations.Common;
-using EvraTo.Framework.Common.Constants;
-using EvraTo.Framework.Common.ExtensionMethods;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
-using EvraTo.Framework.Common.Module.Views.CPMS.Common;
-using EvraTo.Framework.Common.Resource;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Operation.Resource;
 using EvraTo.Framework.Resource.Marine;
 using CPMSCommonContracts = EvraTo.DataServices.Shared.Contracts.Common;
 using MarineCornerstoneDependency = EvraTo.DataServices.Shared.Dependency.Marine.MarineCornerstone.General;
@@ -20,20 +14,10 @@ using System.Windows;
 using ProductConstants = EvraTo.Framework.Common.Constants.ProductConstants;
 using EvraTo.DataServices.Shared.Enumerations.Marine;
 using Contracts = EvraTo.Contracts.Custom.RFQ;
-using EvraTo.Framework.Common.Module.Views.Marine.Favorites;
-using EvraTo.Framework.Common.Module.ViewModel.Common.SearchControl;
-using EvraTo.Framework.Common.Module.Views.Operation.PTW;
-using EvraTo.Framework.Common.Module.Views.Operation.Hotwork;
-using EvraTo.Framework.Common.Module.Views.Operation.ConfinedSpace;
 using View = EvraTo.Framework.Common.Module.Views.OnShore.Survey;
-using EvraTo.Framework.Common.Helper;
-using EvraTo.DataServices.Shared.Dependency.Marine.Filtering;
 using MarineCornerstoneDepen = EvraTo.DataServices.Shared.Dependency.Marine.MarineCornerstone.General;
 using EvraTo.Contracts.Custom.Catalogue;
-using EvraTo.Framework.Common.Module.ViewModel.Common.Catalogue;
-using EvraTo.Framework.Common.Module.Views.CPMS.Masters;
 using System.Windows.Controls;
-using EvraTo.Framework.Common.Module.Views.CatalogueManager;
 using CPMSContracts = EvraTo.DataServices.Shared.Contracts.CPMS;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Marine.ProjectList

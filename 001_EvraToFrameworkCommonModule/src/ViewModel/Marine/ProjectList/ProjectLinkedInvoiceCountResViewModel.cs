@@ -3,25 +3,14 @@ using System;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
-using EvraTo.Framework.Common.Resource;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using CPMSCommonContracts = EvraTo.DataServices.Shared.Contracts.Common;
 using MarineCornerstoneDependency = EvraTo.DataServices.Shared.Dependency.Marine.MarineCornerstone.General;
 using Model=EvraTo.Framework.Common.Model.Marine.ProjectList;
-using EvraTo.Framework.Common.Module.Views.Marine.Favorites;
-using EvraTo.Framework.Common.Module.ViewModel.Common.SearchControl;
-using EvraTo.Framework.Common.Module.Views.Operation.PTW;
-using EvraTo.Framework.Common.Module.Views.Operation.Hotwork;
-using EvraTo.Framework.Common.Module.Views.Operation.ConfinedSpace;
 using View = EvraTo.Framework.Common.Module.Views.OnShore.Survey;
-using EvraTo.Framework.Common.Helper;
-using EvraTo.DataServices.Shared.Dependency.Marine.Filtering;
 using MarineCornerstoneDepen = EvraTo.DataServices.Shared.Dependency.Marine.MarineCornerstone.General;
 using EvraTo.Contracts.Custom.Catalogue;
-using EvraTo.Framework.Common.Module.ViewModel.Common.Catalogue;
-using EvraTo.Framework.Common.Module.Views.CPMS.Masters;
-using EvraTo.Framework.Common.Module.Views.CatalogueManager;
 namespace EvraTo.Framework.Common.Module.ViewModel.Marine.ProjectList
 {
     public partial class ProjectLinkedInvoiceCountResViewModel : BaseEntityWrapper<EvraTo.Framework.Common.Model.ProjectLinkedInvoiceCountRes>

@@ -7,7 +7,6 @@ using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Contracts.Custom.Common;
 using EvraTo.Contracts.Custom.DefectManager;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.DataServices.Shared.Enumerations.Application;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common;

@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.Common;
 using EvraTo.Contracts.Custom.DefectManager;
 using EvraTo.Framework.Common;
-using EvraTo.Framework.Common.Expander;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.Services;

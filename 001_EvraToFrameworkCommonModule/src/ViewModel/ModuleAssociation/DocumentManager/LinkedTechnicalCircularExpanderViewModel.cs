@@ -5,7 +5,6 @@ using System.Windows;
 using System.Windows.Controls;
 using EvraTo.Contracts.Custom.Common;
 using EvraTo.Framework.Common.Model.DocumentManager;
-using EvraTo.Framework.Common.Module.ViewModel.Common;
 using EvraTo.Framework.Common.Module.ViewModel.DefectManager;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.Services;

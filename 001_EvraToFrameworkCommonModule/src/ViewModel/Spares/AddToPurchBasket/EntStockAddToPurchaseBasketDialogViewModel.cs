@@ -1,5 +1,4 @@
 using EvraTo.Contracts.Custom.EntityPurchasing;
-using EvraTo.Contracts.Enums.ShipSure;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Finance;
 using EvraTo.Framework.Common.Model.Purchasing;

@@ -1,4 +1,3 @@
-using EvraTo.Contracts.Enums.ShipSure;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services.Default;

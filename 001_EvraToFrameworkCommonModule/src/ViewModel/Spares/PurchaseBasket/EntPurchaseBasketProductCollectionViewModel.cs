@@ -4,17 +4,12 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using EvraTo.DataServices.Shared.DAL.ItemEntityNavigator;
-using EvraTo.DataServices.Shared.DAL.Purchasing;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Purchasing;
 using EvraTo.Framework.Common.Model.Security;
 using EvraTo.Framework.Common.ModelBase.Item;
-using EvraTo.Framework.Common.Module.ViewModelBase.Item;
 using EvraTo.Framework.Common.Module.ViewModelBase.Purchasing;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Services.ModelService;
-using EvraTo.Framework.Common.Services.Navigation.ModuleNavigation;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Spares.PurchaseBasket

@@ -2,19 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Unity;
-using EvraTo.Framework.Common.Helper;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Approval;
 using EvraTo.Framework.Common.Model.Common;
-using EvraTo.Framework.Common.Model.Marine.Voyage;
 using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
-using EvraTo.Framework.Common.Utility;
-using EvraTo.Framework.Common.Validators;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource;
 using EvraTo.Framework.Common.Services;
 using G = EvraTo.Framework.Common.Model.Marine.VoyageReporting;
-using EvraTo.DataServices.Shared.DTO.Voyage.VoyageReporting;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
 {

@@ -8,7 +8,6 @@ using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
 using EvraTo.Framework.Common.Module;
 using EvraTo.Framework.Common.Model.Security;
 using EvraTo.Framework.Common.ModuleNavigation.VoyageReporting;
-using EvraTo.Framework.Common.Resource;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using GalaSoft.MvvmLight.Command;

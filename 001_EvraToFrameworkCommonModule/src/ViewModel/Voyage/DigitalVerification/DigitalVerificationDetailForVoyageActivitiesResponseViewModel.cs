@@ -7,9 +7,6 @@ using Telerik.Windows.Controls.GridView;
 using Telerik.Windows.Data;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Base;
-using EvraToDataWebAPIComponentNS;
-using EvraToDataWebAPIDALNameSpace;
 using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification

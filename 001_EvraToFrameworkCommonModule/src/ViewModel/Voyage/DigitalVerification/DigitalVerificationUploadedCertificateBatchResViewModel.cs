@@ -15,14 +15,11 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
 using EvraTo.Framework.Common.Events;
 using EvraTo.Framework.Common.ModuleNavigation.VoyageReporting;
-using EvraTo.Framework.Common.ViewModelBase;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Constants;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
 using EvraTo.Contracts;
 using EvraTo.Framework.Resource.Language;
-using EvraTo.Framework.Model;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
 {

@@ -7,21 +7,16 @@ using GalaSoft.MvvmLight.Command;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Data;
 using Telerik.Windows.Controls.GridView;
-using EvraTo.Framework.Common.Cache;
-using EvraTo.Framework.Common.Infrastructure;
 using System.Reflection;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Resource;
 using Sdcontracts;
-using EvraTo.DataServices.Contracts;
 using EvraTo.Framework.Common.Services;
 using static EvraTo.Framework.Common.Services.UserActionConfirmation;
 using System.Windows.Interop;
 using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.TemplateProviders;
 using Unity;
-using EvraTo.Framework.Common.Behaviors;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
 {

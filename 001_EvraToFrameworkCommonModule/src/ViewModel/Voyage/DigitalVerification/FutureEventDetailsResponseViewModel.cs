@@ -12,10 +12,8 @@ using EvraTo.Framework.Common.ViewModel;
 
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Module.ViewModelBase.VoyageReporting;
-using EvraTo.Framework.Common.Module.ViewModelBase.VoyageInterface;
 using EvraTo.Framework.Resource;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Contracts.Custom.VoyageReporting.Request;
 using EvraTo.Contracts.Enums;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
 using EvraTo.Contracts.Custom.VoyageReporting.EBoreport;

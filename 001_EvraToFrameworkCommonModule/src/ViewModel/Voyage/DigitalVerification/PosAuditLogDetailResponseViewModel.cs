@@ -1,6 +1,5 @@
 using System;
 using SD.LLBLGen.Pro.ORMSupportClasses;
-using EvraTo.DataServices.Shared.Extensions;
 using EvraTo.Framework.Common.Model.Marine;
 using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
 using EvraTo.Framework.Common.ViewModel;

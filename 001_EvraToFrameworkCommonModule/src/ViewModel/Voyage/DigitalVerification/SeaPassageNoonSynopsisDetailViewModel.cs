@@ -1,15 +1,11 @@
 using System;
 using System.Linq;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.Framework.Common.Exception;
-using EvraTo.Framework.Common.Helper;
 using EvraTo.Framework.Common.Model.Marine.Navigation;
 using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Validation;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource.Helpers;
-using EvraTo.Framework.Services.Voyage.Report.RPT;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
 {

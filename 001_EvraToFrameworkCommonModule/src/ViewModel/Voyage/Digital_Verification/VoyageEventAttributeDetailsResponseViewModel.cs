@@ -3,23 +3,12 @@ using System.Linq;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Services;
-using SD.Tools.BCLExtensions.CollectionRelated;
 using System.Linq.Expressions;
-using EvraTo.Framework.Common.Exceptions;
 using EvraTo.Framework.Resource;
 using System.Management;
-using EvraTo.AuthSPService;
-using EvraTo.ShipSureSQLMonitorDataService;
 using System.Windows.Forms;
-using EvraTo.Framework.Common.Model.Marine.ShipSMF;
-using EvraTo.Framework.Common.Model.Marine.AuditManagement;
 using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
-using EvraTo.Framework.Common.Model.Marine.ShipSureDataTransfer;
-using EvraTo.Framework.Common.Model.Marine.FormBuilder;
 using Newtonsoft.Json;
-using EvraTo.Framework.Common.Model.Voyage.Standing_Order;
-using EvraTo.Framework.Common.Model.Voyage.Confidential_Report;
-using EvraTo.Framework.Common.Model.Voyage.Voyage_MRV;
 namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.Digital_Verification
 {
 	public partial class VoyageEventAttributeDetailsResponseViewModel : BaseEntityWrapper<VoyageEventAttributeDetailsResponse>

@@ -17,12 +17,9 @@ using Telerik.Windows.Data;
 
 using EvraTo.Framework.Common.Services;
 
-using EvraTo.Framework.Common.Validation;
 using EvraTo.Framework.Resource;
 
-using EvraTo.Framework.Common.Module.View.Operation;
 
-using EvraTo.Framework.Common.Module.ViewModel.ReportSetting;
 using EvraTo.DataServices.ShipSure.DAL;
 using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
 using EvraTo.Framework.Common.Module.ViewModel.Voyage.ImportCII;

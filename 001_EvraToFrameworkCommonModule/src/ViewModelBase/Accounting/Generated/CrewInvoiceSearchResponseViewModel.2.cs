@@ -6,14 +6,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting.Generated
 	using System.Linq.Expressions;
 	using EvraTo.Framework.Common.ViewModel;
 	using EvraTo.Framework.Resource;
-	using EvraTo.Framework.Common.Module.ViewModel.Core;
 	using EvraTo.Framework.Common;
 	
 	using EvraTo.Framework.Common.Services;
 	using EvraTo.Framework.Common.Module;
 	
 	using EvraTo.DataServices.Shared.Enumerations.Accounts;
-	using EvraTo.Framework.Common.ViewModel.Dialog;
 	
 	/// <summary>
 	/// Wraps one crew invoice search row. Each property reads and writes straight through to

@@ -6,13 +6,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting.Generated
 	using System.Linq.Expressions;
 	using EvraTo.Framework.Common.ViewModel;
 	using EvraTo.Framework.Resource;
-	using EvraTo.Framework.Common.Module.ViewModel.Core;
 	using EvraTo.Framework.Common;
 	
 	using EvraTo.Framework.Common.Services;
 	using EvraTo.Framework.Common.Module;
 	
-	using EvraTo.Framework.Common.ViewModel.Dialog;
 	
 	/// <summary>
 	/// Wraps one row of per-vessel fixed asset counts. It uses the same write-through pattern: a

@@ -1,7 +1,6 @@
 using System;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Resources;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.Crew.Generated
 {

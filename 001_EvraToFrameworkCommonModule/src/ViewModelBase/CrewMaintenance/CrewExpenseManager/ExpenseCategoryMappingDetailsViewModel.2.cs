@@ -1,6 +1,5 @@
 using System;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Service.ExceptionHandler;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Model.CrewExpenses;

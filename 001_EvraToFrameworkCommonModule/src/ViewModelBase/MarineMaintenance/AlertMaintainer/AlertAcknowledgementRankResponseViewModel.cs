@@ -2,7 +2,6 @@ using GalaSoft.MvvmLight;
 using EvraTo.Framework.Common.Services;
 
 using System;
-using EvraTo.Framework.Common.Factories;
 using EvraTo.Framework.Common.Model.AlertMaintainer;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource.Resources.Message;

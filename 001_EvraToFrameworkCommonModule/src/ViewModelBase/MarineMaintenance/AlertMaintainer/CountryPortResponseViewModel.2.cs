@@ -6,7 +6,6 @@ using EvraTo.Framework.Common.Services;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using EvraTo.Framework.Common.Factories;
 using EvraTo.Framework.Common.Model.AlertMaintainer;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource.Resources.Message;

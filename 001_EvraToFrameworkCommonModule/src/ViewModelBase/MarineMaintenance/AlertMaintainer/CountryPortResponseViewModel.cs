@@ -5,7 +5,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using EvraTo.Framework.Common.Model.AlertMaintainer;
-using EvraTo.Framework.Common.ModuleNavigation.Parameters.PortPlanning;
 using EvraTo.Framework.Common.ViewModel;
 using telerik = Telerik.Windows.Controls;
 

@@ -1,14 +1,12 @@
 using GalaSoft.MvvmLight;
 using System;
 using EvraTo.Framework.Common.Model.Purchasing;
-using EvraTo.Framework.Common.Module.ViewModel.Framework.Common;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource;
 using System.Xml.Xsl;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.DataServices.Shared.Contracts.Purchasing;
 using EvraTo.Framework.Common.Module.ViewModelBase.Purchasing;
-using EvraTo.Framework.Common.Model.Purchasing.Behaviours;
 using GalaSoft.MvvmLight.Threading;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 

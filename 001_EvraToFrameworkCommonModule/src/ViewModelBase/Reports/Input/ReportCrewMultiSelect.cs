@@ -11,7 +11,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Reports.Input
     using EvraTo.Framework.Common.Module.ViewModelBase.Reports.Data;
     using EvraTo.Framework.Common.Services;
     using EvraTo.Framework.Common.ViewModel;
-    using EvraTo.Framework.Common.ViewModel.ReportMaintainer;
     using EvraTo.Framework.Resource;
     using EvraTo.Contracts.Custom.Reporting;
     using EvraTo.DataServices.Shared.Contracts.Common;

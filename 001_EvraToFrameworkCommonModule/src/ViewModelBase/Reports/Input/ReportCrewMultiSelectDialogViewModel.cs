@@ -10,7 +10,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Reports.Input
     using EvraTo.Contracts.Custom.Reporting;
     using EvraTo.Framework.Common.Model.ReportMaintainer;
     using EvraTo.Framework.Common.ViewModel;
-    using EvraTo.Framework.Common.ViewModel.ReportMaintainer;
     using EvraTo.Framework.Common.Module.ViewModelBase.Reports.Data;
 
     public partial class ReportCrewMultiSelectDialogViewModel : BaseNavigationViewModel

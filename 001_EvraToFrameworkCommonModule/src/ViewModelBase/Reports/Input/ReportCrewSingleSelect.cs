@@ -6,7 +6,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Reports.Input
     using GalaSoft.MvvmLight.Command;
     using EvraTo.Contracts.DtoClasses.ReportLightTypes;
     using EvraTo.Framework.Common.Services;
-    using EvraTo.Framework.Common.ViewModel.ReportMaintainer;
     using EvraTo.DataServices.Shared.Contracts.Common;
 
     public partial class ReportCrewSingleSelect : ReportInput

@@ -7,7 +7,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Reports.Input
     using GalaSoft.MvvmLight.Command;
     using EvraTo.Contracts.Custom.Reporting;
     using EvraTo.Framework.Common.Model.ReportMaintainer;
-    using EvraTo.Framework.Common.ViewModel.ReportMaintainer;
     using EvraTo.Framework.Common.ViewModel;
 
     public partial class ReportCrewSingleSelectDialogViewModel : BaseNavigationViewModel

@@ -1,6 +1,5 @@
 using GalaSoft.MvvmLight;
 using System;
-using EvraTo.DataServices.Shared.Enumerations.ChannelQueries;
 using EvraTo.DataServices.Shared.Enumerations.Purchasing;
 using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer;
 using EvraTo.Framework.Common.ViewModel;

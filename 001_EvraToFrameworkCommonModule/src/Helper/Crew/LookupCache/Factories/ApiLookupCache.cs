@@ -1,6 +1,5 @@
 using EvraTo.Framework.Common.Services;
 using CommonServiceLocator;
-using EvraTo.Framework.Common.Module.Lifetime.Interfaces;
 
 namespace EvraTo.Framework.Common.Module.Helper.Crew.LookupCache.Factories;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Microsoft.Practices.ObjectBuilder2;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.Framework.Common.Helper;
 using EvraTo.Framework.Common.Model.Marine.Common;
 using EvraTo.Framework.Common.Model.Marine.HazOcc;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;

@@ -17,8 +17,6 @@ using EvraTo.Framework.Common.Module.ViewModel.VesselEPermit;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
-using EvraTo.Framework.Common.ViewModel.Properties;
-using EvraTo.Framework.Common.ViewModel.Shared;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
 
