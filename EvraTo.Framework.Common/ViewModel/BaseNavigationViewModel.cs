@@ -179,9 +179,27 @@ namespace EvraTo.Framework.Common.ViewModel
         }
 
         /// <summary>
-        /// Initialises the model asynchronously; runs once, before the first refresh.
+        /// Initialises the model asynchronously; runs once, before the first refresh. By default it takes what
+        /// it needs from the parameter (<see cref="ExtractParameter"/>), then loads (<see cref="GetInitialiseAsync"/>).
         /// </summary>
-        public virtual Task InitialiseAsync(object parameter)
+        public virtual async Task InitialiseAsync(object parameter)
+        {
+            ExtractParameter(parameter);
+            await GetInitialiseAsync();
+        }
+
+        /// <summary>
+        /// Takes what the model needs from the parameter it is opened with.
+        /// </summary>
+        /// <param name="parameter">The parameter.</param>
+        protected virtual void ExtractParameter(object parameter)
+        {
+        }
+
+        /// <summary>
+        /// Loads what the model shows, once, when it is first opened.
+        /// </summary>
+        protected virtual Task GetInitialiseAsync()
         {
             return Task.FromResult<object>(null);
         }
