@@ -53,5 +53,16 @@ namespace EvraTo.Framework.Common.ViewModel
                 GroupChanged?.Invoke(this, EventArgs.Empty);
             }
         }
+    
+
+        /// <summary>
+        /// Drops the groupings, the selection and the subscribers.
+        /// </summary>
+        public void Cleanup()
+        {
+            GroupChanged = null;
+            _selectedDefinition = null;
+            Clear();
+        }
     }
 }

@@ -583,6 +583,17 @@ namespace EvraTo.Framework.Common.ViewModel
         }
 
         /// <summary>
+        /// Removes every item and the selection, leaving the items themselves as they are.
+        /// </summary>
+        public void ClearList()
+        {
+            _selectedItems.Clear();
+            _selectedItem = default(T);
+            Clear();
+            RaisePropertyChanged(nameof(SelectedItem));
+        }
+
+        /// <summary>
         /// Cleans up every item and removes them on the UI thread.
         /// </summary>
         public void CleanupItemsOnUI()

@@ -25,6 +25,7 @@ namespace EvraTo.Framework.Common.ViewModel.Menu
         private bool _isCheckable;
         private int _count;
         private bool _showCount;
+        private bool _isDirty;
 
         /// <summary>
         /// Creates a menu item.
@@ -160,8 +161,31 @@ namespace EvraTo.Framework.Common.ViewModel.Menu
             {
                 if (Set(() => IsChecked, ref _isChecked, value))
                 {
+                    IsDirty = true;
                     OnIsCheckedChanged(value);
                 }
+            }
+        }
+
+        /// <summary>
+        /// Gets whether the item, or one of its sub-items, has been checked or unchecked since the last
+        /// <see cref="ClearIsDirty"/>.
+        /// </summary>
+        public bool IsDirty
+        {
+            get { return _isDirty || _items.Any(i => i.IsDirty); }
+            private set { Set(() => IsDirty, ref _isDirty, value); }
+        }
+
+        /// <summary>
+        /// Takes the current checked states of the item and its sub-items as unchanged.
+        /// </summary>
+        public void ClearIsDirty()
+        {
+            IsDirty = false;
+            foreach (var item in _items)
+            {
+                item.ClearIsDirty();
             }
         }
 
