@@ -329,5 +329,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// Gets or sets VlkIdSource.
         /// </summary>
         public string VlkIdSource { get; set; }
+    
+
+        /// <summary>
+        /// Gets or sets the version of the inspection findings are linked from; null when not linking from an
+        /// inspection.
+        /// </summary>
+        public int? InspectionVersionNo { get; set; }
     }
 }
