@@ -540,23 +540,36 @@ namespace EvraTo.Framework.Common.ViewModel
                 .GetProperties(BindingFlags.Instance | BindingFlags.Public)
                 .Where(p => p.CanRead && p.GetIndexParameters().Length == 0)
                 .SelectMany(p => p.GetCustomAttributes(true).OfType<Attribute>()
-                    .Where(a => a is ValidationAttribute || a is NumberValidationAttribute)
+                    .Where(a => a is ValidationAttribute || a is NumberValidationAttribute || a is DateValidationAttribute)
                     .Select(a => new KeyValuePair<PropertyInfo, Attribute>(p, a)))
                 .ToArray());
-            foreach (var rule in rules)
+            foreach (var group in rules.GroupBy(r => r.Key, r => r.Value))
             {
-                var property = rule.Key;
-                var required = rule.Value as ValidationAttribute;
-                if (required != null)
+                var property = group.Key;
+                var attributes = group.ToArray();
+                ValidationRules[property.Name] = () =>
                 {
-                    ValidationRules[property.Name] = () => required.GetError(property.GetValue(this));
-                }
-                else
-                {
-                    var number = (NumberValidationAttribute)rule.Value;
-                    ValidationRules[property.Name] = () => number.GetError(property.GetValue(this), property.Name);
-                }
+                    var value = property.GetValue(this);
+                    return attributes.Select(a => GetAttributeError(a, value, property.Name)).FirstOrDefault(e => e != null);
+                };
             }
+        }
+
+        private static string GetAttributeError(Attribute attribute, object value, string propertyName)
+        {
+            var required = attribute as ValidationAttribute;
+            if (required != null)
+            {
+                return required.GetError(value);
+            }
+
+            var number = attribute as NumberValidationAttribute;
+            if (number != null)
+            {
+                return number.GetError(value, propertyName);
+            }
+
+            return ((DateValidationAttribute)attribute).GetError(value, propertyName);
         }
 
         private static T Snapshot(T entity)

@@ -18,6 +18,8 @@ namespace EvraTo.Tests.Core
             public string Name { get; set; }
 
             public decimal? Weight { get; set; }
+
+            public System.DateTime? Date { get; set; }
         }
 
         private sealed class OrderViewModel : BaseEntityWrapper<Order>
@@ -48,6 +50,16 @@ namespace EvraTo.Tests.Core
                     Entity.Weight = value;
                     RaisePropertyChanged(() => Weight);
                 }
+            }
+
+            [DateValidation(Destination = DateValidationType.MinimumDate, YearLimitType = DateLimitType.Limited, YearLimit = 1900,
+                MonthLimitType = DateLimitType.Limited, MonthLimit = 1, DayLimitType = DateLimitType.Limited, DayLimit = 1, SetTime = 0)]
+            [DateValidation(Destination = DateValidationType.MaximumDate, YearLimitType = DateLimitType.Limited, YearLimit = 3000,
+                MonthLimitType = DateLimitType.Limited, MonthLimit = 12, DayLimitType = DateLimitType.Limited, DayLimit = 31, SetTime = 24)]
+            public System.DateTime? Date
+            {
+                get { return Entity?.Date; }
+                set { Entity.Date = value; }
             }
 
             [DependsOn(nameof(Name))]
@@ -92,6 +104,20 @@ namespace EvraTo.Tests.Core
             model.Name = "A";
             model.Weight = null;
             Assert.True(model.Validate());
+        }
+
+        [Fact]
+        public void Date_rules_check_both_bounds()
+        {
+            var model = new OrderViewModel(new Order { Name = "A", Date = new System.DateTime(1899, 12, 31) });
+            Assert.False(model.Validate());
+            Assert.Contains("before", model["Date"]);
+
+            model.Date = new System.DateTime(3000, 12, 31, 23, 0, 0);
+            Assert.True(model.Validate());
+
+            model.Date = new System.DateTime(3001, 1, 1);
+            Assert.Contains("after", model["Date"]);
         }
 
         [Fact]
