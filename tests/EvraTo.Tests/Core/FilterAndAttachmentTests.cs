@@ -67,7 +67,7 @@ namespace EvraTo.Tests.Core
         }
 
         [Fact]
-        public void A_search_filters_by_the_text_and_clearing_removes_it()
+        public void ASearchFiltersByTheTextAndClearingRemovesIt()
         {
             var filter = new Filter();
             Assert.False(filter.SearchCommand.CanExecute(null));
@@ -84,7 +84,7 @@ namespace EvraTo.Tests.Core
         }
 
         [Fact]
-        public void Files_become_items_within_the_type_and_count_limits()
+        public void FilesBecomeItemsWithinTheTypeAndCountLimits()
         {
             var folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
             Directory.CreateDirectory(folder);

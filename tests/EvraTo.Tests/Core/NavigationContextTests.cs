@@ -19,7 +19,7 @@ namespace EvraTo.Tests.Core
         }
 
         [Fact]
-        public void A_design_constructor_gets_the_design_context()
+        public void ADesignConstructorGetsTheDesignContext()
         {
             var model = new DesignTimeViewModel();
 

@@ -81,7 +81,7 @@ namespace EvraTo.Tests.Core
         }
 
         [Fact]
-        public void A_change_is_followed_by_the_changes_of_its_dependents()
+        public void AChangeIsFollowedByTheChangesOfItsDependents()
         {
             var model = new OrderViewModel(new Order());
             var raised = new List<string>();
@@ -93,7 +93,7 @@ namespace EvraTo.Tests.Core
         }
 
         [Fact]
-        public void Attribute_rules_check_required_and_numeric_values()
+        public void AttributeRulesCheckRequiredAndNumericValues()
         {
             var model = new OrderViewModel(new Order { Weight = 1.234m });
 
@@ -107,7 +107,7 @@ namespace EvraTo.Tests.Core
         }
 
         [Fact]
-        public void Date_rules_check_both_bounds()
+        public void DateRulesCheckBothBounds()
         {
             var model = new OrderViewModel(new Order { Name = "A", Date = new System.DateTime(1899, 12, 31) });
             Assert.False(model.Validate());
@@ -121,7 +121,7 @@ namespace EvraTo.Tests.Core
         }
 
         [Fact]
-        public void Revert_puts_back_the_loaded_values_and_clears_dirty()
+        public void RevertPutsBackTheLoadedValuesAndClearsDirty()
         {
             var model = new OrderViewModel(new Order { Name = "Loaded" });
             model.Name = "Edited";
