@@ -10,6 +10,7 @@ using EvraTo.Framework.Common.Module.Model;
 using EvraTo.Framework.Common.ViewModel;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -3,6 +3,7 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Contracts.Custom.HazardousOccurrences;
 using System.Linq.Expressions;
 using EvraTo.Framework.Resource;
+using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

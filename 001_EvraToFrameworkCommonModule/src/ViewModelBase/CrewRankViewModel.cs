@@ -7,6 +7,7 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.DataServices.Shared.Contracts;
 using System;
 using EvraTo.Contracts.DtoClasses.CrewRankTypes;
+using EvraTo.DataServices.Shared.Enumerations.Crew;
 using Department = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.Department;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

@@ -17,6 +17,7 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Contracts.Custom.WorkAndRest;
 using EvraTo.DataServices.Shared.Contracts.Crew;
 using EvraTo.DataServices.Shared.Enumerations.Crew;
+using EvraTo.DataServices.Shared.Contracts;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

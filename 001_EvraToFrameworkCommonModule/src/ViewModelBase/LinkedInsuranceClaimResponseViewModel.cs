@@ -1,3 +1,5 @@
+using EvraTo.Framework.Common.ViewModel;
+
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     #region USING STATEMENTS

@@ -4,6 +4,7 @@ using EvraTo.DataServices.Shared.Enumerations;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource;
+using System.Collections.Generic;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -11,6 +11,7 @@ using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Enumerations.Document;
+using EvraTo.DataServices.Shared.Contracts;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

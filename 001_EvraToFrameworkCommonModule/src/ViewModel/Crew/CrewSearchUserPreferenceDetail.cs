@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using EvraTo.Framework.Common.Module.ViewModel.Crew.UserPreference.Interface;
 using EvraTo.Framework.Common.ViewModel.Data.Enumerations;
+using EvraTo.DataServices.Shared.Enumerations.Crew;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Crew
 {

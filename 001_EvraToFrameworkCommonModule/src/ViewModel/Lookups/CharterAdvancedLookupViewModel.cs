@@ -14,6 +14,7 @@ using EvraTo.DataServices.Shared.Enumerations.Crew;
 using System.Threading;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Enumerations.Common;
+using EvraTo.Framework.Common.Services;
 
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
