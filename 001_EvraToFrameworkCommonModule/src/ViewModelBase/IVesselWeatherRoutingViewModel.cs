@@ -1,0 +1,9 @@
+namespace EvraTo.Framework.Common.Module.ViewModelBase
+{
+    /// <summary>
+    /// Marks the view models that show vessel weather routing (alerts, status map, status tile).
+    /// </summary>
+    public interface IVesselWeatherRoutingViewModel
+    {
+    }
+}
