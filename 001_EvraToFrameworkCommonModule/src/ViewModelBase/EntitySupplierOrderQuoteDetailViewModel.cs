@@ -27,7 +27,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// This is called with the old and the new currency, and it decides whether a currency
         /// change is kept. While it is null, a currency change is accepted without any check.
         /// </summary>
-        public ChangeCurrency CheckCurrency;
+        public SupplierOrderQuoteDetailViewModel.ChangeCurrency CheckCurrency;
         #region WrapperProperties and PropertyMembers
 
         private string _orderStatusId;
