@@ -1,0 +1,16 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.Budget
+{
+    [DataContract]
+    public class OperationalChartAccPayScaleMappingRequest
+    {
+        [DataMember]
+        public string ChartHeaderId { get; set; }
+        [DataMember]
+        public bool IsFetchCrewRanks { get; set; }
+    }
+}

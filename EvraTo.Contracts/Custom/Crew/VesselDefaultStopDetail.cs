@@ -1,0 +1,18 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.Crew
+{
+    [DataContract]
+    public class VesselDefaultStopDetail
+    {
+        [DataMember]
+        public double? CrewPenalty { get; set; }
+        [DataMember]
+        public int? DurationInDays { get; set; }
+        [DataMember]
+        public int? FrequencyInDays { get; set; }
+    }
+}

@@ -1,0 +1,48 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Runtime.Serialization;
+using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.DataServices.Shared.Contracts.Fleet;
+using EvraTo.DataServices.Shared.Contracts.Purchasing;
+using EvraTo.DataServices.Shared.Enumerations;
+using EvraTo.DataServices.Shared.Enumerations.Common;
+
+namespace EvraTo.Contracts.Custom.EntityPurchasing
+{
+    [DataContract]
+    public class IssueEntityOrderRequest
+    {
+        [DataMember]
+        public string CompanyTypeId { get; set; }
+        [DataMember]
+        public string AccountingCompanyId { get; set; }
+        [DataMember]
+        public string CompanyId { get; set; }
+        [DataMember]
+        public string CountryId { get; set; }
+        [DataMember]
+        public string DeliveryAddressId { get; set; }
+        [DataMember]
+        public DateTime? DeliveryDate { get; set; }
+        [DataMember]
+        public bool IsEmailCommunication { get; set; }
+        [DataMember]
+        public bool IsManualDelivery { get; set; }
+        [DataMember]
+        public string ManualDeliveryAddress { get; set; }
+        [DataMember]
+        public string ManualDeliveryFAO { get; set; }
+        [DataMember]
+        public string ManualDeliveryPostCode { get; set; }
+        [DataMember]
+        public string ManualDeliveryTown { get; set; }
+        [DataMember]
+        public string Notes { get; set; }
+        [DataMember]
+        public string OrderNumber { get; set; }
+        [DataMember]
+        public string TransportMode { get; set; }
+    }
+}

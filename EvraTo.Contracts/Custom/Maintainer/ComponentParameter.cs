@@ -1,0 +1,28 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Runtime.Serialization;
+using EvraTo.Contracts.Custom.PMSLibrary;
+using EvraTo.Contracts.Custom.PlannedMaintenance;
+using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.DataServices.Shared.Enumerations.Vessel;
+
+namespace EvraTo.Contracts.Custom.Maintainer
+{
+    [DataContract]
+    public class ComponentParameter
+    {
+        [DataMember]
+        public string ParameterId { get; set; }
+        [DataMember]
+        public ComponentParameterDataType? ComponentParameterDatatype { get; set; }
+        [DataMember]
+        public string Param1 { get; set; }
+        [DataMember]
+        public string ParameterValue { get; set; }
+        [DataMember]
+        public bool IsMandatory { get; set; }
+        [DataMember]
+        public string ParameterName { get; set; }
+    }
+}

@@ -1,0 +1,38 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Runtime.Serialization;
+using EvraTo.DataServices.Shared.Enumerations;
+using EvraTo.DataServices.Shared.Utilities;
+
+namespace EvraTo.Contracts.Custom.PMSLibrary
+{
+    [DataContract]
+    public class GenericJobDescriptionResponse
+    {
+        [DataMember]
+        public string JobDescription { get; set; }
+        [DataMember]
+        public bool? ApproverRequired { get; set; }
+        [DataMember]
+        public bool? IsCritical { get; set; }
+        [DataMember]
+        public string JobDescriptionId { get; set; }
+        [DataMember]
+        public string JobGuidelineTemplateId { get; set; }
+        [DataMember]
+        public string JobGuidelineTemplateText { get; set; }
+        [DataMember]
+        public string JobId { get; set; }
+        [DataMember]
+        public string JobIntervalType { get; set; }
+        [DataMember]
+        public string JobIntervalTypeId { get; set; }
+        [DataMember]
+        public List<object> JobIntervalValues { get; set; }
+        [DataMember]
+        public string JobName { get; set; }
+        [DataMember]
+        public string JobType { get; set; }
+    }
+}

@@ -1,0 +1,22 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Runtime.Serialization;
+using EvraTo.DataServices.Shared;
+using EvraTo.Framework.Common.Model;
+
+namespace EvraTo.Contracts.Custom.PlannedMaintenance
+{
+    [DataContract]
+    public class RoundWOPlannedForResponse
+    {
+        [DataMember]
+        public List<RoundWOPlannedForDetail> ScheduleTasks { get; set; }
+        [DataMember]
+        public DateTime? DueDate { get; set; }
+        [DataMember]
+        public int? DueInterval { get; set; }
+        [DataMember]
+        public DateTime? RequestedPlannedForDate { get; set; }
+    }
+}

@@ -1,0 +1,26 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.PortPlanning
+{
+    [DataContract]
+    public class PortPlanningHeaderDetails
+    {
+        [DataMember]
+        public string ActivityName { get; set; }
+        [DataMember]
+        public string FullPortName { get; set; }
+        [DataMember]
+        public string OfficeName { get; set; }
+        [DataMember]
+        public DateTime? EndDate { get; set; }
+        [DataMember]
+        public DateTime? EndDateLabel { get; set; }
+        [DataMember]
+        public DateTime? StartDate { get; set; }
+        [DataMember]
+        public DateTime? StartDateLabel { get; set; }
+    }
+}

@@ -1,0 +1,32 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Runtime.Serialization;
+using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.Framework.Common.Model;
+
+namespace EvraTo.Contracts.Custom.Risk_Assessment
+{
+    [DataContract]
+    public class VesselRiskAssessmentList
+    {
+        [DataMember]
+        public decimal AverageResidualRisk { get; set; }
+        [DataMember]
+        public DateTime DueDate { get; set; }
+        [DataMember]
+        public int HazardNo { get; set; }
+        [DataMember]
+        public int MaxResidualRisk { get; set; }
+        [DataMember]
+        public string Originator { get; set; }
+        [DataMember]
+        public string RiskAssessmentVesselId { get; set; }
+        [DataMember]
+        public int RiskCount { get; set; }
+        [DataMember]
+        public string SystemArea { get; set; }
+        [DataMember]
+        public string WorkActivityDescription { get; set; }
+    }
+}

@@ -1,0 +1,27 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Runtime.Serialization;
+using EvraTo.Contracts.Custom.Crew;
+
+namespace EvraTo.Contracts.Custom.UserTask.DataTypes
+{
+    [DataContract]
+    public class ContactDetails
+    {
+        [DataMember]
+        public string Address { get; set; }
+        [DataMember]
+        public string AlternateNumber { get; set; }
+        [DataMember]
+        public string EmailAddress { get; set; }
+        [DataMember]
+        public string Firstname { get; set; }
+        [DataMember]
+        public string Number { get; set; }
+        [DataMember]
+        public string Surname { get; set; }
+        [DataMember]
+        public string Text { get; set; }
+    }
+}

@@ -1,0 +1,17 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Runtime.Serialization;
+using EvraTo.Contracts.DtoClasses;
+
+namespace EvraTo.Contracts.Custom.VoyageReporting
+{
+    [DataContract]
+    public class PortTugEventDetail
+    {
+        [DataMember]
+        public bool IsCargoAddedFromService { get; set; }
+        [DataMember]
+        public object PortEventDetail { get; set; }
+    }
+}

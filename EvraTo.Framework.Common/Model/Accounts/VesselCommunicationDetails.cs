@@ -1,0 +1,45 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Runtime.Serialization;
+using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.DataServices.Shared.Contracts.Vessel;
+using EvraTo.DataServices.Shared.Enumerations;
+using EvraTo.DataServices.Shared.Enumerations.Common;
+using EvraTo.DataServices.Shared.Enumerations.Vessel;
+using EvraTo.Framework.Common.Model.VesselDetails;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.ViewModel;
+
+namespace EvraTo.Framework.Common.Model.Accounts
+{
+    [DataContract]
+    public class VesselCommunicationDetails
+    {
+        [DataMember]
+        public bool ComPrimaryContact { get; set; }
+        [DataMember]
+        public DateTime ComExpiryDate { get; set; }
+        [DataMember]
+        public string ComId { get; set; }
+        [DataMember]
+        public string ComNumber { get; set; }
+        [DataMember]
+        public string ComProvider { get; set; }
+        [DataMember]
+        public DateTime ComStartDate { get; set; }
+        [DataMember]
+        public bool ComDeleted { get; set; }
+        [DataMember]
+        public string ComDesc { get; set; }
+        [DataMember]
+        public string CtyId { get; set; }
+        [DataMember]
+        public string VesId { get; set; }
+        [DataMember]
+        public string CmpName { get; set; }
+        [DataMember]
+        public string CtyName { get; set; }
+    }
+}

@@ -1,0 +1,66 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Runtime.Serialization;
+using EvraTo.Contracts.Custom.Crew;
+using EvraTo.Contracts.Custom.Vessel;
+using EvraTo.Contracts.Custom.WorkAndRest;
+using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.DataServices.Shared.Enumerations.Crew;
+using EvraTo.DataServices.Shared.Enumerations.Vessel;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.ViewModel;
+
+namespace EvraTo.Framework.Common.Model.Crew
+{
+    [DataContract]
+    public class CrewServiceDetailRequest
+    {
+        [DataMember]
+        public string VesId { get; set; }
+        [DataMember]
+        public string DepId { get; set; }
+        [DataMember]
+        public string FirstName { get; set; }
+        [DataMember]
+        public string LastName { get; set; }
+        [DataMember]
+        public string PcnNumber { get; set; }
+        [DataMember]
+        public int ConsiderDaysForPlannedCrew { get; set; }
+        [DataMember]
+        public DateTime? DateOfBirth { get; set; }
+        [DataMember]
+        public bool ExcludeTBARecords { get; set; }
+        [DataMember]
+        public bool IncludeInactiveCrews { get; set; }
+        [DataMember]
+        public bool IsConsideredPlannedCrew { get; set; }
+        [DataMember]
+        public List<int> SasIds { get; set; }
+        [DataMember]
+        public List<string> StsIds { get; set; }
+        [DataMember]
+        public string WrkId { get; set; }
+        [DataMember]
+        public string EmailAddress { get; set; }
+        [DataMember]
+        public bool IsCrewStructureApplicable { get; set; }
+        [DataMember]
+        public bool? IsSeafarer { get; set; }
+        [DataMember]
+        public string MiddleName { get; set; }
+        [DataMember]
+        public string RnkId { get; set; }
+        [DataMember]
+        public List<string> ServiceIDs { get; set; }
+        [DataMember]
+        public List<string> VesselIds { get; set; }
+        [DataMember]
+        public string CrewIds { get; set; }
+        [DataMember]
+        public List<string> SvlIds { get; set; }
+    }
+}

@@ -1,0 +1,33 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Runtime.Serialization;
+using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.ViewModel;
+
+namespace EvraTo.Framework.Common.Model.Crew
+{
+    [DataContract]
+    public class SeniorityBandingDetails
+    {
+        [DataMember]
+        public int FromYear { get; set; }
+        [DataMember]
+        public int? ToYear { get; set; }
+        [DataMember]
+        public string SeniorityBandingsId { get; set; }
+        [DataMember]
+        public int SeniorityType { get; set; }
+        [DataMember]
+        public decimal? Amount { get; set; }
+        [DataMember]
+        public string PayItemId { get; set; }
+        [DataMember]
+        public string RankDescription { get; set; }
+        [DataMember]
+        public string RankId { get; set; }
+        [DataMember]
+        public string SeniorityBandingsHeaderId { get; set; }
+    }
+}

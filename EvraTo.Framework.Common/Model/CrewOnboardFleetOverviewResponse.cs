@@ -1,0 +1,71 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Runtime.Serialization;
+using EvraTo.Contracts.Custom.CrewOnBoard;
+using EvraTo.DataServices.Shared.Contracts.Vessel;
+using EvraTo.DataServices.Shared.Enumerations;
+using EvraTo.DataServices.Shared.Enumerations.Vessel;
+using EvraTo.Framework.Common.Model.Marine.OnboardCrewing;
+using EvraTo.Framework.Common.ModuleNavigation.Common;
+using EvraTo.Framework.Common.ModuleNavigation.VoyageReporting;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.ViewModel;
+
+namespace EvraTo.Framework.Common.Model
+{
+    [DataContract]
+    public class CrewOnboardFleetOverviewResponse
+    {
+        [DataMember]
+        public List<AccountTransactionAmountOverview> CashToMaster { get; set; }
+        [DataMember]
+        public bool IsNextPositionAvailable { get; set; }
+        [DataMember]
+        public decimal? TotalConfirmedAllotmentAmount { get; set; }
+        [DataMember]
+        public List<object> TotalDeductions { get; set; }
+        [DataMember]
+        public List<object> TotalEarnings { get; set; }
+        [DataMember]
+        public CashAccountOverview TotalSpending { get; set; }
+        [DataMember]
+        public string VesselBaseCurrency { get; set; }
+        [DataMember]
+        public DateTime? VesselBuiltDate { get; set; }
+        [DataMember]
+        public string VesselCoyId { get; set; }
+        [DataMember]
+        public string VesselDescription { get; set; }
+        [DataMember]
+        public string VesselId { get; set; }
+        [DataMember]
+        public string VesselName { get; set; }
+        [DataMember]
+        public decimal? CIIAttainedValue { get; set; }
+        [DataMember]
+        public string CIIRatingColor { get; set; }
+        [DataMember]
+        public string CIIRatingGrade { get; set; }
+        [DataMember]
+        public decimal CIIRatingValue { get; set; }
+        [DataMember]
+        public string GHGRating { get; set; }
+        [DataMember]
+        public string GHGRatingBackgroundColor { get; set; }
+        [DataMember]
+        public string GHGRatingFontColor { get; set; }
+        [DataMember]
+        public string PLKIDRecordType { get; set; }
+        [DataMember]
+        public decimal? RightShipValue { get; set; }
+        [DataMember]
+        public string VoiRatingColor { get; set; }
+        [DataMember]
+        public string VoiRatingId { get; set; }
+        [DataMember]
+        public string VoiRatingImpact { get; set; }
+        [DataMember]
+        public int? VoiRatingValue { get; set; }
+    }
+}

@@ -1,0 +1,15 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Runtime.Serialization;
+using EvraTo.Contracts.Custom.Common;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.ViewModel;
+
+namespace EvraTo.Framework.Common.Model.DocumentAPI
+{
+    [DataContract]
+    public class InvoiceOrderLineDetails
+    {
+    }
+}

@@ -1,0 +1,64 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Runtime.Serialization;
+using EvraTo.DataServices.Shared.Enumerations;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.ViewModel;
+
+namespace EvraTo.Framework.Common.Model.DocumentManager
+{
+    [DataContract]
+    public class DocManFileResponse
+    {
+        [DataMember]
+        public string Criticality { get; set; }
+        [DataMember]
+        public string DatId { get; set; }
+        [DataMember]
+        public string DmId { get; set; }
+        [DataMember]
+        public int? DmLabelTypeId { get; set; }
+        [DataMember]
+        public string DmcId { get; set; }
+        [DataMember]
+        public string DmfDocRefNo { get; set; }
+        [DataMember]
+        public string DmfId { get; set; }
+        [DataMember]
+        public string EttId { get; set; }
+        [DataMember]
+        public string FileName { get; set; }
+        [DataMember]
+        public decimal? FileSize { get; set; }
+        [DataMember]
+        public string FileStatus { get; set; }
+        [DataMember]
+        public string FileType { get; set; }
+        [DataMember]
+        public string FolderName { get; set; }
+        [DataMember]
+        public bool? IsApplicableForAllUsers { get; set; }
+        [DataMember]
+        public bool? IsAutoDownload { get; set; }
+        [DataMember]
+        public bool? IsControlledFolder { get; set; }
+        [DataMember]
+        public string Notes { get; set; }
+        [DataMember]
+        public string ParentDmId { get; set; }
+        [DataMember]
+        public string UpdatedBy { get; set; }
+        [DataMember]
+        public DateTime? UpdatedOn { get; set; }
+        [DataMember]
+        public DateTime? UpdatedOnUtc { get; set; }
+        [DataMember]
+        public string VersionNumber { get; set; }
+        [DataMember]
+        public string VlkIdCriticality { get; set; }
+        [DataMember]
+        public string VlkIdStatus { get; set; }
+    }
+}

@@ -1,0 +1,62 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Runtime.Serialization;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.ViewModel;
+
+namespace EvraTo.Framework.Common.Model.DocumentManager
+{
+    [DataContract]
+    public class DocumentManagerVesselSearchResponse
+    {
+        [DataMember]
+        public string Author { get; set; }
+        [DataMember]
+        public List<object> ChildDocuments { get; set; }
+        [DataMember]
+        public string DatId { get; set; }
+        [DataMember]
+        public decimal? DmSequenceNo { get; set; }
+        [DataMember]
+        public string DmcId { get; set; }
+        [DataMember]
+        public string DmfDocRefNo { get; set; }
+        [DataMember]
+        public string DmfFileType { get; set; }
+        [DataMember]
+        public string DocumentId { get; set; }
+        [DataMember]
+        public string DocumentName { get; set; }
+        [DataMember]
+        public string DocumentParentId { get; set; }
+        [DataMember]
+        public string EttId { get; set; }
+        [DataMember]
+        public bool IsControlledFolder { get; set; }
+        [DataMember]
+        public bool IsDocumentAvailable { get; set; }
+        [DataMember]
+        public bool IsFile { get; set; }
+        [DataMember]
+        public bool IsFileRead { get; set; }
+        [DataMember]
+        public bool IsFileRequested { get; set; }
+        [DataMember]
+        public bool IsFolder { get; set; }
+        [DataMember]
+        public string Notes { get; set; }
+        [DataMember]
+        public int? Rank { get; set; }
+        [DataMember]
+        public string SearchTag { get; set; }
+        [DataMember]
+        public DateTime? UpdatedDate { get; set; }
+        [DataMember]
+        public DateTime? UpdatedUTCDate { get; set; }
+        [DataMember]
+        public int? Version { get; set; }
+        [DataMember]
+        public string VersionNumber { get; set; }
+    }
+}

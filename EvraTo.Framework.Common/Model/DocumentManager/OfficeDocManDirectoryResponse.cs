@@ -1,0 +1,82 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Runtime.Serialization;
+using EvraTo.DataServices.Shared;
+using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.DataServices.Shared.Enumerations;
+using EvraTo.DataServices.Shared.Enumerations.Common;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Document.SearchTasks;
+using EvraTo.Framework.Common.ModuleNavigation.DocumentManager;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.Services.Default;
+using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.ViewModel.Menu;
+
+namespace EvraTo.Framework.Common.Model.DocumentManager
+{
+    [DataContract]
+    public class OfficeDocManDirectoryResponse
+    {
+        [DataMember]
+        public string DmId { get; set; }
+        [DataMember]
+        public string ParentId { get; set; }
+        [DataMember]
+        public string FolderFileName { get; set; }
+        [DataMember]
+        public decimal? DmSequenceNo { get; set; }
+        [DataMember]
+        public bool IsNodeDisabled { get; set; }
+        [DataMember]
+        public string FileType { get; set; }
+        [DataMember]
+        public bool IsAutoDownload { get; set; }
+        [DataMember]
+        public bool IsOfficeOnly { get; set; }
+        [DataMember]
+        public int? DmLabelTypeId { get; set; }
+        [DataMember]
+        public string DmcId { get; set; }
+        [DataMember]
+        public string DmfId { get; set; }
+        [DataMember]
+        public bool DraftVersionAvailable { get; set; }
+        [DataMember]
+        public string EttId { get; set; }
+        [DataMember]
+        public decimal FileSize { get; set; }
+        [DataMember]
+        public string FileStatus { get; set; }
+        [DataMember]
+        public int? FileVersion { get; set; }
+        [DataMember]
+        public List<object> FolderHierarchy { get; set; }
+        [DataMember]
+        public bool IsControlledFolder { get; set; }
+        [DataMember]
+        public bool IsInheritParentFolderSetting { get; set; }
+        [DataMember]
+        public bool IsRestrictedFolder { get; set; }
+        [DataMember]
+        public string LastDraftEttId { get; set; }
+        [DataMember]
+        public bool ShortcutAccess { get; set; }
+        [DataMember]
+        public string ShortcutForFileId { get; set; }
+        [DataMember]
+        public string ShortcutForFolderId { get; set; }
+        [DataMember]
+        public string UpdatedBy { get; set; }
+        [DataMember]
+        public DateTime? UpdatedOn { get; set; }
+        [DataMember]
+        public string VersionNumber { get; set; }
+        [DataMember]
+        public string VlkIdCriticality { get; set; }
+        [DataMember]
+        public string VlkIdStatus { get; set; }
+    }
+}

@@ -1,0 +1,29 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Runtime.Serialization;
+using EvraTo.DataServices.Shared.Enumerations.Accounts;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.ViewModel;
+
+namespace EvraTo.Framework.Common.Model.Finance
+{
+    [DataContract]
+    public class AddEditATCMaintainerDetailRequest
+    {
+        [DataMember]
+        public string ACCID { get; set; }
+        [DataMember]
+        public string ATCCode { get; set; }
+        [DataMember]
+        public string ATCID { get; set; }
+        [DataMember]
+        public string CountryCode { get; set; }
+        [DataMember]
+        public string Description { get; set; }
+        [DataMember]
+        public string GuideCriteria { get; set; }
+        [DataMember]
+        public bool IsActive { get; set; }
+    }
+}

@@ -1,0 +1,28 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Runtime.Serialization;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.ViewModel;
+
+namespace EvraTo.Framework.Common.Model.Finance
+{
+    [DataContract]
+    public class BankStatementAuditLogsDetails
+    {
+        [DataMember]
+        public DateTime LogDateLocal { get; set; }
+        [DataMember]
+        public DateTime? LogDateUTC { get; set; }
+        [DataMember]
+        public string Action { get; set; }
+        [DataMember]
+        public string CoyId { get; set; }
+        [DataMember]
+        public string Event { get; set; }
+        [DataMember]
+        public string UpdatedByName { get; set; }
+        [DataMember]
+        public string UserRole { get; set; }
+    }
+}

@@ -1,0 +1,24 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Runtime.Serialization;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.ViewModel;
+
+namespace EvraTo.Framework.Common.Model.Finance
+{
+    [DataContract]
+    public class FRVesBudgetDetails
+    {
+        [DataMember]
+        public string AccountId { get; set; }
+        [DataMember]
+        public decimal? Amount { get; set; }
+        [DataMember]
+        public string Description { get; set; }
+        [DataMember]
+        public string FrmId { get; set; }
+        [DataMember]
+        public string FvbId { get; set; }
+    }
+}

@@ -1,0 +1,33 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Runtime.Serialization;
+using EvraTo.DataServices.Shared.Enumerations;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.ViewModel;
+
+namespace EvraTo.Framework.Common.Model.Finance
+{
+    [DataContract]
+    public class FundReqDashboardDetails
+    {
+        [DataMember]
+        public string FnlId { get; set; }
+        [DataMember]
+        public string FundReqTypeID { get; set; }
+        [DataMember]
+        public decimal? SumOfTotalReceived { get; set; }
+        [DataMember]
+        public DateTime? EndPeriod { get; set; }
+        [DataMember]
+        public DateTime? IssueDate { get; set; }
+        [DataMember]
+        public DateTime? StartPeriod { get; set; }
+        [DataMember]
+        public decimal? SumOfFundReq { get; set; }
+        [DataMember]
+        public decimal? SumOfPendingFunding { get; set; }
+        [DataMember]
+        public bool IsNOI { get; set; }
+    }
+}

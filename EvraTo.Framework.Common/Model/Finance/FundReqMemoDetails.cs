@@ -1,0 +1,28 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Runtime.Serialization;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.ViewModel;
+
+namespace EvraTo.Framework.Common.Model.Finance
+{
+    [DataContract]
+    public class FundReqMemoDetails
+    {
+        [DataMember]
+        public DateTime? MemoDate { get; set; }
+        [DataMember]
+        public string MemoId { get; set; }
+        [DataMember]
+        public string MemoType { get; set; }
+        [DataMember]
+        public bool? Resolved { get; set; }
+        [DataMember]
+        public string SentFrom { get; set; }
+        [DataMember]
+        public string SentTo { get; set; }
+        [DataMember]
+        public string Title { get; set; }
+    }
+}

@@ -1,0 +1,35 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Runtime.Serialization;
+using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.DataServices.Shared.Enumerations.Accounts;
+using EvraTo.Framework.Common.ViewModel;
+
+namespace EvraTo.Framework.Common.Model.Finance
+{
+    [DataContract]
+    public class FundReqSettingDetails
+    {
+        [DataMember]
+        public string ExtraInfo { get; set; }
+        [DataMember]
+        public DateTime? DueDate { get; set; }
+        [DataMember]
+        public bool? AllowBudgetRounding { get; set; }
+        [DataMember]
+        public byte? EndPeriod { get; set; }
+        [DataMember]
+        public bool? ExcludeZeroBudgetItems { get; set; }
+        [DataMember]
+        public decimal? FloatInc { get; set; }
+        [DataMember]
+        public bool? IsDisableEscalations { get; set; }
+        [DataMember]
+        public byte? PrepDay { get; set; }
+        [DataMember]
+        public decimal? Recoverable { get; set; }
+        [DataMember]
+        public byte? StartPeriod { get; set; }
+    }
+}

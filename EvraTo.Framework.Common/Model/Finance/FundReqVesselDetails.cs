@@ -1,0 +1,28 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Runtime.Serialization;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.ViewModel;
+
+namespace EvraTo.Framework.Common.Model.Finance
+{
+    [DataContract]
+    public class FundReqVesselDetails
+    {
+        [DataMember]
+        public string CoyId { get; set; }
+        [DataMember]
+        public decimal? FundAmount { get; set; }
+        [DataMember]
+        public decimal? FundReceived { get; set; }
+        [DataMember]
+        public string MgmtOffice { get; set; }
+        [DataMember]
+        public string MgmtType { get; set; }
+        [DataMember]
+        public string TypeOfClient { get; set; }
+        [DataMember]
+        public string VesselName { get; set; }
+    }
+}

@@ -1,0 +1,30 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Runtime.Serialization;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.ViewModel;
+
+namespace EvraTo.Framework.Common.Model.Finance
+{
+    [DataContract]
+    public class FundRequestBudgetMenuItem
+    {
+        [DataMember]
+        public string AccountId { get; set; }
+        [DataMember]
+        public List<object> Children { get; set; }
+        [DataMember]
+        public string Description { get; set; }
+        [DataMember]
+        public string DisplayText { get; set; }
+        [DataMember]
+        public bool HasChildren { get; set; }
+        [DataMember]
+        public string Identifier { get; set; }
+        [DataMember]
+        public int Level { get; set; }
+        [DataMember]
+        public string ParentId { get; set; }
+    }
+}

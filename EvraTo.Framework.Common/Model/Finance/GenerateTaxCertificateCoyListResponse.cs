@@ -1,0 +1,19 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Runtime.Serialization;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.ViewModel;
+
+namespace EvraTo.Framework.Common.Model.Finance
+{
+    [DataContract]
+    public class GenerateTaxCertificateCoyListResponse
+    {
+        [DataMember]
+        public string AccountingCompanyId { get; set; }
+        [DataMember]
+        public bool IsSelected { get; set; }
+    }
+}

@@ -1,0 +1,18 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Runtime.Serialization;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.ViewModel;
+
+namespace EvraTo.Framework.Common.Model.Finance
+{
+    [DataContract]
+    public class SaveFunReqDetRecPaymentDetails
+    {
+        [DataMember]
+        public string FrdId { get; set; }
+        [DataMember]
+        public FunReqDetRecPaymentDetails RecPaymentDetails { get; set; }
+    }
+}

@@ -1,0 +1,37 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Runtime.Serialization;
+using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.ViewModel;
+
+namespace EvraTo.Framework.Common.Model.Finance
+{
+    [DataContract]
+    public class VesInventoryAllocationResponse
+    {
+        [DataMember]
+        public string coyIdDest { get; set; }
+        [DataMember]
+        public string coyIdSrc { get; set; }
+        [DataMember]
+        public string vesIdDest { get; set; }
+        [DataMember]
+        public string vesIdSrc { get; set; }
+        [DataMember]
+        public string vesNameDest { get; set; }
+        [DataMember]
+        public string vivId { get; set; }
+        [DataMember]
+        public string vivName { get; set; }
+        [DataMember]
+        public string vtiId { get; set; }
+        [DataMember]
+        public int vtiQuantity { get; set; }
+        [DataMember]
+        public string welnerenIdDest { get; set; }
+        [DataMember]
+        public string welnerenIdSrc { get; set; }
+    }
+}

@@ -1,0 +1,50 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Runtime.Serialization;
+using EvraTo.DataServices.Shared.Enumerations;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.ViewModel;
+
+namespace EvraTo.Framework.Common.Model.Finance
+{
+    [DataContract]
+    public class VesselGLConsVATReportDetailResponse
+    {
+        [DataMember]
+        public string AccountId { get; set; }
+        [DataMember]
+        public int? GltOpen { get; set; }
+        [DataMember]
+        public string AccountIdDesc { get; set; }
+        [DataMember]
+        public string CoyId { get; set; }
+        [DataMember]
+        public string CoyName { get; set; }
+        [DataMember]
+        public string CurId { get; set; }
+        [DataMember]
+        public decimal? GltAmountBase { get; set; }
+        [DataMember]
+        public decimal? GltAmountOrig { get; set; }
+        [DataMember]
+        public DateTime? GltDateTran { get; set; }
+        [DataMember]
+        public string GltId { get; set; }
+        [DataMember]
+        public string GltPayrunno { get; set; }
+        [DataMember]
+        public string GltRef { get; set; }
+        [DataMember]
+        public string GltText { get; set; }
+        [DataMember]
+        public string GltVoucher { get; set; }
+        [DataMember]
+        public string JrnDesc { get; set; }
+        [DataMember]
+        public string JrnShortDesc { get; set; }
+        [DataMember]
+        public string JrnType { get; set; }
+    }
+}

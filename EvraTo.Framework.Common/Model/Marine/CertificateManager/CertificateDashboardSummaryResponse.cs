@@ -1,0 +1,30 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Runtime.Serialization;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.ViewModel;
+
+namespace EvraTo.Framework.Common.Model.Marine.CertificateManager
+{
+    [DataContract]
+    public class CertificateDashboardSummaryResponse
+    {
+        [DataMember]
+        public int? DaughterExpiringIn30DaysCount { get; set; }
+        [DataMember]
+        public int? DaughterOverdueCount { get; set; }
+        [DataMember]
+        public int? ExpiringIn30DaysCount { get; set; }
+        [DataMember]
+        public int? OverdueCount { get; set; }
+        [DataMember]
+        public int? PmsCertificateDueInNext3MonthCount { get; set; }
+        [DataMember]
+        public int? PmsCertificateOverdueCount { get; set; }
+        [DataMember]
+        public int? TotalActiveCertificateCount { get; set; }
+        [DataMember]
+        public int? WithinSurveyRangeCount { get; set; }
+    }
+}

@@ -1,0 +1,35 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Runtime.Serialization;
+using EvraTo.Framework.Common.ViewModel;
+
+namespace EvraTo.Framework.Common.Model.Marine.CertificatesOnVessel
+{
+    [DataContract]
+    public class CertificatesOnVesselDetailsResponse
+    {
+        [DataMember]
+        public string ScdId { get; set; }
+        [DataMember]
+        public DateTime? ExpiresOn { get; set; }
+        [DataMember]
+        public string IssuedByName { get; set; }
+        [DataMember]
+        public string IssuedByOrganisation { get; set; }
+        [DataMember]
+        public DateTime? IssuedOn { get; set; }
+        [DataMember]
+        public string IssuedToName { get; set; }
+        [DataMember]
+        public string IssuedToOrganisation { get; set; }
+        [DataMember]
+        public string ThumbnailKey { get; set; }
+        [DataMember]
+        public bool IsDeleted { get; set; }
+        [DataMember]
+        public string UpdatedBy { get; set; }
+        [DataMember]
+        public DateTime? UpdatedOn { get; set; }
+    }
+}

@@ -1,0 +1,24 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Runtime.Serialization;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.ViewModel;
+
+namespace EvraTo.Framework.Common.Model.Marine.EPermitMaintainer
+{
+    [DataContract]
+    public class EPermitPreviewHTMLSectionDetail
+    {
+        [DataMember]
+        public string EpmId { get; set; }
+        [DataMember]
+        public string EspId { get; set; }
+        [DataMember]
+        public string MlaIdSection { get; set; }
+        [DataMember]
+        public string SectionName { get; set; }
+        [DataMember]
+        public string SsmId { get; set; }
+    }
+}

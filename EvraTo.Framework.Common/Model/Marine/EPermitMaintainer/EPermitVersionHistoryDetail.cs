@@ -1,0 +1,26 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Runtime.Serialization;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.ViewModel;
+
+namespace EvraTo.Framework.Common.Model.Marine.EPermitMaintainer
+{
+    [DataContract]
+    public class EPermitVersionHistoryDetail
+    {
+        [DataMember]
+        public string CreatedBy { get; set; }
+        [DataMember]
+        public DateTime? CreatedOn { get; set; }
+        [DataMember]
+        public string EpmId { get; set; }
+        [DataMember]
+        public string EpmName { get; set; }
+        [DataMember]
+        public string ParentEpmId { get; set; }
+        [DataMember]
+        public string Version { get; set; }
+    }
+}

@@ -1,0 +1,57 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Runtime.Serialization;
+using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.Shared.Enumerations;
+using EvraTo.Framework.Common;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.AlertMaintainer;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.ViewModel;
+
+namespace EvraTo.Framework.Common.Model.Marine.Enumerations
+{
+    [DataContract]
+    public class AlertMaintainerResponse
+    {
+        [DataMember]
+        public string AldId { get; set; }
+        [DataMember]
+        public string CreatedBy { get; set; }
+        [DataMember]
+        public DateTime? CreatedOn { get; set; }
+        [DataMember]
+        public string Description { get; set; }
+        [DataMember]
+        public DateTime? EndDate { get; set; }
+        [DataMember]
+        public bool? IsVesAckRequired { get; set; }
+        [DataMember]
+        public int MappedCountries { get; set; }
+        [DataMember]
+        public int MappedPorts { get; set; }
+        [DataMember]
+        public string Priority { get; set; }
+        [DataMember]
+        public string PriorityId { get; set; }
+        [DataMember]
+        public string ReviewComment { get; set; }
+        [DataMember]
+        public DateTime? ReviewDate { get; set; }
+        [DataMember]
+        public DateTime? StartDate { get; set; }
+        [DataMember]
+        public string Status { get; set; }
+        [DataMember]
+        public string StatusId { get; set; }
+        [DataMember]
+        public string Title { get; set; }
+        [DataMember]
+        public string MappedCountryPortList { get; set; }
+        [DataMember]
+        public string MappedQuestionList { get; set; }
+        [DataMember]
+        public string MappedRank { get; set; }
+    }
+}

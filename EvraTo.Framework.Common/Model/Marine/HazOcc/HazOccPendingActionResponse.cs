@@ -1,0 +1,56 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Runtime.Serialization;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.ModuleNavigation.HazOcs;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.ViewModel;
+
+namespace EvraTo.Framework.Common.Model.Marine.HazOcc
+{
+    [DataContract]
+    public class HazOccPendingActionResponse
+    {
+        [DataMember]
+        public string ActionToBeTaken { get; set; }
+        [DataMember]
+        public string ActionType { get; set; }
+        [DataMember]
+        public string ActualSeverity { get; set; }
+        [DataMember]
+        public string ActualSeverityId { get; set; }
+        [DataMember]
+        public string Category { get; set; }
+        [DataMember]
+        public string CategoryId { get; set; }
+        [DataMember]
+        public string Description { get; set; }
+        [DataMember]
+        public DateTime? DueDate { get; set; }
+        [DataMember]
+        public string IaeId { get; set; }
+        [DataMember]
+        public string ImrId { get; set; }
+        [DataMember]
+        public DateTime? OccurenceDate { get; set; }
+        [DataMember]
+        public string PotentialSeverity { get; set; }
+        [DataMember]
+        public string PotentialSeverityId { get; set; }
+        [DataMember]
+        public string ReportTitle { get; set; }
+        [DataMember]
+        public string ShipRefNo { get; set; }
+        [DataMember]
+        public string Type { get; set; }
+        [DataMember]
+        public string TypeId { get; set; }
+        [DataMember]
+        public string VesselId { get; set; }
+        [DataMember]
+        public string VesselName { get; set; }
+        [DataMember]
+        public string VesselType { get; set; }
+    }
+}

@@ -1,0 +1,32 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Runtime.Serialization;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.ViewModel;
+
+namespace EvraTo.Framework.Common.Model.Marine.Maintainer.CIIMaintainer
+{
+    [DataContract]
+    public class RatingRangeByVesselResponse
+    {
+        [DataMember]
+        public decimal? CapacityFrom { get; set; }
+        [DataMember]
+        public decimal? CapacityTo { get; set; }
+        [DataMember]
+        public string CapacityType { get; set; }
+        [DataMember]
+        public string RRGId { get; set; }
+        [DataMember]
+        public string RatingColor { get; set; }
+        [DataMember]
+        public decimal? RatingFrom { get; set; }
+        [DataMember]
+        public string RatingGrade { get; set; }
+        [DataMember]
+        public decimal? RatingTo { get; set; }
+        [DataMember]
+        public string YDTId { get; set; }
+    }
+}

@@ -1,0 +1,77 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Runtime.Serialization;
+using EvraTo.Contracts.Custom.HazardousOccurrences;
+using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.DataServices.Shared.Contracts.HazardousOccurrences;
+using EvraTo.DataServices.Shared.Enumerations;
+using EvraTo.DataServices.Shared.Enumerations.Vessel;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.ViewModel;
+
+namespace EvraTo.Framework.Common.Model.Marine.OfficeHazOcc
+{
+    [DataContract]
+    public class OfficeHazOccReportDetail
+    {
+        [DataMember]
+        public string ClassificationId { get; set; }
+        [DataMember]
+        public DateTime? CloseDate { get; set; }
+        [DataMember]
+        public string CreatedBy { get; set; }
+        [DataMember]
+        public string CreatedByName { get; set; }
+        [DataMember]
+        public DateTime? CreatedOn { get; set; }
+        [DataMember]
+        public string Description { get; set; }
+        [DataMember]
+        public string FleetManDisplayName { get; set; }
+        [DataMember]
+        public string FleetManager { get; set; }
+        [DataMember]
+        public string FleetManagerComments { get; set; }
+        [DataMember]
+        public DateTime? FleetManagerDate { get; set; }
+        [DataMember]
+        public string ImrId { get; set; }
+        [DataMember]
+        public string IncAct { get; set; }
+        [DataMember]
+        public DateTime IncidentDate { get; set; }
+        [DataMember]
+        public string InvestigateRoleId { get; set; }
+        [DataMember]
+        public string Msq { get; set; }
+        [DataMember]
+        public string MsqComments { get; set; }
+        [DataMember]
+        public DateTime? MsqDate { get; set; }
+        [DataMember]
+        public string MsqdisplayName { get; set; }
+        [DataMember]
+        public string ParentReportId { get; set; }
+        [DataMember]
+        public string PotentialSeverity { get; set; }
+        [DataMember]
+        public DateTime ReportDate { get; set; }
+        [DataMember]
+        public string ReportStatusId { get; set; }
+        [DataMember]
+        public string ReportTypeDescription { get; set; }
+        [DataMember]
+        public string ReportTypeId { get; set; }
+        [DataMember]
+        public string SeverityId { get; set; }
+        [DataMember]
+        public string ShipRefNo { get; set; }
+        [DataMember]
+        public DateTime UpdatedOn { get; set; }
+        [DataMember]
+        public string VesselId { get; set; }
+        [DataMember]
+        public string VesselName { get; set; }
+    }
+}

@@ -1,0 +1,22 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Runtime.Serialization;
+using EvraTo.Contracts.Custom.PlannedMaintenance;
+using EvraTo.Framework.Common.ViewModel;
+
+namespace EvraTo.Framework.Common.Model.Marine.PMSInventory
+{
+    [DataContract]
+    public class LocationCountRequest
+    {
+        [DataMember]
+        public bool IsUnmappedLocation { get; set; }
+        [DataMember]
+        public List<string> LocationGroupIds { get; set; }
+        [DataMember]
+        public string SearchParameter { get; set; }
+        [DataMember]
+        public string VesselId { get; set; }
+    }
+}

@@ -1,0 +1,44 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Runtime.Serialization;
+using EvraTo.DataServices.Shared.Enumerations;
+using EvraTo.DataServices.Shared.Enumerations.Common;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Marine;
+using EvraTo.Framework.Common.Model.Marine.PMSSpares;
+using EvraTo.Framework.Common.Model.Port;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.ViewModel;
+
+namespace EvraTo.Framework.Common.Model.Marine.PMSInventory
+{
+    [DataContract]
+    public class LubeOilGradeDetailsResponse
+    {
+        [DataMember]
+        public List<GradeConsumableDetail> MappedConsumables { get; set; }
+        [DataMember]
+        public string Grade { get; set; }
+        [DataMember]
+        public string GrdId { get; set; }
+        [DataMember]
+        public int? ObrandId { get; set; }
+        [DataMember]
+        public string OilBrand { get; set; }
+        [DataMember]
+        public int? OilGradeId { get; set; }
+        [DataMember]
+        public string OilManufacturer { get; set; }
+        [DataMember]
+        public bool GradeCategoryCaptureCylinderOilFeedRate { get; set; }
+        [DataMember]
+        public bool GradeCategoryCaptureSumpOilInSystem { get; set; }
+        [DataMember]
+        public string LubeOilCategory { get; set; }
+        [DataMember]
+        public int TotalRecordCount { get; set; }
+        [DataMember]
+        public OilBrandLinkedUnitDetailsReponse MappedUnit { get; set; }
+    }
+}

@@ -1,0 +1,26 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Runtime.Serialization;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.ViewModel;
+
+namespace EvraTo.Framework.Common.Model.Marine.Shared
+{
+    [DataContract]
+    public class MarineVesselMappingDetail
+    {
+        [DataMember]
+        public List<MarineTreeNodeMappingResponse> TreeNodeMappingList { get; set; }
+        [DataMember]
+        public List<MarineVesselMappingResponse> VesselMappingList { get; set; }
+        [DataMember]
+        public string SourceId { get; set; }
+        [DataMember]
+        public bool CopyFromVessel { get; set; }
+        [DataMember]
+        public DateTime? EstEnd { get; set; }
+        [DataMember]
+        public DateTime? EstStart { get; set; }
+    }
+}

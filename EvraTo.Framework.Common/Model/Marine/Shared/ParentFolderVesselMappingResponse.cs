@@ -1,0 +1,52 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Runtime.Serialization;
+using EvraTo.Framework.Common.Model.Marine.Common;
+using EvraTo.Framework.Common.Model.Shared;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.ViewModel;
+
+namespace EvraTo.Framework.Common.Model.Marine.Shared
+{
+    [DataContract]
+    public class ParentFolderVesselMappingResponse
+    {
+        [DataMember]
+        public DateTime? BuiltDate { get; set; }
+        [DataMember]
+        public string ClientFleetId { get; set; }
+        [DataMember]
+        public string ClientFleetName { get; set; }
+        [DataMember]
+        public string ClientId { get; set; }
+        [DataMember]
+        public string ClientName { get; set; }
+        [DataMember]
+        public string Country { get; set; }
+        [DataMember]
+        public string DimensionId { get; set; }
+        [DataMember]
+        public string Flag { get; set; }
+        [DataMember]
+        public string FleetId { get; set; }
+        [DataMember]
+        public string FleetName { get; set; }
+        [DataMember]
+        public string ImoNumber { get; set; }
+        [DataMember]
+        public string OfficeId { get; set; }
+        [DataMember]
+        public string OfficeName { get; set; }
+        [DataMember]
+        public string Size { get; set; }
+        [DataMember]
+        public string VesselId { get; set; }
+        [DataMember]
+        public string VesselName { get; set; }
+        [DataMember]
+        public string VesselType { get; set; }
+        [DataMember]
+        public string VtyId { get; set; }
+    }
+}

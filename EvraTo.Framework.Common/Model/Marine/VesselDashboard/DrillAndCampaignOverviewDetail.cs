@@ -1,0 +1,61 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Runtime.Serialization;
+using EvraTo.Contracts.Custom.DrillCampaign;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Marine.DrillCampaignMaintainer;
+using EvraTo.Framework.Common.ModuleNavigation.Common;
+using EvraTo.Framework.Common.ModuleNavigation.VoyageReporting;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.ViewModel;
+
+namespace EvraTo.Framework.Common.Model.Marine.VesselDashboard
+{
+    [DataContract]
+    public class DrillAndCampaignOverviewDetail
+    {
+        [DataMember]
+        public List<object> DueDetail { get; set; }
+        [DataMember]
+        public List<object> NotPlannedDetail { get; set; }
+        [DataMember]
+        public List<object> OverdueDetail { get; set; }
+        [DataMember]
+        public bool IsNextPositionAvailable { get; set; }
+        [DataMember]
+        public DateTime? VesselBuiltDate { get; set; }
+        [DataMember]
+        public string VesselDescription { get; set; }
+        [DataMember]
+        public string VesselId { get; set; }
+        [DataMember]
+        public string VesselName { get; set; }
+        [DataMember]
+        public decimal? CIIAttainedValue { get; set; }
+        [DataMember]
+        public string CIIRatingColor { get; set; }
+        [DataMember]
+        public string CIIRatingGrade { get; set; }
+        [DataMember]
+        public decimal? CIIRatingValue { get; set; }
+        [DataMember]
+        public string GHGRating { get; set; }
+        [DataMember]
+        public string GHGRatingBackgroundColor { get; set; }
+        [DataMember]
+        public string GHGRatingFontColor { get; set; }
+        [DataMember]
+        public string PLK_ID_RecordType { get; set; }
+        [DataMember]
+        public decimal? RightShipValue { get; set; }
+        [DataMember]
+        public string VoiRatingColor { get; set; }
+        [DataMember]
+        public string VoiRatingId { get; set; }
+        [DataMember]
+        public string VoiRatingImpact { get; set; }
+        [DataMember]
+        public int? VoiRatingValue { get; set; }
+    }
+}

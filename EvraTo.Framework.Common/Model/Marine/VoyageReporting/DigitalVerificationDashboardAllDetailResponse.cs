@@ -1,0 +1,26 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Runtime.Serialization;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.ViewModel;
+
+namespace EvraTo.Framework.Common.Model.Marine.VoyageReporting
+{
+    [DataContract]
+    public class DigitalVerificationDashboardAllDetailResponse
+    {
+        [DataMember]
+        public string IdentityId { get; set; }
+        [DataMember]
+        public int? AwtOfficeApprovalsCount { get; set; }
+        [DataMember]
+        public int? AwtVesselApprovalsCount { get; set; }
+        [DataMember]
+        public string IdentityName { get; set; }
+        [DataMember]
+        public int? PendingSubmitLloydCount { get; set; }
+        [DataMember]
+        public int? TotalVessels { get; set; }
+    }
+}

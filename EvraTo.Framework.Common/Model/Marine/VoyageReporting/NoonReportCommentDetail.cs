@@ -1,0 +1,36 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Runtime.Serialization;
+using EvraTo.Contracts.Custom.VoyageReporting;
+using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.ViewModel;
+
+namespace EvraTo.Framework.Common.Model.Marine.VoyageReporting
+{
+    [DataContract]
+    public class NoonReportCommentDetail
+    {
+        [DataMember]
+        public string Comment { get; set; }
+        [DataMember]
+        public string CommentCategory { get; set; }
+        [DataMember]
+        public bool IsDeleted { get; set; }
+        [DataMember]
+        public string NcrId { get; set; }
+        [DataMember]
+        public string PlkIdCommentCategory { get; set; }
+        [DataMember]
+        public string PncId { get; set; }
+        [DataMember]
+        public string PosId { get; set; }
+        [DataMember]
+        public string Reason { get; set; }
+        [DataMember]
+        public string SpaId { get; set; }
+        [DataMember]
+        public string VesId { get; set; }
+    }
+}

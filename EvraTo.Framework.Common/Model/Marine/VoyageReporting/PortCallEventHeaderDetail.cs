@@ -1,0 +1,26 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Runtime.Serialization;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.ViewModel;
+
+namespace EvraTo.Framework.Common.Model.Marine.VoyageReporting
+{
+    [DataContract]
+    public class PortCallEventHeaderDetail
+    {
+        [DataMember]
+        public string ActivityName { get; set; }
+        [DataMember]
+        public string EventName { get; set; }
+        [DataMember]
+        public DateTime? FromDate { get; set; }
+        [DataMember]
+        public string PortCountryCode { get; set; }
+        [DataMember]
+        public string PortName { get; set; }
+        [DataMember]
+        public DateTime? ToDate { get; set; }
+    }
+}

@@ -1,0 +1,24 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Runtime.Serialization;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.ViewModel;
+
+namespace EvraTo.Framework.Common.Model.Marine.VoyageReporting
+{
+    [DataContract]
+    public class SignOffRemarkListResponse
+    {
+        [DataMember]
+        public string remarkHeader { get; set; }
+        [DataMember]
+        public DateTime? reviewerDate { get; set; }
+        [DataMember]
+        public string reviewerName { get; set; }
+        [DataMember]
+        public string reviewerRemarks { get; set; }
+        [DataMember]
+        public string reviewerRole { get; set; }
+    }
+}

@@ -1,0 +1,20 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Runtime.Serialization;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.ViewModel;
+
+namespace EvraTo.Framework.Common.Model.Marine.VoyageReporting
+{
+    [DataContract]
+    public class VoyageActivityOverviewFuelDetailsResponse
+    {
+        [DataMember]
+        public float consumptionValue { get; set; }
+        [DataMember]
+        public string fuelTypeName { get; set; }
+        [DataMember]
+        public string plkIdFuelType { get; set; }
+    }
+}

@@ -1,0 +1,41 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Runtime.Serialization;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.ViewModel;
+
+namespace EvraTo.Framework.Common.Model.Marine.VoyageReporting
+{
+    [DataContract]
+    public class VoyageFuelConsumptionDetails
+    {
+        [DataMember]
+        public decimal? CalculatedConsumption { get; set; }
+        [DataMember]
+        public decimal? Consumption { get; set; }
+        [DataMember]
+        public decimal? ConsumptionDivisionFactor { get; set; }
+        [DataMember]
+        public decimal? ExpectedConsumption { get; set; }
+        [DataMember]
+        public decimal? FuelCapacity { get; set; }
+        [DataMember]
+        public decimal? FuelROB { get; set; }
+        [DataMember]
+        public string FuelTypeId { get; set; }
+        [DataMember]
+        public string FuelTypeName { get; set; }
+        [DataMember]
+        public string PlaId { get; set; }
+        [DataMember]
+        public string PosId { get; set; }
+        [DataMember]
+        public string PsfId { get; set; }
+        [DataMember]
+        public string SpaId { get; set; }
+        [DataMember]
+        public string VesId { get; set; }
+    }
+}

@@ -1,0 +1,46 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Runtime.Serialization;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.ViewModel;
+
+namespace EvraTo.Framework.Common.Model.Marine.WorkPlanning
+{
+    [DataContract]
+    public class CrewAuthorityMappingDetailResponse
+    {
+        [DataMember]
+        public string CamId { get; set; }
+        [DataMember]
+        public string CrewId { get; set; }
+        [DataMember]
+        public string CrewIdTemp { get; set; }
+        [DataMember]
+        public DateTime? CrewDueRelief { get; set; }
+        [DataMember]
+        public string CrewFirstName { get; set; }
+        [DataMember]
+        public string CrewLastName { get; set; }
+        [DataMember]
+        public string CrewMiddleName { get; set; }
+        [DataMember]
+        public DateTime? CrewSignOn { get; set; }
+        [DataMember]
+        public string DepartmentName { get; set; }
+        [DataMember]
+        public string DepartmentShortName { get; set; }
+        [DataMember]
+        public bool IsMapped { get; set; }
+        [DataMember]
+        public string MlaId { get; set; }
+        [DataMember]
+        public string RankDescription { get; set; }
+        [DataMember]
+        public string RankId { get; set; }
+        [DataMember]
+        public string RankShortCode { get; set; }
+        [DataMember]
+        public List<object> LocationIds { get; set; }
+    }
+}

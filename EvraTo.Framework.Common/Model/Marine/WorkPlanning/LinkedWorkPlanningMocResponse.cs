@@ -1,0 +1,47 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Runtime.Serialization;
+using EvraTo.DataServices.Shared.Enumerations;
+using EvraTo.DataServices.Shared.Enumerations.Vessel;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.ViewModel;
+
+namespace EvraTo.Framework.Common.Model.Marine.WorkPlanning
+{
+    [DataContract]
+    public class LinkedWorkPlanningMocResponse
+    {
+        [DataMember]
+        public string CategoryName { get; set; }
+        [DataMember]
+        public DateTime? EstimatedStartDate { get; set; }
+        [DataMember]
+        public string ModId { get; set; }
+        [DataMember]
+        public string NameOfChange { get; set; }
+        [DataMember]
+        public string ObjectOfChange { get; set; }
+        [DataMember]
+        public string Originator { get; set; }
+        [DataMember]
+        public DateTime? ProposedStartDate { get; set; }
+        [DataMember]
+        public int ReferenceNumber { get; set; }
+        [DataMember]
+        public DateTime RequestDate { get; set; }
+        [DataMember]
+        public int RiskFactor { get; set; }
+        [DataMember]
+        public string RiskFactorDescription { get; set; }
+        [DataMember]
+        public string Status { get; set; }
+        [DataMember]
+        public string StatusId { get; set; }
+        [DataMember]
+        public string TypeName { get; set; }
+        [DataMember]
+        public string VmaId { get; set; }
+    }
+}

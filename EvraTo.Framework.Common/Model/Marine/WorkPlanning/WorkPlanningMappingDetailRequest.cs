@@ -1,0 +1,32 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Runtime.Serialization;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.ViewModel;
+
+namespace EvraTo.Framework.Common.Model.Marine.WorkPlanning
+{
+    [DataContract]
+    public class WorkPlanningMappingDetailRequest
+    {
+        [DataMember]
+        public string PpwId { get; set; }
+        [DataMember]
+        public string VesselId { get; set; }
+        [DataMember]
+        public bool IsJsaMapped { get; set; }
+        [DataMember]
+        public bool IsPermitMapped { get; set; }
+        [DataMember]
+        public bool IsHseMapped { get; set; }
+        [DataMember]
+        public bool? IsMocMapped { get; set; }
+        [DataMember]
+        public bool IsHseRequired { get; set; }
+        [DataMember]
+        public bool IsJsaRequired { get; set; }
+        [DataMember]
+        public bool IsPermitRequired { get; set; }
+    }
+}

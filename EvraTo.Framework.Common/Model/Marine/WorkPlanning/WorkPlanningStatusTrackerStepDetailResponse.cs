@@ -1,0 +1,30 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Runtime.Serialization;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.ViewModel;
+
+namespace EvraTo.Framework.Common.Model.Marine.WorkPlanning
+{
+    [DataContract]
+    public class WorkPlanningStatusTrackerStepDetailResponse
+    {
+        [DataMember]
+        public string CrewFirstName { get; set; }
+        [DataMember]
+        public string CrewLastName { get; set; }
+        [DataMember]
+        public string CrewMiddleName { get; set; }
+        [DataMember]
+        public string CrwId { get; set; }
+        [DataMember]
+        public string CrwIdTp { get; set; }
+        [DataMember]
+        public string RnkId { get; set; }
+        [DataMember]
+        public string RnkName { get; set; }
+        [DataMember]
+        public string RnkShortCode { get; set; }
+    }
+}

@@ -1,0 +1,28 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Runtime.Serialization;
+using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.Shared.Contracts.Purchasing;
+using EvraTo.DataServices.Shared.Enumerations.Purchasing;
+using EvraTo.Framework.Common.ViewModel;
+
+namespace EvraTo.Framework.Common.Model
+{
+    [DataContract]
+    public class OrderCommunicationDetail
+    {
+        [DataMember]
+        public OrderDeliveryDetails DeliveryDetail { get; set; }
+        [DataMember]
+        public string SuperintendenEmailId { get; set; }
+        [DataMember]
+        public string SuperintendentFirstName { get; set; }
+        [DataMember]
+        public string SuperintendentLastName { get; set; }
+        [DataMember]
+        public string VesselEmailId { get; set; }
+        [DataMember]
+        public string VesselRecipientName { get; set; }
+    }
+}

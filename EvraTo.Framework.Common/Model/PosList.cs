@@ -1,0 +1,48 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Runtime.Serialization;
+using EvraTo.DataServices.Shared;
+using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.DataServices.Shared.Enumerations;
+using EvraTo.DataServices.Shared.Enumerations.VoyageReporting;
+using EvraTo.Framework.Common.ViewModel;
+
+namespace EvraTo.Framework.Common.Model
+{
+    [DataContract]
+    public class PosList
+    {
+        [DataMember]
+        public bool? CountryFromIsAlertAdded { get; set; }
+        [DataMember]
+        public bool? CountryToIsAlertAdded { get; set; }
+        [DataMember]
+        public DateTime? CpDate { get; set; }
+        [DataMember]
+        public bool? PortFromIsAlertAdded { get; set; }
+        [DataMember]
+        public bool? PortToIsAlertAdded { get; set; }
+        [DataMember]
+        public decimal? PosCrew { get; set; }
+        [DataMember]
+        public DateTime? PosDate2 { get; set; }
+        [DataMember]
+        public DateTime? PosDate3 { get; set; }
+        [DataMember]
+        public float? PosDistGo { get; set; }
+        [DataMember]
+        public decimal? PosGmtdate2 { get; set; }
+        [DataMember]
+        public decimal? PosGmtdate3 { get; set; }
+        [DataMember]
+        public decimal? PosPax { get; set; }
+        [DataMember]
+        public decimal? PosSupernumeraries { get; set; }
+        [DataMember]
+        public decimal? PosTotalCargoOnVessel { get; set; }
+        [DataMember]
+        public int? VoyageCode { get; set; }
+    }
+}

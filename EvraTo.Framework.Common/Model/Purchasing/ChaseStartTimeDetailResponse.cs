@@ -1,0 +1,20 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Runtime.Serialization;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.ViewModel;
+
+namespace EvraTo.Framework.Common.Model.Purchasing
+{
+    [DataContract]
+    public class ChaseStartTimeDetailResponse
+    {
+        [DataMember]
+        public string ChsDayOfWeek { get; set; }
+        [DataMember]
+        public string ChsId { get; set; }
+        [DataMember]
+        public TimeSpan? ChsTime { get; set; }
+    }
+}

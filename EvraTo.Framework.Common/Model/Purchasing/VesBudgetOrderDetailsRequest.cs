@@ -1,0 +1,29 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Runtime.Serialization;
+using EvraTo.Framework.Common.Model.BaseContracts;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.ViewModel;
+
+namespace EvraTo.Framework.Common.Model.Purchasing
+{
+    [DataContract]
+    public class VesBudgetOrderDetailsRequest
+    {
+        [DataMember]
+        public string AccId { get; set; }
+        [DataMember]
+        public string CoyId { get; set; }
+        [DataMember]
+        public DateTime? FromDate { get; set; }
+        [DataMember]
+        public int IsPurchaseOrder { get; set; }
+        [DataMember]
+        public DateTime? ToDate { get; set; }
+        [DataMember]
+        public int TotalRecords { get; set; }
+        [DataMember]
+        public string VesId { get; set; }
+    }
+}

@@ -1,0 +1,28 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Runtime.Serialization;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.ViewModel;
+
+namespace EvraTo.Framework.Common.Model.Purchasing
+{
+    [DataContract]
+    public class WarehouseAutomationLogDetails
+    {
+        [DataMember]
+        public DateTime? LocalDateTime { get; set; }
+        [DataMember]
+        public DateTime? UTCDateTime { get; set; }
+        [DataMember]
+        public string Action { get; set; }
+        [DataMember]
+        public string CountryName { get; set; }
+        [DataMember]
+        public string Description { get; set; }
+        [DataMember]
+        public string RoleIdentifier { get; set; }
+        [DataMember]
+        public string UpdatedBy { get; set; }
+    }
+}

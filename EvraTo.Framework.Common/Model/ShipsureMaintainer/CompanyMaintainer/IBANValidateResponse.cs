@@ -1,0 +1,41 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Runtime.Serialization;
+using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.DataServices.Shared.Contracts.ShipCoreSetup;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Company.NodeJs;
+using EvraTo.Framework.Common.Model.Icons;
+using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer.Request;
+using EvraTo.Framework.Common.ViewModel;
+
+namespace EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer
+{
+    [DataContract]
+    public class IBANValidateResponse
+    {
+        [DataMember]
+        public List<object> IBANReqFailedMessage { get; set; }
+        [DataMember]
+        public string CountryOnly { get; set; }
+        [DataMember]
+        public string IBANRequestHistoryId { get; set; }
+        [DataMember]
+        public List<object> IBANSEPASchemas { get; set; }
+        [DataMember]
+        public string IBANValidationStatusID { get; set; }
+        [DataMember]
+        public string AccountNo { get; set; }
+        [DataMember]
+        public string Address { get; set; }
+        [DataMember]
+        public string BankName { get; set; }
+        [DataMember]
+        public string City { get; set; }
+        [DataMember]
+        public string IBANValidationStatus { get; set; }
+        [DataMember]
+        public string Zip { get; set; }
+    }
+}

@@ -1,0 +1,26 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Runtime.Serialization;
+using EvraTo.Contracts.DtoClasses;
+using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Accounts;
+using EvraTo.Framework.Common.Model.Icons;
+using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.ViewModel;
+
+namespace EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer.Request
+{
+    [DataContract]
+    public class VettingCategoryServiceResult
+    {
+        [DataMember]
+        public bool? IsCreditControl { get; set; }
+        [DataMember]
+        public string CmtId { get; set; }
+        [DataMember]
+        public string VcId { get; set; }
+    }
+}

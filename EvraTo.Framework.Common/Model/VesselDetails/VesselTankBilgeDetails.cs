@@ -1,0 +1,32 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Runtime.Serialization;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.ViewModel;
+
+namespace EvraTo.Framework.Common.Model.VesselDetails
+{
+    [DataContract]
+    public class VesselTankBilgeDetails
+    {
+        [DataMember]
+        public int? TbgVolume { get; set; }
+        [DataMember]
+        public decimal? TbgSg { get; set; }
+        [DataMember]
+        public string TbgCompart { get; set; }
+        [DataMember]
+        public decimal TbgWeight { get; set; }
+        [DataMember]
+        public string VesId { get; set; }
+        [DataMember]
+        public bool TbgDeleted { get; set; }
+        [DataMember]
+        public string TbgId { get; set; }
+        [DataMember]
+        public bool? TbgIsIoppTank { get; set; }
+        [DataMember]
+        public string TbgRemarks { get; set; }
+    }
+}

@@ -1,0 +1,32 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Runtime.Serialization;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.ViewModel;
+
+namespace EvraTo.Framework.Common.Model.VesselDetails
+{
+    [DataContract]
+    public class VesselTankSludgeOilDetails
+    {
+        [DataMember]
+        public int TslVolume { get; set; }
+        [DataMember]
+        public decimal TslSg { get; set; }
+        [DataMember]
+        public string TslCompart { get; set; }
+        [DataMember]
+        public decimal TslWeight { get; set; }
+        [DataMember]
+        public string VesId { get; set; }
+        [DataMember]
+        public bool TslDeleted { get; set; }
+        [DataMember]
+        public string TslId { get; set; }
+        [DataMember]
+        public bool? TslIsIoppTank { get; set; }
+        [DataMember]
+        public string TslRemarks { get; set; }
+    }
+}
