@@ -1,9 +1,5 @@
 using System;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using System.Runtime.Serialization;
-using EvraTo.Contracts.DtoClasses;
-using EvraTo.DataServices.Shared.Contracts;
 
 namespace EvraTo.Contracts.Custom.Accounts
 {

@@ -1,10 +1,5 @@
 using System;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using System.Runtime.Serialization;
-using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.DataServices.Shared.Enumerations.Crew;
-using EvraTo.Framework.Common.Model;
 
 namespace EvraTo.Contracts.Custom.Crew
 {

@@ -1,8 +1,4 @@
-using System;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using System.Runtime.Serialization;
-using EvraTo.Contracts.Custom.Common;
 
 namespace EvraTo.Contracts.Custom.CrewOBTeamStructure
 {

@@ -1,8 +1,6 @@
-using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using System;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using System.Runtime.Serialization;
+using EvraTo.DataServices.Shared.Enumerations.Vessel;
 
 namespace EvraTo.Contracts.Custom.CrewOnBoard
 {

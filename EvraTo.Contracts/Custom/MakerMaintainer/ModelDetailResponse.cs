@@ -1,8 +1,5 @@
 using System;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using System.Runtime.Serialization;
-using EvraTo.DataServices.Shared.Contracts;
 
 namespace EvraTo.Contracts.Custom.MakerMaintainer
 {

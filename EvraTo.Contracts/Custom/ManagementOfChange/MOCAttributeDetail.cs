@@ -1,15 +1,4 @@
-using System;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using System.Runtime.Serialization;
-using EvraTo.Contracts.Custom.Common;
-using EvraTo.DataServices.Shared.Contracts;
-using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.DataServices.Shared.Enumerations.Common;
-using EvraTo.DataServices.Shared.Enumerations.Document;
-using EvraTo.DataServices.Shared.Enumerations.Vessel;
-using EvraTo.Framework.Common.Model;
 
 namespace EvraTo.Contracts.Custom.ManagementOfChange
 {

@@ -1,14 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using System.Runtime.Serialization;
-using EvraTo.DataServices.Shared;
-using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.Contracts.Vessel;
-using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.DataServices.Shared.Enumerations.Vessel;
-using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Model.Marine.PMSWorkBasket;
 
 namespace EvraTo.Contracts.Custom.PlannedMaintenance
 {

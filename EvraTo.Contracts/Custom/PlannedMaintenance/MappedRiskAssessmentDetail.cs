@@ -1,11 +1,5 @@
-using System;
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using System.Runtime.Serialization;
-using EvraTo.Contracts.Custom.Risk_Assessment;
-using EvraTo.DataServices.Shared;
-using EvraTo.DataServices.Shared.Contracts;
-using EvraTo.Framework.Common.Model;
 
 namespace EvraTo.Contracts.Custom.PlannedMaintenance
 {

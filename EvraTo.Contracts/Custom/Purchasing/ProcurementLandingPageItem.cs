@@ -1,9 +1,6 @@
 using System;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using System.Runtime.Serialization;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
-using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 
 namespace EvraTo.Contracts.Custom.Purchasing

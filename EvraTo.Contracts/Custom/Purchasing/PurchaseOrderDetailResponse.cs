@@ -1,8 +1,6 @@
-using EvraTo.DataServices.Shared.Enumerations.Purchasing;
 using System;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using System.Runtime.Serialization;
+using EvraTo.DataServices.Shared.Enumerations.Purchasing;
 
 namespace EvraTo.Contracts.Custom.Purchasing
 {

@@ -1,14 +1,7 @@
-using EvraTo.Contracts.Custom.Common;
 using System;
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using System.Runtime.Serialization;
-using EvraTo.Contracts.DtoClasses;
-using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.Contracts.Crew;
-using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.DataServices.Shared.Enumerations.Crew;
-using EvraTo.DataServices.Shared.Enumerations.Vessel;
+using EvraTo.Contracts.Custom.Common;
 
 namespace EvraTo.Contracts.Custom.WorkAndRest
 {

@@ -1,26 +1,7 @@
 using System;
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using System.Runtime.Serialization;
-using EvraTo.Contracts.Custom.Maintainer;
-using EvraTo.Contracts.DtoClasses;
-using EvraTo.DataServices.Shared.Contracts;
-using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.DataServices.Shared.Enumerations.Common;
-using EvraTo.DataServices.Shared.Enumerations.Document;
-using EvraTo.DataServices.Shared.Enumerations.Vessel;
-using EvraTo.Framework.Common;
-using EvraTo.Framework.Common.DataServices;
-using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Model.Marine;
-using EvraTo.Framework.Common.Model.Marine.Enumerations;
-using EvraTo.Framework.Common.Model.Marine.Maintainer.PortOrLocationMaintainer;
-using EvraTo.Framework.Common.Model.SharedAPI;
 using EvraTo.Framework.Common.Model.Vessels.SMS;
-using EvraTo.Framework.Common.ModuleNavigation.Common;
-using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Services.Default;
-using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Model.AlertMaintainer
 {

@@ -1,17 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using System.Runtime.Serialization;
-using EvraTo.Contracts.Custom.Crew;
-using EvraTo.Contracts.Custom.Vessel;
-using EvraTo.Contracts.Custom.WorkAndRest;
-using EvraTo.DataServices.Shared.Contracts;
-using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.Enumerations.Crew;
-using EvraTo.DataServices.Shared.Enumerations.Vessel;
-using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Model.Crew
 {

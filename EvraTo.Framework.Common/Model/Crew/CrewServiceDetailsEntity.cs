@@ -1,13 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using System.Runtime.Serialization;
-using EvraTo.DataServices.Shared.Contracts;
-using EvraTo.DataServices.Shared.Enumerations.Crew;
-using EvraTo.Framework.Common.Extensions;
-using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Model.GrossPayroll;
-using EvraTo.Framework.Common.ModuleNavigation.Crew;
 
 namespace EvraTo.Framework.Common.Model.Crew
 {

@@ -1,10 +1,5 @@
-using EvraTo.Contracts.Custom.Document;
-using System;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using System.Runtime.Serialization;
-using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Contracts.Custom.Document;
 
 namespace EvraTo.Framework.Common.Model.DocumentManager
 {

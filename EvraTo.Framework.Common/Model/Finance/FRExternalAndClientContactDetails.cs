@@ -1,12 +1,4 @@
-using System;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using System.Runtime.Serialization;
-using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.DataServices.Shared.Enumerations.Common;
-using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Model.Finance
 {

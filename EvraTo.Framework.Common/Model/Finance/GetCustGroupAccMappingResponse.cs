@@ -1,14 +1,4 @@
-using System;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using System.Runtime.Serialization;
-using EvraTo.Contracts.Custom.Accounts;
-using EvraTo.DataServices.Shared.Contracts.Accounts;
-using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.DataServices.Shared.Enumerations.Accounts;
-using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Model.Finance
 {

@@ -1,17 +1,4 @@
-using System;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using System.Runtime.Serialization;
-using EvraTo.Contracts.Custom.Common;
-using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.Contracts.Purchasing;
-using EvraTo.DataServices.Shared.Enumerations.Common;
-using EvraTo.DataServices.Shared.Enumerations.Purchasing;
-using EvraTo.Framework.Common.DataServices;
-using EvraTo.Framework.Common.Model.Icons;
-using EvraTo.Framework.Common.Model.Security;
-using EvraTo.Framework.Common.Model.SharedAPI;
-using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Model.Purchasing
 {

@@ -1,11 +1,4 @@
-using System;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using System.Runtime.Serialization;
-using EvraTo.Contracts.Custom.EntityPurchasing;
-using EvraTo.Framework.Common.DataServices;
-using EvraTo.Framework.Common.Helpers;
-using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Model.Purchasing
 {

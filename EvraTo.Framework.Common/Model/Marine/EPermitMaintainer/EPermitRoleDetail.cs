@@ -1,14 +1,4 @@
-using System;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using System.Runtime.Serialization;
-using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.DataServices.Shared.Enumerations.Maintainer;
-using EvraTo.Framework.Common.Model.Marine.Common;
-using EvraTo.Framework.Common.Model.Shared;
-using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Services.Default;
-using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Model.Marine.EPermitMaintainer
 {

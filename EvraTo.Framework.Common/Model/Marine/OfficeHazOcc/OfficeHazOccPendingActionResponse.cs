@@ -1,13 +1,5 @@
 using System;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using System.Runtime.Serialization;
-using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.Enumerations.Common;
-using EvraTo.DataServices.Shared.Enumerations.Marine;
-using EvraTo.Framework.Common.Model.Marine;
-using EvraTo.Framework.Common.ModuleNavigation.OfficeHazOcc;
-using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Model.Marine.OfficeHazOcc
 {

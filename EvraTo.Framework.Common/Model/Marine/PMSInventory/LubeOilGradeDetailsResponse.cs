@@ -1,15 +1,6 @@
-using System;
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using System.Runtime.Serialization;
-using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.DataServices.Shared.Enumerations.Common;
-using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Model.Marine;
 using EvraTo.Framework.Common.Model.Marine.PMSSpares;
-using EvraTo.Framework.Common.Model.Port;
-using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Model.Marine.PMSInventory
 {

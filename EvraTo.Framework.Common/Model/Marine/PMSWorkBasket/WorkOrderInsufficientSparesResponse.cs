@@ -1,14 +1,5 @@
 using System;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using System.Runtime.Serialization;
-using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.Enumerations.Common;
-using EvraTo.Framework.Common.Model.Admin;
-using EvraTo.Framework.Common.Model.Common;
-using EvraTo.Framework.Common.Model.Marine;
-using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Model.Marine.PMSWorkBasket
 {

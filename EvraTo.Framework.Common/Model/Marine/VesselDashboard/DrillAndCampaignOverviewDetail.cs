@@ -1,14 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using System.Runtime.Serialization;
-using EvraTo.Contracts.Custom.DrillCampaign;
-using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Model.Marine.DrillCampaignMaintainer;
-using EvraTo.Framework.Common.ModuleNavigation.Common;
-using EvraTo.Framework.Common.ModuleNavigation.VoyageReporting;
-using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Model.Marine.VesselDashboard
 {

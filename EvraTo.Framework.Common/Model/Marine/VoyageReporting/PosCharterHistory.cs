@@ -1,23 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using System.Runtime.Serialization;
-using EvraTo.Contracts.Custom.VoyageReporting;
-using EvraTo.Contracts.DtoClasses;
-using EvraTo.DataServices.Shared.Contracts;
-using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.Contracts.Vessel;
-using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.DataServices.Shared.Enumerations.Common;
-using EvraTo.DataServices.Shared.Enumerations.Document;
-using EvraTo.DataServices.Shared.Enumerations.Vessel;
-using EvraTo.DataServices.Shared.Enumerations.VoyageReporting;
-using EvraTo.Framework.Common.Helpers;
-using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Model.Marine.Vessel;
-using EvraTo.Framework.Common.ModuleNavigation.Common;
-using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Model.Marine.VoyageReporting
 {

@@ -1,13 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using System.Runtime.Serialization;
-using EvraTo.Contracts.Custom.VoyageReporting;
-using EvraTo.Framework.Common;
-using EvraTo.Framework.Common.Model.Marine.Maintainer.CIIMaintainer;
-using EvraTo.Framework.Common.Model.ViewModels.Marine.VoyageReporting;
-using EvraTo.Framework.Common.ModuleNavigation.VoyageReporting;
-using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Model.Marine.VoyageReporting
 {

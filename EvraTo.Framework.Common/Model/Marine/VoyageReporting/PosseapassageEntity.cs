@@ -1,16 +1,5 @@
 using System;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using System.Runtime.Serialization;
-using EvraTo.Contracts.Custom.Common;
-using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.DataServices.Shared.Enumerations.Vessel;
-using EvraTo.DataServices.ShipSure.DAL.EntityClasses;
-using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Model.Accounts;
-using EvraTo.Framework.Common.Model.Marine.Enumerations;
-using EvraTo.Framework.Common.Model.VesselDetails;
-using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Model.Marine.VoyageReporting
 {

@@ -1,17 +1,4 @@
-using System;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using System.Runtime.Serialization;
-using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.Contracts.ShipCoreSetup;
-using EvraTo.DataServices.Shared.DataAttributes;
-using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Model.Company.NodeJs;
-using EvraTo.Framework.Common.Model.Icons;
-using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer.Request;
-using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer
 {

@@ -1,12 +1,6 @@
-using EvraTo.Framework.Common.Model.DocumentAPI;
-using System;
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using System.Runtime.Serialization;
-using EvraTo.Contracts.Custom.Common;
-using EvraTo.DataServices.Shared.Contracts.Accounts;
-using EvraTo.DataServices.Shared.Enumerations.Accounts;
-using EvraTo.DataServices.Shared.Enumerations.Common;
+using EvraTo.Framework.Common.Model.DocumentAPI;
 
 namespace EvraTo.Contracts.Custom.Accounts
 {

@@ -1,12 +1,5 @@
 using System;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using System.Runtime.Serialization;
-using EvraTo.Contracts.DtoClasses;
-using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer;
-using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer.Request
 {
