@@ -1,0 +1,11 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.Marine
+{
+    [DataContract]
+    public class MarineQuestionListAnswerResponse
+    {
+        [DataMember]
+        public string QalId { get; set; }
+    }
+}

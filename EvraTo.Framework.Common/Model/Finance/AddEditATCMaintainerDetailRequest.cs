@@ -1,0 +1,23 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.Finance
+{
+    [DataContract]
+    public class AddEditATCMaintainerDetailRequest
+    {
+        [DataMember]
+        public string ACCID { get; set; }
+        [DataMember]
+        public string ATCCode { get; set; }
+        [DataMember]
+        public string ATCID { get; set; }
+        [DataMember]
+        public string CountryCode { get; set; }
+        [DataMember]
+        public string Description { get; set; }
+        [DataMember]
+        public string GuideCriteria { get; set; }
+        [DataMember]
+        public bool IsActive { get; set; }
+    }
+}

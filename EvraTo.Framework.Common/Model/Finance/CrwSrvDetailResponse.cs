@@ -1,0 +1,15 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.Finance
+{
+    [DataContract]
+    public class CrwSrvDetailResponse
+    {
+        [DataMember]
+        public string SetId { get; set; }
+        [DataMember]
+        public string SignOff { get; set; }
+        [DataMember]
+        public string SignOn { get; set; }
+    }
+}

@@ -1,0 +1,23 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.Finance
+{
+    [DataContract]
+    public class DefaultHfmResponse
+    {
+        [DataMember]
+        public string DhmHfmC1 { get; set; }
+        [DataMember]
+        public string DhmHfmC1Desc { get; set; }
+        [DataMember]
+        public string DhmHfmC3 { get; set; }
+        [DataMember]
+        public string DhmHfmC3Desc { get; set; }
+        [DataMember]
+        public string CoyId { get; set; }
+        [DataMember]
+        public string CoyName { get; set; }
+        [DataMember]
+        public string DhmId { get; set; }
+    }
+}

@@ -1,0 +1,12 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.Finance
+{
+    [DataContract]
+    public class FundReqDetailStatusRequest
+    {
+        [DataMember]
+        public DateTime? IssueDate { get; set; }
+    }
+}

@@ -1,0 +1,15 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.Finance
+{
+    [DataContract]
+    public class PFARInvDetailRequest
+    {
+        [DataMember]
+        public string CoyId { get; set; }
+        [DataMember]
+        public bool IsForPayments { get; set; }
+        [DataMember]
+        public string Voucher { get; set; }
+    }
+}

@@ -1,0 +1,16 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.GrossPayroll
+{
+    [DataContract]
+    public class CrewLeaveSummaryResponse
+    {
+        [DataMember]
+        public decimal CurrentBalance { get; set; }
+        [DataMember]
+        public DateTime? LeaveStartDate { get; set; }
+        [DataMember]
+        public int? LeaveType { get; set; }
+    }
+}

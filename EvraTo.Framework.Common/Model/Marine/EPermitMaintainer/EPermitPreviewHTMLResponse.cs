@@ -1,0 +1,18 @@
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.Marine.EPermitMaintainer
+{
+    [DataContract]
+    public class EPermitPreviewHTMLResponse
+    {
+        [DataMember]
+        public List<object> MappedSectionList { get; set; }
+        [DataMember]
+        public string EpmId { get; set; }
+        [DataMember]
+        public string EpmName { get; set; }
+        [DataMember]
+        public string Version { get; set; }
+    }
+}

@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.Marine.WorkPlanning
+{
+    [DataContract]
+    public class WorkPlanningTrackerDetailResponse
+    {
+        [DataMember]
+        public List<object> TrackerData { get; set; }
+        [DataMember]
+        public List<object> UnApprovedLogDetail { get; set; }
+    }
+}

@@ -1,0 +1,17 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model
+{
+    [DataContract]
+    public class PageSourceParameters
+    {
+        [DataMember]
+        public object NavigationDetails { get; set; }
+        [DataMember]
+        public string PageTags { get; set; }
+        [DataMember]
+        public string Title { get; set; }
+        [DataMember]
+        public string PageSource { get; set; }
+    }
+}

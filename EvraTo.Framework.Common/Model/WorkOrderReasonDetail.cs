@@ -1,0 +1,13 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model
+{
+    [DataContract]
+    public class WorkOrderReasonDetail
+    {
+        [DataMember]
+        public string OverwriteRescheduleRules { get; set; }
+        [DataMember]
+        public string PwrDescription { get; set; }
+    }
+}
