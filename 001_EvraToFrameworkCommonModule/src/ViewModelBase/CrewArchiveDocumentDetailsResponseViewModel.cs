@@ -5,6 +5,7 @@ using EvraTo.Framework.Common.Messaging;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Crew;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.DataServices.Shared.Contracts.Purchasing;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -4,6 +4,7 @@ using System.Linq.Expressions;
 using EvraTo.Contracts.Custom.Crew;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.Crew;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

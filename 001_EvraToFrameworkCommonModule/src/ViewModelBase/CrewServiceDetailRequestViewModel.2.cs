@@ -4,6 +4,7 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Services;
 using System;
 using System.CodeDom.Compiler;
+using EvraTo.Framework.Common.Model.Crew;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

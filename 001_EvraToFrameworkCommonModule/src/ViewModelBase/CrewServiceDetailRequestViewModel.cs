@@ -3,6 +3,7 @@
 using EvraTo.Contracts.Custom.WorkAndRest;
 using EvraTo.Framework.Common.ViewModel;
 using System;
+using EvraTo.Framework.Common.Model.Crew;
 
 #endregion
 

@@ -5,6 +5,7 @@ using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.Custom.DrillCampaign;
 using EvraTo.Framework.Common.Module.Model;
+using EvraTo.Framework.Common.Model.Marine.VesselDashboard;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

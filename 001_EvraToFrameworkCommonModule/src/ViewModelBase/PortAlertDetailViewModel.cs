@@ -21,6 +21,7 @@ using EvraTo.Framework.Common.Module.ViewModel.AlertMaintainer;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using GalaSoft.MvvmLight.Command;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.Maintainer;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -20,6 +20,7 @@ using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.ModuleNavigation.Inspection;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Model.Marine;
 
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

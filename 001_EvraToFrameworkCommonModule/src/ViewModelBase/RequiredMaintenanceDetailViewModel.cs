@@ -5,6 +5,7 @@ using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource;
 using System.Collections.Generic;
+using EvraTo.Framework.Common.Model.Marine.PMSWorkBasket;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -3,6 +3,7 @@ using System.Linq.Expressions;
 using EvraTo.Contracts.Custom.Purchasing;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModelBase;
+using EvraTo.Framework.Common.Model.Marine.Common;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -1,5 +1,6 @@
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Model.Marine.VesselComponentPerformance;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -3,6 +3,7 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Crew;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.Crew;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Crew
 {

@@ -12,6 +12,7 @@ using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Enumerations;
 using System.ComponentModel;
 using EvraTo.Contracts;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Data
 {

@@ -4,6 +4,7 @@ using EvraTo.Framework.Common.ViewModel;
 using System.ComponentModel;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Marine.HazOcc;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.HazardousOccurrences;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.HazOcc
 {

@@ -10,6 +10,7 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.Crew;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.DataServices.Shared.Contracts.Vessel;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
 {

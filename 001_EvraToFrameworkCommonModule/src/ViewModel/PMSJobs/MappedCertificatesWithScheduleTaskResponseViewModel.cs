@@ -1,6 +1,7 @@
 using EvraTo.Framework.Common.Model.Marine.PMSJobs;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.PMSJobs
 {

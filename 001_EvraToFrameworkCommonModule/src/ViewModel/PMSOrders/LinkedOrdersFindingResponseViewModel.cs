@@ -11,6 +11,7 @@ using EvraTo.Framework.Common.Model.Marine.PMSOrders;
 using EvraTo.Framework.Common.ModuleNavigation.Inspection;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 namespace EvraTo.Framework.Common.Module.ViewModel.PMSOrders
 {
     public partial class LinkedOrdersFindingResponseViewModel : BaseEntityWrapper<LinkedOrdersFindingResponse>

@@ -6,6 +6,7 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.PMSOrders
 {

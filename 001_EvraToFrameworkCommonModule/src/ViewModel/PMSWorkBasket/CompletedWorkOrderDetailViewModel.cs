@@ -10,6 +10,7 @@ using EvraTo.Framework.Common.Model.Marine.PMSWorkBasket;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
+using EvraTo.Contracts.Custom.PlannedMaintenance;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket
 {

@@ -2,6 +2,7 @@ using System;
 using EvraTo.Framework.Common.Model.Marine.Shared;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Shared
 {

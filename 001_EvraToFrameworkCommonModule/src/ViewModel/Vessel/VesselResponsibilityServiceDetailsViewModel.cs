@@ -2,6 +2,7 @@ using EvraTo.Framework.Common.Model.Marine.VesselDetails;
 using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Contracts.Custom.Accounts;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
 {

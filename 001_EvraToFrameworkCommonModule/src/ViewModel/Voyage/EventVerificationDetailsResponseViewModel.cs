@@ -2,6 +2,7 @@ using System;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.VoyageReporting;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
 {

@@ -6,6 +6,7 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource.Resources.Tooling;
 using EvraTo.Framework.Common.Model.Finance;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.Document;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
 {

@@ -8,6 +8,7 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Model.Accounts;
 using EvraTo.DataServices.Shared.Enumerations;
+using EvraTo.Framework.Common.DataServiceContracts.Purchasing;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders

@@ -6,6 +6,7 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using System.Windows;
 using Telerik.Windows.Controls;
+using EvraTo.Framework.Common.DataServiceContracts.Core;
 #endregion
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.MarineMaintenance

@@ -6,6 +6,7 @@ using EvraTo.Framework.Common.Services;
 using System.ComponentModel;
 using System.Linq.Expressions;
 using GalaSoft.MvvmLight.Command;
+using EvraTo.Framework.Common.DataServiceContracts.Core;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.MarineMaintenance
 {

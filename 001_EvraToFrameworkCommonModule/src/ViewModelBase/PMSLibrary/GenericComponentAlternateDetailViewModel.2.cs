@@ -5,6 +5,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PMSLibrary
     using System;
     using System.Linq.Expressions;
     using EvraTo.Contracts.Custom.PMSLibrary;
+    using EvraTo.Framework.Common.DataServiceContracts.Custom.Marine.WorkPermit;
 
     /// <summary>
     /// Represents a ViewModel wrapper around a Contracts.GenericComponentAlternateDetail .

@@ -2,6 +2,7 @@
 using System;
 using EvraTo.Contracts.Custom.SpareMaintainer;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PMSLibrary;
 #endregion
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.PMSLibrary

@@ -6,6 +6,7 @@ using EvraTo.Framework.Common.Model.Purchasing;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.EntityPurchasing;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 {

@@ -3,6 +3,7 @@ using EvraTo.Framework.Common.ViewModel;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.Model.Purchasing;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.EntityPurchasing;
 namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 {
     public partial class EntPurchaseBasketProductResponseViewModel : BaseEntityWrapper<EntPurchaseBasketProductResponse>

@@ -2,6 +2,7 @@ using System;
 using System.Threading.Tasks;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.Model.Purchasing;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.Common;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 {

@@ -7,6 +7,7 @@ using EvraTo.Framework.Common.Model.Company.NodeJs;
 using EvraTo.Framework.Common.Model.VesselDetails;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.Maintainer;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
 {

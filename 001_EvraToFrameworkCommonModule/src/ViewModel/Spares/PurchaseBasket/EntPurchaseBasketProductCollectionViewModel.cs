@@ -11,6 +11,7 @@ using EvraTo.Framework.Common.ModelBase.Item;
 using EvraTo.Framework.Common.Module.ViewModelBase.Purchasing;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.EntityPurchasing;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Spares.PurchaseBasket
 {
