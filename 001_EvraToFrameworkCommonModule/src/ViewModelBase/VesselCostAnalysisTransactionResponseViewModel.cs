@@ -490,7 +490,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             try
             {
 
-                List<EvraTo.Framework.Common.Model.SharedAPI.Module> moduleList = await base.VMService.ModuleService.GetModules();
+                List<EvraTo.DataServices.Shared.Contracts.Common.Module> moduleList = await base.VMService.ModuleService.GetModules();
                 
                 // A null list counts as no access. The name match is exact and case-sensitive.
                 _hasLedgerRights = moduleList != null && moduleList.Any(x => x.ModuleName == "Ledger");

@@ -34,7 +34,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Attachments
         /// this file.
         /// </summary>
         private bool _isCancel, _isAuditLog, _isCategoryVisible, _isFinalSave;
-        private List<EvraTo.Framework.Common.Model.SharedAPI.Module> _moduleList;
+        private List<EvraTo.DataServices.Shared.Contracts.Common.Module> _moduleList;
         private DocumentDetailViewModel _linkDetail;
         private List<SubModuleCategory> _documentCategoryTypes;
         private string _saveButtonLabel = "Add", _bookmarkDisplayString = "Mark Page/Bookmark", _parentId, _childItemId;

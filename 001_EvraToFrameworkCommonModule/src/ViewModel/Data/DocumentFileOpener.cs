@@ -30,7 +30,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         private DocumentManagerFileCommentRequest _documentFileCommentRequest;
         private string _dmcId;
         private string _fileName;
-        private List<EvraTo.Framework.Common.Model.SharedAPI.Module> _moduleList;
+        private List<EvraTo.DataServices.Shared.Contracts.Common.Module> _moduleList;
         private bool _isDMAccess;
         private bool _isFileDownloadAccess;
         private bool _isFileViewAccess;

@@ -34,7 +34,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityAccountingUserBased
         private string _listHeader;
         private string _geometry;
         private object _parameterFromAP;
-        private List<EvraTo.Framework.Common.Model.SharedAPI.Module> _moduleList;
+        private List<EvraTo.DataServices.Shared.Contracts.Common.Module> _moduleList;
         private bool _isFromInvOp;
         private bool _isFromElectronicPaymentBatchProcess;
         private bool _isFromElectronicPaymentBatchStatus;

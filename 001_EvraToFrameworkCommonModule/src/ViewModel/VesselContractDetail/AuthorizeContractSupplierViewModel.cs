@@ -176,7 +176,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselContractDetail
 
             try
             {
-                List<EvraTo.Framework.Common.Model.SharedAPI.Module> moduleList = await VMService.ModuleService.GetModules();
+                List<EvraTo.DataServices.Shared.Contracts.Common.Module> moduleList = await VMService.ModuleService.GetModules();
                 // Assigning the field directly raises no PropertyChanged for HasPurchasingRights.
                 // The module name must match "Purchasing" exactly, and a null module list gives
                 // false.

@@ -23,7 +23,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ViewComparatorInvoice
         /// <summary>
         /// The module list.
         /// </summary>
-        private List<EvraTo.Framework.Common.Model.SharedAPI.Module> _moduleList;
+        private List<EvraTo.DataServices.Shared.Contracts.Common.Module> _moduleList;
 
         /// <summary>
         /// The order invoice details.

@@ -143,7 +143,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
         private async void CheckIfprocurementIsAssigned()
         {
             CancellationToken token = GetCurrentCancellationToken();
-            List<Common.Model.SharedAPI.Module> ModuleList = null;
+            List<EvraTo.DataServices.Shared.Contracts.Common.Module> ModuleList = null;
             AddIsBusy();
             try
             {

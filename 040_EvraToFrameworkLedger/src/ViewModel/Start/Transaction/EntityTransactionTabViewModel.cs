@@ -540,7 +540,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.Transaction
         {
             CancellationToken token = GetCurrentCancellationToken();
 
-            List<Framework.Common.Model.SharedAPI.Module> ModuleList = null;
+            List<EvraTo.DataServices.Shared.Contracts.Common.Module> ModuleList = null;
             AddIsBusy();
             try
             {

@@ -318,7 +318,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.EntityInvoiceComparator.Inv
             AddIsBusy();
             try
             {
-                List<Common.Model.SharedAPI.Module> moduleList = await VMService.ModuleService.GetModules();
+                List<EvraTo.DataServices.Shared.Contracts.Common.Module> moduleList = await VMService.ModuleService.GetModules();
 
                 // Rights come from module names only; a null list grants neither.
                 HasPurchasingRights = moduleList != null && moduleList.Any(x => x.ModuleName == "Purchasing");

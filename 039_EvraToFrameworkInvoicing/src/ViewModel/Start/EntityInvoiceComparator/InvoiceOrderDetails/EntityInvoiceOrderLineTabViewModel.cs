@@ -150,7 +150,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.EntityInvoiceComparator.Inv
             AddIsBusy();
             try
             {
-                List<Common.Model.SharedAPI.Module> moduleList = await VMService.ModuleService.GetModules();
+                List<EvraTo.DataServices.Shared.Contracts.Common.Module> moduleList = await VMService.ModuleService.GetModules();
 
                 // HasPurchasingRights stays false when the module list is null or the lookup is
                 // cancelled.
