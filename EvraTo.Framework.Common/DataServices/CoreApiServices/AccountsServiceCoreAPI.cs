@@ -4,6 +4,7 @@ using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts.CommonServices;
+using EvraTo.Contracts.Custom.Access;
 using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.Contracts.Custom.Accounts.V2;
 using EvraTo.Contracts.Custom.Budget;
@@ -16,6 +17,8 @@ using EvraTo.Contracts.Custom.GrossPayroll;
 using EvraTo.Contracts.Custom.InvoicingDocument;
 using EvraTo.Contracts.Custom.Security;
 using EvraTo.Contracts.DtoClasses;
+using EvraTo.Contracts.ShipSure;
+using EvraTo.Contracts.TypedListClass;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Common.Search;
 using EvraTo.DataServices.Shared.Contracts;
@@ -29,6 +32,10 @@ using EvraTo.DataServices.Shared.Contracts.Purchasing;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
 using EvraTo.DataServices.Shared.ViewModel;
 using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.Accounts;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.Budget;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.Document;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.EntityPurchasing;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Accounts;
@@ -39,6 +46,7 @@ using EvraTo.Framework.Common.Model.Dashboards.FinanceDashboard;
 using EvraTo.Framework.Common.Model.DocumentAPI;
 using EvraTo.Framework.Common.Model.Finance;
 using EvraTo.Framework.Common.Model.GlobalSettings;
+using EvraTo.Framework.Common.Model.Input;
 using EvraTo.Framework.Common.Model.Lookups;
 using EvraTo.Framework.Common.Model.Marine.Account;
 using EvraTo.Framework.Common.Model.Purchasing;
@@ -61,9 +69,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<string, object>("api/v1/AccountsAPI/AddRateSchedule", entity, cancellationToken);
         }
 
-        public Task<object> AddUpdateStatementGroup(object request, CancellationToken cancellationToken)
+        public Task<object> AddUpdateStatementGroup(StatementGroupRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/AddUpdateStatementGroup", request, cancellationToken);
+            return this.PostAsJSon<object, StatementGroupRequest>("api/v1/AccountsAPI/AddUpdateStatementGroup", request, cancellationToken);
         }
 
         public Task<List<InvoiceApprovalResult>> ApproveInvoices(ApproveInvoicesRequest request, CancellationToken cancellationToken)
@@ -291,9 +299,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/AccountsAPI/EntityDisputeOrResolveDisputeInv", disputeInvoiceRequest, cancellationToken);
         }
 
-        public Task<DeleteInvoiceResponse> EntityInvoiceMatchOrDelete(object request, CancellationToken cancellationToken)
+        public Task<DeleteInvoiceResponse> EntityInvoiceMatchOrDelete(EntityInvoiceMatchOrDeleteRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<DeleteInvoiceResponse, object>("api/v1/AccountsAPI/EntityInvoiceMatchOrDelete", request, cancellationToken);
+            return this.PostAsJSon<DeleteInvoiceResponse, EntityInvoiceMatchOrDeleteRequest>("api/v1/AccountsAPI/EntityInvoiceMatchOrDelete", request, cancellationToken);
         }
 
         public Task<string> EntitySalesInvoicingAttachToEmail(SalesInvoicingEmailRequest request, CancellationToken cancellationToken)
@@ -366,9 +374,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<Lookup>, SearchAccountCodeRequest>("api/v1/AccountsAPI/GetAccountCodesForVessel", accountCodeRequest, cancellationToken);
         }
 
-        public Task<List<Lookup>> GetAccountDescription(object req, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetAccountDescription(AccountCodeDescriptionRequest req, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<Lookup>, object>("api/v1/AccountsAPI/GetAccountDescription", req, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, AccountCodeDescriptionRequest>("api/v1/AccountsAPI/GetAccountDescription", req, cancellationToken);
         }
 
         public Task<List<Lookup>> GetAccountInfoByVoucher(string coyId, string voucherNumber, CancellationToken cancellationToken)
@@ -506,9 +514,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<Lookup>>, CorePagedRequest<GetBudgetCrewTrainingCostItemsRequest>>("api/v1/AccountsAPI/GetBudgetCrewTrainingCostItems", request, cancellationToken);
         }
 
-        public Task<object> GetBudgetDistributionDetails(BudgetDistributionDetailRequest budgetDistributionDetailRequest, CancellationToken cancellationToken)
+        public Task<List<BudgetDistributionDetailResponse>> GetBudgetDistributionDetails(BudgetDistributionDetailRequest budgetDistributionDetailRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, BudgetDistributionDetailRequest>("api/v1/AccountsAPI/GetBudgetDistributionDetails", budgetDistributionDetailRequest, cancellationToken);
+            return this.PostAsJSon<List<BudgetDistributionDetailResponse>, BudgetDistributionDetailRequest>("api/v1/AccountsAPI/GetBudgetDistributionDetails", budgetDistributionDetailRequest, cancellationToken);
         }
 
         public Task<List<MasterTableMappingResponse>> GetBudgetMasterDetailsByType(MasterTableMappingRequest req, CancellationToken cancellationToken)
@@ -601,9 +609,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<InvoiceSummaryForApproval, InvoiceForApprovalRequest>("api/v1/AccountsAPI/GetCostApprovalInvoiceCountHeader", request, cancellationToken);
         }
 
-        public Task<object> GetCrewComplementDetailForRank(object objDetails, CancellationToken cancellationToken)
+        public Task<CrewComplementDetail> GetCrewComplementDetailForRank(object objDetails, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetCrewComplementDetailForRank", objDetails, cancellationToken);
+            return this.PostAsJSon<CrewComplementDetail, object>("api/v1/AccountsAPI/GetCrewComplementDetailForRank", objDetails, cancellationToken);
         }
 
         public Task<PagedResponse<List<CrewInvoiceSearchResponse>>> GetCrewInvoiceSearchList(CorePagedRequest<InvoiceSearchRequest> request, CancellationToken cancellationToken)
@@ -616,9 +624,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<AuxiliaryResponse>>, CorePagedRequest<GetCrewRankListForAuxRequest>>("api/v1/AccountsAPI/GetCrewRankListForAuxPaged", request, cancellationToken);
         }
 
-        public Task<object> GetCrewServiceDetailBySetIds(List<string> setIds, CancellationToken cancellationToken)
+        public Task<List<CrwSrvDetailResponse>> GetCrewServiceDetailBySetIds(List<string> setIds, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, List<string>>("api/v1/AccountsAPI/GetCrewServiceDetailBySetIds", setIds, cancellationToken);
+            return this.PostAsJSon<List<CrwSrvDetailResponse>, List<string>>("api/v1/AccountsAPI/GetCrewServiceDetailBySetIds", setIds, cancellationToken);
         }
 
         public Task<List<Lookup>> GetCurrenciesForLookup(CancellationToken cancellationToken)
@@ -631,9 +639,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<CmpCurrDetail>, List<string>>("api/v1/AccountsAPI/GetCurrencyListForSupplier", items, cancellationToken);
         }
 
-        public Task<object> GetCustGroupAccMappingList(object request, CancellationToken cancellationToken)
+        public Task<List<GetCustGroupAccMappingResponse>> GetCustGroupAccMappingList(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetCustGroupAccMappingList", request, cancellationToken);
+            return this.PostAsJSon<List<GetCustGroupAccMappingResponse>, object>("api/v1/AccountsAPI/GetCustGroupAccMappingList", request, cancellationToken);
         }
 
         public Task<object> GetCustGroupMappedListByCoyId(string coyId, CancellationToken cancellationToken)
@@ -641,9 +649,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/AccountsAPI/GetCustGroupMappedListByCoyId?coyId={0}", cancellationToken, QueryString.Value(coyId));
         }
 
-        public Task<object> GetDefaultAuxByCustomerId(object request, CancellationToken cancellationToken)
+        public Task<List<AuxiliaryParameter>> GetDefaultAuxByCustomerId(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetDefaultAuxByCustomerId", request, cancellationToken);
+            return this.PostAsJSon<List<AuxiliaryParameter>, object>("api/v1/AccountsAPI/GetDefaultAuxByCustomerId", request, cancellationToken);
         }
 
         public Task<object> GetDisputeDetailsFromLogs(object request, CancellationToken cancellationToken)
@@ -1201,9 +1209,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<LedgerAuditLog>>("api/v1/AccountsAPI/GetLedgerLogs?coyId={0}&voucherNumber={1}", cancellationToken, QueryString.Value(coyId), QueryString.Value(voucherNumber));
         }
 
-        public Task<object> GetLedgerNotes(object request, CancellationToken cancellationToken)
+        public Task<object> GetLedgerNotes(GetLedgerNotesRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetLedgerNotes", request, cancellationToken);
+            return this.PostAsJSon<object, GetLedgerNotesRequest>("api/v1/AccountsAPI/GetLedgerNotes", request, cancellationToken);
         }
 
         public Task<List<GeneralLedgerTransactionDetailRecoveryMain>> GetLedgerRecoveryLines(string gltId, CancellationToken cancellationToken)
@@ -1241,9 +1249,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetListTransactionByVoyage", request, cancellationToken);
         }
 
-        public Task<List<string>> GetMappedPrepaymentGLVoucher(object request, CancellationToken cancellationToken)
+        public Task<List<string>> GetMappedPrepaymentGLVoucher(MappedPrepaymentGLVoucherRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<string>, object>("api/v1/AccountsAPI/GetMappedPrepaymentGLVoucher", request, cancellationToken);
+            return this.PostAsJSon<List<string>, MappedPrepaymentGLVoucherRequest>("api/v1/AccountsAPI/GetMappedPrepaymentGLVoucher", request, cancellationToken);
         }
 
         public Task<object> GetMultipleAuxByCodes(MultiAuxiliarySearchReq request, CancellationToken cancellationToken)
@@ -1271,9 +1279,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<PayRollPayScaleItemDetail>>("api/v1/AccountsAPI/GetPayScaleYear", cancellationToken);
         }
 
-        public Task<object> GetPrepaymentGLVoucherDetails(object request, CancellationToken cancellationToken)
+        public Task<List<PrepaymentGLVoucherDetailsResponse>> GetPrepaymentGLVoucherDetails(PrepaymentGLVoucherDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetPrepaymentGLVoucherDetails", request, cancellationToken);
+            return this.PostAsJSon<List<PrepaymentGLVoucherDetailsResponse>, PrepaymentGLVoucherDetailsRequest>("api/v1/AccountsAPI/GetPrepaymentGLVoucherDetails", request, cancellationToken);
         }
 
         public Task<List<InvoiceRateScheduleMain>> GetRateSchedules(object request, CancellationToken cancellationToken)
@@ -1311,9 +1319,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<decimal?>("api/v1/AccountsAPI/GetReverseInvoiceTotal?invoiceId={0}", cancellationToken, QueryString.Value(invoiceId));
         }
 
-        public Task<CrewExpenseResult<List<CrewExpenseError>>> GetRoundedCurrencyExchangeAmounts(object request, CancellationToken cancellationToken)
+        public Task<CrewExpenseResult<List<CrewExpenseError>>> GetRoundedCurrencyExchangeAmounts(RoundedCurrencyExchangeAmountsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<CrewExpenseResult<List<CrewExpenseError>>, object>("api/v1/AccountsAPI/GetRoundedCurrencyExchangeAmounts", request, cancellationToken);
+            return this.PostAsJSon<CrewExpenseResult<List<CrewExpenseError>>, RoundedCurrencyExchangeAmountsRequest>("api/v1/AccountsAPI/GetRoundedCurrencyExchangeAmounts", request, cancellationToken);
         }
 
         public Task<RunningBalanceResponse> GetRunningBalanceUptoTransLine(RunningBalanceRequest request, CancellationToken cancellationToken)
@@ -1511,9 +1519,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetVesselSalesInvoicesForPayrun", request, cancellationToken);
         }
 
-        public Task<object> GetVesselSalesTemplateDetail(string invoiceTemplateID, CancellationToken cancellationToken)
+        public Task<InvoiceTemplateDetails> GetVesselSalesTemplateDetail(string invoiceTemplateID, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/AccountsAPI/GetVesselSalesTemplateDetail?invoiceTemplateID={0}", cancellationToken, QueryString.Value(invoiceTemplateID));
+            return this.Get<InvoiceTemplateDetails>("api/v1/AccountsAPI/GetVesselSalesTemplateDetail?invoiceTemplateID={0}", cancellationToken, QueryString.Value(invoiceTemplateID));
         }
 
         public Task<object> GetViewPurchaseInvoiceDetail(CorePagedRequest<ViewSalesInvoiceRequest> request, CancellationToken cancellationToken)
@@ -1531,9 +1539,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<VoucherSummary>>, CorePagedRequest<SearchVoucherRequest>>("api/v1/AccountsAPI/GetVoucherSummaryListPaged", request, cancellationToken);
         }
 
-        public Task<object> GetWebWorkerBatchDetails(object batchSearchRequest, CancellationToken cancellationToken)
+        public Task<List<WebworkerBatchDetailResponse>> GetWebWorkerBatchDetails(WebworkerBatchDetailRequest batchSearchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetWebWorkerBatchDetails", batchSearchRequest, cancellationToken);
+            return this.PostAsJSon<List<WebworkerBatchDetailResponse>, WebworkerBatchDetailRequest>("api/v1/AccountsAPI/GetWebWorkerBatchDetails", batchSearchRequest, cancellationToken);
         }
 
         public Task<bool> IncludeLinkedRechargeRecoveryDocument(object request, CancellationToken cancellationToken)
@@ -1556,9 +1564,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, IssueSalesInvoiceBatchRequest>("api/v1/AccountsAPI/IssueSalesInvoiceBatch", issueRequest, cancellationToken);
         }
 
-        public Task<OCRDocumentResponse> MapCustomerToStatementGroup(object request, CancellationToken cancellationToken)
+        public Task<OCRDocumentResponse> MapCustomerToStatementGroup(StatementGroupRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<OCRDocumentResponse, object>("api/v1/AccountsAPI/MapCustomerToStatementGroup", request, cancellationToken);
+            return this.PostAsJSon<OCRDocumentResponse, StatementGroupRequest>("api/v1/AccountsAPI/MapCustomerToStatementGroup", request, cancellationToken);
         }
 
         public Task<UpdateResponse<MatchEntityARDetail>> MatchEntityARPayments(MatchEntityARPaymentRequest request, CancellationToken cancellationToken)
@@ -1596,9 +1604,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<string, ProcessBotLedgerTemplateRequest>("api/v1/AccountsAPI/ProcessBotLedgerTemplate", req, cancellationToken);
         }
 
-        public Task<object> ProcessBotNonPoInvoiceTemplate(object req, CancellationToken cancellationToken)
+        public Task<ProcessBotNonPoInvoiceResponse> ProcessBotNonPoInvoiceTemplate(ProcessBotNonPoInvoiceRequest req, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/ProcessBotNonPoInvoiceTemplate", req, cancellationToken);
+            return this.PostAsJSon<ProcessBotNonPoInvoiceResponse, ProcessBotNonPoInvoiceRequest>("api/v1/AccountsAPI/ProcessBotNonPoInvoiceTemplate", req, cancellationToken);
         }
 
         public Task<SaveEntityInvoiceResponse> ProcessEntityInvoiceFromComparator(object request, CancellationToken cancellationToken)
@@ -1611,9 +1619,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<string>("api/v1/AccountsAPI/ProcessInterCompanySettlementBatch?settleDate={0}&isCommit={1}", cancellationToken, QueryString.Value(settleDate), QueryString.Value(isCommit));
         }
 
-        public Task<bool> ProcessInvoiceFromComparator(object request, CancellationToken cancellationToken)
+        public Task<bool> ProcessInvoiceFromComparator(ProcessInvoiceRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/AccountsAPI/ProcessInvoiceFromComparator", request, cancellationToken);
+            return this.PostAsJSon<bool, ProcessInvoiceRequest>("api/v1/AccountsAPI/ProcessInvoiceFromComparator", request, cancellationToken);
         }
 
         public Task<string> ProcessRateScheduleExcelExport(string selectedAccountingCompany, CancellationToken cancellationToken)
@@ -1631,9 +1639,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<int?, RegenerateSalesInvoiceDocumentRequest>("api/v1/AccountsAPI/RegenerateEntSalesDocument", regenerateRequest, cancellationToken);
         }
 
-        public Task<bool> RollbackPrepaymentVoucher(object request, CancellationToken cancellationToken)
+        public Task<bool> RollbackPrepaymentVoucher(RollbackPrepaymentVoucherRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/AccountsAPI/RollbackPrepaymentVoucher", request, cancellationToken);
+            return this.PostAsJSon<bool, RollbackPrepaymentVoucherRequest>("api/v1/AccountsAPI/RollbackPrepaymentVoucher", request, cancellationToken);
         }
 
         public Task<string> SalesQuoteAndOrderSendEmail(SalesOrderSendEmailRequest request, CancellationToken cancellationToken)
@@ -1711,9 +1719,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, List<FNHOBDefaultCustomersDetails>>("api/v1/AccountsAPI/SaveGenerateBillingInvScheduleDate", request, cancellationToken);
         }
 
-        public Task<bool> SaveIndirectInvoiceRelations(object request, CancellationToken cancellationToken)
+        public Task<bool> SaveIndirectInvoiceRelations(SaveIndirectInvoiceRelationRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/AccountsAPI/SaveIndirectInvoiceRelations", request, cancellationToken);
+            return this.PostAsJSon<bool, SaveIndirectInvoiceRelationRequest>("api/v1/AccountsAPI/SaveIndirectInvoiceRelations", request, cancellationToken);
         }
 
         public Task<object> SaveInvDocument(object saveInvoiceDocumentReq, CancellationToken cancellationToken)
@@ -1791,9 +1799,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/AccountsAPI/ScheduleSalesInvoice", entity, cancellationToken);
         }
 
-        public Task<object> SearchAccountMasterCode(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<AccountMasterSearchResponse>>> SearchAccountMasterCode(CorePagedRequest<AccountMasterSearchRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/SearchAccountMasterCode", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<AccountMasterSearchResponse>>, CorePagedRequest<AccountMasterSearchRequest>>("api/v1/AccountsAPI/SearchAccountMasterCode", request, cancellationToken);
         }
 
         public Task<object> SearchFixedAssetProjectPaged(CorePagedRequest<FixedAssetProjectLookupSearchRequest> request, CancellationToken cancellationToken)
@@ -1906,9 +1914,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, InvoiceHdrReq>("api/v1/AccountsAPI/UpdateInvoiceHdrDocumentId", updateInvoiceHdrReq, cancellationToken);
         }
 
-        public Task<bool> UpdateMultiAllocateAccount(object request, CancellationToken cancellationToken)
+        public Task<bool> UpdateMultiAllocateAccount(MultiAllocateAccountRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/AccountsAPI/UpdateMultiAllocateAccount", request, cancellationToken);
+            return this.PostAsJSon<bool, MultiAllocateAccountRequest>("api/v1/AccountsAPI/UpdateMultiAllocateAccount", request, cancellationToken);
         }
 
         public Task<bool> UpdateVesselInactiveInvoices(object inactiveInvoiceResponseList, CancellationToken cancellationToken)
@@ -1926,9 +1934,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<ValidateInterCoVoucherImportDetailsResponse, ValidateEntityTransactionVoucherDetailsRequest>("api/v1/AccountsAPI/ValidateEntityTransactionVoucherDetails", validateEntityTransactionRequest, cancellationToken);
         }
 
-        public Task<UpdateResponse<string>> ValidatePrepaymentRollback(object prepaymentGLVoucherDetailsRequest, CancellationToken cancellationToken)
+        public Task<UpdateResponse<string>> ValidatePrepaymentRollback(PrepaymentGLVoucherDetailsRequest prepaymentGLVoucherDetailsRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<string>, object>("api/v1/AccountsAPI/ValidatePrepaymentRollback", prepaymentGLVoucherDetailsRequest, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<string>, PrepaymentGLVoucherDetailsRequest>("api/v1/AccountsAPI/ValidatePrepaymentRollback", prepaymentGLVoucherDetailsRequest, cancellationToken);
         }
 
         public Task<string> VesselSalesInvoiceIssueBatch(IssueSalesInvoiceBatchRequest issueRequest, CancellationToken cancellationToken)

@@ -2,6 +2,7 @@ using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.VoyageReporting;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
 
@@ -17,9 +18,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<object> GetEventVerificationDetailsQuery(object request, CancellationToken cancellationToken)
+        public Task<EventVerificationDetailsResponse> GetEventVerificationDetailsQuery(EventVerificationDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/ClassSocietyIntegration/GetEventVerificationDetailsQuery", request, cancellationToken);
+            return this.PostAsJSon<EventVerificationDetailsResponse, EventVerificationDetailsRequest>("api/v1/ClassSocietyIntegration/GetEventVerificationDetailsQuery", request, cancellationToken);
         }
     }
 }

@@ -8,6 +8,7 @@ using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Company;
 using EvraTo.Framework.Common.Model.Company.NodeJs;
+using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -56,9 +57,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<PurposeCodeResponse>, PurposeCodeRequest>("api/v1/CompanyAPI/GetPurposeCodes", request, cancellationToken);
         }
 
-        public Task<bool> UpdateCompanyOcrSettings(object items, CancellationToken cancellationToken)
+        public Task<bool> UpdateCompanyOcrSettings(List<CompanySettingDetails> items, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/CompanyAPI/UpdateCompanyOcrSettings", items, cancellationToken);
+            return this.PostAsJSon<bool, List<CompanySettingDetails>>("api/v1/CompanyAPI/UpdateCompanyOcrSettings", items, cancellationToken);
         }
     }
 }

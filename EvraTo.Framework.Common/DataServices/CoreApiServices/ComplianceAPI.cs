@@ -3,6 +3,7 @@ using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.Crew;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.CrewCompliance;
@@ -49,9 +50,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<CrewTrainingMatrixItemSubstitutionDetailsResponse>>("api/v1/ComplianceAPI/GetSubstitutions", cancellationToken);
         }
 
-        public Task<object> GetTemplateCompleteById(object request, CancellationToken cancellationToken)
+        public Task<TemplateCompleteResponse> GetTemplateCompleteById(TemplateCompleteRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/ComplianceAPI/GetTemplateCompleteById", request, cancellationToken);
+            return this.PostAsJSon<TemplateCompleteResponse, TemplateCompleteRequest>("api/v1/ComplianceAPI/GetTemplateCompleteById", request, cancellationToken);
         }
 
         public Task<ComplianceTemplateMaintainerDetails> GetTemplateDetailsById(string templateId, CancellationToken cancellationToken)

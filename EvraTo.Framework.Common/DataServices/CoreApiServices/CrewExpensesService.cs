@@ -5,6 +5,9 @@ using System.Threading.Tasks;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.DataServiceContracts;
+using EvraTo.Framework.Common.DataServiceContracts.Common;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.Accounts;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.CrewExpenses;
@@ -42,9 +45,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<CrewExpenseResult<List<CrewExpenseError>>>("api/v1/CrewExpensesAPI/ApproveCrewExpenseLineDetails?requests={0}", cancellationToken, QueryString.Value(requests));
         }
 
-        public Task<object> CorrectionRequiredExpenseDetails(object request, CancellationToken cancellationToken)
+        public Task<object> CorrectionRequiredExpenseDetails(LineDetailActionReasonRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewExpensesAPI/CorrectionRequiredExpenseDetails", request, cancellationToken);
+            return this.PostAsJSon<object, LineDetailActionReasonRequest>("api/v1/CrewExpensesAPI/CorrectionRequiredExpenseDetails", request, cancellationToken);
         }
 
         public Task<CrewExpenseResult<CrewExpenseHeaderRequest>> DeleteCrewExpenseDetails(int expenseHeaderId, CancellationToken cancellationToken)
@@ -62,9 +65,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<CrewExpenseDocumentDownloadResponse>("api/v1/CrewExpensesAPI/DownloadImageFromCloudStorageByExpenseImageId?imageId={0}", cancellationToken, QueryString.Value(imageId));
         }
 
-        public Task<object> GetCorrectionRequiredReasons(CancellationToken cancellationToken)
+        public Task<List<RejectionReason>> GetCorrectionRequiredReasons(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewExpensesAPI/GetCorrectionRequiredReasons", cancellationToken);
+            return this.Get<List<RejectionReason>>("api/v1/CrewExpensesAPI/GetCorrectionRequiredReasons", cancellationToken);
         }
 
         public Task<CrewExpenseHeaderRequest> GetCrewExpenseHeaderDetailsByHeaderId(int crewExpenseHeaderId, CancellationToken cancellationToken)
@@ -92,7 +95,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<ExpenseDetail>>, object>("api/v1/CrewExpensesAPI/GetExpenseDetailsPaged", new { request, requestHeaderIds }, cancellationToken);
         }
 
-        public Task<CrewExpenseResult<CrewExpenseHeaderRequest>> GetExpenseHeadersPaged(PagedRequest request, object searchParameters, CancellationToken cancellationToken)
+        public Task<CrewExpenseResult<CrewExpenseHeaderRequest>> GetExpenseHeadersPaged(PagedRequest request, HeaderItemSearchParameters searchParameters, CancellationToken cancellationToken)
         {
             return this.PostAsJSon<CrewExpenseResult<CrewExpenseHeaderRequest>, object>("api/v1/CrewExpensesAPI/GetExpenseHeadersPaged", new { request, searchParameters }, cancellationToken);
         }
@@ -122,14 +125,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<MappedAccountCodeDetailsResponse>, AccountCodeMappingSearchRequest>("api/v1/CrewExpensesAPI/GetMappedAccountCodeDetails", request, cancellationToken);
         }
 
-        public Task<object> GetRejectionReasons(CancellationToken cancellationToken)
+        public Task<List<RejectionReason>> GetRejectionReasons(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewExpensesAPI/GetRejectionReasons", cancellationToken);
+            return this.Get<List<RejectionReason>>("api/v1/CrewExpensesAPI/GetRejectionReasons", cancellationToken);
         }
 
-        public Task<bool> PaidExpenses(object request, CancellationToken cancellationToken)
+        public Task<bool> PaidExpenses(PaidExpenseHeaderRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/CrewExpensesAPI/PaidExpenses", request, cancellationToken);
+            return this.PostAsJSon<bool, PaidExpenseHeaderRequest>("api/v1/CrewExpensesAPI/PaidExpenses", request, cancellationToken);
         }
 
         public Task<bool> ProcessExpenseSendForPaymentAction(List<int> headerIds, CancellationToken cancellationToken)
@@ -137,9 +140,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, List<int>>("api/v1/CrewExpensesAPI/ProcessExpenseSendForPaymentAction", headerIds, cancellationToken);
         }
 
-        public Task<object> RejectExpenseDetails(object request, CancellationToken cancellationToken)
+        public Task<object> RejectExpenseDetails(LineDetailActionReasonRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewExpensesAPI/RejectExpenseDetails", request, cancellationToken);
+            return this.PostAsJSon<object, LineDetailActionReasonRequest>("api/v1/CrewExpensesAPI/RejectExpenseDetails", request, cancellationToken);
         }
 
         public Task<ExpenseHeader> SplitExpense(CrewExpenseHeaderRequest saveRequest, CancellationToken cancellationToken)

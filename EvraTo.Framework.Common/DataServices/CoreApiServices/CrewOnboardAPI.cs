@@ -9,6 +9,7 @@ using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Login;
+using EvraTo.Framework.Common.Model.Marine.AppraisalMaintainer;
 using EvraTo.Framework.Common.Model.Marine.OnboardCrewing;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
@@ -78,9 +79,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<ResetUserPinResponse>, ResetUserPinRequest>("api/v1/CrewOnboardAPI/ResetUserPin", request, cancellationToken);
         }
 
-        public Task<object> UpdateAppraisalFormMaintainer(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<AppraisalMaintainerFormDetailsResponse>> UpdateAppraisalFormMaintainer(AppraisalMaintainerFormDetailsResponse entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewOnboardAPI/UpdateAppraisalFormMaintainer", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<AppraisalMaintainerFormDetailsResponse>, AppraisalMaintainerFormDetailsResponse>("api/v1/CrewOnboardAPI/UpdateAppraisalFormMaintainer", entity, cancellationToken);
         }
     }
 }

@@ -29,9 +29,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<CrewMovementTypesResponse>, object>("api/v1/CrewPlanningAPI/GetCrewMovementTypesDetails", request, cancellationToken);
         }
 
-        public Task<List<CrewServiceDetailResponse>> GetCrewServiceDetails(object request, CancellationToken cancellationToken)
+        public Task<List<CrewServiceDetailResponse>> GetCrewServiceDetails(CrewServiceDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<CrewServiceDetailResponse>, object>("api/v1/CrewPlanningAPI/GetCrewServiceDetails", request, cancellationToken);
+            return this.PostAsJSon<List<CrewServiceDetailResponse>, CrewServiceDetailRequest>("api/v1/CrewPlanningAPI/GetCrewServiceDetails", request, cancellationToken);
         }
     }
 }

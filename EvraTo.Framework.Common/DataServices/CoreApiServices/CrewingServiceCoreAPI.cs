@@ -4,16 +4,20 @@ using System.IO;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.AppraisalManagement;
+using EvraTo.Contracts.Custom.Attribute;
 using EvraTo.Contracts.Custom.CMPDashboard;
 using EvraTo.Contracts.Custom.Crew;
 using EvraTo.Contracts.Custom.CrewOnBoard;
 using EvraTo.Contracts.Custom.Document;
 using EvraTo.Contracts.Custom.GrossPayroll;
 using EvraTo.Contracts.Custom.OfficeSafetyAnalysis;
+using EvraTo.Contracts.Custom.Reports;
 using EvraTo.Contracts.Custom.Risk_Assessment;
+using EvraTo.Contracts.Data;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.Contracts.DtoClasses.CrewAppraisalMainTypes;
 using EvraTo.Contracts.DtoClasses.FleetTypes;
+using EvraTo.Contracts.MastersModule.CrewType;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
@@ -23,12 +27,14 @@ using EvraTo.DataServices.Shared.Contracts.Vessel;
 using EvraTo.DataServices.Shared.Definitions;
 using EvraTo.DataServices.Shared.Enumerations.Crew;
 using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.Crew;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Framework.Common.Model.Crew;
 using EvraTo.Framework.Common.Model.CrewFly2c;
 using EvraTo.Framework.Common.Model.Dashboards.TechnicalManager;
+using EvraTo.Framework.Common.Model.Documents;
 using EvraTo.Framework.Common.Model.GrossPayroll;
 using EvraTo.Framework.Common.Model.Lookups.Common;
 
@@ -159,14 +165,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<CrewAppraisalQuestionAnswerResponse>, CrewAppraisalQuestionAnswerRequest>("api/v1/CrewingAPI/GetAppraisalFormMappedQuestionLibrary", request, cancellationToken);
         }
 
-        public Task<PagedResponse<List<CrewPlanningDetails>>> GetAssignedContractsByPoolId(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<CrewPlanningDetails>>> GetAssignedContractsByPoolId(CorePagedRequest<CrewAssignedContractRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PagedResponse<List<CrewPlanningDetails>>, object>("api/v1/CrewingAPI/GetAssignedContractsByPoolId", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<CrewPlanningDetails>>, CorePagedRequest<CrewAssignedContractRequest>>("api/v1/CrewingAPI/GetAssignedContractsByPoolId", request, cancellationToken);
         }
 
-        public Task<object> GetAvailablePayrollsById(string crewId, object crewServiceId, CancellationToken cancellationToken)
+        public Task<IEnumerable<CrewPayrollResponse>> GetAvailablePayrollsById(string crewId, object crewServiceId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetAvailablePayrollsById?crewId={0}&crewServiceId={1}", cancellationToken, QueryString.Value(crewId), QueryString.Value(crewServiceId));
+            return this.Get<IEnumerable<CrewPayrollResponse>>("api/v1/CrewingAPI/GetAvailablePayrollsById?crewId={0}&crewServiceId={1}", cancellationToken, QueryString.Value(crewId), QueryString.Value(crewServiceId));
         }
 
         public Task<List<int>> GetAvailablePayscaleItemColIds(CancellationToken cancellationToken)
@@ -284,9 +290,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/CrewingAPI/GetCrewBudgetActualAccountSummary?selectedVesselId={0}&selectedYear={1}", cancellationToken, QueryString.Value(selectedVesselId), QueryString.Value(selectedYear));
         }
 
-        public Task<object> GetCrewChecklistSummary(CrewChecklistSummaryRequest crewChecklistSummaryRequest, CancellationToken cancellationToken)
+        public Task<CrewChecklistSummaryResponse> GetCrewChecklistSummary(CrewChecklistSummaryRequest crewChecklistSummaryRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, CrewChecklistSummaryRequest>("api/v1/CrewingAPI/GetCrewChecklistSummary", crewChecklistSummaryRequest, cancellationToken);
+            return this.PostAsJSon<CrewChecklistSummaryResponse, CrewChecklistSummaryRequest>("api/v1/CrewingAPI/GetCrewChecklistSummary", crewChecklistSummaryRequest, cancellationToken);
         }
 
         public Task<object> GetCrewChecklistSummaryDetails(CorePagedRequest<CrewChecklistSummaryRequest> request, CancellationToken cancellationToken)
@@ -339,9 +345,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<CrewScannedGroup>>("api/v1/CrewingAPI/GetCrewDocumentScannedGroups?value={0}", cancellationToken, QueryString.Value(value));
         }
 
-        public Task<object> GetCrewEmploymentTypeDetail(object request, CancellationToken cancellationToken)
+        public Task<List<CrewEmploymentTypeDetail>> GetCrewEmploymentTypeDetail(CrewEmploymentTypeDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/GetCrewEmploymentTypeDetail", request, cancellationToken);
+            return this.PostAsJSon<List<CrewEmploymentTypeDetail>, CrewEmploymentTypeDetailRequest>("api/v1/CrewingAPI/GetCrewEmploymentTypeDetail", request, cancellationToken);
         }
 
         public Task<List<Lookup>> GetCrewExpMatrixTypeLookups(CancellationToken cancellationToken)
@@ -359,9 +365,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<CrewExperienceDetail>, object>("api/v1/CrewingAPI/GetCrewExperience", request, cancellationToken);
         }
 
-        public Task<List<CrewExperienceResponse>> GetCrewExperienceDetails(object request, CancellationToken cancellationToken)
+        public Task<List<CrewExperienceResponse>> GetCrewExperienceDetails(FetchCrewExperiencesRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<CrewExperienceResponse>, object>("api/v1/CrewingAPI/GetCrewExperienceDetails", request, cancellationToken);
+            return this.PostAsJSon<List<CrewExperienceResponse>, FetchCrewExperiencesRequest>("api/v1/CrewingAPI/GetCrewExperienceDetails", request, cancellationToken);
         }
 
         public Task<CrewAvailabilityNotificationMain> GetCrewFirstAvailability(string crewId, CancellationToken cancellationToken)
@@ -439,14 +445,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<IEnumerable<CrewPaymentsCardDetails>>("api/v1/CrewingAPI/GetCrewPaymentsCardDetails?crewId={0}", cancellationToken, QueryString.Value(crewId));
         }
 
-        public Task<object> GetCrewPersonalLeavesDetailCount(string crewId, CancellationToken cancellationToken)
+        public Task<CrewPersonalLeaveDetailsCount> GetCrewPersonalLeavesDetailCount(string crewId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetCrewPersonalLeavesDetailCount?crewId={0}", cancellationToken, QueryString.Value(crewId));
+            return this.Get<CrewPersonalLeaveDetailsCount>("api/v1/CrewingAPI/GetCrewPersonalLeavesDetailCount?crewId={0}", cancellationToken, QueryString.Value(crewId));
         }
 
-        public Task<object> GetCrewPersonalLeavesDetailsPaged(object request, CancellationToken cancellationToken)
+        public Task<List<CrewEmploymentTypeDetail>> GetCrewPersonalLeavesDetailsPaged(CorePagedRequest<CrewPersonalLeavesDetailRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/GetCrewPersonalLeavesDetailsPaged", request, cancellationToken);
+            return this.PostAsJSon<List<CrewEmploymentTypeDetail>, CorePagedRequest<CrewPersonalLeavesDetailRequest>>("api/v1/CrewingAPI/GetCrewPersonalLeavesDetailsPaged", request, cancellationToken);
         }
 
         public Task<List<CrewPlanningPreview>> GetCrewPlanningShortDetails(GetCrewPlanningShortDetailsRequest request, CancellationToken cancellationToken)
@@ -504,9 +510,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/CrewingAPI/GetCrewRanksForSeagull?requiredSeagullRankId={0}", cancellationToken, QueryString.Value(requiredSeagullRankId));
         }
 
-        public Task<List<string>> GetCrewRegisteredMobileUserIds(object request, CancellationToken cancellationToken)
+        public Task<List<string>> GetCrewRegisteredMobileUserIds(CrewRegisteredMobileUserRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<string>, object>("api/v1/CrewingAPI/GetCrewRegisteredMobileUserIds", request, cancellationToken);
+            return this.PostAsJSon<List<string>, CrewRegisteredMobileUserRequest>("api/v1/CrewingAPI/GetCrewRegisteredMobileUserIds", request, cancellationToken);
         }
 
         public Task<List<CrewAssignmentDetails>> GetCrewServiceDetailForExpense(string crewId, CancellationToken cancellationToken)
@@ -649,9 +655,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<string>("api/v1/CrewingAPI/GetHobUserRolesById?userId={0}", cancellationToken, QueryString.Value(userId));
         }
 
-        public Task<object> GetLineupDetail(string lineupId, CancellationToken cancellationToken)
+        public Task<CrewLineupDetail> GetLineupDetail(string lineupId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetLineupDetail?lineupId={0}", cancellationToken, QueryString.Value(lineupId));
+            return this.Get<CrewLineupDetail>("api/v1/CrewingAPI/GetLineupDetail?lineupId={0}", cancellationToken, QueryString.Value(lineupId));
         }
 
         public Task<object> GetLineupMemoHeaderById(string fkMatchId, CancellationToken cancellationToken)
@@ -704,9 +710,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/CrewingAPI/GetMODigitalPresenceSummary?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
-        public Task<List<CrewMoDispensationDetail>> GetMODispensationDetailsByCplId(object request, CancellationToken cancellationToken)
+        public Task<List<CrewMoDispensationDetail>> GetMODispensationDetailsByCplId(FetchMODispensationDetails request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<CrewMoDispensationDetail>, object>("api/v1/CrewingAPI/GetMODispensationDetailsByCplId", request, cancellationToken);
+            return this.PostAsJSon<List<CrewMoDispensationDetail>, FetchMODispensationDetails>("api/v1/CrewingAPI/GetMODispensationDetailsByCplId", request, cancellationToken);
         }
 
         public Task<MODocVerificationSummary> GetMODocVerificationCountById(object identifier, CancellationToken cancellationToken)
@@ -1014,9 +1020,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, CorePagedRequest<SalaryTransferLatterRequest>>("api/v1/CrewingAPI/GetSalaryTransferLetters", request, cancellationToken);
         }
 
-        public Task<object> GetSeniorityBandingsDetails(object request, CancellationToken cancellationToken)
+        public Task<List<SeniorityBandingDetails>> GetSeniorityBandingsDetails(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/GetSeniorityBandingsDetails", request, cancellationToken);
+            return this.PostAsJSon<List<SeniorityBandingDetails>, object>("api/v1/CrewingAPI/GetSeniorityBandingsDetails", request, cancellationToken);
         }
 
         public Task<List<Lookup>> GetServiceContractType(bool value, CancellationToken cancellationToken)
@@ -1069,9 +1075,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<TorvalixJobApproverDetails>>("api/v1/CrewingAPI/GetTorvalixApplicableApproversDetails?vesselId={0}&jsaJobDetailId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(jsaJobDetailId));
         }
 
-        public Task<object> GetTorvalixJobDetailPaged(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<TorvalixJobDetailResponse>>> GetTorvalixJobDetailPaged(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/GetTorvalixJobDetailPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<TorvalixJobDetailResponse>>, object>("api/v1/CrewingAPI/GetTorvalixJobDetailPaged", request, cancellationToken);
         }
 
         public Task<List<CrewTrainingNeedDetail>> GetTrainingNeedListByCrewId(string onSignerCrewId, CrewTrainingNeedsFilter allTrainings, CancellationToken cancellationToken)
@@ -1209,9 +1215,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, CovidVaccineDetail>("api/v1/CrewingAPI/SaveCovidVaccineDetail", entity, cancellationToken);
         }
 
-        public Task<bool> SaveCrewAddress(object entity, CancellationToken cancellationToken)
+        public Task<bool> SaveCrewAddress(CrewAddressDetails entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/CrewingAPI/SaveCrewAddress", entity, cancellationToken);
+            return this.PostAsJSon<bool, CrewAddressDetails>("api/v1/CrewingAPI/SaveCrewAddress", entity, cancellationToken);
         }
 
         public Task<bool> SaveCrewAgentDetail(object entity, CancellationToken cancellationToken)
@@ -1249,14 +1255,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, CrewCloudDocumentForLineupDetail>("api/v1/CrewingAPI/SaveCrewCloudDocumentDetailForLineup", documentForLineupDetail, cancellationToken);
         }
 
-        public Task<object> SaveCrewContact(object entity, CancellationToken cancellationToken)
+        public Task<object> SaveCrewContact(CrewContactDetailResponse entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/SaveCrewContact", entity, cancellationToken);
+            return this.PostAsJSon<object, CrewContactDetailResponse>("api/v1/CrewingAPI/SaveCrewContact", entity, cancellationToken);
         }
 
-        public Task<object> SaveCrewContractDetails(object crewContractDetail, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<ContractDetails>> SaveCrewContractDetails(ContractDetails crewContractDetail, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/CrewingAPI/SaveCrewContractDetails?value={0}", QueryString.Value(value)), crewContractDetail, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<ContractDetails>, ContractDetails>(string.Format("api/v1/CrewingAPI/SaveCrewContractDetails?value={0}", QueryString.Value(value)), crewContractDetail, cancellationToken);
         }
 
         public Task<UpdateResponse<CrewContractTemplateMain>> SaveCrewContractTemplateDetail(object entity, CancellationToken cancellationToken)
@@ -1264,14 +1270,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<CrewContractTemplateMain>, object>("api/v1/CrewingAPI/SaveCrewContractTemplateDetail", entity, cancellationToken);
         }
 
-        public Task<object> SaveCrewDispensationDetails(CrewDispensationDetail entity, CancellationToken cancellationToken)
+        public Task<UpdateAndNotifyResult> SaveCrewDispensationDetails(CrewDispensationDetail entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, CrewDispensationDetail>("api/v1/CrewingAPI/SaveCrewDispensationDetails", entity, cancellationToken);
+            return this.PostAsJSon<UpdateAndNotifyResult, CrewDispensationDetail>("api/v1/CrewingAPI/SaveCrewDispensationDetails", entity, cancellationToken);
         }
 
-        public Task<object> SaveCrewDocument(object entity, bool? archiveExpiredDocuments, bool value, CancellationToken cancellationToken)
+        public Task<object> SaveCrewDocument(CrewDocumentEntityResponse entity, bool? archiveExpiredDocuments, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/CrewingAPI/SaveCrewDocument?archiveExpiredDocuments={0}&value={1}", QueryString.Value(archiveExpiredDocuments), QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<object, CrewDocumentEntityResponse>(string.Format("api/v1/CrewingAPI/SaveCrewDocument?archiveExpiredDocuments={0}&value={1}", QueryString.Value(archiveExpiredDocuments), QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<object> SaveCrewDocumentType(CrewDocumentTypeLight entity, CancellationToken cancellationToken)
@@ -1289,9 +1295,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, CrewFormalWarningMain>("api/v1/CrewingAPI/SaveCrewFormalWarning", entity, cancellationToken);
         }
 
-        public Task<object> SaveCrewGenericAppraisalDetail(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<CrewGenericAppraisalDetail>> SaveCrewGenericAppraisalDetail(CrewGenericAppraisalDetail entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/SaveCrewGenericAppraisalDetail", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<CrewGenericAppraisalDetail>, CrewGenericAppraisalDetail>("api/v1/CrewingAPI/SaveCrewGenericAppraisalDetail", entity, cancellationToken);
         }
 
         public Task<UpdateResponse<CrewInterviewDetail>> SaveCrewInterviewDetail(CrewInterviewDetail entity, CancellationToken cancellationToken)
@@ -1304,9 +1310,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<SaveCrewServicePlannedResponse>, List<CrewAssignmentNotificationMain>>(string.Format("api/v1/CrewingAPI/SaveCrewLOIDetail?value={0}", QueryString.Value(value)), listUpdateLoiDetailsRequest, cancellationToken);
         }
 
-        public Task<string> SaveCrewLineup(object entity, CancellationToken cancellationToken)
+        public Task<string> SaveCrewLineup(CrewLineupLight entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<string, object>("api/v1/CrewingAPI/SaveCrewLineup", entity, cancellationToken);
+            return this.PostAsJSon<string, CrewLineupLight>("api/v1/CrewingAPI/SaveCrewLineup", entity, cancellationToken);
         }
 
         public Task<bool> SaveCrewMarlinsTestDetails(CrewDocumentMarlinsMain entity, CancellationToken cancellationToken)
@@ -1349,9 +1355,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, CrewRequirementMain>(string.Format("api/v1/CrewingAPI/SaveCrewRequirement?updateReleivernotRequired={0}", QueryString.Value(updateReleivernotRequired)), crewRequirementMain, cancellationToken);
         }
 
-        public Task<object> SaveCrewSalaryTransferLetterDetail(CrewSalaryTransferLetterDetail entity, CancellationToken cancellationToken)
+        public Task<SaveTransferLetterResponse> SaveCrewSalaryTransferLetterDetail(CrewSalaryTransferLetterDetail entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, CrewSalaryTransferLetterDetail>("api/v1/CrewingAPI/SaveCrewSalaryTransferLetterDetail", entity, cancellationToken);
+            return this.PostAsJSon<SaveTransferLetterResponse, CrewSalaryTransferLetterDetail>("api/v1/CrewingAPI/SaveCrewSalaryTransferLetterDetail", entity, cancellationToken);
         }
 
         public Task<object> SaveCrewSeagullTest(object entity, CancellationToken cancellationToken)
@@ -1359,9 +1365,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/CrewingAPI/SaveCrewSeagullTest", entity, cancellationToken);
         }
 
-        public Task<UpdateResponse<string>> SaveCrewServiceDetail(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<string>> SaveCrewServiceDetail(CrewServiceDetailsEntity entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<string>, object>("api/v1/CrewingAPI/SaveCrewServiceDetail", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<string>, CrewServiceDetailsEntity>("api/v1/CrewingAPI/SaveCrewServiceDetail", entity, cancellationToken);
         }
 
         public Task<object> SaveCrewServiceEvent(CrewServiceEventMain crewServiceEventMain, CancellationToken cancellationToken)
@@ -1454,9 +1460,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<HobReportMasterRuleDetails>, object>("api/v1/CrewingAPI/SaveHobReportMasterRule", entity, cancellationToken);
         }
 
-        public Task<object> SaveLineupDetail(object lineupData, CancellationToken cancellationToken)
+        public Task<UpdateAndNotifyResult> SaveLineupDetail(CrewLineupDetail lineupData, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/SaveLineupDetail", lineupData, cancellationToken);
+            return this.PostAsJSon<UpdateAndNotifyResult, CrewLineupDetail>("api/v1/CrewingAPI/SaveLineupDetail", lineupData, cancellationToken);
         }
 
         public Task<bool> SaveMOAcceptanceDetails(SaveMOAcceptanceDetailsRequest request, CancellationToken cancellationToken)
@@ -1534,9 +1540,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<CrewSearchResult>>, CorePagedRequest<CrewSearchRequest>>("api/v1/CrewingAPI/SearchCrewByVesselPaged", request, cancellationToken);
         }
 
-        public Task<List<SaveCrewServicePlannedResponse>> SearchCrewNANDetailsPaged(object request, CancellationToken cancellationToken)
+        public Task<List<SaveCrewServicePlannedResponse>> SearchCrewNANDetailsPaged(CorePagedRequest<CrewNANSearchRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<SaveCrewServicePlannedResponse>, object>("api/v1/CrewingAPI/SearchCrewNANDetailsPaged", request, cancellationToken);
+            return this.PostAsJSon<List<SaveCrewServicePlannedResponse>, CorePagedRequest<CrewNANSearchRequest>>("api/v1/CrewingAPI/SearchCrewNANDetailsPaged", request, cancellationToken);
         }
 
         public Task<List<CrewPoolSummary>> SearchCrewPool(SearchCrewPoolRequest searchCrewPoolRequest, CancellationToken cancellationToken)

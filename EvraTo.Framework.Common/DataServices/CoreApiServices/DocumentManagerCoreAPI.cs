@@ -6,6 +6,7 @@ using EvraTo.Contracts.Custom.Common;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Document.SearchTasks;
 using EvraTo.Framework.Common.Model.DocumentManager;
 using EvraTo.Framework.Common.Model.Marine.Filters.DocumentManager;
 using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
@@ -22,9 +23,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<List<DocumentManagerRoleMappingDetail>> GetDocManFilesLinkedModulesCount(object request, CancellationToken cancellationToken)
+        public Task<List<DocumentManagerRoleMappingDetail>> GetDocManFilesLinkedModulesCount(DocManLinkedModuleCountRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<DocumentManagerRoleMappingDetail>, object>("api/v1/DocumentManagerAPI/GetDocManFilesLinkedModulesCount", request, cancellationToken);
+            return this.PostAsJSon<List<DocumentManagerRoleMappingDetail>, DocManLinkedModuleCountRequest>("api/v1/DocumentManagerAPI/GetDocManFilesLinkedModulesCount", request, cancellationToken);
         }
 
         public Task<List<DocumentManagerSearchResponse>> GetEttIdsForDocumentSearch(DocumentManagerSearchRequest requestEttIds, CancellationToken cancellationToken)

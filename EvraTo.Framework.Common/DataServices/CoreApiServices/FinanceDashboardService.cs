@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Admin;
 using EvraTo.Framework.Common.Model.Dashboards.EntitySeniorManagement;
 using EvraTo.Framework.Common.Model.Dashboards.FinanceDashboard;
 
@@ -20,14 +21,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<object> GetAwaitingApprovalSalesInvoiceCount(object request, CancellationToken cancellationToken)
+        public Task<AwaitingApprovalSalesInvoiceCountResponse> GetAwaitingApprovalSalesInvoiceCount(AwaitingApprovalSalesInvoicesRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/FinanceDashboardAPI/GetAwaitingApprovalSalesInvoiceCount", request, cancellationToken);
+            return this.PostAsJSon<AwaitingApprovalSalesInvoiceCountResponse, AwaitingApprovalSalesInvoicesRequest>("api/v1/FinanceDashboardAPI/GetAwaitingApprovalSalesInvoiceCount", request, cancellationToken);
         }
 
-        public Task<object> GetAwaitingApprovalSalesInvoiceDetails(object request, CancellationToken cancellationToken)
+        public Task<object> GetAwaitingApprovalSalesInvoiceDetails(AwaitingApprovalSalesInvoicesRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/FinanceDashboardAPI/GetAwaitingApprovalSalesInvoiceDetails", request, cancellationToken);
+            return this.PostAsJSon<object, AwaitingApprovalSalesInvoicesRequest>("api/v1/FinanceDashboardAPI/GetAwaitingApprovalSalesInvoiceDetails", request, cancellationToken);
         }
 
         public Task<List<PendingActivitiesOverviewDetails>> GetEntityFixedAssetDetail(object pendingActivitiesRequestParameter, CancellationToken cancellationToken)

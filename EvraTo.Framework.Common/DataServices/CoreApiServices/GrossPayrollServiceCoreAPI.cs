@@ -374,14 +374,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<CrewAllotmentDetailsResponse, AllotmentSummaryRequest>("api/v1/GrossPayrollAPI/GetCrewAllotmentHeaderDetails", request, cancellationToken);
         }
 
-        public Task<object> GetCrewAllowanceSummaryTrackingDetails(object searchRequest, CancellationToken cancellationToken)
+        public Task<List<CrewAllowanceTrackingDetails>> GetCrewAllowanceSummaryTrackingDetails(object searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetCrewAllowanceSummaryTrackingDetails", searchRequest, cancellationToken);
+            return this.PostAsJSon<List<CrewAllowanceTrackingDetails>, object>("api/v1/GrossPayrollAPI/GetCrewAllowanceSummaryTrackingDetails", searchRequest, cancellationToken);
         }
 
-        public Task<object> GetCrewAllowanceTrackerEarningsDeductionDetails(object searchRequest, CancellationToken cancellationToken)
+        public Task<List<CrewAllowanceTrackingDetails>> GetCrewAllowanceTrackerEarningsDeductionDetails(object searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetCrewAllowanceTrackerEarningsDeductionDetails", searchRequest, cancellationToken);
+            return this.PostAsJSon<List<CrewAllowanceTrackingDetails>, object>("api/v1/GrossPayrollAPI/GetCrewAllowanceTrackerEarningsDeductionDetails", searchRequest, cancellationToken);
         }
 
         public Task<List<CrewAllowanceTrackerPayscaleColumns>> GetCrewAllowanceTrackerEarningsDeductionsPayscaleColumns(object searchRequest, CancellationToken cancellationToken)
@@ -399,9 +399,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<CrewAllowanceTrackerSummary>, object>("api/v1/GrossPayrollAPI/GetCrewAllowanceTrackerSummary", searchRequest, cancellationToken);
         }
 
-        public Task<object> GetCrewAllowanceTrackingDetails(object searchRequest, CancellationToken cancellationToken)
+        public Task<List<CrewAllowanceTrackingDetails>> GetCrewAllowanceTrackingDetails(object searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetCrewAllowanceTrackingDetails", searchRequest, cancellationToken);
+            return this.PostAsJSon<List<CrewAllowanceTrackingDetails>, object>("api/v1/GrossPayrollAPI/GetCrewAllowanceTrackingDetails", searchRequest, cancellationToken);
         }
 
         public Task<PagedResponse<List<CrewEarningDeductionSummaryResponse>>> GetCrewAwaitingForReviewListPaged(CorePagedRequest<PayrollSummaryRequest> request, CancellationToken cancellationToken)
@@ -484,9 +484,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<CrewInvalidAllotmentDetail>>("api/v1/GrossPayrollAPI/GetCrewInvalidAllotment?payId={0}", cancellationToken, QueryString.Value(payId));
         }
 
-        public Task<object> GetCrewLeaveSummaryPaged(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<CrewLeaveSummaryResponse>>> GetCrewLeaveSummaryPaged(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetCrewLeaveSummaryPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<CrewLeaveSummaryResponse>>, object>("api/v1/GrossPayrollAPI/GetCrewLeaveSummaryPaged", request, cancellationToken);
         }
 
         public Task<List<CrewProfileDetailResponse>> GetCrewMissingContractList(string payId, CancellationToken cancellationToken)
@@ -1284,9 +1284,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, CrewAllotmentDetailRequest>("api/v1/GrossPayrollAPI/SaveCrewAllotmentDetail", request, cancellationToken);
         }
 
-        public Task<object> SaveCrewAllowanceTrackingDetails(object crewdetails, AllowanceTrackerType selectedTab, CancellationToken cancellationToken)
+        public Task<UpdateResponse<List<CrewAllowanceTrackingDetails>>> SaveCrewAllowanceTrackingDetails(List<CrewAllowanceTrackingDetails> crewdetails, AllowanceTrackerType selectedTab, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/GrossPayrollAPI/SaveCrewAllowanceTrackingDetails?selectedTab={0}", QueryString.Value(selectedTab)), crewdetails, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<List<CrewAllowanceTrackingDetails>>, List<CrewAllowanceTrackingDetails>>(string.Format("api/v1/GrossPayrollAPI/SaveCrewAllowanceTrackingDetails?selectedTab={0}", QueryString.Value(selectedTab)), crewdetails, cancellationToken);
         }
 
         public Task<bool> SaveCrewInitialBalanceAtCrewLevelList(object request, CancellationToken cancellationToken)

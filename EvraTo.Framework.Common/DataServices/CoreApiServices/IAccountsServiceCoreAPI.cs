@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts.CommonServices;
+using EvraTo.Contracts.Custom.Access;
 using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.Contracts.Custom.Accounts.V2;
 using EvraTo.Contracts.Custom.Budget;
@@ -15,6 +16,8 @@ using EvraTo.Contracts.Custom.GrossPayroll;
 using EvraTo.Contracts.Custom.InvoicingDocument;
 using EvraTo.Contracts.Custom.Security;
 using EvraTo.Contracts.DtoClasses;
+using EvraTo.Contracts.ShipSure;
+using EvraTo.Contracts.TypedListClass;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Common.Search;
 using EvraTo.DataServices.Shared.Contracts;
@@ -27,6 +30,10 @@ using EvraTo.DataServices.Shared.Contracts.Modules.Accounts;
 using EvraTo.DataServices.Shared.Contracts.Purchasing;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
 using EvraTo.DataServices.Shared.ViewModel;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.Accounts;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.Budget;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.Document;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.EntityPurchasing;
 using EvraTo.Framework.Common.Model.Accounts;
 using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Framework.Common.Model.CrewExpenses;
@@ -35,6 +42,7 @@ using EvraTo.Framework.Common.Model.Dashboards.FinanceDashboard;
 using EvraTo.Framework.Common.Model.DocumentAPI;
 using EvraTo.Framework.Common.Model.Finance;
 using EvraTo.Framework.Common.Model.GlobalSettings;
+using EvraTo.Framework.Common.Model.Input;
 using EvraTo.Framework.Common.Model.Lookups;
 using EvraTo.Framework.Common.Model.Marine.Account;
 using EvraTo.Framework.Common.Model.Purchasing;
@@ -55,7 +63,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/AddUpdateStatementGroup
         /// </summary>
-        Task<object> AddUpdateStatementGroup(object request, CancellationToken cancellationToken);
+        Task<object> AddUpdateStatementGroup(StatementGroupRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/ApproveInvoices
@@ -285,7 +293,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/EntityInvoiceMatchOrDelete
         /// </summary>
-        Task<DeleteInvoiceResponse> EntityInvoiceMatchOrDelete(object request, CancellationToken cancellationToken);
+        Task<DeleteInvoiceResponse> EntityInvoiceMatchOrDelete(EntityInvoiceMatchOrDeleteRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/EntitySalesInvoicingAttachToEmail
@@ -360,7 +368,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetAccountDescription
         /// </summary>
-        Task<List<Lookup>> GetAccountDescription(object req, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetAccountDescription(AccountCodeDescriptionRequest req, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetAccountInfoByVoucher
@@ -500,7 +508,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetBudgetDistributionDetails
         /// </summary>
-        Task<object> GetBudgetDistributionDetails(BudgetDistributionDetailRequest budgetDistributionDetailRequest, CancellationToken cancellationToken);
+        Task<List<BudgetDistributionDetailResponse>> GetBudgetDistributionDetails(BudgetDistributionDetailRequest budgetDistributionDetailRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetBudgetMasterDetailsByType
@@ -595,7 +603,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetCrewComplementDetailForRank
         /// </summary>
-        Task<object> GetCrewComplementDetailForRank(object objDetails, CancellationToken cancellationToken);
+        Task<CrewComplementDetail> GetCrewComplementDetailForRank(object objDetails, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetCrewInvoiceSearchList
@@ -610,7 +618,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetCrewServiceDetailBySetIds
         /// </summary>
-        Task<object> GetCrewServiceDetailBySetIds(List<string> setIds, CancellationToken cancellationToken);
+        Task<List<CrwSrvDetailResponse>> GetCrewServiceDetailBySetIds(List<string> setIds, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetCurrenciesForLookup
@@ -625,7 +633,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetCustGroupAccMappingList
         /// </summary>
-        Task<object> GetCustGroupAccMappingList(object request, CancellationToken cancellationToken);
+        Task<List<GetCustGroupAccMappingResponse>> GetCustGroupAccMappingList(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetCustGroupMappedListByCoyId
@@ -635,7 +643,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetDefaultAuxByCustomerId
         /// </summary>
-        Task<object> GetDefaultAuxByCustomerId(object request, CancellationToken cancellationToken);
+        Task<List<AuxiliaryParameter>> GetDefaultAuxByCustomerId(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetDisputeDetailsFromLogs
@@ -1195,7 +1203,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetLedgerNotes
         /// </summary>
-        Task<object> GetLedgerNotes(object request, CancellationToken cancellationToken);
+        Task<object> GetLedgerNotes(GetLedgerNotesRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetLedgerRecoveryLines
@@ -1235,7 +1243,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetMappedPrepaymentGLVoucher
         /// </summary>
-        Task<List<string>> GetMappedPrepaymentGLVoucher(object request, CancellationToken cancellationToken);
+        Task<List<string>> GetMappedPrepaymentGLVoucher(MappedPrepaymentGLVoucherRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetMultipleAuxByCodes
@@ -1265,7 +1273,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetPrepaymentGLVoucherDetails
         /// </summary>
-        Task<object> GetPrepaymentGLVoucherDetails(object request, CancellationToken cancellationToken);
+        Task<List<PrepaymentGLVoucherDetailsResponse>> GetPrepaymentGLVoucherDetails(PrepaymentGLVoucherDetailsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetRateSchedules
@@ -1305,7 +1313,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetRoundedCurrencyExchangeAmounts
         /// </summary>
-        Task<CrewExpenseResult<List<CrewExpenseError>>> GetRoundedCurrencyExchangeAmounts(object request, CancellationToken cancellationToken);
+        Task<CrewExpenseResult<List<CrewExpenseError>>> GetRoundedCurrencyExchangeAmounts(RoundedCurrencyExchangeAmountsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetRunningBalanceUptoTransLine
@@ -1505,7 +1513,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/AccountsAPI/GetVesselSalesTemplateDetail
         /// </summary>
-        Task<object> GetVesselSalesTemplateDetail(string invoiceTemplateID, CancellationToken cancellationToken);
+        Task<InvoiceTemplateDetails> GetVesselSalesTemplateDetail(string invoiceTemplateID, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetViewPurchaseInvoiceDetail
@@ -1525,7 +1533,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetWebWorkerBatchDetails
         /// </summary>
-        Task<object> GetWebWorkerBatchDetails(object batchSearchRequest, CancellationToken cancellationToken);
+        Task<List<WebworkerBatchDetailResponse>> GetWebWorkerBatchDetails(WebworkerBatchDetailRequest batchSearchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/IncludeLinkedRechargeRecoveryDocument
@@ -1550,7 +1558,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/MapCustomerToStatementGroup
         /// </summary>
-        Task<OCRDocumentResponse> MapCustomerToStatementGroup(object request, CancellationToken cancellationToken);
+        Task<OCRDocumentResponse> MapCustomerToStatementGroup(StatementGroupRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/MatchEntityARPayments
@@ -1590,7 +1598,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/ProcessBotNonPoInvoiceTemplate
         /// </summary>
-        Task<object> ProcessBotNonPoInvoiceTemplate(object req, CancellationToken cancellationToken);
+        Task<ProcessBotNonPoInvoiceResponse> ProcessBotNonPoInvoiceTemplate(ProcessBotNonPoInvoiceRequest req, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/ProcessEntityInvoiceFromComparator
@@ -1605,7 +1613,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/ProcessInvoiceFromComparator
         /// </summary>
-        Task<bool> ProcessInvoiceFromComparator(object request, CancellationToken cancellationToken);
+        Task<bool> ProcessInvoiceFromComparator(ProcessInvoiceRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/ProcessRateScheduleExcelExport
@@ -1625,7 +1633,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/RollbackPrepaymentVoucher
         /// </summary>
-        Task<bool> RollbackPrepaymentVoucher(object request, CancellationToken cancellationToken);
+        Task<bool> RollbackPrepaymentVoucher(RollbackPrepaymentVoucherRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/SalesQuoteAndOrderSendEmail
@@ -1705,7 +1713,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/SaveIndirectInvoiceRelations
         /// </summary>
-        Task<bool> SaveIndirectInvoiceRelations(object request, CancellationToken cancellationToken);
+        Task<bool> SaveIndirectInvoiceRelations(SaveIndirectInvoiceRelationRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/SaveInvDocument
@@ -1785,7 +1793,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/SearchAccountMasterCode
         /// </summary>
-        Task<object> SearchAccountMasterCode(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<AccountMasterSearchResponse>>> SearchAccountMasterCode(CorePagedRequest<AccountMasterSearchRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/SearchFixedAssetProjectPaged
@@ -1900,7 +1908,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/UpdateMultiAllocateAccount
         /// </summary>
-        Task<bool> UpdateMultiAllocateAccount(object request, CancellationToken cancellationToken);
+        Task<bool> UpdateMultiAllocateAccount(MultiAllocateAccountRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/UpdateVesselInactiveInvoices
@@ -1920,7 +1928,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/ValidatePrepaymentRollback
         /// </summary>
-        Task<UpdateResponse<string>> ValidatePrepaymentRollback(object prepaymentGLVoucherDetailsRequest, CancellationToken cancellationToken);
+        Task<UpdateResponse<string>> ValidatePrepaymentRollback(PrepaymentGLVoucherDetailsRequest prepaymentGLVoucherDetailsRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/VesselSalesInvoiceIssueBatch

@@ -1,5 +1,6 @@
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.VoyageReporting;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -11,6 +12,6 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ClassSocietyIntegration/GetEventVerificationDetailsQuery
         /// </summary>
-        Task<object> GetEventVerificationDetailsQuery(object request, CancellationToken cancellationToken);
+        Task<EventVerificationDetailsResponse> GetEventVerificationDetailsQuery(EventVerificationDetailsRequest request, CancellationToken cancellationToken);
     }
 }

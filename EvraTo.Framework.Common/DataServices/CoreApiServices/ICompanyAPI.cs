@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using EvraTo.DataServices.Shared.Contracts.ShipCoreSetup;
 using EvraTo.Framework.Common.Model.Company;
 using EvraTo.Framework.Common.Model.Company.NodeJs;
+using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -50,6 +51,6 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CompanyAPI/UpdateCompanyOcrSettings
         /// </summary>
-        Task<bool> UpdateCompanyOcrSettings(object items, CancellationToken cancellationToken);
+        Task<bool> UpdateCompanyOcrSettings(List<CompanySettingDetails> items, CancellationToken cancellationToken);
     }
 }

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.Crew;
 using EvraTo.Framework.Common.Model.CrewCompliance;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
@@ -43,7 +44,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ComplianceAPI/GetTemplateCompleteById
         /// </summary>
-        Task<object> GetTemplateCompleteById(object request, CancellationToken cancellationToken);
+        Task<TemplateCompleteResponse> GetTemplateCompleteById(TemplateCompleteRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ComplianceAPI/GetTemplateDetailsById

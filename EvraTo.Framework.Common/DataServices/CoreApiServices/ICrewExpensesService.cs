@@ -3,6 +3,9 @@ using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.Framework.Common.DataServiceContracts;
+using EvraTo.Framework.Common.DataServiceContracts.Common;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.Accounts;
 using EvraTo.Framework.Common.Model.CrewExpenses;
 using EvraTo.Framework.Common.Model.CrewNotifications;
 
@@ -36,7 +39,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewExpensesAPI/CorrectionRequiredExpenseDetails
         /// </summary>
-        Task<object> CorrectionRequiredExpenseDetails(object request, CancellationToken cancellationToken);
+        Task<object> CorrectionRequiredExpenseDetails(LineDetailActionReasonRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewExpensesAPI/DeleteCrewExpenseDetails
@@ -56,7 +59,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewExpensesAPI/GetCorrectionRequiredReasons
         /// </summary>
-        Task<object> GetCorrectionRequiredReasons(CancellationToken cancellationToken);
+        Task<List<RejectionReason>> GetCorrectionRequiredReasons(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewExpensesAPI/GetCrewExpenseHeaderDetailsByHeaderId
@@ -86,7 +89,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewExpensesAPI/GetExpenseHeadersPaged
         /// </summary>
-        Task<CrewExpenseResult<CrewExpenseHeaderRequest>> GetExpenseHeadersPaged(PagedRequest request, object searchParameters, CancellationToken cancellationToken);
+        Task<CrewExpenseResult<CrewExpenseHeaderRequest>> GetExpenseHeadersPaged(PagedRequest request, HeaderItemSearchParameters searchParameters, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewExpensesAPI/GetExpenseImagesByDetailId
@@ -116,12 +119,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewExpensesAPI/GetRejectionReasons
         /// </summary>
-        Task<object> GetRejectionReasons(CancellationToken cancellationToken);
+        Task<List<RejectionReason>> GetRejectionReasons(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewExpensesAPI/PaidExpenses
         /// </summary>
-        Task<bool> PaidExpenses(object request, CancellationToken cancellationToken);
+        Task<bool> PaidExpenses(PaidExpenseHeaderRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewExpensesAPI/ProcessExpenseSendForPaymentAction
@@ -131,7 +134,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewExpensesAPI/RejectExpenseDetails
         /// </summary>
-        Task<object> RejectExpenseDetails(object request, CancellationToken cancellationToken);
+        Task<object> RejectExpenseDetails(LineDetailActionReasonRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewExpensesAPI/SplitExpense

@@ -5,6 +5,7 @@ using EvraTo.Contracts.Custom.AppraisalManagement;
 using EvraTo.Contracts.Models.CrewOnboard;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.Model.Login;
+using EvraTo.Framework.Common.Model.Marine.AppraisalMaintainer;
 using EvraTo.Framework.Common.Model.Marine.OnboardCrewing;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
@@ -72,6 +73,6 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewOnboardAPI/UpdateAppraisalFormMaintainer
         /// </summary>
-        Task<object> UpdateAppraisalFormMaintainer(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<AppraisalMaintainerFormDetailsResponse>> UpdateAppraisalFormMaintainer(AppraisalMaintainerFormDetailsResponse entity, CancellationToken cancellationToken);
     }
 }

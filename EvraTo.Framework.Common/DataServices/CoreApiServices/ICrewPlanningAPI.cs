@@ -23,6 +23,6 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewPlanningAPI/GetCrewServiceDetails
         /// </summary>
-        Task<List<CrewServiceDetailResponse>> GetCrewServiceDetails(object request, CancellationToken cancellationToken);
+        Task<List<CrewServiceDetailResponse>> GetCrewServiceDetails(CrewServiceDetailRequest request, CancellationToken cancellationToken);
     }
 }

@@ -3,16 +3,20 @@ using System.IO;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.AppraisalManagement;
+using EvraTo.Contracts.Custom.Attribute;
 using EvraTo.Contracts.Custom.CMPDashboard;
 using EvraTo.Contracts.Custom.Crew;
 using EvraTo.Contracts.Custom.CrewOnBoard;
 using EvraTo.Contracts.Custom.Document;
 using EvraTo.Contracts.Custom.GrossPayroll;
 using EvraTo.Contracts.Custom.OfficeSafetyAnalysis;
+using EvraTo.Contracts.Custom.Reports;
 using EvraTo.Contracts.Custom.Risk_Assessment;
+using EvraTo.Contracts.Data;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.Contracts.DtoClasses.CrewAppraisalMainTypes;
 using EvraTo.Contracts.DtoClasses.FleetTypes;
+using EvraTo.Contracts.MastersModule.CrewType;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
@@ -21,10 +25,12 @@ using EvraTo.DataServices.Shared.Contracts.Purchasing;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
 using EvraTo.DataServices.Shared.Definitions;
 using EvraTo.DataServices.Shared.Enumerations.Crew;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.Crew;
 using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Framework.Common.Model.Crew;
 using EvraTo.Framework.Common.Model.CrewFly2c;
 using EvraTo.Framework.Common.Model.Dashboards.TechnicalManager;
+using EvraTo.Framework.Common.Model.Documents;
 using EvraTo.Framework.Common.Model.GrossPayroll;
 using EvraTo.Framework.Common.Model.Lookups.Common;
 
@@ -153,12 +159,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/GetAssignedContractsByPoolId
         /// </summary>
-        Task<PagedResponse<List<CrewPlanningDetails>>> GetAssignedContractsByPoolId(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<CrewPlanningDetails>>> GetAssignedContractsByPoolId(CorePagedRequest<CrewAssignedContractRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetAvailablePayrollsById
         /// </summary>
-        Task<object> GetAvailablePayrollsById(string crewId, object crewServiceId, CancellationToken cancellationToken);
+        Task<IEnumerable<CrewPayrollResponse>> GetAvailablePayrollsById(string crewId, object crewServiceId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetAvailablePayscaleItemColIds
@@ -278,7 +284,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/GetCrewChecklistSummary
         /// </summary>
-        Task<object> GetCrewChecklistSummary(CrewChecklistSummaryRequest crewChecklistSummaryRequest, CancellationToken cancellationToken);
+        Task<CrewChecklistSummaryResponse> GetCrewChecklistSummary(CrewChecklistSummaryRequest crewChecklistSummaryRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetCrewChecklistSummaryDetails
@@ -333,7 +339,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/GetCrewEmploymentTypeDetail
         /// </summary>
-        Task<object> GetCrewEmploymentTypeDetail(object request, CancellationToken cancellationToken);
+        Task<List<CrewEmploymentTypeDetail>> GetCrewEmploymentTypeDetail(CrewEmploymentTypeDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCrewExpMatrixTypeLookups
@@ -353,7 +359,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/GetCrewExperienceDetails
         /// </summary>
-        Task<List<CrewExperienceResponse>> GetCrewExperienceDetails(object request, CancellationToken cancellationToken);
+        Task<List<CrewExperienceResponse>> GetCrewExperienceDetails(FetchCrewExperiencesRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCrewFirstAvailability
@@ -433,12 +439,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCrewPersonalLeavesDetailCount
         /// </summary>
-        Task<object> GetCrewPersonalLeavesDetailCount(string crewId, CancellationToken cancellationToken);
+        Task<CrewPersonalLeaveDetailsCount> GetCrewPersonalLeavesDetailCount(string crewId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetCrewPersonalLeavesDetailsPaged
         /// </summary>
-        Task<object> GetCrewPersonalLeavesDetailsPaged(object request, CancellationToken cancellationToken);
+        Task<List<CrewEmploymentTypeDetail>> GetCrewPersonalLeavesDetailsPaged(CorePagedRequest<CrewPersonalLeavesDetailRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetCrewPlanningShortDetails
@@ -498,7 +504,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/GetCrewRegisteredMobileUserIds
         /// </summary>
-        Task<List<string>> GetCrewRegisteredMobileUserIds(object request, CancellationToken cancellationToken);
+        Task<List<string>> GetCrewRegisteredMobileUserIds(CrewRegisteredMobileUserRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCrewServiceDetailForExpense
@@ -643,7 +649,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetLineupDetail
         /// </summary>
-        Task<object> GetLineupDetail(string lineupId, CancellationToken cancellationToken);
+        Task<CrewLineupDetail> GetLineupDetail(string lineupId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetLineupMemoHeaderById
@@ -698,7 +704,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/GetMODispensationDetailsByCplId
         /// </summary>
-        Task<List<CrewMoDispensationDetail>> GetMODispensationDetailsByCplId(object request, CancellationToken cancellationToken);
+        Task<List<CrewMoDispensationDetail>> GetMODispensationDetailsByCplId(FetchMODispensationDetails request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetMODocVerificationCountById
@@ -1008,7 +1014,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/GetSeniorityBandingsDetails
         /// </summary>
-        Task<object> GetSeniorityBandingsDetails(object request, CancellationToken cancellationToken);
+        Task<List<SeniorityBandingDetails>> GetSeniorityBandingsDetails(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetServiceContractType
@@ -1063,7 +1069,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/GetTorvalixJobDetailPaged
         /// </summary>
-        Task<object> GetTorvalixJobDetailPaged(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<TorvalixJobDetailResponse>>> GetTorvalixJobDetailPaged(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetTrainingNeedListByCrewId
@@ -1203,7 +1209,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewAddress
         /// </summary>
-        Task<bool> SaveCrewAddress(object entity, CancellationToken cancellationToken);
+        Task<bool> SaveCrewAddress(CrewAddressDetails entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewAgentDetail
@@ -1243,12 +1249,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewContact
         /// </summary>
-        Task<object> SaveCrewContact(object entity, CancellationToken cancellationToken);
+        Task<object> SaveCrewContact(CrewContactDetailResponse entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewContractDetails
         /// </summary>
-        Task<object> SaveCrewContractDetails(object crewContractDetail, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<ContractDetails>> SaveCrewContractDetails(ContractDetails crewContractDetail, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewContractTemplateDetail
@@ -1258,12 +1264,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewDispensationDetails
         /// </summary>
-        Task<object> SaveCrewDispensationDetails(CrewDispensationDetail entity, CancellationToken cancellationToken);
+        Task<UpdateAndNotifyResult> SaveCrewDispensationDetails(CrewDispensationDetail entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewDocument
         /// </summary>
-        Task<object> SaveCrewDocument(object entity, bool? archiveExpiredDocuments, bool value, CancellationToken cancellationToken);
+        Task<object> SaveCrewDocument(CrewDocumentEntityResponse entity, bool? archiveExpiredDocuments, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewDocumentType
@@ -1283,7 +1289,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewGenericAppraisalDetail
         /// </summary>
-        Task<object> SaveCrewGenericAppraisalDetail(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<CrewGenericAppraisalDetail>> SaveCrewGenericAppraisalDetail(CrewGenericAppraisalDetail entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewInterviewDetail
@@ -1298,7 +1304,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewLineup
         /// </summary>
-        Task<string> SaveCrewLineup(object entity, CancellationToken cancellationToken);
+        Task<string> SaveCrewLineup(CrewLineupLight entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewMarlinsTestDetails
@@ -1343,7 +1349,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewSalaryTransferLetterDetail
         /// </summary>
-        Task<object> SaveCrewSalaryTransferLetterDetail(CrewSalaryTransferLetterDetail entity, CancellationToken cancellationToken);
+        Task<SaveTransferLetterResponse> SaveCrewSalaryTransferLetterDetail(CrewSalaryTransferLetterDetail entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewSeagullTest
@@ -1353,7 +1359,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewServiceDetail
         /// </summary>
-        Task<UpdateResponse<string>> SaveCrewServiceDetail(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<string>> SaveCrewServiceDetail(CrewServiceDetailsEntity entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewServiceEvent
@@ -1448,7 +1454,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveLineupDetail
         /// </summary>
-        Task<object> SaveLineupDetail(object lineupData, CancellationToken cancellationToken);
+        Task<UpdateAndNotifyResult> SaveLineupDetail(CrewLineupDetail lineupData, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveMOAcceptanceDetails
@@ -1528,7 +1534,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/SearchCrewNANDetailsPaged
         /// </summary>
-        Task<List<SaveCrewServicePlannedResponse>> SearchCrewNANDetailsPaged(object request, CancellationToken cancellationToken);
+        Task<List<SaveCrewServicePlannedResponse>> SearchCrewNANDetailsPaged(CorePagedRequest<CrewNANSearchRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SearchCrewPool

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.Common;
+using EvraTo.Framework.Common.Model.Document.SearchTasks;
 using EvraTo.Framework.Common.Model.DocumentManager;
 using EvraTo.Framework.Common.Model.Marine.Filters.DocumentManager;
 using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
@@ -16,7 +17,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/DocumentManagerAPI/GetDocManFilesLinkedModulesCount
         /// </summary>
-        Task<List<DocumentManagerRoleMappingDetail>> GetDocManFilesLinkedModulesCount(object request, CancellationToken cancellationToken);
+        Task<List<DocumentManagerRoleMappingDetail>> GetDocManFilesLinkedModulesCount(DocManLinkedModuleCountRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/DocumentManagerAPI/GetEttIdsForDocumentSearch

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Framework.Common.Model.Admin;
 using EvraTo.Framework.Common.Model.Dashboards.EntitySeniorManagement;
 using EvraTo.Framework.Common.Model.Dashboards.FinanceDashboard;
 
@@ -14,12 +15,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/FinanceDashboardAPI/GetAwaitingApprovalSalesInvoiceCount
         /// </summary>
-        Task<object> GetAwaitingApprovalSalesInvoiceCount(object request, CancellationToken cancellationToken);
+        Task<AwaitingApprovalSalesInvoiceCountResponse> GetAwaitingApprovalSalesInvoiceCount(AwaitingApprovalSalesInvoicesRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/FinanceDashboardAPI/GetAwaitingApprovalSalesInvoiceDetails
         /// </summary>
-        Task<object> GetAwaitingApprovalSalesInvoiceDetails(object request, CancellationToken cancellationToken);
+        Task<object> GetAwaitingApprovalSalesInvoiceDetails(AwaitingApprovalSalesInvoicesRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/FinanceDashboardAPI/GetEntityFixedAssetDetail

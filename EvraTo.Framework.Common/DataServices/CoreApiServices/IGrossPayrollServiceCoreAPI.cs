@@ -368,12 +368,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetCrewAllowanceSummaryTrackingDetails
         /// </summary>
-        Task<object> GetCrewAllowanceSummaryTrackingDetails(object searchRequest, CancellationToken cancellationToken);
+        Task<List<CrewAllowanceTrackingDetails>> GetCrewAllowanceSummaryTrackingDetails(object searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetCrewAllowanceTrackerEarningsDeductionDetails
         /// </summary>
-        Task<object> GetCrewAllowanceTrackerEarningsDeductionDetails(object searchRequest, CancellationToken cancellationToken);
+        Task<List<CrewAllowanceTrackingDetails>> GetCrewAllowanceTrackerEarningsDeductionDetails(object searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetCrewAllowanceTrackerEarningsDeductionsPayscaleColumns
@@ -393,7 +393,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetCrewAllowanceTrackingDetails
         /// </summary>
-        Task<object> GetCrewAllowanceTrackingDetails(object searchRequest, CancellationToken cancellationToken);
+        Task<List<CrewAllowanceTrackingDetails>> GetCrewAllowanceTrackingDetails(object searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetCrewAwaitingForReviewListPaged
@@ -478,7 +478,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetCrewLeaveSummaryPaged
         /// </summary>
-        Task<object> GetCrewLeaveSummaryPaged(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<CrewLeaveSummaryResponse>>> GetCrewLeaveSummaryPaged(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetCrewMissingContractList
@@ -1278,7 +1278,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/SaveCrewAllowanceTrackingDetails
         /// </summary>
-        Task<object> SaveCrewAllowanceTrackingDetails(object crewdetails, AllowanceTrackerType selectedTab, CancellationToken cancellationToken);
+        Task<UpdateResponse<List<CrewAllowanceTrackingDetails>>> SaveCrewAllowanceTrackingDetails(List<CrewAllowanceTrackingDetails> crewdetails, AllowanceTrackerType selectedTab, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/SaveCrewInitialBalanceAtCrewLevelList

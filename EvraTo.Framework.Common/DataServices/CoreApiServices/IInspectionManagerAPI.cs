@@ -3,6 +3,8 @@ using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.Common;
 using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.Crew;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.Inspections;
 using EvraTo.Framework.Common.Model.Data.Common;
 using EvraTo.Framework.Common.Model.Marine.InspectionManager;
 using EvraTo.Framework.Common.Model.Marine.PMSOrders;
@@ -27,7 +29,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/InspectionManagerAPI/GetFindingClosureDetail
         /// </summary>
-        Task<object> GetFindingClosureDetail(object request, CancellationToken cancellationToken);
+        Task<List<InspectionIsmCodeResponse>> GetFindingClosureDetail(FindingClosureDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/InspectionManagerAPI/GetFindingListForInspection
@@ -37,7 +39,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/InspectionManagerAPI/GetFindingReopenDetail
         /// </summary>
-        Task<object> GetFindingReopenDetail(object request, CancellationToken cancellationToken);
+        Task<FindingReopenDetailResponse> GetFindingReopenDetail(FindingReopenDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/InspectionManagerAPI/GetInspectionAuditLogs
@@ -52,7 +54,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/InspectionManagerAPI/GetInspectionOverviewCocDetail
         /// </summary>
-        Task<object> GetInspectionOverviewCocDetail(InspectionOverviewCocRequest request, CancellationToken cancellationToken);
+        Task<List<InspectionOverviewCocResponse>> GetInspectionOverviewCocDetail(InspectionOverviewCocRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/InspectionManagerAPI/GetLinkedInspectionFindingDetails

@@ -3,6 +3,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.EntityPurchasing;
 using EvraTo.DataServices.Shared.API.Common;
+using EvraTo.Framework.Common.ModelBase.Item;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -14,7 +15,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ItemsAPI/GetEntityProductDetails
         /// </summary>
-        Task<object> GetEntityProductDetails(object productRequest, CancellationToken cancellationToken);
+        Task<List<EntProductDetailsResponse>> GetEntityProductDetails(EntProductDetailsRequest productRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ItemsAPI/SaveEntPurchaseBasket
@@ -49,7 +50,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ItemsAPI/getEntityPurchaseBasketDetail
         /// </summary>
-        Task<object> getEntityPurchaseBasketDetail(object request, CancellationToken cancellationToken);
+        Task<List<EntPurchaseBasketResponse>> getEntityPurchaseBasketDetail(EntPurchaseBasketRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ItemsAPI/getMakerDetail

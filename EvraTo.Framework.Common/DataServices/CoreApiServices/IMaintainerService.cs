@@ -16,8 +16,11 @@ using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Contracts.Filters;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.Maintainer;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.MarineDocumentMaintainer;
 using EvraTo.Framework.Common.Model.Marine;
 using EvraTo.Framework.Common.Model.Marine.EPermitMaintainer;
+using EvraTo.Framework.Common.Model.Marine.Enumerations;
 using EvraTo.Framework.Common.Model.Marine.Maintainer.PortOrLocationMaintainer;
 using EvraTo.Framework.Common.Model.OfficeStakeholdersSetup;
 using EvraTo.Framework.Common.Model.Port;
@@ -107,7 +110,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/MaintainerAPI/GetDocManLinkedGuidanceDocsDetail
         /// </summary>
-        Task<object> GetDocManLinkedGuidanceDocsDetail(string dmfId, CancellationToken cancellationToken);
+        Task<List<DocManLinkedGuidanceDocDetailResponse>> GetDocManLinkedGuidanceDocsDetail(string dmfId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/MaintainerAPI/GetEPermitMaintainerAttributeDetails
@@ -210,14 +213,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<List<PortAlertLogDetail>> GetPortAlertLogs(AcknowledgeAlertRequest request, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/MaintainerAPI/GetPortAlertsByPortId
+        /// POST api/v1/MaintainerAPI/GetPortAlertsByPortId
         /// </summary>
-        Task<object> GetPortAlertsByPortId(object requests, CancellationToken cancellationToken);
+        Task<List<PortAlertDetail>> GetPortAlertsByPortId(PortAlertRequest requests, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/MaintainerAPI/GetPortCallWithPortAlert
         /// </summary>
-        Task<List<PortCallwithPortAlert>> GetPortCallWithPortAlert(object request, CancellationToken cancellationToken);
+        Task<List<PortCallwithPortAlert>> GetPortCallWithPortAlert(PortCallWithPortAlertRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/MaintainerAPI/GetPortHeaderDetailsByPortId
@@ -227,7 +230,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/MaintainerAPI/GetPortPositionAcknowledgedAlert
         /// </summary>
-        Task<object> GetPortPositionAcknowledgedAlert(AcknowledgeAlertRequest request, CancellationToken cancellationToken);
+        Task<List<PortAlertDetail>> GetPortPositionAcknowledgedAlert(AcknowledgeAlertRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/MaintainerAPI/GetPortServicesByPortId
@@ -312,7 +315,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/MaintainerAPI/SaveAlertDetails
         /// </summary>
-        Task<object> SaveAlertDetails(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<AlertMaintainerResponse>> SaveAlertDetails(AlertMaintainerResponse entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/MaintainerAPI/SaveAppraisalAnswerListLibrary
@@ -367,7 +370,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/MaintainerAPI/SaveModelDetail
         /// </summary>
-        Task<object> SaveModelDetail(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<ModelDetailResponse>> SaveModelDetail(ModelDetailResponse entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/MaintainerAPI/SaveOfficeKeyUsers

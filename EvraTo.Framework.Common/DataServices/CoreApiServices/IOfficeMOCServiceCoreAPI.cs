@@ -1,5 +1,6 @@
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.Common;
 using EvraTo.Contracts.Custom.OfficeManagementOfChange;
 using EvraTo.DataServices.Shared.Contracts;
 
@@ -13,7 +14,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/OfficeMOCAPI/AddEditOfficeMOCDetail
         /// </summary>
-        Task<object> AddEditOfficeMOCDetail(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<OfficeManagementOfChangeDetail>> AddEditOfficeMOCDetail(OfficeManagementOfChangeDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/OfficeMOCAPI/ApproveOfficeMOC

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
@@ -13,7 +14,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PMSComponentAPI/GetAlternativeNumberDetail
         /// </summary>
-        Task<List<BreakInHeaderResponse>> GetAlternativeNumberDetail(object request, CancellationToken cancellationToken);
+        Task<List<BreakInHeaderResponse>> GetAlternativeNumberDetail(ComponentAlternativeNumberRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PMSComponentAPI/GetDefectsClosedInLast30DaysCountForComponent

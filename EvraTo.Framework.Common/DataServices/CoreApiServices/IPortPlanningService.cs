@@ -32,7 +32,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/PortPlanningAPI/GetCountryList
         /// </summary>
-        Task<object> GetCountryList(CancellationToken cancellationToken);
+        Task<List<CountryList>> GetCountryList(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PortPlanningAPI/GetCrewChangeLineup
@@ -127,7 +127,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PortPlanningAPI/GetUserPreferenceTemplate
         /// </summary>
-        Task<List<UserPreferenceCategoryDetailReposne>> GetUserPreferenceTemplate(object request, CancellationToken cancellationToken);
+        Task<List<UserPreferenceCategoryDetailReposne>> GetUserPreferenceTemplate(UserPreferenceCategoryDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PortPlanningAPI/PortPlanningOverviewSearch

@@ -2,6 +2,8 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Framework.Common.Model.Purchasing;
+using EvraTo.Framework.Common.Model.Setting;
+using EvraTo.Framework.Common.ModelBase.Item;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -13,7 +15,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchaseOrderAPI/getEntPendingOrdCount
         /// </summary>
-        Task<object> getEntPendingOrdCount(object pendingCountRequest, CancellationToken cancellationToken);
+        Task<List<EntPendingOrdCountResponse>> getEntPendingOrdCount(EntPendingOrdCountRequest pendingCountRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchaseOrderAPI/getFOAuthoriseFlag
@@ -23,6 +25,6 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchaseOrderAPI/getPurchaseOrders
         /// </summary>
-        Task<object> getPurchaseOrders(object request, CancellationToken cancellationToken);
+        Task<List<PurchaseOrdersRes>> getPurchaseOrders(PurchaseOrderRequest request, CancellationToken cancellationToken);
     }
 }

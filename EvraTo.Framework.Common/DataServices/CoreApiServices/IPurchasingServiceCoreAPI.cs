@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Common.Queries;
 using EvraTo.Contracts.Custom.Belvito;
 using EvraTo.Contracts.Custom.CMPDashboard;
 using EvraTo.Contracts.Custom.Catalogue;
@@ -13,6 +14,8 @@ using EvraTo.Contracts.Custom.EntityPurchasing;
 using EvraTo.Contracts.Custom.EnvironmentalManagement;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.Contracts.Custom.Purchasing;
+using EvraTo.Contracts.Custom.Requisition;
+using EvraTo.Contracts.Custom.Shared;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.Contracts.DtoClasses.CompanyProcurementDetailTypes;
 using EvraTo.Contracts.Web.CustomEntities.PurchasingControlSchema.CustomEntity;
@@ -32,9 +35,13 @@ using EvraTo.DataServices.Shared.ManagedEnumerations.Agent.CheckIn;
 using EvraTo.DataServices.Shared.Models;
 using EvraTo.DataServices.Shared.QueryParameters;
 using EvraTo.DataServices.Shared.Requests.Purchasing;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.EntityPurchasing;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.Purchasing;
 using EvraTo.Framework.Common.Model.Authentication;
 using EvraTo.Framework.Common.Model.Catalogue;
 using EvraTo.Framework.Common.Model.Common;
+using EvraTo.Framework.Common.Model.Enums;
 using EvraTo.Framework.Common.Model.Marine.DefectManager;
 using EvraTo.Framework.Common.Model.Marine.PMSOrders;
 using EvraTo.Framework.Common.Model.Purchasing;
@@ -140,12 +147,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/CheckSupplierExistsForCatalogue
         /// </summary>
-        Task<object> CheckSupplierExistsForCatalogue(object checkSupplierExistsForCatalogRequest, CancellationToken cancellationToken);
+        Task<object> CheckSupplierExistsForCatalogue(AttachCatalogueSupplier checkSupplierExistsForCatalogRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/CheckSupplierExistsForEntCatalog
         /// </summary>
-        Task<object> CheckSupplierExistsForEntCatalog(object checkSupplierRequest, CancellationToken cancellationToken);
+        Task<object> CheckSupplierExistsForEntCatalog(EntAttachCatalogueSupplier checkSupplierRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/CloseEntityOrder
@@ -290,12 +297,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetCatIdsFromComponentIds
         /// </summary>
-        Task<List<string>> GetCatIdsFromComponentIds(object request, CancellationToken cancellationToken);
+        Task<List<string>> GetCatIdsFromComponentIds(GetCatIdsFromComponentIdsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetCatalogItemDetail
         /// </summary>
-        Task<object> GetCatalogItemDetail(string catalogItemId, CancellationToken cancellationToken);
+        Task<CatalogueItemDetails> GetCatalogItemDetail(string catalogItemId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetCatalogSuppliersOfferForOrder
@@ -315,7 +322,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetCatalogueDetailsPaged
         /// </summary>
-        Task<object> GetCatalogueDetailsPaged(object request, CancellationToken cancellationToken);
+        Task<object> GetCatalogueDetailsPaged(CorePagedRequest<CatalogueDetailsRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetCatalogueMappedSuppliers
@@ -325,12 +332,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetCategoryDetailById
         /// </summary>
-        Task<object> GetCategoryDetailById(string categoryId, CancellationToken cancellationToken);
+        Task<CategoryDetail> GetCategoryDetailById(string categoryId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetCategoryList
         /// </summary>
-        Task<object> GetCategoryList(CategoryListFilter categoryFilter, CancellationToken cancellationToken);
+        Task<List<CategoryDetail>> GetCategoryList(CategoryListFilter categoryFilter, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetCategoryRoles
@@ -455,7 +462,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetDefectiveOrdersByCoyPaged
         /// </summary>
-        Task<PagedResponse<List<DefectiveOrderDetailsResponse>>> GetDefectiveOrdersByCoyPaged(object corePagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<DefectiveOrderDetailsResponse>>> GetDefectiveOrdersByCoyPaged(CorePagedRequest<DefectiveOrderDetailsRequest> corePagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetDeliveryAddressByDeaId
@@ -475,7 +482,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetEntCategoryDetails
         /// </summary>
-        Task<List<Lookup>> GetEntCategoryDetails(object request, CancellationToken cancellationToken);
+        Task<List<EntCategoryDetails>> GetEntCategoryDetails(EntCategoryRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetEntCompRecoveryAuxDetailByErdId
@@ -495,7 +502,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetEntSparePartsPaged
         /// </summary>
-        Task<object> GetEntSparePartsPaged(object entity, CancellationToken cancellationToken);
+        Task<PagedResponse<List<EntSparePartResponse>>> GetEntSparePartsPaged(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetEntSupDetailsForQuoteAuth
@@ -520,7 +527,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetEntityCategoryHierarchyByEppId
         /// </summary>
-        Task<object> GetEntityCategoryHierarchyByEppId(object request, CancellationToken cancellationToken);
+        Task<List<EntityCategoryHierarchyResponse>> GetEntityCategoryHierarchyByEppId(GetEntityCategoryHierarchyByEppIdRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetEntityComponentTree
@@ -540,7 +547,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetEntityOrderNoteTypes
         /// </summary>
-        Task<List<Lookup>> GetEntityOrderNoteTypes(object request, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetEntityOrderNoteTypes(GetEntityOrderNoteTypesRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetEntityOrderNotes
@@ -555,7 +562,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetEntityPurchaseOrderStages
         /// </summary>
-        Task<object> GetEntityPurchaseOrderStages(CancellationToken cancellationToken);
+        Task<List<EntityPurchaseOrderStageDetail>> GetEntityPurchaseOrderStages(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetEntityPurchaseOrderStatuses
@@ -615,7 +622,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetGoodReceiptAttachments
         /// </summary>
-        Task<object> GetGoodReceiptAttachments(object request, CancellationToken cancellationToken);
+        Task<object> GetGoodReceiptAttachments(GetGoodReceiptAttachmentsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetIHMProviders
@@ -685,7 +692,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetMappedCatalogueDetail
         /// </summary>
-        Task<object> GetMappedCatalogueDetail(object request, CancellationToken cancellationToken);
+        Task<List<DangerousGoodsType>> GetMappedCatalogueDetail(GetMappedCatalogueDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetMappedComponentForService
@@ -715,7 +722,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetMemoDetailById
         /// </summary>
-        Task<object> GetMemoDetailById(object morId, CancellationToken cancellationToken);
+        Task<OrderNoteDetails> GetMemoDetailById(object morId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetMemoNoteTypeList
@@ -725,7 +732,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetMemoRecipientDetails
         /// </summary>
-        Task<MemoRecipientDetail> GetMemoRecipientDetails(object request, CancellationToken cancellationToken);
+        Task<MemoRecipientDetail> GetMemoRecipientDetails(GetMemoRecipientDetailsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetOfficeDetailByOrder
@@ -745,7 +752,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetOrderAuthorisers
         /// </summary>
-        Task<object> GetOrderAuthorisers(object request, CancellationToken cancellationToken);
+        Task<List<AuthoriserDetail>> GetOrderAuthorisers(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetOrderDeliveryHistory
@@ -825,7 +832,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetOrderMemos
         /// </summary>
-        Task<object> GetOrderMemos(GetOrderMemoDetailRequest orderMemorequest, CancellationToken cancellationToken);
+        Task<List<OrderNoteDetails>> GetOrderMemos(GetOrderMemoDetailRequest orderMemorequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetOrderReceiptFeedback
@@ -960,7 +967,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetSalesLinkedPODetails
         /// </summary>
-        Task<object> GetSalesLinkedPODetails(object accountingCompanyId, object orderNumber, CancellationToken cancellationToken);
+        Task<List<SalesLinkedPODetails>> GetSalesLinkedPODetails(object accountingCompanyId, object orderNumber, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetServiceDateForComponent
@@ -980,17 +987,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetSparePartDetails
         /// </summary>
-        Task<List<Lookup>> GetSparePartDetails(GetEntityInventoryLocationsRequest request, CancellationToken cancellationToken);
+        Task<List<SparePartDetails>> GetSparePartDetails(GetEntityInventoryLocationsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetSparePartTypeByOrdTypes
         /// </summary>
-        Task<object> GetSparePartTypeByOrdTypes(object request, CancellationToken cancellationToken);
+        Task<List<SparePartType>> GetSparePartTypeByOrdTypes(SparePartType request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetSparePartTypes
         /// </summary>
-        Task<object> GetSparePartTypes(CancellationToken cancellationToken);
+        Task<List<SparePartType>> GetSparePartTypes(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetSummaryPoDetails
@@ -1143,9 +1150,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<List<OrderLineDetail>> GetVesselOrderLineDetail(object request, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/PurchasingAPI/GetVesselOrderLineDetailForOrders
+        /// POST api/v1/PurchasingAPI/GetVesselOrderLineDetailForOrders
         /// </summary>
-        Task<PagedResponse<List<OrdersOrderLineDetail>>> GetVesselOrderLineDetailForOrders(object requestConverter, CancellationToken cancellationToken);
+        Task<PagedResponse<List<OrdersOrderLineDetail>>> GetVesselOrderLineDetailForOrders(CorePagedRequest<List<VesselOrderLineDetailRequest>> requestConverter, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetVesselOrderStatusStats
@@ -1175,7 +1182,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/InitiateFlightItineraryEmail
         /// </summary>
-        Task<object> InitiateFlightItineraryEmail(object parameters, CancellationToken cancellationToken);
+        Task<object> InitiateFlightItineraryEmail(EvraTo.Framework.Common.Model.FlightItineraryEmailParameters parameters, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/InsertChildCompanies
@@ -1315,7 +1322,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/SaveEntityMemoOrderNote
         /// </summary>
-        Task<object> SaveEntityMemoOrderNote(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<EntityOrderNoteResponse>> SaveEntityMemoOrderNote(SaveEntityMemoOrderNoteRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/SaveEntityOrderHeaderDetail
@@ -1353,9 +1360,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<UpdateResponse<InvoiceAddressDetail>> SaveInvoiceAddress(SaveInvoiceAddressRequest request, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/PurchasingAPI/SaveMemoOrderNote
+        /// POST api/v1/PurchasingAPI/SaveMemoOrderNote
         /// </summary>
-        Task<bool> SaveMemoOrderNote(object memo, CancellationToken cancellationToken);
+        Task<bool> SaveMemoOrderNote(OrderNoteDetails memo, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/SaveOrderHeaderDetail
@@ -1450,7 +1457,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/UpdateEntityDeliverySummary
         /// </summary>
-        Task<object> UpdateEntityDeliverySummary(object entity, CancellationToken cancellationToken);
+        Task<object> UpdateEntityDeliverySummary(EntityUpdateDeliveryDetailsRequest entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/UpdateOrderLinesDetail

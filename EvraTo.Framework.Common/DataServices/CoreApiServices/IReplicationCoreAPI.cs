@@ -6,6 +6,7 @@ using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations.Replication;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.Replication;
 using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Framework.Common.Model.Dashboards.Superintendent;
 using EvraTo.Framework.Common.Model.DocumentManager;
@@ -227,7 +228,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ReplicationAPI/GetReplicatingVesselDetails
         /// </summary>
-        Task<object> GetReplicatingVesselDetails(object request, CancellationToken cancellationToken);
+        Task<List<CertificateDetailsByVesselIdsResponse>> GetReplicatingVesselDetails(ReplicatingVesselDetailsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReplicationAPI/GetReplicationDetail

@@ -81,7 +81,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ReportMaintainerAPI/GetReportDetailsById
         /// </summary>
-        Task<object> GetReportDetailsById(GetReportDetailsByIdRequest request, CancellationToken cancellationToken);
+        Task<ReportDetails> GetReportDetailsById(GetReportDetailsByIdRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReportMaintainerAPI/GetReportExportTypeFiles
@@ -121,7 +121,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ReportMaintainerAPI/GetReportList
         /// </summary>
-        Task<object> GetReportList(ReportSearchRequest reportRequest, CancellationToken cancellationToken);
+        Task<List<ReportDetails>> GetReportList(ReportSearchRequest reportRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReportMaintainerAPI/GetReportLogs

@@ -5,6 +5,7 @@ using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Tokens;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.EntityPurchasing;
 using EvraTo.Framework.Common.Model.Accounts;
 using EvraTo.Framework.Common.Model.Approval;
 using EvraTo.Framework.Common.Model.Dashboards.EntitySeniorManagement;
@@ -39,7 +40,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/SalesOrderAPI/DeleteSalesOrderLine
         /// </summary>
-        Task<object> DeleteSalesOrderLine(object sorId, CancellationToken cancellationToken);
+        Task<ValidateCreateRequisitionResponse> DeleteSalesOrderLine(object sorId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SalesOrderAPI/GetDashboardSalesQuoteCount
@@ -49,7 +50,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/SalesOrderAPI/GetDashboardSalesQuoteDetails
         /// </summary>
-        Task<object> GetDashboardSalesQuoteDetails(DashboardSalesQuoteDetailsRequest dashboardSalesQuoteRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<DashboardSalesQuoteDetailsResponse>>> GetDashboardSalesQuoteDetails(DashboardSalesQuoteDetailsRequest dashboardSalesQuoteRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SalesOrderAPI/GetEntityProjectAuditEventLogs
@@ -149,7 +150,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/SalesOrderAPI/GetSalesOrderSummaryCounts
         /// </summary>
-        Task<object> GetSalesOrderSummaryCounts(object accountingCompanyId, object orderNumber, CancellationToken cancellationToken);
+        Task<SalesOrderSummaryCounts> GetSalesOrderSummaryCounts(object accountingCompanyId, object orderNumber, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SalesOrderAPI/GetSalesOrderTrackerDetails
@@ -234,6 +235,6 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/SalesOrderAPI/ValidateCreateRequisition
         /// </summary>
-        Task<object> ValidateCreateRequisition(object req, CancellationToken cancellationToken);
+        Task<ValidateCreateRequisitionResponse> ValidateCreateRequisition(ValidateCreateRequisitionRequest req, CancellationToken cancellationToken);
     }
 }

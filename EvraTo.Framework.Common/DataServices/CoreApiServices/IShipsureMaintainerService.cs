@@ -9,6 +9,8 @@ using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Contracts.ShipCoreSetup;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.Framework.Common.Model.Accounts;
+using EvraTo.Framework.Common.Model.DocumentAPI;
+using EvraTo.Framework.Common.Model.MessageTypes;
 using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer;
 using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer.Request;
 using EvraTo.Framework.Common.Model.ShipsureMaintainer.VesselVersionMaintainer.Request;
@@ -23,12 +25,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ShipsureMaintainerAPI/AddEditCompanyNoteDetails
         /// </summary>
-        Task<bool> AddEditCompanyNoteDetails(object request);
+        Task<bool> AddEditCompanyNoteDetails(CompanyNotesRequest request);
 
         /// <summary>
         /// POST api/v1/ShipsureMaintainerAPI/CancelBankDetailsVettingRequest
         /// </summary>
-        Task<object> CancelBankDetailsVettingRequest(object entity);
+        Task<IBANValidateResponse> CancelBankDetailsVettingRequest(object entity);
 
         /// <summary>
         /// POST api/v1/ShipsureMaintainerAPI/CancelOrCloseCompanyServices
@@ -53,7 +55,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ShipsureMaintainerAPI/DeleteBankDetails
         /// </summary>
-        Task<object> DeleteBankDetails(object entity);
+        Task<object> DeleteBankDetails(VixAccountDetails entity);
 
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/DeleteCompanyDocumentsV2
@@ -63,7 +65,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ShipsureMaintainerAPI/EditDocumentDetails
         /// </summary>
-        Task<object> EditDocumentDetails(object request, CancellationToken cancellationToken);
+        Task<object> EditDocumentDetails(EditDocumentRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetAccountPayableGroups
@@ -88,7 +90,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ShipsureMaintainerAPI/GetApplicableDocType
         /// </summary>
-        Task<object> GetApplicableDocType(object request, CancellationToken cancellationToken);
+        Task<List<ApplicableDocumentTypeResponseDTO>> GetApplicableDocType(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetApplicationList
@@ -113,12 +115,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ShipsureMaintainerAPI/GetBankDetailsByBadIdAndVRId
         /// </summary>
-        Task<object> GetBankDetailsByBadIdAndVRId(object request);
+        Task<VixAccountDetails> GetBankDetailsByBadIdAndVRId(object request);
 
         /// <summary>
         /// POST api/v1/ShipsureMaintainerAPI/GetBankDetailsByCompanyId
         /// </summary>
-        Task<object> GetBankDetailsByCompanyId(object request);
+        Task<List<VixAccountDetails>> GetBankDetailsByCompanyId(object request);
 
         /// <summary>
         /// POST api/v1/ShipsureMaintainerAPI/GetBillingAddressByCompanyId
@@ -133,7 +135,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ShipsureMaintainerAPI/GetChangeHistory
         /// </summary>
-        Task<object> GetChangeHistory(object request);
+        Task<List<VixAccountDetails>> GetChangeHistory(object request);
 
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetCmpContactTypes
@@ -168,7 +170,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ShipsureMaintainerAPI/GetCompanyDocumentList
         /// </summary>
-        Task<object> GetCompanyDocumentList(object request, CancellationToken cancellationToken);
+        Task<List<DocumentDetailsDTO>> GetCompanyDocumentList(GetDocumentsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetCompanyEntityDetails
@@ -223,17 +225,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ShipsureMaintainerAPI/GetCreditControlDetailsByCompanyId
         /// </summary>
-        Task<object> GetCreditControlDetailsByCompanyId(object request);
+        Task<CreditControlDetails> GetCreditControlDetailsByCompanyId(object request);
 
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetCreditControlHistoryDetailsByCompanyId
         /// </summary>
-        Task<object> GetCreditControlHistoryDetailsByCompanyId(string companyId);
+        Task<List<CreditControlDetails>> GetCreditControlHistoryDetailsByCompanyId(string companyId);
 
         /// <summary>
         /// POST api/v1/ShipsureMaintainerAPI/GetCreditControlRequestDetailsByCompanyId
         /// </summary>
-        Task<object> GetCreditControlRequestDetailsByCompanyId(object creditControlRequestDetails);
+        Task<List<CreditControlDetails>> GetCreditControlRequestDetailsByCompanyId(object creditControlRequestDetails);
 
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetCrewAdministrationListByCompanyId
@@ -308,7 +310,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetVettingAttributesByType
         /// </summary>
-        Task<object> GetVettingAttributesByType(string value);
+        Task<List<VettingAttributeDetails>> GetVettingAttributesByType(string value);
 
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetVettingCategories
@@ -373,7 +375,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ShipsureMaintainerAPI/SaveOcrAssignedCustomerDetails
         /// </summary>
-        Task<object> SaveOcrAssignedCustomerDetails(SaveOcrAssignedCustomerRequest request);
+        Task<List<VettingAttributeDetails>> SaveOcrAssignedCustomerDetails(SaveOcrAssignedCustomerRequest request);
 
         /// <summary>
         /// POST api/v1/ShipsureMaintainerAPI/SaveOcrCompanyEmailAddress
@@ -403,11 +405,11 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ShipsureMaintainerAPI/ValidateIBANNumber
         /// </summary>
-        Task<object> ValidateIBANNumber(object request);
+        Task<IBANValidateResponse> ValidateIBANNumber(object request);
 
         /// <summary>
         /// POST api/v1/ShipsureMaintainerAPI/ValidateIBANNumberAndUpdateSourceTable
         /// </summary>
-        Task<object> ValidateIBANNumberAndUpdateSourceTable(object request);
+        Task<IBANValidateResponse> ValidateIBANNumberAndUpdateSourceTable(object request);
     }
 }

@@ -3,6 +3,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.DataServices.Shared.Common;
 using EvraTo.Framework.Common.Model.Company.NodeJs;
+using EvraTo.Framework.Common.Model.Marine.Maintainer.Project;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -29,6 +30,6 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveProjectDetails
         /// </summary>
-        Task<object> SaveProjectDetails(object entity, CancellationToken cancellationToken);
+        Task<object> SaveProjectDetails(ProjectDetailsListResponse entity, CancellationToken cancellationToken);
     }
 }

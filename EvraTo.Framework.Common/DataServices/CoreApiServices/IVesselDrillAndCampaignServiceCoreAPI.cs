@@ -6,6 +6,7 @@ using EvraTo.Contracts.Custom.DrillCampaign;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.VesselDrillAndCampaign;
 using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Framework.Common.Model.Marine.DrillCampaignMaintainer;
 using EvraTo.Framework.Common.Model.Marine.WorkAndRestHours;
@@ -50,7 +51,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselDrillAndCampaignAPI/GetDrillCampaignCategory
         /// </summary>
-        Task<List<Lookup>> GetDrillCampaignCategory(object request, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetDrillCampaignCategory(GetDrillCampaignCategoryRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselDrillAndCampaignAPI/GetDrillCampaignParticipents
@@ -85,6 +86,6 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselDrillAndCampaignAPI/RescheduleDrill
         /// </summary>
-        Task<object> RescheduleDrill(object saveRequest, CancellationToken cancellationToken);
+        Task<UpdateResponse<DrillRescheduleRequest>> RescheduleDrill(RescheduleDrillRequest saveRequest, CancellationToken cancellationToken);
     }
 }

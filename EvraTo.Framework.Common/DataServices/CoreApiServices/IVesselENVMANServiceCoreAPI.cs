@@ -10,6 +10,8 @@ using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.Reporting;
+using EvraTo.Framework.Common.DataServiceContracts.EnvironmentalManagement;
 using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Framework.Common.Model.Marine.VesselDashboard;
 using EvraTo.Framework.Common.Model.VesselENVMAN;
@@ -239,7 +241,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetExternalDocumentImplementationDetail
         /// </summary>
-        Task<object> GetExternalDocumentImplementationDetail(object detailRequest, CancellationToken cancellationToken);
+        Task<DownloadExternalDocumentImplementationRequest> GetExternalDocumentImplementationDetail(ExternalDocumentImplementationDetail detailRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetFailureEventDetail
@@ -364,12 +366,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetUserDefinedListLibrary
         /// </summary>
-        Task<object> GetUserDefinedListLibrary(object request, CancellationToken cancellationToken);
+        Task<List<EnvmanAdditionalDetailsAnswerListLibraryResponse>> GetUserDefinedListLibrary(EnvmanAdditionalDetailsAnswerListLibraryRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselENVMANAPI/GetUserDefinedListValues
         /// </summary>
-        Task<object> GetUserDefinedListValues(string ellId, CancellationToken cancellationToken);
+        Task<List<EnvmanAdditionalDetailsAnswerListLibraryResponse>> GetUserDefinedListValues(string ellId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselENVMANAPI/GetVesselOWSValue
@@ -519,7 +521,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveUserDefinedList
         /// </summary>
-        Task<object> SaveUserDefinedList(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<EnvmanAdditionalDetailsAnswerListLibraryResponse>> SaveUserDefinedList(SaveEnvmanAdditionalDetailsAnswerListLibraryRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveVoyageWeeklyROBReportDetail

@@ -6,6 +6,7 @@ using EvraTo.Contracts.DtoClasses.EUMRVVoyageTypes;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.Model.Common;
+using EvraTo.Framework.Common.Model.Vessel;
 using EvraTo.Framework.Common.Model.VesselEUMRV;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
@@ -43,7 +44,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselEUMRVAPI/GetEUMRVPerformanceDetail
         /// </summary>
-        Task<object> GetEUMRVPerformanceDetail(EumrvPerformanceDetailRequest request, CancellationToken cancellationToken);
+        Task<EumrvPerformanceDetailResponse> GetEUMRVPerformanceDetail(EumrvPerformanceDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselEUMRVAPI/GetEUMRVReportComment

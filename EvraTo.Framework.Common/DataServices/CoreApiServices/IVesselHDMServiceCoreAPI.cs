@@ -1,9 +1,11 @@
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Common.Login;
 using EvraTo.Contracts.Custom.Common;
 using EvraTo.Contracts.Custom.HotelDefectManager;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
+using EvraTo.Contracts.Vessel;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
@@ -52,7 +54,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHDMAPI/GetAutoAssignDepartment
         /// </summary>
-        Task<string> GetAutoAssignDepartment(object request, CancellationToken cancellationToken);
+        Task<string> GetAutoAssignDepartment(HotelDefectAutoAssignDepartmentRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/GetCabins
@@ -207,7 +209,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHDMAPI/GetHotelDefectWODetail
         /// </summary>
-        Task<HotelDefectReportWorkOrder> GetHotelDefectWODetail(object request, CancellationToken cancellationToken);
+        Task<HotelDefectReportWorkOrder> GetHotelDefectWODetail(GetHotelDefectWODetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/GetHotelDefectWOForEdit
@@ -252,7 +254,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHDMAPI/GetMappedComponentDefectType
         /// </summary>
-        Task<List<MapDefectTypeToComponent>> GetMappedComponentDefectType(object request, CancellationToken cancellationToken);
+        Task<List<MapDefectTypeToComponent>> GetMappedComponentDefectType(GetMappedComponentDefectTypeRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/GetMappedComponentSpareDetail

@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.Common;
 using EvraTo.Contracts.Custom.HazardousOccurrences;
 using EvraTo.Contracts.Custom.Security;
+using EvraTo.Contracts.Custom.WorkAndRest;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Common;
@@ -13,6 +14,8 @@ using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Contracts.HazardousOccurrences;
 using EvraTo.DataServices.Shared.Contracts.Marine.OfficeHazOcc;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
+using EvraTo.Framework.Common.DataServiceContracts.Common;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.HazardousOccurrences;
 using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Framework.Common.Model.Dashboards.TechnicalManager;
 using EvraTo.Framework.Common.Model.HazOccs;
@@ -174,12 +177,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/GetHazoccAttributeValues
         /// </summary>
-        Task<List<HazoccAttributeDetail>> GetHazoccAttributeValues(object request, CancellationToken cancellationToken);
+        Task<List<HazoccAttributeDetail>> GetHazoccAttributeValues(HazoccAttributeDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/GetHazoccClassifications
         /// </summary>
-        Task<List<IncidentClassifications>> GetHazoccClassifications(object request, CancellationToken cancellationToken);
+        Task<List<IncidentClassifications>> GetHazoccClassifications(HazoccClassificationsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetHazoccClosureActionDetail
@@ -189,12 +192,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/GetHazoccDetailsReportedOnJob
         /// </summary>
-        Task<object> GetHazoccDetailsReportedOnJob(HazoccReportedOnJobRequest request, CancellationToken cancellationToken);
+        Task<List<HazoccReportedOnJobDetails>> GetHazoccDetailsReportedOnJob(HazoccReportedOnJobRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/GetHazoccLookupDetail
         /// </summary>
-        Task<object> GetHazoccLookupDetail(object request, CancellationToken cancellationToken);
+        Task<List<HazOccLookupDetail>> GetHazoccLookupDetail(HazOccStatLookupRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetHazoccReportCompletedByUserDetail
@@ -569,7 +572,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveIncidentLight
         /// </summary>
-        Task<object> SaveIncidentLight(object entity, CancellationToken cancellationToken);
+        Task<object> SaveIncidentLight(IncidentLight entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveIncidentNotification
@@ -609,7 +612,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveOfficeAccidentEventDetail
         /// </summary>
-        Task<object> SaveOfficeAccidentEventDetail(object entity, CancellationToken cancellationToken);
+        Task<object> SaveOfficeAccidentEventDetail(OfficeAccidentEventDetail entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveOfficeAccidentSummary
@@ -724,7 +727,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/UpdateHazocccReportClosureComments
         /// </summary>
-        Task<UpdateResponse<bool>> UpdateHazocccReportClosureComments(object updateClosureCommentRequest, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> UpdateHazocccReportClosureComments(UpdateClosureCommentRequest updateClosureCommentRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/ValidateClosedIncident

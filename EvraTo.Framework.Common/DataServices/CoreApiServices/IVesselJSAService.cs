@@ -10,6 +10,7 @@ using EvraTo.Contracts.DTO.Request;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.JobSafetyAnalysis;
 using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Framework.Common.Model.Marine.VesselEPermit;
 using EvraTo.Framework.Common.Model.VesselJSA;
@@ -124,7 +125,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselJSAAPI/GetJsaAuditLogByJobId
         /// </summary>
-        Task<object> GetJsaAuditLogByJobId(object request, CancellationToken cancellationToken);
+        Task<object> GetJsaAuditLogByJobId(JSAAuditLogRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselJSAAPI/GetJsaCriticalMessage

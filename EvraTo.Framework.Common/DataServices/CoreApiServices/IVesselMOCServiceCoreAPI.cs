@@ -5,6 +5,7 @@ using EvraTo.Contracts.Custom.Common;
 using EvraTo.Contracts.Custom.ManagementOfChange;
 using EvraTo.Contracts.Custom.OfficeManagementOfChange;
 using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.ManagementOfChange;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -16,7 +17,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselMOCAPI/AddEditMOCDetail
         /// </summary>
-        Task<object> AddEditMOCDetail(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<ManagementOfChangeDetail>> AddEditMOCDetail(ManagementOfChangeDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselMOCAPI/ApproveMOC
@@ -36,7 +37,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselMOCAPI/GetLinkedPermits
         /// </summary>
-        Task<object> GetLinkedPermits(LinkedModuleDetailRequest request, CancellationToken cancellationToken);
+        Task<List<LinkedPermitDetails>> GetLinkedPermits(LinkedModuleDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselMOCAPI/GetMOCAttributeLookup

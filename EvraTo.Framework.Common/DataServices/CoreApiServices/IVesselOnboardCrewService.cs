@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Communication.ShipSure.Exception;
 using EvraTo.Contracts.Custom.AppraisalManagement;
 using EvraTo.Contracts.Custom.Crew;
 using EvraTo.Contracts.Custom.CrewOBTeamStructure;
@@ -8,6 +9,8 @@ using EvraTo.Contracts.Custom.CrewOnBoard;
 using EvraTo.DataServices.Shared.Codes;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.Crew;
+using EvraTo.Framework.Common.Model.CommonDTO;
 using EvraTo.Framework.Common.Model.Login;
 using EvraTo.Framework.Common.Model.VesselOnboardCrew;
 
@@ -46,7 +49,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselOnboardCrewAPI/GetAccountTransactionMappingForSummary
         /// </summary>
-        Task<List<OBAccountTransactionMapping>> GetAccountTransactionMappingForSummary(object request, CancellationToken cancellationToken);
+        Task<List<OBAccountTransactionMapping>> GetAccountTransactionMappingForSummary(OBAccountTransactionMappingRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselOnboardCrewAPI/GetAppraisalAttributeLookup
@@ -71,7 +74,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselOnboardCrewAPI/GetCrewRankGroups
         /// </summary>
-        Task<List<CrewRankGroups>> GetCrewRankGroups(object request, CancellationToken cancellationToken);
+        Task<List<CrewRankGroups>> GetCrewRankGroups(CrewRankGroupsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselOnboardCrewAPI/GetCsvStringForCrewListFidelioExport
@@ -91,7 +94,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselOnboardCrewAPI/GetOBAuditLogById
         /// </summary>
-        Task<List<OBAuditLogDetail>> GetOBAuditLogById(object request, CancellationToken cancellationToken);
+        Task<List<OBAuditLogDetail>> GetOBAuditLogById(GetOBAuditLogByIdRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselOnboardCrewAPI/GetOBTransactionType
@@ -101,7 +104,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselOnboardCrewAPI/GetOnboardAttributeDetail
         /// </summary>
-        Task<object> GetOnboardAttributeDetail(List<OnboardAttributeLookupCode> items, CancellationToken cancellationToken);
+        Task<List<OnboardAttributeDetail>> GetOnboardAttributeDetail(List<OnboardAttributeLookupCode> items, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselOnboardCrewAPI/GetPrevOpeningBalanceDetail
@@ -126,7 +129,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselOnboardCrewAPI/GetVesselCashAccountMappingDetails
         /// </summary>
-        Task<List<VesselCashAccountMappingResponse>> GetVesselCashAccountMappingDetails(object request, CancellationToken cancellationToken);
+        Task<List<VesselCashAccountMappingResponse>> GetVesselCashAccountMappingDetails(VesselCashAccountMappingRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselOnboardCrewAPI/GetVesselCrewTeamHierarchy
@@ -156,7 +159,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselOnboardCrewAPI/SaveOBCrewAllotmentDetails
         /// </summary>
-        Task<UpdateResponse<bool>> SaveOBCrewAllotmentDetails(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveOBCrewAllotmentDetails(OBCrewBankingDetails entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselOnboardCrewAPI/SaveSlopchestSaleDetails

@@ -4,6 +4,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.Belvito;
 using EvraTo.Contracts.Custom.Catalogue;
+using EvraTo.Contracts.Custom.CertificateRequirement;
 using EvraTo.Contracts.Custom.Common;
 using EvraTo.Contracts.Custom.DefectManager;
 using EvraTo.Contracts.Custom.EnvironmentalManagement;
@@ -20,6 +21,9 @@ using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Contracts.Custom.PMSPlan;
 using EvraTo.DataServices.Shared.Error;
 using EvraTo.DataServices.Shared.Seafarers;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.Purchasing;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.Spare;
 using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Framework.Common.Model.Event;
 using EvraTo.Framework.Common.Model.Marine;
@@ -212,7 +216,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetCOWJobCancelDetails
         /// </summary>
-        Task<object> GetCOWJobCancelDetails(object request, CancellationToken cancellationToken);
+        Task<COWJobCancelDetailRes> GetCOWJobCancelDetails(COWJobCancelDetailReq request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetCOWJobHistoryDetail
@@ -222,22 +226,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetCOWJobPreviousStopWorkDetails
         /// </summary>
-        Task<object> GetCOWJobPreviousStopWorkDetails(object request, CancellationToken cancellationToken);
+        Task<COWJobStopWorkDetailRes> GetCOWJobPreviousStopWorkDetails(COWJobStopWorkDetailReq request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetCOWJobRejectedDetails
         /// </summary>
-        Task<object> GetCOWJobRejectedDetails(object request, CancellationToken cancellationToken);
+        Task<COWJobRejectedDetailRes> GetCOWJobRejectedDetails(COWJobRejectedDetailReq request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetCOWJobReopenDetails
         /// </summary>
-        Task<COWJobReopenDetailResponse> GetCOWJobReopenDetails(object request, CancellationToken cancellationToken);
+        Task<COWJobReopenDetailResponse> GetCOWJobReopenDetails(COWJobReopenDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetCOWJobStopWorkDetails
         /// </summary>
-        Task<object> GetCOWJobStopWorkDetails(object request, CancellationToken cancellationToken);
+        Task<COWJobStopWorkDetailRes> GetCOWJobStopWorkDetails(COWJobStopWorkDetailReq request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetCOWJobToolboxTalkLogDetails
@@ -262,7 +266,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetCOWPendingOfficeApprovalListing
         /// </summary>
-        Task<PagedResponse<List<WorkPlannedDetailResponse>>> GetCOWPendingOfficeApprovalListing(object corePagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<WorkPlannedDetailResponse>>> GetCOWPendingOfficeApprovalListing(CorePagedRequest<COWPendingApprovalsRequest> corePagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetCOWPendingPermitApprovalDetail
@@ -317,7 +321,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetCheckListAndVesselMapping
         /// </summary>
-        Task<object> GetCheckListAndVesselMapping(object request, CancellationToken cancellationToken);
+        Task<PMSJobCheckListResponse> GetCheckListAndVesselMapping(PMSJobCheckListRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetChildComponentsWithFuelType
@@ -357,7 +361,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetComponentFuelTypeReadingHistoryDetail
         /// </summary>
-        Task<object> GetComponentFuelTypeReadingHistoryDetail(object runTimeHistoryId, CancellationToken cancellationToken);
+        Task<List<ComponentFuelTypeReadingHistoryDetail>> GetComponentFuelTypeReadingHistoryDetail(object runTimeHistoryId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetComponentHeaderInfo
@@ -432,12 +436,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetDocManLinkedComponentsDetail
         /// </summary>
-        Task<object> GetDocManLinkedComponentsDetail(string dmfId, CancellationToken cancellationToken);
+        Task<List<DocManLinkedComponentDetailResponse>> GetDocManLinkedComponentsDetail(string dmfId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetDocManLinkedJobsDetail
         /// </summary>
-        Task<object> GetDocManLinkedJobsDetail(string dmfId, CancellationToken cancellationToken);
+        Task<List<DocManLinkedJobDetailResponse>> GetDocManLinkedJobsDetail(string dmfId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetExpectedLandedItemHistory
@@ -517,12 +521,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetJobRequestLogs
         /// </summary>
-        Task<object> GetJobRequestLogs(object request, CancellationToken cancellationToken);
+        Task<List<PMSJobPossibleScenarioResponse>> GetJobRequestLogs(PMSJobCheckListRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetJobRequestPossibleScenarios
         /// </summary>
-        Task<object> GetJobRequestPossibleScenarios(object request, CancellationToken cancellationToken);
+        Task<List<PMSJobPossibleScenarioResponse>> GetJobRequestPossibleScenarios(PMSJobCheckListRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetJobTechnicalApprovalControlRights
@@ -532,7 +536,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetJobtechnicalApprovalStatistics
         /// </summary>
-        Task<object> GetJobtechnicalApprovalStatistics(object request, CancellationToken cancellationToken);
+        Task<JobtechnicalApprovalStatResponse> GetJobtechnicalApprovalStatistics(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetLandedItemsHistory
@@ -597,12 +601,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetLatestInventoryStockVerificationHistoryByLocation
         /// </summary>
-        Task<object> GetLatestInventoryStockVerificationHistoryByLocation(object request, CancellationToken cancellationToken);
+        Task<List<InventoryStockVerificationHistoryResponse>> GetLatestInventoryStockVerificationHistoryByLocation(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetLatestInventoryStockVerificationHistoryDetail
         /// </summary>
-        Task<object> GetLatestInventoryStockVerificationHistoryDetail(object request, CancellationToken cancellationToken);
+        Task<List<InventoryStockVerificationHistoryResponse>> GetLatestInventoryStockVerificationHistoryDetail(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetLatestWorkOrderAndRescheduleDataFromOffice
@@ -632,7 +636,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetLinkedInspectionFindingsForComponent
         /// </summary>
-        Task<List<LinkedFindingForComponentResponse>> GetLinkedInspectionFindingsForComponent(object request, CancellationToken cancellationToken);
+        Task<List<LinkedFindingForComponentResponse>> GetLinkedInspectionFindingsForComponent(LinkedFindingForComponentRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetLinkedWorkOrderHistory
@@ -642,7 +646,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetLinkedWorkOrderHistoryDetails
         /// </summary>
-        Task<object> GetLinkedWorkOrderHistoryDetails(VesModuleAssociationDetail request, CancellationToken cancellationToken);
+        Task<List<LinkedWorkPlanningDetailResponse>> GetLinkedWorkOrderHistoryDetails(VesModuleAssociationDetail request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetLinkedWorkOrders
@@ -747,7 +751,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetOfficeKeyUserDetails
         /// </summary>
-        Task<object> GetOfficeKeyUserDetails(string vlk_id, CancellationToken cancellationToken);
+        Task<List<OfficeKeyUserDetails>> GetOfficeKeyUserDetails(string vlk_id, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetOilGradeTypePagedService
@@ -812,7 +816,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetReasonCodes
         /// </summary>
-        Task<object> GetReasonCodes(object request, CancellationToken cancellationToken);
+        Task<List<ReasonCodeResponse>> GetReasonCodes(ReasonCodeRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetReceiveFormDetail
@@ -877,7 +881,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetRoundWOPlannedForDetails
         /// </summary>
-        Task<object> GetRoundWOPlannedForDetails(object value, CancellationToken cancellationToken);
+        Task<RoundWOPlannedForResponse> GetRoundWOPlannedForDetails(object value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetRoundsWODetailForReport
@@ -1012,7 +1016,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetVesselWOPlannedForDetails
         /// </summary>
-        Task<object> GetVesselWOPlannedForDetails(VesselPlannedForWODetailReq vesselPlannedForWODetailReq, CancellationToken cancellationToken);
+        Task<List<VesselPlannedForWODetailRes>> GetVesselWOPlannedForDetails(VesselPlannedForWODetailReq vesselPlannedForWODetailReq, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetVesselWorkBasketDetail
@@ -1022,7 +1026,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetVesselWorkOrderHistory
         /// </summary>
-        Task<object> GetVesselWorkOrderHistory(object request, CancellationToken cancellationToken);
+        Task<List<WorkOrderHistoryResponse>> GetVesselWorkOrderHistory(WorkOrderHistoryRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetWORescheduleActualDetails
@@ -1072,7 +1076,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetWorkOrderPreviousCOWDetail
         /// </summary>
-        Task<WorkOrderRequiredFlagsResponse> GetWorkOrderPreviousCOWDetail(object request, CancellationToken cancellationToken);
+        Task<WorkOrderRequiredFlagsResponse> GetWorkOrderPreviousCOWDetail(WorkOrderPreviousCOWDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetWorkOrderReportPerformanceLog
@@ -1082,7 +1086,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetWorkOrderRequiredSpares
         /// </summary>
-        Task<object> GetWorkOrderRequiredSpares(object request, CancellationToken cancellationToken);
+        Task<List<WorkOrderRequiredSpareDetail>> GetWorkOrderRequiredSpares(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetWorkOrderUpdatePendingList
@@ -1092,7 +1096,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetWorkOrdersToPostpone
         /// </summary>
-        Task<object> GetWorkOrdersToPostpone(object request, CancellationToken cancellationToken);
+        Task<object> GetWorkOrdersToPostpone(PostponeBulkWorkOrderRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/ImportComponentDetails
@@ -1102,7 +1106,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/ImportJobDetails
         /// </summary>
-        Task<object> ImportJobDetails(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<List<ImportJobDetail>>> ImportJobDetails(List<ImportJobDetail> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/IsOpeningStockAdded
@@ -1117,7 +1121,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/MapBelvitoCatalogueItemAndInventory
         /// </summary>
-        Task<UpdateResponse<bool>> MapBelvitoCatalogueItemAndInventory(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> MapBelvitoCatalogueItemAndInventory(MapBelvitoCatalogueItemInventoryRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/MapComponentsToJobs
@@ -1162,7 +1166,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/SaveBlockedSpareDetails
         /// </summary>
-        Task<object> SaveBlockedSpareDetails(BlockedSpareDetailRequest request, CancellationToken cancellationToken);
+        Task<UpdateResponse<List<WorkOrderRequiredSpareDetail>>> SaveBlockedSpareDetails(BlockedSpareDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/SaveCOWClosureDetails
@@ -1175,9 +1179,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<UpdateResponse<bool>> SaveCOWPendingToInformDutyOfficerDetail(List<COWPendingToInformDutyOfficerResponse> request, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/VesselPMSAPI/SaveCheckListAndVesselMapping
+        /// POST api/v1/VesselPMSAPI/SaveCheckListAndVesselMapping
         /// </summary>
-        Task<UpdateResponse<bool>> SaveCheckListAndVesselMapping(object response, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveCheckListAndVesselMapping(PMSJobCheckListResponse response, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/SaveDefectLinkedSpares
@@ -1237,7 +1241,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/SaveSpareValidationFromMarketplaceLog
         /// </summary>
-        Task<UpdateResponse<bool>> SaveSpareValidationFromMarketplaceLog(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveSpareValidationFromMarketplaceLog(SpareValidationFromMarketplaceLogRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/SaveVesParticularExtraInfoDetails

@@ -3,6 +3,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.Document;
 using EvraTo.Contracts.Custom.Reporting;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.Reporting;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -14,7 +15,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselReporting/ExportVesselReport
         /// </summary>
-        Task<VesselReport> ExportVesselReport(object reportDetails, CancellationToken cancellationToken);
+        Task<VesselReport> ExportVesselReport(VesselReportDetails reportDetails, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselReporting/ExportVesselReportForMerge

@@ -20,6 +20,7 @@ using EvraTo.Contracts.Custom.Marine;
 using EvraTo.Contracts.Custom.PcInventory;
 using EvraTo.Contracts.Custom.Performance;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
+using EvraTo.Contracts.Custom.Requisition;
 using EvraTo.Contracts.Custom.Risk_Assessment;
 using EvraTo.Contracts.Custom.Security;
 using EvraTo.Contracts.Custom.Vessel;
@@ -44,12 +45,28 @@ using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.DataServices.Shared.Enumerations.VoyageReporting;
 using EvraTo.DataServices.Shared.Models.Common;
 using EvraTo.DataServices.Shared.QueryConfiguration;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.DefectManager;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.Document;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.EntityPurchasing;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.HazardousOccurrences;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.Inspections;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.Replication;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.Vessel;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.VoyageReporting;
 using EvraTo.Framework.Common.Model.Accounts;
+using EvraTo.Framework.Common.Model.BaseContracts;
 using EvraTo.Framework.Common.Model.Common;
+using EvraTo.Framework.Common.Model.Contact;
 using EvraTo.Framework.Common.Model.Crew;
 using EvraTo.Framework.Common.Model.Dashboards.TechnicalManager;
+using EvraTo.Framework.Common.Model.Document;
+using EvraTo.Framework.Common.Model.DocumentAPI;
+using EvraTo.Framework.Common.Model.Eform;
 using EvraTo.Framework.Common.Model.EngineLogBook;
+using EvraTo.Framework.Common.Model.Grids.BaseRequest;
 using EvraTo.Framework.Common.Model.Marine;
+using EvraTo.Framework.Common.Model.Marine.CertificatesOnVessel;
 using EvraTo.Framework.Common.Model.Marine.Common;
 using EvraTo.Framework.Common.Model.Marine.EngineLogBook;
 using EvraTo.Framework.Common.Model.Marine.InspectionManager;
@@ -60,11 +77,14 @@ using EvraTo.Framework.Common.Model.Marine.Shared;
 using EvraTo.Framework.Common.Model.Marine.VesselComponentPerformance;
 using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
 using EvraTo.Framework.Common.Model.MetaData;
+using EvraTo.Framework.Common.Model.PlannedMaintenance;
 using EvraTo.Framework.Common.Model.Port;
+using EvraTo.Framework.Common.Model.PortWeather;
 using EvraTo.Framework.Common.Model.Purchasing;
 using EvraTo.Framework.Common.Model.SalesOrder;
 using EvraTo.Framework.Common.Model.VChat;
 using EvraTo.Framework.Common.Model.VLink;
+using EvraTo.Framework.Common.Model.Vessel;
 using EvraTo.Framework.Common.Model.VesselDetails;
 using EvraTo.Framework.Common.Model.VesselENVMAN;
 using EvraTo.Framework.Common.Model.VesselSharedService;
@@ -212,7 +232,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/CheckIfChildComponentsExist
         /// </summary>
-        Task<bool> CheckIfChildComponentsExist(object request, CancellationToken cancellationToken);
+        Task<bool> CheckIfChildComponentsExist(CheckIfChildComponentsExistRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/CheckIsDischargeAutoApproval
@@ -287,7 +307,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/CopyEformHistory
         /// </summary>
-        Task<UpdateResponse<bool>> CopyEformHistory(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> CopyEformHistory(CopyEformHistoryRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/CopyPreviousInspectionDetails
@@ -322,7 +342,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/DeleteEformById
         /// </summary>
-        Task<UpdateResponse<bool>> DeleteEformById(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> DeleteEformById(DeleteEformByIdRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/DeleteFindingAction
@@ -540,9 +560,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<List<InsuranceClaimActions>> GetAllActionsByClaimId(object id, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/VesselAPI/GetAllCertificateDetailsByVesselIds
+        /// POST api/v1/VesselAPI/GetAllCertificateDetailsByVesselIds
         /// </summary>
-        Task<object> GetAllCertificateDetailsByVesselIds(object vesselIds, CancellationToken cancellationToken);
+        Task<List<CertificateDetailsByVesselIdsResponse>> GetAllCertificateDetailsByVesselIds(CertificateDetailsByVesselIdsRequest vesselIds, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetAllCertificatesOnVesselDetails
@@ -717,7 +737,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetCertficateWODetailForReport
         /// </summary>
-        Task<CertificateReportWorkOrder> GetCertficateWODetailForReport(object request, CancellationToken cancellationToken);
+        Task<CertificateReportWorkOrder> GetCertficateWODetailForReport(GetCertficateWODetailForReportRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetCertficateWorkOrderHistory
@@ -727,7 +747,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetCertificatesOnVesselDetailById
         /// </summary>
-        Task<object> GetCertificatesOnVesselDetailById(object scdId, CancellationToken cancellationToken);
+        Task<CertificatesOnVesselDetailsResponse> GetCertificatesOnVesselDetailById(object scdId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetChangeOverHoursDetail
@@ -802,7 +822,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetComponentParameter
         /// </summary>
-        Task<object> GetComponentParameter(string systemAreaId, CancellationToken cancellationToken);
+        Task<List<ComponentParameter>> GetComponentParameter(string systemAreaId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetComponentPurchaseDetail
@@ -942,7 +962,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetCurrentMappedFleetByVesId
         /// </summary>
-        Task<object> GetCurrentMappedFleetByVesId(string vesselId, CancellationToken cancellationToken);
+        Task<VesselCurrentFleetDetails> GetCurrentMappedFleetByVesId(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetCurrentNonTradingPeriodDetail
@@ -952,7 +972,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetCustomerContactDetails
         /// </summary>
-        Task<List<SalesOrderTrackerDetailsResponse>> GetCustomerContactDetails(object request, CancellationToken cancellationToken);
+        Task<List<SalesOrderTrackerDetailsResponse>> GetCustomerContactDetails(CustomerContactRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetDangerousGoodsType
@@ -962,7 +982,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetDangerousGoodsTypeWithParentId
         /// </summary>
-        Task<object> GetDangerousGoodsTypeWithParentId(List<string> items, CancellationToken cancellationToken);
+        Task<List<DangerousGoodsType>> GetDangerousGoodsTypeWithParentId(List<string> items, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetDefaultRiskAssesmentDetail
@@ -1117,17 +1137,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetDocManFileDetails
         /// </summary>
-        Task<object> GetDocManFileDetails(string dmfId, CancellationToken cancellationToken);
+        Task<DocManFileDetails> GetDocManFileDetails(string dmfId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetDocManLinkedDefectWODetail
         /// </summary>
-        Task<object> GetDocManLinkedDefectWODetail(string dmfId, CancellationToken cancellationToken);
+        Task<List<DocManLinkedDefectWODetailResponse>> GetDocManLinkedDefectWODetail(string dmfId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetDocumentsByPwoId
         /// </summary>
-        Task<List<WorkOrderHistoryDocument>> GetDocumentsByPwoId(object request, CancellationToken cancellationToken);
+        Task<List<WorkOrderHistoryDocument>> GetDocumentsByPwoId(GetDocumentsByPwoIdRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetDrillDetailToMapForELBRemark
@@ -1147,7 +1167,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetDuplicateSpareDetail
         /// </summary>
-        Task<UpdateResponse<bool>> GetDuplicateSpareDetail(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> GetDuplicateSpareDetail(DuplicateSpareDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetELBAuditLogs
@@ -1327,7 +1347,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetFairplayVesselDetail
         /// </summary>
-        Task<object> GetFairplayVesselDetail(string vesselId, CancellationToken cancellationToken);
+        Task<FairplayVesselDetail> GetFairplayVesselDetail(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetFindingActionById
@@ -1557,7 +1577,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetInspectionIsmCodeByViqId
         /// </summary>
-        Task<List<InspectionMaintainerAttributeDetail>> GetInspectionIsmCodeByViqId(string viqId, CancellationToken cancellationToken);
+        Task<List<InspectionIsmCodeResponse>> GetInspectionIsmCodeByViqId(string viqId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetInspectionLandingPageSummariesForFleetsPaged
@@ -1777,12 +1797,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetInventoryDetail
         /// </summary>
-        Task<object> GetInventoryDetail(object vivId, CancellationToken cancellationToken);
+        Task<InventoryDetail> GetInventoryDetail(object vivId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetInventoryDetailByVivId
         /// </summary>
-        Task<object> GetInventoryDetailByVivId(object vivId, CancellationToken cancellationToken);
+        Task<InventoryDetail> GetInventoryDetailByVivId(object vivId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetInventoryForLocation
@@ -2137,7 +2157,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetNextDryDockIWSDetail
         /// </summary>
-        Task<VesselNonTradingPeriodDetail> GetNextDryDockIWSDetail(object request, CancellationToken cancellationToken);
+        Task<VesselNonTradingPeriodDetail> GetNextDryDockIWSDetail(SurveyAndServiceDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetNextInspectionFindingRefNumber
@@ -2327,7 +2347,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetPortCallHeaderDetail
         /// </summary>
-        Task<PortCallHeaderDetail> GetPortCallHeaderDetail(object request, CancellationToken cancellationToken);
+        Task<PortCallHeaderDetail> GetPortCallHeaderDetail(GetPortCallHeaderDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetPortCallPendingAlertDetails
@@ -2387,7 +2407,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetProjectLookupSearch
         /// </summary>
-        Task<PagedResponse<List<ProjectLookupSearchResponse>>> GetProjectLookupSearch(object searchRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<ProjectLookupSearchResponse>>> GetProjectLookupSearch(ProjectLookupSearchRequest searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetPscGroupCodes
@@ -2547,7 +2567,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetReportedDefectWOForPreview
         /// </summary>
-        Task<object> GetReportedDefectWOForPreview(object request, CancellationToken cancellationToken);
+        Task<object> GetReportedDefectWOForPreview(GetReportedDefectWOForPreviewRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetReportedWODetail
@@ -2612,7 +2632,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetRiskRatingDetail
         /// </summary>
-        Task<List<RiskRatingDetail>> GetRiskRatingDetail(object req, CancellationToken cancellationToken);
+        Task<List<InspectionIsmCodeResponse>> GetRiskRatingDetail(object req, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetRiskTypeDetail
@@ -2627,12 +2647,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetRoundJobHistorySWO
         /// </summary>
-        Task<List<UnplannedWorkOrderDetail>> GetRoundJobHistorySWO(object request, CancellationToken cancellationToken);
+        Task<List<UnplannedWorkOrderDetail>> GetRoundJobHistorySWO(GetRoundJobHistorySWORequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetRoundJobParameter
         /// </summary>
-        Task<List<RoundsJobParameter>> GetRoundJobParameter(object request, CancellationToken cancellationToken);
+        Task<List<RoundsJobParameter>> GetRoundJobParameter(GetRoundJobParameterRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetRoundScheduleTaskHistoryDetail
@@ -2682,7 +2702,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetSeaPassages
         /// </summary>
-        Task<object> GetSeaPassages(object request, CancellationToken cancellationToken);
+        Task<object> GetSeaPassages(GetSeaPassageReportsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetSectionDetailForAddVesselTemplate
@@ -2702,7 +2722,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetSectionImageDetail
         /// </summary>
-        Task<object> GetSectionImageDetail(object request, CancellationToken cancellationToken);
+        Task<List<InspectionSectionPhotographDetail>> GetSectionImageDetail(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetSelectedPortCallDetail
@@ -3132,7 +3152,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetVesselAttributeLookup
         /// </summary>
-        Task<List<VesselAttributeLookupResponse>> GetVesselAttributeLookup(object request, CancellationToken cancellationToken);
+        Task<List<VesselAttributeLookupResponse>> GetVesselAttributeLookup(VesselAttributeLookupRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetVesselAuditLogDetail
@@ -3307,7 +3327,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetVesselInventoryLocations
         /// </summary>
-        Task<PagedResponse<List<Lookup>>> GetVesselInventoryLocations(object pagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<Lookup>>> GetVesselInventoryLocations(CorePagedRequest<GetVesselInventoryLocationsRequest> pagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesselJobDescription
@@ -3527,7 +3547,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetVoyageReportingControlRights
         /// </summary>
-        Task<List<string>> GetVoyageReportingControlRights(object request, CancellationToken cancellationToken);
+        Task<List<string>> GetVoyageReportingControlRights(GetVoyageReportingControlRightsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetWODetailForReportDefect
@@ -3547,7 +3567,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetWOResponsibilityDetails
         /// </summary>
-        Task<object> GetWOResponsibilityDetails(string workOrderId, CancellationToken cancellationToken);
+        Task<WorkOrderResponsibilityDetail> GetWOResponsibilityDetails(string workOrderId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetWOSparePartDetail
@@ -4137,7 +4157,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SavePortEventAndRobDetails
         /// </summary>
-        Task<object> SavePortEventAndRobDetails(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<PortEventDetails>> SavePortEventAndRobDetails(PortEventDetails entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SavePortInadequaciesDetails
@@ -4172,7 +4192,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveSeaPassageActivity
         /// </summary>
-        Task<object> SaveSeaPassageActivity(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<EvraTo.Framework.Common.Model.PosList>> SaveSeaPassageActivity(EvraTo.Framework.Common.Model.PosList entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveSewageDischargeDetail
@@ -4377,7 +4397,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVoyageSetupDetails
         /// </summary>
-        Task<object> SaveVoyageSetupDetails(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<VoyageSetupDetails>> SaveVoyageSetupDetails(VoyageSetupDetails entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveWorkOrderResponsibility
@@ -4492,7 +4512,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/UpdateFutureEventsForPortCall
         /// </summary>
-        Task<bool> UpdateFutureEventsForPortCall(object request, CancellationToken cancellationToken);
+        Task<bool> UpdateFutureEventsForPortCall(UpdateFutureEventsForPortCallRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/UpdateJobSystemArea

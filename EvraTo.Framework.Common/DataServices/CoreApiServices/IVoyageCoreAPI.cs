@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.Common;
 using EvraTo.Contracts.Custom.VoyageReporting;
 using EvraTo.DataServices.Shared.Contracts.VoyageReporting;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
@@ -26,7 +27,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VoyageAPI/GetBreakInPassagesList
         /// </summary>
-        Task<object> GetBreakInPassagesList(object request, CancellationToken cancellationToken);
+        Task<List<LinkedBreakInPassageWithComponentResponse>> GetBreakInPassagesList(LinkedBreakInPassageWithComponentRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VoyageAPI/GetLinkedPortCallBreakDetails

@@ -5,6 +5,8 @@ using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.Common;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.Crew;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.Inspections;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Data.Common;
@@ -33,9 +35,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<FindingActionReopenDetailResponse, FindingActionReopenDetailRequest>("api/v1/InspectionManagerAPI/GetFindingActionReopenDetail", request, cancellationToken);
         }
 
-        public Task<object> GetFindingClosureDetail(object request, CancellationToken cancellationToken)
+        public Task<List<InspectionIsmCodeResponse>> GetFindingClosureDetail(FindingClosureDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/InspectionManagerAPI/GetFindingClosureDetail", request, cancellationToken);
+            return this.PostAsJSon<List<InspectionIsmCodeResponse>, FindingClosureDetailRequest>("api/v1/InspectionManagerAPI/GetFindingClosureDetail", request, cancellationToken);
         }
 
         public Task<object> GetFindingListForInspection(object request, CancellationToken cancellationToken)
@@ -43,9 +45,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/InspectionManagerAPI/GetFindingListForInspection", request, cancellationToken);
         }
 
-        public Task<object> GetFindingReopenDetail(object request, CancellationToken cancellationToken)
+        public Task<FindingReopenDetailResponse> GetFindingReopenDetail(FindingReopenDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/InspectionManagerAPI/GetFindingReopenDetail", request, cancellationToken);
+            return this.PostAsJSon<FindingReopenDetailResponse, FindingReopenDetailRequest>("api/v1/InspectionManagerAPI/GetFindingReopenDetail", request, cancellationToken);
         }
 
         public Task<List<InspectionAuditLogResponse>> GetInspectionAuditLogs(InspectionAuditLogRequest request, CancellationToken cancellationToken)
@@ -58,9 +60,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<InspectionFindingDetail, object>("api/v1/InspectionManagerAPI/GetInspectionFindingDetail", request, cancellationToken);
         }
 
-        public Task<object> GetInspectionOverviewCocDetail(InspectionOverviewCocRequest request, CancellationToken cancellationToken)
+        public Task<List<InspectionOverviewCocResponse>> GetInspectionOverviewCocDetail(InspectionOverviewCocRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, InspectionOverviewCocRequest>("api/v1/InspectionManagerAPI/GetInspectionOverviewCocDetail", request, cancellationToken);
+            return this.PostAsJSon<List<InspectionOverviewCocResponse>, InspectionOverviewCocRequest>("api/v1/InspectionManagerAPI/GetInspectionOverviewCocDetail", request, cancellationToken);
         }
 
         public Task<List<LinkedInspectionFindingsResponse>> GetLinkedInspectionFindingDetails(LinkedInspectionFindingsRequest request, CancellationToken cancellationToken)

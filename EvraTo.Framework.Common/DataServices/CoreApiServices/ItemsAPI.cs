@@ -7,6 +7,7 @@ using EvraTo.DataServices.Shared.API.Common;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.ModelBase.Item;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -20,9 +21,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<object> GetEntityProductDetails(object productRequest, CancellationToken cancellationToken)
+        public Task<List<EntProductDetailsResponse>> GetEntityProductDetails(EntProductDetailsRequest productRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/ItemsAPI/GetEntityProductDetails", productRequest, cancellationToken);
+            return this.PostAsJSon<List<EntProductDetailsResponse>, EntProductDetailsRequest>("api/v1/ItemsAPI/GetEntityProductDetails", productRequest, cancellationToken);
         }
 
         public Task<bool> SaveEntPurchaseBasket(SaveEntPurchBasketRequest request, CancellationToken cancellationToken)
@@ -55,9 +56,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<EntPurchaseBasketCountResponse>("api/v1/ItemsAPI/getEntPurchaseBasketCount?accountingCompanyId={0}", cancellationToken, QueryString.Value(accountingCompanyId));
         }
 
-        public Task<object> getEntityPurchaseBasketDetail(object request, CancellationToken cancellationToken)
+        public Task<List<EntPurchaseBasketResponse>> getEntityPurchaseBasketDetail(EntPurchaseBasketRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/ItemsAPI/getEntityPurchaseBasketDetail", request, cancellationToken);
+            return this.PostAsJSon<List<EntPurchaseBasketResponse>, EntPurchaseBasketRequest>("api/v1/ItemsAPI/getEntityPurchaseBasketDetail", request, cancellationToken);
         }
 
         public Task<object> getMakerDetail(List<string> makerId, CancellationToken cancellationToken)

@@ -18,10 +18,13 @@ using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Contracts.Filters;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.Maintainer;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.MarineDocumentMaintainer;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Marine;
 using EvraTo.Framework.Common.Model.Marine.EPermitMaintainer;
+using EvraTo.Framework.Common.Model.Marine.Enumerations;
 using EvraTo.Framework.Common.Model.Marine.Maintainer.PortOrLocationMaintainer;
 using EvraTo.Framework.Common.Model.OfficeStakeholdersSetup;
 using EvraTo.Framework.Common.Model.Port;
@@ -113,9 +116,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/MaintainerAPI/GetDocManLinkedAlertDetail?dmfId={0}", cancellationToken, QueryString.Value(dmfId));
         }
 
-        public Task<object> GetDocManLinkedGuidanceDocsDetail(string dmfId, CancellationToken cancellationToken)
+        public Task<List<DocManLinkedGuidanceDocDetailResponse>> GetDocManLinkedGuidanceDocsDetail(string dmfId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/MaintainerAPI/GetDocManLinkedGuidanceDocsDetail?dmfId={0}", cancellationToken, QueryString.Value(dmfId));
+            return this.Get<List<DocManLinkedGuidanceDocDetailResponse>>("api/v1/MaintainerAPI/GetDocManLinkedGuidanceDocsDetail?dmfId={0}", cancellationToken, QueryString.Value(dmfId));
         }
 
         public Task<EPermitMaintainerDetail> GetEPermitMaintainerAttributeDetails(string epmParentId, CancellationToken cancellationToken)
@@ -218,14 +221,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<PortAlertLogDetail>, AcknowledgeAlertRequest>("api/v1/MaintainerAPI/GetPortAlertLogs", request, cancellationToken);
         }
 
-        public Task<object> GetPortAlertsByPortId(object requests, CancellationToken cancellationToken)
+        public Task<List<PortAlertDetail>> GetPortAlertsByPortId(PortAlertRequest requests, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/MaintainerAPI/GetPortAlertsByPortId?requests={0}", cancellationToken, QueryString.Value(requests));
+            return this.PostAsJSon<List<PortAlertDetail>, PortAlertRequest>("api/v1/MaintainerAPI/GetPortAlertsByPortId", requests, cancellationToken);
         }
 
-        public Task<List<PortCallwithPortAlert>> GetPortCallWithPortAlert(object request, CancellationToken cancellationToken)
+        public Task<List<PortCallwithPortAlert>> GetPortCallWithPortAlert(PortCallWithPortAlertRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<PortCallwithPortAlert>, object>("api/v1/MaintainerAPI/GetPortCallWithPortAlert", request, cancellationToken);
+            return this.PostAsJSon<List<PortCallwithPortAlert>, PortCallWithPortAlertRequest>("api/v1/MaintainerAPI/GetPortCallWithPortAlert", request, cancellationToken);
         }
 
         public Task<PortCallHeaderDetails> GetPortHeaderDetailsByPortId(string portId, CancellationToken cancellationToken)
@@ -233,9 +236,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<PortCallHeaderDetails>("api/v1/MaintainerAPI/GetPortHeaderDetailsByPortId?portId={0}", cancellationToken, QueryString.Value(portId));
         }
 
-        public Task<object> GetPortPositionAcknowledgedAlert(AcknowledgeAlertRequest request, CancellationToken cancellationToken)
+        public Task<List<PortAlertDetail>> GetPortPositionAcknowledgedAlert(AcknowledgeAlertRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, AcknowledgeAlertRequest>("api/v1/MaintainerAPI/GetPortPositionAcknowledgedAlert", request, cancellationToken);
+            return this.PostAsJSon<List<PortAlertDetail>, AcknowledgeAlertRequest>("api/v1/MaintainerAPI/GetPortPositionAcknowledgedAlert", request, cancellationToken);
         }
 
         public Task<List<PortServiceDetails>> GetPortServicesByPortId(object parameter, CancellationToken cancellationToken)
@@ -318,9 +321,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<YardDetail>("api/v1/MaintainerAPI/GetYardDetail?yardId={0}", cancellationToken, QueryString.Value(yardId));
         }
 
-        public Task<object> SaveAlertDetails(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<AlertMaintainerResponse>> SaveAlertDetails(AlertMaintainerResponse entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/MaintainerAPI/SaveAlertDetails", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<AlertMaintainerResponse>, AlertMaintainerResponse>("api/v1/MaintainerAPI/SaveAlertDetails", entity, cancellationToken);
         }
 
         public Task<object> SaveAppraisalAnswerListLibrary(object entity, bool value, CancellationToken cancellationToken)
@@ -373,9 +376,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<MakerInformation>, MakerInformation>(string.Format("api/v1/MaintainerAPI/SaveMakerDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveModelDetail(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<ModelDetailResponse>> SaveModelDetail(ModelDetailResponse entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/MaintainerAPI/SaveModelDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<ModelDetailResponse>, ModelDetailResponse>(string.Format("api/v1/MaintainerAPI/SaveModelDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<UpdateResponse<OfficeStakeholdersSetupResponse>> SaveOfficeKeyUsers(OfficeStakeholdersSetupResponse request, CancellationToken cancellationToken)

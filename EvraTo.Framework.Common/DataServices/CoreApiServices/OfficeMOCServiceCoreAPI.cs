@@ -1,6 +1,7 @@
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.Common;
 using EvraTo.Contracts.Custom.OfficeManagementOfChange;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.AppUpdater.Helpers;
@@ -19,9 +20,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<object> AddEditOfficeMOCDetail(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<OfficeManagementOfChangeDetail>> AddEditOfficeMOCDetail(OfficeManagementOfChangeDetail entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/OfficeMOCAPI/AddEditOfficeMOCDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<OfficeManagementOfChangeDetail>, OfficeManagementOfChangeDetail>(string.Format("api/v1/OfficeMOCAPI/AddEditOfficeMOCDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<UpdateResponse<OfficeMOCApprovalDetail>> ApproveOfficeMOC(OfficeMOCApprovalDetail entity, bool value, CancellationToken cancellationToken)

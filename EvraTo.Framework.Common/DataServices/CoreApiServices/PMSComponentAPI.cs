@@ -3,6 +3,7 @@ using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
@@ -19,9 +20,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<List<BreakInHeaderResponse>> GetAlternativeNumberDetail(object request, CancellationToken cancellationToken)
+        public Task<List<BreakInHeaderResponse>> GetAlternativeNumberDetail(ComponentAlternativeNumberRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<BreakInHeaderResponse>, object>("api/v1/PMSComponentAPI/GetAlternativeNumberDetail", request, cancellationToken);
+            return this.PostAsJSon<List<BreakInHeaderResponse>, ComponentAlternativeNumberRequest>("api/v1/PMSComponentAPI/GetAlternativeNumberDetail", request, cancellationToken);
         }
 
         public Task<int> GetDefectsClosedInLast30DaysCountForComponent(string componentId, string vesselId, CancellationToken cancellationToken)

@@ -38,9 +38,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<PortCharterDetail>("api/v1/PortPlanningAPI/GetCharterDetailsByPosId?posId={0}", cancellationToken, QueryString.Value(posId));
         }
 
-        public Task<object> GetCountryList(CancellationToken cancellationToken)
+        public Task<List<CountryList>> GetCountryList(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/PortPlanningAPI/GetCountryList", cancellationToken);
+            return this.Get<List<CountryList>>("api/v1/PortPlanningAPI/GetCountryList", cancellationToken);
         }
 
         public Task<List<PortCrewChangeLineupDetail>> GetCrewChangeLineup(object request, CancellationToken cancellationToken)
@@ -133,9 +133,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<int>("api/v1/PortPlanningAPI/GetSearchTemplateCountByUser?userId={0}", cancellationToken, QueryString.Value(userId));
         }
 
-        public Task<List<UserPreferenceCategoryDetailReposne>> GetUserPreferenceTemplate(object request, CancellationToken cancellationToken)
+        public Task<List<UserPreferenceCategoryDetailReposne>> GetUserPreferenceTemplate(UserPreferenceCategoryDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<UserPreferenceCategoryDetailReposne>, object>("api/v1/PortPlanningAPI/GetUserPreferenceTemplate", request, cancellationToken);
+            return this.PostAsJSon<List<UserPreferenceCategoryDetailReposne>, UserPreferenceCategoryDetailRequest>("api/v1/PortPlanningAPI/GetUserPreferenceTemplate", request, cancellationToken);
         }
 
         public Task<object> PortPlanningOverviewSearch(PortPlanningOverviewRequest request, PagedRequest pageRequest, CancellationToken cancellationToken)

@@ -6,6 +6,8 @@ using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Purchasing;
+using EvraTo.Framework.Common.Model.Setting;
+using EvraTo.Framework.Common.ModelBase.Item;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -19,9 +21,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<object> getEntPendingOrdCount(object pendingCountRequest, CancellationToken cancellationToken)
+        public Task<List<EntPendingOrdCountResponse>> getEntPendingOrdCount(EntPendingOrdCountRequest pendingCountRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchaseOrderAPI/getEntPendingOrdCount", pendingCountRequest, cancellationToken);
+            return this.PostAsJSon<List<EntPendingOrdCountResponse>, EntPendingOrdCountRequest>("api/v1/PurchaseOrderAPI/getEntPendingOrdCount", pendingCountRequest, cancellationToken);
         }
 
         public Task<List<FoAuthoriseFlagResponse>> getFOAuthoriseFlag(PoFrightOrderDetailsReq request, CancellationToken cancellationToken)
@@ -29,9 +31,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<FoAuthoriseFlagResponse>, PoFrightOrderDetailsReq>("api/v1/PurchaseOrderAPI/getFOAuthoriseFlag", request, cancellationToken);
         }
 
-        public Task<object> getPurchaseOrders(object request, CancellationToken cancellationToken)
+        public Task<List<PurchaseOrdersRes>> getPurchaseOrders(PurchaseOrderRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchaseOrderAPI/getPurchaseOrders", request, cancellationToken);
+            return this.PostAsJSon<List<PurchaseOrdersRes>, PurchaseOrderRequest>("api/v1/PurchaseOrderAPI/getPurchaseOrders", request, cancellationToken);
         }
     }
 }

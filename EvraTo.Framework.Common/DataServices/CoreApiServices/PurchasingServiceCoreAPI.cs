@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Common.Queries;
 using EvraTo.Contracts.Custom.Belvito;
 using EvraTo.Contracts.Custom.CMPDashboard;
 using EvraTo.Contracts.Custom.Catalogue;
@@ -14,6 +15,8 @@ using EvraTo.Contracts.Custom.EntityPurchasing;
 using EvraTo.Contracts.Custom.EnvironmentalManagement;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.Contracts.Custom.Purchasing;
+using EvraTo.Contracts.Custom.Requisition;
+using EvraTo.Contracts.Custom.Shared;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.Contracts.DtoClasses.CompanyProcurementDetailTypes;
 using EvraTo.Contracts.Web.CustomEntities.PurchasingControlSchema.CustomEntity;
@@ -34,11 +37,15 @@ using EvraTo.DataServices.Shared.Models;
 using EvraTo.DataServices.Shared.QueryParameters;
 using EvraTo.DataServices.Shared.Requests.Purchasing;
 using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.EntityPurchasing;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.Purchasing;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Authentication;
 using EvraTo.Framework.Common.Model.Catalogue;
 using EvraTo.Framework.Common.Model.Common;
+using EvraTo.Framework.Common.Model.Enums;
 using EvraTo.Framework.Common.Model.Marine.DefectManager;
 using EvraTo.Framework.Common.Model.Marine.PMSOrders;
 using EvraTo.Framework.Common.Model.Purchasing;
@@ -146,14 +153,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, CheckServiceOrderLinesExistRequest>("api/v1/PurchasingAPI/CheckServiceOrderLinesExist", request, cancellationToken);
         }
 
-        public Task<object> CheckSupplierExistsForCatalogue(object checkSupplierExistsForCatalogRequest, CancellationToken cancellationToken)
+        public Task<object> CheckSupplierExistsForCatalogue(AttachCatalogueSupplier checkSupplierExistsForCatalogRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/CheckSupplierExistsForCatalogue", checkSupplierExistsForCatalogRequest, cancellationToken);
+            return this.PostAsJSon<object, AttachCatalogueSupplier>("api/v1/PurchasingAPI/CheckSupplierExistsForCatalogue", checkSupplierExistsForCatalogRequest, cancellationToken);
         }
 
-        public Task<object> CheckSupplierExistsForEntCatalog(object checkSupplierRequest, CancellationToken cancellationToken)
+        public Task<object> CheckSupplierExistsForEntCatalog(EntAttachCatalogueSupplier checkSupplierRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/CheckSupplierExistsForEntCatalog", checkSupplierRequest, cancellationToken);
+            return this.PostAsJSon<object, EntAttachCatalogueSupplier>("api/v1/PurchasingAPI/CheckSupplierExistsForEntCatalog", checkSupplierRequest, cancellationToken);
         }
 
         public Task<object> CloseEntityOrder(object request, CancellationToken cancellationToken)
@@ -296,14 +303,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<UserDetails>>, object>("api/v1/PurchasingAPI/GetAvailableUserForTOMRole", getUnmappedCrewToRoleRequest, cancellationToken);
         }
 
-        public Task<List<string>> GetCatIdsFromComponentIds(object request, CancellationToken cancellationToken)
+        public Task<List<string>> GetCatIdsFromComponentIds(GetCatIdsFromComponentIdsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<string>, object>("api/v1/PurchasingAPI/GetCatIdsFromComponentIds", request, cancellationToken);
+            return this.PostAsJSon<List<string>, GetCatIdsFromComponentIdsRequest>("api/v1/PurchasingAPI/GetCatIdsFromComponentIds", request, cancellationToken);
         }
 
-        public Task<object> GetCatalogItemDetail(string catalogItemId, CancellationToken cancellationToken)
+        public Task<CatalogueItemDetails> GetCatalogItemDetail(string catalogItemId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/PurchasingAPI/GetCatalogItemDetail?catalogItemId={0}", cancellationToken, QueryString.Value(catalogItemId));
+            return this.Get<CatalogueItemDetails>("api/v1/PurchasingAPI/GetCatalogItemDetail?catalogItemId={0}", cancellationToken, QueryString.Value(catalogItemId));
         }
 
         public Task<List<CatalogSupplierResponse>> GetCatalogSuppliersOfferForOrder(object request, CancellationToken cancellationToken)
@@ -321,9 +328,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<CatalogueHeaderDetail, GetCatalogueDetailByIdRequest>("api/v1/PurchasingAPI/GetCatalogueDetailById", request, cancellationToken);
         }
 
-        public Task<object> GetCatalogueDetailsPaged(object request, CancellationToken cancellationToken)
+        public Task<object> GetCatalogueDetailsPaged(CorePagedRequest<CatalogueDetailsRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetCatalogueDetailsPaged", request, cancellationToken);
+            return this.PostAsJSon<object, CorePagedRequest<CatalogueDetailsRequest>>("api/v1/PurchasingAPI/GetCatalogueDetailsPaged", request, cancellationToken);
         }
 
         public Task<List<CatalogSupplierDetails>> GetCatalogueMappedSuppliers(GetCatalogueMappedSuppliersRequest request, CancellationToken cancellationToken)
@@ -331,14 +338,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<CatalogSupplierDetails>, GetCatalogueMappedSuppliersRequest>("api/v1/PurchasingAPI/GetCatalogueMappedSuppliers", request, cancellationToken);
         }
 
-        public Task<object> GetCategoryDetailById(string categoryId, CancellationToken cancellationToken)
+        public Task<CategoryDetail> GetCategoryDetailById(string categoryId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/PurchasingAPI/GetCategoryDetailById?categoryId={0}", cancellationToken, QueryString.Value(categoryId));
+            return this.Get<CategoryDetail>("api/v1/PurchasingAPI/GetCategoryDetailById?categoryId={0}", cancellationToken, QueryString.Value(categoryId));
         }
 
-        public Task<object> GetCategoryList(CategoryListFilter categoryFilter, CancellationToken cancellationToken)
+        public Task<List<CategoryDetail>> GetCategoryList(CategoryListFilter categoryFilter, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, CategoryListFilter>("api/v1/PurchasingAPI/GetCategoryList", categoryFilter, cancellationToken);
+            return this.PostAsJSon<List<CategoryDetail>, CategoryListFilter>("api/v1/PurchasingAPI/GetCategoryList", categoryFilter, cancellationToken);
         }
 
         public Task<List<TOMRoleDetails>> GetCategoryRoles(string categoryId, CancellationToken cancellationToken)
@@ -461,9 +468,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<OrderDeliveryDetails, GetCurrentOrderDeliveryDetailRequest>("api/v1/PurchasingAPI/GetCurrentOrderDeliveryDetail", request, cancellationToken);
         }
 
-        public Task<PagedResponse<List<DefectiveOrderDetailsResponse>>> GetDefectiveOrdersByCoyPaged(object corePagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<DefectiveOrderDetailsResponse>>> GetDefectiveOrdersByCoyPaged(CorePagedRequest<DefectiveOrderDetailsRequest> corePagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PagedResponse<List<DefectiveOrderDetailsResponse>>, object>("api/v1/PurchasingAPI/GetDefectiveOrdersByCoyPaged", corePagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<DefectiveOrderDetailsResponse>>, CorePagedRequest<DefectiveOrderDetailsRequest>>("api/v1/PurchasingAPI/GetDefectiveOrdersByCoyPaged", corePagedRequest, cancellationToken);
         }
 
         public Task<CompanyDeliveryAddress> GetDeliveryAddressByDeaId(object request, CancellationToken cancellationToken)
@@ -481,9 +488,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, CorePagedRequest<EntCatalogueItemRequest>>("api/v1/PurchasingAPI/GetEntCatalogueDetailsPaged", request, cancellationToken);
         }
 
-        public Task<List<Lookup>> GetEntCategoryDetails(object request, CancellationToken cancellationToken)
+        public Task<List<EntCategoryDetails>> GetEntCategoryDetails(EntCategoryRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<Lookup>, object>("api/v1/PurchasingAPI/GetEntCategoryDetails", request, cancellationToken);
+            return this.PostAsJSon<List<EntCategoryDetails>, EntCategoryRequest>("api/v1/PurchasingAPI/GetEntCategoryDetails", request, cancellationToken);
         }
 
         public Task<object> GetEntCompRecoveryAuxDetailByErdId(object request, CancellationToken cancellationToken)
@@ -501,9 +508,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<EntProjectPurchaseOrderResponse>>, CorePagedRequest<EntProjectSalesOrderRequest>>("api/v1/PurchasingAPI/GetEntPurchaseOrderByProject", request, cancellationToken);
         }
 
-        public Task<object> GetEntSparePartsPaged(object entity, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<EntSparePartResponse>>> GetEntSparePartsPaged(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetEntSparePartsPaged", entity, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<EntSparePartResponse>>, object>("api/v1/PurchasingAPI/GetEntSparePartsPaged", entity, cancellationToken);
         }
 
         public Task<object> GetEntSupDetailsForQuoteAuth(GetEntSupDetailsForQuoteAuthRequest request, CancellationToken cancellationToken)
@@ -526,9 +533,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<EntCatalogueSupplierDetails>>("api/v1/PurchasingAPI/GetEntityCatalogueMappedSuppliers?echId={0}", cancellationToken, QueryString.Value(echId));
         }
 
-        public Task<object> GetEntityCategoryHierarchyByEppId(object request, CancellationToken cancellationToken)
+        public Task<List<EntityCategoryHierarchyResponse>> GetEntityCategoryHierarchyByEppId(GetEntityCategoryHierarchyByEppIdRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetEntityCategoryHierarchyByEppId", request, cancellationToken);
+            return this.PostAsJSon<List<EntityCategoryHierarchyResponse>, GetEntityCategoryHierarchyByEppIdRequest>("api/v1/PurchasingAPI/GetEntityCategoryHierarchyByEppId", request, cancellationToken);
         }
 
         public Task<List<EntityComponentTreeResponse>> GetEntityComponentTree(object request, CancellationToken cancellationToken)
@@ -546,9 +553,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<EntityOrderHeaderDetail, GetEntityOrderHeaderDetailRequest>("api/v1/PurchasingAPI/GetEntityOrderHeaderDetail", request, cancellationToken);
         }
 
-        public Task<List<Lookup>> GetEntityOrderNoteTypes(object request, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetEntityOrderNoteTypes(GetEntityOrderNoteTypesRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<Lookup>, object>("api/v1/PurchasingAPI/GetEntityOrderNoteTypes", request, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, GetEntityOrderNoteTypesRequest>("api/v1/PurchasingAPI/GetEntityOrderNoteTypes", request, cancellationToken);
         }
 
         public Task<EntityOrderHeaderDetail> GetEntityOrderNotes(GetEntityOrderNotesRequest request, CancellationToken cancellationToken)
@@ -561,9 +568,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<EntityPOInvoiceOrderLineDetail>, object>("api/v1/PurchasingAPI/GetEntityPOInvoiceDetailLines", request, cancellationToken);
         }
 
-        public Task<object> GetEntityPurchaseOrderStages(CancellationToken cancellationToken)
+        public Task<List<EntityPurchaseOrderStageDetail>> GetEntityPurchaseOrderStages(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/PurchasingAPI/GetEntityPurchaseOrderStages", cancellationToken);
+            return this.Get<List<EntityPurchaseOrderStageDetail>>("api/v1/PurchasingAPI/GetEntityPurchaseOrderStages", cancellationToken);
         }
 
         public Task<List<EntityPurchaseOrderStatusDetail>> GetEntityPurchaseOrderStatuses(CancellationToken cancellationToken)
@@ -621,9 +628,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<GoodReceiptHeaderDetail, GoodReceiptDetailRequest>("api/v1/PurchasingAPI/GetGoodReceipt", request, cancellationToken);
         }
 
-        public Task<object> GetGoodReceiptAttachments(object request, CancellationToken cancellationToken)
+        public Task<object> GetGoodReceiptAttachments(GetGoodReceiptAttachmentsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetGoodReceiptAttachments", request, cancellationToken);
+            return this.PostAsJSon<object, GetGoodReceiptAttachmentsRequest>("api/v1/PurchasingAPI/GetGoodReceiptAttachments", request, cancellationToken);
         }
 
         public Task<string> GetIHMProviders(CancellationToken cancellationToken)
@@ -691,9 +698,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<PpmMakerDetails>("api/v1/PurchasingAPI/GetMakerDetailById?makerId={0}", cancellationToken, QueryString.Value(makerId));
         }
 
-        public Task<object> GetMappedCatalogueDetail(object request, CancellationToken cancellationToken)
+        public Task<List<DangerousGoodsType>> GetMappedCatalogueDetail(GetMappedCatalogueDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetMappedCatalogueDetail", request, cancellationToken);
+            return this.PostAsJSon<List<DangerousGoodsType>, GetMappedCatalogueDetailRequest>("api/v1/PurchasingAPI/GetMappedCatalogueDetail", request, cancellationToken);
         }
 
         public Task<List<SearchJobMapComponentResponse>> GetMappedComponentForService(string vesselInventoryId, CancellationToken cancellationToken)
@@ -721,9 +728,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<UserDetails>>, object>("api/v1/PurchasingAPI/GetMappedUserForTOMRole", corePagedRequest, cancellationToken);
         }
 
-        public Task<object> GetMemoDetailById(object morId, CancellationToken cancellationToken)
+        public Task<OrderNoteDetails> GetMemoDetailById(object morId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/PurchasingAPI/GetMemoDetailById?morId={0}", cancellationToken, QueryString.Value(morId));
+            return this.Get<OrderNoteDetails>("api/v1/PurchasingAPI/GetMemoDetailById?morId={0}", cancellationToken, QueryString.Value(morId));
         }
 
         public Task<bool> GetMemoNoteTypeList(object isReplied, CancellationToken cancellationToken)
@@ -731,9 +738,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/PurchasingAPI/GetMemoNoteTypeList?isReplied={0}", cancellationToken, QueryString.Value(isReplied));
         }
 
-        public Task<MemoRecipientDetail> GetMemoRecipientDetails(object request, CancellationToken cancellationToken)
+        public Task<MemoRecipientDetail> GetMemoRecipientDetails(GetMemoRecipientDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<MemoRecipientDetail, object>("api/v1/PurchasingAPI/GetMemoRecipientDetails", request, cancellationToken);
+            return this.PostAsJSon<MemoRecipientDetail, GetMemoRecipientDetailsRequest>("api/v1/PurchasingAPI/GetMemoRecipientDetails", request, cancellationToken);
         }
 
         public Task<CMPTechnicalOfficeFleetDetail> GetOfficeDetailByOrder(GetOfficeDetailByOrderRequest request, CancellationToken cancellationToken)
@@ -751,9 +758,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetOrderAuthLimitDetail", request, cancellationToken);
         }
 
-        public Task<object> GetOrderAuthorisers(object request, CancellationToken cancellationToken)
+        public Task<List<AuthoriserDetail>> GetOrderAuthorisers(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetOrderAuthorisers", request, cancellationToken);
+            return this.PostAsJSon<List<AuthoriserDetail>, object>("api/v1/PurchasingAPI/GetOrderAuthorisers", request, cancellationToken);
         }
 
         public Task<List<OrderDeliveryDetails>> GetOrderDeliveryHistory(GetOrderDeliveryHistoryRequest request, CancellationToken cancellationToken)
@@ -831,9 +838,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<OrderMemoDetail>("api/v1/PurchasingAPI/GetOrderMemoDetailById?morId={0}", cancellationToken, QueryString.Value(morId));
         }
 
-        public Task<object> GetOrderMemos(GetOrderMemoDetailRequest orderMemorequest, CancellationToken cancellationToken)
+        public Task<List<OrderNoteDetails>> GetOrderMemos(GetOrderMemoDetailRequest orderMemorequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, GetOrderMemoDetailRequest>("api/v1/PurchasingAPI/GetOrderMemos", orderMemorequest, cancellationToken);
+            return this.PostAsJSon<List<OrderNoteDetails>, GetOrderMemoDetailRequest>("api/v1/PurchasingAPI/GetOrderMemos", orderMemorequest, cancellationToken);
         }
 
         public Task<List<GoodReceiptsFeedback>> GetOrderReceiptFeedback(string orderId, CancellationToken cancellationToken)
@@ -966,9 +973,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/PurchasingAPI/GetRoleNameForEntityOrderAuthorization", cancellationToken);
         }
 
-        public Task<object> GetSalesLinkedPODetails(object accountingCompanyId, object orderNumber, CancellationToken cancellationToken)
+        public Task<List<SalesLinkedPODetails>> GetSalesLinkedPODetails(object accountingCompanyId, object orderNumber, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/PurchasingAPI/GetSalesLinkedPODetails?accountingCompanyId={0}&orderNumber={1}", cancellationToken, QueryString.Value(accountingCompanyId), QueryString.Value(orderNumber));
+            return this.Get<List<SalesLinkedPODetails>>("api/v1/PurchasingAPI/GetSalesLinkedPODetails?accountingCompanyId={0}&orderNumber={1}", cancellationToken, QueryString.Value(accountingCompanyId), QueryString.Value(orderNumber));
         }
 
         public Task<List<SearchJobMapComponentResponse>> GetServiceDateForComponent(object request, CancellationToken cancellationToken)
@@ -986,19 +993,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<VesselServiceRequest, GetServiceHeaderDetailByVivIdRequest>("api/v1/PurchasingAPI/GetServiceHeaderDetailByVivId", request, cancellationToken);
         }
 
-        public Task<List<Lookup>> GetSparePartDetails(GetEntityInventoryLocationsRequest request, CancellationToken cancellationToken)
+        public Task<List<SparePartDetails>> GetSparePartDetails(GetEntityInventoryLocationsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<Lookup>, GetEntityInventoryLocationsRequest>("api/v1/PurchasingAPI/GetSparePartDetails", request, cancellationToken);
+            return this.PostAsJSon<List<SparePartDetails>, GetEntityInventoryLocationsRequest>("api/v1/PurchasingAPI/GetSparePartDetails", request, cancellationToken);
         }
 
-        public Task<object> GetSparePartTypeByOrdTypes(object request, CancellationToken cancellationToken)
+        public Task<List<SparePartType>> GetSparePartTypeByOrdTypes(SparePartType request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetSparePartTypeByOrdTypes", request, cancellationToken);
+            return this.PostAsJSon<List<SparePartType>, SparePartType>("api/v1/PurchasingAPI/GetSparePartTypeByOrdTypes", request, cancellationToken);
         }
 
-        public Task<object> GetSparePartTypes(CancellationToken cancellationToken)
+        public Task<List<SparePartType>> GetSparePartTypes(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/PurchasingAPI/GetSparePartTypes", cancellationToken);
+            return this.Get<List<SparePartType>>("api/v1/PurchasingAPI/GetSparePartTypes", cancellationToken);
         }
 
         public Task<List<LinkedDefect>> GetSummaryPoDetails(object request, CancellationToken cancellationToken)
@@ -1151,9 +1158,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<OrderLineDetail>, object>("api/v1/PurchasingAPI/GetVesselOrderLineDetail", request, cancellationToken);
         }
 
-        public Task<PagedResponse<List<OrdersOrderLineDetail>>> GetVesselOrderLineDetailForOrders(object requestConverter, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<OrdersOrderLineDetail>>> GetVesselOrderLineDetailForOrders(CorePagedRequest<List<VesselOrderLineDetailRequest>> requestConverter, CancellationToken cancellationToken)
         {
-            return this.Get<PagedResponse<List<OrdersOrderLineDetail>>>("api/v1/PurchasingAPI/GetVesselOrderLineDetailForOrders?requestConverter={0}", cancellationToken, QueryString.Value(requestConverter));
+            return this.PostAsJSon<PagedResponse<List<OrdersOrderLineDetail>>, CorePagedRequest<List<VesselOrderLineDetailRequest>>>("api/v1/PurchasingAPI/GetVesselOrderLineDetailForOrders", requestConverter, cancellationToken);
         }
 
         public Task<List<VesselOrderStatusStats>> GetVesselOrderStatusStats(GetVesselOrderStatusStatsRequest request, CancellationToken cancellationToken)
@@ -1181,9 +1188,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<WarehouseDetails>, GetWarehousesByVesselRequest>("api/v1/PurchasingAPI/GetWarehousesByVessel", request, cancellationToken);
         }
 
-        public Task<object> InitiateFlightItineraryEmail(object parameters, CancellationToken cancellationToken)
+        public Task<object> InitiateFlightItineraryEmail(FlightItineraryEmailParameters parameters, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/InitiateFlightItineraryEmail", parameters, cancellationToken);
+            return this.PostAsJSon<object, FlightItineraryEmailParameters>("api/v1/PurchasingAPI/InitiateFlightItineraryEmail", parameters, cancellationToken);
         }
 
         public Task<string> InsertChildCompanies(object request, CancellationToken cancellationToken)
@@ -1321,9 +1328,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<ENTInventorySparepartDetails>, SaveEntSparePartDetailRequest>("api/v1/PurchasingAPI/SaveEntSparePartDetail", request, cancellationToken);
         }
 
-        public Task<object> SaveEntityMemoOrderNote(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<EntityOrderNoteResponse>> SaveEntityMemoOrderNote(SaveEntityMemoOrderNoteRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/SaveEntityMemoOrderNote", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<EntityOrderNoteResponse>, SaveEntityMemoOrderNoteRequest>("api/v1/PurchasingAPI/SaveEntityMemoOrderNote", request, cancellationToken);
         }
 
         public Task<UpdateResponse<EntityOrderHeaderDetail>> SaveEntityOrderHeaderDetail(SaveEntityOrderHeaderDetailRequest req, CancellationToken cancellationToken)
@@ -1361,9 +1368,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<InvoiceAddressDetail>, SaveInvoiceAddressRequest>("api/v1/PurchasingAPI/SaveInvoiceAddress", request, cancellationToken);
         }
 
-        public Task<bool> SaveMemoOrderNote(object memo, CancellationToken cancellationToken)
+        public Task<bool> SaveMemoOrderNote(OrderNoteDetails memo, CancellationToken cancellationToken)
         {
-            return this.Get<bool>("api/v1/PurchasingAPI/SaveMemoOrderNote?memo={0}", cancellationToken, QueryString.Value(memo));
+            return this.PostAsJSon<bool, OrderNoteDetails>("api/v1/PurchasingAPI/SaveMemoOrderNote", memo, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> SaveOrderHeaderDetail(object entity, CancellationToken cancellationToken)
@@ -1456,9 +1463,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<EntityInvoiceResponse, EntityInvoiceRequest>("api/v1/PurchasingAPI/UpdateEntInvUnmatchedInvoice", request, cancellationToken);
         }
 
-        public Task<object> UpdateEntityDeliverySummary(object entity, CancellationToken cancellationToken)
+        public Task<object> UpdateEntityDeliverySummary(EntityUpdateDeliveryDetailsRequest entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/UpdateEntityDeliverySummary", entity, cancellationToken);
+            return this.PostAsJSon<object, EntityUpdateDeliveryDetailsRequest>("api/v1/PurchasingAPI/UpdateEntityDeliverySummary", entity, cancellationToken);
         }
 
         public Task<UpdateResponse<List<OrderLineDetail>>> UpdateOrderLinesDetail(UpdateOrderLinesDetailRequest request, CancellationToken cancellationToken)

@@ -8,6 +8,7 @@ using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations.Replication;
 using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.Replication;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Common;
@@ -233,9 +234,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<ReleaseVersionHistoryDetail>>("api/v1/ReplicationAPI/GetReleaseVersionHistoryList?versionNo={0}&isActive={1}", cancellationToken, QueryString.Value(versionNo), QueryString.Value(isActive));
         }
 
-        public Task<object> GetReplicatingVesselDetails(object request, CancellationToken cancellationToken)
+        public Task<List<CertificateDetailsByVesselIdsResponse>> GetReplicatingVesselDetails(ReplicatingVesselDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/GetReplicatingVesselDetails", request, cancellationToken);
+            return this.PostAsJSon<List<CertificateDetailsByVesselIdsResponse>, ReplicatingVesselDetailsRequest>("api/v1/ReplicationAPI/GetReplicatingVesselDetails", request, cancellationToken);
         }
 
         public Task<PagedResponse<List<ReplicationDetail>>> GetReplicationDetail(CorePagedRequest<string> pagedRequest, CancellationToken cancellationToken)

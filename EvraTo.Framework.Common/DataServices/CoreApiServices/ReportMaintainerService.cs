@@ -87,9 +87,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<ReportSetupDetail, GetReportDetailByOfficeRequest>("api/v1/ReportMaintainerAPI/GetReportDetailByOffice", request, cancellationToken);
         }
 
-        public Task<object> GetReportDetailsById(GetReportDetailsByIdRequest request, CancellationToken cancellationToken)
+        public Task<ReportDetails> GetReportDetailsById(GetReportDetailsByIdRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, GetReportDetailsByIdRequest>("api/v1/ReportMaintainerAPI/GetReportDetailsById", request, cancellationToken);
+            return this.PostAsJSon<ReportDetails, GetReportDetailsByIdRequest>("api/v1/ReportMaintainerAPI/GetReportDetailsById", request, cancellationToken);
         }
 
         public Task<object> GetReportExportTypeFiles(object request, CancellationToken cancellationToken)
@@ -127,9 +127,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<ReportLight>("api/v1/ReportMaintainerAPI/GetReportLightById?rptId={0}", cancellationToken, QueryString.Value(rptId));
         }
 
-        public Task<object> GetReportList(ReportSearchRequest reportRequest, CancellationToken cancellationToken)
+        public Task<List<ReportDetails>> GetReportList(ReportSearchRequest reportRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, ReportSearchRequest>("api/v1/ReportMaintainerAPI/GetReportList", reportRequest, cancellationToken);
+            return this.PostAsJSon<List<ReportDetails>, ReportSearchRequest>("api/v1/ReportMaintainerAPI/GetReportList", reportRequest, cancellationToken);
         }
 
         public Task<List<ReportLogDetails>> GetReportLogs(object request, CancellationToken cancellationToken)

@@ -7,6 +7,7 @@ using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Tokens;
 using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.EntityPurchasing;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Accounts;
@@ -45,9 +46,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<CreateEntitySalesQuoteDetail>, CreateEntSalesQuoteRequest>("api/v1/SalesOrderAPI/CreateEntitySalesQuote", request, cancellationToken);
         }
 
-        public Task<object> DeleteSalesOrderLine(object sorId, CancellationToken cancellationToken)
+        public Task<ValidateCreateRequisitionResponse> DeleteSalesOrderLine(object sorId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SalesOrderAPI/DeleteSalesOrderLine?sorId={0}", cancellationToken, QueryString.Value(sorId));
+            return this.Get<ValidateCreateRequisitionResponse>("api/v1/SalesOrderAPI/DeleteSalesOrderLine?sorId={0}", cancellationToken, QueryString.Value(sorId));
         }
 
         public Task<DashboardSalesQuoteCountResponse> GetDashboardSalesQuoteCount(DashboardSalesQuoteDetailsRequest request, CancellationToken cancellationToken)
@@ -55,9 +56,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<DashboardSalesQuoteCountResponse, DashboardSalesQuoteDetailsRequest>("api/v1/SalesOrderAPI/GetDashboardSalesQuoteCount", request, cancellationToken);
         }
 
-        public Task<object> GetDashboardSalesQuoteDetails(DashboardSalesQuoteDetailsRequest dashboardSalesQuoteRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<DashboardSalesQuoteDetailsResponse>>> GetDashboardSalesQuoteDetails(DashboardSalesQuoteDetailsRequest dashboardSalesQuoteRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, DashboardSalesQuoteDetailsRequest>("api/v1/SalesOrderAPI/GetDashboardSalesQuoteDetails", dashboardSalesQuoteRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<DashboardSalesQuoteDetailsResponse>>, DashboardSalesQuoteDetailsRequest>("api/v1/SalesOrderAPI/GetDashboardSalesQuoteDetails", dashboardSalesQuoteRequest, cancellationToken);
         }
 
         public Task<PagedResponse<List<EntityProjectAuditEventLogDetail>>> GetEntityProjectAuditEventLogs(GetEntityProjectAuditEventLogsPagedRequest req, CancellationToken cancellationToken)
@@ -155,9 +156,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<SalesOrderStageStausMapResponse>>("api/v1/SalesOrderAPI/GetSalesOrderStageStausMapDetails", cancellationToken);
         }
 
-        public Task<object> GetSalesOrderSummaryCounts(object accountingCompanyId, object orderNumber, CancellationToken cancellationToken)
+        public Task<SalesOrderSummaryCounts> GetSalesOrderSummaryCounts(object accountingCompanyId, object orderNumber, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SalesOrderAPI/GetSalesOrderSummaryCounts?accountingCompanyId={0}&orderNumber={1}", cancellationToken, QueryString.Value(accountingCompanyId), QueryString.Value(orderNumber));
+            return this.Get<SalesOrderSummaryCounts>("api/v1/SalesOrderAPI/GetSalesOrderSummaryCounts?accountingCompanyId={0}&orderNumber={1}", cancellationToken, QueryString.Value(accountingCompanyId), QueryString.Value(orderNumber));
         }
 
         public Task<List<SalesOrderTrackerDetailsResponse>> GetSalesOrderTrackerDetails(SalesOrderRequest request, CancellationToken cancellationToken)
@@ -240,9 +241,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SalesOrderAPI/UpdateSalesOrderStatus", request, cancellationToken);
         }
 
-        public Task<object> ValidateCreateRequisition(object req, CancellationToken cancellationToken)
+        public Task<ValidateCreateRequisitionResponse> ValidateCreateRequisition(ValidateCreateRequisitionRequest req, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SalesOrderAPI/ValidateCreateRequisition", req, cancellationToken);
+            return this.PostAsJSon<ValidateCreateRequisitionResponse, ValidateCreateRequisitionRequest>("api/v1/SalesOrderAPI/ValidateCreateRequisition", req, cancellationToken);
         }
     }
 }

@@ -13,6 +13,8 @@ using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Accounts;
+using EvraTo.Framework.Common.Model.DocumentAPI;
+using EvraTo.Framework.Common.Model.MessageTypes;
 using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer;
 using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer.Request;
 using EvraTo.Framework.Common.Model.ShipsureMaintainer.VesselVersionMaintainer.Request;
@@ -29,14 +31,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<bool> AddEditCompanyNoteDetails(object request)
+        public Task<bool> AddEditCompanyNoteDetails(CompanyNotesRequest request)
         {
-            return this.PostAsJSon<bool, object>("api/v1/ShipsureMaintainerAPI/AddEditCompanyNoteDetails", request, CancellationToken.None);
+            return this.PostAsJSon<bool, CompanyNotesRequest>("api/v1/ShipsureMaintainerAPI/AddEditCompanyNoteDetails", request, CancellationToken.None);
         }
 
-        public Task<object> CancelBankDetailsVettingRequest(object entity)
+        public Task<IBANValidateResponse> CancelBankDetailsVettingRequest(object entity)
         {
-            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/CancelBankDetailsVettingRequest", entity, CancellationToken.None);
+            return this.PostAsJSon<IBANValidateResponse, object>("api/v1/ShipsureMaintainerAPI/CancelBankDetailsVettingRequest", entity, CancellationToken.None);
         }
 
         public Task<bool> CancelOrCloseCompanyServices(object request, CancellationToken cancellationToken)
@@ -59,9 +61,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, List<CrewAdministrationSupplierDetails>>("api/v1/ShipsureMaintainerAPI/DeleteAdministrationSupplierInvoice", administrationList, CancellationToken.None);
         }
 
-        public Task<object> DeleteBankDetails(object entity)
+        public Task<object> DeleteBankDetails(VixAccountDetails entity)
         {
-            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/DeleteBankDetails", entity, CancellationToken.None);
+            return this.PostAsJSon<object, VixAccountDetails>("api/v1/ShipsureMaintainerAPI/DeleteBankDetails", entity, CancellationToken.None);
         }
 
         public Task<object> DeleteCompanyDocumentsV2(string documentMetadataId)
@@ -69,9 +71,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/ShipsureMaintainerAPI/DeleteCompanyDocumentsV2?documentMetadataId={0}", QueryString.Value(documentMetadataId));
         }
 
-        public Task<object> EditDocumentDetails(object request, CancellationToken cancellationToken)
+        public Task<object> EditDocumentDetails(EditDocumentRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/EditDocumentDetails", request, cancellationToken);
+            return this.PostAsJSon<object, EditDocumentRequest>("api/v1/ShipsureMaintainerAPI/EditDocumentDetails", request, cancellationToken);
         }
 
         public Task<object> GetAccountPayableGroups()
@@ -94,9 +96,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/ShipsureMaintainerAPI/GetAllVettingCategory?value={0}", QueryString.Value(value));
         }
 
-        public Task<object> GetApplicableDocType(object request, CancellationToken cancellationToken)
+        public Task<List<ApplicableDocumentTypeResponseDTO>> GetApplicableDocType(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/GetApplicableDocType", request, cancellationToken);
+            return this.PostAsJSon<List<ApplicableDocumentTypeResponseDTO>, object>("api/v1/ShipsureMaintainerAPI/GetApplicableDocType", request, cancellationToken);
         }
 
         public Task<object> GetApplicationList()
@@ -119,14 +121,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<Lookup>, object>("api/v1/ShipsureMaintainerAPI/GetBankDetailForChildBankList", request, CancellationToken.None);
         }
 
-        public Task<object> GetBankDetailsByBadIdAndVRId(object request)
+        public Task<VixAccountDetails> GetBankDetailsByBadIdAndVRId(object request)
         {
-            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/GetBankDetailsByBadIdAndVRId", request, CancellationToken.None);
+            return this.PostAsJSon<VixAccountDetails, object>("api/v1/ShipsureMaintainerAPI/GetBankDetailsByBadIdAndVRId", request, CancellationToken.None);
         }
 
-        public Task<object> GetBankDetailsByCompanyId(object request)
+        public Task<List<VixAccountDetails>> GetBankDetailsByCompanyId(object request)
         {
-            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/GetBankDetailsByCompanyId", request, CancellationToken.None);
+            return this.PostAsJSon<List<VixAccountDetails>, object>("api/v1/ShipsureMaintainerAPI/GetBankDetailsByCompanyId", request, CancellationToken.None);
         }
 
         public Task<object> GetBillingAddressByCompanyId(object request)
@@ -139,9 +141,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/ShipsureMaintainerAPI/GetCASApprovedDetailsByCompanyId?companyId={0}", QueryString.Value(companyId));
         }
 
-        public Task<object> GetChangeHistory(object request)
+        public Task<List<VixAccountDetails>> GetChangeHistory(object request)
         {
-            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/GetChangeHistory", request, CancellationToken.None);
+            return this.PostAsJSon<List<VixAccountDetails>, object>("api/v1/ShipsureMaintainerAPI/GetChangeHistory", request, CancellationToken.None);
         }
 
         public Task<object> GetCmpContactTypes(CancellationToken cancellationToken)
@@ -174,9 +176,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<CompanyResponse>("api/v1/ShipsureMaintainerAPI/GetCompanyDetailsById?cmpId={0}", cancellationToken, QueryString.Value(cmpId));
         }
 
-        public Task<object> GetCompanyDocumentList(object request, CancellationToken cancellationToken)
+        public Task<List<DocumentDetailsDTO>> GetCompanyDocumentList(GetDocumentsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/GetCompanyDocumentList", request, cancellationToken);
+            return this.PostAsJSon<List<DocumentDetailsDTO>, GetDocumentsRequest>("api/v1/ShipsureMaintainerAPI/GetCompanyDocumentList", request, cancellationToken);
         }
 
         public Task<CompanyEntityDetails> GetCompanyEntityDetails(string selectedSupplierId, CancellationToken cancellationToken)
@@ -229,19 +231,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<CompanyEntityDetails>("api/v1/ShipsureMaintainerAPI/GetCompanyWithPaths?companyId={0}", cancellationToken, QueryString.Value(companyId));
         }
 
-        public Task<object> GetCreditControlDetailsByCompanyId(object request)
+        public Task<CreditControlDetails> GetCreditControlDetailsByCompanyId(object request)
         {
-            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/GetCreditControlDetailsByCompanyId", request, CancellationToken.None);
+            return this.PostAsJSon<CreditControlDetails, object>("api/v1/ShipsureMaintainerAPI/GetCreditControlDetailsByCompanyId", request, CancellationToken.None);
         }
 
-        public Task<object> GetCreditControlHistoryDetailsByCompanyId(string companyId)
+        public Task<List<CreditControlDetails>> GetCreditControlHistoryDetailsByCompanyId(string companyId)
         {
-            return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetCreditControlHistoryDetailsByCompanyId?companyId={0}", QueryString.Value(companyId));
+            return this.Get<List<CreditControlDetails>>("api/v1/ShipsureMaintainerAPI/GetCreditControlHistoryDetailsByCompanyId?companyId={0}", QueryString.Value(companyId));
         }
 
-        public Task<object> GetCreditControlRequestDetailsByCompanyId(object creditControlRequestDetails)
+        public Task<List<CreditControlDetails>> GetCreditControlRequestDetailsByCompanyId(object creditControlRequestDetails)
         {
-            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/GetCreditControlRequestDetailsByCompanyId", creditControlRequestDetails, CancellationToken.None);
+            return this.PostAsJSon<List<CreditControlDetails>, object>("api/v1/ShipsureMaintainerAPI/GetCreditControlRequestDetailsByCompanyId", creditControlRequestDetails, CancellationToken.None);
         }
 
         public Task<List<CrewAdministrationSupplierDetails>> GetCrewAdministrationListByCompanyId(string companyId)
@@ -314,9 +316,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetVettingAttributeDetailsByType?value={0}", QueryString.Value(value));
         }
 
-        public Task<object> GetVettingAttributesByType(string value)
+        public Task<List<VettingAttributeDetails>> GetVettingAttributesByType(string value)
         {
-            return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetVettingAttributesByType?value={0}", QueryString.Value(value));
+            return this.Get<List<VettingAttributeDetails>>("api/v1/ShipsureMaintainerAPI/GetVettingAttributesByType?value={0}", QueryString.Value(value));
         }
 
         public Task<object> GetVettingCategories()
@@ -379,9 +381,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/SaveCrewAdministrationDetails", entity, CancellationToken.None);
         }
 
-        public Task<object> SaveOcrAssignedCustomerDetails(SaveOcrAssignedCustomerRequest request)
+        public Task<List<VettingAttributeDetails>> SaveOcrAssignedCustomerDetails(SaveOcrAssignedCustomerRequest request)
         {
-            return this.PostAsJSon<object, SaveOcrAssignedCustomerRequest>("api/v1/ShipsureMaintainerAPI/SaveOcrAssignedCustomerDetails", request, CancellationToken.None);
+            return this.PostAsJSon<List<VettingAttributeDetails>, SaveOcrAssignedCustomerRequest>("api/v1/ShipsureMaintainerAPI/SaveOcrAssignedCustomerDetails", request, CancellationToken.None);
         }
 
         public Task<object> SaveOcrCompanyEmailAddress(object request)
@@ -409,14 +411,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/UploadDocument", request, CancellationToken.None);
         }
 
-        public Task<object> ValidateIBANNumber(object request)
+        public Task<IBANValidateResponse> ValidateIBANNumber(object request)
         {
-            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/ValidateIBANNumber", request, CancellationToken.None);
+            return this.PostAsJSon<IBANValidateResponse, object>("api/v1/ShipsureMaintainerAPI/ValidateIBANNumber", request, CancellationToken.None);
         }
 
-        public Task<object> ValidateIBANNumberAndUpdateSourceTable(object request)
+        public Task<IBANValidateResponse> ValidateIBANNumberAndUpdateSourceTable(object request)
         {
-            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/ValidateIBANNumberAndUpdateSourceTable", request, CancellationToken.None);
+            return this.PostAsJSon<IBANValidateResponse, object>("api/v1/ShipsureMaintainerAPI/ValidateIBANNumberAndUpdateSourceTable", request, CancellationToken.None);
         }
     }
 }

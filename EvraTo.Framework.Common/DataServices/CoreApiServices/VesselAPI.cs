@@ -7,6 +7,7 @@ using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Company.NodeJs;
+using EvraTo.Framework.Common.Model.Marine.Maintainer.Project;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -35,9 +36,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<VesWelnerenDetailsResponseV2>, VesselManagementRequestV2>("api/v1/VesselAPI/GetVesselManagementDetails", vesselManagementRequestV2, cancellationToken);
         }
 
-        public Task<object> SaveProjectDetails(object entity, CancellationToken cancellationToken)
+        public Task<object> SaveProjectDetails(ProjectDetailsListResponse entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/SaveProjectDetails", entity, cancellationToken);
+            return this.PostAsJSon<object, ProjectDetailsListResponse>("api/v1/VesselAPI/SaveProjectDetails", entity, cancellationToken);
         }
     }
 }

@@ -8,6 +8,7 @@ using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.VesselDrillAndCampaign;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Common;
@@ -56,9 +57,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<DrillCampaignMaintainerVesselDetails>>, CorePagedRequest<string>>("api/v1/VesselDrillAndCampaignAPI/GetDCVesselsByMenuType", pagedRequest, cancellationToken);
         }
 
-        public Task<List<Lookup>> GetDrillCampaignCategory(object request, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetDrillCampaignCategory(GetDrillCampaignCategoryRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<Lookup>, object>("api/v1/VesselDrillAndCampaignAPI/GetDrillCampaignCategory", request, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, GetDrillCampaignCategoryRequest>("api/v1/VesselDrillAndCampaignAPI/GetDrillCampaignCategory", request, cancellationToken);
         }
 
         public Task<List<WorkAndRestDrillResponse>> GetDrillCampaignParticipents(object drillHistoryId, CancellationToken cancellationToken)
@@ -91,9 +92,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, DrillCampaignHistoryDetail>(string.Format("api/v1/VesselDrillAndCampaignAPI/ReportDrillCampaign?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> RescheduleDrill(object saveRequest, CancellationToken cancellationToken)
+        public Task<UpdateResponse<DrillRescheduleRequest>> RescheduleDrill(RescheduleDrillRequest saveRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselDrillAndCampaignAPI/RescheduleDrill", saveRequest, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<DrillRescheduleRequest>, RescheduleDrillRequest>("api/v1/VesselDrillAndCampaignAPI/RescheduleDrill", saveRequest, cancellationToken);
         }
     }
 }

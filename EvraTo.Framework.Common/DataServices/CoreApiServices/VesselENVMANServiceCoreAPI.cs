@@ -12,6 +12,8 @@ using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.Reporting;
+using EvraTo.Framework.Common.DataServiceContracts.EnvironmentalManagement;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Common;
@@ -245,9 +247,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<EquipmentRechargeRepairLogDetail>("api/v1/VesselENVMANAPI/GetEquipmentRechargeRepairLogDetail?dischargeId={0}", cancellationToken, QueryString.Value(dischargeId));
         }
 
-        public Task<object> GetExternalDocumentImplementationDetail(object detailRequest, CancellationToken cancellationToken)
+        public Task<DownloadExternalDocumentImplementationRequest> GetExternalDocumentImplementationDetail(ExternalDocumentImplementationDetail detailRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselENVMANAPI/GetExternalDocumentImplementationDetail", detailRequest, cancellationToken);
+            return this.PostAsJSon<DownloadExternalDocumentImplementationRequest, ExternalDocumentImplementationDetail>("api/v1/VesselENVMANAPI/GetExternalDocumentImplementationDetail", detailRequest, cancellationToken);
         }
 
         public Task<List<FailureEventDetail>> GetFailureEventDetail(object request, CancellationToken cancellationToken)
@@ -370,14 +372,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<string>>("api/v1/VesselENVMANAPI/GetUniqueSerialNumberSearch?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> GetUserDefinedListLibrary(object request, CancellationToken cancellationToken)
+        public Task<List<EnvmanAdditionalDetailsAnswerListLibraryResponse>> GetUserDefinedListLibrary(EnvmanAdditionalDetailsAnswerListLibraryRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselENVMANAPI/GetUserDefinedListLibrary", request, cancellationToken);
+            return this.PostAsJSon<List<EnvmanAdditionalDetailsAnswerListLibraryResponse>, EnvmanAdditionalDetailsAnswerListLibraryRequest>("api/v1/VesselENVMANAPI/GetUserDefinedListLibrary", request, cancellationToken);
         }
 
-        public Task<object> GetUserDefinedListValues(string ellId, CancellationToken cancellationToken)
+        public Task<List<EnvmanAdditionalDetailsAnswerListLibraryResponse>> GetUserDefinedListValues(string ellId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselENVMANAPI/GetUserDefinedListValues?ellId={0}", cancellationToken, QueryString.Value(ellId));
+            return this.Get<List<EnvmanAdditionalDetailsAnswerListLibraryResponse>>("api/v1/VesselENVMANAPI/GetUserDefinedListValues?ellId={0}", cancellationToken, QueryString.Value(ellId));
         }
 
         public Task<decimal?> GetVesselOWSValue(string vesselId, CancellationToken cancellationToken)
@@ -525,9 +527,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<SewageBlackGreyWaterDetail>, SewageBlackGreyWaterDetail>(string.Format("api/v1/VesselENVMANAPI/SaveSewageBlackGreyWaterDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveUserDefinedList(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<EnvmanAdditionalDetailsAnswerListLibraryResponse>> SaveUserDefinedList(SaveEnvmanAdditionalDetailsAnswerListLibraryRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselENVMANAPI/SaveUserDefinedList", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<EnvmanAdditionalDetailsAnswerListLibraryResponse>, SaveEnvmanAdditionalDetailsAnswerListLibraryRequest>("api/v1/VesselENVMANAPI/SaveUserDefinedList", request, cancellationToken);
         }
 
         public Task<object> SaveVoyageWeeklyROBReportDetail(VoyageWeeklyROBReportDetail entity, bool value, CancellationToken cancellationToken)

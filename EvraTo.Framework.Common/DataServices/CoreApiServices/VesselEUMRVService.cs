@@ -10,6 +10,7 @@ using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Common;
+using EvraTo.Framework.Common.Model.Vessel;
 using EvraTo.Framework.Common.Model.VesselEUMRV;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
@@ -49,9 +50,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<EumrvDetailSearchResponse>>, CorePagedRequest<EumrvDetailSearchRequest>>("api/v1/VesselEUMRVAPI/GetEUMRVDetailSearch", request, cancellationToken);
         }
 
-        public Task<object> GetEUMRVPerformanceDetail(EumrvPerformanceDetailRequest request, CancellationToken cancellationToken)
+        public Task<EumrvPerformanceDetailResponse> GetEUMRVPerformanceDetail(EumrvPerformanceDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, EumrvPerformanceDetailRequest>("api/v1/VesselEUMRVAPI/GetEUMRVPerformanceDetail", request, cancellationToken);
+            return this.PostAsJSon<EumrvPerformanceDetailResponse, EumrvPerformanceDetailRequest>("api/v1/VesselEUMRVAPI/GetEUMRVPerformanceDetail", request, cancellationToken);
         }
 
         public Task<string> GetEUMRVReportComment(string evhId, CancellationToken cancellationToken)

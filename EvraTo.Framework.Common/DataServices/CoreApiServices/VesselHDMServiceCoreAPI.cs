@@ -2,9 +2,11 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Common.Login;
 using EvraTo.Contracts.Custom.Common;
 using EvraTo.Contracts.Custom.HotelDefectManager;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
+using EvraTo.Contracts.Vessel;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
@@ -58,9 +60,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselHDMAPI/DeleteHotelDefectJob", request, cancellationToken);
         }
 
-        public Task<string> GetAutoAssignDepartment(object request, CancellationToken cancellationToken)
+        public Task<string> GetAutoAssignDepartment(HotelDefectAutoAssignDepartmentRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<string, object>("api/v1/VesselHDMAPI/GetAutoAssignDepartment", request, cancellationToken);
+            return this.PostAsJSon<string, HotelDefectAutoAssignDepartmentRequest>("api/v1/VesselHDMAPI/GetAutoAssignDepartment", request, cancellationToken);
         }
 
         public Task<List<HDMComponentDetailResponse>> GetCabins(object request, CancellationToken cancellationToken)
@@ -213,9 +215,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<HotelDefectReportWorkOrder, GetHotelDefectRWDForEditRequest>("api/v1/VesselHDMAPI/GetHotelDefectRWDForEdit", request, cancellationToken);
         }
 
-        public Task<HotelDefectReportWorkOrder> GetHotelDefectWODetail(object request, CancellationToken cancellationToken)
+        public Task<HotelDefectReportWorkOrder> GetHotelDefectWODetail(GetHotelDefectWODetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<HotelDefectReportWorkOrder, object>("api/v1/VesselHDMAPI/GetHotelDefectWODetail", request, cancellationToken);
+            return this.PostAsJSon<HotelDefectReportWorkOrder, GetHotelDefectWODetailRequest>("api/v1/VesselHDMAPI/GetHotelDefectWODetail", request, cancellationToken);
         }
 
         public Task<HotelDefectWorkOrder> GetHotelDefectWOForEdit(GetHotelDefectWOForEditRequest request, CancellationToken cancellationToken)
@@ -258,9 +260,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<HotelDefectWorkOrderStatistic>>("api/v1/VesselHDMAPI/GetMaintenanceHistoryStats?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
-        public Task<List<MapDefectTypeToComponent>> GetMappedComponentDefectType(object request, CancellationToken cancellationToken)
+        public Task<List<MapDefectTypeToComponent>> GetMappedComponentDefectType(GetMappedComponentDefectTypeRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<MapDefectTypeToComponent>, object>("api/v1/VesselHDMAPI/GetMappedComponentDefectType", request, cancellationToken);
+            return this.PostAsJSon<List<MapDefectTypeToComponent>, GetMappedComponentDefectTypeRequest>("api/v1/VesselHDMAPI/GetMappedComponentDefectType", request, cancellationToken);
         }
 
         public Task<List<HotelDefectComponentSpares>> GetMappedComponentSpareDetail(HotelDefectComponentSparesRequest request, CancellationToken cancellationToken)

@@ -6,6 +6,7 @@ using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.Common;
 using EvraTo.Contracts.Custom.HazardousOccurrences;
 using EvraTo.Contracts.Custom.Security;
+using EvraTo.Contracts.Custom.WorkAndRest;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Common;
@@ -15,6 +16,8 @@ using EvraTo.DataServices.Shared.Contracts.HazardousOccurrences;
 using EvraTo.DataServices.Shared.Contracts.Marine.OfficeHazOcc;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.DataServiceContracts.Common;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.HazardousOccurrences;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Common;
@@ -180,14 +183,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<HazOccApplicableWorkflowDetail, HazOccWorkflowRequest>("api/v1/VesselHazoccAPI/GetHazoccApplicableWorkflowDetail", request, cancellationToken);
         }
 
-        public Task<List<HazoccAttributeDetail>> GetHazoccAttributeValues(object request, CancellationToken cancellationToken)
+        public Task<List<HazoccAttributeDetail>> GetHazoccAttributeValues(HazoccAttributeDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<HazoccAttributeDetail>, object>("api/v1/VesselHazoccAPI/GetHazoccAttributeValues", request, cancellationToken);
+            return this.PostAsJSon<List<HazoccAttributeDetail>, HazoccAttributeDetailRequest>("api/v1/VesselHazoccAPI/GetHazoccAttributeValues", request, cancellationToken);
         }
 
-        public Task<List<IncidentClassifications>> GetHazoccClassifications(object request, CancellationToken cancellationToken)
+        public Task<List<IncidentClassifications>> GetHazoccClassifications(HazoccClassificationsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<IncidentClassifications>, object>("api/v1/VesselHazoccAPI/GetHazoccClassifications", request, cancellationToken);
+            return this.PostAsJSon<List<IncidentClassifications>, HazoccClassificationsRequest>("api/v1/VesselHazoccAPI/GetHazoccClassifications", request, cancellationToken);
         }
 
         public Task<HazoccClosureActionDetail> GetHazoccClosureActionDetail(string iaeId, CancellationToken cancellationToken)
@@ -195,14 +198,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<HazoccClosureActionDetail>("api/v1/VesselHazoccAPI/GetHazoccClosureActionDetail?iaeId={0}", cancellationToken, QueryString.Value(iaeId));
         }
 
-        public Task<object> GetHazoccDetailsReportedOnJob(HazoccReportedOnJobRequest request, CancellationToken cancellationToken)
+        public Task<List<HazoccReportedOnJobDetails>> GetHazoccDetailsReportedOnJob(HazoccReportedOnJobRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, HazoccReportedOnJobRequest>("api/v1/VesselHazoccAPI/GetHazoccDetailsReportedOnJob", request, cancellationToken);
+            return this.PostAsJSon<List<HazoccReportedOnJobDetails>, HazoccReportedOnJobRequest>("api/v1/VesselHazoccAPI/GetHazoccDetailsReportedOnJob", request, cancellationToken);
         }
 
-        public Task<object> GetHazoccLookupDetail(object request, CancellationToken cancellationToken)
+        public Task<List<HazOccLookupDetail>> GetHazoccLookupDetail(HazOccStatLookupRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHazoccAPI/GetHazoccLookupDetail", request, cancellationToken);
+            return this.PostAsJSon<List<HazOccLookupDetail>, HazOccStatLookupRequest>("api/v1/VesselHazoccAPI/GetHazoccLookupDetail", request, cancellationToken);
         }
 
         public Task<List<HazoccReportCompletedByUserDetail>> GetHazoccReportCompletedByUserDetail(object identifier, CancellationToken cancellationToken)
@@ -575,9 +578,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, IncidentEventDetail>("api/v1/VesselHazoccAPI/SaveIncidentEventDetail", entity, cancellationToken);
         }
 
-        public Task<object> SaveIncidentLight(object entity, CancellationToken cancellationToken)
+        public Task<object> SaveIncidentLight(IncidentLight entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHazoccAPI/SaveIncidentLight", entity, cancellationToken);
+            return this.PostAsJSon<object, IncidentLight>("api/v1/VesselHazoccAPI/SaveIncidentLight", entity, cancellationToken);
         }
 
         public Task<UpdateResponse<IncidentNotification>> SaveIncidentNotification(IncidentNotification entity, CancellationToken cancellationToken)
@@ -615,9 +618,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<ObservationSummary>, ObservationSummary>("api/v1/VesselHazoccAPI/SaveObservationSummary", entity, cancellationToken);
         }
 
-        public Task<object> SaveOfficeAccidentEventDetail(object entity, CancellationToken cancellationToken)
+        public Task<object> SaveOfficeAccidentEventDetail(OfficeAccidentEventDetail entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHazoccAPI/SaveOfficeAccidentEventDetail", entity, cancellationToken);
+            return this.PostAsJSon<object, OfficeAccidentEventDetail>("api/v1/VesselHazoccAPI/SaveOfficeAccidentEventDetail", entity, cancellationToken);
         }
 
         public Task<UpdateResponse<OfficeAccidentSummary>> SaveOfficeAccidentSummary(OfficeAccidentSummary entity, CancellationToken cancellationToken)
@@ -730,9 +733,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselHazoccAPI/UnMapParentHazOccReport?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
-        public Task<UpdateResponse<bool>> UpdateHazocccReportClosureComments(object updateClosureCommentRequest, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> UpdateHazocccReportClosureComments(UpdateClosureCommentRequest updateClosureCommentRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselHazoccAPI/UpdateHazocccReportClosureComments", updateClosureCommentRequest, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, UpdateClosureCommentRequest>("api/v1/VesselHazoccAPI/UpdateHazocccReportClosureComments", updateClosureCommentRequest, cancellationToken);
         }
 
         public Task<bool> ValidateClosedIncident(object identifier, CancellationToken cancellationToken)

@@ -12,6 +12,7 @@ using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
 using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.JobSafetyAnalysis;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Common;
@@ -130,9 +131,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<JSATaskBreakdownDetail>>("api/v1/VesselJSAAPI/GetJSATaskBreakDownDetail?jobId={0}", cancellationToken, QueryString.Value(jobId));
         }
 
-        public Task<object> GetJsaAuditLogByJobId(object request, CancellationToken cancellationToken)
+        public Task<object> GetJsaAuditLogByJobId(JSAAuditLogRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselJSAAPI/GetJsaAuditLogByJobId", request, cancellationToken);
+            return this.PostAsJSon<object, JSAAuditLogRequest>("api/v1/VesselJSAAPI/GetJsaAuditLogByJobId", request, cancellationToken);
         }
 
         public Task<string> GetJsaCriticalMessage(CancellationToken cancellationToken)

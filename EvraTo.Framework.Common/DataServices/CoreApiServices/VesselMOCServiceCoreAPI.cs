@@ -7,6 +7,7 @@ using EvraTo.Contracts.Custom.ManagementOfChange;
 using EvraTo.Contracts.Custom.OfficeManagementOfChange;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.ManagementOfChange;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
 
@@ -22,9 +23,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<object> AddEditMOCDetail(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<ManagementOfChangeDetail>> AddEditMOCDetail(ManagementOfChangeDetail entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselMOCAPI/AddEditMOCDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<ManagementOfChangeDetail>, ManagementOfChangeDetail>(string.Format("api/v1/VesselMOCAPI/AddEditMOCDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<UpdateResponse<MOCApprovalDetail>> ApproveMOC(MOCApprovalDetail entity, bool value, CancellationToken cancellationToken)
@@ -42,9 +43,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<OfficeMOCTaskBreakDownDetail, LinkedModuleDetailRequest>("api/v1/VesselMOCAPI/GetLinkedOrdersForMOC", request, cancellationToken);
         }
 
-        public Task<object> GetLinkedPermits(LinkedModuleDetailRequest request, CancellationToken cancellationToken)
+        public Task<List<LinkedPermitDetails>> GetLinkedPermits(LinkedModuleDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, LinkedModuleDetailRequest>("api/v1/VesselMOCAPI/GetLinkedPermits", request, cancellationToken);
+            return this.PostAsJSon<List<LinkedPermitDetails>, LinkedModuleDetailRequest>("api/v1/VesselMOCAPI/GetLinkedPermits", request, cancellationToken);
         }
 
         public Task<List<MOCAttributeLookup>> GetMOCAttributeLookup(List<MOCAttributeLookupType> lookupCodes, CancellationToken cancellationToken)

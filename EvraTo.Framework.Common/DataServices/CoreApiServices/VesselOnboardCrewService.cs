@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Communication.ShipSure.Exception;
 using EvraTo.Contracts.Custom.AppraisalManagement;
 using EvraTo.Contracts.Custom.Crew;
 using EvraTo.Contracts.Custom.CrewOBTeamStructure;
@@ -10,8 +11,10 @@ using EvraTo.DataServices.Shared.Codes;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.Crew;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.CommonDTO;
 using EvraTo.Framework.Common.Model.Login;
 using EvraTo.Framework.Common.Model.VesselOnboardCrew;
 
@@ -52,9 +55,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<AccountTransactionDetail>("api/v1/VesselOnboardCrewAPI/GetAccountTransactionDetail?accountHeaderId={0}", cancellationToken, QueryString.Value(accountHeaderId));
         }
 
-        public Task<List<OBAccountTransactionMapping>> GetAccountTransactionMappingForSummary(object request, CancellationToken cancellationToken)
+        public Task<List<OBAccountTransactionMapping>> GetAccountTransactionMappingForSummary(OBAccountTransactionMappingRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<OBAccountTransactionMapping>, object>("api/v1/VesselOnboardCrewAPI/GetAccountTransactionMappingForSummary", request, cancellationToken);
+            return this.PostAsJSon<List<OBAccountTransactionMapping>, OBAccountTransactionMappingRequest>("api/v1/VesselOnboardCrewAPI/GetAccountTransactionMappingForSummary", request, cancellationToken);
         }
 
         public Task<List<Lookup>> GetAppraisalAttributeLookup(object commentType, CancellationToken cancellationToken)
@@ -77,9 +80,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<CrewReviewerDetail>, OBCrewListRequest>(string.Format("api/v1/VesselOnboardCrewAPI/GetCrewObjectiveReviewerList?selectedReviewer={0}", QueryString.Value(selectedReviewer)), request, cancellationToken);
         }
 
-        public Task<List<CrewRankGroups>> GetCrewRankGroups(object request, CancellationToken cancellationToken)
+        public Task<List<CrewRankGroups>> GetCrewRankGroups(CrewRankGroupsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<CrewRankGroups>, object>("api/v1/VesselOnboardCrewAPI/GetCrewRankGroups", request, cancellationToken);
+            return this.PostAsJSon<List<CrewRankGroups>, CrewRankGroupsRequest>("api/v1/VesselOnboardCrewAPI/GetCrewRankGroups", request, cancellationToken);
         }
 
         public Task<string> GetCsvStringForCrewListFidelioExport(object request, CancellationToken cancellationToken)
@@ -97,9 +100,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<AccountStatusDetail>, AccountStatusDetailRequest>("api/v1/VesselOnboardCrewAPI/GetOBAccountStatusDetail", request, cancellationToken);
         }
 
-        public Task<List<OBAuditLogDetail>> GetOBAuditLogById(object request, CancellationToken cancellationToken)
+        public Task<List<OBAuditLogDetail>> GetOBAuditLogById(GetOBAuditLogByIdRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<OBAuditLogDetail>, object>("api/v1/VesselOnboardCrewAPI/GetOBAuditLogById", request, cancellationToken);
+            return this.PostAsJSon<List<OBAuditLogDetail>, GetOBAuditLogByIdRequest>("api/v1/VesselOnboardCrewAPI/GetOBAuditLogById", request, cancellationToken);
         }
 
         public Task<object> GetOBTransactionType(object request, CancellationToken cancellationToken)
@@ -107,9 +110,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselOnboardCrewAPI/GetOBTransactionType", request, cancellationToken);
         }
 
-        public Task<object> GetOnboardAttributeDetail(List<OnboardAttributeLookupCode> items, CancellationToken cancellationToken)
+        public Task<List<OnboardAttributeDetail>> GetOnboardAttributeDetail(List<OnboardAttributeLookupCode> items, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, List<OnboardAttributeLookupCode>>("api/v1/VesselOnboardCrewAPI/GetOnboardAttributeDetail", items, cancellationToken);
+            return this.PostAsJSon<List<OnboardAttributeDetail>, List<OnboardAttributeLookupCode>>("api/v1/VesselOnboardCrewAPI/GetOnboardAttributeDetail", items, cancellationToken);
         }
 
         public Task<List<OBCrewAccountTransactionDetail>> GetPrevOpeningBalanceDetail(VesselAccountTransactionRequest transactionRequest, CancellationToken cancellationToken)
@@ -132,9 +135,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<TransactionTypeExtraDetail>("api/v1/VesselOnboardCrewAPI/GetTransactionExtraInfo?obaId={0}", cancellationToken, QueryString.Value(obaId));
         }
 
-        public Task<List<VesselCashAccountMappingResponse>> GetVesselCashAccountMappingDetails(object request, CancellationToken cancellationToken)
+        public Task<List<VesselCashAccountMappingResponse>> GetVesselCashAccountMappingDetails(VesselCashAccountMappingRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<VesselCashAccountMappingResponse>, object>("api/v1/VesselOnboardCrewAPI/GetVesselCashAccountMappingDetails", request, cancellationToken);
+            return this.PostAsJSon<List<VesselCashAccountMappingResponse>, VesselCashAccountMappingRequest>("api/v1/VesselOnboardCrewAPI/GetVesselCashAccountMappingDetails", request, cancellationToken);
         }
 
         public Task<List<VesselCrewTeamHierarchyResponse>> GetVesselCrewTeamHierarchy(VesselCrewTeamHierarchyRequest request, CancellationToken cancellationToken)
@@ -162,9 +165,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, OBPhysicalDetails>("api/v1/VesselOnboardCrewAPI/SaveCrewPhysicalDetails", entity, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> SaveOBCrewAllotmentDetails(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveOBCrewAllotmentDetails(OBCrewBankingDetails entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselOnboardCrewAPI/SaveOBCrewAllotmentDetails", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, OBCrewBankingDetails>("api/v1/VesselOnboardCrewAPI/SaveOBCrewAllotmentDetails", entity, cancellationToken);
         }
 
         public Task<object> SaveSlopchestSaleDetails(OBCrewSlopchestSalesRequest entity, bool value, CancellationToken cancellationToken)

@@ -5,6 +5,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.Belvito;
 using EvraTo.Contracts.Custom.Catalogue;
+using EvraTo.Contracts.Custom.CertificateRequirement;
 using EvraTo.Contracts.Custom.Common;
 using EvraTo.Contracts.Custom.DefectManager;
 using EvraTo.Contracts.Custom.EnvironmentalManagement;
@@ -22,6 +23,9 @@ using EvraTo.DataServices.Shared.Contracts.Custom.PMSPlan;
 using EvraTo.DataServices.Shared.Error;
 using EvraTo.DataServices.Shared.Seafarers;
 using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.Purchasing;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.Spare;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Common;
@@ -218,9 +222,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<COWClosureQuestionDetail>>("api/v1/VesselPMSAPI/GetCOWClosureDetails", cancellationToken);
         }
 
-        public Task<object> GetCOWJobCancelDetails(object request, CancellationToken cancellationToken)
+        public Task<COWJobCancelDetailRes> GetCOWJobCancelDetails(COWJobCancelDetailReq request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetCOWJobCancelDetails", request, cancellationToken);
+            return this.PostAsJSon<COWJobCancelDetailRes, COWJobCancelDetailReq>("api/v1/VesselPMSAPI/GetCOWJobCancelDetails", request, cancellationToken);
         }
 
         public Task<object> GetCOWJobHistoryDetail(object pagedRequest, CancellationToken cancellationToken)
@@ -228,24 +232,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetCOWJobHistoryDetail", pagedRequest, cancellationToken);
         }
 
-        public Task<object> GetCOWJobPreviousStopWorkDetails(object request, CancellationToken cancellationToken)
+        public Task<COWJobStopWorkDetailRes> GetCOWJobPreviousStopWorkDetails(COWJobStopWorkDetailReq request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetCOWJobPreviousStopWorkDetails", request, cancellationToken);
+            return this.PostAsJSon<COWJobStopWorkDetailRes, COWJobStopWorkDetailReq>("api/v1/VesselPMSAPI/GetCOWJobPreviousStopWorkDetails", request, cancellationToken);
         }
 
-        public Task<object> GetCOWJobRejectedDetails(object request, CancellationToken cancellationToken)
+        public Task<COWJobRejectedDetailRes> GetCOWJobRejectedDetails(COWJobRejectedDetailReq request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetCOWJobRejectedDetails", request, cancellationToken);
+            return this.PostAsJSon<COWJobRejectedDetailRes, COWJobRejectedDetailReq>("api/v1/VesselPMSAPI/GetCOWJobRejectedDetails", request, cancellationToken);
         }
 
-        public Task<COWJobReopenDetailResponse> GetCOWJobReopenDetails(object request, CancellationToken cancellationToken)
+        public Task<COWJobReopenDetailResponse> GetCOWJobReopenDetails(COWJobReopenDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<COWJobReopenDetailResponse, object>("api/v1/VesselPMSAPI/GetCOWJobReopenDetails", request, cancellationToken);
+            return this.PostAsJSon<COWJobReopenDetailResponse, COWJobReopenDetailRequest>("api/v1/VesselPMSAPI/GetCOWJobReopenDetails", request, cancellationToken);
         }
 
-        public Task<object> GetCOWJobStopWorkDetails(object request, CancellationToken cancellationToken)
+        public Task<COWJobStopWorkDetailRes> GetCOWJobStopWorkDetails(COWJobStopWorkDetailReq request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetCOWJobStopWorkDetails", request, cancellationToken);
+            return this.PostAsJSon<COWJobStopWorkDetailRes, COWJobStopWorkDetailReq>("api/v1/VesselPMSAPI/GetCOWJobStopWorkDetails", request, cancellationToken);
         }
 
         public Task<object> GetCOWJobToolboxTalkLogDetails(object request, CancellationToken cancellationToken)
@@ -268,9 +272,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<int, object>("api/v1/VesselPMSAPI/GetCOWPendingOfficeApprovalCount", request, cancellationToken);
         }
 
-        public Task<PagedResponse<List<WorkPlannedDetailResponse>>> GetCOWPendingOfficeApprovalListing(object corePagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<WorkPlannedDetailResponse>>> GetCOWPendingOfficeApprovalListing(CorePagedRequest<COWPendingApprovalsRequest> corePagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PagedResponse<List<WorkPlannedDetailResponse>>, object>("api/v1/VesselPMSAPI/GetCOWPendingOfficeApprovalListing", corePagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<WorkPlannedDetailResponse>>, CorePagedRequest<COWPendingApprovalsRequest>>("api/v1/VesselPMSAPI/GetCOWPendingOfficeApprovalListing", corePagedRequest, cancellationToken);
         }
 
         public Task<List<COWPendingPermitApprovalDetailResponse>> GetCOWPendingPermitApprovalDetail(COWPendingPermitApprovalDetailRequest request, CancellationToken cancellationToken)
@@ -323,9 +327,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<COWStatusTrackerPossibleActionDetailRes>, COWStatusTrackerPossibleActionDetailReq>("api/v1/VesselPMSAPI/GetCOWStatusTrackerPossibleActionDetail", request, cancellationToken);
         }
 
-        public Task<object> GetCheckListAndVesselMapping(object request, CancellationToken cancellationToken)
+        public Task<PMSJobCheckListResponse> GetCheckListAndVesselMapping(PMSJobCheckListRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetCheckListAndVesselMapping", request, cancellationToken);
+            return this.PostAsJSon<PMSJobCheckListResponse, PMSJobCheckListRequest>("api/v1/VesselPMSAPI/GetCheckListAndVesselMapping", request, cancellationToken);
         }
 
         public Task<List<ChildComponentFuelTypeDetail>> GetChildComponentsWithFuelType(string vesselId, string componentId, CancellationToken cancellationToken)
@@ -363,9 +367,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<SearchCounterResponse>, SearchCounterRequest>("api/v1/VesselPMSAPI/GetComponentCountersForUpdate", request, cancellationToken);
         }
 
-        public Task<object> GetComponentFuelTypeReadingHistoryDetail(object runTimeHistoryId, CancellationToken cancellationToken)
+        public Task<List<ComponentFuelTypeReadingHistoryDetail>> GetComponentFuelTypeReadingHistoryDetail(object runTimeHistoryId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselPMSAPI/GetComponentFuelTypeReadingHistoryDetail?runTimeHistoryId={0}", cancellationToken, QueryString.Value(runTimeHistoryId));
+            return this.Get<List<ComponentFuelTypeReadingHistoryDetail>>("api/v1/VesselPMSAPI/GetComponentFuelTypeReadingHistoryDetail?runTimeHistoryId={0}", cancellationToken, QueryString.Value(runTimeHistoryId));
         }
 
         public Task<ComponentSearchResponse> GetComponentHeaderInfo(string componentId, CancellationToken cancellationToken)
@@ -438,14 +442,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<SearchPartResponse>>("api/v1/VesselPMSAPI/GetDefectWorkOrderRequiredParts?dwoId={0}", cancellationToken, QueryString.Value(dwoId));
         }
 
-        public Task<object> GetDocManLinkedComponentsDetail(string dmfId, CancellationToken cancellationToken)
+        public Task<List<DocManLinkedComponentDetailResponse>> GetDocManLinkedComponentsDetail(string dmfId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselPMSAPI/GetDocManLinkedComponentsDetail?dmfId={0}", cancellationToken, QueryString.Value(dmfId));
+            return this.Get<List<DocManLinkedComponentDetailResponse>>("api/v1/VesselPMSAPI/GetDocManLinkedComponentsDetail?dmfId={0}", cancellationToken, QueryString.Value(dmfId));
         }
 
-        public Task<object> GetDocManLinkedJobsDetail(string dmfId, CancellationToken cancellationToken)
+        public Task<List<DocManLinkedJobDetailResponse>> GetDocManLinkedJobsDetail(string dmfId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselPMSAPI/GetDocManLinkedJobsDetail?dmfId={0}", cancellationToken, QueryString.Value(dmfId));
+            return this.Get<List<DocManLinkedJobDetailResponse>>("api/v1/VesselPMSAPI/GetDocManLinkedJobsDetail?dmfId={0}", cancellationToken, QueryString.Value(dmfId));
         }
 
         public Task<List<ExpectedItemHistoryResponse>> GetExpectedLandedItemHistory(object request, CancellationToken cancellationToken)
@@ -523,14 +527,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<string>>("api/v1/VesselPMSAPI/GetJobRequestControlRights?requestId={0}", cancellationToken, QueryString.Value(requestId));
         }
 
-        public Task<object> GetJobRequestLogs(object request, CancellationToken cancellationToken)
+        public Task<List<PMSJobPossibleScenarioResponse>> GetJobRequestLogs(PMSJobCheckListRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetJobRequestLogs", request, cancellationToken);
+            return this.PostAsJSon<List<PMSJobPossibleScenarioResponse>, PMSJobCheckListRequest>("api/v1/VesselPMSAPI/GetJobRequestLogs", request, cancellationToken);
         }
 
-        public Task<object> GetJobRequestPossibleScenarios(object request, CancellationToken cancellationToken)
+        public Task<List<PMSJobPossibleScenarioResponse>> GetJobRequestPossibleScenarios(PMSJobCheckListRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetJobRequestPossibleScenarios", request, cancellationToken);
+            return this.PostAsJSon<List<PMSJobPossibleScenarioResponse>, PMSJobCheckListRequest>("api/v1/VesselPMSAPI/GetJobRequestPossibleScenarios", request, cancellationToken);
         }
 
         public Task<List<string>> GetJobTechnicalApprovalControlRights(string jobId, CancellationToken cancellationToken)
@@ -538,9 +542,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<string>>("api/v1/VesselPMSAPI/GetJobTechnicalApprovalControlRights?jobId={0}", cancellationToken, QueryString.Value(jobId));
         }
 
-        public Task<object> GetJobtechnicalApprovalStatistics(object request, CancellationToken cancellationToken)
+        public Task<JobtechnicalApprovalStatResponse> GetJobtechnicalApprovalStatistics(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetJobtechnicalApprovalStatistics", request, cancellationToken);
+            return this.PostAsJSon<JobtechnicalApprovalStatResponse, object>("api/v1/VesselPMSAPI/GetJobtechnicalApprovalStatistics", request, cancellationToken);
         }
 
         public Task<List<LandedItemHistoryResponse>> GetLandedItemsHistory(LandedItemHistoryRequest request, CancellationToken cancellationToken)
@@ -603,14 +607,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<ComponentLastResetMeterReading>, object>("api/v1/VesselPMSAPI/GetLastMeterResetReadings", request, cancellationToken);
         }
 
-        public Task<object> GetLatestInventoryStockVerificationHistoryByLocation(object request, CancellationToken cancellationToken)
+        public Task<List<InventoryStockVerificationHistoryResponse>> GetLatestInventoryStockVerificationHistoryByLocation(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetLatestInventoryStockVerificationHistoryByLocation", request, cancellationToken);
+            return this.PostAsJSon<List<InventoryStockVerificationHistoryResponse>, object>("api/v1/VesselPMSAPI/GetLatestInventoryStockVerificationHistoryByLocation", request, cancellationToken);
         }
 
-        public Task<object> GetLatestInventoryStockVerificationHistoryDetail(object request, CancellationToken cancellationToken)
+        public Task<List<InventoryStockVerificationHistoryResponse>> GetLatestInventoryStockVerificationHistoryDetail(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetLatestInventoryStockVerificationHistoryDetail", request, cancellationToken);
+            return this.PostAsJSon<List<InventoryStockVerificationHistoryResponse>, object>("api/v1/VesselPMSAPI/GetLatestInventoryStockVerificationHistoryDetail", request, cancellationToken);
         }
 
         public Task<LatestWorkOrderRescheduleOfficeData> GetLatestWorkOrderAndRescheduleDataFromOffice(LatestWorkOrderRescheduleOfficeDataRequest request, CancellationToken cancellationToken)
@@ -638,9 +642,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<CertificatePreview>>("api/v1/VesselPMSAPI/GetLinkedInspectionDefectCOCDetails?dwoId={0}&vesselId={1}", cancellationToken, QueryString.Value(dwoId), QueryString.Value(vesselId));
         }
 
-        public Task<List<LinkedFindingForComponentResponse>> GetLinkedInspectionFindingsForComponent(object request, CancellationToken cancellationToken)
+        public Task<List<LinkedFindingForComponentResponse>> GetLinkedInspectionFindingsForComponent(LinkedFindingForComponentRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<LinkedFindingForComponentResponse>, object>("api/v1/VesselPMSAPI/GetLinkedInspectionFindingsForComponent", request, cancellationToken);
+            return this.PostAsJSon<List<LinkedFindingForComponentResponse>, LinkedFindingForComponentRequest>("api/v1/VesselPMSAPI/GetLinkedInspectionFindingsForComponent", request, cancellationToken);
         }
 
         public Task<List<LinkedDefectCorrectiveActionResponse>> GetLinkedWorkOrderHistory(LinkedModuleDetailRequest request, CancellationToken cancellationToken)
@@ -648,9 +652,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<LinkedDefectCorrectiveActionResponse>, LinkedModuleDetailRequest>("api/v1/VesselPMSAPI/GetLinkedWorkOrderHistory", request, cancellationToken);
         }
 
-        public Task<object> GetLinkedWorkOrderHistoryDetails(VesModuleAssociationDetail request, CancellationToken cancellationToken)
+        public Task<List<LinkedWorkPlanningDetailResponse>> GetLinkedWorkOrderHistoryDetails(VesModuleAssociationDetail request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, VesModuleAssociationDetail>("api/v1/VesselPMSAPI/GetLinkedWorkOrderHistoryDetails", request, cancellationToken);
+            return this.PostAsJSon<List<LinkedWorkPlanningDetailResponse>, VesModuleAssociationDetail>("api/v1/VesselPMSAPI/GetLinkedWorkOrderHistoryDetails", request, cancellationToken);
         }
 
         public Task<List<LinkedWorkOrderDetail>> GetLinkedWorkOrders(LinkedModuleDetailRequest request, CancellationToken cancellationToken)
@@ -753,9 +757,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<OfficeJobDescriptionResponse, OfficeJobDescriptionRequest>("api/v1/VesselPMSAPI/GetOfficeJobDescription", request, cancellationToken);
         }
 
-        public Task<object> GetOfficeKeyUserDetails(string vlk_id, CancellationToken cancellationToken)
+        public Task<List<OfficeKeyUserDetails>> GetOfficeKeyUserDetails(string vlk_id, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselPMSAPI/GetOfficeKeyUserDetails?vlk_id={0}", cancellationToken, QueryString.Value(vlk_id));
+            return this.Get<List<OfficeKeyUserDetails>>("api/v1/VesselPMSAPI/GetOfficeKeyUserDetails?vlk_id={0}", cancellationToken, QueryString.Value(vlk_id));
         }
 
         public Task<PagedResponse<List<OilGradeTypeDetail>>> GetOilGradeTypePagedService(CorePagedRequest<GetOilGradeTypePagedServiceRequest> pagedRequest, CancellationToken cancellationToken)
@@ -818,9 +822,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<PurchaseBasketResponse>>, object>("api/v1/VesselPMSAPI/GetPurchaseBasketList", pagedRequest, cancellationToken);
         }
 
-        public Task<object> GetReasonCodes(object request, CancellationToken cancellationToken)
+        public Task<List<ReasonCodeResponse>> GetReasonCodes(ReasonCodeRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetReasonCodes", request, cancellationToken);
+            return this.PostAsJSon<List<ReasonCodeResponse>, ReasonCodeRequest>("api/v1/VesselPMSAPI/GetReasonCodes", request, cancellationToken);
         }
 
         public Task<LandingFormDetail> GetReceiveFormDetail(string vesselId, string lfdId, CancellationToken cancellationToken)
@@ -883,9 +887,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<ReviseRescheduleHistory>>("api/v1/VesselPMSAPI/GetReviseRescheduleHistory?porRequestId={0}&pwoId={1}", cancellationToken, QueryString.Value(porRequestId), QueryString.Value(pwoId));
         }
 
-        public Task<object> GetRoundWOPlannedForDetails(object value, CancellationToken cancellationToken)
+        public Task<RoundWOPlannedForResponse> GetRoundWOPlannedForDetails(object value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselPMSAPI/GetRoundWOPlannedForDetails?value={0}", cancellationToken, QueryString.Value(value));
+            return this.Get<RoundWOPlannedForResponse>("api/v1/VesselPMSAPI/GetRoundWOPlannedForDetails?value={0}", cancellationToken, QueryString.Value(value));
         }
 
         public Task<RoundsReportWorkOrder> GetRoundsWODetailForReport(string vesselId, string workOrderId, CancellationToken cancellationToken)
@@ -1018,9 +1022,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<LubeOilSummaryDetail>>, object>("api/v1/VesselPMSAPI/GetVesselLubeOilSummaryDetail", searchRequest, CancellationToken.None);
         }
 
-        public Task<object> GetVesselWOPlannedForDetails(VesselPlannedForWODetailReq vesselPlannedForWODetailReq, CancellationToken cancellationToken)
+        public Task<List<VesselPlannedForWODetailRes>> GetVesselWOPlannedForDetails(VesselPlannedForWODetailReq vesselPlannedForWODetailReq, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, VesselPlannedForWODetailReq>("api/v1/VesselPMSAPI/GetVesselWOPlannedForDetails", vesselPlannedForWODetailReq, cancellationToken);
+            return this.PostAsJSon<List<VesselPlannedForWODetailRes>, VesselPlannedForWODetailReq>("api/v1/VesselPMSAPI/GetVesselWOPlannedForDetails", vesselPlannedForWODetailReq, cancellationToken);
         }
 
         public Task<PagedResponse<List<WorkBasketDetailResponse>>> GetVesselWorkBasketDetail(WorkBasketDetailRequest request, CancellationToken cancellationToken)
@@ -1028,9 +1032,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<WorkBasketDetailResponse>>, WorkBasketDetailRequest>("api/v1/VesselPMSAPI/GetVesselWorkBasketDetail", request, cancellationToken);
         }
 
-        public Task<object> GetVesselWorkOrderHistory(object request, CancellationToken cancellationToken)
+        public Task<List<WorkOrderHistoryResponse>> GetVesselWorkOrderHistory(WorkOrderHistoryRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetVesselWorkOrderHistory", request, cancellationToken);
+            return this.PostAsJSon<List<WorkOrderHistoryResponse>, WorkOrderHistoryRequest>("api/v1/VesselPMSAPI/GetVesselWorkOrderHistory", request, cancellationToken);
         }
 
         public Task<RescheduleActualDetails> GetWORescheduleActualDetails(string workOrderId, CancellationToken cancellationToken)
@@ -1078,9 +1082,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<WorkOrderRank>>("api/v1/VesselPMSAPI/GetWorkOrderHistoryRanksByHistoryId?workOrderHistoryId={0}", cancellationToken, QueryString.Value(workOrderHistoryId));
         }
 
-        public Task<WorkOrderRequiredFlagsResponse> GetWorkOrderPreviousCOWDetail(object request, CancellationToken cancellationToken)
+        public Task<WorkOrderRequiredFlagsResponse> GetWorkOrderPreviousCOWDetail(WorkOrderPreviousCOWDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<WorkOrderRequiredFlagsResponse, object>("api/v1/VesselPMSAPI/GetWorkOrderPreviousCOWDetail", request, cancellationToken);
+            return this.PostAsJSon<WorkOrderRequiredFlagsResponse, WorkOrderPreviousCOWDetailRequest>("api/v1/VesselPMSAPI/GetWorkOrderPreviousCOWDetail", request, cancellationToken);
         }
 
         public Task<List<RescheduleWorkOrderDetail>> GetWorkOrderReportPerformanceLog(string workOrderId, bool getActiveLogs, CancellationToken cancellationToken)
@@ -1088,9 +1092,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<RescheduleWorkOrderDetail>>("api/v1/VesselPMSAPI/GetWorkOrderReportPerformanceLog?workOrderId={0}&getActiveLogs={1}", cancellationToken, QueryString.Value(workOrderId), QueryString.Value(getActiveLogs));
         }
 
-        public Task<object> GetWorkOrderRequiredSpares(object request, CancellationToken cancellationToken)
+        public Task<List<WorkOrderRequiredSpareDetail>> GetWorkOrderRequiredSpares(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetWorkOrderRequiredSpares", request, cancellationToken);
+            return this.PostAsJSon<List<WorkOrderRequiredSpareDetail>, object>("api/v1/VesselPMSAPI/GetWorkOrderRequiredSpares", request, cancellationToken);
         }
 
         public Task<PagedResponse<List<PendingJobResponse>>> GetWorkOrderUpdatePendingList(object request, CancellationToken cancellationToken)
@@ -1098,9 +1102,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<PendingJobResponse>>, object>("api/v1/VesselPMSAPI/GetWorkOrderUpdatePendingList", request, cancellationToken);
         }
 
-        public Task<object> GetWorkOrdersToPostpone(object request, CancellationToken cancellationToken)
+        public Task<object> GetWorkOrdersToPostpone(PostponeBulkWorkOrderRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetWorkOrdersToPostpone", request, cancellationToken);
+            return this.PostAsJSon<object, PostponeBulkWorkOrderRequest>("api/v1/VesselPMSAPI/GetWorkOrdersToPostpone", request, cancellationToken);
         }
 
         public Task<UpdateResponse<List<ImportComponentDetail>>> ImportComponentDetails(object components, CancellationToken cancellationToken)
@@ -1108,9 +1112,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<UpdateResponse<List<ImportComponentDetail>>>("api/v1/VesselPMSAPI/ImportComponentDetails?components={0}", cancellationToken, QueryString.Value(components));
         }
 
-        public Task<object> ImportJobDetails(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<List<ImportJobDetail>>> ImportJobDetails(List<ImportJobDetail> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/ImportJobDetails", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<List<ImportJobDetail>>, List<ImportJobDetail>>("api/v1/VesselPMSAPI/ImportJobDetails", request, cancellationToken);
         }
 
         public Task<bool> IsOpeningStockAdded(string vesselId, CancellationToken cancellationToken)
@@ -1123,9 +1127,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/VesselPMSAPI/IsVesselLubeOilSetupCompleted?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<UpdateResponse<bool>> MapBelvitoCatalogueItemAndInventory(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> MapBelvitoCatalogueItemAndInventory(MapBelvitoCatalogueItemInventoryRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/MapBelvitoCatalogueItemAndInventory", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, MapBelvitoCatalogueItemInventoryRequest>("api/v1/VesselPMSAPI/MapBelvitoCatalogueItemAndInventory", request, cancellationToken);
         }
 
         public Task<UpdateResponse<List<JobComponentMappingDetail>>> MapComponentsToJobs(object request, CancellationToken cancellationToken)
@@ -1168,9 +1172,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<RoundsReportWorkOrder>, object>(string.Format("api/v1/VesselPMSAPI/ReportRoundWorkOrder?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveBlockedSpareDetails(BlockedSpareDetailRequest request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<List<WorkOrderRequiredSpareDetail>>> SaveBlockedSpareDetails(BlockedSpareDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, BlockedSpareDetailRequest>("api/v1/VesselPMSAPI/SaveBlockedSpareDetails", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<List<WorkOrderRequiredSpareDetail>>, BlockedSpareDetailRequest>("api/v1/VesselPMSAPI/SaveBlockedSpareDetails", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> SaveCOWClosureDetails(COWClosureRequest request, CancellationToken cancellationToken)
@@ -1183,9 +1187,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, List<COWPendingToInformDutyOfficerResponse>>("api/v1/VesselPMSAPI/SaveCOWPendingToInformDutyOfficerDetail", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> SaveCheckListAndVesselMapping(object response, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveCheckListAndVesselMapping(PMSJobCheckListResponse response, CancellationToken cancellationToken)
         {
-            return this.Get<UpdateResponse<bool>>("api/v1/VesselPMSAPI/SaveCheckListAndVesselMapping?response={0}", cancellationToken, QueryString.Value(response));
+            return this.PostAsJSon<UpdateResponse<bool>, PMSJobCheckListResponse>("api/v1/VesselPMSAPI/SaveCheckListAndVesselMapping", response, cancellationToken);
         }
 
         public Task<UpdateResponse<List<SearchPartResponse>>> SaveDefectLinkedSpares(RequiredSpareRequest request, bool value, CancellationToken cancellationToken)
@@ -1243,9 +1247,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<SpareSerialNumberDetailResponse>, SpareSerialNumberDetailResponse>(string.Format("api/v1/VesselPMSAPI/SaveSpareUniqueIdentifierDetails?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> SaveSpareValidationFromMarketplaceLog(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveSpareValidationFromMarketplaceLog(SpareValidationFromMarketplaceLogRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/SaveSpareValidationFromMarketplaceLog", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, SpareValidationFromMarketplaceLogRequest>("api/v1/VesselPMSAPI/SaveSpareValidationFromMarketplaceLog", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> SaveVesParticularExtraInfoDetails(List<SaveVesParticularExtraInfoRequest> request, CancellationToken cancellationToken)

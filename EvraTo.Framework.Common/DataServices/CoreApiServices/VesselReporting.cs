@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.Document;
 using EvraTo.Contracts.Custom.Reporting;
 using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.Reporting;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
 
@@ -20,9 +21,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<VesselReport> ExportVesselReport(object reportDetails, CancellationToken cancellationToken)
+        public Task<VesselReport> ExportVesselReport(VesselReportDetails reportDetails, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<VesselReport, object>("api/v1/VesselReporting/ExportVesselReport", reportDetails, cancellationToken);
+            return this.PostAsJSon<VesselReport, VesselReportDetails>("api/v1/VesselReporting/ExportVesselReport", reportDetails, cancellationToken);
         }
 
         public Task<object> ExportVesselReportForMerge(MergeReportRequest request, CancellationToken cancellationToken)

@@ -21,6 +21,7 @@ using EvraTo.Contracts.Custom.Marine;
 using EvraTo.Contracts.Custom.PcInventory;
 using EvraTo.Contracts.Custom.Performance;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
+using EvraTo.Contracts.Custom.Requisition;
 using EvraTo.Contracts.Custom.Risk_Assessment;
 using EvraTo.Contracts.Custom.Security;
 using EvraTo.Contracts.Custom.Vessel;
@@ -46,14 +47,30 @@ using EvraTo.DataServices.Shared.Enumerations.VoyageReporting;
 using EvraTo.DataServices.Shared.Models.Common;
 using EvraTo.DataServices.Shared.QueryConfiguration;
 using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.DefectManager;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.Document;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.EntityPurchasing;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.HazardousOccurrences;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.Inspections;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.Replication;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.Vessel;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.VoyageReporting;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Accounts;
+using EvraTo.Framework.Common.Model.BaseContracts;
 using EvraTo.Framework.Common.Model.Common;
+using EvraTo.Framework.Common.Model.Contact;
 using EvraTo.Framework.Common.Model.Crew;
 using EvraTo.Framework.Common.Model.Dashboards.TechnicalManager;
+using EvraTo.Framework.Common.Model.Document;
+using EvraTo.Framework.Common.Model.DocumentAPI;
+using EvraTo.Framework.Common.Model.Eform;
 using EvraTo.Framework.Common.Model.EngineLogBook;
+using EvraTo.Framework.Common.Model.Grids.BaseRequest;
 using EvraTo.Framework.Common.Model.Marine;
+using EvraTo.Framework.Common.Model.Marine.CertificatesOnVessel;
 using EvraTo.Framework.Common.Model.Marine.Common;
 using EvraTo.Framework.Common.Model.Marine.EngineLogBook;
 using EvraTo.Framework.Common.Model.Marine.InspectionManager;
@@ -64,11 +81,14 @@ using EvraTo.Framework.Common.Model.Marine.Shared;
 using EvraTo.Framework.Common.Model.Marine.VesselComponentPerformance;
 using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
 using EvraTo.Framework.Common.Model.MetaData;
+using EvraTo.Framework.Common.Model.PlannedMaintenance;
 using EvraTo.Framework.Common.Model.Port;
+using EvraTo.Framework.Common.Model.PortWeather;
 using EvraTo.Framework.Common.Model.Purchasing;
 using EvraTo.Framework.Common.Model.SalesOrder;
 using EvraTo.Framework.Common.Model.VChat;
 using EvraTo.Framework.Common.Model.VLink;
+using EvraTo.Framework.Common.Model.Vessel;
 using EvraTo.Framework.Common.Model.VesselDetails;
 using EvraTo.Framework.Common.Model.VesselENVMAN;
 using EvraTo.Framework.Common.Model.VesselSharedService;
@@ -218,9 +238,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<PortCallLocationDetail>, PortCallLocationDetail>("api/v1/VesselAPI/CheckForExistingPortCall", entity, cancellationToken);
         }
 
-        public Task<bool> CheckIfChildComponentsExist(object request, CancellationToken cancellationToken)
+        public Task<bool> CheckIfChildComponentsExist(CheckIfChildComponentsExistRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/VesselAPI/CheckIfChildComponentsExist", request, cancellationToken);
+            return this.PostAsJSon<bool, CheckIfChildComponentsExistRequest>("api/v1/VesselAPI/CheckIfChildComponentsExist", request, cancellationToken);
         }
 
         public Task<bool> CheckIsDischargeAutoApproval(object discharge, CancellationToken cancellationToken)
@@ -293,9 +313,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, EngineLogDetailsRequest>("api/v1/VesselAPI/CompleteEngineLogBook", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> CopyEformHistory(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> CopyEformHistory(CopyEformHistoryRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/CopyEformHistory", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, CopyEformHistoryRequest>("api/v1/VesselAPI/CopyEformHistory", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> CopyPreviousInspectionDetails(CopyPreviousInspectionDetailRequest request, CancellationToken cancellationToken)
@@ -328,9 +348,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, DeleteDefectTaskRequest>("api/v1/VesselAPI/DeleteDefectTask", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> DeleteEformById(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> DeleteEformById(DeleteEformByIdRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/DeleteEformById", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, DeleteEformByIdRequest>("api/v1/VesselAPI/DeleteEformById", request, cancellationToken);
         }
 
         public Task<UpdateResponse<FindingActionLite>> DeleteFindingAction(FindingActionLite selectedAction, CancellationToken cancellationToken)
@@ -548,9 +568,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<InsuranceClaimActions>>("api/v1/VesselAPI/GetAllActionsByClaimId?id={0}", cancellationToken, QueryString.Value(id));
         }
 
-        public Task<object> GetAllCertificateDetailsByVesselIds(object vesselIds, CancellationToken cancellationToken)
+        public Task<List<CertificateDetailsByVesselIdsResponse>> GetAllCertificateDetailsByVesselIds(CertificateDetailsByVesselIdsRequest vesselIds, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetAllCertificateDetailsByVesselIds?vesselIds={0}", cancellationToken, QueryString.Value(vesselIds));
+            return this.PostAsJSon<List<CertificateDetailsByVesselIdsResponse>, CertificateDetailsByVesselIdsRequest>("api/v1/VesselAPI/GetAllCertificateDetailsByVesselIds", vesselIds, cancellationToken);
         }
 
         public Task<object> GetAllCertificatesOnVesselDetails(CancellationToken cancellationToken)
@@ -723,9 +743,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/VesselAPI/GetCbmThresholdByTask?jobClassId={0}", cancellationToken, QueryString.Value(jobClassId));
         }
 
-        public Task<CertificateReportWorkOrder> GetCertficateWODetailForReport(object request, CancellationToken cancellationToken)
+        public Task<CertificateReportWorkOrder> GetCertficateWODetailForReport(GetCertficateWODetailForReportRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<CertificateReportWorkOrder, object>("api/v1/VesselAPI/GetCertficateWODetailForReport", request, cancellationToken);
+            return this.PostAsJSon<CertificateReportWorkOrder, GetCertficateWODetailForReportRequest>("api/v1/VesselAPI/GetCertficateWODetailForReport", request, cancellationToken);
         }
 
         public Task<CertificateReportWorkOrder> GetCertficateWorkOrderHistory(object request, CancellationToken cancellationToken)
@@ -733,9 +753,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<CertificateReportWorkOrder, object>("api/v1/VesselAPI/GetCertficateWorkOrderHistory", request, cancellationToken);
         }
 
-        public Task<object> GetCertificatesOnVesselDetailById(object scdId, CancellationToken cancellationToken)
+        public Task<CertificatesOnVesselDetailsResponse> GetCertificatesOnVesselDetailById(object scdId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetCertificatesOnVesselDetailById?scdId={0}", cancellationToken, QueryString.Value(scdId));
+            return this.Get<CertificatesOnVesselDetailsResponse>("api/v1/VesselAPI/GetCertificatesOnVesselDetailById?scdId={0}", cancellationToken, QueryString.Value(scdId));
         }
 
         public Task<RENTEVIADetail> GetChangeOverHoursDetail(object request, CancellationToken cancellationToken)
@@ -808,9 +828,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<ComponentHierarchyResponse>, GetComponentHierarchyRequest>("api/v1/VesselAPI/GetComponentHierarchy", request, cancellationToken);
         }
 
-        public Task<object> GetComponentParameter(string systemAreaId, CancellationToken cancellationToken)
+        public Task<List<ComponentParameter>> GetComponentParameter(string systemAreaId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetComponentParameter?systemAreaId={0}", cancellationToken, QueryString.Value(systemAreaId));
+            return this.Get<List<ComponentParameter>>("api/v1/VesselAPI/GetComponentParameter?systemAreaId={0}", cancellationToken, QueryString.Value(systemAreaId));
         }
 
         public Task<List<DefaultHomePortResponse>> GetComponentPurchaseDetail(ComponentPurchaseDetailRequest request, CancellationToken cancellationToken)
@@ -948,9 +968,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<CrewWorkHistoryResponse>>, CorePagedRequest<CrewWorkHistoryResquest>>("api/v1/VesselAPI/GetCrewWorkHistoryDetail", request, cancellationToken);
         }
 
-        public Task<object> GetCurrentMappedFleetByVesId(string vesselId, CancellationToken cancellationToken)
+        public Task<VesselCurrentFleetDetails> GetCurrentMappedFleetByVesId(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetCurrentMappedFleetByVesId?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<VesselCurrentFleetDetails>("api/v1/VesselAPI/GetCurrentMappedFleetByVesId?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
         public Task<VesselNonTradingPeriodDetail> GetCurrentNonTradingPeriodDetail(object id, CancellationToken cancellationToken)
@@ -958,9 +978,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<VesselNonTradingPeriodDetail>("api/v1/VesselAPI/GetCurrentNonTradingPeriodDetail?id={0}", cancellationToken, QueryString.Value(id));
         }
 
-        public Task<List<SalesOrderTrackerDetailsResponse>> GetCustomerContactDetails(object request, CancellationToken cancellationToken)
+        public Task<List<SalesOrderTrackerDetailsResponse>> GetCustomerContactDetails(CustomerContactRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<SalesOrderTrackerDetailsResponse>, object>("api/v1/VesselAPI/GetCustomerContactDetails", request, cancellationToken);
+            return this.PostAsJSon<List<SalesOrderTrackerDetailsResponse>, CustomerContactRequest>("api/v1/VesselAPI/GetCustomerContactDetails", request, cancellationToken);
         }
 
         public Task<List<Lookup>> GetDangerousGoodsType(CancellationToken cancellationToken)
@@ -968,9 +988,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/VesselAPI/GetDangerousGoodsType", cancellationToken);
         }
 
-        public Task<object> GetDangerousGoodsTypeWithParentId(List<string> items, CancellationToken cancellationToken)
+        public Task<List<DangerousGoodsType>> GetDangerousGoodsTypeWithParentId(List<string> items, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, List<string>>("api/v1/VesselAPI/GetDangerousGoodsTypeWithParentId", items, cancellationToken);
+            return this.PostAsJSon<List<DangerousGoodsType>, List<string>>("api/v1/VesselAPI/GetDangerousGoodsTypeWithParentId", items, cancellationToken);
         }
 
         public Task<List<RiskAssessmentDetail>> GetDefaultRiskAssesmentDetail(object request, CancellationToken cancellationToken)
@@ -1123,19 +1143,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<DischargeTanksCapacity>("api/v1/VesselAPI/GetDischargeTanksCapacity?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> GetDocManFileDetails(string dmfId, CancellationToken cancellationToken)
+        public Task<DocManFileDetails> GetDocManFileDetails(string dmfId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetDocManFileDetails?dmfId={0}", cancellationToken, QueryString.Value(dmfId));
+            return this.Get<DocManFileDetails>("api/v1/VesselAPI/GetDocManFileDetails?dmfId={0}", cancellationToken, QueryString.Value(dmfId));
         }
 
-        public Task<object> GetDocManLinkedDefectWODetail(string dmfId, CancellationToken cancellationToken)
+        public Task<List<DocManLinkedDefectWODetailResponse>> GetDocManLinkedDefectWODetail(string dmfId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetDocManLinkedDefectWODetail?dmfId={0}", cancellationToken, QueryString.Value(dmfId));
+            return this.Get<List<DocManLinkedDefectWODetailResponse>>("api/v1/VesselAPI/GetDocManLinkedDefectWODetail?dmfId={0}", cancellationToken, QueryString.Value(dmfId));
         }
 
-        public Task<List<WorkOrderHistoryDocument>> GetDocumentsByPwoId(object request, CancellationToken cancellationToken)
+        public Task<List<WorkOrderHistoryDocument>> GetDocumentsByPwoId(GetDocumentsByPwoIdRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<WorkOrderHistoryDocument>, object>("api/v1/VesselAPI/GetDocumentsByPwoId", request, cancellationToken);
+            return this.PostAsJSon<List<WorkOrderHistoryDocument>, GetDocumentsByPwoIdRequest>("api/v1/VesselAPI/GetDocumentsByPwoId", request, cancellationToken);
         }
 
         public Task<List<DrillCampaignHistoryDetail>> GetDrillDetailToMapForELBRemark(object request, CancellationToken cancellationToken)
@@ -1153,9 +1173,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<InspectionsDueSummary>, object>("api/v1/VesselAPI/GetDueInspectionsByVesselIds", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> GetDuplicateSpareDetail(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> GetDuplicateSpareDetail(DuplicateSpareDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/GetDuplicateSpareDetail", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, DuplicateSpareDetailRequest>("api/v1/VesselAPI/GetDuplicateSpareDetail", request, cancellationToken);
         }
 
         public Task<List<ELBAuditLogResponse>> GetELBAuditLogs(ELBAuditLogRequest request, CancellationToken cancellationToken)
@@ -1333,9 +1353,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<VesselInventoryLocationDetail>, GetExistingMappedLocationsRequest>("api/v1/VesselAPI/GetExistingMappedLocations", request, cancellationToken);
         }
 
-        public Task<object> GetFairplayVesselDetail(string vesselId, CancellationToken cancellationToken)
+        public Task<FairplayVesselDetail> GetFairplayVesselDetail(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetFairplayVesselDetail?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<FairplayVesselDetail>("api/v1/VesselAPI/GetFairplayVesselDetail?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
         public Task<FindingActionLite> GetFindingActionById(string actionId, CancellationToken cancellationToken)
@@ -1563,9 +1583,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<InspectionFindingSummary>, GetInspectionFindingsByVesselIdsRequest>("api/v1/VesselAPI/GetInspectionFindingsByVesselIds", request, cancellationToken);
         }
 
-        public Task<List<InspectionMaintainerAttributeDetail>> GetInspectionIsmCodeByViqId(string viqId, CancellationToken cancellationToken)
+        public Task<List<InspectionIsmCodeResponse>> GetInspectionIsmCodeByViqId(string viqId, CancellationToken cancellationToken)
         {
-            return this.Get<List<InspectionMaintainerAttributeDetail>>("api/v1/VesselAPI/GetInspectionIsmCodeByViqId?viqId={0}", cancellationToken, QueryString.Value(viqId));
+            return this.Get<List<InspectionIsmCodeResponse>>("api/v1/VesselAPI/GetInspectionIsmCodeByViqId?viqId={0}", cancellationToken, QueryString.Value(viqId));
         }
 
         public Task<List<InspectionsDueSummary>> GetInspectionLandingPageSummariesForFleetsPaged(object request, CancellationToken cancellationToken)
@@ -1783,14 +1803,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<LocationPartDetail>>("api/v1/VesselAPI/GetInventoryByLocationId?pltId={0}", cancellationToken, QueryString.Value(pltId));
         }
 
-        public Task<object> GetInventoryDetail(object vivId, CancellationToken cancellationToken)
+        public Task<InventoryDetail> GetInventoryDetail(object vivId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetInventoryDetail?vivId={0}", cancellationToken, QueryString.Value(vivId));
+            return this.Get<InventoryDetail>("api/v1/VesselAPI/GetInventoryDetail?vivId={0}", cancellationToken, QueryString.Value(vivId));
         }
 
-        public Task<object> GetInventoryDetailByVivId(object vivId, CancellationToken cancellationToken)
+        public Task<InventoryDetail> GetInventoryDetailByVivId(object vivId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetInventoryDetailByVivId?vivId={0}", cancellationToken, QueryString.Value(vivId));
+            return this.Get<InventoryDetail>("api/v1/VesselAPI/GetInventoryDetailByVivId?vivId={0}", cancellationToken, QueryString.Value(vivId));
         }
 
         public Task<PagedResponse<List<MoveSpareSearchResponse>>> GetInventoryForLocation(CorePagedRequest<MoveSpareSearchRequest> corePagedRequest, CancellationToken cancellationToken)
@@ -2143,9 +2163,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<UserMenuItem>, GetNavigationTreeTopLevelRequest>("api/v1/VesselAPI/GetNavigationTreeTopLevel", request, cancellationToken);
         }
 
-        public Task<VesselNonTradingPeriodDetail> GetNextDryDockIWSDetail(object request, CancellationToken cancellationToken)
+        public Task<VesselNonTradingPeriodDetail> GetNextDryDockIWSDetail(SurveyAndServiceDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<VesselNonTradingPeriodDetail, object>("api/v1/VesselAPI/GetNextDryDockIWSDetail", request, cancellationToken);
+            return this.PostAsJSon<VesselNonTradingPeriodDetail, SurveyAndServiceDetailRequest>("api/v1/VesselAPI/GetNextDryDockIWSDetail", request, cancellationToken);
         }
 
         public Task<string> GetNextInspectionFindingRefNumber(object inspectionId, CancellationToken cancellationToken)
@@ -2333,9 +2353,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<BreaksAndBadWeatherDetail>("api/v1/VesselAPI/GetPortCallDelay?posId={0}", cancellationToken, QueryString.Value(posId));
         }
 
-        public Task<PortCallHeaderDetail> GetPortCallHeaderDetail(object request, CancellationToken cancellationToken)
+        public Task<PortCallHeaderDetail> GetPortCallHeaderDetail(GetPortCallHeaderDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PortCallHeaderDetail, object>("api/v1/VesselAPI/GetPortCallHeaderDetail", request, cancellationToken);
+            return this.PostAsJSon<PortCallHeaderDetail, GetPortCallHeaderDetailRequest>("api/v1/VesselAPI/GetPortCallHeaderDetail", request, cancellationToken);
         }
 
         public Task<object> GetPortCallPendingAlertDetails(string vesselId, CancellationToken cancellationToken)
@@ -2393,9 +2413,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<SelectedSectionInspectionDetail>, object>("api/v1/VesselAPI/GetPreviousInspectionsForSelectedTemplateSection", request, cancellationToken);
         }
 
-        public Task<PagedResponse<List<ProjectLookupSearchResponse>>> GetProjectLookupSearch(object searchRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<ProjectLookupSearchResponse>>> GetProjectLookupSearch(ProjectLookupSearchRequest searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PagedResponse<List<ProjectLookupSearchResponse>>, object>("api/v1/VesselAPI/GetProjectLookupSearch", searchRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<ProjectLookupSearchResponse>>, ProjectLookupSearchRequest>("api/v1/VesselAPI/GetProjectLookupSearch", searchRequest, cancellationToken);
         }
 
         public Task<List<IncidentStatusAnalysis>> GetPscGroupCodes(CancellationToken cancellationToken)
@@ -2553,9 +2573,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<ReportWorkdoneDetailList>>("api/v1/VesselAPI/GetReportWorkDoneList?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> GetReportedDefectWOForPreview(object request, CancellationToken cancellationToken)
+        public Task<object> GetReportedDefectWOForPreview(GetReportedDefectWOForPreviewRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetReportedDefectWOForPreview", request, cancellationToken);
+            return this.PostAsJSon<object, GetReportedDefectWOForPreviewRequest>("api/v1/VesselAPI/GetReportedDefectWOForPreview", request, cancellationToken);
         }
 
         public Task<ReportedWorkOrderDetail> GetReportedWODetail(GetReportedWODetailRequest request, CancellationToken cancellationToken)
@@ -2618,9 +2638,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<HazardsDetail>>("api/v1/VesselAPI/GetRiskAssessmentHazardDetail?riskAssessmentVesselId={0}", cancellationToken, QueryString.Value(riskAssessmentVesselId));
         }
 
-        public Task<List<RiskRatingDetail>> GetRiskRatingDetail(object req, CancellationToken cancellationToken)
+        public Task<List<InspectionIsmCodeResponse>> GetRiskRatingDetail(object req, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<RiskRatingDetail>, object>("api/v1/VesselAPI/GetRiskRatingDetail", req, cancellationToken);
+            return this.PostAsJSon<List<InspectionIsmCodeResponse>, object>("api/v1/VesselAPI/GetRiskRatingDetail", req, cancellationToken);
         }
 
         public Task<List<RiskTypeDetail>> GetRiskTypeDetail(CancellationToken cancellationToken)
@@ -2633,14 +2653,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<RoundsJobParameter>, RoundsScheduleTaskRequest>("api/v1/VesselAPI/GetRoundJobHistoryParameter", request, cancellationToken);
         }
 
-        public Task<List<UnplannedWorkOrderDetail>> GetRoundJobHistorySWO(object request, CancellationToken cancellationToken)
+        public Task<List<UnplannedWorkOrderDetail>> GetRoundJobHistorySWO(GetRoundJobHistorySWORequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<UnplannedWorkOrderDetail>, object>("api/v1/VesselAPI/GetRoundJobHistorySWO", request, cancellationToken);
+            return this.PostAsJSon<List<UnplannedWorkOrderDetail>, GetRoundJobHistorySWORequest>("api/v1/VesselAPI/GetRoundJobHistorySWO", request, cancellationToken);
         }
 
-        public Task<List<RoundsJobParameter>> GetRoundJobParameter(object request, CancellationToken cancellationToken)
+        public Task<List<RoundsJobParameter>> GetRoundJobParameter(GetRoundJobParameterRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<RoundsJobParameter>, object>("api/v1/VesselAPI/GetRoundJobParameter", request, cancellationToken);
+            return this.PostAsJSon<List<RoundsJobParameter>, GetRoundJobParameterRequest>("api/v1/VesselAPI/GetRoundJobParameter", request, cancellationToken);
         }
 
         public Task<PagedResponse<List<RoundScheduleTaskHistoryResponse>>> GetRoundScheduleTaskHistoryDetail(CorePagedRequest<RoundScheduleTaskHistoryRequest> corePagedRequest, CancellationToken cancellationToken)
@@ -2688,9 +2708,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<InspectionOmvScreeningLite>("api/v1/VesselAPI/GetScreeningDetailForOmvInspection?inspectionId={0}", cancellationToken, QueryString.Value(inspectionId));
         }
 
-        public Task<object> GetSeaPassages(object request, CancellationToken cancellationToken)
+        public Task<object> GetSeaPassages(GetSeaPassageReportsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetSeaPassages", request, cancellationToken);
+            return this.PostAsJSon<object, GetSeaPassageReportsRequest>("api/v1/VesselAPI/GetSeaPassages", request, cancellationToken);
         }
 
         public Task<VesselInspectionTemplateDetail> GetSectionDetailForAddVesselTemplate(string templateId, CancellationToken cancellationToken)
@@ -2708,9 +2728,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<SectionHierarchyResponse>>("api/v1/VesselAPI/GetSectionHierarchyList?reportRatingId={0}", cancellationToken, QueryString.Value(reportRatingId));
         }
 
-        public Task<object> GetSectionImageDetail(object request, CancellationToken cancellationToken)
+        public Task<List<InspectionSectionPhotographDetail>> GetSectionImageDetail(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetSectionImageDetail", request, cancellationToken);
+            return this.PostAsJSon<List<InspectionSectionPhotographDetail>, object>("api/v1/VesselAPI/GetSectionImageDetail", request, cancellationToken);
         }
 
         public Task<PortActivityDetails> GetSelectedPortCallDetail(string posId, CancellationToken cancellationToken)
@@ -3138,9 +3158,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<VesselAttributeDetail>, GetVesselAttributeDetailRequest>("api/v1/VesselAPI/GetVesselAttributeDetail", request, cancellationToken);
         }
 
-        public Task<List<VesselAttributeLookupResponse>> GetVesselAttributeLookup(object request, CancellationToken cancellationToken)
+        public Task<List<VesselAttributeLookupResponse>> GetVesselAttributeLookup(VesselAttributeLookupRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<VesselAttributeLookupResponse>, object>("api/v1/VesselAPI/GetVesselAttributeLookup", request, cancellationToken);
+            return this.PostAsJSon<List<VesselAttributeLookupResponse>, VesselAttributeLookupRequest>("api/v1/VesselAPI/GetVesselAttributeLookup", request, cancellationToken);
         }
 
         public Task<List<VesselAuditLogDetail>> GetVesselAuditLogDetail(VesselAuditLogRequest request, CancellationToken cancellationToken)
@@ -3313,9 +3333,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<VesselInspectionOfficeReviewerDetail>>("api/v1/VesselAPI/GetVesselInspectionOfficeReviewerDetail?inspectionId={0}", cancellationToken, QueryString.Value(inspectionId));
         }
 
-        public Task<PagedResponse<List<Lookup>>> GetVesselInventoryLocations(object pagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<Lookup>>> GetVesselInventoryLocations(CorePagedRequest<GetVesselInventoryLocationsRequest> pagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PagedResponse<List<Lookup>>, object>("api/v1/VesselAPI/GetVesselInventoryLocations", pagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<Lookup>>, CorePagedRequest<GetVesselInventoryLocationsRequest>>("api/v1/VesselAPI/GetVesselInventoryLocations", pagedRequest, cancellationToken);
         }
 
         public Task<string> GetVesselJobDescription(string jobId, CancellationToken cancellationToken)
@@ -3533,9 +3553,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<VoyageLandingPageDetails>, GetVoyageLandingPageDetailRequest>("api/v1/VesselAPI/GetVoyageLandingPageDetail", request, cancellationToken);
         }
 
-        public Task<List<string>> GetVoyageReportingControlRights(object request, CancellationToken cancellationToken)
+        public Task<List<string>> GetVoyageReportingControlRights(GetVoyageReportingControlRightsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<string>, object>("api/v1/VesselAPI/GetVoyageReportingControlRights", request, cancellationToken);
+            return this.PostAsJSon<List<string>, GetVoyageReportingControlRightsRequest>("api/v1/VesselAPI/GetVoyageReportingControlRights", request, cancellationToken);
         }
 
         public Task<DefectDetail> GetWODetailForReportDefect(string defectWorkOrderId, CancellationToken cancellationToken)
@@ -3553,9 +3573,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<WorkOrderRescheduleHeaderDetail>("api/v1/VesselAPI/GetWORescheduleHeaderDetail?workOrderId={0}", cancellationToken, QueryString.Value(workOrderId));
         }
 
-        public Task<object> GetWOResponsibilityDetails(string workOrderId, CancellationToken cancellationToken)
+        public Task<WorkOrderResponsibilityDetail> GetWOResponsibilityDetails(string workOrderId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetWOResponsibilityDetails?workOrderId={0}", cancellationToken, QueryString.Value(workOrderId));
+            return this.Get<WorkOrderResponsibilityDetail>("api/v1/VesselAPI/GetWOResponsibilityDetails?workOrderId={0}", cancellationToken, QueryString.Value(workOrderId));
         }
 
         public Task<WorkOrderSparePartDetail> GetWOSparePartDetail(object vivId, CancellationToken cancellationToken)
@@ -4143,9 +4163,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SavePortEvent?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SavePortEventAndRobDetails(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<PortEventDetails>> SavePortEventAndRobDetails(PortEventDetails entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SavePortEventAndRobDetails?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<PortEventDetails>, PortEventDetails>(string.Format("api/v1/VesselAPI/SavePortEventAndRobDetails?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<UpdateResponse<PortInadequacies>> SavePortInadequaciesDetails(PortInadequacies entity, bool value, CancellationToken cancellationToken)
@@ -4178,9 +4198,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.SaveSTSparePartDetail(request, default(bool), cancellationToken);
         }
 
-        public Task<object> SaveSeaPassageActivity(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<PosList>> SaveSeaPassageActivity(PosList entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveSeaPassageActivity?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<PosList>, PosList>(string.Format("api/v1/VesselAPI/SaveSeaPassageActivity?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<UpdateResponse<SewageDischargeDetail>> SaveSewageDischargeDetail(SewageDischargeDetail entity, bool value, CancellationToken cancellationToken)
@@ -4383,9 +4403,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVoyage?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveVoyageSetupDetails(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<VoyageSetupDetails>> SaveVoyageSetupDetails(VoyageSetupDetails entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVoyageSetupDetails?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<VoyageSetupDetails>, VoyageSetupDetails>(string.Format("api/v1/VesselAPI/SaveVoyageSetupDetails?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> SaveWorkOrderResponsibility(object entity, CancellationToken cancellationToken)
@@ -4498,9 +4518,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<ChangeDefectDueDate>, ChangeDefectDueDate>(string.Format("api/v1/VesselAPI/UpdateDefectDueDate?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<bool> UpdateFutureEventsForPortCall(object request, CancellationToken cancellationToken)
+        public Task<bool> UpdateFutureEventsForPortCall(UpdateFutureEventsForPortCallRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/VesselAPI/UpdateFutureEventsForPortCall", request, cancellationToken);
+            return this.PostAsJSon<bool, UpdateFutureEventsForPortCallRequest>("api/v1/VesselAPI/UpdateFutureEventsForPortCall", request, cancellationToken);
         }
 
         public Task<UpdateResponse<MaintenanceJob>> UpdateJobSystemArea(UpdateJobSystemAreaRequest request, CancellationToken cancellationToken)

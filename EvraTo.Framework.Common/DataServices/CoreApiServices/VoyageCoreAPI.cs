@@ -6,6 +6,7 @@ using EvraTo.Contracts.Custom.Common;
 using EvraTo.Contracts.Custom.VoyageReporting;
 using EvraTo.DataServices.Shared.Contracts.VoyageReporting;
 using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
@@ -32,9 +33,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<VoyageSetupValidationDetails>("api/v1/VoyageAPI/GetAwaitingConfirmationsOnPortCallForVessel?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> GetBreakInPassagesList(object request, CancellationToken cancellationToken)
+        public Task<List<LinkedBreakInPassageWithComponentResponse>> GetBreakInPassagesList(LinkedBreakInPassageWithComponentRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VoyageAPI/GetBreakInPassagesList", request, cancellationToken);
+            return this.PostAsJSon<List<LinkedBreakInPassageWithComponentResponse>, LinkedBreakInPassageWithComponentRequest>("api/v1/VoyageAPI/GetBreakInPassagesList", request, cancellationToken);
         }
 
         public Task<List<PortcallHeaderDetailResponse>> GetLinkedPortCallBreakDetails(LinkedModuleDetailRequest request, CancellationToken cancellationToken)

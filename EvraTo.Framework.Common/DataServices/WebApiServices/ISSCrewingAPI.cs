@@ -3,6 +3,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.Crew;
 using EvraTo.Contracts.Custom.OfficeSafetyAnalysis;
+using EvraTo.Contracts.Custom.Reports;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
@@ -10,6 +11,8 @@ using EvraTo.DataServices.Shared.Contracts.Crew;
 using EvraTo.Framework.Common.Model.Crew;
 using EvraTo.Framework.Common.Model.CrewCompliance;
 using EvraTo.Framework.Common.Model.CrewFly2c;
+using EvraTo.Framework.Common.Model.Email;
+using EvraTo.Framework.Common.Model.ManageActivity;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
@@ -21,12 +24,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSCrewingAPI/CheckCrewExpenseAccountExists
         /// </summary>
-        Task<List<CrewAssignmentDetails>> CheckCrewExpenseAccountExists(object request, CancellationToken cancellationToken);
+        Task<List<CrewAssignmentDetails>> CheckCrewExpenseAccountExists(CrewExpenseBankAccountSearchRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSCrewingAPI/CheckIsExpensePayrolCardAvailable
         /// </summary>
-        Task<List<CrewAssignmentDetails>> CheckIsExpensePayrolCardAvailable(object request, CancellationToken cancellationToken);
+        Task<List<CrewAssignmentDetails>> CheckIsExpensePayrolCardAvailable(CrewExpenseBankPaymentCardSearchRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSCrewingAPI/CopyComplianceTemplateDetails
@@ -186,7 +189,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSCrewingAPI/GetOnBoardMissingChecklistDetailsByPoolId
         /// </summary>
-        Task<object> GetOnBoardMissingChecklistDetailsByPoolId(object request, CancellationToken cancellationToken);
+        Task<List<OnBoardMissingChecklistDetail>> GetOnBoardMissingChecklistDetailsByPoolId(OnBoardMissingChecklistDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSCrewingAPI/GetPayScaleHeaderItemsDetails
@@ -246,7 +249,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSCrewingAPI/SavePortAirportMappedDetails
         /// </summary>
-        Task<bool> SavePortAirportMappedDetails(object savePortAirportMappedRequest, CancellationToken cancellationToken);
+        Task<bool> SavePortAirportMappedDetails(SavePortAirportMappedRequest savePortAirportMappedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSCrewingAPI/SearchCrewFormTemplates

@@ -1,8 +1,12 @@
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.General;
 using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.Framework.Common.Model.DocumentAPI;
 using EvraTo.Framework.Common.Model.DocumentManager;
+using EvraTo.Framework.Common.Model.Marine.Common;
+using EvraTo.Framework.Common.Model.Marine.Shared;
 using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
@@ -15,7 +19,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSDocumentManagerAPI/DeleteDocumentManagerFolderHierarchy
         /// </summary>
-        Task<bool> DeleteDocumentManagerFolderHierarchy(object request, CancellationToken cancellationToken);
+        Task<bool> DeleteDocumentManagerFolderHierarchy(DocumentManagerFolderFileActionRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSDocumentManagerAPI/DocumentManagerSubscribeFolders
@@ -35,7 +39,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSDocumentManagerAPI/GetDocManFolderHierarchyForOffice
         /// </summary>
-        Task<object> GetDocManFolderHierarchyForOffice(DocumentManagerSearchRequest request, CancellationToken cancellationToken);
+        Task<List<OfficeDocManDirectoryResponse>> GetDocManFolderHierarchyForOffice(DocumentManagerSearchRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSDocumentManagerAPI/GetDocManFolderMappedRoles
@@ -55,17 +59,17 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSDocumentManagerAPI/GetDocumentManagerFolderHierarchyDetail
         /// </summary>
-        Task<List<DocumentManagerRoleMappingDetail>> GetDocumentManagerFolderHierarchyDetail(object request, CancellationToken cancellationToken);
+        Task<List<OfficeDocManDirectoryResponse>> GetDocumentManagerFolderHierarchyDetail(DocumentManagerFolderFileActionRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSDocumentManagerAPI/GetFileVesselMappings
         /// </summary>
-        Task<UpdateResponse<bool>> GetFileVesselMappings(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> GetFileVesselMappings(MarineVesselMappingRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSDocumentManagerAPI/GetFolderStructureForOfficeByFolderId
         /// </summary>
-        Task<object> GetFolderStructureForOfficeByFolderId(DocumentManagerSearchRequest searchRequest, CancellationToken cancellationToken);
+        Task<List<OfficeDocManDirectoryResponse>> GetFolderStructureForOfficeByFolderId(DocumentManagerSearchRequest searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSDocumentManagerAPI/GetFolderStructureForVesselByFolderId
@@ -80,7 +84,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSDocumentManagerAPI/GetLatestEttId
         /// </summary>
-        Task<string> GetLatestEttId(object request, CancellationToken cancellationToken);
+        Task<string> GetLatestEttId(LatestEttIdRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSDocumentManagerAPI/GetLinkedDocumentManagerDetails
@@ -90,7 +94,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSDocumentManagerAPI/GetParentFolderVesselMappings
         /// </summary>
-        Task<object> GetParentFolderVesselMappings(object request, CancellationToken cancellationToken);
+        Task<List<ParentFolderVesselMappingResponse>> GetParentFolderVesselMappings(MarineVesselMappingRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSDocumentManagerAPI/LogFileDownload
@@ -105,7 +109,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSDocumentManagerAPI/SaveDocumentManagerFileDetails
         /// </summary>
-        Task<object> SaveDocumentManagerFileDetails(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<DocumentManagerFileDetailRequest>> SaveDocumentManagerFileDetails(DocumentManagerFileDetailRequest entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSDocumentManagerAPI/SaveDocumentManagerFolderDetails
@@ -120,16 +124,16 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSDocumentManagerAPI/SaveFolderVesselMappingsToFiles
         /// </summary>
-        Task<UpdateResponse<bool>> SaveFolderVesselMappingsToFiles(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveFolderVesselMappingsToFiles(ChildVesselMappingRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSDocumentManagerAPI/SaveVesselMappingToInheritedChildren
         /// </summary>
-        Task<UpdateResponse<bool>> SaveVesselMappingToInheritedChildren(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveVesselMappingToInheritedChildren(ChildVesselMappingRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSDocumentManagerAPI/UpdateDocumentManagerFileDetails
         /// </summary>
-        Task<object> UpdateDocumentManagerFileDetails(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<DocumentManagerFileDetailRequest>> UpdateDocumentManagerFileDetails(DocumentManagerFileDetailRequest entity, CancellationToken cancellationToken);
     }
 }

@@ -12,7 +12,9 @@ using EvraTo.DataServices.Shared.Contracts.Query;
 using EvraTo.Framework.Common.Model.Accounts;
 using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Framework.Common.Model.DocumentAPI;
+using EvraTo.Framework.Common.Model.Entity;
 using EvraTo.Framework.Common.Model.Finance;
+using EvraTo.Framework.Common.ModelWrapper;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
@@ -139,7 +141,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetAPSBankFileJVDetails
         /// </summary>
-        Task<object> GetAPSBankFileJVDetails(object request, CancellationToken cancellationToken);
+        Task<GetAPSBankFileJVDetailsResponse> GetAPSBankFileJVDetails(GetAPSBankFileJVDetailsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSFinanceAPI/GetATCTypeDetails
@@ -169,7 +171,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSFinanceAPI/GetAdditionalCloudDocsByInhId
         /// </summary>
-        Task<object> GetAdditionalCloudDocsByInhId(string inhId, CancellationToken cancellationToken);
+        Task<List<InvAdditionalDocumentDetails>> GetAdditionalCloudDocsByInhId(string inhId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetApproveNonPOAccountLimitDetails
@@ -179,7 +181,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetAtcCodeDetails
         /// </summary>
-        Task<object> GetAtcCodeDetails(AtcCodeSearchReq searchRequest, CancellationToken cancellationToken);
+        Task<List<ATCMaintainerResponse>> GetAtcCodeDetails(AtcCodeSearchReq searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSFinanceAPI/GetCPConsolidatedPendingInvCountDeptwise
@@ -194,7 +196,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSFinanceAPI/GetCashAccountHeaderDetails
         /// </summary>
-        Task<object> GetCashAccountHeaderDetails(string coyId, string voucherNumber, CancellationToken cancellationToken);
+        Task<CashAccountHeaderDetailsResponse> GetCashAccountHeaderDetails(string coyId, string voucherNumber, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetCompleteAuxCode
@@ -214,7 +216,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetConsolidatedAccountBalance
         /// </summary>
-        Task<object> GetConsolidatedAccountBalance(object searchRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<AccountBalanceConsDetailResponse>>> GetConsolidatedAccountBalance(object searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetConsolidatedGLVoucherCount
@@ -334,7 +336,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSFinanceAPI/GetFMMMessages
         /// </summary>
-        Task<object> GetFMMMessages(CancellationToken cancellationToken);
+        Task<List<FleetMsgResponse>> GetFMMMessages(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSFinanceAPI/GetFRDetailsForVocuher
@@ -344,7 +346,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetFRVesselsByFrdId
         /// </summary>
-        Task<object> GetFRVesselsByFrdId(object request, CancellationToken cancellationToken);
+        Task<List<FRVesselsByFrdIdResponse>> GetFRVesselsByFrdId(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSFinanceAPI/GetFinanceBatchDetailList
@@ -359,7 +361,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetFrJournalVesselDetails
         /// </summary>
-        Task<List<FrJournalVesDetRes>> GetFrJournalVesselDetails(object req, CancellationToken cancellationToken);
+        Task<List<FrJournalVesDetRes>> GetFrJournalVesselDetails(FrJournalVesDetReq req, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSFinanceAPI/GetFundDetailByVoucherAndCoy
@@ -409,12 +411,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetHOBBillingInputDetails
         /// </summary>
-        Task<object> GetHOBBillingInputDetails(object hOBBillingInputDetailsReq, CancellationToken cancellationToken);
+        Task<PagedResponse<List<HOBBillingInputDetailsResponse>>> GetHOBBillingInputDetails(object hOBBillingInputDetailsReq, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetHOBBillingInputSummary
         /// </summary>
-        Task<object> GetHOBBillingInputSummary(object hOBBillingInputSummaryReq, CancellationToken cancellationToken);
+        Task<PagedResponse<List<HOBBillingInputSummaryResponse>>> GetHOBBillingInputSummary(object hOBBillingInputSummaryReq, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetHOBBillingLinesByHBIId
@@ -439,7 +441,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetInvHdrDetails
         /// </summary>
-        Task<object> GetInvHdrDetails(object searchRequest, CancellationToken cancellationToken);
+        Task<InvHdrDetails> GetInvHdrDetails(PFARInvDetailRequest searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSFinanceAPI/GetLedgerClosingAutoScheduleNotificationCount
@@ -459,7 +461,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetMasterTemplateList
         /// </summary>
-        Task<object> GetMasterTemplateList(object masterTemplateListRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<MasterTemplateListResponse>>> GetMasterTemplateList(object masterTemplateListRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSFinanceAPI/GetMissingRateDetails
@@ -614,7 +616,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSFinanceAPI/SaveDefaultHfmDetails
         /// </summary>
-        Task<object> SaveDefaultHfmDetails(object entity, CancellationToken cancellationToken);
+        Task<object> SaveDefaultHfmDetails(AddEditDefaultHfmRequest entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/SaveDeferredIncomeGroup

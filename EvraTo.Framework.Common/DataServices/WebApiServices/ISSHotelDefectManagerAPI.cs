@@ -1,5 +1,6 @@
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Framework.Common.Model.DialogReferences;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
@@ -11,6 +12,6 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSHotelDefectManagerAPI/DeleteHDMComponent
         /// </summary>
-        Task<bool> DeleteHDMComponent(object request, CancellationToken cancellationToken);
+        Task<bool> DeleteHDMComponent(DeleteHDMComponentRequest request, CancellationToken cancellationToken);
     }
 }

@@ -5,15 +5,20 @@ using EvraTo.Contracts.Custom.Common;
 using EvraTo.Contracts.Custom.HotelDefectManager;
 using EvraTo.Contracts.Custom.JobSafetyAnalysis;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
+using EvraTo.Contracts.Custom.Requisition;
 using EvraTo.Contracts.Custom.Risk_Assessment;
 using EvraTo.Contracts.Custom.VesselDashboard;
 using EvraTo.Contracts.Custom.VoyageReporting;
 using EvraTo.Contracts.Dtos;
+using EvraTo.Contracts.Response.Marine.VesselManagement;
+using EvraTo.Contracts.Vessel;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.HazardousOccurrences;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 using EvraTo.Framework.Common.Model.Accounts;
 using EvraTo.Framework.Common.Model.Marine;
 using EvraTo.Framework.Common.Model.Marine.Common;
@@ -24,6 +29,7 @@ using EvraTo.Framework.Common.Model.Marine.EnvironmentManager;
 using EvraTo.Framework.Common.Model.Marine.HDM;
 using EvraTo.Framework.Common.Model.Marine.HazOcc;
 using EvraTo.Framework.Common.Model.Marine.JSA;
+using EvraTo.Framework.Common.Model.Marine.MOCLibrary;
 using EvraTo.Framework.Common.Model.Marine.Maintainer.InspectionTemplate;
 using EvraTo.Framework.Common.Model.Marine.ManagementOfChange;
 using EvraTo.Framework.Common.Model.Marine.PMSComponent;
@@ -35,7 +41,10 @@ using EvraTo.Framework.Common.Model.Marine.VesselDetails;
 using EvraTo.Framework.Common.Model.Marine.VesselEPermit;
 using EvraTo.Framework.Common.Model.Marine.VesselOperationalIndex;
 using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
+using EvraTo.Framework.Common.Model.Vessel;
+using EvraTo.Framework.Common.Model.VesselDetails;
 using EvraTo.Framework.Common.Model.ViewModels.Marine.VoyageReporting;
+using EvraTo.Framework.Common.Model.Widget;
 using EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
@@ -98,7 +107,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetCIIFuelCorrectionDetails
         /// </summary>
-        Task<object> GetCIIFuelCorrectionDetails(PosFuelCorrectionRequest request, CancellationToken cancellationToken);
+        Task<PosFuelCorrectionDetail> GetCIIFuelCorrectionDetails(PosFuelCorrectionRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetCabinListWithChildSystemArea
@@ -108,7 +117,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSMarineAPI/GetCommunicationTypes
         /// </summary>
-        Task<object> GetCommunicationTypes(CancellationToken cancellationToken);
+        Task<List<CommunicationTypeDetail>> GetCommunicationTypes(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetComponentListToCopy
@@ -133,12 +142,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetComponentsBySection
         /// </summary>
-        Task<List<HotelDefectComponentDetailResponse>> GetComponentsBySection(object request, CancellationToken cancellationToken);
+        Task<List<HotelDefectComponentDetailResponse>> GetComponentsBySection(HotelDefectComponentDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetDocumentDetailForMapping
         /// </summary>
-        Task<object> GetDocumentDetailForMapping(object searchRequest, CancellationToken cancellationToken);
+        Task<List<CertificateDocumentForMappingResponse>> GetDocumentDetailForMapping(CertificateDocumentForMappingRequest searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineAPI/GetEPermitDetailsByEphId
@@ -168,7 +177,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetHazOccPendingActions
         /// </summary>
-        Task<object> GetHazOccPendingActions(object searchRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<HazOccPendingActionResponse>>> GetHazOccPendingActions(object searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetHazOccStatDetail
@@ -178,12 +187,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetHazoccDashboardDetail
         /// </summary>
-        Task<object> GetHazoccDashboardDetail(object request, CancellationToken cancellationToken);
+        Task<HazOccDashboardDetail> GetHazoccDashboardDetail(HazoccDashboardRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetHazoccLastTwelveMonthSummary
         /// </summary>
-        Task<List<IncidentMonthSummary>> GetHazoccLastTwelveMonthSummary(object request, CancellationToken cancellationToken);
+        Task<List<IncidentMonthSummary>> GetHazoccLastTwelveMonthSummary(HazoccLastTwelveMonthSummaryRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetHotelDefectAttribute
@@ -268,7 +277,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetLinkedJsaDefectDetails
         /// </summary>
-        Task<object> GetLinkedJsaDefectDetails(LinkedJsaDefectDetailRequest request, CancellationToken cancellationToken);
+        Task<List<LinkedJsaDefectDetailResponse>> GetLinkedJsaDefectDetails(LinkedJsaDefectDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetLinkedMocTasks
@@ -283,12 +292,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetLinkedOrdersFindings
         /// </summary>
-        Task<object> GetLinkedOrdersFindings(LinkedOrdersModuleDetailRequest request, CancellationToken cancellationToken);
+        Task<List<LinkedOrdersFindingResponse>> GetLinkedOrdersFindings(LinkedOrdersModuleDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetLinkedOrdersMocTask
         /// </summary>
-        Task<object> GetLinkedOrdersMocTask(LinkedOrdersModuleDetailRequest request, CancellationToken cancellationToken);
+        Task<List<LinkedOrdersFindingResponse>> GetLinkedOrdersMocTask(LinkedOrdersModuleDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetMaintainerMappedRiskAssessmentDetail
@@ -318,12 +327,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetMarineCorrectiveActionDetail
         /// </summary>
-        Task<List<MarineCorrectiveActionDetail>> GetMarineCorrectiveActionDetail(object request, CancellationToken cancellationToken);
+        Task<List<MarineCorrectiveActionDetail>> GetMarineCorrectiveActionDetail(MarineCorrectiveActionDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetMarineMappedVessel
         /// </summary>
-        Task<object> GetMarineMappedVessel(object request, CancellationToken cancellationToken);
+        Task<MarineVesselMappingDetail> GetMarineMappedVessel(MarineVesselMappingRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineAPI/GetMarketPlaceText
@@ -358,12 +367,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSMarineAPI/GetVRulesEditList
         /// </summary>
-        Task<object> GetVRulesEditList(string incidentId, CancellationToken cancellationToken);
+        Task<List<IncManVRulesResponse>> GetVRulesEditList(string incidentId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineAPI/GetVRulesList
         /// </summary>
-        Task<object> GetVRulesList(CancellationToken cancellationToken);
+        Task<List<IncManVRulesResponse>> GetVRulesList(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetVesselAttributeLookup
@@ -373,12 +382,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSMarineAPI/GetVesselBilgeTank
         /// </summary>
-        Task<object> GetVesselBilgeTank(string vesselId, CancellationToken cancellationToken);
+        Task<List<VesselTankBilgeDetails>> GetVesselBilgeTank(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetVesselBunkerList
         /// </summary>
-        Task<object> GetVesselBunkerList(object request, CancellationToken cancellationToken);
+        Task<List<VesselBunkerDetails>> GetVesselBunkerList(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineAPI/GetVesselCommunicationById
@@ -473,12 +482,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSMarineAPI/GetVesselResponsibilityUserList
         /// </summary>
-        Task<object> GetVesselResponsibilityUserList(string vesselId, CancellationToken cancellationToken);
+        Task<List<VesselResponsibilityUserDetail>> GetVesselResponsibilityUserList(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineAPI/GetVesselSludgeOilTank
         /// </summary>
-        Task<object> GetVesselSludgeOilTank(string vesselId, CancellationToken cancellationToken);
+        Task<List<VesselTankSludgeOilDetails>> GetVesselSludgeOilTank(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetVesselSpecificAttributeValues
@@ -488,12 +497,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSMarineAPI/GetVesselTankBallList
         /// </summary>
-        Task<object> GetVesselTankBallList(string vesselId, CancellationToken cancellationToken);
+        Task<List<VesselTankBallDetails>> GetVesselTankBallList(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineAPI/GetVesselTankLubeOilList
         /// </summary>
-        Task<object> GetVesselTankLubeOilList(string vesselId, CancellationToken cancellationToken);
+        Task<List<VesselTankLubeOilDetails>> GetVesselTankLubeOilList(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetVesselTechnicalFleet
@@ -508,12 +517,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSMarineAPI/GetVesselVoiRating
         /// </summary>
-        Task<object> GetVesselVoiRating(string vesselId, CancellationToken cancellationToken);
+        Task<VesselVoiRatingResponse> GetVesselVoiRating(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetVesselVoiRatingDetails
         /// </summary>
-        Task<object> GetVesselVoiRatingDetails(object searchRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<VesselVoiRatingDetail>>> GetVesselVoiRatingDetails(object searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetVoiRatingBySourceId
@@ -548,7 +557,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineAPI/SaveCIIFuelCorrectionDetails
         /// </summary>
-        Task<object> SaveCIIFuelCorrectionDetails(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<PosFuelCorrectionDetail>> SaveCIIFuelCorrectionDetails(PosFuelCorrectionDetail entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/SaveCharterCruiseDetail
@@ -568,12 +577,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineAPI/SaveMOCLibraryDetail
         /// </summary>
-        Task<object> SaveMOCLibraryDetail(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<MOCLibraryDetail>> SaveMOCLibraryDetail(MOCLibraryDetail entity, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/SSMarineAPI/SaveMaintainerRiskAssessmentDetail
+        /// POST api/v1/SSMarineAPI/SaveMaintainerRiskAssessmentDetail
         /// </summary>
-        Task<UpdateResponse<bool>> SaveMaintainerRiskAssessmentDetail(object value, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveMaintainerRiskAssessmentDetail(SaveMaintainerRiskAssessmentDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/SaveMarineCausationDetail
@@ -583,7 +592,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineAPI/SaveSparesBarcodeDetail
         /// </summary>
-        Task<UpdateResponse<bool>> SaveSparesBarcodeDetail(object req, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveSparesBarcodeDetail(BarcodeGenerationRequest req, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/SaveVesContractSupplierDetail
@@ -593,27 +602,27 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineAPI/SaveVessel
         /// </summary>
-        Task<UpdateResponse<VesselDetail>> SaveVessel(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<VesselDetail>> SaveVessel(VesselRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/SaveVesselBilgeTanks
         /// </summary>
-        Task<object> SaveVesselBilgeTanks(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<List<VesselTankBilgeDetails>>> SaveVesselBilgeTanks(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/SaveVesselBunkerOil
         /// </summary>
-        Task<object> SaveVesselBunkerOil(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<List<VesselBunkerDetails>>> SaveVesselBunkerOil(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/SaveVesselCommunication
         /// </summary>
-        Task<object> SaveVesselCommunication(VesselCommunicationRequest request, CancellationToken cancellationToken);
+        Task<UpdateResponse<VesselCommunicationDetails>> SaveVesselCommunication(VesselCommunicationRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/SaveVesselDimension
         /// </summary>
-        Task<UpdateResponse<VesselDetail>> SaveVesselDimension(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<VesselDetail>> SaveVesselDimension(VesselDimensionRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/SaveVesselEPermitDetails
@@ -638,22 +647,22 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineAPI/SaveVesselSludgeOilTank
         /// </summary>
-        Task<object> SaveVesselSludgeOilTank(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<List<VesselTankSludgeOilDetails>>> SaveVesselSludgeOilTank(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/SaveVesselTankBall
         /// </summary>
-        Task<object> SaveVesselTankBall(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<List<VesselTankBallDetails>>> SaveVesselTankBall(VesselTankBallastRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/SaveVesselTankLubeOil
         /// </summary>
-        Task<object> SaveVesselTankLubeOil(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<List<VesselTankLubeOilDetails>>> SaveVesselTankLubeOil(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/SaveVesselTypeMapping
         /// </summary>
-        Task<UpdateResponse<bool>> SaveVesselTypeMapping(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveVesselTypeMapping(VesselTypeMappingRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/SaveVoiRating

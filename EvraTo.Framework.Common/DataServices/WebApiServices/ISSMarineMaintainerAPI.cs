@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.DataServices.Shared;
+using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.Model.Marine.EPermitMaintainer;
 using EvraTo.Framework.Common.Model.Marine.Maintainer.CIIMaintainer;
 
@@ -30,6 +31,6 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineMaintainerAPI/SaveCIIMaintainerFactorsByVesId
         /// </summary>
-        Task<object> SaveCIIMaintainerFactorsByVesId(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<CorrectionVesselSetupResponse>> SaveCIIMaintainerFactorsByVesId(CorrectionVesselSetupResponse entity, CancellationToken cancellationToken);
     }
 }

@@ -2,7 +2,10 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
+using EvraTo.Contracts.Sentinel;
 using EvraTo.DataServices.Shared;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.Spare;
+using EvraTo.Framework.Common.Model.IO;
 using EvraTo.Framework.Common.Model.Marine.PMSInventory;
 using EvraTo.Framework.Common.Model.Marine.PMSOrders;
 
@@ -26,7 +29,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarinePMSInventoryAPI/GetLandingFormDashboardDetail
         /// </summary>
-        Task<List<LandingFormOverviewResponse>> GetLandingFormDashboardDetail(object request, CancellationToken cancellationToken);
+        Task<List<LandingFormOverviewResponse>> GetLandingFormDashboardDetail(LandingFormOverviewRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarinePMSInventoryAPI/GetLinkedPartDetails
@@ -34,9 +37,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         Task<object> GetLinkedPartDetails(object request, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/SSMarinePMSInventoryAPI/GetLocationInventoryCount
+        /// POST api/v1/SSMarinePMSInventoryAPI/GetLocationInventoryCount
         /// </summary>
-        Task<List<VesselInventoryLocationDetail>> GetLocationInventoryCount(object value, CancellationToken cancellationToken);
+        Task<List<VesselInventoryLocationDetail>> GetLocationInventoryCount(LocationCountRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarinePMSInventoryAPI/GetLocationQRDetailPaged
@@ -56,7 +59,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSMarinePMSInventoryAPI/GetMeasurementUnits
         /// </summary>
-        Task<object> GetMeasurementUnits();
+        Task<List<MeasurementUnitResponse>> GetMeasurementUnits();
 
         /// <summary>
         /// GET api/v1/SSMarinePMSInventoryAPI/GetUnmappedInventoryLocations
@@ -81,6 +84,6 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarinePMSInventoryAPI/ValidateSpareBulkImport
         /// </summary>
-        Task<object> ValidateSpareBulkImport(object request, CancellationToken cancellationToken);
+        Task<object> ValidateSpareBulkImport(ValidateSpareBulkImportRequest request, CancellationToken cancellationToken);
     }
 }

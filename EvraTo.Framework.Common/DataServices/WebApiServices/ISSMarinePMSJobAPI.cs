@@ -4,6 +4,8 @@ using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.Job;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.DataServices.Shared;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
+using EvraTo.Framework.Common.Model.Marine.PMSJobs;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
@@ -25,17 +27,17 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarinePMSJobAPI/GetMappedCertificatesWithScheduleTaskList
         /// </summary>
-        Task<object> GetMappedCertificatesWithScheduleTaskList(object request, CancellationToken cancellationToken);
+        Task<List<MappedCertificatesWithScheduleTaskResponse>> GetMappedCertificatesWithScheduleTaskList(MappedCertificatesWithScheduleTaskRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarinePMSJobAPI/GetMappedToolsAndJigsWithScheduleTaskList
         /// </summary>
-        Task<object> GetMappedToolsAndJigsWithScheduleTaskList(MappedToolsAndJigsWithScheduleTaskRequest request, CancellationToken cancellationToken);
+        Task<List<MappedToolsAndJigsWithScheduleTaskResponse>> GetMappedToolsAndJigsWithScheduleTaskList(MappedToolsAndJigsWithScheduleTaskRequest request, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/SSMarinePMSJobAPI/GetPendingJobRequestList
+        /// POST api/v1/SSMarinePMSJobAPI/GetPendingJobRequestList
         /// </summary>
-        Task<List<PendingJobResponse>> GetPendingJobRequestList(object requestParameter, CancellationToken cancellationToken);
+        Task<List<PendingJobResponse>> GetPendingJobRequestList(PendingJobRequest requestParameter, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarinePMSJobAPI/GetWorkOrderUpdatePendingList

@@ -6,8 +6,10 @@ using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations.Purchasing;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 using EvraTo.Framework.Common.Model.Marine.DefectManager;
 using EvraTo.Framework.Common.Model.Marine.PMSOrders;
+using EvraTo.Framework.Common.Model.Purchasing;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
@@ -34,7 +36,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarinePMSOrdersAPI/GetLinkedHDMForOrder
         /// </summary>
-        Task<object> GetLinkedHDMForOrder(LinkedOrdersModuleDetailRequest request, CancellationToken cancellationToken);
+        Task<List<LinkedOrdersFindingResponse>> GetLinkedHDMForOrder(LinkedOrdersModuleDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarinePMSOrdersAPI/GetLinkedOrdersBySlgIdAndVesId
@@ -79,7 +81,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSMarinePMSOrdersAPI/GetVesProcurementSetupForRequisition
         /// </summary>
-        Task<object> GetVesProcurementSetupForRequisition(object accountingCompanyId, object vesselId, CancellationToken cancellationToken);
+        Task<VesProcurementSetupForRequisitionResponse> GetVesProcurementSetupForRequisition(object accountingCompanyId, object vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarinePMSOrdersAPI/GetVesselOrdersPaged

@@ -17,7 +17,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineVoyageReportingAPI/CheckDigitalVerificationEnhancedReportExists
         /// </summary>
-        Task<object> CheckDigitalVerificationEnhancedReportExists(object request, CancellationToken cancellationToken);
+        Task<DigitalNoonVerificationComparisionData> CheckDigitalVerificationEnhancedReportExists(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineVoyageReportingAPI/GetDigitalVerificationDataFromOffice
@@ -27,7 +27,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineVoyageReportingAPI/GetDigitalVerificationOfficeRemarksDetail
         /// </summary>
-        Task<object> GetDigitalVerificationOfficeRemarksDetail(DigitalVerificationOfficeRemarksDetailRequest request, CancellationToken cancellationToken);
+        Task<DigitalVerificationOfficeRemarksDetailResponse> GetDigitalVerificationOfficeRemarksDetail(DigitalVerificationOfficeRemarksDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineVoyageReportingAPI/GetIceEventListCountForActivity

@@ -7,6 +7,7 @@ using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
 using EvraTo.DataServices.Shared.EventAggregator.IntertabPMSEvents;
+using EvraTo.Framework.Common.Model.Marine.LandingForm;
 using EvraTo.Framework.Common.Model.Marine.PMSJobs;
 using EvraTo.Framework.Common.Model.Marine.PMSWorkBasket;
 
@@ -25,7 +26,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineWorkBasketAPI/GetFluidAnalysisLandedItemDetail
         /// </summary>
-        Task<LandingFormDetail> GetFluidAnalysisLandedItemDetail(object request, CancellationToken cancellationToken);
+        Task<LandingFormDetail> GetFluidAnalysisLandedItemDetail(FluidAnalysisLandedItemsDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineWorkBasketAPI/GetInactiveComponentWorkOrders
@@ -50,7 +51,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineWorkBasketAPI/GetRescheduleViaMocAssociatedJobs
         /// </summary>
-        Task<object> GetRescheduleViaMocAssociatedJobs(object request, CancellationToken cancellationToken);
+        Task<List<RescheduleViaMocAssociatedJobsResponse>> GetRescheduleViaMocAssociatedJobs(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineWorkBasketAPI/GetScheduleTasksToTrigger
@@ -85,7 +86,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineWorkBasketAPI/GetWorkOrdersWithInsufficientSpares
         /// </summary>
-        Task<object> GetWorkOrdersWithInsufficientSpares(WorkOrderInsufficientSparesRequest request, CancellationToken cancellationToken);
+        Task<List<WorkOrderInsufficientSparesResponse>> GetWorkOrdersWithInsufficientSpares(WorkOrderInsufficientSparesRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineWorkBasketAPI/ReportFluidAnalysisWorkOrder

@@ -1,6 +1,7 @@
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.Belvito;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.Spare;
 using EvraTo.Framework.Common.Model.Marketplace;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
@@ -18,7 +19,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarketplaceAPI/GetMarketPlaceProductMappedInventory
         /// </summary>
-        Task<string> GetMarketPlaceProductMappedInventory(object request, CancellationToken cancellationToken);
+        Task<string> GetMarketPlaceProductMappedInventory(MarketPlaceProductMappedInventoryRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarketplaceAPI/GetMarketplaceCategoryDetail

@@ -24,7 +24,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSSentinelAPI/GetSentinelCategoryOverrideDetail
         /// </summary>
-        Task<object> GetSentinelCategoryOverrideDetail(object request, CancellationToken cancellationToken);
+        Task<List<SentinelCategoryOverrideDetailResponse>> GetSentinelCategoryOverrideDetail(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSSentinelAPI/GetSentinelDashboardDetail
@@ -49,12 +49,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSSentinelAPI/GetSentinelVesselModelExpertTypeFactorDetail
         /// </summary>
-        Task<object> GetSentinelVesselModelExpertTypeFactorDetail(SentinelVesselModelChildValueDetailRequest request, CancellationToken cancellationToken);
+        Task<List<SentinelVesselModelExpertTypeFactorDetailResponse>> GetSentinelVesselModelExpertTypeFactorDetail(SentinelVesselModelChildValueDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSSentinelAPI/GetSentinelVesselModelFactorDetail
         /// </summary>
-        Task<object> GetSentinelVesselModelFactorDetail(SentinelVesselModelChildValueDetailRequest request, CancellationToken cancellationToken);
+        Task<List<SentinelVesselModelExpertTypeFactorDetailResponse>> GetSentinelVesselModelFactorDetail(SentinelVesselModelChildValueDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSSentinelAPI/GetVesselSentinelScore

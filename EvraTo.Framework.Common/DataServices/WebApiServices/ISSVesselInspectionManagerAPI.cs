@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.Inspections;
+using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.Model.Marine.InspectionManager;
 
@@ -15,7 +16,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSVesselInspectionManagerAPI/GetInspFindingAttachments
         /// </summary>
-        Task<object> GetInspFindingAttachments(object request, CancellationToken cancellationToken);
+        Task<List<InspFindingAttachmentResponse>> GetInspFindingAttachments(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSVesselInspectionManagerAPI/GetInspectionRatingHierarchy
@@ -30,7 +31,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSVesselInspectionManagerAPI/GetOutstandingFindings
         /// </summary>
-        Task<object> GetOutstandingFindings(object searchRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<InspectionFindingResponse>>> GetOutstandingFindings(object searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSVesselInspectionManagerAPI/IncludeAllPhotographsInReport

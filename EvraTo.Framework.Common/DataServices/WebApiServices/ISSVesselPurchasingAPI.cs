@@ -6,6 +6,7 @@ using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.Model.Marine.VesselDetails;
 using EvraTo.Framework.Common.Model.NotificationContext;
 using EvraTo.Framework.Common.Model.Purchasing;
+using EvraTo.Framework.Common.Model.Setting;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
@@ -37,11 +38,11 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSVesselPurchasingAPI/GetVesProcurementSetupForRequisition
         /// </summary>
-        Task<object> GetVesProcurementSetupForRequisition(object coyId, object vesId, CancellationToken cancellationToken);
+        Task<VesProcurementSetupForRequisitionResponse> GetVesProcurementSetupForRequisition(object coyId, object vesId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSVesselPurchasingAPI/UpdatePoComparatorInvoiceDetail
         /// </summary>
-        Task<UpdateResponse<EvraTo.Framework.Common.Model.APILookup>> UpdatePoComparatorInvoiceDetail(object req, CancellationToken cancellationToken);
+        Task<UpdateResponse<EvraTo.Framework.Common.Model.APILookup>> UpdatePoComparatorInvoiceDetail(EditPoInvDetail req, CancellationToken cancellationToken);
     }
 }

@@ -5,6 +5,7 @@ using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Seafarers;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 using EvraTo.Framework.Common.Model.Marine.Data;
 using EvraTo.Framework.Common.Model.Marine.VesselEPermit;
 using EvraTo.Framework.Common.Model.Marine.WorkPlanning;
@@ -44,7 +45,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSWorkPlanningAPI/GetAuthorityCrew
         /// </summary>
-        Task<object> GetAuthorityCrew(string vesId, CancellationToken cancellationToken);
+        Task<List<AuthorityCrewResponse>> GetAuthorityCrew(string vesId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSWorkPlanningAPI/GetCOWControlRights
@@ -64,12 +65,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSWorkPlanningAPI/GetCrewAuthorityMappingDetail
         /// </summary>
-        Task<UpdateResponse<bool>> GetCrewAuthorityMappingDetail(object request, CancellationToken cancellationToken);
+        Task<List<CrewAuthorityMappingDetailResponse>> GetCrewAuthorityMappingDetail(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSWorkPlanningAPI/GetLinkedWorkPlanning
         /// </summary>
-        Task<object> GetLinkedWorkPlanning(LinkedWorkPlanningDetailRequest request, CancellationToken cancellationToken);
+        Task<List<LinkedWorkPlanningDetailResponse>> GetLinkedWorkPlanning(LinkedWorkPlanningDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSWorkPlanningAPI/GetLinkedWorkPlanningEPermit
@@ -79,17 +80,17 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSWorkPlanningAPI/GetLinkedWorkPlanningHse
         /// </summary>
-        Task<object> GetLinkedWorkPlanningHse(string vesselId, string ppwId, CancellationToken cancellationToken);
+        Task<List<LinkedWorkPlanningHseResponse>> GetLinkedWorkPlanningHse(string vesselId, string ppwId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSWorkPlanningAPI/GetLinkedWorkPlanningJsa
         /// </summary>
-        Task<object> GetLinkedWorkPlanningJsa(string vesselId, string workPlanningId, CancellationToken cancellationToken);
+        Task<List<LinkedWorkPlanningJsaResponse>> GetLinkedWorkPlanningJsa(string vesselId, string workPlanningId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSWorkPlanningAPI/GetLinkedWorkPlanningMoc
         /// </summary>
-        Task<object> GetLinkedWorkPlanningMoc(string vesselId, string ppwId, CancellationToken cancellationToken);
+        Task<List<LinkedWorkPlanningMocResponse>> GetLinkedWorkPlanningMoc(string vesselId, string ppwId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSWorkPlanningAPI/GetMappedAuthorityCrewList
@@ -164,12 +165,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSWorkPlanningAPI/GetWorkPlanningSimultaneousJobs
         /// </summary>
-        Task<object> GetWorkPlanningSimultaneousJobs(object request, CancellationToken cancellationToken);
+        Task<List<SimultaneousJobDetailResponse>> GetWorkPlanningSimultaneousJobs(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSWorkPlanningAPI/GetWorkPlanningStatusTrackerStepDetail
         /// </summary>
-        Task<object> GetWorkPlanningStatusTrackerStepDetail(object request, CancellationToken cancellationToken);
+        Task<List<WorkPlanningStatusTrackerStepDetailResponse>> GetWorkPlanningStatusTrackerStepDetail(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSWorkPlanningAPI/GetWorkPlanningTaskBreakdown
@@ -179,7 +180,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSWorkPlanningAPI/GetWorkPlanningTrackerData
         /// </summary>
-        Task<object> GetWorkPlanningTrackerData(string vesselId, string ppwId, CancellationToken cancellationToken);
+        Task<WorkPlanningTrackerDetailResponse> GetWorkPlanningTrackerData(string vesselId, string ppwId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSWorkPlanningAPI/RejectWorkPlanningJob
@@ -209,7 +210,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSWorkPlanningAPI/SaveWorkPlanningMappingDetail
         /// </summary>
-        Task<WorkOrderJsaJobDetail> SaveWorkPlanningMappingDetail(object request, CancellationToken cancellationToken);
+        Task<WorkOrderJsaJobDetail> SaveWorkPlanningMappingDetail(WorkPlanningMappingDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSWorkPlanningAPI/SaveWorkPlanningReviewDetail
@@ -219,7 +220,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSWorkPlanningAPI/SetWorkPlanningJobOnHold
         /// </summary>
-        Task<UpdateResponse<bool>> SetWorkPlanningJobOnHold(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SetWorkPlanningJobOnHold(WorkPlanningJobOnHoldRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSWorkPlanningAPI/StartWorkPlanningJob

@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using System.Windows.Media;
 using EvraTo.Contracts.Custom.Document;
 using EvraTo.DataServices.Shared;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.Reporting;
 using EvraTo.Framework.Common.Model.DocumentAPI;
 using EvraTo.Framework.Common.ViewModel;
 
@@ -72,7 +73,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/VGroupDocumentAPI/GenerateDocumentOnExternalLocation
         /// </summary>
-        Task<object> GenerateDocumentOnExternalLocation(object docRequest, CancellationToken cancellationToken);
+        Task<VesselReportDetails> GenerateDocumentOnExternalLocation(DownloadExternalDocumentImplementationRequest docRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VGroupDocumentAPI/GetAllDocuments

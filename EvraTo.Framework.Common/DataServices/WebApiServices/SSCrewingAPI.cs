@@ -4,6 +4,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.Crew;
 using EvraTo.Contracts.Custom.OfficeSafetyAnalysis;
+using EvraTo.Contracts.Custom.Reports;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
@@ -13,6 +14,8 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Crew;
 using EvraTo.Framework.Common.Model.CrewCompliance;
 using EvraTo.Framework.Common.Model.CrewFly2c;
+using EvraTo.Framework.Common.Model.Email;
+using EvraTo.Framework.Common.Model.ManageActivity;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
@@ -26,14 +29,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         {
         }
 
-        public Task<List<CrewAssignmentDetails>> CheckCrewExpenseAccountExists(object request, CancellationToken cancellationToken)
+        public Task<List<CrewAssignmentDetails>> CheckCrewExpenseAccountExists(CrewExpenseBankAccountSearchRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<CrewAssignmentDetails>, object>("api/v1/SSCrewingAPI/CheckCrewExpenseAccountExists", request, cancellationToken);
+            return this.PostAsJSon<List<CrewAssignmentDetails>, CrewExpenseBankAccountSearchRequest>("api/v1/SSCrewingAPI/CheckCrewExpenseAccountExists", request, cancellationToken);
         }
 
-        public Task<List<CrewAssignmentDetails>> CheckIsExpensePayrolCardAvailable(object request, CancellationToken cancellationToken)
+        public Task<List<CrewAssignmentDetails>> CheckIsExpensePayrolCardAvailable(CrewExpenseBankPaymentCardSearchRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<CrewAssignmentDetails>, object>("api/v1/SSCrewingAPI/CheckIsExpensePayrolCardAvailable", request, cancellationToken);
+            return this.PostAsJSon<List<CrewAssignmentDetails>, CrewExpenseBankPaymentCardSearchRequest>("api/v1/SSCrewingAPI/CheckIsExpensePayrolCardAvailable", request, cancellationToken);
         }
 
         public Task<string> CopyComplianceTemplateDetails(ComplianceTemplateCopyRequest request, CancellationToken cancellationToken)
@@ -191,9 +194,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<int>("api/v1/SSCrewingAPI/GetMOCrewAPSValidationDetailCount?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
-        public Task<object> GetOnBoardMissingChecklistDetailsByPoolId(object request, CancellationToken cancellationToken)
+        public Task<List<OnBoardMissingChecklistDetail>> GetOnBoardMissingChecklistDetailsByPoolId(OnBoardMissingChecklistDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSCrewingAPI/GetOnBoardMissingChecklistDetailsByPoolId", request, cancellationToken);
+            return this.PostAsJSon<List<OnBoardMissingChecklistDetail>, OnBoardMissingChecklistDetailRequest>("api/v1/SSCrewingAPI/GetOnBoardMissingChecklistDetailsByPoolId", request, cancellationToken);
         }
 
         public Task<object> GetPayScaleHeaderItemsDetails(object request, CancellationToken cancellationToken)
@@ -251,9 +254,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<bool, object>("api/v1/SSCrewingAPI/SavePayScaleHeaderSeniorityRates", saveRequest, cancellationToken);
         }
 
-        public Task<bool> SavePortAirportMappedDetails(object savePortAirportMappedRequest, CancellationToken cancellationToken)
+        public Task<bool> SavePortAirportMappedDetails(SavePortAirportMappedRequest savePortAirportMappedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/SSCrewingAPI/SavePortAirportMappedDetails", savePortAirportMappedRequest, cancellationToken);
+            return this.PostAsJSon<bool, SavePortAirportMappedRequest>("api/v1/SSCrewingAPI/SavePortAirportMappedDetails", savePortAirportMappedRequest, cancellationToken);
         }
 
         public Task<CrewFormTemplateSummary> SearchCrewFormTemplates(object searchRequest, CancellationToken cancellationToken)

@@ -2,10 +2,14 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.General;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.DocumentAPI;
 using EvraTo.Framework.Common.Model.DocumentManager;
+using EvraTo.Framework.Common.Model.Marine.Common;
+using EvraTo.Framework.Common.Model.Marine.Shared;
 using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
@@ -20,9 +24,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         {
         }
 
-        public Task<bool> DeleteDocumentManagerFolderHierarchy(object request, CancellationToken cancellationToken)
+        public Task<bool> DeleteDocumentManagerFolderHierarchy(DocumentManagerFolderFileActionRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/SSDocumentManagerAPI/DeleteDocumentManagerFolderHierarchy", request, cancellationToken);
+            return this.PostAsJSon<bool, DocumentManagerFolderFileActionRequest>("api/v1/SSDocumentManagerAPI/DeleteDocumentManagerFolderHierarchy", request, cancellationToken);
         }
 
         public Task<object> DocumentManagerSubscribeFolders(object request, CancellationToken cancellationToken)
@@ -40,9 +44,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<DocumentManagerFileCommentRequest>("api/v1/SSDocumentManagerAPI/GetCurrentFileVersion?dmfId={0}", cancellationToken, QueryString.Value(dmfId));
         }
 
-        public Task<object> GetDocManFolderHierarchyForOffice(DocumentManagerSearchRequest request, CancellationToken cancellationToken)
+        public Task<List<OfficeDocManDirectoryResponse>> GetDocManFolderHierarchyForOffice(DocumentManagerSearchRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, DocumentManagerSearchRequest>("api/v1/SSDocumentManagerAPI/GetDocManFolderHierarchyForOffice", request, cancellationToken);
+            return this.PostAsJSon<List<OfficeDocManDirectoryResponse>, DocumentManagerSearchRequest>("api/v1/SSDocumentManagerAPI/GetDocManFolderHierarchyForOffice", request, cancellationToken);
         }
 
         public Task<List<DocumentManagerRoleMappingDetail>> GetDocManFolderMappedRoles(object request, CancellationToken cancellationToken = default)
@@ -60,19 +64,19 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<List<DocumentManagerBreadCrumbResponse>, DocumentManagerBreadCrumbRequest>("api/v1/SSDocumentManagerAPI/GetDocumentBreadCrumb", request, cancellationToken);
         }
 
-        public Task<List<DocumentManagerRoleMappingDetail>> GetDocumentManagerFolderHierarchyDetail(object request, CancellationToken cancellationToken)
+        public Task<List<OfficeDocManDirectoryResponse>> GetDocumentManagerFolderHierarchyDetail(DocumentManagerFolderFileActionRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<DocumentManagerRoleMappingDetail>, object>("api/v1/SSDocumentManagerAPI/GetDocumentManagerFolderHierarchyDetail", request, cancellationToken);
+            return this.PostAsJSon<List<OfficeDocManDirectoryResponse>, DocumentManagerFolderFileActionRequest>("api/v1/SSDocumentManagerAPI/GetDocumentManagerFolderHierarchyDetail", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> GetFileVesselMappings(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> GetFileVesselMappings(MarineVesselMappingRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SSDocumentManagerAPI/GetFileVesselMappings", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, MarineVesselMappingRequest>("api/v1/SSDocumentManagerAPI/GetFileVesselMappings", request, cancellationToken);
         }
 
-        public Task<object> GetFolderStructureForOfficeByFolderId(DocumentManagerSearchRequest searchRequest, CancellationToken cancellationToken)
+        public Task<List<OfficeDocManDirectoryResponse>> GetFolderStructureForOfficeByFolderId(DocumentManagerSearchRequest searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, DocumentManagerSearchRequest>("api/v1/SSDocumentManagerAPI/GetFolderStructureForOfficeByFolderId", searchRequest, cancellationToken);
+            return this.PostAsJSon<List<OfficeDocManDirectoryResponse>, DocumentManagerSearchRequest>("api/v1/SSDocumentManagerAPI/GetFolderStructureForOfficeByFolderId", searchRequest, cancellationToken);
         }
 
         public Task<List<VesselDocManDirectoryResponse>> GetFolderStructureForVesselByFolderId(DocumentManagerSearchRequest request, CancellationToken cancellationToken)
@@ -85,9 +89,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<DocumentManagerFileCommentRequest>("api/v1/SSDocumentManagerAPI/GetLastPublishedFileVersionDetails?dmfId={0}", cancellationToken, QueryString.Value(dmfId));
         }
 
-        public Task<string> GetLatestEttId(object request, CancellationToken cancellationToken)
+        public Task<string> GetLatestEttId(LatestEttIdRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<string, object>("api/v1/SSDocumentManagerAPI/GetLatestEttId", request, cancellationToken);
+            return this.PostAsJSon<string, LatestEttIdRequest>("api/v1/SSDocumentManagerAPI/GetLatestEttId", request, cancellationToken);
         }
 
         public Task<List<LinkedDocumentManagerResponse>> GetLinkedDocumentManagerDetails(LinkedDocumentManagerRequest request, CancellationToken cancellationToken)
@@ -95,9 +99,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<List<LinkedDocumentManagerResponse>, LinkedDocumentManagerRequest>("api/v1/SSDocumentManagerAPI/GetLinkedDocumentManagerDetails", request, cancellationToken);
         }
 
-        public Task<object> GetParentFolderVesselMappings(object request, CancellationToken cancellationToken)
+        public Task<List<ParentFolderVesselMappingResponse>> GetParentFolderVesselMappings(MarineVesselMappingRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSDocumentManagerAPI/GetParentFolderVesselMappings", request, cancellationToken);
+            return this.PostAsJSon<List<ParentFolderVesselMappingResponse>, MarineVesselMappingRequest>("api/v1/SSDocumentManagerAPI/GetParentFolderVesselMappings", request, cancellationToken);
         }
 
         public Task<object> LogFileDownload(LogFileDownloadRequest request, CancellationToken cancellationToken)
@@ -110,9 +114,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SSDocumentManagerAPI/LogFileRequest", request, cancellationToken);
         }
 
-        public Task<object> SaveDocumentManagerFileDetails(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<DocumentManagerFileDetailRequest>> SaveDocumentManagerFileDetails(DocumentManagerFileDetailRequest entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSDocumentManagerAPI/SaveDocumentManagerFileDetails", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<DocumentManagerFileDetailRequest>, DocumentManagerFileDetailRequest>("api/v1/SSDocumentManagerAPI/SaveDocumentManagerFileDetails", entity, cancellationToken);
         }
 
         public Task<UpdateResponse<DocumentManagerFolderDetailsResponse>> SaveDocumentManagerFolderDetails(DocumentManagerFolderDetailsResponse entity, CancellationToken cancellationToken)
@@ -125,19 +129,19 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<UpdateResponse<DocumentManagerFileCommentRequest>, DocumentManagerFileCommentRequest>("api/v1/SSDocumentManagerAPI/SaveDocumentManagerVersionDetails", entity, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> SaveFolderVesselMappingsToFiles(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveFolderVesselMappingsToFiles(ChildVesselMappingRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SSDocumentManagerAPI/SaveFolderVesselMappingsToFiles", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, ChildVesselMappingRequest>("api/v1/SSDocumentManagerAPI/SaveFolderVesselMappingsToFiles", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> SaveVesselMappingToInheritedChildren(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveVesselMappingToInheritedChildren(ChildVesselMappingRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SSDocumentManagerAPI/SaveVesselMappingToInheritedChildren", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, ChildVesselMappingRequest>("api/v1/SSDocumentManagerAPI/SaveVesselMappingToInheritedChildren", request, cancellationToken);
         }
 
-        public Task<object> UpdateDocumentManagerFileDetails(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<DocumentManagerFileDetailRequest>> UpdateDocumentManagerFileDetails(DocumentManagerFileDetailRequest entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSDocumentManagerAPI/UpdateDocumentManagerFileDetails", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<DocumentManagerFileDetailRequest>, DocumentManagerFileDetailRequest>("api/v1/SSDocumentManagerAPI/UpdateDocumentManagerFileDetails", entity, cancellationToken);
         }
     }
 }

@@ -15,7 +15,9 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Accounts;
 using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Framework.Common.Model.DocumentAPI;
+using EvraTo.Framework.Common.Model.Entity;
 using EvraTo.Framework.Common.Model.Finance;
+using EvraTo.Framework.Common.ModelWrapper;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
@@ -144,9 +146,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<string, InvoiceHdrRequest>("api/v1/SSFinanceAPI/GenerateDocIdForPurchInv", invoiceHdrRequest, cancellationToken);
         }
 
-        public Task<object> GetAPSBankFileJVDetails(object request, CancellationToken cancellationToken)
+        public Task<GetAPSBankFileJVDetailsResponse> GetAPSBankFileJVDetails(GetAPSBankFileJVDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetAPSBankFileJVDetails", request, cancellationToken);
+            return this.PostAsJSon<GetAPSBankFileJVDetailsResponse, GetAPSBankFileJVDetailsRequest>("api/v1/SSFinanceAPI/GetAPSBankFileJVDetails", request, cancellationToken);
         }
 
         public Task<List<Lookup>> GetATCTypeDetails(CancellationToken cancellationToken)
@@ -174,9 +176,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetAccountInfoByVoucher", request, cancellationToken);
         }
 
-        public Task<object> GetAdditionalCloudDocsByInhId(string inhId, CancellationToken cancellationToken)
+        public Task<List<InvAdditionalDocumentDetails>> GetAdditionalCloudDocsByInhId(string inhId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSFinanceAPI/GetAdditionalCloudDocsByInhId?inhId={0}", cancellationToken, QueryString.Value(inhId));
+            return this.Get<List<InvAdditionalDocumentDetails>>("api/v1/SSFinanceAPI/GetAdditionalCloudDocsByInhId?inhId={0}", cancellationToken, QueryString.Value(inhId));
         }
 
         public Task<List<InvoiceApprovalResult>> GetApproveNonPOAccountLimitDetails(ApproveNonPOAccountLimitDetailsRequest request, CancellationToken cancellationToken)
@@ -184,9 +186,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<List<InvoiceApprovalResult>, ApproveNonPOAccountLimitDetailsRequest>("api/v1/SSFinanceAPI/GetApproveNonPOAccountLimitDetails", request, cancellationToken);
         }
 
-        public Task<object> GetAtcCodeDetails(AtcCodeSearchReq searchRequest, CancellationToken cancellationToken)
+        public Task<List<ATCMaintainerResponse>> GetAtcCodeDetails(AtcCodeSearchReq searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, AtcCodeSearchReq>("api/v1/SSFinanceAPI/GetAtcCodeDetails", searchRequest, cancellationToken);
+            return this.PostAsJSon<List<ATCMaintainerResponse>, AtcCodeSearchReq>("api/v1/SSFinanceAPI/GetAtcCodeDetails", searchRequest, cancellationToken);
         }
 
         public Task<object> GetCPConsolidatedPendingInvCountDeptwise(object menuItem, CancellationToken cancellationToken)
@@ -199,9 +201,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<object>("api/v1/SSFinanceAPI/GetCashAccountDetailsForInvoice?accountHeaderId={0}", cancellationToken, QueryString.Value(accountHeaderId));
         }
 
-        public Task<object> GetCashAccountHeaderDetails(string coyId, string voucherNumber, CancellationToken cancellationToken)
+        public Task<CashAccountHeaderDetailsResponse> GetCashAccountHeaderDetails(string coyId, string voucherNumber, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSFinanceAPI/GetCashAccountHeaderDetails?coyId={0}&voucherNumber={1}", cancellationToken, QueryString.Value(coyId), QueryString.Value(voucherNumber));
+            return this.Get<CashAccountHeaderDetailsResponse>("api/v1/SSFinanceAPI/GetCashAccountHeaderDetails?coyId={0}&voucherNumber={1}", cancellationToken, QueryString.Value(coyId), QueryString.Value(voucherNumber));
         }
 
         public Task<object> GetCompleteAuxCode(CompleteAuxCodeRequest request, CancellationToken cancellationToken)
@@ -219,9 +221,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<bool, object>("api/v1/SSFinanceAPI/GetConsPurchaseLedgerInvoicesDetails", searchRequest, cancellationToken);
         }
 
-        public Task<object> GetConsolidatedAccountBalance(object searchRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<AccountBalanceConsDetailResponse>>> GetConsolidatedAccountBalance(object searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetConsolidatedAccountBalance", searchRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<AccountBalanceConsDetailResponse>>, object>("api/v1/SSFinanceAPI/GetConsolidatedAccountBalance", searchRequest, cancellationToken);
         }
 
         public Task<object> GetConsolidatedGLVoucherCount(ConsolidatedGLVoucherCountRequest request, CancellationToken cancellationToken)
@@ -339,9 +341,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<PagedResponse<List<TransactionListDetail>>, object>("api/v1/SSFinanceAPI/GetEntityTransactionsByAccountCode", gLTransactionFilterPagedRequest, cancellationToken);
         }
 
-        public Task<object> GetFMMMessages(CancellationToken cancellationToken)
+        public Task<List<FleetMsgResponse>> GetFMMMessages(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSFinanceAPI/GetFMMMessages", cancellationToken);
+            return this.Get<List<FleetMsgResponse>>("api/v1/SSFinanceAPI/GetFMMMessages", cancellationToken);
         }
 
         public Task<FrJournalVesDetRes> GetFRDetailsForVocuher(object frmId, CancellationToken cancellationToken)
@@ -349,9 +351,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<FrJournalVesDetRes>("api/v1/SSFinanceAPI/GetFRDetailsForVocuher?frmId={0}", cancellationToken, QueryString.Value(frmId));
         }
 
-        public Task<object> GetFRVesselsByFrdId(object request, CancellationToken cancellationToken)
+        public Task<List<FRVesselsByFrdIdResponse>> GetFRVesselsByFrdId(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetFRVesselsByFrdId", request, cancellationToken);
+            return this.PostAsJSon<List<FRVesselsByFrdIdResponse>, object>("api/v1/SSFinanceAPI/GetFRVesselsByFrdId", request, cancellationToken);
         }
 
         public Task<List<FinanceBatchDetailResponse>> GetFinanceBatchDetailList(string batchProcessId, CancellationToken cancellationToken)
@@ -364,9 +366,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<List<FinanceBatchResponse>, object>("api/v1/SSFinanceAPI/GetFinanceBatchList", searchRequest, cancellationToken);
         }
 
-        public Task<List<FrJournalVesDetRes>> GetFrJournalVesselDetails(object req, CancellationToken cancellationToken)
+        public Task<List<FrJournalVesDetRes>> GetFrJournalVesselDetails(FrJournalVesDetReq req, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<FrJournalVesDetRes>, object>("api/v1/SSFinanceAPI/GetFrJournalVesselDetails", req, cancellationToken);
+            return this.PostAsJSon<List<FrJournalVesDetRes>, FrJournalVesDetReq>("api/v1/SSFinanceAPI/GetFrJournalVesselDetails", req, cancellationToken);
         }
 
         public Task<FrJournalVesDetRes> GetFundDetailByVoucherAndCoy(string coyId, string vouher, CancellationToken cancellationToken)
@@ -414,14 +416,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<List<HOBBatchHdrDetails>, object>("api/v1/SSFinanceAPI/GetHOBBatchHdrDetails", batchSearchRequest, cancellationToken);
         }
 
-        public Task<object> GetHOBBillingInputDetails(object hOBBillingInputDetailsReq, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<HOBBillingInputDetailsResponse>>> GetHOBBillingInputDetails(object hOBBillingInputDetailsReq, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetHOBBillingInputDetails", hOBBillingInputDetailsReq, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<HOBBillingInputDetailsResponse>>, object>("api/v1/SSFinanceAPI/GetHOBBillingInputDetails", hOBBillingInputDetailsReq, cancellationToken);
         }
 
-        public Task<object> GetHOBBillingInputSummary(object hOBBillingInputSummaryReq, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<HOBBillingInputSummaryResponse>>> GetHOBBillingInputSummary(object hOBBillingInputSummaryReq, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetHOBBillingInputSummary", hOBBillingInputSummaryReq, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<HOBBillingInputSummaryResponse>>, object>("api/v1/SSFinanceAPI/GetHOBBillingInputSummary", hOBBillingInputSummaryReq, cancellationToken);
         }
 
         public Task<List<HOBBillingLinesByHBIIdResponse>> GetHOBBillingLinesByHBIId(HOBBillingLinesByHBIIdReq req, CancellationToken cancellationToken)
@@ -444,9 +446,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<AccCompanyDetail, object>("api/v1/SSFinanceAPI/GetInterCoVoucherDetails", request, cancellationToken);
         }
 
-        public Task<object> GetInvHdrDetails(object searchRequest, CancellationToken cancellationToken)
+        public Task<InvHdrDetails> GetInvHdrDetails(PFARInvDetailRequest searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetInvHdrDetails", searchRequest, cancellationToken);
+            return this.PostAsJSon<InvHdrDetails, PFARInvDetailRequest>("api/v1/SSFinanceAPI/GetInvHdrDetails", searchRequest, cancellationToken);
         }
 
         public Task<object> GetLedgerClosingAutoScheduleNotificationCount(bool value, string coyId, CancellationToken cancellationToken)
@@ -464,9 +466,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<SaveAutoMasterInvoiceRequest>("api/v1/SSFinanceAPI/GetMasterTemplateEditFetchQuery?hmiId={0}", cancellationToken, QueryString.Value(hmiId));
         }
 
-        public Task<object> GetMasterTemplateList(object masterTemplateListRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<MasterTemplateListResponse>>> GetMasterTemplateList(object masterTemplateListRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetMasterTemplateList", masterTemplateListRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<MasterTemplateListResponse>>, object>("api/v1/SSFinanceAPI/GetMasterTemplateList", masterTemplateListRequest, cancellationToken);
         }
 
         public Task<object> GetMissingRateDetails(string coyId, CancellationToken cancellationToken)
@@ -619,9 +621,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<ConsolidatedPostingResult, ConsolidatedVessInvoiceHeaderRequest>("api/v1/SSFinanceAPI/SaveConsolidatedVesselSalesInvoice", request, cancellationToken);
         }
 
-        public Task<object> SaveDefaultHfmDetails(object entity, CancellationToken cancellationToken)
+        public Task<object> SaveDefaultHfmDetails(AddEditDefaultHfmRequest entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/SaveDefaultHfmDetails", entity, cancellationToken);
+            return this.PostAsJSon<object, AddEditDefaultHfmRequest>("api/v1/SSFinanceAPI/SaveDefaultHfmDetails", entity, cancellationToken);
         }
 
         public Task<object> SaveDeferredIncomeGroup(AddEditDeferredIncomeGroupRequest entity, CancellationToken cancellationToken)

@@ -3,6 +3,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.DialogReferences;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
@@ -16,9 +17,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         {
         }
 
-        public Task<bool> DeleteHDMComponent(object request, CancellationToken cancellationToken)
+        public Task<bool> DeleteHDMComponent(DeleteHDMComponentRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/SSHotelDefectManagerAPI/DeleteHDMComponent", request, cancellationToken);
+            return this.PostAsJSon<bool, DeleteHDMComponentRequest>("api/v1/SSHotelDefectManagerAPI/DeleteHDMComponent", request, cancellationToken);
         }
     }
 }

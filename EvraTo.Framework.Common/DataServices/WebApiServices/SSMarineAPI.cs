@@ -6,16 +6,21 @@ using EvraTo.Contracts.Custom.Common;
 using EvraTo.Contracts.Custom.HotelDefectManager;
 using EvraTo.Contracts.Custom.JobSafetyAnalysis;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
+using EvraTo.Contracts.Custom.Requisition;
 using EvraTo.Contracts.Custom.Risk_Assessment;
 using EvraTo.Contracts.Custom.VesselDashboard;
 using EvraTo.Contracts.Custom.VoyageReporting;
 using EvraTo.Contracts.Dtos;
+using EvraTo.Contracts.Response.Marine.VesselManagement;
+using EvraTo.Contracts.Vessel;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.HazardousOccurrences;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Accounts;
 using EvraTo.Framework.Common.Model.Marine;
@@ -27,6 +32,7 @@ using EvraTo.Framework.Common.Model.Marine.EnvironmentManager;
 using EvraTo.Framework.Common.Model.Marine.HDM;
 using EvraTo.Framework.Common.Model.Marine.HazOcc;
 using EvraTo.Framework.Common.Model.Marine.JSA;
+using EvraTo.Framework.Common.Model.Marine.MOCLibrary;
 using EvraTo.Framework.Common.Model.Marine.Maintainer.InspectionTemplate;
 using EvraTo.Framework.Common.Model.Marine.ManagementOfChange;
 using EvraTo.Framework.Common.Model.Marine.PMSComponent;
@@ -38,7 +44,10 @@ using EvraTo.Framework.Common.Model.Marine.VesselDetails;
 using EvraTo.Framework.Common.Model.Marine.VesselEPermit;
 using EvraTo.Framework.Common.Model.Marine.VesselOperationalIndex;
 using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
+using EvraTo.Framework.Common.Model.Vessel;
+using EvraTo.Framework.Common.Model.VesselDetails;
 using EvraTo.Framework.Common.Model.ViewModels.Marine.VoyageReporting;
+using EvraTo.Framework.Common.Model.Widget;
 using EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
@@ -103,9 +112,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<UpdateResponse<VesselContractSupplierDetails>>("api/v1/SSMarineAPI/DetachVesselContractSupplier?vcsId={0}", cancellationToken, QueryString.Value(vcsId));
         }
 
-        public Task<object> GetCIIFuelCorrectionDetails(PosFuelCorrectionRequest request, CancellationToken cancellationToken)
+        public Task<PosFuelCorrectionDetail> GetCIIFuelCorrectionDetails(PosFuelCorrectionRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, PosFuelCorrectionRequest>("api/v1/SSMarineAPI/GetCIIFuelCorrectionDetails", request, cancellationToken);
+            return this.PostAsJSon<PosFuelCorrectionDetail, PosFuelCorrectionRequest>("api/v1/SSMarineAPI/GetCIIFuelCorrectionDetails", request, cancellationToken);
         }
 
         public Task<List<HDMComponentStructureResponse>> GetCabinListWithChildSystemArea(HDMComponentStructureRequest request, CancellationToken cancellationToken)
@@ -113,9 +122,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<List<HDMComponentStructureResponse>, HDMComponentStructureRequest>("api/v1/SSMarineAPI/GetCabinListWithChildSystemArea", request, cancellationToken);
         }
 
-        public Task<object> GetCommunicationTypes(CancellationToken cancellationToken)
+        public Task<List<CommunicationTypeDetail>> GetCommunicationTypes(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSMarineAPI/GetCommunicationTypes", cancellationToken);
+            return this.Get<List<CommunicationTypeDetail>>("api/v1/SSMarineAPI/GetCommunicationTypes", cancellationToken);
         }
 
         public Task<List<HDMComponentStructureResponse>> GetComponentListToCopy(HDMComponentStructureRequest request, CancellationToken cancellationToken)
@@ -138,14 +147,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<List<ComponentSupplierDetails>>("api/v1/SSMarineAPI/GetComponentSupplierDetailById?componentId={0}", cancellationToken, QueryString.Value(componentId));
         }
 
-        public Task<List<HotelDefectComponentDetailResponse>> GetComponentsBySection(object request, CancellationToken cancellationToken)
+        public Task<List<HotelDefectComponentDetailResponse>> GetComponentsBySection(HotelDefectComponentDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<HotelDefectComponentDetailResponse>, object>("api/v1/SSMarineAPI/GetComponentsBySection", request, cancellationToken);
+            return this.PostAsJSon<List<HotelDefectComponentDetailResponse>, HotelDefectComponentDetailRequest>("api/v1/SSMarineAPI/GetComponentsBySection", request, cancellationToken);
         }
 
-        public Task<object> GetDocumentDetailForMapping(object searchRequest, CancellationToken cancellationToken)
+        public Task<List<CertificateDocumentForMappingResponse>> GetDocumentDetailForMapping(CertificateDocumentForMappingRequest searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/GetDocumentDetailForMapping", searchRequest, cancellationToken);
+            return this.PostAsJSon<List<CertificateDocumentForMappingResponse>, CertificateDocumentForMappingRequest>("api/v1/SSMarineAPI/GetDocumentDetailForMapping", searchRequest, cancellationToken);
         }
 
         public Task<VesselEPermitDetails> GetEPermitDetailsByEphId(string ephId, CancellationToken cancellationToken)
@@ -173,9 +182,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<PagedResponse<List<HotelDefectWorkBasketResponse>>, object>("api/v1/SSMarineAPI/GetHODOverviewWorkBasket", searchRequest, cancellationToken);
         }
 
-        public Task<object> GetHazOccPendingActions(object searchRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<HazOccPendingActionResponse>>> GetHazOccPendingActions(object searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/GetHazOccPendingActions", searchRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<HazOccPendingActionResponse>>, object>("api/v1/SSMarineAPI/GetHazOccPendingActions", searchRequest, cancellationToken);
         }
 
         public Task<List<HazOccStatDetailResponse>> GetHazOccStatDetail(HazOccStatDetailRequest request, CancellationToken cancellationToken)
@@ -183,14 +192,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<List<HazOccStatDetailResponse>, HazOccStatDetailRequest>("api/v1/SSMarineAPI/GetHazOccStatDetail", request, cancellationToken);
         }
 
-        public Task<object> GetHazoccDashboardDetail(object request, CancellationToken cancellationToken)
+        public Task<HazOccDashboardDetail> GetHazoccDashboardDetail(HazoccDashboardRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/GetHazoccDashboardDetail", request, cancellationToken);
+            return this.PostAsJSon<HazOccDashboardDetail, HazoccDashboardRequest>("api/v1/SSMarineAPI/GetHazoccDashboardDetail", request, cancellationToken);
         }
 
-        public Task<List<IncidentMonthSummary>> GetHazoccLastTwelveMonthSummary(object request, CancellationToken cancellationToken)
+        public Task<List<IncidentMonthSummary>> GetHazoccLastTwelveMonthSummary(HazoccLastTwelveMonthSummaryRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<IncidentMonthSummary>, object>("api/v1/SSMarineAPI/GetHazoccLastTwelveMonthSummary", request, cancellationToken);
+            return this.PostAsJSon<List<IncidentMonthSummary>, HazoccLastTwelveMonthSummaryRequest>("api/v1/SSMarineAPI/GetHazoccLastTwelveMonthSummary", request, cancellationToken);
         }
 
         public Task<List<HotelDefectAttributeDetail>> GetHotelDefectAttribute(List<string> items, CancellationToken cancellationToken)
@@ -273,9 +282,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<LinkedEPermitDetails>("api/v1/SSMarineAPI/GetLinkedEPermitDetailsByEphId?ephId={0}&vesselId={1}", cancellationToken, QueryString.Value(ephId), QueryString.Value(vesselId));
         }
 
-        public Task<object> GetLinkedJsaDefectDetails(LinkedJsaDefectDetailRequest request, CancellationToken cancellationToken)
+        public Task<List<LinkedJsaDefectDetailResponse>> GetLinkedJsaDefectDetails(LinkedJsaDefectDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, LinkedJsaDefectDetailRequest>("api/v1/SSMarineAPI/GetLinkedJsaDefectDetails", request, cancellationToken);
+            return this.PostAsJSon<List<LinkedJsaDefectDetailResponse>, LinkedJsaDefectDetailRequest>("api/v1/SSMarineAPI/GetLinkedJsaDefectDetails", request, cancellationToken);
         }
 
         public Task<List<LinkedMocTaskDetailResponse>> GetLinkedMocTasks(LinkedMocTaskDetailRequest request, CancellationToken cancellationToken)
@@ -288,14 +297,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<List<LinkedOrdersCertificateResponse>, LinkedOrdersModuleDetailRequest>("api/v1/SSMarineAPI/GetLinkedOrdersCertificates", request, cancellationToken);
         }
 
-        public Task<object> GetLinkedOrdersFindings(LinkedOrdersModuleDetailRequest request, CancellationToken cancellationToken)
+        public Task<List<LinkedOrdersFindingResponse>> GetLinkedOrdersFindings(LinkedOrdersModuleDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, LinkedOrdersModuleDetailRequest>("api/v1/SSMarineAPI/GetLinkedOrdersFindings", request, cancellationToken);
+            return this.PostAsJSon<List<LinkedOrdersFindingResponse>, LinkedOrdersModuleDetailRequest>("api/v1/SSMarineAPI/GetLinkedOrdersFindings", request, cancellationToken);
         }
 
-        public Task<object> GetLinkedOrdersMocTask(LinkedOrdersModuleDetailRequest request, CancellationToken cancellationToken)
+        public Task<List<LinkedOrdersFindingResponse>> GetLinkedOrdersMocTask(LinkedOrdersModuleDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, LinkedOrdersModuleDetailRequest>("api/v1/SSMarineAPI/GetLinkedOrdersMocTask", request, cancellationToken);
+            return this.PostAsJSon<List<LinkedOrdersFindingResponse>, LinkedOrdersModuleDetailRequest>("api/v1/SSMarineAPI/GetLinkedOrdersMocTask", request, cancellationToken);
         }
 
         public Task<MappedMaintainerRiskAssessmentDetail> GetMaintainerMappedRiskAssessmentDetail(GetMappedMaintainerRiskAssessmentDetailRequest request, CancellationToken cancellationToken)
@@ -323,14 +332,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<List<MarineCausationDetail>, MarineCausationDetailRequest>("api/v1/SSMarineAPI/GetMarineCausationDetail", request, cancellationToken);
         }
 
-        public Task<List<MarineCorrectiveActionDetail>> GetMarineCorrectiveActionDetail(object request, CancellationToken cancellationToken)
+        public Task<List<MarineCorrectiveActionDetail>> GetMarineCorrectiveActionDetail(MarineCorrectiveActionDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<MarineCorrectiveActionDetail>, object>("api/v1/SSMarineAPI/GetMarineCorrectiveActionDetail", request, cancellationToken);
+            return this.PostAsJSon<List<MarineCorrectiveActionDetail>, MarineCorrectiveActionDetailRequest>("api/v1/SSMarineAPI/GetMarineCorrectiveActionDetail", request, cancellationToken);
         }
 
-        public Task<object> GetMarineMappedVessel(object request, CancellationToken cancellationToken)
+        public Task<MarineVesselMappingDetail> GetMarineMappedVessel(MarineVesselMappingRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/GetMarineMappedVessel", request, cancellationToken);
+            return this.PostAsJSon<MarineVesselMappingDetail, MarineVesselMappingRequest>("api/v1/SSMarineAPI/GetMarineMappedVessel", request, cancellationToken);
         }
 
         public Task<List<MarketPlaceTextResponse>> GetMarketPlaceText(CancellationToken cancellationToken)
@@ -363,14 +372,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<SeempPlanningVesselDetails>("api/v1/SSMarineAPI/GetSeempPlanningGeneralDetails?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> GetVRulesEditList(string incidentId, CancellationToken cancellationToken)
+        public Task<List<IncManVRulesResponse>> GetVRulesEditList(string incidentId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSMarineAPI/GetVRulesEditList?incidentId={0}", cancellationToken, QueryString.Value(incidentId));
+            return this.Get<List<IncManVRulesResponse>>("api/v1/SSMarineAPI/GetVRulesEditList?incidentId={0}", cancellationToken, QueryString.Value(incidentId));
         }
 
-        public Task<object> GetVRulesList(CancellationToken cancellationToken)
+        public Task<List<IncManVRulesResponse>> GetVRulesList(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSMarineAPI/GetVRulesList", cancellationToken);
+            return this.Get<List<IncManVRulesResponse>>("api/v1/SSMarineAPI/GetVRulesList", cancellationToken);
         }
 
         public Task<List<VesselAttributeLookupResponse>> GetVesselAttributeLookup(List<string> enumList, CancellationToken cancellationToken = default)
@@ -378,14 +387,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<List<VesselAttributeLookupResponse>, List<string>>("api/v1/SSMarineAPI/GetVesselAttributeLookup", enumList, cancellationToken);
         }
 
-        public Task<object> GetVesselBilgeTank(string vesselId, CancellationToken cancellationToken)
+        public Task<List<VesselTankBilgeDetails>> GetVesselBilgeTank(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSMarineAPI/GetVesselBilgeTank?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<List<VesselTankBilgeDetails>>("api/v1/SSMarineAPI/GetVesselBilgeTank?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> GetVesselBunkerList(object request, CancellationToken cancellationToken)
+        public Task<List<VesselBunkerDetails>> GetVesselBunkerList(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/GetVesselBunkerList", request, cancellationToken);
+            return this.PostAsJSon<List<VesselBunkerDetails>, object>("api/v1/SSMarineAPI/GetVesselBunkerList", request, cancellationToken);
         }
 
         public Task<object> GetVesselCommunicationById(string vesselCommunicationId, CancellationToken cancellationToken)
@@ -478,14 +487,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<VesselManagementProcurementProfileResponse, object>("api/v1/SSMarineAPI/GetVesselManagementProcurementProfileDetail", request, cancellationToken);
         }
 
-        public Task<object> GetVesselResponsibilityUserList(string vesselId, CancellationToken cancellationToken)
+        public Task<List<VesselResponsibilityUserDetail>> GetVesselResponsibilityUserList(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSMarineAPI/GetVesselResponsibilityUserList?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<List<VesselResponsibilityUserDetail>>("api/v1/SSMarineAPI/GetVesselResponsibilityUserList?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> GetVesselSludgeOilTank(string vesselId, CancellationToken cancellationToken)
+        public Task<List<VesselTankSludgeOilDetails>> GetVesselSludgeOilTank(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSMarineAPI/GetVesselSludgeOilTank?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<List<VesselTankSludgeOilDetails>>("api/v1/SSMarineAPI/GetVesselSludgeOilTank?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
         public Task<List<VesselAttributeSpecificValue>> GetVesselSpecificAttributeValues(VesselAttributeSpecificValueReq vesselSpecificAttributes, CancellationToken cancellationToken)
@@ -493,14 +502,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<List<VesselAttributeSpecificValue>, VesselAttributeSpecificValueReq>("api/v1/SSMarineAPI/GetVesselSpecificAttributeValues", vesselSpecificAttributes, cancellationToken);
         }
 
-        public Task<object> GetVesselTankBallList(string vesselId, CancellationToken cancellationToken)
+        public Task<List<VesselTankBallDetails>> GetVesselTankBallList(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSMarineAPI/GetVesselTankBallList?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<List<VesselTankBallDetails>>("api/v1/SSMarineAPI/GetVesselTankBallList?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> GetVesselTankLubeOilList(string vesselId, CancellationToken cancellationToken)
+        public Task<List<VesselTankLubeOilDetails>> GetVesselTankLubeOilList(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSMarineAPI/GetVesselTankLubeOilList?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<List<VesselTankLubeOilDetails>>("api/v1/SSMarineAPI/GetVesselTankLubeOilList?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
         public Task<object> GetVesselTechnicalFleet(object request, CancellationToken cancellationToken)
@@ -513,14 +522,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/GetVesselTechnicalOffice", request, cancellationToken);
         }
 
-        public Task<object> GetVesselVoiRating(string vesselId, CancellationToken cancellationToken)
+        public Task<VesselVoiRatingResponse> GetVesselVoiRating(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSMarineAPI/GetVesselVoiRating?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<VesselVoiRatingResponse>("api/v1/SSMarineAPI/GetVesselVoiRating?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> GetVesselVoiRatingDetails(object searchRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<VesselVoiRatingDetail>>> GetVesselVoiRatingDetails(object searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/GetVesselVoiRatingDetails", searchRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<VesselVoiRatingDetail>>, object>("api/v1/SSMarineAPI/GetVesselVoiRatingDetails", searchRequest, cancellationToken);
         }
 
         public Task<ReportWorkDoneReopenDetail> GetVoiRatingBySourceId(VoiRatingDetailRequest request, CancellationToken cancellationToken)
@@ -553,9 +562,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<bool>("api/v1/SSMarineAPI/SaveAuthorizeVesContractSupplierDetail?authorise={0}", cancellationToken, QueryString.Value(authorise));
         }
 
-        public Task<object> SaveCIIFuelCorrectionDetails(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<PosFuelCorrectionDetail>> SaveCIIFuelCorrectionDetails(PosFuelCorrectionDetail entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/SaveCIIFuelCorrectionDetails", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<PosFuelCorrectionDetail>, PosFuelCorrectionDetail>("api/v1/SSMarineAPI/SaveCIIFuelCorrectionDetails", entity, cancellationToken);
         }
 
         public Task<UpdateResponse<CharterCruiseDetail>> SaveCharterCruiseDetail(CharterCruiseDetail entity, CancellationToken cancellationToken)
@@ -573,14 +582,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/SaveEditedVRules", request, cancellationToken);
         }
 
-        public Task<object> SaveMOCLibraryDetail(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<MOCLibraryDetail>> SaveMOCLibraryDetail(MOCLibraryDetail entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/SaveMOCLibraryDetail", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<MOCLibraryDetail>, MOCLibraryDetail>("api/v1/SSMarineAPI/SaveMOCLibraryDetail", entity, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> SaveMaintainerRiskAssessmentDetail(object value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveMaintainerRiskAssessmentDetail(SaveMaintainerRiskAssessmentDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.Get<UpdateResponse<bool>>("api/v1/SSMarineAPI/SaveMaintainerRiskAssessmentDetail?value={0}", cancellationToken, QueryString.Value(value));
+            return this.PostAsJSon<UpdateResponse<bool>, SaveMaintainerRiskAssessmentDetailRequest>("api/v1/SSMarineAPI/SaveMaintainerRiskAssessmentDetail", request, cancellationToken);
         }
 
         public Task<object> SaveMarineCausationDetail(SaveMarineCausationRequest request, CancellationToken cancellationToken)
@@ -588,9 +597,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, SaveMarineCausationRequest>("api/v1/SSMarineAPI/SaveMarineCausationDetail", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> SaveSparesBarcodeDetail(object req, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveSparesBarcodeDetail(BarcodeGenerationRequest req, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SSMarineAPI/SaveSparesBarcodeDetail", req, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, BarcodeGenerationRequest>("api/v1/SSMarineAPI/SaveSparesBarcodeDetail", req, cancellationToken);
         }
 
         public Task<UpdateResponse<VesselContractSupplierDetails>> SaveVesContractSupplierDetail(object request, CancellationToken cancellationToken)
@@ -598,29 +607,29 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<UpdateResponse<VesselContractSupplierDetails>, object>("api/v1/SSMarineAPI/SaveVesContractSupplierDetail", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<VesselDetail>> SaveVessel(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<VesselDetail>> SaveVessel(VesselRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<VesselDetail>, object>("api/v1/SSMarineAPI/SaveVessel", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<VesselDetail>, VesselRequest>("api/v1/SSMarineAPI/SaveVessel", request, cancellationToken);
         }
 
-        public Task<object> SaveVesselBilgeTanks(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<List<VesselTankBilgeDetails>>> SaveVesselBilgeTanks(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/SaveVesselBilgeTanks", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<List<VesselTankBilgeDetails>>, object>("api/v1/SSMarineAPI/SaveVesselBilgeTanks", request, cancellationToken);
         }
 
-        public Task<object> SaveVesselBunkerOil(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<List<VesselBunkerDetails>>> SaveVesselBunkerOil(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/SaveVesselBunkerOil", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<List<VesselBunkerDetails>>, object>("api/v1/SSMarineAPI/SaveVesselBunkerOil", request, cancellationToken);
         }
 
-        public Task<object> SaveVesselCommunication(VesselCommunicationRequest request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<VesselCommunicationDetails>> SaveVesselCommunication(VesselCommunicationRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, VesselCommunicationRequest>("api/v1/SSMarineAPI/SaveVesselCommunication", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<VesselCommunicationDetails>, VesselCommunicationRequest>("api/v1/SSMarineAPI/SaveVesselCommunication", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<VesselDetail>> SaveVesselDimension(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<VesselDetail>> SaveVesselDimension(VesselDimensionRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<VesselDetail>, object>("api/v1/SSMarineAPI/SaveVesselDimension", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<VesselDetail>, VesselDimensionRequest>("api/v1/SSMarineAPI/SaveVesselDimension", request, cancellationToken);
         }
 
         public Task<UpdateResponse<VesselEPermitDetails>> SaveVesselEPermitDetails(VesselEPermitDetails entity, CancellationToken cancellationToken)
@@ -643,24 +652,24 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<UpdateResponse<bool>, VesselModuleAssociationRequest>("api/v1/SSMarineAPI/SaveVesselModuleAssociationMapping", request, cancellationToken);
         }
 
-        public Task<object> SaveVesselSludgeOilTank(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<List<VesselTankSludgeOilDetails>>> SaveVesselSludgeOilTank(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/SaveVesselSludgeOilTank", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<List<VesselTankSludgeOilDetails>>, object>("api/v1/SSMarineAPI/SaveVesselSludgeOilTank", request, cancellationToken);
         }
 
-        public Task<object> SaveVesselTankBall(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<List<VesselTankBallDetails>>> SaveVesselTankBall(VesselTankBallastRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/SaveVesselTankBall", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<List<VesselTankBallDetails>>, VesselTankBallastRequest>("api/v1/SSMarineAPI/SaveVesselTankBall", request, cancellationToken);
         }
 
-        public Task<object> SaveVesselTankLubeOil(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<List<VesselTankLubeOilDetails>>> SaveVesselTankLubeOil(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/SaveVesselTankLubeOil", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<List<VesselTankLubeOilDetails>>, object>("api/v1/SSMarineAPI/SaveVesselTankLubeOil", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> SaveVesselTypeMapping(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveVesselTypeMapping(VesselTypeMappingRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SSMarineAPI/SaveVesselTypeMapping", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, VesselTypeMappingRequest>("api/v1/SSMarineAPI/SaveVesselTypeMapping", request, cancellationToken);
         }
 
         public Task<UpdateResponse<VoiRatingDetailResponse>> SaveVoiRating(VoiRatingDetailResponse voiRatingDetail, CancellationToken cancellationToken)

@@ -3,6 +3,7 @@ using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.DataServices.Shared;
+using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Marine.EPermitMaintainer;
@@ -35,9 +36,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<List<LinkedEPermitMaintainerDetailResponse>, LinkedEPermitMaintainerDetailRequest>("api/v1/SSMarineMaintainerAPI/GetLinkedEPermitMaintainerDetails", request, cancellationToken);
         }
 
-        public Task<object> SaveCIIMaintainerFactorsByVesId(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<CorrectionVesselSetupResponse>> SaveCIIMaintainerFactorsByVesId(CorrectionVesselSetupResponse entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineMaintainerAPI/SaveCIIMaintainerFactorsByVesId", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<CorrectionVesselSetupResponse>, CorrectionVesselSetupResponse>("api/v1/SSMarineMaintainerAPI/SaveCIIMaintainerFactorsByVesId", entity, cancellationToken);
         }
     }
 }

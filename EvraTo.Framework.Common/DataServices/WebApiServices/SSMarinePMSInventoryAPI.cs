@@ -3,9 +3,12 @@ using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
+using EvraTo.Contracts.Sentinel;
 using EvraTo.DataServices.Shared;
 using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.Spare;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.IO;
 using EvraTo.Framework.Common.Model.Marine.PMSInventory;
 using EvraTo.Framework.Common.Model.Marine.PMSOrders;
 
@@ -31,9 +34,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<List<LocationGroupTree>, InventoryLocationGroupRequest>("api/v1/SSMarinePMSInventoryAPI/GetInventoryLocationGroupTree", request, cancellationToken);
         }
 
-        public Task<List<LandingFormOverviewResponse>> GetLandingFormDashboardDetail(object request, CancellationToken cancellationToken)
+        public Task<List<LandingFormOverviewResponse>> GetLandingFormDashboardDetail(LandingFormOverviewRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<LandingFormOverviewResponse>, object>("api/v1/SSMarinePMSInventoryAPI/GetLandingFormDashboardDetail", request, cancellationToken);
+            return this.PostAsJSon<List<LandingFormOverviewResponse>, LandingFormOverviewRequest>("api/v1/SSMarinePMSInventoryAPI/GetLandingFormDashboardDetail", request, cancellationToken);
         }
 
         public Task<object> GetLinkedPartDetails(object request, CancellationToken cancellationToken)
@@ -41,9 +44,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSMarinePMSInventoryAPI/GetLinkedPartDetails", request, cancellationToken);
         }
 
-        public Task<List<VesselInventoryLocationDetail>> GetLocationInventoryCount(object value, CancellationToken cancellationToken)
+        public Task<List<VesselInventoryLocationDetail>> GetLocationInventoryCount(LocationCountRequest request, CancellationToken cancellationToken)
         {
-            return this.Get<List<VesselInventoryLocationDetail>>("api/v1/SSMarinePMSInventoryAPI/GetLocationInventoryCount?value={0}", cancellationToken, QueryString.Value(value));
+            return this.PostAsJSon<List<VesselInventoryLocationDetail>, LocationCountRequest>("api/v1/SSMarinePMSInventoryAPI/GetLocationInventoryCount", request, cancellationToken);
         }
 
         public Task<object> GetLocationQRDetailPaged(object request, CancellationToken cancellationToken)
@@ -61,9 +64,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<List<VesselInventoryLocationDetail>>("api/v1/SSMarinePMSInventoryAPI/GetMappedInventoryLocations?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> GetMeasurementUnits()
+        public Task<List<MeasurementUnitResponse>> GetMeasurementUnits()
         {
-            return this.Get<object>("api/v1/SSMarinePMSInventoryAPI/GetMeasurementUnits");
+            return this.Get<List<MeasurementUnitResponse>>("api/v1/SSMarinePMSInventoryAPI/GetMeasurementUnits");
         }
 
         public Task<List<VesselInventoryLocationDetail>> GetUnmappedInventoryLocations(string vesselId, CancellationToken cancellationToken)
@@ -86,9 +89,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<PagedResponse<List<VesselInventoryResponse>>, VesselInventoryRequest>("api/v1/SSMarinePMSInventoryAPI/SearchSparePartDetail", requestParameters, cancellationToken);
         }
 
-        public Task<object> ValidateSpareBulkImport(object request, CancellationToken cancellationToken)
+        public Task<object> ValidateSpareBulkImport(ValidateSpareBulkImportRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarinePMSInventoryAPI/ValidateSpareBulkImport", request, cancellationToken);
+            return this.PostAsJSon<object, ValidateSpareBulkImportRequest>("api/v1/SSMarinePMSInventoryAPI/ValidateSpareBulkImport", request, cancellationToken);
         }
     }
 }

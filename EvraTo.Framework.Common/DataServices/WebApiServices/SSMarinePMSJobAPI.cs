@@ -6,7 +6,9 @@ using EvraTo.Contracts.Custom.Job;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.DataServices.Shared;
 using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Marine.PMSJobs;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
@@ -30,19 +32,19 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<PagedResponse<List<SearchJobResponse>>, object>("api/v1/SSMarinePMSJobAPI/GetJobDetail", searchRequest, cancellationToken);
         }
 
-        public Task<object> GetMappedCertificatesWithScheduleTaskList(object request, CancellationToken cancellationToken)
+        public Task<List<MappedCertificatesWithScheduleTaskResponse>> GetMappedCertificatesWithScheduleTaskList(MappedCertificatesWithScheduleTaskRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarinePMSJobAPI/GetMappedCertificatesWithScheduleTaskList", request, cancellationToken);
+            return this.PostAsJSon<List<MappedCertificatesWithScheduleTaskResponse>, MappedCertificatesWithScheduleTaskRequest>("api/v1/SSMarinePMSJobAPI/GetMappedCertificatesWithScheduleTaskList", request, cancellationToken);
         }
 
-        public Task<object> GetMappedToolsAndJigsWithScheduleTaskList(MappedToolsAndJigsWithScheduleTaskRequest request, CancellationToken cancellationToken)
+        public Task<List<MappedToolsAndJigsWithScheduleTaskResponse>> GetMappedToolsAndJigsWithScheduleTaskList(MappedToolsAndJigsWithScheduleTaskRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, MappedToolsAndJigsWithScheduleTaskRequest>("api/v1/SSMarinePMSJobAPI/GetMappedToolsAndJigsWithScheduleTaskList", request, cancellationToken);
+            return this.PostAsJSon<List<MappedToolsAndJigsWithScheduleTaskResponse>, MappedToolsAndJigsWithScheduleTaskRequest>("api/v1/SSMarinePMSJobAPI/GetMappedToolsAndJigsWithScheduleTaskList", request, cancellationToken);
         }
 
-        public Task<List<PendingJobResponse>> GetPendingJobRequestList(object requestParameter, CancellationToken cancellationToken)
+        public Task<List<PendingJobResponse>> GetPendingJobRequestList(PendingJobRequest requestParameter, CancellationToken cancellationToken)
         {
-            return this.Get<List<PendingJobResponse>>("api/v1/SSMarinePMSJobAPI/GetPendingJobRequestList?requestParameter={0}", cancellationToken, QueryString.Value(requestParameter));
+            return this.PostAsJSon<List<PendingJobResponse>, PendingJobRequest>("api/v1/SSMarinePMSJobAPI/GetPendingJobRequestList", requestParameter, cancellationToken);
         }
 
         public Task<PagedResponse<List<PendingJobResponse>>> GetWorkOrderUpdatePendingList(PendingComponentRequest request, CancellationToken cancellationToken)

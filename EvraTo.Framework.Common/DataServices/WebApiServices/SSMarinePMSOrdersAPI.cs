@@ -8,9 +8,11 @@ using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations.Purchasing;
 using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Marine.DefectManager;
 using EvraTo.Framework.Common.Model.Marine.PMSOrders;
+using EvraTo.Framework.Common.Model.Purchasing;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
@@ -39,9 +41,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSMarinePMSOrdersAPI/GetDefaultSuppliersForOrder", request, cancellationToken);
         }
 
-        public Task<object> GetLinkedHDMForOrder(LinkedOrdersModuleDetailRequest request, CancellationToken cancellationToken)
+        public Task<List<LinkedOrdersFindingResponse>> GetLinkedHDMForOrder(LinkedOrdersModuleDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, LinkedOrdersModuleDetailRequest>("api/v1/SSMarinePMSOrdersAPI/GetLinkedHDMForOrder", request, cancellationToken);
+            return this.PostAsJSon<List<LinkedOrdersFindingResponse>, LinkedOrdersModuleDetailRequest>("api/v1/SSMarinePMSOrdersAPI/GetLinkedHDMForOrder", request, cancellationToken);
         }
 
         public Task<List<VesselOrderSearchResponse>> GetLinkedOrdersBySlgIdAndVesId(object vesselId, object vesselCertificateLogId, CancellationToken cancellationToken)
@@ -84,9 +86,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<PagedResponse<List<VesselInventoryResponse>>, VesselInventoryRequest>("api/v1/SSMarinePMSOrdersAPI/GetVesInventoryForOrder", searchPartRequest, cancellationToken);
         }
 
-        public Task<object> GetVesProcurementSetupForRequisition(object accountingCompanyId, object vesselId, CancellationToken cancellationToken)
+        public Task<VesProcurementSetupForRequisitionResponse> GetVesProcurementSetupForRequisition(object accountingCompanyId, object vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSMarinePMSOrdersAPI/GetVesProcurementSetupForRequisition?accountingCompanyId={0}&vesselId={1}", cancellationToken, QueryString.Value(accountingCompanyId), QueryString.Value(vesselId));
+            return this.Get<VesProcurementSetupForRequisitionResponse>("api/v1/SSMarinePMSOrdersAPI/GetVesProcurementSetupForRequisition?accountingCompanyId={0}&vesselId={1}", cancellationToken, QueryString.Value(accountingCompanyId), QueryString.Value(vesselId));
         }
 
         public Task<PagedResponse<List<VesselOrderSearchResponse>>> GetVesselOrdersPaged(object searchRequest, CancellationToken cancellationToken)

@@ -22,9 +22,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         {
         }
 
-        public Task<object> CheckDigitalVerificationEnhancedReportExists(object request, CancellationToken cancellationToken)
+        public Task<DigitalNoonVerificationComparisionData> CheckDigitalVerificationEnhancedReportExists(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineVoyageReportingAPI/CheckDigitalVerificationEnhancedReportExists", request, cancellationToken);
+            return this.PostAsJSon<DigitalNoonVerificationComparisionData, object>("api/v1/SSMarineVoyageReportingAPI/CheckDigitalVerificationEnhancedReportExists", request, cancellationToken);
         }
 
         public Task<object> GetDigitalVerificationDataFromOffice(object request, CancellationToken cancellationToken)
@@ -32,9 +32,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSMarineVoyageReportingAPI/GetDigitalVerificationDataFromOffice", request, cancellationToken);
         }
 
-        public Task<object> GetDigitalVerificationOfficeRemarksDetail(DigitalVerificationOfficeRemarksDetailRequest request, CancellationToken cancellationToken)
+        public Task<DigitalVerificationOfficeRemarksDetailResponse> GetDigitalVerificationOfficeRemarksDetail(DigitalVerificationOfficeRemarksDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, DigitalVerificationOfficeRemarksDetailRequest>("api/v1/SSMarineVoyageReportingAPI/GetDigitalVerificationOfficeRemarksDetail", request, cancellationToken);
+            return this.PostAsJSon<DigitalVerificationOfficeRemarksDetailResponse, DigitalVerificationOfficeRemarksDetailRequest>("api/v1/SSMarineVoyageReportingAPI/GetDigitalVerificationOfficeRemarksDetail", request, cancellationToken);
         }
 
         public Task<List<BunkerDetail>> GetIceEventListCountForActivity(PosListSpecificRequest request, CancellationToken cancellationToken)

@@ -10,6 +10,7 @@ using EvraTo.DataServices.Shared.Contracts.Vessel;
 using EvraTo.DataServices.Shared.EventAggregator.IntertabPMSEvents;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Marine.LandingForm;
 using EvraTo.Framework.Common.Model.Marine.PMSJobs;
 using EvraTo.Framework.Common.Model.Marine.PMSWorkBasket;
 
@@ -30,9 +31,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<PMSRescheduleRulesResponse, PMSRescheduleRulesRequest>("api/v1/SSMarineWorkBasketAPI/CheckRescheduleViaMocRules", request, cancellationToken);
         }
 
-        public Task<LandingFormDetail> GetFluidAnalysisLandedItemDetail(object request, CancellationToken cancellationToken)
+        public Task<LandingFormDetail> GetFluidAnalysisLandedItemDetail(FluidAnalysisLandedItemsDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<LandingFormDetail, object>("api/v1/SSMarineWorkBasketAPI/GetFluidAnalysisLandedItemDetail", request, cancellationToken);
+            return this.PostAsJSon<LandingFormDetail, FluidAnalysisLandedItemsDetailRequest>("api/v1/SSMarineWorkBasketAPI/GetFluidAnalysisLandedItemDetail", request, cancellationToken);
         }
 
         public Task<object> GetInactiveComponentWorkOrders(InactiveComponentWorkOrdersRequest request, CancellationToken cancellationToken)
@@ -55,9 +56,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSMarineWorkBasketAPI/GetPendingReviewWorkOrders", request, cancellationToken);
         }
 
-        public Task<object> GetRescheduleViaMocAssociatedJobs(object request, CancellationToken cancellationToken)
+        public Task<List<RescheduleViaMocAssociatedJobsResponse>> GetRescheduleViaMocAssociatedJobs(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineWorkBasketAPI/GetRescheduleViaMocAssociatedJobs", request, cancellationToken);
+            return this.PostAsJSon<List<RescheduleViaMocAssociatedJobsResponse>, object>("api/v1/SSMarineWorkBasketAPI/GetRescheduleViaMocAssociatedJobs", request, cancellationToken);
         }
 
         public Task<List<JobsToTrigger>> GetScheduleTasksToTrigger(string scheduleTaskId, object tcmId, CancellationToken cancellationToken)
@@ -90,9 +91,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<List<WorkOrderRank>>("api/v1/SSMarineWorkBasketAPI/GetWorkOrderResponsibleRanks?scheduleTaskId={0}", cancellationToken, QueryString.Value(scheduleTaskId));
         }
 
-        public Task<object> GetWorkOrdersWithInsufficientSpares(WorkOrderInsufficientSparesRequest request, CancellationToken cancellationToken)
+        public Task<List<WorkOrderInsufficientSparesResponse>> GetWorkOrdersWithInsufficientSpares(WorkOrderInsufficientSparesRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, WorkOrderInsufficientSparesRequest>("api/v1/SSMarineWorkBasketAPI/GetWorkOrdersWithInsufficientSpares", request, cancellationToken);
+            return this.PostAsJSon<List<WorkOrderInsufficientSparesResponse>, WorkOrderInsufficientSparesRequest>("api/v1/SSMarineWorkBasketAPI/GetWorkOrdersWithInsufficientSpares", request, cancellationToken);
         }
 
         public Task<object> ReportFluidAnalysisWorkOrder(object entity, CancellationToken cancellationToken)

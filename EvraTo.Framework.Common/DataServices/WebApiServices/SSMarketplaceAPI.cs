@@ -3,6 +3,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.Belvito;
 using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.Spare;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Marketplace;
 
@@ -23,9 +24,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<BelvitoTokenResponse>("api/v1/SSMarketplaceAPI/GetBelvitoToken?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<string> GetMarketPlaceProductMappedInventory(object request, CancellationToken cancellationToken)
+        public Task<string> GetMarketPlaceProductMappedInventory(MarketPlaceProductMappedInventoryRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<string, object>("api/v1/SSMarketplaceAPI/GetMarketPlaceProductMappedInventory", request, cancellationToken);
+            return this.PostAsJSon<string, MarketPlaceProductMappedInventoryRequest>("api/v1/SSMarketplaceAPI/GetMarketPlaceProductMappedInventory", request, cancellationToken);
         }
 
         public Task<MarketplaceCategoryDetail> GetMarketplaceCategoryDetail(MarketplaceApiRequest request, CancellationToken cancellationToken)

@@ -29,9 +29,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, SentinelVesselHistoryGraphDetailRequest>("api/v1/SSSentinelAPI/GetSentinelCategoryHistoryGraphDetail", request, cancellationToken);
         }
 
-        public Task<object> GetSentinelCategoryOverrideDetail(object request, CancellationToken cancellationToken)
+        public Task<List<SentinelCategoryOverrideDetailResponse>> GetSentinelCategoryOverrideDetail(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSSentinelAPI/GetSentinelCategoryOverrideDetail", request, cancellationToken);
+            return this.PostAsJSon<List<SentinelCategoryOverrideDetailResponse>, object>("api/v1/SSSentinelAPI/GetSentinelCategoryOverrideDetail", request, cancellationToken);
         }
 
         public Task<object> GetSentinelDashboardDetail(SentinelDashboardDetailRequest request, CancellationToken cancellationToken)
@@ -54,14 +54,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, SentinelVesselModelChildValueDetailRequest>("api/v1/SSSentinelAPI/GetSentinelVesselModelChildValueDetail", request, cancellationToken);
         }
 
-        public Task<object> GetSentinelVesselModelExpertTypeFactorDetail(SentinelVesselModelChildValueDetailRequest request, CancellationToken cancellationToken)
+        public Task<List<SentinelVesselModelExpertTypeFactorDetailResponse>> GetSentinelVesselModelExpertTypeFactorDetail(SentinelVesselModelChildValueDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, SentinelVesselModelChildValueDetailRequest>("api/v1/SSSentinelAPI/GetSentinelVesselModelExpertTypeFactorDetail", request, cancellationToken);
+            return this.PostAsJSon<List<SentinelVesselModelExpertTypeFactorDetailResponse>, SentinelVesselModelChildValueDetailRequest>("api/v1/SSSentinelAPI/GetSentinelVesselModelExpertTypeFactorDetail", request, cancellationToken);
         }
 
-        public Task<object> GetSentinelVesselModelFactorDetail(SentinelVesselModelChildValueDetailRequest request, CancellationToken cancellationToken)
+        public Task<List<SentinelVesselModelExpertTypeFactorDetailResponse>> GetSentinelVesselModelFactorDetail(SentinelVesselModelChildValueDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, SentinelVesselModelChildValueDetailRequest>("api/v1/SSSentinelAPI/GetSentinelVesselModelFactorDetail", request, cancellationToken);
+            return this.PostAsJSon<List<SentinelVesselModelExpertTypeFactorDetailResponse>, SentinelVesselModelChildValueDetailRequest>("api/v1/SSSentinelAPI/GetSentinelVesselModelFactorDetail", request, cancellationToken);
         }
 
         public Task<List<VesselSentinelScoreResponse>> GetVesselSentinelScore(List<string> vesselIds, CancellationToken cancellationToken)

@@ -3,6 +3,7 @@ using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.Inspections;
+using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.Model;
@@ -20,9 +21,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         {
         }
 
-        public Task<object> GetInspFindingAttachments(object request, CancellationToken cancellationToken)
+        public Task<List<InspFindingAttachmentResponse>> GetInspFindingAttachments(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSVesselInspectionManagerAPI/GetInspFindingAttachments", request, cancellationToken);
+            return this.PostAsJSon<List<InspFindingAttachmentResponse>, object>("api/v1/SSVesselInspectionManagerAPI/GetInspFindingAttachments", request, cancellationToken);
         }
 
         public Task<List<InspectionRatingDetail>> GetInspectionRatingHierarchy(InspectionReportRatingRequest request, CancellationToken cancellationToken)
@@ -35,9 +36,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<List<InspectionRatingDetail>, InspectionReportRatingRequest>("api/v1/SSVesselInspectionManagerAPI/GetInspectionSectionAttachmentHierarchy", request, cancellationToken);
         }
 
-        public Task<object> GetOutstandingFindings(object searchRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<InspectionFindingResponse>>> GetOutstandingFindings(object searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSVesselInspectionManagerAPI/GetOutstandingFindings", searchRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<InspectionFindingResponse>>, object>("api/v1/SSVesselInspectionManagerAPI/GetOutstandingFindings", searchRequest, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> IncludeAllPhotographsInReport(object request, CancellationToken cancellationToken)

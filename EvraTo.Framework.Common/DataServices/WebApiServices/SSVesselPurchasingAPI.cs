@@ -9,6 +9,7 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Marine.VesselDetails;
 using EvraTo.Framework.Common.Model.NotificationContext;
 using EvraTo.Framework.Common.Model.Purchasing;
+using EvraTo.Framework.Common.Model.Setting;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
@@ -42,14 +43,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<OCRDocumentResponse>("api/v1/SSVesselPurchasingAPI/GetOCRDocumentValidation?docId={0}", cancellationToken, QueryString.Value(docId));
         }
 
-        public Task<object> GetVesProcurementSetupForRequisition(object coyId, object vesId, CancellationToken cancellationToken)
+        public Task<VesProcurementSetupForRequisitionResponse> GetVesProcurementSetupForRequisition(object coyId, object vesId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSVesselPurchasingAPI/GetVesProcurementSetupForRequisition?coyId={0}&vesId={1}", cancellationToken, QueryString.Value(coyId), QueryString.Value(vesId));
+            return this.Get<VesProcurementSetupForRequisitionResponse>("api/v1/SSVesselPurchasingAPI/GetVesProcurementSetupForRequisition?coyId={0}&vesId={1}", cancellationToken, QueryString.Value(coyId), QueryString.Value(vesId));
         }
 
-        public Task<UpdateResponse<APILookup>> UpdatePoComparatorInvoiceDetail(object req, CancellationToken cancellationToken)
+        public Task<UpdateResponse<APILookup>> UpdatePoComparatorInvoiceDetail(EditPoInvDetail req, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<APILookup>, object>("api/v1/SSVesselPurchasingAPI/UpdatePoComparatorInvoiceDetail", req, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<APILookup>, EditPoInvDetail>("api/v1/SSVesselPurchasingAPI/UpdatePoComparatorInvoiceDetail", req, cancellationToken);
         }
     }
 }

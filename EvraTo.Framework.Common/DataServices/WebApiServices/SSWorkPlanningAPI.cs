@@ -7,6 +7,7 @@ using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Seafarers;
 using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Marine.Data;
 using EvraTo.Framework.Common.Model.Marine.VesselEPermit;
@@ -49,9 +50,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SSWorkPlanningAPI/DeleteCrewAuthorityMapping", request, cancellationToken);
         }
 
-        public Task<object> GetAuthorityCrew(string vesId, CancellationToken cancellationToken)
+        public Task<List<AuthorityCrewResponse>> GetAuthorityCrew(string vesId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSWorkPlanningAPI/GetAuthorityCrew?vesId={0}", cancellationToken, QueryString.Value(vesId));
+            return this.Get<List<AuthorityCrewResponse>>("api/v1/SSWorkPlanningAPI/GetAuthorityCrew?vesId={0}", cancellationToken, QueryString.Value(vesId));
         }
 
         public Task<List<string>> GetCOWControlRights(string ppwId, CancellationToken cancellationToken)
@@ -69,14 +70,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<List<CertifiedCrewListResponse>, CertifiedCrewListRequest>("api/v1/SSWorkPlanningAPI/GetCertifiedCrewList", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> GetCrewAuthorityMappingDetail(object request, CancellationToken cancellationToken)
+        public Task<List<CrewAuthorityMappingDetailResponse>> GetCrewAuthorityMappingDetail(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SSWorkPlanningAPI/GetCrewAuthorityMappingDetail", request, cancellationToken);
+            return this.PostAsJSon<List<CrewAuthorityMappingDetailResponse>, object>("api/v1/SSWorkPlanningAPI/GetCrewAuthorityMappingDetail", request, cancellationToken);
         }
 
-        public Task<object> GetLinkedWorkPlanning(LinkedWorkPlanningDetailRequest request, CancellationToken cancellationToken)
+        public Task<List<LinkedWorkPlanningDetailResponse>> GetLinkedWorkPlanning(LinkedWorkPlanningDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, LinkedWorkPlanningDetailRequest>("api/v1/SSWorkPlanningAPI/GetLinkedWorkPlanning", request, cancellationToken);
+            return this.PostAsJSon<List<LinkedWorkPlanningDetailResponse>, LinkedWorkPlanningDetailRequest>("api/v1/SSWorkPlanningAPI/GetLinkedWorkPlanning", request, cancellationToken);
         }
 
         public Task<List<LinkedWorkPlanningEPermitResponse>> GetLinkedWorkPlanningEPermit(string vesselId, string workPlanningId, CancellationToken cancellationToken)
@@ -84,19 +85,19 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<List<LinkedWorkPlanningEPermitResponse>>("api/v1/SSWorkPlanningAPI/GetLinkedWorkPlanningEPermit?vesselId={0}&workPlanningId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(workPlanningId));
         }
 
-        public Task<object> GetLinkedWorkPlanningHse(string vesselId, string ppwId, CancellationToken cancellationToken)
+        public Task<List<LinkedWorkPlanningHseResponse>> GetLinkedWorkPlanningHse(string vesselId, string ppwId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSWorkPlanningAPI/GetLinkedWorkPlanningHse?vesselId={0}&ppwId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(ppwId));
+            return this.Get<List<LinkedWorkPlanningHseResponse>>("api/v1/SSWorkPlanningAPI/GetLinkedWorkPlanningHse?vesselId={0}&ppwId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(ppwId));
         }
 
-        public Task<object> GetLinkedWorkPlanningJsa(string vesselId, string workPlanningId, CancellationToken cancellationToken)
+        public Task<List<LinkedWorkPlanningJsaResponse>> GetLinkedWorkPlanningJsa(string vesselId, string workPlanningId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSWorkPlanningAPI/GetLinkedWorkPlanningJsa?vesselId={0}&workPlanningId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(workPlanningId));
+            return this.Get<List<LinkedWorkPlanningJsaResponse>>("api/v1/SSWorkPlanningAPI/GetLinkedWorkPlanningJsa?vesselId={0}&workPlanningId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(workPlanningId));
         }
 
-        public Task<object> GetLinkedWorkPlanningMoc(string vesselId, string ppwId, CancellationToken cancellationToken)
+        public Task<List<LinkedWorkPlanningMocResponse>> GetLinkedWorkPlanningMoc(string vesselId, string ppwId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSWorkPlanningAPI/GetLinkedWorkPlanningMoc?vesselId={0}&ppwId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(ppwId));
+            return this.Get<List<LinkedWorkPlanningMocResponse>>("api/v1/SSWorkPlanningAPI/GetLinkedWorkPlanningMoc?vesselId={0}&ppwId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(ppwId));
         }
 
         public Task<List<CertifiedCrewListResponse>> GetMappedAuthorityCrewList(CertifiedCrewListRequest request, CancellationToken cancellationToken)
@@ -169,14 +170,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<List<WorkPlanningLocationDetail>>("api/v1/SSWorkPlanningAPI/GetWorkPlanningLocations", cancellationToken);
         }
 
-        public Task<object> GetWorkPlanningSimultaneousJobs(object request, CancellationToken cancellationToken)
+        public Task<List<SimultaneousJobDetailResponse>> GetWorkPlanningSimultaneousJobs(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSWorkPlanningAPI/GetWorkPlanningSimultaneousJobs", request, cancellationToken);
+            return this.PostAsJSon<List<SimultaneousJobDetailResponse>, object>("api/v1/SSWorkPlanningAPI/GetWorkPlanningSimultaneousJobs", request, cancellationToken);
         }
 
-        public Task<object> GetWorkPlanningStatusTrackerStepDetail(object request, CancellationToken cancellationToken)
+        public Task<List<WorkPlanningStatusTrackerStepDetailResponse>> GetWorkPlanningStatusTrackerStepDetail(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSWorkPlanningAPI/GetWorkPlanningStatusTrackerStepDetail", request, cancellationToken);
+            return this.PostAsJSon<List<WorkPlanningStatusTrackerStepDetailResponse>, object>("api/v1/SSWorkPlanningAPI/GetWorkPlanningStatusTrackerStepDetail", request, cancellationToken);
         }
 
         public Task<List<WorkPlanningTaskBreakdownResponse>> GetWorkPlanningTaskBreakdown(string vesselId, string workPlanningId, CancellationToken cancellationToken)
@@ -184,9 +185,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<List<WorkPlanningTaskBreakdownResponse>>("api/v1/SSWorkPlanningAPI/GetWorkPlanningTaskBreakdown?vesselId={0}&workPlanningId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(workPlanningId));
         }
 
-        public Task<object> GetWorkPlanningTrackerData(string vesselId, string ppwId, CancellationToken cancellationToken)
+        public Task<WorkPlanningTrackerDetailResponse> GetWorkPlanningTrackerData(string vesselId, string ppwId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSWorkPlanningAPI/GetWorkPlanningTrackerData?vesselId={0}&ppwId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(ppwId));
+            return this.Get<WorkPlanningTrackerDetailResponse>("api/v1/SSWorkPlanningAPI/GetWorkPlanningTrackerData?vesselId={0}&ppwId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(ppwId));
         }
 
         public Task<bool> RejectWorkPlanningJob(object request, CancellationToken cancellationToken)
@@ -214,9 +215,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, WorkPlanningDetailResponse>("api/v1/SSWorkPlanningAPI/SaveWorkPlanningDetail", entity, cancellationToken);
         }
 
-        public Task<WorkOrderJsaJobDetail> SaveWorkPlanningMappingDetail(object request, CancellationToken cancellationToken)
+        public Task<WorkOrderJsaJobDetail> SaveWorkPlanningMappingDetail(WorkPlanningMappingDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<WorkOrderJsaJobDetail, object>("api/v1/SSWorkPlanningAPI/SaveWorkPlanningMappingDetail", request, cancellationToken);
+            return this.PostAsJSon<WorkOrderJsaJobDetail, WorkPlanningMappingDetailRequest>("api/v1/SSWorkPlanningAPI/SaveWorkPlanningMappingDetail", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> SaveWorkPlanningReviewDetail(SaveWorkPlanningReviewDetailRequest request, CancellationToken cancellationToken)
@@ -224,9 +225,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<UpdateResponse<bool>, SaveWorkPlanningReviewDetailRequest>("api/v1/SSWorkPlanningAPI/SaveWorkPlanningReviewDetail", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> SetWorkPlanningJobOnHold(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SetWorkPlanningJobOnHold(WorkPlanningJobOnHoldRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SSWorkPlanningAPI/SetWorkPlanningJobOnHold", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, WorkPlanningJobOnHoldRequest>("api/v1/SSWorkPlanningAPI/SetWorkPlanningJobOnHold", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> StartWorkPlanningJob(object request, CancellationToken cancellationToken)

@@ -6,6 +6,7 @@ using System.Windows.Media;
 using EvraTo.Contracts.Custom.Document;
 using EvraTo.DataServices.Shared;
 using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.Reporting;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.DocumentAPI;
 using EvraTo.Framework.Common.ViewModel;
@@ -77,9 +78,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<ThumbnailDownloadResponse, ThumbnailDownloadRequestNew>("api/v1/VGroupDocumentAPI/DownloadThumbnail", request, cancellationToken);
         }
 
-        public Task<object> GenerateDocumentOnExternalLocation(object docRequest, CancellationToken cancellationToken)
+        public Task<VesselReportDetails> GenerateDocumentOnExternalLocation(DownloadExternalDocumentImplementationRequest docRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VGroupDocumentAPI/GenerateDocumentOnExternalLocation", docRequest, cancellationToken);
+            return this.PostAsJSon<VesselReportDetails, DownloadExternalDocumentImplementationRequest>("api/v1/VGroupDocumentAPI/GenerateDocumentOnExternalLocation", docRequest, cancellationToken);
         }
 
         public Task<object> GetAllDocuments(DirectQueryFilter filter, CancellationToken cancellationToken)
