@@ -811,5 +811,83 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => UOMList);
             }
         }
+
+        public LookupViewModel SelecteddGlItem
+        {
+            get
+            {
+                return _selecteddGlItem;
+            }
+            set
+            {
+                _selecteddGlItem = value;
+                RaisePropertyChanged(() => SelecteddGlItem);
+            }
+        }
+
+        public string ValidationMsgDuplicateCatalogoue
+        {
+            get
+            {
+                return _validationMsgDuplicateCatalogoue;
+            }
+            set
+            {
+                _validationMsgDuplicateCatalogoue = value;
+                RaisePropertyChanged(() => ValidationMsgDuplicateCatalogoue);
+            }
+        }
+
+        public List<LookupViewModel> DGLList
+        {
+            get
+            {
+                return _dGlList;
+            }
+            set
+            {
+                _dGlList = value;
+                RaisePropertyChanged(() => DGLList);
+            }
+        }
+
+        public LookupViewModel SelectedSection
+        {
+            get
+            {
+                return _selectedSection;
+            }
+            set
+            {
+                _selectedSection = value;
+                RaisePropertyChanged(() => SelectedSection);
+            }
+        }
+
+        public LookupViewModel SelectedSubSection
+        {
+            get
+            {
+                return _selectedSubSection;
+            }
+            set
+            {
+                _selectedSubSection = value;
+                RaisePropertyChanged(() => SelectedSubSection);
+            }
+        }
+
+        public CatalogueItemDetails DurationDetails
+        {
+            get
+            {
+                return _durationDetails;
+            }
+            set
+            {
+                _durationDetails = value;
+                RaisePropertyChanged(() => DurationDetails);
+            }
+        }
     }
 }

@@ -552,5 +552,18 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public DateTime? SelectableStartDate
+        {
+            get
+            {
+                return _selectableStartDate;
+            }
+            set
+            {
+                _selectableStartDate = value;
+                RaisePropertyChanged(() => SelectableStartDate);
+            }
+        }
     }
 }

@@ -197,5 +197,18 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// counts as not an entity.
         /// </summary>
         public bool IsCoyTypeEntity => ChhCoyType == "A";
+
+        public string ChhCoyType
+        {
+            get
+            {
+                return _chhcoyType;
+            }
+            set
+            {
+                _chhcoyType = value;
+                RaisePropertyChanged(() => ChhCoyType);
+            }
+        }
     }
 }

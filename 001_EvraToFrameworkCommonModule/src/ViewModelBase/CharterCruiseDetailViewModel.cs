@@ -93,6 +93,32 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #region constructor
 
+        public Lookup SelectedStartUTC
+        {
+            get
+            {
+                return _selectedStartUTC;
+            }
+            set
+            {
+                _selectedStartUTC = value;
+                RaisePropertyChanged(() => SelectedStartUTC);
+            }
+        }
+
+        public Lookup SelectedEndUTC
+        {
+            get
+            {
+                return _selectedEndUTC;
+            }
+            set
+            {
+                _selectedEndUTC = value;
+                RaisePropertyChanged(() => SelectedEndUTC);
+            }
+        }
+
         /// <summary>
         /// Wraps an existing entity. OnInitialised must run after the base constructor has set up
         /// the entity, because it reads CharterType.

@@ -435,6 +435,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             set => EndDate = value;
         }
 
+        public string ValidEvent
+        {
+            get
+            {
+                return _validEvent;
+            }
+            set
+            {
+                _validEvent = value;
+                RaisePropertyChanged(() => ValidEvent);
+            }
+        }
+
         #endregion
 
         #region Methods

@@ -1325,6 +1325,20 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private string _vesselId;
         private bool _hasMutipleVessel;
         #endregion
+
+        public bool? MutipleVessel
+        {
+            get
+            {
+                return _mutipleVessel;
+            }
+            set
+            {
+                _mutipleVessel = value;
+                RaisePropertyChanged(() => MutipleVessel);
+            }
+        }
+
         #endregion
 
         #region MutipleVessel         

@@ -392,6 +392,20 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		        }
 		    }
 		}
+
+        public bool IsQuestionApplicable
+        {
+            get
+            {
+                return _isQuestionApplicable;
+            }
+            set
+            {
+                _isQuestionApplicable = value;
+                RaisePropertyChanged(() => IsQuestionApplicable);
+            }
+        }
+
         #endregion
 
         #region Navigation Properties

@@ -569,6 +569,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         // Crew Compliance Conditional Locks
         private bool _isCrewOnboardLockVisible = true;
 
+        public List<ComplianceOutcomeViewModel> Outcomes
+        {
+            get
+            {
+                return _outcomes;
+            }
+            set
+            {
+                _outcomes = value;
+                RaisePropertyChanged(() => Outcomes);
+            }
+        }
+
         /// <summary>
         /// Wraps an existing entity. The third base argument differs from the other constructor,
         /// which creates a new entity.

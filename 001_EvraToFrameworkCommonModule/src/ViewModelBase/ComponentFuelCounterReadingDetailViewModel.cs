@@ -245,5 +245,18 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         partial void OnMeterReadingChanged();
         partial void OnCumulativeReadingChanging(ref int? value);
         partial void OnCumulativeReadingChanged();
+
+        public SearchCounterHistoryResponseViewModel LastCounterReading
+        {
+            get
+            {
+                return _lastCounterReading;
+            }
+            set
+            {
+                _lastCounterReading = value;
+                RaisePropertyChanged(() => LastCounterReading);
+            }
+        }
     }
 }

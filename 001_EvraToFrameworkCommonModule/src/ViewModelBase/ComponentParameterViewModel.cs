@@ -243,6 +243,20 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             }
         }
+
+        public VesselAttributeDetail DropdownSelectedItem
+        {
+            get
+            {
+                return _dropDownSelectedItem;
+            }
+            set
+            {
+                _dropDownSelectedItem = value;
+                RaisePropertyChanged(() => DropdownSelectedItem);
+            }
+        }
+
         #endregion
 
         #region Private Methods

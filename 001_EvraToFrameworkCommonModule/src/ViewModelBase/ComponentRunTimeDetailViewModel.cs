@@ -254,6 +254,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         private bool _isRunningHours;
 
+        public  IsInitialReading
+        {
+            get
+            {
+                return _isInitialReading;
+            }
+            set
+            {
+                _isInitialReading = value;
+                RaisePropertyChanged(() => IsInitialReading);
+            }
+        }
+
         #endregion
 
         #region IModelWrapper Members

@@ -1171,6 +1171,214 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #endregion
 
+        public SpecialisedObservableCollection<WorkOrderRankViewModel> RankHourDetails
+        {
+            get
+            {
+                return _rankHourDetails;
+            }
+            set
+            {
+                _rankHourDetails = value;
+                RaisePropertyChanged(() => RankHourDetails);
+            }
+        }
+
+        public bool IsOverDueVisible
+        {
+            get
+            {
+                return _isOverDueVisible;
+            }
+            set
+            {
+                _isOverDueVisible = value;
+                RaisePropertyChanged(() => IsOverDueVisible);
+            }
+        }
+
+        public bool IsOverduePeriodVisible
+        {
+            get
+            {
+                return _isOverduePeriodVisible;
+            }
+            set
+            {
+                _isOverduePeriodVisible = value;
+                RaisePropertyChanged(() => IsOverduePeriodVisible);
+            }
+        }
+
+        public bool IsDue
+        {
+            get
+            {
+                return _isDue;
+            }
+            set
+            {
+                _isDue = value;
+                RaisePropertyChanged(() => IsDue);
+            }
+        }
+
+        public bool IsCBMTriggeredJob
+        {
+            get
+            {
+                return _isCBMTriggeredJob;
+            }
+            set
+            {
+                _isCBMTriggeredJob = value;
+                RaisePropertyChanged(() => IsCBMTriggeredJob);
+            }
+        }
+
+        public String Interval
+        {
+            get
+            {
+                return _interval;
+            }
+            set
+            {
+                _interval = value;
+                RaisePropertyChanged(() => Interval);
+            }
+        }
+
+        public bool IsPlanned
+        {
+            get
+            {
+                return _isPlanned;
+            }
+            set
+            {
+                _isPlanned = value;
+                RaisePropertyChanged(() => IsPlanned);
+            }
+        }
+
+        public bool IsRescheduled
+        {
+            get
+            {
+                return _isRescheduled;
+            }
+            set
+            {
+                _isRescheduled = value;
+                RaisePropertyChanged(() => IsRescheduled);
+            }
+        }
+
+        public bool IsTriggeredJob
+        {
+            get
+            {
+                return _isTriggeredJob;
+            }
+            set
+            {
+                _isTriggeredJob = value;
+                RaisePropertyChanged(() => IsTriggeredJob);
+            }
+        }
+
+        public bool IsPlannedOrRescheduled
+        {
+            get
+            {
+                return _isPlannedOrRescheduled;
+            }
+            set
+            {
+                _isPlannedOrRescheduled = value;
+                RaisePropertyChanged(() => IsPlannedOrRescheduled);
+            }
+        }
+
+        public string RescheduleReqNoAndStatus
+        {
+            get
+            {
+                return _rescheduleReqNoAndStatus;
+            }
+            set
+            {
+                _rescheduleReqNoAndStatus = value;
+                RaisePropertyChanged(() => RescheduleReqNoAndStatus);
+            }
+        }
+
+        public bool IsRunningHrsRangeWorkOrder
+        {
+            get
+            {
+                return _isRunningHrsRangeWorkOrder;
+            }
+            set
+            {
+                _isRunningHrsRangeWorkOrder = value;
+                RaisePropertyChanged(() => IsRunningHrsRangeWorkOrder);
+            }
+        }
+
+        public bool IsCalendarRangeWorkOrder
+        {
+            get
+            {
+                return _isCalendarRangeWorkOrder;
+            }
+            set
+            {
+                _isCalendarRangeWorkOrder = value;
+                RaisePropertyChanged(() => IsCalendarRangeWorkOrder);
+            }
+        }
+
+        public bool IsInRangeWorkOrder
+        {
+            get
+            {
+                return _isInRangeWorkOrder;
+            }
+            set
+            {
+                _isInRangeWorkOrder = value;
+                RaisePropertyChanged(() => IsInRangeWorkOrder);
+            }
+        }
+
+        public MappedJsaCalloutViewModel MappedJsa
+        {
+            get
+            {
+                return _mappedJsa;
+            }
+            set
+            {
+                _mappedJsa = value;
+                RaisePropertyChanged(() => MappedJsa);
+            }
+        }
+
+        public bool HasRoundsJobIcon
+        {
+            get
+            {
+                return _hasRoundsJobIcon;
+            }
+            set
+            {
+                _hasRoundsJobIcon = value;
+                RaisePropertyChanged(() => HasRoundsJobIcon);
+            }
+        }
+
         #endregion
 
         #region Command Methods

@@ -483,6 +483,20 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         #endregion
+
+        public public decimal? AccrualAmount
+        {
+            get
+            {
+                return _accrualAmount;
+            }
+            set
+            {
+                _accrualAmount = value;
+                RaisePropertyChanged(() => AccrualAmount);
+            }
+        }
+
         #endregion
 
         #region Command Methods

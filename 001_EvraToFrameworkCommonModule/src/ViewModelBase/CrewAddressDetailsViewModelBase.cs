@@ -815,6 +815,72 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         #endregion
+
+        public bool IsPrimaryAddress
+        {
+            get
+            {
+                return _isPrimaryAddress;
+            }
+            set
+            {
+                _isPrimaryAddress = value;
+                RaisePropertyChanged(() => IsPrimaryAddress);
+            }
+        }
+
+        public string SubDivisionISOCodeDescription
+        {
+            get
+            {
+                return _subDivisionISOCodeDescription;
+            }
+            set
+            {
+                _subDivisionISOCodeDescription = value;
+                RaisePropertyChanged(() => SubDivisionISOCodeDescription);
+            }
+        }
+
+        public string FullAddress
+        {
+            get
+            {
+                return _fullAddress;
+            }
+            set
+            {
+                _fullAddress = value;
+                RaisePropertyChanged(() => FullAddress);
+            }
+        }
+
+        public string CrewId
+        {
+            get
+            {
+                return _crewId;
+            }
+            set
+            {
+                _crewId = value;
+                RaisePropertyChanged(() => CrewId);
+            }
+        }
+
+        public Lookup SelectedLanguage
+        {
+            get
+            {
+                return _selectedLanguage;
+            }
+            set
+            {
+                _selectedLanguage = value;
+                RaisePropertyChanged(() => SelectedLanguage);
+            }
+        }
+
         #endregion
     }
 }

@@ -526,6 +526,85 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion
 
         #region Constructors
+
+        public bool IsPriorityReorder
+        {
+            get
+            {
+                return _isPriorityReorder;
+            }
+            set
+            {
+                _isPriorityReorder = value;
+                RaisePropertyChanged(() => IsPriorityReorder);
+            }
+        }
+
+        public public int? PreviousDeductionPriprity
+        {
+            get
+            {
+                return _previousDeductionPriprity;
+            }
+            set
+            {
+                _previousDeductionPriprity = value;
+                RaisePropertyChanged(() => PreviousDeductionPriprity);
+            }
+        }
+
+        public int? NewDeductionPriority
+        {
+            get
+            {
+                return _newDeductionPriority;
+            }
+            set
+            {
+                _newDeductionPriority = value;
+                RaisePropertyChanged(() => NewDeductionPriority);
+            }
+        }
+
+        public string CrewNationality
+        {
+            get
+            {
+                return _crewNationality;
+            }
+            set
+            {
+                _crewNationality = value;
+                RaisePropertyChanged(() => CrewNationality);
+            }
+        }
+
+        public bool IsCrewBankAccountDescriptionOptional
+        {
+            get
+            {
+                return _isCrewBankAccountDescriptionOptional;
+            }
+            set
+            {
+                _isCrewBankAccountDescriptionOptional = value;
+                RaisePropertyChanged(() => IsCrewBankAccountDescriptionOptional);
+            }
+        }
+
+        public bool IsApprovedAllotment
+        {
+            get
+            {
+                return _isApprovedAllotment;
+            }
+            set
+            {
+                _isApprovedAllotment = value;
+                RaisePropertyChanged(() => IsApprovedAllotment);
+            }
+        }
+
         public CrewAllotmentDetailsViewModel(INavigationContext context, bool isStartMarkingDirty)
             : base(new CrewAllotmentDetails(), context, true, isStartMarkingDirty, true)
         {

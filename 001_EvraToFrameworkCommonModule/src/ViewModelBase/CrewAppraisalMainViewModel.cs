@@ -96,6 +96,20 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// AppraisalTemplateId once those are known.
         /// </summary>
         private bool _isNewTemplate = true;
+
+        public DateTime? DisplayLockDate
+        {
+            get
+            {
+                return _displayLockDate;
+            }
+            set
+            {
+                _displayLockDate = value;
+                RaisePropertyChanged(() => DisplayLockDate);
+            }
+        }
+
         #endregion
 
         #region ActualProperties

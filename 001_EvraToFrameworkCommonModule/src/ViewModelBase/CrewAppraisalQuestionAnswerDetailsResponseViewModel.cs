@@ -528,6 +528,33 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// Holds the number of selected answers, as written by SetSelectedAnswerCount.
         /// </summary>
         private int _headerCount;
+
+        public SpecialisedObservableCollection<CrewAppraisalQuestionAnswerListViewModel> AnswerList
+        {
+            get
+            {
+                return _answerList;
+            }
+            set
+            {
+                _answerList = value;
+                RaisePropertyChanged(() => AnswerList);
+            }
+        }
+
+        public  SelectedAnswer
+        {
+            get
+            {
+                return _selectedAnswer;
+            }
+            set
+            {
+                _selectedAnswer = value;
+                RaisePropertyChanged(() => SelectedAnswer);
+            }
+        }
+
         #endregion
 
         public int HeaderCount

@@ -233,6 +233,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public string RankTypeDescription
+        {
+            get
+            {
+                return _rankTypeDescription;
+            }
+            set
+            {
+                _rankTypeDescription = value;
+                RaisePropertyChanged(() => RankTypeDescription);
+            }
+        }
+
         /// <summary>
         /// The wrapper always starts from a new empty entity. So when OnInitialised runs, every
         /// field still holds its default value.

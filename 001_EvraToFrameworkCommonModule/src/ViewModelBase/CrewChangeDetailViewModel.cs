@@ -1965,6 +1965,33 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private string _lockIconToolTip;
 
         private DateTime? _transferDate;
+
+        public int? OnSignerContractLength
+        {
+            get
+            {
+                return _onsignerContractLength;
+            }
+            set
+            {
+                _onsignerContractLength = value;
+                RaisePropertyChanged(() => OnSignerContractLength);
+            }
+        }
+
+        public List<string> APSErrorDescList
+        {
+            get
+            {
+                return _apsErrorDescList;
+            }
+            set
+            {
+                _apsErrorDescList = value;
+                RaisePropertyChanged(() => APSErrorDescList);
+            }
+        }
+
         #endregion
 
         private bool _isSignedContractValidationVisible;

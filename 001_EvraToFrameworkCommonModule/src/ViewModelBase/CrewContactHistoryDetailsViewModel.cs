@@ -598,6 +598,20 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public BaseScrollItem<UserSearchResponse> SelectedContactedBy
+        {
+            get
+            {
+                return _selectedContactedBy;
+            }
+            set
+            {
+                _selectedContactedBy = value;
+                RaisePropertyChanged(() => SelectedContactedBy);
+            }
+        }
+
         #endregion
 
         #region Constructor

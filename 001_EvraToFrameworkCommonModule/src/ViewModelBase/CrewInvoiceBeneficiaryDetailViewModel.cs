@@ -23,6 +23,33 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion
         private List<string> _confirmValidationErrorsList;
         public bool IsInvoiceUpdated = false;
+
+        public string ErrorMessageSettledDate
+        {
+            get
+            {
+                return _errorMessageSettledDate;
+            }
+            set
+            {
+                _errorMessageSettledDate = value;
+                RaisePropertyChanged(() => ErrorMessageSettledDate);
+            }
+        }
+
+        public public AccountingCompanyBankDetailViewModel BankDetail
+        {
+            get
+            {
+                return _bankDetail;
+            }
+            set
+            {
+                _bankDetail = value;
+                RaisePropertyChanged(() => BankDetail);
+            }
+        }
+
         #endregion
 
         #region public Properties

@@ -38,6 +38,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public string OnboardTravelTimeFormatted => OnboardTravelTime.HasValue ? string.Format("{0}:{1}", ((int)OnboardTravelTime.Value.TotalHours).ToString("0#"), ((int)OnboardTravelTime.Value.Minutes).ToString("0#")) : null; // Total Hours Include Minutes
         #endregion
 
+        public string OnboardAirportCodesDesc
+        {
+            get
+            {
+                return _onboardAirportCodesDesc;
+            }
+            set
+            {
+                _onboardAirportCodesDesc = value;
+                RaisePropertyChanged(() => OnboardAirportCodesDesc);
+            }
+        }
+
         #endregion        
 
         /// <summary>

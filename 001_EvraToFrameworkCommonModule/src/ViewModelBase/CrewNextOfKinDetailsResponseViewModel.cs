@@ -27,6 +27,59 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         bool _isCompensationEnabled;       
 
          CrewAddressDetailsViewModel _addressMaster;
+
+        public string FullAddress
+        {
+            get
+            {
+                return _fullAddress;
+            }
+            set
+            {
+                _fullAddress = value;
+                RaisePropertyChanged(() => FullAddress);
+            }
+        }
+
+        public string PrimaryContact
+        {
+            get
+            {
+                return _primaryContact;
+            }
+            set
+            {
+                _primaryContact = value;
+                RaisePropertyChanged(() => PrimaryContact);
+            }
+        }
+
+        public string CrewId
+        {
+            get
+            {
+                return _crewId;
+            }
+            set
+            {
+                _crewId = value;
+                RaisePropertyChanged(() => CrewId);
+            }
+        }
+
+        public bool IsCompensationEnabled
+        {
+            get
+            {
+                return _isCompensationEnabled;
+            }
+            set
+            {
+                _isCompensationEnabled = value;
+                RaisePropertyChanged(() => IsCompensationEnabled);
+            }
+        }
+
         #endregion View Model Properties
 
         #region CTOR

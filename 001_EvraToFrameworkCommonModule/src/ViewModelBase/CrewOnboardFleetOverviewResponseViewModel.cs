@@ -41,6 +41,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         List<DateTime?> _monthList;
         AccountTransactionAmountOverviewViewModel _confirmedAllotments;
         private RelayCommand _vesselMasterCommand;
+        private LandingPageDetails _confirmedTotalAllotment;
+        private LandingPageDetails _cashPurchase;
+        private LandingPageDetails _welfarePurchase;
+        private LandingPageDetails _cashReturnToSpecificParty;
+        private LandingPageDetails _others;
+        private LandingPageDetails _slopchestPurchase;
+        private LandingPageDetails _cashAdvance;
+        private LandingPageDetails _provision;
 
         #region Properties
 
@@ -211,6 +219,254 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public int VesselAge
+        {
+            get
+            {
+                return _vesselAge;
+            }
+            set
+            {
+                _vesselAge = value;
+                RaisePropertyChanged(() => VesselAge);
+            }
+        }
+
+        public SpecialisedObservableCollection<AccountTransactionAmountOverviewViewModel> CashToMasterList
+        {
+            get
+            {
+                return _cashToMasterList;
+            }
+            set
+            {
+                _cashToMasterList = value;
+                RaisePropertyChanged(() => CashToMasterList);
+            }
+        }
+
+        public SpecialisedObservableCollection<AccountTransactionAmountOverviewViewModel> TotalEarningsList
+        {
+            get
+            {
+                return _totalEarningsList;
+            }
+            set
+            {
+                _totalEarningsList = value;
+                RaisePropertyChanged(() => TotalEarningsList);
+            }
+        }
+
+        public SpecialisedObservableCollection<AccountTransactionAmountOverviewViewModel> TotalDeductionsList
+        {
+            get
+            {
+                return _totalDeductionsList;
+            }
+            set
+            {
+                _totalDeductionsList = value;
+                RaisePropertyChanged(() => TotalDeductionsList);
+            }
+        }
+
+        public Dictionary<string, object> Paramters
+        {
+            get
+            {
+                return _paramters;
+            }
+            set
+            {
+                _paramters = value;
+                RaisePropertyChanged(() => Paramters);
+            }
+        }
+
+        public SpecialisedObservableCollection<AccountTransactionAmountOverviewViewModel> TotalSpendingList
+        {
+            get
+            {
+                return _totalSpendingList;
+            }
+            set
+            {
+                _totalSpendingList = value;
+                RaisePropertyChanged(() => TotalSpendingList);
+            }
+        }
+
+        public List<AccountTransactionAmountOverviewViewModel> TotalEarningsDivision
+        {
+            get
+            {
+                return _totalEarningsDivision;
+            }
+            set
+            {
+                _totalEarningsDivision = value;
+                RaisePropertyChanged(() => TotalEarningsDivision);
+            }
+        }
+
+        public List<AccountTransactionAmountOverviewViewModel> TotalDeductionsDivision
+        {
+            get
+            {
+                return _totalDeductionsDivision;
+            }
+            set
+            {
+                _totalDeductionsDivision = value;
+                RaisePropertyChanged(() => TotalDeductionsDivision);
+            }
+        }
+
+        public string VesselMasterName
+        {
+            get
+            {
+                return _vesselMasterName;
+            }
+            set
+            {
+                _vesselMasterName = value;
+                RaisePropertyChanged(() => VesselMasterName);
+            }
+        }
+
+        public string ChiefEnggName
+        {
+            get
+            {
+                return _chiefEnggName;
+            }
+            set
+            {
+                _chiefEnggName = value;
+                RaisePropertyChanged(() => ChiefEnggName);
+            }
+        }
+
+        public List<DateTime?> MonthList
+        {
+            get
+            {
+                return _monthList;
+            }
+            set
+            {
+                _monthList = value;
+                RaisePropertyChanged(() => MonthList);
+            }
+        }
+
+        public LandingPageDetails ConfirmedTotalAllotment
+        {
+            get
+            {
+                return _confirmedTotalAllotment;
+            }
+            set
+            {
+                _confirmedTotalAllotment = value;
+                RaisePropertyChanged(() => ConfirmedTotalAllotment);
+            }
+        }
+
+        public LandingPageDetails CashPurchase
+        {
+            get
+            {
+                return _cashPurchase;
+            }
+            set
+            {
+                _cashPurchase = value;
+                RaisePropertyChanged(() => CashPurchase);
+            }
+        }
+
+        public LandingPageDetails WelfarePurchase
+        {
+            get
+            {
+                return _welfarePurchase;
+            }
+            set
+            {
+                _welfarePurchase = value;
+                RaisePropertyChanged(() => WelfarePurchase);
+            }
+        }
+
+        public LandingPageDetails CashReturnToSpecificParty
+        {
+            get
+            {
+                return _cashReturnToSpecificParty;
+            }
+            set
+            {
+                _cashReturnToSpecificParty = value;
+                RaisePropertyChanged(() => CashReturnToSpecificParty);
+            }
+        }
+
+        public LandingPageDetails Others
+        {
+            get
+            {
+                return _others;
+            }
+            set
+            {
+                _others = value;
+                RaisePropertyChanged(() => Others);
+            }
+        }
+
+        public LandingPageDetails SlopchestPurchase
+        {
+            get
+            {
+                return _slopchestPurchase;
+            }
+            set
+            {
+                _slopchestPurchase = value;
+                RaisePropertyChanged(() => SlopchestPurchase);
+            }
+        }
+
+        public LandingPageDetails CashAdvance
+        {
+            get
+            {
+                return _cashAdvance;
+            }
+            set
+            {
+                _cashAdvance = value;
+                RaisePropertyChanged(() => CashAdvance);
+            }
+        }
+
+        public LandingPageDetails Provision
+        {
+            get
+            {
+                return _provision;
+            }
+            set
+            {
+                _provision = value;
+                RaisePropertyChanged(() => Provision);
+            }
+        }
+
         #endregion
 
         #region Methods

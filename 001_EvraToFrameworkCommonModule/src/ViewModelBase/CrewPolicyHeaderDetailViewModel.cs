@@ -195,6 +195,32 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         bool _isGroupSelected;
 
+        public bool IsGroupSelected
+        {
+            get
+            {
+                return _isGroupSelected;
+            }
+            set
+            {
+                _isGroupSelected = value;
+                RaisePropertyChanged(() => IsGroupSelected);
+            }
+        }
+
+        public bool IsHeaderSelected
+        {
+            get
+            {
+                return _isHeaderSelected;
+            }
+            set
+            {
+                _isHeaderSelected = value;
+                RaisePropertyChanged(() => IsHeaderSelected);
+            }
+        }
+
         #endregion
 
         /// <summary>

@@ -313,6 +313,32 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         Regex regex = new Regex("^([\\w\\.\\-]+)@([\\w\\-\\.]+)([.]+[(\\w)]{2,3})", RegexOptions.IgnoreCase);
 
+        public List<CrewPoolUserDetail> CrewPoolUserDetailList
+        {
+            get
+            {
+                return _crewPoolUserDetailList;
+            }
+            set
+            {
+                _crewPoolUserDetailList = value;
+                RaisePropertyChanged(() => CrewPoolUserDetailList);
+            }
+        }
+
+        public string SelectedCrewPoolType
+        {
+            get
+            {
+                return _selectedCrewPoolType;
+            }
+            set
+            {
+                _selectedCrewPoolType = value;
+                RaisePropertyChanged(() => SelectedCrewPoolType);
+            }
+        }
+
         #endregion
 
         #region Constructor

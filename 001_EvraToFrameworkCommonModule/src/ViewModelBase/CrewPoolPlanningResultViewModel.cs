@@ -2710,6 +2710,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         private bool _isCrewRelieverLockVisible = true;
 
+        public string TBASlotName
+        {
+            get
+            {
+                return _tbaSlotName;
+            }
+            set
+            {
+                _tbaSlotName = value;
+                RaisePropertyChanged(() => TBASlotName);
+            }
+        }
+
         /// <summary>
         /// Wraps an existing entity. The third base argument differs from the parameterless
         /// constructor, which creates a new entity.

@@ -159,6 +159,32 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public event Func<string, Lookup> RankLookpByIdentifierRequested = null;
 
+        public SpecialisedObservableCollection<Lookup> SelectedRanks
+        {
+            get
+            {
+                return _selectedRanks;
+            }
+            set
+            {
+                _selectedRanks = value;
+                RaisePropertyChanged(() => SelectedRanks);
+            }
+        }
+
+        public Lookup SelectedRank
+        {
+            get
+            {
+                return _selectedRank;
+            }
+            set
+            {
+                _selectedRank = value;
+                RaisePropertyChanged(() => SelectedRank);
+            }
+        }
+
         public CrewReqCombinedExperienceDetViewModel(CrewReqCombinedExperienceDet entity, INavigationContext context, bool isStartMarkingDirty)
                 : base(entity, context, false, isStartMarkingDirty, true)
         {

@@ -526,6 +526,20 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public bool IsNOcRequired
+        {
+            get
+            {
+                return _isNocRequired;
+            }
+            set
+            {
+                _isNocRequired = value;
+                RaisePropertyChanged(() => IsNOcRequired);
+            }
+        }
+
         /// <summary>
         /// Initializes a new instance of the CrewSalaryTransferLetterDetailViewModel class.
         /// </summary>

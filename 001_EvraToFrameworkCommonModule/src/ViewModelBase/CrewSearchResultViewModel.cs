@@ -1363,6 +1363,292 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private RelayCommand _showVaccineDetailsCommand;
         private RelayCommand _fetchCrewExperienceCommand;
 
+        public int RankExperienceInMonths
+        {
+            get
+            {
+                return _rankExperienceInMonths;
+            }
+            set
+            {
+                _rankExperienceInMonths = value;
+                RaisePropertyChanged(() => RankExperienceInMonths);
+            }
+        }
+
+        public int VesselGroupExperienceInMonths
+        {
+            get
+            {
+                return _vesselGroupExperienceInMonths;
+            }
+            set
+            {
+                _vesselGroupExperienceInMonths = value;
+                RaisePropertyChanged(() => VesselGroupExperienceInMonths);
+            }
+        }
+
+        public int EvraToExperienceInMonths
+        {
+            get
+            {
+                return _evratoExperienceInMonths;
+            }
+            set
+            {
+                _evratoExperienceInMonths = value;
+                RaisePropertyChanged(() => EvraToExperienceInMonths);
+            }
+        }
+
+        public KPI PcnForegroundColor
+        {
+            get
+            {
+                return _pcnForegroundColor;
+            }
+            set
+            {
+                _pcnForegroundColor = value;
+                RaisePropertyChanged(() => PcnForegroundColor);
+            }
+        }
+
+        public bool IsCrewCovidVaccineDetailsCallOutVisible
+        {
+            get
+            {
+                return _isCrewCovidVaccineDetailsCallOutVisible;
+            }
+            set
+            {
+                _isCrewCovidVaccineDetailsCallOutVisible = value;
+                RaisePropertyChanged(() => IsCrewCovidVaccineDetailsCallOutVisible);
+            }
+        }
+
+        public bool IsCrewPartiallyVaccinated
+        {
+            get
+            {
+                return _isCrewPartiallyVaccinated;
+            }
+            set
+            {
+                _isCrewPartiallyVaccinated = value;
+                RaisePropertyChanged(() => IsCrewPartiallyVaccinated);
+            }
+        }
+
+        public SpecialisedObservableCollection<CrewPlanningPreviewViewModel> CrewPlanningPreviewList
+        {
+            get
+            {
+                return _crewPlanningPreviewList;
+            }
+            set
+            {
+                _crewPlanningPreviewList = value;
+                RaisePropertyChanged(() => CrewPlanningPreviewList);
+            }
+        }
+
+        public string PlanningStatusShortCode
+        {
+            get
+            {
+                return _planningStatusShortCode;
+            }
+            set
+            {
+                _planningStatusShortCode = value;
+                RaisePropertyChanged(() => PlanningStatusShortCode);
+            }
+        }
+
+        public string PlanningStatusDescription
+        {
+            get
+            {
+                return _planningStatusDescription;
+            }
+            set
+            {
+                _planningStatusDescription = value;
+                RaisePropertyChanged(() => PlanningStatusDescription);
+            }
+        }
+
+        public string FullName
+        {
+            get
+            {
+                return _fullName;
+            }
+            set
+            {
+                _fullName = value;
+                RaisePropertyChanged(() => FullName);
+            }
+        }
+
+        public CrewAvailabilityNotificationMainViewModel CrewAvailabilityData
+        {
+            get
+            {
+                return _crewAvailabilityData;
+            }
+            set
+            {
+                _crewAvailabilityData = value;
+                RaisePropertyChanged(() => CrewAvailabilityData);
+            }
+        }
+
+        public string CrewEndDateToCurrentDateDays
+        {
+            get
+            {
+                return _crewEndDateToCurrentDateDays;
+            }
+            set
+            {
+                _crewEndDateToCurrentDateDays = value;
+                RaisePropertyChanged(() => CrewEndDateToCurrentDateDays);
+            }
+        }
+
+        public KPI DaysForegroundColor
+        {
+            get
+            {
+                return _daysForegroundColor;
+            }
+            set
+            {
+                _daysForegroundColor = value;
+                RaisePropertyChanged(() => DaysForegroundColor);
+            }
+        }
+
+        public int NumberOfDaysFromEndDate
+        {
+            get
+            {
+                return _numberOfDaysFromEndDate;
+            }
+            set
+            {
+                _numberOfDaysFromEndDate = value;
+                RaisePropertyChanged(() => NumberOfDaysFromEndDate);
+            }
+        }
+
+        public string EmployementIcon
+        {
+            get
+            {
+                return _employementIcon;
+            }
+            set
+            {
+                _employementIcon = value;
+                RaisePropertyChanged(() => EmployementIcon);
+            }
+        }
+
+        public string EmployementIconDescription
+        {
+            get
+            {
+                return _employementIconDescription;
+            }
+            set
+            {
+                _employementIconDescription = value;
+                RaisePropertyChanged(() => EmployementIconDescription);
+            }
+        }
+
+        public KPI EmploymentIconColor
+        {
+            get
+            {
+                return _employmentIconColor;
+            }
+            set
+            {
+                _employmentIconColor = value;
+                RaisePropertyChanged(() => EmploymentIconColor);
+            }
+        }
+
+        public string NotToBeReEmployedIcon
+        {
+            get
+            {
+                return _notToBeReEmployedIcon;
+            }
+            set
+            {
+                _notToBeReEmployedIcon = value;
+                RaisePropertyChanged(() => NotToBeReEmployedIcon);
+            }
+        }
+
+        public string PlanningRestrictedStatusDescription
+        {
+            get
+            {
+                return _planningRestrictedStatusDescription;
+            }
+            set
+            {
+                _planningRestrictedStatusDescription = value;
+                RaisePropertyChanged(() => PlanningRestrictedStatusDescription);
+            }
+        }
+
+        public List<CrewTrainingNeedDetailViewModel> CrewTrainingNeedDetailList
+        {
+            get
+            {
+                return _crewTrainingNeedDetailList;
+            }
+            set
+            {
+                _crewTrainingNeedDetailList = value;
+                RaisePropertyChanged(() => CrewTrainingNeedDetailList);
+            }
+        }
+
+        public List<CovidVaccineDetailViewModel> CrewVaccineDetails
+        {
+            get
+            {
+                return _crewVaccineDetails;
+            }
+            set
+            {
+                _crewVaccineDetails = value;
+                RaisePropertyChanged(() => CrewVaccineDetails);
+            }
+        }
+
+        public SpecialisedObservableCollection<CrewExperienceResponseGroupViewModel> CrewExperiences
+        {
+            get
+            {
+                return _crewExperiences;
+            }
+            set
+            {
+                _crewExperiences = value;
+                RaisePropertyChanged(() => CrewExperiences);
+            }
+        }
+
         #endregion
 
 

@@ -112,7 +112,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public System.Action ExternalChanges;
         public bool IsCancelOverlappingPlanningRecords = false;
         public bool IsBerthAutoApprove = false;
+        public System.Action CrewContractDetailSavedEvent;
         private bool _isEditServiceRecordAllowed = true;
+        private bool _isOverrideValidations;
+        private bool _isUnlinkAttachmentRequested;
 
         #endregion
 
@@ -1908,6 +1911,737 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public SpecialisedObservableCollection<Lookup> LOIStatusList
+        {
+            get
+            {
+                return _loiStatusList;
+            }
+            set
+            {
+                _loiStatusList = value;
+                RaisePropertyChanged(() => LOIStatusList);
+            }
+        }
+
+        public bool IsValidCrewWagesContract
+        {
+            get
+            {
+                return _isValidCrewWagesContract;
+            }
+            set
+            {
+                _isValidCrewWagesContract = value;
+                RaisePropertyChanged(() => IsValidCrewWagesContract);
+            }
+        }
+
+        public int? RankExperienceInMonths
+        {
+            get
+            {
+                return _rankExperienceInMonths;
+            }
+            set
+            {
+                _rankExperienceInMonths = value;
+                RaisePropertyChanged(() => RankExperienceInMonths);
+            }
+        }
+
+        public int? CompanyExperienceInMonths
+        {
+            get
+            {
+                return _companyExperienceInMonths;
+            }
+            set
+            {
+                _companyExperienceInMonths = value;
+                RaisePropertyChanged(() => CompanyExperienceInMonths);
+            }
+        }
+
+        public int? VesselExperienceInMonths
+        {
+            get
+            {
+                return _vesselExperienceInMonths;
+            }
+            set
+            {
+                _vesselExperienceInMonths = value;
+                RaisePropertyChanged(() => VesselExperienceInMonths);
+            }
+        }
+
+        public SpecialisedObservableCollection<CrewPlanningPreviewViewModel> CrewOverlapPlanningList
+        {
+            get
+            {
+                return _crewOverlapPlanningList;
+            }
+            set
+            {
+                _crewOverlapPlanningList = value;
+                RaisePropertyChanged(() => CrewOverlapPlanningList);
+            }
+        }
+
+        public bool CanApproveReliever
+        {
+            get
+            {
+                return _canApproveReliever;
+            }
+            set
+            {
+                _canApproveReliever = value;
+                RaisePropertyChanged(() => CanApproveReliever);
+            }
+        }
+
+        public string NotToBeReEmployedIcon
+        {
+            get
+            {
+                return _notToBeReEmployedIcon;
+            }
+            set
+            {
+                _notToBeReEmployedIcon = value;
+                RaisePropertyChanged(() => NotToBeReEmployedIcon);
+            }
+        }
+
+        public bool IsRejectReasonEnabled
+        {
+            get
+            {
+                return _isRejectReasonEnabled;
+            }
+            set
+            {
+                _isRejectReasonEnabled = value;
+                RaisePropertyChanged(() => IsRejectReasonEnabled);
+            }
+        }
+
+        public SpecialisedObservableCollection<Common.Module.ViewModel.Crew.CrewRelievingDetail> CrewRelievingDetails
+        {
+            get
+            {
+                return _crewRelievingDetails;
+            }
+            set
+            {
+                _crewRelievingDetails = value;
+                RaisePropertyChanged(() => CrewRelievingDetails);
+            }
+        }
+
+        public bool IsRejectedSelected
+        {
+            get
+            {
+                return _isRejectedSelected;
+            }
+            set
+            {
+                _isRejectedSelected = value;
+                RaisePropertyChanged(() => IsRejectedSelected);
+            }
+        }
+
+        public bool IsInternalNoteInEditMode
+        {
+            get
+            {
+                return _isInternalNoteInEditMode;
+            }
+            set
+            {
+                _isInternalNoteInEditMode = value;
+                RaisePropertyChanged(() => IsInternalNoteInEditMode);
+            }
+        }
+
+        public bool IsNANStatusAcceptOrReject
+        {
+            get
+            {
+                return _isNANStatusAcceptOrReject;
+            }
+            set
+            {
+                _isNANStatusAcceptOrReject = value;
+                RaisePropertyChanged(() => IsNANStatusAcceptOrReject);
+            }
+        }
+
+        public bool IsNANAwaiting
+        {
+            get
+            {
+                return _isNANAwaiting;
+            }
+            set
+            {
+                _isNANAwaiting = value;
+                RaisePropertyChanged(() => IsNANAwaiting);
+            }
+        }
+
+        public string AutoApproveErrorMessage
+        {
+            get
+            {
+                return _autoApproveErrorMessage;
+            }
+            set
+            {
+                _autoApproveErrorMessage = value;
+                RaisePropertyChanged(() => AutoApproveErrorMessage);
+            }
+        }
+
+        public bool IsEditServiceRecordAllowed
+        {
+            get
+            {
+                return _isEditServiceRecordAllowed;
+            }
+            set
+            {
+                _isEditServiceRecordAllowed = value;
+                RaisePropertyChanged(() => IsEditServiceRecordAllowed);
+            }
+        }
+
+        public bool CanDisableNAN
+        {
+            get
+            {
+                return _canDisableNAN;
+            }
+            set
+            {
+                _canDisableNAN = value;
+                RaisePropertyChanged(() => CanDisableNAN);
+            }
+        }
+
+        public Lookup SelectedReleasedSubStatus
+        {
+            get
+            {
+                return _selectedReleasedSubStatus;
+            }
+            set
+            {
+                _selectedReleasedSubStatus = value;
+                RaisePropertyChanged(() => SelectedReleasedSubStatus);
+            }
+        }
+
+        public List<Lookup> ReleasedSubStatus
+        {
+            get
+            {
+                return _releasedSubStatus;
+            }
+            set
+            {
+                _releasedSubStatus = value;
+                RaisePropertyChanged(() => ReleasedSubStatus);
+            }
+        }
+
+        public List<EvraTo.Framework.Common.Model.Crew.CrewTraingBookingDetails> TrainingBookingList
+        {
+            get
+            {
+                return _trainingBookingList;
+            }
+            set
+            {
+                _trainingBookingList = value;
+                RaisePropertyChanged(() => TrainingBookingList);
+            }
+        }
+
+        public string CrewTravelTargetCostFormatted
+        {
+            get
+            {
+                return _crewTravelTargetCostFormatted;
+            }
+            set
+            {
+                _crewTravelTargetCostFormatted = value;
+                RaisePropertyChanged(() => CrewTravelTargetCostFormatted);
+            }
+        }
+
+        public decimal? CrewTravelTargetCost
+        {
+            get
+            {
+                return _crewTravelTargetCost;
+            }
+            set
+            {
+                _crewTravelTargetCost = value;
+                RaisePropertyChanged(() => CrewTravelTargetCost);
+                SetCrewTravelTargetCostFormatted();
+            }
+        }
+
+        public bool IsBusyCrewExperience
+        {
+            get
+            {
+                return _isBusyCrewExperience;
+            }
+            set
+            {
+                _isBusyCrewExperience = value;
+                RaisePropertyChanged(() => IsBusyCrewExperience);
+            }
+        }
+
+        public bool IsIntialisedByNANManager
+        {
+            get
+            {
+                return _isIntialisedByNANManager;
+            }
+            set
+            {
+                _isIntialisedByNANManager = value;
+                RaisePropertyChanged(() => IsIntialisedByNANManager);
+            }
+        }
+
+        public bool IsSlotRecord
+        {
+            get
+            {
+                return _isSlotRecord;
+            }
+            set
+            {
+                _isSlotRecord = value;
+                RaisePropertyChanged(() => IsSlotRecord);
+            }
+        }
+
+        public string TPACompany
+        {
+            get
+            {
+                return _tpaCompany;
+            }
+            set
+            {
+                _tpaCompany = value;
+                RaisePropertyChanged(() => TPACompany);
+                OnTPACompanyChanged();
+            }
+        }
+
+        public bool IsThirdPartyAgent
+        {
+            get
+            {
+                return _isThirdPartyAgent;
+            }
+            set
+            {
+                _isThirdPartyAgent = value;
+                RaisePropertyChanged(() => IsThirdPartyAgent);
+            }
+        }
+
+        public string DirectEmploymentCompany
+        {
+            get
+            {
+                return _directEmploymentCompany;
+            }
+            set
+            {
+                _directEmploymentCompany = value;
+                RaisePropertyChanged(() => DirectEmploymentCompany);
+                OnDirectEmploymentCompanyChanged();
+            }
+        }
+
+        public bool IsDirectEmployment
+        {
+            get
+            {
+                return _isDirectEmployment;
+            }
+            set
+            {
+                _isDirectEmployment = value;
+                RaisePropertyChanged(() => IsDirectEmployment);
+            }
+        }
+
+        public string InitialPlanningStatusId
+        {
+            get
+            {
+                return _initialPlanningStatusId;
+            }
+            set
+            {
+                _initialPlanningStatusId = value;
+                RaisePropertyChanged(() => InitialPlanningStatusId);
+            }
+        }
+
+        public bool IsCheckForIncompatibility
+        {
+            get
+            {
+                return _isCheckForIncompatibility;
+            }
+            set
+            {
+                _isCheckForIncompatibility = value;
+                RaisePropertyChanged(() => IsCheckForIncompatibility);
+            }
+        }
+
+        public System.Windows.Media.ImageSource CrewImage
+        {
+            get
+            {
+                return _crewImage;
+            }
+            set
+            {
+                _crewImage = value;
+                RaisePropertyChanged(() => CrewImage);
+            }
+        }
+
+        public bool IsContractType
+        {
+            get
+            {
+                return _isContractType;
+            }
+            set
+            {
+                _isContractType = value;
+                RaisePropertyChanged(() => IsContractType);
+            }
+        }
+
+        public bool IsOwnerSupplied
+        {
+            get
+            {
+                return _isOwnerSupplied;
+            }
+            set
+            {
+                _isOwnerSupplied = value;
+                RaisePropertyChanged(() => IsOwnerSupplied);
+            }
+        }
+
+        public string PlanningStatusShortCode
+        {
+            get
+            {
+                return _planningStatusShortCode;
+            }
+            set
+            {
+                _planningStatusShortCode = value;
+                RaisePropertyChanged(() => PlanningStatusShortCode);
+            }
+        }
+
+        public string PlanningStatusDescription
+        {
+            get
+            {
+                return _planningStatusDescription;
+            }
+            set
+            {
+                _planningStatusDescription = value;
+                RaisePropertyChanged(() => PlanningStatusDescription);
+            }
+        }
+
+        public List<CrewPlanningStatusViewModel> CrewPlanningStatusList
+        {
+            get
+            {
+                return _crewPlanningStatusList;
+            }
+            set
+            {
+                _crewPlanningStatusList = value;
+                RaisePropertyChanged(() => CrewPlanningStatusList);
+            }
+        }
+
+        public bool IsUserIsCellManager
+        {
+            get
+            {
+                return _isUserIsCellManager;
+            }
+            set
+            {
+                _isUserIsCellManager = value;
+                RaisePropertyChanged(() => IsUserIsCellManager);
+            }
+        }
+
+        public bool CanAccessDisputeStatus
+        {
+            get
+            {
+                return _canAccessDisputeStatus;
+            }
+            set
+            {
+                _canAccessDisputeStatus = value;
+                RaisePropertyChanged(() => CanAccessDisputeStatus);
+            }
+        }
+
+        public string RejectionReason
+        {
+            get
+            {
+                return _rejectionReason;
+            }
+            set
+            {
+                _rejectionReason = value;
+                RaisePropertyChanged(() => RejectionReason);
+            }
+        }
+
+        public bool IsCrewRankUpdateRequired
+        {
+            get
+            {
+                return _isCrewRankUpdateRequired;
+            }
+            set
+            {
+                _isCrewRankUpdateRequired = value;
+                RaisePropertyChanged(() => IsCrewRankUpdateRequired);
+            }
+        }
+
+        public string LOIStatus
+        {
+            get
+            {
+                return _loiStatus;
+            }
+            set
+            {
+                _loiStatus = value;
+                RaisePropertyChanged(() => LOIStatus);
+            }
+        }
+
+        public bool IsResend
+        {
+            get
+            {
+                return _isResend;
+            }
+            set
+            {
+                _isResend = value;
+                RaisePropertyChanged(() => IsResend);
+            }
+        }
+
+        public string CrewContractWagesStatus
+        {
+            get
+            {
+                return _crewContractWagesStatus;
+            }
+            set
+            {
+                _crewContractWagesStatus = value;
+                RaisePropertyChanged(() => CrewContractWagesStatus);
+            }
+        }
+
+        public List<Lookup> RejectReasonList
+        {
+            get
+            {
+                return _rejectReasonList;
+            }
+            set
+            {
+                _rejectReasonList = value;
+                RaisePropertyChanged(() => RejectReasonList);
+            }
+        }
+
+        public bool CanAccessNAN
+        {
+            get
+            {
+                return _canAccessNAN;
+            }
+            set
+            {
+                _canAccessNAN = value;
+                RaisePropertyChanged(() => CanAccessNAN);
+            }
+        }
+
+        public string PoolStatusDescription
+        {
+            get
+            {
+                return _poolStatusDescription;
+            }
+            set
+            {
+                _poolStatusDescription = value;
+                RaisePropertyChanged(() => PoolStatusDescription);
+            }
+        }
+
+        public string PlanningSearchTypeShortCode
+        {
+            get
+            {
+                return _planningSearchTypeShortCode;
+            }
+            set
+            {
+                _planningSearchTypeShortCode = value;
+                RaisePropertyChanged(() => PlanningSearchTypeShortCode);
+            }
+        }
+
+        public string PlanningSearchTypeDescription
+        {
+            get
+            {
+                return _planningSearchTypeDescription;
+            }
+            set
+            {
+                _planningSearchTypeDescription = value;
+                RaisePropertyChanged(() => PlanningSearchTypeDescription);
+            }
+        }
+
+        public KPI PlanningSearchTypeBackground
+        {
+            get
+            {
+                return _planningSearchTypeBackground;
+            }
+            set
+            {
+                _planningSearchTypeBackground = value;
+                RaisePropertyChanged(() => PlanningSearchTypeBackground);
+            }
+        }
+
+        public bool IsTBALocked
+        {
+            get
+            {
+                return _isTBALocked;
+            }
+            set
+            {
+                _isTBALocked = value;
+                RaisePropertyChanged(() => IsTBALocked);
+            }
+        }
+
+        public bool IsLockVisible
+        {
+            get
+            {
+                return _isLockVisible;
+            }
+            set
+            {
+                _isLockVisible = value;
+                RaisePropertyChanged(() => IsLockVisible);
+            }
+        }
+
+        public DateTime JoiningDate
+        {
+            get
+            {
+                return _joiningDate;
+            }
+            set
+            {
+                _joiningDate = value;
+                RaisePropertyChanged(() => JoiningDate);
+            }
+        }
+
+        public string RecruitmentCellId
+        {
+            get
+            {
+                return _recruitmentCelld;
+            }
+            set
+            {
+                _recruitmentCelld = value;
+                RaisePropertyChanged(() => RecruitmentCellId);
+            }
+        }
+
+        public bool IsOverrideValidations
+        {
+            get
+            {
+                return _isOverrideValidations;
+            }
+            set
+            {
+                _isOverrideValidations = value;
+                RaisePropertyChanged(() => IsOverrideValidations);
+            }
+        }
+
+        public bool IsUnlinkAttachmentRequested
+        {
+            get
+            {
+                return _isUnlinkAttachmentRequested;
+            }
+            set
+            {
+                _isUnlinkAttachmentRequested = value;
+                RaisePropertyChanged(() => IsUnlinkAttachmentRequested);
+            }
+        }
+
         #endregion
 
         #region Constructor
@@ -2227,6 +2961,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private void AddTravelTargetCost()
         {
             base.VMService.ModuleNavigationService.Crew.CrewingNavigateTravelTragetCostDialogView(base.NavigationContext, ServiceId, CrewTravelTargetCost, OnTravelCostUpdated);
+        }
+
+        private bool CanAddTravelTargetCost()
+        {
+            return !string.IsNullOrWhiteSpace(ServiceId);
+        }
+
+        private void OnTravelCostUpdated(decimal? travelTargetCost)
+        {
+            CrewTravelTargetCost = travelTargetCost;
         }
 
         private void OnTPACompanyChanged()

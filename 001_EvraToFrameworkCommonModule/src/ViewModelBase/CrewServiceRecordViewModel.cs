@@ -559,6 +559,71 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         string _calenderEventDescription;
         string _calenderEventTitle;
 
+        public string Recordtype
+        {
+            get
+            {
+                return _recordType;
+            }
+            set
+            {
+                _recordType = value;
+                RaisePropertyChanged(() => Recordtype);
+            }
+        }
+
+        public DateTime? VisibleStartDate
+        {
+            get
+            {
+                return _visibleStartDate;
+            }
+            set
+            {
+                _visibleStartDate = value;
+                RaisePropertyChanged(() => VisibleStartDate);
+            }
+        }
+
+        public TimeSpan? ContractDuration
+        {
+            get
+            {
+                return _contractDuration;
+            }
+            set
+            {
+                _contractDuration = value;
+                RaisePropertyChanged(() => ContractDuration);
+            }
+        }
+
+        public Boolean IsFutureOnshoreRecord
+        {
+            get
+            {
+                return _isFutureOnshoreRecord;
+            }
+            set
+            {
+                _isFutureOnshoreRecord = value;
+                RaisePropertyChanged(() => IsFutureOnshoreRecord);
+            }
+        }
+
+        public Boolean IsPreferredOnBoard
+        {
+            get
+            {
+                return _isPreferredOnBoard;
+            }
+            set
+            {
+                _isPreferredOnBoard = value;
+                RaisePropertyChanged(() => IsPreferredOnBoard);
+            }
+        }
+
         /// <summary>Initializes a new instance of CrewServiceRecordViewModel class</summary>
         public CrewServiceRecordViewModel(INavigationContext context, Boolean isStartMarkingDirty)
             : base(new CrewServiceRecord(), context, isNew: true, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged:true)

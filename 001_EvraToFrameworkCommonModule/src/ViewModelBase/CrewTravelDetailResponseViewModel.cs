@@ -688,6 +688,32 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #endregion Property - LinkedToType
 
+        public CrewTravelServiceType SelectedServiceType
+        {
+            get
+            {
+                return _selectedServiceType;
+            }
+            set
+            {
+                _selectedServiceType = value;
+                RaisePropertyChanged(() => SelectedServiceType);
+            }
+        }
+
+        public string ClientOrVesselDescription
+        {
+            get
+            {
+                return _clientOrVesselDescription;
+            }
+            set
+            {
+                _clientOrVesselDescription = value;
+                RaisePropertyChanged(() => ClientOrVesselDescription);
+            }
+        }
+
         #endregion
 
         #region Constructors

@@ -335,6 +335,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public SpecialisedObservableCollection<HobGroupReportRuleDetailsViewModel> VesselReportRules
+        {
+            get
+            {
+                return _vesselReportRules;
+            }
+            set
+            {
+                _vesselReportRules = value;
+                RaisePropertyChanged(() => VesselReportRules);
+            }
+        }
+
         #endregion
 
         #region "Commands"

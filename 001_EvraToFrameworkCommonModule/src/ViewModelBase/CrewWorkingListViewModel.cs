@@ -492,6 +492,33 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public string NotToBeReEmployedIcon
+        {
+            get
+            {
+                return _notToBeReEmployedIcon;
+            }
+            set
+            {
+                _notToBeReEmployedIcon = value;
+                RaisePropertyChanged(() => NotToBeReEmployedIcon);
+            }
+        }
+
+        public SpecialisedObservableCollection<CrewTraingBookingDetails> TrainingBookingList
+        {
+            get
+            {
+                return _trainingBookingList;
+            }
+            set
+            {
+                _trainingBookingList = value;
+                RaisePropertyChanged(() => TrainingBookingList);
+            }
+        }
+
         #endregion
 
         #region "Constructor"

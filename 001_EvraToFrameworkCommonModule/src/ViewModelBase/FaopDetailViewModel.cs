@@ -1258,5 +1258,31 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         partial void OnNoOfSupernumerariesChanged();
         partial void OnRobSewageGreyWaterChanging(ref decimal? value);
         partial void OnRobSewageGreyWaterChanged();
+
+        public DateTime? EventDateForValidation
+        {
+            get
+            {
+                return _eventDateForValidation;
+            }
+            set
+            {
+                _eventDateForValidation = value;
+                RaisePropertyChanged(() => EventDateForValidation);
+            }
+        }
+
+        public float? VesMaxDraft
+        {
+            get
+            {
+                return _vesMaxDraft;
+            }
+            set
+            {
+                _vesMaxDraft = value;
+                RaisePropertyChanged(() => VesMaxDraft);
+            }
+        }
     }
 }

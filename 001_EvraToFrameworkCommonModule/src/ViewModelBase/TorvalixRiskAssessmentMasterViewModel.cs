@@ -231,6 +231,84 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public event EventHandler IsSelectedChanged;
 
+        public DateTime? ActualApprovedOn
+        {
+            get
+            {
+                return _actualApprovedOn;
+            }
+            set
+            {
+                _actualApprovedOn = value;
+                RaisePropertyChanged(() => ActualApprovedOn);
+            }
+        }
+
+        public string ActualApprovedBy
+        {
+            get
+            {
+                return _actualApprovedBy;
+            }
+            set
+            {
+                _actualApprovedBy = value;
+                RaisePropertyChanged(() => ActualApprovedBy);
+            }
+        }
+
+        public string JobNumber
+        {
+            get
+            {
+                return _jobNumber;
+            }
+            set
+            {
+                _jobNumber = value;
+                RaisePropertyChanged(() => JobNumber);
+            }
+        }
+
+        public decimal JobSortNumber
+        {
+            get
+            {
+                return _jobSortNumber;
+            }
+            set
+            {
+                _jobSortNumber = value;
+                RaisePropertyChanged(() => JobSortNumber);
+            }
+        }
+
+        public string VesselName
+        {
+            get
+            {
+                return _vesselName;
+            }
+            set
+            {
+                _vesselName = value;
+                RaisePropertyChanged(() => VesselName);
+            }
+        }
+
+        public List<TorvalixJobApproverDetailsViewModel> TorvalixJobApprovers
+        {
+            get
+            {
+                return _torvalixJobApprovers;
+            }
+            set
+            {
+                _torvalixJobApprovers = value;
+                RaisePropertyChanged(() => TorvalixJobApprovers);
+            }
+        }
+
         /// <summary>
         /// This always wraps a fresh, empty entity, so OnInitialised sees a blank JjpId and the row
         /// starts unselected.

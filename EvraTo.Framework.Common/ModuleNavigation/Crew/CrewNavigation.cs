@@ -136,7 +136,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Crew
         }
 
         /// <inheritdoc />
-        public void CrewingNavigateTravelTragetCostDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, object value2)
+        public void CrewingNavigateTravelTragetCostDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, decimal? value, System.Action<decimal?> value2)
         {
             Navigate(nameof(CrewingNavigateTravelTragetCostDialogView), navigationContext, text, value, value2);
         }

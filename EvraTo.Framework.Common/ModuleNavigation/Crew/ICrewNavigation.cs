@@ -108,7 +108,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Crew
         /// <summary>
         /// Opens the view CrewingNavigateTravelTragetCostDialogView stands for.
         /// </summary>
-        void CrewingNavigateTravelTragetCostDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, object value2);
+        void CrewingNavigateTravelTragetCostDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, decimal? value, System.Action<decimal?> value2);
 
         /// <summary>
         /// Opens the view CrewingNavigateUserNotesDialogView stands for.

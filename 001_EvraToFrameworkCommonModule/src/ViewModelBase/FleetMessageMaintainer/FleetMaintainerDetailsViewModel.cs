@@ -135,5 +135,18 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FleetMessageMaintainer
                 RaisePropertyChanged(() => FleetMsgList);
             }
         }
+
+        public public FleetLookupControlViewModel FleetLookup
+        {
+            get
+            {
+                return _fleetLookup;
+            }
+            set
+            {
+                _fleetLookup = value;
+                RaisePropertyChanged(() => FleetLookup);
+            }
+        }
     }
 }

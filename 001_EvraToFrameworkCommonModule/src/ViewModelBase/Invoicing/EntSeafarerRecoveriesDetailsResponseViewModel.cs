@@ -320,6 +320,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
             }
         }
 
+        public List<Lookup> AuxiliaryList
+        {
+            get
+            {
+                return _auxiliaryList;
+            }
+            set
+            {
+                _auxiliaryList = value;
+                RaisePropertyChanged(() => AuxiliaryList);
+            }
+        }
+
         #endregion
 
         #region Commands
