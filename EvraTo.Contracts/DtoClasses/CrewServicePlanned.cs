@@ -67,7 +67,7 @@ namespace EvraTo.Contracts.DtoClasses
         [DataMember]
         public int ServiceActiveStatusId { get; set; }
         [DataMember]
-        public string ServiceDetailChangedSource { get; set; }
+        public EvraTo.DataServices.Shared.Enumerations.Crew.CrewServiceDetailsChangedSource? ServiceDetailChangedSource { get; set; }
         [DataMember]
         public string SubStatus { get; set; }
         [DataMember]

@@ -728,6 +728,324 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
 		#endregion
 
+		#region Hazard selections
+
+		bool _isInitialRiskVisible;
+		/// <summary>
+		/// True when the initial risk differs from the current risk
+		/// </summary>
+		public bool IsInitialRiskVisible
+		{
+			get { return _isInitialRiskVisible; }
+			set
+			{
+				Set(() => IsInitialRiskVisible, ref _isInitialRiskVisible, value);
+			}
+		}
+
+		KPI _initialRiskColor;
+		/// <summary>
+		/// KPI color for <see cref="InitialRiskFactorDescription" />
+		/// </summary>
+		public KPI InitialRiskColor
+		{
+			get { return _initialRiskColor; }
+			set
+			{
+				Set(() => InitialRiskColor, ref _initialRiskColor, value);
+			}
+		}
+
+		KPI _additionalHazardRiskColor;
+		/// <summary>
+		/// KPI color of the risk picked in the additional hazard matrix
+		/// </summary>
+		public KPI AdditionalHazardRiskColor
+		{
+			get { return _additionalHazardRiskColor; }
+			set
+			{
+				Set(() => AdditionalHazardRiskColor, ref _additionalHazardRiskColor, value);
+			}
+		}
+
+		KPI _parentRiskColor;
+		/// <summary>
+		/// KPI color of the highest risk of the active hazards
+		/// </summary>
+		public KPI ParentRiskColor
+		{
+			get { return _parentRiskColor; }
+			set
+			{
+				Set(() => ParentRiskColor, ref _parentRiskColor, value);
+			}
+		}
+
+		string _parentriskFactorDescription;
+		/// <summary>
+		/// Description of the highest risk of the active hazards
+		/// </summary>
+		public string ParentriskFactorDescription
+		{
+			get { return _parentriskFactorDescription; }
+			set
+			{
+				Set(() => ParentriskFactorDescription, ref _parentriskFactorDescription, value);
+			}
+		}
+
+		string _avgCount;
+		/// <summary>
+		/// Average risk count of the active hazards
+		/// </summary>
+		public string AvgCount
+		{
+			get { return _avgCount; }
+			set
+			{
+				Set(() => AvgCount, ref _avgCount, value);
+			}
+		}
+
+		bool _isAnswerTypeValid = true;
+		/// <summary>
+		/// False when an answer of a crew hazard has no answer type
+		/// </summary>
+		public bool IsAnswerTypeValid
+		{
+			get { return _isAnswerTypeValid; }
+			set
+			{
+				Set(() => IsAnswerTypeValid, ref _isAnswerTypeValid, value);
+			}
+		}
+
+		TorvalixHazardDetailViewModel _parent;
+		/// <summary>
+		/// The work activity this hazard belongs to
+		/// </summary>
+		public TorvalixHazardDetailViewModel Parent
+		{
+			get { return _parent; }
+			set
+			{
+				Set(() => Parent, ref _parent, value);
+			}
+		}
+
+		SpecialisedObservableCollection<TorvalixHazardDetailViewModel> _activeHazards;
+		/// <summary>
+		/// Hazards of this work activity that are active
+		/// </summary>
+		public SpecialisedObservableCollection<TorvalixHazardDetailViewModel> ActiveHazards
+		{
+			get { return _activeHazards; }
+			set
+			{
+				Set(() => ActiveHazards, ref _activeHazards, value);
+			}
+		}
+
+		SpecialisedObservableCollection<TorvalixHazardDetailViewModel> _hazards;
+		/// <summary>
+		/// All hazards of this work activity
+		/// </summary>
+		public SpecialisedObservableCollection<TorvalixHazardDetailViewModel> Hazards
+		{
+			get { return _hazards; }
+			set
+			{
+				Set(() => Hazards, ref _hazards, value);
+			}
+		}
+
+		AdditionalHazardAnswerDetailCollectionViewModel _hazardAnswers;
+		/// <summary>
+		/// Answer details of an additional hazard
+		/// </summary>
+		public AdditionalHazardAnswerDetailCollectionViewModel HazardAnswers
+		{
+			get { return _hazardAnswers; }
+			set
+			{
+				Set(() => HazardAnswers, ref _hazardAnswers, value);
+			}
+		}
+
+		SpecialisedObservableCollection<RiskTypeDetailMatrixViewModel> _riskMatrix;
+		/// <summary>
+		/// Likelihood rows by severity columns of the additional hazard matrix
+		/// </summary>
+		public SpecialisedObservableCollection<RiskTypeDetailMatrixViewModel> RiskMatrix
+		{
+			get { return _riskMatrix; }
+			set
+			{
+				Set(() => RiskMatrix, ref _riskMatrix, value);
+			}
+		}
+
+		RiskTypeViewModel _selectedAdditionalHazardLikelihood;
+		public RiskTypeViewModel SelectedAdditionalHazardLikelihood
+		{
+			get { return _selectedAdditionalHazardLikelihood; }
+			set
+			{
+				Set(() => SelectedAdditionalHazardLikelihood, ref _selectedAdditionalHazardLikelihood, value);
+			}
+		}
+
+		RiskTypeViewModel _selectedAdditionalHazardSeverity;
+		public RiskTypeViewModel SelectedAdditionalHazardSeverity
+		{
+			get { return _selectedAdditionalHazardSeverity; }
+			set
+			{
+				Set(() => SelectedAdditionalHazardSeverity, ref _selectedAdditionalHazardSeverity, value);
+			}
+		}
+
+		RiskTypeViewModel _selectedAdditionalHazardRiskFactor;
+		public RiskTypeViewModel SelectedAdditionalHazardRiskFactor
+		{
+			get { return _selectedAdditionalHazardRiskFactor; }
+			set
+			{
+				Set(() => SelectedAdditionalHazardRiskFactor, ref _selectedAdditionalHazardRiskFactor, value);
+			}
+		}
+
+		List<GenericHazardAnswerType> _answerTypes;
+		/// <summary>
+		/// Answer types the hazard can be answered with
+		/// </summary>
+		public List<GenericHazardAnswerType> AnswerTypes
+		{
+			get { return _answerTypes; }
+			set
+			{
+				Set(() => AnswerTypes, ref _answerTypes, value);
+			}
+		}
+
+		GenericHazardAnswerType _selectedAnswer;
+		/// <summary>
+		/// Selected answer type; a user pick loads its stored likelihood and severity
+		/// </summary>
+		public GenericHazardAnswerType SelectedAnswer
+		{
+			get { return _selectedAnswer; }
+			set
+			{
+				if (Set(() => SelectedAnswer, ref _selectedAnswer, value))
+				{
+					RhtId = value != null ? value.RhtId : null;
+					
+					if (!_initialising)
+					{
+						LoadGenericValues();
+					}
+				}
+			}
+		}
+
+		RiskTypeDetailViewModel _selectedLikelihood;
+		public RiskTypeDetailViewModel SelectedLikelihood
+		{
+			get { return _selectedLikelihood; }
+			set
+			{
+				if (Set(() => SelectedLikelihood, ref _selectedLikelihood, value))
+				{
+					LikelihoodId = value != null ? value.RAT_ID : null;
+					LikelihoodDescription = value != null ? value.RAT_Description : null;
+					
+					if (!_initialising)
+					{
+						UpdateSelectedRisk();
+					}
+				}
+			}
+		}
+
+		RiskTypeDetailViewModel _selectedSeverity;
+		public RiskTypeDetailViewModel SelectedSeverity
+		{
+			get { return _selectedSeverity; }
+			set
+			{
+				if (Set(() => SelectedSeverity, ref _selectedSeverity, value))
+				{
+					SeverityId = value != null ? value.RAT_ID : null;
+					SeverityDescription = value != null ? value.RAT_Description : null;
+					
+					if (!_initialising)
+					{
+						UpdateSelectedRisk();
+					}
+				}
+			}
+		}
+
+		RiskTypeDetailViewModel _selectedRisk;
+		public RiskTypeDetailViewModel SelectedRisk
+		{
+			get { return _selectedRisk; }
+			set
+			{
+				if (Set(() => SelectedRisk, ref _selectedRisk, value))
+				{
+					RiskCount = value != null ? value.RAT_Risk : 0;
+					RiskFactorDescription = value != null ? value.RAT_Description : null;
+				}
+			}
+		}
+
+		RiskTypeDetailViewModel _selectedInitialLikelihood;
+		public RiskTypeDetailViewModel SelectedInitialLikelihood
+		{
+			get { return _selectedInitialLikelihood; }
+			set
+			{
+				if (Set(() => SelectedInitialLikelihood, ref _selectedInitialLikelihood, value))
+				{
+					InitialLikelihoodId = value != null ? value.RAT_ID : null;
+					InitialLikelihoodDescription = value != null ? value.RAT_Description : null;
+				}
+			}
+		}
+
+		RiskTypeDetailViewModel _selectedInitialSeverity;
+		public RiskTypeDetailViewModel SelectedInitialSeverity
+		{
+			get { return _selectedInitialSeverity; }
+			set
+			{
+				if (Set(() => SelectedInitialSeverity, ref _selectedInitialSeverity, value))
+				{
+					InitialSeverityId = value != null ? value.RAT_ID : null;
+					InitialSeverityDescription = value != null ? value.RAT_Description : null;
+				}
+			}
+		}
+
+		RiskTypeDetailViewModel _selectedInitialRiskFactor;
+		public RiskTypeDetailViewModel SelectedInitialRiskFactor
+		{
+			get { return _selectedInitialRiskFactor; }
+			set
+			{
+				if (Set(() => SelectedInitialRiskFactor, ref _selectedInitialRiskFactor, value))
+				{
+					InitialRiskCount = value != null ? value.RAT_Risk : 0;
+					InitialRiskFactorDescription = value != null ? value.RAT_Description : null;
+				}
+			}
+		}
+
+		#endregion
+
 		#region ReadOnly Properties
 
 		/// <summary>
@@ -1449,6 +1767,24 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 					ViewAnswerDetailsRequested(this);
 				}
 			}
+		}
+
+		/// <summary>
+		/// Answers can be edited only for a hazard that applies to crew.
+		/// </summary>
+		private bool CanEditAnswerDetails()
+		{
+			return IsApplicableForCrew;
+		}
+
+		private void ViewAnswerDetails()
+		{
+			ViewAnswerDetailsRequested?.Invoke(this);
+		}
+
+		private void OnHazardAnswersExternalRaiseCommand()
+		{
+			RaiseCommandChanges();
 		}
 
 		public void UpdateIsAnswerTypeValid()

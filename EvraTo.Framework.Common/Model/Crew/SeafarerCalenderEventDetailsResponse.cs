@@ -13,8 +13,8 @@ namespace EvraTo.Framework.Common.Model.Crew
         [DataMember]
         public DateTime? StartDateTime { get; set; }
         [DataMember]
-        public string CrewDetail { get; set; }
+        public CrewDetailResponse CrewDetail { get; set; }
         [DataMember]
-        public string CrewServiceDetail { get; set; }
+        public CrewServiceDetailResponse CrewServiceDetail { get; set; }
     }
 }

@@ -8,11 +8,11 @@ namespace EvraTo.Framework.Common.Model.CrewCompliance
         [DataMember]
         public string Identifier { get; set; }
         [DataMember]
-        public decimal? ValidityPeriod { get; set; }
+        public int? ValidityPeriod { get; set; }
         [DataMember]
         public bool CheckExpiry { get; set; }
         [DataMember]
-        public string GracePeriodWeeks { get; set; }
+        public int? GracePeriodWeeks { get; set; }
         [DataMember]
         public bool IsMandatory { get; set; }
         [DataMember]

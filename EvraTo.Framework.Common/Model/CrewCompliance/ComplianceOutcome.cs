@@ -1,5 +1,4 @@
 using System.Runtime.Serialization;
-using EvraTo.DataServices.Shared.Enumerations.Common;
 
 namespace EvraTo.Framework.Common.Model.CrewCompliance
 {
@@ -7,12 +6,12 @@ namespace EvraTo.Framework.Common.Model.CrewCompliance
     public class ComplianceOutcome
     {
         [DataMember]
-        public string OutcomeStatus { get; set; }
+        public ComplianceOutcomeStatus OutcomeStatus { get; set; }
         [DataMember]
-        public string CrewDocumentRecord { get; set; }
+        public ComplianceCrewDocumentRecord CrewDocumentRecord { get; set; }
         [DataMember]
-        public string AppliedMatrix { get; set; }
+        public ComplianceAppliedMatrix AppliedMatrix { get; set; }
         [DataMember]
-        public DocumentType DocumentType { get; set; }
+        public ComplianceDocumentType DocumentType { get; set; }
     }
 }

@@ -10,6 +10,8 @@ namespace EvraTo.Framework.Common.Model.Finance
         [DataMember]
         public string AccId { get; set; }
         [DataMember]
+        public string AccDesc { get; set; }
+        [DataMember]
         public bool? IsAUO { get; set; }
         [DataMember]
         public bool? IsAuxGen1 { get; set; }

@@ -181,6 +181,32 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket
         /// The _navigateVoyageReportingCommand.
         /// </summary>
         private RelayCommand _navigateVoyageReportingCommand;
+        private LandingPageDetails _due;
+        private LandingPageDetails _overdue;
+        private LandingPageDetails _officeApproval;
+        private LandingPageDetails _vesselApproval;
+        private LandingPageDetails _counterJobReschedule;
+        private LandingPageDetails _calendarJobReschedule;
+        private LandingPageDetails _technicalPartsBelowMinimum;
+        private LandingPageDetails _operationalPartsBelowMinimum;
+        private LandingPageDetails _beingProcessed;
+        private LandingPageDetails _ordered;
+        private LandingPageDetails _deliveryOnTheWay;
+        private LandingPageDetails _overduePeriod;
+        private LandingPageDetails _totalReliabilityIndicator;
+        private LandingPageDetails _belowPercent;
+        private LandingPageDetails _fromPercent;
+        private LandingPageDetails _rangeJobsReportPerformance;
+        private LandingPageDetails _daughterDue;
+        private LandingPageDetails _daughterOverdue;
+        private LandingPageDetails _daughterPriorOverdue;
+        private LandingPageDetails _criticalWorkOrderCurrentMonthOverdue;
+        private LandingPageDetails _criticalWorkOrderPriorMonthOverdue;
+        private LandingPageDetails _criticalWorkOrderDue;
+        private LandingPageDetails _nonCriticalWorkOrderCurrentMonthOverdue;
+        private LandingPageDetails _nonCriticalWorkOrderPriorMonthOverdue;
+        private LandingPageDetails _nonCriticalWorkOrderDue;
+        private LandingPageDetails _notOrderedSpares;
         #endregion
 
         #region Properties
@@ -1184,6 +1210,344 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket
                     }
                     this.RaisePropertyChanged(() => this.NotOrderedSparesCount);
                 }
+            }
+        }
+
+        public LandingPageDetails Due
+        {
+            get
+            {
+                return _due;
+            }
+            set
+            {
+                _due = value;
+                RaisePropertyChanged(() => Due);
+            }
+        }
+
+        public LandingPageDetails Overdue
+        {
+            get
+            {
+                return _overdue;
+            }
+            set
+            {
+                _overdue = value;
+                RaisePropertyChanged(() => Overdue);
+            }
+        }
+
+        public LandingPageDetails OfficeApproval
+        {
+            get
+            {
+                return _officeApproval;
+            }
+            set
+            {
+                _officeApproval = value;
+                RaisePropertyChanged(() => OfficeApproval);
+            }
+        }
+
+        public LandingPageDetails VesselApproval
+        {
+            get
+            {
+                return _vesselApproval;
+            }
+            set
+            {
+                _vesselApproval = value;
+                RaisePropertyChanged(() => VesselApproval);
+            }
+        }
+
+        public LandingPageDetails CounterJobReschedule
+        {
+            get
+            {
+                return _counterJobReschedule;
+            }
+            set
+            {
+                _counterJobReschedule = value;
+                RaisePropertyChanged(() => CounterJobReschedule);
+            }
+        }
+
+        public LandingPageDetails CalendarJobReschedule
+        {
+            get
+            {
+                return _calendarJobReschedule;
+            }
+            set
+            {
+                _calendarJobReschedule = value;
+                RaisePropertyChanged(() => CalendarJobReschedule);
+            }
+        }
+
+        public LandingPageDetails TechnicalPartsBelowMinimum
+        {
+            get
+            {
+                return _technicalPartsBelowMinimum;
+            }
+            set
+            {
+                _technicalPartsBelowMinimum = value;
+                RaisePropertyChanged(() => TechnicalPartsBelowMinimum);
+            }
+        }
+
+        public LandingPageDetails OperationalPartsBelowMinimum
+        {
+            get
+            {
+                return _operationalPartsBelowMinimum;
+            }
+            set
+            {
+                _operationalPartsBelowMinimum = value;
+                RaisePropertyChanged(() => OperationalPartsBelowMinimum);
+            }
+        }
+
+        public LandingPageDetails BeingProcessed
+        {
+            get
+            {
+                return _beingProcessed;
+            }
+            set
+            {
+                _beingProcessed = value;
+                RaisePropertyChanged(() => BeingProcessed);
+            }
+        }
+
+        public LandingPageDetails Ordered
+        {
+            get
+            {
+                return _ordered;
+            }
+            set
+            {
+                _ordered = value;
+                RaisePropertyChanged(() => Ordered);
+            }
+        }
+
+        public LandingPageDetails DeliveryOnTheWay
+        {
+            get
+            {
+                return _deliveryOnTheWay;
+            }
+            set
+            {
+                _deliveryOnTheWay = value;
+                RaisePropertyChanged(() => DeliveryOnTheWay);
+            }
+        }
+
+        public LandingPageDetails OverduePeriod
+        {
+            get
+            {
+                return _overduePeriod;
+            }
+            set
+            {
+                _overduePeriod = value;
+                RaisePropertyChanged(() => OverduePeriod);
+            }
+        }
+
+        public LandingPageDetails TotalReliabilityIndicator
+        {
+            get
+            {
+                return _totalReliabilityIndicator;
+            }
+            set
+            {
+                _totalReliabilityIndicator = value;
+                RaisePropertyChanged(() => TotalReliabilityIndicator);
+            }
+        }
+
+        public LandingPageDetails BelowPercent
+        {
+            get
+            {
+                return _belowPercent;
+            }
+            set
+            {
+                _belowPercent = value;
+                RaisePropertyChanged(() => BelowPercent);
+            }
+        }
+
+        public LandingPageDetails FromPercent
+        {
+            get
+            {
+                return _fromPercent;
+            }
+            set
+            {
+                _fromPercent = value;
+                RaisePropertyChanged(() => FromPercent);
+            }
+        }
+
+        public LandingPageDetails RangeJobsReportPerformance
+        {
+            get
+            {
+                return _rangeJobsReportPerformance;
+            }
+            set
+            {
+                _rangeJobsReportPerformance = value;
+                RaisePropertyChanged(() => RangeJobsReportPerformance);
+            }
+        }
+
+        public LandingPageDetails DaughterDue
+        {
+            get
+            {
+                return _daughterDue;
+            }
+            set
+            {
+                _daughterDue = value;
+                RaisePropertyChanged(() => DaughterDue);
+            }
+        }
+
+        public LandingPageDetails DaughterOverdue
+        {
+            get
+            {
+                return _daughterOverdue;
+            }
+            set
+            {
+                _daughterOverdue = value;
+                RaisePropertyChanged(() => DaughterOverdue);
+            }
+        }
+
+        public LandingPageDetails DaughterPriorOverdue
+        {
+            get
+            {
+                return _daughterPriorOverdue;
+            }
+            set
+            {
+                _daughterPriorOverdue = value;
+                RaisePropertyChanged(() => DaughterPriorOverdue);
+            }
+        }
+
+        public LandingPageDetails CriticalWorkOrderCurrentMonthOverdue
+        {
+            get
+            {
+                return _criticalWorkOrderCurrentMonthOverdue;
+            }
+            set
+            {
+                _criticalWorkOrderCurrentMonthOverdue = value;
+                RaisePropertyChanged(() => CriticalWorkOrderCurrentMonthOverdue);
+            }
+        }
+
+        public LandingPageDetails CriticalWorkOrderPriorMonthOverdue
+        {
+            get
+            {
+                return _criticalWorkOrderPriorMonthOverdue;
+            }
+            set
+            {
+                _criticalWorkOrderPriorMonthOverdue = value;
+                RaisePropertyChanged(() => CriticalWorkOrderPriorMonthOverdue);
+            }
+        }
+
+        public LandingPageDetails CriticalWorkOrderDue
+        {
+            get
+            {
+                return _criticalWorkOrderDue;
+            }
+            set
+            {
+                _criticalWorkOrderDue = value;
+                RaisePropertyChanged(() => CriticalWorkOrderDue);
+            }
+        }
+
+        public LandingPageDetails NonCriticalWorkOrderCurrentMonthOverdue
+        {
+            get
+            {
+                return _nonCriticalWorkOrderCurrentMonthOverdue;
+            }
+            set
+            {
+                _nonCriticalWorkOrderCurrentMonthOverdue = value;
+                RaisePropertyChanged(() => NonCriticalWorkOrderCurrentMonthOverdue);
+            }
+        }
+
+        public LandingPageDetails NonCriticalWorkOrderPriorMonthOverdue
+        {
+            get
+            {
+                return _nonCriticalWorkOrderPriorMonthOverdue;
+            }
+            set
+            {
+                _nonCriticalWorkOrderPriorMonthOverdue = value;
+                RaisePropertyChanged(() => NonCriticalWorkOrderPriorMonthOverdue);
+            }
+        }
+
+        public LandingPageDetails NonCriticalWorkOrderDue
+        {
+            get
+            {
+                return _nonCriticalWorkOrderDue;
+            }
+            set
+            {
+                _nonCriticalWorkOrderDue = value;
+                RaisePropertyChanged(() => NonCriticalWorkOrderDue);
+            }
+        }
+
+        public LandingPageDetails NotOrderedSpares
+        {
+            get
+            {
+                return _notOrderedSpares;
+            }
+            set
+            {
+                _notOrderedSpares = value;
+                RaisePropertyChanged(() => NotOrderedSpares);
             }
         }
 

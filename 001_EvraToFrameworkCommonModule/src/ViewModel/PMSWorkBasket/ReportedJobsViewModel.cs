@@ -87,6 +87,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket
             }
         }
         #endregion
+        public ReportedJobsViewModel(ReportedJobs entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         public ReportedJobsViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new ReportedJobs(), context, true, isStartMarkingDirty, true)
         {
             OnCreated();

@@ -18,6 +18,20 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket
     /// </summary>
     public partial class WorkOrderJobTypeDetailViewModel : BaseEntityWrapper<WorkOrderJobTypeDetail>
     {
+        private LandingPageDetails _jobType;
+
+        public LandingPageDetails JobType
+        {
+            get
+            {
+                return _jobType;
+            }
+            set
+            {
+                _jobType = value;
+                RaisePropertyChanged(() => JobType);
+            }
+        }
 
         #region Constructor
 
@@ -38,6 +52,18 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket
             // and only rebuilds JobType and the KPI.
             OnInitialised();
         }
+        public WorkOrderJobTypeDetailViewModel(WorkOrderJobTypeDetail entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        /// <summary>
+        /// Runs no OnInitialised; used for a placeholder item that only carries a value.
+        /// </summary>
+        public WorkOrderJobTypeDetailViewModel()
+        {
+        }
+
         public WorkOrderJobTypeDetailViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new WorkOrderJobTypeDetail(), context, true, isStartMarkingDirty, true)
         {
             #region Registration

@@ -46,6 +46,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
 
         private RelayCommand<GetCustGroupAccMappingResponseViewModel> _showAuxDetailCommand;
         private RelayCommand<GetCustGroupAccMappingResponseViewModel> _showEditAuxLookupCommand;
+        private string _auxCount;
 
         #endregion
 
@@ -257,6 +258,292 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
                     }
                     RaisePropertyChanged(() => IsIndirectCustomer);
                 }
+            }
+        }
+
+        public string AccId
+        {
+            get
+            {
+                return (Entity == null) ? default(string) : Entity.AccId;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.AccId, value)))
+                    {
+                        Entity.AccId = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => AccId);
+                }
+            }
+        }
+
+        public string AccDesc
+        {
+            get
+            {
+                return (Entity == null) ? default(string) : Entity.AccDesc;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.AccDesc, value)))
+                    {
+                        Entity.AccDesc = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => AccDesc);
+                }
+            }
+        }
+
+        public string VesselShortCode
+        {
+            get
+            {
+                return (Entity == null) ? default(string) : Entity.VesselShortCode;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.VesselShortCode, value)))
+                    {
+                        Entity.VesselShortCode = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => VesselShortCode);
+                }
+            }
+        }
+
+        public string AuxGen1ShortCode
+        {
+            get
+            {
+                return (Entity == null) ? default(string) : Entity.AuxGen1ShortCode;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.AuxGen1ShortCode, value)))
+                    {
+                        Entity.AuxGen1ShortCode = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => AuxGen1ShortCode);
+                }
+            }
+        }
+
+        public string AuxGen2ShortCode
+        {
+            get
+            {
+                return (Entity == null) ? default(string) : Entity.AuxGen2ShortCode;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.AuxGen2ShortCode, value)))
+                    {
+                        Entity.AuxGen2ShortCode = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => AuxGen2ShortCode);
+                }
+            }
+        }
+
+        public string AuxGen3ShortCode
+        {
+            get
+            {
+                return (Entity == null) ? default(string) : Entity.AuxGen3ShortCode;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.AuxGen3ShortCode, value)))
+                    {
+                        Entity.AuxGen3ShortCode = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => AuxGen3ShortCode);
+                }
+            }
+        }
+
+        public string AuxVesselShortCode
+        {
+            get
+            {
+                return (Entity == null) ? default(string) : Entity.AuxVesselShortCode;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.AuxVesselShortCode, value)))
+                    {
+                        Entity.AuxVesselShortCode = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => AuxVesselShortCode);
+                }
+            }
+        }
+
+        public string SeasonalShortCode
+        {
+            get
+            {
+                return (Entity == null) ? default(string) : Entity.SeasonalShortCode;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.SeasonalShortCode, value)))
+                    {
+                        Entity.SeasonalShortCode = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => SeasonalShortCode);
+                }
+            }
+        }
+
+        public string NationalityShortCode
+        {
+            get
+            {
+                return (Entity == null) ? default(string) : Entity.NationalityShortCode;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.NationalityShortCode, value)))
+                    {
+                        Entity.NationalityShortCode = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => NationalityShortCode);
+                }
+            }
+        }
+
+        public string RankShortCode
+        {
+            get
+            {
+                return (Entity == null) ? default(string) : Entity.RankShortCode;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.RankShortCode, value)))
+                    {
+                        Entity.RankShortCode = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => RankShortCode);
+                }
+            }
+        }
+
+        public string AuoShortCode
+        {
+            get
+            {
+                return (Entity == null) ? default(string) : Entity.AuoShortCode;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.AuoShortCode, value)))
+                    {
+                        Entity.AuoShortCode = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => AuoShortCode);
+                }
+            }
+        }
+
+        public string HFMC1ShortCode
+        {
+            get
+            {
+                return (Entity == null) ? default(string) : Entity.HFMC1ShortCode;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.HFMC1ShortCode, value)))
+                    {
+                        Entity.HFMC1ShortCode = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => HFMC1ShortCode);
+                }
+            }
+        }
+
+        public string HFMC3ShortCode
+        {
+            get
+            {
+                return (Entity == null) ? default(string) : Entity.HFMC3ShortCode;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.HFMC3ShortCode, value)))
+                    {
+                        Entity.HFMC3ShortCode = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => HFMC3ShortCode);
+                }
+            }
+        }
+
+        public string AuxCount
+        {
+            get
+            {
+                return _auxCount;
+            }
+            set
+            {
+                _auxCount = value;
+                RaisePropertyChanged(() => AuxCount);
             }
         }
 
