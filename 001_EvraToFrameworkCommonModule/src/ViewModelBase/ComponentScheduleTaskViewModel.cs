@@ -34,6 +34,7 @@ using EvraTo.Framework.Common.Model.VesselDetails;
 using EvraTo.DataServices.Shared.Contracts.Crew;
 using MaintenanceSettings = EvraTo.DataServices.Shared.Enumerations.Vessel;
 using TaskIntervalValue = EvraTo.Framework.Common.Model.Marine.PMSWorkBasket.TaskIntervalValue;
+using ScheduleJobIntervalType = EvraTo.DataServices.Shared.Enumerations.Vessel.ScheduleJobIntervalType;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -488,6 +489,75 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public string JobIntervalTypeId
+        {
+            get
+            {
+                return (Entity == null) ? default(string) : Entity.JobIntervalTypeId;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.JobIntervalTypeId, value)))
+                    {
+                        Entity.JobIntervalTypeId = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => JobIntervalTypeId);
+                }
+            }
+        }
+
+        public string JobName
+        {
+            get
+            {
+                return (Entity == null) ? default(string) : Entity.JobName;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.JobName, value)))
+                    {
+                        Entity.JobName = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => JobName);
+                }
+            }
+        }
+
+        public bool IsStaffListVisible
+        {
+            get
+            {
+                return _isStaffListVisible;
+            }
+            set
+            {
+                _isStaffListVisible = value;
+                RaisePropertyChanged(() => IsStaffListVisible);
+            }
+        }
+
+        public bool IsThirdPartyListVisible
+        {
+            get
+            {
+                return _isThirdPartyListVisible;
+            }
+            set
+            {
+                _isThirdPartyListVisible = value;
+                RaisePropertyChanged(() => IsThirdPartyListVisible);
+            }
+        }
+
         #endregion
 
         #endregion
@@ -2483,6 +2553,28 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             RaiseOilExtraInfoChanged();
             RaiseExternalChanges();
+        }
+
+        private bool CanEditCBMStandards()
+        {
+            return CBMStandardList != null && CBMStandardList.Any();
+        }
+
+        private bool CanNavigateRescheduleHistory()
+        {
+            return _isViewRescheduleHistoryVisible;
+        }
+
+        private void ShowThirdPartyList()
+        {
+            IsStaffListVisible = false;
+            IsThirdPartyListVisible = true;
+        }
+
+        private void ShowStaffList()
+        {
+            IsStaffListVisible = true;
+            IsThirdPartyListVisible = false;
         }
 
         private void NavigateRescheduleHistory()

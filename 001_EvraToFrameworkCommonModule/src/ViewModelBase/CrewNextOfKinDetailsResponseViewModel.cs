@@ -924,9 +924,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
 
-        public string AddressMaster
+        public AddressMaster AddressMaster
         {
-            get { return Entity != null ? Entity.AddressMaster : default(string); }
+            get { return Entity != null ? Entity.AddressMaster : default(AddressMaster); }
             set
             {
                 if (Entity != null)

@@ -1,5 +1,6 @@
 using GalaSoft.MvvmLight.Messaging;
 using Telerik.Windows.Controls;
+using EvraTo.Contracts.DtoClasses.CrewServiceOnBoardTypes;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.Extensions;
 using EvraTo.Framework.Common.Model;

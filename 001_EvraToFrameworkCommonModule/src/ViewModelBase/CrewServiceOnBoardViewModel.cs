@@ -7,6 +7,7 @@ using System.Windows.Controls.Primitives;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Contracts.DtoClasses;
+using EvraTo.Contracts.DtoClasses.CrewServiceOnBoardTypes;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Crew;
@@ -17,7 +18,6 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource.Helpers;
 using BackDateDetailsResponse = EvraTo.Framework.Common.Model.GrossPayroll.BackDateDetailsResponse;
 using Constants = EvraTo.Framework.Resource.Helpers.Constants;
-using DateTimeExtensions = EvraTo.Framework.Common.Module.Helper.DateTimeExtensions;
 using DialogParameters = EvraTo.Framework.Common.Model.DialogParameters;
 using KPI = EvraTo.Framework.Common.Model.KPI;
 using NavigationHelper = EvraTo.Framework.Common.Module.Helper.NavigationHelper;
@@ -49,6 +49,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         private bool _isSignOnDateAlertAlreadyShow;
         private string _mobilisationNotesBeforeEdit;
+
+        /// <summary>
+        /// Raised with the service id and the notes when edited mobilisation notes are saved.
+        /// </summary>
+        public event Action<string, string> OnSaveMobilisationNotesRequested;
+
+        public List<Framework.Common.Model.Crew.SeafarerCalenderEventDetailsResponse> TrainingBookingDetails;
+        public List<Framework.Common.Model.Crew.CrewServiceDetailResponse> CrewServiceRecords;
+        public List<Framework.Common.Model.Crew.CrewMovementTypesResponse> CrewMovementTypesResponses;
         private int? _daysLeft;
         private KPI _daysLeftForegroundColor;
         private DateTime? _reliverSignOffDate;
@@ -684,6 +693,20 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         private bool _canEditPayrollLinkServiceRecord = true;
+        private string _initialOnboardNotes;
+
+        public string InitialOnboardNotes
+        {
+            get
+            {
+                return _initialOnboardNotes;
+            }
+            set
+            {
+                _initialOnboardNotes = value;
+                RaisePropertyChanged(() => InitialOnboardNotes);
+            }
+        }
 
         public CrewServiceOnBoardViewModel(CrewServiceOnBoard entity, Services.INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
         {
@@ -1026,6 +1049,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.RaiseCommandChanges();
         }
 
+        /// <summary>
+        /// Keeps the notes as they were before editing, so a save is offered only for a change.
+        /// </summary>
+        private void EditMobilisationNotes()
+        {
+            _mobilisationNotesBeforeEdit = MobilisationServiceNotes;
+
+            RaiseCommandChanges();
+        }
+
         private bool CanSaveMobilisationNotes()
         {
             // Saving notes needs an existing record, a value before the edit and an actual change.
@@ -1292,6 +1325,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             return updatedSignOffDate;
         }
 
+        private void CheckIfNotesIsMandatory()
+        {
+            // Notes are required when the extension reason is Other.
+            IsNotesMandatory = IsExtensionReasonMandatory && ExtensionReasonId.HasValue && Convert.ToString(ExtensionReasonId.Value) == EnumsHelper.GetKeyValue(CrewServiceExtensionReason.Other);
+        }
+
         private void CheckIfExtensionReasonRequired()
         {
             // A reason is required only for a positive extension with a unit set. Zero or null
@@ -1522,6 +1561,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _extensionReasonId = value;
                 RaisePropertyChanged(() => ExtensionReasonId);
+                CheckIfNotesIsMandatory();
             }
         }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace EvraTo.DataServices.Shared.CustomViewModels
@@ -8,6 +9,8 @@ namespace EvraTo.DataServices.Shared.CustomViewModels
     {
         [DataMember]
         public DateTime? LastCompletedDate { get; set; }
+        [DataMember]
+        public string JobIntervalTypeId { get; set; }
         [DataMember]
         public int? LastRunningHours { get; set; }
         [DataMember]
@@ -19,7 +22,7 @@ namespace EvraTo.DataServices.Shared.CustomViewModels
         [DataMember]
         public DateTime? FromRangeDueDate { get; set; }
         [DataMember]
-        public string TaskIntervalValues { get; set; }
+        public List<EvraTo.Framework.Common.Model.Marine.PMSWorkBasket.TaskIntervalValue> TaskIntervalValues { get; set; }
         [DataMember]
         public bool IsRunningHoursCounter { get; set; }
         [DataMember]

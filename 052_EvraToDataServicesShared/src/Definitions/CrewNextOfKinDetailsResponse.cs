@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 
@@ -7,7 +8,7 @@ namespace EvraTo.DataServices.Shared.Definitions
     public class CrewNextOfKinDetailsResponse
     {
         [DataMember]
-        public string AddressMaster { get; set; }
+        public AddressMaster AddressMaster { get; set; }
         [DataMember]
         public List<object> CrewContactDetails { get; set; }
         [DataMember]
@@ -27,7 +28,7 @@ namespace EvraTo.DataServices.Shared.Definitions
         [DataMember]
         public string NatId { get; set; }
         [DataMember]
-        public string NokBeneficiary { get; set; }
+        public bool? NokBeneficiary { get; set; }
         [DataMember]
         public string NokCityBirth { get; set; }
         [DataMember]
@@ -35,9 +36,9 @@ namespace EvraTo.DataServices.Shared.Definitions
         [DataMember]
         public decimal? NokCompensationPercent { get; set; }
         [DataMember]
-        public string NokDependant { get; set; }
+        public bool? NokDependant { get; set; }
         [DataMember]
-        public string NokDob { get; set; }
+        public DateTime? NokDob { get; set; }
         [DataMember]
         public string NokGender { get; set; }
         [DataMember]
@@ -45,17 +46,17 @@ namespace EvraTo.DataServices.Shared.Definitions
         [DataMember]
         public string NokPhoneCode { get; set; }
         [DataMember]
-        public string NokPrimary { get; set; }
+        public bool NokPrimary { get; set; }
         [DataMember]
         public string RelId { get; set; }
         [DataMember]
-        public string CrewRelationshipType { get; set; }
+        public CrewRelationTypeDetails CrewRelationshipType { get; set; }
         [DataMember]
-        public string NoOfAttachments { get; set; }
+        public int NoOfAttachments { get; set; }
         [DataMember]
-        public string NokEnglishSpeaker { get; set; }
+        public bool? NokEnglishSpeaker { get; set; }
         [DataMember]
-        public string NokPreferredContact { get; set; }
+        public bool? NokPreferredContact { get; set; }
         [DataMember]
         public string NokSourceAppId { get; set; }
     }

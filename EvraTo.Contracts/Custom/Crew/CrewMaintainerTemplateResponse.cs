@@ -7,5 +7,7 @@ namespace EvraTo.Contracts.Custom.Crew
     {
         [DataMember]
         public string TemplateId { get; set; }
+        [DataMember]
+        public string TemplateName { get; set; }
     }
 }

@@ -21,5 +21,7 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         public int? NumberOfChildren { get; set; }
         [DataMember]
         public int? FunctionalArea { get; set; }
+        [DataMember]
+        public string PmsPtrId { get; set; }
     }
 }

@@ -47,7 +47,7 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public string CBMConditionalTriggerJob { get; set; }
         [DataMember]
-        public string CBMTaskConditions { get; set; }
+        public List<CBMTaskCondition> CBMTaskConditions { get; set; }
         [DataMember]
         public decimal? CBMTaskParameterValue { get; set; }
         [DataMember]

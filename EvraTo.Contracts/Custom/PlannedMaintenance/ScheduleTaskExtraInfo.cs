@@ -6,7 +6,7 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
     public class ScheduleTaskExtraInfo
     {
         [DataMember]
-        public decimal? ExternalContractorRequired { get; set; }
+        public bool? ExternalContractorRequired { get; set; }
         [DataMember]
         public string CmpId { get; set; }
         [DataMember]

@@ -39,6 +39,12 @@ namespace EvraTo.Framework.Common.Model.Finance
         [DataMember]
         public string InvCoyId { get; set; }
         [DataMember]
+        public string InvVoucher { get; set; }
+        [DataMember]
+        public string InvHeaderId { get; set; }
+        [DataMember]
+        public string AccDesc { get; set; }
+        [DataMember]
         public int? InvoiceStatus { get; set; }
         [DataMember]
         public bool? IsOnboard { get; set; }

@@ -213,6 +213,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityCreateInvoiceManually
 
         #endregion Properties
 
+        public bool IsAuxMandatoryDetailsMissing { get; private set; }
+
+        public bool IsNonAuxMandatoryDetailsMissing { get; private set; }
+
         #region Constructor
 
         /// <summary>

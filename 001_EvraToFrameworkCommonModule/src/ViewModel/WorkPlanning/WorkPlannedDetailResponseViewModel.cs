@@ -33,6 +33,8 @@ using EvraTo.Framework.Common.Module.ViewModelBase.Vessel;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Data.Enumerations;
+using ScheduleJobIntervalType = EvraTo.DataServices.Shared.Enumerations.Vessel.ScheduleJobIntervalType;
+using VesselModuleAssociationTable = EvraTo.DataServices.Shared.Enumerations.Common.VesselModuleAssociationTable;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
 {

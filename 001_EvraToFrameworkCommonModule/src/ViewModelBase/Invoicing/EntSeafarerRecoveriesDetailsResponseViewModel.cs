@@ -333,6 +333,94 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
             }
         }
 
+        public bool IsAuxMandatoryDetailsMissing { get; private set; }
+
+        public bool IsNonAuxMandatoryDetailsMissing { get; private set; }
+
+        public string InvCoyId
+        {
+            get
+            {
+                return (Entity == null) ? default(string) : Entity.InvCoyId;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.InvCoyId, value)))
+                    {
+                        Entity.InvCoyId = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => InvCoyId);
+                }
+            }
+        }
+
+        public string InvVoucher
+        {
+            get
+            {
+                return (Entity == null) ? default(string) : Entity.InvVoucher;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.InvVoucher, value)))
+                    {
+                        Entity.InvVoucher = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => InvVoucher);
+                }
+            }
+        }
+
+        public string InvHeaderId
+        {
+            get
+            {
+                return (Entity == null) ? default(string) : Entity.InvHeaderId;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.InvHeaderId, value)))
+                    {
+                        Entity.InvHeaderId = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => InvHeaderId);
+                }
+            }
+        }
+
+        public string AccDesc
+        {
+            get
+            {
+                return (Entity == null) ? default(string) : Entity.AccDesc;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.AccDesc, value)))
+                    {
+                        Entity.AccDesc = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => AccDesc);
+                }
+            }
+        }
+
         #endregion
 
         #region Commands
@@ -363,6 +451,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
             }
         }
         #endregion
+
+        public EntSeafarerRecoveriesDetailsResponseViewModel(EntSeafarerRecoveriesDetailsResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
 
         /// <summary>
         /// The chained constructor runs first, so Entity is already set here. The recovery action
@@ -489,6 +582,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
             {
                 RemoveIsBusy();
             }
+        }
+
+        private void DownloadInvoiceDocument(EntSeafarerRecoveriesDetailsResponseViewModel selectedDocument)
+        {
+            // The download runs in the background; GetInvoiceDocument handles busy state.
+            var result = GetInvoiceDocument(selectedDocument);
         }
 
         /// <summary>

@@ -165,6 +165,27 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintenance
             }
         }
 
+        public string JobIntervalTypeId
+        {
+            get
+            {
+                return (Entity == null) ? default(string) : Entity.JobIntervalTypeId;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.JobIntervalTypeId, value)))
+                    {
+                        Entity.JobIntervalTypeId = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => JobIntervalTypeId);
+                }
+            }
+        }
+
         #endregion
 
         #region Functions
