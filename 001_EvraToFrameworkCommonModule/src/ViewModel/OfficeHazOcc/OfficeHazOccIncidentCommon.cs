@@ -47,6 +47,46 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
 
 
 
+        /// <summary>
+        /// The report type key the flags were worked out from.
+        /// </summary>
+        public string ReportTypeID { get; set; }
+
+        /// <summary>
+        /// The description of the report's parent type.
+        /// </summary>
+        public string ParentReportType { get; set; }
+
+        public bool EquipmentFailure { get; set; }
+
+        public bool IsCrewAccident { get; set; }
+
+        public bool IsCrewIllness { get; set; }
+
+        public bool IsPassengerAccident { get; set; }
+
+        public bool IsPassengerIllness { get; set; }
+
+        public bool IsThirdPartyAccident { get; set; }
+
+        public bool IsThirdPartyIllness { get; set; }
+
+        public bool IsIncident { get; set; }
+
+        public bool IsNearMiss { get; set; }
+
+        public bool IsObservation { get; set; }
+
+        public bool IsSafeObs { get; set; }
+
+        public bool IsUnsafeObs { get; set; }
+
+        public bool IsClosed { get; set; }
+
+        public bool IsDraft { get; set; }
+
+        public bool IsPassengerVessel { get; set; }
+
         #endregion
 
         #region Constructor

@@ -26,9 +26,9 @@ namespace EvraTo.Framework.Common.Model.Marine.MOCLibrary
         [DataMember]
         public string TaskSequenceNumber { get; set; }
         [DataMember]
-        public List<object> TaskDocumentChecklist { get; set; }
+        public List<MOCLibraryTaskDocumentChecklistResponse> TaskDocumentChecklist { get; set; }
         [DataMember]
-        public string TaskPermits { get; set; }
+        public List<MOCLibraryTaskPermitResponse> TaskPermits { get; set; }
         [DataMember]
         public string CrewId { get; set; }
         [DataMember]
@@ -82,6 +82,6 @@ namespace EvraTo.Framework.Common.Model.Marine.MOCLibrary
         [DataMember]
         public bool IsTaskWithExpiredPermit { get; set; }
         [DataMember]
-        public string ChildDetail { get; set; }
+        public List<MOCLibraryTaskBreakDownDetailResponse> ChildDetail { get; set; }
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Framework.Common.Model.Marine.OfficeHazOcc
@@ -10,6 +11,6 @@ namespace EvraTo.Framework.Common.Model.Marine.OfficeHazOcc
         [DataMember]
         public string SubStandardConditionComment { get; set; }
         [DataMember]
-        public string DirectCauses { get; set; }
+        public List<OfficeHazOccQuestions> DirectCauses { get; set; }
     }
 }

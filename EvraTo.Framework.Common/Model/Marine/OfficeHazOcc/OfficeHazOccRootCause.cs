@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Framework.Common.Model.Marine.OfficeHazOcc
@@ -6,6 +7,6 @@ namespace EvraTo.Framework.Common.Model.Marine.OfficeHazOcc
     public class OfficeHazOccRootCause
     {
         [DataMember]
-        public string RootCauses { get; set; }
+        public List<OfficeHazOccQuestions> RootCauses { get; set; }
     }
 }

@@ -13,6 +13,6 @@ namespace EvraTo.Framework.Common.Model.Marine.Maintainer.CIIMaintainer
         [DataMember]
         public string VesselId { get; set; }
         [DataMember]
-        public string AllYearRequiredCII { get; set; }
+        public List<VesselYearlyVesselReferenceCIIResponse> AllYearRequiredCII { get; set; }
     }
 }
