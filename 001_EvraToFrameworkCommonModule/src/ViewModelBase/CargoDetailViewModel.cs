@@ -320,6 +320,258 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _saveCommand ?? (_saveCommand = new RelayCommand(SaveDetail, CanSaveDetail)); }
         }
 
+        public string CargoId
+        {
+            get
+            {
+                return (Entity == null) ? default(string) : Entity.CargoId;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.CargoId, value)))
+                    {
+                        Entity.CargoId = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => CargoId);
+                }
+            }
+        }
+
+        public string CargoTypeId
+        {
+            get
+            {
+                return (Entity == null) ? default(string) : Entity.CargoTypeId;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.CargoTypeId, value)))
+                    {
+                        Entity.CargoTypeId = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => CargoTypeId);
+                }
+            }
+        }
+
+        public string CompartmentName
+        {
+            get
+            {
+                return (Entity == null) ? default(string) : Entity.CompartmentName;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.CompartmentName, value)))
+                    {
+                        Entity.CompartmentName = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => CompartmentName);
+                }
+            }
+        }
+
+        public string ChartererId
+        {
+            get
+            {
+                return (Entity == null) ? default(string) : Entity.ChartererId;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.ChartererId, value)))
+                    {
+                        Entity.ChartererId = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => ChartererId);
+                }
+            }
+        }
+
+        public string ChartererName
+        {
+            get
+            {
+                return (Entity == null) ? default(string) : Entity.ChartererName;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.ChartererName, value)))
+                    {
+                        Entity.ChartererName = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => ChartererName);
+                }
+            }
+        }
+
+        public string Consign
+        {
+            get
+            {
+                return (Entity == null) ? default(string) : Entity.Consign;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.Consign, value)))
+                    {
+                        Entity.Consign = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => Consign);
+                }
+            }
+        }
+
+        public string Shipper
+        {
+            get
+            {
+                return (Entity == null) ? default(string) : Entity.Shipper;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.Shipper, value)))
+                    {
+                        Entity.Shipper = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => Shipper);
+                }
+            }
+        }
+
+        public string ShipperReceiver
+        {
+            get
+            {
+                return (Entity == null) ? default(string) : Entity.ShipperReceiver;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.ShipperReceiver, value)))
+                    {
+                        Entity.ShipperReceiver = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => ShipperReceiver);
+                }
+            }
+        }
+
+        public string PortId
+        {
+            get
+            {
+                return (Entity == null) ? default(string) : Entity.PortId;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.PortId, value)))
+                    {
+                        Entity.PortId = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => PortId);
+                }
+            }
+        }
+
+        public string PortName
+        {
+            get
+            {
+                return (Entity == null) ? default(string) : Entity.PortName;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.PortName, value)))
+                    {
+                        Entity.PortName = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => PortName);
+                }
+            }
+        }
+
+        public string PortCountryCode
+        {
+            get
+            {
+                return (Entity == null) ? default(string) : Entity.PortCountryCode;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.PortCountryCode, value)))
+                    {
+                        Entity.PortCountryCode = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => PortCountryCode);
+                }
+            }
+        }
+
+        public string LetterOfProtest
+        {
+            get
+            {
+                return (Entity == null) ? default(string) : Entity.LetterOfProtest;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.LetterOfProtest, value)))
+                    {
+                        Entity.LetterOfProtest = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => LetterOfProtest);
+                }
+            }
+        }
+
         #endregion
 
         #region private methods

@@ -1468,6 +1468,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         #region Constructor
+        public ControlRoomDetailViewModel(ControlRoomDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
         /// <summary>
         /// Builds the row for one site and fills the package tiles and the disk chart from the
         /// entity. The entity is read here with no null check, so callers must pass a non-null

@@ -2709,6 +2709,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// Backing flag for IsCrewRelieverLockVisible.
         /// </summary>
         private bool _isCrewRelieverLockVisible = true;
+        private string _berthType;
+        private string _onboardCrewEmploymentIcon;
+        private string _onboardCrewEmploymentIconDescription;
+        private string _relieverEmploymentIcon;
+        private string _relieverEmploymentIconDescription;
 
         public string TBASlotName
         {
@@ -2720,6 +2725,71 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _tbaSlotName = value;
                 RaisePropertyChanged(() => TBASlotName);
+            }
+        }
+
+        public string BerthType
+        {
+            get
+            {
+                return _berthType;
+            }
+            set
+            {
+                _berthType = value;
+                RaisePropertyChanged(() => BerthType);
+            }
+        }
+
+        public string OnboardCrewEmploymentIcon
+        {
+            get
+            {
+                return _onboardCrewEmploymentIcon;
+            }
+            set
+            {
+                _onboardCrewEmploymentIcon = value;
+                RaisePropertyChanged(() => OnboardCrewEmploymentIcon);
+            }
+        }
+
+        public string OnboardCrewEmploymentIconDescription
+        {
+            get
+            {
+                return _onboardCrewEmploymentIconDescription;
+            }
+            set
+            {
+                _onboardCrewEmploymentIconDescription = value;
+                RaisePropertyChanged(() => OnboardCrewEmploymentIconDescription);
+            }
+        }
+
+        public string RelieverEmploymentIcon
+        {
+            get
+            {
+                return _relieverEmploymentIcon;
+            }
+            set
+            {
+                _relieverEmploymentIcon = value;
+                RaisePropertyChanged(() => RelieverEmploymentIcon);
+            }
+        }
+
+        public string RelieverEmploymentIconDescription
+        {
+            get
+            {
+                return _relieverEmploymentIconDescription;
+            }
+            set
+            {
+                _relieverEmploymentIconDescription = value;
+                RaisePropertyChanged(() => RelieverEmploymentIconDescription);
             }
         }
 
@@ -3330,6 +3400,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _crewPlanningStatusShortCode = value;
                 RaisePropertyChanged(() => CrewPlanningStatusShortCode);
+            }
+        }
+
+        public string OverlpaBerthTypeDescription
+        {
+            get { return _overlapBerthTypeDescription; }
+            set
+            {
+                _overlapBerthTypeDescription = value;
+                RaisePropertyChanged(() => OverlpaBerthTypeDescription);
             }
         }
 

@@ -122,6 +122,27 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public string VesselStatusId
+        {
+            get
+            {
+                return (Entity == null) ? default(string) : Entity.VesselStatusId;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.VesselStatusId, value)))
+                    {
+                        Entity.VesselStatusId = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => VesselStatusId);
+                }
+            }
+        }
+
         /// <summary>
         /// Wraps an existing record, so it starts as not new.
         /// </summary>

@@ -1,4 +1,5 @@
 using EvraTo.Contracts.Custom.Replication;
+using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
@@ -11,6 +12,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     public class SitePackagesRequestViewModel : BaseEntityWrapper<SitePackagesRequest>
     {
         public bool _arrowFlag = false;
+
+        public SitePackagesRequestViewModel(SitePackagesRequest entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+        }
+
+        /// <summary>
+        /// Marks the tile whose package list is open.
+        /// </summary>
+        public bool ArrowFlag
+        {
+            get { return _arrowFlag; }
+            set
+            {
+                _arrowFlag = value;
+                RaisePropertyChanged(() => ArrowFlag);
+            }
+        }
+
         /// <summary>
         /// Reads 0 when there is no entity, so 0 also stands for "not loaded".
         /// </summary>

@@ -257,64 +257,23 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public string JobNumber
-        {
-            get
-            {
-                return _jobNumber;
-            }
-            set
-            {
-                _jobNumber = value;
-                RaisePropertyChanged(() => JobNumber);
-            }
-        }
-
-        public decimal JobSortNumber
-        {
-            get
-            {
-                return _jobSortNumber;
-            }
-            set
-            {
-                _jobSortNumber = value;
-                RaisePropertyChanged(() => JobSortNumber);
-            }
-        }
-
-        public string VesselName
-        {
-            get
-            {
-                return _vesselName;
-            }
-            set
-            {
-                _vesselName = value;
-                RaisePropertyChanged(() => VesselName);
-            }
-        }
-
-        public List<TorvalixJobApproverDetailsViewModel> TorvalixJobApprovers
-        {
-            get
-            {
-                return _torvalixJobApprovers;
-            }
-            set
-            {
-                _torvalixJobApprovers = value;
-                RaisePropertyChanged(() => TorvalixJobApprovers);
-            }
-        }
-
         /// <summary>
         /// This always wraps a fresh, empty entity, so OnInitialised sees a blank JjpId and the row
         /// starts unselected.
         /// </summary>
         public TorvalixJobApproverDetailsViewModel(INavigationContext context, bool isStartMarkingDirty)
             : base(new TorvalixJobApproverDetails(), context, true, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public TorvalixJobApproverDetailsViewModel(TorvalixJobApproverDetails entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public TorvalixJobApproverDetailsViewModel(TorvalixJobApproverDetails entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
         {
             OnInitialised();
         }
@@ -368,6 +327,61 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         private List<TorvalixJobApproverDetailsViewModel> _torvalixJobApprovers;
 
+        public Action OnSelected;
+        public Action OnNavigated;
+
+
+        public string JobNumber
+        {
+            get
+            {
+                return _jobNumber;
+            }
+            set
+            {
+                _jobNumber = value;
+                RaisePropertyChanged(() => JobNumber);
+            }
+        }
+
+        public decimal JobSortNumber
+        {
+            get
+            {
+                return _jobSortNumber;
+            }
+            set
+            {
+                _jobSortNumber = value;
+                RaisePropertyChanged(() => JobSortNumber);
+            }
+        }
+
+        public string VesselName
+        {
+            get
+            {
+                return _vesselName;
+            }
+            set
+            {
+                _vesselName = value;
+                RaisePropertyChanged(() => VesselName);
+            }
+        }
+
+        public List<TorvalixJobApproverDetailsViewModel> TorvalixJobApprovers
+        {
+            get
+            {
+                return _torvalixJobApprovers;
+            }
+            set
+            {
+                _torvalixJobApprovers = value;
+                RaisePropertyChanged(() => TorvalixJobApprovers);
+            }
+        }
 
         public string VesselId
         {

@@ -36,5 +36,29 @@ namespace EvraTo.Contracts.Custom.VoyageReporting
         public float? ShipFigure { get; set; }
         [DataMember]
         public float? ShoreFigure { get; set; }
+        [DataMember]
+        public string CargoId { get; set; }
+        [DataMember]
+        public string CargoTypeId { get; set; }
+        [DataMember]
+        public string CompartmentName { get; set; }
+        [DataMember]
+        public string ChartererId { get; set; }
+        [DataMember]
+        public string ChartererName { get; set; }
+        [DataMember]
+        public string Consign { get; set; }
+        [DataMember]
+        public string Shipper { get; set; }
+        [DataMember]
+        public string ShipperReceiver { get; set; }
+        [DataMember]
+        public string PortId { get; set; }
+        [DataMember]
+        public string PortName { get; set; }
+        [DataMember]
+        public string PortCountryCode { get; set; }
+        [DataMember]
+        public string LetterOfProtest { get; set; }
     }
 }

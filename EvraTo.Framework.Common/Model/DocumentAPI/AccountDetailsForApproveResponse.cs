@@ -14,7 +14,7 @@ namespace EvraTo.Framework.Common.Model.DocumentAPI
         [DataMember]
         public decimal? NonPoAccrual { get; set; }
         [DataMember]
-        public string ActualSpend { get; set; }
+        public decimal? ActualSpend { get; set; }
         [DataMember]
         public string Comment { get; set; }
         [DataMember]
@@ -24,10 +24,14 @@ namespace EvraTo.Framework.Common.Model.DocumentAPI
         [DataMember]
         public string IndId { get; set; }
         [DataMember]
-        public string InvAccrual { get; set; }
+        public string ReasonId { get; set; }
         [DataMember]
-        public string InvLineAmt { get; set; }
+        public string EttId { get; set; }
         [DataMember]
-        public string PoAccrual { get; set; }
+        public decimal? InvAccrual { get; set; }
+        [DataMember]
+        public decimal? InvLineAmt { get; set; }
+        [DataMember]
+        public decimal? PoAccrual { get; set; }
     }
 }

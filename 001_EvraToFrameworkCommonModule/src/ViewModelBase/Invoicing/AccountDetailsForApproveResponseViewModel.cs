@@ -81,6 +81,112 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
         private RelayCommand _removeDocumentCommand;
         public RelayCommand RemoveDocumentCommand => _removeDocumentCommand ?? (_removeDocumentCommand = new RelayCommand(RemoveDocument, CanRemoveDocument));
 
+        public string Comment
+        {
+            get
+            {
+                return (Entity == null) ? default(string) : Entity.Comment;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.Comment, value)))
+                    {
+                        Entity.Comment = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => Comment);
+                }
+            }
+        }
+
+        public bool ExcludeFromOpexNonPO
+        {
+            get
+            {
+                return (Entity == null) ? default(bool) : Entity.ExcludeFromOpexNonPO;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.ExcludeFromOpexNonPO, value)))
+                    {
+                        Entity.ExcludeFromOpexNonPO = value;
+                        this.AddConditionalIsDirty();
+                        OnExcludeFromOpexNonPOChanged();
+                    }
+
+                    RaisePropertyChanged(() => ExcludeFromOpexNonPO);
+                }
+            }
+        }
+
+        public string Status
+        {
+            get
+            {
+                return (Entity == null) ? default(string) : Entity.Status;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.Status, value)))
+                    {
+                        Entity.Status = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => Status);
+                }
+            }
+        }
+
+        public string ReasonId
+        {
+            get
+            {
+                return (Entity == null) ? default(string) : Entity.ReasonId;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.ReasonId, value)))
+                    {
+                        Entity.ReasonId = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => ReasonId);
+                }
+            }
+        }
+
+        public string EttId
+        {
+            get
+            {
+                return (Entity == null) ? default(string) : Entity.EttId;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.EttId, value)))
+                    {
+                        Entity.EttId = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => EttId);
+                }
+            }
+        }
+
         /// <summary>
         /// Reasons must not be null: OnInitialised subscribes to its OnSelectedItemChanged before
         /// any null check, so a null collection throws here.
@@ -114,6 +220,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
             }
 
             AddValidation();
+        }
+
+        private void SelectedReason_Changed(LookupViewModel selectedReason)
+        {
+            SelectedReason = selectedReason;
+            ReasonId = selectedReason != null ? selectedReason.Identifier : null;
+            RaiseCommandChanges();
         }
 
         private void OnExcludeFromOpexNonPOChanged()

@@ -65,6 +65,7 @@ namespace EvraTo.DataServices.Shared.Enumerations.Crew
         Optimised = 20,
         RequiredRelief = 21,
         WaitingForVessel = 22,
+        Reliever = 23,
     }
 
 }
