@@ -7,6 +7,7 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Crew;
 using EvraTo.Framework.Common.Model.CrewCompliance;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
+using Data = EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 
@@ -568,6 +569,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private string _planningStatusDescription;
         // Crew Compliance Conditional Locks
         private bool _isCrewOnboardLockVisible = true;
+
+        public List<ComplianceOutcomeViewModel> Outcomes
+        {
+            get
+            {
+                return _outcomes;
+            }
+            set
+            {
+                _outcomes = value;
+                RaisePropertyChanged(() => Outcomes);
+            }
+        }
 
         /// <summary>
         /// Wraps an existing entity. The third base argument differs from the other constructor,

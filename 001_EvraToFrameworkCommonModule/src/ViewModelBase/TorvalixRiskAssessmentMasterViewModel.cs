@@ -231,12 +231,49 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public event EventHandler IsSelectedChanged;
 
+        public DateTime? ActualApprovedOn
+        {
+            get
+            {
+                return _actualApprovedOn;
+            }
+            set
+            {
+                _actualApprovedOn = value;
+                RaisePropertyChanged(() => ActualApprovedOn);
+            }
+        }
+
+        public string ActualApprovedBy
+        {
+            get
+            {
+                return _actualApprovedBy;
+            }
+            set
+            {
+                _actualApprovedBy = value;
+                RaisePropertyChanged(() => ActualApprovedBy);
+            }
+        }
+
         /// <summary>
         /// This always wraps a fresh, empty entity, so OnInitialised sees a blank JjpId and the row
         /// starts unselected.
         /// </summary>
         public TorvalixJobApproverDetailsViewModel(INavigationContext context, bool isStartMarkingDirty)
             : base(new TorvalixJobApproverDetails(), context, true, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public TorvalixJobApproverDetailsViewModel(TorvalixJobApproverDetails entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public TorvalixJobApproverDetailsViewModel(TorvalixJobApproverDetails entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
         {
             OnInitialised();
         }
@@ -290,6 +327,61 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         private List<TorvalixJobApproverDetailsViewModel> _torvalixJobApprovers;
 
+        public Action OnSelected;
+        public Action OnNavigated;
+
+
+        public string JobNumber
+        {
+            get
+            {
+                return _jobNumber;
+            }
+            set
+            {
+                _jobNumber = value;
+                RaisePropertyChanged(() => JobNumber);
+            }
+        }
+
+        public decimal JobSortNumber
+        {
+            get
+            {
+                return _jobSortNumber;
+            }
+            set
+            {
+                _jobSortNumber = value;
+                RaisePropertyChanged(() => JobSortNumber);
+            }
+        }
+
+        public string VesselName
+        {
+            get
+            {
+                return _vesselName;
+            }
+            set
+            {
+                _vesselName = value;
+                RaisePropertyChanged(() => VesselName);
+            }
+        }
+
+        public List<TorvalixJobApproverDetailsViewModel> TorvalixJobApprovers
+        {
+            get
+            {
+                return _torvalixJobApprovers;
+            }
+            set
+            {
+                _torvalixJobApprovers = value;
+                RaisePropertyChanged(() => TorvalixJobApprovers);
+            }
+        }
 
         public string VesselId
         {
