@@ -8,7 +8,7 @@ namespace EvraTo.Contracts.DtoClasses
         [DataMember]
         public string CurrencyCode { get; set; }
         [DataMember]
-        public string Currency { get; set; }
+        public CompanyCurrencyTypes.Currency Currency { get; set; }
         [DataMember]
         public bool? Default { get; set; }
         [DataMember]

@@ -7,7 +7,7 @@ namespace EvraTo.Contracts.DtoClasses
     public class CompanyPaymentTerms
     {
         [DataMember]
-        public string Company { get; set; }
+        public CompanyPaymentTermsTypes.Company Company { get; set; }
         [DataMember]
         public string LocationCode { get; set; }
         [DataMember]

@@ -190,6 +190,14 @@ namespace EvraTo.Framework.Common.ViewModel
         }
 
         /// <summary>
+        /// Gets every item, also those that the view's filter hides.
+        /// </summary>
+        public IList<T> ItemsUnFiltered
+        {
+            get { return Items; }
+        }
+
+        /// <summary>
         /// Gets or sets whether change notifications are held back; setting it back to false raises one reset.
         /// </summary>
         public bool SuppressNotification

@@ -84,5 +84,19 @@ namespace EvraTo.Framework.Common.Module.ViewModel
         }
         #endregion
 
+        private bool _isFromCompanyMaintainer;
+        private string _sourceModule;
+
+        public bool IsFromCompanyMaintainer
+        {
+            get { return _isFromCompanyMaintainer; }
+            set { Set(() => IsFromCompanyMaintainer, ref _isFromCompanyMaintainer, value); }
+        }
+
+        public string SourceModule
+        {
+            get { return _sourceModule; }
+            set { Set(() => SourceModule, ref _sourceModule, value); }
+        }
     }
 }

@@ -2,6 +2,7 @@ using System.Linq.Expressions;
 using System.Runtime.CompilerServices;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -12,6 +13,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class CompanyCurrencyViewModel : BaseEntityWrapper<CompanyCurrency>
     {
+        /// <summary>
+        /// Used for design data: the wrapper holds a new, empty record.
+        /// </summary>
+        public CompanyCurrencyViewModel()
+            : this(new CompanyCurrency(), null)
+        {
+        }
+
+        public CompanyCurrencyViewModel(CompanyCurrency entity, INavigationContext navigationContext)
+            : base(entity, navigationContext)
+        {
+        }
+
         public string CompanyCurrencyId
         {
             get { return Entity?.CompanyCurrencyId; }

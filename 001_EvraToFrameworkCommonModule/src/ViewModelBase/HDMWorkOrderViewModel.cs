@@ -3291,5 +3291,218 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => CanUpdateIntervalType);
             }
         }
+
+        public bool IsRunningHoursVisible
+        {
+            get { return _isRunningHoursVisible; }
+            set
+            {
+                _isRunningHoursVisible = value;
+                RaisePropertyChanged(() => IsRunningHoursVisible);
+            }
+        }
+
+        public bool IsRevolutionVisible
+        {
+            get { return _isRevolutionVisible; }
+            set
+            {
+                _isRevolutionVisible = value;
+                RaisePropertyChanged(() => IsRevolutionVisible);
+            }
+        }
+
+        public bool IsEventsVisible
+        {
+            get { return _isEventsVisible; }
+            set
+            {
+                _isEventsVisible = value;
+                RaisePropertyChanged(() => IsEventsVisible);
+            }
+        }
+
+        public bool IsCalendarBased
+        {
+            get { return _isCalendarBased; }
+            set
+            {
+                _isCalendarBased = value;
+                RaisePropertyChanged(() => IsCalendarBased);
+            }
+        }
+
+        public bool IsCounterBased
+        {
+            get { return _isCounterBased; }
+            set
+            {
+                _isCounterBased = value;
+                RaisePropertyChanged(() => IsCounterBased);
+            }
+        }
+
+        public bool IsRunningHoursRange
+        {
+            get { return _isRunningHoursRange; }
+            set
+            {
+                _isRunningHoursRange = value;
+                RaisePropertyChanged(() => IsRunningHoursRange);
+            }
+        }
+
+        public bool IsDecriptionOfEventVisible
+        {
+            get { return _isDecriptionOfEventVisible; }
+            set
+            {
+                _isDecriptionOfEventVisible = value;
+                RaisePropertyChanged(() => IsDecriptionOfEventVisible);
+            }
+        }
+
+        public bool CanUpdateIntervalValues
+        {
+            get { return _canUpdateIntervalValues; }
+            set
+            {
+                _canUpdateIntervalValues = value;
+                RaisePropertyChanged(() => CanUpdateIntervalValues);
+            }
+        }
+
+        public bool IsCounterDropDownEnabled
+        {
+            get { return _isCounterDropDownEnabled; }
+            set
+            {
+                _isCounterDropDownEnabled = value;
+                RaisePropertyChanged(() => IsCounterDropDownEnabled);
+            }
+        }
+
+        public bool IsCalendarDropDownEnabled
+        {
+            get { return _isCalendarDropDownEnabled; }
+            set
+            {
+                _isCalendarDropDownEnabled = value;
+                RaisePropertyChanged(() => IsCalendarDropDownEnabled);
+            }
+        }
+
+        public BaseScrollItem<SearchCrewRankResponse> SelectedResponsibility
+        {
+            get { return _selectedResponsibility; }
+            set
+            {
+                _selectedResponsibility = value;
+                RaisePropertyChanged(() => SelectedResponsibility);
+                OnSelectedResponsibilityChanged();
+            }
+        }
+
+        private string GetMonthKey()
+        {
+            return EnumsHelper.GetKeyValue(CalendarIntervalTypes.Month);
+        }
+
+        private string GetWeekKey()
+        {
+            return EnumsHelper.GetKeyValue(CalendarIntervalTypes.Week);
+        }
+
+        private string GetRunningHoursKey()
+        {
+            return EnumsHelper.GetKeyValue(CounterIntervalTypes.RunningHours);
+        }
+
+        private string GetRevolutionsKey()
+        {
+            return EnumsHelper.GetKeyValue(CounterIntervalTypes.Revolution);
+        }
+
+        private string GetEventsKey()
+        {
+            return EnumsHelper.GetKeyValue(CounterIntervalTypes.Events);
+        }
+
+        /// <summary>
+        /// A new interval starts as months when calendar based and as running hours otherwise.
+        /// </summary>
+        private string GetDefaultSubIntervalId(bool isCalendarBased)
+        {
+            return isCalendarBased ? GetMonthKey() : GetRunningHoursKey();
+        }
+
+        /// <summary>
+        /// Interval values can be edited unless the work order is only viewed.
+        /// </summary>
+        private void UpdateIntervalValuesEnability()
+        {
+            CanUpdateIntervalValues = !_isInViewMode;
+        }
+
+        /// <summary>
+        /// The calendar and counter sub-type lists open only for the kinds the interval type uses,
+        /// and only while the interval type itself can be changed.
+        /// </summary>
+        private void UpdateIntervalDropdownEnabilities()
+        {
+            IsCalendarDropDownEnabled = CanUpdateIntervalType && IsCalendarBased;
+            IsCounterDropDownEnabled = CanUpdateIntervalType && IsCounterBased;
+        }
+
+        /// <summary>
+        /// The next-due interval type follows the chosen calendar or counter sub-type.
+        /// </summary>
+        private void UpdateNextDueDateIntervalType()
+        {
+            var subType = IsCalendarBased && SelectedCalendar != null ? SelectedCalendar : IsCounterBased ? SelectedCounter : null;
+            NextDueDateIntervalTypeId = subType != null ? subType.Identifier : null;
+            NextDueDateIntervalType = subType != null ? subType.Description : null;
+        }
+
+        /// <summary>
+        /// Tells the job details that the interval types changed, so its drop-downs are enabled again.
+        /// </summary>
+        private void SendMessengers()
+        {
+            Messenger.Default.Send(true, "HdmCheckIntervalTypes");
+        }
+
+        private void MakeWorkOrderDirty()
+        {
+            AddIsDirty();
+            RaiseExternalChanges();
+        }
+
+        /// <summary>
+        /// A rounds job keeps its interval type; switching rounds on or off unlocks or locks it.
+        /// </summary>
+        private void OnRoundsJobChanged(bool isRoundsJob)
+        {
+            _isRoundsJob = isRoundsJob;
+            UpdateIntervalTypeEnability();
+            UpdateIntervalDropdownEnabilities();
+            UpdateIndicationTypeId();
+        }
+
+        private void OnApproverChanged(bool isApproverRequired)
+        {
+            IsApproverRequired = isApproverRequired;
+        }
+
+        /// <summary>
+        /// A change of the head of department approver reloads the approvers of the department.
+        /// </summary>
+        private void OnHodApproverChanged(bool isHodApprover)
+        {
+            if (IsApproverRequired)
+            {
+                GetApproverList();
+            }
+        }
     }
 }

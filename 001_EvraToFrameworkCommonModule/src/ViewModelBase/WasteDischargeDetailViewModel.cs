@@ -1344,5 +1344,191 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        private bool _isRemarksRquired;
+        private int _monthsBackCountForStartDateValidation;
+
+        public DischargeMethod DischargeMethod
+        {
+            get { return Entity != null ? Entity.DischargeMethod : default(DischargeMethod); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.DischargeMethod, value))
+                    {
+                        Entity.DischargeMethod = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.DischargeMethod);
+                }
+            }
+        }
+
+        public string CertifiedByFirstName
+        {
+            get { return Entity != null ? Entity.CertifiedByFirstName : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CertifiedByFirstName, value))
+                    {
+                        Entity.CertifiedByFirstName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.CertifiedByFirstName);
+                }
+            }
+        }
+
+        public string CertifiedByLastName
+        {
+            get { return Entity != null ? Entity.CertifiedByLastName : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CertifiedByLastName, value))
+                    {
+                        Entity.CertifiedByLastName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.CertifiedByLastName);
+                }
+            }
+        }
+
+        public string CertifiedByRankDescription
+        {
+            get { return Entity != null ? Entity.CertifiedByRankDescription : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CertifiedByRankDescription, value))
+                    {
+                        Entity.CertifiedByRankDescription = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.CertifiedByRankDescription);
+                }
+            }
+        }
+
+        public string Receiver
+        {
+            get { return Entity != null ? Entity.Receiver : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.Receiver, value))
+                    {
+                        Entity.Receiver = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.Receiver);
+                }
+            }
+        }
+
+        public string EalIdOprationCarriedOut
+        {
+            get { return Entity != null ? Entity.EalIdOprationCarriedOut : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.EalIdOprationCarriedOut, value))
+                    {
+                        Entity.EalIdOprationCarriedOut = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.EalIdOprationCarriedOut);
+                }
+            }
+        }
+
+        public string EnoId
+        {
+            get { return Entity != null ? Entity.EnoId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.EnoId, value))
+                    {
+                        Entity.EnoId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.EnoId);
+                }
+            }
+        }
+
+        public bool IsRemarksRquired
+        {
+            get { return _isRemarksRquired; }
+            set
+            {
+                _isRemarksRquired = value;
+                RaisePropertyChanged(() => IsRemarksRquired);
+            }
+        }
+
+        public int MonthsBackCountForStartDateValidation
+        {
+            get { return _monthsBackCountForStartDateValidation; }
+            set
+            {
+                _monthsBackCountForStartDateValidation = value;
+                RaisePropertyChanged(() => MonthsBackCountForStartDateValidation);
+            }
+        }
+
+        /// <summary>
+        /// Time view of StartDateTime, for a time picker beside the date picker; it sets the whole value.
+        /// </summary>
+        public DateTime? StartOnlyTime
+        {
+            get { return this.StartDateTime; }
+            set { this.StartDateTime = value; }
+        }
+
+        /// <summary>
+        /// Time view of EndDate; assigning it sets the whole EndDate.
+        /// </summary>
+        public DateTime? EndOnlyTime
+        {
+            get { return this.EndDate; }
+            set { this.EndDate = value; }
+        }
+
+        /// <summary>
+        /// Positions are checked unless the owner switched it off through ValidateLatitudeLongitude.
+        /// </summary>
+        public bool IsValidateLatitudeLongitude
+        {
+            get { return ValidateLatitudeLongitude == null || ValidateLatitudeLongitude(); }
+        }
+
+        /// <summary>
+        /// Only the start position is checked when the owner asks for it through ValidateStartLatitudeLongitude.
+        /// </summary>
+        public bool IsValidateStartLatitudeLongitudeOnly
+        {
+            get { return ValidateStartLatitudeLongitude != null && ValidateStartLatitudeLongitude(); }
+        }
+
+        public bool IsValidateReceiver
+        {
+            get { return ValidateReceiver != null && ValidateReceiver(); }
+        }
+
+        public bool IsValidateDescription
+        {
+            get { return ValidateDescription != null && ValidateDescription(); }
+        }
     }
 }

@@ -63,5 +63,17 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         public string PortIdentifier { get; set; }
         [DataMember]
         public string PortName { get; set; }
+        [DataMember]
+        public string CertifiedByFirstName { get; set; }
+        [DataMember]
+        public string CertifiedByLastName { get; set; }
+        [DataMember]
+        public string CertifiedByRankDescription { get; set; }
+        [DataMember]
+        public string Receiver { get; set; }
+        [DataMember]
+        public string EalIdOprationCarriedOut { get; set; }
+        [DataMember]
+        public string EnoId { get; set; }
     }
 }

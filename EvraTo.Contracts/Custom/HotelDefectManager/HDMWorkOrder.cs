@@ -9,7 +9,7 @@ namespace EvraTo.Contracts.Custom.HotelDefectManager
     public class HDMWorkOrder
     {
         [DataMember]
-        public List<object> Intervals { get; set; }
+        public List<HDMWorkOrderInterval> Intervals { get; set; }
         [DataMember]
         public string JobName { get; set; }
         [DataMember]
@@ -103,9 +103,9 @@ namespace EvraTo.Contracts.Custom.HotelDefectManager
         [DataMember]
         public string ComponentType { get; set; }
         [DataMember]
-        public string MappedRanks { get; set; }
+        public List<HDMWorkOrderMappedRanks> MappedRanks { get; set; }
         [DataMember]
-        public string MappedSpares { get; set; }
+        public List<HDMWorkOrderMappedSpares> MappedSpares { get; set; }
         [DataMember]
         public string RankDescription { get; set; }
         [DataMember]

@@ -10,7 +10,7 @@ namespace EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer
         [DataMember]
         public string CMT_ID { get; set; }
         [DataMember]
-        public List<object> History { get; set; }
+        public List<SearchCompanyServicesByCompanyIdResponse> History { get; set; }
         [DataMember]
         public string ServiceName { get; set; }
         [DataMember]
@@ -32,7 +32,7 @@ namespace EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer
         [DataMember]
         public DateTime? EndDate { get; set; }
         [DataMember]
-        public bool IsCreditControl { get; set; }
+        public bool? IsCreditControl { get; set; }
         [DataMember]
         public string Remarks { get; set; }
         [DataMember]

@@ -1397,5 +1397,30 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
                 RaisePropertyChanged(() => GroupCurrency);
             }
         }
+
+        public CompanyPaymentTermsViewModel CompanyPaymentTerms
+        {
+            get { return _companyPaymentTerms; }
+            set
+            {
+                _companyPaymentTerms = value;
+                RaisePropertyChanged(() => CompanyPaymentTerms);
+            }
+        }
+
+        /// <summary>
+        /// Edit and delete of a supplier invoice group follow the selected administration supplier.
+        /// </summary>
+        private void OnAdministrationSupplierSelectedItemChanged(CrewAdministrationSupplierDetails selectedItem)
+        {
+            if (_editSupplierInvoiceGroupCommand != null)
+            {
+                _editSupplierInvoiceGroupCommand.RaiseCanExecuteChanged();
+            }
+            if (_deleteSupplierInvoiceGroupCommand != null)
+            {
+                _deleteSupplierInvoiceGroupCommand.RaiseCanExecuteChanged();
+            }
+        }
     }
 }

@@ -16,5 +16,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.AssociateSu
             CloseAction = closeAction;
             CompanyId = companyId;
         }
+
+        public Action<object> CloseAction { get; set; }
+
+        public string CompanyId { get; set; }
     }
 }

@@ -9,6 +9,7 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource;
 using EvraTo.Framework.Common.Services.Default;
+using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer.Request;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.CurrencyAndServices
 {

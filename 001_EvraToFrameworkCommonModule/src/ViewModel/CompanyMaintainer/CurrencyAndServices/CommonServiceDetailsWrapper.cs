@@ -5,6 +5,7 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Services;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer;
+using EvraTo.DataServices.Shared.Contracts.Common;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.CurrencyAndServices
 {
@@ -24,7 +25,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.CurrencyAnd
         #endregion
 
         #region ::Constructor::
-        public CommonServiceDetailsWrapper(INavigationContext context, Action raiseCommmandChanges, bool isMarkDirty) : base(context)
+        public CommonServiceDetailsWrapper(INavigationContext context, Action raiseCommmandChanges, bool isMarkDirty = false) : base(context)
         {
             _raiseCommmandChanges = raiseCommmandChanges;
             IsMakeDirty = isMarkDirty;
@@ -198,6 +199,260 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.CurrencyAnd
                 _historyList = value;
                 RaisePropertyChanged(() => HistoryList);
             }
+        }
+
+        private string _cmpId;
+        private string _shortCode;
+        private string _cmtId;
+        private string _cssId;
+        private string _cmsId;
+        private bool _isVettingRequired;
+        private string _status;
+        private string _statusId;
+        private DateTime? _addedOn;
+        private string _addedBy;
+        private DateTime? _closedOn;
+        private string _closedBy;
+        private string _categoryNames;
+        private string _closedCancelledReason;
+        private bool _isMakeDirty;
+        private bool _isShowHistory;
+        private SpecialisedObservableCollection<VettingCategoryDetails> _categories;
+        private CompanyServiceResponse _companyservice;
+        private CompanyServiceType _companyTypeReadOnly;
+
+        public string CmpId
+        {
+            get { return _cmpId; }
+            set
+            {
+                _cmpId = value;
+                RaisePropertyChanged(() => CmpId);
+            }
+        }
+
+        public string ShortCode
+        {
+            get { return _shortCode; }
+            set
+            {
+                _shortCode = value;
+                RaisePropertyChanged(() => ShortCode);
+            }
+        }
+
+        public string CmtId
+        {
+            get { return _cmtId; }
+            set
+            {
+                _cmtId = value;
+                RaisePropertyChanged(() => CmtId);
+            }
+        }
+
+        public string CssId
+        {
+            get { return _cssId; }
+            set
+            {
+                _cssId = value;
+                RaisePropertyChanged(() => CssId);
+            }
+        }
+
+        public string CmsId
+        {
+            get { return _cmsId; }
+            set
+            {
+                _cmsId = value;
+                RaisePropertyChanged(() => CmsId);
+            }
+        }
+
+        public bool IsVettingRequired
+        {
+            get { return _isVettingRequired; }
+            set
+            {
+                _isVettingRequired = value;
+                RaisePropertyChanged(() => IsVettingRequired);
+            }
+        }
+
+        public string Status
+        {
+            get { return _status; }
+            set
+            {
+                _status = value;
+                RaisePropertyChanged(() => Status);
+            }
+        }
+
+        public string StatusId
+        {
+            get { return _statusId; }
+            set
+            {
+                _statusId = value;
+                RaisePropertyChanged(() => StatusId);
+            }
+        }
+
+        public DateTime? AddedOn
+        {
+            get { return _addedOn; }
+            set
+            {
+                _addedOn = value;
+                RaisePropertyChanged(() => AddedOn);
+            }
+        }
+
+        public string AddedBy
+        {
+            get { return _addedBy; }
+            set
+            {
+                _addedBy = value;
+                RaisePropertyChanged(() => AddedBy);
+            }
+        }
+
+        public DateTime? ClosedOn
+        {
+            get { return _closedOn; }
+            set
+            {
+                _closedOn = value;
+                RaisePropertyChanged(() => ClosedOn);
+            }
+        }
+
+        public string ClosedBy
+        {
+            get { return _closedBy; }
+            set
+            {
+                _closedBy = value;
+                RaisePropertyChanged(() => ClosedBy);
+            }
+        }
+
+        public string CategoryNames
+        {
+            get { return _categoryNames; }
+            set
+            {
+                _categoryNames = value;
+                RaisePropertyChanged(() => CategoryNames);
+            }
+        }
+
+        public string RemarkNotes
+        {
+            get { return _remarkNotes; }
+            set
+            {
+                _remarkNotes = value;
+                RaisePropertyChanged(() => RemarkNotes);
+            }
+        }
+
+        public string ClosedCancelledReason
+        {
+            get { return _closedCancelledReason; }
+            set
+            {
+                _closedCancelledReason = value;
+                RaisePropertyChanged(() => ClosedCancelledReason);
+            }
+        }
+
+        public bool IsCreditControl
+        {
+            get { return _isCreditControl; }
+            set
+            {
+                _isCreditControl = value;
+                RaisePropertyChanged(() => IsCreditControl);
+            }
+        }
+
+        public bool IsMakeDirty
+        {
+            get { return _isMakeDirty; }
+            set
+            {
+                _isMakeDirty = value;
+                RaisePropertyChanged(() => IsMakeDirty);
+            }
+        }
+
+        public bool IsShowHistory
+        {
+            get { return _isShowHistory; }
+            set
+            {
+                _isShowHistory = value;
+                RaisePropertyChanged(() => IsShowHistory);
+            }
+        }
+
+        public SpecialisedObservableCollection<VettingCategoryDetails> Categories
+        {
+            get { return _categories; }
+            set
+            {
+                _categories = value;
+                RaisePropertyChanged(() => Categories);
+            }
+        }
+
+        public CompanyServiceResponse Companyservice
+        {
+            get { return _companyservice; }
+            set
+            {
+                _companyservice = value;
+                RaisePropertyChanged(() => Companyservice);
+            }
+        }
+
+        public CompanyServiceType CompanyTypeReadOnly
+        {
+            get { return _companyTypeReadOnly; }
+            set
+            {
+                _companyTypeReadOnly = value;
+                RaisePropertyChanged(() => CompanyTypeReadOnly);
+            }
+        }
+
+        /// <summary>
+        /// A new row takes its name and company from the service type and company it was made from.
+        /// </summary>
+        public void SetDefaultMasters()
+        {
+            if (CompanyTypeReadOnly != null)
+            {
+                Description = CompanyTypeReadOnly.CmtDesc;
+            }
+            if (Companyservice != null)
+            {
+                CmpId = Companyservice.CmpId;
+            }
+            SetCanEditData();
+        }
+
+        /// <summary>
+        /// Shows or hides the row's history.
+        /// </summary>
+        private void ShowHistory()
+        {
+            IsShowHistory = !IsShowHistory;
         }
     }
 }

@@ -12,5 +12,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.CurrencyAnd
             CloseAction = closeAction;
             CompanyId = companyId;
         }
+
+        public Action<object> CloseAction { get; set; }
+
+        public string CompanyId { get; set; }
     }
 }

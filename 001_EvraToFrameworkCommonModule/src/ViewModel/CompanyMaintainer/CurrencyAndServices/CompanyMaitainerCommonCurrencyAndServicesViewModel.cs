@@ -19,6 +19,7 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
+using Unity.Resolution;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.CurrencyAndServices
 {
@@ -637,5 +638,71 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.CurrencyAnd
             base.Cleanup();
         }
 
+        private string _companyId;
+
+        public string CompanyId
+        {
+            get { return _companyId; }
+            set { Set(() => CompanyId, ref _companyId, value); }
+        }
+
+        public SpecialisedObservableCollection<CommonServiceDetailsWrapper> ServiceList
+        {
+            get { return _serviceList; }
+            set { Set(() => ServiceList, ref _serviceList, value); }
+        }
+
+        public SpecialisedObservableCollection<CompanyCurrencyViewModel> CurrencyList
+        {
+            get { return _currencyList; }
+            set { Set(() => CurrencyList, ref _currencyList, value); }
+        }
+
+        public SpecialisedObservableCollection<Lookup> ContractList
+        {
+            get { return _contractList; }
+            set { Set(() => ContractList, ref _contractList, value); }
+        }
+
+        public SpecialisedObservableCollection<Lookup> CommodityList
+        {
+            get { return _commodityList; }
+            set { Set(() => CommodityList, ref _commodityList, value); }
+        }
+
+        public CommonServiceDetailsWrapper SelectedService
+        {
+            get { return _selectedService; }
+            set { Set(() => SelectedService, ref _selectedService, value); }
+        }
+
+        public bool IsHideServiceManipulationActions
+        {
+            get { return _isHideServiceManipulationActions; }
+            set { Set(() => IsHideServiceManipulationActions, ref _isHideServiceManipulationActions, value); }
+        }
+
+        public bool IsIntialLoad
+        {
+            get { return _isIntialLoad; }
+            set { Set(() => IsIntialLoad, ref _isIntialLoad, value); }
+        }
+
+        /// <summary>
+        /// The add dialogs call this when they close; the lists reload with what they saved.
+        /// </summary>
+        void ChildCloseAction(object result)
+        {
+            RefreshList();
+        }
+
+        /// <summary>
+        /// Reloads the four lists for the current company and tells the side list of the change.
+        /// </summary>
+        void RefreshList()
+        {
+            Refresh(_currentParameter);
+            RefreshSideList();
+        }
     }
 }

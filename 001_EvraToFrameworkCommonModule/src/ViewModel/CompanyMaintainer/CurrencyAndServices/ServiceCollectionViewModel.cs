@@ -13,6 +13,24 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.CurrencyAnd
     {
         private Action _raiseCommandChanges;
         private RelayCommand _addNotesCommand;
+        private bool _isMakeDirty;
+
+        /// <summary>
+        /// The owner passes its command refresh, run on every item update, and whether changes mark
+        /// the screen dirty.
+        /// </summary>
+        public ServiceCollectionViewModel(INavigationContext navigationContext, Action raiseCommandChanges, bool isMakeDirty)
+            : base(navigationContext)
+        {
+            _raiseCommandChanges = raiseCommandChanges;
+            IsMakeDirty = isMakeDirty;
+        }
+
+        public bool IsMakeDirty
+        {
+            get { return _isMakeDirty; }
+            set { Set(() => IsMakeDirty, ref _isMakeDirty, value); }
+        }
 
         public RelayCommand AddNotesCommand
         {
