@@ -844,5 +844,44 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             CreateValidation();
         }
 
+        public int? TimeInRankMonths
+        {
+            get { return _timeInRankMonths; }
+            set
+            {
+                _timeInRankMonths = value;
+                RaisePropertyChanged(() => TimeInRankMonths);
+            }
+        }
+
+        public int? TimeInRankYears
+        {
+            get { return _timeInRankYears; }
+            set
+            {
+                _timeInRankYears = value;
+                RaisePropertyChanged(() => TimeInRankYears);
+            }
+        }
+
+        public int? TimeWithCompanyMonths
+        {
+            get { return _timeWithCompanyMonths; }
+            set
+            {
+                _timeWithCompanyMonths = value;
+                RaisePropertyChanged(() => TimeWithCompanyMonths);
+            }
+        }
+
+        public int? TimeWithCompanyYears
+        {
+            get { return _timeWithCompanyYears; }
+            set
+            {
+                _timeWithCompanyYears = value;
+                RaisePropertyChanged(() => TimeWithCompanyYears);
+            }
+        }
     }
 }

@@ -204,5 +204,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => OilRecordModel);
             }
         }
+
+        public WasteDischargeDetailViewModel WasteDischargeDetailModel
+        {
+            get { return _wasteDischargeModel; }
+            set
+            {
+                _wasteDischargeModel = value;
+                RaisePropertyChanged(() => WasteDischargeDetailModel);
+            }
+        }
     }
 }

@@ -644,5 +644,34 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public SpecialisedObservableCollection<FixedAssetClassWrapper> FixedAssetClassList
+        {
+            get { return _fixedAssetClassList; }
+            set
+            {
+                _fixedAssetClassList = value;
+                RaisePropertyChanged(() => FixedAssetClassList);
+            }
+        }
+
+        public SpecialisedObservableCollection<LookupViewModel> FixedAssetSubClassList
+        {
+            get { return _fixedAssetSubClassList; }
+            set
+            {
+                _fixedAssetSubClassList = value;
+                RaisePropertyChanged(() => FixedAssetSubClassList);
+            }
+        }
+
+        public bool IsVessel
+        {
+            get { return _isVessel; }
+            set
+            {
+                _isVessel = value;
+                RaisePropertyChanged(() => IsVessel);
+            }
+        }
     }
 }

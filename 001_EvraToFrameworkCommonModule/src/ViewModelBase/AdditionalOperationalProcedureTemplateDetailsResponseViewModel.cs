@@ -144,5 +144,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         #endregion
 
+        public WasteDischargeDetailViewModel WasteDischargeDetailModel
+        {
+            get { return _wasteDischargeModel; }
+            set
+            {
+                _wasteDischargeModel = value;
+                RaisePropertyChanged(() => WasteDischargeDetailModel);
+            }
+        }
     }
 }

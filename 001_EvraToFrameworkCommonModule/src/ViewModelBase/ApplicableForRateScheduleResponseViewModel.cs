@@ -374,5 +374,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => IsRechargePrecoding);
             }
         }
+
+        public string RechargeRecoveryToolTipText
+        {
+            get { return _rechargeRecoveryTooltipText; }
+            set
+            {
+                _rechargeRecoveryTooltipText = value;
+                RaisePropertyChanged(() => RechargeRecoveryToolTipText);
+            }
+        }
     }
 }

@@ -1062,5 +1062,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => NextAppraisalKPI);
             }
         }
+
+        public bool IsCurrentUSerLoggedIn
+        {
+            get { return _isCurrentUserLoggedIn; }
+            set
+            {
+                _isCurrentUserLoggedIn = value;
+                RaisePropertyChanged(() => IsCurrentUSerLoggedIn);
+            }
+        }
     }
 }

@@ -176,5 +176,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => LocalDate);
             }
         }
+
+        public System.DateTime? UTCDate
+        {
+            get { return _utcDate; }
+            set
+            {
+                _utcDate = value;
+                RaisePropertyChanged(() => UTCDate);
+            }
+        }
     }   
 }

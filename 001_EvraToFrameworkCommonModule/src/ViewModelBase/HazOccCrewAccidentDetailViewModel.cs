@@ -1061,5 +1061,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => NewCrewId);
             }
         }
+
+        public Lookup SelectedBodyAreas
+        {
+            get { return _selectedBodyAreas; }
+            set
+            {
+                _selectedBodyAreas = value;
+                RaisePropertyChanged(() => SelectedBodyAreas);
+            }
+        }
+
+        public Lookup SelectedInjuryType
+        {
+            get { return _selectedInjuryType; }
+            set
+            {
+                _selectedInjuryType = value;
+                RaisePropertyChanged(() => SelectedInjuryType);
+            }
+        }
     }
 }

@@ -276,5 +276,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public bool AttributeBitValueNo
+        {
+            get { return _attributeBitValueNo; }
+            set
+            {
+                _attributeBitValueNo = value;
+                RaisePropertyChanged(() => AttributeBitValueNo);
+            }
+        }
+
+        public bool AttributeBitValueYes
+        {
+            get { return _attributeBitValueYes; }
+            set
+            {
+                _attributeBitValueYes = value;
+                RaisePropertyChanged(() => AttributeBitValueYes);
+            }
+        }
     }
 }

@@ -350,5 +350,45 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public bool IsOfficeSelected
+        {
+            get { return _isOfficeSelected; }
+            set
+            {
+                _isOfficeSelected = value;
+                RaisePropertyChanged(() => IsOfficeSelected);
+            }
+        }
+
+        public bool IsShipStaffSelected
+        {
+            get { return _isShipStaffSelected; }
+            set
+            {
+                _isShipStaffSelected = value;
+                RaisePropertyChanged(() => IsShipStaffSelected);
+            }
+        }
+
+        public bool IsThirdPartySelected
+        {
+            get { return _isThirdPartySelected; }
+            set
+            {
+                _isThirdPartySelected = value;
+                RaisePropertyChanged(() => IsThirdPartySelected);
+            }
+        }
+
+        public bool ShowResponsibility
+        {
+            get { return _showResponsibility; }
+            set
+            {
+                _showResponsibility = value;
+                RaisePropertyChanged(() => ShowResponsibility);
+            }
+        }
     }
 }

@@ -1840,5 +1840,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => IllnessClassifications);
             }
         }
+
+        public LandingPageDetails LTIDetails
+        {
+            get { return _ltiDetails; }
+            set
+            {
+                _ltiDetails = value;
+                RaisePropertyChanged(() => LTIDetails);
+            }
+        }
     }
 }

@@ -741,5 +741,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => ParentReport);
             }
         }
+
+        public bool IsDeleted
+        {
+            get { return _isDeleted; }
+            set
+            {
+                _isDeleted = value;
+                RaisePropertyChanged(() => IsDeleted);
+            }
+        }
+
+        public bool IsHazoccSelectionEnable
+        {
+            get { return _isHazoccSelectionEnable; }
+            set
+            {
+                _isHazoccSelectionEnable = value;
+                RaisePropertyChanged(() => IsHazoccSelectionEnable);
+            }
+        }
+
+        public bool IsOffhireIncident
+        {
+            get { return _isOffhireIncident; }
+            set
+            {
+                _isOffhireIncident = value;
+                RaisePropertyChanged(() => IsOffhireIncident);
+            }
+        }
     }
 }

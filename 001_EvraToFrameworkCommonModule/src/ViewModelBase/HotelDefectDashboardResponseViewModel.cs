@@ -586,5 +586,105 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => VesselAge);
             }
         }
+
+        public SpecialisedObservableCollection<HotelDefectDepartmentViewModel> DepartmentList
+        {
+            get { return _departmentList; }
+            set
+            {
+                _departmentList = value;
+                RaisePropertyChanged(() => DepartmentList);
+            }
+        }
+
+        public List<int?> HdmJobDivision
+        {
+            get { return _hdmJobDivision; }
+            set
+            {
+                _hdmJobDivision = value;
+                RaisePropertyChanged(() => HdmJobDivision);
+            }
+        }
+
+        public List<int?> HdmJobDivisionList
+        {
+            get { return _hdmJobDivisionList; }
+            set
+            {
+                _hdmJobDivisionList = value;
+                RaisePropertyChanged(() => HdmJobDivisionList);
+            }
+        }
+
+        public bool IsActionsOpen
+        {
+            get { return _isActionsOpen; }
+            set
+            {
+                _isActionsOpen = value;
+                RaisePropertyChanged(() => IsActionsOpen);
+            }
+        }
+
+        public bool IsDepartmentVisible
+        {
+            get { return _isDepartmentVisible; }
+            set
+            {
+                _isDepartmentVisible = value;
+                RaisePropertyChanged(() => IsDepartmentVisible);
+            }
+        }
+
+        public bool IsJobDivisionVisible
+        {
+            get { return _isJobDivisionVisible; }
+            set
+            {
+                _isJobDivisionVisible = value;
+                RaisePropertyChanged(() => IsJobDivisionVisible);
+            }
+        }
+
+        public int LastUpdatedDays
+        {
+            get { return _lastUpdatedDays; }
+            set
+            {
+                _lastUpdatedDays = value;
+                RaisePropertyChanged(() => LastUpdatedDays);
+            }
+        }
+
+        public Dictionary<string, Object> Paramters
+        {
+            get { return _paramters; }
+            set
+            {
+                _paramters = value;
+                RaisePropertyChanged(() => Paramters);
+            }
+        }
+
+        public SpecialisedObservableCollection<HotelDefectDepartmentViewModel> SelectedDepartmentList
+        {
+            get { return _selectedDepartmentList; }
+            set
+            {
+                _selectedDepartmentList = value;
+                RaisePropertyChanged(() => SelectedDepartmentList);
+            }
+        }
+
+        public UserMenuItem SelectedVessel
+        {
+            get { return _selectedVessel; }
+            set
+            {
+                _selectedVessel = value;
+                RaisePropertyChanged(() => SelectedVessel);
+            }
+        }
     }
 }

@@ -748,5 +748,45 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => IsDndApplicable);
             }
         }
+
+        public DateTime? FixAfterDate
+        {
+            get { return _fixAfterDate; }
+            set
+            {
+                _fixAfterDate = value;
+                RaisePropertyChanged(() => FixAfterDate);
+            }
+        }
+
+        public DateTime? FixAfterTime
+        {
+            get { return _fixAfterTime; }
+            set
+            {
+                _fixAfterTime = value;
+                RaisePropertyChanged(() => FixAfterTime);
+            }
+        }
+
+        public bool IsCommentVisible
+        {
+            get { return _isCommentVisible; }
+            set
+            {
+                _isCommentVisible = value;
+                RaisePropertyChanged(() => IsCommentVisible);
+            }
+        }
+
+        public string Responsibility
+        {
+            get { return _responsibility; }
+            set
+            {
+                _responsibility = value;
+                RaisePropertyChanged(() => Responsibility);
+            }
+        }
     }
 }

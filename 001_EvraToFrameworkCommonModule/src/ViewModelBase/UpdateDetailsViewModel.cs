@@ -219,5 +219,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion
 
         List<string> _releaseNotes;
+        public List<string> ReleaseNotes
+        {
+            get { return _releaseNotes; }
+            set
+            {
+                _releaseNotes = value;
+                RaisePropertyChanged(() => ReleaseNotes);
+            }
+        }
     }
 }

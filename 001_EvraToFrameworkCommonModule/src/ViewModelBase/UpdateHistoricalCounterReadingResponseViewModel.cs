@@ -432,5 +432,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public DateTime? LastReadingDate
+        {
+            get { return _lastReadingDate; }
+            set
+            {
+                _lastReadingDate = value;
+                RaisePropertyChanged(() => LastReadingDate);
+            }
+        }
     }
 }

@@ -541,5 +541,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => IsEmailVisible);
             }
         }
+
+        public bool IsTempCrew
+        {
+            get { return _isTempCrew; }
+            set
+            {
+                _isTempCrew = value;
+                RaisePropertyChanged(() => IsTempCrew);
+            }
+        }
     }
 }

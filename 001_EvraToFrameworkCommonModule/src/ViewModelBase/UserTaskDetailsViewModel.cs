@@ -1438,5 +1438,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => TaskTypeTitleForDisplay);
             }
         }
+
+        public int SerialNumber
+        {
+            get { return _serialNumber; }
+            set
+            {
+                _serialNumber = value;
+                RaisePropertyChanged(() => SerialNumber);
+            }
+        }
     }
 }

@@ -715,5 +715,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => Company);
             }
         }
+
+        public bool ShowDW
+        {
+            get { return _showDw; }
+            set
+            {
+                _showDw = value;
+                RaisePropertyChanged(() => ShowDW);
+            }
+        }
+
+        public bool ShowSW
+        {
+            get { return _showSw; }
+            set
+            {
+                _showSw = value;
+                RaisePropertyChanged(() => ShowSW);
+            }
+        }
     }
 }

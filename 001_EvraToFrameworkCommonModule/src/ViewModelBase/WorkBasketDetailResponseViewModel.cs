@@ -3668,5 +3668,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => IsReportFormHistoryComplete);
             }
         }
+
+        public bool IsAlreadyMapped
+        {
+            get { return _isAlreadyMapped; }
+            set
+            {
+                _isAlreadyMapped = value;
+                RaisePropertyChanged(() => IsAlreadyMapped);
+            }
+        }
+
+        public bool IsChecked
+        {
+            get { return _isChecked; }
+            set
+            {
+                _isChecked = value;
+                RaisePropertyChanged(() => IsChecked);
+            }
+        }
     }
 }

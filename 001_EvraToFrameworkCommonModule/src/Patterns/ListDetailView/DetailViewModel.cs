@@ -226,5 +226,15 @@ namespace EvraTo.Framework.Common.Module.Patterns.ListDetailView
                 RaisePropertyChanged(() => ChatDetails);
             }
         }
+
+        public SpecialisedObservableCollection<VChatViewModel> VUpdatesList
+        {
+            get { return _vupdatesList; }
+            set
+            {
+                _vupdatesList = value;
+                RaisePropertyChanged(() => VUpdatesList);
+            }
+        }
     }
 }

@@ -22,6 +22,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Chat
 {
     public partial class CreateChatChannelViewModel : BaseNavigationViewModel
     {
+        private CreateChannelParameters _notificationChannelParameters;
         #region Declaration
         private IWpfWebBrowser _webBrowser;
         private string _fileHtmlUrl;

@@ -162,5 +162,45 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMapLandingItem
                 RaisePropertyChanged(() => LandingFormDetailsList);
             }
         }
+
+        public ComponentSearchResponseViewModel ComponentDetails
+        {
+            get { return _componentDetails; }
+            set
+            {
+                _componentDetails = value;
+                RaisePropertyChanged(() => ComponentDetails);
+            }
+        }
+
+        public List<ComponentHierarchyResponseViewModel> ComponentHierarchy
+        {
+            get { return _componentHierarchy; }
+            set
+            {
+                _componentHierarchy = value;
+                RaisePropertyChanged(() => ComponentHierarchy);
+            }
+        }
+
+        public ReportWorkOrder JobDetails
+        {
+            get { return _jobDetails; }
+            set
+            {
+                _jobDetails = value;
+                RaisePropertyChanged(() => JobDetails);
+            }
+        }
+
+        public VesselHeaderDetailViewModel VesselHeaderDetail
+        {
+            get { return _vesselHeaderDetail; }
+            set
+            {
+                _vesselHeaderDetail = value;
+                RaisePropertyChanged(() => VesselHeaderDetail);
+            }
+        }
     }
 }

@@ -666,5 +666,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Crew
                 RaisePropertyChanged(() => OWLPersonalDetails);
             }
         }
+
+        public CrewLineupMemoHeaderDetail LineupDetails
+        {
+            get { return _lineupdetails; }
+            set
+            {
+                _lineupdetails = value;
+                RaisePropertyChanged(() => LineupDetails);
+            }
+        }
+
+        public CrewPromotionDetails PromotionDetails
+        {
+            get { return _promotiondetails; }
+            set
+            {
+                _promotiondetails = value;
+                RaisePropertyChanged(() => PromotionDetails);
+            }
+        }
     }
 }

@@ -1281,5 +1281,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Dashboard
                 RaisePropertyChanged(() => IsBarbs);
             }
         }
+
+        public DateTime? LastReported
+        {
+            get { return _lastReported; }
+            set
+            {
+                _lastReported = value;
+                RaisePropertyChanged(() => LastReported);
+            }
+        }
     }
 }

@@ -16,6 +16,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
 {
     public partial class AssignedCustomerCollectionViewModel : BaseEditableCollection<AssignedCustomersDetailsViewModel>
     {        
+        private string _companyId;
+        private List<AssignedCustomersDetailsViewModel> _deletedRecords;
         public Action RaiseExternalCommandChanges;
         public Action RaisePropertyChanged;
 

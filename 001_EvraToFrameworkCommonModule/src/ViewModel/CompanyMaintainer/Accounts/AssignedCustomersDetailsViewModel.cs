@@ -726,6 +726,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
                 RaisePropertyChanged(() => IsAccountCodeLookUpVisible);
             }
         }
+
+        public AllEntityAccountingCompanyLookupControlViewModel AccountingCompanyLookup
+        {
+            get { return _accountingCompanyLookup; }
+            set
+            {
+                _accountingCompanyLookup = value;
+                RaisePropertyChanged(() => AccountingCompanyLookup);
+            }
+        }
     }
 }
 #endregion

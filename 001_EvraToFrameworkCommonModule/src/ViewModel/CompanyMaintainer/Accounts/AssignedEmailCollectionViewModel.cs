@@ -18,6 +18,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
 {
     public partial class AssignedEmailCollectionViewModel : BaseEditableCollection<EmailAddressDetailsViewModel>
     {
+        private string _companyId;
         private EvraTo.DataServices.Shared.Contracts.Common.Lookup _oCRTypeSelectedItem;
         public Action RaiseExternalCommandChanges;
         public Action RaisePropertyChanged;

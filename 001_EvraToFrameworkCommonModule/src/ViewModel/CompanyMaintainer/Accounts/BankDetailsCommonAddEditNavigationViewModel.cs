@@ -32,7 +32,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
         private IBANValidateResponse _validatedRequestedIbanDetails;
         private bool _isCopyDetailsOfRequestedChanges = false;
         private Lookup _mainChildBank;
-        private VixAccountDetailsViewModel _companyBankDetail;
+        private ViewModelBase.ShipsureMaintainer.VixAccountDetailsViewModel _companyBankDetail;
         private VixBankDetailViewModel _bankDetails;
         private VixBankDetailViewModel _requestedChanges;
         private List<Lookup> _countryList;
@@ -189,7 +189,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
 
                     if (companyDetails != null)
                     {
-                        CompanyBankDetail = new VixAccountDetailsViewModel(companyDetails, NavigationContext);
+                        CompanyBankDetail = new ViewModelBase.ShipsureMaintainer.VixAccountDetailsViewModel(companyDetails, NavigationContext);
                        CompanyBankDetail.Entity.CompanyId = _companyId;
                        
 
@@ -266,7 +266,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
                 else 
                 {
                     Title = "Add Bank Details";
-                    CompanyBankDetail = new VixAccountDetailsViewModel(new VixAccountDetails(), NavigationContext)
+                    CompanyBankDetail = new ViewModelBase.ShipsureMaintainer.VixAccountDetailsViewModel(new VixAccountDetails(), NavigationContext)
                     {
                         CompanyId = _companyId
                     };
@@ -1082,7 +1082,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
             }
         }
 
-        public VixAccountDetailsViewModel CompanyBankDetail
+        public ViewModelBase.ShipsureMaintainer.VixAccountDetailsViewModel CompanyBankDetail
         {
             get { return _companyBankDetail; }
             set
@@ -1249,6 +1249,36 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
             {
                 _purposeCodeDetails = value;
                 RaisePropertyChanged(() => PurposeCodeDetails);
+            }
+        }
+
+        public List<TableAttribute> BankValidationStatusList
+        {
+            get { return _bankValidationStatusList; }
+            set
+            {
+                _bankValidationStatusList = value;
+                RaisePropertyChanged(() => BankValidationStatusList);
+            }
+        }
+
+        public List<Lookup> CountryList
+        {
+            get { return _countryList; }
+            set
+            {
+                _countryList = value;
+                RaisePropertyChanged(() => CountryList);
+            }
+        }
+
+        public List<Lookup> CurrencyList
+        {
+            get { return _currencyList; }
+            set
+            {
+                _currencyList = value;
+                RaisePropertyChanged(() => CurrencyList);
             }
         }
     }

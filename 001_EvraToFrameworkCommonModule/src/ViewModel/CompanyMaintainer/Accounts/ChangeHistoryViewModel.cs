@@ -15,8 +15,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
     public partial class ChangeHistoryViewModel : BaseNavigationViewModel
     {
         private string _bankAccountId;
-        private List<VixAccountDetailsViewModel> _companyBankDetail;
-        private VixAccountDetailsViewModel _requestDetailsSelectedItem;
+        private List<ViewModelBase.ShipsureMaintainer.VixAccountDetailsViewModel> _companyBankDetail;
+        private ViewModelBase.ShipsureMaintainer.VixAccountDetailsViewModel _requestDetailsSelectedItem;
         private VixBankDetailViewModel _bankDetails;
         private VixBankDetailViewModel _requestedChanges;
         private List<Lookup> _currencyList;
@@ -72,7 +72,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
                         {
                             // Each history row wraps one change request; the first row supplies
                             // the initial existing and requested details.
-                            CompanyBankDetail = companyDetails.Select(x => new VixAccountDetailsViewModel(x, NavigationContext)).ToList();
+                            CompanyBankDetail = companyDetails.Select(x => new ViewModelBase.ShipsureMaintainer.VixAccountDetailsViewModel(x, NavigationContext)).ToList();
                             BankDetails = new VixBankDetailViewModel(companyDetails.FirstOrDefault().BankDetail, NavigationContext);
                             RequestedChanges = new VixBankDetailViewModel(companyDetails.FirstOrDefault().RequestedChanges, NavigationContext);
                             // Every row is compared before the selection is set, so the first
@@ -121,7 +121,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
         /// Rebuilds both detail panes from the selected row; a missing side, or no selection,
         /// clears that pane.
         /// </summary>
-        private void OnRequestDetailsSelectedItemChanged(VixAccountDetailsViewModel selectedItem)
+        private void OnRequestDetailsSelectedItemChanged(ViewModelBase.ShipsureMaintainer.VixAccountDetailsViewModel selectedItem)
         {
             if (selectedItem != null)
             {
@@ -214,7 +214,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
             }
         }
 
-        public List<VixAccountDetailsViewModel> CompanyBankDetail
+        public List<ViewModelBase.ShipsureMaintainer.VixAccountDetailsViewModel> CompanyBankDetail
         {
             get { return _companyBankDetail; }
             set

@@ -16,7 +16,7 @@ using static EvraTo.Framework.Common.Module.Statics.ShipsureMaintainerResources;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
 {
-    public partial class CommonBankDetailsCollectionViewModel : BaseEntityCollection<VixAccountDetailsViewModel>
+    public partial class CommonBankDetailsCollectionViewModel : BaseEntityCollection<ViewModelBase.ShipsureMaintainer.VixAccountDetailsViewModel>
     {
         /// <summary>
         /// Id of the company whose accounts are listed; Refresh loads nothing while it is null or
@@ -34,8 +34,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
         private RelayCommand _validateIbanCommand;
         public RelayCommand ValidateIbanCommand => _validateIbanCommand ?? (_validateIbanCommand = new RelayCommand(ValidateIban, CanValidateIban));
         
-        private RelayCommand<VixAccountDetailsViewModel> _openIbanViewCommand;
-        public RelayCommand<VixAccountDetailsViewModel> OpenIbanViewCommand => _openIbanViewCommand ?? (_openIbanViewCommand = new RelayCommand<VixAccountDetailsViewModel>(OpenIbanView));
+        private RelayCommand<ViewModelBase.ShipsureMaintainer.VixAccountDetailsViewModel> _openIbanViewCommand;
+        public RelayCommand<ViewModelBase.ShipsureMaintainer.VixAccountDetailsViewModel> OpenIbanViewCommand => _openIbanViewCommand ?? (_openIbanViewCommand = new RelayCommand<ViewModelBase.ShipsureMaintainer.VixAccountDetailsViewModel>(OpenIbanView));
         #endregion
         /// <summary>
         /// Opens the add/edit view with no bank detail id, vetting request or VIX id, so the view
@@ -51,7 +51,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
         /// Reads from SelectedItem rather than the item argument, so the selection must hold an
         /// entity with a BankDetail or this throws.
         /// </summary>
-        protected override void ExecuteEdit(VixAccountDetailsViewModel item)
+        protected override void ExecuteEdit(ViewModelBase.ShipsureMaintainer.VixAccountDetailsViewModel item)
         {
             var navPara = new Dictionary<string, object> { { "View", false } , { "CompanyBankDetailId", SelectedItem.Entity.BankDetail.BankDetailId },  { "CompanyId", CompanyId }, { "VettingRequestId",  SelectedItem.Entity.VettingRequestId }, { "VixBankDetailId", SelectedItem.Entity.VixBankDetailId } };
             VMService.ModuleNavigationService.Common.CompanyMaintainerNavigateAddEditBankDetailsView(NavigationContext, navPara, RefreshDetails);
@@ -61,7 +61,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
         /// Deletion happens inside the dialog's Closed callback, so this task completes as soon as
         /// the confirm dialog is shown, before the user answers.
         /// </summary>
-        protected override async System.Threading.Tasks.Task ExecuteDelete(VixAccountDetailsViewModel item)
+        protected override async System.Threading.Tasks.Task ExecuteDelete(ViewModelBase.ShipsureMaintainer.VixAccountDetailsViewModel item)
         {
             DialogParameters dialogParameters = new DialogParameters()
             {
@@ -141,7 +141,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
                     var companyTypeDetails = await VMService.DataService.ShipsureMaintainerService.GetCompanyTypeDetailsByCompanyId(_companyId);
                     if (companyBankDetails != null && companyBankDetails.Any())
                     {
-                        AddRange(companyBankDetails.Select(x => new VixAccountDetailsViewModel(x, NavigationContext, new CompanyBankDetailGroupData((x.BankDetail)))).ToList());
+                        AddRange(companyBankDetails.Select(x => new ViewModelBase.ShipsureMaintainer.VixAccountDetailsViewModel(x, NavigationContext, new CompanyBankDetailGroupData((x.BankDetail)))).ToList());
                     }
                     if(companyTypeDetails != null)
                     {
@@ -261,7 +261,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
         /// Opens the stored validation result; rows never validated have no history id and are
         /// ignored.
         /// </summary>
-        private void OpenIbanView(VixAccountDetailsViewModel company)
+        private void OpenIbanView(ViewModelBase.ShipsureMaintainer.VixAccountDetailsViewModel company)
         {
             if (company != null && company.BankDetail != null && !string.IsNullOrWhiteSpace(company.BankDetail.IBANRequestHistoryId))
             {
@@ -288,6 +288,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
             {
                 _isReadOnly = value;
                 RaisePropertyChanged(() => IsReadOnly);
+            }
+        }
+
+        public string CompanyId
+        {
+            get { return _companyId; }
+            set
+            {
+                _companyId = value;
+                RaisePropertyChanged(() => CompanyId);
             }
         }
     }

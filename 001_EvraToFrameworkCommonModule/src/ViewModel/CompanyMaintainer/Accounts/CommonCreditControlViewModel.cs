@@ -429,5 +429,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
                 RaisePropertyChanged(() => GroupCurrency);
             }
         }
+
+        public SpecialisedObservableCollection<CreditControlDetailsViewModel> CreditControlRequestDetails
+        {
+            get { return _creditControlRequestDetails; }
+            set
+            {
+                _creditControlRequestDetails = value;
+                RaisePropertyChanged(() => CreditControlRequestDetails);
+            }
+        }
     }
 }

@@ -18,6 +18,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
 {
     public partial class CommonOcrConfigurationViewModel : TabItemViewModel<CompanyMaintainerParameterWrapper>
     {
+        private string _companyId;
         #region Fields
 
         CompanyMaintainerParameterWrapper _currentParameter;
@@ -589,6 +590,55 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
         #endregion
 
 
+        public SpecialisedObservableCollection<AssignedCustomersDetails> AssignedCustomers
+        {
+            get { return _assignedCustomers; }
+            set
+            {
+                _assignedCustomers = value;
+                RaisePropertyChanged(() => AssignedCustomers);
+            }
+        }
+
+        public SpecialisedObservableCollection<EmailAddressDetails> BillingCompanyEmails
+        {
+            get { return _billingCompanyEmails; }
+            set
+            {
+                _billingCompanyEmails = value;
+                RaisePropertyChanged(() => BillingCompanyEmails);
+            }
+        }
+
+        public CompanyOCRDetails CASApprovedDetails
+        {
+            get { return _cASApprovedDetails; }
+            set
+            {
+                _cASApprovedDetails = value;
+                RaisePropertyChanged(() => CASApprovedDetails);
+            }
+        }
+
+        public bool IsAssignedCustomerManageEnabled
+        {
+            get { return _isAssignedCustomerManageEnabled; }
+            set
+            {
+                _isAssignedCustomerManageEnabled = value;
+                RaisePropertyChanged(() => IsAssignedCustomerManageEnabled);
+            }
+        }
+
+        public CompanySettingDetailsViewModel Settings
+        {
+            get { return _settings; }
+            set
+            {
+                _settings = value;
+                RaisePropertyChanged(() => Settings);
+            }
+        }
     }
 
 }

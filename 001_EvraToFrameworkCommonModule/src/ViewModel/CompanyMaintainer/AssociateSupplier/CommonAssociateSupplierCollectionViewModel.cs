@@ -118,5 +118,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.AssociateSu
 
         #endregion Protected Methods
 
+        public bool IsReadOnly
+        {
+            get { return _isReadOnly; }
+            set
+            {
+                _isReadOnly = value;
+                RaisePropertyChanged(() => IsReadOnly);
+            }
+        }
     }
 }

@@ -547,5 +547,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.AssociateSu
                 RaisePropertyChanged(() => SelectedCurrency);
             }
         }
+
+        public string CountryId
+        {
+            get { return _countryId; }
+            set
+            {
+                _countryId = value;
+                RaisePropertyChanged(() => CountryId);
+            }
+        }
     }
 }

@@ -141,6 +141,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Contacts
                 RaisePropertyChanged(() => IsReadOnly);
             }
         }
+
+        public string CompanyId
+        {
+            get { return _companyId; }
+            set
+            {
+                _companyId = value;
+                RaisePropertyChanged(() => CompanyId);
+            }
+        }
     }
 
 }

@@ -330,5 +330,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.CurrencyAnd
                 RaisePropertyChanged(() => SelectedMappedContract);
             }
         }
+
+        public SpecialisedObservableCollection<Lookup> AvailableContractList
+        {
+            get { return _availableContractList; }
+            set
+            {
+                _availableContractList = value;
+                RaisePropertyChanged(() => AvailableContractList);
+            }
+        }
     }
 }

@@ -1535,5 +1535,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Details
                 RaisePropertyChanged(() => MappedClientsList);
             }
         }
+
+        public Lookup SelectedPrimaryCategory
+        {
+            get { return _selectedPrimaryCategory; }
+            set
+            {
+                _selectedPrimaryCategory = value;
+                RaisePropertyChanged(() => SelectedPrimaryCategory);
+            }
+        }
+
+        public TableAttribute SelectedReason
+        {
+            get { return _selectedReason; }
+            set
+            {
+                _selectedReason = value;
+                RaisePropertyChanged(() => SelectedReason);
+            }
+        }
     }
 }

@@ -605,5 +605,80 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.RelatedComp
 		}
 
 
+		/// <summary>
+		/// The parameters the view was opened with; LinkCompany reads SelectedCompanyId from them.
+		/// </summary>
+		CompanyLookupParameters parameters;
+
+		List<Lookup> _companyTypeList;
+
+		/// <summary>
+		/// The search text; the lookup list takes it with the other criteria.
+		/// </summary>
+		public string SearchText
+		{
+			get { return _searchText; }
+			set
+			{
+				if (Set(() => SearchText, ref _searchText, value) && CompanyList != null)
+				{
+					OnSelectedCompanyTypeChanged();
+				}
+			}
+		}
+
+		public bool IsFullTextSearch
+		{
+			get { return _isFullTextSearch; }
+			set { Set(() => IsFullTextSearch, ref _isFullTextSearch, value); }
+		}
+
+		public string SelectedCompanyType
+		{
+			get { return _selectedCompanyType; }
+			set
+			{
+				if (Set(() => SelectedCompanyType, ref _selectedCompanyType, value) && CompanyList != null)
+				{
+					OnSelectedCompanyTypeChanged();
+				}
+			}
+		}
+
+		public string CountryId
+		{
+			get { return _countryId; }
+			set
+			{
+				if (Set(() => CountryId, ref _countryId, value) && CompanyList != null)
+				{
+					OnSelectedCompanyTypeChanged();
+				}
+			}
+		}
+
+		public List<Lookup> CompanyTypeList
+		{
+			get { return _companyTypeList; }
+			set { Set(() => CompanyTypeList, ref _companyTypeList, value); }
+		}
+
+		public List<Lookup> Countries
+		{
+			get { return _countries; }
+			set { Set(() => Countries, ref _countries, value); }
+		}
+
+		public RelatedCompanyLookupPreviewModel CompanyList
+		{
+			get { return _companyList; }
+			set { Set(() => CompanyList, ref _companyList, value); }
+		}
+
+		public CompanyMappingViewModel MappedCompanyList
+		{
+			get { return _mappedCompanyList; }
+			set { Set(() => MappedCompanyList, ref _mappedCompanyList, value); }
+		}
 	}
 }

@@ -106,6 +106,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.RelatedComp
             return IsNotECGThenAllowMapping(data);
         }
 
+        /// <summary>
+        /// Dropped lookup rows are mapped as new children.
+        /// </summary>
+        public void Drop(System.Collections.Generic.IEnumerable<IDragData> data)
+        {
+            MapSelectedItems(data);
+        }
+
         #endregion
         public override void SelectedItemsChanged(System.Collections.ObjectModel.ObservableCollection<RelatedCompanyMappingWrapper> selectedItems)
         {
@@ -145,6 +153,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.RelatedComp
                 _selectedMappingCompany = value;
                 RaisePropertyChanged(() => SelectedMappingCompany);
             }
+        }
+
+        public List<RelatedCompanyResponse> AllRelatedcompanies
+        {
+            get { return _allRelatedCompanies; }
+            set { Set(() => AllRelatedcompanies, ref _allRelatedCompanies, value); }
         }
     }
 }

@@ -137,6 +137,22 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.RelatedComp
             TransferMapping(categories);
         }
         #endregion
+        #region IDropTarget Members
+
+        /// <summary>
+        /// Only rows mapped in this session can go back; the company's existing children stay.
+        /// </summary>
+        public bool CanDrop(IEnumerable<IDragData> data)
+        {
+            return data != null && data.OfType<RelatedCompanyMappingWrapper>().All(x => !x.IsPreMapped);
+        }
+
+        public void Drop(IEnumerable<IDragData> data)
+        {
+            MapSelectedItems(data);
+        }
+
+        #endregion
         #region Actions
         public Action OnSelectedItemChange;
 

@@ -15,6 +15,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.RelatedComp
         private bool _isSelected;
         private bool _isPreMapped;
 
+        public RelatedCompanyMappingWrapper(RelatedCompanyResponse entity, INavigationContext navigationContext)
+            : base(entity, navigationContext)
+        {
+        }
+
         /// <summary>
         /// Drag data shows the company name while the row is being dragged.
         /// </summary>
