@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.Serialization;
-using EvraTo.DataServices.Shared.Enumerations.Vessel;
 
 namespace EvraTo.Contracts.DtoClasses
 {
@@ -18,11 +17,11 @@ namespace EvraTo.Contracts.DtoClasses
         [DataMember]
         public string VlkIdType { get; set; }
         [DataMember]
-        public string Company { get; set; }
+        public VesselDryDockIwsdetailTypes.Company Company { get; set; }
         [DataMember]
-        public string Port { get; set; }
+        public VesselDryDockIwsdetailTypes.Port Port { get; set; }
         [DataMember]
-        public VesselAttributeLookup VesselAttributeLookup { get; set; }
+        public VesselDryDockIwsdetailTypes.VesselAttributeLookup VesselAttributeLookup { get; set; }
         [DataMember]
         public string VesId { get; set; }
         [DataMember]

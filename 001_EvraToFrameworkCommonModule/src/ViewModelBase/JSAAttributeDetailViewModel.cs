@@ -12,6 +12,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #region **Private Variable**
         private bool _hasValidations;
         public Action<JSAAttributeDetailViewModel> OnPermitDeleted;
+        public Func<JSAAttributeDetailViewModel, bool> IsDuplicateTypeExist;
         private DateTime? _proposedStartDate; 
         private bool _editmode;
         private DateTime? _estimatedEndDate;
@@ -357,12 +358,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #region **Commands**
 
-        private RelayCommand _deletePermitCommand;
+        private RelayCommand<bool?> _deletePermitCommand;
         
-        public RelayCommand DeletePermitCommand
+        public RelayCommand<bool?> DeletePermitCommand
         {
             // The command is created lazily on first read and then cached until Cleanup.
-            get { return _deletePermitCommand ?? (_deletePermitCommand = new RelayCommand(DeletePermit)); }
+            get { return _deletePermitCommand ?? (_deletePermitCommand = new RelayCommand<bool?>(DeletePermit)); }
         }
         #endregion
 
@@ -673,6 +674,78 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _canEditValidityFromDateTime = value;
                 RaisePropertyChanged(() => CanEditValidityFromDateTime);
+            }
+        }
+
+        public DateTime? PermitRequestDate
+        {
+            get { return _permitRequestDate; }
+            set
+            {
+                if (Set(() => PermitRequestDate, ref _permitRequestDate, value))
+                {
+                    UpdatePermitRequestDateTime();
+                }
+            }
+        }
+
+        public DateTime? PermitRequestTime
+        {
+            get { return _permitRequestTime; }
+            set
+            {
+                if (Set(() => PermitRequestTime, ref _permitRequestTime, value))
+                {
+                    UpdatePermitRequestDateTime();
+                }
+            }
+        }
+
+        public DateTime? ValidityFromDate
+        {
+            get { return _validityFromDate; }
+            set
+            {
+                if (Set(() => ValidityFromDate, ref _validityFromDate, value))
+                {
+                    UpdateValidityFromDateTime();
+                }
+            }
+        }
+
+        public DateTime? ValidityFromTime
+        {
+            get { return _validityFromTime; }
+            set
+            {
+                if (Set(() => ValidityFromTime, ref _validityFromTime, value))
+                {
+                    UpdateValidityFromDateTime();
+                }
+            }
+        }
+
+        public DateTime? ValidityToDate
+        {
+            get { return _validityToDate; }
+            set
+            {
+                if (Set(() => ValidityToDate, ref _validityToDate, value))
+                {
+                    UpdateValidityToDateTime();
+                }
+            }
+        }
+
+        public DateTime? ValidityToTime
+        {
+            get { return _validityToTime; }
+            set
+            {
+                if (Set(() => ValidityToTime, ref _validityToTime, value))
+                {
+                    UpdateValidityToDateTime();
+                }
             }
         }
     }

@@ -17,5 +17,13 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         public decimal? DistanceFromNearestLand { get; set; }
         [DataMember]
         public bool? IsIncinerated { get; set; }
+        [DataMember]
+        public string EgdId { get; set; }
+        [DataMember]
+        public string EntId { get; set; }
+        [DataMember]
+        public string CategoryDescription { get; set; }
+        [DataMember]
+        public string BerthName { get; set; }
     }
 }

@@ -8,7 +8,7 @@ namespace EvraTo.Contracts.DtoClasses.VesselCrewTabDetailTypes
     public class VesselCrewTabDetail
     {
         [DataMember]
-        public string VesselCharacteristic { get; set; }
+        public VesselCharacteristic VesselCharacteristic { get; set; }
         [DataMember]
         public DateTime? VesselCheifEngineerReliefDueDate { get; set; }
         [DataMember]

@@ -34,7 +34,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
         private FileSizeUnits _fileSizeUnit = FileSizeUnits.Byte;
         private string _convertedFileSizeDisplay;
         private bool _isVisible;
-        private List<Framework.Common.Model.DocumentManager.DocumentManagerRoleMappingDetail> _mappedRoles;
+        private List<Framework.Common.Model.Marine.VoyageReporting.DocumentManagerRoleMappingDetail> _mappedRoles;
         private bool _loggedInUserHasFolderSecurity;
         private List<string> _searchedContent;
         private string _searchedContentToDisplay;
@@ -799,7 +799,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
         /// <summary>
         /// Gets or sets the mapped roles of the document folder.
         /// </summary>
-        public List<Framework.Common.Model.DocumentManager.DocumentManagerRoleMappingDetail> MappedRoles
+        public List<Framework.Common.Model.Marine.VoyageReporting.DocumentManagerRoleMappingDetail> MappedRoles
         {
             get
             {
