@@ -58,5 +58,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
             base.Cleanup();
         }
+
+        public double? VesselAge
+        {
+            get { return _vesselAge; }
+            set { Set(() => VesselAge, ref _vesselAge, value); }
+        }
     }
 }

@@ -537,5 +537,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => DrillAndCampaignLandingType);
             }
         }
+
+        public EvraTo.Framework.Common.Model.KPI BorderColor
+        {
+            get { return _borderColor; }
+            set { Set(() => BorderColor, ref _borderColor, value); }
+        }
     }
 }

@@ -762,5 +762,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         }
 
+        public bool IsCategoryDeactivated
+        {
+            get { return _isCategoryDeactivated; }
+            set { Set(() => IsCategoryDeactivated, ref _isCategoryDeactivated, value); }
+        }
+
+        public bool IsDeactivatedByOffice
+        {
+            get { return _isDeactivatedByOffice; }
+            set { Set(() => IsDeactivatedByOffice, ref _isDeactivatedByOffice, value); }
+        }
     }
 }

@@ -396,5 +396,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         string _searchKeywords;
         SpecialisedObservableCollection<string> _menuPathList;
+
+        public string SearchKeywords
+        {
+            get { return _searchKeywords; }
+            set { Set(() => SearchKeywords, ref _searchKeywords, value); }
+        }
     }
 }

@@ -697,5 +697,53 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => ReceivingDetailsEnabled);
             }
         }
+
+        public bool IsCallOutVisible
+        {
+            get { return _isCallOutVisible; }
+            set { Set(() => IsCallOutVisible, ref _isCallOutVisible, value); }
+        }
+
+        public bool IsComponent
+        {
+            get { return _isComponent; }
+            set { Set(() => IsComponent, ref _isComponent, value); }
+        }
+
+        public bool IsDamagedGoodSource
+        {
+            get { return _isDamagedGoodSource; }
+            set { Set(() => IsDamagedGoodSource, ref _isDamagedGoodSource, value); }
+        }
+
+        public bool IsIncorrectItemSource
+        {
+            get { return _isIncorrectItemSource; }
+            set { Set(() => IsIncorrectItemSource, ref _isIncorrectItemSource, value); }
+        }
+
+        public bool IsInventory
+        {
+            get { return _isInventory; }
+            set { Set(() => IsInventory, ref _isInventory, value); }
+        }
+
+        public bool IsNavigatetoViewSpare
+        {
+            get { return _isNavigatetoViewSpare; }
+            set { Set(() => IsNavigatetoViewSpare, ref _isNavigatetoViewSpare, value); }
+        }
+
+        public bool IsNewLandingItemSource
+        {
+            get { return _isNewLandingItemSource; }
+            set { Set(() => IsNewLandingItemSource, ref _isNewLandingItemSource, value); }
+        }
+
+        public bool IsSpareSource
+        {
+            get { return _isSpareSource; }
+            set { Set(() => IsSpareSource, ref _isSpareSource, value); }
+        }
     }
 }

@@ -406,5 +406,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => VesselName);
             }
         }
+
+        public KPI ManageActionColor
+        {
+            get { return _manageActionColor; }
+            set { Set(() => ManageActionColor, ref _manageActionColor, value); }
+        }
     }
 }

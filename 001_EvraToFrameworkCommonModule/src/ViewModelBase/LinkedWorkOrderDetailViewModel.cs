@@ -1358,5 +1358,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => IsFinalDelete);
             }
         }
+
+        public MappedJsaCalloutViewModel MappedJsa
+        {
+            get { return _mappedJsa; }
+            set { Set(() => MappedJsa, ref _mappedJsa, value); }
+        }
     }
 }

@@ -2741,5 +2741,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public string IdldoMecp
+        {
+            get { return Entity != null ? Entity.IdldoMecp : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.IdldoMecp, value))
+                    {
+                        Entity.IdldoMecp = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => IdldoMecp);
+                }
+            }
+        }
     }
 }

@@ -273,5 +273,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public KPI StatusColor
+        {
+            get { return _statusColor; }
+            set { Set(() => StatusColor, ref _statusColor, value); }
+        }
     }
 }

@@ -322,5 +322,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => CanUserUpdateDetails);
             }
         }
+
+        public bool IsVccShortCodeDuplicate
+        {
+            get { return _isVccShortCodeDuplicate; }
+            set { Set(() => IsVccShortCodeDuplicate, ref _isVccShortCodeDuplicate, value); }
+        }
     }
 }

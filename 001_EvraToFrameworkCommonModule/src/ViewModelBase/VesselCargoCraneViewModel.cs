@@ -415,5 +415,56 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public string Designer
+        {
+            get { return Entity != null ? Entity.Designer : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.Designer, value))
+                    {
+                        Entity.Designer = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => Designer);
+                }
+            }
+        }
+
+        public string EdtId
+        {
+            get { return Entity != null ? Entity.EdtId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.EdtId, value))
+                    {
+                        Entity.EdtId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => EdtId);
+                }
+            }
+        }
+
+        public string PptId
+        {
+            get { return Entity != null ? Entity.PptId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PptId, value))
+                    {
+                        Entity.PptId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => PptId);
+                }
+            }
+        }
     }
 }

@@ -202,5 +202,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         #endregion Private Methods
         partial void OnTransactionTypeChanged();
+
+        public EvraTo.Framework.Common.Module.ViewModel.Lookups.ChartDetailAccountLookupControlViewModel AccountLookup
+        {
+            get { return _accountLookup; }
+            set { Set(() => AccountLookup, ref _accountLookup, value); }
+        }
+
+        public string ChartAccIdAndDescription
+        {
+            get { return _chartAccIdAndDescription; }
+            set { Set(() => ChartAccIdAndDescription, ref _chartAccIdAndDescription, value); }
+        }
+
+        public bool IsTransactionTypeDuplicate
+        {
+            get { return _isTransactionTypeDuplicate; }
+            set { Set(() => IsTransactionTypeDuplicate, ref _isTransactionTypeDuplicate, value); }
+        }
+
+        public string SelectedTransactionAccountTypeId
+        {
+            get { return _selectedTransactionAccountTypeId; }
+            set { Set(() => SelectedTransactionAccountTypeId, ref _selectedTransactionAccountTypeId, value); }
+        }
+
+        public string SelectedTransactionTypeId
+        {
+            get { return _selectedTransactionTypeId; }
+            set { Set(() => SelectedTransactionTypeId, ref _selectedTransactionTypeId, value); }
+        }
     }
 }

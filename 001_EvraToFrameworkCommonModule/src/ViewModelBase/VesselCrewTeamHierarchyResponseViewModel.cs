@@ -164,5 +164,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public SpecialisedObservableCollection<ITreeNode<VesselCrewTeamHierarchyResponseViewModel>> ChildDetails
+        {
+            get { return _childDetails; }
+            set { Set(() => ChildDetails, ref _childDetails, value); }
+        }
     }
 }

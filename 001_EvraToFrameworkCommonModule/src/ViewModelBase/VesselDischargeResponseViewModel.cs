@@ -879,5 +879,133 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => ActivationDescription);
             }
         }
+
+        public EnvironmentLandingPageDetails CO2
+        {
+            get { return _co2; }
+            set { Set(() => CO2, ref _co2, value); }
+        }
+
+        public EnvironmentLandingPageDetails EEOICons
+        {
+            get { return _eeoiCons; }
+            set { Set(() => EEOICons, ref _eeoiCons, value); }
+        }
+
+        public List<SEEMPDetailResponseViewModel> LatestSeempDetails
+        {
+            get { return _latestseempDetails; }
+            set { Set(() => LatestSeempDetails, ref _latestseempDetails, value); }
+        }
+
+        public EnvironmentLandingPageDetails NOx
+        {
+            get { return _nox; }
+            set { Set(() => NOx, ref _nox, value); }
+        }
+
+        public EnvironmentLandingPageDetails ODSAnnexII
+        {
+            get { return _odsAnnexII; }
+            set { Set(() => ODSAnnexII, ref _odsAnnexII, value); }
+        }
+
+        public EnvironmentLandingPageDetails ODSAnnexIII
+        {
+            get { return _odsAnnexIII; }
+            set { Set(() => ODSAnnexIII, ref _odsAnnexIII, value); }
+        }
+
+        public EnvironmentLandingPageDetails ORBPartA
+        {
+            get { return _orbPartA; }
+            set { Set(() => ORBPartA, ref _orbPartA, value); }
+        }
+
+        public EnvironmentLandingPageDetails ORBPartB
+        {
+            get { return _orbPartB; }
+            set { Set(() => ORBPartB, ref _orbPartB, value); }
+        }
+
+        public EnvironmentLandingPageDetails PM
+        {
+            get { return _pm; }
+            set { Set(() => PM, ref _pm, value); }
+        }
+
+        public EnvironmentLandingPageDetails SOx
+        {
+            get { return _sox; }
+            set { Set(() => SOx, ref _sox, value); }
+        }
+
+        public int AdvancedNotificationCount
+        {
+            get { return Entity != null ? Entity.AdvancedNotificationCount : default(int); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.AdvancedNotificationCount, value))
+                    {
+                        Entity.AdvancedNotificationCount = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => AdvancedNotificationCount);
+                }
+            }
+        }
+
+        public int InadequaciesCount
+        {
+            get { return Entity != null ? Entity.InadequaciesCount : default(int); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.InadequaciesCount, value))
+                    {
+                        Entity.InadequaciesCount = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => InadequaciesCount);
+                }
+            }
+        }
+
+        public string VesselId
+        {
+            get { return Entity != null ? Entity.VesselId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.VesselId, value))
+                    {
+                        Entity.VesselId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => VesselId);
+                }
+            }
+        }
+
+        public string VesselName
+        {
+            get { return Entity != null ? Entity.VesselName : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.VesselName, value))
+                    {
+                        Entity.VesselName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => VesselName);
+                }
+            }
+        }
     }
 }

@@ -554,5 +554,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => HasChildRatings);
             }
         }
+
+        public List<InspectionTemplateScaleDetail> GeneralScales
+        {
+            get { return _generalScales; }
+            set { Set(() => GeneralScales, ref _generalScales, value); }
+        }
+
+        public string ReportGrade
+        {
+            get { return _reportGrade; }
+            set { Set(() => ReportGrade, ref _reportGrade, value); }
+        }
     }
 }

@@ -205,5 +205,28 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public List<decimal> SupplierUnitCosts
+        {
+            get { return _supplierUnitCosts; }
+            set { Set(() => SupplierUnitCosts, ref _supplierUnitCosts, value); }
+        }
+
+        public bool IsBelvitoCatalogItemMapped
+        {
+            get { return Entity != null ? Entity.IsBelvitoCatalogItemMapped : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.IsBelvitoCatalogItemMapped, value))
+                    {
+                        Entity.IsBelvitoCatalogItemMapped = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => IsBelvitoCatalogItemMapped);
+                }
+            }
+        }
     }
 }

@@ -580,5 +580,71 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public CompanyEntityDetailsViewModel BeneficiaryOwnerDetail
+        {
+            get { return _beneficiaryOwnerDetail; }
+            set { Set(() => BeneficiaryOwnerDetail, ref _beneficiaryOwnerDetail, value); }
+        }
+
+        public CompanyEntityDetailsViewModel EffectiveGroupClientDetail
+        {
+            get { return _effectiveGroupClientDetail; }
+            set { Set(() => EffectiveGroupClientDetail, ref _effectiveGroupClientDetail, value); }
+        }
+
+        public bool FundingAvailable
+        {
+            get { return _fundingAvailable; }
+            set { Set(() => FundingAvailable, ref _fundingAvailable, value); }
+        }
+
+        public bool FundingAvailableNo
+        {
+            get { return _fundingAvailableNo; }
+            set { Set(() => FundingAvailableNo, ref _fundingAvailableNo, value); }
+        }
+
+        public bool FundingAvailableYes
+        {
+            get { return _fundingAvailableYes; }
+            set { Set(() => FundingAvailableYes, ref _fundingAvailableYes, value); }
+        }
+
+        public bool IsShowCrewCellMaintainer
+        {
+            get { return _isShowCrewCellMaintainer; }
+            set { Set(() => IsShowCrewCellMaintainer, ref _isShowCrewCellMaintainer, value); }
+        }
+
+        public CompanyEntityDetailsViewModel OwnerDetail
+        {
+            get { return _ownerDetail; }
+            set { Set(() => OwnerDetail, ref _ownerDetail, value); }
+        }
+
+        public CompanyEntityDetailsViewModel RegisteredOwnerDetail
+        {
+            get { return _registeredOwnerDetail; }
+            set { Set(() => RegisteredOwnerDetail, ref _registeredOwnerDetail, value); }
+        }
+
+        public bool ShowEffectiveGroupClient
+        {
+            get { return _showEffectiveGroupClient; }
+            set { Set(() => ShowEffectiveGroupClient, ref _showEffectiveGroupClient, value); }
+        }
+
+        public SpecialisedObservableCollection<VesselResponsibilityServiceDetailViewModel> VesselResponsibilities
+        {
+            get { return _vesselResponsibilities; }
+            set { Set(() => VesselResponsibilities, ref _vesselResponsibilities, value); }
+        }
+
+        public SpecialisedObservableCollection<VesselOfficeServiceDetailViewModel> VesselServices
+        {
+            get { return _vesselServices; }
+            set { Set(() => VesselServices, ref _vesselServices, value); }
+        }
     }
 }

@@ -480,5 +480,28 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => EstimatedManagementEndDate);
             }
         }
+
+        public bool IsValidateValidTodate
+        {
+            get { return _isValidateValidToDate; }
+            set { Set(() => IsValidateValidTodate, ref _isValidateValidToDate, value); }
+        }
+
+        public string ServiceCompany
+        {
+            get { return Entity != null ? Entity.ServiceCompany : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ServiceCompany, value))
+                    {
+                        Entity.ServiceCompany = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => ServiceCompany);
+                }
+            }
+        }
     }
 }

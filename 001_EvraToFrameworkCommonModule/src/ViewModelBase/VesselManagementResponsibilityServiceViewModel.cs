@@ -662,5 +662,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public UserSearchResponse ResponsibleUser
+        {
+            get { return Entity != null ? Entity.ResponsibleUser : default(UserSearchResponse); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ResponsibleUser, value))
+                    {
+                        Entity.ResponsibleUser = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => ResponsibleUser);
+                }
+            }
+        }
     }
 }

@@ -472,5 +472,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public bool IsImoDuplicate
+        {
+            get { return _isImoDuplicate; }
+            set { Set(() => IsImoDuplicate, ref _isImoDuplicate, value); }
+        }
     }
 }

@@ -689,5 +689,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public string PosId
+        {
+            get { return _posid; }
+            set { Set(() => PosId, ref _posid, value); }
+        }
     }
 }

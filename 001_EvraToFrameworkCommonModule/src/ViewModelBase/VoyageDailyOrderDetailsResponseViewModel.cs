@@ -238,5 +238,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => Columns);
             }
         }
+
+        public List<VoyageDailyOrderFuelConsResponseViewModel> FuelConsumptionList
+        {
+            get { return _fuelConsumptionList; }
+            set { Set(() => FuelConsumptionList, ref _fuelConsumptionList, value); }
+        }
     }
 }

@@ -3192,5 +3192,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public List<PosseapassageDetails> SeaPassages
+        {
+            get { return _seaPassages; }
+            set { Set(() => SeaPassages, ref _seaPassages, value); }
+        }
   }
 }

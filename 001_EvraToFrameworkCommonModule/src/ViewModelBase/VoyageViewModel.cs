@@ -434,5 +434,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         #endregion
+
+        public Lookup SelectedStartUTC
+        {
+            get { return _selectedStartUTC; }
+            set { Set(() => SelectedStartUTC, ref _selectedStartUTC, value); }
+        }
     }
 }

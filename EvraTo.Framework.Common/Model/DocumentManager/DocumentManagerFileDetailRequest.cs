@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.Model.DocumentManager
     public class DocumentManagerFileDetailRequest
     {
         [DataMember]
-        public List<object> FileTags { get; set; }
+        public List<DocManCloudFileTagRequest> FileTags { get; set; }
         [DataMember]
         public string DmfId { get; set; }
         [DataMember]

@@ -292,5 +292,29 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonLinkJobMaintainer
         #endregion
 
         #endregion
+
+        public SpecialisedObservableCollection<MaintenanceAttributeLookup> JobIntervalTypes
+        {
+            get { return _jobIntervalTypes; }
+            set { Set(() => JobIntervalTypes, ref _jobIntervalTypes, value); }
+        }
+
+        public SpecialisedObservableCollection<Lookup> JobTypes
+        {
+            get { return _jobTypes; }
+            set { Set(() => JobTypes, ref _jobTypes, value); }
+        }
+
+        public JobLinksMaintainerScrollCollectionViewModel JobsMaintainerData
+        {
+            get { return _jobsMaintainerData; }
+            set { Set(() => JobsMaintainerData, ref _jobsMaintainerData, value); }
+        }
+
+        public ComponentCategoryTreeResponseViewModel SelectedCategoryComponent
+        {
+            get { return _selectedCategoryComponent; }
+            set { Set(() => SelectedCategoryComponent, ref _selectedCategoryComponent, value); }
+        }
     }
 }

@@ -699,5 +699,23 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMapSpare
                 RaisePropertyChanged(() => PartTypeList);
             }
         }
+
+        public bool IsMappedComponentVisible
+        {
+            get { return _isMappedComponentVisible; }
+            set { Set(() => IsMappedComponentVisible, ref _isMappedComponentVisible, value); }
+        }
+
+        public OrderLineParameters Parameters
+        {
+            get { return _parameters; }
+            set { Set(() => Parameters, ref _parameters, value); }
+        }
+
+        public VesselInventoryViewModel PartDetails
+        {
+            get { return _partDetails; }
+            set { Set(() => PartDetails, ref _partDetails, value); }
+        }
     }
 }

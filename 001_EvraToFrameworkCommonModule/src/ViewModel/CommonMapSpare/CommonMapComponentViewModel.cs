@@ -471,5 +471,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMapSpare
                 RaisePropertyChanged(() => IsJobDetails);
             }
         }
+
+        public CommonComponentDetailsScrollCollectionViewModel ComponentDetailList
+        {
+            get { return _componentDetailList; }
+            set { Set(() => ComponentDetailList, ref _componentDetailList, value); }
+        }
     }
 }

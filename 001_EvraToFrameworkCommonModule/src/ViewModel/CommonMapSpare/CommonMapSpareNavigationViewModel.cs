@@ -502,5 +502,29 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMapSpare
                 RaisePropertyChanged(() => NewPartDetails);
             }
         }
+
+        public BaseViewModel Context
+        {
+            get { return _context; }
+            set { Set(() => Context, ref _context, value); }
+        }
+
+        public bool IsAddNewPart
+        {
+            get { return _isAddNewPart; }
+            set { Set(() => IsAddNewPart, ref _isAddNewPart, value); }
+        }
+
+        public CommonMapSpareViewModel SearchView
+        {
+            get { return _searchView; }
+            set { Set(() => SearchView, ref _searchView, value); }
+        }
+
+        public CommonFindSpareDetailsViewModel SpareDetailsView
+        {
+            get { return _spareDetailsView; }
+            set { Set(() => SpareDetailsView, ref _spareDetailsView, value); }
+        }
     }
 }

@@ -70,5 +70,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonModuleNavigation
                 RaisePropertyChanged(() => NavigationType);
             }
         }
+
+        public string WPFModuleName
+        {
+            get { return _wpfModuleName; }
+            set { Set(() => WPFModuleName, ref _wpfModuleName, value); }
+        }
+
+        public string WPFViewName
+        {
+            get { return _wpfViewName; }
+            set { Set(() => WPFViewName, ref _wpfViewName, value); }
+        }
     }
 }

@@ -1319,5 +1319,22 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSOrders
         partial void OnOperationImpactNameChanged();
         partial void OnOperationImpactDescChanging(ref string value);
         partial void OnOperationImpactDescChanged();
+
+        public bool IsBelvitoCatalogItemMapped
+        {
+            get { return Entity != null ? Entity.IsBelvitoCatalogItemMapped : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.IsBelvitoCatalogItemMapped, value))
+                    {
+                        Entity.IsBelvitoCatalogItemMapped = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => IsBelvitoCatalogItemMapped);
+                }
+            }
+        }
     }
 }

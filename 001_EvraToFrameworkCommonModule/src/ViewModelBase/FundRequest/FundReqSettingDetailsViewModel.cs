@@ -321,5 +321,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
                 RaisePropertyChanged(() => AccountCodeCurrencyType);
             }
         }
+
+        public string ExtraInfo
+        {
+            get { return Entity != null ? Entity.ExtraInfo : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ExtraInfo, value))
+                    {
+                        Entity.ExtraInfo = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => ExtraInfo);
+                }
+            }
+        }
 	}
 }

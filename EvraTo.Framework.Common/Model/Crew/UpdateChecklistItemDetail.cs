@@ -1,0 +1,16 @@
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.Crew
+{
+    [DataContract]
+    public class UpdateChecklistItemDetail
+    {
+        [DataMember]
+        public string SubTypeId { get; set; }
+        [DataMember]
+        public List<string> CrewIds { get; set; }
+        [DataMember]
+        public bool IsVesselInShipMoney { get; set; }
+    }
+}
