@@ -52,6 +52,7 @@ using EvraTo.Framework.Common.Module.ViewModel.Spares;
 using EvraTo.Framework.Common.Module.ViewModel.SearchLocation;
 using EvraTo.Framework.Common.Module.View.PlannedMaintenance;
 using EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance;
+using EvraTo.Framework.Common.Module.ViewModel.Risk_Assessment;
 using EvraTo.Framework.Common.Module.View.PlannedMaintenance.MapRA;
 using EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance.MapRA;
 using EvraTo.Framework.Common.Module.View.Replication;

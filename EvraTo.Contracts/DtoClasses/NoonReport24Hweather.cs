@@ -10,5 +10,9 @@ namespace EvraTo.Contracts.DtoClasses
         public DateTime? PhwRecordedAt { get; set; }
         [DataMember]
         public decimal? PhwWindSpeed { get; set; }
+        [DataMember]
+        public string PhwWindDir { get; set; }
+        [DataMember]
+        public string PhwWindForce { get; set; }
     }
 }

@@ -82,5 +82,11 @@ namespace EvraTo.Contracts.DtoClasses
         public string IdldoMecp { get; set; }
         [DataMember]
         public string SpaSecurity { get; set; }
+        [DataMember]
+        public bool IsNoon { get; set; }
+        [DataMember]
+        public string PlkIdRouteChangeReason { get; set; }
+        [DataMember]
+        public string SpaComment { get; set; }
     }
 }

@@ -28,5 +28,9 @@ namespace EvraTo.Contracts.DtoClasses
         public VoyageTypes.Port Port { get; set; }
         [DataMember]
         public VoyageTypes.Port1 Port1 { get; set; }
+        [DataMember]
+        public string Code { get; set; }
+        [DataMember]
+        public string StartPort { get; set; }
     }
 }

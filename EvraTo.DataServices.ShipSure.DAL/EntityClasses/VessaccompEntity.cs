@@ -19,5 +19,6 @@ namespace EvraTo.DataServices.ShipSure.DAL.EntityClasses
         public DateTime? VccWinterBudgetStart { get; set; }
         public DateTime? VccWinterSeasonEnd { get; set; }
         public DateTime? VccWinterSeasonStart { get; set; }
+        public string VccShortCode { get; set; }
     }
 }

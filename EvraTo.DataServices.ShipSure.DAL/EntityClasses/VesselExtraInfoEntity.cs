@@ -68,5 +68,6 @@ namespace EvraTo.DataServices.ShipSure.DAL.EntityClasses
         public decimal? VesStstankerValue { get; set; }
         public string CompanyId { get; set; }
         public string Vessel { get; set; }
+        public string LmrId { get; set; }
     }
 }

@@ -683,5 +683,68 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        private LandingPageDetails _approvedCoc;
+        public LandingPageDetails ApprovedCoc
+        {
+            get { return _approvedCoc; }
+            set { Set(() => ApprovedCoc, ref _approvedCoc, value); }
+        }
+
+        private LandingPageDetails _closedDefect;
+        public LandingPageDetails ClosedDefect
+        {
+            get { return _closedDefect; }
+            set { Set(() => ClosedDefect, ref _closedDefect, value); }
+        }
+
+        private LandingPageDetails _defectRescheduled;
+        public LandingPageDetails DefectRescheduled
+        {
+            get { return _defectRescheduled; }
+            set { Set(() => DefectRescheduled, ref _defectRescheduled, value); }
+        }
+
+        private LandingPageDetails _due;
+        public LandingPageDetails Due
+        {
+            get { return _due; }
+            set { Set(() => Due, ref _due, value); }
+        }
+
+        private LandingPageDetails _offHireRequired;
+        public LandingPageDetails OffHireRequired
+        {
+            get { return _offHireRequired; }
+            set { Set(() => OffHireRequired, ref _offHireRequired, value); }
+        }
+
+        private LandingPageDetails _openDefect;
+        public LandingPageDetails OpenDefect
+        {
+            get { return _openDefect; }
+            set { Set(() => OpenDefect, ref _openDefect, value); }
+        }
+
+        private LandingPageDetails _order;
+        public LandingPageDetails Order
+        {
+            get { return _order; }
+            set { Set(() => Order, ref _order, value); }
+        }
+
+        private LandingPageDetails _overdue;
+        public LandingPageDetails Overdue
+        {
+            get { return _overdue; }
+            set { Set(() => Overdue, ref _overdue, value); }
+        }
+
+        private LandingPageDetails _pendingCoc;
+        public LandingPageDetails PendingCoc
+        {
+            get { return _pendingCoc; }
+            set { Set(() => PendingCoc, ref _pendingCoc, value); }
+        }
     }
 }

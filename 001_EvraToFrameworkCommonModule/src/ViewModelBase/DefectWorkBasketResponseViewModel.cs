@@ -1367,5 +1367,73 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public string CountryCode
+        {
+            get { return Entity != null ? Entity.CountryCode : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CountryCode, value))
+                    {
+                        Entity.CountryCode = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => CountryCode);
+                }
+            }
+        }
+
+        public string DalIdFlagStatus
+        {
+            get { return Entity != null ? Entity.DalIdFlagStatus : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.DalIdFlagStatus, value))
+                    {
+                        Entity.DalIdFlagStatus = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => DalIdFlagStatus);
+                }
+            }
+        }
+
+        public string MaxRiskFactorRatId
+        {
+            get { return Entity != null ? Entity.MaxRiskFactorRatId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.MaxRiskFactorRatId, value))
+                    {
+                        Entity.MaxRiskFactorRatId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => MaxRiskFactorRatId);
+                }
+            }
+        }
+
+        public string PortName
+        {
+            get { return Entity != null ? Entity.PortName : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PortName, value))
+                    {
+                        Entity.PortName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => PortName);
+                }
+            }
+        }
     }
 }

@@ -543,5 +543,26 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _borderColor; }
             set { Set(() => BorderColor, ref _borderColor, value); }
         }
+
+        private ViewModel.Data.LandingPageDetails _dueCountDetail;
+        public ViewModel.Data.LandingPageDetails DueCountDetail
+        {
+            get { return _dueCountDetail; }
+            set { Set(() => DueCountDetail, ref _dueCountDetail, value); }
+        }
+
+        private ViewModel.Data.LandingPageDetails _overDueCountDetail;
+        public ViewModel.Data.LandingPageDetails OverDueCountDetail
+        {
+            get { return _overDueCountDetail; }
+            set { Set(() => OverDueCountDetail, ref _overDueCountDetail, value); }
+        }
+
+        private ViewModel.Data.LandingPageDetails _selectedCountDetail;
+        public ViewModel.Data.LandingPageDetails SelectedCountDetail
+        {
+            get { return _selectedCountDetail; }
+            set { Set(() => SelectedCountDetail, ref _selectedCountDetail, value); }
+        }
     }
 }

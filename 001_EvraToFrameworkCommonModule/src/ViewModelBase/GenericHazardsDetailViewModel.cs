@@ -1036,5 +1036,29 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        private OperationalManualsCollectionViewModel _selectedOperationalManuals;
+        public OperationalManualsCollectionViewModel SelectedOperationalManuals
+        {
+            get { return _selectedOperationalManuals; }
+            set { Set(() => SelectedOperationalManuals, ref _selectedOperationalManuals, value); }
+        }
+
+        public bool IsOfficeTemplate
+        {
+            get { return Entity != null ? Entity.IsOfficeTemplate : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.IsOfficeTemplate, value))
+                    {
+                        Entity.IsOfficeTemplate = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => IsOfficeTemplate);
+                }
+            }
+        }
     }
 }

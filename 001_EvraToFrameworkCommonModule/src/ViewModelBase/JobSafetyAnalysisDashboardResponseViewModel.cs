@@ -524,5 +524,61 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => RiskDivision);
             }
         }
+
+        private LandingPageDetails _closed;
+        public LandingPageDetails Closed
+        {
+            get { return _closed; }
+            set { Set(() => Closed, ref _closed, value); }
+        }
+
+        private LandingPageDetails _closureOverdue;
+        public LandingPageDetails ClosureOverdue
+        {
+            get { return _closureOverdue; }
+            set { Set(() => ClosureOverdue, ref _closureOverdue, value); }
+        }
+
+        private LandingPageDetails _linkedWO;
+        public LandingPageDetails LinkedWO
+        {
+            get { return _linkedWO; }
+            set { Set(() => LinkedWO, ref _linkedWO, value); }
+        }
+
+        private LandingPageDetails _low;
+        public LandingPageDetails Low
+        {
+            get { return _low; }
+            set { Set(() => Low, ref _low, value); }
+        }
+
+        private LandingPageDetails _mediumHigh;
+        public LandingPageDetails MediumHigh
+        {
+            get { return _mediumHigh; }
+            set { Set(() => MediumHigh, ref _mediumHigh, value); }
+        }
+
+        private LandingPageDetails _officeApprovalPending;
+        public LandingPageDetails OfficeApprovalPending
+        {
+            get { return _officeApprovalPending; }
+            set { Set(() => OfficeApprovalPending, ref _officeApprovalPending, value); }
+        }
+
+        private LandingPageDetails _open;
+        public LandingPageDetails Open
+        {
+            get { return _open; }
+            set { Set(() => Open, ref _open, value); }
+        }
+
+        private LandingPageDetails _pendingWO;
+        public LandingPageDetails PendingWO
+        {
+            get { return _pendingWO; }
+            set { Set(() => PendingWO, ref _pendingWO, value); }
+        }
     }
 }

@@ -1006,5 +1006,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => IsCrewReviewerSelected);
             }
         }
+
+        public bool SkipUpdateUserLookup
+        {
+            get { return Entity != null ? Entity.SkipUpdateUserLookup : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.SkipUpdateUserLookup, value))
+                    {
+                        Entity.SkipUpdateUserLookup = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => SkipUpdateUserLookup);
+                }
+            }
+        }
     }
 }

@@ -1000,5 +1000,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => AcknowledgementStatusColor);
             }
         }
+
+        private bool _hasInitialRiskFactor;
+        public bool HasInitialRiskFactor
+        {
+            get { return _hasInitialRiskFactor; }
+            set { Set(() => HasInitialRiskFactor, ref _hasInitialRiskFactor, value); }
+        }
     }
 }

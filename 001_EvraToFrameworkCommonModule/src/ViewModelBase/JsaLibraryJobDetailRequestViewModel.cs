@@ -839,6 +839,36 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         private bool isExpandable;
+
+        public SpecialisedObservableCollection<JSAHazardDetailViewModel> HazardList
+        {
+            get { return _hazardList; }
+            set { Set(() => HazardList, ref _hazardList, value); }
+        }
+
+        public KPI RiskColor
+        {
+            get { return _riskColor; }
+            set { Set(() => RiskColor, ref _riskColor, value); }
+        }
+
+        public string RiskNumber
+        {
+            get { return _riskNumber; }
+            set { Set(() => RiskNumber, ref _riskNumber, value); }
+        }
+
+        public JSAHazardDetailViewModel SelectedHazard
+        {
+            get { return _selectedHazard; }
+            set { Set(() => SelectedHazard, ref _selectedHazard, value); }
+        }
+
+        public double Sum
+        {
+            get { return _sum; }
+            set { Set(() => Sum, ref _sum, value); }
+        }
     }
     #endregion
 
@@ -955,36 +985,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     RaisePropertyChanged(() => WorkActivityName);
                 }
             }
-        }
-
-        public SpecialisedObservableCollection<JSAHazardDetailViewModel> HazardList
-        {
-            get { return _hazardList; }
-            set { Set(() => HazardList, ref _hazardList, value); }
-        }
-
-        public KPI RiskColor
-        {
-            get { return _riskColor; }
-            set { Set(() => RiskColor, ref _riskColor, value); }
-        }
-
-        public string RiskNumber
-        {
-            get { return _riskNumber; }
-            set { Set(() => RiskNumber, ref _riskNumber, value); }
-        }
-
-        public JSAHazardDetailViewModel SelectedHazard
-        {
-            get { return _selectedHazard; }
-            set { Set(() => SelectedHazard, ref _selectedHazard, value); }
-        }
-
-        public double Sum
-        {
-            get { return _sum; }
-            set { Set(() => Sum, ref _sum, value); }
         }
     }
 

@@ -711,5 +711,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => SerialNumberForDocuments);
             }
         }
+
+        public bool IsValidateSerialNumber
+        {
+            get { return Entity != null ? Entity.IsValidateSerialNumber : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.IsValidateSerialNumber, value))
+                    {
+                        Entity.IsValidateSerialNumber = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => IsValidateSerialNumber);
+                }
+            }
+        }
     }
 }

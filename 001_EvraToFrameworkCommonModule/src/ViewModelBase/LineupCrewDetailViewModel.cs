@@ -3809,5 +3809,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => IsCrewRelieverLockVisible);
             }
         }
+
+        public bool IsOnsigner
+        {
+            get { return Entity != null ? Entity.IsOnsigner : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.IsOnsigner, value))
+                    {
+                        Entity.IsOnsigner = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => IsOnsigner);
+                }
+            }
+        }
     }
 }

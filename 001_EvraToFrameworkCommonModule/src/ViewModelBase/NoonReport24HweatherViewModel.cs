@@ -112,5 +112,39 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
             base.Cleanup();
         }
+
+        public string PhwWindDir
+        {
+            get { return Entity != null ? Entity.PhwWindDir : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PhwWindDir, value))
+                    {
+                        Entity.PhwWindDir = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => PhwWindDir);
+                }
+            }
+        }
+
+        public string PhwWindForce
+        {
+            get { return Entity != null ? Entity.PhwWindForce : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PhwWindForce, value))
+                    {
+                        Entity.PhwWindForce = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => PhwWindForce);
+                }
+            }
+        }
     }
 }

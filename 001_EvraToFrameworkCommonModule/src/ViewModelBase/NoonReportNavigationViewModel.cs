@@ -2758,5 +2758,56 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public bool IsNoon
+        {
+            get { return Entity != null ? Entity.IsNoon : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.IsNoon, value))
+                    {
+                        Entity.IsNoon = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => IsNoon);
+                }
+            }
+        }
+
+        public string PlkIdRouteChangeReason
+        {
+            get { return Entity != null ? Entity.PlkIdRouteChangeReason : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PlkIdRouteChangeReason, value))
+                    {
+                        Entity.PlkIdRouteChangeReason = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => PlkIdRouteChangeReason);
+                }
+            }
+        }
+
+        public string SpaComment
+        {
+            get { return Entity != null ? Entity.SpaComment : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.SpaComment, value))
+                    {
+                        Entity.SpaComment = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => SpaComment);
+                }
+            }
+        }
     }
 }

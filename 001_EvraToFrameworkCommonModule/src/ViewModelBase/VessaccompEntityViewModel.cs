@@ -328,5 +328,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _isVccShortCodeDuplicate; }
             set { Set(() => IsVccShortCodeDuplicate, ref _isVccShortCodeDuplicate, value); }
         }
+
+        public string VccShortCode
+        {
+            get { return Entity != null ? Entity.VccShortCode : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.VccShortCode, value))
+                    {
+                        Entity.VccShortCode = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => VccShortCode);
+                }
+            }
+        }
     }
 }

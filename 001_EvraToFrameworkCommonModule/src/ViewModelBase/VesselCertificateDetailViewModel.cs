@@ -367,5 +367,39 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => IsEnabled);
             }
         }
+
+        public string ParentCertificateId
+        {
+            get { return Entity != null ? Entity.ParentCertificateId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ParentCertificateId, value))
+                    {
+                        Entity.ParentCertificateId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => ParentCertificateId);
+                }
+            }
+        }
+
+        public string VesselCertificateId
+        {
+            get { return Entity != null ? Entity.VesselCertificateId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.VesselCertificateId, value))
+                    {
+                        Entity.VesselCertificateId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => VesselCertificateId);
+                }
+            }
+        }
     }
 }

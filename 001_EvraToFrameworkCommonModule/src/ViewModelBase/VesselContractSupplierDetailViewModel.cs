@@ -521,5 +521,114 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        private string _accId;
+        public string AccId
+        {
+            get { return _accId; }
+            set { Set(() => AccId, ref _accId, value); }
+        }
+
+        public string CompanyName
+        {
+            get { return Entity != null ? Entity.CompanyName : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CompanyName, value))
+                    {
+                        Entity.CompanyName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => CompanyName);
+                }
+            }
+        }
+
+        public string ContractLengthPeriod
+        {
+            get { return Entity != null ? Entity.ContractLengthPeriod : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ContractLengthPeriod, value))
+                    {
+                        Entity.ContractLengthPeriod = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => ContractLengthPeriod);
+                }
+            }
+        }
+
+        public string ContractNumber
+        {
+            get { return Entity != null ? Entity.ContractNumber : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ContractNumber, value))
+                    {
+                        Entity.ContractNumber = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => ContractNumber);
+                }
+            }
+        }
+
+        public string ContractPoFrequency
+        {
+            get { return Entity != null ? Entity.ContractPoFrequency : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ContractPoFrequency, value))
+                    {
+                        Entity.ContractPoFrequency = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => ContractPoFrequency);
+                }
+            }
+        }
+
+        public string CoyId
+        {
+            get { return Entity != null ? Entity.CoyId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CoyId, value))
+                    {
+                        Entity.CoyId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => CoyId);
+                }
+            }
+        }
+
+        public string OrderNo
+        {
+            get { return Entity != null ? Entity.OrderNo : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.OrderNo, value))
+                    {
+                        Entity.OrderNo = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => OrderNo);
+                }
+            }
+        }
     }
 }

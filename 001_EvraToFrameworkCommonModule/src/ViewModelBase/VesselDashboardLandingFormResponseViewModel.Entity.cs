@@ -157,6 +157,26 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        private LandingPageDetails _expectedItemToBeReturn;
+        public LandingPageDetails ExpectedItemToBeReturn
+        {
+            get { return _expectedItemToBeReturn; }
+            set { Set(() => ExpectedItemToBeReturn, ref _expectedItemToBeReturn, value); }
+        }
+
+        private LandingPageDetails _portAssigned;
+        public LandingPageDetails PortAssigned
+        {
+            get { return _portAssigned; }
+            set { Set(() => PortAssigned, ref _portAssigned, value); }
+        }
+
+        private LandingPageDetails _portUnassigned;
+        public LandingPageDetails PortUnassigned
+        {
+            get { return _portUnassigned; }
+            set { Set(() => PortUnassigned, ref _portUnassigned, value); }
+        }
     }
 
 }

@@ -154,6 +154,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        private LandingPageDetails _approvalPending;
+        public LandingPageDetails ApprovalPending
+        {
+            get { return _approvalPending; }
+            set { Set(() => ApprovalPending, ref _approvalPending, value); }
+        }
 
+        private LandingPageDetails _expiredPermit;
+        public LandingPageDetails ExpiredPermit
+        {
+            get { return _expiredPermit; }
+            set { Set(() => ExpiredPermit, ref _expiredPermit, value); }
+        }
+
+        private LandingPageDetails _openEscalations;
+        public LandingPageDetails OpenEscalations
+        {
+            get { return _openEscalations; }
+            set { Set(() => OpenEscalations, ref _openEscalations, value); }
+        }
     }
 }

@@ -1007,5 +1007,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        private EnvironmentLandingPageDetails _advancesNotification;
+        public EnvironmentLandingPageDetails AdvancesNotification
+        {
+            get { return _advancesNotification; }
+            set { Set(() => AdvancesNotification, ref _advancesNotification, value); }
+        }
     }
 }

@@ -1586,5 +1586,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => IsVesselLeavingManagement);
             }
         }
+
+        public string LmrId
+        {
+            get { return Entity != null ? Entity.LmrId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.LmrId, value))
+                    {
+                        Entity.LmrId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => LmrId);
+                }
+            }
+        }
     }
 }

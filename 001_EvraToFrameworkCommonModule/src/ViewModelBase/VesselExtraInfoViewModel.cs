@@ -58,5 +58,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+
+        public string AlternativeVesselId
+        {
+            get { return Entity != null ? Entity.AlternativeVesselId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.AlternativeVesselId, value))
+                    {
+                        Entity.AlternativeVesselId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => AlternativeVesselId);
+                }
+            }
+        }
     }
 }

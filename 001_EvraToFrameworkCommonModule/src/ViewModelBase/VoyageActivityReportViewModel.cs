@@ -2010,5 +2010,274 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        private List<VoyageActivitySpecificDetailsResponseViewModel> _robMissingListWithReason;
+        public List<VoyageActivitySpecificDetailsResponseViewModel> RobMissingListWithReason
+        {
+            get { return _robMissingListWithReason; }
+            set { Set(() => RobMissingListWithReason, ref _robMissingListWithReason, value); }
+        }
+
+        private string _vesselId;
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set { Set(() => VesselId, ref _vesselId, value); }
+        }
+
+        public string Agent1Id
+        {
+            get { return Entity != null ? Entity.Agent1Id : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.Agent1Id, value))
+                    {
+                        Entity.Agent1Id = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => Agent1Id);
+                }
+            }
+        }
+
+        public string Agent2Id
+        {
+            get { return Entity != null ? Entity.Agent2Id : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.Agent2Id, value))
+                    {
+                        Entity.Agent2Id = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => Agent2Id);
+                }
+            }
+        }
+
+        public string Agent3Id
+        {
+            get { return Entity != null ? Entity.Agent3Id : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.Agent3Id, value))
+                    {
+                        Entity.Agent3Id = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => Agent3Id);
+                }
+            }
+        }
+
+        public bool BDNDocsMissing
+        {
+            get { return Entity != null ? Entity.BDNDocsMissing : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.BDNDocsMissing, value))
+                    {
+                        Entity.BDNDocsMissing = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => BDNDocsMissing);
+                }
+            }
+        }
+
+        public bool BunkeringEventMissing
+        {
+            get { return Entity != null ? Entity.BunkeringEventMissing : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.BunkeringEventMissing, value))
+                    {
+                        Entity.BunkeringEventMissing = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => BunkeringEventMissing);
+                }
+            }
+        }
+
+        public string CharterSwellLength
+        {
+            get { return Entity != null ? Entity.CharterSwellLength : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CharterSwellLength, value))
+                    {
+                        Entity.CharterSwellLength = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => CharterSwellLength);
+                }
+            }
+        }
+
+        public string CharterWindForce
+        {
+            get { return Entity != null ? Entity.CharterWindForce : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CharterWindForce, value))
+                    {
+                        Entity.CharterWindForce = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => CharterWindForce);
+                }
+            }
+        }
+
+        public string FromPortPriorityId
+        {
+            get { return Entity != null ? Entity.FromPortPriorityId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.FromPortPriorityId, value))
+                    {
+                        Entity.FromPortPriorityId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => FromPortPriorityId);
+                }
+            }
+        }
+
+        public string MaxSeaPassageSwellLength
+        {
+            get { return Entity != null ? Entity.MaxSeaPassageSwellLength : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.MaxSeaPassageSwellLength, value))
+                    {
+                        Entity.MaxSeaPassageSwellLength = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => MaxSeaPassageSwellLength);
+                }
+            }
+        }
+
+        public string MaxSeaPassageWindForce
+        {
+            get { return Entity != null ? Entity.MaxSeaPassageWindForce : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.MaxSeaPassageWindForce, value))
+                    {
+                        Entity.MaxSeaPassageWindForce = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => MaxSeaPassageWindForce);
+                }
+            }
+        }
+
+        public bool ROBMismatch
+        {
+            get { return Entity != null ? Entity.ROBMismatch : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ROBMismatch, value))
+                    {
+                        Entity.ROBMismatch = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => ROBMismatch);
+                }
+            }
+        }
+
+        public bool ROBReasonMissing
+        {
+            get { return Entity != null ? Entity.ROBReasonMissing : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ROBReasonMissing, value))
+                    {
+                        Entity.ROBReasonMissing = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => ROBReasonMissing);
+                }
+            }
+        }
+
+        public string ToPortCountryCode
+        {
+            get { return Entity != null ? Entity.ToPortCountryCode : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ToPortCountryCode, value))
+                    {
+                        Entity.ToPortCountryCode = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => ToPortCountryCode);
+                }
+            }
+        }
+
+        public string ToPortName
+        {
+            get { return Entity != null ? Entity.ToPortName : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ToPortName, value))
+                    {
+                        Entity.ToPortName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => ToPortName);
+                }
+            }
+        }
+
+        public string ToPortPriorityId
+        {
+            get { return Entity != null ? Entity.ToPortPriorityId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ToPortPriorityId, value))
+                    {
+                        Entity.ToPortPriorityId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => ToPortPriorityId);
+                }
+            }
+        }
     }
 }

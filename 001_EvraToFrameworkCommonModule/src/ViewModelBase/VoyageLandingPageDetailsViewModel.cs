@@ -3198,5 +3198,26 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _seaPassages; }
             set { Set(() => SeaPassages, ref _seaPassages, value); }
         }
+
+        private LandingPageDetails _avgSpeedCount;
+        public LandingPageDetails AvgSpeedCount
+        {
+            get { return _avgSpeedCount; }
+            set { Set(() => AvgSpeedCount, ref _avgSpeedCount, value); }
+        }
+
+        private LandingPageDetails _awtOfficeConfirmation;
+        public LandingPageDetails AwtOfficeConfirmation
+        {
+            get { return _awtOfficeConfirmation; }
+            set { Set(() => AwtOfficeConfirmation, ref _awtOfficeConfirmation, value); }
+        }
+
+        private LandingPageDetails _awtVesselConfirmation;
+        public LandingPageDetails AwtVesselConfirmation
+        {
+            get { return _awtVesselConfirmation; }
+            set { Set(() => AwtVesselConfirmation, ref _awtVesselConfirmation, value); }
+        }
   }
 }

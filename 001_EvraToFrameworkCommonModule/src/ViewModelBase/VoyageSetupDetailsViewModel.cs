@@ -1249,6 +1249,23 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => CanEditVoyageSetup);
             }
         }
+
+        public string PitchType
+        {
+            get { return Entity != null ? Entity.PitchType : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PitchType, value))
+                    {
+                        Entity.PitchType = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => PitchType);
+                }
+            }
+        }
     }
     #endregion
 }

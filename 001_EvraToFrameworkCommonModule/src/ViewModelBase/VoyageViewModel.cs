@@ -440,5 +440,39 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _selectedStartUTC; }
             set { Set(() => SelectedStartUTC, ref _selectedStartUTC, value); }
         }
+
+        public string Code
+        {
+            get { return Entity != null ? Entity.Code : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.Code, value))
+                    {
+                        Entity.Code = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => Code);
+                }
+            }
+        }
+
+        public string StartPort
+        {
+            get { return Entity != null ? Entity.StartPort : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.StartPort, value))
+                    {
+                        Entity.StartPort = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => StartPort);
+                }
+            }
+        }
     }
 }

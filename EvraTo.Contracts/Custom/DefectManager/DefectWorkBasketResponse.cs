@@ -90,5 +90,13 @@ namespace EvraTo.Contracts.Custom.DefectManager
         public string ComponentName { get; set; }
         [DataMember]
         public string Responsibility { get; set; }
+        [DataMember]
+        public string CountryCode { get; set; }
+        [DataMember]
+        public string DalIdFlagStatus { get; set; }
+        [DataMember]
+        public string MaxRiskFactorRatId { get; set; }
+        [DataMember]
+        public string PortName { get; set; }
     }
 }

@@ -70,5 +70,7 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         public int TotalRecords { get; set; }
         [DataMember]
         public string UniqueIdentifier { get; set; }
+        [DataMember]
+        public bool IsValidateSerialNumber { get; set; }
     }
 }

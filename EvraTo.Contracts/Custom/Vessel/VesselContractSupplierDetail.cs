@@ -40,5 +40,17 @@ namespace EvraTo.Contracts.Custom.Vessel
         public string Identifier { get; set; }
         [DataMember]
         public string Description { get; set; }
+        [DataMember]
+        public string CompanyName { get; set; }
+        [DataMember]
+        public string ContractLengthPeriod { get; set; }
+        [DataMember]
+        public string ContractNumber { get; set; }
+        [DataMember]
+        public string ContractPoFrequency { get; set; }
+        [DataMember]
+        public string CoyId { get; set; }
+        [DataMember]
+        public string OrderNo { get; set; }
     }
 }

@@ -57,5 +57,7 @@ namespace EvraTo.Contracts.Custom.Vessel
         public decimal? AuthorisationFreightLimit { get; set; }
         [DataMember]
         public string CompanyId { get; set; }
+        [DataMember]
+        public string CoyId { get; set; }
     }
 }

@@ -105,5 +105,7 @@ namespace EvraTo.Contracts.Custom.VoyageReporting
         public string CharterId { get; set; }
         [DataMember]
         public string CharterConsumptions { get; set; }
+        [DataMember]
+        public string TimeSailed { get; set; }
     }
 }

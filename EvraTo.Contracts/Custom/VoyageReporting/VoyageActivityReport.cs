@@ -104,5 +104,35 @@ namespace EvraTo.Contracts.Custom.VoyageReporting
         public bool IsSeaPassageEvent { get; set; }
         [DataMember]
         public DateTime? AlertAcknowledgementStartDate { get; set; }
+        [DataMember]
+        public string Agent1Id { get; set; }
+        [DataMember]
+        public string Agent2Id { get; set; }
+        [DataMember]
+        public string Agent3Id { get; set; }
+        [DataMember]
+        public bool BDNDocsMissing { get; set; }
+        [DataMember]
+        public bool BunkeringEventMissing { get; set; }
+        [DataMember]
+        public string CharterSwellLength { get; set; }
+        [DataMember]
+        public string CharterWindForce { get; set; }
+        [DataMember]
+        public string FromPortPriorityId { get; set; }
+        [DataMember]
+        public string MaxSeaPassageSwellLength { get; set; }
+        [DataMember]
+        public string MaxSeaPassageWindForce { get; set; }
+        [DataMember]
+        public bool ROBMismatch { get; set; }
+        [DataMember]
+        public bool ROBReasonMissing { get; set; }
+        [DataMember]
+        public string ToPortCountryCode { get; set; }
+        [DataMember]
+        public string ToPortName { get; set; }
+        [DataMember]
+        public string ToPortPriorityId { get; set; }
     }
 }

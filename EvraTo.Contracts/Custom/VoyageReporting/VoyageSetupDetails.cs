@@ -63,5 +63,7 @@ namespace EvraTo.Contracts.Custom.VoyageReporting
         public double? VesMinDrft { get; set; }
         [DataMember]
         public int? VesNumOfIgs { get; set; }
+        [DataMember]
+        public string PitchType { get; set; }
     }
 }

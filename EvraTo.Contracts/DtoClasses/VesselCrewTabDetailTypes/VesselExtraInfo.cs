@@ -7,5 +7,7 @@ namespace EvraTo.Contracts.DtoClasses.VesselCrewTabDetailTypes
     {
         [DataMember]
         public int? AverageComplement { get; set; }
+        [DataMember]
+        public string AlternativeVesselId { get; set; }
     }
 }

@@ -44,5 +44,7 @@ namespace EvraTo.Framework.Common.Model.Crew
         public string Supdt_UsrId { get; set; }
         [DataMember]
         public string VesselId { get; set; }
+        [DataMember]
+        public bool SkipUpdateUserLookup { get; set; }
     }
 }

@@ -292,5 +292,7 @@ namespace EvraTo.Framework.Common.Model.Crew
         public bool IsUserHavePlanningCellAccess { get; set; }
         [DataMember]
         public bool HasLoungeAccess { get; set; }
+        [DataMember]
+        public bool IsOnsigner { get; set; }
     }
 }

@@ -8,5 +8,7 @@ namespace EvraTo.Framework.Common.Model.Finance
     {
         [DataMember]
         public DateTime? IssueDate { get; set; }
+        [DataMember]
+        public string FnlId { get; set; }
     }
 }

@@ -26,5 +26,11 @@ namespace EvraTo.Framework.Common.Model.Finance
         public decimal? Recoverable { get; set; }
         [DataMember]
         public byte? StartPeriod { get; set; }
+        [DataMember]
+        public string CurId { get; set; }
+        [DataMember]
+        public bool IsFundReqAutomation { get; set; }
+        [DataMember]
+        public string MgmtOfficeDetailId { get; set; }
     }
 }

@@ -1614,5 +1614,194 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CertificatesDashboard
                 RaisePropertyChanged(() => CraftDetails);
             }
         }
+
+        private LandingPageDetails _attachmentMissingCertificate;
+        public LandingPageDetails AttachmentMissingCertificate
+        {
+            get { return _attachmentMissingCertificate; }
+            set { Set(() => AttachmentMissingCertificate, ref _attachmentMissingCertificate, value); }
+        }
+
+        private LandingPageDetails _daughterVesselExpiringIn30DaysCertificate;
+        public LandingPageDetails DaughterVesselExpiringIn30DaysCertificate
+        {
+            get { return _daughterVesselExpiringIn30DaysCertificate; }
+            set { Set(() => DaughterVesselExpiringIn30DaysCertificate, ref _daughterVesselExpiringIn30DaysCertificate, value); }
+        }
+
+        private LandingPageDetails _daughterVesselOverdueCertificate;
+        public LandingPageDetails DaughterVesselOverdueCertificate
+        {
+            get { return _daughterVesselOverdueCertificate; }
+            set { Set(() => DaughterVesselOverdueCertificate, ref _daughterVesselOverdueCertificate, value); }
+        }
+
+        private LandingPageDetails _deactivatedCertificate;
+        public LandingPageDetails DeactivatedCertificate
+        {
+            get { return _deactivatedCertificate; }
+            set { Set(() => DeactivatedCertificate, ref _deactivatedCertificate, value); }
+        }
+
+        private LandingPageDetails _deletedCertificate;
+        public LandingPageDetails DeletedCertificate
+        {
+            get { return _deletedCertificate; }
+            set { Set(() => DeletedCertificate, ref _deletedCertificate, value); }
+        }
+
+        private LandingPageDetails _incompleteCertificate;
+        public LandingPageDetails IncompleteCertificate
+        {
+            get { return _incompleteCertificate; }
+            set { Set(() => IncompleteCertificate, ref _incompleteCertificate, value); }
+        }
+
+        private LandingPageDetails _linkedOrdered;
+        public LandingPageDetails LinkedOrdered
+        {
+            get { return _linkedOrdered; }
+            set { Set(() => LinkedOrdered, ref _linkedOrdered, value); }
+        }
+
+        private LandingPageDetails _linkedPendingOrder;
+        public LandingPageDetails LinkedPendingOrder
+        {
+            get { return _linkedPendingOrder; }
+            set { Set(() => LinkedPendingOrder, ref _linkedPendingOrder, value); }
+        }
+
+        private LandingPageDetails _mandatoryExpiringIn30Days;
+        public LandingPageDetails MandatoryExpiringIn30Days
+        {
+            get { return _mandatoryExpiringIn30Days; }
+            set { Set(() => MandatoryExpiringIn30Days, ref _mandatoryExpiringIn30Days, value); }
+        }
+
+        private LandingPageDetails _mandatoryOverdue;
+        public LandingPageDetails MandatoryOverdue
+        {
+            get { return _mandatoryOverdue; }
+            set { Set(() => MandatoryOverdue, ref _mandatoryOverdue, value); }
+        }
+
+        private LandingPageDetails _mandatoryWithinSurveyRange;
+        public LandingPageDetails MandatoryWithinSurveyRange
+        {
+            get { return _mandatoryWithinSurveyRange; }
+            set { Set(() => MandatoryWithinSurveyRange, ref _mandatoryWithinSurveyRange, value); }
+        }
+
+        private LandingPageDetails _nonMandatoryDeactivatedCertificate;
+        public LandingPageDetails NonMandatoryDeactivatedCertificate
+        {
+            get { return _nonMandatoryDeactivatedCertificate; }
+            set { Set(() => NonMandatoryDeactivatedCertificate, ref _nonMandatoryDeactivatedCertificate, value); }
+        }
+
+        private LandingPageDetails _nonMandatoryDeletedCertificate;
+        public LandingPageDetails NonMandatoryDeletedCertificate
+        {
+            get { return _nonMandatoryDeletedCertificate; }
+            set { Set(() => NonMandatoryDeletedCertificate, ref _nonMandatoryDeletedCertificate, value); }
+        }
+
+        private LandingPageDetails _nonMandatoryExpiringIn30Days;
+        public LandingPageDetails NonMandatoryExpiringIn30Days
+        {
+            get { return _nonMandatoryExpiringIn30Days; }
+            set { Set(() => NonMandatoryExpiringIn30Days, ref _nonMandatoryExpiringIn30Days, value); }
+        }
+
+        private LandingPageDetails _nonMandatoryOverdue;
+        public LandingPageDetails NonMandatoryOverdue
+        {
+            get { return _nonMandatoryOverdue; }
+            set { Set(() => NonMandatoryOverdue, ref _nonMandatoryOverdue, value); }
+        }
+
+        private LandingPageDetails _nonMandatoryWithinSurveyRange;
+        public LandingPageDetails NonMandatoryWithinSurveyRange
+        {
+            get { return _nonMandatoryWithinSurveyRange; }
+            set { Set(() => NonMandatoryWithinSurveyRange, ref _nonMandatoryWithinSurveyRange, value); }
+        }
+
+        private LandingPageDetails _pendingtoImportCertificate;
+        public LandingPageDetails PendingtoImportCertificate
+        {
+            get { return _pendingtoImportCertificate; }
+            set { Set(() => PendingtoImportCertificate, ref _pendingtoImportCertificate, value); }
+        }
+
+        private LandingPageDetails _pmsCertificateDueInNext3Month;
+        public LandingPageDetails PmsCertificateDueInNext3Month
+        {
+            get { return _pmsCertificateDueInNext3Month; }
+            set { Set(() => PmsCertificateDueInNext3Month, ref _pmsCertificateDueInNext3Month, value); }
+        }
+
+        private LandingPageDetails _pmsCertificateOverdue;
+        public LandingPageDetails PmsCertificateOverdue
+        {
+            get { return _pmsCertificateOverdue; }
+            set { Set(() => PmsCertificateOverdue, ref _pmsCertificateOverdue, value); }
+        }
+
+        private LandingPageDetails _statusDeleted;
+        public LandingPageDetails StatusDeleted
+        {
+            get { return _statusDeleted; }
+            set { Set(() => StatusDeleted, ref _statusDeleted, value); }
+        }
+
+        private LandingPageDetails _stopSailingExpiringIn30Days;
+        public LandingPageDetails StopSailingExpiringIn30Days
+        {
+            get { return _stopSailingExpiringIn30Days; }
+            set { Set(() => StopSailingExpiringIn30Days, ref _stopSailingExpiringIn30Days, value); }
+        }
+
+        private LandingPageDetails _stopSailingOverdue;
+        public LandingPageDetails StopSailingOverdue
+        {
+            get { return _stopSailingOverdue; }
+            set { Set(() => StopSailingOverdue, ref _stopSailingOverdue, value); }
+        }
+
+        private LandingPageDetails _stopSailingWithinSurveyRange;
+        public LandingPageDetails StopSailingWithinSurveyRange
+        {
+            get { return _stopSailingWithinSurveyRange; }
+            set { Set(() => StopSailingWithinSurveyRange, ref _stopSailingWithinSurveyRange, value); }
+        }
+
+        private LandingPageDetails _stopTradingExpiringIn30Days;
+        public LandingPageDetails StopTradingExpiringIn30Days
+        {
+            get { return _stopTradingExpiringIn30Days; }
+            set { Set(() => StopTradingExpiringIn30Days, ref _stopTradingExpiringIn30Days, value); }
+        }
+
+        private LandingPageDetails _stopTradingOverdue;
+        public LandingPageDetails StopTradingOverdue
+        {
+            get { return _stopTradingOverdue; }
+            set { Set(() => StopTradingOverdue, ref _stopTradingOverdue, value); }
+        }
+
+        private LandingPageDetails _stopTradingWithinSurveyRange;
+        public LandingPageDetails StopTradingWithinSurveyRange
+        {
+            get { return _stopTradingWithinSurveyRange; }
+            set { Set(() => StopTradingWithinSurveyRange, ref _stopTradingWithinSurveyRange, value); }
+        }
+
+        private LandingPageDetails _totalActiveCertificate;
+        public LandingPageDetails TotalActiveCertificate
+        {
+            get { return _totalActiveCertificate; }
+            set { Set(() => TotalActiveCertificate, ref _totalActiveCertificate, value); }
+        }
     }
 }

@@ -273,25 +273,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonLinkJobMaintainer
         #endregion
 
         #endregion
-    }
-
-    public partial class JobLinksMaintainerScrollCollectionViewModel : BaseScrollCollection<GenericSearchJobResponseViewModel>
-    {
-
-        #region Properties
-        #region Properties - Privates
-        #endregion
-        #region Properties - Protected
-        #region Commands
-        #endregion
-        #endregion
-        #endregion
-        #region Methods
-        #region Methods - Private
-
-        #endregion
-
-        #endregion
 
         public SpecialisedObservableCollection<MaintenanceAttributeLookup> JobIntervalTypes
         {
@@ -316,5 +297,24 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonLinkJobMaintainer
             get { return _selectedCategoryComponent; }
             set { Set(() => SelectedCategoryComponent, ref _selectedCategoryComponent, value); }
         }
+    }
+
+    public partial class JobLinksMaintainerScrollCollectionViewModel : BaseScrollCollection<GenericSearchJobResponseViewModel>
+    {
+
+        #region Properties
+        #region Properties - Privates
+        #endregion
+        #region Properties - Protected
+        #region Commands
+        #endregion
+        #endregion
+        #endregion
+        #region Methods
+        #region Methods - Private
+
+        #endregion
+
+        #endregion
     }
 }

@@ -187,5 +187,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CrewTeamHierarchy
                 RaisePropertyChanged(() => VesselId);
             }
         }
+
+        private SpecialisedObservableCollection<VesselCrewTeamHierarchyResponseViewModel> _crewTeamList;
+        public SpecialisedObservableCollection<VesselCrewTeamHierarchyResponseViewModel> CrewTeamList
+        {
+            get { return _crewTeamList; }
+            set { Set(() => CrewTeamList, ref _crewTeamList, value); }
+        }
     }
 }

@@ -46,5 +46,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
                 return string.IsNullOrWhiteSpace(FnlId) ? "Fund request sent from is missing" : null;
             });
         }
+
+        public string FnlId
+        {
+            get { return Entity != null ? Entity.FnlId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.FnlId, value))
+                    {
+                        Entity.FnlId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => FnlId);
+                }
+            }
+        }
     }
 }

@@ -338,5 +338,56 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
                 }
             }
         }
+
+        public string CurId
+        {
+            get { return Entity != null ? Entity.CurId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CurId, value))
+                    {
+                        Entity.CurId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => CurId);
+                }
+            }
+        }
+
+        public bool IsFundReqAutomation
+        {
+            get { return Entity != null ? Entity.IsFundReqAutomation : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.IsFundReqAutomation, value))
+                    {
+                        Entity.IsFundReqAutomation = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => IsFundReqAutomation);
+                }
+            }
+        }
+
+        public string MgmtOfficeDetailId
+        {
+            get { return Entity != null ? Entity.MgmtOfficeDetailId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.MgmtOfficeDetailId, value))
+                    {
+                        Entity.MgmtOfficeDetailId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => MgmtOfficeDetailId);
+                }
+            }
+        }
 	}
 }

@@ -1303,5 +1303,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.VoyageReporting
                 RaisePropertyChanged(() => IsWindForceError);
             }
         }
+
+        public string TimeSailed
+        {
+            get { return Entity != null ? Entity.TimeSailed : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.TimeSailed, value))
+                    {
+                        Entity.TimeSailed = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => TimeSailed);
+                }
+            }
+        }
     }
 }

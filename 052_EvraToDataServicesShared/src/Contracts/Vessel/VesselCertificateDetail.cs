@@ -32,5 +32,9 @@ namespace EvraTo.DataServices.Shared.Contracts.Vessel
         public DateTime? ExpiryDate { get; set; }
         [DataMember]
         public string ChildCertificates { get; set; }
+        [DataMember]
+        public string ParentCertificateId { get; set; }
+        [DataMember]
+        public string VesselCertificateId { get; set; }
     }
 }
