@@ -67,7 +67,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 _baseSupplierUnitCost = _supplierUnitCosts.Min();
             }
 
-            IsBelvitoCatalogItemMapped = !string.IsNullOrWhiteSpace(CatalogItemSourceId) && VlkIdCatalogSource == EnumsHelper.GetKeyValue(Vessel.CatalogSource.Belvito);
+            IsBelvitoCatalogItemMapped = !string.IsNullOrWhiteSpace(CatalogItemSourceId) && VlkIdCatalogSource == EnumsHelper.GetKeyValue(DataServices.Shared.Enumerations.Vessel.CatalogSource.Belvito);
             #endregion
         }
         private void OnQuantityRequiredChanged()
@@ -202,6 +202,29 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => this.VlkIdCatalogSource);
+                }
+            }
+        }
+
+        public List<decimal> SupplierUnitCosts
+        {
+            get { return _supplierUnitCosts; }
+            set { Set(() => SupplierUnitCosts, ref _supplierUnitCosts, value); }
+        }
+
+        public bool IsBelvitoCatalogItemMapped
+        {
+            get { return Entity != null ? Entity.IsBelvitoCatalogItemMapped : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.IsBelvitoCatalogItemMapped, value))
+                    {
+                        Entity.IsBelvitoCatalogItemMapped = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => IsBelvitoCatalogItemMapped);
                 }
             }
         }
