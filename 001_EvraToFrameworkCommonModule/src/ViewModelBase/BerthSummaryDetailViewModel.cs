@@ -1512,5 +1512,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => CrewFullName);
             }
         }
+        public string NationaityTypeBudgeted
+        {
+            get { return _nationaityTypeBudgeted; }
+            set
+            {
+                _nationaityTypeBudgeted = value;
+                RaisePropertyChanged(() => NationaityTypeBudgeted);
+            }
+        }
     }
 }

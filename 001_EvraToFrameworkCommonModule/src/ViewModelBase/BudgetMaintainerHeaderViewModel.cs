@@ -147,5 +147,34 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             });
         }
         #endregion
+        public string StatusDescription
+        {
+            get { return _statusDescription; }
+            set
+            {
+                _statusDescription = value;
+                RaisePropertyChanged(() => StatusDescription);
+            }
+        }
+
+        public string StatusShortCode
+        {
+            get { return _statusShortCode; }
+            set
+            {
+                _statusShortCode = value;
+                RaisePropertyChanged(() => StatusShortCode);
+            }
+        }
+
+        public KPI StatusColor
+        {
+            get { return _statusColor; }
+            set
+            {
+                _statusColor = value;
+                RaisePropertyChanged(() => StatusColor);
+            }
+        }
     }
 }

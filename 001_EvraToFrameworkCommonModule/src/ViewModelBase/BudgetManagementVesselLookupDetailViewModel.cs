@@ -307,5 +307,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             DisplayName = AccountingCompanyId == null ? VesselName : AccountingCompanyId + " - " + VesselName;
         }
         #endregion
+        public string DisplayName
+        {
+            get { return _displayName; }
+            set
+            {
+                _displayName = value;
+                RaisePropertyChanged(() => DisplayName);
+            }
+        }
     }
 }

@@ -63,5 +63,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         #endregion
 
+        public decimal? TotalTargetCost
+        {
+            get { return _totalTargetCost; }
+            set
+            {
+                _totalTargetCost = value;
+                RaisePropertyChanged(() => TotalTargetCost);
+            }
+        }
     }
 }

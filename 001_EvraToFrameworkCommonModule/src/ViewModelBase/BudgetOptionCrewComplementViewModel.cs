@@ -929,5 +929,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => SelectedRankItem);
             }
         }
+        public object SelectedSenority
+        {
+            get { return _selectedSenority; }
+            set
+            {
+                _selectedSenority = value;
+                RaisePropertyChanged(() => SelectedSenority);
+            }
+        }
     }
 }

@@ -691,5 +691,34 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #endregion
 
+        public object SelectedScope
+        {
+            get { return _selectedScope; }
+            set
+            {
+                _selectedScope = value;
+                RaisePropertyChanged(() => SelectedScope);
+            }
+        }
+
+        public object SelectedCrewItem
+        {
+            get { return _selectedCrewItem; }
+            set
+            {
+                _selectedCrewItem = value;
+                RaisePropertyChanged(() => SelectedCrewItem);
+            }
+        }
+
+        public BudgetCrewTrainingCostItemsLookupControlViewModel CrewItemsList
+        {
+            get { return _crewItemsList; }
+            set
+            {
+                _crewItemsList = value;
+                RaisePropertyChanged(() => CrewItemsList);
+            }
+        }
     }
 }

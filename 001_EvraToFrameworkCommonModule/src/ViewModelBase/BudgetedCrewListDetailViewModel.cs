@@ -1909,5 +1909,44 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => MappedDocumentsList);
             }
         }
+        public bool RelieverNotRequired
+        {
+            get { return _relieverNotRequired; }
+            set
+            {
+                _relieverNotRequired = value;
+                RaisePropertyChanged(() => RelieverNotRequired);
+            }
+        }
+
+        public BaseScrollItem<EvraTo.DataServices.Shared.Contracts.Crew.SearchCrewRankResponse> SelectedRankItem
+        {
+            get { return _selectedRankItem; }
+            set
+            {
+                _selectedRankItem = value;
+                RaisePropertyChanged(() => SelectedRankItem);
+            }
+        }
+
+        public string GenderToolTip
+        {
+            get { return _genderToolTip; }
+            set
+            {
+                _genderToolTip = value;
+                RaisePropertyChanged(() => GenderToolTip);
+            }
+        }
+
+        public bool IsCrewOnboardLockVisible
+        {
+            get { return _isCrewOnboardLockVisible; }
+            set
+            {
+                _isCrewOnboardLockVisible = value;
+                RaisePropertyChanged(() => IsCrewOnboardLockVisible);
+            }
+        }
     }
 }

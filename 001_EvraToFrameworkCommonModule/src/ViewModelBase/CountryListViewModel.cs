@@ -425,5 +425,24 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+        public bool IsInViewMode
+        {
+            get { return _isInViewMode; }
+            set
+            {
+                _isInViewMode = value;
+                RaisePropertyChanged(() => IsInViewMode);
+            }
+        }
+
+        public List<string> PortList
+        {
+            get { return _portList; }
+            set
+            {
+                _portList = value;
+                RaisePropertyChanged(() => PortList);
+            }
+        }
     }
 }

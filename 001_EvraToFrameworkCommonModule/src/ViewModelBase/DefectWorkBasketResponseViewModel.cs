@@ -1367,5 +1367,21 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+        public string StatusDescription
+        {
+            get { return Entity != null ? Entity.StatusDescription : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.StatusDescription, value))
+                    {
+                        Entity.StatusDescription = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.StatusDescription);
+                }
+            }
+        }
     }
 }

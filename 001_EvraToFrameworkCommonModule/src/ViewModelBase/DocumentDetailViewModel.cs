@@ -756,7 +756,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     #endregion
 
     #region Constructor
-    public DocumentDetailViewModel(DocumentDetail entity, INavigationContext navigationContext, AttachmentParameters parameters, string parentId, bool isStartMarkingDirty) : base(entity, navigationContext, false, isStartMarkingDirty)
+    public DocumentDetailViewModel(DocumentDetail entity, INavigationContext navigationContext, AttachmentParameters parameters = null, string parentId = null, bool isStartMarkingDirty = true) : base(entity, navigationContext, false, isStartMarkingDirty)
     {
       OnInitialised();
       if (parameters != null)
@@ -1917,6 +1917,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _isBookmarkVCallouOpen = value;
                 RaisePropertyChanged(() => IsBookmarkVCallouOpen);
+            }
+        }
+        public SubModuleCategory SelectedCategory
+        {
+            get { return _selectedCategory; }
+            set
+            {
+                _selectedCategory = value;
+                RaisePropertyChanged(() => SelectedCategory);
             }
         }
   }

@@ -1,5 +1,6 @@
 using System;
 using EvraTo.Contracts.Custom.HazardousOccurrences;
+using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
@@ -12,6 +13,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     {
         private bool _isChecked;
         public Action IsCheckedChanged;
+
+        public HazOccReportViewModel(HazOccReport entity, INavigationContext context)
+            : base(entity, context)
+        {
+        }
 
         #region Properties
 

@@ -1030,6 +1030,49 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+        public bool HazardActiveStatus
+        {
+            get { return Entity != null ? Entity.HazardActiveStatus : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.HazardActiveStatus, value))
+                    {
+                        Entity.HazardActiveStatus = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.HazardActiveStatus);
+                }
+            }
+        }
+
+        public bool IsHazardVisible
+        {
+            get { return _isHazardVisible; }
+            set
+            {
+                _isHazardVisible = value;
+                RaisePropertyChanged(() => IsHazardVisible);
+            }
+        }
+
+        public string ReportedBy
+        {
+            get { return Entity != null ? Entity.ReportedBy : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ReportedBy, value))
+                    {
+                        Entity.ReportedBy = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.ReportedBy);
+                }
+            }
+        }
     }
 
     #endregion Public ViewModel Methods

@@ -471,6 +471,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             this.OnInitialised();
         }
 
+        public HazoccLinkResponseViewModel(HazoccLinkResponse entity, INavigationContext context)
+            : base(entity, context)
+        {
+            this.OnInitialised();
+        }
+
         /// <summary>
         /// On Initialised
         /// </summary>
@@ -671,6 +677,26 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion
         partial void OnAssociationRelatedIdChanging(ref string value);
         partial void OnAssociationRelatedIdChanged();
+
+        public bool IsDeleted
+        {
+            get { return _isDeleted; }
+            set
+            {
+                _isDeleted = value;
+                RaisePropertyChanged(() => IsDeleted);
+            }
+        }
+
+        public bool IsOffhireIncident
+        {
+            get { return _isOffhireIncident; }
+            set
+            {
+                _isOffhireIncident = value;
+                RaisePropertyChanged(() => IsOffhireIncident);
+            }
+        }
 
         public DateTime StartDate
         {

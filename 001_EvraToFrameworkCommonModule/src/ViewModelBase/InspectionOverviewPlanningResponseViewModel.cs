@@ -991,5 +991,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => InspectorDetails);
             }
         }
+        public bool IsInspSelected
+        {
+            get { return _isInspSelected; }
+            set
+            {
+                _isInspSelected = value;
+                RaisePropertyChanged(() => IsInspSelected);
+            }
+        }
     }
 }

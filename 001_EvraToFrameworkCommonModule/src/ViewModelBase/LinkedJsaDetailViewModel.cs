@@ -755,5 +755,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => DuplicateLinks);
             }
         }
+        public bool IsDeleted
+        {
+            get { return _isDeleted; }
+            set
+            {
+                _isDeleted = value;
+                RaisePropertyChanged(() => IsDeleted);
+            }
+        }
     }
 }

@@ -949,5 +949,21 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+        public string IndicationtypeId
+        {
+            get { return Entity != null ? Entity.IndicationtypeId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.IndicationtypeId, value))
+                    {
+                        Entity.IndicationtypeId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.IndicationtypeId);
+                }
+            }
+        }
     }
 }

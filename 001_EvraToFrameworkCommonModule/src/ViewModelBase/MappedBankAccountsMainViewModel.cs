@@ -656,5 +656,74 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get { return _isPaymentTypeElectronic || _isCountryNonUK; }
         }
+        public InvoicePaymentTypeEnum? SelectedPaymentType
+        {
+            get { return _selectedPaymentType; }
+            set
+            {
+                _selectedPaymentType = value;
+                RaisePropertyChanged(() => SelectedPaymentType);
+            }
+        }
+
+        public IEnumerable<KeyValuePair<InvoicePaymentTypeEnum, string>>
+        {
+            get { return PaymentTypeList; }
+            set
+            {
+                PaymentTypeList = value;
+                RaisePropertyChanged(() => string>>);
+                _paymentTypeList();
+            }
+        }
+
+        public bool IsPaymentTypeManual
+        {
+            get { return _isPaymentTypeManual; }
+            set
+            {
+                _isPaymentTypeManual = value;
+                RaisePropertyChanged(() => IsPaymentTypeManual);
+            }
+        }
+
+        public bool IsPaymentTypeElectronic
+        {
+            get { return _isPaymentTypeElectronic; }
+            set
+            {
+                _isPaymentTypeElectronic = value;
+                RaisePropertyChanged(() => IsPaymentTypeElectronic);
+            }
+        }
+
+        public bool IsCountryNonUK
+        {
+            get { return _isCountryNonUK; }
+            set
+            {
+                _isCountryNonUK = value;
+                RaisePropertyChanged(() => IsCountryNonUK);
+            }
+        }
+
+        public bool IsCountryUK
+        {
+            get { return _isCountryUK; }
+            set
+            {
+                _isCountryUK = value;
+                RaisePropertyChanged(() => IsCountryUK);
+            }
+        }
+        public IEnumerable<KeyValuePair<InvoicePaymentTypeEnum, string>> PaymentTypeList
+        {
+            get { return _paymentTypeList; }
+            set
+            {
+                _paymentTypeList = value;
+                RaisePropertyChanged(() => PaymentTypeList);
+            }
+        }
     }
 }

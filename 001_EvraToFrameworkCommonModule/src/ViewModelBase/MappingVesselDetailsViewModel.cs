@@ -581,5 +581,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase{
 			// The base cleanup runs last, once the event list is already empty.
 			base.Cleanup();
 		}             		
+        public double? VesselAge
+        {
+            get { return _vesselAge; }
+            set
+            {
+                _vesselAge = value;
+                RaisePropertyChanged(() => VesselAge);
+            }
+        }
 	}
 }

@@ -241,5 +241,31 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => AdditionalColumns);
             }
         }
+        public int AppliedToTypeCount
+        {
+            get { return _appliedToTypeCount; }
+            set
+            {
+                _appliedToTypeCount = value;
+                RaisePropertyChanged(() => AppliedToTypeCount);
+            }
+        }
+
+        public bool IsChecked
+        {
+            get { return Entity != null ? Entity.IsChecked : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.IsChecked, value))
+                    {
+                        Entity.IsChecked = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.IsChecked);
+                }
+            }
+        }
     }
 }

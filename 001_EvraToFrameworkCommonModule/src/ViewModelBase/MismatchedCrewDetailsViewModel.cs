@@ -777,5 +777,94 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => HasCrewListAccess);
             }
         }
+        public bool IsLeaverSelected
+        {
+            get { return _isLeaverSelected; }
+            set
+            {
+                _isLeaverSelected = value;
+                RaisePropertyChanged(() => IsLeaverSelected);
+            }
+        }
+
+        public string CrewFullName
+        {
+            get { return _crewFullName; }
+            set
+            {
+                _crewFullName = value;
+                RaisePropertyChanged(() => CrewFullName);
+            }
+        }
+
+        public DateTime PayStartDate
+        {
+            get { return _payStartDate; }
+            set
+            {
+                _payStartDate = value;
+                RaisePropertyChanged(() => PayStartDate);
+            }
+        }
+
+        public string StatusDescription
+        {
+            get { return _statusDescription; }
+            set
+            {
+                _statusDescription = value;
+                RaisePropertyChanged(() => StatusDescription);
+            }
+        }
+
+        public KPI StatusColour
+        {
+            get { return _statusColour; }
+            set
+            {
+                _statusColour = value;
+                RaisePropertyChanged(() => StatusColour);
+            }
+        }
+
+        public string StatusShortCode
+        {
+            get { return _statusShortCode; }
+            set
+            {
+                _statusShortCode = value;
+                RaisePropertyChanged(() => StatusShortCode);
+            }
+        }
+
+        public string ErrorBoldMessage
+        {
+            get { return _errorBoldMessage; }
+            set
+            {
+                _errorBoldMessage = value;
+                RaisePropertyChanged(() => ErrorBoldMessage);
+            }
+        }
+
+        public string ErrorMessage
+        {
+            get { return _errorMessage; }
+            set
+            {
+                _errorMessage = value;
+                RaisePropertyChanged(() => ErrorMessage);
+            }
+        }
+
+        public string ErrorNoteMessage
+        {
+            get { return _errorNoteMessage; }
+            set
+            {
+                _errorNoteMessage = value;
+                RaisePropertyChanged(() => ErrorNoteMessage);
+            }
+        }
     }
 }

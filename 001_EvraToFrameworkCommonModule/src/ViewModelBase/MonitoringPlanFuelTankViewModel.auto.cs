@@ -649,5 +649,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => DensityMethodCount);
             }
         }
+        public int PossibleFuelCount
+        {
+            get { return _possibleFuelCount; }
+            set
+            {
+                _possibleFuelCount = value;
+                RaisePropertyChanged(() => PossibleFuelCount);
+            }
+        }
     }
 }

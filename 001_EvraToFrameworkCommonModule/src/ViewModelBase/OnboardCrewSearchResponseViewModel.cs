@@ -557,5 +557,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => CrewFullName);
             }
         }
+        public bool IsCrewSelectionEnable
+        {
+            get { return _isCrewSelectionEnable; }
+            set
+            {
+                _isCrewSelectionEnable = value;
+                RaisePropertyChanged(() => IsCrewSelectionEnable);
+            }
+        }
     }
 }

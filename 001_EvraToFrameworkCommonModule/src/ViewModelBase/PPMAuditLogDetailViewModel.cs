@@ -190,5 +190,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             UTCDate = LogDateUTC.Date;
             LocalDate = LogDateLocal.Date;
         }
+        public DateTime LocalDate
+        {
+            get { return _localDate; }
+            set
+            {
+                _localDate = value;
+                RaisePropertyChanged(() => LocalDate);
+            }
+        }
     }
 }

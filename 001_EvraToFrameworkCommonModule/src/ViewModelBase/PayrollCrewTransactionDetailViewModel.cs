@@ -483,5 +483,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
 
+        public SpecialisedObservableCollection<Lookup> FormulaInformation
+        {
+            get { return _formulaInformation; }
+            set
+            {
+                _formulaInformation = value;
+                RaisePropertyChanged(() => FormulaInformation);
+            }
+        }
     }
 }

@@ -820,6 +820,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+        public string CrewFullName
+        {
+            get { return _crewFullName; }
+            set
+            {
+                _crewFullName = value;
+                RaisePropertyChanged(() => CrewFullName);
+            }
+        }
+
+        public List<PayrollAuditLogResponseViewModel> WarningList
+        {
+            get { return _warningList; }
+            set
+            {
+                _warningList = value;
+                RaisePropertyChanged(() => WarningList);
+            }
+        }
     }
 
 }

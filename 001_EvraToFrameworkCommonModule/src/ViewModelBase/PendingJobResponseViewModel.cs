@@ -1599,6 +1599,105 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         #endregion
+        public string NewJobName
+        {
+            get { return _newJobName; }
+            set
+            {
+                _newJobName = value;
+                RaisePropertyChanged(() => NewJobName);
+            }
+        }
+
+        public string NewJobType
+        {
+            get { return _newJobType; }
+            set
+            {
+                _newJobType = value;
+                RaisePropertyChanged(() => NewJobType);
+            }
+        }
+
+        public string OldInterval
+        {
+            get { return _oldInterval; }
+            set
+            {
+                _oldInterval = value;
+                RaisePropertyChanged(() => OldInterval);
+            }
+        }
+
+        public bool IsDeleteWorkOrder
+        {
+            get { return _isDeleteWorkOrder; }
+            set
+            {
+                _isDeleteWorkOrder = value;
+                RaisePropertyChanged(() => IsDeleteWorkOrder);
+            }
+        }
+
+        public string RequestMode
+        {
+            get { return _requestMode; }
+            set
+            {
+                _requestMode = value;
+                RaisePropertyChanged(() => RequestMode);
+            }
+        }
+
+        public bool IsApproveMarkDistribution
+        {
+            get { return _isApproveMarkDistribution; }
+            set
+            {
+                _isApproveMarkDistribution = value;
+                RaisePropertyChanged(() => IsApproveMarkDistribution);
+            }
+        }
+
+        public bool IsUserHaveRights
+        {
+            get { return _isUserHaveRights; }
+            set
+            {
+                _isUserHaveRights = value;
+                RaisePropertyChanged(() => IsUserHaveRights);
+            }
+        }
+
+        public bool IsApproveSelectedVessel
+        {
+            get { return _isApproveSelectedVessel; }
+            set
+            {
+                _isApproveSelectedVessel = value;
+                RaisePropertyChanged(() => IsApproveSelectedVessel);
+            }
+        }
+
+        public bool IsReject
+        {
+            get { return _isReject; }
+            set
+            {
+                _isReject = value;
+                RaisePropertyChanged(() => IsReject);
+            }
+        }
+
+        public bool IsDeleted
+        {
+            get { return _isDeleted; }
+            set
+            {
+                _isDeleted = value;
+                RaisePropertyChanged(() => IsDeleted);
+            }
+        }
     }
 
 

@@ -753,5 +753,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+        public string EospDateHeader
+        {
+            get { return _eospDateHeader; }
+            set
+            {
+                _eospDateHeader = value;
+                RaisePropertyChanged(() => EospDateHeader);
+            }
+        }
     }
 }

@@ -1003,5 +1003,44 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         partial void OnDescriptionChanged();
         partial void OnIsActiveChanged();
         partial void OnPatIsHighAlertChanged();
+        public bool HasAcknowledge
+        {
+            get { return _hasAcknowledge; }
+            set
+            {
+                _hasAcknowledge = value;
+                RaisePropertyChanged(() => HasAcknowledge);
+            }
+        }
+
+        public SpecialisedObservableCollection<QuestionDetailsResponseViewModel> QuestionsList
+        {
+            get { return _questionsList; }
+            set
+            {
+                _questionsList = value;
+                RaisePropertyChanged(() => QuestionsList);
+            }
+        }
+
+        public String PortAlertStatusTooltip
+        {
+            get { return _portAlertStatusTooltip; }
+            set
+            {
+                _portAlertStatusTooltip = value;
+                RaisePropertyChanged(() => PortAlertStatusTooltip);
+            }
+        }
+
+        public DocumentDetailCollectionViewModel Attachments
+        {
+            get { return _attachments; }
+            set
+            {
+                _attachments = value;
+                RaisePropertyChanged(() => Attachments);
+            }
+        }
     }
 }

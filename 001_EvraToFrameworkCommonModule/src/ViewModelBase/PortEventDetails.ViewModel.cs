@@ -28,6 +28,7 @@ using EvraTo.Framework.Common.DataServiceContracts.Custom.VoyageReporting;
 using SwellHeight = EvraTo.Contracts.DtoClasses.SwellHeight;
 using SwellLength = EvraTo.Contracts.DtoClasses.SwellLength;
 using Constants = EvraTo.Framework.Common.ModuleNavigation.Common.Constants;
+using VesselModuleAssociationTable = EvraTo.DataServices.Shared.Enumerations.Common.VesselModuleAssociationTable;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -36,6 +37,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public partial class PortEventDetailsViewModel : BaseEntityWrapper<PortEventDetails>
     {
+        private string _duration;
+        private bool _isInBoundMandatory;
+        private DateTime? _eospDate;
         public Func<float?, string> GetWindForceIdForCurrentWindSpeed;
         public Func<bool, bool> ValidateDeckDetails;
         public Func<bool> ValidateEngineDetails;
@@ -69,6 +73,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         DateTime? _faopOrMaxDate;
         private DateTime? _faopValidationDate;
         private DateTime? _fromDateTime;
+        private bool _isCompleted;
+        private bool _isInitialise;
         private bool _isViewMode;
         private bool _isOffHireTypeEnabled;
         private float? _maxVesselDraft;
@@ -2619,6 +2625,502 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 _isLinkOptionSelected = value;
                 RaisePropertyChanged(() => IsLinkOptionSelected);
             }
+        }
+        public string PpfId
+        {
+            get { return Entity != null ? Entity.PpfId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PpfId, value))
+                    {
+                        Entity.PpfId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PpfId);
+                }
+            }
+        }
+
+        public string PsfId
+        {
+            get { return Entity != null ? Entity.PsfId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PsfId, value))
+                    {
+                        Entity.PsfId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PsfId);
+                }
+            }
+        }
+
+        public string VesId
+        {
+            get { return Entity != null ? Entity.VesId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.VesId, value))
+                    {
+                        Entity.VesId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.VesId);
+                }
+            }
+        }
+
+        public string PtrId
+        {
+            get { return Entity != null ? Entity.PtrId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PtrId, value))
+                    {
+                        Entity.PtrId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PtrId);
+                }
+            }
+        }
+
+        public string EquipmentName
+        {
+            get { return Entity != null ? Entity.EquipmentName : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.EquipmentName, value))
+                    {
+                        Entity.EquipmentName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.EquipmentName);
+                }
+            }
+        }
+
+        public string PlkIdOffHireType
+        {
+            get { return Entity != null ? Entity.PlkIdOffHireType : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PlkIdOffHireType, value))
+                    {
+                        Entity.PlkIdOffHireType = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PlkIdOffHireType);
+                }
+            }
+        }
+
+        public string Comment
+        {
+            get { return Entity != null ? Entity.Comment : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.Comment, value))
+                    {
+                        Entity.Comment = value;
+                        AddConditionalIsDirty();
+                        OnCommentChanged();
+                    }
+                    RaisePropertyChanged(() => this.Comment);
+                }
+            }
+        }
+
+        public string WindDirection
+        {
+            get { return Entity != null ? Entity.WindDirection : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.WindDirection, value))
+                    {
+                        Entity.WindDirection = value;
+                        AddConditionalIsDirty();
+                        CalculateWindDirectionInDegs();
+                        CalculateTrueWindSpeed();
+                    }
+                    RaisePropertyChanged(() => this.WindDirection);
+                }
+            }
+        }
+
+        public string WindForce
+        {
+            get { return Entity != null ? Entity.WindForce : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.WindForce, value))
+                    {
+                        Entity.WindForce = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.WindForce);
+                }
+            }
+        }
+
+        public string SwellDirection
+        {
+            get { return Entity != null ? Entity.SwellDirection : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.SwellDirection, value))
+                    {
+                        Entity.SwellDirection = value;
+                        AddConditionalIsDirty();
+                        PlotGraph();
+                    }
+                    RaisePropertyChanged(() => this.SwellDirection);
+                }
+            }
+        }
+
+        public string SwellHeight
+        {
+            get { return Entity != null ? Entity.SwellHeight : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.SwellHeight, value))
+                    {
+                        Entity.SwellHeight = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.SwellHeight);
+                }
+            }
+        }
+
+        public string SwellLength
+        {
+            get { return Entity != null ? Entity.SwellLength : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.SwellLength, value))
+                    {
+                        Entity.SwellLength = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.SwellLength);
+                }
+            }
+        }
+
+        public string Waves
+        {
+            get { return Entity != null ? Entity.Waves : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.Waves, value))
+                    {
+                        Entity.Waves = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.Waves);
+                }
+            }
+        }
+
+        public string CurrentWaveDirection
+        {
+            get { return Entity != null ? Entity.CurrentWaveDirection : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CurrentWaveDirection, value))
+                    {
+                        Entity.CurrentWaveDirection = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.CurrentWaveDirection);
+                }
+            }
+        }
+
+        public string PlkIdDelayReason
+        {
+            get { return Entity != null ? Entity.PlkIdDelayReason : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PlkIdDelayReason, value))
+                    {
+                        Entity.PlkIdDelayReason = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PlkIdDelayReason);
+                }
+            }
+        }
+
+        public string DelayComment
+        {
+            get { return Entity != null ? Entity.DelayComment : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.DelayComment, value))
+                    {
+                        Entity.DelayComment = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.DelayComment);
+                }
+            }
+        }
+
+        public string ReasonForRobMismatch
+        {
+            get { return Entity != null ? Entity.ReasonForRobMismatch : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ReasonForRobMismatch, value))
+                    {
+                        Entity.ReasonForRobMismatch = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.ReasonForRobMismatch);
+                }
+            }
+        }
+
+        public bool? IsOffHire
+        {
+            get { return Entity != null ? Entity.IsOffHire : default(bool?); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.IsOffHire, value))
+                    {
+                        Entity.IsOffHire = value;
+                        AddConditionalIsDirty();
+                        OnIsOffHireChanged();
+                    }
+                    RaisePropertyChanged(() => this.IsOffHire);
+                }
+            }
+        }
+
+        public string Duration
+        {
+            get { return _duration; }
+            set
+            {
+                _duration = value;
+                RaisePropertyChanged(() => Duration);
+            }
+        }
+
+        public bool IsInBoundMandatory
+        {
+            get { return _isInBoundMandatory; }
+            set
+            {
+                _isInBoundMandatory = value;
+                RaisePropertyChanged(() => IsInBoundMandatory);
+            }
+        }
+
+        public DateTime? EOSPDate
+        {
+            get { return _eospDate; }
+            set
+            {
+                _eospDate = value;
+                RaisePropertyChanged(() => EOSPDate);
+            }
+        }
+
+        public double? WindDirInDegs
+        {
+            get { return _windDirInDegs; }
+            set
+            {
+                _windDirInDegs = value;
+                RaisePropertyChanged(() => WindDirInDegs);
+            }
+        }
+
+        public double? Angle
+        {
+            get { return _angle; }
+            set
+            {
+                _angle = value;
+                RaisePropertyChanged(() => Angle);
+            }
+        }
+
+        public double WaveAngle
+        {
+            get { return _waveAngle; }
+            set
+            {
+                _waveAngle = value;
+                RaisePropertyChanged(() => WaveAngle);
+            }
+        }
+
+        public bool? IsDiagonalWave
+        {
+            get { return _isDiagonalWave; }
+            set
+            {
+                _isDiagonalWave = value;
+                RaisePropertyChanged(() => IsDiagonalWave);
+            }
+        }
+
+        public bool? IsEastWestWave
+        {
+            get { return _isEastWestWave; }
+            set
+            {
+                _isEastWestWave = value;
+                RaisePropertyChanged(() => IsEastWestWave);
+            }
+        }
+
+        public DateTime? LastUpdatedEventDate
+        {
+            get { return _lastUpdatedEventDate; }
+            set
+            {
+                _lastUpdatedEventDate = value;
+                RaisePropertyChanged(() => LastUpdatedEventDate);
+            }
+        }
+
+        public DateTime? FaopOrMaxDate
+        {
+            get { return _faopOrMaxDate; }
+            set
+            {
+                _faopOrMaxDate = value;
+                RaisePropertyChanged(() => FaopOrMaxDate);
+            }
+        }
+
+        public DateTime? EospValidationDate
+        {
+            get { return _eospValidationDate; }
+            set
+            {
+                _eospValidationDate = value;
+                RaisePropertyChanged(() => EospValidationDate);
+            }
+        }
+
+        public DateTime? NextPortNoonDate
+        {
+            get { return _nextPortNoonDate; }
+            set
+            {
+                _nextPortNoonDate = value;
+                RaisePropertyChanged(() => NextPortNoonDate);
+            }
+        }
+
+        public bool CanModifyCompleted
+        {
+            get { return _canModifyCompleted; }
+            set
+            {
+                _canModifyCompleted = value;
+                RaisePropertyChanged(() => CanModifyCompleted);
+            }
+        }
+
+        public bool IsMandatoryDelayReason
+        {
+            get { return _isMandatoryDelayReason; }
+            set
+            {
+                _isMandatoryDelayReason = value;
+                RaisePropertyChanged(() => IsMandatoryDelayReason);
+            }
+        }
+
+        public HazoccLinkResponseViewModel AlreadyLinekedIncident
+        {
+            get { return _alreadyLinkedIncident; }
+            set
+            {
+                _alreadyLinkedIncident = value;
+                RaisePropertyChanged(() => AlreadyLinekedIncident);
+            }
+        }
+
+        /// <summary>
+        /// The event's start as picked on screen; a value is carried into FromDate.
+        /// </summary>
+        public DateTime? FromDateTime
+        {
+            get { return _fromDateTime; }
+            set
+            {
+                _fromDateTime = value;
+                if (value != null)
+                {
+                    FromDate = value.Value;
+                }
+                RaisePropertyChanged(() => FromDateTime);
+            }
+        }
+
+        public bool IsCompleted
+        {
+            get { return _isCompleted; }
+            set
+            {
+                _isCompleted = value;
+                RaisePropertyChanged(() => IsCompleted);
+                if (IsCompletedChanged != null)
+                {
+                    IsCompletedChanged(this, EventArgs.Empty);
+                }
+            }
+        }
+
+        private async void LinkCreatedOffhireIncident(string imrId)
+        {
+            await GetCreatedOffhireIncidentAsync(imrId);
         }
     }
 

@@ -602,5 +602,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => PersonInCharge);
             }
         }
+        public string FaopValidationMessage
+        {
+            get { return _faopValidationMessage; }
+            set
+            {
+                _faopValidationMessage = value;
+                RaisePropertyChanged(() => FaopValidationMessage);
+            }
+        }
     }
 }

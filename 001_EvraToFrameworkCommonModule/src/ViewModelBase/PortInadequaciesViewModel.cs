@@ -669,5 +669,92 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+        public DateTime? DepartureDateTime
+        {
+            get { return _departureDateTime; }
+            set
+            {
+                _departureDateTime = value;
+                RaisePropertyChanged(() => DepartureDateTime);
+            }
+        }
+
+        public DateTime? OccurenceDateTime
+        {
+            get { return _occurenceDateTime; }
+            set
+            {
+                _occurenceDateTime = value;
+                RaisePropertyChanged(() => OccurenceDateTime);
+            }
+        }
+
+        public string PortType
+        {
+            get { return Entity != null ? Entity.PortType : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PortType, value))
+                    {
+                        Entity.PortType = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PortType);
+                }
+            }
+        }
+
+        public bool Confirmation
+        {
+            get { return Entity != null ? Entity.Confirmation : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.Confirmation, value))
+                    {
+                        Entity.Confirmation = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.Confirmation);
+                }
+            }
+        }
+
+        public bool PriorNotification
+        {
+            get { return Entity != null ? Entity.PriorNotification : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PriorNotification, value))
+                    {
+                        Entity.PriorNotification = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PriorNotification);
+                }
+            }
+        }
+
+        public string CompanyEmail
+        {
+            get { return Entity != null ? Entity.CompanyEmail : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CompanyEmail, value))
+                    {
+                        Entity.CompanyEmail = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.CompanyEmail);
+                }
+            }
+        }
     }
 }

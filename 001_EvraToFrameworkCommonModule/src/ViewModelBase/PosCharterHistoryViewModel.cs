@@ -490,5 +490,21 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
 
+        public string PlkId
+        {
+            get { return Entity != null ? Entity.PlkId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PlkId, value))
+                    {
+                        Entity.PlkId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PlkId);
+                }
+            }
+        }
     }
 }

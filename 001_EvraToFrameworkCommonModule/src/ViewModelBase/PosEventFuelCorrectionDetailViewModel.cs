@@ -763,5 +763,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+        public SpecialisedObservableCollection<VoyageAdjustmentParameterGenricColumn> Columns
+        {
+            get { return _columns; }
+            set
+            {
+                _columns = value;
+                RaisePropertyChanged(() => Columns);
+            }
+        }
     }
 }

@@ -386,5 +386,24 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+        public decimal TotalVarianceAmount
+        {
+            get { return _totalVarianceAmount; }
+            set
+            {
+                _totalVarianceAmount = value;
+                RaisePropertyChanged(() => TotalVarianceAmount);
+            }
+        }
+
+        public decimal TotalVarianceForAccCodeAmount
+        {
+            get { return _totalVarianceForAccCodeAmount; }
+            set
+            {
+                _totalVarianceForAccCodeAmount = value;
+                RaisePropertyChanged(() => TotalVarianceForAccCodeAmount);
+            }
+        }
     }
 }

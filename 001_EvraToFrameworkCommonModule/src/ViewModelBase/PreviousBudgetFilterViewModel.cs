@@ -420,5 +420,44 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         #endregion
+        public DateTime BudgetFromDate
+        {
+            get { return _budgetFromDate; }
+            set
+            {
+                _budgetFromDate = value;
+                RaisePropertyChanged(() => BudgetFromDate);
+            }
+        }
+
+        public DateTime BudgetToDate
+        {
+            get { return _budgetToDate; }
+            set
+            {
+                _budgetToDate = value;
+                RaisePropertyChanged(() => BudgetToDate);
+            }
+        }
+
+        public DateTime BudgetFromBuiltDate
+        {
+            get { return _budgetFromBuiltDate; }
+            set
+            {
+                _budgetFromBuiltDate = value;
+                RaisePropertyChanged(() => BudgetFromBuiltDate);
+            }
+        }
+
+        public DateTime BudgetToBuiltDate
+        {
+            get { return _budgetToBuiltDate; }
+            set
+            {
+                _budgetToBuiltDate = value;
+                RaisePropertyChanged(() => BudgetToBuiltDate);
+            }
+        }
     }
 }

@@ -127,5 +127,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 LiveVesselsDetailsForFleet.Add(@"Total", (double?)(parameter.TotalVessels - parameter.LiveVessels));                
             }
         }
+        public Dictionary<string, double?>
+        {
+            get { return LiveVesselsDetailsForFleet; }
+            set
+            {
+                LiveVesselsDetailsForFleet = value;
+                RaisePropertyChanged(() => double?>);
+                _liveVesselsDetailsForFleet();
+            }
+        }
     }
 }

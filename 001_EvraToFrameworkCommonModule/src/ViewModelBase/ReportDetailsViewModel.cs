@@ -275,5 +275,24 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => IsReportFileRequired);
             }
         }
+        public Lookup SelectedReportType
+        {
+            get { return _selectedReportType; }
+            set
+            {
+                _selectedReportType = value;
+                RaisePropertyChanged(() => SelectedReportType);
+            }
+        }
+
+        public ReportGroupLightViewModel SelectedGroup
+        {
+            get { return _selectedGroup; }
+            set
+            {
+                _selectedGroup = value;
+                RaisePropertyChanged(() => SelectedGroup);
+            }
+        }
     }
 }

@@ -4236,5 +4236,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+        public bool IsViewTrendButtonVisible
+        {
+            get { return _isViewTrendButtonVisible; }
+            set
+            {
+                _isViewTrendButtonVisible = value;
+                RaisePropertyChanged(() => IsViewTrendButtonVisible);
+            }
+        }
     }
 }

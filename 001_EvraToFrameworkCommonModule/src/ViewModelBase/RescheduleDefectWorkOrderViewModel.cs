@@ -640,5 +640,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+        public string DueDateDescription
+        {
+            get { return _dueDateDescription; }
+            set
+            {
+                _dueDateDescription = value;
+                RaisePropertyChanged(() => DueDateDescription);
+            }
+        }
     }
 }

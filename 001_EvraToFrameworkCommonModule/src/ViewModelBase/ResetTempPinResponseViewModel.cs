@@ -65,5 +65,54 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         partial void OnUserPinIdChanged();
         partial void OnTempPinChanging(ref string value);
         partial void OnTempPinChanged();
+        public string CrewRank
+        {
+            get { return _crewRank; }
+            set
+            {
+                _crewRank = value;
+                RaisePropertyChanged(() => CrewRank);
+            }
+        }
+
+        public string CrewId
+        {
+            get { return _crewId; }
+            set
+            {
+                _crewId = value;
+                RaisePropertyChanged(() => CrewId);
+            }
+        }
+
+        public string CrewName
+        {
+            get { return _crewName; }
+            set
+            {
+                _crewName = value;
+                RaisePropertyChanged(() => CrewName);
+            }
+        }
+
+        public string DepartmentName
+        {
+            get { return _departmentName; }
+            set
+            {
+                _departmentName = value;
+                RaisePropertyChanged(() => DepartmentName);
+            }
+        }
+
+        public string PcnNumber
+        {
+            get { return _pcnNumber; }
+            set
+            {
+                _pcnNumber = value;
+                RaisePropertyChanged(() => PcnNumber);
+            }
+        }
     }
 }

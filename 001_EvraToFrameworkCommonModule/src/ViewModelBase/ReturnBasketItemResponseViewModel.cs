@@ -1407,5 +1407,54 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             _isItemAddedInlandingForm = !string.IsNullOrWhiteSpace(LandingFormReferenceNumber);
             RaisePropertyChanged(() => IsItemAddedInlandingForm);
         }
+        public string VesId
+        {
+            get { return _vesId; }
+            set
+            {
+                _vesId = value;
+                RaisePropertyChanged(() => VesId);
+            }
+        }
+
+        public bool IsNewItem
+        {
+            get { return _isNewItem; }
+            set
+            {
+                _isNewItem = value;
+                RaisePropertyChanged(() => IsNewItem);
+            }
+        }
+
+        public bool IsInventory
+        {
+            get { return _isInventory; }
+            set
+            {
+                _isInventory = value;
+                RaisePropertyChanged(() => IsInventory);
+            }
+        }
+
+        public bool IsComponent
+        {
+            get { return _isComponent; }
+            set
+            {
+                _isComponent = value;
+                RaisePropertyChanged(() => IsComponent);
+            }
+        }
+
+        public bool IsItemAddedInlandingForm
+        {
+            get { return _isItemAddedInlandingForm; }
+            set
+            {
+                _isItemAddedInlandingForm = value;
+                RaisePropertyChanged(() => IsItemAddedInlandingForm);
+            }
+        }
     }
 }

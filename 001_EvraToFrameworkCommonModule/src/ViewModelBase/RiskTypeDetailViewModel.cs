@@ -157,5 +157,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             RiskTypeColor = GetColorBrush(RAT_Risk);
             RAShortCode = SetRiskShort(RAT_Type, RAT_Risk);
         }
+        public KPI RiskTypeColor
+        {
+            get { return _riskTypeColor; }
+            set
+            {
+                _riskTypeColor = value;
+                RaisePropertyChanged(() => RiskTypeColor);
+            }
+        }
     }
 }

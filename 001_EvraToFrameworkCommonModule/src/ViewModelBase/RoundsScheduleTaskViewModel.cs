@@ -814,5 +814,55 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => IsShipsWorkOrderCreated);
             }
         }
+        public string Remarks
+        {
+            get { return Entity != null ? Entity.Remarks : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.Remarks, value))
+                    {
+                        Entity.Remarks = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.Remarks);
+                }
+            }
+        }
+
+        public string WorkOrderId
+        {
+            get { return Entity != null ? Entity.WorkOrderId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.WorkOrderId, value))
+                    {
+                        Entity.WorkOrderId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.WorkOrderId);
+                }
+            }
+        }
+
+        public string ScheduleTaskId
+        {
+            get { return Entity != null ? Entity.ScheduleTaskId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ScheduleTaskId, value))
+                    {
+                        Entity.ScheduleTaskId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.ScheduleTaskId);
+                }
+            }
+        }
     }
 }

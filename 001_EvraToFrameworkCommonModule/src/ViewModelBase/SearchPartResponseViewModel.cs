@@ -893,5 +893,225 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => TotalCost);
             }
         }
+        public string PartId
+        {
+            get { return Entity != null ? Entity.PartId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PartId, value))
+                    {
+                        Entity.PartId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PartId);
+                }
+            }
+        }
+
+        public string PartName
+        {
+            get { return Entity != null ? Entity.PartName : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PartName, value))
+                    {
+                        Entity.PartName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PartName);
+                }
+            }
+        }
+
+        public string VesselInventoryId
+        {
+            get { return Entity != null ? Entity.VesselInventoryId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.VesselInventoryId, value))
+                    {
+                        Entity.VesselInventoryId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.VesselInventoryId);
+                }
+            }
+        }
+
+        public string MakerReferenceNumber
+        {
+            get { return Entity != null ? Entity.MakerReferenceNumber : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.MakerReferenceNumber, value))
+                    {
+                        Entity.MakerReferenceNumber = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.MakerReferenceNumber);
+                }
+            }
+        }
+
+        public string DrawingPosition
+        {
+            get { return Entity != null ? Entity.DrawingPosition : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.DrawingPosition, value))
+                    {
+                        Entity.DrawingPosition = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.DrawingPosition);
+                }
+            }
+        }
+
+        public string PlateSheetNumber
+        {
+            get { return Entity != null ? Entity.PlateSheetNumber : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PlateSheetNumber, value))
+                    {
+                        Entity.PlateSheetNumber = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PlateSheetNumber);
+                }
+            }
+        }
+
+        public string ComponentId
+        {
+            get { return Entity != null ? Entity.ComponentId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ComponentId, value))
+                    {
+                        Entity.ComponentId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.ComponentId);
+                }
+            }
+        }
+
+        public string ComponentName
+        {
+            get { return Entity != null ? Entity.ComponentName : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ComponentName, value))
+                    {
+                        Entity.ComponentName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.ComponentName);
+                }
+            }
+        }
+
+        public string PwhId
+        {
+            get { return Entity != null ? Entity.PwhId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PwhId, value))
+                    {
+                        Entity.PwhId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PwhId);
+                }
+            }
+        }
+
+        public string PwpId
+        {
+            get { return Entity != null ? Entity.PwpId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PwpId, value))
+                    {
+                        Entity.PwpId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PwpId);
+                }
+            }
+        }
+
+        public bool IsMappedToJob
+        {
+            get { return Entity != null ? Entity.IsMappedToJob : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.IsMappedToJob, value))
+                    {
+                        Entity.IsMappedToJob = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.IsMappedToJob);
+                }
+            }
+        }
+
+        public string PtsId
+        {
+            get { return Entity != null ? Entity.PtsId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PtsId, value))
+                    {
+                        Entity.PtsId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PtsId);
+                }
+            }
+        }
+
+        public bool IsMarkedForReorder
+        {
+            get { return Entity != null ? Entity.IsMarkedForReorder : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.IsMarkedForReorder, value))
+                    {
+                        Entity.IsMarkedForReorder = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.IsMarkedForReorder);
+                }
+            }
+        }
     }
 }

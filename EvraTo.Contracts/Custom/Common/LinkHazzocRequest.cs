@@ -9,7 +9,7 @@ namespace EvraTo.Contracts.Custom.Common
         [DataMember]
         public string VesselId { get; set; }
         [DataMember]
-        public string AssociationType { get; set; }
+        public global::EvraTo.DataServices.Shared.Enumerations.Common.VesselModuleAssociationType AssociationType { get; set; }
         [DataMember]
         public global::EvraTo.DataServices.Shared.Enumerations.Common.VesselModuleAssociationTable RelatedEntity { get; set; }
         [DataMember]

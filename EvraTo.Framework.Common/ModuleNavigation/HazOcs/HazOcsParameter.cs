@@ -1,3 +1,5 @@
+using EvraTo.Contracts.Custom.HazardousOccurrences;
+
 namespace EvraTo.Framework.Common.ModuleNavigation.HazOcs
 {
     /// <summary>
@@ -8,7 +10,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HazOcs
         /// <summary>
         /// Gets or sets IncidentFilter.
         /// </summary>
-        public object IncidentFilter { get; set; }
+        public IncidentFilter IncidentFilter { get; set; } = new IncidentFilter();
 
         /// <summary>
         /// Gets or sets VesselId.

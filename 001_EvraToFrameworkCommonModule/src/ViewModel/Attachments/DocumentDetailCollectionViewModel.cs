@@ -847,6 +847,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Attachments
         }
         #endregion IDropTarget
 
+        private void AddAttachments(IEnumerable<string> files)
+        {
+            // Started but not awaited, so the command or drop returns at once.
+            var task = AddAttachmentsAsync(files);
+        }
+
         private async Task AddAttachmentsAsync(IEnumerable<string> files)
         {
             if (this.Parameters != null)
@@ -1046,5 +1052,72 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Attachments
         RelayCommand _viewDocumentRequestHistoryCommand;
 
         #endregion Properties
+        public AttachmentParameters Parameters
+        {
+            get { return _parameters; }
+            set
+            {
+                _parameters = value;
+                RaisePropertyChanged(() => Parameters);
+            }
+        }
+
+        public List<SubModuleCategory> DocumentCategoryTypes
+        {
+            get { return _documentCategoryTypes; }
+            set
+            {
+                _documentCategoryTypes = value;
+                RaisePropertyChanged(() => DocumentCategoryTypes);
+            }
+        }
+
+        public bool ShowApplicableToOffice
+        {
+            get { return _showApplicableToOffice; }
+            set
+            {
+                _showApplicableToOffice = value;
+                RaisePropertyChanged(() => ShowApplicableToOffice);
+            }
+        }
+
+        public int AttachmentCount
+        {
+            get { return _attachmentCount; }
+            set
+            {
+                _attachmentCount = value;
+                RaisePropertyChanged(() => AttachmentCount);
+            }
+        }
+
+        public bool IsCategoryVisible
+        {
+            get { return _isCategoryVisible; }
+            set
+            {
+                _isCategoryVisible = value;
+                RaisePropertyChanged(() => IsCategoryVisible);
+            }
+        }
+
+        /// <summary>
+        /// An edited document comes back as a new view model; it takes the place of the row
+        /// with the same DatId.
+        /// </summary>
+        private void UpdateDocument(EntityChangedMessage<DocumentDetailViewModel> editedDocument)
+        {
+            var existing = this.Items.FirstOrDefault(x => x.DatId == editedDocument.Entity.DatId);
+            if (existing != null)
+            {
+                existing.PropertyChanged -= Entity_PropertyChanged;
+                editedDocument.Entity.PropertyChanged += Entity_PropertyChanged;
+                this[this.IndexOf(existing)] = editedDocument.Entity;
+            }
+
+            this.UpdateCount();
+            this.RaiseCommandChanges();
+        }
     }
 }

@@ -408,5 +408,55 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EnvironmentalManagement
                 RaisePropertyChanged(() => MaxHours);
             }
         }
+        public string LatitudeIndicator
+        {
+            get { return Entity != null ? Entity.LatitudeIndicator : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.LatitudeIndicator, value))
+                    {
+                        Entity.LatitudeIndicator = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.LatitudeIndicator);
+                }
+            }
+        }
+
+        public string LongitudeIndicator
+        {
+            get { return Entity != null ? Entity.LongitudeIndicator : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.LongitudeIndicator, value))
+                    {
+                        Entity.LongitudeIndicator = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.LongitudeIndicator);
+                }
+            }
+        }
+
+        public string StageId
+        {
+            get { return Entity != null ? Entity.StageId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.StageId, value))
+                    {
+                        Entity.StageId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.StageId);
+                }
+            }
+        }
     }
 }

@@ -82,5 +82,41 @@ namespace EvraTo.Framework.Common.DataServiceContracts.Custom.VoyageReporting
         public decimal? TurbogeneratorPower { get; set; }
         [DataMember]
         public decimal? WaterDensity { get; set; }
+        [DataMember]
+        public string PpfId { get; set; }
+        [DataMember]
+        public string PsfId { get; set; }
+        [DataMember]
+        public string VesId { get; set; }
+        [DataMember]
+        public string PtrId { get; set; }
+        [DataMember]
+        public string EquipmentName { get; set; }
+        [DataMember]
+        public string PlkIdOffHireType { get; set; }
+        [DataMember]
+        public string Comment { get; set; }
+        [DataMember]
+        public string WindDirection { get; set; }
+        [DataMember]
+        public string WindForce { get; set; }
+        [DataMember]
+        public string SwellDirection { get; set; }
+        [DataMember]
+        public string SwellHeight { get; set; }
+        [DataMember]
+        public string SwellLength { get; set; }
+        [DataMember]
+        public string Waves { get; set; }
+        [DataMember]
+        public string CurrentWaveDirection { get; set; }
+        [DataMember]
+        public string PlkIdDelayReason { get; set; }
+        [DataMember]
+        public string DelayComment { get; set; }
+        [DataMember]
+        public string ReasonForRobMismatch { get; set; }
+        [DataMember]
+        public bool? IsOffHire { get; set; }
     }
 }

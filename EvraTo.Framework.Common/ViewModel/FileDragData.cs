@@ -1,0 +1,13 @@
+namespace EvraTo.Framework.Common.ViewModel
+{
+    /// <summary>
+    /// A file dragged from outside the program and dropped on an <see cref="IDropTarget"/>.
+    /// </summary>
+    public class FileDragData : IDragData
+    {
+        /// <summary>
+        /// The full path of the dropped file.
+        /// </summary>
+        public string FileName { get; set; }
+    }
+}
