@@ -42,5 +42,31 @@ namespace EvraTo.Contracts.DtoClasses
         public Guid UniqueIdentifier { get; set; }
         [DataMember]
         public string PlkIdBunkerActivtyType { get; set; }
+        [DataMember]
+        public string FuelTypeId { get; set; }
+        [DataMember]
+        public string LubOilGradeType { get; set; }
+        [DataMember]
+        public string NonCourierName { get; set; }
+        [DataMember]
+        public string MarpolNo { get; set; }
+        [DataMember]
+        public string SupplierOrBargeSampleNo { get; set; }
+        [DataMember]
+        public string EalIdStatus { get; set; }
+        [DataMember]
+        public DateTime? EospDate { get; set; }
+        [DataMember]
+        public DateTime? CutOffDate { get; set; }
+        [DataMember]
+        public DateTime? FaopDate { get; set; }
+        [DataMember]
+        public string GrdId { get; set; }
+        [DataMember]
+        public string VesId { get; set; }
+        [DataMember]
+        public string PosId { get; set; }
+        [DataMember]
+        public string PbnId { get; set; }
     }
 }

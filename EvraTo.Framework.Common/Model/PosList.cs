@@ -36,5 +36,17 @@ namespace EvraTo.Framework.Common.Model
         public decimal? PosTotalCargoOnVessel { get; set; }
         [DataMember]
         public int? VoyageCode { get; set; }
+        [DataMember]
+        public string ChtId { get; set; }
+        [DataMember]
+        public string CharterType { get; set; }
+        [DataMember]
+        public bool IsEndPortLocationSelect { get; set; }
+        [DataMember]
+        public bool IsStartPortLocationSelect { get; set; }
+        [DataMember]
+        public string VoyId { get; set; }
+        [DataMember]
+        public string PosType { get; set; }
     }
 }

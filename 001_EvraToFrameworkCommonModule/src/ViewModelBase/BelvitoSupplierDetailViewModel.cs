@@ -17,6 +17,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class BelvitoSupplierDetailViewModel : BaseEntityWrapper<BelvitoSupplierDetail>
     {
+        private bool _canHide;
+        private bool _canAddPreferredReason;
         private decimal _baseTotalCost;
 
         private decimal _totalCost;
@@ -1114,6 +1116,26 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _preferredReasonAdded = value;
                 RaisePropertyChanged(() => PreferredReasonAdded);
+            }
+        }
+
+        public bool CanHide
+        {
+            get { return _canHide; }
+            set
+            {
+                _canHide = value;
+                RaisePropertyChanged(() => CanHide);
+            }
+        }
+
+        public bool CanAddPreferredReason
+        {
+            get { return _canAddPreferredReason; }
+            set
+            {
+                _canAddPreferredReason = value;
+                RaisePropertyChanged(() => CanAddPreferredReason);
             }
         }
     }

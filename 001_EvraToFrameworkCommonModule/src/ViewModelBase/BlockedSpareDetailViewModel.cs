@@ -14,6 +14,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class BlockedSpareDetailViewModel : BaseEntityWrapper<BlockedSpareDetail>
     {
+        private int _rOB;
+        private bool _canNavigateViewWorkOrder;
+        private bool _canViewComponent;
         /// <summary>
         /// Each wrapped property follows one rule: with no Entity the setter is ignored and the
         /// getter yields null. A real change marks the wrapper dirty, but PropertyChanged is raised
@@ -696,6 +699,36 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _interval = value;
                 RaisePropertyChanged(() => Interval);
+            }
+        }
+
+        public int ROB
+        {
+            get { return _rOB; }
+            set
+            {
+                _rOB = value;
+                RaisePropertyChanged(() => ROB);
+            }
+        }
+
+        public bool CanNavigateViewWorkOrder
+        {
+            get { return _canNavigateViewWorkOrder; }
+            set
+            {
+                _canNavigateViewWorkOrder = value;
+                RaisePropertyChanged(() => CanNavigateViewWorkOrder);
+            }
+        }
+
+        public bool CanViewComponent
+        {
+            get { return _canViewComponent; }
+            set
+            {
+                _canViewComponent = value;
+                RaisePropertyChanged(() => CanViewComponent);
             }
         }
     }

@@ -11,6 +11,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class BudgetOptionCrewComplementViewModel : BaseEntityWrapper<BudgetOptionCrewComplement>
     {
+        private bool _supressNotification;
         /// <summary>
         /// For Rank ID have instance variable because
         /// If ID value not set due to lazyloading it gets called separatly.
@@ -936,6 +937,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _selectedSenority = value;
                 RaisePropertyChanged(() => SelectedSenority);
+            }
+        }
+
+        public bool SupressNotification
+        {
+            get { return _supressNotification; }
+            set
+            {
+                _supressNotification = value;
+                RaisePropertyChanged(() => SupressNotification);
             }
         }
     }

@@ -7,6 +7,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class BudgetSummaryDetailViewModel: BaseEntityWrapper<BudgetSummaryDetail>
     {
+        private string _amountDollar;
         #region Properties
         private decimal _perDay;
         private decimal _perMonth;
@@ -608,6 +609,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _amountInMillion = value;
                 RaisePropertyChanged(() => AmountInMillion);
+            }
+        }
+
+        public string AmountDollar
+        {
+            get { return _amountDollar; }
+            set
+            {
+                _amountDollar = value;
+                RaisePropertyChanged(() => AmountDollar);
             }
         }
     }

@@ -27,6 +27,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class BunkerDetailViewModel : BaseEntityWrapper<BunkerDetail>
     {
+        private bool _canOpenAttachments;
+        private string _pbnMethaneNumberBdn;
         #region Events
 
         public event EventHandler GradeTypeChanged;
@@ -942,6 +944,247 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => this.PlkIdBunkerActivtyType);
+                }
+            }
+        }
+
+        public string FuelTypeId
+        {
+            get { return Entity != null ? Entity.FuelTypeId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.FuelTypeId, value))
+                    {
+                        Entity.FuelTypeId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.FuelTypeId);
+                }
+            }
+        }
+
+        public string LubOilGradeType
+        {
+            get { return Entity != null ? Entity.LubOilGradeType : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.LubOilGradeType, value))
+                    {
+                        Entity.LubOilGradeType = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.LubOilGradeType);
+                }
+            }
+        }
+
+        public string NonCourierName
+        {
+            get { return Entity != null ? Entity.NonCourierName : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.NonCourierName, value))
+                    {
+                        Entity.NonCourierName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.NonCourierName);
+                }
+            }
+        }
+
+        public string MarpolNo
+        {
+            get { return Entity != null ? Entity.MarpolNo : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.MarpolNo, value))
+                    {
+                        Entity.MarpolNo = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.MarpolNo);
+                }
+            }
+        }
+
+        public string SupplierOrBargeSampleNo
+        {
+            get { return Entity != null ? Entity.SupplierOrBargeSampleNo : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.SupplierOrBargeSampleNo, value))
+                    {
+                        Entity.SupplierOrBargeSampleNo = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.SupplierOrBargeSampleNo);
+                }
+            }
+        }
+
+        public bool CanOpenAttachments
+        {
+            get { return _canOpenAttachments; }
+            set
+            {
+                _canOpenAttachments = value;
+                RaisePropertyChanged(() => CanOpenAttachments);
+            }
+        }
+
+        public string EalIdStatus
+        {
+            get { return Entity != null ? Entity.EalIdStatus : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.EalIdStatus, value))
+                    {
+                        Entity.EalIdStatus = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.EalIdStatus);
+                }
+            }
+        }
+
+        public DateTime? EospDate
+        {
+            get { return Entity != null ? Entity.EospDate : default(DateTime?); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.EospDate, value))
+                    {
+                        Entity.EospDate = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.EospDate);
+                }
+            }
+        }
+
+        public DateTime? CutOffDate
+        {
+            get { return Entity != null ? Entity.CutOffDate : default(DateTime?); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CutOffDate, value))
+                    {
+                        Entity.CutOffDate = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.CutOffDate);
+                }
+            }
+        }
+
+        public DateTime? FaopDate
+        {
+            get { return Entity != null ? Entity.FaopDate : default(DateTime?); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.FaopDate, value))
+                    {
+                        Entity.FaopDate = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.FaopDate);
+                }
+            }
+        }
+
+        public string GrdId
+        {
+            get { return Entity != null ? Entity.GrdId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.GrdId, value))
+                    {
+                        Entity.GrdId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.GrdId);
+                }
+            }
+        }
+
+        public string PbnMethaneNumberBdn
+        {
+            get { return _pbnMethaneNumberBdn; }
+            set
+            {
+                _pbnMethaneNumberBdn = value;
+                RaisePropertyChanged(() => PbnMethaneNumberBdn);
+            }
+        }
+
+        public string VesId
+        {
+            get { return Entity != null ? Entity.VesId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.VesId, value))
+                    {
+                        Entity.VesId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.VesId);
+                }
+            }
+        }
+
+        public string PosId
+        {
+            get { return Entity != null ? Entity.PosId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PosId, value))
+                    {
+                        Entity.PosId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PosId);
+                }
+            }
+        }
+
+        public string PbnId
+        {
+            get { return Entity != null ? Entity.PbnId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PbnId, value))
+                    {
+                        Entity.PbnId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PbnId);
                 }
             }
         }

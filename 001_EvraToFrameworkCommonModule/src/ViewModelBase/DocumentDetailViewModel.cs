@@ -1928,5 +1928,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => SelectedCategory);
             }
         }
+
+        public bool IsReplicateToVesssel
+        {
+            get { return Entity != null ? Entity.IsReplicateToVesssel : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.IsReplicateToVesssel, value))
+                    {
+                        Entity.IsReplicateToVesssel = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.IsReplicateToVesssel);
+                }
+            }
+        }
   }
 }

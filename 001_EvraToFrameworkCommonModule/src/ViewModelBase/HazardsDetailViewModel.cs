@@ -1073,6 +1073,23 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public bool IsControlMeasureMandatory
+        {
+            get { return Entity != null ? Entity.IsControlMeasureMandatory : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.IsControlMeasureMandatory, value))
+                    {
+                        Entity.IsControlMeasureMandatory = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.IsControlMeasureMandatory);
+                }
+            }
+        }
     }
 
     #endregion Public ViewModel Methods

@@ -11,6 +11,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class MOCRiskAssessmentDetailViewModel : BaseEntityWrapper<MOCRiskAssessmentDetail>
     {
+        private MOCHazardDetailViewModel _workActivity;
         #region private fields
 
         /// <summary>
@@ -675,6 +676,33 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _sum = value;
                 RaisePropertyChanged(() => Sum);
+            }
+        }
+
+        public bool IsExpandable
+        {
+            get { return Entity != null ? Entity.IsExpandable : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.IsExpandable, value))
+                    {
+                        Entity.IsExpandable = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.IsExpandable);
+                }
+            }
+        }
+
+        public MOCHazardDetailViewModel WorkActivity
+        {
+            get { return _workActivity; }
+            set
+            {
+                _workActivity = value;
+                RaisePropertyChanged(() => WorkActivity);
             }
         }
     }

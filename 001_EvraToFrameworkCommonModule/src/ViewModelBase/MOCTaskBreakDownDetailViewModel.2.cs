@@ -19,6 +19,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class MOCTaskBreakDownDetailViewModel : BaseEntityWrapper<MOCTaskBreakDownDetail>
     {
+        private bool _canLink;
+        private bool _canOpenAttachments;
+        private bool _canOpenPermits;
         #region Properties
 
         public bool? IsEscalationTaskApproved
@@ -734,5 +737,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         #endregion Task JSA
         #endregion Methods
+
+        public bool CanLink
+        {
+            get { return _canLink; }
+            set
+            {
+                _canLink = value;
+                RaisePropertyChanged(() => CanLink);
+            }
+        }
+
+        public bool CanOpenAttachments
+        {
+            get { return _canOpenAttachments; }
+            set
+            {
+                _canOpenAttachments = value;
+                RaisePropertyChanged(() => CanOpenAttachments);
+            }
+        }
+
+        public bool CanOpenPermits
+        {
+            get { return _canOpenPermits; }
+            set
+            {
+                _canOpenPermits = value;
+                RaisePropertyChanged(() => CanOpenPermits);
+            }
+        }
     }
 }

@@ -18,6 +18,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /**Additional namespaces can be added***/
     public partial class MOCTaskPermitViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Contracts.Custom.ManagementOfChange.MOCTaskPermit>
     {
+        private bool _canOpenAttachments;
         /// <summary>
         /// Raised when the entity first becomes dirty (see OnIsDirtyChanged) and on attachment
         /// changes, so the owning screen can react to edits made in this permit.
@@ -721,6 +722,33 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _isPermitValidityDateRequired = value;
                 RaisePropertyChanged(() => IsPermitValidityDateRequired);
+            }
+        }
+
+        public bool IsFromJSA
+        {
+            get { return Entity != null ? Entity.IsFromJSA : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.IsFromJSA, value))
+                    {
+                        Entity.IsFromJSA = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.IsFromJSA);
+                }
+            }
+        }
+
+        public bool CanOpenAttachments
+        {
+            get { return _canOpenAttachments; }
+            set
+            {
+                _canOpenAttachments = value;
+                RaisePropertyChanged(() => CanOpenAttachments);
             }
         }
     }

@@ -14,6 +14,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class MaintenanceDashboardResponseViewModel : BaseEntityWrapper<MaintenanceDashboardResponse>
     {
+        private LandingPageDetails _due;
+        private LandingPageDetails _overdue;
+        private LandingPageDetails _officeApproval;
+        private LandingPageDetails _vesselApproval;
+        private LandingPageDetails _counterJobReschedule;
+        private LandingPageDetails _calendarJobReschedule;
+        private LandingPageDetails _technicalPartsBelowMinimum;
+        private LandingPageDetails _operationalPartsBelowMinimum;
+        private LandingPageDetails _beingProcessed;
+        private LandingPageDetails _ordered;
+        private LandingPageDetails _deliveryOnTheWay;
+        private LandingPageDetails _overduePeriod;
+        private LandingPageDetails _totalReliabilityIndicator;
+        private LandingPageDetails _belowPercent;
+        private LandingPageDetails _fromPercent;
+        private LandingPageDetails _rangeJobsReportPerformance;
         public Action<LandingPageDetails> ActionCommandMethod;
 
         private bool _showRescheduleArrowFlag;
@@ -925,6 +941,183 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => this.VesselName);
+                }
+            }
+        }
+
+        public LandingPageDetails Due
+        {
+            get { return _due; }
+            set
+            {
+                _due = value;
+                RaisePropertyChanged(() => Due);
+            }
+        }
+
+        public LandingPageDetails Overdue
+        {
+            get { return _overdue; }
+            set
+            {
+                _overdue = value;
+                RaisePropertyChanged(() => Overdue);
+            }
+        }
+
+        public LandingPageDetails OfficeApproval
+        {
+            get { return _officeApproval; }
+            set
+            {
+                _officeApproval = value;
+                RaisePropertyChanged(() => OfficeApproval);
+            }
+        }
+
+        public LandingPageDetails VesselApproval
+        {
+            get { return _vesselApproval; }
+            set
+            {
+                _vesselApproval = value;
+                RaisePropertyChanged(() => VesselApproval);
+            }
+        }
+
+        public LandingPageDetails CounterJobReschedule
+        {
+            get { return _counterJobReschedule; }
+            set
+            {
+                _counterJobReschedule = value;
+                RaisePropertyChanged(() => CounterJobReschedule);
+            }
+        }
+
+        public LandingPageDetails CalendarJobReschedule
+        {
+            get { return _calendarJobReschedule; }
+            set
+            {
+                _calendarJobReschedule = value;
+                RaisePropertyChanged(() => CalendarJobReschedule);
+            }
+        }
+
+        public LandingPageDetails TechnicalPartsBelowMinimum
+        {
+            get { return _technicalPartsBelowMinimum; }
+            set
+            {
+                _technicalPartsBelowMinimum = value;
+                RaisePropertyChanged(() => TechnicalPartsBelowMinimum);
+            }
+        }
+
+        public LandingPageDetails OperationalPartsBelowMinimum
+        {
+            get { return _operationalPartsBelowMinimum; }
+            set
+            {
+                _operationalPartsBelowMinimum = value;
+                RaisePropertyChanged(() => OperationalPartsBelowMinimum);
+            }
+        }
+
+        public LandingPageDetails BeingProcessed
+        {
+            get { return _beingProcessed; }
+            set
+            {
+                _beingProcessed = value;
+                RaisePropertyChanged(() => BeingProcessed);
+            }
+        }
+
+        public LandingPageDetails Ordered
+        {
+            get { return _ordered; }
+            set
+            {
+                _ordered = value;
+                RaisePropertyChanged(() => Ordered);
+            }
+        }
+
+        public LandingPageDetails DeliveryOnTheWay
+        {
+            get { return _deliveryOnTheWay; }
+            set
+            {
+                _deliveryOnTheWay = value;
+                RaisePropertyChanged(() => DeliveryOnTheWay);
+            }
+        }
+
+        public LandingPageDetails OverduePeriod
+        {
+            get { return _overduePeriod; }
+            set
+            {
+                _overduePeriod = value;
+                RaisePropertyChanged(() => OverduePeriod);
+            }
+        }
+
+        public LandingPageDetails TotalReliabilityIndicator
+        {
+            get { return _totalReliabilityIndicator; }
+            set
+            {
+                _totalReliabilityIndicator = value;
+                RaisePropertyChanged(() => TotalReliabilityIndicator);
+            }
+        }
+
+        public LandingPageDetails BelowPercent
+        {
+            get { return _belowPercent; }
+            set
+            {
+                _belowPercent = value;
+                RaisePropertyChanged(() => BelowPercent);
+            }
+        }
+
+        public LandingPageDetails FromPercent
+        {
+            get { return _fromPercent; }
+            set
+            {
+                _fromPercent = value;
+                RaisePropertyChanged(() => FromPercent);
+            }
+        }
+
+        public LandingPageDetails RangeJobsReportPerformance
+        {
+            get { return _rangeJobsReportPerformance; }
+            set
+            {
+                _rangeJobsReportPerformance = value;
+                RaisePropertyChanged(() => RangeJobsReportPerformance);
+            }
+        }
+
+        public bool IsJobDivisionVisible
+        {
+            get { return Entity != null ? Entity.IsJobDivisionVisible : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.IsJobDivisionVisible, value))
+                    {
+                        Entity.IsJobDivisionVisible = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.IsJobDivisionVisible);
                 }
             }
         }

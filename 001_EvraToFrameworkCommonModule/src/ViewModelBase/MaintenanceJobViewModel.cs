@@ -18,6 +18,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class MaintenanceJobViewModel : BaseEntityWrapper<MaintenanceJob>
     {
+        private bool _pjbeFomRequired;
+        private string _roundJobComponentTitle;
         #region Events
 
         /// <summary>
@@ -963,6 +965,60 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     }
                     RaisePropertyChanged(() => this.IndicationtypeId);
                 }
+            }
+        }
+
+        public string CbtId
+        {
+            get { return Entity != null ? Entity.CbtId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CbtId, value))
+                    {
+                        Entity.CbtId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.CbtId);
+                }
+            }
+        }
+
+        public string JobIntervalTypeId
+        {
+            get { return Entity != null ? Entity.JobIntervalTypeId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.JobIntervalTypeId, value))
+                    {
+                        Entity.JobIntervalTypeId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.JobIntervalTypeId);
+                }
+            }
+        }
+
+        public bool PJBEFomRequired
+        {
+            get { return _pjbeFomRequired; }
+            set
+            {
+                _pjbeFomRequired = value;
+                RaisePropertyChanged(() => PJBEFomRequired);
+            }
+        }
+
+        public string RoundJobComponentTitle
+        {
+            get { return _roundJobComponentTitle; }
+            set
+            {
+                _roundJobComponentTitle = value;
+                RaisePropertyChanged(() => RoundJobComponentTitle);
             }
         }
     }

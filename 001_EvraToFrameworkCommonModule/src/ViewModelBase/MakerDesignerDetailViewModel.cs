@@ -8,6 +8,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class MakerDesignerDetailViewModel : BaseEntityWrapper<MakerDesignerDetail>
     {
+        private bool _canOpenUsageDialog;
         #region Private field(s)
 
         /// <summary>
@@ -224,5 +225,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+
+        public bool CanOpenUsageDialog
+        {
+            get { return _canOpenUsageDialog; }
+            set
+            {
+                _canOpenUsageDialog = value;
+                RaisePropertyChanged(() => CanOpenUsageDialog);
+            }
+        }
     }
 }

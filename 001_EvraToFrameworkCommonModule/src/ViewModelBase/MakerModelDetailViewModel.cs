@@ -12,6 +12,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class MakerModelDetailViewModel : BaseEntityWrapper<MakerModelDetail>
     {
+        private bool _canOpenUsageDialog;
         /// <summary>
         /// A public field rather than an event, so any holder can replace or clear the delegate. It
         /// is called with no arguments.
@@ -224,5 +225,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             VMService.ModuleNavigationService.MarineMaintenance.NavigateToMakerModelUsageDialog(NavigationContext, this);
         }
         #endregion Bool Properties
+
+        public bool CanOpenUsageDialog
+        {
+            get { return _canOpenUsageDialog; }
+            set
+            {
+                _canOpenUsageDialog = value;
+                RaisePropertyChanged(() => CanOpenUsageDialog);
+            }
+        }
     }
 }

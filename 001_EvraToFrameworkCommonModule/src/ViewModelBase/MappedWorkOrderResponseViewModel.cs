@@ -8,6 +8,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class MappedWorkOrderResponseViewModel : BaseEntityWrapper<MappedWorkOrderResponse>
     {
+        private bool _canNavigateComponentDetails;
+        private bool _canNavigateViewWorkOrder;
         #region Private Declaration
         /// <summary>
         /// Passed unchanged to both navigation targets, so they open in the context of the same
@@ -282,6 +284,26 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _selectedVessel = value;
                 RaisePropertyChanged(() => SelectedVessel);
+            }
+        }
+
+        public bool CanNavigateComponentDetails
+        {
+            get { return _canNavigateComponentDetails; }
+            set
+            {
+                _canNavigateComponentDetails = value;
+                RaisePropertyChanged(() => CanNavigateComponentDetails);
+            }
+        }
+
+        public bool CanNavigateViewWorkOrder
+        {
+            get { return _canNavigateViewWorkOrder; }
+            set
+            {
+                _canNavigateViewWorkOrder = value;
+                RaisePropertyChanged(() => CanNavigateViewWorkOrder);
             }
         }
     }

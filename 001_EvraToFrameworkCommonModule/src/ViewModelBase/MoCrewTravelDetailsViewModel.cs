@@ -9,6 +9,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class MoCrewTravelDetailsViewModel : BaseEntityWrapper<MoCrewTravelDetails>
     {
+        private string _actualCostFormatted;
         private string _planningStatusShortCode;
         private string _planningStatusDescription;
         private string _travelTypeDescription;
@@ -318,6 +319,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _travelTimeToAccept = value;
                 RaisePropertyChanged(() => TravelTimeToAccept);
+            }
+        }
+
+        public string ActualCostFormatted
+        {
+            get { return _actualCostFormatted; }
+            set
+            {
+                _actualCostFormatted = value;
+                RaisePropertyChanged(() => ActualCostFormatted);
             }
         }
     }

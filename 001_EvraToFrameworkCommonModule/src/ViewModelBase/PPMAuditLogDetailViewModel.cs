@@ -199,5 +199,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => LocalDate);
             }
         }
+
+        public DateTime UTCDate
+        {
+            get { return Entity != null ? Entity.UTCDate : default(DateTime); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.UTCDate, value))
+                    {
+                        Entity.UTCDate = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.UTCDate);
+                }
+            }
+        }
     }
 }

@@ -448,6 +448,57 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => PayItems);
             }
         }
+
+        public string OldPayItemId
+        {
+            get { return Entity != null ? Entity.OldPayItemId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.OldPayItemId, value))
+                    {
+                        Entity.OldPayItemId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.OldPayItemId);
+                }
+            }
+        }
+
+        public string OldPayItemDescription
+        {
+            get { return Entity != null ? Entity.OldPayItemDescription : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.OldPayItemDescription, value))
+                    {
+                        Entity.OldPayItemDescription = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.OldPayItemDescription);
+                }
+            }
+        }
+
+        public string OldColumnNumber
+        {
+            get { return Entity != null ? Entity.OldColumnNumber : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.OldColumnNumber, value))
+                    {
+                        Entity.OldColumnNumber = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.OldColumnNumber);
+                }
+            }
+        }
     }
 
 }

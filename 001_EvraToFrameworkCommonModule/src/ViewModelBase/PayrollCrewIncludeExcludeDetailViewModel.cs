@@ -690,5 +690,39 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => HasCrewListAccess);
             }
         }
+
+        public bool IsCrewEnabled
+        {
+            get { return Entity != null ? Entity.IsCrewEnabled : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.IsCrewEnabled, value))
+                    {
+                        Entity.IsCrewEnabled = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.IsCrewEnabled);
+                }
+            }
+        }
+
+        public bool IsPaidUpToDateNull
+        {
+            get { return Entity != null ? Entity.IsPaidUpToDateNull : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.IsPaidUpToDateNull, value))
+                    {
+                        Entity.IsPaidUpToDateNull = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.IsPaidUpToDateNull);
+                }
+            }
+        }
     }
 }

@@ -511,6 +511,23 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
 
+
+        public bool IsDateOverride
+        {
+            get { return Entity != null ? Entity.IsDateOverride : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.IsDateOverride, value))
+                    {
+                        Entity.IsDateOverride = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.IsDateOverride);
+                }
+            }
+        }
     }
 
 }

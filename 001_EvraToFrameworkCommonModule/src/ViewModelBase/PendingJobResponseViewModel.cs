@@ -26,6 +26,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class PendingJobResponseViewModel : BaseEntityWrapper<PendingJobResponse>
     {
+        private string _newInterval;
+        private bool _canView;
         #region Public Properties
 
         public Action RefreshAfterSave;
@@ -1696,6 +1698,26 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _isDeleted = value;
                 RaisePropertyChanged(() => IsDeleted);
+            }
+        }
+
+        public string NewInterval
+        {
+            get { return _newInterval; }
+            set
+            {
+                _newInterval = value;
+                RaisePropertyChanged(() => NewInterval);
+            }
+        }
+
+        public bool CanView
+        {
+            get { return _canView; }
+            set
+            {
+                _canView = value;
+                RaisePropertyChanged(() => CanView);
             }
         }
     }

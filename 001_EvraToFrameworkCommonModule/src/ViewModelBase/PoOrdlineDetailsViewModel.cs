@@ -143,5 +143,56 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => AllocatedQtyRequested);
             }
         }
+
+        public string OrdStatus
+        {
+            get { return Entity != null ? Entity.OrdStatus : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.OrdStatus, value))
+                    {
+                        Entity.OrdStatus = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.OrdStatus);
+                }
+            }
+        }
+
+        public string CoyId
+        {
+            get { return Entity != null ? Entity.CoyId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CoyId, value))
+                    {
+                        Entity.CoyId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.CoyId);
+                }
+            }
+        }
+
+        public string OrdOrderNo
+        {
+            get { return Entity != null ? Entity.OrdOrderNo : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.OrdOrderNo, value))
+                    {
+                        Entity.OrdOrderNo = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.OrdOrderNo);
+                }
+            }
+        }
     }
 }

@@ -27,6 +27,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class PortAlertDetailViewModel : BaseEntityWrapper<PortAlertDetail>
     {
+        private bool _canViewLogs;
         #region Variables
 
         public Action ExternalChanges;
@@ -1040,6 +1041,33 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _attachments = value;
                 RaisePropertyChanged(() => Attachments);
+            }
+        }
+
+        public bool CanViewLogs
+        {
+            get { return _canViewLogs; }
+            set
+            {
+                _canViewLogs = value;
+                RaisePropertyChanged(() => CanViewLogs);
+            }
+        }
+
+        public string VesselId
+        {
+            get { return Entity != null ? Entity.VesselId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.VesselId, value))
+                    {
+                        Entity.VesselId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.VesselId);
+                }
             }
         }
     }

@@ -17,6 +17,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public partial class PortCallHeaderDetailsViewModel : BaseEntityWrapper<PortCallHeaderDetails>
     {
+        private bool _canOpenPortServices;
+        private bool _canGetCharterDetails;
+        private bool _canOpenPortCall;
+        private bool _canOpenVoyageReporting;
+        private bool _canOpenPortPlanning;
         /// <summary>
         /// Poscid
         /// </summary>
@@ -904,6 +909,56 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _charterDetails = value;
                 RaisePropertyChanged(() => CharterDetails);
+            }
+        }
+
+        public bool CanOpenPortServices
+        {
+            get { return _canOpenPortServices; }
+            set
+            {
+                _canOpenPortServices = value;
+                RaisePropertyChanged(() => CanOpenPortServices);
+            }
+        }
+
+        public bool CanGetCharterDetails
+        {
+            get { return _canGetCharterDetails; }
+            set
+            {
+                _canGetCharterDetails = value;
+                RaisePropertyChanged(() => CanGetCharterDetails);
+            }
+        }
+
+        public bool CanOpenPortCall
+        {
+            get { return _canOpenPortCall; }
+            set
+            {
+                _canOpenPortCall = value;
+                RaisePropertyChanged(() => CanOpenPortCall);
+            }
+        }
+
+        public bool CanOpenVoyageReporting
+        {
+            get { return _canOpenVoyageReporting; }
+            set
+            {
+                _canOpenVoyageReporting = value;
+                RaisePropertyChanged(() => CanOpenVoyageReporting);
+            }
+        }
+
+        public bool CanOpenPortPlanning
+        {
+            get { return _canOpenPortPlanning; }
+            set
+            {
+                _canOpenPortPlanning = value;
+                RaisePropertyChanged(() => CanOpenPortPlanning);
             }
         }
     }

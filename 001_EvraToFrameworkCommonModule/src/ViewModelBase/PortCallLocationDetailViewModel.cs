@@ -23,6 +23,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class PortCallLocationDetailViewModel : BaseEntityWrapper<PortCallLocationDetail>
     {
+        private string _posStatus1;
+        private string _posStatus4;
+        private string _posStatus2;
+        private string _posStatus3;
+        private bool _canOpenPortServices;
+        private string _posTrade;
         private DateTime? _alertAcknowledgementStartDate;
         public Action OnDateChaged;
         private bool _isNoCharter;
@@ -1321,6 +1327,202 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     }
                     RaisePropertyChanged(() => this.CharterVessel);
                 }
+            }
+        }
+
+        public string PosStatus1
+        {
+            get { return _posStatus1; }
+            set
+            {
+                _posStatus1 = value;
+                RaisePropertyChanged(() => PosStatus1);
+            }
+        }
+
+        public string PosStatus4
+        {
+            get { return _posStatus4; }
+            set
+            {
+                _posStatus4 = value;
+                RaisePropertyChanged(() => PosStatus4);
+            }
+        }
+
+        public string PosStatus2
+        {
+            get { return _posStatus2; }
+            set
+            {
+                _posStatus2 = value;
+                RaisePropertyChanged(() => PosStatus2);
+            }
+        }
+
+        public string PosStatus3
+        {
+            get { return _posStatus3; }
+            set
+            {
+                _posStatus3 = value;
+                RaisePropertyChanged(() => PosStatus3);
+            }
+        }
+
+        public bool IsPortLocationSelect
+        {
+            get { return Entity != null ? Entity.IsPortLocationSelect : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.IsPortLocationSelect, value))
+                    {
+                        Entity.IsPortLocationSelect = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.IsPortLocationSelect);
+                }
+            }
+        }
+
+        public string PortLocType
+        {
+            get { return Entity != null ? Entity.PortLocType : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PortLocType, value))
+                    {
+                        Entity.PortLocType = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PortLocType);
+                }
+            }
+        }
+
+        public string ActivityType
+        {
+            get { return Entity != null ? Entity.ActivityType : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ActivityType, value))
+                    {
+                        Entity.ActivityType = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.ActivityType);
+                }
+            }
+        }
+
+        public bool CanOpenPortServices
+        {
+            get { return _canOpenPortServices; }
+            set
+            {
+                _canOpenPortServices = value;
+                RaisePropertyChanged(() => CanOpenPortServices);
+            }
+        }
+
+        public string VesId
+        {
+            get { return Entity != null ? Entity.VesId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.VesId, value))
+                    {
+                        Entity.VesId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.VesId);
+                }
+            }
+        }
+
+        public string PlkIdActivityStatus
+        {
+            get { return Entity != null ? Entity.PlkIdActivityStatus : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PlkIdActivityStatus, value))
+                    {
+                        Entity.PlkIdActivityStatus = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PlkIdActivityStatus);
+                }
+            }
+        }
+
+        public string PortId
+        {
+            get { return Entity != null ? Entity.PortId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PortId, value))
+                    {
+                        Entity.PortId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PortId);
+                }
+            }
+        }
+
+        public string VoyId
+        {
+            get { return Entity != null ? Entity.VoyId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.VoyId, value))
+                    {
+                        Entity.VoyId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.VoyId);
+                }
+            }
+        }
+
+        public bool IsPortPlanning
+        {
+            get { return Entity != null ? Entity.IsPortPlanning : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.IsPortPlanning, value))
+                    {
+                        Entity.IsPortPlanning = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.IsPortPlanning);
+                }
+            }
+        }
+
+        public string PosTrade
+        {
+            get { return _posTrade; }
+            set
+            {
+                _posTrade = value;
+                RaisePropertyChanged(() => PosTrade);
             }
         }
     }

@@ -882,5 +882,141 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => TooltipDelay);
             }
         }
+
+        public string PpfId
+        {
+            get { return Entity != null ? Entity.PpfId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PpfId, value))
+                    {
+                        Entity.PpfId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PpfId);
+                }
+            }
+        }
+
+        public bool IsTimeElapsedVisible
+        {
+            get { return Entity != null ? Entity.IsTimeElapsedVisible : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.IsTimeElapsedVisible, value))
+                    {
+                        Entity.IsTimeElapsedVisible = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.IsTimeElapsedVisible);
+                }
+            }
+        }
+
+        public string EventId
+        {
+            get { return Entity != null ? Entity.EventId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.EventId, value))
+                    {
+                        Entity.EventId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.EventId);
+                }
+            }
+        }
+
+        public string EventName
+        {
+            get { return Entity != null ? Entity.EventName : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.EventName, value))
+                    {
+                        Entity.EventName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.EventName);
+                }
+            }
+        }
+
+        public string vesselId
+        {
+            get { return Entity != null ? Entity.vesselId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.vesselId, value))
+                    {
+                        Entity.vesselId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.vesselId);
+                }
+            }
+        }
+
+        public string positionListId
+        {
+            get { return Entity != null ? Entity.positionListId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.positionListId, value))
+                    {
+                        Entity.positionListId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.positionListId);
+                }
+            }
+        }
+
+        public string DvrId
+        {
+            get { return Entity != null ? Entity.DvrId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.DvrId, value))
+                    {
+                        Entity.DvrId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.DvrId);
+                }
+            }
+        }
+
+        public string PlkIdEventVerificationStatus
+        {
+            get { return Entity != null ? Entity.PlkIdEventVerificationStatus : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PlkIdEventVerificationStatus, value))
+                    {
+                        Entity.PlkIdEventVerificationStatus = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PlkIdEventVerificationStatus);
+                }
+            }
+        }
     }
 }

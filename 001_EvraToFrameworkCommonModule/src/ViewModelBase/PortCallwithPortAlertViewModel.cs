@@ -20,6 +20,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class PortCallwithPortAlertViewModel : BaseEntityWrapper<PortCallwithPortAlert>
     {
+        private bool _canViewLogs;
         /// <summary>
         /// These are taken from the entity at construction and are not refreshed when the entity
         /// changes later.
@@ -597,6 +598,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _questionsList = value;
                 RaisePropertyChanged(() => QuestionsList);
+            }
+        }
+
+        public bool CanViewLogs
+        {
+            get { return _canViewLogs; }
+            set
+            {
+                _canViewLogs = value;
+                RaisePropertyChanged(() => CanViewLogs);
             }
         }
     }

@@ -14,6 +14,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class PortCrewLineupDetailViewModel : BaseEntityWrapper<PortCrewLineupDetail>
     {
+        private bool _canViewCrewMaintainer;
+        private bool _canAdd;
         /// <summary>
         /// Holds context for navigation. Nothing shown assigns these fields, so the values passed
         /// downstream stay null unless they are set elsewhere in this partial class.
@@ -391,5 +393,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             VMService.ModuleNavigationService.OnboardCrewing.CrewChangeNavigation(NavigationContext, parameterOnboardCrewing);
         }
         
+
+        public bool CanViewCrewMaintainer
+        {
+            get { return _canViewCrewMaintainer; }
+            set
+            {
+                _canViewCrewMaintainer = value;
+                RaisePropertyChanged(() => CanViewCrewMaintainer);
+            }
+        }
+
+        public bool CanAdd
+        {
+            get { return _canAdd; }
+            set
+            {
+                _canAdd = value;
+                RaisePropertyChanged(() => CanAdd);
+            }
+        }
     }
 }

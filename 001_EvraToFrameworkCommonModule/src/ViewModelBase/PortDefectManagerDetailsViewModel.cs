@@ -15,6 +15,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class PortDefectManagerDetailsViewModel : BaseEntityWrapper<PortDefectManagerDetails>
     {
+        private bool _canViewDetail;
+        private bool _canExecuteRequisition;
         /// <summary>
         /// Set only by SetTriangleVisibility and never cleared there, so once a row has been
         /// flagged overdue it stays flagged for the life of this wrapper.
@@ -596,6 +598,26 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _isErrorTriangleVisible = value;
                 RaisePropertyChanged(() => IsErrorTriangleVisible);
+            }
+        }
+
+        public bool CanViewDetail
+        {
+            get { return _canViewDetail; }
+            set
+            {
+                _canViewDetail = value;
+                RaisePropertyChanged(() => CanViewDetail);
+            }
+        }
+
+        public bool CanExecuteRequisition
+        {
+            get { return _canExecuteRequisition; }
+            set
+            {
+                _canExecuteRequisition = value;
+                RaisePropertyChanged(() => CanExecuteRequisition);
             }
         }
     }

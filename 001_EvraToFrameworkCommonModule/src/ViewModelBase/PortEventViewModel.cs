@@ -13,6 +13,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class PortEventViewModel : BaseEntityWrapper<PortEvent>
     {
+        private string _psfDur;
         /// <summary>
         /// Supplies the event name for the save and create messages; when null, the messages fall
         /// back to "Record". It is emptied in Cleanup so no target stays referenced after teardown.
@@ -609,6 +610,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _faopValidationMessage = value;
                 RaisePropertyChanged(() => FaopValidationMessage);
+            }
+        }
+
+        public string PsfDur
+        {
+            get { return _psfDur; }
+            set
+            {
+                _psfDur = value;
+                RaisePropertyChanged(() => PsfDur);
             }
         }
     }

@@ -756,5 +756,56 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public string PortId
+        {
+            get { return Entity != null ? Entity.PortId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PortId, value))
+                    {
+                        Entity.PortId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PortId);
+                }
+            }
+        }
+
+        public bool IsPriorNotificationGiven
+        {
+            get { return Entity != null ? Entity.IsPriorNotificationGiven : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.IsPriorNotificationGiven, value))
+                    {
+                        Entity.IsPriorNotificationGiven = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.IsPriorNotificationGiven);
+                }
+            }
+        }
+
+        public bool IsConfirm
+        {
+            get { return Entity != null ? Entity.IsConfirm : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.IsConfirm, value))
+                    {
+                        Entity.IsConfirm = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.IsConfirm);
+                }
+            }
+        }
     }
 }

@@ -11,6 +11,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class PortOrderDetailViewModel : BaseEntityWrapper<Contracts.Custom.PortPlanning.PortOrderDetail>, IPortTask, IAddItem
     {
+        private bool _canViewOrder;
+        private bool _canNavigateMemo;
         /// <summary>
         /// Every wrapped property below follows one pattern. The setter does nothing while no
         /// entity is attached. It marks the record dirty only when the value actually differs. It
@@ -541,6 +543,26 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             if (!string.IsNullOrWhiteSpace(OrderNumber) && !string.IsNullOrWhiteSpace(CoyId))
             {
                 VMService.ModuleNavigationService.Purchasing.PurchasingNavigateItemsMemoTab(OrderNumber, CoyId);
+            }
+        }
+
+        public bool CanViewOrder
+        {
+            get { return _canViewOrder; }
+            set
+            {
+                _canViewOrder = value;
+                RaisePropertyChanged(() => CanViewOrder);
+            }
+        }
+
+        public bool CanNavigateMemo
+        {
+            get { return _canNavigateMemo; }
+            set
+            {
+                _canNavigateMemo = value;
+                RaisePropertyChanged(() => CanNavigateMemo);
             }
         }
     }

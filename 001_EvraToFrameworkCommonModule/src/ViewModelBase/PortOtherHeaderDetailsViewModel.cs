@@ -9,6 +9,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class PortOtherHeaderDetailsViewModel : BaseEntityWrapper<Contracts.Custom.PortPlanning.PortOtherHeaderDetails>
     {
+        private bool _canOpenAdvancedNotificationDialog;
+        private bool _canOpenInadequacyDialog;
+        private bool _canOpenAwaitingInadequacy;
         /// <summary>
         /// Reads as 0 while no entity is attached. Setting a value while no entity is attached does
         /// nothing and raises no change notification.
@@ -278,6 +281,36 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _awaitingInadequacyColor = value;
                 RaisePropertyChanged(() => AwaitingInadequacyColor);
+            }
+        }
+
+        public bool CanOpenAdvancedNotificationDialog
+        {
+            get { return _canOpenAdvancedNotificationDialog; }
+            set
+            {
+                _canOpenAdvancedNotificationDialog = value;
+                RaisePropertyChanged(() => CanOpenAdvancedNotificationDialog);
+            }
+        }
+
+        public bool CanOpenInadequacyDialog
+        {
+            get { return _canOpenInadequacyDialog; }
+            set
+            {
+                _canOpenInadequacyDialog = value;
+                RaisePropertyChanged(() => CanOpenInadequacyDialog);
+            }
+        }
+
+        public bool CanOpenAwaitingInadequacy
+        {
+            get { return _canOpenAwaitingInadequacy; }
+            set
+            {
+                _canOpenAwaitingInadequacy = value;
+                RaisePropertyChanged(() => CanOpenAwaitingInadequacy);
             }
         }
     }

@@ -27,6 +27,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class PortPlanningActivityDetailViewModel : BaseEntityWrapper<PortPlanningActivityDetail>
     {
+        private bool _canAdd;
+        private bool _canEditTask;
         #pragma warning disable 618
         
         #region Private Fields
@@ -1441,6 +1443,26 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _inspActivityType = value;
                 RaisePropertyChanged(() => InspActivityType);
+            }
+        }
+
+        public bool CanAdd
+        {
+            get { return _canAdd; }
+            set
+            {
+                _canAdd = value;
+                RaisePropertyChanged(() => CanAdd);
+            }
+        }
+
+        public bool CanEditTask
+        {
+            get { return _canEditTask; }
+            set
+            {
+                _canEditTask = value;
+                RaisePropertyChanged(() => CanEditTask);
             }
         }
     }

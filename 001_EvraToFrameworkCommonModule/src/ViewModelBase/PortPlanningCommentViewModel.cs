@@ -234,5 +234,39 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         #endregion Private Methods
+
+        public string CanEditComment
+        {
+            get { return Entity != null ? Entity.CanEditComment : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CanEditComment, value))
+                    {
+                        Entity.CanEditComment = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.CanEditComment);
+                }
+            }
+        }
+
+        public string CanDeleteComment
+        {
+            get { return Entity != null ? Entity.CanDeleteComment : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CanDeleteComment, value))
+                    {
+                        Entity.CanDeleteComment = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.CanDeleteComment);
+                }
+            }
+        }
     }
 }

@@ -15,6 +15,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class PortPlanningHeaderDetailViewModel : BaseEntityWrapper<PortPlanningHeaderDetail>
     {
+        private bool _canOpenPortCall;
+        private bool _canOpenPortServices;
         private int _remainingDays;
         private bool _isActivityStatusVisible;
 
@@ -724,6 +726,26 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _endDateLabel = value;
                 RaisePropertyChanged(() => EndDateLabel);
+            }
+        }
+
+        public bool CanOpenPortCall
+        {
+            get { return _canOpenPortCall; }
+            set
+            {
+                _canOpenPortCall = value;
+                RaisePropertyChanged(() => CanOpenPortCall);
+            }
+        }
+
+        public bool CanOpenPortServices
+        {
+            get { return _canOpenPortServices; }
+            set
+            {
+                _canOpenPortServices = value;
+                RaisePropertyChanged(() => CanOpenPortServices);
             }
         }
     }

@@ -13,6 +13,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class PortPlanningOverviewResponseViewModel : BaseEntityWrapper<EvraTo.Contracts.Custom.PortPlanning.PortPlanningOverviewResponse>
     {
+        private bool _canOpenPortPlanning;
+        private bool _canOpenVoyageReporting;
+        private bool _canOpenPortServices;
+        private bool _canOpenExpectedDelivies;
+        private bool _canOpenCertificates;
+        private bool _canOpenDueNowCertificates;
+        private bool _canOpenCrewLineupSignOn;
+        private bool _canOpenCrewLineupSignOff;
+        private bool _isAckAlert;
         #region Constructors
 
         /// <summary>
@@ -1836,6 +1845,96 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _endDateStatus = value;
                 RaisePropertyChanged(() => EndDateStatus);
+            }
+        }
+
+        public bool CanOpenPortPlanning
+        {
+            get { return _canOpenPortPlanning; }
+            set
+            {
+                _canOpenPortPlanning = value;
+                RaisePropertyChanged(() => CanOpenPortPlanning);
+            }
+        }
+
+        public bool CanOpenVoyageReporting
+        {
+            get { return _canOpenVoyageReporting; }
+            set
+            {
+                _canOpenVoyageReporting = value;
+                RaisePropertyChanged(() => CanOpenVoyageReporting);
+            }
+        }
+
+        public bool CanOpenPortServices
+        {
+            get { return _canOpenPortServices; }
+            set
+            {
+                _canOpenPortServices = value;
+                RaisePropertyChanged(() => CanOpenPortServices);
+            }
+        }
+
+        public bool CanOpenExpectedDelivies
+        {
+            get { return _canOpenExpectedDelivies; }
+            set
+            {
+                _canOpenExpectedDelivies = value;
+                RaisePropertyChanged(() => CanOpenExpectedDelivies);
+            }
+        }
+
+        public bool CanOpenCertificates
+        {
+            get { return _canOpenCertificates; }
+            set
+            {
+                _canOpenCertificates = value;
+                RaisePropertyChanged(() => CanOpenCertificates);
+            }
+        }
+
+        public bool CanOpenDueNowCertificates
+        {
+            get { return _canOpenDueNowCertificates; }
+            set
+            {
+                _canOpenDueNowCertificates = value;
+                RaisePropertyChanged(() => CanOpenDueNowCertificates);
+            }
+        }
+
+        public bool CanOpenCrewLineupSignOn
+        {
+            get { return _canOpenCrewLineupSignOn; }
+            set
+            {
+                _canOpenCrewLineupSignOn = value;
+                RaisePropertyChanged(() => CanOpenCrewLineupSignOn);
+            }
+        }
+
+        public bool CanOpenCrewLineupSignOff
+        {
+            get { return _canOpenCrewLineupSignOff; }
+            set
+            {
+                _canOpenCrewLineupSignOff = value;
+                RaisePropertyChanged(() => CanOpenCrewLineupSignOff);
+            }
+        }
+
+        public bool ISAckAlert
+        {
+            get { return _isAckAlert; }
+            set
+            {
+                _isAckAlert = value;
+                RaisePropertyChanged(() => ISAckAlert);
             }
         }
     }

@@ -29,6 +29,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class PortPlanningReportViewModel : BaseEntityWrapper<PortPlanningReport>
     {
+        private bool _canOpenPortServices;
+        private bool _canGetCharterDetails;
+        private bool _canOpenPortCall;
+        private bool _canOpenVoyageReporting;
         #region Fields
 
         /// <summary>
@@ -1098,6 +1102,46 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _endDateLabel = value;
                 RaisePropertyChanged(() => EndDateLabel);
+            }
+        }
+
+        public bool CanOpenPortServices
+        {
+            get { return _canOpenPortServices; }
+            set
+            {
+                _canOpenPortServices = value;
+                RaisePropertyChanged(() => CanOpenPortServices);
+            }
+        }
+
+        public bool CanGetCharterDetails
+        {
+            get { return _canGetCharterDetails; }
+            set
+            {
+                _canGetCharterDetails = value;
+                RaisePropertyChanged(() => CanGetCharterDetails);
+            }
+        }
+
+        public bool CanOpenPortCall
+        {
+            get { return _canOpenPortCall; }
+            set
+            {
+                _canOpenPortCall = value;
+                RaisePropertyChanged(() => CanOpenPortCall);
+            }
+        }
+
+        public bool CanOpenVoyageReporting
+        {
+            get { return _canOpenVoyageReporting; }
+            set
+            {
+                _canOpenVoyageReporting = value;
+                RaisePropertyChanged(() => CanOpenVoyageReporting);
             }
         }
     }

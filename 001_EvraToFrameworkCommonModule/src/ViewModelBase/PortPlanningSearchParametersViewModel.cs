@@ -459,5 +459,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => HasMultipleCountries);
             }
         }
+
+        public bool IsContinueWithoutUpate
+        {
+            get { return Entity != null ? Entity.IsContinueWithoutUpate : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.IsContinueWithoutUpate, value))
+                    {
+                        Entity.IsContinueWithoutUpate = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.IsContinueWithoutUpate);
+                }
+            }
+        }
     }
 }

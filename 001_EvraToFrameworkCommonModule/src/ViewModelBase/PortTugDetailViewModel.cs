@@ -146,5 +146,39 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => FaopValidationMessage);
             }
         }
+
+        public DateTime? LastUpdatedEventDate
+        {
+            get { return Entity != null ? Entity.LastUpdatedEventDate : default(DateTime?); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.LastUpdatedEventDate, value))
+                    {
+                        Entity.LastUpdatedEventDate = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.LastUpdatedEventDate);
+                }
+            }
+        }
+
+        public DateTime? FaopOrMaxEventDate
+        {
+            get { return Entity != null ? Entity.FaopOrMaxEventDate : default(DateTime?); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.FaopOrMaxEventDate, value))
+                    {
+                        Entity.FaopOrMaxEventDate = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.FaopOrMaxEventDate);
+                }
+            }
+        }
     }
 }

@@ -20,6 +20,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class PosEventFuelCorrectionDetailViewModel : BaseEntityWrapper<PosEventFuelCorrectionDetail>
     {
+        private string _plkIdUnit;
         public Action ExternalChange;
         public Func<PosEventFuelCorrectionDetailViewModel, bool> CheckForDuplicateFuelCorrectionType;        
 
@@ -770,6 +771,84 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _columns = value;
                 RaisePropertyChanged(() => Columns);
+            }
+        }
+
+        public string FcdId
+        {
+            get { return Entity != null ? Entity.FcdId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.FcdId, value))
+                    {
+                        Entity.FcdId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.FcdId);
+                }
+            }
+        }
+
+        public string VesId
+        {
+            get { return Entity != null ? Entity.VesId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.VesId, value))
+                    {
+                        Entity.VesId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.VesId);
+                }
+            }
+        }
+
+        public string PlkIdFuelCorrectionType
+        {
+            get { return Entity != null ? Entity.PlkIdFuelCorrectionType : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PlkIdFuelCorrectionType, value))
+                    {
+                        Entity.PlkIdFuelCorrectionType = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PlkIdFuelCorrectionType);
+                }
+            }
+        }
+
+        public string PlkIdUnit
+        {
+            get { return _plkIdUnit; }
+            set
+            {
+                _plkIdUnit = value;
+                RaisePropertyChanged(() => PlkIdUnit);
+            }
+        }
+
+        public bool IsDeleted
+        {
+            get { return Entity != null ? Entity.IsDeleted : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.IsDeleted, value))
+                    {
+                        Entity.IsDeleted = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.IsDeleted);
+                }
             }
         }
     }

@@ -22,6 +22,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public partial class PosListViewModel : BaseEntityWrapper<PosList>
     {
+        private string _posStatus2;
+        private string _posStatus3;
+        private string _plaIdToPcltype;
+        private string _posPortTo;
+        private string _posPcltype;
+        private string _posPortFrom;
+        private string _posTrade;
 
         #region Public Action
 
@@ -942,6 +949,178 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _faopDateHeader = value;
                 RaisePropertyChanged(() => FaopDateHeader);
+            }
+        }
+
+        public string ChtId
+        {
+            get { return Entity != null ? Entity.ChtId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ChtId, value))
+                    {
+                        Entity.ChtId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.ChtId);
+                }
+            }
+        }
+
+        public string CharterType
+        {
+            get { return Entity != null ? Entity.CharterType : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CharterType, value))
+                    {
+                        Entity.CharterType = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.CharterType);
+                }
+            }
+        }
+
+        public string PosStatus2
+        {
+            get { return _posStatus2; }
+            set
+            {
+                _posStatus2 = value;
+                RaisePropertyChanged(() => PosStatus2);
+            }
+        }
+
+        public string PosStatus3
+        {
+            get { return _posStatus3; }
+            set
+            {
+                _posStatus3 = value;
+                RaisePropertyChanged(() => PosStatus3);
+            }
+        }
+
+        public bool IsEndPortLocationSelect
+        {
+            get { return Entity != null ? Entity.IsEndPortLocationSelect : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.IsEndPortLocationSelect, value))
+                    {
+                        Entity.IsEndPortLocationSelect = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.IsEndPortLocationSelect);
+                }
+            }
+        }
+
+        public string PlaIdToPcltype
+        {
+            get { return _plaIdToPcltype; }
+            set
+            {
+                _plaIdToPcltype = value;
+                RaisePropertyChanged(() => PlaIdToPcltype);
+            }
+        }
+
+        public string PosPortTo
+        {
+            get { return _posPortTo; }
+            set
+            {
+                _posPortTo = value;
+                RaisePropertyChanged(() => PosPortTo);
+            }
+        }
+
+        public bool IsStartPortLocationSelect
+        {
+            get { return Entity != null ? Entity.IsStartPortLocationSelect : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.IsStartPortLocationSelect, value))
+                    {
+                        Entity.IsStartPortLocationSelect = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.IsStartPortLocationSelect);
+                }
+            }
+        }
+
+        public string PosPcltype
+        {
+            get { return _posPcltype; }
+            set
+            {
+                _posPcltype = value;
+                RaisePropertyChanged(() => PosPcltype);
+            }
+        }
+
+        public string PosPortFrom
+        {
+            get { return _posPortFrom; }
+            set
+            {
+                _posPortFrom = value;
+                RaisePropertyChanged(() => PosPortFrom);
+            }
+        }
+
+        public string VoyId
+        {
+            get { return Entity != null ? Entity.VoyId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.VoyId, value))
+                    {
+                        Entity.VoyId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.VoyId);
+                }
+            }
+        }
+
+        public string PosType
+        {
+            get { return Entity != null ? Entity.PosType : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PosType, value))
+                    {
+                        Entity.PosType = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PosType);
+                }
+            }
+        }
+
+        public string PosTrade
+        {
+            get { return _posTrade; }
+            set
+            {
+                _posTrade = value;
+                RaisePropertyChanged(() => PosTrade);
             }
         }
     }

@@ -9,6 +9,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class PostedBudgetCostDetailViewModel : BaseEntityWrapper<PostedBudgetCostDetail>
     {
+        private string _year;
+        private string _vesselImo;
         #region Fields
 
         /// <summary>
@@ -344,6 +346,43 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _isPrevCostSplitupVisible = value;
                 RaisePropertyChanged(() => IsPrevCostSplitupVisible);
+            }
+        }
+
+        public string Year
+        {
+            get { return _year; }
+            set
+            {
+                _year = value;
+                RaisePropertyChanged(() => Year);
+            }
+        }
+
+        public string CoaId
+        {
+            get { return Entity != null ? Entity.CoaId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CoaId, value))
+                    {
+                        Entity.CoaId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.CoaId);
+                }
+            }
+        }
+
+        public string VesselImo
+        {
+            get { return _vesselImo; }
+            set
+            {
+                _vesselImo = value;
+                RaisePropertyChanged(() => VesselImo);
             }
         }
     }

@@ -10,6 +10,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class PurchaseBasketResponseViewModel : BaseEntityWrapper<PurchaseBasketResponse>
     {
+        private bool _canViewSpareDetail;
         #region Properties
 
         /// <summary>
@@ -1022,6 +1023,33 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _mainComponentId = value;
                 RaisePropertyChanged(() => MainComponentId);
+            }
+        }
+
+        public bool CanViewSpareDetail
+        {
+            get { return _canViewSpareDetail; }
+            set
+            {
+                _canViewSpareDetail = value;
+                RaisePropertyChanged(() => CanViewSpareDetail);
+            }
+        }
+
+        public string VesselId
+        {
+            get { return Entity != null ? Entity.VesselId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.VesselId, value))
+                    {
+                        Entity.VesselId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.VesselId);
+                }
             }
         }
     }

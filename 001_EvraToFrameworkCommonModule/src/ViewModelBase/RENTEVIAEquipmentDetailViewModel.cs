@@ -26,6 +26,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class RENTEVIAEquipmentDetailViewModel : BaseEntityWrapper<RENTEVIAEquipmentDetail>
     {
+        private bool _canUploadEquipmentImage;
+        private bool _canAddImage;
+        private bool _canEditImage;
+        private string _componentImageSelectionMessage;
+        private BitmapImage _renteviaEquipmentImage;
         private string errorServiceFOMessage;
         private string errorConsumptionMessage;
         public Action RaiseExternalChange;
@@ -748,6 +753,73 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => this.EquipmentTypeID);
+                }
+            }
+        }
+
+        public bool CanUploadEquipmentImage
+        {
+            get { return _canUploadEquipmentImage; }
+            set
+            {
+                _canUploadEquipmentImage = value;
+                RaisePropertyChanged(() => CanUploadEquipmentImage);
+            }
+        }
+
+        public bool CanAddImage
+        {
+            get { return _canAddImage; }
+            set
+            {
+                _canAddImage = value;
+                RaisePropertyChanged(() => CanAddImage);
+            }
+        }
+
+        public bool CanEditImage
+        {
+            get { return _canEditImage; }
+            set
+            {
+                _canEditImage = value;
+                RaisePropertyChanged(() => CanEditImage);
+            }
+        }
+
+        public string ComponentImageSelectionMessage
+        {
+            get { return _componentImageSelectionMessage; }
+            set
+            {
+                _componentImageSelectionMessage = value;
+                RaisePropertyChanged(() => ComponentImageSelectionMessage);
+            }
+        }
+
+        public BitmapImage RENTEVIAEquipmentImage
+        {
+            get { return _renteviaEquipmentImage; }
+            set
+            {
+                _renteviaEquipmentImage = value;
+                RaisePropertyChanged(() => RENTEVIAEquipmentImage);
+            }
+        }
+
+        public bool IsNewImage
+        {
+            get { return Entity != null ? Entity.IsNewImage : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.IsNewImage, value))
+                    {
+                        Entity.IsNewImage = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.IsNewImage);
                 }
             }
         }

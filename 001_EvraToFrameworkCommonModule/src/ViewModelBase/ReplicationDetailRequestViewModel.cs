@@ -183,5 +183,39 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+
+        public bool IsReportViewFilterValueReadOnly
+        {
+            get { return Entity != null ? Entity.IsReportViewFilterValueReadOnly : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.IsReportViewFilterValueReadOnly, value))
+                    {
+                        Entity.IsReportViewFilterValueReadOnly = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.IsReportViewFilterValueReadOnly);
+                }
+            }
+        }
+
+        public string ReportViewFilterValueType
+        {
+            get { return Entity != null ? Entity.ReportViewFilterValueType : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ReportViewFilterValueType, value))
+                    {
+                        Entity.ReportViewFilterValueType = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.ReportViewFilterValueType);
+                }
+            }
+        }
     }
 }

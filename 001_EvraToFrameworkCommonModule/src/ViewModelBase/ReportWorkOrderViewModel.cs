@@ -32,6 +32,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class ReportWorkOrderViewModel : BaseEntityWrapper<ReportWorkOrder>
     {
+        private bool _canNavigateViewPerformanceParameters;
+        private Lookup _selectedSymtom;
         int _linkedHazoccCount;
         public Action OnAttachmentCollectionChanged;
         public Action WorkDoneDateChanged;
@@ -4243,6 +4245,43 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _isViewTrendButtonVisible = value;
                 RaisePropertyChanged(() => IsViewTrendButtonVisible);
+            }
+        }
+
+        public DateTime RWDDueDate
+        {
+            get { return Entity != null ? Entity.RWDDueDate : default(DateTime); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.RWDDueDate, value))
+                    {
+                        Entity.RWDDueDate = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.RWDDueDate);
+                }
+            }
+        }
+
+        public bool CanNavigateViewPerformanceParameters
+        {
+            get { return _canNavigateViewPerformanceParameters; }
+            set
+            {
+                _canNavigateViewPerformanceParameters = value;
+                RaisePropertyChanged(() => CanNavigateViewPerformanceParameters);
+            }
+        }
+
+        public Lookup SelectedSymtom
+        {
+            get { return _selectedSymtom; }
+            set
+            {
+                _selectedSymtom = value;
+                RaisePropertyChanged(() => SelectedSymtom);
             }
         }
     }

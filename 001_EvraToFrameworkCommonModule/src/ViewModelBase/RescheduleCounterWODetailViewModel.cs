@@ -16,6 +16,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class RescheduleCounterWODetailViewModel : BaseEntityWrapper<RescheduleCounterWODetail>
     {
+        private bool _canViewJobHistory;
         public Action ExternalChanges;
         private string _workOrderId;
         private DocumentDetailCollectionViewModel _attachments;
@@ -984,6 +985,220 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _selectedSupportingWO = value;
                 RaisePropertyChanged(() => SelectedSupportingWO);
+            }
+        }
+
+        public bool CanViewJobHistory
+        {
+            get { return _canViewJobHistory; }
+            set
+            {
+                _canViewJobHistory = value;
+                RaisePropertyChanged(() => CanViewJobHistory);
+            }
+        }
+
+        public string RequestId
+        {
+            get { return Entity != null ? Entity.RequestId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.RequestId, value))
+                    {
+                        Entity.RequestId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.RequestId);
+                }
+            }
+        }
+
+        public string ReasonId
+        {
+            get { return Entity != null ? Entity.ReasonId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ReasonId, value))
+                    {
+                        Entity.ReasonId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.ReasonId);
+                }
+            }
+        }
+
+        public string ReasonDescription
+        {
+            get { return Entity != null ? Entity.ReasonDescription : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ReasonDescription, value))
+                    {
+                        Entity.ReasonDescription = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.ReasonDescription);
+                }
+            }
+        }
+
+        public string RequesterComment
+        {
+            get { return Entity != null ? Entity.RequesterComment : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.RequesterComment, value))
+                    {
+                        Entity.RequesterComment = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.RequesterComment);
+                }
+            }
+        }
+
+        public string ApproverComment
+        {
+            get { return Entity != null ? Entity.ApproverComment : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ApproverComment, value))
+                    {
+                        Entity.ApproverComment = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.ApproverComment);
+                }
+            }
+        }
+
+        public string RiskAssessmentMappedComment
+        {
+            get { return Entity != null ? Entity.RiskAssessmentMappedComment : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.RiskAssessmentMappedComment, value))
+                    {
+                        Entity.RiskAssessmentMappedComment = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.RiskAssessmentMappedComment);
+                }
+            }
+        }
+
+        public bool IsRiskAssessmentMapped
+        {
+            get { return Entity != null ? Entity.IsRiskAssessmentMapped : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.IsRiskAssessmentMapped, value))
+                    {
+                        Entity.IsRiskAssessmentMapped = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.IsRiskAssessmentMapped);
+                }
+            }
+        }
+
+        public string JobHistoryLinkedComment
+        {
+            get { return Entity != null ? Entity.JobHistoryLinkedComment : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.JobHistoryLinkedComment, value))
+                    {
+                        Entity.JobHistoryLinkedComment = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.JobHistoryLinkedComment);
+                }
+            }
+        }
+
+        public bool IsJobHistoryLinked
+        {
+            get { return Entity != null ? Entity.IsJobHistoryLinked : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.IsJobHistoryLinked, value))
+                    {
+                        Entity.IsJobHistoryLinked = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.IsJobHistoryLinked);
+                }
+            }
+        }
+
+        public string SupportingWOCreatedComment
+        {
+            get { return Entity != null ? Entity.SupportingWOCreatedComment : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.SupportingWOCreatedComment, value))
+                    {
+                        Entity.SupportingWOCreatedComment = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.SupportingWOCreatedComment);
+                }
+            }
+        }
+
+        public bool IsSupportingWOCreated
+        {
+            get { return Entity != null ? Entity.IsSupportingWOCreated : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.IsSupportingWOCreated, value))
+                    {
+                        Entity.IsSupportingWOCreated = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.IsSupportingWOCreated);
+                }
+            }
+        }
+
+        public string VesselId
+        {
+            get { return Entity != null ? Entity.VesselId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.VesselId, value))
+                    {
+                        Entity.VesselId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.VesselId);
+                }
             }
         }
     }

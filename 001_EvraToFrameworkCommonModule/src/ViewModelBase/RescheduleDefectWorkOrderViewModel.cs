@@ -649,5 +649,39 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => DueDateDescription);
             }
         }
+
+        public string RescheduleWorkOrderStatus
+        {
+            get { return Entity != null ? Entity.RescheduleWorkOrderStatus : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.RescheduleWorkOrderStatus, value))
+                    {
+                        Entity.RescheduleWorkOrderStatus = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.RescheduleWorkOrderStatus);
+                }
+            }
+        }
+
+        public string PwrId
+        {
+            get { return Entity != null ? Entity.PwrId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PwrId, value))
+                    {
+                        Entity.PwrId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PwrId);
+                }
+            }
+        }
     }
 }

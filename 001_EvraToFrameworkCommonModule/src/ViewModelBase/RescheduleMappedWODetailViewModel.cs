@@ -1279,5 +1279,73 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public bool IsEnabled
+        {
+            get { return Entity != null ? Entity.IsEnabled : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.IsEnabled, value))
+                    {
+                        Entity.IsEnabled = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.IsEnabled);
+                }
+            }
+        }
+
+        public string IntervalTypeId
+        {
+            get { return Entity != null ? Entity.IntervalTypeId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.IntervalTypeId, value))
+                    {
+                        Entity.IntervalTypeId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.IntervalTypeId);
+                }
+            }
+        }
+
+        public string PstId
+        {
+            get { return Entity != null ? Entity.PstId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PstId, value))
+                    {
+                        Entity.PstId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PstId);
+                }
+            }
+        }
+
+        public string ComponentId
+        {
+            get { return Entity != null ? Entity.ComponentId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ComponentId, value))
+                    {
+                        Entity.ComponentId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.ComponentId);
+                }
+            }
+        }
     }
 }

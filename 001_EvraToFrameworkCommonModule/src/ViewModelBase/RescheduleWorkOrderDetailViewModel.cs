@@ -30,6 +30,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class RescheduleWorkOrderDetailViewModel : BaseEntityWrapper<RescheduleWorkOrderDetail>, IWizardSharedData
     {
+        private bool _canViewJobHistory;
+        private bool _canEditSupportingWorkOrder;
+        private LinkedDryDockReponse _linkedDrydockDetail;
 
         #region Variables
         #region Actions
@@ -2517,6 +2520,206 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     }
                     RaisePropertyChanged(() => this.PwrId);
                 }
+            }
+        }
+
+        public bool IsReopenCommentVisible
+        {
+            get { return Entity != null ? Entity.IsReopenCommentVisible : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.IsReopenCommentVisible, value))
+                    {
+                        Entity.IsReopenCommentVisible = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.IsReopenCommentVisible);
+                }
+            }
+        }
+
+        public bool CanViewJobHistory
+        {
+            get { return _canViewJobHistory; }
+            set
+            {
+                _canViewJobHistory = value;
+                RaisePropertyChanged(() => CanViewJobHistory);
+            }
+        }
+
+        public bool CanEditSupportingWorkOrder
+        {
+            get { return _canEditSupportingWorkOrder; }
+            set
+            {
+                _canEditSupportingWorkOrder = value;
+                RaisePropertyChanged(() => CanEditSupportingWorkOrder);
+            }
+        }
+
+        public string ComponentId
+        {
+            get { return Entity != null ? Entity.ComponentId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ComponentId, value))
+                    {
+                        Entity.ComponentId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.ComponentId);
+                }
+            }
+        }
+
+        public string SystemAreaId
+        {
+            get { return Entity != null ? Entity.SystemAreaId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.SystemAreaId, value))
+                    {
+                        Entity.SystemAreaId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.SystemAreaId);
+                }
+            }
+        }
+
+        public string RescheduleRequestTypeId
+        {
+            get { return Entity != null ? Entity.RescheduleRequestTypeId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.RescheduleRequestTypeId, value))
+                    {
+                        Entity.RescheduleRequestTypeId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.RescheduleRequestTypeId);
+                }
+            }
+        }
+
+        public string RiskAssessmentMappedComment
+        {
+            get { return Entity != null ? Entity.RiskAssessmentMappedComment : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.RiskAssessmentMappedComment, value))
+                    {
+                        Entity.RiskAssessmentMappedComment = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.RiskAssessmentMappedComment);
+                }
+            }
+        }
+
+        public bool IsRiskAssessmentMapped
+        {
+            get { return Entity != null ? Entity.IsRiskAssessmentMapped : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.IsRiskAssessmentMapped, value))
+                    {
+                        Entity.IsRiskAssessmentMapped = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.IsRiskAssessmentMapped);
+                }
+            }
+        }
+
+        public string JobHistoryLinkedComment
+        {
+            get { return Entity != null ? Entity.JobHistoryLinkedComment : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.JobHistoryLinkedComment, value))
+                    {
+                        Entity.JobHistoryLinkedComment = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.JobHistoryLinkedComment);
+                }
+            }
+        }
+
+        public bool IsJobHistoryLinked
+        {
+            get { return Entity != null ? Entity.IsJobHistoryLinked : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.IsJobHistoryLinked, value))
+                    {
+                        Entity.IsJobHistoryLinked = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.IsJobHistoryLinked);
+                }
+            }
+        }
+
+        public string SupportingWOCreatedComment
+        {
+            get { return Entity != null ? Entity.SupportingWOCreatedComment : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.SupportingWOCreatedComment, value))
+                    {
+                        Entity.SupportingWOCreatedComment = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.SupportingWOCreatedComment);
+                }
+            }
+        }
+
+        public bool IsSupportingWOCreated
+        {
+            get { return Entity != null ? Entity.IsSupportingWOCreated : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.IsSupportingWOCreated, value))
+                    {
+                        Entity.IsSupportingWOCreated = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.IsSupportingWOCreated);
+                }
+            }
+        }
+
+        public LinkedDryDockReponse LinkedDrydockDetail
+        {
+            get { return _linkedDrydockDetail; }
+            set
+            {
+                _linkedDrydockDetail = value;
+                RaisePropertyChanged(() => LinkedDrydockDetail);
             }
         }
     }

@@ -11,6 +11,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class ReturnBasketItemResponseViewModel : BaseEntityWrapper<ReturnBasketItemResponse>
     {
+        private bool _canViewSpareDetail;
+        private bool _canNavigateComponentDetail;
         /// <summary>
         /// Set only in OnInitialised, from LandingFormReferenceNumber. A later change to the
         /// reference does not recompute it here.
@@ -1454,6 +1456,26 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _isItemAddedInlandingForm = value;
                 RaisePropertyChanged(() => IsItemAddedInlandingForm);
+            }
+        }
+
+        public bool CanViewSpareDetail
+        {
+            get { return _canViewSpareDetail; }
+            set
+            {
+                _canViewSpareDetail = value;
+                RaisePropertyChanged(() => CanViewSpareDetail);
+            }
+        }
+
+        public bool CanNavigateComponentDetail
+        {
+            get { return _canNavigateComponentDetail; }
+            set
+            {
+                _canNavigateComponentDetail = value;
+                RaisePropertyChanged(() => CanNavigateComponentDetail);
             }
         }
     }

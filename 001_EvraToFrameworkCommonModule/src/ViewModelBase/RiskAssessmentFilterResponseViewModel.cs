@@ -251,5 +251,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => RiskNumber);
             }
         }
+
+        public bool IsExpandable
+        {
+            get { return Entity != null ? Entity.IsExpandable : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.IsExpandable, value))
+                    {
+                        Entity.IsExpandable = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.IsExpandable);
+                }
+            }
+        }
     }
 }

@@ -166,5 +166,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => RiskTypeColor);
             }
         }
+
+        public string RAShortCode
+        {
+            get { return Entity != null ? Entity.RAShortCode : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.RAShortCode, value))
+                    {
+                        Entity.RAShortCode = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.RAShortCode);
+                }
+            }
+        }
     }
 }

@@ -395,5 +395,73 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => WorkOrderId);
             }
         }
+
+        public bool IsShipsWorkOrderCreated
+        {
+            get { return Entity != null ? Entity.IsShipsWorkOrderCreated : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.IsShipsWorkOrderCreated, value))
+                    {
+                        Entity.IsShipsWorkOrderCreated = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.IsShipsWorkOrderCreated);
+                }
+            }
+        }
+
+        public string PwhId
+        {
+            get { return Entity != null ? Entity.PwhId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PwhId, value))
+                    {
+                        Entity.PwhId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PwhId);
+                }
+            }
+        }
+
+        public string ComponentId
+        {
+            get { return Entity != null ? Entity.ComponentId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ComponentId, value))
+                    {
+                        Entity.ComponentId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.ComponentId);
+                }
+            }
+        }
+
+        public string ParentWorkOrderHistoryId
+        {
+            get { return Entity != null ? Entity.ParentWorkOrderHistoryId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ParentWorkOrderHistoryId, value))
+                    {
+                        Entity.ParentWorkOrderHistoryId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.ParentWorkOrderHistoryId);
+                }
+            }
+        }
     }
 }

@@ -18,6 +18,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class RoundsScheduleTaskViewModel : BaseEntityWrapper<RoundsScheduleTask>
     {
+        private bool _canNavigateToSupportingWorkOrder;
+        private bool _canCopyParametersAndRemarkAndFindings;
         public Action<string> OnSelected;
         public Action ExternalChanges;
         public Action<string> OnCopy;
@@ -862,6 +864,26 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     }
                     RaisePropertyChanged(() => this.ScheduleTaskId);
                 }
+            }
+        }
+
+        public bool CanNavigateToSupportingWorkOrder
+        {
+            get { return _canNavigateToSupportingWorkOrder; }
+            set
+            {
+                _canNavigateToSupportingWorkOrder = value;
+                RaisePropertyChanged(() => CanNavigateToSupportingWorkOrder);
+            }
+        }
+
+        public bool CanCopyParametersAndRemarkAndFindings
+        {
+            get { return _canCopyParametersAndRemarkAndFindings; }
+            set
+            {
+                _canCopyParametersAndRemarkAndFindings = value;
+                RaisePropertyChanged(() => CanCopyParametersAndRemarkAndFindings);
             }
         }
     }

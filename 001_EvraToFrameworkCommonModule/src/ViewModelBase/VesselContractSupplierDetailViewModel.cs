@@ -521,5 +521,56 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public string CoyId
+        {
+            get { return Entity != null ? Entity.CoyId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CoyId, value))
+                    {
+                        Entity.CoyId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.CoyId);
+                }
+            }
+        }
+
+        public string OrderNo
+        {
+            get { return Entity != null ? Entity.OrderNo : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.OrderNo, value))
+                    {
+                        Entity.OrderNo = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.OrderNo);
+                }
+            }
+        }
+
+        public string AccId
+        {
+            get { return Entity != null ? Entity.AccId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.AccId, value))
+                    {
+                        Entity.AccId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.AccId);
+                }
+            }
+        }
     }
 }

@@ -23,5 +23,7 @@ namespace EvraTo.Contracts.Custom.Budget
         public int SortOrder { get; set; }
         [DataMember]
         public bool IsPosting { get; set; }
+        [DataMember]
+        public string CoaId { get; set; }
     }
 }

@@ -22,5 +22,7 @@ namespace EvraTo.Contracts.Custom.Common
         public DateTime LogDateUTC { get; set; }
         [DataMember]
         public string UserRole { get; set; }
+        [DataMember]
+        public DateTime UTCDate { get; set; }
     }
 }

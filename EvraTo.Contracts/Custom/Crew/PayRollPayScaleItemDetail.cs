@@ -27,5 +27,11 @@ namespace EvraTo.Contracts.Custom.Crew
         public bool IsSeniorityBandingsAdded { get; set; }
         [DataMember]
         public bool IsContractBasedSeniorityAdded { get; set; }
+        [DataMember]
+        public string OldPayItemId { get; set; }
+        [DataMember]
+        public string OldPayItemDescription { get; set; }
+        [DataMember]
+        public string OldColumnNumber { get; set; }
     }
 }

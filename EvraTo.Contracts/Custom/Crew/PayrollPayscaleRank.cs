@@ -44,5 +44,7 @@ namespace EvraTo.Contracts.Custom.Crew
         public int SeniorityType { get; set; }
         [DataMember]
         public string PsnName { get; set; }
+        [DataMember]
+        public bool IsDateOverride { get; set; }
     }
 }

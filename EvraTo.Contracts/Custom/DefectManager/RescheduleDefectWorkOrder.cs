@@ -40,5 +40,9 @@ namespace EvraTo.Contracts.Custom.DefectManager
         public string DwoId { get; set; }
         [DataMember]
         public string DorId { get; set; }
+        [DataMember]
+        public string RescheduleWorkOrderStatus { get; set; }
+        [DataMember]
+        public string PwrId { get; set; }
     }
 }

@@ -63,5 +63,7 @@ namespace EvraTo.Contracts.Custom.Document
         public DocManFileMarkDetails FileAttributeDetails { get; set; }
         [DataMember]
         public string CreatedBy { get; set; }
+        [DataMember]
+        public bool IsReplicateToVesssel { get; set; }
     }
 }

@@ -39,5 +39,11 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         public string CompanyId { get; set; }
         [DataMember]
         public string Email { get; set; }
+        [DataMember]
+        public string PortId { get; set; }
+        [DataMember]
+        public bool IsPriorNotificationGiven { get; set; }
+        [DataMember]
+        public bool IsConfirm { get; set; }
     }
 }

@@ -54,5 +54,9 @@ namespace EvraTo.Contracts.Custom.GrossPayroll
         public string RankId { get; set; }
         [DataMember]
         public bool IsLeaver { get; set; }
+        [DataMember]
+        public bool IsCrewEnabled { get; set; }
+        [DataMember]
+        public bool IsPaidUpToDateNull { get; set; }
     }
 }

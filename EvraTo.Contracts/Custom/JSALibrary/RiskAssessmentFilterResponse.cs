@@ -21,5 +21,7 @@ namespace EvraTo.Contracts.Custom.JSALibrary
         public int RiskCount { get; set; }
         [DataMember]
         public string RagResidualRisk { get; set; }
+        [DataMember]
+        public bool IsExpandable { get; set; }
     }
 }

@@ -51,5 +51,7 @@ namespace EvraTo.Contracts.Custom.ManagementOfChange
         public bool IsDeleted { get; set; }
         [DataMember]
         public List<object> HazardList { get; set; }
+        [DataMember]
+        public bool IsExpandable { get; set; }
     }
 }

@@ -34,5 +34,7 @@ namespace EvraTo.Contracts.Custom.ManagementOfChange
         public string VesId { get; set; }
         [DataMember]
         public string JjdId { get; set; }
+        [DataMember]
+        public bool IsFromJSA { get; set; }
     }
 }

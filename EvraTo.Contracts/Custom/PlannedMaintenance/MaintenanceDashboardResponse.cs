@@ -111,5 +111,7 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         public string VoiRatingId { get; set; }
         [DataMember]
         public string VoiRatingImpact { get; set; }
+        [DataMember]
+        public bool IsJobDivisionVisible { get; set; }
     }
 }

@@ -51,5 +51,9 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         public string PjcId { get; set; }
         [DataMember]
         public List<PmsAttributeValueParameter> AdditionalParameter { get; set; }
+        [DataMember]
+        public string CbtId { get; set; }
+        [DataMember]
+        public string JobIntervalTypeId { get; set; }
     }
 }

@@ -66,5 +66,7 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         public string OperationImpactName { get; set; }
         [DataMember]
         public string OperationImpactDesc { get; set; }
+        [DataMember]
+        public string VesselId { get; set; }
     }
 }

@@ -281,5 +281,7 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         public List<JobsToTrigger> TriggeredJobs { get; set; }
         [DataMember]
         public List<ReportRelatedJob> RelatedJobs { get; set; }
+        [DataMember]
+        public DateTime RWDDueDate { get; set; }
     }
 }

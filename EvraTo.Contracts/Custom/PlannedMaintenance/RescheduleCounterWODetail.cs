@@ -33,5 +33,29 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         public DateTime? RequestedOn { get; set; }
         [DataMember]
         public string WorkOrderId { get; set; }
+        [DataMember]
+        public string RequestId { get; set; }
+        [DataMember]
+        public string ReasonId { get; set; }
+        [DataMember]
+        public string ReasonDescription { get; set; }
+        [DataMember]
+        public string RequesterComment { get; set; }
+        [DataMember]
+        public string ApproverComment { get; set; }
+        [DataMember]
+        public string RiskAssessmentMappedComment { get; set; }
+        [DataMember]
+        public bool IsRiskAssessmentMapped { get; set; }
+        [DataMember]
+        public string JobHistoryLinkedComment { get; set; }
+        [DataMember]
+        public bool IsJobHistoryLinked { get; set; }
+        [DataMember]
+        public string SupportingWOCreatedComment { get; set; }
+        [DataMember]
+        public bool IsSupportingWOCreated { get; set; }
+        [DataMember]
+        public string VesselId { get; set; }
     }
 }

@@ -66,5 +66,13 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         public decimal? RescheduleRequestSortIndex { get; set; }
         [DataMember]
         public int? IntervalToValue { get; set; }
+        [DataMember]
+        public bool IsEnabled { get; set; }
+        [DataMember]
+        public string IntervalTypeId { get; set; }
+        [DataMember]
+        public string PstId { get; set; }
+        [DataMember]
+        public string ComponentId { get; set; }
     }
 }

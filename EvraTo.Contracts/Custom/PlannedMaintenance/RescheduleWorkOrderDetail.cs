@@ -93,5 +93,25 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         public string SupportingWorkOrders { get; set; }
         [DataMember]
         public List<HazardDetail> AdditionalHazardList { get; set; }
+        [DataMember]
+        public bool IsReopenCommentVisible { get; set; }
+        [DataMember]
+        public string ComponentId { get; set; }
+        [DataMember]
+        public string SystemAreaId { get; set; }
+        [DataMember]
+        public string RescheduleRequestTypeId { get; set; }
+        [DataMember]
+        public string RiskAssessmentMappedComment { get; set; }
+        [DataMember]
+        public bool IsRiskAssessmentMapped { get; set; }
+        [DataMember]
+        public string JobHistoryLinkedComment { get; set; }
+        [DataMember]
+        public bool IsJobHistoryLinked { get; set; }
+        [DataMember]
+        public string SupportingWOCreatedComment { get; set; }
+        [DataMember]
+        public bool IsSupportingWOCreated { get; set; }
     }
 }

@@ -20,5 +20,13 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         public DateTime? UpdatedOn { get; set; }
         [DataMember]
         public string Parameters { get; set; }
+        [DataMember]
+        public bool IsShipsWorkOrderCreated { get; set; }
+        [DataMember]
+        public string PwhId { get; set; }
+        [DataMember]
+        public string ComponentId { get; set; }
+        [DataMember]
+        public string ParentWorkOrderHistoryId { get; set; }
     }
 }

@@ -12,5 +12,7 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         public DateTime? OriginalDueDate { get; set; }
         [DataMember]
         public DateTime? RequestedDueDate { get; set; }
+        [DataMember]
+        public string PwoId { get; set; }
     }
 }

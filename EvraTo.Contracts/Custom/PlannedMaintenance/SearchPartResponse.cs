@@ -101,5 +101,9 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         public decimal? TotalSparesPrice { get; set; }
         [DataMember]
         public int? AlternativePartNumber { get; set; }
+        [DataMember]
+        public bool IsPartSelectable { get; set; }
+        [DataMember]
+        public bool IsDeleted { get; set; }
     }
 }

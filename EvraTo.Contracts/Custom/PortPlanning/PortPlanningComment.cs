@@ -22,5 +22,9 @@ namespace EvraTo.Contracts.Custom.PortPlanning
         public DateTime? UpdatedOn { get; set; }
         [DataMember]
         public bool IsDeleted { get; set; }
+        [DataMember]
+        public string CanEditComment { get; set; }
+        [DataMember]
+        public string CanDeleteComment { get; set; }
     }
 }

@@ -27,5 +27,7 @@ namespace EvraTo.Contracts.Custom.PortPlanning
         public string AlertPriority { get; set; }
         [DataMember]
         public string VesselTreeObject { get; set; }
+        [DataMember]
+        public bool IsContinueWithoutUpate { get; set; }
     }
 }

@@ -18,5 +18,9 @@ namespace EvraTo.Contracts.Custom.Replication
         public int? SiteId { get; set; }
         [DataMember]
         public decimal? ReportViewFilterValue { get; set; }
+        [DataMember]
+        public bool IsReportViewFilterValueReadOnly { get; set; }
+        [DataMember]
+        public string ReportViewFilterValueType { get; set; }
     }
 }

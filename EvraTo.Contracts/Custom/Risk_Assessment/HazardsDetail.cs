@@ -63,5 +63,7 @@ namespace EvraTo.Contracts.Custom.Risk_Assessment
         public string RAT_Risk { get; set; }
         [DataMember]
         public string RAT_Definition { get; set; }
+        [DataMember]
+        public bool IsControlMeasureMandatory { get; set; }
     }
 }

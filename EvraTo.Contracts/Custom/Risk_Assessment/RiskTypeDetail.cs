@@ -23,5 +23,7 @@ namespace EvraTo.Contracts.Custom.Risk_Assessment
         public string RAT_StatusBackgroundColorCode { get; set; }
         [DataMember]
         public string RAT_StatusShortCode { get; set; }
+        [DataMember]
+        public string RAShortCode { get; set; }
     }
 }

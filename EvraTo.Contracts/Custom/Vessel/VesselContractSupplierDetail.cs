@@ -40,5 +40,11 @@ namespace EvraTo.Contracts.Custom.Vessel
         public string Identifier { get; set; }
         [DataMember]
         public string Description { get; set; }
+        [DataMember]
+        public string CoyId { get; set; }
+        [DataMember]
+        public string OrderNo { get; set; }
+        [DataMember]
+        public string AccId { get; set; }
     }
 }

@@ -49,5 +49,21 @@ namespace EvraTo.Contracts.Custom.VoyageReporting
         public string PriorityId { get; set; }
         [DataMember]
         public List<object> AgentDetailList { get; set; }
+        [DataMember]
+        public bool IsPortLocationSelect { get; set; }
+        [DataMember]
+        public string PortLocType { get; set; }
+        [DataMember]
+        public string ActivityType { get; set; }
+        [DataMember]
+        public string VesId { get; set; }
+        [DataMember]
+        public string PlkIdActivityStatus { get; set; }
+        [DataMember]
+        public string PortId { get; set; }
+        [DataMember]
+        public string VoyId { get; set; }
+        [DataMember]
+        public bool IsPortPlanning { get; set; }
     }
 }

@@ -12,5 +12,9 @@ namespace EvraTo.Contracts.Custom.VoyageReporting
         public bool? IsDeleted { get; set; }
         [DataMember]
         public DateTime? ToDate { get; set; }
+        [DataMember]
+        public DateTime? LastUpdatedEventDate { get; set; }
+        [DataMember]
+        public DateTime? FaopOrMaxEventDate { get; set; }
     }
 }

@@ -41,5 +41,13 @@ namespace EvraTo.Contracts.Custom.VoyageReporting
         public DateTime UpdatedDate { get; set; }
         [DataMember]
         public List<object> AttributeDetails { get; set; }
+        [DataMember]
+        public string FcdId { get; set; }
+        [DataMember]
+        public string VesId { get; set; }
+        [DataMember]
+        public string PlkIdFuelCorrectionType { get; set; }
+        [DataMember]
+        public bool IsDeleted { get; set; }
     }
 }

@@ -10,5 +10,11 @@ namespace EvraTo.Framework.Common.Model.Purchasing
         public DateTime? OrdDateExpectDelivery { get; set; }
         [DataMember]
         public DateTime OrdDateEntered { get; set; }
+        [DataMember]
+        public string OrdStatus { get; set; }
+        [DataMember]
+        public string CoyId { get; set; }
+        [DataMember]
+        public string OrdOrderNo { get; set; }
     }
 }

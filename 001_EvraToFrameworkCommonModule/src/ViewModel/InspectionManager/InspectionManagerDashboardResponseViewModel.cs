@@ -2046,6 +2046,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.InspectionManager
 
 
         /// <summary>
+        /// Each tile's click flips its arrow and is handed on to the owner.
+        /// </summary>
+        public void ActionMethod(LandingPageDetails details)
+        {
+            ChangeArrowFlag(details);
+            RaiseActionCommandMethod(details);
+        }
+
+        /// <summary>
         /// A null tile is ignored. Otherwise each call flips the arrow, so two calls restore it.
         /// </summary>
         private void ChangeArrowFlag(LandingPageDetails details)

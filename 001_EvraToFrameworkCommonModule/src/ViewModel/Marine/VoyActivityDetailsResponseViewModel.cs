@@ -18,6 +18,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine
     /// </summary>
     public partial class VoyActivityDetailsResponseViewModel : BaseEntityWrapper<VoyActivityDetailsResponse>
     {
+        private bool _canOpenPortServices;
         #region Fields
 
         /// <summary>
@@ -806,5 +807,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine
         partial void OnvoyageNoChanged();
         partial void OnPriorityIdChanging(ref string value);
         partial void OnPriorityIdChanged();
+
+        public bool CanOpenPortServices
+        {
+            get { return _canOpenPortServices; }
+            set
+            {
+                _canOpenPortServices = value;
+                RaisePropertyChanged(() => CanOpenPortServices);
+            }
+        }
     }
 }

@@ -14,6 +14,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeManagementOfChange
 {
     public partial class OfficeManagementOfChangeDashboardResponseViewModel : BaseEntityWrapper<EvraTo.Framework.Common.Model.Marine.OfficeMoc.OfficeManagementOfChangeDashboardResponse>
     {
+        private LandingPageDetails _requestForChange;
+        private LandingPageDetails _approvalPending;
+        private LandingPageDetails _ready;
+        private LandingPageDetails _inProgress;
+        private LandingPageDetails _completed;
+        private LandingPageDetails _temporaryClosed;
+        private LandingPageDetails _permanentClosed;
+        private LandingPageDetails _expiredPermits;
+        private LandingPageDetails _openEscalations;
+        private LandingPageDetails _approvedEscalations;
+        private LandingPageDetails _finalApprovalPending;
         #region Model Properties
 
         [SuppressMessage("Runtime Code Coverage", "1306:AddComWrapper.", Justification = "ReSharper generated code -- manual intervention is not possible")]
@@ -578,5 +589,115 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeManagementOfChange
         partial void OnApprovedEscalationsCountChanged();
         partial void OnFinalApprovalPendingCountChanging(ref int value);
         partial void OnFinalApprovalPendingCountChanged();
+
+        public LandingPageDetails RequestForChange
+        {
+            get { return _requestForChange; }
+            set
+            {
+                _requestForChange = value;
+                RaisePropertyChanged(() => RequestForChange);
+            }
+        }
+
+        public LandingPageDetails ApprovalPending
+        {
+            get { return _approvalPending; }
+            set
+            {
+                _approvalPending = value;
+                RaisePropertyChanged(() => ApprovalPending);
+            }
+        }
+
+        public LandingPageDetails Ready
+        {
+            get { return _ready; }
+            set
+            {
+                _ready = value;
+                RaisePropertyChanged(() => Ready);
+            }
+        }
+
+        public LandingPageDetails InProgress
+        {
+            get { return _inProgress; }
+            set
+            {
+                _inProgress = value;
+                RaisePropertyChanged(() => InProgress);
+            }
+        }
+
+        public LandingPageDetails Completed
+        {
+            get { return _completed; }
+            set
+            {
+                _completed = value;
+                RaisePropertyChanged(() => Completed);
+            }
+        }
+
+        public LandingPageDetails TemporaryClosed
+        {
+            get { return _temporaryClosed; }
+            set
+            {
+                _temporaryClosed = value;
+                RaisePropertyChanged(() => TemporaryClosed);
+            }
+        }
+
+        public LandingPageDetails PermanentClosed
+        {
+            get { return _permanentClosed; }
+            set
+            {
+                _permanentClosed = value;
+                RaisePropertyChanged(() => PermanentClosed);
+            }
+        }
+
+        public LandingPageDetails ExpiredPermits
+        {
+            get { return _expiredPermits; }
+            set
+            {
+                _expiredPermits = value;
+                RaisePropertyChanged(() => ExpiredPermits);
+            }
+        }
+
+        public LandingPageDetails OpenEscalations
+        {
+            get { return _openEscalations; }
+            set
+            {
+                _openEscalations = value;
+                RaisePropertyChanged(() => OpenEscalations);
+            }
+        }
+
+        public LandingPageDetails ApprovedEscalations
+        {
+            get { return _approvedEscalations; }
+            set
+            {
+                _approvedEscalations = value;
+                RaisePropertyChanged(() => ApprovedEscalations);
+            }
+        }
+
+        public LandingPageDetails FinalApprovalPending
+        {
+            get { return _finalApprovalPending; }
+            set
+            {
+                _finalApprovalPending = value;
+                RaisePropertyChanged(() => FinalApprovalPending);
+            }
+        }
     }
 }

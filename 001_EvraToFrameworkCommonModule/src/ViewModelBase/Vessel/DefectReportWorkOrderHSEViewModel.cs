@@ -11,6 +11,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
 {
   public partial class DefectReportWorkOrderHSEViewModel : BaseEntityWrapper<DefectReportWorkOrderHSE>
   {
+        private string _responsibility;
+        private string _hseImpact;
+        private string _hseLikelihood;
     private int _riskLevel;
     private KPI _riskColor;
     private string _riskLevelDescription;
@@ -274,6 +277,36 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
             {
                 _rankLookup = value;
                 RaisePropertyChanged(() => RankLookup);
+            }
+        }
+
+        public string Responsibility
+        {
+            get { return _responsibility; }
+            set
+            {
+                _responsibility = value;
+                RaisePropertyChanged(() => Responsibility);
+            }
+        }
+
+        public string HSEImpact
+        {
+            get { return _hseImpact; }
+            set
+            {
+                _hseImpact = value;
+                RaisePropertyChanged(() => HSEImpact);
+            }
+        }
+
+        public string HSELikelihood
+        {
+            get { return _hseLikelihood; }
+            set
+            {
+                _hseLikelihood = value;
+                RaisePropertyChanged(() => HSELikelihood);
             }
         }
   }

@@ -232,5 +232,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
                 RaisePropertyChanged(() => IsSelectionEnabled);
             }
         }
+
+        public string PwoId
+        {
+            get { return Entity != null ? Entity.PwoId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PwoId, value))
+                    {
+                        Entity.PwoId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PwoId);
+                }
+            }
+        }
     }
 }

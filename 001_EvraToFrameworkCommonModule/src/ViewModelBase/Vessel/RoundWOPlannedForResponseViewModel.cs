@@ -12,6 +12,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
 {
     public partial class RoundWOPlannedForResponseViewModel : BaseEntityWrapper<RoundWOPlannedForResponse>
     {
+        private string _plannedForReason;
         #region Events
         /// <summary>
         /// Raised after the plan date or any row selection changes.
@@ -246,6 +247,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
             {
                 _isSelectAll = value;
                 RaisePropertyChanged(() => IsSelectAll);
+            }
+        }
+
+        public string PlannedForReason
+        {
+            get { return _plannedForReason; }
+            set
+            {
+                _plannedForReason = value;
+                RaisePropertyChanged(() => PlannedForReason);
             }
         }
     }

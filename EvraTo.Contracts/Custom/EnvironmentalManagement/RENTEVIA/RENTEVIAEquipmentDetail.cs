@@ -21,5 +21,7 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement.RENTEVIA
         public bool? IsChangeOverApplicable { get; set; }
         [DataMember]
         public string VesselId { get; set; }
+        [DataMember]
+        public bool IsNewImage { get; set; }
     }
 }

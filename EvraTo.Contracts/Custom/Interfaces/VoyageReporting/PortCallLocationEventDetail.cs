@@ -50,5 +50,21 @@ namespace EvraTo.Contracts.Custom.Interfaces.VoyageReporting
         public decimal FwTechnical { get; set; }
         [DataMember]
         public string FuelConsumptions { get; set; }
+        [DataMember]
+        public string PpfId { get; set; }
+        [DataMember]
+        public bool IsTimeElapsedVisible { get; set; }
+        [DataMember]
+        public string EventId { get; set; }
+        [DataMember]
+        public string EventName { get; set; }
+        [DataMember]
+        public string vesselId { get; set; }
+        [DataMember]
+        public string positionListId { get; set; }
+        [DataMember]
+        public string DvrId { get; set; }
+        [DataMember]
+        public string PlkIdEventVerificationStatus { get; set; }
     }
 }

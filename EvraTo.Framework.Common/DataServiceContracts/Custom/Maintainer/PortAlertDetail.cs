@@ -73,5 +73,7 @@ namespace EvraTo.Framework.Common.DataServiceContracts.Custom.Maintainer
         public string PrtId { get; set; }
         [DataMember]
         public string PrtName { get; set; }
+        [DataMember]
+        public string VesselId { get; set; }
     }
 }

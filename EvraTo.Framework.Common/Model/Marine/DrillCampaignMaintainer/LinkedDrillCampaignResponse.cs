@@ -1,3 +1,4 @@
+using System;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Framework.Common.Model.Marine.DrillCampaignMaintainer
@@ -31,5 +32,7 @@ namespace EvraTo.Framework.Common.Model.Marine.DrillCampaignMaintainer
         public string VmaSourcePkId { get; set; }
         [DataMember]
         public string VmaRelatedPkId { get; set; }
+        [DataMember]
+        public DateTime? CurrentdueDate { get; set; }
     }
 }

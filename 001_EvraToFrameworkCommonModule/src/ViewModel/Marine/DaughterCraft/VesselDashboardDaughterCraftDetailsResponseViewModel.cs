@@ -20,6 +20,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft
 {
    public partial class VesselDashboardDaughterCraftDetailsResponseViewModel : BaseEntityWrapper<VesselDashboardDaughterCraftDetailsResponse>
     {
+        private LandingPageDetails _pmsDue;
+        private LandingPageDetails _pmsOverdue;
+        private LandingPageDetails _pmsOverduePrior;
+        private LandingPageDetails _defectOpen;
+        private LandingPageDetails _defectOverdue;
+        private LandingPageDetails _inspectionOutstanding;
+        private LandingPageDetails _inspectionOverdue;
+        private LandingPageDetails _certificateMandatory;
+        private LandingPageDetails _certificateNonMandatory;
+        private LandingPageDetails _certificateStopSailing;
 
         /// <summary>
         /// All properties follow one pattern. With no entity, the getter returns the type's default
@@ -830,5 +840,105 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft
         partial void OnInspectionFindingOverdueCountChanged();
         partial void OnTotalOverDueCountChanging(ref int? value);
         partial void OnTotalOverDueCountChanged();
+
+        public LandingPageDetails PMSDue
+        {
+            get { return _pmsDue; }
+            set
+            {
+                _pmsDue = value;
+                RaisePropertyChanged(() => PMSDue);
+            }
+        }
+
+        public LandingPageDetails PMSOverdue
+        {
+            get { return _pmsOverdue; }
+            set
+            {
+                _pmsOverdue = value;
+                RaisePropertyChanged(() => PMSOverdue);
+            }
+        }
+
+        public LandingPageDetails PMSOverduePrior
+        {
+            get { return _pmsOverduePrior; }
+            set
+            {
+                _pmsOverduePrior = value;
+                RaisePropertyChanged(() => PMSOverduePrior);
+            }
+        }
+
+        public LandingPageDetails DefectOpen
+        {
+            get { return _defectOpen; }
+            set
+            {
+                _defectOpen = value;
+                RaisePropertyChanged(() => DefectOpen);
+            }
+        }
+
+        public LandingPageDetails DefectOverdue
+        {
+            get { return _defectOverdue; }
+            set
+            {
+                _defectOverdue = value;
+                RaisePropertyChanged(() => DefectOverdue);
+            }
+        }
+
+        public LandingPageDetails InspectionOutstanding
+        {
+            get { return _inspectionOutstanding; }
+            set
+            {
+                _inspectionOutstanding = value;
+                RaisePropertyChanged(() => InspectionOutstanding);
+            }
+        }
+
+        public LandingPageDetails InspectionOverdue
+        {
+            get { return _inspectionOverdue; }
+            set
+            {
+                _inspectionOverdue = value;
+                RaisePropertyChanged(() => InspectionOverdue);
+            }
+        }
+
+        public LandingPageDetails CertificateMandatory
+        {
+            get { return _certificateMandatory; }
+            set
+            {
+                _certificateMandatory = value;
+                RaisePropertyChanged(() => CertificateMandatory);
+            }
+        }
+
+        public LandingPageDetails CertificateNonMandatory
+        {
+            get { return _certificateNonMandatory; }
+            set
+            {
+                _certificateNonMandatory = value;
+                RaisePropertyChanged(() => CertificateNonMandatory);
+            }
+        }
+
+        public LandingPageDetails CertificateStopSailing
+        {
+            get { return _certificateStopSailing; }
+            set
+            {
+                _certificateStopSailing = value;
+                RaisePropertyChanged(() => CertificateStopSailing);
+            }
+        }
     }
 }

@@ -15,6 +15,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DrillCampaignMaintaine
 {
     public partial class LinkedDrillCampaignResponseViewModel : BaseEntityWrapper<LinkedDrillCampaignResponse>
     {
+        private bool _dcdDeleted;
+        private bool _mappingDeleted;
+        private bool _groupDeleted;
+        private bool _categoryDeleted;
+        private bool _typeDeleted;
         #region Action
 
         public Action OnDeletedChanged;
@@ -314,6 +319,73 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DrillCampaignMaintaine
         partial void OnStatusChanging(ref String value);
         partial void OnStatusChanged();
         partial void OnIsDeletedChanging(ref Boolean value);
+
+        public DateTime? CurrentdueDate
+        {
+            get { return Entity != null ? Entity.CurrentdueDate : default(DateTime?); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CurrentdueDate, value))
+                    {
+                        Entity.CurrentdueDate = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.CurrentdueDate);
+                }
+            }
+        }
+
+        public bool DcdDeleted
+        {
+            get { return _dcdDeleted; }
+            set
+            {
+                _dcdDeleted = value;
+                RaisePropertyChanged(() => DcdDeleted);
+            }
+        }
+
+        public bool MappingDeleted
+        {
+            get { return _mappingDeleted; }
+            set
+            {
+                _mappingDeleted = value;
+                RaisePropertyChanged(() => MappingDeleted);
+            }
+        }
+
+        public bool GroupDeleted
+        {
+            get { return _groupDeleted; }
+            set
+            {
+                _groupDeleted = value;
+                RaisePropertyChanged(() => GroupDeleted);
+            }
+        }
+
+        public bool CategoryDeleted
+        {
+            get { return _categoryDeleted; }
+            set
+            {
+                _categoryDeleted = value;
+                RaisePropertyChanged(() => CategoryDeleted);
+            }
+        }
+
+        public bool TypeDeleted
+        {
+            get { return _typeDeleted; }
+            set
+            {
+                _typeDeleted = value;
+                RaisePropertyChanged(() => TypeDeleted);
+            }
+        }
     }
 
     public partial class LinkedDrillCampaignResponseViewModel

@@ -997,6 +997,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.LubeOilConsumption
 		}
 
 		/// <summary>
+		/// Each tile's click flips its arrow and is handed on to the owner.
+		/// </summary>
+		public void ActionMethod(LandingPageDetails details)
+		{
+			ChangeArrowFlag(details);
+			RaiseActionCommandMethod(details);
+		}
+
+		/// <summary>
 		/// Toggles the arrow state on the given details. A null argument is ignored.
 		/// </summary>
 		private void ChangeArrowFlag(LandingPageDetails details)
