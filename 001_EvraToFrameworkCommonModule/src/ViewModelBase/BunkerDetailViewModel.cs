@@ -27,6 +27,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class BunkerDetailViewModel : BaseEntityWrapper<BunkerDetail>
     {
+        private bool _isCourier;
         private bool _canOpenAttachments;
         private string _pbnMethaneNumberBdn;
         #region Events
@@ -1186,6 +1187,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     }
                     RaisePropertyChanged(() => this.PbnId);
                 }
+            }
+        }
+
+        public bool IsCourier
+        {
+            get { return _isCourier; }
+            set
+            {
+                _isCourier = value;
+                RaisePropertyChanged(() => IsCourier);
             }
         }
     }

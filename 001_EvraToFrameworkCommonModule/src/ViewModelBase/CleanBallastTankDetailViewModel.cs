@@ -944,5 +944,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => MaxValidDate);
             }
         }
+
+        public CleanBallastTankDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(new CleanBallastTankDetail(), context, true, isStartMarkingDirty)
+        {
+        }
+
+        public CleanBallastTankDetailViewModel(CleanBallastTankDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
     }
 }

@@ -390,5 +390,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+
+        public CompanyAtPortDetailsViewModel(EvraTo.Contracts.Custom.PortPlanning.CompanyAtPortDetails entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
     }
 }

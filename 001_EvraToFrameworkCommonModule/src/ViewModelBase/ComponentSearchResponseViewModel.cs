@@ -882,5 +882,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get  { return HasEventsCounter || HasRevolutionsCounter || HasRunningHoursCounter; }
         }
+
+        public ComponentSearchResponseViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(new ComponentSearchResponse(), context, true)
+        {
+        }
+
+        public ComponentSearchResponseViewModel(ComponentSearchResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
     }
 }

@@ -114,5 +114,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get => Entity != null && Entity.AccumulatorComments != null && Entity.AccumulatorComments.Any();
         }
 
+
+        public CrewAccumulatorDetailViewModel(CrewAccumulatorDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
     }
 }

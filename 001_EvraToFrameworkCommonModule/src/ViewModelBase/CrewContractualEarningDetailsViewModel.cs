@@ -83,5 +83,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+
+        public CrewContractualEarningDetailsViewModel(CrewContractualEarningDetails entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
     }
 }

@@ -2891,5 +2891,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => LinkedOffhireIncident);
             }
         }
+
+        public DefectWorkOrderViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(new DefectWorkOrder(), context, true)
+        {
+            OnInitialised();
+        }
     }
 }

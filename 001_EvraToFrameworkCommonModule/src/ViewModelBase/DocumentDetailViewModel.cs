@@ -1945,5 +1945,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public DocumentDetailViewModel(INavigationContext context)
+            : base(new DocumentDetail(), context, true)
+        {
+            OnInitialised();
+        }
   }
 }

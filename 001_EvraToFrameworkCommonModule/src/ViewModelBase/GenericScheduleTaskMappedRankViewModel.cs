@@ -242,5 +242,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         #endregion
+
+        public GenericScheduleTaskMappedRankViewModel(GenericScheduleTaskMappedRank entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
     }
 }

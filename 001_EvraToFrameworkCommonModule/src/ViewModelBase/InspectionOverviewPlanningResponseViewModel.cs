@@ -1000,5 +1000,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => IsInspSelected);
             }
         }
+
+        public InspectionOverviewPlanningResponseViewModel(Contracts.Custom.Inspections.InspectionOverviewPlanningResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+            OnInitialised();
+        }
     }
 }

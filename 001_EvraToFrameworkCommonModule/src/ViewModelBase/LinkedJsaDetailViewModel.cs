@@ -764,5 +764,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => IsDeleted);
             }
         }
+
+        public LinkedJsaDetailViewModel(Contracts.Custom.Common.LinkedJsaDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+            OnInitialised();
+        }
     }
 }

@@ -1141,5 +1141,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			} 
 		} 
 
+
+        public InvoiceMemoResponseViewModel(InvoiceMemoResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
     }
 }

@@ -780,5 +780,141 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => InitialRiskColor);
             }
         }
+
+        public MOCHazardDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(new MOCHazardDetail(), context, true, isStartMarkingDirty)
+        {
+        }
+
+        public KPI ParentRiskColor
+        {
+            get { return _parentRiskColor; }
+            set
+            {
+                _parentRiskColor = value;
+                RaisePropertyChanged(() => ParentRiskColor);
+            }
+        }
+
+        public DateTime? NextAssessment
+        {
+            get { return _nextAssessment; }
+            set
+            {
+                _nextAssessment = value;
+                RaisePropertyChanged(() => NextAssessment);
+            }
+        }
+
+        public string SystemAreaDescription
+        {
+            get { return _systemAreaDescription; }
+            set
+            {
+                _systemAreaDescription = value;
+                RaisePropertyChanged(() => SystemAreaDescription);
+            }
+        }
+
+        public string AvgCount
+        {
+            get { return _avgCount; }
+            set
+            {
+                _avgCount = value;
+                RaisePropertyChanged(() => AvgCount);
+            }
+        }
+
+        public int RefNum
+        {
+            get { return _refNum; }
+            set
+            {
+                _refNum = value;
+                RaisePropertyChanged(() => RefNum);
+            }
+        }
+
+        public string WorkActivityDescription
+        {
+            get { return _workActivityDescription; }
+            set
+            {
+                _workActivityDescription = value;
+                RaisePropertyChanged(() => WorkActivityDescription);
+            }
+        }
+
+        public string WorkActivityId
+        {
+            get { return _workActivityId; }
+            set
+            {
+                _workActivityId = value;
+                RaisePropertyChanged(() => WorkActivityId);
+            }
+        }
+
+        public string SystemAreaId
+        {
+            get { return _systemAreaId; }
+            set
+            {
+                _systemAreaId = value;
+                RaisePropertyChanged(() => SystemAreaId);
+            }
+        }
+
+        public string ParentriskFactorDescription
+        {
+            get { return Entity != null ? Entity.ParentriskFactorDescription : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ParentriskFactorDescription, value))
+                    {
+                        Entity.ParentriskFactorDescription = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.ParentriskFactorDescription);
+                }
+            }
+        }
+
+        public string RAGId
+        {
+            get { return Entity != null ? Entity.RAGId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.RAGId, value))
+                    {
+                        Entity.RAGId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.RAGId);
+                }
+            }
+        }
+
+        public string MRkId
+        {
+            get { return Entity != null ? Entity.MRkId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.MRkId, value))
+                    {
+                        Entity.MRkId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.MRkId);
+                }
+            }
+        }
     }
 }

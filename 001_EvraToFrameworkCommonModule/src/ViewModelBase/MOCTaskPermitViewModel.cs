@@ -751,5 +751,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => CanOpenAttachments);
             }
         }
+
+        public MOCTaskPermitViewModel(EvraTo.Contracts.Custom.ManagementOfChange.MOCTaskPermit entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+            OnInitialised();
+        }
     }
 }

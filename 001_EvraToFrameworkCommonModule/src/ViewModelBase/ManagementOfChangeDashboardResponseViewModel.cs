@@ -19,6 +19,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <seealso cref="BaseEntityWrapper{ManagementOfChangeDashboardResponse}" />
     public partial class ManagementOfChangeDashboardResponseViewModel : BaseEntityWrapper<ManagementOfChangeDashboardResponse>
     {
+        private LandingPageDetails _requestForChange;
+        private LandingPageDetails _approvalPending;
+        private LandingPageDetails _ready;
+        private LandingPageDetails _inProgress;
+        private LandingPageDetails _completed;
+        private LandingPageDetails _temporaryClosed;
+        private LandingPageDetails _permanentClosed;
+        private LandingPageDetails _expiredPermits;
+        private LandingPageDetails _openEscalations;
+        private LandingPageDetails _approvedEscalations;
+        private LandingPageDetails _finalApprovalPending;
         /// <summary>
         /// Defines the ActionCommandMethod.
         /// </summary>
@@ -729,6 +740,116 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _vesselAge = value;
                 RaisePropertyChanged(() => VesselAge);
+            }
+        }
+
+        public LandingPageDetails RequestForChange
+        {
+            get { return _requestForChange; }
+            set
+            {
+                _requestForChange = value;
+                RaisePropertyChanged(() => RequestForChange);
+            }
+        }
+
+        public LandingPageDetails ApprovalPending
+        {
+            get { return _approvalPending; }
+            set
+            {
+                _approvalPending = value;
+                RaisePropertyChanged(() => ApprovalPending);
+            }
+        }
+
+        public LandingPageDetails Ready
+        {
+            get { return _ready; }
+            set
+            {
+                _ready = value;
+                RaisePropertyChanged(() => Ready);
+            }
+        }
+
+        public LandingPageDetails InProgress
+        {
+            get { return _inProgress; }
+            set
+            {
+                _inProgress = value;
+                RaisePropertyChanged(() => InProgress);
+            }
+        }
+
+        public LandingPageDetails Completed
+        {
+            get { return _completed; }
+            set
+            {
+                _completed = value;
+                RaisePropertyChanged(() => Completed);
+            }
+        }
+
+        public LandingPageDetails TemporaryClosed
+        {
+            get { return _temporaryClosed; }
+            set
+            {
+                _temporaryClosed = value;
+                RaisePropertyChanged(() => TemporaryClosed);
+            }
+        }
+
+        public LandingPageDetails PermanentClosed
+        {
+            get { return _permanentClosed; }
+            set
+            {
+                _permanentClosed = value;
+                RaisePropertyChanged(() => PermanentClosed);
+            }
+        }
+
+        public LandingPageDetails ExpiredPermits
+        {
+            get { return _expiredPermits; }
+            set
+            {
+                _expiredPermits = value;
+                RaisePropertyChanged(() => ExpiredPermits);
+            }
+        }
+
+        public LandingPageDetails OpenEscalations
+        {
+            get { return _openEscalations; }
+            set
+            {
+                _openEscalations = value;
+                RaisePropertyChanged(() => OpenEscalations);
+            }
+        }
+
+        public LandingPageDetails ApprovedEscalations
+        {
+            get { return _approvedEscalations; }
+            set
+            {
+                _approvedEscalations = value;
+                RaisePropertyChanged(() => ApprovedEscalations);
+            }
+        }
+
+        public LandingPageDetails FinalApprovalPending
+        {
+            get { return _finalApprovalPending; }
+            set
+            {
+                _finalApprovalPending = value;
+                RaisePropertyChanged(() => FinalApprovalPending);
             }
         }
     }

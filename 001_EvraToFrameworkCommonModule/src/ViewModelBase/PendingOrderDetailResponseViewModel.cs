@@ -179,5 +179,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => ComponentId);
             }
         }
+
+        public PendingOrderDetailResponseViewModel(PendingOrderDetailResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
     }
 }

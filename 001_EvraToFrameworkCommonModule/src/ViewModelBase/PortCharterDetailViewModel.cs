@@ -294,5 +294,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             return output;
         }
+
+        public PortCharterDetailViewModel(PortCharterDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
     }
 }

@@ -443,5 +443,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => GuidanceDocumentDetail);
             }
         }
+
+        public PortHeaderDetailsViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(new PortHeaderDetails(), context, true)
+        {
+        }
+
+        public PortHeaderDetailsViewModel(PortHeaderDetails entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
     }
 }

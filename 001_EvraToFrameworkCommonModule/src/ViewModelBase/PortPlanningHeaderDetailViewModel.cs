@@ -748,5 +748,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => CanOpenPortServices);
             }
         }
+
+        public PortPlanningHeaderDetailViewModel(INavigationContext context)
+            : base(new PortPlanningHeaderDetail(), context, true)
+        {
+            OnInitialised();
+        }
     }
 }

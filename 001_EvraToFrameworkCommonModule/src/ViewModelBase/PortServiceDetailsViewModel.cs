@@ -162,5 +162,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => ChildServices);
             }
         }
+
+        public PortServiceDetailsViewModel(PortServiceDetails entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
     }
 }

@@ -137,5 +137,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 _liveVesselsDetailsForFleet();
             }
         }
+
+        public Dictionary<string, double?> LiveVesselsDetailsForFleet
+        {
+            get { return _liveVesselsDetailsForFleet; }
+            set
+            {
+                _liveVesselsDetailsForFleet = value;
+                RaisePropertyChanged(() => LiveVesselsDetailsForFleet);
+            }
+        }
     }
 }

@@ -4284,5 +4284,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => SelectedSymtom);
             }
         }
+
+        public ReportWorkOrderViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(new ReportWorkOrder(), context, true)
+        {
+            OnInitialised();
+        }
+
+        public ReportWorkOrderViewModel(ReportWorkOrder entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+            OnInitialised();
+        }
     }
 }

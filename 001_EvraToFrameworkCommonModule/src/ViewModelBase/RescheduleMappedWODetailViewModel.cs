@@ -1347,5 +1347,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public RescheduleMappedWODetailViewModel(RescheduleMappedWODetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+            OnInitialised();
+        }
     }
 }

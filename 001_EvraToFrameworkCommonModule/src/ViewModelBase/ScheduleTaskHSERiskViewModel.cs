@@ -611,5 +611,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public ScheduleTaskHSERiskViewModel(ScheduleTaskHSERisk entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+            OnInitialised();
+        }
     }
 }

@@ -1540,5 +1540,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => TermsAndConditionDocId);
             }
         }
+
+        public SupplierOrderDetailViewModel(INavigationContext context)
+            : base(new SupplierOrderDetail(), context, true)
+        {
+            OnInitialised();
+        }
 	}
 }

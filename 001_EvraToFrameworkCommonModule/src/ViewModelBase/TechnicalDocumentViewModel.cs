@@ -408,5 +408,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+
+        public TechnicalDocumentViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(new TechnicalDocument(), context, true, isStartMarkingDirty)
+        {
+        }
     }
 }

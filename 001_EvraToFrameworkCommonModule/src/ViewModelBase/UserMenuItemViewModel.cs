@@ -33,5 +33,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// and false carry meaning to a binding.
         /// </summary>
         public bool? IsVesselWithPostFixture { get { return Entity == null ? null : Entity.IsVesselWithPostFixture; } set { if (Entity != null) { if (!object.Equals(Entity.IsVesselWithPostFixture, value)) { Entity.IsVesselWithPostFixture = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => IsVesselWithPostFixture); } } }
+
+        public UserMenuItemViewModel(UserMenuItem entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
     }
 }

@@ -161,6 +161,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion Public Properties
+
+        public VesselDetailsResponseViewModel(VesselDetailsResponse entity, INavigationContext context)
+            : base(entity, context)
+        {
+        }
     }
 
     /// <summary>

@@ -68,5 +68,11 @@ namespace EvraTo.Contracts.Custom.ManagementOfChange
         public string RiskFactorDefinition { get; set; }
         [DataMember]
         public string StatusId { get; set; }
+        [DataMember]
+        public string ParentriskFactorDescription { get; set; }
+        [DataMember]
+        public string RAGId { get; set; }
+        [DataMember]
+        public string MRkId { get; set; }
     }
 }

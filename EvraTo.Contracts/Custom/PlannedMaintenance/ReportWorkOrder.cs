@@ -270,7 +270,7 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public bool IsHseAndSafetyPrecautionsAcknowledged { get; set; }
         [DataMember]
-        public string ComponentCounterReadings { get; set; }
+        public List<ComponentCounterDetail> ComponentCounterReadings { get; set; }
         [DataMember]
         public string AssociatedJobs { get; set; }
         [DataMember]

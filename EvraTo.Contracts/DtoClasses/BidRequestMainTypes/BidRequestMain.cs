@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Contracts.DtoClasses.BidRequestMainTypes
@@ -79,6 +80,6 @@ namespace EvraTo.Contracts.DtoClasses.BidRequestMainTypes
         [DataMember]
         public string WatId { get; set; }
         [DataMember]
-        public string BidRequestsCrewOptions { get; set; }
+        public List<BidRequestsCrewOption> BidRequestsCrewOptions { get; set; }
     }
 }

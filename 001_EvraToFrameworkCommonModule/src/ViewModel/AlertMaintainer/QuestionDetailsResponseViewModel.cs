@@ -746,5 +746,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AlertMaintainer
 		partial void OnMqaParam1Changed();
 		partial void OnQuestionReferenceNumberChanging(ref string value);
 		partial void OnQuestionReferenceNumberChanged();
+
+        public DocumentDetailCollectionViewModel Items
+        {
+            get { return _items; }
+            set
+            {
+                _items = value;
+                RaisePropertyChanged(() => Items);
+            }
+        }
+
+        public decimal? SequenceNo
+        {
+            get { return _sequenceNo; }
+            set
+            {
+                _sequenceNo = value;
+                RaisePropertyChanged(() => SequenceNo);
+            }
+        }
 	}
 }

@@ -161,5 +161,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Port
             }
             base.Cleanup();
         }
+
+        public CompanyPortMapResponseViewModel(CompanyPortMapResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
     }
 }

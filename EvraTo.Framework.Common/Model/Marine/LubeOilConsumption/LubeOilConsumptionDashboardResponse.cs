@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System;
 using System.Runtime.Serialization;
 
@@ -61,6 +62,6 @@ namespace EvraTo.Framework.Common.Model.Marine.LubeOilConsumption
         [DataMember]
         public bool PreviousMonthHasOpeningStockEntry { get; set; }
         [DataMember]
-        public string GradeCategoryPreviousMonthStatistics { get; set; }
+        public List<LubeOilPreviousMonthGradeCategoryData> GradeCategoryPreviousMonthStatistics { get; set; }
     }
 }

@@ -91,5 +91,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
 
             base.Cleanup();
         }
+
+        public CompanyContactsResponseViewModel(CompanyContactsResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
     }
 }

@@ -242,5 +242,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.LubeOilConsumption
             }
         }
 
+
+        public LubeOilGradeConsumptionRobDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(new LubeOilGradeConsumptionRobDetail(), context, true)
+        {
+        }
+
+        public LubeOilGradeConsumptionRobDetailViewModel(LubeOilGradeConsumptionRobDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
     }
 }

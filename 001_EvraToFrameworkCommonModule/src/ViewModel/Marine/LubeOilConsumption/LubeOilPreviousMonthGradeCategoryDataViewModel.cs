@@ -292,6 +292,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.LubeOilConsumption {
 			//*END* ExtraCleanupCodePlaceHolder *END*//
 			base.Cleanup();
 		}
+
+        public LubeOilPreviousMonthGradeCategoryDataViewModel(LubeOilPreviousMonthGradeCategoryData entity, INavigationContext context)
+            : base(entity, context)
+        {
+        }
 	}
 }
 #pragma warning restore 1591

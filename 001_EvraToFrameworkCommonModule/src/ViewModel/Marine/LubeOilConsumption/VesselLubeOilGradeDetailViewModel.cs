@@ -405,5 +405,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.LubeOilConsumption
                 }
             }
         }
+
+        public VesselLubeOilGradeDetailViewModel(VesselLubeOilGradeDetail entity, INavigationContext context)
+            : base(entity, context)
+        {
+        }
     }
 }
