@@ -9,5 +9,7 @@ namespace EvraTo.Framework.Common.Model
         public string OverwriteRescheduleRules { get; set; }
         [DataMember]
         public string PwrDescription { get; set; }
+        [DataMember]
+        public string PwrId { get; set; }
     }
 }

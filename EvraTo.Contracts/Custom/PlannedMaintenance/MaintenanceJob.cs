@@ -55,5 +55,11 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         public string CbtId { get; set; }
         [DataMember]
         public string JobIntervalTypeId { get; set; }
+        [DataMember]
+        public string PjlId { get; set; }
+        [DataMember]
+        public string VesId { get; set; }
+        [DataMember]
+        public string EtpId { get; set; }
     }
 }

@@ -283,5 +283,7 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         public List<ReportRelatedJob> RelatedJobs { get; set; }
         [DataMember]
         public DateTime RWDDueDate { get; set; }
+        [DataMember]
+        public string WorkPlanningId { get; set; }
     }
 }

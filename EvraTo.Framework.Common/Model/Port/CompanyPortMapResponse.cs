@@ -15,5 +15,7 @@ namespace EvraTo.Framework.Common.Model.Port
         public string CpoId { get; set; }
         [DataMember]
         public string YrdId { get; set; }
+        [DataMember]
+        public string PortId { get; set; }
     }
 }

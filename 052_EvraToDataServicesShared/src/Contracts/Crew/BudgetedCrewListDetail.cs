@@ -185,5 +185,7 @@ namespace EvraTo.DataServices.Shared.Contracts.Crew
         public bool CrewLockedDueToOfficeMismatch { get; set; }
         [DataMember]
         public bool ShowCrewPersonalRank { get; set; }
+        [DataMember]
+        public bool IsExternalRecruitement { get; set; }
     }
 }

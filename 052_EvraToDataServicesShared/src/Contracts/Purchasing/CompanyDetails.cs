@@ -46,5 +46,25 @@ namespace EvraTo.DataServices.Shared.Contracts.Purchasing
         public string Telephone { get; set; }
         [DataMember]
         public string Town { get; set; }
+        [DataMember]
+        public string CmpTown { get; set; }
+        [DataMember]
+        public string CmpState { get; set; }
+        [DataMember]
+        public string CmpPostCode { get; set; }
+        [DataMember]
+        public string CmpTelephone { get; set; }
+        [DataMember]
+        public string CmpMobile { get; set; }
+        [DataMember]
+        public string CmpFax { get; set; }
+        [DataMember]
+        public string CmpEmail { get; set; }
+        [DataMember]
+        public string CmpWww { get; set; }
+        [DataMember]
+        public string CmpAlternateCode { get; set; }
+        [DataMember]
+        public string CmpAuxiliaryCode { get; set; }
     }
 }

@@ -44,5 +44,7 @@ namespace EvraTo.Framework.Common.DataServiceContracts.Custom.Purchasing
         public bool RefetchAfterSave { get; set; }
         [DataMember]
         public MemoEmailParameters EmailParameters { get; set; }
+        [DataMember]
+        public string RepliedToMemoId { get; set; }
     }
 }
