@@ -8,9 +8,6 @@ using EvraTo.DataServices.Shared.Enumerations.Accounts;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using static EvraTo.Framework.Common.Constants.ApplicationReleaseSettings;
-using static EvraTo.Framework.Common.Constants.ApplicationSettings;
-using static EvraTo.Framework.Common.SioConstants.ModuleTypes;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -2,7 +2,6 @@ using EvraTo.Contracts.Custom.Budget;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using static EvraTo.Framework.Common.SioConstants.ModuleTypes;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

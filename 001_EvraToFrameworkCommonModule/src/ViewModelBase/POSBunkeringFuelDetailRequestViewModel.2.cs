@@ -7,7 +7,6 @@ using EvraTo.Contracts.DtoClasses;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Services;
 using TelerikMessageBox = Telerik.Windows.Controls.RadWindow;
-using ButtonSettings = EvraTo.Framework.Common.Services.UI.ButtonSettings;
 using Telerik.Windows.Controls;
 using System.Xml.Serialization;
 using Aspose.Words;

@@ -367,5 +367,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Attachments
                 RaisePropertyChanged(() => IsFinalSave);
             }
         }
+
+        public List<SubModuleCategory> DocumentCategoryTypes
+        {
+            get { return _documentCategoryTypes; }
+            set
+            {
+                _documentCategoryTypes = value;
+                RaisePropertyChanged(() => DocumentCategoryTypes);
+            }
+        }
     }
 }

@@ -1119,5 +1119,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Attachments
             this.UpdateCount();
             this.RaiseCommandChanges();
         }
+
+        public List<CloudEntityExtensionDetail> CloudEntityExtensionDetails
+        {
+            get { return _cloudEntityExtensionDetails; }
+            set
+            {
+                _cloudEntityExtensionDetails = value;
+                RaisePropertyChanged(() => CloudEntityExtensionDetails);
+            }
+        }
     }
 }

@@ -809,5 +809,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonAttachSupplier
                 RaisePropertyChanged(() => SelectedOffices);
             }
         }
+
+        public string CountryId
+        {
+            get { return _countryId; }
+            set
+            {
+                _countryId = value;
+                RaisePropertyChanged(() => CountryId);
+            }
+        }
     }
 }

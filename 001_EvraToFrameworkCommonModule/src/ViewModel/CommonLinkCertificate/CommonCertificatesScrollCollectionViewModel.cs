@@ -487,5 +487,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonLinkCertificate
                 RaisePropertyChanged(() => IsOpen);
             }
         }
+
+        public bool IsActionsEnable
+        {
+            get { return _isActionsEnable; }
+            set
+            {
+                _isActionsEnable = value;
+                RaisePropertyChanged(() => IsActionsEnable);
+            }
+        }
     }
 }

@@ -459,5 +459,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonLinkCertificate
                 RaisePropertyChanged(() => PortCallout);
             }
         }
+
+        public bool IsCheckEnable
+        {
+            get { return _isCheckEnable; }
+            set
+            {
+                _isCheckEnable = value;
+                RaisePropertyChanged(() => IsCheckEnable);
+            }
+        }
     }
 }

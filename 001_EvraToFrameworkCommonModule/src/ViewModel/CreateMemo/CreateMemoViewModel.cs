@@ -1152,5 +1152,33 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CreateMemo
                 RaisePropertyChanged(() => IsDisabledOrderNoteType);
             }
         }
+
+        public OrderNoteTypeDetailsViewModel SelectedOrderNoteType
+        {
+            get { return _selectedOrderNoteType; }
+            set
+            {
+                _selectedOrderNoteType = value;
+                RaisePropertyChanged(() => SelectedOrderNoteType);
+            }
+        }
+
+        public ObservableCollection<string> CCRecipientsList
+        {
+            get { return _cCRecepientsList; }
+            set
+            {
+                _cCRecepientsList = value;
+                RaisePropertyChanged(() => CCRecipientsList);
+            }
+        }
+
+        /// <summary>
+        /// An edit to the memo refreshes whether it can be sent.
+        /// </summary>
+        private void OrderNotesPropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+        {
+            RaiseCommandChanges();
+        }
     }
 }

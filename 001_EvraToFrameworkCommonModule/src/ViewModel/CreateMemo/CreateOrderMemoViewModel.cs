@@ -868,5 +868,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CreateMemo
                 RaisePropertyChanged(() => IsCommunicationVisible);
             }
         }
+
+        public OrderNoteTypeDetailsViewModel SelectedOrderNoteType
+        {
+            get { return _selectedOrderNoteType; }
+            set
+            {
+                _selectedOrderNoteType = value;
+                RaisePropertyChanged(() => SelectedOrderNoteType);
+            }
+        }
     }
 }

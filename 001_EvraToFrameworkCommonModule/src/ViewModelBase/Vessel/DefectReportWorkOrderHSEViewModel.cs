@@ -309,5 +309,56 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
                 RaisePropertyChanged(() => HSELikelihood);
             }
         }
+
+        public string HSEImpactId
+        {
+            get { return Entity != null ? Entity.HSEImpactId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.HSEImpactId, value))
+                    {
+                        Entity.HSEImpactId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.HSEImpactId);
+                }
+            }
+        }
+
+        public string HSELikelihoodId
+        {
+            get { return Entity != null ? Entity.HSELikelihoodId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.HSELikelihoodId, value))
+                    {
+                        Entity.HSELikelihoodId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.HSELikelihoodId);
+                }
+            }
+        }
+
+        public string RnkId
+        {
+            get { return Entity != null ? Entity.RnkId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.RnkId, value))
+                    {
+                        Entity.RnkId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.RnkId);
+                }
+            }
+        }
   }
 }

@@ -57,5 +57,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
                 RaisePropertyChanged(() => HasEngine);
             }
         }
+
+        public string EngineId
+        {
+            get { return _engineId; }
+            set
+            {
+                _engineId = value;
+                RaisePropertyChanged(() => EngineId);
+            }
+        }
+
+        public string EasId
+        {
+            get { return _easId; }
+            set
+            {
+                _easId = value;
+                RaisePropertyChanged(() => EasId);
+            }
+        }
+
+        public string MethodId
+        {
+            get { return _methodId; }
+            set
+            {
+                _methodId = value;
+                RaisePropertyChanged(() => MethodId);
+            }
+        }
   }
 }

@@ -351,5 +351,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
                 RaisePropertyChanged(() => VesselId);
             }
         }
+
+        public WorkOrderJsaJobDetailViewModel Details
+        {
+            get { return _details; }
+            set
+            {
+                _details = value;
+                RaisePropertyChanged(() => Details);
+            }
+        }
     }
 }

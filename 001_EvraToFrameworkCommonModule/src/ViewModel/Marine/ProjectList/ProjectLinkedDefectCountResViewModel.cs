@@ -6,19 +6,13 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource.Marine;
 using CPMSCommonContracts = EvraTo.DataServices.Shared.Contracts.Common;
-using MarineCornerstoneDependency = EvraTo.DataServices.Shared.Dependency.Marine.MarineCornerstone.General;
 using Model=EvraTo.Framework.Common.Model.Marine.ProjectList;
 using System;
 using GalaSoft.MvvmLight.CommandWpf;
 using System.Windows;
-using ProductConstants = EvraTo.Framework.Common.Constants.ProductConstants;
 using EvraTo.DataServices.Shared.Enumerations.Marine;
-using Contracts = EvraTo.Contracts.Custom.RFQ;
-using View = EvraTo.Framework.Common.Module.Views.OnShore.Survey;
-using MarineCornerstoneDepen = EvraTo.DataServices.Shared.Dependency.Marine.MarineCornerstone.General;
 using EvraTo.Contracts.Custom.Catalogue;
 using System.Windows.Controls;
-using CPMSContracts = EvraTo.DataServices.Shared.Contracts.CPMS;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Marine.ProjectList
 {

@@ -6,10 +6,7 @@ using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using CPMSCommonContracts = EvraTo.DataServices.Shared.Contracts.Common;
-using MarineCornerstoneDependency = EvraTo.DataServices.Shared.Dependency.Marine.MarineCornerstone.General;
 using Model=EvraTo.Framework.Common.Model.Marine.ProjectList;
-using View = EvraTo.Framework.Common.Module.Views.OnShore.Survey;
-using MarineCornerstoneDepen = EvraTo.DataServices.Shared.Dependency.Marine.MarineCornerstone.General;
 using EvraTo.Contracts.Custom.Catalogue;
 namespace EvraTo.Framework.Common.Module.ViewModel.Marine.ProjectList
 {
