@@ -2,7 +2,6 @@ using EvraTo.Contracts.Custom.Budget;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using static EvraTo.Framework.Common.SioConstants.ModuleTypes;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -147,5 +146,34 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             });
         }
         #endregion
+        public string StatusDescription
+        {
+            get { return _statusDescription; }
+            set
+            {
+                _statusDescription = value;
+                RaisePropertyChanged(() => StatusDescription);
+            }
+        }
+
+        public string StatusShortCode
+        {
+            get { return _statusShortCode; }
+            set
+            {
+                _statusShortCode = value;
+                RaisePropertyChanged(() => StatusShortCode);
+            }
+        }
+
+        public KPI StatusColor
+        {
+            get { return _statusColor; }
+            set
+            {
+                _statusColor = value;
+                RaisePropertyChanged(() => StatusColor);
+            }
+        }
     }
 }

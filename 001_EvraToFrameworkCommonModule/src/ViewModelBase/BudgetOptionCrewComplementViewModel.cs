@@ -11,6 +11,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class BudgetOptionCrewComplementViewModel : BaseEntityWrapper<BudgetOptionCrewComplement>
     {
+        private bool _supressNotification;
         /// <summary>
         /// For Rank ID have instance variable because
         /// If ID value not set due to lazyloading it gets called separatly.
@@ -927,6 +928,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _selectedRankItem = value;
                 RaisePropertyChanged(() => SelectedRankItem);
+            }
+        }
+        public object SelectedSenority
+        {
+            get { return _selectedSenority; }
+            set
+            {
+                _selectedSenority = value;
+                RaisePropertyChanged(() => SelectedSenority);
+            }
+        }
+
+        public bool SupressNotification
+        {
+            get { return _supressNotification; }
+            set
+            {
+                _supressNotification = value;
+                RaisePropertyChanged(() => SupressNotification);
             }
         }
     }

@@ -1371,6 +1371,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public string CountryCode
         {
             get { return Entity != null ? Entity.CountryCode : default(string); }
+        public string StatusDescription
+        {
+            get { return Entity != null ? Entity.StatusDescription : default(string); }
             set
             {
                 if (Entity != null)
@@ -1432,6 +1435,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => PortName);
+                    if (!object.Equals(Entity.StatusDescription, value))
+                    {
+                        Entity.StatusDescription = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.StatusDescription);
                 }
             }
         }

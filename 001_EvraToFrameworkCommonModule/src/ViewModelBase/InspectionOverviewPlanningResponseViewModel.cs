@@ -991,5 +991,20 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => InspectorDetails);
             }
         }
+        public bool IsInspSelected
+        {
+            get { return _isInspSelected; }
+            set
+            {
+                _isInspSelected = value;
+                RaisePropertyChanged(() => IsInspSelected);
+            }
+        }
+
+        public InspectionOverviewPlanningResponseViewModel(Contracts.Custom.Inspections.InspectionOverviewPlanningResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+            OnInitialised();
+        }
     }
 }

@@ -755,5 +755,20 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => DuplicateLinks);
             }
         }
+        public bool IsDeleted
+        {
+            get { return _isDeleted; }
+            set
+            {
+                _isDeleted = value;
+                RaisePropertyChanged(() => IsDeleted);
+            }
+        }
+
+        public LinkedJsaDetailViewModel(Contracts.Custom.Common.LinkedJsaDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+            OnInitialised();
+        }
     }
 }

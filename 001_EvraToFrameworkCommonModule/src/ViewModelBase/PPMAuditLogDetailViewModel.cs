@@ -190,5 +190,31 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             UTCDate = LogDateUTC.Date;
             LocalDate = LogDateLocal.Date;
         }
+        public DateTime LocalDate
+        {
+            get { return _localDate; }
+            set
+            {
+                _localDate = value;
+                RaisePropertyChanged(() => LocalDate);
+            }
+        }
+
+        public DateTime UTCDate
+        {
+            get { return Entity != null ? Entity.UTCDate : default(DateTime); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.UTCDate, value))
+                    {
+                        Entity.UTCDate = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.UTCDate);
+                }
+            }
+        }
     }
 }

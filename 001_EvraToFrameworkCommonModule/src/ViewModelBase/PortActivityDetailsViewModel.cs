@@ -753,5 +753,20 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+        public string EospDateHeader
+        {
+            get { return _eospDateHeader; }
+            set
+            {
+                _eospDateHeader = value;
+                RaisePropertyChanged(() => EospDateHeader);
+            }
+        }
+
+        public PortActivityDetailsViewModel(PortActivityDetails entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+            OnInitialised();
+        }
     }
 }

@@ -27,6 +27,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class PortAlertDetailViewModel : BaseEntityWrapper<PortAlertDetail>
     {
+        private bool _canViewLogs;
         #region Variables
 
         public Action ExternalChanges;
@@ -1003,5 +1004,71 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         partial void OnDescriptionChanged();
         partial void OnIsActiveChanged();
         partial void OnPatIsHighAlertChanged();
+        public bool HasAcknowledge
+        {
+            get { return _hasAcknowledge; }
+            set
+            {
+                _hasAcknowledge = value;
+                RaisePropertyChanged(() => HasAcknowledge);
+            }
+        }
+
+        public SpecialisedObservableCollection<QuestionDetailsResponseViewModel> QuestionsList
+        {
+            get { return _questionsList; }
+            set
+            {
+                _questionsList = value;
+                RaisePropertyChanged(() => QuestionsList);
+            }
+        }
+
+        public String PortAlertStatusTooltip
+        {
+            get { return _portAlertStatusTooltip; }
+            set
+            {
+                _portAlertStatusTooltip = value;
+                RaisePropertyChanged(() => PortAlertStatusTooltip);
+            }
+        }
+
+        public DocumentDetailCollectionViewModel Attachments
+        {
+            get { return _attachments; }
+            set
+            {
+                _attachments = value;
+                RaisePropertyChanged(() => Attachments);
+            }
+        }
+
+        public bool CanViewLogs
+        {
+            get { return _canViewLogs; }
+            set
+            {
+                _canViewLogs = value;
+                RaisePropertyChanged(() => CanViewLogs);
+            }
+        }
+
+        public string VesselId
+        {
+            get { return Entity != null ? Entity.VesselId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.VesselId, value))
+                    {
+                        Entity.VesselId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.VesselId);
+                }
+            }
+        }
     }
 }

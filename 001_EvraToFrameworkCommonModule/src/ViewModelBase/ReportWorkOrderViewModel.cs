@@ -32,6 +32,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class ReportWorkOrderViewModel : BaseEntityWrapper<ReportWorkOrder>
     {
+        private bool _canNavigateViewPerformanceParameters;
+        private Lookup _selectedSymtom;
         int _linkedHazoccCount;
         public Action OnAttachmentCollectionChanged;
         public Action WorkDoneDateChanged;
@@ -4235,6 +4237,64 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     RaisePropertyChanged(() => this.WorkPlanningId);
                 }
             }
+        }
+        public bool IsViewTrendButtonVisible
+        {
+            get { return _isViewTrendButtonVisible; }
+            set
+            {
+                _isViewTrendButtonVisible = value;
+                RaisePropertyChanged(() => IsViewTrendButtonVisible);
+            }
+        }
+
+        public DateTime RWDDueDate
+        {
+            get { return Entity != null ? Entity.RWDDueDate : default(DateTime); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.RWDDueDate, value))
+                    {
+                        Entity.RWDDueDate = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.RWDDueDate);
+                }
+            }
+        }
+
+        public bool CanNavigateViewPerformanceParameters
+        {
+            get { return _canNavigateViewPerformanceParameters; }
+            set
+            {
+                _canNavigateViewPerformanceParameters = value;
+                RaisePropertyChanged(() => CanNavigateViewPerformanceParameters);
+            }
+        }
+
+        public Lookup SelectedSymtom
+        {
+            get { return _selectedSymtom; }
+            set
+            {
+                _selectedSymtom = value;
+                RaisePropertyChanged(() => SelectedSymtom);
+            }
+        }
+
+        public ReportWorkOrderViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(new ReportWorkOrder(), context, true)
+        {
+            OnInitialised();
+        }
+
+        public ReportWorkOrderViewModel(ReportWorkOrder entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+            OnInitialised();
         }
     }
 }

@@ -11,6 +11,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class ReturnBasketItemResponseViewModel : BaseEntityWrapper<ReturnBasketItemResponse>
     {
+        private bool _canViewSpareDetail;
+        private bool _canNavigateComponentDetail;
         /// <summary>
         /// Set only in OnInitialised, from LandingFormReferenceNumber. A later change to the
         /// reference does not recompute it here.
@@ -1406,6 +1408,75 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // empty or whitespace-only references all leave the flag false.
             _isItemAddedInlandingForm = !string.IsNullOrWhiteSpace(LandingFormReferenceNumber);
             RaisePropertyChanged(() => IsItemAddedInlandingForm);
+        }
+        public string VesId
+        {
+            get { return _vesId; }
+            set
+            {
+                _vesId = value;
+                RaisePropertyChanged(() => VesId);
+            }
+        }
+
+        public bool IsNewItem
+        {
+            get { return _isNewItem; }
+            set
+            {
+                _isNewItem = value;
+                RaisePropertyChanged(() => IsNewItem);
+            }
+        }
+
+        public bool IsInventory
+        {
+            get { return _isInventory; }
+            set
+            {
+                _isInventory = value;
+                RaisePropertyChanged(() => IsInventory);
+            }
+        }
+
+        public bool IsComponent
+        {
+            get { return _isComponent; }
+            set
+            {
+                _isComponent = value;
+                RaisePropertyChanged(() => IsComponent);
+            }
+        }
+
+        public bool IsItemAddedInlandingForm
+        {
+            get { return _isItemAddedInlandingForm; }
+            set
+            {
+                _isItemAddedInlandingForm = value;
+                RaisePropertyChanged(() => IsItemAddedInlandingForm);
+            }
+        }
+
+        public bool CanViewSpareDetail
+        {
+            get { return _canViewSpareDetail; }
+            set
+            {
+                _canViewSpareDetail = value;
+                RaisePropertyChanged(() => CanViewSpareDetail);
+            }
+        }
+
+        public bool CanNavigateComponentDetail
+        {
+            get { return _canNavigateComponentDetail; }
+            set
+            {
+                _canNavigateComponentDetail = value;
+                RaisePropertyChanged(() => CanNavigateComponentDetail);
+            }
         }
     }
 }

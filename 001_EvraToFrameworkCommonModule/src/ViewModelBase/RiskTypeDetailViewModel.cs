@@ -157,5 +157,31 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             RiskTypeColor = GetColorBrush(RAT_Risk);
             RAShortCode = SetRiskShort(RAT_Type, RAT_Risk);
         }
+        public KPI RiskTypeColor
+        {
+            get { return _riskTypeColor; }
+            set
+            {
+                _riskTypeColor = value;
+                RaisePropertyChanged(() => RiskTypeColor);
+            }
+        }
+
+        public string RAShortCode
+        {
+            get { return Entity != null ? Entity.RAShortCode : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.RAShortCode, value))
+                    {
+                        Entity.RAShortCode = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.RAShortCode);
+                }
+            }
+        }
     }
 }

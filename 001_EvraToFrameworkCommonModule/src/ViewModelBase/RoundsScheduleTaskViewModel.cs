@@ -18,6 +18,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class RoundsScheduleTaskViewModel : BaseEntityWrapper<RoundsScheduleTask>
     {
+        private bool _canNavigateToSupportingWorkOrder;
+        private bool _canCopyParametersAndRemarkAndFindings;
         public Action<string> OnSelected;
         public Action ExternalChanges;
         public Action<string> OnCopy;
@@ -812,6 +814,76 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _isShipsWorkOrderCreated = value;
                 RaisePropertyChanged(() => IsShipsWorkOrderCreated);
+            }
+        }
+        public string Remarks
+        {
+            get { return Entity != null ? Entity.Remarks : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.Remarks, value))
+                    {
+                        Entity.Remarks = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.Remarks);
+                }
+            }
+        }
+
+        public string WorkOrderId
+        {
+            get { return Entity != null ? Entity.WorkOrderId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.WorkOrderId, value))
+                    {
+                        Entity.WorkOrderId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.WorkOrderId);
+                }
+            }
+        }
+
+        public string ScheduleTaskId
+        {
+            get { return Entity != null ? Entity.ScheduleTaskId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ScheduleTaskId, value))
+                    {
+                        Entity.ScheduleTaskId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.ScheduleTaskId);
+                }
+            }
+        }
+
+        public bool CanNavigateToSupportingWorkOrder
+        {
+            get { return _canNavigateToSupportingWorkOrder; }
+            set
+            {
+                _canNavigateToSupportingWorkOrder = value;
+                RaisePropertyChanged(() => CanNavigateToSupportingWorkOrder);
+            }
+        }
+
+        public bool CanCopyParametersAndRemarkAndFindings
+        {
+            get { return _canCopyParametersAndRemarkAndFindings; }
+            set
+            {
+                _canCopyParametersAndRemarkAndFindings = value;
+                RaisePropertyChanged(() => CanCopyParametersAndRemarkAndFindings);
             }
         }
     }

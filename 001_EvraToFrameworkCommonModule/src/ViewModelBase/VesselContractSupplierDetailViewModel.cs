@@ -610,6 +610,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => CoyId);
+                    RaisePropertyChanged(() => this.CoyId);
                 }
             }
         }
@@ -629,6 +630,33 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     RaisePropertyChanged(() => OrderNo);
                 }
             }
+        }
+                    RaisePropertyChanged(() => this.OrderNo);
+                }
+            }
+        }
+
+        public string AccId
+        {
+            get { return Entity != null ? Entity.AccId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.AccId, value))
+                    {
+                        Entity.AccId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.AccId);
+                }
+            }
+        }
+
+        public VesselContractSupplierDetailViewModel(VesselContractSupplierDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+            OnInitialised();
         }
     }
 }

@@ -51,5 +51,15 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         public string PjcId { get; set; }
         [DataMember]
         public List<PmsAttributeValueParameter> AdditionalParameter { get; set; }
+        [DataMember]
+        public string CbtId { get; set; }
+        [DataMember]
+        public string JobIntervalTypeId { get; set; }
+        [DataMember]
+        public string PjlId { get; set; }
+        [DataMember]
+        public string VesId { get; set; }
+        [DataMember]
+        public string EtpId { get; set; }
     }
 }

@@ -270,7 +270,7 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public bool IsHseAndSafetyPrecautionsAcknowledged { get; set; }
         [DataMember]
-        public string ComponentCounterReadings { get; set; }
+        public List<ComponentCounterDetail> ComponentCounterReadings { get; set; }
         [DataMember]
         public string AssociatedJobs { get; set; }
         [DataMember]
@@ -281,5 +281,9 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         public List<JobsToTrigger> TriggeredJobs { get; set; }
         [DataMember]
         public List<ReportRelatedJob> RelatedJobs { get; set; }
+        [DataMember]
+        public DateTime RWDDueDate { get; set; }
+        [DataMember]
+        public string WorkPlanningId { get; set; }
     }
 }
