@@ -74,6 +74,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private ChartDetailAccountLookupControlViewModel _accountCodeLookup;
         private SpecialisedObservableCollection<Lookup> _taxCodeList;
         private bool _isForTax;
+        private int _auxiliaryCount;
+        private string _baseCurrency;
+        private bool _isView;
         private RelayCommand _showAuxDetailByIedIdCommand;
         private RelayCommand _showOrderLineAuxCommand;
 
@@ -2353,6 +2356,65 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 _isForTax = value;
                 RaisePropertyChanged(() => IsForTax);
             }
+        }
+
+        public ApplicableAccountAuxiliaries ApplicableAuxFlags
+        {
+            get { return _applicableFlags; }
+            set
+            {
+                _applicableFlags = value;
+                RaisePropertyChanged(() => ApplicableAuxFlags);
+            }
+        }
+
+        /// <summary>
+        /// The number of auxes the line has or needs, kept by UpdateAuxiliaryCount and
+        /// UpdateAuxiliaryCountByShortCode.
+        /// </summary>
+        public int AuxiliaryCount
+        {
+            get { return _auxiliaryCount; }
+        }
+
+        public bool IsGoodsLine
+        {
+            get { return POAccType == InvoicePOAccountType.Goods.GetKeyValue(); }
+        }
+
+        public bool IsDeliveryLine
+        {
+            get { return POAccType == InvoicePOAccountType.Delivery.GetKeyValue(); }
+        }
+
+        public string BaseCurrency
+        {
+            get { return _baseCurrency; }
+            set
+            {
+                _baseCurrency = value;
+                RaisePropertyChanged(() => BaseCurrency);
+            }
+        }
+
+        public bool IsView
+        {
+            get { return _isView; }
+            set
+            {
+                _isView = value;
+                RaisePropertyChanged(() => IsView);
+            }
+        }
+
+        private async void ShowAuxDetails()
+        {
+            await GetAuxiliaryList();
+        }
+
+        private async void ShowAuxDetailsByIedId()
+        {
+            await GetAuxiliaryListByIedId();
         }
     }
 }

@@ -5,11 +5,38 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Interface;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class OfficeMOCHazardDetailViewModel : BaseEntityWrapper<OfficeMOCHazardDetail>
     {
+        #region Constructors
+        public OfficeMOCHazardDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new OfficeMOCHazardDetail(), context, true, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public OfficeMOCHazardDetailViewModel(OfficeMOCHazardDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        /// <summary>
+        /// Works out the risk visibility and colours from the wrapped entity, as the setters do
+        /// when the values change.
+        /// </summary>
+        private void OnInitialised()
+        {
+            OnRiskCountChanged();
+            OnRiskFactorDescriptionChanged();
+            OnInitialRiskCountChanged();
+            OnInitialRiskFactorDescriptionChanged();
+        }
+        #endregion
+
         #region Entity Properties
         /// <summary>
         /// All entity-backed properties follow one pattern: with no Entity the getter returns the
@@ -877,6 +904,176 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _initialRiskColor = value;
                 RaisePropertyChanged(() => InitialRiskColor);
+            }
+        }
+
+        public string ParentId
+        {
+            get { return _parentId; }
+            set
+            {
+                _parentId = value;
+                RaisePropertyChanged(() => ParentId);
+            }
+        }
+
+        public string RiskArea
+        {
+            get { return riskArea; }
+            set
+            {
+                riskArea = value;
+                RaisePropertyChanged(() => RiskArea);
+            }
+        }
+
+        public string SystemAreaDescription
+        {
+            get { return _systemAreaDescription; }
+            set
+            {
+                _systemAreaDescription = value;
+                RaisePropertyChanged(() => SystemAreaDescription);
+            }
+        }
+
+        public DateTime? NextAssessment
+        {
+            get { return _nextAssessment; }
+            set
+            {
+                _nextAssessment = value;
+                RaisePropertyChanged(() => NextAssessment);
+            }
+        }
+
+        public string ParentriskFactorDescription
+        {
+            get { return _parentRiskFactorDescription; }
+            set
+            {
+                _parentRiskFactorDescription = value;
+                RaisePropertyChanged(() => ParentriskFactorDescription);
+            }
+        }
+
+        public KPI ParentRiskColor
+        {
+            get { return _parentRiskColor; }
+            set
+            {
+                _parentRiskColor = value;
+                RaisePropertyChanged(() => ParentRiskColor);
+            }
+        }
+
+        public string AvgCount
+        {
+            get { return _avgCount; }
+            set
+            {
+                _avgCount = value;
+                RaisePropertyChanged(() => AvgCount);
+            }
+        }
+
+        public SpecialisedObservableCollection<OfficeMOCHazardDetailViewModel> Hazards
+        {
+            get { return hazards; }
+            set
+            {
+                hazards = value;
+                RaisePropertyChanged(() => Hazards);
+            }
+        }
+
+        public SpecialisedObservableCollection<OfficeMOCHazardDetailViewModel> ActiveHazards
+        {
+            get { return activehazards; }
+            set
+            {
+                activehazards = value;
+                RaisePropertyChanged(() => ActiveHazards);
+            }
+        }
+
+        public SpecialisedObservableCollection<OfficeMOCHazardDetailViewModel> DeActiveHazards
+        {
+            get { return deactivehazards; }
+            set
+            {
+                deactivehazards = value;
+                RaisePropertyChanged(() => DeActiveHazards);
+            }
+        }
+
+        public string RAGId
+        {
+            get { return _ragId; }
+            set
+            {
+                _ragId = value;
+                RaisePropertyChanged(() => RAGId);
+            }
+        }
+
+        public string WorkActivityId
+        {
+            get { return _workActivityId; }
+            set
+            {
+                _workActivityId = value;
+                RaisePropertyChanged(() => WorkActivityId);
+            }
+        }
+
+        public string WorkActivityDescription
+        {
+            get { return _workActivityDescription; }
+            set
+            {
+                _workActivityDescription = value;
+                RaisePropertyChanged(() => WorkActivityDescription);
+            }
+        }
+
+        public int RefNum
+        {
+            get { return _refNum; }
+            set
+            {
+                _refNum = value;
+                RaisePropertyChanged(() => RefNum);
+            }
+        }
+
+        public string SystemAreaId
+        {
+            get { return _systemAreaId; }
+            set
+            {
+                _systemAreaId = value;
+                RaisePropertyChanged(() => SystemAreaId);
+            }
+        }
+
+        public string MRkId
+        {
+            get { return _mrkId; }
+            set
+            {
+                _mrkId = value;
+                RaisePropertyChanged(() => MRkId);
+            }
+        }
+
+        public bool IsRiskVisible
+        {
+            get { return _isRiskVisible; }
+            set
+            {
+                _isRiskVisible = value;
+                RaisePropertyChanged(() => IsRiskVisible);
             }
         }
     }

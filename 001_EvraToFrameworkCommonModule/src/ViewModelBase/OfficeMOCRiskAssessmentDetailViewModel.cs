@@ -675,5 +675,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => Sum);
             }
         }
+
+        public OfficeMOCHazardDetailViewModel WorkActivity
+        {
+            get { return workActivity; }
+            set
+            {
+                workActivity = value;
+                RaisePropertyChanged(() => WorkActivity);
+            }
+        }
+
+        public bool IsExpandable
+        {
+            get { return isExpandable; }
+            set
+            {
+                isExpandable = value;
+                RaisePropertyChanged(() => IsExpandable);
+            }
+        }
     }
 }

@@ -592,5 +592,65 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMaintainerRA
         partial void OnAverageRiskFactorDescriptionChanged();
         partial void OnAverageRiskCountChanging(ref double value);
         partial void OnAverageRiskCountChanged();
+
+        public KPI RiskColor
+        {
+            get { return _riskColor; }
+            set
+            {
+                _riskColor = value;
+                RaisePropertyChanged(() => RiskColor);
+            }
+        }
+
+        public MaintainerHazardDetailViewModel WorkActivity
+        {
+            get { return _workActivity; }
+            set
+            {
+                _workActivity = value;
+                RaisePropertyChanged(() => WorkActivity);
+            }
+        }
+
+        public SpecialisedObservableCollection<MaintainerHazardDetailViewModel> HazardList
+        {
+            get { return _hazardList; }
+            set
+            {
+                _hazardList = value;
+                RaisePropertyChanged(() => HazardList);
+            }
+        }
+
+        public string RiskNumber
+        {
+            get { return _riskNumber; }
+            set
+            {
+                _riskNumber = value;
+                RaisePropertyChanged(() => RiskNumber);
+            }
+        }
+
+        public double Sum
+        {
+            get { return _sum; }
+            set
+            {
+                _sum = value;
+                RaisePropertyChanged(() => Sum);
+            }
+        }
+
+        public bool IsExpandable
+        {
+            get { return isExpandable; }
+            set
+            {
+                isExpandable = value;
+                RaisePropertyChanged(() => IsExpandable);
+            }
+        }
     }
 }

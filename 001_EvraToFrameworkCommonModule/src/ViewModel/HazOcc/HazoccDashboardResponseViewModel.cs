@@ -77,7 +77,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HazOcc
 
         /// <summary>
         /// Set by the owning view model. It receives a tile when that tile is acted on through
-        /// RaiseActionCommandMethod.
+        /// ActionMethod.
         /// </summary>
         public Action<LandingPageDetails> ActionCommandMethod;
 
@@ -2415,7 +2415,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HazOcc
         /// <summary>
         /// For Raising Action Command Method
         /// </summary>
-        private void RaiseActionCommandMethod(LandingPageDetails details)
+        private void ActionMethod(LandingPageDetails details)
         {
             // Forwards the tile to whatever handler the owning view model attached. Nothing
             // happens when no handler is set.

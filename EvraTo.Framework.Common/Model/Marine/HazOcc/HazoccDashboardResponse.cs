@@ -103,16 +103,16 @@ namespace EvraTo.Framework.Common.Model.Marine.HazOcc
         [DataMember]
         public int? DaughterVesselOpenActionsCount { get; set; }
         [DataMember]
-        public List<object> ThirdPartyAccidentList { get; set; }
+        public List<HazoccDashboardCountDetail> ThirdPartyAccidentList { get; set; }
         [DataMember]
-        public List<object> PassengerAccidentList { get; set; }
+        public List<HazoccDashboardCountDetail> PassengerAccidentList { get; set; }
         [DataMember]
-        public List<object> OpenAccidentDetails { get; set; }
+        public List<HazoccDashboardCountDetail> OpenAccidentDetails { get; set; }
         [DataMember]
-        public List<object> OpenIncidentDetails { get; set; }
+        public List<HazoccDashboardCountDetail> OpenIncidentDetails { get; set; }
         [DataMember]
-        public string EnvironmentalIncidents { get; set; }
+        public List<HazoccDashboardCountDetail> EnvironmentalIncidents { get; set; }
         [DataMember]
-        public string IllnessClassificationDetail { get; set; }
+        public List<HazoccDashboardCountDetail> IllnessClassificationDetail { get; set; }
     }
 }

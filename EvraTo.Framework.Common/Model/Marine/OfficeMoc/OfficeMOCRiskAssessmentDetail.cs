@@ -50,6 +50,6 @@ namespace EvraTo.Framework.Common.Model.Marine.OfficeMoc
         [DataMember]
         public string EtdId { get; set; }
         [DataMember]
-        public List<object> HazardList { get; set; }
+        public List<EvraTo.Contracts.Custom.OfficeManagementOfChange.OfficeMOCHazardDetail> HazardList { get; set; }
     }
 }

@@ -1,0 +1,24 @@
+namespace EvraTo.Framework.Common.Model
+{
+    /// <summary>
+    /// What the hierarchy explorer lets the user pick. The name also titles the explorer
+    /// ("Select Component") and, joined to the parent id, keys the explorer's parameter.
+    /// </summary>
+    public enum HierarchySelection
+    {
+        None,
+        Single,
+        Multiple,
+        Component,
+        Category,
+        Categories,
+        BothCategoryComponent,
+        SystemArea,
+        Hierarchy,
+        ComponentHierarchy,
+        ComponentWindow,
+        Folder,
+        Equipment,
+        BreadCrumb,
+    }
+}
