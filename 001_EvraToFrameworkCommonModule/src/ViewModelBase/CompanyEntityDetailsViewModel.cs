@@ -1584,6 +1584,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// construction onward. The property guards matter only if Entity is later replaced with
         /// null.
         /// </summary>
+        public CompanyEntityDetailsViewModel(CompanyEntityDetails entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public CompanyEntityDetailsViewModel(CompanyEntityDetails entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         public CompanyEntityDetailsViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new CompanyEntityDetails(), context, true, isStartMarkingDirty, true)
         {
             // Runs after base construction, so Entity already exists when initialisation logic

@@ -125,6 +125,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		private bool _showBelvitoCatalogAvailableIcon;
 		private bool _isRootNode;
 
+		public ComponentCategoryTreeResponseViewModel(ComponentCategoryTreeResponse entity, INavigationContext context) : this(entity, context, true)
+		{
+		}
+
 		public ComponentCategoryTreeResponseViewModel(ComponentCategoryTreeResponse entity, INavigationContext context, bool isStartMarkingDirty) :
 			base(entity, context, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
 		{

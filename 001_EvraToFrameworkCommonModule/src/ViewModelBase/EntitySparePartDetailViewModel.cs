@@ -407,6 +407,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// afterwards. The three true flags and isStartMarkingDirty go to the base constructor
         /// unchanged.
         /// </summary>
+        public EntitySparePartDetailViewModel(EntitySparePartDetail entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public EntitySparePartDetailViewModel(EntitySparePartDetail entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         public EntitySparePartDetailViewModel(INavigationContext context,
             bool isStartMarkingDirty) : base(new EntitySparePartDetail(), context, true, isStartMarkingDirty, true)
         {

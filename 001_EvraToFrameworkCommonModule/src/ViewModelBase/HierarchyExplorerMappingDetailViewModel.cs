@@ -1,3 +1,4 @@
+using EvraTo.Framework.Common.Services;
 using System;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
@@ -8,6 +9,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class HierarchyExplorerMappingDetailViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Contracts.Custom.Common.HierarchyExplorerMappingDetail>
     {
+        #region Constructors
+
+        public HierarchyExplorerMappingDetailViewModel(EvraTo.Contracts.Custom.Common.HierarchyExplorerMappingDetail entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public HierarchyExplorerMappingDetailViewModel(EvraTo.Contracts.Custom.Common.HierarchyExplorerMappingDetail entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public HierarchyExplorerMappingDetailViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new EvraTo.Contracts.Custom.Common.HierarchyExplorerMappingDetail(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        #endregion
+
         #region public Property
         /// <summary>
         /// With no entity, reads give null or false and writes are dropped without notifying the

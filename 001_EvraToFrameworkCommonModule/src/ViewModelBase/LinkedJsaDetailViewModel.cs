@@ -7,6 +7,7 @@ using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Marine.ManagementOfChange;
 using EvraTo.Framework.Common.Module.ViewModel.VesselEPermit;
+using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 
 
@@ -14,11 +15,30 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class LinkedJsaDetailViewModel : BaseEntityWrapper<Contracts.Custom.Common.LinkedJsaDetail>
     {
+        #region Constructors
+
+        public LinkedJsaDetailViewModel(Contracts.Custom.Common.LinkedJsaDetail entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public LinkedJsaDetailViewModel(Contracts.Custom.Common.LinkedJsaDetail entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public LinkedJsaDetailViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new Contracts.Custom.Common.LinkedJsaDetail(), context, true, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        #endregion
+
         #region Properties
 
         public Action CloseSpecificsPopupAction;
         private string _vesselId;
         private string _vesselName;
+        private bool _isDeleted;
 
         /// <summary>
         /// Composed as site/reference - name. With site "V", reference "123" and name "Pump", this
@@ -753,6 +773,36 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _duplicateLinks = value;
                 RaisePropertyChanged(() => DuplicateLinks);
+            }
+        }
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
+
+        public string VesselName
+        {
+            get { return _vesselName; }
+            set
+            {
+                _vesselName = value;
+                RaisePropertyChanged(() => VesselName);
+            }
+        }
+
+        public bool IsDeleted
+        {
+            get { return _isDeleted; }
+            set
+            {
+                _isDeleted = value;
+                RaisePropertyChanged(() => IsDeleted);
             }
         }
     }

@@ -701,6 +701,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// A fresh, empty entity is used, so every wrapped property reads null until data is
         /// loaded. The flags are only worked out when SetDetails is called.
         /// </summary>
+        public LinkedWorkOrderDetailViewModel(LinkedWorkOrderDetail entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public LinkedWorkOrderDetailViewModel(LinkedWorkOrderDetail entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            this.OnInitialised();
+        }
+
         public LinkedWorkOrderDetailViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new LinkedWorkOrderDetail(), context, true, isStartMarkingDirty, true)
         {
             this.OnInitialised();

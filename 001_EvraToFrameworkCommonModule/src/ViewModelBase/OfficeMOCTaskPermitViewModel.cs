@@ -10,6 +10,7 @@ using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.Shared.Enumerations.Document;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.Module.ViewModel.Attachments;
+using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using OfficeMOCTaskPermit = EvraTo.Framework.Common.Model.Marine.OfficeMoc.OfficeMOCTaskPermit;
 
@@ -312,6 +313,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #endregion
 
+        #region Constructors
+
+        public OfficeMOCTaskPermitViewModel(OfficeMOCTaskPermit entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public OfficeMOCTaskPermitViewModel(OfficeMOCTaskPermit entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        #endregion
+
         #region Initialisation
 
         /// <summary>
@@ -363,6 +377,26 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public void RaiseHasAttachmentsProperty()
         {
             RaisePropertyChanged(() => HasAttachments);
+        }
+
+        /// <summary>
+        /// A permit copied from a JSA carries the JSA job id.
+        /// </summary>
+        public bool IsFromJSA => !string.IsNullOrWhiteSpace(JjdId);
+
+        private bool CanOpenAttachments()
+        {
+            return _documentItems != null;
+        }
+
+        /// <summary>
+        /// An attachment added, removed or edited changes what HasAttachments shows and is an
+        /// external change for the task that holds the permit.
+        /// </summary>
+        private void DocumentPropertiesChanged()
+        {
+            RaiseHasAttachmentsProperty();
+            RaiseExternalChanges();
         }
 
         private void OpenAttachments()

@@ -37,6 +37,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// Wraps an existing answer. The third base argument is false here, while the constructor
         /// that builds a new entity passes true.
         /// </summary>
+        public QuestionLibraryResponseViewModel(QuestionLibraryResponse entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
         public QuestionLibraryResponseViewModel(QuestionLibraryResponse entity, INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {

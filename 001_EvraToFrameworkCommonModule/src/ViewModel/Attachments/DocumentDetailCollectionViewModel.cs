@@ -1046,5 +1046,65 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Attachments
         RelayCommand _viewDocumentRequestHistoryCommand;
 
         #endregion Properties
+
+        public AttachmentParameters Parameters
+        {
+            get { return _parameters; }
+            set
+            {
+                _parameters = value;
+                RaisePropertyChanged(() => Parameters);
+            }
+        }
+
+        public int AttachmentCount
+        {
+            get { return _attachmentCount; }
+            set
+            {
+                _attachmentCount = value;
+                RaisePropertyChanged(() => AttachmentCount);
+            }
+        }
+
+        public List<SubModuleCategory> DocumentCategoryTypes
+        {
+            get { return _documentCategoryTypes; }
+            set
+            {
+                _documentCategoryTypes = value;
+                RaisePropertyChanged(() => DocumentCategoryTypes);
+            }
+        }
+
+        public bool ShowApplicableToOffice
+        {
+            get { return _showApplicableToOffice; }
+            set
+            {
+                _showApplicableToOffice = value;
+                RaisePropertyChanged(() => ShowApplicableToOffice);
+            }
+        }
+
+        public bool IsCategoryVisible
+        {
+            get { return _isCategoryVisible; }
+            set
+            {
+                _isCategoryVisible = value;
+                RaisePropertyChanged(() => IsCategoryVisible);
+            }
+        }
+
+        public List<CloudEntityExtensionDetail> CloudEntityExtensionDetails
+        {
+            get { return _cloudEntityExtensionDetails; }
+            set
+            {
+                _cloudEntityExtensionDetails = value;
+                RaisePropertyChanged(() => CloudEntityExtensionDetails);
+            }
+        }
     }
 }

@@ -299,6 +299,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         #region Constructors
 
         // Constructors
+        public LinkedDocumentManagerResponseViewModel(LinkedDocumentManagerResponse entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public LinkedDocumentManagerResponseViewModel(LinkedDocumentManagerResponse entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            this.OnInitialised();
+        }
+
         public LinkedDocumentManagerResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
             : base(new LinkedDocumentManagerResponse(), context, true, isStartMarkingDirty, true)
         {

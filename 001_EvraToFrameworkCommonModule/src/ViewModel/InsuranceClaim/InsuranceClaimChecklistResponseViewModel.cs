@@ -12,6 +12,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.InsuranceClaim
     /// </summary>
     public class InsuranceClaimChecklistResponseViewModel : BaseEntityWrapper<InsuranceClaimChecklistResponse>
     {
+        /// <summary>
+        /// Called whenever the row's dirty state changes.
+        /// </summary>
+        public Action PropertyChangedAction;
+
         private bool _booleanAnswerYes;
         public bool BooleanAnswerYes
         {
@@ -325,6 +330,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.InsuranceClaim
         /// Always starts from a new empty entity, so OnInitialised finds BooleanAnswer null here
         /// and does not set the radio fields.
         /// </summary>
+        public InsuranceClaimChecklistResponseViewModel(InsuranceClaimChecklistResponse entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public InsuranceClaimChecklistResponseViewModel(InsuranceClaimChecklistResponse entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         public InsuranceClaimChecklistResponseViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new InsuranceClaimChecklistResponse(), context, true, isStartMarkingDirty, true)
         {
             OnInitialised();

@@ -20,6 +20,32 @@ namespace EvraTo.Framework.Common.Module.ViewModel.InsuranceClaim
 {
     public partial class InsuranceClaimUserDetailslistResponseViewModel : BaseEntityWrapper<InsuranceClaimUserDetailslistResponse>
     {
+        #region Constructors
+
+        public InsuranceClaimUserDetailslistResponseViewModel() : base(new InsuranceClaimUserDetailslistResponse(), null, true, true, true)
+        {
+        }
+
+        public InsuranceClaimUserDetailslistResponseViewModel(InsuranceClaimUserDetailslistResponse entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public InsuranceClaimUserDetailslistResponseViewModel(InsuranceClaimUserDetailslistResponse entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        #endregion
+
+        /// <summary>
+        /// Called whenever the row's dirty state changes.
+        /// </summary>
+        public Action PropertyChangedAction;
+
+        /// <summary>
+        /// Called by the add/edit survey dialog with the row it saved.
+        /// </summary>
+        public Action<InsuranceClaimUserDetailslistResponseViewModel> PropertyChangedDelegate;
+
         #region Fields
 
         private string _surveyIdentifierDescription;

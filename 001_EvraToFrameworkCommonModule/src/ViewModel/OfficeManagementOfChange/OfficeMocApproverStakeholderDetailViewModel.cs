@@ -302,6 +302,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeManagementOfChange
         /// Wraps a new, empty detail entity, so every string property starts as null until it is
         /// filled in.
         /// </summary>
+        public OfficeMOCApproverStakeholderDetailViewModel(EvraTo.Contracts.Custom.OfficeManagementOfChange.OfficeMOCApproverStakeholderDetail entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public OfficeMOCApproverStakeholderDetailViewModel(EvraTo.Contracts.Custom.OfficeManagementOfChange.OfficeMOCApproverStakeholderDetail entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         public OfficeMOCApproverStakeholderDetailViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new EvraTo.Contracts.Custom.OfficeManagementOfChange.OfficeMOCApproverStakeholderDetail(), context, true, isStartMarkingDirty, true)
         {
             this.OnCreated();

@@ -170,6 +170,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSOrders
         /// The entity starts empty and changes are tracked from the start; isStartMarkingDirty
         /// decides whether edits mark the model dirty right away.
         /// </summary>
+        public LinkedOrderRequisitionDetailViewModel(EvraTo.Framework.Common.Model.Marine.PMSOrders.LinkedOrderRequisitionDetail entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public LinkedOrderRequisitionDetailViewModel(EvraTo.Framework.Common.Model.Marine.PMSOrders.LinkedOrderRequisitionDetail entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         public LinkedOrderRequisitionDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
              : base(new EvraTo.Framework.Common.Model.Marine.PMSOrders.LinkedOrderRequisitionDetail(), context, isNew: true, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
         {

@@ -447,6 +447,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket
         /// so anything OnCreated puts on the entity is already there when IsCocRequired is worked
         /// out.
         /// </summary>
+        public LinkedDefectWorkOrderDetailViewModel(LinkedDefectWorkOrderDetail entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public LinkedDefectWorkOrderDetailViewModel(LinkedDefectWorkOrderDetail entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         public LinkedDefectWorkOrderDetailViewModel(INavigationContext navigationContext, bool isStartMarkingDirty) : base(new LinkedDefectWorkOrderDetail(), navigationContext, isNew: true, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
         {
             OnCreated();

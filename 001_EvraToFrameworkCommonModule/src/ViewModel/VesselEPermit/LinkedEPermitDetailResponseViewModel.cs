@@ -636,6 +636,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselEPermit
 		/// </summary>
 		/// <param name="context">The context.</param>
 		/// <param name="isStartMarkingDirty">if set to <c>true</c> [is start marking dirty].</param>
+		public LinkedEPermitDetailResponseViewModel(LinkedEPermitDetailResponse entity, INavigationContext context) : this(entity, context, true)
+		{
+		}
+
+		public LinkedEPermitDetailResponseViewModel(LinkedEPermitDetailResponse entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
+		{
+            OnInitialised();
+		}
+
 		public LinkedEPermitDetailResponseViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new LinkedEPermitDetailResponse(), context, true, isStartMarkingDirty, true)
 		{
 			// OnCreated runs before OnInitialised, so initialisation code can rely on whatever the

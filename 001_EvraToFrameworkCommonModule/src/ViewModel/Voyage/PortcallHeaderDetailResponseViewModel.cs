@@ -673,6 +673,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         /// sees no linked defect, no attributes and no component here. Those flags only reflect
         /// real data if it runs again after an entity with values is in place.
         /// </summary>
+        public PortcallHeaderDetailResponseViewModel(PortcallHeaderDetailResponse entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public PortcallHeaderDetailResponseViewModel(PortcallHeaderDetailResponse entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         public PortcallHeaderDetailResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
             : base(new PortcallHeaderDetailResponse(), context, true, isStartMarkingDirty, true)
         {

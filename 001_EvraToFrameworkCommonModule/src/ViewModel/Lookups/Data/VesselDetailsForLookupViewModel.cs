@@ -1,6 +1,7 @@
 using System;
 using EvraTo.Framework.Common.DataServices;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
+using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
@@ -11,6 +12,22 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
     /// </summary>
     public class VesselDetailsForLookupViewModel : BaseEntityWrapper<VesselDetailsForLookup>
     {
+        #region Constructors
+
+        public VesselDetailsForLookupViewModel(VesselDetailsForLookup entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public VesselDetailsForLookupViewModel(VesselDetailsForLookup entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public VesselDetailsForLookupViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new VesselDetailsForLookup(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        #endregion
+
         #region public Properties
 
         public string Display

@@ -551,6 +551,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DrillCampaignMaintaine
         /// The wrapped entity starts empty; OnCreated runs before OnInitialised so any entity data
         /// it loads is seen by the status and deactivation checks.
         /// </summary>
+        public LinkedDrillCampaignResponseViewModel(LinkedDrillCampaignResponse entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public LinkedDrillCampaignResponseViewModel(LinkedDrillCampaignResponse entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         public LinkedDrillCampaignResponseViewModel(INavigationContext context, Boolean isStartMarkingDirty)
             : base(new LinkedDrillCampaignResponse(), context, true, isStartMarkingDirty, true)
         {
