@@ -491,6 +491,11 @@ public partial class AccountingCompanyPreviewViewModel : BaseEntityWrapper<Accou
         }
     }
 
+    public AccountingCompanyPreviewViewModel(AccountingCompanyPreview entity, INavigationContext context, bool isStartMarkingDirty)
+        : this(entity, context, isStartMarkingDirty, null, false)
+    {
+    }
+
     /// <summary>
     /// The base call always passes false and true for its fixed flags; only isStartMarkingDirty
     /// comes from the caller.

@@ -1620,5 +1620,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => Progress);
             }
         }
+
+        public bool IsTermsAndConditionDoc
+        {
+            get { return _isTermsAndConditionDoc; }
+            set
+            {
+                _isTermsAndConditionDoc = value;
+                RaisePropertyChanged(() => IsTermsAndConditionDoc);
+            }
+        }
     }
 }

@@ -2514,6 +2514,36 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+		public string BreadCrumb
+		{
+			get { return _breadCrumb; }
+			set
+			{
+				_breadCrumb = value;
+				RaisePropertyChanged(() => BreadCrumb);
+			}
+		}
+
+		public string HemId
+		{
+			get { return _hemId; }
+			set
+			{
+				_hemId = value;
+				RaisePropertyChanged(() => HemId);
+			}
+		}
+
+		public bool IsRootNode
+		{
+			get { return _isRootNode; }
+			set
+			{
+				_isRootNode = value;
+				RaisePropertyChanged(() => IsRootNode);
+			}
+		}
 	}
 
 }

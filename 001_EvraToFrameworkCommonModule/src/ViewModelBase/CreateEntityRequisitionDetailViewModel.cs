@@ -1173,5 +1173,115 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => IsFromInventory);
             }
         }
+
+        public string Aux7ShortCode
+        {
+            get { return _aux7ShortCode; }
+            set
+            {
+                _aux7ShortCode = value;
+                RaisePropertyChanged(() => Aux7ShortCode);
+            }
+        }
+
+        public string Aux8ShortCode
+        {
+            get { return _aux8ShortCode; }
+            set
+            {
+                _aux8ShortCode = value;
+                RaisePropertyChanged(() => Aux8ShortCode);
+            }
+        }
+
+        public string Aux9ShortCode
+        {
+            get { return _aux9ShortCode; }
+            set
+            {
+                _aux9ShortCode = value;
+                RaisePropertyChanged(() => Aux9ShortCode);
+            }
+        }
+
+        public string DepartmentShortCode
+        {
+            get { return _departmentShortCode; }
+            set
+            {
+                _departmentShortCode = value;
+                RaisePropertyChanged(() => DepartmentShortCode);
+            }
+        }
+
+        public string EmployeeShortCode
+        {
+            get { return _employeeShortCode; }
+            set
+            {
+                _employeeShortCode = value;
+                RaisePropertyChanged(() => EmployeeShortCode);
+            }
+        }
+
+        public string EntityVesselShortCode
+        {
+            get { return _entityVesselShortCode; }
+            set
+            {
+                _entityVesselShortCode = value;
+                RaisePropertyChanged(() => EntityVesselShortCode);
+            }
+        }
+
+        public string ExpenseShortCode
+        {
+            get { return _expenseShortCode; }
+            set
+            {
+                _expenseShortCode = value;
+                RaisePropertyChanged(() => ExpenseShortCode);
+            }
+        }
+
+        public string GroupShortCode
+        {
+            get { return _groupShortCode; }
+            set
+            {
+                _groupShortCode = value;
+                RaisePropertyChanged(() => GroupShortCode);
+            }
+        }
+
+        public string HfmC1ShortCode
+        {
+            get { return _hfmC1ShortCode; }
+            set
+            {
+                _hfmC1ShortCode = value;
+                RaisePropertyChanged(() => HfmC1ShortCode);
+            }
+        }
+
+        public string HfmC3ShortCode
+        {
+            get { return _hfmC3ShortCode; }
+            set
+            {
+                _hfmC3ShortCode = value;
+                RaisePropertyChanged(() => HfmC3ShortCode);
+            }
+        }
+
+        public string ProjectAuxShortCode
+        {
+            get { return _projectAuxShortCode; }
+            set
+            {
+                _projectAuxShortCode = value;
+                RaisePropertyChanged(() => ProjectAuxShortCode);
+            }
+        }
     }
 }

@@ -1797,6 +1797,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
       _requestDocumentCommand = null;
       CleanupThumbnail();
       base.Cleanup();
+
+        public SubModuleCategory SelectedCategory
+        {
+            get { return _selectedCategory; }
+            set
+            {
+                _selectedCategory = value;
+                RaisePropertyChanged(() => SelectedCategory);
+            }
+        }
     }
     #endregion
 

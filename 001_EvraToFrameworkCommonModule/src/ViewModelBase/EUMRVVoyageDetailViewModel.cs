@@ -1678,5 +1678,45 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #endregion
 
+
+        public String EeaPort
+        {
+            get { return _eeaPort; }
+            set
+            {
+                _eeaPort = value;
+                RaisePropertyChanged(() => EeaPort);
+            }
+        }
+
+        public int GroupIdNum
+        {
+            get { return _groupIdNum; }
+            set
+            {
+                _groupIdNum = value;
+                RaisePropertyChanged(() => GroupIdNum);
+            }
+        }
+
+        public Decimal? TotalAnchorageEmissions
+        {
+            get { return _totalAnchorageEmissions; }
+            set
+            {
+                _totalAnchorageEmissions = value;
+                RaisePropertyChanged(() => TotalAnchorageEmissions);
+            }
+        }
+
+        public Decimal? TotalEmissions
+        {
+            get { return _totalEmissions; }
+            set
+            {
+                _totalEmissions = value;
+                RaisePropertyChanged(() => TotalEmissions);
+            }
+        }
     }
 }

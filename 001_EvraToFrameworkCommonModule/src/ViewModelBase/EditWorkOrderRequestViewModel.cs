@@ -2244,5 +2244,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public string NewIntervalType
+        {
+            get { return newIntervalType; }
+            set
+            {
+                newIntervalType = value;
+                RaisePropertyChanged(() => NewIntervalType);
+            }
+        }
+
+        public MaintenanceAttributeLookup RequestedJobIntervalType
+        {
+            get { return _requestedJobIntervalType; }
+            set
+            {
+                _requestedJobIntervalType = value;
+                RaisePropertyChanged(() => RequestedJobIntervalType);
+            }
+        }
+
+        public Lookup RequestedJobType
+        {
+            get { return _requestedJobType; }
+            set
+            {
+                _requestedJobType = value;
+                RaisePropertyChanged(() => RequestedJobType);
+            }
+        }
     }
 }

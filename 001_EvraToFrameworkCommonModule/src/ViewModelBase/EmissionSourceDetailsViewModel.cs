@@ -449,5 +449,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => AdditionalColumnsPotentialFuelTypes);
             }
         }
+
+        public int MonitoringMethodCount
+        {
+            get { return _monitoringMethodCount; }
+            set
+            {
+                _monitoringMethodCount = value;
+                RaisePropertyChanged(() => MonitoringMethodCount);
+            }
+        }
+
+        public int PotentialFuelTypesCount
+        {
+            get { return _potentialFuelTypesCount; }
+            set
+            {
+                _potentialFuelTypesCount = value;
+                RaisePropertyChanged(() => PotentialFuelTypesCount);
+            }
+        }
     }
 }

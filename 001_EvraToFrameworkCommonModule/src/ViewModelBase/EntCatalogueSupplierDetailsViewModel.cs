@@ -470,5 +470,65 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         partial void OnCountryChanged();
         partial void OnSparePartTypeIDChanged();
         partial void OnPatIdQualityChanged();
+
+        public double AverageRating
+        {
+            get { return _averageRating; }
+            set
+            {
+                _averageRating = value;
+                RaisePropertyChanged(() => AverageRating);
+            }
+        }
+
+        public string CatalogueId
+        {
+            get { return _catalogueId; }
+            set
+            {
+                _catalogueId = value;
+                RaisePropertyChanged(() => CatalogueId);
+            }
+        }
+
+        public bool IsSupplierExists
+        {
+            get { return _isSupplierExists; }
+            set
+            {
+                _isSupplierExists = value;
+                RaisePropertyChanged(() => IsSupplierExists);
+            }
+        }
+
+        public SupplierRatingBreakdown RatingsBreakdown
+        {
+            get { return _ratingsBreakdown; }
+            set
+            {
+                _ratingsBreakdown = value;
+                RaisePropertyChanged(() => RatingsBreakdown);
+            }
+        }
+
+        public CmpCurrDetail SelectedCurrency
+        {
+            get { return _selectedCurrency; }
+            set
+            {
+                _selectedCurrency = value;
+                RaisePropertyChanged(() => SelectedCurrency);
+            }
+        }
+
+        public SparePartType SelectedSparePartType
+        {
+            get { return _selectedSparePartType; }
+            set
+            {
+                _selectedSparePartType = value;
+                RaisePropertyChanged(() => SelectedSparePartType);
+            }
+        }
     }
 }

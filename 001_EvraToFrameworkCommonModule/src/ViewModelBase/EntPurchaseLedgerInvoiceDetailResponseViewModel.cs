@@ -1,5 +1,6 @@
 using System;
 using EvraTo.Contracts.Custom.Accounts;
+using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

@@ -262,5 +262,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         partial void OnPartNameChanging(ref string value);
         partial void OnMakersRefChanging(ref string value);
+
+        public bool IsItemValid
+        {
+            get { return _isItemValid; }
+            set
+            {
+                _isItemValid = value;
+                RaisePropertyChanged(() => IsItemValid);
+            }
+        }
+
+        public string ValidationMsgDuplicateCatalogoue
+        {
+            get { return _validationMsgDuplicateCatalogoue; }
+            set
+            {
+                _validationMsgDuplicateCatalogoue = value;
+                RaisePropertyChanged(() => ValidationMsgDuplicateCatalogoue);
+            }
+        }
     }
 }

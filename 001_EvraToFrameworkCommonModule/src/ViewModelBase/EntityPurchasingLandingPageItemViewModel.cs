@@ -538,5 +538,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             base.Cleanup();
         }
+
+        public List<LandingPagePiechartDetailsViewMopdel> OrderStageCountList
+        {
+            get { return _orderStageCountList; }
+            set
+            {
+                _orderStageCountList = value;
+                RaisePropertyChanged(() => OrderStageCountList);
+            }
+        }
+
+        public List<LandingPagePiechartDetailsViewMopdel> OrderStatusCountList
+        {
+            get { return _orderStatusCountList; }
+            set
+            {
+                _orderStatusCountList = value;
+                RaisePropertyChanged(() => OrderStatusCountList);
+            }
+        }
+
+        public List<LandingPagePiechartDetailsViewMopdel> OrderTypeCountList
+        {
+            get { return _orderTypeCountList; }
+            set
+            {
+                _orderTypeCountList = value;
+                RaisePropertyChanged(() => OrderTypeCountList);
+            }
+        }
     }
 }

@@ -1008,5 +1008,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 this.DischargeStatusColor = KPI.Red;
             }
         }
+
+        public KPI DischargeStatusColor
+        {
+            get { return _dischargeStatusColor; }
+            set
+            {
+                _dischargeStatusColor = value;
+                RaisePropertyChanged(() => DischargeStatusColor);
+            }
+        }
     }
 }

@@ -209,5 +209,45 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             PmEmissionValue = Math.Round(Pmemission, 4);
         }
         #endregion
+
+        public double Co2EmissionValue
+        {
+            get { return _co2EmissionValue; }
+            set
+            {
+                _co2EmissionValue = value;
+                RaisePropertyChanged(() => Co2EmissionValue);
+            }
+        }
+
+        public double NoEmissionValue
+        {
+            get { return _noEmissionValue; }
+            set
+            {
+                _noEmissionValue = value;
+                RaisePropertyChanged(() => NoEmissionValue);
+            }
+        }
+
+        public double PmEmissionValue
+        {
+            get { return _pmEmissionValue; }
+            set
+            {
+                _pmEmissionValue = value;
+                RaisePropertyChanged(() => PmEmissionValue);
+            }
+        }
+
+        public double SoxEmissionValue
+        {
+            get { return _soxEmissionValue; }
+            set
+            {
+                _soxEmissionValue = value;
+                RaisePropertyChanged(() => SoxEmissionValue);
+            }
+        }
     }
 }

@@ -17,6 +17,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class EquipmentRechargeRepairLogDetailViewModel : BaseEntityWrapper<EquipmentRechargeRepairLogDetail>
     {
+        private DateTime? _maxValidDate;
         #region Fields
 
         public Action StartDateChanged;
@@ -864,6 +865,47 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 _portLookupControl = value;
                 RaisePropertyChanged(() => PortLookupControl);
             }
+        }
+
+        public DateTime? StartDateTime
+        {
+            get { return _startDateTime; }
+            set
+            {
+                _startDateTime = value;
+                RaisePropertyChanged(() => StartDateTime);
+            }
+        }
+
+        /// <summary>
+        /// The electronic lock (cut-off) date set by the owner; a start before it is invalid.
+        /// </summary>
+        public DateTime? MaxValidDate
+        {
+            get { return _maxValidDate; }
+            set
+            {
+                _maxValidDate = value;
+                RaisePropertyChanged(() => MaxValidDate);
+            }
+        }
+
+        /// <summary>
+        /// Shares StartDateTime with StartOnlyDate, so the date and time pickers edit one value.
+        /// </summary>
+        public DateTime? StartOnlyTime
+        {
+            get { return StartDateTime; }
+            set { StartDateTime = value; }
+        }
+
+        /// <summary>
+        /// Shares ToDate with EndOnlyDate, so the date and time pickers edit one value.
+        /// </summary>
+        public DateTime? EndOnlyTime
+        {
+            get { return ToDate; }
+            set { ToDate = value; }
         }
     }
 }

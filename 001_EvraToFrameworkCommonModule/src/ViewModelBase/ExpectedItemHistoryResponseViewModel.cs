@@ -142,5 +142,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
 
         }
+
+		public string PortWithCountryName
+		{
+			get { return _portWithCountryName; }
+			set
+			{
+				_portWithCountryName = value;
+				RaisePropertyChanged(() => PortWithCountryName);
+			}
+		}
 	}
 }

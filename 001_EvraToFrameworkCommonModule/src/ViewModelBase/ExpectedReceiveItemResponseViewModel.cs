@@ -796,5 +796,55 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+
+        public bool IsComponent
+        {
+            get { return _isComponent; }
+            set
+            {
+                _isComponent = value;
+                RaisePropertyChanged(() => IsComponent);
+            }
+        }
+
+        public bool IsInventory
+        {
+            get { return _isInventory; }
+            set
+            {
+                _isInventory = value;
+                RaisePropertyChanged(() => IsInventory);
+            }
+        }
+
+        public bool IsNewItem
+        {
+            get { return _isNewItem; }
+            set
+            {
+                _isNewItem = value;
+                RaisePropertyChanged(() => IsNewItem);
+            }
+        }
+
+        public SpecialisedObservableCollection<ExpectedItemHistoryResponseViewModel> ItemHistory
+        {
+            get { return _itemHistory; }
+            set
+            {
+                _itemHistory = value;
+                RaisePropertyChanged(() => ItemHistory);
+            }
+        }
+
+        public int PendingQuantity
+        {
+            get { return _pendingQuantity; }
+            set
+            {
+                _pendingQuantity = value;
+                RaisePropertyChanged(() => PendingQuantity);
+            }
+        }
     }
 }

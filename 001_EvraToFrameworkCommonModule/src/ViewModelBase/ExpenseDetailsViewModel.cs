@@ -28,6 +28,18 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public partial class ExpenseDetailsViewModel : BaseEntityWrapper<ExpenseDetail>, IScrollItem, ICleanup
     {
+        /// <summary>
+        /// Set by the owning list: called when the line is ticked, and when its currency or expense
+        /// date changes.
+        /// </summary>
+        public Action<ExpenseDetailsViewModel> SelectedCheckBoxChange;
+        public Action<ExpenseDetailsViewModel> SelectedCurrencyExpenseDateChanged;
+
+        private List<MappedAccountCodeDetailsResponse> _mappedAccountCodeDetails;
+        private List<AmountConversionDetail> _convertedValues;
+        private int? _crewExpenseMaximumUSDPayout;
+        private string _vesselId;
+
         #region Variable Declaration
         private bool _isInitialised = false;
         private bool _assignValueFromMappingDetails = false;
@@ -1770,6 +1782,49 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _accountLookupControl = value;
                 RaisePropertyChanged(() => AccountLookupControl);
+            }
+        }
+
+        public AccountingCompanyLookupControlViewModel AccountingCompanyLookup
+        {
+            get { return _accountingCompanyLookup; }
+            set
+            {
+                _accountingCompanyLookup = value;
+                RaisePropertyChanged(() => AccountingCompanyLookup);
+            }
+        }
+
+        /// <summary>
+        /// The line's amount converted to USD, used to check the payout limit.
+        /// </summary>
+        public List<AmountConversionDetail> ConvertedValues
+        {
+            get { return _convertedValues; }
+            set
+            {
+                _convertedValues = value;
+                RaisePropertyChanged(() => ConvertedValues);
+            }
+        }
+
+        public int? CrewExpenseMaximumUSDPayout
+        {
+            get { return _crewExpenseMaximumUSDPayout; }
+            set
+            {
+                _crewExpenseMaximumUSDPayout = value;
+                RaisePropertyChanged(() => CrewExpenseMaximumUSDPayout);
+            }
+        }
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
             }
         }
     }

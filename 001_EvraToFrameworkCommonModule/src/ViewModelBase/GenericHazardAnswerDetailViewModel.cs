@@ -2,6 +2,7 @@ using System;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.DataServices.Shared.Helpers;
+using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.Custom.Risk_Assessment;
 using GalaSoft.MvvmLight.Command;
@@ -10,6 +11,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class GenericHazardAnswerDetailViewModel : BaseEntityWrapper<GenericHazardAnswerDetail>
     {
+        #region Constructors
+
+        public GenericHazardAnswerDetailViewModel(GenericHazardAnswerDetail entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public GenericHazardAnswerDetailViewModel(GenericHazardAnswerDetail entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public GenericHazardAnswerDetailViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new GenericHazardAnswerDetail(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        #endregion
+
         /// <summary>
         /// True while InitSelectedValues runs, so stored values are loaded without the risk being
         /// recalculated.

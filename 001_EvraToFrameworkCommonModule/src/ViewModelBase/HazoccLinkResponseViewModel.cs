@@ -741,5 +741,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => ParentReport);
             }
         }
+
+        public bool IsDeleted
+        {
+            get { return _isDeleted; }
+            set
+            {
+                _isDeleted = value;
+                RaisePropertyChanged(() => IsDeleted);
+            }
+        }
+
+        public bool IsOffhireIncident
+        {
+            get { return _isOffhireIncident; }
+            set
+            {
+                _isOffhireIncident = value;
+                RaisePropertyChanged(() => IsOffhireIncident);
+            }
+        }
     }
 }

@@ -540,5 +540,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => Responsibility);
             }
         }
+
+        public bool IsCheckBoxEnable
+        {
+            get { return _isCheckBoxEnable; }
+            set
+            {
+                _isCheckBoxEnable = value;
+                RaisePropertyChanged(() => IsCheckBoxEnable);
+            }
+        }
+
+        public bool IsChecked
+        {
+            get { return _isChecked; }
+            set
+            {
+                _isChecked = value;
+                RaisePropertyChanged(() => IsChecked);
+            }
+        }
+
+        public bool IsHidden
+        {
+            get { return _isHidden; }
+            set
+            {
+                _isHidden = value;
+                RaisePropertyChanged(() => IsHidden);
+            }
+        }
     }
 }

@@ -1268,5 +1268,165 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         #endregion
+
+        public string CrewLastFirstName
+        {
+            get { return _crewLastFirstName; }
+            set
+            {
+                _crewLastFirstName = value;
+                RaisePropertyChanged(() => CrewLastFirstName);
+            }
+        }
+
+        public string CrewName
+        {
+            get { return _crewName; }
+            set
+            {
+                _crewName = value;
+                RaisePropertyChanged(() => CrewName);
+            }
+        }
+
+        public bool IsCrewSelected
+        {
+            get { return _isCrewSelected; }
+            set
+            {
+                _isCrewSelected = value;
+                RaisePropertyChanged(() => IsCrewSelected);
+            }
+        }
+
+        public bool IsDocumentDetailsAvailable
+        {
+            get { return _isDocumentDetailsAvailable; }
+            set
+            {
+                _isDocumentDetailsAvailable = value;
+                RaisePropertyChanged(() => IsDocumentDetailsAvailable);
+            }
+        }
+
+        public bool IsFromManageCrew
+        {
+            get { return _isFromManageCrew; }
+            set
+            {
+                _isFromManageCrew = value;
+                RaisePropertyChanged(() => IsFromManageCrew);
+            }
+        }
+
+        public bool IsOffSigner
+        {
+            get { return _isOffSigner; }
+            set
+            {
+                _isOffSigner = value;
+                RaisePropertyChanged(() => IsOffSigner);
+            }
+        }
+
+        public bool IsUnsyncCrew
+        {
+            get { return _isUnsyncCrew; }
+            set
+            {
+                _isUnsyncCrew = value;
+                RaisePropertyChanged(() => IsUnsyncCrew);
+            }
+        }
+
+        public string OffSignerFullName
+        {
+            get { return _offSignerFullName; }
+            set
+            {
+                _offSignerFullName = value;
+                RaisePropertyChanged(() => OffSignerFullName);
+            }
+        }
+
+        public string OnSignerFullName
+        {
+            get { return _onSignerFullName; }
+            set
+            {
+                _onSignerFullName = value;
+                RaisePropertyChanged(() => OnSignerFullName);
+            }
+        }
+
+        public DateTime? PlannedSignOnDate
+        {
+            get { return _plannedSignOnDate; }
+            set
+            {
+                _plannedSignOnDate = value;
+                RaisePropertyChanged(() => PlannedSignOnDate);
+            }
+        }
+
+        public EvraTo.DataServices.Shared.Contracts.Common.Lookup SelectedOffsignerReason
+        {
+            get { return _selectedOffsignerReason; }
+            set
+            {
+                _selectedOffsignerReason = value;
+                RaisePropertyChanged(() => SelectedOffsignerReason);
+            }
+        }
+
+        public EvraTo.DataServices.Shared.Contracts.Common.Lookup SelectedReason
+        {
+            get { return _selectedReason; }
+            set
+            {
+                _selectedReason = value;
+                RaisePropertyChanged(() => SelectedReason);
+            }
+        }
+
+        public DateTime? SignOffDate
+        {
+            get { return _signOffDate; }
+            set
+            {
+                _signOffDate = value;
+                RaisePropertyChanged(() => SignOffDate);
+            }
+        }
+
+        public DateTime? SignOnDate
+        {
+            get { return _signOnDate; }
+            set
+            {
+                _signOnDate = value;
+                RaisePropertyChanged(() => SignOnDate);
+            }
+        }
+
+        public List<OBJoinerLeaverViewModel> TaskList
+        {
+            get { return _taskList; }
+            set
+            {
+                _taskList = value;
+                RaisePropertyChanged(() => TaskList);
+            }
+        }
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
     }
 }

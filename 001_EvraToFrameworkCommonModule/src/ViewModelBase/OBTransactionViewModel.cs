@@ -544,5 +544,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => IsMappedToPayrollClient);
             }
         }
+
+        public string TransactionTypeName
+        {
+            get { return _transactionTypeName; }
+            set
+            {
+                _transactionTypeName = value;
+                RaisePropertyChanged(() => TransactionTypeName);
+            }
+        }
     }
 }

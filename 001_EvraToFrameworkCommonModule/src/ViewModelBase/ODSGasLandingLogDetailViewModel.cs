@@ -17,6 +17,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class ODSGasLandingLogDetailViewModel : BaseEntityWrapper<ODSGasLandingLogDetail>
     {
+        private DateTime? _maxValidDate;
         /// <summary>
         /// Built only in InitialisePortLookup; Cleanup disposes it and sets it to null.
         /// </summary>
@@ -427,6 +428,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _landedItemDetailModel = value;
                 RaisePropertyChanged(() => LandedItemDetailModel);
+            }
+        }
+
+        /// <summary>
+        /// The electronic lock (cut-off) date set by the owner; a start before it is invalid.
+        /// </summary>
+        public DateTime? MaxValidDate
+        {
+            get { return _maxValidDate; }
+            set
+            {
+                _maxValidDate = value;
+                RaisePropertyChanged(() => MaxValidDate);
             }
         }
     }

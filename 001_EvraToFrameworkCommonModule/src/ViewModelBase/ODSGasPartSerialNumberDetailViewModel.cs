@@ -499,5 +499,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => LocationLookup);
             }
         }
+
+        public MaintenanceAttributeLookupViewModel SelectedCondition
+        {
+            get { return _selectedCondition; }
+            set
+            {
+                _selectedCondition = value;
+                RaisePropertyChanged(() => SelectedCondition);
+            }
+        }
     }
 }

@@ -16,6 +16,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class ODSGasSupplyLogDetailViewModel : BaseEntityWrapper<ODSGasSupplyLogDetail>
     {
+        private DateTime? _maxValidDate;
         private PortLookupControlViewModel _portLookupControl;
 
         /// <summary>
@@ -305,6 +306,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _portLookupControl = value;
                 RaisePropertyChanged(() => PortLookupControl);
+            }
+        }
+
+        /// <summary>
+        /// The electronic lock (cut-off) date set by the owner; a start before it is invalid.
+        /// </summary>
+        public DateTime? MaxValidDate
+        {
+            get { return _maxValidDate; }
+            set
+            {
+                _maxValidDate = value;
+                RaisePropertyChanged(() => MaxValidDate);
             }
         }
     }

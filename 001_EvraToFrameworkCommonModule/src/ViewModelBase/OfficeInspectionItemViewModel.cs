@@ -117,5 +117,45 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         #endregion
+
+        public InspectionTypes InspectionType
+        {
+            get { return _inspectionType; }
+            set
+            {
+                _inspectionType = value;
+                RaisePropertyChanged(() => InspectionType);
+            }
+        }
+
+        public bool IsClosed
+        {
+            get { return _isClosed; }
+            set
+            {
+                _isClosed = value;
+                RaisePropertyChanged(() => IsClosed);
+            }
+        }
+
+        public bool IsDefectLinked
+        {
+            get { return _isDefectLinked; }
+            set
+            {
+                _isDefectLinked = value;
+                RaisePropertyChanged(() => IsDefectLinked);
+            }
+        }
+
+        public string PriorityFilter
+        {
+            get { return _priorityFilter; }
+            set
+            {
+                _priorityFilter = value;
+                RaisePropertyChanged(() => PriorityFilter);
+            }
+        }
     }
 }

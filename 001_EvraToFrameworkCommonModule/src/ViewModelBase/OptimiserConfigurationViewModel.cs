@@ -2223,5 +2223,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             DefaultOverridingOption = null;
             base.Cleanup();
         }
+
+        public Lookup DefaultOverridingOption
+        {
+            get { return _defaultOverridingOption; }
+            set
+            {
+                _defaultOverridingOption = value;
+                RaisePropertyChanged(() => DefaultOverridingOption);
+            }
+        }
+
+        public LookupViewModel SelectedExperienceRankCategory
+        {
+            get { return _selectedExperienceRankCategory; }
+            set
+            {
+                _selectedExperienceRankCategory = value;
+                RaisePropertyChanged(() => SelectedExperienceRankCategory);
+            }
+        }
     }
 }

@@ -459,5 +459,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public bool IsLastIndex
+        {
+            get { return _isLastIndex; }
+            set
+            {
+                _isLastIndex = value;
+                RaisePropertyChanged(() => IsLastIndex);
+            }
+        }
     }
 }

@@ -852,5 +852,18 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => Progress);
             }
         }
+
+        /// <summary>
+        /// Once the download completes the indicator is detached and dropped, so the next
+        /// download builds a fresh one.
+        /// </summary>
+        private void ProgressIndicatorOnProgressComplete(object sender, EventArgs eventArgs)
+        {
+            if (Progress != null)
+            {
+                Progress.ProgressComplete -= ProgressIndicatorOnProgressComplete;
+                Progress = null;
+            }
+        }
     }
 }

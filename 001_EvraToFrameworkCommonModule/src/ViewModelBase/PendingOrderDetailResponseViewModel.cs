@@ -160,5 +160,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
     }
 }

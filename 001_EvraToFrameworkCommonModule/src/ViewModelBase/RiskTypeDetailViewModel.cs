@@ -1,4 +1,5 @@
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using System.ComponentModel.DataAnnotations;
@@ -10,6 +11,24 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class RiskTypeDetailViewModel : BaseEntityWrapper<RiskTypeDetail>
     {
+        #region Constructors
+
+        public RiskTypeDetailViewModel(RiskTypeDetail entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public RiskTypeDetailViewModel(RiskTypeDetail entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public RiskTypeDetailViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new RiskTypeDetail(), context, true, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        #endregion
+
         KPI _riskTypeColor;
         string _raShortCode;
         /// <summary>

@@ -478,5 +478,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
             return "";
         }
+
+        public string Frequency
+        {
+            get { return _frequency; }
+            set
+            {
+                _frequency = value;
+                RaisePropertyChanged(() => Frequency);
+            }
+        }
+
+        public bool IsApplicationRunning
+        {
+            get { return _isApplicationRunning; }
+            set
+            {
+                _isApplicationRunning = value;
+                RaisePropertyChanged(() => IsApplicationRunning);
+            }
+        }
     }
 }

@@ -407,5 +407,45 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
 
+
+        public EvraTo.Framework.Common.Module.ViewModel.Lookups.DesignerLookupControlViewModel DesignerLookup
+        {
+            get { return _designerLookup; }
+            set
+            {
+                _designerLookup = value;
+                RaisePropertyChanged(() => DesignerLookup);
+            }
+        }
+
+        public EvraTo.Framework.Common.Module.ViewModel.Lookups.MakerLookupControlViewModel MakerLookup
+        {
+            get { return _makerLookup; }
+            set
+            {
+                _makerLookup = value;
+                RaisePropertyChanged(() => MakerLookup);
+            }
+        }
+
+        public Criticality? SelectedCriticality
+        {
+            get { return _selectedCriticality; }
+            set
+            {
+                _selectedCriticality = value;
+                RaisePropertyChanged(() => SelectedCriticality);
+            }
+        }
+
+        public EvraTo.Framework.Common.Module.ViewModel.Lookups.ModelLookupControlViewModel TypeLookup
+        {
+            get { return _typeLookup; }
+            set
+            {
+                _typeLookup = value;
+                RaisePropertyChanged(() => TypeLookup);
+            }
+        }
     }
 }

@@ -1670,5 +1670,23 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => StartDateTime);
             }
         }
+
+        /// <summary>
+        /// Shares StartDateTime with StartOnlyDate, so the date and time pickers edit one value.
+        /// </summary>
+        public DateTime? StartOnlyTime
+        {
+            get { return StartDateTime; }
+            set { StartDateTime = value; }
+        }
+
+        /// <summary>
+        /// Shares ToDate with EndOnlyDate, so the date and time pickers edit one value.
+        /// </summary>
+        public DateTime? EndOnlyTime
+        {
+            get { return ToDate; }
+            set { ToDate = value; }
+        }
     }
 }

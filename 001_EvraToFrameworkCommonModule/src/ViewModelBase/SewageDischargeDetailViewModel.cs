@@ -362,5 +362,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+
+        public decimal? DischargeQuantity
+        {
+            get { return _dischargeQuantity; }
+            set
+            {
+                _dischargeQuantity = value;
+                RaisePropertyChanged(() => DischargeQuantity);
+            }
+        }
+
+        public WasteDischargeDetailViewModel WasteDischarge
+        {
+            get { return _wasteDischarge; }
+            set
+            {
+                _wasteDischarge = value;
+                RaisePropertyChanged(() => WasteDischarge);
+            }
+        }
     }
 }

@@ -1323,5 +1323,105 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         #endregion
+
+        public bool IsComponent
+        {
+            get { return _isComponent; }
+            set
+            {
+                _isComponent = value;
+                RaisePropertyChanged(() => IsComponent);
+            }
+        }
+
+        public bool IsRemarkEnable
+        {
+            get { return _isRemarkEnable; }
+            set
+            {
+                _isRemarkEnable = value;
+                RaisePropertyChanged(() => IsRemarkEnable);
+            }
+        }
+
+        public bool IsRobBelowConsumptionRate
+        {
+            get { return _isRobBelowConsumptionRate; }
+            set
+            {
+                _isRobBelowConsumptionRate = value;
+                RaisePropertyChanged(() => IsRobBelowConsumptionRate);
+            }
+        }
+
+        public bool IsRobBelowOperationalMin
+        {
+            get { return _isRobBelowOperationalMin; }
+            set
+            {
+                _isRobBelowOperationalMin = value;
+                RaisePropertyChanged(() => IsRobBelowOperationalMin);
+            }
+        }
+
+        public bool IsRobBelowRequiredQuantity
+        {
+            get { return _isRobBelowRequiredQuantity; }
+            set
+            {
+                _isRobBelowRequiredQuantity = value;
+                RaisePropertyChanged(() => IsRobBelowRequiredQuantity);
+            }
+        }
+
+        public bool IsRobBelowTechMin
+        {
+            get { return _isRobBelowTechMin; }
+            set
+            {
+                _isRobBelowTechMin = value;
+                RaisePropertyChanged(() => IsRobBelowTechMin);
+            }
+        }
+
+        public bool IsRobBelowTotalAllocatedQuantity
+        {
+            get { return _isRobBelowTotalAllocatedQuantity; }
+            set
+            {
+                _isRobBelowTotalAllocatedQuantity = value;
+                RaisePropertyChanged(() => IsRobBelowTotalAllocatedQuantity);
+            }
+        }
+
+        public string Remark
+        {
+            get { return _remark; }
+            set
+            {
+                _remark = value;
+                RaisePropertyChanged(() => Remark);
+            }
+        }
+
+        public int? RequestedQuantity
+        {
+            get { return _requestedQuantity; }
+            set
+            {
+                _requestedQuantity = value;
+                RaisePropertyChanged(() => RequestedQuantity);
+            }
+        }
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
     }
 }

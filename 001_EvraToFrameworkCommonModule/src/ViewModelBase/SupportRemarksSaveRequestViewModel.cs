@@ -111,5 +111,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.AddPropertyValidation(() => SelectedIssueType, () => SelectedIssueType == null ? "Support issue type cannot be blank." : string.Empty);
 
         }
+
+        public Lookup SelectedCategoryType
+        {
+            get { return _selectedCategoryType; }
+            set
+            {
+                _selectedCategoryType = value;
+                RaisePropertyChanged(() => SelectedCategoryType);
+            }
+        }
+
+        public Lookup SelectedIssueType
+        {
+            get { return _selectedIssueType; }
+            set
+            {
+                _selectedIssueType = value;
+                RaisePropertyChanged(() => SelectedIssueType);
+            }
+        }
     }
 }

@@ -706,5 +706,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion Cleanup
         partial void OnIsAttachmentRequiredChanged();
         partial void OnIsCommentRequiredChanged();
+
+        public Lookup SelectedColor
+        {
+            get { return _selectedColor; }
+            set
+            {
+                _selectedColor = value;
+                RaisePropertyChanged(() => SelectedColor);
+            }
+        }
     }
 }

@@ -746,5 +746,125 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AlertMaintainer
 		partial void OnMqaParam1Changed();
 		partial void OnQuestionReferenceNumberChanging(ref string value);
 		partial void OnQuestionReferenceNumberChanged();
+
+		public bool BooleanAnswerNo
+		{
+			get { return _booleanAnswerNo; }
+			set
+			{
+				_booleanAnswerNo = value;
+				RaisePropertyChanged(() => BooleanAnswerNo);
+			}
+		}
+
+		public bool BooleanAnswerYes
+		{
+			get { return _booleanAnswerYes; }
+			set
+			{
+				_booleanAnswerYes = value;
+				RaisePropertyChanged(() => BooleanAnswerYes);
+			}
+		}
+
+		public bool IsDateControl
+		{
+			get { return _isDateControl; }
+			set
+			{
+				_isDateControl = value;
+				RaisePropertyChanged(() => IsDateControl);
+			}
+		}
+
+		public bool IsDropdownControl
+		{
+			get { return _isDropdownControl; }
+			set
+			{
+				_isDropdownControl = value;
+				RaisePropertyChanged(() => IsDropdownControl);
+			}
+		}
+
+		public bool IsNumericControl
+		{
+			get { return _isNumericControl; }
+			set
+			{
+				_isNumericControl = value;
+				RaisePropertyChanged(() => IsNumericControl);
+			}
+		}
+
+		public bool IsTextboxControl
+		{
+			get { return _isTextboxControl; }
+			set
+			{
+				_isTextboxControl = value;
+				RaisePropertyChanged(() => IsTextboxControl);
+			}
+		}
+
+		public bool IsUserDefinedAnswer
+		{
+			get { return _isUserDefinedAnswer; }
+			set
+			{
+				_isUserDefinedAnswer = value;
+				RaisePropertyChanged(() => IsUserDefinedAnswer);
+			}
+		}
+
+		public bool IsYesNoControl
+		{
+			get { return _isYesNoControl; }
+			set
+			{
+				_isYesNoControl = value;
+				RaisePropertyChanged(() => IsYesNoControl);
+			}
+		}
+
+		public DocumentDetailCollectionViewModel Items
+		{
+			get { return _items; }
+			set
+			{
+				_items = value;
+				RaisePropertyChanged(() => Items);
+			}
+		}
+
+		public string RadioButtonGroupName
+		{
+			get { return _radioButtonGroupName; }
+			set
+			{
+				_radioButtonGroupName = value;
+				RaisePropertyChanged(() => RadioButtonGroupName);
+			}
+		}
+
+		public UserDefinedListLibraryResponseViewModel SelectedUserDefinedListValue
+		{
+			get { return _selectedUserDefinedListValue; }
+			set
+			{
+				_selectedUserDefinedListValue = value;
+				RaisePropertyChanged(() => SelectedUserDefinedListValue);
+			}
+		}
+
+		public SpecialisedObservableCollection<UserDefinedListLibraryResponseViewModel> UserDefinedListValues
+		{
+			get { return _userDefinedListValues; }
+			set
+			{
+				_userDefinedListValues = value;
+				RaisePropertyChanged(() => UserDefinedListValues);
+			}
+		}
 	}
 }

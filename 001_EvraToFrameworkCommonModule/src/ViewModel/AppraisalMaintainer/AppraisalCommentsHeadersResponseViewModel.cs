@@ -493,5 +493,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AppraisalMaintainer
                 RaisePropertyChanged(() => TextBoxTypeAppraisalComment);
             }
         }
+
+        public int FilledByCount
+        {
+            get { return _filledByCount; }
+            set
+            {
+                _filledByCount = value;
+                RaisePropertyChanged(() => FilledByCount);
+            }
+        }
     }
 }

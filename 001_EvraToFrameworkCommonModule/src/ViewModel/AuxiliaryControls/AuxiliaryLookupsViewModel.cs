@@ -1009,5 +1009,225 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AuxiliaryControls
             // is still intact.
             base.Cleanup();
         }
+
+        public AuxiliaryListLookupControlViewModel Aux7Lookup
+        {
+            get { return _aux7Lookup; }
+            set
+            {
+                _aux7Lookup = value;
+                RaisePropertyChanged(() => Aux7Lookup);
+            }
+        }
+
+        public AuxiliaryListLookupControlViewModel Aux8Lookup
+        {
+            get { return _aux8Lookup; }
+            set
+            {
+                _aux8Lookup = value;
+                RaisePropertyChanged(() => Aux8Lookup);
+            }
+        }
+
+        public AuxiliaryListLookupControlViewModel Aux9Lookup
+        {
+            get { return _aux9Lookup; }
+            set
+            {
+                _aux9Lookup = value;
+                RaisePropertyChanged(() => Aux9Lookup);
+            }
+        }
+
+        public AuxiliaryListLookupControlViewModel DepartmentLookup
+        {
+            get { return _departmentLookup; }
+            set
+            {
+                _departmentLookup = value;
+                RaisePropertyChanged(() => DepartmentLookup);
+            }
+        }
+
+        public AuxiliaryListLookupControlViewModel EmployeeLookup
+        {
+            get { return _employeeLookup; }
+            set
+            {
+                _employeeLookup = value;
+                RaisePropertyChanged(() => EmployeeLookup);
+            }
+        }
+
+        public AuxiliaryListLookupControlViewModel EntityVesselLookup
+        {
+            get { return _entityVesselLookup; }
+            set
+            {
+                _entityVesselLookup = value;
+                RaisePropertyChanged(() => EntityVesselLookup);
+            }
+        }
+
+        public AuxiliaryListLookupControlViewModel ExpenseLookup
+        {
+            get { return _expenseLookup; }
+            set
+            {
+                _expenseLookup = value;
+                RaisePropertyChanged(() => ExpenseLookup);
+            }
+        }
+
+        public AuxiliaryListLookupControlViewModel GroupLookup
+        {
+            get { return _groupLookup; }
+            set
+            {
+                _groupLookup = value;
+                RaisePropertyChanged(() => GroupLookup);
+            }
+        }
+
+        public AuxiliaryListLookupControlViewModel Hfmc1Lookup
+        {
+            get { return _hfmc1Lookup; }
+            set
+            {
+                _hfmc1Lookup = value;
+                RaisePropertyChanged(() => Hfmc1Lookup);
+            }
+        }
+
+        public AuxiliaryListLookupControlViewModel Hfmc3Lookup
+        {
+            get { return _hfmc3Lookup; }
+            set
+            {
+                _hfmc3Lookup = value;
+                RaisePropertyChanged(() => Hfmc3Lookup);
+            }
+        }
+
+        public bool IsAuxiliaryAux7Required
+        {
+            get { return _isAuxiliaryAux7Required; }
+            set
+            {
+                _isAuxiliaryAux7Required = value;
+                RaisePropertyChanged(() => IsAuxiliaryAux7Required);
+            }
+        }
+
+        public bool IsAuxiliaryAux8Required
+        {
+            get { return _isAuxiliaryAux8Required; }
+            set
+            {
+                _isAuxiliaryAux8Required = value;
+                RaisePropertyChanged(() => IsAuxiliaryAux8Required);
+            }
+        }
+
+        public bool IsAuxiliaryAux9Required
+        {
+            get { return _isAuxiliaryAux9Required; }
+            set
+            {
+                _isAuxiliaryAux9Required = value;
+                RaisePropertyChanged(() => IsAuxiliaryAux9Required);
+            }
+        }
+
+        public bool IsAuxiliaryDepartmentRequired
+        {
+            get { return _isAuxiliaryDepartmentRequired; }
+            set
+            {
+                _isAuxiliaryDepartmentRequired = value;
+                RaisePropertyChanged(() => IsAuxiliaryDepartmentRequired);
+            }
+        }
+
+        public bool IsAuxiliaryEmployeeRequired
+        {
+            get { return _isAuxiliaryEmployeeRequired; }
+            set
+            {
+                _isAuxiliaryEmployeeRequired = value;
+                RaisePropertyChanged(() => IsAuxiliaryEmployeeRequired);
+            }
+        }
+
+        public bool IsAuxiliaryEntityVesselRequired
+        {
+            get { return _isAuxiliaryEntityVesselRequired; }
+            set
+            {
+                _isAuxiliaryEntityVesselRequired = value;
+                RaisePropertyChanged(() => IsAuxiliaryEntityVesselRequired);
+            }
+        }
+
+        public bool IsAuxiliaryExpenseRequired
+        {
+            get { return _isAuxiliaryExpenseRequired; }
+            set
+            {
+                _isAuxiliaryExpenseRequired = value;
+                RaisePropertyChanged(() => IsAuxiliaryExpenseRequired);
+            }
+        }
+
+        public bool IsAuxiliaryGroupRequired
+        {
+            get { return _isAuxiliaryGroupRequired; }
+            set
+            {
+                _isAuxiliaryGroupRequired = value;
+                RaisePropertyChanged(() => IsAuxiliaryGroupRequired);
+            }
+        }
+
+        public bool IsAuxiliaryHfmc1Required
+        {
+            get { return _isAuxiliaryHfmc1Required; }
+            set
+            {
+                _isAuxiliaryHfmc1Required = value;
+                RaisePropertyChanged(() => IsAuxiliaryHfmc1Required);
+            }
+        }
+
+        public bool IsAuxiliaryHfmc3Required
+        {
+            get { return _isAuxiliaryHfmc3Required; }
+            set
+            {
+                _isAuxiliaryHfmc3Required = value;
+                RaisePropertyChanged(() => IsAuxiliaryHfmc3Required);
+            }
+        }
+
+        public bool IsAuxiliaryProjectRequired
+        {
+            get { return _isAuxiliaryProjectRequired; }
+            set
+            {
+                _isAuxiliaryProjectRequired = value;
+                RaisePropertyChanged(() => IsAuxiliaryProjectRequired);
+            }
+        }
+
+        public AuxiliaryListLookupControlViewModel ProjectLookup
+        {
+            get { return _projectLookup; }
+            set
+            {
+                _projectLookup = value;
+                RaisePropertyChanged(() => ProjectLookup);
+            }
+        }
     }
 }

@@ -453,5 +453,45 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonLinkFindingWizard
                 RaisePropertyChanged(() => IsAllSelected);
             }
         }
+
+        public bool ComponentDetailVisible
+        {
+            get { return _componentDetailVisible; }
+            set
+            {
+                _componentDetailVisible = value;
+                RaisePropertyChanged(() => ComponentDetailVisible);
+            }
+        }
+
+        public ComponentSearchResponseViewModel ComponentDetails
+        {
+            get { return _componentDetails; }
+            set
+            {
+                _componentDetails = value;
+                RaisePropertyChanged(() => ComponentDetails);
+            }
+        }
+
+        public DefectDetail DefectAttribute
+        {
+            get { return _defectAttribute; }
+            set
+            {
+                _defectAttribute = value;
+                RaisePropertyChanged(() => DefectAttribute);
+            }
+        }
+
+        public string SystemAreaPath
+        {
+            get { return _systemAreaPath; }
+            set
+            {
+                _systemAreaPath = value;
+                RaisePropertyChanged(() => SystemAreaPath);
+            }
+        }
     }
 }

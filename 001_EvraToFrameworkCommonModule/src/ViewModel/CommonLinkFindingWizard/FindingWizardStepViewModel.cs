@@ -492,5 +492,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonLinkFindingWizard
                 RaisePropertyChanged(() => SelectedFilter);
             }
         }
+
+        public List<InspectionFindingTypeDetail> FindingTypes
+        {
+            get { return _findingTypes; }
+            set
+            {
+                _findingTypes = value;
+                RaisePropertyChanged(() => FindingTypes);
+            }
+        }
     }
 }

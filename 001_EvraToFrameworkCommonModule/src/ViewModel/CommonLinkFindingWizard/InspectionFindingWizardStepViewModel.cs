@@ -403,5 +403,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonLinkFindingWizard
                 RaisePropertyChanged(() => SelectedFilter);
             }
         }
+
+        public List<InspectionFindingTypeDetail> FindingTypes
+        {
+            get { return _findingTypes; }
+            set
+            {
+                _findingTypes = value;
+                RaisePropertyChanged(() => FindingTypes);
+            }
+        }
     }
 }

@@ -643,5 +643,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CreateInvoiceMemo
                 RaisePropertyChanged(() => CcEmail);
             }
         }
+
+        public CompanyEntityDetailsViewModel SupplierDetail
+        {
+            get { return _supplierDetail; }
+            set
+            {
+                _supplierDetail = value;
+                RaisePropertyChanged(() => SupplierDetail);
+            }
+        }
     }
 }

@@ -209,5 +209,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
         }
 
         #endregion Private Methods
+
+        private void ProgressIndicatorOnProgressComplete(object sender, EventArgs eventArgs)
+        {
+            CleanupProgess();
+        }
     }
 }

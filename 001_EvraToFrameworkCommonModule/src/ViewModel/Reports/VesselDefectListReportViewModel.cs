@@ -548,5 +548,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
 
             base.Cleanup();
         }
+
+        private void ProgressIndicatorOnProgressComplete(object sender, EventArgs eventArgs)
+        {
+            CleanupProgess();
+        }
     }
 }

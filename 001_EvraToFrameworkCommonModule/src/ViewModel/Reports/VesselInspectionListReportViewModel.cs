@@ -1,3 +1,5 @@
+using System;
+
 namespace EvraTo.Framework.Common.Module.ViewModel.Reports
 {
     using System;
@@ -460,6 +462,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
             base.Cleanup();
         }
         #endregion
+
+        private void ProgressIndicatorOnProgressComplete(object sender, EventArgs eventArgs)
+        {
+            CleanupProgess();
+        }
     }
 
     #endregion

@@ -500,5 +500,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
                 base.Cleanup();
             }
         }
+
+        private void ProgressIndicatorOnProgressComplete(object sender, EventArgs eventArgs)
+        {
+            CleanupProgess();
+        }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
@@ -93,6 +94,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
 		private bool _isApplicableForCrew;
 
 		private bool _canAddNewRow = true;
+
+		private List<GenericHazardAnswerDetailViewModel> _deletedRecords;
 
 		public GenericHazardAnswerDetailCollectionViewModel(INavigationContext context, List<GenericHazardAnswerDetail> answerDetails, List<RiskTypeDetail> allRiskTypes, List<GenericHazardAnswerType> answerTypes, bool isApplicableForCrew)
 			: base(context)
@@ -431,6 +434,46 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
 			}
 			ExternalRaiseCommand = null;
 			base.Cleanup();
+		}
+
+		/// <summary>
+		/// Rows removed from the list, kept so the final save can send their deletion.
+		/// </summary>
+		public List<GenericHazardAnswerDetailViewModel> DeletedRecords
+		{
+			get { return _deletedRecords; }
+			set
+			{
+				_deletedRecords = value;
+				RaisePropertyChanged(() => DeletedRecords);
+			}
+		}
+
+		/// <summary>
+		/// Any edit of a row can change whether the list may be saved or deleted from.
+		/// </summary>
+		private void OnItemPropertyChanged(object sender, PropertyChangedEventArgs e)
+		{
+			RaiseCommandChanges();
+		}
+
+		private void OnItemIsSelectedChanged(object sender, EventArgs e)
+		{
+			UpdateIsAllSelectedInternally();
+			RaiseCommandChanges();
+		}
+
+		/// <summary>
+		/// Undoes what CreateVm attached, so a removed row no longer calls back into the list.
+		/// </summary>
+		private void DetachEventsFromItem(GenericHazardAnswerDetailViewModel item)
+		{
+			item.PropertyChanged -= OnItemPropertyChanged;
+			item.IsSelectedChanged -= OnItemIsSelectedChanged;
+			item.RhaDefaultChanged -= OnItemRhaDefaultChanged;
+			item.AnswerTypeValidating -= IsAnswerTypeAlreadyExist;
+			item.RiskTypeDetailRequested -= OnRiskTypeDetailRequested;
+			item.AnswerTypeDetailRequested -= OnAnswerTypeDetailRequested;
 		}
 	}
 }

@@ -222,5 +222,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ModuleAssociation.BreakInPass
         }
 
         #endregion Methods
+
+        /// <summary>
+        /// Called by the list after each load or unlink, so the header count follows the list.
+        /// </summary>
+        private void OnRefreshComplete()
+        {
+            SetExpanderHeaderDetails();
+        }
     }
 }

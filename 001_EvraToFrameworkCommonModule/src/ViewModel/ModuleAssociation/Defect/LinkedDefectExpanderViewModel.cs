@@ -88,5 +88,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ModuleAssociation.Defect
                 this._defects = null;
             }
         }
+
+        /// <summary>
+        /// Called by the list after each load or unlink, so the header count follows the list.
+        /// </summary>
+        private void OnRefreshComplete()
+        {
+            SetExpanderHeaderDetails();
+        }
     }
 }

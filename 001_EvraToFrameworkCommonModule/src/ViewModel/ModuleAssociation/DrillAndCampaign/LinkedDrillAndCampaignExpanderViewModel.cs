@@ -92,5 +92,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ModuleAssociation.DrillAndCam
                 _request = null;
             }
         }
+
+        /// <summary>
+        /// Called by the list after each load or unlink, so the header count follows the list.
+        /// </summary>
+        private void OnRefreshComplete()
+        {
+            SetExpanderHeaderDetails();
+        }
     }
 }

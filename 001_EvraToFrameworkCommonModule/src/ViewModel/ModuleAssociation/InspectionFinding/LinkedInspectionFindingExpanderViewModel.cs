@@ -89,5 +89,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ModuleAssociation.InspectionF
             }
             base.Cleanup();
         }
+
+        /// <summary>
+        /// Called by the list after each load or unlink, so the header count follows the list.
+        /// </summary>
+        private void OnRefreshComplete()
+        {
+            SetExpanderHeaderDetails();
+        }
     }
 }

@@ -77,5 +77,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ModuleAssociation.Requisition
                 _request = null;
             }
         }
+
+        /// <summary>
+        /// Called by the list after each load or unlink, so the header count follows the list.
+        /// </summary>
+        private void OnRefreshComplete()
+        {
+            SetExpanderHeaderDetails();
+        }
     }
 }

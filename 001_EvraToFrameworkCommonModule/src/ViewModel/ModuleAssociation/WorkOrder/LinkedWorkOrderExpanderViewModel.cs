@@ -75,5 +75,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ModuleAssociation.WorkOrder
             }
         }
 
+
+        /// <summary>
+        /// Called by the list after each load or unlink, so the header count follows the list.
+        /// </summary>
+        private void OnRefreshComplete()
+        {
+            SetExpanderHeaderDetails();
+        }
     }
 }
