@@ -125,6 +125,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		private bool _showBelvitoCatalogAvailableIcon;
 		private bool _isRootNode;
 
+		public ComponentCategoryTreeResponseViewModel(ComponentCategoryTreeResponse entity, INavigationContext context) : this(entity, context, true)
+		{
+		}
+
 		public ComponentCategoryTreeResponseViewModel(ComponentCategoryTreeResponse entity, INavigationContext context, bool isStartMarkingDirty) :
 			base(entity, context, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
 		{
@@ -2510,6 +2514,36 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+		public string BreadCrumb
+		{
+			get { return _breadCrumb; }
+			set
+			{
+				_breadCrumb = value;
+				RaisePropertyChanged(() => BreadCrumb);
+			}
+		}
+
+		public string HemId
+		{
+			get { return _hemId; }
+			set
+			{
+				_hemId = value;
+				RaisePropertyChanged(() => HemId);
+			}
+		}
+
+		public bool IsRootNode
+		{
+			get { return _isRootNode; }
+			set
+			{
+				_isRootNode = value;
+				RaisePropertyChanged(() => IsRootNode);
+			}
+		}
 	}
 
 }

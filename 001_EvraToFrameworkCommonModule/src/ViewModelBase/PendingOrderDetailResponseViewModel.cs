@@ -160,6 +160,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+
         public string VesselId
         {
             get { return _vesselId; }

@@ -1052,6 +1052,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Attachments
         RelayCommand _viewDocumentRequestHistoryCommand;
 
         #endregion Properties
+
         public AttachmentParameters Parameters
         {
             get { return _parameters; }
@@ -1059,6 +1060,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Attachments
             {
                 _parameters = value;
                 RaisePropertyChanged(() => Parameters);
+            }
+        }
+
+        public int AttachmentCount
+        {
+            get { return _attachmentCount; }
+            set
+            {
+                _attachmentCount = value;
+                RaisePropertyChanged(() => AttachmentCount);
             }
         }
 
