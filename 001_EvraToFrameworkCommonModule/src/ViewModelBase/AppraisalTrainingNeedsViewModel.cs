@@ -175,5 +175,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => IsMandatoryValue);
             }
         }
+
+        public string TempTndId
+        {
+            get { return _tempTndId; }
+            set
+            {
+                _tempTndId = value;
+                RaisePropertyChanged(() => TempTndId);
+            }
+        }
+
 	}
 }

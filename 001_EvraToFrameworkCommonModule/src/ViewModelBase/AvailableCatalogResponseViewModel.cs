@@ -330,5 +330,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => SupplierList);
             }
         }
+
+        public bool IsBelvitoCatalog
+        {
+            get { return _isBelvitoCatalog; }
+            set
+            {
+                _isBelvitoCatalog = value;
+                RaisePropertyChanged(() => IsBelvitoCatalog);
+            }
+        }
+
     }
 }

@@ -1253,5 +1253,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => VesselId);
             }
         }
+
+        public bool IsSorted
+        {
+            get { return _isSorted; }
+            set
+            {
+                _isSorted = value;
+                RaisePropertyChanged(() => IsSorted);
+            }
+        }
+
     }
 }

@@ -520,5 +520,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => VesselRotationAngle);
             }
         }
+
+        public int? VesselRotationAngleNegation
+        {
+            get { return _vesselRotationAngleNegation; }
+            set
+            {
+                _vesselRotationAngleNegation = value;
+                RaisePropertyChanged(() => VesselRotationAngleNegation);
+            }
+        }
+
     }
 }

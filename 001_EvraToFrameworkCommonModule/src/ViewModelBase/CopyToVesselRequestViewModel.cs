@@ -636,4 +636,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => MappedComponentsCount);
             }
         }
+
+        public bool CopyJobToVessel
+        {
+            get { return _copyJobToVessel; }
+            set
+            {
+                _copyJobToVessel = value;
+                RaisePropertyChanged(() => CopyJobToVessel);
+            }
+        }
     }}

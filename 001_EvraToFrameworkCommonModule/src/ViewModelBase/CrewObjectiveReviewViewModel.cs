@@ -1245,5 +1245,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => SelectedSuperitendentUser);
             }
         }
+
+        public int? Id
+        {
+            get { return _id; }
+            set
+            {
+                _id = value;
+                RaisePropertyChanged(() => Id);
+            }
+        }
+
     }
 }

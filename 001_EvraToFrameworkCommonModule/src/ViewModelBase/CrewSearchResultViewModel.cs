@@ -1806,5 +1806,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             _fetchCrewExperienceCommand = null;
             base.Cleanup();
         }
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
+
     }
 }

@@ -1367,5 +1367,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public bool IsAlreadyLinked
+        {
+            get { return _isAlreadyLinked; }
+            set
+            {
+                _isAlreadyLinked = value;
+                RaisePropertyChanged(() => IsAlreadyLinked);
+            }
+        }
+
     }
 }

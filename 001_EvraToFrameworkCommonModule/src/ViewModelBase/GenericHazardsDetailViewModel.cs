@@ -1036,5 +1036,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public int SerialNumber
+        {
+            get { return _serialNumber; }
+            set
+            {
+                _serialNumber = value;
+                RaisePropertyChanged(() => SerialNumber);
+            }
+        }
+
     }
 }

@@ -1199,5 +1199,56 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => JobNameMaxLength);
             }
         }
+
+        public bool IsComponentMapped
+        {
+            get { return _isComponentMapped; }
+            set
+            {
+                _isComponentMapped = value;
+                RaisePropertyChanged(() => IsComponentMapped);
+            }
+        }
+
+        public string JobSubTypeName
+        {
+            get { return _jobSubTypeName; }
+            set
+            {
+                _jobSubTypeName = value;
+                RaisePropertyChanged(() => JobSubTypeName);
+            }
+        }
+
+        public bool IsCertificatesSelected
+        {
+            get { return _isCertificatesSelected; }
+            set
+            {
+                _isCertificatesSelected = value;
+                RaisePropertyChanged(() => IsCertificatesSelected);
+            }
+        }
+
+        public string JobTypeName
+        {
+            get { return _jobTypeName; }
+            set
+            {
+                _jobTypeName = value;
+                RaisePropertyChanged(() => JobTypeName);
+            }
+        }
+
+        public string JobCode
+        {
+            get { return _jobCode; }
+            set
+            {
+                _jobCode = value;
+                RaisePropertyChanged(() => JobCode);
+            }
+        }
+
     }
 }

@@ -714,5 +714,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => HasMultipleMappedComponents);
             }
         }
+
+        public bool IsPartSelectable
+        {
+            get { return _isPartSelectable; }
+            set
+            {
+                _isPartSelectable = value;
+                RaisePropertyChanged(() => IsPartSelectable);
+            }
+        }
+
     }
 }

@@ -1030,6 +1030,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public bool IsHazardVisible
+        {
+            get { return _isHazardVisible; }
+            set
+            {
+                _isHazardVisible = value;
+                RaisePropertyChanged(() => IsHazardVisible);
+            }
+        }
     }
 
     #endregion Public ViewModel Methods

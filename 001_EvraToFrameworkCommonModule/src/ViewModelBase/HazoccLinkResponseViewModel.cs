@@ -741,5 +741,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => ParentReport);
             }
         }
+
+        public bool IsHazoccSelectionEnable
+        {
+            get { return _isHazoccSelectionEnable; }
+            set
+            {
+                _isHazoccSelectionEnable = value;
+                RaisePropertyChanged(() => IsHazoccSelectionEnable);
+            }
+        }
+
     }
 }

@@ -179,5 +179,36 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public bool ShowNoOfSpares
+        {
+            get { return _showNoOfSpares; }
+            set
+            {
+                _showNoOfSpares = value;
+                RaisePropertyChanged(() => ShowNoOfSpares);
+            }
+        }
+
+        public bool IsHierarchyExplorerVisible
+        {
+            get { return _isHierarchyExplorerVisible; }
+            set
+            {
+                _isHierarchyExplorerVisible = value;
+                RaisePropertyChanged(() => IsHierarchyExplorerVisible);
+            }
+        }
+
+        public bool IsVesselPartSearch
+        {
+            get { return _isVesselPartSearch; }
+            set
+            {
+                _isVesselPartSearch = value;
+                RaisePropertyChanged(() => IsVesselPartSearch);
+            }
+        }
+
     }
 }

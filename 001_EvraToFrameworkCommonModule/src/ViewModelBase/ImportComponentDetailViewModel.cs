@@ -1117,5 +1117,86 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => ModelIdDeleted);
             }
         }
+
+        public string ComponentNameMaxLengthErrorMsg
+        {
+            get { return _componentNameMaxLengthErrorMsg; }
+            set
+            {
+                _componentNameMaxLengthErrorMsg = value;
+                RaisePropertyChanged(() => ComponentNameMaxLengthErrorMsg);
+            }
+        }
+
+        public string ComponentAlreadyExistsErrorMsg
+        {
+            get { return _componentAlreadyExistsErrorMsg; }
+            set
+            {
+                _componentAlreadyExistsErrorMsg = value;
+                RaisePropertyChanged(() => ComponentAlreadyExistsErrorMsg);
+            }
+        }
+
+        public string PositionMaxLengthErrorMsg
+        {
+            get { return _positionMaxLengthErrorMsg; }
+            set
+            {
+                _positionMaxLengthErrorMsg = value;
+                RaisePropertyChanged(() => PositionMaxLengthErrorMsg);
+            }
+        }
+
+        public string SerialNumberMaxLengthErrorMsg
+        {
+            get { return _serialNumberMaxLengthErrorMsg; }
+            set
+            {
+                _serialNumberMaxLengthErrorMsg = value;
+                RaisePropertyChanged(() => SerialNumberMaxLengthErrorMsg);
+            }
+        }
+
+        public string AlternateNameMaxLengthErrorMsg
+        {
+            get { return _alternateNameMaxLengthErrorMsg; }
+            set
+            {
+                _alternateNameMaxLengthErrorMsg = value;
+                RaisePropertyChanged(() => AlternateNameMaxLengthErrorMsg);
+            }
+        }
+
+        public string AlternativeNumberMaxLengthErrorMsg
+        {
+            get { return _alternativeNumberMaxLengthErrorMsg; }
+            set
+            {
+                _alternativeNumberMaxLengthErrorMsg = value;
+                RaisePropertyChanged(() => AlternativeNumberMaxLengthErrorMsg);
+            }
+        }
+
+        public string ClassSocietyMaxLengthErrorMsg
+        {
+            get { return _classSocietyMaxLengthErrorMsg; }
+            set
+            {
+                _classSocietyMaxLengthErrorMsg = value;
+                RaisePropertyChanged(() => ClassSocietyMaxLengthErrorMsg);
+            }
+        }
+
+        public string EquipmentClassNameMaxLengthErrorMsg
+        {
+            get { return _equipmentClassNameMaxLengthErrorMsg; }
+            set
+            {
+                _equipmentClassNameMaxLengthErrorMsg = value;
+                RaisePropertyChanged(() => EquipmentClassNameMaxLengthErrorMsg);
+            }
+        }
+
     }
 }

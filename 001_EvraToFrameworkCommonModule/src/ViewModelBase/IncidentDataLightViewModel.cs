@@ -998,5 +998,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => ChiefEnggName);
             }
         }
+
+        public Dictionary<string, object> Paramters
+        {
+            get { return _paramters; }
+            set
+            {
+                _paramters = value;
+                RaisePropertyChanged(() => Paramters);
+            }
+        }
+
     }
 }

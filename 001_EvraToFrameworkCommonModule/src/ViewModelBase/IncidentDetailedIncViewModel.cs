@@ -1100,5 +1100,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             base.Cleanup();
         }
+
+        public IncidentCommon IncidentCommon
+        {
+            get { return _incidentCommon; }
+            set
+            {
+                _incidentCommon = value;
+                RaisePropertyChanged(() => IncidentCommon);
+            }
+        }
+
     }
 }

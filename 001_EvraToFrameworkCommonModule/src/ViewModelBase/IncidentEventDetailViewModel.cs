@@ -482,5 +482,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => SelectedDeckPollutionCat);
             }
         }
+
+        public Lookup SelectedOperation
+        {
+            get { return _selectedOperation; }
+            set
+            {
+                _selectedOperation = value;
+                RaisePropertyChanged(() => SelectedOperation);
+            }
+        }
+
     }
 }

@@ -3595,5 +3595,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => IsOnBoard);
             }
         }
+
+        public HazOccControlViewModel hazOccLookup
+        {
+            get { return _hazOccLookup; }
+            set
+            {
+                _hazOccLookup = value;
+                RaisePropertyChanged(() => hazOccLookup);
+            }
+        }
+
     }
 }

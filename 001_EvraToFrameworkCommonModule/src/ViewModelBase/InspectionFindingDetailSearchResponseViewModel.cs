@@ -540,5 +540,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => Responsibility);
             }
         }
+
+        public KPI ManageActionColor
+        {
+            get { return _manageActionColor; }
+            set
+            {
+                _manageActionColor = value;
+                RaisePropertyChanged(() => ManageActionColor);
+            }
+        }
+
     }
 }

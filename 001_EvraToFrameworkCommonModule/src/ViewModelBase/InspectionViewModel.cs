@@ -1702,5 +1702,36 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         partial void OnIsInspectedByShipStaffChanged();
         partial void OnIsInspectedByOfficeChanged();
         partial void OnIsInspectedByThirdPartyChanged();
+
+        public bool IsCreatedByVessel
+        {
+            get { return _isCreatedByVessel; }
+            set
+            {
+                _isCreatedByVessel = value;
+                RaisePropertyChanged(() => IsCreatedByVessel);
+            }
+        }
+
+        public bool IsNextDueDateMandatory
+        {
+            get { return _isNextDueDateMandatory; }
+            set
+            {
+                _isNextDueDateMandatory = value;
+                RaisePropertyChanged(() => IsNextDueDateMandatory);
+            }
+        }
+
+        public bool IsCompanyEnabled
+        {
+            get { return _isCompanyEnabled; }
+            set
+            {
+                _isCompanyEnabled = value;
+                RaisePropertyChanged(() => IsCompanyEnabled);
+            }
+        }
+
     }
 }

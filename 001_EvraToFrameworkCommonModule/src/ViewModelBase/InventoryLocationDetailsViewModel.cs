@@ -139,5 +139,26 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
       
+
+        public bool IsMovementIn
+        {
+            get { return _isMovementIn; }
+            set
+            {
+                _isMovementIn = value;
+                RaisePropertyChanged(() => IsMovementIn);
+            }
+        }
+
+        public int NewQuantity
+        {
+            get { return _newQuantity; }
+            set
+            {
+                _newQuantity = value;
+                RaisePropertyChanged(() => NewQuantity);
+            }
+        }
+
     }
 }

@@ -243,5 +243,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => LocalDate);
             }
         }
+
+        public string UTCDate
+        {
+            get { return _utcDate; }
+            set
+            {
+                _utcDate = value;
+                RaisePropertyChanged(() => UTCDate);
+            }
+        }
+
     }
 }

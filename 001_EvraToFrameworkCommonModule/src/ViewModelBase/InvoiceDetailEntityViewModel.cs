@@ -1102,5 +1102,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
 		partial void OnIndAmountCurrChanging(ref decimal? value);
 		partial void OnIndHasRecoveryLinesChanged();
+
+        public decimal? AdvanceAmount
+        {
+            get { return _advanceAmount; }
+            set
+            {
+                _advanceAmount = value;
+                RaisePropertyChanged(() => AdvanceAmount);
+            }
+        }
+
 	}
 }

@@ -325,5 +325,36 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => LocationLookup);
             }
         }
+
+        public int? NewConditionStock
+        {
+            get { return _newConditionStock; }
+            set
+            {
+                _newConditionStock = value;
+                RaisePropertyChanged(() => NewConditionStock);
+            }
+        }
+
+        public int? ReconditionedConditionStock
+        {
+            get { return _reconditionedConditionStock; }
+            set
+            {
+                _reconditionedConditionStock = value;
+                RaisePropertyChanged(() => ReconditionedConditionStock);
+            }
+        }
+
+        public int? UsedConditionStock
+        {
+            get { return _usedConditionStock; }
+            set
+            {
+                _usedConditionStock = value;
+                RaisePropertyChanged(() => UsedConditionStock);
+            }
+        }
+
     }
 }

@@ -99,4 +99,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// Declared but never read or written in this class.
         /// </summary>
         private bool _isChecked;
+
+        public bool IsChecked
+        {
+            get { return _isChecked; }
+            set
+            {
+                _isChecked = value;
+                RaisePropertyChanged(() => IsChecked);
+            }
+        }
     }}

@@ -1003,5 +1003,26 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         partial void OnDescriptionChanged();
         partial void OnIsActiveChanged();
         partial void OnPatIsHighAlertChanged();
+
+        public string VesselId
+        {
+            get { return _vesselid; }
+            set
+            {
+                _vesselid = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
+
+        public DateTime? StartDate
+        {
+            get { return _startDate; }
+            set
+            {
+                _startDate = value;
+                RaisePropertyChanged(() => StartDate);
+            }
+        }
+
     }
 }

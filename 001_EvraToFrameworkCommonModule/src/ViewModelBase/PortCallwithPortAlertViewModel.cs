@@ -599,5 +599,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => QuestionsList);
             }
         }
+
+        public bool HasAcknowledge
+        {
+            get { return _hasAcknowledge; }
+            set
+            {
+                _hasAcknowledge = value;
+                RaisePropertyChanged(() => HasAcknowledge);
+            }
+        }
+
     }
 }

@@ -171,5 +171,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         #endregion
+
+        public bool IsSelectionEnable
+        {
+            get { return _isSelectionEnable; }
+            set
+            {
+                _isSelectionEnable = value;
+                RaisePropertyChanged(() => IsSelectionEnable);
+            }
+        }
+
     }
 }

@@ -689,5 +689,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public string PosId
+        {
+            get { return _posid; }
+            set
+            {
+                _posid = value;
+                RaisePropertyChanged(() => PosId);
+            }
+        }
+
     }
 }

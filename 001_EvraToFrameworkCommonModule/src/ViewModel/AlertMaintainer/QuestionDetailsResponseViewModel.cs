@@ -746,5 +746,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AlertMaintainer
 		partial void OnMqaParam1Changed();
 		partial void OnQuestionReferenceNumberChanging(ref string value);
 		partial void OnQuestionReferenceNumberChanged();
+
+        public DocumentDetailCollectionViewModel Items
+        {
+            get { return _items; }
+            set
+            {
+                _items = value;
+                RaisePropertyChanged(() => Items);
+            }
+        }
+
 	}
 }

@@ -1046,5 +1046,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Attachments
         RelayCommand _viewDocumentRequestHistoryCommand;
 
         #endregion Properties
+
+        public AttachmentParameters Parameters
+        {
+            get { return _parameters; }
+            set { _parameters = value; }
+        }
+
     }
 }

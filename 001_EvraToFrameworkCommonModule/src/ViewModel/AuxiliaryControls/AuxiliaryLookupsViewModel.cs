@@ -1009,5 +1009,222 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AuxiliaryControls
             // is still intact.
             base.Cleanup();
         }
+
+        public bool IsAuxiliaryGeneral1Required
+        {
+            get { return _isAuxiliaryGeneral1Required; }
+            set { _isAuxiliaryGeneral1Required = value; }
+        }
+
+        public bool IsAuxiliaryGeneral3Required
+        {
+            get { return _isAuxiliaryGeneral3Required; }
+            set { _isAuxiliaryGeneral3Required = value; }
+        }
+
+        public bool IsAuxiliaryInsuranceClaimRequired
+        {
+            get { return _isAuxiliaryInsuranceClaimRequired; }
+            set { _isAuxiliaryInsuranceClaimRequired = value; }
+        }
+
+        public bool IsAuxiliaryNationalityRequired
+        {
+            get { return _isAuxiliaryNationalityRequired; }
+            set { _isAuxiliaryNationalityRequired = value; }
+        }
+
+        public bool IsAuxiliaryRankRequired
+        {
+            get { return _isAuxiliaryRankRequired; }
+            set { _isAuxiliaryRankRequired = value; }
+        }
+
+        public bool IsAuxiliarySeasonalRequired
+        {
+            get { return _isAuxiliarySeasonalRequired; }
+            set { _isAuxiliarySeasonalRequired = value; }
+        }
+
+        public bool IsAuxiliaryVesselRequired
+        {
+            get { return _isAuxiliaryVesselRequired; }
+            set { _isAuxiliaryVesselRequired = value; }
+        }
+
+        public bool IsAuxiliaryEntityVesselRequired
+        {
+            get { return _isAuxiliaryEntityVesselRequired; }
+            set { _isAuxiliaryEntityVesselRequired = value; }
+        }
+
+        public bool IsAuxiliaryDepartmentRequired
+        {
+            get { return _isAuxiliaryDepartmentRequired; }
+            set { _isAuxiliaryDepartmentRequired = value; }
+        }
+
+        public bool IsAuxiliaryEmployeeRequired
+        {
+            get { return _isAuxiliaryEmployeeRequired; }
+            set { _isAuxiliaryEmployeeRequired = value; }
+        }
+
+        public bool IsAuxiliaryProjectRequired
+        {
+            get { return _isAuxiliaryProjectRequired; }
+            set { _isAuxiliaryProjectRequired = value; }
+        }
+
+        public bool IsAuxiliaryGroupRequired
+        {
+            get { return _isAuxiliaryGroupRequired; }
+            set { _isAuxiliaryGroupRequired = value; }
+        }
+
+        public bool IsAuxiliaryExpenseRequired
+        {
+            get { return _isAuxiliaryExpenseRequired; }
+            set { _isAuxiliaryExpenseRequired = value; }
+        }
+
+        public bool IsAuxiliaryAux7Required
+        {
+            get { return _isAuxiliaryAux7Required; }
+            set { _isAuxiliaryAux7Required = value; }
+        }
+
+        public bool IsAuxiliaryAux8Required
+        {
+            get { return _isAuxiliaryAux8Required; }
+            set { _isAuxiliaryAux8Required = value; }
+        }
+
+        public bool IsAuxiliaryAux9Required
+        {
+            get { return _isAuxiliaryAux9Required; }
+            set { _isAuxiliaryAux9Required = value; }
+        }
+
+        public bool IsAuxiliaryHfmc1Required
+        {
+            get { return _isAuxiliaryHfmc1Required; }
+            set { _isAuxiliaryHfmc1Required = value; }
+        }
+
+        public bool IsAuxiliaryHfmc3Required
+        {
+            get { return _isAuxiliaryHfmc3Required; }
+            set { _isAuxiliaryHfmc3Required = value; }
+        }
+
+        public AuxiliaryListLookupControlViewModel InsuranceClaimsLookup
+        {
+            get { return _insuranceClaimsLookup; }
+            set { _insuranceClaimsLookup = value; }
+        }
+
+        public AuxiliaryListLookupControlViewModel SeasonalLookup
+        {
+            get { return _seasonalLookup; }
+            set { _seasonalLookup = value; }
+        }
+
+        public AuxiliaryListLookupControlViewModel NationalityLookup
+        {
+            get { return _nationalityLookup; }
+            set { _nationalityLookup = value; }
+        }
+
+        public AuxiliaryListLookupControlViewModel RankLookup
+        {
+            get { return _rankLookup; }
+            set { _rankLookup = value; }
+        }
+
+        public AuxiliaryListLookupControlViewModel VesselLookup
+        {
+            get { return _vesselLookup; }
+            set { _vesselLookup = value; }
+        }
+
+        public AuxiliaryListLookupControlViewModel General1Lookup
+        {
+            get { return _general1Lookup; }
+            set { _general1Lookup = value; }
+        }
+
+        public AuxiliaryListLookupControlViewModel General3Lookup
+        {
+            get { return _general3Lookup; }
+            set { _general3Lookup = value; }
+        }
+
+        public AuxiliaryListLookupControlViewModel EntityVesselLookup
+        {
+            get { return _entityVesselLookup; }
+            set { _entityVesselLookup = value; }
+        }
+
+        public AuxiliaryListLookupControlViewModel DepartmentLookup
+        {
+            get { return _departmentLookup; }
+            set { _departmentLookup = value; }
+        }
+
+        public AuxiliaryListLookupControlViewModel EmployeeLookup
+        {
+            get { return _employeeLookup; }
+            set { _employeeLookup = value; }
+        }
+
+        public AuxiliaryListLookupControlViewModel ProjectLookup
+        {
+            get { return _projectLookup; }
+            set { _projectLookup = value; }
+        }
+
+        public AuxiliaryListLookupControlViewModel GroupLookup
+        {
+            get { return _groupLookup; }
+            set { _groupLookup = value; }
+        }
+
+        public AuxiliaryListLookupControlViewModel ExpenseLookup
+        {
+            get { return _expenseLookup; }
+            set { _expenseLookup = value; }
+        }
+
+        public AuxiliaryListLookupControlViewModel Aux7Lookup
+        {
+            get { return _aux7Lookup; }
+            set { _aux7Lookup = value; }
+        }
+
+        public AuxiliaryListLookupControlViewModel Aux8Lookup
+        {
+            get { return _aux8Lookup; }
+            set { _aux8Lookup = value; }
+        }
+
+        public AuxiliaryListLookupControlViewModel Aux9Lookup
+        {
+            get { return _aux9Lookup; }
+            set { _aux9Lookup = value; }
+        }
+
+        public AuxiliaryListLookupControlViewModel Hfmc1Lookup
+        {
+            get { return _hfmc1Lookup; }
+            set { _hfmc1Lookup = value; }
+        }
+
+        public AuxiliaryListLookupControlViewModel Hfmc3Lookup
+        {
+            get { return _hfmc3Lookup; }
+            set { _hfmc3Lookup = value; }
+        }
+
     }
 }

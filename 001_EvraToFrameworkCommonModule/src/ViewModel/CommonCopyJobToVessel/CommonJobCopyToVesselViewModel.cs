@@ -544,5 +544,106 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonCopyJobToVessel
                 RaisePropertyChanged(() => IsCritical);
             }
         }
+
+        public List<SystemAreaHierarchyResponse> SystemAreaHierarchyList
+        {
+            get { return _systemAreaHierarchyList; }
+            set
+            {
+                _systemAreaHierarchyList = value;
+                RaisePropertyChanged(() => SystemAreaHierarchyList);
+            }
+        }
+
+        public string OriginSourceTypeName
+        {
+            get { return _originSourceTypeName; }
+            set
+            {
+                _originSourceTypeName = value;
+                RaisePropertyChanged(() => OriginSourceTypeName);
+            }
+        }
+
+        public SpecialisedObservableCollection<PmsAttributeParameter> AdditionalParameter
+        {
+            get { return _additionalParameter; }
+            set
+            {
+                _additionalParameter = value;
+                RaisePropertyChanged(() => AdditionalParameter);
+            }
+        }
+
+        public string ScheduleBasedOn
+        {
+            get { return _scheduleBasedOn; }
+            set
+            {
+                _scheduleBasedOn = value;
+                RaisePropertyChanged(() => ScheduleBasedOn);
+            }
+        }
+
+        public string IntervalType
+        {
+            get { return _intervalType; }
+            set
+            {
+                _intervalType = value;
+                RaisePropertyChanged(() => IntervalType);
+            }
+        }
+
+        public string SelectedAnalysisByCompanyId
+        {
+            get { return _selectedAnalysisByCompanyId; }
+            set
+            {
+                _selectedAnalysisByCompanyId = value;
+                RaisePropertyChanged(() => SelectedAnalysisByCompanyId);
+            }
+        }
+
+        public BaseScrollItem<Lookup> SelectedOilGrade
+        {
+            get { return _selectedOilGrade; }
+            set
+            {
+                _selectedOilGrade = value;
+                RaisePropertyChanged(() => SelectedOilGrade);
+            }
+        }
+
+        public string OilGradeSourceId
+        {
+            get { return _oilGradeSourceId; }
+            set
+            {
+                _oilGradeSourceId = value;
+                RaisePropertyChanged(() => OilGradeSourceId);
+            }
+        }
+
+        public string TtcId
+        {
+            get { return _ttcId; }
+            set
+            {
+                _ttcId = value;
+                RaisePropertyChanged(() => TtcId);
+            }
+        }
+
+        public string Counter
+        {
+            get { return _counter; }
+            set
+            {
+                _counter = value;
+                RaisePropertyChanged(() => Counter);
+            }
+        }
+
     }
 }

@@ -12,6 +12,22 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMaintainerRA
     public partial class MaintainerHazardDetailViewModel : BaseEntityWrapper<MaintainerHazardDetail>
     {
         #region Constructor
+        public MaintainerHazardDetailViewModel(MaintainerHazardDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public MaintainerHazardDetailViewModel(MaintainerHazardDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public MaintainerHazardDetailViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
         /// <summary>
         /// Always wraps a new MaintainerHazardDetail. OnCreated runs before OnInitialised, so the
         /// risk flags and colours are computed from whatever OnCreated leaves on the entity.
@@ -833,6 +849,146 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMaintainerRA
             {
                 _isInitialRiskVisible = value;
                 RaisePropertyChanged(() => IsInitialRiskVisible);
+            }
+        }
+
+        public string ParentId
+        {
+            get { return _parentId; }
+            set
+            {
+                _parentId = value;
+                RaisePropertyChanged(() => ParentId);
+            }
+        }
+
+        public string RiskArea
+        {
+            get { return riskArea; }
+            set
+            {
+                riskArea = value;
+                RaisePropertyChanged(() => RiskArea);
+            }
+        }
+
+        public string ParentRiskFactorDescription
+        {
+            get { return _parentRiskFactorDescription; }
+            set
+            {
+                _parentRiskFactorDescription = value;
+                RaisePropertyChanged(() => ParentRiskFactorDescription);
+            }
+        }
+
+        public KPI ParentRiskColor
+        {
+            get { return _parentRiskColor; }
+            set
+            {
+                _parentRiskColor = value;
+                RaisePropertyChanged(() => ParentRiskColor);
+            }
+        }
+
+        public string WorkActivityDescription
+        {
+            get { return _workActivityDescription; }
+            set
+            {
+                _workActivityDescription = value;
+                RaisePropertyChanged(() => WorkActivityDescription);
+            }
+        }
+
+        public string AvgCount
+        {
+            get { return _avgCount; }
+            set
+            {
+                _avgCount = value;
+                RaisePropertyChanged(() => AvgCount);
+            }
+        }
+
+        public string SystemAreaDescription
+        {
+            get { return _systemAreaDescription; }
+            set
+            {
+                _systemAreaDescription = value;
+                RaisePropertyChanged(() => SystemAreaDescription);
+            }
+        }
+
+        public int RefNum
+        {
+            get { return _refNum; }
+            set
+            {
+                _refNum = value;
+                RaisePropertyChanged(() => RefNum);
+            }
+        }
+
+        public string SystemAreaId
+        {
+            get { return _systemAreaId; }
+            set
+            {
+                _systemAreaId = value;
+                RaisePropertyChanged(() => SystemAreaId);
+            }
+        }
+
+        public string WorkActivityId
+        {
+            get { return _workActivityId; }
+            set
+            {
+                _workActivityId = value;
+                RaisePropertyChanged(() => WorkActivityId);
+            }
+        }
+
+        public bool IsRiskVisible
+        {
+            get { return _isRiskVisible; }
+            set
+            {
+                _isRiskVisible = value;
+                RaisePropertyChanged(() => IsRiskVisible);
+            }
+        }
+
+        public SpecialisedObservableCollection<MaintainerHazardDetailViewModel> ActiveHazards
+        {
+            get { return _activeHazards; }
+            set
+            {
+                _activeHazards = value;
+                RaisePropertyChanged(() => ActiveHazards);
+            }
+        }
+
+        public SpecialisedObservableCollection<MaintainerHazardDetailViewModel> DeActiveHazards
+        {
+            get { return _deactiveHazards; }
+            set
+            {
+                _deactiveHazards = value;
+                RaisePropertyChanged(() => DeActiveHazards);
+            }
+        }
+
+        public SpecialisedObservableCollection<MaintainerHazardDetailViewModel> Hazards
+        {
+            get { return _hazards; }
+            set
+            {
+                _hazards = value;
+                RaisePropertyChanged(() => Hazards);
             }
         }
     }

@@ -592,5 +592,26 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMaintainerRA
         partial void OnAverageRiskFactorDescriptionChanged();
         partial void OnAverageRiskCountChanging(ref double value);
         partial void OnAverageRiskCountChanged();
+
+        public MaintainerHazardDetailViewModel WorkActivity
+        {
+            get { return _workActivity; }
+            set
+            {
+                _workActivity = value;
+                RaisePropertyChanged(() => WorkActivity);
+            }
+        }
+
+        public string RiskNumber
+        {
+            get { return _riskNumber; }
+            set
+            {
+                _riskNumber = value;
+                RaisePropertyChanged(() => RiskNumber);
+            }
+        }
+
     }
 }

@@ -187,5 +187,36 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMapCertificateDocument
                 RaisePropertyChanged(() => CertificateMappingDetail);
             }
         }
+
+        public SpecialisedObservableCollection<MaintenanceAttributeLookupsViewModel> RequiredCertificatesList
+        {
+            get { return _requiredCertificatesList; }
+            set
+            {
+                _requiredCertificatesList = value;
+                RaisePropertyChanged(() => RequiredCertificatesList);
+            }
+        }
+
+        public string PstId
+        {
+            get { return _pstId; }
+            set
+            {
+                _pstId = value;
+                RaisePropertyChanged(() => PstId);
+            }
+        }
+
+        public bool IsDeleted
+        {
+            get { return _isDeleted; }
+            set
+            {
+                _isDeleted = value;
+                RaisePropertyChanged(() => IsDeleted);
+            }
+        }
+
     }
 }

@@ -961,5 +961,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CopyToVessel
                 RaisePropertyChanged(() => IsTabEnabled);
             }
         }
+
+        public CopyToVesselItemCollection VesselList
+        {
+            get { return _vesselList; }
+            set
+            {
+                _vesselList = value;
+                RaisePropertyChanged(() => VesselList);
+            }
+        }
+
     }
 }

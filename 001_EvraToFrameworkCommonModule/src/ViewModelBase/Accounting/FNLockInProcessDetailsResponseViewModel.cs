@@ -332,5 +332,36 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
             base.Cleanup();
         }
         #endregion
+
+        public SpecialisedObservableCollection<FNLockInProcessDetailsResponseViewModel> LockInProcessDataList
+        {
+            get { return _lockInProcessDataList; }
+            set
+            {
+                _lockInProcessDataList = value;
+                RaisePropertyChanged(() => LockInProcessDataList);
+            }
+        }
+
+        public bool IsSelectAllInv
+        {
+            get { return _isSelectAllInv; }
+            set
+            {
+                _isSelectAllInv = value;
+                RaisePropertyChanged(() => IsSelectAllInv);
+            }
+        }
+
+        public bool IsSelectData
+        {
+            get { return _isSelectData; }
+            set
+            {
+                _isSelectData = value;
+                RaisePropertyChanged(() => IsSelectData);
+            }
+        }
+
     }
 }

@@ -200,5 +200,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
             base.Cleanup();
         }
         #endregion
+
+        public SpecialisedObservableCollection<VesselInprogressBatchSalesInvResponseViewModel> BatchList
+        {
+            get { return _batchList; }
+            set
+            {
+                _batchList = value;
+                RaisePropertyChanged(() => BatchList);
+            }
+        }
+
     }
 }

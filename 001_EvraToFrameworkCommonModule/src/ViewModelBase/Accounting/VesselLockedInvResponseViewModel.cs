@@ -181,5 +181,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
             base.Cleanup();
         }
         #endregion
+
+        public SpecialisedObservableCollection<VesselLockedInvResponseViewModel> BatchList
+        {
+            get { return _batchList; }
+            set
+            {
+                _batchList = value;
+                RaisePropertyChanged(() => BatchList);
+            }
+        }
+
     }
 }

@@ -409,5 +409,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Inspections
                 RaisePropertyChanged(() => ScreeningDate);
             }
         }
+
+        public bool IsHidden
+        {
+            get { return _isHidden; }
+            set
+            {
+                _isHidden = value;
+                RaisePropertyChanged(() => IsHidden);
+            }
+        }
+
     }
 }

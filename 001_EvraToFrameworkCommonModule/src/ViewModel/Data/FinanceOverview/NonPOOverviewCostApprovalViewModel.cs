@@ -665,5 +665,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data.FinanceOverview
                 RaisePropertyChanged(() => BeneficaiaryDetails);
             }
         }
+
+        public EvraTo.DataServices.ShipSure.DAL.EntityClasses.VesselManagementDetailEntity Authlimits
+        {
+            get { return _authLimits; }
+            set
+            {
+                _authLimits = value;
+                RaisePropertyChanged(() => Authlimits);
+            }
+        }
+
     }
 }
