@@ -9,6 +9,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class AccountMasterSearchResponseViewModel : BaseEntityWrapper<AccountMasterSearchResponse>
     {
+        public AccountMasterSearchResponseViewModel(AccountMasterSearchResponse entity, Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public AccountMasterSearchResponseViewModel(AccountMasterSearchResponse entity, Services.INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         /// <summary>
         /// Built on each read from the two properties below, for example "1001 - Cash". With no
         /// entity it reads " - ".

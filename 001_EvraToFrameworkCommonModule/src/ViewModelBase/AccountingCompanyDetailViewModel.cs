@@ -18,6 +18,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class AccountingCompanyDetailViewModel : BaseEntityWrapper<AccountingCompanyDetail>
     {
+        public AccountingCompanyDetailViewModel(AccountingCompanyDetail entity, Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
         #region " Properties "
 
         /// <summary>

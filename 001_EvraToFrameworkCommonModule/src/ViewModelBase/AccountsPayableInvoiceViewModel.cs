@@ -19,6 +19,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 /// </summary>
 public class AccountsPayableInvoiceViewModel : BaseEntityWrapper<EvraTo.DataServices.Shared.Contracts.Accounts.AccountsPayableInvoice>
 {
+        public AccountsPayableInvoiceViewModel(EvraTo.DataServices.Shared.Contracts.Accounts.AccountsPayableInvoice entity, Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public AccountsPayableInvoiceViewModel(EvraTo.DataServices.Shared.Contracts.Accounts.AccountsPayableInvoice entity, Services.INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         private GalaSoft.MvvmLight.Command.RelayCommand _displayVoucherCommand;
 
         public GalaSoft.MvvmLight.Command.RelayCommand DisplayVoucherCommand

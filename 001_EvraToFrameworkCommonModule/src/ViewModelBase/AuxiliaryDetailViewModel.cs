@@ -15,6 +15,26 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class AuxiliaryDetailViewModel : BaseEntityWrapper<AuxiliaryDetail>
     {
+        public AuxiliaryDetailViewModel(Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(new AuxiliaryDetail(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        public AuxiliaryDetailViewModel(Services.INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public AuxiliaryDetailViewModel(AuxiliaryDetail entity, Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public AuxiliaryDetailViewModel(AuxiliaryDetail entity, Services.INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         #region Properties
 
         public string ClaimsId

@@ -11,6 +11,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public partial class BerthSummaryDetailViewModel : BaseEntityWrapper<BerthSummaryDetail>
     {
+        public BerthSummaryDetailViewModel(BerthSummaryDetail entity, Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
 
         #region  --Members--
         #region  Properties

@@ -13,6 +13,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class ClientChartAccountDetailResponseViewModel : BaseEntityWrapper<ClientChartAccountDetailResponse>
     {
+        public ClientChartAccountDetailResponseViewModel(ClientChartAccountDetailResponse entity, Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public ClientChartAccountDetailResponseViewModel(ClientChartAccountDetailResponse entity, Services.INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         /// <summary>
         /// String comparison is ordinal and case-sensitive through object.Equals. A case-only edit
         /// counts as a change, and replacing null with an empty string also counts as one.

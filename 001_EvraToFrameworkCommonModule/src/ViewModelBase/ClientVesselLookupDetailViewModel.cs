@@ -12,6 +12,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class ClientVesselLookupDetailViewModel : BaseEntityWrapper<ClientVesselLookupDetail>
     {
+        public ClientVesselLookupDetailViewModel(ClientVesselLookupDetail entity, Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public ClientVesselLookupDetailViewModel(ClientVesselLookupDetail entity, Services.INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         public string VesselIdentifier
         {
             get

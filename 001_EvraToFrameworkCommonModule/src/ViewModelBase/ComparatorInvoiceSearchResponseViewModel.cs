@@ -14,6 +14,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class ComparatorInvoiceSearchResponseViewModel : BaseEntityWrapper<ComparatorInvoiceSearchResponse>
     {
+        public ComparatorInvoiceSearchResponseViewModel(ComparatorInvoiceSearchResponse entity, Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public ComparatorInvoiceSearchResponseViewModel(ComparatorInvoiceSearchResponse entity, Services.INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
 
 
         #region Properties

@@ -11,6 +11,18 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class CoordinateDetailResponseViewModel : BaseEntityWrapper<CoordinateDetailResponse>
     {
+        public CoordinateDetailResponseViewModel(Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(new CoordinateDetailResponse(), context, true, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public CoordinateDetailResponseViewModel(CoordinateDetailResponse entity, Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// Read-only and built fresh on each read from City, State and RegionName, so it never goes
         /// stale but raises no change notice of its own. Blank or whitespace parts are dropped

@@ -8,6 +8,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class CopyToVesselRequestViewModel : BaseEntityWrapper<CopyToVesselRequest>
     {
+        public CopyToVesselRequestViewModel(CopyToVesselRequest entity, Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public CopyToVesselRequestViewModel(CopyToVesselRequest entity, Services.INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         /// <summary>
         /// Public delegate field invoked through RaiseSelectionChanged. Cleanup sets it to null so
         /// the subscriber is no longer referenced from here.

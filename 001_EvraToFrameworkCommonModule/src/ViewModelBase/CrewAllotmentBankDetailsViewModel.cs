@@ -9,6 +9,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 	/// </summary>
 	public class CrewAllotmentBankDetailsViewModel : BaseEntityWrapper<CrewAllotmentBankDetails>
     {
+		public CrewAllotmentBankDetailsViewModel(CrewAllotmentBankDetails entity, Services.INavigationContext context, bool isStartMarkingDirty)
+			: base(entity, context, false, isStartMarkingDirty, true)
+		{
+		}
+
         public string Pta_ID
         {
             get => Entity?.Pta_ID;

@@ -9,6 +9,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class CrewAppraisalQuestionAnswerDetailsResponseViewModel : BaseEntityWrapper<CrewAppraisalQuestionAnswerResponse>
     {
+        public CrewAppraisalQuestionAnswerDetailsResponseViewModel(CrewAppraisalQuestionAnswerResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         #region Constructor
         /// <summary>
         /// Raised after every recount of selected answers, so an owner can refresh totals that

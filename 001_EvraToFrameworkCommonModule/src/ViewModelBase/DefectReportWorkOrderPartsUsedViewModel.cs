@@ -11,6 +11,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class DefectReportWorkOrderPartsUsedViewModel : BaseEntityWrapper<DefectReportWorkOrderPartsUsed>
     {
+        public DefectReportWorkOrderPartsUsedViewModel(DefectReportWorkOrderPartsUsed entity, Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public DefectReportWorkOrderPartsUsedViewModel(DefectReportWorkOrderPartsUsed entity, Services.INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         #region Privtae Member Variables
 
         private bool _isViewMode;

@@ -29,6 +29,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class DefectWorkBasketResponseViewModel : BaseEntityWrapper<DefectWorkBasketResponse>
     {
+        public DefectWorkBasketResponseViewModel(DefectWorkBasketResponse entity, Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         private bool _navigateToRwd = false;
         private bool _isSelected = false;
         private bool _isOverDueVisible = false;

@@ -42,6 +42,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class DefectWorkOrderViewModel : BaseEntityWrapper<DefectWorkOrder>
     {
+        public DefectWorkOrderViewModel(DefectWorkOrder entity, Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         #region Fields
 
         private string _vesselId;

@@ -18,6 +18,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class DefectiveOrderDetailsResponseViewModel : BaseEntityWrapper<DefectiveOrderDetailsResponse>
     {
+        public DefectiveOrderDetailsResponseViewModel(DefectiveOrderDetailsResponse entity, Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public DefectiveOrderDetailsResponseViewModel(DefectiveOrderDetailsResponse entity, Services.INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         #region Member Variables
         private List<LinkedDefectDetailsResponseViewModel> _defectList;
         private SpecialisedObservableCollection<LinkedDefectDetailsResponseViewModel> _linkedDefectList;

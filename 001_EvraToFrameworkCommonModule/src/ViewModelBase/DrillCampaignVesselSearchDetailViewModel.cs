@@ -9,6 +9,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class DrillCampaignVesselSearchDetailViewModel : BaseEntityWrapper<DrillCampaignVesselSearchDetail>
     {
+        public DrillCampaignVesselSearchDetailViewModel(DrillCampaignVesselSearchDetail entity, Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public DrillCampaignVesselSearchDetailViewModel(DrillCampaignVesselSearchDetail entity, Services.INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         bool _isOverDue;
         DrillCampaignStatus? _statusEnum;
         KPI _statusColor;

@@ -9,6 +9,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>Represents view model for the <see cref="EntCatalogueItemDetails"/> objects.</summary>
     public class EntCatalogueItemDetailsViewModel : BaseEntityWrapper<EntCatalogueItemDetails>
     {
+        public EntCatalogueItemDetailsViewModel(EntCatalogueItemDetails entity, Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public EntCatalogueItemDetailsViewModel(EntCatalogueItemDetails entity, Services.INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         /// <summary>Gets or sets EchId for the current instance.</summary>
         public String EchId
         {

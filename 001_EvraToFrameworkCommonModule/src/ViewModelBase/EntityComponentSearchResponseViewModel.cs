@@ -12,6 +12,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class EntityComponentSearchResponseViewModel : BaseEntityWrapper<EntityComponentSearchResponse>
     {
+        public EntityComponentSearchResponseViewModel(EntityComponentSearchResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
         #region Properties
 
         public string EppId

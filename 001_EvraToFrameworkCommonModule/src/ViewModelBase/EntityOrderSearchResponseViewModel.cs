@@ -10,6 +10,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class EntityOrderSearchResponseViewModel : BaseEntityWrapper<EntityOrderSearchResponse>
     {
+        public EntityOrderSearchResponseViewModel(EntityOrderSearchResponse entity, Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public EntityOrderSearchResponseViewModel(EntityOrderSearchResponse entity, Services.INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         #region Properties
         public String OrderId
         {

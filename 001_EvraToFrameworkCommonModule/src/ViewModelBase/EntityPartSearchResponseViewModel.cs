@@ -10,6 +10,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class EntityPartSearchResponseViewModel : BaseEntityWrapper<EntityPartSearchResponse>
     {
+        public EntityPartSearchResponseViewModel(EntityPartSearchResponse entity, Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public EntityPartSearchResponseViewModel(EntityPartSearchResponse entity, Services.INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         public string EpiId
         {
             get => Entity?.EpiId;

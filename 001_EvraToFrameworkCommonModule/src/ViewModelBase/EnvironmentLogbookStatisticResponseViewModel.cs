@@ -9,6 +9,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class EnvironmentLogbookStatisticResponseViewModel : BaseEntityWrapper<EnvironmentLogbookStatisticResponse>
     {
+        public EnvironmentLogbookStatisticResponseViewModel(EnvironmentLogbookStatisticResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
         #region Properties
         /// <summary>
         /// Callback that receives the tile a user clicked; while it is null, clicks on any tile do

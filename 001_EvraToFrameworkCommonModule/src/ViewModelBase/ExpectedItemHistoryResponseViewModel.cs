@@ -7,6 +7,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
 	public partial class ExpectedItemHistoryResponseViewModel : BaseEntityWrapper<ExpectedItemHistoryResponse>
 	{
+		public ExpectedItemHistoryResponseViewModel(ExpectedItemHistoryResponse entity, Services.INavigationContext context, bool isStartMarkingDirty)
+			: base(entity, context, false, isStartMarkingDirty, true)
+		{
+			OnInitialised();
+		}
+
+		public ExpectedItemHistoryResponseViewModel(ExpectedItemHistoryResponse entity, Services.INavigationContext context)
+			: this(entity, context, true)
+		{
+		}
+
         /// <summary>
         /// Holds the joined port and country label.
         /// </summary>

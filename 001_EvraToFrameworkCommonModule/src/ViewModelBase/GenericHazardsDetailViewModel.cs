@@ -24,6 +24,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public partial class GenericHazardsDetailViewModel : BaseEntityWrapper<GenericHazardsDetail>
     {
+        public GenericHazardsDetailViewModel(GenericHazardsDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         #region [--Variables ---]
 
         public Action ExternalRaiseCommand;
@@ -1044,6 +1050,40 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _serialNumber = value;
                 RaisePropertyChanged(() => SerialNumber);
+            }
+        }
+
+        public string RagId
+        {
+            get { return Entity != null ? Entity.RagId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.RagId, value))
+                    {
+                        Entity.RagId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => RagId);
+                }
+            }
+        }
+
+        public string RghId
+        {
+            get { return Entity != null ? Entity.RghId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.RghId, value))
+                    {
+                        Entity.RghId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => RghId);
+                }
             }
         }
 

@@ -23,6 +23,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class GenericJobDetailViewModel : BaseEntityWrapper<GenericJobDetail>
     {
+        public GenericJobDetailViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
         #region PJB_ID
 
         public string PjbId

@@ -10,6 +10,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class GenericScheduleTaskMappedRankViewModel : BaseEntityWrapper<GenericScheduleTaskMappedRank>
     {
+        public GenericScheduleTaskMappedRankViewModel(GenericScheduleTaskMappedRank entity, Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public GenericScheduleTaskMappedRankViewModel(GenericScheduleTaskMappedRank entity, Services.INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         #region Public Properties
 
         /// <summary>

@@ -23,6 +23,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class HazardsDetailViewModel : BaseEntityWrapper<HazardsDetail>
     {
+        public HazardsDetailViewModel(HazardsDetail entity, Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public HazardsDetailViewModel(HazardsDetail entity, Services.INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         public Action ExternalRaiseCommand;
 
         /// <summary>

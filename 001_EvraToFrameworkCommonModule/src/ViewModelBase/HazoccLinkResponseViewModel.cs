@@ -21,6 +21,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class HazoccLinkResponseViewModel : BaseEntityWrapper<HazoccLinkResponse>
     {
+        public HazoccLinkResponseViewModel(HazoccLinkResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         #region Members
 
         public Action OnIsSelected;

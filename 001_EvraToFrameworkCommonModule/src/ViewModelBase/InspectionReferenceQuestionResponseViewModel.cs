@@ -6,6 +6,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class InspectionReferenceQuestionResponseViewModel : BaseEntityWrapper<InspectionReferenceQuestionResponse>
     {
+        public InspectionReferenceQuestionResponseViewModel(InspectionReferenceQuestionResponse entity, Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// Backing field for PotentialRiskFullDescription, which is built once in OnInitialised
         /// rather than recomputed when PotentialRisk or PotensialRiskDescription change later.

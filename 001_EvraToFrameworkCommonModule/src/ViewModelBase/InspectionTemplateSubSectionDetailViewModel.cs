@@ -13,6 +13,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class InspectionTemplateSubSectionDetailViewModel : BaseEntityWrapper<InspectionTemplateSubSectionDetail>
     {
+        public InspectionTemplateSubSectionDetailViewModel(InspectionTemplateSubSectionDetail entity, Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public InspectionTemplateSubSectionDetailViewModel(InspectionTemplateSubSectionDetail entity, Services.INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         /// <summary>
         /// Replaced as a whole on each load rather than filled in place, and torn down in Cleanup.
         /// </summary>

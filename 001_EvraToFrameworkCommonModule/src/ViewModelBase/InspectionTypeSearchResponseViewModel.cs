@@ -11,6 +11,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class InspectionTypeSearchResponseViewModel : BaseEntityWrapper<Contracts.Custom.Inspections.InspectionTypeSearchResponse>
     {
+        public InspectionTypeSearchResponseViewModel(Contracts.Custom.Inspections.InspectionTypeSearchResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         private string _defIntervalDesc;
         private string _initialIntervalDesc;
         private int _templateNumber;

@@ -716,5 +716,57 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public string VesId
+        {
+            get { return Entity != null ? Entity.VesId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.VesId, value))
+                    {
+                        Entity.VesId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => VesId);
+                }
+            }
+        }
+
+        public string CoyId
+        {
+            get { return Entity != null ? Entity.CoyId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.CoyId, value))
+                    {
+                        Entity.CoyId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => CoyId);
+                }
+            }
+        }
+
+        public string NumberAux
+        {
+            get { return Entity != null ? Entity.NumberAux : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.NumberAux, value))
+                    {
+                        Entity.NumberAux = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => NumberAux);
+                }
+            }
+        }
+
     }
 }

@@ -9,6 +9,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class JSALibraryTaskBreakdownDetailViewModel : BaseEntityWrapper<JSALibraryTaskBreakdownDetail>
     {
+        public JSALibraryTaskBreakdownDetailViewModel(JSALibraryTaskBreakdownDetail entity, Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public JSALibraryTaskBreakdownDetailViewModel(JSALibraryTaskBreakdownDetail entity, Services.INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         #region Fields
         /// <summary>
         /// Links to the neighbouring steps; they are held here so the steps can be walked in order.

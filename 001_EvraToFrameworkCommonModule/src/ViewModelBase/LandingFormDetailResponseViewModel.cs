@@ -14,6 +14,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class LandingFormDetailResponseViewModel : BaseEntityWrapper<LandingFormDetailResponse>
     {
+        public LandingFormDetailResponseViewModel(LandingFormDetailResponse entity, Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// The view model itself never invokes this callback. It is a public field for other code
         /// to assign.

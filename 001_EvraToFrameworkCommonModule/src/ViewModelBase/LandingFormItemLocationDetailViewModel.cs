@@ -10,6 +10,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class LandingFormItemLocationDetailViewModel : BaseEntityWrapper<LandingFormItemLocationDetail>
     {
+        public LandingFormItemLocationDetailViewModel(Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(new LandingFormItemLocationDetail(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
         /// <summary>
         /// Backing fields for per-condition stock, the chosen condition and the read-only flag; the
         /// members that expose them live in another part of this partial class.

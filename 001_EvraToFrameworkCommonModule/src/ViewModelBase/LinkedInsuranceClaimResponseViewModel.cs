@@ -15,6 +15,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class LinkedInsuranceClaimResponseViewModel : BaseEntityWrapper<LinkedInsuranceClaimResponse>
     {
+        public LinkedInsuranceClaimResponseViewModel(LinkedInsuranceClaimResponse entity, Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public LinkedInsuranceClaimResponseViewModel(LinkedInsuranceClaimResponse entity, Services.INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         //entity properties start
         /// <summary>
         /// The on is selected

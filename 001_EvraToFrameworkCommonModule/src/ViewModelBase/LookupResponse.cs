@@ -12,6 +12,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 	/// <seealso cref="BaseEntityWrapper{T}" />
 	public class InvoiceLookupResponseViewModel : BaseEntityWrapper<InvoiceLookupResponse>
 	{ 
+		public InvoiceLookupResponseViewModel(InvoiceLookupResponse entity, Services.INavigationContext context, bool isStartMarkingDirty)
+			: base(entity, context, false, isStartMarkingDirty, true)
+		{
+		}
+
+		public InvoiceLookupResponseViewModel(InvoiceLookupResponse entity, Services.INavigationContext context)
+			: this(entity, context, true)
+		{
+		}
+
 		/// <summary>  Gets or sets the entity AccountingCompanyId. </summary> 
 		public string AccountingCompanyId
 		{

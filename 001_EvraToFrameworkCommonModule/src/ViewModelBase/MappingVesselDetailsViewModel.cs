@@ -15,6 +15,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase{
 	/// </summary>
 	public partial class MappingVesselDetailsViewModel : BaseEntityWrapper<MappingVesselDetails>
 	{
+		public MappingVesselDetailsViewModel(MappingVesselDetails entity, Services.INavigationContext context, bool isStartMarkingDirty)
+			: base(entity, context, false, isStartMarkingDirty, true)
+		{
+			OnInitialised();
+		}
+
+		public MappingVesselDetailsViewModel(MappingVesselDetails entity, Services.INavigationContext context)
+			: this(entity, context, true)
+		{
+		}
+
 		/// <summary>
 		/// Null until OnInitialised copies IsMappedRecord in, so a row starts selected exactly when
 		/// it is already mapped.

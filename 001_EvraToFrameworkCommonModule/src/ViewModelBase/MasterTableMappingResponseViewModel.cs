@@ -13,6 +13,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class MasterTableMappingResponseViewModel : BaseEntityWrapper<MasterTableMappingResponse>
     {
+        public MasterTableMappingResponseViewModel(MasterTableMappingResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public MasterTableMappingResponseViewModel(MasterTableMappingResponse entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         #region Fields
 
         /// <summary>

@@ -7,6 +7,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class OnboardCrewSearchResponseViewModel : BaseEntityWrapper<OnboardCrewSearchResponse>
     {
+        public OnboardCrewSearchResponseViewModel(OnboardCrewSearchResponse entity, Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public OnboardCrewSearchResponseViewModel(OnboardCrewSearchResponse entity, Services.INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         public Action IsSelctionChanged;
 
         public Action IsSelctionChange;

@@ -10,6 +10,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
 	public class PTOMTypeDetailViewModel : Framework.Common.ViewModel.BaseEntityWrapper<PTOMTypeDetail>
     {
+		public PTOMTypeDetailViewModel(PTOMTypeDetail entity, Services.INavigationContext context, bool isStartMarkingDirty)
+			: base(entity, context, false, isStartMarkingDirty, true)
+		{
+		}
+
+		public PTOMTypeDetailViewModel(PTOMTypeDetail entity, Services.INavigationContext context)
+			: this(entity, context, true)
+		{
+		}
+
 		#region Properties
 		/// <summary>
 		/// MappedSystemAreaCount goes through the same setter as the editable fields, so assigning

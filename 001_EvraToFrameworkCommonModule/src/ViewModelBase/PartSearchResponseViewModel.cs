@@ -11,6 +11,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class PartSearchResponseViewModel : BaseEntityWrapper<PartSearchResponse>
     {
+        public PartSearchResponseViewModel(PartSearchResponse entity, Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public PartSearchResponseViewModel(PartSearchResponse entity, Services.INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         /// <summary>
         /// Every property follows one pattern. The value is written and the wrapper marked dirty
         /// only when it differs from the stored one. The change notification is raised either way,

@@ -8,6 +8,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class PendingOrderDetailResponseViewModel : BaseEntityWrapper<PendingOrderDetailResponse>
     {
+        public PendingOrderDetailResponseViewModel(PendingOrderDetailResponse entity, Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public PendingOrderDetailResponseViewModel(PendingOrderDetailResponse entity, Services.INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         #region public properties
 
         #region edit command properties

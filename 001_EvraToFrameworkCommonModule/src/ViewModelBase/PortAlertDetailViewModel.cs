@@ -27,6 +27,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class PortAlertDetailViewModel : BaseEntityWrapper<PortAlertDetail>
     {
+        public PortAlertDetailViewModel(PortAlertDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         #region Variables
 
         public Action ExternalChanges;

@@ -11,6 +11,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class PortOrderDetailViewModel : BaseEntityWrapper<Contracts.Custom.PortPlanning.PortOrderDetail>, IPortTask, IAddItem
     {
+        public PortOrderDetailViewModel(Contracts.Custom.PortPlanning.PortOrderDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public PortOrderDetailViewModel(Contracts.Custom.PortPlanning.PortOrderDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         /// <summary>
         /// Every wrapped property below follows one pattern. The setter does nothing while no
         /// entity is attached. It marks the record dirty only when the value actually differs. It

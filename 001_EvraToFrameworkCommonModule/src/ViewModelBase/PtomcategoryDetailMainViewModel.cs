@@ -10,6 +10,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class PtomcategoryDetailMainViewModel : BaseEntityWrapper<PtomcategoryDetailMain>, IDragData
     {
+        public PtomcategoryDetailMainViewModel(PtomcategoryDetailMain entity, Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public PtomcategoryDetailMainViewModel(PtomcategoryDetailMain entity, Services.INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         /// <summary>
         /// Child rows for the tree; Cleanup clears and drops this list so that child wrappers are
         /// no longer held after the dialog closes.

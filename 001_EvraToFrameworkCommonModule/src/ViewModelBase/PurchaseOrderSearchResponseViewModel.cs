@@ -14,6 +14,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 	/// </summary>
 	public class PurchaseOrderSearchResponseViewModel : BaseEntityWrapper<PurchaseOrderSearchResponse> 
     { 
+		public PurchaseOrderSearchResponseViewModel(PurchaseOrderSearchResponse entity, Services.INavigationContext context, bool isStartMarkingDirty)
+			: base(entity, context, false, isStartMarkingDirty, true)
+		{
+		}
+
+		public PurchaseOrderSearchResponseViewModel(PurchaseOrderSearchResponse entity, Services.INavigationContext context)
+			: this(entity, context, true)
+		{
+		}
+
 	    #region Entity properties
         /// <summary>
         /// This base-currency total is the amount that IsOfficeLimit and IsVesselLimit compare

@@ -7,6 +7,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class RiskAssessmentFilterResponseViewModel:BaseEntityWrapper<RiskAssessmentFilterResponse>
     {
+        public RiskAssessmentFilterResponseViewModel(RiskAssessmentFilterResponse entity, Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         #region Private fields
 
         private SpecialisedObservableCollection<GenericHazardsDetailViewModel> _hazardList;

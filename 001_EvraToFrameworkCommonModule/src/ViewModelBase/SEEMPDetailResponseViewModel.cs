@@ -12,6 +12,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class SEEMPDetailResponseViewModel : BaseEntityWrapper<EvraTo.Contracts.Custom.EnvironmentalManagement.SEEMP.SEEMPDetailResponse>
     {
+        public SEEMPDetailResponseViewModel(EvraTo.Contracts.Custom.EnvironmentalManagement.SEEMP.SEEMPDetailResponse entity, Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         #region Methods
 
         /// <summary>

@@ -9,6 +9,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class SeaRuleRegionResponseViewModel : BaseEntityWrapper<SeaRuleRegionResponse>
     {
+        public SeaRuleRegionResponseViewModel(Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(new SeaRuleRegionResponse(), context, true, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// Points and both brushes are set only in OnInitialised, and only when the entity has a
         /// coordinate list. Otherwise they stay null.

@@ -12,6 +12,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class SeaWasteDischargeTypeResponseViewModel : BaseEntityWrapper<EvraTo.Contracts.Custom.EnvironmentalManagement.Map.SeaWasteDischargeTypeResponse>
     {
+        public SeaWasteDischargeTypeResponseViewModel(EvraTo.Contracts.Custom.EnvironmentalManagement.Map.SeaWasteDischargeTypeResponse entity, Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public SeaWasteDischargeTypeResponseViewModel(EvraTo.Contracts.Custom.EnvironmentalManagement.Map.SeaWasteDischargeTypeResponse entity, Services.INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         /// <summary>
         /// Backing field for the rule list. Cleanup empties and releases the list through its
         /// property.

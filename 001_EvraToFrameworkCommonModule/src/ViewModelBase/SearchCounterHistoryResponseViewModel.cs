@@ -12,6 +12,28 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     [ExcludeFromCodeCoverage]
     public partial class SearchCounterHistoryResponseViewModel : BaseEntityWrapper<SearchCounterHistoryResponse>
     {
+        public SearchCounterHistoryResponseViewModel(Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(new SearchCounterHistoryResponse(), context, true, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public SearchCounterHistoryResponseViewModel(Services.INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public SearchCounterHistoryResponseViewModel(SearchCounterHistoryResponse entity, Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public SearchCounterHistoryResponseViewModel(SearchCounterHistoryResponse entity, Services.INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         /// <summary>
         /// These two flags are derived from MeterConditionId only during initialisation, so later
         /// edits to MeterConditionId do not update them.

@@ -16,6 +16,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
      public partial class SearchEntitySparePartResponseViewModel : BaseEntityWrapper<SearchEntitySparePartResponse>
     {
+         public SearchEntitySparePartResponseViewModel(SearchEntitySparePartResponse entity, Services.INavigationContext context, bool isStartMarkingDirty)
+             : base(entity, context, false, isStartMarkingDirty, true)
+         {
+         }
+
+         public SearchEntitySparePartResponseViewModel(SearchEntitySparePartResponse entity, Services.INavigationContext context)
+             : this(entity, context, true)
+         {
+         }
+
         /// <summary>
         /// A public field rather than an event, so any subscriber can replace or clear the whole
         /// delegate list. Cleanup sets it to null to drop the subscribers.

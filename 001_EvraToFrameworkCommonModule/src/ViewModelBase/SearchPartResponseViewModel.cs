@@ -13,6 +13,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class SearchPartResponseViewModel : Framework.Common.ViewModel.BaseEntityWrapper<SearchPartResponse>
     {
+        public SearchPartResponseViewModel(SearchPartResponse entity, Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public SearchPartResponseViewModel(SearchPartResponse entity, Services.INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         #region Fields
         private bool _isQuantityRequired;
         public Action SelectionChanged;
@@ -893,5 +904,91 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => TotalCost);
             }
         }
+
+        public string VesselInventoryId
+        {
+            get { return Entity != null ? Entity.VesselInventoryId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.VesselInventoryId, value))
+                    {
+                        Entity.VesselInventoryId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => VesselInventoryId);
+                }
+            }
+        }
+
+        public string LocationId
+        {
+            get { return Entity != null ? Entity.LocationId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.LocationId, value))
+                    {
+                        Entity.LocationId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => LocationId);
+                }
+            }
+        }
+
+        public string MlaId
+        {
+            get { return Entity != null ? Entity.MlaId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.MlaId, value))
+                    {
+                        Entity.MlaId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => MlaId);
+                }
+            }
+        }
+
+        public string PilId
+        {
+            get { return Entity != null ? Entity.PilId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.PilId, value))
+                    {
+                        Entity.PilId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => PilId);
+                }
+            }
+        }
+
+        public string PartId
+        {
+            get { return Entity != null ? Entity.PartId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.PartId, value))
+                    {
+                        Entity.PartId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => PartId);
+                }
+            }
+        }
+
     }
 }

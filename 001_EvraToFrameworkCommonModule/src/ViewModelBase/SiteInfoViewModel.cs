@@ -7,6 +7,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class SiteInfoViewModel:BaseEntityWrapper<SiteInfo>
     {
+        public SiteInfoViewModel(SiteInfo entity, Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public SiteInfoViewModel(SiteInfo entity, Services.INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
 				/// <summary>
 				/// Each setter is a no-op when Entity is null. Dirty is marked only when the value
 				/// changes, but the change event is raised on every assignment.

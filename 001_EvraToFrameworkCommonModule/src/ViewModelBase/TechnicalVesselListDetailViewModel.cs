@@ -9,6 +9,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     ///</summary> 
     public class TechnicalVesselListDetailViewModel :BaseEntityWrapper<TechnicalVesselListDetail>
     {
+        public TechnicalVesselListDetailViewModel(TechnicalVesselListDetail entity, Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public TechnicalVesselListDetailViewModel(TechnicalVesselListDetail entity, Services.INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         /// <summary>
         /// Get or Set Associated Vessel's Id
         /// </summary>

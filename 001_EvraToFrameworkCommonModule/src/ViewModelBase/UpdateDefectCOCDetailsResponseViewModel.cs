@@ -21,6 +21,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class UpdateDefectCOCDetailsResponseViewModel : BaseEntityWrapper<UpdateDefectCOCDetailsResponse>
     {
+        public UpdateDefectCOCDetailsResponseViewModel(UpdateDefectCOCDetailsResponse entity, Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         public Action OnClassApprovalChanged;
 
         public Action OnCertificateRequiredChanged;

@@ -11,6 +11,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class UserSearchResponseViewModel : BaseEntityWrapper<UserSearchResponse>
     {
+        public UserSearchResponseViewModel(UserSearchResponse entity, Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
        
         #region private field 
         /// <summary>

@@ -352,5 +352,57 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public int IsSlop
+        {
+            get { return Entity != null ? Entity.IsSlop : default(int); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.IsSlop, value))
+                    {
+                        Entity.IsSlop = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => IsSlop);
+                }
+            }
+        }
+
+        public string VesId
+        {
+            get { return Entity != null ? Entity.VesId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.VesId, value))
+                    {
+                        Entity.VesId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => VesId);
+                }
+            }
+        }
+
+        public string VtaId
+        {
+            get { return Entity != null ? Entity.VtaId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.VtaId, value))
+                    {
+                        Entity.VtaId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => VtaId);
+                }
+            }
+        }
+
     }
 }

@@ -16,6 +16,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class VesselChartInfoViewModel : BaseEntityWrapper<VesselChartInfo>
     {
+        public VesselChartInfoViewModel(VesselChartInfo entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public VesselChartInfoViewModel(VesselChartInfo entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         #region temporary fields
         /// <summary>
         /// Declared but not read by any shown member.

@@ -10,6 +10,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class VesselCompanySearchResponseViewModel : BaseEntityWrapper<VesselCompanySearchResponse>
     {
+        public VesselCompanySearchResponseViewModel(VesselCompanySearchResponse entity, Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public VesselCompanySearchResponseViewModel(VesselCompanySearchResponse entity, Services.INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         #region public properties
 
         public string VesselCompanyName

@@ -16,6 +16,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class VesselContractTemplateDetailsViewModel : BaseEntityWrapper<VesselContractTemplateDetails>
     {
+        public VesselContractTemplateDetailsViewModel(VesselContractTemplateDetails entity, Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public VesselContractTemplateDetailsViewModel(VesselContractTemplateDetails entity, Services.INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         /// <summary>
         /// Called with this row when IsDefault changes. Null means no one is listening.
         /// </summary>

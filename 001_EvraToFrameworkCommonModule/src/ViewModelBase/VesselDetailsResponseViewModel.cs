@@ -12,6 +12,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class VesselDetailsResponseViewModel : BaseEntityWrapper<VesselDetailsResponse>
     {
+        public VesselDetailsResponseViewModel(VesselDetailsResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public VesselDetailsResponseViewModel(VesselDetailsResponse entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         #region Public Properties
 
         public string VesId

@@ -15,6 +15,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class VoyageActivityBadWeatherDetailViewModel : BaseEntityWrapper<VoyageActivityBadWeatherDetail>
     {
+        public VoyageActivityBadWeatherDetailViewModel(VoyageActivityBadWeatherDetail entity, Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public VoyageActivityBadWeatherDetailViewModel(VoyageActivityBadWeatherDetail entity, Services.INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         /// <summary>
         /// Compared with PlaId by string equality; an empty or whitespace PlaId is treated the same
         /// as this value in the alert flags below.

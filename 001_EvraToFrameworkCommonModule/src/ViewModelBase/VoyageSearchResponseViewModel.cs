@@ -13,6 +13,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class VoyageSearchResponseViewModel : BaseEntityWrapper<VoyageSearchResponse>
     {
+        public VoyageSearchResponseViewModel(VoyageSearchResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public VoyageSearchResponseViewModel(VoyageSearchResponse entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         /// <summary>
         /// These three are plain public fields, so setting them raises no property change and does
         /// not mark the wrapper dirty.

@@ -12,6 +12,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class WorkFlowRoleDetailViewModel : BaseEntityWrapper<WorkFlowRoleDetail>
     {
+        public WorkFlowRoleDetailViewModel(WorkFlowRoleDetail entity, Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public WorkFlowRoleDetailViewModel(WorkFlowRoleDetail entity, Services.INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         #region Entity
         public string RoleId
         {

@@ -11,6 +11,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class WorkHistoryResponseViewModel : BaseEntityWrapper<WorkHistoryResponse>
     {
+        public WorkHistoryResponseViewModel(WorkHistoryResponse entity, Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public WorkHistoryResponseViewModel(WorkHistoryResponse entity, Services.INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         /// <summary>
         /// These type labels are filled in by OnInitialised, not read from the entity, so they are
         /// not part of the dirty tracking driven by AddConditionalIsDirty.

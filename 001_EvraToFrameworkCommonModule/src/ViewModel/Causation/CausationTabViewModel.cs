@@ -171,5 +171,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Causation
 			}
 			base.Cleanup();
 		}
+
+        public TabCollectionViewModel TabItems { get; set; }
+
 	}
 }

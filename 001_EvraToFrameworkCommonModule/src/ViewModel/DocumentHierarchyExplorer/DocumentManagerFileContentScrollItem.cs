@@ -13,6 +13,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentHierarchyExplorer
 	/// </summary>
 	public class DocumentManagerFileContentScrollItem : BaseScrollItem<DocumentManagerFileContent>
 	{
+		public DocumentManagerFileContentScrollItem(DocumentManagerFileContent entity, Services.INavigationContext navigationContext)
+			: base(entity, navigationContext)
+		{
+		}
+
 		private SpecialisedObservableCollection<LabelsAdditionalColumn> _columns;
 		public SpecialisedObservableCollection<LabelsAdditionalColumn> Columns
 		{

@@ -1295,5 +1295,138 @@ using GalaSoft.MvvmLight.Messaging;
             base.Cleanup();
         }
         #endregion
+
+        private LandingPageDetails _low;
+
+        public LandingPageDetails Low
+        {
+            get { return _low; }
+            set
+            {
+                _low = value;
+                RaisePropertyChanged(() => Low);
+            }
+        }
+
+        private LandingPageDetails _mediumHigh;
+
+        public LandingPageDetails MediumHigh
+        {
+            get { return _mediumHigh; }
+            set
+            {
+                _mediumHigh = value;
+                RaisePropertyChanged(() => MediumHigh);
+            }
+        }
+
+        private LandingPageDetails _closed;
+
+        public LandingPageDetails Closed
+        {
+            get { return _closed; }
+            set
+            {
+                _closed = value;
+                RaisePropertyChanged(() => Closed);
+            }
+        }
+
+        private LandingPageDetails _closureOverdue;
+
+        public LandingPageDetails ClosureOverdue
+        {
+            get { return _closureOverdue; }
+            set
+            {
+                _closureOverdue = value;
+                RaisePropertyChanged(() => ClosureOverdue);
+            }
+        }
+
+        private LandingPageDetails _officeApprovalPending;
+
+        public LandingPageDetails OfficeApprovalPending
+        {
+            get { return _officeApprovalPending; }
+            set
+            {
+                _officeApprovalPending = value;
+                RaisePropertyChanged(() => OfficeApprovalPending);
+            }
+        }
+
+        private LandingPageDetails _reOpened;
+
+        public LandingPageDetails ReOpened
+        {
+            get { return _reOpened; }
+            set
+            {
+                _reOpened = value;
+                RaisePropertyChanged(() => ReOpened);
+            }
+        }
+
+        private LandingPageDetails _reducedRisk;
+
+        public LandingPageDetails ReducedRisk
+        {
+            get { return _reducedRisk; }
+            set
+            {
+                _reducedRisk = value;
+                RaisePropertyChanged(() => ReducedRisk);
+            }
+        }
+
+        private LandingPageDetails _pendingApproval;
+
+        public LandingPageDetails PendingApproval
+        {
+            get { return _pendingApproval; }
+            set
+            {
+                _pendingApproval = value;
+                RaisePropertyChanged(() => PendingApproval);
+            }
+        }
+
+        private LandingPageDetails _open;
+
+        public LandingPageDetails Open
+        {
+            get { return _open; }
+            set
+            {
+                _open = value;
+                RaisePropertyChanged(() => Open);
+            }
+        }
+
+        private LandingPageDetails _pendingWO;
+
+        public LandingPageDetails PendingWO
+        {
+            get { return _pendingWO; }
+            set
+            {
+                _pendingWO = value;
+                RaisePropertyChanged(() => PendingWO);
+            }
+        }
+
+        private LandingPageDetails _linkedWO;
+
+        public LandingPageDetails LinkedWO
+        {
+            get { return _linkedWO; }
+            set
+            {
+                _linkedWO = value;
+                RaisePropertyChanged(() => LinkedWO);
+            }
+        }
+
     }
 }

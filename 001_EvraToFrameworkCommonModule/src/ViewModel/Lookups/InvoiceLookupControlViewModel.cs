@@ -180,5 +180,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         }
 
         #endregion
+
+        public RelayCommand InvoiceInfoCommand { get; set; }
+
     }
 }

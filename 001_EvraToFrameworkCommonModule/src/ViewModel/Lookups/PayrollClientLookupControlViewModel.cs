@@ -119,5 +119,18 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
                 RaisePropertyChanged(() => SelectionAction);
             }
         }
+
+        private ClientSetUpListFilter _searchFilter;
+
+        public ClientSetUpListFilter SearchFilter
+        {
+            get { return _searchFilter; }
+            set
+            {
+                _searchFilter = value;
+                RaisePropertyChanged(() => SearchFilter);
+            }
+        }
+
     }
 }

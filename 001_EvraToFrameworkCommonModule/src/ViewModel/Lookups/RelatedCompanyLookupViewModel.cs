@@ -338,5 +338,18 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
             _saveCommand = null;
             base.Cleanup();
         }
+
+        private List<CompanyTypeViewModel> _companyTypeList;
+
+        public List<CompanyTypeViewModel> CompanyTypeList
+        {
+            get { return _companyTypeList; }
+            set
+            {
+                _companyTypeList = value;
+                RaisePropertyChanged(() => CompanyTypeList);
+            }
+        }
+
     }
 }

@@ -396,5 +396,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         }
         #endregion
 
+        private List<Data.CompanyTypeViewModel> _companyTypeList;
+
+        public List<Data.CompanyTypeViewModel> CompanyTypeList
+        {
+            get { return _companyTypeList; }
+            set
+            {
+                _companyTypeList = value;
+                RaisePropertyChanged(() => CompanyTypeList);
+            }
+        }
+
     }
 }

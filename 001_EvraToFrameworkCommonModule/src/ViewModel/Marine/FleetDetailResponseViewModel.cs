@@ -10,6 +10,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine
 
 public partial class FleetDetailResponseViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Framework.Common.Model.Marine.FleetDetailResponse>
  {
+        public FleetDetailResponseViewModel(EvraTo.Framework.Common.Model.Marine.FleetDetailResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
 
         /// <summary>
         /// Same wrap-and-track pattern: a null Entity reads as null and ignores sets; only a real

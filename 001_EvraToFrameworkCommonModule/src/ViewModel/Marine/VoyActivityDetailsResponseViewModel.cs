@@ -18,6 +18,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine
     /// </summary>
     public partial class VoyActivityDetailsResponseViewModel : BaseEntityWrapper<VoyActivityDetailsResponse>
     {
+        public VoyActivityDetailsResponseViewModel(VoyActivityDetailsResponse entity, Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         #region Fields
 
         /// <summary>

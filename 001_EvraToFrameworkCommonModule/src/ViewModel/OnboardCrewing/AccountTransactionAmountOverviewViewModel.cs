@@ -613,5 +613,18 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OnboardCrewing
         partial void OnPsnNameChanged();
         partial void OnIsDeductionChanging(ref bool value);
         partial void OnIsDeductionChanged();
+
+        private LandingPageDetails _accountTransactionType;
+
+        public LandingPageDetails AccountTransactionType
+        {
+            get { return _accountTransactionType; }
+            set
+            {
+                _accountTransactionType = value;
+                RaisePropertyChanged(() => AccountTransactionType);
+            }
+        }
+
     }
 }

@@ -1285,5 +1285,102 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OnboardCrewing
         partial void OnTotalSpendingChanged();
         partial void OnTotalConfirmedAllotmentAmountChanging(ref Nullable<Decimal> value);
         partial void OnTotalConfirmedAllotmentAmountChanged();
+
+        private LandingPageDetails _confirmedTotalAllotment;
+
+        public LandingPageDetails ConfirmedTotalAllotment
+        {
+            get { return _confirmedTotalAllotment; }
+            set
+            {
+                _confirmedTotalAllotment = value;
+                RaisePropertyChanged(() => ConfirmedTotalAllotment);
+            }
+        }
+
+        private LandingPageDetails _cashPurchase;
+
+        public LandingPageDetails CashPurchase
+        {
+            get { return _cashPurchase; }
+            set
+            {
+                _cashPurchase = value;
+                RaisePropertyChanged(() => CashPurchase);
+            }
+        }
+
+        private LandingPageDetails _welfarePurchase;
+
+        public LandingPageDetails WelfarePurchase
+        {
+            get { return _welfarePurchase; }
+            set
+            {
+                _welfarePurchase = value;
+                RaisePropertyChanged(() => WelfarePurchase);
+            }
+        }
+
+        private LandingPageDetails _cashReturnToSpecificParty;
+
+        public LandingPageDetails CashReturnToSpecificParty
+        {
+            get { return _cashReturnToSpecificParty; }
+            set
+            {
+                _cashReturnToSpecificParty = value;
+                RaisePropertyChanged(() => CashReturnToSpecificParty);
+            }
+        }
+
+        private LandingPageDetails _others;
+
+        public LandingPageDetails Others
+        {
+            get { return _others; }
+            set
+            {
+                _others = value;
+                RaisePropertyChanged(() => Others);
+            }
+        }
+
+        private LandingPageDetails _slopchestPurchase;
+
+        public LandingPageDetails SlopchestPurchase
+        {
+            get { return _slopchestPurchase; }
+            set
+            {
+                _slopchestPurchase = value;
+                RaisePropertyChanged(() => SlopchestPurchase);
+            }
+        }
+
+        private LandingPageDetails _cashAdvance;
+
+        public LandingPageDetails CashAdvance
+        {
+            get { return _cashAdvance; }
+            set
+            {
+                _cashAdvance = value;
+                RaisePropertyChanged(() => CashAdvance);
+            }
+        }
+
+        private LandingPageDetails _provision;
+
+        public LandingPageDetails Provision
+        {
+            get { return _provision; }
+            set
+            {
+                _provision = value;
+                RaisePropertyChanged(() => Provision);
+            }
+        }
+
     }
 }

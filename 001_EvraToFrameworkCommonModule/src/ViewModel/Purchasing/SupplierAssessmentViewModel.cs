@@ -7,6 +7,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Purchasing
 {
     public class SupplierAssessmentViewModel : BaseWrapper<SupplierAssessmentDetails>
     {
+        public SupplierAssessmentViewModel(SupplierAssessmentDetails entity, INavigationContext navigationContext)
+            : base(entity, navigationContext)
+        {
+        }
+
         public int Rating
         {
             // Shows 0 when there is no entity or no average rating.

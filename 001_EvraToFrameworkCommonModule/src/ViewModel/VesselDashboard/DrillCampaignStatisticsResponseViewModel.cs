@@ -557,5 +557,42 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselDashboard
         partial void OnIsMappedToVesselScheduleChanged();
         partial void OnTotalCountChanging(ref Int32 value);
         partial void OnTotalCountChanged();
+
+        private LandingPageDetails _selectedCountDetail;
+
+        public LandingPageDetails SelectedCountDetail
+        {
+            get { return _selectedCountDetail; }
+            set
+            {
+                _selectedCountDetail = value;
+                RaisePropertyChanged(() => SelectedCountDetail);
+            }
+        }
+
+        private LandingPageDetails _dueCountDetail;
+
+        public LandingPageDetails DueCountDetail
+        {
+            get { return _dueCountDetail; }
+            set
+            {
+                _dueCountDetail = value;
+                RaisePropertyChanged(() => DueCountDetail);
+            }
+        }
+
+        private LandingPageDetails _overDueCountDetail;
+
+        public LandingPageDetails OverDueCountDetail
+        {
+            get { return _overDueCountDetail; }
+            set
+            {
+                _overDueCountDetail = value;
+                RaisePropertyChanged(() => OverDueCountDetail);
+            }
+        }
+
     }
 }

@@ -224,5 +224,54 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselDashboard
         partial void OnOrderDeliveryOnTheWayCountChanged();
         partial void OnRequestedInformationCountChanging(ref int value);
         partial void OnRequestedInformationCountChanged();
+
+        private LandingPageDetails _beingProcessed;
+
+        public LandingPageDetails BeingProcessed
+        {
+            get { return _beingProcessed; }
+            set
+            {
+                _beingProcessed = value;
+                RaisePropertyChanged(() => BeingProcessed);
+            }
+        }
+
+        private LandingPageDetails _ordered;
+
+        public LandingPageDetails Ordered
+        {
+            get { return _ordered; }
+            set
+            {
+                _ordered = value;
+                RaisePropertyChanged(() => Ordered);
+            }
+        }
+
+        private LandingPageDetails _deliveryOnTheWay;
+
+        public LandingPageDetails DeliveryOnTheWay
+        {
+            get { return _deliveryOnTheWay; }
+            set
+            {
+                _deliveryOnTheWay = value;
+                RaisePropertyChanged(() => DeliveryOnTheWay);
+            }
+        }
+
+        private LandingPageDetails _requestAdditionalInfo;
+
+        public LandingPageDetails RequestAdditionalInfo
+        {
+            get { return _requestAdditionalInfo; }
+            set
+            {
+                _requestAdditionalInfo = value;
+                RaisePropertyChanged(() => RequestAdditionalInfo);
+            }
+        }
+
     }
 }

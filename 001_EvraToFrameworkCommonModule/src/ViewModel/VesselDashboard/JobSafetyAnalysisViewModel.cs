@@ -420,5 +420,66 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselDashboard
         partial void OnReOpenedCountChanged();
         partial void OnReducedRiskCountChanging(ref int value);
         partial void OnReducedRiskCountChanged();
+
+        private LandingPageDetails _vesselAwaitingApproval;
+
+        public LandingPageDetails VesselAwaitingApproval
+        {
+            get { return _vesselAwaitingApproval; }
+            set
+            {
+                _vesselAwaitingApproval = value;
+                RaisePropertyChanged(() => VesselAwaitingApproval);
+            }
+        }
+
+        private LandingPageDetails _officeAwaitingApproval;
+
+        public LandingPageDetails OfficeAwaitingApproval
+        {
+            get { return _officeAwaitingApproval; }
+            set
+            {
+                _officeAwaitingApproval = value;
+                RaisePropertyChanged(() => OfficeAwaitingApproval);
+            }
+        }
+
+        private LandingPageDetails _awaitingClosure;
+
+        public LandingPageDetails AwaitingClosure
+        {
+            get { return _awaitingClosure; }
+            set
+            {
+                _awaitingClosure = value;
+                RaisePropertyChanged(() => AwaitingClosure);
+            }
+        }
+
+        private LandingPageDetails _reOpened;
+
+        public LandingPageDetails ReOpened
+        {
+            get { return _reOpened; }
+            set
+            {
+                _reOpened = value;
+                RaisePropertyChanged(() => ReOpened);
+            }
+        }
+
+        private LandingPageDetails _reducedRisk;
+
+        public LandingPageDetails ReducedRisk
+        {
+            get { return _reducedRisk; }
+            set
+            {
+                _reducedRisk = value;
+                RaisePropertyChanged(() => ReducedRisk);
+            }
+        }
+
     }
 }

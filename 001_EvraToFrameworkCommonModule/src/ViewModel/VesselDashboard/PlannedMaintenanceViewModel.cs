@@ -1147,5 +1147,234 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselDashboard
         partial void OnNonCriticalWODue60CountChanged();
         partial void OnNonCriticalWODue90CountChanging(ref Int32 value);
         partial void OnNonCriticalWODue90CountChanged();
+
+        private LandingPageDetails _technicalPartsBelowMinimum;
+
+        public LandingPageDetails TechnicalPartsBelowMinimum
+        {
+            get { return _technicalPartsBelowMinimum; }
+            set
+            {
+                _technicalPartsBelowMinimum = value;
+                RaisePropertyChanged(() => TechnicalPartsBelowMinimum);
+            }
+        }
+
+        private LandingPageDetails _operationalPartsBelowMinimum;
+
+        public LandingPageDetails OperationalPartsBelowMinimum
+        {
+            get { return _operationalPartsBelowMinimum; }
+            set
+            {
+                _operationalPartsBelowMinimum = value;
+                RaisePropertyChanged(() => OperationalPartsBelowMinimum);
+            }
+        }
+
+        private LandingPageDetails _criticalDue;
+
+        public LandingPageDetails CriticalDue
+        {
+            get { return _criticalDue; }
+            set
+            {
+                _criticalDue = value;
+                RaisePropertyChanged(() => CriticalDue);
+            }
+        }
+
+        private LandingPageDetails _criticalOverdue;
+
+        public LandingPageDetails CriticalOverdue
+        {
+            get { return _criticalOverdue; }
+            set
+            {
+                _criticalOverdue = value;
+                RaisePropertyChanged(() => CriticalOverdue);
+            }
+        }
+
+        private LandingPageDetails _criticalOverduePeriod;
+
+        public LandingPageDetails CriticalOverduePeriod
+        {
+            get { return _criticalOverduePeriod; }
+            set
+            {
+                _criticalOverduePeriod = value;
+                RaisePropertyChanged(() => CriticalOverduePeriod);
+            }
+        }
+
+        private LandingPageDetails _nonCriticalDue;
+
+        public LandingPageDetails NonCriticalDue
+        {
+            get { return _nonCriticalDue; }
+            set
+            {
+                _nonCriticalDue = value;
+                RaisePropertyChanged(() => NonCriticalDue);
+            }
+        }
+
+        private LandingPageDetails _nonCriticalOverdue;
+
+        public LandingPageDetails NonCriticalOverdue
+        {
+            get { return _nonCriticalOverdue; }
+            set
+            {
+                _nonCriticalOverdue = value;
+                RaisePropertyChanged(() => NonCriticalOverdue);
+            }
+        }
+
+        private LandingPageDetails _nonCriticalOverduePeriod;
+
+        public LandingPageDetails NonCriticalOverduePeriod
+        {
+            get { return _nonCriticalOverduePeriod; }
+            set
+            {
+                _nonCriticalOverduePeriod = value;
+                RaisePropertyChanged(() => NonCriticalOverduePeriod);
+            }
+        }
+
+        private LandingPageDetails _shipsWOPlanned;
+
+        public LandingPageDetails ShipsWOPlanned
+        {
+            get { return _shipsWOPlanned; }
+            set
+            {
+                _shipsWOPlanned = value;
+                RaisePropertyChanged(() => ShipsWOPlanned);
+            }
+        }
+
+        private LandingPageDetails _officeApproval;
+
+        public LandingPageDetails OfficeApproval
+        {
+            get { return _officeApproval; }
+            set
+            {
+                _officeApproval = value;
+                RaisePropertyChanged(() => OfficeApproval);
+            }
+        }
+
+        private LandingPageDetails _vesselApproval;
+
+        public LandingPageDetails VesselApproval
+        {
+            get { return _vesselApproval; }
+            set
+            {
+                _vesselApproval = value;
+                RaisePropertyChanged(() => VesselApproval);
+            }
+        }
+
+        private LandingPageDetails _criticalDue7Days;
+
+        public LandingPageDetails CriticalDue7Days
+        {
+            get { return _criticalDue7Days; }
+            set
+            {
+                _criticalDue7Days = value;
+                RaisePropertyChanged(() => CriticalDue7Days);
+            }
+        }
+
+        private LandingPageDetails _criticalDue30Days;
+
+        public LandingPageDetails CriticalDue30Days
+        {
+            get { return _criticalDue30Days; }
+            set
+            {
+                _criticalDue30Days = value;
+                RaisePropertyChanged(() => CriticalDue30Days);
+            }
+        }
+
+        private LandingPageDetails _criticalDue60Days;
+
+        public LandingPageDetails CriticalDue60Days
+        {
+            get { return _criticalDue60Days; }
+            set
+            {
+                _criticalDue60Days = value;
+                RaisePropertyChanged(() => CriticalDue60Days);
+            }
+        }
+
+        private LandingPageDetails _criticalDue90Days;
+
+        public LandingPageDetails CriticalDue90Days
+        {
+            get { return _criticalDue90Days; }
+            set
+            {
+                _criticalDue90Days = value;
+                RaisePropertyChanged(() => CriticalDue90Days);
+            }
+        }
+
+        private LandingPageDetails _nonCriticalDue7Days;
+
+        public LandingPageDetails NonCriticalDue7Days
+        {
+            get { return _nonCriticalDue7Days; }
+            set
+            {
+                _nonCriticalDue7Days = value;
+                RaisePropertyChanged(() => NonCriticalDue7Days);
+            }
+        }
+
+        private LandingPageDetails _nonCriticalDue30Days;
+
+        public LandingPageDetails NonCriticalDue30Days
+        {
+            get { return _nonCriticalDue30Days; }
+            set
+            {
+                _nonCriticalDue30Days = value;
+                RaisePropertyChanged(() => NonCriticalDue30Days);
+            }
+        }
+
+        private LandingPageDetails _nonCriticalDue60Days;
+
+        public LandingPageDetails NonCriticalDue60Days
+        {
+            get { return _nonCriticalDue60Days; }
+            set
+            {
+                _nonCriticalDue60Days = value;
+                RaisePropertyChanged(() => NonCriticalDue60Days);
+            }
+        }
+
+        private LandingPageDetails _nonCriticalDue90Days;
+
+        public LandingPageDetails NonCriticalDue90Days
+        {
+            get { return _nonCriticalDue90Days; }
+            set
+            {
+                _nonCriticalDue90Days = value;
+                RaisePropertyChanged(() => NonCriticalDue90Days);
+            }
+        }
+
     }
 }

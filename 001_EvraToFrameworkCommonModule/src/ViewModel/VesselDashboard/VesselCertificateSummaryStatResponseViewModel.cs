@@ -194,5 +194,66 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselDashboard
         partial void OnStatisticChanged();
         partial void OnCertificateCountChanging(ref int value);
         partial void OnCertificateCountChanged();
+
+        private LandingPageDetails _overDueCertificate;
+
+        public LandingPageDetails OverDueCertificate
+        {
+            get { return _overDueCertificate; }
+            set
+            {
+                _overDueCertificate = value;
+                RaisePropertyChanged(() => OverDueCertificate);
+            }
+        }
+
+        private LandingPageDetails _expiringInThirtyDaysCertificate;
+
+        public LandingPageDetails ExpiringInThirtyDaysCertificate
+        {
+            get { return _expiringInThirtyDaysCertificate; }
+            set
+            {
+                _expiringInThirtyDaysCertificate = value;
+                RaisePropertyChanged(() => ExpiringInThirtyDaysCertificate);
+            }
+        }
+
+        private LandingPageDetails _withinSurveyRangeCertificate;
+
+        public LandingPageDetails WithinSurveyRangeCertificate
+        {
+            get { return _withinSurveyRangeCertificate; }
+            set
+            {
+                _withinSurveyRangeCertificate = value;
+                RaisePropertyChanged(() => WithinSurveyRangeCertificate);
+            }
+        }
+
+        private LandingPageDetails _unSyncedCertificate;
+
+        public LandingPageDetails UnSyncedCertificate
+        {
+            get { return _unSyncedCertificate; }
+            set
+            {
+                _unSyncedCertificate = value;
+                RaisePropertyChanged(() => UnSyncedCertificate);
+            }
+        }
+
+        private LandingPageDetails _totalCertificate;
+
+        public LandingPageDetails TotalCertificate
+        {
+            get { return _totalCertificate; }
+            set
+            {
+                _totalCertificate = value;
+                RaisePropertyChanged(() => TotalCertificate);
+            }
+        }
+
     }
 }

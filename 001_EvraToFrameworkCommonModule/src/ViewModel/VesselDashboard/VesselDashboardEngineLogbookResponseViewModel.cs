@@ -191,5 +191,42 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselDashboard
         partial void OnLastSubmittedDateChanged();
         partial void OnActiveLogbookDateChanging(ref DateTime? value);
         partial void OnActiveLogbookDateChanged();
+
+        private LandingPageDetails _lastApproved;
+
+        public LandingPageDetails LastApproved
+        {
+            get { return _lastApproved; }
+            set
+            {
+                _lastApproved = value;
+                RaisePropertyChanged(() => LastApproved);
+            }
+        }
+
+        private LandingPageDetails _lastSubmitted;
+
+        public LandingPageDetails LastSubmitted
+        {
+            get { return _lastSubmitted; }
+            set
+            {
+                _lastSubmitted = value;
+                RaisePropertyChanged(() => LastSubmitted);
+            }
+        }
+
+        private LandingPageDetails _activeLogbook;
+
+        public LandingPageDetails ActiveLogbook
+        {
+            get { return _activeLogbook; }
+            set
+            {
+                _activeLogbook = value;
+                RaisePropertyChanged(() => ActiveLogbook);
+            }
+        }
+
     }
 }

@@ -182,5 +182,42 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselDashboard
         partial void OnPortUnassignedCountChanged();
         partial void OnExpectedItemToBeReturnCountChanging(ref int value);
         partial void OnExpectedItemToBeReturnCountChanged();
+
+        private LandingPageDetails _portAssigned;
+
+        public LandingPageDetails PortAssigned
+        {
+            get { return _portAssigned; }
+            set
+            {
+                _portAssigned = value;
+                RaisePropertyChanged(() => PortAssigned);
+            }
+        }
+
+        private LandingPageDetails _portUnassigned;
+
+        public LandingPageDetails PortUnassigned
+        {
+            get { return _portUnassigned; }
+            set
+            {
+                _portUnassigned = value;
+                RaisePropertyChanged(() => PortUnassigned);
+            }
+        }
+
+        private LandingPageDetails _expectedItemToBeReturn;
+
+        public LandingPageDetails ExpectedItemToBeReturn
+        {
+            get { return _expectedItemToBeReturn; }
+            set
+            {
+                _expectedItemToBeReturn = value;
+                RaisePropertyChanged(() => ExpectedItemToBeReturn);
+            }
+        }
+
     }
 }

@@ -182,5 +182,42 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselDashboard
         partial void OnExpiredPermitCountChanged();
         partial void OnOpenEscalationsCountChanging(ref int value);
         partial void OnOpenEscalationsCountChanged();
+
+        private LandingPageDetails _expiredPermit;
+
+        public LandingPageDetails ExpiredPermit
+        {
+            get { return _expiredPermit; }
+            set
+            {
+                _expiredPermit = value;
+                RaisePropertyChanged(() => ExpiredPermit);
+            }
+        }
+
+        private LandingPageDetails _openEscalations;
+
+        public LandingPageDetails OpenEscalations
+        {
+            get { return _openEscalations; }
+            set
+            {
+                _openEscalations = value;
+                RaisePropertyChanged(() => OpenEscalations);
+            }
+        }
+
+        private LandingPageDetails _approvalPending;
+
+        public LandingPageDetails ApprovalPending
+        {
+            get { return _approvalPending; }
+            set
+            {
+                _approvalPending = value;
+                RaisePropertyChanged(() => ApprovalPending);
+            }
+        }
+
     }
 }

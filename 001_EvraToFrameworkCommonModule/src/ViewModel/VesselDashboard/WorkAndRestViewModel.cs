@@ -205,5 +205,54 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselDashboard
         partial void OnUnsyncedCountChanged();
         partial void OnSignOffLapsedCountChanging(ref int value);
         partial void OnSignOffLapsedCountChanged();
+
+        private LandingPageDetails _notSubmitted;
+
+        public LandingPageDetails NotSubmitted
+        {
+            get { return _notSubmitted; }
+            set
+            {
+                _notSubmitted = value;
+                RaisePropertyChanged(() => NotSubmitted);
+            }
+        }
+
+        private LandingPageDetails _alert;
+
+        public LandingPageDetails Alert
+        {
+            get { return _alert; }
+            set
+            {
+                _alert = value;
+                RaisePropertyChanged(() => Alert);
+            }
+        }
+
+        private LandingPageDetails _unsyncedCrew;
+
+        public LandingPageDetails UnsyncedCrew
+        {
+            get { return _unsyncedCrew; }
+            set
+            {
+                _unsyncedCrew = value;
+                RaisePropertyChanged(() => UnsyncedCrew);
+            }
+        }
+
+        private LandingPageDetails _signOffDateLapsed;
+
+        public LandingPageDetails SignOffDateLapsed
+        {
+            get { return _signOffDateLapsed; }
+            set
+            {
+                _signOffDateLapsed = value;
+                RaisePropertyChanged(() => SignOffDateLapsed);
+            }
+        }
+
     }
 }

@@ -6,6 +6,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselOperationalIndex
 {
     public partial class VoiRatingDetailResponseViewModel : BaseEntityWrapper<VoiRatingDetailResponse>
     {
+        public VoiRatingDetailResponseViewModel(VoiRatingDetailResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
         /// <summary>
         /// Every setter in this class follows one pattern: with no wrapped entity the assignment is
         /// dropped silently, the Changing hook may rewrite the incoming value by ref, and only a

@@ -16,6 +16,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
 {
     public partial class PortCallPendingAlertDetailViewModel : BaseEntityWrapper<PortCallPendingAlertDetail>
     {
+        public PortCallPendingAlertDetailViewModel(PortCallPendingAlertDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
         /// <summary>
         /// Every wrapped property here follows the same order: the Changing hook may rewrite the
         /// value, the entity is written and marked dirty only when the value differs, and a change

@@ -273,7 +273,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Inspections
         /// Invokes the action.
         /// </summary>
         /// <param name="details">The details</param>
-        private void RaiseActionCommandMethod(LandingPageDetails details)
+        private void ActionMethod(LandingPageDetails details)
         {
             // Cleanup sets ActionCommandMethod to null. This check stops a late tile click from
             // throwing after teardown.
@@ -639,5 +639,91 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Inspections
                 RaisePropertyChanged(() => AuditPendingClosureByOffice);
             }
         }
+
+        public string VesselId
+        {
+            get { return Entity != null ? Entity.VesselId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.VesselId, value))
+                    {
+                        Entity.VesselId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => VesselId);
+                }
+            }
+        }
+
+        public string VesselName
+        {
+            get { return Entity != null ? Entity.VesselName : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.VesselName, value))
+                    {
+                        Entity.VesselName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => VesselName);
+                }
+            }
+        }
+
+        public InspectionDashboardDetail InspectionDetail
+        {
+            get { return Entity != null ? Entity.InspectionDetail : default(InspectionDashboardDetail); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.InspectionDetail, value))
+                    {
+                        Entity.InspectionDetail = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => InspectionDetail);
+                }
+            }
+        }
+
+        public InspectionDashboardFindingDetail InspectionFindingDetail
+        {
+            get { return Entity != null ? Entity.InspectionFindingDetail : default(InspectionDashboardFindingDetail); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.InspectionFindingDetail, value))
+                    {
+                        Entity.InspectionFindingDetail = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => InspectionFindingDetail);
+                }
+            }
+        }
+
+        public InspectionDashboardStatisticDetail InspectionStatisticDetail
+        {
+            get { return Entity != null ? Entity.InspectionStatisticDetail : default(InspectionDashboardStatisticDetail); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.InspectionStatisticDetail, value))
+                    {
+                        Entity.InspectionStatisticDetail = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => InspectionStatisticDetail);
+                }
+            }
+        }
+
     }
 }

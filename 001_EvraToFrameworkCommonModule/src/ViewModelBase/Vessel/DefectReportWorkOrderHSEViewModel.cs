@@ -11,6 +11,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
 {
   public partial class DefectReportWorkOrderHSEViewModel : BaseEntityWrapper<DefectReportWorkOrderHSE>
   {
+        public DefectReportWorkOrderHSEViewModel(DefectReportWorkOrderHSE entity, Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public DefectReportWorkOrderHSEViewModel(DefectReportWorkOrderHSE entity, Services.INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
     private int _riskLevel;
     private KPI _riskColor;
     private string _riskLevelDescription;

@@ -5,6 +5,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
 {
     public class AccountLookupWrapper : BaseWrapper<Lookup>
     {
+        public AccountLookupWrapper(Lookup entity)
+            : base(entity)
+        {
+        }
+
         /// <summary>
         /// Empty unless an identifier exists; a missing description still leaves the trailing " -
         /// ".

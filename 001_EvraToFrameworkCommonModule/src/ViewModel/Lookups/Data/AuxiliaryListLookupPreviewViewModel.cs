@@ -441,6 +441,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
 
     public partial class AuxiliaryListLookupWrapper : BaseScrollItem<AuxiliaryResponse>
     {
+        private readonly Auxiliary _auxiliaryName;
+
+        public AuxiliaryListLookupWrapper(AuxiliaryResponse entity, Auxiliary auxiliaryName)
+            : base(entity)
+        {
+            _auxiliaryName = auxiliaryName;
+        }
+
         /// <summary>
         /// Gets the short code or identifier together with the description.
         /// </summary>

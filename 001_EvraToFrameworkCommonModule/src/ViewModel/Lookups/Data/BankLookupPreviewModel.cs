@@ -169,6 +169,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
 
     public partial class BankLookupWrapper : BaseScrollItem<AccountingCompanyBankDetail>
     {
+        public BankLookupWrapper(AccountingCompanyBankDetail entity, INavigationContext navigationContext)
+            : base(entity, navigationContext)
+        {
+        }
+
         #region Properties
 
         [ExcludeFromCodeCoverage]

@@ -8,6 +8,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
 {
     public partial class ChartDetailAccountLookupWrapper : BaseScrollItem<ChartDetailEntity>
     {
+        public ChartDetailAccountLookupWrapper(ChartDetailEntity entity)
+            : base(entity)
+        {
+        }
+
 
         /// <summary>
         /// Bound to the tree view's expand state; Set raises change notification only when the

@@ -7,6 +7,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
     /// </summary>
     public class FixedAssetProjectLookupWrapper : BaseScrollItem<FixedAssetProjectLookupSearchResponse>
     {
+        public FixedAssetProjectLookupWrapper(FixedAssetProjectLookupSearchResponse entity)
+            : base(entity)
+        {
+        }
+
         public string ShortCodeDesc
         {
             get

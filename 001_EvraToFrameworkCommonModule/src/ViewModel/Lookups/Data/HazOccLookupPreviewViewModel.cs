@@ -114,6 +114,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
     /// <seealso cref="EvraTo.Framework.Common.ViewModel.BaseScrollItem{EvraTo.Contracts.Custom.HazardousOccurrences.IncidentPreview}" />
     public partial class hazOccLookupWrapper : BaseScrollItem<IncidentPreview>
     {
+        public hazOccLookupWrapper(IncidentPreview entity)
+            : base(entity)
+        {
+        }
+
         #region Public  
 
         /// <summary>

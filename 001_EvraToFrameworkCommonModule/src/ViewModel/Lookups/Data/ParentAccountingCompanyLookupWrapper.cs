@@ -13,6 +13,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
     /// </summary>
     public class ParentAccountingCompanyLookupWrapper : BaseEntityWrapper<ParentAccountingCompanyResponse>
     {
+        public ParentAccountingCompanyLookupWrapper(ParentAccountingCompanyResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public ParentAccountingCompanyLookupWrapper(ParentAccountingCompanyResponse entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         public string AccountingCompanyId
         {
             get

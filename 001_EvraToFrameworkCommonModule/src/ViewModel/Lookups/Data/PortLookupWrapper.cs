@@ -12,6 +12,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
 {
     public partial class PortLookupWrapper : BaseScrollItem<PortDetail>
     {
+        public PortLookupWrapper(PortDetail entity)
+            : base(entity)
+        {
+        }
+
         /// <summary>
         /// Raised through RaiseSelectionChanged. Null means no listener.
         /// </summary>

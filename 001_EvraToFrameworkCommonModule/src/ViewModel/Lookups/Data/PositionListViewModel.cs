@@ -10,6 +10,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
 {
     public class PositionListViewModel : BaseWrapper<VesselPosition>
     {
+        public PositionListViewModel(VesselPosition entity)
+            : base(entity)
+        {
+        }
+
         SpecialisedObservableCollection<VesselAgentViewModel>     _vesselAgentEntity;
         bool                                                      _showAgents;
         

@@ -117,6 +117,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
     /// <seealso cref="EvraTo.Framework.Common.ViewModel.BaseEntityWrapper&lt;EvraTo.Framework.Common.Model.Finance.RelatedAccountingCompanyResponse&gt;" />
     public partial class RelatedAccountingCompanyLookupWrapper : BaseEntityWrapper<RelatedAccountingCompanyResponse>
     {
+        public RelatedAccountingCompanyLookupWrapper(RelatedAccountingCompanyResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
         #region Public  
 
         public string AccountingCompanyId

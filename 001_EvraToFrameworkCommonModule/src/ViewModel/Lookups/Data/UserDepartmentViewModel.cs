@@ -10,6 +10,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
     /// </summary>
     public class UserDepartmentViewModel : BaseWrapper<Departments>
     {
+        public UserDepartmentViewModel(Departments entity, Services.INavigationContext navigationContext)
+            : base(entity, navigationContext)
+        {
+        }
+
         /// <summary>
         /// The text shown comes from the enum's description rather than its name.
         /// </summary>

@@ -11,6 +11,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
     /// </summary>
     public class VesselDetailsForLookupViewModel : BaseEntityWrapper<VesselDetailsForLookup>
     {
+        public VesselDetailsForLookupViewModel(VesselDetailsForLookup entity, Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public VesselDetailsForLookupViewModel(VesselDetailsForLookup entity, Services.INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         #region public Properties
 
         public string Display
