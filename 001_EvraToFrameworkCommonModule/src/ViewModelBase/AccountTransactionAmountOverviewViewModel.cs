@@ -13,6 +13,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
     public partial class AccountTransactionAmountOverviewViewModel : BaseEntityWrapper<AccountTransactionAmountOverview>
     {
+        public AccountTransactionAmountOverviewViewModel(AccountTransactionAmountOverview entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public AccountTransactionAmountOverviewViewModel(AccountTransactionAmountOverview entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         /// <summary>
         /// Callback the tile's command forwards to; it is null until a consumer assigns it, and
         /// Cleanup clears it again.

@@ -11,6 +11,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public partial class ClientSetUpResponseViewModel : BaseEntityWrapper<ClientSetUpResponse>
     {
+        public ClientSetUpResponseViewModel(ClientSetUpResponse entity, Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public ClientSetUpResponseViewModel(ClientSetUpResponse entity, Services.INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         #region Properties
 
         /// <summary>

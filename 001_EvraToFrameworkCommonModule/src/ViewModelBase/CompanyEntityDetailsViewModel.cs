@@ -15,6 +15,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class CompanyEntityDetailsViewModel : BaseEntityWrapper<CompanyEntityDetails>
     {
+        public CompanyEntityDetailsViewModel(CompanyEntityDetails entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public CompanyEntityDetailsViewModel(CompanyEntityDetails entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         #region PrivateFields
         private bool _hasValidations;
         private bool _canUserUpdateDetails;

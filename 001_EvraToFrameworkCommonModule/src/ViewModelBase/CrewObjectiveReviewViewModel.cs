@@ -22,6 +22,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class CrewObjectiveReviewViewModel : BaseEntityWrapper<CrewObjectiveReview>
     {
+        public CrewObjectiveReviewViewModel(CrewObjectiveReview entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public CrewObjectiveReviewViewModel(CrewObjectiveReview entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         #region Fields
         EvraTo.DataServices.Shared.Contracts.Common.User _user = null;
         private bool _isInitialised = false;

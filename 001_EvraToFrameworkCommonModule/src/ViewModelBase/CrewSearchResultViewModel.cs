@@ -17,6 +17,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class CrewSearchResultViewModel : BaseEntityWrapper<CrewSearchResult>
     {
+        public CrewSearchResultViewModel(CrewSearchResult entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         /// <summary>
         /// Wraps an existing search result; the third base argument differs from the parameterless
         /// constructor below, which wraps a new empty result.

@@ -773,5 +773,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         }
 
+        public bool IsAlreadyLinked
+        {
+            get { return _isAlreadyLinked; }
+            set
+            {
+                _isAlreadyLinked = value;
+                RaisePropertyChanged(() => IsAlreadyLinked);
+            }
+        }
+
     }
 }

@@ -7,6 +7,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class EntitySparePartDetailViewModel: BaseEntityWrapper<EntitySparePartDetail>
     {
+        public EntitySparePartDetailViewModel(EntitySparePartDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public EntitySparePartDetailViewModel(EntitySparePartDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         /// <summary>
         /// Backing field for the barcode text; OnInitialised assigns it through the BarcodeText
         /// property, which is declared in another part of this partial class.

@@ -23,6 +23,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class GenericJobDetailViewModel : BaseEntityWrapper<GenericJobDetail>
     {
+        public GenericJobDetailViewModel(GenericJobDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         public GenericJobDetailViewModel(INavigationContext context)
             : this(context, true)
         {

@@ -1051,6 +1051,40 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => IsHazardVisible);
             }
         }
+
+        public bool HazardActiveStatus
+        {
+            get { return Entity != null ? Entity.HazardActiveStatus : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.HazardActiveStatus, value))
+                    {
+                        Entity.HazardActiveStatus = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => HazardActiveStatus);
+                }
+            }
+        }
+
+        public string ReportedBy
+        {
+            get { return Entity != null ? Entity.ReportedBy : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.ReportedBy, value))
+                    {
+                        Entity.ReportedBy = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => ReportedBy);
+                }
+            }
+        }
     }
 
     #endregion Public ViewModel Methods

@@ -21,6 +21,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class HazoccLinkResponseViewModel : BaseEntityWrapper<HazoccLinkResponse>
     {
+        public HazoccLinkResponseViewModel(HazoccLinkResponse entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         public HazoccLinkResponseViewModel(HazoccLinkResponse entity, INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {

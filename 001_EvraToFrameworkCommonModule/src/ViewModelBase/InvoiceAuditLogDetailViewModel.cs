@@ -9,6 +9,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class InvoiceAuditLogDetailViewModel : BaseEntityWrapper<InvoiceAuditLogDetail>
     {
+        public InvoiceAuditLogDetailViewModel(InvoiceAuditLogDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public InvoiceAuditLogDetailViewModel(InvoiceAuditLogDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         /// <summary>
         /// Formatted date-only text of LogDateUTC, filled once at construction.
         /// </summary>

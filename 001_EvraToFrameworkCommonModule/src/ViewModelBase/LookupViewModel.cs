@@ -9,6 +9,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class LookupViewModel : BaseEntityWrapper<EvraTo.DataServices.Shared.Contracts.Common.Lookup>, IDragData
     {
+        public LookupViewModel(EvraTo.DataServices.Shared.Contracts.Common.Lookup entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public LookupViewModel(EvraTo.DataServices.Shared.Contracts.Common.Lookup entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         #region public properties
         /// <summary>
         /// This callback is invoked with this instance when selection changes. It stays null unless

@@ -27,6 +27,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class PortAlertDetailViewModel : BaseEntityWrapper<PortAlertDetail>
     {
+        public PortAlertDetailViewModel(PortAlertDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         public PortAlertDetailViewModel(PortAlertDetail entity, INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {

@@ -20,6 +20,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class PortCallwithPortAlertViewModel : BaseEntityWrapper<PortCallwithPortAlert>
     {
+        public PortCallwithPortAlertViewModel(PortCallwithPortAlert entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         /// <summary>
         /// These are taken from the entity at construction and are not refreshed when the entity
         /// changes later.

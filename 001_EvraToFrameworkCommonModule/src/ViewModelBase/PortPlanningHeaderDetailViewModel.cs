@@ -15,6 +15,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class PortPlanningHeaderDetailViewModel : BaseEntityWrapper<PortPlanningHeaderDetail>
     {
+        public PortPlanningHeaderDetailViewModel(PortPlanningHeaderDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         private int _remainingDays;
         private bool _isActivityStatusVisible;
 

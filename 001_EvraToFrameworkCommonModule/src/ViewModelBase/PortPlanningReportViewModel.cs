@@ -29,6 +29,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class PortPlanningReportViewModel : BaseEntityWrapper<PortPlanningReport>
     {
+        public PortPlanningReportViewModel(PortPlanningReport entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         #region Fields
 
         /// <summary>

@@ -9,6 +9,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class SeaRuleRegionResponseViewModel : BaseEntityWrapper<SeaRuleRegionResponse>
     {
+        public SeaRuleRegionResponseViewModel(SeaRuleRegionResponse entity, Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public SeaRuleRegionResponseViewModel(SeaRuleRegionResponse entity, Services.INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         public SeaRuleRegionResponseViewModel(Services.INavigationContext context, bool isStartMarkingDirty)
             : base(new SeaRuleRegionResponse(), context, true, isStartMarkingDirty, true)
         {

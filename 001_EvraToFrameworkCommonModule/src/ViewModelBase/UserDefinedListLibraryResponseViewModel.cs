@@ -14,6 +14,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class UserDefinedListLibraryResponseViewModel : BaseEntityWrapper<UserDefinedListLibraryResponse>
     {
+        public UserDefinedListLibraryResponseViewModel(UserDefinedListLibraryResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public UserDefinedListLibraryResponseViewModel(UserDefinedListLibraryResponse entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         #region Delegates
 
         /// <summary>

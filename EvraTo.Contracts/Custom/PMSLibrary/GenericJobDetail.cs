@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PMSLibrary;
 
 namespace EvraTo.Contracts.Custom.PMSLibrary
 {
@@ -68,6 +69,6 @@ namespace EvraTo.Contracts.Custom.PMSLibrary
         [DataMember]
         public string ScheduleTask { get; set; }
         [DataMember]
-        public decimal? JobIntervalValue { get; set; }
+        public List<GenericJobIntervalValue> JobIntervalValue { get; set; }
     }
 }

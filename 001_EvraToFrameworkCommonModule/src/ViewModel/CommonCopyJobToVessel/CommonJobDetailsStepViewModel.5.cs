@@ -6,6 +6,7 @@ using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Contracts.Custom.PMSLibrary;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PMSLibrary;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Helpers;

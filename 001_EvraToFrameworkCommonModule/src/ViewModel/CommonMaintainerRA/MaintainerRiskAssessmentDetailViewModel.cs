@@ -10,6 +10,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMaintainerRA
 {
     public partial class MaintainerRiskAssessmentDetailViewModel : BaseEntityWrapper<MaintainerRiskAssessmentDetail>
     {
+        public MaintainerRiskAssessmentDetailViewModel(MaintainerRiskAssessmentDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public MaintainerRiskAssessmentDetailViewModel(MaintainerRiskAssessmentDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         #region Fields
 
         /// <summary>

@@ -13,6 +13,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMapCertificateDocument
 {
     public partial class CertificateDocumentForMappingResponseViewModel : BaseEntityWrapper<CertificateDocumentForMappingResponse>
     {
+        public CertificateDocumentForMappingResponseViewModel(CertificateDocumentForMappingResponse entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         #region Properties
 
         /// <summary>

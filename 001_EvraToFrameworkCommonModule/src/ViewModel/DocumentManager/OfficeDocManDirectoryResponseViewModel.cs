@@ -18,6 +18,11 @@ using DocumentManagerRoleMappingDetail = EvraTo.Framework.Common.Model.Marine.Vo
 
 namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager {
     public partial class OfficeDocManDirectoryResponseViewModel : BaseEntityWrapper<OfficeDocManDirectoryResponse> {
+        public OfficeDocManDirectoryResponseViewModel(OfficeDocManDirectoryResponse entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         /// <summary>
         /// Callbacks set by the owner. Cleanup clears them.
         /// </summary>

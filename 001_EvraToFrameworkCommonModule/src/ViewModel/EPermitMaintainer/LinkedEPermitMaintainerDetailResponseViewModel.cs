@@ -9,6 +9,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EPermitMaintainer
 {
 	public partial class LinkedEPermitMaintainerDetailResponseViewModel : BaseEntityWrapper<LinkedEPermitMaintainerDetailResponse>
     {
+		public LinkedEPermitMaintainerDetailResponseViewModel(LinkedEPermitMaintainerDetailResponse entity, INavigationContext context)
+			: this(entity, context, true)
+		{
+		}
+
 		public LinkedEPermitMaintainerDetailResponseViewModel(LinkedEPermitMaintainerDetailResponse entity, INavigationContext context, bool isStartMarkingDirty)
 			: base(entity, context, false, isStartMarkingDirty, true)
 		{

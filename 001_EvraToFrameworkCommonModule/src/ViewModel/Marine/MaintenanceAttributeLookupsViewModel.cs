@@ -12,6 +12,16 @@ using MaintenanceAttributeLookup = EvraTo.Contracts.Custom.PlannedMaintenance.Ma
 namespace EvraTo.Framework.Common.Module.ViewModel.Marine {
     public partial class MaintenanceAttributeLookupsViewModel : BaseEntityWrapper<MaintenanceAttributeLookup> 
 	{  
+        public MaintenanceAttributeLookupsViewModel(MaintenanceAttributeLookup entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public MaintenanceAttributeLookupsViewModel(MaintenanceAttributeLookup entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         /// <summary>
         /// Invoked only when IsSelected actually changes value, not on every assignment; null means
         /// no listener.

@@ -11,6 +11,11 @@ using EvraTo.Framework.Common.Services;
 namespace EvraTo.Framework.Common.Module.ViewModel.Marine {
     public partial class ProjectLookupSearchResponseViewModel : BaseEntityWrapper<ProjectLookupSearchResponse> 
 	{  
+        public ProjectLookupSearchResponseViewModel(ProjectLookupSearchResponse entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         public ProjectLookupSearchResponseViewModel(ProjectLookupSearchResponse entity, INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {

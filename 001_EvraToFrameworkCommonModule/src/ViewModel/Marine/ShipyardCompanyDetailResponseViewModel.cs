@@ -10,6 +10,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine
 
 public partial class ShipyardCompanyDetailResponseViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Framework.Common.Model.Marine.ShipyardCompanyDetailResponse>
  {
+        public ShipyardCompanyDetailResponseViewModel(EvraTo.Framework.Common.Model.Marine.ShipyardCompanyDetailResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public ShipyardCompanyDetailResponseViewModel(EvraTo.Framework.Common.Model.Marine.ShipyardCompanyDetailResponse entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
 
         /// <summary>
         /// Every property follows one pattern: with no Entity the getter returns null and the

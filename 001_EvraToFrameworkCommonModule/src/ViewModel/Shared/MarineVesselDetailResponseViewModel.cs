@@ -8,6 +8,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Shared
 {
     public partial class MarineVesselDetailResponseViewModel : BaseEntityWrapper<MarineVesselDetailResponse>
     {
+        public MarineVesselDetailResponseViewModel(MarineVesselDetailResponse entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         #region Custom code
 
         #region Fields

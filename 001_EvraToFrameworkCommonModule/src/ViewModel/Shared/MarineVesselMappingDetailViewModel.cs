@@ -6,6 +6,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Shared
 {
     public partial class MarineVesselMappingDetailViewModel : BaseEntityWrapper<MarineVesselMappingDetail>
     {
+        public MarineVesselMappingDetailViewModel(MarineVesselMappingDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public MarineVesselMappingDetailViewModel(MarineVesselMappingDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         #region PROPERTIES
 
         #region SourceId property

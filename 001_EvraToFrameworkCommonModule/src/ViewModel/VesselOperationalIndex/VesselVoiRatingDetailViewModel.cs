@@ -19,6 +19,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselOperationalIndex
 {
     public partial class VesselVoiRatingDetailViewModel : BaseEntityWrapper<VesselVoiRatingDetail>
     {
+        public VesselVoiRatingDetailViewModel(VesselVoiRatingDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public VesselVoiRatingDetailViewModel(VesselVoiRatingDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         #region Fields
 
         private string _vesselId;

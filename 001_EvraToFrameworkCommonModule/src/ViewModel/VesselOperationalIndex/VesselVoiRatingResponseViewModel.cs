@@ -9,6 +9,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselOperationalIndex
 {
     public partial class VesselVoiRatingResponseViewModel : BaseEntityWrapper<VesselVoiRatingResponse>
     {
+        public VesselVoiRatingResponseViewModel(VesselVoiRatingResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public VesselVoiRatingResponseViewModel(VesselVoiRatingResponse entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         #region Entity Properties
         public System.String VesselId
         {

@@ -7,6 +7,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselOperationalIndex
 {
     public partial class VoiRatingResponseViewModel : BaseEntityWrapper<VoiRatingResponse>
     {
+        public VoiRatingResponseViewModel(VoiRatingResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public VoiRatingResponseViewModel(VoiRatingResponse entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         /// <summary>
         /// Public field rather than event; assigning it replaces any earlier handler, and it is
         /// invoked with the option's VrmId each time selection changes through IsSelected.

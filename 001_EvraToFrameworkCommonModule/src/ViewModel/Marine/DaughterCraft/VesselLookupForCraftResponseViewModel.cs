@@ -15,6 +15,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft
 
     public partial class VesselLookupForCraftResponseViewModel : BaseEntityWrapper<VesselLookupForCraftResponse>
         {
+        public VesselLookupForCraftResponseViewModel(VesselLookupForCraftResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public VesselLookupForCraftResponseViewModel(VesselLookupForCraftResponse entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         #region Public Properties
 
                 /// <summary>

@@ -11,5 +11,9 @@ namespace EvraTo.Framework.Common.DataServiceContracts.Custom.PMSLibrary
         public bool IsDeleted { get; set; }
         [DataMember]
         public string PjiId { get; set; }
+        [DataMember]
+        public string PjvId { get; set; }
+        [DataMember]
+        public string PjbId { get; set; }
     }
 }
